@@ -166,7 +166,6 @@ namespace Pelralix.TradeTiger.Global
     public static class FileLogger
     {
         public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
-        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
         public static void logEvent(params object[] args) { GeneralEvents.Reference.Info(args); }
     }
 
@@ -332,51 +331,5 @@ namespace Pelralix.TradeTiger.Global
     {
         public static LogHandler Reference { get; } = new LogHandler();
         public void LogWrite(params object[] args) { GeneralEvents.Reference.Error(args); }
-    }
-
-    public static class TraceExecution
-    {
-        public static GeneralEvents Reference { get { return GeneralEvents.Reference; } }
-    }
-
-    public static class TTTracer
-    {
-        public static void WriteTrace(params object[] args) { GeneralEvents.Reference.Trace(args); }
-    }
-
-    public static class TTBroadcastLogger
-    {
-        public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }
-        public static void LogWithoutGlider(params object[] args) { GeneralEvents.Reference.Info(args); }
-    }
-
-    public static class NLogLogger
-    {
-        public static void PublishException(params object[] args) { GeneralEvents.Reference.Error(args); }
-    }
-
-    public static class ErrorLogHelperTT
-    {
-        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
-    }
-
-    public static class TraceLogger
-    {
-        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
-    }
-
-    public static class DLLogger
-    {
-        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
-    }
-
-    public static class CommonWndLogger
-    {
-        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
-    }
-
-    public static class WriteTradeLog
-    {
-        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
     }
 }

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 
@@ -81,11 +81,11 @@ namespace Pelralix.TradeTiger
                     .Append("TradeTiger_BO_HTML_WebUser").Append("^").Append("Input data for FileTransfer").Append("^^")
                     .Append(version).Append("^").Append("</" + Constants.RequestTag + ">");
                 TradeTigerLayer.Reference.SendMsg(request.ToString(), false);
-                TraceExecution.Reference.Trace($@"Holiday detail request send to server with client version number {version}");
+                GeneralEvents.Reference.Trace($@"Holiday detail request send to server with client version number {version}");
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger
                         foreach (var item in HolidayMaster.holidayMaster.Keys)
                         {
                             MarketData.HolidayMaster.Add(item, HolidayMaster.holidayMaster[item]);
-                            TraceExecution.Reference.Trace($"{item.ToString()} count = {HolidayMaster.holidayMaster[item].Count()}");
+                            GeneralEvents.Reference.Trace($"{item.ToString()} count = {HolidayMaster.holidayMaster[item].Count()}");
                         }
 
                         Pelralix.TradeTiger.Global.MarketData.LstSpecialDaysData.Clear();
@@ -123,35 +123,35 @@ namespace Pelralix.TradeTiger
             }
             catch (ArgumentNullException nullException)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {nullException.Message}{nullException.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {nullException.Message}{nullException.StackTrace}");
             }
             catch (ArgumentOutOfRangeException argumentOutOfRangeException)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {argumentOutOfRangeException.Message}{argumentOutOfRangeException.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {argumentOutOfRangeException.Message}{argumentOutOfRangeException.StackTrace}");
             }
             catch (ArgumentException argumentException)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {argumentException.Message}{argumentException.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {argumentException.Message}{argumentException.StackTrace}");
             }
             catch (SerializationException serializationException)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {serializationException.Message}{serializationException.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {serializationException.Message}{serializationException.StackTrace}");
             }
             catch (UnauthorizedAccessException unathorizedException)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {unathorizedException.Message}{unathorizedException.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {unathorizedException.Message}{unathorizedException.StackTrace}");
             }
             catch (System.Security.SecurityException securityException)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {securityException.Message}{securityException.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {securityException.Message}{securityException.StackTrace}");
             }
             catch (IOException ioException)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {ioException.Message}{ioException.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {ioException.Message}{ioException.StackTrace}");
             }
             catch (Exception ex)
             {
-                TraceExecution.Reference.TraceError($@"Reading xml data for holiday Error - {ex.Message}{ex.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"Reading xml data for holiday Error - {ex.Message}{ex.StackTrace}");
             }
             return version;
         }
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger
                 var filePath = Directory.EnumerateFiles(folderInfo, Constants.AlertSettingFileName, SearchOption.AllDirectories).FirstOrDefault();
                 if (File.Exists(filePath) == false)
                 {
-                    TraceExecution.Reference.Trace($@"File not found = {filePath}");
+                    GeneralEvents.Reference.Trace($@"File not found = {filePath}");
                 }
                 else
                 {
@@ -172,17 +172,17 @@ namespace Pelralix.TradeTiger
                     if (!string.IsNullOrEmpty(encryptedData))
                     {
                         TradeTigerLayer.Reference.SendMsg(encryptedData, false);
-                        TraceExecution.Reference.Trace($@"Server hit to update alert settings from path = {filePath}");
+                        GeneralEvents.Reference.Trace($@"Server hit to update alert settings from path = {filePath}");
                     }
                     else
                     {
-                        TraceExecution.Reference.TraceError($@"data not found in file = {filePath}");
+                        GeneralEvents.Reference.TraceError($@"data not found in file = {filePath}");
                     }
                 }
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception exception)
                     {
-                        TraceExecution.Reference.TraceError($@"Reading MCDEX server data Error - {exception.Message}{exception.StackTrace}");
+                        GeneralEvents.Reference.TraceError($@"Reading MCDEX server data Error - {exception.Message}{exception.StackTrace}");
                     }
                 }
                 if (myDeserializedClass != null)
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceError($@"MCDEX predefined update Error - {exception.Message}{exception.StackTrace}");
+                GeneralEvents.Reference.TraceError($@"MCDEX predefined update Error - {exception.Message}{exception.StackTrace}");
             }
         }
 
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 
@@ -320,15 +320,15 @@ namespace Pelralix.TradeTiger
             }
             catch (InvalidComObjectException)
             {
-                TraceExecution.Reference.TraceError("Invalid Com Object, Closing this application!");
+                GeneralEvents.Reference.TraceError("Invalid Com Object, Closing this application!");
             }
             catch (COMException ex)
             {
-                TraceExecution.Reference.TraceError("COM error while opening the link", ex);
+                GeneralEvents.Reference.TraceError("COM error while opening the link", ex);
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 
@@ -538,32 +538,32 @@ namespace Pelralix.TradeTiger
                             tooltipText = @"Trade Stopped - " + statusText;
                             brVal = Constants.RedBrush;
                             ShowStatusWindow(counter, false);
-                            TraceExecution.Reference.Trace(tooltipText);
+                            GeneralEvents.Reference.Trace(tooltipText);
                             break;
                         case (int)Constants.TradeStatus.Close:
                             tooltipText = @"Market Closed - " + statusText;
                             brVal = Constants.RedBrush;
                             ShowStatusWindow(counter, false);
                             ShowMarketClosedMessage(statusText);
-                            TraceExecution.Reference.Trace(tooltipText);
+                            GeneralEvents.Reference.Trace(tooltipText);
                             break;
                         case (int)Constants.TradeStatus.OpenMarket:
                             tooltipText = @"Trade Open - " + statusText;
                             brVal = Constants.GreenBrush;
                             ShowStatusWindow(counter, true);
-                            TraceExecution.Reference.Trace(tooltipText);
+                            GeneralEvents.Reference.Trace(tooltipText);
                             break;
                         case (int)Constants.TradeStatus.AMOEntry:
                             tooltipText = @"AMO Entry - " + statusText;
                             brVal = highlight ? Brushes.LimeGreen : Brushes.Yellow;
                             ShowStatusWindow(counter, true);
-                            TraceExecution.Reference.Trace(tooltipText);
+                            GeneralEvents.Reference.Trace(tooltipText);
                             break;
                         default:
                             tooltipText = @"Trade Closed - " + statusText;
                             brVal = Constants.RedBrush;
                             ShowStatusWindow(counter, false);
-                            TraceExecution.Reference.Trace(tooltipText);
+                            GeneralEvents.Reference.Trace(tooltipText);
                             break;
                     }
 
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                TraceExecution.Reference.TraceException(exception);
+                GeneralEvents.Reference.TraceException(exception);
             }
         }
 

@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DLLogger.GetInstance().Log(ex);
+                GeneralEvents.Reference.Log(ex);
             }
         }
 
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DLLogger.GetInstance().Log(ex);
+                GeneralEvents.Reference.Log(ex);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DLLogger.GetInstance().Log(ex);
+                GeneralEvents.Reference.Log(ex);
             }
         }
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
                     // present.
                     if (MainWindowManager.GetInstance().dicOpenWindows.Keys.Contains("AddScrip"))
                     {
-                        DLLogger.GetInstance().Debug("Add study with bod");
+                        GeneralEvents.Reference.Debug("Add study with bod");
                         MainWindowManager.GetInstance().ActivateWindow("AddScrip", true);
                     }
                     else if (MainWindowManager.GetInstance().dicOpenWindows.Keys.Contains("AddScripFno"))
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (triggerSource == "MouseDoubleClick")
                 {
-                    DLLogger.GetInstance().Debug("Double Click Addstudy");
+                    GeneralEvents.Reference.Debug("Double Click Addstudy");
                     // This variable is read from Constants.RecentlyOpenedGraph but is not used
                     // afterwards.
                     Window currentCharApp = Constants.RecentlyOpenedGraph;
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DLLogger.GetInstance().Error("ShowAddScirpWindow : " + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.Error("ShowAddScirpWindow : " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DLLogger.GetInstance().Error(ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.Error(ex.Message + ex.StackTrace);
             }
         }
 
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DLLogger.GetInstance().Error(ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.Error(ex.Message + ex.StackTrace);
             }
             return tick;
         }

@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger
 
                         var mDText = new StringBuilder();
                         var scriptmaster = CommonMethods.RetriveScripMasterOfScrip(exCode, scripCode) as ScripMaster;
-                        if (scriptmaster == null) TTBroadcastLogger.LogWithoutGlider("Scrip found null in scrip master" + exCode + scripCode);
+                        if (scriptmaster == null) GeneralEvents.Reference.Info("Scrip found null in scrip master" + exCode + scripCode);
                         // The title becomes, for example, "6-<scrip>-MarketDepth". If the scrip
                         // isn't in the master, it is "6--MarketDepth".
                         mDText = mDText.Append(exCode).Append("-").Append((scriptmaster != null) ? scriptmaster.ToString() : string.Empty).Append("-MarketDepth");
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex.StackTrace + ex.Message);
+                GeneralEvents.Reference.Info(ex.StackTrace + ex.Message);
             }
 
 
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
 
         }
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        TTBroadcastLogger.Log("TABC: Error occurred " + ex);
+                        GeneralEvents.Reference.Info("TABC: Error occurred " + ex);
                     }
                 }
             }
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log("Error in OrderTradeConfirmation: " + ex);
+                GeneralEvents.Reference.Info("Error in OrderTradeConfirmation: " + ex);
             }
         }
 
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
         }
 
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
         }
 
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
         }
 
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log("Error in OrderTradeConfirmation: " + ex);
+                GeneralEvents.Reference.Info("Error in OrderTradeConfirmation: " + ex);
             }
 
         }
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
 
         }
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
 
         }
@@ -582,7 +582,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
 
         }
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
         }
 
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
         }
 
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTBroadcastLogger.Log(ex);
+                GeneralEvents.Reference.Info(ex);
             }
         }
     }

@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.GetInstance().LogException(ex);
+                GeneralEvents.Reference.LogException(ex);
             }
 
 
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.GetInstance().Log(Language.GetMsgById(68) + ex + Language.GetMsgById(69) + localOrderId);
+                GeneralEvents.Reference.Log(Language.GetMsgById(68) + ex + Language.GetMsgById(69) + localOrderId);
             }
         }
 
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.GetInstance().Log(Language.GetMsgById(68) + ex + Language.GetMsgById(69) + localOrderId);
+                GeneralEvents.Reference.Log(Language.GetMsgById(68) + ex + Language.GetMsgById(69) + localOrderId);
             }
         }
         /// <summary>
@@ -587,7 +587,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.GetInstance().Log(Helpers.GetStackTraceAsString(ex) + ex.Message);
+                GeneralEvents.Reference.Log(Helpers.GetStackTraceAsString(ex) + ex.Message);
             }
             return marketData;
         }
@@ -730,7 +730,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception removeEx)
                         {
-                            TraceLogger.GetInstance().Log("SubscribeUnsubscripeMktDepth: " + removeEx);
+                            GeneralEvents.Reference.Log("SubscribeUnsubscripeMktDepth: " + removeEx);
                         }
 
                         SPRequestClass.GetInstance(this).SubScribeSPMsgs(res.ToString(), false);
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.GetInstance().Log(Helpers.GetStackTraceAsString(ex) + ex.Message);
+                GeneralEvents.Reference.Log(Helpers.GetStackTraceAsString(ex) + ex.Message);
             }
             return modVO;
         }
@@ -789,11 +789,11 @@ namespace Pelralix.TradeTiger
                 SPRequestClass.GetInstance(this).SubScribeSPMsgs(requestMessage.ToString(), false);
 
                 // The dates are logged only after a send that did not throw.
-                TraceLogger.GetInstance().LogInfo("#Scanner User Date " + userDate + " Mentor Date " + mentorDate);
+                GeneralEvents.Reference.LogInfo("#Scanner User Date " + userDate + " Mentor Date " + mentorDate);
             }
             catch (Exception ex)
             {
-                TraceLogger.GetInstance().LogException("Scanner:ScannerCondition_OnScanListRequest", ex);
+                GeneralEvents.Reference.LogException("Scanner:ScannerCondition_OnScanListRequest", ex);
             }
         }
 

@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                FileLogger.GetInstance().Error("       ScannerCondition_OnScanRegisterRequest : ", exp);
+                FileLogger.Instance.Error("       ScannerCondition_OnScanRegisterRequest : ", exp);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                FileLogger.GetInstance().Error("       ManageTimeFrameTimeSeriesType : ", ex);
+                FileLogger.Instance.Error("       ManageTimeFrameTimeSeriesType : ", ex);
             }
 
         }
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            FileLogger.GetInstance().Error("       ViewCharthOpenFromScanner : " + ex);
+                            FileLogger.Instance.Error("       ViewCharthOpenFromScanner : " + ex);
                         }
 
                         blnMainGraphExists++;
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                FileLogger.GetInstance().Error("       ViewCharthOpenFromScanner : " + ex);
+                FileLogger.Instance.Error("       ViewCharthOpenFromScanner : " + ex);
             }
         }
 
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                FileLogger.GetInstance().Error("       ScannerCondition_OnScanRegisterRequest : ", exp);
+                FileLogger.Instance.Error("       ScannerCondition_OnScanRegisterRequest : ", exp);
             }
         }
 
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                FileLogger.GetInstance().Error("       ScannerCondition_OnScanDeleteRequest : ", exp);
+                FileLogger.Instance.Error("       ScannerCondition_OnScanDeleteRequest : ", exp);
             }
         }
 
@@ -548,12 +548,12 @@ namespace Pelralix.TradeTiger
 
                 // The scan id and name are logged before sending, so a run that fails during the
                 // send is still traceable.
-                FileLogger.GetInstance().Debug("26782" + scanID + "26889" + scanName);
+                FileLogger.Instance.Debug("26782" + scanID + "26889" + scanName);
                 ToolsServer.SendSocketRequest(objLoginBuilder.ToString(), false);
             }
             catch (Exception exp)
             {
-                FileLogger.GetInstance().Error("       ScannerCondition_OnScanRunRequest : ", exp);
+                FileLogger.Instance.Error("       ScannerCondition_OnScanRunRequest : ", exp);
             }
         }
 
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                FileLogger.GetInstance().Error("    RequestIgniteControlOrderCount : " + ex.ToString());
+                FileLogger.Instance.Error("    RequestIgniteControlOrderCount : " + ex.ToString());
             }
         }
     }

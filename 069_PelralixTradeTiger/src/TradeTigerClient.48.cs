@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteErrorLog(ex.StackTrace);
+				GeneralEvents.Reference.WriteErrorLog(ex.StackTrace);
 			}
 			// Symbol is not null-checked; a null symbol throws here, outside the try block.
 			if (symbol.Length > 0)
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteErrorLog(ex.Message + ex.StackTrace);
+				GeneralEvents.Reference.WriteErrorLog(ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteExceptionFile(ex);
+				GeneralEvents.Reference.WriteExceptionFile(ex);
 			}
 		}
 
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
 
 		private void PublisherGlobal_MessageBoxLogger(object sender, string e)
 		{
-			WriteTradeLog.Instance.WriteErrorLog(e);
+			GeneralEvents.Reference.WriteErrorLog(e);
 		}
 
 		public void InitializeHotList()
@@ -314,13 +314,13 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteExceptionFile(ex);
+				GeneralEvents.Reference.WriteExceptionFile(ex);
 			}
 		}
 
 		private void WorldIndices_OnLogger(object sender, string response)
 		{
-			WriteTradeLog.Instance.WriteErrorLog(response);
+			GeneralEvents.Reference.WriteErrorLog(response);
 		}
 
 		private void WorldIndices_OnRequest(object request, string response)
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger
 					}
 					catch (Exception ex)
 					{
-						WriteTradeLog.Instance.WriteExceptionFile(ex);
+						GeneralEvents.Reference.WriteExceptionFile(ex);
 						return;
 					}
 				}
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex2)
 			{
-				WriteTradeLog.Instance.WriteExceptionFile(ex2);
+				GeneralEvents.Reference.WriteExceptionFile(ex2);
 			}
 		}
 
@@ -582,7 +582,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteErrorLog("TradeInfoEvents.cs-DisplayRptOnLockUnlock " + ex.Message + " " + ex.StackTrace);
+				GeneralEvents.Reference.WriteErrorLog("TradeInfoEvents.cs-DisplayRptOnLockUnlock " + ex.Message + " " + ex.StackTrace);
 			}
 		}
 
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteErrorLog("TradeInfoEvents.cs-Unlock" + ex?.StackTrace);
+				GeneralEvents.Reference.WriteErrorLog("TradeInfoEvents.cs-Unlock" + ex?.StackTrace);
 			}
 		}
 
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteErrorLog("WindowHelper.cs-Xmlreader()" + ex?.StackTrace);
+				GeneralEvents.Reference.WriteErrorLog("WindowHelper.cs-Xmlreader()" + ex?.StackTrace);
 			}
 		}
 
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				WriteTradeLog.Instance.WriteExceptionFile(ex);
+				GeneralEvents.Reference.WriteExceptionFile(ex);
 			}
 		}
 
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger
 
 		private void PublisherGlobal_ErrorLogger(object sender, string e)
 		{
-			WriteTradeLog.Instance.WriteErrorLog(e);
+			GeneralEvents.Reference.WriteErrorLog(e);
 		}
 	}
 }

@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure is only traced and never reaches the caller, so a partial removal
                 // can remain.
-                TTTracer.WriteTrace(ex.ToString());
+                GeneralEvents.Reference.Trace(ex.ToString());
             }
         }
 
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
 
                 // Errors are traced only, so the window may already be open with partly filled
                 // maps.
-                TTTracer.WriteTrace(ex.ToString());
+                GeneralEvents.Reference.Trace(ex.ToString());
             }
         }
 

@@ -234,7 +234,7 @@ DispatcherOperation de = Application.Current.Dispatcher.BeginInvoke(DispatcherPr
 }
 catch (Exception ex)
 {
-CommonWndLogger.Instance.Error(ex.ToString());
+GeneralEvents.Reference.Error(ex.ToString());
 }
 }
 private void NewAnalyisisGraph(GraphContainer obj)
@@ -286,7 +286,7 @@ ChartWrapper.Instance.LinkifyCatchAll(obj, obj.GraphKey, false, null);
 }
 catch (Exception ex)
 {
-CommonWndLogger.Instance.Error("NewAnalyisisGraph--->>" + ex);
+GeneralEvents.Reference.Error("NewAnalyisisGraph--->>" + ex);
 }
 }
 private void EnumerateLinkers(string scripCode)
@@ -411,7 +411,7 @@ string zoneMessage = string.Empty;
 zoneMessage = UtilityFunctions.GetSecurityShortNameFromTicker(descriptionParts[0]);
 string aQuote = "\"";
 zoneMessage = zoneMessage + Environment.NewLine + aQuote + ":" + aQuote + 3.ToString() + aQuote + ":" + aQuote + Convert.ToString(Editem.Alert_Id) + aQuote + ":" + aQuote + infotime + aQuote + ":" + aQuote + Editem.Alert_Description + aQuote;
-CommonWndLogger.Instance.Info("First Loop--" + zoneMessage);
+GeneralEvents.Reference.Info("First Loop--" + zoneMessage);
 UtilityFunctions.Createtextfile(obj, zoneMessage);
 // Removal is by Alert_Description, so every stored alert sharing that description is removed, not
 // just this one; the foreach walks alertList, a separate copy, so changing SerializedAlerts here
@@ -434,7 +434,7 @@ string zoneMessage = string.Empty;
 zoneMessage = UtilityFunctions.GetSecurityShortNameFromTicker(descriptionParts[0]);
 string aQuote = "\"";
 zoneMessage = zoneMessage + Environment.NewLine + aQuote + ":" + aQuote + 3.ToString() + aQuote + ":" + aQuote + Convert.ToString(Editem.Alert_Id) + aQuote + ":" + aQuote + infotime + aQuote + ":" + aQuote + Editem.Alert_Description + aQuote;
-CommonWndLogger.Instance.Info("First Loop--" + zoneMessage);
+GeneralEvents.Reference.Info("First Loop--" + zoneMessage);
 UtilityFunctions.Createtextfile(obj, zoneMessage);
 Global.AlertList.SerializedAlerts.RemoveAll(Editemda => Editemda.Alert_Description == Editem.Alert_Description);
 }
@@ -450,7 +450,7 @@ IgniteSettings.SaveAlerts();
 }
 catch (Exception ex)
 {
-CommonWndLogger.Instance.Error("AddAlertAndPaint-->>>>" + ex);
+GeneralEvents.Reference.Error("AddAlertAndPaint-->>>>" + ex);
 }
 }
 public static void LinkingByMenuDisplay()
@@ -467,7 +467,7 @@ DispatcherOperation dd = Application.Current.Dispatcher.BeginInvoke(DispatcherPr
 }
 catch (InvalidOperationException ex)
 {
-CommonWndLogger.Instance.Error("LinkingByMenuDisplay-->>" + ex);
+GeneralEvents.Reference.Error("LinkingByMenuDisplay-->>" + ex);
 }
 }
 }

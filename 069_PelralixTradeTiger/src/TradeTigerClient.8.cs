@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger
         MainWindow.Reference.DataLogCleaningProcess();
         MainWindow.Reference.ProcessStockViewModule();
         UserInfo.OnExitProcessUserInfo(TradeTigerClient.Reference);
-        ErrorLogHelperTT.Instance.LogInfo("MainWindow.Reference.ProcessStockViewRequest(this, false) logoff");
+        GeneralEvents.Reference.LogInfo("MainWindow.Reference.ProcessStockViewRequest(this, false) logoff");
         MainWindow.Reference.ProcessStockViewRequest(false);
         ParentPanelOrder.OnExitProcessOrder(this);
         EquityTabViewModel.OnExitProcessTS();
@@ -171,13 +171,13 @@ namespace Pelralix.TradeTiger
         {
           if (this.TTServer != null)
           {
-            ErrorLogHelperTT.Instance.LogInfo("TradeTigerServer Disconnected - Connection Closed");
+            GeneralEvents.Reference.LogInfo("TradeTigerServer Disconnected - Connection Closed");
             this.TTServer.DisconnectToTTServer();
           }
         }
         catch (Exception ex)
         {
-          ErrorLogHelperTT.Instance.LogError("TradeTigerServer Disconnection Fail :: Exception_Msg :: " + ex.Message);
+          GeneralEvents.Reference.LogError("TradeTigerServer Disconnection Fail :: Exception_Msg :: " + ex.Message);
         }
         this.dt = DateTime.MinValue;
         // Has its own try so a subscription cleanup failure does not skip the feed and trade
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger
         }
         catch (Exception ex)
         {
-          ErrorLogHelperTT.Instance.LogError(ex.Message + ex.StackTrace);
+          GeneralEvents.Reference.LogError(ex.Message + ex.StackTrace);
         }
         NVASystemDetails.CleanUp(SystemConfigInfo.Reference);
         IgniteFns.onLogOff(new IgniteCallUpdate(this.OnIgniteLogOff));
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger
         }
         catch (Exception ex)
         {
-          ErrorLogHelperTT.Instance.LogError(ex.Message + ex.StackTrace);
+          GeneralEvents.Reference.LogError(ex.Message + ex.StackTrace);
         }
         // Runs after the common bag is cleared, and records DataLog.dicSize into the UAT data log
         // file. Failures are logged and logoff continues.
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
         }
         catch (Exception ex)
         {
-          ErrorLogHelperTT.Instance.LogError(ex.Message + ex.StackTrace);
+          GeneralEvents.Reference.LogError(ex.Message + ex.StackTrace);
         }
         // Invoke is synchronous, so the client list has been cleared before the finally block
         // resets the workspace.
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogError(ex.Message + ex.StackTrace);
+        GeneralEvents.Reference.LogError(ex.Message + ex.StackTrace);
       }
       finally
       {
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogError(ex.Message + ex.StackTrace);
+        GeneralEvents.Reference.LogError(ex.Message + ex.StackTrace);
       }
     }
 
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogError("" + ex.Message + "" + ex.StackTrace);
+        GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
       }
     }
 
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogError("" + ex.Message + "" + ex.StackTrace);
+        GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
       }
     }
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogError("" + ex.Message);
+        GeneralEvents.Reference.LogError("" + ex.Message);
       }
     }
 
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogException(ex);
+        GeneralEvents.Reference.LogException(ex);
       }
     }
 
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogException(ex);
+        GeneralEvents.Reference.LogException(ex);
       }
     }
 
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogError("" + ex.Message);
+        GeneralEvents.Reference.LogError("" + ex.Message);
       }
     }
 
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogException(ex);
+        GeneralEvents.Reference.LogException(ex);
       }
     }
 
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        ErrorLogHelperTT.Instance.LogException(ex);
+        GeneralEvents.Reference.LogException(ex);
       }
     }
   }
