@@ -1,3 +1,4 @@
+using System;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
 using System.Reflection.Emit;
@@ -46,5 +47,8 @@ namespace Pelralix.TradeTiger.Order
          public delegate void OnToolWindowSizeHandler(object sender, string OrderType, int width, int height);      
          public delegate void OnOrderTradeConfirmationHandler(string s, System.Windows.Media.Brush e);
          public delegate void OnResearchSqrOffHandler(string scripName, string scripCode, string exchange, string requestID);      
+
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged = delegate { };
     }
 }

@@ -150,9 +150,6 @@ namespace Pelralix.TradeTiger.Order
 
         public event OnUnLockHandler OnUnLock;
 
-        [field: NonSerialized]
-        public event PropertyChangedEventHandler PropertyChanged = delegate { };
-
         public OrderControl()
         {
             try

@@ -747,39 +747,6 @@ namespace Pelralix.TradeTiger.Order
 		}
 
 		/// <summary>
-		/// Occurs when a property value changes.
-		/// </summary>
-		public event PropertyChangedEventHandler PropertyChanged
-		{
-			add
-			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.bw;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
-				// The lock-free add and remove loop retries until no other thread has changed the
-				// handler list between reading and swapping it.
-				do
-				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.bw, value2, propertyChangedEventHandler2);
-				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
-			}
-			remove
-			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.bw;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
-				do
-				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.bw, value2, propertyChangedEventHandler2);
-				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
-			}
-		}
-
-		/// <summary>
 		/// Raises the property changed event.
 		/// </summary>
 		private void I(string name)

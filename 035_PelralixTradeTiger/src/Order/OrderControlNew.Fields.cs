@@ -10,5 +10,9 @@ namespace Pelralix.TradeTiger.Order
         // with; the pieces read its exchange, scrip, side, quantity and prices (the obfuscated
         // pieces through UCEB; some pieces name it Orderx, OrderObj or OrderBean).
         public OrderServices.IOrder CurrentOrder;
+
+        // The PropertyChanged handler list: the event's add/remove (OrderControlNew.13.PropertyChanged.cs)
+        // swap it and .13's I(name) raises it.
+        private System.ComponentModel.PropertyChangedEventHandler bw;
     }
 }
