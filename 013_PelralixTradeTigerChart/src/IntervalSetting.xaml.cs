@@ -91,9 +91,9 @@ namespace Pelralix.TradeTiger.Chart
                 if (index > -1)
                 {
                     // Refuses a value already in the list, so the list keeps no duplicates.
-                    if (!GraphContainer.lstIntervalData.Contains(txtNewIntervel.Text.CustomToInt()))
+                    if (!GraphContainer.lstIntervalData.Contains(txtNewIntervel.Text.ToInt()))
                     {
-                        GraphContainer.lstIntervalData[index] = txtNewIntervel.Text.CustomToInt();
+                        GraphContainer.lstIntervalData[index] = txtNewIntervel.Text.ToInt();
                         // Sorting after the write keeps the list ascending; the edited item may
                         // move to another index, e.g. replacing 3 with 45 in 0,1,3,5,10,15,30,60
                         // gives 0,1,5,10,15,30,45,60.
