@@ -29,7 +29,7 @@ namespace TradeTiger {
 						exceptionLog.custId = SessionDetail.GetCustId();
 						exceptionLog.loginId = CustomerDetails.LoginId;
 						exceptionLog.macAddress = UtilityHelper.GetMACAddress();
-						exceptionLog.ipAddress = NetworkHelper.LocalIPAddress();
+						exceptionLog.ipAddress = Utility.ClientIP();
 						exceptionLog.osVersion = Environment.OSVersion.ToString();
 						exceptionLog.ttVersion = TypesHelper.GetTTVersion().ToString();
 						exceptionLog.channelCode = Constants.ExceptionChannelCode;
@@ -41,7 +41,7 @@ namespace TradeTiger {
 						string baseUrl = Constants.ExceptionLogServer;
 						string reqData = string.Empty;
 						TTWebRequest ttWebRequest = new TTWebRequest();
-						byte[] array = BSConverter.ConvertToBytes(exceptionLog, true, true);
+						byte[] array = BSConverter.ConvertToByte(exceptionLog, true, true);
 						reqData = Convert.ToBase64String(array);
 						ttWebRequest.AppRequest = new AppRequest {
 							transCode = transCode,
