@@ -253,9 +253,9 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                // The tracker-ball and cross-hair handlers each set ee and the paired toggle
+                // The tracker-ball and cross-hair handlers each set mnuSimulation and the paired toggle
                 // buttons to opposite values. Keep the two handlers in step when either changes.
-                ee = false;
+                mnuSimulation = false;
                 QB.IsChecked = true;
                 PB.IsChecked = false;
 
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                ee = true;
+                mnuSimulation = true;
                 PB.IsChecked = true;
                 QB.IsChecked = false;
 
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.WpfChart
         public bool LogScaleStatus()
         {
             // Returns the value last set by DrawLogScale.
-            return ed;
+            return mnuDataType;
         }
 
         /// <summary>
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // The flag is stored before the redraw, so LogScaleStatus already reports the new
                 // state during the redraw.
-                ed = isLogScale;
+                mnuDataType = isLogScale;
 
                 if (isLogScale)
                 {
@@ -368,11 +368,11 @@ namespace Pelralix.TradeTiger.WpfChart
         /// <param name="e"></param>
         private void btnLogScale_Click(object sender, RoutedEventArgs e)
         {
-            // eu is read once and invoked only when a handler is attached; with no handler, the
+            // OnLogScaleEvent is read once and invoked only when a handler is attached; with no handler, the
             // click does nothing.
-            if (eu != null)
+            if (OnLogScaleEvent != null)
             {
-                eu();
+                OnLogScaleEvent();
             }
         }
 
@@ -380,9 +380,9 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             ChartContainer chartContainer = this;
             FormatLine candSet = new FormatLine(null, chartContainer);
-            // dp is set before the dialog opens. ShowDialog blocks until the dialog closes, and
+            // mnuEqual is set before the dialog opens. ShowDialog blocks until the dialog closes, and
             // its result is not used.
-            dp = true;
+            mnuEqual = true;
             bool? dlgResult = candSet.ShowDialog();
 
         }
@@ -596,11 +596,11 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // The menu list is built only once, from the items of both submenus. Union drops
                 // any item that appears in both.
-                if (cs.Count == 0)
+                if (lstCondlestickPattern.Count == 0)
                 {
-                    cs.AddRange((from MenuItem item in fm.Items select item).Union(from MenuItem item in fn.Items select item));
+                    lstCondlestickPattern.AddRange((from MenuItem item in fm.Items select item).Union(from MenuItem item in fn.Items select item));
 
-                    cs.ForEach(delegate(MenuItem item)
+                    lstCondlestickPattern.ForEach(delegate(MenuItem item)
                     {
                         if (item.Header.ToString() == "Select All")
                         {
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
                 // This runs on every mouse-down, so each press adds another LostFocus subscription
                 // to every item.
-                cs.ForEach(pastelItem => pastelItem.LostFocus += CandleLostFocus);
+                lstCondlestickPattern.ForEach(pastelItem => pastelItem.LostFocus += CandleLostFocus);
             }
             catch (Exception _ex)
             {

@@ -464,17 +464,17 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 // Only one data window is kept at a time. A repeated call refreshes and raises the
-                // window that already exists, and closing it clears dk so the next call builds a
+                // window that already exists, and closing it clears dataWindowFloating so the next call builds a
                 // new one.
-                if (dk == null)
+                if (dataWindowFloating == null)
                 {
-                    dk = new DataWindow(this);
-                    dk.btnTick.Click += new RoutedEventHandler(btnTick_Click);
-                    dk.Closed += new EventHandler(objDataWindow_Closed);
+                    dataWindowFloating = new DataWindow(this);
+                    dataWindowFloating.btnTick.Click += new RoutedEventHandler(btnTick_Click);
+                    dataWindowFloating.Closed += new EventHandler(objDataWindow_Closed);
                 }
-                dk.RefreshData();
-                dk.Show();
-                dk.Activate();
+                dataWindowFloating.RefreshData();
+                dataWindowFloating.Show();
+                dataWindowFloating.Activate();
             }
             catch (Exception ex)
             {
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                dk = null;
+                dataWindowFloating = null;
             }
             catch (Exception ex)
             {
@@ -510,9 +510,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 // other payload throws inside the try and is only logged.
                 object[] args = e.Data.GetData(typeof(object[])) as object[];
                 Tick item = args[1] as Tick;
-                if (eg != null)
+                if (OnScripDragedEvent != null)
                 {
-                    eg(item.InstrumentToken, item.Exchange);
+                    OnScripDragedEvent(item.InstrumentToken, item.Exchange);
                 }
 
             }
@@ -731,9 +731,9 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 ICharts chart;
                 cCanvasInfo ocLineCanvasInfo = this.DicCanvasInfo["Line"];
-                // When ec is set, lines are added for the chart's line data. When it is not set,
-                // the lines kept in da are removed from the canvas.
-                if (ec)
+                // When mnuFitFill is set, lines are added for the chart's line data. When it is not set,
+                // the lines kept in lstCrossHairLines are removed from the canvas.
+                if (mnuFitFill)
                 {
                     chart = DicICharts["Line"];
 
@@ -741,10 +741,10 @@ namespace Pelralix.TradeTiger.WpfChart
                     foreach (double value in chart.GetLineData())
                     {
                         double level;
-                        // ed changes the level: one interval size is subtracted from the height,
+                        // mnuDataType changes the level: one interval size is subtracted from the height,
                         // which is the logarithmic value of the top canvas height, before the
                         // value is subtracted.
-                        if (ed)
+                        if (mnuDataType)
                             level = Math.Round(height - chart.GetLineIntervalSize() - value);
                         else
                             level = Math.Round(height - value);
@@ -758,17 +758,17 @@ namespace Pelralix.TradeTiger.WpfChart
                         DoubleCollection collection = new DoubleCollection();
                         collection.Add(1);
                         line.StrokeDashArray = collection;
-                        // Each line is kept in da so that a later call can remove it. New lines
+                        // Each line is kept in lstCrossHairLines so that a later call can remove it. New lines
                         // are added on top of any that are already there.
-                        this.da.Add(line);
+                        this.lstCrossHairLines.Add(line);
                         ocLineCanvasInfo.ChartCanvas.Children.Add(line);
                     }
                 }
                 else
                 {
-                    // Removed lines stay in da after they come off the canvas.
+                    // Removed lines stay in lstCrossHairLines after they come off the canvas.
                     Action<Line> fnRemove = (oLine) => ocLineCanvasInfo.ChartCanvas.Children.Remove(oLine);
-                    HelperMethods.ManageUIUpdates(this.da, fnRemove);
+                    HelperMethods.ManageUIUpdates(this.lstCrossHairLines, fnRemove);
                 }
             }
             catch (Exception ex)

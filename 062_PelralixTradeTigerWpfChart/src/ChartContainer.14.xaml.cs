@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                eb = false;   //eb : EvnetCapture
+                mnuRBand = false;   //mnuRBand : EvnetCapture
             }
             catch (Exception _ex)
             {
@@ -424,9 +424,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 RefreshCanvasHandler();
                 this.RedrawChart();
 
-                if (this.dk != null)
+                if (this.dataWindowFloating != null)
                 {
-                    this.dk.Refresh();
+                    this.dataWindowFloating.Refresh();
                 }
 
                 //Create the Candlestick Patterns again
@@ -459,14 +459,14 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (dr)             //If Rearrange Mode is set
+                if (mnuDecrement)             //If Rearrange Mode is set
                 {
                     var loc = Mouse.GetPosition(grdCenter);
                     var hitelement = grdCenter.InputHitTest(loc);
                     // The hit element is assumed to be a TextBlock whose Tag is a cCanvasInfo. A
-                    // click anywhere else causes a cast failure, which is logged, and cw keeps its
+                    // click anywhere else causes a cast failure, which is logged, and cnvsIndicator keeps its
                     // previous value.
-                    cw = ((cCanvasInfo)((TextBlock)hitelement).Tag).ChartCanvas;
+                    cnvsIndicator = ((cCanvasInfo)((TextBlock)hitelement).Tag).ChartCanvas;
                 }
             }
             catch (Exception _ex)

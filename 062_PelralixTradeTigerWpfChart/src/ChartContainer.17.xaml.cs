@@ -223,14 +223,14 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                // The method returns before doing anything while dt is set, so the tool type and
+                // The method returns before doing anything while mnuCHSwitch is set, so the tool type and
                 // cursor stay unchanged.
-                if (dt) return;
+                if (mnuCHSwitch) return;
 
                 CurrentToolType = WPFChartConstants.ToolTypes.Eraser;
 
                 if (this.CursorType != PredefinedCursors.ArrowRight && this.CursorType != PredefinedCursors.HandyPoint &&
-                      this.CursorType != PredefinedCursors.MagnifyingGlass && this.CursorType != PredefinedCursors.TextCursor && dv == false)
+                      this.CursorType != PredefinedCursors.MagnifyingGlass && this.CursorType != PredefinedCursors.TextCursor && mnuDrawing == false)
                 {
                     this.CursorType = PredefinedCursors.EraserCursor;
                 }
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     iTools.SetBlueCalculation = false;
                 }
 
-                if (ee && dv == false && dw == false && dy == false && dx == false && dz == false)
+                if (mnuSimulation && mnuDrawing == false && mnuCrsrTimeDate == false && mnuQuantityTime == false && mnuKeyNumber == false && mnuLineType == false)
                 {
                     if (this.CursorType != GetToolCursor(WPFChartConstants.ToolTypes.Pointer) && this.CursorType != PredefinedCursors.CrossHairs)
                         SetDefaultCursor(null, null);

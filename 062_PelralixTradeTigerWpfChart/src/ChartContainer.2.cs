@@ -394,9 +394,9 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 CheckChartTypes();
                 // The tool is prepared as a retracement line, but CurrentToolType is set to
-                // RectFibonacciLines and du is set to true.
+                // RectFibonacciLines and mnuKeyVolume is set to true.
                 this.CurrentTool = PrepareTool(Global.WPFChartConstants.ToolTypes.RectracementLine);
-                du = true;
+                mnuKeyVolume = true;
                 this.CurrentToolType = Global.WPFChartConstants.ToolTypes.RectFibonacciLines;
             }
             catch(Exception ex)
@@ -508,8 +508,8 @@ namespace Pelralix.TradeTiger.WpfChart
                     kVP.Value.CrossHairBrush = this.ConvertBrushString(this.ChartProperties.CrossHairLineColor);
                 }
 
-                // Every entry in db gets the mouse-over text colour.
-                this.db.ForEach(val => val.Foreground = this.ConvertBrushString(this.ChartProperties.MouseOverInfoTextColor));
+                // Every entry in lstToolTips gets the mouse-over text colour.
+                this.lstToolTips.ForEach(val => val.Foreground = this.ConvertBrushString(this.ChartProperties.MouseOverInfoTextColor));
                 this.cnvsLeft.Background 
                     = this.cnvsRight.Background = this.ConvertBrushString(this.ChartProperties.CenterChartBackColor);
             }
@@ -543,12 +543,12 @@ namespace Pelralix.TradeTiger.WpfChart
                 // With no drawn tools, a message box is shown instead of the dialog.
                 if (this.ToolCollection.Count > 0)
                 {
-                    dn = this.CreateIndicatorTool();
-                    dn.Closed+=new EventHandler(oWndIndicator_Closed);
-                    dn.rdIndicator.Visibility = Visibility.Collapsed;
-                    dn.rdFormatTool.IsChecked = true; 
-                    dn.Title = Properties.Resources.FormatTool;
-                    dn.ShowDialog();
+                    indicatorWin = this.CreateIndicatorTool();
+                    indicatorWin.Closed+=new EventHandler(oWndIndicator_Closed);
+                    indicatorWin.rdIndicator.Visibility = Visibility.Collapsed;
+                    indicatorWin.rdFormatTool.IsChecked = true; 
+                    indicatorWin.Title = Properties.Resources.FormatTool;
+                    indicatorWin.ShowDialog();
                 }
                 else
                 {
@@ -569,15 +569,15 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                dn = this.CreateIndicatorTool();
-                if (dn.lstIndicatorModData.Count > 0)
+                indicatorWin = this.CreateIndicatorTool();
+                if (indicatorWin.lstIndicatorModData.Count > 0)
                 {
                     // The Closed handler is attached only when the dialog will be shown.
-                    dn.Closed+=new EventHandler(oWndIndicator_Closed);
-                    dn.rdFormatTool.Visibility = Visibility.Collapsed;
-                    dn.rdIndicator.IsChecked = true;
-                    dn.Title = Properties.Resources.FormatIndicator;
-                    dn.ShowDialog();
+                    indicatorWin.Closed+=new EventHandler(oWndIndicator_Closed);
+                    indicatorWin.rdFormatTool.Visibility = Visibility.Collapsed;
+                    indicatorWin.rdIndicator.IsChecked = true;
+                    indicatorWin.Title = Properties.Resources.FormatIndicator;
+                    indicatorWin.ShowDialog();
                 }
                 else
                 {
@@ -590,13 +590,13 @@ namespace Pelralix.TradeTiger.WpfChart
             }
         }
         /// <summary>
-        /// Clears dn when either format dialog closes.
+        /// Clears indicatorWin when either format dialog closes.
         /// </summary>
         public void oWndIndicator_Closed(object sender, EventArgs e)
         {
             try
             {
-                dn = null ;
+                indicatorWin = null ;
             }
             catch(Exception ex)
             {

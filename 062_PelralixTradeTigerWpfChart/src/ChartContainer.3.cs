@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     return;
                 }
 
-                if (dr) return;
+                if (mnuDecrement) return;
 
                 Canvas myCanvas;
                 myCanvas = (Canvas)sender;
@@ -45,14 +45,14 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 try
                 {
-                    if (dv || dw)
+                    if (mnuDrawing || mnuCrsrTimeDate)
                     {
-                        eb = false;
+                        mnuRBand = false;
                     }
 
-                    if (dz)
+                    if (mnuLineType)
                     {
-                        eb = false;
+                        mnuRBand = false;
 
                         foreach (Symbols objSymbol in lstSymbols)
                         {
@@ -104,9 +104,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             }
                         }
                     }
-                    else if (ea)
+                    else if (mnuSltAll)
                     {
-                        eb = false;
+                        mnuRBand = false;
                         foreach (TextBlocks objText in lstTexts)
                         {
                             if (objText.sprite.Foreground == Brushes.Red)
@@ -145,9 +145,9 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                     }
 
-                    if (dt)
+                    if (mnuCHSwitch)
                     {
-                        eb = false;
+                        mnuRBand = false;
                         foreach (ITools movingTool in this.GetTools().Where(IsToolMoving))
                         {
                             if (movingTool.CanvasName != structCanvas.Name)
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // responds when states overlap.
                     foreach (ITools addingTool in this.GetTools().Where(IsToolAdding))
                     {
-                        eb = false;
+                        mnuRBand = false;
                         if (addingTool.CanvasName != structCanvas.Name)
                         {
                             // Vertical-line tools are the one exception to the same-panel rule.
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     foreach (ITools resizingTool in this.GetTools().Where(IsToolResizing))
                     {
-                        eb = false;
+                        mnuRBand = false;
                         if (resizingTool.CanvasName != structCanvas.Name)
                         {
                             return;
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     foreach (ITools startedTool in this.GetTools().Where(IsToolStarted))
                     {
-                        eb = false;
+                        mnuRBand = false;
                         if (startedTool.CanvasName != structCanvas.Name)
                         {
                             if (startedTool.IndicatorToolType != WPFChartConstants.ToolTypes.INDICATORVERTICALLINE)
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     foreach (ITools draggedTool in this.GetTools().Where(IsToolDragging))
                     {
-                        eb = false;
+                        mnuRBand = false;
                         if (draggedTool.CanvasName != structCanvas.Name)
                         {
                             return;
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     return;
                 }
 
-                if (dr == true) return;
+                if (mnuDecrement == true) return;
 
                 // Recorded before any tool logic. The mouse-move scroll measures its drag distance
                 // from this point.
@@ -316,13 +316,13 @@ namespace Pelralix.TradeTiger.WpfChart
               
                 cCanvasInfo structCanvas = (cCanvasInfo)myCanvas.Tag;
 
-                // A new press ends whatever state dt and du held from the previous gesture.
-                if (dt)
+                // A new press ends whatever state mnuCHSwitch and mnuKeyVolume held from the previous gesture.
+                if (mnuCHSwitch)
                 {
-                    du = dt = false;
+                    mnuKeyVolume = mnuCHSwitch = false;
                 }
 
-                if (dw)
+                if (mnuCrsrTimeDate)
                 {
                     this.Cursor = Cursors.Arrow;
 
@@ -342,14 +342,14 @@ namespace Pelralix.TradeTiger.WpfChart
                     Canvas.SetTop(txtInsertText, (MouseDownPoint.Y < 0) ? 0 : (MouseDownPoint.Y - 10));
 
                     txtInsertText.Focus();
-                    // dw is cleared, so each text insertion needs its own request.
+                    // mnuCrsrTimeDate is cleared, so each text insertion needs its own request.
                     // isTextBlockFocused is set so that mouse moves are ignored until EnterText
                     // runs.
-                    dw = false;
+                    mnuCrsrTimeDate = false;
                     isTextBlockFocused = true;
                 }
 
-                if (dv)
+                if (mnuDrawing)
                 {
                     // A symbol is only placed when the event's button state is not Pressed. A
                     // press event returns here, before any of the deselect and tool logic below.
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     else
                     {
                         TextBlock sprite = new TextBlock();
-                        sprite.Text = de;
+                        sprite.Text = myScripName;
                         sprite.FontFamily = (FontFamily)ExMessageBox.GetSetTextInsertTextFont(ParentContainer);
                         sprite.Height = 20;
                         sprite.Foreground = new SolidColorBrush(ParentContainer.SymbolColor);
@@ -386,9 +386,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                 }
 
-                // When dx is set, existing symbol selections survive this one click. dx is then
+                // When mnuKeyNumber is set, existing symbol selections survive this one click. mnuKeyNumber is then
                 // cleared, so the next click deselects them.
-                if (!dx)
+                if (!mnuKeyNumber)
                 {
                     if (lstSymbols.Count > 0)
                     {
@@ -402,10 +402,10 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                 }
 
-                dx = false;
+                mnuKeyNumber = false;
 
-                // The same one-click exemption applies to text notes, using dy.
-                if (!dy)
+                // The same one-click exemption applies to text notes, using mnuQuantityTime.
+                if (!mnuQuantityTime)
                 {
                     if (lstTexts.Count > 0)
                     {
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                 }
 
-                dy = false;
+                mnuQuantityTime = false;
 
                 // The list is copied first because ResetCommand may change selection state while
                 // the loop runs. When anything was selected, the click only deselects and starts
@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             selectedTool.Refresh();
                         }
 
-                        // eb is set only when no tool is still resizing or adding. If one is, the
+                        // mnuRBand is set only when no tool is still resizing or adding. If one is, the
                         // press belongs to that tool.
                         foreach (ITools ToolMouseDownCheck in this.GetTools())
                         {
@@ -550,15 +550,15 @@ namespace Pelralix.TradeTiger.WpfChart
                                 return;
                             }
                         }
-                        eb = true;
+                        mnuRBand = true;
                     }
                 }
                 else
                 {
-                    // A press event arriving without the left button down clears dv.
+                    // A press event arriving without the left button down clears mnuDrawing.
                     if (e.ButtonState == MouseButtonState.Pressed)
                     {
-                        dv = false;
+                        mnuDrawing = false;
                     }
                 }
             }

@@ -34,10 +34,10 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Price series, volume and the business clock have no editable study settings, so
                 // the format dialog is not opened for them.
                 if (((string.Compare(indicatorKey, MyConstant.GraphType.Volume.ToString(), StringComparison.OrdinalIgnoreCase) == 0)) || ((string.Compare(indicatorKey, MyConstant.GraphType.CandleStick.ToString(), StringComparison.OrdinalIgnoreCase) == 0)) || (string.Compare(indicatorKey, MyConstant.GraphType.Line.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.Area.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.Bar.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.PolyLine.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.BusinessClock.ToString(), StringComparison.OrdinalIgnoreCase) == 0)) return;
-                co = new WpfChartFormatIndicatorWindow(this);
-                co.btnOK.Click += new RoutedEventHandler(btnModifyStudyOK_Click);
-                co.btnCancel.Click += new RoutedEventHandler(btnModifyStudyCancel_Click);
-                co.lbPlots.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(lbPlots_SelectionChanged);
+                customIndicator = new WpfChartFormatIndicatorWindow(this);
+                customIndicator.btnOK.Click += new RoutedEventHandler(btnModifyStudyOK_Click);
+                customIndicator.btnCancel.Click += new RoutedEventHandler(btnModifyStudyCancel_Click);
+                customIndicator.lbPlots.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(lbPlots_SelectionChanged);
 
                 // Throws KeyNotFoundException when the key has no canvas; the catch below logs it
                 // and no dialog is shown.
@@ -76,19 +76,19 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                 }
 
-                co.lhsPane.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
-                co.SelectedStyles = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
-                co.rhsPane1.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objMacdStyles;
-                co.propLstBuilder.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].Builder;
+                customIndicator.lhsPane.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
+                customIndicator.SelectedStyles = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
+                customIndicator.rhsPane1.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objMacdStyles;
+                customIndicator.propLstBuilder.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].Builder;
 
                 // The dialog edits a clone, so the cached study info stays unchanged unless the OK
                 // handler copies the edits back.
-                cp = (cStudyInfo)DicModStudyInfoCollection[objCanvasInfo.Resultlist].Clone();
-                co.propgrRelatedStudy.SelectedObject = cp.ChildStudy;
-                co.propgrRelatedStudy.Refresh();
-                co.propgrRelatedStudy.PropertySort = System.Windows.Forms.PropertySort.NoSort;
-                co.lbPlots.ItemsSource = null;
-                cn.Clear();
+                objStudyInfo = (cStudyInfo)DicModStudyInfoCollection[objCanvasInfo.Resultlist].Clone();
+                customIndicator.propgrRelatedStudy.SelectedObject = objStudyInfo.ChildStudy;
+                customIndicator.propgrRelatedStudy.Refresh();
+                customIndicator.propgrRelatedStudy.PropertySort = System.Windows.Forms.PropertySort.NoSort;
+                customIndicator.lbPlots.ItemsSource = null;
+                lstCommonPatternList.Clear();
                 // List entries are "StudyName.PlotKey", except SAR, which adds the bare study name
                 // once per plot. lbPlots_SelectionChanged splits on the '.' to find the plot, so a
                 // study name containing '.' would pick the wrong key.
@@ -96,11 +96,11 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     if (objCanvasInfo.Resultlist.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
                     {
-                        cn.Add(cp.ChildStudy.Name);
+                        lstCommonPatternList.Add(objStudyInfo.ChildStudy.Name);
                     }
                     else
                     {
-                        cn.Add(cp.ChildStudy.Name + "." + item.Key);
+                        lstCommonPatternList.Add(objStudyInfo.ChildStudy.Name + "." + item.Key);
                     }
                 }
                 int j = 0;
@@ -115,11 +115,11 @@ namespace Pelralix.TradeTiger.WpfChart
                         if (child.isStudy)
                         {
                             IStudy objStudyChild = DicStudies[child.Resultlist];
-                            if (co.StudyName == objStudyChild.StudyName)
+                            if (customIndicator.StudyName == objStudyChild.StudyName)
                             {
-                                co.lstPositionBtns[child.iCanvasNumber].IsChecked = true;
+                                customIndicator.lstPositionBtns[child.iCanvasNumber].IsChecked = true;
                             }
-                            TextBlock lblChart = (TextBlock)(co.lstPositionBtns[child.iCanvasNumber].Content);
+                            TextBlock lblChart = (TextBlock)(customIndicator.lstPositionBtns[child.iCanvasNumber].Content);
                             // Appends the study name and a closing parenthesis to the button
                             // caption for every study found, so each opening of the dialog adds to
                             // the caption again.
@@ -130,16 +130,16 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
                 for (int i = 0; i <= j; i++)
                 {
-                    int x = co.spPositionBtns.Children.IndexOf(co.lstPositionBtns[i]);
+                    int x = customIndicator.spPositionBtns.Children.IndexOf(customIndicator.lstPositionBtns[i]);
                 }
 
-                co.lbPlots.ItemsSource = cn;
-                co.lbPlots.SelectedIndex = 0;
-                co.ApplyChanges(objCanvasInfo);
+                customIndicator.lbPlots.ItemsSource = lstCommonPatternList;
+                customIndicator.lbPlots.SelectedIndex = 0;
+                customIndicator.ApplyChanges(objCanvasInfo);
 
                 // Modal: this call blocks until the dialog is closed by the OK or Cancel handlers
                 // wired above.
-                co.ShowDialog();
+                customIndicator.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -270,14 +270,14 @@ namespace Pelralix.TradeTiger.WpfChart
                 if (strSelectedPlotName.Contains(MyConstant.GraphType.Sar.ToString()))
                 {
                     // Every SAR entry shows the same style object, stored under the key "Sar".
-                    co.propGrdPlotDetails.SelectedObject = cp.MacdResultData[MyConstant.GraphType.Sar.ToString()];
+                    customIndicator.propGrdPlotDetails.SelectedObject = objStudyInfo.MacdResultData[MyConstant.GraphType.Sar.ToString()];
                 }
                 else
                 {
                     // The text after the first '.' is the plot key built in ModifyStudy.
-                    co.propGrdPlotDetails.SelectedObject = cp.ResultData[strSelectedPlotName.Split('.')[1]];
+                    customIndicator.propGrdPlotDetails.SelectedObject = objStudyInfo.ResultData[strSelectedPlotName.Split('.')[1]];
                 }
-                co.propGrdPlotDetails.Refresh();
+                customIndicator.propGrdPlotDetails.Refresh();
             }
             catch (Exception ex)
             {
@@ -289,11 +289,11 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (ep != null)
+                if (OnShortCutKeyPressEvent != null)
                 {
                     // Forwards the zoom shortcut to the host, then moves keyboard focus to the
                     // first pane's scale. This throws when no canvas exists.
-                    ep(this.oChartType.ToString(), Name, MyConstant.k.shortcut_back4);
+                    OnShortCutKeyPressEvent(this.oChartType.ToString(), Name, MyConstant.k.shortcut_back4);
                 }
 
                 var x = canvasCollection.First();
@@ -370,13 +370,13 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
 
-                // The zoom tool replaces the crosshair cursor. ds together with the visible
+                // The zoom tool replaces the crosshair cursor. mnuIndicator together with the visible
                 // overlay grid starts box-zoom selection.
                 if (this.oCursorType == WPFChartConstants.CursorTypes.Crosshair)
                     this.oCursorType = WPFChartConstants.CursorTypes.Default;
 
                 setCursorType(this.RaiseCustomEvent(WPFChartConstants.ToolTypes.Zoom));
-                this.ds = true;
+                this.mnuIndicator = true;
 
                 this.grid_RectangleZoom.Visibility = System.Windows.Visibility.Visible;
             }
@@ -467,26 +467,26 @@ namespace Pelralix.TradeTiger.WpfChart
                 // LoadIntraday instead.
                 if (!ES.isIntra(this.chartData.ChartType))
                 {
-                    // Only one dialog at a time: cr is cleared in objCustomInterval_Closed, so a
+                    // Only one dialog at a time: customInterval is cleared in objCustomInterval_Closed, so a
                     // second click focuses the open dialog.
-                    if (cr == null)
+                    if (customInterval == null)
                     {
 
-                        cr = new CustomInterval();
+                        customInterval = new CustomInterval();
 
-                        cr.StartDate.MinValue = MyCommon.GetDateFromString(this.chartData.ChartType, 30);
+                        customInterval.StartDate.MinValue = MyCommon.GetDateFromString(this.chartData.ChartType, 30);
                         // The latest selectable start is the day before the exchange time. The
                         // "dd-MM-yyyy" text is passed through Convert.ToInt32, which throws
                         // FormatException on the dashes, and the catch logs it.
-                        cr.StartDate.MaxValue = MyCommon.GetDateFromString(this.chartData.ChartType, Convert.ToInt32(MarketData.ExchangeSlaveTime.AddDays(-1).ToString("dd-MM-yyyy")));
-                        cr.btnSetIntervalOK.Click += new RoutedEventHandler(btnSetIntervalOK_Click);
-                        cr.Closed += new EventHandler(objCustomInterval_Closed);
+                        customInterval.StartDate.MaxValue = MyCommon.GetDateFromString(this.chartData.ChartType, Convert.ToInt32(MarketData.ExchangeSlaveTime.AddDays(-1).ToString("dd-MM-yyyy")));
+                        customInterval.btnSetIntervalOK.Click += new RoutedEventHandler(btnSetIntervalOK_Click);
+                        customInterval.Closed += new EventHandler(objCustomInterval_Closed);
                         string s = MyCommon.GetDateStringFromDate(this.chartData.ChartType, 3).ToString();
-                        cr.StartDate.DateTime = MyCommon.GetDateFromString(s, "yyyyMMdd");
-                        cr.ShowDialog();
+                        customInterval.StartDate.DateTime = MyCommon.GetDateFromString(s, "yyyyMMdd");
+                        customInterval.ShowDialog();
                     }
                     else
-                        cr.Focus();
+                        customInterval.Focus();
 
                 }
                 else
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                cr = null;
+                customInterval = null;
             }
             catch (Exception ex)
             {
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                DateTime sdate = cr.StartDate.DateTime;
+                DateTime sdate = customInterval.StartDate.DateTime;
                 // DateFrom is packed as a yyyyMMdd number, e.g. 5 March 2024 becomes 20240305.
                 ChartDataInfo.DateFrom = Convert.ToInt64(sdate.Date.Year.ToString() + sdate.Date.Month.ToString("00")
                     + sdate.Date.Day.ToString("00"));
@@ -539,9 +539,9 @@ namespace Pelralix.TradeTiger.WpfChart
                         this.Z.Header = "Custom Interval";
                         SetSize();
 
-                        // Closing the dialog raises Closed, which sets cr to null; return so that
+                        // Closing the dialog raises Closed, which sets customInterval to null; return so that
                         // the error message is skipped.
-                        cr.Close();
+                        customInterval.Close();
                         return;
                     }
 
@@ -607,9 +607,9 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (ep != null)
+                if (OnShortCutKeyPressEvent != null)
                 {
-                    ep(this.oChartType.ToString(), Name, key);
+                    OnShortCutKeyPressEvent(this.oChartType.ToString(), Name, key);
                 }
             }
             catch (Exception ex)

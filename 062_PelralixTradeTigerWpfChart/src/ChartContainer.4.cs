@@ -82,10 +82,10 @@ namespace Pelralix.TradeTiger.WpfChart
                         {
                             FibonacciExtension oITools1 = (FibonacciExtension)oITools;
                             oITools1.lstgdi = chartData.MainSeries.GraphDataItems;
-                            // When dt is set, a Fibonacci extension gets its series list assigned
+                            // When mnuCHSwitch is set, a Fibonacci extension gets its series list assigned
                             // but is neither drawn nor attached, and the whole method returns
                             // here.
-                            if (dt == true) { return; }
+                            if (mnuCHSwitch == true) { return; }
                             double _temp_X3 = GetXFromDateTime(Convert.ToString(oITools1.thirdDate), Convert.ToString(oITools1.thirdTime), chartData.MainSeries.GraphDataItems);
                             double _temp_Y3 = GetYFromPrice(Convert.ToSingle(oITools1.thirdPrice), actCanvasInfo);
                             Line _temp_RezLine1 = new Line();
@@ -256,10 +256,10 @@ namespace Pelralix.TradeTiger.WpfChart
 
         private void line_MouseEnter(object sender, MouseEventArgs e)
         {
-            // Saves the current cursor in dc before showing the line-hover cursor.
+            // Saves the current cursor in myCursor before showing the line-hover cursor.
             if (CurrentToolType == WPFChartConstants.ToolTypes.Pointer)
             {
-                dc = this.Cursor;
+                myCursor = this.Cursor;
                 this.Cursor = GetCursor(WPFChartConstants.ToolTypes.LineMouseOver);
             }
         }
@@ -290,9 +290,9 @@ namespace Pelralix.TradeTiger.WpfChart
             ChartBackground = GetBrushFromColor(ChartSettings.BackColor).Clone();
             ChartContainer container = this;
             FormatLine fLine = new FormatLine(oITools, container);
-            // dp is set before ShowDialog, so it is already true while the modal format dialog is
+            // mnuEqual is set before ShowDialog, so it is already true while the modal format dialog is
             // open.
-            dp = true;
+            mnuEqual = true;
             Nullable<bool> ret = fLine.ShowDialog();
         }
 

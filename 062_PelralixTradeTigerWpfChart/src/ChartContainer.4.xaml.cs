@@ -28,37 +28,37 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                cq = new FormatChart(this);
-                cq.objChartGeneral.LineThicknessInactive = CurIST.LineThicknessInactive;
-                cq.objChartGeneral.PriceThickness = CurIST.PriceThickness;
-                cq.objChartGeneral.HighLowThickness = CurIST.HighLowThickness;
-                cq.objChartGeneral.AreaThickness = CurIST.AreaThickness;
-                cq.objChartGeneral.BarCandleThickness = CurIST.BarCandleThickness;
-                cq.objChartGeneral.LineThickness = CurIST.LineThickness;
-                cq.objChartColors.txtLineColors = CurIST.txtLineColors;
-                cq.objChartColors.txtUpColor = CurIST.txtUpColor;
-                cq.objChartColors.txtDnColor = CurIST.txtDnColor;
-                cq.objChartColors.txtBackgroudColor = CurIST.txtBackgroudColor;
-                cq.objChartColors.txtPriceHighLowColor = CurIST.txtPriceHighLowColor;
-                cq.objChartColors.txtVolumeColorDn = CurIST.txtVolumeColorDn;
-                cq.objChartColors.txtVolumeColorUp = CurIST.txtVolumeColorUp;
-                cq.objChartColors.txtPointFigUp = CurIST.txtPointFigUp;
-                cq.objChartColors.txtPointFigDn = CurIST.txtPointFigDn;
-                cq.objChartColors.txtOHLCPriceColor = CurIST.txtOHLCPriceColor;
-                cq.objChartColors.txtOHLCVolumeColor = CurIST.txtOHLCVolumeColor;
-                cq.objChartColors.txtULColor = CurIST.txtULColor;
-                cq.objChartColors.txtDLColor = CurIST.txtDLColor;
-                cq.objChartStyles.txtLineStyle = CurIST.txtLineStyle;
-                cq.objChartStyles.txtAreastyle = CurIST.txtAreastyle;
+                objFormatChart = new FormatChart(this);
+                objFormatChart.objChartGeneral.LineThicknessInactive = CurIST.LineThicknessInactive;
+                objFormatChart.objChartGeneral.PriceThickness = CurIST.PriceThickness;
+                objFormatChart.objChartGeneral.HighLowThickness = CurIST.HighLowThickness;
+                objFormatChart.objChartGeneral.AreaThickness = CurIST.AreaThickness;
+                objFormatChart.objChartGeneral.BarCandleThickness = CurIST.BarCandleThickness;
+                objFormatChart.objChartGeneral.LineThickness = CurIST.LineThickness;
+                objFormatChart.objChartColors.txtLineColors = CurIST.txtLineColors;
+                objFormatChart.objChartColors.txtUpColor = CurIST.txtUpColor;
+                objFormatChart.objChartColors.txtDnColor = CurIST.txtDnColor;
+                objFormatChart.objChartColors.txtBackgroudColor = CurIST.txtBackgroudColor;
+                objFormatChart.objChartColors.txtPriceHighLowColor = CurIST.txtPriceHighLowColor;
+                objFormatChart.objChartColors.txtVolumeColorDn = CurIST.txtVolumeColorDn;
+                objFormatChart.objChartColors.txtVolumeColorUp = CurIST.txtVolumeColorUp;
+                objFormatChart.objChartColors.txtPointFigUp = CurIST.txtPointFigUp;
+                objFormatChart.objChartColors.txtPointFigDn = CurIST.txtPointFigDn;
+                objFormatChart.objChartColors.txtOHLCPriceColor = CurIST.txtOHLCPriceColor;
+                objFormatChart.objChartColors.txtOHLCVolumeColor = CurIST.txtOHLCVolumeColor;
+                objFormatChart.objChartColors.txtULColor = CurIST.txtULColor;
+                objFormatChart.objChartColors.txtDLColor = CurIST.txtDLColor;
+                objFormatChart.objChartStyles.txtLineStyle = CurIST.txtLineStyle;
+                objFormatChart.objChartStyles.txtAreastyle = CurIST.txtAreastyle;
 
-                cq.grpChartGenral.SelectedObject = cq.objChartGeneral; //ChartGeneralProperties object
-                cq.grpChartGenral.PropertySort = System.Windows.Forms.PropertySort.NoSort;
-                cq.grpChartColor.SelectedObject = cq.objChartColors;
-                cq.grpChartColor.PropertySort = System.Windows.Forms.PropertySort.NoSort;
-                cq.grpChartStyle.SelectedObject = cq.objChartStyles;
-                cq.grpChartStyle.PropertySort = System.Windows.Forms.PropertySort.NoSort;
+                objFormatChart.grpChartGenral.SelectedObject = objFormatChart.objChartGeneral; //ChartGeneralProperties object
+                objFormatChart.grpChartGenral.PropertySort = System.Windows.Forms.PropertySort.NoSort;
+                objFormatChart.grpChartColor.SelectedObject = objFormatChart.objChartColors;
+                objFormatChart.grpChartColor.PropertySort = System.Windows.Forms.PropertySort.NoSort;
+                objFormatChart.grpChartStyle.SelectedObject = objFormatChart.objChartStyles;
+                objFormatChart.grpChartStyle.PropertySort = System.Windows.Forms.PropertySort.NoSort;
 
-                bool? dialogResult = cq.ShowDialog();
+                bool? dialogResult = objFormatChart.ShowDialog();
             }
             catch (Exception err)
             {

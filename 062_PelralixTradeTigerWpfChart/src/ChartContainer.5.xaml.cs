@@ -374,10 +374,10 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public Tick CurrentTick
         {
-            get { return this.ct; }
+            get { return this.lastTick; }
             set
             {
-                this.ct = value;
+                this.lastTick = value;
                 if (this.CurrentTickFlag)
                 {
                     this.CurrentTickFlag = false;

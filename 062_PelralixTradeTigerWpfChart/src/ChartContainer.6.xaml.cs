@@ -31,18 +31,18 @@ namespace Pelralix.TradeTiger.WpfChart
 
         public event OnScripDragedHanlder OnScripDragged
         {
-            add { eg += value; }
-            remove { eg -= value; }
+            add { OnScripDragedEvent += value; }
+            remove { OnScripDragedEvent -= value; }
         }
         public event OnWPFChartMouseUpHandler OnWPFChartMouseUp
         {
-            add { eh += value; }
-            remove { eh -= value; }
+            add { OnWPFChartMouseUpEvent += value; }
+            remove { OnWPFChartMouseUpEvent -= value; }
         }
         public event OnVolumeClosedHandler OnVolumeClosed
         {
-            add { ei += value; }
-            remove { ei -= value; }
+            add { OnVolumeClosedEvent += value; }
+            remove { OnVolumeClosedEvent -= value; }
         }
         public event OnAdvanceGraphOptionAddedHandler OnAdvanceGraphOptionAdded
         {
@@ -61,13 +61,13 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public event OnInvokeMarketDepthHandler OnMarketDepth
         {
-            add { em += value; }
-            remove { em -= value; }
+            add { OnInvokeMarketDepth += value; }
+            remove { OnInvokeMarketDepth -= value; }
         }
         public event OnChangeScripHandler OnScripChange
         {
-            add { en += value; }
-            remove { en -= value; }
+            add { OnCahangeScrip += value; }
+            remove { OnCahangeScrip -= value; }
         }
         public event OnShortCutPressedHandler OnShortCutPressed
         {
@@ -76,23 +76,23 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public event OnShortCutKeyPressHandler OnShortCutKeyPress
         {
-            add { ep += value; }
-            remove { ep -= value; }
+            add { OnShortCutKeyPressEvent += value; }
+            remove { OnShortCutKeyPressEvent -= value; }
         }
         public event OnResetCorpActionHandler OnResetCorpAction
         {
-            add { eq += value; }
-            remove { eq -= value; }
+            add { OnResetCorpActionClickEvent += value; }
+            remove { OnResetCorpActionClickEvent -= value; }
         }
         public event OnChartDrawCompletedHandler OnChartDrawCompleted
         {
-            add { er += value; }
-            remove { er -= value; }
+            add { OnChartDrawCompletedEvent += value; }
+            remove { OnChartDrawCompletedEvent -= value; }
         }
         public event SendCurrentTickRequestHandler SendCurrentTickRequest
         {
-            add { es += value; }
-            remove { es -= value; }
+            add { SendCurrentTickRequestEvent += value; }
+            remove { SendCurrentTickRequestEvent -= value; }
         }
         public event OnDataTypeChangedHandler OnDataTypeChanged
         {
@@ -101,8 +101,8 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public event OnLogScaleHandler OnLogScale
         {
-            add { eu += value; }
-            remove { eu -= value; }
+            add { OnLogScaleEvent += value; }
+            remove { OnLogScaleEvent -= value; }
         }
         #region Cursors
         /// <summary>

@@ -239,20 +239,20 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (this.dl == null)
+                if (this.crosshairFloating == null)
                 {
-                    this.dl = new CrossHairWindow(this);
+                    this.crosshairFloating = new CrossHairWindow(this);
                 }
 
                 // The dictionary is rebuilt on every call, so the study rows follow the current
                 // contents of DicStudies.
-                this.BuildDataDictionary(cy);
+                this.BuildDataDictionary(dicCrossHairData);
                 // The same Values collection is assigned again, so ItemsSource is cleared first to
                 // make the list view rebind to the refreshed entries.
-                this.dl.lvStudyResults.ItemsSource = null;
-                this.dl.lvStudyResults.ItemsSource = this.cy.Values;
-                this.dl.lvStudyResults.UpdateLayout();
-                this.dl.Visibility = Visibility.Collapsed;
+                this.crosshairFloating.lvStudyResults.ItemsSource = null;
+                this.crosshairFloating.lvStudyResults.ItemsSource = this.dicCrossHairData.Values;
+                this.crosshairFloating.lvStudyResults.UpdateLayout();
+                this.crosshairFloating.Visibility = Visibility.Collapsed;
 
                 // The position is computed from the list's ActualWidth and ActualHeight, which is
                 // why UpdateLayout runs before this call.
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // The mouse position is taken relative to grdCenter, so it is compared against the
                 // grid's own Width and Height.
                 Point pntMouse = Mouse.GetPosition(this.grdCenter);
-                Point pntImg = new Point(this.dl.lvStudyResults.ActualWidth, this.dl.lvStudyResults.ActualHeight);
+                Point pntImg = new Point(this.crosshairFloating.lvStudyResults.ActualWidth, this.crosshairFloating.lvStudyResults.ActualHeight);
 
                 //Check Width
                 if ((pntMouse.X + pntImg.X) >= (this.grdCenter.Width))
@@ -302,8 +302,8 @@ namespace Pelralix.TradeTiger.WpfChart
                     yPos = pntMouse.Y + 5;
                 }
 
-                this.dl.Left = xPos;
-                this.dl.Top = yPos;
+                this.crosshairFloating.Left = xPos;
+                this.crosshairFloating.Top = yPos;
             }
             catch (System.Exception ex)
             {
@@ -318,12 +318,12 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (this.eh != null)
+                if (this.OnWPFChartMouseUpEvent != null)
                 {
-                    // Only the right button raises eh, and only when a handler is attached.
+                    // Only the right button raises OnWPFChartMouseUpEvent, and only when a handler is attached.
                     if (e.ChangedButton == MouseButton.Right)
                     {
-                        this.eh();
+                        this.OnWPFChartMouseUpEvent();
                     }
                 }
             }
@@ -372,11 +372,11 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 Canvas tmpCanvas = (Canvas)sender;
 
-                // While dp is set, one key press is consumed and resets it, and no clearing
+                // While mnuEqual is set, one key press is consumed and resets it, and no clearing
                 // happens on that press.
-                if (this.dp == true)
+                if (this.mnuEqual == true)
                 {
-                    this.dp = false;
+                    this.mnuEqual = false;
                     return;
                 }
 
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                     }
 
-                    this.dv = false;
+                    this.mnuDrawing = false;
 
                     if (this.lstTexts.Count > 0)
                     {
@@ -414,17 +414,17 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                     }
 
-                    this.dw = false;
+                    this.mnuCrsrTimeDate = false;
 
                     ITools tool = null;
 
                     foreach (ITools tl in this.Tools)
                     {
-                        // The last matching tool in the list wins. When dt is true every tool
+                        // The last matching tool in the list wins. When mnuCHSwitch is true every tool
                         // matches, so the last tool in Tools is chosen.
                         if (tl.ToolState == 0
                             || tl.IsModify
-                            || this.dt == true)
+                            || this.mnuCHSwitch == true)
                         {
                             tool = tl;
                         }

@@ -34,20 +34,20 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (dr) return;
+                if (mnuDecrement) return;
                 Canvas currentObj = (Canvas)sender;
                 cCanvasInfo canvasinfo = (cCanvasInfo)currentObj.Tag;
                 List<ITools> collection = UIHelper.GetScalingToolsCollection(this);
                 IEnumerable<ITools> tools = collection.Where(x => x.CurrentMode == WPFChartConstants.ToolModeType.Normal || x.CurrentMode == WPFChartConstants.ToolModeType.Selection);
                 foreach (var tool in tools)
                 {
-                    // With du set, every Normal or Selection tool is treated as a
+                    // With mnuKeyVolume set, every Normal or Selection tool is treated as a
                     // FibonacciExtension. Any other tool type gives a null fibtool, and the
                     // resulting exception is logged. Both the zero/one points and the extended
                     // point are taken from the same end point.
-                    if (du)
+                    if (mnuKeyVolume)
                     {
-                        dt = true;
+                        mnuCHSwitch = true;
                         FibonacciExtension fibtool = tool as FibonacciExtension;
                         double xzero = tool.EndPoint.X;
                         double yone = tool.EndPoint.Y;
@@ -73,13 +73,13 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 // This clears the flag that lets permanent-cursor mode follow the mouse. A
                 // mouse-up or leaving the canvas both end it.
-                eb = false;
-                if (eh != null)
+                mnuRBand = false;
+                if (OnWPFChartMouseUpEvent != null)
                 {
-                    // The callback eh runs only on a right-button release.
+                    // The callback OnWPFChartMouseUpEvent runs only on a right-button release.
                     if (e.ChangedButton == MouseButton.Right)
                     {
-                        eh();
+                        OnWPFChartMouseUpEvent();
                     }
                 }
                 UIHelper.RePlotAllTool(this);
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                eb = false;
+                mnuRBand = false;
             }
             catch (Exception ex)
             {
@@ -171,9 +171,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             bool snapToData = false;
 
                             SetDataWindowData(r);
-                            float _close = ed ? (float)Math.Log10(r.Close) : r.Close;
-                            double _min = ed ? Math.Log10(s.MinValue) : s.MinValue;
-                            double _max = ed ? Math.Log10(s.MaxValue) : s.MaxValue;
+                            float _close = mnuDataType ? (float)Math.Log10(r.Close) : r.Close;
+                            double _min = mnuDataType ? Math.Log10(s.MinValue) : s.MinValue;
+                            double _max = mnuDataType ? Math.Log10(s.MaxValue) : s.MaxValue;
                             // When max equals min, _v is zero and _g becomes infinite or NaN. The
                             // IsNaN/IsInfinity checks before Canvas.SetTop stop that value from
                             // being used as a position.
@@ -182,25 +182,25 @@ namespace Pelralix.TradeTiger.WpfChart
                             // Pixel Y is measured from the top of the canvas, so the close's
                             // offset above the minimum is subtracted from the height. Example: min
                             // 100, max 200, height 400 gives 4 px per unit, and close 150 lands at
-                            // 400 - 50*4 = 200. When ed is set, close, min and max are all taken
+                            // 400 - 50*4 = 200. When mnuDataType is set, close, min and max are all taken
                             // as Log10 first, so the scale is logarithmic.
                             Data_Y1 = new Point(pnt.X, currentObj.ActualHeight - (_close - _min) * _g);
 
-                            if (dk != null)
+                            if (dataWindowFloating != null)
                             {
                                 GetData(ref dicDataWindow, r);
-                                UIHelper.SetData1(dk.CurrentCrossHairData);
+                                UIHelper.SetData1(dataWindowFloating.CurrentCrossHairData);
                             }
 
-                            if (oCursorType == WPFChartConstants.CursorTypes.PERMANENT && eb)
+                            if (oCursorType == WPFChartConstants.CursorTypes.PERMANENT && mnuRBand)
                             {
                                 // In permanent-cursor mode, the readout shows the value under the
                                 // mouse rather than the bar's value. It inverts the pixel-to-value
                                 // scale: value = Barsize + (height - y) / Yratio.
                                 double ypos = Barsize + ((s.InnerCanvas.ActualHeight - pnt.Y) / Yratio);
-                                if (cy.ContainsKey(curStudy.InstanceId))
-                                    cy[curStudy.InstanceId].Data = ypos.ToString("0.00");
-                                GetData(ref cy, r);
+                                if (dicCrossHairData.ContainsKey(curStudy.InstanceId))
+                                    dicCrossHairData[curStudy.InstanceId].Data = ypos.ToString("0.00");
+                                GetData(ref dicCrossHairData, r);
                             }
 
                             double yso = 0;
@@ -251,9 +251,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 yso = Data_Y1.Y - 2.5;
                             }
-                            // When ds is set, the X label is always cleared, even if snapping
+                            // When mnuIndicator is set, the X label is always cleared, even if snapping
                             // supplied a value.
-                            if (ds)
+                            if (mnuIndicator)
                             {
                                 strVal = string.Empty;
                             }
@@ -283,8 +283,8 @@ namespace Pelralix.TradeTiger.WpfChart
                             Data_Y1 = new Point(pnt.X, currentObj.ActualHeight - (r.Quantity - Barsize) * Yratio);
 
                             double delta = Barsize + ((s.InnerCanvas.ActualHeight - pnt.Y) / Yratio);
-                            if (cy.ContainsKey(curStudy.InstanceId))
-                                cy[curStudy.InstanceId].Data = delta.ToString("0.00");
+                            if (dicCrossHairData.ContainsKey(curStudy.InstanceId))
+                                dicCrossHairData[curStudy.InstanceId].Data = delta.ToString("0.00");
 
                             // The volume readout is keyed by the study's first plot name plus the
                             // chart id. First() throws when the study has no plots, and the local
@@ -293,48 +293,48 @@ namespace Pelralix.TradeTiger.WpfChart
                             string plotName = firstPlot.Key;
                             if (s.ShowCrossHair)
                             {
-                                if (cz.ContainsKey(plotName + s.ChartID))
+                                if (dicCrossHairDataUpper.ContainsKey(plotName + s.ChartID))
                                 {
-                                    CrossHairData volumeData = cz[plotName + s.ChartID];
+                                    CrossHairData volumeData = dicCrossHairDataUpper[plotName + s.ChartID];
                                     long quantity = r.Quantity;
                                     volumeData.Value = quantity.ToString();
                                     // On candlestick charts, colour follows the bar's own
                                     // direction, and a tie counts as down. On other charts it
                                     // compares with the previous close. An unchanged close reuses
-                                    // the last colour stored in cv, and the first bar gets white.
+                                    // the last colour stored in _bgfocusedhairs, and the first bar gets white.
                                     if (oChartType == WPFChartConstants.ChartTypes.CANDLESTICK)
                                     {
                                         if (r.Close > r.Open)
                                         {
-                                            cz[plotName + s.ChartID].Color = s.UpColor;
-                                            cu = s.UpColor;
+                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.UpColor;
+                                            _blurFocusStroke = s.UpColor;
                                         }
                                         else
                                         {
-                                            cz[plotName + s.ChartID].Color = s.DownColor;
-                                            cu = s.DownColor;
+                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.DownColor;
+                                            _blurFocusStroke = s.DownColor;
                                         }
                                     }
                                     else if (index > 0)
                                     {
                                         if (r.Close < UIHelper.GetChartDataHolder(this).Data.DataHolder[index - 1].Close)
                                         {
-                                            cz[plotName + s.ChartID].Color = s.DownColor;
-                                            cv = s.DownColor;
+                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.DownColor;
+                                            _bgfocusedhairs = s.DownColor;
                                         }
                                         else if (r.Close > UIHelper.GetChartDataHolder(this).Data.DataHolder[index - 1].Close)
                                         {
-                                            cz[plotName + s.ChartID].Color = s.UpColor;
-                                            cv = s.UpColor;
+                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.UpColor;
+                                            _bgfocusedhairs = s.UpColor;
                                         }
                                         else
                                         {
-                                            cz[plotName + s.ChartID].Color = cv;
+                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = _bgfocusedhairs;
                                         }
                                     }
                                     else
                                     {
-                                        cz[plotName + s.ChartID].Color = Brushes.White;
+                                        dicCrossHairDataUpper[plotName + s.ChartID].Color = Brushes.White;
                                     }
                                 }
                             }
@@ -434,16 +434,16 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // The data-window key for a plot is its name plus the
                                     // identifier of the last data series on this chart.
                                     string nKeyTemp = UIHelper.GetComparisonIdentifier(s.ChartID, UIHelper.GetDataSeriesCount(s.ChartID) - 1, 1);
-                                    if (oCursorType == WPFChartConstants.CursorTypes.PERMANENT && eb)
+                                    if (oCursorType == WPFChartConstants.CursorTypes.PERMANENT && mnuRBand)
                                     {
                                         double ypos = Barsize + ((s.InnerCanvas.ActualHeight - pnt.Y) / Yratio);
-                                        if (cy.ContainsKey(curStudy.InstanceId))
-                                            cy[curStudy.InstanceId].Data = ypos.ToString("0.00");
+                                        if (dicCrossHairData.ContainsKey(curStudy.InstanceId))
+                                            dicCrossHairData[curStudy.InstanceId].Data = ypos.ToString("0.00");
                                     }
 
                                     if (s.ShowCrossHair)
                                     {
-                                        if (cz.ContainsKey(pair.Key + s.ChartID))
+                                        if (dicCrossHairDataUpper.ContainsKey(pair.Key + s.ChartID))
                                         {
                                             float plotValue = rd.Result;
                                             string strValue = plotValue.ToString("0.00");
@@ -452,16 +452,16 @@ namespace Pelralix.TradeTiger.WpfChart
                                                 float earningValue = rd.Result;
                                                 strValue = earningValue.ToString("0.00") + "%";
                                             }
-                                            cz[pair.Key + s.ChartID].Value = strValue;
+                                            dicCrossHairDataUpper[pair.Key + s.ChartID].Value = strValue;
                                             // PlotColors is indexed by i, which counts only
                                             // non-empty plots. The colour array therefore has to
                                             // follow the same order as curStudy.Data, without the
                                             // empty entries.
-                                            cz[pair.Key + s.ChartID].Color = s.PlotColors[i];
+                                            dicCrossHairDataUpper[pair.Key + s.ChartID].Color = s.PlotColors[i];
                                         }
                                     }
 
-                                    if (dk != null)
+                                    if (dataWindowFloating != null)
                                     {
                                         if (dicDataWindow.ContainsKey(pair.Key + nKeyTemp))
                                         {

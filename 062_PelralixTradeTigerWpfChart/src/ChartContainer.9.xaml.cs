@@ -300,36 +300,36 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     if (e.MiddleButton != MouseButtonState.Pressed)
                     {
-                        // In crosshair mode a left press draws the vertical line di over the full
-                        // canvas height and the horizontal line dj over the centre width, both
+                        // In crosshair mode a left press draws the vertical line horizontalLine over the full
+                        // canvas height and the horizontal line horizontalLineLower over the centre width, both
                         // through the mouse, then opens the tracker window.
                         if (oCursorType == WPFChartConstants.CursorTypes.CrossHair)
                         {
                             Cursor = Cursors.Cross;
                             Point curPos = Mouse.GetPosition(CrossHairCanvas);
-                            di.X1 = curPos.X;
-                            di.X2 = di.X1;
-                            di.Y1 = 0;
-                            di.Y2 = CrossHairCanvas.ActualHeight;
-                            di.Style = ResourceFinder.CrossHairLine;
+                            horizontalLine.X1 = curPos.X;
+                            horizontalLine.X2 = horizontalLine.X1;
+                            horizontalLine.Y1 = 0;
+                            horizontalLine.Y2 = CrossHairCanvas.ActualHeight;
+                            horizontalLine.Style = ResourceFinder.CrossHairLine;
 
-                            dj.X1 = 0;
-                            dj.X2 = spCenter.ActualWidth;
+                            horizontalLineLower.X1 = 0;
+                            horizontalLineLower.X2 = spCenter.ActualWidth;
                             Point curPosY = Mouse.GetPosition(CrossHairCanvas);
-                            dj.Y1 = curPosY.Y;
-                            dj.Y2 = dj.Y1;
-                            dj.Style = ResourceFinder.CrossHairLine;
+                            horizontalLineLower.Y1 = curPosY.Y;
+                            horizontalLineLower.Y2 = horizontalLineLower.Y1;
+                            horizontalLineLower.Style = ResourceFinder.CrossHairLine;
 
                             // The canvas is cleared before the two lines are added so they never
                             // appear twice.
                             CrossHairCanvas.Children.Clear();
-                            CrossHairCanvas.Children.Add(di);
-                            CrossHairCanvas.Children.Add(dj);
+                            CrossHairCanvas.Children.Add(horizontalLine);
+                            CrossHairCanvas.Children.Add(horizontalLineLower);
                             OpenTrackerWindow();
                         }
-                        // While ds is set, a press starts the zoom box at the mouse with zero
+                        // While mnuIndicator is set, a press starts the zoom box at the mouse with zero
                         // size; mouse moves then grow it.
-                        if (e.LeftButton == MouseButtonState.Pressed && ds)
+                        if (e.LeftButton == MouseButtonState.Pressed && mnuIndicator)
                         {
                             Cursor = Cursors.Arrow;
                             LinearGradientBrush zoomBrush = new LinearGradientBrush();
@@ -342,19 +342,19 @@ namespace Pelralix.TradeTiger.WpfChart
                             Rectangle zoomArea = new Rectangle();
                             zoomArea.Style = ResourceFinder.CrossHairLine;
                             zoomArea.Fill = zoomBrush;
-                            dd = zoomArea;
-                            var sp = CrossHairCanvas.Children.Add(dd);
+                            rectBack = zoomArea;
+                            var sp = CrossHairCanvas.Children.Add(rectBack);
                             var sendercanvas = sender as Canvas;
                             ZoomMouseDownPoint = new Point(Mouse.GetPosition(sendercanvas).X, Mouse.GetPosition(sendercanvas).Y);
-                            Canvas.SetLeft(dd, ZoomMouseDownPoint.X);
-                            Canvas.SetTop(dd, ZoomMouseDownPoint.Y);
+                            Canvas.SetLeft(rectBack, ZoomMouseDownPoint.X);
+                            Canvas.SetTop(rectBack, ZoomMouseDownPoint.Y);
 
-                            ds = true;
+                            mnuIndicator = true;
                         }
 
-                        // eb marks that a left press without a middle press is active; the release
+                        // mnuRBand marks that a left press without a middle press is active; the release
                         // handlers set it back to false.
-                        eb = true;
+                        mnuRBand = true;
                         return;
                     }
                 }
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 if (e.MiddleButton != MouseButtonState.Pressed)
                 {
                     CrossHairCanvas.Children.Clear();
-                    eb = false;
+                    mnuRBand = false;
                 }
             }
             catch (Exception exception)
@@ -386,23 +386,23 @@ namespace Pelralix.TradeTiger.WpfChart
                     {
                         if (e.MiddleButton != MouseButtonState.Pressed)
                         {
-                            di.X1 = Mouse.GetPosition(CrossHairCanvas).X;
-                            di.X2 = di.X1;
-                            di.Y1 = 0;
-                            di.Y2 = CrossHairCanvas.ActualHeight;
+                            horizontalLine.X1 = Mouse.GetPosition(CrossHairCanvas).X;
+                            horizontalLine.X2 = horizontalLine.X1;
+                            horizontalLine.Y1 = 0;
+                            horizontalLine.Y2 = CrossHairCanvas.ActualHeight;
 
-                            dj.X1 = 0;
-                            dj.X2 = spCenter.ActualWidth;
-                            dj.Y1 = Mouse.GetPosition(CrossHairCanvas).Y;
-                            dj.Y2 = dj.Y1;
+                            horizontalLineLower.X1 = 0;
+                            horizontalLineLower.X2 = spCenter.ActualWidth;
+                            horizontalLineLower.Y1 = Mouse.GetPosition(CrossHairCanvas).Y;
+                            horizontalLineLower.Y2 = horizontalLineLower.Y1;
 
                             MoveTrackerWindow();
-                            dl.Visibility = Visibility.Visible;
+                            crosshairFloating.Visibility = Visibility.Visible;
                             ShowLines();
                         }
                     }
                 }
-                if (ds)
+                if (mnuIndicator)
                 {
                     if (e.LeftButton == MouseButtonState.Pressed)
                     {
@@ -413,10 +413,10 @@ namespace Pelralix.TradeTiger.WpfChart
                         // height.
                         var width = Math.Abs(newMousePoint.X - ZoomMouseDownPoint.X);
                         var hegiht = Math.Abs(newMousePoint.Y - ZoomMouseDownPoint.Y);
-                        dd.Width = width;
-                        dd.Height = hegiht;
-                        Canvas.SetLeft(dd, newMousePoint.X < ZoomMouseDownPoint.X ? newMousePoint.X : ZoomMouseDownPoint.X);
-                        Canvas.SetTop(dd, newMousePoint.Y < ZoomMouseDownPoint.Y ? newMousePoint.Y : ZoomMouseDownPoint.Y);
+                        rectBack.Width = width;
+                        rectBack.Height = hegiht;
+                        Canvas.SetLeft(rectBack, newMousePoint.X < ZoomMouseDownPoint.X ? newMousePoint.X : ZoomMouseDownPoint.X);
+                        Canvas.SetTop(rectBack, newMousePoint.Y < ZoomMouseDownPoint.Y ? newMousePoint.Y : ZoomMouseDownPoint.Y);
                     }
                 }
             }
@@ -446,24 +446,24 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 // A right-button release only closes the context menu, hides the crosshair and
-                // raises eh if one is attached; zoom state is left untouched.
+                // raises OnWPFChartMouseUpEvent if one is attached; zoom state is left untouched.
                 if (e.ChangedButton == MouseButton.Right)
                 {
                     CloseContextMenu();
                     CrossHairCanvas.Visibility = Visibility.Collapsed;
 
-                    if (eh != null)
-                        eh();
+                    if (OnWPFChartMouseUpEvent != null)
+                        OnWPFChartMouseUpEvent();
                     return;
                 }
-                if (ds)
+                if (mnuIndicator)
                 {
                     Canvas canvas = sender as Canvas;
                     // Box edges in pixels are divided by the tick spacing and shifted by the count
                     // of removed leading empty ticks to get bar indexes. Example: left 120,
                     // spacing 6, offset 10 gives start 30.
-                    int start = (int) (Canvas.GetLeft(dd)/TickSpace) + chartData.iTopRemovedEmpty;
-                    int end = (int) ((Canvas.GetLeft(dd) + dd.ActualWidth)/TickSpace) +
+                    int start = (int) (Canvas.GetLeft(rectBack)/TickSpace) + chartData.iTopRemovedEmpty;
+                    int end = (int) ((Canvas.GetLeft(rectBack) + rectBack.ActualWidth)/TickSpace) +
                               chartData.iTopRemovedEmpty;
                     // The end is clamped to the tick count, and a start beyond the data falls back
                     // to the first non-empty tick.
@@ -480,19 +480,19 @@ namespace Pelralix.TradeTiger.WpfChart
                     // click does not zoom to almost nothing.
                     if (Math.Abs(start - end) < 4)
                     {
-                        canvas.Children.Remove(dd);
-                        ds = false;
-                        eb = false;
+                        canvas.Children.Remove(rectBack);
+                        mnuIndicator = false;
+                        mnuRBand = false;
                         return;
                     }
                     chartData.startIndex = start;
                     chartData.endIndex = end;
-                    canvas.Children.Remove(dd);
-                    ds = false;
+                    canvas.Children.Remove(rectBack);
+                    mnuIndicator = false;
                     // The range is stored in startIndex and endIndex before the data is processed
                     // again, so the reprocess uses the new zoom range.
                     CallDataProcessUsingReference(false, false);
-                    eb = false;
+                    mnuRBand = false;
                     CrossHairCanvas.Visibility = Visibility.Collapsed;
                     return;
                 }
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // ev is reset so the next crosshair move reloads the study values even over the
                 // same canvas.
                 ev = null;
-                eb = false;
+                mnuRBand = false;
             }
             catch (Exception exception)
             {
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     ev = item;
 
-                    List<string> allKeys = cy.Where(obj => obj.Value != null).Select(obj => obj.Key).ToList();
+                    List<string> allKeys = dicCrossHairData.Where(obj => obj.Value != null).Select(obj => obj.Key).ToList();
                     allKeys.ForEach(this.RemoveCrossHairValue);
                     if (item != null)
                     {
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         // name; all others under their unique key.
                         if (study.Study == Constants.StudyType.PF_OPRateofChangeBubble || study.Study == Constants.StudyType.PF_OPRateofChangeSphere)
                         {
-                            cy[study.StoreStudyUniqueKey] = new CrossHairData()
+                            dicCrossHairData[study.StoreStudyUniqueKey] = new CrossHairData()
                             {
                                 Field = study.Study.ToString(),
                                 Value = (Price.ToString("F2"))
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         else
                         {
-                            cy[study.StoreStudyUniqueKey] = new CrossHairData()
+                            dicCrossHairData[study.StoreStudyUniqueKey] = new CrossHairData()
                             {
                                 Field = study.StoreStudyUniqueKey,
                                 Value = (Price.ToString("F2"))
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // Outside any canvas or polyline the values are cleared but the keys are kept,
                     // so the table rows stay in place.
                     ev = null;
-                    List<string> allKeys = cy.Where(obj => obj.Value != null).Select(obj => obj.Key).ToList();
+                    List<string> allKeys = dicCrossHairData.Where(obj => obj.Value != null).Select(obj => obj.Key).ToList();
                     allKeys.ForEach(this.ClearCrossHairValue);
                     UpdateTracker();
                 }
@@ -593,12 +593,12 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // The items source is set to null first so the grid rebuilds from the current
                 // values even when the collection instance is the same.
-                dl.tableGrid.ItemsSource = null;
-                dl.tableGrid.ItemsSource = cy.Values;
-                ((GridView) dl.tableGrid.View).Columns[0].Width = 1;
-                ((GridView) dl.tableGrid.View).Columns[0].Width = Double.NaN;
-                ((GridView) dl.tableGrid.View).Columns[1].Width = 1;
-                ((GridView) dl.tableGrid.View).Columns[1].Width = Double.NaN;
+                crosshairFloating.tableGrid.ItemsSource = null;
+                crosshairFloating.tableGrid.ItemsSource = dicCrossHairData.Values;
+                ((GridView) crosshairFloating.tableGrid.View).Columns[0].Width = 1;
+                ((GridView) crosshairFloating.tableGrid.View).Columns[0].Width = Double.NaN;
+                ((GridView) crosshairFloating.tableGrid.View).Columns[1].Width = 1;
+                ((GridView) crosshairFloating.tableGrid.View).Columns[1].Width = Double.NaN;
             }
             catch (Exception exception)
             {

@@ -46,9 +46,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     Z.IsChecked = true;
                     break;
                 case ActionName.AddSymbolClicked:
-                    if (en != null)
+                    if (OnCahangeScrip != null)
                     {
-                        en();
+                        OnCahangeScrip();
                     }
                     break;
                 case ActionName.RenkoClicked:
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 case ActionName.ToggleGridLines:
                     // Flip the grid flag first, because OnShowGridChanged is called to act on the
                     // new value.
-                    ec = !ec;
+                    mnuFitFill = !mnuFitFill;
                     OnShowGridChanged();
                     break;
                 // Despite the FiveMinute name this case calls Fifteensec; FiveMinuteClicked_KC is
@@ -186,9 +186,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 case ActionName.LogScaleSettingsClicked:
                     // Log scale settings are only offered for daily data, and only when a handler
                     // is attached.
-                    if (CurrentGraphData.GraphType == GraphDataType.Days && eu != null)
+                    if (CurrentGraphData.GraphType == GraphDataType.Days && OnLogScaleEvent != null)
                     {
-                        eu();
+                        OnLogScaleEvent();
                     }
                     break;
                 case ActionName.ScrollToEndClicked:
@@ -227,30 +227,30 @@ namespace Pelralix.TradeTiger.WpfChart
                     ZoomOut(chartData.BarsScaleToFit);
                     break;
                 case ActionName.PatternFinderClicked:
-                    if (ep != null)
+                    if (OnShortCutKeyPressEvent != null)
                     {
                         // Pattern finder, scanner, alert and export all raise the same callback
                         // with the chart type as an int and an empty string, so the receiver
                         // cannot tell these four commands apart from these arguments.
-                        ep(Convert.ToInt32(oChartType), CurrentGraphData, "");
+                        OnShortCutKeyPressEvent(Convert.ToInt32(oChartType), CurrentGraphData, "");
                     }
                     break;
                 case ActionName.ScannerClicked:
-                    if (ep != null)
+                    if (OnShortCutKeyPressEvent != null)
                     {
-                        ep(Convert.ToInt32(oChartType), CurrentGraphData, "");
+                        OnShortCutKeyPressEvent(Convert.ToInt32(oChartType), CurrentGraphData, "");
                     }
                     break;
                 case ActionName.AlertClicked:
-                    if (ep != null)
+                    if (OnShortCutKeyPressEvent != null)
                     {
-                        ep(Convert.ToInt32(oChartType), CurrentGraphData, "");
+                        OnShortCutKeyPressEvent(Convert.ToInt32(oChartType), CurrentGraphData, "");
                     }
                     break;
                 case ActionName.ExportClicked:
-                    if (ep != null)
+                    if (OnShortCutKeyPressEvent != null)
                     {
-                        ep(Convert.ToInt32(oChartType), CurrentGraphData, "");
+                        OnShortCutKeyPressEvent(Convert.ToInt32(oChartType), CurrentGraphData, "");
                     }
                     break;
                 case ActionName.SaveImageClicked:
@@ -308,16 +308,16 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (dm != null)
+                if (AddSymWnd != null)
                 {
-                    dm.Close();
-                    dm = null;
+                    AddSymWnd.Close();
+                    AddSymWnd = null;
                 }
 
-                if(dk != null)
+                if(dataWindowFloating != null)
                 {
-                    dk.Close();
-                    dk = null;
+                    dataWindowFloating.Close();
+                    dataWindowFloating = null;
                 }
 
                 // Clear the tool handles before the tools are removed from the graph.

@@ -447,11 +447,11 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                var cci = (cCanvasInfo)co.Tag;
+                var cci = (cCanvasInfo)customIndicator.Tag;
                 // A clone is stored so later changes in the window do not alter the saved
                 // settings.
-                DicModStudyInfoCollection[cci.StudyCaptionText] = (cStudyInfo)cp.Clone();
-                StaticFunctions.CloseWindow(co);
+                DicModStudyInfoCollection[cci.StudyCaptionText] = (cStudyInfo)objStudyInfo.Clone();
+                StaticFunctions.CloseWindow(customIndicator);
                 if (IsStudyPropertiesChanged(cci))
                 {
                     // A fresh study of the same type replaces the old one. The edited parameters
@@ -493,8 +493,8 @@ namespace Pelralix.TradeTiger.WpfChart
                     {
                         // The index of the checked position button selects the caption panel to
                         // paint against.
-                        int DictionaryPosition = co.lstPositionBtns.Where(p => p.IsChecked == true).Select(p => co.lstPositionBtns.IndexOf(p)).First();
-                        if (Setting.IsOverlay((co.lstPositionBtns[DictionaryPosition].Content as TextBlock).Text))
+                        int DictionaryPosition = customIndicator.lstPositionBtns.Where(p => p.IsChecked == true).Select(p => customIndicator.lstPositionBtns.IndexOf(p)).First();
+                        if (Setting.IsOverlay((customIndicator.lstPositionBtns[DictionaryPosition].Content as TextBlock).Text))
                         {
                             // An overlay choice at button index n draws on the panel at n - 1. For
                             // example, checking the button at index 2 overlays onto
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             cCanvasInfo CanvasInfo = (cCanvasInfo)((StackPanel)DicCaptionStackPanel[DictionaryPosition].Children[0]).Tag;
                             // For a separate panel, the radio button decides whether the remaining
                             // canvases are repainted from the top or from below.
-                            if (co.rdoPaintFromUp.IsChecked == true)
+                            if (customIndicator.rdoPaintFromUp.IsChecked == true)
                             {
                                 PaintRemainingCanvasFromUp(cci, CanvasInfo);
                             }
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                     #endregion
 
-                    co = null;
+                    customIndicator = null;
                     Check_CurrentLayout(true, false);
                 }
             }
@@ -537,8 +537,8 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                StaticFunctions.CloseWindow(co);
-                co = null;
+                StaticFunctions.CloseWindow(customIndicator);
+                customIndicator = null;
             }
             catch (Exception exception)
             {

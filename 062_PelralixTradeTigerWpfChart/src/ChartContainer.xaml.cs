@@ -254,9 +254,16 @@ namespace Pelralix.TradeTiger.WpfChart
         private OnScripDragedHanlder OnScripDragedEvent;
         private OnWPFChartMouseUpHandler OnWPFChartMouseUpEvent;
         private OnVolumeClosedHandler OnVolumeClosedEvent;
+        // Backing fields of .6's OnAdvanceGraphOptionAdded/Closed and OnRefreshGraph events (the
+        // events hold the readable names, so the fields keep the names their readers use).
+        private OnAdvanceGraphOptionAddedHandler ej;
+        private OnAdvanceGraphOptionClosedHandler ek;
+        private OnRefreshGraphHandler el;
         private OnInvokeMarketDepthHandler OnInvokeMarketDepth;
         private OnChangeScripHandler OnCahangeScrip;
 
+        // Backing field of .6's OnShortCutPressed event.
+        private OnShortCutPressedHandler eo;
         private OnShortCutKeyPressHandler OnShortCutKeyPressEvent;
         private OnResetCorpActionHandler OnResetCorpActionClickEvent;
         /// <summary>
@@ -266,6 +273,8 @@ namespace Pelralix.TradeTiger.WpfChart
         /// </summary>
         public event OnChartDrawCompletedHandler OnChartDrawCompletedEvent;
         public event SendCurrentTickRequestHandler SendCurrentTickRequestEvent;
+        // Backing field of .6's OnDataTypeChanged event.
+        private OnDataTypeChangedHandler et;
 
         private OnLogScaleHandler OnLogScaleEvent;
 
