@@ -378,9 +378,9 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                this.ex = new TickListing();
-                this.ex.ParentControl = this;
-                this.ex.btnExport_Click(null, null);
+                this.tickListing = new TickListing();
+                this.tickListing.ParentControl = this;
+                this.tickListing.btnExport_Click(null, null);
             }
             catch (Exception ex)
             {
@@ -392,9 +392,9 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                this.ex = new TickListing();
-                this.ex.ParentControl = this;
-                this.ex.ShowDialog();
+                this.tickListing = new TickListing();
+                this.tickListing.ParentControl = this;
+                this.tickListing.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -419,14 +419,14 @@ namespace Pelralix.TradeTiger.WpfChart
 
         public Point prevWndLocation
         {
-            get { return gm; }
-            set { gm = value; }
+            get { return resizeStartPoint; }
+            set { resizeStartPoint = value; }
         }
 
         public Size prevWndSize
         {
-            get { return gn; }
-            set { gn = value; }
+            get { return resizeStartSize; }
+            set { resizeStartSize = value; }
         }
 
         public void MinimizeMaximizeToolWindow(double ribbonHeight)

@@ -354,23 +354,23 @@ namespace Pelralix.TradeTiger.WpfChart
         #region Properties
         public ContextMenu ContextMenu
         {
-            get { return this.go; }
-            set { this.go = value; }
+            get { return this.chartContextMenu; }
+            set { this.chartContextMenu = value; }
         }
         public cCanvasInfo ocCanvasInfo
         {
-            get { return this.gp; }
-            set { this.gp = value; }
+            get { return this.currentCanvasInfo; }
+            set { this.currentCanvasInfo = value; }
         }
         public ChartBuffer ChartBuffer
         {
-            get { return this.gq; }
-            set { this.gq = value; }
+            get { return this.chartBuffer; }
+            set { this.chartBuffer = value; }
         }
         public WPFGeneralChartSettings GeneralChartSettings
         {
-            get { return this.gr; }
-            set { this.gr = value; }
+            get { return this.generalChartSettings; }
+            set { this.generalChartSettings = value; }
         }
         public Tick CurrentTick
         {
@@ -387,38 +387,38 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public ToolWindow ParentWindow
         {
-            get { return this.gs; }
-            set { this.gs = value; }
+            get { return this.parentToolWindow; }
+            set { this.parentToolWindow = value; }
         }
         public GraphKey GraphKey
         {
-            get { return this.gt; }
-            set { this.gt = value; }
+            get { return this.graphKey; }
+            set { this.graphKey = value; }
         }
         public string ChartType
         {
-            get { return this.gu; }
-            set { this.gu = value; }
+            get { return this.strGraphKey; }
+            set { this.strGraphKey = value; }
         }
         public Canvas SelectedCanvas
         {
-            get { return this.gv; }
-            set { this.gv = value; }
+            get { return this.selectedCanvas; }
+            set { this.selectedCanvas = value; }
         }
         public string GraphKeyXYRangeDays
         {
-            get { return this.gw; }
-            set { this.gw = value; }
+            get { return this.selectedCanvasKey; }
+            set { this.selectedCanvasKey = value; }
         }
         public Dictionary<string, cCanvasInfo> DicCanvasCollection
         {
-            get { return this.gx; }
-            set { this.gx = value; }
+            get { return this.dicCanvasInfo; }
+            set { this.dicCanvasInfo = value; }
         }
         public Dictionary<string, SerializedCanvasInfo> DicSerializationInfo
         {
-            get { return this.gy; }
-            set { this.gy = value; }
+            get { return this.dicSerializedCanvasInfo; }
+            set { this.dicSerializedCanvasInfo = value; }
         }
         public List<ITools> lstTools
         {
@@ -427,56 +427,56 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public string txtBScripName
         {
-            get { return this.ha; }
-            set { this.ha = value; }
+            get { return this.strFormatKey; }
+            set { this.strFormatKey = value; }
         }
         public string txtBBid
         {
-            get { return this.hb; }
-            set { this.hb = value; }
+            get { return this.strFormatValue; }
+            set { this.strFormatValue = value; }
         }
         public string txtBOffer
         {
-            get { return this.hc; }
-            set { this.hc = value; }
+            get { return this.strFormatType; }
+            set { this.strFormatType = value; }
         }
 
         public Pelralix.TradeTiger.Global.WPFChartConstants.lineStyle GridSplitterLineStyle
         {
-            get { return this.hd; }
-            set { this.hd = value; }
+            get { return this.horizontalGridStyle; }
+            set { this.horizontalGridStyle = value; }
         }
         public Pelralix.TradeTiger.Global.WPFChartConstants.lineStyle PriceAxisStyle
         {
-            get { return this.he; }
-            set { this.he = value; }
+            get { return this.verticalGridStyle; }
+            set { this.verticalGridStyle = value; }
         }
         public Visibility TopLabelVisibility
         {
-            get { return this.hf; }
-            set { this.hf = value; }
+            get { return this.gridVisibility; }
+            set { this.gridVisibility = value; }
         }
         public System.Drawing.Font TopLabelFont
         {
-            get { return this.hg; }
-            set { this.hg = value; }
+            get { return this.chartFont; }
+            set { this.chartFont = value; }
         }
 
         public Brush GridSplitterColor
         {
-            get { return this.hh; }
-            set { this.hh = value; }
+            get { return this.fontBrush; }
+            set { this.fontBrush = value; }
         }
 
         public Canvas generalCanvas
         {
             get
             {
-                return this.hi;
+                return this.activeCanvas;
             }
             set
             {
-                this.hi=value;
+                this.activeCanvas=value;
             }
         }
 
@@ -484,11 +484,11 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             get
             {
-                return hj;
+                return startTicks;
             }
             set
             {
-                hj=value;
+                startTicks=value;
             }
         }
 
@@ -496,11 +496,11 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             get
             {
-                return hk;
+                return endTicks;
             }
             set
             {
-                hk=value;
+                endTicks=value;
             }
         }
 
@@ -508,11 +508,11 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             get
             {
-                return hl;
+                return minValue;
             }
             set
             {
-                hl=value;
+                minValue=value;
             }
         }
 
@@ -520,11 +520,11 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             get
             {
-                return hm;
+                return maxValue;
             }
             set
             {
-                hm=value;
+                maxValue=value;
             }
         }
 
@@ -532,22 +532,22 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             get
             {
-                return hn;
+                return valueRange;
             }
             set
             {
-                hn=value;
+                valueRange=value;
             }
         }
         public float TickAvg
         {
             get
             {
-                return ho;
+                return scaleFactor;
             }
             set
             {
-                ho=value;
+                scaleFactor=value;
             }
         }
 
@@ -556,11 +556,11 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             get
             {
-                return hp;
+                return pixelHeight;
             }
             set
             {
-                hp=value;
+                pixelHeight=value;
             }
         }
 

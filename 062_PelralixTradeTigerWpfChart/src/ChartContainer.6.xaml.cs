@@ -15,18 +15,18 @@ namespace Pelralix.TradeTiger.WpfChart
     {
         public String ScripName
         {
-            get { return hq; }
-            set { hq = value; }
+            get { return strLastDate; }
+            set { strLastDate = value; }
         }
         public String TWGraphName
         {
-            get { return hr; }
-            set { hr = value; }
+            get { return strLastTime; }
+            set { strLastTime = value; }
         }
         public String LastTradedTime
         {
-            get { return hs; }
-            set { hs = value; }
+            get { return strLastPrice; }
+            set { strLastPrice = value; }
         }
 
         public event OnScripDragedHanlder OnScripDragged
@@ -242,11 +242,11 @@ namespace Pelralix.TradeTiger.WpfChart
                 fe.Visibility = Visibility.Visible;
                 fh.Visibility = System.Windows.Visibility.Hidden;
                 fg.Visibility = System.Windows.Visibility.Hidden;
-                // A null status or a set ew shows fg in place of fe; ew is cleared so this applies
+                // A null status or a set isDragStarted shows fg in place of fe; isDragStarted is cleared so this applies
                 // only to one hide.
-                if (mClsChartValues.Status == null || ew)
+                if (mClsChartValues.Status == null || isDragStarted)
                 {
-                    ew = false;
+                    isDragStarted = false;
                     fg.Visibility = Visibility.Visible;
                     fe.Visibility = Visibility.Collapsed;
                 }

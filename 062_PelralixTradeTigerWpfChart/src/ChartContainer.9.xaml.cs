@@ -497,9 +497,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     return;
                 }
                 CrossHairCanvas.Children.Clear();
-                // ev is reset so the next crosshair move reloads the study values even over the
+                // hitTestElement is reset so the next crosshair move reloads the study values even over the
                 // same canvas.
-                ev = null;
+                hitTestElement = null;
                 mnuRBand = false;
             }
             catch (Exception exception)
@@ -533,9 +533,9 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     // The table is rebuilt only when the mouse enters a different canvas; moving
                     // within the same canvas does nothing.
-                    if (ev == item) return;
+                    if (hitTestElement == item) return;
 
-                    ev = item;
+                    hitTestElement = item;
 
                     List<string> allKeys = dicCrossHairData.Where(obj => obj.Value != null).Select(obj => obj.Key).ToList();
                     allKeys.ForEach(this.RemoveCrossHairValue);
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     // Outside any canvas or polyline the values are cleared but the keys are kept,
                     // so the table rows stay in place.
-                    ev = null;
+                    hitTestElement = null;
                     List<string> allKeys = dicCrossHairData.Where(obj => obj.Value != null).Select(obj => obj.Key).ToList();
                     allKeys.ForEach(this.ClearCrossHairValue);
                     UpdateTracker();

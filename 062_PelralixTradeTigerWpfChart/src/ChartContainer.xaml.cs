@@ -301,6 +301,8 @@ namespace Pelralix.TradeTiger.WpfChart
         private string selectedCanvasKey;
         private Dictionary<string, cCanvasInfo> dicCanvasInfo;
         private Dictionary<string, SerializedCanvasInfo> dicSerializedCanvasInfo;
+        // Backing field of .5's lstTools property (the property holds the readable name).
+        private List<ITools> gz;
         private string strFormatKey;
         private string strFormatValue;
         private string strFormatType;
