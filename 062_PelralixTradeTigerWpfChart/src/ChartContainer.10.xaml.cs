@@ -730,7 +730,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 ICharts chart;
-                cCanvasInfo ocLineCanvasInfo = this.DicCanvasInfo["Line"];
+                cCanvasInfo ocLineCanvasInfo = this.dicCanvasInfo["Line"];
                 // When mnuFitFill is set, lines are added for the chart's line data. When it is not set,
                 // the lines kept in lstCrossHairLines are removed from the canvas.
                 if (mnuFitFill)

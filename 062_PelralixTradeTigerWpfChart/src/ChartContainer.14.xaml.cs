@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 this.ClearAllSummaries();
 
                 //Clear the canvas of each graph
-                foreach (KeyValuePair<string, cCanvasInfo> _kvStudy in this.DicCanvasInfo)
+                foreach (KeyValuePair<string, cCanvasInfo> _kvStudy in this.dicCanvasInfo)
                 {
                     _kvStudy.Value.ChartCanvas.Children.Clear();
                 }
@@ -363,8 +363,8 @@ namespace Pelralix.TradeTiger.WpfChart
                 this.SetGraphKeys(addGraphKey);
 
                 // The first canvas entry is treated as the main chart canvas. First throws if
-                // DicCanvasInfo is empty, and the catch then ends the whole reload.
-                KeyValuePair<string, cCanvasInfo> _kvStudy = this.DicCanvasInfo.First();
+                // dicCanvasInfo is empty, and the catch then ends the whole reload.
+                KeyValuePair<string, cCanvasInfo> _kvStudy = this.dicCanvasInfo.First();
                 cCanvasInfo _StudyCanvasInfo = _kvStudy.Value;
 
                 //In following case, donot use Bar or CandleStick, Use LineGraph
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     int _intNewRowOfB = targetInfo.CanvasRowIndex;
                     int _intNewRowOfA = sourceInfo.CanvasRowIndex;
-                    lock (this.DicCanvasInfo)
+                    lock (this.dicCanvasInfo)
                     {
                         //When the canvas move to another Observable Row, move canvas to top
                         (DicCaptionStackPanel[_intNewRowOfA] as StackPanel).Children.Remove(sourceInfo.CLabelStackPanel);
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         //First Decrement all next graph Observable row index.
                         if (GetStudyCount(_intNewRowOfA) < 1)
                         {
-                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.DicCanvasInfo)
+                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.dicCanvasInfo)
                             {
                                 if (_canvas.Value.CanvasRowIndex < _intNewRowOfB && _canvas.Value.CanvasRowIndex > _intNewRowOfA)
                                 {
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // If the source row still holds graphs, every other graph at or below
                             // the target row shifts down by one to open a row at the target index.
                             // The source takes that row.
-                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.DicCanvasInfo)
+                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.dicCanvasInfo)
                             {
                                 if (_canvas.Value.CanvasRowIndex >= _intNewRowOfB && _canvas.Value.ConnectedIndicator != sourceInfo.ConnectedIndicator)
                                 {
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     int _intNewRowOfB = targetInfo.CanvasRowIndex;
                     int _intRowOfA = sourceInfo.CanvasRowIndex;
-                    lock (this.DicCanvasInfo)
+                    lock (this.dicCanvasInfo)
                     {
                         (DicCaptionStackPanel[_intRowOfA] as StackPanel).Children.Remove(sourceInfo.CLabelStackPanel);
                         // Moving upward with an empty source row: rows from the target down to
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         // The source takes the target index.
                         if (GetStudyCount(_intRowOfA) < 1)
                         {
-                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.DicCanvasInfo)
+                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.dicCanvasInfo)
                             {
                                 if (_canvas.Value.CanvasRowIndex >= _intNewRowOfB && _canvas.Value.CanvasRowIndex < _intRowOfA)
                                 {
@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         else
                         {
-                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.DicCanvasInfo)
+                            foreach (KeyValuePair<string, cCanvasInfo> _canvas in this.dicCanvasInfo)
                             {
                                 if (_canvas.Value.CanvasRowIndex >= _intNewRowOfB && _canvas.Value.ConnectedIndicator != sourceInfo.ConnectedIndicator)
                                 {

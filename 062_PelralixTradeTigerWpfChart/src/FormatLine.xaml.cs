@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.WpfChart
         /// </summary>
         private double _lbry1, _lbry2;
         /// <summary>
-        /// Stays null when DicCanvasInfo had to be created here. The HorizontalLine range checks
+        /// Stays null when DicCanvasCollection had to be created here. The HorizontalLine range checks
         /// read _canvasInfo.PanelTitle, and those paths then fall into OnOk's catch block or throw
         /// from the grid handler.
         /// </summary>
@@ -128,10 +128,10 @@ namespace Pelralix.TradeTiger.WpfChart
                 // When the container has no canvas map yet, one is seeded from the tool's own
                 // canvas info, but _canvasInfo is left null on that path. An existing map must
                 // already hold an entry under PanelTitle, otherwise the indexer throws.
-                if (_chartContainer.DicCanvasInfo == null)
-                    _chartContainer.DicCanvasInfo = new Dictionary<string, cCanvasInfo> { { _chartContainer.PanelTitle, _tool.canvasInfo } };
+                if (_chartContainer.DicCanvasCollection == null)
+                    _chartContainer.DicCanvasCollection = new Dictionary<string, cCanvasInfo> { { _chartContainer.PanelTitle, _tool.canvasInfo } };
                 else
-                    _canvasInfo = _chartContainer.DicCanvasInfo[_chartContainer.PanelTitle];
+                    _canvasInfo = _chartContainer.DicCanvasCollection[_chartContainer.PanelTitle];
                 // The clone has to exist before the grids are bound and before SetPattern, which
                 // rewrites dates and rounds values on the clone only.
                 _toolObj = tool.Clone();
