@@ -15,34 +15,34 @@ namespace Pelralix.TradeTiger.WpfChart
     {
         public String ScripName
         {
-            get { return hq; }
-            set { hq = value; }
+            get { return strLastDate; }
+            set { strLastDate = value; }
         }
         public String TWGraphName
         {
-            get { return hr; }
-            set { hr = value; }
+            get { return strLastTime; }
+            set { strLastTime = value; }
         }
         public String LastTradedTime
         {
-            get { return hs; }
-            set { hs = value; }
+            get { return strLastPrice; }
+            set { strLastPrice = value; }
         }
 
         public event OnScripDragedHanlder OnScripDragged
         {
-            add { eg += value; }
-            remove { eg -= value; }
+            add { OnScripDragedEvent += value; }
+            remove { OnScripDragedEvent -= value; }
         }
         public event OnWPFChartMouseUpHandler OnWPFChartMouseUp
         {
-            add { eh += value; }
-            remove { eh -= value; }
+            add { OnWPFChartMouseUpEvent += value; }
+            remove { OnWPFChartMouseUpEvent -= value; }
         }
         public event OnVolumeClosedHandler OnVolumeClosed
         {
-            add { ei += value; }
-            remove { ei -= value; }
+            add { OnVolumeClosedEvent += value; }
+            remove { OnVolumeClosedEvent -= value; }
         }
         public event OnAdvanceGraphOptionAddedHandler OnAdvanceGraphOptionAdded
         {
@@ -61,13 +61,13 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public event OnInvokeMarketDepthHandler OnMarketDepth
         {
-            add { em += value; }
-            remove { em -= value; }
+            add { OnInvokeMarketDepth += value; }
+            remove { OnInvokeMarketDepth -= value; }
         }
         public event OnChangeScripHandler OnScripChange
         {
-            add { en += value; }
-            remove { en -= value; }
+            add { OnCahangeScrip += value; }
+            remove { OnCahangeScrip -= value; }
         }
         public event OnShortCutPressedHandler OnShortCutPressed
         {
@@ -76,23 +76,23 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public event OnShortCutKeyPressHandler OnShortCutKeyPress
         {
-            add { ep += value; }
-            remove { ep -= value; }
+            add { OnShortCutKeyPressEvent += value; }
+            remove { OnShortCutKeyPressEvent -= value; }
         }
         public event OnResetCorpActionHandler OnResetCorpAction
         {
-            add { eq += value; }
-            remove { eq -= value; }
+            add { OnResetCorpActionClickEvent += value; }
+            remove { OnResetCorpActionClickEvent -= value; }
         }
         public event OnChartDrawCompletedHandler OnChartDrawCompleted
         {
-            add { er += value; }
-            remove { er -= value; }
+            add { OnChartDrawCompletedEvent += value; }
+            remove { OnChartDrawCompletedEvent -= value; }
         }
         public event SendCurrentTickRequestHandler SendCurrentTickRequest
         {
-            add { es += value; }
-            remove { es -= value; }
+            add { SendCurrentTickRequestEvent += value; }
+            remove { SendCurrentTickRequestEvent -= value; }
         }
         public event OnDataTypeChangedHandler OnDataTypeChanged
         {
@@ -101,8 +101,8 @@ namespace Pelralix.TradeTiger.WpfChart
         }
         public event OnLogScaleHandler OnLogScale
         {
-            add { eu += value; }
-            remove { eu -= value; }
+            add { OnLogScaleEvent += value; }
+            remove { OnLogScaleEvent -= value; }
         }
         #region Cursors
         /// <summary>
@@ -242,11 +242,11 @@ namespace Pelralix.TradeTiger.WpfChart
                 fe.Visibility = Visibility.Visible;
                 fh.Visibility = System.Windows.Visibility.Hidden;
                 fg.Visibility = System.Windows.Visibility.Hidden;
-                // A null status or a set ew shows fg in place of fe; ew is cleared so this applies
+                // A null status or a set isDragStarted shows fg in place of fe; isDragStarted is cleared so this applies
                 // only to one hide.
-                if (mClsChartValues.Status == null || ew)
+                if (mClsChartValues.Status == null || isDragStarted)
                 {
-                    ew = false;
+                    isDragStarted = false;
                     fg.Visibility = Visibility.Visible;
                     fe.Visibility = Visibility.Collapsed;
                 }
