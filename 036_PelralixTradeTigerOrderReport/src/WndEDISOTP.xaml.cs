@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnErrorOccured(GeneralEvents.Reference, "OTP Request ", new ErrorEventArgs(ex.Message, null, ex));
+                GeneralEvents.Reference.OnErrorOccured("OTP Request ", new ErrorEventArgs(ex.Message, null, ex));
             }
             return false;
         }
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnErrorOccured(GeneralEvents.Reference, "Submit OTP ", new ErrorEventArgs(ex.Message, null, ex));
+                GeneralEvents.Reference.OnErrorOccured("Submit OTP ", new ErrorEventArgs(ex.Message, null, ex));
             }
         }
 
