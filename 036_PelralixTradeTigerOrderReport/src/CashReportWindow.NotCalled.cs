@@ -1,5 +1,5 @@
 // Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the constructor piece and the handler
-// pieces .10, .12 to .20 and .22 and CashReport.xaml.cs (which the window's .xaml needs), and out of .23, so that those pieces
+// pieces .10, .12 to .20 and .22 and CashReport.xaml.cs (which the window's .xaml needs), and out of .11, .21, .23 and .24, so that those pieces
 // hold only what the window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
 using System;
 using System.Collections.Generic;
@@ -3333,6 +3333,1096 @@ namespace Pelralix.TradeTiger.OrderReport
                 SortDefaultColumn(grdPending);
             }
 
+        }
+
+        // moved unchanged from CashReportWindow.24.xaml.cs
+        // Function for Editing Row
+        public void RowChangeEditing(DataRow dtr, string mtfCategory, OrderGroup orderGroup)
+        {
+            // Runs synchronously on the UI thread because the grid is read and changed throughout;
+            // the caller blocks until the whole pass finishes.
+            Dispatcher.Invoke(new Action(() =>
+            {
+                // A group row's change (componentCode1 equal to Constants.RecordCount) collapses
+                // every such group row and stops here, leaving the status handling below to detail
+                // rows.
+                if (Convert.ToString(dtr[@"componentCode1"]) == Constants.RecordCount)
+                {
+                    for (var i = 0; i < OrderReportGrid.VisibleRowCount; i++)
+                    {
+                        try
+                        {
+                            if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                            {
+                                if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")) == Constants.RecordCount)
+                                {
+                                    // The selection flag is read before collapsing so it can be
+                                    // written back once the row has closed.
+                                    var text = Convert.ToString(OrderReportGrid.GetCellValue(i, @"isSelect"));
+                                    // IsRowDeleting is held true only around the collapse, so the
+                                    // grid's collapse handling can tell this programmatic collapse
+                                    // apart.
+                                    IsRowDeleting = true;
+                                    if (OrderReportGrid.IsMasterRowExpanded(i))
+                                        OrderReportGrid.CollapseMasterRow(i);
+                                    IsRowDeleting = false;
+                                    // Only an empty or "False" flag is forced to false; a row
+                                    // already marked true keeps its mark after the collapse.
+                                    if (string.IsNullOrEmpty(text) || text == "False")
+                                        OrderReportGrid.SetCellValue(i, @"isSelect", false);
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            // One failing row is logged and skipped so the remaining rows are
+                            // still processed.
+                            DisplayErrorLogs.LogErrors(GeneralEvents.Reference, @"CashReportWindow - RefreshMarginData - 8", ex.Message + @" | " + ex.StackTrace);
+                        }
+                        finally
+                        {
+                            // Resets the flag even when the collapse throws, so a failure cannot
+                            // leave it stuck true.
+                            IsRowDeleting = false;
+                        }
+                    }
+
+                    // Reset Summary
+                    CountSummary();
+                    return;
+                }
+
+                // Read from the changed DataRow before the grid loop, which may change the grid's
+                // isSelect cells.
+                var isNewColumn = ConvertDataType.ToBoolean(dtr[@"isSelect"]);
+                // Enum.Parse throws when strReqStatus is null or not a ReqStatus name; there is no
+                // try here, so the whole update stops.
+                var repStatus = (ReqStatus) Enum.Parse(typeof (ReqStatus), Convert.ToString(dtr[@"strReqStatus"]));
+                // Stays -1 when no group row matches mtfCategory, and every status branch below
+                // then leaves the grid untouched.
+                var currRowIndex = -1;
+
+                for (var i = 0; i < OrderReportGrid.VisibleRowCount; i++)
+                {
+                    try
+                    {
+                        // The matching group row is found by scripDecName1 or scripCode1; if
+                        // several match, the last one wins.
+                        if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")).Equals(Constants.RecordCount))
+                                if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"scripDecName1")).Equals(mtfCategory))
+                                {
+                                    currRowIndex = i;
+                                    // Skips the collapse below so the target row keeps its
+                                    // expanded state until the status branches decide.
+                                    continue;
+                                }
+
+                        if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")).Equals(Constants.RecordCount))
+                                if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"scripCode1")).Equals(mtfCategory))
+                                {
+                                    currRowIndex = i;
+                                    continue;
+                                }
+
+                        // Every other group row is collapsed, so at most the target row stays open
+                        // after this loop.
+                        if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                        {
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")) == Constants.RecordCount)
+                            {
+                                var text = Convert.ToString(OrderReportGrid.GetCellValue(i, @"isSelect"));
+                                IsRowDeleting = true;
+                                if (OrderReportGrid.IsMasterRowExpanded(i))
+                                    OrderReportGrid.CollapseMasterRow(i);
+                                IsRowDeleting = false;
+                                if (string.IsNullOrEmpty(text) || text == "False")
+                                    OrderReportGrid.SetCellValue(i, @"isSelect", false);
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        DisplayErrorLogs.LogErrors(GeneralEvents.Reference, @"CashReportWindow - RowChangeEditing", ex.Message + @" | " + ex.StackTrace);
+                    }
+                    finally
+                    {
+                        IsRowDeleting = false;
+                    }
+                }
+
+                if (repStatus == ReqStatus.Releasing && currRowIndex > -1)
+                {
+                    if (Datalogic.GetInstance().GetUserConfig() == Constants.User.Test)
+                        OrderReportView.FocusedRowHandle = currRowIndex;
+
+                    // An already selected and expanded row only needs its totals refreshed.
+                    if (isNewColumn)
+                    {
+                        if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        {
+                            CountSummary();
+                            return;
+                        }
+                    }
+
+                    var boardLotRate = Convert.ToString(OrderReportGrid.GetCellValue(currRowIndex, @"boardLotRate"));
+                    var insreferenceid = Convert.ToString(OrderReportGrid.GetCellValue(currRowIndex, @"insreferenceid"));
+                    // The row is expanded only when it has a nonzero boardLotRate, a nonzero
+                    // insreferenceid and is a group row; otherwise it falls through to the
+                    // collapse below.
+                    if (!(string.IsNullOrEmpty(boardLotRate) || boardLotRate == @"0.0000"))
+                        if (!(string.IsNullOrEmpty(insreferenceid) || insreferenceid == @"0"))
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(currRowIndex, @"componentCode1")).Equals(Constants.RecordCount))
+                            {
+                                // IsCellEditing marks the expand as programmatic in the same way
+                                // IsRowDeleting marks collapses.
+                                IsCellEditing = true;
+                                OrderReportGrid.ExpandMasterRow(currRowIndex);
+                                IsCellEditing = false;
+                                if (!isNewColumn)
+                                {
+                                    // Detached and deleted rows are skipped because they cannot be
+                                    // edited.
+                                    if (dtr.RowState == DataRowState.Added || dtr.RowState == DataRowState.Modified || dtr.RowState == DataRowState.Unchanged)
+                                    {
+                                        dtr.BeginEdit();
+                                        dtr[@"isSelect"] = true;
+                                        dtr.EndEdit();
+                                    }
+                                }
+                                OrderReportGrid.RefreshData();
+                                // Returns so the Released and Rejected blocks are not evaluated
+                                // for this call.
+                                return;
+                            }
+
+                    IsRowDeleting = true;
+                    if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        OrderReportGrid.CollapseMasterRow(currRowIndex);
+                    IsRowDeleting = false;
+                    if (isNewColumn)
+                    {
+                        if (dtr.RowState == DataRowState.Added || dtr.RowState == DataRowState.Modified || dtr.RowState == DataRowState.Unchanged)
+                        {
+                            dtr.BeginEdit();
+                            dtr[@"isSelect"] = false;
+                            dtr.EndEdit();
+                        }
+                    }
+                    OrderReportGrid.RefreshData();
+                }
+
+                // The margin update runs even when no matching row was found.
+                if (repStatus == ReqStatus.Released)
+                {
+                    if (currRowIndex > -1)
+                    {
+                        if (isNewColumn)
+                        {
+                            if (!OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                            {
+                                IsCellEditing = true;
+                                OrderReportGrid.ExpandMasterRow(currRowIndex);
+                                IsCellEditing = false;
+                            }
+                        }
+                        else
+                        {
+                            IsRowDeleting = true;
+                            if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                                OrderReportGrid.CollapseMasterRow(currRowIndex);
+                            IsRowDeleting = false;
+                        }
+                    }
+
+                    if (orderGroup == OrderGroup.Equity)
+                    {
+                        if (Datalogic.GetInstance().GetUserConfig() == Constants.User.Test)
+                        {
+                            UpdateMargin(OrderReportView, diffAvailMargin);
+                            if (AvailableMarginView != null)
+                                AvailableMarginView.FocusedRowHandle = Convert.ToInt32(AvailableMarginView.FocusedRowHandle);
+
+                            // Cleared after being applied so the same margin difference is not
+                            // added a second time.
+                            diffAvailMargin = 0;
+                        }
+                    }
+                }
+
+                // For a selected Rejected row, an expanded row gets only a summary refresh and a
+                // collapsed one is expanded; an unselected row is collapsed.
+                if (repStatus == ReqStatus.Rejected && currRowIndex > -1)
+                {
+                    if (isNewColumn)
+                    {
+                        if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        {
+                            CountSummary();
+                            return;
+                        }
+                        IsCellEditing = true;
+                        OrderReportGrid.ExpandMasterRow(currRowIndex);
+                        IsCellEditing = false;
+                        return;
+                    }
+
+                    IsRowDeleting = true;
+                    if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        OrderReportGrid.CollapseMasterRow(currRowIndex);
+                    IsRowDeleting = false;
+                }
+            }));
+        }
+
+        // moved unchanged from CashReportWindow.21.xaml.cs
+        /// <summary>
+        /// Sets visibility, sort order and grouping of the report grid's columns for the chosen
+        /// report type. SortIndex and GroupIndex follow the order of the steps inside each case,
+        /// starting at 0. A column that is not in the grid is skipped, and the next column still
+        /// takes the next fixed index, so the indexes can have gaps.
+        /// </summary>
+        private void ApplyColumnOnReport(ReportOptions reportOption)
+        {
+            try
+            {
+                // This runs before the switch so that the per-report settings below replace
+                // whatever it sets.
+                EnableDisableColunOnReport();
+
+                switch (reportOption)
+                {
+                    case ReportOptions.AllOrders_Detailed:
+                        this.rj.Visibility = Visibility.Collapsed;
+                        // Fixed widths and column filtering are turned off for every column before
+                        // grouping is applied.
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
+                        }
+                        // This call has no null check, unlike the grouping steps above. If the
+                        // grid lacks this column, it throws, and the error is logged by the catch
+                        // below after the grouping has already been applied.
+                        this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = false;
+                        break;
+                    case ReportOptions.AllOrders_Record:
+                        this.rj.Visibility = Visibility.Collapsed;
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
+                        }
+                        this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = false;
+                        break;
+                    // Here the uo column is the first group level, ahead of the nine levels below
+                    // it, and rj is shown. The earlier two cases hide both.
+                    case ReportOptions.AllOrders_Detailed_WithoutCompanyName:
+                        this.rj.Visibility = Visibility.Visible;
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            // The "CompanyName" templates are only assigned when the uo column
+                            // exists. If "CompanyName" is not a field in the grid, this throws,
+                            // because the lookup result is used without a check.
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.gridEMFDetails.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.gridEMFDetails.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).SortIndex = 7;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).GroupIndex = 7;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).SortIndex = 8;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).GroupIndex = 8;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 9;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 9;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
+                        }
+                        break;
+                    // This case leaves rj, FixedWidth and filtering as they were. It only sets
+                    // grouping on four columns.
+                    case ReportOptions.NotAllowedOrder:
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.gridEMFDetails.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.gridEMFDetails.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).Visible = true;
+                        }
+                        break;
+                    // Any other report type keeps the column layout left by
+                    // EnableDisableColunOnReport.
+                    default:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, (this.Reference() + "ApplyColumnOnReport"), ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        // moved unchanged from CashReportWindow.11.xaml.cs
+        /// <summary>
+        /// Returns true only when the connection check passes. A non-empty heartbeat message that
+        /// differs from the unique flag means no connection. The flag itself means the
+        /// report-service heartbeat messages must also be empty. Any exception is logged and yields
+        /// false, so the action is blocked.
+        /// </summary>
+        private bool ValidateInternetConnection()
+        {
+            try
+            {
+                // An empty or null result is treated as connected, and the method returns true
+                // without looking at the report-service messages.
+                string msgInternet = NCConnection.Instance.IsHeartBeat(objGeneralVM as NCOrderVM);
+                if (!string.IsNullOrEmpty(msgInternet))
+                {
+                    if (msgInternet != Constants.UniqueFlagToCheckInternetStatus)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoInternetMsg, Constants.appName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+
+                        return false;
+                    }
+                    else
+                    {
+                        // Both constants are checked in order, and the first non-empty one shows
+                        // the no-internet box and stops. Only when both are empty does the method
+                        // return true.
+                        string[] reportServicesMandatoryResults = new string[] {Constants.BOHeartBeatMsg, Constants.ServerHeartBeatMsg};
+                        foreach (string msgReportServices in reportServicesMandatoryResults)
+                        {
+                            if (!string.IsNullOrEmpty(msgReportServices))
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoInternetMsg, Constants.appName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                return false;
+                            }
+                        }
+                        return true;
+                    }
+                }
+                else
+                {
+                    return true;
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, this, e.ToString());
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// With selection true, this raises Limit and logs CashOrderLimit. With selection false, it
+        /// raises BasketFile and logs BasketOrderLimit. The event is raised before the user action
+        /// is recorded.
+        /// </summary>
+        private void StatusBeforeExecCommand(bool selection = true)
+        {
+            try
+            {
+                OnLimitMouseUp?.Invoke(selection ? ReportsName.Limit : ReportsName.BasketFile, null);
+                OnUserActionPerformed(selection ? Constants.eUserAction.CashOrderLimit : Constants.eUserAction.BasketOrderLimit);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.StatusBeforeExecCommand]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Single-row variant. It does nothing unless the header is a Sell. The row is copied into
+        /// UpdateItemData as a dictionary, and both the pop-up and error callbacks route to
+        /// OnErrorPopUpWindow.
+        /// </summary>
+        private void AttachContactPerson(DataRowView drv,IExecute selectedHeader,ProductType prdType,ReportOptions rptOption)
+        {
+            try
+            {
+                var selectedViewReg = selectedHeader as Sell;
+
+                if ( selectedViewReg == null )
+                    return;
+                selectedViewReg.RptOptions = rptOption;
+                selectedViewReg.oReportName = prdType;
+                selectedViewReg.UpdateItemData = drv.ToDictionary();
+
+                selectedViewReg.OnPopUpOrder = OnErrorPopUpWindow;
+                selectedViewReg.OnErrorOrder =OnErrorPopUpWindow;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.AttachContactPerson]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Bulk variant. It converts the single-order option into its bulk form before handing the
+        /// rows to the Sell header. Any option other than the two "All" options is treated as a
+        /// plain modify or cancel.
+        /// </summary>
+        private void AttachContactPerson(List<DataRow> drv,IExecute selectedHeader,ProductType prdType,ReportOptions rptOption)
+        {
+            try
+            {
+                var selectedViewReg = selectedHeader as Sell;
+
+                if ( selectedViewReg == null )
+                    return;
+                switch ( rptOption )
+                {
+                    case ReportOptions.ModifyAllOrder:
+                    case ReportOptions.CancelAllOrder:
+                        // ModifyAllOrder becomes BulkModifyAll, and CancelAllOrder becomes
+                        // BulkCancelAll.
+                        selectedViewReg.RptOptions = rptOption == ReportOptions.ModifyAllOrder ? ReportOptions.BulkModifyAll : ReportOptions.BulkCancelAll;
+                        break;
+                    case ReportOptions.ModifyOrder:
+                    case ReportOptions.CancelOrder:
+                    default:
+                        // Because of the default branch, every unlisted option that is not
+                        // ModifyOrder maps to BulkCancel, not BulkModify.
+                        selectedViewReg.RptOptions = rptOption == ReportOptions.ModifyOrder ? ReportOptions.BulkModify : ReportOptions.BulkCancel;
+                        break;
+                }
+
+                selectedViewReg.oReportName = prdType;
+                selectedViewReg.UpdateBulkData = drv;
+
+                // Successful bulk items go through OnPopUpWindow, which opens the order pop-up.
+                // Errors go through OnErrorPopUpWindow.
+                selectedViewReg.AddToBulkOrder = OnPopUpWindow;
+                selectedViewReg.OnErrorOrder = OnErrorPopUpWindow;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.AttachContactPerson]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Finds the first child row for the given number whose status is still open: New,
+        /// Received, Sent or ExchangeSuccess. It returns null when none is found, when the lookup
+        /// throws, or when a TradeConfirmed row is met first.
+        /// </summary>
+        private static DataRow FetchActiveRow(string nBuyorderno)
+        {
+            DataRow drrow = null;
+            try
+            {
+                // Single quotes are doubled so the value stays a literal inside the
+                // DataTable.Select filter. For example, O'1 becomes 'O''1'. A null number is
+                // treated as an empty string.
+                foreach (DataRow drow in ((Pelralix.TradeTiger.ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild.Select(Constants.eQty+ " = '" + (nBuyorderno ?? string.Empty).Replace("'", "''") + "'"))
+                {
+                    var iStatus = Constants.GetOrderStatusCode(drow[Constants.orderCurrentStatus].ToString());
+                    // Scanning stops at the first TradeConfirmed row. Open rows that come after it
+                    // in Select order are never returned.
+                    if ( iStatus == OrderCurrentStatus.TradeConfirmed )
+                        break;
+                    if ( iStatus == OrderCurrentStatus.New
+                            || iStatus == OrderCurrentStatus.Received
+                            || iStatus == OrderCurrentStatus.Sent
+                            || iStatus == OrderCurrentStatus.ExchangeSuccess
+                       )
+                    {
+                        drrow = drow;
+                        break;
+                    }
+                }
+            }
+            catch ( Exception e )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CreateReport.FormatOrderDataForReport]", e.GetType() + Constants.exMessage + e.Message);
+            }
+            return drrow;
+        }
+
+        /// <summary>
+        /// Puts the filters for the current report type back to their defaults and clears the grid
+        /// sources, so stale rows are not shown under reset filters.
+        /// </summary>
+        public void ResetFilterList()
+        {
+            try
+            {
+                switch (GetReportType(this))
+                {
+                    case ReportsName.SingleOrderCash:
+
+                        var concVM = objGeneralVM as NCOrderVM;
+                        if ( concVM != null )
+                        {
+                            concVM.ExchStrValue = Constants.ALL;
+                            concVM.ProductTypeValue = Constants.ALL;
+                            concVM.ScripStrValue = Constants.ALL;
+                            concVM.OrderQtyValue = Constants.ALL;
+
+                            // The client code is restored only when a helper exists, its branch
+                            // code is valid, and a branch is selected. Otherwise the current
+                            // client code is kept.
+                            if ( concVM.ClientHelper != null )
+                                if ( concVM.ClientHelper.IsValidBranchCode )
+                                    if ( concVM.ClientHelper.selectedBranchCode != null )
+                                        concVM.ClientCode = concVM.ClientHelper.selectedBranchCode as SortScrip;
+                        }
+
+                        grdPending.ItemsSource = null;
+
+
+                        // The secondary grids are cleared only when oe is checked, which matches
+                        // ReArrangeColumn, where they are only touched in that state.
+                        var isAllHideShowOrderSelected = chkOrderGroup.IsChecked;
+                        if ( isAllHideShowOrderSelected.GetValueOrDefault() )
+                        {
+                            grdExecuted.ItemsSource = null;
+                            grdOthers.ItemsSource = null;
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+
+                        var npVM = objGeneralVM as NetPositionVM;
+                        if ( npVM != null )
+                        {
+                            // Index 0 of each list is used as the default entry, so these lists
+                            // must be non-empty. An empty list throws and is logged, and the grid
+                            // is then left uncleared.
+                            npVM.AllBuySell = npVM.lstBuySell[0];
+                            npVM.ProductType = npVM.lstProductType[0];
+                            if ( npVM.ClientHelper != null )
+                                if ( npVM.ClientHelper.IsValidBranchCode )
+                                    npVM.ClientCode = npVM.ClientHelper.selectedBranchCode as SortScrip;
+                        }
+
+                        gridOtherReports.ItemsSource = null;
+                        break;
+                    case ReportsName.DPHoldings:
+
+                        var dpVM = objGeneralVM as DPSRVM;
+                        if ( dpVM != null )
+                        {
+                            dpVM.AllExch = dpVM.lstExch[0];
+
+                            if ( dpVM.ClientHelper != null )
+                                if ( dpVM.ClientHelper.IsValidBranchCode )
+                                    if ( dpVM.ClientHelper.selectedBranchCode != null )
+                                        dpVM.ClientCode = dpVM.ClientHelper.selectedBranchCode as SortScrip;
+                        }
+
+                        gridOtherReports.ItemsSource = null;
+
+                        break;
+                    default:
+                        gridOtherReports.ItemsSource = null;
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.ResetFilterList]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Item1 true means the call failed. The message is shown and focus goes back to the grid
+        /// row. Otherwise the order is passed on for modify or cancel with no invoke source.
+        /// </summary>
+        private void OnErrorPopUpWindow(Tuple<bool, string, IOrder> tuple)
+        {
+            bool isExceptionerror = tuple.Item1;
+            string strMsg = tuple.Item2;
+            IOrder iOrder = tuple.Item3;
+            if ( isExceptionerror )
+            {
+               CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(strMsg, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                SetFocusedOrderAfterPopingPopUp();
+            }
+            else
+            {
+                OnModifyCancelOrder?.Invoke(iOrder, OrderInvoke.None);
+            }
+        }
+
+        /// <summary>
+        /// After a message box, focus is restored to every grid that currently has a Grid bound.
+        /// The single cash report has three such grids, and the other reports share one.
+        /// </summary>
+        private void SetFocusedOrderAfterPopingPopUp()
+        {
+            try
+            {
+                if ( GetReportType(this) == ReportsName.SingleOrderCash )
+                {
+                    if ( gvPending.Grid != null )
+                        gvPending.SetFocusedRow();
+                    if ( gvExecuted.Grid != null )
+                        gvExecuted.SetFocusedRow();
+                    if ( gvOthers.Grid != null )
+                        gvOthers.SetFocusedRow();
+                }
+                else
+                    if ( gvOtherReports.Grid != null )
+                        gvOtherReports.SetFocusedRow();
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.SetFocusedOrderAfterPopingPopUp]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        public void SetFocusedOrderGrid()
+        {
+            try
+            {
+                gvPending.SetFocusedRow();
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.SetFocusedOrderGrid]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Same split as OnErrorPopUpWindow, but a success opens the order pop-up. CD orders open
+        /// as Currency, and every other product opens as CD_OrderSM.
+        /// </summary>
+        private void OnPopUpWindow(Tuple<bool, string, IOrder> tuple)
+        {
+            try
+            {
+                bool isExceptionerror = tuple.Item1;
+                string strMsg = tuple.Item2;
+                IOrder iOrder = tuple.Item3;
+                if ( isExceptionerror )
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(strMsg, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    SetFocusedOrderAfterPopingPopUp();
+                }
+                else
+                {
+                    OnPopUpOrder?.Invoke(iOrder, iOrder.nProdCode == ProductType.CD ? OrderInvoke.Currency : OrderInvoke.CD_OrderSM);
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.OnPopUpWindow]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// For ChildOrders, a true or null check state hides the children. The flag nj is raised
+        /// around the cell write, and the row is collapsed. A false state shows the children only
+        /// when Norent is "1". The flag nk is raised, DynamicRep is set true, and the row is
+        /// expanded. Otherwise an open row is collapsed. The flags are always cleared in finally,
+        /// even on failure.
+        /// </summary>
+        private void CheckBoxCheckedChange(ReportOptions rptOption, bool? isChecked, TableView tview)
+        {
+            try
+            {
+                GridControl gc = (GridControl) tview.DataControl;
+                switch ( rptOption )
+                {
+                    case ReportOptions.ChildOrders:
+                        if ( isChecked != false )
+                        {
+                            try
+                            {
+                                nj = true;
+                                gc.SetCellValue(tview.FocusedRowHandle, "DynamicRep", false);
+                                if ( gc.IsMasterRowExpanded(tview.FocusedRowHandle, null) )
+                                    gc.CollapseMasterRow(tview.FocusedRowHandle, null);
+                            }
+                            catch ( Exception ex )
+                            {
+                                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.CheckBoxCheckedChange]", ex.GetType() + Constants.exMessage + ex.Message);
+                            }
+                            finally
+                            {
+                                nj = false;
+                            }
+                        }
+                        else
+                        {
+                            try
+                            {
+                                // GetCellValue on an empty focused row returns null, so ToString
+                                // throws. The inner catch logs it and nk stays false.
+                                if ( gc.GetCellValue(tview.FocusedRowHandle, "Norent").ToString() == "1" )
+                                {
+                                    nk = true;
+                                    gc.SetCellValue(tview.FocusedRowHandle, "DynamicRep", true);
+                                    if ( !gc.IsMasterRowExpanded(tview.FocusedRowHandle, null) )
+                                        gc.ExpandMasterRow(tview.FocusedRowHandle, null);
+                                }
+                                else if ( gc.IsMasterRowExpanded(tview.FocusedRowHandle, null) )
+                                {
+                                    gc.CollapseMasterRow(tview.FocusedRowHandle, null);
+                                }
+                            }
+                            catch ( Exception ex )
+                            {
+                                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.CheckBoxCheckedChange]", ex.GetType() + Constants.exMessage + ex.Message);
+                            }
+                            finally
+                            {
+                                nk = false;
+                            }
+                        }
+
+                        break;
+
+                    case ReportOptions.BulkOrderModification:
+                    case ReportOptions.BulkOrderCancellation:
+                        // A null check state turns bulk selection off.
+                        EnableBulkSelection(isChecked.GetValueOrDefault());
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.CheckBoxCheckedChange]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Only the single cash, net position and DP holdings reports reset the timer and
+        /// outstanding count. The cash order view-model clear is queued on the dispatcher rather
+        /// than run inline.
+        /// </summary>
+        public void ClearReports()
+        {
+            try
+            {
+                if ( GetReportType(this) == ReportsName.SingleOrderCash || GetReportType(this) == ReportsName.NetPosition || GetReportType(this) == ReportsName.DPHoldings )
+                {
+                    objGeneralVM.TimerTemp = TimeSpan.Zero;
+                    objGeneralVM.OutstandingOrd = 0;
+                    if ( GetReportType(this) == ReportsName.SingleOrderCash )
+                    {
+                        var concVm = objGeneralVM as NCOrderVM;
+                        // If mk is not an NCOrderVM, concVm is null, and the queued action throws
+                        // later on the dispatcher, outside this try block.
+                        Dispatcher.BeginInvoke(new Action(() => concVm.ClearReport()));
+                    }
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.ClearReports]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The three report types listed all call the same method. Every other type does nothing.
+        /// </summary>
+        public void UpdateMsgConfirmation()
+        {
+            try
+            {
+                switch ( GetReportType(this) )
+                {
+                    case ReportsName.DPHoldings:
+                        UpdateConfirmationMessage();
+                        break;
+                    case ReportsName.NetPosition:
+                        UpdateConfirmationMessage();
+                        break;
+                    case ReportsName.SingleOrderCash:
+                        UpdateConfirmationMessage();
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.UpdateMsgConfirmation]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Pins the action columns to the left and blocks sorting on them. Columns missing from a
+        /// grid are skipped.
+        /// </summary>
+        private void DisableSort(GridControl grid)
+        {
+            try
+            {
+                if ( grid.Columns["Open"] != null )
+                {
+                    grid.Columns["Open"].Fixed = FixedStyle.Left;
+                    grid.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                }
+                if ( grid.Columns["ReverseOrder"] != null )
+                {
+                    grid.Columns["ReverseOrder"].Fixed = FixedStyle.Left;
+                    grid.Columns["ReverseOrder"].AllowSorting = DefaultBoolean.False;
+                }
+                if ( grid.Columns["WaitvsOrderPlaced"] != null )
+                {
+                    grid.Columns["WaitvsOrderPlaced"].Fixed = FixedStyle.Left;
+                    grid.Columns["WaitvsOrderPlaced"].AllowSorting = DefaultBoolean.False;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.DisableSort]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        private void ReArrangeColumn()
+        {
+            try
+            {
+                switch ( GetReportType(this) )
+                {
+                    case ReportsName.SingleOrderCash:
+                        DisableSort(grdPending);
+                        var isAllHideShowOrderSelected = chkOrderGroup.IsChecked;
+                        if ( isAllHideShowOrderSelected.GetValueOrDefault() )
+                        {
+                            DisableSort(grdExecuted);
+                            DisableSort(grdOthers);
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+                        if ( gridOtherReports.Columns["Open"] != null )
+                        {
+                            gridOtherReports.Columns["Open"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                        }
+                        if ( gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"] != null )
+                        {
+                            gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"].AllowSorting = DefaultBoolean.False;
+                        }
+                        break;
+                    case ReportsName.DPHoldings:
+                    case ReportsName.MultipleOrderCash:
+                    case ReportsName.CFSingleOrder:
+
+                        if ( gridOtherReports.Columns["Open"] != null )
+                        {
+                            gridOtherReports.Columns["Open"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                        }
+                        if ( gridOtherReports.Columns["ReverseOrder"] != null )
+                        {
+                            gridOtherReports.Columns["ReverseOrder"].Fixed = FixedStyle.Left;
+                            // The reverse order column is also fixed at 120 units wide for these
+                            // report types.
+                            gridOtherReports.Columns["ReverseOrder"].Width = new GridColumnWidth(120);
+                            gridOtherReports.Columns["ReverseOrder"].AllowSorting = DefaultBoolean.False;
+                        }
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.ReArrangeColumn]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Applies a market-watch selection as the report filter and runs the search. For the
+        /// single cash report, dynamic reporting is switched on first if the global setting is off.
+        /// A null scrip code means all scrips. Other report types ignore the call.
+        /// </summary>
+        public void DisplayReportFromMktwatchMenu(OrderInfo orderInfo, Constants.MarketWatchAction mktAction)
+        {
+            try
+            {
+                switch ( GetReportType(this) )
+                {
+                    case ReportsName.SingleOrderCash:
+                        if ( !Global.UserSettings.GetInstance().DynamicRep )
+                            this._CheckDynamicRepOnViewStateChanged(ReportOptions.DynamicReport);
+                        var concVM = objGeneralVM as NCOrderVM;
+                        if ( concVM != null )
+                        {
+                            concVM.ExchStrValue = orderInfo.ExchangeCode;
+                            concVM.ScripStrValue = Constants.eScripName;
+                            if ( orderInfo.ScripCode != null )
+                            {
+                                concVM.InstrumentTypeValue = orderInfo.ScripCode;
+                                concVM.ScripCodeStr = orderInfo.ScripCode;
+                            }
+                            else
+                                concVM.ScripCodeStr = Constants.ALL;
+                            ShowDetailsAfterSearch();
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+                        var npVM = objGeneralVM as NetPositionVM;
+                        if ( npVM != null )
+                        {
+                            if ( orderInfo.ScripCode != null )
+                            {
+                                npVM.InstrumentTypeValue = orderInfo.ScripCode;
+                                npVM.AllScrip = orderInfo.ScripCode;
+                            }
+                            else
+                                npVM.AllScrip = Constants.ALL;
+                            ShowDetailsAfterSearch();
+                        }
+                        break;
+                    default:
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.DisplayReportFromMktwatchMenu]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
         }
     }
 }
