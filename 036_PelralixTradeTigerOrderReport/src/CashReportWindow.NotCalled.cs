@@ -5022,5 +5022,167 @@ namespace Pelralix.TradeTiger.OrderReport
                 General.LogException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, Strings.Get(Labels.NotApplicable), (ex.Message + Strings.Get(Labels.TerminatingErrorColon)) + ex.GetType());
             }
         }
+
+        // moved unchanged from CashReportWindow.14.xaml.cs
+        private void ScrollGridsToTop()
+        {
+            try
+            {
+                if (this.ReportName == ReportsName.TradeList)
+                {
+                    // Trade list grids are scrolled to the top. The two extra grids are scrolled
+                    // only while that option is checked; calling .Value on an unset check box
+                    // would throw.
+                    this.C(this.gvPending, 0.0);
+                    if (this.chkOrderGroup.IsChecked.Value)
+                    {
+                        this.C(this.gvExecuted, 0.0);
+                        this.C(this.gvOthers, 0.0);
+                    }
+                }
+                else
+                {
+                    this.C(this.gvOtherReports, 0.0);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("OnOutstandingRowHandleChanged.ScrollToRowHandle", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void ReloadReport()
+        {
+            try
+            {
+                // The IsNullOrWhiteSpace test already covers null; the separate null check adds
+                // nothing.
+                if (this.mo != null && !string.IsNullOrWhiteSpace(this.mo))
+                {
+                    // Delivery slip reports use a separate grid from the other reports, so the
+                    // matching grid is passed.
+                    if ((this.ReportName == ReportsName.EDIS2Details) || (this.ReportName == ReportsName.EDISDetails))
+                    {
+                        this.N(this.gridEMFDetails, false);
+                    }
+                    else
+                    {
+                        this.N(this.gridOtherReports, false);
+                    }
+                    this.Y();
+                    this.J(this.dcc());
+                    this.RB();
+                    this.CB();
+                    this.BB();
+                }
+                else
+                {
+                    this.E();
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ShowConfirmationMessageEDISDetails", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void RefreshOrderGrid(OrderGroup orderGroup = OrderGroup.All)
+        {
+            try
+            {
+                switch (this.ReportName)
+                {
+                    case ReportsName.TradeList:
+                    {
+                        // Only client logins reset the trade list rows. For NetPosition,
+                        // ResetTradeListRows does nothing because it only acts on TradeList.
+                        if (LoginDetails.GetLoginUserType() == Constants.User.Client)
+                        {
+                            this.ResetTradeListRows();
+                        }
+                        break;
+                    }
+                    case ReportsName.NetPosition:
+                    {
+                        if (LoginDetails.GetLoginUserType() == Constants.User.Client)
+                        {
+                            this.ResetTradeListRows();
+                        }
+                        break;
+                    }
+                    case ReportsName.CPnLSummary:
+                        break;
+
+                    default:
+                        break;
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("RefreshOrderGrid", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void ResetTradeListRows()
+        {
+            try
+            {
+                TableView tableView = null;
+                if (this.ReportName == ReportsName.TradeList)
+                {
+                    tableView = this.gvPending;
+                }
+                if (tableView != null)
+                {
+                    // Pending cell edits are committed before moving, so they are kept rather than
+                    // lost when the focus jumps to row 0.
+                    if (AppConstants.GetInstance().isRptActive == true)
+                    {
+                        tableView.CommitEditing();
+                    }
+                    tableView.TopRowIndex = 0;
+                    tableView.FocusedRowHandle = 0;
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("UpdateTradeList.IsNewOrderAvailable", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void ExpandDefaultRows()
+        {
+            try
+            {
+                this.ExpandRows(this.grdPending);
+                // The two extra grids are expanded only while the option is checked, matching
+                // ScrollGridsToTop.
+                if (this.chkOrderGroup.IsChecked.Value)
+                {
+                    this.ExpandRows(this.grdExecuted);
+                    this.ExpandRows(this.grdOthers);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ExpandRows", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void ExpandRows(GridControl grid)
+        {
+            try
+            {
+                bool isExpanded = false;
+                // Expansion is queued on the grid's dispatcher so it runs after the grid has laid
+                // out its rows. isExpanded is captured by the lambda, and a value set by ref is
+                // not read here.
+                grid.Dispatcher.BeginInvoke(new Action(() => this.ExpandGroupRows(grid, ref isExpanded)));
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ExpandRows", exception.Message + " " + exception.StackTrace);
+            }
+        }
     }
 }
