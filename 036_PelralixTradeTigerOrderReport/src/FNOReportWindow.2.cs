@@ -103,95 +103,6 @@ namespace Pelralix.TradeTiger.OrderReport
         }
         
         /// <summary>
-        /// The fno_ on filter click.
-        /// </summary>
-        private void FNo_OnFilterClick()
-        {
-            try
-            {
-                switch (this.GetCurrForm())
-                {
-                    case ReportsName.FNO:
-                        NFOrderVM fnoRptData = this.xHostObject as NFOrderVM;
-                        if (fnoRptData != null)
-                        {
-                            // An empty or null ix keeps whatever customer the model already holds.
-                            if (!string.IsNullOrEmpty(this.ix))
-                            {
-                                fnoRptData.CustID = this.ix;
-                            }
-                            // The FNO reset also puts the scrip name and option type back to
-                            // "ALL"; the UL and turnover branches only reset the selected scrip.
-                            fnoRptData.ScripName = "ALL";
-                            fnoRptData.OptType = "ALL";
-                            // MoveCurrentToFirst returns false on an empty scrip view, so
-                            // SelectedScrip is left untouched when there are no scrips.
-                            if (fnoRptData.ScripView.MoveCurrentToFirst())
-                            {
-                                fnoRptData.SelectedScrip = fnoRptData.ScripView.CurrentItem as SortScrip;
-                            }
-                        }
-
-                        // Clears the FNO grid's own filter; the turnover branch clears no grid
-                        // filter, and the default branch clears lw.
-                        this.GCFNOOrderGS.FilterString = null;
-
-                        break;
-
-                    case ReportsName.UL:
-                        UlMarginVM ulRptData = this.xHostObject as UlMarginVM;
-                        if (ulRptData != null)
-                        {
-                            if (!string.IsNullOrEmpty(this.ix))
-                            {
-                                ulRptData.CustID = this.ix;
-                            }
-                            
-                            if (ulRptData.ScripView.MoveCurrentToFirst())
-                            {
-                                ulRptData.SelectedScrip = ulRptData.ScripView.CurrentItem as SortScrip;
-                            }
-                        }
-
-                        this.GCFNOGS.FilterString = null;
-                        break;
-
-                    case ReportsName.TODAYTRADES:
-                        TurnOverVM turnOverRptData = this.xHostObject as TurnOverVM;
-                        if (turnOverRptData != null)
-                        {
-                            if (!string.IsNullOrEmpty(this.ix))
-                            {
-                                turnOverRptData.CustID = this.ix;
-                            }
-                            
-                            if (turnOverRptData.ScripView.MoveCurrentToFirst())
-                            {
-                                turnOverRptData.SelectedScrip = turnOverRptData.ScripView.CurrentItem as SortScrip;
-                            }
-                        }
-
-                        break;
-
-                    default:
-                        // Any other report falls back to clearing the lw filter.
-                        this.GCFNOGS.FilterString = null;
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.EventOccured("MainWindow", String.Format("{0}\t{1}", ex.Message, ex.StackTrace));
-            }
-            finally
-            {
-                // ix is a one-shot customer id. It is cleared in finally so the next filter reset,
-                // successful or not, falls back to the model's current customer.
-                this.ix = null;
-            }
-        }
-
-        /// <summary>
         /// The process template.
         /// </summary>
         /// <param name="unit">
@@ -282,28 +193,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        /// <summary>
-        /// The fno_ on report process.
-        /// </summary>
-        /// <param name="customMessage">
-        /// The custom message.
-        /// </param>
-        /// <returns>
-        /// The System.Boolean.
-        /// </returns>
-        private bool FNo_OnReportProcess(string customMessage, string tradingSymbolName)
-        {
-            CustomMessageBox.MessageBoxResult ret = CustomMessageBox.Show(customMessage, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
-            // Returns false only for No or Cancel, so any other dialog result counts as
-            // confirmation. The trading symbol argument does not affect the result.
-            if ((ret == CustomMessageBox.MessageBoxResult.No) || (ret == CustomMessageBox.MessageBoxResult.Cancel))
-            {
-                return false;
-            }
-
-            return true;
-        }
-
         #endregion
 
          /// <summary>
@@ -330,104 +219,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        /// <summary>
-        /// The report header command.
-        /// </summary>
-        /// <param name="option">
-        /// The option.
-        /// </param>
-        /// <param name="objTableView">
-        /// The obj table view.
-        /// </param>
-        private void ReportHeaderCommand(ReportOptions option, bool? IsSelected, TableView objTableView)
-        {
-            try
-            {
-                // The view's grid is cast directly; a view not attached to a GridControl throws
-                // here and reaches the outer catch.
-                GridControl gridControl = (GridControl)objTableView.Grid;
-
-                switch (option)
-                {
-                    case ReportOptions.MULTISELECT:
-                        // A null selection is treated like a checked one. The first column is
-                        // cleared and an expanded group row is collapsed.
-                        if (!IsSelected.HasValue || IsSelected.Value)
-                        {
-                            try
-                            {
-                                // iy stays raised only while the cell is being written, so
-                                // handlers that fire from SetCellValue can tell the change came
-                                // from here. The finally block lowers it even if the write throws.
-                                this.iy = true;
-                                gridControl.SetCellValue(objTableView.FocusedRowHandle, gridControl.Columns[0], false);
-
-                                if (gridControl.IsGroupRowExpanded(objTableView.FocusedRowHandle, null))
-                                {
-                                    gridControl.CollapseGroupRow(objTableView.FocusedRowHandle, null);
-                                }
-                            }
-                            catch (Exception ex)
-                            {
-                                GeneralEvents.Reference.EventOccured("FNOReportWindow", String.Format("{0}\t{1}", ex.Message, ex.StackTrace));
-                            }
-                            finally
-                            {
-                                this.iy = false;
-                            }
-                        }
-                        else
-                        {
-                            try
-                            {
-                                // Compares with Equals(true), so a null or non-bool cell counts as
-                                // unchecked and gets set. A null cell value would make the call
-                                // itself throw, which the inner catch logs.
-                                if (!gridControl.GetCellValue(objTableView.FocusedRowHandle, gridControl.Columns[0]).Equals(true))
-                                {
-                                    // iz marks the programmatic check the same way iy marks the
-                                    // uncheck, and the finally block always resets it.
-                                    this.iz = true;
-                                    gridControl.SetCellValue(objTableView.FocusedRowHandle, gridControl.Columns[0], true);
-
-                                    if (!gridControl.IsGroupRowExpanded(objTableView.FocusedRowHandle, null))
-                                    {
-                                        gridControl.ExpandGroupRow(objTableView.FocusedRowHandle, null);
-                                    }
-                                }
-                                else if (gridControl.IsGroupRowExpanded(objTableView.FocusedRowHandle, null))
-                                {
-                                    gridControl.CollapseGroupRow(objTableView.FocusedRowHandle, null);
-                                }
-                            }
-                            catch (Exception ex)
-                            {
-                                GeneralEvents.Reference.EventOccured("FNOReportWindow", String.Format("{0}\t{1}", ex.Message, ex.StackTrace));
-                            }
-                            finally
-                            {
-                                this.iz = false;
-                            }
-                        }
-                        
-
-                        break;
-
-                    case ReportOptions.All:
-                    case ReportOptions.None:
-
-                        // All and None share one path; the Value of IsSelected decides which state
-                        // is applied to the grid le.
-                        this.OnAllCheckExecuted(this.GCFNOOrderGS, IsSelected.Value);
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.EventOccured("FNOReportWindow", String.Format("{0}\t{1}", ex.Message, ex.StackTrace));
-            }
-        }
-        
         private bool IsDataAvailableOnExport()
         {
             if (this.GCFNOOrderGS.ItemsSource != null)
@@ -707,53 +498,6 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// The fill customer list.
-        /// </summary>
-        private void FillCustomerList()
-        {
-            try
-            {
-                // An already filled list is not rebuilt; only the selected customer is restored.
-                if (this.CBAdminUserInfo.Items.Count > 0)
-                {
-                    this.SetCustomerListIndex();
-                    return;
-                }
-
-                // The combo must be filled on its own UI thread. From another thread the work is
-                // marshalled synchronously through FillCustomerListOnDispatcher.
-                if (this.CBAdminUserInfo.Dispatcher.Thread != Thread.CurrentThread)
-                {
-                    object op = this.CBAdminUserInfo.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.FillCustomerListOnDispatcher));
-                }
-                else
-                {
-                    // ItemsSource is set to null first so a reassignment of the same collection is
-                    // picked up again.
-                    this.CBAdminUserInfo.ItemsSource = null;
-                    this.CBAdminUserInfo.ItemsSource = UserInfo.ClientListObserver;
-                    this.CBAdminUserInfo.DisplayMemberPath = "DisplayName";
-                    this.CBAdminUserInfo.SelectedValuePath = "CustId";
-
-                    if (UserInfo.SelectedClient == null)
-                    {
-                        // With no client chosen yet, the first client becomes the default. On an
-                        // empty client list the index throws and the catch logs it.
-                        UserInfo.SelectedClient = UserInfo.ClientListObserver[0];
-                    }
-
-                    // The selected value is the CustId, matching SelectedValuePath, not the
-                    // display name.
-                    this.CBAdminUserInfo.SelectedItemValue = UserInfo.SelectedClient.CustId;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.EventOccured("FNOReportWindow", ex.ToString());
-            }
-        }
-        
-        /// <summary>
         /// The set customer list index.
         /// </summary>
         public void SetCustomerListIndex()
@@ -781,66 +525,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
         
-        private void HeaderCheckReports()
-	    {
-		    try
-		    {
-			    // The selection is cleared and editing switched off before the filter refresh, so
-			    // rows hidden by the new filter cannot stay selected or editable.
-			    this.GCFNOGS.SelectedItems.Clear();
-			    this.GCFNOGS.View.AllowEditing = false;
-			    this.RefreshFilterReports();
-		    }
-		    catch(Exception ex)
-		    {
-				    GeneralEvents.Reference.EventOccured("MainWindow", String.Format("{0}\t{1}", ex.Message, ex.StackTrace));
-		    }
-	    }
-        
-        /// <summary>
-        /// The sending request to engine.
-        /// </summary>
-        private void SendingRequestToEngine()
-        {
-            try
-            {
-                // Nothing is serialized when no rows are visible or the report's UI status is not
-                // ON.
-                if (this.GCFNOGS.VisibleRowCount == 0)
-                    return;
-
-                if (MyTemplates.GetUIStatus(MyTemplates.ClassTemplate, this.GetCurrForm()) != Constants.ReportStatus.ON)
-                {
-                    return;
-                }
-                
-                switch(this.GetCurrForm())
-                {
-                    // Only the turnover and UL reports are serialized here; FNO falls through
-                    // without any action.
-                    case ReportsName.TODAYTRADES:
-                        if (this.GCFNOGS.ItemsSource == null)
-                            return;
-
-                        // Serialization runs synchronously on the grid's dispatcher, so this call
-                        // blocks until the report is written.
-                        object op = this.GCFNOGS.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.SerializeTodayTradesReport));
-                        break;
-
-	                case ReportsName.UL:
-	                    if (this.GCFNOGS.ItemsSource == null)
-	                        return;
-
-	                    object dispat = this.GCFNOGS.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.SerializeUlReport));
-	                    break;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.EventOccured("MainWindow", String.Format("{0}\t{1}", ex.Message, ex.StackTrace));
-            }
-        }
-
         #region Methods
         
         /// <summary>
@@ -891,27 +575,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
         
-        /// <summary>
-        /// The uat new.
-        /// </summary>
-        /// <param name="request">
-        /// The request.
-        /// </param>
-        private void UATNew(Constants.eUserAction request)
-        {
-            try
-            {
-                UATNewReport obj = new UATNewReport();
-                // The report type is recorded under the current report's enum name.
-                obj.ReportType = this.GetCurrForm().ToString();
-                obj.UserAction = request;
-                UserLayoutConfiguration.UaOperation(obj);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.EventOccured("FNOReportWindow", String.Format("{0}\t{1}", ex.Message, ex.StackTrace));
-            }
-        }
         #endregion
     }
 }

@@ -20,50 +20,6 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     public partial class FNOReportWindow : System.Windows.Controls.UserControl
     {
-        private void BtnItemDesigner()
-        {
-            try
-            {
-                // The menu is cleared first so repeated calls do not add duplicate items.
-                this.gvOtherReports.RowCellMenuCustomizations.Clear();
-
-                // ib is reused for each item and ends up pointing at the last one added. All the
-                // items share one click handler and tell themselves apart by Tag.
-                this.xButtonItem = new BarButtonItem();
-                this.xButtonItem.Content = "Design";
-                this.xButtonItem.Tag = ReportOptions.Design;
-                this.xButtonItem.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                this.gvOtherReports.RowCellMenuCustomizations.Add(this.xButtonItem);
-
-                this.xButtonItem = new BarButtonItem();
-                this.xButtonItem.Content = "Preview";
-                this.xButtonItem.Tag = ReportOptions.Preview;
-                this.xButtonItem.KeyGesture = new KeyGesture(Key.V, System.Windows.Input.ModifierKeys.Alt);
-                this.xButtonItem.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                this.gvOtherReports.RowCellMenuCustomizations.Add(this.xButtonItem);
-
-                this.gvOtherReports.RowCellMenuCustomizations.Add(new BarItemLinkSeparator());
-
-                this.xButtonItem = new BarButtonItem();
-                this.xButtonItem.Name = "HideToShow";
-                // This caption follows the Dealer rule in LoadReportComboEvents: both duplicate
-                // reports always read "Detail Wise". Other reports depend on DynamicRep only, not
-                // on the user type.
-                this.xButtonItem.Content = (((ReportType != ReportsName.DuplicateConfirmation) && ReportType != ReportsName.DuplicateSTT ?
-                                                                                        ((UserInfo.SettingsPB.DynamicRep) ? "Static Reports" : "Detail Wise")
-                                                                                        : ("Detail Wise")
-        ));
-                this.xButtonItem.Tag = ReportOptions.HideToShow;
-                this.xButtonItem.KeyGesture = new KeyGesture(Key.G, System.Windows.Input.ModifierKeys.Alt);
-                this.xButtonItem.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                this.gvOtherReports.RowCellMenuCustomizations.Add(this.xButtonItem);
-
-            }
-            catch (Exception ex)
-            {
-                TradeTiger.Global.GeneralEvents.Reference("", (ex.Message + (" -- " + ex.StackTrace)));
-            }
-        }
 
         private void GenerateReport(bool headerPreview = false)
         {

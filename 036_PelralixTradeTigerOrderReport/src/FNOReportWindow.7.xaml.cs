@@ -46,19 +46,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        public void SaveBracketLayout(GridControl gcBracket)
-        {
-            try
-            {
-                GeneralController.SaveGridLayout(gcBracket, this.ReportName);
-                WritePrivileageLayout(Constants.eUserAction.LOSS_BUY_SELL_OPEN_LAYOUT);
-            }
-            catch (Exception exp)
-            {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[SaveBracketLayout]ex.Message=" + exp.Message + " => ", exp.StackTrace);
-            }
-        }
-
         /// <summary>
         /// Depth-first search of the visual tree; the first element whose Name matches is returned,
         /// cast to T. If that element is not a T, null is returned without searching deeper or

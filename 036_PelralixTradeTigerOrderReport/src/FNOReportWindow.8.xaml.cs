@@ -20,87 +20,6 @@ namespace Pelralix.TradeTiger.OrderReport
     {
         #region FNOEvents
         #region Events Deciding Selection
-        private void SelectedRowsTradeOrder(GridControl gcmain)
-        {
-            bool? nn = null;
-            try
-            {
-                EnumerableRowCollection<DataRow> rows = preRequest.dtNFOrderReport.AsEnumerable();
-                // Collects the OrderIds of rows flagged IsSelect in the backing table before the
-                // grid is touched, so the loop below can first clear every flag and then restore
-                // selection from this list. Rows whose IsSelect is DBNull or not a bool are
-                // skipped.
-                List<string> selectedorders = rows.Where(row => (row["IsSelect"] is bool) && ((bool) row["IsSelect"] == true)).Select(row => row["OrderId"] as string).ToList();
-                lock (gcmain)
-                {
-                    // First half of each pass clears selection on row i, second half re-selects it
-                    // only if it is still pending ("P") and its OrderId was selected before.
-                    // Clearing must come first in the pass or a re-selected row would be
-                    // unselected again.
-                    for (int i = 0; i < gcmain.VisibleRowCount; i++)
-                    {
-                        try
-                        {
-                            nn = Convert.ToBoolean(gcmain.GetCellValue(i, "IsSelect"));
-                            if (nn.HasValue)
-                            {
-                                if (nn.Value)
-                                {
-                                    // iy is raised only while the grid is being unselected and set
-                                    // back to false right after, so code that reads it can tell
-                                    // this programmatic change from a user edit.
-                                    iy = true;
-                                    gcmain.UnselectRow(i);
-                                    gcmain.SetCellValue(i, "IsSelect", false);
-                                }
-                            }
-                        }
-                        catch (Exception ex)
-                        {
-                            GeneralEvents.RaiseExceptionOccuredEvent("FNOReportWindow.secs.ResetCell :", ex.Message + System.Environment.NewLine + "StackTrace : " + ex.StackTrace);
-                        }
-                        iy = false;
-                        try
-                        {
-                            // Any status other than "P" skips re-selection, so executed or
-                            // cancelled orders stay unselected even if they were ticked before. A
-                            // null Status also ends up unselected, because neither test matches.
-                            if (gcmain.GetCellValue(i, "Status") != null && gcmain.GetCellValue(i, "Status").ToString() != "P")
-                                continue;
-                            if (gcmain.GetCellValue(i, "Status") != null && gcmain.GetCellValue(i, "Status").ToString().Equals("P"))
-                            {
-                                // The cast makes Contains compare with object equality, so an
-                                // OrderId cell holding a non-string value never matches a string
-                                // from the list.
-                                if (((IEnumerable<object>)selectedorders).Contains(gcmain.GetCellValue(i, "OrderId")))
-                                {
-                                    // iz marks programmatic re-selection the same way iy marks
-                                    // clearing; both are reset in finally so an exception cannot
-                                    // leave either raised.
-                                    iz = true;
-                                    gcmain.SelectRow(i);
-                                    gcmain.SetCellValue(i, "IsSelect", true);
-                                }
-                            }
-                        }
-                        catch (Exception ex)
-                        {
-                            GeneralEvents.RaiseExceptionOccuredEvent("FNOReportWindow.secs.SelectRows :", ex.Message + System.Environment.NewLine + "StackTrace : " + ex.StackTrace);
-                        }
-                        iz = false;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.RaiseExceptionOccuredEvent("FNOReportWindow.secs.SelectRows :", ex.Message + System.Environment.NewLine + "StackTrace : " + ex.StackTrace);
-            }
-            finally
-            {
-                iy = false;
-                iz = false;
-            }
-        }
         /// <summary>
         /// Applies a security filter to the active report's view model. Calls for any report other
         /// than the one this window shows are ignored. A null or blank scripName means "re-derive":
@@ -472,57 +391,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             return gridRecords;
         }
-        private List<MarketWatchItem> CreatingMarketWatchItemsFromRows(GridControl grid)
-        {
-            List<MarketWatchItem> gridRecords = new List<MarketWatchItem>();
-            try
-            {
-                for (int i = 0; i < grid.VisibleRowCount; i++)
-                {
-                    // Reads cells by position, not by name: column 1 is the exchange code and
-                    // column 0 is the instrument type, so the table's column order must not
-                    // change. One bad row ends the whole loop and returns the items built so far.
-                    DataRow row = ((DataRowView)grid.GetRow(i)).Row;
-                    MarketWatchItem mItem = new MarketWatchItem();
-                    mItem.ExchangeCode = row.ItemArray[1].ToString();
-                    mItem.Exchange = Helper.GetExchange(mItem.ExchangeCode);
-                    mItem.InstType = row[0].ToString();
-                    mItem.ScripCode = Helper.GetScripCode(mItem.ExchangeCode, mItem.InstType);
-                    gridRecords.Add(mItem);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.RaiseExceptionOccuredEvent("FNOReportWindow.secs.CreatingMarketWatchItems :",
-                    ex.Message + System.Environment.NewLine + "StackTrace : " + ex.StackTrace);
-            }
-            return gridRecords;
-        }
-        private List<MarketWatchItem> CreatingMarketWatchItemsFromSecondPair(GridControl grid)
-        {
-            List<MarketWatchItem> gridRecords = new List<MarketWatchItem>();
-            try
-            {
-                for (int i = 0; i < grid.VisibleRowCount; i++)
-                {
-                    DataRow row = ((DataRowView)grid.GetRow(i)).Row;
-                    MarketWatchItem mItem = new MarketWatchItem();
-                    // Same as the method above but for the second pair of columns: column 3 is the
-                    // exchange and column 2 is the instrument type.
-                    mItem.ExchangeCode = row.ItemArray[3].ToString();
-                    mItem.Exchange = Helper.GetExchange(mItem.ExchangeCode);
-                    mItem.InstType = row[2].ToString();
-                    mItem.ScripCode = Helper.GetScripCode(mItem.ExchangeCode, mItem.InstType);
-                    gridRecords.Add(mItem);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.RaiseExceptionOccuredEvent("FNOReportWindow.secs.CreatingMarketWatchItems :",
-                    ex.Message + System.Environment.NewLine + "StackTrace : " + ex.StackTrace);
-            }
-            return gridRecords;
-        }
         private List<DataRow> GetSelectedDataRows(GridControl grid)
         {
             List<DataRow> selectedRows = new List<DataRow>();
@@ -555,29 +423,6 @@ namespace Pelralix.TradeTiger.OrderReport
             if (grid != null)
                 GridViewExtension.RestoreModelSettings(grid, ReportType);
         }
-        private void DeleteSnapshotLayout(GridControl grid)
-        {
-            try
-            {
-                if (grid == null)
-                    return;
-                // The saved layout is deleted only when the reports folder exists or can be
-                // created. Sorting is cleared only after the delete succeeds; if the delete
-                // throws, sorting is left as it is.
-                if (Helper.CheckAndCreateDirectory(FoldersPath.Reference.ReportsFolderPath))
-                {
-                    if (!string.IsNullOrWhiteSpace(ie))
-                    {
-                        File.Delete(ie);
-                        grid.ClearSorting();
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.RaiseExceptionOccuredEvent("FNOReportWindow.secs.DeleteSnapshotLayout :", ex.Message + System.Environment.NewLine + "StackTrace : " + ex.StackTrace);
-            }
-        }
         /// <summary>
         /// Forwards the action to the it handler; does nothing when no handler is attached.
         /// </summary>
@@ -590,31 +435,6 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             if (iu != null)
                 iu(type, value, from);
-        }
-        /// <summary>
-        /// If id is set, the saved snapshot file is deleted and the default layout is applied once.
-        /// Otherwise the layout is reset only when it has been changed by the user.
-        /// </summary>
-        private void SnapShotRestoreAction()
-        {
-            try
-            {
-                if (Helper.CheckAndCreateDirectory(FoldersPath.Reference.ReportsFolderPath))
-                {
-                    if (id != null)
-                    {
-                        File.Delete(id);
-                        ResetToDefaultLayout();
-                        return;
-                    }
-                }
-                if (IsLayoutModified)
-                    ResetToDefaultLayout();
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.RaiseExceptionOccuredEvent("FNOReportWindow.secs.SnapShotRestoreAction :", ex.Message + System.Environment.NewLine + "StackTrace : " + ex.StackTrace);
-            }
         }
         private void ResetToDefaultLayout()
         {

@@ -726,28 +726,6 @@ namespace Pelralix.TradeTiger.OrderReport
       return gcrow;
     }
 
-    private int GetFocusedRowHandle_GridControl()
-    {
-      // int.MinValue is returned when reading the handle fails. It is not a valid row handle.
-      int rowHandle = int.MinValue;
-      try
-      {
-        if (ReportType == ReportsName.Net_Position)
-        {
-          rowHandle = lf.FocusedRowHandle;
-        }
-        else
-        {
-          rowHandle = gvOtherReports.FocusedRowHandle;
-        }
-      }
-      catch (Exception ex)
-      {
-        MyCmLogger.Log(GeneralEvents.Reference, "[FNOReportWindow][GetFocusedRowHandle_GridControl]", ex.GetBaseException().Message, ex.InnerException, ex.StackTrace);
-      }
-      return rowHandle;
-    }
-
     private int GetRowCount_GridControl()
     {
       int count = 0;

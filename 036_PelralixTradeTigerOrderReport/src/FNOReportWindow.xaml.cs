@@ -436,21 +436,6 @@ namespace Pelralix.TradeTiger.OrderReport {
 		}
 		#endregion ApplyFilter
 		
-		private void SetDetailsGridTableViewStyle(GridControl pGridControl) {
-			try {
-				// A null mDisplayColumnSet throws here. The exception is logged and the remaining
-				// styling steps are skipped.
-				pGridControl.ApplySortList(this.mDisplayColumnSet.Trim());
-				this.AssignSortIcon(pGridControl, true);
-				this.SetTableViewConfig(pGridControl);
-				this.RefineSortOrder(pGridControl);
-			} catch (Exception ex) {
-				GeneralEvents.Write(GeneralEvents.Reference, "FNORW.SGTS.T_1_", ex.Message + "." + ex.TargetSite);
-			}
-		}
-		private void XMargincalculate() {
-			this.xHostObject.MarginCalculate(0);
-		}
 		#region AddButtons
 		private void AddButtons() {
 			try {
