@@ -1,6 +1,6 @@
 // Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the constructor piece and the handler
-// pieces .10, .12 to .20 and .22 (which the window's .xaml needs) so that those pieces hold only what the
-// window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
+// pieces .10, .12 to .20 and .22 and CashReport.xaml.cs (which the window's .xaml needs), and out of .4, .11, .21, .23 and .24, so that those pieces
+// hold only what the window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,6 +18,18 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Logger;
 using Pelralix.TradeTiger.Tools;
 using static Pelralix.TradeTiger.Global.Constants;
+using DevExpress.Data;
+using System.IO;
+using System.Text;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.TS.Commodity;
+using System.Collections;
+using System.Windows.Controls.Primitives;
+using MessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -2528,5 +2540,2649 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
+
+        // moved unchanged from CashReport.xaml.cs
+        private void LoadClientList()
+        {
+            try
+            {
+                // Once the combo has items it is only re-selected, never rebound, so the list is
+                // bound once per control.
+                if (cmbCustomerList.Items.Count > 0)
+                {
+                    SetCustomerListIndex();
+                    return;
+                }
+
+                // ItemsSource may only be set on the combo's own dispatcher thread; calls from
+                // other threads are handed to BindClientList there.
+                if (cmbCustomerList.Dispatcher.Thread != Thread.CurrentThread)
+                {
+                    cmbCustomerList.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(BindClientList));
+                }
+                else
+                {
+                    // Clearing ItemsSource first forces the combo to rebind even if the same
+                    // collection instance is assigned again.
+                    cmbCustomerList.ItemsSource = null;
+                    cmbCustomerList.ItemsSource = UserInfo.ClientListObserver;
+                    cmbCustomerList.DisplayMemberPath = Constants.ClientListDisplayMember;
+                    cmbCustomerList.SelectedValuePath = Constants.ClientListValueMember;
+                    // With no client chosen yet the first client in the list becomes the default.
+                    // An empty ClientListObserver throws here and the exception is only logged.
+                    if (UserInfo.SelectedClientInfo == null)
+                    {
+                        UserInfo.SelectedClientInfo = UserInfo.ClientListObserver[0];
+                    }
+
+                    cmbCustomerList.SelectedValue = UserInfo.SelectedClientInfo.CustId;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.PrintDebugLog("LoadClientList", ex.ToString());
+            }
+        }
+
+        public void SetCustomerListIndex()
+        {
+            try
+            {
+                // Selection is only pushed to the combo for admin users with advance order
+                // enabled; for everyone else the combo is left as it is.
+                if (currentlyLoggedInUserTag == User.AdminUser)
+                {
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                    {
+                        // Same default-to-first rule as LoadClientList; an empty client list
+                        // throws and is only logged.
+                        if (UserInfo.SelectedClientInfo == null)
+                        {
+                            UserInfo.SelectedClientInfo = UserInfo.ClientListObserver[0];
+                        }
+
+                        cmbCustomerList.SelectedValue = UserInfo.SelectedClientInfo.CustId;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.PrintDebugLog("SetCustomerListIndex", ex.ToString());
+            }
+        }
+
+        private void ResetTotalSummary()
+        {
+            try
+            {
+                // Existing summary items are cleared and the footer hidden before
+                // UpdateTotalSummary runs, so no stale totals remain if it adds nothing.
+                gridOtherReports.TotalSummary.Clear();
+                gridOtherReports.View.ShowTotalSummary = false;
+                UpdateTotalSummary();
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(Constants.ExceptionInCashReport + " ResetTotalSummary", exp.Message + " " + exp.StackTrace);
+            }
+        }
+
+        private void SetTotalSummary()
+        {
+            try
+            {
+                // Position margin totals live on the um grid, so its row count is checked; every
+                // other report checks ui instead.
+                if (ReportName == ReportsName.PositionMargin)
+                {
+                    if (gridEMFDetails.VisibleRowCount == 0)
+                    {
+                        return;
+                    }
+                }
+
+                if (gridOtherReports.VisibleRowCount == 0 && ReportName != ReportsName.PositionMargin)
+                {
+                    return;
+                }
+
+                // Totals are only built once the report has finished loading, so partial data is
+                // never summed.
+                if (ReportWrapper.Reference.GetReportStatus(ReportName) != ReportStatus.Completed)
+                {
+                    return;
+                }
+
+                switch (ReportName)
+                {
+                    case ReportsName.TradeBook:
+                        if (gridOtherReports.ItemsSource == null)
+                        {
+                            return;
+                        }
+
+                        // Trade and order book summaries are added on the grid's dispatcher thread
+                        // because this method can be called from other threads.
+                        gridOtherReports.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(AddTradeBookSummary));
+                        break;
+
+                    case ReportsName.OrderBook:
+                        if (gridOtherReports.ItemsSource == null)
+                        {
+                            return;
+                        }
+
+                        gridOtherReports.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(AddOrderBookSummary));
+                        break;
+
+                    case ReportsName.Limits:
+                        // The footer is shown and cleared even when the limit table is empty, so
+                        // an empty report shows a blank footer rather than old totals.
+                        gridOtherReports.View.ShowTotalSummary = true;
+                        gridOtherReports.TotalSummary.Clear();
+                        // Empty source tables get no sum item, leaving the footer empty instead of
+                        // showing a total of zero.
+                        if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCIntradayLimit).dtIntradayLimitDetails.Rows.Count == 0)
+                        {
+                            break;
+                        }
+
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColIntradayLimit).DisplayFormat = Constants.SummarySumFormat;
+                        break;
+
+                    case ReportsName.UnSettledPos:
+                        gridOtherReports.View.ShowTotalSummary = true;
+                        gridOtherReports.TotalSummary.Clear();
+                        if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oUnsettledPos).dtUnSettledPos.Rows.Count == 0)
+                        {
+                            break;
+                        }
+
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColUnSettledValue).DisplayFormat = Constants.SummarySumFormat;
+                        break;
+
+                    // Both net position views share one summary of buy and sell value.
+                    case ReportsName.NetPosition:
+                    case ReportsName.NetPositionDetail:
+                        gridOtherReports.View.ShowTotalSummary = true;
+                        gridOtherReports.TotalSummary.Clear();
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyValue).DisplayFormat = Constants.SummarySumFormat;
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellValue).DisplayFormat = Constants.SummarySumFormat;
+                        break;
+
+                    // Position margin uses amount and quantity formats on the um grid and sums
+                    // every value, quantity, P and L and margin column.
+                    case ReportsName.PositionMargin:
+                        gridEMFDetails.View.ShowTotalSummary = true;
+                        gridEMFDetails.TotalSummary.Clear();
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyValue).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellValue).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColNetValue).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyQty).DisplayFormat = Constants.SummaryQtyFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellQty).DisplayFormat = Constants.SummaryQtyFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMtm).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColRealizedPL).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColUnrealizedPL).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginRequired).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginAvailable).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginShortfall).DisplayFormat = Constants.SummaryAmountFormat;
+                        break;
+                }
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(Constants.ExceptionInCashReport + " SetTotalSummary", exp.Message + " " + exp.StackTrace);
+            }
+        }
+
+        public void DisplayReport(string CustID = null)
+        {
+            try
+            {
+                // A null or empty id leaves the current client selection unchanged.
+                if (!string.IsNullOrEmpty(CustID))
+                {
+                    SetClientListRowIndex(CustID);
+                }
+
+                LogEvents(ReportOptions.ReportVisable);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.PrintDebugLog("DisplayReport", ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        private void SetClientListRowIndex(string CustID)
+        {
+            try
+            {
+                // Nothing is selected until the combo has been filled with clients.
+                if (cmbCustomerList.Items.Count <= 0)
+                {
+                    return;
+                }
+
+                // If no client matches, FirstOrDefault yields null, IndexOf returns -1, and
+                // setting SelectedIndex to -1 clears the selection.
+                int selectedClientRowIndex = UserInfo.ClientListObserver.IndexOf(UserInfo.ClientListObserver.FirstOrDefault(client => client.CustId == CustID));
+                cmbCustomerList.SelectedIndex = selectedClientRowIndex;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.PrintDebugLog("SetClientListRowIndex", ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        private void CheckReportAction(Constants.eUserAction reportActions)
+        {
+            try
+            {
+                UATNewReport UserAction = new UATNewReport();
+
+                // The report enum value is logged as its integer value.
+                UserAction.ReportType = Convert.ToInt32(ReportName);
+
+                UserAction.UserAction = reportActions;
+
+                HelperWrap.UserActionLog(UserAction);
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog("Pelralix.ART.CashReport, CheckReportAction ", exp.Message + " StackTrace : " + exp.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Returns the client picked in the combo only for admin users who pass admin validation
+        /// and have advance order enabled; every other case returns null, including on error.
+        /// </summary>
+        public AdminUserInfo getSelectedAdminUserInfo()
+        {
+            try
+            {
+                if (currentlyLoggedInUserTag == User.AdminUser)
+                {
+                    if (userValidationForAdmin())
+                    {
+                        if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                        {
+                            return cmbCustomerList.SelectedItem as AdminUserInfo;
+                        }
+                        else
+                        {
+                            return null;
+                        }
+                    }
+                    else
+                    {
+                        return null;
+                    }
+                }
+                else
+                {
+                    return null;
+                }
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(this, exp.ToString());
+                return null;
+            }
+        }
+
+        public string getSelectedCustid()
+        {
+            try
+            {
+                // A client id already held in Constants takes priority over the combo selection.
+                string selCuid = Constants.SelectedCustID;
+                if (!string.IsNullOrEmpty(selCuid))
+                {
+                    return selCuid;
+                }
+                else
+                {
+                    if (currentlyLoggedInUserTag == User.AdminUser)
+                    {
+                        if (userValidationForAdmin())
+                        {
+                            // Admins without advance order enabled, or failing validation, fall
+                            // back to the logged-in client's own id; non-admin users get null.
+                            if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                            {
+                                AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
+                                // An empty combo selection yields null rather than falling back to
+                                // the logged-in client.
+                                if (info == null)
+                                {
+                                    return null;
+                                }
+
+                                return info.CustId;
+                            }
+                            else
+                            {
+                                return UserInfo.ClientCustId;
+                            }
+                        }
+                        else
+                        {
+                            return UserInfo.ClientCustId;
+                        }
+                    }
+                    else
+                    {
+                        return null;
+                    }
+                }
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(this, exp.ToString());
+                return null;
+            }
+        }
+
+        private string GetSelectedClientName()
+        {
+            try
+            {
+                // Follows the same precedence as getSelectedCustid, returning the client name
+                // instead of the id.
+                string selCuid = Constants.SelectedCustName;
+                if (!string.IsNullOrEmpty(selCuid))
+                {
+                    return selCuid;
+                }
+                else
+                {
+                    if (currentlyLoggedInUserTag == User.AdminUser)
+                    {
+                        if (userValidationForAdmin())
+                        {
+                            if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                            {
+                                AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
+                                if (info == null)
+                                {
+                                    return null;
+                                }
+
+                                return info.CustName;
+                            }
+                            else
+                            {
+                                return UserInfo.ClientCustName;
+                            }
+                        }
+                        else
+                        {
+                            return UserInfo.ClientCustName;
+                        }
+                    }
+                    else
+                    {
+                        return null;
+                    }
+                }
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(this, exp.ToString());
+                return null;
+            }
+        }
+
+        private string GetSelectedClientGroupName()
+        {
+            try
+            {
+                // Unlike the id and name lookups, branch users get the logged-in client's group
+                // and other non-admin users get the stored group name, not null.
+                User loggedInUser = currentlyLoggedInUserTag;
+                if (loggedInUser == User.AdminUser)
+                {
+                    if (userValidationForAdmin())
+                    {
+                        if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                        {
+                            AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
+                            return info == null ? null : info.CustGrpName;
+                        }
+                        else
+                        {
+                            return UserInfo.ClientCustClientGroup;
+                        }
+                    }
+                    else
+                    {
+                        return UserInfo.ClientCustClientGroup;
+                    }
+                }
+                else if (loggedInUser == User.BranchUser)
+                {
+                    return UserInfo.ClientCustClientGroup;
+                }
+                else
+                {
+                    return Constants.SelectedClientGroupName;
+                }
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(this, exp.ToString());
+                return null;
+            }
+        }
+
+        private void OnChangeNoteInMarketWatch(string selectedMarketWatch)
+        {
+            if (nc != null)
+            {
+                nc(selectedMarketWatch);
+            }
+        }
+
+        //To Check if Terminal is locked, Show Message
+        internal static bool IsTerminalLocked(bool ShowMessage = true)
+        {
+            // Any exception is treated as locked (returns true), so callers stop rather than act
+            // on an unknown lock state.
+            try
+            {
+                if (Constants.IsTerminalLocked)
+                {
+                    // The lock message is suppressed while a layout is loading, but the call still
+                    // reports the terminal as locked.
+                    if (ShowMessage && !IsLayoutLoading)
+                        GeneralEvents.Reference.IsTerminalLocked(TTModules.ExchangeConnect);
+
+                    return true;
+                }
+                else
+                    return false;
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog("", exp.ToString());
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Returns true when the square-off must not go ahead and false when it may. Any exception,
+        /// such as an unparsable price or a missing column, also returns true, so a failure never
+        /// lets the action through.
+        /// </summary>
+        private bool SquareOffShowMessage(DataRow selectedRow, bool IgnoreMessage = false, string ProcessName = "Square off")
+        {
+            try
+            {
+                // Trade book rows with a BO product type are always refused, before any price
+                // check. With IgnoreMessage set the refusal is silent but still returns true.
+                if (ReportName == ReportsName.TradeBook)
+                {
+                    Exchange exch = XTSWrapper.Exchange(selectedRow[TradeBook.ExchCol].ToString());
+                    if (XTSWrapper.ConvertProductType(selectedRow[TradeBook.ProductTypeCol].ToString(), exch, false) == ProductType.BO)
+                    {
+                        if (IgnoreMessage)
+                            return true;
+
+                        MessageBox.Show(Constants.MsgSquareOffNotAllowedForBO, Constants.CaptionTWS, ShowClientMsgSendButton: SetButtonFocus.None);
+                        return true;
+                    }
+                }
+
+                // A row whose price parses to zero is refused; Math.Sign of 0m is 0, so 0.00 and
+                // -0 are both caught. The price column depends on the report, trade book or order
+                // book.
+                if (Math.Sign(ReportName == ReportsName.TradeBook ? Convert.ToDecimal(selectedRow[TradeBook.PriceCol].ToString()) : Convert.ToDecimal(selectedRow[OrderBook.PriceCol].ToString())) == 0)
+                {
+                    if (!IgnoreMessage)
+                        MessageBox.Show(Constants.MsgPriceIsZero + ProcessName + " ", Constants.CaptionTWS, ShowClientMsgSendButton: SetButtonFocus.None);
+                    return true;
+                }
+                else
+                    return false;
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(this, exp.ToString());
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// To restore layout from file and bind to grid
+        /// </summary>
+        /// <param name="ReportLayout">File Name</param>
+        public void RestoreLayout(string ReportLayout)
+        {
+            try
+            {
+                // A request for the default Market layout is mapped to the file name built from
+                // the Market folder name.
+                string view = Constants.DefaultString + ReportsName.Market.ToString() + Constants.LayoutStr;
+                if (ReportLayout == view)
+                {
+                    ReportLayout = Constants.DefaultString + FoldersPath.GetFolderName(ReportsName.Market) + Constants.LayoutStr;
+                }
+
+                StringBuilder sbLayOutFilePath = new StringBuilder(GeneralMethod.ApplicationData()).Append(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ReportLayoutPath).Append(ReportLayout);
+                // A missing layout file is skipped quietly and the grid keeps its current layout.
+                if (File.Exists(sbLayOutFilePath.ToString()))
+                    gridOtherReports.RestoreLayoutFromXml(sbLayOutFilePath.ToString());
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.PrintDebugLog(Constants.ExceptionInCashReport + " RestoreLayout", exp.Message + " : " + exp.StackTrace);
+            }
+        }
+
+        // moved unchanged from CashReportWindow.23.xaml.cs
+        /// <summary>
+        /// Advances the view model time span by one second
+        /// </summary>
+        private void AddTimeSpanSecond()
+        {
+            // Each call adds exactly one second, so N calls add N seconds.
+            objGeneralVM.TimeSpan = objGeneralVM.TimeSpan.Add(TimeSpan.FromSeconds(1));
+        }
+
+        /// <summary>
+        /// Clears the order grid
+        /// </summary>
+        private void RefreshTotalSumarry()
+        {
+            grdPending.ItemsSource = null;
+            ApplySyncAndLazyScrolling(false);
+        }
+
+        /// <summary>
+        /// Selects the first row for branch users, otherwise clears the selection
+        /// </summary>
+        private void KeepEMFSelected()
+        {
+            // Branch users keep the first row selected and focused; an empty grid leaves the
+            // selection as it is.
+            if (UserInfo.CRMid == Constants.User.Branch)
+            {
+                if (grdPending.VisibleRowCount > 0)
+                {
+                    gvPending.SelectGridRow(0);
+                    gvPending.FocusedRowHandle = 0;
+                }
+            }
+            else
+            {
+                ClearEMF();
+            }
+        }
+
+        private void PINOrder(IExecute ValidPin, string BankAccount, List<EMFDetail> EMFBranchDetails)
+        {
+            string[] user;
+            try
+            {
+                foreach (EMFDetail item in EMFBranchDetails)
+                {
+                    try
+                    {
+                        // Holdings whose EMF value is zero are skipped and raise no request; they
+                        // still get the 25 ms pause in finally.
+                        if (((EMFDetail)item).EMF == 0)
+                        {
+                            continue;
+                        }
+                        else
+                        {
+                            // When the PIN object is not a DPtoMargin, the method returns at once
+                            // and no holding in the list gets a transfer.
+                            DPtoMargin emfwindow1 = ValidPin as DPtoMargin;
+                            if (emfwindow1 == null)
+                                return;
+                            else
+                            {
+                                string UserName = Utils.GetString(((EMFDetail)item).ClientCode);
+                                string EMFBranchNo = Utils.GetString(((EMFDetail)item).EMF);
+                                string MaturityDate = Utils.GetString(((EMFDetail)item).StlDate);
+                                // The message order is client code, EMF value, then settlement
+                                // date.
+                                user = new string[3] { UserName, EMFBranchNo, MaturityDate };
+                                emfwindow1.UserID = BankAccount;
+                                emfwindow1.Message = user;
+                                // A new SaveOrVerify handler is added on each pass and none is
+                                // removed, so later transfers on the same window call it once for
+                                // each holding sent before.
+                                emfwindow1.OnTransfer += new DPtoMargin.OnTransferHandler(SaveOrVerify);
+                                if (ValidPin != null)
+                                {
+                                    ValidPin.Execute();
+                                }
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        GeneralEvents.Reference.RaiseLog(Utils.GetSafeString(52865), ex.Message + Utils.GetSafeString(1664) + ex.StackTrace);
+                    }
+                    finally
+                    {
+                        // The finally block pauses 25 ms after every holding, so a list of 40
+                        // holdings adds about one second of blocking on the calling thread.
+                        Thread.Sleep(25);
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseLog(Utils.GetSafeString(88973), ex.Message + Utils.GetSafeString(1664) + ex.StackTrace);
+            }
+        }
+
+        private void TransferOrder(IExecute ValidPin, string BankAccount, List<EMFToDPDetail> EMFBranchDetails)
+        {
+            string[] user;
+            try
+            {
+                foreach (EMFToDPDetail item in EMFBranchDetails)
+                {
+                    try
+                    {
+                        // When the PIN object is not a MargintoDP, the method returns at once and
+                        // no holding in the list gets a transfer.
+                        MargintoDP emfwindow = ValidPin as MargintoDP;
+                        if (emfwindow == null)
+                            return;
+                        else
+                        {
+                            string UserName = Utils.GetString(((EMFToDPDetail)item).CltCode);
+                            string EMFBranchNo = Utils.GetString(((EMFToDPDetail)item).EMF);
+                            string MaturityDate = Utils.GetString(((EMFToDPDetail)item).Date);
+                            user = new string[3] { UserName, EMFBranchNo, MaturityDate };
+                            // The window is reused for every holding, so UserID and Message must
+                            // be set before Execute reads them for this item.
+                            emfwindow.UserID = BankAccount;
+                            emfwindow.Message = user;
+                            // A new SaveOrVerify handler is added on each pass and none is
+                            // removed, so a window reused across N holdings raises SaveOrVerify N
+                            // times when it next fires.
+                            emfwindow.OnTransfer += new MargintoDP.OnTransferHandler(SaveOrVerify);
+                            if (ValidPin != null)
+                            {
+                                ValidPin.Execute();
+                            }
+                        }
+                    }
+
+                    catch (Exception ex)
+                    {
+                        GeneralEvents.Reference.RaiseLog(Utils.GetSafeString(52865), ex.Message + Utils.GetSafeString(1664) + ex.StackTrace);
+                    }
+                    finally
+                    {
+                        Thread.Sleep(25);
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseLog(Utils.GetSafeString(89046), ex.Message + Utils.GetSafeString(1664) + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Resets the selection of every row and marks the matching straddle orders as selected
+        /// </summary>
+        private void CheckAll(GridControl grid)
+        {
+            bool IsAllChecked;
+            for (int i = 0; i < grid.VisibleRowCount; i++)
+            {
+                try
+                {
+                    // The isSelecting flag stays true for SelectItem and SetCellValue, so handlers
+                    // can tell these are programmatic changes. It is reset after the try block, so
+                    // an exception cannot leave it set.
+                    isSelecting = true;
+                    grid.SelectItem(i);
+                    // Every visible row is selected and its flag column is cleared before the
+                    // straddle check below.
+                    grid.SetCellValue(i, Utils.GetSafeString(7963), false);
+                }
+                catch (Exception ex)
+                {
+                    GeneralEvents.Reference.RaiseLog(Utils.GetSafeString(58233), ex.Message + Utils.GetSafeString(1664) + ex.StackTrace);
+                }
+                isSelecting = false;
+
+                // A null status also passes this test, but only rows whose status matches exactly
+                // are changed below.
+                if (grid.GetCellValue(i, Utils.GetSafeString(7894)) == null || Utils.GetString(grid.GetCellValue(i, Utils.GetSafeString(7894))) == Utils.GetSafeString(218))
+                {
+                    IsAllChecked = Utils.IsStraddleOrder(Utils.GetString(grid.GetCellValue(i, Utils.GetSafeString(276))), Utils.GetString(grid.GetCellValue(i, Utils.GetSafeString(7915))));
+
+                    if (IsAllChecked == true)
+                    {
+                        if (Utils.GetString(grid.GetCellValue(i, Utils.GetSafeString(7894))) == Utils.GetSafeString(218))
+                        {
+                            try
+                            {
+                                // The isProcessing flag stays true for the unselect and the row
+                                // edit, so handlers can ignore these changes. It is reset after
+                                // the catch block.
+                                isProcessing = true;
+                                grid.UnselectItem(i);
+                                string orderID = Utils.GetString(grid.GetCellValue(i, Utils.GetSafeString(8114)));
+                                // The filter is built from the order ID between two fixed strings.
+                                // Only the first matching row is flagged, and nothing happens when
+                                // there is no match.
+                                DataRow[] Rows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select(string.Concat(Utils.GetSafeString(225), orderID, Utils.GetSafeString(273)));
+                                if (Rows.Length > 0)
+                                {
+                                    // BeginEdit and EndEdit wrap the change, so bound views get
+                                    // one update for the row.
+                                    Rows[0].BeginEdit();
+
+                                    Rows[0][Utils.GetSafeString(7963)] = true;
+
+                                    Rows[0].EndEdit();
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                GeneralEvents.Reference.RaiseLog(Utils.GetSafeString(58288), ex.Message + Utils.GetSafeString(1664) + ex.StackTrace);
+                            }
+                            isProcessing = false;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Binds the order report to one grid, or split over three filtered grids when checked
+        /// </summary>
+        private void ShowOrderWise(bool copyTable)
+        {
+            if (chkOrderGroup.IsChecked == false)
+            {
+                // A copy detaches the grid from the shared table, so later changes to the report
+                // table do not show until the grid is bound again.
+                DataView dataView = new DataView(copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport);
+                grdPending.ItemsSource = dataView;
+                SortDefaultColumn(grdPending);
+            }
+            else
+            {
+                // The three views share one table, copied or not, so an edit through one grid
+                // shows in the others.
+                DataTable orderTable = copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
+                DataView dataView = new DataView(orderTable);
+                dataView.RowFilter = Utils.GetSafeString(74299);
+                grdPending.ItemsSource = dataView;
+                dataView = new DataView(orderTable);
+                dataView.RowFilter = Utils.GetSafeString(74377);
+                grdExecuted.ItemsSource = dataView;
+                dataView = new DataView(orderTable);
+                dataView.RowFilter = Utils.GetSafeString(74430);
+                grdOthers.ItemsSource = dataView;
+
+                // Only the first grid gets the default sort; the other two keep the order of their
+                // views.
+                SortDefaultColumn(grdPending);
+            }
+
+        }
+
+        // moved unchanged from CashReportWindow.24.xaml.cs
+        // Function for Editing Row
+        public void RowChangeEditing(DataRow dtr, string mtfCategory, OrderGroup orderGroup)
+        {
+            // Runs synchronously on the UI thread because the grid is read and changed throughout;
+            // the caller blocks until the whole pass finishes.
+            Dispatcher.Invoke(new Action(() =>
+            {
+                // A group row's change (componentCode1 equal to Constants.RecordCount) collapses
+                // every such group row and stops here, leaving the status handling below to detail
+                // rows.
+                if (Convert.ToString(dtr[@"componentCode1"]) == Constants.RecordCount)
+                {
+                    for (var i = 0; i < OrderReportGrid.VisibleRowCount; i++)
+                    {
+                        try
+                        {
+                            if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                            {
+                                if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")) == Constants.RecordCount)
+                                {
+                                    // The selection flag is read before collapsing so it can be
+                                    // written back once the row has closed.
+                                    var text = Convert.ToString(OrderReportGrid.GetCellValue(i, @"isSelect"));
+                                    // IsRowDeleting is held true only around the collapse, so the
+                                    // grid's collapse handling can tell this programmatic collapse
+                                    // apart.
+                                    IsRowDeleting = true;
+                                    if (OrderReportGrid.IsMasterRowExpanded(i))
+                                        OrderReportGrid.CollapseMasterRow(i);
+                                    IsRowDeleting = false;
+                                    // Only an empty or "False" flag is forced to false; a row
+                                    // already marked true keeps its mark after the collapse.
+                                    if (string.IsNullOrEmpty(text) || text == "False")
+                                        OrderReportGrid.SetCellValue(i, @"isSelect", false);
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            // One failing row is logged and skipped so the remaining rows are
+                            // still processed.
+                            DisplayErrorLogs.LogErrors(GeneralEvents.Reference, @"CashReportWindow - RefreshMarginData - 8", ex.Message + @" | " + ex.StackTrace);
+                        }
+                        finally
+                        {
+                            // Resets the flag even when the collapse throws, so a failure cannot
+                            // leave it stuck true.
+                            IsRowDeleting = false;
+                        }
+                    }
+
+                    // Reset Summary
+                    CountSummary();
+                    return;
+                }
+
+                // Read from the changed DataRow before the grid loop, which may change the grid's
+                // isSelect cells.
+                var isNewColumn = ConvertDataType.ToBoolean(dtr[@"isSelect"]);
+                // Enum.Parse throws when strReqStatus is null or not a ReqStatus name; there is no
+                // try here, so the whole update stops.
+                var repStatus = (ReqStatus) Enum.Parse(typeof (ReqStatus), Convert.ToString(dtr[@"strReqStatus"]));
+                // Stays -1 when no group row matches mtfCategory, and every status branch below
+                // then leaves the grid untouched.
+                var currRowIndex = -1;
+
+                for (var i = 0; i < OrderReportGrid.VisibleRowCount; i++)
+                {
+                    try
+                    {
+                        // The matching group row is found by scripDecName1 or scripCode1; if
+                        // several match, the last one wins.
+                        if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")).Equals(Constants.RecordCount))
+                                if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"scripDecName1")).Equals(mtfCategory))
+                                {
+                                    currRowIndex = i;
+                                    // Skips the collapse below so the target row keeps its
+                                    // expanded state until the status branches decide.
+                                    continue;
+                                }
+
+                        if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")).Equals(Constants.RecordCount))
+                                if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"scripCode1")).Equals(mtfCategory))
+                                {
+                                    currRowIndex = i;
+                                    continue;
+                                }
+
+                        // Every other group row is collapsed, so at most the target row stays open
+                        // after this loop.
+                        if (OrderReportGrid.GetCellValue(i, @"componentCode1") != null)
+                        {
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(i, @"componentCode1")) == Constants.RecordCount)
+                            {
+                                var text = Convert.ToString(OrderReportGrid.GetCellValue(i, @"isSelect"));
+                                IsRowDeleting = true;
+                                if (OrderReportGrid.IsMasterRowExpanded(i))
+                                    OrderReportGrid.CollapseMasterRow(i);
+                                IsRowDeleting = false;
+                                if (string.IsNullOrEmpty(text) || text == "False")
+                                    OrderReportGrid.SetCellValue(i, @"isSelect", false);
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        DisplayErrorLogs.LogErrors(GeneralEvents.Reference, @"CashReportWindow - RowChangeEditing", ex.Message + @" | " + ex.StackTrace);
+                    }
+                    finally
+                    {
+                        IsRowDeleting = false;
+                    }
+                }
+
+                if (repStatus == ReqStatus.Releasing && currRowIndex > -1)
+                {
+                    if (Datalogic.GetInstance().GetUserConfig() == Constants.User.Test)
+                        OrderReportView.FocusedRowHandle = currRowIndex;
+
+                    // An already selected and expanded row only needs its totals refreshed.
+                    if (isNewColumn)
+                    {
+                        if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        {
+                            CountSummary();
+                            return;
+                        }
+                    }
+
+                    var boardLotRate = Convert.ToString(OrderReportGrid.GetCellValue(currRowIndex, @"boardLotRate"));
+                    var insreferenceid = Convert.ToString(OrderReportGrid.GetCellValue(currRowIndex, @"insreferenceid"));
+                    // The row is expanded only when it has a nonzero boardLotRate, a nonzero
+                    // insreferenceid and is a group row; otherwise it falls through to the
+                    // collapse below.
+                    if (!(string.IsNullOrEmpty(boardLotRate) || boardLotRate == @"0.0000"))
+                        if (!(string.IsNullOrEmpty(insreferenceid) || insreferenceid == @"0"))
+                            if (Convert.ToString(OrderReportGrid.GetCellValue(currRowIndex, @"componentCode1")).Equals(Constants.RecordCount))
+                            {
+                                // IsCellEditing marks the expand as programmatic in the same way
+                                // IsRowDeleting marks collapses.
+                                IsCellEditing = true;
+                                OrderReportGrid.ExpandMasterRow(currRowIndex);
+                                IsCellEditing = false;
+                                if (!isNewColumn)
+                                {
+                                    // Detached and deleted rows are skipped because they cannot be
+                                    // edited.
+                                    if (dtr.RowState == DataRowState.Added || dtr.RowState == DataRowState.Modified || dtr.RowState == DataRowState.Unchanged)
+                                    {
+                                        dtr.BeginEdit();
+                                        dtr[@"isSelect"] = true;
+                                        dtr.EndEdit();
+                                    }
+                                }
+                                OrderReportGrid.RefreshData();
+                                // Returns so the Released and Rejected blocks are not evaluated
+                                // for this call.
+                                return;
+                            }
+
+                    IsRowDeleting = true;
+                    if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        OrderReportGrid.CollapseMasterRow(currRowIndex);
+                    IsRowDeleting = false;
+                    if (isNewColumn)
+                    {
+                        if (dtr.RowState == DataRowState.Added || dtr.RowState == DataRowState.Modified || dtr.RowState == DataRowState.Unchanged)
+                        {
+                            dtr.BeginEdit();
+                            dtr[@"isSelect"] = false;
+                            dtr.EndEdit();
+                        }
+                    }
+                    OrderReportGrid.RefreshData();
+                }
+
+                // The margin update runs even when no matching row was found.
+                if (repStatus == ReqStatus.Released)
+                {
+                    if (currRowIndex > -1)
+                    {
+                        if (isNewColumn)
+                        {
+                            if (!OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                            {
+                                IsCellEditing = true;
+                                OrderReportGrid.ExpandMasterRow(currRowIndex);
+                                IsCellEditing = false;
+                            }
+                        }
+                        else
+                        {
+                            IsRowDeleting = true;
+                            if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                                OrderReportGrid.CollapseMasterRow(currRowIndex);
+                            IsRowDeleting = false;
+                        }
+                    }
+
+                    if (orderGroup == OrderGroup.Equity)
+                    {
+                        if (Datalogic.GetInstance().GetUserConfig() == Constants.User.Test)
+                        {
+                            UpdateMargin(OrderReportView, diffAvailMargin);
+                            if (AvailableMarginView != null)
+                                AvailableMarginView.FocusedRowHandle = Convert.ToInt32(AvailableMarginView.FocusedRowHandle);
+
+                            // Cleared after being applied so the same margin difference is not
+                            // added a second time.
+                            diffAvailMargin = 0;
+                        }
+                    }
+                }
+
+                // For a selected Rejected row, an expanded row gets only a summary refresh and a
+                // collapsed one is expanded; an unselected row is collapsed.
+                if (repStatus == ReqStatus.Rejected && currRowIndex > -1)
+                {
+                    if (isNewColumn)
+                    {
+                        if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        {
+                            CountSummary();
+                            return;
+                        }
+                        IsCellEditing = true;
+                        OrderReportGrid.ExpandMasterRow(currRowIndex);
+                        IsCellEditing = false;
+                        return;
+                    }
+
+                    IsRowDeleting = true;
+                    if (OrderReportGrid.IsMasterRowExpanded(currRowIndex))
+                        OrderReportGrid.CollapseMasterRow(currRowIndex);
+                    IsRowDeleting = false;
+                }
+            }));
+        }
+
+        // moved unchanged from CashReportWindow.21.xaml.cs
+        /// <summary>
+        /// Sets visibility, sort order and grouping of the report grid's columns for the chosen
+        /// report type. SortIndex and GroupIndex follow the order of the steps inside each case,
+        /// starting at 0. A column that is not in the grid is skipped, and the next column still
+        /// takes the next fixed index, so the indexes can have gaps.
+        /// </summary>
+        private void ApplyColumnOnReport(ReportOptions reportOption)
+        {
+            try
+            {
+                // This runs before the switch so that the per-report settings below replace
+                // whatever it sets.
+                EnableDisableColunOnReport();
+
+                switch (reportOption)
+                {
+                    case ReportOptions.AllOrders_Detailed:
+                        this.rj.Visibility = Visibility.Collapsed;
+                        // Fixed widths and column filtering are turned off for every column before
+                        // grouping is applied.
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
+                        }
+                        // This call has no null check, unlike the grouping steps above. If the
+                        // grid lacks this column, it throws, and the error is logged by the catch
+                        // below after the grouping has already been applied.
+                        this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = false;
+                        break;
+                    case ReportOptions.AllOrders_Record:
+                        this.rj.Visibility = Visibility.Collapsed;
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
+                        }
+                        this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = false;
+                        break;
+                    // Here the uo column is the first group level, ahead of the nine levels below
+                    // it, and rj is shown. The earlier two cases hide both.
+                    case ReportOptions.AllOrders_Detailed_WithoutCompanyName:
+                        this.rj.Visibility = Visibility.Visible;
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            // The "CompanyName" templates are only assigned when the uo column
+                            // exists. If "CompanyName" is not a field in the grid, this throws,
+                            // because the lookup result is used without a check.
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.gridEMFDetails.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.gridEMFDetails.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).SortIndex = 7;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).GroupIndex = 7;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).SortIndex = 8;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).GroupIndex = 8;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 9;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 9;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
+                        }
+                        break;
+                    // This case leaves rj, FixedWidth and filtering as they were. It only sets
+                    // grouping on four columns.
+                    case ReportOptions.NotAllowedOrder:
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.gridEMFDetails.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.gridEMFDetails.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).Visible = true;
+                        }
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name) != null)
+                        {
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).Visible = true;
+                        }
+                        break;
+                    // Any other report type keeps the column layout left by
+                    // EnableDisableColunOnReport.
+                    default:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, (this.Reference() + "ApplyColumnOnReport"), ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        // moved unchanged from CashReportWindow.11.xaml.cs
+        /// <summary>
+        /// Returns true only when the connection check passes. A non-empty heartbeat message that
+        /// differs from the unique flag means no connection. The flag itself means the
+        /// report-service heartbeat messages must also be empty. Any exception is logged and yields
+        /// false, so the action is blocked.
+        /// </summary>
+        private bool ValidateInternetConnection()
+        {
+            try
+            {
+                // An empty or null result is treated as connected, and the method returns true
+                // without looking at the report-service messages.
+                string msgInternet = NCConnection.Instance.IsHeartBeat(objGeneralVM as NCOrderVM);
+                if (!string.IsNullOrEmpty(msgInternet))
+                {
+                    if (msgInternet != Constants.UniqueFlagToCheckInternetStatus)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoInternetMsg, Constants.appName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+
+                        return false;
+                    }
+                    else
+                    {
+                        // Both constants are checked in order, and the first non-empty one shows
+                        // the no-internet box and stops. Only when both are empty does the method
+                        // return true.
+                        string[] reportServicesMandatoryResults = new string[] {Constants.BOHeartBeatMsg, Constants.ServerHeartBeatMsg};
+                        foreach (string msgReportServices in reportServicesMandatoryResults)
+                        {
+                            if (!string.IsNullOrEmpty(msgReportServices))
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoInternetMsg, Constants.appName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                return false;
+                            }
+                        }
+                        return true;
+                    }
+                }
+                else
+                {
+                    return true;
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, this, e.ToString());
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// With selection true, this raises Limit and logs CashOrderLimit. With selection false, it
+        /// raises BasketFile and logs BasketOrderLimit. The event is raised before the user action
+        /// is recorded.
+        /// </summary>
+        private void StatusBeforeExecCommand(bool selection = true)
+        {
+            try
+            {
+                OnLimitMouseUp?.Invoke(selection ? ReportsName.Limit : ReportsName.BasketFile, null);
+                OnUserActionPerformed(selection ? Constants.eUserAction.CashOrderLimit : Constants.eUserAction.BasketOrderLimit);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.StatusBeforeExecCommand]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Single-row variant. It does nothing unless the header is a Sell. The row is copied into
+        /// UpdateItemData as a dictionary, and both the pop-up and error callbacks route to
+        /// OnErrorPopUpWindow.
+        /// </summary>
+        private void AttachContactPerson(DataRowView drv,IExecute selectedHeader,ProductType prdType,ReportOptions rptOption)
+        {
+            try
+            {
+                var selectedViewReg = selectedHeader as Sell;
+
+                if ( selectedViewReg == null )
+                    return;
+                selectedViewReg.RptOptions = rptOption;
+                selectedViewReg.oReportName = prdType;
+                selectedViewReg.UpdateItemData = drv.ToDictionary();
+
+                selectedViewReg.OnPopUpOrder = OnErrorPopUpWindow;
+                selectedViewReg.OnErrorOrder =OnErrorPopUpWindow;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.AttachContactPerson]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Bulk variant. It converts the single-order option into its bulk form before handing the
+        /// rows to the Sell header. Any option other than the two "All" options is treated as a
+        /// plain modify or cancel.
+        /// </summary>
+        private void AttachContactPerson(List<DataRow> drv,IExecute selectedHeader,ProductType prdType,ReportOptions rptOption)
+        {
+            try
+            {
+                var selectedViewReg = selectedHeader as Sell;
+
+                if ( selectedViewReg == null )
+                    return;
+                switch ( rptOption )
+                {
+                    case ReportOptions.ModifyAllOrder:
+                    case ReportOptions.CancelAllOrder:
+                        // ModifyAllOrder becomes BulkModifyAll, and CancelAllOrder becomes
+                        // BulkCancelAll.
+                        selectedViewReg.RptOptions = rptOption == ReportOptions.ModifyAllOrder ? ReportOptions.BulkModifyAll : ReportOptions.BulkCancelAll;
+                        break;
+                    case ReportOptions.ModifyOrder:
+                    case ReportOptions.CancelOrder:
+                    default:
+                        // Because of the default branch, every unlisted option that is not
+                        // ModifyOrder maps to BulkCancel, not BulkModify.
+                        selectedViewReg.RptOptions = rptOption == ReportOptions.ModifyOrder ? ReportOptions.BulkModify : ReportOptions.BulkCancel;
+                        break;
+                }
+
+                selectedViewReg.oReportName = prdType;
+                selectedViewReg.UpdateBulkData = drv;
+
+                // Successful bulk items go through OnPopUpWindow, which opens the order pop-up.
+                // Errors go through OnErrorPopUpWindow.
+                selectedViewReg.AddToBulkOrder = OnPopUpWindow;
+                selectedViewReg.OnErrorOrder = OnErrorPopUpWindow;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.AttachContactPerson]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Finds the first child row for the given number whose status is still open: New,
+        /// Received, Sent or ExchangeSuccess. It returns null when none is found, when the lookup
+        /// throws, or when a TradeConfirmed row is met first.
+        /// </summary>
+        private static DataRow FetchActiveRow(string nBuyorderno)
+        {
+            DataRow drrow = null;
+            try
+            {
+                // Single quotes are doubled so the value stays a literal inside the
+                // DataTable.Select filter. For example, O'1 becomes 'O''1'. A null number is
+                // treated as an empty string.
+                foreach (DataRow drow in ((Pelralix.TradeTiger.ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild.Select(Constants.eQty+ " = '" + (nBuyorderno ?? string.Empty).Replace("'", "''") + "'"))
+                {
+                    var iStatus = Constants.GetOrderStatusCode(drow[Constants.orderCurrentStatus].ToString());
+                    // Scanning stops at the first TradeConfirmed row. Open rows that come after it
+                    // in Select order are never returned.
+                    if ( iStatus == OrderCurrentStatus.TradeConfirmed )
+                        break;
+                    if ( iStatus == OrderCurrentStatus.New
+                            || iStatus == OrderCurrentStatus.Received
+                            || iStatus == OrderCurrentStatus.Sent
+                            || iStatus == OrderCurrentStatus.ExchangeSuccess
+                       )
+                    {
+                        drrow = drow;
+                        break;
+                    }
+                }
+            }
+            catch ( Exception e )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CreateReport.FormatOrderDataForReport]", e.GetType() + Constants.exMessage + e.Message);
+            }
+            return drrow;
+        }
+
+        /// <summary>
+        /// Puts the filters for the current report type back to their defaults and clears the grid
+        /// sources, so stale rows are not shown under reset filters.
+        /// </summary>
+        public void ResetFilterList()
+        {
+            try
+            {
+                switch (GetReportType(this))
+                {
+                    case ReportsName.SingleOrderCash:
+
+                        var concVM = objGeneralVM as NCOrderVM;
+                        if ( concVM != null )
+                        {
+                            concVM.ExchStrValue = Constants.ALL;
+                            concVM.ProductTypeValue = Constants.ALL;
+                            concVM.ScripStrValue = Constants.ALL;
+                            concVM.OrderQtyValue = Constants.ALL;
+
+                            // The client code is restored only when a helper exists, its branch
+                            // code is valid, and a branch is selected. Otherwise the current
+                            // client code is kept.
+                            if ( concVM.ClientHelper != null )
+                                if ( concVM.ClientHelper.IsValidBranchCode )
+                                    if ( concVM.ClientHelper.selectedBranchCode != null )
+                                        concVM.ClientCode = concVM.ClientHelper.selectedBranchCode as SortScrip;
+                        }
+
+                        grdPending.ItemsSource = null;
+
+
+                        // The secondary grids are cleared only when oe is checked, which matches
+                        // ReArrangeColumn, where they are only touched in that state.
+                        var isAllHideShowOrderSelected = chkOrderGroup.IsChecked;
+                        if ( isAllHideShowOrderSelected.GetValueOrDefault() )
+                        {
+                            grdExecuted.ItemsSource = null;
+                            grdOthers.ItemsSource = null;
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+
+                        var npVM = objGeneralVM as NetPositionVM;
+                        if ( npVM != null )
+                        {
+                            // Index 0 of each list is used as the default entry, so these lists
+                            // must be non-empty. An empty list throws and is logged, and the grid
+                            // is then left uncleared.
+                            npVM.AllBuySell = npVM.lstBuySell[0];
+                            npVM.ProductType = npVM.lstProductType[0];
+                            if ( npVM.ClientHelper != null )
+                                if ( npVM.ClientHelper.IsValidBranchCode )
+                                    npVM.ClientCode = npVM.ClientHelper.selectedBranchCode as SortScrip;
+                        }
+
+                        gridOtherReports.ItemsSource = null;
+                        break;
+                    case ReportsName.DPHoldings:
+
+                        var dpVM = objGeneralVM as DPSRVM;
+                        if ( dpVM != null )
+                        {
+                            dpVM.AllExch = dpVM.lstExch[0];
+
+                            if ( dpVM.ClientHelper != null )
+                                if ( dpVM.ClientHelper.IsValidBranchCode )
+                                    if ( dpVM.ClientHelper.selectedBranchCode != null )
+                                        dpVM.ClientCode = dpVM.ClientHelper.selectedBranchCode as SortScrip;
+                        }
+
+                        gridOtherReports.ItemsSource = null;
+
+                        break;
+                    default:
+                        gridOtherReports.ItemsSource = null;
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.ResetFilterList]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Item1 true means the call failed. The message is shown and focus goes back to the grid
+        /// row. Otherwise the order is passed on for modify or cancel with no invoke source.
+        /// </summary>
+        private void OnErrorPopUpWindow(Tuple<bool, string, IOrder> tuple)
+        {
+            bool isExceptionerror = tuple.Item1;
+            string strMsg = tuple.Item2;
+            IOrder iOrder = tuple.Item3;
+            if ( isExceptionerror )
+            {
+               CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(strMsg, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                SetFocusedOrderAfterPopingPopUp();
+            }
+            else
+            {
+                OnModifyCancelOrder?.Invoke(iOrder, OrderInvoke.None);
+            }
+        }
+
+        /// <summary>
+        /// After a message box, focus is restored to every grid that currently has a Grid bound.
+        /// The single cash report has three such grids, and the other reports share one.
+        /// </summary>
+        private void SetFocusedOrderAfterPopingPopUp()
+        {
+            try
+            {
+                if ( GetReportType(this) == ReportsName.SingleOrderCash )
+                {
+                    if ( gvPending.Grid != null )
+                        gvPending.SetFocusedRow();
+                    if ( gvExecuted.Grid != null )
+                        gvExecuted.SetFocusedRow();
+                    if ( gvOthers.Grid != null )
+                        gvOthers.SetFocusedRow();
+                }
+                else
+                    if ( gvOtherReports.Grid != null )
+                        gvOtherReports.SetFocusedRow();
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.SetFocusedOrderAfterPopingPopUp]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        public void SetFocusedOrderGrid()
+        {
+            try
+            {
+                gvPending.SetFocusedRow();
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.SetFocusedOrderGrid]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Same split as OnErrorPopUpWindow, but a success opens the order pop-up. CD orders open
+        /// as Currency, and every other product opens as CD_OrderSM.
+        /// </summary>
+        private void OnPopUpWindow(Tuple<bool, string, IOrder> tuple)
+        {
+            try
+            {
+                bool isExceptionerror = tuple.Item1;
+                string strMsg = tuple.Item2;
+                IOrder iOrder = tuple.Item3;
+                if ( isExceptionerror )
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(strMsg, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    SetFocusedOrderAfterPopingPopUp();
+                }
+                else
+                {
+                    OnPopUpOrder?.Invoke(iOrder, iOrder.nProdCode == ProductType.CD ? OrderInvoke.Currency : OrderInvoke.CD_OrderSM);
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.OnPopUpWindow]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// For ChildOrders, a true or null check state hides the children. The flag nj is raised
+        /// around the cell write, and the row is collapsed. A false state shows the children only
+        /// when Norent is "1". The flag nk is raised, DynamicRep is set true, and the row is
+        /// expanded. Otherwise an open row is collapsed. The flags are always cleared in finally,
+        /// even on failure.
+        /// </summary>
+        private void CheckBoxCheckedChange(ReportOptions rptOption, bool? isChecked, TableView tview)
+        {
+            try
+            {
+                GridControl gc = (GridControl) tview.DataControl;
+                switch ( rptOption )
+                {
+                    case ReportOptions.ChildOrders:
+                        if ( isChecked != false )
+                        {
+                            try
+                            {
+                                nj = true;
+                                gc.SetCellValue(tview.FocusedRowHandle, "DynamicRep", false);
+                                if ( gc.IsMasterRowExpanded(tview.FocusedRowHandle, null) )
+                                    gc.CollapseMasterRow(tview.FocusedRowHandle, null);
+                            }
+                            catch ( Exception ex )
+                            {
+                                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.CheckBoxCheckedChange]", ex.GetType() + Constants.exMessage + ex.Message);
+                            }
+                            finally
+                            {
+                                nj = false;
+                            }
+                        }
+                        else
+                        {
+                            try
+                            {
+                                // GetCellValue on an empty focused row returns null, so ToString
+                                // throws. The inner catch logs it and nk stays false.
+                                if ( gc.GetCellValue(tview.FocusedRowHandle, "Norent").ToString() == "1" )
+                                {
+                                    nk = true;
+                                    gc.SetCellValue(tview.FocusedRowHandle, "DynamicRep", true);
+                                    if ( !gc.IsMasterRowExpanded(tview.FocusedRowHandle, null) )
+                                        gc.ExpandMasterRow(tview.FocusedRowHandle, null);
+                                }
+                                else if ( gc.IsMasterRowExpanded(tview.FocusedRowHandle, null) )
+                                {
+                                    gc.CollapseMasterRow(tview.FocusedRowHandle, null);
+                                }
+                            }
+                            catch ( Exception ex )
+                            {
+                                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.CheckBoxCheckedChange]", ex.GetType() + Constants.exMessage + ex.Message);
+                            }
+                            finally
+                            {
+                                nk = false;
+                            }
+                        }
+
+                        break;
+
+                    case ReportOptions.BulkOrderModification:
+                    case ReportOptions.BulkOrderCancellation:
+                        // A null check state turns bulk selection off.
+                        EnableBulkSelection(isChecked.GetValueOrDefault());
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.CheckBoxCheckedChange]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Only the single cash, net position and DP holdings reports reset the timer and
+        /// outstanding count. The cash order view-model clear is queued on the dispatcher rather
+        /// than run inline.
+        /// </summary>
+        public void ClearReports()
+        {
+            try
+            {
+                if ( GetReportType(this) == ReportsName.SingleOrderCash || GetReportType(this) == ReportsName.NetPosition || GetReportType(this) == ReportsName.DPHoldings )
+                {
+                    objGeneralVM.TimerTemp = TimeSpan.Zero;
+                    objGeneralVM.OutstandingOrd = 0;
+                    if ( GetReportType(this) == ReportsName.SingleOrderCash )
+                    {
+                        var concVm = objGeneralVM as NCOrderVM;
+                        // If mk is not an NCOrderVM, concVm is null, and the queued action throws
+                        // later on the dispatcher, outside this try block.
+                        Dispatcher.BeginInvoke(new Action(() => concVm.ClearReport()));
+                    }
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.ClearReports]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The three report types listed all call the same method. Every other type does nothing.
+        /// </summary>
+        public void UpdateMsgConfirmation()
+        {
+            try
+            {
+                switch ( GetReportType(this) )
+                {
+                    case ReportsName.DPHoldings:
+                        UpdateConfirmationMessage();
+                        break;
+                    case ReportsName.NetPosition:
+                        UpdateConfirmationMessage();
+                        break;
+                    case ReportsName.SingleOrderCash:
+                        UpdateConfirmationMessage();
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.UpdateMsgConfirmation]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Pins the action columns to the left and blocks sorting on them. Columns missing from a
+        /// grid are skipped.
+        /// </summary>
+        private void DisableSort(GridControl grid)
+        {
+            try
+            {
+                if ( grid.Columns["Open"] != null )
+                {
+                    grid.Columns["Open"].Fixed = FixedStyle.Left;
+                    grid.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                }
+                if ( grid.Columns["ReverseOrder"] != null )
+                {
+                    grid.Columns["ReverseOrder"].Fixed = FixedStyle.Left;
+                    grid.Columns["ReverseOrder"].AllowSorting = DefaultBoolean.False;
+                }
+                if ( grid.Columns["WaitvsOrderPlaced"] != null )
+                {
+                    grid.Columns["WaitvsOrderPlaced"].Fixed = FixedStyle.Left;
+                    grid.Columns["WaitvsOrderPlaced"].AllowSorting = DefaultBoolean.False;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.DisableSort]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        private void ReArrangeColumn()
+        {
+            try
+            {
+                switch ( GetReportType(this) )
+                {
+                    case ReportsName.SingleOrderCash:
+                        DisableSort(grdPending);
+                        var isAllHideShowOrderSelected = chkOrderGroup.IsChecked;
+                        if ( isAllHideShowOrderSelected.GetValueOrDefault() )
+                        {
+                            DisableSort(grdExecuted);
+                            DisableSort(grdOthers);
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+                        if ( gridOtherReports.Columns["Open"] != null )
+                        {
+                            gridOtherReports.Columns["Open"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                        }
+                        if ( gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"] != null )
+                        {
+                            gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"].AllowSorting = DefaultBoolean.False;
+                        }
+                        break;
+                    case ReportsName.DPHoldings:
+                    case ReportsName.MultipleOrderCash:
+                    case ReportsName.CFSingleOrder:
+
+                        if ( gridOtherReports.Columns["Open"] != null )
+                        {
+                            gridOtherReports.Columns["Open"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                        }
+                        if ( gridOtherReports.Columns["ReverseOrder"] != null )
+                        {
+                            gridOtherReports.Columns["ReverseOrder"].Fixed = FixedStyle.Left;
+                            // The reverse order column is also fixed at 120 units wide for these
+                            // report types.
+                            gridOtherReports.Columns["ReverseOrder"].Width = new GridColumnWidth(120);
+                            gridOtherReports.Columns["ReverseOrder"].AllowSorting = DefaultBoolean.False;
+                        }
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.ReArrangeColumn]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Applies a market-watch selection as the report filter and runs the search. For the
+        /// single cash report, dynamic reporting is switched on first if the global setting is off.
+        /// A null scrip code means all scrips. Other report types ignore the call.
+        /// </summary>
+        public void DisplayReportFromMktwatchMenu(OrderInfo orderInfo, Constants.MarketWatchAction mktAction)
+        {
+            try
+            {
+                switch ( GetReportType(this) )
+                {
+                    case ReportsName.SingleOrderCash:
+                        if ( !Global.UserSettings.GetInstance().DynamicRep )
+                            this._CheckDynamicRepOnViewStateChanged(ReportOptions.DynamicReport);
+                        var concVM = objGeneralVM as NCOrderVM;
+                        if ( concVM != null )
+                        {
+                            concVM.ExchStrValue = orderInfo.ExchangeCode;
+                            concVM.ScripStrValue = Constants.eScripName;
+                            if ( orderInfo.ScripCode != null )
+                            {
+                                concVM.InstrumentTypeValue = orderInfo.ScripCode;
+                                concVM.ScripCodeStr = orderInfo.ScripCode;
+                            }
+                            else
+                                concVM.ScripCodeStr = Constants.ALL;
+                            ShowDetailsAfterSearch();
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+                        var npVM = objGeneralVM as NetPositionVM;
+                        if ( npVM != null )
+                        {
+                            if ( orderInfo.ScripCode != null )
+                            {
+                                npVM.InstrumentTypeValue = orderInfo.ScripCode;
+                                npVM.AllScrip = orderInfo.ScripCode;
+                            }
+                            else
+                                npVM.AllScrip = Constants.ALL;
+                            ShowDetailsAfterSearch();
+                        }
+                        break;
+                    default:
+                        break;
+                }
+            }
+            catch ( Exception ex )
+            {
+                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.DisplayReportFromMktwatchMenu]", ex.GetType() + Constants.exMessage + ex.Message);
+            }
+        }
+
+        // moved unchanged from CashReportWindow.4.xaml.cs
+        private void ApplyPermission(bool programmaticLoad = false)
+        {
+            try
+            {
+                // dcl(false) returning true stops the whole method, and no grid gets filled.
+                if (this.dcl(false))
+                {
+                    return;
+                }
+
+                ReportsName reportType = this.SelectedReport;
+
+                switch (reportType)
+                {
+                    case ReportsName.Trading:
+
+                        this.F(false);
+
+                        break;
+
+                    case ReportsName.Ledger:
+                    case ReportsName.MarginLedger:
+
+                        gridOtherReports.Columns.Clear();
+
+                        // For a programmatic load, a Copy() of the selected item is bound, so the
+                        // grid works on its own table rather than the shared cached one.
+                        // User-driven loads bind the shared item directly.
+                        gridOtherReports.FillGridWithEntity(programmaticLoad ? ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport).Copy() : ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport));
+
+                        gridOtherReports.FillSummaryFooter();
+
+                        break;
+
+                    case ReportsName.RunningLedger:
+                    case ReportsName.Security:
+                    case ReportsName.MarginPosition:
+
+                        gridOtherReports.Columns.Clear();
+
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport));
+
+                        gridOtherReports.FillSummaryFooter();
+
+                        break;
+
+                    case ReportsName.ShareObligation:
+
+                        gridOtherReports.Columns.Clear();
+
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().shareOblig.lstShareObligation);
+
+                        gridOtherReports.FillSummaryFooter();
+
+                        break;
+
+                    case ReportsName.CashObligationDate:
+
+                        gridOtherReports.Columns.Clear();
+
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().cashOblig.lstObligation);
+
+                        gridOtherReports.FillSummaryFooter();
+
+                        break;
+
+                    case ReportsName.SRDetails:
+
+                        gridOtherReports.Columns.Clear();
+
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().srDetail.lstSRDetail);
+
+                        gridOtherReports.FillSummaryFooter();
+
+                        break;
+
+                    case ReportsName.DPDetails:
+
+                        gridOtherReports.Columns.Clear();
+
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().dpDetail.LstDPDetail);
+
+                        gridOtherReports.FillSummaryFooter();
+
+                        break;
+
+                    case ReportsName.DPReceivable:
+
+                        // The DPReceivable and DpToPledge reports use the um grid, not ui.
+                        gridEMFDetails.Columns.Clear();
+
+                        gridEMFDetails.FillGridWithEntity(RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail);
+
+                        gridEMFDetails.FillSummaryFooter();
+
+                        this.BB();
+
+                        // All rows start checked, and the select-all flag is set first to match
+                        // them.
+                        this.IsAllChecked = true;
+
+                        foreach (EMFDetail obj in RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
+                        {
+                            obj.IsChecked = true;
+                        }
+
+                        break;
+
+                    case ReportsName.DpToPledge:
+
+                        // Unlike the other cases, um's columns are not cleared here. The columns
+                        // from an earlier fill stay until FillGridWithEntity rebuilds them.
+                        gridEMFDetails.FillGridWithEntity(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail);
+
+                        gridEMFDetails.FillSummaryFooter();
+
+                        this.IsAllChecked = true;
+
+                        foreach (EMFToDPDetail obj2 in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
+                        {
+                            obj2.IsChecked = true;
+                        }
+
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                General.LogException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, Strings.Get(Labels.ProgramFaultedInvalidOperation), (ex.Message + Strings.Get(Labels.TerminatingErrorColon)) + ex.GetType());
+            }
+        }
+
+        private void SetGridView()
+        {
+            try
+            {
+                if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
+                {
+                    nn.Visibility = Visibility.Collapsed;
+                }
+                else
+                {
+                    nn.Visibility = Visibility.Visible;
+                }
+
+                if (LogInDetail.GetLoginUserType() == Constants.User.BackOffice && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                {
+                    np.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    np.Visibility = Visibility.Collapsed;
+                }
+
+                if (LogInDetail.GetLoginUserType() == Constants.User.Remisier)
+                {
+                    if (Global.UserSettings.GetInstance().DynamicRep)
+                    {
+                        nr.Content = Strings.Get(Labels.ReportButtonDynamic);
+                    }
+                    else
+                    {
+                        nr.Content = Strings.Get(Labels.ReportButtonDefault);
+                    }
+                }
+                else if (LogInDetail.GetLoginUserType() == Constants.User.BackOffice)
+                {
+                    if (Settings.GetReferences().IsDynCashRptEnablePB == true)
+                    {
+                        nr.Content = Strings.Get(Labels.ReportButtonDynamic);
+                    }
+                    else
+                    {
+                        nr.Content = Strings.Get(Labels.ReportButtonDefault);
+                    }
+                }
+                else
+                {
+                    nr.Content = Strings.Get(Labels.ReportButtonDefault);
+                }
+
+                // Every report-specific panel is collapsed first. Each case below then shows only
+                // its own panels, so nothing carries over from the previously selected report.
+                rn.Visibility = Visibility.Collapsed;
+                ns.Visibility = Visibility.Collapsed;
+                qg.Visibility = Visibility.Collapsed;
+                of.Visibility = Visibility.Collapsed;
+                qo.Visibility = Visibility.Collapsed;
+                oo.Visibility = Visibility.Collapsed;
+                qt.Visibility = Visibility.Collapsed;
+                rd.Visibility = Visibility.Collapsed;
+                rl.Visibility = Visibility.Collapsed;
+                rt.Visibility = Visibility.Collapsed;
+                grdPending.Visibility = Visibility.Collapsed;
+                gridOtherReports.Visibility = Visibility.Collapsed;
+                grdExecuted.Visibility = Visibility.Collapsed;
+                grdOthers.Visibility = Visibility.Collapsed;
+                qw.Visibility = Visibility.Collapsed;
+                qc.Visibility = Visibility.Collapsed;
+                oz.Visibility = Visibility.Collapsed;
+                rg.Visibility = Visibility.Collapsed;
+                rh.Visibility = Visibility.Collapsed;
+                ri.Visibility = Visibility.Collapsed;
+                pe.Visibility = Visibility.Collapsed;
+                pj.Visibility = Visibility.Collapsed;
+                py.Visibility = Visibility.Collapsed;
+
+                // The total summary is turned back on here because MarginPosition switches it off.
+                // Without this line, the reports loaded after it would lose their totals.
+                gridOtherReports.View.ShowTotalSummary = true;
+
+                pv.Visibility = Visibility.Collapsed;
+                rp.Visibility = Visibility.Collapsed;
+                op.Visibility = Visibility.Collapsed;
+                oa.Visibility = Visibility.Collapsed;
+                rr.Visibility = Visibility.Collapsed;
+                gridEMFDetails.Visibility = Visibility.Collapsed;
+                pr.Visibility = Visibility.Collapsed;
+                pn.Visibility = Visibility.Collapsed;
+                rj.Visibility = Visibility.Collapsed;
+
+                this.ZB();
+
+                rw.Visibility = Visibility.Collapsed;
+
+                this.VB();
+
+                // The checkbox column and multi-row selection are off by default. Only Ledger and
+                // MarginLedger turn them back on below.
+                gvOtherReports.ShowCheckBoxSelectorColumn = false;
+
+                gridOtherReports.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.None;
+
+                // This unhooks the Ledger-only summary handler before the switch. Ledger then
+                // hooks it again with +=. Because -= runs on every reset, repeated Ledger loads
+                // keep only one subscription and never sum twice.
+                gridOtherReports.CustomSummary -= new DevExpress.Data.CustomSummaryEventHandler(gridOtherReports_CustomSummary);
+
+                gvOtherReports.Visibility = Visibility.Collapsed;
+                ro.Visibility = Visibility.Collapsed;
+
+                switch (this.SelectedReport)
+                {
+                    case ReportsName.Trading:
+
+                        rw.Visibility = Visibility.Visible;
+                        ns.Visibility = Visibility.Visible;
+                        qg.Visibility = Visibility.Visible;
+                        grdPending.Visibility = Visibility.Visible;
+                        grdExecuted.Visibility = Visibility.Visible;
+                        grdOthers.Visibility = Visibility.Visible;
+                        rp.Visibility = Visibility.Visible;
+
+                        if (LogInDetail.GetLoginUserType() == Constants.User.Remisier)
+                        {
+                            nw.Visibility = Visibility.Visible;
+                        }
+                        else
+                        {
+                            nw.Visibility = Visibility.Collapsed;
+                        }
+
+                        if (LogInDetail.GetLoginUserType() == Constants.User.BackOffice && LogInDetail.GetAdvanceOrderCount() > 0)
+                        {
+                            oa.Visibility = Visibility.Visible;
+                        }
+                        else
+                        {
+                            oa.Visibility = Visibility.Collapsed;
+                        }
+
+                        if (chkOrderGroup.IsChecked == true)
+                        {
+                            this.UB();
+                        }
+
+                        break;
+
+                    case ReportsName.Ledger:
+
+                        of.Visibility = Visibility.Visible;
+                        qo.Visibility = Visibility.Visible;
+                        rd.Visibility = Visibility.Visible;
+                        ri.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
+                        rp.Visibility = Visibility.Visible;
+
+                        gvOtherReports.ShowFixedTotalSummary = true;
+                        gvOtherReports.ShowCheckBoxSelectorColumn = true;
+
+                        gridOtherReports.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.MultipleRow;
+
+                        gridOtherReports.CustomSummary += new DevExpress.Data.CustomSummaryEventHandler(gridOtherReports_CustomSummary);
+
+                        gvOtherReports.Visibility = Visibility.Visible;
+
+                        break;
+
+                    case ReportsName.MarginLedger:
+
+                        oo.Visibility = Visibility.Visible;
+                        qt.Visibility = Visibility.Visible;
+
+                        // The new-ledger setting swaps rd for the qx, qy, ot and ou group. Both
+                        // branches set all five controls, so switching the setting and reloading
+                        // leaves no stale state.
+                        if (LogInDetail.IsNewLedgerEnabled())
+                        {
+                            rd.Visibility = Visibility.Collapsed;
+                            qx.Visibility = Visibility.Visible;
+                            qy.Visibility = Visibility.Visible;
+                            ot.Visibility = Visibility.Visible;
+                            ou.Visibility = Visibility.Visible;
+                        }
+                        else
+                        {
+                            rd.Visibility = Visibility.Visible;
+                            qx.Visibility = Visibility.Collapsed;
+                            qy.Visibility = Visibility.Collapsed;
+                            ot.Visibility = Visibility.Collapsed;
+                            ou.Visibility = Visibility.Collapsed;
+                        }
+
+                        rl.Visibility = Visibility.Visible;
+                        rg.Visibility = Visibility.Visible;
+                        rh.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
+                        rp.Visibility = Visibility.Visible;
+
+                        // op shows for BackOffice only when advance orders are disabled, and it
+                        // always shows for Dealer. No branch collapses it here; the reset above
+                        // does that.
+                        if ((LogInDetail.GetLoginUserType() == Constants.User.BackOffice && !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) || LogInDetail.GetLoginUserType() == Constants.User.Dealer)
+                        {
+                            op.Visibility = Visibility.Visible;
+                        }
+
+                        if (LogInDetail.GetLoginUserType() == Constants.User.Remisier)
+                        {
+                            qw.Visibility = Visibility.Visible;
+                        }
+
+                        gvOtherReports.ShowFixedTotalSummary = true;
+                        gvOtherReports.ShowCheckBoxSelectorColumn = true;
+
+                        gridOtherReports.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.MultipleRow;
+
+                        break;
+
+                    case ReportsName.Security:
+
+                        py.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
+
+                        gvOtherReports.ShowFixedTotalSummary = true;
+
+                        break;
+
+                    case ReportsName.MarginPosition:
+
+                        oz.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
+                        rn.Visibility = Visibility.Visible;
+                        rd.Visibility = Visibility.Collapsed;
+
+                        gvOtherReports.ShowFixedTotalSummary = false;
+
+                        gridOtherReports.View.ShowTotalSummary = false;
+
+                        if (LogInDetail.GetLoginUserType() == Constants.User.Remisier && Constants.IsShowSellCreditMsg)
+                        {
+                            ro.Visibility = Visibility.Visible;
+                        }
+
+                        break;
+
+                    case ReportsName.DPDetails:
+
+                        pj.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
+
+                        gvOtherReports.ShowFixedTotalSummary = true;
+
+                        break;
+
+                    case ReportsName.DPReceivable:
+
+                        // For a Remisier with the new DP-to-pledge flow, DPReceivable shows none
+                        // of its panels. They stay collapsed from the reset.
+                        if (LogInDetail.GetLoginUserType() != Constants.User.Remisier || !Constants.IsNewDpToPledge)
+                        {
+                            pn.Visibility = Visibility.Visible;
+
+                            gvEMFDetails.ShowFixedTotalSummary = true;
+
+                            rj.Visibility = Visibility.Visible;
+                            gridEMFDetails.Visibility = Visibility.Visible;
+                            pr.Visibility = Visibility.Visible;
+
+                            // Only the first checked option among PayIn, PayOut and All is
+                            // applied. If none is checked, D is not called.
+                            if (ps.IsChecked == true)
+                            {
+                                this.D(ReportOptions.PayIn);
+                            }
+                            else if (pt.IsChecked == true)
+                            {
+                                this.D(ReportOptions.PayOut);
+                            }
+                            else if (pu.IsChecked == true)
+                            {
+                                this.D(ReportOptions.All);
+                            }
+
+                            rt.Visibility = Visibility.Visible;
+
+                            ru.Text = Strings.Get(Labels.AmountPayableReceivable);
+
+                            // This overrides the Dynamic/Default caption chosen above, so
+                            // DPReceivable always shows the default button text.
+                            nr.Content = Strings.Get(Labels.ReportButtonDefault);
+                        }
+                        break;
+
+                    case ReportsName.DpToPledge:
+
+                        pj.Visibility = Visibility.Visible;
+                        pn.Visibility = Visibility.Collapsed;
+
+                        gvEMFDetails.ShowFixedTotalSummary = false;
+
+                        rj.Visibility = Visibility.Visible;
+                        gridEMFDetails.Visibility = Visibility.Visible;
+                        pr.Visibility = Visibility.Collapsed;
+
+                        this.D(ReportOptions.DpToPledge);
+
+                        rt.Visibility = Visibility.Visible;
+
+                        ru.Text = Strings.Get(Labels.TotalReceivable);
+
+                        this.O();
+
+                        break;
+
+                    case ReportsName.ShareObligation:
+
+                        gridOtherReports.Visibility = Visibility.Visible;
+                        pe.Visibility = Visibility.Visible;
+                        pf.Visibility = Visibility.Visible;
+
+                        gvOtherReports.ShowFixedTotalSummary = false;
+
+                        break;
+
+                    case ReportsName.CashObligationDate:
+
+                        pe.Visibility = Visibility.Visible;
+                        pf.Visibility = Visibility.Collapsed;
+                        gridOtherReports.Visibility = Visibility.Visible;
+
+                        gvOtherReports.ShowFixedTotalSummary = false;
+
+                        break;
+
+                    case ReportsName.RunningLedger:
+
+                        qc.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
+
+                        gvOtherReports.ShowFixedTotalSummary = true;
+
+                        break;
+
+                    case ReportsName.SRDetails:
+
+                        pv.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
+
+                        gvOtherReports.ShowFixedTotalSummary = true;
+
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                General.LogException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, Strings.Get(Labels.FetchFailedUnsuccessful), (ex.Message + Strings.Get(Labels.TerminatingErrorColon)) + ex.GetType());
+            }
+        }
+
+        private void LoadReportView()
+        {
+            try
+            {
+                // mx stays true for the whole view rebuild and is cleared in finally even when
+                // something throws. Handlers that check it can tell a programmatic change from a
+                // user one.
+                this.mx = true;
+
+                this.SetGridView();
+
+                this.D();
+
+                // BackOffice users get Z() when advance orders are enabled. Otherwise the combo
+                // goes back to its first item.
+                if (LogInDetail.GetLoginUserType() == Constants.User.BackOffice)
+                {
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled == true)
+                    {
+                        this.Z();
+                    }
+                    else
+                    {
+                        this.ResetComboBox();
+                    }
+                }
+
+                if (LogInDetail.GetLoginUserType() == Constants.User.Remisier)
+                {
+                    // Remisier users get the default option applied for every report except
+                    // DPReceivable. DPReceivable picks its option from the PayIn/PayOut/All radios
+                    // in SetGridView.
+                    if (this.SelectedReport != ReportsName.DPReceivable)
+                    {
+                        this.C(ReportOptions.Default);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                General.LogException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, Strings.Get(Labels.FetchFailedUnsuccessful), (ex.Message + Strings.Get(Labels.TerminatingErrorColon)) + ex.GetType());
+            }
+            finally
+            {
+                this.mx = false;
+            }
+        }
+
+        public void Initialize(ReportsName report)
+        {
+            try
+            {
+                // Permissions are applied against the report that was selected before this call,
+                // since SelectedReport is assigned only afterwards.
+                this.ApplyPermission();
+
+                this.ni = this.SelectedReport = report;
+
+                // When the combo already holds a different report, the selection-changed handler
+                // is called directly with synthesized event args and a null sender. The combo's
+                // SelectedItem is not changed in that branch.
+                if (no.SelectedItem != null && !no.SelectedItem.ToString().Equals(report.ToNString()))
+                {
+                    List<string> newItems = new List<string>();
+
+                    newItems.Add(this.ni.ToNString());
+
+                    SelectionChangedEventArgs e = new SelectionChangedEventArgs(Selector.SelectedEvent, new List<string>(), newItems);
+
+                    cmbCashReportName_SelectionChanged((object)null, e);
+                }
+                else
+                {
+                    // When nothing is selected, or the same report is already shown, only
+                    // SelectedItem is set. Any load then comes from the combo's own
+                    // SelectionChanged event, which does not fire when the value is the same as
+                    // before.
+                    no.SelectedItem = report.ToNString();
+                }
+
+            }
+            catch (Exception ex)
+            {
+                General.LogException(GeneralEvents.Reference, Strings.Get(Labels.FetchFailedUnsuccessful), (ex.Message + Strings.Get(Labels.TerminatingErrorColon)) + ex.GetType());
+            }
+        }
+
+        private void ResetComboBox()
+        {
+            try
+            {
+                // With an empty combo, setting SelectedIndex is skipped, so the current selection
+                // is left untouched.
+                if (cmbCustomerList.Items.Count > 0)
+                {
+                    cmbCustomerList.SelectedIndex = 0;
+                }
+            }
+            catch (Exception ex)
+            {
+                General.LogException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, Strings.Get(Labels.NotApplicable), (ex.Message + Strings.Get(Labels.TerminatingErrorColon)) + ex.GetType());
+            }
+        }
+
+        // moved unchanged from CashReportWindow.14.xaml.cs
+        private void ScrollGridsToTop()
+        {
+            try
+            {
+                if (this.ReportName == ReportsName.TradeList)
+                {
+                    // Trade list grids are scrolled to the top. The two extra grids are scrolled
+                    // only while that option is checked; calling .Value on an unset check box
+                    // would throw.
+                    this.C(this.gvPending, 0.0);
+                    if (this.chkOrderGroup.IsChecked.Value)
+                    {
+                        this.C(this.gvExecuted, 0.0);
+                        this.C(this.gvOthers, 0.0);
+                    }
+                }
+                else
+                {
+                    this.C(this.gvOtherReports, 0.0);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("OnOutstandingRowHandleChanged.ScrollToRowHandle", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void ReloadReport()
+        {
+            try
+            {
+                // The IsNullOrWhiteSpace test already covers null; the separate null check adds
+                // nothing.
+                if (this.mo != null && !string.IsNullOrWhiteSpace(this.mo))
+                {
+                    // Delivery slip reports use a separate grid from the other reports, so the
+                    // matching grid is passed.
+                    if ((this.ReportName == ReportsName.EDIS2Details) || (this.ReportName == ReportsName.EDISDetails))
+                    {
+                        this.N(this.gridEMFDetails, false);
+                    }
+                    else
+                    {
+                        this.N(this.gridOtherReports, false);
+                    }
+                    this.Y();
+                    this.J(this.dcc());
+                    this.RB();
+                    this.CB();
+                    this.BB();
+                }
+                else
+                {
+                    this.E();
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ShowConfirmationMessageEDISDetails", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void RefreshOrderGrid(OrderGroup orderGroup = OrderGroup.All)
+        {
+            try
+            {
+                switch (this.ReportName)
+                {
+                    case ReportsName.TradeList:
+                    {
+                        // Only client logins reset the trade list rows. For NetPosition,
+                        // ResetTradeListRows does nothing because it only acts on TradeList.
+                        if (LoginDetails.GetLoginUserType() == Constants.User.Client)
+                        {
+                            this.ResetTradeListRows();
+                        }
+                        break;
+                    }
+                    case ReportsName.NetPosition:
+                    {
+                        if (LoginDetails.GetLoginUserType() == Constants.User.Client)
+                        {
+                            this.ResetTradeListRows();
+                        }
+                        break;
+                    }
+                    case ReportsName.CPnLSummary:
+                        break;
+
+                    default:
+                        break;
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("RefreshOrderGrid", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void ResetTradeListRows()
+        {
+            try
+            {
+                TableView tableView = null;
+                if (this.ReportName == ReportsName.TradeList)
+                {
+                    tableView = this.gvPending;
+                }
+                if (tableView != null)
+                {
+                    // Pending cell edits are committed before moving, so they are kept rather than
+                    // lost when the focus jumps to row 0.
+                    if (AppConstants.GetInstance().isRptActive == true)
+                    {
+                        tableView.CommitEditing();
+                    }
+                    tableView.TopRowIndex = 0;
+                    tableView.FocusedRowHandle = 0;
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("UpdateTradeList.IsNewOrderAvailable", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void ExpandDefaultRows()
+        {
+            try
+            {
+                this.ExpandRows(this.grdPending);
+                // The two extra grids are expanded only while the option is checked, matching
+                // ScrollGridsToTop.
+                if (this.chkOrderGroup.IsChecked.Value)
+                {
+                    this.ExpandRows(this.grdExecuted);
+                    this.ExpandRows(this.grdOthers);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ExpandRows", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void ExpandRows(GridControl grid)
+        {
+            try
+            {
+                bool isExpanded = false;
+                // Expansion is queued on the grid's dispatcher so it runs after the grid has laid
+                // out its rows. isExpanded is captured by the lambda, and a value set by ref is
+                // not read here.
+                grid.Dispatcher.BeginInvoke(new Action(() => this.ExpandGroupRows(grid, ref isExpanded)));
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ExpandRows", exception.Message + " " + exception.StackTrace);
+            }
+        }
     }
 }
