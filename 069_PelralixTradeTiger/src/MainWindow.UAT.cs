@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.ReportServices;
 
 namespace Pelralix.TradeTiger
 {
@@ -14,9 +14,9 @@ namespace Pelralix.TradeTiger
     {
         internal static readonly List<DataTable> Tables = new List<DataTable>();
 
-        internal static RequestUtility prelist
+        internal static RequestUtilityNew prelist
         {
-            get { return RequestUtility.OBJRequestMastyerHolder; }
+            get { return RequestUtilityNew.ObjRequestUtilityNew; }
         }
 
         internal static void GetData(DataTable dt)
