@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger
                 // must be in place first.
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEBSE";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger
               #region "nsebse"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSE";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger
               #region nsebse"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSE";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger
                 #region "nsefo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
                 #region "mcx ncdex fo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "MCXNCDEXFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
                 #region MCXFO
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "MCXFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger
                 #region "ncdex fo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NCDEXFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
              #region "nsefobsefo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEFOBSEFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger
                 #region " bsefo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "BSEFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
                 #region "nsemcxcurrfo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEMCXCURRFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
                #region "nsecurrfo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSECURRFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger
                 #region "mcxcurrfo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "MCXCURRFO";
-                ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
