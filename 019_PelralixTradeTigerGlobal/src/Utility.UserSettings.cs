@@ -19,6 +19,15 @@ namespace Pelralix.TradeTiger.Global
             return new Font(familyName, emSize, style);
         }
 
+        /// <summary>
+        /// The WPF font family of the program's default font (the family GetFont is given for
+        /// the default settings).
+        /// </summary>
+        public static System.Windows.Media.FontFamily GetDefaultFont()
+        {
+            return new System.Windows.Media.FontFamily(Constants.CommonConstants.DefaultFont);
+        }
+
         public static SolidColorBrush GetBrush(System.Windows.Media.Color color)
         {
             return new SolidColorBrush(color);

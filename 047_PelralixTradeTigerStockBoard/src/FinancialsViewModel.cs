@@ -16,28 +16,28 @@ namespace Pelralix.TradeTiger.StockBoard
             m_DSource = this;
             // Subscribes to a static event and never unsubscribes, so each instance stays
             // reachable and keeps handling refreshes.
-            StockBoardModel.OnRefreshCompanyData += this.OnRefreshCompanyData;
+            StockViewCoreData.OnRefreshCompanyData += this.OnRefreshCompanyData;
         }
         
         public DataTable FinancialData
         {
             // Queries again on every read; nothing is cached.
-            get {return StockBoardDBProvider.GetScripTradingDetails(StockBoardModel.getInstance(), StockBoardModel.getInstance().SelectedScripCode);   }
+            get {return StockBoardDBProvider.GetScripTradingDetails(StockViewCoreData.Reference, StockViewCoreData.Reference.SelectedScripCode);   }
         }
 
         public void OnRefreshCompanyData()
         {
             try
             {
-                var model = StockBoardModel.getInstance();
+                var model = StockViewCoreData.Reference;
                 // Raises a change only while the Financials tab is active, which avoids queries
                 // for hidden tabs.
-                if (model.ActiveCompanyTab == eCompanyTab.Financials)
-                    NotifyPropertyChanged(CS.FinancialData);
+                if (model.CurrentCompanyTab == eCompanyTab.Financials)
+                    NotifyPropertyChanged("FinancialData");
             }
             catch (Exception tEx)
             {
-                EventsHandler.RaiseDevMessagesPosted(GeneralEvents.Reference, this, YDStrings.GetExceptionMessage2(tEx));
+                GeneralEvents.Reference.LogException(this, tEx);
             }
         }
 

@@ -343,6 +343,15 @@ namespace Pelralix.TradeTiger.StockBoard
             InitializeEvents();
         }
 
+        /// <summary>
+        /// Seeds the subscription map with the board's start-up tran codes, whose entries
+        /// ProcessStockRequest removes as their responses are handled.
+        /// </summary>
+        private void InitializeCoreData()
+        {
+            AddKeyToDictionary();
+        }
+
         #endregion
 
         #region Public Methods and Operators

@@ -27,8 +27,8 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             InitializeComponent();
 
-            DataContext = GlobalDataModel.Instance;
-            txtScripNameHeader.DataContext = GlobalDataModel.Instance;
+            DataContext = StockViewCoreData.Reference;
+            txtScripNameHeader.DataContext = StockViewCoreData.Reference;
             timer.Interval = 3000;
             timer.Tick += timer_Tick;
         }
@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // greyed out for the full three seconds.
                 timer.Start();
                 btnRefresh.IsEnabled = false;
-                if (GlobalDataModel.Instance.IsLog)
+                if (StockViewCoreData.Reference.IsLog)
                 {
                     GeneralEvents.Reference.WriteLogEntry(this, "Refresh Button");
                 }
@@ -70,9 +70,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ScripCode != GlobalDataModel.Instance.SelectedScripCode || forceRefresh)
+                if (ScripCode != StockViewCoreData.Reference.SelectedScripCode || forceRefresh)
                 {
-                    var id = GlobalDataModel.Instance.FillPositionFromTotalAmendOrderBook();
+                    var id = StockViewCoreData.Reference.FillPositionFromTotalAmendOrderBook();
                     // ScripCode is updated only on a positive id; a zero or negative result leaves
                     // the old code, so the next unforced call for a new scrip tries again.
                     if (id > 0)
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 //Sending alert message if No Data found in grid
-                if (GlobalDataModel.Instance.PositionBook.Count == 0)
+                if (StockViewCoreData.Reference.PositionBook.Count == 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.NoDataFoundInGrid, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                         exportContent,
                         "-",
-                        GlobalDataModel.Instance.ClientCode,
+                        StockViewCoreData.Reference.ClientCode,
                         "-",
                         Constants.ExchangeTime.FormatDateWithDash()
                 });
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // ShowDialog returns null or false on cancel; only an explicit true exports.
                 if (dialogResult == true)
                 {
-                    GlobalDataModel.Instance.ExportToExcel(saveFileDialog);
+                    StockViewCoreData.Reference.ExportToExcel(saveFileDialog);
 
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.ExcelExportMessage, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 }

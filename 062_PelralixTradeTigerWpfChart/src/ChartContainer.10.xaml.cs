@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 this.tickListing = new TickListing();
                 this.tickListing.ParentControl = this;
-                this.tickListing.btnExport_Click(null, null);
+                this.tickListing.btnExportData_Click(null, null);
             }
             catch (Exception ex)
             {
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     dataWindowFloating.btnTick.Click += new RoutedEventHandler(btnTick_Click);
                     dataWindowFloating.Closed += new EventHandler(objDataWindow_Closed);
                 }
-                dataWindowFloating.RefreshData();
+                dataWindowFloating.UpdateDataPoints();
                 dataWindowFloating.Show();
                 dataWindowFloating.Activate();
             }

@@ -45,6 +45,26 @@ namespace Pelralix.TradeTiger.WpfChart {
         }
 
         /// <summary>
+        /// Sets each chart canvas and splitter inside grdCenter to the grid's width, as
+        /// AddRemoveVerticalAxis does when the centre column changes; called when a panel beside
+        /// the chart (the cross-hair list) has taken a new size.
+        /// </summary>
+        public void ResizeCanvas() {
+            try {
+                for (int j = 0; j < grdCenter.Children.Count; j++) {
+                    if (grdCenter.Children[j] is Canvas)
+                        ((Canvas)grdCenter.Children[j]).Width = grdCenter.Width;
+
+                    if (grdCenter.Children[j] is GridSplitter)
+                        ((GridSplitter)grdCenter.Children[j]).Width = grdCenter.Width;
+                }
+            }
+            catch (Exception ex) {
+                GeneralEvents.Reference.ErrorEvent(GeneralEvents.GetMethodName(), ex);
+            }
+        }
+
+        /// <summary>
         /// Submenu of the bottom toolbar that is currently open
         /// </summary>
         private System.Windows.Controls.MenuItem clickedMenuItem {

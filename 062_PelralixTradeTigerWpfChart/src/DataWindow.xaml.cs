@@ -55,17 +55,17 @@ namespace Pelralix.TradeTiger.WpfChart
                 // current values.
                 chart.UpdateDataWindow(chart.dicDataWindow);                
                 gridData.IsEnabled = true;
-                // Setting ItemsSource to null first forces a rebind even when GetItemSource
-                // returns the same collection instance.
+                // Setting ItemsSource to null first forces a rebind even when Values
+                // is the same collection instance.
                 gridData.ItemsSource = null;
-                gridData.ItemsSource = chart.dicDataWindow.GetItemSource();
+                gridData.ItemsSource = chart.dicDataWindow.Values;
                 gridData.BestFitColumns();
                 TableView.BestFitColumns();
             }
             catch (Exception ex)
             {
                GeneralEvents.Reference.OnDebugExceptionLog(
-                  TradeTigerLanguage.GetLanguageTranslation(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName), ex);
+                  System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName, ex);
             }
         }
 

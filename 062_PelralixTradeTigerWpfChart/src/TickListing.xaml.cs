@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 _chart = chart; //chart is ChartContainer object
                 _ChartData = chart.chartData;
-                _Graph = chart.Graph;
+                _Graph = chart.GraphKey;
 
                 // Export and Print stay hidden until the data has reached the grid.
                 txtLoadingData.Visibility = Visibility.Visible;
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                                                                      // Minute charts hide the time and close columns;
                                                                                      // other graph types show them again, since the same
                                                                                      // window may be reloaded for a different chart.
-                                                                                     if (chart.Graph.GraphType == Constants.GraphDataType.MIN)
+                                                                                     if (chart.GraphKey.GraphType == Constants.GraphDataType.MIN)
                                                                                      {
                                                                                          gridData.Columns[Common.COL_COLUMN_NAME_TYPING_TIME_COLUMN].Visible = false;
                                                                                          gridData.Columns[Common.COL_COLUMN_NAME_CLOSE_PRICE_COLUMN].Visible = false;
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.WpfChart
             catch (Exception ex)
             {
                 Pelralix.TradeTiger.Global.GeneralEvents.Reference.OnDebugExceptionLog(
-                    TradeTigerLanguage.GetLanguageTranslation(MethodBase.GetCurrentMethod().DeclaringType.FullName), ex);
+                    MethodBase.GetCurrentMethod().DeclaringType.FullName, ex);
             }
         }
 
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.WpfChart
             catch (Exception ex)
             {
                 Pelralix.TradeTiger.Global.GeneralEvents.Reference.OnDebugExceptionLog(
-                    TradeTigerLanguage.GetLanguageTranslation(MethodBase.GetCurrentMethod().DeclaringType.FullName), ex);
+                    MethodBase.GetCurrentMethod().DeclaringType.FullName, ex);
                 return dt;
             }
 
@@ -248,6 +248,29 @@ namespace Pelralix.TradeTiger.WpfChart
             _thrStart = new ThreadStart(() => Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Send, new ThreadStart(SendMeToPrint)));
             Thread thr = new Thread(_thrStart);
             thr.Start();
+        }
+
+        /// <summary>
+        /// Exports the grid's rows to an Excel file the user picks, as the other grid windows'
+        /// export buttons do.
+        /// </summary>
+        public void btnExportData_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                SaveFileDialog saveFileDialog = new SaveFileDialog();
+                saveFileDialog.DefaultExt = ".xls";
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
+                saveFileDialog.Filter = "Excel File (*.xls)|*.xls";
+                if (saveFileDialog.ShowDialog() == true)
+                {
+                    ((TableView)gridData.View).ExportToXls(saveFileDialog.FileName);
+                }
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.OnDebugExceptionLog(MethodBase.GetCurrentMethod().DeclaringType.FullName, ex);
+            }
         }
 
         private void SendMeToPrint()
