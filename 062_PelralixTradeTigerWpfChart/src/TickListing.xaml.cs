@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                                                                      // Minute charts hide the time and close columns;
                                                                                      // other graph types show them again, since the same
                                                                                      // window may be reloaded for a different chart.
-                                                                                     if (chart.GraphKey.GraphType == Constants.GraphDataType.MIN)
+                                                                                     if (chart.GraphKey.DataType == Constants.GraphDataType.MIN)
                                                                                      {
                                                                                          gridData.Columns[Common.COL_COLUMN_NAME_TYPING_TIME_COLUMN].Visible = false;
                                                                                          gridData.Columns[Common.COL_COLUMN_NAME_CLOSE_PRICE_COLUMN].Visible = false;
