@@ -21,6 +21,14 @@ namespace Pelralix.TradeTiger.WpfChart
         GraphKey _Graph;
         ChartContainer _chart;
         private ThreadStart _thrStart;
+        /// <summary>
+        /// The chart container the listing belongs to (the one LoadData lists).
+        /// </summary>
+        public ChartContainer ParentControl
+        {
+            get { return _chart; }
+            set { _chart = value; }
+        }
 
 
 
