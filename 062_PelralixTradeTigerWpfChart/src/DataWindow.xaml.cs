@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.WpfChart
             catch (Exception ex)
             {
                GeneralEvents.Reference.OnDebugExceptionLog(
-                  System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName, ex);
+                  TradeTigerLanguage.GetLanguageTranslation(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName), ex);
             }
         }
 

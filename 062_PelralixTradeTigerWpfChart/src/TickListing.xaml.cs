@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.WpfChart
             catch (Exception ex)
             {
                 Pelralix.TradeTiger.Global.GeneralEvents.Reference.OnDebugExceptionLog(
-                    MethodBase.GetCurrentMethod().DeclaringType.FullName, ex);
+                    TradeTigerLanguage.GetLanguageTranslation(MethodBase.GetCurrentMethod().DeclaringType.FullName), ex);
             }
         }
 
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.WpfChart
             catch (Exception ex)
             {
                 Pelralix.TradeTiger.Global.GeneralEvents.Reference.OnDebugExceptionLog(
-                    MethodBase.GetCurrentMethod().DeclaringType.FullName, ex);
+                    TradeTigerLanguage.GetLanguageTranslation(MethodBase.GetCurrentMethod().DeclaringType.FullName), ex);
                 return dt;
             }
 
