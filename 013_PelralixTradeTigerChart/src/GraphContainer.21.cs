@@ -377,6 +377,39 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
+		/// <summary>
+		/// Records the chart's key in the saved last-viewed chart list (ChartSettings.lstLastViewd10Charts, which
+		/// TradeTigerClient saves at logoff), as GraphContainer.22's AddToLastViewed10Charts does for another
+		/// version's ChartPage list: on the UI thread, newest first, at most 10 entries, a key already listed
+		/// keeps its place; the key is stored as its text (GraphKey.ToString, which GraphKey(string) reads back).
+		/// </summary>
+		private void ApplyGraphKey(GraphKey value)
+		{
+			try
+			{
+				if (this.InvokeRequired)
+				{
+					base.BeginInvoke(new MethodInvoker(() => this.ApplyGraphKey(value)));
+					return;
+				}
+				List<string> lastViewed = ChartSettings.Current.lstLastViewd10Charts;
+				string key = value.ToString().Trim();
+				if (lastViewed.Contains(key))
+				{
+					return;
+				}
+				if (lastViewed.Count >= 10)
+				{
+					lastViewed.RemoveAt(lastViewed.Count - 1);
+				}
+				lastViewed.Insert(0, key);
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.Add(this, "SymbolLoad: " + ex.ToString());
+			}
+		}
+
 		public int DayCount
 		{
 			get

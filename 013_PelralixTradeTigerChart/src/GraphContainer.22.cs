@@ -23,95 +23,12 @@ namespace Pelralix.TradeTiger.Chart
         private WinFormChartConstant.Mode awl; // PrevChartMode
         private WinFormChartConstant.Mode awm; // ChartMode
         private int awn; // IgType
+        // Static backing fields of ScripInputPR, ComparativeInputPR and RecentlyOpenedGraph below, shared by every
+        // instance; the list is created here, since its getter hands out the list itself for callers to fill.
+        private static string awc; // ScripInputPR
+        private static string awd; // ComparativeInputPR
+        private static List<string> awk = new List<string>(); // RecentlyOpenedGraph
 
-
-        /// <summary>
-        /// Returns the data items of the matching Ichimoku study with the smallest MaxWarmUpLength.
-        /// It returns an empty list when no key passes IsDateTimeIchimokuKey.
-        /// </summary>
-        public List<GraphDataItem> GetDateTimeForIchimoku()
-        {
-            List<GraphDataItem> list = new List<GraphDataItem>();
-            IList<string> list2 = this.graphInstContainer.Keys.Where<string>(IsDateTimeIchimokuKey).ToList<string>();
-            if (list2.Count <= 0)
-            {
-                return list;
-            }
-            Ichimoku primaryStudy = this.graphInstContainer[list2[0]].PrimaryStudy as Ichimoku;
-            string str = "";
-            if (primaryStudy != null)
-            {
-                int maxWarmUpLength = primaryStudy.MaxWarmUpLength;
-                str = list2[0];
-                // Only the first key is guaranteed to be Ichimoku. Later keys whose study is not
-                // Ichimoku are skipped.
-                int num2 = 1;
-                while (num2 < list2.Count)
-                {
-                    Ichimoku ichimoku2 = this.graphInstContainer[list2[num2]].PrimaryStudy as Ichimoku;
-                    // Strict < means that on a tie the earliest key wins. For example, warm-ups
-                    // 52, 26 and 26 select the second key.
-                    if ((ichimoku2 != null) && (ichimoku2.MaxWarmUpLength < maxWarmUpLength))
-                    {
-                        maxWarmUpLength = ichimoku2.MaxWarmUpLength;
-                        str = list2[num2];
-                    }
-                    num2++;
-                }
-            }
-            Ichimoku ichimoku = this.graphInstContainer[str].PrimaryStudy as Ichimoku;
-            if (ichimoku != null)
-            {
-                // ToList returns a new list, so callers can change it without touching the study's
-                // items.
-                return ichimoku.DataItems.ToList<GraphDataItem>();
-            }
-            return list;
-        }
-
-        /// <summary>
-        /// Mirror of GetDateTimeForIchimoku that picks the largest MaxWarmUpLength among keys
-        /// passing IsMaxListIchimokuKey.
-        /// </summary>
-        public List<GraphDataItem> MaxList
-        {
-            get
-            {
-                List<GraphDataItem> list = new List<GraphDataItem>();
-                IList<string> list2 = this.graphInstContainer.Keys.Where<string>(IsMaxListIchimokuKey).ToList<string>();
-                // This reduces to "at least one key and Period is not "5"". On the "5" period the
-                // property always returns an empty list.
-                if (((list2.Count <= 0) || !(this.GraphKey.Period == "5")) && (list2.Count > 0))
-                {
-                    Ichimoku primaryStudy = this.graphInstContainer[list2[0]].PrimaryStudy as Ichimoku;
-                    string str = "";
-                    if (primaryStudy != null)
-                    {
-                        int maxWarmUpLength = primaryStudy.MaxWarmUpLength;
-                        str = list2[0];
-                        int num2 = 1;
-                        while (num2 < list2.Count)
-                        {
-                            Ichimoku ichimoku2 = this.graphInstContainer[list2[num2]].PrimaryStudy as Ichimoku;
-                            // Strict > keeps the earliest key on a tie. For example, warm-ups 26,
-                            // 52 and 52 select the second key.
-                            if ((ichimoku2 != null) && (ichimoku2.MaxWarmUpLength > maxWarmUpLength))
-                            {
-                                maxWarmUpLength = ichimoku2.MaxWarmUpLength;
-                                str = list2[num2];
-                            }
-                            num2++;
-                        }
-                    }
-                    Ichimoku ichimoku = this.graphInstContainer[str].PrimaryStudy as Ichimoku;
-                    if (ichimoku != null)
-                    {
-                        return ichimoku.DataItems.ToList<GraphDataItem>();
-                    }
-                }
-                return list;
-            }
-        }
 
         /// <summary>
         /// Records each positive value at most once. Zero, negatives and duplicates are ignored.
@@ -139,59 +56,6 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     Monitor.Exit(configuration);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Keeps the shared most-recently-viewed list, newest first and capped at 10 entries.
-        /// </summary>
-        public void AddToLastViewed10Charts(GraphKey value)
-        {
-            try
-            {
-                // The list and the graph settings must be touched on the UI thread. BeginInvoke
-                // queues the call and returns at once, so the list has not changed yet when this
-                // method returns.
-                if (this.InvokeRequired)
-                {
-                    base.BeginInvoke(new MethodInvoker(() => this.AddToLastViewed10Charts(value)));
-                }
-                else if (!this.IsLoadChartContainer)
-                {
-                    if (BaseClass.Reference.lstLastViewd10Charts == null)
-                    {
-                        BaseClass.Reference.lstLastViewd10Charts = new List<ChartPage>();
-                    }
-                    ChartPage page = BaseClass.Reference.lstLastViewd10Charts.FirstOrDefault<ChartPage>(p => this.IsSameChartPage(p, value));
-                    // A chart already in the list only gets its settings refreshed. It keeps its
-                    // position and is not moved to the front.
-                    if (page != null)
-                    {
-                        page.GraphSettings = this.GetGraphSettings(page.GraphKey);
-                    }
-                    if (page == null)
-                    {
-                        ChartPage item = GlobalObjs.GraphObj.CreateNewGraph(value.ToString().Trim(), this.GetGraphSettings(value), false, 0L);
-                        // The new chart is inserted at index 0, so the oldest entry is at the end.
-                        if (BaseClass.Reference.lstLastViewd10Charts.Count < 10)
-                        {
-                            BaseClass.Reference.lstLastViewd10Charts.Insert(0, item);
-                        }
-                        else
-                        {
-                            // At 10 or more entries the last one is dropped first, so a full list
-                            // stays at its size instead of growing.
-                            BaseClass.Reference.lstLastViewd10Charts.RemoveAt(BaseClass.Reference.lstLastViewd10Charts.Count - 1);
-                            BaseClass.Reference.lstLastViewd10Charts.Insert(0, item);
-                        }
-                    }
-                }
-            }
-            catch (Exception exception)
-            {
-                // Failures are logged and swallowed, so a caller or queued UI call never sees the
-                // exception.
-                Pelralix.TradeTiger.Global.Messages.LogMessage(GeneralEvents.Reference, this, "SymbolLoad: " + exception.ToString());
             }
         }
 
