@@ -863,7 +863,10 @@ namespace Pelralix.TradeTiger.Chart
             // The drawing panel's own modes (GraphContainer: it starts in Write, with None as the
             // previous mode until one is recorded).
             Write,
-            None
+            None,
+            // The live chart mode the chart settings' price-condition list tells apart from the
+            // historical ones (ChartSettingsNew.14); no file sets it.
+            LIVE
         };
 
         #region Enum

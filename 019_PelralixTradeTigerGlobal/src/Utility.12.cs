@@ -37,6 +37,23 @@ namespace Pelralix.TradeTiger.Global
             e.Handled = !(IsDigitKey(e.Key) || IsEditKey(e.Key) || (isPoint && !textBox.Text.Contains(".")));
         }
 
+        /// <summary>
+        /// Lets only digits and the editing keys through to an integer box, and a digit only while the
+        /// number it makes (the text without its selection, with the digit added) stays at most maxValue.
+        /// </summary>
+        public static void NumericValidation(string text, string selectedText, KeyEventArgs e, int maxValue)
+        {
+            if (!IsDigitKey(e.Key))
+            {
+                e.Handled = !IsEditKey(e.Key);
+                return;
+            }
+            int digit = e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 ? e.Key - Key.NumPad0 : e.Key - Key.D0;
+            string remaining = string.IsNullOrEmpty(selectedText) ? text : text.Remove(text.IndexOf(selectedText), selectedText.Length);
+            long value;
+            e.Handled = !long.TryParse(remaining + digit, out value) || value > maxValue;
+        }
+
         private static bool IsDigitKey(Key key)
         {
             return (key >= Key.D0 && key <= Key.D9 && Keyboard.Modifiers != ModifierKeys.Shift) || (key >= Key.NumPad0 && key <= Key.NumPad9);
