@@ -23,6 +23,15 @@ namespace Pelralix.TradeTiger.OrderReport
         #region CashReportWindow
 
         /// <summary>
+        /// Advances the view model time span by one second
+        /// </summary>
+        private void AddTimeSpanSecond()
+        {
+            // Each call adds exactly one second, so N calls add N seconds.
+            objGeneralVM.TimeSpan = objGeneralVM.TimeSpan.Add(TimeSpan.FromSeconds(1));
+        }
+
+        /// <summary>
         /// On Click event of Modify or Cancel 
         /// </summary>
         /// <param name="order"></param>

@@ -3080,16 +3080,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.23.xaml.cs
-        /// <summary>
-        /// Advances the view model time span by one second
-        /// </summary>
-        private void AddTimeSpanSecond()
-        {
-            // Each call adds exactly one second, so N calls add N seconds.
-            objGeneralVM.TimeSpan = objGeneralVM.TimeSpan.Add(TimeSpan.FromSeconds(1));
-        }
-
         /// <summary>
         /// Clears the order grid
         /// </summary>

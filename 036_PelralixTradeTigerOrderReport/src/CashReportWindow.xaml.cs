@@ -146,5 +146,31 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         #endregion
+
+        #region InitializeReport
+
+        /// <summary>
+        /// Sets up the window's named elements once InitializeComponent has made them: the
+        /// customer list (InitUI).
+        /// </summary>
+        void InitializeReport()
+        {
+            InitUI();
+        }
+
+        #endregion
+
+        #region ProcessRequestTimer
+
+        /// <summary>
+        /// The request timer's work on the UI thread, once a second while the timer runs: the view
+        /// model's time span goes on by a second.
+        /// </summary>
+        void ProcessRequestTimer()
+        {
+            AddTimeSpanSecond();
+        }
+
+        #endregion
     }
 }
