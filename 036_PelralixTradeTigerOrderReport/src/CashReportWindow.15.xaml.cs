@@ -213,14 +213,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // The product currRecords * 100 is computed in int, so it overflows past about
                     // 21 million records.
-                    progressBar.Value = (currRecords * 100 / totalRecords);
-                    if (progressBar.Value == 0 || progressBar.Value == 100)
+                    pbStatus.Value = (currRecords * 100 / totalRecords);
+                    if (pbStatus.Value == 0 || pbStatus.Value == 100)
                     {
-                        progressBar.Visibility = Visibility.Collapsed;
+                        pbStatus.Visibility = Visibility.Collapsed;
                     }
                     else
                     {
-                        progressBar.Visibility = Visibility.Visible;
+                        pbStatus.Visibility = Visibility.Visible;
                     }
                 }
             }
