@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
             // Every row overwrites the same labels, so only the last row's values are shown. With
             // no rows the balance labels stay empty.
-            List<DataRow> ClientAvailableLimitList = OrderReportService.reportService.oClientavailLimit.dtClientavalLmtReport.Select().ToList();
+            List<DataRow> ClientAvailableLimitList = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oClientavailLimit.dtClientavalLmtReport.Select().ToList();
             foreach (DataRow drClientAvailableLimit in ClientAvailableLimitList)
             {
                 lblFundNseToCurrBalAmt.Text = drClientAvailableLimit["BalanceAvailable"].ToString();

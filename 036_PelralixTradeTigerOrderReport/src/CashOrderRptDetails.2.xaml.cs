@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // for non-admin users; admins keep just the system value.
                                 if (!_isAdmin)
                                 {
-                                    DataRow[] drChild = ((PreRequest)BaseRequest.Instance.oNCOrder).dtReportChildTemp.Select("OOrderNumber='" + Convert.ToString(dr["OAlertD"]) + "'");
+                                    DataRow[] drChild = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("OOrderNumber='" + Convert.ToString(dr["OAlertD"]) + "'");
                                     if (drChild.Length > 0)
                                     {
                                         ReportsBase.SetChildOrderIDInParameter(_mActvtyRptParameters, Convert.ToString(drChild[0]["OID"]));
@@ -782,11 +782,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (reportName)
                 {
                     case ReportsName.OrderDetails:
-                        if (((PreRequest)BaseRequest.Instance.oOrderDetails).dtNewOrderDetails.Columns.Count > 0)
+                        if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails).dtNewOrderDetails.Columns.Count > 0)
                         {
                             // DefaultView is shared by the source table, so setting RowFilter here
                             // also changes that view for any other user of the same table.
-                            dv =((PreRequest)BaseRequest.Instance.oOrderDetails).dtNewOrderDetails.DefaultView;
+                            dv =((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails).dtNewOrderDetails.DefaultView;
                             // Rows with an empty scrip code are dropped. Settled rows are matched
                             // on the client code and pending rows on the system value. The value
                             // is quoted directly into the filter, so a quote inside it breaks the
@@ -798,9 +798,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         break;
                     case ReportsName.TradeDetails:
-                        if (((PreRequest)BaseRequest.Instance.oNewTradeDetails).dtTradeDetail.Columns.Count > 0)
+                        if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails).dtTradeDetail.Columns.Count > 0)
                         {
-                            dv = ((PreRequest)BaseRequest.Instance.oNewTradeDetails).dtTradeDetail.DefaultView;
+                            dv = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails).dtTradeDetail.DefaultView;
                             if (radioButtonSettled.IsChecked == true)
                                 dv.RowFilter = "OScripCd <> '' And OClCode='" + ReportsBase.GetClientcodeInParameter(_mActvtyRptParameters) + "'";
                             else
@@ -808,9 +808,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         break;
                     case ReportsName.SquareOffDetails:
-                         if (((PreRequest)BaseRequest.Instance.oTrailDetails).dtTrlDetails.Columns.Count > 0)
+                         if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails).dtTrlDetails.Columns.Count > 0)
                         {
-                            dv = ((PreRequest)BaseRequest.Instance.oTrailDetails).dtTrlDetails.DefaultView;
+                            dv = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails).dtTrlDetails.DefaultView;
                             if (radioButtonSettled.IsChecked == true)
                                 dv.RowFilter = "OScripCd <> '' And OClCode='" + ReportsBase.GetClientcodeInParameter(_mActvtyRptParameters) + "'";
                             else

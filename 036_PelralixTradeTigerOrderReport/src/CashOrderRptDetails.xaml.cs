@@ -959,9 +959,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     case ReportsName.OrderDetails:
 
-                        if (Framework.Instance.oOrderDetails.dtNewOrderDetails.Columns.Count > 0)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails.Columns.Count > 0)
                         {
-                            dv = Framework.Instance.oOrderDetails.dtNewOrderDetails.ToDataView();
+                            dv = RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails.ToDataView();
                             // The id is escaped before being placed in quotes. A null id
                             // concatenates as empty, which gives the filter DroppedOrderID=''.
                             dv.RowFilter = string.Concat("DroppedOrderID='", EscapeFilterValue(RptComponentHelper.OrderID(componentReport)), "'");
@@ -971,9 +971,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case ReportsName.TradeDetails:
 
-                        if (Framework.Instance.oNewTradeDetails.dtTradeDetail.Columns.Count > 0)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail.Columns.Count > 0)
                         {
-                            dv = Framework.Instance.oNewTradeDetails.dtTradeDetail.ToDataView();
+                            dv = RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail.ToDataView();
                             dv.RowFilter = string.Concat("DroppedOrderID='", EscapeFilterValue(RptComponentHelper.OrderID(componentReport)), "'");
                         }
 
@@ -981,9 +981,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case ReportsName.TrailDetails:
 
-                        if (Framework.Instance.oTrailDetails.dtTrlDetails.Columns.Count > 0)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Columns.Count > 0)
                         {
-                            dv = Framework.Instance.oTrailDetails.dtTrlDetails.ToDataView();
+                            dv = RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.ToDataView();
                             dv.RowFilter = string.Concat("DroppedOrderID='", EscapeFilterValue(RptComponentHelper.OrderID(componentReport)), "'");
                         }
 

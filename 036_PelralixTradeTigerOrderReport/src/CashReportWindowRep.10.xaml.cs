@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The filter is built by pasting the order ID into the quotes of a
                 // DataTable.Select expression, so an ID holding a single quote breaks the
                 // expression and the catch below reports it.
-                foreach (DataRow dr in TSReference.Reference.oNCOrder.dtOrderReport.Select("ExCOrdID='" + GetOrderID(RequestID) + "'"))
+                foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("ExCOrdID='" + GetOrderID(RequestID) + "'"))
                 {
                     dr["detailVisible"] = Visibility.Visible;
                     // An empty or DBNull cell converts to an empty string, so a row that never had
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
 
-                foreach (DataRow dr in TSReference.Reference.oNCOrder.dtOrderReport.Select("ExCOrdID='" + GetOrderID(RequestID) + "'"))
+                foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("ExCOrdID='" + GetOrderID(RequestID) + "'"))
                 {
                     dr["detailVisible"] = Visibility.Visible;
                     if (!string.IsNullOrEmpty(Convert.ToString(dr["ActionTime"])))

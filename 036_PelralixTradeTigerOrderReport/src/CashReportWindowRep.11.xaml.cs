@@ -226,9 +226,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         {
             try
             {
-                if (ReportDataManager.Instance.oNCOrder.dtBktDetails == null)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails == null)
                 {
-                    ReportDataManager.Instance.oNCOrder.dtBktDetails = new DataTable("");
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails = new DataTable("");
                 }
 
                 for (int i = 0; i < typeof(BracketOrderDetail).GetProperties().Length; i++)
@@ -259,19 +259,19 @@ namespace Pelralix.TradeTiger.OrderReport {
 
                     // The shared table is locked while columns are added, because other code may
                     // use the same ReportDataManager instance.
-                    lock (ReportDataManager.Instance.oNCOrder.dtBktDetails)
+                    lock (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails)
                     {
                         // Checking by name keeps a second call from throwing a duplicate-column
                         // error.
-                        if (!ReportDataManager.Instance.oNCOrder.dtBktDetails.Columns.Contains(typeof(BracketOrderDetail).GetProperties()[i].Name))
+                        if (!ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails.Columns.Contains(typeof(BracketOrderDetail).GetProperties()[i].Name))
                         {
-                            ReportDataManager.Instance.oNCOrder.dtBktDetails.Columns.Add(column);
+                            ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails.Columns.Add(column);
                         }
                     }
 
                     // The primary key is reassigned on every pass. It only resolves once the named
                     // column exists, so the last pass is the one that counts.
-                    ReportDataManager.Instance.oNCOrder.dtBktDetails.PrimaryKey = new DataColumn[] { ReportDataManager.Instance.oNCOrder.dtBktDetails.Columns[""] };
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails.PrimaryKey = new DataColumn[] { ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails.Columns[""] };
                 }
             }
             catch (Exception ex)
@@ -288,12 +288,12 @@ namespace Pelralix.TradeTiger.OrderReport {
         {
             try
             {
-                if (ReportDataManager.Instance.oTrailDetails.dtTrlDetails == null)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails == null)
                 {
-                    ReportDataManager.Instance.oTrailDetails.dtTrlDetails = new DataTable("");
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails = new DataTable("");
                 }
-                ReportDataManager.Instance.oTrailDetails.recordcount = 0;
-                ReportDataManager.Instance.oTrailDetails.totalCrntRecdCountNCTrailDet = 0;
+                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.recordcount = 0;
+                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.totalCrntRecdCountNCTrailDet = 0;
             }
             catch (Exception ex)
             {
@@ -309,9 +309,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         {
             try
             {
-                if (ReportDataManager.Instance.oOrderDetails.dtNewOrderDetails == null)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails == null)
                 {
-                    ReportDataManager.Instance.oOrderDetails.dtNewOrderDetails = new DataTable("");
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails = new DataTable("");
                 }
             }
             catch (Exception ex)

@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The OrderNo is placed in the filter without quotes, so it must be a
                         // value Select can parse. If no row matches, drOrders[0] throws and the
                         // inner catch logs the error.
-                        DataRow[] drOrders = TradeData.Instance.oNCOrder.dtOrderReport.Select("OrderNo = " + objModifiedOrder.OrderNo);
+                        DataRow[] drOrders = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("OrderNo = " + objModifiedOrder.OrderNo);
 
                         // For a partly filled order, the volume is the value in strTransactiontype
                         // minus the value in sDQty. For example, 100 - 40 gives 60. Otherwise the

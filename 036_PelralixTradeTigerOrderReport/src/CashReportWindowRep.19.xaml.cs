@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Only rows whose Key matches the key built by GetOrderKey(p) are touched. The key
                 // is put inside single quotes in the filter, so a key with a quote in it breaks
                 // the filter expression.
-                foreach (DataRow dr in OrdersFactory.GetOrders().oNCOrder.dtOrderReport.Select(Convert.ToString("Key='") + GetOrderKey(p) + "'"))
+                foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select(Convert.ToString("Key='") + GetOrderKey(p) + "'"))
                 {
                     dr["chkSelectSquareOff"] = Visibility.Visible;
                     // The cast to Visibility throws if the cell holds a non-empty value that is
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // EndLoadData runs once for each matched row, inside the loop. With no
                     // matching rows it never runs.
-                    OrdersFactory.GetOrders().oNCOrder.dtOrderReport.EndLoadData();
+                    RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.EndLoadData();
                     dtReportTrail.EndLoadData();
                 }
             }
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Unlike Filter_Latest, p is used as the Key here just as it is passed in, not
                 // through GetOrderKey.
-                foreach (DataRow dr in OrdersFactory.GetOrders().oNCOrder.dtOrderReport.Select(Convert.ToString("Key='") + p + "'"))
+                foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select(Convert.ToString("Key='") + p + "'"))
                 {
                     dr["chkSelectSquareOff"] = Visibility.Visible;
                     dr["chkSelect"] = Visibility.Visible;
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         dr["PendingOrdersQty"] = Visibility.Collapsed;
 
                     // As in Filter_Latest, EndLoadData runs for each matched row, inside the loop.
-                    OrdersFactory.GetOrders().oNCOrder.dtOrderReport.EndLoadData();
+                    RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.EndLoadData();
                     dtReportTrail.EndLoadData();
                 }
             }

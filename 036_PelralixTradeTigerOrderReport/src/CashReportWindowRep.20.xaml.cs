@@ -223,15 +223,15 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Removes rows left from an earlier request with the same id, so the new reply is
                 // not mixed with stale rows. The count check skips the select when the table is
                 // empty.
-                if (Global.DataContext.DynamicRequestDatasetObj.oOrderDetails.dtNewOrderDetails.Rows.Count != 0)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails.Rows.Count != 0)
                 {
                     // SelectDataRow returns an array, so rows are removed from the table without
                     // changing the collection being looped over.
-                    DataRow[] row1 = Utilities.Utility.SelectDataRow(Global.DataContext.DynamicRequestDatasetObj.oOrderDetails.dtNewOrderDetails, Constants.ReportReqID + objDynaRequestHeader.ReportRequestId + Constants.Quote);
+                    DataRow[] row1 = Utilities.Utility.SelectDataRow(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails, Constants.ReportReqID + objDynaRequestHeader.ReportRequestId + Constants.Quote);
 
                     foreach (DataRow drDetails in row1)
                     {
-                        Global.DataContext.DynamicRequestDatasetObj.oOrderDetails.dtNewOrderDetails.Rows.Remove(drDetails);
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails.Rows.Remove(drDetails);
                     }
                 }
 
@@ -287,13 +287,13 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Stale trade rows for this id are removed before LastCashRequestID is set. The
                 // order method sets that id before its cleanup instead.
-                if (Global.DataContext.DynamicRequestDatasetObj.oNewTradeDetails.dtTradeDetail.Rows.Count != 0)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail.Rows.Count != 0)
                 {
-                    DataRow[] row1 = Utilities.Utility.SelectDataRow(Global.DataContext.DynamicRequestDatasetObj.oNewTradeDetails.dtTradeDetail, Constants.ReportReqID + objDynaRequestHeader.ReportRequestId + Constants.Quote);
+                    DataRow[] row1 = Utilities.Utility.SelectDataRow(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail, Constants.ReportReqID + objDynaRequestHeader.ReportRequestId + Constants.Quote);
 
                     foreach (DataRow drTrade in row1)
                     {
-                        Global.DataContext.DynamicRequestDatasetObj.oNewTradeDetails.dtTradeDetail.Rows.Remove(drTrade);
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail.Rows.Remove(drTrade);
                     }
                 }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Only rows whose report id matches the id derived from RequestID are touched.
                 // Other requests' rows keep their flags.
-                foreach (DataRow drGridRow in Utilities.Utility.SelectDataRow(Global.DataContext.DynamicRequestDatasetObj.oNCOrder.dtOrderReport, Constants.ReportID + GetGridRequestID(RequestID) + Constants.Quote))
+                foreach (DataRow drGridRow in Utilities.Utility.SelectDataRow(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport, Constants.ReportID + GetGridRequestID(RequestID) + Constants.Quote))
                 {
                     // The trade report always shows the trigger stop loss field, whatever the row
                     // held before.
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // ends up as the Clone result.
                 dtReportDetails = Utilities.Utility.Clone(Utilities.Utility.GetDataTable(Global.DataContext.DynamicRequestDatasetObj, 13));
 
-                foreach (DataRow drGridRow in Utilities.Utility.SelectDataRow(Global.DataContext.DynamicRequestDatasetObj.oNCOrder.dtOrderReport, Constants.ReportID + GetGridRequestID(RequestID) + Constants.Quote))
+                foreach (DataRow drGridRow in Utilities.Utility.SelectDataRow(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport, Constants.ReportID + GetGridRequestID(RequestID) + Constants.Quote))
                 {
                     // Order rows always show the trigger stop loss and limit price fields. Trigger
                     // price, stop loss and value are kept Visible only when already Visible.

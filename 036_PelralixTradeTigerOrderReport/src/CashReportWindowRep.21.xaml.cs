@@ -460,10 +460,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             lock (gridControl)
                             {
                                 gridControl.ItemsSource = null;
-                                InfoReader.Get().oNetposition.dtNetPostionReport.Rows.Clear();
-                                InfoReader.Get().oNetposition.dtNetTurnOverReport.Rows.Clear();
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetPostionReport.Rows.Clear();
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport.Rows.Clear();
 
-                                InfoReader.Get().oNetposition.totalCrntRecdCountNCNet = 0;
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNetposition.totalCrntRecdCountNCNet = 0;
                                 // gs holds the name of the counter that was just reset, and it is
                                 // passed to Data_In together with the request code.
                                 gs = nameof(InfoReader) + ".oNetposition.totalCrntRecdCountNC";
@@ -479,10 +479,10 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             lock (gridControl)
                             {
-                                InfoReader.Get().oNCOrder.totalCrntRecdCountNCDpsr = 0;
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.totalCrntRecdCountNCDpsr = 0;
                                 gs = nameof(InfoReader) + ".oNCOrder.totalCrntRecdCountNCDpsr";
                                 gridControl.ItemsSource = null;
-                                InfoReader.Get().oDPSR.dtDPSRReport.Clear();
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Clear();
                             }
                             Data_In((905).ToString(), gs);
                         }
@@ -494,8 +494,8 @@ namespace Pelralix.TradeTiger.OrderReport
                             lock (gridControl)
                             {
                                 gridControl.ItemsSource = null;
-                                InfoReader.Get().oLimitstatement.dtLimitReport.Clear();
-                                InfoReader.Get().oLimitstatement.totalCrntRecdCountNCLmt = 0;
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.dtLimitReport.Clear();
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.totalCrntRecdCountNCLmt = 0;
                                 gs = nameof(InfoReader) + ".oLimitstatement.totalCrntRecdCountNCLmt";
                             }
                             Data_In((907).ToString(), gs);

@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The order id is wrapped with the filter prefix and suffix constants to
                         // form a DataTable.Select expression. If no row matches, mDataColumn[0]
                         // throws and the exception is only logged.
-                        DataRow[] mDataColumn = ReportManager.GetInstance().oNCOrder.dtOrderReport.Select(Constants.OrderIDs + Convert.ToString(gridControl.GetFocusedRowCellValue(Constants.OrderID)) + Constants.RandomKey);
+                        DataRow[] mDataColumn = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select(Constants.OrderIDs + Convert.ToString(gridControl.GetFocusedRowCellValue(Constants.OrderID)) + Constants.RandomKey);
 
                         string symbol = Convert.ToString(mDataColumn[0][Constants.Symbol]);
                         string scripCode = GeneralMethods.CreateKey(symbol, Convert.ToString(mDataColumn[0][Constants.ScripCode]));

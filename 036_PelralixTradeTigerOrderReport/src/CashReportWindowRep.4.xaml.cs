@@ -329,12 +329,12 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // An order table with no columns has no schema yet, so the filter below would
                 // fail. In that case nothing is done and gm is left untouched.
-                if (TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.Columns.Count == 0)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Columns.Count == 0)
                 { return; }
 
                 // Select returns an array, so rows removed from dtOrderReport inside the loop do
                 // not disturb this enumeration.
-                foreach (DataRow dr in TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.Select("[IsProcessed] = 'False'"))
+                foreach (DataRow dr in ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("[IsProcessed] = 'False'"))
                 {
                     // Each row has its own try, so one bad row is reported and the remaining rows
                     // are still processed.
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // from dtOrderReport.
                                 foreach (DataRow dr2 in dtReportChild.Select($"[{ColumnConstants.OrderID}] ='{dr[ColumnConstants.OrderID]}' AND [{ColumnConstants.ReportFormat}]<> '{StringConstants.BRIEF}'"))
                                 {
-                                    foreach (DataRow dr1 in TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.Select($"[{ColumnConstants.ReferenceID}]='{dr[ColumnConstants.ReferenceID]}'"))
+                                    foreach (DataRow dr1 in ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select($"[{ColumnConstants.ReferenceID}]='{dr[ColumnConstants.ReferenceID]}'"))
                                     {
                                         dr2[ColumnConstants.OrderID] = dr1[ColumnConstants.OrderID];
                                         dr2[ColumnConstants.PickupSymbol] = dr1[ColumnConstants.PickupSymbol];
@@ -380,11 +380,11 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // Clearing ReferenceID marks the child row as linked.
                                         dr2[ColumnConstants.ReferenceID] = string.Empty;
 
-                                        TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.Rows.Remove(dr1);
+                                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Remove(dr1);
                                         // AcceptChanges commits the removal straight away.
                                         // UpdateDataTableRowsAt is then given the row that was
                                         // just removed.
-                                        TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.AcceptChanges();
+                                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.AcceptChanges();
                                         TS_Equity_DataTable.UpdateDataTableRowsAt(dr1);
 
                                     }
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // pass skips BRIEF rows.
                                 foreach (DataRow dr2 in dtReportChild.Select($"[{ColumnConstants.OrderID}] ='{dr[ColumnConstants.OrderID]}' AND [{ColumnConstants.ReportFormat}] <> '{StringConstants.FULL}'"))
                                 {
-                                    foreach (DataRow dr1 in TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.Select($"[{ColumnConstants.ReferenceID}]='{dr[ColumnConstants.ReferenceID]}'"))
+                                    foreach (DataRow dr1 in ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select($"[{ColumnConstants.ReferenceID}]='{dr[ColumnConstants.ReferenceID]}'"))
                                     {
                                         dr2[ColumnConstants.OrderID] = dr1[ColumnConstants.OrderID];
                                         dr2[ColumnConstants.PickupSymbol] = dr1[ColumnConstants.PickupSymbol];
@@ -423,8 +423,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                         dr2[ColumnConstants.UniqueOrderId] = dr1[ColumnConstants.UniqueOrderId];
                                         dr2[ColumnConstants.ReferenceID] = string.Empty;
 
-                                        TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.Rows.Remove(dr1);
-                                        TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.AcceptChanges();
+                                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Remove(dr1);
+                                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.AcceptChanges();
                                         TS_Equity_DataTable.UpdateDataTableRowsAt(dr1);
 
                                     }
@@ -445,9 +445,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 // Tables are added to gm as copies, and only the first time. Later changes to the
                 // live tables do not reach gm unless the table is first removed from it.
-                if (!gm.Tables.Contains(TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.TableName))
+                if (!gm.Tables.Contains(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.TableName))
                 {
-                    gm.Tables.Add(TS_Equity_DataTable.Instance.oNCOrder.dtOrderReport.Copy());
+                    gm.Tables.Add(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Copy());
                 }
                 if (!gm.Tables.Contains(dtReportChild.TableName))
                 {
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case FormFieldConstants.ORDERREPORT:
                         // The order report checks the net turnover table, and the trade report
                         // checks the DP/SR table, not the table bound to the grid.
-                        if (TS_Equity_DataTable.Instance.oNetposition.dtNetTurnOverReport.Rows.Count == 0)
+                        if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport.Rows.Count == 0)
                         { return; }
 
                         gridControl.TotalSummary.Add(SummaryItemType.Sum, FormFieldConstants.FOOTERVALUEBUY).DisplayFormat = CustomFormat.EquityDecimal;
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         break;
                     case FormFieldConstants.NCTRADEREPORT:
-                        if (TS_Equity_DataTable.Instance.oDPSR.dtDPSRReport.Rows.Count == 0)
+                        if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows.Count == 0)
                         { return; }
 
                         gridControl.TotalSummary.Add(SummaryItemType.Sum, FormFieldConstants.FOOTERVALUEBUYTRADEDPRICE).DisplayFormat = CustomFormat.EquityDecimal;
@@ -505,13 +505,13 @@ namespace Pelralix.TradeTiger.OrderReport
                         gridControl.TotalSummary.Add(SummaryItemType.Sum, FormFieldConstants.FOOTERVALUENETTOTTRADEDPRICE).DisplayFormat = CustomFormat.EquityDecimal;
                         break;
                     case FormFieldConstants.NCINTRADAYLIMITSREPORT:
-                        if (TS_Equity_DataTable.Instance.oNCIntradayLimit.dtIntradayLimitDetails.Rows.Count == 0)
+                        if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCIntradayLimit.dtIntradayLimitDetails.Rows.Count == 0)
                         { return; }
 
                         gridControl.TotalSummary.Add(SummaryItemType.Sum, FormFieldConstants.FOOTERVALUEQTYBUYSELLLIMIT).DisplayFormat = CustomFormat.IntegerNumber;
                         break;
                     case FormFieldConstants.OPENPOSITIONREPORT:
-                        if (TS_Equity_DataTable.Instance.oUnsettledPos.dtUnSettledPos.Rows.Count == 0)
+                        if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oUnsettledPos.dtUnSettledPos.Rows.Count == 0)
                         { return; }
 
                         gridControl.TotalSummary.Add(SummaryItemType.Sum, FormFieldConstants.FOOTERVALUEOPENPOSITIONSALES).DisplayFormat = CustomFormat.IntegerNumber;

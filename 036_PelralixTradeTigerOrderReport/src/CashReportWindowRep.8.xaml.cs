@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case "EXIT":
                         // Matches the report row by its RowHandle column, compared as quoted text.
                         // Every matching row's panel is collapsed, not only the first.
-                        foreach (DataRow dr in Contents.oNCOrder.dtOrderReport.Select("RowHandle='" + gridControl.GetCellValue(gvCash.FocusedRowHandle, "RowHandle") + "'"))
+                        foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("RowHandle='" + gridControl.GetCellValue(gvCash.FocusedRowHandle, "RowHandle") + "'"))
                         {
                             dr["PanelVisible"] = Visibility.Collapsed;
                         }
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             bool retVal = gvCash.Focus();
                             return;
                         }
-                        foreach (DataRow dr in Contents.oNCOrder.dtOrderReport.Select("RowHandle='" + gridControl.GetCellValue(gvCash.FocusedRowHandle, "RowHandle") + "'"))
+                        foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("RowHandle='" + gridControl.GetCellValue(gvCash.FocusedRowHandle, "RowHandle") + "'"))
                         {
                             dr["PanelVisible"] = Visibility.Collapsed;
                         }
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // EXIT collapses the panel and then falls through to send the request below,
                     // as do ENTRY rows that pass the checks and rows of any other type.
                     case "EXIT":
-                        foreach (DataRow dr in Contents.oNCOrder.dtOrderReport.Select("RowHandle='" + gridControl.GetCellValue(gvCash.FocusedRowHandle, "RowHandle") + "'"))
+                        foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("RowHandle='" + gridControl.GetCellValue(gvCash.FocusedRowHandle, "RowHandle") + "'"))
                         {
                             dr["PanelVisible"] = Visibility.Collapsed;
                         }
@@ -318,13 +318,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 ReportData.LastCashRequestID = header.ConsolidatedRequestID;
                 // Earlier cover-details rows for this grid row are removed before sending, so old
                 // rows do not mix with the fresh reply.
-                if (Contents.oTrailDetails.dtTrlDetails.Rows.Count != 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Rows.Count != 0)
                 {
-                    DataRow[] dr = Contents.oTrailDetails.dtTrlDetails.Select("DetailsPageID='TRLDETAILS' AND RowHandle='" + DynaPreRequestHeader.Filler1 + "'");
+                    DataRow[] dr = RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Select("DetailsPageID='TRLDETAILS' AND RowHandle='" + DynaPreRequestHeader.Filler1 + "'");
 
                     foreach (DataRow row in dr)
                     {
-                        Contents.oTrailDetails.dtTrlDetails.Rows.Remove(row);
+                        RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Rows.Remove(row);
                     }
                 }
                 if (fv != null)

@@ -167,21 +167,21 @@ namespace Pelralix.TradeTiger.OrderReport
                             //Order Book Detail Request
                             lock (gridControl)
                             {
-                                Globals.oOrderReport.oNCOrder.totalCrntRecdCountNCOrder = 0;
-                                Globals.oOrderReport.oNCOrder.dtNewOrderDetails.Rows.Clear();
-                                Globals.oOrderReport.oOrderDetails.dtNewOrderDetails.Rows.Clear();
-                                Globals.oOrderReport.oNCOrder.dtBktDetails.Rows.Clear();
-                                Globals.oOrderReport.oNCOrder.dtTrlDetails.Rows.Clear();
-                                Globals.oOrderReport.oTrailDetails.dtTrlDetails.Rows.Clear();
-                                Globals.oOrderReport.oNCOrder.dtOrderDetail.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.totalCrntRecdCountNCOrder = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtNewOrderDetails.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oOrderDetails.dtNewOrderDetails.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtBktDetails.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtTrlDetails.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderDetail.Rows.Clear();
                                 // Table 13 of the order report is cleared together with the order
                                 // tables because it is reloaded by the same order reply.
                                 Globals.oOrderReport.GetReportTable(13).Rows.Clear();
                                 dtReportTrail.Rows.Clear();
                                 dtReportChild.Rows.Clear();
                                 gm.Tables.Clear();
-                                Globals.oOrderReport.oNCOrder.dtTradeDetail.Rows.Clear();
-                                Globals.oOrderReport.oNCOrder.dtOrderReport.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtTradeDetail.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Clear();
 
 
                                 // The grid is unbound before the request goes out, so it never
@@ -202,9 +202,9 @@ namespace Pelralix.TradeTiger.OrderReport
                             lock (gridControl)
                             {
                                 gridControl.ItemsSource = null;
-                                Globals.oOrderReport.oNetposition.dtNetPostionReport.Rows.Clear();
-                                Globals.oOrderReport.oNetposition.dtNetTurnOverReport.Rows.Clear();
-                                Globals.oOrderReport.oNetposition.totalCrntRecdCountNCNet = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetPostionReport.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNetposition.totalCrntRecdCountNCNet = 0;
                                 int msgid = 902;
                                 sMessageId = Response.GetMessageId(ref msgid);
                                 value = "Net Position";
@@ -224,9 +224,9 @@ namespace Pelralix.TradeTiger.OrderReport
                                 if (General.GetUserTypeValuation() != Constants.User.OnlineInvestor)
                                 {
                                     //Datatable for Net Position
-                                    Globals.oOrderReport.oNetposition.dtNetPostionReport.Rows.Clear();
-                                    Globals.oOrderReport.oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
-                                    Globals.oOrderReport.oNetposition.totalCrntRecdCountNCNet = 0;
+                                    RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetPostionReport.Rows.Clear();
+                                    RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
+                                    RequestUtilityNew.ObjRequestUtilityNew.oNetposition.totalCrntRecdCountNCNet = 0;
                                     int msgid = 902;
                                     sMessageId = Response.GetMessageId(ref msgid);
                                     value = "Net Position";
@@ -237,9 +237,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                 // Clear() here removes the rows only and keeps the columns of the
                                 // limit table.
-                                Globals.oOrderReport.oLimitstatement.dtLimitReport.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.dtLimitReport.Clear();
 
-                                Globals.oOrderReport.oLimitstatement.totalCrntRecdCountNCLmt = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.totalCrntRecdCountNCLmt = 0;
                                 int msgidL = 907;
                                 sMessageId = Response.GetMessageId(ref msgidL);
                                 value = "Limit Statement";
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             lock (gridControl)
                             {
                                 //Re-set the Total  Record count
-                                Globals.oOrderReport.oNCOrder.totalCrntRecdCountNCDpsr = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.totalCrntRecdCountNCDpsr = 0;
 
                                 int messageId = 905;
                                 sMessageId = Response.GetMessageId(ref messageId);
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 gridControl.ItemsSource = null;
 
                                 //Datatable for DPSR
-                                Globals.oOrderReport.oDPSR.dtDPSRReport.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Clear();
 
                                 // Online investors get an account-type check on the DPSR table
                                 // before the request.
@@ -299,10 +299,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             lock (gridControl)
                             {
                                 //Re-set the Total  Record count
-                                Globals.oOrderReport.oNCOrder.totalCrntRecdCountNCIntrLmt = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.totalCrntRecdCountNCIntrLmt = 0;
 
-                                Globals.oOrderReport.oNCIntradayLimit.dtIntradayLimit.Rows.Clear();
-                                Globals.oOrderReport.oNCIntradayLimit.dtIntradayLimitDetails.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCIntradayLimit.dtIntradayLimit.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCIntradayLimit.dtIntradayLimitDetails.Rows.Clear();
 
                                 int messageId = 908;
                                 sMessageId = Response.GetMessageId(ref messageId);
@@ -316,8 +316,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         case 9:
                             lock (gridControl)
                             {
-                                Globals.oOrderReport.oNCOrder.totalCrntRecdCountNCUnset = 0;
-                                Globals.oOrderReport.oUnsettledPos.dtUnSettledPos.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.totalCrntRecdCountNCUnset = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oUnsettledPos.dtUnSettledPos.Rows.Clear();
                                 int messageId = 906;
                                 sMessageId = Response.GetMessageId(ref messageId);
                                 value = "UnSettled Position";
@@ -397,11 +397,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     // refused.
                     if (General.GetUserTypeValuation() == Constants.User.CallAndTradeUser && General.IsCallAndTradeDealerTradeAllowed() > 0)
                     {
-                        ConfirmAndCancelOrder(1, Globals.oOrderReport.oNCOrder.dtOrderReport, dtReportChild, Constants.OrderType.Normal);
+                        ConfirmAndCancelOrder(1, RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport, dtReportChild, Constants.OrderType.Normal);
                     }
                     else if (General.GetUserTypeValuation() == Constants.User.OnlineInvestor)
                     {
-                        ConfirmAndCancelOrder(0, Globals.oOrderReport.oNCOrder.dtOrderReport, dtReportChild, Constants.OrderType.Normal);
+                        ConfirmAndCancelOrder(0, RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport, dtReportChild, Constants.OrderType.Normal);
                     }
                     else
                     {

@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 else
                     mScripList.Clear();
 
-                foreach (String scrip in Data.Instance.oDPSR.GetReportScripsFromFOMasterList())
+                foreach (String scrip in RequestUtilityNew.ObjRequestUtilityNew.oDPSR.GetReportScripsFromFOMasterList())
                     mScripList.Add(new SortScrip() { Scrip = scrip, SortIndex = scrip });
 
                 // The default view is fetched only when the list was just created; an existing
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (null == mScripList)
                     mScripList = new ObservableCollection<SortScrip>();
 
-                foreach (String scrip in Data.Instance.oDPSR.GetReportScripsFromFOMasterList())
+                foreach (String scrip in RequestUtilityNew.ObjRequestUtilityNew.oDPSR.GetReportScripsFromFOMasterList())
                     mScripList.Add(new SortScrip() { Scrip = scrip, SortIndex = scrip });
 
                 mScriptView = CollectionViewSource.GetDefaultView(mScripList);
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Shows the loading indicator only when a DPSR report request is still pending,
                 // and restarts the elapsed time at zero.
-                LoadingRequired = PreRequest.ShowRequestLoading(PreRequest.IsRequestPending(((PreRequest)Data.Instance.oDPSR).dtDPSRReport));
+                LoadingRequired = PreRequest.ShowRequestLoading(PreRequest.IsRequestPending(((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport));
                 TotalSeconds = TimeSpan.Zero;
             }
             catch (Exception exp)

@@ -558,9 +558,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Callers treat that the same as an empty view.
                 if (_ucParam.Report == ReportsName.OrderReport)
                 {
-                    if (ToOrderSingleTon.Reference.oDerOrderDetails.dtNFOrderDetail.Rows.Count > 0)
+                    if (RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail.Rows.Count > 0)
                     {
-                        dorderdetail = new DataView(ToOrderSingleTon.Reference.oDerOrderDetails.dtNFOrderDetail);
+                        dorderdetail = new DataView(RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail);
                         // Single quotes are doubled for the RowFilter expression. For example, an
                         // order id of O'1 gives the filter value 'O''1'. A null order id filters
                         // on an empty string.
@@ -569,9 +569,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else if (_ucParam.Report == ReportsName.TradeReport)
                 {
-                    if (ToOrderSingleTon.Reference.oNewDerTradeDetails.dtNFTradeDetail.Rows.Count > 0)
+                    if (RequestUtilityNew.ObjRequestUtilityNew.oNewDerTradeDetails.dtNFTradeDetail.Rows.Count > 0)
                     {
-                        dorderdetail = new DataView(ToOrderSingleTon.Reference.oNewDerTradeDetails.dtNFTradeDetail);
+                        dorderdetail = new DataView(RequestUtilityNew.ObjRequestUtilityNew.oNewDerTradeDetails.dtNFTradeDetail);
                         dorderdetail.RowFilter = DataField.REF_ONLINE_ORDER_ID + "='" + (_ucParam.OrderId ?? string.Empty).Replace("'", "''") + "'";
                     }
                 }

@@ -100,8 +100,8 @@ namespace Pelralix.TradeTiger.OrderReport {
                         // The stored detail rows and the received-record count are reset before
                         // the request goes out, so the response fills an empty table and is not
                         // appended to the previous order's rows.
-                        YBWebServices.YBServer.oDerOrderDetails.dtNFOrderDetail.Rows.Clear();
-                        YBWebServices.YBServer.oDerOrderDetails.totalCrntRecdCountNFOrdDet = 0;
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail.Rows.Clear();
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.totalCrntRecdCountNFOrdDet = 0;
                         // The order-details and trade-details requests pass the same response
                         // format and function code; the two differ only in which store was cleared
                         // before the call.
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                 }
                 else
                 {
-                    eh.DataContext = YBWebServices.YBServer.oDerOrderDetails.dtNFOrderDetail;
+                    eh.DataContext = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail;
                     eh.RefreshData();
                     ee.Visibility = Visibility.Visible;
                     // Opens the detail pane at a 70:30 split between the report grid and the

@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The whole order table is scanned rather than the focused row, so the menu item
                 // shows if any row awaiting approval has ModifyType "Increase". The status and
                 // type are matched case-sensitively here.
-                foreach (DataRow dr in ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.Rows)
+                foreach (DataRow dr in ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.Rows)
                 {
                     if (dr["ST"].ToString().Equals("awaiting approval"))
                     {
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The whole order table is scanned rather than the focused row, so the menu item
                 // shows if any row awaiting approval has ModifyType "Decrease". The status and
                 // type are matched case-sensitively here.
-                foreach (DataRow dr in ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.Rows)
+                foreach (DataRow dr in ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.Rows)
                 {
                     if (dr["ST"].ToString().Equals("awaiting approval"))
                     {

@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         private void ShowOrderDetailsReport()
         {
-            eh.DataSource = Cache.GetInstance().oDerOrderDetails.dtNFOrderDetail;
+            eh.DataSource = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail;
             eh.RefreshData();
             ee.Visibility = Visibility.Visible;
             // The star heights split the space 70 to 30, so the upper row takes seven tenths and

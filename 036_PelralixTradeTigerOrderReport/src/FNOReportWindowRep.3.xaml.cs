@@ -174,12 +174,12 @@ namespace Pelralix.TradeTiger.OrderReport
                             // new one; the request itself is sent after the lock is released.
                             lock (dq)
                             {
-                                ReportData.GetUserReportInstance().oNFOrders.totalCrntRecdCountNFOrder = 0;
-                                ReportData.GetUserReportInstance().oDerOrderDetails.dtNFOrderDetail.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.totalCrntRecdCountNFOrder = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail.Rows.Clear();
                                 ReportData.GetUserReportInstance().oDerTradeDetails.dtNFTradeDetail.Rows.Clear();
-                                ReportData.GetUserReportInstance().oNFOrders.dtMXOrderDetail.Rows.Clear();
-                                ReportData.GetUserReportInstance().oNFOrders.dtMXTradeDetail.Rows.Clear();
-                                ReportData.GetUserReportInstance().oNFOrders.dtNFOrderReport.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtMXOrderDetail.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtMXTradeDetail.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Rows.Clear();
                                 dq.DataContext = null;
                                 // bn holds the report code of the current request and is reused
                                 // later, for example as the prefix of LastRecordID, as in 903-1.
@@ -192,8 +192,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             lock (dq)
                             {
-                                ReportData.GetUserReportInstance().oNFNetPostion.totalCrntRecdCountNFNet = 0;
-                                ReportData.GetUserReportInstance().oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.totalCrntRecdCountNFNet = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
                                 dq.DataContext = null;
                                 bn = "904";
                             }
@@ -206,8 +206,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             lock (dq)
                             {
-                                ReportData.GetUserReportInstance().oNFULWiseMargin.totalCrntRecdCountNFUlwise = 0;
-                                ReportData.GetUserReportInstance().oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.totalCrntRecdCountNFUlwise = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Clear();
                                 dq.DataContext = null;
                                 bn = "909";
                             }
@@ -251,10 +251,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             lock (dq)
                             {
                                 //Clear the Old data
-                                ReportData.GetUserReportInstance().oMXLimitstatement.totalCrntRecdCountComLmt = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oMXLimitstatement.totalCrntRecdCountComLmt = 0;
                                 dq.DataContext = null;
 
-                                ReportData.GetUserReportInstance().oMXLimitstatement.dtMXLimitStatement.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oMXLimitstatement.dtMXLimitStatement.Rows.Clear();
                                 bn = "9073";
 
                                 // For users other than Investor, the net position table is also
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // statement, since both are filled together.
                                 if (User != Constants.User.Investor)
                                 {
-                                    ReportData.GetUserReportInstance().oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
+                                    RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
                                     J("904", "MX Limit");
                                 }
                             }
@@ -275,15 +275,15 @@ namespace Pelralix.TradeTiger.OrderReport
                             lock (dq)
                             {
                                 //Clear the Old data
-                                ReportData.GetUserReportInstance().oNCCurrencyLimit.totalCrntRecdCountNCCurrLmt = 0;
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit.totalCrntRecdCountNCCurrLmt = 0;
                                 dq.DataContext = null;
 
-                                ReportData.GetUserReportInstance().oNCCurrencyLimit.dtNCCurLimitStatement.Rows.Clear();
+                                RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit.dtNCCurLimitStatement.Rows.Clear();
                                 bn = "1010";
 
                                 if (User != Constants.User.Investor)
                                 {
-                                    ReportData.GetUserReportInstance().oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
+                                    RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
 
                                     J("904", "MX Limit");
                                 }

@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case Constants.FNO_DEBITCREDIT:
                         // Totals are added only when the underlying report table has rows. This is
                         // checked separately from the grid's visible row count.
-                        if (Constants.TerminalManager.FNOTerminalData.oNFNetPostion.dtNFNetPostionReport.Rows.Count > 0)
+                        if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count > 0)
                         {
                             dq.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, Constants.strBL).DisplayFormat = Constants.strPCrDR;
                             dq.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, Constants.strSL).DisplayFormat = Constants.strPCrDR;
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         break;
                     case Constants.FNO_PORTFOLIOMARGIN:
-                        if (Constants.TerminalManager.FNOTerminalData.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Count > 0)
+                        if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Count > 0)
                         {
                             dq.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, Constants.strFUTEQMR).DisplayFormat = Constants.strPCrDR;
                             dq.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, Constants.strOPTMR).DisplayFormat = Constants.strPCrDR;

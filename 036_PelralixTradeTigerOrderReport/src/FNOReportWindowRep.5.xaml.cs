@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         lock (dq)
                         {
                             dq.ItemsSource = null;
-                            dq.ItemsSource = App.MyApp.oNCCurrencyLimit.dtNCCurLimitStatement;
+                            dq.ItemsSource = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit.dtNCCurLimitStatement;
                             dq.RefreshData();
                             SetReportTitle(Language.GetLangaugeTextByIndex(12683) + co.SelectedItem.ToString() + Language.GetLangaugeTextByIndex(12692));
                             dq.UpdateLayout();

@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                 // The order number is concatenated unquoted into the filter expression, so it must
                 // be numeric text; rows whose DataRowState column is '9' are excluded and the
                 // first remaining match is used.
-                System.Data.DataRow[] drRows = Pelralix.TradeTiger.Global.DataCollection.Instance.oNFOrders.dtNFOrderReport.Select(("OrderNumber = " + (orderNumber + " AND DataRowState <> \'9\'")));
+                System.Data.DataRow[] drRows = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select(("OrderNumber = " + (orderNumber + " AND DataRowState <> \'9\'")));
 
                 if ((drRows.Length > 0)) {
                     Pelralix.TradeTiger.OrderServices.IOrder a = this.C(drRows[0], ordType, Pelralix.TradeTiger.Global.OrderInvoke.CancelOrder, false);

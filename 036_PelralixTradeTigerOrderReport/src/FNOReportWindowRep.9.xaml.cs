@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 cb = new AllocateFundTransfer(GetOwnerWindow());
                 // Each row overwrites the two labels, so only the values of the last row are
                 // shown. With no rows, the labels keep their default content.
-                foreach (DataRow drAvailableFund in PelraLix2Factory.StaticCollection.oClientavailLimit.dtClientavalLmtReport.Rows)
+                foreach (DataRow drAvailableFund in RequestUtilityNew.ObjRequestUtilityNew.oClientavailLimit.dtClientavalLmtReport.Rows)
                 {
                     cb.txtCdslablenthree.Content = drAvailableFund[GetRMSReferVariable.AVALABLELIMIT].ToString();
                     cb.txtCdslablefour.Content = drAvailableFund[GetRMSReferVariable.ALLLOWEDLIMIT].ToString();
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             // A copy of the limit table is passed, so whatever the callee does to it cannot alter
             // the shared report table.
-            ModuleConstants.halloffund(PelraLix2Factory.StaticCollection.oClientavailLimit.dtClientavalLmtReport.Copy());
+            ModuleConstants.halloffund(RequestUtilityNew.ObjRequestUtilityNew.oClientavailLimit.dtClientavalLmtReport.Copy());
             ShowFundTransfer();
         }
         #endregion

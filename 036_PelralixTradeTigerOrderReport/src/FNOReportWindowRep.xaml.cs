@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.OrderReport
             loadOrder();
             // This subscribes to a table owned by the shared DataController. That table holds a
             // reference back to this control until the handler is removed.
-            DataController.GetInstance().oNFOrders.dtNFOrderReport.ColumnChanged += dtOrderReport_ColumnChanged;
+            RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.ColumnChanged += dtOrderReport_ColumnChanged;
             this.DataContext = ClientsPortfolio.Instance;
             // In the XTS edition the order-posting and bulk-posting buttons are collapsed rather
             // than disabled, so they take no layout space.

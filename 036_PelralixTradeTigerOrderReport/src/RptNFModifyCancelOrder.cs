@@ -749,7 +749,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Child rows are matched to the parent by broker order number, and only the first
                 // match is used. The filter is built from strings, so the number's text must match
                 // the child table's text exactly.
-                DataRow[] childRows = ((PreRequest)TradingTerminal.Instance.oNFOrders).dtNFOrderReportChild_Single
+                DataRow[] childRows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReportChild_Single
                      .SelectRows(NFOChild.BrokerOrderNumber + NFShortHand.Equals + openrow[NFOrderReport.BrokerOrderNo]?.ToString() + NFShortHand.RowFilterEnd);
                 if (childRows.Length == 0) { return null; }
                 datarow = childRows[0];
@@ -1150,10 +1150,10 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             // Squares off all protection legs for report rows whose status is exactly "Open". It
             // does not use the selection.
-            if (((PreRequest)TradingTerminal.Instance.oNFOrders).dtNFOrderReport.Rows.Count <= 0) { return; }
+            if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.Rows.Count <= 0) { return; }
 
             List<IOrder> toLstOrders = new List<IOrder>();
-            foreach (DataRow row in ((PreRequest)TradingTerminal.Instance.oNFOrders).dtNFOrderReport.SelectRows(NFOrderReport.Status + NFShortHand.Equals + "Open"))
+            foreach (DataRow row in ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.SelectRows(NFOrderReport.Status + NFShortHand.Equals + "Open"))
             {
                 // The quiet builder is tried first. Only when it returns null for a protection row
                 // is the messaging overload used. The second call can then explain the failure
@@ -1199,7 +1199,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
             try
             {
-                DataTable NFOrderReportChildPreRequest = ((PreRequest)TradingTerminal.Instance.oNFOrders).dtNFOrderReportChild_Single;
+                DataTable NFOrderReportChildPreRequest = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReportChild_Single;
                 DataRow[] NFOrderChildRow = NFOrderReportChildPreRequest.SelectRows(NFOChild.BrokerOrderNumber + NFShortHand.Equals + reportRow[NFOrderReport.BrokerOrderNo]?.ToString() + NFShortHand.RowFilterEnd);
 
                 if (NFOrderChildRow.Length == 0) { return null; }

@@ -30,12 +30,12 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // A change to either Exchange or IsRecordDeleted hands the row to
                 // RemoveReportRows. Changes to any other column are ignored.
-                if (e.Column == TerminalFactory.GetTerminal().oNFOrders.dtNFOrderReport.Columns["Exchange"])
+                if (e.Column == RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Columns["Exchange"])
                 {
                     Utils.RemoveReportRows(e.Row);
                 }
 
-                if (e.Column == TerminalFactory.GetTerminal().oNFOrders.dtNFOrderReport.Columns["IsRecordDeleted"])
+                if (e.Column == RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Columns["IsRecordDeleted"])
                 {
                     Utils.RemoveReportRows(e.Row);
                 }
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.OrderReport
             var listRows = new List<IOrder>();
             // Rows are taken from the whole order table with CancelChildLeg false, not from what
             // the grid currently shows, so grid filters or sorting do not narrow the set.
-            var dr = TerminalFactory.GetTerminal().oNFOrders.dtNFOrderReport.Select("CancelChildLeg = false");
+            var dr = RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select("CancelChildLeg = false");
             foreach (var dataRow in dr)
             {
                 // Rows for which no order can be built come back as null and are skipped. If every

@@ -110,4 +110,8 @@ namespace A
     internal sealed class MTHB { internal static void A(GridControl grid, object items) { grid.ItemsSource = items; } }
     internal sealed class VVHB { internal static int A(GridControl grid) { return grid.VisibleRowCount; } }
     internal sealed class GXHB { internal static object A(GridControl grid, int rowHandle, string fieldName) { return grid.GetCellValue(rowHandle, fieldName); } }
+
+    // CashReportWindowRep's proxy for the order report utility whose report tables it reads (oNCOrder.dtOrderReport):
+    // the built RequestUtilityNew's one instance.
+    internal sealed class YRX { internal static Pelralix.TradeTiger.ReportServices.RequestUtilityNew A() { return Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew; } }
 }
