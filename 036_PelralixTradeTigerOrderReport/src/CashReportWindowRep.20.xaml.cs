@@ -8,6 +8,7 @@ using System.IO;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using System.Drawing.Printing;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
