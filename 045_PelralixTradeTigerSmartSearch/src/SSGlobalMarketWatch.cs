@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // either way.
                         if (mwWord.KeyWordType != KeyWordType.SCRIPNAME)
                         {
-                            SsInput.Command = SS_Command.LOADSCRIPLIST;
+                            SsInput.Command = new List<SS_Command> { SS_Command.LOADSCRIPLIST };
                         }
                         _params.Add(SS_Params.LoadGlobalScriplist, mwWord.Word);
                     }

@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // requested; the word is still stored below.
                         if (mwWord.KeyWordType != KeyWordType.SCRIPNAME)
                         {
-                            SsInput.Command = SS_Command.LOADSCRIPLIST;
+                            SsInput.Command = new List<SS_Command> { SS_Command.LOADSCRIPLIST };
                         }
                         _params.Add(SS_Params.LoadLocalScriplist, mwWord.Word);
                     }

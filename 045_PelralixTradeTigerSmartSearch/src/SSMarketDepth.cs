@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			if (SsInput.Scrips.Count > 0)
             {
                 // Overrides any command already set whenever at least one scrip is selected.
-                SsInput.Command = SS_Command.MARKETDEPTH;
+                SsInput.Command = new List<SS_Command> { SS_Command.MARKETDEPTH };
                
             }
 

@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // command is left for the scrip logic below.
                         if (mwWord.KeyWordType != KeyWordType.SCRIPNAME)
                         {
-                            SsInput.Command = SS_Command.LOADSCRIPLIST;
+                            SsInput.Command = new List<SS_Command> { SS_Command.LOADSCRIPLIST };
                         }
                     }
                     
@@ -102,9 +102,9 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // AddScrip is chosen only when nothing earlier set a command and this module has
                 // focus, so LOADSCRIPLIST set above takes priority.
-                if (SsInput.Command == SS_Command.NONE && SsInput.IsFocusedModule)
+                if (SsInput.Command.Count == 0 && SsInput.IsFocusedModule)
                 {
-                    SsInput.Command = SS_Command.AddScrip;
+                    SsInput.Command = new List<SS_Command> { SS_Command.AddScrip };
                 }
             }
 

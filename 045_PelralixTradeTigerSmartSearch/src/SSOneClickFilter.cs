@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
@@ -52,7 +53,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // The command is set only for a view model with search words; otherwise
                         // SsInput.Command keeps whatever value it had.
-                        SsInput.Command = SS_Command.OpenOneClickFilter;
+                        SsInput.Command = new List<SS_Command> { SS_Command.OpenOneClickFilter };
                     }
                 }
 
@@ -90,7 +91,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // Upper-casing before title-casing means "nifty " becomes "Nifty"; the
                         // enum lookup then upper-cases it again to "NIFTY".
-                        var Name = searchWords[pp].Word.ToUpper().Trim().ToTitleCase();
+                        var Name = searchWords[pp].Word.ToUpper().Trim().IsProperCase();
                         var exist = Enum.GetNames(typeof(SS_OneClkCondName)).Contains(Name.ToUpper());
                         if (!String.IsNullOrEmpty(Name))
                         {
