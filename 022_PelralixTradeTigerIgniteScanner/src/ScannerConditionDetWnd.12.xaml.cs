@@ -729,28 +729,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
 				return IVR.A(KTR.A(XVR.A(OTR.B(e))), KTR.A(XVR.A(this.mx.er.Text)));
 			}
 		}
-		private sealed class DSR
-		{
-			public IndexCode mz;
-			public DSR()
-			{
-			}
-			internal bool A(MarketWatchItem e)
-			{
-				return GVR.A(QTS.A(e), PTS.A(this.mz));
-			}
-		}
-		private sealed class ESR
-		{
-			public MarketWatchItem na;
-			public ESR()
-			{
-			}
-			internal bool A(MarketWatchItem e)
-			{
-				return IVR.A(TYR.A(e), TYR.A(this.na));
-			}
-		}
 		private sealed class FSR
 		{
 			public Study nb;

@@ -54,6 +54,26 @@ namespace Pelralix.TradeTiger.IgniteScanner
             public string ky;
             public string kz;
             public ScannerConditionDetWnd la;
+
+            // The scan's stored copy looked up in igMain's sets, written after .12's closure RRR, which holds the
+            // same access split (A when VMS.A() or IGNITE_PREMIUM, B otherwise): A matches trade type, name and scan
+            // id, B name and scan id. The second pass (C, D) looks up the same scan again.
+            internal bool A(ConditionCollection e)
+            {
+                return global::A.IVR.A(global::A.KTR.A(global::A.XVR.A(global::A.NNS.A(e))), global::A.KTR.A(global::A.XVR.A(this.ky))) && global::A.IVR.A(global::A.KTR.A(global::A.XVR.A(global::A.OTR.B(e))), global::A.KTR.A(global::A.XVR.A(this.kz))) && global::A.IVR.A(global::A.JNS.A(e), this.kw);
+            }
+            internal bool B(ConditionCollection e)
+            {
+                return global::A.IVR.A(global::A.KTR.A(global::A.XVR.A(global::A.OTR.B(e))), global::A.KTR.A(global::A.XVR.A(this.kz))) && global::A.IVR.A(global::A.JNS.A(e), this.kw);
+            }
+            internal bool C(ConditionCollection e)
+            {
+                return this.A(e);
+            }
+            internal bool D(ConditionCollection e)
+            {
+                return this.B(e);
+            }
         }
     }
 }
