@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     var firsttt = smartSearchVeiwModel.lstSearchWords.FirstOrDefault(t => t.KeyWordType == KeyWordType.EXCHANGE);
                     if (firsttt != null)
-                        _paramGroup[SS_Params.Exchange] = Enum.GetNames(typeof(EnumExchange)).Contains(firsttt.Word.Trim()).ToString();
+                        _paramGroup[SS_Params.Exchange] = Enum.GetNames(typeof(SS_Exchange)).Contains(firsttt.Word.Trim()).ToString();
                 }
                 if (searchWords.Count > 0)
                 {
