@@ -77,18 +77,6 @@ namespace Pelralix.TradeTiger.SmartSearch
         /// </summary>
         private List<SearchWord> _searchWordList = new List<SearchWord>();
 
-        /// <summary>
-        /// The search word list
-        /// </summary>
-        public List<SearchWord> lstSearchWords = new List<SearchWord>();
-
-        /// <summary>
-        /// Gets or sets the search module list.
-        /// </summary>
-        /// <value>
-        /// The search module list.
-        /// </value>
-        public Dictionary<SS_Modules, object> SearchModuleList = new Dictionary<SS_Modules, object>();
         private List<SearchKeyWord> _storeKeyWordList = new List<SearchKeyWord>();
 
         private string _storedRawText = string.Empty;
