@@ -66,14 +66,6 @@ namespace Pelralix.TradeTiger.SmartSearch
     {
     }
 
-    /// <summary>
-    /// The name a module's search looks the scrip up by.
-    /// </summary>
-    public static string GetDescription(ScripDetail scrip)
-    {
-      return scrip.ScripName;
-    }
-
     private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
       try
