@@ -54,6 +54,15 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void OneClickFilterKnowsItsConditionNames()
+        {
+            var filter = new SSOneClickFilter();
+
+            Assert.True(filter.IsExixtsInModule(new List<SearchWord> { new SearchWord { Word = "show" }, new SearchWord { Word = " best20 " } }));
+            Assert.False(filter.IsExixtsInModule(new List<SearchWord> { new SearchWord { Word = "best 20" } }));
+        }
+
+        [Fact]
         public void ModulesAcceptTheirParentGroupOnly()
         {
             Assert.True(SSUtility.IsValidModule(SS_Modules.SCRIP, SS_Modules.MARKETDEPTH));
