@@ -17,16 +17,6 @@ namespace Pelralix.TradeTiger.Chart
     /// 
     public partial class ChartBook : Window
     {
-        /// <summary>
-        /// 1-based position of the shown scrip in the chart book, set by SetChartBookTtle.
-        /// </summary>
-        int _TmpChartPageIndex;
-        public int TmpChartPageIndex
-        {
-            get { return _TmpChartPageIndex; }
-            set { _TmpChartPageIndex = value; }
-        }
-
         public ChartBook()
         {
             InitializeComponent();
@@ -733,10 +723,6 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        private void Window_LocationChanged(object sender, EventArgs e)
-        {
-        }
-
         private void Window_Closed(object sender, EventArgs e)
         {
             try
@@ -844,11 +830,6 @@ namespace Pelralix.TradeTiger.Chart
         private void StackPanel_MouseDown(object sender, MouseButtonEventArgs e)
         {
             Keyboard.Focus(btnCurrentScrip);
-        }
-
-        private void Button_Click(object sender, RoutedEventArgs e)
-        {
-            Close();
         }
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)

@@ -161,8 +161,6 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>The chart container this book works on (the active one, or the one a menu was opened from).</summary>
         internal GraphContainer anz;
-        public ChartBookWindow cbw = new ChartBookWindow();
-        public ChartBook ChartBookControl = new ChartBook();
 
         public string PrevMode = string.Empty;
         public Pelralix.TradeTiger.TradeHunter.THCallDetails thUpdateCalls;
