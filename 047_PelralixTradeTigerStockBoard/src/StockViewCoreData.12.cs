@@ -488,15 +488,6 @@ namespace Pelralix.TradeTiger.StockBoard
         }
 
         /// <summary>
-        /// Gets the todays cue.
-        /// </summary>
-        /// <returns></returns>
-        public ObservableCollection<TodaysCue> GetTodaysCue()
-        {
-            return this._todaysCue;
-        }
-
-        /// <summary>
         /// Removes the unsubscribed scrips in stock view.
         /// </summary>
         private void RemoveUnsubscribedScrips()

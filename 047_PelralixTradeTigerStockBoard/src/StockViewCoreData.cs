@@ -22,16 +22,6 @@ namespace Pelralix.TradeTiger.StockBoard
         #region Singleton
 
         /// <summary>
-        /// The _myreference
-        /// </summary>
-        private static volatile StockViewCoreData _myreference;
-
-        /// <summary>
-        /// The _myreferencelock
-        /// </summary>
-        private static readonly object _myreferencelock = new object();
-
-        /// <summary>
         /// The general synchronization lock
         /// </summary>
         private static readonly object _syncLock = new object();
@@ -40,15 +30,6 @@ namespace Pelralix.TradeTiger.StockBoard
         /// The Customer holdings
         /// </summary>
         public ObservableCollection<CustomerHolding> customerHoldings = new ObservableCollection<CustomerHolding>();
-        /// <summary>
-        /// Zero means no scrip is selected. This value is paired with SelectedScripName, and the
-        /// two should be updated together.
-        /// </summary>
-        public int SelectedScripCode = 0;
-        /// <summary>
-        /// Empty until a scrip is selected, matching SelectedScripCode being zero.
-        /// </summary>
-        public string SelectedScripName = string.Empty;
 
         /// <summary>
         /// The Core call cycle reference
@@ -177,11 +158,6 @@ namespace Pelralix.TradeTiger.StockBoard
         private List<StockNewsColorKeyWords> _stockNewsColorKeyWords = new List<StockNewsColorKeyWords>();
 
         /// <summary>
-        /// The subscribed news scrips.
-        /// </summary>
-        public List<NewsView> lstNewsScripsSubscribed = new List<NewsView>();
-
-        /// <summary>
         /// Kept separately from lstNewsScripsSubscribed so newly subscribed news can be told apart
         /// from news already held.
         /// </summary>
@@ -232,11 +208,6 @@ namespace Pelralix.TradeTiger.StockBoard
         /// The previous scrip code
         /// </summary>
         private List<int> _previousScripCode = new List<int>();
-
-        /// <summary>
-        /// The todays cue
-        /// </summary>
-        private ObservableCollection<TodaysCue> _todaysCue = new ObservableCollection<TodaysCue>();
 
         /// <summary>
         /// The current stock view feed
@@ -357,46 +328,6 @@ namespace Pelralix.TradeTiger.StockBoard
         #region Public Methods and Operators
 
         /// <summary>
-        /// Gets the reference.
-        /// </summary>
-        /// <value>
-        /// The reference.
-        /// </value>
-        public static StockViewCoreData Reference
-        {
-            // Lazily creates the single shared instance on first read, so the constructor and its
-            // data, table and event setup run only when some caller first needs the board's state.
-            get
-            {
-                // First check runs without the lock, so once the instance exists every later read
-                // skips locking. The field is volatile, so a thread that sees a non-null reference
-                // also sees the fully constructed object.
-                if (_myreference == null)
-                {
-                    // Only one thread at a time may get past this point, so two threads that both
-                    // saw null on the first check cannot each build an instance.
-                    lock (_myreferencelock)
-                    {
-                        // Second check inside the lock is required: a thread that waited on the
-                        // lock must not create a second instance after another thread has already
-                        // assigned one. Without it the singleton guarantee fails under concurrent
-                        // first access.
-                        if (_myreference == null)
-                        {
-                            // The constructor is private, so this assignment is the only place an
-                            // instance is ever created.
-                            _myreference = new StockViewCoreData();
-                        }
-                    }
-                }
-                // Always returns the same object for the life of the process, so state such as
-                // holdings, subscriptions and the selected scrip is shared by every screen that
-                // reads it.
-                return _myreference;
-            }
-        }
-
-        /// <summary>
         /// Occurs when [on stock view add update].
         /// </summary>
         public static event OnStockViewAddUpdateArgs OnStockViewAddUpdate;
@@ -435,11 +366,6 @@ namespace Pelralix.TradeTiger.StockBoard
         /// Occurs when [on stock view news update].
         /// </summary>
         public static event OnStockViewNewsUpdateHandler OnStockViewNewsUpdate;
-
-        /// <summary>
-        /// Occurs when [on todays cue update].
-        /// </summary>
-        public static event OnTodaysCueUpdateHandler OnTodaysCueUpdate;
 
         /// <summary>
         /// Occurs when [on company view updation].
