@@ -70,15 +70,5 @@ namespace Pelralix.TradeTiger.WpfChart
         }
 
         #endregion
-
-        #region Events
-        private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                this.Close();
-            }
-        }
-        #endregion
     }
 }
