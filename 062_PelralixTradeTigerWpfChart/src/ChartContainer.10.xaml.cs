@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 this.tickListing = new TickListing();
                 this.tickListing.ParentControl = this;
-                this.tickListing.btnExportData_Click(null, null);
+                this.tickListing.btnExport_Click(null, null);
             }
             catch (Exception ex)
             {
