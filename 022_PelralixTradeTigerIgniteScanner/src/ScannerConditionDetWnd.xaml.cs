@@ -27,8 +27,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
     public partial class ScannerConditionDetWnd : UserControl
     {
 
-        public bool IsMentor = false;
-        public static Study leftOperations = new Study();
         public static string SelectedIOperator = string.Empty;
         /// <summary>
         /// The callback passed to PropertyMetadata, DropDownChangedEvent, runs whenever
@@ -84,7 +82,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
         #region public events
         public event OnScanListRequestHandler OnScanListRequest;
-        public event OnScanRegisterRequestHandler OnScanRegisterRequest;
         public event OnScanDeleteRequestHandler OnScanDeleteRequest;
         public event OnAddScripHandler OnAddScrip;
         public event OnPriceAlertOpenHandler OnPriceAlertOpen;
@@ -118,7 +115,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
         private BackgroundWorker backgroundWorker1;
         List<object> selectedIndices;
         private ConditionCollection conditionManager;
-        private bool isModify;
         private bool isMentor = false;
         public string str;
         public OrderInfo orderInfo;

@@ -6,8 +6,6 @@ namespace A
 {
     // The window's list of picked indices (SelectedIndices), which QPS clears and OPS adds to.
     internal static class PPS { internal static List<object> A(ScannerConditionDetWnd window) { return window.SelectedIndices; } }
-    // The window's time frame (GetScannerTimeFrame, in BasicScan).
-    internal static class ONS { internal static Pelralix.TradeTiger.Global.Constants.IgniteScannerTimeFrame A(ScannerConditionDetWnd window) { return window.GetScannerTimeFrame(); } }
 }
 namespace Pelralix.TradeTiger.IgniteScanner
 {

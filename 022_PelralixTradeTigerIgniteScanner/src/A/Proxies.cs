@@ -178,6 +178,9 @@ namespace A
     internal static class FYR { internal static bool A(DevExpress.Xpf.Grid.TableView view) { return view.AllowEditing; } }
     internal static class PMS { internal static void A(DevExpress.Xpf.Grid.TableView view, bool value) { view.AllowEditing = value; } }
     internal static class ALS { internal static object A(DevExpress.Xpf.Editors.ComboBoxEdit editor) { return editor.SelectedItems; } }
+    // The index picker's display text (GetSelectedIndexNames compares it: its summary names "chkCmbIndices's display text"; the
+    // DevExpress stand-in shows it, CustomDisplayText applied, as the editor's Text).
+    internal static class POS { internal static string A(DevExpress.Xpf.Editors.ComboBoxEdit editor) { return editor.Text; } }
 
     // The run request (OnScanRunRequest) raised with the scan's id, name and trade type.
     internal static class SOS { internal static void A(ScannerConditionDetWnd.OnScanRunRequestHandler handler, string scanId, string scanName, string tradeType) { handler(scanId, scanName, tradeType); } }
