@@ -15,14 +15,12 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// RawClient (CRawClient) Class Used to Send and Recieve the Data From The Feed and Request Servers.
     /// </summary>
-    public class CRawClient
+    public partial class CRawClient
     {
         private const int FeedServerPort = 19345;
         private const int RequestServerPort = 19346;
 
         public int ConnId { get; set; }
-        private RawSocketClient _objSckt; /*! < Private Class Object : Socket Client */
-        private string _exchange; /*! < Current Exchange Name( NSE/BSE) */
 
         /// <summary>
         /// ProcessData = True    ---> Current Info Thread Will Remain Active
@@ -88,8 +86,6 @@ namespace Pelralix.TradeTiger
         {
         }
         #endregion------------------------------------------
-
-        public bool IsConnected { get { return _objSckt.Connected; } }
 
         public void ClearQAfterLogOff()
         {
@@ -751,39 +747,6 @@ namespace Pelralix.TradeTiger
                 GeneralEvents.Reference.FatalError(Constants.SockExceptionConnect + _exchange + Constants.SockExceptionConnect_1 + SckExp.GetFullException());
             }
             catch (Exception e)
-            {
-                GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.GetFullException());
-            }
-            return retVal;
-        }
-
-        /// <summary>
-        /// Connect via Sock eng control oeprations.
-        /// </summary>
-        /// <param name="sRemIP">remote IP</param>
-        /// <param name="iRemIPPort">remote port</param>
-        public bool Connect(string sRemIP, int iRemIPPort)
-        {
-            bool retVal = false;
-            try
-            {
-                // Same loop as the parameterless Connect: close any current link with
-                // auto-reconnect off, then reconnect.
-                while (_objSckt.Connected)
-                {
-                    _objSckt.AutoReconnect = false;
-                    _objSckt.Disconnect();
-                    Thread.Sleep(500);
-                }
-                _objSckt.AutoReconnect = true;
-                _objSckt.Connect(sRemIP, iRemIPPort);
-                retVal = true;
-            }
-            catch (SocketException SckExp)  //!< General Socket engine exception
-            {
-                GeneralEvents.Reference.FatalError(Constants.SockExceptionConnect + _exchange + Constants.SockExceptionConnect_1 + SckExp.GetFullException()); //!< Log
-            }
-            catch (Exception e)             //!< General Exception
             {
                 GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.GetFullException());
             }

@@ -8,16 +8,8 @@ namespace Pelralix.TradeTiger
     /// Holds the primary and secondary feed-server clients and routes connect, request, logout and
     /// close calls to them; every call goes to PrimClient except the secondary-only methods.
     /// </summary>
-    public class FeedServer
+    public partial class FeedServer
     {
-        private int _clientID;
-        private int _pwd;
-        private string _checkSum = String.Empty;
-        private int _primaryPort, _secondaryPort;
-        public int primaryServerConnId;
-        public CRawClient PrimClient;
-        public CRawClient SecClient;
-        public bool IsSecondaryConnectionProcess;
 
 
         public FeedServer()
@@ -37,78 +29,6 @@ namespace Pelralix.TradeTiger
             {
                 GeneralEvents.Reference.LogWrite("Constructor", ex);
             }
-        }
-
-        public int ConnId
-        {
-            get { return _clientID; }
-            set { _clientID = value; }
-        }
-
-        public int Session
-        {
-            get { return _pwd; }
-            set { _pwd = value; }
-        }
-
-        /// <summary>
-        /// ServerIP reads and writes the _checkSum field, which is the host handed to
-        /// CRawClient.Connect.
-        /// </summary>
-        public string ServerIP
-        {
-            get { return _checkSum; }
-            set { _checkSum = value; }
-        }
-
-        public int PrimaryPort
-        {
-            get { return _primaryPort; }
-            set { _primaryPort = value; }
-        }
-
-        public int SecondaryPort
-        {
-            get { return _secondaryPort; }
-            set { _secondaryPort = value; }
-        }
-
-        internal void Initialize()
-        {
-            try
-            {
-                // Relies on ServerIP already being set; if it is not, the connect uses the
-                // empty-string default of _checkSum.
-                var result = PrimClient.Connect(_checkSum, _primaryPort);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Error(ex.ToString());
-            }
-        }
-
-        internal void Initialize(string serverIP)
-        {
-            try
-            {
-                // Must be set before Initialize(), which reads the field directly.
-                ServerIP = serverIP;
-                Initialize();
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Error(ex.ToString());
-            }
-        }
-
-        /// <summary>
-        /// Has no try/catch, so any failure in Connect reaches the caller, after the flag
-        /// has already been set to true.
-        /// </summary>
-        internal void SecondarySocketInitialize()
-        {
-            IsSecondaryConnectionProcess = true;
-            var result = SecClient.Connect(_checkSum, _secondaryPort);
         }
 
         /// <summary>

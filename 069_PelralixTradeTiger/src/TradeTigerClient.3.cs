@@ -520,11 +520,6 @@ namespace Pelralix.TradeTiger
         { get; set; }
 
      
-        public FeedServer FeedServer
-        {
-            get { return _objFeedServer; }
-            private set { _objFeedServer = value; }
-        }
         public TradingServerExchanges TradingServerExchanges
         {
             get { return _objTradingServerExchange; }

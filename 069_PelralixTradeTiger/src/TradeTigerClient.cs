@@ -83,8 +83,6 @@ namespace Pelralix.TradeTiger
         public bool isCancel = true;
         private bool IsInitalized;
 
-        private FeedServer _objFeedServer;
-
         /// <summary>
         /// Ignite call watch, reachable from anywhere
         /// </summary>

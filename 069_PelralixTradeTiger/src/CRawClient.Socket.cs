@@ -1,0 +1,53 @@
+using System;
+using System.Net.Sockets;
+using System.Threading;
+using Pelralix.RawSocket;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// CRawClient's socket, its exchange name and the connect to a given host and port (moved unchanged from
+    /// CRawClient.cs, whose event, log-in and data-processing members do not build yet).
+    /// </summary>
+    public partial class CRawClient
+    {
+        private RawSocketClient _objSckt; /*! < Private Class Object : Socket Client */
+        private string _exchange; /*! < Current Exchange Name( NSE/BSE) */
+
+        public bool IsConnected { get { return _objSckt.Connected; } }
+
+        /// <summary>
+        /// Connect via Sock eng control oeprations.
+        /// </summary>
+        /// <param name="sRemIP">remote IP</param>
+        /// <param name="iRemIPPort">remote port</param>
+        public bool Connect(string sRemIP, int iRemIPPort)
+        {
+            bool retVal = false;
+            try
+            {
+                // Same loop as the parameterless Connect: close any current link with
+                // auto-reconnect off, then reconnect.
+                while (_objSckt.Connected)
+                {
+                    _objSckt.AutoReconnect = false;
+                    _objSckt.Disconnect();
+                    Thread.Sleep(500);
+                }
+                _objSckt.AutoReconnect = true;
+                _objSckt.Connect(sRemIP, iRemIPPort);
+                retVal = true;
+            }
+            catch (SocketException SckExp)  //!< General Socket engine exception
+            {
+                GeneralEvents.Reference.FatalError(Constants.SockExceptionConnect + _exchange + Constants.SockExceptionConnect_1 + SckExp.GetFullException()); //!< Log
+            }
+            catch (Exception e)             //!< General Exception
+            {
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.GetFullException());
+            }
+            return retVal;
+        }
+    }
+}
