@@ -28,7 +28,6 @@ namespace Pelralix.TradeTiger
 
         public Dictionary<string, MarketWatch.MarketWatchControl> DicMarketWatchCollection = new Dictionary<string, MarketWatch.MarketWatchControl>();
         public Dictionary<string, MarketDepth.MarketDepthControl> DicMarketDepthCollection = new Dictionary<string, MarketDepth.MarketDepthControl>();
-        public Dictionary<string, Chart.GraphContainer> DicGraphCollection = new Dictionary<string, Chart.GraphContainer>();
         public Dictionary<string, AdvancedMarketSummary.DOCFView> DOCFCollection = new Dictionary<string, AdvancedMarketSummary.DOCFView>();
         public Dictionary<string, OptionChain.OptionChainControl> DicOptionChain = new Dictionary<string, OptionChain.OptionChainControl>();
         public Dictionary<string, MarketWatch.NewHitMap> HitMapCollection = new Dictionary<string, MarketWatch.NewHitMap>();
