@@ -257,10 +257,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #region Pending Orders Log Grid Events
 
-        private void grdPending_GotFocus(object sender, RoutedEventArgs e)
-        {
-        }
-
         private void gvPending_ShowGridMenu(object sender, GridMenuEventArgs e)
         {
             try

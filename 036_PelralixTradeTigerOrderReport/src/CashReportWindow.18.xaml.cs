@@ -294,10 +294,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        private void grdOthers_FilterChanged(object sender, RoutedEventArgs e)
-        {
-        }
-
         /// <summary>
         /// Handles the MouseRightButtonDown event of the gridOrderReport control.
         /// </summary>

@@ -216,28 +216,6 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 		}
 
-		private System.Windows.Controls.ScrollViewer GetScrollViewer(DevExpress.Xpf.Grid.TableView e)
-		{
-			try
-			{
-				System.Windows.Controls.ScrollViewer p = null;
-
-				// Returns null when the presenter is not a ScrollContentPresenter. Callers then
-				// skip scrolling.
-				if (((object)e.GridScrollContentPresenter) is System.Windows.Controls.ScrollContentPresenter s)
-				{
-					p = (System.Windows.Controls.ScrollViewer)(object)s.ScrollOwner;
-				}
-				return p;
-
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.GetScrollViewer", ex.ToString() + ": " + ex.StackTrace);
-				return null;
-			}
-		}
-
 		/// <summary>
 		/// The source grid's vertical offset is copied to the other two bracket views. Names not
 		/// listed leave every view unchanged.
@@ -362,14 +340,6 @@ namespace Pelralix.TradeTiger.OrderReport
             ms = GetFocusedView();
 			// Sets the flag that lets EndSorting refocus the first row.
 			mv = true;
-		}
-
-		private void hlNote_Click(object sender, System.Windows.RoutedEventArgs e)
-		{
-			Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Note is not available.", "Reports",
-				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 		}
 
 		// MCast 

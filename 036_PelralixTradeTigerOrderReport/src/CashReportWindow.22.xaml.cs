@@ -285,19 +285,5 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        private void HSellCredit_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // Only an informational notice is shown, using the early pay-in link text. The
-                // result is not used.
-                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResults = CustomMessageBox.CustomMessageBox.Show(Convert.ToString(WebLinks.EarlyPayLink), Constants.AppName + global::A.NEGB.A(79518) + MessageInfo.SellCreditTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogError(global::A.NEGB.A(79525), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
-            }
-        }
-
     }
 }

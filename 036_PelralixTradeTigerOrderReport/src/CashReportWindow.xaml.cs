@@ -14,7 +14,6 @@ namespace Pelralix.TradeTiger.OrderReport
     {
 
         GeneralVM objGeneralVM;
-        ReportsName objReportType;
         BarButtonItem mtmMenuLinkButton;
         System.Timers.Timer tmrRequestTimer;
         string currentCustomerId = string.Empty;
@@ -88,12 +87,6 @@ namespace Pelralix.TradeTiger.OrderReport
         /// columns checked.
         /// </summary>
         public static readonly DependencyProperty IsColumnCheckedProperty = DependencyProperty.Register("IsColumnChecked", typeof(bool?), typeof(CashReportWindow), new PropertyMetadata(true));
-
-        public ReportsName ReportType
-        {
-            get { return objReportType; }
-            private set { objReportType = value; }
-        }
 
         public OrderInfo ObjMWtoNetPos
         {
