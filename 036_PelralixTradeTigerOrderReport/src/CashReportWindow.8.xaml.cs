@@ -1,6 +1,6 @@
 namespace Pelralix.TradeTiger.OrderReport
 {
-	public partial class CashReportWindow : global::System.Windows.Controls.UserControl, global::System.Windows.Markup.IComponentConnector
+	public partial class CashReportWindow : global::System.Windows.Controls.UserControl
 	{
 		/// <summary>
 		/// Lays out the cash grid's columns. Nothing runs unless the grid has at least one column
