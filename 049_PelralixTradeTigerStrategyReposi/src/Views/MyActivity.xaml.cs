@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 // collections, which are cleared and refilled rather than replaced.
                 activity = new Activity { Summaries = new ObservableCollection<Summary>(this.lstSummary), StrategyReport = new StrategyReport { Calls = new ObservableCollection<Calls>() } };
 
-                EventHelper1.Instance.AddHandler(new OnStrategyMyActivityHanlder(activity_Response));
+                StrategyMasterDatas.OnStrategyMyActivity += new OnStrategyMyActivityHanlder(activity_Response);
 
                 cboStrategy.DisplayMemberPath = StrategyReportFunctions.StrategyObj.StrategyName.Name;
                 cboStrategy.SelectedValuePath = StrategyReportFunctions.StrategyObj.StrategyID.Name;
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         ReportLevel = "Level" + requestLevel.ToString(),
                         ReportParameter = data
                     };
-                    UATAudit audit = new UATAudit(header);
+                    UATLogger.Log(header);
                 }
             }
             catch (Exception ex)
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         ReportLevel = "ByAlert",
                         ReportParameter = data
                     };
-                    UATAudit audit = new UATAudit(header);
+                    UATLogger.Log(header);
                 }
             }
             catch (Exception ex)
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             try
             {
-                string data = ClientInfoManager.LoginID + FeedStructures.Constants.PipeSeperator + ClientInfoManager.ClientCode + ":" + ProductID + FeedStructures.Constants.PipeSeperator + cboPeriod.SelectedIndex.ToString() + FeedStructures.Constants.PipeSeperator + level + FeedStructures.Constants.PipeSeperator;
+                string data = UserInfo.LoginID + FeedStructures.Constants.PipeSeperator + UserInfo.ClientCode + ":" + ProductID + FeedStructures.Constants.PipeSeperator + cboPeriod.SelectedIndex.ToString() + FeedStructures.Constants.PipeSeperator + level + FeedStructures.Constants.PipeSeperator;
 
                 // Top-level requests, and every Calls report, use the range from the filter
                 // controls. Drill-downs instead use the date of the expanded row.
