@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Chart
                 // retry.
                 if (txtNewIntervel.Text.Length == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowInfo("Interval_1");
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Interval_1");
                     return;
                 }
                 if (index > -1)
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowInfo("Interval_3");
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Interval_3");
                         return;
                     }
                 }

@@ -33,11 +33,11 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Raises a change only while the Financials tab is active, which avoids queries
                 // for hidden tabs.
                 if (model.CurrentCompanyTab == eCompanyTab.Financials)
-                    NotifyPropertyChanged("FinancialData");
+                    NotifyPropertyChanged(CS.FinancialData);
             }
             catch (Exception tEx)
             {
-                GeneralEvents.Reference.LogException(this, tEx);
+                EventsHandler.RaiseDevMessagesPosted(GeneralEvents.Reference, this, YDStrings.GetExceptionMessage2(tEx));
             }
         }
 

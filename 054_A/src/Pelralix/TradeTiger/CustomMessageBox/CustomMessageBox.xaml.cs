@@ -651,8 +651,6 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         public static MessageBoxResult Show(string msgboxText, string msgboxTitle, MessageBoxButton msgBoxBtn) => TradeTigerMessageBox.Show(msgboxText, msgboxTitle, msgBoxBtn);
         public static MessageBoxResult Show(string msgboxText, string msgboxTitle) => TradeTigerMessageBox.Show(msgboxText, msgboxTitle);
         public static MessageBoxResult Show(string msgboxText) => TradeTigerMessageBox.Show(msgboxText);
-        /// <summary>An information box with OK (the one-text Show opens it so).</summary>
-        public static MessageBoxResult ShowInfo(string msgboxText) => TradeTigerMessageBox.Show(msgboxText);
 
         #endregion
 
