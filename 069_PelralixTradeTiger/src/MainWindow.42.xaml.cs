@@ -277,9 +277,9 @@ namespace Pelralix.TradeTiger
             // shown.
             if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel != null)
             {
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen())
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsExcelOpen())
                 {
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.ActiveWorkSheet();
                     return;
                 }
             }
@@ -311,9 +311,9 @@ namespace Pelralix.TradeTiger
         {
             if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel != null)
             {
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen())
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsExcelOpen())
                 {
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.ActiveWorkSheet();
                     return;
                 }
             }
@@ -400,19 +400,19 @@ namespace Pelralix.TradeTiger
                 // A new snapshot is created only when none exists or the existing one reports it
                 // is no longer open; otherwise the open one is brought forward and the chosen file
                 // is ignored.
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel == null || (!TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen()))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel == null || (!TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsExcelOpen()))
                 {
 
 
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance = new SnapToExcel(Convert.ToString(filePath), TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcel = new SnapToExcelList(Convert.ToString(filePath), TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
 
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.isnew = jl;
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.isActiveOrderSheet = jm;
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.Start();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcel.isnew = jl;
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcel.isActiveOrderSheet = jm;
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcel.Start();
                 }
                 else
                 {
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.ActiveWorkSheet();
                 }
             }
             catch (Exception ex)

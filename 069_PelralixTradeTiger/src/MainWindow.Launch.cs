@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The snapshot-to-Excel menu's choices (.42), set before the queued SnapToExcel copies them onto the market
-        /// watch's SnapToExcelInstance: jl its isnew (true from the New items, false from the Load items) and jm its
+        /// watch's SnapToExcel (its SnapToExcelList): jl its isnew (true from the New items, false from the Load items) and jm its
         /// isActiveOrderSheet (true from the order items).
         /// </summary>
         bool jl, jm;
