@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // A zero amount, or text that converts to zero, sends nothing and leaves the
                 // dialog open without a message.
-                if (Utilities.ConvertToDouble(txtNseToCurr.Text) == 0)
+                if (Utility.ConvertToDouble(txtNseToCurr.Text) == 0)
                 {
                     return;
                 }
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
 
                 // A zero or unparsable amount returns silently, the same as on the other button.
-                if (Utilities.ConvertToDouble(txtCurrToNse.Text) == 0)
+                if (Utility.ConvertToDouble(txtCurrToNse.Text) == 0)
                 {
                     return;
                 }
