@@ -205,12 +205,6 @@ namespace Pelralix.TradeTiger.StockBoard
                 return null;
             }
         }
-        internal List<StockRecoTypeMapping> GetStockRecoTypes()
-        {
-            // The live list is returned, not a copy, so callers see later refills and can change
-            // it.
-            return _stockRecoTypeList;
-        }
         #endregion
         public ReadOnlyCollection<NewsTypeMaster> GetNewsType()
         {

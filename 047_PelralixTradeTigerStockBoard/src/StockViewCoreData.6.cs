@@ -411,57 +411,6 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        public IEnumerable<MarketView> GetMarketView()
-        {
-            try
-            {
-                IEnumerable<MarketView> marketView = this._marketViews.GetMarketViewByStock(this.SelectedScripCode);
-
-                if (marketView != null)
-                {
-                    foreach (MarketView item in marketView)
-                    {
-                        float lcp = this.GetCMP(item.ScripCode);
-                        if (lcp > 0)
-                        {
-                            // This is float arithmetic, so a zero lcp would give Infinity or NaN
-                            // instead of throwing. The lcp > 0 guard skips scrips without a price.
-                            // For example, a target of 110 against an lcp of 100 gives 10.
-                            item.Upside = ((item.Target - lcp) * 100) / lcp;
-                        }
-                    }
-                }
-                return marketView;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(StockViewConstants.IssueFrom_StockViewCoreData_GetMarketView, ex.ToString());
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// This returns 0 both when the scrip has no detail row and when the lookup fails. Callers
-        /// treat a price of 0 or less as "no price" and skip the upside maths.
-        /// </summary>
-        internal float GetCMP(int scripCode)
-        {
-            try
-            {
-                StockViewScripDetail scripDetail = this.GetScripDetail(scripCode);
-                if (scripDetail != null)
-                {
-                    return scripDetail.LastClosedPrice;
-                }
-                return 0f;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(StockViewConstants.IssueFrom_StockViewCoreData_GetCMP, ex.ToString());
-                return 0f;
-            }
-        }
-
         public List<string> SetCmbScripName()
         {
                 List<string> scrips = new List<string>();

@@ -444,24 +444,6 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        public StockViewScripDetail GetScripDetails(int scripCode)
-        {
-            try
-            {
-            lock (this._scripdetails)
-            {
-                // ScripCode is stored as a string in _scripdetails, so the int is converted before comparing.
-                return this._scripdetails.FirstOrDefault(s => s.ScripCode == scripCode.ToString());
-            }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogMessage(null, ex.ToString());
-            }
-
-            return null;
-        }
-
         public StockViewScripDetail GetScripDetailsFromScipName(string scripName)
         {
             try

@@ -72,19 +72,9 @@ namespace Pelralix.TradeTiger.StockBoard
         private List<FundamentalViewGraph> _fundamentalViewsGraph = new List<FundamentalViewGraph>();
 
         /// <summary>
-        /// The stock reco type list
-        /// </summary>
-        private List<StockRecoTypeMapping> _stockRecoTypeList = new List<StockRecoTypeMapping>();
-
-        /// <summary>
         /// The stock exchange master
         /// </summary>
         private List<StockExchangeMaster> _stockExchangeMaster = new List<StockExchangeMaster>();
-
-        /// <summary>
-        /// The market views
-        /// </summary>
-        private MarketViews _marketViews = new MarketViews();
 
         /// <summary>
         /// The fundamental views
@@ -115,11 +105,6 @@ namespace Pelralix.TradeTiger.StockBoard
         /// The Financial view Headers
         /// </summary>
         internal List<FinancialViewHeaders> FinancialViewHeadersList = new List<FinancialViewHeaders>();
-
-        /// <summary>
-        /// The scripdetails
-        /// </summary>
-        private StockViewScripDetails _scripdetails = new StockViewScripDetails();
 
         /// <summary>
         /// The ScripList
@@ -177,11 +162,6 @@ namespace Pelralix.TradeTiger.StockBoard
         /// Named table for profit and loss data. It has no columns until the table setup adds them.
         /// </summary>
         private DataTable _pl = new DataTable("PL");
-
-        /// <summary>
-        /// The selected company tab
-        /// </summary>
-        internal eCompanyTab CurrentCompanyTab;
 
         /// <summary>
         /// The ltp scrip code subscription
@@ -366,11 +346,6 @@ namespace Pelralix.TradeTiger.StockBoard
         /// Occurs when [on stock view news update].
         /// </summary>
         public static event OnStockViewNewsUpdateHandler OnStockViewNewsUpdate;
-
-        /// <summary>
-        /// Occurs when [on company view updation].
-        /// </summary>
-        public static event OnRefreshCompanyDataHandler OnRefreshCompanyData;
 
         /// <summary>
         /// Occurs when [on trading sever request].

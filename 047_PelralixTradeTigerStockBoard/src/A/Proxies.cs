@@ -6,20 +6,11 @@ using Pelralix.TradeTiger.StockBoard;
 namespace A
 {
     // The call each proxy of the stock board stands for, read off its callers.
-    internal static class IFN { internal static StockViewCoreData A() { return StockViewCoreData.Reference; } }
     internal static class GRN { internal static FundamentalView A(StockViewCoreData data, int scripCode) { return data.GetFundamentalView(scripCode); } }
     internal static class HRN { internal static List<string> A(StockViewCoreData data) { return data.SetCmbScripName(); } }
-    internal static class ERN { internal static IEnumerable<MarketView> A(StockViewCoreData data) { return data.GetMarketView(); } }
-    internal static class FRN { internal static IEnumerable<MarketView> A(MarketViewVM model) { return model.MarketViews; } }
-    internal static class YAO { internal static float A(MarketView view) { return view.Target; } }
-    internal static class KHP { internal static string A(MarketView view) { return view.RecoType; } }
-    internal static class LHP { internal static string A(StockRecoTypeMapping mapping) { return mapping.RecoName; } }
-    internal static class JHP { internal static int A(StockRecoTypeMapping mapping) { return mapping.GroupId; } }
     internal static class GZN { internal static int A(MarketView view) { return view.ScripCode; } }
     internal static class ZZN { internal static int A(FundamentalView view) { return view.ScripCode; } }
     internal static class DZN { internal static int A(TechnicalView view) { return view.ScripCode; } }
-    // The views' refresh: MarketViewVM and FundamentalViewVM listen for the company data being refreshed.
-    internal static class HKN { internal static void A(OnRefreshCompanyDataHandler handler) { StockViewCoreData.OnRefreshCompanyData += handler; } }
 }
 
 namespace A
