@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Raise(GeneralEvents.Reference, null, "Error 631," + ex.Message + "\nStackTrace=" + ex.StackTrace);
+                GeneralEvents.Reference.Raise(null, "Error 631," + ex.Message + "\nStackTrace=" + ex.StackTrace);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Raise(GeneralEvents.Reference, null, "Error 632," + ex.Message + "\nStackTrace=" + ex.StackTrace);
+                GeneralEvents.Reference.Raise(null, "Error 632," + ex.Message + "\nStackTrace=" + ex.StackTrace);
             }
         }
 
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Raise(GeneralEvents.Reference, this, "SetCurrentScripTimer " + ex.Message + "\nStackTrace=" + ex.StackTrace);
+                GeneralEvents.Reference.Raise(this, "SetCurrentScripTimer " + ex.Message + "\nStackTrace=" + ex.StackTrace);
             }
         }
 
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Raise(GeneralEvents.Reference, this, "Error 633:" + ex.ToString());
+                GeneralEvents.Reference.Raise(this, "Error 633:" + ex.ToString());
             }
         }
 

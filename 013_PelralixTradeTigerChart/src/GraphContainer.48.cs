@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: erro  in LaunchWatchWindowByIndex => " + ex.StackTrace);
+                GeneralEvents.Reference.WriteToLogFile(this, "ERROR: erro  in LaunchWatchWindowByIndex => " + ex.StackTrace);
             }
         }
 
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Chart
                 // onward.
                 default:
                     {
-                        GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: No valid order side was found based on the exchange's submitted order side value " + temp);
+                        GeneralEvents.Reference.WriteToLogFile(this, "ERROR: No valid order side was found based on the exchange's submitted order side value " + temp);
                         break;
                     }
             }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: Error in MouseLeftButtonDown => " + GeneralHelper.GetExceptionDetails(ex));
+                GeneralEvents.Reference.WriteToLogFile(this, "ERROR: Error in MouseLeftButtonDown => " + Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void PlaceSell_ToolClicked(object sender, System.EventArgs e)
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: Error in MouseLeftButtonDown => " + GeneralHelper.GetExceptionDetails(ex));
+                GeneralEvents.Reference.WriteToLogFile(this, "ERROR: Error in MouseLeftButtonDown => " + Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void Order_Product_ToolClicked(object sender, System.EventArgs e)
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: Error in MouseLeftButtonDown => " + GeneralHelper.GetExceptionDetails(ex));
+                GeneralEvents.Reference.WriteToLogFile(this, "ERROR: Error in MouseLeftButtonDown => " + Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void Sell_Product_ToolClicked(object sender, System.EventArgs e)
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: Error in MouseLeftButtonDown => " + GeneralHelper.GetExceptionDetails(ex));
+                GeneralEvents.Reference.WriteToLogFile(this, "ERROR: Error in MouseLeftButtonDown => " + Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void Order_Product_Cover_ToolClicked(object sender, System.EventArgs e)
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: Error in MouseLeftButtonDown => " + GeneralHelper.GetExceptionDetails(ex));
+                GeneralEvents.Reference.WriteToLogFile(this, "ERROR: Error in MouseLeftButtonDown => " + Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void Sell_Product_Cover_ToolClicked(object sender, System.EventArgs e)
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteToLogFile(GeneralEvents.Reference, this, "ERROR: Error in MouseLeftButtonDown => " + GeneralHelper.GetExceptionDetails(ex));
+                GeneralEvents.Reference.WriteToLogFile(this, "ERROR: Error in MouseLeftButtonDown => " + Logger.Logger.GetExceptionDetails(ex));
             }
         }
         #endregion
