@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception obh)
             {
-                SLogger.LogError(GeneralEvents.Reference, null, Constants.constGraphContainerApplyChartChangesError + obh.Message + " " + obh.StackTrace);
+                ApplicationLogger.LogError(GeneralEvents.Reference, null, Constants.constGraphContainerApplyChartChangesError + obh.Message + " " + obh.StackTrace);
             }
         }
 
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Chart
              }
              catch (Exception st_o)
              {
-                 SLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerFunctionCallerError + st_o.ToString());
+                 ApplicationLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerFunctionCallerError + st_o.ToString());
              }
          }
 
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception e_GE)
             {
-                SLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerGetGraphDataError + e_GE.ToString());
+                ApplicationLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerGetGraphDataError + e_GE.ToString());
             }
             // Returns 0 when there is no data, the times do not match, or any error occurs.
             return numOfRecords;
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception err)
             {
-                SLogger.LogError(GeneralEvents.Reference, Constants.GraphReqDeleteAll, err);
+                ApplicationLogger.LogError(GeneralEvents.Reference, Constants.GraphReqDeleteAll, err);
             }
 
             return strGraphData.ToString();
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception err)
             {
-                SLogger.LogError(GeneralEvents.Reference, Constants.ERR_GRAPH + "BuiltRequestHeader()", err);
+                ApplicationLogger.LogError(GeneralEvents.Reference, Constants.ERR_GRAPH + "BuiltRequestHeader()", err);
             }
             return strGraphData.ToString();
         }
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     catch (Exception row_ex)
                     {
-                        SLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerDataTableCreationError + row_ex.ToString());
+                        ApplicationLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerDataTableCreationError + row_ex.ToString());
                     }
 
                     rowIndex--;
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception df_ex)
             {
-                SLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerDataTableCreationError + df_ex.ToString());
+                ApplicationLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerDataTableCreationError + df_ex.ToString());
             }
             return tmptable;
         }
@@ -433,12 +433,12 @@ namespace Pelralix.TradeTiger.Chart
 
             catch (IOException IOe)
             {
-                SLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerSaveData2FileError + IOe.ToString());
+                ApplicationLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerSaveData2FileError + IOe.ToString());
                 return;
             }
             catch (Exception e_a)
             {
-                SLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerSaveData2FileError + e_a.ToString());
+                ApplicationLogger.LogError(GeneralEvents.Reference, this, Constants.constGraphContainerSaveData2FileError + e_a.ToString());
                 return;
             }
             finally

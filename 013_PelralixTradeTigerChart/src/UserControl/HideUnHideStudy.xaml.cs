@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
             }
             catch (Exception ex)
             {
-                ApplicationLog.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
             }
             catch (Exception ex)
             {
-                ApplicationLog.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
             }
             catch (Exception ex)
             {
-                ApplicationLog.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
             }
             catch (Exception ex)
             {
-                ApplicationLog.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
             }
             catch (Exception ex)
             {
-                ApplicationLog.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
             }
             catch (Exception ex)
             {
-                ApplicationLog.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
