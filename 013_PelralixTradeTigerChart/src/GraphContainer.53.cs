@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>
         /// Writes the filtered open-interest data for one scrip to a binary file. For non-Day
         /// charts the file is then moved into an archive. Every failure is logged through
-        /// EventManager and never rethrown to the caller.
+        /// GeneralEvents and never rethrown to the caller.
         /// </summary>
         public void SaveTrendingOIData(string exchangeScrip, Constants.GraphDataType chartType, Constants.StudyType type, Dictionary<string, List<TotalOIData>> dicGraphDataRaw)
         {
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.Chart
                     // appended to an archive named by swapping the file suffix for the archive
                     // extension, using WinZip AES with a password built from the scrip and chart
                     // type.
-                    if (chartType != Constants.GraphDataType.Day && FileHelper.Exists(path))
+                    if (chartType != Constants.GraphDataType.Day && File.Exists(path))
                     {
                         try
                         {
@@ -81,33 +81,33 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         catch (Exception ex)
                         {
-                            EventManager.OnGeneralEvent(new GeneralEventArgs(GeneralEvents.Reference, this, "(SaveTrendingOIData - Zip) Exception : " + ex.Message));
+                            GeneralEvents.Reference.OnGeneralEvent(this, "(SaveTrendingOIData - Zip) Exception : " + ex.Message);
                         }
                         // Runs even when the append above threw, because that exception is caught
                         // and only logged.
-                        FileHelper.Delete(path);
+                        File.Delete(path);
                     }
                 }
             }
             catch (SerializationException ex)
             {
-                EventManager.OnGeneralEvent(new GeneralEventArgs(GeneralEvents.Reference, this, "(SaveTrendingOIData) SerializationException : " + ex.Message));
+                GeneralEvents.Reference.OnGeneralEvent(this, "(SaveTrendingOIData) SerializationException : " + ex.Message);
             }
             catch (SecurityException ex)
             {
-                EventManager.OnGeneralEvent(new GeneralEventArgs(GeneralEvents.Reference, this, "(SaveTrendingOIData) SecurityException : " + ex.Message));
+                GeneralEvents.Reference.OnGeneralEvent(this, "(SaveTrendingOIData) SecurityException : " + ex.Message);
             }
             catch (IOException ex)
             {
-                EventManager.OnGeneralEvent(new GeneralEventArgs(GeneralEvents.Reference, this, "(SaveTrendingOIData) IOException : " + ex.Message));
+                GeneralEvents.Reference.OnGeneralEvent(this, "(SaveTrendingOIData) IOException : " + ex.Message);
             }
             catch (ArgumentNullException ex)
             {
-                EventManager.OnGeneralEvent(new GeneralEventArgs(GeneralEvents.Reference, this, "(SaveTrendingOIData) ArgumentNullException : " + ex.Message));
+                GeneralEvents.Reference.OnGeneralEvent(this, "(SaveTrendingOIData) ArgumentNullException : " + ex.Message);
             }
             catch (Exception ex)
             {
-                EventManager.OnGeneralEvent(new GeneralEventArgs(GeneralEvents.Reference, this, "(SaveTrendingOIData) Exception : " + ex.Message));
+                GeneralEvents.Reference.OnGeneralEvent(this, "(SaveTrendingOIData) Exception : " + ex.Message);
             }
         }
 
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                EventManager.OnGeneralEvent(new GeneralEventArgs(GeneralEvents.Reference, this, "(SetTOIExpiryStrikePriceOnScripChange) " + ex.Message));
+                GeneralEvents.Reference.OnGeneralEvent(this, "(SetTOIExpiryStrikePriceOnScripChange) " + ex.Message);
             }
         }
 
@@ -190,16 +190,16 @@ namespace Pelralix.TradeTiger.Chart
         #region Clean Up
 
         /// <summary>
-        /// The pens, fonts and brushes are only released when disposing is true and gcComponents is
+        /// The pens, fonts and brushes are only released when disposing is true and components is
         /// not null. The base Dispose is always called.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
-                if (gcComponents != null)
+                if (components != null)
                 {
-                    gcComponents.Dispose();
+                    components.Dispose();
                     if (DownPR != null)
                     {
                         ConstantMessages.DisposeSafely(DownPR);
