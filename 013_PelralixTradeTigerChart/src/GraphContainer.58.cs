@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, null, MessageLogger.GetAllInfo(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, null, Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, null, MessageLogger.GetAllInfo(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, null, Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, null, MessageLogger.GetAllInfo(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, null, Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
             }
         }
 
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
             }
         }
 
@@ -220,11 +220,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentException ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, null, MessageLogger.GetAllInfo(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, null, Logger.Logger.GetExceptionDetails(ex));
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, null, MessageLogger.GetAllInfo(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, null, Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -276,13 +276,13 @@ namespace Pelralix.TradeTiger.Chart
                     case IndicatorType.ZoneResize:
                         break;
                     default:
-                        MessageLogger.WriteInfo(GeneralEvents.Reference, this, "Please use to be " + IndicatorManager.IndicatorType().ToString());
+                        GeneralEvents.Write(GeneralEvents.Reference, this, "Please use to be " + IndicatorManager.IndicatorType().ToString());
                         break;
                 }
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, null, MessageLogger.GetAllInfo(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, null, Logger.Logger.GetExceptionDetails(ex));
             }
         }
         
@@ -310,13 +310,13 @@ namespace Pelralix.TradeTiger.Chart
                     case IndicatorType.Select:
                         break;
                     default:
-                        MessageLogger.WriteInfo(GeneralEvents.Reference, this, "This not a valid stmt.. " + IndicatorManager.IndicatorType().ToString());
+                        GeneralEvents.Write(GeneralEvents.Reference, this, "This not a valid stmt.. " + IndicatorManager.IndicatorType().ToString());
                         break;
                 }
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, null, MessageLogger.GetAllInfo(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, null, Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.Chart
                                 GraphHelper.DrawGraph(this);
                                 break;
                             default:
-                                MessageLogger.WriteInfo(GeneralEvents.Reference, this, "Please Check IndicatorManager.IndicatorType() = " + IndicatorManager.IndicatorType().ToString());
+                                GeneralEvents.Write(GeneralEvents.Reference, this, "Please Check IndicatorManager.IndicatorType() = " + IndicatorManager.IndicatorType().ToString());
                                 break;
                         }
                         break;
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, this, string.Concat(ex.Message, "  ", ex.StackTrace));
+                GeneralEvents.Write(GeneralEvents.Reference, this, string.Concat(ex.Message, "  ", ex.StackTrace));
             }
         }
 
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, this, ex.Message + "  " + ex.StackTrace);
+                GeneralEvents.Write(GeneralEvents.Reference, this, ex.Message + "  " + ex.StackTrace);
             }
         }
 
@@ -628,7 +628,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
             }
         }
 
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (Pelralix.TradeTiger.Global.Constants.IsDataLogEnabled)
                     {
-                        MessageLogger.WriteInfo(GeneralEvents.Reference, this, string.Concat(new string[] { "Data skipped for ", Convert.ToString(ChartHelper.GetScripInformation(this)), " received ", Convert.ToString(e.ScripInformation), string.Empty }));
+                        GeneralEvents.Write(GeneralEvents.Reference, this, string.Concat(new string[] { "Data skipped for ", Convert.ToString(ChartHelper.GetScripInformation(this)), " received ", Convert.ToString(e.ScripInformation), string.Empty }));
                     }
                     return;
                 }
@@ -693,7 +693,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageLogger.Write(GeneralEvents.Reference, this, ex.Message + "  " + ex.StackTrace);
+                GeneralEvents.Write(GeneralEvents.Reference, this, ex.Message + "  " + ex.StackTrace);
             }
         }
     }
