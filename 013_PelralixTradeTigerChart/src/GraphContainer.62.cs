@@ -34,12 +34,12 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (InvalidOperationException oe)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in LoadChart: " + oe.Message + Environment.NewLine + oe.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Error in LoadChart: " + oe.Message + Environment.NewLine + oe.StackTrace);
             }
 
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The extension picks the load route. The comparison ignores case, so ".SCT"
                     // and ".sct" take the same branch.
                     var ext = Path.GetExtension(chartPath);
-                    if (ext.EqualsIgnore(WinFormChartConstant.FileType.c3))
+                    if (ext.EqualsIgnoreCase(WinFormChartConstant.FileType.c3))
                     {
                         try
                         {
@@ -103,10 +103,10 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         catch (Exception ex)
                         {
-                            MessageHandler.AddException(GeneralEvents.Reference, this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                            GeneralEvents.Reference.AddException(this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
                         }
                     }
-                    else if (ext.EqualsIgnore(WinFormChartConstant.FileType.c1))
+                    else if (ext.EqualsIgnoreCase(WinFormChartConstant.FileType.c1))
                     {
                         // ToList forces the whole buffer to be read before it is handed to
                         // SetOHLCData.
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     catch (Exception ex)
                     {
-                        MessageHandler.AddException(GeneralEvents.Reference, this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                        GeneralEvents.Reference.AddException(this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
                     }
 
                     try
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             invokefrom = WinFormChartConstant.FeatureActivityLevelConstant.NoSenderFound;
                         }
-                        else if (invokeFrom.EqualsIgnore("Pelralix.Chart Files (*.sct)|*.sct"))
+                        else if (invokeFrom.EqualsIgnoreCase("Pelralix.Chart Files (*.sct)|*.sct"))
                         {
                             invokefrom = WinFormChartConstant.DisplayText.RightClick;
                         }
@@ -188,17 +188,17 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     catch (Exception ex)
                     {
-                        MessageHandler.AddException(GeneralEvents.Reference, null, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                        GeneralEvents.Reference.AddException(null, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
                     }
                 }
             }
             catch (InvalidOperationException io)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Invalid operation in LoadChart: " + io.Message + Environment.NewLine + io.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Invalid operation in LoadChart: " + io.Message + Environment.NewLine + io.StackTrace);
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Exception in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Exception in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Chart
                     invokefrom = Convert.ToString(sender);
                     // The sender text that matches the form title is the context-menu entry, so it
                     // is logged as a right click.
-                    if (invokefrom.EqualsIgnore(WinFormChartConstant.DisplayText.AddIndicatorFormTitle))
+                    if (invokefrom.EqualsIgnoreCase(WinFormChartConstant.DisplayText.AddIndicatorFormTitle))
                     {
                         invokefrom = WinFormChartConstant.DisplayText.RightClick;
                     }
@@ -239,13 +239,13 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 catch (Exception ex)
                 {
-                    MessageHandler.AddException(GeneralEvents.Reference, this, "Error in AddStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    GeneralEvents.Reference.AddException(this, "Error in AddStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
                 }
                 # endregion
                 // Opened from the chart's own "add" entry, the study combo is preset and locked,
                 // and overlay mode is turned on. Any other sender gets a free choice with overlay
                 // mode off.
-                if (sender != null && Convert.ToString(sender).EqualsIgnore(WinFormChartConstant.DisplayText.ChartAdd))
+                if (sender != null && Convert.ToString(sender).EqualsIgnoreCase(WinFormChartConstant.DisplayText.ChartAdd))
                 {
                     ofrmStudy.SetFormLocation();
                     ofrmStudy.SetIsAddStudyLable(true);
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 ofrmStudy.ResetStudy();
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in AddStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in AddStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.Chart
                 try
                 {
                     invokefrom = Convert.ToString(sender);
-                    if (invokefrom.EqualsIgnore(WinFormChartConstant.DisplayText.FullChartSenderForFormInvoke))
+                    if (invokefrom.EqualsIgnoreCase(WinFormChartConstant.DisplayText.FullChartSenderForFormInvoke))
                     {
                         invokefrom = WinFormChartConstant.DisplayText.RightClick;
                     }
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 catch (Exception ex)
                 {
-                    MessageHandler.AddException(GeneralEvents.Reference, null, "Error in ModifyStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    GeneralEvents.Reference.AddException(null, "Error in ModifyStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
                 }
                 #endregion
 
@@ -315,11 +315,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentException ae)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in ModifyStudy: " + ae.Message + Environment.NewLine + ae.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Error in ModifyStudy: " + ae.Message + Environment.NewLine + ae.StackTrace);
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in ModifyStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Error in ModifyStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Chart
                     try
                     {
                         invokefrom = Convert.ToString(sender);
-                        if (invokefrom.EqualsIgnore(WinFormChartConstant.DisplayText.ChartRemove))
+                        if (invokefrom.EqualsIgnoreCase(WinFormChartConstant.DisplayText.ChartRemove))
                         {
                             invokefrom = WinFormChartConstant.DisplayText.RightClick;
                         }
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     catch (Exception ex)
                     {
-                        MessageHandler.AddException(GeneralEvents.Reference, this, "Error in RemoveStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                        GeneralEvents.Reference.AddException(this, "Error in RemoveStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
                     }
                     #endregion
 
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in RemoveStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in RemoveStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnDayClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in OnDayClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnWeekClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in OnWeekClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnMonthClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in OnMonthClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnQuarterlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in OnQuarterlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnHalfYearlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in OnHalfYearlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnYearlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in OnYearlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.Chart
                     else
                     {
                         invokefrom = Convert.ToString(a);
-                        if (invokefrom.EqualsIgnore(WinFormChartConstant.FeatureActivityLevelConstant.DataDisplayForFullChart))
+                        if (invokefrom.EqualsIgnoreCase(WinFormChartConstant.FeatureActivityLevelConstant.DataDisplayForFullChart))
                         {
                             invokefrom = WinFormChartConstant.DisplayText.RightClick;
                         }
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 catch (Exception ex)
                 {
-                    MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnDataListingClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    GeneralEvents.Reference.AddException(this, "Error in OnDataListingClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
                 }
                 #endregion
 
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnDataListingClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in OnDataListingClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in AdjustCorpActionClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Error in AdjustCorpActionClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in BuyScrip: " + ex.Message);
+                GeneralEvents.Reference.AddException(this, "Error in BuyScrip: " + ex.Message);
             }
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SellScrip: " + ex.Message);
+                GeneralEvents.Reference.AddException(this, "Error in SellScrip: " + ex.Message);
             }
         }
 
@@ -609,7 +609,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SBCSellClick: " + ex.Message);
+                GeneralEvents.Reference.AddException(this, "Error in SBCSellClick: " + ex.Message);
             }
         }
 
@@ -628,7 +628,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SHOBuyClick: " + ex.Message);
+                GeneralEvents.Reference.AddException(this, "Error in SHOBuyClick: " + ex.Message);
             }
         }
 
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SHOSellClick: " + ex.Message);
+                GeneralEvents.Reference.AddException(this, "Error in SHOSellClick: " + ex.Message);
             }
         }
 
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in DateRange: " + Convert.ToString(ex));
+                GeneralEvents.Reference.AddException(this, "Error in DateRange: " + Convert.ToString(ex));
             }
         }
 
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger.Chart
                 isLoadLocal = false;
                 #region ---------User Activity Logging---------
                 // The chart's own invoke name is logged as a right click.
-                if (invokefrom.EqualsIgnore(WinFormChartConstant.ActivityInvokeName.chart))
+                if (invokefrom.EqualsIgnoreCase(WinFormChartConstant.ActivityInvokeName.chart))
                 {
                     invokefrom = WinFormChartConstant.DisplayText.RightClick;
                 }
@@ -721,7 +721,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in mItmInterval_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(this, "Error in mItmInterval_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
 
 
@@ -797,7 +797,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in OpenInterest_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Error in OpenInterest_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -843,7 +843,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in FetchOIStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.AddException(null, "Error in FetchOIStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
         #endregion
