@@ -128,8 +128,8 @@ namespace Pelralix.TradeTiger.Chart
                     var trendingOI = graphDesigner.Graph as TrendingOI;
                     if (trendingOI != null)
                     {
-                        var exchangeScrip = CommonFunctions.ParseUnderlyingSymbol(GetActiveScrip(graphkeys));
-                        var selectedExpiry = graphkeys.GraphProperty;
+                        var exchangeScrip = CommonFunctions.ParseUnderlyingSymbol(GetActiveScrip(GraphKey));
+                        var selectedExpiry = GraphKey.GraphProperty;
                         // Next week maps to near week and near month maps to far month before the
                         // lookup. Any other expiry value is used unchanged.
                         if (selectedExpiry == Constants.NEXTWEEK)
