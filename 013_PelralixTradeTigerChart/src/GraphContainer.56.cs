@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if (GetChartMode() == WinFormChartConstant.Mode.ATC)
+                if (ChartMode == WinFormChartConstant.Mode.ATC)
                 {
                     noteToolStripMenuItem.Visible = true;
                     noteToolStripMenuItem.Enabled = true;
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
                 GraphDesigner graphDesigner = graphInstContainer[GraphEvents_cmb7272];
-                if (GetChartMode() == WinFormChartConstant.Mode.MyAnalysis)
+                if (ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                 {
                     // Enum.Parse throws FormatException or ArgumentException if the saved type
                     // text is not a GraphType name. That ends the load here, and the catch
