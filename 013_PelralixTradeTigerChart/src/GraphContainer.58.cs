@@ -472,11 +472,11 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control)
                     {
-                        // Ctrl+wheel keeps zoomfactor between 1 and 9. Scrolling up lowers it,
+                        // Ctrl+wheel keeps zoomFactor between 1 and 9. Scrolling up lowers it,
                         // scrolling down raises it, and at either limit it stays where it is.
-                        if (zoomfactor > 1)
+                        if (zoomFactor > 1)
                         {
-                            zoomfactor--;
+                            zoomFactor--;
                         }
                             
                         GraphAssistant.SetCustomFrequency(this, 1f);
@@ -487,9 +487,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control)
                     {
-                        if (zoomfactor < 9)
+                        if (zoomFactor < 9)
                         {
-                            zoomfactor++;
+                            zoomFactor++;
                         }
                         GraphAssistant.SetCustomFrequency(this, 1f);
                         
