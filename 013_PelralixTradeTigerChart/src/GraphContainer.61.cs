@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 // In ATC mode nothing is saved and no dialog is shown.
-                if (FormsHelper.GetChartMode(this) == WinFormChartConstant.Mode.ATC)
+                if (this.ChartMode == WinFormChartConstant.Mode.ATC)
                 {
 
                 }
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Chart
                     oSaveChartAsFile.InitialDirectory = FoldersPath.Reference.ChartsFolder;
                     // The suggested name is the charts folder path followed by exchange type and
                     // display name, with scrip-name separators removed.
-                    oSaveChartAsFile.FileName = FoldersPath.Reference.ChartsFolder + this.GraphKey.ExchangeType + this.GetScripDisplayName().Replace(MiscConstants.SCRIP_NAME_SEPARATOR, "");
+                    oSaveChartAsFile.FileName = FoldersPath.Reference.ChartsFolder + this.GraphKey.Exchange + this.GetScripDisplayName().Replace(MiscConstants.SCRIP_NAME_SEPARATOR, "");
                     oSaveChartAsFile.Filter = "ChartOnly";
                     if (oSaveChartAsFile.ShowDialog() == DialogResult.OK)
                     {
@@ -86,37 +86,37 @@ namespace Pelralix.TradeTiger.Chart
                                                 // The concurrent dictionary is copied into a plain
                                                 // Dictionary, so a snapshot of the options is passed
                                                 // on rather than the live collection.
-                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.EquityDelivery, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.EquityDelivery, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_FNO:
                                             {
-                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.FNO, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.FNO, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_CURR:
                                             {
-                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Currency, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Currency, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_AGRI:
                                             {
-                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Agri, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Agri, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_seed:
                                             {
-                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.Seed, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.Seed, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_CASH:
                                             {
-                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.CommCash, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.CommCash, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_SERV_CHARGES:
                                             {
-                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.ServiceCharges, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.ServiceCharges, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                     }
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // formatted with GRAPH_DATE_FORMAT, the same key used for the
                                 // advanced options above. Saves at different exchange times
                                 // therefore produce separate records.
-                                App.DbAppData.SaveGraphSettingsMaster(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.GraphMaster, lstdpGraphMaster);
+                                App.DbAppData.SaveGraphSettingsMaster(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.GraphMaster, lstdpGraphMaster);
                             }
 
                             // Save Open Interst Lines Data
@@ -149,8 +149,8 @@ namespace Pelralix.TradeTiger.Chart
                                 // aws. If it is absent, a KeyNotFoundException skips everything
                                 // after this point up to the outermost catch, so no settings file
                                 // or activity record is written.
-                                goss.Add(this.GraphKey.ExchangeType + this.GraphKey.ScripCode, aws[this.GraphKey.ExchangeType + this.GraphKey.ScripCode]);
-                                this.SaveOIValues(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.OIKeyValue, goss);
+                                goss.Add(this.GraphKey.Exchange + this.GraphKey.ScripCode, aws[this.GraphKey.Exchange + this.GraphKey.ScripCode]);
+                                this.SaveOIValues(this.GraphKey.Exchange + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.OIKeyValue, goss);
                             }
 
                             // scripData is retrieved here but not referenced again in this method.
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The graph counter is stored one higher than GetGraphCounter returns
                             // for the current date range. DockPosition starts as left and may be
                             // changed below.
-                            DataContainer dc = new DataContainer(this.GraphKey.ScripName, this.CandleType, this.GraphKey.Expiry, this.Periodicity, candleInterval, chartStartIndex, chartEndIndex, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.GraphKey.ExchangeType) + 1, IsLoadChartContainer, App.AppUser.ClientId, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, this.ChartTheme, this.ChartFont, this.ChartBackground);
+                            DataContainer dc = new DataContainer(this.GraphKey.ScripName, this.CandleType, this.GraphKey.Expiry, this.Periodicity, candleInterval, chartStartIndex, chartEndIndex, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.GraphKey.Exchange) + 1, IsLoadChartContainer, App.AppUser.ClientId, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, this.ChartTheme, this.ChartFont, this.ChartBackground);
 
                             if (this.InvokeRequired)
                             {
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.Chart
                                 if (go.HasAdditionalTickBar)
                                 {
                                     GraphKey keyATB = GraphKey.Build();
-                                    keyATB.ExchangeType = this.GraphKey.ExchangeType;
+                                    keyATB.Exchange = this.GraphKey.Exchange;
                                     keyATB.ScripCode = this.GraphKey.ScripCode;
                                     keyATB.GraphDataTypeKey = Constants.GraphDataType.Exchange;
                                     keyATB.GraphSettingKey = MiscConstants.ATB_SETTING_KEY;
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The same transaction code, 10809, is used for both the activity
                             // record and the file submission.
                             UserActivity.UATSaveLoadChart uat = new UserActivity.UATSaveLoadChart(10809);
-                            uat.Exchange = this.GraphKey.ExchangeType;
+                            uat.Exchange = this.GraphKey.Exchange;
                             uat.ScripName = this.GetScripName(this.GraphKey);
                             uat.ChartInvokFrom = invokefrom;
                             uat.FileName = oSaveChartAsFile.FileName;
