@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Charts in ATC mode never load a file. The method returns before any dialog is
                 // shown.
-                if (this.GetChartMode() == WinFormChartConstant.Mode.ATC)
+                if (this.ChartMode == WinFormChartConstant.Mode.ATC)
                     return;
                 // With no path supplied, the user picks a file. Cancelling leaves the path empty,
                 // and then nothing below runs.
