@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // In ATC mode the handler returns before any folder is created, any dialog is
                 // shown or any activity is recorded.
-                if (this.GetChartMode() == WinFormChartConstant.Mode.ATC)
+                if (this.ChartMode == WinFormChartConstant.Mode.ATC)
                 {
                     return;
                 }
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The last three arguments carry the previous, current and next secondary
                         // modes. GetMyAnalysisStudyTemplates passes true for all three instead.
-                        GraphTemplate defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), (int)this.GetChartMode(), this.Get2ndaryMode(),
+                        GraphTemplate defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), (int)this.ChartMode, this.Get2ndaryMode(),
                             this.GetYUnitType(), azc, atf, atg, (ChartDataInfo.noOfRowsPerPage + 1), IsLoadChartContainer,
                             GlobalDataAccessor.Instance.GetDataAccessor(), this.GetXYUnitValue(), this.GetChartScriptSubscriptionStart(),
                             new bool?(azi), new bool?(bdo.Checked), Constants.ifChartRenderedSuccessfully, this.PreviousChartMode_2nd(), this.CurrentChartMode_2nd(), this.NextChartMode_2nd());
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // All three secondary-mode flags are passed as true, in place of the values the
                 // save handler reads from the chart.
-                defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), (int)this.GetChartMode(), this.Get2ndaryMode(),
+                defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), (int)this.ChartMode, this.Get2ndaryMode(),
                     this.GetYUnitType(), azc, atf, atg, (ChartDataInfo.noOfRowsPerPage + 1), IsLoadChartContainer,
                     GlobalDataAccessor.Instance.GetDataAccessor(), this.GetXYUnitValue(), this.GetChartScriptSubscriptionStart(),
                     new bool?(azi), new bool?(bdo.Checked), Constants.ifChartRenderedSuccessfully, true, true, true);
