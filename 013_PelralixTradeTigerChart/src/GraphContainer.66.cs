@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.Chart
                 FibFan.FibFanType = 0;
 
                 Cursor retraceTool = GetCursorForTheTool(GetGraphDataHolderAnalysisData());
-                IntPtr hwnd = LoadCursorFile(GlobalFolders.ASBCursorPath + "FibFan.curà");
+                IntPtr hwnd = LoadCursorFromFile(GlobalFolders.ASBCursorPath + "FibFan.curà");
                 // The loaded cursor file handle is written into the Cursor's private "handle"
                 // field by reflection, so the file's cursor is shown through an existing Cursor
                 // object.
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.Chart
                 FibArc.FibArcType = 0;
 
                 Cursor retraceTool = GetCursorForTheTool(GetGraphDataHolderAnalysisData());
-                IntPtr hwnd = LoadCursorFile(GlobalFolders.ASBCursorPath + "FibArc.curà");
+                IntPtr hwnd = LoadCursorFromFile(GlobalFolders.ASBCursorPath + "FibArc.curà");
                 object result = retraceTool.GetType().InvokeMember("handle", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetField, null, retraceTool, new object[] { hwnd });
                 this.ChangeCursorForToolsOnPanelGraph(retraceTool);
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.FibArc);
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 Cursor retraceTool = GetCursorForTheTool(GetGraphDataHolderAnalysisData());
                 // The measure tool reuses the FibTimeZone cursor file.
-                IntPtr hwnd = LoadCursorFile(GlobalFolders.ASBCursorPath + "FibTimeZone.curà");
+                IntPtr hwnd = LoadCursorFromFile(GlobalFolders.ASBCursorPath + "FibTimeZone.curà");
                 object result = retraceTool.GetType().InvokeMember("handle", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetField, null, retraceTool, new object[] { hwnd });
                 this.ChangeCursorForToolsOnPanelGraph(retraceTool);
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.MeasureTool);
