@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.Chart
           Rectangle selRec = SetGraphSelectRectangle(zonercob);
           int intX = (int) this.ChartRightAreaWidth(zonercob.RectStartPoint.X, zonercob.LeftMost);
 
-          SelectTool.SelectedToolSelection = eSelectToolSelection.SelectedNotReleased;
+          SelectTool.SelectToolSelection = eSelectToolSelection.SelectedNotReleased;
           WinFormChart.Report(IndicatorsList.GraphTopContainer(this), IndicatorType.Select, UiUtils.ChartPeriod(this));
           TTContext.GraphToolBG = zonercob.GraphTag;
           TTContext.GraphToolTag = zonercob.GraphToolTag;
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
           Rectangle selRec = SetGraphSelectRectangle(measuretool);
           float gETRightAreaCoordinates = this.ChartRightAreaWidth(measuretool.MeasureStartPoint.X, measuretool.Top);
 
-          SelectTool.SelectedToolSelection = eSelectToolSelection.SelectedNotReleased;
+          SelectTool.SelectToolSelection = eSelectToolSelection.SelectedNotReleased;
           WinFormChart.Report(IndicatorsList.GraphTopContainer(this), IndicatorType.Select, UiUtils.ChartPeriod(this));
           TTContext.GraphToolBG = measuretool.GraphTag;
           TTContext.GraphToolTag = measuretool.GraphToolTag;
