@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Chart
       try {
         // Only the calendar date is kept, so the time of day is dropped. Volume takes the traded
         // value without scaling.
-        graphDataItem.date = pivotLevel.TradeDateTime.Date.ToChartDate();
+        graphDataItem.Date = pivotLevel.TradeDateTime.Date.ToChartDate();
         graphDataItem.Open = this.ScalePrice(pivotLevel.open, this.GraphKey.Segment);
         graphDataItem.High = this.ScalePrice(pivotLevel.high, this.GraphKey.Segment);
         graphDataItem.Low = this.ScalePrice(pivotLevel.low, this.GraphKey.Segment);
