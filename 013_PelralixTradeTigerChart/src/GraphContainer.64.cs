@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 try
                 {
-                    if (string.Equals(Convert.ToString(a), TxtSource(103157)))
+                    if (string.Equals(Convert.ToString(a), StringResources.Get(103157)))
                     {
                         // The pattern match is only reached when the sender's string form equals
                         // the looked-up text, so a sender of another type leaves the pen
@@ -64,12 +64,12 @@ namespace Pelralix.TradeTiger.Chart
                             // deliveryIndex is passed by ref into the projection, so each item
                             // sees the count left by the previous one; ToList forces this to run
                             // once, in order.
-                            study.ResponseResultData[TxtSource(42145)] = study.GraphDataItems.ToList()
+                            study.ResponseResultData[StringResources.Get(42145)] = study.GraphDataItems.ToList()
                                 .Select(item => CreateDeliveryResultData(item, ref deliveryIndex))
                                 .ToList();
                             // An empty delivery series is stored but not pushed to the master
                             // graphs.
-                            if (study.ResponseResultData[TxtSource(42145)].Count > 0)
+                            if (study.ResponseResultData[StringResources.Get(42145)].Count > 0)
                             {
                                 if (lstdpGraphMaster.Count > 0)
                                 {
@@ -88,12 +88,12 @@ namespace Pelralix.TradeTiger.Chart
                     // Disabling the item first records the study as off even if the removal below
                     // throws.
                     mnuGraph_DeliveryQuantity.Enabled = false;
-                    RemoveStudy(TxtSource(37148));
+                    RemoveStudy(StringResources.Get(37148));
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteLog(null, string.Concat(TxtSource(113313), ex.Message, TxtSource(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(null, string.Concat(StringResources.Get(113313), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
         }
 
@@ -104,12 +104,12 @@ namespace Pelralix.TradeTiger.Chart
                 ChartType = WinFormChartConstant.ChartType.Line;
                 // The indexer throws when the key is missing; the exception jumps to the log and
                 // skips the designer creation below.
-                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Line;
-                if (!graphInstContainer.ContainsKey(TxtSource(1781)))
+                graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.Line;
+                if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(TxtSource(10735));
+                    AddGraphDesigner(StringResources.Get(10735));
                 }
-                graphInstContainer[TxtSource(1781)].graphType = WinFormChartConstant.GraphType.Line;
+                graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.Line;
                 // ChartType is set again after the designer may have been added, in case adding it
                 // reset the type.
                 ChartType = WinFormChartConstant.ChartType.Line;
@@ -120,11 +120,11 @@ namespace Pelralix.TradeTiger.Chart
                 // match the menu text.
                 if (sender == null)
                 {
-                    invokefrom = TxtSource(89148);
+                    invokefrom = StringResources.Get(89148);
                 }
-                else if (Convert.ToString(sender) == TxtSource(10735))
+                else if (Convert.ToString(sender) == StringResources.Get(10735))
                 {
-                    invokefrom = TxtSource(89208);
+                    invokefrom = StringResources.Get(89208);
                 }
                 OnChartTypeChanged(this, invokefrom);
                 // Off the UI thread the follow-up is queued with BeginInvoke; on it, the layout of
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteLog(null, string.Concat(TxtSource(113332), ex.Message, TxtSource(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(null, string.Concat(StringResources.Get(113332), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
         }
 
@@ -155,10 +155,10 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Candle;
-                if (!graphInstContainer.ContainsKey(TxtSource(1781)))
+                graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.Candle;
+                if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(TxtSource(4440));
+                    AddGraphDesigner(StringResources.Get(4440));
                 }
                 // The candle renderer is created on first use and kept for later switches.
                 if (oCandleStick == null)
@@ -167,17 +167,17 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 IsCandleHide = false;
                 ChartType = WinFormChartConstant.ChartType.Candle;
-                graphInstContainer[TxtSource(1781)].graphType = WinFormChartConstant.GraphType.CandleStick;
+                graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.CandleStick;
                 ResetGraphSettings();
                 CalculateGraph();
                 RedrawGraph();
                 if (sender == null)
                 {
-                    invokefrom = TxtSource(89148);
+                    invokefrom = StringResources.Get(89148);
                 }
-                else if (Convert.ToString(sender) == TxtSource(36963))
+                else if (Convert.ToString(sender) == StringResources.Get(36963))
                 {
-                    invokefrom = TxtSource(89208);
+                    invokefrom = StringResources.Get(89208);
                 }
                 OnChartTypeChanged(this, invokefrom);
                 if (InvokeRequired)
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteLog(null, string.Concat(TxtSource(113353), ex.Message, TxtSource(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(null, string.Concat(StringResources.Get(113353), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
         }
 
@@ -203,13 +203,13 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
-                if (!graphInstContainer.ContainsKey(TxtSource(1781)))
+                graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
+                if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(TxtSource(4481));
+                    AddGraphDesigner(StringResources.Get(4481));
                 }
                 ChartType = WinFormChartConstant.ChartType.EnhancedCandleStick;
-                graphInstContainer[TxtSource(1781)].graphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
+                graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
                 ResetGraphSettings();
                 // Enhanced mode is set before CalculateGraph so the calculation already uses it.
                 SetEnhancedMode(true);
@@ -222,15 +222,15 @@ namespace Pelralix.TradeTiger.Chart
                 RedrawGraph();
                 if (sender == null)
                 {
-                    invokefrom = TxtSource(89148);
+                    invokefrom = StringResources.Get(89148);
                 }
-                else if (Convert.ToString(sender) == TxtSource(4481))
+                else if (Convert.ToString(sender) == StringResources.Get(4481))
                 {
-                    invokefrom = TxtSource(89208);
+                    invokefrom = StringResources.Get(89208);
                 }
                 // The event is raised with a fixed value, so the invokefrom computed just above is
                 // not passed on.
-                OnChartTypeChanged(this, TxtSource(70745));
+                OnChartTypeChanged(this, StringResources.Get(70745));
                 if (InvokeRequired)
                 {
                     BeginInvoke(new MethodInvoker(() => BC(null, EventArgs.Empty)));
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteLog(null, string.Concat(TxtSource(113353), ex.Message, TxtSource(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(null, string.Concat(StringResources.Get(113353), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
         }
 
@@ -254,26 +254,26 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Bar;
-                if (!graphInstContainer.ContainsKey(TxtSource(1781)))
+                graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.Bar;
+                if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(TxtSource(37009));
+                    AddGraphDesigner(StringResources.Get(37009));
                 }
-                graphInstContainer[TxtSource(1781)].graphType = WinFormChartConstant.GraphType.Bar;
+                graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.Bar;
                 ChartType = WinFormChartConstant.ChartType.Bar;
                 ResetGraphSettings();
                 CalculateGraph();
                 RedrawGraph();
                 // The chart-type event fires twice here: once with a fixed value and again with
                 // invokefrom.
-                OnChartTypeChanged(this, TxtSource(89308));
+                OnChartTypeChanged(this, StringResources.Get(89308));
                 if (sender == null)
                 {
-                    invokefrom = TxtSource(89148);
+                    invokefrom = StringResources.Get(89148);
                 }
-                else if (Convert.ToString(sender) == TxtSource(37009))
+                else if (Convert.ToString(sender) == StringResources.Get(37009))
                 {
-                    invokefrom = TxtSource(89208);
+                    invokefrom = StringResources.Get(89208);
                 }
                 OnChartTypeChanged(this, invokefrom);
                 if (InvokeRequired)
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteLog(null, string.Concat(TxtSource(113376), ex.Message, TxtSource(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(null, string.Concat(StringResources.Get(113376), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
         }
 
@@ -317,17 +317,17 @@ namespace Pelralix.TradeTiger.Chart
                 bbe.Enabled = GraphOrientation == 'L';
                 if (GraphOrientation == 'L')
                 {
-                    bbe.Text = TxtSource(113397);
+                    bbe.Text = StringResources.Get(113397);
                 }
                 else
                 {
-                    bbe.Text = TxtSource(101645);
+                    bbe.Text = StringResources.Get(101645);
                 }
                 RedrawGraph();
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteLog(this, string.Concat(TxtSource(113422), ex.Message, TxtSource(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(this, string.Concat(StringResources.Get(113422), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
         }
 
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteLog(this, string.Concat(TxtSource(113441), ex.Message, TxtSource(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(this, string.Concat(StringResources.Get(113441), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
         }
     }
