@@ -131,12 +131,12 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // For these candle-like types, a strip one label wide is invalidated
                             // over the whole price-area height, centred on the newest bar.
-                            if ((graphDesigner.graphType == WinFormChartConstant.GraphType.Candle) ||
-                                (graphDesigner.graphType == WinFormChartConstant.GraphType.CandleStick) ||
-                                (graphDesigner.graphType == WinFormChartConstant.GraphType.Bar) ||
-                                (graphDesigner.graphType == WinFormChartConstant.GraphType.EnhancedCandleStick) ||
-                                (graphDesigner.graphType == WinFormChartConstant.GraphType.RenkoChart) ||
-                                (graphDesigner.graphType == WinFormChartConstant.GraphType.HeikinAshi))
+                            if ((graphDesigner.GraphType == WinFormChartConstant.GraphType.Candle) ||
+                                (graphDesigner.GraphType == WinFormChartConstant.GraphType.CandleStick) ||
+                                (graphDesigner.GraphType == WinFormChartConstant.GraphType.Bar) ||
+                                (graphDesigner.GraphType == WinFormChartConstant.GraphType.EnhancedCandleStick) ||
+                                (graphDesigner.GraphType == WinFormChartConstant.GraphType.RenkoChart) ||
+                                (graphDesigner.GraphType == WinFormChartConstant.GraphType.HeikinAshi))
                             {
                                 height = (int)(graphDesigner.ClientAreaHeight);
                                 // When future price data exists, the strip is centred one bar
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                             }
 
-                            if (graphDesigner.graphType == WinFormChartConstant.GraphType.Line)
+                            if (graphDesigner.GraphType == WinFormChartConstant.GraphType.Line)
                             {
                                 // A line needs two points. With only one bar, the whole control is
                                 // invalidated instead.
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Chart
                             // share one horizontal scale.
                             foreach (var GI in graphInstContainer.Values)
                             {
-                                switch (GI.graphType)
+                                switch (GI.GraphType)
                                 {
                                     // Bar-style sub-graphs such as volume or OI only change at the
                                     // newest bar. A label-wide strip is widened by 3 pixels on the
@@ -305,9 +305,9 @@ namespace Pelralix.TradeTiger.Chart
                                             // bars, so the strip starts at Count - 5 when there
                                             // are more than four bars. Otherwise the usual two-bar
                                             // span is used.
-                                            if ((GI.graphType == WinFormChartConstant.GraphType.RohitLongMomentum ||
-                                                 GI.graphType == WinFormChartConstant.GraphType.RohitMomentum ||
-                                                 GI.graphType == WinFormChartConstant.GraphType.RohitShortMomentum) &&
+                                            if ((GI.GraphType == WinFormChartConstant.GraphType.RohitLongMomentum ||
+                                                 GI.GraphType == WinFormChartConstant.GraphType.RohitMomentum ||
+                                                 GI.GraphType == WinFormChartConstant.GraphType.RohitShortMomentum) &&
                                                 ChartBaseData.Count > 4)
                                             {
                                                 x = (int) GetX(ChartBaseData.Count - 5);
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // On a tick update, only Heikin-Ashi gets the label-wide strip,
                             // because its newest bar depends on the previous bar's values.
-                            if (graphDesigner.graphType == WinFormChartConstant.GraphType.HeikinAshi)
+                            if (graphDesigner.GraphType == WinFormChartConstant.GraphType.HeikinAshi)
                             {
                                 height = (int) graphDesigner.ClientAreaHeight;
                                 x = (int) GetX(ChartBaseData.Count - 1) -
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Tick-interval data is drawn as a line whatever the graph type, so it
                             // takes the same two-close segment as a Line chart.
                             if (GraphItemInterval == ConstantNests.TickInterval ||
-                                graphDesigner.graphType == WinFormChartConstant.GraphType.Line)
+                                graphDesigner.GraphType == WinFormChartConstant.GraphType.Line)
                             {
                                 if (ChartBaseData.Count > 1)
                                 {
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             foreach (var GI in graphInstContainer.Values)
                             {
-                                switch (GI.graphType)
+                                switch (GI.GraphType)
                                 {
                                     case WinFormChartConstant.GraphType.Volume:
                                     case WinFormChartConstant.GraphType.VolumePlus:
