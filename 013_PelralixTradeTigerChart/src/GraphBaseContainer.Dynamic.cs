@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Chart
                     tsCopyTo.Visible = false;
                 // For both branches, the Ignite generate/update items start disabled. Without XLT,
                 // the Ignite tools menu is also hidden.
-                if (App.HasModuleAccess(Constants.eAccessModule.XLT))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.XLT))
                 {
                     tsRemoveToolsMain.Visible = true;
                     tsGenerateIGCall.Enabled = false;
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.Chart
                     tsRemoveToolsMain.Visible = false;
                 }
                 //XLT Trading TOOL
-                if (App.HasModuleAccess(Constants.eAccessModule.NxtTrendXLT))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.NxtTrendXLT))
                 {
                     tsRemoveToolsMain.Visible = true;
                     tsIGTools.Visible = true;
@@ -236,18 +236,18 @@ namespace Pelralix.TradeTiger.Chart
                 // item needs IgniteLevels mode with XLT access. The XLT item needs XLTCalls mode
                 // with NxtTrendXLT access. The earlier assignments to these items in the access
                 // blocks are always overwritten here.
-                if (anz.ChartMode != WinFormChartConstant.Mode.IgniteCalls || !App.HasModuleAccess(Constants.eAccessModule.XLT))
+                if (anz.ChartMode != WinFormChartConstant.Mode.IgniteCalls || !UserInfo.HasModuleAccess(Constants.eAccessModule.XLT))
                 {
                     if (anz.ChartMode == WinFormChartConstant.Mode.IgniteLevels)
                     {
-                        if (App.HasModuleAccess(Constants.eAccessModule.XLT))
+                        if (UserInfo.HasModuleAccess(Constants.eAccessModule.XLT))
                         {
                             tsUpdateIGLevel.Enabled = true;
                         }
                     }
                     else if (anz.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                     {
-                        if (App.HasModuleAccess(Constants.eAccessModule.NxtTrendXLT))
+                        if (UserInfo.HasModuleAccess(Constants.eAccessModule.NxtTrendXLT))
                         {
                             tsUpdateXLT.Enabled = true;
                         }
