@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, this, Logger.Exceptions.GetMessage(ex));
             }
         }
 
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, this, Logger.Exceptions.GetMessage(ex));
             }
         }
 
@@ -628,7 +628,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Write(GeneralEvents.Reference, this, MessageLogger.GetMessage(ex));
+                GeneralEvents.Write(GeneralEvents.Reference, this, Logger.Exceptions.GetMessage(ex));
             }
         }
 
