@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Chart
           }
           else if (this.Parent.Parent.Parent is GraphBaseContainer)
           {
-            if (ExtensionMethods.InsensitiveMatch(TradeHunterConfig.Current.ConfigurationName, StudyName.TradeHunterConfigName))
+            if (TTExtensions.EqualsIgnoreCase(TradeHunterConfig.Current.ConfigurationName, StudyName.TradeHunterConfigName))
             {
               if (!this.aTimer.Enabled)
               {
