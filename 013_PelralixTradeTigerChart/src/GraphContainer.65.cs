@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.Chart
                         // complementary.
                         foreach (GraphDesigner graphDesigner in graphInstContainer.Values)
                         {
-                            string xyChartGroupType = this.GetGraphWPFBrokenChart(graphDesigner.strGraphName);
+                            string xyChartGroupType = this.GetGraphWPFBrokenChart(graphDesigner.Name);
                             if (graphDesigner.GraphType != WinFormChartConstant.GraphType.PR)
                             {
                                 GraphObject objGraphObject;
@@ -92,9 +92,9 @@ namespace Pelralix.TradeTiger.Chart
                                 // comes first, so a pattern graph always gets Convert true and no
                                 // border pen, even when it has one. The type tests for TZI, trend
                                 // and trending OI come before the generic pen-presence tests.
-                                if (graphDesigner.strGraphName.Contains("A.QPI.B")) //CandleStick Pattern
+                                if (graphDesigner.Name.Contains("A.QPI.B")) //CandleStick Pattern
                                 {
-                                    objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                                  graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // TZI graphs also carry paging and the four breakout arrow
                                     // colours. These are passed by name because they follow
                                     // optional parameters.
-                                    objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                                  graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // their opacities, and the up-arrow colour on top of the
                                     // border pen. The arguments are positional, so their order
                                     // must match the constructor.
-                                    objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                                  graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // Trending OI always reads the candle up and down pens without
                                     // the null checks used by the generic branches, so both pens
                                     // must be set for this type.
-                                    objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                                  graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 else if (graphDesigner.Pencil_Color_CandleBorder != null)
                                 {
-                                    objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                         graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                         graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                         graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // constructor, so the up colour alone is not saved.
                                     if (graphDesigner.Pencil_Color_CandleDown != null)
                                     {
-                                        objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                        objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                             graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                             graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                             graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     else
                                     {
-                                        objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                        objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                           graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                           graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                           graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 else
                                 {
-                                    objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                              graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                              graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                              graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 foreach (GraphDesigner graphDesigner in graphInstContainer.Values)
                 {
-                    string xyChartGroupType = this.GetGraphWPFBrokenChart(graphDesigner.strGraphName);
+                    string xyChartGroupType = this.GetGraphWPFBrokenChart(graphDesigner.Name);
                     if (graphDesigner.GraphType != WinFormChartConstant.GraphType.PR)
                     {
                         GraphObject objGraphObject;
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.Chart
                         // keeps only the border pen.
                         if (graphDesigner.Pencil_Color_CandleBorder != null)
                         {
-                            objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                            objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                 graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                 graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                 graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.Chart
                             // constructor is used.
                             if (graphDesigner.Pencil_Color_CandleDown != null)
                             {
-                                objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                     graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                     graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                     graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             else
                             {
-                                objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                                objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                   graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                   graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                   graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            objGraphObject = new GraphObject(graphDesigner.strGraphName, graphDesigner.ScriptName, graphDesigner.MappingAxis,
+                            objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                      graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
                                                      graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
                                                      graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
