@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger
                         ToolWindow toolWindow = item.Value.Parent as ToolWindow;
                         if (toolWindow != null)
                         {
-                            toolWindow.Title = string.Format(Constants.ChartToolBars, interval, item.Value.ChartType, touchlineVO.Tick.ScripName, touchlineVO.Tick.LTP, touchlineVO.Tick.PercentChange);
+                            toolWindow.Title = string.Format(Constants.ChartToolBars, interval, item.Value.ChartType, touchlineVO.Tick.ScripName, touchlineVO.Tick.LTP, touchlineVO.Tick.PerChange);
                         }
                         item.Value.UpdateTick(touchlineVO.Tick, isLock);
                     }

@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger
                     msgHeader.RoutingKey = "HOCLient";
                     msgHeader.ClientID = ConvertOR.ClientId;
                     msgHeader.CenterID = "1";
-                    msgHeader.NoOfRecords = noofRecords.ToString();
+                    msgHeader.NoOfRec = noofRecords.ToString();
                     msgHeader.TotalRecord = totalrecord.ToString();
                     msgHeader.MoreRecords = string.Empty;
                     msgHeader.MessageCode = "2704";

@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
             // the request is ignored.
             if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
             {
-                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.Exchange, false, null, Constants.TTModules.NewsAndEvents);
+                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
             }
         }
 
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
             {
                 // Requests from the earnings window are logged under the NewsAndEvents module as
                 // well, the same as the news and CA windows.
-                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.Exchange, false, null, Constants.TTModules.NewsAndEvents);
+                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
             }
         }
 
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
         {
             if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
             {
-                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.Exchange, false, null, Constants.TTModules.NewsAndEvents);
+                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
             }
         }
 

@@ -145,17 +145,17 @@ namespace Pelralix.TradeTiger
                     // A graph key is taken before the inputs are validated, so a key is used up
                     // even when nothing loads.
                     GraphKey graph = GraphHelper.GetNextGraphKey(); //graph key    
-                    graph.TokenId = name;
+                    graph.Token = name;
                     graph.Ticker = regVal;
                     graph.Segment = UI.Normal;
                     bool isCtrl = ModifierKeys.Control == Keyboard.Modifiers;
 
                     // Both token and ticker must be non-empty; otherwise no chart is opened.
-                    if (!String.IsNullOrEmpty(graph.TokenId))
+                    if (!String.IsNullOrEmpty(graph.Token))
                     {
                         if (!String.IsNullOrEmpty(graph.Ticker))
                         {
-                            GraphHelper.LoadGraph(this, graph.TokenId, graph.Ticker, isCtrl, false, false, false, null, null);
+                            GraphHelper.LoadGraph(this, graph.Token, graph.Ticker, isCtrl, false, false, false, null, null);
                         }
                     }
                 }
@@ -650,15 +650,15 @@ namespace Pelralix.TradeTiger
             if (SettingsHelper.Instance().ShowChart == true)
             {
                 GraphKey graph = GraphHelper.GetNextGraphKey(); //graph key    
-                graph.TokenId = name;
+                graph.Token = name;
                 graph.Ticker = regVal;
                 graph.Segment = UI.Normal;
 
-                if (!String.IsNullOrEmpty(graph.TokenId))
+                if (!String.IsNullOrEmpty(graph.Token))
                 {
                     if (!String.IsNullOrEmpty(graph.Ticker))
                     {
-                        GraphHelper.LoadGraph(this, graph.TokenId, graph.Ticker, false, false, false, false, null, null);
+                        GraphHelper.LoadGraph(this, graph.Token, graph.Ticker, false, false, false, false, null, null);
                     }
                 }
             }

@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger
                         // chart's StartTime..EndTime window. An alert whose start falls outside
                         // that window is passed over, and the search goes on to the next matching
                         // alert.
-                        if (Convert.ToInt64(trgt1New.startDate) < graphKey.StartTime || Convert.ToInt64(trgt1New.startDate) > graphKey.EndTime)
+                        if (Convert.ToInt64(trgt1New.startDate) < graphKey.StartDate || Convert.ToInt64(trgt1New.startDate) > graphKey.EndDate)
                         {
                             if (gi.lstTools.Count(c => c.toolType == arrow.toolType) > 0)
                             {
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (string.Equals(Convert.ToString(tick.Exchange), gi.GraphKey.Exchange))
                     {
-                        if (string.Equals(tick.ExchangeToken, gi.GraphKey.Token))
+                        if (string.Equals(tick.Token, gi.GraphKey.Token))
                         {
                             UpdateGraphPrice(gi, tick, isWarmLoaded);
                         }
@@ -297,9 +297,9 @@ namespace Pelralix.TradeTiger
             {
                 // The quote event is raised only for bid/ask ticks where the last, best buy and
                 // best sell prices are all above zero. A zero or missing side sends nothing.
-                if (tick.LastPrice > 0f && tick.BestBuyPrice > 0f && tick.BestSellPrice > 0f)
+                if (tick.LastTradePrice > 0f && tick.BidPrice1 > 0f && tick.OfferPrice1 > 0f)
                 {
-                    EventsRaisers.Instance.RaiseSquaresFullQuoteEvent(Constants.GraphDataType.Full, tick.Exchange, tick.ExchangeToken, tick.BestBuyPriceQty1, tick.BestSellPriceQty1);
+                    EventsRaisers.Instance.RaiseSquaresFullQuoteEvent(Constants.GraphDataType.Full, tick.Exchange, tick.Token, tick.BidQty1, tick.OfferQty1);
                 }
             }
         }
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (string.Equals(Convert.ToString(objTick.Exchange), gi.GraphKey.Exchange))
                         {
-                            if (string.Equals(objTick.ExchangeToken, gi.GraphKey.Token))
+                            if (string.Equals(objTick.Token, gi.GraphKey.Token))
                             {
                                 UpdateGraphPrice(gi, objTick, false);
                             }

@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger
                 }
                 // The same masked text is written to both the general log and the data log.
                 Logger.Logger.Instance.WriteLog((object)("Subscribe Request Sent:" + text));
-                LogWriter.Instance.WriteData((object)("Data Request Sent: " + text));
+                LogWriter.WriteLog((object)("Data Request Sent: " + text));
             }
             catch (Exception ex)
             {

@@ -54,9 +54,9 @@ gk.InstrumentToken = item.Script_Code;
 gk.Period = "Day";
 gk.Interval = 0;
 gk.PlotUnit = obj.GraphKey.PlotUnit;
-gk.GraphType = Constants.GraphDataType.TICK_DATA;
-gk.EndTime = 0;
-gk.StartTime = 0;
+gk.GraphDataType = Constants.GraphDataType.TICK_DATA;
+gk.EndDate = 0;
+gk.StartDate = 0;
 obj.lstStockInvestorChartPage.Add(ChartBase.CreatingBaseData(gk, item.IdeaId, false, 0));
 }
 }
@@ -189,11 +189,11 @@ if (tickToYield.IsValid)
 {
 // Open-level data is sent only for a valid tick with positive last, open and high prices, and only
 // for tick graphs.
-if ((tickToYield.LastPrice > 0) && (tickToYield.OpenPrice > 0) && (tickToYield.HighPrice > 0))
+if ((tickToYield.LastTradePrice > 0) && (tickToYield.Open > 0) && (tickToYield.High > 0))
 {
-if (obj.GraphKey.GraphType == Constants.GraphDataType.TICK_DATA)
+if (obj.GraphKey.GraphDataType == Constants.GraphDataType.TICK_DATA)
 {
-MarketDataConnector.Instance.BuildAndSendForOL(Constants.GraphDataType.TICK_DATA, tickToYield.Exchange, tickToYield.ScripCode, tickToYield.LowPrice, tickToYield.TradedVol);
+MarketDataConnector.Instance.BuildAndSendForOL(Constants.GraphDataType.TICK_DATA, tickToYield.Exchange, tickToYield.ScripCode, tickToYield.Low, tickToYield.TotalTradedQty);
 }
 }
 }
@@ -258,7 +258,7 @@ if (item.Value.GraphKey.InstrumentToken == obj.GraphKey.InstrumentToken)
 {
 if (item.Value.GraphKey.Exchange == obj.GraphKey.Exchange)
 {
-if (item.Value.GraphKey.GraphType == obj.GraphKey.GraphType)
+if (item.Value.GraphKey.GraphDataType == obj.GraphKey.GraphDataType)
 {
 exchangeCount += 1;
 }

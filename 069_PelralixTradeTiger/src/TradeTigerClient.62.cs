@@ -381,11 +381,11 @@ namespace Pelralix.TradeTiger
 							// A copy of the list is looped over so that Remove does not invalidate
 							// the enumeration. Every entry with this alert id is removed,
 							// including duplicates.
-							foreach (AlertList alertList in horizontalLineNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in horizontalLineNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									horizontalLineNew.lstAlerts.Remove(alertList);
+									horizontalLineNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -397,11 +397,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in reTracementLineNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in reTracementLineNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									reTracementLineNew.lstAlerts.Remove(alertList);
+									reTracementLineNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -413,11 +413,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in fibonacciExtensionLineNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in fibonacciExtensionLineNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									fibonacciExtensionLineNew.lstAlerts.Remove(alertList);
+									fibonacciExtensionLineNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -429,11 +429,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in trendLine.lstAlerts.ToArray())
+							foreach (AlertList alertList in trendLine.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									trendLine.lstAlerts.Remove(alertList);
+									trendLine.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -447,11 +447,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in parallelChannel.lstAlerts.ToArray())
+							foreach (AlertList alertList in parallelChannel.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									parallelChannel.lstAlerts.Remove(alertList);
+									parallelChannel.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -466,11 +466,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in zoneRectangleNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in zoneRectangleNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									zoneRectangleNew.lstAlerts.Remove(alertList);
+									zoneRectangleNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
