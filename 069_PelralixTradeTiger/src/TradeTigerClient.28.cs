@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
                 }
                 // The popup respects the user's opt-out, but the order book is refreshed either
                 // way.
-                if (!UserSettings.Reference.DoNotShowMsgOrderConfirmation)
+                if (!Global.UserSettings.Reference.DoNotShowMsgOrderConfirmation)
                 {
                     ShowOrderConfirmation(message.ToString(), message.MessageType);
                 }
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
                 {
                     Constants.DealerClientList.Add(message.OrderNo);
                 }
-                if (!UserSettings.Reference.DoNotShowMsgOrderConfirmation)
+                if (!Global.UserSettings.Reference.DoNotShowMsgOrderConfirmation)
                 {
                     ShowOrderConfirmation(message.ToString(), message.MessageType);
                 }
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger
                 // arrive off it.
                 if (Constants.LoggedInUserType == Constants.UserType.Client)
                 {
-                    bool? isReportActive = UserSettings.Reference.isRptActive;
+                    bool? isReportActive = Global.UserSettings.Reference.isRptActive;
                     if (isReportActive == true && Constants.IsNewFOReport)
                     {
                         // Dispatcher.Invoke blocks this thread until the refresh finishes on the
@@ -469,14 +469,14 @@ namespace Pelralix.TradeTiger
                 {
                     Constants.DealerClientList.Add(message.OrderNo);
                 }
-                if (!UserSettings.Reference.DoNotShowMsgOrderConfirmation)
+                if (!Global.UserSettings.Reference.DoNotShowMsgOrderConfirmation)
                 {
                     ShowOrderConfirmation(message.ToString(), message.MessageType);
                 }
                 RefreshOrderBook();
                 if (Constants.LoggedInUserType == Constants.UserType.Client)
                 {
-                    bool? isReportActive = UserSettings.Reference.isRptActive;
+                    bool? isReportActive = Global.UserSettings.Reference.isRptActive;
                     if (isReportActive == true && Constants.IsNewFOReport)
                     {
                         Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshCurrencyOrderReport));
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger
                 RefreshOrderBook();
                 if (Constants.LoggedInUserType == Constants.UserType.Client)
                 {
-                    bool? isReportActive = UserSettings.Reference.isRptActive;
+                    bool? isReportActive = Global.UserSettings.Reference.isRptActive;
                     if (isReportActive == true && Constants.IsNewFOReport)
                     {
                         Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshOrderReport));

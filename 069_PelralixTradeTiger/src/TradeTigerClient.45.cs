@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure while building or showing the pop-up is logged here and does not
                 // reach the caller.
-                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+                ErrorLogger.LogError(ex);
             }
         }
         /// <summary>
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
             {
                 // Failures here are logged at debug level only, so a failed creation leaves
                 // NETodaysEvents null and the next call tries again.
-                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+                ErrorLogger.LogDebug(Convert.ToString(ex));
             }
         }
         #endregion
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
             {
                 // The ShowChart client setting turns off every chart request coming from the news
                 // windows.
-                if (ClientRuntimeVars.ttClientSetting.ShowChart)
+                if (Global.UserSettings.Reference.ShowChart)
                 {
                     // With no scrip code given, the chart falls back to the NC exchange and the
                     // NIFTYSCRIPCODE constant, so the request still opens a chart.
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+                ErrorLogger.LogDebug(Convert.ToString(ex));
             }
         }
         /// <summary>
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger
             {
                 // If creation throws partway through, the field may already be set with only some
                 // handlers attached. Later calls will then skip the rest.
-                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+                ErrorLogger.LogDebug(Convert.ToString(ex));
             }
         }
 
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger
         {
             // Selecting a scrip in the news window is routed to the main window's docking focus
             // handler as if the docking control itself had focus.
-            ClientRuntimeVars.ttMainWindow.XceedDocking_GotFocus(sender, null);
+            MainWindow.Reference.XceedDocking_GotFocus(sender, null);
         }
         private void NewsEvents_Changed(object sender, EventArgs e)
         {
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+                ErrorLogger.LogDebug(Convert.ToString(ex));
             }
         }
 
@@ -273,11 +273,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Utility.GoToNewsHelp(ClientRuntimeVars.ttMainWindow, newsModule);
+                Utility.GoToNewsHelp(MainWindow.Reference, newsModule);
             }
             catch (Exception ex)
             {
-                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+                ErrorLogger.LogDebug(Convert.ToString(ex));
             }
         }
 
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
         {
             // A news tab change is routed to the main window's docking selection handler with null
             // event data.
-            ClientRuntimeVars.ttMainWindow.XceedDocking_SelectionChanged(sender, null);
+            MainWindow.Reference.XceedDocking_SelectionChanged(sender, null);
         }
 
         /// <summary>
@@ -312,15 +312,15 @@ namespace Pelralix.TradeTiger
             {
                 // Closing any news and events window brings the news dock window back if it is not
                 // open. A window that is already open is left alone rather than opened again.
-                if (!ClientRuntimeVars.ttMainWindow.NewsDocWindow.IsOpen)
+                if (!MainWindow.Reference.NewsDocWindow.IsOpen)
                 {
-                    ClientRuntimeVars.ttMainWindow.DockSite.Open(ClientRuntimeVars.ttMainWindow.NewsDocWindow);
+                    MainWindow.Reference.DockSite.Open(MainWindow.Reference.NewsDocWindow);
                 }
             }
             catch (Exception ex)
             {
 
-                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+                ErrorLogger.LogError(ex);
             }
         }
 
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
         {
             // The best-five-bids view opens only when the ShowBest5Bid setting is on; otherwise
             // the request is ignored.
-            if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
+            if (Global.UserSettings.Reference.ShowBest5Bid)
             {
                 Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
             }
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
         /// <param name="e">the scrip details</param>
         private void NewEarnings_OnRequest(object sender, EarningsOrderEventArgs e)
         {
-            if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
+            if (Global.UserSettings.Reference.ShowBest5Bid)
             {
                 // Requests from the earnings window are logged under the NewsAndEvents module as
                 // well, the same as the news and CA windows.
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger
         /// <param name="e">the scrip details</param>
         private void NewCA_OnRequest(object sender, CAOrderEventArgs e)
         {
-            if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
+            if (Global.UserSettings.Reference.ShowBest5Bid)
             {
                 Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
             }
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger
         {
             // The IPO request string is used directly as the id to show in the detail viewer.
             this.NewsDetailViewer.ShowDetail(strRequest, false);
-            ClientRuntimeVars.ttErrorLogger.LogError((object)strRequest);
+            ErrorLogger.LogError((object)strRequest);
         }
 
         public void NwsNEvnts_OnNewsAddInMyScripGrid(string SelectedTab, List<NewsDataStore> lst)
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+                ErrorLogger.LogError(ex);
             }
         }
 
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+                ErrorLogger.LogError(ex);
             }
         }
         #endregion
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+                ErrorLogger.LogError(ex);
             }
         }
         /// <summary>
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger
         {
             // The strategy performance view is set up in the doc window before content is pushed
             // into the report.
-            ClientRuntimeVars.ttMainWindow.SetAppViewInDocWindow(ClientVariables.STRATEGY_PERFORMANCE, false);
+            MainWindow.Reference.SetAppViewInDocWindow(ClientVariables.STRATEGY_PERFORMANCE, false);
             // This needs TradePerformanceRpt to exist already, meaning OpenTradePerformanceReport
             // must have run first.
             this.TradePerformanceRpt.ShowTradePerfomFromMentor(tabHeader, imageUrl, htmlContent, height, width);
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger
         {
             // Entry and exit points are drawn on the Ignite chart plot. The prices arrive as int,
             // so any fractional part was already dropped by the sender.
-            ClientRuntimeVars.ttMainWindow.AddEntryAndExitinIgniteChart(ClientVariables.IGNITE_CHART_PLOT, EntryDateTime, ExitDAteTime, EntryPrice, ExitPrice, Call);
+            MainWindow.Reference.AddEntryAndExitinIgniteChart(ClientVariables.IGNITE_CHART_PLOT, EntryDateTime, ExitDAteTime, EntryPrice, ExitPrice, Call);
 
         }
         #endregion
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                ClientRuntimeVars.ttErrorLogger.LogError(e);
+                ErrorLogger.LogError(e);
             }
         }
         #endregion 
@@ -654,13 +654,13 @@ namespace Pelralix.TradeTiger
             {
                 // Lookup failures are logged at debug level, and the method then carries on to the
                 // empty-code check below.
-                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+                ErrorLogger.LogDebug(Convert.ToString(ex));
             }
             // ScripCode starts empty and stays empty when no case matches the action's exchange or
             // when the lookup above threw and was logged. In either case no chart is opened.
             if (ScripCode.Count() > 0)
             {
-                if (ClientRuntimeVars.ttClientSetting.ShowChart)
+                if (Global.UserSettings.Reference.ShowChart)
                 {
                     // Charts from market-watch actions open in the existing window and carry the
                     // charts tooltip resource. The call only happens when the client setting

@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
         {
             if (isAuto)
             {
-                if (UserSettings.UserSettings.ObjUcSetting.ShowBest5Bid)
+                if (Global.UserSettings.Reference.ShowBest5Bid)
                 {
                     this.OpenMarketDepth(exchangeShortName, scripCode, isNew, null, moduleName);
                 }
@@ -607,14 +607,14 @@ namespace Pelralix.TradeTiger
                 // When research is disabled, the grid data is removed and the state flag is
                 // cleared before the refresh. When it is enabled, the flag is set and the calls
                 // data is loaded again.
-                if (!UserSettings.UserSettings.ObjUcSetting.EnableResearch)
+                if (!Global.UserSettings.Reference.EnableResearch)
                 {
                     ResearchServices.DisposeResearchGridDataFromDictionaries(this);
                     Constants.IsResearchPreviousState = false;
 
                     GlobalMethods.Refreshresearch(this);
                 }
-                else if (UserSettings.UserSettings.ObjUcSetting.EnableResearch == true)
+                else if (Global.UserSettings.Reference.EnableResearch == true)
                 {
                     Constants.IsResearchPreviousState = true;
                     ResearchServices.GetResearchCallsData(this);
