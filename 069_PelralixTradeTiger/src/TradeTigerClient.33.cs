@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
                     // that login's reply comes back through this method and triggers the download
                     // requests below.
                     case Constants.TradeRequestTranCode.TC_RID_BROADCAST:
-                        int SessionID = TTSession.Reference.SessionID;
+                        int SessionID = Constants.SessionID;
                         outputData = SessionID.ToString();
                         this.RequestforStockView(false, Constants.TradeRequestTranCode.SV_USER_LOGIN, GenerateStockViewDashboardReqData(outputData), 1);
                         break;
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger
             {
                 string sFilterRequest = string.Empty;
                 string args = ConvertOR.ClientId + "|";
-                int result = TTSession.Reference.SessionID;
+                int result = Constants.SessionID;
                 return args + result.ToString();
             }
 
