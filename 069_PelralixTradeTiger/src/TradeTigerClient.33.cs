@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31466, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31466) + ex.Message + global::TradeTiger.StringTable.Get(440) + ex.StackTrace);
             }
             #endregion
         }
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex0)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31523, false) + ex0.Message + ST.GetResourceString(440, false) + ex0.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31523) + ex0.Message + global::TradeTiger.StringTable.Get(440) + ex0.StackTrace);
             }
 
         }
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31617, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31617) + ex.Message + global::TradeTiger.StringTable.Get(440) + ex.StackTrace);
             }
 
             return null;
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31703, false) + e.Message + ST.GetResourceString(440, false) + e.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31703) + e.Message + global::TradeTiger.StringTable.Get(440) + e.StackTrace);
             }
         }
 
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger
                     request = request + actualData + "|";
                     RequestHandler.Reference.SendRequest(request, false);
                     if (Constants.IsLogReqRes)
-                        Logger.Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
+                        Logger.Logger.Reference.LogWriteText(global::TradeTiger.StringTable.Get(31875) + request);
                 }
                 else
                 {
@@ -522,12 +522,12 @@ namespace Pelralix.TradeTiger
                     request = request + actualData + "|";
                     RequestHandler.Reference.SendRequest(request, false);
                     if (Constants.IsLogReqRes)
-                        Logger.Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
+                        Logger.Logger.Reference.LogWriteText(global::TradeTiger.StringTable.Get(31875) + request);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogException(ST.GetResourceString(31915, false), ex);
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(31915), ex);
             }
         }
 
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogException(ST.GetResourceString(31954, false), ex);
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(31954), ex);
             }
         }
 
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogException(ST.GetResourceString(32019, false), ex);
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(32019), ex);
             }
         }
 
@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger
                     // The window name up to the first underscore is compared with a resource
                     // string. Every window that does not match calls the unlock routine, so with
                     // several such windows it runs more than once.
-                    if (!toolWindow.Name.Split(new char[] { '_' })[0].Equals(ST.GetResourceString(31819, false)))
+                    if (!toolWindow.Name.Split(new char[] { '_' })[0].Equals(global::TradeTiger.StringTable.Get(31819)))
                     {
                         TTSession.Reference.LockUnlockStockViewPosition(false);
                     }
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(32088, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(32088) + ex.Message + global::TradeTiger.StringTable.Get(440) + ex.StackTrace);
             }
         }
 
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger
                 switch (menu)
                 {
                     case BulkOrderFunctionalities.SELL_OFFSET_FOR_MIS_FILTER_POSITION:
-                        Utility.ModuleRecall(this, ST.GetResourceString(24822, false));
+                        Utility.ModuleRecall(this, global::TradeTiger.StringTable.Get(24822));
                         break;
                     case BulkOrderFunctionalities.SHOW_DISCLOSEDQTY_PCT_OR_QTY:
                         TTApp.Reference.ShowDisclosedQtyCalculator(false);
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Utility.ShowXamMessageBoxPopUp(this, ST.GetResourceString(11873, false));
+                    Utility.ShowXamMessageBoxPopUp(this, global::TradeTiger.StringTable.Get(11873));
                     if (TTApp.Reference.IsUnlockSucces)
                     {
                         TTApp.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);

@@ -50,9 +50,9 @@ namespace Pelralix.TradeTiger
 
             foreach (ITool tool in gi.lstTools)
             {
-                if (tool.toolType == Constants.ToolType.Alert_1_New ||
-                    tool.toolType == Constants.ToolType.AlertPriceAboveBelow ||
-                    tool.toolType == Constants.ToolType.AlertPriceAbove
+                if (tool.ToolType == Constants.ToolType.Alert_1_New ||
+                    tool.ToolType == Constants.ToolType.AlertPriceAboveBelow ||
+                    tool.ToolType == Constants.ToolType.AlertPriceAbove
                     )
                 {
                     lstAlreadyExistedAlerts.Add(tool);

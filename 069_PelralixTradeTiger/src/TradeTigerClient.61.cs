@@ -111,7 +111,7 @@ ChartBase.NewAnalyisisGraph(obj, true);
 }
 if (ChartSettings.Instance.GraphLinkMode == ConstantsFunction.AnalysisGraphLink)
 {
-if (FeedServer.DicGraphCollection.Count > 1)
+if (FeedServerExchanges.DicGraphCollection.Count > 1)
 {
 ChartBase.ScriesCurrentEvents(obj);
 }
@@ -144,7 +144,7 @@ changeScrip.IsShortCutUse = isShortCutUse;
 changeScrip.ChartInvokFrom = chartInvoke;
 UserActivity.AddUserActivityAndInformIgnite(changeScrip);
 }
-FeedServerExchanges feedServer = FeedServer;
+FeedServerExchanges feedServer = FeedServerExchanges;
 MarketWatchItem marketWatchItem = MarketWatchItem.CreateInstance();
 marketWatchItem.Exchange = selectedExchange;
 marketWatchItem.ScripName = scripName;
@@ -245,7 +245,7 @@ int analysisCount = 0;
 int exchangeCount = 0;
 // analysisCount counts charts with the same token and exchange; exchangeCount also needs the same
 // graph type.
-foreach (KeyValuePair<string, GraphContainer> item in FeedServer.DicGraphCollection)
+foreach (KeyValuePair<string, GraphContainer> item in FeedServerExchanges.DicGraphCollection)
 {
 if (item.Value.GraphKey.InstrumentToken == obj.GraphKey.InstrumentToken)
 {
@@ -268,7 +268,7 @@ exchangeCount += 1;
 // The feed is unsubscribed only when this is the last chart for the scrip.
 if (analysisCount == 1)
 {
-FeedServerExchanges feedServer = FeedServer;
+FeedServerExchanges feedServer = FeedServerExchanges;
 MarketWatchItem mw = MarketWatchItem.CreateInstance();
 mw.Exchange = obj.GraphKey.Exchange;
 mw.ScripName = obj.GraphKey.InstrumentToken;
@@ -351,7 +351,7 @@ listTrendLines.Add(obj.GrabbingIgniteHitAdvPepy(igniteCandlestickAlerts));
 }
 foreach (ITool itm in listTrendLines)
 {
-if (itm.GetToolType() == Constants.ToolType.ZONE_RECTANGLE || itm.GetToolType() == Constants.ToolType.TT_TOOL_ZONE_RECTANGLE_UNLIMITED)
+if (itm.ToolType == Constants.ToolType.ZONE_RECTANGLE || itm.ToolType == Constants.ToolType.TT_TOOL_ZONE_RECTANGLE_UNLIMITED)
 {
 listZones.Add((ZoneRectangleNew)itm);
 }

@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger
 								// GraphId is stored on the graph that was most recently opened,
 								// and Constants.RecentlyOpenedGraph must be a key in
 								// DicGraphCollection.
-								SessionData.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
+								FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
 							}
 							graphBaseContainer.LoadIgniteCall(LastFocusChart, igniteCall, true);
 							graphBaseContainer.ShowIgniteDetails(igniteCall, LastFocusChart, Constants.eAccessModule.Ignite);
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
 							IgniteHitList igniteHitList = IgniteManager.Reference.GetHitList(Convert.ToInt32(alertData.Details.Split(new char[] { '$' })[16]));
 							if (alertData.GraphId != null)
 							{
-								SessionData.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
+								FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
 							}
 							LastFocusChart.LoadHitList(igniteHitList, true);
 							graphBaseContainer.ShowIgniteDetails(igniteHitList, LastFocusChart, Constants.eAccessModule.Ignite);
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger
 				GraphContainer graphContainer = null;
 				// Every open chart for the same exchange, scrip and interval is searched, so the
 				// alert is taken off each matching chart.
-				foreach (KeyValuePair<string, GraphContainer> item in SessionData.DicGraphCollection)
+				foreach (KeyValuePair<string, GraphContainer> item in FeedServerExchanges.DicGraphCollection)
 				{
 					if (item.Value.GraphKey.Exchange == alertKey.Exchange && item.Value.GraphKey.ScripCode == alertKey.ScripCode && item.Value.GraphKey.Interval == alertKey.Interval)
 					{
