@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
                         // no separator, e.g. "NSE" + "EQ" + "2885" gives "NSEEQ2885". The same
                         // concatenation must be used on add and delete or the set will drift from
                         // the live feed.
-                        if (!TTSession.Reference.LTPriceSubscription.Contains(scripObj.Exch.ToString() + scripObj.ExchInst.ToString() + scripObj.ScripCode.ToString()))
+                        if (!StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Contains(scripObj.Exch.ToString() + scripObj.ExchInst.ToString() + scripObj.ScripCode.ToString()))
                         {
                             MarketWatchItem marketWatchItem = new MarketWatchItem();
                             marketWatchItem.UniqueIndice = scripObj.Exch.ToString() + scripObj.ExchInst.ToString();
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger
                             // Recorded only after the request was sent, so a failure in
                             // SendMarketWatchRequest leaves the key out and a later ADD will try
                             // again.
-                            TTSession.Reference.LTPriceSubscription.Add((string)marketWatchItem.UniqueIndice + marketWatchItem.ScripCode);
+                            StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Add((string)marketWatchItem.UniqueIndice + marketWatchItem.ScripCode);
                         }
                         break;
                     case Constants.eCRUD.DELETE:
@@ -246,9 +246,9 @@ namespace Pelralix.TradeTiger
 
                         // Removing from the local set only when present keeps a duplicate DELETE
                         // from throwing and the set from holding stale keys.
-                        if (TTSession.Reference.LTPriceSubscription.Contains(marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode))
+                        if (StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Contains(marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode))
                         {
-                            TTSession.Reference.LTPriceSubscription.Remove((string)marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode);
+                            StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Remove((string)marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode);
                         }
                         break;
                 }

@@ -557,9 +557,9 @@ namespace Pelralix.TradeTiger
                     case Constants.NCCode:
                     case Constants.NCExchangeName:
                     case Constants.NCExchangeAlias:
-                        if (ClientData.NCExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        if (FeedServerExchanges.NCExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
                         {
-                            ScripCode = ClientData.NCExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                            ScripCode = FeedServerExchanges.NCExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
                         }
                         else
                         {
@@ -573,9 +573,9 @@ namespace Pelralix.TradeTiger
                     case Constants.BCCode:
                     case Constants.BCExchangeName:
                     case Constants.BCExchangeAlias:
-                        if (ClientData.BCExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        if (FeedServerExchanges.BCExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
                         {
-                            ScripCode = ClientData.BCExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                            ScripCode = FeedServerExchanges.BCExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
                         }
                         else
                         {
@@ -587,9 +587,9 @@ namespace Pelralix.TradeTiger
                     // them.
                     case Constants.NFCode:
                     case Constants.NFExchangeName:
-                        if (ClientData.NFExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        if (FeedServerExchanges.NFExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
                         {
-                            ScripCode = ClientData.NFExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                            ScripCode = FeedServerExchanges.NFExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
                         }
                         else
                         {
@@ -599,9 +599,9 @@ namespace Pelralix.TradeTiger
                         break;
                     case Constants.BFCode:
                     case Constants.BFExchangeName:
-                        if (ClientData.BFExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        if (FeedServerExchanges.BFExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
                         {
-                            ScripCode = ClientData.BFExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                            ScripCode = FeedServerExchanges.BFExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
                         }
                         else
                         {
@@ -612,9 +612,9 @@ namespace Pelralix.TradeTiger
                     case Constants.RNCode:
                     case Constants.RNExchangeName:
                     case Constants.RNExchangeAlias:
-                        if (ClientData.RNExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        if (FeedServerExchanges.RNExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
                         {
-                            ScripCode = ClientData.RNExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                            ScripCode = FeedServerExchanges.RNExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
                         }
                         else
                         {
@@ -625,9 +625,9 @@ namespace Pelralix.TradeTiger
                     case Constants.MXCode:
                     case Constants.MXExchangeName:
                     case Constants.MXExchangeAlias:
-                        if (ClientData.MXExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        if (FeedServerExchanges.MXExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
                         {
-                            ScripCode = ClientData.MXExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                            ScripCode = FeedServerExchanges.MXExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
                         }
                         else
                         {
@@ -638,9 +638,9 @@ namespace Pelralix.TradeTiger
                     case Constants.NXCode:
                     case Constants.NXExchangeName:
                     case Constants.NXExchangeAlias:
-                        if (ClientData.NXExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        if (FeedServerExchanges.NXExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
                         {
-                            ScripCode = ClientData.NXExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                            ScripCode = FeedServerExchanges.NXExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
                         }
                         else
                         {
