@@ -99,11 +99,11 @@ namespace Pelralix.TradeTiger
             {
                 // If the window does not exist or is not loaded yet, it is loaded from scratch.
                 // Only an already loaded window has its data refreshed in place.
-                if (TTApp.Reference.ToolWndWorldIndices != null)
+                if (MainWindow.Reference.ToolWndWorldIndices != null)
                 {
-                    if (!TTApp.Reference.ToolWndWorldIndices.IsLoaded)
+                    if (!MainWindow.Reference.ToolWndWorldIndices.IsLoaded)
                     {
-                        TTApp.Reference.LoadWorldIndices(customerId, false);
+                        MainWindow.Reference.LoadWorldIndices(customerId, false);
                         return;
                     }
 
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    TTApp.Reference.LoadWorldIndices(customerId, false);
+                    MainWindow.Reference.LoadWorldIndices(customerId, false);
                 }
             }
             catch (Exception ex0)
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
 
                         // The survey runs on a pool thread so login is not held up; false is
                         // passed as its state argument.
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(TTApp.Reference.NpsSurvey), (bool)false);
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(MainWindow.Reference.NpsSurvey), (bool)false);
                     }
 
                 }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger
             {
                 // The dashboard refreshes only once core data has loaded; before that the call
                 // does nothing.
-                if (TTApp.Reference.IsCoreDataLoaded)
+                if (MainWindow.Reference.IsCoreDataLoaded)
                 {
                     if (UcStockViewDashBoard != null)
                     {
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger
                 string outputData = null;
                 // The dashboard service update must run on the UI thread; Invoke blocks until it
                 // finishes, so the requests below always follow it.
-                TTApp.Reference.Dispatcher.Invoke(() =>
+                MainWindow.Reference.Dispatcher.Invoke(() =>
                 {
                     Utilities.Reference.ExecuteServices(Constants.eServices.UPDATE, "DASHBOARD", TTSession.Reference.CustomerId, "", "", "", "");
                 });
@@ -382,8 +382,8 @@ namespace Pelralix.TradeTiger
 
         public void StockViewCoreData_OnInitiateDetailView(int scripCode, string scripName, eCompanyTab eTab)
         {
-            TTApp.Reference.SetCompanyDetailsWindow(scripCode, scripName, eTab, "COM_DETAIL_PANEL", false, "");
-            var isloaded = TTApp.Reference.LoadToolWindow("COM_DETAIL_PANEL", true);
+            MainWindow.Reference.SetCompanyDetailsWindow(scripCode, scripName, eTab, "COM_DETAIL_PANEL", false, "");
+            var isloaded = MainWindow.Reference.LoadToolWindow("COM_DETAIL_PANEL", true);
         }
 
         private void RequestForStockView(Constants.TradeRequestTranCode tranCode, string outputData)
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var loadedToolWindows = TTApp.Reference.akp.ToolWindows;
+                var loadedToolWindows = MainWindow.Reference.akp.ToolWindows;
                 foreach (ToolWindow toolWindow in loadedToolWindows)
                 {
                     // The window name up to the first underscore is compared with a resource
@@ -604,14 +604,14 @@ namespace Pelralix.TradeTiger
             {
                 // If the left panel is not loaded, its service instance is created first so
                 // LoadToolWindow has something to show.
-                if (TTApp.Reference.IsToolWindowLoaded("STKVW_LFT_PANEL"))
+                if (MainWindow.Reference.IsToolWindowLoaded("STKVW_LFT_PANEL"))
                 {
-                    var isToolWindowLoaded = TTApp.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
+                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
                 }
                 else
                 {
-                    TTApp.Reference.ExecuteServicesUsingNewInstance("STKVW_LFT_PANEL", "");
-                    var isToolWindowLoaded = TTApp.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
+                    MainWindow.Reference.ExecuteServicesUsingNewInstance("STKVW_LFT_PANEL", "");
+                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
                 }
             }
             catch (Exception ex)
@@ -722,10 +722,10 @@ namespace Pelralix.TradeTiger
                         Utility.ModuleRecall(this, global::TradeTiger.StringTable.Get(24822));
                         break;
                     case BulkOrderFunctionalities.SHOW_DISCLOSEDQTY_PCT_OR_QTY:
-                        TTApp.Reference.ShowDisclosedQtyCalculator(false);
+                        MainWindow.Reference.ShowDisclosedQtyCalculator(false);
                         break;
                     case BulkOrderFunctionalities.SHOW_COVER_ORDER_RANGE_PER_SCRIP_WINDOW:
-                        TTApp.Reference.ShowCoverOrderWindow(0, false);
+                        MainWindow.Reference.ShowCoverOrderWindow(0, false);
                         break;
                 }
             }
@@ -777,15 +777,15 @@ namespace Pelralix.TradeTiger
                 // cannot be used for a later call.
                 if (!Constants.IsTerminalLocked)
                 {
-                    TTApp.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
+                    MainWindow.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
                 }
                 else
                 {
                     Utility.ShowXamMessageBoxPopUp(this, global::TradeTiger.StringTable.Get(11873));
-                    if (TTApp.Reference.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
-                        TTApp.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
-                        TTApp.Reference.IsUnlockSucces = false;
+                        MainWindow.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }

@@ -21,11 +21,11 @@ namespace Pelralix.TradeTiger
     {
         private void NoOfReconnectOut(SubscriptionPopUp objSubscriptionPopUp)
         {
-            MainWindowScreen.mainWindow.objSubscription = objSubscriptionPopUp;
+            MainWindow.Reference.objSubscription = objSubscriptionPopUp;
             // The handler is added every time this is called. Repeat calls with the same popup add
             // it again.
-            MainWindowScreen.mainWindow.objSubscription.BuildQueryForSubsRequest += BuildQueryForSubsRequest;
-            bool? Result = MainWindowScreen.mainWindow.objSubscription.ShowPopUp();
+            MainWindow.Reference.objSubscription.BuildQueryForSubsRequest += BuildQueryForSubsRequest;
+            bool? Result = MainWindow.Reference.objSubscription.ShowPopUp();
         }
 
         private void CheckLastExchangeTimeValue(string publishTime, string exchangeTime)
@@ -117,19 +117,19 @@ namespace Pelralix.TradeTiger
             {
                 if (blnLink)
                 {
-                    MainWindowScreen.mainWindow.UpdateToolLink(Constants.ToolType.LinkWindow, Constants.LinkGraph, null, Convert.ToString(gi.GraphKey), null, null);
+                    MainWindow.Reference.UpdateToolLink(Constants.ToolType.LinkWindow, Constants.LinkGraph, null, Convert.ToString(gi.GraphKey), null, null);
                 }
                 else
                 {
                     // The stored linked key is cleared before the main window is told, so the
                     // update does not see a stale link.
                     GraphDataRequest.ClearLinkedGraphKey(gi);
-                    MainWindowScreen.mainWindow.UpdateToolLink(Constants.ToolType.None, Constants.LinkGraph, null, Convert.ToString(gi.GraphKey), null, null);
+                    MainWindow.Reference.UpdateToolLink(Constants.ToolType.None, Constants.LinkGraph, null, Convert.ToString(gi.GraphKey), null, null);
                 }
             }
             else
             {
-                MainWindowScreen.mainWindow.UpdateToolLink(Constants.ToolType.None, Constants.LinkGraph, null, null, null, null);
+                MainWindow.Reference.UpdateToolLink(Constants.ToolType.None, Constants.LinkGraph, null, null, null, null);
             }
         }
 
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger
                 else if (Pelralix.TradeTiger.Global.Constants.isEnabledGraphLinkByScrip)
                 {
                     MarketDepthEventArgs griditems = MarketDepthUtility.SetRowColor(key.Exchange, key.Token, false);
-                    MainWindowScreen.mainWindow.UpdateLinkedGraphsByScripCode(key.Exchange, key.Token);
+                    MainWindow.Reference.UpdateLinkedGraphsByScripCode(key.Exchange, key.Token);
                 }
                 // The no-data flag is set first and then re-checked. CheckForNoData can then clear
                 // it once the chart holds data.
@@ -475,12 +475,12 @@ namespace Pelralix.TradeTiger
 
         private void PrepareIgniteTuple(Tuple<IgniteHitList, Constants.TradeRequestTranCode> combinedtupleData)
         {
-            MainWindowScreen.mainWindow.SendIgniteRequestForWindowShare(Constants.IGNITE + Constants.RequstSeperator, Tuple.Create(combinedtupleData.Item1, combinedtupleData.Item2));
+            MainWindow.Reference.SendIgniteRequestForWindowShare(Constants.IGNITE + Constants.RequstSeperator, Tuple.Create(combinedtupleData.Item1, combinedtupleData.Item2));
         }
 
         private void ProceedPostTradeTabClick(Tuple<bool, string, string> proceedRequest, Constants.eAccessModule accessModule)
         {
-            MainWindowScreen.mainWindow.ProceedPostApiResult(Constants.POSTAPIResult + Constants.RequstSeperator, proceedRequest, accessModule);
+            MainWindow.Reference.ProceedPostApiResult(Constants.POSTAPIResult + Constants.RequstSeperator, proceedRequest, accessModule);
         }
 
         /// <summary>
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger
             // chart there is nothing else to relink.
             if (DicExchangeXChange.DicGraphCollection.Count > 1)
             {
-                MainWindowScreen.mainWindow.UpdateLinkedGraphsByScripCode(gk.Exchange, gk.Token);
+                MainWindow.Reference.UpdateLinkedGraphsByScripCode(gk.Exchange, gk.Token);
             }
         }
 
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger
 
         private void OptionCallTransaction(Tuple<XltOptCall, Constants.TradeRequestTranCode> combinedtupleData)
         {
-            MainWindowScreen.mainWindow.CallAPIForWindowShare(Constants.OptioncallMessageQueue + Constants.RequstSeperator, combinedtupleData);
+            MainWindow.Reference.CallAPIForWindowShare(Constants.OptioncallMessageQueue + Constants.RequstSeperator, combinedtupleData);
         }
     }
 }
