@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31466, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31466) + ex.Message + global::TradeTiger.StringTable.Get(440) + ex.StackTrace);
             }
             #endregion
         }
@@ -99,11 +99,11 @@ namespace Pelralix.TradeTiger
             {
                 // If the window does not exist or is not loaded yet, it is loaded from scratch.
                 // Only an already loaded window has its data refreshed in place.
-                if (TTApp.Reference.ToolWndWorldIndices != null)
+                if (MainWindow.Reference.ToolWndWorldIndices != null)
                 {
-                    if (!TTApp.Reference.ToolWndWorldIndices.IsLoaded)
+                    if (!MainWindow.Reference.ToolWndWorldIndices.IsLoaded)
                     {
-                        TTApp.Reference.LoadWorldIndices(customerId, false);
+                        MainWindow.Reference.LoadWorldIndices(customerId, false);
                         return;
                     }
 
@@ -114,12 +114,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    TTApp.Reference.LoadWorldIndices(customerId, false);
+                    MainWindow.Reference.LoadWorldIndices(customerId, false);
                 }
             }
             catch (Exception ex0)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31523, false) + ex0.Message + ST.GetResourceString(440, false) + ex0.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31523) + ex0.Message + global::TradeTiger.StringTable.Get(440) + ex0.StackTrace);
             }
 
         }
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31617, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31617) + ex.Message + global::TradeTiger.StringTable.Get(440) + ex.StackTrace);
             }
 
             return null;
@@ -197,14 +197,14 @@ namespace Pelralix.TradeTiger
 
                         // The survey runs on a pool thread so login is not held up; false is
                         // passed as its state argument.
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(TTApp.Reference.NpsSurvey), (bool)false);
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(MainWindow.Reference.NpsSurvey), (bool)false);
                     }
 
                 }
             }
             catch (Exception e)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(31703, false) + e.Message + ST.GetResourceString(440, false) + e.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31703) + e.Message + global::TradeTiger.StringTable.Get(440) + e.StackTrace);
             }
         }
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
                         // no separator, e.g. "NSE" + "EQ" + "2885" gives "NSEEQ2885". The same
                         // concatenation must be used on add and delete or the set will drift from
                         // the live feed.
-                        if (!TTSession.Reference.LTPriceSubscription.Contains(scripObj.Exch.ToString() + scripObj.ExchInst.ToString() + scripObj.ScripCode.ToString()))
+                        if (!StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Contains(scripObj.Exch.ToString() + scripObj.ExchInst.ToString() + scripObj.ScripCode.ToString()))
                         {
                             MarketWatchItem marketWatchItem = new MarketWatchItem();
                             marketWatchItem.UniqueIndice = scripObj.Exch.ToString() + scripObj.ExchInst.ToString();
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger
                             // Recorded only after the request was sent, so a failure in
                             // SendMarketWatchRequest leaves the key out and a later ADD will try
                             // again.
-                            TTSession.Reference.LTPriceSubscription.Add((string)marketWatchItem.UniqueIndice + marketWatchItem.ScripCode);
+                            StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Add((string)marketWatchItem.UniqueIndice + marketWatchItem.ScripCode);
                         }
                         break;
                     case Constants.eCRUD.DELETE:
@@ -246,9 +246,9 @@ namespace Pelralix.TradeTiger
 
                         // Removing from the local set only when present keeps a duplicate DELETE
                         // from throwing and the set from holding stale keys.
-                        if (TTSession.Reference.LTPriceSubscription.Contains(marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode))
+                        if (StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Contains(marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode))
                         {
-                            TTSession.Reference.LTPriceSubscription.Remove((string)marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode);
+                            StockBoard.StockViewCoreData.Reference.LTPriceSubscription.Remove((string)marketWatchItemUnsubscribe.UniqueIndice + marketWatchItemUnsubscribe.ScripCode);
                         }
                         break;
                 }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger
             {
                 // The dashboard refreshes only once core data has loaded; before that the call
                 // does nothing.
-                if (TTApp.Reference.IsCoreDataLoaded)
+                if (MainWindow.Reference.IsCoreDataLoaded)
                 {
                     if (UcStockViewDashBoard != null)
                     {
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger
                 string outputData = null;
                 // The dashboard service update must run on the UI thread; Invoke blocks until it
                 // finishes, so the requests below always follow it.
-                TTApp.Reference.Dispatcher.Invoke(() =>
+                MainWindow.Reference.Dispatcher.Invoke(() =>
                 {
                     Utilities.Reference.ExecuteServices(Constants.eServices.UPDATE, "DASHBOARD", TTSession.Reference.CustomerId, "", "", "", "");
                 });
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
                     // that login's reply comes back through this method and triggers the download
                     // requests below.
                     case Constants.TradeRequestTranCode.TC_RID_BROADCAST:
-                        int SessionID = TTSession.Reference.SessionID;
+                        int SessionID = Constants.SessionID;
                         outputData = SessionID.ToString();
                         this.RequestforStockView(false, Constants.TradeRequestTranCode.SV_USER_LOGIN, GenerateStockViewDashboardReqData(outputData), 1);
                         break;
@@ -382,8 +382,8 @@ namespace Pelralix.TradeTiger
 
         public void StockViewCoreData_OnInitiateDetailView(int scripCode, string scripName, eCompanyTab eTab)
         {
-            TTApp.Reference.SetCompanyDetailsWindow(scripCode, scripName, eTab, "COM_DETAIL_PANEL", false, "");
-            var isloaded = TTApp.Reference.LoadToolWindow("COM_DETAIL_PANEL", true);
+            MainWindow.Reference.SetCompanyDetailsWindow(scripCode, scripName, eTab, "COM_DETAIL_PANEL", false, "");
+            var isloaded = MainWindow.Reference.LoadToolWindow("COM_DETAIL_PANEL", true);
         }
 
         private void RequestForStockView(Constants.TradeRequestTranCode tranCode, string outputData)
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger
             {
                 string sFilterRequest = string.Empty;
                 string args = ConvertOR.ClientId + "|";
-                int result = TTSession.Reference.SessionID;
+                int result = Constants.SessionID;
                 return args + result.ToString();
             }
 
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger
                     request = request + actualData + "|";
                     RequestHandler.Reference.SendRequest(request, false);
                     if (Constants.IsLogReqRes)
-                        Logger.Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
+                        Logger.Logger.Reference.LogWriteText(global::TradeTiger.StringTable.Get(31875) + request);
                 }
                 else
                 {
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger
                     msgHeader.RoutingKey = "HOCLient";
                     msgHeader.ClientID = ConvertOR.ClientId;
                     msgHeader.CenterID = "1";
-                    msgHeader.NoOfRecords = noofRecords.ToString();
+                    msgHeader.NoOfRec = noofRecords.ToString();
                     msgHeader.TotalRecord = totalrecord.ToString();
                     msgHeader.MoreRecords = string.Empty;
                     msgHeader.MessageCode = "2704";
@@ -522,12 +522,12 @@ namespace Pelralix.TradeTiger
                     request = request + actualData + "|";
                     RequestHandler.Reference.SendRequest(request, false);
                     if (Constants.IsLogReqRes)
-                        Logger.Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
+                        Logger.Logger.Reference.LogWriteText(global::TradeTiger.StringTable.Get(31875) + request);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogException(ST.GetResourceString(31915, false), ex);
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(31915), ex);
             }
         }
 
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogException(ST.GetResourceString(31954, false), ex);
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(31954), ex);
             }
         }
 
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogException(ST.GetResourceString(32019, false), ex);
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(32019), ex);
             }
         }
 
@@ -579,13 +579,13 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var loadedToolWindows = TTApp.Reference.akp.ToolWindows;
+                var loadedToolWindows = MainWindow.Reference.akp.ToolWindows;
                 foreach (ToolWindow toolWindow in loadedToolWindows)
                 {
                     // The window name up to the first underscore is compared with a resource
                     // string. Every window that does not match calls the unlock routine, so with
                     // several such windows it runs more than once.
-                    if (!toolWindow.Name.Split(new char[] { '_' })[0].Equals(ST.GetResourceString(31819, false)))
+                    if (!toolWindow.Name.Split(new char[] { '_' })[0].Equals(global::TradeTiger.StringTable.Get(31819)))
                     {
                         TTSession.Reference.LockUnlockStockViewPosition(false);
                     }
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Logger.Reference.LogError(ST.GetResourceString(32088, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(32088) + ex.Message + global::TradeTiger.StringTable.Get(440) + ex.StackTrace);
             }
         }
 
@@ -604,14 +604,14 @@ namespace Pelralix.TradeTiger
             {
                 // If the left panel is not loaded, its service instance is created first so
                 // LoadToolWindow has something to show.
-                if (TTApp.Reference.IsToolWindowLoaded("STKVW_LFT_PANEL"))
+                if (MainWindow.Reference.IsToolWindowLoaded("STKVW_LFT_PANEL"))
                 {
-                    var isToolWindowLoaded = TTApp.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
+                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
                 }
                 else
                 {
-                    TTApp.Reference.ExecuteServicesUsingNewInstance("STKVW_LFT_PANEL", "");
-                    var isToolWindowLoaded = TTApp.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
+                    MainWindow.Reference.ExecuteServicesUsingNewInstance("STKVW_LFT_PANEL", "");
+                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
                 }
             }
             catch (Exception ex)
@@ -719,13 +719,13 @@ namespace Pelralix.TradeTiger
                 switch (menu)
                 {
                     case BulkOrderFunctionalities.SELL_OFFSET_FOR_MIS_FILTER_POSITION:
-                        Utility.ModuleRecall(this, ST.GetResourceString(24822, false));
+                        Utility.ModuleRecall(this, global::TradeTiger.StringTable.Get(24822));
                         break;
                     case BulkOrderFunctionalities.SHOW_DISCLOSEDQTY_PCT_OR_QTY:
-                        TTApp.Reference.ShowDisclosedQtyCalculator(false);
+                        MainWindow.Reference.ShowDisclosedQtyCalculator(false);
                         break;
                     case BulkOrderFunctionalities.SHOW_COVER_ORDER_RANGE_PER_SCRIP_WINDOW:
-                        TTApp.Reference.ShowCoverOrderWindow(0, false);
+                        MainWindow.Reference.ShowCoverOrderWindow(0, false);
                         break;
                 }
             }
@@ -777,15 +777,15 @@ namespace Pelralix.TradeTiger
                 // cannot be used for a later call.
                 if (!Constants.IsTerminalLocked)
                 {
-                    TTApp.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
+                    MainWindow.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
                 }
                 else
                 {
-                    Utility.ShowXamMessageBoxPopUp(this, ST.GetResourceString(11873, false));
-                    if (TTApp.Reference.IsUnlockSucces)
+                    Utility.ShowXamMessageBoxPopUp(this, global::TradeTiger.StringTable.Get(11873));
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
-                        TTApp.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
-                        TTApp.Reference.IsUnlockSucces = false;
+                        MainWindow.Reference.ExecuteServicesViaEXE(tag, customerCode, browserOption == Constants.BrowserOption.OpenSecureView ? WebLinks.OpenSecure : WebLinks.OpenNewWindow);
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }

@@ -54,9 +54,9 @@ gk.InstrumentToken = item.Script_Code;
 gk.Period = "Day";
 gk.Interval = 0;
 gk.PlotUnit = obj.GraphKey.PlotUnit;
-gk.GraphType = Constants.GraphDataType.TICK_DATA;
-gk.EndTime = 0;
-gk.StartTime = 0;
+gk.GraphDataType = Constants.GraphDataType.TICK_DATA;
+gk.EndDate = 0;
+gk.StartDate = 0;
 obj.lstStockInvestorChartPage.Add(ChartBase.CreatingBaseData(gk, item.IdeaId, false, 0));
 }
 }
@@ -111,7 +111,7 @@ ChartBase.NewAnalyisisGraph(obj, true);
 }
 if (ChartSettings.Instance.GraphLinkMode == ConstantsFunction.AnalysisGraphLink)
 {
-if (FeedServer.DicGraphCollection.Count > 1)
+if (FeedServerExchanges.DicGraphCollection.Count > 1)
 {
 ChartBase.ScriesCurrentEvents(obj);
 }
@@ -144,7 +144,7 @@ changeScrip.IsShortCutUse = isShortCutUse;
 changeScrip.ChartInvokFrom = chartInvoke;
 UserActivity.AddUserActivityAndInformIgnite(changeScrip);
 }
-FeedServerExchanges feedServer = FeedServer;
+FeedServerExchanges feedServer = FeedServerExchanges;
 MarketWatchItem marketWatchItem = MarketWatchItem.CreateInstance();
 marketWatchItem.Exchange = selectedExchange;
 marketWatchItem.ScripName = scripName;
@@ -189,11 +189,11 @@ if (tickToYield.IsValid)
 {
 // Open-level data is sent only for a valid tick with positive last, open and high prices, and only
 // for tick graphs.
-if ((tickToYield.LastPrice > 0) && (tickToYield.OpenPrice > 0) && (tickToYield.HighPrice > 0))
+if ((tickToYield.LastTradePrice > 0) && (tickToYield.Open > 0) && (tickToYield.High > 0))
 {
-if (obj.GraphKey.GraphType == Constants.GraphDataType.TICK_DATA)
+if (obj.GraphKey.GraphDataType == Constants.GraphDataType.TICK_DATA)
 {
-MarketDataConnector.Instance.BuildAndSendForOL(Constants.GraphDataType.TICK_DATA, tickToYield.Exchange, tickToYield.ScripCode, tickToYield.LowPrice, tickToYield.TradedVol);
+MarketDataConnector.Instance.BuildAndSendForOL(Constants.GraphDataType.TICK_DATA, tickToYield.Exchange, tickToYield.ScripCode, tickToYield.Low, tickToYield.TotalTradedQty);
 }
 }
 }
@@ -245,7 +245,7 @@ int analysisCount = 0;
 int exchangeCount = 0;
 // analysisCount counts charts with the same token and exchange; exchangeCount also needs the same
 // graph type.
-foreach (KeyValuePair<string, GraphContainer> item in FeedServer.DicGraphCollection)
+foreach (KeyValuePair<string, GraphContainer> item in FeedServerExchanges.DicGraphCollection)
 {
 if (item.Value.GraphKey.InstrumentToken == obj.GraphKey.InstrumentToken)
 {
@@ -258,7 +258,7 @@ if (item.Value.GraphKey.InstrumentToken == obj.GraphKey.InstrumentToken)
 {
 if (item.Value.GraphKey.Exchange == obj.GraphKey.Exchange)
 {
-if (item.Value.GraphKey.GraphType == obj.GraphKey.GraphType)
+if (item.Value.GraphKey.GraphDataType == obj.GraphKey.GraphDataType)
 {
 exchangeCount += 1;
 }
@@ -268,7 +268,7 @@ exchangeCount += 1;
 // The feed is unsubscribed only when this is the last chart for the scrip.
 if (analysisCount == 1)
 {
-FeedServerExchanges feedServer = FeedServer;
+FeedServerExchanges feedServer = FeedServerExchanges;
 MarketWatchItem mw = MarketWatchItem.CreateInstance();
 mw.Exchange = obj.GraphKey.Exchange;
 mw.ScripName = obj.GraphKey.InstrumentToken;
@@ -351,7 +351,7 @@ listTrendLines.Add(obj.GrabbingIgniteHitAdvPepy(igniteCandlestickAlerts));
 }
 foreach (ITool itm in listTrendLines)
 {
-if (itm.GetToolType() == Constants.ToolType.ZONE_RECTANGLE || itm.GetToolType() == Constants.ToolType.TT_TOOL_ZONE_RECTANGLE_UNLIMITED)
+if (itm.ToolType == Constants.ToolType.ZONE_RECTANGLE || itm.ToolType == Constants.ToolType.TT_TOOL_ZONE_RECTANGLE_UNLIMITED)
 {
 listZones.Add((ZoneRectangleNew)itm);
 }

@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger
 								// GraphId is stored on the graph that was most recently opened,
 								// and Constants.RecentlyOpenedGraph must be a key in
 								// DicGraphCollection.
-								SessionData.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
+								FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
 							}
 							graphBaseContainer.LoadIgniteCall(LastFocusChart, igniteCall, true);
 							graphBaseContainer.ShowIgniteDetails(igniteCall, LastFocusChart, Constants.eAccessModule.Ignite);
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
 							IgniteHitList igniteHitList = IgniteManager.Reference.GetHitList(Convert.ToInt32(alertData.Details.Split(new char[] { '$' })[16]));
 							if (alertData.GraphId != null)
 							{
-								SessionData.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
+								FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].IgniteId = Convert.ToInt32(alertData.GraphId);
 							}
 							LastFocusChart.LoadHitList(igniteHitList, true);
 							graphBaseContainer.ShowIgniteDetails(igniteHitList, LastFocusChart, Constants.eAccessModule.Ignite);
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger
 				GraphContainer graphContainer = null;
 				// Every open chart for the same exchange, scrip and interval is searched, so the
 				// alert is taken off each matching chart.
-				foreach (KeyValuePair<string, GraphContainer> item in SessionData.DicGraphCollection)
+				foreach (KeyValuePair<string, GraphContainer> item in FeedServerExchanges.DicGraphCollection)
 				{
 					if (item.Value.GraphKey.Exchange == alertKey.Exchange && item.Value.GraphKey.ScripCode == alertKey.ScripCode && item.Value.GraphKey.Interval == alertKey.Interval)
 					{
@@ -381,11 +381,11 @@ namespace Pelralix.TradeTiger
 							// A copy of the list is looped over so that Remove does not invalidate
 							// the enumeration. Every entry with this alert id is removed,
 							// including duplicates.
-							foreach (AlertList alertList in horizontalLineNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in horizontalLineNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									horizontalLineNew.lstAlerts.Remove(alertList);
+									horizontalLineNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -397,11 +397,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in reTracementLineNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in reTracementLineNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									reTracementLineNew.lstAlerts.Remove(alertList);
+									reTracementLineNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -413,11 +413,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in fibonacciExtensionLineNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in fibonacciExtensionLineNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									fibonacciExtensionLineNew.lstAlerts.Remove(alertList);
+									fibonacciExtensionLineNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -429,11 +429,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in trendLine.lstAlerts.ToArray())
+							foreach (AlertList alertList in trendLine.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									trendLine.lstAlerts.Remove(alertList);
+									trendLine.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -447,11 +447,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in parallelChannel.lstAlerts.ToArray())
+							foreach (AlertList alertList in parallelChannel.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									parallelChannel.lstAlerts.Remove(alertList);
+									parallelChannel.Alerts.Remove(alertList);
 								}
 							}
 							break;
@@ -466,11 +466,11 @@ namespace Pelralix.TradeTiger
 							{
 								break;
 							}
-							foreach (AlertList alertList in zoneRectangleNew.lstAlerts.ToArray())
+							foreach (AlertList alertList in zoneRectangleNew.Alerts.ToArray())
 							{
 								if (alertList.AlertId == alertId)
 								{
-									zoneRectangleNew.lstAlerts.Remove(alertList);
+									zoneRectangleNew.Alerts.Remove(alertList);
 								}
 							}
 							break;
