@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
 					// Each key gives one submenu per granted segment, with one child per RiskData
 					// profile in that key's list. A key with an empty list still gets an empty
 					// submenu.
-					foreach (KeyValuePair<string, List<RiskData>> dicIgniteValue in Utilities.Instance.DicIgniteValues)
+					foreach (KeyValuePair<string, List<RiskData>> dicIgniteValue in CmdIgnite.GetInstance().DicIgniteValues)
 					{
 						// Entries with an empty key get no submenu.
 						if (dicIgniteValue.Key == "")
@@ -225,13 +225,13 @@ namespace Pelralix.TradeTiger
 							{
 								// A submenu whose key is no longer in DicIgniteValues is skipped,
 								// and its items keep their last state.
-								if (Utilities.Instance.DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
+								if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
 								{
 									// With duplicate profile names under one key, only the first
 									// match decides the state for every item of that name.
 									// Convert.ToString turns a null header into an empty string
 									// instead of throwing.
-									RiskData riskData = Utilities.Instance.DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
+									RiskData riskData = CmdIgnite.GetInstance().DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
 									// An item whose profile was removed from the list keeps its
 									// previous enabled state.
 									if (riskData != null)
@@ -251,9 +251,9 @@ namespace Pelralix.TradeTiger
 						{
 							foreach (RibbonMenuItem profileItem in profileMenu.Items)
 							{
-								if (Utilities.Instance.DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
+								if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
 								{
-									RiskData riskData = Utilities.Instance.DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
+									RiskData riskData = CmdIgnite.GetInstance().DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
 									if (riskData != null)
 									{
 										profileItem.IsEnabled = !riskData.IsServiceStarted;
@@ -271,9 +271,9 @@ namespace Pelralix.TradeTiger
 						{
 							foreach (RibbonMenuItem profileItem in profileMenu.Items)
 							{
-								if (Utilities.Instance.DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
+								if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
 								{
-									RiskData riskData = Utilities.Instance.DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
+									RiskData riskData = CmdIgnite.GetInstance().DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
 									if (riskData != null)
 									{
 										profileItem.IsEnabled = !riskData.IsServiceStarted;
@@ -295,9 +295,9 @@ namespace Pelralix.TradeTiger
 			{
 				foreach (RibbonMenuItem profileItem in profileMenu.Items)
 				{
-					if (Utilities.Instance.DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
+					if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
 					{
-						RiskData riskData = Utilities.Instance.DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
+						RiskData riskData = CmdIgnite.GetInstance().DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
 						if (riskData != null)
 						{
 							// The stop side takes the inverse of the start side, enabled only
@@ -311,9 +311,9 @@ namespace Pelralix.TradeTiger
 			{
 				foreach (RibbonMenuItem profileItem in profileMenu.Items)
 				{
-					if (Utilities.Instance.DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
+					if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
 					{
-						RiskData riskData = Utilities.Instance.DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
+						RiskData riskData = CmdIgnite.GetInstance().DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
 						if (riskData != null)
 						{
 							profileItem.IsEnabled = riskData.IsServiceStarted;
@@ -325,9 +325,9 @@ namespace Pelralix.TradeTiger
 			{
 				foreach (RibbonMenuItem profileItem in profileMenu.Items)
 				{
-					if (Utilities.Instance.DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
+					if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(profileMenu.Header.ToString()))
 					{
-						RiskData riskData = Utilities.Instance.DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
+						RiskData riskData = CmdIgnite.GetInstance().DicIgniteValues[profileMenu.Header.ToString()].FirstOrDefault(risk => risk.ProfileName == Convert.ToString(profileItem.Header));
 						if (riskData != null)
 						{
 							profileItem.IsEnabled = riskData.IsServiceStarted;
