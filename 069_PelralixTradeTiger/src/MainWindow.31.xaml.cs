@@ -124,8 +124,8 @@ namespace Pelralix.TradeTiger
                 {
                     // A key not found in ToolWindows throws and ends the loop early, so the
                     // restart notice is skipped.
-                    ToolWindow toolWindow = DockSite.ToolWindows[tempWatches[i]];
-                    bool lResult = DockSite.ToolWindows.Remove(toolWindow);
+                    ToolWindow toolWindow = dockSiteMain.ToolWindows[tempWatches[i]];
+                    bool lResult = dockSiteMain.ToolWindows.Remove(toolWindow);
                 }
                 // The restart notice appears once, and only if at least one key was passed.
                 if (tempWatches.Count > 0)
@@ -146,15 +146,15 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (DockSite.ToolWindows.Contains(key))
+                if (dockSiteMain.ToolWindows.Contains(key))
                 {
                     // The pane is dropped when the window-exists state and IsNewReport disagree,
                     // so it is rebuilt under the current report type. isFlagResetForCreateLayout
                     // records that the layout must be recreated.
                     if ((isReportsWindowExist && !Constants.IsNewReport) || (!isReportsWindowExist && Constants.IsNewReport))
                     {
-                        ToolWindow toolWindow = DockSite.ToolWindows[key];
-                        bool lResult = DockSite.ToolWindows.Remove(toolWindow);
+                        ToolWindow toolWindow = dockSiteMain.ToolWindows[key];
+                        bool lResult = dockSiteMain.ToolWindows.Remove(toolWindow);
                         isFlagResetForCreateLayout = true;
                         return false;
                     }
@@ -166,8 +166,8 @@ namespace Pelralix.TradeTiger
                         {
                             if (Trader.Reference.DicSelectedScripDetails.IsNotNullorEmpty())
                             {
-                                ToolWindow toolWindow = DockSite.ToolWindows[key];
-                                bool lResult = DockSite.ToolWindows.Remove(toolWindow);
+                                ToolWindow toolWindow = dockSiteMain.ToolWindows[key];
+                                bool lResult = dockSiteMain.ToolWindows.Remove(toolWindow);
                                 return false;
                             }
                         }
@@ -190,14 +190,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (DockSite.ToolWindows.Contains(key))
+                if (dockSiteMain.ToolWindows.Contains(key))
                 {
                     // Same rule as StopAndResumeReport, but compared against the
                     // ShowSeparateReportsWnd setting.
                     if (isReportsWindowExist != Trader.Reference.CurrentSettings.ShowSeparateReportsWnd)
                     {
-                        ToolWindow toolWindow = DockSite.ToolWindows[key];
-                        bool lResult = DockSite.ToolWindows.Remove(toolWindow);
+                        ToolWindow toolWindow = dockSiteMain.ToolWindows[key];
+                        bool lResult = dockSiteMain.ToolWindows.Remove(toolWindow);
                         isFlagResetForCreateLayout = true;
                         return false;
                     }
@@ -207,8 +207,8 @@ namespace Pelralix.TradeTiger
                         {
                             if (Trader.Reference.DicSelectedScripDetails.IsNotNullorEmpty())
                             {
-                                ToolWindow toolWindow = DockSite.ToolWindows[key];
-                                bool lResult = DockSite.ToolWindows.Remove(toolWindow);
+                                ToolWindow toolWindow = dockSiteMain.ToolWindows[key];
+                                bool lResult = dockSiteMain.ToolWindows.Remove(toolWindow);
                                 return false;
                             }
                         }
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger
                     // Brings each watch pane to the front before any prompt, so the user can see
                     // which list the question is about. An indexer miss here throws, and the catch
                     // then ends the loop with true.
-                    DockSite.ToolWindows[marketWatchControlPair.Key].Activate(true);
+                    dockSiteMain.ToolWindows[marketWatchControlPair.Key].Activate(true);
 
                     // Keys have the form "<kind>_<suffix>"; only the part before the first
                     // underscore picks the branch. Keys of any other kind are left alone.
@@ -357,13 +357,13 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
                                         {
                                             // Without a grid the general Save overload is used;
                                             // with one the grid is saved as well.
-                                            if (mwc.GridControl == null)
+                                            if (mwc.gridControl == null)
                                             {
                                                 mwc.Save(this, mwc, null);
                                             }
                                             else
                                             {
-                                                mwc.Save(mwc, mwc.GridControl);
+                                                mwc.Save(mwc, mwc.gridControl);
                                             }
                                             // Unlike the market watch branch, only isCloud is
                                             // checked after saving here.
@@ -383,10 +383,10 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
                                             mwc.isLoaded = false;
                                             // With a grid, the current filters are still stored on
                                             // close even though the user chose not to save.
-                                            if (mwc.GridControl == null)
+                                            if (mwc.gridControl == null)
                                                 continue;
                                             else
-                                                mwc.ClosingtSaveFilters(mwc.GridControl);
+                                                mwc.ClosingtSaveFilters(mwc.gridControl);
                                             continue;
                                         }
                                         else if (messageBoxShow == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel || messageBoxShow == CustomMessageBox.CustomMessageBox.MessageBoxResult.None)
@@ -400,7 +400,7 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
                                 {
                                     if (mwc.isOfflineSaved || mwc.isOfflineData)
                                     {
-                                        if (mwc.GridControl == null)
+                                        if (mwc.gridControl == null)
                                         {
                                             if (!Directory.Exists(FoldersPath.Reference.MarketWatchLayoutsPath))
                                             {
@@ -423,14 +423,14 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
                                             using (Stream stream = File.Open(customTemplatePath, FileMode.Create))
                                             {
                                                 customTemplatePath = Path.ChangeExtension(customTemplatePath, FoldersPath.Reference.cxgrid);
-                                                // Reads the gridControl field, not the GridControl
-                                                // property that was checked for null above.
+                                                // Reads the gridControl field, the grid that was
+                                                // checked for null above.
                                                 mwc.gridControl.SaveLayoutToXml(customTemplatePath);
                                             }
                                         }
                                         else
                                         {
-                                            mwc.ClosingtSaveFilters(mwc.GridControl);
+                                            mwc.ClosingtSaveFilters(mwc.gridControl);
                                         }
                                         continue;
                                     }
