@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception exception)
                                         {
-                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                            Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
 
                                         temp = temp - 1;
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception exception)
                                         {
-                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                            Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
 
                                         temp = temp - 1;
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception exception)
                                         {
-                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                            Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
                                         temp -= 1;
                                         if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception exception)
                                     {
-                                        Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                        Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                     }
                                     temp -= 1;
                                     graphcount -= 1;
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
                                                 }
                                                 catch (Exception exception)
                                                 {
-                                                    Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                                    Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                                 }
                                                 temp -= 1;
                                             }
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger
                                                 }
                                                 catch (Exception exception)
                                                 {
-                                                    Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                                    Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                                 }
                                                 temp -= 1;
                                             }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Utility.Logger.LogError(exception);
+                Logger.Logger.LogError(exception);
             }
         }
         #region Extra method
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Utility.Logger.LogError(exception);
+				Logger.Logger.LogError(exception);
 			}
         }
         #endregion
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception excepition)
 			{
-				Utility.Logger.LogError(excepition.ToString());
+				Logger.Logger.LogError(excepition.ToString());
 				return null;
 			}
 			finally
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception excepition)
 			{
-				Utility.Logger.LogError(excepition.ToString());
+				Logger.Logger.LogError(excepition.ToString());
 			}
 		}
 
