@@ -91,7 +91,7 @@ try
 {
 if (toolWnd1 == null)
 {
-TTLogger.Logger.Fatal("NULL Found");
+TTLogger.Logger.LogFatal("NULL Found");
 return;
 }
 // FindName returns null when the template has no panel of that name or of another type; the next
@@ -308,7 +308,7 @@ return false;
 }
 catch (Exception ex)
 {
-TTLogger.Logger.Fatal(ex.ToString());
+TTLogger.Logger.LogFatal(ex.ToString());
 }
 return false;
 }
