@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Failures are logged only, and the shortcut ends without a message to the user.
-                logger.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(UIHelper.GetExceptionMessage(ex));
             }
         }
         
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(UIHelper.GetExceptionMessage(ex));
             }
         }
         
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.Log(ex);
+                _log.Log(ex);
             }
             return false;
         }
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.Log(ex);
+                _log.Log(ex);
             }
         }
 
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(UIHelper.GetExceptionMessage(ex));
             }
         }
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(UIHelper.GetExceptionMessage(ex));
             }
         }
 
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(UIHelper.GetExceptionMessage(ex));
             }
         }
     }
