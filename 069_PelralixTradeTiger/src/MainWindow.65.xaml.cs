@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         /// <summary>
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         /// <summary>
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
                 return null;
             }
         }
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         /// <summary>
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         /// <summary>
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         private void stgymktWatchControl_OnStgyMonitorShortcut(object shortcutkey)
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
             return null;
         }
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
             return null;
         }
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         public void stgymktWatchControl_OnAddInMarketWatch(StrategyMarketWatchControl sender, AddStgyScripControl.CScripCombination comb, string caption)
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         public void stgymktWatchControl_OnScripListSaved(string MktName, string fileName)
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         /// <summary>
@@ -596,11 +596,11 @@ namespace Pelralix.TradeTiger
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         /// <summary>
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
                 return null;
             }
         }
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         private void ToolWndPortfoliowatch_KeyDown(object sender, KeyEventArgs e)
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         private void ToolWndPortfoliowatch_MouseMove(object sender, MouseEventArgs e)
@@ -740,7 +740,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
         /// <summary>
@@ -765,7 +765,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utilities.Logger.LogTT.Instance.Error(Utilities.Logger.ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
             }
         }
     }
