@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile("MainWindow -> UpdateConnectionStatusBar() " + ex);
+                _log.WriteFeedErrorLog("MainWindow -> UpdateConnectionStatusBar() " + ex);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile("MainWindow -> SetClientCodeText() " + ex);
+                _log.WriteFeedErrorLog("MainWindow -> SetClientCodeText() " + ex);
             }
         }
 
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile("MainWindow -> ShowClientSelection() " + ex);
+                _log.WriteFeedErrorLog("MainWindow -> ShowClientSelection() " + ex);
             }
         }
 
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteExceptionToFeedLogFile(ex);
+                _log.WriteFeedErrorLog(ex);
             }
         }
 
@@ -351,29 +351,29 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            WriteExceptionToFeedLogFile(ex);
+                            _log.WriteFeedErrorLog(ex);
                         }
                     }
                 }
             }
             catch (SerializationException serEx)
             {
-                WriteToFeedLogFile(serEx.Message + " Stack : " + serEx.StackTrace);
+                _log.WriteFeedErrorLog(serEx.Message + " Stack : " + serEx.StackTrace);
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(NotifyChartLayoutLoadFailed));
             }
             catch (ArgumentException argEx)
             {
-                WriteToFeedLogFile(argEx.Message + " Stack : " + argEx.StackTrace);
+                _log.WriteFeedErrorLog(argEx.Message + " Stack : " + argEx.StackTrace);
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(NotifyChartLayoutLoadFailed));
             }
             catch (FileNotFoundException fnfEx)
             {
-                WriteToFeedLogFile(fnfEx.Message + " Stack : " + fnfEx.StackTrace);
+                _log.WriteFeedErrorLog(fnfEx.Message + " Stack : " + fnfEx.StackTrace);
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(NotifyChartLayoutLoadFailed));
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile(ex.Message + " Stack : " + ex.StackTrace);
+                _log.WriteFeedErrorLog(ex.Message + " Stack : " + ex.StackTrace);
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(NotifyChartLayoutLoadFailed));
             }
         }
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile("MainWindow -> EnableWatchMenus() " + ex);
+                _log.WriteFeedErrorLog("MainWindow -> EnableWatchMenus() " + ex);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile("MainWindow -> EnableStrategyMenus() " + ex);
+                _log.WriteFeedErrorLog("MainWindow -> EnableStrategyMenus() " + ex);
             }
         }
 
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile("MainWindow -> HeaderChanged() " + ex);
+                _log.WriteFeedErrorLog("MainWindow -> HeaderChanged() " + ex);
             }
         }
 
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFeedLogFile("MainWindow -> SetConnectionIcon() " + ex);
+                _log.WriteFeedErrorLog("MainWindow -> SetConnectionIcon() " + ex);
             }
         }
 
