@@ -575,9 +575,9 @@ namespace Pelralix.TradeTiger
                             // For NCX and NCXC the quantity must be an exact multiple of the
                             // market lot. A lot of 100 accepts 300 and rejects 250. The lot size
                             // is appended to the message so the user sees the required step.
-                            if (orderItm.Quantity % commScripMaster.MARKET_LOT != 0)//MARKET_LOT
+                            if (orderItm.Quantity % commScripMaster.LotSize != 0)//MARKET_LOT
                             {
-                                ErrorMessage = Constants.OrderRequestMessage.BRK_QTY_NOT_EQUAL_MARKETLOT + commScripMaster.MARKET_LOT.ToString();
+                                ErrorMessage = Constants.OrderRequestMessage.BRK_QTY_NOT_EQUAL_MARKETLOT + commScripMaster.LotSize.ToString();
                                 return false;
                             }
                         }
