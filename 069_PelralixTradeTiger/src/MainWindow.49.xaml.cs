@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger
                             // first trade.
                             if (lastTradePrice > 0)
                             {
-                                optInfo.LastTradePrice = lastTradePrice;
+                                optInfo.LTP = lastTradePrice;
                                 DisableActiveWindow(optInfo);
                             }
                             else
