@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            MainWindow.Reference.LastFocusChart =
+                                            TradeTigerClient.Reference.LastFocusChart =
                                                 Global.Constants.ApplicationDetails.DicGraphCollection[
                                                     Global.Constants.RecentlyOpenedGraph];
                                         }
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
 
                                         if (!string.Equals(Utility.GetChartSettings().ChartProvider, Constants.ExternalChartProvider))
                                         {
-                                            if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                            if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                             {
                                                 Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                     isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            MainWindow.Reference.LastFocusChart =
+                                            TradeTigerClient.Reference.LastFocusChart =
                                                 Global.Constants.ApplicationDetails.DicGraphCollection[
                                                     Global.Constants.RecentlyOpenedGraph];
                                         }
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         temp = temp - 1;
-                                        if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                         {
                                             Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -292,14 +292,14 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                            TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                         }
                                         catch (Exception exception)
                                         {
                                             Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
                                         temp -= 1;
-                                        if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                         {
                                             Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, currentGraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
                                     Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                     try
                                     {
-                                        MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                        TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                     }
                                     catch (Exception exception)
                                     {
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
                                                 Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                                 try
                                                 {
-                                                    MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                    TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                                 }
                                                 catch (Exception exception)
                                                 {
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger
                                                 Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                                 try
                                                 {
-                                                    MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                    TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                                 }
                                                 catch (Exception exception)
                                                 {
