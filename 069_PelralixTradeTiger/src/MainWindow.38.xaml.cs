@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger
                         // Demo users with advance orders switched on see a demo report screen for
                         // a fixed segment in place of the real report. Each action below picks its
                         // own segment and screen.
-                        if (Constants.IsAdvanceOrder && Constants.UserSetting.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
+                        if (Constants.IsAdvanceOrder && Constants.UserSettings.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
                         {
                             DemoTradeEvents(Constants.TT_ExchangeNseFO, null, Constants.TT_FreeTradeWindow);
                             break;
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger
                     case Constants.MarketWatchAction.AdvanceSellOrderToolBarAction:
                     case Constants.MarketWatchAction.BSMenuStatus:
                     case Constants.MarketWatchAction.ReversalPlaceOrderToolBarAction:
-                        if (Constants.IsAdvanceOrder && Constants.UserSetting.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
+                        if (Constants.IsAdvanceOrder && Constants.UserSettings.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
                         {
                             // The segment here comes from the selected scrip rather than a fixed
                             // value, and the advance order type and validation screen are passed
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger
                         this.OpenTradeForm(e, MarketWatchActionType);
                         break;
                     case Constants.MarketWatchAction.TurnOverSummaryAction:
-                        if (Constants.IsAdvanceOrder && Constants.UserSetting.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
+                        if (Constants.IsAdvanceOrder && Constants.UserSettings.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
                         {
                             DemoTradeEvents(Constants.TT_ExchangeRegularMCX, null, Constants.TT_FreeTradeWindow);
                             break;
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger
                         this.OpenTradeForm(e, MarketWatchActionType);
                         break;
                     case Constants.MarketWatchAction.OrderBookAction:
-                        if (Constants.IsAdvanceOrder && Constants.UserSetting.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
+                        if (Constants.IsAdvanceOrder && Constants.UserSettings.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
                         {
                             DemoTradeEvents(Constants.TT_ExchangeRegularNCDEX, null, Constants.TT_FreeTradeWindow);
                             break;
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger
 
                         break;
                     case Constants.MarketWatchAction.CashPositionBookAction:
-                        if (Constants.IsAdvanceOrder && Constants.UserSetting.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
+                        if (Constants.IsAdvanceOrder && Constants.UserSettings.IsAdvanceOrderEnabled && GlobalMethods.getUserType() == Constants.User.DEMO)
                         {
                             DemoTradeEvents(Constants.TT_ExchangeNseCash, null, Constants.TT_FreeTradeWindow);
                             break;
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger
                                     if (this.IsReportsAccessible())
                                     {
                                         Constants.GlobalData.OpenAdminDesktopScreen(ReportsName.CashOrderReport);
-                                        if (Constants.UserSetting.ShowSeparateReportsWnd)
+                                        if (Constants.UserSettings.ShowSeparateReportsWnd)
                                         {
                                             GlobalMethods.OpenCashReportsWindow(this, Constants.TT_AdmCashOrderBook, "");
                                             if (Constants.GlobalData.CashOrderRptWindow != null)
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger
                                     // Position book actions open the cash position book first,
                                     // then hand it the scrip.
                                     this.OpenCashPositionBook(null, false);
-                                    if (Constants.UserSetting.ShowSeparateReportsWnd)
+                                    if (Constants.UserSettings.ShowSeparateReportsWnd)
                                     {
                                         if (Constants.GlobalData.CashNetPosRptWindow != null)
                                         {
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger
                                         // The order report is logged before either window is
                                         // opened.
                                         Constants.GlobalData.SendReportLog(ReportsName.FOOrderReport, null);
-                                        if (Constants.UserSetting.ShowSeparateReportsWnd)
+                                        if (Constants.UserSettings.ShowSeparateReportsWnd)
                                         {
                                             GlobalMethods.OpenFOReportsWindow(this, Constants.TT_AdmFOOrderBook, "");
                                             if (Constants.GlobalData.FOOrderRptWindow != null)
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger
                                     // The action is mapped to a numeric report indicator and
                                     // passed as text.
                                     this.OpenSpringReport(Convert.ToString(this.GetSpringModuleIndicator(MarketWatchActionType)), null, false);
-                                    if (Constants.UserSetting.ShowSeparateReportsWnd)
+                                    if (Constants.UserSettings.ShowSeparateReportsWnd)
                                     {
                                         if (Constants.GlobalData.TurnOverRptWindow != null)
                                         {
