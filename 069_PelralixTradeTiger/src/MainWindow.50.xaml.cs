@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger
                     case Constants.NewOrderStatus.PendingFinalAction:
                         // Final action opens only where PopupOrderControl allows it for this
                         // exchange. Otherwise the user is told to use the wide-screen view.
-                        if (PopupOrderControl(this, mktItem.exchangeName))
+                        if (PopupOrderControl(this, mktItem.ExchangeName))
                         {
                             UIHelper.OpenOrderWindow(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
                         }
