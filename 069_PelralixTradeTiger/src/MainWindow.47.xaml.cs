@@ -42,14 +42,14 @@ namespace Pelralix.TradeTiger
             {
                 // The performance control is built lazily once and then shared, so every call
                 // hands the same instance to the panel.
-                if (VM_MainWindow.GetInstance().UCPerformance == null)
-                    VM_MainWindow.GetInstance().PuIgnitePerformance();
+                if (TradeTigerClient.Reference.UCPerformance == null)
+                    TradeTigerClient.Reference.PuIgnitePerformance();
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     ToolIgnitePerformanceRpt = new ToolWindow();
                     ToolIgnitePerformanceRpt.KeyUp += ToolWindow_KeyUp;
-                    ToolIgnitePerformanceRpt.Content = VM_MainWindow.GetInstance().UCPerformance;
+                    ToolIgnitePerformanceRpt.Content = TradeTigerClient.Reference.UCPerformance;
                     ToolIgnitePerformanceRpt.CanClose = true;
                     ToolIgnitePerformanceRpt.CanDockInDocumentHost = true;
                     ToolIgnitePerformanceRpt.CanFloat = true;
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger
                     // A panel that already exists under the key is reused and its content is set
                     // again, so no second window is created under that key.
                     ToolIgnitePerformanceRpt = dockSiteMain.ToolWindows[toolWndKey];
-                    ToolIgnitePerformanceRpt.Content = VM_MainWindow.GetInstance().UCPerformance;
+                    ToolIgnitePerformanceRpt.Content = TradeTigerClient.Reference.UCPerformance;
                     ToolIgnitePerformanceRpt.Show();
                 }
 
@@ -102,14 +102,14 @@ namespace Pelralix.TradeTiger
             {
                 // The chart control is built once and shared between every opening of the chart
                 // panel.
-                if (VM_MainWindow.GetInstance().UCIgnitePerformanceChart == null)
-                    VM_MainWindow.GetInstance().PuIgnitePerformanceChart();
+                if (TradeTigerClient.Reference.UCIgnitePerformanceChart == null)
+                    TradeTigerClient.Reference.PuIgnitePerformanceChart();
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     ToolIgnitePerformanceChart = new ToolWindow();
                     ToolIgnitePerformanceChart.KeyUp += ToolWindow_KeyUp;
-                    ToolIgnitePerformanceChart.Content = VM_MainWindow.GetInstance().UCIgnitePerformanceChart;
+                    ToolIgnitePerformanceChart.Content = TradeTigerClient.Reference.UCIgnitePerformanceChart;
                     ToolIgnitePerformanceChart.CanClose = true;
                     ToolIgnitePerformanceChart.CanDockInDocumentHost = true;
                     ToolIgnitePerformanceChart.CanFloat = true;
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger
                 {
                     ToolIgnitePerformanceChart = dockSiteMain.ToolWindows[toolWndKey];
                     ToolIgnitePerformanceChart.Title = Constants.IGNITE_PERFORMANCE_CHART_TITLE;
-                    ToolIgnitePerformanceChart.Content = VM_MainWindow.GetInstance().UCIgnitePerformanceChart;
+                    ToolIgnitePerformanceChart.Content = TradeTigerClient.Reference.UCIgnitePerformanceChart;
                     // A reused chart panel is docked into the tabbed container again, which puts
                     // it back into the content area even if it had been floated.
                     ToolIgnitePerformanceChart.Dock(tabbedMdiContainer, Direction.Content);
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
                 // The chart is initialised with the requested range and customer after the panel
                 // exists, and the panel is shown only after that, so it is never shown with stale
                 // chart data.
-                VM_MainWindow.GetInstance().UCIgnitePerformanceChart.InitializeChart(tradeType, assetType, frm, to, customerID);
+                TradeTigerClient.Reference.UCIgnitePerformanceChart.InitializeChart(tradeType, assetType, frm, to, customerID);
                 ToolIgnitePerformanceChart.Show();
             }
             catch (Exception ex)
@@ -158,12 +158,12 @@ namespace Pelralix.TradeTiger
                 // The open flag is set before anything else, so it stays true even if a later step
                 // throws and the catch only logs the error.
                 Pelralix.TradeTiger.Global.Constants.IsStockIdeaOpen = true;
-                if (VM_MainWindow.GetInstance().UCStockIdeas == null)
-                    VM_MainWindow.GetInstance().PopulateStockIdeaHomePage();
+                if (TradeTigerClient.Reference.UCStockIdeas == null)
+                    TradeTigerClient.Reference.InitializeStockIdeas();
                 // The loaded flag is cleared before the tab is selected and the data is populated,
                 // so InitPopulateData at the end runs against a control marked as not loaded.
-                VM_MainWindow.GetInstance().UCStockIdeas.IsLoaded = false;
-                UDIdeaGenerator.StockIdeaGetTabItem(VM_MainWindow.GetInstance().UCStockIdeas, selectedtab);
+                TradeTigerClient.Reference.UCStockIdeas.IsLoaded = false;
+                UDIdeaGenerator.StockIdeaGetTabItem(TradeTigerClient.Reference.UCStockIdeas, selectedtab);
                 // Reuse is keyed on either stock-idea key, so a panel opened under one key is
                 // picked up when the other key is requested. The branch also runs when the field
                 // is null even though the dock site still holds a panel, for example after the
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger
                     toolResearchStockIdeas.AreTabsVisible = false;
                     toolResearchStockIdeas.Key = toolWndKey;
                     toolResearchStockIdeas.Name = toolWndKey;
-                    toolResearchStockIdeas.Content = VM_MainWindow.GetInstance().UCStockIdeas;
+                    toolResearchStockIdeas.Content = TradeTigerClient.Reference.UCStockIdeas;
                     // The panel is added and docked only when its key is not registered yet. An
                     // adopted panel is already in the collection, and adding it a second time
                     // would duplicate the key.
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
                     bool temp = dockSiteMain.ToolWindows.Remove(toolResearchStockIdeas);
                     toolResearchStockIdeas.Key = toolWndKey;
                     toolResearchStockIdeas.Name = toolWndKey;
-                    toolResearchStockIdeas.Content = VM_MainWindow.GetInstance().UCStockIdeas;
+                    toolResearchStockIdeas.Content = TradeTigerClient.Reference.UCStockIdeas;
                     dockSiteMain.ToolWindows.Add(toolResearchStockIdeas);
                 }
 
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger
                 Growth.GetInstance().AddUATVanityDetails(Constants.STR_STOCK_IDEAS_HOME);
                 // Data is populated last, after the panel is keyed, titled and audited, so the
                 // content already sits in its final window when it loads.
-                VM_MainWindow.GetInstance().UCStockIdeas.InitPopulateData(stockIdeaType);
+                TradeTigerClient.Reference.UCStockIdeas.InitPopulateData(stockIdeaType);
             }
             catch (Exception ex)
             {
@@ -262,14 +262,14 @@ namespace Pelralix.TradeTiger
             {
                 // The call-central control is created through PopulateScripAddString when it is
                 // missing.
-                if (VM_MainWindow.GetInstance().UCCallCentral == null)
-                    VM_MainWindow.GetInstance().PopulateScripAddString();
+                if (TradeTigerClient.Reference.UCCallCentral == null)
+                    TradeTigerClient.Reference.PopulateScripAddString();
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolResearchCallCentral = new ToolWindow();
                     toolResearchCallCentral.KeyUp += ToolWindow_KeyUp;
-                    toolResearchCallCentral.Content = VM_MainWindow.GetInstance().UCCallCentral;
+                    toolResearchCallCentral.Content = TradeTigerClient.Reference.UCCallCentral;
                     toolResearchCallCentral.CanClose = true;
                     toolResearchCallCentral.CanDockInDocumentHost = true;
                     toolResearchCallCentral.CanFloat = true;
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger
                 {
                     toolResearchCallCentral = dockSiteMain.ToolWindows[toolWndKey];
                     toolResearchCallCentral.Title = Constants.APP_ADV_RESEARCHCALL_TITLE;
-                    toolResearchCallCentral.Content = VM_MainWindow.GetInstance().UCCallCentral;
+                    toolResearchCallCentral.Content = TradeTigerClient.Reference.UCCallCentral;
                 }
             }
             catch (Exception ex)
@@ -326,12 +326,12 @@ namespace Pelralix.TradeTiger
                 Pelralix.TradeTiger.Global.Constants.IsIgniteHitListOpen = true;
                 // The hit list is attached to the order book on every call, before the panel is
                 // created or reused.
-                VM_MainWindow.GetInstance().PlugInIgniteHitListToOrderBook();
+                TradeTigerClient.Reference.PlugInIgniteHitListToOrderBook();
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolIgniteHLWatch = new ToolWindow();
                     toolIgniteHLWatch.KeyUp += ToolWindow_KeyUp;
-                    toolIgniteHLWatch.Content = VM_MainWindow.GetInstance().igniteHitListWatch;
+                    toolIgniteHLWatch.Content = TradeTigerClient.Reference.igniteHitListWatch;
                     toolIgniteHLWatch.CanClose = true;
                     toolIgniteHLWatch.CanDockInDocumentHost = true;
                     toolIgniteHLWatch.CanFloat = true;
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     toolIgniteHLWatch = dockSiteMain.ToolWindows[toolWndKey];
-                    toolIgniteHLWatch.Content = VM_MainWindow.GetInstance().igniteHitListWatch;
+                    toolIgniteHLWatch.Content = TradeTigerClient.Reference.igniteHitListWatch;
                 }
                 toolIgniteHLWatch.Title = Constants.APP_IGNITE_HITLIST_TITLE;
                 toolIgniteHLWatch.Show();
@@ -375,12 +375,12 @@ namespace Pelralix.TradeTiger
             {
                 // The update screen is plugged in on every call, not only when the panel is first
                 // created.
-                VM_MainWindow.GetInstance().PlugInIgniteHitListUpdateScreen();
+                TradeTigerClient.Reference.PlugInIgniteHitListUpdateScreen();
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolHLUpdate = new ToolWindow();
                     toolHLUpdate.KeyUp += ToolWindow_KeyUp;
-                    toolHLUpdate.Content = VM_MainWindow.GetInstance().UcIgniteHitListUpdateVM;
+                    toolHLUpdate.Content = TradeTigerClient.Reference.UcIgniteHitListUpdateVM;
                     toolHLUpdate.CanClose = true;
                     toolHLUpdate.CanDockInDocumentHost = true;
                     toolHLUpdate.CanFloat = true;
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     toolHLUpdate = dockSiteMain.ToolWindows[toolWndKey];
-                    toolHLUpdate.Content = VM_MainWindow.GetInstance().UcIgniteHitListUpdateVM;
+                    toolHLUpdate.Content = TradeTigerClient.Reference.UcIgniteHitListUpdateVM;
                 }
                 toolHLUpdate.Title = Constants.APP_IGNITE_HITLIST_UPDATE_TITLE;
                 toolHLUpdate.Show();
@@ -411,12 +411,12 @@ namespace Pelralix.TradeTiger
 
         public void SetPositionPlannerOrderContextMenuName()
         {
-            if (VM_MainWindow.GetInstance().IsPresetOrderMenuToShow(true))
+            if (TradeTigerClient.Reference.IsPresetOrderMenuToShow(true))
             {
                 // Only client users go on to read the menu header name.
                 if (Global.Settings.getInstance().UserType == Constants.UserType.Client)
                 {
-                    string strName = VM_MainWindow.GetInstance().GetPositionPlannerOrderPlacementMenuHeaderName();
+                    string strName = TradeTigerClient.Reference.GetPositionPlannerOrderPlacementMenuHeaderName();
                 }
             }
         }
@@ -444,20 +444,20 @@ namespace Pelralix.TradeTiger
                 // Dictionary.Add throws when the key is already present. A second open with the
                 // same key therefore jumps to the outer catch, which only logs, before the panel
                 // is shown or audited.
-                VM_MainWindow.GetInstance().LSocketExchanges.DicMarketWatchCollection.Add(toolWndKey, gridFOcontainer);
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Add(toolWndKey, gridFOcontainer);
                 Pelralix.TradeTiger.Global.Constants.LastFocusedOptionChainControl = toolWndKey;
                 Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch = toolWndKey;
                 // The option-chain control is populated for this key before the grid is added to
                 // its container, so UcOptionChain must exist by the time the grid is added.
-                VM_MainWindow.GetInstance().PuOptionChain(optChainInfo, toolWndKey);
-                VM_MainWindow.GetInstance().UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
+                TradeTigerClient.Reference.InitializeOptionChain(optChainInfo, toolWndKey);
+                TradeTigerClient.Reference.UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
 
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolOptionChain = new ToolWindow();
                     toolOptionChain.KeyUp += ToolWindow_KeyUp;
-                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                    toolOptionChain.Content = TradeTigerClient.Reference.UcOptionChain;
                     toolOptionChain.CanClose = true;
                     toolOptionChain.CanDockInDocumentHost = true;
                     toolOptionChain.CanFloat = true;
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
                 {
                     toolOptionChain = dockSiteMain.ToolWindows[toolWndKey];
                     toolOptionChain.Title = header;
-                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                    toolOptionChain.Content = TradeTigerClient.Reference.UcOptionChain;
                     // GotFocus is subscribed on every reuse as well as on creation, so each reopen
                     // of the same panel adds one more call of ToolWndMarketWatch_GotFocus per
                     // focus.
@@ -525,16 +525,16 @@ namespace Pelralix.TradeTiger
 
                 MarketWatchControl gridFOcontainer = initialiseMarketWatchCollection(this, toolWndKey, header, true, false);
 
-                VM_MainWindow.GetInstance().LSocketExchanges.DicMarketWatchCollection.Add(toolWndKey, gridFOcontainer);
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Add(toolWndKey, gridFOcontainer);
                 Pelralix.TradeTiger.Global.Constants.LastFocusedOptionChainControl = toolWndKey;
                 Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch = toolWndKey;
-                VM_MainWindow.GetInstance().PuOptionChain(tick, toolWndKey);
+                TradeTigerClient.Reference.PuOptionChain(tick, toolWndKey);
 
 
                 // The underlying cash scrip is subscribed using the tick's universe index as
                 // token, with the segment fixed to equity cash, before the grid is added to the
                 // option-chain container.
-                FeedServerExchanges objFeedServerExchanges = VM_MainWindow.GetInstance().LSocketExchanges;
+                FeedServerExchanges objFeedServerExchanges = TradeTigerClient.Reference.FeedServerExchanges;
                 MarketWatchItem objItemMarketWatchItem = new MarketWatchItem();
                 objItemMarketWatchItem.InstrumentName = Constants.GetStringFromAssetType(Constants.AT_EQUITY_CASH);
                 objItemMarketWatchItem.Segment = Constants.AT_EQUITY_CASH;
@@ -544,14 +544,14 @@ namespace Pelralix.TradeTiger
                 // whether or not the subscription succeeded.
                 bool isSubscribed = FeedTradeManager.SubscribeMarketWatch(objFeedServerExchanges, objItemMarketWatchItem, true,
                     Constants.TTModules.TT_StrategyPlanner);
-                VM_MainWindow.GetInstance().UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
+                TradeTigerClient.Reference.UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolOptionChain = new ToolWindow();
 
                     toolOptionChain.KeyUp += ToolWindow_KeyUp;
-                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                    toolOptionChain.Content = TradeTigerClient.Reference.UcOptionChain;
                     toolOptionChain.CanClose = true;
                     toolOptionChain.CanDockInDocumentHost = true;
                     toolOptionChain.CanFloat = true;
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger
                 {
                     toolOptionChain = dockSiteMain.ToolWindows[toolWndKey];
                     toolOptionChain.Title = header;
-                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                    toolOptionChain.Content = TradeTigerClient.Reference.UcOptionChain;
                 }
 
                 toolOptionChain.Show();
@@ -611,17 +611,17 @@ namespace Pelralix.TradeTiger
             {
                 // The relative-strength window limit is read, and the existing relative-strength
                 // windows are checked, before this panel is created or reused.
-                VM_MainWindow.GetInstance().GetMaxRelativeStrengthToolWindowLimit(this);
-                VM_MainWindow.GetInstance().CheckAndCreateRelativeStrengthToolWindows();
+                TradeTigerClient.Reference.GetMaxRelativeStrengthToolWindowLimit(this);
+                TradeTigerClient.Reference.CheckAndCreateRelativeStrengthToolWindows();
 
-                if (VM_MainWindow.GetInstance().UcRelativeStrength == null)
-                    VM_MainWindow.GetInstance().PopulateRelativeStrength();
+                if (TradeTigerClient.Reference.UcRelativeStrength == null)
+                    TradeTigerClient.Reference.InitializeRelativeStrength();
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolRsHistogram = new ToolWindow();
                     toolRsHistogram.KeyUp += ToolWindow_KeyUp;
-                    toolRsHistogram.Content = VM_MainWindow.GetInstance().UcRelativeStrength;
+                    toolRsHistogram.Content = TradeTigerClient.Reference.UcRelativeStrength;
                     toolRsHistogram.CanClose = true;
                     toolRsHistogram.CanDockInDocumentHost = true;
                     toolRsHistogram.CanFloat = true;
@@ -645,10 +645,10 @@ namespace Pelralix.TradeTiger
                 {
                     // A reused panel refreshes its shared control before the panel is looked up. A
                     // reused panel is never shown explicitly here.
-                    VM_MainWindow.GetInstance().UcRelativeStrength.Refresh();
+                    TradeTigerClient.Reference.UcRelativeStrength.Refresh();
                     toolRsHistogram = dockSiteMain.ToolWindows[toolWndKey];
                     toolRsHistogram.Title = Constants.APP_TOOLBTN_RELATIVESTRENGTH_TITLE;
-                    toolRsHistogram.Content = VM_MainWindow.GetInstance().UcRelativeStrength;
+                    toolRsHistogram.Content = TradeTigerClient.Reference.UcRelativeStrength;
                 }
 
                 // The audit runs on every call, whether the panel was created or reused.
@@ -670,14 +670,14 @@ namespace Pelralix.TradeTiger
             {
                 // The trade-calculator control is created once and then reused, while its title
                 // always comes from APP_OPTION_CALCULATOR_TITLE.
-                if (VM_MainWindow.GetInstance().UCTradeCalculator == null)
-                    VM_MainWindow.GetInstance().PopulateTradeCalculator();
+                if (TradeTigerClient.Reference.UCTradeCalculator == null)
+                    TradeTigerClient.Reference.InitializeTradeCalculator();
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolTradeCalculator = new ToolWindow();
                     toolTradeCalculator.KeyUp += ToolWindow_KeyUp;
-                    toolTradeCalculator.Content = VM_MainWindow.GetInstance().UCTradeCalculator;
+                    toolTradeCalculator.Content = TradeTigerClient.Reference.UCTradeCalculator;
                     toolTradeCalculator.CanClose = true;
                     toolTradeCalculator.CanDockInDocumentHost = true;
                     toolTradeCalculator.CanFloat = true;
@@ -700,7 +700,7 @@ namespace Pelralix.TradeTiger
                 {
                     toolTradeCalculator = dockSiteMain.ToolWindows[toolWndKey];
                     toolTradeCalculator.Title = Constants.APP_OPTION_CALCULATOR_TITLE;
-                    toolTradeCalculator.Content = VM_MainWindow.GetInstance().UCTradeCalculator;
+                    toolTradeCalculator.Content = TradeTigerClient.Reference.UCTradeCalculator;
 
                     toolTradeCalculator.Show();
                 }
