@@ -178,9 +178,9 @@ namespace Pelralix.TradeTiger
                 // steps below throw.
                 Constants.IsTradeHunterLevelWatchOpen = true;
                 // Declare runs on every call, including reuse, so the content assigned next is
-                // whatever the manager holds after that call.
-                TradeHunterManager.Instance().DeclareTradeHunterLevelWatch();
-                this.kx.Content = TradeHunterManager.Instance().tradehunterLevelWatch;
+                // whatever the client holds after that call.
+                TradeTigerClient.Reference.InitTradeHunterLevelWatch();
+                this.kx.Content = TradeTigerClient.Reference.tradehunterLevelWatch;
                 kx.Activate();
 
                 //UAT-Product
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
 
         #region "Load Strategy Template"
         /// <summary>
-        /// Hosts the manager's thCeveatScanner under the Backtest title and records a back-test
+        /// Hosts the client's thCeveatScanner under the Backtest title and records a back-test
         /// open, whatever the region name and method name suggest.
         /// </summary>
         public void CreateTHCeveatScannerToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
@@ -236,8 +236,8 @@ namespace Pelralix.TradeTiger
 
                 }
                 this.ky.Title = TradeHunter.eStrategyType.Backtest.ToString();
-                TradeHunterManager.Instance().DeclareCeveatScannerObject();
-                this.ky.Content = TradeHunterManager.Instance().thCeveatScanner;
+                TradeTigerClient.Reference.DeclareCeveatScannerObject();
+                this.ky.Content = TradeTigerClient.Reference.thCeveatScanner;
                 ky.Activate();
 
                 //UAT-Product
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Hosts the manager's thDatrScanner under the ForwardTest title and records a forward-test
+        /// Hosts the client's thDatrScanner under the ForwardTest title and records a forward-test
         /// open.
         /// </summary>
         public void CreateTHDatrScannerToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
@@ -298,8 +298,8 @@ namespace Pelralix.TradeTiger
                 }
                 this.kz.Title = TradeHunter.eStrategyType.ForwardTest.ToString();
               
-                TradeHunterManager.Instance().DeclareDatrScannerObject();
-                this.kz.Content = TradeHunterManager.Instance().thDatrScanner;
+                TradeTigerClient.Reference.DeclareDatrScannerObject();
+                this.kz.Content = TradeTigerClient.Reference.thDatrScanner;
                 kz.Activate();
 
                 //UAT-Product
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger
         #region "Call Performance"
         /// <summary>
         /// Call performance panel. DeclareSepecialScanner is called with the "CALL PERFORMANCE" tab
-        /// key to build the manager's tradehunterCalls content.
+        /// key to build the client's tradehunterCalls content.
         /// </summary>
         private void SC(string toolWndKey, string layoutName = "")
         {
@@ -333,8 +333,8 @@ namespace Pelralix.TradeTiger
                     // first time
                     this.la = new ToolWindow();
                     // On first creation the content is declared straight away; the null check
-                    // further down covers reuse after the manager's content was cleared.
-                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                    // further down covers reuse after the client's content was cleared.
+                    TradeTigerClient.Reference.DeclareSepecialScanner(TabKey);
                     this.la.KeyUp += ToolWindow_KeyUp;
 
                     this.la.AllowClose = true;
@@ -368,11 +368,11 @@ namespace Pelralix.TradeTiger
                 this.la.Title = "Call Performance";
                 // Re-declaring only when null keeps an existing grid and its state when the panel
                 // is reopened.
-                if (TradeHunterManager.Instance().tradehunterCalls == null)
+                if (TradeTigerClient.Reference.tradehunterCalls == null)
                 {
-                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                    TradeTigerClient.Reference.DeclareSepecialScanner(TabKey);
                 }
-                this.la.Content = TradeHunterManager.Instance().tradehunterCalls;
+                this.la.Content = TradeTigerClient.Reference.tradehunterCalls;
                 la.Activate();
 
                 //UAT-Product
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
 
                     this.lb = new ToolWindow();
                     this.lb.KeyUp += ToolWindow_KeyUp;
-                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                    TradeTigerClient.Reference.DeclareSepecialScanner(TabKey);
                     this.lb.AllowClose = true;
                     this.lb.AllowDock = true;
                     this.lb.AllowFloat = true;
@@ -429,11 +429,11 @@ namespace Pelralix.TradeTiger
                 }
 
                 this.lb.Title = "Performance";
-                if (TradeHunterManager.Instance().tradehunterPerformance == null)
+                if (TradeTigerClient.Reference.tradehunterPerformance == null)
                 {
-                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                    TradeTigerClient.Reference.DeclareSepecialScanner(TabKey);
                 }
-                this.lb.Content = TradeHunterManager.Instance().tradehunterPerformance;
+                this.lb.Content = TradeTigerClient.Reference.tradehunterPerformance;
                 lb.Activate();
 
                 //UAT-Product
@@ -507,9 +507,9 @@ namespace Pelralix.TradeTiger
                 // DeclareXltOptSpec runs on every open with this tab key. The content taken next
                 // is xltoptCalls, the same property the performance panel uses after declaring
                 // with its own key.
-                TradeHunterManager.Instance().DeclareXltOptSpec(TabKey);
+                TradeTigerClient.Reference.OpenXltOptionCalls(TabKey);
                 this.lc.Title = "XLT Call OPT";
-                this.lc.Content = TradeHunterManager.Instance().xltoptCalls;
+                this.lc.Content = TradeTigerClient.Reference.xltoptCalls;
                 lc.Activate();
 
                 // Tracking object 1 is cast to UATResearch_Open, and ReportType is set to the XLT
@@ -565,11 +565,11 @@ namespace Pelralix.TradeTiger
                     ld = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
                 string TabKey = "XLT CALL PERFORMANCE";
-                TradeHunterManager.Instance().DeclareXltOptSpec(TabKey);
+                TradeTigerClient.Reference.OpenXltOptionCalls(TabKey);
                 this.ld.Title = "XLT Performance";
                 // The content is the same xltoptCalls object the call watch panel shows, built
                 // after declaring with the "XLT CALL PERFORMANCE" key.
-                this.ld.Content = TradeHunterManager.Instance().xltoptCalls;
+                this.ld.Content = TradeTigerClient.Reference.xltoptCalls;
                 ld.Activate();
 
 
@@ -636,13 +636,13 @@ namespace Pelralix.TradeTiger
                 }
 
                 // The dashboard is declared only once and is then reused on every later open.
-                if (TradeHunterManager.Instance().mgtDashBoard == null)
+                if (TradeTigerClient.Reference.mgtDashBoard == null)
                 {
-                    TradeHunterManager.Instance().DeclareDashboard();
+                    TradeTigerClient.Reference.CreateManagementDashboard();
                 }
 
                 this.le.Title = "Management Dashboard";
-                this.le.Content = TradeHunterManager.Instance().mgtDashBoard;
+                this.le.Content = TradeTigerClient.Reference.mgtDashBoard;
                 le.Activate();
 
                 // The dashboard open is recorded with the same research tracking object and XLT
@@ -686,12 +686,12 @@ namespace Pelralix.TradeTiger
                             ((Window)cc).Close();
                         }
                     };
-                    // On close both the window and the manager's entry control are cleared, so the
+                    // On close both the window and the client's entry control are cleared, so the
                     // next open declares a new control. A stale control could otherwise be reused.
                     this.lf.Closed += (sen, ee) =>
                     {
                         this.lf = null;
-                        TradeHunterManager.Instance().xltoptCallGenerate = null;
+                        TradeTigerClient.Reference.xltoptCallGenerate = null;
                     };
 
                     // Item2 chooses entry or upload mode. For any other code, no content is
@@ -703,32 +703,32 @@ namespace Pelralix.TradeTiger
                             this.lf.Title = "XLT Option Call Generation";
                             // The null checks avoid replacing a control that is already declared.
                             // The Closed handler normally leaves it null before this point.
-                            if (TradeHunterManager.Instance().xltoptCallGenerate == null)
+                            if (TradeTigerClient.Reference.xltoptCallGenerate == null)
                             {
-                                TradeHunterManager.Instance().DeclarexltOptCallEntryObject(true);
+                                TradeTigerClient.Reference.OpenOptionCallGeneration(true);
                             }
                             break;
                         case Constants.TradeRequestTranCode.XltOptCallUpload:
                             this.lf.Title = "XLT Option Call Upload";
-                            if (TradeHunterManager.Instance().xltoptCallGenerate == null)
+                            if (TradeTigerClient.Reference.xltoptCallGenerate == null)
                             {
-                                TradeHunterManager.Instance().DeclarexltOptCallEntryObject(false);
+                                TradeTigerClient.Reference.OpenOptionCallGeneration(false);
                             }
                             break;
                     }
 
 
 
-                    this.lf.Content = TradeHunterManager.Instance().xltoptCallGenerate;
+                    this.lf.Content = TradeTigerClient.Reference.xltoptCallGenerate;
 
                     //UAT-Product
-                    if (TradeHunterManager.Instance().xltoptCallGenerate.WindowOpenLogging(inParams)) //To do the UAT tracking only when the call is valid to be updated for UATDB                                              
+                    if (TradeTigerClient.Reference.xltoptCallGenerate.WindowOpenLogging(inParams)) //To do the UAT tracking only when the call is valid to be updated for UATDB                                              
                     {
                         DXWindowExtenstion.ShowDialog(this.lf);
                     }
                     else
                     {
-                        // Only the field is cleared here. The manager's xltoptCallGenerate is kept
+                        // Only the field is cleared here. The client's xltoptCallGenerate is kept
                         // and will be reused by the null checks above on the next open.
                         lf = null;
                     }
@@ -784,19 +784,19 @@ namespace Pelralix.TradeTiger
                 }
 
                 // Declare runs on every open, and the title shown is "Arjun Scanner".
-                TradeHunterManager.Instance().DeclareRohitScannerObject();
+                TradeTigerClient.Reference.CreateRohitScanner();
                 this.ToolWndRohitScanner.Title = "Arjun Scanner";
 
-                this.ToolWndRohitScanner.Content = TradeHunterManager.Instance().RohitScanner;
+                this.ToolWndRohitScanner.Content = TradeTigerClient.Reference.RohitScanner;
                 //Applying the template object for loading the default scan
 
                 if (rsObj != null)
                 {
                     // A missing scanner object is logged rather than thrown, so the panel still
                     // activates and the tracking still runs.
-                    if (TradeHunterManager.Instance().RohitScanner != null)
+                    if (TradeTigerClient.Reference.RohitScanner != null)
                     {
-                        TradeHunterManager.Instance().RohitScanner.LoadingOpendefaultScanner(rsObj);
+                        TradeTigerClient.Reference.RohitScanner.LoadingOpendefaultScanner(rsObj);
                     }
                     else
                     {
@@ -833,15 +833,15 @@ namespace Pelralix.TradeTiger
             {
                 // When NC/FO trading is active but its master is not downloaded, the method
                 // returns here, even if equity would pass.
-                if (TradeHunterManager.Instance().TradeStatusNCFO != Constants.TradeStatus.None)
+                if (TradeTigerClient.Reference.TradeStatusNCFO != Constants.TradeStatus.None)
                 {
-                    if (ModulesCollectionObject.ModulesCollectionInstance(TradeHunterManager.Instance()).NCExchange.MasterDownloadStatus != Constants.ScripMasterStatus.Downloaded)
+                    if (ModulesCollectionObject.ModulesCollectionInstance(TradeTigerClient.Reference).NCExchange.MasterDownloadStatus != Constants.ScripMasterStatus.Downloaded)
                     {
                         NFOTradeHunterError.CreateAlert("NCFO Libraries are not connected (or) Scrip master is not yet downloaded. So we are opening Arjun Scanner in AMIBroker. If you want to use Arjun Scanner, kindly run NC/FO workspace and wait 10 minutes to download scrip master", HtmlMessageBox.Instance.GetOwner());
                         return;
                     }
                 }
-                if (TradeHunterManager.Instance().TradeStatusEquity == Constants.TradeStatus.None || ModulesCollectionObject.ModulesCollectionInstance(TradeHunterManager.Instance()).BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)
+                if (TradeTigerClient.Reference.TradeStatusEquity == Constants.TradeStatus.None || ModulesCollectionObject.ModulesCollectionInstance(TradeTigerClient.Reference).BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)
                 {
                     // The route to the scanner goes through the strategy settings window under the
                     // key "StrategsSetting", not straight to CreateRohitScannerToolWindow.
