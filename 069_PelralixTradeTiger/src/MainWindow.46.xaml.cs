@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger
                 // spaces such as "Exit All " and "  Reversal", so a name that differs by one space
                 // or letter is silently skipped. Repeated names in the list do no harm, because
                 // Where tests each item once.
-                List<ShortCuts> lstShortCuts = Constants.Instance.ShortCutsColleciton.Where(tmp => tmp.ShortCutActionName == "Alert To Trade" || tmp.ShortCutActionName == "AdminReport" || tmp.ShortCutActionName == "Alert To Trade & Exit" || tmp.ShortCutActionName == "Exit All " || tmp.ShortCutActionName == "Advance Options Statergy" || tmp.ShortCutActionName == "Option Analysis" || tmp.ShortCutActionName == "Spread" || tmp.ShortCutActionName == "Spread & RelativeStrength" || tmp.ShortCutActionName == "Exit All " || tmp.ShortCutActionName == "Short Sell" || tmp.ShortCutActionName == "Buy To Cover" || tmp.ShortCutActionName == "Bulk Order" || tmp.ShortCutActionName == "New Order" || tmp.ShortCutActionName == "Tick By Tick & Activity Log" || tmp.ShortCutActionName == "Full Screen" || tmp.ShortCutActionName == "Tick By Tick" || tmp.ShortCutActionName == "Alert To Trade &Option Chain" || tmp.ShortCutActionName == "Alert To Trade &RelativeStrength" || tmp.ShortCutActionName == "Alert To Trade & Advance Options Analysis" || tmp.ShortCutActionName == "Exchange Indices" || tmp.ShortCutActionName == "Option Calculator" || tmp.ShortCutActionName == "Option Monitor" || tmp.ShortCutActionName == "Basket Order" || tmp.ShortCutActionName == "Option Grapher" || tmp.ShortCutActionName == "Back Testing" || tmp.ShortCutActionName == "Order Watch" || tmp.ShortCutActionName == "Rejected Order" || tmp.ShortCutActionName == "Zoom In" || tmp.ShortCutActionName == "Zoom Out" || tmp.ShortCutActionName == "Alert To Trade & Next Strikes" || tmp.ShortCutActionName == "Alert To Trade & Mini Chart" || tmp.ShortCutActionName == "Option Analysis & Alert To Trade Watch" || tmp.ShortCutActionName == "Option Analysis & RelativeStrength" || tmp.ShortCutActionName == "Exchange Indices & Alert To Trade" || tmp.ShortCutActionName == "Exchange Indices & RelativeStrength" || tmp.ShortCutActionName == "Exchange Indices & Option Chain" || tmp.ShortCutActionName == "Option Monitor & Alert To Trade" || tmp.ShortCutActionName == "Option Monitor & RelativeStrength" || tmp.ShortCutActionName == "Boomer" || tmp.ShortCutActionName == "Portfolio Creator" || tmp.ShortCutActionName == "Client Watch" || tmp.ShortCutActionName == "ID Watch" || tmp.ShortCutActionName == "Market Snapshot" || tmp.ShortCutActionName == "MarketDepth View" || tmp.ShortCutActionName == "MarketDepth & Relative Strength" || tmp.ShortCutActionName == "Option White Board" || tmp.ShortCutActionName == "Analyser Watch" || tmp.ShortCutActionName == "Rel Strength & White Board" || tmp.ShortCutActionName == "Exit All & Read Only" || tmp.ShortCutActionName == "Report Window" || tmp.ShortCutActionName == "Reload" || tmp.ShortCutActionName == "DOB" || tmp.ShortCutActionName == "Market Movers" || tmp.ShortCutActionName == "Sector Watch" || tmp.ShortCutActionName == "Bid Buy Limit" || tmp.ShortCutActionName == "Cancel RO" || tmp.ShortCutActionName == "Modify RO" || tmp.ShortCutActionName == "Trade Reversal" || tmp.ShortCutActionName == "  Reversal" || tmp.ShortCutActionName == "News And Events" || tmp.ShortCutActionName == "Scan Alarms" || tmp.ShortCutActionName == "Market StockBoard" || tmp.ShortCutActionName == "Alert To Trade Option Chain" || tmp.ShortCutActionName == "Change Pwd" || tmp.ShortCutActionName == "Help" || tmp.ShortCutActionName == "Report Fund Summary" || tmp.ShortCutActionName == "Report Cash Moment" || tmp.ShortCutActionName == "Report Client Ledger" || tmp.ShortCutActionName == "Report Client Index" || tmp.ShortCutActionName == "Report Client Day Book" || tmp.ShortCutActionName == "Hot Key Configuration" || tmp.ShortCutActionName == "Market Depth Configuration" || tmp.ShortCutActionName == "Report Client Summary" || tmp.ShortCutActionName == "Price Alerts").ToList();
+                List<ShortCuts> lstShortCuts = Constants.TTClient.ShortCutsColleciton.Where(tmp => tmp.ShortCutActionName == "Alert To Trade" || tmp.ShortCutActionName == "AdminReport" || tmp.ShortCutActionName == "Alert To Trade & Exit" || tmp.ShortCutActionName == "Exit All " || tmp.ShortCutActionName == "Advance Options Statergy" || tmp.ShortCutActionName == "Option Analysis" || tmp.ShortCutActionName == "Spread" || tmp.ShortCutActionName == "Spread & RelativeStrength" || tmp.ShortCutActionName == "Exit All " || tmp.ShortCutActionName == "Short Sell" || tmp.ShortCutActionName == "Buy To Cover" || tmp.ShortCutActionName == "Bulk Order" || tmp.ShortCutActionName == "New Order" || tmp.ShortCutActionName == "Tick By Tick & Activity Log" || tmp.ShortCutActionName == "Full Screen" || tmp.ShortCutActionName == "Tick By Tick" || tmp.ShortCutActionName == "Alert To Trade &Option Chain" || tmp.ShortCutActionName == "Alert To Trade &RelativeStrength" || tmp.ShortCutActionName == "Alert To Trade & Advance Options Analysis" || tmp.ShortCutActionName == "Exchange Indices" || tmp.ShortCutActionName == "Option Calculator" || tmp.ShortCutActionName == "Option Monitor" || tmp.ShortCutActionName == "Basket Order" || tmp.ShortCutActionName == "Option Grapher" || tmp.ShortCutActionName == "Back Testing" || tmp.ShortCutActionName == "Order Watch" || tmp.ShortCutActionName == "Rejected Order" || tmp.ShortCutActionName == "Zoom In" || tmp.ShortCutActionName == "Zoom Out" || tmp.ShortCutActionName == "Alert To Trade & Next Strikes" || tmp.ShortCutActionName == "Alert To Trade & Mini Chart" || tmp.ShortCutActionName == "Option Analysis & Alert To Trade Watch" || tmp.ShortCutActionName == "Option Analysis & RelativeStrength" || tmp.ShortCutActionName == "Exchange Indices & Alert To Trade" || tmp.ShortCutActionName == "Exchange Indices & RelativeStrength" || tmp.ShortCutActionName == "Exchange Indices & Option Chain" || tmp.ShortCutActionName == "Option Monitor & Alert To Trade" || tmp.ShortCutActionName == "Option Monitor & RelativeStrength" || tmp.ShortCutActionName == "Boomer" || tmp.ShortCutActionName == "Portfolio Creator" || tmp.ShortCutActionName == "Client Watch" || tmp.ShortCutActionName == "ID Watch" || tmp.ShortCutActionName == "Market Snapshot" || tmp.ShortCutActionName == "MarketDepth View" || tmp.ShortCutActionName == "MarketDepth & Relative Strength" || tmp.ShortCutActionName == "Option White Board" || tmp.ShortCutActionName == "Analyser Watch" || tmp.ShortCutActionName == "Rel Strength & White Board" || tmp.ShortCutActionName == "Exit All & Read Only" || tmp.ShortCutActionName == "Report Window" || tmp.ShortCutActionName == "Reload" || tmp.ShortCutActionName == "DOB" || tmp.ShortCutActionName == "Market Movers" || tmp.ShortCutActionName == "Sector Watch" || tmp.ShortCutActionName == "Bid Buy Limit" || tmp.ShortCutActionName == "Cancel RO" || tmp.ShortCutActionName == "Modify RO" || tmp.ShortCutActionName == "Trade Reversal" || tmp.ShortCutActionName == "  Reversal" || tmp.ShortCutActionName == "News And Events" || tmp.ShortCutActionName == "Scan Alarms" || tmp.ShortCutActionName == "Market StockBoard" || tmp.ShortCutActionName == "Alert To Trade Option Chain" || tmp.ShortCutActionName == "Change Pwd" || tmp.ShortCutActionName == "Help" || tmp.ShortCutActionName == "Report Fund Summary" || tmp.ShortCutActionName == "Report Cash Moment" || tmp.ShortCutActionName == "Report Client Ledger" || tmp.ShortCutActionName == "Report Client Index" || tmp.ShortCutActionName == "Report Client Day Book" || tmp.ShortCutActionName == "Hot Key Configuration" || tmp.ShortCutActionName == "Market Depth Configuration" || tmp.ShortCutActionName == "Report Client Summary" || tmp.ShortCutActionName == "Price Alerts").ToList();
                 // When nothing matches, the method does nothing and the menus keep whatever hint
                 // text they had before.
                 if (lstShortCuts.Count() > 0)
@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger
             {
                 // Creates the shared control on first use. Everything after this point expects it
                 // to be non-null.
-                if (TTHelper.GetResearchCallControlObject(Constants.Instance) == null)
+                if (TTHelper.GetResearchCallControlObject(Constants.TTClient) == null)
                 {
-                    Constants.Instance.CreateResearchCallControl();
+                    Constants.TTClient.CreateResearchCallControl();
                 }
 
                 // The key decides whether a window is created or reused. Reusing an existing key
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = TTHelper.GetResearchCallControlObject(Constants.Instance);
+                    cust.Content = TTHelper.GetResearchCallControlObject(Constants.TTClient);
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -121,10 +121,10 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("FormResearchCall_Title").Replace("&", "_");
-                    cust.Content = TTHelper.GetResearchCallControlObject(Constants.Instance);
+                    cust.Content = TTHelper.GetResearchCallControlObject(Constants.TTClient);
                     // Only this reuse path calls UpdateText. A brand-new window shows the control
                     // with whatever text it was created with.
-                    TTHelper.GetResearchCallControlObject(Constants.Instance).UpdateText();
+                    TTHelper.GetResearchCallControlObject(Constants.TTClient).UpdateText();
                 }
                 // The usage record is filled in here, but unlike the sibling methods it is never
                 // passed to UAT.UATMessageCollector, so opening this window sends no usage
@@ -150,15 +150,15 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TTHelper.GetUpdateResearchCallControlObject(Constants.Instance) == null)
+                if (TTHelper.GetUpdateResearchCallControlObject(Constants.TTClient) == null)
                 {
-                    Constants.Instance.CreateUpdateResearchCallControl();
+                    Constants.TTClient.CreateUpdateResearchCallControl();
                 }
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = TTHelper.GetUpdateResearchCallControlObject(Constants.Instance);
+                    cust.Content = TTHelper.GetUpdateResearchCallControlObject(Constants.TTClient);
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("FormResearchReactivate_Title").Replace("&", "_");
-                    cust.Content = TTHelper.GetUpdateResearchCallControlObject(Constants.Instance);
+                    cust.Content = TTHelper.GetUpdateResearchCallControlObject(Constants.TTClient);
                 }
 
             }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UCResearchWatch == null)
                 {
-                    Constants.Instance.CreateResearchWatchControl();
+                    Constants.TTClient.InitResearchWatch();
                 }
                 // SetData runs before the new-or-reuse branch, so a reused window is refreshed
                 // with the current ResearchTab as well.
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UCTodaysCall == null)
                 {
-                    Constants.Instance.CreateTodaysCallWatchControl();
+                    Constants.TTClient.InitTodaysCall();
                 }
                 TradeTigerClient.Reference.UCTodaysCall.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
@@ -314,16 +314,16 @@ namespace Pelralix.TradeTiger
                     // is caught below.
                     Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (Constants.Instance.UCTodaysCallStmnt == null)
+                        if (Constants.TTClient.UCTodaysCallStmnt == null)
                         {
-                            Constants.Instance.CreateTodaysCallStmntControl();
+                            Constants.TTClient.CreateTodaysCallStmntControl();
                         }
-                        Constants.Instance.UCTodaysCallStmnt.SetData(this.ResearchTab);
+                        Constants.TTClient.UCTodaysCallStmnt.SetData(this.ResearchTab);
                         if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                         {
                             CustomDocumentWindow cust = new CustomDocumentWindow();
                             cust.KeyUp += ToolWindow_KeyUp;
-                            cust.Content = Constants.Instance.UCTodaysCallStmnt;
+                            cust.Content = Constants.TTClient.UCTodaysCallStmnt;
                             cust.FloatingWindowResizable = true;
                             cust.IsCloseEnabled = true;
                             cust.IsMaximizeEnabled = true;
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger
                         {
                             CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                             cust.Title = LanguageManager.GetMWText("FormTodaysCallStmt_Title").Replace("&", "_");
-                            cust.Content = Constants.Instance.UCTodaysCallStmnt;
+                            cust.Content = Constants.TTClient.UCTodaysCallStmnt;
                         }
             }));
                 // This runs on the calling thread after the dispatcher work has finished.
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UCStrategyWat == null)
                 {
-                    Constants.Instance.CreateStrategyWatControl();
+                    Constants.TTClient.InitStrategyWatch();
                 }
                 TradeTigerClient.Reference.UCStrategyWat.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UCCommWat == null)
                 {
-                    Constants.Instance.CreateCommCallControl();
+                    Constants.TTClient.InitCommWatch();
                 }
                 TradeTigerClient.Reference.UCCommWat.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger
                     Constants.IsPerformanceCallOpen = true;
                     if (TradeTigerClient.Reference.UCResearchPerform == null)
                     {
-                        Constants.Instance.CreateResearchPerformControl();
+                        Constants.TTClient.InitializeResearchPerformance();
                     }
                     if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                     {
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.igniteCallAlert == null)
                 {
-                    Constants.Instance.CreateIgniteCallRalertControl();
+                    Constants.TTClient.InitializeIgniteCallAlert();
                 }
                 TradeTigerClient.Reference.igniteCallAlert.LoadAlerts(ignCallVM);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.igniteHitsAlert == null)
                 {
-                    Constants.Instance.CreateIgniteHitsRalertControl();
+                    Constants.TTClient.InitializeIgniteHitsAlert();
                 }
                 TradeTigerClient.Reference.igniteHitsAlert.LoadAlerts(ignHLVM);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.igniteAlert == null)
                 {
-                    Constants.Instance.CreateIgniteRalertControl();
+                    Constants.TTClient.InitializeIgniteAlert();
                 }
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
@@ -723,7 +723,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UCCurrTechWatch == null)
                 {
-                    Constants.Instance.CreateCurrTechWatchControl();
+                    Constants.TTClient.InitCurrTechWatch();
 
                 }
                 TradeTigerClient.Reference.UCCurrTechWatch.SetData(this.ResearchTab);
@@ -804,7 +804,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UCIgniteClientSummary == null)
                 {
-                    Constants.Instance.CreateIgniteClientSummaryControl();
+                    Constants.TTClient.InitializeIgniteClientSummary();
                 }
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
