@@ -170,9 +170,9 @@ public void CreatePriceAlertToolWindow(string toolWndKey, string layoutName = nu
 try
 {
 ToolWindow priceAlertToolWnd = null;
-if (TradeTigerWindow.PriceAlertWindow == null)
+if (TradeTigerClient.Reference.PriceAlertWindow == null)
 {
-TradeTigerWindow.CreatePriceAlertView();
+TradeTigerClient.Reference.InitPriceAlarm();
 }
 
 // A new panel floats centred on the primary screen at 680 x 250. On a 1920 x 1080 screen its
@@ -181,7 +181,7 @@ if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 priceAlertToolWnd = new ToolWindow();
 priceAlertToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
-priceAlertToolWnd.Content = TradeTigerWindow.PriceAlertWindow;
+priceAlertToolWnd.Content = TradeTigerClient.Reference.PriceAlertWindow;
 priceAlertToolWnd.CanRaft = false;
 priceAlertToolWnd.Title = toolWndKey;
 priceAlertToolWnd.Name = toolWndKey;
@@ -195,8 +195,8 @@ else
 priceAlertToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
 
 // A reused panel gets a refresh first, so it does not show the alerts from when it was last open.
-TradeTigerWindow.PriceAlertWindow.RefreshView("Refresh", null);
-priceAlertToolWnd.Content = TradeTigerWindow.PriceAlertWindow;
+TradeTigerClient.Reference.PriceAlertWindow.RefreshView("Refresh", null);
+priceAlertToolWnd.Content = TradeTigerClient.Reference.PriceAlertWindow;
 }
 System.Windows.Controls.Primitives.ButtonBase button = this.AddLearnIconInHeader(priceAlertToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
 // The shared UAT instance is registered on every call, whether the panel is new or reused.
@@ -236,9 +236,9 @@ try
 {
 ToolWindow spanCalcToolWnd = null;
 
-if (TradeTigerWindow.SpanCalculatorWind == null)
+if (TradeTigerClient.Reference.SpanCalculatorWindow == null)
 {
-TradeTigerWindow.CreateSpanCalculatorView();
+TradeTigerClient.Reference.InitSpanCalculator();
 }
 
 if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
@@ -246,7 +246,7 @@ if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 spanCalcToolWnd = new ToolWindow();
 spanCalcToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
 spanCalcToolWnd.CanClose = true;
-spanCalcToolWnd.Content = TradeTigerWindow.SpanCalculatorWind;
+spanCalcToolWnd.Content = TradeTigerClient.Reference.SpanCalculatorWindow;
 spanCalcToolWnd.CanRaft = true;
 spanCalcToolWnd.Title = toolWndKey;
 spanCalcToolWnd.Name = toolWndKey;
@@ -261,7 +261,7 @@ spanCalcToolWnd.Activate();
 else
 {
 spanCalcToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
-spanCalcToolWnd.Content = TradeTigerWindow.SpanCalculatorWind;
+spanCalcToolWnd.Content = TradeTigerClient.Reference.SpanCalculatorWindow;
 }
 System.Windows.Controls.Primitives.ButtonBase bb = this.AddLearnIconInHeader(spanCalcToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
 var uATSpanCalc = Pelralix.TradeTiger.Global.UAT.UATSpanCalc.GetInstance();
@@ -287,9 +287,9 @@ private bool LoadPreOrdersView()
 {
 try
 {
-if (TradeTigerWindow.MainTradeWindow.CurrentWindow != null)
+if (TradeTigerClient.Reference.MainTradeWindow.CurrentWindow != null)
 {
-jo = new PreOrders(Window.GetWindow(TradeTigerWindow.MainTradeWindow.CurrentWindow));
+jo = new PreOrders(Window.GetWindow(TradeTigerClient.Reference.MainTradeWindow.CurrentWindow));
 jo.PreWindowLoadNew += new PreOrders.PreWindowLoadNewHandler(OnPreOrderInvoke);
 // Clearing before re-adding every ManualSO order stops entries from a previous load from showing
 // twice.
@@ -317,7 +317,7 @@ return false;
 /// </summary>
 void OnPreOrderInvoke(Pelralix.TradeTiger.OrderServices.IOrder order, OrderInvoke orderInvoke)
 {
-TradeTigerWindow.CreatePreOrderInvoke(order, null, orderInvoke, 0);
+TradeTigerClient.Reference.PopulateOrder(order, null, orderInvoke, 0);
 }
 
 
@@ -330,7 +330,7 @@ public void CreatePreOrdersToolWindow(string toolWndKey)
 try
 {
 ToolWindow preorderToolWnd = null;
-TradeTigerWindow.PelraLixTradeWindow.PreOrdersViewLoad();
+TradeTigerClient.Reference.PelraLixTradeWindow.PreOrdersViewLoad();
 if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 preorderToolWnd = new ToolWindow();
@@ -344,7 +344,7 @@ preorderToolWnd.CanDrag = false;
 preorderToolWnd.CanClose = false;
 preorderToolWnd.CanDockTop = false;
 preorderToolWnd.CanDockLeft = true;
-preorderToolWnd.Content = TradeTigerWindow.PelraLixTradeWindow.PreOrders;
+preorderToolWnd.Content = TradeTigerClient.Reference.PelraLixTradeWindow.PreOrders;
 preorderToolWnd.Tag = toolWndKey;
 preorderToolWnd.Title = toolWndKey;
 preorderToolWnd.Name = toolWndKey;
@@ -358,7 +358,7 @@ preorderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 10, 
 else
 {
 preorderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
-preorderToolWnd.Content = TradeTigerWindow.PelraLixTradeWindow.PreOrders;
+preorderToolWnd.Content = TradeTigerClient.Reference.PelraLixTradeWindow.PreOrders;
 }
 }
 catch (Exception ex)
@@ -422,17 +422,17 @@ public void CreateUserSettingsToolWindow(string toolWndKey)
 try
 {
 ToolWindow userSettingsToolWnd = null;
-if (TradeTigerWindow.UserSettingsWindow == null)
+if (TradeTigerClient.Reference.UserSettingsWindow == null)
 {
-TradeTigerWindow.CreateUserSettingView();
-TradeTigerWindow.InitUserSettingView();
+TradeTigerClient.Reference.InitializeUserSettingsControl();
+TradeTigerClient.Reference.InitUserSettingView();
 }
 else
 {
-TradeTigerWindow.UserSettingsWindow.RefreshSettings();
+TradeTigerClient.Reference.UserSettingsWindow.RefreshSettings();
 }
 
-TradeTigerWindow.UserSettingsWindow.LoadSettings();
+TradeTigerClient.Reference.UserSettingsWindow.LoadSettings();
 if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 userSettingsToolWnd = new ToolWindow();
@@ -447,7 +447,7 @@ userSettingsToolWnd.CanDrag = false;
 userSettingsToolWnd.CanClose = false;
 userSettingsToolWnd.CanDockTop = false;
 userSettingsToolWnd.CanDockLeft = true;
-userSettingsToolWnd.Content = TradeTigerWindow.UserSettingsWindow;
+userSettingsToolWnd.Content = TradeTigerClient.Reference.UserSettingsWindow;
 userSettingsToolWnd.Title = toolWndKey;
 userSettingsToolWnd.Name = toolWndKey;
 userSettingsToolWnd.TabIndex = 0;
@@ -456,13 +456,13 @@ dockSiteMain.ToolWindows.Add(userSettingsToolWnd);
 // The offsets are not half of 650 x 700. On 1920 x 1080 the corner is (699, 263).
 userSettingsToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 261, (SystemParameters.PrimaryScreenHeight / 2) - 277), new Size(650, 700));
 // Runs on both the new and reused paths, after the view is set as content.
-GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerWindow.UserSettingsWindow);
+GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerClient.Reference.UserSettingsWindow);
 }
 else
 {
 userSettingsToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
-userSettingsToolWnd.Content = TradeTigerWindow.UserSettingsWindow;
-GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerWindow.UserSettingsWindow);
+userSettingsToolWnd.Content = TradeTigerClient.Reference.UserSettingsWindow;
+GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerClient.Reference.UserSettingsWindow);
 }
 }
 catch (Exception ex)
@@ -603,7 +603,7 @@ planeTypeToolTip = TTResources.ArrowUp;
 break;
 }
 
-if (TradeTigerWindow.SettingsWindow == null)
+if (TradeTigerClient.Reference.SettingsWindow == null)
 {
 if (sender != null)
 {
@@ -611,51 +611,51 @@ if (sender != null)
 // marker type throws and the error is logged.
 if (((Pelralix.TradeTiger.Chart.Indicator)sender).toolType == Pelralix.TradeTiger.Global.Constants.ToolType.Marker)
 {
-TradeTigerWindow.CreateGraphSetttingView(sender, key, orderTypeText, ((Pelralix.TradeTiger.Chart.ReTracementLineNew)sender).hRTLinePrices, gc);
+TradeTigerClient.Reference.CreateGraphSetttingView(sender, key, orderTypeText, ((Pelralix.TradeTiger.Chart.ReTracementLineNew)sender).hRTLinePrices, gc);
 }
 else
 {
-TradeTigerWindow.CreateGraphSetttingView(sender, key, orderTypeText, null, gc);
+TradeTigerClient.Reference.CreateGraphSetttingView(sender, key, orderTypeText, null, gc);
 }
 }
 else
 {
-TradeTigerWindow.CreateGraphSetttingView(sender, key, orderTypeText, null, gc);
+TradeTigerClient.Reference.CreateGraphSetttingView(sender, key, orderTypeText, null, gc);
 }
 // These run after the dialog is built and before ShowDialog, so the dialog opens with them set.
-TradeTigerWindow.SettingsWindow.Setting = sender;
-TradeTigerWindow.SettingsWindow.GraphKeys = key;
-TradeTigerWindow.SettingsWindow.Title = planeTypeToolTip;
-TradeTigerWindow.SettingsWindow.Owner = this;
+TradeTigerClient.Reference.SettingsWindow.Setting = sender;
+TradeTigerClient.Reference.SettingsWindow.GraphKeys = key;
+TradeTigerClient.Reference.SettingsWindow.Title = planeTypeToolTip;
+TradeTigerClient.Reference.SettingsWindow.Owner = this;
 if (gc != null)
 {
-TradeTigerWindow.SettingsWindow.graphcontainer = gc;
+TradeTigerClient.Reference.SettingsWindow.graphcontainer = gc;
 }
 else
 {
 // The fallback takes the first graph whose panel equals key. The result is null when there is no
 // match.
-TradeTigerWindow.SettingsWindow.graphcontainer = TradeTigerWindow.GlobalData.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
+TradeTigerClient.Reference.SettingsWindow.graphcontainer = TradeTigerClient.Reference.GlobalData.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
 }
 if (!string.IsNullOrEmpty(selectedSettting))
 {
-TradeTigerWindow.SettingsWindow.selectedSetting = selectedSettting;
+TradeTigerClient.Reference.SettingsWindow.selectedSetting = selectedSettting;
 }
 // ShowDialog blocks this method until the dialog closes.
-TradeTigerWindow.SettingsWindow.ShowDialog();
+TradeTigerClient.Reference.SettingsWindow.ShowDialog();
 }
 else
 {
 // When the dialog already exists, only Setting and the graph container change. The title, keys and
 // selectedSettting stay as they were, and no dialog is shown.
-TradeTigerWindow.SettingsWindow.Setting = sender;
+TradeTigerClient.Reference.SettingsWindow.Setting = sender;
 if (gc != null)
 {
-TradeTigerWindow.SettingsWindow.graphcontainer = gc;
+TradeTigerClient.Reference.SettingsWindow.graphcontainer = gc;
 }
 else
 {
-TradeTigerWindow.SettingsWindow.graphcontainer = TradeTigerWindow.GlobalData.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
+TradeTigerClient.Reference.SettingsWindow.graphcontainer = TradeTigerClient.Reference.GlobalData.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
 }
 }
 }
@@ -672,9 +672,9 @@ public void CreateVersionDownloaderToolWindow(string toolWndKey)
 try
 {
 ToolWindow versionDownloaderToolWnd = null;
-if (TradeTigerWindow.VersionDownloaderWind == null)
+if (TradeTigerClient.Reference.VersionDownloaderWindow == null)
 {
-TradeTigerWindow.CreateVersionDownloaderView();
+TradeTigerClient.Reference.InitializeVersionDownloader();
 }
 
 if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
@@ -695,7 +695,7 @@ versionDownloaderToolWnd.Title = toolWndKey;
 // The Name is always "VersionDownloader", whatever toolWndKey is. Only Title follows the key.
 versionDownloaderToolWnd.Name = "VersionDownloader";
 versionDownloaderToolWnd.TabIndex = 0;
-versionDownloaderToolWnd.Content = TradeTigerWindow.VersionDownloaderWind;
+versionDownloaderToolWnd.Content = TradeTigerClient.Reference.VersionDownloaderWindow;
 versionDownloaderToolWnd.Tag = "VersionDownload";
 dockSiteMain.ToolWindows.Add(versionDownloaderToolWnd);
 // The panel is centred at 350 x 280. On 1920 x 1080 its corner is (785, 400).
@@ -704,7 +704,7 @@ versionDownloaderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 
 else
 {
 versionDownloaderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
-versionDownloaderToolWnd.Content = TradeTigerWindow.VersionDownloaderWind;
+versionDownloaderToolWnd.Content = TradeTigerClient.Reference.VersionDownloaderWindow;
 }
 }
 catch (Exception ex)
