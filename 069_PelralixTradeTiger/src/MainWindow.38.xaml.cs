@@ -129,11 +129,11 @@ namespace Pelralix.TradeTiger
             }
             catch (System.ArgumentOutOfRangeException ex)
             {
-                TradeTigerTrace.GlobalTrace.Instance.OnErrorOccured("RemoveScripFromMarketWatch(Error ArgumentOutOf Range)..." + ex.Message);
+                GeneralEvents.Reference.OnErrorOccured("RemoveScripFromMarketWatch(Error ArgumentOutOf Range)..." + ex.Message);
             }
             catch (Exception ex)
             {
-                TradeTigerTrace.GlobalTrace.Instance.OnErrorOccured("RemoveScripFromMarketWatch..." + ex.Message);
+                GeneralEvents.Reference.OnErrorOccured("RemoveScripFromMarketWatch..." + ex.Message);
             }
         }
 
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TradeTigerTrace.GlobalTrace.Instance.OnErrorOccured(ex.Message);
+                GeneralEvents.Reference.OnErrorOccured(ex.Message);
             }
         }
 
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TradeTigerTrace.GlobalTrace.Instance.OnErrorOccured(ex.Message);
+                GeneralEvents.Reference.OnErrorOccured(ex.Message);
 
             }
         }
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TradeTigerTrace.GlobalTrace.Instance.OnErrorOccured(ex.Message);
+                GeneralEvents.Reference.OnErrorOccured(ex.Message);
             }
         }
 
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TradeTigerTrace.GlobalTrace.Instance.OnErrorOccured("DemoTradeEvents..." + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.OnErrorOccured("DemoTradeEvents..." + ex.Message + ex.StackTrace);
             }
         }
 
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TradeTigerTrace.GlobalTrace.Instance.OnErrorOccured(ex.Message);
+                GeneralEvents.Reference.OnErrorOccured(ex.Message);
 
             }
         }
