@@ -149,20 +149,20 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            MainWindow.Reference.LastFocusChart =
+                                            TradeTigerClient.Reference.LastFocusChart =
                                                 Global.Constants.ApplicationDetails.DicGraphCollection[
                                                     Global.Constants.RecentlyOpenedGraph];
                                         }
                                         catch (Exception exception)
                                         {
-                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                            Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
 
                                         temp = temp - 1;
 
                                         if (!string.Equals(Utility.GetChartSettings().ChartProvider, Constants.ExternalChartProvider))
                                         {
-                                            if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                            if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                             {
                                                 Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                     isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -216,17 +216,17 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            MainWindow.Reference.LastFocusChart =
+                                            TradeTigerClient.Reference.LastFocusChart =
                                                 Global.Constants.ApplicationDetails.DicGraphCollection[
                                                     Global.Constants.RecentlyOpenedGraph];
                                         }
                                         catch (Exception exception)
                                         {
-                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                            Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
 
                                         temp = temp - 1;
-                                        if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                         {
                                             Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -292,14 +292,14 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                            TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                         }
                                         catch (Exception exception)
                                         {
-                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                            Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
                                         temp -= 1;
-                                        if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                         {
                                             Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, currentGraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -334,11 +334,11 @@ namespace Pelralix.TradeTiger
                                     Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                     try
                                     {
-                                        MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                        TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                     }
                                     catch (Exception exception)
                                     {
-                                        Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                        Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                     }
                                     temp -= 1;
                                     graphcount -= 1;
@@ -368,11 +368,11 @@ namespace Pelralix.TradeTiger
                                                 Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                                 try
                                                 {
-                                                    MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                    TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                                 }
                                                 catch (Exception exception)
                                                 {
-                                                    Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                                    Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                                 }
                                                 temp -= 1;
                                             }
@@ -424,11 +424,11 @@ namespace Pelralix.TradeTiger
                                                 Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                                 try
                                                 {
-                                                    MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                    TradeTigerClient.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                                 }
                                                 catch (Exception exception)
                                                 {
-                                                    Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                                    Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                                 }
                                                 temp -= 1;
                                             }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Utility.Logger.LogError(exception);
+                Logger.Logger.LogError(exception);
             }
         }
         #region Extra method
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Utility.Logger.LogError(exception);
+				Logger.Logger.LogError(exception);
 			}
         }
         #endregion
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception excepition)
 			{
-				Utility.Logger.LogError(excepition.ToString());
+				Logger.Logger.LogError(excepition.ToString());
 				return null;
 			}
 			finally
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception excepition)
 			{
-				Utility.Logger.LogError(excepition.ToString());
+				Logger.Logger.LogError(excepition.ToString());
 			}
 		}
 
