@@ -652,29 +652,29 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             lstTimeInterval = new BindingList<TimeInterVal>();
             // Minutes are kept as text; the 120 entry uses its own display constant, and the 180
             // entry follows it.
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "1", DisplayText = Constants.str_1_Min });
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "5", DisplayText = Constants.str_5_Min });
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "10", DisplayText = Constants.str_10_Min });
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "15", DisplayText = Constants.str_15_Min });
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "30", DisplayText = Constants.str_30_Min });
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "60", DisplayText = Constants.str_60_Min });
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "120", DisplayText = Constants.str_ThreeHourMinutes });
-            lstTimeInterval.Add(new TimeInterVal { TimeIntervalInMinutes = "180", DisplayText = Constants.str_180_Min });
+            lstTimeInterval.Add(new TimeInterVal { Value = "1", Caption = Constants.str_1_Min });
+            lstTimeInterval.Add(new TimeInterVal { Value = "5", Caption = Constants.str_5_Min });
+            lstTimeInterval.Add(new TimeInterVal { Value = "10", Caption = Constants.str_10_Min });
+            lstTimeInterval.Add(new TimeInterVal { Value = "15", Caption = Constants.str_15_Min });
+            lstTimeInterval.Add(new TimeInterVal { Value = "30", Caption = Constants.str_30_Min });
+            lstTimeInterval.Add(new TimeInterVal { Value = "60", Caption = Constants.str_60_Min });
+            lstTimeInterval.Add(new TimeInterVal { Value = "120", Caption = Constants.str_ThreeHourMinutes });
+            lstTimeInterval.Add(new TimeInterVal { Value = "180", Caption = Constants.str_180_Min });
             cbTimer.ItemsSource = lstTimeInterval;
 
             lstTimeIntervalVolume = new BindingList<TimeInterVal>();
-            lstTimeIntervalVolume.Add(new TimeInterVal { TimeIntervalInMinutes = "5", DisplayText = Constants.str_5_Min });
-            lstTimeIntervalVolume.Add(new TimeInterVal { TimeIntervalInMinutes = "60", DisplayText = Constants.str_10_Min });
+            lstTimeIntervalVolume.Add(new TimeInterVal { Value = "5", Caption = Constants.str_5_Min });
+            lstTimeIntervalVolume.Add(new TimeInterVal { Value = "60", Caption = Constants.str_10_Min });
 
             lstTimeIntervalHighest = new BindingList<TimeInterVal>();
-            lstTimeIntervalHighest.Add(new TimeInterVal { TimeIntervalInMinutes = "1", DisplayText = Constants.str_1_Min });
-            lstTimeIntervalHighest.Add(new TimeInterVal { TimeIntervalInMinutes = "5", DisplayText = Constants.str_5_Min });
-            lstTimeIntervalHighest.Add(new TimeInterVal { TimeIntervalInMinutes = "10", DisplayText = Constants.str_10_Min });
-            lstTimeIntervalHighest.Add(new TimeInterVal { TimeIntervalInMinutes = "60", DisplayText = Constants.str_60_Min });
+            lstTimeIntervalHighest.Add(new TimeInterVal { Value = "1", Caption = Constants.str_1_Min });
+            lstTimeIntervalHighest.Add(new TimeInterVal { Value = "5", Caption = Constants.str_5_Min });
+            lstTimeIntervalHighest.Add(new TimeInterVal { Value = "10", Caption = Constants.str_10_Min });
+            lstTimeIntervalHighest.Add(new TimeInterVal { Value = "60", Caption = Constants.str_60_Min });
 
             // Interval keys are stored as strings, so this match is an exact text compare on "1".
             // The 1-minute entry becomes the default.
-            TimeInterVal Interval = lstTimeInterval.FirstOrDefault(a => a.TimeIntervalInMinutes == "1");
+            TimeInterVal Interval = lstTimeInterval.FirstOrDefault(a => a.Value == "1");
             cbTimer.SelectedItem = Interval;
 
 

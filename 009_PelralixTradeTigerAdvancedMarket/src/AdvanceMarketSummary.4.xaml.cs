@@ -100,11 +100,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     catch (IndexOutOfRangeException exIn)
                     {
-                        Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(exIn));
+                        Logger.Logger.FileLog(GeneralEvents.Reference, this, ExceptionUtility.FormatException(exIn));
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                        Logger.Logger.FileLog(GeneralEvents.Reference, this, ExceptionUtility.FormatException(ex));
                     }
                     return;
                 }
@@ -253,11 +253,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                                         // condition column, remains. The inner loop advances i
                                         // past the row, and the i-- undoes the extra step taken by
                                         // the outer for loop.
-                                        if (sIndata.Length >= i + currentCondition.Columns.Count)
+                                        if (sIndata.Length >= i + currentCondition.ColumnList.Count)
                                         {
-                                            object[] row1 = new object[currentCondition.Columns.Count];
+                                            object[] row1 = new object[currentCondition.ColumnList.Count];
                                             int j = 0;
-                                            while (j < currentCondition.Columns.Count)
+                                            while (j < currentCondition.ColumnList.Count)
                                             {
                                                 // Empty strings are stored as null, so numeric cells
                                                 // stay blank instead of holding an empty string.
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception exx)
             {
-                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(exx));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ExceptionUtility.FormatException(exx));
             }
         }
 
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ExceptionUtility.FormatException(ex));
             }
         }
 

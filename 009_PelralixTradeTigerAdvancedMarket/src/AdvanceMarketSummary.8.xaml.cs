@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     // matches after removing spaces and ignoring case is the one selected.
                     foreach (ComboBoxItem item in cmbWise.Items)
                     {
-                        if (Convert.ToString(item.Content).RemoveWhiteSpace().ToUpper() == executeDocFCMon.ToUpper())
+                        if (Convert.ToString(item.Content).RemoveAllSpace().ToUpper() == executeDocFCMon.ToUpper())
                         {
                             cmbWise.SelectedItem = item;
                         }
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             cmbTimeWise.ItemsSource = null;
                             cmbTimeWise.ItemsSource = lstTimeIntervalVolume;
                             TimeInterVal first =
-                                lstTimeIntervalVolume.FirstOrDefault(p => p.InternalValue == @"1");
+                                lstTimeIntervalVolume.FirstOrDefault(p => p.Value == @"1");
                             cmbTimeWise.SelectedItem = first;
                             rbAscending.IsChecked = true;
                             rbDescending.IsEnabled = false;
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             cmbTimeWise.ItemsSource = null;
                             cmbTimeWise.ItemsSource = lstTimeIntervalHighest;
                             TimeInterVal first =
-                                lstTimeIntervalHighest.FirstOrDefault(p => p.InternalValue == @"1");
+                                lstTimeIntervalHighest.FirstOrDefault(p => p.Value == @"1");
                             cmbTimeWise.SelectedItem = first;
                         }
                         else
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             TimeInterVal first = cmbTimeWise.SelectedItem as TimeInterVal;
                             if (first == null)
                             {
-                                first = lstTimeInterval.FirstOrDefault(p => p.InternalValue == @"1");
+                                first = lstTimeInterval.FirstOrDefault(p => p.Value == @"1");
                             }
                             cmbTimeWise.ItemsSource = null;
                             cmbTimeWise.ItemsSource = lstTimeInterval;
@@ -337,15 +337,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     try
                     {
                         CashIndexMaster cashIndex;
-                        for (int i = 0; i < selectedComboItem.InternalColumnSet.Count; i++)
+                        for (int i = 0; i < selectedComboItem.ColumnList.Count; i++)
                         {
-                            string headerName = selectedComboItem.InternalColumnSet[i].Caption;
-                            string sortingValue = selectedComboItem.InternalColumnSet[i].ColumnName;
+                            string headerName = selectedComboItem.ColumnList[i].Caption;
+                            string sortingValue = selectedComboItem.ColumnList[i].Name;
 
                             GridColumn colum = new GridColumn();
 
                             // Double columns show two decimals through a numeric mask.
-                            if (selectedComboItem.InternalColumnSet[i].DataType == typeof(double))
+                            if (selectedComboItem.ColumnList[i].DataType == typeof(double))
                             {
                                 colum.EditSettings = new TextEditSettings
                                 {
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                             // The table column is named after the field name and shows the
                             // caption, matching the grid column.
-                            _dataTable.Columns.Add(sortingValue, selectedComboItem.InternalColumnSet[i].DataType);
+                            _dataTable.Columns.Add(sortingValue, selectedComboItem.ColumnList[i].DataType);
                             _dataTable.Columns[_dataTable.Columns.Count - 1].Caption = headerName;
 
                             grdAdvanceControl.Columns.Add(colum);
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         // Summary data is refreshed for every case except conditions 5 and 6 when
                         // the selected interval has that display text.
                         if ((selectedComboItem.Condition != "5" && selectedComboItem.Condition != "6") ||
-                            cmbTimeWise.SelectedItem == null || ((TimeInterVal) cmbTimeWise.SelectedItem).DisplayText != "â‚¹")
+                            cmbTimeWise.SelectedItem == null || ((TimeInterVal) cmbTimeWise.SelectedItem).Caption != "â‚¹")
                         {
                             RefreshSummaryData();
                         }

@@ -95,9 +95,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                     // Selection and source are cleared before the grid is replaced, so no stale
                     // rows or selection carry over into the new layout.
-                    this.grdBasicMkt.SelectedItems.Clear();
-                    this.grdBasicMkt.ItemsSource = null;
-                    this.grdBasicMkt.SelectedItem = null;
+                    this.grdBasic.SelectedItems.Clear();
+                    this.grdBasic.ItemsSource = null;
+                    this.grdBasic.SelectedItem = null;
                     if (this.BasicConditionIndex == -4)
                     {
                         this.basicGridHost.Content = this.CreateBasicGrid(BasicGridLayout.Bollinger);
@@ -106,9 +106,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     {
                         this.basicGridHost.Content = this.CreateBasicGrid(BasicGridLayout.Standard);
                     }
-                    this.EnableConditions(this.SelectedExchange);
+                    this.EnableConditions(this.selectedExchange);
                     UATMarketSummary_Advanced basicUat = new UATMarketSummary_Advanced();
-                    basicUat.Exchange = this.SelectedExchange;
+                    basicUat.Exchange = this.selectedExchange;
                     basicUat.Index = this.cmbIndex.Text;
                     basicUat.Condition = this.cmbCondition.Text;
                     basicUat.Interval = this.cmbInterval.Visibility == Visibility.Visible ? this.cmbInterval.Text : string.Empty;
@@ -167,11 +167,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                 this.resultTable.Rows.Clear();
                 Constants.MktRequest request = new Constants.MktRequest();
-                request.Exchange = this.SelectedExchange;
+                request.Exchange = this.selectedExchange;
                 request.ConditionID = ((ConditionItem)this.cmbCondition.SelectedItem).Id;
                 // Only the exact "NCCD" exchange sends an expiry code. It is parsed from the
                 // ExpiryDt enum name, and a selected text that is not an enum name throws.
-                if (this.SelectedExchange == "NCCD")
+                if (this.selectedExchange == "NCCD")
                 {
                     request.Expiry = (int)(ExpiryDt)Enum.Parse(typeof(ExpiryDt), this.cmbExpiry.SelectedItem.ToString());
                 }
@@ -443,25 +443,25 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                 // The panel copy and the shared Constants.lastMKTRequest are assigned together so
                 // that both keep the same request.
-                Constants.lastMKTRequest.ConditionID = this.mktRequest.ConditionID = request.ConditionID;
-                Constants.lastMKTRequest.SubConditionID = this.mktRequest.SubConditionID = request.SubConditionID;
-                Constants.lastMKTRequest.Interval = this.mktRequest.Interval = request.Interval;
-                Constants.lastMKTRequest.SectorID = this.mktRequest.SectorID = request.SectorID;
-                Constants.lastMKTRequest.GraphType = this.mktRequest.GraphType = request.GraphType;
-                Constants.lastMKTRequest.Exchange = this.mktRequest.Exchange = request.Exchange;
+                Constants.lastMKTRequest.ConditionID = this.Request.ConditionID = request.ConditionID;
+                Constants.lastMKTRequest.SubConditionID = this.Request.SubConditionID = request.SubConditionID;
+                Constants.lastMKTRequest.Interval = this.Request.Interval = request.Interval;
+                Constants.lastMKTRequest.SectorID = this.Request.SectorID = request.SectorID;
+                Constants.lastMKTRequest.GraphType = this.Request.GraphType = request.GraphType;
+                Constants.lastMKTRequest.Exchange = this.Request.Exchange = request.Exchange;
                 // Compare values are copied only when set. A request without them keeps the
                 // previous values in both copies.
                 if (request.FirstCompareValue != null)
                 {
-                    Constants.lastMKTRequest.FirstCompareValue = this.mktRequest.FirstCompareValue = request.FirstCompareValue;
+                    Constants.lastMKTRequest.FirstCompareValue = this.Request.FirstCompareValue = request.FirstCompareValue;
                 }
 
                 if (request.SecondCompareValue != null)
                 {
-                    Constants.lastMKTRequest.SecondCompareValue = this.mktRequest.SecondCompareValue = request.SecondCompareValue;
+                    Constants.lastMKTRequest.SecondCompareValue = this.Request.SecondCompareValue = request.SecondCompareValue;
                 }
 
-                Constants.lastMKTRequest.Expiry = this.mktRequest.Expiry = request.Expiry;
+                Constants.lastMKTRequest.Expiry = this.Request.Expiry = request.Expiry;
 
                 StringBuilder message = new StringBuilder();
                 message.Append(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(5884)).Append("|");
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // This check uses Contains, while the expiry checks use equality. An exchange that
                 // merely contains "NCCD" gets token 4909 but not the parsed expiry. The 6-month
                 // and previous-day tokens are used only when the exchange is not NCCD.
-                if (this.SelectedExchange.Contains("NCCD"))
+                if (this.selectedExchange.Contains("NCCD"))
                 {
                     message.Append(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(4909)).Append("|");
                 }
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     message.Append(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(4939)).Append("|");
                 }
 
-                if (this.SelectedExchange == "NCCD")
+                if (this.selectedExchange == "NCCD")
                 {
                     message.Append(request.Expiry).Append("|");
                 }
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 ConditionItem conditionItem2 = this.conditionList.FirstOrDefault((ConditionItem cond) => cond.Id == request.ConditionID);
                 if (conditionItem2 != null)
                 {
-                    if (conditionItem2.Columns.FirstOrDefault((XColumn clmn) => clmn.FieldName.Equals("SubSectorName")) != null)
+                    if (conditionItem2.ColumnList.FirstOrDefault((XColumn clmn) => clmn.Name.Equals("SubSectorName")) != null)
                     {
                         this.IsSector = true;
                     }

@@ -877,7 +877,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     // ticked. LstConditions must therefore never be null, or the Where call throws
                     // and is logged.
                     ObservableCollection<ConditionName> lstConditionName = stng.upperCtrlCondition.LstConditions;
-                    List<ConditionName> cond = lstConditionName.Where(cond1 => cond1.Checked == true).ToList();
+                    List<ConditionName> cond = lstConditionName.Where(cond1 => cond1.IsSelected == true).ToList();
                     if (stng.upperCtrlCondition.ChkClose0_1to2Perby9age156)
                     {
                         if (stng.upperCtrlCondition.LstConditions.Count == 0 || cond.Count == 0)
