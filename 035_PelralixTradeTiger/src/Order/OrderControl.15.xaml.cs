@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-				LogMessage(this, string.Concat(CommonMessages.UnexpandedError, ex.Message, " - ", ex.StackTrace));
+				GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(CommonMessages.UnexpandedError, ex.Message, " - ", ex.StackTrace));
             }
         }
 
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, string.Concat(CommonMessages.UnexpandedError, ex.Message, " - ", ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(CommonMessages.UnexpandedError, ex.Message, " - ", ex.StackTrace));
             }
         }
 
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, string.Concat(CommonMessages.ExceptionAdvanceOrderValidity, ex.Message, " - ", ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(CommonMessages.ExceptionAdvanceOrderValidity, ex.Message, " - ", ex.StackTrace));
             }
         }
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, string.Concat(CommonMessages.ExceptionResetValidity, ex.Message, " - ", ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(CommonMessages.ExceptionResetValidity, ex.Message, " - ", ex.StackTrace));
             }
         }
 
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -726,7 +726,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, string.Concat(LocalConstants.targetProfitToolTip, ex.Message, ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(LocalConstants.targetProfitToolTip, ex.Message, ex.StackTrace));
             }
         }
 
@@ -761,7 +761,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -890,7 +890,7 @@ namespace Pelralix.TradeTiger.Order
                 if (ex == null) errormsg2 = null;
                 else
                     errormsg2 = opEx.ToString();
-                LogMessage(this, string.Concat(errormsg, errormsg2));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(errormsg, errormsg2));
             }
         }
 
@@ -986,7 +986,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                LogMessage(this, string.Concat(CommonMessages.ExceptionRetrievingValues, ex.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(CommonMessages.ExceptionRetrievingValues, ex.Message));
             }
         }
 

@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.OnErrorLogEvent(this, "Error -" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error -" + ex);
             }
         }
 
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.OnErrorLogEvent(this, "Error-  " + ex.Message + NewLine + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error-  " + ex.Message + NewLine + ex.StackTrace);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.OnErrorLogEvent(this, "Error-" + ex.Message + NewLine + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error-" + ex.Message + NewLine + ex.StackTrace);
                 return false;
             }
         }
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Order
                     this.UpdateBuySell(e.Exchange);
                     // When price or last traded price is missing, fresh scrip details are
                     // requested instead of filling the price field from the order.
-                    if (string.IsNullOrEmpty(this.gw.Price) || string.IsNullOrEmpty(this.gw.LastTradedPrice))
+                    if (string.IsNullOrEmpty(this.gw.Price) || string.IsNullOrEmpty(this.gw.LTP))
                     {
                         this.RequestScripDetails(null, RemExch(this.cmbExchange.Text), this.GetScripInfo());
                     }
@@ -318,9 +318,9 @@ namespace Pelralix.TradeTiger.Order
 
                     // Buy and sell prices are read only when a last traded price exists, so these
                     // cached values may keep earlier figures otherwise.
-                    if (!string.IsNullOrEmpty(this.gw.LastTradedPrice))
+                    if (!string.IsNullOrEmpty(this.gw.LTP))
                     {
-                        this.hs = Convert.ToDecimal(this.gw.LastTradedPrice.ToString());
+                        this.hs = Convert.ToDecimal(this.gw.LTP.ToString());
                         if (!string.IsNullOrEmpty(this.gw.BuyPrice))
                         {
                             this.hq = Convert.ToDecimal(this.gw.BuyPrice.ToString());
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.OnErrorLogEvent(this, "Error-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error-" + ex);
             }
         }
 
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 if (!this.it.Items.Contains(risk))
                                 {
-                                    if (risk.Product == this.gw.Product && risk != null)
+                                    if (risk.Product == this.gw.ProductType && risk != null)
                                     {
                                         this.it.Items.Insert(0, risk);
                                     }
@@ -615,13 +615,13 @@ namespace Pelralix.TradeTiger.Order
                             riskVariable.ignitedOrderId = Convert.ToInt64(this.gw.IgnitedOrderId);
                             riskVariable.IsSelected = this.gw.IsIgniteSelected;
                             riskVariable.Quantity = this.gw.IgniteQuantity;
-                            riskVariable.Product = this.gw.Product;
+                            riskVariable.Product = this.gw.ProductType;
                             this.it.Items.Add(riskVariable);
                         }
                     }
                 }
 
-                if (string.IsNullOrEmpty(this.gw.Product))
+                if (string.IsNullOrEmpty(this.gw.ProductType))
                 {
                     this.it.SelectedIndex = 0;
                 }
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     // A CO product with shared risk positions always selects the first entry;
                     // otherwise the entry flagged as selected wins, falling back to the first.
-                    if (this.gw.Product.Contains(ProductType.CO) && IgniteSession.Instance.IgniteRiskPosition.Count > 0)
+                    if (this.gw.ProductType.Contains(ProductType.CO) && IgniteSession.Instance.IgniteRiskPosition.Count > 0)
                     {
                         this.it.SelectedIndex = 0;
                     }
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger.Order
                             RiskData ignitedRequest = this.it.SelectedItem as RiskData;
                             if ((object)ignitedRequest != null)
                             {
-                                this.gw.Product = ignitedRequest.Product;
+                                this.gw.ProductType = ignitedRequest.Product;
                             }
                         }
                     }
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception e)
             {
-                this.OnErrorLogEvent(this, "ShowOrderDetails -" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ShowOrderDetails -" + e.Message + e.StackTrace);
             }
         }
 
@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception e)
             {
-                this.OnErrorLogEvent(this, "SetOrder-" + e.Message + NewLine + e.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(this, "SetOrder-" + e.Message + NewLine + e.StackTrace);
             }
             finally
             {
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception e)
             {
-                this.OnErrorLogEvent(this, "CheckDisclaimer -" + e.Message + NewLine + e.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(this, "CheckDisclaimer -" + e.Message + NewLine + e.StackTrace);
             }
 
             // The answer is read from the shared dictionary after the dialog or an exception; a
@@ -838,7 +838,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception e)
             {
-                this.OnErrorLogEvent(this, "EditOrder -" + e);
+                GeneralEvents.Reference.RaiseOnLogger(this, "EditOrder -" + e);
             }
         }
 

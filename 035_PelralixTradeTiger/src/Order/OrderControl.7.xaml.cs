@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Order
                     gw.LimitPrice = kf.Text;
                     gw.TargetPrice = Constants.ENTER;
                     gw.StopLossPrice = Constants.ENTER;
-                    gw.TrigerPrice = Constants.ENTER;
+                    gw.TriggerPrice = Constants.ENTER;
                     gw.StopLossSpread = Constants.ENTER;
                     gw.ProductCode = LocalResorces.GetNoErrorString(47835);
                     gw.OrderTradeType = Constants.OrderTradeType.MTF;
@@ -288,12 +288,12 @@ namespace Pelralix.TradeTiger.Order
                         case 0:
                             gw.TargetPrice = kn.Text;
                             gw.StopLossPrice = kp.Text;
-                            gw.TrigerPrice = ko.Text;
+                            gw.TriggerPrice = ko.Text;
                             break;
                         case 1:
                             gw.TargetPrice = kp.Text;
                             gw.StopLossPrice = kn.Text;
-                            gw.TrigerPrice = ko.Text;
+                            gw.TriggerPrice = ko.Text;
                             break;
                     }
                     gw.ProductCode = LocalResorces.GetNoErrorString(47872);
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.Order
                     gw.LimitPrice = Constants.ENTER;
                     gw.TargetPrice = Constants.ENTER;
                     gw.StopLossPrice = Constants.ENTER;
-                    gw.TrigerPrice = Constants.ENTER;
+                    gw.TriggerPrice = Constants.ENTER;
                     gw.StopLossSpread = Constants.ENTER;
                     gw.ProductCode = LocalResorces.GetNoErrorString(47887);
                     gw.OrderTradeType = Constants.OrderTradeType.NORMAL;
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Order
                         message.Append(LocalResorces.GetNoErrorString(10494)).Append(LocalResorces.GetNoErrorString(1887)).
                             Append(gw.ExchangeCode).Append(LocalResorces.GetNoErrorString(10551)).
                             Append(gw.Symbol).Append(LocalResorces.GetNoErrorString(10551)).
-                            Append(gw.BuySell).Append(LocalResorces.GetNoErrorString(10551)).
+                            Append(gw.OrderTradeType).Append(LocalResorces.GetNoErrorString(10551)).
                             Append(gw.OrderTradeType).Append(LocalResorces.GetNoErrorString(1887));
                         if (hl)
                         {
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     // BO and HO go through the bracket-order channel. Every other side goes
                     // through the regular channel.
-                    if (gw.BuySell == Constants.OrderTradeType.BO || gw.BuySell == Constants.OrderTradeType.HO)
+                    if (gw.OrderTradeType == Constants.OrderTradeType.BO || gw.OrderTradeType == Constants.OrderTradeType.HO)
                     {
                         SendOrderRequest(message.ToString(), OrderServiceChannel.BracketOrder);
                     }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 if (gw.ResearchSymbol.ToUpper() == gw.Symbol.ToUpper())
                                 {
-                                    switch (gw.BuySell)
+                                    switch (gw.OrderTradeType)
                                     {
                                         case Constants.OrderTradeType.BO:
                                         case Constants.OrderTradeType.HO:
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.Order
                     OrderConfirmationWindow _orderConfirmationWindow = orderConfirmationWindow;
                     Constants.OrderTradeType orderType1 = gw.OrderTradeType;
                     string exchange = gw.ExchangeCode;
-                    Constants.OrderTradeType buySell = gw.BuySell;
+                    Constants.OrderTradeType buySell = gw.OrderTradeType;
                     string statement = buySell.ToString();
                     string scripdescription = gw.Symbol;
                     // The same variable holds the market price first and then the order price. The

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.Order
 			// Runs only when invoked from the add button or the quantity box, for a GoodTillMet
 			// order that is not MOIS, and once a market price is known; every other case leaves
 			// quantity and steps as they are.
-			if (this.ax != OrderInvoke.pAddButton && this.ax != OrderInvoke.nTextBox || this.Order.OrderType != OrderType.GoodTillMet || this.Order.AdvanceOrderType == AdvOrderType.MOIS || this.MarketPrice == null) return;
+			if (this.ax != OrderInvoke.pAddButton && this.ax != OrderInvoke.nTextBox || this.Order.OrderType != OrderType.GoodTillMet || this.Order.AdvOrderType == AdvOrderType.MOIS || this.MarketPrice == null) return;
 			Tuple<long, long> tuple = null;
 			try
 			{
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Order
 				this.ck.Visibility = Visibility.Visible;
 				// The returned master is cast per segment with "as", so a master of the wrong type
 				// or a null is handled by the else branches and does not throw.
-				object obj = Global.GetScripMaster(this.Order.Exchange.ToString(), this.Order.ScripCode);
+				object obj = Global.MarketData.FetchScrip(this.Order.Exchange.ToString(), this.Order.ScripCode);
 				
 				switch (this.Order.Exchange)
 				{
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.Order
 						{
 							this.ar.LotSize = derScripMaster.LotSize;
 							string cit = derScripMaster.Instrument;
-							this.Order.InstrumentType = this.Order.Series = this.Order.DisplaySeries = cit;
+							this.Order.InstrType = this.Order.Series = this.Order.DisplaySeries = cit;
 							this.Order.ExpiryDate = derScripMaster.ExpiryDate;
 							this.Order.StrikePrice = derScripMaster.StrikePrice;
 							this.Order.OptionType = derScripMaster.OptionType;
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.Order
 						}
 						else
 						{
-							this.Order.InstrumentType = this.Order.DisplaySeries = "NDF";
+							this.Order.InstrType = this.Order.DisplaySeries = "NDF";
 						}
 						// Derivatives always get a 0.05 tick, whether a master was found or not.
 						this.ar.TickSize = 0.05m;
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.Order
 							this.Order.ExpiryDate = commScripMaster.ExpiryDate;
 							this.ar.TickSize = Convert.ToDecimal(commScripMaster.TickSize);
 							this.Order.Series = this.Order.DisplaySeries = commScripMaster.Series;
-							this.Order.InstrumentType = commScripMaster.InstrumentType;
+							this.Order.InstrType = commScripMaster.InstrumentType;
 							this.Order.StrikePrice = commScripMaster.StrikePrice;
 							this.Order.OptionType = commScripMaster.OptionType;
 							long num3 = this.SpinIncrement = (long)this.ar.LotSize;
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.Order
 
 						if (currencyScripMaster != null)
 						{
-							this.Order.InstrumentType = currencyScripMaster.Instrument;
+							this.Order.InstrType = currencyScripMaster.Instrument;
 							// For NCX the displayed series is always "NDF", while Series keeps the
 							// master series code.
 							this.Order.DisplaySeries = (this.Order.Exchange == Exchange.NCX) ? "NDF" : currencyScripMaster.SeriesCode;
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.Order
 						}
 						else
 						{
-							this.Order.InstrumentType = this.Order.Series = this.Order.DisplaySeries = "CDF";
+							this.Order.InstrType = this.Order.Series = this.Order.DisplaySeries = "CDF";
 						}
 						break;
 					}
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.Order
 				// Big trade data is asked for only on NFO and NBFO.
 				if (this.Order.Exchange == Exchange.NFO || this.Order.Exchange == Exchange.NBFO)
 				{
-					ScripMaster scripMaster = (ScripMaster)Global.GetScripMaster(this.Order.Exchange.ToString(), this.Order.ScripCode);
+					ScripMaster scripMaster = (ScripMaster)Global.MarketData.FetchScrip(this.Order.Exchange.ToString(), this.Order.ScripCode);
 					if (this.ai != null)
 					{
 						this.ai(Global.GetExchangeCode(this.Order.Exchange), this.Order.ScripCode, TTModules.Order);

@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Order
                 // For a rejected order only the price is re-applied and OnDataChange is skipped.
                 if (this.CurrentOrder.IsModify && !this.at)
                 {
-                    if (this.CurrentOrder.OrderStatus == OrderCurrentStatus.Rejected)
+                    if (this.CurrentOrder.CurrentStatus == OrderCurrentStatus.Rejected)
                     {
                         this.SetOrderPrice();
                         return;
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Order
                 // edit on a modify always goes through.
                 if (this.CurrentOrder.IsModify)
                 {
-                    if (this.CurrentOrder.OrderStatus == OrderCurrentStatus.Rejected)
+                    if (this.CurrentOrder.CurrentStatus == OrderCurrentStatus.Rejected)
                     {
                         this.SetOrderPrice();
                         return;
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.Order
                     this.CurrentOrder.OrderNo = string.Empty;
                     this.CurrentOrder.Quantity = 0;
                     this.CurrentOrder.Premium = 0M;
-                    this.CurrentOrder.DisclosedQuantity = 0;
+                    this.CurrentOrder.DisclosedQty = 0;
                     this.CurrentOrder.TriggerPrice = 0M;
                     this.CurrentOrder.Status = this.CurrentOrder.Message = string.Empty;
                     this.CurrentOrder.IsAfterMarket = false;

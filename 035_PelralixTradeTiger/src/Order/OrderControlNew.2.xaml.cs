@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.Order
                             builder.Append(string.Concat(a, Constants.Response)).Append(": ");
                             builder.Append(Constants.Try01).Append(": ");
                             Exchange exchange = this.Order.Exchange;
-                            builder.Append(string.Concat(Help.GetExchangeCode(exchange.ToString()), this.Order.ScripCode)).Append(": ");
+                            builder.Append(string.Concat(Utility.GetExchangeCode(exchange.ToString()), this.Order.ScripCode)).Append(": ");
                             builder.Append(Environment.NewLine);
                             if (this.ag != null)
                             {
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Order
                         }
                         // Each price is converted through its string form, so the tick fields
                         // reach decimal via ToString and Convert.ToDecimal.
-                        this.ar.Ltp = Convert.ToDecimal(tick.Ltp.ToString());
+                        this.ar.Ltp = Convert.ToDecimal(tick.LTP.ToString());
                         this.ar.BuyPrice = Convert.ToDecimal(tick.BuyPrice.ToString());
                         this.ar.SellPrice = Convert.ToDecimal(tick.SellPrice.ToString());
                         this.ar.LowPriceRange = Convert.ToDecimal(tick.LowPriceRange.ToString());

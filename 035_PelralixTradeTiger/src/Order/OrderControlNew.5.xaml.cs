@@ -125,9 +125,9 @@ namespace Pelralix.TradeTiger.Order
                             // Pro-advanced orders from Prime users without that subscription are
                             // passed to af and leave here. No confirmation, fund check or ban
                             // check runs for them in this method.
-                            if (Constants.CurrentUserType == Constants.UserType.Prime && Utilities.IsProAdvEnabled() && CurrentOrder.OrderType == OrderType.REGULAR && ((Utilities.IsCMOrder(CurrentOrder.Exchange) && CurrentOrder.Product == ProductType.NORMAL) || Utilities.IsNCDEX(CurrentOrder.Exchange)) && CurrentOrder.AdvOrderType == AdvOrderType.ProAdv && !Utilities.IsProAdvSubscribed() && af != null)
+                            if (Constants.CurrentUserType == Constants.UserType.Prime && Utilities.IsProAdvEnabled() && CurrentOrder.OrderType == OrderType.REGULAR && ((Utilities.IsCMOrder(CurrentOrder.Exchange) && CurrentOrder.ProductType == ProductType.NORMAL) || Utilities.IsNCDEX(CurrentOrder.Exchange)) && CurrentOrder.AdvOrderType == AdvOrderType.ProAdv && !Utilities.IsProAdvSubscribed() && af != null)
                             {
-                                af(CurrentOrder.Product, orders);
+                                af(CurrentOrder.ProductType, orders);
                                 return;
                             }
 
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     Exchange ex = CurrentOrder.Exchange;
                     // The ban lookup uses only the part of the scrip code before the first '|'.
-                    if (Utilities.IsSecurityBanned(Utilities.GetExchangeCode(ex.ToString()), CurrentOrder.ScripCode.Split("|".ToCharArray())[0]))
+                    if (Utilities.IsSecurityBanned(Utility.GetExchangeCode(ex.ToString()), CurrentOrder.ScripCode.Split("|".ToCharArray())[0]))
                     {
                         // A banned security only triggers a warning. Answering Yes still places
                         // the order.
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (CurrentOrder.OrderType == OrderType.REGULAR && CurrentOrder.BuySell == BuySellType.SELL)
                             {
-                                if (CurrentOrder.Product == ProductType.DELIVERY)
+                                if (CurrentOrder.ProductType == ProductType.DELIVERY)
                                 {
                                     if (!CurrentOrder.IsMarginTrade)
                                     {
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.Order
                 if (Convert.ToBoolean(Constants.UserSettings.SkipOrderConfirmation) || aq.ShowDialog() == true)
                 {
                     CurrentOrder.OperationType = opType;
-                    ap = CurrentOrder.ProductCode;
+                    ap = CurrentOrder.ProductID;
                     // More than one split order goes through the background bulk path. A single
                     // order is placed synchronously on this thread.
                     if (splitOrders.Item1.Count > 1)
@@ -453,9 +453,9 @@ namespace Pelralix.TradeTiger.Order
                         // squared off here. A non-numeric ID throws and is logged.
                         if (Convert.ToInt32(CurrentOrder.RecoId.Trim()) > 0)
                         {
-                            if (Utilities.TrimAndUpper(CurrentOrder.RecoExchange) == Utilities.TrimAndUpper(CurrentOrder.Exchange.ToString()))
+                            if (Utility.TrimAndUpper(CurrentOrder.RecoExchange) == Utility.TrimAndUpper(CurrentOrder.Exchange.ToString()))
                             {
-                                if (Utilities.TrimAndUpper(CurrentOrder.RecoScripCode) == Utilities.TrimAndUpper(CurrentOrder.ScripCode))
+                                if (Utility.TrimAndUpper(CurrentOrder.RecoScripCode) == Utility.TrimAndUpper(CurrentOrder.ScripCode))
                                 {
                                     switch (CurrentOrder.BuySell)
                                     {
@@ -464,10 +464,10 @@ namespace Pelralix.TradeTiger.Order
                                             {
                                                 // Buy orders mark the traded order closed only when
                                                 // they are a buy cover or a buy liquidate.
-                                                if (!(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
-                                                        Utilities.TrimAndUpper(Constants.OrderTradeType.BUYCOVER.ToString())) &&
-                                                    !(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
-                                                        Utilities.TrimAndUpper(Constants.OrderTradeType.BUYLIQUIDATE.ToString())))
+                                                if (!(Utility.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
+                                                        Utility.TrimAndUpper(Constants.OrderTradeType.BUYCOVER.ToString())) &&
+                                                    !(Utility.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
+                                                        Utility.TrimAndUpper(Constants.OrderTradeType.BUYLIQUIDATE.ToString())))
                                                     break;
                                                 else
                                                     Utilities.UpdateOrderStatus(Constants.GlobalOrderObservableCollection,
@@ -484,15 +484,15 @@ namespace Pelralix.TradeTiger.Order
                                                 // intraday or margin trades. They then mark the
                                                 // traded order closed for sell cover, sell liquidate
                                                 // or sell margin.
-                                                if ((CurrentOrder.Product != ProductType.INTRADAY) &&
+                                                if ((CurrentOrder.ProductType != ProductType.INTRADAY) &&
                                                     !CurrentOrder.IsMarginTrade)
                                                     break;
-                                                if (!(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
-                                                        Utilities.TrimAndUpper(Constants.OrderTradeType.SELLCOVER.ToString())) &&
-                                                    !(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
-                                                        Utilities.TrimAndUpper(Constants.OrderTradeType.SELLLIQUIDATE.ToString())) &&
-                                                    !(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
-                                                        Utilities.TrimAndUpper(Constants.OrderTradeType.SELLMARGIN.ToString())))
+                                                if (!(Utility.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
+                                                        Utility.TrimAndUpper(Constants.OrderTradeType.SELLCOVER.ToString())) &&
+                                                    !(Utility.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
+                                                        Utility.TrimAndUpper(Constants.OrderTradeType.SELLLIQUIDATE.ToString())) &&
+                                                    !(Utility.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
+                                                        Utility.TrimAndUpper(Constants.OrderTradeType.SELLMARGIN.ToString())))
                                                     break;
                                                 else
                                                     Utilities.UpdateOrderStatus(Constants.GlobalOrderObservableCollection,
@@ -505,8 +505,8 @@ namespace Pelralix.TradeTiger.Order
                                     // The recommendation callback runs for RECO-sourced orders
                                     // after the status update, whichever switch branch was taken.
                                     if (CurrentOrder.RecommendedSource == RecommendedSource.RECO && ad != null)
-                                        ad(Utilities.TrimAndUpper(CurrentOrder.ScripCode), Utilities.TrimAndUpper(CurrentOrder.Symbol),
-                                            Utilities.TrimAndUpper(CurrentOrder.Exchange.ToString()), CurrentOrder.TradedOrderId);
+                                        ad(Utility.TrimAndUpper(CurrentOrder.ScripCode), Utility.TrimAndUpper(CurrentOrder.Symbol),
+                                            Utility.TrimAndUpper(CurrentOrder.Exchange.ToString()), CurrentOrder.TradedOrderId);
                                 }
                             }
                         }
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.Order
                         bool? isIgniteOrder = CurrentOrder.IsIgniteOrder;
                         string productName = CurrentOrder.ProductName.ToString();
 
-                        if (CurrentOrder.Product == ProductType.COMMODITYOPTION)
+                        if (CurrentOrder.ProductType == ProductType.COMMODITYOPTION)
                         {
                             // For commodity options the label shown is NRML on buys and MIS on
                             // sells, in place of the product name.
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     else
                     {
-                        stringBuilder.Append("ClientDetail").Append("|").Append(CurrentOrder.Exchange).Append(",").Append(CurrentOrder.ScripCode).Append(":").Append(CurrentOrder.ProductCode).Append("\",\"TIF\":\"").Append(CurrentOrder.Tif);
+                        stringBuilder.Append("ClientDetail").Append("|").Append(CurrentOrder.Exchange).Append(",").Append(CurrentOrder.ScripCode).Append(":").Append(CurrentOrder.ProductID).Append("\",\"TIF\":\"").Append(CurrentOrder.Tif);
                     }
 
                     // The notification colour follows the order side: buy orders use the buy

@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Order OpenBigTrade", ex.Message + "  --  " + ex.StackTrace);
+                Pelralix.TradeTiger.Global.GeneralEvents.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Order OpenBigTrade", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     else
                     {
-                        SSMessageBox.MessageBoxResult res = SSMessageBox.Show(Language.SendingMKTPRELOD, Language.Exchangewise, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Info);
+                        SSMessageBox.MessageBoxResult res = SSMessageBox.Show(Language.SendingMKTPRELOD, Language.Exchangewise, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Information);
                     }
 
                     #endregion
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Order
                 // Bracket and CoverOrder get one shared note; other non-Normal types show nothing.
                 if (this.m_AdvanceOrderType == AdvOrderType.Bracket || this.m_AdvanceOrderType == AdvOrderType.CoverOrder)
                 {
-                    SSMessageBox.Show(Language.BracketOrderNote, Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Info);
+                    SSMessageBox.Show(Language.BracketOrderNote, Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Information);
                     return;
                 }
 
@@ -422,16 +422,16 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (this.validity == OrderValidity.IOC)
                         {
-                            SSMessageBox.Show(String.Concat(new string[] { AppConstants.NoteIOCLink1, MessageConstants.lf, MessageConstants.tab, AppConstants.NoteIOCLink2, MessageConstants.lf, MessageConstants.tab, AppConstants.NoteIOCLink3 }), Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Info);
+                            SSMessageBox.Show(String.Concat(new string[] { AppConstants.NoteIOCLink1, MessageConstants.lf, MessageConstants.tab, AppConstants.NoteIOCLink2, MessageConstants.lf, MessageConstants.tab, AppConstants.NoteIOCLink3 }), Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Information);
                         }
                         else
                         {
-                            SSMessageBox.Show(String.Concat(String.Concat(AppConstants.NoteForLink1, Environment.NewLine, Environment.NewLine), AppConstants.NoteForLink2), Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Info);
+                            SSMessageBox.Show(String.Concat(String.Concat(AppConstants.NoteForLink1, Environment.NewLine, Environment.NewLine), AppConstants.NoteForLink2), Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Information);
                         }
                     }
                     else
                     {
-                        SSMessageBox.Show(String.Concat(String.Concat(AppConstants.NoteForLinkOthers1, Environment.NewLine, Environment.NewLine), AppConstants.NoteForLinkOthers2), Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Info);
+                        SSMessageBox.Show(String.Concat(String.Concat(AppConstants.NoteForLinkOthers1, Environment.NewLine, Environment.NewLine), AppConstants.NoteForLinkOthers2), Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Information);
                     }
                 }
             }
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                SSMessageBox.Show(Language.MarginNote, Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Info);
+                SSMessageBox.Show(Language.MarginNote, Language.PelralixTradeTiger, SSMessageBox.MessageBoxButton.OK, SSMessageBox.MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
