@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
 
         }
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
         public void btnCurrentScrip_Click(object sender, RoutedEventArgs e)
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "WARNING-" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "WARNING-" + ex.ToString());
             }
         }
 
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "WARNING-" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "WARNING-" + ex.ToString());
             }
         }
 
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
             // The container is returned even if an exception was logged, so callers always receive
             // Tag.
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -766,7 +766,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -786,7 +786,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(GeneralEvents.Reference, this, "Error due to : " + ex.ToString());
+                GeneralEvents.Reference.ExceptionLog(this, "Error due to : " + ex.ToString());
             }
         }
 
@@ -811,7 +811,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
 
@@ -857,7 +857,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.SaveExceptionLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "GeneralException" + ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ExceptionLog(this, "GeneralException" + ex.ToString());
             }
         }
     }

@@ -26,14 +26,14 @@ namespace Pelralix.TradeTiger.Chart
                 anz = (GraphContainer)ParentForm;
                 // Broker studies, renko studies, unnamed studies and that named study are never
                 // recorded. Renko settings are stored through SaveRencoParam instead.
-                if (string.IsNullOrEmpty(iStud.sStudyName) || iStud.sType == Constants.StudyType.Broker || iStud.sType == Constants.StudyType.Renco || (iStud.sStudyName == "EMBSTUT.AGNI"))
+                if (string.IsNullOrEmpty(iStud.StudyName) || iStud.Study == Constants.StudyType.Broker || iStud.Study == Constants.StudyType.Renco || (iStud.StudyName == "EMBSTUT.AGNI"))
                     return;
                 // Matching is by key, not by reference, so re-adding a study moves it to the end
                 // instead of duplicating it.
                 IStudy iDup = null;
                 foreach (IStudy st in WinFormChartConstant.lstLastFourStudies)
                 {
-                    if (st.key == iStud.key)
+                    if (st.StudyKey == iStud.StudyKey)
                     {
                         iDup = st;
                         break;
@@ -73,9 +73,9 @@ namespace Pelralix.TradeTiger.Chart
                 int index = 0;
                 foreach (IStudy study in WinFormChartConstant.lstLastFourStudies)
                 {
-                    if (!string.IsNullOrEmpty(study.sStudyName))
+                    if (!string.IsNullOrEmpty(study.StudyName))
                     {
-                        if (study.sStudyName != "EMBSTUT.AGNI")
+                        if (study.StudyName != "EMBSTUT.AGNI")
                         {
                             anz.ofrmStudy.SStudy(study, index);
                             index++;
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Chart
                 // handlers.
                 anz = (GraphContainer)ParentForm;
 
-                if (iStud.sType != Constants.StudyType.Renco)
+                if (iStud.Study != Constants.StudyType.Renco)
                     return;
                 string folderpath = string.Empty;
                 folderpath = FoldersPath.Reference.ChartRenkoParamDataFolderPath;
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                     System.IO.Directory.Delete(folderpath);
                 }
 
-                if (string.IsNullOrEmpty(iStud.sStudyName))
+                if (string.IsNullOrEmpty(iStud.StudyName))
                     return;
 
                 anz.ofrmStudy.SRencoInfo(iStud);

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading all ChartNewsAndEvents.") + (exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading all ChartNewsAndEvents.") + (exception.ToString()));
             }
         }
 
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading whole News::") + (exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading whole News::") + (exception.ToString()));
             }
         }
 
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading whole Block Deal::") + (exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading whole Block Deal::") + (exception.ToString()));
             }
         }
 
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading all Bonus::") + (exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading all Bonus::") + (exception.ToString()));
             }
         }
 
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading all Dividend::") + (exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading all Dividend::") + (exception.ToString()));
             }
         }
 
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading all Results::" + exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading all Results::" + exception.ToString()));
             }
         }
 
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while delete proview." + exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while delete proview." + exception.ToString()));
             }
         }
 
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading all Results::" + exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading all Results::" + exception.ToString()));
             }
         }
 
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading all Results::" + exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading all Results::" + exception.ToString()));
             }
 
         }
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, "Error while putting market watch items in Chartbook." + exception.ToString());
+                GeneralEvents.Reference.WriteLog(this, "Error while putting market watch items in Chartbook." + exception.ToString());
             }
         }
 
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, "Error while putting market watch items in Chartbook." + exception.ToString());
+                GeneralEvents.Reference.WriteLog(this, "Error while putting market watch items in Chartbook." + exception.ToString());
             }
         }
 
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while loading all Results::" + exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while loading all Results::" + exception.ToString()));
             }
         }
 
@@ -598,7 +598,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                TTMessageDispatcher.OBESFlow.WriteLog(GeneralEvents.Reference, this, ("Error while SyncChartTypeIcon. " + exception.ToString()));
+                GeneralEvents.Reference.WriteLog(this, ("Error while SyncChartTypeIcon. " + exception.ToString()));
             }
         }
     }

@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Chart
                         // When both ends are equal, the stored tvalue is left untouched.
                         if (decTCurrent != pricetargetpull)// Call from call watch manual modify
                         {
-                            xltoptUpdateCall.tvalue = CM.ConcatEx(Symbol.RoundoffDecimal(ref decTCurrent, tVarName), "-", Symbol.RoundoffDecimal(ref pricetargetpull, tVarName));
+                            xltoptUpdateCall.tvalue = string.Concat(Symbol.RoundoffDecimal(ref decTCurrent, tVarName), "-", Symbol.RoundoffDecimal(ref pricetargetpull, tVarName));
                         }
                     }
                     else
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Comm.ExceptionLog.LogException(GeneralEvents.Reference, this, CM.ConcatEx(SCString.ErrorSend, ex.ToString()));
+                GeneralEvents.Reference.LogException(this, string.Concat(SCString.ErrorSend, ex.ToString()));
             }
         }
         /// <summary>
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Comm.ExceptionLog.LogException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, CM.ConcatEx("Method Name : validateZones ::: Error in validation of zones. Error:", ex.ToString()));
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogException(this, string.Concat("Method Name : validateZones ::: Error in validation of zones. Error:", ex.ToString()));
                 return false;
             }
         }
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Comm.ExceptionLog.LogException(GeneralEvents.Reference, this, CM.ConcatEx(SCString.ErrorLoadXltZone, ex.ToString()));
+                GeneralEvents.Reference.LogException(this, string.Concat(SCString.ErrorLoadXltZone, ex.ToString()));
             }
             return lstzones;
         }
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Comm.ExceptionLog.LogException(GeneralEvents.Reference, this, CM.ConcatEx(SCString.ErrorSettingLocal, ex.ToString()));
+                GeneralEvents.Reference.LogException(this, string.Concat(SCString.ErrorSettingLocal, ex.ToString()));
             }
         }
 
@@ -580,11 +580,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentException aex)
             {
-                Comm.ExceptionLog.LogException(GeneralEvents.Reference, this, CM.ConcatEx("Class Name : GraphContainer :  Function Name : cmsXltCallWatchRecordNew_Opening :  ", aex.ToString()));
+                GeneralEvents.Reference.LogException(this, string.Concat("Class Name : GraphContainer :  Function Name : cmsXltCallWatchRecordNew_Opening :  ", aex.ToString()));
             }
             catch (Exception ex)
             {
-                Comm.ExceptionLog.LogException(GeneralEvents.Reference, this, CM.ConcatEx("Class Name : GraphContainer :  Function Name : cmsXltCallWatchRecordNew_Opening :  ", ex.ToString()));
+                GeneralEvents.Reference.LogException(this, string.Concat("Class Name : GraphContainer :  Function Name : cmsXltCallWatchRecordNew_Opening :  ", ex.ToString()));
             }
 
         }
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Comm.ExceptionLog.LogException(GeneralEvents.Reference, this, CM.ConcatEx("Class Name : GraphContainer :  Function Name : _update_Click :  ", ex.ToString()));
+                GeneralEvents.Reference.LogException(this, string.Concat("Class Name : GraphContainer :  Function Name : _update_Click :  ", ex.ToString()));
             }
         }
 
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.Chart
                     ChartUtil.SetCurrentMode(anz, WinFormChartConstant.Mode.XLTOption);
                 }
                 GraphUtil.startUp_Grid(this);
-                tsCurrentMode.Text = aoj.Text = CM.ConcatEx("XLTOption   [", tempxltoptcall.GetOptionExpire, "]");
+                tsCurrentMode.Text = aoj.Text = string.Concat("XLTOption   [", tempxltoptcall.GetOptionExpire, "]");
                 tsUpdate.Visible = true;
                 tsUpdate.Enabled = true;
                 SetXltOptCallMenusVisiblity();
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Comm.ExceptionLog.LogException(GeneralEvents.Reference, this, CM.ConcatEx("Class Name : GraphContainer :  Function Name : LoadCallingCard :  ", ex.ToString()));
+                GeneralEvents.Reference.LogException(this, string.Concat("Class Name : GraphContainer :  Function Name : LoadCallingCard :  ", ex.ToString()));
             }
         }
 

@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
             }
             catch (Exception ex)
-            { LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "SetChartbookCurrentScripFont : " + Convert.ToString(ex)); }
+            { GeneralEvents.Reference.WriteError(this, "SetChartbookCurrentScripFont : " + Convert.ToString(ex)); }
         }
         /// <summary>
         /// Builds the navigation list for the active container's mode and returns the position to
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "GetCurrentModeChartBook() __ " + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteError(this, "GetCurrentModeChartBook() __ " + Convert.ToString(ex));
             }
             return chartPagelst;
         }
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "AutoCallNavigation() __ " + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteError(this, "AutoCallNavigation() __ " + Convert.ToString(ex));
             }
 
         }
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "CircularNext() __" + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteError(this, "CircularNext() __" + Convert.ToString(ex));
             }
         }
         #endregion
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
             }
             catch (Exception ex)
-            { LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "AddLastViewdTimeFrames: " + Convert.ToString(ex)); }
+            { GeneralEvents.Reference.WriteError(this, "AddLastViewdTimeFrames: " + Convert.ToString(ex)); }
         }
         /// <summary>
         /// The clicked item's Text, not its Tag, selects the interval. Intraday choices load 5 days
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "tsiGraphIntervalChange_Click(): " + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteError(this, "tsiGraphIntervalChange_Click(): " + Convert.ToString(ex));
             }
         }
         /// <summary>
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "GetLastViewdTimeFrame(ChartTimeFrames ct): " + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteError(this, "GetLastViewdTimeFrame(ChartTimeFrames ct): " + Convert.ToString(ex));
             }
             return txt;
         }
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LoggerV1.LogHandler.WriteError(GeneralEvents.Reference, this, "tsiGraphLast4_Click(): " + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteError(this, "tsiGraphLast4_Click(): " + Convert.ToString(ex));
             }
         }
         #endregion

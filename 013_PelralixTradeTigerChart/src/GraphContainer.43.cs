@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, this, "Chart >> GraphContainer.cs >> SetCorpActionImage()" + ex.Message + "\r\n" + ex.StackTrace);
+                GeneralEvents.Reference.ReportException(this, "Chart >> GraphContainer.cs >> SetCorpActionImage()" + ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>InvokeSetFocus()\r\n" + ex.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>InvokeSetFocus()\r\n" + ex.Message);
 
             }
         }
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>TwGraph_SetFocus()\r\n" + ex.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>TwGraph_SetFocus()\r\n" + ex.Message);
             }
         }
 
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>GetChartBookBeforeGraphMaximize()\r\n" + excep.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>GetChartBookBeforeGraphMaximize()\r\n" + excep.Message);
             }
             return chartbook;
         }
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>GetChartBookBeforeGraphMaximize()\r\n" + excep.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>GetChartBookBeforeGraphMaximize()\r\n" + excep.Message);
             }
             return chartbook;
         }
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>GraphMaximond()\r\n" + ex.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>GraphMaximond()\r\n" + ex.Message);
             }
         }
 
@@ -598,7 +598,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>Dispose()\r\n" + excep.Message + "\r\n" + excep.StackTrace);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>Dispose()\r\n" + excep.Message + "\r\n" + excep.StackTrace);
             }
         }
 
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, this, "Chart=>GraphContainer.cs=>GetStudyNamesInMyAnalysis()\r\n" + excep.Message);
+                GeneralEvents.Reference.ReportException(this, "Chart=>GraphContainer.cs=>GetStudyNamesInMyAnalysis()\r\n" + excep.Message);
             }
             return retVal;
         }
@@ -667,7 +667,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (Global.Global.IsNullOrEmpty(ETSTool.Key))
                 {
-                    GlobalEvents.ReportInformation(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key is null or empty");
+                    GeneralEvents.Reference.Information(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key is null or empty");
                     return string.Empty;
                 }
 
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger.Chart
                         return ETSTool.Key.Split('$')[1];
                     else
                     {
-                        GlobalEvents.ReportInformation(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key not containing $ symbol  ->" + ETSTool.Key);
+                        GeneralEvents.Reference.Information(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key not containing $ symbol  ->" + ETSTool.Key);
                         return string.Empty;
                     }
                 }
@@ -688,7 +688,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key " + ETSTool.Key + " //" + "\r\n" + excep.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key " + ETSTool.Key + " //" + "\r\n" + excep.Message);
                 return null;
             }
         }
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (Global.Global.IsNullOrEmpty(interval))
                 {
-                    GlobalEvents.ReportInformation(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key is null or empty");
+                    GeneralEvents.Reference.Information(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key is null or empty");
                     return string.Empty;
                 }
 
@@ -712,13 +712,13 @@ namespace Pelralix.TradeTiger.Chart
                     return interval.Split('$')[1];
                 else
                 {
-                    GlobalEvents.ReportInformation(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key not containing $ symbol  ->" + interval);
+                    GeneralEvents.Reference.Information(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key not containing $ symbol  ->" + interval);
                     return string.Empty;
                 }
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key " + interval + " //" + "\r\n" + excep.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key " + interval + " //" + "\r\n" + excep.Message);
                 return null;
             }
         }
@@ -765,7 +765,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, excep.Message + "\r\n" + excep.StackTrace);
+                GeneralEvents.Reference.ReportException(null, excep.Message + "\r\n" + excep.StackTrace);
             }
         }
 
@@ -877,17 +877,17 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentOutOfRangeException exc)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs>>GetRoundOffValue()" + "\r\n" + exc.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs>>GetRoundOffValue()" + "\r\n" + exc.Message);
                 return 0f;
             }
             catch (OverflowException exc)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs>>GetRoundOffValue()" + "\r\n" + exc.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs>>GetRoundOffValue()" + "\r\n" + exc.Message);
                 return 0f;
             }
             catch (Exception exc)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs>>GetRoundOffValue()" + "\r\n" + exc.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs>>GetRoundOffValue()" + "\r\n" + exc.Message);
                 return 0f;
             }
         }
@@ -997,7 +997,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, null, "Chart=>GraphContainer.cs>>GetDivisor()" + "\r\n" + ex.Message);
+                GeneralEvents.Reference.ReportException(null, "Chart=>GraphContainer.cs>>GetDivisor()" + "\r\n" + ex.Message);
                 return 5;
             }
         }
@@ -1045,7 +1045,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         catch (Exception excep)
                         {
-                            GlobalEvents.ReportException(GeneralEvents.Reference, "Chart=>GraphContainer.cs=>UpdateMarketPrice()", excep.Message + "\r\nError in updating market price for a tick.\r\n" + excep.StackTrace);
+                            GeneralEvents.Reference.ReportException("Chart=>GraphContainer.cs=>UpdateMarketPrice()", excep.Message + "\r\nError in updating market price for a tick.\r\n" + excep.StackTrace);
                         }
                     }
                 }
@@ -1055,17 +1055,17 @@ namespace Pelralix.TradeTiger.Chart
                     // non-null tick with a null LTP is not logged.
                     if (price == null)
                     {
-                        GlobalEvents.ReportInformation(GeneralEvents.Reference, this, "Inst is null at Chart=>GraphContainer.cs=>UpdateMarketPrice()");
+                        GeneralEvents.Reference.Information(this, "Inst is null at Chart=>GraphContainer.cs=>UpdateMarketPrice()");
                     }
                     if (tick == null)
                     {
-                        GlobalEvents.ReportInformation(GeneralEvents.Reference, this, "tick is null at Chart=>GraphContainer.cs=>UpdateMarketPrice()");
+                        GeneralEvents.Reference.Information(this, "tick is null at Chart=>GraphContainer.cs=>UpdateMarketPrice()");
                     }
                 }
             }
             catch (Exception excep)
             {
-                GlobalEvents.ReportException(GeneralEvents.Reference, "Chart=>GraphContainer.cs=>UpdateMarketPrice()", excep.Message + "\r\nError in updating market price for a tick.\r\n" + excep.StackTrace);
+                GeneralEvents.Reference.ReportException("Chart=>GraphContainer.cs=>UpdateMarketPrice()", excep.Message + "\r\nError in updating market price for a tick.\r\n" + excep.StackTrace);
             }
         }
 

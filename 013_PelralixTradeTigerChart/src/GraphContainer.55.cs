@@ -91,11 +91,11 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             catch (InvalidOperationException ioe)
                             {
-                                PelralixEvents.AddApplicationLog(GeneralEvents.Reference, this, string.Concat(cError, Convert.ToString(ioe)));
+                                GeneralEvents.Reference.AddLog(this, string.Concat(cError, Convert.ToString(ioe)));
                             }
                             catch (Exception e)
                             {
-                                PelralixEvents.AddApplicationLog(GeneralEvents.Reference, this, string.Concat(cError, Convert.ToString(e)));
+                                GeneralEvents.Reference.AddLog(this, string.Concat(cError, Convert.ToString(e)));
                             }
                         }
                         else if (GlobalOrderVariable.GetIndicatorType() != IndicatorType.None && GlobalOrderVariable.GetIndicatorType() != IndicatorType.CrossHair)
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             catch (InvalidOperationException ioe)
                             {
-                                PelralixEvents.AddApplicationLog(GeneralEvents.Reference, this, string.Concat(cError, Convert.ToString(ioe)));
+                                GeneralEvents.Reference.AddLog(this, string.Concat(cError, Convert.ToString(ioe)));
                             }
                         }
                         // Reached when the indicator type is None, or when one of the branches
@@ -1165,12 +1165,12 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentException onIntervalChange)
             {
-                PelralixEvents.AddApplicationLog(GeneralEvents.Reference, this, string.Concat(cError, onIntervalChange.Message, Environment.NewLine, onIntervalChange.StackTrace));
+                GeneralEvents.Reference.AddLog(this, string.Concat(cError, onIntervalChange.Message, Environment.NewLine, onIntervalChange.StackTrace));
                 return false;
             }
             catch (Exception ex)
             {
-                PelralixEvents.AddApplicationLog(GeneralEvents.Reference, this, string.Concat(cError, ex.Message, Environment.NewLine, ex.StackTrace));
+                GeneralEvents.Reference.AddLog(this, string.Concat(cError, ex.Message, Environment.NewLine, ex.StackTrace));
                 return false;
             }
         }

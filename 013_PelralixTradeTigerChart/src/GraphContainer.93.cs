@@ -55,11 +55,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentNullException ex)
             {
-                TraceLogger(GeneralEvents.Reference, this, "[Chart : FillFundamentalData]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(this, "[Chart : FillFundamentalData]" + ex.Message + " : " + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                TraceLogger(GeneralEvents.Reference, this, "[Chart : FillFundamentalData]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(this, "[Chart : FillFundamentalData]" + ex.Message + " : " + ex.StackTrace);
             }
         }
         void DelPercentage()
@@ -72,19 +72,19 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentNullException ex)
             {
-                TraceLogger(GeneralEvents.Reference, null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
             }
             catch (FormatException ex)
             {
-                TraceLogger(GeneralEvents.Reference, null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
             }
             catch (OverflowException ex)
             {
-                TraceLogger(GeneralEvents.Reference, null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                TraceLogger(GeneralEvents.Reference, null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(null, "[FormatGraphNodes : DelPercentage]" + ex.Message + " : " + ex.StackTrace);
             }
         }
         void DeliveryQty()
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                TraceLogger(GeneralEvents.Reference, null, "[FormatGraphNodes : DeliveryQty]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(null, "[FormatGraphNodes : DeliveryQty]" + ex.Message + " : " + ex.StackTrace);
             }
         }
         public void FetchTrendingOIData(string expiry, string scripList, bool isOIChange)
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                TraceLogger(GeneralEvents.Reference, null, "[Chart : FetchTrendingOIData]" + ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace(null, "[Chart : FetchTrendingOIData]" + ex.Message + " : " + ex.StackTrace);
             }
         }
         public Dictionary<string, List<TotalOIData>> RetrieveTrendingOIData(string exchangeScrip, Pelralix.TradeTiger.Global.Constants.GraphDataType chartType, Pelralix.TradeTiger.Global.Constants.StudyType type, bool isFromRefreshGraph = false)
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         catch (Exception ex)
                         {
-                            TraceLogger(GeneralEvents.Reference, this, "[RetrieveTrendingOIData]  Data Lost - " + ex.ToString());
+                            GeneralEvents.Reference.Trace(this, "[RetrieveTrendingOIData]  Data Lost - " + ex.ToString());
                         }
                     }
                     // Existence is checked again because the download step runs between the two
@@ -390,15 +390,15 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (System.Runtime.Serialization.SerializationException ex)
             {
-                TraceLogger(GeneralEvents.Reference, this, "[RetrieveTrendingOIData] " + ex.ToString());
+                GeneralEvents.Reference.Trace(this, "[RetrieveTrendingOIData] " + ex.ToString());
             }
             catch (System.Security.SecurityException ex)
             {
-                TraceLogger(GeneralEvents.Reference, this, "[RetrieveTrendingOIData] " + ex.ToString());
+                GeneralEvents.Reference.Trace(this, "[RetrieveTrendingOIData] " + ex.ToString());
             }
             catch (System.ArgumentNullException ex)
             {
-                TraceLogger(GeneralEvents.Reference, this, "[RetrieveTrendingOIData] " + ex.ToString());
+                GeneralEvents.Reference.Trace(this, "[RetrieveTrendingOIData] " + ex.ToString());
             }
             // Never null: a missing file or a logged failure yields an empty dictionary.
             // IOException and other exceptions are not caught here and reach the caller.
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                TraceLogger(GeneralEvents.Reference, this, "GraphContainer_Activated[GraphContainer_Activated]   :  " + ex.ToString());
+                GeneralEvents.Reference.Trace(this, "GraphContainer_Activated[GraphContainer_Activated]   :  " + ex.ToString());
             }
         }
     }

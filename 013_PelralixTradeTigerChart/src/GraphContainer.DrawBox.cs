@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         catch (Exception ex4)
                         {
-                            CommonTask.LogWrite(GeneralEvents.Reference, this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-EntryLine-", DataProvider.Provider().ToString(), ex4.ToString()));
+                            GeneralEvents.Reference.LogWrite(this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-EntryLine-", DataProvider.Provider().ToString(), ex4.ToString()));
                         }
 
                         Target1New stopLossLine = new Target1New();
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         catch (Exception ex5)
                         {
-                            CommonTask.LogWrite(GeneralEvents.Reference, this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-ZoneLine-", DataProvider.Provider().ToString(), " ", ex5.ToString()));
+                            GeneralEvents.Reference.LogWrite(this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-ZoneLine-", DataProvider.Provider().ToString(), " ", ex5.ToString()));
                         }
 
                         Target1New targetLine = new Target1New();
@@ -429,14 +429,14 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         catch (Exception ex6)
                         {
-                            CommonTask.LogWrite(GeneralEvents.Reference, this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-ZoneLine-", DataProvider.Provider().ToString(), " ", ex6.ToString()));
+                            GeneralEvents.Reference.LogWrite(this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-ZoneLine-", DataProvider.Provider().ToString(), " ", ex6.ToString()));
                         }
                     }
                 }
             }
             catch (Exception e1)
             {
-                CommonTask.LogWrite(GeneralEvents.Reference, this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-", e1.Message));
+                GeneralEvents.Reference.LogWrite(this, string.Concat("EntryPoint: UI.cs-GraphContainer_SupplyDemandLevels-", e1.Message));
             }
         }
 
