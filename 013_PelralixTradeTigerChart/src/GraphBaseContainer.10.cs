@@ -501,10 +501,10 @@ namespace Pelralix.TradeTiger.Chart
                     return;
                 }
                 IgniteCall ICall = IgniteFactory.FIBgniteCall();
-                Target1New iToolBuy = (Target1New) chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "BUY");
-                Target1New iToolSell = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "SELL");
-                Target1New iToolTarget = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "TARGET1");
-                Target1New iToolStoploss = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "STOPLOSS");
+                Target1New iToolBuy = (Target1New) chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "BUY");
+                Target1New iToolSell = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "SELL");
+                Target1New iToolTarget = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "TARGET1");
+                Target1New iToolStoploss = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "STOPLOSS");
                 // This format string goes to float.ToString and decimal.ToString. Prices get two
                 // decimals, or four on currency charts. For example, 105.126 becomes "105.13"
                 // normally and "105.1260" on a currency chart.
@@ -682,9 +682,9 @@ namespace Pelralix.TradeTiger.Chart
             {
                 anz = (GraphContainer)ParentForm;
                 List<ITool> tempTools = anz.lstTools;
-                if (tempTools.Count(x => x.EToolType == Constants.ToolType.DarvasBox) <= 2)
+                if (tempTools.Count(x => x.ToolType == Constants.ToolType.DarvasBox) <= 2)
                 {
-                    if (tempTools.Count(x => x.EToolType == Constants.ToolType.Line && x.tooltype != "TRADERUPDATE") <= 2)
+                    if (tempTools.Count(x => x.ToolType == Constants.ToolType.Line && x.tooltype != "TRADERUPDATE") <= 2)
                     {
                         if (tempTools.Count(x => x.tooltype == "TARGETSINGLE") > 0 || tempTools.Count(x => x.tooltype == "STOPLOSSSINGLE") > 0)
                         {

@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.Chart
             // message unless one of the explicit checks below fires.
             try
             {
-                Pelralix.TradeTiger.Global.GraphKey graphKey = graphContainer.GetGraphKey();
+                Pelralix.TradeTiger.Global.GraphKey graphKey = graphContainer.GraphKey;
                 string portfolioCode = graphKey.ScripCode.ToString();
 
                 // The scrip code doubles as a portfolio name here. A call is blocked only when it
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.Chart
                     // If the combined code has no '-', the whole string becomes the expiry date
                     // and the expiry is marked "CON". Otherwise the part before the first '-' is
                     // the date and the part after it is the expiry.
-                    string dateValue = Symbol.ConcatEx(t11.Item1, t11.Item2);
+                    string dateValue = string.Concat(t11.Item1, t11.Item2);
                     if (!dateValue.Contains("-"))
                     {
                         xltOptCall.expirydate = dateValue.Split('-')[0];
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.Chart
             }
 
             string strcode = string.Empty;
-            strcode = Symbol.ConcatEx(zonerect.firstZone, zonerect.secondZone);
+            strcode = string.Concat(zonerect.firstZone, zonerect.secondZone);
             try
             {
                 float tempValue;

@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // In ATC mode the note item is offered and these four items are disabled; in every
                 // other mode it is the reverse.
-                if (this.GetCurrentGraphMode() == WinFormChartConstant.Mode.ATC)
+                if (this.ChartMode == WinFormChartConstant.Mode.ATC)
                 {
                     this.noteToolStripMenuItem.Visible = true;
                     this.bbb.Enabled = false;
