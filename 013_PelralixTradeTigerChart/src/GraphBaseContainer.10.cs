@@ -26,14 +26,14 @@ namespace Pelralix.TradeTiger.Chart
                 anz = (GraphContainer)ParentForm;
                 // Broker studies, renko studies, unnamed studies and that named study are never
                 // recorded. Renko settings are stored through SaveRencoParam instead.
-                if (string.IsNullOrEmpty(iStud.sStudyName) || iStud.sType == Constants.StudyType.Broker || iStud.sType == Constants.StudyType.Renco || (iStud.sStudyName == "EMBSTUT.AGNI"))
+                if (string.IsNullOrEmpty(iStud.StudyName) || iStud.Study == Constants.StudyType.Broker || iStud.Study == Constants.StudyType.Renco || (iStud.StudyName == "EMBSTUT.AGNI"))
                     return;
                 // Matching is by key, not by reference, so re-adding a study moves it to the end
                 // instead of duplicating it.
                 IStudy iDup = null;
                 foreach (IStudy st in WinFormChartConstant.lstLastFourStudies)
                 {
-                    if (st.key == iStud.key)
+                    if (st.StudyKey == iStud.StudyKey)
                     {
                         iDup = st;
                         break;
@@ -73,9 +73,9 @@ namespace Pelralix.TradeTiger.Chart
                 int index = 0;
                 foreach (IStudy study in WinFormChartConstant.lstLastFourStudies)
                 {
-                    if (!string.IsNullOrEmpty(study.sStudyName))
+                    if (!string.IsNullOrEmpty(study.StudyName))
                     {
-                        if (study.sStudyName != "EMBSTUT.AGNI")
+                        if (study.StudyName != "EMBSTUT.AGNI")
                         {
                             anz.ofrmStudy.SStudy(study, index);
                             index++;
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Chart
                 // handlers.
                 anz = (GraphContainer)ParentForm;
 
-                if (iStud.sType != Constants.StudyType.Renco)
+                if (iStud.Study != Constants.StudyType.Renco)
                     return;
                 string folderpath = string.Empty;
                 folderpath = FoldersPath.Reference.ChartRenkoParamDataFolderPath;
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                     System.IO.Directory.Delete(folderpath);
                 }
 
-                if (string.IsNullOrEmpty(iStud.sStudyName))
+                if (string.IsNullOrEmpty(iStud.StudyName))
                     return;
 
                 anz.ofrmStudy.SRencoInfo(iStud);
@@ -501,10 +501,10 @@ namespace Pelralix.TradeTiger.Chart
                     return;
                 }
                 IgniteCall ICall = IgniteFactory.FIBgniteCall();
-                Target1New iToolBuy = (Target1New) chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "BUY");
-                Target1New iToolSell = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "SELL");
-                Target1New iToolTarget = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "TARGET1");
-                Target1New iToolStoploss = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.EToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "STOPLOSS");
+                Target1New iToolBuy = (Target1New) chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "BUY");
+                Target1New iToolSell = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "SELL");
+                Target1New iToolTarget = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "TARGET1");
+                Target1New iToolStoploss = (Target1New)chartProp.lstTools.FirstOrDefault(tl => tl.ToolType == Constants.ToolType.Line && ((Target1New)tl).sType == "STOPLOSS");
                 // This format string goes to float.ToString and decimal.ToString. Prices get two
                 // decimals, or four on currency charts. For example, 105.126 becomes "105.13"
                 // normally and "105.1260" on a currency chart.
@@ -682,9 +682,9 @@ namespace Pelralix.TradeTiger.Chart
             {
                 anz = (GraphContainer)ParentForm;
                 List<ITool> tempTools = anz.lstTools;
-                if (tempTools.Count(x => x.EToolType == Constants.ToolType.DarvasBox) <= 2)
+                if (tempTools.Count(x => x.ToolType == Constants.ToolType.DarvasBox) <= 2)
                 {
-                    if (tempTools.Count(x => x.EToolType == Constants.ToolType.Line && x.tooltype != "TRADERUPDATE") <= 2)
+                    if (tempTools.Count(x => x.ToolType == Constants.ToolType.Line && x.tooltype != "TRADERUPDATE") <= 2)
                     {
                         if (tempTools.Count(x => x.tooltype == "TARGETSINGLE") > 0 || tempTools.Count(x => x.tooltype == "STOPLOSSSINGLE") > 0)
                         {
