@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage11), Constants.eMessages.GetMessage(Constants.eMessageCode.ToolName), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
-					if (Utility.IsPreviousReportVisible(this.FindOrderType()))
+					if (Utility.IsPreviousReportVisible(this.ReportType))
 					{
 						result = CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage12), Constants.eMessages.GetMessage(Constants.eMessageCode.DuplicateReport), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						// In the duplicate-report prompt, Yes and Cancel both abort the refresh.
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
 								{
-									this.OnChangeReportHeader?.Invoke(this.FindOrderType(), this.adminInfo.oInfo as AdminUserInfo);
+									this.OnChangeReportHeader?.Invoke(this.ReportType, this.adminInfo.oInfo as AdminUserInfo);
 								}
 							}
 						}
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							if (!Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
 							{
-								this.OnChangeReportHeader(this.FindOrderType(), null);
+								this.OnChangeReportHeader(this.ReportType, null);
 							}
 						}
 					}
@@ -100,24 +100,24 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					catch (Exception ex)
 					{
-						GeneralLogManager.LogException(GeneralEvents.Reference, Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3030), ex.Message + "\r\n" + ex.StackTrace);
+						GeneralEvents.Reference.LogException(Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3030), ex.Message + "\r\n" + ex.StackTrace);
 					}
 					// Settlement reports are requested by date range. An unset date picker sends
 					// an empty string, not a default date.
-					if (this.FindOrderType() == ReportsName.Settlementamount || this.FindOrderType() == ReportsName.SettlementamountFO)
+					if (this.ReportType == ReportsName.Settlementamount || this.ReportType == ReportsName.SettlementamountFO)
 					{
-						Constants.GetServiceMapping().ClearReportData(this.FindOrderType());
-						CustomMiscPresenter.RequestReportByDate(this.FindOrderType(), new string[]
+						Constants.GetServiceMapping().ClearReportData(this.ReportType);
+						CustomMiscPresenter.RequestReportByDate(this.ReportType, new string[]
 						{
 							windowName,
 							(this.dtShFrom.SelectedDate == null) ? string.Empty : Convert.ToString(this.dtShFrom.SelectedDate),
 							(this.dtShTo.SelectedDate == null) ? string.Empty : Convert.ToString(this.dtShTo.SelectedDate)
 						});
 					}
-					else if (this.FindOrderType() == ReportsName.Cashledger || this.FindOrderType() == ReportsName.Broker || this.FindOrderType() == ReportsName.DPToMarginStatus)
+					else if (this.ReportType == ReportsName.Cashledger || this.ReportType == ReportsName.Broker || this.ReportType == ReportsName.DPToMarginStatus)
 					{
-						Constants.GetServiceMapping().ClearReportData(this.FindOrderType());
-						CustomMiscPresenter.RequestReport(this.FindOrderType(), new string[]
+						Constants.GetServiceMapping().ClearReportData(this.ReportType);
+						CustomMiscPresenter.RequestReport(this.ReportType, new string[]
 						{
 							windowName
 						});
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							this.ClearReportGrid();
 							// The all-order-status report owns three grids, which must all be
 							// detached. Other reports use the single gcOtherReports grid.
-							if (this.FindOrderType() == ReportsName.AllOrderStatus)
+							if (this.ReportType == ReportsName.AllOrderStatus)
 							{
 								this.gvAllOr.ItemsSource = null;
 								this.gvAllOrdStat.ItemsSource = null;
@@ -142,13 +142,13 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 							// Cached report data is cleared and re-initialised before the new
 							// request, so rows from the old load are not merged into the new one.
-							Constants.GetServiceMapping().ClearReportData(this.FindOrderType());
-							Constants.GetServiceMapping().InitializeReportData(this.FindOrderType());
+							Constants.GetServiceMapping().ClearReportData(this.ReportType);
+							Constants.GetServiceMapping().InitializeReportData(this.ReportType);
 							// For non-client logins, the order status refresh also reloads net
 							// position. It reloads either the separate F&O order report or,
 							// through OnNFOrderReportRequest, the non-F&O one. Pending orders are
 							// requested only when the client is online.
-							if (this.FindOrderType() == ReportsName.OrderStatus)
+							if (this.ReportType == ReportsName.OrderStatus)
 							{
 								if (Constants.IsClientOnline)
 								{
@@ -193,20 +193,20 @@ namespace Pelralix.TradeTiger.OrderReport
 							this.PostLoadingData();
 							// For these live reports, a zero timer interval and a cleared
 							// selection prepare the view for the fresh data that follows.
-							if (this.FindOrderType() == ReportsName.AllOrderStatus || this.FindOrderType() == ReportsName.NetPosition || this.FindOrderType() == ReportsName.Shareholding)
+							if (this.ReportType == ReportsName.AllOrderStatus || this.ReportType == ReportsName.NetPosition || this.ReportType == ReportsName.Shareholding)
 							{
 								this.refreshTimer.Interval = TimeSpan.Zero;
 								this.ClearSelectedRow();
 								this.AfterUnlockProcess();
 							}
-							CustomMiscPresenter.SendReportRequest(this.FindOrderType(), new string[]
+							CustomMiscPresenter.SendReportRequest(this.ReportType, new string[]
 							{
 								windowName
 							});
 						}
 						catch (Exception ex2)
 						{
-							GeneralLogManager.LogException(GeneralEvents.Reference, Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3041) + this.FindOrderType().ToString(), ex2.Message + "\r\n" + ex2.StackTrace);
+							GeneralEvents.Reference.LogException(Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3041) + this.ReportType.ToString(), ex2.Message + "\r\n" + ex2.StackTrace);
 						}
 					}
 					// After any refresh path, a dropped primary port shows the disconnected state
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					catch (Exception ex3)
 					{
-						GeneralLogManager.LogException(GeneralEvents.Reference, Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3046) + this.FindOrderType().ToString(), ex3.Message + "\r\n" + ex3.StackTrace);
+						GeneralEvents.Reference.LogException(Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3046) + this.ReportType.ToString(), ex3.Message + "\r\n" + ex3.StackTrace);
 					}
 					return;
 				}
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					heatMap.ScripList = ReportsUtility.GetReportScrips(this.FindOrderType());
+					heatMap.ScripList = ReportsUtility.GetReportScrips(this.ReportType);
 					heatMap.OnHeatMap = new Action<List<MarketWatchItem>>(this.ProcessMarketWatchItems);
 					break;
 				}
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					chartBook.ScripList = ReportsUtility.GetReportScrips(this.FindOrderType());
+					chartBook.ScripList = ReportsUtility.GetReportScrips(this.ReportType);
 					// Handle 0 is only the initial value. It is always replaced by the single
 					// selected handle or, failing that, by the focused handle.
 					int rowHandle = 0;
@@ -376,8 +376,8 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					addtoMarketWatch.MarketWatchItems = this.GetReportMarketWatchItems(this.FindOrderType());
-					addtoMarketWatch.CurrentOwnerType = this.FindOrderType();
+					addtoMarketWatch.MarketWatchItems = this.GetReportMarketWatchItems(this.ReportType);
+					addtoMarketWatch.CurrentOwnerType = this.ReportType;
 					addtoMarketWatch.HeaderText = windowName;
 					addtoMarketWatch.OnAddToMarketWatch = new Action<Tuple<ReportsName, string, List<MarketWatchItem>>>(this.ProcessAddToMarketWatchRequest);
 					break;
@@ -849,7 +849,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// The MTF open-quantity filter applies only to the net position report.
 						// Other reports keep every visible row that has no queued modify or
 						// cancel.
-						if (this.FindOrderType() == ReportsName.NetPosition)
+						if (this.ReportType == ReportsName.NetPosition)
 						{
 							int quantity = Utility.GetSafeInt(Convert.ToString(oneSelectedrowview.Row["Quantity"]));
 							if (Convert.ToString(oneSelectedrowview.Row["Product"]) == "MTF" && quantity != 0)
@@ -924,7 +924,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					if (oneSelectedrowview != null)
 					{
 						ProductType productType = ProductType.Simple;
-						if (this.FindOrderType() == ReportsName.NetPosition)
+						if (this.ReportType == ReportsName.NetPosition)
 						{
 							Exchange exchange = ExchangeMapper.GetExchange(Convert.ToString(oneSelectedrowview.Row["Exchange"]));
 							if (!ReportsUtility.IsSymbolAllowed(Utility.GetSafeString(oneSelectedrowview["Symbol"]), style))
@@ -941,7 +941,7 @@ namespace Pelralix.TradeTiger.OrderReport
 								return;
 							}
 						}
-						if (this.FindOrderType() == ReportsName.Shareholding)
+						if (this.ReportType == ReportsName.Shareholding)
 						{
 							if (!ReportsUtility.IsSymbolAllowed(Utility.GetSafeString(oneSelectedrowview["Scrip"]), style))
 							{
@@ -962,7 +962,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj10.OnErrorOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj10.RowData = oneSelectedrowview.Row;
-						popUpFormReqObj10.ReportName = this.FindOrderType();
+						popUpFormReqObj10.ReportName = this.ReportType;
 						popUpFormReqObj10.HeaderText = windowName;
 						popUpFormReqObj10.OrderType = currentActiveOrder;
 						popUpFormReqObj10.OnPopUpOrder = new TrailingSquareOff.OnPopUpOrderHandler(this.ProcessPopUpOrder);
@@ -1042,7 +1042,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						else
 						{
-							if (this.FindOrderType() == ReportsName.Shareholding)
+							if (this.ReportType == ReportsName.Shareholding)
 							{
 								this.ResetAllRowCount();
 							}
@@ -1143,7 +1143,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							this.ProcessNewDPToPledgeTransferRequest(false);
 							return;
 						}
-						if (this.FindOrderType() == ReportsName.MarginToDPStatus)
+						if (this.ReportType == ReportsName.MarginToDPStatus)
 						{
 							// Moving the focused row handle back one and then forward one ends on
 							// the same row. Only the change events raised in between differ from
@@ -1174,7 +1174,7 @@ namespace Pelralix.TradeTiger.OrderReport
 								this.AddReportLayoutInDb(Constants.eUserAction.margintodpOpen);
 							}
 						}
-						else if (this.FindOrderType() == ReportsName.Shareholding)
+						else if (this.ReportType == ReportsName.Shareholding)
 						{
 							this.ResetAllRowCount();
 							this.OnLimitMouseUp(ReportsName.MarginToDPStatus, windowName);
@@ -1309,7 +1309,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					// Holding and net position reports honour a single selected row. Other reports
 					// always use the focused row.
-					if (this.FindOrderType() == ReportsName.Shareholding || this.FindOrderType() == ReportsName.NetPosition)
+					if (this.ReportType == ReportsName.Shareholding || this.ReportType == ReportsName.NetPosition)
 					{
 						if (this.gridOtherReports.SelectedItems.Count == 1)
 						{
@@ -1332,7 +1332,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							return;
 						}
 						marketDepthReqObj.RowData = oneSelectedrowview.Row;
-						marketDepthReqObj.Owner = this.FindOrderType();
+						marketDepthReqObj.Owner = this.ReportType;
 						marketDepthReqObj.OnMarketDepth = new Action<MarketWatchItem>(this.ProcessRequestForDepth);
 					}
 					break;
@@ -1341,7 +1341,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.FindOrderType() == ReportsName.Shareholding || this.FindOrderType() == ReportsName.NetPosition)
+					if (this.ReportType == ReportsName.Shareholding || this.ReportType == ReportsName.NetPosition)
 					{
 						if (this.gridOtherReports.SelectedItems.Count == 1)
 						{
@@ -1364,7 +1364,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							return;
 						}
 						popUpFormReqObj12.RowData = oneSelectedrowview.Row;
-						popUpFormReqObj12.Owner = this.FindOrderType();
+						popUpFormReqObj12.Owner = this.ReportType;
 						popUpFormReqObj12.OnPriceAlert = new Action<MarketWatchItem>(this.AtPriceAlert);
 					}
 					break;
@@ -1428,7 +1428,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 			catch (Exception ex4)
 			{
-				GeneralLogManager.LogException(GeneralEvents.Reference, Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName52865), ex4.Message + "\r\n" + ex4.StackTrace);
+				GeneralEvents.Reference.LogException(Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName52865), ex4.Message + "\r\n" + ex4.StackTrace);
 			}
 		}
 	}
