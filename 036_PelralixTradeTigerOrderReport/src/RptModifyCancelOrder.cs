@@ -105,11 +105,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     // argument. The two differ when a caller passes some other row.
                     if (CurrentRow != null)
                     {
-                        Exchange CurrentMarket = Common.GetAssignType(Currentrow["Exch"].ToString());
-                        ProductType productType = Common.GetProductType(Currentrow["PrdtTyp"].ToString(), CurrentMarket, false);
-                        CurrentOrderStatus = Common.GetOrderCurrentStatus(Currentrow["BSEStatus"].ToString());
-                        CurrentOrderType = Common.GetAssignAdvanceOrderType(Currentrow, true);
-                        TrackingStatus = Common.GetOrderTrackStatus(Currentrow["TrackingStatus"].ToString().ToUpper());
+                        Exchange CurrentMarket = Utility.GetExchangeByCode(Currentrow["Exch"].ToString());
+                        ProductType productType = Utility.GetProductType(Currentrow["PrdtTyp"].ToString(), CurrentMarket, false);
+                        CurrentOrderStatus = Utility.GetOrdertatus(Currentrow["BSEStatus"].ToString());
+                        CurrentOrderType = Utility.GetAdvOrderTradeType(Currentrow, true);
+                        TrackingStatus = Utility.GetOrderTrackStatus(Currentrow["TrackingStatus"].ToString().ToUpper());
                         // A BTST bracket order that is still Orderconfirmation or Pending is never
                         // changed through the parent. The request is either handed to a child leg
                         // or refused, and in both cases null is returned.
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         #region CreateScripSquareOffObject
                         case OrderInvoke.ModifyImageOrder:
-                            gOrder = OrderHandler.CreateOrderObject(Common.GetAssignType(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
+                            gOrder = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
                             gOrder.ScripCode = Currentrow["ScripCode"].ToString();
                             // An empty scrip code raises a message, but the code carries on. The
                             // ScripMaster lookup below then runs with the empty code.
@@ -237,14 +237,14 @@ namespace Pelralix.TradeTiger.OrderReport
                             // The sign of the row quantity is dropped. This path always sells the
                             // absolute quantity, so -50 and 50 both give a sell of 50.
                             gOrder.Quantity = Math.Abs(Convert.ToInt32(Currentrow["Quantity"].ToString()));
-                            gOrder.BuyOrSell = BuySellType.Sell;
+                            gOrder.BuySell = BuySellType.Sell;
                             gOrder.InstrumentIdentifier = ((CashScripMaster)ScripMaster.GetScrip(gOrder.MarketType.ToString(), gOrder.ScripCode)).Symbol;
                             return gOrder;
                         #endregion
                         #region CreateSquareOffObject
                         case OrderInvoke.MultpleOrder:
                         case OrderInvoke.CancelOrder:
-                            gOrder = OrderHandler.CreateOrderObject(Common.GetAssignType(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
+                            gOrder = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
                             gOrder.ScripCode = Currentrow["Scrip Code"].ToString();
                             gOrder.InstrumentIdentifier = Currentrow["Symbol"].ToString();
                             gOrder.ClientCode = Globals.ClientCode;
@@ -264,9 +264,9 @@ namespace Pelralix.TradeTiger.OrderReport
                                     return null;
                                 }
                                 if (netQuantity > 0)
-                                    gOrder.BuyOrSell = BuySellType.Sell;
+                                    gOrder.BuySell = BuySellType.Sell;
                                 else
-                                    gOrder.BuyOrSell = BuySellType.Buy;
+                                    gOrder.BuySell = BuySellType.Buy;
                             }
                             else if (invokeMode == OrderInvoke.CancelOrder)
                             {
@@ -274,17 +274,17 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // opposite to the position, and a flat position (0) is taken as a
                                 // buy.
                                 if (netQuantity >= 0)
-                                    gOrder.BuyOrSell = BuySellType.Buy;
+                                    gOrder.BuySell = BuySellType.Buy;
                                 else
-                                    gOrder.BuyOrSell = BuySellType.Sell;
+                                    gOrder.BuySell = BuySellType.Sell;
                                 gOrder.Quantity = 0;
                             }
-                            gOrder.ProductType = Common.GetProductType(Currentrow["Product"].ToString(), gOrder.MarketType, false);
+                            gOrder.ProductType = Utility.GetProductType(Currentrow["Product"].ToString(), gOrder.MarketType, false);
                             // A single space is stored as the validity date with DayOrder
                             // validity. Other paths store "-" when there is no date, so code
                             // reading this field should treat both as empty.
-                            gOrder.OrderValidityDate = " ";
-                            gOrder.OrderValidity = OrderValidity.DayOrder;
+                            gOrder.GTDDate = " ";
+                            gOrder.Validity = OrderValidity.DayOrder;
                             if (!string.IsNullOrEmpty(Currentrow["BoardLot"].ToString()))
                             {
                                 gOrder.BoardLot = Convert.ToInt32(Currentrow["BoardLot"].ToString());
@@ -324,10 +324,10 @@ namespace Pelralix.TradeTiger.OrderReport
                                         plan = PlanHandler.GetInstance().GetPlan(Currentrow);
                                     }
                                 }
-                                nMarketType = Common.GetAssignType(Currentrow["Exch"].ToString());
-                                chainType = Common.GetProductType(Currentrow["PrdtTyp"].ToString(), nMarketType, false);
-                                CurrentOrderStatus = Common.GetOrderCurrentStatus(Currentrow["BSEStatus"].ToString());
-                                CurrentOrderType = Common.GetAssignAdvanceOrderType(Currentrow, true);
+                                nMarketType = Utility.GetExchangeByCode(Currentrow["Exch"].ToString());
+                                chainType = Utility.GetProductType(Currentrow["PrdtTyp"].ToString(), nMarketType, false);
+                                CurrentOrderStatus = Utility.GetOrdertatus(Currentrow["BSEStatus"].ToString());
+                                CurrentOrderType = Utility.GetAdvOrderTradeType(Currentrow, true);
                                 gOrder = OrderHandler.CreateOrderObject(nMarketType, CurrentOrderType, plan, chainType);
                                 // The reference number is copied only when the column exists and
                                 // its value starts with "REF". Other values leave the new order's
@@ -349,38 +349,38 @@ namespace Pelralix.TradeTiger.OrderReport
                                 gOrder.SecurityCode = Currentrow["ScripCode"].ToString();
                                 gOrder.ClientCode = Currentrow["Cln Code"].ToString();
                                 gOrder.TraderID = Currentrow["User Id"].ToString();
-                                gOrder.BuyOrSell = Common.GetBuySellType(Currentrow["PrdtTyp"].ToString());
+                                gOrder.BuySell = Utility.GetBuySellType(Currentrow["PrdtTyp"].ToString());
                                 gOrder.ProductName = Common.GetProductName(Currentrow["PrdtTyp"].ToString());
                                 gOrder.InstrumentIdentifier = Currentrow["Symbol"].ToString();
-                                gOrder.LimitRate = Convert.ToDecimal(Currentrow["Rate"].ToString());
+                                gOrder.OrderPrice = Convert.ToDecimal(Currentrow["Rate"].ToString());
                                 // This is a direct unboxing cast, so VolDisc must hold a boxed
                                 // Int32. Any other column type throws, and the throw lands in the
                                 // inner catch, which returns null.
-                                gOrder.DisclosedQuantity = (int)Currentrow["VolDisc"];
+                                gOrder.DisclosedQty = (int)Currentrow["VolDisc"];
                                 gOrder.PourSPrice = Currentrow["PourSPrice"].ToString();
-                                gOrder.TradedQuantity = Currentrow["TraQty"].ToString();
+                                gOrder.ExecutedQty = Currentrow["TraQty"].ToString();
                                 gOrder.TriggerPrice = Convert.ToDecimal(Currentrow["Trig Price"].ToString());
                                 gOrder.ExchangeOrderNumber = Currentrow["Exchange Order No."].ToString();
                                 gOrder.OrderNumber = Currentrow["Order No"].ToString();
-                                gOrder.OrderValidity = Common.GetAssignValidity(Currentrow["Validity"].ToString());
+                                gOrder.Validity = Utility.GetOrderValidity(Currentrow["Validity"].ToString());
                                 // Day and NoCheck validity never send a date, even when the row
                                 // has one. A GTD date is read as dd/MM/yyyy, and the result is
                                 // written back with the current culture's DateTime.ToString
                                 // format.
                                 if (Currentrow["GTODate"] == null || (Currentrow["GTODate"].ToString() == "" || Currentrow["GTODate"].ToString() == "-"))
                                 {
-                                    gOrder.OrderValidityDate = "-";
+                                    gOrder.GTDDate = "-";
                                 }
-                                else if (gOrder.OrderValidity == OrderValidity.DayOrder || gOrder.OrderValidity == OrderValidity.NoCheck)
+                                else if (gOrder.Validity == OrderValidity.DayOrder || gOrder.Validity == OrderValidity.NoCheck)
                                 {
-                                    gOrder.OrderValidityDate = "-";
+                                    gOrder.GTDDate = "-";
                                 }
                                 else
                                 {
-                                    gOrder.OrderValidityDate = DateTime.ParseExact(Currentrow["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
+                                    gOrder.GTDDate = DateTime.ParseExact(Currentrow["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
                                 }
 
-                                if (gOrder.AdvanceOrderType == AdvOrderType.TSL_Order)
+                                if (gOrder.AdvOrderType == AdvOrderType.TSL_Order)
                                 {
                                     ITSLOrder sltsl = gOrder as ITSLOrder;
                                     if (sltsl != null)
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                                 else
                                 {
-                                    if (gOrder.AdvanceOrderType == AdvOrderType.BracketOrder || gOrder.AdvanceOrderType == AdvOrderType.BracketTSL_Order)
+                                    if (gOrder.AdvOrderType == AdvOrderType.BracketOrder || gOrder.AdvOrderType == AdvOrderType.BracketTSL_Order)
                                     {
                                         IBracketOrder bracketOrder = gOrder as IBracketOrder;
                                         if (gOrder.ProductType == ProductType.BTST)
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                             if (CurrentOrderStatus == OrderCurrentStatus.Partially_Executed && gOrder.OrderType == OrderType.Modify)
                                             {
                                                 decimal slRate = default(decimal);
-                                                if (gOrder.BuyOrSell == BuySellType.Buy)
+                                                if (gOrder.BuySell == BuySellType.Buy)
                                                 {
                                                     if (bracketOrder != null)
                                                     {
@@ -447,13 +447,13 @@ namespace Pelralix.TradeTiger.OrderReport
                                         }
                                         if (bracketOrder != null)
                                         {
-                                            bracketOrder.TargetRate = Convert.ToDecimal(Currentrow["Trgt Rate"].ToString());
+                                            bracketOrder.TargetPrice = Convert.ToDecimal(Currentrow["Trgt Rate"].ToString());
                                         }
                                         // The status is stored only on bracket orders. The other
                                         // order types built in this path keep the status given by
                                         // CreateOrderObject.
                                         gOrder.OrderStatus = CurrentOrderStatus;
-                                        if (gOrder.AdvanceOrderType == AdvOrderType.BracketTSL_Order)
+                                        if (gOrder.AdvOrderType == AdvOrderType.BracketTSL_Order)
                                         {
                                             IBracketTSLOrder bracketTslOrder = gOrder as IBracketTSLOrder;
                                             if (bracketTslOrder != null)
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // remark.
                                         if (Constants.CurrentUser == Constants.User.OptionFut)
                                         {
-                                            if (gOrder.AdvanceOrderType == AdvOrderType.BracketOrder)
+                                            if (gOrder.AdvOrderType == AdvOrderType.BracketOrder)
                                             {
                                                 if (CurrentOrderStatus == OrderCurrentStatus.Pending)
                                                 {
@@ -545,13 +545,13 @@ namespace Pelralix.TradeTiger.OrderReport
                                                 // "<existing>|<ChannelUser>|ADV". CreateBracketOrder
                                                 // and CreateChildOrder later read part [1] of
                                                 // OrderRemarks as the channel.
-                                                gOrder.Remarks = gOrder.Remarks + "|" + Currentrow["ChannelUser"].ToString() + "|ADV";
+                                                gOrder.OrderNote = gOrder.OrderNote + "|" + Currentrow["ChannelUser"].ToString() + "|ADV";
                                             }
                                         }
                                         else
                                         {
                                             gOrder.RecommendedSource = RecommendedSource.Advisory;
-                                            gOrder.Remarks = gOrder.Remarks + "|" + Currentrow["ChannelUser"].ToString() + "|ADV";
+                                            gOrder.OrderNote = gOrder.OrderNote + "|" + Currentrow["ChannelUser"].ToString() + "|ADV";
                                         }
                                     }
                                 }
@@ -574,8 +574,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // the order is partly executing or partly executed; in every
                                     // other state the full Qty is used. This overrides the value
                                     // set above.
-                                    if ((TrackingStatus == OrderTrackStatus.Invalid || gOrder.AdvanceOrderType == AdvOrderType.BracketOrder || gOrder.AdvanceOrderType == AdvOrderType.BracketTSL_Order || gOrder.AdvanceOrderType == AdvOrderType.TSL_Order)
-                                        && (gOrder.AdvanceOrderType == AdvOrderType.BracketOrder || gOrder.AdvanceOrderType == AdvOrderType.BracketTSL_Order))
+                                    if ((TrackingStatus == OrderTrackStatus.Invalid || gOrder.AdvOrderType == AdvOrderType.BracketOrder || gOrder.AdvOrderType == AdvOrderType.BracketTSL_Order || gOrder.AdvOrderType == AdvOrderType.TSL_Order)
+                                        && (gOrder.AdvOrderType == AdvOrderType.BracketOrder || gOrder.AdvOrderType == AdvOrderType.BracketTSL_Order))
                                     {
                                         if (CurrentOrderStatus == OrderCurrentStatus.PartiallyExecuting || CurrentOrderStatus == OrderCurrentStatus.Partially_Executed)
                                         {
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 {
                                     // A BracketOrder is modified with its full original Qty. Every
                                     // other type sends the untraded balance.
-                                    if (gOrder.AdvanceOrderType == AdvOrderType.BracketOrder)
+                                    if (gOrder.AdvOrderType == AdvOrderType.BracketOrder)
                                     {
                                         gOrder.Quantity = Convert.ToInt32(Currentrow["Qty"].ToString());
                                     }
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                 // Even a fully built order is dropped, with a message, when its
                                 // advanced type is not allowed on its exchange.
-                                if (Common.IsAdvOrderTypeAllowed(gOrder.AdvanceOrderType, gOrder.MarketType))
+                                if (Common.IsAdvOrderTypeAllowed(gOrder.AdvOrderType, gOrder.MarketType))
                                 {
                                     return gOrder;
                                 }
@@ -678,7 +678,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 foreach (DataRow childRow in dtChild2.Select(eText + childFilterExp + "'"))
                 {
-                    OrderCurrentStatus currentOrderStatus = Common.GetOrderCurrentStatus(childRow["BSEStatus"].ToString());
+                    OrderCurrentStatus currentOrderStatus = Utility.GetOrdertatus(childRow["BSEStatus"].ToString());
                     switch (currentOrderStatus)
                     {
                         // Only a child in one of these working states can be modified or
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     foreach (DataRow childRow in dtChild2.Select(eText2 + childFilterExp2 + "'"))
                     {
-                        OrderCurrentStatus currentOrderStatus2 = Common.GetOrderCurrentStatus(childRow["BSEStatus"].ToString());
+                        OrderCurrentStatus currentOrderStatus2 = Utility.GetOrdertatus(childRow["BSEStatus"].ToString());
                         switch (currentOrderStatus2)
                         {
                             case OrderCurrentStatus.PartiallyExecuting:
@@ -747,7 +747,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // Only the first temp row for the order is checked. Unlike the searches above,
                     // Partially_Executed is not accepted here.
-                    OrderCurrentStatus currentOrderStatus3 = Common.GetOrderCurrentStatus(rows[0]["BSEStatus"].ToString());
+                    OrderCurrentStatus currentOrderStatus3 = Utility.GetOrdertatus(rows[0]["BSEStatus"].ToString());
                     switch (currentOrderStatus3)
                     {
                         case OrderCurrentStatus.PartiallyExecuting:
@@ -873,7 +873,7 @@ namespace Pelralix.TradeTiger.OrderReport
             bool isPlanUser;
             try
             {
-                orderStatus = Common.GetOrderCurrentStatus(row["BSEStatus"].ToString());
+                orderStatus = Utility.GetOrdertatus(row["BSEStatus"].ToString());
                 // The child is checked with isParent false. IsValidOrderStatus only inspects
                 // parents, so this call always returns true.
                 isValid = IsValidOrderStatus(orderStatus, pOrderType, isSilent, false);
@@ -908,7 +908,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     return null;
                 }
                 parentRow = parentRows[0];
-                orderStatus = Common.GetOrderCurrentStatus(parentRow["BSEStatus"].ToString());
+                orderStatus = Utility.GetOrdertatus(parentRow["BSEStatus"].ToString());
                 isValid = IsValidOrderStatus(orderStatus, pOrderType, isSilent, true);
                 // isConfirmed is true when the parent is Pending, or when it is Orderconfirmation
                 // with at least one unit traded. It is set only on orders built in the leg branch
@@ -945,8 +945,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 // leg order from the child row.
                 if (orderStatus == OrderCurrentStatus.PartiallyExecuted)
                 {
-                    AdvOrderType advOrderType = Common.GetAssignAdvanceOrderType(parentRow, true);
-                    order = OrderHandler.CreateOrderObject(Common.GetAssignType(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
+                    AdvOrderType advOrderType = Utility.GetAdvOrderTradeType(parentRow, true);
+                    order = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
                     order.OrderNumber = parentRow["Order No"].ToString();
                     if (isPlanUser)
                     {
@@ -955,7 +955,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Re-reading the same parent status here gives the same value, so the
                     // Partially_Executed test below matches only when that enum value equals
                     // PartiallyExecuted.
-                    orderStatus = Common.GetOrderCurrentStatus(parentRow["BSEStatus"].ToString());
+                    orderStatus = Utility.GetOrdertatus(parentRow["BSEStatus"].ToString());
                     if (orderStatus == OrderCurrentStatus.Partially_Executed)
                     {
                         order.Quantity = Convert.ToInt32(parentRows[0]["Qty"].ToString()) - Convert.ToInt32(parentRows[0]["TraQty"].ToString());
@@ -964,12 +964,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         order.Quantity = Convert.ToInt32(parentRows[0]["Qty"].ToString());
                     }
-                    order.DisclosedQuantity = 0;
-                    order.BuyOrSell = Common.GetBuySellType(parentRow["PrdtTyp"].ToString());
-                    order.ProductType = Common.GetProductType(parentRow["PrdtTyp"].ToString(), order.MarketType, false);
+                    order.DisclosedQty = 0;
+                    order.BuySell = Utility.GetBuySellType(parentRow["PrdtTyp"].ToString());
+                    order.ProductType = Utility.GetProductType(parentRow["PrdtTyp"].ToString(), order.MarketType, false);
                     order.ProductName = Common.GetProductName(parentRow["PrdtTyp"].ToString());
                     order.TriggerPrice = Convert.ToDecimal(parentRow["Trig Price"].ToString());
-                    if (order.AdvanceOrderType == AdvOrderType.TSL_Order)
+                    if (order.AdvOrderType == AdvOrderType.TSL_Order)
                     {
                         ITSLOrder sltsl = order as ITSLOrder;
                         if (sltsl != null)
@@ -984,7 +984,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     else
                     {
-                        if (order.AdvanceOrderType == AdvOrderType.BracketOrder || order.AdvanceOrderType == AdvOrderType.BracketTSL_Order)
+                        if (order.AdvOrderType == AdvOrderType.BracketOrder || order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                         {
                             IBracketOrder bracketOrder = order as IBracketOrder;
                             if (bracketOrder != null)
@@ -1001,10 +1001,10 @@ namespace Pelralix.TradeTiger.OrderReport
                                     bracketOrder.BuySLRate = Convert.ToDecimal(parentRow["Buy SL"].ToString());
                                     bracketOrder.SellSLRate = Convert.ToDecimal(parentRow["Sell SL"].ToString());
                                 }
-                                bracketOrder.TargetRate = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
+                                bracketOrder.TargetPrice = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
                             }
                             order.OrderStatus = orderStatus;
-                            if (order.AdvanceOrderType == AdvOrderType.BracketTSL_Order)
+                            if (order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                             {
                                 ITSLOrder tslOrder = order as ITSLOrder;
                                 if (tslOrder != null)
@@ -1024,21 +1024,21 @@ namespace Pelralix.TradeTiger.OrderReport
                         if (parentRow["ChannelUser"].ToString().Contains("ADV"))
                         {
                             order.RecommendedSource = RecommendedSource.Advisory;
-                            order.Remarks = order.Remarks + "|" + parentRow["ChannelUser"].ToString() + "|ADV";
+                            order.OrderNote = order.OrderNote + "|" + parentRow["ChannelUser"].ToString() + "|ADV";
                         }
                     }
                     if (parentRow["GTODate"] == null || (parentRow["GTODate"].ToString() == "" || parentRow["GTODate"].ToString() == "-"))
                     {
-                        order.OrderValidityDate = "-";
+                        order.GTDDate = "-";
                     }
                     else
                     {
-                        order.OrderValidityDate = DateTime.ParseExact(parentRow["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
+                        order.GTDDate = DateTime.ParseExact(parentRow["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
                     }
-                    order.OrderValidity = Common.GetAssignValidity(parentRow["Validity"].ToString());
-                    order.LimitRate = Convert.ToDecimal(parentRow["Rate"].ToString());
+                    order.Validity = Utility.GetOrderValidity(parentRow["Validity"].ToString());
+                    order.OrderPrice = Convert.ToDecimal(parentRow["Rate"].ToString());
                     order.ExchangeOrderNumber = parentRow["Exchange Order No."].ToString();
-                    order.TradedQuantity = parentRow["TraQty"].ToString();
+                    order.ExecutedQty = parentRow["TraQty"].ToString();
                 }
                 else
                 {
@@ -1058,28 +1058,28 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         else
                         {
-                            advOrderType = Common.GetAssignAdvanceOrderType(parentRow, true);
+                            advOrderType = Utility.GetAdvOrderTradeType(parentRow, true);
                         }
                     }
-                    Exchange exchange = Common.GetAssignType(row["Exch"].ToString());
-                    ProductType productType = Common.GetProductType(row["PrdtTyp"].ToString(), exchange, false);
+                    Exchange exchange = Utility.GetExchangeByCode(row["Exch"].ToString());
+                    ProductType productType = Utility.GetProductType(row["PrdtTyp"].ToString(), exchange, false);
                     order = OrderHandler.CreateOrderObject(exchange, advOrderType, plan, productType);
                     order.IsConfirmed = isConfirmed;
                     order.OrderNumber = row["Order No"].ToString();
                     // The leg quantity is its untraded balance, Qty minus TraQty.
                     order.Quantity = Convert.ToInt32(row["Qty"].ToString()) - Convert.ToInt32(row["TraQty"].ToString());
-                    order.DisclosedQuantity = Convert.ToInt32(row["VolDisc"].ToString());
-                    order.OrderValidity = Common.GetAssignValidity(row["Validity"].ToString());
+                    order.DisclosedQty = Convert.ToInt32(row["VolDisc"].ToString());
+                    order.Validity = Utility.GetOrderValidity(row["Validity"].ToString());
                     if (row["GTODate"].ToString() == null || (row["GTODate"].ToString() == "" || row["GTODate"].ToString() == "-"))
                     {
-                        order.OrderValidityDate = "-";
+                        order.GTDDate = "-";
                     }
                     else
                     {
-                        order.OrderValidityDate = DateTime.ParseExact(row["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
+                        order.GTDDate = DateTime.ParseExact(row["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
                     }
                     order.PourSPrice = parentRow["PourSPrice"].ToString();
-                    order.TradedQuantity = row["TraQty"].ToString();
+                    order.ExecutedQty = row["TraQty"].ToString();
                     order.OrderType = pOrderType;
                     order.ExchangeOrderNumber = parentRow["Exchange Order No."].ToString();
                     // BTST legs take side, rate and trigger from the parent, and the leg side goes
@@ -1087,13 +1087,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     // branch).
                     if (order.ProductType == ProductType.BTST)
                     {
-                        order.BuyOrSell = Common.GetBuySellType(parentRow["PrdtTyp"].ToString());
-                        order.LimitRate = Convert.ToDecimal(parentRow["Rate"].ToString());
+                        order.BuySell = Utility.GetBuySellType(parentRow["PrdtTyp"].ToString());
+                        order.OrderPrice = Convert.ToDecimal(parentRow["Rate"].ToString());
                         order.TriggerPrice = Convert.ToDecimal(parentRow["Trig Price"].ToString());
                         IBracketOrder bracketOrder = order as IBracketOrder;
                         if (bracketOrder != null)
                         {
-                            bracketOrder.BracketBuySell = Common.GetBuySellType(row["PrdtTyp"].ToString());
+                            bracketOrder.BracketBuySell = Utility.GetBuySellType(row["PrdtTyp"].ToString());
                         }
                         if (isTempRow)
                         {
@@ -1103,7 +1103,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // TrailingSL column supplies the stop on the opposite side. A buy
                                 // leg fills SellSLRate and a sell leg fills BuySLRate, and a zero
                                 // becomes null.
-                                bracketOrder.TargetRate = Convert.ToDecimal(row["Trig Price"].ToString());
+                                bracketOrder.TargetPrice = Convert.ToDecimal(row["Trig Price"].ToString());
                                 decimal trailingSL = Convert.ToDecimal(row["TrailingSL"].ToString());
                                 if (bracketOrder.BracketBuySell == BuySellType.Buy)
                                 {
@@ -1114,26 +1114,26 @@ namespace Pelralix.TradeTiger.OrderReport
                                     bracketOrder.BuySLRate = trailingSL == decimal.Zero ? (decimal?)null : trailingSL;
                                 }
                                 bracketOrder.PriceorStopPrice = Convert.ToDecimal(row["PourSPrice"].ToString());
-                                bracketOrder.BracketBuySell = Common.GetBuySellType(row["PrdtTyp"].ToString());
+                                bracketOrder.BracketBuySell = Utility.GetBuySellType(row["PrdtTyp"].ToString());
                             }
                         }
-                        else if (order.AdvanceOrderType == AdvOrderType.BracketOrder && orderStatus == OrderCurrentStatus.Partially_Executed)
+                        else if (order.AdvOrderType == AdvOrderType.BracketOrder && orderStatus == OrderCurrentStatus.Partially_Executed)
                         {
                             order.OrderNumber = parentRow["Order No"].ToString();
                             order.OrderType = OrderType.Modify;
                             order.ExchangeOrderNumber = parentRow["Exchange Order No."].ToString();
-                            order.LimitRate = decimal.Zero;
-                            order.TradedQuantity = parentRow["TraQty"].ToString();
+                            order.OrderPrice = decimal.Zero;
+                            order.ExecutedQty = parentRow["TraQty"].ToString();
                             order.Quantity = Convert.ToInt32(parentRow["Qty"].ToString()) - Convert.ToInt32(parentRow["TraQty"].ToString());
                             IBracketOrder modifyBracketOrder = order as IBracketOrder;
                             if (modifyBracketOrder != null)
                             {
-                                modifyBracketOrder.TargetRate = decimal.Zero;
+                                modifyBracketOrder.TargetPrice = decimal.Zero;
                             }
                             decimal slRate = default(decimal);
                             if (modifyBracketOrder != null)
                             {
-                                if (order.BuyOrSell == BuySellType.Buy)
+                                if (order.BuySell == BuySellType.Buy)
                                 {
                                     slRate = decimal.Parse(parentRow["Buy SL"].ToString());
                                     modifyBracketOrder.BuySLRate = slRate;
@@ -1149,7 +1149,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         else if (bracketOrder != null)
                         {
-                            bracketOrder.TargetRate = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
+                            bracketOrder.TargetPrice = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
                             // Only the SL for the leg's own side is set from the parent. The other
                             // side keeps its default.
                             if (row["PrdtTyp"].ToString() == "BO BUY")
@@ -1169,7 +1169,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // whatever pOrderType is.
                             bracketOrder.LegOrderType = OrderType.Cancel;
                         }
-                        if (order.AdvanceOrderType == AdvOrderType.BracketTSL_Order)
+                        if (order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                         {
                             IBracketTSLOrder bracketTslOrder = order as IBracketTSLOrder;
                             if (bracketTslOrder != null)
@@ -1179,7 +1179,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // trigger, and for buy orders the stop minus the trigger. For
                                 // example, a stop of 200 and a trigger of 5 give 205 on a sell and
                                 // 195 on a buy.
-                                if (order.BuyOrSell == BuySellType.Sell)
+                                if (order.BuySell == BuySellType.Sell)
                                 {
                                     bracketTslOrder.TrailingPoints = bracketTslOrder.PriceorStopPrice + bracketTslOrder.TSLTriggerPrice;
                                 }
@@ -1196,8 +1196,8 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     else
                     {
-                        order.BuyOrSell = Common.GetBuySellType(row["PrdtTyp"].ToString());
-                        order.LimitRate = Convert.ToDecimal(row["Rate"].ToString());
+                        order.BuySell = Utility.GetBuySellType(row["PrdtTyp"].ToString());
+                        order.OrderPrice = Convert.ToDecimal(row["Rate"].ToString());
                         order.TriggerPrice = Convert.ToDecimal(row["Trig Price"].ToString());
                     }
                 }
@@ -1212,7 +1212,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (order.RecommendedSource != RecommendedSource.Plan)
                 {
                     if (order.RecommendedSource == RecommendedSource.Advisory)
-                        order.ChannelUser = order.OrderRemarks.Split(new char[] { '|' })[1];
+                        order.ChannelUser = order.OrderNote.Split(new char[] { '|' })[1];
                     else
                         order.ChannelUser = "NA";
                 }
@@ -1233,7 +1233,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                OrderCurrentStatus orderStatus = Common.GetOrderCurrentStatus(row["BSEStatus"].ToString());
+                OrderCurrentStatus orderStatus = Utility.GetOrdertatus(row["BSEStatus"].ToString());
                 IOrder order;
                 switch (orderStatus)
                 {
@@ -1274,7 +1274,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     DataRow parentRow = parentRows[0];
                     IPlan plan = null;
-                    AdvOrderType advOrderType = Common.GetAssignAdvanceOrderType(parentRow, true);
+                    AdvOrderType advOrderType = Utility.GetAdvOrderTradeType(parentRow, true);
                     bool isPlanUser = false;
                     if (parentRow["ChannelUser"].ToString().Contains("PLAN"))
                     {
@@ -1296,13 +1296,13 @@ namespace Pelralix.TradeTiger.OrderReport
                             plan = PlanHandler.GetInstance().GetPlan(parentRow);
                         }
                     }
-                    order = OrderHandler.CreateOrderObject(Common.GetAssignType(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
+                    order = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
                     order.OrderNumber = parentRow["Order No"].ToString();
                     if (isPlanUser)
                     {
                         order.RecommendedSource = RecommendedSource.Plan;
                     }
-                    orderStatus = Common.GetOrderCurrentStatus(parentRow["BSEStatus"].ToString());
+                    orderStatus = Utility.GetOrdertatus(parentRow["BSEStatus"].ToString());
                     // When the parent is still executing, the untraded balance of the parent is
                     // sent. Otherwise its full Qty is sent.
                     if (orderStatus == OrderCurrentStatus.PartiallyExecuting || orderStatus == OrderCurrentStatus.Partially_Executed)
@@ -1313,12 +1313,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         order.Quantity = Convert.ToInt32(parentRows[0]["Qty"].ToString());
                     }
-                    order.DisclosedQuantity = Convert.ToInt32(parentRows[0]["VolDisc"].ToString());
-                    order.BuyOrSell = Common.GetBuySellType(parentRow["PrdtTyp"].ToString());
-                    order.ProductType = Common.GetProductType(parentRow["PrdtTyp"].ToString(), order.MarketType, false);
+                    order.DisclosedQty = Convert.ToInt32(parentRows[0]["VolDisc"].ToString());
+                    order.BuySell = Utility.GetBuySellType(parentRow["PrdtTyp"].ToString());
+                    order.ProductType = Utility.GetProductType(parentRow["PrdtTyp"].ToString(), order.MarketType, false);
                     order.ProductName = Common.GetProductName(parentRow["PrdtTyp"].ToString());
                     order.TriggerPrice = Convert.ToDecimal(parentRow["Trig Price"].ToString());
-                    if (order.AdvanceOrderType == AdvOrderType.TSL_Order)
+                    if (order.AdvOrderType == AdvOrderType.TSL_Order)
                     {
                         ITSLOrder sltsl = order as ITSLOrder;
                         if (sltsl != null)
@@ -1333,17 +1333,17 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     else
                     {
-                        if (order.AdvanceOrderType == AdvOrderType.BracketOrder || order.AdvanceOrderType == AdvOrderType.BracketTSL_Order)
+                        if (order.AdvOrderType == AdvOrderType.BracketOrder || order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                         {
                             IBracketOrder bracketOrder = order as IBracketOrder;
                             if (bracketOrder != null)
                             {
                                 bracketOrder.BuySLRate = Convert.ToDecimal(parentRow["Buy SL"].ToString());
                                 bracketOrder.SellSLRate = Convert.ToDecimal(parentRow["Sell SL"].ToString());
-                                bracketOrder.TargetRate = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
+                                bracketOrder.TargetPrice = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
                             }
                             order.OrderStatus = orderStatus;
-                            if (order.AdvanceOrderType == AdvOrderType.BracketTSL_Order)
+                            if (order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                             {
                                 IBracketTSLOrder bracketTslOrder = order as IBracketTSLOrder;
                                 if (bracketTslOrder != null)
@@ -1359,41 +1359,41 @@ namespace Pelralix.TradeTiger.OrderReport
                         if (parentRow["ChannelUser"].ToString().Contains("ADV"))
                         {
                             order.RecommendedSource = RecommendedSource.Advisory;
-                            order.Remarks = order.Remarks + "|" + parentRow["ChannelUser"].ToString() + "|ADV";
+                            order.OrderNote = order.OrderNote + "|" + parentRow["ChannelUser"].ToString() + "|ADV";
                         }
                     }
                     if (parentRow["GTODate"] == null || (parentRow["GTODate"].ToString() == "" || parentRow["GTODate"].ToString() == "-"))
                     {
-                        order.OrderValidityDate = "-";
+                        order.GTDDate = "-";
                     }
                     else
                     {
-                        order.OrderValidityDate = DateTime.ParseExact(parentRow["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
+                        order.GTDDate = DateTime.ParseExact(parentRow["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
                     }
-                    order.OrderValidity = Common.GetAssignValidity(parentRow["Validity"].ToString());
-                    order.LimitRate = Convert.ToDecimal(parentRow["Rate"].ToString());
+                    order.Validity = Utility.GetOrderValidity(parentRow["Validity"].ToString());
+                    order.OrderPrice = Convert.ToDecimal(parentRow["Rate"].ToString());
                     order.ExchangeOrderNumber = parentRow["Exchange Order No."].ToString();
-                    order.TradedQuantity = parentRow["TraQty"].ToString();
+                    order.ExecutedQty = parentRow["TraQty"].ToString();
                 }
                 else
                 {
-                    order = OrderHandler.CreateOrderObject(Common.GetAssignType(row["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
+                    order = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(row["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
                     if (row["GTODate"].ToString() == null || (row["GTODate"].ToString() == "" || row["GTODate"].ToString() == "-"))
                     {
-                        order.OrderValidityDate = "-";
+                        order.GTDDate = "-";
                     }
                     else
                     {
-                        order.OrderValidityDate = DateTime.ParseExact(row["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
+                        order.GTDDate = DateTime.ParseExact(row["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
                     }
-                    order.OrderValidity = Common.GetAssignValidity(row["Validity"].ToString());
-                    order.BuyOrSell = Common.GetBuySellType(row["PrdtTyp"].ToString());
-                    order.ProductType = Common.GetProductType(row["PrdtTyp"].ToString(), order.MarketType, false);
+                    order.Validity = Utility.GetOrderValidity(row["Validity"].ToString());
+                    order.BuySell = Utility.GetBuySellType(row["PrdtTyp"].ToString());
+                    order.ProductType = Utility.GetProductType(row["PrdtTyp"].ToString(), order.MarketType, false);
                     order.ExchangeOrderNumber = row["Exchange Order No."].ToString();
-                    order.LimitRate = Convert.ToDecimal(row["Rate"].ToString());
-                    order.DisclosedQuantity = Convert.ToInt32(row["VolDisc"].ToString());
+                    order.OrderPrice = Convert.ToDecimal(row["Rate"].ToString());
+                    order.DisclosedQty = Convert.ToInt32(row["VolDisc"].ToString());
                     order.PourSPrice = row["PourSPrice"].ToString();
-                    order.TradedQuantity = row["TraQty"].ToString();
+                    order.ExecutedQty = row["TraQty"].ToString();
                     order.TriggerPrice = Convert.ToDecimal(row["Trig Price"].ToString());
                     order.OrderNumber = row["Order No"].ToString();
                     order.Quantity = Convert.ToInt32(row["Qty"].ToString()) - Convert.ToInt32(row["TraQty"].ToString());
@@ -1407,7 +1407,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (order.RecommendedSource != RecommendedSource.Plan)
                 {
                     if (order.RecommendedSource == RecommendedSource.Advisory)
-                        order.ChannelUser = order.OrderRemarks.Split(new char[] { '|' })[1];
+                        order.ChannelUser = order.OrderNote.Split(new char[] { '|' })[1];
                     else
                         order.ChannelUser = "NA";
                 }
@@ -1547,15 +1547,15 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     else
                     {
-                        Exchange exchange = Common.GetAssignType(rowOrder["Exch"].ToString());
-                        AdvOrderType advOrderType = Common.GetAssignAdvanceOrderType(rowOrder, true);
-                        ProductType productType = Common.GetProductType(rowOrder["PrdtTyp"].ToString(), exchange, false);
+                        Exchange exchange = Utility.GetExchangeByCode(rowOrder["Exch"].ToString());
+                        AdvOrderType advOrderType = Utility.GetAdvOrderTradeType(rowOrder, true);
+                        ProductType productType = Utility.GetProductType(rowOrder["PrdtTyp"].ToString(), exchange, false);
                         IOrder cancelOrder = OrderHandler.CreateOrderObject(exchange, advOrderType, null, productType);
-                        cancelOrder.BuyOrSell = Common.GetBuySellType(rowOrder["PrdtTyp"].ToString());
+                        cancelOrder.BuySell = Utility.GetBuySellType(rowOrder["PrdtTyp"].ToString());
                         // The child's status word is mapped to one of two description strings.
                         // CONFIRMED becomes "confirmed at exchange", and every other status
                         // becomes "pending at exchange".
-                        cancelOrder.OrderStatus = Common.GetOrderCurrentStatus(GetStatusDescription(rowChild[0]["BSEStatus"].ToString().ToUpper() == "CONFIRMED" ? "Order Confirmed At Exchange" : "Order Pending At Exchange"));
+                        cancelOrder.OrderStatus = Utility.GetOrdertatus(GetStatusDescription(rowChild[0]["BSEStatus"].ToString().ToUpper() == "CONFIRMED" ? "Order Confirmed At Exchange" : "Order Pending At Exchange"));
                         string childStatus = rowChild[0]["BSEStatus"].ToString().ToUpper();
                         switch (childStatus)
                         {
@@ -1596,7 +1596,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             if (rowOrder["ChannelUser"].ToString().Contains("ADV"))
                             {
                                 cancelOrder.RecommendedSource = RecommendedSource.Advisory;
-                                cancelOrder.Remarks = cancelOrder.Remarks + "|" + rowOrder["ChannelUser"].ToString() + "|ADV";
+                                cancelOrder.OrderNote = cancelOrder.OrderNote + "|" + rowOrder["ChannelUser"].ToString() + "|ADV";
                             }
                             orderStatus = rowOrder["BSEStatus"].ToString().ToUpper();
                             cancelOrder.ClientCode = rowOrder["Cln Code"].ToString();
@@ -1604,35 +1604,35 @@ namespace Pelralix.TradeTiger.OrderReport
                             cancelOrder.SecurityCode = rowOrder["ScripCode"].ToString();
                             cancelOrder.OrderType = OrderType.Cancel;
                             cancelOrder.InstrumentIdentifier = rowOrder["Symbol"].ToString();
-                            cancelOrder.LimitRate = decimal.Parse(rowOrder["Rate"].ToString());
+                            cancelOrder.OrderPrice = decimal.Parse(rowOrder["Rate"].ToString());
                             // This is an unboxing cast, so VolDisc must be Int32. A failure drops
                             // only this order, because the inner catch logs it and the loop goes
                             // on.
-                            cancelOrder.DisclosedQuantity = (int)rowOrder["VolDisc"];
+                            cancelOrder.DisclosedQty = (int)rowOrder["VolDisc"];
                             cancelOrder.PourSPrice = rowOrder["PourSPrice"].ToString();
-                            cancelOrder.TradedQuantity = rowOrder["TraQty"].ToString();
+                            cancelOrder.ExecutedQty = rowOrder["TraQty"].ToString();
                             cancelOrder.TriggerPrice = decimal.Parse(rowOrder["Trig Price"].ToString());
                             cancelOrder.ExchangeOrderNumber = rowOrder["Exchange Order No."].ToString();
-                            cancelOrder.OrderValidity = Common.GetAssignValidity(rowOrder["Validity"].ToString());
+                            cancelOrder.Validity = Utility.GetOrderValidity(rowOrder["Validity"].ToString());
                             // IOC validity is sent as DayOrder with no date.
-                            if (cancelOrder.OrderValidity == OrderValidity.IOC)
+                            if (cancelOrder.Validity == OrderValidity.IOC)
                             {
-                                cancelOrder.OrderValidity = OrderValidity.DayOrder;
-                                cancelOrder.OrderValidityDate = "-";
+                                cancelOrder.Validity = OrderValidity.DayOrder;
+                                cancelOrder.GTDDate = "-";
                             }
                             else if (rowOrder["GTODate"] == null || (rowOrder["GTODate"].ToString() == "" || rowOrder["GTODate"].ToString() == "-"))
                             {
-                                cancelOrder.OrderValidityDate = "-";
+                                cancelOrder.GTDDate = "-";
                             }
                             else
                             {
-                                cancelOrder.OrderValidityDate = DateTime.ParseExact(rowOrder["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
+                                cancelOrder.GTDDate = DateTime.ParseExact(rowOrder["GTODate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
                             }
                             // GetStatusDescription and the date paths can leave the date empty.
                             // The cancel always sends at least "-".
-                            if (string.IsNullOrEmpty(cancelOrder.OrderValidityDate))
+                            if (string.IsNullOrEmpty(cancelOrder.GTDDate))
                             {
-                                cancelOrder.OrderValidityDate = "-";
+                                cancelOrder.GTDDate = "-";
                             }
                             cancelOrder.Quantity = Convert.ToInt32(rowOrder["Qty"].ToString());
                             switch (orderStatus)
@@ -1647,7 +1647,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // Working children are cancelled with rate 0 for their
                                     // untraded balance. For example, Qty 100 with TraQty 40
                                     // cancels 60.
-                                    cancelOrder.LimitRate = decimal.Zero;
+                                    cancelOrder.OrderPrice = decimal.Zero;
                                     cancelOrder.Quantity = Convert.ToInt32(rowOrder["Qty"].ToString()) - Convert.ToInt32(rowOrder["TraQty"].ToString());
                                     break;
                             }

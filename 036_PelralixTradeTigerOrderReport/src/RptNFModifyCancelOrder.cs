@@ -207,12 +207,12 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                 if (ModifyOrder != null)
                                 {
-                                    string transType = ModifyOrder.TransType.ToString().Trim();
+                                    string transType = ModifyOrder.BuySell.ToString().Trim();
                                     if (!string.IsNullOrWhiteSpace(transType))
                                     {
                                         // This parses the enum's own text back to the enum,
                                         // case-insensitively, which leaves TransType as it was.
-                                        ModifyOrder.TransType = (BuySellType)Enum.Parse(typeof(BuySellType), transType, true);
+                                        ModifyOrder.BuySell = (BuySellType)Enum.Parse(typeof(BuySellType), transType, true);
                                     }
                                     // The first master of each option type is taken. If the row's
                                     // scrip equals the type-one master, the second leg is the
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "ProcessMenuModifyOrder", ex.ToString() + ex.StackTrace);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("ProcessMenuModifyOrder", ex.ToString() + ex.StackTrace);
             }
         }
 
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "ModifyOrder", ex.ToString() + ex.StackTrace);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("ModifyOrder", ex.ToString() + ex.StackTrace);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 OrderCurrentStatus orderStatus = OrderCurrentStatus.Open;
                 AdvOrderType advOrderType = AdvOrderType.Normal;
-                Exchange exchange = Helper.ParseEnum<Exchange>(DataRow[NFOrderReport.Exchange].ToString());
+                Exchange exchange = EnumHelper.Parse<Exchange>(DataRow[NFOrderReport.Exchange].ToString());
                 advOrderType = DataRow.IsBracketOrder();
                 IOrder order;
 
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // into the protection builder.
                 if (OrderOperation == OrderInvoke.None)
                 {
-                    orderStatus = Helper.ParseEnum<OrderCurrentStatus>(DataRow[NFOrderReport.Status].ToString());
+                    orderStatus = EnumHelper.Parse<OrderCurrentStatus>(DataRow[NFOrderReport.Status].ToString());
                     // A parent row that is no longer open may still have a live protection leg,
                     // and that leg is what gets modified. Its result is pushed through
                     // OnModifyCancelOrder from inside this method. The method then always returns
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // exchange order number.
                             order.GTDDate = NFShortHand.Zero;
                             order.ExchangeOrderNumber = DataRow[NFOrderReport.OrderNumber].ToString();
-                            order.OrderValidity = OrderValidity.GFD;
+                            order.Validity = OrderValidity.GFD;
                             // A flat position (DiffQty 0, or a value that fails to parse as 0) has
                             // nothing to square off. The "less than 1" message is raised only when
                             // this is not a bulk cancel.
@@ -502,11 +502,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             if (qtyDiffInQty > 0)
                             {
-                                order.TransType = BuySellType.Sell;
+                                order.BuySell = BuySellType.Sell;
                             }
                             else
                             {
-                                order.TransType = BuySellType.Buy;
+                                order.BuySell = BuySellType.Buy;
                             }
 
                             // An Intraday contract maps to NRML, and any other Contract text maps
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // ProductType is derived from the Transaction column, not the
                             // ProductType column. The protection flag lets the helper pick the
                             // product that matches a protection order.
-                            order.TransType = Helper.ParseEnum<BuySellType>(DataRow[NFOrderReport.Transaction].ToString());
+                            order.BuySell = EnumHelper.Parse<BuySellType>(DataRow[NFOrderReport.Transaction].ToString());
                             order.ProductType = Helper.StringToProductType(DataRow[NFOrderReport.Transaction].ToString(), order.Exchange, advOrderType == AdvOrderType.Protection);
                             Exchange exchangevalue;
                             exchangevalue = order.Exchange;
@@ -571,14 +571,14 @@ namespace Pelralix.TradeTiger.OrderReport
                                     order.Series = ((CurrencyScripMaster)scripmaster).Series;
                                     break;
                             }
-                            order.LimitRate = Helper.ParseLargeNumber(DataRow[NFOrderReport.LimitRate].ToString());
+                            order.OrderPrice = Helper.ParseLargeNumber(DataRow[NFOrderReport.LimitRate].ToString());
                             order.OrderType = orderType;
                             order.LimitRateValue = DataRow[NFOrderReport.LimitRateValue].ToString();
-                            order.TradedQty = DataRow[NFOrderReport.TradedQty].ToString();
+                            order.ExecutedQty = DataRow[NFOrderReport.TradedQty].ToString();
                             order.TriggerPrice = Helper.ParseLargeNumber(DataRow[NFOrderReport.TriggerRate].ToString());
                             order.OrderSerialNumber = DataRow[NFOrderReport.OrderSerialNo].ToString();
                             order.OrderNumber = DataRow[NFOrderReport.BrokerOrderNo].ToString();
-                            order.OrderValidity = Helper.ParseEnum<OrderValidity>(DataRow[NFOrderReport.Validity].ToString());
+                            order.Validity = EnumHelper.Parse<OrderValidity>(DataRow[NFOrderReport.Validity].ToString());
                             // GTDDate is set to empty when the column is null, blank, or the Zero
                             // marker. Otherwise it is filled only for GTD orders, or GTD and GTC
                             // orders on exchanges other than NSECOM.
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             else if (order.Exchange == Exchange.NSECOM)
                             {
-                                if (order.OrderValidity == OrderValidity.GTD)
+                                if (order.Validity == OrderValidity.GTD)
                                 {
                                     // For NSECOM the date part is taken before the first blank.
                                     // Its dash-separated fields are then reversed and joined with
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     order.GTDDate = string.Empty;
                                 }
                             }
-                            else if (order.OrderValidity == OrderValidity.GTD || order.OrderValidity == OrderValidity.GTC)
+                            else if (order.Validity == OrderValidity.GTD || order.Validity == OrderValidity.GTC)
                             {
                                 // For other exchanges the column must match GTDDateFormat exactly.
                                 // If it does not, ParseExact throws, and the whole order is
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // when read.
                             if (order.AdvOrderType == AdvOrderType.Protection)
                             {
-                                OrderCurrentStatus orderCurrent = Helper.ParseEnum<OrderCurrentStatus>(DataRow[NFOrderReport.Status].ToString().ToUpper());
+                                OrderCurrentStatus orderCurrent = EnumHelper.Parse<OrderCurrentStatus>(DataRow[NFOrderReport.Status].ToString().ToUpper());
                                 IBracketOrder iBO = order as IBracketOrder;
                                 if (iBO != null)
                                 {
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     if (orderCurrent == OrderCurrentStatus.TriggerPending && OrderOperation == OrderInvoke.ModifySwiped)
                                     {
                                         iBO.StoplossTriggerValue = 0;
-                                        if (order.TransType == BuySellType.Buy)
+                                        if (order.BuySell == BuySellType.Buy)
                                         {
                                             iBO.StoplossLimitOffset = Helper.ParseLargeNumber(DataRow[NFOrderReport.FrqInQtySell].ToString()) / 100;
                                             iBO.TargetOffset = iBO.StoplossOffsetValue;
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // ScriOpenHighLow / 100. Only one offset is set, picked by
                                         // side: stop-loss for Buy, target for Sell.
                                         iBO.StoplossTriggerValue = Helper.ParseLargeNumber(DataRow[NFOrderReport.ScriOpenHighLow].ToString()) / 100;
-                                        if (order.TransType == BuySellType.Buy)
+                                        if (order.BuySell == BuySellType.Buy)
                                         {
                                             iBO.StoplossLimitOffset = Helper.ParseLargeNumber(DataRow[NFOrderReport.FrqInQtySell].ToString()) / 100;
                                         }
@@ -675,12 +675,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     // The inner catch covers filling the fields after the order is created. The
                     // outer catch covers the status gate and the factory call. Both log the error
                     // and fall through to return null.
-                    TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Error While Processing ProcessOrderDetails", ex.Message + Environment.NewLine + ex.StackTrace);
+                    Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Error While Processing ProcessOrderDetails", ex.Message + Environment.NewLine + ex.StackTrace);
                 }
             }
             catch (Exception ex1)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Error in Processing ProcessOrderDetails", ex1.Message + Environment.NewLine + ex1.StackTrace);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Error in Processing ProcessOrderDetails", ex1.Message + Environment.NewLine + ex1.StackTrace);
             }
             return null;
         }
@@ -710,14 +710,14 @@ namespace Pelralix.TradeTiger.OrderReport
 
             try
             {
-                orderStatus = Helper.ParseEnum<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString().ToUpper());
+                orderStatus = EnumHelper.Parse<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString().ToUpper());
                 datarow = null;
 
                 // A TriggerPending parent is rebuilt from its own row through the ModifySwiped
                 // path, which skips the status gate. Only the offset on its own side is kept.
                 if (orderStatus == OrderCurrentStatus.TriggerPending)
                 {
-                    BuySellType btrans; btrans = Helper.ParseEnum<BuySellType>(openrow[NFOrderReport.Transaction].ToString());
+                    BuySellType btrans; btrans = EnumHelper.Parse<BuySellType>(openrow[NFOrderReport.Transaction].ToString());
 
                     order = this.ProcessOrderDetails(openrow, OrderType.Bracket, OrderInvoke.ModifySwiped, false);
                     IBracketOrder pendingBO = order as IBracketOrder;
@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 datarow = childRows[0];
 
                 tradedQty = Convert.ToInt64(openrow[NFOrderReport.TradedQty]);
-                orderStatusNew = Helper.ParseEnum<OrderCurrentStatus>(datarow[NFOrderReport.Status].ToString());
+                orderStatusNew = EnumHelper.Parse<OrderCurrentStatus>(datarow[NFOrderReport.Status].ToString());
 
                 string sMessage;
                 // Unlike the parent gate, this one also counts WaitingForUser as live. The message
@@ -793,7 +793,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 advOrderType = AdvOrderType.Normal;
 
-                buySell = Helper.ParseEnum<BuySellType>(openrow[NFOrderReport.Transaction].ToString());
+                buySell = EnumHelper.Parse<BuySellType>(openrow[NFOrderReport.Transaction].ToString());
                 price = new decimal();
 
                 // The offset is read from the column for the side opposite the parent's
@@ -825,16 +825,16 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     order = MarketData.OrderFctry.GetOrder(Exchange.NSEFO, advOrderType, null, ProductType.NRML);
                 }
-                order.TransType = buySell;
+                order.BuySell = buySell;
                 order.CoverOrderFlag = coverOrderFlag;
                 // Status, rates and client come from the parent row. Quantity, order number,
                 // serial number and disclosed quantity come from the child row. Mixing up the two
                 // rows would send the wrong order identity.
-                order.OrderCurrentStatus = Helper.ParseEnum<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString());
+                order.OrderCurrentStatus = EnumHelper.Parse<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString());
                 order.LimitRateValue = openrow[NFOrderReport.LimitRateValue].ToString();
                 order.ClientCode = openrow[NFOrderReport.ClientId].ToString();
-                order.LimitRate = Helper.ParseNullableDecimal(openrow[NFOrderReport.LimitRate].ToString());
-                order.TradedQty = datarow[NFOChild.TradedQty].ToString();
+                order.OrderPrice = Helper.ParseNullableDecimal(openrow[NFOrderReport.LimitRate].ToString());
+                order.ExecutedQty = datarow[NFOChild.TradedQty].ToString();
                 order.GoodTillDate = null;
                 order.OrderSerialNumber = datarow[NFOrderReport.OrderSerialNo].ToString();
                 order.OrderType = OrderType.Regular;
@@ -846,7 +846,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 order.ScripCode = scripmaster.ScripCode;
                 order.ScripName = scripmaster.CompanyName;
                 order.OrderNumber = datarow[NFOrderReport.BrokerOrderNo].ToString();
-                order.OrderValidity = OrderValidity.GFD;
+                order.Validity = OrderValidity.GFD;
                 order.ParentOrderNumber = datarow[NFOChild.ParentOrderNumber].ToString();
                 order.DisclosedQty = Convert.ToInt32(datarow[NFOChild.DisclosedQty].ToString());
                 iBO = order as IBracketOrder;
@@ -854,7 +854,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     iBO.ParentLimitRate = Helper.ParseNullableDecimal(datarow[NFOrderReport.LimitRateValue].ToString());
                     iBO.ParentOrderType = OrderType.Regular;
-                    iBO.ParentTransactionType = Helper.ParseEnum<BuySellType>(datarow[NFOrderReport.Transaction].ToString());
+                    iBO.ParentTransactionType = EnumHelper.Parse<BuySellType>(datarow[NFOrderReport.Transaction].ToString());
                 }
 
                 // For exit, the prices and offsets are set to zero, so the leg goes out at market.
@@ -862,7 +862,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (isCancel)
                 {
                     order.TriggerPrice = 0;
-                    order.LimitRate = 0;
+                    order.OrderPrice = 0;
                     if (iBO != null)
                     {
                         iBO.StoplossLimitOffset = 0;
@@ -912,7 +912,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Error While Processing ProcessOrderDetails", ex);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Error While Processing ProcessOrderDetails", ex);
             }
             return order;
 
@@ -975,19 +975,19 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while executing the command: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while executing the command: ", ex.ToString());
             }
             catch (ArgumentNullException ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while executing the command: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while executing the command: ", ex.ToString());
             }
             catch (ArgumentException ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while executing the command: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while executing the command: ", ex.ToString());
             }
             catch (Exception ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while executing the command: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while executing the command: ", ex.ToString());
             }
         }
 
@@ -1012,7 +1012,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         return;
                     }
 
-                    exchange = Helper.ParseEnum<Exchange>(row[NFOrderReport.Exchange].ToString());
+                    exchange = EnumHelper.Parse<Exchange>(row[NFOrderReport.Exchange].ToString());
                     // A DiffQty of exactly the Zero marker means the position is flat, so the row
                     // is skipped.
                     if (!(row[NFOrderReport.DiffQty].ToString() == NFShortHand.Zero))
@@ -1074,19 +1074,19 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while executing the command: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while executing the command: ", ex.ToString());
             }
             catch (ArgumentNullException ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while executing the command: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while executing the command: ", ex.ToString());
             }
             catch (ArgumentException ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while executing the command: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while executing the command: ", ex.ToString());
             }
             catch (Exception ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Exception raised while squaring off the orders: ", ex.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Exception raised while squaring off the orders: ", ex.ToString());
             }
         }
 
@@ -1099,7 +1099,7 @@ namespace Pelralix.TradeTiger.OrderReport
             // Nothing happens when no row is selected.
             if (this.CurrentRow != null)
             {
-                Exchange exchange = Helper.ParseEnum<Exchange>(this.CurrentRow[NFOrderReport.Exchange].ToString());
+                Exchange exchange = EnumHelper.Parse<Exchange>(this.CurrentRow[NFOrderReport.Exchange].ToString());
                 IOrder order;
                 if (exchange == Exchange.NSEFO || exchange == Exchange.BSEFO)
                 {
@@ -1208,7 +1208,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
 
                 OrderCurrentStatus orderStatus;
-                orderStatus = Helper.ParseEnum<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString());
+                orderStatus = EnumHelper.Parse<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString());
 
 
                 if (orderStatus != OrderCurrentStatus.Open && orderStatus != OrderCurrentStatus.TriggerPending && orderStatus != OrderCurrentStatus.PartiallyExecuted && orderStatus != OrderCurrentStatus.NearlyExecuted && orderStatus != OrderCurrentStatus.WaitingForUser)
@@ -1229,7 +1229,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 AdvOrderType = AdvOrderType.Normal;
 
-                buySellType = Helper.ParseEnum<BuySellType>(reportRow[NFOrderReport.Transaction].ToString());
+                buySellType = EnumHelper.Parse<BuySellType>(reportRow[NFOrderReport.Transaction].ToString());
 
                 if (buySellType == BuySellType.Buy)
                 {
@@ -1242,13 +1242,13 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 AdvOrderType = AdvOrderType.Protection;
                 order = MarketData.OrderFctry.GetOrder(Exchange.NSEFO, AdvOrderType, null, ProductType.NRML);
-                order.TransType = buySellType;
-                order.OrderCurrentStatus = Helper.ParseEnum<OrderCurrentStatus>(reportRow[NFOrderReport.Status].ToString());
+                order.BuySell = buySellType;
+                order.OrderCurrentStatus = EnumHelper.Parse<OrderCurrentStatus>(reportRow[NFOrderReport.Status].ToString());
                 order.LimitRateValue = reportRow[NFOrderReport.LimitRateValue].ToString();
                 order.ClientCode = reportRow[NFOrderReport.ClientId].ToString();
-                order.TradedQty = openrow[NFOChild.TradedQty].ToString();
+                order.ExecutedQty = openrow[NFOChild.TradedQty].ToString();
                 order.GoodTillDate = null;
-                order.LimitRate = Helper.ParseNullableDecimal(reportRow[NFOrderReport.LimitRate].ToString());
+                order.OrderPrice = Helper.ParseNullableDecimal(reportRow[NFOrderReport.LimitRate].ToString());
                 order.OrderSerialNumber = openrow[NFOrderReport.OrderSerialNo].ToString();
                 order.OrderType = OrderType.Regular;
                 order.ProductType = ProductType.MIS;
@@ -1263,7 +1263,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     order.ScripCode = scripmaster.ScripCode;
                 }
                 order.OrderNumber = openrow[NFOrderReport.BrokerOrderNo].ToString();
-                order.OrderValidity = OrderValidity.GFD;
+                order.Validity = OrderValidity.GFD;
                 order.ParentOrderNumber = openrow[NFOChild.ParentOrderNumber].ToString();
                 order.DisclosedQty = Convert.ToInt32(openrow[NFOChild.DisclosedQty].ToString());
 
@@ -1272,7 +1272,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     iBO.ParentLimitRate = Helper.ParseNullableDecimal(openrow[NFOrderReport.LimitRateValue].ToString());
                     iBO.ParentOrderType = OrderType.Regular;
-                    iBO.ParentTransactionType = Helper.ParseEnum<BuySellType>(openrow[NFOrderReport.Transaction].ToString());
+                    iBO.ParentTransactionType = EnumHelper.Parse<BuySellType>(openrow[NFOrderReport.Transaction].ToString());
                     // For exit, the trigger values and the stop-loss offset are cleared.
                     // TargetOffset keeps the value the factory gave it.
                     if (isCancel)
@@ -1327,7 +1327,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                TSErrorLogger.GeneralLogger.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "Error While Processing ProcessOrderDetails", ex);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Error While Processing ProcessOrderDetails", ex);
             }
             return order;
         }
