@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         eExchange = CommonMethods.GetExchangeFromSegment(Convert.ToString(selectedRow["EXCHSEGMENT"]));
                         eAdvorderType = APIGatewayUtility.GetAPIGatewayAdvOrderType(selectedRow, true);
                         order = TradeTigerFactory.GetOrder(eExchange, eAdvorderType, null);
-                        order.ScripCode = CommonMethods.GetInt(Convert.ToString(selectedRow["SCRIPCODE"]));
+                        order.ScripCode = Utility.ToInteger(Convert.ToString(selectedRow["SCRIPCODE"]));
                         order.ExchangeCode = CommonMethods.GetExchangeCode(Convert.ToString(selectedRow["SCRIPCODE"]), eExchange, false);
                         // The symbol of the first matching equity row decides the series: type
                         // code "T" passes "Y" to GetSeriesCode, and any other code passes "N".
@@ -161,84 +161,84 @@ namespace Pelralix.TradeTiger.OrderReport
                             // result is the same except for the SMS case that follows.
                             if (Constants.SessionType == Constants.User.SIMULATOR)
                             {
-                                order.ChannelCode = CommonMethods.GetString(selectedRow["CHANNELCODE"]);
+                                order.ChannelCode = Utility.ConvertToString(selectedRow["CHANNELCODE"]);
                             }
-                            else if (CommonMethods.GetString(selectedRow["CHANNELCODE"]) == Constants.IgniteChannelCode)
+                            else if (Utility.ConvertToString(selectedRow["CHANNELCODE"]) == Constants.IgniteChannelCode)
                             {
                                 order.ChannelCode = Constants.IgniteChannelCode;
                             }
-                            else if (CommonMethods.GetString(selectedRow["CHANNELCODE"]).Contains(Constants.IgniteChannelCode))
+                            else if (Utility.ConvertToString(selectedRow["CHANNELCODE"]).Contains(Constants.IgniteChannelCode))
                             {
-                                if (CommonMethods.GetString(selectedRow["CHANNELCODE"]).Contains(Constants.IgniteGroupCode))
+                                if (Utility.ConvertToString(selectedRow["CHANNELCODE"]).Contains(Constants.IgniteGroupCode))
                                 {
-                                    order.ChannelCode = CommonMethods.GetString(selectedRow["CHANNELCODE"]);
+                                    order.ChannelCode = Utility.ConvertToString(selectedRow["CHANNELCODE"]);
                                 }
                                 else
                                 {
-                                    order.ChannelCode = CommonMethods.GetString(selectedRow["CHANNELCODE"]);
+                                    order.ChannelCode = Utility.ConvertToString(selectedRow["CHANNELCODE"]);
                                 }
                             }
                             else
                             {
-                                order.ChannelCode = CommonMethods.GetString(selectedRow["CHANNELCODE"]);
+                                order.ChannelCode = Utility.ConvertToString(selectedRow["CHANNELCODE"]);
                             }
 
                             // SMS orders are tagged RecommendedSource.SMS, and their channel
                             // becomes the pipe-joined string "client|channel|identification|SEND".
                             // This uses the ClientCode set above, so that assignment has to come
                             // first.
-                            if (CommonMethods.GetString(selectedRow["CHANNELCODE"]).Contains(CommonMethods.GetChannelCode("SMS")))
+                            if (Utility.ConvertToString(selectedRow["CHANNELCODE"]).Contains(CommonMethods.GetChannelCode("SMS")))
                             {
                                 order.RecommendedBy = RecommendedSource.SMS;
-                                order.ChannelCode = string.Format("{0}|{1}|{2}|{3}", order.ClientCode, CommonMethods.GetString(selectedRow["CHANNELCODE"]), Constants.IdentificationCode, "SEND");
+                                order.ChannelCode = string.Format("{0}|{1}|{2}|{3}", order.ClientCode, Utility.ConvertToString(selectedRow["CHANNELCODE"]), Constants.IdentificationCode, "SEND");
                             }
 
                             // strStatus is read from the current selectedRow. For T, Z and TS that
                             // is the equity row swapped in above, so the later switch sees the
                             // type of the equity symbol.
                             strStatus = CommonMethods.GetExchangeTypeCodeFromSymbol(Convert.ToString(selectedRow["SYMBOL"]));
-                            order.ClientSuppliedOrderId = CommonMethods.GetString(selectedRow["TRANCODE"]);
-                            order.OrderRefNo = CommonMethods.GetString(selectedRow["ORDERREFNO"]);
-                            order.CmoOrderReferenceNumber = CommonMethods.GetString(selectedRow["CMO_REFERENCE"]);
+                            order.ClientSuppliedOrderId = Utility.ConvertToString(selectedRow["TRANCODE"]);
+                            order.OrderRefNo = Utility.ConvertToString(selectedRow["ORDERREFNO"]);
+                            order.CmoOrderReferenceNumber = Utility.ConvertToString(selectedRow["CMO_REFERENCE"]);
                             // Every order is re-sent as LIMIT, stop-loss rows included. Their
                             // TriggerPrice is still copied across.
                             order.OrderType = OrderType.LIMIT;
                             order.BuySell = Convert.ToString(selectedRow["BUYSELL_ENUM"]);
-                            order.OrderPrice = CommonMethods.GetDecimal(Convert.ToString(selectedRow["PRICE"]));
+                            order.OrderPrice = Utility.ToDecimal(Convert.ToString(selectedRow["PRICE"]));
                             // This is a direct cast: a QUANTITY column that is not boxed as int
                             // throws here, and the row is skipped.
                             order.OrderQty = (int)selectedRow["QUANTITY"];
                             order.DisclosedQty = Convert.ToString(selectedRow["DISCLOSEDQTY"]);
-                            order.TradedQty = Convert.ToString(selectedRow["TradedQty"]);
-                            order.TriggerPrice = CommonMethods.GetDecimal(Convert.ToString(selectedRow["TRIGGERPRICE"]));
+                            order.ExecutedQty = Convert.ToString(selectedRow["TradedQty"]);
+                            order.TriggerPrice = Utility.ToDecimal(Convert.ToString(selectedRow["TRIGGERPRICE"]));
                             order.AveragePrice = Convert.ToString(selectedRow["AVGPRICE"]);
-                            order.OrderValidity = CommonMethods.GetOrderValidity(Convert.ToString(selectedRow["VALIDITY_ENUM"]));
+                            order.Validity = Utility.GetOrderValidity(Convert.ToString(selectedRow["VALIDITY_ENUM"]));
                             // GTCNEW orders are re-sent as DAY orders with the remark "GTC". A
                             // missing, empty or "0" good-till date also means GTC. Any other value
                             // must parse as yyyyMMdd, for example "20240131"; if it does not, the
                             // row fails and is skipped.
-                            if (order.OrderValidity == OrderValidity.GTCNEW)
+                            if (order.Validity == OrderValidity.GTCNEW)
                             {
-                                order.OrderValidity = OrderValidity.DAY;
-                                order.Remarks = "GTC";
+                                order.Validity = OrderValidity.DAY;
+                                order.OrderNote = "GTC";
                             }
                             else if (selectedRow["GOODTILLDATE"] == DBNull.Value || Convert.ToString(selectedRow["GOODTILLDATE"]) == "" || Convert.ToString(selectedRow["GOODTILLDATE"]) == "0")
                             {
-                                order.Remarks = "GTC";
+                                order.OrderNote = "GTC";
                             }
                             else
                             {
-                                order.Remarks = CommonMethods.GetDateString(DateTime.ParseExact(Convert.ToString(selectedRow["GOODTILLDATE"]), "yyyyMMdd", CultureInfo.InvariantCulture));
+                                order.OrderNote = CommonMethods.GetDateString(DateTime.ParseExact(Convert.ToString(selectedRow["GOODTILLDATE"]), "yyyyMMdd", CultureInfo.InvariantCulture));
                             }
 
                             // This falls back to "GTC" if GetDateString returned nothing for a
                             // parsed date.
-                            if (string.IsNullOrEmpty(order.Remarks))
+                            if (string.IsNullOrEmpty(order.OrderNote))
                             {
-                                order.Remarks = "GTC";
+                                order.OrderNote = "GTC";
                             }
 
-                            order.PendingQty = CommonMethods.GetInt(Convert.ToString(selectedRow["PendingQty"]));
+                            order.PendingQty = Utility.ToInteger(Convert.ToString(selectedRow["PendingQty"]));
                             // For A and B the pending quantity stays as read. For T, Z and TS the
                             // price is set to 0 and the traded quantity is subtracted, e.g.
                             // PendingQty 100 with TradedQty 40 sends 60. Any other code keeps the
@@ -247,20 +247,20 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 case "A":
                                 case "B":
-                                    order.PendingQty = CommonMethods.GetInt(Convert.ToString(selectedRow["PendingQty"]));
+                                    order.PendingQty = Utility.ToInteger(Convert.ToString(selectedRow["PendingQty"]));
                                     break;
                                 case "TS":
                                 case "Z":
                                 case "T":
                                     order.OrderPrice = 0;
-                                    order.PendingQty = CommonMethods.GetInt(Convert.ToString(selectedRow["PendingQty"])) - CommonMethods.GetInt(Convert.ToString(selectedRow["TradedQty"]));
+                                    order.PendingQty = Utility.ToInteger(Convert.ToString(selectedRow["PendingQty"])) - Utility.ToInteger(Convert.ToString(selectedRow["TradedQty"]));
                                     break;
                             }
                             lstOrder.Add(order);
                         }
                         catch (Exception exc)
                         {
-                            this.PublishException("DownloadOrders Row: " + exc.Message + Environment.NewLine + exc.StackTrace);
+                            GeneralEvents.Reference.PublishException("DownloadOrders Row: " + exc.Message + Environment.NewLine + exc.StackTrace);
                         }
                     }
                 }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                this.PublishException("DownloadOrders: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.PublishException("DownloadOrders: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
 
-                this.PublishException("btnBacktoLimit_Click: " + Convert.ToString(ex));
+                GeneralEvents.Reference.PublishException("btnBacktoLimit_Click: " + Convert.ToString(ex));
             }
         }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
 
-                this.PublishException("btnEODReports_Click: " + Convert.ToString(ex));
+                GeneralEvents.Reference.PublishException("btnEODReports_Click: " + Convert.ToString(ex));
             }
         }
 
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
 
-                this.PublishException("btnSaveReport_Click: " + Convert.ToString(ex));
+                GeneralEvents.Reference.PublishException("btnSaveReport_Click: " + Convert.ToString(ex));
             }
         }
 
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                this.PublishException("TranCode:1146 " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.PublishException("TranCode:1146 " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exp)
             {
-                this.PublishException("btnAdd_Click: " + exp.Message + Environment.NewLine + exp.StackTrace);
+                GeneralEvents.Reference.PublishException("btnAdd_Click: " + exp.Message + Environment.NewLine + exp.StackTrace);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     Data.TransferType = Constants.TransferType.MARGIN_TO_DP;
                     // A positive available fund gives Regular settlement. Otherwise it is Expiry,
                     // although the earlier zero check has already ruled out zero.
-                    if (CommonMethods.GetInt(Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "38053"))) > 0)
+                    if (Utility.ToInteger(Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "38053"))) > 0)
                     {
                         Data.SettlementType = "Regular";
                     }
@@ -598,7 +598,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
 
-                this.PublishException("btnDPtoMagin_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.Reference.PublishException("btnDPtoMagin_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
 
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
 
-                this.PublishException("btnMagintoDP_Click: " + Convert.ToString(ex));
+                GeneralEvents.Reference.PublishException("btnMagintoDP_Click: " + Convert.ToString(ex));
             }
 
         }

@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion ChangeColumnHeader
@@ -206,16 +206,16 @@ namespace Pelralix.TradeTiger.OrderReport
                 objDynaRequestHeader.ReportType = Constants.OrderReportType;
                 // The exchange comes from the focused row of gvCash. With no focused row, the
                 // value is whatever GetCellValue gives for that handle, turned into a string.
-                objDynaRequestHeader.Exchange = Utilities.Utility.ObjectToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
+                objDynaRequestHeader.Exchange = Utility.ConvertToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
 
                 // Maps this request id to the exchange it was made for, so later code can look the
                 // exchange up by id. A new request with the same id replaces the old entry.
-                he[requestId] = Utilities.Utility.ObjectToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
+                he[requestId] = Utility.ConvertToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
 
                 // Records that this id belongs to an order report, as opposed to a trade report.
                 Global.DataContext.DynamicRequestDatasetObj.oReqId[objOrderReportHeader.ReportRequestId] = Constants.OrderRequest;
 
-                string requestString = Utilities.Utility.ObjectToString(objDynaRequestHeader);
+                string requestString = Utility.ConvertToString(objDynaRequestHeader);
 
                 // LastCashRequestID is set before sending, so it already holds this id when the
                 // response arrives.
@@ -239,10 +239,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Nothing is sent if no handler is attached to fv. The table cleanup above has
                 // already happened either way.
                 if (fv != null)
-                    fv(Global.Constants.TradeRequestTranCode.OrderReportRequest, Utilities.Utility.ObjectToString(requestString));
+                    fv(Global.Constants.TradeRequestTranCode.OrderReportRequest, Utility.ConvertToString(requestString));
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
         }
 
         #endregion LiveOrderRequestSegmentWise
@@ -276,15 +276,15 @@ namespace Pelralix.TradeTiger.OrderReport
                 objDynaRequestHeader.ScripCode = string.Empty;
                 objDynaRequestHeader.OrderNo = string.Empty;
                 objDynaRequestHeader.ReportType = Constants.TradeReportType;
-                objDynaRequestHeader.Exchange = Utilities.Utility.ObjectToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
+                objDynaRequestHeader.Exchange = Utility.ConvertToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
 
-                he[objOrderReportHeader.ReportRequestId] = Utilities.Utility.ObjectToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
+                he[objOrderReportHeader.ReportRequestId] = Utility.ConvertToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, Constants.Xchange));
 
                 // Marks the id as a trade request. The reply is keyed by the same id as the order
                 // report reply but goes to a different table.
                 Global.DataContext.DynamicRequestDatasetObj.oReqId[objOrderReportHeader.ReportRequestId] = Constants.TradeRequest;
 
-                string requestString = Utilities.Utility.ObjectToString(objDynaRequestHeader);
+                string requestString = Utility.ConvertToString(objDynaRequestHeader);
 
                 // Stale trade rows for this id are removed before LastCashRequestID is set. The
                 // order method sets that id before its cleanup instead.
@@ -301,10 +301,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 Global.ReportData.LastCashRequestID = objOrderReportHeader.ReportRequestId;
 
                 if (fv != null)
-                    fv(Global.Constants.TradeRequestTranCode.OrderReportRequest, Utilities.Utility.ObjectToString(requestString));
+                    fv(Global.Constants.TradeRequestTranCode.OrderReportRequest, Utility.ConvertToString(requestString));
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
         }
 
         #endregion LiveTradeRequestSegmentWise
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // A flag stays Visible only if it is already Visible. Null, empty or any other
                     // value ends as Collapsed. The emptiness check comes first so the cast never
                     // sees an empty cell.
-                    if (!Utilities.Utility.IsNullOrEmpty(Utilities.Utility.ObjectToString(Utilities.Utility.GetData(drGridRow, Constants.TriggerPriceVisibility)))
+                    if (!Utility.IsNullOrEmpty(Utility.ConvertToString(Utilities.Utility.GetData(drGridRow, Constants.TriggerPriceVisibility)))
                         && (Visibility)Utilities.Utility.GetData(drGridRow, Constants.TriggerPriceVisibility) == Visibility.Visible)
                     {
                         Utilities.Utility.SetData(drGridRow, Constants.TriggerPriceVisibility, Visibility.Visible);
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         Utilities.Utility.SetData(drGridRow, Constants.TriggerPriceVisibility, Visibility.Collapsed);
                     }
 
-                    if (!Utilities.Utility.IsNullOrEmpty(Utilities.Utility.ObjectToString(Utilities.Utility.GetData(drGridRow, Constants.LimitPriceVisibility)))
+                    if (!Utility.IsNullOrEmpty(Utility.ConvertToString(Utilities.Utility.GetData(drGridRow, Constants.LimitPriceVisibility)))
                         && (Visibility)Utilities.Utility.GetData(drGridRow, Constants.LimitPriceVisibility) == Visibility.Visible)
                     {
                         Utilities.Utility.SetData(drGridRow, Constants.LimitPriceVisibility, Visibility.Visible);
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Visible only when already set.
                     Utilities.Utility.SetData(drGridRow, Constants.StopLossVisibility, Visibility.Visible);
 
-                    if (!Utilities.Utility.IsNullOrEmpty(Utilities.Utility.ObjectToString(Utilities.Utility.GetData(drGridRow, Constants.ValueVisibility)))
+                    if (!Utility.IsNullOrEmpty(Utility.ConvertToString(Utilities.Utility.GetData(drGridRow, Constants.ValueVisibility)))
                         && (Visibility)Utilities.Utility.GetData(drGridRow, Constants.ValueVisibility) == Visibility.Visible)
                     {
                         Utilities.Utility.SetData(drGridRow, Constants.ValueVisibility, Visibility.Visible);
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message); }
         }
         #endregion UpdateTradeReport
 
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // price, stop loss and value are kept Visible only when already Visible.
                     Utilities.Utility.SetData(drGridRow, Constants.TiggerStopLossVisibility, Visibility.Visible);
 
-                    if (!Utilities.Utility.IsNullOrEmpty(Utilities.Utility.ObjectToString(Utilities.Utility.GetData(drGridRow, Constants.TriggerPriceVisibility)))
+                    if (!Utility.IsNullOrEmpty(Utility.ConvertToString(Utilities.Utility.GetData(drGridRow, Constants.TriggerPriceVisibility)))
                         && (Visibility)Utilities.Utility.GetData(drGridRow, Constants.TriggerPriceVisibility) == Visibility.Visible)
                     {
                         Utilities.Utility.SetData(drGridRow, Constants.TriggerPriceVisibility, Visibility.Visible);
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // The emptiness test guards the cast, so DBNull or empty cells become
                     // Collapsed instead of throwing.
-                    if (!Utilities.Utility.IsNullOrEmpty(Utilities.Utility.ObjectToString(Utilities.Utility.GetData(drGridRow, Constants.StopLossVisibility)))
+                    if (!Utility.IsNullOrEmpty(Utility.ConvertToString(Utilities.Utility.GetData(drGridRow, Constants.StopLossVisibility)))
                         && (Visibility)Utilities.Utility.GetData(drGridRow, Constants.StopLossVisibility) == Visibility.Visible)
                     {
                         Utilities.Utility.SetData(drGridRow, Constants.StopLossVisibility, Visibility.Visible);
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         Utilities.Utility.SetData(drGridRow, Constants.StopLossVisibility, Visibility.Collapsed);
                     }
 
-                    if (!Utilities.Utility.IsNullOrEmpty(Utilities.Utility.ObjectToString(Utilities.Utility.GetData(drGridRow, Constants.ValueVisibility)))
+                    if (!Utility.IsNullOrEmpty(Utility.ConvertToString(Utilities.Utility.GetData(drGridRow, Constants.ValueVisibility)))
                         && (Visibility)Utilities.Utility.GetData(drGridRow, Constants.ValueVisibility) == Visibility.Visible)
                     {
                         Utilities.Utility.SetData(drGridRow, Constants.ValueVisibility, Visibility.Visible);
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion UpdateOrderReport
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         private void Bracket_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         private void TradeHistory_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         private void Trailing_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion IsVisibleChanged
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 ChangeTradeColumnHeader(sender as GridControl);
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion grdTradeHistory_ColumnsPopulated
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 grdcontrol.Columns[Constants.DisclosedQty].Header = Constants.TriggerDiff;
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Utilities.Utility.ObjectToString(Ex)); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
         #endregion grdTrailHistory_ColumnsPopulated
 
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { Utilities.Utility.ShowMessage(this, Utilities.Utility.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
+            { Utilities.Utility.ShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
         }
 
         #endregion SaveOrder

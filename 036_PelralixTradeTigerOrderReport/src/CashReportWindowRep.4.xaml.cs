@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                OnException(this, StringConstants.TS_UPDATE_DATASOURCE + ": " + generalException.Message);
+                GeneralEvents.Reference.OnException(this, StringConstants.TS_UPDATE_DATASOURCE + ": " + generalException.Message);
             }
 
         }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     catch (Exception Ex)
                     {
-                        OnException(this, StringConstants.INITIALISEDATAGRID_CONCAT_LINE + Ex.Message + Ex.StackTrace);
+                        GeneralEvents.Reference.OnException(this, StringConstants.INITIALISEDATAGRID_CONCAT_LINE + Ex.Message + Ex.StackTrace);
                     }
                 }
                 // Tables are added to gm as copies, and only the first time. Later changes to the
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                OnException(this, StringConstants.INITIALISEDATAGRID_CONCAT_LINE + generalException.Message);
+                GeneralEvents.Reference.OnException(this, StringConstants.INITIALISEDATAGRID_CONCAT_LINE + generalException.Message);
             }
         }
         #endregion
@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                OnException(this, StringConstants.OBLIGATION_FOOTERVALUE + ": " + generalException.Message);
+                GeneralEvents.Reference.OnException(this, StringConstants.OBLIGATION_FOOTERVALUE + ": " + generalException.Message);
             }
         }
 
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                OnException(this, StringConstants.TS_CONFIGURE_REPORT + ": " + generalException.Message + generalException.StackTrace);
+                GeneralEvents.Reference.OnException(this, StringConstants.TS_CONFIGURE_REPORT + ": " + generalException.Message + generalException.StackTrace);
             }
         }
 
@@ -660,7 +660,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exception)
             {
-                OnException(this, exception.ToString());
+                GeneralEvents.Reference.OnException(this, exception.ToString());
             }
         }
 
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                OnException(this, StringConstants.SET_ADVANCE_CONTROLS + ": " + generalException.Message);
+                GeneralEvents.Reference.OnException(this, StringConstants.SET_ADVANCE_CONTROLS + ": " + generalException.Message);
             }
         }
         #endregion

@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error while open cash report context menu" + Convert.ToString(error));
+                GeneralEvents.Reference.WriteLog("Error while open cash report context menu" + Convert.ToString(error));
             }
         }
 
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // ID is kept here, whichever report type was asked for.
                 ReportData.LastCashRequestID = objOrderReportHeader.RequestID;
 
-                LogManager.WriteLog("Cash Report : (" + objOrderReportHeader.RequestID + ") [" + reqType);
+                GeneralEvents.Reference.WriteLog("Cash Report : (" + objOrderReportHeader.RequestID + ") [" + reqType);
 
                 // The request is sent only when a handler is attached. If none is attached, the ID
                 // is still recorded but nothing goes out.
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
+                GeneralEvents.Reference.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
             }
         }
 
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
+                GeneralEvents.Reference.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
             }
         }
 
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
+                GeneralEvents.Reference.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
             }
         }
 
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
+                GeneralEvents.Reference.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
             }
         }
 
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
+                GeneralEvents.Reference.WriteLog("Error While preparing request object for cash report" + error.Message + Constants.NEW_LINE + error.StackTrace);
             }
         }
 
@@ -669,19 +669,19 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                LogManager.WriteLog("Error while canceling all pending orders" + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteLog("Error while canceling all pending orders" + Convert.ToString(ex));
             }
             catch (ArgumentNullException ex)
             {
-                LogManager.WriteLog("Error while canceling all pending orders" + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteLog("Error while canceling all pending orders" + Convert.ToString(ex));
             }
             catch (ArgumentException ex)
             {
-                LogManager.WriteLog("Error while canceling all pending orders" + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteLog("Error while canceling all pending orders" + Convert.ToString(ex));
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error while canceling all pending orders" + Convert.ToString(error));
+                GeneralEvents.Reference.WriteLog("Error while canceling all pending orders" + Convert.ToString(error));
             }
         }
 
@@ -700,11 +700,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     return;
                 }
 
-                LogManager.WriteLog("Executing Excute All");
+                GeneralEvents.Reference.WriteLog("Executing Excute All");
 
                 if (gridControl.VisibleRowCount <= 0)
                 {
-                    LogManager.WriteLog("No orders found to Excute All");
+                    GeneralEvents.Reference.WriteLog("No orders found to Excute All");
                     return;
                 }
 
@@ -738,7 +738,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
 
-                LogManager.WriteLog("Noofpending order  " + subOrderList.Count);
+                GeneralEvents.Reference.WriteLog("Noofpending order  " + subOrderList.Count);
                 // _rightclicked is set back to false here after the batch is built.
                 // CancelAllFunction leaves it true.
                 _rightclicked = false;
@@ -756,19 +756,19 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                LogManager.WriteLog("Error while executing all pending orders" + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteLog("Error while executing all pending orders" + Convert.ToString(ex));
             }
             catch (ArgumentNullException ex)
             {
-                LogManager.WriteLog("Error while executing all pending orders" + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteLog("Error while executing all pending orders" + Convert.ToString(ex));
             }
             catch (ArgumentException ex)
             {
-                LogManager.WriteLog("Error while executing all pending orders" + Convert.ToString(ex));
+                GeneralEvents.Reference.WriteLog("Error while executing all pending orders" + Convert.ToString(ex));
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error while executing all pending orders" + Convert.ToString(error));
+                GeneralEvents.Reference.WriteLog("Error while executing all pending orders" + Convert.ToString(error));
             }
         }
 
@@ -810,7 +810,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception error)
             {
-                LogManager.WriteLog("Error while canceling pending order" + Convert.ToString(error));
+                GeneralEvents.Reference.WriteLog("Error while canceling pending order" + Convert.ToString(error));
             }
         }
     }
