@@ -212,25 +212,25 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     case (Constants.MarketType.DERIVATIVES):
                         if (Constants.BourseExchangeForDbExcTrade == Constants.TradeStatus.Enabled)
-                            retValue = Constants.Exchange.BSEFO;
+                            retValue = Constants.Exchanges.BSEFO;
                         else if (Constants.NseExchangeForDbExcTrade == Constants.TradeStatus.Enabled)
-                            retValue = Constants.Exchange.NSEFO;
+                            retValue = Constants.Exchanges.NSEFO;
                         else
                             retValue = Constants.ALL_EXCHANGE;
                         break;
                     case (Constants.MarketType.CURRENCY):
                         if (Constants.NseCurrencyExchangeTrans == Constants.TradeStatus.Enabled)
-                            retValue = Constants.Exchange.NSECDS;
+                            retValue = Constants.Exchanges.NSECDS;
                         else if (Constants.McxCurrencyExchangeTrans == Constants.TradeStatus.Enabled)
-                            retValue = Constants.Exchange.MCXSX;
+                            retValue = Constants.Exchanges.MCXSX;
                         else
                             retValue = Constants.ALL_EXCHANGE;
                         break;
                     case (Constants.MarketType.COMMODITY):
                         if (Constants.McxCommodityExchangeTrans == Constants.TradeStatus.Enabled)
-                            retValue = Constants.Exchange.MCX;
+                            retValue = Constants.Exchanges.MCX;
                         else if (Constants.NcdexCommodityExchangeTrans == Constants.TradeStatus.Enabled)
-                            retValue = Constants.Exchange.NCDEX;
+                            retValue = Constants.Exchanges.NCDEX;
                         else
                             retValue = Constants.ALL_EXCHANGE;
                         break;
@@ -296,10 +296,10 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             switch (dj.Text.ToUpper())
                             {
-                                case (Constants.Exchange.MCX):
+                                case (Constants.Exchanges.MCX):
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.MCX);
                                     break;
-                                case (Constants.Exchange.NCDEX):
+                                case (Constants.Exchanges.NCDEX):
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.NCDEX);
                                     break;
                                 case (Constants.MarketType.COMMODITY):
@@ -307,31 +307,31 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // index 1 are filled with the two exchanges of the market
                                     // type, e.g. MCX and NCDEX for commodity.
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p0);
-                                    p0[0].Value = Constants.Exchange.MCX;
-                                    p0[1].Value = Constants.Exchange.NCDEX;
+                                    p0[0].Value = Constants.Exchanges.MCX;
+                                    p0[1].Value = Constants.Exchanges.NCDEX;
                                     dq.FilterCriteria = criteria;
                                     break;
                                 case (Constants.MarketType.DERIVATIVES):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p1);
-                                    p1[0].Value = Constants.Exchange.BSEFO;
-                                    p1[1].Value = Constants.Exchange.NSEFO;
+                                    p1[0].Value = Constants.Exchanges.BSEFO;
+                                    p1[1].Value = Constants.Exchanges.NSEFO;
                                     dq.FilterCriteria = criteria;
                                     break;
-                                case (Constants.Exchange.BSEFO):
-                                case (Constants.Exchange.NSEFO):
+                                case (Constants.Exchanges.BSEFO):
+                                case (Constants.Exchanges.NSEFO):
                                     // A single F&O exchange filters on the exact selected exchange
                                     // text, taken from SelectedItem rather than the upper-cased
                                     // Text.
                                     dq.FilterCriteria = CriteriaOperator.Parse("Exchange" + " " + "=" + "'" + Convert.ToString(dj.SelectedItem) + "'");
                                     break;
-                                case (Constants.Exchange.NSECDS):
-                                case (Constants.Exchange.MCXSX):
+                                case (Constants.Exchanges.NSECDS):
+                                case (Constants.Exchanges.MCXSX):
                                     dq.FilterCriteria = CriteriaOperator.Parse("Exchange" + " " + "=" + "'" + Convert.ToString(dj.SelectedItem) + "'");
                                     break;
                                 case (Constants.MarketType.CURRENCY):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p2);
-                                    p2[0].Value = Constants.Exchange.NSECDS;
-                                    p2[1].Value = Constants.Exchange.MCXSX;
+                                    p2[0].Value = Constants.Exchanges.NSECDS;
+                                    p2[1].Value = Constants.Exchanges.MCXSX;
                                     dq.FilterCriteria = criteria;
                                     break;
                             }
@@ -400,36 +400,36 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 case (Constants.MarketType.COMMODITY):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p3);
-                                    p3[0].Value = Constants.Exchange.MCX;
-                                    p3[1].Value = Constants.Exchange.NCDEX;
+                                    p3[0].Value = Constants.Exchanges.MCX;
+                                    p3[1].Value = Constants.Exchanges.NCDEX;
                                     dq.FilterCriteria = criteria;
                                     break;
-                                case (Constants.Exchange.MCX):
+                                case (Constants.Exchanges.MCX):
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.MCX);
                                     break;
-                                case (Constants.Exchange.NCDEX):
+                                case (Constants.Exchanges.NCDEX):
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.NCDEX);
                                     break;
                                 case (Constants.MarketType.DERIVATIVES):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p4);
-                                    p4[0].Value = Constants.Exchange.BSEFO;
-                                    p4[1].Value = Constants.Exchange.NSEFO;
+                                    p4[0].Value = Constants.Exchanges.BSEFO;
+                                    p4[1].Value = Constants.Exchanges.NSEFO;
                                     dq.FilterCriteria = criteria;
                                     break;
-                                case (Constants.Exchange.BSEFO):
+                                case (Constants.Exchanges.BSEFO):
                                     dq.FilterCriteria = CriteriaOperator.Parse("Exchange" + " " + "=" + "'" + Convert.ToString(dj.SelectedItem) + "'");
                                     break;
-                                case (Constants.Exchange.NSEFO):
+                                case (Constants.Exchanges.NSEFO):
                                     dq.FilterCriteria = CriteriaOperator.Parse("Exchange" + " " + "=" + "'" + Convert.ToString(dj.SelectedItem) + "'");
                                     break;
-                                case (Constants.Exchange.NSECDS):
-                                case (Constants.Exchange.MCXSX):
+                                case (Constants.Exchanges.NSECDS):
+                                case (Constants.Exchanges.MCXSX):
                                     dq.FilterCriteria = CriteriaOperator.Parse("Exchange" + " " + "=" + "'" + Convert.ToString(dj.SelectedItem) + "'");
                                     break;
                                 case (Constants.MarketType.CURRENCY):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p5);
-                                    p5[0].Value = Constants.Exchange.NSECDS;
-                                    p5[1].Value = Constants.Exchange.MCXSX;
+                                    p5[0].Value = Constants.Exchanges.NSECDS;
+                                    p5[1].Value = Constants.Exchanges.MCXSX;
                                     dq.FilterCriteria = criteria;
                                     break;
                             }
@@ -444,39 +444,39 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 case (Constants.MarketType.COMMODITY):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p6);
-                                    p6[0].Value = Constants.Exchange.MCX;
-                                    p6[1].Value = Constants.Exchange.NCDEX;
+                                    p6[0].Value = Constants.Exchanges.MCX;
+                                    p6[1].Value = Constants.Exchanges.NCDEX;
                                     dq.FilterCriteria = criteria;
                                     break;
-                                case (Constants.Exchange.MCX):
+                                case (Constants.Exchanges.MCX):
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.MCX);
                                     break;
-                                case (Constants.Exchange.NCDEX):
+                                case (Constants.Exchanges.NCDEX):
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.NCDEX);
                                     break;
                                 case (Constants.MarketType.DERIVATIVES):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p7);
-                                    p7[0].Value = Constants.Exchange.BSEFO;
-                                    p7[1].Value = Constants.Exchange.NSEFO;
+                                    p7[0].Value = Constants.Exchanges.BSEFO;
+                                    p7[1].Value = Constants.Exchanges.NSEFO;
                                     dq.FilterCriteria = criteria;
                                     break;
-                                case (Constants.Exchange.BSEFO):
+                                case (Constants.Exchanges.BSEFO):
                                     // In the trade book, the F&O exchanges use predefined criteria
                                     // constants instead of an Exchange equality built from the
                                     // selection.
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.BSEFO);
                                     break;
-                                case (Constants.Exchange.NSEFO):
+                                case (Constants.Exchanges.NSEFO):
                                     dq.FilterCriteria = CriteriaOperator.Parse(Constants.FilterCriteria.NSEFO);
                                     break;
-                                case (Constants.Exchange.NSECDS):
-                                case (Constants.Exchange.MCXSX):
+                                case (Constants.Exchanges.NSECDS):
+                                case (Constants.Exchanges.MCXSX):
                                     dq.FilterCriteria = CriteriaOperator.Parse("Exchange" + " " + "=" + "'" + Convert.ToString(dj.SelectedItem) + "'");
                                     break;
                                 case (Constants.MarketType.CURRENCY):
                                     criteria = CriteriaOperator.Parse(Constants.FilterCriteria.EXCHANGE_PAIR, out p8);
-                                    p8[0].Value = Constants.Exchange.NSECDS;
-                                    p8[1].Value = Constants.Exchange.MCXSX;
+                                    p8[0].Value = Constants.Exchanges.NSECDS;
+                                    p8[1].Value = Constants.Exchanges.MCXSX;
                                     dq.FilterCriteria = criteria;
                                     break;
                             }

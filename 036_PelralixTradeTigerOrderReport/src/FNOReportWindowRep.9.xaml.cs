@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                LogException(string.Concat("SetColumnTemplates: ", ex.Message, ex.StackTrace));
+                GeneralEvents.Reference.LogException(string.Concat("SetColumnTemplates: ", ex.Message, ex.StackTrace));
             }
         }
 
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         catch (Exception _e)
                         {
-                            LogException(" FNO Order Book View" + _e.Message);
+                            GeneralEvents.Reference.LogException(" FNO Order Book View" + _e.Message);
                         }
                         break;
 
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception e_orderrepview)
             {
-                LogException(string.Concat("ProcessGridIndex: ", e_orderrepview.Message, "\n", e_orderrepview.StackTrace));
+                GeneralEvents.Reference.LogException(string.Concat("ProcessGridIndex: ", e_orderrepview.Message, "\n", e_orderrepview.StackTrace));
             }
         }
 
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The view index is appended to the message so a failure can be tied to the
                 // selected view.
-                LogException(string.Concat(new object[]
+                GeneralEvents.Reference.LogException(string.Concat(new object[]
                     {
                         "ProcessGridVisibility: ", e_orderrepview.Message, "\n", e_orderrepview.StackTrace,
                         " View: ", co.SelectedIndex
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception fne)
             {
-                LogException(string.Concat("1-0", fne.Message, "\n", fne.StackTrace));
+                GeneralEvents.Reference.LogException(string.Concat("1-0", fne.Message, "\n", fne.StackTrace));
                 return false;
             }
         }    
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception estf)
             {
-                LogException(string.Concat("estf", estf.Message, "\n", estf.StackTrace));
+                GeneralEvents.Reference.LogException(string.Concat("estf", estf.Message, "\n", estf.StackTrace));
             }
         }
 
@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     catch (Exception ex)
                     {
-                        LogException(string.Concat("FNO greek", ex.Message, "\n", ex.StackTrace));
+                        GeneralEvents.Reference.LogException(string.Concat("FNO greek", ex.Message, "\n", ex.StackTrace));
                     }
                 }
                 // The column config loaded at the start is replaced here. The FNO order book's
@@ -764,7 +764,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                LogException(string.Concat("1-0", ex.Message, "\n", ex.StackTrace));
+                GeneralEvents.Reference.LogException(string.Concat("1-0", ex.Message, "\n", ex.StackTrace));
             }
         }
 
