@@ -756,7 +756,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							oneSelectedrowview = (this.gridOtherReports.GetRow(rowHandle) as DataRowView);
 							if (oneSelectedrowview != null)
 							{
-								int quantity = Utility.GetSafeInt(Convert.ToString(oneSelectedrowview.Row["Quantity"]));
+								int quantity = Utility.ToInteger(Convert.ToString(oneSelectedrowview.Row["Quantity"]));
 								// An MTF row is kept only when its quantity is zero. Rows of any
 								// other product are kept whatever their quantity. A quantity that
 								// cannot be read as an integer goes through GetSafeInt.
@@ -851,7 +851,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// cancel.
 						if (this.ReportType == ReportsName.NetPosition)
 						{
-							int quantity = Utility.GetSafeInt(Convert.ToString(oneSelectedrowview.Row["Quantity"]));
+							int quantity = Utility.ToInteger(Convert.ToString(oneSelectedrowview.Row["Quantity"]));
 							if (Convert.ToString(oneSelectedrowview.Row["Product"]) == "MTF" && quantity != 0)
 							{
 								continue;

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 // Users who are neither head branch, child head nor VIP client get no load here.
-                switch (Globals.User)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.HEADBRANCH:
                         // For a head branch, the report is fetched at once unless a client login
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case Constants.User.CHILDHEAD:
                         // A child head without advance orders gets a caption of account type,
                         // child head id and name. In every case the report is fetched immediately.
-                        if (!Globals.LoggedInUser.IsAdvanceOrderEnabled)
+                        if (!Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                         {
                             RaiseReportCaption(Globals.AccountType + Constants.HYPHEN + Globals.CHILDHEADID + Constants.HYPHEN + Globals.CHILDHEADNAME);
                         }
@@ -575,9 +575,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // A dealer login for a child head with advance orders uses the id picked in dg, or
                 // an empty string when nothing is picked. Other child heads and VIP clients use
                 // the child head id, and everyone else uses their own id.
-                if (Globals.User == Constants.User.CHILDHEAD)
+                if (UserInfo.UserId == Constants.User.CHILDHEAD)
                 {
-                    if (Globals.IsDealerLogin && Globals.LoggedInUser.IsAdvanceOrderEnabled)
+                    if (Globals.IsDealerLogin && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                     {
                         if (dg.SelectedIndex > -1)
                             return Convert.ToString(dg.SelectedItem);
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     return Globals.CHILDHEADID;
                 }
-                else if (Globals.User == Constants.User.CLIENT_VIP)
+                else if (UserInfo.UserId == Constants.User.CLIENT_VIP)
                 {
                     return Globals.CHILDHEADID;
                 }

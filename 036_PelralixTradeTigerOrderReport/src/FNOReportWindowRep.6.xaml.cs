@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			try
 			{
-				CustomMessageBox.CustomMessageBox.MessageBoxResult result = App.ShowMessage("Are you sure you want to enlist OrderSheet ?", Constants.DialogHeader, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
+				CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Are you sure you want to enlist OrderSheet ?", Constants.DialogHeader, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
 
 				if (result == global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
 				{
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 							else
 							{
-								CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = App.ShowMessage("Please select atleast one order.", AppViewModelBase.OPERATION_FAILED, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+								CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.CustomMessageBox.Show("Please select atleast one order.", AppViewModelBase.OPERATION_FAILED, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 							}
 							#endregion
 
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						else
 						{
-							CustomMessageBox.CustomMessageBox.MessageBoxResult result2 = App.ShowMessage("The login account is not currently active in your terminal. Login again to re-activate your terminal.", "TT Continuum", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+							CustomMessageBox.CustomMessageBox.MessageBoxResult result2 = CustomMessageBox.CustomMessageBox.Show("The login account is not currently active in your terminal. Login again to re-activate your terminal.", "TT Continuum", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
 						}
 					}
 				}
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (Constants.IsTerminalLocked)
                 {
                     string message = "Because your trading account is currently locked, your request cannot be processed.";
-                    App.ShowMessage(message, Constants.DialogHeader, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.Show(message, Constants.DialogHeader, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 				// bs is raised only while the rows are being read and is lowered again before the
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = App.ShowMessage("Please select atleast one order.", AppViewModelBase.OPERATION_FAILED, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please select atleast one order.", AppViewModelBase.OPERATION_FAILED, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 }
 			}
 			catch (ArgumentOutOfRangeException exc)

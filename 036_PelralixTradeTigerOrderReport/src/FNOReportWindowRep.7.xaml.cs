@@ -700,7 +700,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         info.GoodTillDaytest = Utility.ConvertToString(dq.GetCellValue(rowHandler, "GoodTillDays"));
                         info.OrderTypeStatus = Utility.ConvertToString(dq.GetCellValue(rowHandler, "OrderTypeStatus"));
                         info.DurationTypeStatus = Utility.ConvertToString(dq.GetCellValue(rowHandler, "DurationTypeStatus"));
-                        info.TriggerPrice = Utility.ToDouble(Utility.ConvertToString(dq.GetCellValue(rowHandler, "TriggerPrice")));
+                        info.TriggerPrice = Utility.ConvertToDouble(Utility.ConvertToString(dq.GetCellValue(rowHandler, "TriggerPrice")));
                         switch (orderType)
                         {
                             case Constants.OrderType.Cancel:

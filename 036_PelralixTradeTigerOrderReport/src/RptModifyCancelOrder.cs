@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // absolute quantity, so -50 and 50 both give a sell of 50.
                             gOrder.Quantity = Math.Abs(Convert.ToInt32(Currentrow["Quantity"].ToString()));
                             gOrder.BuySell = BuySellType.Sell;
-                            gOrder.InstrumentIdentifier = ((CashScripMaster)ScripMaster.GetScrip(gOrder.MarketType.ToString(), gOrder.ScripCode)).Symbol;
+                            gOrder.InstrumentIdentifier = ((CashScripMaster)ScripMaster.GetScrip(gOrder.Exchange.ToString(), gOrder.ScripCode)).Symbol;
                             return gOrder;
                         #endregion
                         #region CreateSquareOffObject
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     gOrder.BuySell = BuySellType.Sell;
                                 gOrder.Quantity = 0;
                             }
-                            gOrder.ProductType = Utility.GetProductType(Currentrow["Product"].ToString(), gOrder.MarketType, false);
+                            gOrder.ProductType = Utility.GetProductType(Currentrow["Product"].ToString(), gOrder.Exchange, false);
                             // A single space is stored as the validity date with DayOrder
                             // validity. Other paths store "-" when there is no date, so code
                             // reading this field should treat both as empty.
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // The status is stored only on bracket orders. The other
                                         // order types built in this path keep the status given by
                                         // CreateOrderObject.
-                                        gOrder.OrderStatus = CurrentOrderStatus;
+                                        gOrder.CurrentStatus = CurrentOrderStatus;
                                         if (gOrder.AdvOrderType == AdvOrderType.BracketTSL_Order)
                                         {
                                             IBracketTSLOrder bracketTslOrder = gOrder as IBracketTSLOrder;
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                 // Even a fully built order is dropped, with a message, when its
                                 // advanced type is not allowed on its exchange.
-                                if (Common.IsAdvOrderTypeAllowed(gOrder.AdvOrderType, gOrder.MarketType))
+                                if (Common.IsAdvOrderTypeAllowed(gOrder.AdvOrderType, gOrder.Exchange))
                                 {
                                     return gOrder;
                                 }
@@ -966,7 +966,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     order.DisclosedQty = 0;
                     order.BuySell = Utility.GetBuySellType(parentRow["PrdtTyp"].ToString());
-                    order.ProductType = Utility.GetProductType(parentRow["PrdtTyp"].ToString(), order.MarketType, false);
+                    order.ProductType = Utility.GetProductType(parentRow["PrdtTyp"].ToString(), order.Exchange, false);
                     order.ProductName = Common.GetProductName(parentRow["PrdtTyp"].ToString());
                     order.TriggerPrice = Convert.ToDecimal(parentRow["Trig Price"].ToString());
                     if (order.AdvOrderType == AdvOrderType.TSL_Order)
@@ -1003,7 +1003,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                                 bracketOrder.TargetPrice = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
                             }
-                            order.OrderStatus = orderStatus;
+                            order.CurrentStatus = orderStatus;
                             if (order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                             {
                                 ITSLOrder tslOrder = order as ITSLOrder;
@@ -1201,7 +1201,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         order.TriggerPrice = Convert.ToDecimal(row["Trig Price"].ToString());
                     }
                 }
-                order.OrderStatus = orderStatus;
+                order.CurrentStatus = orderStatus;
                 order.SecurityCode = row["ScripCode"].ToString();
                 order.ClientCode = row["Cln Code"].ToString();
                 order.TraderID = row["User Id"].ToString();
@@ -1315,7 +1315,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     order.DisclosedQty = Convert.ToInt32(parentRows[0]["VolDisc"].ToString());
                     order.BuySell = Utility.GetBuySellType(parentRow["PrdtTyp"].ToString());
-                    order.ProductType = Utility.GetProductType(parentRow["PrdtTyp"].ToString(), order.MarketType, false);
+                    order.ProductType = Utility.GetProductType(parentRow["PrdtTyp"].ToString(), order.Exchange, false);
                     order.ProductName = Common.GetProductName(parentRow["PrdtTyp"].ToString());
                     order.TriggerPrice = Convert.ToDecimal(parentRow["Trig Price"].ToString());
                     if (order.AdvOrderType == AdvOrderType.TSL_Order)
@@ -1342,7 +1342,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 bracketOrder.SellSLRate = Convert.ToDecimal(parentRow["Sell SL"].ToString());
                                 bracketOrder.TargetPrice = Convert.ToDecimal(parentRow["Trgt Rate"].ToString());
                             }
-                            order.OrderStatus = orderStatus;
+                            order.CurrentStatus = orderStatus;
                             if (order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                             {
                                 IBracketTSLOrder bracketTslOrder = order as IBracketTSLOrder;
@@ -1388,7 +1388,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     order.Validity = Utility.GetOrderValidity(row["Validity"].ToString());
                     order.BuySell = Utility.GetBuySellType(row["PrdtTyp"].ToString());
-                    order.ProductType = Utility.GetProductType(row["PrdtTyp"].ToString(), order.MarketType, false);
+                    order.ProductType = Utility.GetProductType(row["PrdtTyp"].ToString(), order.Exchange, false);
                     order.ExchangeOrderNumber = row["Exchange Order No."].ToString();
                     order.OrderPrice = Convert.ToDecimal(row["Rate"].ToString());
                     order.DisclosedQty = Convert.ToInt32(row["VolDisc"].ToString());
@@ -1398,7 +1398,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     order.OrderNumber = row["Order No"].ToString();
                     order.Quantity = Convert.ToInt32(row["Qty"].ToString()) - Convert.ToInt32(row["TraQty"].ToString());
                 }
-                order.OrderStatus = orderStatus;
+                order.CurrentStatus = orderStatus;
                 order.SecurityCode = row["ScripCode"].ToString();
                 order.ClientCode = row["Cln Code"].ToString();
                 order.TraderID = row["User Id"].ToString();
@@ -1555,7 +1555,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The child's status word is mapped to one of two description strings.
                         // CONFIRMED becomes "confirmed at exchange", and every other status
                         // becomes "pending at exchange".
-                        cancelOrder.OrderStatus = Utility.GetOrdertatus(GetStatusDescription(rowChild[0]["BSEStatus"].ToString().ToUpper() == "CONFIRMED" ? "Order Confirmed At Exchange" : "Order Pending At Exchange"));
+                        cancelOrder.CurrentStatus = Utility.GetOrdertatus(GetStatusDescription(rowChild[0]["BSEStatus"].ToString().ToUpper() == "CONFIRMED" ? "Order Confirmed At Exchange" : "Order Pending At Exchange"));
                         string childStatus = rowChild[0]["BSEStatus"].ToString().ToUpper();
                         switch (childStatus)
                         {

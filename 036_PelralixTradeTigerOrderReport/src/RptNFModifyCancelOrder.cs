@@ -461,22 +461,22 @@ namespace Pelralix.TradeTiger.OrderReport
 
                             if (order.Exchange == Exchange.NSEFO || order.Exchange == Exchange.BSEFO)
                             {
-                                order.Expiry = ((DerScripMaster)FRmaster).Expiry;
-                                order.Instrument = ((DerScripMaster)FRmaster).Instrument;
+                                order.ExpiryDate = ((DerScripMaster)FRmaster).Expiry;
+                                order.InstrType = ((DerScripMaster)FRmaster).Instrument;
                                 order.StrikePrice = ((DerScripMaster)FRmaster).StrikePrice;
                             }
                             else if (order.Exchange == Exchange.BSECD || order.Exchange == Exchange.NSECD)
                             {
-                                order.Expiry = ((CurrencyScripMaster)FRmaster).Expiry;
-                                order.Instrument = ((CurrencyScripMaster)FRmaster).Instrument;
+                                order.ExpiryDate = ((CurrencyScripMaster)FRmaster).Expiry;
+                                order.InstrType = ((CurrencyScripMaster)FRmaster).Instrument;
                             }
                             else if (order.Exchange == Exchange.MF || order.Exchange == Exchange.NSECOM)
                             {
                                 CommScripMaster mstr = FRmaster as CommScripMaster;
                                 if (mstr != null)
                                 {
-                                    order.Expiry = mstr.Expiry;
-                                    order.Instrument = mstr.Instrument;
+                                    order.ExpiryDate = mstr.Expiry;
+                                    order.InstrType = mstr.Instrument;
                                     order.StrikePrice = mstr.StrikePrice;
                                 }
                             }
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 case Exchange.NSEFO:
                                 case Exchange.BSEFO:
-                                    order.Instrument = ((DerScripMaster)scripmaster).Instrument;
+                                    order.InstrType = ((DerScripMaster)scripmaster).Instrument;
                                     order.StrikePrice = ((DerScripMaster)scripmaster).StrikePrice;
                                     order.Series = ((DerScripMaster)scripmaster).Series;
                                     break;
@@ -559,14 +559,14 @@ namespace Pelralix.TradeTiger.OrderReport
                                     if (tMaster != null)
                                     {
                                         order.Series = tMaster.Series;
-                                        order.Expiry = tMaster.Expiry;
-                                        order.Instrument = tMaster.Instrument;
+                                        order.ExpiryDate = tMaster.Expiry;
+                                        order.InstrType = tMaster.Instrument;
                                         order.StrikePrice = tMaster.StrikePrice;
                                     }
                                     break;
                                 case Exchange.BSECD:
                                 case Exchange.NSECD:
-                                    order.Instrument = ((CurrencyScripMaster)scripmaster).Instrument;
+                                    order.InstrType = ((CurrencyScripMaster)scripmaster).Instrument;
                                     order.StrikePrice = ((CurrencyScripMaster)scripmaster).StrikePrice;
                                     order.Series = ((CurrencyScripMaster)scripmaster).Series;
                                     break;
@@ -894,7 +894,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     case Exchange.NSEFO:
                     case Exchange.BSEFO:
-                        order.Instrument = ((DerScripMaster)scripmaster).Instrument;
+                        order.InstrType = ((DerScripMaster)scripmaster).Instrument;
                         order.StrikePrice = ((DerScripMaster)scripmaster).StrikePrice;
                         order.Series = ((DerScripMaster)scripmaster).Series;
                         break;
@@ -904,7 +904,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         break;
                     case Exchange.BSECD:
                     case Exchange.NSECD:
-                        order.Instrument = ((CurrencyScripMaster)scripmaster).Instrument;
+                        order.InstrType = ((CurrencyScripMaster)scripmaster).Instrument;
                         order.StrikePrice = ((CurrencyScripMaster)scripmaster).StrikePrice;
                         order.Series = ((CurrencyScripMaster)scripmaster).Series;
                         break;
@@ -1026,7 +1026,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                             if (order != null)
                             {
-                                if (((Helper.IsFOExchange(order.Exchange) || Helper.IsCurrencyExchange(order.Exchange)) && order.Instrument == NFShortHand.FutureInstrument) || Helper.IsCommodityExchange(order.Exchange))
+                                if (((Helper.IsFOExchange(order.Exchange) || OrderGroupHelper.IsCurrency(order.Exchange)) && order.InstrType == NFShortHand.FutureInstrument) || Helper.IsCommodityExchange(order.Exchange))
                                 {
                                     toLstOrders.Add(order);
                                 }
@@ -1308,7 +1308,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         case Exchange.NSEFO:
                         case Exchange.BSEFO:
-                            order.Instrument = ((DerScripMaster)scripmaster).Instrument;
+                            order.InstrType = ((DerScripMaster)scripmaster).Instrument;
                             order.StrikePrice = ((DerScripMaster)scripmaster).StrikePrice;
                             order.Series = ((DerScripMaster)scripmaster).Series;
                             break;
@@ -1318,7 +1318,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             break;
                         case Exchange.BSECD:
                         case Exchange.NSECD:
-                            order.Instrument = ((CurrencyScripMaster)scripmaster).Instrument;
+                            order.InstrType = ((CurrencyScripMaster)scripmaster).Instrument;
                             order.StrikePrice = ((CurrencyScripMaster)scripmaster).StrikePrice;
                             order.Series = ((CurrencyScripMaster)scripmaster).Series;
                             break;
