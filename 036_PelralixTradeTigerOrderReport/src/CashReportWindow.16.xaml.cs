@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                     if (modifyCancelExObj == null) return;
 
-                                    modifyCancelExObj.OrderType = OrderType.Modify;
+                                    modifyCancelExObj.orderType = OrderType.Modify;
 
                                     // Released and forwarded orders are modified through the
                                     // linked child order when one is found; other statuses modify
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     {
                                         modifyCancelExObj.DataRowItemSource = dataRow.Row;
                                     }
-                                    modifyCancelExObj.ReportOption = ReportOptions.WindowModify;
+                                    modifyCancelExObj.rptCommand = ReportOptions.WindowModify;
                                     modifyCancelExObj.OnModifyCancelOrder = OnOrderModifyCancelResult;
 
                                     // The vertical scroll offset of the order dialog's panel is
@@ -191,9 +191,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                     if (modifyCancelExObj == null) return;
 
-                                    modifyCancelExObj.OrderType = OrderType.Cancel;
+                                    modifyCancelExObj.orderType = OrderType.Cancel;
                                     modifyCancelExObj.DataRowItemSource = dataRow.Row;
-                                    modifyCancelExObj.ReportOption = ReportOptions.WindowCancel;
+                                    modifyCancelExObj.rptCommand = ReportOptions.WindowCancel;
                                     modifyCancelExObj.OnModifyCancelOrder = OnOrderModifyCancelResult;
                                 }
                                 break;

@@ -399,8 +399,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj2.OrderType = OrderType.Modify;
-						popUpFormReqObj2.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj2.orderType = OrderType.Modify;
+						popUpFormReqObj2.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj2.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						// The focus and scroll position are saved only for modify, so the grid can
 						// go back to the same place after the order update.
@@ -430,8 +430,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj4.OrderType = OrderType.Cancel;
-						popUpFormReqObj4.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj4.orderType = OrderType.Cancel;
+						popUpFormReqObj4.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj4.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 					}
 					break;
@@ -464,8 +464,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj5.ReportOption = ReportOptions.cancelAll;
-						popUpFormReqObj5.Rows = orderRows;
+						popUpFormReqObj5.rptCommand = ReportOptions.cancelAll;
+						popUpFormReqObj5.CurrentRows = orderRows;
 						popUpFormReqObj5.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj5.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ExecuteCancelSquareOffAndAll);
 					}
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj6.ReportOption = ReportOptions.BracketLegExit;
+						popUpFormReqObj6.rptCommand = ReportOptions.BracketLegExit;
 						popUpFormReqObj6.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj6.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ExecuteCancelSquareOffAndAll);
 						popUpFormReqObj6.OnSqAllBktOrder = new Func<string, string, bool>(this.IsMessageBoxReturnYes);
