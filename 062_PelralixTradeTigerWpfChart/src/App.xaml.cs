@@ -115,8 +115,8 @@ namespace Pelralix.TradeTiger.WpfChart
                 gKey.DataSeriesName = GraphKey.DataSeriesName;
                 gKey.InstrumentId = GraphKey.InstrumentId;
                 gKey.TimeDuration = Global.Resources.DefaultTimeDurationDaily;
-                // NoOfDay is set only for daily data; the intraday path leaves it unset.
-                gKey.NoOfDay = 1;
+                // NoofDays is set only for daily data; the intraday path leaves it unset.
+                gKey.NoofDays = 1;
 
                 rmKeyColour();
                 rmUpDateSymbol();

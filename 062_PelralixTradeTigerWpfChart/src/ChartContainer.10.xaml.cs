@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 oGraphData.High = Convert.ToDouble(st[4].Trim());
                                 oGraphData.Low = Convert.ToDouble(st[5].Trim());
                                 oGraphData.Close = Convert.ToDouble(st[6].Trim());
-                                oGraphData.Volume = Int32.Parse(st[7].Trim());
+                                oGraphData.Quantity = Int32.Parse(st[7].Trim());
                             }
                         }
 

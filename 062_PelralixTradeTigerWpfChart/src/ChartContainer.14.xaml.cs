@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         CreateChart(cCanvas);
                         cGraphObject = CreateIGraph(cStudiesObject, WPFChartConstants.ChartTypes.CandleStick, Brushes.Green, Brushes.Red, Brushes.Green, false, false);
 
-                        if (cStudiesObject.DicResultData != null)
+                        if (cStudiesObject.dicResultData != null)
                         {
                             cStudiesObject.Arguments = cChar.cChartProperties.ToString();
 
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // lambda and advances only as ToList enumerates. Each item's
                             // TempResult must have at least one element, because its first value's
                             // text length is passed in.
-                            cStudiesObject.DicResultData[cStudiesObject.ID] = cStudiesObject.GraphData.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
+                            cStudiesObject.dicResultData[cStudiesObject.ID] = cStudiesObject.Data.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
 
                             // Each advanced option for this chart type is written into the
                             // matching result row, if FindLocator finds one. A value that fails to
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // left unapplied.
                                     if (_LocatorID >= 0)
                                     {
-                                        cStudiesObject.DicResultData[cStudiesObject.ID][_LocatorID].Value = Convert.ToDouble(dicAdvOptions[_enumGraphType.ToString()][_enumAdvGraphType]);
+                                        cStudiesObject.dicResultData[cStudiesObject.ID][_LocatorID].Value = Convert.ToDouble(dicAdvOptions[_enumGraphType.ToString()][_enumAdvGraphType]);
                                     }
                                 }
                                 catch (Exception _ex)
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         CreateChart(cCanvas);
                         cGraphObject = CreateIGraph(cStudiesObject, WPFChartConstants.ChartTypes.CandleStick, Brushes.Green, Brushes.Red, Brushes.Green, false, false);
 
-                        if (cStudiesObject.DicResultData != null)
+                        if (cStudiesObject.dicResultData != null)
                         {
                             cStudiesObject.Arguments = cChar.cChartProperties.ToString();
 
@@ -139,9 +139,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             // Both delivery-percentage series start from the same GraphData rows,
                             // each numbered from 0. The counter is reset in between so that the
                             // second list also begins at 0.
-                            cStudiesObject.DicResultData["ClosePrice"] = cStudiesObject.GraphData.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
+                            cStudiesObject.dicResultData["ClosePrice"] = cStudiesObject.Data.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
                             _intIndex = 0;
-                            cStudiesObject.DicResultData["DeliverablesQuantity"] = cStudiesObject.GraphData.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
+                            cStudiesObject.dicResultData["DeliverablesQuantity"] = cStudiesObject.Data.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
 
                             lstdpGraphMaster.ForEach(dItem =>
                             {
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 // GetIndexByKey must find the key, or the indexer throws inside
                                 // ForEach. That ends the whole method in the outer catch, before
                                 // anything is plotted.
-                                cStudiesObject.GraphData[cStudiesObject.GetIndexByKey(_GraphKey)].LstResultData = cChartData.GetDeliveryPercentageData((DeliveryPercentageGraphMaster.GraphOrder)dItem.OrderID);
+                                cStudiesObject.Data[cStudiesObject.GetIndexByKey(_GraphKey)].LstResultData = cChartData.GetDeliveryPercentageData((DeliveryPercentageGraphMaster.GraphOrder)dItem.OrderID);
                             });
 
                             this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
@@ -188,13 +188,13 @@ namespace Pelralix.TradeTiger.WpfChart
                         // Only the first result list is checked. Results are built only when it is
                         // empty, so existing line data is kept. Keys.First throws if DicResultData
                         // has no entries.
-                        if (cStudiesObject.DicResultData[cStudiesObject.DicResultData.Keys.First()].Count < 1)
+                        if (cStudiesObject.dicResultData[cStudiesObject.dicResultData.Keys.First()].Count < 1)
                         {
                             cStudiesObject.Arguments = cChar.cChartProperties.ToString();
 
                             // The positions here start at 1, not 0: three items give 1, 2 and 3.
                             int _intIndex = 1;
-                            cStudiesObject.DicResultData[cStudiesObject.ID] = cStudiesObject.GraphData.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
+                            cStudiesObject.dicResultData[cStudiesObject.ID] = cStudiesObject.Data.Select<GraphDataItem, ResultData>(item => new ResultData(item.DataType, item.ChartData, item.TempResult, item.TempResult[0].ToString().Length, _intIndex++)).ToList();
                         }
 
 

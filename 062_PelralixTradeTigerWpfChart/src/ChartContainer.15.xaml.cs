@@ -583,14 +583,14 @@ namespace Pelralix.TradeTiger.WpfChart
                 // box; it goes back into lstTexts only once it is committed.
                 if (e.ClickCount >= 2 && e.LeftButton == MouseButtonState.Pressed)
                 {
-                    IEnumerable<TextBlocks> objTextBlockPressed = lstTexts.Where(x => x.tbTextBlock == oTextBlock);
+                    IEnumerable<TextBlocks> objTextBlockPressed = lstTexts.Where(x => x.Label == oTextBlock);
                     TextBlocks textBlockComplete = null;
                     foreach (var item in objTextBlockPressed)
                     {
                         // The note's own canvas becomes the edit target, so a commit puts the
                         // edited text back on the same pane.
                         this.SPText = lstAddedCanvas[item.ActualContol].Canvas;
-                        this.SPText.Children.Remove(item.tbTextBlock);
+                        this.SPText.Children.Remove(item.Label);
                         textBlockComplete = item;
                     }
                     if (textBlockComplete != null)
@@ -621,10 +621,10 @@ namespace Pelralix.TradeTiger.WpfChart
                     {
                         // Only one note is selected at a time: any note carrying the
                         // selected-pattern tag is reset before the clicked note is marked.
-                        if (item.tbTextBlock.Tag.ToString() == GraphProperty.IsSelectedPattern.ToString())
+                        if (item.Label.Tag.ToString() == GraphProperty.IsSelectedPattern.ToString())
                         {
                             //Changes the color of the previously selected text block back
-                            item.tbTextBlock.Tag = GraphProperty.IsSelected.ToString();
+                            item.Label.Tag = GraphProperty.IsSelected.ToString();
                         }
                     }
                     //Marks the clicked text block as selected
@@ -664,10 +664,10 @@ namespace Pelralix.TradeTiger.WpfChart
                 foreach (var item in lstSymbols)
                 {
                     // Symbols follow the same single-selection rule as text notes.
-                    if (item.lblSymbol.Tag.ToString() == GraphProperty.IsSelectedPattern.ToString())
+                    if (item.Label.Tag.ToString() == GraphProperty.IsSelectedPattern.ToString())
                     {
                         //Changes the color of the previously selected symbol back
-                        item.lblSymbol.Tag = GraphProperty.IsSelected.ToString();
+                        item.Label.Tag = GraphProperty.IsSelected.ToString();
                     }
                 }
                 //Marks the clicked symbol as selected
@@ -765,10 +765,10 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 // The block is named with the pane ID, and ActualContol holds the same ID, which
                 // is the key used to find its canvas when it is edited again.
-                tbTexts.tbTextBlock.Name = lastAccessedGraphSP.ID;
-                SPText.Children.Add(tbTexts.tbTextBlock);
-                tbTexts.tbTextBlock.Tag = txtInsertText.Tag;
-                tbTexts.tbTextBlock.FontSize = txtInsertText.FontSize;
+                tbTexts.Label.Name = lastAccessedGraphSP.ID;
+                SPText.Children.Add(tbTexts.Label);
+                tbTexts.Label.Tag = txtInsertText.Tag;
+                tbTexts.Label.FontSize = txtInsertText.FontSize;
                 AssignTopPosForHolder(tbTexts, Top);
 
                 lstTexts.Add(tbTexts);

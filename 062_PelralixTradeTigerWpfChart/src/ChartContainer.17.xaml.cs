@@ -273,13 +273,13 @@ namespace Pelralix.TradeTiger.WpfChart
                 // value, concatenated with no separator. The same recipe is repeated in
                 // SaveAllToolsToFile and CreateTools; all three must match, or saved tools are
                 // never found again.
-                string key = oIntervalType + graphKey.m_Symbol + graphKey.DataFeedType + graphKey.m_GraphDataType + graphKey.m_GraphDataValue;
+                string key = oIntervalType + graphKey.Symbol + graphKey.DataFeedType + graphKey.GraphDataType + graphKey.m_GraphDataValue;
 
                 // Every graph data type except DAY gets the exchange date appended, formatted with
                 // "hhmmss". Because that format uses hour, minute and second fields of a Date
                 // value, the suffix is the time part of a midnight date, so it comes out as
                 // "120000" whatever the day.
-                if (graphKey.m_GraphDataType != Constants.GraphDataType.DAY)
+                if (graphKey.GraphDataType != Constants.GraphDataType.DAY)
                     key = key + Constants.ExchangeTime.Date.ToString("hhmmss");
 
                 if (this.objToolsCollection.DicTools.ContainsKey(key))
@@ -322,13 +322,13 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                string key = oIntervalType + GraphKey.m_Symbol + GraphKey.DataFeedType + GraphKey.m_GraphDataType + GraphKey.m_GraphDataValue;
+                string key = oIntervalType + GraphKey.Symbol + GraphKey.DataFeedType + GraphKey.GraphDataType + GraphKey.m_GraphDataValue;
                 // The file-level key uses only symbol and feed. One saved file therefore holds the
                 // dictionaries for every interval and data type of that symbol, and the per-chart
                 // key above selects an entry inside it.
-                string localKey = GraphKey.m_Symbol + GraphKey.DataFeedType;
+                string localKey = GraphKey.Symbol + GraphKey.DataFeedType;
                       
-                if (GraphKey.m_GraphDataType != Constants.GraphDataType.DAY)
+                if (GraphKey.GraphDataType != Constants.GraphDataType.DAY)
                     key = key + Constants.ExchangeTime.Date.ToString("hhmmss");
 
                 var lstObj = new List<Object>();
@@ -425,9 +425,9 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                string key = oIntervalType + GraphKey.m_Symbol + GraphKey.DataFeedType + GraphKey.m_GraphDataType + GraphKey.m_GraphDataValue;
-                string localKey = GraphKey.m_Symbol + GraphKey.DataFeedType;
-                if (GraphKey.m_GraphDataType != Constants.GraphDataType.DAY)
+                string key = oIntervalType + GraphKey.Symbol + GraphKey.DataFeedType + GraphKey.GraphDataType + GraphKey.m_GraphDataValue;
+                string localKey = GraphKey.Symbol + GraphKey.DataFeedType;
+                if (GraphKey.GraphDataType != Constants.GraphDataType.DAY)
                     key = key + Constants.ExchangeTime.Date.ToString("hhmmss");
 
                 if (this.objToolsCollection != null)
@@ -484,11 +484,11 @@ namespace Pelralix.TradeTiger.WpfChart
                                 // Only a symbol without a label gets one built and gets its mouse
                                 // handlers. A symbol that already has a label keeps its existing
                                 // handlers, so handlers are not added twice.
-                                if (symbol.lblMainSymbol == null)
+                                if (symbol.Label == null)
                                 {
                                     symbol.SetupSymbolLabel();
-                                    symbol.lblMainSymbol.MouseDown += new System.Windows.Input.MouseButtonEventHandler(lblSymbol_MouseDown);
-                                    symbol.lblMainSymbol.MouseUp += new System.Windows.Input.MouseButtonEventHandler(lblSymbol_MouseUp);
+                                    symbol.Label.MouseDown += new System.Windows.Input.MouseButtonEventHandler(lblSymbol_MouseDown);
+                                    symbol.Label.MouseUp += new System.Windows.Input.MouseButtonEventHandler(lblSymbol_MouseUp);
                                 }
                                 lstSymbols.Add(symbol);
                             }
@@ -496,14 +496,14 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 var textBlock = obj as TextBlocks;
                                 // Same rule for text notes: the label and its handlers are created
-                                // only when lblText is missing. The shared txtInsertText box is
+                                // only when Label is missing. The shared txtInsertText box is
                                 // rebuilt each time this happens, so only the last one created
                                 // keeps the reference.
-                                if (textBlock.lblText == null)
+                                if (textBlock.Label == null)
                                 {
                                     textBlock.SetupTextBlockLabel();
-                                    textBlock.lblText.MouseDown += new System.Windows.Input.MouseButtonEventHandler(lbl_MouseDown);
-                                    textBlock.lblText.MouseUp += new System.Windows.Input.MouseButtonEventHandler(lbl_MouseUp);
+                                    textBlock.Label.MouseDown += new System.Windows.Input.MouseButtonEventHandler(lbl_MouseDown);
+                                    textBlock.Label.MouseUp += new System.Windows.Input.MouseButtonEventHandler(lbl_MouseUp);
                                     txtInsertText = new TextBox()
                                             {
                                                 Text = GlobalVariable.m_Text,

@@ -325,9 +325,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 hzTool.ShowLabel = this.ChartProperties.HorizontalLineShowLabel;
 
                 IToolStyles tlStyles = hzTool.Styles;
-                tlStyles.LineColor = this.ChartProperties.HorizontalLineColor;
+                tlStyles.Color = this.ChartProperties.HorizontalLineColor;
                 tlStyles.LineStyle =  this.ChartProperties.HorizontalLineStyle;
-                tlStyles.LineWidth = this.ChartProperties.HorizontalLineWidth;
+                tlStyles.LineWeight = this.ChartProperties.HorizontalLineWidth;
                 // Saved line colour, style and width are applied before Draw, so the first render
                 // already uses them.
                 hzTool.ApplyStyle(hzTool, tlStyles);
@@ -369,9 +369,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 oVertical.ShowLabel = this.ChartProperties.VerticalLineShowLabel;
               
                 IToolStyles tlStyles = oVertical.Styles;
-                tlStyles.LineColor = this.ChartProperties.VerticalLineColor;
+                tlStyles.Color = this.ChartProperties.VerticalLineColor;
                 tlStyles.LineStyle = this.ChartProperties.VerticalLineStyle;
-                tlStyles.LineWidth = this.ChartProperties.VerticalLineWidth;
+                tlStyles.LineWeight = this.ChartProperties.VerticalLineWidth;
                 oVertical.ApplyStyle(oVertical, tlStyles);
 
                 // Unlike HorizontalLine, this tool joins ToolCollection before Draw.

@@ -64,13 +64,13 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 double symbolTop = Mouse.GetPosition(myCanvas).Y - 8;
 
-                                if (objSymbol.IndicatorName != structCanvas.Name)
+                                if (objSymbol.IndicatorKey != structCanvas.Name)
                                 {
                                     // A WPF element can have only one parent. The sprite must
                                     // leave the old panel's Children before it is added to the new
                                     // one, or the Add throws.
-                                    structCanvasInfo[objSymbol.IndicatorName].canvas.Children.Remove(objSymbol.sprite);
-                                    objSymbol.IndicatorName = structCanvas.Name;
+                                    structCanvasInfo[objSymbol.IndicatorKey].canvas.Children.Remove(objSymbol.sprite);
+                                    objSymbol.IndicatorKey = structCanvas.Name;
                                     structCanvas.ChartCanvas.Children.Add(objSymbol.sprite);
                                     // Just after switching panels, any top under 30 is snapped to
                                     // 0. Within the same panel only negative tops are clamped. For
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     }
                                 }
                                 objSymbol.sprite.Tag = structCanvas.ChartCanvas;
-                                objSymbol.IndicatorName = structCanvas.Name;
+                                objSymbol.IndicatorKey = structCanvas.Name;
                                 Canvas.SetLeft(objSymbol.sprite, Mouse.GetPosition(myCanvas).X - 8);
                                 Canvas.SetTop(objSymbol.sprite, symbolTop);
                                 // The bar index uses the same 8-pixel offset as the left position,
@@ -113,10 +113,10 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 double textTop = Mouse.GetPosition(myCanvas).Y - 10;
 
-                                if (objText.IndicatorName != structCanvas.Name)
+                                if (objText.IndicatorKey != structCanvas.Name)
                                 {
-                                    structCanvasInfo[objText.IndicatorName].canvas.Children.Remove(objText.sprite);
-                                    objText.IndicatorName = structCanvas.Name;
+                                    structCanvasInfo[objText.IndicatorKey].canvas.Children.Remove(objText.sprite);
+                                    objText.IndicatorKey = structCanvas.Name;
                                     structCanvas.ChartCanvas.Children.Add(objText.sprite);
                                     if (textTop < 30)
                                     {
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 }
 
                                 objText.sprite.Tag = structCanvas.ChartCanvas;
-                                objText.IndicatorName = structCanvas.Name;
+                                objText.IndicatorKey = structCanvas.Name;
                                 Canvas.SetLeft(objText.sprite, Mouse.GetPosition(myCanvas).X - 10);
                                 Canvas.SetTop(objText.sprite, textTop);
                                 // Text notes use a 10-pixel offset, the same one used for their
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         double Value = GetPrice(symbolTop, structCanvas);
 
                         Symbols temp_LooperVar = new Symbols(sprite);
-                        temp_LooperVar.IndicatorName = structCanvas.Name;
+                        temp_LooperVar.IndicatorKey = structCanvas.Name;
                         temp_LooperVar.MouseXPosition = barIndex;
                         temp_LooperVar.MouseYPosition = (float)Value;
                         UpdateTimeValue(temp_LooperVar, barIndex);

@@ -214,9 +214,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             // empty, and the exception is logged by the catch below.
                             if (objSelectedStudy.StudyName == MyConstant.GraphType.Volume.ToString())
                             {
-                                GraphDataItem lastItem = objSelectedStudy.DataItems.Last();
-                                int srNo = objSelectedStudy.ResultCollection[objSelectedStudy.StudyName].Last().SrNo + 1;
-                                objSelectedStudy.ResultCollection[objSelectedStudy.StudyName].Add(new ResultData(srNo, objSelectedStudy.StudyName, lastItem.Volume));
+                                GraphDataItem lastItem = objSelectedStudy.Data.Last();
+                                int srNo = objSelectedStudy.ResultData[objSelectedStudy.StudyName].Last().Index + 1;
+                                objSelectedStudy.ResultData[objSelectedStudy.StudyName].Add(new ResultData(srNo, objSelectedStudy.StudyName, lastItem.Quantity));
                             }
                             else
                             {
@@ -230,8 +230,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                 var data = false;
                                 try
                                 {
-                                    indicators = objSelectedStudy.ResultCollection;
-                                    // ResultCollection is locked while the data is rearranged. The
+                                    indicators = objSelectedStudy.ResultData;
+                                    // ResultData is locked while the data is rearranged. The
                                     // lockTaken flag ensures Exit runs only when Enter actually
                                     // took the lock.
                                     Monitor.Enter(indicators, ref data);
@@ -518,14 +518,14 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 DateTime sdate = customInterval.StartDate.DateTime;
                 // DateFrom is packed as a yyyyMMdd number, e.g. 5 March 2024 becomes 20240305.
-                ChartDataInfo.DateFrom = Convert.ToInt64(sdate.Date.Year.ToString() + sdate.Date.Month.ToString("00")
+                ChartDataInfo.StartDate = Convert.ToInt64(sdate.Date.Year.ToString() + sdate.Date.Month.ToString("00")
                     + sdate.Date.Day.ToString("00"));
 
                 ChartDataInfo.CompanyCode = UtilityFunctions.Intraday_Type(this.chartData.ChartType, 1);
 
                 // The nested checks below accept only a count from 1 to 30 inclusive; any other
                 // value shows the no-data message and leaves the dialog open.
-                int days = CommonDataAccess.GetHolidayCount(ChartDataInfo.DateFrom, ChartDataInfo.DateTo, this.chartData.ChartType) + 1;
+                int days = CommonDataAccess.GetHolidayCount(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.chartData.ChartType) + 1;
 
                 if (days <= 30)
                     if (days >= 1)
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result = TTMessageBox.Show("Invalid Date!! There is No Data!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = TradeTigerMessageBox.Show("Invalid Date!! There is No Data!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
 
 
             }
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 if (!ES.isIntra(this.chartData.ChartType))
                 {
                     ChartDataInfo.CompanyCode = UtilityFunctions.Intraday_Type(this.chartData.ChartType, 1);
-                    ChartDataInfo.DateFrom = MyCommon.GetDateStringFromDate(this.chartData.ChartType, day);
+                    ChartDataInfo.StartDate = MyCommon.GetDateStringFromDate(this.chartData.ChartType, day);
 
                     SetDaysText(day.ToString());
 

@@ -76,8 +76,8 @@ namespace Pelralix.TradeTiger.WpfChart
                         // the Y pixels for the prices.
                         _temp_startPrice = GetXFromDateTime(Convert.ToString(oITools.StartDate), Convert.ToString(oITools.StartTime), chartData.MainSeries.GraphDataItems);
                         _temp_endPrice = GetXFromDateTime(Convert.ToString(oITools.EndDate), Convert.ToString(oITools.EndTime), chartData.MainSeries.GraphDataItems);
-                        _temp_y1 = GetYFromPrice(Convert.ToSingle(oITools.startPrice), actCanvasInfo);
-                        _temp_y2 = GetYFromPrice(Convert.ToSingle(oITools.endPrice), actCanvasInfo);
+                        _temp_y1 = GetYFromPrice(Convert.ToSingle(oITools.StartPrice), actCanvasInfo);
+                        _temp_y2 = GetYFromPrice(Convert.ToSingle(oITools.EndPrice), actCanvasInfo);
                         if (oITools.toolType == WPFChartConstants.ToolTypes.FibonacciExtension)
                         {
                             FibonacciExtension oITools1 = (FibonacciExtension)oITools;
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         {
                             actCanvasInfo.Canvas.Children.Add(textBlock.Label);
                         }
-                        double ij = GetXFromDateTime(Convert.ToString(textBlock.startDate), Convert.ToString(textBlock.startTime), chartData.MainSeries.GraphDataItems);
+                        double ij = GetXFromDateTime(Convert.ToString(textBlock.Date), Convert.ToString(textBlock.Time), chartData.MainSeries.GraphDataItems);
                         double ii = GetYFromPrice(Convert.ToSingle(textBlock.Price), actCanvasInfo);
                         Canvas.SetLeft(textBlock.Label, ij);
                         Canvas.SetTop(textBlock.Label, ii);
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         // The X pixel from the date is used as Left and the Y pixel from the price
                         // as Top, whatever the variable names suggest.
-                        double _temp_setTop = GetXFromDateTime(Convert.ToString(symbols.startDate), Convert.ToString(symbols.startTime), chartData.MainSeries.GraphDataItems);
+                        double _temp_setTop = GetXFromDateTime(Convert.ToString(symbols.Date), Convert.ToString(symbols.Time), chartData.MainSeries.GraphDataItems);
                         double _temp_setHeight = GetYFromPrice(Convert.ToSingle(symbols.Price), actCanvasInfo);
                         Canvas.SetTop(symbols.Label, _temp_setHeight);
                         Canvas.SetLeft(symbols.Label, _temp_setTop);
@@ -309,13 +309,13 @@ namespace Pelralix.TradeTiger.WpfChart
                     userPrice = GetYFromPrice(gdi.OpenPrice, (cCanvasInfo)MainCanvas.Tag);
                     break;
                 case LiteralsEng.lbl_OHLC_H:
-                    userPrice = GetYFromPrice(gdi.HighPrice, (cCanvasInfo)MainCanvas.Tag);
+                    userPrice = GetYFromPrice(gdi.High, (cCanvasInfo)MainCanvas.Tag);
                     break;
                 case LiteralsEng.lbl_OHLC_L:
-                    userPrice = GetYFromPrice(gdi.LowPrice, (cCanvasInfo)MainCanvas.Tag);
+                    userPrice = GetYFromPrice(gdi.Low, (cCanvasInfo)MainCanvas.Tag);
                     break;
                 case LiteralsEng.lbl_OHLC_C:
-                    userPrice = GetYFromPrice(gdi.ClosePrice, (cCanvasInfo)MainCanvas.Tag);
+                    userPrice = GetYFromPrice(gdi.Close, (cCanvasInfo)MainCanvas.Tag);
                     break;
             }
             return userPrice;
@@ -380,9 +380,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 GraphDataItem gdi = chartData.MainSeries.GraphDataItems[index];
 
                 float uOpen = gdi.OpenPrice;
-                float uHigh = gdi.HighPrice;
-                float uLow = gdi.LowPrice;
-                float uclose = gdi.ClosePrice;
+                float uHigh = gdi.High;
+                float uLow = gdi.Low;
+                float uclose = gdi.Close;
 
                 if (isSnapToPrice)
                 {

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     if (!string.Equals(item.Key, MyConstant.GraphType.GraphicExplorer.ToString(), StringComparison.OrdinalIgnoreCase))
                                     {
-                                        cCanvasInfo cvsInfo = generalCanvasSettings.InsertCanvasRowDefination(item.Key, item.Value.oChartType, item.Value.WindowType.ToString(), item.Value.uniqueID);
+                                        cCanvasInfo cvsInfo = generalCanvasSettings.InsertCanvasRowDefination(item.Key, item.Value.chartType, item.Value.WindowType.ToString(), item.Value.uniqueID);
                                         IndicatorCounter++;
                                         IStudy Study = StudiesFactory.CreateStudy(item.Value.StudySettings.eStudyType);
                                         Study.StudyUniqueID = item.Value.StudySettings.StudyUniqueID;
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                             cvsInfo.SourceCandleStick.LstFastMovingBrush.Add(clr);
                                         }
                                         generalCanvasSettings.SetTopLabelText(this, cvsInfo.BName);
-                                        if (Study.DisplayType == Pelralix.TradeTiger.Global.Constants.DisplayType.Overlayed && Study.eStudyType != Pelralix.TradeTiger.Global.Constants.StudyType.AverageDirectionalMovementIndex)
+                                        if (Study.DisplayType == Pelralix.TradeTiger.Global.Constants.DisplayType.Overlayed && Study.Study != Pelralix.TradeTiger.Global.Constants.StudyType.AverageDirectionalMovementIndex)
                                         {
                                             cvsInfo.GraphType = item.Value.ChartType;
                                         }
@@ -110,11 +110,11 @@ namespace Pelralix.TradeTiger.WpfChart
                                                     lstCandleStickPattern.Add(item1.Key);
                                                 }
                                             }
-                                            oChartType = cvsInfo.oChartType = item.Value.oChartType;
+                                            oChartType = cvsInfo.oChartType = item.Value.chartType;
 
-                                            graphKey.PriceType = item.Value.GraphKey.PriceType;
-                                            graphKey.GraphDataType = item.Value.GraphKey.GraphDataType;
-                                            graphKey.Interval = item.Value.GraphKey.Interval;
+                                            graphKey.PriceType = item.Value.graphKey.PriceType;
+                                            graphKey.GraphDataType = item.Value.graphKey.GraphDataType;
+                                            graphKey.Interval = item.Value.graphKey.Interval;
                                         }
                                     }
                                 }
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception e)
             {
-                new GeneralException(GeneralEvents.Reference, GeneralParams.NULLPARAMS, e);
+                GeneralException.LogError(GeneralEvents.Reference, GeneralParams.NULLPARAMS, e);
             }
         }
         #endregion
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.WpfChart
                        !string.Equals(item.Key, MyConstant.GraphType.CorporateAction.ToString(), StringComparison.OrdinalIgnoreCase) && !string.Equals(item.Key, MyConstant.GraphType.ScreenerList.ToString(), StringComparison.OrdinalIgnoreCase) &&
                        !string.Equals(item.Key, MyConstant.GraphType.GraphicExplorer.ToString(), StringComparison.OrdinalIgnoreCase))
                     {
-                        cCanvasInfo cvsInfo = generalCanvasSettings.InsertCanvasRowDefination(item.Key, item.Value.oChartType, item.Value.WindowType.ToString(), item.Value.uniqueID);
+                        cCanvasInfo cvsInfo = generalCanvasSettings.InsertCanvasRowDefination(item.Key, item.Value.chartType, item.Value.WindowType.ToString(), item.Value.uniqueID);
                         oIntervalType = item.Value.GraphType;
                         IStudy Study = StudiesFactory.CreateStudy(item.Value.StudySettings.eStudyType);
                         Study.StudyUniqueID = item.Value.StudySettings.StudyUniqueID;
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             cvsInfo.SourceCandleStick.LstFastMovingBrush.Add(clr);
                         }
                         generalCanvasSettings.SetTopLabelText(this, cvsInfo.BName);
-                        if (Study.DisplayType == Pelralix.TradeTiger.Global.Constants.DisplayType.Overlayed && Study.eStudyType != Pelralix.TradeTiger.Global.Constants.StudyType.AverageDirectionalMovementIndex)
+                        if (Study.DisplayType == Pelralix.TradeTiger.Global.Constants.DisplayType.Overlayed && Study.Study != Pelralix.TradeTiger.Global.Constants.StudyType.AverageDirectionalMovementIndex)
                         {
                             cvsInfo.GraphType = item.Value.ChartType;
                         }
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         cvsInfo.GridSplitterLineStyle = item.Value.GridSplitterLineStyle;
                         cvsInfo.PriceAxisStyle = item.Value.PriceAxisStyle;
                         cvsInfo.TopLabelVisibility = item.Value.TopLabelVisibility;
-                        cvsInfo.oChartType = item.Value.oChartType;
+                        cvsInfo.oChartType = item.Value.chartType;
                         cvsInfo.TopLabelFont = item.Value.TopLabelFont;
                         cvsInfo.ChartStyle = item.Value.ChartStyle;
                         cvsInfo.GridSplitterColor = ColorHelper.getBrushFromString(GraphKeyControl.Int32ToBrush(GeneralChartSettings.GridSplitterColor));
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception e)
             {
-                new GeneralException(GeneralEvents.Reference, GeneralParams.NULLPARAMS, e);
+                GeneralException.LogError(GeneralEvents.Reference, GeneralParams.NULLPARAMS, e);
             }
         }
         #endregion
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     SerializedCanvasInfo cvsInfo = new SerializedCanvasInfo();
                     cvsInfo.ChartType = item.Value.GraphType;
-                    cvsInfo.oChartType = item.Value.oChartType;
+                    cvsInfo.chartType = item.Value.oChartType;
                     cvsInfo.GraphType = oIntervalType;
                     cvsInfo.StudySettings = DicStudies[item.Value.BName.Text];
                     cvsInfo.uniqueID = item.Value.GraphTypes;
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception e)
             {
-                new GeneralException(GeneralEvents.Reference, GeneralParams.NULLPARAMS, e);
+                GeneralException.LogError(GeneralEvents.Reference, GeneralParams.NULLPARAMS, e);
             }
         }
         #endregion
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                new GeneralException(GeneralEvents.Reference, GeneralParams.NULLPARAMS, ex);
+                GeneralException.LogError(GeneralEvents.Reference, GeneralParams.NULLPARAMS, ex);
             }
         }
         #endregion

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                switch (objTrendLine.oToolType)
+                switch (objTrendLine.toolType)
                 {
                     case WPFChartConstants.ToolTypes.HorizontalLine:
                         DrawHorizontalLine(objTrendLine as HorizontalLine);
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         // A retracement line gets its own copy of the bar list, so later changes
                         // to the chart data do not alter the list it holds.
-                        if (objTrendLine.oToolType == WPFChartConstants.ToolTypes.RetracementLine)
+                        if (objTrendLine.toolType == WPFChartConstants.ToolTypes.RetracementLine)
                         {
                             ((RetracementLine) objTrendLine).lstgdi = m_dtaChartData.List_DataHolder.ToList();
                         }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // Every tool except a Fibonacci extension moves its second point here; a Fibonacci
                 // extension moves its third point through the 'L' branch below.
-                if (objFibExtension.oToolType != WPFChartConstants.ToolTypes.FibonacciExtension)
+                if (objFibExtension.toolType != WPFChartConstants.ToolTypes.FibonacciExtension)
                 {
                     double mouseX = Mouse.GetPosition(objChart.Meta_ChartBody).X;
                     double Y = 0;

@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(
+                Logger.Logger.WriteLog(
                     GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(
+                Logger.Logger.WriteLog(
                     GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(
+                Logger.Logger.WriteLog(
                     GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
 
@@ -745,7 +745,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         // that carries a time of day would never match.
                         string oldTime = oldDate.Year.ToString() + oldDate.Month.ToString("00") + oldDate.Day.ToString("00");
                         string newTime = vlt.timeInDtFormat.Year.ToString() + vlt.timeInDtFormat.Month.ToString("00") + vlt.timeInDtFormat.Day.ToString("00");
-                        var lstTime = _candleData.Where(x => x.time == int.Parse(newTime)).ToList();
+                        var lstTime = _candleData.Where(x => x.ITime == int.Parse(newTime)).ToList();
                         if (lstTime.Count == 0)
                         {
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Exceeding Data", "Title");
@@ -764,7 +764,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         DateTime oldDate = (DateTime)e.OldValue;
                         string oldTime = oldDate.Year.ToString() + oldDate.Month.ToString("00") + oldDate.Day.ToString("00");
                         string newTime = tool.EndDate.Year.ToString() + tool.EndDate.Month.ToString("00") + tool.EndDate.Day.ToString("00");
-                        var lstTime = _candleData.Where(x => x.time == int.Parse(newTime)).ToList();
+                        var lstTime = _candleData.Where(x => x.ITime == int.Parse(newTime)).ToList();
                         if (lstTime.Count == 0)
                         {
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Exceeding Data", "Title");
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         DateTime oldDate = (DateTime)e.OldValue;
                         string oldTime = oldDate.Year.ToString() + oldDate.Month.ToString("00") + oldDate.Day.ToString("00");
                         string newTime = tool.StartDate.Year.ToString() + tool.StartDate.Month.ToString("00") + tool.StartDate.Day.ToString("00");
-                        var lstTime = _candleData.Where(x => x.time == int.Parse(newTime)).ToList();
+                        var lstTime = _candleData.Where(x => x.ITime == int.Parse(newTime)).ToList();
                         if (lstTime.Count == 0)
                         {
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Exceeding Data", "Title");
@@ -797,7 +797,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         string oldTime = oldDate.Year.ToString() + oldDate.Month.ToString("00") + oldDate.Day.ToString("00");
                         var fTool = (FibonacciExtension)tool;
                         string newTime = fTool.lblDt.Year.ToString() + fTool.lblDt.Month.ToString("00") + fTool.lblDt.Day.ToString("00");
-                        var lstTime = _candleData.Where(x => x.time == int.Parse(newTime)).ToList();
+                        var lstTime = _candleData.Where(x => x.ITime == int.Parse(newTime)).ToList();
                         if (lstTime.Count == 0)
                         {
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Exceeding Data", "Title");
@@ -931,7 +931,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     var dtLineDate = vtl.timeInDtFormat;
                                     string dateTime = dtLineDate.Year.ToString() + dtLineDate.Month.ToString("00") + dtLineDate.Day.ToString("00");
-                                    var lstDate = _candleData.Where(x => x.time == int.Parse(dateTime)).ToList();
+                                    var lstDate = _candleData.Where(x => x.ITime == int.Parse(dateTime)).ToList();
 
                                     if (lstDate.Count > 0)
                                     {
@@ -984,11 +984,11 @@ namespace Pelralix.TradeTiger.WpfChart
                                 }
                                 else
                                 {
-                                    lstTime = _candleData.Where(x => x.time == int.Parse(tool.EndTime)).ToList();
-                                    lstTimeSft1 = _candleData.Where(x => x.time == int.Parse(tool.StartTime)).ToList();
+                                    lstTime = _candleData.Where(x => x.ITime == int.Parse(tool.EndTime)).ToList();
+                                    lstTimeSft1 = _candleData.Where(x => x.ITime == int.Parse(tool.StartTime)).ToList();
                                     if (is_fibext)
                                     {
-                                        lstTimeSft2 = _candleData.Where(x => x.time == int.Parse(fibTool.midTime)).ToList();
+                                        lstTimeSft2 = _candleData.Where(x => x.ITime == int.Parse(fibTool.midTime)).ToList();
                                     }
                                 }
 
@@ -1166,7 +1166,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(
+                Logger.Logger.WriteLog(
                     GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
