@@ -101,15 +101,15 @@ namespace Pelralix.TradeTiger.WpfChart
                             // The row index is set on chartData before plotting because PlotData
                             // receives chartData's visible range and draws into this canvas's row.
                             this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
-                            _cBar.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
+                            _cBar.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
 
-                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
+                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
                         }
                         else
                         {
                             this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
-                            cGraphObject.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
-                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
+                            cGraphObject.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
+                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
                         }
 
                         // Dictionary.Add throws if this indicator is already registered. The
@@ -162,14 +162,14 @@ namespace Pelralix.TradeTiger.WpfChart
                             });
 
                             this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
-                            (cGraphObject as cBar).PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
-                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
+                            (cGraphObject as cBar).PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
+                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
                         }
                         else
                         {
                             this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
-                            cGraphObject.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
-                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
+                            cGraphObject.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
+                            cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
                         }
 
                         DicICharts.Add(cCanvas.ConnectedIndicator, cGraphObject);
@@ -200,8 +200,8 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
 
-                        ((cPolyLine)cGraphObject).PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
-                        cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.IndexOfFirstVisibleData, this.chartData.IndexOfLastVisibleData);
+                        ((cPolyLine)cGraphObject).PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
+                        cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
 
                         DicICharts.Add(cCanvas.ConnectedIndicator, cGraphObject);
                         cCanvas.Cursor = cGraphObject.Cursor;

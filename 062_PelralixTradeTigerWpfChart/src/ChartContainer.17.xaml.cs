@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 FinishTool(iTools, iTools.TrendlineCanvasInfo, CanvasToModify.Trendline);
                 // The tool is added with no check for an existing entry. A tool that is already in
                 // the container and is clicked again is added a second time.
-                GetToolsContainer().Add(iTools);
+                lstTools.Add(iTools);
                 iTools.IsMouseEntered = true;
             }
             catch (Exception ex)
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 // Entering eraser mode clears mouse-over, selection and the red, yellow and blue
                 // calculation flags on every tool.
-                foreach (ITools iTools in GetToolsContainer())
+                foreach (ITools iTools in lstTools)
                 {
                     iTools.IsMouseEntered = false;
                     iTools.IsSelected = false;
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
 
                 // The redraw is skipped only when tools, symbols and texts are all empty.
-                if (GetToolsContainer().Count > 0 || lstSymbols.Count > 0 || lstTexts.Count > 0)
+                if (lstTools.Count > 0 || lstSymbols.Count > 0 || lstTexts.Count > 0)
                 {
                     RedrawTools();
                 }
@@ -350,9 +350,9 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 // Same rule for drawing tools. When no tools remain, the key is dropped from the
                 // file rather than stored with an empty list.
-                if (GetToolsContainer().Count > 0)
+                if (lstTools.Count > 0)
                 {
-                    objToolsCollection.DicTools[key] = GetToolsContainer().ToList();
+                    objToolsCollection.DicTools[key] = lstTools.ToList();
                     objToolsCollection.SaveData(localKey);
                 }
                 else
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // and the key is removed. The order must stay as it is, because that list is
                     // still reachable at this point.
                     ProcessToolsCollection(this.objToolsCollection.DicTools[toolKey]);
-                    GetToolsContainer().Clear(); // clear collection
+                    lstTools.Clear(); // clear collection
                     bool retVal = this.objToolsCollection.DicTools.Remove(toolKey);
                     this.objToolsCollection.SaveData(param);
                 }
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     if (this.objToolsCollection.DicTools.ContainsKey(key))
                     {
-                        GetToolsContainer().Clear(); // clear old collection
+                        lstTools.Clear(); // clear old collection
 
                         List<ITools> tools = this.objToolsCollection.DicTools[key];
 
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             iTool.ToolLocation(PanelContainer.GetCanvasInfo(iTool.PanelIndex).Canvas);
                             iTool.SetAllCalculation();
                             iTool.UpdateTool();
-                            GetToolsContainer().Add(iTool);
+                            lstTools.Add(iTool);
                             
                             setEventClick(iTool);
                         }
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                foreach (var obj in GetToolsContainer())
+                foreach (var obj in lstTools)
                 {
                     // Only tools flagged with RedrawRequest are redrawn. The pointer tool is
                     // processed afterwards in every case, including when the container is empty.

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // Only a bar chart can show patterns. Any other chart type gets an information box
                 // and returns before any pattern is created or searched.
-                if (this.CanvasCollection[PatternFinderConstants.Resources_CenterChart].ChartType != Global.WPFChartConstants.ChartTypes.BarChart)
+                if (this.DicCanvasCollection[PatternFinderConstants.Resources_CenterChart].ChartType != Global.WPFChartConstants.ChartTypes.BarChart)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult ans1 = CustomMessageBox.CustomMessageBox.Show(Properties.Resources.CANVAS_NOT_BAR_CHART, Properties.Resources.MESSAGEBOX_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         // Only the "cnvsCenter" entry is considered, matched without regard to
                         // case. Of its chart types, only BarChart draws; the other cases do
                         // nothing.
-                        foreach (System.Collections.Generic.KeyValuePair<string, cCanvasInfo> kVP in CanvasCollection)
+                        foreach (System.Collections.Generic.KeyValuePair<string, cCanvasInfo> kVP in DicCanvasCollection)
                         {
                             if (kVP.Key.Equals("cnvsCenter", StringComparison.OrdinalIgnoreCase))
                             {
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // Unchecking looks up the indicator by the centre canvas UniqueId and gives it
                     // the current graph window before the pattern lines and tooltip are removed.
                     // The canvas info is refreshed last.
-                    cCanvasInfo canvas = this.CanvasCollection[PatternFinderConstants.Resources_CenterChart];
+                    cCanvasInfo canvas = this.DicCanvasCollection[PatternFinderConstants.Resources_CenterChart];
                     IStudy Indicator= DicStudies[canvas.UniqueId];
                     Indicator.ChartGraphWindow = this.MyChartWindowContainer.mdiChart.GraphWindow;
                     chartData.ChartRemovePatternLines(canvas.Name);
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 CheckChartTypes();
-                // The target canvas is read from grdMain.Tag, not from CanvasCollection.
+                // The target canvas is read from grdMain.Tag, not from DicCanvasCollection.
                 cCanvasInfo canvasInfo = (cCanvasInfo)grdMain.Tag;
                 Pelralix.TradeTiger.WpfChart.Tools.HorizontalLine hzTool = new Pelralix.TradeTiger.WpfChart.Tools.HorizontalLine(canvasInfo.ChartCanvas);
                 // The line starts at the left edge and spans the full canvas width at the mouse Y
@@ -333,9 +333,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 hzTool.ApplyStyle(hzTool, tlStyles);
                 hzTool.Draw();
 
-                // The tool is added to ToolCollection, then locked, then registered with AddTool,
+                // The tool is added to lstTools, then locked, then registered with AddTool,
                 // in that order.
-                this.ToolCollection.Add(hzTool);
+                this.lstTools.Add(hzTool);
                 hzTool.UpdateLock(true);
                 this.AddTool(hzTool);
             }
@@ -353,9 +353,9 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 CheckChartTypes();
                 // The canvas info comes from the centre canvas Tag, and it becomes
-                // CurrentCanvasInfo.
-                this.CurrentCanvasInfo = (cCanvasInfo)this.CanvasCollection[PatternFinderConstants.Resources_CenterChart].Canvas.Tag;
-                Pelralix.TradeTiger.WpfChart.Tools.VerticalLine oVertical = new Pelralix.TradeTiger.WpfChart.Tools.VerticalLine(this.CurrentCanvasInfo.Canvas, this.MyChartWindowContainer.mdiChart.GraphWindow);
+                // currentCanvasInfo.
+                this.currentCanvasInfo = (cCanvasInfo)this.DicCanvasCollection[PatternFinderConstants.Resources_CenterChart].Canvas.Tag;
+                Pelralix.TradeTiger.WpfChart.Tools.VerticalLine oVertical = new Pelralix.TradeTiger.WpfChart.Tools.VerticalLine(this.currentCanvasInfo.Canvas, this.MyChartWindowContainer.mdiChart.GraphWindow);
                 oVertical.PointX = Mouse.GetPosition(grdCenter).X;
                 // Offset example: a grid 400 high gives -400 + 18 = -382.
                 oVertical.OffsetY = -grdCenter.ActualHeight + 18;
@@ -374,8 +374,8 @@ namespace Pelralix.TradeTiger.WpfChart
                 tlStyles.LineWeight = this.ChartProperties.VerticalLineWidth;
                 oVertical.ApplyStyle(oVertical, tlStyles);
 
-                // Unlike HorizontalLine, this tool joins ToolCollection before Draw.
-                this.ToolCollection.Add(oVertical);
+                // Unlike HorizontalLine, this tool joins lstTools before Draw.
+                this.lstTools.Add(oVertical);
                 oVertical.Draw();
                 oVertical.UpdateLock(true);
                 this.AddTool(oVertical);
@@ -432,9 +432,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Hidden, not Collapsed, keeps the lock line's layout space.
                 this.LockCursorLineVisibility = this.ChartProperties.LockCursorMovement ? Visibility.Visible : Visibility.Hidden;
                 this.FreezeCursorY(this.ChartProperties.LockCursorMovement);
-                foreach (System.Collections.Generic.KeyValuePair<string, cCanvasInfo> kVP in this.CanvasCollection)
+                foreach (System.Collections.Generic.KeyValuePair<string, cCanvasInfo> kVP in this.DicCanvasCollection)
                 {
-                    // Information and Y settings apply to every canvas in CanvasCollection.
+                    // Information and Y settings apply to every canvas in DicCanvasCollection.
                     kVP.Value.BorderVisibility = (this.ChartProperties.ShowInformation) ? Visibility.Visible : Visibility.Hidden;
                     this.ShowHideAxis(cnvsLeft, kVP.Value, this.ChartProperties.ShowInformation);
                     kVP.Value.LabelYGridVisibility = (this.ChartProperties.ShowYInformation) ? Visibility.Visible : Visibility.Hidden;
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 this.fb.Stroke = this.ConvertBrushString(this.ChartProperties.LockCursorMovementLineColor);
 
-                foreach (System.Collections.Generic.KeyValuePair<string, cCanvasInfo> kVP in this.CanvasCollection)
+                foreach (System.Collections.Generic.KeyValuePair<string, cCanvasInfo> kVP in this.DicCanvasCollection)
                 {
                     // Canvases other than the centre canvas are always black. The centre canvas,
                     // cnvsTop and fa share one cloned brush of the centre back colour.
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                return this.ToolCollection.Count;
+                return this.lstTools.Count;
             }
             catch(Exception ex)
             {
@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 // With no drawn tools, a message box is shown instead of the dialog.
-                if (this.ToolCollection.Count > 0)
+                if (this.lstTools.Count > 0)
                 {
                     indicatorWin = this.CreateIndicatorTool();
                     indicatorWin.Closed+=new EventHandler(oWndIndicator_Closed);

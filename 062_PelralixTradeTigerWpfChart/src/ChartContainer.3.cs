@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     if (mnuCHSwitch)
                     {
                         mnuRBand = false;
-                        foreach (ITools movingTool in this.GetTools().Where(IsToolMoving))
+                        foreach (ITools movingTool in this.lstTools.Where(IsToolMoving))
                         {
                             if (movingTool.CanvasName != structCanvas.Name)
                             {
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // Each one returns after its first match, so at most one tool reacts to a
                     // move, and the earlier states win. Reordering them changes which tool
                     // responds when states overlap.
-                    foreach (ITools addingTool in this.GetTools().Where(IsToolAdding))
+                    foreach (ITools addingTool in this.lstTools.Where(IsToolAdding))
                     {
                         mnuRBand = false;
                         if (addingTool.CanvasName != structCanvas.Name)
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                    foreach (ITools resizingTool in this.GetTools().Where(IsToolResizing))
+                    foreach (ITools resizingTool in this.lstTools.Where(IsToolResizing))
                     {
                         mnuRBand = false;
                         if (resizingTool.CanvasName != structCanvas.Name)
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                    foreach (ITools startedTool in this.GetTools().Where(IsToolStarted))
+                    foreach (ITools startedTool in this.lstTools.Where(IsToolStarted))
                     {
                         mnuRBand = false;
                         if (startedTool.CanvasName != structCanvas.Name)
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                    foreach (ITools draggedTool in this.GetTools().Where(IsToolDragging))
+                    foreach (ITools draggedTool in this.lstTools.Where(IsToolDragging))
                     {
                         mnuRBand = false;
                         if (draggedTool.CanvasName != structCanvas.Name)
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // The list is copied first because ResetCommand may change selection state while
                 // the loop runs. When anything was selected, the click only deselects and starts
                 // no new tool.
-                List<ITools> selectedTools = this.GetTools().Where(o => o.IsSelected).ToList();
+                List<ITools> selectedTools = this.lstTools.Where(o => o.IsSelected).ToList();
                 if (selectedTools.Count > 0)
                 {
                     foreach (ITools selectedTool in selectedTools)
@@ -536,14 +536,14 @@ namespace Pelralix.TradeTiger.WpfChart
                         this.CurrentToolType = WPFChartConstants.ToolTypes.INDICATORSELECTCURSOR;
                         // All tools are refreshed so that earlier deselections and the new tool
                         // are drawn.
-                        foreach (ITools selectedTool in this.GetTools())
+                        foreach (ITools selectedTool in this.lstTools)
                         {
                             selectedTool.Refresh();
                         }
 
                         // mnuRBand is set only when no tool is still resizing or adding. If one is, the
                         // press belongs to that tool.
-                        foreach (ITools ToolMouseDownCheck in this.GetTools())
+                        foreach (ITools ToolMouseDownCheck in this.lstTools)
                         {
                             if (ToolMouseDownCheck.IsResizing || ToolMouseDownCheck.IsAdding)
                             {

@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 // Throws KeyNotFoundException when the key has no canvas; the catch below logs it
                 // and no dialog is shown.
-                cCanvasInfo objCanvasInfo = this.canvasCollection[indicatorKey];
+                cCanvasInfo objCanvasInfo = this.DicCanvasCollection[indicatorKey];
                 DicModStudyInfoCollection[objCanvasInfo.Resultlist] = new cStudyInfo() { };
                 DicModStudyInfoCollection[objCanvasInfo.Resultlist].ChildStudy = DicStudies[objCanvasInfo.Resultlist];
                 DicModStudyInfoCollection[objCanvasInfo.Resultlist].Name = DicStudies[objCanvasInfo.Resultlist].Name;
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // canvas is ignored, so the same study is never added twice.
                 if (this.chartData.Items.Count < 1) return;
                 string ResultList = key;
-                if (canvasCollection.ContainsKey(ResultList)) return;
+                if (DicCanvasCollection.ContainsKey(ResultList)) return;
                 cCanvasInfo objCanvasInfo = null;
                 var obj = ChartStudy.createIStudy((key), (key));
                 if (string.Compare(key, MyConstant.GraphType.Volume.ToString(), StringComparison.OrdinalIgnoreCase) == 0)
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 this.AddVisualChild(objCanvasInfo.rightMarginScale);
                 // The canvas and the study are registered under the same key; ModifyStudy and
                 // ApplyChanges look a study up through its canvas's Resultlist.
-                this.canvasCollection.Add((ResultList), (objCanvasInfo));
+                this.DicCanvasCollection.Add((ResultList), (objCanvasInfo));
                 this.DicStudies.Add((ResultList), obj);
 
                 ReDrawAll(true, false);
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
 
-                List<cCanvasInfo> chartItemCollection = this.canvasCollection.Values.ToList();
+                List<cCanvasInfo> chartItemCollection = this.DicCanvasCollection.Values.ToList();
                 if (chartItemCollection == null) return;
                 if (this.chartData != null)
                 {
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     OnShortCutKeyPressEvent(this.oChartType.ToString(), Name, MyConstant.k.shortcut_back4);
                 }
 
-                var x = canvasCollection.First();
+                var x = DicCanvasCollection.First();
                 bool z = x.Value.rightMarginScale.Focus();
             }
             catch (Exception ex)

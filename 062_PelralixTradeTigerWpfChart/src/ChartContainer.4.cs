@@ -275,9 +275,9 @@ namespace Pelralix.TradeTiger.WpfChart
 
         private void SetAsLatestObject(ITools oITools)
         {
-            // This does not copy the list. Every tool in ToolsList goes through the cached jb
+            // This does not copy the list. Every tool in lstTools goes through the cached jb
             // action, which wraps clx and is created on first use only.
-            List<ITools> ctrlLinesList = ToolsList;
+            List<ITools> ctrlLinesList = lstTools;
             if (jb == null)
             {
                 jb = new Action<ITools>(clx);

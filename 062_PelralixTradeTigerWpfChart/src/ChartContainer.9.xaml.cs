@@ -485,11 +485,11 @@ namespace Pelralix.TradeTiger.WpfChart
                         mnuRBand = false;
                         return;
                     }
-                    chartData.startIndex = start;
-                    chartData.endIndex = end;
+                    chartData.StartRecord = start;
+                    chartData.EndRecord = end;
                     canvas.Children.Remove(rectBack);
                     mnuIndicator = false;
-                    // The range is stored in startIndex and endIndex before the data is processed
+                    // The range is stored in StartRecord and EndRecord before the data is processed
                     // again, so the reprocess uses the new zoom range.
                     CallDataProcessUsingReference(false, false);
                     mnuRBand = false;

@@ -195,9 +195,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     // Keep the visible width while jumping to the last bar, e.g. Start 100, End
                     // 150 with 500 bars gives End 499 and Start 449. If there are fewer bars than
                     // the width, Start goes negative.
-                    int barsScaleToFit = (chartData.EndIndex - chartData.StartIndex);
-                    chartData.EndIndex = BarSeries.Data.Bars.Count - 1;
-                    chartData.StartIndex = chartData.EndIndex - barsScaleToFit;
+                    int barsScaleToFit = (chartData.EndRecord - chartData.StartRecord);
+                    chartData.EndRecord = BarSeries.Data.Bars.Count - 1;
+                    chartData.StartRecord = chartData.EndRecord - barsScaleToFit;
                     // Both scroll cases change the indexes directly, so a redraw is needed to show
                     // the new range.
                     ReDraw(false, false);
@@ -205,9 +205,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 case ActionName.ScrollToStartClicked:
                     // Keep the visible width while jumping to the first bar, e.g. Start 100, End
                     // 150 gives Start 0 and End 50. End is not checked against the bar count.
-                    int visibleBars = (chartData.EndIndex - chartData.StartIndex);
-                    chartData.StartIndex = 0;
-                    chartData.EndIndex = chartData.StartIndex + visibleBars;
+                    int visibleBars = (chartData.EndRecord - chartData.StartRecord);
+                    chartData.StartRecord = 0;
+                    chartData.EndRecord = chartData.StartRecord + visibleBars;
                     ReDraw(false, false);
                     break;
                 case ActionName.ZoomInClicked:
@@ -323,9 +323,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Clear the tool handles before the tools are removed from the graph.
                 ClearToolHandles();
 
-                // If RemoveToolFromGraph changes ToolCollection, the foreach throws. The catch
+                // If RemoveToolFromGraph changes lstTools, the foreach throws. The catch
                 // only logs it, so the remaining tools stay in place.
-                foreach(ITools objTool in ToolCollection)
+                foreach(ITools objTool in lstTools)
                 {
                     RemoveToolFromGraph(objTool);
                 }
