@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Only the main chart's study gets the log setting; other studies keep their own
                 // scale.
                 var study = DicICharts[Global.Resources.ChartKeyMain];
-                study.IsLogScale = isLogScale;
+                study.isLogScale = isLogScale;
                 var tempCanvasInfo = ChartInformation[Global.Resources.ChartKeyMain];
                 SetStudyLine(this, tempCanvasInfo);
                 FillCanvas(this);

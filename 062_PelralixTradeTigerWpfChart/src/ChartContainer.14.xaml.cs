@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         else
                         {
                             this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
-                            cGraphObject.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
+                            cGraphObject.DrawChart(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
                             cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
                         }
 
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         else
                         {
                             this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
-                            cGraphObject.PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
+                            cGraphObject.DrawChart(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
                             cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
                         }
 
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         this.chartData.CanvasRowIndex = cCanvas.CanvasRowIndex;
 
-                        ((cPolyLine)cGraphObject).PlotData(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
+                        ((cPolyLine)cGraphObject).DrawChart(cStudiesObject, cCanvas, this.TickSpace, this.chartData.StartRecord, this.chartData.EndRecord);
                         cGraphObject.SetYaxis_with_HorizontalLines(cStudiesObject, this.cnvsLeft, this.cnvsRight, this.cnvsTop.Children, cCanvas, this.chartData.StartRecord, this.chartData.EndRecord);
 
                         DicICharts.Add(cCanvas.ConnectedIndicator, cGraphObject);

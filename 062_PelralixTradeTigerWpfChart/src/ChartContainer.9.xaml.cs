@@ -593,12 +593,12 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // The items source is set to null first so the grid rebuilds from the current
                 // values even when the collection instance is the same.
-                crosshairFloating.tableGrid.ItemsSource = null;
-                crosshairFloating.tableGrid.ItemsSource = dicCrossHairData.Values;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[0].Width = 1;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[0].Width = Double.NaN;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[1].Width = 1;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[1].Width = Double.NaN;
+                crosshairFloating.lvCrossHair.ItemsSource = null;
+                crosshairFloating.lvCrossHair.ItemsSource = dicCrossHairData.Values;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[0].Width = 1;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[0].Width = Double.NaN;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[1].Width = 1;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[1].Width = Double.NaN;
             }
             catch (Exception exception)
             {
