@@ -115,8 +115,8 @@ namespace Pelralix.TradeTiger.WpfChart
                 gKey.DataSeriesName = GraphKey.DataSeriesName;
                 gKey.InstrumentId = GraphKey.InstrumentId;
                 gKey.TimeDuration = Global.Resources.DefaultTimeDurationDaily;
-                // NoOfDay is set only for daily data; the intraday path leaves it unset.
-                gKey.NoOfDay = 1;
+                // NoofDays is set only for daily data; the intraday path leaves it unset.
+                gKey.NoofDays = 1;
 
                 rmKeyColour();
                 rmUpDateSymbol();
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Only the main chart's study gets the log setting; other studies keep their own
                 // scale.
                 var study = DicICharts[Global.Resources.ChartKeyMain];
-                study.IsLogScale = isLogScale;
+                study.isLogScale = isLogScale;
                 var tempCanvasInfo = ChartInformation[Global.Resources.ChartKeyMain];
                 SetStudyLine(this, tempCanvasInfo);
                 FillCanvas(this);

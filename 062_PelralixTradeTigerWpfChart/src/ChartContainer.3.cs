@@ -64,13 +64,13 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 double symbolTop = Mouse.GetPosition(myCanvas).Y - 8;
 
-                                if (objSymbol.IndicatorName != structCanvas.Name)
+                                if (objSymbol.IndicatorKey != structCanvas.Name)
                                 {
                                     // A WPF element can have only one parent. The sprite must
                                     // leave the old panel's Children before it is added to the new
                                     // one, or the Add throws.
-                                    structCanvasInfo[objSymbol.IndicatorName].canvas.Children.Remove(objSymbol.sprite);
-                                    objSymbol.IndicatorName = structCanvas.Name;
+                                    structCanvasInfo[objSymbol.IndicatorKey].canvas.Children.Remove(objSymbol.sprite);
+                                    objSymbol.IndicatorKey = structCanvas.Name;
                                     structCanvas.ChartCanvas.Children.Add(objSymbol.sprite);
                                     // Just after switching panels, any top under 30 is snapped to
                                     // 0. Within the same panel only negative tops are clamped. For
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     }
                                 }
                                 objSymbol.sprite.Tag = structCanvas.ChartCanvas;
-                                objSymbol.IndicatorName = structCanvas.Name;
+                                objSymbol.IndicatorKey = structCanvas.Name;
                                 Canvas.SetLeft(objSymbol.sprite, Mouse.GetPosition(myCanvas).X - 8);
                                 Canvas.SetTop(objSymbol.sprite, symbolTop);
                                 // The bar index uses the same 8-pixel offset as the left position,
@@ -113,10 +113,10 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 double textTop = Mouse.GetPosition(myCanvas).Y - 10;
 
-                                if (objText.IndicatorName != structCanvas.Name)
+                                if (objText.IndicatorKey != structCanvas.Name)
                                 {
-                                    structCanvasInfo[objText.IndicatorName].canvas.Children.Remove(objText.sprite);
-                                    objText.IndicatorName = structCanvas.Name;
+                                    structCanvasInfo[objText.IndicatorKey].canvas.Children.Remove(objText.sprite);
+                                    objText.IndicatorKey = structCanvas.Name;
                                     structCanvas.ChartCanvas.Children.Add(objText.sprite);
                                     if (textTop < 30)
                                     {
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 }
 
                                 objText.sprite.Tag = structCanvas.ChartCanvas;
-                                objText.IndicatorName = structCanvas.Name;
+                                objText.IndicatorKey = structCanvas.Name;
                                 Canvas.SetLeft(objText.sprite, Mouse.GetPosition(myCanvas).X - 10);
                                 Canvas.SetTop(objText.sprite, textTop);
                                 // Text notes use a 10-pixel offset, the same one used for their
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     if (mnuCHSwitch)
                     {
                         mnuRBand = false;
-                        foreach (ITools movingTool in this.GetTools().Where(IsToolMoving))
+                        foreach (ITools movingTool in this.lstTools.Where(IsToolMoving))
                         {
                             if (movingTool.CanvasName != structCanvas.Name)
                             {
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // Each one returns after its first match, so at most one tool reacts to a
                     // move, and the earlier states win. Reordering them changes which tool
                     // responds when states overlap.
-                    foreach (ITools addingTool in this.GetTools().Where(IsToolAdding))
+                    foreach (ITools addingTool in this.lstTools.Where(IsToolAdding))
                     {
                         mnuRBand = false;
                         if (addingTool.CanvasName != structCanvas.Name)
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                    foreach (ITools resizingTool in this.GetTools().Where(IsToolResizing))
+                    foreach (ITools resizingTool in this.lstTools.Where(IsToolResizing))
                     {
                         mnuRBand = false;
                         if (resizingTool.CanvasName != structCanvas.Name)
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                    foreach (ITools startedTool in this.GetTools().Where(IsToolStarted))
+                    foreach (ITools startedTool in this.lstTools.Where(IsToolStarted))
                     {
                         mnuRBand = false;
                         if (startedTool.CanvasName != structCanvas.Name)
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                    foreach (ITools draggedTool in this.GetTools().Where(IsToolDragging))
+                    foreach (ITools draggedTool in this.lstTools.Where(IsToolDragging))
                     {
                         mnuRBand = false;
                         if (draggedTool.CanvasName != structCanvas.Name)
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         double Value = GetPrice(symbolTop, structCanvas);
 
                         Symbols temp_LooperVar = new Symbols(sprite);
-                        temp_LooperVar.IndicatorName = structCanvas.Name;
+                        temp_LooperVar.IndicatorKey = structCanvas.Name;
                         temp_LooperVar.MouseXPosition = barIndex;
                         temp_LooperVar.MouseYPosition = (float)Value;
                         UpdateTimeValue(temp_LooperVar, barIndex);
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // The list is copied first because ResetCommand may change selection state while
                 // the loop runs. When anything was selected, the click only deselects and starts
                 // no new tool.
-                List<ITools> selectedTools = this.GetTools().Where(o => o.IsSelected).ToList();
+                List<ITools> selectedTools = this.lstTools.Where(o => o.IsSelected).ToList();
                 if (selectedTools.Count > 0)
                 {
                     foreach (ITools selectedTool in selectedTools)
@@ -536,14 +536,14 @@ namespace Pelralix.TradeTiger.WpfChart
                         this.CurrentToolType = WPFChartConstants.ToolTypes.INDICATORSELECTCURSOR;
                         // All tools are refreshed so that earlier deselections and the new tool
                         // are drawn.
-                        foreach (ITools selectedTool in this.GetTools())
+                        foreach (ITools selectedTool in this.lstTools)
                         {
                             selectedTool.Refresh();
                         }
 
                         // mnuRBand is set only when no tool is still resizing or adding. If one is, the
                         // press belongs to that tool.
-                        foreach (ITools ToolMouseDownCheck in this.GetTools())
+                        foreach (ITools ToolMouseDownCheck in this.lstTools)
                         {
                             if (ToolMouseDownCheck.IsResizing || ToolMouseDownCheck.IsAdding)
                             {

@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 // Throws KeyNotFoundException when the key has no canvas; the catch below logs it
                 // and no dialog is shown.
-                cCanvasInfo objCanvasInfo = this.canvasCollection[indicatorKey];
+                cCanvasInfo objCanvasInfo = this.DicCanvasCollection[indicatorKey];
                 DicModStudyInfoCollection[objCanvasInfo.Resultlist] = new cStudyInfo() { };
                 DicModStudyInfoCollection[objCanvasInfo.Resultlist].ChildStudy = DicStudies[objCanvasInfo.Resultlist];
                 DicModStudyInfoCollection[objCanvasInfo.Resultlist].Name = DicStudies[objCanvasInfo.Resultlist].Name;
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // canvas is ignored, so the same study is never added twice.
                 if (this.chartData.Items.Count < 1) return;
                 string ResultList = key;
-                if (canvasCollection.ContainsKey(ResultList)) return;
+                if (DicCanvasCollection.ContainsKey(ResultList)) return;
                 cCanvasInfo objCanvasInfo = null;
                 var obj = ChartStudy.createIStudy((key), (key));
                 if (string.Compare(key, MyConstant.GraphType.Volume.ToString(), StringComparison.OrdinalIgnoreCase) == 0)
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 this.AddVisualChild(objCanvasInfo.rightMarginScale);
                 // The canvas and the study are registered under the same key; ModifyStudy and
                 // ApplyChanges look a study up through its canvas's Resultlist.
-                this.canvasCollection.Add((ResultList), (objCanvasInfo));
+                this.DicCanvasCollection.Add((ResultList), (objCanvasInfo));
                 this.DicStudies.Add((ResultList), obj);
 
                 ReDrawAll(true, false);
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
 
-                List<cCanvasInfo> chartItemCollection = this.canvasCollection.Values.ToList();
+                List<cCanvasInfo> chartItemCollection = this.DicCanvasCollection.Values.ToList();
                 if (chartItemCollection == null) return;
                 if (this.chartData != null)
                 {
@@ -214,9 +214,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             // empty, and the exception is logged by the catch below.
                             if (objSelectedStudy.StudyName == MyConstant.GraphType.Volume.ToString())
                             {
-                                GraphDataItem lastItem = objSelectedStudy.DataItems.Last();
-                                int srNo = objSelectedStudy.ResultCollection[objSelectedStudy.StudyName].Last().SrNo + 1;
-                                objSelectedStudy.ResultCollection[objSelectedStudy.StudyName].Add(new ResultData(srNo, objSelectedStudy.StudyName, lastItem.Volume));
+                                GraphDataItem lastItem = objSelectedStudy.Data.Last();
+                                int srNo = objSelectedStudy.ResultData[objSelectedStudy.StudyName].Last().Index + 1;
+                                objSelectedStudy.ResultData[objSelectedStudy.StudyName].Add(new ResultData(srNo, objSelectedStudy.StudyName, lastItem.Quantity));
                             }
                             else
                             {
@@ -230,8 +230,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                 var data = false;
                                 try
                                 {
-                                    indicators = objSelectedStudy.ResultCollection;
-                                    // ResultCollection is locked while the data is rearranged. The
+                                    indicators = objSelectedStudy.ResultData;
+                                    // ResultData is locked while the data is rearranged. The
                                     // lockTaken flag ensures Exit runs only when Enter actually
                                     // took the lock.
                                     Monitor.Enter(indicators, ref data);
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     OnShortCutKeyPressEvent(this.oChartType.ToString(), Name, MyConstant.k.shortcut_back4);
                 }
 
-                var x = canvasCollection.First();
+                var x = DicCanvasCollection.First();
                 bool z = x.Value.rightMarginScale.Focus();
             }
             catch (Exception ex)
@@ -518,14 +518,14 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 DateTime sdate = customInterval.StartDate.DateTime;
                 // DateFrom is packed as a yyyyMMdd number, e.g. 5 March 2024 becomes 20240305.
-                ChartDataInfo.DateFrom = Convert.ToInt64(sdate.Date.Year.ToString() + sdate.Date.Month.ToString("00")
+                ChartDataInfo.StartDate = Convert.ToInt64(sdate.Date.Year.ToString() + sdate.Date.Month.ToString("00")
                     + sdate.Date.Day.ToString("00"));
 
                 ChartDataInfo.CompanyCode = UtilityFunctions.Intraday_Type(this.chartData.ChartType, 1);
 
                 // The nested checks below accept only a count from 1 to 30 inclusive; any other
                 // value shows the no-data message and leaves the dialog open.
-                int days = CommonDataAccess.GetHolidayCount(ChartDataInfo.DateFrom, ChartDataInfo.DateTo, this.chartData.ChartType) + 1;
+                int days = CommonDataAccess.GetHolidayCount(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.chartData.ChartType) + 1;
 
                 if (days <= 30)
                     if (days >= 1)
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result = TTMessageBox.Show("Invalid Date!! There is No Data!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = TradeTigerMessageBox.Show("Invalid Date!! There is No Data!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
 
 
             }
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 if (!ES.isIntra(this.chartData.ChartType))
                 {
                     ChartDataInfo.CompanyCode = UtilityFunctions.Intraday_Type(this.chartData.ChartType, 1);
-                    ChartDataInfo.DateFrom = MyCommon.GetDateStringFromDate(this.chartData.ChartType, day);
+                    ChartDataInfo.StartDate = MyCommon.GetDateStringFromDate(this.chartData.ChartType, day);
 
                     SetDaysText(day.ToString());
 

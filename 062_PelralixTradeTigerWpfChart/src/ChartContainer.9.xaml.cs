@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                switch (objTrendLine.oToolType)
+                switch (objTrendLine.toolType)
                 {
                     case WPFChartConstants.ToolTypes.HorizontalLine:
                         DrawHorizontalLine(objTrendLine as HorizontalLine);
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         // A retracement line gets its own copy of the bar list, so later changes
                         // to the chart data do not alter the list it holds.
-                        if (objTrendLine.oToolType == WPFChartConstants.ToolTypes.RetracementLine)
+                        if (objTrendLine.toolType == WPFChartConstants.ToolTypes.RetracementLine)
                         {
                             ((RetracementLine) objTrendLine).lstgdi = m_dtaChartData.List_DataHolder.ToList();
                         }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // Every tool except a Fibonacci extension moves its second point here; a Fibonacci
                 // extension moves its third point through the 'L' branch below.
-                if (objFibExtension.oToolType != WPFChartConstants.ToolTypes.FibonacciExtension)
+                if (objFibExtension.toolType != WPFChartConstants.ToolTypes.FibonacciExtension)
                 {
                     double mouseX = Mouse.GetPosition(objChart.Meta_ChartBody).X;
                     double Y = 0;
@@ -485,11 +485,11 @@ namespace Pelralix.TradeTiger.WpfChart
                         mnuRBand = false;
                         return;
                     }
-                    chartData.startIndex = start;
-                    chartData.endIndex = end;
+                    chartData.StartRecord = start;
+                    chartData.EndRecord = end;
                     canvas.Children.Remove(rectBack);
                     mnuIndicator = false;
-                    // The range is stored in startIndex and endIndex before the data is processed
+                    // The range is stored in StartRecord and EndRecord before the data is processed
                     // again, so the reprocess uses the new zoom range.
                     CallDataProcessUsingReference(false, false);
                     mnuRBand = false;
@@ -593,12 +593,12 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // The items source is set to null first so the grid rebuilds from the current
                 // values even when the collection instance is the same.
-                crosshairFloating.tableGrid.ItemsSource = null;
-                crosshairFloating.tableGrid.ItemsSource = dicCrossHairData.Values;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[0].Width = 1;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[0].Width = Double.NaN;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[1].Width = 1;
-                ((GridView) crosshairFloating.tableGrid.View).Columns[1].Width = Double.NaN;
+                crosshairFloating.lvCrossHair.ItemsSource = null;
+                crosshairFloating.lvCrossHair.ItemsSource = dicCrossHairData.Values;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[0].Width = 1;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[0].Width = Double.NaN;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[1].Width = 1;
+                ((GridView) crosshairFloating.lvCrossHair.View).Columns[1].Width = Double.NaN;
             }
             catch (Exception exception)
             {
