@@ -317,11 +317,11 @@ namespace Pelralix.TradeTiger.Research
                 // The master ID is the part of ResearchID before the first '-'. For example,
                 // "R12-3" gives "R12". Matching here is case-sensitive, unlike most lookups in
                 // this class.
-                List<string> resIDsInOpenCalls = lstOpenCalls.Select(x => x.ResearchID.Split('-')[0]).Distinct().ToList();
+                List<string> resIDsInOpenCalls = lstOpenCalls.Select(x => x.ResearchId.Split('-')[0]).Distinct().ToList();
                 List<string> resIDsToClear = new List<string>();
                 foreach (string resID in resIDsInOpenCalls)
                 {
-                    List<ResearchSync> openvalues = lstOpenCalls.Where(x => x.ResearchID.Split('-')[0] == resID).ToList();
+                    List<ResearchSync> openvalues = lstOpenCalls.Where(x => x.ResearchId.Split('-')[0] == resID).ToList();
                     AdvancedResearchCall item = lstPublishedCalls.FirstOrDefault(x => x.MasterResearchID == resID);
 
                     // Open entries with no published call here, or whose call has no legs, are
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Research
                             {
                                 if (item1.IterationStatus == Constants.CallStatus.Published)
                                 {
-                                    ResearchSync matContract = openvalues.FirstOrDefault(x => x.ResearchID == item1.ResearchIterationID);
+                                    ResearchSync matContract = openvalues.FirstOrDefault(x => x.ResearchId == item1.ResearchIterationID);
 
                                     if (matContract != null)
                                     {

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Research
                             // The exchange is read after the layout is applied. Order actions stay
                             // hidden for the NSECD, MCXCOMM and NCDEXFUT segments and are shown
                             // for every other or null selection.
-                            var exchange = Extensions.NullSafeToString(cmbExchangeCode.SelectedItem);
+                            var exchange = Utility.KillNull(cmbExchangeCode.SelectedItem);
                             if (exchange != null
                                 && (exchange == Constants.WS_EXCHANGE_NSECD
                                     || exchange == Constants.WS_EXCHANGE_MCXCOMM
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogException(GeneralEvents.Reference, Utility.GetCurrentMethod(), ex);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, Utility.GetCurrentMethodName(), ex);
             }
         }
         /// <summary>
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.Research
                 chkAfterMarket.IsEnabled = true;
                 btnLTPRefPTBuy.IsEnabled = true;
 
-                var exchange = Extensions.NullSafeToString(cmbExchangeCode.SelectedItem);
+                var exchange = Utility.KillNull(cmbExchangeCode.SelectedItem);
                 // With no exchange selected, the method stops here and the grids keep whatever
                 // visibility they had before.
                 if (exchange == null)
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Research
                         // The selected item is read again and trimmed, so a value padded with
                         // spaces still matches. Of the regular segments, only
                         // RegularWithoutDisclosure takes no disclosed quantity.
-                        if (Extensions.NullSafeToString(cmbExchangeCode.SelectedItem).Trim() == ExchangeCodes.RegularWithoutDisclosure)
+                        if (Utility.KillNull(cmbExchangeCode.SelectedItem).Trim() == ExchangeCodes.RegularWithoutDisclosure)
                         {
                             txtDisclosedQuantity.IsEnabled = false;
                         }
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Research
 
                         // Only RegularWithNote shows the exchange note. The defaults above hide it
                         // for every other segment.
-                        if (Extensions.NullSafeToString(cmbExchangeCode.SelectedItem).Trim() == ExchangeCodes.RegularWithNote)
+                        if (Utility.KillNull(cmbExchangeCode.SelectedItem).Trim() == ExchangeCodes.RegularWithNote)
                         {
                             lblExchangeNote.Visibility = Visibility.Visible;
                         }
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.Research
                         // These three segments share one layout. NSECD and MCXCOMM use their own
                         // validity with a date typed by the user, so the box is cleared and made
                         // editable. Commodity1 falls back to a read-only day validity.
-                        var selectedExchange = Extensions.NullSafeToString(cmbExchangeCode.SelectedItem).Trim();
+                        var selectedExchange = Utility.KillNull(cmbExchangeCode.SelectedItem).Trim();
                         if (selectedExchange == Constants.WS_EXCHANGE_NSECD || selectedExchange == Constants.WS_EXCHANGE_MCXCOMM)
                         {
                             cmbValidity.SelectedItem = ResearchConstants.CommodityValidity;
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogException(GeneralEvents.Reference, Utility.GetCurrentMethod(), ex);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, Utility.GetCurrentMethodName(), ex);
             }
         }
         /// <summary>
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogError(GeneralEvents.Reference, this, "lnkBuyMktDepth_Click: " + ex.Message + " | " + ex.StackTrace);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, this, "lnkBuyMktDepth_Click: " + ex.Message + " | " + ex.StackTrace);
             }
         }
 
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogError(GeneralEvents.Reference, this, "lnkSellMktDepth_Click: " + ex.Message + " | " + ex.StackTrace);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, this, "lnkSellMktDepth_Click: " + ex.Message + " | " + ex.StackTrace);
             }
         }
 
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogError(GeneralEvents.Reference, this, "lnkMktDepthAdjSell_Click: " + ex.Message + " | " + ex.StackTrace);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, this, "lnkMktDepthAdjSell_Click: " + ex.Message + " | " + ex.StackTrace);
             }
         }
 
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogError(GeneralEvents.Reference, this, "lnkMktDepthAdjBuy_Click: " + ex.Message + " | " + ex.StackTrace);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, this, "lnkMktDepthAdjBuy_Click: " + ex.Message + " | " + ex.StackTrace);
             }
         }
 
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.Research
                 // The tag holds exchange and scrip code joined by an underscore. For example,
                 // "EX_500" splits into exchange "EX" and scrip "500", and both parts are trimmed
                 // before the quote request.
-                var exch = Extensions.NullSafeToString(txtScripNormal.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
+                var exch = Utility.KillNull(txtScripNormal.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
                 // Only the normal-scrip refresh marks the tick as clicked; the buy and sell
                 // refreshes leave that flag untouched.
                 tickClicked = true;
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogException(GeneralEvents.Reference, Utility.GetCurrentMethod(), ex);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, Utility.GetCurrentMethodName(), ex);
             }
         }
 
@@ -608,12 +608,12 @@ namespace Pelralix.TradeTiger.Research
                     return;
                 }
 
-                var exch = Extensions.NullSafeToString(txtBuyScrip.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
+                var exch = Utility.KillNull(txtBuyScrip.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
                 GetQuote(exch[0].Trim(), exch[1].Trim());
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogException(GeneralEvents.Reference, Utility.GetCurrentMethod(), ex);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, Utility.GetCurrentMethodName(), ex);
             }
         }
 
@@ -629,12 +629,12 @@ namespace Pelralix.TradeTiger.Research
                     return;
                 }
 
-                var exch = Extensions.NullSafeToString(txtSellScrip.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
+                var exch = Utility.KillNull(txtSellScrip.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
                 GetQuote(exch[0].Trim(), exch[1].Trim());
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogException(GeneralEvents.Reference, Utility.GetCurrentMethod(), ex);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, Utility.GetCurrentMethodName(), ex);
             }
         }
 
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogError(GeneralEvents.Reference, this, "lnkBuyMktDepthCC_Click: " + ex.Message + " | " + ex.StackTrace);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, this, "lnkBuyMktDepthCC_Click: " + ex.Message + " | " + ex.StackTrace);
             }
         }
 
@@ -718,7 +718,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogError(GeneralEvents.Reference, this, "lnkSellMktDepthCC_Click: " + ex.Message + " | " + ex.StackTrace);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, this, "lnkSellMktDepthCC_Click: " + ex.Message + " | " + ex.StackTrace);
             }
         }
 
@@ -734,12 +734,12 @@ namespace Pelralix.TradeTiger.Research
                     return;
                 }
 
-                var exch = Extensions.NullSafeToString(txtBuyScripCC.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
+                var exch = Utility.KillNull(txtBuyScripCC.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
                 GetQuote(exch[0].Trim(), exch[1].Trim());
             }
             catch (Exception ex)
             {
-                GeneralLogger.LogException(GeneralEvents.Reference, Utility.GetCurrentMethod(), ex);
+                GeneralLogger.SendToLogFile(GeneralEvents.Reference, Utility.GetCurrentMethodName(), ex);
             }
         }
 

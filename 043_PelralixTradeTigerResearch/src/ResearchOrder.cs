@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
-                if (IsScriptBlocked(resCall.Exchange, resCall.ScriptCode))
+                if (IsScriptBlocked(resCall.Exchange, resCall.ScripCode))
                 {
                     var confirmation = AdvMessageBox.Show("SameScript", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
                     return;
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Research
                 string samCallId = "";
                 if (market == "IGNITE")
                 {
-                    if (IsScriptBlocked(resCall.Exchange, resCall.ScriptCode))
+                    if (IsScriptBlocked(resCall.Exchange, resCall.ScripCode))
                     {
                         var confirmation = AdvMessageBox.Show("SameScript", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
                         return;
@@ -497,14 +497,14 @@ namespace Pelralix.TradeTiger.Research
             {
                 // Only a definite true stops the call; a null availability is treated as not
                 // present in market watch.
-                bool? isAvail = MarketWatchHelper.GetScriptAvailability(Helpers.GetExchangeId(resCall.Exchange), resCall.ScriptName);
+                bool? isAvail = MarketWatchHelper.GetScriptAvailability(Helpers.GetExchangeId(resCall.Exchange), resCall.ScripName);
                 if (isAvail == true)
                 {
                     AdvMessageBox.Show("Script is already available in Market Watch.", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
                     return;
                 }
 
-                if (IsScriptBlocked(resCall.Exchange, resCall.ScriptCode))
+                if (IsScriptBlocked(resCall.Exchange, resCall.ScripCode))
                 {
                     var messagetitle = ProcessValidationMessages(resCall.Exchange);
                     if (!Utility.IsNullOrEmpty(messagetitle))
@@ -649,14 +649,14 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
-                bool? isAvail = MarketWatchHelper.GetScriptAvailability(Helpers.GetExchangeId(resCall.Exchange), resCall.ScriptName);
+                bool? isAvail = MarketWatchHelper.GetScriptAvailability(Helpers.GetExchangeId(resCall.Exchange), resCall.ScripName);
                 if (isAvail == true)
                 {
                     AdvMessageBox.Show("Script is already available in Market Watch.", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
                     return;
                 }
 
-                if (IsScriptBlocked(resCall.Exchange, resCall.ScriptCode))
+                if (IsScriptBlocked(resCall.Exchange, resCall.ScripCode))
                 {
                     var messagetitle = ProcessValidationMessages(resCall.Exchange);
                     if (!Utility.IsNullOrEmpty(messagetitle))
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger.Research
                 {
                     // This repeats the blocked check done above for every market, so it can only
                     // fire if scrip status changes between the two calls.
-                    if (IsScriptBlocked(resCall.Exchange, resCall.ScriptCode))
+                    if (IsScriptBlocked(resCall.Exchange, resCall.ScripCode))
                     {
                         var errMsg = ProcessValidationMessages(resCall.Exchange);
                         if (!Utility.IsNullOrEmpty(errMsg))
@@ -882,8 +882,8 @@ namespace Pelralix.TradeTiger.Research
                 if (Constants.CurrentUser == Constants.User.Classic)
                 {
                     orderInfo.Exchange = resCall.Exchange;
-                    orderInfo.ScriptName = resCall.ScriptName;
-                    orderInfo.ScripCode = resCall.ScriptCode;
+                    orderInfo.ScripName = resCall.ScripName;
+                    orderInfo.ScripCode = resCall.ScripCode;
                     orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                     orderInfo.OrderType = Constants.OrderType.Regular;
                     orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
@@ -960,7 +960,7 @@ namespace Pelralix.TradeTiger.Research
                     orderInfo.Lot = 1;
                     orderInfo.TerminalId = Constants.LoginID;
                     orderInfo.RemoteOrderId = resCall.SamCallId;
-                    orderInfo.ResearchScripCode = resCall.ScriptCode;
+                    orderInfo.ResearchScripCode = resCall.ScripCode;
                     orderInfo.ResearchExchange = resCall.Exchange;
                     orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
                     orderInfo.Remarks = "Research";
@@ -986,7 +986,7 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
-                order.InstrumentIdentifier = resCall.ScriptCode;
+                order.InstrumentIdentifier = resCall.ScripCode;
                 order.BuySellType = Helpers.GetBuySellType(resCall.BuySell);
                 int volume;
                 if (int.TryParse(resCall.LotSize, out volume))
@@ -1050,7 +1050,7 @@ namespace Pelralix.TradeTiger.Research
                 order.Source = RecommendedSource.Research;
                 order.TerminalId = Constants.LoginID;
                 order.SubTip = resCall.SamCallId;
-                order.ScripCode = resCall.ScriptCode;
+                order.ScripCode = resCall.ScripCode;
                 order.ScripExchange = resCall.Exchange;
                 order.TradeType = Helpers.GetTradeType(resCall.BuySell).ToString();
                 order.Remarks = "Research";
@@ -1070,8 +1070,8 @@ namespace Pelralix.TradeTiger.Research
                 if (Constants.CurrentUser == Constants.User.Classic)
                 {
                     orderInfo.Exchange = resCall.Exchange;
-                    orderInfo.ScriptName = resCall.ScriptName;
-                    orderInfo.ScripCode = resCall.ScriptCode;
+                    orderInfo.ScripName = resCall.ScripName;
+                    orderInfo.ScripCode = resCall.ScripCode;
                     orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                     orderInfo.OrderType = Constants.OrderType.Regular;
                     orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
@@ -1097,7 +1097,7 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
-                order.InstrumentIdentifier = resCall.ScriptCode;
+                order.InstrumentIdentifier = resCall.ScripCode;
                 order.BuySellType = Helpers.GetBuySellType(resCall.BuySell);
             }
             catch (Exception ex)
@@ -1113,8 +1113,8 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 orderInfo.Exchange = resCall.Exchange;
-                orderInfo.ScriptName = resCall.ScriptName;
-                orderInfo.ScripCode = resCall.ScriptCode;
+                orderInfo.ScripName = resCall.ScripName;
+                orderInfo.ScripCode = resCall.ScripCode;
                 orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
@@ -1179,7 +1179,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.Lot = 1;
                 orderInfo.TerminalId = Constants.LoginID;
                 orderInfo.RemoteOrderId = resCall.SamCallId;
-                orderInfo.ResearchScripCode = resCall.ScriptCode;
+                orderInfo.ResearchScripCode = resCall.ScripCode;
                 orderInfo.ResearchExchange = resCall.Exchange;
                 orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
                 orderInfo.Remarks = "Research";
@@ -1197,8 +1197,8 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 orderInfo.Exchange = resCall.Exchange;
-                orderInfo.ScriptName = resCall.ScriptName;
-                orderInfo.ScripCode = resCall.ScriptCode;
+                orderInfo.ScripName = resCall.ScripName;
+                orderInfo.ScripCode = resCall.ScripCode;
                 orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
@@ -1251,11 +1251,11 @@ namespace Pelralix.TradeTiger.Research
                 else if (callStatus == ResearchUtility.CloseCallStatus.SL1)
                 {
                     double sL1;
-                    if (!Double.TryParse(resCall.Stoploss, out sL1))
+                    if (!Double.TryParse(resCall.StopLoss, out sL1))
                         sL1 = 0;
                     if (sL1 != 0)
                     {
-                        orderInfo.Price = resCall.Stoploss;
+                        orderInfo.Price = resCall.StopLoss;
                         orderInfo.PriceType = Constants.OrderPriceType.Limit;
                     }
                 }
@@ -1263,7 +1263,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.Lot = 1;
                 orderInfo.TerminalId = Constants.LoginID;
                 orderInfo.RemoteOrderId = remoteOrderId;
-                orderInfo.ResearchScripCode = resCall.ScriptCode;
+                orderInfo.ResearchScripCode = resCall.ScripCode;
                 orderInfo.ResearchExchange = resCall.Exchange;
                 orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
                 orderInfo.Remarks = "Research";
@@ -1281,8 +1281,8 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 orderInfo.Exchange = resCall.Exchange;
-                orderInfo.ScriptName = resCall.ScriptName;
-                orderInfo.ScripCode = resCall.ScriptCode;
+                orderInfo.ScripName = resCall.ScripName;
+                orderInfo.ScripCode = resCall.ScripCode;
                 orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
@@ -1357,16 +1357,16 @@ namespace Pelralix.TradeTiger.Research
                     if (item.BuySell.ToUpper().Trim() != "BUY" && item.BuySell.ToUpper().Trim() != "SELL")
                         continue;
 
-                    bool? isAvail = MarketWatchHelper.GetScriptAvailability(Helpers.GetExchangeId(item.Exchange), item.ScriptName);
+                    bool? isAvail = MarketWatchHelper.GetScriptAvailability(Helpers.GetExchangeId(item.Exchange), item.ScripName);
                     if (isAvail == true)
                         continue;
-                    if (IsScriptBlocked(item.Exchange, item.ScriptCode))
+                    if (IsScriptBlocked(item.Exchange, item.ScripCode))
                         continue;
 
                     orderInfo = new OrderInfo();
                     orderInfo.Exchange = item.Exchange;
-                    orderInfo.ScriptName = item.ScriptName;
-                    orderInfo.ScripCode = item.ScriptCode;
+                    orderInfo.ScripName = item.ScripName;
+                    orderInfo.ScripCode = item.ScripCode;
                     orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                     orderInfo.OrderType = Constants.OrderType.Regular;
                     orderInfo.PriceType = Constants.OrderPriceType.Market;
@@ -1426,11 +1426,11 @@ namespace Pelralix.TradeTiger.Research
                     else if (callStatus == ResearchUtility.CloseCallStatus.SL1)
                     {
                         double sL1;
-                        if (!Double.TryParse(item.Stoploss, out sL1))
+                        if (!Double.TryParse(item.StopLoss, out sL1))
                             sL1 = 0;
                         if (sL1 != 0)
                         {
-                            orderInfo.Price = item.Stoploss;
+                            orderInfo.Price = item.StopLoss;
                             orderInfo.PriceType = Constants.OrderPriceType.Limit;
                         }
                     }
@@ -1443,7 +1443,7 @@ namespace Pelralix.TradeTiger.Research
                     orderInfo.Lot = 1;
                     orderInfo.TerminalId = Constants.LoginID;
                     orderInfo.RemoteOrderId = item.SamCallId;
-                    orderInfo.ResearchScripCode = item.ScriptCode;
+                    orderInfo.ResearchScripCode = item.ScripCode;
                     orderInfo.ResearchExchange = item.Exchange;
                     orderInfo.MarketWatchRemark = Helpers.GetTradeType(item.BuySell).ToString();
                     orderInfo.Remarks = "Research";
@@ -1471,41 +1471,41 @@ namespace Pelralix.TradeTiger.Research
                     case "NSE":
                         // Cash and NSE derivative segments are checked only against the scrip
                         // master; their segment status is not consulted here.
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("NSE", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("NSE", scripCode));
                     case "BC":
                     case "BSE":
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("BSE", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("BSE", scripCode));
                     case "NF":
                     case "NFO":
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("NFO", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("NFO", scripCode));
                     case "RN":
                     case "CDS":
                         if (Constants.CurrencyStatus != Constants.TradeStatus.Active)
                             return true;
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("CDS", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("CDS", scripCode));
                     case "MX":
                     case "MCX":
                     case "MCXSX":
                         if (Constants.McxStatus != Constants.TradeStatus.Active)
                             return true;
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("MCX", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("MCX", scripCode));
                     case "NX":
                     case "NCDEX":
                     case "NCDEXCOMM":
                         if (Constants.NcdexStatus != Constants.TradeStatus.Active)
                             return true;
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("NCDEX", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("NCDEX", scripCode));
                     case "BSEFO":
                     case "BFO":
                     case "BF":
                         if (Constants.BseFoStatus != Constants.TradeStatus.Active)
                             return true;
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("BFO", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("BFO", scripCode));
                     case "BR":
                     case "BCD":
                         if (Constants.BseCurrencyStatus != Constants.TradeStatus.Active)
                             return true;
-                        return Utility.IsNullOrEmpty(ScripMaster.GetScripName("BCD", scripCode));
+                        return Utility.IsNullOrEmpty(MarketData.GetScripName("BCD", scripCode));
                 }
                 return true;
             }
@@ -1530,8 +1530,8 @@ namespace Pelralix.TradeTiger.Research
                     {
                         orderInfo = new OrderInfo();
                         orderInfo.Exchange = resCall.Exchange;
-                        orderInfo.ScriptName = resCall.ScriptName;
-                        orderInfo.ScripCode = resCall.ScriptCode;
+                        orderInfo.ScripName = resCall.ScripName;
+                        orderInfo.ScripCode = resCall.ScripCode;
                         orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                         orderInfo.OrderType = Constants.OrderType.Regular;
                         orderInfo.PriceType = Constants.OrderPriceType.Market;
@@ -1589,11 +1589,11 @@ namespace Pelralix.TradeTiger.Research
                         else if (callStatus == ResearchUtility.CloseCallStatus.SL1)
                         {
                             double sL1;
-                            if (!Double.TryParse(resCall.Stoploss, out sL1))
+                            if (!Double.TryParse(resCall.StopLoss, out sL1))
                                 sL1 = 0;
                             if (sL1 != 0)
                             {
-                                orderInfo.Price = resCall.Stoploss;
+                                orderInfo.Price = resCall.StopLoss;
                                 orderInfo.PriceType = Constants.OrderPriceType.Limit;
                             }
                         }
@@ -1601,7 +1601,7 @@ namespace Pelralix.TradeTiger.Research
                         orderInfo.Lot = 1;
                         orderInfo.TerminalId = Constants.LoginID;
                         orderInfo.RemoteOrderId = resCall.SamCallId;
-                        orderInfo.ResearchScripCode = resCall.ScriptCode;
+                        orderInfo.ResearchScripCode = resCall.ScripCode;
                         orderInfo.ResearchExchange = resCall.Exchange;
                         orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
                         orderInfo.Remarks = "Research";
@@ -1687,8 +1687,8 @@ namespace Pelralix.TradeTiger.Research
             MarketWatchItem item = new MarketWatchItem();
             item.Exchange = resCall.Exchange;
             item.ExchangeId = Helpers.GetExchangeId(resCall.Exchange);
-            item.ScriptName = resCall.ScriptName;
-            item.ScripCode = resCall.ScriptCode;
+            item.ScripName = resCall.ScripName;
+            item.ScripCode = resCall.ScripCode;
             if (IsScriptBlocked(item.Exchange, item.ScripCode))
             {
                 var confirmation = AdvMessageBox.Show("SameScript", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
@@ -1702,8 +1702,8 @@ namespace Pelralix.TradeTiger.Research
             MarketWatchItem item = new MarketWatchItem();
             item.Exchange = resCall.Exchange;
             item.ExchangeId = Helpers.GetExchangeId(resCall.Exchange);
-            item.ScriptName = resCall.ScriptName;
-            item.ScripCode = resCall.ScriptCode;
+            item.ScripName = resCall.ScripName;
+            item.ScripCode = resCall.ScripCode;
             // The blocked check here is given item.Segment, not the exchange code, so the result
             // depends on what Segment holds for a freshly built item.
             if (IsScriptBlocked(item.Segment, item.ScripCode))
@@ -1720,8 +1720,8 @@ namespace Pelralix.TradeTiger.Research
             {
                 OrderInfo orderInfo = new OrderInfo();
                 orderInfo.Exchange = resCall.Exchange;
-                orderInfo.ScriptName = resCall.ScriptName;
-                orderInfo.ScripCode = resCall.ScriptCode;
+                orderInfo.ScripName = resCall.ScripName;
+                orderInfo.ScripCode = resCall.ScripCode;
                 orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 switch (tradeType)
@@ -1759,7 +1759,7 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 IOrder order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
-                order.ScripIdentifier = resCall.ScriptCode;
+                order.ScripIdentifier = resCall.ScripCode;
                 order.BuySellType = buySellType;
                 FinalizeOrder(order, null);
             }
@@ -2562,7 +2562,7 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
-                if (IsScriptBlocked(resCall.Exchange, resCall.ScriptCode))
+                if (IsScriptBlocked(resCall.Exchange, resCall.ScripCode))
                 {
                     var confirmation = AdvMessageBox.Show("SameScript", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
                     return null;
@@ -2570,9 +2570,9 @@ namespace Pelralix.TradeTiger.Research
 
                 var obj = new BasicDetailsOfCall();
                 obj.ScripExchange = resCall.Exchange;
-                obj.ScripCode = resCall.ScriptCode;
-                obj.ScripInstrument = resCall.ScriptName;
-                obj.ScripQty = Utility.ParseInt(resCall.LotSize);
+                obj.ScripCode = resCall.ScripCode;
+                obj.ScripInstrument = resCall.ScripName;
+                obj.ScripQty = Utility.ParseIntValue(resCall.LotSize);
                 obj.CallStatus = Helpers.ResearchCallStatusConvertFrom(resCall.BuySell);
 
                 switch ((ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), resCall.CallStatus.Trim(), true))
@@ -2645,11 +2645,11 @@ namespace Pelralix.TradeTiger.Research
             {
                 var obj = new BasicDetailsOfCall();
                 obj.ScripExchange = resCall.Exchange;
-                obj.ScripCode = resCall.ScriptCode;
-                obj.ScripInstrument = resCall.ScriptName;
+                obj.ScripCode = resCall.ScripCode;
+                obj.ScripInstrument = resCall.ScripName;
                 // The scrip is not checked against the blocked list in this overload, unlike the
                 // simple call conversion.
-                obj.ScripQty = Utility.ParseInt(resCall.Lotsize);
+                obj.ScripQty = Utility.ParseIntValue(resCall.Lotsize);
                 obj.CallStatus = Helpers.ResearchCallStatusConvertFrom(resCall.BuySell);
 
                 switch ((ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), resCall.Status.Trim(), true))
@@ -2694,7 +2694,7 @@ namespace Pelralix.TradeTiger.Research
 
                     case ResearchUtility.CloseCallStatus.SL1:
                         double sL1 = 0;
-                        if (!Double.TryParse(resCall.Stoploss, out sL1))
+                        if (!Double.TryParse(resCall.StopLoss, out sL1))
                             sL1 = 0;
                         if (sL1 != 0)
                             (obj).OrderPrice = Utility.CheckRound(sL1);
@@ -2703,7 +2703,7 @@ namespace Pelralix.TradeTiger.Research
 
                 (obj).TargetPrice1 = decimal.Parse(resCall.Targetprice1);
                 (obj).TrailingStopLoss = decimal.Parse(resCall.Trailingsl);
-                (obj).StopLossPrice = decimal.Parse(resCall.Stoploss);
+                (obj).StopLossPrice = decimal.Parse(resCall.StopLoss);
                 (obj).CategoryType = resCall.TransactionType;
                 (obj).TransactionType = Helpers.ResearchCallStatusConvertFrom(resCall.TransactionType).Trim();
 

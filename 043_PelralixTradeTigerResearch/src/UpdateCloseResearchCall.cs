@@ -60,12 +60,12 @@ namespace Pelralix.TradeTiger.Research {
                     // The status list is rebuilt on each load. ItemsSource is cleared first so the
                     // combo picks up the refilled list instance.
                     t1List.Clear();
-                    t1List.Add(new CloseStatus { Key = Constants.HD, Name = Constants.HitTarget });
-                    t1List.Add(new CloseStatus { Key = Constants.PT, Name = Constants.PartialTarget });
-                    t1List.Add(new CloseStatus { Key = Constants.PP, Name = Constants.PARTIALPROFITBOOKED });
-                    t1List.Add(new CloseStatus { Key = Constants.TC, Name = Constants.TargetUnchanged });
-                    t1List.Add(new CloseStatus { Key = Constants.PE, Name = Constants.HOLDINGMOMENTUM });
-                    t1List.Add(new CloseStatus { Key = Constants.ET, Name = Constants.EXPIRED });
+                    t1List.Add(new CloseStatus { ShortStatus = Constants.HD, Status = Constants.HitTarget });
+                    t1List.Add(new CloseStatus { ShortStatus = Constants.PT, Status = Constants.PartialTarget });
+                    t1List.Add(new CloseStatus { ShortStatus = Constants.PP, Status = Constants.PARTIALPROFITBOOKED });
+                    t1List.Add(new CloseStatus { ShortStatus = Constants.TC, Status = Constants.TargetUnchanged });
+                    t1List.Add(new CloseStatus { ShortStatus = Constants.PE, Status = Constants.HOLDINGMOMENTUM });
+                    t1List.Add(new CloseStatus { ShortStatus = Constants.ET, Status = Constants.EXPIRED });
                     cbxCloseStatus.ItemsSource = null;
                     cbxCloseStatus.ItemsSource = t1List;
                     // The closer's ID is cleared on every load so a previous entry is not

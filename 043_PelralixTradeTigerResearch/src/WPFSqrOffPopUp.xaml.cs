@@ -477,24 +477,24 @@ namespace Pelralix.TradeTiger.Research
 
                     // A missing list and an empty list are both logged and ignored, because there
                     // is nothing to square off.
-                    if (popUpItem.ResSqOffList == null)
+                    if (popUpItem.ResSqOffDataList == null)
                     {
                         GeneralEvents.Reference.Log(this, "Order Info object is NULL , cannot continue");
                         return;
                     }
 
-                    if (popUpItem.ResSqOffList.Count == 0)
+                    if (popUpItem.ResSqOffDataList.Count == 0)
                     {
                         GeneralEvents.Reference.Log(this, "Order Info object is NULL , cannot continue");
                         return;
                     }
 
-                    else if (popUpItem.ResSqOffList.Count == 1)
+                    else if (popUpItem.ResSqOffDataList.Count == 1)
                     {
                         // With exactly one position, the first and only entry becomes a single
                         // order routed by its side.
                         ResSqOffData objectForSingleOrderPopUp = null;
-                        foreach (var sqoffdataitem in popUpItem.ResSqOffList)
+                        foreach (var sqoffdataitem in popUpItem.ResSqOffDataList)
                         {
                             objectForSingleOrderPopUp = sqoffdataitem;
                             break;
@@ -539,9 +539,9 @@ namespace Pelralix.TradeTiger.Research
                         // With two or more positions, the header order carries only the first
                         // entry's TradeAccount. Each entry becomes its own order in the list, and
                         // entries that fail to build are dropped.
-                        OrderInfo sqorderInfo = GenerateOrderInfo(popUpItem.ResSqOffList[0].TradeAccount);
+                        OrderInfo sqorderInfo = GenerateOrderInfo(popUpItem.ResSqOffDataList[0].TradeAccount);
                         
-                        ObservableCollection<OrderInfo> sqoffordersInfo = GenerateOrderInfoList(popUpItem.ResSqOffList);
+                        ObservableCollection<OrderInfo> sqoffordersInfo = GenerateOrderInfoList(popUpItem.ResSqOffDataList);
                         // The header returned by GenerateOrderInfo(string) is never null, so the
                         // bulk event is raised even when every entry failed and the list is empty.
                         if (sqorderInfo != null || sqoffordersInfo.Count > 0)
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.Research
                 // to the research narration.
                 String uniqueOrderRef = Utilities.ComposeUniqueOrderRef(resSquareoffData.NarrationID);
                 OrderInfo sqrOffOrderInfo = new OrderInfo();
-                sqrOffOrderInfo.DpId = uniqueOrderRef;
+                sqrOffOrderInfo.DPID = uniqueOrderRef;
                 sqrOffOrderInfo.ScripCode = resSquareoffData.ScripCode;
                 sqrOffOrderInfo.Contract = resSquareoffData.Contract;
                 sqrOffOrderInfo.Qty = Convert.ToInt32(resSquareoffData.Qty);

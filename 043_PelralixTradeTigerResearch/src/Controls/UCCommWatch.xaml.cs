@@ -632,11 +632,11 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         private static void ShowRecertifiedCallMessage()
         {
-            CustomMessageBoxControl.ShowMessage("Re certified call cannot be updated or closed.",
+            CustomMessageBoxControl.Show("Re certified call cannot be updated or closed.",
                 Constants.MessageBoxTitle,
                 CustomMessageBoxControl.MessageBoxButton.OK,
                 CustomMessageBoxControl.MessageBoxIcon.Warning,
-                CustomMessageBoxControl.SetButtonFocus.NONE);
+                CustomMessageBoxControl.SetButtonFocus.None);
         }
 
         /// <summary>
@@ -837,9 +837,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 var exportOptions = new XlsExportOptions();
                                 exportOptions.ShowGridLines = true;
                                 view.ExportToXls(dialog.FileName, exportOptions);
-                                CustomMessageBoxControl.ShowMessage("File Saved Successfully.", Constants.MessageBoxTitle,
+                                CustomMessageBoxControl.Show("File Saved Successfully.", Constants.MessageBoxTitle,
                                     CustomMessageBoxControl.MessageBoxButton.OK, CustomMessageBoxControl.MessageBoxIcon.Information,
-                                    CustomMessageBoxControl.SetButtonFocus.NONE);
+                                    CustomMessageBoxControl.SetButtonFocus.None);
                                 view.AutoWidth = true;
                                 grid.RestoreLayoutFromStream(layoutStream);
                                 ApplyDetailTemplates(grid.View as GridViewBase);
@@ -856,9 +856,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                             var exportOptions = new XlsExportOptions();
                             exportOptions.ShowGridLines = true;
                             gridView.ExportToXls(dialog.FileName, exportOptions);
-                            CustomMessageBoxControl.ShowMessage("File Saved Successfully.", Constants.MessageBoxTitle,
+                            CustomMessageBoxControl.Show("File Saved Successfully.", Constants.MessageBoxTitle,
                                 CustomMessageBoxControl.MessageBoxButton.OK, CustomMessageBoxControl.MessageBoxIcon.Information,
-                                CustomMessageBoxControl.SetButtonFocus.NONE);
+                                CustomMessageBoxControl.SetButtonFocus.None);
                             gridView.AutoWidth = true;
                             gridControl.RestoreLayoutFromStream(layoutStream);
                             ApplyDetailTemplates(gridControl.View as GridViewBase);
@@ -1669,11 +1669,11 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         private static CustomMessageBoxControl.MessageBoxResult ShowAlreadyActedOnMessage()
         {
-            return CustomMessageBoxControl.ShowMessage("This call is already acted on. Do you want to proceed?",
+            return CustomMessageBoxControl.Show("This call is already acted on. Do you want to proceed?",
                 Constants.MessageBoxTitle,
                 CustomMessageBoxControl.MessageBoxButton.YesNo,
                 CustomMessageBoxControl.MessageBoxIcon.Information,
-                CustomMessageBoxControl.SetButtonFocus.NONE);
+                CustomMessageBoxControl.SetButtonFocus.None);
         }
 
         private void gridControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)

@@ -2697,7 +2697,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                Constants.OrderTradeType ordType = Constants.GetOrderTradeType(ordTradeType.ToString());
+                Constants.OrderTradeType ordType = Utility.GetOrderTradeType(ordTradeType.ToString());
                 if (Constants.WorkingUser == Constants.User.DEALER)
                 {
                     int[] totalRows = gridView.GetSelectedRowHandles();
