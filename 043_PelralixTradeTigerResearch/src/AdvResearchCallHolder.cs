@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.Research
                             // when both its instrument key and its exchange string equal the
                             // tick's. One tick can update legs in several calls.
                             lstrf = lstResearchCalls.
-                                SelectMany((item) => item.LstBaseData, (item, column) => new { Item = item, Column = column }).
+                                SelectMany((item) => item.ResearchDataList, (item, column) => new { Item = item, Column = column }).
                                 Where(x => (x.Column.InstrumentKey == CurrTick.InstrumentIdentifier && Constants.ExchToExchStr(x.Column.ExCode) == CurrTick.TSCode)).
                                 Select(x => x.Column).ToList();
                         }
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.Research
                                                             // newer UpdateDate. An equal or older version leaves
                                                             // the list as it is. Both dates must parse, or the
                                                             // whole update is reported and skipped.
-                                                            if (Convert.ToDateTime(resCall.UpdateDate) > Convert.ToDateTime(resCallInList.UpdateDate))
+                                                            if (Convert.ToDateTime(resCall.UpdatedDateTime) > Convert.ToDateTime(resCallInList.UpdatedDateTime))
                                                             {
                                                                 {
                                                                     int index = lstResearchCalls.IndexOf(resCallInList);
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Research
                                                     // Runs for every incoming call, even one skipped
                                                     // above as older. This uses the incoming call's legs
                                                     // and values, not the merged ones.
-                                                    foreach (var item in resCall.LstBaseData)
+                                                    foreach (var item in resCall.ResearchDataList)
                                                     {
                                                         bool tstmode = false;
                                                         // A leg whose status is Published, ignoring case and
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Research
                                                         ResearchMaster.Update(resCall.MasterResearchID, item.ResearchIterationID,
                                                             resCall.EntryLevel, resCall.EntryLevelRangeLow, item.ExCode,
                                                             item.InstrumentKey, item.StrikePrice, resCall.Acknowledged, tstmode, resCall.StopLossLevel,
-                                                            item.OptionType, resCall.UpdateDate);
+                                                            item.OptionType, resCall.UpdatedDateTime);
                                                     }
                                                 }
                                                 catch (Exception Ex)
@@ -326,12 +326,12 @@ namespace Pelralix.TradeTiger.Research
 
                     // Open entries with no published call here, or whose call has no legs, are
                     // ignored and never cause a removal.
-                    if (item != null && item.LstBaseData.Count > 0)
+                    if (item != null && item.ResearchDataList.Count > 0)
                     {
                         // The number of open entries must equal the number of legs that are not
                         // Closed. Any other count marks the call for removal without checking the
                         // legs.
-                        if (openvalues.Count != item.LstBaseData.Count(x => x.IterationStatus != Constants.CallStatus.Closed))
+                        if (openvalues.Count != item.ResearchDataList.Count(x => x.IterationStatus != Constants.CallStatus.Closed))
                         {
                             if (!resIDsToClear.Any(x => x == resID))
                             {
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.Research
                         }
                         else
                         {
-                            foreach (ResearchCallBaseData item1 in item.LstBaseData)
+                            foreach (ResearchCallBaseData item1 in item.ResearchDataList)
                             {
                                 if (item1.IterationStatus == Constants.CallStatus.Published)
                                 {
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.Research
                     // when it is not Closed. One bad date fails the whole method, and nothing is
                     // removed.
                     lstClosedCalls = lstResearchCalls.Where(x => (x.CurrentStatus.ToUpper().Trim() == Constants.CallStatus.Closed.ToUpper()) &
-                                                                 ((Constants.ExchangeTime - Convert.ToDateTime(x.UpdateDate)).Days > 0)).ToList();
+                                                                 ((Constants.ExchangeTime - Convert.ToDateTime(x.UpdatedDateTime)).Days > 0)).ToList();
                 }
 
                 if (lstClosedCalls != null)
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger.Research
                         {
                             // NoOfIterations is recomputed from the legs rather than taken from
                             // the file.
-                            item.NoOfIterations = item.LstBaseData.Count();
+                            item.NoOfIterations = item.ResearchDataList.Count();
                         }
 
                         FileManager.DisposeStream(xmlStreamSource);
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.Research
 
                         foreach (AdvancedResearchCall resCall in lstResearchCalls)
                         {
-                            foreach (ResearchCallBaseData data in resCall.LstBaseData)
+                            foreach (ResearchCallBaseData data in resCall.ResearchDataList)
                             {
                                 try
                                 {
@@ -688,7 +688,7 @@ namespace Pelralix.TradeTiger.Research
                     {
                         // Max compares these as strings, not as dates, so the result is the latest
                         // value only when the string order matches the date order.
-                        resDateMax = lstResearchCalls.Select(x => x.UpdateDate).Max();
+                        resDateMax = lstResearchCalls.Select(x => x.UpdatedDateTime).Max();
                         createDateMax = lstResearchCalls.Select(x => x.CreatedOnDT).Max();
                     }
                     catch (Exception Ex)
@@ -791,25 +791,25 @@ namespace Pelralix.TradeTiger.Research
                 lstResearchCalls[index].ResearchID = resCall.ResearchID;
                 lstResearchCalls[index].UpdatedBy = resCall.UpdatedBy;
                 lstResearchCalls[index].TargetLevel = resCall.TargetLevel;
-                lstResearchCalls[index].UpdateDate = resCall.UpdateDate;
+                lstResearchCalls[index].UpdatedDateTime = resCall.UpdatedDateTime;
                 lstResearchCalls[index].ResearchProductType = resCall.ResearchProductType;
 
                 // Only legs already in the list are replaced, matched by iteration ID ignoring
                 // case and spaces. Legs that exist only in the incoming call are not added. Legs
                 // missing from it are kept as they were.
-                foreach (ResearchCallBaseData item in resCall.LstBaseData)
+                foreach (ResearchCallBaseData item in resCall.ResearchDataList)
                 {
-                    ResearchCallBaseData existingItem = lstResearchCalls[index].LstBaseData.FirstOrDefault(x => x.ResearchIterationID.ToUpper().Trim() == item.ResearchIterationID.ToUpper().Trim());
+                    ResearchCallBaseData existingItem = lstResearchCalls[index].ResearchDataList.FirstOrDefault(x => x.ResearchIterationID.ToUpper().Trim() == item.ResearchIterationID.ToUpper().Trim());
                     if (existingItem != null)
                     {
-                        int innerIndex = lstResearchCalls[index].LstBaseData.IndexOf(existingItem);
-                        lstResearchCalls[index].LstBaseData[innerIndex] = item;
+                        int innerIndex = lstResearchCalls[index].ResearchDataList.IndexOf(existingItem);
+                        lstResearchCalls[index].ResearchDataList[innerIndex] = item;
                     }
                 }
 
                 // The call's IterationStatus becomes Published if any leg is Published, and Closed
                 // otherwise, including when the call has no legs.
-                List<string> researchIterations = lstResearchCalls[index].LstBaseData.Where(x => x.IterationStatus.ToUpper().Trim() == Constants.CallStatus.Published.ToUpper()).Select(x => x.ResearchIterationID).ToList();
+                List<string> researchIterations = lstResearchCalls[index].ResearchDataList.Where(x => x.IterationStatus.ToUpper().Trim() == Constants.CallStatus.Published.ToUpper()).Select(x => x.ResearchIterationID).ToList();
                 if (researchIterations != null)
                 {
                     if (researchIterations.Count() != 0)

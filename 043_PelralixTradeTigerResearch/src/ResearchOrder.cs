@@ -937,11 +937,11 @@ namespace Pelralix.TradeTiger.Research
                     else if (callStatus == ResearchUtility.CloseCallStatus.TP)
                     {
                         double tP;
-                        if (!Double.TryParse(resCall.Targetprice1, out tP))
+                        if (!Double.TryParse(resCall.Target1, out tP))
                             tP = 0;
                         if (tP != 0)
                         {
-                            orderInfo.Price = resCall.Targetprice1;
+                            orderInfo.Price = resCall.Target1;
                             orderInfo.PriceType = Constants.OrderPriceType.Limit;
                         }
                     }
@@ -1027,7 +1027,7 @@ namespace Pelralix.TradeTiger.Research
                 else if (callStatus == ResearchUtility.CloseCallStatus.TP)
                 {
                     double tP;
-                    if (!Double.TryParse(resCall.Targetprice1, out tP))
+                    if (!Double.TryParse(resCall.Target1, out tP))
                         tP = 0;
                     if (tP != 0)
                         order.Price = Utility.CheckRound(tP);
@@ -1156,11 +1156,11 @@ namespace Pelralix.TradeTiger.Research
                 else if (callStatus == ResearchUtility.CloseCallStatus.TP)
                 {
                     double tP;
-                    if (!Double.TryParse(resCall.Targetprice1, out tP))
+                    if (!Double.TryParse(resCall.Target1, out tP))
                         tP = 0;
                     if (tP != 0)
                     {
-                        orderInfo.Price = resCall.Targetprice1;
+                        orderInfo.Price = resCall.Target1;
                         orderInfo.PriceType = Constants.OrderPriceType.Limit;
                     }
                 }
@@ -1240,11 +1240,11 @@ namespace Pelralix.TradeTiger.Research
                 else if (callStatus == ResearchUtility.CloseCallStatus.TP)
                 {
                     double tP;
-                    if (!Double.TryParse(resCall.Targetprice1, out tP))
+                    if (!Double.TryParse(resCall.Target1, out tP))
                         tP = 0;
                     if (tP != 0)
                     {
-                        orderInfo.Price = resCall.Targetprice1;
+                        orderInfo.Price = resCall.Target1;
                         orderInfo.PriceType = Constants.OrderPriceType.Limit;
                     }
                 }
@@ -1415,11 +1415,11 @@ namespace Pelralix.TradeTiger.Research
                     else if (callStatus == ResearchUtility.CloseCallStatus.TP)
                     {
                         double tP;
-                        if (!Double.TryParse(item.Targetprice1, out tP))
+                        if (!Double.TryParse(item.Target1, out tP))
                             tP = 0;
                         if (tP != 0)
                         {
-                            orderInfo.Price = item.Targetprice1;
+                            orderInfo.Price = item.Target1;
                             orderInfo.PriceType = Constants.OrderPriceType.Limit;
                         }
                     }
@@ -1578,11 +1578,11 @@ namespace Pelralix.TradeTiger.Research
                         else if (callStatus == ResearchUtility.CloseCallStatus.TP)
                         {
                             double tP;
-                            if (!Double.TryParse(resCall.Targetprice1, out tP))
+                            if (!Double.TryParse(resCall.Target1, out tP))
                                 tP = 0;
                             if (tP != 0)
                             {
-                                orderInfo.Price = resCall.Targetprice1;
+                                orderInfo.Price = resCall.Target1;
                                 orderInfo.PriceType = Constants.OrderPriceType.Limit;
                             }
                         }
@@ -2271,7 +2271,7 @@ namespace Pelralix.TradeTiger.Research
                     ioOrder.Source = RecommendedSource.Research;
                     ioOrder.TerminalId = Constants.LoginID;
                     ioOrder.ScripCode = selectedCall.ScripCode;
-                    ioOrder.ScripExchange = selectedCall.ScripExchange;
+                    ioOrder.ScripExchange = selectedCall.ExchangeName;
                     ioOrder.Remarks = "Research";
                     ioOrder.SubTip = selectedCall.SubTip;
                     // TradeType is derived from CallStatus, which holds the BUY or SELL side
@@ -2290,11 +2290,11 @@ namespace Pelralix.TradeTiger.Research
 
         private bool initilializeOrder(BasicDetailsOfCall selectedCall, BuySellType buySellType, ref IOrder ioOrder, bool isValidOrder, Constants.IgOrderType orderType, bool isShortCut, bool isSAM)
         {
-            var exchange = Helpers.GetExchange(selectedCall.ScripExchange);
+            var exchange = Helpers.GetExchange(selectedCall.ExchangeName);
             var advType = AdvOrderType.Normal;
             if (isSAM)
             {
-                if (!Helpers.IsValidSamExchange(selectedCall.ScripExchange))
+                if (!Helpers.IsValidSamExchange(selectedCall.ExchangeName))
                 {
                     AdvMessageBox.Show("This is Not Valid Call for SAM Order.", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
                     return false;
@@ -2305,7 +2305,7 @@ namespace Pelralix.TradeTiger.Research
                 case Constants.IgOrderType.Bracket:
                 case Constants.IgOrderType.BracketQuick:
                     {
-                        if (!Helpers.IsValidOrderTypeForBroker(selectedCall.ScripExchange, selectedCall.ScripCode))
+                        if (!Helpers.IsValidOrderTypeForBroker(selectedCall.ExchangeName, selectedCall.ScripCode))
                         {
                             if (isShortCut)
                             {
@@ -2327,7 +2327,7 @@ namespace Pelralix.TradeTiger.Research
                 case Constants.IgOrderType.Cover:
                 case Constants.IgOrderType.CoverQuick:
                     {
-                        if (!Helpers.IsValidCovertype(selectedCall.ScripExchange))
+                        if (!Helpers.IsValidCovertype(selectedCall.ExchangeName))
                         {
                             if (isShortCut)
                             {
@@ -2346,7 +2346,7 @@ namespace Pelralix.TradeTiger.Research
                 case Constants.IgOrderType.SlQuick:
                 case Constants.IgOrderType.SlmQuick:
                     {
-                        if (!Helpers.IsStopLossNeed(selectedCall.ScripExchange))
+                        if (!Helpers.IsStopLossNeed(selectedCall.ExchangeName))
                         {
                             if (isShortCut)
                             {
@@ -2366,7 +2366,7 @@ namespace Pelralix.TradeTiger.Research
                 case Constants.IgOrderType.Plan:
                 case Constants.IgOrderType.PlanQuick:
                     {
-                        var plans = Helpers.HasPlanInstrument(selectedCall.ScripExchange);
+                        var plans = Helpers.HasPlanInstrument(selectedCall.ExchangeName);
                         if (!plans.Item1)
                         {
                             if (isShortCut)
@@ -2374,7 +2374,7 @@ namespace Pelralix.TradeTiger.Research
                                 AdvMessageBox.Show(plans.Item2, Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
                                 return false;
                             }
-                            if (Helpers.IsValidOrderTypeForBroker(selectedCall.ScripExchange, selectedCall.ScripCode))
+                            if (Helpers.IsValidOrderTypeForBroker(selectedCall.ExchangeName, selectedCall.ScripCode))
                                 ioOrder = Helpers.GetIOrderInstance(exchange, AdvOrderType.Bracket, null, ProductType.Delivery);
                             else
                                 ioOrder = Helpers.GetIOrderInstance(exchange, AdvOrderType.Normal, null, ProductType.Delivery);
@@ -2443,11 +2443,11 @@ namespace Pelralix.TradeTiger.Research
                         case BuySellType.Buy:
                             // A buy puts the call's stop-loss into BracketLoss and a sell puts it
                             // into BracketProfit; trailing factor is set for both.
-                            bracket.BracketLoss = (decimal?)Utility.CheckRound(selectedCall.StopLossPrice.ToString());
+                            bracket.BracketLoss = (decimal?)Utility.CheckRound(selectedCall.StopLoss.ToString());
                             bracket.BracketTrailingFactor = Utility.CheckRound(selectedCall.TrailingStopLoss.ToString());
                             break;
                         case BuySellType.Sell:
-                            bracket.BracketProfit = (decimal?)Utility.CheckRound(selectedCall.StopLossPrice.ToString());
+                            bracket.BracketProfit = (decimal?)Utility.CheckRound(selectedCall.StopLoss.ToString());
                             bracket.BracketTrailingFactor = Utility.CheckRound(selectedCall.TrailingStopLoss.ToString());
                             break;
                     }
@@ -2569,10 +2569,10 @@ namespace Pelralix.TradeTiger.Research
                 }
 
                 var obj = new BasicDetailsOfCall();
-                obj.ScripExchange = resCall.Exchange;
+                obj.ExchangeName = resCall.Exchange;
                 obj.ScripCode = resCall.ScripCode;
-                obj.ScripInstrument = resCall.ScripName;
-                obj.ScripQty = Utility.ParseIntValue(resCall.LotSize);
+                obj.ScripName = resCall.ScripName;
+                obj.Quantity = Utility.ParseIntValue(resCall.LotSize);
                 obj.CallStatus = Helpers.ResearchCallStatusConvertFrom(resCall.BuySell);
 
                 switch ((ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), resCall.CallStatus.Trim(), true))
@@ -2609,7 +2609,7 @@ namespace Pelralix.TradeTiger.Research
 
                     case ResearchUtility.CloseCallStatus.TP:
                         double tP = 0;
-                        if (!Double.TryParse(resCall.Targetprice1, out tP))
+                        if (!Double.TryParse(resCall.Target1, out tP))
                             tP = 0;
                         if (tP != 0)
                             (obj).OrderPrice = Utility.CheckRound(tP);
@@ -2624,9 +2624,9 @@ namespace Pelralix.TradeTiger.Research
                         break;
                 }
 
-                (obj).TargetPrice1 = Utility.IsNullOrEmpty(resCall.Targetprice1) ? decimal.Zero : decimal.Parse(resCall.Targetprice1);
+                (obj).TargetOne = Utility.IsNullOrEmpty(resCall.Target1) ? decimal.Zero : decimal.Parse(resCall.Target1);
                 (obj).TrailingStopLoss = Utility.IsNullOrEmpty(resCall.TrailingSl) ? decimal.Zero : decimal.Parse(resCall.TrailingSl);
-                (obj).StopLossPrice = Utility.IsNullOrEmpty(resCall.StopLossPrice) ? decimal.Zero : decimal.Parse(resCall.StopLossPrice);
+                (obj).StopLoss = Utility.IsNullOrEmpty(resCall.StopLossPrice) ? decimal.Zero : decimal.Parse(resCall.StopLossPrice);
                 (obj).CategoryType = resCall.CategoryType;
                 (obj).TransactionType = Helpers.ResearchCallStatusConvertFrom(resCall.TransactionType).Trim();
 
@@ -2644,12 +2644,12 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 var obj = new BasicDetailsOfCall();
-                obj.ScripExchange = resCall.Exchange;
+                obj.ExchangeName = resCall.Exchange;
                 obj.ScripCode = resCall.ScripCode;
-                obj.ScripInstrument = resCall.ScripName;
+                obj.ScripName = resCall.ScripName;
                 // The scrip is not checked against the blocked list in this overload, unlike the
                 // simple call conversion.
-                obj.ScripQty = Utility.ParseIntValue(resCall.Lotsize);
+                obj.Quantity = Utility.ParseIntValue(resCall.Lotsize);
                 obj.CallStatus = Helpers.ResearchCallStatusConvertFrom(resCall.BuySell);
 
                 switch ((ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), resCall.Status.Trim(), true))
@@ -2686,7 +2686,7 @@ namespace Pelralix.TradeTiger.Research
 
                     case ResearchUtility.CloseCallStatus.TP:
                         double tP = 0;
-                        if (!Double.TryParse(resCall.Targetprice1, out tP))
+                        if (!Double.TryParse(resCall.Target1, out tP))
                             tP = 0;
                         if (tP != 0)
                             (obj).OrderPrice = Utility.CheckRound(tP);
@@ -2701,9 +2701,9 @@ namespace Pelralix.TradeTiger.Research
                         break;
                 }
 
-                (obj).TargetPrice1 = decimal.Parse(resCall.Targetprice1);
+                (obj).TargetOne = decimal.Parse(resCall.Target1);
                 (obj).TrailingStopLoss = decimal.Parse(resCall.Trailingsl);
-                (obj).StopLossPrice = decimal.Parse(resCall.StopLoss);
+                (obj).StopLoss = decimal.Parse(resCall.StopLoss);
                 (obj).CategoryType = resCall.TransactionType;
                 (obj).TransactionType = Helpers.ResearchCallStatusConvertFrom(resCall.TransactionType).Trim();
 
