@@ -749,7 +749,7 @@ namespace Pelralix.TradeTiger.Research
         /// </summary>
         private void txtTargetBuyCC_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Utility.HandlePreviewKeyForNumericTxt(sender as TextBox, e, false);
+            KeyBoardEvents.EnableNumeric(sender as TextBox, e, false);
         }
     }
 }

@@ -2380,7 +2380,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             mwItem.Symbol = researchCall.ProductName;
                             mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.ProductName);
                             mwItem.UniqueId = researchCall.UniqueId;
-                            mwItem.ProductType = researchCall.MarketWatchProduct;
+                            mwItem.Product = researchCall.MarketWatchProduct;
                         }
                     }
                 }
@@ -2397,7 +2397,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             mwItem.Symbol = resGenericCall.GetProductName();
                             mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(resGenericCall.GetProductName());
                             mwItem.UniqueId = resGenericCall.GetUniqueId();
-                            mwItem.ProductType = resGenericCall.GetMarketWatchProduct();
+                            mwItem.Product = resGenericCall.GetMarketWatchProduct();
                         }
                     }
                 }
@@ -2450,7 +2450,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 mwItem = new MarketWatchItem();
                                 mwItem.Symbol = researchCall.ProductName;
                                 mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.ProductName);
-                                mwItem.ProductType = researchCall.MarketWatchProduct;
+                                mwItem.Product = researchCall.MarketWatchProduct;
                                 mwItem.UniqueId = researchCall.UniqueId;
                                 lstMwi.Add(mwItem);
                             }
@@ -2482,7 +2482,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                                 mwItem = new MarketWatchItem();
                                                 mwItem.Symbol = call.GetProductName();
                                                 mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(call.GetProductName());
-                                                mwItem.ProductType = call.GetMarketWatchProduct();
+                                                mwItem.Product = call.GetMarketWatchProduct();
                                                 mwItem.UniqueId = call.GetUniqueId();
                                                 lstMwi.Add(mwItem);
                                             }
@@ -2500,7 +2500,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                         mwItem = new MarketWatchItem();
                                         mwItem.Symbol = researchCall.GetProductName();
                                         mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.GetProductName());
-                                        mwItem.ProductType = researchCall.GetMarketWatchProduct();
+                                        mwItem.Product = researchCall.GetMarketWatchProduct();
                                         mwItem.UniqueId = researchCall.GetUniqueId();
                                         lstMwi.Add(mwItem);
                                     }
@@ -2527,7 +2527,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     mwItem = new MarketWatchItem();
                                     mwItem.Symbol = researchCall.ProductName;
                                     mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.ProductName);
-                                    mwItem.ProductType = researchCall.MarketWatchProduct;
+                                    mwItem.Product = researchCall.MarketWatchProduct;
                                     mwItem.UniqueId = researchCall.UniqueId;
                                     lstMwi.Add(mwItem);
                                 }
@@ -2557,7 +2557,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                                 mwItem = new MarketWatchItem();
                                                 mwItem.Symbol = call.GetProductName();
                                                 mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(call.GetProductName());
-                                                mwItem.ProductType = call.GetMarketWatchProduct();
+                                                mwItem.Product = call.GetMarketWatchProduct();
                                                 mwItem.UniqueId = call.GetUniqueId();
                                                 lstMwi.Add(mwItem);
                                             }
@@ -2580,7 +2580,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                         mwItem = new MarketWatchItem();
                                         mwItem.Symbol = researchCall.GetProductName();
                                         mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.GetProductName());
-                                        mwItem.ProductType = researchCall.GetMarketWatchProduct();
+                                        mwItem.Product = researchCall.GetMarketWatchProduct();
                                         mwItem.UniqueId = researchCall.GetUniqueId();
                                         lstMwi.Add(mwItem);
                                     }
