@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger
              }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + " : Error: ", ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + " : Error: ", ex);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + ex.ToString());
+                    _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + ex.ToString());
                 }
 
             
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAdvanceBulkOrderToolwindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + (ex == null ? null : ex.ToString()));
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAdvanceBulkOrderToolwindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + (ex == null ? null : ex.ToString()));
             }
 
         }
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateSmartOptionToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, e);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateSmartOptionToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, e);
             }
         }
 
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(rbAggregateOI_Click) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(rbAggregateOI_Click) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
 
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAggregateOIToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAggregateOIToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
 
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(ScannerData) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(ScannerData) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
         private void RefreshScannerMenus()
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(RefreshScannerMenus) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + ex.ToString());
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(RefreshScannerMenus) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + ex.ToString());
             }
 
 
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(ScannerMenu) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(ScannerMenu) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
 
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
         public void CreateIgniteCallWatchToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
         public void HandleCallLogEsc(object sender, KeyEventArgs e)
@@ -639,7 +639,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateXltCallGenerationToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateXltCallGenerationToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
         private void ToolwndXltCallGenerate_Closed(object sender, EventArgs e)
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteOddEnhancerToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteOddEnhancerToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
             }
         }
 
@@ -742,14 +742,14 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Connections.WriteErrorLog(GetType().Name + Constants.UserId + Constants.underscore + Constants.MethodBase().Name + " : Error while opening trade planner!, User type is not APi_User");
+                        _log.WriteErrorLog(GetType().Name + Constants.UserId + Constants.underscore + Constants.MethodBase().Name + " : Error while opening trade planner!, User type is not APi_User");
                     }
                 }));
 
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(ex);
+                _log.WriteErrorLog(ex);
             }
         }
 
@@ -773,7 +773,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(RiskPositionEnableDisable) + ": Error occured:" + ex.Message);
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(RiskPositionEnableDisable) + ": Error occured:" + ex.Message);
             }
         }
         //Ignite calls Watch

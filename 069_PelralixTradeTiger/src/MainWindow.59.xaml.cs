@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger
                     // filtered out and still go through the rest of the handler.
                     if (e.ImeProcessedKey != Key.None || e.Key == Key.None)
                     {
-                        TraceWriter.GetInstance.Write("BrowserTabItem Changed selected item (" +
+                        TraceWriter.WriteTrace("BrowserTabItem Changed selected item (" +
                         e.Key + ") (" + Keyboard.Modifiers + ") (" + e.ImeProcessedKey);
                     }
                     // Typing in a plain TextBox must reach the box, so no hotkey runs while one
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception)
                 {
-                    TraceWriter.GetInstance.WriteToFile(Keyboard.FocusedElement.ToString());
+                    TraceWriter.WriteTrace(Keyboard.FocusedElement.ToString());
                 }
 
                 // Both names start empty. A length of zero later means "no panel found by this
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                TraceWriter.GetInstance.WriteToFile("MainWindow Line6340: " + ex);
+                                TraceWriter.WriteTrace("MainWindow Line6340: " + ex);
                             }
                         }
                         else if (toolWindowName.Length > 0)
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                TraceWriter.GetInstance.WriteToFile("MainWindow Line6342: " + ex);
+                                TraceWriter.WriteTrace("MainWindow Line6342: " + ex);
                             }
 
                         }
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            TraceWriter.GetInstance.WriteExceptionDetails(ex);
+                            TraceWriter.WriteTrace(ex);
                         }
                         // Every key pressed over a chart (except SearchClient) ends here. General
                         // shortcuts such as buy/sell never fire from a chart.
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            TraceWriter.GetInstance.WriteToFile(ex.ToString());
+                            TraceWriter.WriteTrace(ex.ToString());
                         }
                         return;
                     case Constants.ActionName.OptionChain:
@@ -1179,7 +1179,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            TraceWriter.GetInstance.WriteExceptionDetails(ex);
+                            TraceWriter.WriteTrace(ex);
                         }
                         return;
                     case Constants.ActionName.New:
@@ -1297,7 +1297,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure is logged and swallowed so a bad key press never closes the main
                 // window. Handled keeps whatever value it had when the failure happened.
-                TraceWriter.GetInstance.WriteToFile(ex.ToString());
+                TraceWriter.WriteTrace(ex.ToString());
             }
         } // END METHOD MainWindow_PreviewKeyDown
     } // END CLASS MainWindow

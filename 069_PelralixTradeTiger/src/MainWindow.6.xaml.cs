@@ -91,8 +91,8 @@ namespace Pelralix.TradeTiger
                 // combined derivatives window, depending on the user setting.
                 OpenDerivativeReports(exchange, false);
                 if (ApplicationViewModel().ShowSeparateReportsWnd)
-                { ToolShowHide(((App)Application.Current).FOOrderRptWindow, toolName); }
-                else { ToolShowHide(((App)Application.Current).AllDerivativesRptWindow, toolName); }
+                { ToolShowHide(TradeTigerClient.Reference.FOOrderRptWindow, toolName); }
+                else { ToolShowHide(TradeTigerClient.Reference.AllDerivativesRptWindow, toolName); }
             }
             // The toggle button is updated only when called from a routed event. A null e skips
             // it.
@@ -105,8 +105,8 @@ namespace Pelralix.TradeTiger
             {
                 OpenDerivativeReports(exchange, false);
                 if (ApplicationViewModel().ShowSeparateReportsWnd)
-                { ToolShowHide(((App)Application.Current).FOOrderRptWindow, toolName); }
-                else { ToolShowHide(((App)Application.Current).AllDerivativesRptWindow, toolName); }
+                { ToolShowHide(TradeTigerClient.Reference.FOOrderRptWindow, toolName); }
+                else { ToolShowHide(TradeTigerClient.Reference.AllDerivativesRptWindow, toolName); }
             }
             if (e != null) { SetToggleButtonUI(e, true); }
         }
@@ -117,8 +117,8 @@ namespace Pelralix.TradeTiger
             {
                 OpenDerivativeReports(exchange, false);
                 if (ApplicationViewModel().ShowSeparateReportsWnd)
-                { ToolShowHide(((App)Application.Current).FOOrderRptWindow, toolName); }
-                else { ToolShowHide(((App)Application.Current).AllDerivativesRptWindow, toolName); }
+                { ToolShowHide(TradeTigerClient.Reference.FOOrderRptWindow, toolName); }
+                else { ToolShowHide(TradeTigerClient.Reference.AllDerivativesRptWindow, toolName); }
             }
             if (e != null) { SetToggleButtonUI(e, true); }
         }
@@ -303,15 +303,15 @@ namespace Pelralix.TradeTiger
                             // that control and returns at once, so no LTP is seeded here.
                             if (UCOptionChain.IsIntegratedInTT)
                             {
-                                PriceAlertWindow.Show(((App)Application.Current).UCOptionChainCntrl, StringResources.priceAlert);
+                                PriceAlertWindow.Show(TradeTigerClient.Reference.UCOptionChainCntrl, StringResources.priceAlert);
                                 return;
                             }
 
-                            CallsNPuts UCCallsNPuts = ((App)Application.Current).UcOptionSheet.GetCallsNPuts();
+                            CallsNPuts UCCallsNPuts = TradeTigerClient.Reference.UcOptionSheet.GetCallsNPuts();
 
                             if (UCCallsNPuts != null)
                             {
-                                string strCallPut = Convert.ToString(((App)Application.Current).UcOptionSheet.SelectedCallPut);
+                                string strCallPut = Convert.ToString(TradeTigerClient.Reference.UcOptionSheet.SelectedCallPut);
 
                                 // The call/put selection is mapped from the call label to CE
                                 // before the symbol lookup.
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger
                 // while the shortcuts handler focuses the shortcuts tab.
                 Utility.ResetLayoutFromMemory(this, StringResources.userSettings);
                 bool tradeResult = Utility.Activate(this, StringResources.userSettings);
-                bool tradeRes = ((App)Application.Current).UserSettingsWindow.TiGeneral.Focus();
+                bool tradeRes = TradeTigerClient.Reference.UserSettingsWindow.TiGeneral.Focus();
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger
             {
                 Utility.ResetLayoutFromMemory(this, StringResources.userSettings);
                 bool tradeResult = Utility.Activate(this, StringResources.userSettings);
-                bool tradeRes = ((App)Application.Current).UserSettingsWindow.tiShortcuts.Focus();
+                bool tradeRes = TradeTigerClient.Reference.UserSettingsWindow.tiShortcuts.Focus();
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The grid visibility check runs only when the admin report window already
                     // exists, so the first open skips it.
-                    if (((App)Application.Current).AdminReportWindow != null) { PelralixWindow.CheckReportGridVisibility(((App)Application.Current).AdminReportWindow); }
+                    if (TradeTigerClient.Reference.AdminReportWindow != null) { PelralixWindow.CheckReportGridVisibility(TradeTigerClient.Reference.AdminReportWindow); }
 
                     Utility.Show(this, StringResources.adminReport);
                     bool tradeResult = Utility.Activate(this, StringResources.adminReport);
@@ -481,8 +481,8 @@ namespace Pelralix.TradeTiger
                     Utility.Unlock(Application.Current, StringResources.unlockReportsMsg);
                     if (IsUnlockSucces)
                     {
-                        if (((App)Application.Current).AdminReportWindow != null)
-                        { PelralixWindow.CheckReportGridVisibility(((App)Application.Current).AdminReportWindow); }
+                        if (TradeTigerClient.Reference.AdminReportWindow != null)
+                        { PelralixWindow.CheckReportGridVisibility(TradeTigerClient.Reference.AdminReportWindow); }
                         bool tradeResult = Utility.Activate(this, StringResources.adminReport);
                         // The unlock flag is cleared after use, so a later locked request has to
                         // unlock again.
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                ((App)Application.Current).IsManulScripMaster = true;
+                TradeTigerClient.Reference.IsManulScripMaster = true;
                 Constants.isScripMasterManuallyDownloaded = true;
                 ScripMaster.Show(this);
             }
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
                             // ToggleButtonUpdate.
                             if (ToggleButtonUpdate && GeneralFunctions.GetUserType() != Constants.User.Admin)
                             {
-                                PelralixWindow.ShowReportWindow(((App)Application.Current).CashOrderRptWindow, null);
+                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashOrderRptWindow, null);
                             }
                             break;
 
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger
                             // shown.
                             if (GeneralFunctions.GetUserType() != Constants.User.Admin)
                             {
-                                PelralixWindow.ShowReportWindow(((App)Application.Current).CashNetPosRptWindow, CustomerID);
+                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashNetPosRptWindow, CustomerID);
                             }
 
                             break;
@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger
 
                             if (GeneralFunctions.GetUserType() != Constants.User.Admin)
                             {
-                                PelralixWindow.ShowReportWindow(((App)Application.Current).CashDPSRRptWindow, CustomerID);
+                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashDPSRRptWindow, CustomerID);
                             }
 
                             break;
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashLimitStatement, ToolWndLimitSmtReport);
                             if (GeneralFunctions.GetUserType() != Constants.User.Admin)
                             {
-                                PelralixWindow.ShowReportWindow(((App)Application.Current).cashLimitstmtRptWindow, CustomerID);
+                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashLimitstmtRptWindow, CustomerID);
                             }
                             break;
 
@@ -603,49 +603,49 @@ namespace Pelralix.TradeTiger
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashObligationReport, ToolWndCashObligationReport);
                             // The obligation, DP, EMF, SR, intraday and unsettled reports are
                             // shown for every user type, including admins.
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).cashCaObligationRptWindow, null);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashCaObligationRptWindow, null);
                             break;
                         case ReportsName.CashShareObligationReport:
                             Notify.Show(this, StringResources.cashShareObligation, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashShareObligationReport, ToolWndShareObligationReport);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).cashShareObligationRptWindow, null);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashShareObligationRptWindow, null);
                             break;
                         case ReportsName.DP_InOut_Report:
                             Notify.Show(this, StringResources.cashDPInOut, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.DP_InOut_Report, ToolWndDPDetailsRepoert);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashDPDetailsRptWindow, CustomerID);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashDPDetailsRptWindow, CustomerID);
                             break;
                         case ReportsName.EMF_Settle_Report:
                             Notify.Show(this, StringResources.cashEMFSettle, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.EMF_Settle_Report, ToolWndEMFDetailsReport);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashEMFDetailsRptWindow, CustomerID);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashEMFDetailsRptWindow, CustomerID);
                             break;
                         case ReportsName.EMFToDP_Report:
                             Notify.Show(this, StringResources.cashEMFToDPDetails, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.EMFToDP_Report, ToolWndEMFToDPDetailsReport);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashEMFToDPDetailsRptWindow, CustomerID);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashEMFToDPDetailsRptWindow, CustomerID);
                             break;
                         case ReportsName.SR_Details_Report:
                             Notify.Show(this, StringResources.cashSRDetails, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.SR_Details_Report, ToolWndSRDetailsReport);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashSRDetailsRptWindow, CustomerID);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashSRDetailsRptWindow, CustomerID);
                             break;
                         case ReportsName.IntradayLmt:
                             Notify.Show(this, StringResources.cashIntradayLimits, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.IntradayLmt, ToolWndIntradayLmtReport);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashIntradayLmtRptWindow, CustomerID);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashIntradayLmtRptWindow, CustomerID);
                             break;
                         case ReportsName.UnsettledPos:
                             Notify.Show(this, StringResources.cashUnsettled, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.UnsettledPos, ToolWndUnsettledPosReport);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).cashUnsettledRptwindow, CustomerID);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashUnsettledRptwindow, CustomerID);
                             break;
                         // An unknown report name falls back to the cash orders window and shows it
                         // for every user.
                         default:
                             Notify.Show(this, StringResources.cashOrders, "");
                             PelralixWindow.AddIntegratedToolToStore(Application.Current, cashName, ToolWndCashOrderReport);
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashOrderRptWindow, null);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashOrderRptWindow, null);
                             break;
                     }
                 }
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (GeneralFunctions.GetUserType() != Constants.User.Admin)
                         {
-                            PelralixWindow.ShowReportWindow(((App)Application.Current).AllCashRptWindow, null);
+                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.AllCashRptWindow, null);
                         }
                     }
                 }

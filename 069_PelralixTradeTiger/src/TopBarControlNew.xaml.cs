@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 
 			return true;
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 		public void SettingWndPos()
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger
 				}
 				catch (Exception ex)
 				{
-					AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+					Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 				}
 			}));
 		}
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -671,11 +671,11 @@ namespace Pelralix.TradeTiger
 			}
 			catch (FormatException fe)
 			{
-				AppGlobal.Logger.LOG_WRITE(fe.TargetSite + "->" + fe.StackTrace);
+				Logger.Logger.LogWrite(fe.TargetSite + "->" + fe.StackTrace);
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.TargetSite + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.TargetSite + "->" + ex.StackTrace);
 			}
 
 		}
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 
 			return percentage;
@@ -761,7 +761,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -813,7 +813,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -918,7 +918,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message);
+				Logger.Logger.LogWrite(ex.Message);
 			}
 		}
 
@@ -952,7 +952,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -1457,7 +1457,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 
@@ -1488,7 +1488,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				AppGlobal.Logger.LOG_WRITE(ex.Message + "->" + ex.StackTrace);
+				Logger.Logger.LogWrite(ex.Message + "->" + ex.StackTrace);
 			}
 		}
 

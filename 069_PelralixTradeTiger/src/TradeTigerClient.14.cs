@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Failures are logged and not rethrown, so a bad reply never reaches the caller.
-                Logs.DefaultLogger.Exception(ex);
+                Logs.Log.Exception(ex);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Any index or parse failure in this reply is logged and swallowed.
-                Logs.DefaultLogger.Exception(ex);
+                Logs.Log.Exception(ex);
             }
         }
 
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Any index or parse failure in this reply is logged and swallowed.
-                Logs.DefaultLogger.Exception(ex);
+                Logs.Log.Exception(ex);
             }
         }
         public static void BulkOrderConformation(List<OrderResponse> ordersReponse, string requestID)
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // This catch also ends the batch early if one order's fields fail to parse.
-                Logs.DefaultLogger.Exception("BulkOrderConformation", ex);
+                Logs.Log.Exception("BulkOrderConformation", ex);
             }
         }
         /// <summary>
@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logs.DefaultLogger.Fatal("GetActualOrderID-" + (ex));
+                Logs.Log.LogFatal("GetActualOrderID-" + (ex));
                 return string.Empty;
             }
         }

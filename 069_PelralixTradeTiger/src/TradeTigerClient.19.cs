@@ -481,24 +481,24 @@ namespace Pelralix.TradeTiger
                 // Each handler is attached to both the event and its Base variant, so it runs for
                 // either source. Calling this twice would attach every handler again, and
                 // CheckForResearchLogin guards against that.
-                ResearchMaster.GetInstance().OnMasterLoadCompleted += new ResearchMaster.OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
-                ResearchMaster.GetInstance().OnMasterLoadCompletedBase += new ResearchMaster.OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
-                ResearchMaster.GetInstance().OnScripRequest += new OnScripReqHandler(OBJResearchMasterHolder_OnScripReq);
-                ResearchMaster.GetInstance().OnScripRequestBase += new OnScripReqHandler(OBJResearchMasterHolder_OnScripReq);
-                ResearchMaster.GetInstance().OnPopulateResearcCall += TradeTigerClient_OnPopulateResearcCall;
-                ResearchMaster.GetInstance().OnPopulateResearcCallBase += TradeTigerClient_OnPopulateResearcCall;
-                ResearchMaster.GetInstance().OnHighlightCall += TradeTigerClient_OnHighlightCall;
-                ResearchMaster.GetInstance().OnHighlightCallBase += TradeTigerClient_OnHighlightCall;
-                ResearchMaster.GetInstance().OnScripAdd += TradeTigerClient_OnScripAdd;
-                ResearchMaster.GetInstance().OnScripAddBase += TradeTigerClient_OnScripAdd;
-                ResearchMaster.GetInstance().OnScripInMarketWatch += TradeTigerClient_OnScripInMarketWatch;
-                ResearchMaster.GetInstance().OnScripInMarketWatchBase += TradeTigerClient_OnScripInMarketWatch;
+                ResearchMaster.OBJResearchMasterHolder.OnMasterLoadCompletd += new ResearchMaster.OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
+                ResearchMaster.OBJResearchMasterHolder.OnMasterLoadCompletedBase += new ResearchMaster.OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
+                ResearchMaster.OBJResearchMasterHolder.OnScripRequest += new OnScripReqHandler(OBJResearchMasterHolder_OnScripReq);
+                ResearchMaster.OBJResearchMasterHolder.OnScripRequestBase += new OnScripReqHandler(OBJResearchMasterHolder_OnScripReq);
+                ResearchMaster.OBJResearchMasterHolder.OnPopulateResearcCall += TradeTigerClient_OnPopulateResearcCall;
+                ResearchMaster.OBJResearchMasterHolder.OnPopulateResearcCallBase += TradeTigerClient_OnPopulateResearcCall;
+                ResearchMaster.OBJResearchMasterHolder.OnHighlightCall += TradeTigerClient_OnHighlightCall;
+                ResearchMaster.OBJResearchMasterHolder.OnHighlightCallBase += TradeTigerClient_OnHighlightCall;
+                ResearchMaster.OBJResearchMasterHolder.OnScripAdd += TradeTigerClient_OnScripAdd;
+                ResearchMaster.OBJResearchMasterHolder.OnScripAddBase += TradeTigerClient_OnScripAdd;
+                ResearchMaster.OBJResearchMasterHolder.OnScripInMarketWatch += TradeTigerClient_OnScripInMarketWatch;
+                ResearchMaster.OBJResearchMasterHolder.OnScripInMarketWatchBase += TradeTigerClient_OnScripInMarketWatch;
                 // Handlers are attached before exchanges are updated and master data is loaded, so
                 // load-completion and call events raised during loading are not missed.
-                ResearchMaster.GetInstance().UpdateExchanges();
-                ResearchMaster.GetInstance().LoadMasterData();
+                ResearchMaster.OBJResearchMasterHolder.UpdateExchanges();
+                ResearchMaster.OBJResearchMasterHolder.LoadMasterData();
                 // Calls are subscribed only after the master data load has been started.
-                ResearchMaster.GetInstance().GetSubscribeCall();
+                ResearchMaster.OBJResearchMasterHolder.GetSubscribeCall();
             }
             catch (Exception ex) { ClientUtils.LogException("Error in ResarchCall " + ex); }
         }
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger
 
                 // CreateResearchCall receives the whole call object once for each item, with that
                 // item's flag.
-                ResearchMaster.GetInstance().CreateResearchCall(_Isexchange, data);
+                ResearchMaster.OBJResearchMasterHolder.CreateResearchCall(_Isexchange, data);
             }
         }
         /// <summary>
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger
                 }
                 // An exception in the lookup skips CreateResearchCall, so that call is never
                 // created.
-                ResearchMaster.GetInstance().CreateResearchCall(_Isexchange, e);
+                ResearchMaster.OBJResearchMasterHolder.CreateResearchCall(_Isexchange, e);
             }
             catch (Exception ex) { ClientUtils.LogException(ex); }
         }

@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, strMassPOST.S + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
+                TraceLog.Write(TraceLevel.Error, strMassPOST.S + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
             }
         }
 
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, strRememberingMessage.S + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
+                TraceLog.Write(TraceLevel.Error, strRememberingMessage.S + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
             }
         }
 
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, strStr4Object.C + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
+                TraceLog.Write(TraceLevel.Error, strStr4Object.C + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
             }
         }
 
@@ -262,22 +262,22 @@ namespace Pelralix.TradeTiger
                     {
                         if (global::TradeTiger.Common.Instance.DynamicRep)
                         {
-                            TradeTigerClient.Reference.ToolWndCashReport.Title = strRequestChannelColumn.C;
+                            MainWindow.Reference.ToolWndCashReport.Title = strRequestChannelColumn.C;
                         }
                         else
                         {
-                            TradeTigerClient.Reference.ToolWndCashReport.Title = strOrderType.S;
+                            MainWindow.Reference.ToolWndCashReport.Title = strOrderType.S;
                         }
                     }
                     else
                     {
-                        TradeTigerClient.Reference.ToolWndCashReport.Title = strOrderType.S;
+                        MainWindow.Reference.ToolWndCashReport.Title = strOrderType.S;
                     }
 
                 }
                 else if (global::TradeTiger.Common.Instance.UserCode == Constants.UserType.CMI)
                 {
-                    TradeTigerClient.Reference.ToolWndCashReport.Title = strMAF.Y +
+                    MainWindow.Reference.ToolWndCashReport.Title = strMAF.Y +
                                                                          global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                          strColumn_Name.A + System.Environment.UserName +
                                                                          strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -291,11 +291,11 @@ namespace Pelralix.TradeTiger
                     if (global::TradeTiger.Common.Instance.IsAssosiated &&
                         global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
                     {
-                        TradeTigerClient.Reference.ToolWndCashReport.Title = strDTOException.M + reportName;
+                        MainWindow.Reference.ToolWndCashReport.Title = strDTOException.M + reportName;
                     }
                     else
                     {
-                        TradeTigerClient.Reference.ToolWndCashReport.Title = strMAF.Y +
+                        MainWindow.Reference.ToolWndCashReport.Title = strMAF.Y +
                                                                              global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                              strColumn_Name.A + System.Environment.UserName +
                                                                              strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, strStr4.XS + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
+                TraceLog.Write(TraceLevel.Error, strStr4.XS + ex.ToString() + strHelp.E + Common.GetStackTrace(ex));
             }
         }
         #endregion
@@ -327,22 +327,22 @@ namespace Pelralix.TradeTiger
                 {
                     if (global::TradeTiger.Common.Instance.DynamicRep)
                     {
-                        TradeTigerClient.Reference.ToolWndCashReport.Title = strStringUATFondLigneObject0.M1;
+                        MainWindow.Reference.ToolWndCashReport.Title = strStringUATFondLigneObject0.M1;
                     }
                     else
                     {
-                        TradeTigerClient.Reference.ToolWndCashReport.Title = strOrderServices.Dropbadgeval;
+                        MainWindow.Reference.ToolWndCashReport.Title = strOrderServices.Dropbadgeval;
                     }
                 }
                 else
                 {
-                    TradeTigerClient.Reference.ToolWndCashReport.Title = strOrderServices.Dropbadgeval;
+                    MainWindow.Reference.ToolWndCashReport.Title = strOrderServices.Dropbadgeval;
                 }
 
             }
             else if (global::TradeTiger.Common.Instance.UserCode == Constants.UserType.CMI)
             {
-                TradeTigerClient.Reference.ToolWndCashReport.Title = strOrderServices.Params +
+                MainWindow.Reference.ToolWndCashReport.Title = strOrderServices.Params +
                                                                      global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                      strColumn_Name.A + System.Environment.UserName +
                                                                      strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -354,11 +354,11 @@ namespace Pelralix.TradeTiger
                 if (global::TradeTiger.Common.Instance.IsAssosiated &&
                     global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
                 {
-                    TradeTigerClient.Reference.ToolWndCashReport.Title = strOrderServices.Params + reportName;
+                    MainWindow.Reference.ToolWndCashReport.Title = strOrderServices.Params + reportName;
                 }
                 else
                 {
-                    TradeTigerClient.Reference.ToolWndCashReport.Title = strOrderServices.Params +
+                    MainWindow.Reference.ToolWndCashReport.Title = strOrderServices.Params +
                                                                          global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                          strColumn_Name.A + System.Environment.UserName +
                                                                          strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -400,22 +400,22 @@ namespace Pelralix.TradeTiger
                 {
                     if (global::TradeTiger.Common.Instance.DynamicRep)
                     {
-                        TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader11.O;
+                        MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader11.O;
                     }
                     else
                     {
-                        TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader13.R100;
+                        MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader13.R100;
                     }
                 }
                 else
                 {
-                    TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader13.R100;
+                    MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader13.R100;
                 }
 
             }
             else if (global::TradeTiger.Common.Instance.UserCode == Constants.UserType.CMI)
             {
-                TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader14.O +
+                MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader14.O +
                                                                     global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                     strColumn_Name.A + System.Environment.UserName +
                                                                     strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -427,11 +427,11 @@ namespace Pelralix.TradeTiger
                 if (global::TradeTiger.Common.Instance.IsAssosiated &&
                     global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
                 {
-                    TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader14.O + reportName;
+                    MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader14.O + reportName;
                 }
                 else
                 {
-                    TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader14.O +
+                    MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader14.O +
                                                                         global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                         strColumn_Name.A + System.Environment.UserName +
                                                                         strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -471,22 +471,22 @@ namespace Pelralix.TradeTiger
                 {
                     if (global::TradeTiger.Common.Instance.DynamicRep)
                     {
-                        TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader15.M;
+                        MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader15.M;
                     }
                     else
                     {
-                        TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader17.O;
+                        MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader17.O;
                     }
                 }
                 else
                 {
-                    TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader17.O;
+                    MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader17.O;
                 }
 
             }
             else if (global::TradeTiger.Common.Instance.UserCode == Constants.UserType.CMI)
             {
-                TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader18.B +
+                MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader18.B +
                                                                     global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                     strColumn_Name.A + System.Environment.UserName +
                                                                     strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -498,11 +498,11 @@ namespace Pelralix.TradeTiger
                 if (global::TradeTiger.Common.Instance.IsAssosiated &&
                     global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
                 {
-                    TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader18.B + reportName;
+                    MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader18.B + reportName;
                 }
                 else
                 {
-                    TradeTigerClient.Reference.ToolWndFNOReport.Title = tabName + strStringLoader18.B +
+                    MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader18.B +
                                                                         global::TradeTiger.Common.Instance.OrderReportClientID +
                                                                         strColumn_Name.A + System.Environment.UserName +
                                                                         strColumn_Name.A + TradeTiger.Tools.OShifter.Sherutmp +
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure while reading settings or validating the layout is only logged, so
                 // the caller continues with whatever settings state was reached.
-                CTraceLog.WriteLog(TraceLevel.Error, ex.ToString());
+                TraceLog.Write(TraceLevel.Error, ex.ToString());
             }
         }
 
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, ex.ToString());
+                TraceLog.Write(TraceLevel.Error, ex.ToString());
             }
         }
 
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, ex.ToString());
+                TraceLog.Write(TraceLevel.Error, ex.ToString());
             }
         }
         #endregion
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger
         {
             // Alerts raised through this handler are only written to the error trace and never
             // shown to the user.
-            CTraceLog.WriteLog(TraceLevel.Error, message);
+            TraceLog.Write(TraceLevel.Error, message);
         }
 
         #region MARKETWATCH separation
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, ex.ToString());
+                TraceLog.Write(TraceLevel.Error, ex.ToString());
             }
         }
 
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Reference.ToolWndFNOReport != null)
+                if (MainWindow.Reference.ToolWndFNOReport != null)
                 {
                     string reportType = Common.GetReportType(Common.RptHeaderType);
                     if (reportType != null)
@@ -733,7 +733,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, strStringFnoReport16.S + Common.GetExceptionMessageFromStandardMessageFormat(ex));
+                TraceLog.Write(TraceLevel.Error, strStringFnoReport16.S + Common.GetExceptionMessageFromStandardMessageFormat(ex));
             }
         }
 
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, ex.ToString());
+                TraceLog.Write(TraceLevel.Error, ex.ToString());
             }
         }
 
@@ -797,7 +797,7 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception ex)
             {
-                CTraceLog.WriteLog(TraceLevel.Error, ex.ToString());
+                TraceLog.Write(TraceLevel.Error, ex.ToString());
             }
         }
 

@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
                                             // Oscillator value.
                                             if (Convert.ToDouble(trendLine.X1) < ConversionUtility.Min(groupAlertEntity.AlertVariableValue.Substring(0, 2), 30, false))
                                             {
-                                                if (chartKey.GraphType == Constants.GraphDataType.Oscillator)
+                                                if (chartKey.GraphDataType == Constants.GraphDataType.Oscillator)
                                                 {
                                                     if (chartKey.Oscillator > 0)
                                                     {
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
                                             }
                                             if (Convert.ToDouble(retracementLine.X1) < ConversionUtility.Min(groupAlertEntity.AlertVariableValue.Substring(0, 2), 30, false))
                                             {
-                                                if (chartKey.GraphType == Constants.GraphDataType.Oscillator)
+                                                if (chartKey.GraphDataType == Constants.GraphDataType.Oscillator)
                                                 {
                                                     if (chartKey.Oscillator > 0)
                                                     {
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger
                                             // oscillator-range check applies.
                                             if (Convert.ToDouble(fibLine.X1) < ConversionUtility.Min(groupAlertEntity.AlertVariableValue.Substring(0, 2), 30, false))
                                             {
-                                                if (chartKey.GraphType == Constants.GraphDataType.Oscillator)
+                                                if (chartKey.GraphDataType == Constants.GraphDataType.Oscillator)
                                                 {
                                                     if (chartKey.Oscillator > 0)
                                                     {
