@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger
                     btnBulkConvertOption.Visibility = Visibility.Collapsed;
                     btnBulkCancelOption.Visibility = Visibility.Collapsed;
                     btnMarketWatchColumn.Visibility = Visibility.Collapsed;
-                    btnBulkorders.Visibility = Visibility.Collapsed;
+                    btnBulkOrder.Visibility = Visibility.Collapsed;
                     btnBulkModify.Visibility = Visibility.Collapsed;
                     btnBulkCancel.Visibility = Visibility.Collapsed;
                     btnBulkUpdate.Visibility = Visibility.Collapsed;

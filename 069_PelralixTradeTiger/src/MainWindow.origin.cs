@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger
                 GridTradeTiger.Visibility = Visibility.Visible;
 
                 menuLogin.Visibility = Visibility.Visible;
-                btnLogoff.Visibility = Visibility.Visible;
+                btnLogOff.Visibility = Visibility.Visible;
                 stackUserDetails.Visibility = Visibility.Visible;
 
                 // Branch users and branch admins never get the lock controls. Nothing in the
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
                 GridTradeTiger.Visibility = Visibility.Collapsed;
 
                 menuLogin.Visibility = Visibility.Collapsed;
-                btnLogoff.Visibility = Visibility.Collapsed;
+                btnLogOff.Visibility = Visibility.Collapsed;
 
                 if (EODDated.Visibility == Visibility.Visible)
                 {

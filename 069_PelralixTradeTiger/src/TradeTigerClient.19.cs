@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger
             {
                 // A new standard order from a G-type user returns here before the lock, terms or
                 // permission checks, so no window opens and nothing is placed.
-                if (null != orderBook && Constants.NewOrderStatus.IsNew == orderBook.GetOrderStatus() && (Constants.OrderType.StandardOrder == orderBook.GetOrderType() && Constants.UserType.G == SharedClasses.GetUserType()))
+                if (null != orderBook && Constants.NewOrderStatus.IsNew == orderBook.OrderStatus && (Constants.OrderType.StandardOrder == orderBook.OrderType && Constants.UserType.G == SharedClasses.GetUserType()))
                 {
                     return;
                 }
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
                             // order is placed with that segment.
                             ClientUtils.UpdateOrderSegment(orderBook, GetExchSegment(Constants.SegmentType.Cash));
                             OrderService.PlaceOrder(orderBook);
-                            switch (orderBook.GetOrderType())
+                            switch (orderBook.OrderType)
                             {
                                 case Constants.OrderType.StandardOrder:
                                 case Constants.OrderType.ShortOrder:
@@ -155,11 +155,11 @@ namespace Pelralix.TradeTiger
                                     string ESPGlobal = ESPqouteasperglobalsettings.GetGlobalESPquote();
                                     if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.YES))
                                     {
-                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.GetOrderType() + LocalConstants.PLACED_SUCCESSFULLY);
+                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.PLACED_SUCCESSFULLY);
                                     }
                                     else if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.ORDERCONFIG))
                                     {
-                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.GetOrderType() + LocalConstants.ORDERSENT);
+                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.ORDERSENT);
                                     }
                                     break;
                                 // Mutual fund order types get fixed MF messages rather than the
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger
                                     OrderService.UpdateExpButtonClicked(Constants.OrderType.StandardOrder);
                                 }
                                 OrderService.PlaceOrder(orderBook);
-                                switch (orderBook.GetOrderType())
+                                switch (orderBook.OrderType)
                                 {
                                     case Constants.OrderType.StandardOrder:
                                     case Constants.OrderType.ShortOrder:
@@ -236,11 +236,11 @@ namespace Pelralix.TradeTiger
                                         string ESPGlobal = ESPqouteasperglobalsettings.GetGlobalESPquote();
                                         if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.YES))
                                         {
-                                            SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.GetOrderType() + LocalConstants.PLACED_SUCCESSFULLY);
+                                            SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.PLACED_SUCCESSFULLY);
                                         }
                                         else if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.ORDERCONFIG))
                                         {
-                                            SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.GetOrderType() + LocalConstants.ORDERSENT);
+                                            SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.ORDERSENT);
                                         }
                                         break;
                                 }
