@@ -303,17 +303,17 @@ namespace Pelralix.TradeTiger
                                             {
                                                 if (alertItem.AlertVariable == ConstantStrings.Percentage)
                                                 {
-                                                    alertValue = Math.Round(Convert.ToDecimal(horizontalLine.Price), 2) +
-                                                                 (alertItem.AlertTriggerValue / 100m) * Math.Round(Convert.ToDecimal(horizontalLine.Price), 2);
+                                                    alertValue = Math.Round(Convert.ToDecimal(horizontalLine.Val), 2) +
+                                                                 (alertItem.AlertTriggerValue / 100m) * Math.Round(Convert.ToDecimal(horizontalLine.Val), 2);
                                                 }
                                                 else
                                                 {
-                                                    alertValue = Math.Round(Convert.ToDecimal(horizontalLine.Price), 2) + decimal.Negate(alertItem.AlertTriggerValue);
+                                                    alertValue = Math.Round(Convert.ToDecimal(horizontalLine.Val), 2) + decimal.Negate(alertItem.AlertTriggerValue);
                                                 }
                                             }
                                             else
                                             {
-                                                alertValue = Math.Round(Convert.ToDecimal(horizontalLine.Price), 2);
+                                                alertValue = Math.Round(Convert.ToDecimal(horizontalLine.Val), 2);
                                             }
 
                                             // The horizontal-line parameter string holds only the
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(timeStamp)
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(horizontalLine.Price)
+                                                                                   .Append(horizontalLine.Val)
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(timeFrame)
                                                                                    .ToString();
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
                                             alertItem.ShowText = horizontalLine.ShowText;
                                             alertItem.TextColor = horizontalLine.TextColor;
                                             alertItem.TextFont = horizontalLine.TextFont;
-                                            alertItem.LinePrice = horizontalLine.Price;
+                                            alertItem.LinePrice = horizontalLine.Val;
                                             alertItem.ToolId = horizontalLine.ToolId;
                                             alertItem.AlertSound = horizontalLine.AlertSound;
                                             alertItem.IsLocked = horizontalLine.IsLocked;
