@@ -43,13 +43,13 @@ namespace Pelralix.TradeTiger.SmartSearch
                             if (lstKeyWords[j].ModuleID != Pelralix.TradeTiger.Global.SS_Modules.NONE)
                             {
                                 spl.Module = lstKeyWords[j].ModuleID.ToString();
-                                spl.Keytype = KeyWordType.MODULENAME;
+                                spl.KeyWordType = KeyWordType.MODULENAME;
                                 spl.IsProcessed = true;
                                 lstSpliter.Add(spl);
                             }
                             else
                             {
-                                spl.Keytype = KeyWordType.NONE;
+                                spl.KeyWordType = KeyWordType.NONE;
                                 spl.IsProcessed = false;
                             }
                         }
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // On failure the splits found so far are still returned, so a partial list can
                 // reach the caller.
-                SendErrorToChannel(this, ec.Message + "::" + ec.StackTrace, Global.LogType.Exception);
+                SSUtility.Log(ec.Message + "::" + ec.StackTrace, LogType.Exception);
                 return lstSpliter;
             }
         }
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                switch (spl.Keytype)
+                switch (spl.KeyWordType)
                 {
                     case KeyWordType.MODULENAME:
                         // spl.Module holds the enum member name that GetModuleNameFromText or
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             ssi.Modules.Add(new SearchModule()
                             {
-                                ModuleEnum = moduleid,
+                                ModuleName = moduleid,
                                 RegionType = sskw.RegionType,
                                 SearchString = sskw.SearchString,
                                 uniqueKey = sskw.uniqueKey,
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             ssi.Modules.Insert(0, new SearchModule()
                             {
-                                ModuleEnum = moduleid,
+                                ModuleName = moduleid,
                                 RegionType = sskw.RegionType,
                                 SearchString = sskw.SearchString,
                                 uniqueKey = sskw.uniqueKey,
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, ec.Message + "::" + ec.StackTrace, Global.LogType.Exception);
+                SSUtility.Log(ec.Message + "::" + ec.StackTrace, LogType.Exception);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, ec.Message + "::" + ec.StackTrace, Global.LogType.Exception);
+                SSUtility.Log(ec.Message + "::" + ec.StackTrace, LogType.Exception);
             }
         }
 
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // Words are only matched as commands when the input fell back to the focused
                 // window, when no module was found yet, or when the first module is CHART; any
                 // other leading module makes this method do nothing.
-                if (ssi.IsFocusedModule == true || ssi.Modules.Count == 0 || (ssi.Modules.Count > 0 && ssi.Modules[0].ModuleEnum == SS_Modules.CHART))
+                if (ssi.IsFocusedModule == true || ssi.Modules.Count == 0 || (ssi.Modules.Count > 0 && ssi.Modules[0].ModuleName == SS_Modules.CHART))
                 {
                 }
                 else
@@ -173,14 +173,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                     SearchWord module = lstSearchWords.Where(x => x.Module == lstsearch[j].Module).FirstOrDefault();
                     // GetActionName can return null only for a null string; Trim above would
                     // already have thrown in that case, so spl is non-null here.
-                    SearchSplit spl = GetActionName(lstsearch[j].SearchString.Trim(), ref ssi);
+                    SearchSplit spl = GetActionName(lstsearch[j].Word.Trim(), ref ssi);
                     if (spl.IsProcessed)
                     {
                         SearchFilling(ssi, spl, true);
                         // If no shared word has this Module number, module is null and this line
                         // throws, which ends the whole loop through the catch below.
                         module.IsProcessed = true;
-                        module.SSKeyType = spl.Keytype;
+                        module.KeyWordType = spl.KeyWordType;
 
                         // Marking child words processed keeps them from being reused as scrip or
                         // module text by later passes.
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, ec.Message + "::" + ec.StackTrace, Global.LogType.Exception);
+                SSUtility.Log(ec.Message + "::" + ec.StackTrace, LogType.Exception);
             }
         }
 
@@ -210,19 +210,19 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     spl.Module = s.ID.ToString();
 
-                    spl.Keytype = KeyWordType.ACTION;
+                    spl.KeyWordType = KeyWordType.ACTION;
                     spl.IsProcessed = true;
                     return spl;
                 }
                 else
                 {
-                    spl.Keytype = KeyWordType.NONE;
+                    spl.KeyWordType = KeyWordType.NONE;
                     spl.IsProcessed = false;
                 }
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, ec.Message + "::" + ec.StackTrace, Global.LogType.Exception);
+                SSUtility.Log(ec.Message + "::" + ec.StackTrace, LogType.Exception);
             }
             return spl;
         }
@@ -253,9 +253,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // required, the list from an earlier search stays and is used below.
                         SearchModuleList = SSUtility.GetModule(this, lstSearchWords, SS_Modules.NONE);
                     }
-                    else if (ISModuleRequired(ssi.Modules.First().ModuleEnum))
+                    else if (ISModuleRequired(ssi.Modules.First().ModuleName))
                     {
-                        SearchModuleList = SSUtility.GetModule(this, lstSearchWords, ssi.Modules.First().ModuleEnum);
+                        SearchModuleList = SSUtility.GetModule(this, lstSearchWords, ssi.Modules.First().ModuleName);
                         if (SearchModuleList.Count > 0)
                         {
                             // Values are a mix of SearchWord and ChartParamInfo, so the as-cast
@@ -283,25 +283,25 @@ namespace Pelralix.TradeTiger.SmartSearch
                             // When the word was typed as a module name and the splitter confirms
                             // it, the related module is processed first before the entry is added
                             // or updated below.
-                            if (sw.SSKeyType != KeyWordType.NONE && splitter.GetModuleSplit(sw.SearchString).IsProcessed)  /*search string entered as marketwatch all*/
+                            if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed)  /*search string entered as marketwatch all*/
                             {
                                 ProcessWithoutoutModules(ssi, SS_Modules.MARKETWATCH);
                             }
-                            stringname = sw.SearchString;
+                            stringname = sw.Word;
                             // Each module appears at most once in Modules; a repeat updates the
                             // existing entry's search string instead.
-                            if (ssi.Modules.Count(q => q.ModuleEnum == SS_Modules.LOCALMARKETWATCH) == 0)
+                            if (ssi.Modules.Count(q => q.ModuleName == SS_Modules.LOCALMARKETWATCH) == 0)
                             {
                                 ssi.Modules.Add(new SearchModule()
                                 {
-                                    ModuleEnum = SS_Modules.LOCALMARKETWATCH,
+                                    ModuleName = SS_Modules.LOCALMARKETWATCH,
                                     RegionType = SS_RegionType.MARKETWATCH,
                                     SearchString = stringname,
                                 });
                             }
                             else
                             {
-                                ssi.Modules.FirstOrDefault(q => q.ModuleEnum == SS_Modules.LOCALMARKETWATCH).SearchString = stringname;
+                                ssi.Modules.FirstOrDefault(q => q.ModuleName == SS_Modules.LOCALMARKETWATCH).SearchString = stringname;
                             }
                         }
                     }
@@ -312,23 +312,23 @@ namespace Pelralix.TradeTiger.SmartSearch
                         sw = SearchModuleList[SS_Modules.GLOBALMARKETWATCH] as SearchWord;
                         if (sw != null)
                         {
-                            if (sw.SSKeyType != KeyWordType.NONE && splitter.GetModuleSplit(sw.SearchString).IsProcessed) /*search string entered as marketwatch all*/
+                            if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed) /*search string entered as marketwatch all*/
                             {
                                 ProcessWithoutoutModules(ssi, SS_Modules.GLOBALMARKETWATCH);
                             }
-                            stringname = sw.SearchString;
-                            if (ssi.Modules.Count(q => q.ModuleEnum == SS_Modules.GLOBALMARKETWATCH) == 0)
+                            stringname = sw.Word;
+                            if (ssi.Modules.Count(q => q.ModuleName == SS_Modules.GLOBALMARKETWATCH) == 0)
                             {
                                 ssi.Modules.Add(new SearchModule()
                                 {
-                                    ModuleEnum = SS_Modules.GLOBALMARKETWATCH,
+                                    ModuleName = SS_Modules.GLOBALMARKETWATCH,
                                     RegionType = SS_RegionType.MARKETWATCH,
                                     SearchString = stringname,
                                 });
                             }
                             else
                             {
-                                ssi.Modules.FirstOrDefault(q => q.ModuleEnum == SS_Modules.GLOBALMARKETWATCH).SearchString = stringname;
+                                ssi.Modules.FirstOrDefault(q => q.ModuleName == SS_Modules.GLOBALMARKETWATCH).SearchString = stringname;
                             }
                         }
                     }
@@ -339,23 +339,23 @@ namespace Pelralix.TradeTiger.SmartSearch
                         sw = SearchModuleList[SS_Modules.PREDEFINEDMARKETWATCH] as SearchWord;
                         if (sw != null)
                         {
-                            if (sw.SSKeyType != KeyWordType.NONE && splitter.GetModuleSplit(sw.SearchString).IsProcessed)  /*search string entered as marketwatch all*/
+                            if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed)  /*search string entered as marketwatch all*/
                             {
                                 ProcessWithoutoutModules(ssi, SS_Modules.PREDEFINEDMARKETWATCH);
                             }
-                            stringname = sw.SearchString;
-                            if (ssi.Modules.Count(q => q.ModuleEnum == SS_Modules.PREDEFINEDMARKETWATCH) == 0)
+                            stringname = sw.Word;
+                            if (ssi.Modules.Count(q => q.ModuleName == SS_Modules.PREDEFINEDMARKETWATCH) == 0)
                             {
                                 ssi.Modules.Add(new SearchModule()
                                 {
-                                    ModuleEnum = SS_Modules.PREDEFINEDMARKETWATCH,
+                                    ModuleName = SS_Modules.PREDEFINEDMARKETWATCH,
                                     RegionType = SS_RegionType.MARKETWATCH,
                                     SearchString = stringname,
                                 });
                             }
                             else
                             {
-                                ssi.Modules.FirstOrDefault(q => q.ModuleEnum == SS_Modules.PREDEFINEDMARKETWATCH).SearchString = stringname;
+                                ssi.Modules.FirstOrDefault(q => q.ModuleName == SS_Modules.PREDEFINEDMARKETWATCH).SearchString = stringname;
                             }
                         }
                     }
@@ -366,25 +366,25 @@ namespace Pelralix.TradeTiger.SmartSearch
                         sw = SearchModuleList[SS_Modules.LAYOUT] as SearchWord;
                         if (sw != null)
                         {
-                            if (sw.SSKeyType != KeyWordType.NONE && splitter.GetModuleSplit(sw.SearchString).IsProcessed)  /*search string entered as marketwatch all*/
+                            if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed)  /*search string entered as marketwatch all*/
                             {
                                 ProcessWithoutoutModules(ssi, SS_Modules.LAYOUT);
                             }
                             // The help prefix is prepended so the shown text points at that tool's
                             // help page rather than the raw word.
-                            stringname = Global.BOConstants.LAYOUTHELP + sw.SearchString;
-                            if (ssi.Modules.Count(q => q.ModuleEnum == SS_Modules.LAYOUT) == 0)
+                            stringname = Global.BOConstants.LAYOUTHELP + sw.Word;
+                            if (ssi.Modules.Count(q => q.ModuleName == SS_Modules.LAYOUT) == 0)
                             {
                                 ssi.Modules.Add(new SearchModule()
                                 {
-                                    ModuleEnum = SS_Modules.LAYOUT,
+                                    ModuleName = SS_Modules.LAYOUT,
                                     RegionType = SS_RegionType.TOOLS,
                                     SearchString = stringname,
                                 });
                             }
                             else
                             {
-                                ssi.Modules.FirstOrDefault(q => q.ModuleEnum == SS_Modules.LAYOUT).SearchString = stringname;
+                                ssi.Modules.FirstOrDefault(q => q.ModuleName == SS_Modules.LAYOUT).SearchString = stringname;
                             }
                         }
                     }
@@ -395,23 +395,23 @@ namespace Pelralix.TradeTiger.SmartSearch
                         sw = SearchModuleList[SS_Modules.DYNAMICONECLICKFILTER] as SearchWord;
                         if (sw != null)
                         {
-                            if (sw.SSKeyType != KeyWordType.NONE && splitter.GetModuleSplit(sw.SearchString).IsProcessed)  /*search string entered as marketwatch all*/
+                            if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed)  /*search string entered as marketwatch all*/
                             {
                                 ProcessWithoutoutModules(ssi, SS_Modules.DYNAMICONECLICKFILTER);
                             }
-                            stringname = Global.BOConstants.DYNAMICFILTERSHELP + sw.SearchString;
-                            if (ssi.Modules.Count(q => q.ModuleEnum == SS_Modules.DYNAMICONECLICKFILTER) == 0)
+                            stringname = Global.BOConstants.DYNAMICFILTERSHELP + sw.Word;
+                            if (ssi.Modules.Count(q => q.ModuleName == SS_Modules.DYNAMICONECLICKFILTER) == 0)
                             {
                                 ssi.Modules.Add(new SearchModule()
                                 {
-                                    ModuleEnum = SS_Modules.DYNAMICONECLICKFILTER,
+                                    ModuleName = SS_Modules.DYNAMICONECLICKFILTER,
                                     RegionType = SS_RegionType.TOOLS,
                                     SearchString = stringname,
                                 });
                             }
                             else
                             {
-                                ssi.Modules.FirstOrDefault(q => q.ModuleEnum == SS_Modules.DYNAMICONECLICKFILTER).SearchString = stringname;
+                                ssi.Modules.FirstOrDefault(q => q.ModuleName == SS_Modules.DYNAMICONECLICKFILTER).SearchString = stringname;
                             }
                         }
                     }
@@ -422,23 +422,23 @@ namespace Pelralix.TradeTiger.SmartSearch
                         sw = SearchModuleList[SS_Modules.SCANNER] as SearchWord;
                         if (sw != null)
                         {
-                            if (sw.SSKeyType != KeyWordType.NONE && splitter.GetModuleSplit(sw.SearchString).IsProcessed) /*search string entered as marketwatch all*/
+                            if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed) /*search string entered as marketwatch all*/
                             {
                                 ProcessWithoutoutModules(ssi, SS_Modules.SCANNER);
                             }
-                            stringname = Global.BOConstants.SCANNERCHARTAREAHELPPAGE + sw.SearchString;
-                            if (ssi.Modules.Count(q => q.ModuleEnum == SS_Modules.SCANNER) == 0)
+                            stringname = Global.BOConstants.SCANNERCHARTAREAHELPPAGE + sw.Word;
+                            if (ssi.Modules.Count(q => q.ModuleName == SS_Modules.SCANNER) == 0)
                             {
                                 ssi.Modules.Add(new SearchModule()
                                 {
-                                    ModuleEnum = SS_Modules.SCANNER,
+                                    ModuleName = SS_Modules.SCANNER,
                                     RegionType = SS_RegionType.TOOLS,
                                     SearchString = stringname,
                                 });
                             }
                             else
                             {
-                                ssi.Modules.FirstOrDefault(q => q.ModuleEnum == SS_Modules.SCANNER).SearchString = stringname;
+                                ssi.Modules.FirstOrDefault(q => q.ModuleName == SS_Modules.SCANNER).SearchString = stringname;
                             }
                         }
                     }
@@ -449,23 +449,23 @@ namespace Pelralix.TradeTiger.SmartSearch
                         sw = SearchModuleList[SS_Modules.SNAPTOEXCEL] as SearchWord;
                         if (sw != null)
                         {
-                            if (sw.SSKeyType != KeyWordType.NONE && splitter.GetModuleSplit(sw.SearchString).IsProcessed) /*search string entered as marketwatch all*/
+                            if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed) /*search string entered as marketwatch all*/
                             {
                                 ProcessWithoutoutModules(ssi, SS_Modules.SNAPTOEXCEL);
                             }
-                            stringname = Global.BOConstants.EXCECLHELPPAGE + sw.SearchString;
-                            if (ssi.Modules.Count(q => q.ModuleEnum == SS_Modules.SNAPTOEXCEL) == 0)
+                            stringname = Global.BOConstants.EXCECLHELPPAGE + sw.Word;
+                            if (ssi.Modules.Count(q => q.ModuleName == SS_Modules.SNAPTOEXCEL) == 0)
                             {
                                 ssi.Modules.Add(new SearchModule()
                                 {
-                                    ModuleEnum = SS_Modules.SNAPTOEXCEL,
+                                    ModuleName = SS_Modules.SNAPTOEXCEL,
                                     RegionType = SS_RegionType.TOOLS,
                                     SearchString = stringname,
                                 });
                             }
                             else
                             {
-                                ssi.Modules.FirstOrDefault(q => q.ModuleEnum == SS_Modules.SNAPTOEXCEL).SearchString = stringname;
+                                ssi.Modules.FirstOrDefault(q => q.ModuleName == SS_Modules.SNAPTOEXCEL).SearchString = stringname;
                             }
                         }
                     }
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
                         ssi.Modules.Add(new SearchModule()
                         {
-                            ModuleEnum = SS_Modules.CHART,
+                            ModuleName = SS_Modules.CHART,
                             RegionType = SS_RegionType.CHART,
                             SearchString = stringname,
                         });
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             ssi.Modules.Add(new SearchModule()
                             {
-                                ModuleEnum = skw.ModuleID,
+                                ModuleName = skw.ModuleID,
                                 RegionType = skw.RegionType,
                                 SearchString = skw.SearchString,
                             });
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, "  ::Trouble in Processwithotmodule" + "::" + ec.ToString(), Global.LogType.Exception);
+                SSUtility.Log("  ::Trouble in Processwithotmodule" + "::" + ec.ToString(), LogType.Exception);
             }
         }
 
@@ -551,9 +551,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                 FAQ f = null;
                 for (int j = 0; j < lstsearch.Count; j++)
                 {
-                    if (lstsearch[j].SearchString.Trim().Contains(Global.BOConstants.KEYWORD_FAQ))
+                    if (lstsearch[j].Word.Trim().Contains(Global.BOConstants.KEYWORD_FAQ))
                         continue;
-                    f = SearchManager.getSuggestedSearchFAQ(lstsearch[j].SearchString.Trim());
+                    f = SearchManager.getSuggestedSearchFAQ(lstsearch[j].Word.Trim());
                     if (f != null)
                     {
                         // The matched word is recorded against FAQ in SearchModuleList before the
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         HelperMethods.UpdateSkippedResult(SearchModuleList, SS_Modules.FAQ, lstsearch[j]);
                         ssi.Modules.Add(new SearchModule()
                         {
-                            ModuleEnum = SS_Modules.FAQ,
+                            ModuleName = SS_Modules.FAQ,
                             RegionType = SS_RegionType.FAQ,
                             SearchString = f.FAQSearchString,
                             ModuleSelectedType = ModuleSelectedBy.FAQ
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, "  ::Trouble in Processwithoutmodules" + "::" + ec.ToString(), Global.LogType.Exception);
+                SSUtility.Log("  ::Trouble in Processwithoutmodules" + "::" + ec.ToString(), LogType.Exception);
             }
         }
 
@@ -590,9 +590,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                     // Matched by exact SearchString against the shared list; a word with no match
                     // leaves module null, and the first processed split then throws and aborts all
                     // remaining words.
-                    SearchWord module = lstSearchWords.Where(x => x.SearchString == lstws.SearchString).FirstOrDefault();
+                    SearchWord module = lstSearchWords.Where(x => x.Word == lstws.Word).FirstOrDefault();
 
-                    List<SearchSplit> lstSpliter = GetCommandNameFromText(lstws.SearchString.Trim());
+                    List<SearchSplit> lstSpliter = GetCommandNameFromText(lstws.Word.Trim());
 
                     for (int j = 0; j < lstSpliter.Count; j++)
                     {
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             SearchFilling(ssi, lstSpliter[j]);
                             module.IsProcessed = true;
-                            module.SSKeyType = KeyWordType.MODULENAME;
+                            module.KeyWordType = KeyWordType.MODULENAME;
                         }
                     }
 
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, "  ::Trouble in Processwithotmodule" + "::" + ec.ToString(), Global.LogType.Exception);
+                SSUtility.Log("  ::Trouble in Processwithotmodule" + "::" + ec.ToString(), LogType.Exception);
             }
         }
 
@@ -647,13 +647,13 @@ namespace Pelralix.TradeTiger.SmartSearch
                     if (keyword.ModuleID != Pelralix.TradeTiger.Global.SS_Modules.NONE)
                     {
                         spl.Module = keyword.ModuleID.ToString();
-                        spl.Keytype = KeyWordType.MODULENAME;
+                        spl.KeyWordType = KeyWordType.MODULENAME;
                         spl.IsProcessed = true;
                         lstSpliter.Add(spl);
                     }
                     else
                     {
-                        spl.Keytype = KeyWordType.NONE;
+                        spl.KeyWordType = KeyWordType.NONE;
                         spl.IsProcessed = false;
                     }
                 }
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ec)
             {
-                SendErrorToChannel(this, ec.Message + "::" + ec.StackTrace, Global.LogType.Exception);
+                SSUtility.Log(ec.Message + "::" + ec.StackTrace, LogType.Exception);
                 return lstSpliter;
             }
         }

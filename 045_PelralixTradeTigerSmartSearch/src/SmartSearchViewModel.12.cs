@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("GetCommandData" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("GetCommandData" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
             return Tuple.Create(FirstText.ToString(), MiddleText.ToString(), LastText.ToString());
         }
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("StandardCommandFormat" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("StandardCommandFormat" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("IsGreenFormatExists" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsGreenFormatExists" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("ShowCommandFormatText" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("ShowCommandFormatText" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("SplitCoreTextForAppLogin" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SplitCoreTextForAppLogin" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                 return null;
             }
 
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("SplitWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SplitWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("GetProcessedTrimWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("GetProcessedTrimWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("RefreshSmartSearch" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("RefreshSmartSearch" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("ResetSmartSearchControls" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("ResetSmartSearchControls" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -585,10 +585,10 @@ namespace Pelralix.TradeTiger.SmartSearch
                 }
                 catch (Exception ex)
                 {
-                    this.CreateTradeTigerException("Smartsearch_timerelaspsed,Message" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                    SSUtility.Log("Smartsearch_timerelaspsed,Message" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                     // The countdown value is logged as well, to show where in the debounce cycle
                     // the failure came.
-                    this.CreateTradeTigerException("Smartsearch_timerelaspsed,TimeToLive=" + yo, LogType.Exception);
+                    SSUtility.Log("Smartsearch_timerelaspsed,TimeToLive=" + yo, LogType.Exception);
                 }
             }
         }
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("OnSearchTextChanged" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnSearchTextChanged" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("MaintainSelectedModuleOrder" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.StackTrace + _EndOfExceptionConstants._EndOfException + ex.ToString(), LogType.Exception);
+                SSUtility.Log("MaintainSelectedModuleOrder" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.StackTrace + _EndOfExceptionConstants._EndOfException + ex.ToString(), LogType.Exception);
             }
         }
 
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("OnModuleSelectionFromKeyBoard" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnModuleSelectionFromKeyBoard" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -740,7 +740,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("OnModuleSelectionFromMouse" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnModuleSelectionFromMouse" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("IsSelectedExchange" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsSelectedExchange" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -814,7 +814,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -832,7 +832,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 

@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
       }
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
       }
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
       }
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
       }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
         return null;
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
       }
@@ -300,22 +300,22 @@ namespace Pelralix.TradeTiger.SmartSearch
                       // early so the NSE_E assignment below is skipped.
                       if (objHolding.DetailViewType == SS_ColumnType.ALL)
                       {
-                        objMwi.CompanyCode = objEqModel.FSCode;
+                        objMwi.ScripCode = objEqModel.FSCode;
                         objMwi.Exchange = ConstantStrings.NSE;
                         break;
                       }
                     }
-                    objMwi.CompanyCode = objEqModel.NSEScripCode;
+                    objMwi.ScripCode = objEqModel.NCScripCode;
                     objMwi.Exchange = ConstantStrings.NSE_E;
                   }
                   else if (objEqModel.BseStrikePrice > -1)
                   {
-                    objMwi.CompanyCode = objEqModel.BSEScripCode;
+                    objMwi.ScripCode = objEqModel.BCScripcode;
                     objMwi.Exchange = ConstantStrings.BSE;
                   }
                   else if (objEqModel.NseStrikePrice > -1)
                   {
-                    objMwi.CompanyCode = objEqModel.NSEScripCode;
+                    objMwi.ScripCode = objEqModel.NCScripCode;
                     objMwi.Exchange = ConstantStrings.NSE_E;
                   }
                   break;
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return null;
                       }
-                      objMwi.CompanyCode = objEqModel.FSCode;
+                      objMwi.ScripCode = objEqModel.FSCode;
                       objMwi.Exchange = ConstantStrings.NSE;
                       break;
                     }
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.SmartSearch
               CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
-                  objMwi.CompanyCode = objEqModel.NSEScripCode;
+                  objMwi.ScripCode = objEqModel.NCScripCode;
                   objMwi.Exchange = ConstantStrings.NSE_E;
                   break;
                 case ScripType.BSEIN:
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
-                  objMwi.CompanyCode = objEqModel.BSEScripCode;
+                  objMwi.ScripCode = objEqModel.BCScripcode;
                   objMwi.Exchange = ConstantStrings.BSE;
                   break;
                 case ScripType.NSEIN:
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
-                  objMwi.CompanyCode = objEqModel.NSEScripCode;
+                  objMwi.ScripCode = objEqModel.NCScripCode;
                   objMwi.Exchange = ConstantStrings.NSE_E;
                   break;
                 case ScripType.NSEOI:
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.SmartSearch
               CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
-                  objMwi.CompanyCode = objEqModel.OptScripCode;
+                  objMwi.ScripCode = objEqModel.OptScripCode;
                   objMwi.Exchange = ConstantStrings.NSE_E;
                   break;
                 case ScripType.NSECO:
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.SmartSearch
               CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
-                  objMwi.CompanyCode = objEqModel.CallScripCode;
+                  objMwi.ScripCode = objEqModel.CallScripCode;
                   objMwi.Exchange = ConstantStrings.NSE_E;
                   break;
                 default:
@@ -410,12 +410,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                   // scrip code on BSE currency.
                   if (objCuModel.StrikePrice > -1)
                   {
-                    objMwi.CompanyCode = objCuModel.FSCode;
+                    objMwi.ScripCode = objCuModel.FSCode;
                     objMwi.Exchange = ConstantStrings.NSE_CD;
                   }
                   else if (objCuModel.CDStrikePrice > -1)
                   {
-                    objMwi.CompanyCode = objCuModel.CDScripCode;
+                    objMwi.ScripCode = objCuModel.CDScripCode;
                     objMwi.Exchange = ConstantStrings.BSE_CD;
                   }
                   break;
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.SmartSearch
               CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
-                  objMwi.CompanyCode = objCuModel.FSCode;
+                  objMwi.ScripCode = objCuModel.FSCode;
                   objMwi.Exchange = ConstantStrings.NSE_CD;
                   break;
                 case ScripType.BSEIN:
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.SmartSearch
               CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
-                  objMwi.CompanyCode = objCuModel.CDScripCode;
+                  objMwi.ScripCode = objCuModel.CDScripCode;
                   objMwi.Exchange = ConstantStrings.BSE_CD;
                   break;
 
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
               // DPSR models carry a scrip code, which is turned into a company code through the
               // exchange code.
-              objMwi.CompanyCode = GlobalReferences.GetCompanyCode(GlobalReferences.GetExchangeCode(objMIModel.Exchange), objMIModel.ScripCode);
+              objMwi.ScripCode = GlobalReferences.GetCompanyCode(GlobalReferences.GetExchangeCode(objMIModel.Exchange), objMIModel.ScripCode);
               objMwi.Exchange = objMIModel.Exchange;
             }
             break;
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             SS_NetPositionModel objNPModel = objModule.Model as SS_NetPositionModel;
             if (objNPModel != null)
             {
-              objMwi.CompanyCode = objNPModel.CompanyCode;
+              objMwi.ScripCode = objNPModel.CompanyCode;
               objMwi.Exchange = objNPModel.Exchange;
             }
             break;
@@ -476,11 +476,11 @@ namespace Pelralix.TradeTiger.SmartSearch
               {
                 case ConstantStrings.NSE:
                 case ConstantStrings.BSE:
-                  objMwi.CompanyCode = GlobalReferences.GetCompanyCode(GlobalReferences.GetExchangeCode(objOBModel.Exchange), objOBModel.ScripCode);
+                  objMwi.ScripCode = GlobalReferences.GetCompanyCode(GlobalReferences.GetExchangeCode(objOBModel.Exchange), objOBModel.ScripCode);
                   break;
                 case ConstantStrings.NSE_E:
                 case ConstantStrings.BSE_E:
-                  objMwi.CompanyCode = objOBModel.CompanyCode;
+                  objMwi.ScripCode = objOBModel.CompanyCode;
                   break;
               }
               objMwi.Exchange = objOBModel.Exchange;
@@ -494,12 +494,12 @@ namespace Pelralix.TradeTiger.SmartSearch
 
         // Exchange code is derived first because the scrip key depends on it.
         objMwi.ExchangeCode = GlobalReferences.GetExchangeCode(objMwi.Exchange);
-        objMwi.ScripKey = GlobalReferences.GetScripKey(objMwi.ExchangeCode, objMwi.CompanyCode);
+        objMwi.ScripKey = GlobalReferences.GetScripKey(objMwi.ExchangeCode, objMwi.ScripCode);
         return objMwi;
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
         return null;
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception objEx)
       {
-        LogExceptions(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
+        SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
           + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
         return null;
