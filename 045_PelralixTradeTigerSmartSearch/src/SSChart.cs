@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                     for (int i = 0; i < SearchWords.Count(); i++)
                     {
-                        string KeyWords = SearchWords[i].Value.ToUpper().Trim();
+                        string KeyWords = SearchWords[i].Word.ToUpper().Trim();
                         Match = SSHelper.MatchWithKeyWord(KeyWords);
 
                         // Interval text is only looked up for a word that matched no keyword. The
@@ -104,9 +104,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             ChartIntervalDays = SSHelper.SearchIntervals(SmartSearchView, KeyWords, SearchWords[i].Type);
                         }
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartScrip)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartScrip)).Contains(Match))
                         {
-                            SS_ChartScrip ChartScrip = (SS_ChartScrip)EnumHelper.GetEnumValueFromString(typeof(SS_ChartScrip), Match);
+                            SS_ChartScrip ChartScrip = (SS_ChartScrip)Enum.Parse(typeof(SS_ChartScrip), Match);
                             if (Params.ContainsKey(SS_Params.IsNewChart))
                             {
                                 // NEWSCRIP is sticky. Once a word has set it, later scrip words
@@ -140,9 +140,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
                         
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartEnum)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartEnum)).Contains(Match))
                         {
-                            SS_ChartEnum ChartEnum = (SS_ChartEnum)EnumHelper.GetEnumValueFromString(typeof(SS_ChartEnum), Match);
+                            SS_ChartEnum ChartEnum = (SS_ChartEnum)Enum.Parse(typeof(SS_ChartEnum), Match);
                             switch (ChartEnum)
                             {
                                 case SS_ChartEnum.CHART:
@@ -222,9 +222,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_Graph)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_Graph)).Contains(Match))
                         {
-                            SS_Graph ChartGraphType = (SS_Graph)EnumHelper.GetEnumValueFromString(typeof(SS_Graph), Match);
+                            SS_Graph ChartGraphType = (SS_Graph)Enum.Parse(typeof(SS_Graph), Match);
                             if (Params.ContainsKey(SS_Params.Chart))
                             {
                                 Params[SS_Params.Chart] = ChartGraphType;
@@ -235,9 +235,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartType)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartType)).Contains(Match))
                         {
-                            SS_ChartType ChartType = (SS_ChartType)EnumHelper.GetEnumValueFromString(typeof(SS_ChartType), Match);
+                            SS_ChartType ChartType = (SS_ChartType)Enum.Parse(typeof(SS_ChartType), Match);
                             if (Params.ContainsKey(SS_Params.ChartType))
                             {
                                 Params[SS_Params.ChartType] = ChartType;
@@ -304,9 +304,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_DaysMinutesAlias)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_DaysMinutesAlias)).Contains(Match))
                         {
-                            SS_DaysMinutesAlias DaysMinutesAlias = (SS_DaysMinutesAlias)EnumHelper.GetEnumValueFromString(typeof(SS_DaysMinutesAlias), Match);
+                            SS_DaysMinutesAlias DaysMinutesAlias = (SS_DaysMinutesAlias)Enum.Parse(typeof(SS_DaysMinutesAlias), Match);
                             if (DaysMinutesAlias == SS_DaysMinutesAlias.DAILY || DaysMinutesAlias == SS_DaysMinutesAlias.MONTHLY ||
                                 DaysMinutesAlias == SS_DaysMinutesAlias.QUARTERLY || DaysMinutesAlias == SS_DaysMinutesAlias.WEEKLY ||
                                 DaysMinutesAlias == SS_DaysMinutesAlias.HALFYEARLY || DaysMinutesAlias == SS_DaysMinutesAlias.YEARLY || DaysMinutesAlias == SS_DaysMinutesAlias.INTRADAY)
@@ -322,9 +322,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_DaysMinutesAlias)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_DaysMinutesAlias)).Contains(Match))
                         {
-                            SS_DaysMinutesAlias CustomInterval = (SS_DaysMinutesAlias)EnumHelper.GetEnumValueFromString(typeof(SS_DaysMinutesAlias), Match);
+                            SS_DaysMinutesAlias CustomInterval = (SS_DaysMinutesAlias)Enum.Parse(typeof(SS_DaysMinutesAlias), Match);
                             // CUSTOME is kept apart from YearInterval. It is the one alias used to
                             // request a custom interval.
                             if (CustomInterval == SS_DaysMinutesAlias.CUSTOME)
@@ -340,9 +340,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartOption)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartOption)).Contains(Match))
                         {
-                            SS_ChartOption ChartOption = (SS_ChartOption)EnumHelper.GetEnumValueFromString(typeof(SS_ChartOption), Match);
+                            SS_ChartOption ChartOption = (SS_ChartOption)Enum.Parse(typeof(SS_ChartOption), Match);
                             if (Params.ContainsKey(SS_Params.ChartOption))
                             {
                                 // Only a NOTHING option can be replaced, so the first real chart
@@ -369,9 +369,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartLink)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartLink)).Contains(Match))
                         {
-                            SS_ChartLink ChartLink = (SS_ChartLink)EnumHelper.GetEnumValueFromString(typeof(SS_ChartLink), Match);
+                            SS_ChartLink ChartLink = (SS_ChartLink)Enum.Parse(typeof(SS_ChartLink), Match);
                             if (Params.ContainsKey(SS_Params.ChartLinking))
                             {
                                 Params[SS_Params.ChartLinking] = ChartLink;
@@ -386,9 +386,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartVolume)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartVolume)).Contains(Match))
                         {
-                            SS_ChartVolume ChartVolume = (SS_ChartVolume)EnumHelper.GetEnumValueFromString(typeof(SS_ChartVolume), Match);
+                            SS_ChartVolume ChartVolume = (SS_ChartVolume)Enum.Parse(typeof(SS_ChartVolume), Match);
                             if (Params.ContainsKey(SS_Params.ChartVolume))
                             {
                                 Params[SS_Params.ChartVolume] = ChartVolume;
@@ -403,9 +403,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartCursor)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartCursor)).Contains(Match))
                         {
-                            SS_ChartCursor ChartCursor = (SS_ChartCursor)EnumHelper.GetEnumValueFromString(typeof(SS_ChartCursor), Match);
+                            SS_ChartCursor ChartCursor = (SS_ChartCursor)Enum.Parse(typeof(SS_ChartCursor), Match);
                             if (Params.ContainsKey(SS_Params.ChartCursor))
                             {
                                 Params[SS_Params.ChartCursor] = ChartCursor;
@@ -420,9 +420,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartVolumePlus)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartVolumePlus)).Contains(Match))
                         {
-                            SS_ChartVolumePlus ChartVolumePlus = (SS_ChartVolumePlus)EnumHelper.GetEnumValueFromString(typeof(SS_ChartVolumePlus), Match);
+                            SS_ChartVolumePlus ChartVolumePlus = (SS_ChartVolumePlus)Enum.Parse(typeof(SS_ChartVolumePlus), Match);
                             if (Params.ContainsKey(SS_Params.ChartVolumePlus))
                             {
                                 Params[SS_Params.ChartVolumePlus] = ChartVolumePlus;
@@ -437,9 +437,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartToolOptions)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartToolOptions)).Contains(Match))
                         {
-                            SS_ChartToolOptions ChartToolOptions = (SS_ChartToolOptions)EnumHelper.GetEnumValueFromString(typeof(SS_ChartToolOptions), Match);
+                            SS_ChartToolOptions ChartToolOptions = (SS_ChartToolOptions)Enum.Parse(typeof(SS_ChartToolOptions), Match);
                             if (Params.ContainsKey(SS_Params.ChartToolOptions))
                             {
                                 if ((SS_ChartToolOptions)Params[SS_Params.ChartToolOptions] != SS_ChartToolOptions.HIDETOOL
@@ -462,9 +462,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 for (int toolWord = 0; toolWord < SearchWords.Count(); toolWord++)
                                 {
                                     subWord = SSHelper.MatchWithKeyWord(SSHelper.GetWordValueFromSearchWord(SearchWords[toolWord]).Trim().ToUpper());
-                                    if (EnumHelper.GetEnumList(typeof(SS_ChartTool)).Contains(subWord))
+                                    if (Enum.GetNames(typeof(SS_ChartTool)).Contains(subWord))
                                     {
-                                        SS_ChartTool ChartToolsSub = (SS_ChartTool)EnumHelper.GetEnumValueFromString(typeof(SS_ChartTool), subWord);
+                                        SS_ChartTool ChartToolsSub = (SS_ChartTool)Enum.Parse(typeof(SS_ChartTool), subWord);
                                         if (Params.ContainsKey(SS_Params.ChartTool))
                                         {
                                             Params[SS_Params.ChartTool] = ChartToolsSub;
@@ -483,9 +483,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartTool)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartTool)).Contains(Match))
                         {
-                            SS_ChartTool ChartTools = (SS_ChartTool)EnumHelper.GetEnumValueFromString(typeof(SS_ChartTool), Match);
+                            SS_ChartTool ChartTools = (SS_ChartTool)Enum.Parse(typeof(SS_ChartTool), Match);
                             if (Params.ContainsKey(SS_Params.ChartTool))
                             {
                                 Params[SS_Params.ChartTool] = ChartTools;
@@ -496,9 +496,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartShowOptions)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartShowOptions)).Contains(Match))
                         {
-                            SS_ChartShowOptions ChartShowOption = (SS_ChartShowOptions)EnumHelper.GetEnumValueFromString(typeof(SS_ChartShowOptions), Match);
+                            SS_ChartShowOptions ChartShowOption = (SS_ChartShowOptions)Enum.Parse(typeof(SS_ChartShowOptions), Match);
                             if (Params.ContainsKey(SS_Params.ChartShowOption))
                             {
                                 Params[SS_Params.ChartShowOption] = ChartShowOption;
@@ -515,9 +515,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 for (int Actionword = 0; Actionword < SearchWords.Count(); Actionword++)
                                 {
                                     subWord = SSHelper.MatchWithKeyWord(SSHelper.GetWordValueFromSearchWord(SearchWords[Actionword]).Trim().ToUpper());
-                                    if (EnumHelper.GetEnumList(typeof(SS_ChartShowOptionAction)).Contains(subWord))
+                                    if (Enum.GetNames(typeof(SS_ChartShowOptionAction)).Contains(subWord))
                                     {
-                                        SS_ChartShowOptionAction ChartShowOptionAction = (SS_ChartShowOptionAction)EnumHelper.GetEnumValueFromString(typeof(SS_ChartShowOptionAction), subWord);
+                                        SS_ChartShowOptionAction ChartShowOptionAction = (SS_ChartShowOptionAction)Enum.Parse(typeof(SS_ChartShowOptionAction), subWord);
                                         if (Params.ContainsKey(SS_Params.ChartShowOptionAction))
                                         {
                                             Params[SS_Params.ChartShowOptionAction] = ChartShowOptionAction;
@@ -535,9 +535,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartZoom)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartZoom)).Contains(Match))
                         {
-                            SS_ChartZoom ChartZoom = (SS_ChartZoom)EnumHelper.GetEnumValueFromString(typeof(SS_ChartZoom), Match);
+                            SS_ChartZoom ChartZoom = (SS_ChartZoom)Enum.Parse(typeof(SS_ChartZoom), Match);
                             // A zoom already recorded as RESETZOOM is not overwritten in place.
                             // That case, like a first zoom, goes through addParamHelper and the
                             // mode check.
@@ -554,9 +554,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 }
                             }
                         }
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartAlert)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartAlert)).Contains(Match))
                         {
-                            SS_ChartAlert ChartAlert = (SS_ChartAlert)EnumHelper.GetEnumValueFromString(typeof(SS_ChartAlert), Match);
+                            SS_ChartAlert ChartAlert = (SS_ChartAlert)Enum.Parse(typeof(SS_ChartAlert), Match);
                             if (Params.ContainsKey(SS_Params.AlertList))
                             {
                                 Params[SS_Params.AlertList] = ChartAlert;
@@ -571,9 +571,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartIndicators)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartIndicators)).Contains(Match))
                         {
-                            SS_ChartIndicators ChartIndicators = (SS_ChartIndicators)EnumHelper.GetEnumValueFromString(typeof(SS_ChartIndicators), Match);
+                            SS_ChartIndicators ChartIndicators = (SS_ChartIndicators)Enum.Parse(typeof(SS_ChartIndicators), Match);
                             if (Params.ContainsKey(SS_Params.Indicators))
                             {
                                 Params[SS_Params.Indicators] = ChartIndicators;
@@ -591,9 +591,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 for (int Indicatorsword = 0; Indicatorsword < SearchWords.Count(); Indicatorsword++)
                                 {
                                     subWord = SSHelper.MatchWithKeyWord(SSHelper.GetWordValueFromSearchWord(SearchWords[Indicatorsword]).Trim().ToUpper());
-                                    if (EnumHelper.GetEnumList(typeof(SS_ChartIndicatorsAction)).Contains(subWord))
+                                    if (Enum.GetNames(typeof(SS_ChartIndicatorsAction)).Contains(subWord))
                                     {
-                                        SS_ChartIndicatorsAction ChartIndicatorsAction = (SS_ChartIndicatorsAction)EnumHelper.GetEnumValueFromString(typeof(SS_ChartIndicatorsAction), subWord);
+                                        SS_ChartIndicatorsAction ChartIndicatorsAction = (SS_ChartIndicatorsAction)Enum.Parse(typeof(SS_ChartIndicatorsAction), subWord);
                                         if (Params.ContainsKey(SS_Params.IndicatorsAction))
                                         {
                                             Params[SS_Params.IndicatorsAction] = ChartIndicatorsAction;
@@ -611,9 +611,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartIndicatorsAction)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartIndicatorsAction)).Contains(Match))
                         {
-                            SS_ChartIndicatorsAction ChartIndicatorsAction = (SS_ChartIndicatorsAction)EnumHelper.GetEnumValueFromString(typeof(SS_ChartIndicatorsAction), Match);
+                            SS_ChartIndicatorsAction ChartIndicatorsAction = (SS_ChartIndicatorsAction)Enum.Parse(typeof(SS_ChartIndicatorsAction), Match);
                             // An existing action is overwritten only while it is still NONE.
                             // Otherwise the value goes through addParamHelper like a new key.
                             if (Params.ContainsKey(SS_Params.IndicatorsAction) && (SS_ChartIndicatorsAction)Params[SS_Params.IndicatorsAction] == SS_ChartIndicatorsAction.NONE)
@@ -635,9 +635,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        if (EnumHelper.GetEnumList(typeof(SS_ChartBook)).Contains(Match))
+                        if (Enum.GetNames(typeof(SS_ChartBook)).Contains(Match))
                         {
-                            SS_ChartBook ChartBook = (SS_ChartBook)EnumHelper.GetEnumValueFromString(typeof(SS_ChartBook), Match);
+                            SS_ChartBook ChartBook = (SS_ChartBook)Enum.Parse(typeof(SS_ChartBook), Match);
                             if (Params.ContainsKey(SS_Params.ChartBook))
                             {
                                 Params[SS_Params.ChartBook] = ChartBook;
@@ -946,39 +946,39 @@ namespace Pelralix.TradeTiger.SmartSearch
         /// </summary>
         public bool chkChartKeyWords(SearchWord searchWord)
         {
-            if (SS_ChartTypeDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartTypeDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartOptionDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartOptionDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartLinkDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartLinkDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartVolumeDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartVolumeDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartVolumePlusDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartVolumePlusDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartToolDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartToolDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartShowOptionsDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartShowOptionsDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartScripDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartScripDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }
-            if (SS_ChartBookDictionary.ContainsKey(searchWord.Value.ToUpper()))
+            if (SS_ChartBookDictionary.ContainsKey(searchWord.Word.ToUpper()))
             {
                 return true;
             }

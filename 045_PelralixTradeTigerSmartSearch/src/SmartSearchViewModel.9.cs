@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     for (int l = k; l < i; l++)
                     {
-                        strFinalWord.Append(lstWords[l].Value);
+                        strFinalWord.Append(lstWords[l].Word);
                         lstintKeyLen.Add(lstWords[l].KeyCode);
                     }
                     if (i == 0)
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             KeyLength = lstintKeyLen.Sum(),
                             isSpWord = false,
                             KeyType = KeyWordType.NONE,
-                            Value = strFinalWord.ToString().TrimEnd()
+                            Word = strFinalWord.ToString().TrimEnd()
                         };
                         lstSearchWords.Add(splitWord);
                     }
@@ -721,7 +721,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     // The lookup returns the first entry with this value. Flags set on it are
                     // shared by later items with the same text.
-                    SearchWord currentWord = lstSearchWords.FirstOrDefault(sw => sw.Value == item.Value);
+                    SearchWord currentWord = lstSearchWords.FirstOrDefault(sw => sw.Word == item.Word);
                     // Skips words already matched. It also skips words inside a longer run whose
                     // match is already processed.
                     if (currentWord.isSpWord || (GetChildWord(currentWord.KeyLength) > 1 && IsChildProcessed(currentWord)))
@@ -730,12 +730,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                         continue;
 
                     }
-                    List<SearchSplit> lstChildWords = GetModuleName(item.Value.ToString());
+                    List<SearchSplit> lstChildWords = GetModuleName(item.Word.ToString());
 
                     if (lstChildWords.Count() == 0)
                     {
                         // If no module name matches, hint splitting is tried.
-                        lstChildWords = HintModuleSplit(item.Value.ToString());
+                        lstChildWords = HintModuleSplit(item.Word.ToString());
                     }
 
                     for (int i = 0; i < lstChildWords.Count(); i++)
@@ -849,7 +849,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 for (int i = 0; i < GetChildWord(sw.KeyLength); i++)
                 {
-                    if (lstSearchWords.FirstOrDefault(sWord => sWord.Value == sw.Value).isSpWord)
+                    if (lstSearchWords.FirstOrDefault(sWord => sWord.Word == sw.Word).isSpWord)
                     {
                         return true;
                     }
