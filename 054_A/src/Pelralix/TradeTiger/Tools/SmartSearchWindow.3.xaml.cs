@@ -218,22 +218,22 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     // NSE falls back from cash to futures to options and takes the first token
                     // above -1. If none qualifies, no message is shown and the item keeps its
-                    // default Token and ExchangeType.
+                    // default Token and Exchange.
                     case (Constants.Exchange.Nse):
                         if (scrip.CashToken > -1)
                         {
                             userItemCommon.Token = scrip.CashToken;
-                            userItemCommon.ExchangeType = Constants.EXCHANGE_NSE;
+                            userItemCommon.Exchange = Constants.EXCHANGE_NSE;
                         }
                         else if (scrip.FuturesToken > -1)
                         {
                             userItemCommon.Token = scrip.FuturesToken;
-                            userItemCommon.ExchangeType = Constants.EXCHANGE_NSE_FUT;
+                            userItemCommon.Exchange = Constants.EXCHANGE_NSE_FUT;
                         }
                         else if (scrip.OptionsToken > -1)
                         {
                             userItemCommon.Token = scrip.OptionsToken;
-                            userItemCommon.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                            userItemCommon.Exchange = Constants.EXCHANGE_NSE_OPT;
                         }
                         break;
                     // For every other exchange, a missing token shows the invalid-scrip message
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Tools
                             return null;
                         }
                         userItemCommon.Token = scrip.CashToken;
-                        userItemCommon.ExchangeType = Constants.EXCHANGE_NSE;
+                        userItemCommon.Exchange = Constants.EXCHANGE_NSE;
                         break;
                     case Constants.Exchange.Mcx:
                         if (scrip.FuturesToken == -1)
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Tools
                             return null;
                         }
                         userItemCommon.Token = scrip.FuturesToken;
-                        userItemCommon.ExchangeType = Constants.EXCHANGE_NSE_FUT;
+                        userItemCommon.Exchange = Constants.EXCHANGE_NSE_FUT;
                         break;
                     case Constants.Exchange.NseCurr:
                         if (scrip.OptionsToken == -1)
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.Tools
                             return null;
                         }
                         userItemCommon.Token = scrip.OptionsToken;
-                        userItemCommon.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                        userItemCommon.Exchange = Constants.EXCHANGE_NSE_OPT;
                         break;
                     case Constants.Exchange.McxCurr:
                         if (scrip.McxCurrToken == -1)
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Tools
                             return null;
                         }
                         userItemCommon.Token = scrip.McxCurrToken;
-                        userItemCommon.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                        userItemCommon.Exchange = Constants.EXCHANGE_NSE_OPT;
                         break;
                     case Constants.Exchange.Foreign:
                         if (scrip.ForeignToken == -1)
@@ -281,13 +281,13 @@ namespace Pelralix.TradeTiger.Tools
                             return null;
                         }
                         userItemCommon.Token = scrip.ForeignToken;
-                        userItemCommon.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                        userItemCommon.Exchange = Constants.EXCHANGE_NSE_OPT;
                         break;
                 }
-                // Every branch above sets only Token and ExchangeType; the name and display name
+                // Every branch above sets only Token and Exchange; the name and display name
                 // are always derived from them here. An exchange with no case reaches this point
                 // with default values.
-                userItemCommon.ExchangeName = Utility.GetExchangeName(userItemCommon.ExchangeType);
+                userItemCommon.ExchangeName = Utility.GetExchangeName(userItemCommon.Exchange);
                 userItemCommon.DisplayName = Utility.GetDisplayName(userItemCommon.Token, userItemCommon.ExchangeName);
                 return userItemCommon;
             }
@@ -315,12 +315,12 @@ namespace Pelralix.TradeTiger.Tools
                         if (scrip.CashToken > -1)
                         {
                             userItemCurrency.Token = scrip.CashToken;
-                            userItemCurrency.ExchangeType = Constants.EXCHANGE_NSE_CURR;
+                            userItemCurrency.Exchange = Constants.EXCHANGE_NSE_CURR;
                         }
                         else if (scrip.CurrencyFuturesToken > -1)
                         {
                             userItemCurrency.Token = scrip.CurrencyFuturesToken;
-                            userItemCurrency.ExchangeType = Constants.EXCHANGE_NSE_CURR_FUT;
+                            userItemCurrency.Exchange = Constants.EXCHANGE_NSE_CURR_FUT;
                         }
                         break;
                     case Constants.Exchange.Bse:
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.Tools
                             return null;
                         }
                         userItemCurrency.Token = scrip.CashToken;
-                        userItemCurrency.ExchangeType = Constants.EXCHANGE_NSE_CURR;
+                        userItemCurrency.Exchange = Constants.EXCHANGE_NSE_CURR;
                         break;
                     case Constants.Exchange.Mcx:
                         if (scrip.CurrencyFuturesToken == -1)
@@ -339,10 +339,10 @@ namespace Pelralix.TradeTiger.Tools
                             return null;
                         }
                         userItemCurrency.Token = scrip.CurrencyFuturesToken;
-                        userItemCurrency.ExchangeType = Constants.EXCHANGE_NSE_CURR_FUT;
+                        userItemCurrency.Exchange = Constants.EXCHANGE_NSE_CURR_FUT;
                         break;
                 }
-                userItemCurrency.ExchangeName = Utility.GetExchangeName(userItemCurrency.ExchangeType);
+                userItemCurrency.ExchangeName = Utility.GetExchangeName(userItemCurrency.Exchange);
                 userItemCurrency.DisplayName = Utility.GetDisplayName(userItemCurrency.Token, userItemCurrency.ExchangeName);
                 return userItemCurrency;
             }
@@ -388,23 +388,23 @@ namespace Pelralix.TradeTiger.Tools
                                     {
                                         case 0:
                                             userItem.Token = scrip.CashToken;
-                                            userItem.ExchangeType = Constants.EXCHANGE_NSE;
+                                            userItem.Exchange = Constants.EXCHANGE_NSE;
                                             break;
                                         default:
                                             userItem.Token = scrip.OptionsToken;
-                                            userItem.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                                            userItem.Exchange = Constants.EXCHANGE_NSE_OPT;
                                             break;
                                     }
                                 }
                                 else if (scrip.FuturesToken > -1)
                                 {
                                     userItem.Token = scrip.FuturesToken;
-                                    userItem.ExchangeType = Constants.EXCHANGE_NSE_FUT;
+                                    userItem.Exchange = Constants.EXCHANGE_NSE_FUT;
                                 }
                                 else if (scrip.OptionsToken > -1)
                                 {
                                     userItem.Token = scrip.OptionsToken;
-                                    userItem.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                                    userItem.Exchange = Constants.EXCHANGE_NSE_OPT;
                                 }
                                 break;
                             case Constants.Exchange.Bse:
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.Tools
                                         return null;
                                     }
                                     userItem.Token = scrip.CashToken;
-                                    userItem.ExchangeType = Constants.EXCHANGE_NSE;
+                                    userItem.Exchange = Constants.EXCHANGE_NSE;
                                 }
                                 else
                                 {
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Tools
                                         return null;
                                     }
                                     userItem.Token = scrip.OptionsToken;
-                                    userItem.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                                    userItem.Exchange = Constants.EXCHANGE_NSE_OPT;
                                 }
                                 break;
                             // The remaining exchanges follow the same rules as GetCommonMarket and
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.Tools
                                     return null;
                                 }
                                 userItem.Token = scrip.FuturesToken;
-                                userItem.ExchangeType = Constants.EXCHANGE_NSE_FUT;
+                                userItem.Exchange = Constants.EXCHANGE_NSE_FUT;
                                 break;
                             case Constants.Exchange.NseCurr:
                                 if (scrip.OptionsToken == -1)
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Tools
                                     return null;
                                 }
                                 userItem.Token = scrip.OptionsToken;
-                                userItem.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                                userItem.Exchange = Constants.EXCHANGE_NSE_OPT;
                                 break;
                             case Constants.Exchange.McxCurr:
                                 if (scrip.McxCurrToken == -1)
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Tools
                                     return null;
                                 }
                                 userItem.Token = scrip.McxCurrToken;
-                                userItem.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                                userItem.Exchange = Constants.EXCHANGE_NSE_OPT;
                                 break;
                             case Constants.Exchange.Foreign:
                                 if (scrip.ForeignToken == -1)
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Tools
                                     return null;
                                 }
                                 userItem.Token = scrip.ForeignToken;
-                                userItem.ExchangeType = Constants.EXCHANGE_NSE_OPT;
+                                userItem.Exchange = Constants.EXCHANGE_NSE_OPT;
                                 break;
                         }
 
@@ -486,12 +486,12 @@ namespace Pelralix.TradeTiger.Tools
                                 if (scrip.CashToken > -1)
                                 {
                                     userItem.Token = scrip.CashToken;
-                                    userItem.ExchangeType = Constants.EXCHANGE_NSE_CURR;
+                                    userItem.Exchange = Constants.EXCHANGE_NSE_CURR;
                                 }
                                 else if (scrip.CurrencyFuturesToken > -1)
                                 {
                                     userItem.Token = scrip.CurrencyFuturesToken;
-                                    userItem.ExchangeType = Constants.EXCHANGE_NSE_CURR_FUT;
+                                    userItem.Exchange = Constants.EXCHANGE_NSE_CURR_FUT;
                                 }
                                 break;
                             case Constants.Exchange.Bse:
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.Tools
                                     return null;
                                 }
                                 userItem.Token = scrip.CashToken;
-                                userItem.ExchangeType = Constants.EXCHANGE_NSE_CURR;
+                                userItem.Exchange = Constants.EXCHANGE_NSE_CURR;
                                 break;
                             case Constants.Exchange.Mcx:
                                 if (scrip.CurrencyFuturesToken == -1)
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.Tools
                                     return null;
                                 }
                                 userItem.Token = scrip.CurrencyFuturesToken;
-                                userItem.ExchangeType = Constants.EXCHANGE_NSE_CURR_FUT;
+                                userItem.Exchange = Constants.EXCHANGE_NSE_CURR_FUT;
                                 break;
                         }
 
@@ -518,32 +518,32 @@ namespace Pelralix.TradeTiger.Tools
 
                     // Dpsr, NetPosition and OrderBook rows carry an exchange and a scrip name but
                     // no token. The token is looked up from those two values, and the row's
-                    // ExchangeType is copied unchanged.
+                    // Exchange is copied unchanged.
                     case (SS_ModuleType.Dpsr):
 
                         Dpsr scripDpsr = (source as Dpsr);
                         userItem.Token = Utility.GetToken(Utility.GetExchange(scripDpsr.Exchange), scripDpsr.Scrip);
-                        userItem.ExchangeType = scripDpsr.Exchange;
+                        userItem.Exchange = scripDpsr.Exchange;
                         break;
 
                     case (SS_ModuleType.NetPosition):
 
                         NetPosition scripNetPosition = (source as NetPosition);
                         userItem.Token = Utility.GetToken(Utility.GetExchange(scripNetPosition.Exchange), scripNetPosition.Scrip);
-                        userItem.ExchangeType = scripNetPosition.Exchange;
+                        userItem.Exchange = scripNetPosition.Exchange;
 
                         break;
                     case (SS_ModuleType.OrderBook):
 
                         OrderReport scripOrderBook = (source as OrderReport);
                         userItem.Token = Utility.GetToken(Utility.GetExchange(scripOrderBook.Exchange), scripOrderBook.ScripName);
-                        userItem.ExchangeType = scripOrderBook.Exchange;
+                        userItem.Exchange = scripOrderBook.Exchange;
 
                         break;
                 }
-                // The name and display name are always derived last from Token and ExchangeType,
+                // The name and display name are always derived last from Token and Exchange,
                 // so the branches above only need to set those two.
-                userItem.ExchangeName = Utility.GetExchangeName(userItem.ExchangeType);
+                userItem.ExchangeName = Utility.GetExchangeName(userItem.Exchange);
                 userItem.DisplayName = Utility.GetDisplayName(userItem.Token, userItem.ExchangeName);
 
                 return userItem;
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.Tools
 
                 try
                 {
-                    order = OrderFactory.CreateOrder(Utility.GetExchange(marketItem.ExchangeType), AdvOrderType.Normal, null);
+                    order = OrderFactory.CreateOrder(Utility.GetExchange(marketItem.Exchange), AdvOrderType.Normal, null);
 
                     order.Scrip = marketItem.ScripCode;
                     order.BuySellType = buySellType;
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.Tools
                                 MarketWatchItem marketItem = userItem as MarketWatchItem;
                                 // For Buy and Sell only the exchange, scrip and side are set,
                                 // unlike the position branch below, which fills in the full order.
-                                order = OrderFactory.CreateOrder(Utility.GetExchange(marketItem.ExchangeType), AdvOrderType.Normal, null);
+                                order = OrderFactory.CreateOrder(Utility.GetExchange(marketItem.Exchange), AdvOrderType.Normal, null);
                                 order.Scrip = marketItem.ScripCode;
                                 order.BuySellType = action == SS_ActionType.Buy ? BuySellType.Buy : BuySellType.Sell;
                                 break;

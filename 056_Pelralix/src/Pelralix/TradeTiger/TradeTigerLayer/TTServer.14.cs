@@ -194,15 +194,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     if (request.FeedRequestedTokenInfos[i].Length > 2)
                     {
                         var feedRequestedTokenInfo = new MarketWatchItem();
-                        feedRequestedTokenInfo.ExchangeType = request.FeedRequestedTokenInfos[i].Substring(0, 2).Trim();
+                        feedRequestedTokenInfo.Exchange = request.FeedRequestedTokenInfos[i].Substring(0, 2).Trim();
                         feedRequestedTokenInfo.Token = request.FeedRequestedTokenInfos[i].Substring(2, request.FeedRequestedTokenInfos[i].Length - 2);
                         // A token already in FeedSubscribed is taken out of the set and queued for
                         // a "sendfeed" notice; a token not in the set only gets a "waitfeed"
                         // notice and is never added to the set here.
-                        if (this.FeedSubscribed.Contains(feedRequestedTokenInfo.ExchangeType + feedRequestedTokenInfo.Token))
+                        if (this.FeedSubscribed.Contains(feedRequestedTokenInfo.Exchange + feedRequestedTokenInfo.Token))
                         {
                             exchangeTokenSplittedByHyphen.Add(feedRequestedTokenInfo);
-                            this.FeedSubscribed.Remove(feedRequestedTokenInfo.ExchangeType + feedRequestedTokenInfo.Token);
+                            this.FeedSubscribed.Remove(feedRequestedTokenInfo.Exchange + feedRequestedTokenInfo.Token);
                         }
                         else
                         {
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // Every token adds "-token-type" in request order. For tokens 12345/AB and 678/CD
                 // this builds "-12345-AB-678-CD".
-                exchangeTokenSplittedByHyphen.ForEach(marketDetails => tokenDetails.Append(string.Concat('-', marketDetails.Token, '-', marketDetails.ExchangeType)));
+                exchangeTokenSplittedByHyphen.ForEach(marketDetails => tokenDetails.Append(string.Concat('-', marketDetails.Token, '-', marketDetails.Exchange)));
 
                 var generalMessage = new GeneralMessage();
                 generalMessage.iMessageType = 99;
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             if (newSubscribedTokens.Count() > 0)
             {
                 var tokenDetails = new StringBuilder();
-                newSubscribedTokens.ForEach(marketDetails => tokenDetails.Append(string.Concat('-', marketDetails.Token, '-', marketDetails.ExchangeType)));
+                newSubscribedTokens.ForEach(marketDetails => tokenDetails.Append(string.Concat('-', marketDetails.Token, '-', marketDetails.Exchange)));
                 GeneralMessage generalMessage = new GeneralMessage();
                 generalMessage.iMessageType = 99;
                 generalMessage.Headerlength = 23;
@@ -310,15 +310,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     if (request.FeedRequestedTokenInfos[i].Length > 2)
                     {
                         var feedRequestedTokenInfo = new MarketWatchItem();
-                        feedRequestedTokenInfo.ExchangeType = request.FeedRequestedTokenInfos[i].Substring(0, 2).Trim();
+                        feedRequestedTokenInfo.Exchange = request.FeedRequestedTokenInfos[i].Substring(0, 2).Trim();
                         feedRequestedTokenInfo.Token = request.FeedRequestedTokenInfos[i].Substring(2, request.FeedRequestedTokenInfos[i].Length - 2);
                         exchangeTokenSplittedByHyphen.Add(feedRequestedTokenInfo);
                         // Requested tokens are added to FeedSubscribed, and the check keeps a
                         // token from being added twice. Every valid entry still goes to the
                         // handlers, including ones already subscribed.
-                        if (!(this.FeedSubscribed.Contains(feedRequestedTokenInfo.ExchangeType + feedRequestedTokenInfo.Token)))
+                        if (!(this.FeedSubscribed.Contains(feedRequestedTokenInfo.Exchange + feedRequestedTokenInfo.Token)))
                         {
-                            this.FeedSubscribed.Add(feedRequestedTokenInfo.ExchangeType + feedRequestedTokenInfo.Token);
+                            this.FeedSubscribed.Add(feedRequestedTokenInfo.Exchange + feedRequestedTokenInfo.Token);
                         }
                     }
                 }

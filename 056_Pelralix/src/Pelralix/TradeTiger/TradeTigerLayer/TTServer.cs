@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception errMarketDepth)
             {
-                APILogger.Instance.Error(errMarketDepth);
+                APILogger.Instance.LogException(errMarketDepth);
             }
         }
 
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception errMarketDepth)
             {
-                APILogger.Instance.Error(errMarketDepth);
+                APILogger.Instance.LogException(errMarketDepth);
             }
         }
 
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception errIndexRq)
             {
-                APILogger.Instance.Error(errIndexRq);
+                APILogger.Instance.LogException(errIndexRq);
             }
         }
     }
