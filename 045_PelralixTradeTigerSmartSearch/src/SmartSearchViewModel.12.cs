@@ -89,11 +89,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             for (int i = 0; i < firstGrpcolor.Count; i++)
                             {
-                                FirstText.Append(firstGrpcolor[i].keyWord);
+                                FirstText.Append(firstGrpcolor[i].Command);
                                 FirstText.Append(Globals.TTTermSplitter);
                             }
                         }
-                        MiddleText.Append(firstGcolor.keyWord);
+                        MiddleText.Append(firstGcolor.Command);
                         MiddleText.Append(Globals.SpaceWithNextColon);
                     }
 
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         for (int i = 0; i < lstRedColorFormat.Count; i++)
                         {
-                            FirstText.Append(lstRedColorFormat[i].keyWord);
+                            FirstText.Append(lstRedColorFormat[i].Command);
                             FirstText.Append(Globals.SpaceWithNextColon);
                         }
                     }
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         for (int i = 0; i < lstGreenColorFormat.Count; i++)
                         {
-                            MiddleText.Append(lstGreenColorFormat[i].keyWord);
+                            MiddleText.Append(lstGreenColorFormat[i].Command);
                             MiddleText.Append(Globals.SpaceWithNextColon);
                         }
                     }
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                             // Any other type counts as used when some search word equals the
                             // type's name exactly. Matching is case-sensitive.
-                            if (lstSearchWords.FirstOrDefault(x => x.word == ((KeyWordType)keyType).ToString()) != null)
+                            if (lstSearchWords.FirstOrDefault(x => x.Word == ((KeyWordType)keyType).ToString()) != null)
                             {
                                 lstCommandDetails[index].IsUsedKeyWord = true;
                                 break;
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     SS_Modules modulr = (SS_Modules)Enum.Parse(typeof(SS_Modules), splitted[0].Word);
                                     // A scrip-code entry counts as used only when its keyword
                                     // equals the module string of custName's first word.
-                                    lstCommandDetails[index].IsUsedKeyWord = (lstCommandDetails[index].keyWord == modulr.GetModuleString());
+                                    lstCommandDetails[index].IsUsedKeyWord = (lstCommandDetails[index].Command == modulr.GetModuleString());
                                 }
                             }
                         }
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     // When no command was found, a search word that is exactly the OPEN command
                     // string still counts as OPEN.
-                    if (lstSearchWords.FirstOrDefault(x => x.word == SS_Command.OPEN.GetCommandString(CommandKeyWords.Command)) != null)
+                    if (lstSearchWords.FirstOrDefault(x => x.Word == SS_Command.OPEN.GetCommandString(CommandKeyWords.Command)) != null)
                     {
                         SSInput.Command.Add(SS_Command.OPEN);
                     }
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 for (int rowIndex = 0; rowIndex < strList.Count; rowIndex++)
                 {
                     sequence = sequence + 1;
-                    SearchWord word = new SearchWord() { index = sequence, IsNotParam = false, seqList = new List<int>() { sequence }, KeyWordType = KeyWordType.NONE, word = strList[rowIndex], };
+                    SearchWord word = new SearchWord() { index = sequence, IsNotParam = false, seqList = new List<int>() { sequence }, KeyWordType = KeyWordType.NONE, Word = strList[rowIndex], };
 
                     ys.Add(word);
                 }

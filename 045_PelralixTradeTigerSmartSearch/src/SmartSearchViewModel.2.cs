@@ -990,12 +990,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                                             }
                                                 
                                             if (this.SearchInput.Modules.Count() > 0)
-                                                SelectModule(this.SearchInput.Modules.First().Module);
+                                                SelectModule(this.SearchInput.Modules.First().ModuleName);
                                             this.SearchInput.isCommand = true;
                                             // The command targets the first parsed module, and the
                                             // cast falls back to module value 0 when none was
                                             // parsed.
-                                            SS_Modules module = (SS_Modules)(this.SearchInput.Modules.Count() > 0 ? (int)this.SearchInput.Modules.First().Module : 0);
+                                            SS_Modules module = (SS_Modules)(this.SearchInput.Modules.Count() > 0 ? (int)this.SearchInput.Modules.First().ModuleName : 0);
                                             this.SearchInput.OnEnterCmd = new ActionCommand() { Module = module, Command = this.SearchInput.Command.FirstOrDefault(), Params = this.SearchInput.Params };
                                             // The text is selected and focused before
                                             // ExecuteCommand, so what follows the command starts
@@ -1034,7 +1034,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogWriter(string.Format(StringResourceManager.GetString(23915), ex.Message, StringResourceManager.GetString(652), ex.StackTrace), LogType.Exception);
+                SSUtility.Log(string.Format(global::TradeTiger.StringTable.Get(23915), ex.Message, global::TradeTiger.StringTable.Get(652), ex.StackTrace), LogType.Exception);
             }
         }
     }

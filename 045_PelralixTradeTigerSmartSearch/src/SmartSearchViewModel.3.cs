@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                ErrorEventManager.OnErrorAndWarning(GeneralEvents.Reference, "SearchWindow.xml", ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.AddException("SearchWindow.xml", ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                ErrorEventManager.OnErrorAndWarning(GeneralEvents.Reference, "RecentSerachBuffer.xml", ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.AddException("RecentSerachBuffer.xml", ex.Message + " : " + ex.StackTrace);
             }
         }
 

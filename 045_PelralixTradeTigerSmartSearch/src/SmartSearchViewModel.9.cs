@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 {
                                     CommandDetails objCommandDetails = new CommandDetails();
                                     objCommandDetails.Group = nGroup;
-                                    objCommandDetails.KeyWord = splits[k].Trim();
+                                    objCommandDetails.Command = splits[k].Trim();
                                     // A "/" anywhere in the keyword text marks the entry as a
                                     // send-SMS entry.
                                     objCommandDetails.IsSendSMS = splits[k].Contains("/");
@@ -142,11 +142,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 // upper case.
                                 if (lstKeyWords[l].Contains("<<NL>>"))
                                 {
-                                    objCommandDetails.KeyWord = lstKeyWords[l];
+                                    objCommandDetails.Command = lstKeyWords[l];
                                 }
                                 else
                                 {
-                                    objCommandDetails.KeyWord = lstKeyWords[l].ToUpper();
+                                    objCommandDetails.Command = lstKeyWords[l].ToUpper();
                                 }
 
                                 objCommandDetails.IsSendSMS = lstKeyWords[l].Contains("/");
@@ -327,8 +327,8 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     objCommandDetails.Group = nGroup;
                                     // The untrimmed text written here is overwritten by the
                                     // trimmed text on the next line.
-                                    objCommandDetails.KeyWord = splits[k];
-                                    objCommandDetails.KeyWord = splits[k].Trim();
+                                    objCommandDetails.Command = splits[k];
+                                    objCommandDetails.Command = splits[k].Trim();
                                     objCommandDetails.IsSendSMS = splits[k].Contains("/");
                                     objCommandDetails.FormatText();
                                     FormatCommandDetails(ref objCommandDetails);
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 objCommandDetails.Group = nGroup;
                                 // Unlike the command section, plain module keywords keep their
                                 // case.
-                                objCommandDetails.KeyWord = lstKeyWords[l];
+                                objCommandDetails.Command = lstKeyWords[l];
                                 objCommandDetails.IsSendSMS = lstKeyWords[l].Contains("/");
                                 FormatCommandDetails(ref objCommandDetails);
                                 lstCommandDetails.Add(objCommandDetails);
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             KeyCode = -1,
                             KeyLength = lstintKeyLen.Sum(),
                             isSpWord = false,
-                            KeyType = KeyWordType.NONE,
+                            KeyWordType = KeyWordType.NONE,
                             Word = strFinalWord.ToString().TrimEnd()
                         };
                         lstSearchWords.Add(splitWord);
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             ProchkandopSearch(e, lstChildWords[i], false);
                             currentWord.isSpWord = true;
-                            currentWord.KeyType = KeyWordType.MODULENAME;
+                            currentWord.KeyWordType = KeyWordType.MODULENAME;
                         }
 
                     }
@@ -766,7 +766,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 spHunt.ChooseCommand(ref e);
 
                 SearchModule m = new SearchModule();
-                m.ModuleType = SS_Modules.NONE;
+                m.ModuleName = SS_Modules.NONE;
 
                 SearchModule m1 = m;
 
@@ -788,13 +788,13 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     m1 = e.Modules[i];
 
-                    if (m1.ModuleType != SS_Modules.NONE)
+                    if (m1.ModuleName != SS_Modules.NONE)
                     {
-                        if (m1.ModuleType != SS_Modules.PRICEALERT)
+                        if (m1.ModuleName != SS_Modules.PRICEALERT)
                         {
-                            if (m1.ModuleType != SS_Modules.OPTIONCHAIN)
+                            if (m1.ModuleName != SS_Modules.OPTIONCHAIN)
                             {
-                                ParamHunt fHunt = HuntManager.GetParamHunt(m1.ModuleType);
+                                ParamHunt fHunt = HuntManager.GetParamHunt(m1.ModuleName);
                                 if (fHunt != null)
                                 {
                                     fHunt = fHunt.SearchSParam(this, lstInitWords, ref e);
@@ -823,11 +823,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // order book with no region.
                 if (e.Modules.Count == 1)
                 {
-                    if (e.Modules[0].ModuleType == SS_Modules.NEWORDER)
+                    if (e.Modules[0].ModuleName == SS_Modules.NEWORDER)
                     {
                         if (e.Params.ContainsKey(SS_Params.OrderStatus))
                         {
-                            e.Modules[0] = new SearchModule { ModuleType = SS_Modules.ORDERBOOK, RegionType = SS_RegionType.NONE };
+                            e.Modules[0] = new SearchModule { ModuleName = SS_Modules.ORDERBOOK, RegionType = SS_RegionType.NONE };
                         }
 
                     }
