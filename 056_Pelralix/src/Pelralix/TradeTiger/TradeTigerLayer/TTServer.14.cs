@@ -81,24 +81,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Uses a 12-hour clock with an AM/PM marker, so the client has to read the "tt"
                 // suffix to tell morning from afternoon.
                 tickResponse.LastTradeTime = tick.LastTradeTime.ToString("dd/MM/yyyy hh:mm:ss tt");
-                tickResponse.Volume = Convert.ToInt64(tick.Volume);
-                tickResponse.Turnover = Convert.ToInt64(tick.Turnover);
-                tickResponse.NumberOfTrades = Convert.ToUInt32(tick.NumberOfTrades);
-                tickResponse.LastTradeQty = Convert.ToInt64(tick.LastTradeQty);
+                tickResponse.Volume = Convert.ToInt64(tick.TotalTradedQty);
+                tickResponse.Turnover = Convert.ToInt64(tick.TurnOver);
+                tickResponse.NumberOfTrades = Convert.ToUInt32(tick.TotalTrades);
+                tickResponse.LastTradeQty = Convert.ToInt64(tick.LTQty);
                 tickResponse.TotalBuyOrders = Convert.ToUInt32(tick.TotalBuyOrders);
                 tickResponse.TotalSellOrders = Convert.ToUInt32(tick.TotalSellOrders);
-                tickResponse.HighestPrice = tick.HighestPrice;
-                tickResponse.LowestPrice = tick.LowestPrice;
-                tickResponse.OpeningPrice = tick.OpeningPrice;
-                tickResponse.ClosingPrice = tick.ClosingPrice;
-                tickResponse.AveragePrice = tick.AveragePrice;
+                tickResponse.HighestPrice = tick.High;
+                tickResponse.LowestPrice = tick.Low;
+                tickResponse.OpeningPrice = tick.Open;
+                tickResponse.ClosingPrice = tick.ClosePrice;
+                tickResponse.AveragePrice = tick.AvgTrdPrice;
                 tickResponse.Precision = Convert.ToInt32(tick.Precision);
                 tickResponse.OpenInterest_Slot1 = Convert.ToInt64(tick.OpenInterest_Slot1);
                 tickResponse.OpenInterest_Slot2 = Convert.ToInt64(tick.OpenInterest_Slot2);
                 tickResponse.OpenInterest_Slot3 = Convert.ToInt64(tick.OpenInterest_Slot3);
                 tickResponse.OpenInterest_Slot4 = Convert.ToInt64(tick.OpenInterest_Slot4);
                 tickResponse.OpenInterest = Convert.ToInt64(tick.OpenInterest);
-                tickResponse.ExchangeToken = tick.ExchangeToken;
+                tickResponse.ExchangeToken = tick.Token;
                 tickResponse.Direction = tick.Direction;
 
                 // RN and RM segments convert prices, depth quantities, previous close and circuit
@@ -106,47 +106,47 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // ProcessOrderMessage applies the same split, so change both places together.
                 if (tick.ExchangeSegment != Constants.NSE_FO_RN && tick.ExchangeSegment != Constants.MCX_FO_RM)
                 {
-                    tickResponse.Buy_Price_Slot1 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot1.ToString(), 2);
+                    tickResponse.Buy_Price_Slot1 = Utilities.ConvertTICPrice(tick.BidPrice1.ToString(), 2);
                     tickResponse.Buy_Price_Slot2 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot2.ToString(), 2);
                     tickResponse.Buy_Price_Slot3 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot3.ToString(), 2);
                     tickResponse.Buy_Price_Slot4 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot4.ToString(), 2);
-                    tickResponse.Sell_Price_Slot1 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot1.ToString(), 2);
+                    tickResponse.Sell_Price_Slot1 = Utilities.ConvertTICPrice(tick.OfferPrice1.ToString(), 2);
                     tickResponse.Sell_Price_Slot2 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot2.ToString(), 2);
                     tickResponse.Sell_Price_Slot3 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot3.ToString(), 2);
                     tickResponse.Sell_Price_Slot4 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot4.ToString(), 2);
-                    tickResponse.BuyQty_Slot1 = Utilities.ConvertTICPrice(tick.BuyQty_Slot1.ToString(), 2);
+                    tickResponse.BuyQty_Slot1 = Utilities.ConvertTICPrice(tick.BidQty1.ToString(), 2);
                     tickResponse.BuyQty_Slot2 = Utilities.ConvertTICPrice(tick.BuyQty_Slot2.ToString(), 2);
                     tickResponse.BuyQty_Slot3 = Utilities.ConvertTICPrice(tick.BuyQty_Slot3.ToString(), 2);
                     tickResponse.BuyQty_Slot4 = Utilities.ConvertTICPrice(tick.BuyQty_Slot4.ToString(), 2);
-                    tickResponse.SellQty_Slot1 = Utilities.ConvertTICPrice(tick.SellQty_Slot1.ToString(), 2);
+                    tickResponse.SellQty_Slot1 = Utilities.ConvertTICPrice(tick.OfferQty1.ToString(), 2);
                     tickResponse.SellQty_Slot2 = Utilities.ConvertTICPrice(tick.SellQty_Slot2.ToString(), 2);
                     tickResponse.SellQty_Slot3 = Utilities.ConvertTICPrice(tick.SellQty_Slot3.ToString(), 2);
                     tickResponse.SellQty_Slot4 = Utilities.ConvertTICPrice(tick.SellQty_Slot4.ToString(), 2);
-                    tickResponse.PreviousClose = Utilities.ConvertTICPrice(tick.PreviousClose.ToString(), 2);
-                    tickResponse.UpperCircuit = Utilities.ConvertTICPrice(tick.UpperCircuit.ToString(), 2);
-                    tickResponse.LowerCircuit = Utilities.ConvertTICPrice(tick.LowerCircuit.ToString(), 2);
+                    tickResponse.PreviousClose = Utilities.ConvertTICPrice(tick.PrevDayClose.ToString(), 2);
+                    tickResponse.UpperCircuit = Utilities.ConvertTICPrice(tick.UpperCkt.ToString(), 2);
+                    tickResponse.LowerCircuit = Utilities.ConvertTICPrice(tick.LowerCkt.ToString(), 2);
                 }
                 else
                 {
-                    tickResponse.Buy_Price_Slot1 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot1.ToString(), 4);
+                    tickResponse.Buy_Price_Slot1 = Utilities.ConvertTICPrice(tick.BidPrice1.ToString(), 4);
                     tickResponse.Buy_Price_Slot2 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot2.ToString(), 4);
                     tickResponse.Buy_Price_Slot3 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot3.ToString(), 4);
                     tickResponse.Buy_Price_Slot4 = Utilities.ConvertTICPrice(tick.Buy_Price_Slot4.ToString(), 4);
-                    tickResponse.Sell_Price_Slot1 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot1.ToString(), 4);
+                    tickResponse.Sell_Price_Slot1 = Utilities.ConvertTICPrice(tick.OfferPrice1.ToString(), 4);
                     tickResponse.Sell_Price_Slot2 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot2.ToString(), 4);
                     tickResponse.Sell_Price_Slot3 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot3.ToString(), 4);
                     tickResponse.Sell_Price_Slot4 = Utilities.ConvertTICPrice(tick.Sell_Price_Slot4.ToString(), 4);
-                    tickResponse.BuyQty_Slot1 = Utilities.ConvertTICPrice(tick.BuyQty_Slot1.ToString(), 4);
+                    tickResponse.BuyQty_Slot1 = Utilities.ConvertTICPrice(tick.BidQty1.ToString(), 4);
                     tickResponse.BuyQty_Slot2 = Utilities.ConvertTICPrice(tick.BuyQty_Slot2.ToString(), 4);
                     tickResponse.BuyQty_Slot3 = Utilities.ConvertTICPrice(tick.BuyQty_Slot3.ToString(), 4);
                     tickResponse.BuyQty_Slot4 = Utilities.ConvertTICPrice(tick.BuyQty_Slot4.ToString(), 4);
-                    tickResponse.SellQty_Slot1 = Utilities.ConvertTICPrice(tick.SellQty_Slot1.ToString(), 4);
+                    tickResponse.SellQty_Slot1 = Utilities.ConvertTICPrice(tick.OfferQty1.ToString(), 4);
                     tickResponse.SellQty_Slot2 = Utilities.ConvertTICPrice(tick.SellQty_Slot2.ToString(), 4);
                     tickResponse.SellQty_Slot3 = Utilities.ConvertTICPrice(tick.SellQty_Slot3.ToString(), 4);
                     tickResponse.SellQty_Slot4 = Utilities.ConvertTICPrice(tick.SellQty_Slot4.ToString(), 4);
-                    tickResponse.PreviousClose = Utilities.ConvertTICPrice(tick.PreviousClose.ToString(), 4);
-                    tickResponse.UpperCircuit = Utilities.ConvertTICPrice(tick.UpperCircuit.ToString(), 4);
-                    tickResponse.LowerCircuit = Utilities.ConvertTICPrice(tick.LowerCircuit.ToString(), 4);
+                    tickResponse.PreviousClose = Utilities.ConvertTICPrice(tick.PrevDayClose.ToString(), 4);
+                    tickResponse.UpperCircuit = Utilities.ConvertTICPrice(tick.UpperCkt.ToString(), 4);
+                    tickResponse.LowerCircuit = Utilities.ConvertTICPrice(tick.LowerCkt.ToString(), 4);
                 }
 
                 // Only instruments whose segment plus token key is in FeedSubscribed reach the

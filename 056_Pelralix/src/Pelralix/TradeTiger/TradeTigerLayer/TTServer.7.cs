@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             case Constants.STR_CASH_EX:
                                 {
                                     orderItem.ExpiryDate = string.Empty;
-                                    orderItem.Instrument = string.Empty;
+                                    orderItem.InstrumentType = string.Empty;
                                     orderItem.OptionType = string.Empty;
                                     orderItem.StrikePrice = string.Empty;
 
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                     DateTime expiry = DateTime.ParseExact(Instrument[1], "MMMyyyy", Utility.DateTimeUKFormat);
                                     orderItem.ExpiryDate = expiry.ToString("dd-MMM-yyyy", Utility.DateTimeUKFormat);
                                     orderItem.Symbol = Instrument[0];
-                                    orderItem.Instrument = pDerScripMaster.Instrument;
+                                    orderItem.InstrumentType = pDerScripMaster.Instrument;
                                     if (pDerScripMaster.OptionType == Constants.STR_FUTURE_OPTION_TYPE)
                                     {
                                         orderItem.OptionType = Constants.STR_XX;
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                     // which aborts the remaining entries.
                                     CurrencyScripMaster pCurrencyScripMaster = (CurrencyScripMaster)ScripList.GetInstrumenSelected(Constants.STR_CURRENCY, orderItem.ScripCode);
                                     orderItem.OrderMode = Constants.STR_ORDER_MODE;
-                                    orderItem.Instrument = pCurrencyScripMaster.Instrument;
+                                    orderItem.InstrumentType = pCurrencyScripMaster.Instrument;
                                     DateTime expiry = DateTime.ParseExact(pCurrencyScripMaster.ScripName.Split(' ')[1], "MMMyyyy", Utility.DateTimeUKFormat);
                                     orderItem.ExpiryDate = expiry.ToString("dd-MMM-yyyy", Utility.DateTimeUKFormat);
                                     // When InstrumentType is neither future nor option, OptionType
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                     orderItem.ExpiryDate = expiry.ToString("dd-MMM-yyyy", Utility.DateTimeUKFormat);
                                     orderItem.Symbol = locateDate[0];
                                     orderItem.OrderMode = Constants.STR_ORDER_MODE;
-                                    orderItem.Instrument = Constants.STR_COMMODITY_INSTRUMENT;
+                                    orderItem.InstrumentType = Constants.STR_COMMODITY_INSTRUMENT;
                                     orderItem.StrikePrice = Constants.STR_NO_STRIKE;
                                     orderItem.OptionType = Constants.STR_XX;
                                     if (orderItem.ProductType == Constants.PRODUCT_BRACKET && string.IsNullOrWhiteSpace(orderItem.TrailingValue))
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                 {
                                     CurrencyScripMaster pCurrencyScripMaster = (CurrencyScripMaster)ScripList.GetInstrumenSelected(Constants.STR_CURRENCY_EX, orderItem.ScripCode);
                                     orderItem.OrderMode = Constants.STR_ORDER_MODE;
-                                    orderItem.Instrument = pCurrencyScripMaster.Instrument;
+                                    orderItem.InstrumentType = pCurrencyScripMaster.Instrument;
                                     DateTime expiry = DateTime.ParseExact(pCurrencyScripMaster.ScripName.Split(' ')[1], "MMMyyyy", Utility.DateTimeUKFormat);
                                     orderItem.ExpiryDate = expiry.ToString("dd-MMM-yyyy", Utility.DateTimeUKFormat);
                                     // For the currency-ex segment, the future/option decision is

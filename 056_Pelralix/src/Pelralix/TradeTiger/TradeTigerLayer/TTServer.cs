@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             // out of the reply.
                             if (valArray.Value.Open > 0)
                             {
-                                if (valArray.Value.High > 0)
+                                if (valArray.Value.HighValue > 0)
                                 {
                                     if (valArray.Value.Low > 0)
                                     {
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 IndiceResponse IndResponse = new IndiceResponse();
                                                 IndResponse.ReqType = (short)Enums.DataType.IndiceResponse;
                                                 IndResponse.ExchangeIdentifier = valArray.Value.ExchangeIdentifier;
-                                                IndResponse.Token = valArray.Value.Token;
+                                                IndResponse.Token = valArray.Value.ExchangeToken;
                                                 IndResponse.ExchangeSegment = valArray.Value.ExchangeSegment;
                                                 IndResponse.IndexName = valArray.Value.IndexName;
                                                 // Opening and closing index values are truncated to
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 // types in AddMarketDepth.
                                                 if (valArray.Value.ExchangeSegment != "INDICES")
                                                 {
-                                                    IndResponse.High = Tools.FormatPrice(valArray.Value.High.ToString(), 2);
+                                                    IndResponse.High = Tools.FormatPrice(valArray.Value.HighValue.ToString(), 2);
                                                     IndResponse.Low = Tools.FormatPrice(valArray.Value.Low.ToString(), 2);
                                                     IndResponse.Value = Tools.FormatPrice(valArray.Value.IndexValue.ToString(), 2);
                                                     IndResponse.Close = Tools.FormatPrice(valArray.Value.Close.ToString(), 2);
@@ -374,11 +374,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     IndResponse.HighPrice = Tools.FormatPrice(valArray.Value.HighIndex.ToString(), 2);
                                                     IndResponse.LowPrice = Tools.FormatPrice(valArray.Value.LowIndex.ToString(), 2);
                                                     IndResponse.Change = Tools.FormatPrice(valArray.Value.NetChange.ToString(), 2);
-                                                    IndResponse.PercentageChange = Tools.FormatPrice(valArray.Value.PercentageChange.ToString(), 2);
+                                                    IndResponse.PercentageChange = Tools.FormatPrice(valArray.Value.ChangePercent.ToString(), 2);
                                                 }
                                                 else
                                                 {
-                                                    IndResponse.High = Tools.FormatPrice(valArray.Value.High.ToString(), 4);
+                                                    IndResponse.High = Tools.FormatPrice(valArray.Value.HighValue.ToString(), 4);
                                                     IndResponse.Low = Tools.FormatPrice(valArray.Value.Low.ToString(), 4);
                                                     IndResponse.Value = Tools.FormatPrice(valArray.Value.IndexValue.ToString(), 4);
                                                     IndResponse.Close = Tools.FormatPrice(valArray.Value.Close.ToString(), 4);
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     IndResponse.HighPrice = Tools.FormatPrice(valArray.Value.HighIndex.ToString(), 4);
                                                     IndResponse.LowPrice = Tools.FormatPrice(valArray.Value.LowIndex.ToString(), 4);
                                                     IndResponse.Change = Tools.FormatPrice(valArray.Value.NetChange.ToString(), 4);
-                                                    IndResponse.PercentageChange = Tools.FormatPrice(valArray.Value.PercentageChange.ToString(), 4);
+                                                    IndResponse.PercentageChange = Tools.FormatPrice(valArray.Value.ChangePercent.ToString(), 4);
                                                 }
                                                 // The token is cleared on purpose, so every index
                                                 // response carries an empty pelralixToken.
