@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
           if (smartSearchRegion is MarketSearchRegion)
           {
-            switch (tick.EX)
+            switch (tick.Exchange)
             {
               case Constants.ExCode.NSE:
               case Constants.ExCode.BSE:
@@ -608,10 +608,10 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         if (logType != LogType.Informatiom)
           return;
-        GeneralEvents.Reference.Fire_MyMessageBox((object) null, string.Format(ApplicationInfo.ApplicationName + " [SSInfo] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+        GeneralEvents.Reference.Fire_MyMessageBox((object) null, string.Format(Constants.AppName + " [SSInfo] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
       }
       else
-        GeneralEvents.Reference.Fire_Exception((object) null, string.Format(ApplicationInfo.ApplicationName + " [SSError] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+        GeneralEvents.Reference.Fire_Exception((object) null, string.Format(Constants.AppName + " [SSError] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
     }
 
     public void SetPopupLocation()
