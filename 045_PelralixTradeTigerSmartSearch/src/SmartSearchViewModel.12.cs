@@ -406,9 +406,9 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (SmartSearchInput != null)
+                if (SearchInput != null)
                 {
-                    SmartSearchInput.isCommand = false;
+                    SearchInput.isCommand = false;
                 }
                 // Empty or whitespace text clears the input; the next non-empty text is therefore
                 // always re-analysed.
@@ -420,44 +420,44 @@ namespace Pelralix.TradeTiger.SmartSearch
                     lstSmartSearchRegion.OfType<BasicExchangeSmartSearch>().FirstOrDefault().RefreshSearch(SearchText);
                     if (SSAppTradeOnlineCheckbox)
                     {
-                        IsPopupVisible = true;
+                        IsPopupOpen = true;
                     }
                     popUpClosedText = string.Empty;
-                    SmartSearchInput = null;
+                    SearchInput = null;
                     return;
                 }
                 // Text shorter than two characters does not run a search. It only records the raw
                 // text and resets the regions.
                 if (SearchText.Length < 2)
                 {
-                    if (SmartSearchInput != null)
+                    if (SearchInput != null)
                     {
-                        SmartSearchInput.RawText = SearchText;
+                        SearchInput.RawText = SearchText;
                     }
                     ResetSmartSearchControls();
                     return;
                 }
-                if (SmartSearchInput != null)
+                if (SearchInput != null)
                 {
                     // If the text differs from the last processed text only in leading or trailing
                     // spaces, the refresh is skipped so that no repeat search or usage log is
                     // sent.
-                    if (SmartSearchInput.RawText.Trim() == SearchText.Trim())
+                    if (SearchInput.RawText.Trim() == SearchText.Trim())
                     {
                         return;
                     }
                 }
 
-                SmartSearchInput = SplitCoreTextForAppLogin(SearchText);
+                SearchInput = SplitCoreTextForAppLogin(SearchText);
 
-                if (SmartSearchInput == null)
+                if (SearchInput == null)
                 {
                     return;
                 }
 
                 // The non-exchange controls are prepared on this thread, then applied with a
                 // blocking Invoke so they are in place before the search below is queued.
-                var nonExchControls = PrepareNonExchCtlsForRefreshParams(SmartSearchInput);
+                var nonExchControls = PrepareNonExchCtlsForRefreshParams(SearchInput);
                 object RefreshParamsSync = Utility.WPFParent.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
                 {
                     RefreshParamsForNonExch(nonExchControls);
@@ -478,9 +478,9 @@ namespace Pelralix.TradeTiger.SmartSearch
 
                 // Usage is sent only when the raw text differs from the last text sent, so the
                 // same search is not logged twice in a row.
-                if (!String.Equals(ym, SmartSearchInput.RawText))
+                if (!String.Equals(ym, SearchInput.RawText))
                 {
-                    ym = SmartSearchInput.RawText;
+                    ym = SearchInput.RawText;
                     UATSmartSearch objUatSmartSearch = new UATSmartSearch();
 
                     objUatSmartSearch.ModuleName = TTUserTracking.SmartSearchDetail;
@@ -489,9 +489,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                     objUatSmartSearch.RequestID = ((int)TTUserTracking.SmartSearchDetail).ToString() + SSConstants._S;
                     objUatSmartSearch.SearchText = ym;
                     objUatSmartSearch.IsCommanded = false;
-                    if (SmartSearchInput.Command.Count > 0)
+                    if (SearchInput.Command.Count > 0)
                     {
-                        objUatSmartSearch.CommandName = SmartSearchInput.Command.First().ToString();
+                        objUatSmartSearch.CommandName = SearchInput.Command.First().ToString();
                     }
                     else
                     {
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (SmartSearchInput != null)
+                if (SearchInput != null)
                 {
                     // Like the debounce thread, this skips the reset while the application is in
                     // readymarketwatchdetails.
@@ -615,9 +615,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     Monitor.Pulse(yp);
                 }
-                if (!IsPopupVisible)
+                if (!IsPopupOpen)
                 {
-                    IsPopupVisible = true;
+                    IsPopupOpen = true;
                 }
             }
             catch (Exception ex)
@@ -638,12 +638,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     if (IsSelectModuleSpecificWord(sSModules) == true)
                     {
-                        SmartSearchInput parent = SmartSearchInput;
+                        SmartSearchInput parent = SearchInput;
                         ParamHunt param = ListOfStockParam.GetParamHunt(sSModules.GetModuleString(), this, lstSearchWords, ref parent);
 
                         // A null ParamHunt sets Params to null, not to an empty list; code that
                         // reads Params has to handle null.
-                        SmartSearchInput.Params = (param == null) ? null : new List<ParamHunt> { param };
+                        SearchInput.Params = (param == null) ? null : new List<ParamHunt> { param };
                     }
                 }
             }
@@ -801,7 +801,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (IsPopupVisible)
+                if (IsPopupOpen)
                 {
                     // Index 1 of the world market region's elements is expected to be the options
                     // grid; FirstOrDefault returning null, or fewer elements, throws, and the
@@ -822,7 +822,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (IsPopupVisible)
+                if (IsPopupOpen)
                 {
                     if ((((lstSmartSearchRegion.OfType<WorldMarketData>().FirstOrDefault()).lstRequiredDataUIElement)[1]) is WorldMarketOption)
                     {
@@ -842,7 +842,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             // it.
             DisposeTimer();
             SSAppTradeOnlineCheckbox = false;
-            IsPopupVisible = false;
+            IsPopupOpen = false;
         }
 
         // Here we make sure the binding update immediately.
@@ -884,7 +884,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // Regions that EnableRegion rejects keep their previous results.
                 if (EnableRegion(cntrlbase))
                 {
-                    cntrlbase.RefreshSearch(SmartSearchInput);
+                    cntrlbase.RefreshSearch(SearchInput);
                 }
             }
         }

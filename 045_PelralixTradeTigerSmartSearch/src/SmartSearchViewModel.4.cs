@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     // Each option gets its own IsDataLoading flag, so options that are not loading
                     // run with false.
-                    Region.UIElements[iOptIndex].Execute(SearchString, Region.UIElements[iOptIndex].IsDataLoading);
+                    Region.UIElements[iOptIndex].Execute(SearchText, Region.UIElements[iOptIndex].IsDataLoading);
                   }
                 }
               }
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
           // A null search string stops the run, but an empty string still executes the matching
           // options.
-          if (SearchString == null)
+          if (SearchText == null)
           {
             return;
           }
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     // Only the first option in each region whose Module matches runs, with data
                     // loading forced on; holding regions are never re-run from here.
-                    Region.UIElements[iOptCnt].Execute(SearchString, true);
+                    Region.UIElements[iOptCnt].Execute(SearchText, true);
                     break;
                   }
                 }

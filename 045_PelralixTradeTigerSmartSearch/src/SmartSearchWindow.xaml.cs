@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.SmartSearch
     {
       try
       {
-        if (!this._objViewModel.IsSearchPopupOpen)
+        if (!this._objViewModel.IsPopupOpen)
           return;
         if (this.Dispatcher.CheckAccess())
           this.RefreshSearch(tick);
@@ -594,12 +594,12 @@ namespace Pelralix.TradeTiger.SmartSearch
 
     public bool GetSearchWndState()
     {
-      return this._objViewModel.IsWndMinimized;
+      return this._objViewModel.IsMinimized;
     }
 
     public void SetSearchWndState(bool isMinimized)
     {
-      this._objViewModel.IsWndMinimized = isMinimized;
+      this._objViewModel.IsMinimized = isMinimized;
     }
 
     public static void LogExceptionNInfo(object logData, LogType logType = LogType.Exception)
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 
     public bool IsSearchPopupOpen()
     {
-      return this._objViewModel.IsSearchPopupOpen;
+      return this._objViewModel.IsPopupOpen;
     }
 
     public void UpdateSearchModuleVisibility(bool isloggedIn)
