@@ -89,11 +89,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             for (int i = 0; i < firstGrpcolor.Count; i++)
                             {
-                                FirstText.Append(firstGrpcolor[i].keyWord);
+                                FirstText.Append(firstGrpcolor[i].Command);
                                 FirstText.Append(Globals.TTTermSplitter);
                             }
                         }
-                        MiddleText.Append(firstGcolor.keyWord);
+                        MiddleText.Append(firstGcolor.Command);
                         MiddleText.Append(Globals.SpaceWithNextColon);
                     }
 
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         for (int i = 0; i < lstRedColorFormat.Count; i++)
                         {
-                            FirstText.Append(lstRedColorFormat[i].keyWord);
+                            FirstText.Append(lstRedColorFormat[i].Command);
                             FirstText.Append(Globals.SpaceWithNextColon);
                         }
                     }
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         for (int i = 0; i < lstGreenColorFormat.Count; i++)
                         {
-                            MiddleText.Append(lstGreenColorFormat[i].keyWord);
+                            MiddleText.Append(lstGreenColorFormat[i].Command);
                             MiddleText.Append(Globals.SpaceWithNextColon);
                         }
                     }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("GetCommandData" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("GetCommandData" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
             return Tuple.Create(FirstText.ToString(), MiddleText.ToString(), LastText.ToString());
         }
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                             // Any other type counts as used when some search word equals the
                             // type's name exactly. Matching is case-sensitive.
-                            if (lstSearchWords.FirstOrDefault(x => x.word == ((KeyWordType)keyType).ToString()) != null)
+                            if (lstSearchWords.FirstOrDefault(x => x.Word == ((KeyWordType)keyType).ToString()) != null)
                             {
                                 lstCommandDetails[index].IsUsedKeyWord = true;
                                 break;
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     SS_Modules modulr = (SS_Modules)Enum.Parse(typeof(SS_Modules), splitted[0].Word);
                                     // A scrip-code entry counts as used only when its keyword
                                     // equals the module string of custName's first word.
-                                    lstCommandDetails[index].IsUsedKeyWord = (lstCommandDetails[index].keyWord == modulr.GetModuleString());
+                                    lstCommandDetails[index].IsUsedKeyWord = (lstCommandDetails[index].Command == modulr.GetModuleString());
                                 }
                             }
                         }
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("StandardCommandFormat" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("StandardCommandFormat" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("IsGreenFormatExists" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsGreenFormatExists" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("ShowCommandFormatText" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("ShowCommandFormatText" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     // When no command was found, a search word that is exactly the OPEN command
                     // string still counts as OPEN.
-                    if (lstSearchWords.FirstOrDefault(x => x.word == SS_Command.OPEN.GetCommandString(CommandKeyWords.Command)) != null)
+                    if (lstSearchWords.FirstOrDefault(x => x.Word == SS_Command.OPEN.GetCommandString(CommandKeyWords.Command)) != null)
                     {
                         SSInput.Command.Add(SS_Command.OPEN);
                     }
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("SplitCoreTextForAppLogin" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SplitCoreTextForAppLogin" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                 return null;
             }
 
@@ -366,14 +366,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                 for (int rowIndex = 0; rowIndex < strList.Count; rowIndex++)
                 {
                     sequence = sequence + 1;
-                    SearchWord word = new SearchWord() { index = sequence, IsNotParam = false, seqList = new List<int>() { sequence }, KeyWordType = KeyWordType.NONE, word = strList[rowIndex], };
+                    SearchWord word = new SearchWord() { index = sequence, IsNotParam = false, seqList = new List<int>() { sequence }, KeyWordType = KeyWordType.NONE, Word = strList[rowIndex], };
 
                     ys.Add(word);
                 }
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("SplitWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SplitWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("GetProcessedTrimWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("GetProcessedTrimWords" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -406,9 +406,9 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (SmartSearchInput != null)
+                if (SearchInput != null)
                 {
-                    SmartSearchInput.isCommand = false;
+                    SearchInput.isCommand = false;
                 }
                 // Empty or whitespace text clears the input; the next non-empty text is therefore
                 // always re-analysed.
@@ -420,44 +420,44 @@ namespace Pelralix.TradeTiger.SmartSearch
                     lstSmartSearchRegion.OfType<BasicExchangeSmartSearch>().FirstOrDefault().RefreshSearch(SearchText);
                     if (SSAppTradeOnlineCheckbox)
                     {
-                        IsPopupVisible = true;
+                        IsPopupOpen = true;
                     }
                     popUpClosedText = string.Empty;
-                    SmartSearchInput = null;
+                    SearchInput = null;
                     return;
                 }
                 // Text shorter than two characters does not run a search. It only records the raw
                 // text and resets the regions.
                 if (SearchText.Length < 2)
                 {
-                    if (SmartSearchInput != null)
+                    if (SearchInput != null)
                     {
-                        SmartSearchInput.RawText = SearchText;
+                        SearchInput.RawText = SearchText;
                     }
                     ResetSmartSearchControls();
                     return;
                 }
-                if (SmartSearchInput != null)
+                if (SearchInput != null)
                 {
                     // If the text differs from the last processed text only in leading or trailing
                     // spaces, the refresh is skipped so that no repeat search or usage log is
                     // sent.
-                    if (SmartSearchInput.RawText.Trim() == SearchText.Trim())
+                    if (SearchInput.RawText.Trim() == SearchText.Trim())
                     {
                         return;
                     }
                 }
 
-                SmartSearchInput = SplitCoreTextForAppLogin(SearchText);
+                SearchInput = SplitCoreTextForAppLogin(SearchText);
 
-                if (SmartSearchInput == null)
+                if (SearchInput == null)
                 {
                     return;
                 }
 
                 // The non-exchange controls are prepared on this thread, then applied with a
                 // blocking Invoke so they are in place before the search below is queued.
-                var nonExchControls = PrepareNonExchCtlsForRefreshParams(SmartSearchInput);
+                var nonExchControls = PrepareNonExchCtlsForRefreshParams(SearchInput);
                 object RefreshParamsSync = Utility.WPFParent.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
                 {
                     RefreshParamsForNonExch(nonExchControls);
@@ -478,9 +478,9 @@ namespace Pelralix.TradeTiger.SmartSearch
 
                 // Usage is sent only when the raw text differs from the last text sent, so the
                 // same search is not logged twice in a row.
-                if (!String.Equals(ym, SmartSearchInput.RawText))
+                if (!String.Equals(ym, SearchInput.RawText))
                 {
-                    ym = SmartSearchInput.RawText;
+                    ym = SearchInput.RawText;
                     UATSmartSearch objUatSmartSearch = new UATSmartSearch();
 
                     objUatSmartSearch.ModuleName = TTUserTracking.SmartSearchDetail;
@@ -489,9 +489,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                     objUatSmartSearch.RequestID = ((int)TTUserTracking.SmartSearchDetail).ToString() + SSConstants._S;
                     objUatSmartSearch.SearchText = ym;
                     objUatSmartSearch.IsCommanded = false;
-                    if (SmartSearchInput.Command.Count > 0)
+                    if (SearchInput.Command.Count > 0)
                     {
-                        objUatSmartSearch.CommandName = SmartSearchInput.Command.First().ToString();
+                        objUatSmartSearch.CommandName = SearchInput.Command.First().ToString();
                     }
                     else
                     {
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("RefreshSmartSearch" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("RefreshSmartSearch" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (SmartSearchInput != null)
+                if (SearchInput != null)
                 {
                     // Like the debounce thread, this skips the reset while the application is in
                     // readymarketwatchdetails.
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("ResetSmartSearchControls" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("ResetSmartSearchControls" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -585,10 +585,10 @@ namespace Pelralix.TradeTiger.SmartSearch
                 }
                 catch (Exception ex)
                 {
-                    this.CreateTradeTigerException("Smartsearch_timerelaspsed,Message" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                    SSUtility.Log("Smartsearch_timerelaspsed,Message" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                     // The countdown value is logged as well, to show where in the debounce cycle
                     // the failure came.
-                    this.CreateTradeTigerException("Smartsearch_timerelaspsed,TimeToLive=" + yo, LogType.Exception);
+                    SSUtility.Log("Smartsearch_timerelaspsed,TimeToLive=" + yo, LogType.Exception);
                 }
             }
         }
@@ -615,14 +615,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     Monitor.Pulse(yp);
                 }
-                if (!IsPopupVisible)
+                if (!IsPopupOpen)
                 {
-                    IsPopupVisible = true;
+                    IsPopupOpen = true;
                 }
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("OnSearchTextChanged" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnSearchTextChanged" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -638,18 +638,18 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     if (IsSelectModuleSpecificWord(sSModules) == true)
                     {
-                        SmartSearchInput parent = SmartSearchInput;
+                        SmartSearchInput parent = SearchInput;
                         ParamHunt param = ListOfStockParam.GetParamHunt(sSModules.GetModuleString(), this, lstSearchWords, ref parent);
 
                         // A null ParamHunt sets Params to null, not to an empty list; code that
                         // reads Params has to handle null.
-                        SmartSearchInput.Params = (param == null) ? null : new List<ParamHunt> { param };
+                        SearchInput.Params = (param == null) ? null : new List<ParamHunt> { param };
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("MaintainSelectedModuleOrder" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.StackTrace + _EndOfExceptionConstants._EndOfException + ex.ToString(), LogType.Exception);
+                SSUtility.Log("MaintainSelectedModuleOrder" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.StackTrace + _EndOfExceptionConstants._EndOfException + ex.ToString(), LogType.Exception);
             }
         }
 
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("OnModuleSelectionFromKeyBoard" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnModuleSelectionFromKeyBoard" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -740,7 +740,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("OnModuleSelectionFromMouse" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnModuleSelectionFromMouse" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("IsSelectedExchange" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsSelectedExchange" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -801,7 +801,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (IsPopupVisible)
+                if (IsPopupOpen)
                 {
                     // Index 1 of the world market region's elements is expected to be the options
                     // grid; FirstOrDefault returning null, or fewer elements, throws, and the
@@ -814,7 +814,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -822,7 +822,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (IsPopupVisible)
+                if (IsPopupOpen)
                 {
                     if ((((lstSmartSearchRegion.OfType<WorldMarketData>().FirstOrDefault()).lstRequiredDataUIElement)[1]) is WorldMarketOption)
                     {
@@ -832,7 +832,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                this.CreateTradeTigerException("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("UpdateWorldIndex" + TransactionWindowsConstants.ApplicationErrorMessageText._ApplicationError + ex.Message + _EndOfExceptionConstants._EndOfException + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -842,7 +842,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             // it.
             DisposeTimer();
             SSAppTradeOnlineCheckbox = false;
-            IsPopupVisible = false;
+            IsPopupOpen = false;
         }
 
         // Here we make sure the binding update immediately.
@@ -884,7 +884,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // Regions that EnableRegion rejects keep their previous results.
                 if (EnableRegion(cntrlbase))
                 {
-                    cntrlbase.RefreshSearch(SmartSearchInput);
+                    cntrlbase.RefreshSearch(SearchInput);
                 }
             }
         }

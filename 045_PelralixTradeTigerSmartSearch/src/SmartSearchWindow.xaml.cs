@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.SmartSearch
     {
       try
       {
-        if (!this._objViewModel.IsSearchPopupOpen)
+        if (!this._objViewModel.IsPopupOpen)
           return;
         if (this.Dispatcher.CheckAccess())
           this.RefreshSearch(tick);
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
           if (smartSearchRegion is MarketSearchRegion)
           {
-            switch (tick.EX)
+            switch (tick.Exchange)
             {
               case Constants.ExCode.NSE:
               case Constants.ExCode.BSE:
@@ -594,12 +594,12 @@ namespace Pelralix.TradeTiger.SmartSearch
 
     public bool GetSearchWndState()
     {
-      return this._objViewModel.IsWndMinimized;
+      return this._objViewModel.IsMinimized;
     }
 
     public void SetSearchWndState(bool isMinimized)
     {
-      this._objViewModel.IsWndMinimized = isMinimized;
+      this._objViewModel.IsMinimized = isMinimized;
     }
 
     public static void LogExceptionNInfo(object logData, LogType logType = LogType.Exception)
@@ -608,10 +608,10 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         if (logType != LogType.Informatiom)
           return;
-        GeneralEvents.Reference.Fire_MyMessageBox((object) null, string.Format(ApplicationInfo.ApplicationName + " [SSInfo] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+        GeneralEvents.Reference.Fire_MyMessageBox((object) null, string.Format(Constants.AppName + " [SSInfo] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
       }
       else
-        GeneralEvents.Reference.Fire_Exception((object) null, string.Format(ApplicationInfo.ApplicationName + " [SSError] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+        GeneralEvents.Reference.Fire_Exception((object) null, string.Format(Constants.AppName + " [SSError] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
     }
 
     public void SetPopupLocation()
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 
     public bool IsSearchPopupOpen()
     {
-      return this._objViewModel.IsSearchPopupOpen;
+      return this._objViewModel.IsPopupOpen;
     }
 
     public void UpdateSearchModuleVisibility(bool isloggedIn)
