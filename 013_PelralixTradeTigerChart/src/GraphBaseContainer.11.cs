@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_GetSelectedIgniteHitList + " | " + Functions.GetFormattedException(ex));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_GetSelectedIgniteHitList + " | " + Logger.Logger.GetExceptionDetails(ex));
             }
 
             return true;
@@ -146,15 +146,15 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentOutOfRangeException gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_InsertNewsAndEvents + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_InsertNewsAndEvents + Logger.Logger.GetExceptionDetails(gc));
             }
             catch (InvalidOperationException ex)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_InsertNewsAndEvents + Functions.GetFormattedException(ex));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_InsertNewsAndEvents + Logger.Logger.GetExceptionDetails(ex));
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_InsertNewsAndEvents + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_InsertNewsAndEvents + Logger.Logger.GetExceptionDetails(gc));
             }
         }
         /// <summary>
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger + " MoveNewsAndEvents | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger + " MoveNewsAndEvents | " + Logger.Logger.GetExceptionDetails(gc));
             }
 
         }
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger + " SortNewsAndEvents | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger + " SortNewsAndEvents | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }
         /// <summary>
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_GetLatestNews + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_GetLatestNews + Logger.Logger.GetExceptionDetails(gc));
             }
 
             return latestNews;
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.GraphBaseContainer_IgniteCallMenus + " | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.GraphBaseContainer_IgniteCallMenus + " | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }
         public void IgniteCallMenus()
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteLevelMenu + " | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteLevelMenu + " | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }
         /// <summary>
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteCallGenerationMenu + " | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteCallGenerationMenu + " | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }       
         /// <summary>
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteLevelGenerationMenu + " | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteLevelGenerationMenu + " | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }
 
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteLevelMenuClick + " | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteLevelMenuClick + " | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }
 
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteCallMenuClick + " | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_IgniteCallMenuClick + " | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }
 
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception gc)
             {
-                GeneralEvents.Reference.LogException(this, Resources.Logger_XltCallMenuClick + " | " + Functions.GetFormattedException(gc));
+                GeneralEvents.Reference.LogException(this, Resources.Logger_XltCallMenuClick + " | " + Logger.Logger.GetExceptionDetails(gc));
             }
         }
 

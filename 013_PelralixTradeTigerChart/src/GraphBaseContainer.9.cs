@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (System.Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_5222") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_5222") + ex.Message);
             }
         }
         /// <summary>
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_5222") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_5222") + ex.Message);
             }
         }
         /// <summary>
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_5222") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_5222") + ex.Message);
             }
         }
         private void ToolStripChartBookItem(object sender, EventArgs e)
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_0070") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_0070") + ex.Message);
             }
         }
         public void OpenPreDefChartBook(string exchange, string chartBookName)
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (System.Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_0082") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_0082") + ex.Message);
             }
         }
         public void SetChartBook()
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_0070") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_0070") + ex.Message);
             }
         }
         public void OpenChartFromStockIdeaGrid(GraphKey gk1)
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_0070") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_0070") + ex.Message);
             }
         }
         public void TrackingChartPage(List<ChartPage> lstChartPage)
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
 
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_0070") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_0070") + ex.Message);
             }
         }
         public void TrackingChartBookName(string cbName)
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
 
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_0070") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_0070") + ex.Message);
             }
         }
         public void SetEntryStopLossVisibility(String interval, GraphContainer gc1)
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Pelralix.TradeTiger.Global.GeneralMessageHandler.Instance.MessageHandler(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, ResourceHandler.GetString("MT_5195") + ex.Message);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_5195") + ex.Message);
             }
         }
 
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_5222") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_5222") + ex.Message);
             }
         }
 
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMessageHandler.Instance.MessageHandler(GeneralEvents.Reference, this, ResourceHandler.GetString("MT_5222") + ex.Message);
+                GeneralEvents.Reference.HandleMessage(this, ResourceHandler.GetString("MT_5222") + ex.Message);
             }
         }
     }

@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GWrite(this, "mnuGraph_FibTime_Click Error:" + ex.Message + ",Handling:" + ex.ToStringDetailed());
+                GeneralEvents.Reference.GWrite(this, "mnuGraph_FibTime_Click Error:" + ex.Message + ",Handling:" + ex.ToString());
             }
         }
         /// <summary>
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GWrite(this, "mnuGraph_RectangleBox_Click Error:" + ex.Message + ",Handling:" + ex.ToStringDetailed());
+                GeneralEvents.Reference.GWrite(this, "mnuGraph_RectangleBox_Click Error:" + ex.Message + ",Handling:" + ex.ToString());
             }
         }
 

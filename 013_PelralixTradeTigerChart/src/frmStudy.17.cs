@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.Chart
         }
         private void trvwPatternNaming_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            AfterSelect(e.Node, GInstanceContainer);
+            AfterSelect(e.Node, graphContainer);
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.Chart
 
             if (action != BULLISH && action != BEARISH)
             {
-                if (e.Node.Checked || (GInstanceContainer.IsHostedBy(GRAPH_CONTAINER) && GInstanceContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW)))
+                if (e.Node.Checked || (graphContainer.IsHostedBy(GRAPH_CONTAINER) && graphContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW)))
                 {
                     return;
                 }
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Chart
                 return;
             }
 
-            if (GInstanceContainer.IsHostedBy(GRAPH_CONTAINER) || GInstanceContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW))
+            if (graphContainer.IsHostedBy(GRAPH_CONTAINER) || graphContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW))
             {
                 foreach (TreeNode child in e.Node.Nodes)
                 {
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.Chart
 
         private void treeCandleStick_MouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            if (GInstanceContainer.IsHostedBy(GRAPH_CONTAINER) || GInstanceContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW))
+            if (graphContainer.IsHostedBy(GRAPH_CONTAINER) || graphContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW))
             {
                 Pattern patternEnum = Pattern.Bearish;
                 // Tag.ToString() throws when a node has no Tag. Nodes without a Tag are not
@@ -405,13 +405,13 @@ namespace Pelralix.TradeTiger.Chart
 
                 TreeViewHelper.ToggleOverallParentCheck(e.Node, IsNodeChecked(e.Node.FullPath));
 
-                if (GInstanceContainer.oCandleStick.dicSelectedPattern != null)
+                if (graphContainer.oCandleStick.dicSelectedPattern != null)
                 {
-                    if (GInstanceContainer.oCandleStick.dicSelectedPattern.ContainsKey(patternEnum))
+                    if (graphContainer.oCandleStick.dicSelectedPattern.ContainsKey(patternEnum))
                     {
                         // Only patterns already selected have their path refreshed. Unselected
                         // patterns are not added here.
-                        GInstanceContainer.oCandleStick.dicSelectedPattern[patternEnum] = e.Node.FullPath;
+                        graphContainer.oCandleStick.dicSelectedPattern[patternEnum] = e.Node.FullPath;
                     }
                 }
             }
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Chart
                         label23.Text = "ATR";
                         // Both ATR styles reset the ATR length to 14 each time they are selected.
                         numericATRlength.Value = 14;
-                        if (GInstanceContainer != null)
+                        if (graphContainer != null)
                         {
                             testLabel.Visible = true;
                             numericPerATR.Visible = true;
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.Chart
                         numericATRlength.Visible = true;
                         label23.Text = "Day's ATR(Testing only)";
                         numericATRlength.Value = 14;
-                        if (GInstanceContainer != null)
+                        if (graphContainer != null)
                         {
                             testLabel.Visible = true;
                             numericPerATR.Visible = true;
@@ -555,9 +555,9 @@ namespace Pelralix.TradeTiger.Chart
 
                 // The cache key combines user, token and period, so each period keeps its own
                 // cached ATR for the same script.
-                chartBufferKey = $"{GInstanceContainer.graphKey.UserKey}-{GInstanceContainer.graphKey.TokenOrIndexIDForScript}-{period}";
+                chartBufferKey = $"{graphContainer.GraphKey.UserKey}-{graphContainer.GraphKey.TokenOrIndexIDForScript}-{period}";
 
-                var currentChart = GInstanceContainer.graphInstContainer["currentChart"].graph as RenkoChart;
+                var currentChart = graphContainer.graphInstContainer["currentChart"].graph as RenkoChart;
                 GraphDataItem lastBarValues = null;
 
                 // When loading with non-empty data, the Renko is built from scratch through the
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // After an interval change, the chart's cached interval takes precedence
                         // over the combo-box selection, which may not have been updated yet.
-                        if (currentChart != null && this.GInstanceContainer.isRenkoIntervalChanged)
+                        if (currentChart != null && this.graphContainer.isRenkoIntervalChanged)
                         {
                             atrValue = GetAtrValueOnLoad(period, data, ref atrValue, chartBufferKey, ATRIndicator, currentChart.intCachedChartInterval, ref lastBarValues);
                             return atrValue;
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
 
-                if (currentChart != null && this.GInstanceContainer.isRenkoIntervalChanged)
+                if (currentChart != null && this.graphContainer.isRenkoIntervalChanged)
                 {
                     atrValue = GetAtrValue(period, data, ref atrValue, chartBufferKey, ATRIndicator, currentChart.intCachedChartInterval, ref lastBarValues);
                     return atrValue;
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.Chart
                     return atrValue;
                 }
 
-                var dataType = GInstanceContainer.graphKey.GraphDataType;
+                var dataType = graphContainer.GraphKey.GraphDataType;
                 if (dataType == Constants.GraphDataType.Daily || dataType == Constants.GraphDataType.Intraday)
                 {
                     if (data != null && data.Count > 0)
@@ -656,12 +656,12 @@ namespace Pelralix.TradeTiger.Chart
                         // No chart data was passed in, so the ATR is built from the "DAILYARR"
                         // script-value buffer of the same user and token.
                         GraphKey dailyKey = new GraphKey();
-                        dailyKey.UserKey = GInstanceContainer.graphKey.UserKey;
-                        dailyKey.TokenOrIndexIDForScript = GInstanceContainer.graphKey.TokenOrIndexIDForScript;
+                        dailyKey.UserKey = graphContainer.GraphKey.UserKey;
+                        dailyKey.TokenOrIndexIDForScript = graphContainer.GraphKey.TokenOrIndexIDForScript;
                         dailyKey.GraphDataType = Constants.GraphDataType.ScriptValue;
                         dailyKey.Interval = "DAILYARR";
 
-                        ChartBuffer chartBuffer = TickManager.tickDataManager.GetOrCreateBuffer(GInstanceContainer, dailyKey);
+                        ChartBuffer chartBuffer = TickManager.tickDataManager.GetOrCreateBuffer(graphContainer, dailyKey);
                         var dailyData = chartBuffer.GetGraphData().ToList();
 
                         if (dailyData.Count > 0)
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // Monthly path. Unlike the daily path, no default is applied here when the
                 // percentage is 0, so a 0 percentage yields a brick size of 0.
-                var monthData = GInstanceContainer.MonthData.GetGraphData().ToList();
+                var monthData = graphContainer.MonthData.GetGraphData().ToList();
                 if (monthData.Count > 0)
                 {
                     ATRIndicator.SetGraphData(monthData);
