@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 }
             }
 
-            // OriginalIndex counts positions among visible items only, and hidden items get -1.
+            // VisibleIndex counts positions among visible items only, and hidden items get -1.
             // For example, visible, hidden, visible gives 0, -1, 1. This pass has to run after any
             // change to visibility or order, or the numbering will not match the list.
             int originalIndex = 0;            
@@ -42,11 +42,11 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 if (items.IsVisible)
                 {
-                    items.OriginalIndex = originalIndex;
+                    items.VisibleIndex = originalIndex;
                     originalIndex++;
                 }
                 else
-                    items.OriginalIndex = -1;
+                    items.VisibleIndex = -1;
             }            
             // dz is set to checked only when every entry is visible. It is never cleared here; the
             // Unchecked handler clears it.
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             // Keeps the unchecked entry selected, so the up and down buttons then act on it.
             eb.SelectedIndex = ToolMenusCollection.IndexOf(tm);
 
-            tm.OriginalIndex = -1;
+            tm.VisibleIndex = -1;
             tm.IsVisible = false;
             // If even one item is hidden, not all items are visible, so dz is cleared on every
             // uncheck.
@@ -95,11 +95,11 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 if (items.IsVisible)
                 {
-                    items.OriginalIndex = originalIndex;
+                    items.VisibleIndex = originalIndex;
                     originalIndex++;
                 }
                 else
-                    items.OriginalIndex = -1;
+                    items.VisibleIndex = -1;
             }
             SetVisibleItemsCollectionForChartToolBarPreview();
         }
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         }
         /// <summary>
         /// Swaps the entry at index with its neighbour at index - val. It then keeps the moved
-        /// entry selected and renumbers OriginalIndex, because a swap can change the order of
+        /// entry selected and renumbers VisibleIndex, because a swap can change the order of
         /// visible items. Any exception is only reported, not rethrown.
         /// </summary>
         public void tbSwapItems(int index, int val)
@@ -154,11 +154,11 @@ namespace Pelralix.TradeTiger.GraphSettings
                 {
                     if (items.IsVisible)
                     {
-                        items.OriginalIndex = originalIndex;
+                        items.VisibleIndex = originalIndex;
                         originalIndex++;
                     }
                     else
-                        items.OriginalIndex = -1;
+                        items.VisibleIndex = -1;
                 }
                 SetVisibleItemsCollectionForChartToolBarPreview();
             }
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         }
         /// <summary>
         /// Rebuilds the whole list from a fixed default layout. List order is the order of the Add
-        /// calls below. Visible entries get consecutive OriginalIndex values from orgIndex, and
+        /// calls below. Visible entries get consecutive VisibleIndex values from orgIndex, and
         /// hidden ones get -1.
         /// </summary>
         private void btnChartToolBarDefault_Click(object sender, RoutedEventArgs e)
@@ -192,108 +192,108 @@ namespace Pelralix.TradeTiger.GraphSettings
                 {
                     // Navigation and SharePeo come first, and only when the user has MiniChart or
                     // MarketScan access or IsShowTech is set. Without that access, every later
-                    // visible entry's OriginalIndex starts two lower.
-                    ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Navigation), IsVisible = true, OriginalIndex = orgIndex });
+                    // visible entry's VisibleIndex starts two lower.
+                    ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Navigation), IsVisible = true, VisibleIndex = orgIndex });
                     orgIndex++;
 
-                    ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.SharePeo), IsVisible = true, OriginalIndex = orgIndex });
+                    ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.SharePeo), IsVisible = true, VisibleIndex = orgIndex });
                     orgIndex++;
                 }
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.DrawingTool), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.DrawingTool), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.QuickMenu), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.QuickMenu), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Settings), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Settings), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ZoomPanel), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ZoomPanel), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.TipText), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.TipText), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ShowWO), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ShowWO), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OrderManagement), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartCPRDayToolBar), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartCPRWeekToolBar), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartCPRMonthToolBar), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartSRFibo), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartSRPivot), IsVisible = false, OriginalIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OrderManagement), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartCPRDayToolBar), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartCPRWeekToolBar), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartCPRMonthToolBar), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartSRFibo), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartSRPivot), IsVisible = false, VisibleIndex = -1 });
                 // This increment runs once after the whole hidden block, not once per hidden
                 // entry.
                 orgIndex++;
 
                 //----------------------StatusBar & OrderWindow & Final order------------------
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ButtonStatusbar), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ButtonStatusbar), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.LevelTwo), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OptionStrategyPopup), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OrderFlow), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OrderBook), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.SRGPPivot), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ScanPopup), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.AlertPopup), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.SymNavigator), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdk), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRyg), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdkDay), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdkMonth), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdkWeek), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartEMCDay), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartEMCWeek), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartEMCMonth), IsVisible = false, OriginalIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.LevelTwo), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OptionStrategyPopup), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OrderFlow), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OrderBook), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.SRGPPivot), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ScanPopup), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.AlertPopup), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.SymNavigator), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdk), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRyg), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdkDay), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdkMonth), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartRdkWeek), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartEMCDay), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartEMCWeek), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartEMCMonth), IsVisible = false, VisibleIndex = -1 });
                 //-----------------------Back Final Indicators ------------
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Color), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Color), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Parabolic), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Cradle), IsVisible = false, OriginalIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Parabolic), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Cradle), IsVisible = false, VisibleIndex = -1 });
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Ema2), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Ema2), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Wma2), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Wma2), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Ma2), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Ma2), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Mma2), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Mma2), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.CKD), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.CKD), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Time), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Time), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.TradeTrackers), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.TradeTrackers), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Pointer), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Pointer), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChannelMouseAction), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartActionPopup), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.BuySell), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OptionChainPopup), IsVisible = false, OriginalIndex = -1 });
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.IndicatorPopup), IsVisible = false, OriginalIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChannelMouseAction), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.ChartActionPopup), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.BuySell), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.OptionChainPopup), IsVisible = false, VisibleIndex = -1 });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.IndicatorPopup), IsVisible = false, VisibleIndex = -1 });
 
-                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Snapshot), IsVisible = true, OriginalIndex = orgIndex });
+                ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.Snapshot), IsVisible = true, VisibleIndex = orgIndex });
                 orgIndex++;
 
                 // PotentialMovesPopup uses the same access condition as Navigation and SharePeo.
                 // Because it is added last, it does not shift the numbering of any other entry.
                 if (Global.UserInfo.DicModule.ContainsKey(Global.Constants.eAccessModule.MiniChart) || ChartManager.getInstance().IsShowTech  || Global.UserInfo.DicModule.ContainsKey(Global.Constants.eAccessModule.MarketScan))
                 {
-                    ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.PotentialMovesPopup), IsVisible = true, OriginalIndex = orgIndex });
+                    ToolMenusCollection.Add(new Global.ToolMenus { MenuKey = ChartManager.getInstance().GetEvents(Global.Constants.EventsManagerConstants.PotentialMovesPopup), IsVisible = true, VisibleIndex = orgIndex });
                     orgIndex++;
                 }
 

@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, "CheckBox_PreviewKeyDown" + objException);
+                GeneralEvents.Reference.ShowException(this, "CheckBox_PreviewKeyDown" + objException);
             }
         }
 
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
                 txtFanSeries.Text = "";
                 spinnerEditFanSeries.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
         /// <summary>
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
         #endregion
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 }
                 catch (Exception objException)
                 {
-                    GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                    GeneralEvents.Reference.ShowException(this, objException.ToString());
                 }
             }
         }
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
                 txtArcSeries.Text = "";
                 spinnerEditArcSeries.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -711,7 +711,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -779,7 +779,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -809,7 +809,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -904,7 +904,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
 
 
@@ -991,7 +991,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -1044,7 +1044,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -1064,7 +1064,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
             }
         }
 
@@ -1104,7 +1104,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 }
                 catch (Exception objException)
                 {
-                    GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                    GeneralEvents.Reference.ShowException(this, objException.ToString());
                 }
             }
         }
@@ -1139,7 +1139,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception objException)
             {
-                GeneralMethods.ShowExceptionDetails(GeneralEvents.Reference, this, objException.ToString());
+                GeneralEvents.Reference.ShowException(this, objException.ToString());
                 txtTimeSeries.Text = "";
                 spinnerEditTimeSeries.Visibility = System.Windows.Visibility.Collapsed;
             }

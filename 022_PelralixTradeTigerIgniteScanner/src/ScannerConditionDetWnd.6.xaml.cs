@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             //Permission//
                             if (UserResourceManager.IsAccessAllow() == false)
                             {
-                                if (Colln1.ScanID.Equals("Custom"))
+                                if (Colln1.ScanId.Equals("Custom"))
                                 {
                                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.notPermissionForCustomScan, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                 CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -113,13 +113,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         fk.IsSelected = true;
 
                         if (OnScanRunRequest != null)
-                            OnScanRunRequest(Colln1.ScanID, Colln1.Predefined, Colln1.ConditionName);
+                            OnScanRunRequest(Colln1.ScanId, Colln1.Predefined, Colln1.ConditionName);
 
                         Pelralix.TradeTiger.Global.UAT.UATScanner_Data UATScannerData = new Pelralix.TradeTiger.Global.UAT.UATScanner_Data();
-                        UATScannerData.ScanID = Colln1.ScanID;
+                        UATScannerData.ScanID = Colln1.ScanId;
                         // ScanIDs starting with "tt" are reported as predefined; Substring(0, 2)
                         // throws on IDs shorter than two characters.
-                        UATScannerData.Predefined = (Colln1.ScanID.Substring(0, 2) == "tt") ? "Predefined" : "New";
+                        UATScannerData.Predefined = (Colln1.ScanId.Substring(0, 2) == "tt") ? "Predefined" : "New";
                         UATScannerData.Status = "Accessed";
                         UATScannerData.IsIgniteUser = (UserResourceManager.IsAccessAllow() || UserInfo.DicModule.ContainsKey(eAccessModule.IgniteScanner)) ? true : false;
 

@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
         }
         #endregion
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     dr["PosQty"] = gr.posqty;
                     dr["DTR"] = gr.DTR;
                     dr["PreClosePrice"] = gr.prevprice;
-                    dr["LTP"] = gr.LTP;
+                    dr["LTP"] = gr.Ltp;
                     dr["Hdelta"] = gr.Hdelta;
                     dr["Hlot"] = gr.Hlt;
                     dr["Exchange"] = gr.Hexch;
@@ -385,11 +385,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
         }
 
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
         }
 
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
         }
 
@@ -465,27 +465,27 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (ThreadStateException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (InvalidOperationException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (System.Security.SecurityException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (OutOfMemoryException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (ThreadAbortException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
         }
 
@@ -506,19 +506,19 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (System.Security.SecurityException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (ThreadStateException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (ThreadAbortException ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
             finally
             {
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message);
             }
         }
         #endregion
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + " Exception:" + ex.StackTrace + ex.Message, LogEventType.Error);
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + " Exception:" + ex.StackTrace + ex.Message);
                 return null;
             }
         }
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 return markwatchitem;
             }catch (Exception ex)
             {
-                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + " Exception:" + ex.StackTrace + ex.Message, LogEventType.Error);               
+                GeneralEvents.Reference.WriteError(this, MethodInfo.GetCurrentMethod().Name + " Exception:" + ex.StackTrace + ex.Message);               
             }
             return markwatchitem;
         }

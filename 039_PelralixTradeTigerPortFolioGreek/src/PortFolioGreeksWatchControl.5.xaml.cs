@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         }
                         MarketWatchItem marketWatchItem = new MarketWatchItem();
                         marketWatchItem.SymbolInfo = item[StringTable.Get(6165)].ToString();
-                        marketWatchItem.symbol = GetScripName.GetName(item[StringTable.Get(6165)].ToString());
+                        marketWatchItem.Symbol = GetScripName.GetName(item[StringTable.Get(6165)].ToString());
                         marketWatchItem.Series = item[StringTable.Get(8270)].ToString();
                         MarketWatchItem bin = marketWatchItem;
                         bin.Token = Convert.ToInt32(item[StringTable.Get(8259)]).ToString();
@@ -327,15 +327,15 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // The record starts from default, so any field not assigned below stays zero
                     // or null, and all brokerage and risk fields are reset to zero.
                     PortFolioGreeksWatchControl.greeks values = default(PortFolioGreeksWatchControl.greeks);
-                    values.FutToken = Convert.ToInt32(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6258)).ToString(), CultureInfo.InvariantCulture);
+                    values.futtoken = Convert.ToInt32(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6258)).ToString(), CultureInfo.InvariantCulture);
                     values.SortByField = this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6182)).ToString();
                     values.CashToken = Convert.ToInt32(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6401)).ToString(), CultureInfo.InvariantCulture);
                     values.GreekSymbol = this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6165)).ToString();
-                    values.Token = Convert.ToInt32(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6203)).ToString(), CultureInfo.InvariantCulture);
+                    values.token = Convert.ToInt32(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6203)).ToString(), CultureInfo.InvariantCulture);
                     values.ActiveNetQty = Convert.ToDouble(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6292)).ToString(), CultureInfo.InvariantCulture);
                     values.SaveNetQty = Convert.ToDouble(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6214)).ToString(), CultureInfo.InvariantCulture);
                     values.IV = this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6237)).ToString();
-                    values.RHo = Convert.ToDouble(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6275)).ToString(), CultureInfo.InvariantCulture);
+                    values.rho = Convert.ToDouble(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6275)).ToString(), CultureInfo.InvariantCulture);
                     values.AVGPrc = this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6388)).ToString();
                     // NetQty takes the possibly lot-adjusted quantity, not the raw cell value.
                     values.NetQty = timeduration;
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             {
                                 // This assumes the filter always matches a row. Indexing [0] on an
                                 // empty result throws, and the exception is logged.
-                                this.dt.Select(StringTable.Get(1368) + values.Token)[0][StringTable.Get(1385)] = values.NetQty;
+                                this.dt.Select(StringTable.Get(1368) + values.token)[0][StringTable.Get(1385)] = values.NetQty;
                                 this.dt.AcceptChanges();
                             }
                         }
@@ -370,36 +370,36 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     {
                         if (values.InstrumentName == StringTable.Get(1933) || values.InstrumentName == StringTable.Get(1529))
                         {
-                            if (this.PortfolioTokens.Contains(values.Token))
+                            if (this.PortfolioTokens.Contains(values.token))
                             {
                                 DataRow[] r = new DataRow[1];
                                 lock (this.dt)
                                 {
-                                    r = this.dt.Select(StringTable.Get(8398) + values.Token.ToString(CultureInfo.InvariantCulture) + StringTable.Get(6704));
+                                    r = this.dt.Select(StringTable.Get(8398) + values.token.ToString(CultureInfo.InvariantCulture) + StringTable.Get(6704));
                                     if (r.Length > 0)
                                     {
                                         if (values.NetQty == 0)
                                         {
                                             // Zero is replaced with the lot size again, because
                                             // the row is rewritten from values.
-                                            values.NetQty = PortFolioGreeksWatchControl.ktokenvLotSize[values.Token];
+                                            values.NetQty = PortFolioGreeksWatchControl.ktokenvLotSize[values.token];
                                         }
                                         // The array must follow the table's column order and count
                                         // exactly. Reordering columns without updating this will
                                         // corrupt the row.
-                                        r[0].ItemArray = new object[] { values.SortByField, values.GreekSymbol, values.Token, -1, StringTable.Get(1529), values.Token, values.Symbol, values.Symbol, values.NetQty, values.Expiry, values.MaxRisk, 0, values.NetQty, 0, 0, 0, 0, 0, 0, 0, 0, values.GreekSymbol + StringTable.Get(3792) + values.Expiry, GredDataClases.UserBrokerCheck(this.LastFocused, values.Token) ? GredDataClases.UserBrokerageAmount(this.LastFocused, values.Token) : values.Symbol, values.GetBreakEvenVal() };
+                                        r[0].ItemArray = new object[] { values.SortByField, values.GreekSymbol, values.token, -1, StringTable.Get(1529), values.token, values.Symbol, values.Symbol, values.NetQty, values.expiry, values.MaxRisk, 0, values.NetQty, 0, 0, 0, 0, 0, 0, 0, 0, values.GreekSymbol + StringTable.Get(3792) + values.expiry, GredDataClases.UserBrokerCheck(this.LastFocused, values.token) ? GredDataClases.UserBrokerageAmount(this.LastFocused, values.token) : values.Symbol, values.GetBreakEvenVal() };
                                     }
                                 }
                             }
                             // Greeks are keyed by a fixed prefix plus the token, and an edit
                             // replaces any earlier entry for that token.
-                            if (this.kTokenvGreeks.ContainsKey(StringTable.Get(1392) + values.Token))
+                            if (this.kTokenvGreeks.ContainsKey(StringTable.Get(1392) + values.token))
                             {
-                                this.kTokenvGreeks[StringTable.Get(1392) + values.Token] = values;
+                                this.kTokenvGreeks[StringTable.Get(1392) + values.token] = values;
                             }
                             else
                             {
-                                this.kTokenvGreeks.Add(StringTable.Get(1392) + values.Token, values);
+                                this.kTokenvGreeks.Add(StringTable.Get(1392) + values.token, values);
                             }
                             this.FillhedgePortfolio(values);
                         }

@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // The implied volatility and rate come from the global greeks settings, not
                     // from the row.
                     oCGreek.dbIV = CCOmmon.customGreeksSetting.VolInPer;
-                    oCGreek.interestRate = CCOmmon.customGreeksSetting.InterestRate;
+                    oCGreek.interestrate = CCOmmon.customGreeksSetting.InterestRate;
 
                     oCGreek.sUnderlying = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "UnderLying").ToString();
                     oCGreek.UOM = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Lot").ToString().ToInt();
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                         // A zero LTP is treated as no price, so the stored greeks are left
                         // unchanged.
-                        if(gr.ltp != 0.0)
+                        if(gr.Ltp != 0.0)
                         {
                             item = getItemArrivalGreeks(item, gr);
 

@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     lotsize = ktokenvLotSize[Convert.ToInt32(mWVo.Token)];
                                 }
 
-                                greeks.option_type = mWVo.OptionType;
+                                greeks.optiontype = mWVo.OptionType;
                                 // strike_price holds the instrument token, not a strike; every key
                                 // and row filter below uses it as the token.
                                 greeks.strike_price = Convert.ToInt32(mWVo.Token);
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 {
                                     futExpiry = Pelralix.TradeTiger.Common.Util.GetStandardFormatDateTime(KFutTokenVExpiry[greeks.FutureToken]);
                                 }
-                                greeks.Expiry = mWVo.Expiry;
+                                greeks.expiry = mWVo.Expiry;
                                 // With no net position known for the token, one lot is used as the
                                 // quantity so the greeks are still computed per lot.
                                 if (KtokenvNetQty.ContainsKey(Convert.ToInt32(mWVo.Token)))
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 // Volatility and interest come from the user's custom greeks
                                 // settings on every tick, so changes there take effect on the next
                                 // tick.
-                                greeks.Volatility = CCOmmon.customGreeksSetting.VolInPer;
+                                greeks.volatility = CCOmmon.customGreeksSetting.VolInPer;
                                 greeks.Interest = CCOmmon.customGreeksSetting.InterestRate;
                                 greeks.LastTradedPrice = mWVo.LTP;
 
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     // the table's column order and count exactly; a
                                                     // column added to dt without a value here makes the
                                                     // assignment throw.
-                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.option_type,greeks.Expiry, 0,greeks.NetQty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.DerScriptype + Constants.C_DELTA + greeks.option_type,KtokenvAvgPrice.ContainsKey(greeks.strike_price) ? KtokenvAvgPrice[greeks.strike_price] : greeks.undlyvalue, greeks.LastTradedPrice};
+                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.optiontype,greeks.expiry, 0,greeks.NetQty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype,KtokenvAvgPrice.ContainsKey(greeks.strike_price) ? KtokenvAvgPrice[greeks.strike_price] : greeks.undlyvalue, greeks.LastTradedPrice};
                                                 }
                                             }
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     // Same layout as the portfolio row, except the
                                                     // average price column is written as 0 for hedge
                                                     // rows.
-                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.option_type, greeks.Expiry, 0, greeks.NetQty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.DerScriptype + Constants.C_DELTA + greeks.option_type, 0, 0, greeks.LastTradedPrice };
+                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.optiontype, greeks.expiry, 0, greeks.NetQty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype, 0, 0, greeks.LastTradedPrice };
                                                 }
                                             }
                                             if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)))

@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     SelectedIsin = Index.isin;
                 }
-                CurrentScrip = Index.scripCode;
+                CurrentScrip = Index.ScripCode;
                 if (HasValue(SelectedAllIndex) && HasValue(storeObj.SelectiveIndex))
                 {
                     List<RSIDataSelective> daySeriesAll = new List<RSIDataSelective>(GetRSDataForIndex(SelectedAllIndex));
