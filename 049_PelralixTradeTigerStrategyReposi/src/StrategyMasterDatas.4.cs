@@ -39,15 +39,15 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                     // The field order here is the feed's record layout. Changing one index shifts
                     // the meaning of every field read from the record.
-                    mSC.StrategyID = Utility.ToInteger(str[0]);
+                    mSC.StrategyId = Utility.ToInteger(str[0]);
                     mSC.StrategyCode = Utility.ToInteger(str[1]);
                     mSC.AssetID = Utility.ToInteger(str[2]);
                     mSC.AssetCode = Utility.ToInteger(str[3]);
-                    mSC.ExchangeID = Utility.ToInteger(str[4]);
+                    mSC.ExchangeId = Utility.ToInteger(str[4]);
                     mSC.ExchangeCode = Utility.ToInteger(str[5]);
                     mSC.LanguageId = Utility.ToInteger(str[6]);
-                    mSC.ProductID = Utility.ToInteger(str[7]);
-                    mSC.Remark = str[8];
+                    mSC.ProductId = Utility.ToInteger(str[7]);
+                    mSC.Remarks = str[8];
                     mSC.OrderTypeID = Utility.ToByte(str[9]);
                     mSC.LastTradedPrice = Utility.ToDecimal(str[10]);
                     mSC.OpenPrice = Utility.ToDecimal(str[11]);
@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     mSC.TotalTradeQuantity = Utility.ToInteger(str[18]);
                     mSC.MarketLot = Utility.ToInteger(str[19]);
                     mSC.DateAndTime = Utilities.ToDateTime(str[20]);
-                    mSC.StrategyCallID = Utility.ToLong(str[21]);
+                    mSC.StrategyCallId = Utility.ToLong(str[21]);
                     mSC.IsNeedToHideDelete = Utilities.ToBoolean(str[22]);
                     mSC.CallNumber = str[23];
                     mSC.ReferenceCallNumber = str[24];
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                     // The matching call in the main strategy list is flagged as acted too, so both
                     // lists agree on the call's state.
-                    var y = StrategyCalls.FirstOrDefault(s => s.StrategyCallId == mSC.StrategyCallID);
+                    var y = StrategyCalls.FirstOrDefault(s => s.StrategyCallId == mSC.StrategyCallId);
 
                     if (y != null)
                         y.IsActed = true;
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // A call is appended and announced with Create only the first time its ID
                     // appears in the acted list. Later records for the same ID just overwrite
                     // fields on the held object.
-                    if (!ActedStrategyCalls.Any(l => l.StrategyCallId == mSC.StrategyCallID))
+                    if (!ActedStrategyCalls.Any(l => l.StrategyCallId == mSC.StrategyCallId))
                     {
                         mSC.IsActed = true;
 
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // subscription list.
                     list = SubscriptionList.Where(s => s.ProductID == productID)
                                                .OrderBy(s => s.StrategyOrder)
-                                               .Select(m => new SubscribedStrategy { AssetID = m.AssetID, AssetName = m.AssetName, AssetCode = m.AssetCode, MarketLot = m.MarketLot, Multiplier = m.Multiplier, ScripRefNo = m.ScripRefNo, ExchangeID = m.ExchangeID, ExchangeName = m.ExchangeName, ExchangeCode = m.ExchangeCode, ScripName = m.ScripName, ClosePrice = m.ClosePrice, HighPrice = m.HighPrice, LastTradedPrice = m.LastTradedPrice, LowPrice = m.LowPrice, OpenPrice = m.OpenPrice, ProductID = m.ProductID, ProductName = m.ProductName, News = m.News, Symbol = m.Symbol, Series = m.Series, ExpiryDate = m.ExpiryDate, StrikePrice = m.StrikePrice, OptionType = m.OptionType, UnderlyingScripName = m.UnderlyingScripName, StrategyName = m.StrategyName, ShortDescription = m.ShortDescription, FilterCounts = m.FilterCounts, ActiveCalls = m.ActiveCalls, ProfitLoss = m.ProfitLoss, Wins = m.Wins, Loss = m.Loss, LossPercentage = m.LossPercentage, WinPercentage = m.WinPercentage, MaxSingleLoss = m.MaxSingleLoss, MaxDrawdownAmount = m.MaxDrawdownAmount, ArchiveFlag = m.ArchiveFlag, PerformancePercentage = m.PerformancePercentage, PerformanceLTP = m.PerformanceLTP, StrategyOrder = m.StrategyOrder });
+                                               .Select(m => new SubscribedStrategy { AssetID = m.AssetId, AssetName = m.AssetName, AssetCode = m.AssetCode, MarketLot = m.MarketLot, Multiplier = m.Multiplier, ScripRefNo = m.ScripRefNo, ExchangeID = m.ExchangeId, ExchangeName = m.ExchangeName, ExchangeCode = m.ExchangeCode, ScripName = m.ScripName, ClosePrice = m.ClosePrice, HighPrice = m.HighPrice, LastTradedPrice = m.LastTradedPrice, LowPrice = m.LowPrice, OpenPrice = m.OpenPrice, ProductID = m.ProductID, ProductName = m.ProductName, News = m.News, Symbol = m.Symbol, Series = m.Series, ExpiryDate = m.ExpiryDate, StrikePrice = m.StrikePrice, OptionType = m.OptionType, UnderlyingScripName = m.UnderlyingScripName, StrategyName = m.StrategyName, ShortDescription = m.ShortDescription, FilterCounts = m.FilterCounts, ActiveCalls = m.ActiveCalls, ProfitLoss = m.ProfitLoss, Wins = m.Wins, Loss = m.Loss, LossPercentage = m.LossPercentage, WinPercentage = m.WinPercentage, MaxSingleLoss = m.MaxSingleLoss, MaxDrawdownAmount = m.MaxDrawdownAmount, ArchiveFlag = m.ArchiveFlag, PerformancePercentage = m.PerformancePercentage, PerformanceLTP = m.PerformanceLTP, StrategyOrder = m.StrategyOrder });
 
                     // The query is lazy, so the filter and copy run when the caller enumerates the
                     // result, after the lock has been released.
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                // Best scrips are grouped per product. An unknown product gives an empty list, and
                // null is returned only when an exception occurs.
-               BestStrategyScrips bestScrips = lstBestStrategyScrips.FirstOrDefault(s=>s.productID==productId);
+               BestStrategyScrips bestScrips = lstBestStrategyScrips.FirstOrDefault(s=>s.ProductID==productId);
                if(bestScrips!=null)
                {
                    return bestScrips.Where(s=>s.StrategyID==strategyID).ToList(); 
