@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 // exchange and the delimiter-wrapped scrip name all match; callers
                                 // must pass the name in the same wrapped form AddSubscribeScrip
                                 // stores.
-                                if (lstSubscribeScrip[i].ListSubscribeScrip.Any(
+                                if (lstSubscribeScrip[i].ScripDetail.Any(
                                         s => s.ExchangeID == exchangeId && s.ScripName == scripName))
                                 {
                                     return true;
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     subscribeScrip = new SubscribeScrip();
                     subscribeScrip.ExchangeID = PatternId;
                     subscribeScrip.ScripName = ScripName;
-                    subscribeScrip.SubscribeVersion = SubscribeVersion;
+                    subscribeScrip.Version = SubscribeVersion;
                     subscribeScrip.SubScripDuplicateStatus = SubScripDuplicateStatus;
                     // At most one SubscribeScripName exists per product and relationship pair; a
                     // repeated message updates that entry instead of adding a second one.
@@ -223,34 +223,34 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         subscribeScrpName = new SubscribeScripName();
                         subscribeScrpName.ProductID = ProductId;
                         subscribeScrpName.RelationShipID = RelationShipId;
-                        subscribeScrpName.SubscribeVersion = SubscribeVersion;
+                        subscribeScrpName.SubscribeScripVersion = SubscribeVersion;
 
-                        subscribeScrpName.ListSubscribeScrip.Add(subscribeScrip);
+                        subscribeScrpName.ScripDetail.Add(subscribeScrip);
                         lstSubscribeScrip.Add(subscribeScrpName);
                     }
                     else
                     {
                         // The group's version always follows the latest message, even when the
                         // scrip itself already exists.
-                        subscribeScripName.SubscribeVersion = SubscribeVersion;
+                        subscribeScripName.SubscribeScripVersion = SubscribeVersion;
 
                         // Within a group, scrips are keyed by exchange only, so a second scrip
                         // name on the same exchange overwrites the first rather than being added
                         // beside it.
-                        subscribeScp = subscribeScripName.ListSubscribeScrip.FirstOrDefault(s => s.ExchangeID == PatternId);
+                        subscribeScp = subscribeScripName.ScripDetail.FirstOrDefault(s => s.ExchangeID == PatternId);
                         if (subscribeScp == null)
                         {
                             subscribeScp = new SubscribeScrip();
                             subscribeScp.ExchangeID = PatternId;
                             subscribeScp.ScripName = ScripName;
-                            subscribeScp.SubscribeVersion = SubscribeVersion;
+                            subscribeScp.Version = SubscribeVersion;
                             subscribeScp.SubScripDuplicateStatus = SubScripDuplicateStatus;
-                            subscribeScripName.ListSubscribeScrip.Add(subscribeScp);
+                            subscribeScripName.ScripDetail.Add(subscribeScp);
                         }
                         else
                         {
                             subscribeScp.ScripName = ScripName;
-                            subscribeScp.SubscribeVersion = SubscribeVersion;
+                            subscribeScp.Version = SubscribeVersion;
                             subscribeScp.SubScripDuplicateStatus = SubScripDuplicateStatus;
                         }
                     }
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     return 0;
                 }
 
-                product = this.Products.FirstOrDefault(s => s.ProductId == productID);
+                product = this.Products.FirstOrDefault(s => s.ProductID == productID);
                 if (product == null)
                 {
                     return 0;
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     return 0;
                 }
 
-                return resultSubscribeScripName.Max(s => s.SubscribeVersion);
+                return resultSubscribeScripName.Max(s => s.SubscribeScripVersion);
 
             }
             catch (Exception ex)
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     return 0;
                 }
 
-                return resultSubscribeScripName.Max(s => s.SubscribeVersion);
+                return resultSubscribeScripName.Max(s => s.SubscribeScripVersion);
 
             }
             catch (Exception ex)
@@ -713,21 +713,21 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     {
                         // The new version is pushed to the group, each of its scrips, and the
                         // matching strategy's subscription strings, keeping all three in step.
-                        scripName.SubscribeVersion = versionNo;
+                        scripName.SubscribeScripVersion = versionNo;
 
-                        for (int i = 0; i < scripName.ListSubscribeScrip.Count; i++)
+                        for (int i = 0; i < scripName.ScripDetail.Count; i++)
                         {
-                            scripName.ListSubscribeScrip[i].SubscribeVersion = versionNo;
+                            scripName.ScripDetail[i].Version = versionNo;
                         }
 
                         Strategy strategy =
-                            this.SubscriptionList.Where(s => s.ProductId == productId && s.StrategyId == scripName.RelationShipID).FirstOrDefault();
+                            this.SubscriptionList.Where(s => s.ProductID == productId && s.StrategyId == scripName.RelationShipID).FirstOrDefault();
 
                         if (strategy != null)
                         {
                             for (int i = 0; i < strategy.SubscriptionStrings.Count; i++)
                             {
-                                strategy.SubscriptionStrings[i].SubscribeVersion = versionNo;
+                                strategy.SubscriptionStrings[i].Version = versionNo;
                             }
                         }
                     }
