@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 {
                     // Takes the first entry whose strategy id or product id matches, so a match on
                     // either one is enough, and entries after it are ignored.
-                    var scripList = lstSubscribeScrip.FirstOrDefault(j => j.StrategyId == strategyId || j.ProductId == productId);
+                    var scripList = lstSubscribeScrip.FirstOrDefault(j => j.StrategyID == strategyId || j.ProductID == productId);
                     if (scripList != null)
                     {
                         var container = ManageMIS.getSubscribedScrip(scripList);
