@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                IList<BestStrategyScrip> lastChildBest = StrategyManager.GetBestStrategyScrips(StrategyManager.GetStrategyMaster(), StratGroup.ProductId, StratGroup.StrategyId);
+                IList<BestStrategyScrip> lastChildBest = StrategyManager.GetBestStrategyScrips(StrategyManager.GetStrategyMaster(), StratGroup.ProductID, StratGroup.StrategyId);
 
                 // When no best scrips exist, no extra index is added to the strategy.
                 if (lastChildBest.Count() > 0)
