@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
                 // One Activity lives for the life of the control. The grids are bound to its
                 // collections, which are cleared and refilled rather than replaced.
-                activity = new Activity { Summaries = new ObservableCollection<Summary>(this.lstSummary), StrategyReport = new StrategyReport { Calls = new ObservableCollection<Calls>() } };
+                activity = new Activity { LstSummary = new ObservableCollection<Summary>(this.lstSummary), LstTrade = new StrategyReport { LstCalls = new ObservableCollection<Calls>() } };
 
                 StrategyMasterDatas.OnStrategyMyActivity += new OnStrategyMyActivityHanlder(activity_Response);
 
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         case 0:
                             foreach (var item in notifications)
                             {
-                                this.activity.Summaries.Add(StrategyReportFunctions.FeedSummary(item.Split(FeedStructures.Constants.CharSeperator)));
+                                this.activity.LstSummary.Add(StrategyReportFunctions.FeedSummary(item.Split(FeedStructures.Constants.CharSeperator)));
                                 // The first-column format depends on the period mode at the time
                                 // the reply arrives, not when it was sent.
                                 if (this.cboPeriod.SelectedIndex is 0)
@@ -231,8 +231,8 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                                 StrategyReport data = StrategyReportFunctions.FeedStrategyReport(item.Split(FeedStructures.Constants.CharSeperator));
                                 // Report rows take their date from the parent summary, because the
                                 // month or day range of the next level is built from it.
-                                data.SummaryDate = summary.SummaryDate;
-                                this.summary.StrategyReports.Add(data);
+                                data.SummaryDate = summary.Month;
+                                this.summary.LstStrategyReport.Add(data);
                             }
                             // Clearing the target after filling it makes a late duplicate reply
                             // land on null and be reported through RaiseException instead of
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                             break;
                         case 2:
                             foreach (var item in notifications)
-                                this.strategyrpt.Calls.Add(StrategyReportFunctions.FeedCall(item.Split(FeedStructures.Constants.CharSeperator)));
+                                this.strategyrpt.LstCalls.Add(StrategyReportFunctions.FeedCall(item.Split(FeedStructures.Constants.CharSeperator)));
                             this.strategyrpt = null;
 
                             break;
@@ -304,14 +304,14 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         // A row that already holds children is not requested again. A reply with
                         // zero rows leaves the list empty, so that row is requested again on every
                         // expand.
-                        if (this.summary.StrategyReports != null && this.summary.StrategyReports.Count > 0)
+                        if (this.summary.LstStrategyReport != null && this.summary.LstStrategyReport.Count > 0)
                             return;
                         data = this.GetConditions1(1);
                         requestLevel = 1;
                         break;
                     case 1:
                         this.strategyrpt = e.Row as StrategyReport;
-                        if (this.strategyrpt.Calls != null && this.strategyrpt.Calls.Count > 0)
+                        if (this.strategyrpt.LstCalls != null && this.strategyrpt.LstCalls.Count > 0)
                             return;
                         // Level 2 also needs the expanded report's own strategy, appended after
                         // the common fields.
@@ -390,14 +390,14 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         // DataSource is cleared before the collection is emptied and set again
                         // after it, so the grid rebinds to an empty list before new rows arrive.
                         this.grdMyActivity.DataSource = null;
-                        this.activity.Summaries.Clear();
-                        this.grdMyActivity.DataSource = this.activity.Summaries;
+                        this.activity.LstSummary.Clear();
+                        this.grdMyActivity.DataSource = this.activity.LstSummary;
                     }
                     else
                     {
                         this.grdMyActivityTwoCol.DataSource = null;
-                        this.activity.StrategyReport.Calls.Clear();
-                        this.grdMyActivityTwoCol.DataSource = this.activity.StrategyReport.Calls;
+                        this.activity.LstTrade.LstCalls.Clear();
+                        this.grdMyActivityTwoCol.DataSource = this.activity.LstTrade.LstCalls;
                     }
                     string data = this.GetConditions1(this.cboRptType.SelectedIndex is 0 ? 0 : 2);
 
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     else
                         this.requestLevel = 0;
                     if (this.cboRptType.SelectedIndex is 1)
-                        this.strategyrpt = this.activity.StrategyReport;
+                        this.strategyrpt = this.activity.LstTrade;
 
 
                     string[] parameter = data.Split(FeedStructures.Constants.CharSeperator);
@@ -472,9 +472,9 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 else if (level is 1)
                 {
                     if (this.cboPeriod.SelectedIndex is 0)
-                        data += this.summary.SummaryDate.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.summary.SummaryDate.AddMonths(1).AddDays(-1).ToString("dd/MM/yyyy");
+                        data += this.summary.Month.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.summary.Month.AddMonths(1).AddDays(-1).ToString("dd/MM/yyyy");
                     else
-                        data += this.summary.SummaryDate.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.summary.SummaryDate.ToString("dd/MM/yyyy");
+                        data += this.summary.Month.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.summary.Month.ToString("dd/MM/yyyy");
                 }
                 else
                 {
@@ -579,24 +579,24 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             if (this.activity != null)
             {
-                if (this.activity.Summaries != null)
+                if (this.activity.LstSummary != null)
                 {
                     Summary summary;
-                    IEnumerator<Summary> enumerator = this.activity.Summaries.GetEnumerator();
+                    IEnumerator<Summary> enumerator = this.activity.LstSummary.GetEnumerator();
                     while (enumerator.MoveNext())
                     {
                         summary = enumerator.Current;
                         if (summary.Calls != null)
                             summary.Calls.Clear();
-                        if (summary.StrategyReports != null)
-                            summary.StrategyReports.Clear();
+                        if (summary.LstStrategyReport != null)
+                            summary.LstStrategyReport.Clear();
                     }
-                    this.activity.Summaries.Clear();
+                    this.activity.LstSummary.Clear();
                 }
                 if (this.activity.StrategyReports != null)
                     this.activity.StrategyReports.Clear();
-                if (this.activity.StrategyReport != null)
-                    this.activity.StrategyReport.Calls.Clear();
+                if (this.activity.LstTrade != null)
+                    this.activity.LstTrade.LstCalls.Clear();
             }
         }
         #endregion ClearData
