@@ -219,8 +219,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     SetSheruID(objOrder, GetSheruOrderID());
                     objOrder.Rescount = GetRecalType(objOrder);
-                    dicOrders1LegsChanged.Add(objOrder.SheruID, objOrder);
-                    dicSheruIDvsUserID.Add(objOrder.OriginalOrderId, objOrder.SheruID);
+                    dicOrders1LegsChanged.Add(objOrder.SheruId, objOrder);
+                    dicSheruIDvsUserID.Add(objOrder.OriginalOrderId, objOrder.SheruId);
 
                     SendSquareoffOrder(objOrder);
                 }
@@ -228,8 +228,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     SetSheruID(objOrder, GetSheruOrderID());
                     objOrder.Rescount = GetRecalType(objOrder);
-                    dicOrders1LegsChanged.Add(objOrder.SheruID, objOrder);
-                    dicSheruIDvsUserID.Add(objOrder.OriginalOrderId, objOrder.SheruID);
+                    dicOrders1LegsChanged.Add(objOrder.SheruId, objOrder);
+                    dicSheruIDvsUserID.Add(objOrder.OriginalOrderId, objOrder.SheruId);
 
                     SendNormalOrder(objOrder);
                 }
