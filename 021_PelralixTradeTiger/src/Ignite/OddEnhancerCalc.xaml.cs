@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 // Only the part of Cmp before its first '-' is taken as the price.
                 var cmp = float.Parse((_igniteValues.Cmp).Split('-')[0]);
-                var stp = Convert.ToSingle(_igniteValues.Stoploss);
+                var stp = Convert.ToSingle(_igniteValues.StopLoss);
                 var pt1 = Math.Abs(Convert.ToSingle(_igniteValues.PTGT2) - cmp);
                 var pt2 = Math.Abs(cmp - stp);
                 // These are float values, so a zero stop distance raises no exception. A non-zero
