@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     {
                         lock (lstIgniteHL)
                         {
-                            IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitID == hitItem.HitsId);
+                            IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitsId == hitItem.HitsId);
                             lstIgniteHL.Remove(existedItem);
                         }
                     }
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 {
                     // This is the source code the chart handler receives as Item1 of the tuple.
                     const int HITS = 1;
-                    var hitsList = AccessBO.GetIgniteHitsListByHitId(StaticData.UserId, SelectedIgniteHL.HitID);
+                    var hitsList = AccessBO.GetIgniteHitsListByHitId(StaticData.UserId, SelectedIgniteHL.HitsId);
 
                     onIgniteShowChart(Tuple.Create(HITS, default(IgniteCall), hitsList), Constants.eAccessModule.IGNITE);
                 }
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 // to.
                 var hitInfo = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
                 {
-                    IList<IgniteHitListVM> ignHLVms = lstIgniteHL.Where(ignHLVm => ignHLVm.ScripCode.ToString() == currentTick.TokenNumber && ignHLVm.Hits.Exchange == currentTick.Exchange).ToList();
+                    IList<IgniteHitListVM> ignHLVms = lstIgniteHL.Where(ignHLVm => ignHLVm.ScripCode.ToString() == currentTick.Token && ignHLVm.Hits.Exchange == currentTick.Exchange).ToList();
 
                     if (ignHLVms == null || ignHLVms.Count == 0)
                         return;
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         {
                             lock (lstIgniteHL)
                             {
-                                IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitID == tempObj.HitsId);
+                                IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitsId == tempObj.HitsId);
 
                                 if (existedItem == null)
                                     lstIgniteHL.Add(objIgnHL);
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         {
                             lock (lstIgniteHL)
                             {
-                                IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitID == offSetIndex.HitsId);
+                                IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitsId == offSetIndex.HitsId);
 
                                 if (existedItem == null)
                                     lstIgniteHL.Add(objIgnHL);
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         {
                             lock (lstIgniteHL)
                             {
-                                IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitID == removeId);
+                                IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitsId == removeId);
 
                                 if (existedItem != null)
                                     lstIgniteHL.Remove(existedItem);
