@@ -104,10 +104,10 @@ namespace Pelralix.TradeTiger.Ignite
             HashSet<IgniteHLColorType> DisplayColorList = Ignite_HitList_Helper.GetHLDisplayColor(Global_Variables.LoginID);
             // Bid bands offer colours with value 0 or 1 and ask bands offer 0 or 2. These are lazy
             // queries over the same set, re-evaluated each time they are enumerated.
-            cmbBidExtemeLow.ItemsSource = DisplayColorList.Where(SC => SC.Value == 0 || SC.Value == 1);
-            cmbAskExtemeHigh.ItemsSource = DisplayColorList.Where(SC => SC.Value == 0 || SC.Value == 2);
-            cmbBidRegLow.ItemsSource = DisplayColorList.Where(SC => SC.Value == 0 || SC.Value == 1);
-            cmbAskRegHigh.ItemsSource = DisplayColorList.Where(SC => SC.Value == 0 || SC.Value == 2);
+            cmbBidExtemeLow.ItemsSource = DisplayColorList.Where(SC => SC.ZoneType == 0 || SC.ZoneType == 1);
+            cmbAskExtemeHigh.ItemsSource = DisplayColorList.Where(SC => SC.ZoneType == 0 || SC.ZoneType == 2);
+            cmbBidRegLow.ItemsSource = DisplayColorList.Where(SC => SC.ZoneType == 0 || SC.ZoneType == 1);
+            cmbAskRegHigh.ItemsSource = DisplayColorList.Where(SC => SC.ZoneType == 0 || SC.ZoneType == 2);
 
             cmbBidExtemeLow.DisplayMemberPath = Ignite_HitList_Values.DisplayName.GetDescription();
             cmbAskExtemeHigh.DisplayMemberPath = Ignite_HitList_Values.DisplayName.GetDescription();
