@@ -170,9 +170,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         {
                             foreach (CorporateActionsModel selectedca in foundAlready)
                             {
-                                selectedca.ExDate = ca.ExDate;
-                                selectedca.Purpose = ca.Purpose;
-                                selectedca.RecordDate = ca.RecordDate;
+                                selectedca.CAExDt = ca.CAExDt;
+                                selectedca.CAPurpose = ca.CAPurpose;
+                                selectedca.CARecDt = ca.CARecDt;
                                 selectedca.Dividend = ca.Dividend;                                 
                                 selectedca.BookCloseStartDate = ca.BookCloseStartDate;
                                 selectedca.BookCloseEndDate = ca.BookCloseEndDate;
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             // update to an existing row never changes those lists.
                             CAistBase.Add(ca);
                             CorporateActions.refernce.AddSymbol(ca.Symbol);
-                            CorporateActions.refernce.AddPurpose(ca.Purpose);
+                            CorporateActions.refernce.AddPurpose(ca.CAPurpose);
                         }
                     }
                 }));
@@ -217,60 +217,60 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
             try
             {
-                if (caNewsFilter.StartDate != CConstants.DefaultDate)
+                if (caNewsFilter.CAStartDate != CConstants.DefaultDate)
                 {
-                    if (caNewsFilter.EndDate != CConstants.DefaultDate)
+                    if (caNewsFilter.CAEndDate != CConstants.DefaultDate)
                     {
                         // Widens the range to whole days. For example, 5 to 7 June gives 5 June
                         // 00:00:00 to 7 June 23:59:59, which includes every ex-date on the 7th.
-                        startDate = new DateTime(caNewsFilter.StartDate.Year, caNewsFilter.StartDate.Month, caNewsFilter.StartDate.Day, 0, 0, 0);
-                        endDate = new DateTime(caNewsFilter.EndDate.Year, caNewsFilter.EndDate.Month, caNewsFilter.EndDate.Day, 23, 59, 59);
+                        startDate = new DateTime(caNewsFilter.CAStartDate.Year, caNewsFilter.CAStartDate.Month, caNewsFilter.CAStartDate.Day, 0, 0, 0);
+                        endDate = new DateTime(caNewsFilter.CAEndDate.Year, caNewsFilter.CAEndDate.Month, caNewsFilter.CAEndDate.Day, 23, 59, 59);
                     }
                 }
 
                 // An empty symbol or purpose is treated the same as "All".
-                string symbol = string.IsNullOrEmpty(caNewsFilter.Symbol) ? ComboType.All.ToString() : caNewsFilter.Symbol.ToString();
-                string purpose = string.IsNullOrEmpty(caNewsFilter.Purpose) ? ComboType.All.ToString() : caNewsFilter.Purpose.ToString();
+                string symbol = string.IsNullOrEmpty(caNewsFilter.CASymbol) ? ComboType.All.ToString() : caNewsFilter.CASymbol.ToString();
+                string purpose = string.IsNullOrEmpty(caNewsFilter.CAType) ? ComboType.All.ToString() : caNewsFilter.CAType.ToString();
 
                 // With no symbol, purpose or date filter, the full master list passes through
                 // unchanged.
-                if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.StartDate == CConstants.DefaultDate && caNewsFilter.EndDate == CConstants.DefaultDate)
+                if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.CAStartDate == CConstants.DefaultDate && caNewsFilter.CAEndDate == CConstants.DefaultDate)
                 {
                 }
                 else
                 {
-                    if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.StartDate != CConstants.DefaultDate && caNewsFilter.EndDate != CConstants.DefaultDate)
+                    if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.CAStartDate != CConstants.DefaultDate && caNewsFilter.CAEndDate != CConstants.DefaultDate)
                     {
-                        displayData = displayData.Where(CAv => ((CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                        displayData = displayData.Where(CAv => ((CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                     }
                     else if (symbol != ComboType.All.ToString() && symbol != "WatchList")
                     {
-                        if (purpose != ComboType.All.ToString() && caNewsFilter.StartDate != CConstants.DefaultDate && caNewsFilter.EndDate != CConstants.DefaultDate)
+                        if (purpose != ComboType.All.ToString() && caNewsFilter.CAStartDate != CConstants.DefaultDate && caNewsFilter.CAEndDate != CConstants.DefaultDate)
                         {
-                            displayData = displayData.Where(CAv => ((CAv.Purpose == caNewsFilter.Purpose.ToString()) && (CAv.Symbol == caNewsFilter.Symbol.ToString()) && (CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                            displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.Symbol == caNewsFilter.CASymbol.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                         }
-                        else if (purpose != ComboType.All.ToString() && (caNewsFilter.StartDate == CConstants.DefaultDate || caNewsFilter.EndDate == CConstants.DefaultDate))
+                        else if (purpose != ComboType.All.ToString() && (caNewsFilter.CAStartDate == CConstants.DefaultDate || caNewsFilter.CAEndDate == CConstants.DefaultDate))
                         {
-                            displayData = displayData.Where(CAv => ((CAv.Purpose == caNewsFilter.Purpose.ToString()) && (CAv.Symbol == caNewsFilter.Symbol.ToString())));
+                            displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.Symbol == caNewsFilter.CASymbol.ToString())));
                         }
-                        else if (caNewsFilter.StartDate != CConstants.DefaultDate || caNewsFilter.EndDate != CConstants.DefaultDate)
+                        else if (caNewsFilter.CAStartDate != CConstants.DefaultDate || caNewsFilter.CAEndDate != CConstants.DefaultDate)
                         {
-                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.Symbol.ToString()) && (CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.CASymbol.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                         }
                         else
                         {
-                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.Symbol.ToString())));
+                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.CASymbol.ToString())));
                         }
                     }
-                    else if (caNewsFilter.Purpose.ToString() != ComboType.All.ToString())
+                    else if (caNewsFilter.CAType.ToString() != ComboType.All.ToString())
                     {
-                        if (caNewsFilter.StartDate != CConstants.DefaultDate || caNewsFilter.EndDate != CConstants.DefaultDate)
+                        if (caNewsFilter.CAStartDate != CConstants.DefaultDate || caNewsFilter.CAEndDate != CConstants.DefaultDate)
                         {
-                            displayData = displayData.Where(CAv => ((CAv.Purpose == caNewsFilter.Purpose.ToString()) && (CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                            displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                         }
                         else
                         {
-                            displayData = displayData.Where(CAv => (CAv.Purpose == caNewsFilter.Purpose.ToString()));
+                            displayData = displayData.Where(CAv => (CAv.CAPurpose == caNewsFilter.CAType.ToString()));
                         }
                     }
                 }
@@ -278,11 +278,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 // The watchlist filter is applied after the branches above, so it can combine with
                 // a purpose filter chosen there. ToList takes a snapshot of the matching rows at
                 // this point.
-                if (caNewsFilter.Symbol == "WatchList" && CorporateActions.refernce.DpCorpaction != null)
+                if (caNewsFilter.CASymbol == "WatchList" && CorporateActions.refernce.DpCorpaction != null)
                 {
-                    if (caNewsFilter.StartDate != CConstants.DefaultDate || caNewsFilter.EndDate != CConstants.DefaultDate)
+                    if (caNewsFilter.CAStartDate != CConstants.DefaultDate || caNewsFilter.CAEndDate != CConstants.DefaultDate)
                     {
-                        displayData = displayData.Where(CAv => (CAv.ExDate >= startDate && CAv.ExDate <= endDate));
+                        displayData = displayData.Where(CAv => (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate));
                     }
                     var watchlistSymbol = ((IEnumerable<MarketWatchItem>)CorporateActions.refernce.DpCorpaction).AsEnumerable().Select(o => o.Symbol).Distinct().ToList();
                     displayData = displayData.Where(newsData => watchlistSymbol.Contains(newsData.Symbol)).ToList();
@@ -349,10 +349,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {               
-                CAFilterNews.NewsDate = Constants.ExchangeTime;
-                CAFilterNews.StartDate = CAFilterNews.NewsDate;
-                CAFilterNews.EndDate = CAFilterNews.NewsDate;
-                // The header is given caNewsdate, not the new NewsDate set above.
+                CAFilterNews.CANewsDate = Constants.ExchangeTime;
+                CAFilterNews.CAStartDate = CAFilterNews.CANewsDate;
+                CAFilterNews.CAEndDate = CAFilterNews.CANewsDate;
+                // The header is given caNewsdate, not the new CANewsDate set above.
                 CorporateActions.refernce.CAHeaderupdate(caNewsdate);
                 IEnumerable<CorporateActionsModel> displayData = ExecuteDynamicQuery(CAFilterNews, 0, "");
                 if (OnAddPagedCollection != null)
@@ -367,15 +367,15 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
          }
 
          /// <summary>
-         /// Only NewsDate and Symbol are copied into the stored filter. The query itself runs on nf
+         /// Only CANewsDate and CASymbol are copied into the stored filter. The query itself runs on nf
          /// as passed.
          /// </summary>
          public void ResetSetCANews(CANewsFilter nf, int order = 0, string header = null)
          {
              try
              {
-                 CAFilterNews.NewsDate = nf.NewsDate;
-                 CAFilterNews.Symbol = nf.Symbol;
+                 CAFilterNews.CANewsDate = nf.CANewsDate;
+                 CAFilterNews.CASymbol = nf.CASymbol;
                  IEnumerable<CorporateActionsModel> displayData = ExecuteDynamicQuery(nf, order, header);
                  if (OnAddPagedCollection != null)
                  {
@@ -413,20 +413,20 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 // dispatcher, so it runs against the rebuilt pages.
                 CorporateActions.refernce.gridControlMain.Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    if (PagedCAController.Reference.AllRecords.Count > 0)
+                    if (PagedCAController.Reference.PagedCollection.Count > 0)
                     {
                         if (selectedRow != null)
                         {
-                            for (int i = 0; i < PagedCAController.Reference.AllRecords.Count; i++)
+                            for (int i = 0; i < PagedCAController.Reference.PagedCollection.Count; i++)
                             {
-                                for (int j = 0; j < PagedCAController.Reference.AllRecords[i].Count; j++)
+                                for (int j = 0; j < PagedCAController.Reference.PagedCollection[i].Count; j++)
                                 {
                                     // i is the page and j the row within that page. The search
                                     // stops at the first equal row, and if no row matches, the
                                     // focus is left unchanged.
-                                    if (PagedCAController.Reference.AllRecords[i][j].Equals(selectedRow))
+                                    if (PagedCAController.Reference.PagedCollection[i][j].Equals(selectedRow))
                                     {
-                                        PagedCAController.Reference.CurrentIndex = i;
+                                        PagedCAController.Reference.PageIndex = i;
                                         CorporateActions.refernce.gridControlMain.View.FocusedRowHandle = j;
                                         return;
                                     }

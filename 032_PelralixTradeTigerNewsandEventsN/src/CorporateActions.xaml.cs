@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             CorporateActionsModel caModel = (CorporateActionsModel)this.gridControlCA.GetRow(intIteratoe);
                             _Item = new MarketWatchItem();
                             _Item.ExchangeCode = GeneralExtensions.GetExchangeCode(caModel.EntityName);
-                            _Item.ExchangeType = caModel.EntityName;
+                            _Item.Exchange = caModel.EntityName;
                             _Item.Symbol = caModel.CACompanyName;
                             _Item.ScripCode = caModel.ScripCode;
                             lstScrp.Add(_Item);
@@ -392,12 +392,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         foreach (int i in this.tvFrmNewsnEvents.GetSelectedRowHandles())
                         {
                             CorporateActionsModel caModel = (CorporateActionsModel)this.gridControlCA.GetRow(i);
-                            _Item = lstScrp.FirstOrDefault(item => item.ScripCode == caModel.ScripCode && item.ExchangeType == caModel.EntityName);
+                            _Item = lstScrp.FirstOrDefault(item => item.ScripCode == caModel.ScripCode && item.Exchange == caModel.EntityName);
                             if (_Item == null)
                             {
                                 _Item = new MarketWatchItem();
                                 _Item.ExchangeCode = GeneralExtensions.GetExchangeCode(caModel.EntityName);
-                                _Item.ExchangeType = caModel.EntityName;
+                                _Item.Exchange = caModel.EntityName;
                                 _Item.Symbol = caModel.CACompanyName;
                                 _Item.ScripCode = caModel.ScripCode;
                                 lstScrp.Add(_Item);
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     foreach (CorporateActionsModel caWSFeed in lstCAWSFeeds)
                     {
-                        caWSFeed.CaMktPrice = tk.LastTradeRate;
+                        caWSFeed.CaMktPrice = tk.LastTradePrice;
                         caWSFeed.CaPer = tk.PerChange;
                         caWSFeed.CaPerChange = tk.NetChange;
                     }
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                             MarketWatchItem marketWatchitem = new MarketWatchItem();
                                             marketWatchitem.ScripCode = caModel.ScripCode;
                                             marketWatchitem.ExchangeCode = GeneralExtensions.GetExchangeName(caModel.EntityName);
-                                            marketWatchitem.ExchangeType = caModel.EntityName;
+                                            marketWatchitem.Exchange = caModel.EntityName;
                                             marketWatchitem.Symbol = caModel.CACompanyName;
                                             // Contains uses MarketWatchItem equality, so whether a
                                             // duplicate scrip is skipped depends on how that type
@@ -1062,11 +1062,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             this.RefreshFilterItems();
 
             CANewsFilter CorpactionFilter = new CANewsFilter();
-            CorpactionFilter.caNewsdate = startTime;
-            CorpactionFilter.case_name = caScrip;
-            CorpactionFilter.Type = caType;
-            CorpactionFilter.fromDate = startTimeFilter;
-            CorpactionFilter.toDate = endTimeFilter;
+            CorpactionFilter.CANewsDate = startTime;
+            CorpactionFilter.CASymbol = caScrip;
+            CorpactionFilter.CAType = caType;
+            CorpactionFilter.CAStartDate = startTimeFilter;
+            CorpactionFilter.CAEndDate = endTimeFilter;
             return CorpactionFilter;
 
         }
@@ -1809,9 +1809,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 string type = parameter[1].ToString();
 
                 if (!string.IsNullOrEmpty(caScrip))
-                    filter.case_name = caScrip;
+                    filter.CASymbol = caScrip;
                 else
-                    filter.case_name = CConstants.ALL;
+                    filter.CASymbol = CConstants.ALL;
                 if (!isNewsModule)
                 {
                     if (!string.IsNullOrEmpty(type))
@@ -1828,7 +1828,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         startDate = GetDateCorpAction(CAInterval.today);
                         GetCAStartEndTimes(CAInterval.today, out fDt, out tDt);
                     }
-                    filter.Type = CConstants.ALL;
+                    filter.CAType = CConstants.ALL;
                 }
                 else
                 {
@@ -1847,16 +1847,16 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     }
                     if (!string.IsNullOrEmpty(strSort))
                     {
-                        filter.Type = GeneralExtensions.GetCorpActionCAType(strSort);
+                        filter.CAType = GeneralExtensions.GetCorpActionCAType(strSort);
                     }
                     else
                     {
-                        filter.Type = CConstants.ALL;
+                        filter.CAType = CConstants.ALL;
                     }
                 }
-                filter.caNewsdate = startDate;
-                filter.fromDate = fDt;
-                filter.toDate = tDt;
+                filter.CANewsDate = startDate;
+                filter.CAStartDate = fDt;
+                filter.CAEndDate = tDt;
                 return CorporateActionController.Reference.GetBackData(filter, 0, null);
             }
             catch (Exception exe)
@@ -1930,11 +1930,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 CANewsFilter CorpactionFilter = new CANewsFilter();
                 // This reads the selected interval without the -1 check above; with no selection
                 // the cast throws and the catch logs it.
-                CorpactionFilter.caNewsdate = GetDateCorpAction((CAInterval)cbxCAInterval.SelectedItem);
-                CorpactionFilter.case_name = string.IsNullOrEmpty(Convert.ToString(cbxCAScrips.EditValue)) ? CConstants.ALL : Convert.ToString(cbxCAScrips.EditValue);
-                CorpactionFilter.Type = string.IsNullOrEmpty(Convert.ToString(cbxCATypes.SelectedItem)) ? CConstants.ALL : Convert.ToString(cbxCATypes.SelectedItem);
-                CorpactionFilter.fromDate = startTime;
-                CorpactionFilter.toDate = endTime;
+                CorpactionFilter.CANewsDate = GetDateCorpAction((CAInterval)cbxCAInterval.SelectedItem);
+                CorpactionFilter.CASymbol = string.IsNullOrEmpty(Convert.ToString(cbxCAScrips.EditValue)) ? CConstants.ALL : Convert.ToString(cbxCAScrips.EditValue);
+                CorpactionFilter.CAType = string.IsNullOrEmpty(Convert.ToString(cbxCATypes.SelectedItem)) ? CConstants.ALL : Convert.ToString(cbxCATypes.SelectedItem);
+                CorpactionFilter.CAStartDate = startTime;
+                CorpactionFilter.CAEndDate = endTime;
                 // The focused row is passed so the controller can work with the user's current row
                 // during the background download.
                 CorporateActionController.Reference.Backdownloadfeed(CorpactionFilter, caModel, 0, null);

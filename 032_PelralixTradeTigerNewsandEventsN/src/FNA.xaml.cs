@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         try
         {
             FNAController.Reference.ApplySettings();
-            if (PagedFNAController.Reference.getPage().Count > 0)
+            if (PagedFNAController.Reference.PagedCollection.Count > 0)
             {
                 UT(null, 0);
             }
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             news.PublishedDate = Convert.ToDateTime(data[index++]);
                             news.EventDate = news.PublishedDate;
                             news.EventDateText = news.EventDate.ToString("dd-MM-yyyy");
-                            news.Headline = data[index++];
+                            news.HeadLines = data[index++];
                             news.Details = data[index++];
                             FNAController.Reference.AddFNANews(news);
                         }
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             this.tblNoData.Visibility = Visibility.Collapsed;
             return;
         }
-        if (PagedFNAController.Reference.getPage().Count > 0)
+        if (PagedFNAController.Reference.PagedCollection.Count > 0)
         {
             this.tblNoData.Visibility = Visibility.Collapsed;
             return;
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         if (data != null)
         {
             this.fnanews.CompanyName = data.CompanyName;
-            this.fnanews.Headline = data.Headline;
+            this.fnanews.HeadLines = data.HeadLines;
             this.fnanews.NewsCategory = data.NewsCategory;
             this.fnanews.PublishedDate = data.PublishedDate;
             this.fnanews.EventDate = data.EventDate;
@@ -641,7 +641,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             this.fnanews.Description = CConstants.Description;
             this.fnanews.CompanyCode = data.CompanyCode;
         }
-        PagedFNAController.Reference.setSelectedFNAModel(data);
+        PagedFNAController.Reference.SelectedFNANews = data;
         FNAController.Reference.getfnadetailsByids("", data);
         this.grdFNA.RefreshData();
         this.tblDetailHeader.Text = this.grdFNAColumnTagName.Header.ToString().Replace("FNA Count", "FNA Details");
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     {
         try
         {
-            int currentPage = PagedFNAController.Reference.getCurrentPage() >= 0 ? PagedFNAController.Reference.getCurrentPage() : 0;
+            int currentPage = PagedFNAController.Reference.PageIndex >= 0 ? PagedFNAController.Reference.PageIndex : 0;
             int focusedRow = this.grdFNA.View.FocusedRowHandle;
             if (currentPage == 0 && focusedRow == 0)
             {
@@ -737,11 +737,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 this.imgUpgrade.IsEnabled = true;
             }
-            if (PagedFNAController.Reference.getPage().Count > 0)
+            if (PagedFNAController.Reference.PagedCollection.Count > 0)
             {
-                int lastRow = PagedFNAController.Reference.getPage()[PagedFNAController.Reference.getPage().Count - 1].Count - 1;
-                int totalPages = PagedFNAController.Reference.getPage().Count;
-                if (PagedFNAController.Reference.getPage().Count == 1 && PagedFNAController.Reference.getPage()[0].Count == 1)
+                int lastRow = PagedFNAController.Reference.PagedCollection[PagedFNAController.Reference.PagedCollection.Count - 1].Count - 1;
+                int totalPages = PagedFNAController.Reference.PagedCollection.Count;
+                if (PagedFNAController.Reference.PagedCollection.Count == 1 && PagedFNAController.Reference.PagedCollection[0].Count == 1)
                 {
                     this.imgDowngrade.IsEnabled = false;
                 }
@@ -754,7 +754,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     this.imgDowngrade.IsEnabled = true;
                 }
             }
-            if (PagedFNAController.Reference.getPage().Count == 0)
+            if (PagedFNAController.Reference.PagedCollection.Count == 0)
             {
                 this.imgDowngrade.IsEnabled = false;
             }
@@ -786,20 +786,20 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     {
         try
         {
-            if (PagedFNAController.Reference.getPage().Count > 0)
+            if (PagedFNAController.Reference.PagedCollection.Count > 0)
             {
-                if (PagedFNAController.Reference.getCurrentPage() < 0)
+                if (PagedFNAController.Reference.PageIndex < 0)
                 {
-                    PagedFNAController.Reference.setloadpage(0);
+                    PagedFNAController.Reference.PageIndex = 0;
                 }
-                if (PagedFNAController.Reference.getCurrentPage() < PagedFNAController.Reference.getPage().Count)
+                if (PagedFNAController.Reference.PageIndex < PagedFNAController.Reference.PagedCollection.Count)
                 {
                     var index = this.grdFNAView.FocusedRowHandle;
                     if (index < 0)
                     {
                         return;
                     }
-                    if (index < PagedFNAController.Reference.getPage()[PagedFNAController.Reference.getCurrentPage()].Count && index != 0)
+                    if (index < PagedFNAController.Reference.PagedCollection[PagedFNAController.Reference.PageIndex].Count && index != 0)
                     {
                         this.grdFNAView.MovePrevRow();
                     }
@@ -808,10 +808,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                         // The page is changed before the focus is moved, so the row handle set
                         // next refers to rows of the previous page.
-                        PagedFNAController.Reference.setloadpage(PagedFNAController.Reference.getCurrentPage() - 1);
+                        PagedFNAController.Reference.PageIndex = PagedFNAController.Reference.PageIndex - 1;
                         this.grdFNAView.MovePrevRow();
-                        int currentpage = PagedFNAController.Reference.getCurrentPage();
-                        int count1 = PagedFNAController.Reference.getPage()[currentpage].Count;
+                        int currentpage = PagedFNAController.Reference.PageIndex;
+                        int count1 = PagedFNAController.Reference.PagedCollection[currentpage].Count;
                         this.grdFNAView.FocusedRowHandle = (count1 - 1);
                     }
                     setDetailview();
@@ -831,30 +831,30 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     {
         try
         {
-            if (PagedFNAController.Reference.getPage().Count > 0)
+            if (PagedFNAController.Reference.PagedCollection.Count > 0)
             {
-                if (PagedFNAController.Reference.getCurrentPage() < 0)
+                if (PagedFNAController.Reference.PageIndex < 0)
                 {
-                    PagedFNAController.Reference.setloadpage(0);
+                    PagedFNAController.Reference.PageIndex = 0;
                 }
-                if (PagedFNAController.Reference.getCurrentPage() < PagedFNAController.Reference.getPage().Count)
+                if (PagedFNAController.Reference.PageIndex < PagedFNAController.Reference.PagedCollection.Count)
                 {
                     var index = this.grdFNAView.FocusedRowHandle;
                     if (index < 0)
                     {
                         return;
                     }
-                    if (index < PagedFNAController.Reference.getPage()[PagedFNAController.Reference.getCurrentPage()].Count
-                        && index != PagedFNAController.Reference.getPage()[PagedFNAController.Reference.getCurrentPage()].Count - 1)
+                    if (index < PagedFNAController.Reference.PagedCollection[PagedFNAController.Reference.PageIndex].Count
+                        && index != PagedFNAController.Reference.PagedCollection[PagedFNAController.Reference.PageIndex].Count - 1)
                     {
                         this.grdFNAView.MoveNextRow();
                     }
                     else
                     {
-                        if (PagedFNAController.Reference.getCurrentPage() < PagedFNAController.Reference.getPage().Count - 1)
+                        if (PagedFNAController.Reference.PageIndex < PagedFNAController.Reference.PagedCollection.Count - 1)
                         {
-                            int setpageint = PagedFNAController.Reference.getCurrentPage();
-                            PagedFNAController.Reference.setloadpage(++setpageint);
+                            int setpageint = PagedFNAController.Reference.PageIndex;
+                            PagedFNAController.Reference.PageIndex = ++setpageint;
                             this.grdFNAView.RefreshData();
                             this.grdFNAView.FocusedRowHandle = 0;
                         }
@@ -1013,11 +1013,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             string FNAType = (string)((Hyperlink)e.OriginalSource).Tag;
             string ISIN = ((FNAModel)this.grdFNAView.SelectedRows[0]).CompanyCode.ToString();
             FNAModel selectedFNAModel = FNAController.Reference.NewsListFNA.FirstOrDefault<FNAModel>(p => (p.FNAType == FNAType && p.CompanyCode == ISIN));
-            PagedFNAController.Reference.setSelectedFNAModel(selectedFNAModel);
+            PagedFNAController.Reference.SelectedFNANews = selectedFNAModel;
             if (selectedFNAModel != null)
             {
                 this.fnanews.CompanyName = selectedFNAModel.CompanyName;
-                this.fnanews.Headline = selectedFNAModel.Headline;
+                this.fnanews.HeadLines = selectedFNAModel.HeadLines;
                 this.fnanews.NewsCategory = selectedFNAModel.NewsCategory;
                 this.fnanews.PublishedDate = selectedFNAModel.PublishedDate;
                 this.fnanews.EventDate = selectedFNAModel.EventDate;

@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     if (news != null)
                     {
-                        IEnumerable<NewsModel> lstnews = NewsListBase.Where(x => ((x.Version == news.Version) && (x.Symbol == news.Symbol)));
+                        IEnumerable<NewsModel> lstnews = NewsListBase.Where(x => ((x.NewsVersion == news.NewsVersion) && (x.Symbol == news.Symbol)));
                         if (lstnews != null)
                         {
                             if (lstnews.Count() > 0)
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 NewsEvents.Refernce.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
                 {
-                    IEnumerable<NewsModel> lstnews = NewsListBase.Where(x => ((x.Version == version) && (x.Symbol == symbol)));
+                    IEnumerable<NewsModel> lstnews = NewsListBase.Where(x => ((x.NewsVersion == version) && (x.Symbol == symbol)));
                     if (lstnews != null)
                     {
                         if (lstnews.Count() > 0)
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 newsModel.Description = description;
 
 
-                                if ((PagedController.Reference.MySelectedRecord == null) || ((symbol == PagedController.Reference.MySelectedRecord.Symbol) && (version == PagedController.Reference.MySelectedRecord.Version)))
+                                if ((PagedController.Reference.SelectedNews == null) || ((symbol == PagedController.Reference.SelectedNews.Symbol) && (version == PagedController.Reference.SelectedNews.NewsVersion)))
                                 {
                                     NewsEvents.Refernce.expandNewsList.Description = description;
 
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                FilterNews.FromDate = NewsDate;
+                FilterNews.NewsDate = NewsDate;
                 FilterNews.ExchangeSearch = CConstants.AN_DefaultExchange;
                 NewsEvents.Refernce.NewsDateTime = DateTime.Now.AddHours(-DateTime.Now.Hour);
                 IEnumerable<NewsModel> lstnews = DynamicQueryFilter(FilterNews, 0, null);
@@ -373,16 +373,16 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 CreatePagedFlowDocument();
                 NewsEvents.Refernce.dgNewsList.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    if (PagedController.Reference.itemsCollection.Count > 0)
+                    if (PagedController.Reference.PagedCollection.Count > 0)
                     {
                         if (SelectedRecord != null)
                         {
 
-                            for (int i = 0; i < PagedController.Reference.itemsCollection.Count; i++)
+                            for (int i = 0; i < PagedController.Reference.PagedCollection.Count; i++)
                             {
-                                for (int j = 0; j < PagedController.Reference.itemsCollection[i].Count; j++)
+                                for (int j = 0; j < PagedController.Reference.PagedCollection[i].Count; j++)
                                 {
-                                    if (PagedController.Reference.itemsCollection[i][j] == SelectedRecord)
+                                    if (PagedController.Reference.PagedCollection[i][j] == SelectedRecord)
                                     {
                                         PagedController.Reference.currentPageIndex = i;
 
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
         public void setExpandNews(NewsFilter nf)
         {
-            FilterNews.FromDate = nf.FromDate;
+            FilterNews.NewsDate = nf.NewsDate;
             FilterNews.ExchangeSearch = nf.ExchangeSearch;
             IEnumerable<NewsModel> lstnews = FilterNewsByDate();
             CreatePagedFlowDocument();
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                FilterNews.FromDate = NewsDate;
+                FilterNews.NewsDate = NewsDate;
                 IEnumerable<NewsModel> lstnews = SortedNews(sortorder, nf.ExchangeSearch);
                 CreatePagedFlowDocument();
 
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         public IEnumerable<NewsModel> DynamicQueryFilter(NewsFilter newsfilter, int sortorder, string headerColumn)
         {
             IEnumerable<NewsModel> lstnews = null;
-            DateTime dt = new DateTime(newsfilter.FromDate.Year, newsfilter.FromDate.Month, newsfilter.FromDate.Day, 0, 0, 0);
+            DateTime dt = new DateTime(newsfilter.NewsDate.Year, newsfilter.NewsDate.Month, newsfilter.NewsDate.Day, 0, 0, 0);
             try
             {
                 lstnews = NewsListBase.Select(n => n);
@@ -476,13 +476,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
 
 
-                if (!string.IsNullOrEmpty(newsfilter.KeySearch))
+                if (!string.IsNullOrEmpty(newsfilter.KeywordSearch))
                 {
                     lstnews = lstnews.Where(newsObj => (
-                                        newsObj.Symbol.ToUpper().Contains(newsfilter.KeySearch.ToUpper())
-                                        || newsObj.PerChange.ToString().Contains(newsfilter.KeySearch)
-                                        || newsObj.Headline.ToUpper().Contains(newsfilter.KeySearch.ToUpper())
-                                        || Convert.ToString(newsObj.LTP).Contains(newsfilter.KeySearch)));
+                                        newsObj.Symbol.ToUpper().Contains(newsfilter.KeywordSearch.ToUpper())
+                                        || newsObj.PerChange.ToString().Contains(newsfilter.KeywordSearch)
+                                        || newsObj.HeadLines.ToUpper().Contains(newsfilter.KeywordSearch.ToUpper())
+                                        || Convert.ToString(newsObj.LTP).Contains(newsfilter.KeywordSearch)));
                 }
 
                 if (newsfilter.ExchangeSearch == CConstants.AN_News)
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         NewsCountbyDate = lstnews.Count();
                         foreach (NewsModel newscontentModel in lstnews)
                         {
-                            FilterNews.NewsCollection.Add(newscontentModel);
+                            FilterNews.ViewData.Add(newscontentModel);
                         }
                     }
                 }
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             IEnumerable<NewsModel> lstnews = null;
             try
             {
-                lstnews = NewsListBase.Where(lstnewsmodel => lstnewsmodel.NewsDate > FilterNews.FromDate);
+                lstnews = NewsListBase.Where(lstnewsmodel => lstnewsmodel.NewsDate > FilterNews.NewsDate);
 
                 if (lstnews != null)
                 {
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                     foreach (NewsModel item in lstnews)
                     {
-                        FilterNews.NewsCollection.Add(item);
+                        FilterNews.ViewData.Add(item);
                     }
 
                 }
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             IEnumerable<NewsModel> lstnews = null;
             try
             {
-                lstnews = NewsListBase.Where(model => (model.NewsDate > new DateTime(FilterNews.FromDate.Year, FilterNews.FromDate.Month, FilterNews.FromDate.Day, 0, 0, 0)) && (model.Symbol == FilterNews.ExchangeSearch));
+                lstnews = NewsListBase.Where(model => (model.NewsDate > new DateTime(FilterNews.NewsDate.Year, FilterNews.NewsDate.Month, FilterNews.NewsDate.Day, 0, 0, 0)) && (model.Symbol == FilterNews.ExchangeSearch));
 
                 if (lstnews != null)
                 {
@@ -589,7 +589,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                     foreach (NewsModel item in lstnews)
                     {
-                        FilterNews.NewsCollection.Add(item);
+                        FilterNews.ViewData.Add(item);
                     }
 
                 }
@@ -609,34 +609,34 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 if (EnableTopNews)
                 {
-                    int totallstCount = FilterNews.NewsCollection.Count;
+                    int totallstCount = FilterNews.ViewData.Count;
                     NewsEvents.Refernce.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                     {
-                        PagedController.Reference.itemsCollection.Clear();
-                        NewsEvents.Refernce.OnNewsCount(FilterNews.NewsCollection.Count());
+                        PagedController.Reference.PagedCollection.Clear();
+                        NewsEvents.Refernce.OnNewsCount(FilterNews.ViewData.Count());
                         if (totallstCount > 0)
                         {
-                            var groupby = from c in FilterNews.NewsCollection
+                            var groupby = from c in FilterNews.ViewData
                                           group c by c.Symbol;
                             List<NewsModel> lstNewsTopupdate = new List<NewsModel>();
                             foreach (var group in groupby)
                             {
                                 NewsModel eOutModel = group.First();
                                 var lstModel = group.Count();
-                                eOutModel.Version = lstModel.ToString();
+                                eOutModel.NewsVersion = lstModel.ToString();
                                 lstNewsTopupdate.Add(eOutModel);
                             }
                             foreach (var item in lstNewsTopupdate)
                             {
-                                PagedController.Reference.AddEntity(item);
+                                PagedController.Reference.Add(item);
 
                             }
-                            if (FilterNews.NewsCollection.Count > 0)
+                            if (FilterNews.ViewData.Count > 0)
                             {
                                 if (NewsEvents.Refernce.dgNewsList.ItemsSource != null)
-                                    NewsEvents.Refernce.UpdateNewsGrid(FilterNews.NewsCollection);
+                                    NewsEvents.Refernce.UpdateNewsGrid(FilterNews.ViewData);
                             }
-                            FilterNews.NewsCollection.Clear();
+                            FilterNews.ViewData.Clear();
                         }
                     }));
                 }
@@ -651,31 +651,31 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             finally
             {
-                FilterNews.NewsCollection.Clear();
+                FilterNews.ViewData.Clear();
             }
         }
         #endregion
 
         private void ShowAllNews()
         {
-            PagedController.Reference.itemsCollection.Clear();
-            NewsEvents.Refernce.OnNewsCount(FilterNews.NewsCollection.Count());
-            foreach (NewsModel item in FilterNews.NewsCollection)
+            PagedController.Reference.PagedCollection.Clear();
+            NewsEvents.Refernce.OnNewsCount(FilterNews.ViewData.Count());
+            foreach (NewsModel item in FilterNews.ViewData)
             {
-                if (item.Version != CConstants.AN_DefaultVersion)
+                if (item.NewsVersion != CConstants.AN_DefaultVersion)
                 {
-                    item.Version = CConstants.AN_DefaultVersion;
+                    item.NewsVersion = CConstants.AN_DefaultVersion;
                 }
-                PagedController.Reference.AddEntity(item);
+                PagedController.Reference.Add(item);
             }
-            if (FilterNews.NewsCollection.Count > 0)
+            if (FilterNews.ViewData.Count > 0)
             {
                 if (NewsEvents.Refernce.dgNewsList.ItemsSource != null)
                 {
                     NewsEvents.Refernce.UpdateNewsGrid((IList<NewsModel>)NewsEvents.Refernce.dgNewsList.ItemsSource);
                 }
             }
-            FilterNews.NewsCollection.Clear();
+            FilterNews.ViewData.Clear();
             NewsEvents.Refernce.RefreshNewsGrid();
         }
 

@@ -360,13 +360,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     // default NSE chart.
                     if (!string.IsNullOrEmpty(news.ScripCode))
                     {
-                        OnViewChart(news.ExchangeCode, news.ScripCode);
+                        OnViewChart(news.Excode, news.ScripCode);
                     }
                     else
                     {
                         if (news.ScripName.Trim().ToUpper() == Constants.scripidNSE && news.Exchange.Trim().ToUpper() == Constants.IndexNews)
                         {
-                            OnViewChart(news.ExchangeCode, news.ExchangeCode + Constants.IndexChartSuffix);
+                            OnViewChart(news.Excode, news.Excode + Constants.IndexChartSuffix);
                         }
                         else
                         {
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             NewsModel mm = gcNews.GetRow(gcNews.View.FocusedRowHandle) as NewsModel;
             if (mm != null)
             {
-                exchangeCode = mm.ExchangeCode;
+                exchangeCode = mm.Excode;
                 scripcode = mm.ScripCode;
             }
             if (exchangeCode != null)
@@ -453,8 +453,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         {
                             NewsModel news = (NewsModel)gcNews.GetRow(i);
                             mktItem = new MarketWatchItem();
-                            mktItem.Exchange = CommonMethods.GetExchangeName(news.ExchangeCode);
-                            mktItem.ExchangeCode = news.ExchangeCode;
+                            mktItem.Exchange = CommonMethods.GetExchangeName(news.Excode);
+                            mktItem.ExchangeCode = news.Excode;
                             mktItem.ScripText = news.ScripName;
                             mktItem.ScripCode = news.ScripCode;
                             items.Add(mktItem);
@@ -472,12 +472,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         foreach (int rowHandle in grdView.GetSelectedRowHandles())
                         {
                             NewsModel news = (NewsModel)gcNews.GetRow(rowHandle);
-                            mktItem = items.FirstOrDefault(x => x.ScripCode == news.ScripCode && x.ExchangeCode == news.ExchangeCode);
+                            mktItem = items.FirstOrDefault(x => x.ScripCode == news.ScripCode && x.ExchangeCode == news.Excode);
                             if (mktItem == null)
                             {
                                 mktItem = new MarketWatchItem();
-                                mktItem.Exchange = CommonMethods.GetExchangeName(news.ExchangeCode);
-                                mktItem.ExchangeCode = news.ExchangeCode;
+                                mktItem.Exchange = CommonMethods.GetExchangeName(news.Excode);
+                                mktItem.ExchangeCode = news.Excode;
                                 mktItem.ScripText = news.ScripName;
                                 mktItem.ScripCode = news.ScripCode;
                                 items.Add(mktItem);
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 cmbScrip.SelectedIndex = 0;
                 txtSearch.Text = null;
                 scrollLastGridSize = 0;
-                PagedController.Reference.SetPageCount(0);
+                PagedController.Reference.PageIndex = 0;
                 HideControls();
                 gdNewsArticles.Visibility = Visibility.Collapsed;
                 IsSubscribestockinNews = false;
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 txtMessage.Text = Constants.NoValue;
                 this.gdMsg.Visibility = Visibility.Collapsed;
                 pgrNews.Visibility = Visibility.Visible;
-                PagedController.Reference.SetPageCount(0);
+                PagedController.Reference.PageIndex = 0;
                 isDpsrStockShown = false;
                 if (gdNewsArticles.IsVisible)
                 {
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             try
             {
                 NewsController.Reference.ClearDescriptionDetails();
-                if (PagedController.Reference.newsListpaged.Count > 0)
+                if (PagedController.Reference.PagedCollection.Count > 0)
                 {
                     NewsFilter filterParams = GetFilter();
                     LoadNewsOnDispatcher();
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 rd = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
                 rt = new DateTime(dt.Year, dt.Month, dt.Day, 23, 59, 59);
-                scripscollection = newsModel.Where(x => x.Date >= rd && x.Date <= rt && x.ScripName.ToUpper().Trim() != Constants.scripidNSE).Select(x => x.ScripName).Distinct().OrderBy(x => x);
+                scripscollection = newsModel.Where(x => x.NewsDate >= rd && x.NewsDate <= rt && x.ScripName.ToUpper().Trim() != Constants.scripidNSE).Select(x => x.ScripName).Distinct().OrderBy(x => x);
             }
             else
             {
@@ -852,7 +852,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     gcNews.View.FocusedRowHandle = 0;
                     txtMessage.Visibility = Visibility.Collapsed;
                 }
-                else if (PagedController.Reference.newsListpaged.Count > 0)
+                else if (PagedController.Reference.PagedCollection.Count > 0)
                 {
                     txtMessage.Visibility = Visibility.Collapsed;
                 }
@@ -905,9 +905,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 _pagecnt = p;
                 int currentpage;
-                if (PagedController.Reference.GetPageCount() >= 0)
+                if (PagedController.Reference.PageIndex >= 0)
                 {
-                    currentpage = PagedController.Reference.GetPageCount();
+                    currentpage = PagedController.Reference.PageIndex;
                 }
                 else
                 {
@@ -916,25 +916,25 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 int PageSize;
                 // With no pages the size falls back to 15, the pager's PageSize. A page index
                 // beyond the list throws ArgumentOutOfRangeException, which is caught below.
-                if (PagedController.Reference.newsListpaged.Count == 0)
+                if (PagedController.Reference.PagedCollection.Count == 0)
                 {
                     PageSize = 15;
                 }
                 else if (currentpage == 1)
                 {
-                    PageSize = PagedController.Reference.newsListpaged[currentpage - 1].Count;
+                    PageSize = PagedController.Reference.PagedCollection[currentpage - 1].Count;
                 }
                 else
                 {
-                    PageSize = PagedController.Reference.newsListpaged[currentpage].Count;
+                    PageSize = PagedController.Reference.PagedCollection[currentpage].Count;
                 }
                 if (_pagecnt > 0 && currentpage >= 0)
                 {
-                    if (currentpage + 1 == PagedController.Reference.newsListpaged.Count)
+                    if (currentpage + 1 == PagedController.Reference.PagedCollection.Count)
                     {
                         colrownum.Header = Constants.News + " : " + (p.ToString() + " - " + p.ToString()) + "   Credit: " + Constants.TickerSenseSite;
                     }
-                    else if (PagedController.Reference.newsListpaged.Count == 0)
+                    else if (PagedController.Reference.PagedCollection.Count == 0)
                     {
                         colrownum.Header = Constants.News + " : " + (p.ToString() + " - " + p.ToString()) + "   Credit: " + Constants.TickerSenseSite;
                     }
@@ -1027,7 +1027,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     news.ScripHeaders = selectedNews.ScripHeaders;
                     news.ShortHeader = selectedNews.ShortHeader;
                     news.Intro = selectedNews.Intro;
-                    news.Date = selectedNews.Date;
+                    news.NewsDate = selectedNews.NewsDate;
                     news.DisplayDate = selectedNews.DisplayDate;
                     news.Exchange = selectedNews.Exchange;
                     news.Description = CConstants.Description;
@@ -1063,8 +1063,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 if (news != null)
                 {
                     PriceDetails pdetails = new PriceDetails();
-                    pdetails.Exchange = CommonMethods.GetExchangeName(news.ExchangeCode);
-                    pdetails.ScripCode = CommonMethods.GetScripKey(news.ExchangeCode, news.ScripCode);
+                    pdetails.Exchange = CommonMethods.GetExchangeName(news.Excode);
+                    pdetails.ScripCode = CommonMethods.GetScripKey(news.Excode, news.ScripCode);
                     pdetails.Price = Convert.ToDouble(news.Rate);
                     pdetails.BuySell = buySell;
                     OrderWindowController.OpenOrderWindow(pdetails, buySell, igOrderType, isSam);
@@ -1079,7 +1079,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private void LoadLastFiveNews(NewsModel selectedNews)
         {
             newsModelList.Clear();
-            NewsController.Reference.SetallnewsDataContext(newsModelList, selectedNews.ScripName, selectedNews.Date);
+            NewsController.Reference.SetallnewsDataContext(newsModelList, selectedNews.ScripName, selectedNews.NewsDate);
         }
 
         private NewsModel GetFocusedRowObject()
@@ -1203,9 +1203,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             try
             {
                 int pagecnt;
-                if (PagedController.Reference.GetPageCount() >= 0)
+                if (PagedController.Reference.PageIndex >= 0)
                 {
-                    pagecnt = PagedController.Reference.GetPageCount();
+                    pagecnt = PagedController.Reference.PageIndex;
                 }
                 else
                 {
@@ -1229,11 +1229,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     DownImage.IsEnabled = true;
                 }
-                if (PagedController.Reference.newsListpaged.Count > 0)
+                if (PagedController.Reference.PagedCollection.Count > 0)
                 {
-                    int lastRowIndex = PagedController.Reference.newsListpaged[PagedController.Reference.newsListpaged.Count - 1].Count - 1;
-                    int pageTotal = PagedController.Reference.newsListpaged.Count;
-                    if (PagedController.Reference.newsListpaged.Count == 1 && PagedController.Reference.newsListpaged[0].Count == 1)
+                    int lastRowIndex = PagedController.Reference.PagedCollection[PagedController.Reference.PagedCollection.Count - 1].Count - 1;
+                    int pageTotal = PagedController.Reference.PagedCollection.Count;
+                    if (PagedController.Reference.PagedCollection.Count == 1 && PagedController.Reference.PagedCollection[0].Count == 1)
                     {
                         DownImage.IsEnabled = false;
                     }
@@ -1261,30 +1261,30 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                if (PagedController.Reference.newsListpaged.Count > 0)
+                if (PagedController.Reference.PagedCollection.Count > 0)
                 {
-                    if (PagedController.Reference.GetPageCount() < 0)
+                    if (PagedController.Reference.PageIndex < 0)
                     {
-                        PagedController.Reference.SetPageCount(0);
+                        PagedController.Reference.PageIndex = 0;
                     }
-                    if ((PagedController.Reference.GetPageCount()) < PagedController.Reference.newsListpaged.Count)
+                    if ((PagedController.Reference.PageIndex) < PagedController.Reference.PagedCollection.Count)
                     {
                         int focusedrowhande = grdView.FocusedRowHandle;
                         if (focusedrowhande < 0)
                         {
                             return;
                         }
-                        if ((focusedrowhande < PagedController.Reference.newsListpaged[PagedController.Reference.GetPageCount()].Count && focusedrowhande != 0))
+                        if ((focusedrowhande < PagedController.Reference.PagedCollection[PagedController.Reference.PageIndex].Count && focusedrowhande != 0))
                         {
                             grdView.MovePrevRow();
                         }
                         else
                         {
                             int pgcont, count;
-                            PagedController.Reference.SetPageCount(PagedController.Reference.GetPageCount() - 1);
+                            PagedController.Reference.PageIndex = PagedController.Reference.PageIndex - 1;
                             grdView.MovePrevRow();
-                            pgcont = PagedController.Reference.GetPageCount();
-                            count = PagedController.Reference.newsListpaged[pgcont].Count;
+                            pgcont = PagedController.Reference.PageIndex;
+                            count = PagedController.Reference.PagedCollection[pgcont].Count;
                             grdView.FocusedRowHandle = count - 1;
                             focusedrowhande = grdView.FocusedRowHandle;
                         }
@@ -1306,27 +1306,27 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                if (PagedController.Reference.newsListpaged.Count > 0)
+                if (PagedController.Reference.PagedCollection.Count > 0)
                 {
-                    if (PagedController.Reference.GetPageCount() < 0)
+                    if (PagedController.Reference.PageIndex < 0)
                     {
-                        PagedController.Reference.SetPageCount(0);
+                        PagedController.Reference.PageIndex = 0;
                     }
-                    if (PagedController.Reference.GetPageCount() < PagedController.Reference.newsListpaged.Count)
+                    if (PagedController.Reference.PageIndex < PagedController.Reference.PagedCollection.Count)
                     {
                         int focusedrowhande = grdView.FocusedRowHandle;
                         if (focusedrowhande < 0)
                         {
                             return;
                         }
-                        int pageRowCount = PagedController.Reference.newsListpaged[PagedController.Reference.GetPageCount()].Count;
+                        int pageRowCount = PagedController.Reference.PagedCollection[PagedController.Reference.PageIndex].Count;
                         if (focusedrowhande < pageRowCount && focusedrowhande != pageRowCount - 1)
                         {
                             grdView.MoveNextRow();
                         }
-                        else if (PagedController.Reference.GetPageCount() < PagedController.Reference.newsListpaged.Count - 1)
+                        else if (PagedController.Reference.PageIndex < PagedController.Reference.PagedCollection.Count - 1)
                         {
-                            PagedController.Reference.SetPageCount(PagedController.Reference.GetPageCount() + 1);
+                            PagedController.Reference.PageIndex = PagedController.Reference.PageIndex + 1;
                             grdView.MoveNextPage();
                             grdView.FocusedRowHandle = 0;
                         }
@@ -1466,11 +1466,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
             try
             {
-                if (PagedController.Reference.newsListpaged.Count > 0)
+                if (PagedController.Reference.PagedCollection.Count > 0)
                 {
-                    for (int pageCount = PagedController.Reference.newsListpaged.Count, j = 0; j < pageCount; j++)
+                    for (int pageCount = PagedController.Reference.PagedCollection.Count, j = 0; j < pageCount; j++)
                     {
-                        IEnumerator<NewsModel> news = PagedController.Reference.newsListpaged[j].GetEnumerator();
+                        IEnumerator<NewsModel> news = PagedController.Reference.PagedCollection[j].GetEnumerator();
                         while (news.MoveNext())
                         {
                             NewsModel newsobj = news.Current;
@@ -1504,11 +1504,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
             try
             {
-                if (PagedController.Reference.newsListpaged.Count > 0)
+                if (PagedController.Reference.PagedCollection.Count > 0)
                 {
-                    for (int pageCount = PagedController.Reference.newsListpaged.Count, j = 0; j < pageCount; j++)
+                    for (int pageCount = PagedController.Reference.PagedCollection.Count, j = 0; j < pageCount; j++)
                     {
-                        IEnumerator<NewsModel> news = PagedController.Reference.newsListpaged[j].GetEnumerator();
+                        IEnumerator<NewsModel> news = PagedController.Reference.PagedCollection[j].GetEnumerator();
                         while (news.MoveNext())
                         {
                             NewsModel newsobj = news.Current;
@@ -2243,7 +2243,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     news.ScripHeaders = selctSaved.ScripHeaders;
                     news.ShortHeader = selctSaved.ShortHeader;
                     news.Intro = selctSaved.Intro;
-                    news.Date = selctSaved.Date;
+                    news.NewsDate = selctSaved.Date;
                     news.DisplayDate = selctSaved.DisplayDate;
                     news.Exchange = selctSaved.Exchange;
                     news.Description = CConstants.Description;
@@ -2266,9 +2266,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 cbxNewsInterval.SelectedIndex = 0;
                 cmbScrip.SelectedIndex = 0;
                 txtSearch.Text = "";
-                if (PagedController.Reference.newsListpaged.Count > 0)
+                if (PagedController.Reference.PagedCollection.Count > 0)
                 {
-                    PagedController.Reference.SetPageCount(0);
+                    PagedController.Reference.PageIndex = 0;
                 }
                 if (gdNewsArticles.IsVisible)
                 {

@@ -91,13 +91,13 @@ namespace Pelralix.TradeTiger.OptionChain
                         {
                             // The instrument code is the exchange code prefixed to the scrip code.
                             // A bid cell maps to a sell order and uses the scrip's SellTradeType.
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.CallScrip.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.CallScrip.SellTradeType);
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Calls.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Calls.SellTradeType);
                         }
                         else if (fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))//Put
                         {
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.PutScrip.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.PutScrip.SellTradeType);
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Puts.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Puts.SellTradeType);
                         }
                         RaiseShowOrderWindow(ez, BuySellType.Sell, Constants.IgOrderType.Sell, false);
 
@@ -114,13 +114,13 @@ namespace Pelralix.TradeTiger.OptionChain
                         if (fa.ToUpper().Contains(Constants.CALL_OPTIONTYPE))
                         {
                             // An offer cell maps to a buy order and uses BuyTradeType.
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.CallScrip.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.CallScrip.BuyTradeType);
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Calls.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Calls.BuyTradeType);
                         }
                         else if (fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))//Put
                         {
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.PutScrip.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.PutScrip.BuyTradeType);
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Puts.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Puts.BuyTradeType);
                         }
                         RaiseShowOrderWindow(ez, BuySellType.Buy, Constants.IgOrderType.Buy, false);
                     }//when clicked on columns other than Bid and Offer columns
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             return;
 
                         Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)),
-                                                     fb.CallScrip.ScripCode.ToString(), isCtrlDown,
+                                                     fb.Calls.ScripCode.ToString(), isCtrlDown,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
                     }
                     else if (fb != null && fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             return;
 
                         Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)),
-                                                     fb.PutScrip.ScripCode.ToString(), isCtrlDown,
+                                                     fb.Puts.ScripCode.ToString(), isCtrlDown,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
                     }
                 }
@@ -196,8 +196,8 @@ namespace Pelralix.TradeTiger.OptionChain
 
                             string scrip = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb));
 
-                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.CallScrip.ScripCode.ToString(),
-                                                                 fb.CallScrip.ScripCode, isCtrlDown, scrip);
+                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.Calls.ScripCode.ToString(),
+                                                                 fb.Calls.ScripCode, isCtrlDown, scrip);
                         }
                     }
                     else if (string.Compare(grdChain.Name, grdOptionChainPuts.Name, true) == 0)
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.OptionChain
 
                             string scrip = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb));
 
-                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.PutScrip.ScripCode.ToString(), fb.PutScrip.ScripCode, isCtrlDown, scrip);
+                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.Puts.ScripCode.ToString(), fb.Puts.ScripCode, isCtrlDown, scrip);
                         }
                     }
                 }
@@ -350,22 +350,22 @@ namespace Pelralix.TradeTiger.OptionChain
                     if (colName.ToUpper().Contains(Constants.CALLBID_FIELDNAME))
                     {
                         Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)),
-                                                     derOptionChain.CallScrip.ScripCode.ToString(), false,
+                                                     derOptionChain.Calls.ScripCode.ToString(), false,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
 
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.CallScrip.ScripKey,
-                                                     derOptionChain.CallScrip.ScripCode, false,
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.Calls.ScripKey,
+                                                     derOptionChain.Calls.ScripCode, false,
                                                      Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)));
 
                     }//check if cur col is PutBid
                     else if (colName.ToUpper().Contains(Constants.PUTBID_FIELDNAME))
                     {
                         Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)),
-                                                     derOptionChain.PutScrip.ScripCode.ToString(), false,
+                                                     derOptionChain.Puts.ScripCode.ToString(), false,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
 
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.PutScrip.ScripKey,
-                                                     derOptionChain.PutScrip.ScripCode, false,
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.Puts.ScripKey,
+                                                     derOptionChain.Puts.ScripCode, false,
                                                      Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)));
                     }
                 }
@@ -672,11 +672,11 @@ namespace Pelralix.TradeTiger.OptionChain
                             return;
 
                         Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
-                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.CallScrip.ScripCode.ToString();
+                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.Calls.ScripCode.ToString();
                         if (buySellType == BuySellType.Buy)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.CallScrip.BuyTradeType);
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.BuyTradeType);
                         else if (buySellType == BuySellType.Sell)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.CallScrip.SellTradeType);
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.SellTradeType);
                     }
                 }
                 else if (grdOptionChainPuts.CurrentColumn != null)
@@ -688,11 +688,11 @@ namespace Pelralix.TradeTiger.OptionChain
                             return;
 
                         Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
-                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.PutScrip.ScripCode.ToString();
+                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.Puts.ScripCode.ToString();
                         if (buySellType == BuySellType.Buy)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.PutScrip.BuyTradeType);
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.BuyTradeType);
                         else if (buySellType == BuySellType.Sell)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.PutScrip.SellTradeType);
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.SellTradeType);
 
                     }
                 }

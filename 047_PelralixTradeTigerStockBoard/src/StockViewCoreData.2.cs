@@ -730,11 +730,11 @@ namespace Pelralix.TradeTiger.StockBoard
                                 }
                             }
                             scrip.PelralixScripCode = ScripCode;
-                            scrip.BSECode = Convert.ToInt32(value[1]);
+                            scrip.BseScripCode = Convert.ToInt32(value[1]);
                             scrip.NSESymbol = value[2];
                             scrip.CompanyName = value[3];
-                            scrip.ISIN = value[4];
-                            scrip.LatestVersion = LatestVersion;
+                            scrip.ISINCode = value[4];
+                            scrip.UpdateVersion = LatestVersion;
                             scrip.IsActive = IsActive;
                             _scripmaster.Add(scrip);
                             // Versions of active rows and inactive rows are tracked separately. If
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         // This indexes the first element, so it throws if every scrip was removed
                         // and the list is empty.
-                        _scripmaster[0].LatestVersion = maxNSEVersion;
+                        _scripmaster[0].UpdateVersion = maxNSEVersion;
                     }
                 }
 
@@ -990,7 +990,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                 objStockNewsColorKeywords = new StockNewsColorKeyWords();
                                 objStockNewsColorKeywords.Keyword = Keyword;
                                 objStockNewsColorKeywords.ColorCode = arrStockNewsColorKeywords[1];
-                                objStockNewsColorKeywords.LatestVersion = version;
+                                objStockNewsColorKeywords.ColorVersion = version;
                                 objStockNewsColorKeywords.IsActive = IsActive;
                                 _stockNewsColorKeyWords.Add(objStockNewsColorKeywords);
                             }
@@ -998,7 +998,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 objStockNewsColorKeywords.Keyword = Keyword;
                                 objStockNewsColorKeywords.ColorCode = arrStockNewsColorKeywords[1];
-                                objStockNewsColorKeywords.LatestVersion = version;
+                                objStockNewsColorKeywords.ColorVersion = version;
                                 objStockNewsColorKeywords.IsActive = IsActive;
                                 int index = _stockNewsColorKeyWords.IndexOf(objStockNewsColorKeywords);
                                 this._stockNewsColorKeyWords[index] = objStockNewsColorKeywords;
@@ -1024,7 +1024,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // onto the first entry. That access throws if the list is now empty.
                     if (maxOtherVersion > maxCurrentVersion)
                     {
-                        _stockNewsColorKeyWords[0].LatestVersion = maxOtherVersion;
+                        _stockNewsColorKeyWords[0].ColorVersion = maxOtherVersion;
                     }
                 }
                 // The keyword list is written to disk after the lock is released.
