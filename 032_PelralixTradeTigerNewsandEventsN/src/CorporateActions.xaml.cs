@@ -526,9 +526,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             // The stored response token is sent as the symbol only when it is set and differs from
             // the exchange code; otherwise the exchange code itself is sent, which asks for a full
             // download.
-            if (CorporateActionController.Reference.getCorpactionData.Value != Constants.CorpactionExchangeCode
-                && !string.IsNullOrEmpty(CorporateActionController.Reference.getCorpactionData.Value))
-                objRequest.symbol = CorporateActionController.Reference.getCorpactionData.Value;
+            if (CorporateActionController.Reference.getCorpactionData.MaxVersion != Constants.CorpactionExchangeCode
+                && !string.IsNullOrEmpty(CorporateActionController.Reference.getCorpactionData.MaxVersion))
+                objRequest.symbol = CorporateActionController.Reference.getCorpactionData.MaxVersion;
             else
                 objRequest.symbol = Constants.CorpactionExchangeCode;
 
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             objRequest.exchange = Constants.CorpactionExchangeCode;
             // Unlike SendRequest, this builder sends the stored token even when it equals the
             // exchange code; both paths then send the same value.
-            objRequest.symbol = !string.IsNullOrEmpty(CorporateActionController.Reference.getCorpactionData.Value) ? CorporateActionController.Reference.getCorpactionData.Value : Constants.CorpactionExchangeCode;
+            objRequest.symbol = !string.IsNullOrEmpty(CorporateActionController.Reference.getCorpactionData.MaxVersion) ? CorporateActionController.Reference.getCorpactionData.MaxVersion : Constants.CorpactionExchangeCode;
             objRequest.parameters = Constants.CorpactionExchangeCode;
 
             return objRequest.ToString();
@@ -778,7 +778,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
                 else 
                 {
-                    response = CorporateActionController.Reference.getCorpactionData.Value;
+                    response = CorporateActionController.Reference.getCorpactionData.MaxVersion;
                     // An error reply still counts its rows toward the total, so a failed batch
                     // cannot stop the batch count from ever reaching the total.
                     scriptBatchCARow = scriptBatchCARow + Convert.ToDouble(data[9]);
@@ -879,10 +879,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 // The token is stored only when none is kept yet or when the default exchange code
                 // is still there, so a real token from an earlier download is never overwritten.
-                if (CorporateActionController.Reference.getCorpactionData.Value == null
-                    || CorporateActionController.Reference.getCorpactionData.Value == Constants.CorpactionExchangeCode)
+                if (CorporateActionController.Reference.getCorpactionData.MaxVersion == null
+                    || CorporateActionController.Reference.getCorpactionData.MaxVersion == Constants.CorpactionExchangeCode)
                 {
-                    CorporateActionController.Reference.getCorpactionData.Value = resp;
+                    CorporateActionController.Reference.getCorpactionData.MaxVersion = resp;
                 }
             }
             catch (Exception exe)

@@ -113,13 +113,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             Events.parameters.Add(new LoginRequestParameter { parameterData = "EXTERNAL", parameterType = ValueType.System_string });
             // A blank or "EXTERNAL" sequence number is sent as that literal; any other value must
             // be numeric, since Convert.ToInt32 throws on it.
-            if (MacroEventsController.Reference.getMacrodata.LAST_SEQ_NO == "EXTERNAL" || string.IsNullOrWhiteSpace(MacroEventsController.Reference.getMacrodata.LAST_SEQ_NO))
+            if (MacroEventsController.Reference.getMacrodata.MaxVersion == "EXTERNAL" || string.IsNullOrWhiteSpace(MacroEventsController.Reference.getMacrodata.MaxVersion))
             {
                 Events.parameters.Add(new LoginRequestParameter { parameterData = "EXTERNAL", parameterType = ValueType.System_string });
             }
             else
             {
-                Events.parameters.Add(new LoginRequestParameter { parameterData = Convert.ToInt32(MacroEventsController.Reference.getMacrodata.LAST_SEQ_NO), parameterType = ValueType.System_int });
+                Events.parameters.Add(new LoginRequestParameter { parameterData = Convert.ToInt32(MacroEventsController.Reference.getMacrodata.MaxVersion), parameterType = ValueType.System_int });
             }
             Events.parameters.Add(new LoginRequestParameter { parameterData = "EXTERNAL", parameterType = ValueType.System_string });
 
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 else
                 {
                     LastSucessfullSequenceNo += StringLibrary.Parse(data[9]);
-                    data[13] = MacroEventsController.Reference.getMacrodata.LAST_SEQ_NO;
+                    data[13] = MacroEventsController.Reference.getMacrodata.MaxVersion;
                 }
                 if (count == 2)
                 {
@@ -401,9 +401,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                if (MacroEventsController.Reference.getMacrodata.LAST_SEQ_NO != null)
+                if (MacroEventsController.Reference.getMacrodata.MaxVersion != null)
                 {
-                    if (MacroEventsController.Reference.getMacrodata.LAST_SEQ_NO != "EXTERNAL")
+                    if (MacroEventsController.Reference.getMacrodata.MaxVersion != "EXTERNAL")
                     {
                         return;
                     }

@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 {
                                     if (PagedController.Reference.PagedCollection[i][j] == SelectedRecord)
                                     {
-                                        PagedController.Reference.currentPageIndex = i;
+                                        PagedController.Reference.PageIndex = i;
 
                                         NewsEvents.Refernce.dgNewsList.View.ScrollIntoView(j);
                                         return;

@@ -617,9 +617,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             ObjRqst.UCD = Constants.ANRcvrClient;
             ObjRqst.ID = Convert.ToString(1);
             ObjRqst.RequestCode = Constants.Zero;
-            if (NewsController.Reference.getAllNews.Value != Constants.Zero && !string.IsNullOrEmpty(NewsController.Reference.getAllNews.Value))
+            if (NewsController.Reference.getAllNews.MaxVersion != Constants.Zero && !string.IsNullOrEmpty(NewsController.Reference.getAllNews.MaxVersion))
             {
-                ObjRqst.Parameter3 = Convert.ToString(NewsController.Reference.getAllNews.Value);
+                ObjRqst.Parameter3 = Convert.ToString(NewsController.Reference.getAllNews.MaxVersion);
             }
             else
                 ObjRqst.Parameter3 = Constants.Zero;
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             ObjRqst.RequestCode = Constants.Zero;
             // Unlike SendRequest, this passes a Zero marker through unchanged; the resulting value
             // is the same.
-            ObjRqst.Parameter3 = !string.IsNullOrEmpty(NewsController.Reference.getAllNews.Value) ? Convert.ToString(NewsController.Reference.getAllNews.Value) : Constants.Zero;
+            ObjRqst.Parameter3 = !string.IsNullOrEmpty(NewsController.Reference.getAllNews.MaxVersion) ? Convert.ToString(NewsController.Reference.getAllNews.MaxVersion) : Constants.Zero;
             ObjRqst.Parameter4 = Constants.Zero;
             return ObjRqst.ToString();
         }
@@ -1781,7 +1781,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 {
                                     // With no date on the row, the controller's stored marker
                                     // replaces the final row taken from the message.
-                                    finalRow = NewsController.Reference.getAllNews.Value;
+                                    finalRow = NewsController.Reference.getAllNews.MaxVersion;
                                 }
                                 break;
 
@@ -1792,7 +1792,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 // This resets the chunk counter, so a search result never
                                 // completes a pending headline batch.
                                 scrollLastGridSize = 0;
-                                finalRow = NewsController.Reference.getAllNews.Value;
+                                finalRow = NewsController.Reference.getAllNews.MaxVersion;
                                 string getUdiOrIndx = data[cursorPos++];
                                 _ = data[cursorPos++];
                                 string scripCodeExchangeCode = data[cursorPos++];
@@ -2074,9 +2074,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                if (NewsController.Reference.getAllNews.Value == null || NewsController.Reference.getAllNews.Value == Constants.Zero)
+                if (NewsController.Reference.getAllNews.MaxVersion == null || NewsController.Reference.getAllNews.MaxVersion == Constants.Zero)
                 {
-                    NewsController.Reference.getAllNews.Value = lastRow;
+                    NewsController.Reference.getAllNews.MaxVersion = lastRow;
                 }
             }
             catch (Exception ex)
