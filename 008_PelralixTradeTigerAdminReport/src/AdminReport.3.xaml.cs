@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.AdminReport
 					lossLevel = Convert.ToDecimal(childRow[ZHB.A(16970)].ToString());
 				}
 				order = EAC.A(exchange, advOrderType, null, ProductType.Normal);
-				order.BuySellType = buySellType;
+				order.BuySell = buySellType;
 				order.OrderChannelType = HAC.A(row[ZHB.A(9748)].ToString());
 				order.ClientCode = row[ZHB.A(30975)].ToString();
 				order.DisclosedQty = Convert.ToDecimal(row[ZHB.A(15814)].ToString());
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				ScripMaster scripMaster = (ScripMaster)HNB.A(order.Exchange.ToString(), childRow[ZHB.A(7815)].ToString());
 				order.IddScripCode = GNB.A(scripMaster);
 				order.ExistingOrderQty = childRow[ZHB.A(1353)].ToString();
-				order.OrderValidity = OrderValidity.Day;
+				order.Validity = OrderValidity.Day;
 				order.GtoDate = childRow[ZHB.A(31011)].ToString();
 				order.UpperCircuit = TEC.A(childRow[ZHB.A(31034)].ToString());
 				IBracketOrder bracketOrder = order as IBracketOrder;

@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     order.ExchangeSegment = AdminAppPreferences.ExchangeSegment(order.ChannelCode);
                     string exchOrdStatus = dy.GetCellValue(focusedRow, LocConstants.ColExchOrdStatus).ToString();
                     order.ExchangeOrderStatus = StringUtils.ConvertStringToExchangeOrderStatus(exchOrdStatus);
-                    order.ExpirationDate = dy.GetCellValue(focusedRow, LocConstants.ColExpiryDate).ToString();
+                    order.ExpiryDate = dy.GetCellValue(focusedRow, LocConstants.ColExpiryDate).ToString();
                     order.StrikePrice = dy.GetCellValue(focusedRow, LocConstants.ColStrikePrice).ToString();
                     // This is a direct cast, so the provider cell must hold a boxed int. Any other
                     // type throws InvalidCastException.

@@ -188,9 +188,9 @@ namespace Pelralix.TradeTiger.AdminReport
         {
             try
             {
-                Exchange exchange = Functions.GetExchange(Convert.ToString(row["Exchange"]));
-                AdvOrderType advOrderType = Functions.GetAdvOrderType(Convert.ToString(row["AdvanceOrderParam"]));
-                ProductType productType = Functions.GetProductType(Convert.ToString(row["ProductType"]), exchange, false);
+                Exchange exchange = Utility.GetExchangeByCode(Convert.ToString(row["Exchange"]));
+                AdvOrderType advOrderType = Utility.GetAdvOrderType(Convert.ToString(row["AdvanceOrderParam"]));
+                ProductType productType = Utility.GetProductType(Convert.ToString(row["ProductType"]), exchange, false);
                 long slTriggerPrice = Convert.ToInt64(row["SLTriggerPrice"]);
                 OrderCurrentStatus orderStatus = Functions.GetOrderStatus(Convert.ToInt32(Convert.ToString(row["OrderStatus"])));
                 OrderTrackStatus trackStatus = Functions.GetOrderTrackStatus(Convert.ToInt32(Convert.ToString(row["OrderTrackStatus"])));
@@ -304,24 +304,24 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         IODetails.MarketProtection = Convert.ToDecimal(Convert.ToString(row["MarketProtection"]));
                     }
-                    IODetails.Remarks = Convert.ToString(row["Remarks"]);
-                    IODetails.Validity = Functions.GetOrderValidity(Convert.ToString(row["Validity"]));
+                    IODetails.OrderNote = Convert.ToString(row["Remarks"]);
+                    IODetails.Validity = Utility.GetOrderValidity(Convert.ToString(row["Validity"]));
                     // A GTD validity on a regular order is sent as Day with no date; otherwise the
                     // row's validity and date are kept.
-                    if (IODetails.Validity == OrderValidity.GTD && IODetails.AdvanceOrderType == AdvOrderType.Regular)
+                    if (IODetails.Validity == OrderValidity.GTD && IODetails.AdvOrderType == AdvOrderType.Regular)
                     {
                         IODetails.Validity = OrderValidity.Day;
-                        IODetails.ValidityDate = "";
+                        IODetails.GTDDate = "";
                     }
                     else
                     {
-                        IODetails.Validity = Functions.GetOrderValidity(Convert.ToString(row["Validity"]));
-                        IODetails.ValidityDate = Convert.ToString(row["ValidityDate"]);
+                        IODetails.Validity = Utility.GetOrderValidity(Convert.ToString(row["Validity"]));
+                        IODetails.GTDDate = Convert.ToString(row["ValidityDate"]);
                     }
                     // Keeps ValidityDate as an empty string rather than null for the order object.
-                    if (string.IsNullOrEmpty(IODetails.ValidityDate))
+                    if (string.IsNullOrEmpty(IODetails.GTDDate))
                     {
-                        IODetails.ValidityDate = "";
+                        IODetails.GTDDate = "";
                     }
                     IODetails.PartialQuantity = oePt;
 
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.AdminReport
 
                         // The modify is passed on only when the advance and price type allow it;
                         // if not, it stops here without telling the user.
-                        if (Functions.IsModifyAllowed(IODetails.AdvanceOrderType, IODetails.OrderPriceType))
+                        if (Functions.IsModifyAllowed(IODetails.AdvOrderType, IODetails.OrderPriceType))
                         {
                             if (OnModifyCancelOrder != null)
                             {

@@ -214,12 +214,12 @@ namespace Pelralix.TradeTiger.AdminReport
                         clonedOrder.LeavesQuantity = Convert.ToInt32(drOrderParent[0]["LEAVESQUANTITY"].ToString());
                     }
                     clonedOrder.PendingQuantity = 0;
-                    clonedOrder.BuySellType = OrderReports.Common.CommonFunctions.GetBuySellType(dr["InstrumentIdentifier"].ToString());
+                    clonedOrder.BuySell = OrderReports.Common.CommonFunctions.GetBuySellType(dr["InstrumentIdentifier"].ToString());
                     clonedOrder.ProductType = OrderReports.Common.CommonFunctions.GetProductType(dr["InstrumentIdentifier"].ToString(), clonedOrder.Exchange, false);
                     clonedOrder.BoardLotQuantity = OrderReports.Common.CommonFunctions.GetMarketLot(dr["InstrumentIdentifier"].ToString());
-                    clonedOrder.LimitPrice = Convert.ToDecimal(dr["LIMITPRICE"].ToString());
+                    clonedOrder.OrderPrice = Convert.ToDecimal(dr["LIMITPRICE"].ToString());
 
-                    if (clonedOrder.AdvanceOrderType == AdvOrderType.TSL)
+                    if (clonedOrder.AdvOrderType == AdvOrderType.TSL)
                     {
                         ITSLOrder tslOrder = (clonedOrder as ITSLOrder);
                         if (tslOrder != null)
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                     else
                     {
-                        if (clonedOrder.AdvanceOrderType == AdvOrderType.BRACKET || clonedOrder.AdvanceOrderType == AdvOrderType.BRACKET_TSL)
+                        if (clonedOrder.AdvOrderType == AdvOrderType.BRACKET || clonedOrder.AdvOrderType == AdvOrderType.BRACKET_TSL)
                         {
                             IBracketOrder bktOrd = (clonedOrder as IBracketOrder);
                             if (bktOrd != null)
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 bktOrd.BracketTriggerPrice = Convert.ToDecimal(dr["BRACKETTRIGGERPRICE"].ToString());
                                 clonedOrder.OrderCurrentStatus = parentOrderCurrentStatus;
 
-                                if (clonedOrder.AdvanceOrderType == AdvOrderType.BRACKET_TSL)
+                                if (clonedOrder.AdvOrderType == AdvOrderType.BRACKET_TSL)
                                 {
                                     ITSLOrder tslOrder = (clonedOrder as ITSLOrder);
                                     if (tslOrder != null)
@@ -354,9 +354,9 @@ namespace Pelralix.TradeTiger.AdminReport
                     clonedOrder.TotalTradedQuantity = drOrder["FilledQuantity"].ToString();
                     if (clonedOrder.ProductType == ProductType.NRML)
                     {
-                        clonedOrder.BuySellType = OrderReports.Common.CommonFunctions.GetBuySellType(dr["InstrumentIdentifier"].ToString());
+                        clonedOrder.BuySell = OrderReports.Common.CommonFunctions.GetBuySellType(dr["InstrumentIdentifier"].ToString());
                         clonedOrder.MarketProtectionPercentage = Convert.ToDecimal(dr["MARKETPROTECTION"].ToString());
-                        clonedOrder.LimitPrice = Convert.ToDecimal(dr["LIMITPRICE"].ToString());
+                        clonedOrder.OrderPrice = Convert.ToDecimal(dr["LIMITPRICE"].ToString());
                         IBracketOrder bktOrd = (clonedOrder as IBracketOrder);
                         if (bktOrd != null)
                         {
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             }
                             bktOrd.OrderType = OrderType.MODIFY;
                         }
-                        if (clonedOrder.AdvanceOrderType == AdvOrderType.BRACKET_TSL)
+                        if (clonedOrder.AdvOrderType == AdvOrderType.BRACKET_TSL)
                         {
                             IBracketTSLOrder bktTSLOrd = (clonedOrder as IBracketTSLOrder);
                             if (bktTSLOrd != null)
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 // For a sell the limit is the lower of the bracket trigger and the
                                 // trigger; for a buy it is the higher. For example, a sell with
                                 // 100 and 99.5 gives 99.5.
-                                if (clonedOrder.BuySellType == BuySellType.Sell)
+                                if (clonedOrder.BuySell == BuySellType.Sell)
                                 {
                                     bktTSLOrd.LimitPrice = Math.Min(bktTSLOrd.BracketTriggerPrice, bktTSLOrd.TriggerPrice);
                                 }
@@ -429,16 +429,16 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                     else
                     {
-                        clonedOrder.BuySellType = OrderReports.Common.CommonFunctions.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
+                        clonedOrder.BuySell = OrderReports.Common.CommonFunctions.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
                         clonedOrder.MarketProtectionPercentage = Convert.ToDecimal(drOrder["MARKETPROTECTION"].ToString());
-                        clonedOrder.LimitPrice = Convert.ToDecimal(drOrder["LIMITPRICE"].ToString());
+                        clonedOrder.OrderPrice = Convert.ToDecimal(drOrder["LIMITPRICE"].ToString());
                     }
                 }
                 // These common fields are written last, so they overwrite anything set in either
                 // branch, including DisclosedQuantity on the trade-confirmed path.
                 clonedOrder.OrderCurrentStatus = parentOrderCurrentStatus;
                 clonedOrder.TimeID = drOrder["TimeID"].ToString();
-                clonedOrder.Remarks = drOrder["Remarks"].ToString();
+                clonedOrder.OrderNote = drOrder["Remarks"].ToString();
                 clonedOrder.ISINSYMBOL = drOrder["MarketType"].ToString();
                 clonedOrder.OrderType = ordType;
                 clonedOrder.OfflineOrder = drOrder["OFFLINEORDER"].ToString();
@@ -449,11 +449,11 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         // Index 1 is the text after the first '|', which the GTD branch above
                         // appended; PlacedBy must contain a '|' or this indexing throws.
-                        clonedOrder.ValidityDate = clonedOrder.PlacedBy.Split(new char[] { '|' })[1];
+                        clonedOrder.GTDDate = clonedOrder.PlacedBy.Split(new char[] { '|' })[1];
                     }
                     else
                     {
-                        clonedOrder.ValidityDate = string.Empty;
+                        clonedOrder.GTDDate = string.Empty;
                     }
                 }
                 return clonedOrder;

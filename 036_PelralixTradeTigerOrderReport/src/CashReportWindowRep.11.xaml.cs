@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             try
             {
                 hx.Items.Clear();
-                Constants.User userType = Constants.UserType;
+                Constants.User userType = UserInfo.UserId;
 
                 // A dealer with advance order enabled gets no depository ids here. That dealer
                 // works through the customer picked in the customer list, so the list is left
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.ToString());
+                GeneralEvents.Reference.LogError("" + ex.ToString());
             }
         }
 
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.ToString());
+                GeneralEvents.Reference.LogError("" + ex.ToString());
             }
         }
 
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.OrderReport {
         {
             try
             {
-                switch (Constants.UserType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Customer:
                         return Constants.CustomerLoginId;
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
                 return string.Empty;
             }
         }
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.OrderReport {
         {
             try
             {
-                switch (Constants.UserType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Customer:
                         return Constants.CustomerCode;
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
                 return string.Empty;
             }
         }
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.ToString());
+                GeneralEvents.Reference.LogError("" + ex.ToString());
                 return string.Empty;
             }
         }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
             }
         }
 
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
             }
         }
 
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
             }
         }
 
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
             }
         }
 
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
             }
         }
 
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
             }
         }
 
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.Message + "" + ex.StackTrace);
+                GeneralEvents.Reference.LogError("" + ex.Message + "" + ex.StackTrace);
             }
         }
 
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.ToString());
+                GeneralEvents.Reference.LogError("" + ex.ToString());
             }
         }
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             {
                 // Only the three known user types change visibility. Any other type leaves the
                 // controls as they were.
-                switch (Constants.UserType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Customer:
                         ir.Visibility = Visibility.Collapsed;
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception ex)
             {
-                LogError("" + ex.ToString());
+                GeneralEvents.Reference.LogError("" + ex.ToString());
             }
         }
     }

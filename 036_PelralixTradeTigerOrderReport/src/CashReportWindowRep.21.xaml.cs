@@ -664,31 +664,31 @@ namespace Pelralix.TradeTiger.OrderReport
                         order.AONCode = Pelralix.TradeTiger.Global.ConvertType.ParseProduct(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.OrderAlgo))));
                         order.OrderID = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.SKOrderId)));
                         order.Symbol = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.ScripName)));
-                        order.MinimumFill = Pelralix.TradeTiger.OrderServices.TimeValue.ParseValidityType(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.Validity))));
+                        order.Validity = Pelralix.TradeTiger.OrderServices.TimeValue.ParseValidityType(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.Validity))));
                         // A DAY order whose advanced type is W is sent as IOC with no validity
                         // date; every other order keeps the validity and valid-up-to date of the
                         // row.
-                        if (order.MinimumFill == Pelralix.TradeTiger.Global.OrderValidity.DAY)
+                        if (order.Validity == Pelralix.TradeTiger.Global.OrderValidity.DAY)
                         {
                             if (order.AdvOrderType == Pelralix.TradeTiger.Global.AdvOrderType.W)
                             {
-                                order.MinimumFill = Pelralix.TradeTiger.Global.OrderValidity.IOC;
-                                order.DateValue = "NA";
+                                order.Validity = Pelralix.TradeTiger.Global.OrderValidity.IOC;
+                                order.GTDDate = "NA";
                             }
                             else
                             {
-                                order.MinimumFill = Pelralix.TradeTiger.OrderServices.TimeValue.ParseValidityType(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.Validity))));
-                                order.DateValue = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.ValidUpToDate)));
+                                order.Validity = Pelralix.TradeTiger.OrderServices.TimeValue.ParseValidityType(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.Validity))));
+                                order.GTDDate = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.ValidUpToDate)));
                             }
                         }
                         else
                         {
-                            order.MinimumFill = Pelralix.TradeTiger.OrderServices.TimeValue.ParseValidityType(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.Validity))));
-                            order.DateValue = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.ValidUpToDate)));
+                            order.Validity = Pelralix.TradeTiger.OrderServices.TimeValue.ParseValidityType(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.Validity))));
+                            order.GTDDate = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.ValidUpToDate)));
                         }
 
                         // An empty validity date is sent as "NA".
-                        if (System.String.IsNullOrEmpty(order.DateValue)) { order.DateValue = "NA"; }
+                        if (System.String.IsNullOrEmpty(order.GTDDate)) { order.GTDDate = "NA"; }
 
                         order.MarketDiscloseRateValue = Constants.GetDoubleValueInCultureInfo(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.MarketDiscloseValue))));
 

@@ -147,22 +147,22 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         orderInfo.Validity = Constants.cDay;
                         orderInfo.OldValidity = Constants.cDay;
-                        orderInfo.ValidityDate = Constants.cStrNA;
+                        orderInfo.GTDDate = Constants.cStrNA;
                     }
                     else
                     {
                         orderInfo.OldValidity = Convert.ToString(gridControl.GetCellValue(gridindex, Constants.Validity));
-                        orderInfo.ValidityDate = Convert.ToString(gridControl.GetCellValue(gridindex, Constants.ValidityDate));
+                        orderInfo.GTDDate = Convert.ToString(gridControl.GetCellValue(gridindex, Constants.ValidityDate));
                     }
 
                     // An empty validity date is normalised to NA, so later code never receives an
                     // empty string.
-                    if (string.IsNullOrEmpty(orderInfo.ValidityDate))
+                    if (string.IsNullOrEmpty(orderInfo.GTDDate))
                     {
-                        orderInfo.ValidityDate = Constants.cStrNA;
+                        orderInfo.GTDDate = Constants.cStrNA;
                     }
 
-                    orderInfo.StrikePrice = GlobalMethods.ConvertToDouble(Convert.ToString(gridControl.GetCellValue(gridindex, Constants.StrikePrice)));
+                    orderInfo.StrikePrice = Utility.ConvertToDouble(Convert.ToString(gridControl.GetCellValue(gridindex, Constants.StrikePrice)));
 
                     // strOrderStatus is already upper-case, so these cases match only if the
                     // constants are upper-case too. Any status not listed keeps its trade fields
@@ -171,8 +171,8 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         case Constants.cOrderNew:
                         case Constants.cOrderOpen:
-                            orderInfo.TradedQty = Constants.cStrNA;
-                            orderInfo.TradedPrice = Constants.cStrNA;
+                            orderInfo.ExecutedQty = Constants.cStrNA;
+                            orderInfo.ExecutedPrice = Constants.cStrNA;
                             orderInfo.TradeTime = Constants.cStrNA;
                             break;
 
@@ -180,8 +180,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         // open.
                         case Constants.cOrderPartTrade:
                         case Constants.cOrderRejected:
-                            orderInfo.TradedQty = Constants.cStrNA;
-                            orderInfo.TradedPrice = Constants.cStrNA;
+                            orderInfo.ExecutedQty = Constants.cStrNA;
+                            orderInfo.ExecutedPrice = Constants.cStrNA;
                             orderInfo.TradeTime = Constants.cStrNA;
                             orderInfo.OldOrderMfgState = Constants.cStrNA;
                             break;
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralMessages.WriteErrorLog(GeneralEvents.Reference, Constants.Function_grdCash_MouseDoubleClick, ex);
+                GeneralEvents.Reference.WriteErrorLog(Constants.Function_grdCash_MouseDoubleClick, ex);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 catch (Exception ex)
                 {
-                    GeneralMessages.WriteErrorLog(GeneralEvents.Reference, Constants.Function_grdBracket_MouseDoubleClick, ex);
+                    GeneralEvents.Reference.WriteErrorLog(Constants.Function_grdBracket_MouseDoubleClick, ex);
                 }
             }
             finally
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 catch (Exception ex)
                 {
-                    GeneralMessages.WriteErrorLog(GeneralEvents.Reference, Constants.Function_grdOrderHistory_RowDoubleClick, ex);
+                    GeneralEvents.Reference.WriteErrorLog(Constants.Function_grdOrderHistory_RowDoubleClick, ex);
                 }
             }
             finally
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralMessages.WriteErrorLog(GeneralEvents.Reference, Constants.Function_grdTradeHistory_RowDoubleClick, ex);
+                GeneralEvents.Reference.WriteErrorLog(Constants.Function_grdTradeHistory_RowDoubleClick, ex);
             }
         }
 
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralMessages.WriteErrorLog(GeneralEvents.Reference, this, ex.Message + Constants.Function_HandleUATReport + Convert.ToString(ex.Source));
+                GeneralEvents.Reference.WriteErrorLog(this, ex.Message + Constants.Function_HandleUATReport + Convert.ToString(ex.Source));
             }
         }
 
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralMessages.WriteErrorLog(GeneralEvents.Reference, Constants.Function_MarketWatchPopupOpen, ex.Message + Constants.Error + Convert.ToString(ex.Source));
+                GeneralEvents.Reference.WriteErrorLog(Constants.Function_MarketWatchPopupOpen, ex.Message + Constants.Error + Convert.ToString(ex.Source));
             }
         }
     }

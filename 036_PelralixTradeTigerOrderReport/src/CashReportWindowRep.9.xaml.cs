@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (hk.SelectedIndex > -1)
                     {
-                        LogMessage(string.Concat("Terminating pending request of ", Convert.ToString(hk.Items[hk.SelectedIndex]), ReportData.LastCashRequestID));
+                        GeneralEvents.Reference.LogMessage(string.Concat("Terminating pending request of ", Convert.ToString(hk.Items[hk.SelectedIndex]), ReportData.LastCashRequestID));
                     }
                     if (MsgBox.Show("Do you still want to fetch latest?" + Environment.NewLine + "Pending request will be terminated.", "Cash", MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question) == MsgBox.MessageBoxResult.No)
                     {
@@ -334,12 +334,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // The inner catch logs with the marker "766". The outer catch logs the full
                     // exception text.
-                    LogMessage(string.Concat(UVAppMsg.GetString(MessageTable.ExceptionError) + "." + Environment.NewLine, ex.Message, "766", ex.Source));
+                    GeneralEvents.Reference.LogMessage(string.Concat(UVAppMsg.GetString(MessageTable.ExceptionError) + "." + Environment.NewLine, ex.Message, "766", ex.Source));
                 }
             }
             catch (Exception ex)
             {
-                LogMessage(UVAppMsg.GetString(MessageTable.ExceptionError) + ". " + Convert.ToString(ex));
+                GeneralEvents.Reference.LogMessage(UVAppMsg.GetString(MessageTable.ExceptionError) + ". " + Convert.ToString(ex));
             }
         }
 
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                LogMessage(UVAppMsg.GetString(MessageTable.ExceptionError) + ". " + Convert.ToString(ex));
+                GeneralEvents.Reference.LogMessage(UVAppMsg.GetString(MessageTable.ExceptionError) + ". " + Convert.ToString(ex));
             }
         }
 
@@ -560,10 +560,10 @@ namespace Pelralix.TradeTiger.OrderReport
 
                             strStatus = Convert.ToString(row[Constants.gridCol_Cash_OrderStatus]).Trim();
                             NCinfo.Penum = Convert.ToString(row[Constants.gridCol_Cash_Trantype]);
-                            NCinfo.Exch = Convert.ToString(row[Constants.gridCol_Cash_Exch]);
+                            NCinfo.Exchange = Convert.ToString(row[Constants.gridCol_Cash_Exch]);
                             NCinfo.Scrip = Convert.ToString(row[Constants.gridCol_Cash_Scrip]);
                             NCinfo.Series = Convert.ToString(row[Constants.gridCol_Cash_Series]);
-                            NCinfo.ScripKey = General.GetScripKey(General.GetExchangeCode(NCinfo.Exch), NCinfo.Scrip);
+                            NCinfo.ScripKey = General.GetScripKey(General.GetExchangeCode(NCinfo.Exchange), NCinfo.Scrip);
                             NCinfo.OrderCategory = orderType;
                             NCinfo.StatusNo = Constants.GetStatusNo(NCinfo.OrderStatus);
                             string productType = Convert.ToString(row[Constants.gridCol_Cash_ProType]);
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // other type throws and the row is skipped.
                             NCinfo.DecVal = (int)row[Constants.gridCol_Cash_DecVal];
                             NCinfo.BehaviourFlag = Convert.ToString(row[Constants.gridCol_Cash_BFlag]);
-                            NCinfo.FilledQty = Convert.ToString(row[Constants.gridCol_Cash_FilledQty]);
+                            NCinfo.ExecutedQty = Convert.ToString(row[Constants.gridCol_Cash_FilledQty]);
                             NCinfo.UpdatedLastDateTime = Convert.ToString(row[Constants.gridCol_Cash_LastModifiedDate]);
                             NCinfo.C_Period = Convert.ToString(row[Constants.gridCol_Cash_Period]);
                             NCinfo.AvgPrice = Convert.ToString(row[Constants.gridCol_Cash_Avgprice]);
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         catch (Exception ex)
                         {
-                            LogMessage(string.Concat(UVAppMsg.GetString(MessageTable.ExceptionError) + "." + Environment.NewLine, ex.Message, "766", ex.Source));
+                            GeneralEvents.Reference.LogMessage(string.Concat(UVAppMsg.GetString(MessageTable.ExceptionError) + "." + Environment.NewLine, ex.Message, "766", ex.Source));
                         }
                     }
                 }
@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                LogMessage(string.Concat(UVAppMsg.GetString(MessageTable.ExceptionError) + "." + Environment.NewLine, ex.Message, "766", ex.Source));
+                GeneralEvents.Reference.LogMessage(string.Concat(UVAppMsg.GetString(MessageTable.ExceptionError) + "." + Environment.NewLine, ex.Message, "766", ex.Source));
             }
         }
     }

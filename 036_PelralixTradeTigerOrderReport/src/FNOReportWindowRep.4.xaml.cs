@@ -80,19 +80,19 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (ArgumentOutOfRangeException cex)
             {
-                WriteToLog(Constants.btnCancelCOPendingOrders_Click + cex.ToRLString());
+                GeneralEvents.Reference.WriteToLog(Constants.btnCancelCOPendingOrders_Click + cex.ToRLString());
             }
             catch (ArgumentNullException cex)
             {
-                WriteToLog(Constants.btnCancelCOPendingOrders_Click + cex.ToRLString());
+                GeneralEvents.Reference.WriteToLog(Constants.btnCancelCOPendingOrders_Click + cex.ToRLString());
             }
             catch (ArgumentException cex)
             {
-                WriteToLog(Constants.btnCancelCOPendingOrders_Click + cex.ToRLString());
+                GeneralEvents.Reference.WriteToLog(Constants.btnCancelCOPendingOrders_Click + cex.ToRLString());
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.btnCancelCOPendingOrders_Click + ex.ToRLString());
+                GeneralEvents.Reference.WriteToLog(Constants.btnCancelCOPendingOrders_Click + ex.ToRLString());
             }
         }
 
@@ -140,14 +140,14 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     catch (Exception ex)
                     {
-                        WriteToLog(Constants.ClearAllReports + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteToLog(Constants.ClearAllReports + ex.Message + ex.StackTrace);
                     }
 
                 }
             }
             catch (Exception cex)
             {
-                WriteToLog(Constants.ClearAllReports + cex.ToRLString());
+                GeneralEvents.Reference.WriteToLog(Constants.ClearAllReports + cex.ToRLString());
             }
         }
 
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.UpdateOrderDetailReport + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.UpdateOrderDetailReport + ex.Message + ex.StackTrace);
             }
         }
 
@@ -234,11 +234,11 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (IndexOutOfRangeException cex)
             {
-                WriteToLog(Constants.UpdateTradeReport + cex.Message + cex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.UpdateTradeReport + cex.Message + cex.StackTrace);
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.UpdateTradeReport + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.UpdateTradeReport + ex.Message + ex.StackTrace);
             }
         }
 
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.UpdateExcerAssign + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.UpdateExcerAssign + ex.Message + ex.StackTrace);
             }
         }
 
@@ -340,11 +340,11 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (IndexOutOfRangeException cex)
             {
-                WriteToLog(Constants.UpdatePosAnalysis + cex.Message + cex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.UpdatePosAnalysis + cex.Message + cex.StackTrace);
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.UpdatePosAnalysis + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.UpdatePosAnalysis + ex.Message + ex.StackTrace);
             }
         }
         #endregion Global Methods
@@ -419,11 +419,11 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (NullReferenceException ex)
             {
-                WriteToLog(Constants.ComboBoxCMB_SelectionChanged + ex.Message + Constants.StackTrace + ex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.ComboBoxCMB_SelectionChanged + ex.Message + Constants.StackTrace + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.ComboBoxCMB_SelectionChanged + ex.Message + Constants.StackTrace + ex.StackTrace);
+                GeneralEvents.Reference.WriteToLog(Constants.ComboBoxCMB_SelectionChanged + ex.Message + Constants.StackTrace + ex.StackTrace);
             }
         }
 
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.ColuumnsDocking + ex.Message);
+                GeneralEvents.Reference.WriteToLog(Constants.ColuumnsDocking + ex.Message);
             }
 
         }
@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                WriteToLog(Constants.UpdateFooterValue + ex.Message);
+                GeneralEvents.Reference.WriteToLog(Constants.UpdateFooterValue + ex.Message);
             }
 
         }

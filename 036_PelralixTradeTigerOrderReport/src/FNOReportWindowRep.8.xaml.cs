@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                             order.Series = ((Pelralix.TradeTiger.Global.CurrencyScripMaster)(scrip)).GetSeries();
                         }
 
-                        order.ValidityDateString = ("NA");
+                        order.GTDDate = ("NA");
 
                         order.NnfMarketType = global::System.Convert.ToString(drRow["MarketType"]);
 
@@ -184,9 +184,9 @@ namespace Pelralix.TradeTiger.OrderReport {
                         }
 
                         if ((quantity > 0)) {
-                            order.BuySellType = Pelralix.TradeTiger.Global.BuySellType.Buy;
+                            order.BuySell = Pelralix.TradeTiger.Global.BuySellType.Buy;
                         } else {
-                            order.BuySellType = Pelralix.TradeTiger.Global.BuySellType.Sell;
+                            order.BuySell = Pelralix.TradeTiger.Global.BuySellType.Sell;
                         }
 
                         // An OrderStatus of "N" marks the row as Cash product; any other value
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 
                         return order;
                     case Pelralix.TradeTiger.Global.OrderInvoke.CancelOrder:
-                        order.BuySellType = Pelralix.TradeTiger.OrderServices.NFOHelper.GetBuySellTypeFromString(drRow["BuySell"].ToString());
+                        order.BuySell = Pelralix.TradeTiger.OrderServices.NFOHelper.GetBuySellTypeFromString(drRow["BuySell"].ToString());
 
                         order.ProductType = Pelralix.TradeTiger.OrderServices.NFOHelper.GetProductTypeFromString(drRow["BuySell"].ToString(), order.Exchange, (bkr == Pelralix.TradeTiger.Global.AdvOrderType.BracketCover));
 
@@ -242,9 +242,9 @@ namespace Pelralix.TradeTiger.OrderReport {
 
                         order.DisclosedQuantity = drRow["DisclosedQty"].ToString();
 
-                        order.LimitPrice = Pelralix.TradeTiger.Common.MathHelper.StringToDecimal(drRow["LimitPrice"].ToString());
+                        order.OrderPrice = Pelralix.TradeTiger.Common.MathHelper.StringToDecimal(drRow["LimitPrice"].ToString());
 
-                        order.UserRemarks = drRow["Remarks"].ToString();
+                        order.OrderNote = drRow["Remarks"].ToString();
 
                         order.OrderNumber = drRow["OrderNumber"].ToString();
 
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                         if (((drRow["ValidityDate"] == null) 
                                     || global::System.String.IsNullOrEmpty(drRow["ValidityDate"].ToString()) 
                                     || drRow["ValidityDate"].ToString().Equals("NA"))) {
-                            order.ValidityDateString = string.Empty;
+                            order.GTDDate = string.Empty;
                         } else if ((order.Exchange == Pelralix.TradeTiger.Global.Exchange.NCDEX)) {
                             if ((order.Validity == Pelralix.TradeTiger.Global.OrderValidity.GTD)) {
                                 // NCDEX good-till-date text is cut at the first '/', then split on
@@ -263,20 +263,20 @@ namespace Pelralix.TradeTiger.OrderReport {
                                 // becomes "2024-11-05". Fewer than three dash parts throws
                                 // IndexOutOfRangeException, which the catch below logs.
                                 var dateParts = drRow["ValidityDate"].ToString().Split('/')[0].Split('-');
-                                order.ValidityDateString = (dateParts[2] + ("-" + (dateParts[1] + ("-" + dateParts[0]))));
+                                order.GTDDate = (dateParts[2] + ("-" + (dateParts[1] + ("-" + dateParts[0]))));
                             }
                             else {
-                                order.ValidityDateString = string.Empty;
+                                order.GTDDate = string.Empty;
                             }
                         } else {
                             if ((order.Validity == Pelralix.TradeTiger.Global.OrderValidity.GTD)) {
                                 // Other exchanges require the validity date in exactly dd/MM/yyyy
                                 // form under the invariant culture; any other form throws
                                 // FormatException and the order is dropped through the catch.
-                                order.ValidityDateString = Pelralix.TradeTiger.Common.DateHelper.StringToLongDateString(System.DateTime.ParseExact(drRow["ValidityDate"].ToString(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+                                order.GTDDate = Pelralix.TradeTiger.Common.DateHelper.StringToLongDateString(System.DateTime.ParseExact(drRow["ValidityDate"].ToString(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
                             }
                             else {
-                                order.ValidityDateString = string.Empty;
+                                order.GTDDate = string.Empty;
                             }
                         }
 
