@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // This handler logs under the name btnReqFunds_Click, so search the log for that
                 // name when tracing its errors.
-                AddEventLog("Error btnReqFunds_Click() " + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.AddEventLog("Error btnReqFunds_Click() " + ex.Message + " " + ex.StackTrace);
             }
 
         }
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                AddEventLog("Error btnMagintoDP_Click() " + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.AddEventLog("Error btnMagintoDP_Click() " + ex.Message + " " + ex.StackTrace);
             }
 
         }
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                AddEventLog(("Error While Saving Grid Layout of Decmat." + ex.Message));
+                GeneralEvents.Reference.AddEventLog(("Error While Saving Grid Layout of Decmat." + ex.Message));
             }
 
         }
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                AddEventLog(("Error While Removing Grid Layout of Decmat." + ex.Message));
+                GeneralEvents.Reference.AddEventLog(("Error While Removing Grid Layout of Decmat." + ex.Message));
             }
 
         }
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                AddEventLog(("Error While creation of Client in Dealer Desk." + ex.Message + ex.StackTrace));
+                GeneralEvents.Reference.AddEventLog(("Error While creation of Client in Dealer Desk." + ex.Message + ex.StackTrace));
             }
             return true;
         }

@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     return;
                                 }
                                 string OrderQtyRemaining = string.Empty;
-                                OrderQtyRemaining = CommonMethods.ObjectToStr(gridOtherReports.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING));
+                                OrderQtyRemaining = Utility.ConvertToString(gridOtherReports.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING));
                                 String valSelectedFilterInOrderView = null;
                                 // The filter value is passed only for this user type with advance
                                 // orders enabled. Everyone else passes null to OnLimitMouseUp.
@@ -253,8 +253,8 @@ namespace Pelralix.TradeTiger.OrderReport
                     object[] obj = ((DataRow)hLink.DataContext).ItemArray;
                     MarketWatchItem objMarketWatchItem = new MarketWatchItem()
                     {
-                        Exchange = CommonMethods.ObjectToStr(obj[2]),
-                        UnderlyingToken = CommonMethods.ObjectToStr(obj[3]),
+                        Exchange = Utility.ConvertToString(obj[2]),
+                        UnderlyingToken = Utility.ConvertToString(obj[3]),
                     };
                     objMarketWatchItem.ScripGuid = CommonMethods.GetScripGuid(objMarketWatchItem.Exchange, objMarketWatchItem.UnderlyingToken);
                     // The instrument is derived from the integer exchange code, so ScripGuid and
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (gridControl.View != null)
                     {
-                        if ((gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE) != null && CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE)).ToLower() == @"BO".ToLower()) || (gridControl.GetFocusedRowCellValue(Columns.ORDER_TYPE_ORIG) != null && CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_TYPE_ORIG)).ToLower() == Strings.LCase("BNP")))
+                        if ((gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE) != null && Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE)).ToLower() == @"BO".ToLower()) || (gridControl.GetFocusedRowCellValue(Columns.ORDER_TYPE_ORIG) != null && Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.ORDER_TYPE_ORIG)).ToLower() == Strings.LCase("BNP")))
                         {
                             // The ORDER_STATUS checks lower-case both sides, so status matching
                             // ignores case. The PRODUCT check that follows does not, so only
@@ -317,11 +317,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             // through Convert.ToInt64. A value it cannot parse throws into the
                             // catch below, so none of the context options after this point are
                             // updated for that right-click.
-                            if (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.OPEN.ToString().ToLower() ||
-                                CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == @"CANCELLED".ToLower() ||
-                                (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.OPEN_AFTER_MARKET.ToString().ToLower() && (Convert.ToInt64(CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.QTY_TRADE))) > 0 && (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))) ||
-                                (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.CANCELLED_AFTER_MARKET.ToString().ToLower() && (Convert.ToInt64(CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.QTY_TRADE))) > 0 && (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))) ||
-                                (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.Amended.ToString().ToLower() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == @"Modified".ToLower()) && (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))
+                            if (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.OPEN.ToString().ToLower() ||
+                                Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == @"CANCELLED".ToLower() ||
+                                (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.OPEN_AFTER_MARKET.ToString().ToLower() && (Convert.ToInt64(Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.QTY_TRADE))) > 0 && (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))) ||
+                                (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.CANCELLED_AFTER_MARKET.ToString().ToLower() && (Convert.ToInt64(Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.QTY_TRADE))) > 0 && (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))) ||
+                                (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.Amended.ToString().ToLower() || Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == @"Modified".ToLower()) && (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))
                             {
                                 UpdateContextOptionString(ReportOptions.ExitBO, true);
                             }
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // product.
                         if (gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE) != null)
                         {
-                            if (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE)).ToLower() == Strings.LCase("BO"))
+                            if (Utility.ConvertToString(gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE)).ToLower() == Strings.LCase("BO"))
                             {
                                 UpdateContextOptionString(ReportOptions.TrailingStopLoss, true);
                             }

@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             {
                 // The log tag names UpdateOrderDetailReport even though this handler is the one
                 // that failed.
-                ErrorHandler(string.Concat("[FNOReportWindow.xaml.cs : UpdateOrderDetailReport() ] >  ", le.Message, " , StackTrace > ", le.StackTrace));
+                GeneralEvents.Reference.ErrorHandler(string.Concat("[FNOReportWindow.xaml.cs : UpdateOrderDetailReport() ] >  ", le.Message, " , StackTrace > ", le.StackTrace));
             }
         }
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception le)
             {
-                ErrorHandler(string.Concat("[FNOReportWindow.xaml.cs : UpdateTradeDetailReport() ] >  ", le.Message, " , StackTrace > ", le.StackTrace));
+                GeneralEvents.Reference.ErrorHandler(string.Concat("[FNOReportWindow.xaml.cs : UpdateTradeDetailReport() ] >  ", le.Message, " , StackTrace > ", le.StackTrace));
             }
         }
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception e)
             {
-                ErrorHandler(e.Message);
+                GeneralEvents.Reference.ErrorHandler(e.Message);
             }
 
         }
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception le)
             {
-                ErrorHandler(le.ToString());
+                GeneralEvents.Reference.ErrorHandler(le.ToString());
             }
         }
 
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.OrderReport {
             }
             catch (Exception le)
             {
-                ErrorHandler(le.ToString());
+                GeneralEvents.Reference.ErrorHandler(le.ToString());
             }
         }
         #endregion

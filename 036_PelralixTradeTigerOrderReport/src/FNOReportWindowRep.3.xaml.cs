@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 dn.Height = new GridLength(0.0001, GridUnitType.Star);
                 dp.Height = new GridLength(0.0, GridUnitType.Pixel);
 
-                var user = User;
+                var user = UserInfo.UserId;
                 // Each user type checks its own connection in its own way; an empty result means
                 // no link, and the request is abandoned before the old report data is cleared.
                 if (user == Constants.User.Investor)
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // With advance orders enabled on this terminal, F is called with the dg text
                     // instead of checking the terminal segment, and the request carries on.
-                    if (Constants.isVMCX() && Constants.GetMainSettings().IsAdvanceOrderEnabled)
+                    if (Constants.isVMCX() && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                     {
                         F(dg.Text);
                     }
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // For users other than Investor, the net position table is also
                                 // cleared and re-requested with code 904 before the limit
                                 // statement, since both are filled together.
-                                if (User != Constants.User.Investor)
+                                if (UserInfo.UserId != Constants.User.Investor)
                                 {
                                     RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
                                     J("904", "MX Limit");
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit.dtNCCurLimitStatement.Rows.Clear();
                                 bn = "1010";
 
-                                if (User != Constants.User.Investor)
+                                if (UserInfo.UserId != Constants.User.Investor)
                                 {
                                     RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
 
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                                 else
                                 {
-                                    switch (User)
+                                    switch (UserInfo.UserId)
                                     {
                                         // TWS users get no action and no message.
                                         case Constants.User.TWS:
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                             // orders enabled; NSEFUT and MXSX share the equity
                                                             // future check here, while Investor checks MXSX with
                                                             // the stock feature and also allows BSEEQ.
-                                                            if (EnableSquareOffAllCURROPTFeature() && Constants.GetMainSettings().IsAdvanceOrderEnabled)
+                                                            if (EnableSquareOffAllCURROPTFeature() && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                                                                 isValid = true;
                                                             else
                                                                 isValid = false;
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                     case "NSEOE":
                                                     case "NSX":
                                                         {
-                                                            if (EnableSquareOffAllFNOFeature() && Constants.GetMainSettings().IsAdvanceOrderEnabled)
+                                                            if (EnableSquareOffAllFNOFeature() && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                                                                 isValid = true;
                                                             else
                                                                 isValid = false;
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                     case "NSEFUT":
                                                     case "MXSX":
                                                         {
-                                                            if (EnableSquareOffAllEQFutureFeature() && Constants.GetMainSettings().IsAdvanceOrderEnabled)
+                                                            if (EnableSquareOffAllEQFutureFeature() && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                                                                 isValid = true;
                                                             else
                                                                 isValid = false;
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Nothing is sent when no row was added or nobody has subscribed to ce.
                     if (ce != null)
                     {
-                        switch (User)
+                        switch (UserInfo.UserId)
                         {
                             case Constants.User.Investor:
                                 // Investor messages carry three fields joined by ~; the other user
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 ce(seg + "~" + ReportRequestIDs.MPWatchNormal + "~" + co.Text, bw);
                                 break;
                             case Constants.User.VersalTrader:
-                                if (Constants.GetMainSettings().IsAdvanceOrderEnabled && Constants.isVMCX())
+                                if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && Constants.isVMCX())
                                 {
                                     // The terminal segment is the part after the first dash in dg,
                                     // as in X-NSE giving NSE; text with no dash throws and is
