@@ -208,9 +208,9 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                // Errors are reported through SendErrorMessage rather than thrown. A failure
+                // Errors are reported through RaiseOnLogger rather than thrown. A failure
                 // partway through can leave the list and pickers partly updated.
-                this.SendErrorMessage(this, string.Concat(Strings.Get(52851), ex.Message, ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(52851), ex.Message, ex.StackTrace));
             }
         }
 
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, string.Concat(Strings.Get(52946), ex.Message, ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(52946), ex.Message, ex.StackTrace));
             }
         }
 
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception e)
             {
-                this.SendErrorMessage(this, e.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, e.ToString());
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, string.Concat(Strings.Get(53098), ex.Message, ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(53098), ex.Message, ex.StackTrace));
             }
         }
 
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     catch (Exception ex2)
                     {
-                        this.SendErrorMessage(this, string.Concat(Strings.Get(53165), ex2.Message, ex2.StackTrace));
+                        GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(53165), ex2.Message, ex2.StackTrace));
                     }
                     finally
                     {
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex3)
             {
-                this.SendErrorMessage(this, string.Concat(Strings.Get(53165), ex3.Message, ex3.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(53165), ex3.Message, ex3.StackTrace));
             }
         }
         public void btnAdvTslPlace_Click(object sender, RoutedEventArgs e)
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, string.Concat(Strings.Get(53236), ex.Message, Strings.Get(489), ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(53236), ex.Message, Strings.Get(489), ex.StackTrace));
             }
         }
 
@@ -695,7 +695,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
        
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -734,7 +734,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -760,7 +760,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -816,7 +816,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, string.Concat(Strings.Get(53307), ex.Message, Strings.Get(489), ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(53307), ex.Message, Strings.Get(489), ex.StackTrace));
             }
         }
 
@@ -834,7 +834,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -855,7 +855,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                this.SendErrorMessage(this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Order
 
                 // The tick size comes from the exchange: NSEFO uses the fixed
                 // ConstFilters.PriceInterval, while NCDEX and MCX use the scrip's
-                // ExchangeMinPriceFluc. Any other exchange is not tick-checked.
+                // PriceTick. Any other exchange is not tick-checked.
                 switch (cmbExchange.SelectedValue.ToString())
                 {
                     case Econstants.ExNSEFO:
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 CashScripMaster ncdexScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
                                 if (ncdexScripInfo != null)
-                                    Validation(Convert.ToDecimal(kn.Text), ncdexScripInfo.ExchangeMinPriceFluc);
+                                    Validation(Convert.ToDecimal(kn.Text), ncdexScripInfo.PriceTick);
                             }
                             break;
                         }
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             CashScripMaster mcxScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
                             if (mcxScripInfo != null)
-                                Validation(Convert.ToDecimal(kn.Text), mcxScripInfo.ExchangeMinPriceFluc);
+                                Validation(Convert.ToDecimal(kn.Text), mcxScripInfo.PriceTick);
                         }
                         break;
 
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 CashScripMaster ncdexScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
                                 if (ncdexScripInfo != null)
-                                    Validation(Convert.ToDecimal(kd.Text), ncdexScripInfo.ExchangeMinPriceFluc);
+                                    Validation(Convert.ToDecimal(kd.Text), ncdexScripInfo.PriceTick);
                             }
                             break;
                         }
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 CashScripMaster mcxScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
                                 if (mcxScripInfo != null)
-                                    Validation(Convert.ToDecimal(kd.Text), mcxScripInfo.ExchangeMinPriceFluc);
+                                    Validation(Convert.ToDecimal(kd.Text), mcxScripInfo.PriceTick);
                             }
                             break;
                         }
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 CashScripMaster ncdexScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
                                 if (ncdexScripInfo != null)
-                                    Validation(Convert.ToDecimal(kf.Text), ncdexScripInfo.ExchangeMinPriceFluc);
+                                    Validation(Convert.ToDecimal(kf.Text), ncdexScripInfo.PriceTick);
                             }
                             break;
                         }
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 CashScripMaster mcxScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
                                 if (mcxScripInfo != null)
-                                    Validation(Convert.ToDecimal(kf.Text), mcxScripInfo.ExchangeMinPriceFluc);
+                                    Validation(Convert.ToDecimal(kf.Text), mcxScripInfo.PriceTick);
                             }
                             break;
                         }

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Order
 
                             if (cmbLookUpEditScrip.SelectedItem != null)
                             {
-                                CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).TickPrice);
+                                CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
                             }
                         }
                         break;
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (cmbLookUpEditScrip.SelectedItem != null)
                             {
-                                CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).TickPrice);
+                                CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
                             }
                         }
                         break;
@@ -86,9 +86,9 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                // A conversion or validation failure is reported through SendExceptionMessage
+                // A conversion or validation failure is reported through RaiseOnLogger
                 // rather than thrown out of the focus event.
-                SendExceptionMessage(this, Convert.ToString(exc));
+                GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString(exc));
             }
         }
 
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception exc)
 			{
-				SendExceptionMessage(this, Convert.ToString(exc));
+				GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString(exc));
 			}
 		}
 		void txtBktTslPrice_LostFocus(object sender, RoutedEventArgs e)
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Order
 
 						if (cmbLookUpEditScrip.SelectedItem != null)
 						{
-							CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).TickPrice);
+							CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
 						}
 					}
 					break;
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Order
 					{
 						if (cmbLookUpEditScrip.SelectedItem != null)
 						{
-							CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).TickPrice);
+							CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
 						}
 					}
 					break;
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception exc)
 			{
-				SendExceptionMessage(this, Convert.ToString(exc));
+				GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString(exc));
 			}
 
 		}
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                SendExceptionMessage(this, String.Format(Constants.OnActivateOrder, exc.Message, exc.StackTrace));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Format(Constants.OnActivateOrder, exc.Message, exc.StackTrace));
             }
         }
 

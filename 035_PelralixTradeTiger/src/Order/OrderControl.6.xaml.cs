@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.CheckValidation", ex.Message, " ", ex.StackTrace));
+                Global.GeneralEvents.Reference.OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.CheckValidation", ex.Message, " ", ex.StackTrace));
                 return false;
             }
         }
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.CheckValidation", ex.Message, " ", ex.StackTrace));
+                Global.GeneralEvents.Reference.OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.CheckValidation", ex.Message, " ", ex.StackTrace));
                 return false;
             }
         }
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.CheckOrderValidation", ex.Message, " ", ex.StackTrace));
+                Global.GeneralEvents.Reference.OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.CheckOrderValidation", ex.Message, " ", ex.StackTrace));
                 return false;
             }
         }
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.ModifyOrder", ex.Message, " ", ex.StackTrace));
+                Global.GeneralEvents.Reference.OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.ModifyOrder", ex.Message, " ", ex.StackTrace));
                 return false;
             }
         }
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.Order
             catch (Exception ex)
             {
                 // Errors are only reported, so the form can be left partly preset.
-                OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.FillFastOrderFields", ex.Message, " ", ex.StackTrace));
+                Global.GeneralEvents.Reference.OnErrorOccurred(this, string.Concat("Pelralix.TradeTiger.Order.OrderControl.FillFastOrderFields", ex.Message, " ", ex.StackTrace));
             }
         }
     }

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Order
                 }
 
 
-                switch (objOrder.Exchange)
+                switch (CurrentOrder.Exchange)
                 {
                     case Exchange.NSE:
                     case Exchange.BSE:
@@ -72,11 +72,11 @@ namespace Pelralix.TradeTiger.Order
                             return Tuple.Create(true, (string)null, (UIElement)null);
                         }
                         //if the remainder is zero, the no is divisible otherwise not a multiple of Tick value
-                        if ((objOrder.Price % Diff) != 0)
+                        if ((CurrentOrder.OrderPrice % Diff) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", cg as UIElement);
                         }
-                        if ((objOrder.TriggerPrice % Diff) != 0)
+                        if ((CurrentOrder.TriggerPrice % Diff) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", ch as UIElement);
                         }
@@ -85,11 +85,11 @@ namespace Pelralix.TradeTiger.Order
                     case Exchange.BCM:
                         // Commodity segments use a fixed step of 0.05 instead of the scrip's tick.
                         Diff = ConvertToDecimal("0.05");
-                        if ((objOrder.Price % Diff) != 0)
+                        if ((CurrentOrder.OrderPrice % Diff) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", cg as UIElement);
                         }
-                        if ((objOrder.TriggerPrice % Diff) != 0)
+                        if ((CurrentOrder.TriggerPrice % Diff) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", ch as UIElement);
                         }
@@ -99,11 +99,11 @@ namespace Pelralix.TradeTiger.Order
                         // Here the tick is scaled by 100 before the remainder test, e.g. tick 0.05
                         // gives a step of 5, so the price is expected in a unit 100 times the
                         // tick's unit.
-                        if ((objOrder.Price % (ar.Tick * 100)) != 0)
+                        if ((CurrentOrder.OrderPrice % (ar.Tick * 100)) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", cg as UIElement);
                         }
-                        if ((objOrder.TriggerPrice % (ar.Tick * 100)) != 0)
+                        if ((CurrentOrder.TriggerPrice % (ar.Tick * 100)) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", ch as UIElement);
                         }
@@ -112,11 +112,11 @@ namespace Pelralix.TradeTiger.Order
                     case Exchange.BSX:
                         // Currency segments scale the tick by 10000, e.g. tick 0.0025 gives a step
                         // of 25.
-                        if ((objOrder.Price % (ar.Tick * 10000)) != 0)
+                        if ((CurrentOrder.OrderPrice % (ar.Tick * 10000)) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", cg as UIElement);
                         }
-                        if ((objOrder.TriggerPrice % (ar.Tick * 10000)) != 0)
+                        if ((CurrentOrder.TriggerPrice % (ar.Tick * 10000)) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", ch as UIElement);
                         }
@@ -150,12 +150,12 @@ namespace Pelralix.TradeTiger.Order
                 {
                     // The calculator needs both a scrip and a quantity. Otherwise an info box is
                     // shown and focus goes to whichever input is missing, scrip first.
-                    if (string.IsNullOrEmpty(objOrder.ScripToken)
-                        || objOrder.Qty == 0)
+                    if (string.IsNullOrEmpty(CurrentOrder.ScripToken)
+                        || CurrentOrder.Quantity == 0)
                     {
 
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
-                        if (string.IsNullOrEmpty(objOrder.ScripToken))
+                        if (string.IsNullOrEmpty(CurrentOrder.ScripToken))
                         {
                             SetFocusOnScrip();
                         }
@@ -168,14 +168,14 @@ namespace Pelralix.TradeTiger.Order
                     {
                         BrokerageTaxes objBrokerageTaxes = new BrokerageTaxes();
                         List<BrokerageDtls> objLstBrokrage = new List<BrokerageDtls>();
-                        string rExchange = objOrder.Exchange.ToString();
+                        string rExchange = CurrentOrder.Exchange.ToString();
                         // Derivative segments are sent under their cash exchange name, in
                         // lowercase. Other exchanges keep the enum name unchanged.
-                        if (objOrder.Exchange == Exchange.NFO)
+                        if (CurrentOrder.Exchange == Exchange.NFO)
                         {
                             rExchange = "nse";
                         }
-                        else if (objOrder.Exchange == Exchange.BFO)
+                        else if (CurrentOrder.Exchange == Exchange.BFO)
                         {
                             rExchange = "bse";
                         }
@@ -183,11 +183,11 @@ namespace Pelralix.TradeTiger.Order
                         // trigger price is used as the order price for the estimate.
                         objLstBrokrage.Add(new BrokerageDtls()
                         {
-                            orderprice = objOrder.Price > 0 ? objOrder.Price : objOrder.TriggerPrice,
+                            orderprice = CurrentOrder.OrderPrice > 0 ? CurrentOrder.OrderPrice : CurrentOrder.TriggerPrice,
                             exchange = rExchange,
-                            buy_sell = objOrder.OrderSide.ToString(),
-                            qty = objOrder.Qty,
-                            token = objOrder.ScripToken
+                            buy_sell = CurrentOrder.BuySell.ToString(),
+                            qty = CurrentOrder.Quantity,
+                            token = CurrentOrder.ScripToken
                         });
 
                         TSOrderHandler.SendBrokerageCalculatorRequestNew(GeneralEvents.Reference, objLstBrokrage, Constants.BrowserOption.IndipendentOption, null);
