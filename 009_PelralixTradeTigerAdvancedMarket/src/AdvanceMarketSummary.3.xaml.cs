@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception exc)
             {
-                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+                GeneralEvents.PublishException(GeneralEvents.Reference, this, exc.GetFullException());
             }
         }
 
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         /// </summary>
         void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, e.Exception.ToActionTrace() + e.Exception.Message);
+            GeneralEvents.PublishException(GeneralEvents.Reference, this, e.Exception.GetFullException() + e.Exception.Message);
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception e)
             {
-                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, e.Message);
+                GeneralEvents.PublishException(GeneralEvents.Reference, this, e.Message);
             }
         }
 
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception exc)
             {
-                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+                GeneralEvents.PublishException(GeneralEvents.Reference, this, exc.GetFullException());
             }
         }
 
@@ -413,20 +413,20 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     i_Dec__ = Convert.ToInt32(objADS.Decline);
                 }
-                if (objADS.N_Change.Length > 1)
+                if (objADS.Same.Length > 1)
                 {
-                    if (objADS.N_Change.Substring(0, 2) == "5#")// count for unchanged
+                    if (objADS.Same.Substring(0, 2) == "5#")// count for unchanged
                     {
-                        i_Unch__ = Convert.ToInt32(objADS.N_Change.Substring(2));
+                        i_Unch__ = Convert.ToInt32(objADS.Same.Substring(2));
                     }
                     else
                     {
-                        i_Unch__ = Convert.ToInt32(objADS.N_Change);
+                        i_Unch__ = Convert.ToInt32(objADS.Same);
                     }
                 }
                 else
                 {
-                    i_Unch__ = Convert.ToInt32(objADS.N_Change);
+                    i_Unch__ = Convert.ToInt32(objADS.Same);
                 }
                 bc.intAdvanceCount = i_Adv__.ToString();
                 bc.intDeclineCount = i_Dec__.ToString();
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception exc)
             {
-                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+                GeneralEvents.PublishException(GeneralEvents.Reference, this, exc.GetFullException());
             }
         }
 
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception exc)
             {
-                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+                GeneralEvents.PublishException(GeneralEvents.Reference, this, exc.GetFullException());
             }
         }
         #endregion

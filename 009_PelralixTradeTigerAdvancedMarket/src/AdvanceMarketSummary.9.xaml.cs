@@ -47,11 +47,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         else if (optionchaininfo.ExchangeSegment == "nse_com")
                             optionchaininfo.Description = objMarketSummaryData.Description.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0];
 
-                        optionchaininfo.Scripcode = objMarketSummaryData.ScripCode;
+                        optionchaininfo.ScripCode = objMarketSummaryData.ScripCode;
                         // The expiry is set only when the scrip resolves to a DerScripMaster with
                         // an expiry date; otherwise the option chain opens without a selected
                         // expiry.
-                        DerScripMaster objDerScripMaster = Globals.DD.GetScripDetails(optionchaininfo.ExchangeSegment, optionchaininfo.Scripcode) as DerScripMaster;
+                        DerScripMaster objDerScripMaster = Globals.DD.GetScripDetails(optionchaininfo.ExchangeSegment, optionchaininfo.ScripCode) as DerScripMaster;
                         if (objDerScripMaster != null)
                         {
                             if (objDerScripMaster.ExpiryDate != null)
@@ -76,10 +76,10 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         else if (optionchaininfo.ExchangeSegment == "nse_com")
                             optionchaininfo.Description = ConvertExtension.ToString(drview["Description"]).Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0];
 
-                        optionchaininfo.Scripcode = ConvertExtension.ToString(drview["Token"]);
+                        optionchaininfo.ScripCode = ConvertExtension.ToString(drview["Token"]);
                         optionchaininfo.Segment = ConvertExtension.ToString(drview["Segment"]);
 
-                        DerScripMaster objDerScripMaster = Globals.DD.GetScripDetails(optionchaininfo.ExchangeSegment, optionchaininfo.Scripcode) as DerScripMaster;
+                        DerScripMaster objDerScripMaster = Globals.DD.GetScripDetails(optionchaininfo.ExchangeSegment, optionchaininfo.ScripCode) as DerScripMaster;
                         if (objDerScripMaster != null)
                         {
                             if (objDerScripMaster.ExpiryDate != null)
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             item.Exchange = Globals.GetExchange(ExchangeSegment);
                             item.ExchangeSegment = ExchangeSegment;
                             item.Description = objMarketSummaryData.Description;
-                            item.Scripcode = objMarketSummaryData.ScripCode;
+                            item.ScripCode = objMarketSummaryData.ScripCode;
                             watchItems.Add(item);
                         }
                         catch (Exception ex)
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             item.Exchange = Globals.GetExchange(ExchangeSegment);
                             item.ExchangeSegment = ExchangeSegment;
                             item.Description = objMarketSummaryData.Description;
-                            item.Scripcode = objMarketSummaryData.ScripCode;
+                            item.ScripCode = objMarketSummaryData.ScripCode;
                             watchItems.Add(item);
                         }
                     }
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             item.Exchange = Globals.GetExchange(ExchangeSegment);
                             item.ExchangeSegment = ExchangeSegment;
                             item.Description = row["Description"].ConvertToString();
-                            item.Scripcode = row["Token"].ConvertToString();
+                            item.ScripCode = row["Token"].ConvertToString();
                             watchItems.Add(item);
                         }
                         catch (Exception ex)
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             item.Exchange = Globals.GetExchange(ExchangeSegment);
                             item.ExchangeSegment = ExchangeSegment;
                             item.Description = row["Description"].ConvertToString();
-                            item.Scripcode = row["Token"].ConvertToString();
+                            item.ScripCode = row["Token"].ConvertToString();
                             watchItems.Add(item);
                         }
                     }

@@ -460,28 +460,28 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
             try
             {
-                if (segment.DisplayMember == "Select All")
+                if (segment.Description == "Select All")
                 {
                     foreach (var item in fi.ReportConditionsForDOCF.MarketSegmentList)
                     {
-                        item.IsChecked = segment.IsChecked;
+                        item.IsChecked = segment.IsSelected;
                         foreach (var items in item.ChildSource)
                         {
-                            items.IsChecked = segment.IsChecked;
+                            items.IsChecked = segment.IsSelected;
                         }
                     }
                 }
                 else
                 {
-                    if (segment.ChildSource != null)
+                    if (segment.Children != null)
                     {
-                        if (segment.ChildSource.Count > 0)
+                        if (segment.Children.Count > 0)
                         {
                             // A snapshot of the children is taken with ToList, because setting
-                            // IsChecked can change the bound collection while it is being walked.
-                            foreach (var item in segment.ChildSource.ToList())
+                            // IsSelected can change the bound collection while it is being walked.
+                            foreach (var item in segment.Children.ToList())
                             {
-                                item.IsChecked = segment.IsChecked;
+                                item.IsSelected = segment.IsSelected;
                             }
                         }
                     }

@@ -446,24 +446,24 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
             try
             {
-                if (fi.DOCFMarketSegment.DOCFlstMrktSeg.Any(a => a.IsChecked == true))
+                if (fi.DOCFMarketSegment.DOCFlstMrktSeg.Any(a => a.IsSelected == true))
                 {
                     // Only the entry named "Segment" is read. If no entry has that name, the next
                     // line throws and the catch below logs it.
-                    MarketSegment mrktSegment = fi.DOCFMarketSegment.DOCFlstMrktSeg.Where(e => e.Name == "Segment").FirstOrDefault();
+                    MarketSegment mrktSegment = fi.DOCFMarketSegment.DOCFlstMrktSeg.Where(e => e.Description == "Segment").FirstOrDefault();
 
-                    if (mrktSegment.MarketSegmentCollection.Where(x => x.IsChecked == true).Count() > 0)
+                    if (mrktSegment.Children.Where(x => x.IsSelected == true).Count() > 0)
                     {
                         // The result has the form "Segment:" followed by each checked name and a
                         // colon, for example "Segment:NSECM:". It is empty when nothing is
                         // checked.
-                        fx = string.Concat(mrktSegment.Name, ":");
+                        fx = string.Concat(mrktSegment.Description, ":");
 
-                        foreach (MarketSegment ms in mrktSegment.MarketSegmentCollection)
+                        foreach (MarketSegment ms in mrktSegment.Children)
                         {
-                            if (ms.IsChecked == true)
+                            if (ms.IsSelected == true)
                             {
-                                fx = string.Concat(fx, ms.Name, ":");
+                                fx = string.Concat(fx, ms.Description, ":");
                             }
                         }
                     }
@@ -475,19 +475,19 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                 // fy is built exactly like fx from the same checked segments; UpdateAIOforScrip
                 // reads fy as the segment.
-                if (fi.DOCFMarketSegment.DOCFlstMrktSeg.Any(a => a.IsChecked == true))
+                if (fi.DOCFMarketSegment.DOCFlstMrktSeg.Any(a => a.IsSelected == true))
                 {
-                    MarketSegment mrktSegment = fi.DOCFMarketSegment.DOCFlstMrktSeg.Where(e => e.Name == "Segment").FirstOrDefault();
+                    MarketSegment mrktSegment = fi.DOCFMarketSegment.DOCFlstMrktSeg.Where(e => e.Description == "Segment").FirstOrDefault();
 
-                    if (mrktSegment.MarketSegmentCollection.Where(x => x.IsChecked == true).Count() > 0)
+                    if (mrktSegment.Children.Where(x => x.IsSelected == true).Count() > 0)
                     {
-                        fy = string.Concat(mrktSegment.Name, ":");
+                        fy = string.Concat(mrktSegment.Description, ":");
 
-                        foreach (MarketSegment ms in mrktSegment.MarketSegmentCollection)
+                        foreach (MarketSegment ms in mrktSegment.Children)
                         {
-                            if (ms.IsChecked == true)
+                            if (ms.IsSelected == true)
                             {
-                                fy = string.Concat(fy, ms.Name, ":");
+                                fy = string.Concat(fy, ms.Description, ":");
                             }
                         }
                     }
