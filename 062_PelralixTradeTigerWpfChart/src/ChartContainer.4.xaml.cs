@@ -265,10 +265,10 @@ namespace Pelralix.TradeTiger.WpfChart
                 if (CanvasPriceRef.PriceSeries.PlotLines.Count > 0)
                 {
                     if (DataManager.DGraphDataType == Constants.GraphDataType.Minute)
-                        chartData.StartIndex = (CanvasPriceRef.PriceSeries.PlotLines.Count) > 150 ? (CanvasPriceRef.PriceSeries.PlotLines.Count - 150) : 0;
+                        chartData.StartRecord = (CanvasPriceRef.PriceSeries.PlotLines.Count) > 150 ? (CanvasPriceRef.PriceSeries.PlotLines.Count - 150) : 0;
                     else
-                        chartData.StartIndex = 0;
-                    chartData.EndIndex = CanvasPriceRef.PriceSeries.PlotLines.Count - 1;
+                        chartData.StartRecord = 0;
+                    chartData.EndRecord = CanvasPriceRef.PriceSeries.PlotLines.Count - 1;
                 }
             }
         }
