@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Passes only when the login name matches the signed-in user (case-insensitive via
                 // ToUpper) and either the product is the service product or the user holds both
                 // the product-module and module right for PelraLixTrader.
-                if (!(Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.Username.ToUpper()) &&
+                if (!(Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.LoginId.ToUpper()) &&
                     (Utility.GenericUtilities.Compare(TTHelper.GetProductID(), APIConstants.ProductServiceID) ||
                     (Data.Authorization.HasProductModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader) && Data.Authorization.HasModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader)))))
                 {
@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                     // A name mismatch is reported first; the rights message below is used only
                     // when the names match.
-                    if (!Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.Username.ToUpper()))
+                    if (!Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.LoginId.ToUpper()))
                     {
                         generalMessage.Message = Strings.Get(24111);
                         APILogger.Instance.Error(Strings.Get(24315));
@@ -50,9 +50,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             (Data.Authorization.HasProductModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader) &&
                                 !Data.Authorization.HasModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader))))
                     {
-                        generalMessage.Message = Strings.Get(24410) + login.Username;
+                        generalMessage.Message = Strings.Get(24410) + login.LoginId;
 
-                        APILogger.Instance.Error(Strings.Get(24410) + login.Username);
+                        APILogger.Instance.Error(Strings.Get(24410) + login.LoginId);
                     }
 
                     // Replies go to the first entry of ConnList; with no connections
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 orderReq.NewPassword = string.Empty;
 
                 orderReq.PageLocation = Strings.Get(24524);
-                orderReq.UserID = login.Username;
+                orderReq.UserID = login.LoginId;
                 orderReq.DealerID = login.DealerID;
                 orderReq.ClientID = login.ClientID;
                 orderReq.ClientName = Strings.Get(19092);
@@ -113,12 +113,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 orderReq.Exchange = TTHelper.GetExchange();
                 orderReq.ProductId = Constants.ProductId;
                 orderReq.SegmentId = string.Empty;
-                APILogger.Instance.Info(Strings.Get(24529) + login.Username);
+                APILogger.Instance.Info(Strings.Get(24529) + login.LoginId);
 
                 if (null != APITracker.Reference)
                 {
                     if (APISettings.Reference != null && APISettings.Reference.IsGeneral)
-                        APITracker.Reference.ReceivedData(Strings.Get(24529) + login.Username);
+                        APITracker.Reference.ReceivedData(Strings.Get(24529) + login.LoginId);
                 }
 
                 // The event is raised and logged before OnDataRequest is called, so listeners see it even if
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
 
         /// <summary>
-        /// Handles a log-off packet: logs off locally only when the ClientId matches the signed-in
+        /// Handles a log-off packet: logs off locally only when the LoginId matches the signed-in
         /// user, and always answers with a confirmation message.
         /// </summary>
         private void ProcessLogOff(byte[] readBuffer)
@@ -223,19 +223,19 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             OrderReportHeader orderReport = TTHelper.GetReportHeader();
             LogOff logOff = Common.SerializeLogOff(readBuffer);
 
-            APILogger.Instance.Info(Strings.Get(24756) + logOff.ClientId);
+            APILogger.Instance.Info(Strings.Get(24756) + logOff.LoginId);
 
             if (null != APITracker.Reference)
             {
                 if (APISettings.Reference != null && APISettings.Reference.IsGeneral)
-                    APITracker.Reference.ReceivedData(Strings.Get(24756) + logOff.ClientId);
+                    APITracker.Reference.ReceivedData(Strings.Get(24756) + logOff.LoginId);
             }
 
             GeneralMessage generalMsg = TTHelper.GetGeneralMessage();
 
             // Case-insensitive match against the signed-in login; a mismatch leaves the session
             // running.
-            if (Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), logOff.ClientId.ToUpper()))
+            if (Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), logOff.LoginId.ToUpper()))
             {
                 // The local log-off runs before the confirmation is sent, so the client hears back
                 // only after it has taken effect.
