@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
 
             return null;
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
 
             return null;
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -145,12 +145,12 @@ namespace Pelralix.TradeTiger
             {
                 FeedServerExchanges feedServerExchanges = CSC.InstanceMD.GetFeedServerExchange(Global.GC);
                 List<MarketWatchItem> listMarketWatchItems = new List<MarketWatchItem>();
-                listMarketWatchItems.Add(new MarketWatchItem() { ExchangeType = strExchangeType, Token = strFeedToken, DivisorValue = strPriceDivisor, scripcode = scripcode });
+                listMarketWatchItems.Add(new MarketWatchItem() { ExchangeType = strExchangeType, Token = strFeedToken, DivisorValue = strPriceDivisor, ScripCode = scripcode });
                 CMWC.InstanceMD.AddVisibleScripsToLatencyDictionaryMonitor(feedServerExchanges, listMarketWatchItems, true);
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
                     MarketWatchItem mktItem = new MarketWatchItem
                     {
                         Token = buyScrip.token,
-                        scripcode = buyScrip.scripcode,
+                        ScripCode = buyScrip.scripcode,
                         ExchangeType = buyScrip.exchange,
                         DivisorValue = buyScrip.strpriceDivisor
                     };
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -338,11 +338,11 @@ namespace Pelralix.TradeTiger
             }
             catch (System.ArgumentOutOfRangeException ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -374,11 +374,11 @@ namespace Pelralix.TradeTiger
             }
             catch (System.ArgumentOutOfRangeException ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
 
         }
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
 
                 return null;
             }
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -548,29 +548,29 @@ namespace Pelralix.TradeTiger
                         filterParts[2] = "FILTER_PART_2";
                         filterParts[3] = stgyMkt.price2token;
                         filterParts[4] = "FILTER_PART_3";
-                        filterParts[5] = stgyMkt.price1ratio.ToString();
+                        filterParts[5] = stgyMkt.Price1ratio.ToString();
                         filterParts[6] = "FILTER_PART_4";
-                        filterParts[7] = stgyMkt.price2ratio.ToString();
+                        filterParts[7] = stgyMkt.Price2ratio.ToString();
                         if (stgyTable.Select(string.Concat(filterParts)).Length == 0)
                         {
                             oScripCombination.lmktitem = new List<MarketWatchItem>();
                             oScripCombination.lmktitem.Add(new MarketWatchItem()
                             {
-                                ExchangeType = stgyMkt.price1exchange,
+                                ExchangeType = stgyMkt.Exchange1,
                                 DivisorValue = Convert.ToString(stgyMkt.price1divisor),
-                                scripcode = stgyMkt.price1scripcode,
+                                ScripCode = stgyMkt.ScripCode1,
                                 Token = Convert.ToString(stgyMkt.price1token)
                             });
                             oScripCombination.lmktitem.Add(new MarketWatchItem()
                             {
-                                ExchangeType = stgyMkt.price2exchange,
+                                ExchangeType = stgyMkt.Exchange2,
                                 DivisorValue = Convert.ToString(stgyMkt.price2divisor),
-                                scripcode = stgyMkt.price2scripcode,
+                                ScripCode = stgyMkt.ScripCode2,
                                 Token = Convert.ToString(stgyMkt.price2token)
                             });
-                            oScripCombination.isPr2diff = stgyMkt.isPriceSpread;
-                            oScripCombination.price1ratio = stgyMkt.price1ratio;
-                            oScripCombination.price2ratio = stgyMkt.price2ratio;
+                            oScripCombination.isPr2diff = stgyMkt.ApplyPr2diff;
+                            oScripCombination.price1ratio = stgyMkt.Price1ratio;
+                            oScripCombination.price2ratio = stgyMkt.Price2ratio;
                             CSC.InstanceMD.InsertTradeCombationsStrategyMonitor(Global.GC, oScripCombination, true);
                         }
                     }
@@ -579,27 +579,27 @@ namespace Pelralix.TradeTiger
                         oScripCombination.lmktitem = new List<MarketWatchItem>();
                         oScripCombination.lmktitem.Add(new MarketWatchItem()
                         {
-                            ExchangeType = stgyMkt.price1exchange,
+                            ExchangeType = stgyMkt.Exchange1,
                             DivisorValue = Convert.ToString(stgyMkt.price1divisor),
-                            scripcode = stgyMkt.price1scripcode,
+                            ScripCode = stgyMkt.ScripCode1,
                             Token = Convert.ToString(stgyMkt.price1token)
                         });
                         oScripCombination.lmktitem.Add(new MarketWatchItem()
                         {
-                            ExchangeType = stgyMkt.price2exchange,
+                            ExchangeType = stgyMkt.Exchange2,
                             DivisorValue = Convert.ToString(stgyMkt.price2divisor),
-                            scripcode = stgyMkt.price2scripcode,
+                            ScripCode = stgyMkt.ScripCode2,
                             Token = Convert.ToString(stgyMkt.price2token)
                         });
-                        oScripCombination.isPr2diff = stgyMkt.isPriceSpread;
-                        oScripCombination.price1ratio = stgyMkt.price1ratio;
-                        oScripCombination.price2ratio = stgyMkt.price2ratio;
+                        oScripCombination.isPr2diff = stgyMkt.ApplyPr2diff;
+                        oScripCombination.price1ratio = stgyMkt.Price1ratio;
+                        oScripCombination.price2ratio = stgyMkt.Price2ratio;
                         CSC.InstanceMD.InsertTradeCombationsStrategyMonitor(Global.GC, oScripCombination, true);
                     }
                 }
                 catch (Exception ex)
                 {
-                    Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                    Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
                 }
             }
         }
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.logger.LogError(ccnv.ClassName(), ccnv.MethodName(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
     }

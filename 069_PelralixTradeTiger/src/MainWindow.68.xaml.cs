@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
         #region Strategy monitor
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
         public void MWLoadStgyScripList()
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
         #endregion
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
                 // Returns null on error, which callers that set Caption at once must allow for.
                 return null;
             }
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
             } 
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                    _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
                 }
             }
         }
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    AppGlobal.Logger.WriteEventLog(AppGlobal.GetMethodBase().ToString(), ex);
+                    _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
                 }
             }
         }

@@ -451,13 +451,13 @@ namespace Pelralix.TradeTiger
 				// rejected.
 				if (linnerPacket.Contains("E2:INVALID_REQUEST_FORMAT"))
 				{
-					Slogger.AddlogData("E2:INVALID_REQUEST_FORMAT", LogType.ApplicationLogTypes.Error);
+					GeneralEvents.Instance.AddLog("E2:INVALID_REQUEST_FORMAT", LogType.ApplicationLogTypes.Error);
 					this.ClearRequest(header.RequestNumber);
 					return;
 				}
 				else if (linnerPacket.Contains("E2:NOT_AUTHENTICATED"))
 				{
-					Slogger.AddlogData("E2:NOT_AUTHENTICATED", LogType.ApplicationLogTypes.Error);
+					GeneralEvents.Instance.AddLog("E2:NOT_AUTHENTICATED", LogType.ApplicationLogTypes.Error);
 					this.ClearRequest(header.RequestNumber);
 					return;
 				}
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception)
 								{
-									ApplicationLogger.Instance().AddError("Order Report Handling: ", exception);
+									GeneralEvents.Instance.AddErrorLog("Order Report Handling: ", exception);
 								}
 							}
 							// Records build up across packets until at least TotalRecord have
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception1)
 								{
-									ApplicationLogger.Instance().AddError("Order Detail Handling: ", exception1);
+									GeneralEvents.Instance.AddErrorLog("Order Detail Handling: ", exception1);
 								}
 							}
 							if (this.OrderDetailsList.Count >= num)
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception2)
 								{
-									ApplicationLogger.Instance().AddError("Trade Report Handling: ", exception2);
+									GeneralEvents.Instance.AddErrorLog("Trade Report Handling: ", exception2);
 								}
 							}
 							if (this.TradeReportList.Count >= num)
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception3)
 								{
-									ApplicationLogger.Instance().AddError("Net Position Report Handling: ", exception3);
+									GeneralEvents.Instance.AddErrorLog("Net Position Report Handling: ", exception3);
 								}
 							}
 							if (this.NetPosReportList.Count >= num)
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception4)
 								{
-									ApplicationLogger.Instance().AddError("T.O. Position Handling: ", exception4);
+									GeneralEvents.Instance.AddErrorLog("T.O. Position Handling: ", exception4);
 								}
 							}
 							if (this.TOPosReportList.Count >= num)
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
 							// cash request id.
 							if (!this.IsExpectedRequest(header.RequestNumber))
 							{
-								ApplicationLogger.Instance().AddInfoLog(string.Concat("Unknown ObligationReport packet arrived, TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
+								GeneralEvents.Instance.LogInfo(string.Concat("Unknown ObligationReport packet arrived, TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
 							}
 							else
 							{
@@ -714,18 +714,18 @@ namespace Pelralix.TradeTiger
 											// arrives. The last cash request id is not cleared on
 											// this path.
 											ReportsWindow.ChangeStockFocus(ReportsName.Obligations);
-											ApplicationLogger.Instance().AddInfoLog(string.Concat("ObligationReport - END Of Report. TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
+											GeneralEvents.Instance.LogInfo(string.Concat("ObligationReport - END Of Report. TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
 											return;
 										}
 									}
 									catch (Exception exception5)
 									{
-										ApplicationLogger.Instance().AddInfoLog(string.Concat("ObligationReport - END Of Report. TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
+										GeneralEvents.Instance.LogInfo(string.Concat("ObligationReport - END Of Report. TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
 									}
 								}
 								if (this.ObligationReportList.Count >= num)
 								{
-									ApplicationLogger.Instance().AddInfoLog(string.Concat("ObligationReport - END Of Report. TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
+									GeneralEvents.Instance.LogInfo(string.Concat("ObligationReport - END Of Report. TranCode :", header.ReplyCode, "RequestId :", header.RequestNumber));
 									if (this.obligationReportHandler != null)
 									{
 										this.obligationReportHandler(this.ObligationReportList);
@@ -761,7 +761,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception6)
 								{
-									ApplicationLogger.Instance().AddError("ShareObligation Report Handling: ", exception6);
+									GeneralEvents.Instance.AddErrorLog("ShareObligation Report Handling: ", exception6);
 								}
 							}
 							if (this.SObligationReportList.Count >= num)
@@ -804,7 +804,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception7)
 								{
-									ApplicationLogger.Instance().AddError("DPSR Report Handling: ", exception7);
+									GeneralEvents.Instance.AddErrorLog("DPSR Report Handling: ", exception7);
 								}
 							}
 							if (this.DPSRReportList.Count >= num)
@@ -847,7 +847,7 @@ namespace Pelralix.TradeTiger
 									}
 									catch (Exception exception8)
 									{
-										ApplicationLogger.Instance().AddError("DPSR Report Handling: ", exception8);
+										GeneralEvents.Instance.AddErrorLog("DPSR Report Handling: ", exception8);
 									}
 								}
 								if (this.DPDetailReportList.Count >= num)
@@ -888,7 +888,7 @@ namespace Pelralix.TradeTiger
 									}
 									catch (Exception exception9)
 									{
-										ApplicationLogger.Instance().AddError("EMF Report Handling: ", exception9);
+										GeneralEvents.Instance.AddErrorLog("EMF Report Handling: ", exception9);
 									}
 								}
 								if (this.EMFDetailReportList.Count >= num)
@@ -937,7 +937,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception10)
 								{
-									ApplicationLogger.Instance().AddError("SR Report Handling: ", exception10);
+									GeneralEvents.Instance.AddErrorLog("SR Report Handling: ", exception10);
 								}
 							}
 							if (this.SRDetailReportList.Count >= num)
@@ -982,7 +982,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception11)
 								{
-									ApplicationLogger.Instance().AddError("Margin Report Handling: ", exception11);
+									GeneralEvents.Instance.AddErrorLog("Margin Report Handling: ", exception11);
 								}
 							}
 							if (this.MarginReportList.Count >= num)
@@ -1021,7 +1021,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception12)
 								{
-									ApplicationLogger.Instance().AddError("UnSettled Position Report Handling: ", exception12);
+									GeneralEvents.Instance.AddErrorLog("UnSettled Position Report Handling: ", exception12);
 								}
 							}
 							if (this.UnsetPositionReportList.Count >= num)
@@ -1060,7 +1060,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception13)
 								{
-									ApplicationLogger.Instance().AddError("Int'l Limit Report Handling: ", exception13);
+									GeneralEvents.Instance.AddErrorLog("Int'l Limit Report Handling: ", exception13);
 								}
 							}
 							if (this.IntradayLimitReportList.Count >= num)
@@ -1093,19 +1093,19 @@ namespace Pelralix.TradeTiger
 										// the same view is refreshed.
 										if (!string.Equals(statusDetailCash.Status, "01"))
 										{
-											ApplicationLogger.AddLog(string.Concat("Reason Status", statusDetailCash.StatusFlow), LogType.ApplicationLogTypes.Error);
+											GeneralEvents.Instance.AddLog(string.Concat("Reason Status", statusDetailCash.StatusFlow), LogType.ApplicationLogTypes.Error);
 											ReportsWindow.ChangeStockFocus(ReportsName.Title);
 										}
 										else
 										{
-											ApplicationLogger.AddLog("Status Down", LogType.ApplicationLogTypes.Success);
+											GeneralEvents.Instance.AddLog("Status Down", LogType.ApplicationLogTypes.Success);
 											ReportsWindow.ChangeStockFocus(ReportsName.Title);
 										}
 									}
 								}
 								catch (Exception exception14)
 								{
-									ApplicationLogger.Instance().AddError("Status Report Handling: ", exception14);
+									GeneralEvents.Instance.AddErrorLog("Status Report Handling: ", exception14);
 								}
 							}
 							break;
@@ -1127,19 +1127,19 @@ namespace Pelralix.TradeTiger
 									{
 										if (!string.Equals(statusDetailCash1.Status, "01"))
 										{
-											ApplicationLogger.AddLog(string.Concat("Reason Status", statusDetailCash1.StatusFlow), LogType.ApplicationLogTypes.Error);
+											GeneralEvents.Instance.AddLog(string.Concat("Reason Status", statusDetailCash1.StatusFlow), LogType.ApplicationLogTypes.Error);
 											ReportsWindow.ChangeStockFocus(ReportsName.StatusOn);
 										}
 										else
 										{
-											ApplicationLogger.AddLog("Status Up", LogType.ApplicationLogTypes.Success);
+											GeneralEvents.Instance.AddLog("Status Up", LogType.ApplicationLogTypes.Success);
 											ReportsWindow.ChangeStockFocus(ReportsName.StatusOn);
 										}
 									}
 								}
 								catch (Exception exception15)
 								{
-									ApplicationLogger.Instance().AddError("Status Report Handling: ", exception15);
+									GeneralEvents.Instance.AddErrorLog("Status Report Handling: ", exception15);
 								}
 							}
 							// Returns instead of breaking, which has the same effect because
@@ -1206,7 +1206,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception16)
 								{
-									ApplicationLogger.Instance().AddError("Order Response:", exception16);
+									GeneralEvents.Instance.AddErrorLog("Order Response:", exception16);
 								}
 							}
 							break;
@@ -1399,7 +1399,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception17)
 								{
-									ApplicationLogger.Instance().AddError(exception17);
+									GeneralEvents.Instance.AddErrorLog(exception17);
 								}
 								break;
 							}
@@ -1441,7 +1441,7 @@ namespace Pelralix.TradeTiger
 										}
 										catch (Exception exception19)
 										{
-											this.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception19), " : ", Utils.GetRootException(exception19)));
+											GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception19), " : ", Utils.GetRootException(exception19)));
 										}
 									}
 									// The handler is called on every packet with the list so far.
@@ -1492,7 +1492,7 @@ namespace Pelralix.TradeTiger
 										}
 										catch (Exception exception21)
 										{
-											this.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception21), " : ", Utils.GetRootException(exception21)));
+											GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception21), " : ", Utils.GetRootException(exception21)));
 										}
 									}
 									if (this.adminRptHandler != null)
@@ -1534,7 +1534,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception23)
 								{
-									ApplicationLogger.Instance().AddError("Admin Report Handling: ", exception23);
+									GeneralEvents.Instance.AddErrorLog("Admin Report Handling: ", exception23);
 								}
 							}
 							// The threshold is one below the header total, and a row taken as the
@@ -1545,7 +1545,7 @@ namespace Pelralix.TradeTiger
 							{
 								if (this.AdminorderRptList.Count < 1)
 								{
-									Slogger.AddlogData("E2:INVALID_REQUEST_FORMAT", LogType.ApplicationLogTypes.Error);
+									GeneralEvents.Instance.AddLog("E2:INVALID_REQUEST_FORMAT", LogType.ApplicationLogTypes.Error);
 									return;
 								}
 								if (this.adminRptTradeDetailHandler != null)
@@ -1584,7 +1584,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception28)
 								{
-									ApplicationLogger.Instance().AddError(exception28);
+									GeneralEvents.Instance.AddErrorLog(exception28);
 								}
 							}
 							// Same one-below-total threshold as the trade detail case, except that
@@ -1593,7 +1593,7 @@ namespace Pelralix.TradeTiger
 							{
 								if (this.AdminorderRptList.Count < 1)
 								{
-									Slogger.AddlogData("E2:INVALID_REQUEST_FORMAT", LogType.ApplicationLogTypes.Error);
+									GeneralEvents.Instance.AddLog("E2:INVALID_REQUEST_FORMAT", LogType.ApplicationLogTypes.Error);
 								}
 								if (this.adminRptFOTradeDetailHandler != null)
 								{
@@ -1647,7 +1647,7 @@ namespace Pelralix.TradeTiger
 											}
 											catch (Exception exception29)
 											{
-												this.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception29), " : ", Utils.GetRootException(exception29)));
+												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception29), " : ", Utils.GetRootException(exception29)));
 											}
 										}
 										// While the running unsettled count is below the header
@@ -1667,7 +1667,7 @@ namespace Pelralix.TradeTiger
 											}
 											catch (Exception exception31)
 											{
-												this.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception31), " : ", Utils.GetRootException(exception31)));
+												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception31), " : ", Utils.GetRootException(exception31)));
 											}
 										}
 										else
@@ -1696,7 +1696,7 @@ namespace Pelralix.TradeTiger
 											}
 											catch (Exception exception33)
 											{
-												this.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception33), " : ", Utils.GetRootException(exception33)));
+												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception33), " : ", Utils.GetRootException(exception33)));
 											}
 										}
 									}
@@ -1790,7 +1790,7 @@ namespace Pelralix.TradeTiger
 								// that cannot be converted throws and is logged by the catch.
 								if (item.Contains("BM-CLICK_USER~CLICK=true") && item.Split(new char[] { '=' })[1] != null && Convert.ToInt16(item.Split(new char[] { '=' })[1]) != 0)
 								{
-									Slogger.AddlogData("Inside If CLick BroadCast Message ...");
+									GeneralEvents.Instance.AddLog("Inside If CLick BroadCast Message ...");
 									if (this.ccbChangedHandler != null)
 									{
 										this.ccbChangedHandler();
@@ -1798,12 +1798,12 @@ namespace Pelralix.TradeTiger
 								}
 								else
 								{
-									Slogger.AddlogData("Admin Click Error");
+									GeneralEvents.Instance.AddLog("Admin Click Error");
 								}
 							}
 							catch (Exception exception35)
 							{
-								this.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", Utils.PrintException(exception35), " : ", Utils.GetRootException(exception35)));
+								GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", Utils.PrintException(exception35), " : ", Utils.GetRootException(exception35)));
 							}
 							break;
 						}
@@ -1811,7 +1811,7 @@ namespace Pelralix.TradeTiger
 						{
 							try
 							{
-								Slogger.AddlogData("Inside RAise Event", LogType.ApplicationLogTypes.Info);
+								GeneralEvents.Instance.AddLog("Inside RAise Event", LogType.ApplicationLogTypes.Info);
 								if (this.ccbChangedHandler != null)
 								{
 									this.ccbChangedHandler();
@@ -1819,7 +1819,7 @@ namespace Pelralix.TradeTiger
 							}
 							catch (Exception exception36)
 							{
-								this.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", Utils.PrintException(exception36), " : ", Utils.GetRootException(exception36)));
+								GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", Utils.PrintException(exception36), " : ", Utils.GetRootException(exception36)));
 							}
 							break;
 						}
@@ -1833,16 +1833,16 @@ namespace Pelralix.TradeTiger
 								// so fewer than three fields throws and is logged by the catch.
 								if (item1.Contains("BM-CLICK_USER~CLICK=true") && item1.Split(new char[] { '~' }).Length > 2 && string.Equals(item1.Split(new char[] { '~' })[2], "C10"))
 								{
-									Slogger.AddlogData("Inside CLick Dealer Broadcast Message ...");
+									GeneralEvents.Instance.AddLog("Inside CLick Dealer Broadcast Message ...");
 								}
 								else
 								{
-									Slogger.AddlogData(string.Concat("Admin Click Dealer Error", item1.Split(new char[] { '~' })[2]));
+									GeneralEvents.Instance.AddLog(string.Concat("Admin Click Dealer Error", item1.Split(new char[] { '~' })[2]));
 								}
 							}
 							catch (Exception exception37)
 							{
-								this.AddErrorLog(string.Concat("TradeExchange: Admin Click User Boradcast Message : ", Utils.PrintException(exception37), " : ", Utils.GetRootException(exception37)));
+								GeneralEvents.Instance.AddErrorLog(string.Concat("TradeExchange: Admin Click User Boradcast Message : ", Utils.PrintException(exception37), " : ", Utils.GetRootException(exception37)));
 							}
 							break;
 						}
@@ -1863,11 +1863,11 @@ namespace Pelralix.TradeTiger
 											{
 												if (string.Equals(strArrays29[9], ""))
 												{
-													ApplicationLogger.AddLog(string.Concat("", strArrays29[10]), LogType.ApplicationLogTypes.Error);
+													GeneralEvents.Instance.AddLog(string.Concat("", strArrays29[10]), LogType.ApplicationLogTypes.Error);
 												}
 												else
 												{
-													ApplicationLogger.AddLog(string.Concat("", strArrays29[10]), LogType.ApplicationLogTypes.Success);
+													GeneralEvents.Instance.AddLog(string.Concat("", strArrays29[10]), LogType.ApplicationLogTypes.Success);
 													Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
 													{
 														try
@@ -1888,7 +1888,7 @@ namespace Pelralix.TradeTiger
 														}
 														catch (Exception exception40)
 														{
-															ApplicationLogger.Instance().AddInfoLog(string.Concat("LastUserID : ", exception40.ToString()));
+															GeneralEvents.Instance.LogInfo(string.Concat("LastUserID : ", exception40.ToString()));
 														}
 													}));
 												}
@@ -1897,7 +1897,7 @@ namespace Pelralix.TradeTiger
 									}
 									catch (Exception exception41)
 									{
-										ApplicationLogger.Instance().AddInfoLog(Utils.PrintException(exception41));
+										GeneralEvents.Instance.LogInfo(Utils.PrintException(exception41));
 									}
 								}
 								finally
@@ -1916,7 +1916,7 @@ namespace Pelralix.TradeTiger
 							// requested again on the UI thread.
 							if (data[9].ToString().Contains("C10"))
 							{
-								Slogger.AddlogData(string.Concat("", data[10].Trim("".ToCharArray())), LogType.ApplicationLogTypes.Success);
+								GeneralEvents.Instance.AddLog(string.Concat("", data[10].Trim("".ToCharArray())), LogType.ApplicationLogTypes.Success);
 								if (Utils.GetUserRole() == Constants.User.Dealer && RestrictedInfo.AdminRestricted() && Utils.GetUserInfo().DynamicRep)
 								{
 									Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
@@ -1932,14 +1932,14 @@ namespace Pelralix.TradeTiger
 										}
 										catch (Exception exception42)
 										{
-											ApplicationLogger.Instance().AddInfoLog(string.Concat("LastUserID : ", exception42.ToString()));
+											GeneralEvents.Instance.LogInfo(string.Concat("LastUserID : ", exception42.ToString()));
 										}
 									}));
 								}
 							}
 							else
 							{
-								Slogger.AddlogData(string.Concat("", data[10].Trim("".ToCharArray())), LogType.ApplicationLogTypes.Error);
+								GeneralEvents.Instance.AddLog(string.Concat("", data[10].Trim("".ToCharArray())), LogType.ApplicationLogTypes.Error);
 							}
 							// Cleared whatever the result, so the next cash report reply is not
 							// held back by this id.
@@ -1965,7 +1965,7 @@ namespace Pelralix.TradeTiger
 								}
 								catch (Exception exception43)
 								{
-									ApplicationLogger.Instance().AddInfoLog(string.Concat("Scrip Cash Limit : ", exception43.ToString()));
+									GeneralEvents.Instance.LogInfo(string.Concat("Scrip Cash Limit : ", exception43.ToString()));
 								}
 							}));
 							break;
@@ -1978,7 +1978,7 @@ namespace Pelralix.TradeTiger
 							}
 							catch (Exception exception38)
 							{
-								ApplicationLogger.Instance().AddInfoLog(string.Concat("DownloadTradeReport : ", exception38.ToString()));
+								GeneralEvents.Instance.LogInfo(string.Concat("DownloadTradeReport : ", exception38.ToString()));
 							}
 							break;
 						}
@@ -1987,7 +1987,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception39)
 			{
-				ApplicationLogger.Instance().AddError(exception39);
+				GeneralEvents.Instance.AddErrorLog(exception39);
 			}
 		}
 

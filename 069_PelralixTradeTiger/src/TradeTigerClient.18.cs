@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger
                                 // The user is told and nothing is opened.
                                 if (order == null)
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                                 }
@@ -77,14 +77,14 @@ namespace Pelralix.TradeTiger
 
                                 // The client id is always taken from the Equity segment of the
                                 // selected account, even when the order is on another segment.
-                                order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(HostApp.SelectedAccount, Constants.SegmentType.Equity);
+                                order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(MainWindow.Reference.SelectedAccount, Constants.SegmentType.Equity);
 
                                 if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
                                 {
                                     // The token is added before the tool window is created. The
                                     // update preparation then runs against the new token.
                                     this.AddNewToken(order);
-                                    HostApp.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
+                                    MainWindow.Reference.CreateToolWindow(global::TradeTiger.StringTable.Get(19691));
                                     this.OrderUpdatePreprationAfterCreatinToken(order);
                                     this.expClicked = false;
                                     // The remembered last order type is reset to Market whatever
@@ -102,23 +102,23 @@ namespace Pelralix.TradeTiger
                                         case Constants.OrderType.MarketOnClose:
                                         case Constants.OrderType.LimitOnOpen:
                                             string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                            if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                                            if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
                                             {
-                                                HostApp.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
+                                                MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19702));
                                             }
-                                            else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                                            else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
                                             {
-                                                HostApp.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
+                                                MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19751));
                                             }
                                             break;
                                     }
 
-                                    bool _isActiveTool = HostApp.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
+                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(global::TradeTiger.StringTable.Get(19691), true);
                                     TradeTigerClient.PlaceOrderHelper.SetOrderPrice(this);
                                 }
                                 else
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                 }
                             }
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger
                             order.OrderTradeType = orderTradeType;
                             if (Constants.IsOrdTypeRb)
                             {
-                                order.OrderTypeName = LanguageManager.GetLocalStringValue(19920);
+                                order.OrderTypeName = global::TradeTiger.StringTable.Get(19920);
                             }
 
                             // Tries the primary exchange first (i = 0) and then the secondary (i =
@@ -146,12 +146,12 @@ namespace Pelralix.TradeTiger
                                 if (i == 0)
                                 {
                                     exchangeStatus = TradeHelper.GetPrimaryExchangeStatus();
-                                    exchangeName = LanguageManager.GetLocalStringValue(13543);
+                                    exchangeName = global::TradeTiger.StringTable.Get(13543);
                                 }
                                 else
                                 {
                                     exchangeStatus = TradeHelper.GetSecondaryExchangeStatus();
-                                    exchangeName = LanguageManager.GetLocalStringValue(13550);
+                                    exchangeName = global::TradeTiger.StringTable.Get(13550);
                                 }
                                 if (exchangeStatus == Constants.TradeStatus.Open)
                                 {
@@ -166,12 +166,12 @@ namespace Pelralix.TradeTiger
                             if (!TradeTigerClient.BusinessHelper.IsValidOrderInfo(order))
                                 return;
 
-                            order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(HostApp.SelectedAccount, Constants.SegmentType.Equity);
+                            order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(MainWindow.Reference.SelectedAccount, Constants.SegmentType.Equity);
 
                             if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
                             {
                                 this.AddNewToken(order);
-                                HostApp.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
+                                MainWindow.Reference.CreateToolWindow(global::TradeTiger.StringTable.Get(19691));
                                 this.OrderUpdatePreprationAfterCreatinToken(order);
                                 this.expClicked = false;
                                 TradeTigerClient.PlaceOrderHelper.SetLastOrderType(this, Constants.OrderType.Market);
@@ -181,34 +181,34 @@ namespace Pelralix.TradeTiger
                                 if (orderType == Constants.OrderType.Market || orderType == Constants.OrderType.Limit || orderType == Constants.OrderType.MarketOnClose)
                                 {
                                     string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                    if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                                    if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
                                     {
-                                        HostApp.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
+                                        MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19702));
                                     }
-                                    else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                                    else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
                                     {
-                                        HostApp.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
+                                        MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19751));
                                     }
                                 }
                             }
                             else
                             {
-                                CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                 MessageBoxIcon.Information, SetButtonFocus.None);
                             }
                         }
                     }
                     else
                     {
-                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                       MessageBoxIcon.Information, SetButtonFocus.None);
                     }
                 }
                 else
                 {
-                    this.WriteLogFileDetails(LanguageManager.GetLocalStringValue(10787));
+                    this.WriteLogFileDetails(global::TradeTiger.StringTable.Get(10787));
                     //UnLocked succesfully
-                    if (HostApp.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         if (TradeTigerClient.ValidationHelper.IsValidateAccount())
                         {
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
 
                                     if (order == null)
                                     {
-                                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                         MessageBoxIcon.Information, SetButtonFocus.None);
                                     }
                                     else
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
                                 if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
                                 {
                                     this.AddNewToken(order);
-                                    HostApp.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
+                                    MainWindow.Reference.CreateToolWindow(global::TradeTiger.StringTable.Get(19691));
                                     this.OrderUpdatePreprationAfterCreatinToken(order);
                                     this.expClicked = false;
                                     TradeTigerClient.PlaceOrderHelper.SetLastOrderType(this, Constants.OrderType.Market);
@@ -248,35 +248,35 @@ namespace Pelralix.TradeTiger
                                     if (orderType == Constants.OrderType.Market || orderType == Constants.OrderType.Limit || orderType == Constants.OrderType.MarketOnClose)
                                     {
                                         string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                        if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                                        if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
                                         {
-                                            HostApp.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
+                                            MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19702));
                                         }
-                                        else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                                        else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
                                         {
-                                            HostApp.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
+                                            MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19751));
                                         }
                                     }
 
-                                    bool _isActiveTool = HostApp.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
+                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(global::TradeTiger.StringTable.Get(19691), true);
                                     TradeTigerClient.PlaceOrderHelper.SetOrderPrice(this);
                                 }
                                 else
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                 }
                             }
                         }
                         else
                         {
-                            CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                            CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                             MessageBoxIcon.Information, SetButtonFocus.None);
                         }
                         // The unlock flag is consumed by one call. The next call while the
                         // terminal is still locked does nothing until another unlock sets it
                         // again.
-                        HostApp.IsUnlockSucces = false;
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }
@@ -325,39 +325,39 @@ namespace Pelralix.TradeTiger
                         {
                             TradeTigerClient.OrdersHelper.AddNewOrderToLastOrderPrice(TradeManager.GetInstance(), order.Exchange);
 
-                            HostApp.ChangeWindowHeader(LanguageManager.GetLocalStringValue(19691));
+                            MainWindow.Reference.ChangeWindowHeader(global::TradeTiger.StringTable.Get(19691));
 
-                            HostApp.ToolWindowsFunctions(HostApp.ToolWndOrderNew, order.Exchange);
+                            MainWindow.Reference.ToolWindowsFunctions(MainWindow.Reference.ToolWndOrderNew, order.Exchange);
 
-                            bool IsActiveTool = HostApp.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
+                            bool IsActiveTool = MainWindow.Reference.SetActiveToolWindow(global::TradeTiger.StringTable.Get(19691), true);
 
                             TradeTigerClient.HandlingOrderWindowImp.PopulateOrderWindow(OrderWindow, order, tick, orderInvoke, rowId);
 
-                            HostApp.RecentOrder(order);
+                            MainWindow.Reference.RecentOrder(order);
                         }
                         break;
                     // Normal orders always get the full setup, but unlike Market orders the tool
                     // window is not activated here.
                     case OrderType.Normal:
                         TradeTigerClient.OrdersHelper.AddNewOrderToLastOrderPrice(TradeManager.GetInstance(), order.Exchange);
-                        HostApp.ChangeWindowHeader(LanguageManager.GetLocalStringValue(19691));
-                        HostApp.ToolWindowsFunctions(HostApp.ToolWndOrderNew, order.Exchange);
+                        MainWindow.Reference.ChangeWindowHeader(global::TradeTiger.StringTable.Get(19691));
+                        MainWindow.Reference.ToolWindowsFunctions(MainWindow.Reference.ToolWndOrderNew, order.Exchange);
                         TradeTigerClient.HandlingOrderWindowImp.PopulateOrderWindow(OrderWindow, order, tick, orderInvoke, rowId);
-                        HostApp.RecentOrder(order);
+                        MainWindow.Reference.RecentOrder(order);
                         break;
                 }
 
                 // The status suffix is added for every order type. It uses the order's own type
                 // name and appears only for the two recognised trade-status values. Any other
                 // status leaves the text unchanged.
-                MainWindow window = HostApp;
+                MainWindow window = MainWindow.Reference;
                 string tradeStatus = TradeHelper.GetTradeStatusValue();
-                if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
                 {
-                    window.SetStaticText(LanguageManager.GetLocalStringValue(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + LanguageManager.GetLocalStringValue(19702)); }
-                else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                    window.SetStaticText(global::TradeTiger.StringTable.Get(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + global::TradeTiger.StringTable.Get(19702)); }
+                else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
                 {
-                    window.SetStaticText(LanguageManager.GetLocalStringValue(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + LanguageManager.GetLocalStringValue(19751)); }
+                    window.SetStaticText(global::TradeTiger.StringTable.Get(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + global::TradeTiger.StringTable.Get(19751)); }
             }
         }
 
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger
 
                 // The row-level check comes first, so its failure returns before the exchange
                 // lists are loaded.
-                if (!TradeTigerClient.BusinessHelper.IsValidToPlaceOrder(HostApp, rowId))
+                if (!TradeTigerClient.BusinessHelper.IsValidToPlaceOrder(MainWindow.Reference, rowId))
                     return false;
 
                 bool _result = true;
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
                 // same message.
                 if (!_result)
                 {
-                    CustomMessageBoxResult _messageReuslt = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20131), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _messageReuslt = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20131), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return false;
                 }
@@ -476,15 +476,15 @@ namespace Pelralix.TradeTiger
                 // has succeeded. The flag is not cleared here.
                 if (Constants.IsTerminalLocked)
                 {
-                    this.WriteLogFileDetails(LanguageManager.GetLocalStringValue(10787));
-                    if (!HostApp.IsUnlockSucces)
+                    this.WriteLogFileDetails(global::TradeTiger.StringTable.Get(10787));
+                    if (!MainWindow.Reference.IsUnlockSucces)
                         return false;
                 }
 
                 // A session id of zero blocks any order processing and shows a message.
                 if (!(Constants.SessionID != 0))
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20363), LanguageManager.GetLocalStringValue(20422), MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20363), global::TradeTiger.StringTable.Get(20422), MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return false;
                 }
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
                     {
-                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                         MessageBoxIcon.Information, SetButtonFocus.None);
                         return false;
                     }
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
 
                 if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return;
                 }
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
                                 case Exchange.BSE: plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), selectedExchange);
                                     break;
                                 default:
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                             }
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger
                                     plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0));
                                     break;
                                 default:
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                             }
@@ -694,7 +694,7 @@ namespace Pelralix.TradeTiger
 
                 if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return;
                 }

@@ -182,7 +182,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception ex)
             {
-                LOG.WriteToFile("RequestNetReport() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
+                _log.LogToFile("RequestNetReport() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
             }            
         }
 
@@ -230,7 +230,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception ex)
             {
-                LOG.WriteToFile("SetReportType() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
+                _log.LogToFile("SetReportType() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
             }            
         }
         #endregion MTM Functions
@@ -323,7 +323,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception ex)
             {
-                LOG.WriteToFile("RequestFNOReport() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
+                _log.LogToFile("RequestFNOReport() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
             }                
         }
 
@@ -383,7 +383,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception ex)
             {
-                LOG.WriteToFile("RequestFNOReport() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
+                _log.LogToFile("RequestFNOReport() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
             }
         }
 
@@ -425,7 +425,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception ex)
             {
-                LOG.WriteToFile("SendDeriRptReqOnCustSelection() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
+                _log.LogToFile("SendDeriRptReqOnCustSelection() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
             }
         }
         #endregion FNO MarkToMarket
@@ -468,7 +468,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception ex)
             {
-                LOG.WriteToFile("SetReportType() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
+                _log.LogToFile("SetReportType() : " + ex.Message + Constants.DELIMITER2 + ex.StackTrace);
             }
         }
         #endregion MTM Functions
@@ -571,7 +571,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception exc)
             {
-                LOG.WriteToFile(exc);
+                _log.LogToFile(exc);
             }
         }
 
@@ -667,12 +667,12 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
 
                                                     CurrentWindow.Messenger.ShowMessage(message, false);
 
-                                                    LOG.LogMessage(StringConstants.UPDATE_CUST_INFO_FAILED + tmc);
+                                                    _log.LogMessage(StringConstants.UPDATE_CUST_INFO_FAILED + tmc);
                                                 }
                                                 else
                                                 {
                                                     TradeTigerManagerUtilities.SetTradeExchInfo(CurrentWindow.Settings.GenTradeExchange, customer);
-                                                    LOG.LogMessage(StringConstants.CUST_INFO_SUCCESS + tmc);
+                                                    _log.LogMessage(StringConstants.CUST_INFO_SUCCESS + tmc);
                                                 }
                                             }
                                             else
@@ -704,7 +704,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
                                         }
                                         catch (Exception exception)
                                         {
-                                            LOG.WriteToFile(StringConstants.ON_PB_CUST_ACTION + exception?.Message);
+                                            _log.LogToFile(StringConstants.ON_PB_CUST_ACTION + exception?.Message);
                                         }
                                     }
                                 }
@@ -721,7 +721,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             catch (Exception ex)
             {
 
-                LOG.WriteToFile(ex.Message);
+                _log.LogToFile(ex.Message);
             }
         }
         private void cmbPBClientList_GotFocus(object sender, RoutedEventArgs e)
@@ -749,7 +749,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             catch (Exception exc)
             {
 
-                LOG.WriteToFile(exc);
+                _log.LogToFile(exc);
             }
         }
 
@@ -796,7 +796,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             catch (Exception exc)
             {
 
-                LOG.WriteToFile(exc);
+                _log.LogToFile(exc);
             }
         }
 
@@ -815,7 +815,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception exe)
             {
-                LOG.WriteToFile(exe);
+                _log.LogToFile(exe);
             }
         }
 
@@ -841,7 +841,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception exc)
             {
-                LOG.WriteToFile(exc.Message + exc.StackTrace);
+                _log.LogToFile(exc.Message + exc.StackTrace);
             }
         }
 
@@ -926,7 +926,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception exc)
             {                
-                LOG.WriteToFile(exc);
+                _log.LogToFile(exc);
             }
         }
 
@@ -952,7 +952,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception exc)
             {
-                LOG.WriteToFile(exc);
+                _log.LogToFile(exc);
             }
         }
 
@@ -1019,7 +1019,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             }
             catch (Exception exc)
             {
-                LOG.WriteToFile(StringConstants.ERROR_3_DOE + exc.Message);
+                _log.LogToFile(StringConstants.ERROR_3_DOE + exc.Message);
             }
         }
 
@@ -1029,67 +1029,67 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
         /// </summary>
         public void mnuOneClickFiltrDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkOneClickFltrDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkOneClickFltrDemo, string.Empty, string.Empty);
         }
         public void mnusnap2ExlDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkSnap2ExclDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkSnap2ExclDemo, string.Empty, string.Empty);
         }
         public void mnuFeelitsayitdemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkFeelITSayItDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkFeelITSayItDemo, string.Empty, string.Empty);
         }
         public void mnuWrldIndcsDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkWorldIndicesDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkWorldIndicesDemo, string.Empty, string.Empty);
         }
         public void mnuResrchDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkResearchDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkResearchDemo, string.Empty, string.Empty);
         }
         public void mnuCndOrderBracketDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkCndOrderBracketDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkCndOrderBracketDemo, string.Empty, string.Empty);
         }
         public void mnuWatsNewDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkWatsNew, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkWatsNew, string.Empty, string.Empty);
         }
         public void mnuMWDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkMWDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkMWDemo, string.Empty, string.Empty);
         }
         public void mnuBuyDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkBuyDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkBuyDemo, string.Empty, string.Empty);
         }
         public void mnuSellDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkSellDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkSellDemo, string.Empty, string.Empty);
         }
         public void mnuMorOrderDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkMoreOrderDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkMoreOrderDemo, string.Empty, string.Empty);
         }
         public void mnuBascChartDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkBscChartDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkBscChartDemo, string.Empty, string.Empty);
         }
         public void mnuChartToolsDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkChartToolDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkChartToolDemo, string.Empty, string.Empty);
         }
         public void mnuChartStdyDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkChartStudy, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkChartStudy, string.Empty, string.Empty);
         }
         public void mnuSetPriceAlertDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkSetPriceDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkSetPriceDemo, string.Empty, string.Empty);
         }
         public void mnuBasicFilterDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenBrowser(this, WebLinks.LinkBasicFltrDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkBasicFltrDemo, string.Empty, string.Empty);
         }
         #endregion   
     }

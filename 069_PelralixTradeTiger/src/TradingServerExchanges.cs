@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger
             // Dispatcher.Invoke is synchronous, so the status text and login panel are updated
             // before the auto-login handling below runs. Calling it from the UI thread itself just
             // runs the delegate inline.
-            object obj = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+            object obj = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                (ThreadStart)(() =>
                {
                    Logger.Logger.Write(loginStatus + " Initiate login status.");
@@ -286,9 +286,9 @@ namespace Pelralix.TradeTiger
                        Constants.LDLoginID = " ";
                    }
 
-                   TradeTigerService.SetStatusMessage(UCDashboard.UC, "Login initiated.", false);
-                   ControlPanelService.ShowLoginPanel(UCDashboard.UC, false, false);
-                   AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+                   TradeTigerService.SetStatusMessage(MainWindow.Reference, "Login initiated.", false);
+                   ControlPanelService.ShowLoginPanel(MainWindow.Reference, false, false);
+                   AccountInformationControl.CommandBtnActive(TradeTigerClient.Reference, true);
                }));
 
             string strUniqueID = string.Empty;
@@ -299,39 +299,39 @@ namespace Pelralix.TradeTiger
                 {
                     // The unique key is captured only after an auto login. Otherwise it stays
                     // empty, and the session-expired messages below use their generic wording.
-                    strUniqueID = UCDashboard.UC.LoggedInData == null || UCDashboard.UC.LoggedInData.UniqueKey == null ? string.Empty : UCDashboard.UC.LoggedInData.UniqueKey.ToString();
+                    strUniqueID = MainWindow.Reference.LoggedInData == null || MainWindow.Reference.LoggedInData.UniqueKey == null ? string.Empty : MainWindow.Reference.LoggedInData.UniqueKey.ToString();
 
                     // UI calls are marshalled only when the event arrives off the UI thread. This
                     // same check-then-invoke pattern repeats for every UI touch in this method.
-                    if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                    if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                     {
-                        object objj = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                        object objj = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                    (ThreadStart)(() =>
                    {
-                       TradeTigerService.ReLoginVisibility(UCDashboard.UC, false);
-                       AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+                       TradeTigerService.ReLoginVisibility(MainWindow.Reference, false);
+                       AccountInformationControl.CommandBtnActive(TradeTigerClient.Reference, true);
                    }));
                     }
                     else
                     {
-                        TradeTigerService.ReLoginVisibility(UCDashboard.UC, false);
-                        AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+                        TradeTigerService.ReLoginVisibility(MainWindow.Reference, false);
+                        AccountInformationControl.CommandBtnActive(TradeTigerClient.Reference, true);
                     }
                 }
 
                 // Cleared unconditionally, so only the first initiate-login event after an auto
                 // login takes the branch above.
                 Constants.IsAutoLoggedIn = false;
-                TradeTigerService.SetHeaderMessageInternal(UCDashboard.UC, "Exchange Connected.", "Exchange Connected.", Colours.ExchangeConnected);
+                TradeTigerService.SetHeaderMessageInternal(MainWindow.Reference, "Exchange Connected.", "Exchange Connected.", Colours.ExchangeConnected);
                 // The LD login screen is offered only when LD is available; the header message and
                 // the login button switch are applied either way.
                 if (Constants.IsLDAvailable == true)
                 {
                     Logger.Logger.Write("TST GenTradeExchange_OnInitiateLogin If LD Available");
-                    TradeTigerService.ShowLDLogin(UCGlobal.UC);
+                    TradeTigerService.ShowLDLogin(TradeTigerClient.Reference);
                 }
-                BtnLogin.SwithLogIname(UCGlobal.UC, true);
-                Login.Login.OpenWebServices(UCDashboard.UC, false);
+                BtnLogin.SwithLogIname(TradeTigerClient.Reference, true);
+                Login.Login.OpenWebServices(MainWindow.Reference, false);
             }
             catch (Exception exp)
             {
@@ -342,19 +342,19 @@ namespace Pelralix.TradeTiger
             // nor is blocked by a failure above.
             try
             {
-                if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    object objj1 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                    object objj1 = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                     (ThreadStart)(() =>
                     {
-                        ControlPanelService.SetLogin(UCGlobal.UC.MainTradeTigerWindow);
-                        ControlPanelService.SetLoginToolTip(UCGlobal.UC.MainTradeTigerWindow);
+                        ControlPanelService.SetLogin(TradeTigerClient.Reference.MainTradeTigerWindow);
+                        ControlPanelService.SetLoginToolTip(TradeTigerClient.Reference.MainTradeTigerWindow);
                     }));
                 }
                 else
                 {
-                    ControlPanelService.SetLogin(UCGlobal.UC.MainTradeTigerWindow);
-                    ControlPanelService.SetLoginToolTip(UCGlobal.UC.MainTradeTigerWindow);
+                    ControlPanelService.SetLogin(TradeTigerClient.Reference.MainTradeTigerWindow);
+                    ControlPanelService.SetLoginToolTip(TradeTigerClient.Reference.MainTradeTigerWindow);
                 }
             }
             catch (Exception exp)
@@ -375,17 +375,17 @@ namespace Pelralix.TradeTiger
                     case Constants.StayLoginError.RSA:
                         try
                         {
-                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                             {
-                                object on = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                                object on = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                            (ThreadStart)(() =>
                            {
-                               TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                               TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
                            }));
                             }
                             else
                             {
-                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                                TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
                             }
 
                         }
@@ -408,19 +408,19 @@ namespace Pelralix.TradeTiger
                         status2 = status2 + "Your login session has been expired due to inactivity of one day.";
                         // The browser opens only when the re-login prompt returns true, and only
                         // with the current login ID.
-                        if (TradeTigerService.ShowReLoginMessage(UCGlobal.UC, status2))
+                        if (TradeTigerService.ShowReLoginMessage(TradeTigerClient.Reference, status2))
                         {
-                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                             {
-                                object on1 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                                object on1 = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                                (ThreadStart)(() =>
                                {
-                                   NewLogin.OpenBrower(UCDashboard.UC, new List<string>() { Constants.LoginID }, string.Empty, WebLinks.OpenNewWindow);
+                                   NewLogin.OpenBrower(MainWindow.Reference, new List<string>() { Constants.LoginID }, string.Empty, WebLinks.OpenNewWindow);
                                }));
                             }
                             else
                             {
-                                NewLogin.OpenBrower(UCDashboard.UC, new List<string>() { Constants.LoginID }, string.Empty, WebLinks.OpenNewWindow);
+                                NewLogin.OpenBrower(MainWindow.Reference, new List<string>() { Constants.LoginID }, string.Empty, WebLinks.OpenNewWindow);
                             }
                         }
                         break;
@@ -432,40 +432,40 @@ namespace Pelralix.TradeTiger
 
                         try
                         {
-                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                             {
-                                object b6 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                                object b6 = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                         (ThreadStart)(() =>
                         {
-                            TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
-                            NewLogin.LoginPBLoadingSatus(UCDashboard.UC, false);
+                            TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
+                            NewLogin.LoginPBLoadingSatus(MainWindow.Reference, false);
                             // The redirect happens only when LD is not available and the new
                             // version check is false. The loading indicator and buttons are reset
                             // in either case.
                             if (!Constants.IsLDAvailable)
                             {
-                                if (!UserSidePanelService.IsFalconNewVersion(UCGlobal.UC))
+                                if (!UserSidePanelService.IsFalconNewVersion(TradeTigerClient.Reference))
                                 {
-                                    TradeTigerService.RedirectToFalconBrowser(UCGlobal.UC.MainTradeTigerWindow);
+                                    TradeTigerService.RedirectToFalconBrowser(TradeTigerClient.Reference.MainTradeTigerWindow);
                                 }
                             }
-                            AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
-                            BtnLogin.SwithLogIname(UCGlobal.UC, true);
+                            AccountInformationControl.CommandBtnActive(TradeTigerClient.Reference, true);
+                            BtnLogin.SwithLogIname(TradeTigerClient.Reference, true);
                         }));
                             }
                             else
                             {
-                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
-                                NewLogin.LoginPBLoadingSatus(UCDashboard.UC, false);
+                                TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
+                                NewLogin.LoginPBLoadingSatus(MainWindow.Reference, false);
                                 if (!Constants.IsLDAvailable)
                                 {
-                                    if (!UserSidePanelService.IsFalconNewVersion(UCGlobal.UC))
+                                    if (!UserSidePanelService.IsFalconNewVersion(TradeTigerClient.Reference))
                                     {
-                                        TradeTigerService.RedirectToFalconBrowser(UCGlobal.UC.MainTradeTigerWindow);
+                                        TradeTigerService.RedirectToFalconBrowser(TradeTigerClient.Reference.MainTradeTigerWindow);
                                     }
                                 }
-                                AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
-                                BtnLogin.SwithLogIname(UCGlobal.UC, true);
+                                AccountInformationControl.CommandBtnActive(TradeTigerClient.Reference, true);
+                                BtnLogin.SwithLogIname(TradeTigerClient.Reference, true);
                             }
                         }
                         catch (Exception eex)
@@ -483,23 +483,23 @@ namespace Pelralix.TradeTiger
                             status2 = "Your login session has been expired due to invalid login.";
                         }
                         Logger.Logger.Write("Login status : " + status2);
-                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
                         break;
 
                     case Constants.StayLoginError.DuplicateLogin:
                         try
                         {
-                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                             {
-                                object kkk = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                                object kkk = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                                (ThreadStart)(() =>
                                {
-                                   TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                                   TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
                                }));
                             }
                             else
                             {
-                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                                TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
                             }
                         }
                         catch (Exception eex)
@@ -515,23 +515,23 @@ namespace Pelralix.TradeTiger
                             status2 = "Your login session has been expired as someone has logged in using same user id.";
                         }
                         Logger.Logger.Write("Login status : " + status2);
-                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
                         break;
 
                     case Constants.StayLoginError.CA:
                         try
                         {
-                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                             {
-                                object spp = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                                object spp = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                                (ThreadStart)(() =>
                                {
-                                   TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                                   TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
                                }));
                             }
                             else
                             {
-                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                                TradeTigerService.ReLoginVisibility(MainWindow.Reference, true);
                             }
                         }
                         catch (Exception eex)
@@ -541,17 +541,17 @@ namespace Pelralix.TradeTiger
                         // CA and the remaining branches show the server's own status2 text
                         // unchanged.
                         Logger.Logger.Write("Login status : " + status2);
-                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
                         break;
 
                     case Constants.StayLoginError.RegionNotDetected:
                         Logger.Logger.Write("Region not detected : " + status2);
-                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
                         break;
 
                     default:
                         Logger.Logger.Write("Unhandled login status : " + status2);
-                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
                         break;
                 }
 
@@ -568,9 +568,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void On_ExchangeConfirmation(string clordid, string[] data)
         {
-            if (UCGlobal.UC.BulkOrderControl != null)
+            if (TradeTigerClient.Reference.BulkOrderControl != null)
             {
-                UCGlobal.UC.BulkOrderControl.ReadExchangeConfirmation(data);
+                TradeTigerClient.Reference.BulkOrderControl.ReadExchangeConfirmation(data);
             }
         }
 
@@ -581,21 +581,21 @@ namespace Pelralix.TradeTiger
         private void GenTradeExchange_OnSubscriptionDownloaded(bool IsOrderAutoConfirm)
         {
             UserSettingService.LoadUserSetting(ModuleManager.Reference);
-            TradeTigerService.HideBlockLimitOnDisplay(UCDashboard.UC);
+            TradeTigerService.HideBlockLimitOnDisplay(MainWindow.Reference);
         }
 
         private void GenTradeExchange_OnSubscriptionWindowClosed()
         {
             // The subscription window is closed only when this event arrives off the UI thread. A
             // call made on the UI thread does nothing.
-            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
-                object obj1 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                object obj1 = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                    (ThreadStart)(() =>
                    {
-                       if (UCDashboard.UC.objSubscription != null)
+                       if (MainWindow.Reference.objSubscription != null)
                        {
-                           UCDashboard.UC.objSubscription.Close();
+                           MainWindow.Reference.objSubscription.Close();
                        }
                    }));
             }
@@ -608,11 +608,11 @@ namespace Pelralix.TradeTiger
                 // Only T2E and XLT select a view model. Any other tran code is ignored.
                 if (tranCode == Constants.TradeRequestTranCode.T2E)
                 {
-                    IgniteExtender.SetCallPerformVMSummary(UCGlobal.UC.igniteCallPerformsVM);
+                    IgniteExtender.SetCallPerformVMSummary(TradeTigerClient.Reference.igniteCallPerformsVM);
                 }
                 else if (tranCode == Constants.TradeRequestTranCode.XLT)
                 {
-                    IgniteExtender.SetCallPerformVMSummary(UCGlobal.UC.xltCallPerformsVM);
+                    IgniteExtender.SetCallPerformVMSummary(TradeTigerClient.Reference.xltCallPerformsVM);
                 }
             }
             catch (Exception ex)
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void GenTradeExchange_OnIgniteClientSummaryResponse(List<IgniteSummaryData> igniteSummaryData)
         {
-            IgniteClientSummaryExtender.SetCallPerformVMSummary(UCGlobal.UC.UCIgniteClientSummary, igniteSummaryData);
+            IgniteClientSummaryExtender.SetCallPerformVMSummary(TradeTigerClient.Reference.UCIgniteClientSummary, igniteSummaryData);
         }
 
         private void GenTradeExchange_OnResearchStkIdeaResponse(List<ResearchStockIdea> researchStockIdea, Constants.TradeRequestTranCode trancode)
@@ -643,12 +643,12 @@ namespace Pelralix.TradeTiger
 
         private void GenTradeExchange_OnSecondaryConnection()
         {
-            TradeTigerService.IMTTStartUp(UCGlobal.UC).DisplayConnectedTTSecondaryFeed();
+            TradeTigerService.IMTTStartUp(TradeTigerClient.Reference).DisplayConnectedTTSecondaryFeed();
         }
 
         private void GenTradeExchange_OnSecondaryDisconnection()
         {
-            TradeTigerService.IMTTStartUp(UCGlobal.UC).DisplayDisconnectedTTSecondaryFeed();
+            TradeTigerService.IMTTStartUp(TradeTigerClient.Reference).DisplayDisconnectedTTSecondaryFeed();
         }
 
         /// <summary>
@@ -677,11 +677,11 @@ namespace Pelralix.TradeTiger
                             // scrips. So if the last scrip has no data, Show is never called.
                             if (count >= scripList.Count - 1)
                             {
-                                UCGlobal.UC.ShowResearchSquareOff(scripData);
+                                TradeTigerClient.Reference.ShowResearchSquareOff(scripData);
                             }
                             else
                             {
-                                UCGlobal.UC.AddResearchSquareOff(scripData);
+                                TradeTigerClient.Reference.AddResearchSquareOff(scripData);
                             }
                         }
                     }
@@ -713,14 +713,14 @@ namespace Pelralix.TradeTiger
             }
 
             // The statement and call screens are synced only if they are currently open.
-            if (UCGlobal.UC.UCTodaysCallStatement != null)
+            if (TradeTigerClient.Reference.UCTodaysCallStatement != null)
             {
-                TodaysAlertsServices.SyncTodaysAlertStatementInformation(UCGlobal.UC.UCTodaysCallStatement, ResearchDataService.ParseTodaysCall(oResearchAlert));
+                TodaysAlertsServices.SyncTodaysAlertStatementInformation(TradeTigerClient.Reference.UCTodaysCallStatement, ResearchDataService.ParseTodaysCall(oResearchAlert));
             }
 
-            if (UCGlobal.UC.UCTodaysCall != null)
+            if (TradeTigerClient.Reference.UCTodaysCall != null)
             {
-                TodaysCallsExtender.SetAlerts(UCGlobal.UC.UCTodaysCall);
+                TodaysCallsExtender.SetAlerts(TradeTigerClient.Reference.UCTodaysCall);
             }
         }
 
@@ -729,7 +729,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void GenTradeExchange_OnResearchPerformResponse(BindingList<RsrchPerformanceResponse> rsrchPerformanceResponse)
         {
-            ResearchPerformanceExtender.ReadResearchPerformance(UCGlobal.UC.UCResearchPerform, rsrchPerformanceResponse);
+            ResearchPerformanceExtender.ReadResearchPerformance(TradeTigerClient.Reference.UCResearchPerform, rsrchPerformanceResponse);
         }
 
         private void GenTradeExchange_OnGeneral(string clordid, string message)
@@ -785,13 +785,13 @@ namespace Pelralix.TradeTiger
                     Logger.Logger.Write("SHTT ClientList >>>> " + exp.ToString());
                 }
 
-                DropdownService.RecordAdminClientDetails(UCDashboard.UC, clientList);
+                DropdownService.RecordAdminClientDetails(MainWindow.Reference, clientList);
 
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
                     // The bulk order control receives UserInfo.ClientList, not the sorted list
                     // passed into this handler.
-                    UCGlobal.UC.BulkOrderControl.SetClientList(UserInfo.ClientList);
+                    TradeTigerClient.Reference.BulkOrderControl.SetClientList(UserInfo.ClientList);
                 }
 
                 if (UserInfo.IsMultipleClient)
@@ -802,21 +802,21 @@ namespace Pelralix.TradeTiger
                     {
                         if (TTResources.GetInstance().IsAdvanceOrderEnabled == true)
                         {
-                            if (AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC) != null)
+                            if (AdvancedPlaceBulkOrder.GetInstance(TradeTigerClient.Reference) != null)
                             {
-                                AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC).FillClientList(clientList);
+                                AdvancedPlaceBulkOrder.GetInstance(TradeTigerClient.Reference).FillClientList(clientList);
                             }
-                            else if (AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC) != null)
+                            else if (AdvancedPlaceBulkOrder.GetInstance(TradeTigerClient.Reference) != null)
                             {
-                                AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC).FillInitialLoad();
+                                AdvancedPlaceBulkOrder.GetInstance(TradeTigerClient.Reference).FillInitialLoad();
                             }
                         }
                     }
                 }
 
-                if (UCGlobal.UC.oClientList != null)
+                if (TradeTigerClient.Reference.oClientList != null)
                 {
-                    UCGlobal.UC.oClientList.ItemsSource = clientList;
+                    TradeTigerClient.Reference.oClientList.ItemsSource = clientList;
                 }
 
                 TradeTigerService.SetHeaderMessage("Client list loaded, record count " + recordCount.ToString() + ".", Colours.Information);
@@ -835,9 +835,9 @@ namespace Pelralix.TradeTiger
                 // every confirmation, including unknown IDs.
                 if (!clordid.Contains(ReportTagID.UNKNOWN_ID))
                 {
-                    if (UCGlobal.UC.MainTradeTigerWindow != null)
+                    if (TradeTigerClient.Reference.MainTradeTigerWindow != null)
                     {
-                        TradeTigerService.RefreshReports(UCGlobal.UC.MainTradeTigerWindow, true);
+                        TradeTigerService.RefreshReports(TradeTigerClient.Reference.MainTradeTigerWindow, true);
                     }
                 }
                 ReportService.ReadErrorMessages(clordid, color, playTicker);
@@ -855,12 +855,12 @@ namespace Pelralix.TradeTiger
 
         private void GenTradeExchange_OnResponseIgnitePerformance(List<IgnitePerformance> igniteperformance)
         {
-            IgnitePerformanceExtender.SetIgnitePerformance(GlobalDataManager.InstanceVM(UCGlobal.UC), igniteperformance);
+            IgnitePerformanceExtender.SetIgnitePerformance(GlobalDataManager.InstanceVM(TradeTigerClient.Reference), igniteperformance);
         }
 
         private void GenTradeExchange_OnIgniteSentIgniteLevelWatch()
         {
-            IgniteService.SyncIgniteSortingService(UCGlobal.UC);
+            IgniteService.SyncIgniteSortingService(TradeTigerClient.Reference);
 
             // ContainsKey comes first so that a user without an Ignite entry does not make the
             // indexer throw.
@@ -868,16 +868,16 @@ namespace Pelralix.TradeTiger
             {
                 if (UserInfo.DicModule[Constants.eAccessModule.Ignite])
                 {
-                    IgniteService.OpenIgnitePopupAlertWindow(UCGlobal.UC);
-                    IgniteService.IgniteMessageAlertView(UCGlobal.UC);
-                    ClientWiseDashboardService.ClientWiseDashboardView(UCGlobal.UC);
+                    IgniteService.OpenIgnitePopupAlertWindow(TradeTigerClient.Reference);
+                    IgniteService.IgniteMessageAlertView(TradeTigerClient.Reference);
+                    ClientWiseDashboardService.ClientWiseDashboardView(TradeTigerClient.Reference);
                 }
             }
 
             // Admins send the performance watch whether or not the Ignite module is enabled.
             if (UserInfo.UserType == Constants.UserType.Admin)
             {
-                ClientWiseDashboardService.SentIgnitePerformacewatch(UCGlobal.UC);
+                ClientWiseDashboardService.SentIgnitePerformacewatch(TradeTigerClient.Reference);
             }
         }
 
@@ -1003,9 +1003,9 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    if (UCGlobal.UC.AdminReportWindow != null)
+                    if (TradeTigerClient.Reference.AdminReportWindow != null)
                     {
-                        UCGlobal.UC.AdminReportWindow.ParseAdminOrderReportErrorInformation(message, adminreport, aReportHeader);
+                        TradeTigerClient.Reference.AdminReportWindow.ParseAdminOrderReportErrorInformation(message, adminreport, aReportHeader);
                     }
                 }
 
@@ -1108,16 +1108,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
                     // The same bulk response is given to both the bulk order and the advanced bulk
                     // order screens, each only if it is open.
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
 
-                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                if (TradeTigerClient.Reference.AdvanceBulkOrderWindow != null)
                 {
-                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                    AdvanceBulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
@@ -1188,14 +1188,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
 
-                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                if (TradeTigerClient.Reference.AdvanceBulkOrderWindow != null)
                 {
-                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                    AdvanceBulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
@@ -1286,7 +1286,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Report errors are written to the dashboard message board rather than the header.
-                MessageBoardService.AppendMessageBoard(UCDashboard.UC.MessageBoard, sMsg);
+                MessageBoardService.AppendMessageBoard(MainWindow.Reference.MessageBoard, sMsg);
             }
             catch (Exception ex)
             {
@@ -1302,14 +1302,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
 
-                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                if (TradeTigerClient.Reference.AdvanceBulkOrderWindow != null)
                 {
-                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                    AdvanceBulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
@@ -1354,7 +1354,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MessageBoardService.AppendMessageBoard(UCDashboard.UC.MessageBoard, sMsg);
+                MessageBoardService.AppendMessageBoard(MainWindow.Reference.MessageBoard, sMsg);
             }
             catch (Exception ex)
             {
@@ -1391,9 +1391,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
@@ -1433,14 +1433,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
 
-                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                if (TradeTigerClient.Reference.AdvanceBulkOrderWindow != null)
                 {
-                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                    AdvanceBulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
@@ -1502,14 +1502,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
 
-                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                if (TradeTigerClient.Reference.AdvanceBulkOrderWindow != null)
                 {
-                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                    AdvanceBulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
@@ -1572,7 +1572,7 @@ namespace Pelralix.TradeTiger
             {
                 // There is no open-window check here. A null report control throws, and the catch
                 // logs it.
-                UCGlobal.UC.oMFOrderReportControl.ParseMFRepNamineeDetails(NamineeDetailsResponseData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFRepNamineeDetails(NamineeDetailsResponseData);
             }
             catch (Exception ex)
             {
@@ -1586,7 +1586,7 @@ namespace Pelralix.TradeTiger
             {
                 // There is no null check on the order window. When it is closed, the exception is
                 // caught and logged.
-                UCGlobal.UC.oNormalOrderWindow.ParseMFNamineeOrderDetails(NamineeDetailsResponseData);
+                TradeTigerClient.Reference.oNormalOrderWindow.ParseMFNamineeOrderDetails(NamineeDetailsResponseData);
             }
             catch (Exception ex)
             {
@@ -1598,9 +1598,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.oNormalOrderWindow != null)
+                if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                 {
-                    UCGlobal.UC.oNormalOrderWindow.ParseMFCustomerProfileData(CustomerProfileResponseData);
+                    TradeTigerClient.Reference.oNormalOrderWindow.ParseMFCustomerProfileData(CustomerProfileResponseData);
                 }
             }
             catch (Exception ex)
@@ -1613,7 +1613,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCGlobal.UC.oMFOrderReportControl.ParseMFCashStatementResponce(CashStatementResponeData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFCashStatementResponce(CashStatementResponeData);
             }
             catch (Exception ex)
             {
@@ -1625,9 +1625,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.oNormalOrderWindow != null)
+                if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                 {
-                    UCGlobal.UC.oNormalOrderWindow.ParseMFPositionReport(positionreportdata);
+                    TradeTigerClient.Reference.oNormalOrderWindow.ParseMFPositionReport(positionreportdata);
                 }
             }
             catch (Exception ex)
@@ -1640,7 +1640,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCGlobal.UC.oMFOrderReportControl.ParseMFRepCustomerProfileResponce(CustomerProfileResponseData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFRepCustomerProfileResponce(CustomerProfileResponseData);
             }
             catch (Exception ex)
             {
@@ -1652,7 +1652,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCGlobal.UC.oMFOrderReportControl.ParseMFSIPOrderHistory(SIPOrderHistortReportResponceData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFSIPOrderHistory(SIPOrderHistortReportResponceData);
             }
             catch (Exception ex)
             {
@@ -1664,7 +1664,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCGlobal.UC.oMFOrderReportControl.ParseMFRepPositionReport(PositionReportResponceData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFRepPositionReport(PositionReportResponceData);
             }
             catch (Exception ex)
             {
@@ -1676,7 +1676,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCGlobal.UC.oMFOrderReportControl.ParseMFSIPOrderReport(SIPOrderResponceData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFSIPOrderReport(SIPOrderResponceData);
             }
             catch (Exception ex)
             {
@@ -1688,7 +1688,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCGlobal.UC.oMFOrderReportControl.ParseMFPortfolioReport(PortfolioResponceData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFPortfolioReport(PortfolioResponceData);
             }
             catch (Exception ex)
             {
@@ -1700,7 +1700,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCGlobal.UC.oMFOrderReportControl.ParseMFOrderReport(OrderReportResponceData);
+                TradeTigerClient.Reference.oMFOrderReportControl.ParseMFOrderReport(OrderReportResponceData);
             }
             catch (Exception ex)
             {
@@ -1747,9 +1747,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
@@ -1796,9 +1796,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UCGlobal.UC.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                    BulkOrderResponseExtender.ReadResponse(TradeTigerClient.Reference.BulkOrderControl, bulkOrderResponse, tranType);
                 }
             }
             catch (Exception ex)
