@@ -1184,7 +1184,7 @@ namespace Pelralix.TradeTiger
 											// The whole packet is passed, not the single record,
 											// so a reply carrying several records reprocesses the
 											// packet once for each accepted record.
-											StartFromBegining(Threading.CurrentWindow(), data);
+											StartFromBegining(TradeTigerClient.Reference, data);
 											if (Utils.GetUserType() == Constants.UserType.NORMAL && MarketData.MarketStatus[Constants.ExCode.NSE] == Constants.Status.Closed)
 											{
 												ReportsWindow.ChangeStockFocus(ReportsName.OrderBook, new string[] { Constants.OnlyOneTrailingData() });
@@ -1390,11 +1390,11 @@ namespace Pelralix.TradeTiger
 							}
 							// While the voice logger is active, admin packets are sent to voice
 							// logger parsing, and the admin report window is not updated.
-							if (Threading.CurrentWindow().IsVoiceLoggerClick)
+							if (TradeTigerClient.Reference.IsVoiceLoggerClick)
 							{
 								try
 								{
-									ReportsWindow.ParseAdminReports(Threading.AdminRept(), null, Threading.CurrentWindow().VLSelectedXchange, string.Empty);
+									ReportsWindow.ParseAdminReports(Threading.AdminRept(), null, TradeTigerClient.Reference.VLSelectedXchange, string.Empty);
 									Threading.AdminRept().oWriteVoiceLoggerData.AddServerXchangeLogTrade(data);
 								}
 								catch (Exception exception17)
@@ -1403,17 +1403,17 @@ namespace Pelralix.TradeTiger
 								}
 								break;
 							}
-							if (Threading.CurrentWindow().AdminReportWindow != null)
+							if (TradeTigerClient.Reference.AdminReportWindow != null)
 							{
 								// A reply carrying the previous request id only marks report
 								// handling as stopped, and its rows are discarded.
-								if (string.Equals(Threading.CurrentWindow().AdminReportWindow.PreviousRequestedID, header.RequestNumber))
+								if (string.Equals(TradeTigerClient.Reference.AdminReportWindow.PreviousRequestedID, header.RequestNumber))
 								{
-									Threading.CurrentWindow().AdminReportWindow.ReportHandlingProcessStart = false;
+									TradeTigerClient.Reference.AdminReportWindow.ReportHandlingProcessStart = false;
 								}
 								else
 								{
-									if (!string.Equals(Threading.CurrentWindow().AdminReportWindow.ReportRequestID, header.RequestNumber))
+									if (!string.Equals(TradeTigerClient.Reference.AdminReportWindow.ReportRequestID, header.RequestNumber))
 									{
 										return;
 									}
@@ -1441,7 +1441,7 @@ namespace Pelralix.TradeTiger
 										}
 										catch (Exception exception19)
 										{
-											GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception19), " : ", Utils.GetRootException(exception19)));
+											GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", ExceptionUtility.Print(exception19), " : ", exception19.GetBaseException()));
 										}
 									}
 									// The handler is called on every packet with the list so far.
@@ -1458,15 +1458,15 @@ namespace Pelralix.TradeTiger
 						case Constants.TradeRequestTranCode.ADMIN_FNO_ORDER_BOOK:
 						case Constants.TradeRequestTranCode.ADMIN_FNO_TRADE_BOOK:
 						{
-							if (Threading.CurrentWindow().AdminReportWindow != null)
+							if (TradeTigerClient.Reference.AdminReportWindow != null)
 							{
-								if (string.Equals(Threading.CurrentWindow().AdminReportWindow.PreviousRequestedID, header.RequestNumber))
+								if (string.Equals(TradeTigerClient.Reference.AdminReportWindow.PreviousRequestedID, header.RequestNumber))
 								{
-									Threading.CurrentWindow().AdminReportWindow.ReportHandlingProcessStart = false;
+									TradeTigerClient.Reference.AdminReportWindow.ReportHandlingProcessStart = false;
 								}
 								else
 								{
-									if (!string.Equals(Threading.CurrentWindow().AdminReportWindow.ReportRequestID, header.RequestNumber))
+									if (!string.Equals(TradeTigerClient.Reference.AdminReportWindow.ReportRequestID, header.RequestNumber))
 									{
 										return;
 									}
@@ -1492,7 +1492,7 @@ namespace Pelralix.TradeTiger
 										}
 										catch (Exception exception21)
 										{
-											GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception21), " : ", Utils.GetRootException(exception21)));
+											GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", ExceptionUtility.Print(exception21), " : ", exception21.GetBaseException()));
 										}
 									}
 									if (this.adminRptHandler != null)
@@ -1510,7 +1510,7 @@ namespace Pelralix.TradeTiger
 						case Constants.TradeRequestTranCode.NCT_TRADE_DETAIL:
 						case Constants.TradeRequestTranCode.BSE_TRADE_DETAIL:
 						{
-							if (Threading.CurrentWindow().AdminReportWindow == null || !string.Equals(Threading.CurrentWindow().AdminReportWindow.ReportRequestID, header.RequestNumber))
+							if (TradeTigerClient.Reference.AdminReportWindow == null || !string.Equals(TradeTigerClient.Reference.AdminReportWindow.ReportRequestID, header.RequestNumber))
 							{
 								return;
 							}
@@ -1560,7 +1560,7 @@ namespace Pelralix.TradeTiger
 						case Constants.TradeRequestTranCode.ADMIN_BSE_TRADE_BOOK:
 						case Constants.TradeRequestTranCode.ADMIN_NCT_TRADE_BOOK:
 						{
-							if (Threading.CurrentWindow().AdminReportWindow == null || !string.Equals(Threading.CurrentWindow().AdminReportWindow.ReportRequestID, header.RequestNumber))
+							if (TradeTigerClient.Reference.AdminReportWindow == null || !string.Equals(TradeTigerClient.Reference.AdminReportWindow.ReportRequestID, header.RequestNumber))
 							{
 								return;
 							}
@@ -1612,15 +1612,15 @@ namespace Pelralix.TradeTiger
 						{
 							if (ReportData.isAdminRptUnsettledPos)
 							{
-								if (Threading.CurrentWindow().AdminReportWindow != null)
+								if (TradeTigerClient.Reference.AdminReportWindow != null)
 								{
-									if (string.Equals(Threading.CurrentWindow().AdminReportWindow.PreviousRequestedID, header.RequestNumber))
+									if (string.Equals(TradeTigerClient.Reference.AdminReportWindow.PreviousRequestedID, header.RequestNumber))
 									{
-										Threading.CurrentWindow().AdminReportWindow.ReportHandlingProcessStart = false;
+										TradeTigerClient.Reference.AdminReportWindow.ReportHandlingProcessStart = false;
 									}
 									else
 									{
-										if (!string.Equals(Threading.CurrentWindow().AdminReportWindow.ReportRequestID, header.RequestNumber))
+										if (!string.Equals(TradeTigerClient.Reference.AdminReportWindow.ReportRequestID, header.RequestNumber))
 										{
 											return;
 										}
@@ -1647,7 +1647,7 @@ namespace Pelralix.TradeTiger
 											}
 											catch (Exception exception29)
 											{
-												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception29), " : ", Utils.GetRootException(exception29)));
+												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", ExceptionUtility.Print(exception29), " : ", exception29.GetBaseException()));
 											}
 										}
 										// While the running unsettled count is below the header
@@ -1667,7 +1667,7 @@ namespace Pelralix.TradeTiger
 											}
 											catch (Exception exception31)
 											{
-												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception31), " : ", Utils.GetRootException(exception31)));
+												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", ExceptionUtility.Print(exception31), " : ", exception31.GetBaseException()));
 											}
 										}
 										else
@@ -1696,7 +1696,7 @@ namespace Pelralix.TradeTiger
 											}
 											catch (Exception exception33)
 											{
-												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", Utils.PrintException(exception33), " : ", Utils.GetRootException(exception33)));
+												GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Report Handling: ", ExceptionUtility.Print(exception33), " : ", exception33.GetBaseException()));
 											}
 										}
 									}
@@ -1803,7 +1803,7 @@ namespace Pelralix.TradeTiger
 							}
 							catch (Exception exception35)
 							{
-								GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", Utils.PrintException(exception35), " : ", Utils.GetRootException(exception35)));
+								GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", ExceptionUtility.Print(exception35), " : ", exception35.GetBaseException()));
 							}
 							break;
 						}
@@ -1819,7 +1819,7 @@ namespace Pelralix.TradeTiger
 							}
 							catch (Exception exception36)
 							{
-								GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", Utils.PrintException(exception36), " : ", Utils.GetRootException(exception36)));
+								GeneralEvents.Instance.AddErrorLog(string.Concat("Admin Click User Boradcast Message : ", ExceptionUtility.Print(exception36), " : ", exception36.GetBaseException()));
 							}
 							break;
 						}
@@ -1842,7 +1842,7 @@ namespace Pelralix.TradeTiger
 							}
 							catch (Exception exception37)
 							{
-								GeneralEvents.Instance.AddErrorLog(string.Concat("TradeExchange: Admin Click User Boradcast Message : ", Utils.PrintException(exception37), " : ", Utils.GetRootException(exception37)));
+								GeneralEvents.Instance.AddErrorLog(string.Concat("TradeExchange: Admin Click User Boradcast Message : ", ExceptionUtility.Print(exception37), " : ", exception37.GetBaseException()));
 							}
 							break;
 						}
@@ -1897,7 +1897,7 @@ namespace Pelralix.TradeTiger
 									}
 									catch (Exception exception41)
 									{
-										GeneralEvents.Instance.LogInfo(Utils.PrintException(exception41));
+										GeneralEvents.Instance.LogInfo(ExceptionUtility.Print(exception41));
 									}
 								}
 								finally
@@ -1954,13 +1954,13 @@ namespace Pelralix.TradeTiger
 							{
 								try
 								{
-									if (ReportsWindow.GetScripCashLimitWindow(Threading.CurrentWindow()) != null)
+									if (ReportsWindow.GetScripCashLimitWindow(TradeTigerClient.Reference) != null)
 									{
-										ReportsWindow.ParseScripCashLimitReportData(ReportsWindow.GetScripCashLimitWindow(Threading.CurrentWindow()), data.Skip<string>(9).ToArray<string>());
+										ReportsWindow.ParseScripCashLimitReportData(ReportsWindow.GetScripCashLimitWindow(TradeTigerClient.Reference), data.Skip<string>(9).ToArray<string>());
 									}
-									if (Threading.CurrentWindow().AdvanceBulkOrderWindow != null)
+									if (TradeTigerClient.Reference.AdvanceBulkOrderWindow != null)
 									{
-										ReportsWindow.ParseCollateralLimitReportData(Threading.CurrentWindow().AdvanceBulkOrderWindow, data.Skip<string>(9).ToArray<string>());
+										ReportsWindow.ParseCollateralLimitReportData(TradeTigerClient.Reference.AdvanceBulkOrderWindow, data.Skip<string>(9).ToArray<string>());
 									}
 								}
 								catch (Exception exception43)
