@@ -164,8 +164,8 @@ namespace Pelralix.TradeTiger {
                     // If the collection already holds this account's market watch, that instance
                     // is used for every page instead of the per-page one.
                     if(Core.DicMarketWatchCollection.Count > 0) {
-                        if(Core.DicMarketWatchCollection.ContainsKey(ConstantStrings.MarketWatch + mwtgId.Replace(ConstantStrings.Underscore, ""))) {
-                            marketWatch = Core.DicMarketWatchCollection[ConstantStrings.MarketWatch + mwtgId.Replace(ConstantStrings.Underscore, "")];
+                        if(Core.DicMarketWatchCollection.ContainsKey(ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, ""))) {
+                            marketWatch = Core.DicMarketWatchCollection[ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, "")];
                         }
                     }
                     // The owning tool window is found by its content. It can be null when the
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger {
                 // The collection key is the MarketWatch prefix plus the account id with
                 // underscores removed. For example, account "A_1" becomes the prefix followed by
                 // "A1".
-                string mwtgid = ConstantStrings.MarketWatch + strAccId.Replace(ConstantStrings.Underscore, "");
+                string mwtgid = ConstantStrings.MarketWatch + strAccId.Replace(Constants.UnderScore, "");
                 if(Core.DicMarketWatchCollection.Count > 0) {
                     if(Core.DicMarketWatchCollection.ContainsKey(mwtgid)) {
                         marketWatch = Core.DicMarketWatchCollection[mwtgid];
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger {
                 }
                 else if(GetUserType() == Constants.UserType.Sdealer) {
                     Commons.SetPintitle(toolWnd, string.Concat(CommonTitle.DataCashReportTitle_02, reportName, CommonTitle.DataCashReportTitle_06,
-                        GetLoginId(), ConstantStrings.Underscore, GetClientCode(), ConstantStrings.Underscore, GetAdmin(), ConstantStrings.NewLineLf,
+                        GetLoginId(), Constants.UnderScore, GetClientCode(), Constants.UnderScore, GetAdmin(), ConstantStrings.NewLineLf,
                         GetAD(), ConstantStrings.NewLineLf, GetDwnCode()));
                 }
                 else {
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger {
                     }
                     else {
                         Commons.SetPintitle(toolWnd, string.Concat(CommonTitle.DataCashReportTitle_02, reportName, CommonTitle.DataCashReportTitle_07, strModule,
-                                GetLoginId(), ConstantStrings.Underscore, GetClientCode(), ConstantStrings.Underscore, GetAdmin(), ConstantStrings.NewLineLf,
+                                GetLoginId(), Constants.UnderScore, GetClientCode(), Constants.UnderScore, GetAdmin(), ConstantStrings.NewLineLf,
                                 GetAD(), ConstantStrings.NewLineLf, GetDwnCode()));
                     }
                 }
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger {
                 }
                 else if(GetUserType() == Constants.UserType.Sdealer) {
                     Commons.SetPintitle(toolWnd, string.Concat(CommonTitle.DataCashReportTitle_02, reportName, CommonTitle.DataCashReportTitle_08,
-                        GetLoginId(), ConstantStrings.Underscore, GetClientCode(), ConstantStrings.Underscore, GetAdmin(), ConstantStrings.NewLineLf,
+                        GetLoginId(), Constants.UnderScore, GetClientCode(), Constants.UnderScore, GetAdmin(), ConstantStrings.NewLineLf,
                         GetAD(), ConstantStrings.NewLineLf, GetDwnCode()));
                 }
                 else {
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger {
                     }
                     else {
                         Commons.SetPintitle(toolWnd, string.Concat(CommonTitle.DataCashReportTitle_02, reportName, CommonTitle.DataCashReportTitle_07, strModule, CommonTitle.DataCashReportTitle_15,
-                            GetLoginId(), ConstantStrings.Underscore, GetClientCode(), ConstantStrings.Underscore, GetAdmin(), ConstantStrings.NewLineLf,
+                            GetLoginId(), Constants.UnderScore, GetClientCode(), Constants.UnderScore, GetAdmin(), ConstantStrings.NewLineLf,
                             GetAD(), ConstantStrings.NewLineLf, GetDwnCode()));
                     }
                 }
@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger {
                 }
                 else {
                     Commons.SetPintitle(toolWnd, string.Concat(CommonTitle.DataCashReportTitle_02, reportName, CommonTitle.DataCashReportTitle_08,
-                    GetLoginId(), ConstantStrings.Underscore, GetClientCode(), ConstantStrings.Underscore, GetAdmin(), ConstantStrings.NewLineLf,
+                    GetLoginId(), Constants.UnderScore, GetClientCode(), Constants.UnderScore, GetAdmin(), ConstantStrings.NewLineLf,
                     GetAD(), ConstantStrings.NewLineLf, GetDwnCode()));
                 }
             }
