@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger
                                 // The user is told and nothing is opened.
                                 if (order == null)
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                                 }
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
                                     // The token is added before the tool window is created. The
                                     // update preparation then runs against the new token.
                                     this.AddNewToken(order);
-                                    MainWindow.Reference.CreateToolWindow(global::TradeTiger.StringTable.Get(19691));
+                                    MainWindow.Reference.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
                                     this.OrderUpdatePreprationAfterCreatinToken(order);
                                     this.expClicked = false;
                                     // The remembered last order type is reset to Market whatever
@@ -102,23 +102,23 @@ namespace Pelralix.TradeTiger
                                         case Constants.OrderType.MarketOnClose:
                                         case Constants.OrderType.LimitOnOpen:
                                             string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                            if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
+                                            if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
                                             {
-                                                MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19702));
+                                                MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
                                             }
-                                            else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
+                                            else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
                                             {
-                                                MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19751));
+                                                MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
                                             }
                                             break;
                                     }
 
-                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(global::TradeTiger.StringTable.Get(19691), true);
+                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
                                     TradeTigerClient.PlaceOrderHelper.SetOrderPrice(this);
                                 }
                                 else
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                 }
                             }
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger
                             order.OrderTradeType = orderTradeType;
                             if (Constants.IsOrdTypeRb)
                             {
-                                order.OrderTypeName = global::TradeTiger.StringTable.Get(19920);
+                                order.OrderTypeName = LanguageManager.GetLocalStringValue(19920);
                             }
 
                             // Tries the primary exchange first (i = 0) and then the secondary (i =
@@ -146,12 +146,12 @@ namespace Pelralix.TradeTiger
                                 if (i == 0)
                                 {
                                     exchangeStatus = TradeHelper.GetPrimaryExchangeStatus();
-                                    exchangeName = global::TradeTiger.StringTable.Get(13543);
+                                    exchangeName = LanguageManager.GetLocalStringValue(13543);
                                 }
                                 else
                                 {
                                     exchangeStatus = TradeHelper.GetSecondaryExchangeStatus();
-                                    exchangeName = global::TradeTiger.StringTable.Get(13550);
+                                    exchangeName = LanguageManager.GetLocalStringValue(13550);
                                 }
                                 if (exchangeStatus == Constants.TradeStatus.Open)
                                 {
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
                             if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
                             {
                                 this.AddNewToken(order);
-                                MainWindow.Reference.CreateToolWindow(global::TradeTiger.StringTable.Get(19691));
+                                MainWindow.Reference.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
                                 this.OrderUpdatePreprationAfterCreatinToken(order);
                                 this.expClicked = false;
                                 TradeTigerClient.PlaceOrderHelper.SetLastOrderType(this, Constants.OrderType.Market);
@@ -181,32 +181,32 @@ namespace Pelralix.TradeTiger
                                 if (orderType == Constants.OrderType.Market || orderType == Constants.OrderType.Limit || orderType == Constants.OrderType.MarketOnClose)
                                 {
                                     string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                    if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
+                                    if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
                                     {
-                                        MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19702));
+                                        MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
                                     }
-                                    else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
+                                    else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
                                     {
-                                        MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19751));
+                                        MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
                                     }
                                 }
                             }
                             else
                             {
-                                CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                 MessageBoxIcon.Information, SetButtonFocus.None);
                             }
                         }
                     }
                     else
                     {
-                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                       MessageBoxIcon.Information, SetButtonFocus.None);
                     }
                 }
                 else
                 {
-                    this.WriteLogFileDetails(global::TradeTiger.StringTable.Get(10787));
+                    this.WriteLogFileDetails(LanguageManager.GetLocalStringValue(10787));
                     //UnLocked succesfully
                     if (MainWindow.Reference.IsUnlockSucces)
                     {
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
 
                                     if (order == null)
                                     {
-                                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                         MessageBoxIcon.Information, SetButtonFocus.None);
                                     }
                                     else
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
                                 if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
                                 {
                                     this.AddNewToken(order);
-                                    MainWindow.Reference.CreateToolWindow(global::TradeTiger.StringTable.Get(19691));
+                                    MainWindow.Reference.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
                                     this.OrderUpdatePreprationAfterCreatinToken(order);
                                     this.expClicked = false;
                                     TradeTigerClient.PlaceOrderHelper.SetLastOrderType(this, Constants.OrderType.Market);
@@ -248,29 +248,29 @@ namespace Pelralix.TradeTiger
                                     if (orderType == Constants.OrderType.Market || orderType == Constants.OrderType.Limit || orderType == Constants.OrderType.MarketOnClose)
                                     {
                                         string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                        if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
+                                        if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
                                         {
-                                            MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19702));
+                                            MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
                                         }
-                                        else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
+                                        else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
                                         {
-                                            MainWindow.Reference.SetStaticText(global::TradeTiger.StringTable.Get(19691), orderType.ToString() + global::TradeTiger.StringTable.Get(19751));
+                                            MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
                                         }
                                     }
 
-                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(global::TradeTiger.StringTable.Get(19691), true);
+                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
                                     TradeTigerClient.PlaceOrderHelper.SetOrderPrice(this);
                                 }
                                 else
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                 }
                             }
                         }
                         else
                         {
-                            CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                            CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                             MessageBoxIcon.Information, SetButtonFocus.None);
                         }
                         // The unlock flag is consumed by one call. The next call while the
@@ -325,11 +325,11 @@ namespace Pelralix.TradeTiger
                         {
                             TradeTigerClient.OrdersHelper.AddNewOrderToLastOrderPrice(TradeManager.GetInstance(), order.Exchange);
 
-                            MainWindow.Reference.ChangeWindowHeader(global::TradeTiger.StringTable.Get(19691));
+                            MainWindow.Reference.ChangeWindowHeader(LanguageManager.GetLocalStringValue(19691));
 
                             MainWindow.Reference.ToolWindowsFunctions(MainWindow.Reference.ToolWndOrderNew, order.Exchange);
 
-                            bool IsActiveTool = MainWindow.Reference.SetActiveToolWindow(global::TradeTiger.StringTable.Get(19691), true);
+                            bool IsActiveTool = MainWindow.Reference.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
 
                             TradeTigerClient.HandlingOrderWindowImp.PopulateOrderWindow(OrderWindow, order, tick, orderInvoke, rowId);
 
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger
                     // window is not activated here.
                     case OrderType.Normal:
                         TradeTigerClient.OrdersHelper.AddNewOrderToLastOrderPrice(TradeManager.GetInstance(), order.Exchange);
-                        MainWindow.Reference.ChangeWindowHeader(global::TradeTiger.StringTable.Get(19691));
+                        MainWindow.Reference.ChangeWindowHeader(LanguageManager.GetLocalStringValue(19691));
                         MainWindow.Reference.ToolWindowsFunctions(MainWindow.Reference.ToolWndOrderNew, order.Exchange);
                         TradeTigerClient.HandlingOrderWindowImp.PopulateOrderWindow(OrderWindow, order, tick, orderInvoke, rowId);
                         MainWindow.Reference.RecentOrder(order);
@@ -352,12 +352,12 @@ namespace Pelralix.TradeTiger
                 // status leaves the text unchanged.
                 MainWindow window = MainWindow.Reference;
                 string tradeStatus = TradeHelper.GetTradeStatusValue();
-                if (tradeStatus == global::TradeTiger.StringTable.Get(13950))
+                if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
                 {
-                    window.SetStaticText(global::TradeTiger.StringTable.Get(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + global::TradeTiger.StringTable.Get(19702)); }
-                else if (tradeStatus == global::TradeTiger.StringTable.Get(19682))
+                    window.SetStaticText(LanguageManager.GetLocalStringValue(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + LanguageManager.GetLocalStringValue(19702)); }
+                else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
                 {
-                    window.SetStaticText(global::TradeTiger.StringTable.Get(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + global::TradeTiger.StringTable.Get(19751)); }
+                    window.SetStaticText(LanguageManager.GetLocalStringValue(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + LanguageManager.GetLocalStringValue(19751)); }
             }
         }
 
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
                 // same message.
                 if (!_result)
                 {
-                    CustomMessageBoxResult _messageReuslt = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20131), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _messageReuslt = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20131), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return false;
                 }
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger
                 // has succeeded. The flag is not cleared here.
                 if (Constants.IsTerminalLocked)
                 {
-                    this.WriteLogFileDetails(global::TradeTiger.StringTable.Get(10787));
+                    this.WriteLogFileDetails(LanguageManager.GetLocalStringValue(10787));
                     if (!MainWindow.Reference.IsUnlockSucces)
                         return false;
                 }
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger
                 // A session id of zero blocks any order processing and shows a message.
                 if (!(Constants.SessionID != 0))
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20363), global::TradeTiger.StringTable.Get(20422), MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20363), LanguageManager.GetLocalStringValue(20422), MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return false;
                 }
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
                     {
-                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                         MessageBoxIcon.Information, SetButtonFocus.None);
                         return false;
                     }
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
 
                 if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return;
                 }
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
                                 case Exchange.BSE: plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), selectedExchange);
                                     break;
                                 default:
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                             }
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger
                                     plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0));
                                     break;
                                 default:
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                             }
@@ -694,7 +694,7 @@ namespace Pelralix.TradeTiger
 
                 if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(global::TradeTiger.StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return;
                 }
