@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             // IsBasedCult or the ALGO module holds. ROOT
                                             // collections always count. The selection-change
                                             // handler accepts owner 32 without that condition.
-                                            if (((Common.IsBasedCult() || UserInfo.DicModule.Contains(Constants.eAccessModule.ALGO)) && cc.OwnerID.ToUpper().IsEqualTo("32")) || cc.CollectionID.IsEqualTo("ROOT"))
+                                            if (((Common.IsBasedCult() || UserInfo.DicModule.Contains(Constants.eAccessModule.ALGO)) && cc.OwnerID.ToUpper().IsEqualTo("32")) || cc.ScanId.IsEqualTo("ROOT"))
                                             {
                                                 // Display names are added once, even when several
                                                 // collections share a name.
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     // Owner 32 or ROOT collections become preset scanner names
                                     // here, with no access-module condition.
-                                    if (cc.OwnerID.ToUpper().IsEqualTo("32") || cc.CollectionID.IsEqualTo("ROOT"))
+                                    if (cc.OwnerID.ToUpper().IsEqualTo("32") || cc.ScanId.IsEqualTo("ROOT"))
                                     {
                                         if (!ScannerConstant.PredefinedScanners.Contains(cc.DisplayName))
                                             ScannerConstant.PredefinedScanners.Add(cc.DisplayName);
@@ -613,11 +613,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     // For IsBasedCult or ALGO users, a collection owned by the user's own RMS ID
                     // is skipped. The custom scanner ID is never deleted here.
-                    ccCol = condSet.ConditionList.Where(c => c.CollectionName.IsEqualTo(cmbTemplate.Text) && c.CollectionID.IsNotEqualTo(ScannerConstant.CustomScannerid) && c.OwnerToken.IsNotEqualTo(UserInfo.RMSID)).FirstOrDefault();
+                    ccCol = condSet.ConditionList.Where(c => c.Name.IsEqualTo(cmbTemplate.Text) && c.ScanId.IsNotEqualTo(ScannerConstant.CustomScannerid) && c.OwnerToken.IsNotEqualTo(UserInfo.RMSID)).FirstOrDefault();
                 }
                 else
                 {
-                    ccCol = condSet.ConditionList.Where(c => c.CollectionName.IsEqualTo(cmbTemplate.Text) && c.CollectionID.IsNotEqualTo(ScannerConstant.CustomScannerid)).FirstOrDefault();
+                    ccCol = condSet.ConditionList.Where(c => c.Name.IsEqualTo(cmbTemplate.Text) && c.ScanId.IsNotEqualTo(ScannerConstant.CustomScannerid)).FirstOrDefault();
                 }
 
                 if (ccCol != null)
@@ -628,12 +628,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         // Subscribers are told first, with collection ID, owner ID and line count.
                         // The user type is RMS for mentors and APP otherwise.
-                        cw(ccCol.CollectionID, ccCol.OwnerID, ccCol.ConditionLines.Count, IsMentor ? Constants.ScanUserType.RMS : Constants.ScanUserType.APP);
+                        cw(ccCol.ScanId, ccCol.OwnerID, ccCol.Conditions.Count, IsMentor ? Constants.ScanUserType.RMS : Constants.ScanUserType.APP);
                     }
 
                     UAT.UATScanner_Data d = new UAT.UATScanner_Data
                     {
-                        ScanID = ccCol.CollectionID,
+                        ScanID = ccCol.ScanId,
                     };
                     // IDs starting with "00" are reported as PREDEFINED, others as USER-DEFINED.
                     // Substring(0, 2) throws on an ID shorter than two characters, and this method

@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         mItem = new MarketWatchItem();
                         mItem.ExchangeCode = grid.GetCellValue(i, "Exchange").ToString();
-                        mItem.Exchange = Helper.GetExchange(mItem.ExchangeCode);
+                        mItem.Exchange = Constants.GetExchange(mItem.ExchangeCode);
                         if (ReportType == ReportsName.TurnOverReport)
                         {
                             // The turnover grid keeps the exchange scrip code under ExScripCode;

@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         // A token missing from the scrip master leaves the row's company name as
                         // it came from the server.
-                        DerScripMaster derScripMaster = (DerScripMaster)Utility.GetScripMaster("NSEFO", Convert.ToString(dataRow["TokenNumber"]));
+                        DerScripMaster derScripMaster = (DerScripMaster)MarketData.FetchScrip("NSEFO", Convert.ToString(dataRow["TokenNumber"]));
                         if (derScripMaster == null)
                         {
                             continue;
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                     if (productCategory == "FUTSTK")
                                     {
-                                        DerScripMaster derScripMaster = (DerScripMaster)Utility.GetScripMaster("NSEFO", Convert.ToString(dtr["TokenNumber"]));
+                                        DerScripMaster derScripMaster = (DerScripMaster)MarketData.FetchScrip("NSEFO", Convert.ToString(dtr["TokenNumber"]));
                                         if (derScripMaster != null)
                                         {
                                             dtr["CompanyName"] = derScripMaster.SymbolName.Replace(" ", "");
@@ -867,7 +867,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     nearbyTokenltpDecimal = decimal.Parse(tempTokenPrice.ToString());
                     // The price multiplier is always looked up under "BSEFO", even for NSEFO
                     // ticks. When it is positive it scales only the close price, not the LTP.
-                    decimal priceMultiplier = Utility.GetPriceMultiplier("BSEFO", Convert.ToString(objectGrid[2]));
+                    decimal priceMultiplier = ReportServices.TokenManager.GetPriceMultiplier("BSEFO", Convert.ToString(objectGrid[2]));
                     if (priceMultiplier > decimal.Zero)
                     {
                         tempTokenPrice = tickData.ClosePrice;
