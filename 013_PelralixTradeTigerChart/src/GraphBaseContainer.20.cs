@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         void N()
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         void O()
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         /// <summary>
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         public void ModeMenuCreation()
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void UE(object sender, EventArgs e)
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void VE(object sender, EventArgs e)
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void WE(object sender, EventArgs e)
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void XE(object sender, EventArgs e)
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
         private void D(object sender, MouseEventArgs e)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
+                GeneralEvents.Reference.OnExceptionOccured(this, "", Logger.Logger.GetExceptionDetails(ex));
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(62430), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(62430), ex.ToString()));
                 zone = null;
                 return false;
             }
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(62445), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(62445), ex.ToString()));
                 zone = null;
                 return false;
             }
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(62460), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(62460), ex.ToString()));
                 return false;
             }
         }
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(62460), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(62460), ex.ToString()));
                 return false;
             }
         }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(62469), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(62469), ex.ToString()));
                 return false;
             }
         }
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(63152), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(63152), ex.ToString()));
                 // An exception here returns true, so validation passes when an error occurs.
                 return true;
             }
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(63163), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(63163), ex.ToString()));
             }
             return calls;
         }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(63202), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(63202), ex.ToString()));
             }
         }
 
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
 
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, null, string.Concat(StringTable.Get(63220), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(null, string.Concat(StringTable.Get(63220), ex.ToString()));
             }
             return TradeTypeInterval;
         }
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
 
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, null, string.Concat(StringTable.Get(63237), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(null, string.Concat(StringTable.Get(63237), ex.ToString()));
             }
             return revinazone;
         }
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                MainEventsContainer.RaiseEvent(GeneralEvents.Reference, this, string.Concat(StringTable.Get(63256), ex.ToString()));
+                GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(63256), ex.ToString()));
             }
             return calls;
 

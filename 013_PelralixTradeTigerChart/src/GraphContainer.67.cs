@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // StockInvestor reaches this branch only when AllowTradeLines is set, whereas the
                 // entry and target handlers accept StockInvestor regardless of AllowTradeLines.
-                if (this.AllowTradeLines && (this.ChartMode == Mode.MyAnalysis || mode == Mode.StockInvestor))
+                if (this.AllowTradeLines && (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis || mode == WinFormChartConstant.Mode.StockInvestor))
                 {
                     if (oToolHolder.Count(i => i is Target1New && i.ToolType == ToolType.Entry_Line && ((Target1New)i).oWindow.oViewModelChart.ContractCode == strContractCode) == 0)
                     {
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Always true here, because the MyAnalysis case was taken by the first branch;
                     // this path therefore covers the other modes only and reads lstTools instead
                     // of oToolHolder.
-                    if (this.ChartMode != Mode.MyAnalysis)
+                    if (this.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                     {
                         // This path has no "Please add any Entry Line" prompt; with no entry line
                         // for this contract the loop finds nothing and the click does nothing.
@@ -148,9 +148,9 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // StockInvestor is allowed without AllowTradeLines; every other mode needs
                 // AllowTradeLines.
-                if ((this.AllowTradeLines) || (this.ChartMode == Mode.StockInvestor))
+                if ((this.AllowTradeLines) || (this.ChartMode == WinFormChartConstant.Mode.StockInvestor))
                 {
-                    if (this.ChartMode == Mode.MyAnalysis || mode==Mode.StockInvestor)
+                    if (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis || mode==WinFormChartConstant.Mode.StockInvestor)
                     {
                         // The match is on the contract code only, so charts of the same contract
                         // share the single entry line limit.
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.Chart
                 // StockInvestor mode enters even without AllowTradeLines, matching
                 // mnuEntryLine_Click, so in that mode a target can be placed whenever an entry
                 // exists.
-                if ((this.AllowTradeLines && this.ChartMode == Mode.MyAnalysis) || this.ChartMode == Mode.StockInvestor)
+                if ((this.AllowTradeLines && this.ChartMode == WinFormChartConstant.Mode.MyAnalysis) || this.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     // Count of zero means no entry line for this contract, so the user is told to
                     // add one before the target is placed.
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                else if (this.AllowTradeLines && this.ChartMode != Mode.MyAnalysis)
+                else if (this.AllowTradeLines && this.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                 {
                     // This path has no missing-entry prompt; without an entry line for this
                     // contract nothing happens.

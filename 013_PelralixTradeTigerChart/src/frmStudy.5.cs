@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Chart
 				this.dd.SelectedTab = this.de;
 				this.cg.Text = this.cmbStudy.Text;
 				string selectedStudy = this.cmbStudy.SelectedItem == null ? string.Empty : this.cmbStudy.SelectedItem.ToString();
-				if (this.GraphContainer != null && !this.GraphContainer.IsCompareMode && string.IsNullOrEmpty(this.GraphContainer.CandleStyleName))
+				if (this.graphContainer != null && !this.graphContainer.IsCompareMode && string.IsNullOrEmpty(this.graphContainer.CandleStyleName))
 				{
 					this.ShowCandleStickOptions(this.fi);
 					if (this.fi)
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				// Dereferenced without the null check used above, so the first branch requires
 				// GraphContainer to be set by this point.
-				this.GraphContainer.IsStudyChanged = false;
+				this.graphContainer.IsStudyChanged = false;
 				// SelectedItem must be non-null here; the restore above only runs when a study was
 				// selected before the candle-style handling.
 				if (this.cmbStudy.SelectedItem.ToString() == StringTable.Get(2825))
@@ -122,10 +122,10 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				// Looked up before the branch so the own-scaling checkbox below reflects the graph
 				// being edited in either case.
-				GraphDesigner designer = this.GraphContainer.graphInstContainer[this.kb];
+				GraphDesigner designer = this.graphContainer.graphInstContainer[this.kb];
 				if (this.kb == StringTable.Get(33591))
 				{
-					if (this.GraphContainer.ChartData.DataType == Constants.GraphDataType.Intraday)
+					if (this.graphContainer.ChartData.DataType == Constants.GraphDataType.Intraday)
 					{
 						// Relabel only when some row still carries the other unit, so repeated
 						// calls leave an already adjusted table alone.
