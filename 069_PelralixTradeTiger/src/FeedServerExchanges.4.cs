@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any exception from any branch ends up here and is only logged. Steps that had
                 // not run yet for this event are skipped.
-                LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.OnMasterCompletedHandler" + e);
+                GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.OnMasterCompletedHandler" + e);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.ExchangeLoadRealTime" + e);
+                GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.ExchangeLoadRealTime" + e);
             }
         }
 
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.OnADSCompleteHandler" + e);
+                GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.OnADSCompleteHandler" + e);
             }
         }
 
@@ -616,19 +616,19 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex) //catch overflowexception was need for index out of range stack overflow exception
                     {
-                        LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
+                        GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
                             + ex.Message + " " + ex.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
+                        GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
                             + ex.Message + " " + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
+                GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
                     + ex.Message + " " + ex.StackTrace);
             }
         }
@@ -666,19 +666,19 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex) //catch overflowexception was need for index out of range stack overflow exception
                     {
-                        LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
+                        GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
                             + ex.Message + " " + ex.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
+                        GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
                             + ex.Message + " " + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogWrite.Instance.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
+                GeneralEvents.Reference.WriteExceptionLog("FeedServerExchanges.MCXExchange_OnMarketSummaryCompleted Message:"
                     + ex.Message + " " + ex.StackTrace);
             }
         }

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger
                     }
                 }));
             }
-            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
+            catch (Exception ex) { GeneralEvents.Reference.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
         }
 
         /// <summary>
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger
 
 
             }
-            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace); }
+            catch (Exception ex) { GeneralEvents.Reference.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace); }
         }
         /// <summary>
         /// Sends an exchange message to the current symbol control, always on the UI thread. Calls
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger
                 }
 
             }
-            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
+            catch (Exception ex) { GeneralEvents.Reference.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
         }
 
         private void Exchange_OnMasterDownloadMessage(object sender, string data)
@@ -609,7 +609,7 @@ namespace Pelralix.TradeTiger
             {
                 MainWindow.Reference.MasterDownloaderWindow.UpdateStatus(Constant.NE_SCRIP, data);
             }
-            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
+            catch (Exception ex) { GeneralEvents.Reference.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
         }
 
         #endregion

@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.Instance.LogError(ex.ToString());
+                GeneralEvents.Reference.LogError(ex.ToString());
                 Controller.LogBulkOrderResponse(ordersReponse);
             }
         }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.Instance.LogError(ex.ToString());
+                GeneralEvents.Reference.LogError(ex.ToString());
                 Controller.LogBulkOrderResponse(ordersReponse);
             }
         }
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.Instance.LogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                ExceptionLog.Instance.LogError(exception);
+                GeneralEvents.Reference.LogError(exception);
             }
         }
         private void GlobalValueChangeHandler(object sender, string valueChangedEventArgs)
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.Instance.LogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.Instance.LogError(ex.Message + " \n At:" + ex.StackTrace + "\n Message : " + orderEventArgs.Tag);
+                GeneralEvents.Reference.LogError(ex.Message + " \n At:" + ex.StackTrace + "\n Message : " + orderEventArgs.Tag);
             }
         }
 
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.Instance.LogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
     }

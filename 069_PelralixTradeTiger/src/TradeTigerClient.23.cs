@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Ex(ex);
+                ErrorLogger.LogError(ex);
             }
         }
         #endregion PriceAlert
@@ -190,13 +190,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Ex(ex.Message);
+                ErrorLogger.LogError(ex.Message);
             }
         }
 
         private void OnLogMessage(object sender, string message)
         {
-            Log.Ex(message);
+            ErrorLogger.LogError(message);
         }
         #endregion Add Scrip
 
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Ex(Constants.STR_EventType_ME + ex.Message + ex.StackTrace);
+                ErrorLogger.LogError(Constants.STR_EventType_ME + ex.Message + ex.StackTrace);
             }
         }
 
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Ex(Constants.STR_EventType_ME + ex.Message + ex.StackTrace);
+                ErrorLogger.LogError(Constants.STR_EventType_ME + ex.Message + ex.StackTrace);
             }
         }
 
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Log.Ex(e);
+                ErrorLogger.LogError(e);
             }
         }
         #endregion Bulk Order
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Ex("0: " + ex.ToString());
+                ErrorLogger.LogError("0: " + ex.ToString());
             }
         }
         #endregion Admin Report
@@ -721,7 +721,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Ex(ex);
+                ErrorLogger.LogError(ex);
             }
 
         }
@@ -829,7 +829,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Ex(ex);
+                ErrorLogger.LogError(ex);
             }
 
         }

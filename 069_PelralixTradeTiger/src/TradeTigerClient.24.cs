@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger
 
                 // The key is exchange code followed by token, the same form used in
                 // subscribedScrips.
-                string scCode = string.Concat(Helper.GetExchangeCode(mdr.Exchange), mdr.Token);
+                string scCode = string.Concat(Helper.GetExchangeCode(mdr.Exchange), mdr.ScripCode);
                 string strOperation = Constants.NotApplicable;
                 StringBuilder res = new StringBuilder();
 
@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger
                 .Append(Constants.DELIMITER_MSG)
                 .Append(Helper.GetExchangeCode(mdr.Exchange))
                 .Append(Constants.MSG_ATTR_DELIMITER)
-                .Append(mdr.Token)
+                .Append(mdr.ScripCode)
                 .Append(Constants.DELIMITER_MSG)
                 .Append(Constants.SERVER_REQUEST_MSG_END_CHAR);
 
@@ -664,28 +664,28 @@ namespace Pelralix.TradeTiger
                     switch (Helper.GetExchangeCode(mdr.Exchange))
                     {
                         case Constants.NSE:
-                            if (LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
-                                modVO = LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            if (LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.NFO:
-                            if (LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
-                                modVO = LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            if (LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.BSE:
-                            if (LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
-                                modVO = LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            if (LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.MCX:
-                            if (LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
-                                modVO = LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            if (LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.NCDEX:
-                            if (LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
-                                modVO = LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            if (LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.MF:
-                            if (LowLatencyData.GetInstance(this).MFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
-                                modVO = LowLatencyData.GetInstance(this).MFExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            if (LowLatencyData.GetInstance(this).MFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = LowLatencyData.GetInstance(this).MFExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                     }
                     modules = new List<Constants.TTModules>();
@@ -737,7 +737,7 @@ namespace Pelralix.TradeTiger
 
                         var watchItem = new MarketWatchItem();
                         watchItem.Exchange = mdr.Exchange;
-                        watchItem.Token = mdr.Token;
+                        watchItem.Token = mdr.ScripCode;
                         // The watch is released under Module11 whatever module asked, matching the
                         // module used for depth-limited subscriptions.
                         var isHandled = LowLatencyData.GetInstance(this).HandleSingleWatch(watchItem, false, Constants.TTModules.Module11);

@@ -36,13 +36,13 @@ namespace Pelralix.TradeTiger
                     // Move is called on the reused chart before OpenChart, so the zone data
                     // reaches that chart before it is repointed.
                     if (!string.IsNullOrEmpty(Global.Constants.RecentlyOpenedGraph) && !isInPopUps)
-                        Global.Tools.Helper.Move(GlobalCollections.Instance.DicGraphCollection[Global.Constants.RecentlyOpenedGraph], zonedataitem);
+                        Global.Tools.Helper.Move(FeedServerExchanges.DicGraphCollection[Global.Constants.RecentlyOpenedGraph], zonedataitem);
 
                     OpenChart(Exchange, ScripName, isInPopUps, false, false, false, AccessModule.ToString(), null);
 
                     // This lookup needs OpenChart to have set RecentlyOpenedGraph to a key in
                     // DicGraphCollection; a missing key throws, which the outer catch logs.
-                    GraphContainer container = GlobalCollections.Instance.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                    GraphContainer container = FeedServerExchanges.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                     WinFormChartConstant.Mode ChartMode = Common.NG.ChartVM.GetMode(container);
 
                     try
@@ -58,13 +58,13 @@ namespace Pelralix.TradeTiger
                     }
                     catch (InvalidOperationException ex)
                     {
-                        Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44249, ex));
+                        Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44249, ex));
                     }
                 }
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44265, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44265, ex));
             }
         }
 
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44349, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44349, ex));
             }
         }
         private void OnIgniteHitListUpdateRequest(CRUD updateType, bool isEnable, IEnumerable<IgniteHLs> hitlistUp)
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44425, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44425, ex));
             }
         }
         private void UpdateHitList(IEnumerable<IgniteHLs> EditedItems)
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44510, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44510, ex));
             }
         }
         private void DeleteHitlist(IEnumerable<IgniteHLs> DeleteItems)
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44578, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44578, ex));
             }
         }
         private void OpenChart(string Exchange, string ScripName)
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44816, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44816, ex));
             }
         }
         private void OnIgniteHitsShowChart(Tuple<int, IgniteCall, IgniteHitList> repMessage, Constants.eAccessModule mode)
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44920, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44920, ex));
             }
         }
         private void OnIgniteHitsSetAlert(SetAlert setAlert, IgniteHitListVM igniteHitlistVM)
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44920, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44920, ex));
             }
         }
 
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44982, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44982, ex));
             }
         }
         private void OnIgniteCallSetAlert(SetAlert setAlert, IgniteCallWatchVM igniteCall)
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(44920, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44920, ex));
             }
         }
         public void ShowIgniteHLPopup(string exchange, string scripName, int igniteCallId)
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(45063, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(45063, ex));
             }
         }
         private void OnResearchOrder(OrderInfo row)
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(45082, ex));
+                Global.GeneralEvents.Reference.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(45082, ex));
             }
         }
         private void OnIgniteHitsOrderPlace(IOrder igniteOM, Tick tick)
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(45100, ex));
+                Global.GeneralEvents.Reference.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(45100, ex));
             }
         }
 
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger
             }
             catch (System.Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(ex));
+                Global.GeneralEvents.Reference.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(ex));
             }
         }
         internal void SubscribeResearchOrders()
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(45350, ex));
+                Global.GeneralEvents.Reference.WriteLog(Pelralix.TradeTiger.Global.utils.GetExceptionInformation(45350, ex));
             }
         }
         private void OnIgniteAlertOrderPlace(IOrder igniteOM, Tick tick)
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog("TradeTigerClient 5322" + (ex == null ? null : Pelralix.TradeTiger.Global.utils.GetExceptionInformation(ex)));
+                Global.GeneralEvents.Reference.WriteLog("TradeTigerClient 5322" + (ex == null ? null : Pelralix.TradeTiger.Global.utils.GetExceptionInformation(ex)));
             }
         }
 
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(5324, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(5324, ex));
             }
         }
         private void OnIgniteHitListGenerateRequest(Constants.TradeRequestTranCode transCode, string sQuery)
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(5322, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(5322, ex));
             }
         }
 
@@ -582,7 +582,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(5322, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(5322, ex));
             }
         }
         private void OnIgniteHitsDeleteAlert(CIgniteHLAlert saveAlert)
@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(56336, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(56336, ex));
             }
         }
         private void OnIgniteHitsSaveAlert(CIgniteHLAlert saveAlert)
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(56405, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(56405, ex));
             }
         }
 
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(56470, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(56470, ex));
             }
         }
         private void OnIgniteCallSaveAlert(CIgniteCallAlert saveAlert)
@@ -639,7 +639,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(56470, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(56470, ex));
             }
         }
 
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(56539, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(56539, ex));
             }
         }
 
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tools.Logger.Logger.Instance.WriteLog(Global.utils.GetExceptionInformation(56633, ex));
+                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(56633, ex));
             }
         }
         public void SentPerformanceRequest(string period)
