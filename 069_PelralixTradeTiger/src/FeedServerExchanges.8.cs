@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            if (TradeTigerClient.Reference.DicMarketDepthCollection.ContainsKey(depthKey))
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(depthKey))
                                 GetMarketDepthControl(marketdepthVO.exc, marketdepthVO.token, depthKey).PaneNumner1 = marketdepthVO;
 
                             if (TradeTigerClient.Reference.StrategyScripToken.Equals(marketdepthVO.token))
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TradeTigerClient.Reference.DicMarketDepthCollection.ContainsKey(depthKey))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(depthKey))
                             GetMarketDepthControl(marketdepthVO.exc, marketdepthVO.token, depthKey).PaneNumner1 = marketdepthVO;
 
                         if (TradeTigerClient.Reference.StrategyScripToken.Equals(marketdepthVO.token))

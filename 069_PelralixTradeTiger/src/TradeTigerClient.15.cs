@@ -508,39 +508,39 @@ namespace Pelralix.TradeTiger
                 switch (SelectedExchange)
                 {
                     case "NCD":
-                        if (Controller.GetMarketData(this).NCExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NCExchange.ReverseScripMaster.Count > 0)
                         {
-                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, Controller.GetMarketData(this).NCExchange.ReverseScripMaster);
+                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, FeedServerExchanges.NCExchange.ReverseScripMaster);
                         }
                         break;
                     case "NFO":
-                        if (Controller.GetMarketData(this).NFExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NFExchange.ReverseScripMaster.Count > 0)
                         {
-                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, Controller.GetMarketData(this).NFExchange.ReverseScripMaster);
+                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, FeedServerExchanges.NFExchange.ReverseScripMaster);
                         }
                         break;
                     case "EXCANC":
-                        if (Controller.GetMarketData(this).BCExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.BCExchange.ReverseScripMaster.Count > 0)
                         {
-                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, Controller.GetMarketData(this).BCExchange.ReverseScripMaster);
+                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, FeedServerExchanges.BCExchange.ReverseScripMaster);
                         }
                         break;
                     case "$MCXSXD":
-                        if (Controller.GetMarketData(this).MXExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.MXExchange.ReverseScripMaster.Count > 0)
                         {
-                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, Controller.GetMarketData(this).MXExchange.ReverseScripMaster);
+                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, FeedServerExchanges.MXExchange.ReverseScripMaster);
                         }
                         break;
                     case "$NSXCD":
-                        if (Controller.GetMarketData(this).NXExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NXExchange.ReverseScripMaster.Count > 0)
                         {
-                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, Controller.GetMarketData(this).NXExchange.ReverseScripMaster);
+                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, FeedServerExchanges.NXExchange.ReverseScripMaster);
                         }
                         break;
                     case "BFO":
-                        if (Controller.GetMarketData(this).BFExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.BFExchange.ReverseScripMaster.Count > 0)
                         {
-                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, Controller.GetMarketData(this).BFExchange.ReverseScripMaster);
+                            Controller.GetOrderManager(this).UpdateReverseScripMaster(SelectedExchange, FeedServerExchanges.BFExchange.ReverseScripMaster);
                         }
                         break;
                 }
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger
                     Controller.GetLinkedScrips(this).TryGetValue(SelectedScrip, out list);
                     if (list != null && list.Count > 0 && list.Contains(Constants.TTModules.Order))
                     {
-                        string key = Controller.GetMarketData(this).DicMarketDepthCollection.Keys.FirstOrDefault(depthKey => IsMarketDepthKeyForScrip(depthKey, orderEventArgs));
+                        string key = FeedServerExchanges.DicMarketDepthCollection.Keys.FirstOrDefault(depthKey => IsMarketDepthKeyForScrip(depthKey, orderEventArgs));
                         // If no depth key matches, key is null, and FindToolWindow receives null.
                         ToolWindow window = Controller.GetMainWindow().FindToolWindow(key);
                         if (window != null)
