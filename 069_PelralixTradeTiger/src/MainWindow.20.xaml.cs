@@ -53,10 +53,10 @@ namespace Pelralix.TradeTiger
                 // of throwing.
                 Dictionary<string, TTConnectionInfo.CIspData> ispList = Spider.LoadBalanceCommon.SpiLogDetails();
                 string ldBrokerID;
-                if (!ispList.ContainsKey(Global.ClientData.Instance.UserID))
+                if (!ispList.ContainsKey(TradeTigerClient.Reference.UserID))
                     ldBrokerID = string.Empty;
                 else
-                    ldBrokerID = ispList[Global.ClientData.Instance.UserID].BrokerID;
+                    ldBrokerID = ispList[TradeTigerClient.Reference.UserID].BrokerID;
 
                 string basketName = TCPWinNumericControl.Reference.txtBasket.Text;
 
@@ -92,12 +92,12 @@ namespace Pelralix.TradeTiger
                                 // The intro view model populates TTClientInitialSettings. It must
                                 // run before SetServer and ConnectToAllServers, which read those
                                 // settings.
-                                if (ClientData.Instance.TTClientInitialSettings == null)
+                                if (TradeTigerClient.Reference.TTClientInitialSettings == null)
                                     MainWindow.Reference.IntroViewModel();
-                                Ticker.Ticker.SetServer(ClientData.Instance.TTClientInitialSettings);
-                                Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                                Ticker.Ticker.SetServer(TradeTigerClient.Reference.TTClientInitialSettings);
+                                Ticker.Ticker.ConnectToAllServers(TradeTigerClient.Reference.TTClientInitialSettings, false);
                                 bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
-                                AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {Global.ClientData.Instance.UserID}");
+                                AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {TradeTigerClient.Reference.UserID}");
                                 LayoutLoader.NextTabBtnText("Connect");
                                 // The "User_Action" argument differs from the empty string used on
                                 // the UI-thread path. ServerSelectionHome may branch on it, so
@@ -109,10 +109,10 @@ namespace Pelralix.TradeTiger
                         {
                             StaySignedInLogOff();
 
-                            if (ClientData.Instance.TTClientInitialSettings == null)
+                            if (TradeTigerClient.Reference.TTClientInitialSettings == null)
                                 MainWindow.Reference.IntroViewModel();
-                            Ticker.Ticker.SetServer(ClientData.Instance.TTClientInitialSettings);
-                            Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                            Ticker.Ticker.SetServer(TradeTigerClient.Reference.TTClientInitialSettings);
+                            Ticker.Ticker.ConnectToAllServers(TradeTigerClient.Reference.TTClientInitialSettings, false);
                             bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
                             AppLogger.GetInstance.WriteTraceLog("Swtiching to ServerSelection Screen (From Landing)");
                             LayoutLoader.NextTabBtnText("Connect");
@@ -123,12 +123,12 @@ namespace Pelralix.TradeTiger
                     {
                         // With STAYSIGNEDIN advice, the session is kept. Only the primary socket
                         // is re-opened if it has dropped, and no log-off or screen change happens.
-                        bool isStaySignInValid = IntroValidation.ValidateStaySignIn(ClientData.Instance.UserID, (Constants.BestServer)LoadBalanceServerConstants.LDServer);
+                        bool isStaySignInValid = IntroValidation.ValidateStaySignIn(TradeTigerClient.Reference.UserID, (Constants.BestServer)LoadBalanceServerConstants.LDServer);
                         if (!SpiderSocket.Instance.PrimSClient.IsConnected)
                         {
                             // Reconnects using the basket tied to the user ID, not the basketName
                             // resolved above.
-                            SpiderSocket.Instance.connectSpiderServers(IntroValidation.GetBasketName(ClientData.Instance.UserID));
+                            SpiderSocket.Instance.connectSpiderServers(IntroValidation.GetBasketName(TradeTigerClient.Reference.UserID));
                         }
                     }
                 }
@@ -144,13 +144,13 @@ namespace Pelralix.TradeTiger
                         this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                         {
                             StaySignedInLogOff();
-                            if (ClientData.Instance.TTClientInitialSettings == null)
+                            if (TradeTigerClient.Reference.TTClientInitialSettings == null)
                                 MainWindow.Reference.IntroViewModel();
-                            Ticker.Ticker.SetServer(ClientData.Instance.TTClientInitialSettings);
-                            Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                            Ticker.Ticker.SetServer(TradeTigerClient.Reference.TTClientInitialSettings);
+                            Ticker.Ticker.ConnectToAllServers(TradeTigerClient.Reference.TTClientInitialSettings, false);
                             bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
                             LayoutLoader.NextTabBtnText("Connect");
-                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {Global.ClientData.Instance.UserID}");
+                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {TradeTigerClient.Reference.UserID}");
                             // Intro desktop size is set to 110 by 1200 only on this queued path,
                             // before the auto-connect call that may show it.
                             UCIntroDesktop4._controlHeight = 110;
@@ -162,11 +162,11 @@ namespace Pelralix.TradeTiger
                     {
                         StaySignedInLogOff();
 
-                        if (ClientData.Instance.TTClientInitialSettings == null)
+                        if (TradeTigerClient.Reference.TTClientInitialSettings == null)
                             MainWindow.Reference.IntroViewModel();
                         // Unlike the other three paths, this one does not call Ticker.SetServer
                         // before ConnectToAllServers.
-                        Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                        Ticker.Ticker.ConnectToAllServers(TradeTigerClient.Reference.TTClientInitialSettings, false);
                         bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
                         LayoutLoader.NextTabBtnText("Connect");
                         ServerSelection.ServerSelectionHome.Reference.btnAutoConnectButtonClicked("");
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetInstance.WriteLog("HandleLDFeasinilty() in MainWindow UserID:" + Global.ClientData.Instance.UserID + " ErrMsg:" + ex.ToString());
+                Logger.Logger.GetInstance.WriteLog("HandleLDFeasinilty() in MainWindow UserID:" + TradeTigerClient.Reference.UserID + " ErrMsg:" + ex.ToString());
             }
         }
 
@@ -192,12 +192,12 @@ namespace Pelralix.TradeTiger
             {
                 // Set first so that handlers fired by the teardown below can see that a
                 // stay-signed-in log-off is in progress.
-                ClientData.Instance.IsStayLoggedOff = true;
+                TradeTigerClient.Reference.IsStayLoggedOff = true;
                 AppLogger.GetInstance.WriteTraceLog("Staysigned in Logoff started");
                 // Nugget data is sent before the socket instruments are removed and the TT server
                 // is disconnected further down. Moving this send later would run it after those
                 // teardown steps.
-                Global.SpiderSocket.Instance.SendNuggetData(ClientData.Instance);
+                Global.SpiderSocket.Instance.SendNuggetData(TradeTigerClient.Reference);
                 IsItFromHome = true;
                 AppHelper.StayLoggedOffEquity(this);
                 EquityHelper.StayLoggedOff(this, false);
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger
                 // The request flags below are cleared so the next login sends these downloads and
                 // requests again instead of treating them as already done.
                 Constants.IsDynaReq = false;
-                DashBoardHelper.StayLoggedOff(ClientData.Instance);
+                DashBoardHelper.StayLoggedOff(TradeTigerClient.Reference);
                 AdvancedMarketSummaryControl.Reset();
                 AdvancedOptionChain.Reset(CorporateActionHolder.lstCADerived);
                 Constants.IsATCDataDownloaded = false;
@@ -216,17 +216,17 @@ namespace Pelralix.TradeTiger
                 Constants.IsAlertReqSent = false;
                 Constants.IsCAReqSent = false;
                 Constants.IsControlledTradesRights = false;
-                NewsandEventsHelper.StayLoggedOff(ClientData.Instance);
+                NewsandEventsHelper.StayLoggedOff(TradeTigerClient.Reference);
                 LoadBalancer.SendDisconnectDetailsToLD(MainWindow.Reference, false, true);
                 // Unsubscribing instruments needs the network, so it is skipped when offline. The
                 // TT server disconnect below still runs.
                 if (Constants.IsNetworkAvailable)
                 {
-                    SpiderSocket.Instance.RemoveAllInstruments(ClientData.Instance, false);
+                    SpiderSocket.Instance.RemoveAllInstruments(TradeTigerClient.Reference, false);
                 }
-                if (ClientData.Instance.TTServer != null)
+                if (TradeTigerClient.Reference.TTServer != null)
                 {
-                    SpiderSocket.Instance.DisconnectTTServer(ClientData.Instance.TTServer);
+                    SpiderSocket.Instance.DisconnectTTServer(TradeTigerClient.Reference.TTServer);
                 }
                 // The dynamic report control reference is dropped here. The handler subscription
                 // means OnDynaReq will handle later OnDynamicReq events.
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Persist Layout while Staysigned in Logoff for UserID :" + ClientData.Instance.UserID + " due to File does not exist");
+                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Persist Layout while Staysigned in Logoff for UserID :" + TradeTigerClient.Reference.UserID + " due to File does not exist");
                         }
                         // Only the first theme module is saved. An empty list is logged rather
                         // than indexed, which would throw.
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Theme while Staysigned in Logoff for UserID :" + ClientData.Instance.UserID + " due to Theme Alpha List is Empty");
+                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Theme while Staysigned in Logoff for UserID :" + TradeTigerClient.Reference.UserID + " due to Theme Alpha List is Empty");
                         }
                         AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Stay signed in PersistLayoutSaved : " + isPersistLayoutSaved + ", ThemeSaved : " + isThemeSaved);
                     }
@@ -293,10 +293,10 @@ namespace Pelralix.TradeTiger
                 bool exitRes = PelralixObjects.Reference.ExitApp();
                 // Timed ignite popups are cleared and the distributor is nulled, so the next login
                 // starts without popups carried over from this session.
-                if (ClientData.Instance.ignitePopupDistributor != null)
+                if (TradeTigerClient.Reference.ignitePopupDistributor != null)
                 {
-                    IgnitePopupCommon.ClearTimedIgniteInstancesDuringLogOff(ClientData.Instance.ignitePopupDistributor);
-                    ClientData.Instance.ignitePopupDistributor = null;
+                    IgnitePopupCommon.ClearTimedIgniteInstancesDuringLogOff(TradeTigerClient.Reference.ignitePopupDistributor);
+                    TradeTigerClient.Reference.ignitePopupDistributor = null;
                 }
 
             }
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger
 
         private void OrderButton_Click(BuySellType oBuySellType, Constants.IgOrderType oIgOrderType, bool IsFavStockOrderBtnClk, bool IsArrowBtnClk = false)
         {
-            ClientData.Instance.UCStockIdeas.Initialize(oBuySellType, oIgOrderType, IsFavStockOrderBtnClk, IsArrowBtnClk);
+            TradeTigerClient.Reference.UCStockIdeas.Initialize(oBuySellType, oIgOrderType, IsFavStockOrderBtnClk, IsArrowBtnClk);
         }
 
         private void rmiStockDoItYoursel_Click(object sender, RoutedEventArgs e)
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             {
                 // A count above 4 means five windows are already open, so at most five global
                 // market watches can exist.
-                if (ClientDataHelper.GetGlobalMarketWatchCount(ClientData.Instance) > 4)
+                if (ClientDataHelper.GetGlobalMarketWatchCount(TradeTigerClient.Reference) > 4)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult ssc = CustomMessageBox.CustomMessageBox.Show("Can not open more than 5 Global Market Watches.");
                     if (e != null)
@@ -470,14 +470,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                LayoutLoader.LoadModule(ClientData.Instance, AlphaScreenModules.NewScanner, false);
-                if (ClientData.Instance.ScanPositionSizing == null)
-                    ClientData.Instance.ScanPositionSizing = new IgniteScanner.Models.ScanPositionSizing();
-                ClientData.Instance.ScanPositionSizing.IsMentor = false;
-                PositionSizingHelper.GetDefaultPSValuesForScannerWnd(ClientData.Instance.ScanPositionSizing);
+                LayoutLoader.LoadModule(TradeTigerClient.Reference, AlphaScreenModules.NewScanner, false);
+                if (TradeTigerClient.Reference.ScanPositionSizing == null)
+                    TradeTigerClient.Reference.ScanPositionSizing = new IgniteScanner.Models.ScanPositionSizing();
+                TradeTigerClient.Reference.ScanPositionSizing.IsMentor = false;
+                PositionSizingHelper.GetDefaultPSValuesForScannerWnd(TradeTigerClient.Reference.ScanPositionSizing);
                 MarketWatch.MarketWatchScanHelpers.OpenScannerWnd(this, Constants.IGNITE_SCANNER, false, false, null, false);
                 XamlHelper.ShowControl(this, Constants.IGNITE_SCANNER, true);
-                ScannerTopBarHelper.ShowCurrentSettings(ClientData.Instance.ScanPositionSizing);
+                ScannerTopBarHelper.ShowCurrentSettings(TradeTigerClient.Reference.ScanPositionSizing);
             }
             catch (Exception ex)
             {
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
         {
             // HeatmapCount is post-incremented, so each heat map title gets a new number. For
             // example, a count of 3 gives title HEAT_MAP+"3" and leaves the count at 4.
-            XamlHelper.GetMarketWatch(this, Constants.HEAT_MAP + ClientData.Instance.ServerList.HeatmapCount++, Constants.EXCHANGE_HEAT_MAP, null, 30);
+            XamlHelper.GetMarketWatch(this, Constants.HEAT_MAP + TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++, Constants.EXCHANGE_HEAT_MAP, null, 30);
             e.Handled = true;
         }
 
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger
                         marketWatchItems.Add(new MarketWatchItem() { ScripCode = scripCode, BseNseCode = bseNseCode, Key = key });
                     }
                 }
-                XamlHelper.GetMarketWatch(MainWindow.Reference, Constants.HEAT_MAP + ClientData.Instance.ServerList.HeatmapCount++, Constants.MARKETWATCH, marketWatchItems);
+                XamlHelper.GetMarketWatch(MainWindow.Reference, Constants.HEAT_MAP + TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++, Constants.MARKETWATCH, marketWatchItems);
                 e.Handled = true;
             }
             catch (Exception ex) { Logger.Logger.GetInstance.WriteLog(ex.ToString()); }
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
                 // Toggles a previous-day line on the most recently opened chart. If no chart is
                 // found, ctrl is null and the exception is only logged. The data objects are
                 // refilled before the chart filter is reapplied, so the change shows.
-                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(ClientData.Instance.ServerList.DicGraphCollection, Constants.RecentlyOpenedGraph);
+                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection, Constants.RecentlyOpenedGraph);
                 ctrl.IsPreviousDayOpenLineVisible = !ctrl.IsPreviousDayOpenLineVisible;
                 RepeatRequest.FillDataObjects(ctrl);
                 ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(ClientData.Instance.ServerList.DicGraphCollection, Constants.RecentlyOpenedGraph);
+                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection, Constants.RecentlyOpenedGraph);
                 ctrl.IsPreviousDayHighLineVisible = !ctrl.IsPreviousDayHighLineVisible;
                 RepeatRequest.FillDataObjects(ctrl);
                 ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(ClientData.Instance.ServerList.DicGraphCollection, Constants.RecentlyOpenedGraph);
+                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection, Constants.RecentlyOpenedGraph);
                 ctrl.IsPreviousDayLowLineVisible = !ctrl.IsPreviousDayLowLineVisible;
                 RepeatRequest.FillDataObjects(ctrl);
                 ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
                     // Enum.Parse throws if Tag does not name an AlphaScreenModules value. That
                     // exception is logged, and the module is not loaded.
                     AlphaScreenModules moduleType = (AlphaScreenModules)Enum.Parse(typeof(AlphaScreenModules), ((RibbonMenuItem)sender).Tag.ToString());
-                    LayoutLoader.LoadModule(ClientData.Instance, moduleType, true);
+                    LayoutLoader.LoadModule(TradeTigerClient.Reference, moduleType, true);
 
                 }
             }
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!ClientData.Instance.BlockUserActions.ShowSeparateReportsWnd)
+                if (!TradeTigerClient.Reference.BlockUserActions.ShowSeparateReportsWnd)
                 {
                     if (isDerivative)
                         return ToolWndAllDerivativesReport;
@@ -779,7 +779,7 @@ namespace Pelralix.TradeTiger
             Constants.IsCurrencyTechCallOpen = true;
             XamlHelper.ShowWindow(this, Constants.CURRENCY_TECHNICAL_WATCH, "");
             XamlHelper.ShowControl(this, Constants.CURRENCY_TECHNICAL_WATCH, true);
-            XamlHelper.NavigateToCurrencyTechnicalWatchScreen(ClientData.Instance.UCCurrTechWatch);
+            XamlHelper.NavigateToCurrencyTechnicalWatchScreen(TradeTigerClient.Reference.UCCurrTechWatch);
         }
 
         private void rbtnCurrencyFundamental_Click(object sender, RoutedEventArgs e)
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger
             Constants.IsCurrencyCallOpen = true;
             XamlHelper.ShowWindow(this, Constants.CURRENCY_FUNDAMENTAL_WATCH, "");
             XamlHelper.ShowControl(this, Constants.CURRENCY_FUNDAMENTAL_WATCH, true);
-            XamlHelper.NavigateToCurrencyWatchScreen(ClientData.Instance.UCCurrFundWatch);
+            XamlHelper.NavigateToCurrencyWatchScreen(TradeTigerClient.Reference.UCCurrFundWatch);
         }
     }
 }

@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
 
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
 
 
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         #endregion
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         #endregion
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         #endregion
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
 
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFBuyScheme_Click" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFBuyScheme_Click" + ex.Message + ex.StackTrace);
             }
         }
         #endregion
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         #endregion
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         #endregion
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         public void CompanyInfoMethod()
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         #endregion
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
                 // logged.
                 CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.Show(Global.Language.TextUnableToLaunchWeb, Global.Language.TextCustMessage);
 
-                GlobalLogger.Instance.ApplicationLogger.Log(ex);
+                GlobalLogger.Instance.Log(ex);
             }
         }
         #endregion
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
 
         }
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex);
+                GlobalLogger.Instance.Log(ex);
             }
         }
         private void CreateBrowserWindow(string path, string toolWndKey, string title, bool isSingleWindow)
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
 
-                GlobalLogger.Instance.ApplicationLogger.Log("CreateBrowserWindowInBWI" + ex);
+                GlobalLogger.Instance.Log("CreateBrowserWindowInBWI" + ex);
             }
 
 
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex);
+                GlobalLogger.Instance.Log(ex);
             }
         }
         #endregion
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFReport" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFReport" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -732,7 +732,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFOrderReport_Click" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFOrderReport_Click" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFPortfolioReport_Click" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFPortfolioReport_Click" + ex.Message + ex.StackTrace);
             }
         }
         private void MFSIPReport_Click(object sender, RoutedEventArgs e)
@@ -810,7 +810,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFSIPReport_Click" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFSIPReport_Click" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -838,7 +838,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFPostionReport_Click" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFPostionReport_Click" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -868,7 +868,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFCashStatement_Click" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFCashStatement_Click" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -895,7 +895,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log("MFPortfolioReport_Click" + ex.Message + ex.StackTrace);
+                GlobalLogger.Instance.Log("MFPortfolioReport_Click" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -931,7 +931,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
 
@@ -952,7 +952,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+                GlobalLogger.Instance.Log(ex.ToString());
             }
         }
         #endregion

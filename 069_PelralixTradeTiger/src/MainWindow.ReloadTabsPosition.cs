@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger
                                 uiMarketWatch.grdView.ContextMenu = mktCMenu.cmMkt;
                                 // The Tag carries "exchange + separator + symbol" of the clicked
                                 // row. The chart book handler reads the scrip from it.
-                                mktCMenu.mnuItemAddToChartBook.Tag = e.Exchange + TTConstants.SCRIP_SEPARATOR + e.Symbol;
+                                mktCMenu.mnuItemAddToChartBook.Tag = e.Exchange + Constants.SCRIP_SEPARATOR + e.Symbol;
 
                                 bool isTokenFilled = false;
                                 // There is no early exit. The loop only asks whether at least one
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception ex)
                                 {
-                                    TTExceptionHandler.ExceptionHandle().ErrorLogger(ex);
+                                    GeneralEvents.Reference.ErrorLogger(ex);
                                 }
                             }
 
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger
                                 // The chart book Tag is rebuilt from this click's row, in the same
                                 // format used for multi-selection.
                                 contextMenu.mnuItemAddToChartBook.Visibility = Visibility.Visible;
-                                contextMenu.mnuItemAddToChartBook.Tag = e.Exchange + TTConstants.SCRIP_SEPARATOR + e.Symbol;
+                                contextMenu.mnuItemAddToChartBook.Tag = e.Exchange + Constants.SCRIP_SEPARATOR + e.Symbol;
                                 contextMenu.mnuItemRemoveScrip.IsEnabled = true;
                                 contextMenu.mnuItemSaveScripList.IsEnabled = true;
                                 contextMenu.mnuItemRemoveAllScrips.IsEnabled = true;
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
                                     // When the recommendation button's Tag equals PRODUCTNAME,
                                     // both items are forced off, overriding the isOptionChain
                                     // result.
-                                    if (RibbonButton_Rec_OptionChain.Tag.ToString().Equals(TTConstants.PRODUCTNAME))
+                                    if (RibbonButton_Rec_OptionChain.Tag.ToString().Equals(Constants.ProductName))
                                     {
                                         contextMenu.mnuItemOptionChain.IsEnabled = false;
                                         RibbonButton_Research.IsEnabled = false;
@@ -991,7 +991,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e1)
             {
-                TTExceptionHandler.ExceptionHandle().ErrorLogger(e1);
+                GeneralEvents.Reference.ErrorLogger(e1);
             }
         }
     }

@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("LaunchMFOrderScreen" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("LaunchMFOrderScreen" + exc.Message + exc.StackTrace);
             }
         }
 
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn(exc);
+                Logger.Logger.Instance.Warn(exc);
             }
         }
 
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("UpdateMFAuthentication" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("UpdateMFAuthentication" + exc.Message + exc.StackTrace);
             }
         }        
 		#endregion
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("ShowTermsnConditionWindow" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("ShowTermsnConditionWindow" + exc.Message + exc.StackTrace);
             }
         }
        
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn(exc);
+                Logger.Logger.Instance.Warn(exc);
             }
 
             // This is reached only after an exception, so callers always get a string.
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("UpdateRemarks" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("UpdateRemarks" + exc.Message + exc.StackTrace);
             }
         }
 
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("ProcessRequestCustomerProfile" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("ProcessRequestCustomerProfile" + exc.Message + exc.StackTrace);
             }
         }
 		/// <summary>
@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("ProcessRequestCustomerPosition" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("ProcessRequestCustomerPosition" + exc.Message + exc.StackTrace);
             }
         }
 
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("ProcessRequestCustomerPosition" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("ProcessRequestCustomerPosition" + exc.Message + exc.StackTrace);
             }
         }
 
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("LaunchMFOrderWindow" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("LaunchMFOrderWindow" + exc.Message + exc.StackTrace);
             }
         }
         #endregion
@@ -720,7 +720,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("MFOrderConfirmation" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("MFOrderConfirmation" + exc.Message + exc.StackTrace);
             }
         }
 
@@ -756,7 +756,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("SOPMFOrderConfirmation" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("SOPMFOrderConfirmation" + exc.Message + exc.StackTrace);
             }
         }
 
@@ -791,7 +791,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn("ProcessUpdateSOPOrder" + exc.Message + exc.StackTrace);
+                Logger.Logger.Instance.Warn("ProcessUpdateSOPOrder" + exc.Message + exc.StackTrace);
             }
         }
 
@@ -800,7 +800,7 @@ namespace Pelralix.TradeTiger
 		/// </summary>
         private void SendCustomerProfile()
         {
-            logException.Debug("SendCustomerProfile - Called.....");
+            Logger.Logger.Instance.Debug("SendCustomerProfile - Called.....");
             // A blank space, rather than an empty string, is sent when no profile customer code is
             // set. This keeps the field present between separators.
             string customerId = Constants.BlankSpace;
@@ -828,7 +828,7 @@ namespace Pelralix.TradeTiger
 			outData.Append(customerId).Append(Constants.SplitChar);
             outData.Append(Constants.HMAC);
             oBO.SendRequest(outData.ToString(), false);
-            logException.Debug("SendCustomerProfile - Exit.....");
+            Logger.Logger.Instance.Debug("SendCustomerProfile - Exit.....");
         }
 
 		/// <summary>
@@ -883,7 +883,7 @@ namespace Pelralix.TradeTiger
             // A second timestamp is taken here, so it can differ from the first one.
             outData.Append(Utils.GetCurrentTimeStamp()).Append(Constants.SplitChar).Append(Constants.HMAC);
             oBO.SendRequest(outData.ToString(), false);
-            logException.Info("BuildQueryForSubsRequest - Request sent.....");
+            Logger.Logger.Instance.Info("BuildQueryForSubsRequest - Request sent.....");
         }
 
 		/// <summary>
@@ -951,7 +951,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                logException.Warn(exc);
+                Logger.Logger.Instance.Warn(exc);
             }
         }
         #endregion

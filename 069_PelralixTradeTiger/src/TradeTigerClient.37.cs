@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (MarketSummaryWindow != null)
                         {
-                            if (ObjUserSettings.ShowDisclaimer)
+                            if (Global.UserSettings.Reference.ShowDisclaimer)
                             {
                                 // Row 4 of the summary grid holds the disclaimer. A height of 25
                                 // shows it and 0 hides it, while keeping the row index stable.
@@ -46,18 +46,18 @@ namespace Pelralix.TradeTiger
                         }
                         // The collection is locked while it is walked, so no market watch is added
                         // or removed during the refresh.
-                        lock (MarketData.DicMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                MarketWatchControl oMarketWatch = MarketData.DicMarketWatchCollection[enumerator.Current];
+                                MarketWatchControl oMarketWatch = FeedServerExchanges.DicMarketWatchCollection[enumerator.Current];
                                 FindMyIndexes(oMarketWatch);
                                 // Stream objects are reassigned only on WindowLoaded and
                                 // SaveMarketWatchSettings. The sort and bar-toggle cases refresh
                                 // indexes only.
                                 MarketWatchAssign_StreamObject(oMarketWatch);
-                                if (ObjUserSettings.ShowDisclaimer)
+                                if (Global.UserSettings.Reference.ShowDisclaimer)
                                 {
                                     // Row 2 of each market watch's menu grid holds the disclaimer
                                     // strip. A height of 24 shows it and 0 collapses it.
@@ -71,17 +71,17 @@ namespace Pelralix.TradeTiger
                         }
                         // Mutual-fund watches only need their column indexes refreshed. They have
                         // no disclaimer row or stream object to update here.
-                        lock (MarketData.DicMFMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMFMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMFMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMFMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                FindMyIndexes(MarketData.DicMFMarketWatchCollection[enumerator.Current]);
+                                FindMyIndexes(FeedServerExchanges.DicMFMarketWatchCollection[enumerator.Current]);
                             }
                         }
                         if (IndicesWindow != null)
                         {
-                            SetIndicesOnTop(ObjUserSettings.IndicesOnTop);
+                            SetIndicesOnTop(Global.UserSettings.Reference.IndicesOnTop);
                         }
 
                         // Equity users with advance orders enabled get the equity menu hidden in
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger
                             case Constants.UserType.EQUITY_OFFLINE_TRADING_USER:
                                 if (UserInfo.IsAdvanceOrderAllowed)
                                 {
-                                    if (ObjUserSettings.IsAdvanceOrderEnabled == false)
+                                    if (Global.UserSettings.Reference.IsAdvanceOrderEnabled == false)
                                     {
                                         // The advance-order window is hidden before the equity
                                         // menu is shown, so both never appear together.
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (WindowLoaded) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (WindowLoaded) : " + ex.Message + ex.StackTrace);
                     }
 
                     try
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
 
                         // Both flags must be true to open the research window. Otherwise any open
                         // research window is closed.
-                        if (ObjUserSettings.ShowResearchAlert == true & ObjUserSettings.EnableResearch == true)
+                        if (Global.UserSettings.Reference.ShowResearchAlert == true & Global.UserSettings.Reference.EnableResearch == true)
                         {
                             // The window key includes a trailing space and must match the key used
                             // in the ToolWindows lookup below exactly.
@@ -205,26 +205,26 @@ namespace Pelralix.TradeTiger
 
                         // The research menu is rebuilt only when the enable flag differs from the
                         // state recorded earlier in Constants.IsResearchPreviousState.
-                        if (Constants.IsResearchPreviousState != ObjUserSettings.EnableResearch)
+                        if (Constants.IsResearchPreviousState != Global.UserSettings.Reference.EnableResearch)
                         {
                             MainWindow.Reference.ResetResearchMenu();
                             ApplyResearchSettings();
                         }
 
                         MainWindow.Reference.RefreshResearchToolBar();
-                        if (Instance.AMSWindow != null)
+                        if (Reference.AMSWindow != null)
                         {
-                            Instance.AMSWindow.RefreshSettings();
+                            Reference.AMSWindow.RefreshSettings();
                         }
 
-                        if (Instance.Newfna != null)
+                        if (Reference.Newfna != null)
                         {
-                            Instance.Newfna.RefreshSettings();
+                            Reference.Newfna.RefreshSettings();
                         }
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError(ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError(ex.Message + ex.StackTrace);
                     }
 
                     try
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (WindowLoaded) dispatcher : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (WindowLoaded) dispatcher : " + ex.Message + ex.StackTrace);
                     }
 
                     try
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger
                         // client-type check, the user setting and the per-client enablement for
                         // the current client code.
                         if (UserInfo.ClientType == Constants.User.GalvetroSecurities
-                            && ObjUserSettings.ShowFOTurnOverSummary == true
+                            && Global.UserSettings.Reference.ShowFOTurnOverSummary == true
                             && UserInfo.IsFOTurnOverSummaryEnabled(UserInfo.ClientCode))
                         {
                             MainWindow.Reference.ShowFOTurnOverSummary();
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (FOTurnOverSummary) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (FOTurnOverSummary) : " + ex.Message + ex.StackTrace);
                     }
 
                     break;
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (WindowClosed) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (WindowClosed) : " + ex.Message + ex.StackTrace);
                     }
 
                     break;
@@ -293,15 +293,15 @@ namespace Pelralix.TradeTiger
                 case Constants.SettingsFile.SaveMarketWatchSettings:
                     try
                     {
-                        lock (MarketData.DicMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                MarketWatchControl oMarketWatch = MarketData.DicMarketWatchCollection[enumerator.Current];
+                                MarketWatchControl oMarketWatch = FeedServerExchanges.DicMarketWatchCollection[enumerator.Current];
                                 FindMyIndexes(oMarketWatch);
                                 MarketWatchAssign_StreamObject(oMarketWatch);
-                                if (ObjUserSettings.ShowDisclaimer)
+                                if (Global.UserSettings.Reference.ShowDisclaimer)
                                 {
                                     oMarketWatch.grdMenu.RowDefinitions[2].Height = new GridLength(24);
                                 }
@@ -311,18 +311,18 @@ namespace Pelralix.TradeTiger
                                 }
                             }
                         }
-                        lock (MarketData.DicMFMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMFMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMFMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMFMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                FindMyIndexes(MarketData.DicMFMarketWatchCollection[enumerator.Current]);
+                                FindMyIndexes(FeedServerExchanges.DicMFMarketWatchCollection[enumerator.Current]);
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (MarketWatch) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (MarketWatch) : " + ex.Message + ex.StackTrace);
                     }
 
                     break;
@@ -331,14 +331,14 @@ namespace Pelralix.TradeTiger
                 case Constants.SettingsFile.MarketWatchSorted:
                     try
                     {
-                        lock (MarketData.DicMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                MarketWatchControl oMarketWatch = MarketData.DicMarketWatchCollection[enumerator.Current];
+                                MarketWatchControl oMarketWatch = FeedServerExchanges.DicMarketWatchCollection[enumerator.Current];
                                 FindMyIndexes(oMarketWatch);
-                                if (ObjUserSettings.ShowDisclaimer)
+                                if (Global.UserSettings.Reference.ShowDisclaimer)
                                 {
                                     oMarketWatch.grdMenu.RowDefinitions[2].Height = new GridLength(24);
                                 }
@@ -349,18 +349,18 @@ namespace Pelralix.TradeTiger
                             }
                         }
 
-                        lock (MarketData.DicMFMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMFMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMFMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMFMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                FindMyIndexes(MarketData.DicMFMarketWatchCollection[enumerator.Current]);
+                                FindMyIndexes(FeedServerExchanges.DicMFMarketWatchCollection[enumerator.Current]);
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (MarketWatch) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (MarketWatch) : " + ex.Message + ex.StackTrace);
                     }
 
                     break;
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
                             UCTodaysCallStatement.RefreshSettings();
                         }
 
-                        if (ObjUserSettings.ShowResearchAlert == true & ObjUserSettings.EnableResearch == true)
+                        if (Global.UserSettings.Reference.ShowResearchAlert == true & Global.UserSettings.Reference.EnableResearch == true)
                         {
                             MainWindow.Reference.OpenDockingWindow("frmResearch ", false, "");
                         }
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger
                             }
                         }
 
-                        if (Constants.IsResearchPreviousState != ObjUserSettings.EnableResearch)
+                        if (Constants.IsResearchPreviousState != Global.UserSettings.Reference.EnableResearch)
                         {
                             MainWindow.Reference.ResetResearchMenu();
                             ApplyResearchSettings();
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (ResearchSettings) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (ResearchSettings) : " + ex.Message + ex.StackTrace);
                     }
 
                     break;
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger
                             case Constants.UserType.EQUITY_OFFLINE_TRADING_USER:
                                 if (UserInfo.IsAdvanceOrderAllowed)
                                 {
-                                    if (ObjUserSettings.IsAdvanceOrderEnabled == false)
+                                    if (Global.UserSettings.Reference.IsAdvanceOrderEnabled == false)
                                     {
                                         AdvanceOrderWindow.HideAdvanceOrder();
                                         SetEquityMenuVisibility(true);
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger
                         }
 
                         if (UserInfo.ClientType == Constants.User.GalvetroSecurities
-                            && ObjUserSettings.ShowFOTurnOverSummary == true
+                            && Global.UserSettings.Reference.ShowFOTurnOverSummary == true
                             && UserInfo.IsFOTurnOverSummaryEnabled(UserInfo.ClientCode))
                         {
                             MainWindow.Reference.ShowFOTurnOverSummary();
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (Style) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (Style) : " + ex.Message + ex.StackTrace);
                     }
 
                     break;
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (MarketSummaryWindow != null)
                         {
-                            if (ObjUserSettings.ShowDisclaimer)
+                            if (Global.UserSettings.Reference.ShowDisclaimer)
                             {
                                 MarketSummaryWindow.SummaryGrid.RowDefinitions[4].Height = new GridLength(25);
                             }
@@ -505,14 +505,14 @@ namespace Pelralix.TradeTiger
                             }
                         }
 
-                        lock (MarketData.DicMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                MarketWatchControl oMarketWatch = MarketData.DicMarketWatchCollection[enumerator.Current];
+                                MarketWatchControl oMarketWatch = FeedServerExchanges.DicMarketWatchCollection[enumerator.Current];
                                 FindMyIndexes(oMarketWatch);
-                                if (ObjUserSettings.ShowDisclaimer)
+                                if (Global.UserSettings.Reference.ShowDisclaimer)
                                 {
                                     oMarketWatch.grdMenu.RowDefinitions[2].Height = new GridLength(24);
                                 }
@@ -523,18 +523,18 @@ namespace Pelralix.TradeTiger
                             }
                         }
 
-                        lock (MarketData.DicMFMarketWatchCollection)
+                        lock (FeedServerExchanges.DicMFMarketWatchCollection)
                         {
-                            IEnumerator<string> enumerator = MarketData.DicMFMarketWatchCollection.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator = FeedServerExchanges.DicMFMarketWatchCollection.Keys.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                FindMyIndexes(MarketData.DicMFMarketWatchCollection[enumerator.Current]);
+                                FindMyIndexes(FeedServerExchanges.DicMFMarketWatchCollection[enumerator.Current]);
                             }
                         }
 
                         if (IndicesWindow != null)
                         {
-                            SetIndicesOnTop(ObjUserSettings.IndicesOnTop);
+                            SetIndicesOnTop(Global.UserSettings.Reference.IndicesOnTop);
                         }
 
                         MainWindow.Reference.ToolBarWindow.ApplySettings();
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        AppLogger.Instance.WriteError("Error in OnSettingsChanged (OverallMarketBar) : " + ex.Message + ex.StackTrace);
+                        GeneralEvents.Reference.WriteError("Error in OnSettingsChanged (OverallMarketBar) : " + ex.Message + ex.StackTrace);
                     }
 
                     break;
@@ -561,33 +561,33 @@ namespace Pelralix.TradeTiger
                 // is wrapped in a try block, so the first failure stops the remaining refreshes.
                 case Constants.SettingsFile.ADD_DELETE_OVERALLBAR:
 
-                    if (Instance.AMSWindow != null)
+                    if (Reference.AMSWindow != null)
                     {
-                        Instance.AMSWindow.RefreshSettings();
+                        Reference.AMSWindow.RefreshSettings();
                     }
-                    if (Instance.Newfna != null)
+                    if (Reference.Newfna != null)
                     {
-                        Instance.Newfna.RefreshSettings();
+                        Reference.Newfna.RefreshSettings();
 
                     }
-                    if (Instance.NewCA != null)
+                    if (Reference.NewCA != null)
                     {
-                        Instance.NewCA.RefreshSettings();
+                        Reference.NewCA.RefreshSettings();
 
                     }
-                    if (Instance.NewEarnings != null)
+                    if (Reference.NewEarnings != null)
                     {
-                        Instance.NewEarnings.RefreshSettings();
+                        Reference.NewEarnings.RefreshSettings();
 
                     }
-                    if (Instance.NewMacro != null)
+                    if (Reference.NewMacro != null)
                     {
-                        Instance.NewMacro.RefreshSettings();
+                        Reference.NewMacro.RefreshSettings();
 
                     }
-                    if (Instance.NewIpo != null)
+                    if (Reference.NewIpo != null)
                     {
-                        Instance.NewIpo.RefreshSettings();
+                        Reference.NewIpo.RefreshSettings();
 
                     }
 
@@ -605,12 +605,12 @@ namespace Pelralix.TradeTiger
             {
                 if (cashReportWindow != null && toolWindow != null && toolWindow.IsOpen)
                 {
-                    cashReportWindow.ApplyDynamicReport(ObjUserSettings.DynamicRep);
+                    cashReportWindow.ApplyDynamicReport(Global.UserSettings.Reference.DynamicRep);
                 }
             }
             catch (Exception ex)
             {
-                AppLogger.Instance.WriteError("Error in ApplyDynamicReportSetting (CashReport) : " + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.WriteError("Error in ApplyDynamicReportSetting (CashReport) : " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -623,12 +623,12 @@ namespace Pelralix.TradeTiger
             {
                 if (fnoReportWindow != null && toolWindow != null && toolWindow.IsOpen)
                 {
-                    fnoReportWindow.ApplyDynamicReport(ObjUserSettings.DynamicRep);
+                    fnoReportWindow.ApplyDynamicReport(Global.UserSettings.Reference.DynamicRep);
                 }
             }
             catch (Exception ex)
             {
-                AppLogger.Instance.WriteError("Error in ApplyDynamicReportSetting (FNOReport) : " + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.WriteError("Error in ApplyDynamicReportSetting (FNOReport) : " + ex.Message + ex.StackTrace);
             }
         }
 

@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger
 								// liveIndices, so that pass picks up this segment's items instead.
 								if (Constants.NCMQuantityFlag != Constants.TradeStatus.Off)
 								{
-									bufferScripList = _PelraLixClient.NCExchange.ScripSubscriptionList.ToList();
+									bufferScripList = FeedServerExchanges.NCExchange.ScripSubscriptionList.ToList();
 								}
 								else
 								{
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger
 							case 1:
 								if (Constants.BCMQuantityFlag != Constants.TradeStatus.Off)
 								{
-									bufferScripList = _PelraLixClient.BCExchange.ScripSubscriptionList.ToList();
+									bufferScripList = FeedServerExchanges.BCExchange.ScripSubscriptionList.ToList();
 								}
 								else
 								{
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
 							case 2:
 								if (Constants.NFOQuantityFlag != Constants.TradeStatus.Off)
 								{
-									bufferScripList = _PelraLixClient.NFExchange.ScripSubscriptionList.ToList();
+									bufferScripList = FeedServerExchanges.NFExchange.ScripSubscriptionList.ToList();
 								}
 								else
 								{
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger
 							case 3:
 								if (Constants.MCXQuantityFlag != Constants.TradeStatus.Off)
 								{
-									bufferScripList = _PelraLixClient.MXExchange.ScripSubscriptionList.ToList();
+									bufferScripList = FeedServerExchanges.MXExchange.ScripSubscriptionList.ToList();
 								}
 								else
 								{
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
 							case 4:
 								if (Constants.BFOQuantityFlag != Constants.TradeStatus.Off)
 								{
-									bufferScripList = _PelraLixClient.BFExchange.ScripSubscriptionList.ToList();
+									bufferScripList = FeedServerExchanges.BFExchange.ScripSubscriptionList.ToList();
 								}
 								else
 								{
@@ -146,14 +146,14 @@ namespace Pelralix.TradeTiger
 								}
 								// BF scrips are added to the depth session whatever the BFO flag
 								// is set to.
-								SmartDepthHelper.AddBSEFScripInDepthSession(_PelraLixClient.BFExchange.ScripSubscriptionList);
+								SmartDepthHelper.AddBSEFScripInDepthSession(FeedServerExchanges.BFExchange.ScripSubscriptionList);
 								exchSegment = Constants.IndexIdentifierBF;
 								break;
 
 							case 5:
 								if (Constants.NXMQuantityFlag != Constants.TradeStatus.Off)
 								{
-									bufferScripList = _PelraLixClient.RNExchange.ScripSubscriptionList.ToList();
+									bufferScripList = FeedServerExchanges.RNExchange.ScripSubscriptionList.ToList();
 								}
 								else
 								{
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
 							case 6:
 								if (Constants.MCDQuantityFlag != Constants.TradeStatus.Off)
 								{
-									bufferScripList = _PelraLixClient.RMExchange.ScripSubscriptionList.ToList();
+									bufferScripList = FeedServerExchanges.RMExchange.ScripSubscriptionList.ToList();
 								}
 								else
 								{
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger
 							// All storage buffers are removed before the snapshot queue is cleared
 							// and the buffers are rebuilt. This means no stale buffer or queued
 							// snapshot survives into the new buffers.
-							foreach (Chart.GraphContainer oTimeGraphContainer in _PelraLixClient.DicGraphCollection.Values)
+							foreach (Chart.GraphContainer oTimeGraphContainer in FeedServerExchanges.DicGraphCollection.Values)
 							{
 								ScripData.Instance.StorageBufferRemove(oTimeGraphContainer, oTimeGraphContainer.GraphInfo, false, null);
 							}
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger
 								ReqSnapshotQueue.Clear();
 							}
 
-							foreach (Chart.GraphContainer oTimeGraphContainer in _PelraLixClient.DicGraphCollection.Values)
+							foreach (Chart.GraphContainer oTimeGraphContainer in FeedServerExchanges.DicGraphCollection.Values)
 							{
 								// Only time graphs get their maximum OHLC item count and
 								// periods-per-day recalculated. Every graph, whatever its type,
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
 								Logger.Logger.Instance.CreateTTLogFile("Subscribing all charts - Start");
 								// Without a new exchange day, each chart is subscribed again with
 								// the data it already holds, tagged "StartupTask".
-								foreach (KeyValuePair<string, Chart.GraphContainer> graphItem in _PelraLixClient.DicGraphCollection)
+								foreach (KeyValuePair<string, Chart.GraphContainer> graphItem in FeedServerExchanges.DicGraphCollection)
 								{
 									SubscribeChart(graphItem.Value.GraphInfo.ExchangeSegment, graphItem.Value.GraphInfo.ScripCode, false, graphItem.Key, graphItem.Value.GraphInfo, graphItem.Value.ChartDataInfo, false, false, false, "StartupTask", false, false, null, false);
 								}
