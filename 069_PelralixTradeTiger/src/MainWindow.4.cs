@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger
                     // The match needs all three of name, exchange and instrument to agree. Only
                     // optInfo.Scrip is trimmed, so any surrounding spaces on optInfo.Exchange or
                     // optInfo.Instrument make the lookup fail.
-                    var scrip = (from pair in TTMainPageVM.GetInstance().NFExchange.DicScripMaster.Values
+                    var scrip = (from pair in TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Values
                                  where pair.Name == optInfo.Scrip.Trim() && pair.ExchangeType.ToString() == optInfo.Exchange && pair.InstType.ToString() == optInfo.Instrument
                                  select pair).FirstOrDefault();
 
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger
                     {
                         // isSuccess is not checked. The null test on eachMarketWatch is the only
                         // guard.
-                        bool isSuccess = TTMainPageVM.GetInstance().NFExchange.GetMarketWatchVO(scrip.ScripName, out eachMarketWatch);
+                        bool isSuccess = TradeTigerClient.Reference.FeedServerExchanges.NFExchange.GetMarketWatchVO(scrip.ScripName, out eachMarketWatch);
                         if (eachMarketWatch != null)
                         {
                             float ltp = eachMarketWatch.TickData.LastTradedPrice;
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.LastFocusedMarketWatch != 0)
                         {
-                            it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
                         }
                     }
                     // If no row is available the click does nothing, and no message is shown.
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (it.ToString() != null)
                             {
-                                MarketWatchControl getMarketWatchUserControlInfo = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
+                                MarketWatchControl getMarketWatchUserControlInfo = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
                                 // The request is built from the grid's own selected node, not from
                                 // it, so both must refer to the same market watch for the chain to
                                 // match the row.
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.LastFocusedMarketWatch != 0)
                         {
-                            it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
                         }
                     }
                     if (it != null)
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
                                 // case the handler falls through to the NIFTY default below.
                                 if (Constants.LastFocusedMarketWatch != 0)
                                 {
-                                    MarketWatchControl getMarketWatchUserControlInfo = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
+                                    MarketWatchControl getMarketWatchUserControlInfo = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
                                     iw = ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(getMarketWatchUserControlInfo);
                                     // A valid scrip opens its own chain and returns early, so the
                                     // default request further down is never sent as well.
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var scrip = (from pair in TTMainPageVM.GetInstance().NFExchange.DicScripMaster.Values
+                var scrip = (from pair in TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Values
                              where pair.Name.Contains(Constants.NIFTY)
                              select pair.Name).FirstOrDefault();
                 MarketWatchVO eachMarketWatch = null;
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Reuses the subscribed view's tick. If no view is returned, only an error is
                     // logged and the window is not attached.
-                    bool isSuccess = TTMainPageVM.GetInstance().NFExchange.GetMarketWatchVO(scrip, out eachMarketWatch);
+                    bool isSuccess = TradeTigerClient.Reference.FeedServerExchanges.NFExchange.GetMarketWatchVO(scrip, out eachMarketWatch);
                     if (eachMarketWatch != null)
                     {
                         HandleSmartSeacrhWindow(Constants.ATTACH_HANDLE_SMART_SEARCH, eachMarketWatch.TickData);
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
                     tickValue.AlertValue = tickValue.ScripSymbol.Trim();
                     eachMarketWatch = new MarketWatchVO();
                     PageStatusHandler.NormalTickToMarketWatchProcessFunction(eachMarketWatch, tickValue);
-                    TTMainPageVM.GetInstance().NFExchange.AddToMarketWatchVODictionary(tickValue.Name, eachMarketWatch);
+                    TradeTigerClient.Reference.FeedServerExchanges.NFExchange.AddToMarketWatchVODictionary(tickValue.Name, eachMarketWatch);
                     HandleSmartSeacrhWindow(Constants.ATTACH_HANDLE_SMART_SEARCH, tickValue);
                     eachMarketWatch = null;
                 }
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.LastFocusedMarketWatch != 0)
                     {
-                        it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
                     }
                 }
                 if (it != null)
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.LastFocusedMarketWatch != 0)
                     {
-                        it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
                     }
                 }
                 if (it != null)
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.LastFocusedMarketWatch != 0)
                         {
-                            it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
                         }
                     }
                     if (it != null)
@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Scrip linking needs more than one open graph. With one graph or none, the
                     // click changes nothing and the item stays unchecked.
-                    if (TTMainPageVM.GetInstance().DicGraphCollection.Count() > 1)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count() > 1)
                     {
                         contextMenu.mnuItemGraphLinkByPeriod.IsChecked = Constants.isEnabledGraphLinkByPeriod = false;
                         contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD;
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.LastFocusedMarketWatch != 0)
                             {
-                                it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                                it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
                             }
                         }
                         if (it != null)

@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CoreUtilities.GetInstance().DicMarketWatchCollection == null)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection == null)
                 {
                     Logger.Logger.GetInstance.WriteLog(CommonStrings.CMarketWtchIsNull);
                     return;
@@ -366,13 +366,13 @@ namespace Pelralix.TradeTiger
                 // cloud-formatted name; a user-named one opens the cloud popup instead.
                 if (isFlash == null)
                 {
-                    if (CoreUtilities.GetInstance().DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch)
                    )
                     {
-                        CoreUtilities.GetInstance().DicMarketWatchCollection[Constants.LastFocusedMarketWatch]
+                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]
                             .SaveScripsFlag = false;
 
-                        var cloudLmt = CoreUtilities.GetInstance().DicMarketWatchCollection[Constants.LastFocusedMarketWatch]
+                        var cloudLmt = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]
                             .DiffMWName;
 
                         if (cloudLmt.Equals(CommonStrings.Falsestring) || Constants.LastFocusedMarketWatch.Equals(CommonStrings.LastFocusedMktWtch)
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (cloudLmt.Equals(CommonStrings.UserStr))
                             {
-                                OpenCloudPopupWindow(CoreUtilities.GetInstance().DicMarketWatchCollection[Constants.LastFocusedMarketWatch], null);
+                                OpenCloudPopupWindow(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], null);
                             }
 
                         }
@@ -432,9 +432,9 @@ namespace Pelralix.TradeTiger
                     {
                         if (tempMarketWatchKey != null)
                         {
-                            if (CoreUtilities.GetInstance().DicMarketWatchCollection.ContainsKey(tempMarketWatchKey))
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(tempMarketWatchKey))
                             {
-                                CoreUtilities.GetInstance().DicMarketWatchCollection[tempMarketWatchKey]
+                                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tempMarketWatchKey]
                                     .SaveScripsFlag = false;
                                 var cmwKey =
                                     CoreUtilities.GetInstance()
@@ -451,10 +451,10 @@ namespace Pelralix.TradeTiger
                                             // A user-named watch gets the default name plus a
                                             // running index before the rename, and the index
                                             // advances so each name is distinct.
-                                            if (CoreUtilities.GetInstance().DicMarketWatchCollection[tempMarketWatchKey]
+                                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tempMarketWatchKey]
                                                 .DiffMWName.Equals(CommonStrings.UserStr))
                                             {
-                                                CoreUtilities.GetInstance().DicMarketWatchCollection[tempMarketWatchKey]
+                                                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tempMarketWatchKey]
                                                     .DiffMWName = CommonStrings.DefaultMWName + MarketWatchIndex;
                                                 MarketWatchIndex++;
                                             }
@@ -479,10 +479,10 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        CoreUtilities.GetInstance().DicMarketWatchCollection[Constants.LastFocusedMarketWatch
+                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch
                                 ]
                             .SaveScripsFlag = false;
-                        OpenCloudPopupWindow(CoreUtilities.GetInstance().DicMarketWatchCollection[Constants.LastFocusedMarketWatch], null);
+                        OpenCloudPopupWindow(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], null);
                     }
                 }
             }
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
 
         private void mnuItemSaveToFile_Click(object sender, RoutedEventArgs e)
         {
-            MarketWatchUtilitiesWPF.SaveMarketWatchToFile(CoreUtilities.GetInstance().DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+            MarketWatchUtilitiesWPF.SaveMarketWatchToFile(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
         }
 
         public void mnuItemSaveScripListForCMW_Click(object sender, RoutedEventArgs e)
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger
                             // exist; an auto watch or a caption that still starts with the default
                             // name may always be saved. Otherwise the user is asked whether to
                             // overwrite.
-                            if (CoreUtilities.GetInstance().DicMarketWatchCollection
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection
                                     .Count(o => o.Value.DefineName == CommonStrings.DefClMWatch
                                 && o.Value.isLoaded) < 5
                                 ||
@@ -723,9 +723,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CoreUtilities.GetInstance().DicMarketWatchCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
-                    foreach (var mktWatch in CoreUtilities.GetInstance().DicMarketWatchCollection)
+                    foreach (var mktWatch in TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection)
                     {
                         if (mktWatch.Value.DiffMWName == CommonStrings.UserStr)
                         {

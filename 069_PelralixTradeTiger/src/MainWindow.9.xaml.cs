@@ -115,16 +115,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveScripFm_OldBplus();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveScripFm_OldBplus();
                 }
 
                 // The key is checked again because the removal may have closed or replaced the
                 // watchlist.
-                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    if (Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
                     {
                         MFBPlusSwitchButtonShowHide(true);
                     }
@@ -157,13 +157,13 @@ namespace Pelralix.TradeTiger
             {
                 // This indexes without a ContainsKey check. With no focused MF watchlist it
                 // throws, and the exception is only logged.
-                if (Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].IsShowGridLines)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].IsShowGridLines)
                 {
-                    Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(false);
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(false);
                 }
                 else
                 {
-                    Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(true);
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(true);
                 }
             }
             catch (Exception ex)
@@ -178,11 +178,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
                     // The watchlist is saved first and then exported through ExportMFBPlus. The
                     // returned path is not used here.
-                    string strPath = Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveMarketWatch();
+                    string strPath = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveMarketWatch();
 
                     ExportMFBPlus();
                 }
@@ -207,12 +207,12 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
                     // The popup is shown before the column editor runs and closed after it. The
                     // edit happens while the popup covers the terminal.
                     ShowPopUpWindow("ManageColumns");
-                    MFMarketWatchControl mFMarketWatchControl = Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                    MFMarketWatchControl mFMarketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
                     ManageColumns_OldBplus(Singleton.Instance, mFMarketWatchControl);
                     bool isClosed = WClosePopUpWindow("ManageColumns", true);
                 }
@@ -329,9 +329,9 @@ namespace Pelralix.TradeTiger
             {
                 // When no market watch has focus, the general company-info page opens without a
                 // scrip.
-                if (Singleton.Instance.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
-                    MarketWatchItem marketWatchItem = Singleton.Instance.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedMarketWatchItem();
+                    MarketWatchItem marketWatchItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedMarketWatchItem();
                     // The scrip lookup runs twice. When it returns null, InfoClickIcon becomes
                     // empty and the link ends up with no scrip id.
                     marketWatchItem.InfoClickIcon = Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode) != null ? ((ScripMaster)Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode)).ID : string.Empty;
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger
                 objMFAuthentication.SetMFAccess(MFAccessInvoke.Report);
                 // The report control is created only once. Later reports reuse it and just switch
                 // pages through MFReportPage.
-                if (Singleton.Instance.oMFOrderReportControl == null)
+                if (TradeTigerClient.Reference.oMFOrderReportControl == null)
                 {
                     CreateMFReportWindow(Constants.MFReportKey);
                 }
@@ -743,7 +743,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void MFReportPage(string toolWndKey)
         {
-            Singleton.Instance.oMFOrderReportControl.CreateOrderReportDataGrid(toolWndKey);
+            TradeTigerClient.Reference.oMFOrderReportControl.CreateOrderReportDataGrid(toolWndKey);
 
             // The popup keyed by MFReportKey is closed only once authentication is accepted.
             // Otherwise it stays open.
@@ -906,12 +906,12 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
                     string strScripCode = string.Empty;
                     // This assumes a row is selected; otherwise the property access throws and the
                     // exception is logged. MF charts always use the NSE SM exchange.
-                    strScripCode = Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].GetSelectedMFMarketWatchItem().ScripCode;
+                    strScripCode = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].GetSelectedMFMarketWatchItem().ScripCode;
 
                     GraphKey objGrphKey = new GraphKey();
                     objGrphKey.ChartWithCompare = Constants.StringMutualFund;
@@ -945,9 +945,9 @@ namespace Pelralix.TradeTiger
             {
                 // Export runs only while an MF watchlist has focus; otherwise the click is
                 // ignored.
-                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    ExportMFMarketWatchGridToXLS(Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch]);
+                    ExportMFMarketWatchGridToXLS(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch]);
                 }
             }
             catch (Exception ex)

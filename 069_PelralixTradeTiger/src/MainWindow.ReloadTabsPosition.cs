@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
 
                             // The indexer throws if LastFocusedMarketWatch is not a key in the
                             // collection. The outer catch then stops the rest of the menu setup.
-                            if (ApplicationInfo.Instance().Workspace.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsMenuVisibleFlag)
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsMenuVisibleFlag)
                             {
                                 contextMenu.mnuItemShowMenu.Header = TTConstants.HIDEMENU_HEADER;
                                 // Header and Tag are set as a pair: the menu handler tells show
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger
                                 }
                             }
 
-                            if (ApplicationInfo.Instance().Workspace.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsGridLineSet)
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsGridLineSet)
                             {
                                 contextMenu.mnuItemShowGridLine.Header = TTConstants.GRIDLINES_OFF_HEADER;
                                 contextMenu.mnuItemShowGridLine.Tag = TTConstants.MENU_TAG_HIDE;
