@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                this.HandleErrorMessage("CashOrderReportWindow.mnuCancel_Click" + ex.ToString());
+                GeneralEvents.Reference.HandleError("CashOrderReportWindow.mnuCancel_Click" + ex.ToString());
             }
         }
 
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                this.HandleErrorMessage("CashOrderReportWindow.mnuSave_ItemClick:" + ex.Message + "\r\n" + ex.StackTrace);
+                GeneralEvents.Reference.HandleError("CashOrderReportWindow.mnuSave_ItemClick:" + ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {                        
                         // A missing column name in the default order throws at that point, so the
                         // order is applied only part way. The hiding below still runs.
-                        this.HandleErrorMessage("CashOrderReportWindow.grdBracket_ColumnsPopulated:" + ex);
+                        GeneralEvents.Reference.HandleError("CashOrderReportWindow.grdBracket_ColumnsPopulated:" + ex);
                     }
 
                     // Each guarded group is checked by only its first column. If that column
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                this.HandleErrorMessage("CashOrderReportWindow.grdBracket_ColumnsPopulated:" + ex.ToString());
+                GeneralEvents.Reference.HandleError("CashOrderReportWindow.grdBracket_ColumnsPopulated:" + ex.ToString());
             }
         }
         #endregion
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         objModifiedOrder.SquareOffValue = Convert.ToString(drOrders[0]["strSqOffValue"]);
                         objModifiedOrder.TotalQty = Convert.ToString(drOrders[0]["sQty"]);
                         objModifiedOrder.ChannelUser = Convert.ToString(drOrders[0]["strUserIDCash"]);
-                        objModifiedOrder.TradedQty = Convert.ToString(drOrders[0]["sDQty"]);
+                        objModifiedOrder.ExecutedQty = Convert.ToString(drOrders[0]["sDQty"]);
 
                         string strScheme = Convert.ToString(drOrders[0]["strExchange"]);
                         // Schemes containing BO, other than IGNITE, go through the channel rules.
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // other type throws.
                         objModifiedOrder.LTP = (int)grdDerivativeP.GetCellValue(nHandle, "strLTP");
                         objModifiedOrder.MinFillQty = Convert.ToString(grdDerivativeP.GetCellValue(nHandle, "sMinQty"));
-                        objModifiedOrder.TradedQty = Convert.ToString(grdDerivativeP.GetCellValue(nHandle, "sDQty"));
+                        objModifiedOrder.ExecutedQty = Convert.ToString(grdDerivativeP.GetCellValue(nHandle, "sDQty"));
                         objModifiedOrder.OrderRemainingQuantity = Convert.ToString(grdDerivativeP.GetCellValue(nHandle, "sPQty"));
                         objModifiedOrder.StatusMessage = Convert.ToString(grdDerivativeP.GetCellValue(nHandle, "strStatus"));
                         objModifiedOrder.TrailingStopLoss = Convert.ToString(grdDerivativeP.GetCellValue(nHandle, "sSLTrail"));
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         case Constants.OrderType.TRADEINFO:
                             break;
                         default:
-                            this.HandleErrorMessage("Unhandled order type: " + nOrderType);
+                            GeneralEvents.Reference.HandleError("Unhandled order type: " + nOrderType);
                             break;
                     }
                 }
@@ -563,13 +563,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // An inner failure is logged, but the order built so far is still returned, so
                     // callers may receive a partly filled OrderInfo.
-                    this.HandleErrorMessage("CashOrderReportWindow.Modify" + ex.Message + "\r\n" + ex.StackTrace);
+                    GeneralEvents.Reference.HandleError("CashOrderReportWindow.Modify" + ex.Message + "\r\n" + ex.StackTrace);
                 }
                 return objModifiedOrder;
             }
             catch (Exception ex)
             {
-                this.HandleErrorMessage("ModifyOrder" + ex.ToString());
+                GeneralEvents.Reference.HandleError("ModifyOrder" + ex.ToString());
                 return null;
             }
         }

@@ -162,8 +162,8 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 UpdateReport();
-                DynamicRpt.Refference.DynamicUpColorBrush = TTConfigurationMgr.Refference.GetConfigDetails().DynamicUpColorBrush;
-                DynamicRpt.Refference.DynamicDownColorBrush = TTConfigurationMgr.Refference.GetConfigDetails().DynamicDownColorBrush;
+                DynamicRpt.Refference.DynamicUpColorBrush = DynamicReportSettings.Reference.DynamicUpColorBrush;
+                DynamicRpt.Refference.DynamicDownColorBrush = DynamicReportSettings.Reference.DynamicDownColorBrush;
                 DynamicRpt.Refference.UpdateNeutralColorBrush();
                 // Setting SelectedText triggers OnSelectedTextChanged, which re-evaluates whether
                 // the right scroll button is needed. It only does so when the value differs from
@@ -182,70 +182,70 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private static void UpdateReport()
         {
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CashLmt)
-                DynamicRpt.Refference.CashLmtVisibility = Visibility.Visible;
+            if (DynamicReportSettings.Reference.CashLmt)
+                DynamicRpt.Refference.CashLmt = Visibility.Visible;
             else
-                DynamicRpt.Refference.CashLmtVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CommLmt)
-                DynamicRpt.Refference.CommLmtVisibility = Visibility.Visible;
+                DynamicRpt.Refference.CashLmt = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CommLmt)
+                DynamicRpt.Refference.CommLmt = Visibility.Visible;
             else
-                DynamicRpt.Refference.CommLmtVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CurrLmt)
-                DynamicRpt.Refference.CurrLmtVisibility = Visibility.Visible;
+                DynamicRpt.Refference.CommLmt = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CurrLmt)
+                DynamicRpt.Refference.CurrLmt = Visibility.Visible;
             else
-                DynamicRpt.Refference.CurrLmtVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CashBPl)
-                DynamicRpt.Refference.CashBPlVisibility = Visibility.Visible;
+                DynamicRpt.Refference.CurrLmt = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CashBPl)
+                DynamicRpt.Refference.Cashbpl = Visibility.Visible;
             else
-                DynamicRpt.Refference.CashBPlVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().FnoBpl)
-                DynamicRpt.Refference.FnoBPlVisibility = Visibility.Visible;
+                DynamicRpt.Refference.Cashbpl = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.FnoBpl)
+                DynamicRpt.Refference.Fnobpl = Visibility.Visible;
             else
-                DynamicRpt.Refference.FnoBPlVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CommBpl)
-                DynamicRpt.Refference.CommBPlVisibility = Visibility.Visible;
+                DynamicRpt.Refference.Fnobpl = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CommBpl)
+                DynamicRpt.Refference.Commbpl = Visibility.Visible;
             else
-                DynamicRpt.Refference.CommBPlVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CurrBpl)
-                DynamicRpt.Refference.CurrBPlVisibility = Visibility.Visible;
+                DynamicRpt.Refference.Commbpl = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CurrBpl)
+                DynamicRpt.Refference.Currbpl = Visibility.Visible;
             else
-                DynamicRpt.Refference.CurrBPlVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CashMtm)
-                DynamicRpt.Refference.CashMTMVisibility = Visibility.Visible;
+                DynamicRpt.Refference.Currbpl = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CashMtm)
+                DynamicRpt.Refference.MtmCash = Visibility.Visible;
             else
-                DynamicRpt.Refference.CashMTMVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().FnoMtm)
-                DynamicRpt.Refference.FnoMTMVisibility = Visibility.Visible;
+                DynamicRpt.Refference.MtmCash = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.FnoMtm)
+                DynamicRpt.Refference.MtmFno = Visibility.Visible;
             else
-                DynamicRpt.Refference.FnoMTMVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CommMtm)
-                DynamicRpt.Refference.CommMTMVisibility = Visibility.Visible;
+                DynamicRpt.Refference.MtmFno = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CommMtm)
+                DynamicRpt.Refference.MtmComm = Visibility.Visible;
             else
-                DynamicRpt.Refference.CommMTMVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CurrMtm)
-                DynamicRpt.Refference.CurrMTMVisibility = Visibility.Visible;
+                DynamicRpt.Refference.MtmComm = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CurrMtm)
+                DynamicRpt.Refference.MtmCurr = Visibility.Visible;
             else
-                DynamicRpt.Refference.CurrMTMVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CashOps)
-                DynamicRpt.Refference.CashTrdBVisibility = Visibility.Visible;
+                DynamicRpt.Refference.MtmCurr = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CashOps)
+                DynamicRpt.Refference.TBCash = Visibility.Visible;
             else
-                DynamicRpt.Refference.CashTrdBVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().FnoOps)
-                DynamicRpt.Refference.FnoTrdBVisibility = Visibility.Visible;
+                DynamicRpt.Refference.TBCash = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.FnoOps)
+                DynamicRpt.Refference.TBFO = Visibility.Visible;
             else
-                DynamicRpt.Refference.FnoTrdBVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CommOps)
-                DynamicRpt.Refference.CommTrdBVisibility = Visibility.Visible;
+                DynamicRpt.Refference.TBFO = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CommOps)
+                DynamicRpt.Refference.TBComm = Visibility.Visible;
             else
-                DynamicRpt.Refference.CommTrdBVisibility = Visibility.Collapsed;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().CurrOps)
-                DynamicRpt.Refference.CurrTrdBVisibility = Visibility.Visible;
+                DynamicRpt.Refference.TBComm = Visibility.Collapsed;
+            if (DynamicReportSettings.Reference.CurrOps)
+                DynamicRpt.Refference.TBCurr = Visibility.Visible;
             else
-                DynamicRpt.Refference.CurrTrdBVisibility = Visibility.Collapsed;
+                DynamicRpt.Refference.TBCurr = Visibility.Collapsed;
 
             // The summary shortcuts also take a user-chosen caption. Headers that are not listed
             // here are ignored, and if a header appears more than once, the later entry wins.
-            foreach (DynamicReport report in TTConfigurationMgr.Refference.GetConfigDetails().dynamicItems)
+            foreach (DynamicReport report in DynamicReportSettings.Reference.dynamicItems)
             {
                 switch (report.Header)
                 {
@@ -290,36 +290,36 @@ namespace Pelralix.TradeTiger.OrderReport
 
             // When all four trade-book flags are off, the border and right scroll button are
             // collapsed, because the strip has nothing to scroll toward.
-            if (!TTConfigurationMgr.Refference.GetConfigDetails().CashOps
-                && !TTConfigurationMgr.Refference.GetConfigDetails().CommOps
-                && !TTConfigurationMgr.Refference.GetConfigDetails().FnoOps
-                && !TTConfigurationMgr.Refference.GetConfigDetails().CurrOps)
+            if (!DynamicReportSettings.Reference.CashOps
+                && !DynamicReportSettings.Reference.CommOps
+                && !DynamicReportSettings.Reference.FnoOps
+                && !DynamicReportSettings.Reference.CurrOps)
             {
                 DynamicRpt.Refference.BorderVibility = Visibility.Collapsed;
-                DynamicRpt.Refference.ButtonRightVisibility = Visibility.Collapsed;
+                DynamicRpt.Refference.BtnRightVisibility = Visibility.Collapsed;
             }
             else
             {
                 DynamicRpt.Refference.BorderVibility = Visibility.Visible;
-                DynamicRpt.Refference.ButtonRightVisibility = Visibility.Visible;
+                DynamicRpt.Refference.BtnRightVisibility = Visibility.Visible;
             }
 
             // The setting holds a Windows Forms font, so only its family name is carried over into
             // a WPF FontFamily.
-            DynamicRpt.Refference.DynamicTextFont = new System.Windows.Media.FontFamily(TTConfigurationMgr.Refference.GetConfigDetails().DynamicTextFont.FontFamily.Name);
+            DynamicRpt.Refference.DynamicTextFont = new System.Windows.Media.FontFamily(DynamicReportSettings.Reference.DynamicTextFont.FontFamily.Name);
             // Bold takes precedence. If the font is neither bold nor exactly Regular, for example
             // italic or underline only, the previous weight stays unchanged.
-            if (TTConfigurationMgr.Refference.GetConfigDetails().DynamicTextFont.Bold)
-                DynamicRpt.Refference.DynamicTextFontWeight = System.Windows.FontWeights.Bold;
-            else if (TTConfigurationMgr.Refference.GetConfigDetails().DynamicTextFont.Style == System.Drawing.FontStyle.Regular)
-                DynamicRpt.Refference.DynamicTextFontWeight = System.Windows.FontWeights.Normal;
-            if (TTConfigurationMgr.Refference.GetConfigDetails().DynamicTextFont.Italic)
-                DynamicRpt.Refference.DynamicTextFontStyle = System.Windows.FontStyles.Italic;
+            if (DynamicReportSettings.Reference.DynamicTextFont.Bold)
+                DynamicRpt.Refference.FontWeight = System.Windows.FontWeights.Bold;
+            else if (DynamicReportSettings.Reference.DynamicTextFont.Style == System.Drawing.FontStyle.Regular)
+                DynamicRpt.Refference.FontWeight = System.Windows.FontWeights.Normal;
+            if (DynamicReportSettings.Reference.DynamicTextFont.Italic)
+                DynamicRpt.Refference.FontStyle = System.Windows.FontStyles.Italic;
             else
-                DynamicRpt.Refference.DynamicTextFontStyle = System.Windows.FontStyles.Normal;
+                DynamicRpt.Refference.FontStyle = System.Windows.FontStyles.Normal;
             // The Windows Forms size value is passed straight through as the WPF font size, with
             // no unit conversion.
-            DynamicRpt.Refference.DynamicTextFontSize = TTConfigurationMgr.Refference.GetConfigDetails().DynamicTextFont.Size;
+            DynamicRpt.Refference.DynamicTextFontSize = DynamicReportSettings.Reference.DynamicTextFont.Size;
         }
         public static int GetScroll(DependencyObject obj)
         { return (int)obj.GetValue(ScrollProperty); }
@@ -353,14 +353,14 @@ namespace Pelralix.TradeTiger.OrderReport
                     (Action)(() =>
                     {
                         scrollViewer.ScrollToVerticalOffset(scrollViewer.VerticalOffset - 5);
-                        DynamicRpt.Refference.ButtonRightVisibility = Visibility.Visible;
+                        DynamicRpt.Refference.BtnRightVisibility = Visibility.Visible;
                     }));
             else
                 ((ScrollViewer)param).Dispatcher.BeginInvoke(
                     System.Windows.Threading.DispatcherPriority.Normal,
                     (Action)(() =>
                     {
-                        DynamicRpt.Refference.ButtonLeftVisibility = Visibility.Collapsed;
+                        DynamicRpt.Refference.BtnLeftVisibility = Visibility.Collapsed;
                     }));
         }
 
@@ -377,14 +377,14 @@ namespace Pelralix.TradeTiger.OrderReport
                     (Action)(() =>
                     {
                         scrollViewer.ScrollToVerticalOffset(scrollViewer.VerticalOffset + 5);
-                        DynamicRpt.Refference.ButtonLeftVisibility = Visibility.Visible;
+                        DynamicRpt.Refference.BtnLeftVisibility = Visibility.Visible;
                     }));
             else
                 ((ScrollViewer)param).Dispatcher.BeginInvoke(
                     System.Windows.Threading.DispatcherPriority.Normal,
                     (Action)(() =>
                     {
-                        DynamicRpt.Refference.ButtonRightVisibility = Visibility.Collapsed;
+                        DynamicRpt.Refference.BtnRightVisibility = Visibility.Collapsed;
                     }));
         }
         /// <summary>
@@ -412,11 +412,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (view.scrollView.VerticalOffset != view.scrollView.ScrollableHeight)
                     view.Dispatcher.BeginInvoke(
                         System.Windows.Threading.DispatcherPriority.Normal,
-                        (Action)(() => { DynamicRpt.Refference.ButtonRightVisibility = Visibility.Visible; }));
+                        (Action)(() => { DynamicRpt.Refference.BtnRightVisibility = Visibility.Visible; }));
                 else
                     view.Dispatcher.BeginInvoke(
                         System.Windows.Threading.DispatcherPriority.Normal,
-                        (Action)(() => { DynamicRpt.Refference.ButtonRightVisibility = Visibility.Collapsed; }));
+                        (Action)(() => { DynamicRpt.Refference.BtnRightVisibility = Visibility.Collapsed; }));
             }
         }
         /// <summary>
@@ -429,11 +429,11 @@ namespace Pelralix.TradeTiger.OrderReport
             if (view.scrollView.VerticalOffset != view.scrollView.ScrollableHeight)
                 view.Dispatcher.BeginInvoke(
                     System.Windows.Threading.DispatcherPriority.Normal,
-                    (Action)(() => { DynamicRpt.Refference.ButtonRightVisibility = Visibility.Visible; }));
+                    (Action)(() => { DynamicRpt.Refference.BtnRightVisibility = Visibility.Visible; }));
             else
                 view.Dispatcher.BeginInvoke(
                     System.Windows.Threading.DispatcherPriority.Normal,
-                    (Action)(() => { DynamicRpt.Refference.ButtonRightVisibility = Visibility.Collapsed; }));
+                    (Action)(() => { DynamicRpt.Refference.BtnRightVisibility = Visibility.Collapsed; }));
         }
         public static string GetSelectedText(DependencyObject obj)
         {

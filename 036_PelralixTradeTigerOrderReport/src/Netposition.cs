@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // LastCashRequestID is cleared on failure too, the same as on success. The branch
                 // download message is still shown, so the UI is not left waiting.
                 ReportData.LastCashRequestID = string.Empty;
-                HandleError.HandleException(this, "ProcessReport " + ((orHeader == null) ? "" : orHeader.ToString()) + ":" + ex.Message + "," + ex.StackTrace);
+                GeneralEvents.Reference.HandleException(this, "ProcessReport " + ((orHeader == null) ? "" : orHeader.ToString()) + ":" + ex.Message + "," + ex.StackTrace);
                 if (preEvent.AutoEvent)
                 {
                     if (ReportData.UserType == Constants.User.Branch)
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "ProcessConfirmation: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "ProcessConfirmation: " + ex.Message);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "Error in ProcessUpdatePrice in Netposition: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "Error in ProcessUpdatePrice in Netposition: " + ex.Message);
             }
         }
 
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "Error in GetColumnCollections: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "Error in GetColumnCollections: " + ex.Message);
             }
         }
 
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "Error in DumpNETPostion: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "Error in DumpNETPostion: " + ex.Message);
             }
         }
 
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "Error in UpdateNetPostionCMC: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "Error in UpdateNetPostionCMC: " + ex.Message);
             }
         }
 
@@ -526,11 +526,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             // The display name comes from the scrip master found through the
                             // exchange's market. If the scrip name or the proxy name is empty, the
                             // display name is "NA".
-                            if (!string.IsNullOrEmpty(Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))
+                            if (!string.IsNullOrEmpty(MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))
                             {
-                                if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))))
+                                if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))))
                                 {
-                                    netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())));
+                                    netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())));
                                 }
                                 else
                                 {
@@ -560,11 +560,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             // NO_VAL.
                             netposinfo[15] = dr["BktQty"].ToString();
                             netposinfo[16] = dr["Ltp"].ToString();
-                            netposinfo[17] = Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString());
+                            netposinfo[17] = MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString());
                         }
                         catch (Exception ex)
                         {
-                            HandleError.HandleException(this, "Error in UpdatebKTName while accessing dr: " + ex.Message);
+                            GeneralEvents.Reference.HandleException(this, "Error in UpdatebKTName while accessing dr: " + ex.Message);
                         }
                         lock (dtNetTurnOverReport)
                         {
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "Error in UpdateNetPostionCMC: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "Error in UpdateNetPostionCMC: " + ex.Message);
             }
 
         }
@@ -619,11 +619,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     netposinfo[0] = NetPositionInfo[0]["ScripCode"].ToString();
                     netposinfo[1] = NetPositionInfo[0]["Exchange"].ToString();
-                    if (!string.IsNullOrEmpty(Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))
+                    if (!string.IsNullOrEmpty(MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))
                     {
-                        if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))))
+                        if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))))
                         {
-                            netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())));
+                            netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())));
                         }
                         else
                         {
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     netposinfo[14] = NetPositionInfo[0]["AvgPrice"].ToString();
                     netposinfo[15] = ConstantReportData.NO_VAL;
                     netposinfo[16] = NetPositionInfo[0]["Ltp"].ToString();
-                    netposinfo[17] = Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(),
+                    netposinfo[17] = MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(),
                                                                NetPositionInfo[0]["ScripCode"].ToString());
                     lock (dtNetTurnOverReport)
                     {
@@ -687,7 +687,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "Error in UpdateNetpositionData: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "Error in UpdateNetpositionData: " + ex.Message);
             }
         }
 
@@ -719,11 +719,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     netposinfo[0] = NetPositionInfo[0]["ScripCode"].ToString();
                     netposinfo[1] = NetPositionInfo[0]["Exchange"].ToString();
-                    if (!string.IsNullOrEmpty(Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))
+                    if (!string.IsNullOrEmpty(MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))
                     {
-                        if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))))
+                        if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())))))
                         {
-                            netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())));
+                            netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(NetPositionInfo[0]["Exchange"].ToString()), MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(), NetPositionInfo[0]["ScripCode"].ToString())));
                         }
                         else
                         {
@@ -748,7 +748,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     netposinfo[14] = NetPositionInfo[0]["AvgPrice"].ToString();
                     netposinfo[15] = NetPositionInfo[0]["BktQty"].ToString();
                     netposinfo[16] = NetPositionInfo[0]["Ltp"].ToString();
-                    netposinfo[17] = Utility.GetScripName(NetPositionInfo[0]["Exchange"].ToString(),
+                    netposinfo[17] = MarketData.GetScripName(NetPositionInfo[0]["Exchange"].ToString(),
                                                                NetPositionInfo[0]["ScripCode"].ToString());
 
                     lock (dtNetTurnOverReport)
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                HandleError.HandleException(this, "Error in PreCalNetTurnOverSummury: " + ex.Message);
+                GeneralEvents.Reference.HandleException(this, "Error in PreCalNetTurnOverSummury: " + ex.Message);
             }
         }
 
@@ -894,11 +894,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     netposinfo[0] = dr["ScripCode"].ToString();
                     netposinfo[1] = dr["Exchange"].ToString();
-                    if (!string.IsNullOrEmpty(Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))
+                    if (!string.IsNullOrEmpty(MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))
                     {
-                        if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))))
+                        if (!string.IsNullOrEmpty(Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())))))
                         {
-                            netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())));
+                            netposinfo[2] = Utility.RetrieveScripNamefromProxy((CashScripMaster)Locator.GetObject(Utility.GetMarket(dr["Exchange"].ToString()), MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString())));
                         }
                         else
                         {
@@ -923,7 +923,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     netposinfo[14] = dr["AvgPrice"].ToString();
                     netposinfo[15] = ConstantReportData.NO_VAL;
                     netposinfo[16] = dr["Ltp"].ToString();
-                    netposinfo[17] = Utility.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString());
+                    netposinfo[17] = MarketData.GetScripName(dr["Exchange"].ToString(), dr["ScripCode"].ToString());
                 }
                 catch (Exception ex)
                 {

@@ -189,19 +189,19 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (OrderToSend.Validity == OrderValidity.GTD && OrderToSend.AdvOrderType == AdvOrderType.Bracket)
                     {
                         OrderToSend.Validity = OrderValidity.Day;
-                        OrderToSend.ValidityDate = string.Empty;
+                        OrderToSend.GTDDate = string.Empty;
                     }
                     else
                     {
                         OrderToSend.Validity = CurrRow[OrderColumn.Validity].ToString().GetOrderDuration();
-                        OrderToSend.ValidityDate = CurrRow[OrderColumn.ValidityDate].ToString();
+                        OrderToSend.GTDDate = CurrRow[OrderColumn.ValidityDate].ToString();
                     }
 
                     // Replaces a null date with an empty string, so the field is never null when
                     // the order is sent.
-                    if (string.IsNullOrEmpty(OrderToSend.ValidityDate))
+                    if (string.IsNullOrEmpty(OrderToSend.GTDDate))
                     {
-                        OrderToSend.ValidityDate = string.Empty;
+                        OrderToSend.GTDDate = string.Empty;
                     }
 
                     OrderToSend.Quantity = Qty;

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Errors are logged and swallowed, so one failed row removal does not break the
                 // DataTable change notification.
-                LogError(string.Concat("dtOrderReport_ColumnChanged: ", ex.Message, " ", ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat("dtOrderReport_ColumnChanged: ", ex.Message, " ", ex.StackTrace));
             }
         }
 
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Any failure partway through leaves the columns configured only up to that point.
                 // It is logged and not rethrown.
-                LogError(string.Concat("grdBracket_ItemsSourceChanged: ", ex.Message, " ", ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat("grdBracket_ItemsSourceChanged: ", ex.Message, " ", ex.StackTrace));
             }
         }
         #endregion
