@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
             // The setting holds a Windows Forms font, so only its family name is carried over into
             // a WPF FontFamily.
-            DynamicRpt.Refference.DynamicTextFont = new System.Windows.Media.FontFamily(DynamicReportSettings.Reference.DynamicTextFont.FontFamily.Name);
+            DynamicRpt.Refference.FontFamily = new System.Windows.Media.FontFamily(DynamicReportSettings.Reference.DynamicTextFont.FontFamily.Name);
             // Bold takes precedence. If the font is neither bold nor exactly Regular, for example
             // italic or underline only, the previous weight stays unchanged.
             if (DynamicReportSettings.Reference.DynamicTextFont.Bold)
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 DynamicRpt.Refference.FontStyle = System.Windows.FontStyles.Normal;
             // The Windows Forms size value is passed straight through as the WPF font size, with
             // no unit conversion.
-            DynamicRpt.Refference.DynamicTextFontSize = DynamicReportSettings.Reference.DynamicTextFont.Size;
+            DynamicRpt.Refference.FontSize = DynamicReportSettings.Reference.DynamicTextFont.Size;
         }
         public static int GetScroll(DependencyObject obj)
         { return (int)obj.GetValue(ScrollProperty); }

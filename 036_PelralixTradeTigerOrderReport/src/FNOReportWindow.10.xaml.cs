@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         EnableOrDisableMenuItem(ReportOptions.DecreaseQty, false);
                     }
 
-                    if (Globals.User == Constants.User.External)
+                    if (UserInfo.UserId == Constants.User.External)
                     {
                         if (Global.UserSettings.GetInstance().DynamicRep)
                         {
@@ -127,9 +127,9 @@ namespace Pelralix.TradeTiger.OrderReport
                     // This block runs after the user-type block and sets the same tab image, so
                     // its result is the one that remains. The final image depends only on
                     // IsDynCashRptEnablePB.
-                    if (Globals.Settings.IsDynCashRptEnablePB == true)
+                    if (Global.UserSettings.GetInstance().IsDynCashRptEnablePB == true)
                     {
-                        if (Convert.ToBoolean(Globals.Settings.IsDynCashRptEnablePB) == true)
+                        if (Convert.ToBoolean(Global.UserSettings.GetInstance().IsDynCashRptEnablePB) == true)
                         {
                             GridUtils.ChangeDynamicTabImage(lh, "Images/RIBBON_BUTTON/V_DynamicEN.png");
                         }
@@ -197,11 +197,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 // For CoBroker users, IsDynCashRptEnablePB overrides the image chosen from
                 // isDynamicRptOn.
-                if (Globals.User == Constants.User.CoBroker)
+                if (UserInfo.UserId == Constants.User.CoBroker)
                 {
-                    if (Globals.Settings.IsDynCashRptEnablePB == true)
+                    if (Global.UserSettings.GetInstance().IsDynCashRptEnablePB == true)
                     {
-                        if (Convert.ToBoolean(Globals.Settings.IsDynCashRptEnablePB) == true)
+                        if (Convert.ToBoolean(Global.UserSettings.GetInstance().IsDynCashRptEnablePB) == true)
                         {
                             GridUtils.ChangeDynamicTabImage(je, "Images/RIBBON_BUTTON/V_DynamicEN.png");
                         }

@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // back to their own customer ID unless the TickByTick report with advance orders
                 // enabled lets the user combo decide.
                 var selectedCustId = GetSelectedCustid();
-                if (!selectedCustId.IsEmptyOrNullString()) return selectedCustId;
+                if (!selectedCustId.IsNullOrEmpty()) return selectedCustId;
 
                 if (UserInfo.UserId != Constants.User.Admin) return null;
                 if (GstTTExtension.ReportName != ReportsName.TickByTick)
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Follows the same precedence as getSelectedCustid, returning the Day/GTC value
                 // instead of the customer ID.
                 var selectedDay = GetSelectedDay();
-                if (!selectedDay.IsEmptyOrNullString()) return selectedDay;
+                if (!selectedDay.IsNullOrEmpty()) return selectedDay;
                 if (UserInfo.UserId != Constants.User.Admin) return null;
 
                 if (GstTTExtension.ReportName != ReportsName.TickByTick)
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // and is logged for that row only, and the loop goes on to the next row.
                         var expandcol = sender.GetCellValue(i, TtGlobal.GetMessageWithoutCode(7963)) == null ? TtGlobal.GetMessageWithoutCode(1023) : Convert.ToString(sender.GetCellValue(i, TtGlobal.GetMessageWithoutCode(7963)));
 
-                        if (expandcol.IsEmptyOrNullString()) expandcol = TtGlobal.GetMessageWithoutCode(1023);
+                        if (expandcol.IsNullOrEmpty()) expandcol = TtGlobal.GetMessageWithoutCode(1023);
                         try
                         {
                             _isLoading = true;
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         var expandcol = sender.GetCellValue(i, TtGlobal.GetMessageWithoutCode(7963)) == null ? TtGlobal.GetMessageWithoutCode(1023) : Convert.ToString(sender.GetCellValue(i, TtGlobal.GetMessageWithoutCode(7963)));
 
-                        if (expandcol.IsEmptyOrNullString()) expandcol = TtGlobal.GetMessageWithoutCode(1023);
+                        if (expandcol.IsNullOrEmpty()) expandcol = TtGlobal.GetMessageWithoutCode(1023);
 
                         try
                         {
