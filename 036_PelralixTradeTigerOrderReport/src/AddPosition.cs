@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Quantity is left to the user in the pop-up; disclosed quantity starts at 0.
                 order.DisclosedQty = 0;
                 order.ScripCode = Config.Cash;
-                order.OrderValidity = Global.OrderValidity.Day;
+                order.Validity = Global.OrderValidity.Day;
                 // Take-profit level is copied only when the row has one; DBNull leaves the order
                 // default.
                 if (!dr[Config.TakeProfitLev].Equals(DBNull.Value))

@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     grdDetails.ItemsSource = null;
                 }
                 catch (Exception ex)
-                { WriteLog(this, string.Concat(OrderReportStrings.CleanUpError, Convert.ToString(ex))); }
+                { GeneralEvents.Reference.WriteLog(this, string.Concat(OrderReportStrings.CleanUpError, Convert.ToString(ex))); }
             }
         }
     }

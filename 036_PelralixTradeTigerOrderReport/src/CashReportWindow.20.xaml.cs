@@ -41,9 +41,9 @@ namespace Pelralix.TradeTiger.OrderReport
                     return;
                 if (e.RemovedItems.Count > 0)
                     PreSelectedReportName = GetReportNameFromString(e.RemovedItems[0].ToString());
-                // The selected report is stored in both ni and XJSessionReportName before the
+                // The selected report is stored in both ni and ReportType before the
                 // reset below, because the layout paths are built from it.
-                ni = XJSessionReportName = GetReportNameFromString(e.AddedItems[0].ToString());
+                ni = ReportType = GetReportNameFromString(e.AddedItems[0].ToString());
                 // Clears the previous report's data and flags so that nothing carries over into
                 // the new report before RequestForData runs.
                 gridSource = null;
@@ -52,21 +52,21 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Layout files are kept per report. OrderNewandAmend is keyed by its trimmed
                 // description and every other report by its enum name, so renaming either one
                 // changes the file name and leaves saved layouts behind.
-                mo = FoldersPath.Reference.LayoutPath + Folder.GridDetailForUser + (XJSessionReportName == ReportsName.OrderNewandAmend ? XJSessionReportName.GetDescription().Trim() : XJSessionReportName.ToString()) + "_GridDetail.xml";
+                mo = FoldersPath.Reference.LayoutPath + Folder.GridDetailForUser + (ReportType == ReportsName.OrderNewandAmend ? ReportType.GetDescription().Trim() : ReportType.ToString()) + "_GridDetail.xml";
 
-                mp = FoldersPath.Reference.LayoutPath + Folder.HoverGridDetails + XJSessionReportName.ToString() + "_GridDetail.xml";
+                mp = FoldersPath.Reference.LayoutPath + Folder.HoverGridDetails + ReportType.ToString() + "_GridDetail.xml";
 
                 // Only branch dealers who are incentive users with advance orders enabled pass the
                 // selected customer to the header handler. Everyone else passes null.
-                if (UserInfo.UserType == Pelralix.TradeTiger.Global.Constants.UserType.BRANCH && UserInfo.User == Pelralix.TradeTiger.Global.Constants.User.Dealer && UserInfo.IsIncentiveUser && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                if (UserInfo.UserType == Pelralix.TradeTiger.Global.Constants.UserType.BRANCH && UserInfo.UserId == Pelralix.TradeTiger.Global.Constants.User.Dealer && UserInfo.IsIncentiveUser && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                     if (OnChangeReportHeader != null)
-                        OnChangeReportHeader(XJSessionReportName, cmbCustomerList.SelectedItem as AdminUserInfo);
+                        OnChangeReportHeader(ReportType, cmbCustomerList.SelectedItem as AdminUserInfo);
                 }
                 else
                 {
                     if (OnChangeReportHeader != null)
-                        OnChangeReportHeader(XJSessionReportName, null);
+                        OnChangeReportHeader(ReportType, null);
                 }
                 RequestForData();
             }
@@ -96,17 +96,17 @@ namespace Pelralix.TradeTiger.OrderReport
             string[] sampledata = new string[]
                 {
                     "(01) This Option Updates The TradeBook in Total and Also in Client Wise Hence if you want only TradeBook for that Branch, please remember to reset the option.",
-                    GlobalMethod.NewLine,
+                    Constants.NEWLINE,
                     "(02) This Option when you challenge GTD/Reverse Limit Orders through Cancel Order Window.",
-                    GlobalMethod.NewLine,
+                    Constants.NEWLINE,
                     "(03) DataGrid Sort Option is for Every Columns when you give F8 Option in Datagrid",
-                    GlobalMethod.NewLine,
+                    Constants.NEWLINE,
                     "(04) To Update the Lost Scripts in TradeBook Data Grid Use Clt+F5 Option , in which after you give the Clt+F5 Option it will update the missing orders in trade book data grid file.",
-                    GlobalMethod.NewLine,
+                    Constants.NEWLINE,
                     "(05) Please kept in mind if you do a ReConnect with the Server, it will also update the missing orders scripts in Tradebook Datagird File.",
-                    GlobalMethod.NewLine,
+                    Constants.NEWLINE,
                     "(06) If updation is not complete with Clt+F5, please re-log in.",
-                    GlobalMethod.NewLine,
+                    Constants.NEWLINE,
                     "(07) If F6 and F7 options are not used, it will work as Sock Book report, it will upadate in both Tradebook datagrid and Orderbook Datagrid if any lost orders."
                 };
 
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 strContent += strTemp;
             }
 
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.CustomShow(strContent, "Notes", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(strContent, "Notes", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
         }
 
         private void chkColumn_IsEnabledChanged(object sender,
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     CheckEdit chk = sender as CheckEdit;
                     if (chk == null)
                         return;
-                    if (XJSessionReportName == ReportsName.PhysicalDematDetails)
+                    if (ReportType == ReportsName.PhysicalDematDetails)
                     {
                         if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail != null)
                         {
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
 
-                    if (XJSessionReportName == ReportsName.TransferToDefaultDPA)
+                    if (ReportType == ReportsName.TransferToDefaultDPA)
                     {
                         if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
                         {

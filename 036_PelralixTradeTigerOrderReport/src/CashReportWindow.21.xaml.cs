@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                switch (GetreportName())
+                switch (ReportType)
                 {
                     case ReportsName.AllCashEMF:
                         if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail != null)

@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case AdvOrderType.StopLossSI:
                         if (GenericClass.GetBitStatusForRights())
                         {
-                            switch (G.GetUserType())
+                            switch (UserInfo.UserId)
                             {
                                 case Constants.User.ADMIN:
                                     return true;
@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case AdvOrderType.Cover:
                         if (GenericClass.GetBitStatusForRights())
                         {
-                            switch (G.GetUserType())
+                            switch (UserInfo.UserId)
                             {
                                 case Constants.User.ADMIN:
                                     return true;
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exception)
             {
-                EventManager.ErrorLogMessage(this, "IscolumnVisibleStopLoss" + exception);
+                GeneralEvents.Reference.ErrorLog(this, "IscolumnVisibleStopLoss" + exception);
                 return false;
             }
         }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exception)
             {
-                EventManager.ErrorLogMessage(this, "OnRefresh_Click" + exception.Message + "..." + exception.StackTrace);
+                GeneralEvents.Reference.ErrorLog(this, "OnRefresh_Click" + exception.Message + "..." + exception.StackTrace);
             }
         }
 
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exception)
             {
-                EventManager.ErrorLogMessage(this, "txtTransferAmt_PreviewKeyDown" + exception);
+                GeneralEvents.Reference.ErrorLog(this, "txtTransferAmt_PreviewKeyDown" + exception);
             }
         }
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exception)
             {
-                CommonFunctions.WriteErrorLogtoFile(GeneralEvents.Reference, "GetBsFlag", exception);
+                GeneralEvents.Reference.WriteErrorLog("GetBsFlag", exception);
                 return string.Empty;
             }
         }
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exception)
             {
-                EventManager.ErrorLogMessage(this, "GetTransferAmt" + exception);
+                GeneralEvents.Reference.ErrorLog(this, "GetTransferAmt" + exception);
             }
         }
 
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exception)
             {
-                EventManager.ErrorLogMessage(this, "GetLimtAmt" + exception);
+                GeneralEvents.Reference.ErrorLog(this, "GetLimtAmt" + exception);
             }
         }
 

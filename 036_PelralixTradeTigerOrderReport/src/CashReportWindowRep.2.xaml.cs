@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                        e)
         {
             // Marks the exception handled so the dispatcher keeps running after it is logged.
-            GeneralExceptionHandler.Handle(GeneralEvents.Reference, e,
+            GeneralEvents.Reference.HandleException(e,
                                              "DSE Sauda login failed");
             e.Handled = true;
         }
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralExceptionHandler.Handle(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                GeneralEvents.Reference.HandleException(MethodBase.GetCurrentMethod(), ex);
             }
            
         }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralExceptionHandler.Handle(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                GeneralEvents.Reference.HandleException(MethodBase.GetCurrentMethod(), ex);
             }
 
         }
@@ -207,10 +207,10 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                switch (Methods.GetUser())
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.RETAIL:
-                        if (ConstantFlag.IsUsePriceBreakup && (Methods.GetConfigurations().DynamicRep))
+                        if (ConstantFlag.IsUsePriceBreakup && (Global.UserSettings.GetInstance().DynamicRep))
                         {
                             if (General.Equals("Pending", reportName) || General.Equals("BO/CO", reportName))
                             {
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case Constants.User.STAFF:
                         // Staff get the supervisor caption only when advance orders are disabled;
                         // with them enabled, no caption event is raised here.
-                        if (!(Methods.GetConfigurations().IsAdvanceOrderEnabled))
+                        if (!(Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
                         {
                             RaiseOnCaption(Methods.GetSupervisorName() + " - " + Methods.GetSupervisorID() + " - " + Methods.GetUserID());
                         }

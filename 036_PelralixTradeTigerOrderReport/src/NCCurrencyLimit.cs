@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Values begin right after the header fields, counted from index 9.
                             dataColumnNunmberStart += recordcount;
                             Variables.SetCurrencyData(rowData);
-                            WriteLog("Currency limit statement received");
+                            GeneralEvents.Reference.WriteLog("Currency limit statement received");
                             break;
                         }
                     }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         for (int i = 1; i <= fetchdata.GetLength(0) - 1; i++)
                         {
                             if (i != 2)//iem 2 Is Udesused margin
-                                totalMarginuilisedAmt += ToDecimal(Convert.ToString(fetchdata[i]));
+                                totalMarginuilisedAmt += Utility.ToDecimal(Convert.ToString(fetchdata[i]));
                         }
                         rlNetPosition = dtNCCurLimitStatement.Select("SegmentID = 'Total'");
                         if (rlNetPosition.Length > 0)
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // downloaded, and only for TS users.
                 if (ReportData.RMSLimitStatementDownloaded())
                 {
-                    if (ReportData.userType == Constants.User.TS)
+                    if (UserInfo.UserId == Constants.User.TS)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         if (Constants.IsNewReport)
@@ -178,10 +178,10 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 // Any request still waiting is released even after a failure.
-                ExceptionMessage(this, "Limit statement processing failed" + CharConstants.Pipe + ex.StackTrace + CharConstants.Pipe + "0" + CharConstants.Pipe + ex.Message);
+                GeneralEvents.Reference.OnExceptionMessage(this, "Limit statement processing failed" + Constants.Pipe + ex.StackTrace + Constants.Pipe + "0" + Constants.Pipe + ex.Message);
                 if (ReportData.RMSLimitStatementDownloaded())
                 {
-                    if (ReportData.userType == Constants.User.TS)
+                    if (UserInfo.UserId == Constants.User.TS)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         ConvertToUserRequestState(GetUserRequest());
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ExceptionMessage(this, "Limit statement brokerage update failed" + CharConstants.Pipe + ex.StackTrace + ex.Message);
+                GeneralEvents.Reference.OnExceptionMessage(this, "Limit statement brokerage update failed" + Constants.Pipe + ex.StackTrace + ex.Message);
 
             }
 

@@ -174,11 +174,11 @@ namespace Pelralix.TradeTiger.OrderReport
 
             if (qty > 0)
             {
-                newOrder.BuySellType = BuySellType.Sell;
+                newOrder.BuySell = BuySellType.Sell;
             }
             else
             {
-                newOrder.BuySellType = BuySellType.Buy;
+                newOrder.BuySell = BuySellType.Buy;
             }
 
             // An empty average price leaves AvgPrice at whatever CreateOrder set.
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             newOrder.TradingSymbol = Row[ReportColumnIndex.SecurityName].ToString();
             // Overwritten just below by the sign of DpQty.
-            newOrder.BuySellType = BuySellType.Sell;
+            newOrder.BuySell = BuySellType.Sell;
             newOrder.CustomerID = Row[ReportColumnIndex.CustomerID].ToString();
             // Holding rows carry their own customer, so the CustomerID and S2kID properties are
             // only used for position summary rows.
@@ -201,11 +201,11 @@ namespace Pelralix.TradeTiger.OrderReport
             newOrder.Quantity = Math.Abs(qty);
             if (qty > 0)
             {
-                newOrder.BuySellType = BuySellType.Sell;
+                newOrder.BuySell = BuySellType.Sell;
             }
             else
             {
-                newOrder.BuySellType = BuySellType.Buy;
+                newOrder.BuySell = BuySellType.Buy;
             }
         }
 

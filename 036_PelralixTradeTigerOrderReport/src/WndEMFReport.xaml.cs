@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (p == null) return;
 
                     oc = OrderFactory.NewOrder(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
-                    oc.BuySellType = BuySellType.Sell;
+                    oc.BuySell = BuySellType.Sell;
                     oc.EntryServiceType = EntryServiceType.NSECMS;
                     // Convert.ToInt32 throws on a non-numeric code; the catch below logs it and no
                     // order is sent.
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (p == null) return;
 
                     oc = OrderFactory.NewOrder(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
-                    oc.BuySellType = BuySellType.Sell;
+                    oc.BuySell = BuySellType.Sell;
                     oc.EntryServiceType = EntryServiceType.NSECMS;
                     // Collateral rows carry no scrip code, so the sequence number is used as the
                     // symbol.

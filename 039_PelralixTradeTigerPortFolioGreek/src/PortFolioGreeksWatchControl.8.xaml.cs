@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         Exchange = dr["Exchange"].ToString(),
                         ExchangeSegment = Convert.ToString(dr["Exchange"].ToString()),
                         DisplaySymbol = dr["Contract Name"].ToString(),
-                        Quantity = dr["Quantity"].ToString(),
+                        qty = dr["Quantity"].ToString(),
                         Token = dr["Token"].ToString(),
                     });
                 }
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         // The context menu entry is switched by lot size. A positive lot size
                         // offers pushing to the watch, and anything else offers sending to the
                         // back of the portfolio.
-                        if (Utility.StringToInt(dataRowView["LotSize"]) > 0)
+                        if (Utility.ToInt(dataRowView["LotSize"]) > 0)
                         {
                             ez.Glyph = new BitmapImage(new Uri(imageFolder + "Push_to_MarketWatch.png"));
                             ez.Content = "Push to Watch";
