@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 foreach (DataRow dr in dtReportChild.Select(Constants.SYMBOL_COLUMN + Constants.EQUAL_TO + symbol + Constants.SINGLE_QUOTE))
                 {
                     // The order status is taken from the segment column, not the status column.
-                    OrderCurrentStatus status = GeneralMethodsEvents.GetOrderStatus(dr[Constants.SEGMENT_COLUMN].ToString());
+                    OrderCurrentStatus status = Utility.GetOrdertatus(dr[Constants.SEGMENT_COLUMN].ToString());
                     if (status == OrderCurrentStatus.Completed)
                     {
                         break;

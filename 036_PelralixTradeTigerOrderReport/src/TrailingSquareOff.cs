@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
       try
       {
-        Exchange exch = Reports.StringToExchange(Row[ReportColumnIndex.Exchange].ToString());
+        Exchange exch = Utility.GetExchangeByCode(Row[ReportColumnIndex.Exchange].ToString());
         ProductType productType = ProductType.Cash;
 
         if (this.RptName == ReportsName.PositionSummary || this.RptName == ReportsName.AtYourBestEquity)
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         if (this.RptName == ReportsName.PositionSummary)
         {
-            productType = Reports.CashToProductType(Row[ReportColumnIndex.Productid].ToString(), exch, false);
+            productType = Utility.GetProductType(Row[ReportColumnIndex.Productid].ToString(), exch, false);
 
             // Margin-funded products are refused here: the error goes through OnErrorOrder and no
             // order is returned, so Execute opens nothing.
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        newOrder = OrderInvoker.CreateOrder(exch, AdvOrderType.Market, null, productType);
+        newOrder = OrderFactory.GetOrderObject(exch, AdvOrderType.Market, null, productType);
         int qty = 0;
 
         if (this.RptName == ReportsName.PositionSummary)
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.OrderReport
             newOrder.S2kID = this.S2kID;
             // Signed quantity: positive means a long position, closed by selling; zero or negative
             // gives a buy of the absolute size.
-            qty = Reports.StringToInt(Row[ReportColumnIndex.Qty].ToString());
+            qty = Utility.ToInteger(Row[ReportColumnIndex.Qty].ToString());
             newOrder.Quantity = Math.Abs(qty);
 
             if (qty > 0)
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.OrderReport
             if (!string.IsNullOrEmpty(Row[ReportColumnIndex.EqAvgPrice].ToString()))
             {
                 // The price is parsed as an integer, so any fraction in the cell is not kept.
-                newOrder.AvgPrice = Reports.StringToInt(Row[ReportColumnIndex.EqAvgPrice].ToString());
+                newOrder.AvgPrice = Utility.ToInteger(Row[ReportColumnIndex.EqAvgPrice].ToString());
             }
         }
         else
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.OrderReport
             // Holding rows carry their own customer, so the CustomerID and S2kID properties are
             // only used for position summary rows.
             newOrder.S2kID = Row[ReportColumnIndex.S2kID].ToString();
-            qty = Reports.StringToInt(Row[ReportColumnIndex.DpQty].ToString());
+            qty = Utility.ToInteger(Row[ReportColumnIndex.DpQty].ToString());
             newOrder.Quantity = Math.Abs(qty);
             if (qty > 0)
             {
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.OrderReport
       {
         // Any failure is logged and whatever was built so far is returned, so the order may be
         // null or only partly filled.
-        DebugLogger.LogError(GeneralEvents.Reference, "CreateOrder Exception ", ex.ToString());
+        GeneralEvents.Reference.LogError("CreateOrder Exception ", ex.ToString());
         return newOrder;
       }
     }

@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Nothing happens when no row is selected or it is not a holding row.
                     if (p == null) return;
 
-                    oc = OrderFactory.NewOrder(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
+                    oc = OrderFactory.GetOrderObject(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
                     oc.BuySell = BuySellType.Sell;
                     oc.EntryServiceType = EntryServiceType.NSECMS;
                     // Convert.ToInt32 throws on a non-numeric code; the catch below logs it and no
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     if (p == null) return;
 
-                    oc = OrderFactory.NewOrder(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
+                    oc = OrderFactory.GetOrderObject(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
                     oc.BuySell = BuySellType.Sell;
                     oc.EntryServiceType = EntryServiceType.NSECMS;
                     // Collateral rows carry no scrip code, so the sequence number is used as the

@@ -271,13 +271,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             try
             {
                 // Creates the Portfolio folder on first save so the dialog can open in it.
-                DirectoryInfo dir = new DirectoryInfo(ToolFolder + "\\Portfolio");
+                DirectoryInfo dir = new DirectoryInfo(FoldersPath.Reference.ToolsFolder + "\\Portfolio");
                 if (!dir.Exists)
                 {
                     dir.Create();
                 }
                 sfd.Filter = "Portfolio Watch List(*.mwl)|*.mwl";
-                sfd.InitialDirectory = ToolFolder + "\\Portfolio";
+                sfd.InitialDirectory = FoldersPath.Reference.ToolsFolder + "\\Portfolio";
                 // The default file name begins with the caption. A caption containing "Portfolio
                 // List DashBoard" triggers the refusal in SaveTickerFile.
                 sfd.FileName = Caption + "Portfolio List ";
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             try
             {
                 System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
-                ofd.InitialDirectory = ToolFolder + "\\Portfolio";
+                ofd.InitialDirectory = FoldersPath.Reference.ToolsFolder + "\\Portfolio";
                 ofd.Filter = "Portfolio Watch List(*.mwl)|*.mwl";
                 if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
