@@ -399,18 +399,18 @@ namespace Pelralix.TradeTiger.BulkOrder
                         UpdateGridData(ordersReponse[i].SKOrderID.Split('=')[1],
                             ordersReponse[i].ExchangeOrderID.Split('=')[1],
                             tBulkOrderItemComm[i].ExchangeOrderID,
-                            tBulkOrderItemComm[i].RowKey);
+                            tBulkOrderItemComm[i].RowIndex);
                     }
                     else
                     {
-                        DataRow[] drCommBulkRows = aa.Select(string.Concat(UIConstants.RowKeyFilter, tBulkOrderItemComm[i].RowKey, UIConstants.FilterSuffix));
+                        DataRow[] drCommBulkRows = aa.Select(string.Concat(UIConstants.RowKeyFilter, tBulkOrderItemComm[i].RowIndex, UIConstants.FilterSuffix));
                         if (drCommBulkRows.Length != 0) drCommBulkRows[0][GlobalConstants.FID_HEAD_Status] = "Open-Pending";
                     }
                     tArrResponse[i] = ordersReponse[i].SKOrderID.Split('=')[1];
                     if (au != null)
                     {
                         au(string.Concat(GlobalConstants.OrderConfirmationPrefix, tBulkOrderItemComm[i].ScripName,
-                            GlobalConstants.OrderConfirmationSeparator, tBulkOrderItemComm[i].Quantity), CommonUtility.Language);
+                            GlobalConstants.OrderConfirmationSeparator, tBulkOrderItemComm[i].OrderQty), CommonUtility.Language);
                     }
                 }
 

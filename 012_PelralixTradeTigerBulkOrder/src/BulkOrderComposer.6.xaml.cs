@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     // The date is rewritten as day, month and year without zero
                                     // padding. For example, 5 March 2024 becomes "5" +
                                     // DateSeparator + "3" + DateSeparator + "2024".
-                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), DateSeparator, date.Month.ToString(), DateSeparator, date.Year.ToString() });
+                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), Constants.DateSeparator, date.Month.ToString(), Constants.DateSeparator, date.Year.ToString() });
                                 }
                             }
                             else
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 }
                                 else
                                 {
-                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), DateSeparator, date.Month.ToString(), DateSeparator, date.Year.ToString() });
+                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), Constants.DateSeparator, date.Month.ToString(), Constants.DateSeparator, date.Year.ToString() });
                                 }
                             }
                             else
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                                 }
                                                 else
                                                 {
-                                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), DateSeparator, date.Month.ToString(), DateSeparator, date.Year.ToString() });
+                                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), Constants.DateSeparator, date.Month.ToString(), Constants.DateSeparator, date.Year.ToString() });
                                                 }
                                             }
                                         }
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                                 }
                                                 else
                                                 {
-                                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), DateSeparator, date.Month.ToString(), DateSeparator, date.Year.ToString() });
+                                                    tokens[17] = string.Concat(new string[] { date.Day.ToString(), Constants.DateSeparator, date.Month.ToString(), Constants.DateSeparator, date.Year.ToString() });
                                                 }
                                             }
                                         }
@@ -708,19 +708,19 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // The client code is dropped when the client type is the default. Price 0
                         // means market pricing, and any other price means limit.
                         dtBulkOrder.Rows.Add(new object[] { false, true, tokens[0], tokens[1], tokens[2],
-                            tokens[10].Trim() == MarketOrderTag ? BlankValue : tokens[3],
-                            tokens[4].Length == 0 ? BlankValue : tokens[4],
-                            tokens[5].Length == 0 ? BlankValue : tokens[5],
-                            tokens[6].Length == 0 ? BlankValue : tokens[6],
+                            tokens[10].Trim() == MarketOrderTag ? Constants.BlankValue : tokens[3],
+                            tokens[4].Length == 0 ? Constants.BlankValue : tokens[4],
+                            tokens[5].Length == 0 ? Constants.BlankValue : tokens[5],
+                            tokens[6].Length == 0 ? Constants.BlankValue : tokens[6],
                             tokens[7].Length == 0 ? DefaultOrderSource : orderSources.Contains(tokens[7].Trim()) ? tokens[7] : "NULL",
                             tokens[8].Length == 0 ? DefaultClientType : clientTypes.Contains(tokens[8].Trim()) ? tokens[8] : "NULL",
                             tokens[8].Trim() == DefaultClientType ? string.Empty : tokens[9],
                             Convert.ToDouble(tokens[3]) == 0d ? MarketPriceType : LimitPriceType,
                             tokens[11], assignedBy, tokens[12],
-                            tokens[13].Length == 0 ? BlankValue : tokens[13],
+                            tokens[13].Length == 0 ? Constants.BlankValue : tokens[13],
                             DateTime.Now,
-                            tokens[14].Length == 0 ? BlankValue : tokens[14],
-                            tokens[15].Length == 0 ? BlankValue : tokens[15],
+                            tokens[14].Length == 0 ? Constants.BlankValue : tokens[14],
+                            tokens[15].Length == 0 ? Constants.BlankValue : tokens[15],
                             tokens[16], forcedParticipationDate, validFrom, validTo, currentLotSize.ToString() });
                         // The grid is refreshed and an import action is logged for each row added,
                         // not once per file.
@@ -757,7 +757,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             catch (System.IO.IOException)
             {
                 MessageBox.Show(FileInUseMessage, Constants.ApplicationTitle,
-                    MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Warning, MessageBox.SetButtonFocus.Yes);
+                    MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Warning, MessageBox.SetButtonFocus.First);
             }
             catch (FieldAccessException faEx)
             {

@@ -622,5 +622,6 @@ namespace Pelralix.TradeTiger.Global
         public String UserPlanName { get; set; }
         public String ChannelCode { get; set; }
         public Boolean IsActive { get; set; }
+        public String RiskTradeStyle { get; set; }
     }
 }

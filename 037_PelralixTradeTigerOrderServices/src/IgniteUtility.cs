@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         Dictionary<string, List<RiskData>> DicIgniteVal = (Dictionary<string, List<RiskData>>)objSerializeFile[1];
                         foreach (var pair in DicIgniteVal)
                         {
-                            pair.Value.RemoveAll(x => x.RiskTradeStyle == null);
+                            pair.Value.RemoveAll(x => x.TradingStyle == null);
                             if (pair.Value.Count == 0)
                             {
                                 return false;
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         Dictionary<string, List<RiskData>> DicIgniteVal = (Dictionary<string, List<RiskData>>)objSerializeFile[1];
                         foreach (var pair in DicIgniteVal)
                         {
-                            pair.Value.RemoveAll(x => x.RiskTradeStyle == null);
+                            pair.Value.RemoveAll(x => x.TradingStyle == null);
                         }
 
                         List<IgniteExchange> lstExchange = (List<IgniteExchange>)objSerializeFile[2];
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 obj[0] = controlEnvironMent;
                 foreach (var pair in DicIgniteValues)
                 {
-                    pair.Value.RemoveAll(x => x.RiskTradeStyle == null);
+                    pair.Value.RemoveAll(x => x.TradingStyle == null);
                 }
                 obj[1] = DicIgniteValues;
                 obj[2] = lstExchanges;
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     char chrSplit = '|';
                     string[] exchangarr = str.Split(chrSplit.ToString().ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     IgniteExchange ignEx = new IgniteExchange();
-                    ignEx.ID = Convert.ToInt32(exchangarr[0]);
+                    ignEx.ExchangeId = Convert.ToInt32(exchangarr[0]);
                     ignEx.SegmentId = exchangarr[1];
                     ignEx.EXCode = exchangarr[2];
                     ignEx.IsActive = Convert.ToBoolean(Convert.ToInt32(exchangarr[3]));
@@ -441,12 +441,12 @@ namespace Pelralix.TradeTiger.OrderServices
                     char chrSplit = '|';
                     string[] planarr = str.Split(chrSplit.ToString().ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     IgniteUserPlanMaster ignuserplan = new IgniteUserPlanMaster();
-                    ignuserplan.ID = Convert.ToInt32(planarr[0]);
+                    ignuserplan.UserPlanId = Convert.ToInt32(planarr[0]);
                     ignuserplan.UserPlanName = planarr[1];
                     ignuserplan.RiskTradeStyle = planarr[2];
                     ignuserplan.IsActive = Convert.ToBoolean(Convert.ToInt32(planarr[3]));
 
-                    if (this.lstIgniteMasterPlan.Any(igniteplan => igniteplan.ID == ignuserplan.ID) == false)
+                    if (this.lstIgniteMasterPlan.Any(igniteplan => igniteplan.UserPlanId == ignuserplan.UserPlanId) == false)
                     {
                         this.lstIgniteMasterPlan.Add(ignuserplan);
                     }
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 {
                     foreach (var risk in pair.Value)
                     {
-                        risk.PlanVersion = Convert.ToInt16(data[9]);
+                        risk.Version = Convert.ToInt16(data[9]);
                     }
                 }
             }
@@ -492,12 +492,12 @@ namespace Pelralix.TradeTiger.OrderServices
 
         private IEnumerable<RiskData> LoadColumns()
         {
-            List<IgniteUserPlanMaster> lstActiveMaster = this.lstIgniteMasterPlan.Where(m => m.IsActive).OrderBy(x => x.ID).ToList();
+            List<IgniteUserPlanMaster> lstActiveMaster = this.lstIgniteMasterPlan.Where(m => m.IsActive).OrderBy(x => x.UserPlanId).ToList();
             for (int i = 0; i < lstActiveMaster.Count; i++)
             {
                 RiskData ign = new RiskData();
-                ign.RiskTradeStyle = lstActiveMaster[i].RiskTradeStyle;
-                ign.PlanID = lstActiveMaster[i].ID;
+                ign.TradingStyle = lstActiveMaster[i].RiskTradeStyle;
+                ign.UserPlanID = lstActiveMaster[i].UserPlanId;
                 yield return ign;
             }
         }
@@ -527,9 +527,9 @@ namespace Pelralix.TradeTiger.OrderServices
                     string sDictKey = string.Empty;
                     IPlan plan = null;
                     sDictKey = GetIgnitePlanDictKey(exchangeName);
-                    if ((SubscriptionManager.Reference.IsSubscribed(ModuleID.GUERILLA_TRADER) || Constants.IsGuerilla))
+                    if ((SubscriptionManager.Reference.IsModuleEnabled(ModuleID.GUERILLA_TRADER) || Constants.IsGuerilla))
                     {
-                        List<IgnitecontrolOrderResponce> controlOrderResponces = Constants.IgniteLoginData.Where(x => x.ClientCode == Constants.ClientCode).ToList();
+                        List<IgnitecontrolOrderResponce> controlOrderResponces = Constants.IgniteLoginData.Where(x => x.CustomerId == Constants.ClientCode).ToList();
                         if (this.IgniteRiskPosition.Count > 0)
                         {
                             if (controlOrderResponces.Count > 0)
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.OrderServices
 
                         return plan;
                     }
-                    else if (SubscriptionManager.Reference.IsSubscribed(ModuleID.ADVANCE_TRADER)
+                    else if (SubscriptionManager.Reference.IsModuleEnabled(ModuleID.ADVANCE_TRADER)
                         && IgniteUtility.Reference.DicIgniteValues.Count > 0 || Constants.IsRecurring)
                     {
                         if (IgniteUtility.Reference.DicIgniteValues.Count > 0)
@@ -610,9 +610,9 @@ namespace Pelralix.TradeTiger.OrderServices
                 else
                 {
                     string sDictKey = GetIgnitePlanDictKey(exchangeName);
-                    if (SubscriptionManager.Reference.IsSubscribed(ModuleID.GUERILLA_TRADER) || Constants.IsGuerilla)
+                    if (SubscriptionManager.Reference.IsModuleEnabled(ModuleID.GUERILLA_TRADER) || Constants.IsGuerilla)
                     {
-                        List<IgnitecontrolOrderResponce> controlOrderResponces = Constants.IgniteLoginData.Where(x => x.ClientCode == Constants.ClientCode).ToList();
+                        List<IgnitecontrolOrderResponce> controlOrderResponces = Constants.IgniteLoginData.Where(x => x.CustomerId == Constants.ClientCode).ToList();
 
                         if (tradeStyle == "-IGNITE-RT" || Constants.IgniteControlTrades.Contains(tradeStyle))
                         {
@@ -620,27 +620,27 @@ namespace Pelralix.TradeTiger.OrderServices
                             {
                                 if (controlOrderResponces[0].RiskcontrolTrade > 0)
                                 {
-                                    plan = this.IgniteRiskPosition.FirstOrDefault(x => Constants.IgniteControlTrades.Contains(x.RiskTradeStyle));
+                                    plan = this.IgniteRiskPosition.FirstOrDefault(x => Constants.IgniteControlTrades.Contains(x.TradingStyle));
                                 }
                             }
                             if (plan == null)
                             {
-                                plan = this.DicIgniteValues[sDictKey].FirstOrDefault(x => x.RiskTradeStyle == tradeStyle && x.IsActive);
+                                plan = this.DicIgniteValues[sDictKey].FirstOrDefault(x => x.TradingStyle == tradeStyle && x.IsActive);
                             }
                         }
                         else
                         {
-                            plan = this.DicIgniteValues[sDictKey].FirstOrDefault(x => x.RiskTradeStyle == tradeStyle && x.IsActive);
+                            plan = this.DicIgniteValues[sDictKey].FirstOrDefault(x => x.TradingStyle == tradeStyle && x.IsActive);
                         }
                     }
-                    else if (SubscriptionManager.Reference.IsSubscribed(ModuleID.ADVANCE_TRADER)
+                    else if (SubscriptionManager.Reference.IsModuleEnabled(ModuleID.ADVANCE_TRADER)
                         && this.DicIgniteValues.Count > 0 || Constants.IsRecurring)
                     {
                         if (this.DicIgniteValues.Count > 0)
                         {
                             if (IgniteUtility.Reference.DicIgniteValues.ContainsKey(sDictKey))
                             {
-                                plan = this.DicIgniteValues[sDictKey].FirstOrDefault(x => x.RiskTradeStyle == tradeStyle && x.IsActive);
+                                plan = this.DicIgniteValues[sDictKey].FirstOrDefault(x => x.TradingStyle == tradeStyle && x.IsActive);
                             }
                         }
                     }
@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger.OrderServices
             var igniteUserMaster = IgniteUtility.Reference.lstIgniteMasterPlan.FirstOrDefault(x => x.UserPlanName == tradeStyle);
             if (igniteUserMaster != null)
             {
-                var log = IgniteUtility.Reference.DicIgniteValues["CAS_INST_IN"].FirstOrDefault(x => (x.RiskTradeStyle) == (igniteUserMaster.RiskTradeStyle));
+                var log = IgniteUtility.Reference.DicIgniteValues["CAS_INST_IN"].FirstOrDefault(x => (x.TradingStyle) == (igniteUserMaster.RiskTradeStyle));
                 if (log != null)
                 {
                     plan = log;
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         IOrder orderinfo = fromCache.Item1;
                         if (orderinfo != null)
                         {
-                            order = orderinfo.Plan;
+                            order = orderinfo.IgPlan;
                         }
                         else
                         {
@@ -750,7 +750,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     order.TrailingOrProfitPct = Math.Abs(Math.Floor(125 / (ProfitPoints - TrailingRiskPercentage))).ToString();
                 }
 
-                order.RiskRewardReach = Math.Round(rewardPoints / riskPoints, 2).ToString();
+                order.IgniteRiskRatio = Math.Round(rewardPoints / riskPoints, 2).ToString();
             }
             catch (Exception ex)
             {
@@ -764,7 +764,7 @@ namespace Pelralix.TradeTiger.OrderServices
         {
             try
             {
-                return this.IgniteRiskPosition.Select(x => x.RiskTradeStyle).ToArray();
+                return this.IgniteRiskPosition.Select(x => x.TradingStyle).ToArray();
             }
             catch (Exception ex)
             {
@@ -873,7 +873,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     default:
                         return flag;
                 }
-                if (order.RecommendType == RecommendedSource.CONDITIONAL)
+                if (order.RecommendedSource == RecommendedSource.CONDITIONAL)
                 {
                     return false;
                 }
@@ -896,11 +896,11 @@ namespace Pelralix.TradeTiger.OrderServices
                 decimal actualrisk;
                 if (idbOrder != null)
                 {
-                    if (this.DicOrderDetails.ContainsKey(orderInfo.OrderId))
+                    if (this.DicOrderDetails.ContainsKey(orderInfo.ShareOrdID))
                     {
-                        idbOrder.ProfitPct = this.DicOrderDetails[orderInfo.OrderId].ProfitPct;
-                        idbOrder.SLPct = this.DicOrderDetails[orderInfo.OrderId].SLPct;
-                        idbOrder.RiskTradeStyle = this.DicOrderDetails[orderInfo.OrderId].RiskTradeStyle;
+                        idbOrder.ProfitPct = this.DicOrderDetails[orderInfo.ShareOrdID].ProfitPct;
+                        idbOrder.SLPct = this.DicOrderDetails[orderInfo.ShareOrdID].SLPct;
+                        idbOrder.TradingStyle = this.DicOrderDetails[orderInfo.ShareOrdID].TradingStyle;
                     }
                     else
                     {
@@ -908,21 +908,21 @@ namespace Pelralix.TradeTiger.OrderServices
                         IgniteUserPlanMaster exchangeinfo = this.lstIgniteMasterPlan.FirstOrDefault(selector);
                         if (exchangeinfo != null)
                         {
-                            var log = this.DicIgniteValues["CAS_INST_IN"].FirstOrDefault(x => (x.RiskTradeStyle) == (exchangeinfo.RiskTradeStyle));
+                            var log = this.DicIgniteValues["CAS_INST_IN"].FirstOrDefault(x => (x.TradingStyle) == (exchangeinfo.RiskTradeStyle));
                             if (log != null)
                             {
                                 idbOrder.ProfitPct = log.ProfitPct;
                                 idbOrder.SLPct = log.SLPct;
-                                idbOrder.RiskTradeStyle = log.RiskTradeStyle;
+                                idbOrder.TradingStyle = log.TradingStyle;
                             }
                             else
                             {
-                                idbOrder.RiskTradeStyle = channelCode;
+                                idbOrder.TradingStyle = channelCode;
                             }
                         }
                         else
                         {
-                            idbOrder.RiskTradeStyle = channelCode;
+                            idbOrder.TradingStyle = channelCode;
                         }
 
                     }
@@ -932,7 +932,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         {
                             idbOrder.ProfitPct = this.IgniteRiskPosition[0].ProfitPct;
                             idbOrder.SLPct = this.IgniteRiskPosition[0].SLPct;
-                            idbOrder.RiskTradeStyle = this.IgniteRiskPosition[0].RiskTradeStyle;
+                            idbOrder.TradingStyle = this.IgniteRiskPosition[0].TradingStyle;
                         }
                     }
                 }
@@ -942,7 +942,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 decimal nLoss = 0;
                 if (idborder != null)
                 {
-                    if (orderInfo.BuySellType == Global.BuySellType.Buy)
+                    if (orderInfo.BuySell == Global.BuySellType.Buy)
                     {
                         nMaxPrice = idborder.TargetPrice;
                         nTarget = nMaxPrice.Value;
@@ -989,7 +989,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 }
                 if (idbOrder != null)
                 {
-                    idbOrder.RiskRewardReach = Math.Round(actualtarget / actualrisk, 2).ToString();
+                    idbOrder.IgniteRiskRatio = Math.Round(actualtarget / actualrisk, 2).ToString();
                 }
             }
             catch (Exception ex)
@@ -1002,7 +1002,7 @@ namespace Pelralix.TradeTiger.OrderServices
         {
             try
             {
-                return this.IgniteRiskPosition.Any(x => x.RiskTradeStyle == tradeStyle);
+                return this.IgniteRiskPosition.Any(x => x.TradingStyle == tradeStyle);
             }
             catch (Exception ex)
             {

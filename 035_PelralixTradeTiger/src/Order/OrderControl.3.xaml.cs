@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(45200), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(45200), UODB.A(ex)));
             }
         }
 
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(45265), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(45265), UODB.A(ex)));
             }
         }
 
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, NODB.A(HODB.A(45324), PODB.A(ex), HODB.A(489), OODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, NODB.A(HODB.A(45324), PODB.A(ex), HODB.A(489), OODB.A(ex)));
             }
         }
 
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(45405), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(45405), UODB.A(ex)));
             }
         }
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(45462), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(45462), UODB.A(ex)));
             }
         }
 
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(45507), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(45507), UODB.A(ex)));
             }
         }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, NODB.A(HODB.A(45687), PODB.A(ex), HODB.A(489), OODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, NODB.A(HODB.A(45687), PODB.A(ex), HODB.A(489), OODB.A(ex)));
             }
         }
 
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(45758), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(45758), UODB.A(ex)));
             }
         }
 
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, NODB.A(HODB.A(45795), PODB.A(ex), HODB.A(489), OODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, NODB.A(HODB.A(45795), PODB.A(ex), HODB.A(489), OODB.A(ex)));
             }
         }
 
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, KWDB.A(HODB.A(45878), PODB.A(ex), OODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, KWDB.A(HODB.A(45878), PODB.A(ex), OODB.A(ex)));
             }
         }
 
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(45973), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(45973), UODB.A(ex)));
             }
         }
 
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                RaiseOnLogger(this, QODB.A(HODB.A(46038), UODB.A(ex)));
+                GeneralEvents.Reference.RaiseOnLogger(this, QODB.A(HODB.A(46038), UODB.A(ex)));
             }
         }
 

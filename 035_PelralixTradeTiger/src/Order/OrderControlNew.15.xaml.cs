@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger.Order
                 // scrip code and an, so the order can't go out with the rejected scrip.
                 if (!ScripHelper.IsScripAllowed(Order.Exchange, scrip))
                 {
-                    MessageBoxDialog.Show("Selected scrip is not valid.", "Alert", MessageBoxDialog.MessageBoxButton.OK, MessageBoxDialog.MessageBoxIcon.Warning, MessageBoxDialog.SetButtonFocus.Button1);
+                    MessageBoxDialog.Show("Selected scrip is not valid.", "Alert", MessageBoxDialog.MessageBoxButton.OK, MessageBoxDialog.MessageBoxIcon.Warning, MessageBoxDialog.SetButtonFocus.First);
                     Order.OrderPrice = 0;
                     Order.ScripCode = string.Empty;
                     an = string.Empty;

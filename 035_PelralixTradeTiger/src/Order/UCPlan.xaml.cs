@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.Order
                 if (bracketOrder != null)
                 {
                     decimal? target;
-                    if (order.BuySellValue == Global.BuySellType.BUY)
+                    if (order.BuySell == Global.BuySellType.Buy)
                     {
                         target = bracketOrder.ProfitPrice;
                         // Casting the nullable target throws when no profit price is set; the
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Global.Tools.LogException(GeneralEvents.Reference, "cmbIgnitePlanType_SelectionChanged", ex.Message + " " + ex.StackTrace);
+                Global.ExceptionLogger.LogException(GeneralEvents.Reference, "cmbIgnitePlanType_SelectionChanged", ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Order
 
                     decimal value = 0;
                     decimal? ProfitLossPercent;
-                    if (order.BuySellValue == Global.BuySellType.BUY)
+                    if (order.BuySell == Global.BuySellType.Buy)
                     {
                         ProfitLossPercent = bracketOrder.ProfitPrice;
                         value = (decimal)ProfitLossPercent;
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Global.Tools.LogException(GeneralEvents.Reference, "cmbIgnitePlanType_SelectionChanged", ex.Message + " " + ex.StackTrace);
+                Global.ExceptionLogger.LogException(GeneralEvents.Reference, "cmbIgnitePlanType_SelectionChanged", ex.Message + " " + ex.StackTrace);
             }
         }
 
