@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Order
                                 var scripData = (CashScripMaster)TickByTickData.ScripMaster.FindScripByCmdToken(Order.TickDetail.ScripToken);
                                 if (scripData != null && textBox != null)
                                 {
-                                    var enteredprice = ShareTigerUtility.ConvertStringToDecimal(textBox.Text);
+                                    var enteredprice = Utility.ConvertToDecimal(textBox.Text);
                                     // The best sell price from ar is preferred, and the scrip
                                     // master sell price is used when ar is missing or its best
                                     // sell is 0, so a blank live quote never becomes the reference
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Order
                                 var scripData = (CashScripMaster)TickByTickData.ScripMaster.FindScripByCmdToken(Order.TickDetail.ScripToken);
                                 if (scripData != null && textBox != null)
                                 {
-                                    var enteredprice = ShareTigerUtility.ConvertStringToDecimal(textBox.Text);
+                                    var enteredprice = Utility.ConvertToDecimal(textBox.Text);
                                     var checkPrice = (ar == null || ar.BestSellPrice == 0) ? scripData.SellPrice : ar.BestSellPrice;
                                     var retValue = this.ValidatePriceRange(enteredprice, checkPrice);
                                 }
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 // For NFO the reference price is the span raised price from global
                                 // data, not a live quote.
-                                bool retValue = ValidatePriceRange(ShareTigerUtility.ConvertStringToDecimal(textBox.Text), ShareTigerUtility.ConvertStringToDecimal(GlobalData.SpanRaisedPrice));
+                                bool retValue = ValidatePriceRange(Utility.ConvertToDecimal(textBox.Text), Utility.ConvertToDecimal(GlobalData.SpanRaisedPrice));
                             }
                             break;
                         default:
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Order
                                 var scripData = (CashScripMaster)TickByTickData.ScripMaster.FindScripByCmdToken(Order.TickDetail.ScripToken);
                                 if (scripData != null)
                                 {
-                                    var enteredprice = ShareTigerUtility.ConvertStringToDecimal(textboxText.Text);
+                                    var enteredprice = Utility.ConvertToDecimal(textboxText.Text);
                                     var checkPrice = (ar == null || ar.BestSellPrice == 0) ? scripData.SellPrice : ar.BestSellPrice;
                                     var retValue = this.ValidatePriceRange(enteredprice, checkPrice);
                                 }
@@ -112,14 +112,14 @@ namespace Pelralix.TradeTiger.Order
                                 var scripData = (CashScripMaster)TickByTickData.ScripMaster.FindScripByCmdToken(Order.TickDetail.ScripToken);
                                 if (scripData != null)
                                 {
-                                    var enteredprice = ShareTigerUtility.ConvertStringToDecimal(textboxText.Text);
+                                    var enteredprice = Utility.ConvertToDecimal(textboxText.Text);
                                     var checkPrice = (ar == null || ar.BestSellPrice == 0) ? scripData.SellPrice : ar.BestSellPrice;
                                     var retValue = this.ValidatePriceRange(enteredprice, checkPrice);
                                 }
                             }
                             break;
                         case Exchange.NFO:
-                            bool retVal = ValidatePriceRange(ShareTigerUtility.ConvertStringToDecimal(textboxText.Text), ShareTigerUtility.ConvertStringToDecimal(GlobalData.SpanRaisedPrice));
+                            bool retVal = ValidatePriceRange(Utility.ConvertToDecimal(textboxText.Text), Utility.ConvertToDecimal(GlobalData.SpanRaisedPrice));
                             break;
                         default:
                             break;

@@ -14,5 +14,9 @@ namespace Pelralix.TradeTiger.Order
         // The PropertyChanged handler list: the event's add/remove (OrderControlNew.13.PropertyChanged.cs)
         // swap it and .13's I(name) raises it.
         private System.ComponentModel.PropertyChangedEventHandler bw;
+
+        // Set while the control puts its own values back (a reset); UCPlan's plan-type handler returns
+        // at once while it is set, and clears it after recalculating.
+        public bool OnReset;
     }
 }
