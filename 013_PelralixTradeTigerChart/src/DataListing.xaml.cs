@@ -91,8 +91,8 @@ namespace Pelralix.TradeTiger.Chart
                     tableView.RowStyle = rowStyle;
                     if (DataListingSt != null)
                     {
-                        ChartSettings.DataListingFont = DataListingSt.Font;
-                        ApplyStyleonControls.Instance.myDataListingStyle.Font = DataListingSt.Font;
+                        GlobalChartSettings.DataListingFont = DataListingSt.Font;
+                        GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font = DataListingSt.Font;
                     }
                     gridControl.RefreshData();
                 }
@@ -108,18 +108,18 @@ namespace Pelralix.TradeTiger.Chart
                     rowStyle = new System.Windows.Style(typeof(RowControl));
                     // When no listing font has been saved yet, the current style font is stored as
                     // the listing font.
-                    if (ChartSettings.DataListingFont == null)
+                    if (GlobalChartSettings.DataListingFont == null)
                     {
-                        ChartSettings.DataListingFont = ApplyStyleonControls.Instance.myDataListingStyle.Font;
+                        GlobalChartSettings.DataListingFont = GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font;
                     }
-                    rowStyle.Setters.Add(new Setter(Control.FontSizeProperty, (double)ApplyStyleonControls.Instance.myDataListingStyle.Font.Size));
-                    rowStyle.Setters.Add(new Setter(Control.FontFamilyProperty, new System.Windows.Media.FontFamily(ApplyStyleonControls.Instance.myDataListingStyle.Font.Name)));
+                    rowStyle.Setters.Add(new Setter(Control.FontSizeProperty, (double)GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font.Size));
+                    rowStyle.Setters.Add(new Setter(Control.FontFamilyProperty, new System.Windows.Media.FontFamily(GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font.Name)));
                     // Bold and italic are checked one at a time, so any mix of the two gets both a
                     // weight setter and a style setter.
-                    if (ApplyStyleonControls.Instance.myDataListingStyle.Font.Bold)
+                    if (GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font.Bold)
                     {
                         rowStyle.Setters.Add(new Setter(Control.FontWeightProperty, FontWeights.Bold));
-                        if (ApplyStyleonControls.Instance.myDataListingStyle.Font.Italic)
+                        if (GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font.Italic)
                         {
                             rowStyle.Setters.Add(new Setter(Control.FontStyleProperty, System.Windows.FontStyles.Italic));
                         }
@@ -128,10 +128,10 @@ namespace Pelralix.TradeTiger.Chart
                             rowStyle.Setters.Add(new Setter(Control.FontStyleProperty, System.Windows.FontStyles.Normal));
                         }
                     }
-                    else if (ApplyStyleonControls.Instance.myDataListingStyle.Font.Italic)
+                    else if (GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font.Italic)
                     {
                         rowStyle.Setters.Add(new Setter(Control.FontStyleProperty, System.Windows.FontStyles.Italic));
-                        if (ApplyStyleonControls.Instance.myDataListingStyle.Font.Bold)
+                        if (GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font.Bold)
                         {
                             rowStyle.Setters.Add(new Setter(Control.FontWeightProperty, FontWeights.Bold));
                         }
@@ -140,13 +140,13 @@ namespace Pelralix.TradeTiger.Chart
                             rowStyle.Setters.Add(new Setter(Control.FontWeightProperty, FontWeights.Normal));
                         }
                     }
-                    else if (ApplyStyleonControls.Instance.myDataListingStyle.Font.Style == System.Drawing.FontStyle.Regular)
+                    else if (GlobalChartSettings.ChartSettingValues.myDataListingStyle.Font.Style == System.Drawing.FontStyle.Regular)
                     {
                         rowStyle.Setters.Add(new Setter(Control.FontWeightProperty, FontWeights.Normal));
                         rowStyle.Setters.Add(new Setter(Control.FontStyleProperty, System.Windows.FontStyles.Normal));
                     }
-                    rowStyle.Setters.Add(new Setter(Control.ForegroundProperty, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(ApplyStyleonControls.Instance.myDataListingStyle.ForeColor.A, ApplyStyleonControls.Instance.myDataListingStyle.ForeColor.R, ApplyStyleonControls.Instance.myDataListingStyle.ForeColor.G, ApplyStyleonControls.Instance.myDataListingStyle.ForeColor.B))));
-                    rowStyle.Setters.Add(new Setter(Border.BackgroundProperty, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(ApplyStyleonControls.Instance.myDataListingStyle.BackColor.A, ApplyStyleonControls.Instance.myDataListingStyle.BackColor.R, ApplyStyleonControls.Instance.myDataListingStyle.BackColor.G, ApplyStyleonControls.Instance.myDataListingStyle.BackColor.B))));
+                    rowStyle.Setters.Add(new Setter(Control.ForegroundProperty, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(GlobalChartSettings.ChartSettingValues.myDataListingStyle.ForeColor.A, GlobalChartSettings.ChartSettingValues.myDataListingStyle.ForeColor.R, GlobalChartSettings.ChartSettingValues.myDataListingStyle.ForeColor.G, GlobalChartSettings.ChartSettingValues.myDataListingStyle.ForeColor.B))));
+                    rowStyle.Setters.Add(new Setter(Border.BackgroundProperty, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(GlobalChartSettings.ChartSettingValues.myDataListingStyle.BackColor.A, GlobalChartSettings.ChartSettingValues.myDataListingStyle.BackColor.R, GlobalChartSettings.ChartSettingValues.myDataListingStyle.BackColor.G, GlobalChartSettings.ChartSettingValues.myDataListingStyle.BackColor.B))));
                     // RowStyle is cleared before the new style is set, so the grid applies the new
                     // style even if one is already in place.
                     tableView.RowStyle = null;
@@ -193,16 +193,16 @@ namespace Pelralix.TradeTiger.Chart
                 string columnName;
                 foreach (GraphDesigner gd in this.chart.graphInstContainer.Values)
                 {
-                    if (gd.GraphTypeEnum != WinFormChartConstant.GraphType.TZICandle && gd.GraphTypeEnum != WinFormChartConstant.GraphType.TZIPlus)
+                    if (gd.GraphType != WinFormChartConstant.GraphType.TZICandle && gd.GraphType != WinFormChartConstant.GraphType.TZIPlus)
                     {
-                        if ((gd.GraphObj is IStudy))
+                        if ((gd.Param is IStudy))
                         {
                             // cnt counts only the studies that pass both checks above, so the
                             // number in a column name is the study's position among the listed
                             // studies and not its position in the container.
                             cnt++;
-                            IStudy iStudy = (IStudy)gd.GraphObj;
-                            foreach (string res in iStudy.ResultCollection.Keys)
+                            IStudy iStudy = (IStudy)gd.Param;
+                            foreach (string res in iStudy.ResultData.Keys)
                             {
                                 if (res != Constants.timeColumnName && res != Constants.closecolname)
                                 {
@@ -261,13 +261,13 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     List<string> dataitems = new List<string>();
                     dataitems.Add(DataSource[i].DateString.ToString(Constants.DateString));
-                    dataitems.Add(DataSource[i].TimeString == null ? Constants.Empty : DataSource[i].TimeString.ToString());
+                    dataitems.Add(DataSource[i].Time == null ? Constants.Empty : DataSource[i].Time.ToString());
                     dataitems.Add(DataSource[i].Open.ToString(temp));
                     dataitems.Add(DataSource[i].High.ToString(temp));
                     dataitems.Add(DataSource[i].Low.ToString(temp));
                     dataitems.Add(DataSource[i].Close.ToString(temp));
-                    dataitems.Add(DataSource[i].volume.ToString());
-                    dataitems.Add(DataSource[i].oI.ToString(temp));
+                    dataitems.Add(DataSource[i].Quantity.ToString());
+                    dataitems.Add(DataSource[i].Interest.ToString(temp));
 
                     // An error while building one row is logged and only that row is left out, so
                     // the other rows still reach the table.
@@ -275,23 +275,23 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         foreach (GraphDesigner gd in this.chart.graphInstContainer.Values)
                         {
-                            if (gd.GraphTypeEnum != WinFormChartConstant.GraphType.TZICandle && gd.GraphTypeEnum != WinFormChartConstant.GraphType.TZIPlus)
+                            if (gd.GraphType != WinFormChartConstant.GraphType.TZICandle && gd.GraphType != WinFormChartConstant.GraphType.TZIPlus)
                             {
-                                if ((gd.GraphObj is IStudy))
+                                if ((gd.Param is IStudy))
                                 {
                                     // A price action study only adds values when the chart has
                                     // price action bars; with none, its columns are filled by the
                                     // padding below.
                                     if (gd.Name != Constants.PriceActionString || this.chart.PriceActionData.Count != 0)
                                     {
-                                        IStudy iStudy = (IStudy)gd.GraphObj;
+                                        IStudy iStudy = (IStudy)gd.Param;
                                         Dictionary<string, List<ResultData>> resultCollection;
                                         // The result collection is copied while it is locked, so
                                         // the loop below does not walk the live dictionary while
                                         // another thread may be changing it.
-                                        lock (iStudy.ResultCollection)
+                                        lock (iStudy.ResultData)
                                         {
-                                            resultCollection = new Dictionary<string, List<ResultData>>(iStudy.ResultCollection);
+                                            resultCollection = new Dictionary<string, List<ResultData>>(iStudy.ResultData);
                                         }
                                         foreach (string dc in resultCollection.Keys)
                                         {
@@ -308,14 +308,14 @@ namespace Pelralix.TradeTiger.Chart
                                                     // For the graph types listed above, the indexed
                                                     // results are keyed by the same position as the bar,
                                                     // so bar i reads key i.
-                                                    if (iStudy.IndexedResultCollection != null && iStudy.IndexedResultCollection[dc].ContainsKey(i))
+                                                    if (iStudy.dicResultData != null && iStudy.dicResultData[dc].ContainsKey(i))
                                                     {
-                                                        resultList.Add(iStudy.IndexedResultCollection[dc][i].Result);
+                                                        resultList.Add(iStudy.dicResultData[dc][i].Result);
                                                     }
                                                 }
-                                                else if (iStudy.IndexedResultCollection[dc].ContainsKey(i + 1))
+                                                else if (iStudy.dicResultData[dc].ContainsKey(i + 1))
                                                 {
-                                                    resultList.Add(iStudy.IndexedResultCollection[dc][i + 1].Result);
+                                                    resultList.Add(iStudy.dicResultData[dc][i + 1].Result);
                                                 }
                                                 if (gd.GraphType == "PriceRelativeGraph")
                                                 {

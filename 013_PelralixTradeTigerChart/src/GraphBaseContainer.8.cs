@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.Chart
                             menuItem.Tag = booklet;
                             // The caption is also the duplicate key. There is no separator before
                             // "Preconfigured", so the booklet name runs straight into it.
-                            menuItem.Text = booklet.BookletName + "Preconfigured Link-" + booklet.ApplicationId;
+                            menuItem.Text = booklet.ChartBookName + "Preconfigured Link-" + booklet.ApplicationId;
                             menuItem.Click += new EventHandler(ChartBookMenuItem_Click);
                             int matchCount = 0;
                             foreach (ToolStripMenuItem existingItem in tspredefinedMarketWatchToolStripMenuItemSub.DropDownItems)
@@ -534,11 +534,11 @@ namespace Pelralix.TradeTiger.Chart
                     GeneralMethods.SetChartMode(this, true);
                 }
                 FillChartMarketWatchMenuList();
-                if (UserSettings.Instance.ocLastViewed4TimeFrames != null)
+                if (ChartSettings.Instance.ocLastViewed4TimeFrames != null)
                 {
                     // Subscribes on every Load without unsubscribing, so each further Load adds
                     // one more handler to the shared settings collection.
-                    UserSettings.Instance.ocLastViewed4TimeFrames.CollectionChanged += new NotifyCollectionChangedEventHandler(LastViewedTimeFrames_CollectionChanged);
+                    ChartSettings.Instance.ocLastViewed4TimeFrames.CollectionChanged += new NotifyCollectionChangedEventHandler(LastViewedTimeFrames_CollectionChanged);
                 }
                 GeneralMethods.FillTimeFrameMenus(this);
                 GeneralMethods.FillChartTypeMenus(this);
@@ -563,19 +563,19 @@ namespace Pelralix.TradeTiger.Chart
                 // Sets the mode label alignment from which docking panel holds content. Top or
                 // bottom gives top-left, and left or right gives centered. If no panel holds
                 // anything, the alignment is left as it was.
-                if (ChartContentContainer.TopPanel.Controls.Count > 0)
+                if (ChartContentContainer.TopToolStripPanel.Controls.Count > 0)
                 {
                     tsCurrentMode.TextAlign = ContentAlignment.TopLeft;
                 }
-                else if (ChartContentContainer.BottomPanel.Controls.Count > 0)
+                else if (ChartContentContainer.BottomToolStripPanel.Controls.Count > 0)
                 {
                     tsCurrentMode.TextAlign = ContentAlignment.TopLeft;
                 }
-                else if (ChartContentContainer.LeftPanel.Controls.Count > 0)
+                else if (ChartContentContainer.LeftToolStripPanel.Controls.Count > 0)
                 {
                     tsCurrentMode.TextAlign = ContentAlignment.MiddleCenter;
                 }
-                else if (ChartContentContainer.RightPanel.Controls.Count > 0)
+                else if (ChartContentContainer.RightToolStripPanel.Controls.Count > 0)
                 {
                     tsCurrentMode.TextAlign = ContentAlignment.MiddleCenter;
                 }
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             ToolStripMenuItem menuItem = new ToolStripMenuItem();
                             menuItem.Tag = booklet;
-                            menuItem.Text = booklet.BookletName + "Preconfigured Link-" + booklet.ApplicationId;
+                            menuItem.Text = booklet.ChartBookName + "Preconfigured Link-" + booklet.ApplicationId;
                             menuItem.Click += new EventHandler(ChartBookMenuItem_Click);
                             int index = tspredefinedMarketWatchToolStripMenuItemSub.DropDownItems.Add(menuItem);
                         }

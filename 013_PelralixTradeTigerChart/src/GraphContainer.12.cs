@@ -24,15 +24,15 @@ namespace Pelralix.TradeTiger.Chart
             {
                 foreach (ZoneRectangleNew _tool in lstTools.OfType<ZoneRectangleNew>())
                 {
-                    if (_tool.AlertInfo.Count > 0)
+                    if (_tool.Alerts.Count > 0)
                     {
-                        foreach (AlertList _al in _tool.AlertInfo)
+                        foreach (AlertList _al in _tool.Alerts)
                         {
                             // Each tool type reads its own price field on the alert. Target uses
                             // SelectedPriceValue, resistance uses SelectedPriceValue_Resistance,
                             // and OpenStart uses SelectedPriceValue_OpenStart. Alerts marked
                             // "NON-COMPARABLE" or with an empty field never qualify.
-                            if (oTool.Type == Constants.ToolType.Target && _al.SelectedPriceValue != "NON-COMPARABLE")
+                            if (oTool.ToolType == Constants.ToolType.Target && _al.SelectedPriceValue != "NON-COMPARABLE")
                             {
                                 // A zone joins the result at most once, even when several of its
                                 // alerts match. The list keeps first-seen order.
@@ -41,14 +41,14 @@ namespace Pelralix.TradeTiger.Chart
                                 LstToolCompareAlert.Add(_tool);
                                 continue;
                             }
-                            if (oTool.Type == Constants.ToolType.HorzResistanceLine && _al.SelectedPriceValue_Resistance != "NON-COMPARABLE")
+                            if (oTool.ToolType == Constants.ToolType.HorzResistanceLine && _al.SelectedPriceValue_Resistance != "NON-COMPARABLE")
                             {
                                 if (string.IsNullOrEmpty(_al.SelectedPriceValue_Resistance) ||
                                     LstToolCompareAlert.Contains(_tool)) continue;
                                 LstToolCompareAlert.Add(_tool);
                                 continue;
                             }
-                            if (oTool.Type == Constants.ToolType.OpenStart && _al.SelectedPriceValue_OpenStart != "NON-COMPARABLE")
+                            if (oTool.ToolType == Constants.ToolType.OpenStart && _al.SelectedPriceValue_OpenStart != "NON-COMPARABLE")
                             {
                                 if (!string.IsNullOrEmpty(_al.SelectedPriceValue_OpenStart))
                                 {
@@ -80,11 +80,11 @@ namespace Pelralix.TradeTiger.Chart
                 System.Text.StringBuilder message = new System.Text.StringBuilder();
                 foreach (ZoneRectangleNew _tool in lstTools.OfType<ZoneRectangleNew>())
                 {
-                    if (_tool.AlertInfo.Count > 0)
+                    if (_tool.Alerts.Count > 0)
                     {
-                        foreach (AlertList _al in _tool.AlertInfo)
+                        foreach (AlertList _al in _tool.Alerts)
                         {
-                            if (oTool.Type == Constants.ToolType.Target && _al.SelectedPriceValue != "NON-COMPARABLE")
+                            if (oTool.ToolType == Constants.ToolType.Target && _al.SelectedPriceValue != "NON-COMPARABLE")
                             {
                                 if (string.IsNullOrEmpty(_al.SelectedPriceValue) ||
                                     lstOtherToolwithAlertContains(_al, "Target")) continue;
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.Chart
                                 message.Append(System.Environment.NewLine);
                                 continue;
                             }
-                            if (oTool.Type == Constants.ToolType.HorzResistanceLine && _al.SelectedPriceValue_Resistance != "NON-COMPARABLE")
+                            if (oTool.ToolType == Constants.ToolType.HorzResistanceLine && _al.SelectedPriceValue_Resistance != "NON-COMPARABLE")
                             {
                                 if (string.IsNullOrEmpty(_al.SelectedPriceValue_Resistance) ||
                                     lstOtherToolwithAlertContains(_al, "Resistance")) continue;
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.Chart
                                 message.Append(System.Environment.NewLine);
                                 continue;
                             }
-                            if (oTool.Type == Constants.ToolType.OpenStart && _al.SelectedPriceValue_OpenStart != "NON-COMPARABLE")
+                            if (oTool.ToolType == Constants.ToolType.OpenStart && _al.SelectedPriceValue_OpenStart != "NON-COMPARABLE")
                             {
                                 if (!string.IsNullOrEmpty(_al.SelectedPriceValue_OpenStart))
                                 {
@@ -278,8 +278,8 @@ namespace Pelralix.TradeTiger.Chart
                     tool.Name = "Object_" + lastID;
                     lastID++;
                 }
-                if (Mode == WinFormChartConstant.Mode.MyAnalysis ||
-                    Mode == WinFormChartConstant.Mode.StockInvestor)
+                if (ChartMode == WinFormChartConstant.Mode.MyAnalysis ||
+                    ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     // Alerts are only handled in MyAnalysis and StockInvestor modes. A tool
                     // arriving from an alert-to-trade flow has its alerts merged into an existing
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
                 //Added to attend multiple Zone entry in ToH
-                if (tool.Type == Constants.ToolType.Demand || tool.Type == Constants.ToolType.Supply)
+                if (tool.ToolType == Constants.ToolType.Demand || tool.ToolType == Constants.ToolType.Supply)
                 {
                     CalculateRetFibToolSeries();
                 }
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.Chart
                 // as a different instrument.
                 if (tool.GetSymbol == GraphKey.Symbol)
                 {
-                    if (tool.GetExchange == GraphKey.Exchange)
+                    if (tool.Exchange == GraphKey.Exchange)
                     {
                         return true;
                     }
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             // This line is reached on mismatch and also after a caught exception. It reads _graphKey, so
             // a null _graphKey throws here, outside the try.
-            GeneralEvents.Reference.OnLogMessage(this, "Called from Save Layout  Loading Mismatch, Tool Type:: " + tool.Type.ToString() + " Tool Scrip:: " + tool.GetSymbol + " Tool Exchange::" + tool.GetExchange + "  Cur GraphKey.Symbol::" + GraphKey.Symbol + "  Cur GraphKey.Exchange::" + GraphKey.Exchange);
+            GeneralEvents.Reference.OnLogMessage(this, "Called from Save Layout  Loading Mismatch, Tool Type:: " + tool.ToolType.ToString() + " Tool Scrip:: " + tool.GetSymbol + " Tool Exchange::" + tool.Exchange + "  Cur GraphKey.Symbol::" + GraphKey.Symbol + "  Cur GraphKey.Exchange::" + GraphKey.Exchange);
             return false;
         }
         #region copyalert
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Each branch casts to the class that owns that tool type. A tool whose Type does
                 // not match its runtime class throws InvalidCastException, which the general catch
                 // logs.
-                switch (tool.Type)
+                switch (tool.ToolType)
                 {
                     case Constants.ToolType.HorzSupportline:
                         HorizontalLineNew newOb1 = (HorizontalLineNew)tool;
@@ -383,14 +383,14 @@ namespace Pelralix.TradeTiger.Chart
                             // A reference comparison. When the holder's first line is the new tool
                             // itself, both share one list and the copy is skipped. Adding a list's
                             // items to itself while enumerating it would throw.
-                            if (oToolsObj2.AlertInfo != newOb1.AlertInfo)
+                            if (oToolsObj2.Alerts != newOb1.Alerts)
                             {
                                 // Alerts are appended to the first existing tool of the same
                                 // class, not to the new tool. Duplicates are not filtered, so
                                 // copying twice doubles the entries.
-                                foreach (var a2 in newOb1.AlertInfo)
+                                foreach (var a2 in newOb1.Alerts)
                                 {
-                                    oToolsObj2.AlertInfo.Add(a2);
+                                    oToolsObj2.Alerts.Add(a2);
                                 }
                             }
                         }
@@ -404,11 +404,11 @@ namespace Pelralix.TradeTiger.Chart
                         ReTracementLineNew oToolsObj3 = (from ob in oToolHolder.OfType<ReTracementLineNew>() select ob).First();
                         if (oToolsObj3 != null)
                         {
-                            if (oToolsObj3.AlertInfo != newOb.AlertInfo)
+                            if (oToolsObj3.Alerts != newOb.Alerts)
                             {
-                                foreach (AlertList a in newOb.AlertInfo)
+                                foreach (AlertList a in newOb.Alerts)
                                 {
-                                    oToolsObj3.AlertInfo.Add(a);
+                                    oToolsObj3.Alerts.Add(a);
                                 }
                             }
                         }
@@ -424,11 +424,11 @@ namespace Pelralix.TradeTiger.Chart
                                                      select ob).First();
                         if (oToolsObj4 != null)
                         {
-                            if (oToolsObj4.AlertInfo != newOb3.AlertInfo)
+                            if (oToolsObj4.Alerts != newOb3.Alerts)
                             {
-                                foreach (var a3 in newOb3.AlertInfo)
+                                foreach (var a3 in newOb3.Alerts)
                                 {
-                                    oToolsObj4.AlertInfo.Add(a3);
+                                    oToolsObj4.Alerts.Add(a3);
                                 }
                             }
                         }
@@ -443,11 +443,11 @@ namespace Pelralix.TradeTiger.Chart
                         ZoneRectangleNew oToolsObj5 = (from ob in oToolHolder.OfType<ZoneRectangleNew>() select ob).First();
                         if (oToolsObj5 != null)
                         {
-                            if (oToolsObj5.AlertInfo != newOb4.AlertInfo)
+                            if (oToolsObj5.Alerts != newOb4.Alerts)
                             {
-                                foreach (var a in newOb4.AlertInfo)
+                                foreach (var a in newOb4.Alerts)
                                 {
-                                    oToolsObj5.AlertInfo.Add(a);
+                                    oToolsObj5.Alerts.Add(a);
                                 }
                             }
                         }
@@ -466,11 +466,11 @@ namespace Pelralix.TradeTiger.Chart
                         Target1New oToolsObj = (from ob in oToolHolder.OfType<Target1New>() select ob).First();
                         if (oToolsObj != null)
                         {
-                            if (oToolsObj.AlertInfo != newOb2.AlertInfo)
+                            if (oToolsObj.Alerts != newOb2.Alerts)
                             {
-                                foreach (var a1 in newOb2.AlertInfo)
+                                foreach (var a1 in newOb2.Alerts)
                                 {
-                                    oToolsObj.AlertInfo.Add(a1);
+                                    oToolsObj.Alerts.Add(a1);
                                 }
                             }
                         }
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Any type other than Demand is named as a supply zone. zoneCount is not advanced
                 // here, so repeated calls reuse the same number.
-                if (zoneTool.Type == Constants.ToolType.Demand)
+                if (zoneTool.ToolType == Constants.ToolType.Demand)
                 {
                     zoneTool.Name = "Demand_Zone_" + zoneCount;
                 }
@@ -532,8 +532,8 @@ namespace Pelralix.TradeTiger.Chart
                 // existing zone does not duplicate them.
                 if (!oToolHolder.Contains(zoneTool))
                 {
-                    if (Mode == WinFormChartConstant.Mode.MyAnalysis ||
-                        Mode == WinFormChartConstant.Mode.StockInvestor)
+                    if (ChartMode == WinFormChartConstant.Mode.MyAnalysis ||
+                        ChartMode == WinFormChartConstant.Mode.StockInvestor)
                         AddToolAlert(zoneTool);
                 }
                 oToolHolder.sendToolAlert(this);

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
 
         private void GraphContainer_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
-            ExceptionManager.Publish(e, false);
+            GeneralEvents.Reference.Publish(e, false);
         }
 
         void GraphContainer_ThreadException(object sender, ThreadExceptionEventArgs e)
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                ExceptionManager.Publish(GeneralEvents.Reference, this, "ProcessCmdKey" + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.Publish(this, "ProcessCmdKey" + ex.Message + " " + ex.StackTrace);
             }
             // Reached only after an exception, so the key is reported as not handled.
             return false;

@@ -14,12 +14,12 @@ namespace Pelralix.TradeTiger.Chart
             StringBuilder stbLogInfo = new StringBuilder();
             // Visits every graph on the parent chart; an empty container leaves the builder empty
             // and nothing is logged.
-            foreach (GraphDesigner graph in this.ParentChart.graphInstContainer.Values)
+            foreach (GraphDesigner graph in this.graphContainer.graphInstContainer.Values)
             {
                 // Graphs for the same asset as the "Instrument" graph are skipped, so only graphs
                 // on another asset are listed. GetGraph("Instrument") is looked up again on each
                 // pass.
-                if (graph.AssetName != this.ParentChart.GetGraph("Instrument").AssetName)
+                if (graph.AssetName != this.graphContainer.GetGraph("Instrument").AssetName)
                 {
                     // Graphs named "Indicator" are never logged.
                     if (graph.Name != "Indicator")
@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.Chart
             if (stbLogInfo.ToString().Trim().Length > 0)
             {
                 // The list is glued to "STUDIES" with no space or separator, e.g. "STUDIESA, B, ".
-                EventHandling.ApplicationEvents.Log(GeneralEvents.Reference,
+                GeneralEvents.Reference.Log(
                                     null, "STUDIES" + stbLogInfo.ToString());
             }
         }
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         private void btnMaHigh_Click(object sender, EventArgs e)
         {
-            dy.BackColor = ColorPicker(dy.BackColor);
+            dy.BackColor = SelectColor(dy.BackColor);
 
             // While ef is checked, dz and et are forced to the same colour as dy, so the three
             // swatches stay matched.
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.Chart
         private void btnMaLow_Click(object sender, EventArgs e)
         {
             // The picker starts from dz's current colour.
-            dz.BackColor = ColorPicker(dz.BackColor);
+            dz.BackColor = SelectColor(dz.BackColor);
 
             if (ef.Checked)
             {

@@ -31,11 +31,11 @@ namespace Pelralix.TradeTiger.Chart
                 ff.Clear();
                 // Only the text before the first space of the expiry date is used, upper-cased, as
                 // the month passed to the lookup.
-                string strMonth = this.GraphContainer.ExpiryDate.Split(' ')[0];
+                string strMonth = this.graphContainer.ExpiryDate.Split(' ')[0];
                 strMonth = strMonth.ToUpper();
                 // The symbol code is mapped to an instrument type: NIFTY gives FUTIDX and
                 // BANKNIFTY gives FUTSTK. Any other symbol is passed through unchanged.
-                string strYear = this.GraphContainer.GraphContainerProperties.SymbolCode;
+                string strYear = this.graphContainer.GraphContainerProperties.SymbolCode;
                 if (strYear == "NIFTY")
                 {
                     strYear = "FUTIDX";
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         // In this branch the range is centred on the chart's last traded price
                         // instead of a chosen strike.
-                        float fSpot = this.GraphContainer.LastTradedPrice;
+                        float fSpot = this.graphContainer.LastTradedPrice;
                         ff = TWS.GetCompanyDetails(strYear, strMonth, aao.SelectedItem.ToString(), fSpot.ToString(), iStrickPriceRange);
                         foreach (var studyinput3 in ff)
                         {
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Error in SetStripOptions() " + ex.Message + "|" + ex.ToString());
+                GeneralEvents.Reference.LogError(this, "Error in SetStripOptions() " + ex.Message + "|" + ex.ToString());
             }
             return strStripPrices;
 
@@ -154,10 +154,10 @@ namespace Pelralix.TradeTiger.Chart
 
                 // The list is copied first so the loop does not run over the live dictionary
                 // values.
-                List<GraphDesigner> graphDesigners = this.GraphContainer.graphInstContainer.Values.Where(g => g.Indicator is IStudy).ToList();
+                List<GraphDesigner> graphDesigners = this.graphContainer.graphInstContainer.Values.Where(g => g.Param is IStudy).ToList();
                 foreach (GraphDesigner graphDesigner in graphDesigners)
                 {
-                    IStudy study = graphDesigner.Indicator as IStudy;
+                    IStudy study = graphDesigner.Param as IStudy;
                     if (study != null)
                     {
                         CompareChart compareChart = study as CompareChart;
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Error in CheckIsActiveParameter()" + ex.ToString());
+                GeneralEvents.Reference.LogError(this, "Error in CheckIsActiveParameter()" + ex.ToString());
                 return false;
             }
         }
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "CompareChartCheckIsActiveParameter() " + ex.ToString());
+                GeneralEvents.Reference.LogError(this, "CompareChartCheckIsActiveParameter() " + ex.ToString());
                 return false;
             }
         }

@@ -82,13 +82,13 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 this.grdCenter.RowDefinitions[tmpIndex + 2].Height = new GridLength(btmCanvasList.First().Height);
 
-                foreach (KeyValuePair<string, cCanvasInfo> kvp in this.chartData.CanvasDictionary)
+                foreach (KeyValuePair<string, cCanvasInfo> kvp in this.DicCanvasCollection)
                 {
                     // Only panes whose canvas was resized are re-rendered, so the cost of a drag
                     // grows with the two panes and not with the whole chart.
-                    if (ctopCanvasList.Contains(kvp.Value.cnvsInfo) || btmCanvasList.Contains(kvp.Value.cnvsInfo))
+                    if (ctopCanvasList.Contains(kvp.Value.ChartCanvas) || btmCanvasList.Contains(kvp.Value.ChartCanvas))
                     {
-                        this.chartData.RenderGraph(kvp.Value.cnvsInfo);
+                        this.chartData.RenderGraph(kvp.Value.ChartCanvas);
 
                         this.GC(kvp.Value);
                     }
@@ -249,9 +249,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 this.BuildDataDictionary(dicCrossHairData);
                 // The same Values collection is assigned again, so ItemsSource is cleared first to
                 // make the list view rebind to the refreshed entries.
-                this.crosshairFloating.lvStudyResults.ItemsSource = null;
-                this.crosshairFloating.lvStudyResults.ItemsSource = this.dicCrossHairData.Values;
-                this.crosshairFloating.lvStudyResults.UpdateLayout();
+                this.crosshairFloating.lvCrossHair.ItemsSource = null;
+                this.crosshairFloating.lvCrossHair.ItemsSource = this.dicCrossHairData.Values;
+                this.crosshairFloating.lvCrossHair.UpdateLayout();
                 this.crosshairFloating.Visibility = Visibility.Collapsed;
 
                 // The position is computed from the list's ActualWidth and ActualHeight, which is
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // The mouse position is taken relative to grdCenter, so it is compared against the
                 // grid's own Width and Height.
                 Point pntMouse = Mouse.GetPosition(this.grdCenter);
-                Point pntImg = new Point(this.crosshairFloating.lvStudyResults.ActualWidth, this.crosshairFloating.lvStudyResults.ActualHeight);
+                Point pntImg = new Point(this.crosshairFloating.lvCrossHair.ActualWidth, this.crosshairFloating.lvCrossHair.ActualHeight);
 
                 //Check Width
                 if ((pntMouse.X + pntImg.X) >= (this.grdCenter.Width))
@@ -337,10 +337,10 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 // Wheel input over the X axis is forwarded with the YAXIS canvas, so that key must
-                // exist in CanvasDictionary or the catch below handles a KeyNotFoundException.
-                cCanvasInfo cnvsInfo = this.chartData.CanvasDictionary["YAXIS"];
+                // exist in DicCanvasCollection or the catch below handles a KeyNotFoundException.
+                cCanvasInfo cnvsInfo = this.DicCanvasCollection["YAXIS"];
 
-                this.canvas_MouseWheel(cnvsInfo.cnvsInfo, e);
+                this.canvas_MouseWheel(cnvsInfo.ChartCanvas, e);
             }
             catch (Exception ex)
             {
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // symbols stay on the chart.
                             if (this.lstSymbols[i].tooluser == ("WPFChartUser"))
                             {
-                                ((Canvas)this.chartData.CanvasDictionary["YAXIS"].cnvsInfo).Children.Remove(this.lstSymbols[i]);
+                                ((Canvas)this.DicCanvasCollection["YAXIS"].ChartCanvas).Children.Remove(this.lstSymbols[i]);
                                 this.lstSymbols.RemoveAt(i);
                                 // RemoveAt shifts the later items down, so the index steps back to
                                 // check the item that moved into slot i.
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         {
                             if (this.lstTexts[i].tooluser == ("WPFChartUser"))
                             {
-                                ((Canvas)this.chartData.CanvasDictionary["YAXIS"].cnvsInfo).Children.Remove(this.lstTexts[i]);
+                                ((Canvas)this.DicCanvasCollection["YAXIS"].ChartCanvas).Children.Remove(this.lstTexts[i]);
                                 this.lstTexts.RemoveAt(i);
                                 i--;
                             }
@@ -418,10 +418,10 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     ITools tool = null;
 
-                    foreach (ITools tl in this.Tools)
+                    foreach (ITools tl in this.lstTools)
                     {
                         // The last matching tool in the list wins. When mnuCHSwitch is true every tool
-                        // matches, so the last tool in Tools is chosen.
+                        // matches, so the last tool in lstTools is chosen.
                         if (tl.ToolState == 0
                             || tl.IsModify
                             || this.mnuCHSwitch == true)
@@ -438,9 +438,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             // the tool itself.
                             this.ez.Children.Remove(tool.PivotTool);
                         }
-                        // The tool is disposed before it is taken out of Tools.
+                        // The tool is disposed before it is taken out of lstTools.
                         tool.Dispose();
-                        bool res = this.Tools.Remove(tool);
+                        bool res = this.lstTools.Remove(tool);
                     }
                 }
             }
