@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // throwing on keys left over from the last call.
                 dic.Clear();
 
-                switch (this.chartData.GraphDataType)
+                switch (this.GraphKey.GraphDataType)
                 {
                     case GraphDataType.DATA_EOD:
                         dic.Add("Date", new CrossHairData { Field = "Date", Value = "" });
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 dic.Clear();
 
-                switch (this.chartData.GraphDataType)
+                switch (this.GraphKey.GraphDataType)
                 {
                     case GraphDataType.DATA_EOD:
                         dic.Add("Date", new CrossHairData { Field = "Date", Value = "" });
