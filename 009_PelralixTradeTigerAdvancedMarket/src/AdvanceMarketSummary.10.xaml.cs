@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             MarketWatchItem watchItem = new MarketWatchItem();
             // The exchange comes from the current selection, not from the row. The selection must
             // still match the exchange the results were loaded for.
-            watchItem.Exchange = SelectedExchange;
+            watchItem.Exchange = selectedExchange;
             watchItem.ScripCode = summaryData.ScripCode;
             return watchItem;
         }

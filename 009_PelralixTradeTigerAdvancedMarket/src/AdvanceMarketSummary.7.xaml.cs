@@ -319,10 +319,10 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             // IndexValues is shared, so it is read under its own lock.
             lock (MarketData.IndexValues)
             {
-                var list = MarketData.IndexValues.Values.Where(IndexValue => IndexValue.Exchange == exchangeName).OrderBy(Q => Q.Name).ToList();
+                var list = MarketData.IndexValues.Values.Where(IndexValue => IndexValue.ExchangeName == exchangeName).OrderBy(Q => Q.Name).ToList();
                 // The placeholder is inserted after sorting so that it always stays first,
                 // whatever its name.
-                list.Insert(0, new MarketIndex { Name = "%Chg", Exchange = "Index" });
+                list.Insert(0, new MarketIndex { Name = "%Chg", ExchangeName = "Index" });
                 return list;
             }
         }

@@ -618,8 +618,8 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 //// Skip when the greeks were already calculated for the same contract
-                if (!forceRefresh && ff != null && ff.Symbol == gk && ff.ExpiryDate == gh &&
-                    ff.OptionType == gi && ff.StrikePrice == gj)
+                if (!forceRefresh && ff != null && ff.Symbol == gk && ff.Expiry == gh &&
+                    ff.OptionType == gi && ff.Range == gj)
                 {
                     return;
                 }
@@ -642,9 +642,9 @@ namespace Pelralix.TradeTiger.OptionChain
                 }
 
                 ff.Symbol = Symbol;
-                ff.ExpiryDate = gh;
+                ff.Expiry = gh;
                 ff.OptionType = gi;
-                ff.StrikePrice = gj;
+                ff.Range = gj;
             }
             catch (Exception ex)
             {

@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                LoggerFactory.GetAppLogger(LogCategories.Appplication).Log(GeneralEvents.Reference, this, EventDescriptions.Reference + ex.ToStringWithData(), ex.StackTrace);
+                GeneralEvents.Reference.LogError(this, EventDescriptions.Reference + ex.ToStringWithData(), ex.StackTrace);
             }
         }
         private void btnLTPRefPTSellCC_Click(object sender, RoutedEventArgs e)
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                LoggerFactory.GetAppLogger(LogCategories.Appplication).Log(GeneralEvents.Reference, this, ex);
+                GeneralEvents.Reference.LogError(this, ex);
             }
         }
         private void lnkMktDepthAdjSellCC_Click(object sender, RoutedEventArgs e)
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                LoggerFactory.GetAppLogger(LogCategories.Appplication).Log(GeneralEvents.Reference, this, EventDescriptions.Reference + ex.ToStringWithData(), ex.StackTrace);
+                GeneralEvents.Reference.LogError(this, EventDescriptions.Reference + ex.ToStringWithData(), ex.StackTrace);
             }
         }
 

@@ -260,11 +260,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         result.Add(GlobalConstants.dicTokenVsAmiTickReq[Token] + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName,Constants.USDateFormat) + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName, Constants.ApplicationTimeFormat) + Constants.TokenSeparator +
-                                            item.O + Constants.TokenSeparator +
-                                            item.H + Constants.TokenSeparator +
-                                            item.L + Constants.TokenSeparator +
-                                            item.C + Constants.TokenSeparator +
-                                            item.V);
+                                            item.Open + Constants.TokenSeparator +
+                                            item.High + Constants.TokenSeparator +
+                                            item.Low + Constants.TokenSeparator +
+                                            item.Close + Constants.TokenSeparator +
+                                            item.Quantity);
                                     }
 
                                     string strResponse = GlobalConstants.objPlugIn.PlugIn_SendData(result);
@@ -326,15 +326,15 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
                             Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
 
-                            graphKey.ExchCode = stragyData.ExchangeShortName;
+                            graphKey.ExchangeCode = stragyData.ExchangeShortName;
                             graphKey.Token = stragyData.Token.ToString();
                             graphKey.DataType = Constants.GraphDataType.Intraday;//Except EoD
                             graphKey.Period = "";
                             // txtNoOfdays must hold an integer; empty or non-numeric text throws
                             // and the backfill is skipped after logging. Zero days is passed on as
                             // is.
-                            graphKey.Exdates = Functions.ExDateCalculation(graphKey.ExchCode, Convert.ToInt32(txtNoOfdays.Text), false);
-                            graphKey.totaldays = Functions.ExDateCalculation(graphKey.ExchCode, 0, false);
+                            graphKey.Exdates = Functions.ExDateCalculation(graphKey.ExchangeCode, Convert.ToInt32(txtNoOfdays.Text), false);
+                            graphKey.totaldays = Functions.ExDateCalculation(graphKey.ExchangeCode, 0, false);
                             // PeriodSeconds of 1 asks for one-second bars; Period is left empty.
                             graphKey.PeriodSeconds = 1;
 
@@ -373,11 +373,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         result.Add(GlobalConstants.dicTokenVsAmiTickReq[Token] + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName,Constants.USDateFormat) + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName, Constants.ApplicationTimeFormat) + Constants.TokenSeparator +
-                                            item.O + Constants.TokenSeparator +
-                                            item.H + Constants.TokenSeparator +
-                                            item.L + Constants.TokenSeparator +
-                                            item.C + Constants.TokenSeparator +
-                                            item.V);
+                                            item.Open + Constants.TokenSeparator +
+                                            item.High + Constants.TokenSeparator +
+                                            item.Low + Constants.TokenSeparator +
+                                            item.Close + Constants.TokenSeparator +
+                                            item.Quantity);
                                     }
 
                                     strResponse = GlobalConstants.objPlugIn.PlugIn_SendData(result);

@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                RCEventLogger.SLog(this, "Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
                 // On failure, whatever was found before the exception is still returned, never
                 // null.
                 return lstChartIntervalInfo;
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         smartSearchInput.Modules.Add(new SearchModule()
                         {
-                            KeyWordType = moduleSearchKeyWord.KeyWordType,
+                            ModuleName = moduleSearchKeyWord.ModuleName,
                             Name = moduleSearchKeyWord.Name,
                             Value = moduleSearchKeyWord.Value
                         });
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                RCEventLogger.SLog(this, "Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     // now reflects the typed command.
                                     smartSearchInput.Modules.Insert(0, new SearchModule()
                                     {
-                                        KeyWordType = moduleSearchKeyWord1.KeyWordType,
+                                        ModuleName = moduleSearchKeyWord1.ModuleName,
                                         Name = moduleSearchKeyWord1.Name,
                                         Value = moduleSearchKeyWord1.Value
                                     });
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             {
                                 if (smartSearchInput.Modules.Count > 0)
                                 {
-                                    if (smartSearchInput.Modules[0].KeyWordType != SS_Modules.CHART)
+                                    if (smartSearchInput.Modules[0].ModuleName != SS_Modules.CHART)
                                     {
                                         bool IsStudyCommand = CommandCallStudyModule.Contains(smartSearchInput.Command, smartSearchInput.Command.First());
                                     }
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 // explicitly stays first.
                                 smartSearchInput.Modules.Add(new SearchModule()
                                 {
-                                    KeyWordType = moduleSearchKeyWord2.KeyWordType,
+                                    ModuleName = moduleSearchKeyWord2.ModuleName,
                                     Name = moduleSearchKeyWord2.Name,
                                     Value = moduleSearchKeyWord2.Value
                                 });
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 {
                                     smartSearchInput.Modules.Add(new SearchModule()
                                     {
-                                        KeyWordType = moduleSearchKeyWord3.KeyWordType,
+                                        ModuleName = moduleSearchKeyWord3.ModuleName,
                                         Name = moduleSearchKeyWord3.Name,
                                         Value = moduleSearchKeyWord3.Value
                                     });
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                RCEventLogger.SLog(this, "Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                RCEventLogger.SLog(this, "Exception:" + ex.Message + " Stack trace " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception:" + ex.Message + " Stack trace " + ex.StackTrace, LogType.Exception);
                 // Callers must handle two outcomes: an empty list when nothing is selected or
                 // open, and null after a failure.
                 return null;
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                RCEventLogger.SLog(this, "Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception " + ex.Message + " StackTrace " + ex.StackTrace, LogType.Exception);
             }
         }
 

@@ -19,9 +19,9 @@ namespace Pelralix.TradeTiger.SmartSearch
 		public void LogExceptionNInfo(object logData, LogType logType = LogType.Exception)
 		{
 			if (logType == LogType.Exception)
-				GeneralEvents.Reference.PublishLogAnException(null, TraceSource.Name + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Convert.ToString(logData));
+				GeneralEvents.Reference.PublishLogAnException(null, TraceSource.Name + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Convert.ToString(logData));
 			else if (logType == LogType.Informatiom)
-				GeneralEvents.Reference.PublishLogInfo(null, TraceSource.Name + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Info + Convert.ToString(logData));
+				GeneralEvents.Reference.PublishLogInfo(null, TraceSource.Name + Utility.GetCurrentMethodName() + Constants.CONS_Info + Convert.ToString(logData));
 		}
 
 		#region Module Methods
@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-                LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+                LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
                 return null;
 			}
 		}
@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-                LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+                LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
                 return null;
 			}
 		}
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-                LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+                LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
                 return null;
 			}
 		}
@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-                LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+                LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
 			}
 		}
 		#endregion
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+				LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
 			}
 		}
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+				LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
 			}
 			return command;
 		}
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+				LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
 				return string.Empty;
 			}
 		}
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				LogExceptionNInfo(Constants.CONS_Method + SmartSearchViewModel.GetCurrentMethod() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
+				LogExceptionNInfo(Constants.CONS_Method + Utility.GetCurrentMethodName() + Constants.CONS_Exception + Utility.ExceptionString(ex), LogType.Exception);
 			}
 		}
 		#endregion

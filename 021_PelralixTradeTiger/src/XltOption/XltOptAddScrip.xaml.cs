@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.XltOption
                 // ScripToken is still 0, only a tick whose code is "0" would match.
                 if (scripToken.ToString() == tickData.ScripCode)
                 {
-                    _addScripViewModel.LTP = tickData.LTP;
+                    _addScripViewModel.LtPrice = tickData.LTP;
                     // Every matching tick overwrites RecoPrice as well as LTP, so a price typed
                     // into txtRecoPrice is replaced by the next tick for this contract.
                     _addScripViewModel.RecoPrice = tickData.LTP;
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.XltOption
                // Adding the contract to market watch is what starts the ticks that
                // OnLtpGraphHeaderReqUpdate(Tick) later picks up.
                var addMarketWatchData = new MarketWatchItem();
-               addMarketWatchData.Exhange = exchange;
+               addMarketWatchData.Exchange = exchange;
                addMarketWatchData.ScripToken = scripToken.Item2;
                var marketWatchData = addMarketWatchData;
                Utility.SharepointAuth.AddMarketWatchData(marketWatchData);
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.XltOption
         private bool IsStocksMX(CommScripMaster stocks)
         {
             if (stocks.StockName == m_ScripName)
-                return stocks.InstrumentName.Equals("OPTSTK");
+                return stocks.InstrumentType.Equals("OPTSTK");
             else
                 return false;
         }
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.XltOption
         private bool IsStocksNX(CommScripMaster stocks)
         {
             if (stocks.StockName == m_ScripName)
-                return stocks.InstrumentName.Equals("OPTSTK");
+                return stocks.InstrumentType.Equals("OPTSTK");
             else
                 return false;
         }

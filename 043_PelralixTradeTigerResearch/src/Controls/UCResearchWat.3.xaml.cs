@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 				{
 					// With gridView active and a product type other than CAPITAL, nothing is built
 					// and null is returned.
-					if (currentProductType.ConvertToUpper().Equals("CAPITAL"))
+					if (currentProductType.ToUpper().Equals("CAPITAL"))
 					{
 						var index = gridView.FocusedRowHandle;
 						// Negative handles are not data rows, so they yield null instead of a row
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 				{
 					// Product types other than CAPITAL and DERIVATIVE leave ricList empty, so
 					// nothing is sent.
-					if (currentProductType.ConvertToUpper().Equals("CAPITAL"))
+					if (currentProductType.ToUpper().Equals("CAPITAL"))
 					{
 						// Each branch has its own catch, so a failed row cast is logged and the
 						// rows already added are still sent below.
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 							GeneralEvents.Reference.OnAppLog(this, _e.Message);
 						}
 					}
-					else if (currentProductType.ConvertToUpper().Equals("DERIVATIVE"))
+					else if (currentProductType.ToUpper().Equals("DERIVATIVE"))
 					{
 						try
 						{
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 				}
 				else
 				{
-					if (currentProductType.ConvertToUpper().Equals("CAPITAL"))
+					if (currentProductType.ToUpper().Equals("CAPITAL"))
 					{
 						try
 						{
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 							GeneralEvents.Reference.OnAppLog(this, _e.Message);
 						}
 					}
-					else if (currentProductType.ConvertToUpper().Equals("DERIVATIVE"))
+					else if (currentProductType.ToUpper().Equals("DERIVATIVE"))
 					{
 						try
 						{

@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.NotifyError(StackCalls.Reference.CurrentMethod(), Ex);
+                GeneralEvents.Reference.NotifyError(Utility.GetCurrentMethodName(), Ex);
             }
         }
         /// <summary>
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.NotifyError(StackCalls.Reference.CurrentMethod(), Ex);
+                GeneralEvents.Reference.NotifyError(Utility.GetCurrentMethodName(), Ex);
             }
         }
         /// <summary>
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.NotifyError(StackCalls.Reference.CurrentMethod(), Ex);
+                GeneralEvents.Reference.NotifyError(Utility.GetCurrentMethodName(), Ex);
             }
         }
         /// <summary>
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.NotifyError(StackCalls.Reference.CurrentMethod(), Ex);
+                GeneralEvents.Reference.NotifyError(Utility.GetCurrentMethodName(), Ex);
             }
         }
         /// <summary>

@@ -234,9 +234,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                     IEnumerable<SimpleResearchCall> resCallScrip;
                     lock (lstRafreshData)
                     {
-                        // A row matches when its token equals the tick's scripname and its
-                        // exchange code equals the tick's excode. Both comparisons ignore case.
-                        resCallScrip = lstRafreshData.Where(e => (e.Token.ToUpper() == currTick.scripname.ToUpper() && Common.GetExchangeCode(e.Exchange).ToLower() == currTick.excode.ToLower()));
+                        // A row matches when its token equals the tick's ScripName and its
+                        // exchange code equals the tick's ExchCode. Both comparisons ignore case.
+                        resCallScrip = lstRafreshData.Where(e => (e.Token.ToUpper() == currTick.ScripName.ToUpper() && Common.GetExchangeCode(e.Exchange).ToLower() == currTick.ExchCode.ToLower()));
                     }
                     if (resCallScrip.Count() == 0)
                         continue;
@@ -253,8 +253,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // logged and the remaining matches are still updated.
                                 lock (obj)
                                 {
-                                    obj.LTP = RemoveSymbol(currTick.ltp.ToString());
-                                    obj.TotalQtyTraded = RemoveSymbol(currTick.TotalQtyTraded.ToString());
+                                    obj.LTP = RemoveSymbol(currTick.LTP.ToString());
+                                    obj.TotalQtyTraded = RemoveSymbol(currTick.TotalTradedQty.ToString());
                                 }
                             }
                             catch (System.Exception err2)

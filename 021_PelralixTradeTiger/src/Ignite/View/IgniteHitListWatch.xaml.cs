@@ -68,11 +68,11 @@ namespace Pelralix.TradeTiger.Ignite.View
                     // The grid is unbound before the Tag is rebuilt; the hit count in the Tag is
                     // taken from the view model list, not from the grid.
                     this.grdIndra.ItemsSource = null;
-                    if ((objIgHitsVM != null) && (objIgHitsVM.IgniteHitsList.Count > 0))
+                    if ((objIgHitsVM != null) && (objIgHitsVM.IgniteHL.Count > 0))
                     {
                         // Tag carries the help text, e.g. interval 2 with 5 hits gives "Time
                         // Interval-2-Hits Count -5-"; with no hits only "Time Interval-2".
-                        this.grdIndra.Tag = "Time Interval-" + intSelectedIndex + "-Hits Count -" + objIgHitsVM.IgniteHitsList.Count + "-";
+                        this.grdIndra.Tag = "Time Interval-" + intSelectedIndex + "-Hits Count -" + objIgHitsVM.IgniteHL.Count + "-";
                     }
                     else
                     {
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Ignite.View
 
 
                 // Closing is blocked while a chart command has been received for the hit list.
-                if (this.objIgHitsVM.IgHitListVM.IsIchartCmdReceived == false)
+                if (this.objIgHitsVM.SelectedIgniteHL.IsIchartCmdReceived == false)
                 {
                     this.objIgHitsVM.OnIgHitListClose(null);
                 }
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Ignite.View
 
                     if (objIgHitsVM != null)
                     {
-                        if (this.objIgHitsVM.IgHitListVM.IsIchartCmdReceived == false)
+                        if (this.objIgHitsVM.SelectedIgniteHL.IsIchartCmdReceived == false)
                         {
                             this.objIgHitsVM.OnIgHitListShow(null);
 
@@ -169,9 +169,9 @@ namespace Pelralix.TradeTiger.Ignite.View
                             break;
                         case "Intra Day":
                             this.grdIndra.ItemsSource = null;
-                            if ((objIgHitsVM != null) && (objIgHitsVM.IgniteHitsList.Count > 0))
+                            if ((objIgHitsVM != null) && (objIgHitsVM.IgniteHL.Count > 0))
                             {
-                                strHelp = strHelp + "-Hits Count -" + objIgHitsVM.IgniteHitsList.Count + "-";
+                                strHelp = strHelp + "-Hits Count -" + objIgHitsVM.IgniteHL.Count + "-";
                             }
                             this.grdIndra.Tag = strHelp;
                             break;
@@ -264,14 +264,14 @@ namespace Pelralix.TradeTiger.Ignite.View
 
                 // With no hit list view model the menu open is marked handled, which suppresses
                 // the menu.
-                e.Handled = this.objIgHitsVM.IgHitListVM == null;
+                e.Handled = this.objIgHitsVM.SelectedIgniteHL == null;
 
-                if (this.objIgHitsVM.IgHitListVM == null)
+                if (this.objIgHitsVM.SelectedIgniteHL == null)
                     return;
 
                 // Close and Chart are disabled while a chart command is received, matching the
                 // guards on the image click and double click.
-                if (this.objIgHitsVM.IgHitListVM.IsIchartCmdReceived == true)
+                if (this.objIgHitsVM.SelectedIgniteHL.IsIchartCmdReceived == true)
                 {
                     this.mnuIndrClose.IsEnabled = false;
                     this.mnuIndrChart.IsEnabled = false;
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Ignite.View
 
                 if (objIgHitsVM == null)
                     return;
-                e.Handled = this.objIgHitsVM.IgHitListVM == null;
+                e.Handled = this.objIgHitsVM.SelectedIgniteHL == null;
             }
             #region catch
             catch (Exception ex)
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.Ignite.View
 
                 if (objIgHitsVM == null)
                     return;
-                e.Handled = this.objIgHitsVM.IgHitListVM == null;
+                e.Handled = this.objIgHitsVM.SelectedIgniteHL == null;
             }
             #region catch
             catch (Exception ex)
@@ -341,9 +341,9 @@ namespace Pelralix.TradeTiger.Ignite.View
                 this.grdIndra.ItemsSource = null;
                 // This handler has no null check on the view model; a null one throws and is only
                 // logged.
-                if (this.objIgHitsVM.IgniteHitsList.Count > 0)
+                if (this.objIgHitsVM.IgniteHL.Count > 0)
                 {
-                    this.grdIndra.Tag = "Time Interval-" + intSelect + "-Hits Count -" + objIgHitsVM.IgniteHitsList.Count + "-";
+                    this.grdIndra.Tag = "Time Interval-" + intSelect + "-Hits Count -" + objIgHitsVM.IgniteHL.Count + "-";
                 }
                 else
                 {
@@ -372,11 +372,11 @@ namespace Pelralix.TradeTiger.Ignite.View
 
                 //Clear the grid here
                 this.grdIndra.ItemsSource = null;
-                if (this.objIgHitsVM.IgniteHitsList.Count > 0)
+                if (this.objIgHitsVM.IgniteHL.Count > 0)
                 {
                     // Short term has no interval number, e.g. 4 hits gives "Short Term-Hits Count
                     // -4-".
-                    this.grdIndra.Tag = "Short Term-Hits Count -" + objIgHitsVM.IgniteHitsList.Count + "-";
+                    this.grdIndra.Tag = "Short Term-Hits Count -" + objIgHitsVM.IgniteHL.Count + "-";
                 }
                 else
                 {
