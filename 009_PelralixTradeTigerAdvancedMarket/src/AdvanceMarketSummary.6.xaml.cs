@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         this.bq.Visibility = Visibility.Collapsed;
         this.bn.Visibility = Visibility.Visible;
         this.bo.Visibility = Visibility.Collapsed;
-        this.LogMessage(this.BuildRequest());
+        GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("NSE Cash");
         // Unlike the other segment handlers, this passes the literal segment name rather than
         // BuildRequest() as the first argument to SendCQRequest.
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         this.bn.Visibility = Visibility.Visible;
         this.bo.Visibility = Visibility.Collapsed;
         this.SendPECQMSG("rbBseCash_Checked");
-        this.LogMessage(this.BuildRequest());
+        GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("BSE Cash");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
         foreach (ConditionItem _cm in this.y)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         this.bn.Visibility = Visibility.Collapsed;
         this.bo.Visibility = Visibility.Visible;
         this.SendPECQMSG("rbNseFut_Checked");
-        this.LogMessage(this.BuildRequest());
+        GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("NSE F&O");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
         foreach (ConditionItem _cm in this.y)
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         this.bq.Visibility = Visibility.Visible;
         this.bn.Visibility = Visibility.Collapsed;
         this.bo.Visibility = Visibility.Visible;
-        this.LogMessage(this.BuildRequest());
+        GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("NSE F&O");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
         foreach (ConditionItem _cm in this.y)
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
       try
       {
         this.SendPECQMSG("Support only NSE underlying");
-        this.LogMessage(this.BuildRequest());
+        GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("MCX");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
         switch (this.GetSelectedPerIndex())
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
       try
       {
         this.SendPECQMSG("Support only NSE underlying");
-        this.LogMessage(this.BuildRequest());
+        GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("NCDEX");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
         switch (this.GetSelectedPerIndex())

@@ -1167,10 +1167,10 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                         objOrder.stragylevelOrderids = order1LNew.B;
                                                         objOrder.ScripCode = order1LNew.S;
                                                         objOrder.ScripName = order1LNew.SC;
-                                                        objOrder.Qty = Convert.ToInt32(order1LNew.QT);
+                                                        objOrder.Quantity = Convert.ToInt32(order1LNew.QT);
                                                         objOrder.TriggerPrice = 0;
                                                         objOrder.LimitPrice = Convert.ToDouble(order1LNew.P);
-                                                        objOrder.OrderStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
+                                                        objOrder.CurrentStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
                                                         if (order1LNew.TR == "NSE" || order1LNew.TR == "BSE")
                                                         {
                                                             BracketSettings _clmIndntfrBrcktRateNSE = GlobalConstants.htBracketAllScrips.ContainsKey(order1LNew.S) ? (BracketSettings)GlobalConstants.htBracketAllScrips[order1LNew.S] : null;
@@ -1236,7 +1236,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                             // Buy and BuySquear signals become a Sell order and
                                                             // every other side becomes a Buy order, so the order
                                                             // placed is on the opposite side of the signal.
-                                                            objOrder.BuySellType = order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
+                                                            objOrder.BuySell = order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
                                                             if (order1LNew.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.ForcedExit || order1LNew.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear || order1LNew.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.SellSquear)
                                                             {
                                                                 objOrder.IsSquareOffOrder = true;
@@ -1390,10 +1390,10 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                 objOrder.stragylevelOrderids = order1LModify.O;
                                                 objOrder.ScripCode = order1LModify.S;
                                                 objOrder.ScripName = order1LModify.SC;
-                                                objOrder.Qty = Convert.ToInt32(order1LModify.QT);
+                                                objOrder.Quantity = Convert.ToInt32(order1LModify.QT);
                                                 objOrder.TriggerPrice = 0;
                                                 objOrder.LimitPrice = Convert.ToDouble(order1LModify.P);
-                                                objOrder.OrderStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
+                                                objOrder.CurrentStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
                                                 if (order1LModify.TR == "NSE" || order1LModify.TR == "BSE")
                                                 {
                                                     BracketSettings _clmIndntfrBrcktRateNSE = GlobalConstants.htBracketAllScrips.ContainsKey(order1LModify.S) ? (BracketSettings)GlobalConstants.htBracketAllScrips[order1LModify.S] : null;
@@ -1455,7 +1455,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                 {
 
                                                     objOrder.OrderType = OrderType.Cancel;
-                                                    objOrder.BuySellType = order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
+                                                    objOrder.BuySell = order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
                                                     if (order1LModify.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.ForcedExit || order1LModify.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear || order1LModify.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.SellSquear)
                                                     {
                                                         objOrder.IsSquareOffOrder = true;

@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             try
             {
                 // The DAYS and MINUTES keyword groups are looked up together. Each group is
-                // scanned separately below, and the group's ParamType decides which alias its
+                // scanned separately below, and the group's ParamWord decides which alias its
                 // matches get.
                 List<SearchParamWord> lstSearchParamWord = SearchKeyWord.GetLstSearchKeyWordForParam(new string[] { SS_DaysMinutesAlias.DAYS.ToString(), SS_DaysMinutesAlias.MINUTES.ToString() });
                 
@@ -33,10 +33,10 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     SearchParamWord days_minutes = lstSearchParamWord[j];
                     
-                    for (int i = 0; i < days_minutes.LstParamName.Count(); i++)
+                    for (int i = 0; i < days_minutes.ParamAlias.Count(); i++)
                     {
-                        string param_name = days_minutes.LstParamName[i].ToString().ToUpper();
-                        string day_min_alias = days_minutes.ParamType.ToUpper().Trim();
+                        string param_name = days_minutes.ParamAlias[i].ToString().ToUpper();
+                        string day_min_alias = days_minutes.ParamWord.ToUpper().Trim();
 
                         if (day_min_alias == SS_DaysMinutesAlias.DAYS.ToString())
                         {
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 // Takes the first DAYS group. If that lookup finds nothing,
                                 // FirstOrDefault returns null and the exception path returns the
                                 // items collected so far.
-                                foreach (string paraName in lstSearchParamWord.Where(w => w.ParamType == SS_DaysMinutesAlias.DAYS.ToString()).FirstOrDefault().LstParamName)
+                                foreach (string paraName in lstSearchParamWord.Where(w => w.ParamWord == SS_DaysMinutesAlias.DAYS.ToString()).FirstOrDefault().ParamAlias)
                                 {
                                     if (text.ToUpper().Contains(paraName))
                                     {
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 string hasValue = string.Empty;
                                 // Mirrors the DAYS lookup, using the first MINUTES group. The
                                 // slice rules are swapped relative to the DAYS branch.
-                                foreach (string paraName in lstSearchParamWord.Where(w => w.ParamType == SS_DaysMinutesAlias.MINUTES.ToString()).FirstOrDefault().LstParamName)
+                                foreach (string paraName in lstSearchParamWord.Where(w => w.ParamWord == SS_DaysMinutesAlias.MINUTES.ToString()).FirstOrDefault().ParamAlias)
                                 {
                                     if (text.ToUpper().Contains(paraName))
                                     {
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     // modules came from focus, so a later pass does not add them again.
                     if (SSUtility.GetFocusedModule != null && !smartSearchInput.IsFocusedModule)
                     {
-                        String FocusedModuleName = SSUtility.GetFocusedModule.GetFocusedAlias(this);
+                        String FocusedModuleName = SSUtility.GetFocusedModule.Invoke(this);
                         if (FocusedModuleName.Length > 0)
                         {
                             // The focused alias is upper-cased before splitting, to match the
@@ -513,12 +513,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // call below ends in the logged exception path.
                         SearchCommandWord commandWord = LstCommands.FirstOrDefault(w => w.Contains(smartSearchInput.Command.First()));
 
-                        if (commandWord.GetName() == "ALLMODULES")
+                        if (commandWord.CommandWord == "ALLMODULES")
                         {
                             // The ALLMODULES name is fed back in as a module keyword.
                             // IsFocusedModule is then set so that a later chart command clears
                             // this implied module.
-                            FillSplitKeyWordAndItsValues(this, smartSearchInput, new SearchSplit() { IsCommandKeyWord = true, SK_Type = KeyWordType.MODULENAME, Value = commandWord.GetName() }, false);
+                            FillSplitKeyWordAndItsValues(this, smartSearchInput, new SearchSplit() { IsCommandKeyWord = true, KeyWordType = KeyWordType.MODULENAME, KeyWord = commandWord.CommandWord }, false);
                             smartSearchInput.IsFocusedModule = true;
                         }
 

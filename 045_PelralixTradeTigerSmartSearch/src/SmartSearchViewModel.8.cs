@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			{
                 if (command.Command.Length > 0)
                 {
-                    command.Modulename = System.Convert.ToString(Constants.CONS_BlankSpace);
+                    command.ModuleName = System.Convert.ToString(Constants.CONS_BlankSpace);
                     command.IsSavedCommand = false;
 
                     string[] cmds = Util.EditString(command.Command.Substring(0, 1), new char[] { '>' }).Split('/');

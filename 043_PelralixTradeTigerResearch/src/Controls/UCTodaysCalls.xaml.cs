@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 else if (objSimpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
                     return;
                 }
 
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         researchCall = new AdvancedResearchCall(objSimpleResearchCall);
                     else if (objSimpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                     {
-                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
 
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         XlsExportOptions xlsOptions = new XlsExportOptions();
                         xlsOptions.ShowGridLines = true;
                         gridView.ExportToXls(saveFileDialog.FileName, xlsOptions);
-                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("File Saved Successfully!", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("File Saved Successfully!", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
                         // AutoWidth is switched on after every export.
                         gridView.AutoWidth = true;
                     }

@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                     {
                         if (this.objIgHitsVM.SelectedIgniteHL.IsIchartCmdReceived == false)
                         {
-                            this.objIgHitsVM.OnIgHitListShow(null);
+                            this.objIgHitsVM.ShowChart(null);
 
                         }
                     }
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Ignite.View
         {
             try
             {
-                this.objIgHitsVM.OnIgHitListPopup(null);
+                this.objIgHitsVM.ShowPopupMethod(null);
             }
             #region catch
             catch (Exception ex)
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Ignite.View
         {
             try
             {
-                this.objIgHitsVM.OnIgHitListShow(null);
+                this.objIgHitsVM.ShowChart(null);
 
             }
             #region catch
