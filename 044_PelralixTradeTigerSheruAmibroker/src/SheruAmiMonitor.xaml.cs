@@ -260,11 +260,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         result.Add(GlobalConstants.dicTokenVsAmiTickReq[Token] + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName,Constants.USDateFormat) + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName, Constants.ApplicationTimeFormat) + Constants.TokenSeparator +
-                                            item.O + Constants.TokenSeparator +
-                                            item.H + Constants.TokenSeparator +
-                                            item.L + Constants.TokenSeparator +
-                                            item.C + Constants.TokenSeparator +
-                                            item.V);
+                                            item.Open + Constants.TokenSeparator +
+                                            item.High + Constants.TokenSeparator +
+                                            item.Low + Constants.TokenSeparator +
+                                            item.Close + Constants.TokenSeparator +
+                                            item.Quantity);
                                     }
 
                                     string strResponse = GlobalConstants.objPlugIn.PlugIn_SendData(result);
@@ -326,15 +326,15 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
                             Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
 
-                            graphKey.ExchCode = stragyData.ExchangeShortName;
+                            graphKey.ExchangeCode = stragyData.ExchangeShortName;
                             graphKey.Token = stragyData.Token.ToString();
                             graphKey.DataType = Constants.GraphDataType.Intraday;//Except EoD
                             graphKey.Period = "";
                             // txtNoOfdays must hold an integer; empty or non-numeric text throws
                             // and the backfill is skipped after logging. Zero days is passed on as
                             // is.
-                            graphKey.Exdates = Functions.ExDateCalculation(graphKey.ExchCode, Convert.ToInt32(txtNoOfdays.Text), false);
-                            graphKey.totaldays = Functions.ExDateCalculation(graphKey.ExchCode, 0, false);
+                            graphKey.Exdates = Functions.ExDateCalculation(graphKey.ExchangeCode, Convert.ToInt32(txtNoOfdays.Text), false);
+                            graphKey.totaldays = Functions.ExDateCalculation(graphKey.ExchangeCode, 0, false);
                             // PeriodSeconds of 1 asks for one-second bars; Period is left empty.
                             graphKey.PeriodSeconds = 1;
 
@@ -373,11 +373,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         result.Add(GlobalConstants.dicTokenVsAmiTickReq[Token] + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName,Constants.USDateFormat) + Constants.TokenSeparator +
                                             Functions.FromTimeSpan(new DateTime(1970, 1, 1).AddSeconds(item.Time), Constants.CultureName, Constants.ApplicationTimeFormat) + Constants.TokenSeparator +
-                                            item.O + Constants.TokenSeparator +
-                                            item.H + Constants.TokenSeparator +
-                                            item.L + Constants.TokenSeparator +
-                                            item.C + Constants.TokenSeparator +
-                                            item.V);
+                                            item.Open + Constants.TokenSeparator +
+                                            item.High + Constants.TokenSeparator +
+                                            item.Low + Constants.TokenSeparator +
+                                            item.Close + Constants.TokenSeparator +
+                                            item.Quantity);
                                     }
 
                                     strResponse = GlobalConstants.objPlugIn.PlugIn_SendData(result);
@@ -1167,10 +1167,10 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                         objOrder.stragylevelOrderids = order1LNew.B;
                                                         objOrder.ScripCode = order1LNew.S;
                                                         objOrder.ScripName = order1LNew.SC;
-                                                        objOrder.Qty = Convert.ToInt32(order1LNew.QT);
+                                                        objOrder.Quantity = Convert.ToInt32(order1LNew.QT);
                                                         objOrder.TriggerPrice = 0;
                                                         objOrder.LimitPrice = Convert.ToDouble(order1LNew.P);
-                                                        objOrder.OrderStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
+                                                        objOrder.CurrentStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
                                                         if (order1LNew.TR == "NSE" || order1LNew.TR == "BSE")
                                                         {
                                                             BracketSettings _clmIndntfrBrcktRateNSE = GlobalConstants.htBracketAllScrips.ContainsKey(order1LNew.S) ? (BracketSettings)GlobalConstants.htBracketAllScrips[order1LNew.S] : null;
@@ -1236,7 +1236,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                             // Buy and BuySquear signals become a Sell order and
                                                             // every other side becomes a Buy order, so the order
                                                             // placed is on the opposite side of the signal.
-                                                            objOrder.BuySellType = order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
+                                                            objOrder.BuySell = order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LNew.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
                                                             if (order1LNew.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.ForcedExit || order1LNew.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear || order1LNew.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.SellSquear)
                                                             {
                                                                 objOrder.IsSquareOffOrder = true;
@@ -1390,10 +1390,10 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                 objOrder.stragylevelOrderids = order1LModify.O;
                                                 objOrder.ScripCode = order1LModify.S;
                                                 objOrder.ScripName = order1LModify.SC;
-                                                objOrder.Qty = Convert.ToInt32(order1LModify.QT);
+                                                objOrder.Quantity = Convert.ToInt32(order1LModify.QT);
                                                 objOrder.TriggerPrice = 0;
                                                 objOrder.LimitPrice = Convert.ToDouble(order1LModify.P);
-                                                objOrder.OrderStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
+                                                objOrder.CurrentStatus = Pelralix.TradeTiger.Global.OrderCurrentStatus.None;
                                                 if (order1LModify.TR == "NSE" || order1LModify.TR == "BSE")
                                                 {
                                                     BracketSettings _clmIndntfrBrcktRateNSE = GlobalConstants.htBracketAllScrips.ContainsKey(order1LModify.S) ? (BracketSettings)GlobalConstants.htBracketAllScrips[order1LModify.S] : null;
@@ -1455,7 +1455,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                 {
 
                                                     objOrder.OrderType = OrderType.Cancel;
-                                                    objOrder.BuySellType = order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
+                                                    objOrder.BuySell = order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.Buy && order1LModify.BuySell != Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear ? BuySellType.Buy : BuySellType.Sell;
                                                     if (order1LModify.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.ForcedExit || order1LModify.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.BuySquear || order1LModify.BuySell == Pelralix.TradeTiger.Global.Constants.OrderTradeType.SellSquear)
                                                     {
                                                         objOrder.IsSquareOffOrder = true;

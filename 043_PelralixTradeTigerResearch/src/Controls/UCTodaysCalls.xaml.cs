@@ -234,9 +234,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                     IEnumerable<SimpleResearchCall> resCallScrip;
                     lock (lstRafreshData)
                     {
-                        // A row matches when its token equals the tick's scripname and its
-                        // exchange code equals the tick's excode. Both comparisons ignore case.
-                        resCallScrip = lstRafreshData.Where(e => (e.Token.ToUpper() == currTick.scripname.ToUpper() && Common.GetExchangeCode(e.Exchange).ToLower() == currTick.excode.ToLower()));
+                        // A row matches when its token equals the tick's ScripName and its
+                        // exchange code equals the tick's ExchCode. Both comparisons ignore case.
+                        resCallScrip = lstRafreshData.Where(e => (e.Token.ToUpper() == currTick.ScripName.ToUpper() && Common.GetExchangeCode(e.Exchange).ToLower() == currTick.ExchCode.ToLower()));
                     }
                     if (resCallScrip.Count() == 0)
                         continue;
@@ -253,8 +253,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // logged and the remaining matches are still updated.
                                 lock (obj)
                                 {
-                                    obj.LTP = RemoveSymbol(currTick.ltp.ToString());
-                                    obj.TotalQtyTraded = RemoveSymbol(currTick.TotalQtyTraded.ToString());
+                                    obj.LTP = RemoveSymbol(currTick.LTP.ToString());
+                                    obj.TotalQtyTraded = RemoveSymbol(currTick.TotalTradedQty.ToString());
                                 }
                             }
                             catch (System.Exception err2)
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 else if (objSimpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
                     return;
                 }
 
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         researchCall = new AdvancedResearchCall(objSimpleResearchCall);
                     else if (objSimpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                     {
-                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show(@"Research call is closed, You can not Perform any action.", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
 
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         XlsExportOptions xlsOptions = new XlsExportOptions();
                         xlsOptions.ShowGridLines = true;
                         gridView.ExportToXls(saveFileDialog.FileName, xlsOptions);
-                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("File Saved Successfully!", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("File Saved Successfully!", CMessageBoxLayouts.CloseCall, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
                         // AutoWidth is switched on after every export.
                         gridView.AutoWidth = true;
                     }
