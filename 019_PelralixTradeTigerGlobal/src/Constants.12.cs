@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Global
         public const string BCExchangeAlias = "BCExchangeAlias";
         public const string BCExchangeName = "BCExchangeName";
         public static string BCMQuantityFlag = "BCMQuantityFlag";
-        public static string BCMTradingStatus = "BCMTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus BCMTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string BCS = "BCS";
         public static string BCSegment = "BCSegment";
         public const string BCText = "BCText";
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.Global
         public const string BFCode = "BFCode";
         public const string BFExchangeName = "BFExchangeName";
         public static string BFOQuantityFlag = "BFOQuantityFlag";
-        public static string BFOTradingStatus = "BFOTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus BFOTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public const string BFText = "BFText";
         public static string BFTradeStatus = "BFTradeStatus";
         public static string BID_FIELDNAME = "BID_FIELDNAME";
@@ -1027,14 +1027,14 @@ namespace Pelralix.TradeTiger.Global
         public static string CurrencyOptionStock = "CurrencyOptionStock";
         public static string CurrencySegment = "CurrencySegment";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus CurrencyStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
-        public static string CurrentCapsTradingStatus = "CurrentCapsTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus CurrentCapsTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string CurrentClient = "CurrentClient";
         public static string CurrentGeckoLibraryPath = "CurrentGeckoLibraryPath";
         public static string CurrentGeneralSettingsTab = "CurrentGeneralSettingsTab";
         public static string CurrentGrInterval = "CurrentGrInterval";
         public static string CurrentLogPath = "CurrentLogPath";
-        public static string CurrentMcxTradingStatus = "CurrentMcxTradingStatus";
-        public static string CurrentNseCurrTradingStatus = "CurrentNseCurrTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus CurrentMcxTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus CurrentNseCurrTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string CurrentPath = "CurrentPath";
         public static string CurrentPrice = "CurrentPrice";
         public static string CurrentReportSettings = "CurrentReportSettings";
@@ -2423,7 +2423,7 @@ namespace Pelralix.TradeTiger.Global
         public const string NCDEXSPOT = "NCDEXSPOT";
         public static string NCDEX_INDEX_SCRIPCODE = "NCDEX_INDEX_SCRIPCODE";
         public static string NCDS_FO = "NCDS_FO";
-        public static string NCDTradingStatus = "NCDTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus NCDTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string NCEODFuturesListJsonFile = "NCEODFuturesListJsonFile";
         public const string NCExchangeAlias = "NCExchangeAlias";
         public const string NCExchangeCode = "NCExchangeCode";
@@ -2474,7 +2474,7 @@ namespace Pelralix.TradeTiger.Global
         public const string NFCode = "NFCode";
         public const string NFExchangeName = "NFExchangeName";
         public static string NFOQuantityFlag = "NFOQuantityFlag";
-        public static string NFOTradingStatus = "NFOTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus NFOTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string NFSegment = "NFSegment";
         public const string NFText = "NFText";
         public static string NFTradeStatus = "NFTradeStatus";
@@ -2549,7 +2549,7 @@ namespace Pelralix.TradeTiger.Global
         public static string NXExCode = "NXExCode";
         public const string NXExchangeAlias = "NXExchangeAlias";
         public const string NXExchangeName = "NXExchangeName";
-        public static string NXFTradingStatus = "NXFTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus NXFTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string NXMODORDER = "NXMODORDER";
         public static string NXMQuantityFlag = "NXMQuantityFlag";
         public static string NXNEWORDER = "NXNEWORDER";
@@ -3075,7 +3075,7 @@ namespace Pelralix.TradeTiger.Global
         public static string RNFuture = "RNFuture";
         public const string RNText = "RNText";
         public static string RNTradeStatus = "RNTradeStatus";
-        public static string RNXTradingStatus = "RNXTradingStatus";
+        public static Pelralix.TradeTiger.Global.Constants.TradeStatus RNXTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public const string ROCAlias = "ROCAlias";
         public const string ROUNDED_VALUE_KEY = "ROUNDED_VALUE_KEY";
         public static string ROUND_OFF_CURRENCY = "ROUND_OFF_CURRENCY";

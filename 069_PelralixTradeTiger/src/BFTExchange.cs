@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                var report = PosAnalysisReport.Parse(c);
+                                var report = new PosAnalysisReport(c);
 
                                 if (Constants.IsFNOQuoteValid(report))
                                 {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception e)
                             {
-                                Utility.WriteExceptionToLogFile(e);
+                                GeneralEvents.Reference.WriteExceptionLog(e);
                             }
                         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                var report = ExerciseReport.Parse(c);
+                                var report = new ExerciseReport(c);
 
                                 if (Constants.IsFNOQuoteValid(report))
                                 {
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception e)
                             {
-                                Utility.WriteExceptionToLogFile(e);
+                                GeneralEvents.Reference.WriteExceptionLog(e);
                             }
                         }
 
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger
                                 var cd = c.Split(new[] { '^' });
                                 foreach (var detail in cd)
                                 {
-                                    var bulkOrderResponse = BulkOrderResponse.Parse(detail);
+                                    var bulkOrderResponse = new BulkOrderResponse(detail);
 
                                     if (Constants.IsFNOQuoteValid(bulkOrderResponse))
                                         bulkOrderResponseList.Add(bulkOrderResponse);
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception e)
                             {
-                                Utility.WriteExceptionToLogFile(e);
+                                GeneralEvents.Reference.WriteExceptionLog(e);
                             }
                         }
                         break;
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception ex)
                                     {
-                                        Utility.WriteToLogFile(ex?.Message + " : span calculator result");
+                                        GeneralEvents.Reference.WriteToLogFile(ex?.Message + " : span calculator result");
                                     }
                                 }));
                                 // Returning here keeps a calculator reply from also being shown in
@@ -317,14 +317,14 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Utility.WriteToLogFile(ex?.Message + " : FnO span margin response");
+                            GeneralEvents.Reference.WriteToLogFile(ex?.Message + " : FnO span margin response");
                         }
                         break;
                 }
             }
             catch (Exception ex)
             {
-                Utility.WriteExceptionToLogFile(ex);
+                GeneralEvents.Reference.WriteExceptionLog(ex);
             }
         }
 

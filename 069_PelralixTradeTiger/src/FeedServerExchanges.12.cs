@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger
                 // reference is rebuilt.
                 if (Constants.AppID == Constants.AppIDs.RIA) return;
 
-                NLogClass.LogMessage(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
+                GeneralEvents.Reference.LogMessage(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
                 Logger.Logger.Instance.LogInfo(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
                 MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, GlobalMethods.GetString(9446), GlobalMethods.GetString(50355));
 

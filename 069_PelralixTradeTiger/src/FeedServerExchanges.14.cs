@@ -19,12 +19,12 @@ namespace Pelralix.TradeTiger
                 if (this.NCExchange.LoadIndexChange(strFilePath))
                 {
                     // The logged value is the scrip-master load flag, not the index-change result.
-                    AppLogger.GetInstance.RecordLog(string.Format("NC Index Change File Loaded-{0}", this.NCExchange.ScripMasterFileLoaded));
+                    GeneralEvents.Reference.Log(string.Format("NC Index Change File Loaded-{0}", this.NCExchange.ScripMasterFileLoaded));
                 }
             }
             catch (Exception ex)
             {
-                AppLogger.GetInstance.RecordExceptionLog("UpdateNCIndexChange-" + ex);
+                GeneralEvents.Reference.ExceptionLog("UpdateNCIndexChange-" + ex);
             }
         }
 
@@ -44,11 +44,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    AppLogger.GetInstance.RecordExceptionLog("StackOverflowException caused in the getting MarketADS data." + ex.Message + " UpdateScripMaster " + ex.StackTrace);
+                    GeneralEvents.Reference.ExceptionLog("StackOverflowException caused in the getting MarketADS data." + ex.Message + " UpdateScripMaster " + ex.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    AppLogger.GetInstance.RecordExceptionLog("Exception caused in the getting MarketADS data." + ex.Message + " UpdateScripMaster " + ex.StackTrace);
+                    GeneralEvents.Reference.ExceptionLog("Exception caused in the getting MarketADS data." + ex.Message + " UpdateScripMaster " + ex.StackTrace);
                 }
             };
             // The feed event can arrive on a worker thread, but the handlers touch UI-bound data,
@@ -86,8 +86,8 @@ namespace Pelralix.TradeTiger
                     return;
 
 
-                Log.GetInstance.Print("FeedServerExchanges::UpdateScripMasterDownloadFileSize" +  "filetype:" + filetype + "filesize:" + filesize + "fileSizeInUnit:");
-                AppLogger.GetInstance.RecordLog("FeedServerExchanges::UpdateScripMasterDownloadFileSize" + "filetype:" + filetype + "filesize:" + filesize + "fileSizeInUnit:");
+                GeneralEvents.Reference.PrintDebugLog("FeedServerExchanges::UpdateScripMasterDownloadFileSize" +  "filetype:" + filetype + "filesize:" + filesize + "fileSizeInUnit:");
+                GeneralEvents.Reference.Log("FeedServerExchanges::UpdateScripMasterDownloadFileSize" + "filetype:" + filetype + "filesize:" + filesize + "fileSizeInUnit:");
                 Application.UIHandler.ButtonTextOfDownload(Application.MasterShell.MasterDownloaderWindow, Constants.ExCodeNSECM, "Scipmaster files has been downloaded Successfully");
                 if (Global.TradeTigerConfigServerResObj.EnableResearch)
                 { 
@@ -127,11 +127,11 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            Log.GetInstance.Print("Receiving  file start AddScripinitialsetup_file" + Constants.NCEODFuturesListJsonFile);
-                            AppLogger.GetInstance.RecordLog("Receiving  file start AddScripinitialsetup_file" + Constants.NCEODFuturesListJsonFile);
-                            Log.GetInstance.Print("file list for AddscripinitalsetupNC" + Constants.NCEODFuturesListJsonFile);
+                            GeneralEvents.Reference.PrintDebugLog("Receiving  file start AddScripinitialsetup_file" + Constants.NCEODFuturesListJsonFile);
+                            GeneralEvents.Reference.Log("Receiving  file start AddScripinitialsetup_file" + Constants.NCEODFuturesListJsonFile);
+                            GeneralEvents.Reference.PrintDebugLog("file list for AddscripinitalsetupNC" + Constants.NCEODFuturesListJsonFile);
                             AddScripinitialsetup.AddscripinitalsetupNC(Global.AppDispatcher);
-                            Log.GetInstance.Print(" end AddscripinitialsetupNC");
+                            GeneralEvents.Reference.PrintDebugLog(" end AddscripinitialsetupNC");
                         }
 
                         catch { }
@@ -140,14 +140,14 @@ namespace Pelralix.TradeTiger
                 else {
                     AddScripinitialsetup.AddscripinitalsetupNC(Global.AppDispatcher);
                     AddScripinitialsetup.LoadNCFuturesList();
-                    AppLogger.GetInstance.RecordLog("AddscripinitialsetupNC completed");
+                    GeneralEvents.Reference.Log("AddscripinitialsetupNC completed");
                 }
                 // Runs after the setup call is either queued or finished, so pending subscriptions
                 // may be completed before a queued setup has run.
                 CompleteSubscriptionInvokation();
             }
             catch (Exception ex)
-            { AppLogger.GetInstance.RecordExceptionLog("Exception caused in the UpdateScripMasterDownloadFileSize." + ex); }
+            { GeneralEvents.Reference.ExceptionLog("Exception caused in the UpdateScripMasterDownloadFileSize." + ex); }
             // Kept in its own try block so the search list is refreshed even when the steps above
             // throw or return early.
             try
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppLogger.GetInstance.RecordExceptionLog("Exception caused in the UpdateSearchScrips." + ex);
+                GeneralEvents.Reference.ExceptionLog("Exception caused in the UpdateSearchScrips." + ex);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                AppLogger.GetInstance.RecordExceptionLog("Exception caused in the UpdateMarketData." + ex);
+                GeneralEvents.Reference.ExceptionLog("Exception caused in the UpdateMarketData." + ex);
             }
         }
     }

@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger
                     // Dispatcher.Invoke is synchronous, so a background caller waits here until
                     // the dialog is dismissed. The message box must be shown on the main window's
                     // UI thread.
-                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
                         CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger
             catch
                 (Exception exception)
             {
-                Logs.GetInstance().WriteSystemLog(exception.ToString());
+                Logs.WriteLogLine(exception.ToString());
             }
             return false;
         }
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
             {
                 if (CacheEngine.Instance.PortFolioGreeksWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
-                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
                         CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger
             catch
                 (Exception exception)
             {
-                Logs.GetInstance().WriteSystemLog(exception.ToString());
+                Logs.WriteLogLine(exception.ToString());
             }
             return false;
         }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger
             {
                 if (CacheEngine.Instance.AdvOptionChainScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
-                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
                         CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             {
                 // Exceptions are only written to the system log. Falling through to return false
                 // means a failed check reports that the list is not full.
-                Logs.GetInstance().WriteSystemLog(exception.ToString());
+                Logs.WriteLogLine(exception.ToString());
             }
             return false;
         }

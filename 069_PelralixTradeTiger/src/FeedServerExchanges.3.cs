@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.EXCHNG_NEWS_PARSE_ERROR + exception.Message);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.EXCHNG_NEWS_PARSE_ERROR + exception.Message);
             }
         }
 
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger
 
             if (FederationProxy.GetInstance().IsSecondaryConnectionProcess)
             {
-                UDPFederationProxy.GetInstance().WriteLog(Constants.LogMessages.EXCHG_LOGON_FAILED);
+                GeneralEvents.Reference.WriteLog(Constants.LogMessages.EXCHG_LOGON_FAILED);
             }
             else
             {
@@ -196,13 +196,13 @@ namespace Pelralix.TradeTiger
 
                     string logMsg = Constants.LogMessages.MASTER_TOUCHLINE_MESSAGE;
                     string scripName = Utils.GetScripNameStringWithExchange(masterDateItem);
-                    UDPFederationProxy.GetInstance().WriteLog(logMsg + scripName + ", " + "SymbolCode: " + masterDateItem.symbolCode);
+                    GeneralEvents.Reference.WriteLog(logMsg + scripName + ", " + "SymbolCode: " + masterDateItem.symbolCode);
                     
                 }
             }
             catch (Exception exception)
             {
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.MASTER_UPDATE_PARSE_ERROR + exception);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.MASTER_UPDATE_PARSE_ERROR + exception);
             }
         }
 
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger
             {
                 // The message is added to the board asynchronously on the UI thread, so this
                 // returns before the message is shown.
-                DispatcherOperation dispatcherOperation = UDPFederationProxy.GetInstance().Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                                                             (ThreadStart)delegate()
                                                             {
                                                                 UDPFederationProxy.GetInstance().MessageBoard.AddMessageToBoard(message);
@@ -230,9 +230,9 @@ namespace Pelralix.TradeTiger
                 // Off the UI thread, marking is queued behind the add at the same priority, so it
                 // runs after the message exists. On the UI thread it runs at once, before the
                 // queued add has executed.
-                if (UDPFederationProxy.GetInstance().Dispatcher.Thread != System.Threading.Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != System.Threading.Thread.CurrentThread)
                 {
-                    DispatcherOperation dispatcherMessageActivation = UDPFederationProxy.GetInstance().Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                    DispatcherOperation dispatcherMessageActivation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                                                                 (ThreadStart)delegate()
                                                                 {
                                                                     UDPFederationProxy.GetInstance().MessageBoard.MarkNewMessageOnBoard(message);
@@ -246,13 +246,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.MRKT_MSG_STRG_ERROR + exception);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.MRKT_MSG_STRG_ERROR + exception);
             }
         }
 
         private void GenExchange_OnLogonSuccess(object sender)
         {
-            UDPFederationProxy.GetInstance().WriteLog(Constants.LogMessages.LOGON_SUCCESSFUL);
+            GeneralEvents.Reference.WriteLog(Constants.LogMessages.LOGON_SUCCESSFUL);
 
             Utils.StopTimer(FederationProxy.GetInstance());
         }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UDPFederationProxy.GetInstance().WriteLog(Constants.LogMessages.LOGOFF_SUCCESSFULL);
+                GeneralEvents.Reference.WriteLog(Constants.LogMessages.LOGOFF_SUCCESSFULL);
                 Utils.StopTimer(FederationProxy.GetInstance());
                 
                 // Subscriptions are cleared before market status is updated and the cached status
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.EXCHNG_LOGOFF_ERROR + exception);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.EXCHNG_LOGOFF_ERROR + exception);
             }
         }
 
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger
             {
                 // Counts are logged before clearing so the log shows what the lists held at the
                 // time.
-                UDPFederationProxy.GetInstance().WriteLog(Constants.LogMessages.SCRIP_LIST_COUNTS
+                GeneralEvents.Reference.WriteLog(Constants.LogMessages.SCRIP_LIST_COUNTS
                     + Constants.MASTER_NCM + " : " + NCExchange.ScripSubscriptionList.Count + ", "
                     + Constants.MASTER_BCM + " : " + BCExchange.ScripSubscriptionList.Count + ", "
                     + Constants.MASTER_NFO + " : " + NFExchange.ScripSubscriptionList.Count + ", "
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.CLEAR_SUBSCRIPTION_ERROR + exception.Message);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.CLEAR_SUBSCRIPTION_ERROR + exception.Message);
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger
                 // Invoke blocks the feed thread until the UI thread has updated the world indices,
                 // unlike the queued calls elsewhere. If the UI thread is busy, feed handling
                 // stalls here.
-                UDPFederationProxy.GetInstance().Dispatcher.Invoke(new Action(() =>
+                MainWindow.Reference.Dispatcher.Invoke(new Action(() =>
                                         {
                                             Utils.UpdateWorldIndices(response);
                                         }),
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.WS_ACC_UPDATE_ERROR + exception);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.WS_ACC_UPDATE_ERROR + exception);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
             {
                 bool showAutoDisconnectMsgBox = Utils.ReadBoolProperty(UDPFederationProxy.GetInstance(), "ShowAutoDisconnectMsgBox", false);
 
-                UDPFederationProxy.GetInstance().WriteLog(Constants.LogMessages.WEB_SOCKET_ERROR +
+                GeneralEvents.Reference.WriteLog(Constants.LogMessages.WEB_SOCKET_ERROR +
                         (Constants.IsLDAvailable == false ? Constants.ServerName : Constants.LDFeedServerName) + Constants.LogMessages.TRYING_RECONNECT);
 
                 // data is the close code from the socket error. A non-numeric value throws here
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.EXCHNG_LOGOFF_ERROR + exception);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.EXCHNG_LOGOFF_ERROR + exception);
             }
         }
 
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger
 
             // ContextIdle puts the panel refresh behind pending normal-priority work on the UI
             // thread, including the panels opened above.
-            DispatcherOperation dispatcherOperation = UDPFederationProxy.GetInstance().Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle,
+            DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle,
                                                         (ThreadStart)delegate()
                                                         {
                                                             Utils.RefreshOpenPanels();
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger
             catch (Exception p)
             {
                 // The message and stack trace are both logged; the error is not rethrown.
-                UDPFederationProxy.GetInstance().WriteError(Constants.LogMessages.EOD_REPORT_FAILED + p.Message + Constants.LogMessages.STACK_TRACE_SEPARATOR + p.StackTrace);
+                GeneralEvents.Reference.WriteError(Constants.LogMessages.EOD_REPORT_FAILED + p.Message + Constants.LogMessages.STACK_TRACE_SEPARATOR + p.StackTrace);
             }
         }
         #endregion

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
                 // empty; the Version argument is not written to either log.
                 Util.WriteLog("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
 
-                logger.D("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
+                Constants.logger.Debug("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
                 MasterDownloader.Fun.UpdateStatusMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, "MX", "Scrip Master Download Completed");
 
                 // The reverse scrip master is rebuilt from DicScripMaster first, because every
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.F("Error in feeding ScripMaster : " + ex.Message);
+                Constants.logger.FatalError("Error in feeding ScripMaster : " + ex.Message);
             }
 
             try
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception ex)
             {
-                logger.Error("Error In Market Status : " + ex.Message);
+                Constants.logger.Error("Error In Market Status : " + ex.Message);
             }
         }
 
@@ -242,11 +242,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
                 catch (Exception ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
             }
         }
@@ -451,11 +451,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
             }
@@ -528,11 +528,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
                 catch (Exception ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
             }
         }
@@ -579,11 +579,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
             }
@@ -648,11 +648,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
                 // The graph update, the option strategy and the order entry below run on the

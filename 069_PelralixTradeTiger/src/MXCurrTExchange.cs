@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception ee)
                                 {
-                                    TSErrorInfo.Instance().LogError(Properties.Resources.Error_closeTrade, ee);
+                                    GeneralEvents.Reference.LogError(Properties.Resources.Error_closeTrade, ee);
                                 }
                             }
                             break;
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger
             }
             catch (System.Exception e)
             {
-                TSErrorInfo.Instance().LogError(e);
+                GeneralEvents.Reference.LogError(e);
             }
         }
 

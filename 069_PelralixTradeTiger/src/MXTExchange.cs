@@ -127,11 +127,11 @@ namespace Pelralix.TradeTiger
                                     continue;
                                 }
                                
-                                OrderReportResponse parser = OrderReportResponseParser.Parse(record);
+                                OrderReportResponse parser = new OrderReportResponse(record);
                                 // A record whose ShouldProcessData is false stops parsing of the
                                 // whole batch. The records after it are dropped, the event is not
                                 // raised, and the pending request id is cleared.
-                                if (parser.ShouldProcessData)
+                                if (parser.IsParsed)
                                 {
                                     OrderReportList.Add(parser);
                                 }
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                SysLogger.Instance().LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
+                                GeneralEvents.Reference.LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
                             }
                         }
                         // The count is compared with ">=" rather than "==", because the list keeps
@@ -165,8 +165,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                OrderHistoryResponse parser = OrderHistoryResponseParser.Parse(record);
-                                if (parser.ShouldProcessData)
+                                OrderHistoryResponse parser = new OrderHistoryResponse(record);
+                                if (parser.IsParsed)
                                 {
                                     OrderhistoryReportList.Add(parser);
                                 }
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                SysLogger.Instance().LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
+                                GeneralEvents.Reference.LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
                             }
                         }
                         if (OrderhistoryReportList.Count >= resultCount)
@@ -193,8 +193,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                TradeReportResponse parser = TradeReportResponseParser.Parse(record);
-                                if (parser.ShouldProcessData)
+                                TradeReportResponse parser = new TradeReportResponse(record);
+                                if (parser.IsParsed)
                                 {
                                     TradeReportList.Add(parser);
                                 }
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                SysLogger.Instance().LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
+                                GeneralEvents.Reference.LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
                             }
                         }
                         if (TradeReportList.Count >= resultCount)
@@ -221,8 +221,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                TOReportResponse parser = TOReportResponseParser.Parse(record);
-                                if (parser.ShouldProcessData)
+                                TOReportResponse parser = new TOReportResponse(record);
+                                if (parser.IsParsed)
                                 {
                                     TOReportList.Add(parser);
                                 }
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                SysLogger.Instance().LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
+                                GeneralEvents.Reference.LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
                             }
                         }
                         if (TOReportList.Count >= resultCount)
@@ -249,8 +249,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                LimitStatementResponse parser = LimitStatementResponseParser.Parse(record);
-                                if (parser.ShouldProcessData)
+                                LimitStatementResponse parser = new LimitStatementResponse(record);
+                                if (parser.IsParsed)
                                 {
                                     LimitStatReportList.Add(parser);
                                 }
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                SysLogger.Instance().LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
+                                GeneralEvents.Reference.LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
                             }
                         }
                         if (LimitStatReportList.Count >= resultCount)
@@ -278,8 +278,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                ULWiseMarginReport parser = ULWiseMarginRecordParser.Parse(record);
-                                if (parser.ShouldProcessData)
+                                ULWiseMarginReport parser = new ULWiseMarginReport(record);
+                                if (parser.IsParsed)
                                 {
                                     ULWiseMarginReportList.Add(parser);
                                 }
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                SysLogger.Instance().LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
+                                GeneralEvents.Reference.LogError("ORDER REPORT :: PARSING ERROR, MESSAGE = " , ex);
                             }
                         }
                         if (ULWiseMarginReportList.Count >= resultCount)
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                SysLogger.Instance().LogError(" ORDER REPORT :: PARSING ERROR, MESSAGE = ", ex);
+                                GeneralEvents.Reference.LogError(" ORDER REPORT :: PARSING ERROR, MESSAGE = ", ex);
                             }
                         }
                          break;
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger
                             {
                                 foreach (string innerValue in record.Split('^'))
                                 {
-                                    BulkOrderResponse response = BulkOrderResponseParser.Parse(innerValue);
+                                    BulkOrderResponse response = new BulkOrderResponse(innerValue);
                                     if (RecordValidator.IsFromPelralix(response))
                                     {
                                         bulkOrderRespList.Add(response);
@@ -399,8 +399,8 @@ namespace Pelralix.TradeTiger
                                 {
                                     continue;
                                 }
-                                FundTransferResponse parser = FundTransferResponseParser.Parse(record);
-                                if (parser.ShouldProcessData)
+                                FundTransferResponse parser = new FundTransferResponse(record);
+                                if (parser.IsParsed)
                                 {
                                     FundTransferRecieveFromExchange(parser);
                                 }
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger
                         catch (Exception ex)
                         {
 
-                            SysLogger.Instance().LogError(ex.Message);
+                            GeneralEvents.Reference.LogError(ex.Message);
 
                         }
                         break;
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                SysLogger.Instance().LogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
         private void OnOrderReportDataFired(List<OrderReportResponse> e)
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                SysLogger.Instance().LogError("Error while recieving fund transfer response msg:" + ex.ToString());
+                GeneralEvents.Reference.LogError("Error while recieving fund transfer response msg:" + ex.ToString());
             }
         }
     }
