@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
     /// Feed link of the BSE derivatives segment (FeedServerExchanges.BFExchange). No piece parses a
     /// scrip master of its own for it, so the scrip-master overrides do nothing, as GEExchange's do.
     /// </summary>
-    public class BFExchange : FeedExchange
+    public partial class BFExchange : FeedExchange
     {
         public override void ThreadProcessReserved() { }
 

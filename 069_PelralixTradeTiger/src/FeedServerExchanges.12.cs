@@ -29,12 +29,12 @@ namespace Pelralix.TradeTiger
             if (Constants.AppID == Constants.AppIDs.RIA)
             {
                 StatusMessages.UpdateExchangesTradingStatus(Constants.TradeStatus.Closed);
-                BCExchange.Initialize(Constants.ExCode.BC, GlobalMethods.GetString(9446), GlobalMethods.GetString(45679), 1, true, true, true, true);
+                BCExchange.Initialize(Constants.ExCode.BC, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(45679), 1, true, true, true, true);
 
             }
             else
             {
-                BCExchange.Initialize(Constants.ExCode.BC, GlobalMethods.GetString(9446), GlobalMethods.GetString(45679), 1, true, true, true, true);
+                BCExchange.Initialize(Constants.ExCode.BC, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(45679), 1, true, true, true, true);
 
                 // The handlers must be attached before GetAllDFTServerResponse is called at the
                 // end, or events raised during that request would find no subscriber.
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (JLoadM.Instance().BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, GlobalMethods.GetString(13550), (BCExchange.ReverseScripMaster));
+                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
                 // Published globally only after the open windows are updated; other code reading
                 // Global.MarketData keeps seeing the previous master until these two assignments.
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger
             {
                 // Visits every open graph; a graph receives the price only when both its scrip
                 // name and its graph period match the tick's scrip name and expiry date.
-                IEnumerator vEnumerator = JLoadM.Instance().objHome.DicGraphCollection.GetEnumerator();
+                IEnumerator vEnumerator = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.GetEnumerator();
                 while (vEnumerator.MoveNext())
                 {
                     KeyValuePair<string, GraphContainer> item = (KeyValuePair<string, GraphContainer>)vEnumerator.Current;
@@ -482,12 +482,12 @@ namespace Pelralix.TradeTiger
             try
             {
                 MarketWatchItem item = new MarketWatchItem();
-                item.Segment = GlobalMethods.GetString(13550);
-                item.Exchange = GlobalMethods.GetString(9446);
+                item.Segment = global::TradeTiger.StringTable.Get(13550);
+                item.Exchange = global::TradeTiger.StringTable.Get(9446);
                 item.ScripCode = scripCode;
                 // The cast to CashScripMaster assumes the master for the cash segment returns that
                 // type; a different type would throw and be logged below.
-                CashScripMaster scripMaster = (CashScripMaster)GlobalMethods.GetScripMaster(GlobalMethods.GetString(13550), scripCode);
+                CashScripMaster scripMaster = (CashScripMaster)GlobalMethods.GetScripMaster(global::TradeTiger.StringTable.Get(13550), scripCode);
                 if (scripMaster != null)
                 {
                     item.ScripName = scripMaster.Symbol;
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger
             {
                 // The L master is read from a fixed file under the reference folder, whatever file
                 // name the event passes in.
-                string filePath = Path.Combine(GlobalMethods.GetFolderPath(FoldersPath.Reference) + GlobalMethods.GetString(66888), GlobalMethods.GetString(3140));
+                string filePath = Path.Combine(GlobalMethods.GetFolderPath(FoldersPath.Reference) + global::TradeTiger.StringTable.Get(66888), global::TradeTiger.StringTable.Get(3140));
                 if (BCExchange.LoadLMaster(filePath))
                 {
                     Logger.Logger.Instance.LogInfo("L master loaded, count : " + BCExchange.DicLMaster.Count);
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UpdateMarketWatch(e, GlobalMethods.GetString(9446));
+                UpdateMarketWatch(e, global::TradeTiger.StringTable.Get(9446));
             }
             catch (Exception exp)
             {
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, GlobalMethods.GetString(9446), fileName);
+                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), fileName);
 
             }
             catch (Exception exp)
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger
 
                 GeneralEvents.Reference.LogMessage(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
                 Logger.Logger.Instance.LogInfo(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
-                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, GlobalMethods.GetString(9446), GlobalMethods.GetString(50355));
+                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(50355));
 
                 if (Global.TradeTigerSettings.EnableResearch)
                 {
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (JLoadM.Instance().BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, GlobalMethods.GetString(13550), (BCExchange.ReverseScripMaster));
+                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
                 Global.MarketData.BCScripmaster = BCExchange.DicScripMaster;
                 Global.MarketData.ReverseBCScripMaster = BCExchange.ReverseScripMaster;
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Instance.LogInfo("Count : indexMaster length ::" + Global.MarketData.BCIndexMaster.Count);
                 // Logs the count held by the Home object's exchange, which can differ from the
                 // global one when Home holds a different exchange instance.
-                Logger.Logger.Instance.LogInfo("Count : indexMaster length in Home Class  ::" + JLoadM.Instance().objHome.BCExchange.DicCashIndexMaster.Count);
+                Logger.Logger.Instance.LogInfo("Count : indexMaster length in Home Class  ::" + TradeTigerClient.Reference.FeedServerExchanges.BCExchange.DicCashIndexMaster.Count);
                 // Graph references and strategy settings are created on the UI thread. From the
                 // feed thread they are queued at Background priority and run after
                 // CreateOtherReference and the spot request below, not before them.

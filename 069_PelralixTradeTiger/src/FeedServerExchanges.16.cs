@@ -249,20 +249,20 @@ namespace Pelralix.TradeTiger
                     return;
                 }
                 MFExchange.Connect(ExCode.MF, "MF", "MF", 1, 1, 1, 1, 1);
-                MFExchange.GraphProgress += new OnGraphProgressHandler(this.OnGraphProgressData);
-                MFExchange.IndicesComplete += new OnIndicesCompleteHandler(this.OnMFIndicesCompleteUpdate);
-                MFExchange.Logger += new OnLoggerHandler(this.OnLoggerUpdate);
-                MFExchange.MarketDepth += new OnMarketDepthHandler(this.OnMFMarketDepthUpdate);
-                MFExchange.MFMarketWatch += new OnMFMarketWatchHandler(this.OnMFMarketWatchUpdate);
-                MFExchange.MasterCompleted += new OnMasterCompletedHandler(this.OnMasterCompletedUpdate);
-                MFExchange.MasterCompletedFromFile += new OnMasterCompletedFromFileHandler(this.OnMasterCompletedFromFile);
-                MFExchange.MasterProgress += new OnMasterProgressHandler(this.OnMFMasterProgressUpdate);
-                MFExchange.ScripMasterVersionUpdate += new OnScripMasterVersionUpdateHandler(this.OnMFSMasterVersionUpdate);
-                MFExchange.LMasterProgress += new OnLMasterProgressHandler(this.OnMFLMasterProgressUpdate);
-                MFExchange.LMasterCompleted += new OnLMasterCompletedHandler(this.OnMFLMasterCompletedUpdate);
-                MFExchange.AddInMasterWindow += new OnAddInMasterWindowHandler(this.OnMasterWindow);
-                MFExchange.GraphIntradayRequest += new OnGraphIntradayRequestHandler(this.OnGraphIntradayRequestHandler);
-                MFExchange.DOCFCompleted += new OnDOCFCompletedHandler(this.OnDOCFCompleted);
+                MFExchange.OnGraphProgress += new TraderLibrary.FeedExchange.OnGraphProgressHandler(this.OnGraphProgressData);
+                MFExchange.OnIndicesComplete += new TraderLibrary.FeedExchange.OnIndicesCompleteHandler(this.OnMFIndicesCompleteUpdate);
+                MFExchange.OnLogger += new TraderLibrary.FeedExchange.OnLoggerHandler(this.OnLoggerUpdate);
+                MFExchange.OnMarketDepth += new TraderLibrary.FeedExchange.OnMarketDepthHandler(this.OnMFMarketDepthUpdate);
+                MFExchange.OnMFMarketWatch += new TraderLibrary.FeedExchange.OnMFMarketWatchHandler(this.OnMFMarketWatchUpdate);
+                MFExchange.OnMasterCompleted += new TraderLibrary.FeedExchange.OnMasterCompletedHandler(this.OnMasterCompletedUpdate);
+                MFExchange.OnMasterCompletedFromFile += new TraderLibrary.FeedExchange.OnMasterCompletedFromFileHandler(this.OnMasterCompletedFromFile);
+                MFExchange.OnMasterProgress += new TraderLibrary.FeedExchange.OnMasterProgressHandler(this.OnMFMasterProgressUpdate);
+                MFExchange.OnScripMasterVersionUpdate += new TraderLibrary.FeedExchange.OnScripMasterVersionUpdateHandler(this.OnMFSMasterVersionUpdate);
+                MFExchange.OnLMasterProgress += new TraderLibrary.FeedExchange.OnLMasterProgressHandler(this.OnMFLMasterProgressUpdate);
+                MFExchange.OnLMasterCompleted += new TraderLibrary.FeedExchange.OnLMasterCompletedHandler(this.OnMFLMasterCompletedUpdate);
+                MFExchange.OnAddInMasterWindow += new TraderLibrary.FeedExchange.OnAddInMasterWindowHandler(this.OnMasterWindow);
+                MFExchange.OnGraphIntradayRequest += new TraderLibrary.FeedExchange.OnGraphIntradayRequestHandler(this.OnGraphIntradayRequestHandler);
+                MFExchange.OnDOCFCompleted += new TraderLibrary.FeedExchange.OnDOCFCompletedHandler(this.OnDOCFCompleted);
                 MFExchange.AllDFTServerResponseCompleted += new OnAllDFTServerResponseCompletedHandler(this.OnAllDFTServerResponseCompleted);
 
                 MFExchange.DownloadMFMaster();

@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Status.GetMarketStatus(MarketData.MarketStatus, Constants.ExCode.Mx) == Constants.Status.Online)
                             {
-                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Me, Retrive.GetConnectedFeedExchangeRequest(MXExchange));
+                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Reference, Retrive.GetConnectedFeedExchangeRequest(MXExchange));
                             }
                         }
                     }
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Status.GetMarketStatus(MarketData.MarketStatus, Constants.ExCode.Mx) == Constants.Status.Online)
                             {
-                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Me, Retrive.GetConnectedFeedExchangeRequest(RMExchange));
+                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Reference, Retrive.GetConnectedFeedExchangeRequest(RMExchange));
                             }
                         }
                     }
@@ -520,10 +520,10 @@ namespace Pelralix.TradeTiger
                 try
                 {
                     // The check is on MarqueeControl, but the message is shown through
-                    // MainWindow.Me.
+                    // MainWindow.Reference.
                     if (MainWindow.Reference.MarqueeControl != null)
                     {
-                        MainWindow.Me.ShowExchangeMessage(threadSafeMessage.exchangeCode, threadSafeMessage.message);
+                        MainWindow.Reference.ShowExchangeMessage(threadSafeMessage.exchangeCode, threadSafeMessage.message);
                     }
                 }
                 catch (StackOverflowException ex)
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void FeedClient_ExchMessageReceived(object sender, ExchMessage message)
         {
-            MainWindow.Me.ExchangeMessageBoard.msgQueue.Enqueue(message);
+            MainWindow.Reference.ExchangeMessageBoard.msgQueue.Enqueue(message);
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
     /// Feed link of the NSE derivatives segment (FeedServerExchanges.NFExchange). No piece parses a
     /// scrip master of its own for it, so the scrip-master overrides do nothing, as GEExchange's do.
     /// </summary>
-    public class NFExchange : FeedExchange
+    public partial class NFExchange : FeedExchange
     {
         public override void ThreadProcessReserved() { }
 
