@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> item in WindowManager.GetInstance().FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
 
                         // A null update is skipped here for every chart, so a null event changes
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> item in WindowManager.GetInstance().FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.DepositoryMessage.Token == IVTickData.GetToken(tick))
                         {
@@ -287,14 +287,14 @@ namespace Pelralix.TradeTiger
                 }
 
 
-                if (WindowManager.GetInstance().AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    WindowManager.GetInstance().AddScripWindow.Assign(NFExchange.ExchangeId, NFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.Assign(NFExchange.ExchangeId, NFExchange.DicScripMaster);
                 }
 
-                if (WindowManager.GetInstance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    WindowManager.GetInstance().BulkOrderControl.Assign("NSE", NFExchange.ReverseScripMaster);
+                    TradeTigerClient.Reference.BulkOrderControl.Assign("NSE", NFExchange.ReverseScripMaster);
                 }
                 // MasterDownloadCompleted runs only if every Assign call above succeeded. An
                 // exception skips it and is only logged.
@@ -319,9 +319,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (WindowManager.GetInstance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    WindowManager.GetInstance().BulkOrderControl.on_Tick(arg2);
+                    TradeTigerClient.Reference.BulkOrderControl.on_Tick(arg2);
                 }
 
                 if(Constants.IsNewOrderControl)
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger
 
         private void nfExchange_StatusEvent(object sender, MasterDateItem masterItem, bool isSegmentStatus)
         {
-            WindowManager.GetInstance().MasterDownloaderWindow.SetMasterFileDate(masterItem, isSegmentStatus);
+            TradeTigerClient.Reference.MasterDownloaderWindow.SetMasterFileDate(masterItem, isSegmentStatus);
         }
 
         private void nfExchange_TokenSubscriptinosEvent(object sender, string message)
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger
 
         private void nfExchange_SubscriptinosEvent(object sender, string message)
         {
-            WindowManager.GetInstance().MasterDownloaderWindow.SetMasterInfo(Constants.EXCHANGE, message);
+            TradeTigerClient.Reference.MasterDownloaderWindow.SetMasterInfo(Constants.EXCHANGE, message);
         }
 
         /// <summary>
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger
                     downloadStatus + " Count: " + NFExchange.DicScripMaster.Count() + ".");
                 Logger.Logger.Instance.Debug("NF scrip master assigned. Status: " + downloadStatus
                     + " Count: " + NFExchange.DicScripMaster.Count() + ".");
-                WindowManager.GetInstance().MasterDownloaderWindow.SetMasterInfo(Constants.EXCHANGE, "Scrip master download completed");
+                TradeTigerClient.Reference.MasterDownloaderWindow.SetMasterInfo(Constants.EXCHANGE, "Scrip master download completed");
                 if (ApplicationInfoManager.GetInstance().EnableResearch)
                 {
                     on_NSEIndexEvent();
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
                     {
                         // A depth window is updated only when one is registered under the
                         // exchange+token key.
-                        if (WindowManager.GetInstance().DicMarketDepthCollection.ContainsKey(marketDepthKey))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(marketDepthKey))
                         {
                             MarketDepthViewData.Set(GetMarketDepthControl(marketDepthVO.Exchange, marketDepthVO.Token, marketDepthKey), marketDepthVO);
                         }
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger
                 // Charts are matched on both token and exchange, as with open interest.
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> item in WindowManager.GetInstance().FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.DepositoryMessage.Token == marketDepthVO.Token)
                         {
@@ -761,9 +761,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (WindowManager.GetInstance().UcAggregateOI != null)
+                        if (TradeTigerClient.Reference.UcAggregateOI != null)
                         {
-                            WindowManager.GetInstance().UcAggregateOI.UpdateFeedsForObject(marketList);
+                            TradeTigerClient.Reference.UcAggregateOI.UpdateFeedsForObject(marketList);
                         }
                     }
                     catch (StackOverflowException e)

@@ -240,13 +240,13 @@ namespace Pelralix.TradeTiger
                 {
                     JLoadM.Instance().AdvanceOptionChainWindow.UpdateScripMaster(GenEssensialCommon.GetCharacters(BCExchange), BCExchange.ReverseScripMaster);
                 }
-                if (JLoadM.Instance().AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    JLoadM.Instance().AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
                 }
-                if (JLoadM.Instance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
+                    BulkOrderForMultipleClients.UpdateScripMaster(TradeTigerClient.Reference.BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
                 // Published globally only after the open windows are updated; other code reading
                 // Global.MarketData keeps seeing the previous master until these two assignments.
@@ -280,9 +280,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (JLoadM.Instance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateMarketDepth(JLoadM.Instance().BulkOrderControl, e);
+                    BulkOrderForMultipleClients.UpdateMarketDepth(TradeTigerClient.Reference.BulkOrderControl, e);
                 }
                 // The new order control only receives depth when the application is configured
                 // with the new order control.
@@ -293,9 +293,9 @@ namespace Pelralix.TradeTiger
                         JLoadM.Instance().NewOrderControl.UpdateMarketDepth(e);
                     }
                 }
-                if (JLoadM.Instance().AdminReportWindow != null)
+                if (TradeTigerClient.Reference.AdminReportWindow != null)
                 {
-                    JLoadM.Instance().AdminReportWindow.UpdateMarketDepth(e);
+                    TradeTigerClient.Reference.AdminReportWindow.UpdateMarketDepth(e);
                 }
                 if (Constants.IsNewReport)
                 {
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MasterDownloader.AddInMasterWindow(JLoadM.Instance().MasterDownloaderWindow, item, isCompleted);
+                MasterDownloader.AddInMasterWindow(TradeTigerClient.Reference.MasterDownloaderWindow, item, isCompleted);
             }
             catch (Exception exp)
             {
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), fileName);
+                MasterDownloader.ShowMasterProgress(TradeTigerClient.Reference.MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), fileName);
 
             }
             catch (Exception exp)
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger
 
                 GeneralEvents.Reference.LogMessage(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
                 Logger.Logger.Instance.LogInfo(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
-                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(50355));
+                MasterDownloader.ShowMasterProgress(TradeTigerClient.Reference.MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(50355));
 
                 if (Global.TradeTigerSettings.EnableResearch)
                 {
@@ -614,13 +614,13 @@ namespace Pelralix.TradeTiger
                     JLoadM.Instance().AdvanceOptionChainWindow.UpdateScripMaster(GenEssensialCommon.GetCharacters(BCExchange), BCExchange.ReverseScripMaster);
                 }
 
-                if (JLoadM.Instance().AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    JLoadM.Instance().AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
                 }
-                if (JLoadM.Instance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
+                    BulkOrderForMultipleClients.UpdateScripMaster(TradeTigerClient.Reference.BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
                 Global.MarketData.BCScripmaster = BCExchange.DicScripMaster;
                 Global.MarketData.ReverseBCScripMaster = BCExchange.ReverseScripMaster;

@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger
                     {
                         // Only screens that still have a depth window open for this key are
                         // filled; a key that is no longer present is ignored.
-                        if (MainWindow.Reference.DicMarketDepthCollection.ContainsKey(strToken))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(strToken))
                         {
                             GetMarketDepthControl(obj.strExchage, obj.nToken, strToken).FillData(obj);
                         }
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.DicMarketDepthCollection.ContainsKey(strToken))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(strToken))
                         {
                             GetMarketDepthControl(obj.strExchage, obj.nToken, strToken).FillData(obj);
                         }
@@ -361,9 +361,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (MainWindow.Reference.UcRelativeStrength != null)
+                        if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
                         }
                     }));
                 }
@@ -371,9 +371,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.UcRelativeStrength != null)
+                        if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
                         }
                     }
 
@@ -448,9 +448,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (MainWindow.Reference.UcRelativeStrength != null)
+                        if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
                         }
                     }));
                 }
@@ -458,9 +458,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.UcRelativeStrength != null)
+                        if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
                         }
                     }
 
@@ -501,18 +501,18 @@ namespace Pelralix.TradeTiger
                 LoadHeckylEarnings();
                 // Open windows receive the fresh masters first; the global market data references
                 // are set after them.
-                if (MainWindow.Reference.AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    MainWindow.Reference.AddScripWindow.OnScripMasterComplete(NCExchange.ExCD, NCExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.OnScripMasterComplete(NCExchange.ExCD, NCExchange.DicScripMaster);
                 }
                 if (MainWindow.Reference.FnO_OrderWindow != null)
                 {
                     MainWindow.Reference.FnO_OrderWindow.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
                 }
 
-                if (MainWindow.Reference.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    MainWindow.Reference.BulkOrderControl.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
+                    TradeTigerClient.Reference.BulkOrderControl.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
                 }
                 // The global references are set to the feed's own dictionaries, so later lookups
                 // read whatever the feed holds.
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Reference.MasterDownloaderWindow.UpdateMasterDetails(item, blnExCode);
+                TradeTigerClient.Reference.MasterDownloaderWindow.UpdateMasterDetails(item, blnExCode);
             }
             catch (Exception ex)
             {
@@ -656,9 +656,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (MainWindow.Reference.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    MainWindow.Reference.BulkOrderControl.FetchStrategyUpdates(obj);
+                    TradeTigerClient.Reference.BulkOrderControl.FetchStrategyUpdates(obj);
                 }
                 // The strategy order control is updated only when the new order control is in use.
                 if (Constants.IsNewOrderControl)
@@ -668,9 +668,9 @@ namespace Pelralix.TradeTiger
                         MainWindow.Reference.FnOStrategyOrderControl.UpdateStrategyLeg(obj);
                     }
                 }
-                if (MainWindow.Reference.AdminReportWindow != null)
+                if (TradeTigerClient.Reference.AdminReportWindow != null)
                 {
-                    MainWindow.Reference.AdminReportWindow.OnTickUpdtInMW(obj);
+                    TradeTigerClient.Reference.AdminReportWindow.OnTickUpdtInMW(obj);
                 }
                 // The strategy report feed queue is filled only with the new report switched on;
                 // the detail view gets the tick only while the viewer is open.

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
 
         private void MasterDownloaderCloseStatus(object sender, string Exchange)
         {
-            Application.UIHandler.ButtonTextOfDownload(Application.MasterShell.MasterDownloaderWindow, Constants.ExCodeNSECM, Exchange);
+            Application.UIHandler.ButtonTextOfDownload(TradeTigerClient.Reference.MasterDownloaderWindow, Constants.ExCodeNSECM, Exchange);
         }
 
         private void UpdateScripMasterDownloadFileSize(object sender, char filetype, int filesize, string fileSizeInUnit)
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
 
                 GeneralEvents.Reference.PrintDebugLog("FeedServerExchanges::UpdateScripMasterDownloadFileSize" +  "filetype:" + filetype + "filesize:" + filesize + "fileSizeInUnit:");
                 GeneralEvents.Reference.Log("FeedServerExchanges::UpdateScripMasterDownloadFileSize" + "filetype:" + filetype + "filesize:" + filesize + "fileSizeInUnit:");
-                Application.UIHandler.ButtonTextOfDownload(Application.MasterShell.MasterDownloaderWindow, Constants.ExCodeNSECM, "Scipmaster files has been downloaded Successfully");
+                Application.UIHandler.ButtonTextOfDownload(TradeTigerClient.Reference.MasterDownloaderWindow, Constants.ExCodeNSECM, "Scipmaster files has been downloaded Successfully");
                 if (Global.TradeTigerConfigServerResObj.EnableResearch)
                 { 
                     UpdateDefaultMarginFile();
@@ -99,17 +99,17 @@ namespace Pelralix.TradeTiger
                 UpdateStocklistUrl();
                 // Each open screen is refilled only if its window exists; closed screens are
                 // skipped.
-                if (Application.MasterShell.AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    Application.ExtAddScrip_IdtControl.LoadScripMasterToAddScripNC(Application.MasterShell.AddScripWindow, this.NCExchange.AddScripSegmentInstrument, this.NCExchange.DicScripMaster);
+                    Application.ExtAddScrip_IdtControl.LoadScripMasterToAddScripNC(TradeTigerClient.Reference.AddScripWindow, this.NCExchange.AddScripSegmentInstrument, this.NCExchange.DicScripMaster);
                 }
                 if(Application.MasterShell.OptionChain!=null)
                 {
                     Application.UIHandler.FillScripGrid(Application.MasterShell.OptionChain, "NC", this.NCExchange.ReverseScripMaster);
                 }
-                if(Application.MasterShell.BulkOrderControl!=null)
+                if(TradeTigerClient.Reference.BulkOrderControl!=null)
                 {
-                    Application.UIHandler.FillScripGrid(Application.MasterShell.BulkOrderControl, "NC", this.NCExchange.ReverseScripMaster);
+                    Application.UIHandler.FillScripGrid(TradeTigerClient.Reference.BulkOrderControl, "NC", this.NCExchange.ReverseScripMaster);
                 }
                 // These assignments publish the freshly loaded NC tables to the shared market data
                 // lookups; they follow the screen refreshes above, so those screens are filled

@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var scripsCount = Constants.MarketWatchScripSubscriptionList.Count;
+                var scripsCount = TradeTigerClient.Reference.MarketWatchScripSubscriptionList.Count;
                 var viewModel = sender;
                 var scripsToSubscribe = new List<MarketWatchItem>();
 
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
                                 scripsToSubscribe.Add(scriptoAdd);
                                 // scripsCount compares only the stock code, with no segment, and
                                 // is not read after this.
-                                if (!Constants.MarketWatchScripSubscriptionList.Contains(scriptoAdd.ScripCode))
+                                if (!TradeTigerClient.Reference.MarketWatchScripSubscriptionList.Contains(scriptoAdd.ScripCode))
                                     scripsCount += 1;
                             }
                             // Codes are matched as integers, so "007" and "7" match. A non-numeric

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
             {
                 // The count is read once, then advanced locally per item, so the cap applies
                 // across the whole batch without re-reading the cache.
-                int optionChainScripSubscriptionListCount = CacheEngine.Instance.AdvOptionChainScripSubscriptionList.Count;
+                int optionChainScripSubscriptionListCount = TradeTigerClient.Reference.AdvOptionChainScripSubscriptionList.Count;
 
                 AdvanceOptionChainControl advanceOptionChainControl = sender;
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CacheEngine.Instance.StgyMarketWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                if (TradeTigerClient.Reference.StgyMarketWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
                     // Dispatcher.Invoke is synchronous, so a background caller waits here until
                     // the dialog is dismissed. The message box must be shown on the main window's
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CacheEngine.Instance.PortFolioGreeksWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                if (TradeTigerClient.Reference.PortFolioGreeksWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
                     MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CacheEngine.Instance.AdvOptionChainScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                if (TradeTigerClient.Reference.AdvOptionChainScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
                     MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {

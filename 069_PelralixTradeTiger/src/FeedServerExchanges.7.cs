@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger
                 Util.WriteLog("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
 
                 Constants.logger.Debug("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
-                MasterDownloader.Fun.UpdateStatusMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, "MX", "Scrip Master Download Completed");
+                MasterDownloader.Fun.UpdateStatusMasterDownloader(TradeTigerClient.Reference.MasterDownloaderWindow, "MX", "Scrip Master Download Completed");
 
                 // The reverse scrip master is rebuilt from DicScripMaster first, because every
                 // later step and every screen below reads MXExchange.ReverseScripMaster.
@@ -89,9 +89,9 @@ namespace Pelralix.TradeTiger
                 
                 // The add-scrip window reloads only if it is open; a window opened later has to
                 // load the master on its own.
-                if (MainWindow.Reference.AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    MainWindow.Reference.AddScripWindow.ReLoadScripMaster(Session.ReverseScripMasterExchange(MXExchange), MXExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.ReLoadScripMaster(Session.ReverseScripMasterExchange(MXExchange), MXExchange.DicScripMaster);
                 }
                 // The global MarketData references are replaced only after the screens are
                 // updated, and GeneratingCommonScripMaster runs after these assignments.
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
         }
         private void MasterDownloader_ProgressUpdated(object sender, MasterDateItem e, bool UpdateMasterFile)  // Progress Master Downloader
         {
-            MasterDownloader.Fun.UpdatingProgressMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, e, UpdateMasterFile);
+            MasterDownloader.Fun.UpdatingProgressMasterDownloader(TradeTigerClient.Reference.MasterDownloaderWindow, e, UpdateMasterFile);
         }
 
         private void DBOrderReports_SendSignRequested(object sender, string exchange)
@@ -292,9 +292,9 @@ namespace Pelralix.TradeTiger
                 {
                     MainWindow.Reference.GetMarketWatch().LvcUpdate(e);
                 }
-                if (MainWindow.Reference.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    MainWindow.Reference.BulkOrderControl.UpdateBulkOrderLVCData(e);
+                    TradeTigerClient.Reference.BulkOrderControl.UpdateBulkOrderLVCData(e);
                 }
                 // The market watch callback queue always gets the tick, even when no market watch
                 // window is open.
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> kvp in MainWindow.Reference.FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> kvp in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
 
                         if (kvp.Value.ScripInfo.Token == threadSafeVolatilityGraphUpdate.itvickdata.Token)
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger
 
         private void MasterDownloader_StatusUpdated(object sender, string message)
         {
-            MasterDownloader.Fun.UpdateStatusMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, "MX", message);
+            MasterDownloader.Fun.UpdateStatusMasterDownloader(TradeTigerClient.Reference.MasterDownloaderWindow, "MX", message);
         }
 
         private void FeedClient_MarketWatchUpdated(object sender, MarketWatchVO e)
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.DicMarketDepthCollection.ContainsKey(threadSafeDepth.depthKey))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(threadSafeDepth.depthKey))
                         {
                             MarketDepthControl depthControl = Retrive.GetMarketDepthControl(this, threadSafeDepth.objMarketDepth.Exchange, threadSafeDepth.objMarketDepth.Token, threadSafeDepth.depthKey);
                             if (depthControl != null)
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger
                 // calling thread whether or not the dispatcher branch was taken.
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> kvp in MainWindow.Reference.FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> kvp in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (kvp.Value.ScripInfo.Token == threadSafeDepth.objMarketDepth.Token)
                         {

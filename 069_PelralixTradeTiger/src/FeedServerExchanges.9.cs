@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger
                 // a failing graph still lets the views below run.
                 try
                 {
-                    foreach (KeyValuePair<string, Pelralix.TradeTiger.Chart.GraphContainer> item in FeedServerPanel.Instance.FeedServerExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, Pelralix.TradeTiger.Chart.GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         // Both the scrip code and the exchange code must match, since the same
                         // scrip code can appear on more than one exchange.
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger
         private void BFExchange_OnMasterDownloadStatus(object sender, string status)
         {
             // Every status string updates the equity master item in the download window.
-            FeedServerPanel.Instance.MasterDownloaderWindow.AddUpdateMasterData(MasterData.EquityMasterDateItem, status);
+            TradeTigerClient.Reference.MasterDownloaderWindow.AddUpdateMasterData(MasterData.EquityMasterDateItem, status);
         }
 
         /// <summary>
@@ -726,7 +726,7 @@ namespace Pelralix.TradeTiger
                 // The number shown as the count is the date argument.
                 FeedServerPanel.Instance.UpdateExchMessage("Master Downloaded form File Source : " + sourceFlag + "," + "Count : " + date + ",");
                 Constants.logger.DebugCS("Master Downloaded form File Source : " + sourceFlag + "," + "Count : " + date + ",");
-                FeedServerPanel.Instance.MasterDownloaderWindow.AddUpdateMasterData(MasterData.EquityMasterDateItem, MasterData.MasterDetailList.EQUITY);
+                TradeTigerClient.Reference.MasterDownloaderWindow.AddUpdateMasterData(MasterData.EquityMasterDateItem, MasterData.MasterDetailList.EQUITY);
                 System.Collections.Generic.Dictionary<string, DerScripMaster> DicScripMaster = BFExchange.DicScripMaster;
                 long masterVersion = BFExchange.MasterVersion;
                 // The master is saved with its version number as a string, together with the
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger
 
         void OnMasterProgress(object sender, MasterDateItem masterDateItem, bool isCompleted)
         {
-            FeedServerPanel.Instance.MasterDownloaderWindow.AddUpdateMasterData(masterDateItem, isCompleted);
+            TradeTigerClient.Reference.MasterDownloaderWindow.AddUpdateMasterData(masterDateItem, isCompleted);
         }
 
         /// <summary>

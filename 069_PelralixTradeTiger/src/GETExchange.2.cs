@@ -114,16 +114,16 @@ namespace Pelralix.TradeTiger
                     Globals.GetOptionWindow().SetHeader(customerInfo.CustId);
                 }
 
-                if (MainWindow.Reference.CashDPSRRptWindow != null)
+                if (TradeTigerClient.Reference.CashDPSRRptWindow != null)
                     MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                     {
-                        MainWindow.Reference.CashDPSRRptWindow.CloseWindow();
+                        TradeTigerClient.Reference.CashDPSRRptWindow.CloseWindow();
                     }));
 
-                if (MainWindow.Reference.AllCashRptWindow != null)
+                if (TradeTigerClient.Reference.AllCashRptWindow != null)
                     MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                     {
-                        MainWindow.Reference.AllCashRptWindow.CloseWindow();
+                        TradeTigerClient.Reference.AllCashRptWindow.CloseWindow();
                     }));
 
                 MainWindow.Reference.isLostPbFocusFired = false;
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Globals.CurrentUserType != Constants.UserType.AdminUser)
+                if (Constants.CurrentUserType != Constants.UserType.AdminUser)
                     return;
 
                 CustomerInformation customerInfo = new CustomerInformation();
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Globals.CurrentUserType != Constants.UserType.Trader)
+                if (Constants.CurrentUserType != Constants.UserType.Trader)
                     return;
 
                 if (!AppSettings.ShowRiskDisclosureOnTradeTiger)
