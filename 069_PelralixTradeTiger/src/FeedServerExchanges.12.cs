@@ -29,12 +29,12 @@ namespace Pelralix.TradeTiger
             if (Constants.AppID == Constants.AppIDs.RIA)
             {
                 StatusMessages.UpdateExchangesTradingStatus(Constants.TradeStatus.Closed);
-                BCExchange.Initialize(Constants.ExCode.BC, GlobalMethods.GetString(9446), GlobalMethods.GetString(45679), 1, true, true, true, true);
+                BCExchange.Initialize(Constants.ExCode.BC, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(45679), 1, true, true, true, true);
 
             }
             else
             {
-                BCExchange.Initialize(Constants.ExCode.BC, GlobalMethods.GetString(9446), GlobalMethods.GetString(45679), 1, true, true, true, true);
+                BCExchange.Initialize(Constants.ExCode.BC, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(45679), 1, true, true, true, true);
 
                 // The handlers must be attached before GetAllDFTServerResponse is called at the
                 // end, or events raised during that request would find no subscriber.
@@ -240,13 +240,13 @@ namespace Pelralix.TradeTiger
                 {
                     JLoadM.Instance().AdvanceOptionChainWindow.UpdateScripMaster(GenEssensialCommon.GetCharacters(BCExchange), BCExchange.ReverseScripMaster);
                 }
-                if (JLoadM.Instance().AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    JLoadM.Instance().AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
                 }
-                if (JLoadM.Instance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, GlobalMethods.GetString(13550), (BCExchange.ReverseScripMaster));
+                    BulkOrderForMultipleClients.UpdateScripMaster(TradeTigerClient.Reference.BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
                 // Published globally only after the open windows are updated; other code reading
                 // Global.MarketData keeps seeing the previous master until these two assignments.
@@ -280,9 +280,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (JLoadM.Instance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateMarketDepth(JLoadM.Instance().BulkOrderControl, e);
+                    BulkOrderForMultipleClients.UpdateMarketDepth(TradeTigerClient.Reference.BulkOrderControl, e);
                 }
                 // The new order control only receives depth when the application is configured
                 // with the new order control.
@@ -293,9 +293,9 @@ namespace Pelralix.TradeTiger
                         JLoadM.Instance().NewOrderControl.UpdateMarketDepth(e);
                     }
                 }
-                if (JLoadM.Instance().AdminReportWindow != null)
+                if (TradeTigerClient.Reference.AdminReportWindow != null)
                 {
-                    JLoadM.Instance().AdminReportWindow.UpdateMarketDepth(e);
+                    TradeTigerClient.Reference.AdminReportWindow.UpdateMarketDepth(e);
                 }
                 if (Constants.IsNewReport)
                 {
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger
             {
                 // Visits every open graph; a graph receives the price only when both its scrip
                 // name and its graph period match the tick's scrip name and expiry date.
-                IEnumerator vEnumerator = JLoadM.Instance().objHome.DicGraphCollection.GetEnumerator();
+                IEnumerator vEnumerator = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.GetEnumerator();
                 while (vEnumerator.MoveNext())
                 {
                     KeyValuePair<string, GraphContainer> item = (KeyValuePair<string, GraphContainer>)vEnumerator.Current;
@@ -482,12 +482,12 @@ namespace Pelralix.TradeTiger
             try
             {
                 MarketWatchItem item = new MarketWatchItem();
-                item.Segment = GlobalMethods.GetString(13550);
-                item.Exchange = GlobalMethods.GetString(9446);
+                item.Segment = global::TradeTiger.StringTable.Get(13550);
+                item.Exchange = global::TradeTiger.StringTable.Get(9446);
                 item.ScripCode = scripCode;
                 // The cast to CashScripMaster assumes the master for the cash segment returns that
                 // type; a different type would throw and be logged below.
-                CashScripMaster scripMaster = (CashScripMaster)GlobalMethods.GetScripMaster(GlobalMethods.GetString(13550), scripCode);
+                CashScripMaster scripMaster = (CashScripMaster)GlobalMethods.GetScripMaster(global::TradeTiger.StringTable.Get(13550), scripCode);
                 if (scripMaster != null)
                 {
                     item.ScripName = scripMaster.Symbol;
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MasterDownloader.AddInMasterWindow(JLoadM.Instance().MasterDownloaderWindow, item, isCompleted);
+                MasterDownloader.AddInMasterWindow(TradeTigerClient.Reference.MasterDownloaderWindow, item, isCompleted);
             }
             catch (Exception exp)
             {
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger
             {
                 // The L master is read from a fixed file under the reference folder, whatever file
                 // name the event passes in.
-                string filePath = Path.Combine(GlobalMethods.GetFolderPath(FoldersPath.Reference) + GlobalMethods.GetString(66888), GlobalMethods.GetString(3140));
+                string filePath = Path.Combine(GlobalMethods.GetFolderPath(FoldersPath.Reference) + global::TradeTiger.StringTable.Get(66888), global::TradeTiger.StringTable.Get(3140));
                 if (BCExchange.LoadLMaster(filePath))
                 {
                     Logger.Logger.Instance.LogInfo("L master loaded, count : " + BCExchange.DicLMaster.Count);
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UpdateMarketWatch(e, GlobalMethods.GetString(9446));
+                UpdateMarketWatch(e, global::TradeTiger.StringTable.Get(9446));
             }
             catch (Exception exp)
             {
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, GlobalMethods.GetString(9446), fileName);
+                MasterDownloader.ShowMasterProgress(TradeTigerClient.Reference.MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), fileName);
 
             }
             catch (Exception exp)
@@ -595,9 +595,9 @@ namespace Pelralix.TradeTiger
                 // reference is rebuilt.
                 if (Constants.AppID == Constants.AppIDs.RIA) return;
 
-                NLogClass.LogMessage(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
+                GeneralEvents.Reference.LogMessage(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
                 Logger.Logger.Instance.LogInfo(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
-                MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, GlobalMethods.GetString(9446), GlobalMethods.GetString(50355));
+                MasterDownloader.ShowMasterProgress(TradeTigerClient.Reference.MasterDownloaderWindow, global::TradeTiger.StringTable.Get(9446), global::TradeTiger.StringTable.Get(50355));
 
                 if (Global.TradeTigerSettings.EnableResearch)
                 {
@@ -614,13 +614,13 @@ namespace Pelralix.TradeTiger
                     JLoadM.Instance().AdvanceOptionChainWindow.UpdateScripMaster(GenEssensialCommon.GetCharacters(BCExchange), BCExchange.ReverseScripMaster);
                 }
 
-                if (JLoadM.Instance().AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    JLoadM.Instance().AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
                 }
-                if (JLoadM.Instance().BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    BulkOrderForMultipleClients.UpdateScripMaster(JLoadM.Instance().BulkOrderControl, GlobalMethods.GetString(13550), (BCExchange.ReverseScripMaster));
+                    BulkOrderForMultipleClients.UpdateScripMaster(TradeTigerClient.Reference.BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
                 Global.MarketData.BCScripmaster = BCExchange.DicScripMaster;
                 Global.MarketData.ReverseBCScripMaster = BCExchange.ReverseScripMaster;
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Instance.LogInfo("Count : indexMaster length ::" + Global.MarketData.BCIndexMaster.Count);
                 // Logs the count held by the Home object's exchange, which can differ from the
                 // global one when Home holds a different exchange instance.
-                Logger.Logger.Instance.LogInfo("Count : indexMaster length in Home Class  ::" + JLoadM.Instance().objHome.BCExchange.DicCashIndexMaster.Count);
+                Logger.Logger.Instance.LogInfo("Count : indexMaster length in Home Class  ::" + TradeTigerClient.Reference.FeedServerExchanges.BCExchange.DicCashIndexMaster.Count);
                 // Graph references and strategy settings are created on the UI thread. From the
                 // feed thread they are queued at Background priority and run after
                 // CreateOtherReference and the spot request below, not before them.

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
             {
                 // The count is read once, then advanced locally per item, so the cap applies
                 // across the whole batch without re-reading the cache.
-                int optionChainScripSubscriptionListCount = CacheEngine.Instance.AdvOptionChainScripSubscriptionList.Count;
+                int optionChainScripSubscriptionListCount = TradeTigerClient.Reference.AdvOptionChainScripSubscriptionList.Count;
 
                 AdvanceOptionChainControl advanceOptionChainControl = sender;
 
@@ -224,12 +224,12 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CacheEngine.Instance.StgyMarketWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                if (TradeTigerClient.Reference.StgyMarketWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
                     // Dispatcher.Invoke is synchronous, so a background caller waits here until
                     // the dialog is dismissed. The message box must be shown on the main window's
                     // UI thread.
-                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
                         CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger
             catch
                 (Exception exception)
             {
-                Logs.GetInstance().WriteSystemLog(exception.ToString());
+                Logs.WriteLogLine(exception.ToString());
             }
             return false;
         }
@@ -255,9 +255,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CacheEngine.Instance.PortFolioGreeksWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                if (TradeTigerClient.Reference.PortFolioGreeksWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
-                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
                         CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger
             catch
                 (Exception exception)
             {
-                Logs.GetInstance().WriteSystemLog(exception.ToString());
+                Logs.WriteLogLine(exception.ToString());
             }
             return false;
         }
@@ -281,9 +281,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CacheEngine.Instance.AdvOptionChainScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                if (TradeTigerClient.Reference.AdvOptionChainScripSubscriptionList.Count >= Constants.MaxFeedScrip)
                 {
-                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
                         CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             {
                 // Exceptions are only written to the system log. Falling through to return false
                 // means a failed check reports that the list is not full.
-                Logs.GetInstance().WriteSystemLog(exception.ToString());
+                Logs.WriteLogLine(exception.ToString());
             }
             return false;
         }

@@ -61,8 +61,8 @@ namespace Pelralix.TradeTiger
                 // empty; the Version argument is not written to either log.
                 Util.WriteLog("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
 
-                logger.D("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
-                MasterDownloader.Fun.UpdateStatusMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, "MX", "Scrip Master Download Completed");
+                Constants.logger.Debug("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
+                MasterDownloader.Fun.UpdateStatusMasterDownloader(TradeTigerClient.Reference.MasterDownloaderWindow, "MX", "Scrip Master Download Completed");
 
                 // The reverse scrip master is rebuilt from DicScripMaster first, because every
                 // later step and every screen below reads MXExchange.ReverseScripMaster.
@@ -89,9 +89,9 @@ namespace Pelralix.TradeTiger
                 
                 // The add-scrip window reloads only if it is open; a window opened later has to
                 // load the master on its own.
-                if (MainWindow.Reference.AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    MainWindow.Reference.AddScripWindow.ReLoadScripMaster(Session.ReverseScripMasterExchange(MXExchange), MXExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.ReLoadScripMaster(Session.ReverseScripMasterExchange(MXExchange), MXExchange.DicScripMaster);
                 }
                 // The global MarketData references are replaced only after the screens are
                 // updated, and GeneratingCommonScripMaster runs after these assignments.
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                logger.F("Error in feeding ScripMaster : " + ex.Message);
+                Constants.logger.FatalError("Error in feeding ScripMaster : " + ex.Message);
             }
 
             try
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Status.GetMarketStatus(MarketData.MarketStatus, Constants.ExCode.Mx) == Constants.Status.Online)
                             {
-                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Me, Retrive.GetConnectedFeedExchangeRequest(MXExchange));
+                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Reference, Retrive.GetConnectedFeedExchangeRequest(MXExchange));
                             }
                         }
                     }
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception ex)
             {
-                logger.Error("Error In Market Status : " + ex.Message);
+                Constants.logger.Error("Error In Market Status : " + ex.Message);
             }
         }
 
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
         }
         private void MasterDownloader_ProgressUpdated(object sender, MasterDateItem e, bool UpdateMasterFile)  // Progress Master Downloader
         {
-            MasterDownloader.Fun.UpdatingProgressMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, e, UpdateMasterFile);
+            MasterDownloader.Fun.UpdatingProgressMasterDownloader(TradeTigerClient.Reference.MasterDownloaderWindow, e, UpdateMasterFile);
         }
 
         private void DBOrderReports_SendSignRequested(object sender, string exchange)
@@ -242,11 +242,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
                 catch (Exception ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
             }
         }
@@ -292,9 +292,9 @@ namespace Pelralix.TradeTiger
                 {
                     MainWindow.Reference.GetMarketWatch().LvcUpdate(e);
                 }
-                if (MainWindow.Reference.BulkOrderControl != null)
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
-                    MainWindow.Reference.BulkOrderControl.UpdateBulkOrderLVCData(e);
+                    TradeTigerClient.Reference.BulkOrderControl.UpdateBulkOrderLVCData(e);
                 }
                 // The market watch callback queue always gets the tick, even when no market watch
                 // window is open.
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Status.GetMarketStatus(MarketData.MarketStatus, Constants.ExCode.Mx) == Constants.Status.Online)
                             {
-                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Me, Retrive.GetConnectedFeedExchangeRequest(RMExchange));
+                                Retrive.RefreshScreenDataForStatusChange(MainWindow.Reference, Retrive.GetConnectedFeedExchangeRequest(RMExchange));
                             }
                         }
                     }
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> kvp in MainWindow.Reference.FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> kvp in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
 
                         if (kvp.Value.ScripInfo.Token == threadSafeVolatilityGraphUpdate.itvickdata.Token)
@@ -451,11 +451,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
             }
@@ -520,19 +520,19 @@ namespace Pelralix.TradeTiger
                 try
                 {
                     // The check is on MarqueeControl, but the message is shown through
-                    // MainWindow.Me.
+                    // MainWindow.Reference.
                     if (MainWindow.Reference.MarqueeControl != null)
                     {
-                        MainWindow.Me.ShowExchangeMessage(threadSafeMessage.exchangeCode, threadSafeMessage.message);
+                        MainWindow.Reference.ShowExchangeMessage(threadSafeMessage.exchangeCode, threadSafeMessage.message);
                     }
                 }
                 catch (StackOverflowException ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
                 catch (Exception ex)
                 {
-                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                 }
             }
         }
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void FeedClient_ExchMessageReceived(object sender, ExchMessage message)
         {
-            MainWindow.Me.ExchangeMessageBoard.msgQueue.Enqueue(message);
+            MainWindow.Reference.ExchangeMessageBoard.msgQueue.Enqueue(message);
         }
 
         /// <summary>
@@ -579,11 +579,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
             }
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger
 
         private void MasterDownloader_StatusUpdated(object sender, string message)
         {
-            MasterDownloader.Fun.UpdateStatusMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, "MX", message);
+            MasterDownloader.Fun.UpdateStatusMasterDownloader(TradeTigerClient.Reference.MasterDownloaderWindow, "MX", message);
         }
 
         private void FeedClient_MarketWatchUpdated(object sender, MarketWatchVO e)
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.DicMarketDepthCollection.ContainsKey(threadSafeDepth.depthKey))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(threadSafeDepth.depthKey))
                         {
                             MarketDepthControl depthControl = Retrive.GetMarketDepthControl(this, threadSafeDepth.objMarketDepth.Exchange, threadSafeDepth.objMarketDepth.Token, threadSafeDepth.depthKey);
                             if (depthControl != null)
@@ -648,18 +648,18 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(string.Concat("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
                 // The graph update, the option strategy and the order entry below run on the
                 // calling thread whether or not the dispatcher branch was taken.
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> kvp in MainWindow.Reference.FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> kvp in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (kvp.Value.ScripInfo.Token == threadSafeDepth.objMarketDepth.Token)
                         {
