@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteLog(ex.Message);
+				GeneralEvents.Reference.WriteLog(ex.Message);
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 
@@ -116,12 +116,12 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+					MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 				}
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(StringTable.Get(19873), ex);
+				GeneralEvents.Reference.WriteErrorLog(StringTable.Get(19873), ex);
 			}
 		}
 
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
 									}
 									else
 									{
-										MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+										MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 									}
 
 								}
@@ -326,13 +326,13 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 							}
 						}
 					}
 					else
 					{
-						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 					}
 				}
 				else
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
 										}
 										else
 										{
-											MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+											MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 										}
 									}
 								}
@@ -466,13 +466,13 @@ namespace Pelralix.TradeTiger
 								}
 								else
 								{
-									MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+									MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 								}
 							}
 						}
 						else
 						{
-							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 						}
 						// Reset whatever path ran after unlocking, so each locked call prompts
 						// again.
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 
@@ -540,13 +540,13 @@ namespace Pelralix.TradeTiger
 						}
 						else
 						{
-							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 						}
 
 					}
 					else
 					{
-						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 					}
 
 				}
@@ -586,12 +586,12 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 							}
 						}
 						else
 						{
-							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 						}
 
 						Instance.IsUnlockSucces = false;
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 

@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger
                                         {
                                             // This stores the key text of the first field ("RC"),
                                             // not its value.
-                                            StaticValues.client.CustId = arrSplit1[0];
+                                            MainWindow.Reference.CustId = arrSplit1[0];
                                             this.OrderConnection.SendRequest(strUrl, false);
                                             Logger.Logger.WriteToLogInfo("MF Report request sent");
                                         }
@@ -105,11 +105,11 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (SocketException ex)
                                     {
-                                        Logger.Logger.WriteToLogInfo(ex.ToLog());
+                                        Logger.Logger.WriteToLogInfo(ex.GetFullException());
                                     }
                                     catch (Exception ex)
                                     {
-                                        Logger.Logger.WriteToLogInfo(ex.ToLog());
+                                        Logger.Logger.WriteToLogInfo(ex.GetFullException());
                                     }
                                 }
                             }
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
             }
         }
 
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 Trace.WriteLine("Failed to Multicast for PRIMETABLE.");
-                Logger.Logger.WriteToLogInfo("PRIME Multicast initialization Failed " + ex.ToLog());
+                Logger.Logger.WriteToLogInfo("PRIME Multicast initialization Failed " + ex.GetFullException());
             }
         }
 
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
             {
                 // InjectDependencies runs synchronously on the UI dispatcher before the DNT
                 // listener starts, so this call blocks until that work completes.
-                Object trd = StaticValues.client.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.InjectDependencies));
+                Object trd = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.InjectDependencies));
 
                 // Unlike the feed listener, the DNT listener uses a fixed 6000 size, the multicast
                 // IP constant as its address, and has rejoin enabled.
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 UIUtilities.SetMCastStatus("DNT Multicast Not Connected", Brushes.Red);
-                Logger.Logger.WriteToLogInfo("DNT Multicast initialization Failed " + ex.ToLog());
+                Logger.Logger.WriteToLogInfo("DNT Multicast initialization Failed " + ex.GetFullException());
             }
         }
 
@@ -209,14 +209,14 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
             }
         }
         #endregion MCast
 
         public void SetAdvanceControlsVisibility(bool status)
         {
-            StaticValues.client.SetAdvanceControlsVisibility(status);
+            MainWindow.Reference.SetAdvanceControlsVisibility(status);
         }
 
         #region Report
@@ -240,19 +240,19 @@ namespace Pelralix.TradeTiger
             }
             catch (FaultException<ErrorInfo> ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
                 // A failure while starting the call marks the report as failed. Unlike the
                 // callback path, it does not open the report window.
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
             }
             catch (FaultException ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
             }
         }
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
             }
             catch (FaultException<ErrorInfo> ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
                 // On failure the report window is opened through the dispatcher, because this
                 // callback runs off the UI thread.
@@ -292,13 +292,13 @@ namespace Pelralix.TradeTiger
             }
             catch (FaultException ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
                 OpenReportWindow();
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
                 OpenReportWindow();
             }
@@ -318,14 +318,14 @@ namespace Pelralix.TradeTiger
             try
             {
                 DispatcherOperation test =
-                      StaticValues.client.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                      MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                       {
                           StaticValues.dynReportMng.OpenReportWindow();
                       }));
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
             }
         }
         #endregion Report
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
                     // inactive limit and no unlock has succeeded.
                     if (Pelralix.MCastRawSocket.Utility.GetIdleTime() >= Ref.TradeTigerSettings.InactiveMinites)
                     {
-                        if (StaticValues.client.IsUnlockSucces == false)
+                        if (MainWindow.Reference.IsUnlockSucces == false)
                         {
                             if (this.CloseTerminalByAppLogout())
                             {
@@ -405,12 +405,12 @@ namespace Pelralix.TradeTiger
                 switch (Ref.UserType)
                 {
                     case Constants.User.CLWS:
-                        StaticValues.client.OpenLink(WebLinks.LinkMutualFund, Resources_Strings.ApplicationName, WebLinks.OpenSecure);
+                        MainWindow.Reference.OpenLink(WebLinks.LinkMutualFund, Resources_Strings.ApplicationName, WebLinks.OpenSecure);
                         break;
 
                     case Constants.User.SIUDLCL01MF:
                     case Constants.User.SIUDRET01MF:
-                        StaticValues.client.OpenLink(WebLinks.LinkMutualFundAdmin, Resources_Strings.ApplicationName, WebLinks.OpenSecure);
+                        MainWindow.Reference.OpenLink(WebLinks.LinkMutualFundAdmin, Resources_Strings.ApplicationName, WebLinks.OpenSecure);
                         break;
                 }
             }
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger
                     // at index 1 and 2.
                     if (arrSplit.Length > 2)
                     {
-                        StaticValues.client.FullPriceWindow_Get(arrSplit[1], Resources_Strings.ApplicationName, arrSplit[2]);
+                        MainWindow.Reference.FullPriceWindow_Get(arrSplit[1], Resources_Strings.ApplicationName, arrSplit[2]);
                     }
                     else
                     {
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    StaticValues.client.OpenLink(e, Resources_Strings.ApplicationName, WebLinks.OpenNewWindow);
+                    MainWindow.Reference.OpenLink(e, Resources_Strings.ApplicationName, WebLinks.OpenNewWindow);
                 }
             }
         }
@@ -458,8 +458,8 @@ namespace Pelralix.TradeTiger
                 OrderReferenceClass.References.OnDynamicColor = new OrderReport.RequestUtility.OnDynamicColor(this.OnDynamicColor);
                 OrderReferenceClass.References.OnDpAlert = new OrderReport.RequestUtility.OnDpAlertHandler(this.OnDpAlert);
 
-                StaticValues.client.MessageBoard.OnOpenLinkMessageBoard = new MessageBoardControl.OnOpenLinkHandler(this.OnOpenLink);
-                StaticValues.client.MessageBoard.OnOpenUserSettings = new MessageBoardControl.OnOpenUserSettingsArgs(this.OnOpenUserSettings);
+                MainWindow.Reference.MessageBoard.OnOpenLinkMessageBoard = new MessageBoardControl.OnOpenLinkHandler(this.OnOpenLink);
+                MainWindow.Reference.MessageBoard.OnOpenUserSettings = new MessageBoardControl.OnOpenUserSettingsArgs(this.OnOpenUserSettings);
 
                 StaticValues.orderReferenceClasssGlobalReference.AddAlttToTrade();
                 StaticValues.orderReferenceClasssGlobalReference.OnPreReqsend = new Action<string>(this.OnPreReqsend);
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
             }
         }
 
@@ -481,11 +481,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                object test = StaticValues.client.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.OpenLimitStatement));
+                object test = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.OpenLimitStatement));
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
             }
         }
 
@@ -498,15 +498,15 @@ namespace Pelralix.TradeTiger
                 if (Constants.SessionID <= 0) return;
 
                 // The settings window is closed before it is shown again, so it reopens fresh.
-                StaticValues.client.CloseWindow(Resources_Strings.AppearanceOption);
+                MainWindow.Reference.CloseWindow(Resources_Strings.AppearanceOption);
 
-                bool isAdavance = StaticValues.client.ShowWindow(Resources_Strings.AppearanceOption, true);
+                bool isAdavance = MainWindow.Reference.ShowWindow(Resources_Strings.AppearanceOption, true);
 
                 bool getSageSettings = UserSettingsWindow.TiGeneral.Focus();
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
             }
         }
 
@@ -522,23 +522,23 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsTerminalLocked == false)
                 {
-                    StaticValues.client.OpenLink(e + this.GetLoginQueryString(), null, null);
+                    MainWindow.Reference.OpenLink(e + this.GetLoginQueryString(), null, null);
                 }
                 else
                 {
                     // The link opens only if the unlock prompt succeeds. The success flag is then
                     // reset, so the next locked request prompts again.
                     this.ShowUnlockTerminal(Resources_Strings.PleaseUnlockTerminal);
-                    if (StaticValues.client.IsUnlockSucces == true)
+                    if (MainWindow.Reference.IsUnlockSucces == true)
                     {
-                        StaticValues.client.OpenLink(e + this.GetLoginQueryString(), null, null);
-                        StaticValues.client.IsUnlockSucces = false;
+                        MainWindow.Reference.OpenLink(e + this.GetLoginQueryString(), null, null);
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.GetFullException());
             }
         }
         #endregion other
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void OnDpAlert()
         {
-            StaticValues.client.MessageBoard.ShowDpAlert();
+            MainWindow.Reference.MessageBoard.ShowDpAlert();
         }
         #endregion OrderReportUtility
 
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                bool isClose = StaticValues.client.ShowWindow(Ref.Window.WindowAddScrip, false);
+                bool isClose = MainWindow.Reference.ShowWindow(Ref.Window.WindowAddScrip, false);
             }
             catch (Exception ex)
             {
@@ -613,11 +613,11 @@ namespace Pelralix.TradeTiger
             if (frmName != null && frmName.Equals(Resources_Strings.FrmAddScrip))
             {
                 MarketWatchControl activeMarketWatchControl = null;
-                activeMarketWatchControl = StaticValues.client.MarketWatchAddWindow_Get(type, true, getScrip, null, false, false, true, false);
+                activeMarketWatchControl = MainWindow.Reference.MarketWatchAddWindow_Get(type, true, getScrip, null, false, false, true, false);
 
                 {
                     this.WorkspaceManager.SetMarketWatchScrips(getScrip, true, Constants.TTModules.AddScrip);
-                    bool isShown = StaticValues.client.ShowWindow(Resources_Strings.WindowAddScrip, true);
+                    bool isShown = MainWindow.Reference.ShowWindow(Resources_Strings.WindowAddScrip, true);
                 }
             }
         }

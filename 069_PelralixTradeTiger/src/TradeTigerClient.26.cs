@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception data)
 			{
-				LogClient.Instance.Info("Error in igniteplandownload " + data);
+				GeneralEvents.Reference.Info("Error in igniteplandownload " + data);
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception data)
 			{
-				LogClient.Instance.Info("Error in igniteplandownload " + data);
+				GeneralEvents.Reference.Info("Error in igniteplandownload " + data);
 			}
 		}
 
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception data)
 			{
-				LogClient.Instance.Info("Error in Sendigacknolegementmsg " + data);
+				GeneralEvents.Reference.Info("Error in Sendigacknolegementmsg " + data);
 			}
 		}
 
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogClient.Instance.Error(ex);
+				GeneralEvents.Reference.Error(ex);
 			}
 		}
 	}

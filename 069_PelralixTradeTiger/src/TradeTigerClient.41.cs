@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger
 					}
 					catch (Exception e2)
 					{
-						Logging.LogInstance.Error(global::A.ADU.A(42597) + e2.Message + global::A.ADU.A(440) + Logging.GetLineNo(e2));
+						GeneralEvents.Reference.Error(global::A.ADU.A(42597) + e2.Message + global::A.ADU.A(440) + Logging.GetLineNo(e2));
 					}
 				}
 				// Nothing is shown when every item was registered or skipped for having no
@@ -343,12 +343,12 @@ namespace Pelralix.TradeTiger
 				// log.
 				if (ttmodule != TTModules.MIS)
 				{
-					Logging.LogInstance.Info(global::A.ADU.A(39033) + stringBuilder.ToString());
+					GeneralEvents.Reference.Info(global::A.ADU.A(39033) + stringBuilder.ToString());
 				}
 			}
 			catch (Exception e3)
 			{
-				Logging.LogInstance.Error(global::A.ADU.A(42691) + e3.Message + global::A.ADU.A(440) + Logging.GetLineNo(e3));
+				GeneralEvents.Reference.Error(global::A.ADU.A(42691) + e3.Message + global::A.ADU.A(440) + Logging.GetLineNo(e3));
 			}
 		}
 
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception e)
 			{
-				Logging.LogInstance.Error(e.ToString());
+				GeneralEvents.Reference.Error(e.ToString());
 			}
 		}
 
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception e)
 			{
-				Logging.LogInstance.Error(e.ToString());
+				GeneralEvents.Reference.Error(e.ToString());
 			}
 		}
 
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception e)
 			{
-				Logging.LogInstance.Error(e.ToString());
+				GeneralEvents.Reference.Error(e.ToString());
 			}
 		}
 
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception e)
 			{
-				Logging.LogInstance.Error(e.ToString());
+				GeneralEvents.Reference.Error(e.ToString());
 			}
 		}
 

@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Log.Instance.Exception(exception);
+				GeneralEvents.Reference.Exception(exception);
 			}
 		}
 
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Log.Instance.Exception(exception);
+				GeneralEvents.Reference.Exception(exception);
 			}
 		}
 
@@ -304,13 +304,13 @@ namespace Pelralix.TradeTiger
 					}
 					catch (Exception exception)
 					{
-						Log.Instance.Error("gtClient.UpdateHeaderInformation(E)" + exception.StackTrace + "Message :" + exception.Message);
+						GeneralEvents.Reference.Error("gtClient.UpdateHeaderInformation(E)" + exception.StackTrace + "Message :" + exception.Message);
 					}
 				}
 			}
 			catch (Exception e2)
 			{
-				Log.Instance.Error(e2.ToString());
+				GeneralEvents.Reference.Error(e2.ToString());
 			}
 		}
 
@@ -370,13 +370,13 @@ namespace Pelralix.TradeTiger
 					}
 					catch (Exception exception)
 					{
-						Log.Instance.Error("gtClient.UpdateHeaderInformation(E)" + exception.StackTrace + "Message :" + exception.Message);
+						GeneralEvents.Reference.Error("gtClient.UpdateHeaderInformation(E)" + exception.StackTrace + "Message :" + exception.Message);
 					}
 				}
 			}
 			catch (Exception e2)
 			{
-				Log.Instance.Error(e2.ToString());
+				GeneralEvents.Reference.Error(e2.ToString());
 			}
 		}
 
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Log.Instance.Error("gtClient.SendReqForOpenDetailsRpts(E)" + exception.StackTrace + "Message :" + exception.Message);
+				GeneralEvents.Reference.Error("gtClient.SendReqForOpenDetailsRpts(E)" + exception.StackTrace + "Message :" + exception.Message);
 			}
 		}
 
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Log.Instance.Error("gtClient.SendReqForOpenDetailsRpts(E)" + exception.StackTrace + "Message :" + exception.Message);
+				GeneralEvents.Reference.Error("gtClient.SendReqForOpenDetailsRpts(E)" + exception.StackTrace + "Message :" + exception.Message);
 			}
 		}
 
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Log.Instance.Error("gtClient.UpdateNFDetailsRptsOnMCast(E)" + exception.StackTrace + "Message :" + exception.Message);
+				GeneralEvents.Reference.Error("gtClient.UpdateNFDetailsRptsOnMCast(E)" + exception.StackTrace + "Message :" + exception.Message);
 			}
 		}
 
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Log.Instance.Error("gtClient.SendReportRequestPB(E)" + exception.StackTrace + "Message :" + exception.Message);
+				GeneralEvents.Reference.Error("gtClient.SendReportRequestPB(E)" + exception.StackTrace + "Message :" + exception.Message);
 			}
 		}
 	}

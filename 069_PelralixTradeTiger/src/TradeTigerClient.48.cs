@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
 				// Depth runs even when no feed was matched or the symbol was already subscribed.
 				if (CurrentProfile.Instance.ShowBest5Bid)
 				{
-					SeperateMarketDepthProcess(ConnectedExch, symbol, false, null, TTModules.MarketDepth);
+					SeperateMarketDepthProcess(ConnectedExch, symbol, false, null, Constants.TTModules.MarketDepth);
 				}
 			}
 		}
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger
 		/// </summary>
 		private void PublisherGlobal_OnDDEServerSNQRequest(string response, List<MarketWatchItem> responseObject)
 		{
-			MainWindow mainWindow = MainWindowRepository.Instance;
+			MainWindow mainWindow = MainWindow.Reference;
 			string text = Sentences.HeatMap;
 			FeedServerExchanges feedServerExchanges = TradeTigerClient.Reference.FeedServerExchanges;
 			int heatmapCount = feedServerExchanges.HeatmapCount;
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
 
 		private void PublisherGlobal_SkipConnection()
 		{
-			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindowRepository.Instance, Sentences.SkipConnection, false);
+			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindow.Reference, Sentences.SkipConnection, false);
 		}
 
 		private void PublisherGlobal_LicenceChk(string ResponseObject)
@@ -183,12 +183,12 @@ namespace Pelralix.TradeTiger
 
 		private void PublisherGlobal_SkipConnectionRest()
 		{
-			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindowRepository.Instance, Sentences.IndicesChkRule, false);
+			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindow.Reference, Sentences.IndicesChkRule, false);
 		}
 
 		private void PublisherGlobal_OnMFResponseMarketWatch(List<MarketWatchItem> marketWatchItems)
 		{
-			List<MarketWatchItem> list = MarketWatchProcessor.Instance.ProcessResponseMarketWatch(GlobalVariableRepository.Instance, marketWatchItems, true, TTModules.MFMarketWatch);
+			List<MarketWatchItem> list = MarketWatchProcessor.Instance.ProcessResponseMarketWatch(GlobalVariableRepository.Instance, marketWatchItems, true, Constants.TTModules.MFMarketWatch);
 		}
 
 		private void PublisherGlobal_OnMFAddScrip(string exchange, string symbol)
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
 			marketWatchItem.Exchange = exchange;
 			marketWatchItem.Symbol = symbol;
 			MarketWatchItem TradeObjectData = marketWatchItem;
-			bool flag = PluginsDataSource.AddToSocketExchange(GlobalVariableRepository.Instance, TradeObjectData, true, TTModules.MFMarketWatch);
+			bool flag = PluginsDataSource.AddToSocketExchange(GlobalVariableRepository.Instance, TradeObjectData, true, Constants.TTModules.MFMarketWatch);
 		}
 
 		private void PublisherGlobal_OnMFResponseGetData(string request, string response)
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.WriteExceptionFile(ex);
+				GeneralEvents.Reference.WriteExceptionLog(ex);
 			}
 		}
 
@@ -277,22 +277,22 @@ namespace Pelralix.TradeTiger
 
 		private void PublisherGlobal_OpenOrderReportWindow()
 		{
-			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+			ToolWindow toolWindow = MainWindow.Reference.GetToolWindow("CashAdvancedReport_TTest");
 		}
 
 		private void PublisherGlobal_ReArrangeAndSelectToolWindow()
 		{
-			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+			ToolWindow toolWindow = MainWindow.Reference.GetToolWindow("CashAdvancedReport_TTest");
 		}
 
 		private void PublisherGlobal_SelectToolWindow()
 		{
-			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+			ToolWindow toolWindow = MainWindow.Reference.GetToolWindow("CashAdvancedReport_TTest");
 		}
 
 		private void PublisherGlobal_ReArrangeToolWindow()
 		{
-			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+			ToolWindow toolWindow = MainWindow.Reference.GetToolWindow("CashAdvancedReport_TTest");
 		}
 
 		private void PublisherGlobal_MessageBoxLogger(object sender, string e)
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.WriteExceptionFile(ex);
+				GeneralEvents.Reference.WriteExceptionLog(ex);
 			}
 		}
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
 						// Fields from index 9 on are rejoined with "~" and forwarded to the MF
 						// unlock request. Example: 12 fields send fields 9, 10 and 11.
 						string text = string.Join("~", inData, 9, inData.Length - 9);
-						MainWindowRepository.Instance.LockUnlockWindow.MFTradeRequest(TradeRequestTranCode.UnlockMF, text);
+						MainWindow.Reference.LockUnlockWindow.MFTradeRequest(TradeRequestTranCode.UnlockMF, text);
 						// Throws KeyNotFoundException, caught below, when the reply has no
 						// login-result entry.
 						if (inData.Where(IsKeyValueItem).ToDictionary(GetItemKey, GetItemValue)[Sentences.LoginResult] == Sentences.S)
@@ -381,9 +381,9 @@ namespace Pelralix.TradeTiger
 					// UI objects may only be touched on the dispatcher thread, so off-thread calls
 					// are queued with BeginInvoke. The queued work runs later, after the state
 					// changes below.
-					if (MainWindowRepository.Instance.Dispatcher.Thread != Thread.CurrentThread)
+					if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
 					{
-						DispatcherOperation operation = MainWindowRepository.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+						DispatcherOperation operation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
 						{
 							if (Unlock != null)
 							{
@@ -391,9 +391,9 @@ namespace Pelralix.TradeTiger
 								Unlock.Close();
 							}
 							LockUnlockStatus.Instance.UpdateStatus(MessageInfo.Unlocked);
-							MainWindowRepository.Instance.userCollection.Add(Sentences.CmbUser);
-							MainWindowRepository.Instance.userCollection.Add(ModalWindowFactory.Instance.CreateWindow(MainWindowRepository.Instance, Sentences.PwdUser));
-							TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show(MessageInfo.Unlocked, Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Information, TradeMessageBox.SetButtonFocus.Button1);
+							MainWindow.Reference.userCollection.Add(Sentences.CmbUser);
+							MainWindow.Reference.userCollection.Add(ModalWindowFactory.Instance.CreateWindow(MainWindow.Reference, Sentences.PwdUser));
+							TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show(MessageInfo.Unlocked, Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Information, TradeMessageBox.SetButtonFocus.First);
 						}));
 					}
 					else
@@ -404,13 +404,13 @@ namespace Pelralix.TradeTiger
 							Unlock.Close();
 						}
 						LockUnlockStatus.Instance.UpdateStatus(MessageInfo.Unlocked);
-						MainWindowRepository.Instance.userCollection.Add(Sentences.CmbUser);
-						MainWindowRepository.Instance.userCollection.Add(ModalWindowFactory.Instance.CreateWindow(MainWindowRepository.Instance, Sentences.PwdUser));
-						TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show(MessageInfo.Unlocked, Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Information, TradeMessageBox.SetButtonFocus.Button1);
+						MainWindow.Reference.userCollection.Add(Sentences.CmbUser);
+						MainWindow.Reference.userCollection.Add(ModalWindowFactory.Instance.CreateWindow(MainWindow.Reference, Sentences.PwdUser));
+						TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show(MessageInfo.Unlocked, Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Information, TradeMessageBox.SetButtonFocus.First);
 					}
 					// These flags are set right away on the calling thread, so they can be updated
 					// before the queued unlock UI runs.
-					MainWindowRepository.Instance.IsUnlockSucces = true;
+					MainWindow.Reference.IsUnlockSucces = true;
 					lockStatusTimerManual.Instance.SetManualLockUnlock(0);
 					// The terminal must be marked unlocked before reports are shown, because
 					// RefreshReportWindows hides reports while IsTerminalLocked is true.
@@ -420,9 +420,9 @@ namespace Pelralix.TradeTiger
 					lockStatusTimerManual.Instance.IsTimeFirstTime = true;
 					try
 					{
-						if (MainWindowRepository.Instance.Dispatcher.Thread != Thread.CurrentThread)
+						if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
 						{
-							DispatcherOperation operation = MainWindowRepository.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+							DispatcherOperation operation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
 							{
 								DisplayRptOnLockUnlock();
 							}));
@@ -435,29 +435,29 @@ namespace Pelralix.TradeTiger
 					}
 					catch (Exception ex)
 					{
-						GeneralEvents.Reference.WriteExceptionFile(ex);
+						GeneralEvents.Reference.WriteExceptionLog(ex);
 						return;
 					}
 				}
 				// Failure path: the message box is marshalled the same way, and the unlock flag is
 				// cleared so UnlockProcess skips the after-unlock steps.
-				if (MainWindowRepository.Instance.Dispatcher.Thread != Thread.CurrentThread)
+				if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
 				{
-					DispatcherOperation operation = MainWindowRepository.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+					DispatcherOperation operation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
 					{
-						TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show("Unlock failed. Please try again.", Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Error, TradeMessageBox.SetButtonFocus.Button1);
+						TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show("Unlock failed. Please try again.", Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Error, TradeMessageBox.SetButtonFocus.First);
 					}));
 				}
 				else
 				{
-					TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show("Unlock failed. Please try again.", Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Error, TradeMessageBox.SetButtonFocus.Button1);
+					TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show("Unlock failed. Please try again.", Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Error, TradeMessageBox.SetButtonFocus.First);
 				}
-				MainWindowRepository.Instance.IsUnlockSucces = false;
+				MainWindow.Reference.IsUnlockSucces = false;
 				lockStatusTimerManual.Instance.IsTimeFirstTime = false;
 			}
 			catch (Exception ex2)
 			{
-				GeneralEvents.Reference.WriteExceptionFile(ex2);
+				GeneralEvents.Reference.WriteExceptionLog(ex2);
 			}
 		}
 
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
 				// are used.
 				if (CurrentProfile.Instance.ShowSeparateReportsWnd)
 				{
-					foreach (ToolWindow toolWindow in MainWindowRepository.Instance.mainDockSite.ToolWindows)
+					foreach (ToolWindow toolWindow in MainWindow.Reference.mainDockSite.ToolWindows)
 					{
 						// Cash is checked first, so a window whose name matches both patterns is
 						// handled only as cash.
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
 					}
 					return;
 				}
-				foreach (ToolWindow toolWindow in MainWindowRepository.Instance.mainDockSite.ToolWindows)
+				foreach (ToolWindow toolWindow in MainWindow.Reference.mainDockSite.ToolWindows)
 				{
 					if (toolWindow.Name == "CashOrderReport" && toolWindow.IsOpen)
 					{
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
 				// replaced.
 				if (LoginRepository.OnTwoFactorRequest == null)
 				{
-					LoginRepository.OnTwoFactorRequest = MainWindowRepository.Instance.LoginControl_OnLoginTradeRequest;
+					LoginRepository.OnTwoFactorRequest = MainWindow.Reference.LoginControl_OnLoginTradeRequest;
 				}
 				if (Unlock == null)
 				{
@@ -618,20 +618,20 @@ namespace Pelralix.TradeTiger
 				{
 					if (!WindowFactoryUi.Instance.BrowserScreenfirstload)
 					{
-						MainWindowRepository.Instance.LockUnlockWindow.ShowBrwoserScreenPopup();
-						MainWindowRepository.Instance.LockUnlockWindow.LockShowScreen(Message);
+						MainWindow.Reference.LockUnlockWindow.ShowBrwoserScreenPopup();
+						MainWindow.Reference.LockUnlockWindow.LockShowScreen(Message);
 					}
 				}
 				// Blocks until the dialog closes; the result comes from IsUnlockSucces, which
 				// ValidateLockUnlock sets.
 				bool? dialogResult = Unlock.ShowDialog();
 				Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
-				if (MainWindowRepository.Instance.IsUnlockSucces)
+				if (MainWindow.Reference.IsUnlockSucces)
 				{
-					LockUnlockStarted.Instance.AfterUnlocked(MainWindowRepository.Instance, MainWindowRepository.Instance.ToolMFBrowserWindow);
-					LockUnlockStarted.Instance.AfterUnlocked(MainWindowRepository.Instance, MainWindowRepository.Instance.ToolFundTransferWindow);
-					LockUnlockStarted.Instance.AfterUnlocked(MainWindowRepository.Instance, MainWindowRepository.Instance.toolBrowWin);
-					LockUnlockStarted.Instance.AfterUnlockCommon(MainWindowRepository.Instance);
+					LockUnlockStarted.Instance.AfterUnlocked(MainWindow.Reference, MainWindow.Reference.ToolMFBrowserWindow);
+					LockUnlockStarted.Instance.AfterUnlocked(MainWindow.Reference, MainWindow.Reference.ToolFundTransferWindow);
+					LockUnlockStarted.Instance.AfterUnlocked(MainWindow.Reference, MainWindow.Reference.toolBrowWin);
+					LockUnlockStarted.Instance.AfterUnlockCommon(MainWindow.Reference);
 				}
 			}
 			catch (Exception ex)
@@ -644,12 +644,12 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				UnlockCreator.Instance.showWindowUnlock(MainWindowRepository.Instance, UnlockInitialize.Instance.Initialize(true));
-				MainWindowRepository.Instance.LockUnlockWindow.Height = 380.0;
-				MainWindowRepository.Instance.LockUnlockWindow.Width = 325.0;
+				UnlockCreator.Instance.showWindowUnlock(MainWindow.Reference, UnlockInitialize.Instance.Initialize(true));
+				MainWindow.Reference.LockUnlockWindow.Height = 380.0;
+				MainWindow.Reference.LockUnlockWindow.Width = 325.0;
 				// The window height and width must be set before the dynamic window is built from
 				// it.
-				Unlock = StartProcess.Instance.CreateDynamicWindow(Message, MainWindowRepository.Instance.LockUnlockWindow);
+				Unlock = StartProcess.Instance.CreateDynamicWindow(Message, MainWindow.Reference.LockUnlockWindow);
 				Unlock.OnUnlockClick += Unlock_OnUnlockClick;
 			}
 			catch (Exception ex)
@@ -669,17 +669,17 @@ namespace Pelralix.TradeTiger
 				{
 					status = true;
 				}
-				Enablelock.LockStatus(MainWindowRepository.Instance.UnlockTimerTick, status);
+				Enablelock.LockStatus(MainWindow.Reference.UnlockTimerTick, status);
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.WriteExceptionFile(ex);
+				GeneralEvents.Reference.WriteExceptionLog(ex);
 			}
 		}
 
 		private void PublisherGlobal_AutoLock(object sender)
 		{
-			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindowRepository.Instance, Sentences.AutoLock, false);
+			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindow.Reference, Sentences.AutoLock, false);
 		}
 
 		private void PublisherGlobal_ErrorLogger(object sender, string e)

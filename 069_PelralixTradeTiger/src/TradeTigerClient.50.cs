@@ -42,9 +42,9 @@ namespace Pelralix.TradeTiger
         private void StockIdeas_OnStockInvestorMarketDepth(object sender, OrderEventArgs e)
         {
             // Market depth opens only with the Best-5 right, tagged with the StockInvestor module.
-            if (TTConstant.UserRights.ShowBest5Bid)
+            if (Global.UserSettings.Reference.ShowBest5Bid)
             {
-                ShowMarketDepth(e.Exchange, e.ScripCode, false, null, Constants.TTModules.StockInvestor);
+                ShowMarketDepth(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.StockInvestor);
             }
         }
 
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger
         private void StockIdeas_OnMarketDepth(object sender, OrderEventArgs e)
         {
             // Same rights check as above, but tagged with the Research module.
-            if (TTConstant.UserRights.ShowBest5Bid)
+            if (Global.UserSettings.Reference.ShowBest5Bid)
             {
-                ShowMarketDepth(e.Exchange, e.ScripCode, false, null, Constants.TTModules.Research);
+                ShowMarketDepth(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.Research);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
             {
                 openInNewWindow = false;
             }
-            if (TTConstant.UserRights.ShowChart)
+            if (Global.UserSettings.Reference.ShowChart)
             {
                 UCStockIdeas stockIdeas = sender as UCStockIdeas;
                 string source = "";
@@ -204,12 +204,12 @@ namespace Pelralix.TradeTiger
                 {
                     source = "";
                 }
-                ShowChart(e.Exchange, e.ScripCode, openInNewWindow, false, false, false, source, null);
+                ShowChart(e.ExchangeName, e.ScripCode, openInNewWindow, false, false, false, source, null);
                 // The opened scrip is published to linked graphs only when exchange-based graph
                 // linking is turned on.
                 if (Constants.isEnabledGraphLinkByExchange)
                 {
-                    GraphLinks.Publish(new GraphLinkItem(e.Exchange, e.ScripCode, false));
+                    GraphLinks.Publish(new GraphLinkItem(e.ExchangeName, e.ScripCode, false));
                 }
             }
         }
@@ -390,14 +390,14 @@ namespace Pelralix.TradeTiger
         private void CloseResearchCall_OnAction(object sender, OrderEventArgs e)
         {
             MarketWatchItem item = new MarketWatchItem();
-            item.ExchangeType = Constants.GetExchangeType(e.Exchange);
-            item.Exchange = e.Exchange;
+            item.ExchangeType = Constants.GetExchangeType(e.ExchangeName);
+            item.Exchange = e.ExchangeName;
             item.ScripCode = e.ScripCode;
-            item.Symbol = GetScripSymbol(e.Exchange, e.ScripCode);
+            item.Symbol = GetScripSymbol(e.ExchangeName, e.ScripCode);
             if (item.Symbol.Length > 0)
             {
                 bool isAdded = MarketWatchWindow.AddScrip(item, true, Constants.TTModules.Research);
-                ShowMarketDepth(e.Exchange, e.ScripCode, false, null, Constants.TTModules.Research);
+                ShowMarketDepth(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.Research);
             }
         }
 

@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
         internal void InitializeSheruAmiSettingWindow()
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
         private void objAmiProcessOrder_OnBulkOrder(Global.BulkOrderRequestCommodity e)
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 

@@ -125,16 +125,16 @@ namespace Pelralix.TradeTiger
                                     // divide by zero and the whole call ends in the outer catch.
                                     // Example: prices 100 and 110 at bars 20 and 25 give a slope
                                     // of 2 per bar.
-                                    dSlopeAKW2017 = ((decimal)drTRoAKW2017.SecondPointPriceJNew - (decimal)drTRoAKW2017.FirstPointPriceJNew) / Math.Abs((decimal)drTRoAKW2017.SecondPointBarJNew - (decimal)drTRoAKW2017.FirstPointBarJNew);
+                                    dSlopeAKW2017 = ((decimal)drTRoAKW2017.EndPrice - (decimal)drTRoAKW2017.StartPrice) / Math.Abs((decimal)drTRoAKW2017.Endindex - (decimal)drTRoAKW2017.Startindex);
                                     // The base starts one bar past the second point, so the
                                     // projection below lands one bar beyond the last chart bar.
                                     // Example: second price 110 with slope 2 gives a base of 112.
-                                    dBaseAKW2017 = (decimal)drTRoAKW2017.SecondPointPriceJNew + dSlopeAKW2017;
+                                    dBaseAKW2017 = (decimal)drTRoAKW2017.EndPrice + dSlopeAKW2017;
                                     // The bar count runs from the second point to the end of the
                                     // loaded chart data, so the level depends on how many bars are
                                     // loaded when the alert is saved. Example: 40 bars loaded and
                                     // a second point at bar 25 give 15 bars.
-                                    dBarsAKW2017 = (decimal)(drAKW2017.ChartBaseData.Count - drTRoAKW2017.SecondPointBarJNew);
+                                    dBarsAKW2017 = (decimal)(drAKW2017.ChartBaseData.Count - drTRoAKW2017.Endindex);
                                     dMoveAKW2017 = dSlopeAKW2017 * dBarsAKW2017;
                                     // The level is the line price projected forward from the
                                     // second point. Example: 2 × 15 + 112 gives 142.
@@ -178,12 +178,12 @@ namespace Pelralix.TradeTiger
                                     // date, is stripped too; the field order here is read back as
                                     // a positional comma list.
                                     SryAKW2017.Append(Constants.ConstNIRIni.CommaSeparated).Append(sBreakValueAKW2017).Append(Constants.ConstNIRIni.CommaSeparated).Append(sStrategyTypeAKW2017)
-                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.FirstPointTimeJNew)
-                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.FirstPointDateJNew).Replace(Constants.ConstNIRIni.DateSeparator, "")
-                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.FirstPointPriceJNew)
-                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.SecondPointTimeJNew)
-                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.SecondPointDateJNew).Replace(Constants.ConstNIRIni.DateSeparator, "")
-                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.SecondPointPriceJNew)
+                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.StartTime)
+                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.StartDate).Replace(Constants.ConstNIRIni.DateSeparator, "")
+                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.StartPrice)
+                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.EndTime)
+                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.EndDate).Replace(Constants.ConstNIRIni.DateSeparator, "")
+                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append(drTRoAKW2017.EndPrice)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(sBreakcanAKW2017)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(sBreakCondAKW2017)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(iaveintAKW2017);
@@ -200,31 +200,31 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (_alertXmlAKW2017.Exchange == Constants.ConstNIRIni.ExchangeNameNSECurrency)
                                         {
-                                            stTargetStpLossValuesAKW2017 = Math.Round((decimal)((HorizontalLineNew)indicators).PriceJNew, 2) + _alertXmlAKW2017.Price / 100m * Math.Round((decimal)((HorizontalLineNew)indicators).PriceJNew, 2);
+                                            stTargetStpLossValuesAKW2017 = Math.Round((decimal)((HorizontalLineNew)indicators).Val, 2) + _alertXmlAKW2017.Price / 100m * Math.Round((decimal)((HorizontalLineNew)indicators).Val, 2);
                                         }
                                         else
                                         {
-                                            stTargetStpLossValuesAKW2017 = Math.Round((decimal)((HorizontalLineNew)indicators).PriceJNew, 2) + Convert.ToDecimal(_alertXmlAKW2017.Price);
+                                            stTargetStpLossValuesAKW2017 = Math.Round((decimal)((HorizontalLineNew)indicators).Val, 2) + Convert.ToDecimal(_alertXmlAKW2017.Price);
                                         }
                                     }
                                     else
                                     {
                                         // With any other behaviour the alert price plays no part
                                         // and the level is only the rounded line price.
-                                        stTargetStpLossValuesAKW2017 = Math.Round((decimal)((HorizontalLineNew)indicators).PriceJNew, 2);
+                                        stTargetStpLossValuesAKW2017 = Math.Round((decimal)((HorizontalLineNew)indicators).Val, 2);
                                     }
                                     // The details string keeps the unrounded line price as a
                                     // double while the level uses the price rounded to two places,
                                     // so the two can differ in later decimals.
                                     AlertTriggerAKW2017.NotifyPrice = SryAKW2017.Append(6).Append(Constants.ConstNIRIni.CommaSeparated).Append(((HorizontalLineNew)indicators).sGroupNameNew)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(sStrategyTypeAKW2017)
-                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append((double)((HorizontalLineNew)indicators).PriceJNew)
+                                        .Append(Constants.ConstNIRIni.CommaSeparated).Append((double)((HorizontalLineNew)indicators).Val)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(iaveintAKW2017).ToString();
                                     _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
                                     variablesAKW2017.drTradinglines = (HorizontalLineNew)indicators;
                                     break;
                                 case Constants.ToolType.RETRACEMENT_LINE:
-                                    sBreakValueAKW2017 = ((ReTracementLineNew)indicators).boolIsShowPrice.ToString();
+                                    sBreakValueAKW2017 = ((ReTracementLineNew)indicators).ShowPrice.ToString();
                                     // Retracement and extension levels come from the alert's own
                                     // line price, not from the drawn tool, so the alert must
                                     // already carry the chosen level and percent.
@@ -251,21 +251,21 @@ namespace Pelralix.TradeTiger
                                     // Convert.ToInt32 throws on a non-numeric time, which ends the
                                     // whole call in the outer catch and skips every alert after
                                     // this one.
-                                    intResAKW2017 = Convert.ToInt32(((ReTracementLineNew)indicators).xPointTime);
+                                    intResAKW2017 = Convert.ToInt32(((ReTracementLineNew)indicators).StartTime);
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
-                                        .Append(((ReTracementLineNew)indicators).xPointDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    fPointAKW2017 = ((ReTracementLineNew)indicators).xPointPrice;
+                                        .Append(((ReTracementLineNew)indicators).StartDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
+                                    fPointAKW2017 = ((ReTracementLineNew)indicators).StartPrice;
                                     SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    intResAKW2017 = Convert.ToInt32(((ReTracementLineNew)indicators).yPointTime);
+                                    intResAKW2017 = Convert.ToInt32(((ReTracementLineNew)indicators).EndTime);
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
-                                        .Append(((ReTracementLineNew)indicators).yPointDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    fPointAKW2017 = ((ReTracementLineNew)indicators).yPointPrice;
+                                        .Append(((ReTracementLineNew)indicators).EndDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
+                                    fPointAKW2017 = ((ReTracementLineNew)indicators).EndPrice;
                                     AlertTriggerAKW2017.NotifyPrice = SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated).Append(iaveintAKW2017).ToString();
                                     _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
                                     variablesAKW2017.drTradinglines = (ReTracementLineNew)indicators;
                                     break;
                                 case Constants.ToolType.FIB_EXTENSION:
-                                    sBreakValueAKW2017 = ((FibonacciExtensionLineNew)indicators).boolIsShowPrice.ToString();
+                                    sBreakValueAKW2017 = ((FibonacciExtensionLineNew)indicators).ShowPrice.ToString();
                                     if (_alertXmlAKW2017.AlertBehaviour == 4)
                                     {
                                         if (_alertXmlAKW2017.Exchange == Constants.ConstNIRIni.ExchangeNameNSECurrency)
@@ -285,18 +285,18 @@ namespace Pelralix.TradeTiger
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(sStrategyTypeAKW2017)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(_alertXmlAKW2017.LinePrice)
                                         .Append(Constants.ConstNIRIni.CommaSeparated);
-                                    intResAKW2017 = Convert.ToInt32(((FibonacciExtensionLineNew)indicators).xPointTime);
+                                    intResAKW2017 = Convert.ToInt32(((FibonacciExtensionLineNew)indicators).StartTime);
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
-                                        .Append(((FibonacciExtensionLineNew)indicators).xPointDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    fPointAKW2017 = ((FibonacciExtensionLineNew)indicators).xPointPrice;
+                                        .Append(((FibonacciExtensionLineNew)indicators).StartDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
+                                    fPointAKW2017 = ((FibonacciExtensionLineNew)indicators).StartPrice;
                                     SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    intResAKW2017 = Convert.ToInt32(((FibonacciExtensionLineNew)indicators).yPointTime);
+                                    intResAKW2017 = Convert.ToInt32(((FibonacciExtensionLineNew)indicators).EndTime);
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
-                                        .Append(((FibonacciExtensionLineNew)indicators).yPointDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    fPointAKW2017 = ((FibonacciExtensionLineNew)indicators).yPointPrice;
+                                        .Append(((FibonacciExtensionLineNew)indicators).EndDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
+                                    fPointAKW2017 = ((FibonacciExtensionLineNew)indicators).EndPrice;
                                     AlertTriggerAKW2017.NotifyPrice = SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
-                                        .Append(((FibonacciExtensionLineNew)indicators).zPointTime).Append(Constants.ConstNIRIni.CommaSeparated)
-                                        .Append(((FibonacciExtensionLineNew)indicators).zPointDate.Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated)
+                                        .Append(((FibonacciExtensionLineNew)indicators).RetTime).Append(Constants.ConstNIRIni.CommaSeparated)
+                                        .Append(((FibonacciExtensionLineNew)indicators).RetDate.Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(iaveintAKW2017).ToString();
                                     _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
                                     variablesAKW2017.drTradinglines = (FibonacciExtensionLineNew)indicators;
@@ -328,20 +328,20 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (_alertXmlAKW2017.Exchange == Constants.ConstNIRIni.ExchangeNameNSECurrency)
                                         {
-                                            if (zrBreakPointsAKW2017.ToolTypeJNew == Constants.ToolType.TARGET1_PATTERN)
+                                            if (zrBreakPointsAKW2017.ToolType == Constants.ToolType.TARGET1_PATTERN)
                                             {
                                                 stTargetStpLossValuesAKW2017 = Math.Round((decimal)zrBreakPointsAKW2017.ZoneTopRefIdJNew, 2) + _alertXmlAKW2017.Price / 100m * Math.Round((decimal)zrBreakPointsAKW2017.ZoneTopRefIdJNew, 2);
                                             }
-                                            else if (zrBreakPointsAKW2017.ToolTypeJNew == Constants.ToolType.TARGET2_PATTERN)
+                                            else if (zrBreakPointsAKW2017.ToolType == Constants.ToolType.TARGET2_PATTERN)
                                             {
                                                 stTargetStpLossValuesAKW2017 = Math.Round((decimal)zrBreakPointsAKW2017.ZoneBottumRefIdJNew, 2) + _alertXmlAKW2017.Price / 100m * Math.Round((decimal)zrBreakPointsAKW2017.ZoneBottumRefIdJNew, 2);
                                             }
                                         }
-                                        else if (zrBreakPointsAKW2017.ToolTypeJNew == Constants.ToolType.TARGET1_PATTERN)
+                                        else if (zrBreakPointsAKW2017.ToolType == Constants.ToolType.TARGET1_PATTERN)
                                         {
                                             stTargetStpLossValuesAKW2017 = Math.Round((decimal)zrBreakPointsAKW2017.ZoneTopRefIdJNew, 2) + Convert.ToDecimal(_alertXmlAKW2017.Price);
                                         }
-                                        else if (zrBreakPointsAKW2017.ToolTypeJNew == Constants.ToolType.TARGET2_PATTERN)
+                                        else if (zrBreakPointsAKW2017.ToolType == Constants.ToolType.TARGET2_PATTERN)
                                         {
                                             stTargetStpLossValuesAKW2017 = Math.Round((decimal)zrBreakPointsAKW2017.ZoneBottumRefIdJNew, 2) + Convert.ToDecimal(_alertXmlAKW2017.Price);
                                         }
@@ -368,12 +368,12 @@ namespace Pelralix.TradeTiger
                                         SryAKW2017.Append(19).Append(Constants.ConstNIRIni.CommaSeparated);
                                     }
                                     SryAKW2017.Append(sBreakValuesAKW2017).Append(Constants.ConstNIRIni.CommaSeparated).Append(sStrategyTypeAKW2017).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    intResAKW2017 = Convert.ToInt32(((ZoneRectangleNew)indicators).iRefIDStartBarJNew);
+                                    intResAKW2017 = Convert.ToInt32(((ZoneRectangleNew)indicators).Startindex);
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(((ZoneRectangleNew)indicators).BrokenDateTimeJNew.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
                                     fPointAKW2017 = ((ZoneRectangleNew)indicators).ZoneTopRefIdJNew;
                                     SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated);
-                                    intResAKW2017 = Convert.ToInt32(((ZoneRectangleNew)indicators).iRefIDEndBarJNew);
+                                    intResAKW2017 = Convert.ToInt32(((ZoneRectangleNew)indicators).Endindex);
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(((ZoneRectangleNew)indicators).DirectionJNew.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
                                     fPointAKW2017 = ((ZoneRectangleNew)indicators).ZoneBottumRefIdJNew;
@@ -410,21 +410,21 @@ namespace Pelralix.TradeTiger
                                     // price is written.
                                     foreach (Target1New targetToolAKW2017 in objAKW2017.oToolHolder.OfType<Target1New>())
                                     {
-                                        if (targetToolAKW2017.ToolNameJNew.Contains(Constants.ConstNIRIni.TargetToolName))
+                                        if (targetToolAKW2017.Name.Contains(Constants.ConstNIRIni.TargetToolName))
                                         {
                                             if (targetToolAKW2017.GraphIdJNew == sChartIdAKW2017)
                                             {
                                                 TradeTimetargetAKW2017 = targetToolAKW2017;
                                             }
                                         }
-                                        if (targetToolAKW2017.ToolNameJNew.Contains(Constants.ConstNIRIni.StoplossToolName))
+                                        if (targetToolAKW2017.Name.Contains(Constants.ConstNIRIni.StoplossToolName))
                                         {
                                             if (targetToolAKW2017.GraphIdJNew == sChartIdAKW2017)
                                             {
                                                 TradeTimestoplossAKW2017 = targetToolAKW2017;
                                             }
                                         }
-                                        if (targetToolAKW2017.ToolNameJNew.Contains(Constants.ConstNIRIni.TrailToolName))
+                                        if (targetToolAKW2017.Name.Contains(Constants.ConstNIRIni.TrailToolName))
                                         {
                                             if (targetToolAKW2017.GraphIdJNew == sChartIdAKW2017)
                                             {
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger
                                     // price, so the field count stays fixed.
                                     if (_alertXmlAKW2017.TargetFlag != null && _alertXmlAKW2017.TargetFlag != Constants.ConstNIRIni.ValueZero)
                                     {
-                                        SryAKW2017.Append(TradeTimetargetAKW2017.PriceJNew).Append(Constants.ConstNIRIni.CommaSeparated);
+                                        SryAKW2017.Append(TradeTimetargetAKW2017.Val).Append(Constants.ConstNIRIni.CommaSeparated);
                                     }
                                     else
                                     {
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     if (_alertXmlAKW2017.StoplossFlag != null && _alertXmlAKW2017.StoplossFlag != Constants.ConstNIRIni.ValueZero)
                                     {
-                                        SryAKW2017.Append(TradeTimestoplossAKW2017.PriceJNew).Append(Constants.ConstNIRIni.CommaSeparated);
+                                        SryAKW2017.Append(TradeTimestoplossAKW2017.Val).Append(Constants.ConstNIRIni.CommaSeparated);
                                     }
                                     else
                                     {
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     if (_alertXmlAKW2017.TrailFlag != null && _alertXmlAKW2017.TrailFlag != Constants.ConstNIRIni.ValueZero)
                                     {
-                                        SryAKW2017.Append(TradeTimeTrailAKW2017.PriceJNew).Append(Constants.ConstNIRIni.CommaSeparated);
+                                        SryAKW2017.Append(TradeTimeTrailAKW2017.Val).Append(Constants.ConstNIRIni.CommaSeparated);
                                     }
                                     else
                                     {
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
                                     _alertXmlAKW2017.StoplossBreakPointCandle = ((ZoneRectangleNew)indicators).StoplossBreakPointCandle;
                                     intResAKW2017 = objAKW2017.BarCount;
                                     _alertXmlAKW2017.TradableBarCount = intResAKW2017.ToString();
-                                    if (((ZoneRectangleNew)indicators).ToolTypeJNew == Constants.ToolType.TARGET1_PATTERN)
+                                    if (((ZoneRectangleNew)indicators).ToolType == Constants.ToolType.TARGET1_PATTERN)
                                     {
                                         _alertXmlAKW2017.TargetPrice = ((ZoneRectangleNew)indicators).Target1PriceJNew;
                                     }

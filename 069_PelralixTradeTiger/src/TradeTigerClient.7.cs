@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
         /// <summary>
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().F("TradeTigerClient-SendMultipleIndicesSubRequest().ex: " + ex);
+                GeneralEvents.Reference.LogFatal("TradeTigerClient-SendMultipleIndicesSubRequest().ex: " + ex);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
         private void RefillIndicesData(List<IgniteHitList> CurrentHitList, List<int> HitIds, int HitTokenId)
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().F(ex.Message + ", e.StackTrace: " + ex.StackTrace);
+                GeneralEvents.Reference.LogFatal(ex.Message + ", e.StackTrace: " + ex.StackTrace);
             }
         }
         /// <summary>
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception x)
                     {
-                        TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError("Error while setting last session client", x);
+                        GeneralEvents.Reference.LogError("Error while setting last session client", x);
                     }
                 }
             }
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (System.Exception ex)
                         {
-                            TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                            GeneralEvents.Reference.LogError(ex);
                         }
                     }
                     GlobalLib.GetInstance().MyLimits.isFirstLmtUpdate = false;
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
         /// <summary>
@@ -451,12 +451,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    TTExceptionHandler.TTDebugLogger.GetInstance().D("Split Order Request Not Sended, Split Info DownLoad text file Not Downloaded");
+                    GeneralEvents.Reference.Debug("Split Order Request Not Sended, Split Info DownLoad text file Not Downloaded");
                 }
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -474,12 +474,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    TTExceptionHandler.TTDebugLogger.GetInstance().D("SecurityBanReq is Not Sended, Security BAN text file Not Downloaded");
+                    GeneralEvents.Reference.Debug("SecurityBanReq is Not Sended, Security BAN text file Not Downloaded");
                 }
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception err)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(err);
+                GeneralEvents.Reference.LogError(err);
             }
         }
 
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().F("Update notify issue : " + ex.Message);
+                GeneralEvents.Reference.LogFatal("Update notify issue : " + ex.Message);
             }
         }
         private void SendSubOrUnSubFeed(List<MarketWatchItem> marketwatchItem)
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().F("SMS progress update error: " + ex.Message + ", e.StackTrace: " + ex.StackTrace);
+                GeneralEvents.Reference.LogFatal("SMS progress update error: " + ex.Message + ", e.StackTrace: " + ex.StackTrace);
             }
         }
         private void UpdateSplashText(ReportsName name)
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().F("Report Ready" + ex.Message + ", e.StackTrace: " + ex.StackTrace);
+                GeneralEvents.Reference.LogFatal("Report Ready" + ex.Message + ", e.StackTrace: " + ex.StackTrace);
             }
         }
         private void RefreshSelectedReport(string SelectedTabName)
@@ -695,7 +695,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().F("ReportTabSelectionChanged issue : " + ex);
+                GeneralEvents.Reference.LogFatal("ReportTabSelectionChanged issue : " + ex);
             }
         }
         private void SendIndicesSubRequest(List<MarketWatchItem> MarketwatchItems, bool IsSubScribe)
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTExceptionHandler.TTDebugLogger.GetInstance().TTLogError(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
         public void NullifyResearchPopupAlertToolNew()

@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger
                 {
                     LoginViewModel.Instance.LockInboxPositions(ReportData.LoggedInUserName);
                 }
-                if (UserSettings.Instance.ShowSeparateReportsWnd)
+                if (Global.UserSettings.Reference.ShowSeparateReportsWnd)
                 {
                     if (MainWindow.mainWindow.ToolWndAllCashReport != null)
                     {
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewReport)
                 {
-                    if (UserSettings.Instance.IsAdvanceOrderEnabled == false)
+                    if (Global.UserSettings.Reference.IsAdvanceOrderEnabled == false)
                     {
                         // A null client code means no client was picked, so neither the combo box
                         // nor the customer lookup is touched.
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger
                     ToolWindow toolWndFNOTurnoverTemp = null;
                     foreach (ToolWindow tw in MainWindow.mainWindow.DockingManager.ToolWindows.ToList())
                     {
-                        if ((tw.Name == Constants.CASH_ID) || ((tw.Name == Constants.CASH_ALLCASH_ID) && (UserSettings.Instance.ShowSeparateReportsWnd == false)))
+                        if ((tw.Name == Constants.CASH_ID) || ((tw.Name == Constants.CASH_ALLCASH_ID) && (Global.UserSettings.Reference.ShowSeparateReportsWnd == false)))
                         {
                             if (tw.IsOpen)
                             {
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                                         {
-                                            if (UserSettings.Instance.IsAdvanceOrderEnabled)
+                                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                                             {
                                                 MainWindow.mainWindow.EnableHeader(tw.Name, true);
                                                 RestoreAdvOrderCashReportButtonView(_caReportWindow, true);
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger
                         }
                         if (IsNewFOReport)
                         {
-                            if ((tw.Name == Constants.DERIVATIVES_ID) || ((tw.Name == Constants.DERIVATIVES_ALL) && (UserSettings.Instance.ShowSeparateReportsWnd == false)))
+                            if ((tw.Name == Constants.DERIVATIVES_ID) || ((tw.Name == Constants.DERIVATIVES_ALL) && (Global.UserSettings.Reference.ShowSeparateReportsWnd == false)))
                             {
                                 if (tw.IsOpen)
                                 {
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
                                         {
                                             if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                                             {
-                                                if (UserSettings.Instance.IsAdvanceOrderEnabled)
+                                                if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                                                 {
                                                     MainWindow.mainWindow.EnableHeader(tw.Name, true);
                                                     RestoreAdvOrderFNOReportButtonView(_fnoReportWindow);
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                     {
-                        if (UserSettings.Instance.IsAdvanceOrderEnabled)
+                        if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
                             MainWindow.mainWindow.EnableHeader(_caReportWindow.Name, true);
                             RestoreAdvOrderCashReportButtonView(_caReportWindow, _pbCode);
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                     {
-                        if (UserSettings.Instance.IsAdvanceOrderEnabled)
+                        if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
                             MainWindow.mainWindow.EnableHeader(_fnoReportWindow.Name, true);
                             RestoreAdvOrderFNOReportButtonView(_fnoReportWindow);
@@ -372,11 +372,11 @@ namespace Pelralix.TradeTiger
                 // each call sees its own window.
                 void Action()
                 {
-                    if ((currToolWindow.Name == Constants.CASH_ID) || ((currToolWindow.Name == Constants.CASH_ALLCASH_ID) && (UserSettings.Instance.ShowSeparateReportsWnd == false)))
+                    if ((currToolWindow.Name == Constants.CASH_ID) || ((currToolWindow.Name == Constants.CASH_ALLCASH_ID) && (Global.UserSettings.Reference.ShowSeparateReportsWnd == false)))
                     {
                         EnableHeaderAndPBForNormalReport(currToolWindow, true);
                     }
-                    else if ((Constants.IsNewFOReport) && ((currToolWindow.Name == Constants.DERIVATIVES_ID) || ((currToolWindow.Name == Constants.DERIVATIVES_ALL) && (UserSettings.Instance.ShowSeparateReportsWnd == false))))
+                    else if ((Constants.IsNewFOReport) && ((currToolWindow.Name == Constants.DERIVATIVES_ID) || ((currToolWindow.Name == Constants.DERIVATIVES_ALL) && (Global.UserSettings.Reference.ShowSeparateReportsWnd == false))))
                     {
                         EnableHeaderAndPBForAdvanceReport(currToolWindow);
                     }
