@@ -584,18 +584,18 @@ namespace Pelralix.TradeTiger
                 // in the graph collection and the system is open.
                 if (!string.IsNullOrEmpty(RecentlyOpenedGraph))
                 {
-                    if (this.WorkspaceManager.DicGraphCollection.ContainsKey(RecentlyOpenedGraph))
+                    if (this.FeedServerExchanges.DicGraphCollection.ContainsKey(RecentlyOpenedGraph))
                     {
                         if (this.IsSystemOpen())
                         {
-                            this.WorkspaceManager.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.SetVisibility(true);
-                            this.WorkspaceManager.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.cmbStudy.Text = Resources_Strings.CompareChartString;
-                            this.WorkspaceManager.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.SetCmbVisibility(true);
+                            this.FeedServerExchanges.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.SetVisibility(true);
+                            this.FeedServerExchanges.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.cmbStudy.Text = Resources_Strings.CompareChartString;
+                            this.FeedServerExchanges.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.SetCmbVisibility(true);
                             // ShowStudyDialog is a modal Windows Forms dialog; the combo is hidden
                             // again after it closes, whatever the dialog result.
-                            System.Windows.Forms.DialogResult RtnResult = this.WorkspaceManager.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.ShowStudyDialog();
-                            this.WorkspaceManager.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.SetCmbVisibility(false);
-                            this.WorkspaceManager.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.MarketWatchTab();
+                            System.Windows.Forms.DialogResult RtnResult = this.FeedServerExchanges.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.ShowStudyDialog();
+                            this.FeedServerExchanges.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.SetCmbVisibility(false);
+                            this.FeedServerExchanges.DicGraphCollection[RecentlyOpenedGraph].ofrmStudy.MarketWatchTab();
                         }
                     }
                 }

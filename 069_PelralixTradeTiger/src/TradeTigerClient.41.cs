@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger
 					}
 					catch (Exception e2)
 					{
-						GeneralEvents.Reference.Error(global::A.ADU.A(42597) + e2.Message + global::A.ADU.A(440) + Logging.GetLineNo(e2));
+						GeneralEvents.Reference.Error(global::A.ADU.A(42597) + e2.Message + global::A.ADU.A(440) + Ignite.Model.ErrorHandler.GetCurrentLineNumber(e2));
 					}
 				}
 				// Nothing is shown when every item was registered or skipped for having no
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception e3)
 			{
-				GeneralEvents.Reference.Error(global::A.ADU.A(42691) + e3.Message + global::A.ADU.A(440) + Logging.GetLineNo(e3));
+				GeneralEvents.Reference.Error(global::A.ADU.A(42691) + e3.Message + global::A.ADU.A(440) + Ignite.Model.ErrorHandler.GetCurrentLineNumber(e3));
 			}
 		}
 

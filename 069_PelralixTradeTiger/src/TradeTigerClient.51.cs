@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WBU.A().F(ex.ToString());
+                global::A.WBU.A().F(ex.ToString());
             }
         }
         public void AddStgyScripWindow_OnAddScrip(string sender, AddStgyScripControl.CScripCombination objcomb)
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WBU.A().F(ex.ToString());
+                global::A.WBU.A().F(ex.ToString());
             }
         }
 
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                WBU.A().F(ex.StackTrace + ex.Message);
+                global::A.WBU.A().F(ex.StackTrace + ex.Message);
             }
         }
         internal void InitializeStgySettingWindow()
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WBU.A().F(ex.ToString());
+                global::A.WBU.A().F(ex.ToString());
             }
         }
         public void StgySettingWindow_OnCloseStgySetting()
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                WBU.A().F(ex.StackTrace + ex.Message);
+                global::A.WBU.A().F(ex.StackTrace + ex.Message);
             }
         }
     }

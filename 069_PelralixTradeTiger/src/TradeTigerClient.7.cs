@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger
                     // added.
                     if (index is ScripIndex || index is ContractIndex)
                     {
-                        switch (index.Exchange)
+                        switch (index.ExchShortName)
                         {
                             case "NC":
                             case "NCIL":
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger
                                     // space, IndexOf gives -1 and the whole SName is used. For
                                     // "ABC CUR" the result is "CUR". Only CUR, CDX, MCX and MFX
                                     // map to an item; any other suffix adds nothing here.
-                                    string showIndice = index.SName.Substring(index.SName.IndexOf(' ') + 1);
+                                    string showIndice = index.IndexName.Substring(index.IndexName.IndexOf(' ') + 1);
                                     if (showIndice != null)
                                     {
                                         switch (showIndice)
@@ -218,8 +218,8 @@ namespace Pelralix.TradeTiger
                     // Every index, whatever its type, also adds an item for its own exchange and
                     // token, after any mapped or currency-child items.
                     MarketWatchItem marketWatchItem = new MarketWatchItem();
-                    marketWatchItem.Exchange = index.Exchange;
-                    marketWatchItem.Token = index.Token;
+                    marketWatchItem.Exchange = index.ExchShortName;
+                    marketWatchItem.Token = index.ScripCode;
                     marketWatchItem1 = marketWatchItem;
                     // A new item is built on every pass, so this check only skips it if
                     // MarketWatchItem defines its own equality; otherwise reference equality never
@@ -247,8 +247,8 @@ namespace Pelralix.TradeTiger
             try
             {
                 MarketWatchItem marketWatchItem = new MarketWatchItem();
-                marketWatchItem.Exchange = Index.Exchange;
-                marketWatchItem.Token = Index.Token;
+                marketWatchItem.Exchange = Index.ExchShortName;
+                marketWatchItem.Token = Index.ScripCode;
                 MarketWatchItem indiceItem = marketWatchItem;
                 bool SubRequest = Sending.SendSubOrUnSubIndexRequest(this, indiceItem, IsSubScribe, Constants.TTModules.WatchListIndiceModule);
                 // A currency index also subscribes the shared currency item list, in addition to
@@ -298,23 +298,23 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void InitializeAfterLogin()
         {
-            GeneralUtilities.UpdateTimeStatus(TradeTiger.GetInstance(), true, false);
+            GeneralUtilities.UpdateTimeStatus(MainWindow.Reference, true, false);
             SetLastSessionClient();
             SetSimLmt();
-            TradeTiger.GetInstance().Dispatcher.InvokeAsync(RequestDefaultIndices, System.Windows.Threading.DispatcherPriority.ContextIdle);
+            MainWindow.Reference.Dispatcher.InvokeAsync(RequestDefaultIndices, System.Windows.Threading.DispatcherPriority.ContextIdle);
             // A scanner window open with request type 0 is closed after login.
             if (Constants.IsRohitScannerCallWatchOpen)
             {
                 if (RohitScanner.vmRohitScanner.RequestType == 0)
                     RohitScanner.btnClose_Click(null, null);
             }
-            TradeTiger.GetInstance().Dispatcher.InvokeAsync(RaiseGetPendingRejectedRequest, System.Windows.Threading.DispatcherPriority.Background);
+            MainWindow.Reference.Dispatcher.InvokeAsync(RaiseGetPendingRejectedRequest, System.Windows.Threading.DispatcherPriority.Background);
 
             try
             {
                 // Queued at background priority so the scrip master download does not hold up the
                 // UI after login.
-                TradeTiger.GetInstance().Dispatcher.InvokeAsync(MFMarketWatch.MFMarketWatchClientEx.BackGroundScripMasterDownload, System.Windows.Threading.DispatcherPriority.Background);
+                MainWindow.Reference.Dispatcher.InvokeAsync(MFMarketWatch.MFMarketWatchClientEx.BackGroundScripMasterDownload, System.Windows.Threading.DispatcherPriority.Background);
             }
             catch (Exception ex)
             {
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger
                             // The client's position in customerList is passed as the order-view
                             // selection, so the list order must match the one the order view uses.
                             int SelectedIndex = customerList.IndexOf(lastSessionClient);
-                            TradeTiger.GetInstance().SendOrderView(SelectedIndex);
+                            MainWindow.Reference.SendOrderView(SelectedIndex);
                             TradeTigerLayer.TTServer.RaiseDataMapperEvent("ClientChange:" + lastSessionClient.UserID, Constants.TrdOrderWindow);
                         }
                     }
@@ -381,12 +381,12 @@ namespace Pelralix.TradeTiger
                                 DateTime dtT1_FileModify = File.GetLastWriteTime(Path.Combine(Constants.AllUsersPath, "DisableAutoRefresh.txt"));
                                 if (dtT1_FileModify.ToString("dd-MM-yyyy") == DateTime.Now.ToString("dd-MM-yyyy"))
                                 {
-                                    Closing.SendAppCloseMsg(TradeTiger.GetInstance(), "Closing due to refresh");
+                                    Closing.SendAppCloseMsg(MainWindow.Reference, "Closing due to refresh");
                                 }
                             }
                             else
                             {
-                                Closing.SendAppCloseMsg(TradeTiger.GetInstance(), "Closing due to refresh");
+                                Closing.SendAppCloseMsg(MainWindow.Reference, "Closing due to refresh");
                             }
                         }
                         catch (System.Exception ex)
@@ -572,14 +572,14 @@ namespace Pelralix.TradeTiger
                     {
                         if (GlobalLib.GetInstance().GetCurrentAppUserMode() == Constants.User.Dealer)
                         {
-                            TradeTiger.GetInstance().SaveAllReportLayout(false);
-                            GeneralUtilities.SetIsEnabled(TradeTiger.GetInstance().btnReportPanelSave, true);
+                            MainWindow.Reference.SaveAllReportLayout(false);
+                            GeneralUtilities.SetIsEnabled(MainWindow.Reference.btnReportPanelSave, true);
                             Application.Current.Shutdown();
                             return;
                         }
                     }
                 }
-                GeneralUtilities.SetVisibility(TradeTiger.GetInstance().btnReportPanelSave, Visibility.Collapsed);
+                GeneralUtilities.SetVisibility(MainWindow.Reference.btnReportPanelSave, Visibility.Collapsed);
             }
             catch (Exception ex)
             {
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // For square-off and reverse, nothing more happens unless the
                                 // order-position report is in row open mode.
-                                if (ReportHelper.IsOrdPosReportInRowOpenMode(TradeTiger.GetInstance()))
+                                if (ReportHelper.IsOrdPosReportInRowOpenMode(MainWindow.Reference))
                                     break;
                                 else
                                     return;
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger
                         case "WatchList":
                             {
                                 if (Constants.IsNewReport)
-                                    FeedHelper.SendRefreshWatchListRequest(TradeTiger.GetInstance(), Token, false);
+                                    FeedHelper.SendRefreshWatchListRequest(MainWindow.Reference, Token, false);
                                 break;
                             }
                     }
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger
                 // Marshalled to the UI dispatcher because the update may come from a non-UI
                 // thread; BeginInvoke returns before it runs, so errors inside it are not caught
                 // here.
-                TradeTiger.GetInstance().Dispatcher.BeginInvoke(
+                MainWindow.Reference.Dispatcher.BeginInvoke(
                     new Action(UpdateSMSProgressOnGloblLib), System.Windows.Threading.DispatcherPriority.Normal);
             }
             catch (Exception ex)
@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                TradeTiger.GetInstance().Dispatcher.BeginInvoke(
+                MainWindow.Reference.Dispatcher.BeginInvoke(
                                  new Action(() =>
                                  {
                                      BlockUi.GetInstance().UpdateSplashText(AppLanguages.LoadingReports + name);
