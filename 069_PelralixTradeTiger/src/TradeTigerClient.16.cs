@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
 
 					if (ordertype == Constants.OrderType.Buy || ordertype == Constants.OrderType.Sell || ordertype == Constants.OrderType.ClosePosition)
 					{
-						string themeName = ThemeManager.Current.ThemeName;
+						string themeName = Themes.CurrentTheme;
 						if (themeName == StringTable.Get(13950))
 							Instance.SetWindowTheme(StringTable.Get(19691), ordertype.ToString() + StringTable.Get(19702));
 						else if (themeName == StringTable.Get(19682))
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
 												// Only the two theme names tested here get a
 												// per-order-type window style. Any other theme
 												// leaves the window style unchanged.
-												string themeName = ThemeManager.Current.ThemeName;
+												string themeName = Themes.CurrentTheme;
 												if (themeName == StringTable.Get(13950))
 													Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 												else if (themeName == StringTable.Get(19682))
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger
 								orderWindowControl.SetOrder(currentOrder);
 								if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 								{
-									string themeName = ThemeManager.Current.ThemeName;
+									string themeName = Themes.CurrentTheme;
 									if (themeName == StringTable.Get(13950))
 										Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 									else if (themeName == StringTable.Get(19682))
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger
 
 											if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 											{
-												string themeName = ThemeManager.Current.ThemeName;
+												string themeName = Themes.CurrentTheme;
 												if (themeName == StringTable.Get(13950))
 													Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 												else if (themeName == StringTable.Get(19682))
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
 									orderWindowControl.SetOrder(currentOrder);
 									if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 									{
-										string themeName = ThemeManager.Current.ThemeName;
+										string themeName = Themes.CurrentTheme;
 										if (themeName == StringTable.Get(13950))
 											Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 										else if (themeName == StringTable.Get(19682))
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger
 								case Pelralix.TradeTiger.Global.Constants.OrderType.StoplossSell:
 								case Pelralix.TradeTiger.Global.Constants.OrderType.ClosePosition:
 								case Pelralix.TradeTiger.Global.Constants.OrderType.ConversionBuy:
-									string themeName = ThemeManager.Current.ThemeName;
+									string themeName = Themes.CurrentTheme;
 									if (themeName == StringTable.Get(13950))
 										Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 									else if (themeName == StringTable.Get(19682))
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger
 
 								if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 								{
-									string themeName = ThemeManager.Current.ThemeName;
+									string themeName = Themes.CurrentTheme;
 									if (themeName == StringTable.Get(13950))
 										Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 									else if (themeName == StringTable.Get(19682))

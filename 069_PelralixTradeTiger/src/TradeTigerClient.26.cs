@@ -48,9 +48,9 @@ namespace Pelralix.TradeTiger
 				// The download asks only for alert plans newer than the highest serial number
 				// already held, so a missing or empty "Alert" list sends 0 and requests the whole
 				// set.
-				if (IgniteStore.Current.DicIgniteValues.Count() > 0 && IgniteStore.Current.DicIgniteValues.ContainsKey("Alert"))
+				if (Ignite.CmdIgnite.GetInstance().DicIgniteValues.Count() > 0 && Ignite.CmdIgnite.GetInstance().DicIgniteValues.ContainsKey("Alert"))
 				{
-					if (IgniteStore.Current.DicIgniteValues["Alert"].Count == 0)
+					if (Ignite.CmdIgnite.GetInstance().DicIgniteValues["Alert"].Count == 0)
 					{
 						// The zero case writes "0|;" while the non-empty case writes the serial
 						// with no "|" before ";".
@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger
 					{
 						// Max is safe here only because the empty list is handled in the branch
 						// above; Max on an empty sequence throws.
-						int maxSerialNumber = IgniteStore.Current.DicIgniteValues["Alert"].Max((RiskData o) => o.SerialNumber);
+						int maxSerialNumber = Ignite.CmdIgnite.GetInstance().DicIgniteValues["Alert"].Max((RiskData o) => o.SerialNumber);
 						stringBuilder.Append(maxSerialNumber).Append(";");
 					}
 				}
