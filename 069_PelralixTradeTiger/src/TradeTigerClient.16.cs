@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteLog(ex.Message);
+				GeneralEvents.Reference.WriteLog(ex.Message);
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
 
 					if (ordertype == Constants.OrderType.Buy || ordertype == Constants.OrderType.Sell || ordertype == Constants.OrderType.ClosePosition)
 					{
-						string themeName = ThemeManager.Current.ThemeName;
+						string themeName = Themes.CurrentTheme;
 						if (themeName == StringTable.Get(13950))
 							Instance.SetWindowTheme(StringTable.Get(19691), ordertype.ToString() + StringTable.Get(19702));
 						else if (themeName == StringTable.Get(19682))
@@ -116,12 +116,12 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+					MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 				}
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(StringTable.Get(19873), ex);
+				GeneralEvents.Reference.WriteErrorLog(StringTable.Get(19873), ex);
 			}
 		}
 
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
 												// Only the two theme names tested here get a
 												// per-order-type window style. Any other theme
 												// leaves the window style unchanged.
-												string themeName = ThemeManager.Current.ThemeName;
+												string themeName = Themes.CurrentTheme;
 												if (themeName == StringTable.Get(13950))
 													Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 												else if (themeName == StringTable.Get(19682))
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
 									}
 									else
 									{
-										MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+										MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 									}
 
 								}
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger
 								orderWindowControl.SetOrder(currentOrder);
 								if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 								{
-									string themeName = ThemeManager.Current.ThemeName;
+									string themeName = Themes.CurrentTheme;
 									if (themeName == StringTable.Get(13950))
 										Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 									else if (themeName == StringTable.Get(19682))
@@ -326,13 +326,13 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 							}
 						}
 					}
 					else
 					{
-						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 					}
 				}
 				else
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger
 
 											if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 											{
-												string themeName = ThemeManager.Current.ThemeName;
+												string themeName = Themes.CurrentTheme;
 												if (themeName == StringTable.Get(13950))
 													Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 												else if (themeName == StringTable.Get(19682))
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
 										}
 										else
 										{
-											MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+											MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 										}
 									}
 								}
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
 									orderWindowControl.SetOrder(currentOrder);
 									if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 									{
-										string themeName = ThemeManager.Current.ThemeName;
+										string themeName = Themes.CurrentTheme;
 										if (themeName == StringTable.Get(13950))
 											Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 										else if (themeName == StringTable.Get(19682))
@@ -466,13 +466,13 @@ namespace Pelralix.TradeTiger
 								}
 								else
 								{
-									MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+									MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 								}
 							}
 						}
 						else
 						{
-							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 						}
 						// Reset whatever path ran after unlocking, so each locked call prompts
 						// again.
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger
 								case Pelralix.TradeTiger.Global.Constants.OrderType.StoplossSell:
 								case Pelralix.TradeTiger.Global.Constants.OrderType.ClosePosition:
 								case Pelralix.TradeTiger.Global.Constants.OrderType.ConversionBuy:
-									string themeName = ThemeManager.Current.ThemeName;
+									string themeName = Themes.CurrentTheme;
 									if (themeName == StringTable.Get(13950))
 										Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 									else if (themeName == StringTable.Get(19682))
@@ -540,13 +540,13 @@ namespace Pelralix.TradeTiger
 						}
 						else
 						{
-							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 						}
 
 					}
 					else
 					{
-						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+						MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 					}
 
 				}
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger
 
 								if (orderType == Constants.OrderType.Buy || orderType == Constants.OrderType.Sell || orderType == Constants.OrderType.ClosePosition)
 								{
-									string themeName = ThemeManager.Current.ThemeName;
+									string themeName = Themes.CurrentTheme;
 									if (themeName == StringTable.Get(13950))
 										Instance.SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
 									else if (themeName == StringTable.Get(19682))
@@ -586,12 +586,12 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+								MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again !", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 							}
 						}
 						else
 						{
-							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OkButton);
+							MsgBox.MessageBoxResult messageBoxResult = MsgBox.Show("Terminal is not connected, please connect your internet and try again.", Constants.MessageBoxCaption, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
 						}
 
 						Instance.IsUnlockSucces = false;
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				LogService.Instance.WriteErrorLog(ex);
+				GeneralEvents.Reference.WriteErrorLog(ex);
 			}
 		}
 

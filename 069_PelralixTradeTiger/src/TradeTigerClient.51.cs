@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
         internal void InitializeSheruAmiSettingWindow()
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
         private void objAmiProcessOrder_OnBulkOrder(Global.BulkOrderRequestCommodity e)
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LoggingService.instance.ExceptionLogWriter(MethodBase.GetCurrentMethod().ToString(), ex);
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
             }
         }
 
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WBU.A().F(ex.ToString());
+                global::A.WBU.A().F(ex.ToString());
             }
         }
         public void AddStgyScripWindow_OnAddScrip(string sender, AddStgyScripControl.CScripCombination objcomb)
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WBU.A().F(ex.ToString());
+                global::A.WBU.A().F(ex.ToString());
             }
         }
 
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                WBU.A().F(ex.StackTrace + ex.Message);
+                global::A.WBU.A().F(ex.StackTrace + ex.Message);
             }
         }
         internal void InitializeStgySettingWindow()
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WBU.A().F(ex.ToString());
+                global::A.WBU.A().F(ex.ToString());
             }
         }
         public void StgySettingWindow_OnCloseStgySetting()
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                WBU.A().F(ex.StackTrace + ex.Message);
+                global::A.WBU.A().F(ex.StackTrace + ex.Message);
             }
         }
     }
