@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
                 // BCIndexMaster cleared and the menu empty.
                 List<CashIndexMaster> sortedHeader = MarketData.BCIndexMaster.Values.ToList();
 
-                sortedHeader.Sort((x, y) => x.Name.CompareTo(y.Name));
+                sortedHeader.Sort((x, y) => x.IndexName.CompareTo(y.IndexName));
                 MarketData.BCIndexMaster.Clear();
                 MarketData.BCIndexMaster = sortedHeader.ToDictionary(x => x.ExchangeToken);
 
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
                             RibbonMenuItem sh = new RibbonMenuItem();
                             sh.Header = Convert.ToString(indexGroup);
 
-                            var nseIndexes = MarketData.BCIndexMaster.Values.Where(x => x.ExchangeCode == "C" && x.IndxGroupName == indexGroup).OrderBy(x => x.Name);
+                            var nseIndexes = MarketData.BCIndexMaster.Values.Where(x => x.ExchangeCode == "C" && x.IndexGroup == indexGroup).OrderBy(x => x.IndexName);
                             if (!string.IsNullOrEmpty(toolTips(indexGroup)))
                                 BindHover(sh, this.TryFindResource(toolTips(indexGroup)));
 
@@ -155,12 +155,12 @@ namespace Pelralix.TradeTiger
                                     // the change is written back to the shared CashIndexMaster.
                                     // Later lookups by Name, such as OpenBSEPredefineMktWatch,
                                     // must therefore use the rewritten name.
-                                    if (Convert.ToString(item.Name).Contains(".PT"))
-                                        item.Name = Convert.ToString(item.Name).Replace(".PT", ".85");
+                                    if (Convert.ToString(item.IndexName).Contains(".PT"))
+                                        item.IndexName = Convert.ToString(item.IndexName).Replace(".PT", ".85");
 
-                                    rmi.Header = item.Name;
-                                    if (!string.IsNullOrEmpty(toolTips(item.Name)))
-                                        BindHover(rmi, this.TryFindResource(toolTips(item.Name)));
+                                    rmi.Header = item.IndexName;
+                                    if (!string.IsNullOrEmpty(toolTips(item.IndexName)))
+                                        BindHover(rmi, this.TryFindResource(toolTips(item.IndexName)));
                                     rmi.Click += new RoutedEventHandler(rmi1_Click);
 
                                     // After two items a new Auto row is added. For example, five
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger
 
                             // Unlike the NSE filter, names ending in "PT" are left out here before
                             // any rename is applied.
-                            var bseIndexes = MarketData.BCIndexMaster.Values.Where(x => x.ExchangeCode == "C" && !x.Name.EndsWith("PT") && x.IndxGroupName == indexGroup).OrderBy(x => x.Name);
+                            var bseIndexes = MarketData.BCIndexMaster.Values.Where(x => x.ExchangeCode == "C" && !x.IndexName.EndsWith("PT") && x.IndexGroup == indexGroup).OrderBy(x => x.IndexName);
 
                             if (!string.IsNullOrEmpty(toolTips(indexGroup)))
                                 BindHover(shBSE, this.TryFindResource(toolTips(indexGroup)));
@@ -208,11 +208,11 @@ namespace Pelralix.TradeTiger
                                 try
                                 {
                                     RibbonMenuItem rmi = new RibbonMenuItem();
-                                    if (Convert.ToString(item.Name).Contains(".PT"))
-                                        item.Name = Convert.ToString(item.Name).Replace(".PT", ".85");
-                                    rmi.Header = item.Name;
-                                    if (!string.IsNullOrEmpty(toolTips(item.Name)))
-                                        BindHover(rmi, this.TryFindResource(toolTips(item.Name)));
+                                    if (Convert.ToString(item.IndexName).Contains(".PT"))
+                                        item.IndexName = Convert.ToString(item.IndexName).Replace(".PT", ".85");
+                                    rmi.Header = item.IndexName;
+                                    if (!string.IsNullOrEmpty(toolTips(item.IndexName)))
+                                        BindHover(rmi, this.TryFindResource(toolTips(item.IndexName)));
                                     rmi.Click += new RoutedEventHandler(rmi1_Click);
 
                                     if (gq == 2)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var objBSEIndex = MarketData.BCIndexMaster.Values.Where(x => x.Name == header).First();
+                var objBSEIndex = MarketData.BCIndexMaster.Values.Where(x => x.IndexName == header).First();
                 var indexes = MarketData.BCScripmaster.Values.Where(x => x.InterExchangeCode == objBSEIndex.InterExchangeCode).OrderBy(x => x.Name);
                 if (indexes.Count() > 0)
                 {
