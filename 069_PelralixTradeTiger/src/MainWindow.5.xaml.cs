@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The settings window is constructed, then shown as a tool window, then its Market Watch
-        /// tab is given focus. The focus call reaches it through Tiger.MainWnd.UserSettingsWindow,
+        /// tab is given focus. The focus call reaches it through MainWindow.Reference.UserSettingsWindow,
         /// not through the new instance.
         /// </summary>
         private void Properties_Click(object sender, RoutedEventArgs e)
@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger
                 new UserSettingsWindow(this, Constants.SHOW_USER_SETTING_TAB);
                 bool isShow = ShowToolWindow(Constants.SHOW_USER_SETTING_TAB, true);
 
-                bool isTabSelected = Tiger.MainWnd.UserSettingsWindow.tabMarketWatch.Focus();
+                bool isTabSelected = MainWindow.Reference.UserSettingsWindow.tabMarketWatch.Focus();
             }
             catch (Exception ex)
             {
@@ -51,9 +51,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Tiger.MainWnd.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
-                    OrderInfo orderInfo = GlobalMethods.GetScripInfo(Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], Constants.OrderType.None, Constants.OrderTradeType.None);
+                    OrderInfo orderInfo = GlobalMethods.GetScripInfo(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], Constants.OrderType.None, Constants.OrderTradeType.None);
 
                     // NC and MC build the URL from the instrument ticker and open it through the
                     // secure-open mode.
@@ -160,9 +160,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void Export_Click(object sender, RoutedEventArgs e)
         {
-            if (Tiger.MainWnd.DicMarketWatchCollection.Count > 0)
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
             {
-                Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ExportToExcel();
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ExportToExcel();
             }
             else
             {
@@ -188,14 +188,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsGridLineVisible)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsGridLineVisible)
                 {
-                    Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(false);
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(false);
                     qc.Label = "Show Grid Line";
                 }
                 else
                 {
-                    Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(true);
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(true);
                     qc.Label = "Hide Grid Line";
                 }
             }
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger
             {
                 new UserSettingsWindow(this, Constants.SHOW_USER_SETTING_TAB);
                 bool isShow = ShowToolWindow(Constants.SHOW_USER_SETTING_TAB, true);
-                bool isTabSelected = Tiger.MainWnd.UserSettingsWindow.tiShortcuts.Focus();
+                bool isTabSelected = MainWindow.Reference.UserSettingsWindow.tiShortcuts.Focus();
             }
             catch (Exception ex)
             {
@@ -268,9 +268,9 @@ namespace Pelralix.TradeTiger
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
                 ShowToolWindow("Select Watch List..", true);
 
-                if (Tiger.MainWnd.SelectWatchListWindow != null)
+                if (MainWindow.Reference.SelectWatchListWindow != null)
                 {
-                    Tiger.MainWnd.SelectWatchListWindow.LoadWatchList("TOPTRADED");
+                    MainWindow.Reference.SelectWatchListWindow.LoadWatchList("TOPTRADED");
                 }
             }
             catch (Exception ex)
@@ -286,9 +286,9 @@ namespace Pelralix.TradeTiger
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
                 ShowToolWindow("Select Watch List..", true);
 
-                if (Tiger.MainWnd.SelectWatchListWindow != null)
+                if (MainWindow.Reference.SelectWatchListWindow != null)
                 {
-                    Tiger.MainWnd.SelectWatchListWindow.LoadWatchList("BEST20");
+                    MainWindow.Reference.SelectWatchListWindow.LoadWatchList("BEST20");
                 }
             }
             catch (Exception ex)
@@ -304,9 +304,9 @@ namespace Pelralix.TradeTiger
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
                 ShowToolWindow("Select Watch List..", true);
 
-                if (Tiger.MainWnd.SelectWatchListWindow != null)
+                if (MainWindow.Reference.SelectWatchListWindow != null)
                 {
-                    Tiger.MainWnd.SelectWatchListWindow.LoadWatchList("WORST20");
+                    MainWindow.Reference.SelectWatchListWindow.LoadWatchList("WORST20");
                 }
             }
             catch (Exception ex)
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
                 ShowToolWindow("Select Watch List..", true);
 
-                Tiger.MainWnd.SelectWatchListWindow.ShowOneClickFilters();
+                MainWindow.Reference.SelectWatchListWindow.ShowOneClickFilters();
             }
             catch (Exception ex)
             {
@@ -386,9 +386,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Tiger.MainWnd.DicMarketWatchCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
-                    if ((Tiger.MainWnd.MXExchange.ScripInMarketWatch.Count > 0) || (Tiger.MainWnd.NXExchange.ScripInMarketWatch.Count > 0))
+                    if ((TradeTigerClient.Reference.FeedServerExchanges.MXExchange.ScripInMarketWatch.Count > 0) || (TradeTigerClient.Reference.FeedServerExchanges.NXExchange.ScripInMarketWatch.Count > 0))
                     {
                         ShowSegmentWindow(Constants.Segement.MCX);
                     }
@@ -416,9 +416,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void ToolsDerivative_Click(object sender, RoutedEventArgs e)
         {
-            if (Tiger.MainWnd.DicMarketWatchCollection.Count > 0)
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
             {
-                if ((Tiger.MainWnd.NFExchange.ScripInMarketWatch.Count > 0) || (Tiger.MainWnd.BFExchange.ScripInMarketWatch.Count > 0))
+                if ((TradeTigerClient.Reference.FeedServerExchanges.NFExchange.ScripInMarketWatch.Count > 0) || (TradeTigerClient.Reference.FeedServerExchanges.BFExchange.ScripInMarketWatch.Count > 0))
                 {
                     ShowSegmentWindow(Constants.Segement.FNO);
                 }
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Tiger.WindowExistorNot.ShowSeparateReportsWnd)
+                if (Constants.UserSettings.ShowSeparateReportsWnd)
                 {
                     switch (reportsName)
                     {
@@ -454,33 +454,33 @@ namespace Pelralix.TradeTiger
                         case ReportsName.DeriOrderReport:
                             CreateFOrderReportToolWindow("FO Order Report", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndDeriOrderReport, null);
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndDeriOrderReport, null);
                             // Only a user click that is online clears the item. Layout restore and
                             // offline mode leave the previous selection on the FO Order Report
                             // window.
                             if (isFromUserClick && (Constants.UserMode != Constants.User.Offline))
                             {
-                                Tiger.MainWnd.FOOrderRptWindow.item = null;
+                                TradeTigerClient.Reference.FOOrderRptWindow.item = null;
                             }
                             break;
 
                         case ReportsName.TurnOver:
                             CreateTurnOverReportToolWindow("Net Positions", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndTurnOverReport, null);
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndTurnOverReport, null);
                             if (Constants.UserMode != Constants.User.Offline)
                             {
-                                Tiger.MainWnd.TurnOverRptWindow.item = custId;
+                                TradeTigerClient.Reference.TurnOverRptWindow.item = custId;
                             }
                             break;
 
                         case ReportsName.UlWiseMargin:
                             CreateULMarginReportToolWindow("Underlying Wise Margin Report", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndULWiseReport, null);
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndULWiseReport, null);
                             if (Constants.UserMode != Constants.User.Offline)
                             {
-                                Tiger.MainWnd.ULWiseRptWindow.item = custId;
+                                TradeTigerClient.Reference.ULWiseRptWindow.item = custId;
                             }
                             break;
 
@@ -489,29 +489,29 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CurrencyLimitStmtReport:
                             CreateCurrLimitStmtReportToolWindow("Currency Derivatives Limit Statement", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndcurrencyLimitstmtReport, null);
-                            Tiger.MainWnd.currencyLimitstmtRptWindow.item = custId;
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndcurrencyLimitstmtReport, null);
+                            TradeTigerClient.Reference.currencyLimitstmtRptWindow.item = custId;
                             break;
 
                         case ReportsName.CommLimitReport:
                             CreateCommLimitStmtReportToolWindow("Commodity Derivatives Limit Statement", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndCommLimitReport, null);
-                            Tiger.MainWnd.CommLimitRptWindow.item = custId;
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndCommLimitReport, null);
+                            TradeTigerClient.Reference.CommLimitRptWindow.item = custId;
                             break;
 
                         case ReportsName.ExcerciseAssignReport:
                             CreateExerciseAssignReportToolWindow("Exercise Statement", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndExcerciseAssignReport, null);
-                            Tiger.MainWnd.ExcerciseAssignRptwindow.item = custId;
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndExcerciseAssignReport, null);
+                            TradeTigerClient.Reference.ExcerciseAssignRptwindow.item = custId;
                             break;
 
                         case ReportsName.PositionAnalysisReport:
                             CreatePositionAnalysisReportToolWindow("Position Analysis Report", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndPositionAnalysisReport, null);
-                            Tiger.MainWnd.PositionAnalysisRptWindow.item = custId;
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndPositionAnalysisReport, null);
+                            TradeTigerClient.Reference.PositionAnalysisRptWindow.item = custId;
                             break;
 
                         // Any report name without its own case opens as the FO Order Report, so a
@@ -520,10 +520,10 @@ namespace Pelralix.TradeTiger
                         default:
                             CreateFOrderReportToolWindow("FO Order Report", "");
 
-                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndDeriOrderReport, null);
+                            XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndDeriOrderReport, null);
                             if (isFromUserClick && (Constants.UserMode != Constants.User.Offline))
                             {
-                                Tiger.MainWnd.FOOrderRptWindow.item = null;
+                                TradeTigerClient.Reference.FOOrderRptWindow.item = null;
                             }
                             break;
                     }
@@ -533,12 +533,12 @@ namespace Pelralix.TradeTiger
                     // Combined mode. Every report is a tab of one All Derivatives window, and
                     // custId is never applied here. An online user click clears the item to null.
                     CreateAllDeriReportToolWindow("All Derivatives Reports", reportsName, "");
-                    XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndAllDerivativesReport, null);
+                    XMLParsingFile.ReadLayoutFile(MainWindow.Reference, reportsName, ToolWndAllDerivativesReport, null);
                     if (isFromUserClick)
                     {
                         if (Constants.UserMode != Constants.User.Offline)
                         {
-                            Tiger.MainWnd.AllDerivativesRptWindow.item = null;
+                            TradeTigerClient.Reference.AllDerivativesRptWindow.item = null;
                         }
                     }
                 }
@@ -567,12 +567,12 @@ namespace Pelralix.TradeTiger
                     {
                         // If FO pre-login loading has not finished, the method returns before
                         // anything is queued or any window is created.
-                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                        if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
 
                         // The report request is queued to the sequence-message queue first, and
                         // the window is opened after that.
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.DeriOrderReport, exchange);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.DeriOrderReport, exchange);
                         MCXOpenWindow(ReportsName.DeriOrderReport, true, null);
                     }
                 }
@@ -582,9 +582,9 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.IsNewFOReport)
                         {
-                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                 return;
-                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.DeriOrderReport, exchange);
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.DeriOrderReport, exchange);
                             MCXOpenWindow(ReportsName.DeriOrderReport, false, null);
                             MainWnd.ShowSepWnd(ReportsName.DeriOrderReport);
                         }
@@ -593,15 +593,15 @@ namespace Pelralix.TradeTiger
                     {
                         // UnlockedMessage prompts for unlock. IsUnlockSucces is read straight
                         // afterwards, so it must be set by the time the prompt returns.
-                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        Tiger.BlockMode.UnlockedMessage(MainWindow.Reference, GlobalFieldNames.ReportsWnd);
                         if (IsUnlockSucces)
                         {
                             if (Constants.IsNewFOReport)
                             {
-                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                     return;
 
-                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.DeriOrderReport, exchange);
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.DeriOrderReport, exchange);
                                 MCXOpenWindow(ReportsName.DeriOrderReport, true, null);
                             }
                         }
@@ -627,9 +627,9 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.IsNewFOReport)
                     {
-                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                        if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.TurnOver, exchange);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.TurnOver, exchange);
                         MCXOpenWindow(ReportsName.TurnOver, true, custID);
                     }
                 }
@@ -639,24 +639,24 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.IsNewFOReport)
                         {
-                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                 return;
-                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.TurnOver, exchange);
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.TurnOver, exchange);
                             MCXOpenWindow(ReportsName.TurnOver, false, null);
                             MainWnd.ShowSepWnd(ReportsName.TurnOver);
                         }
                     }
                     else
                     {
-                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        Tiger.BlockMode.UnlockedMessage(MainWindow.Reference, GlobalFieldNames.ReportsWnd);
                         if (IsUnlockSucces)
                         {
                             if (Constants.IsNewFOReport)
                             {
-                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                     return;
 
-                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.TurnOver, exchange);
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.TurnOver, exchange);
                                 MCXOpenWindow(ReportsName.TurnOver, true, custID);
                             }
                         }
@@ -681,10 +681,10 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.IsNewFOReport)
                     {
-                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                        if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
 
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.UlWiseMargin, exchange);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.UlWiseMargin, exchange);
                         MCXOpenWindow(ReportsName.UlWiseMargin, true, custID);
                     }
                 }
@@ -694,23 +694,23 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.IsNewFOReport)
                         {
-                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                 return;
-                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.UlWiseMargin, exchange);
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.UlWiseMargin, exchange);
                             MCXOpenWindow(ReportsName.UlWiseMargin, false, null);
                             MainWnd.ShowSepWnd(ReportsName.UlWiseMargin);
                         }
                     }
                     else
                     {
-                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        Tiger.BlockMode.UnlockedMessage(MainWindow.Reference, GlobalFieldNames.ReportsWnd);
                         if (IsUnlockSucces)
                         {
                             if (Constants.IsNewFOReport)
                             {
-                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                     return;
-                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.UlWiseMargin, exchange);
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.UlWiseMargin, exchange);
                                 MCXOpenWindow(ReportsName.UlWiseMargin, true, custID);
                             }
                         }
@@ -735,10 +735,10 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.IsNewFOReport)
                     {
-                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                        if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
 
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CurrencyLimitStmtReport, GlobalFieldNames.NC);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CurrencyLimitStmtReport, GlobalFieldNames.NC);
                         MCXOpenWindow(ReportsName.CurrencyLimitStmtReport, true, custID);
                     }
                 }
@@ -748,25 +748,25 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.IsNewFOReport)
                         {
-                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                 return;
 
-                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CurrencyLimitStmtReport, null);
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CurrencyLimitStmtReport, null);
                             MCXOpenWindow(ReportsName.CurrencyLimitStmtReport, false, null);
                             MainWnd.ShowSepWnd(ReportsName.CurrencyLimitStmtReport);
                         }
                     }
                     else
                     {
-                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        Tiger.BlockMode.UnlockedMessage(MainWindow.Reference, GlobalFieldNames.ReportsWnd);
                         if (IsUnlockSucces)
                         {
                             if (Constants.IsNewFOReport)
                             {
-                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                     return;
 
-                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CurrencyLimitStmtReport, null);
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CurrencyLimitStmtReport, null);
                                 MCXOpenWindow(ReportsName.CurrencyLimitStmtReport, true, custID);
                             }
                         }
@@ -791,10 +791,10 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.IsNewFOReport)
                     {
-                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                        if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
 
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
                         MCXOpenWindow(ReportsName.CommLimitReport, true, custID);
                     }
                 }
@@ -804,23 +804,23 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.IsNewFOReport)
                         {
-                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                 return;
-                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
                             MCXOpenWindow(ReportsName.CommLimitReport, false, null);
                             MainWnd.ShowSepWnd(ReportsName.CommLimitReport);
                         }
                     }
                     else
                     {
-                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        Tiger.BlockMode.UnlockedMessage(MainWindow.Reference, GlobalFieldNames.ReportsWnd);
                         if (IsUnlockSucces)
                         {
                             if (Constants.IsNewFOReport)
                             {
-                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                     return;
-                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
                                 MCXOpenWindow(ReportsName.CommLimitReport, true, custID);
                             }
                         }
@@ -845,10 +845,10 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.IsNewFOReport)
                     {
-                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                        if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
 
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.ExcerciseAssignReport, null);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.ExcerciseAssignReport, null);
                         MCXOpenWindow(ReportsName.ExcerciseAssignReport, true, custID);
                     }
                 }
@@ -858,24 +858,24 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.IsNewFOReport)
                         {
-                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                 return;
 
-                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.ExcerciseAssignReport, exchange);
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.ExcerciseAssignReport, exchange);
                             MCXOpenWindow(ReportsName.ExcerciseAssignReport, false, null);
                             MainWnd.ShowSepWnd(ReportsName.ExcerciseAssignReport);
                         }
                     }
                     else
                     {
-                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        Tiger.BlockMode.UnlockedMessage(MainWindow.Reference, GlobalFieldNames.ReportsWnd);
                         if (IsUnlockSucces)
                         {
                             if (Constants.IsNewFOReport)
                             {
-                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                     return;
-                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.ExcerciseAssignReport, null);
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.ExcerciseAssignReport, null);
                                 MCXOpenWindow(ReportsName.ExcerciseAssignReport, true, custID);
                             }
                         }
