@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger
                 toolwndLoginNew.Activate(activate);
                 // The flag is set after activation and before the screen is initialised, so code
                 // that checks it during initialisation sees login as open.
-                TTWindowsUtil.GetTTWindow<MainWindow>().IsLoginWindowOpen = true;
+                MainWindow.Reference.IsLoginWindowOpen = true;
                 ScreenUtils.InitializeLoginScreen(ucLogin);
                 
                 // When IsLDAvailable is set, automatic server selection is forced on before the
@@ -124,16 +124,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                // The control is held on the main window instance, so every caller shares one
+                // The control is held on the client instance, so every caller shares one
                 // instance.
-                if (TTWindowsUtil.GetTTWindow<MainWindow>().ucATViewConfirm == null)
-                    TTWindowsUtil.GetTTWindow<MainWindow>().InitAlertTriggeringConfirmation();
+                if (TradeTigerClient.Reference.ucATViewConfirm == null)
+                    TradeTigerClient.Reference.EnsureATViewConfirm();
 
                 if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                    
                     ToolAlertForScrip = Docking.CreateToolWindow();
-                    ToolAlertForScrip.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucATViewConfirm;
+                    ToolAlertForScrip.Content = TradeTigerClient.Reference.ucATViewConfirm;
                     ToolAlertForScrip.Key = toolWndKey;
                     ToolAlertForScrip.Name = toolWndKey;
                     // AnchorableDockModes.None keeps the panel floating. It cannot be docked into
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     ToolAlertForScrip = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
-                    ToolAlertForScrip.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucATViewConfirm; 
+                    ToolAlertForScrip.Content = TradeTigerClient.Reference.ucATViewConfirm; 
                 }
             }
             catch (Exception ex)
@@ -163,15 +163,15 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList == null)
-                    TTWindowsUtil.GetTTWindow<MainWindow>().LoadAlertList();
+                if (MainWindow.Reference.ucAlertList == null)
+                    MainWindow.Reference.LoadAlertList();
 
                 if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolAlertList = Docking.CreateToolWindow();
                     AlertToTrade.OpenAlertList.colAlertList.Clear();
                     AlertToTrade.OpenAlertList.colAlertArchieve.Clear();
-                    ToolAlertList.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList;
+                    ToolAlertList.Content = MainWindow.Reference.ucAlertList;
                     ToolAlertList.Key = toolWndKey;
                     ToolAlertList.Name = toolWndKey;
                     ToolAlertList.AllowDock = AnchorableDockModes.None;
@@ -180,15 +180,15 @@ namespace Pelralix.TradeTiger
                     // Roughly centred on the main window at 989 x 415. A 1280 x 800 window gives
                     // an origin of (190, 193). A main window narrower than 900 gives a negative X.
                     ToolAlertList.InitializeFloatingWindow(new Point((double)Width / 2 - 450, (double)Height / 2 - 207), new Size(989, 415));
-                    AlertList.SetAlertBrushColor(TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList);
+                    AlertList.SetAlertBrushColor(MainWindow.Reference.ucAlertList);
                 }
                 else
                 {
                     AlertToTrade.OpenAlertList.colAlertList.Clear();
                     AlertToTrade.OpenAlertList.colAlertArchieve.Clear();
                     ToolAlertList = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
-                    ToolAlertList.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList;
-                    AlertList.SetAlertBrushColor(TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList);
+                    ToolAlertList.Content = MainWindow.Reference.ucAlertList;
+                    AlertList.SetAlertBrushColor(MainWindow.Reference.ucAlertList);
                 }
             }
             catch (Exception ex)
@@ -205,13 +205,13 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if ((TTWindowsUtil.GetTTWindow<MainWindow>().ucIgniteMentor == null))
-                    TTWindowsUtil.GetTTWindow<MainWindow>().LoadIgniteMentorReport();
+                if ((MainWindow.Reference.ucIgniteMentor == null))
+                    MainWindow.Reference.LoadIgniteMentorReport();
 
                 if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolIgniteMentorReport = Docking.CreateToolWindow();
-                    ToolIgniteMentorReport.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucIgniteMentor;
+                    ToolIgniteMentorReport.Content = MainWindow.Reference.ucIgniteMentor;
                     ToolIgniteMentorReport.Key = toolWndKey;
                     ToolIgniteMentorReport.Name = toolWndKey;
                     ToolIgniteMentorReport.AllowDock = AnchorableDockModes.None;
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     ToolIgniteMentorReport = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
-                    ToolIgniteMentorReport.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucIgniteMentor;
+                    ToolIgniteMentorReport.Content = MainWindow.Reference.ucIgniteMentor;
                 }
             }
             catch (Exception ex)
@@ -241,14 +241,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup == null)
-                    TTWindowsUtil.GetTTWindow<MainWindow>().LoadAlertGroup();
-                TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup.alertListGroupedByScrip = objAlert;
+                if (MainWindow.Reference.ucAlertGroup == null)
+                    MainWindow.Reference.LoadAlertGroup();
+                MainWindow.Reference.ucAlertGroup.alertListGroupedByScrip = objAlert;
 
                 if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolAlertGroup = Docking.CreateToolWindow();
-                    ToolAlertGroup.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup;
+                    ToolAlertGroup.Content = MainWindow.Reference.ucAlertGroup;
                     ToolAlertGroup.Key = toolWndKey;
                     ToolAlertGroup.Name = toolWndKey;
                     ToolAlertGroup.AllowDock = AnchorableDockModes.None;
@@ -260,10 +260,10 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     ToolAlertGroup = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
-                    ToolAlertGroup.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup;
+                    ToolAlertGroup.Content = MainWindow.Reference.ucAlertGroup;
                 }
                 // The brush colours are applied on both paths, after the content is attached.
-                AlertList.SetAlertBrushColor(TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup);
+                AlertList.SetAlertBrushColor(MainWindow.Reference.ucAlertGroup);
 
             }
             catch (Exception ex)
@@ -281,14 +281,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TTWindowsUtil.GetTTWindow<MainWindow>().advMarketSummary == null)
-                    TTWindowsUtil.GetTTWindow<MainWindow>().LoadAdvancedMarketSummary();
+                if (MainWindow.Reference.advMarketSummary == null)
+                    MainWindow.Reference.LoadAdvancedMarketSummary();
 
                 if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolWndAdvMarketSummary = Docking.CreateToolWindow();
                     ToolWndAdvMarketSummary.KeyUp += ToolWindow_KeyUp;
-                    ToolWndAdvMarketSummary.Content = TTWindowsUtil.GetTTWindow<MainWindow>().advMarketSummary;
+                    ToolWndAdvMarketSummary.Content = MainWindow.Reference.advMarketSummary;
                     ToolWndAdvMarketSummary.Key = toolWndKey;
                     ToolWndAdvMarketSummary.Name = toolWndKey;
                     ToolWndAdvMarketSummary.AllowDock = AnchorableDockModes.None;
@@ -302,13 +302,13 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     ToolWndAdvMarketSummary = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
-                    ToolWndAdvMarketSummary.Content = TTWindowsUtil.GetTTWindow<MainWindow>().advMarketSummary;
+                    ToolWndAdvMarketSummary.Content = MainWindow.Reference.advMarketSummary;
                 }
                 // The tab is selected after the content is attached, so it works on both the
                 // create and reuse paths.
                 if (isAdvIVScanner)
                 {
-                    TTWindowsUtil.GetTTWindow<MainWindow>().advMarketSummary.SelectIVScannerTab();
+                    MainWindow.Reference.advMarketSummary.SelectIVScannerTab();
                 }
 
                 AddLearnIconInHeader(ToolWndAdvMarketSummary, LanguageConstant.ADV_MARKET_SUMMARY_ACTIVATION, LanguageConstant.ADV_MARKET_SUMMARY_DETAIL);
@@ -337,9 +337,9 @@ namespace Pelralix.TradeTiger
                 DOCFView docfView;
                 // The count check runs before wndDOCF creates a new view, so the limit is enforced
                 // against the views that already exist.
-                if (Format.DataGrid_GetItemCount(TTWindowsUtil.GetTTWindow<MainWindow>().DOCFManager.DOCFCollection) < Constants.DOCFMaxCount)
+                if (Format.DataGrid_GetItemCount(MainWindow.Reference.DOCFManager.DOCFCollection) < Constants.DOCFMaxCount)
                 {
-                    docfView = TTWindowsUtil.GetTTWindow<MainWindow>().wndDOCF(toolWndKey);
+                    docfView = MainWindow.Reference.wndDOCF(toolWndKey);
                     // A layout restore supplies both layoutName and DOCFDataObj. Its data is
                     // copied into the view model, and the ActionWatch checkboxes are synced from
                     // the selected settings.
@@ -379,8 +379,8 @@ namespace Pelralix.TradeTiger
                     // The warning shows the current count, which equals the limit at this point.
                     // For example, with a limit of 5 the message reads prefix + "5" + suffix.
                     var StrMsg = LanguageConstant.MSG_DOCF_NO_MORE_TO_TILE;
-                    var MaxNoOfItem = Format.DataGrid_GetItemCount(TTWindowsUtil.GetTTWindow<MainWindow>().DOCFManager.DOCFCollection);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult rsltMessageBoxResult = Format.CustomMessageBoxShow(StrMsg + MaxNoOfItem.ToString() + LanguageConstant.MSG_DOCF_MAX_COUNT_SUFFIX, UTLGlobal.GetMainWnd(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    var MaxNoOfItem = Format.DataGrid_GetItemCount(MainWindow.Reference.DOCFManager.DOCFCollection);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult rsltMessageBoxResult = Format.CustomMessageBoxShow(StrMsg + MaxNoOfItem.ToString() + LanguageConstant.MSG_DOCF_MAX_COUNT_SUFFIX, MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                     // Returns early without creating a panel or adding a usage record.
                     return ToolWndDOCF;
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndDOCF = Docking.CreateToolWindow();
                     ToolWndDOCF.KeyUp += ToolWindow_KeyUp;
-                    ToolWndDOCF.Content = TTWindowsUtil.GetTTWindow<MainWindow>().DOCFManager.DOCFCollection.GetItemFromKey(toolWndKey);
+                    ToolWndDOCF.Content = MainWindow.Reference.DOCFManager.DOCFCollection.GetItemFromKey(toolWndKey);
                     ToolWndDOCF.Key = toolWndKey;
                     ToolWndDOCF.Name = toolWndKey;
                     ToolWndDOCF.AllowDock = AnchorableDockModes.None;
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     ToolWndDOCF = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
-                    ToolWndDOCF.Content = TTWindowsUtil.GetTTWindow<MainWindow>().DOCFManager.DOCFCollection.GetItemFromKey(toolWndKey);
+                    ToolWndDOCF.Content = MainWindow.Reference.DOCFManager.DOCFCollection.GetItemFromKey(toolWndKey);
                     ToolWndDOCF.Caption = "#DOCF Control";
 
                     if (docfView != null)
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    UTLGlobal.LogWrite(Format.ExceptionFilter(ex));
+                    Logger.Logger.LogWrite(Format.ExceptionFilter(ex));
                 }
 
 
@@ -524,20 +524,20 @@ namespace Pelralix.TradeTiger
             {
                 if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
-                    if (TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner == null)
-                        TTWindowsUtil.GetTTWindow<MainWindow>().LoadIgniteScanner();
+                    if (MainWindow.Reference.ucScanner == null)
+                        MainWindow.Reference.LoadIgniteScanner();
 
                     ToolWindowScanner = Docking.CreateToolWindow();
                     if (isMentorScreen)
                     {
-                        TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.ClickScheduledTime();
+                        MainWindow.Reference.ucScanner.ClickScheduledTime();
                     }
                     else
                     {
-                        TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.GridSettings(isScan);
+                        MainWindow.Reference.ucScanner.GridSettings(isScan);
                     }
                     ToolWindowScanner.KeyUp += ToolWindow_KeyUp;
-                    ToolWindowScanner.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner;
+                    ToolWindowScanner.Content = MainWindow.Reference.ucScanner;
                     ToolWindowScanner.Key = toolWndKey;
                     ToolWindowScanner.Name = toolWndKey;
                     ToolWindowScanner.AllowDock = AnchorableDockModes.None;
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger
                     // both paths so it tracks the current account.
                     ToolWindowScanner.Caption = CheckIsUsingScannerAccount() ? LanguageConstant.OPTIONS_SCANNER_TILE : LanguageConstant.IGNITE_SCANNER_TITLE;
 
-                    TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.MakeUATData();
+                    MainWindow.Reference.ucScanner.MakeUATData();
 
                     dockSiteMain.ToolWindows.Add(ToolWindowScanner);
                     ToolWindowScanner.InitializeFloatingWindow(new Point(140, 150), new Size(850, 500));
@@ -555,16 +555,16 @@ namespace Pelralix.TradeTiger
                     ToolWindowScanner = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     if (isMentorScreen)
                     {
-                        TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.ClickScheduledTime();
+                        MainWindow.Reference.ucScanner.ClickScheduledTime();
                     }
                     else
                     {
-                        TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.GridSettings(isScan);
+                        MainWindow.Reference.ucScanner.GridSettings(isScan);
                     }
-                    TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.MakeUATData();
+                    MainWindow.Reference.ucScanner.MakeUATData();
                     // The scaling factor is reapplied only when an existing panel is reused.
-                    TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.ChangeScalingFactor();
-                    ToolWindowScanner.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner;
+                    MainWindow.Reference.ucScanner.ChangeScalingFactor();
+                    ToolWindowScanner.Content = MainWindow.Reference.ucScanner;
                     ToolWindowScanner.Caption = CheckIsUsingScannerAccount() ? LanguageConstant.OPTIONS_SCANNER_TILE : LanguageConstant.IGNITE_SCANNER_TITLE;
                 }
 
@@ -600,10 +600,10 @@ namespace Pelralix.TradeTiger
                     CreateScannerToolWindow(Constants.IGNITE_SCANNER, true, false);
                     // Conditions are reset before the matched set is added, so earlier conditions
                     // are not kept. IsMentor is cleared before the add.
-                    TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.ResetScannerConditions();
+                    MainWindow.Reference.ucScanner.ResetScannerConditions();
                     bool isIgniteExpanded = IsExpandedIgniteCondition(Constants.IGNITE_SCANNER, true);
-                    TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.IsMentor = false;
-                    TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.AddConditionsFromPreDefinedConditions(resultCondition.ConditionSetName, resultCondition.IsFromMentor, resultCondition.ConditionTag);
+                    MainWindow.Reference.ucScanner.IsMentor = false;
+                    MainWindow.Reference.ucScanner.AddConditionsFromPreDefinedConditions(resultCondition.ConditionSetName, resultCondition.IsFromMentor, resultCondition.ConditionTag);
 
                     break;
                 }
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger
                 if (marketWatchControl == null)
                 {
                     marketWatchControl = ScreenUtils.CreateMarketWatchUserControl(true);
-                    TTWindowsUtil.GetTTWindow<MainWindow>().wndMarketWatch = marketWatchControl;
+                    MainWindow.Reference.wndMarketWatch = marketWatchControl;
                 }
                 ToolWindow toolWndMarketWatch;
                 if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger
                     {
                         toolWndMarketWatch.CanClose = false;
                     }
-                    UTLGlobal.LogWrite("In CreateMarketWatchToolWindow toolwindow created" + toolWndKey);
+                    Logger.Logger.LogWrite("In CreateMarketWatchToolWindow toolwindow created" + toolWndKey);
 
                     toolWndMarketWatch.Language = XmlLanguageHelper.MainWindowLanguage.CurrentLanguage;
                     // When Ctrl is held, the content is set before docking and the tab is not
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger
                 {
                     toolWndMarketWatch = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
 
-                    UTLGlobal.LogWrite("In CreateMarketWatchToolWindow key matching Toolindow key"+toolWndKey+Environment.StackTrace);
+                    Logger.Logger.LogWrite("In CreateMarketWatchToolWindow key matching Toolindow key"+toolWndKey+Environment.StackTrace);
 
                     toolWndMarketWatch.Content = marketWatchControl;
 
@@ -694,7 +694,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UTLGlobal.WriteExceptionLog(ex);
+                Logger.Logger.WriteException(ex);
                 return null;
             }
         }
