@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
                     if (Constants.SessionID != -1)
                     {
                         Constants.SessionID = -1;
-                        if (!Settings.Default.IsStayLoggedOff)
+                        if (!TradeTigerClient.Reference.IsStayLoggedOff)
                         {
                             StockBoard.StockBoardHelper.Reference.HideStockBoardWindow(this, true);
                         }

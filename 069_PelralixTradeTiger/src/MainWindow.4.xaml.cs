@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger
             }
             // This runs after any exception that was caught, so AddScrip is always enabled again
             // when the method ends.
-            MainWindow.Reference.AddScrip.IsEnabled = true;
+            MainWindow.Reference.btnAddScrip.IsEnabled = true;
         }
 
         #endregion
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
                     try
                     {
                         // One symbol can match several contracts, and every match is added.
-                        List<MarketWatchItem> item = ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).MXExchange.DicScripMaster.Values.Where(value => value.Symbol.Equals(predefineScripCaption)).Select<CommScripMaster, MarketWatchItem>(
+                        List<MarketWatchItem> item = TradeTigerClient.Reference.FeedServerExchanges.MXExchange.DicScripMaster.Values.Where(value => value.Symbol.Equals(predefineScripCaption)).Select<CommScripMaster, MarketWatchItem>(
                             (value => MarketWatchConverter.CommonScripMaster_To_MarketWatchItem(value))).ToList<MarketWatchItem>();
                         marketWatchItem.AddRange(item);
                     }
@@ -539,14 +539,14 @@ namespace Pelralix.TradeTiger
             {
                 // Enables AddScrip only when the focused watch has items. This finally can throw
                 // itself if that watch is not in the collection.
-                if (ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection[Constants.LastFocusedMarketWatch].marketWatchItems.Count <= 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].marketWatchItems.Count <= 0)
                 {
-                    MainWindow.Reference.AddScrip.IsEnabled = false;
+                    MainWindow.Reference.btnAddScrip.IsEnabled = false;
 
                 }
                 else
                 {
-                    MainWindow.Reference.AddScrip.IsEnabled = true;
+                    MainWindow.Reference.btnAddScrip.IsEnabled = true;
                 }
             }
         }
@@ -606,18 +606,18 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        List<MarketWatchItem> item = ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).NXExchange.DicScripMaster.Values.Where(value => value.Symbol.Equals(watch)).Select<CommScripMaster, MarketWatchItem>(value => MarketWatchConverter.CommonScripMaster_To_MarketWatchItem(value)).ToList<MarketWatchItem>();
+                        List<MarketWatchItem> item = TradeTigerClient.Reference.FeedServerExchanges.NXExchange.DicScripMaster.Values.Where(value => value.Symbol.Equals(watch)).Select<CommScripMaster, MarketWatchItem>(value => MarketWatchConverter.CommonScripMaster_To_MarketWatchItem(value)).ToList<MarketWatchItem>();
                         marketWatchItem.AddRange(item);
                         // The AddScrip state is recomputed for every symbol; only the value from
                         // the last iteration stays.
-                        if (ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection[Constants.LastFocusedMarketWatch].marketWatchItems.Count <= 0)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].marketWatchItems.Count <= 0)
                         {
-                            MainWindow.Reference.AddScrip.IsEnabled = false;
+                            MainWindow.Reference.btnAddScrip.IsEnabled = false;
 
                         }
                         else
                         {
-                            MainWindow.Reference.AddScrip.IsEnabled = true;
+                            MainWindow.Reference.btnAddScrip.IsEnabled = true;
                         }
                     }
                     catch (Exception ex)
@@ -724,11 +724,11 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Nothing opens when the focused watch is not in the collection.
-                if (ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
                     // When the watch has no selected scrip, reading it fails and the exception is
                     // written to the log.
-                    MarketWatchItem scrip = ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedScrip();
+                    MarketWatchItem scrip = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedScrip();
                     MarketDepthWindow.GetMarketDepthWindow(MainWindow.Reference, scrip.XCode, scrip.Token, false, null, Constants.TTModules.MarketDepth);
                 }
             }

@@ -239,13 +239,13 @@ namespace Pelralix.TradeTiger
 				{
 					if (Constants.LastFocusedMarketWatch.Length != 0)
 					{
-						if (UserData.ContainsKeyInDictionary(LBValues.GetLDValues().DicMarketWatchCollection, Constants.LastFocusedMarketWatch))
+						if (UserData.ContainsKeyInDictionary(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection, Constants.LastFocusedMarketWatch))
 						{
-							it = (MarketWatchItem)LBValues.GetLDValues().DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+							it = (MarketWatchItem)TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
 						}
 					}
 				}
-				if (it != null && it.FocusedExchange != null && it.FocusedToken != null && LBValues.GetLDValues().DicMarketWatchCollection.Count > 0)
+				if (it != null && it.FocusedExchange != null && it.FocusedToken != null && TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
 				{
 					graphKey.ExchangeCode = it.FocusedExchange;
 					graphKey.Token = it.FocusedToken;
@@ -272,9 +272,9 @@ namespace Pelralix.TradeTiger
 					{
 						// In the fallback, true is passed only when graphs exist and none of them
 						// share the Index inter-segment; with no graphs at all false is passed.
-						if (LBValues.GetLDValues().DicGraphCollection.Count > 0)
+						if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
 						{
-							if (LBValues.GetLDValues().DicGraphCollection.Values.Count((GraphContainer O) => O.InterSegment == graphKey.InterSegment) == 0)
+							if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values.Count((GraphContainer O) => O.InterSegment == graphKey.InterSegment) == 0)
 							{
 								ChartCommunicator.OpenChart(LBValues.GetLDValues(), graphKey.ExchangeCode, graphKey.Token, true, false, false, false, null, null);
 							}
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger
 				MFMarketWatchIndex++;
 				MFMarketWatchControl toolWindowContainer = Methods.CreateToolWindowContainer(this, str, str1, true);
 				// Inserts the new container, or replaces an existing entry with the same name.
-				AxMarketWatch.ValueInsertOrUpdate(LBValues.GetLDValues().DicMFMarketWatchCollection, str, toolWindowContainer);
+				AxMarketWatch.ValueInsertOrUpdate(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection, str, toolWindowContainer);
 			}
 			catch (Exception exception1)
 			{
