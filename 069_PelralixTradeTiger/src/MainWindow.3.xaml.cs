@@ -11,6 +11,7 @@ using System.IO.Compression;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.RelativeStrength;
 using Pelralix.TradeTiger.OrderReport;
+using PreRequest = Pelralix.TradeTiger.OrderReport.PreRequest;
 using System.Windows.Forms.Integration;
 
 namespace Pelralix.TradeTiger
@@ -56,7 +57,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR ;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 // token and publicToken are each filled by a separate GetToken call.
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
@@ -99,7 +100,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR ;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -135,7 +136,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR ;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -175,7 +176,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR ;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -215,7 +216,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -251,7 +252,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -287,7 +288,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -327,7 +328,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR ;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -363,7 +364,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -403,7 +404,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -439,7 +440,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
@@ -475,7 +476,7 @@ namespace Pelralix.TradeTiger
                 _RChartHeader.UserId = (Constants.UserID);
                 DynaPreRequestHeader oDPR;
                 oDPR = GetdynaPreRequestHeader();
-                oDPR.header = (_RChartHeader);
+                oDPR.Header = (_RChartHeader);
                 oDPR.token = (Connector.GetToken());
                 oDPR.publicToken = (Connector.GetToken());
                 oDPR.requestData = (string.Empty);
