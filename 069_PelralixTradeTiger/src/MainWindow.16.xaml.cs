@@ -326,21 +326,21 @@ namespace Pelralix.TradeTiger
             if (Constants.IsNewReport)
             {
                 ShowOrderReport(false);
-                if (UserSetting.GetInstance.ShowSeparateReportsWnd)
+                if (Constants.UserSettings.ShowSeparateReportsWnd)
                 {
                     if (Constants.AppUser == Constants.User.RM)
-                        NavigateReport(MainWindow.Reference.CashOrderRptWindow, orderStatus);
+                        NavigateReport(TradeTigerClient.Reference.CashOrderRptWindow, orderStatus);
                     else
-                        NavigateOrderReport(MainWindow.Reference.CashOrderRptWindow, orderStatus);
+                        NavigateOrderReport(TradeTigerClient.Reference.CashOrderRptWindow, orderStatus);
 
 
                 }
                 else
                 {
                     if (Constants.AppUser == Constants.User.RM)
-                        NavigateReport(MainWindow.Reference.AllCashRptWindow, orderStatus);
+                        NavigateReport(TradeTigerClient.Reference.AllCashRptWindow, orderStatus);
                     else
-                        NavigateOrderReport(MainWindow.Reference.AllCashRptWindow, orderStatus);
+                        NavigateOrderReport(TradeTigerClient.Reference.AllCashRptWindow, orderStatus);
                 }
             }
             #endregion
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.AppUser == Constants.User.DealerA)
                 {
                     // call default with C
-                    if (Constants.IsAdvanceOrderEnabled && UserSetting.GetInstance.IsAdvanceOrderEnabled)
+                    if (Constants.IsAdvanceOrderEnabled && Constants.UserSettings.IsAdvanceOrderEnabled)
                         MFOrderNav(MainWindow.Reference, QHUVUD.GWs(86541));
                     else
                         WebLinks.OpenLinks(this, new string[] { MainWindow.ObjLoginDetails.UCCCode }, Links.LinksPages.MY_STOCK_PORTFOLIO, WebLinks.OpenSecure);

@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
 
                                 tokenBoth = lastTradePrice.ToString(LocalStrings.ValueById(27314));
                             }
-                            MainWindow.Reference.mainWindowGlueObj.OpenOptionPricingWindow(Common.GetLoginId(), tokenBoth, instType, activeDays.ToString());
+                            MainWindow.Reference.mainWindowGlueObj.OpenOptionPricingWindow(TradeTigerClient.Reference, tokenBoth, instType, activeDays.ToString());
                         }
                     }
                     else
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Users who fail this check leave silently with no message.
-                if (!IsCTIorIWINUser(Common.GetLoginId()))
+                if (!IsCTIorIWINUser(TradeTigerClient.Reference))
                 {
                     return;
                 }
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger
                 // A null or empty list shows a warning instead of opening the bulk order window.
                 if (list != null && list.Count > 0)
                 {
-                    Grt.Local.Common.OpenBulkOrderWindow(Common.GetLoginId().AdvanceBulkOrderWindow, list);
+                    Grt.Local.Common.OpenBulkOrderWindow(TradeTigerClient.Reference.AdvanceBulkOrderWindow, list);
                 }
                 else
                 {
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
         private void ToolsTradeJournal_Click(object sender, RoutedEventArgs e)
         {
             Grt.Local.opentWindow.OpenTradeJournalWindow();
-            Grt.Local.opentWindow.CreateTradeJournalWindow(Common.GetLoginId());
+            Grt.Local.opentWindow.CreateTradeJournalWindow(TradeTigerClient.Reference);
         }
         #endregion
 
@@ -502,13 +502,13 @@ namespace Pelralix.TradeTiger
             {
                 // The square-off control is created once per login and reused; later calls only
                 // replace its selected scrips.
-                if (Common.GetLoginId().squareOffMaxTrade == null)
+                if (TradeTigerClient.Reference.squareOffMaxTrade == null)
                 {
-                    Grt.Local.opentWindow.OpenSquareOffMaxTrade(Common.GetLoginId(), lst);
+                    Grt.Local.opentWindow.OpenSquareOffMaxTrade(TradeTigerClient.Reference, lst);
                 }
                 else
                 {
-                    Common.GetLoginId().squareOffMaxTrade.setLstSelectedScrips(lst);
+                    TradeTigerClient.Reference.squareOffMaxTrade.setLstSelectedScrips(lst);
                 }
 
                 // The tool window is built only when the key is not yet in the dock; otherwise the
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger
                     // The square-off window cannot be closed by the user, unlike the report
                     // windows, which enable close after activation.
                     kk.CanClose = false;
-                    kk.Content = Common.GetLoginId().squareOffMaxTrade;
+                    kk.Content = TradeTigerClient.Reference.squareOffMaxTrade;
                     kk.Key = toolWndKey;
                     kk.ToolTipTitle = toolWndKey;
                     kk.ToolTipIndex = 0;
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     kk = dockSiteMain.ValueById(toolWndKey);
-                    kk.Content = Common.GetLoginId().squareOffMaxTrade;
+                    kk.Content = TradeTigerClient.Reference.squareOffMaxTrade;
                 }
             }
             catch (Exception ex)
@@ -550,11 +550,11 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndAllDerivativesReport = new ToolWindow();
                     ToolWndAllDerivativesReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
-                    Grt.Local.opentWindow.OpenReportWindow(Common.GetLoginId().AllDerivativesRptWindow, toolWndKey);
+                    Grt.Local.opentWindow.OpenReportWindow(TradeTigerClient.Reference.AllDerivativesRptWindow, toolWndKey);
                     // Close stays disabled while the window is set up and activated, then turns on
                     // again once it is active.
                     ToolWndAllDerivativesReport.CanClose = false;
-                    ToolWndAllDerivativesReport.Content = Common.GetLoginId().AllDerivativesRptWindow;
+                    ToolWndAllDerivativesReport.Content = TradeTigerClient.Reference.AllDerivativesRptWindow;
                     ToolWndAllDerivativesReport.CanHide = true;
                     ToolWndAllDerivativesReport.CanMove = true;
                     ToolWndAllDerivativesReport.CanPin = true;
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndAllDerivativesReport = dockSiteMain.ValueById(toolWndKey);
                     ToolWndAllDerivativesReport.CanClose = false;
-                    ToolWndAllDerivativesReport.Content = Common.GetLoginId().AllDerivativesRptWindow;
+                    ToolWndAllDerivativesReport.Content = TradeTigerClient.Reference.AllDerivativesRptWindow;
                 }
                 mainWindowGlueObj.SetActiveToolWindow(ToolWndAllDerivativesReport);
                 ToolWndAllDerivativesReport.CanClose = true;
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger
                     ToolWndAllDerivativesReport.Title = LocalStrings.ValueById(143827);
                 }
 
-                mainWindowGlueObj.UpdateUIStatesOfToolWindow(Common.GetLoginId().AllDerivativesRptWindow);
+                mainWindowGlueObj.UpdateUIStatesOfToolWindow(TradeTigerClient.Reference.AllDerivativesRptWindow);
 
                 // Records the report opening with its layout name; an empty name is passed when no
                 // layout was given.
@@ -608,9 +608,9 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndDeriOrderReport = new ToolWindow();
                     ToolWndDeriOrderReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
-                    Grt.Local.opentWindow.OpenReportWindow(Common.GetLoginId().FOOrderRptWindow, toolWndKey);
+                    Grt.Local.opentWindow.OpenReportWindow(TradeTigerClient.Reference.FOOrderRptWindow, toolWndKey);
                     ToolWndDeriOrderReport.CanClose = false;
-                    ToolWndDeriOrderReport.Content = Common.GetLoginId().FOOrderRptWindow;
+                    ToolWndDeriOrderReport.Content = TradeTigerClient.Reference.FOOrderRptWindow;
                     ToolWndDeriOrderReport.CanHide = true;
                     ToolWndDeriOrderReport.CanMove = true;
                     ToolWndDeriOrderReport.CanPin = true;
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndDeriOrderReport = dockSiteMain.ValueById(toolWndKey);
                     ToolWndDeriOrderReport.CanClose = false;
-                    ToolWndDeriOrderReport.Content = Common.GetLoginId().FOOrderRptWindow;
+                    ToolWndDeriOrderReport.Content = TradeTigerClient.Reference.FOOrderRptWindow;
                 }
                 mainWindowGlueObj.SetActiveToolWindow(ToolWndDeriOrderReport);
                 ToolWndDeriOrderReport.CanClose = true;
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndDeriOrderReport.Title = LocalStrings.ValueById(143957);
                 }
-                mainWindowGlueObj.UpdateUIStatesOfToolWindow(Common.GetLoginId().FOOrderRptWindow);
+                mainWindowGlueObj.UpdateUIStatesOfToolWindow(TradeTigerClient.Reference.FOOrderRptWindow);
                 Pelralix.TradeTiger.Global.UAT.UATReportOpen uatRep = new Pelralix.TradeTiger.Global.UAT.UATReportOpen();
                 uatRep.LayoutName = layoutName;
                 Grt.Local.Common.InitializeMethodForUAT(uatRep);
@@ -656,9 +656,9 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndTurnOverReport = new ToolWindow();
                     ToolWndTurnOverReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
-                    Grt.Local.opentWindow.OpenReportWindow(Common.GetLoginId().TurnOverRptWindow, toolWndKey);
+                    Grt.Local.opentWindow.OpenReportWindow(TradeTigerClient.Reference.TurnOverRptWindow, toolWndKey);
                     ToolWndTurnOverReport.CanClose = false;
-                    ToolWndTurnOverReport.Content = Common.GetLoginId().TurnOverRptWindow;
+                    ToolWndTurnOverReport.Content = TradeTigerClient.Reference.TurnOverRptWindow;
                     ToolWndTurnOverReport.CanHide = true;
                     ToolWndTurnOverReport.CanMove = true;
                     ToolWndTurnOverReport.CanPin = true;
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger
                 {
                     ToolWndTurnOverReport = dockSiteMain.ValueById(toolWndKey);
                     ToolWndTurnOverReport.CanClose = false;
-                    ToolWndTurnOverReport.Content = Common.GetLoginId().TurnOverRptWindow;
+                    ToolWndTurnOverReport.Content = TradeTigerClient.Reference.TurnOverRptWindow;
                 }
                 mainWindowGlueObj.SetActiveToolWindow(ToolWndTurnOverReport);
                 ToolWndTurnOverReport.CanClose = true;
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger
                     // Uses the same default title string as the derivatives order report.
                     ToolWndTurnOverReport.Title = LocalStrings.ValueById(143957);
                 }
-                mainWindowGlueObj.UpdateUIStatesOfToolWindow(Common.GetLoginId().TurnOverRptWindow);
+                mainWindowGlueObj.UpdateUIStatesOfToolWindow(TradeTigerClient.Reference.TurnOverRptWindow);
                 Pelralix.TradeTiger.Global.UAT.UATReportOpen uatRep = new Pelralix.TradeTiger.Global.UAT.UATReportOpen();
                 uatRep.LayoutName = layoutName;
                 Grt.Local.Common.InitializeMethodForUAT(uatRep);
