@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
                     {
                         string url = WebLinks.LinkScripContract(GlobalMethods.GetinstTicker(orderInfo));
 
-                        GlobalMethods.OpenURL(this, url, GlobalFieldNames.ScripContractSpecification, WebLinks.OpenSecure);
+                        WebLinks.OpenWebLink(this, url, GlobalFieldNames.ScripContractSpecification, WebLinks.OpenSecure);
                     }
                     else if (GlobalMethods.Get_exchange(orderInfo).Equals("NF") || GlobalMethods.Get_exchange(orderInfo).Equals("MF"))
                     {
@@ -70,14 +70,14 @@ namespace Pelralix.TradeTiger
                         string completePath = GlobalMethods.ReplaceFO_Month(orderInfo);
 
                         string url = string.Concat(WebLinks.LinkScripContract_2(completePath), WebLinks.ScripContractSuffix);
-                        GlobalMethods.OpenURL(this, url, "", WebLinks.OpenNewWindow);
+                        WebLinks.OpenWebLink(this, url, "", WebLinks.OpenNewWindow);
                     }
                     else if (GlobalMethods.Get_exchange(orderInfo).Equals("NX"))
                     {
                         // NX also uses the ticker, but with a different link builder and the
                         // Constants.itchAcVer title.
                         string url = WebLinks.LinkScripContract_3(GlobalMethods.GetinstTicker(orderInfo));
-                        GlobalMethods.OpenURL(this, url, Constants.itchAcVer, WebLinks.OpenNewWindow);
+                        WebLinks.OpenWebLink(this, url, Constants.itchAcVer, WebLinks.OpenNewWindow);
                     }
                 }
             }
@@ -107,14 +107,14 @@ namespace Pelralix.TradeTiger
                 {
                     if (((GlobalMethods.GetUserType() == Constants.UserType.BrokerUser) || (GlobalMethods.GetUserType() == Constants.UserType.Branch)))
                     {
-                        if (!String.IsNullOrEmpty(GlobalMethods.GetCusomerID()))
+                        if (!String.IsNullOrEmpty(ReportServices.ReportsUtility.GetCustomerId()))
                         {
                             // Both conditions must hold. A selected customer that fails either one
                             // gets the same warning as having no customer at all.
-                            if ((MyValues.MyValue.CountMFOLoginCustomers(GlobalMethods.GetCusomerID()) > 0) && (String.Equals(GlobalMethods.GetCusomerID(), Constants.cst_group)))
+                            if ((MyValues.MyValue.CountMFOLoginCustomers(ReportServices.ReportsUtility.GetCustomerId()) > 0) && (String.Equals(ReportServices.ReportsUtility.GetCustomerId(), Constants.cst_group)))
                             {
-                                string url = string.Concat(Pelralix.TradeTiger.Links.WebLinks.LinkScripMargin, GlobalMethods.GetCusomerID());
-                                GlobalMethods.OpenURL(this, url, "", WebLinks.OpenNewWindow);
+                                string url = string.Concat(Pelralix.TradeTiger.Links.WebLinks.LinkScripMargin, ReportServices.ReportsUtility.GetCustomerId());
+                                WebLinks.OpenWebLink(this, url, "", WebLinks.OpenNewWindow);
                                 return;
                             }
                             else
@@ -131,8 +131,8 @@ namespace Pelralix.TradeTiger
                     }
                     // This is reached only by users who are neither broker nor branch, because
                     // every broker and branch path above returns first.
-                    string Sclink_url = string.Concat(Pelralix.TradeTiger.Links.WebLinks.LinkScripMargin, GlobalMethods.GetUserID());
-                    GlobalMethods.OpenURL(this, Sclink_url, "", WebLinks.OpenNewWindow);
+                    string Sclink_url = string.Concat(Pelralix.TradeTiger.Links.WebLinks.LinkScripMargin, Constants.UserID);
+                    WebLinks.OpenWebLink(this, Sclink_url, "", WebLinks.OpenNewWindow);
                 }
                 else
                 {
