@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger
                         || c == '-'))));
 
                 // BCIndexMaster is replaced by a dictionary keyed on ExchangeToken and built from
-                // the list sorted by Name. ToDictionary throws if two entries share an
+                // the list sorted by IndexName. ToDictionary throws if two entries share an
                 // ExchangeToken. That exception is caught by the outer handler, which leaves
                 // BCIndexMaster cleared and the menu empty.
                 List<CashIndexMaster> sortedHeader = MarketData.BCIndexMaster.Values.ToList();
