@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
                 // The in-app fund transfer pane opens only when this check returns true and the
                 // user is a registered client. In every other case the no-login page is opened
                 // instead.
-                if (StaticMethods.IsTerminalLocked(StaticMethods.GetMainWindow()))
+                if (StaticMethods.IsTerminalLocked(MainWindow.Reference))
                 {
                     if (Constants.CurrentUserType == Constants.UserType.RegisteredClient)
                     {
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.CreateExceptionLog(GeneralEvents.Reference, "Funds_Click", ex);
+                GeneralEvents.Reference.LogException("Funds_Click", ex);
             }
         }
 
@@ -205,12 +205,12 @@ namespace Pelralix.TradeTiger
             {
                 // Tax reports go no further unless this check returns true. No message is shown in
                 // that case.
-                if (!StaticMethods.IsTerminalLocked(StaticMethods.GetMainWindow()))
+                if (!StaticMethods.IsTerminalLocked(MainWindow.Reference))
                     return;
 
                 if (!StaticMethods.CheckConnection())
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = Global.StaticMethods.CustomMessageBoxShow("Please check the Connection before Navigating to Trade Reports.", Global.StaticMethods.GetMainWindow(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Close);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = Global.StaticMethods.CustomMessageBoxShow("Please check the Connection before Navigating to Trade Reports.", MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Close);
                     return;
                 }
 
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger
                 // opens only if that prompt set the unlock flag.
                 if (Constants.IsTerminalLocked == true)
                 {
-                    GeneralEvents.Reference.EnableDisablePassword(StaticMethods.GetMainWindow(), Global.MessageInfo.LockTaxRptSummaryInfo);
+                    GeneralEvents.Reference.EnableDisablePassword(MainWindow.Reference, Global.MessageInfo.LockTaxRptSummaryInfo);
                     if (IsUnlockSucces == false)
                     {
                         return;
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger
                             //Open Page
                             if (StaticMethods.IsAdvanceOrderOpened() && Constants.UserPreferences.IsAdvanceOrderEnabled)
                             {
-                                StaticMethods.EmbedTaxReport(StaticMethods.GetMainWindow(), "Tax Report - Pelralix");
+                                StaticMethods.EmbedTaxReport(MainWindow.Reference, "Tax Report - Pelralix");
                             }
                             else
                             {
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.CreateExceptionLog(GeneralEvents.Reference, "FundReport_Click", ex);
+                GeneralEvents.Reference.LogException("FundReport_Click", ex);
             }
 
         }
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
                 // unlock flag reports success.
                 if (Constants.IsTerminalLocked == true)
                 {
-                    GeneralEvents.Reference.EnableDisablePassword(StaticMethods.GetMainWindow(), Global.MessageInfo.LockFundTransferInfo);
+                    GeneralEvents.Reference.EnableDisablePassword(MainWindow.Reference, Global.MessageInfo.LockFundTransferInfo);
                     if (!MainWindow.Reference.IsUnlockSucces)
                     {
                         return;
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.CreateExceptionLog(GeneralEvents.Reference, "MainWindow CreateFundTransferWindow", ex);
+                GeneralEvents.Reference.LogException("MainWindow CreateFundTransferWindow", ex);
             }
         }
         #endregion
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.CreateExceptionLog(GeneralEvents.Reference, "MainWindow CreateEMFDashBoardWindow", ex);
+                GeneralEvents.Reference.LogException("MainWindow CreateEMFDashBoardWindow", ex);
             }
 
 
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.CreateExceptionLog(GeneralEvents.Reference, "LockUnLockEMFDashBoardWindow :\n LINK -->", ex);
+                GeneralEvents.Reference.LogException("LockUnLockEMFDashBoardWindow :\n LINK -->", ex);
 
             }
         }
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.CreateExceptionLog(GeneralEvents.Reference, "LockUnLockOtherBrowserWindows.", ex);
+                GeneralEvents.Reference.LogException("LockUnLockOtherBrowserWindows.", ex);
             }
         }
 

@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             // The post-increment gives each heat map its own name: with HeatmapCount at 4 this
             // pane is "Heat_Chart-4" and the count becomes 5, so two panes never share a name
             // while the count only grows.
-            OpenDockForm(string.Format(@"Heat_Chart-{0}", (PelralixClient.SCollection.HeatmapCount++)), Constants.FormEquityHeatMaps, null, 30, null);
+            OpenDockForm(string.Format(@"Heat_Chart-{0}", (TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++)), Constants.FormEquityHeatMaps, null, 30, null);
             // Marks the click handled so the routed event does not bubble up to parent ribbon
             // items.
             e.Handled = true;
@@ -634,9 +634,9 @@ namespace Pelralix.TradeTiger
                         // dropped; closed panes with other names stay in hm.
                         if (!hm[i].IsOpen)
                         {
-                            if (PelralixClient.SCollection.DicMarketWatchCollection.ContainsKey(hm[i].Name))
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(hm[i].Name))
                             {
-                                PelralixClient.SCollection.DicMarketWatchCollection[hm[i].Name].Deselect();
+                                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[hm[i].Name].Deselect();
                                 hm.Remove(hm[i]);
                                 i--;
                             }
@@ -652,19 +652,19 @@ namespace Pelralix.TradeTiger
                 {
                     if (!hm.Contains(dockMarket))
                     {
-                        if (PelralixClient.SCollection.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
                         {
                             if (dockMarket.IsOpen)
                             {
                                 // A pane qualifies by its watch-list or other market-watch name,
                                 // or by a DiffMWName holding the market-depth name; the dictionary
                                 // lookup here needs the ContainsKey test above it.
-                                if (dockMarket.Name.Contains(Constants.DOCNameWatchList) || dockMarket.Name.Contains(Constants.DOCNameDiffMWName) || PelralixClient.SCollection.DicMarketWatchCollection[dockMarket.Name].DiffMWName.Contains(Constants.DOCMarketDepth))
+                                if (dockMarket.Name.Contains(Constants.DOCNameWatchList) || dockMarket.Name.Contains(Constants.DOCNameDiffMWName) || TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[dockMarket.Name].DiffMWName.Contains(Constants.DOCMarketDepth))
                                 {
-                                    if (PelralixClient.SCollection.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
+                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
                                     {
                                         hm.Add(dockMarket);
-                                        PelralixClient.SCollection.DicMarketWatchCollection[dockMarket.Name].IsSelected = true;
+                                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[dockMarket.Name].IsSelected = true;
                                     }
                                 }
                             }
@@ -701,9 +701,9 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (ToolWindow dockMarket in MainWindow.Reference.dockSiteMain.ToolWindows)
                             {
-                                if (PelralixClient.SCollection.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
                                 {
-                                    if (dockMarket.Name.Contains(Constants.DOCNameWatchList) || dockMarket.Name.Contains(Constants.DOCNameDiffMWName) || PelralixClient.SCollection.DicMarketWatchCollection[dockMarket.Name].DiffMWName.Contains(Constants.DOCMarketDepth))
+                                    if (dockMarket.Name.Contains(Constants.DOCNameWatchList) || dockMarket.Name.Contains(Constants.DOCNameDiffMWName) || TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[dockMarket.Name].DiffMWName.Contains(Constants.DOCMarketDepth))
                                     {
                                         if (dockMarket.IsOpen)
                                         {
@@ -712,10 +712,10 @@ namespace Pelralix.TradeTiger
                                             // duplicates.
                                             if (hm.Count == 0)
                                             {
-                                                if (PelralixClient.SCollection.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
+                                                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
                                                 {
                                                     hm.Add(dockMarket);
-                                                    PelralixClient.SCollection.DicMarketWatchCollection[dockMarket.Name].IsSelected = true;
+                                                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[dockMarket.Name].IsSelected = true;
                                                 }
                                             }
 
@@ -723,10 +723,10 @@ namespace Pelralix.TradeTiger
                                             {
                                                 if (!(hm.Contains(dockMarket)))
                                                 {
-                                                    if (PelralixClient.SCollection.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
+                                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
                                                     {
                                                         hm.Add(dockMarket);
-                                                        PelralixClient.SCollection.DicMarketWatchCollection[dockMarket.Name].IsSelected = true;
+                                                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[dockMarket.Name].IsSelected = true;
                                                     }
                                                 }
                                             }
@@ -856,7 +856,7 @@ namespace Pelralix.TradeTiger
         private void implementALibrayActivation(string strActivation)
         {
             // Nothing opens before login; the user is told to log in and the request is dropped.
-            if (!PelralixClient.IsLoggedIn)
+            if (!TradeTigerClient.Reference.IsLoggedIn)
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please login to activate this service.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 return;

@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException();
+                GeneralEvents.Reference.LogException(ex);
                 return null;
             }
         }
@@ -105,18 +105,18 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation dispatcherOperation = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult4 = WindowMessageBoxButton.ShowMessageBox("", "NPS is not available at this moment." + Environment.NewLine + "Please try again later, Thanks.", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult4 = CustomMessageBox.CustomMessageBox.Show("", "NPS is not available at this moment." + Environment.NewLine + "Please try again later, Thanks.", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     });
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult4 = WindowMessageBoxButton.ShowMessageBox("", "NPS is not available at this moment." + Environment.NewLine + "Please try again later, Thanks.", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult4 = CustomMessageBox.CustomMessageBox.Show("", "NPS is not available at this moment." + Environment.NewLine + "Please try again later, Thanks.", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 this.hr = true;
             }
             catch (Exception ex)
             {
-                ex.LogException();
+                GeneralEvents.Reference.LogException(ex);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException();
+                GeneralEvents.Reference.LogException(ex);
                 this.OpenSurveyLink(flag);
             }
         }
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException("MainWindow ::ShowNpsSurveyBarInUIThread ::");
+                GeneralEvents.Reference.LogException("MainWindow ::ShowNpsSurveyBarInUIThread ::", ex);
                 this.OpenSurveyLink(true);
             }
         }
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException();
+                GeneralEvents.Reference.LogException(ex);
             }
         }
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException();
+                GeneralEvents.Reference.LogException(ex);
             }
         }
         #endregion
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException();
+                GeneralEvents.Reference.LogException(ex);
             }
         }
 
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                exception.LogException();
+                GeneralEvents.Reference.LogException(exception);
             }
         }
 
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                exception.LogException();
+                GeneralEvents.Reference.LogException(exception);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                exception.LogException();
+                GeneralEvents.Reference.LogException(exception);
             }
         }
 
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                exception.LogException();
+                GeneralEvents.Reference.LogException(exception);
             }
         }
 
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                exception.LogException();
+                GeneralEvents.Reference.LogException(exception);
             }
         }
 
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                exception.LogException();
+                GeneralEvents.Reference.LogException(exception);
             }
         }
 
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger
 
                 if (wb != null)
                 {
-                    wb.NavigateSite(bwOptions);
+                    wb.Navigate(bwOptions);
                 }
                 else
                 {
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException();
+                GeneralEvents.Reference.LogException(ex);
             }
             return wb;
         }
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                exception.LogException();
+                GeneralEvents.Reference.LogException(exception);
             }
         }
 
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
                 {
                     // browserHost stays null if CreateWebBrowser failed. Line 458 then throws and
                     // the catch logs it, with the ToolWindow already made but not docked.
-                    browserHost = wb.GetBrowser;
+                    browserHost = wb.Host;
                 }
                 if (isLoadingVisible)
                 {
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (string.IsNullOrEmpty(title))
                 {
-                    this.BrowserWindow.Title = string.IsNullOrEmpty(opts.WndTitle) ? opts.Url : opts.WndTitle;
+                    this.BrowserWindow.Title = string.IsNullOrEmpty(opts.Title) ? opts.Url : opts.Title;
                 }
                 else
                 {
@@ -582,15 +582,15 @@ namespace Pelralix.TradeTiger
 
                         BrowserOptions bwOptions = new BrowserOptions();
                         bwOptions.Url = url;
-                        bwOptions.WndTitle = windowTitle;
+                        bwOptions.Title = windowTitle;
                         WebBrowserHelper helper = this.CreateWebBrowser(bwOptions);
-                        int itemIndex = dPanel.Children.Add(helper.GetBrowser);
+                        int itemIndex = dPanel.Children.Add(helper.Host);
 
                         //// Assign content for the new tool window
                         toolWindow.Content = dPanel;
                         // Tag must hold the WebBrowserHelper. OnBrowserLoaded compares it with
                         // reference equality, and LockUnLockGeckoBrowserWindow casts it back.
-                        toolWindow.Tag = helper.GetBrowser.Tag;
+                        toolWindow.Tag = helper.Host.Tag;
 
                         //// Assign tile for the newly created tool window
                         toolWindow.Title = title;
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult = WindowMessageBoxButton.ShowMessageBox(Constants.AddonDownloadFailed, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult = CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadFailed, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
             }
             catch (Exception ex)
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ex.LogException("MainWindow ::OnBrowserLoaded ::");
+                GeneralEvents.Reference.LogException("MainWindow ::OnBrowserLoaded ::", ex);
             }
         }
 
@@ -683,32 +683,32 @@ namespace Pelralix.TradeTiger
                         text.Foreground = Brushes.Red;
                         string loggedOffMessage = "You are logged off.";
                         string lockedMessage = "Terminal is locked.";
-                        if (MainWindow.Reference.IsStayLoggedOff && Constants.IsTerminalLocked)
+                        if (Constants.LoggedInUserInfo.IsStayLoggedOff && Constants.IsTerminalLocked)
                         {
                             if (helper != null)
                             {
-                                helper.SetBrowserEnabled(false);
+                                helper.Enable(false);
                             }
                             text.Text = string.Concat(loggedOffMessage, " ", lockedMessage);
                             text.Visibility = Visibility.Visible;
                             return;
                         }
-                        if (!Constants.IsTerminalLocked && !MainWindow.Reference.IsStayLoggedOff)
+                        if (!Constants.IsTerminalLocked && !Constants.LoggedInUserInfo.IsStayLoggedOff)
                         {
                             if (helper != null)
                             {
-                                helper.SetBrowserEnabled(true);
+                                helper.Enable(true);
                             }
                             text.Visibility = Visibility.Collapsed;
                             return;
                         }
                         // When only logged off, the message is set here and the IsTerminalLocked
                         // check below returns. Both flags true was already handled above.
-                        if (MainWindow.Reference.IsStayLoggedOff)
+                        if (Constants.LoggedInUserInfo.IsStayLoggedOff)
                         {
                             if (helper != null)
                             {
-                                helper.SetBrowserEnabled(false);
+                                helper.Enable(false);
                             }
                             text.Text = loggedOffMessage;
                             text.Visibility = Visibility.Visible;
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger
                         }
                         if (helper != null)
                         {
-                            helper.SetBrowserEnabled(false);
+                            helper.Enable(false);
                         }
                         text.Text = lockedMessage;
                         text.Visibility = Visibility.Visible;
@@ -731,18 +731,18 @@ namespace Pelralix.TradeTiger
                     {
                         return;
                     }
-                    if (MainWindow.Reference.IsStayLoggedOff || Constants.IsTerminalLocked)
+                    if (Constants.LoggedInUserInfo.IsStayLoggedOff || Constants.IsTerminalLocked)
                     {
-                        helper.SetBrowserEnabled(false);
+                        helper.Enable(false);
                     }
                     else
                     {
-                        helper.SetBrowserEnabled(true);
+                        helper.Enable(true);
                     }
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult = WindowMessageBoxButton.ShowMessageBox(Constants.AddonDownloadFailed, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbResult = CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadFailed, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
             }
             catch (Exception ex)

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger
             bool unsubscribe = true;
             // A chart for the same instrument is still open only if both Token and Segment match.
             // The same token in another segment does not keep the feed alive.
-            foreach (GraphContainer gContainer in TradeTigerController.Instance.DicGraphCollection.Values)
+            foreach (GraphContainer gContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values)
             {
                 if (gContainer.GKey.Token == graphKey.Token)
                 {
@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger
                                         // Auto-refresh controls are enabled only when the focused
                                         // watch has at least one item. A title that is not in the
                                         // collection leaves them as they were.
-                                        if (TradeTigerController.Instance.DicMarketWatchCollection.ContainsKey(tw.Title))
+                                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(tw.Title))
                                         {
-                                            if (TradeTigerController.Instance.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
+                                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
                                             {
                                                 ToggleAutoRefreshMWControls(true);
                                             }
@@ -252,9 +252,9 @@ namespace Pelralix.TradeTiger
                                 Constants.RecentlyOpenedGraph = tw.Title;
                                 try
                                 {
-                                    if (TradeTigerController.Instance.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
+                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
                                     {
-                                        TradeTigerController.Instance.LastFocusChart = TradeTigerController.Instance.DicGraphCollection[Constants.RecentlyOpenedGraph];
+                                        TradeTigerClient.Reference.LastFocusChart = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
                                     }
                                 }
                                 catch (Exception ex)
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger
                             case Constants.AdminReport:
                                 // For advisory users, the admin report window is opened if it does
                                 // not exist yet. The tab is switched whatever the outcome.
-                                if (TradeTigerController.Instance.AdminReportWindow == null)
+                                if (TradeTigerClient.Reference.AdminReportWindow == null)
                                 {
                                     if (TradeTigerController.Instance.IndiasLoginDetails.tokenType == Constants.User.AdvisoryUser)
                                     {
@@ -313,9 +313,9 @@ namespace Pelralix.TradeTiger
                                 // market watch commands act on them.
                                 Constants.LastFocusedOptionChainControl = tw.Title;
                                 Constants.LastFocusedMarketWatch = tw.Title;
-                                if (TradeTigerController.Instance.DicMarketWatchCollection.ContainsKey(tw.Title))
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(tw.Title))
                                 {
-                                    if (TradeTigerController.Instance.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
+                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
                                     {
                                         ToggleAutoRefreshMWControls(true);
                                     }
@@ -331,9 +331,9 @@ namespace Pelralix.TradeTiger
                                 break;
                             case Constants.TodayOption:
                                 Constants.LastFocusedMarketWatch = tw.Title;
-                                if (TradeTigerController.Instance.DicMarketWatchCollection.ContainsKey(tw.Title))
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(tw.Title))
                                 {
-                                    if (TradeTigerController.Instance.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
+                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
                                     {
                                         ToggleAutoRefreshMWControls(true);
                                     }
@@ -347,9 +347,9 @@ namespace Pelralix.TradeTiger
                                 break;
                             case Constants.StrategyWatch:
                                 Constants.LastFocusedStgyMarketWatch = tw.Title;
-                                if (TradeTigerController.Instance.DicStgyMarketWatchCollection.ContainsKey(tw.Title))
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection.ContainsKey(tw.Title))
                                 {
-                                    if (TradeTigerController.Instance.DicStgyMarketWatchCollection[tw.Title].StrategyWatchItems.Count > 0)
+                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[tw.Title].StrategyWatchItems.Count > 0)
                                     {
                                         ToggleAutoRefreshStgymwControls(true);
                                     }
@@ -420,12 +420,12 @@ namespace Pelralix.TradeTiger
                                     // Top gainer watches that have items can be added to a market
                                     // watch. Rename is offered only once the watch is loaded. An
                                     // empty watch offers only Add to GMW.
-                                    if (TradeTigerController.Instance.DicMarketWatchCollection.ContainsKey(tw.Title))
+                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(tw.Title))
                                     {
-                                        if (TradeTigerController.Instance.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
+                                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tw.Title].marketWatchItems.Count > 0)
                                         {
                                             contextMenu.mnuItemAddToMW.Visibility = Visibility.Visible;
-                                            if (TradeTigerController.Instance.DicMarketWatchCollection[tw.Title].isLoaded)
+                                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tw.Title].isLoaded)
                                             {
                                                 contextMenu.mnuItemRenameGMW.Visibility = Visibility.Visible;
                                             }
@@ -526,12 +526,12 @@ namespace Pelralix.TradeTiger
             try
             {
                 Constants.LastFocusedMFMarketWatch = tw.Title;
-                if (TradeTigerController.Instance.DicMFMarketWatchCollection.ContainsKey(tw.Title))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(tw.Title))
                 {
                     // For mutual fund watches, the grid's visible row count decides whether
                     // auto-refresh is enabled, not the item list. A filtered-out grid can
                     // therefore count as empty.
-                    if (TradeTigerController.Instance.DicMFMarketWatchCollection[tw.Title].gridControl1.VisibleRowCount > 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[tw.Title].gridControl1.VisibleRowCount > 0)
                     {
                         ToggleAutoRefreshMFMWControls(true);
                     }

@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger
 
                 // Registration comes after wiring. If Add throws on a duplicate key, the control
                 // is left with handlers attached but is never registered.
-                TTApplicationService.Reference.DicMFMarketWatchCollection.Add(key, tradeTigerMFMarketWatch);
+                TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.Add(key, tradeTigerMFMarketWatch);
                 tradeTigerMFMarketWatch.gridView1.ContextMenu = contextMenu.cmMFMarketWatch;
 
 
@@ -494,17 +494,17 @@ namespace Pelralix.TradeTiger
                 // list becomes empty.
                 foreach (MarketWatchItem item in scripskey)
                 {
-                    if (TTApplicationService.Reference.MFExchange.ScripInMarketWatch.ContainsKey(GetMarketWatchItem(item)))
+                    if (TradeTigerClient.Reference.FeedServerExchanges.MFExchange.ScripInMarketWatch.ContainsKey(GetMarketWatchItem(item)))
                     {
-                        TTApplicationService.Reference.MFExchange.ScripInMarketWatch[GetMarketWatchItem(item)].SafeRemove(key);
+                        TradeTigerClient.Reference.FeedServerExchanges.MFExchange.ScripInMarketWatch[GetMarketWatchItem(item)].SafeRemove(key);
                     }
                 }
                 // Menu state follows the last focused watch, not the one that raised the event.
                 // For example, removing rows from a background watch still enables the menus when
                 // the focused watch has rows.
-                if (TTApplicationService.Reference.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    if (TTApplicationService.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
                     {
                         IsEnableMarketWatchMenusForDockManager(true);
                     }
@@ -533,20 +533,20 @@ namespace Pelralix.TradeTiger
                 {
                     // A token entry is created on first sight, so the key can always be appended
                     // afterwards.
-                    if (!TTApplicationService.Reference.MFExchange.ScripInMarketWatch.ContainsKey(GetMarketWatchItem(item)))
+                    if (!TradeTigerClient.Reference.FeedServerExchanges.MFExchange.ScripInMarketWatch.ContainsKey(GetMarketWatchItem(item)))
                     {
-                        TTApplicationService.Reference.MFExchange.ScripInMarketWatch.SafeAdd(GetMarketWatchItem(item), new List<string>());
+                        TradeTigerClient.Reference.FeedServerExchanges.MFExchange.ScripInMarketWatch.SafeAdd(GetMarketWatchItem(item), new List<string>());
                     }
                     // The same watch key can be added twice if the same scheme is added again,
                     // unless SafeAdd prevents it.
-                    TTApplicationService.Reference.MFExchange.ScripInMarketWatch[GetMarketWatchItem(item)].SafeAdd(key);
+                    TradeTigerClient.Reference.FeedServerExchanges.MFExchange.ScripInMarketWatch[GetMarketWatchItem(item)].SafeAdd(key);
                 }
                 // The map is updated before subscribing, so entries already exist for these tokens
                 // when the subscription starts.
                 TTApplicationService.Reference.SubscribeMFScrips(scripskey);
-                if (TTApplicationService.Reference.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    if (TTApplicationService.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
                     {
                         IsEnableMarketWatchMenusForDockManager(true);
                     }
@@ -574,13 +574,13 @@ namespace Pelralix.TradeTiger
                 // Here the scrip string is used directly as the map key, while the list handlers
                 // convert each item with GetMarketWatchItem first. Callers must pass the already
                 // converted token key.
-                if (TTApplicationService.Reference.MFExchange.ScripInMarketWatch.ContainsKey(scrip))
+                if (TradeTigerClient.Reference.FeedServerExchanges.MFExchange.ScripInMarketWatch.ContainsKey(scrip))
                 {
-                    TTApplicationService.Reference.MFExchange.ScripInMarketWatch[scrip].SafeRemove(key);
+                    TradeTigerClient.Reference.FeedServerExchanges.MFExchange.ScripInMarketWatch[scrip].SafeRemove(key);
                 }
-                if (TTApplicationService.Reference.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    if (TTApplicationService.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
                     {
                         IsEnableMarketWatchMenusForDockManager(true);
                     }

@@ -190,13 +190,13 @@ namespace Pelralix.TradeTiger
         {
             // All actions here work on the last focused mutual-fund market watch; nothing happens
             // if that key is not in the collection.
-            if (StockDetails.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
             {
                 // The hide/unhide command is sent first so that the save below writes the watch
                 // with its new row state.
                 SendMessage2MFMarketwatch(Constants.MarketWatchCommands.mnuItemMFHideUnHide);
 
-                MFMarketWatchControl objMarket = StockDetails.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                MFMarketWatchControl objMarket = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
                 // Saved under the current layout, so the hidden rows persist with that layout
                 // only.
                 AppSetting.Instance.UserConfigurationDoc.SaveMarketWatch(CurrentUserSetting.Instance.Layout, objMarket);
@@ -212,15 +212,15 @@ namespace Pelralix.TradeTiger
         {
             // This handler indexes the collection without a ContainsKey check, so it throws if no
             // mutual-fund market watch has focus.
-            if (StockDetails.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].GridLinesVisibility)
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].GridLinesVisibility)
             {
                 // Toggles gridlines: if they are currently visible the hidden property is set to
                 // false, otherwise to true, as the utility defines it.
-                StaticUtility.SetGridLineHiddenProperty(StockDetails.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], false);
+                StaticUtility.SetGridLineHiddenProperty(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], false);
             }
             else
             {
-                StaticUtility.SetGridLineHiddenProperty(StockDetails.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], true);
+                StaticUtility.SetGridLineHiddenProperty(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], true);
             }
         }
         /// <summary>
@@ -229,9 +229,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void mnuItemSaveDataToFile_Click(object sender, RoutedEventArgs e)
         {
-            if (StockDetails.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
             {
-                CommonFunctions.SaveMarketWatchInXmlFile(StockDetails.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch]);
+                CommonFunctions.SaveMarketWatchInXmlFile(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch]);
             }
         }
         #endregion
@@ -251,10 +251,10 @@ namespace Pelralix.TradeTiger
                 // The control is shared across openings, so the grid menu handler is attached only
                 // when it is first created; attaching on every call would stack duplicate
                 // handlers.
-                if (GlobalData.Instance.BulkOrderControl == null)
+                if (TradeTigerClient.Reference.BulkOrderControl == null)
                 {
-                    GlobalData.Instance.CreateBulkOrderControl();
-                    GlobalData.Instance.BulkOrderControl.gvBulkOrder.ShowGridMenu += new GridMenuEventHandler(gvBulkOrder_ShowGridMenu);
+                    TradeTigerClient.Reference.InitializeBulkOrder();
+                    TradeTigerClient.Reference.BulkOrderControl.gvBulkOrder.ShowGridMenu += new GridMenuEventHandler(gvBulkOrder_ShowGridMenu);
                 }
                 if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
                 {
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger
                     toolWndBulkOrder = XBlock.CreateToolWindow();
                     toolWndBulkOrder.KeyUp += ToolWindow_KeyUp;
                     toolWndBulkOrder.ShowInWindowsMenu = true;
-                    toolWndBulkOrder.Content = GlobalData.Instance.BulkOrderControl;
+                    toolWndBulkOrder.Content = TradeTigerClient.Reference.BulkOrderControl;
                     toolWndBulkOrder.AllowDockBottom = true;
                     toolWndBulkOrder.AllowDockLeft = true;
                     toolWndBulkOrder.AllowDockRight = true;
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger
                     // An already open window is reused and given the shared control again rather
                     // than a second window being created for the same key.
                     toolWndBulkOrder = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
-                    toolWndBulkOrder.Content = GlobalData.Instance.BulkOrderControl;
+                    toolWndBulkOrder.Content = TradeTigerClient.Reference.BulkOrderControl;
                 }
                 // The column selector skin is applied once per main window lifetime, on the first
                 // bulk order opening.
@@ -297,8 +297,8 @@ namespace Pelralix.TradeTiger
                 }
                 if (isMarketwatch)
                 {
-                    GlobalData.Instance.BulkOrderControl.LoadBulkOrderWiseLayout(false, isSqrOff);
-                    GlobalData.Instance.BulkOrderControl.ResetSqrOff(isSqrOff, true);
+                    TradeTigerClient.Reference.BulkOrderControl.LoadBulkOrderWiseLayout(false, isSqrOff);
+                    TradeTigerClient.Reference.BulkOrderControl.ResetSqrOff(isSqrOff, true);
                 }
                 else if (isResearchCall)
                 {
@@ -307,26 +307,26 @@ namespace Pelralix.TradeTiger
                     // square-off forced on.
                     if (Backdata.Instance.GetUserType() == Pelralix.TradeTiger.Global.Constants.UserType.Branch)
                     {
-                        GlobalData.Instance.BulkOrderControl.LoadBulkOrderWiseLayout(false, isSqrOff);
+                        TradeTigerClient.Reference.BulkOrderControl.LoadBulkOrderWiseLayout(false, isSqrOff);
                     }
                     else
                     {
-                        GlobalData.Instance.BulkOrderControl.LoadBulkOrderWiseLayout(true, true);
+                        TradeTigerClient.Reference.BulkOrderControl.LoadBulkOrderWiseLayout(true, true);
                     }
                     // The second argument is false only for research calls; marketwatch and plain
                     // openings pass true.
-                    GlobalData.Instance.BulkOrderControl.ResetSqrOff(isSqrOff, false);
-                    GlobalData.Instance.BulkOrderControl.OptionsVisisbility();
+                    TradeTigerClient.Reference.BulkOrderControl.ResetSqrOff(isSqrOff, false);
+                    TradeTigerClient.Reference.BulkOrderControl.OptionsVisisbility();
                 }
                 else
                 {
-                    GlobalData.Instance.BulkOrderControl.LoadBulkOrderWiseLayout(false, isSqrOff);
-                    GlobalData.Instance.BulkOrderControl.ResetSqrOff(isSqrOff, true);
+                    TradeTigerClient.Reference.BulkOrderControl.LoadBulkOrderWiseLayout(false, isSqrOff);
+                    TradeTigerClient.Reference.BulkOrderControl.ResetSqrOff(isSqrOff, true);
                 }
 
                 // Applied after the layout is loaded, so the mode settings are not overwritten by
                 // the layout.
-                GlobalData.Instance.BulkOrderControl.ApplyModeWise();
+                TradeTigerClient.Reference.BulkOrderControl.ApplyModeWise();
                 UATBulkOrder_Open bulkOrderOpen = UATHelper.InitBulkOrderOpenUAT();
                 // The usage event carries the layout name, which is empty when the window is
                 // opened outside a layout load.
@@ -560,9 +560,9 @@ namespace Pelralix.TradeTiger
             Tick selectedTick = null;
             try
             {
-                if (StockDetails.Instance.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
-                    selectedTick = GlobalData.Instance.GetSelectedRow(StockDetails.Instance.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].View);
+                    selectedTick = GlobalData.Instance.GetSelectedRow(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].View);
                 }
                 if (selectedTick != null)
                 {

@@ -89,13 +89,13 @@ namespace Pelralix.TradeTiger
                 // given.
                 var toolWndShareObligationReportData = new UATReportOpen();
                 toolWndShareObligationReportData.LayoutName = layoutName;
-                UATLogging.AddLog(toolWndShareObligationReportData);
+                UATLogger.Log(toolWndShareObligationReportData);
             }
             catch (Exception ex)
             {
                 // Failures are logged and swallowed, so callers never see an exception from
                 // opening this panel.
-                ExceptionLog.A().A("CreateShareObligationToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_ShareObligationRptModule, ex);
+                GeneralEvents.Reference.LogException("CreateShareObligationToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_ShareObligationRptModule, ex);
             }
         }
 
@@ -142,11 +142,11 @@ namespace Pelralix.TradeTiger
                 CHU.A().CashIntradayLmtRptWindow.LoadReport();
                 var toolWndShareObligationReportData = new UATReportOpen();
                 toolWndShareObligationReportData.LayoutName = layoutName;
-                UATLogging.AddLog(toolWndShareObligationReportData);
+                UATLogger.Log(toolWndShareObligationReportData);
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().A("CreateIntradayLmtToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_IntradayLmtRptModule, ex);
+                GeneralEvents.Reference.LogException("CreateIntradayLmtToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_IntradayLmtRptModule, ex);
             }
         }
 
@@ -193,11 +193,11 @@ namespace Pelralix.TradeTiger
                 CHU.A().CashSRDetailsRptWindow.LoadReport();
                 var toolWndShareObligationReportData = new UATReportOpen();
                 toolWndShareObligationReportData.LayoutName = layoutName;
-                UATLogging.AddLog(toolWndShareObligationReportData);
+                UATLogger.Log(toolWndShareObligationReportData);
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().A("CreateSRDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_SRDetailsRptModule, ex);
+                GeneralEvents.Reference.LogException("CreateSRDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_SRDetailsRptModule, ex);
             }
         }
 
@@ -244,11 +244,11 @@ namespace Pelralix.TradeTiger
                 CHU.A().CashDPDetailsRptWindow.LoadReport();
                 var toolWndShareObligationReportData = new UATReportOpen();
                 toolWndShareObligationReportData.LayoutName = layoutName;
-                UATLogging.AddLog(toolWndShareObligationReportData);
+                UATLogger.Log(toolWndShareObligationReportData);
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().A("CreateDPDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_DPDetailsRptModule, ex);
+                GeneralEvents.Reference.LogException("CreateDPDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_DPDetailsRptModule, ex);
             }
         }
 
@@ -295,11 +295,11 @@ namespace Pelralix.TradeTiger
                 CHU.A().CashEMFDetailsRptWindow.LoadReport();
                 var toolWndShareObligationReportData = new UATReportOpen();
                 toolWndShareObligationReportData.LayoutName = layoutName;
-                UATLogging.AddLog(toolWndShareObligationReportData);
+                UATLogger.Log(toolWndShareObligationReportData);
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().A("CreateEMFDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_EMFDetailsRptModule, ex);
+                GeneralEvents.Reference.LogException("CreateEMFDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_EMFDetailsRptModule, ex);
             }
         }
 
@@ -346,11 +346,11 @@ namespace Pelralix.TradeTiger
                 CHU.A().CashEMFToDPDetailsRptWindow.LoadReport();
                 var toolWndShareObligationReportData = new UATReportOpen();
                 toolWndShareObligationReportData.LayoutName = layoutName;
-                UATLogging.AddLog(toolWndShareObligationReportData);
+                UATLogger.Log(toolWndShareObligationReportData);
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().A("CreateEMFToDPDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_EMFToDPDetailsRptModule, ex);
+                GeneralEvents.Reference.LogException("CreateEMFToDPDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_EMFToDPDetailsRptModule, ex);
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger
             {
                 // Only the message and details are written to the debug log; the exception is not
                 // rethrown.
-                ExceptionLog.A().DebugLog("CreateFOTurnOverSummaryToolWindow | Exception | " + fotoex.Message + " | " + fotoex.GetDetails());
+                GeneralEvents.Reference.Debug("CreateFOTurnOverSummaryToolWindow | Exception | " + fotoex.Message + " | " + fotoex.GetFullException());
             }
         }
 
@@ -428,11 +428,11 @@ namespace Pelralix.TradeTiger
                 Pelralix.TradeTiger.Global.UAT.UATResearch_Open data = new Pelralix.TradeTiger.Global.UAT.UATResearch_Open(0);
                 data.LayoutName = layoutName;
                 data.ReportType = TTModules.CurrencyFundamentalWatch;
-                UATLogging.AddLog(data);
+                UATLogger.Log(data);
             }
             catch (Exception c)
             {
-                ExceptionLog.A().A("frm_FATradeAlert/CurrData/GetOverAllSettlementRPTData", c);
+                GeneralEvents.Reference.LogException("frm_FATradeAlert/CurrData/GetOverAllSettlementRPTData", c);
             }
         }
 
@@ -474,13 +474,13 @@ namespace Pelralix.TradeTiger
                 var parentWindow = toolWindow.Parent as ToolWindowContainer;
                 if (parentWindow == null)
                 {
-                    ExceptionLog.A().DebugLog("Parent is null for toolWindow:");
+                    GeneralEvents.Reference.Debug("Parent is null for toolWindow:");
                     return null;
                 }
                 var dockPanels = parentWindow.FindVisualChild("DockPanel", parentWindow) as DockPanel;
                 if (dockPanels == null)
                 {
-                    ExceptionLog.A().DebugLog("DockPanel is not found in Parent Window for:");
+                    GeneralEvents.Reference.Debug("DockPanel is not found in Parent Window for:");
                     return null;
                 }
                 // Whitespace is removed from the key before comparing, so it matches the names
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().DebugLog("AddLearnIconInHeader | Exception | " + ex.Message + " | " + ex.GetDetails());
+                GeneralEvents.Reference.Debug("AddLearnIconInHeader | Exception | " + ex.Message + " | " + ex.GetFullException());
             }
             return null;
         }
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().DebugLog("tb_Click | Exception | " + ex.Message + " | " + ex.GetDetails());
+                GeneralEvents.Reference.Debug("tb_Click | Exception | " + ex.Message + " | " + ex.GetFullException());
             }
         }
 
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().A(ex);
+                GeneralEvents.Reference.LogException(ex);
             }
             return resultToReturn;
         }
@@ -643,11 +643,11 @@ namespace Pelralix.TradeTiger
                 UATResearch_Open data = new UATResearch_Open(3);
                 data.LayoutName = layoutName;
                 data.ReportType = TTModules.StockView;
-                UATLogging.AddLog(data);
+                UATLogger.Log(data);
             }
             catch (Exception ex)
             {
-                ExceptionLog.A().A("CreateStockView/CreateToolWindow", ex);
+                GeneralEvents.Reference.LogException("CreateStockView/CreateToolWindow", ex);
             }
         }
 

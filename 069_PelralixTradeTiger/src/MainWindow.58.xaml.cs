@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger
             {
                 
                 if (mktItems != null)
-                    RL.RLogger.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
+                    Logger.Logger.Instance.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
                 // A new heatmap control is built on every call. Its handlers are wired before it
                 // is registered and loaded, so subscription requests raised during loading reach
                 // the feed.
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger
                 // The heatmap is registered in the feed under the tool window key, so the feed can
                 // reach it by that key. Registering again under the same key replaces the earlier
                 // heatmap.
-                TTGlobal.ObjMainWindow.CurrentFeed.HitMapCollection.AddOrUpdate(toolWndKey, hitMap);
+                TradeTigerClient.Reference.FeedServerExchanges.HitMapCollection.AddOrUpdate(toolWndKey, hitMap);
                 List<MarketWatchItem> hmItems = Utilities.GetDefaultScripList();
 
                 // A gridlen of zero means the rows come from the watchlist items passed in. Any
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger
                     hitMap.LoadRows(mktItems);
                 }
                 if (mktItems != null)
-                    RL.RLogger.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
+                    Logger.Logger.Instance.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     tlWindow = CreateWindowTool(dockSiteMain, toolWndKey, toolWndKey, null, hitMap);
@@ -145,14 +145,14 @@ namespace Pelralix.TradeTiger
                     {
                         lstMKTItems = mktItems.ToList(),
                     };
-                    UATLoggerService.Log(obj);
+                    UATLogger.Log(obj);
                 }
 
             }
             catch (Exception ex)
             {
 
-                RL.RLogger.Error("CreateHeatMapToolWindow", ex);
+                Logger.Logger.Error("CreateHeatMapToolWindow", ex);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private List<MarketWatchItem> fnSocketSubscriptionHM(List<MarketWatchItem> objReqScrips, bool blnStatus)
         {
-            return TTGlobal.ObjMainWindow.CurrentFeed.MarketDataSocketSubscription(objReqScrips, blnStatus, Constants.TTModules.HeatMap);
+            return TradeTigerClient.Reference.FeedServerExchanges.MarketDataSocketSubscription(objReqScrips, blnStatus, Constants.TTModules.HeatMap);
         }
         /// <summary>
         /// The key is not used here. Every call subscribes (true) the given scrips for the HeatMap
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void fnHMSocketSubscrption(string key, List<MarketWatchItem> forHMSubscrpitons)
         {
-            TTGlobal.ObjMainWindow.CurrentFeed.MarketDataSocketHandler(forHMSubscrpitons, true, Constants.TTModules.HeatMap);
+            TradeTigerClient.Reference.FeedServerExchanges.MarketDataSocketHandler(forHMSubscrpitons, true, Constants.TTModules.HeatMap);
         }
         private void hitMap_OnClick(OrderServices.IOrder OrderOjbect)
         {
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
                 }
                 // The indexer is used without a Contains check, so a focused name missing from the
                 // collection ends in the catch below.
-                MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl marketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                 List<MarketWatchItem> mktItems = marketWatchControl.LMarketWatchItem;
                 // When the band optimizer holds entries, the item list is taken from the control's
                 // own accessor instead of the raw list.
@@ -221,12 +221,12 @@ namespace Pelralix.TradeTiger
                 // The key is built from a post-incremented counter, so each click opens a new
                 // heatmap under its own key ("Heatmap~0", then "Heatmap~1", and so on). The window
                 // removed above is looked up by a different key, built from the watchlist name.
-                CreateHeatMapToolWindow("Heatmap~" + (TTGlobal.ObjMainWindow.CurrentFeed.HeatmapCount++), TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].Caption, mktItems, 0, null);
+                CreateHeatMapToolWindow("Heatmap~" + (TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++), TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].Caption, mktItems, 0, null);
                 ActiveToolWindow(this, toolWndKey, true);
             }
             catch (Exception ex)
             {
-                RL.RLogger.Error("mnuItemHeatap_Click", ex);
+                Logger.Logger.Error("mnuItemHeatap_Click", ex);
             }
         }
 
@@ -286,20 +286,20 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TTGlobal.ObjMainWindow.ImportScripList == null)
+                if (TradeTigerClient.Reference.ImportScripList == null)
                 {
                     TTGlobal.ObjMainWindow.InitializePelraLixFreedomImport();
                 }
                 // The import list is created only on first use. It is then set read-only under the
                 // "ImportScripList" name before its window is launched and activated.
-                PelraLixFreedomImport.SetIsReadOnly(TTGlobal.ObjMainWindow.ImportScripList, "ImportScripList");
+                PelraLixFreedomImport.SetIsReadOnly(TradeTigerClient.Reference.ImportScripList, "ImportScripList");
                 LaunchToolWindowContent(this, AppConstants.EXCEL_IMPORT);
                 ActiveToolWindow(this, AppConstants.EXCEL_IMPORT, true);
                 if (e != null) e.Handled = true;
             }
             catch (Exception ex)
             {
-                RL.RLogger.Log(Convert.ToString(ex));
+                Logger.Logger.Log(Convert.ToString(ex));
             }
 
         }
@@ -310,16 +310,16 @@ namespace Pelralix.TradeTiger
             {
                 // The font changes apply only to the last focused watchlist, and only when it is
                 // still in the collection. Otherwise nothing happens.
-                if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
                 {
-                    MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                    MarketWatchControl marketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                     if (marketWatchControl != null)
                         marketWatchControl.SetMarketWatchFontSize(true);
                 }
             }
             catch (Exception ex)
             {
-                RL.RLogger.Log(Convert.ToString(ex));
+                Logger.Logger.Log(Convert.ToString(ex));
             }
         }
 
@@ -327,16 +327,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
                 {
-                    MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                    MarketWatchControl marketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                     if (marketWatchControl != null)
                         marketWatchControl.SetMarketWatchFontSize(false);
                 }
             }
             catch (Exception ex)
             {
-                RL.RLogger.Log(Convert.ToString(ex));
+                Logger.Logger.Log(Convert.ToString(ex));
             }
 
         }
@@ -345,9 +345,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
                 {
-                    MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                    MarketWatchControl marketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                     // The trailing cache is cleared only when the focus is on a normal watchlist.
                     if (Constants.IsFocusNormalMarketWatch)
                     {
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                RL.RLogger.Log(Convert.ToString(ex));
+                Logger.Logger.Log(Convert.ToString(ex));
             }
             e.Handled = true;
         }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HMarket_Click(object sender, RoutedEventArgs e)
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
         private void HBid_Click(object sender, RoutedEventArgs e)
         {
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HMarketBid_Click(object sender, RoutedEventArgs e)
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HOfferBM_Click(object sender, RoutedEventArgs e)
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HMarketBM_Click(object sender, RoutedEventArgs e)
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HBidSM_Click(object sender, RoutedEventArgs e)
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HMarketSM_Click(object sender, RoutedEventArgs e)
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HBidSAM_Click(object sender, RoutedEventArgs e)
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         private void HMarketSAM_Click(object sender, RoutedEventArgs e)
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
             }
             catch (Exception ex)
-            { RL.RLogger.Log(Convert.ToString(ex)); }
+            { Logger.Logger.Log(Convert.ToString(ex)); }
         }
 
         #endregion Quick Buttons Sell/Buy
@@ -621,14 +621,14 @@ namespace Pelralix.TradeTiger
                     // exists and the focus is on a normal watchlist; otherwise nothing opens.
                     if ((Convert.ToString(linkname) == AppConstants.EXCEL_IMPORT) || (Convert.ToString(ToolWindowKey) == AppConstants.EXCEL_IMPORT))
                     {
-                        if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
                         {
                             UtilityFunctions.Order(TTGlobal.ObjMainWindow, Constants.OrderType.NORMAL, TradetradeType);
                         }
                     }
                     else if ((Convert.ToString(linkname) == AppConstants.FEATURE_LINK_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.FEATURE_LINK_STOCKIDEAS))
                     {
-                        if (TTGlobal.ObjMainWindow.CurrentFeed.GetTotalScripsCount() > 0)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.GetTotalScripsCount() > 0)
                         {
                             LaunchToolWindowContent(this, AppConstants.TOOLWND_KEY_ALERTTRADE);
                             ActiveToolWindow(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                RL.RLogger.Log("Docking_DocumentActivated " + ex.Message + ex.StackTrace);
+                Logger.Logger.Log("Docking_DocumentActivated " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -696,14 +696,14 @@ namespace Pelralix.TradeTiger
                     // it unchanged.
                     if ((Convert.ToString(linkname) == AppConstants.EXCEL_IMPORT) || (Convert.ToString(ToolWindowKey) == AppConstants.EXCEL_IMPORT))
                     {
-                        if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
                         {
                             TTGlobal.ObjMainWindow.OpenNormalOrder(advanceOrderType, buySellType, productType, false, IsAmo, IsPendingOrder);
                         }
                     }
                     else if ((Convert.ToString(linkname) == AppConstants.FEATURE_LINK_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.FEATURE_LINK_STOCKIDEAS))
                     {
-                        if (TTGlobal.ObjMainWindow.CurrentFeed.GetTotalScripsCount() > 0)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.GetTotalScripsCount() > 0)
                         {
                             LaunchToolWindowContent(this, AppConstants.TOOLWND_KEY_ALERTTRADE);
                             ActiveToolWindow(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
@@ -713,11 +713,11 @@ namespace Pelralix.TradeTiger
                     {
                         // The stock ideas and strategy views both open an order on the stock ideas
                         // control, with the pending flag fixed to false.
-                        TTGlobal.OpenStockIdeasOrder(TTGlobal.ObjMainWindow.UCStockIdeas, buySellType, orderType, IsAmo, false);
+                        TTGlobal.OpenStockIdeasOrder(TradeTigerClient.Reference.UCStockIdeas, buySellType, orderType, IsAmo, false);
                     }
                     else if ((Convert.ToString(linkname) == AppConstants.TOOLWND_KEY_STRATEGYVIEW) || (Convert.ToString(ToolWindowKey) == AppConstants.TOOLWND_KEY_STRATEGYVIEW))
                     {
-                        TTGlobal.OpenStockIdeasOrder(TTGlobal.ObjMainWindow.UCStockIdeas, buySellType, orderType, IsAmo, false);
+                        TTGlobal.OpenStockIdeasOrder(TradeTigerClient.Reference.UCStockIdeas, buySellType, orderType, IsAmo, false);
                     }
                     else
                     { 
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                RL.RLogger.Log("Docking_DocumentActivated " + ex.Message + ex.StackTrace);
+                Logger.Logger.Log("Docking_DocumentActivated " + ex.Message + ex.StackTrace);
             }
         }
         #endregion

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                exceptionHandler.LogException(ex);
+                Logger.Logger.LogException(ex);
             }
         }
 
@@ -169,14 +169,14 @@ namespace Pelralix.TradeTiger
                 }
                 catch(Exception ee)
                 {
-                    exceptionHandler.LogError(AppResourceReader.GetErrorMessage((long)156914) + ee.ToString());
+                    Logger.Logger.LogError(AppResourceReader.GetErrorMessage((long)156914) + ee.ToString());
                 }
 
                 return gc;
             }
             catch (Exception ex)
             {
-                exceptionHandler.LogException(AppResourceReader.GetErrorMessage((long)156927), ex);
+                Logger.Logger.LogException(AppResourceReader.GetErrorMessage((long)156927), ex);
                 return null;
             }
         }
@@ -208,16 +208,16 @@ namespace Pelralix.TradeTiger
                 {
                     // The indexer throws when the title is not a key in the collection. That is
                     // caught here, and LastFocusChart keeps its previous value.
-                    ClientInformation.LastFocusChart = ClientInformation.DicGraphCollection[Constants.RecentlyOpenedGraph];
+                    TradeTigerClient.Reference.LastFocusChart = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
                 }
                 catch(Exception ex)
                 {
-                    exceptionHandler.LogError(AppResourceReader.GetErrorMessage((long)157119) + ex);
+                    Logger.Logger.LogError(AppResourceReader.GetErrorMessage((long)157119) + ex);
                 }
             }
             catch (Exception ex0)
             {
-                exceptionHandler.LogError(AppResourceReader.GetErrorMessage((long)157138) + ex0);
+                Logger.Logger.LogError(AppResourceReader.GetErrorMessage((long)157138) + ex0);
             }
         }
 
@@ -305,12 +305,12 @@ namespace Pelralix.TradeTiger
                             e.KeyboardDevice.Modifiers, e.SystemKey, Constants.TTModules.StrategyChart);
                     }
 
-                    if (ClientInformation.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
                     {
                         // For the actions in the first switch group, the command runs here and
                         // again in the block after the switch, because actionToPerform is still
                         // not NoAction at that point.
-                        e.Handled = ClientInformation.DicGraphCollection[Constants.RecentlyOpenedGraph].ExecuteCommand(actionToPerform);
+                        e.Handled = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].ExecuteCommand(actionToPerform);
                     }
 
                     Action networkAction = null;
@@ -459,9 +459,9 @@ namespace Pelralix.TradeTiger
                 // chart is found.
                 if (actionToPerform != Constants.ActionName.NoAction)
                 {
-                    if (ClientInformation.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
                     {
-                        e.Handled = ClientInformation.DicGraphCollection[Constants.RecentlyOpenedGraph].ExecuteCommand(actionToPerform);
+                        e.Handled = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].ExecuteCommand(actionToPerform);
                     }
 
                     if (actionToPerform == Constants.ActionName.CloseChart)
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                exceptionHandler.LogError(AppResourceReader.GetErrorMessage((long)157153) + ex);
+                Logger.Logger.LogError(AppResourceReader.GetErrorMessage((long)157153) + ex);
             }
         }
 
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                exceptionHandler.LogException(AppResourceReader.GetErrorMessage((long)157012), ex);
+                Logger.Logger.LogException(AppResourceReader.GetErrorMessage((long)157012), ex);
             }
         }
 
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger
                 {
                     return;
                 }
-                System.Collections.Generic.Dictionary<string, GraphContainer> graphs = ClientInformation.DicGraphCollection;
+                System.Collections.Generic.Dictionary<string, GraphContainer> graphs = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection;
                 bool lockTaken = false;
                 try
                 {
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                exceptionHandler.LogException(ex);
+                Logger.Logger.LogException(ex);
             }
         }
 

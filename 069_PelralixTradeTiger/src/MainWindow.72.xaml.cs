@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.RecentlyOpenedGraph != "")
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.SaveGraphTemplate(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        ContextMenuControl.SaveGraphTemplate(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
                 }
             }
             catch (Exception ex)
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger
 
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.LoadGraphTemplate(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        ContextMenuControl.LoadGraphTemplate(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
                 }
             }
             catch (Exception ex)
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.RecentlyOpenedGraph != "")
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.LoadGraphDataFromDB(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        ContextMenuControl.LoadGraphDataFromDB(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
                 }
                
             }
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger
             if (Constants.RecentlyOpenedGraph != "")
             {
                 if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                    GlobalMethods.SaveGraphDataToDB(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                    GlobalMethods.SaveGraphDataToDB(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
 
                 // No name check is made before the lookup. A name absent from DicGraphCollection
                 // throws, and the exception is logged.
-                ContextMenuControl.SaveImageMethod(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null);
+                ContextMenuControl.SaveImageMethod(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null);
 
 
 
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.RecentlyOpenedGraph != "")
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.SaveDataMethod(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        ContextMenuControl.SaveDataMethod(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
                 }
               
 

@@ -375,21 +375,21 @@ namespace Pelralix.TradeTiger
 
         private void rbATC_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkATC, "", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkATC, "", WebLinks.OpenNewWindow);
         }
 
         private void rbAdviseLine_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkAdviseLine, "", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkAdviseLine, "", WebLinks.OpenNewWindow);
         }
 
         private void rbDailnTrade_Click(object sender, RoutedEventArgs e)
         {
             // Commodity builds open their own link, and every other app id opens the default one.
             // The same split is used by the regulatory links below.
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkDailnTradeComm, "", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkDailnTradeComm, "", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkDailnTrade, "", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkDailnTrade, "", WebLinks.OpenNewWindow);
         }
 
         /// <summary>
@@ -473,14 +473,14 @@ namespace Pelralix.TradeTiger
 
         private void DaringDerivative_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkDaringDerivative, "Daring Trader", String.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkDaringDerivative, "Daring Trader", String.Empty);
         }
 
         private void IgniteProPlusCommodity_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                CommonFunctions.LoadWeb(this, DAWApplicationHelper.GetIgniteProPlusCommodityUrl(), "Ignite Pro+ - COMMODITY", String.Empty);
+                WebLinks.OpenWebLink(this, DAWApplicationHelper.GetIgniteProPlusCommodityUrl(), "Ignite Pro+ - COMMODITY", String.Empty);
             }
             catch (Exception ex)
             {
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                CommonFunctions.LoadWeb(this, DAWApplicationHelper.GetIgniteProPlusUrl(), "Ignite Pro+", String.Empty);
+                WebLinks.OpenWebLink(this, DAWApplicationHelper.GetIgniteProPlusUrl(), "Ignite Pro+", String.Empty);
             }
             catch (Exception ex)
             {
@@ -522,97 +522,97 @@ namespace Pelralix.TradeTiger
 
         private void RBI_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkedRBI, "RBI - Reserve Bank of India", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkedRBI, "RBI - Reserve Bank of India", WebLinks.OpenNewWindow);
         }
 
         private void CDSL_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkedCDSL, "Central Depository Services Private Limited", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkedCDSL, "Central Depository Services Private Limited", WebLinks.OpenNewWindow);
         }
 
         private void PreSession_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkPreOpenSession, "NSE - Pre Open Market Session", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkPreOpenSession, "NSE - Pre Open Market Session", WebLinks.OpenNewWindow);
         }
 
         private void SebiMandate_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkSebiPOAChangesComm, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkSebiPOAChangesComm, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkSebiMandatePOAChanges, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkSebiMandatePOAChanges, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
         }
 
         private void MergedInOut_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkMergerPayInOut, "NSE - Files of merged scripts for Payout/Payin of Securities", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkMergerPayInOut, "NSE - Files of merged scripts for Payout/Payin of Securities", WebLinks.OpenNewWindow);
         }
 
         private void SubmissionDocs_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkSubimpDocsComm, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkSubimpDocsComm, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkSubimpDocs, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkSubimpDocs, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
         }
 
         private void DaysSqrOff_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.Link5DaySqrOff, "Procedure to be put in place till the implementation of no intra-day squaring off", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.Link5DaySqrOff, "Procedure to be put in place till the implementation of no intra-day squaring off", WebLinks.OpenNewWindow);
         }
 
         private void ChnageProfile_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkChangeInProfileComm, "Link of Change in Profile", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkChangeInProfileComm, "Link of Change in Profile", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkChangeinProfile, "Link of Change in Profile", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkChangeinProfile, "Link of Change in Profile", WebLinks.OpenNewWindow);
         }
 
         private void BrokerageStructure_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkNewBrokerage, "Brokerage Structure", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkNewBrokerage, "Brokerage Structure", WebLinks.OpenNewWindow);
         }
 
         private void TradableScrips_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkLstOfTradableScrips, "List of Tradable Scrips with Peak Margin", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkLstOfTradableScrips, "List of Tradable Scrips with Peak Margin", WebLinks.OpenNewWindow);
         }
 
         private void SettlementCycle_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkAuctionSettlementCycle, "Auction and Settlement Cycle", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkAuctionSettlementCycle, "Auction and Settlement Cycle", WebLinks.OpenNewWindow);
         }
 
         private void DigiContractNotes_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkMandateDigiContractNotesComm, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkMandateDigiContractNotesComm, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkMandateDigiContractNotes, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkMandateDigiContractNotes, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
         }
 
         private void PenaltyInsufficientMargin_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkPenaltyInsuffMargin, "Penalty on Client for Insufficient Margin", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkPenaltyInsuffMargin, "Penalty on Client for Insufficient Margin", WebLinks.OpenNewWindow);
         }
 
         private void ResFundMovements_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkRestricMargin, "Restriction of Margin Withdrawal, Commodity and Foreign Exchange", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkRestricMargin, "Restriction of Margin Withdrawal, Commodity and Foreign Exchange", WebLinks.OpenNewWindow);
         }
 
         private void CircularPeriodicCall_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkCircularOnPeriodicCallAuction, "Circular on Periodic Call Auction", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkCircularOnPeriodicCallAuction, "Circular on Periodic Call Auction", WebLinks.OpenNewWindow);
         }
 
         private void McxSx_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkMcxSx, "MCX-SX Limited", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkMcxSx, "MCX-SX Limited", WebLinks.OpenNewWindow);
         }
 
         private void RBCustomerAnalytics_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             try
             {
-                CommonFunctions.LoadWeb(this, ApplicationHelper.GetCustomerAnalyticsUrl(new string[] { Constants.TradeTigerUserID }), "Customer Analytics", WebLinks.OpenSecure);
+                WebLinks.OpenWebLink(this, ApplicationHelper.GetCustomerAnalyticsUrl(new string[] { Constants.TradeTigerUserID }), "Customer Analytics", WebLinks.OpenSecure);
                 // The analytics status is written to the console only and is not logged.
                 Console.WriteLine(ApplicationHelper.GetCustomerAnalyticsStatus());
             }
