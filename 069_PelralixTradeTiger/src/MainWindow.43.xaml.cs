@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger
             {
                 // Failures are logged and swallowed, so a caller never sees an exception from
                 // opening the mutual-fund order screen.
-                CommonFunctions.SaveExceptionLog(new ExceptionString(Properties.Resources.TwmMainWindow + "MFOrderWindow", CommonFunctions.GetLocation(ex), CommonFunctions.GetDetails(ex)));
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "MFOrderWindow", ex);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.SaveExceptionLog(new ExceptionString(Properties.Resources.TwmMainWindow + "FlexiSIP", CommonFunctions.GetLocation(ex), CommonFunctions.GetDetails(ex)));
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "FlexiSIP", ex);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.SaveExceptionLog(new ExceptionString(Properties.Resources.TwmMainWindow + "MutualFundSIP", CommonFunctions.GetLocation(ex), CommonFunctions.GetDetails(ex)));
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "MutualFundSIP", ex);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.SaveExceptionLog(new ExceptionString(Properties.Resources.TwmMainWindow + "MutualFundBuyScheme", CommonFunctions.GetLocation(ex), CommonFunctions.GetDetails(ex)));
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "MutualFundBuyScheme", ex);
             }
         }
 
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.SaveExceptionLog(Properties.Resources.TwmMainWindow + "CreateBulkOrderToolWindow" + ex?.Message);
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "CreateBulkOrderToolWindow" + ex?.Message);
             }
         }
         /// <summary>
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                CommonFunctions.SaveExceptionLog(Properties.Resources.TwmMainWindow + "gvBulkOrder_ShowGridMenu" + ex?.Message);
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "gvBulkOrder_ShowGridMenu" + ex?.Message);
             }
         }
         /// <summary>

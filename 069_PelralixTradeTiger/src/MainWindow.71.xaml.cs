@@ -26,6 +26,7 @@ using DevExpress.Xpf.Core.Native;
 using Timer = System.Timers.Timer;
 using Point = System.Windows.Point;
 using Application = System.Windows.Application;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger
 {

@@ -22,6 +22,7 @@ using MessageBox=System.Windows.MessageBox;
 using Window=System.Windows.Window;
 using Path=System.IO.Path;
 using Point=System.Windows.Point;
+using ConditionCollection=Pelralix.TradeTiger.IgniteScanner.ConditionCollection;
 
 namespace Pelralix.TradeTiger
 {
@@ -174,7 +175,7 @@ namespace Pelralix.TradeTiger
                 // With no static igMain loaded, no menus are built at all.
                 if (ScannerConditionDetWnd.igMain != null)
                 {
-                    foreach (ConditionSet objConditionSet in ScannerConditionDetWnd.igMain.ObjConditionSetList)
+                    foreach (ConditionSet objConditionSet in ScannerConditionDetWnd.igMain.AllConditions)
                     {
                         // jf is reassigned for every condition set. The placement code after the
                         // inner loop uses the item built in this pass.
@@ -190,7 +191,7 @@ namespace Pelralix.TradeTiger
                         RibbonMenuItem menuItemBuyFO = new RibbonMenuItem();                       
                         menuItemBuyFO.Header = objConditionSet.Header;
                         menuItemBuyFO.Tag = objConditionSet.Header;
-                        foreach (ConditionCollection objCondition in objConditionSet.ObjConditionList)
+                        foreach (ConditionCollection objCondition in objConditionSet.ConditionList)
                         {
                             // Each condition gets three separate menu items, one per segment,
                             // because a WPF element can have only one parent menu.
@@ -305,9 +306,9 @@ namespace Pelralix.TradeTiger
         {
             if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.alphaScreenCash))
             {
-                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.ObjConditionSetList)
+                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.AllConditions)
                 {
-                    ConditionCollection objCondition = objMainCondition.ObjConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string).FirstOrDefault();
+                    ConditionCollection objCondition = objMainCondition.ConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string).FirstOrDefault();
                     if (objCondition != null)
                     {
                         // The chart window is loaded and IsMentor is set to false before
@@ -324,9 +325,9 @@ namespace Pelralix.TradeTiger
             else
             {
                 // Without the cash right, only conditions with MarketType "D" can match.
-                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.ObjConditionSetList)
+                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.AllConditions)
                 {
-                    ConditionCollection objCondition = objMainCondition.ObjConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string && item.MarketType == "D").FirstOrDefault();
+                    ConditionCollection objCondition = objMainCondition.ConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string && item.MarketType == "D").FirstOrDefault();
                     if (objCondition != null)
                     {
                         LoadWindowWtihDllCall("StockGraph", true, false, null, false);
@@ -350,9 +351,9 @@ namespace Pelralix.TradeTiger
         {
             if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.alphaScreenCurrency))
             {
-                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.ObjConditionSetList)
+                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.AllConditions)
                 {
-                    ConditionCollection objCondition = objMainCondition.ObjConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string).FirstOrDefault();
+                    ConditionCollection objCondition = objMainCondition.ConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string).FirstOrDefault();
                     if (objCondition != null)
                     {
                         LoadWindowWtihDllCall("StockGraph", true, false, null, false);
@@ -368,9 +369,9 @@ namespace Pelralix.TradeTiger
             {
                 // Without the currency right, only conditions with MarketType "D" can match, and
                 // the collection is cleared afterwards whether or not one matched.
-                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.ObjConditionSetList)
+                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.AllConditions)
                 {
-                    ConditionCollection objCondition = objMainCondition.ObjConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string && item.MarketType == "D").FirstOrDefault();
+                    ConditionCollection objCondition = objMainCondition.ConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string && item.MarketType == "D").FirstOrDefault();
                     if (objCondition != null)
                     {
                         LoadWindowWtihDllCall("StockGraph", true, false, null, false);
@@ -392,9 +393,9 @@ namespace Pelralix.TradeTiger
         {
             if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.alphaScreenfno))
             {
-                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.ObjConditionSetList)
+                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.AllConditions)
                 {
-                    ConditionCollection objCondition = objMainCondition.ObjConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string).FirstOrDefault();
+                    ConditionCollection objCondition = objMainCondition.ConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string).FirstOrDefault();
                     if (objCondition != null)
                     {
                         LoadWindowWtihDllCall("StockGraph", true, false, null, false);
@@ -411,9 +412,9 @@ namespace Pelralix.TradeTiger
             {
                 // Without the F&O right, only conditions with MarketType "D" can match, and the
                 // collection is cleared afterwards whether or not one matched.
-                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.ObjConditionSetList)
+                foreach (ConditionSet objMainCondition in ScannerConditionDetWnd.igMain.AllConditions)
                 {
-                    ConditionCollection objCondition = objMainCondition.ObjConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string && item.MarketType == "D").FirstOrDefault();
+                    ConditionCollection objCondition = objMainCondition.ConditionList.Where(item => item.Header == ((MenuItem)Ce.Source).Header as string && item.MarketType == "D").FirstOrDefault();
                     if (objCondition != null)
                     {
                         LoadWindowWtihDllCall("StockGraph", true, false, null, false);

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.MarketWatch;
 
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Main window state that no file declares, written from its callers (MainWindow.9, .10, .21 and .80.Pending).
+    /// Main window state that no file declares, written from its callers (MainWindow.9, .10, .21, .58, .aml and .80.Pending).
     /// </summary>
     public partial class MainWindow
     {
@@ -30,5 +32,17 @@ namespace Pelralix.TradeTiger
         /// (MainWindow.21).
         /// </summary>
         bool hr;
+
+        /// <summary>
+        /// The heatmap built last: CreateHeatMapToolWindow makes a new one on each call, wires it, registers it in the
+        /// feed under its tool window key and hosts it (MainWindow.58).
+        /// </summary>
+        NewHitMap hitMap;
+
+        /// <summary>
+        /// The Ignite risk position dialog opened last (OpenPlan, OpenControlledPlane): made anew and shown modally on
+        /// each call, then read for the plan and position chosen (MainWindow.aml).
+        /// </summary>
+        RiskPositionAnalyzer hl;
     }
 }

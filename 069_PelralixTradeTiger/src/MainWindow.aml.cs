@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                     key = Constants.RecentlyOpenedGraph;
                     // The indexer throws KeyNotFoundException if the recent key is no longer in
                     // the collection. The general handler below catches and logs it.
-                    graphContainer = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key];
+                    graphContainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key];
                     graphContainer.OnAddPoint(graphKey);
                 }
 
@@ -128,30 +128,30 @@ namespace Pelralix.TradeTiger
                 {
                     // The container is looked up again because, on the new-chart path, it exists
                     // only after LoadChartsNData has run.
-                    graphContainer = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key];
+                    graphContainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key];
                     // Track modes not listed here leave the chart in the OHLC mode set by
                     // LoadChartsNData.
                     switch (alertData.Split('$')[15])
                     {
                         case "Ignite":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.Ignite);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.Ignite);
                             break;
 
                         case "IgniteHits":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.IgniteHits);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.IgniteHits);
                             break;
 
                         case "TickAvgWeighted":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.TickAvgWeighted);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.TickAvgWeighted);
                             break;
 
                         case "VolatilityCandle":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.VolatilityCandle);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.VolatilityCandle);
                             break;
                     }
                     // The base container sits three levels up the parent chain. The as-cast gives
                     // null for any other layout, and then overlays and the refresh are skipped.
-                    GraphBaseContainer baseContainer = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].Parent.Parent.Parent as GraphBaseContainer;
+                    GraphBaseContainer baseContainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].Parent.Parent.Parent as GraphBaseContainer;
                     if (baseContainer != null)
                     {
                         if (alertData.Split('$')[15] == "Ignite")
@@ -159,14 +159,14 @@ namespace Pelralix.TradeTiger
                             // GetIgniteCall may return nothing for an unknown id. Reading Signal
                             // would then throw, and the outer handler would log it.
                             IgniteCall call = DataLoader.GetInstance(Constants.SessionID).GetIgniteCall(Convert.ToInt32(alertData.Split('$')[16]));
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].IgniteSignal = call.Signal;
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].IgniteSignal = call.Signal;
                             baseContainer.ShowIgniteCall(graphContainer, call, true);
                             baseContainer.SetChartAlert(call, graphContainer, Constants.eAccessModule.Ignite);
                         }
                         else if (alertData.Split('$')[15] == "IgniteHits")
                         {
                             IgniteHitList IgniteHits = DataLoader.GetInstance(Constants.SessionID).GetIgniteHitList(Convert.ToInt32(alertData.Split('$')[16]));
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].IgniteSignal = IgniteHits.Signal;
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].IgniteSignal = IgniteHits.Signal;
                             graphContainer.ShowIgniteHits(IgniteHits, true);
                             baseContainer.SetChartAlert(IgniteHits, graphContainer, Constants.eAccessModule.Ignite);
                         }
@@ -308,8 +308,8 @@ namespace Pelralix.TradeTiger
                     IgniteToolHelper.AnalyzeRiskPosition(this);
                     // FirstOrDefault can hand null to AnalyzePosition when no position in the plan
                     // has the dialog's RiskPositionID.
-                    if (ScripData.Instance().DicIgniteValues.ContainsKey(hl.riskPosAnalyzer.planName))
-                        IgniteToolHelper.AnalyzePosition(Constants.SessionID, ScripData.Instance().DicIgniteValues[hl.riskPosAnalyzer.planName].FirstOrDefault(m => m.RiskPositionID == hl.riskPosAnalyzer.iRiskPosID));
+                    if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(hl.riskPosAnalyzer.planName))
+                        IgniteToolHelper.AnalyzePosition(Constants.SessionID, CmdIgnite.GetInstance().DicIgniteValues[hl.riskPosAnalyzer.planName].FirstOrDefault(m => m.RiskPositionID == hl.riskPosAnalyzer.iRiskPosID));
                 }
             }
             catch (Exception ex)
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void mousePointer_DropDownOpened(object sender, EventArgs e)
         {
-            if (SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph].isCrossHair)
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].isCrossHair)
             {
                 YL.IsChecked = true;
                 XL.IsChecked = false;
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void mnuTracker_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.SetTrack(SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
+            CommonFunctions.SetTrack(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
 
             XL.IsChecked = true;
             YL.IsChecked = false;
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
 
         private void mnuCrossHair_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.SetCrosshair(SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
+            CommonFunctions.SetCrosshair(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
 
             YL.IsChecked = true;
             XL.IsChecked = false;
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void btnPreviousCloseLine_Click(object sender, RoutedEventArgs e)
         {
-            GraphContainer graph = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph];
+            GraphContainer graph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
             graph.SetPreviousCloseLine(!graph.IsPreviousCloseLine);
             graph.SetCandleSticks();
             CommonFunctions.SetPeriodicity(graph, graph, WebLinks.OpenNewWindow);
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void btnTickAvgLine_Click(object sender, RoutedEventArgs e)
         {
-            GraphContainer graph = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph];
+            GraphContainer graph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
             graph.IsTickAvgLine = !graph.IsTickAvgLine;
             graph.SetCandleSticks();
             CommonFunctions.SetPeriodicity(graph, graph, WebLinks.OpenNewWindow);
