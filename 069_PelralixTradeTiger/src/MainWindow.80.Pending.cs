@@ -1,4 +1,4 @@
-// Closures of MainWindow.80.xaml.cs that call obfuscated proxies no file holds (OVFB, NVFB, XZU ...) or members of another MainWindow version (BrowserWindow, hg, ake); left out.
+// Closures of MainWindow.80.xaml.cs that call obfuscated proxies no file holds (OVFB, NVFB, XZU ...) or members of another MainWindow version (ake, RbnmnuitmMain); left out.
 using A;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls;

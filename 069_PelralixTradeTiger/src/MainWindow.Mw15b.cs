@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.MarketWatch;
 
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Main window state that no file declares, written from its callers (MainWindow.9, .10, .21, .58, .aml and .80.Pending).
+    /// Main window state that no file declares, written from its callers (MainWindow.9, .10, .11, .21, .58, .aml and .80.Pending).
     /// </summary>
     public partial class MainWindow
     {
@@ -44,5 +45,11 @@ namespace Pelralix.TradeTiger
         /// each call, then read for the plan and position chosen (MainWindow.aml).
         /// </summary>
         RiskPositionAnalyzer hl;
+
+        /// <summary>
+        /// The server's market watch lists, as the last list response gave them (null until one came or when it could not
+        /// be read); each name also becomes a ribbon item (MainWindow.80.Pending, read by MainWindow.11).
+        /// </summary>
+        ResRetMarketWatch[] hg;
     }
 }
