@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Docking;
+using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.MarketWatch;
@@ -8,7 +10,7 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Main window state that no file declares, written from its callers (MainWindow.9, .10, .11, .21, .58, .aml and .80.Pending).
+    /// Main window state that no file declares, written from its callers (MainWindow.9, .10, .11, .12, .21, .43, .54, .58, .69, .71, .72, .75, .aml and .80.Pending).
     /// </summary>
     public partial class MainWindow
     {
@@ -51,5 +53,41 @@ namespace Pelralix.TradeTiger
         /// be read); each name also becomes a ribbon item (MainWindow.80.Pending, read by MainWindow.11).
         /// </summary>
         ResRetMarketWatch[] hg;
+
+        /// <summary>
+        /// The chart menu items marked last: chart type (lg), data setting (lh) and period (li); each is unmarked (its
+        /// header set back) before the next is marked (MainWindow.71 WPFChartContextMenuHighLights, MainWindow.72).
+        /// </summary>
+        MenuItem lg, lh, li;
+
+        /// <summary>
+        /// The option calculator pane: made and docked on first opening, found again by its key after (MainWindow.43).
+        /// </summary>
+        ToolWindow jn;
+
+        /// <summary>
+        /// The currency fundamental watch pane (kl) and the stock view dashboard pane (kn): made and docked on first
+        /// opening, found again by their keys after (MainWindow.54).
+        /// </summary>
+        ToolWindow kl, kn;
+
+        /// <summary>
+        /// The ribbon item of the Ignite condition set being added to the Ignite menus (MainWindow.75).
+        /// </summary>
+        RibbonMenuItem jf;
+
+        /// <summary>
+        /// The folder being listed for saved workspaces or layouts (gp its path, gl the folder), the files found in it,
+        /// and the count behind the "Group : n" headers of the workspace menu items (MainWindow.10, .11, .12).
+        /// </summary>
+        string gp;
+        DirectoryInfo gl;
+        FileInfo[] files;
+        int gn;
+
+        /// <summary>
+        /// The hidden grid that holds the chart colour pickers, built on the UI thread at start (MainWindow.69).
+        /// </summary>
+        Grid xvisiblityGrid;
     }
 }
