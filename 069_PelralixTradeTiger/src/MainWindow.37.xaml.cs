@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
 
                 // A docked window for this key may already exist; its title is kept in step with
                 // the caption.
-                ToolWindow w = UIHelper.Instance.GetDockableWindow(dockSiteMain, key);
+                ToolWindow w = DockSite.GetToolWindow(dockSiteMain, key);
                 if (w != null)
                 {
                     w.Title = caption;
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger
                     MarketByOrderDetails.Reference.MboDetails = new MBODetails();
                 }
 
-                if (UIHelper.Instance.GetDockableWindow(dockSiteMain, title) == null)
+                if (DockSite.GetToolWindow(dockSiteMain, title) == null)
                 {
                     // The window is locked to bottom docking. CanFloat is set true and then false,
                     // and the later value applies.
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolWindow = UIHelper.Instance.GetDockableWindow(dockSiteMain, title);
+                    toolWindow = DockSite.GetToolWindow(dockSiteMain, title);
                     // The existing window is re-pointed at the shared view in case its content was
                     // replaced.
                     toolWindow.Content = MarketByOrderDetails.Reference.MboDetails;
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionHandler.Logger.WriteLog("Error while adding DockableWindow", ex);
+                GeneralEvents.Reference.WriteLog("Error while adding DockableWindow", ex);
             }
         }
         #endregion
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionHandler.Logger.WriteLog(ex);
+                GeneralEvents.Reference.WriteLog(ex);
             }
         }
 

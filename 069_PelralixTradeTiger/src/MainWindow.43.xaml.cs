@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger
                 // The usage event carries the layout name, which is empty when the window is
                 // opened outside a layout load.
                 bulkOrderOpen.LayoutName = layoutName;
-                UATHelper.LogEventUAT(bulkOrderOpen);
+                UATLogger.Log(bulkOrderOpen);
             }
             catch (Exception ex)
             {
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
                 }
                 UATMarketDepth uatMarketDepth = UATHelper.InitMarketDepthOpenUAT();
                 uatMarketDepth.LayoutName = layoutName;
-                UATHelper.LogEventUAT(uatMarketDepth);
+                UATLogger.Log(uatMarketDepth);
                 return marketDepthControl;
             }
             catch (Exception ex)
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger
                 var guideIcon = this.AddLearnIconInHeader(jn, Constants.OptionCalculator, string.Empty);
                 UATOptionCalc OptionCalcUAT = Pelralix.TradeTiger.Global.UAT.UATHelper.InitOptionCalcUAT();
                 OptionCalcUAT.LayoutName = layoutName;
-                Pelralix.TradeTiger.Global.UAT.UATHelper.LogEventUAT(OptionCalcUAT);
+                UATLogger.Log(OptionCalcUAT);
 
             }
             catch (Exception ex)

@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger
             {
                 // Logged through F with the module name prefixed, unlike the PrintError calls
                 // elsewhere.
-                LogWriter.GetInstance().F(WinFormChartConstant.MODUNAME_MAINWINDOW + e);
+                Logger.Logger.Instance.F(WinFormChartConstant.MODUNAME_MAINWINDOW + e);
             }
         }
         #endregion

@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                FileLogger.GetInstance().Log("Graphical Exception: ", ex);
+                FileLogger.Instance.Log("Graphical Exception: ", ex);
             }
         }
 
