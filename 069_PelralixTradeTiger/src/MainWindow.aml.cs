@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                     key = Constants.RecentlyOpenedGraph;
                     // The indexer throws KeyNotFoundException if the recent key is no longer in
                     // the collection. The general handler below catches and logs it.
-                    graphContainer = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key];
+                    graphContainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key];
                     graphContainer.OnAddPoint(graphKey);
                 }
 
@@ -128,30 +128,30 @@ namespace Pelralix.TradeTiger
                 {
                     // The container is looked up again because, on the new-chart path, it exists
                     // only after LoadChartsNData has run.
-                    graphContainer = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key];
+                    graphContainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key];
                     // Track modes not listed here leave the chart in the OHLC mode set by
                     // LoadChartsNData.
                     switch (alertData.Split('$')[15])
                     {
                         case "Ignite":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.Ignite);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.Ignite);
                             break;
 
                         case "IgniteHits":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.IgniteHits);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.IgniteHits);
                             break;
 
                         case "TickAvgWeighted":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.TickAvgWeighted);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.TickAvgWeighted);
                             break;
 
                         case "VolatilityCandle":
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.VolatilityCandle);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].ChangeMode(WinFormChartConstant.Mode.VolatilityCandle);
                             break;
                     }
                     // The base container sits three levels up the parent chain. The as-cast gives
                     // null for any other layout, and then overlays and the refresh are skipped.
-                    GraphBaseContainer baseContainer = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].Parent.Parent.Parent as GraphBaseContainer;
+                    GraphBaseContainer baseContainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].Parent.Parent.Parent as GraphBaseContainer;
                     if (baseContainer != null)
                     {
                         if (alertData.Split('$')[15] == "Ignite")
@@ -159,14 +159,14 @@ namespace Pelralix.TradeTiger
                             // GetIgniteCall may return nothing for an unknown id. Reading Signal
                             // would then throw, and the outer handler would log it.
                             IgniteCall call = DataLoader.GetInstance(Constants.SessionID).GetIgniteCall(Convert.ToInt32(alertData.Split('$')[16]));
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].IgniteSignal = call.Signal;
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].IgniteSignal = call.Signal;
                             baseContainer.ShowIgniteCall(graphContainer, call, true);
                             baseContainer.SetChartAlert(call, graphContainer, Constants.eAccessModule.Ignite);
                         }
                         else if (alertData.Split('$')[15] == "IgniteHits")
                         {
                             IgniteHitList IgniteHits = DataLoader.GetInstance(Constants.SessionID).GetIgniteHitList(Convert.ToInt32(alertData.Split('$')[16]));
-                            SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[key].IgniteSignal = IgniteHits.Signal;
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[key].IgniteSignal = IgniteHits.Signal;
                             graphContainer.ShowIgniteHits(IgniteHits, true);
                             baseContainer.SetChartAlert(IgniteHits, graphContainer, Constants.eAccessModule.Ignite);
                         }
@@ -308,8 +308,8 @@ namespace Pelralix.TradeTiger
                     IgniteToolHelper.AnalyzeRiskPosition(this);
                     // FirstOrDefault can hand null to AnalyzePosition when no position in the plan
                     // has the dialog's RiskPositionID.
-                    if (ScripData.Instance().DicIgniteValues.ContainsKey(hl.riskPosAnalyzer.planName))
-                        IgniteToolHelper.AnalyzePosition(Constants.SessionID, ScripData.Instance().DicIgniteValues[hl.riskPosAnalyzer.planName].FirstOrDefault(m => m.RiskPositionID == hl.riskPosAnalyzer.iRiskPosID));
+                    if (CmdIgnite.GetInstance().DicIgniteValues.ContainsKey(hl.riskPosAnalyzer.planName))
+                        IgniteToolHelper.AnalyzePosition(Constants.SessionID, CmdIgnite.GetInstance().DicIgniteValues[hl.riskPosAnalyzer.planName].FirstOrDefault(m => m.RiskPositionID == hl.riskPosAnalyzer.iRiskPosID));
                 }
             }
             catch (Exception ex)
@@ -375,21 +375,21 @@ namespace Pelralix.TradeTiger
 
         private void rbATC_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkATC, "", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkATC, "", WebLinks.OpenNewWindow);
         }
 
         private void rbAdviseLine_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkAdviseLine, "", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkAdviseLine, "", WebLinks.OpenNewWindow);
         }
 
         private void rbDailnTrade_Click(object sender, RoutedEventArgs e)
         {
             // Commodity builds open their own link, and every other app id opens the default one.
             // The same split is used by the regulatory links below.
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkDailnTradeComm, "", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkDailnTradeComm, "", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkDailnTrade, "", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkDailnTrade, "", WebLinks.OpenNewWindow);
         }
 
         /// <summary>
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void mousePointer_DropDownOpened(object sender, EventArgs e)
         {
-            if (SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph].isCrossHair)
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].isCrossHair)
             {
                 YL.IsChecked = true;
                 XL.IsChecked = false;
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void mnuTracker_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.SetTrack(SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
+            CommonFunctions.SetTrack(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
 
             XL.IsChecked = true;
             YL.IsChecked = false;
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
 
         private void mnuCrossHair_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.SetCrosshair(SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
+            CommonFunctions.SetCrosshair(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
 
             YL.IsChecked = true;
             XL.IsChecked = false;
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void btnPreviousCloseLine_Click(object sender, RoutedEventArgs e)
         {
-            GraphContainer graph = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph];
+            GraphContainer graph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
             graph.SetPreviousCloseLine(!graph.IsPreviousCloseLine);
             graph.SetCandleSticks();
             CommonFunctions.SetPeriodicity(graph, graph, WebLinks.OpenNewWindow);
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void btnTickAvgLine_Click(object sender, RoutedEventArgs e)
         {
-            GraphContainer graph = SingleScripData.GetInstance(Constants.SessionID).DicGraphCollection[Constants.RecentlyOpenedGraph];
+            GraphContainer graph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
             graph.IsTickAvgLine = !graph.IsTickAvgLine;
             graph.SetCandleSticks();
             CommonFunctions.SetPeriodicity(graph, graph, WebLinks.OpenNewWindow);
@@ -473,14 +473,14 @@ namespace Pelralix.TradeTiger
 
         private void DaringDerivative_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkDaringDerivative, "Daring Trader", String.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkDaringDerivative, "Daring Trader", String.Empty);
         }
 
         private void IgniteProPlusCommodity_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                CommonFunctions.LoadWeb(this, DAWApplicationHelper.GetIgniteProPlusCommodityUrl(), "Ignite Pro+ - COMMODITY", String.Empty);
+                WebLinks.OpenWebLink(this, DAWApplicationHelper.GetIgniteProPlusCommodityUrl(), "Ignite Pro+ - COMMODITY", String.Empty);
             }
             catch (Exception ex)
             {
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                CommonFunctions.LoadWeb(this, DAWApplicationHelper.GetIgniteProPlusUrl(), "Ignite Pro+", String.Empty);
+                WebLinks.OpenWebLink(this, DAWApplicationHelper.GetIgniteProPlusUrl(), "Ignite Pro+", String.Empty);
             }
             catch (Exception ex)
             {
@@ -522,97 +522,97 @@ namespace Pelralix.TradeTiger
 
         private void RBI_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkedRBI, "RBI - Reserve Bank of India", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkedRBI, "RBI - Reserve Bank of India", WebLinks.OpenNewWindow);
         }
 
         private void CDSL_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkedCDSL, "Central Depository Services Private Limited", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkedCDSL, "Central Depository Services Private Limited", WebLinks.OpenNewWindow);
         }
 
         private void PreSession_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkPreOpenSession, "NSE - Pre Open Market Session", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkPreOpenSession, "NSE - Pre Open Market Session", WebLinks.OpenNewWindow);
         }
 
         private void SebiMandate_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkSebiPOAChangesComm, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkSebiPOAChangesComm, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkSebiMandatePOAChanges, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkSebiMandatePOAChanges, "Link to sebi mandate for margin trading and the facility for inclusion of Power of Attorney (PoA)", WebLinks.OpenNewWindow);
         }
 
         private void MergedInOut_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkMergerPayInOut, "NSE - Files of merged scripts for Payout/Payin of Securities", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkMergerPayInOut, "NSE - Files of merged scripts for Payout/Payin of Securities", WebLinks.OpenNewWindow);
         }
 
         private void SubmissionDocs_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkSubimpDocsComm, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkSubimpDocsComm, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkSubimpDocs, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkSubimpDocs, "Submission of Certain documents in electronic form regulations - amendment", WebLinks.OpenNewWindow);
         }
 
         private void DaysSqrOff_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.Link5DaySqrOff, "Procedure to be put in place till the implementation of no intra-day squaring off", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.Link5DaySqrOff, "Procedure to be put in place till the implementation of no intra-day squaring off", WebLinks.OpenNewWindow);
         }
 
         private void ChnageProfile_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkChangeInProfileComm, "Link of Change in Profile", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkChangeInProfileComm, "Link of Change in Profile", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkChangeinProfile, "Link of Change in Profile", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkChangeinProfile, "Link of Change in Profile", WebLinks.OpenNewWindow);
         }
 
         private void BrokerageStructure_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkNewBrokerage, "Brokerage Structure", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkNewBrokerage, "Brokerage Structure", WebLinks.OpenNewWindow);
         }
 
         private void TradableScrips_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkLstOfTradableScrips, "List of Tradable Scrips with Peak Margin", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkLstOfTradableScrips, "List of Tradable Scrips with Peak Margin", WebLinks.OpenNewWindow);
         }
 
         private void SettlementCycle_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkAuctionSettlementCycle, "Auction and Settlement Cycle", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkAuctionSettlementCycle, "Auction and Settlement Cycle", WebLinks.OpenNewWindow);
         }
 
         private void DigiContractNotes_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (Constants.AppID == Constants.AppIDs.Commodity) CommonFunctions.LoadWeb(this, WebLinks.LinkMandateDigiContractNotesComm, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
+            if (Constants.AppID == Constants.AppIDs.Commodity) WebLinks.OpenWebLink(this, WebLinks.LinkMandateDigiContractNotesComm, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
             else
-                CommonFunctions.LoadWeb(this, WebLinks.LinkMandateDigiContractNotes, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
+                WebLinks.OpenWebLink(this, WebLinks.LinkMandateDigiContractNotes, "Mandate for Digital Contract Notes", WebLinks.OpenNewWindow);
         }
 
         private void PenaltyInsufficientMargin_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkPenaltyInsuffMargin, "Penalty on Client for Insufficient Margin", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkPenaltyInsuffMargin, "Penalty on Client for Insufficient Margin", WebLinks.OpenNewWindow);
         }
 
         private void ResFundMovements_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkRestricMargin, "Restriction of Margin Withdrawal, Commodity and Foreign Exchange", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkRestricMargin, "Restriction of Margin Withdrawal, Commodity and Foreign Exchange", WebLinks.OpenNewWindow);
         }
 
         private void CircularPeriodicCall_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkCircularOnPeriodicCallAuction, "Circular on Periodic Call Auction", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkCircularOnPeriodicCallAuction, "Circular on Periodic Call Auction", WebLinks.OpenNewWindow);
         }
 
         private void McxSx_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            CommonFunctions.LoadWeb(this, WebLinks.LinkMcxSx, "MCX-SX Limited", WebLinks.OpenNewWindow);
+            WebLinks.OpenWebLink(this, WebLinks.LinkMcxSx, "MCX-SX Limited", WebLinks.OpenNewWindow);
         }
 
         private void RBCustomerAnalytics_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             try
             {
-                CommonFunctions.LoadWeb(this, ApplicationHelper.GetCustomerAnalyticsUrl(new string[] { Constants.TradeTigerUserID }), "Customer Analytics", WebLinks.OpenSecure);
+                WebLinks.OpenWebLink(this, ApplicationHelper.GetCustomerAnalyticsUrl(new string[] { Constants.TradeTigerUserID }), "Customer Analytics", WebLinks.OpenSecure);
                 // The analytics status is written to the console only and is not logged.
                 Console.WriteLine(ApplicationHelper.GetCustomerAnalyticsStatus());
             }
