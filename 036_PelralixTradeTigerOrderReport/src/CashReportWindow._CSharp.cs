@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							exchangeSegment = ReportConstant.CashExchange;
 						}
-						if (!this.CheckEmptyTradeNumber(Convert.ToString(oneSelectedrowview["TradeNo"]), ExchangeMapper.GetExchange(exchangeSegment)))
+						if (!this.CheckEmptyTradeNumber(Convert.ToString(oneSelectedrowview["TradeNo"]), Utility.GetExchangeByCode(exchangeSegment)))
 						{
 							return;
 						}
@@ -926,18 +926,18 @@ namespace Pelralix.TradeTiger.OrderReport
 						ProductType productType = ProductType.Simple;
 						if (this.ReportType == ReportsName.NetPosition)
 						{
-							Exchange exchange = ExchangeMapper.GetExchange(Convert.ToString(oneSelectedrowview.Row["Exchange"]));
+							Exchange exchange = Utility.GetExchangeByCode(Convert.ToString(oneSelectedrowview.Row["Exchange"]));
 							if (!ReportsUtility.IsSymbolAllowed(Utility.GetSafeString(oneSelectedrowview["Symbol"]), style))
 							{
 								return;
 							}
-							productType = OrderServiceHelper.GetProductType(Convert.ToString(oneSelectedrowview.Row["Product"]), exchange, false);
+							productType = Utility.GetProductType(Convert.ToString(oneSelectedrowview.Row["Product"]), exchange, false);
 							// Trailing square off is refused for Normal and MTF products on the
 							// net position report. The refusal goes through the shared error
 							// handler instead of a message box.
 							if (productType == ProductType.Normal || productType == ProductType.Mtf)
 							{
-								this.ProcessModifyAndCancelOrdersFromReport(Tuple.Create<bool, string, IOrder>(true, string.Concat("Trailing square off is not allowed for ", OrderServiceHelper.GetDescriptionFromEnumValue(productType), " positions."), null));
+								this.ProcessModifyAndCancelOrdersFromReport(Tuple.Create<bool, string, IOrder>(true, string.Concat("Trailing square off is not allowed for ", Utility.GetDescription(productType), " positions."), null));
 								return;
 							}
 						}
@@ -1103,7 +1103,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// snapshot shows the retrieve-error message and stops.
 					if (lessToMarginList != null && lessToMarginList.Count == 0)
 					{
-						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), OrderServiceHelper.GetDescriptionFromEnumValue(ReportOptions.lesstomargin), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), Utility.GetDescription(ReportOptions.lesstomargin), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult3 = CustomMessageBox.CustomMessageBox.Show(string.Concat(new string[]
@@ -1158,7 +1158,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 							if (marginToDPList != null && marginToDPList.Count == 0)
 							{
-								CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), OrderServiceHelper.GetDescriptionFromEnumValue(ReportOptions.margintodp), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+								CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), Utility.GetDescription(ReportOptions.margintodp), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 								return;
 							}
 							result = CustomMessageBox.CustomMessageBox.Show(string.Concat(Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3066), Environment.NewLine, Constants.eMessages.GetMessage(Constants.eMessageCode.CANCEL) + " will withdraw the lot completely"), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);

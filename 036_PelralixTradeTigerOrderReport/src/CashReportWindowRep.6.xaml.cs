@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // The advance order is sent only when the caller has advance
                                     // orders enabled and the user preference allows trading from
                                     // the book. Otherwise only the bill request is shown.
-                                    if (ThePoint.ReportCaller.IsAdvanceOrderEnabled)
+                                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                                     {
                                         if (UserPreferences.AllowTradeFromBook())
                                         {
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // For an online, dynamic report seen by a BRANCH user, the
                                     // index moves but LostContains is not called.
                                     hk.SelectedIndex = 1;
-                                    if (ThePoint.IsOnlineReportSelected() && (ThePoint.ReportCaller.DynamicRep && ThePoint.User == Constants.User.BRANCH))
+                                    if (ThePoint.IsOnlineReportSelected() && (Global.UserSettings.GetInstance().DynamicRep && UserInfo.UserId == Constants.User.BRANCH))
                                     {
                                         break;
                                     }
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     break;
                                 case "THU":
                                     hk.SelectedIndex = 1;
-                                    if (ThePoint.IsOnlineReportSelected() && (ThePoint.ReportCaller.DynamicRep && ThePoint.User == Constants.User.BRANCH))
+                                    if (ThePoint.IsOnlineReportSelected() && (Global.UserSettings.GetInstance().DynamicRep && UserInfo.UserId == Constants.User.BRANCH))
                                     {
                                         break;
                                     }
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     break;
                                 case "FRI":
                                     hk.SelectedIndex = 3;
-                                    if (ThePoint.IsOnlineReportSelected() && (ThePoint.ReportCaller.DynamicRep && ThePoint.User == Constants.User.BRANCH))
+                                    if (ThePoint.IsOnlineReportSelected() && (Global.UserSettings.GetInstance().DynamicRep && UserInfo.UserId == Constants.User.BRANCH))
                                     {
                                         break;
                                     }
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     TelnetDataProcessor.ShowBillRequest(UIManager.Instance, "SAT", null);
                                     // This is the same rule as the nested checks in the other
                                     // cases, written as one condition.
-                                    if (ThePoint.ReportCaller.IsAdvanceOrderEnabled && UserPreferences.AllowTradeFromBook())
+                                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && UserPreferences.AllowTradeFromBook())
                                     {
                                         TelnetDataProcessor.CashAdvanceOrder(SessionInfo.Current.DepositoryUserId, it.SelectedValue.RequiredString());
                                         break;
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 case "NEST":
                                     ReportData.LastNseFnoRequestID = string.Empty;
                                     TelnetDataProcessor.ShowBillRequest(UIManager.Instance, "SAT", null);
-                                    if (ThePoint.ReportCaller.IsAdvanceOrderEnabled)
+                                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                                     {
                                         if (UserPreferences.AllowTradeFromBook())
                                         {
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // status.
                             if (OrderRights.IsEnabled())
                             {
-                                switch (ThePoint.User)
+                                switch (UserInfo.UserId)
                                 {
                                     // An ADMIN user leaves id's visibility unchanged, whatever the
                                     // status.
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     default:
                                         // Only SUPER is handled here. Any other user value leaves
                                         // id untouched.
-                                        if (ThePoint.User == Constants.User.SUPER)
+                                        if (UserInfo.UserId == Constants.User.SUPER)
                                         {
                                             string pa = Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "Order_Status"));
                                             if (pa == null)
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             jz.Text = Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "ORDER_TYPE"));
                             if (OrderRights.IsEnabled())
                             {
-                                switch (ThePoint.User)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.ADMIN:
                                         break;
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         id.Visibility = Visibility.Collapsed;
                                         break;
                                     default:
-                                        if (ThePoint.User == Constants.User.SUPER)
+                                        if (UserInfo.UserId == Constants.User.SUPER)
                                         {
                                             string ss = Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "Order_Status"));
                                             if (ss == null)
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // The client title is shown only for an online, dynamic report when
                             // the user type is CLIENT. Every other combination uses the standard
                             // title.
-                            if (ThePoint.IsOnlineReportSelected() && ThePoint.ReportCaller.DynamicRep && ThePoint.UserType == Constants.UserType.CLIENT)
+                            if (ThePoint.IsOnlineReportSelected() && Global.UserSettings.GetInstance().DynamicRep && UserInfo.UserType == Constants.UserType.CLIENT)
                             {
                                 jh.Content = CashMenuText.ClientTitle;
                             }
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             jp.IsEnabled = true;
                             break;
                         case 1:
-                            if (ThePoint.IsOnlineReportSelected() && ThePoint.ReportCaller.DynamicRep && ThePoint.UserType == Constants.UserType.CLIENT)
+                            if (ThePoint.IsOnlineReportSelected() && Global.UserSettings.GetInstance().DynamicRep && UserInfo.UserType == Constants.UserType.CLIENT)
                             {
                                 jh.Content = CashMenuText.ClientTitle;
                             }
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             jl.IsEnabled = false;
                             if (OrderRights.IsEnabled())
                             {
-                                switch (ThePoint.User)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.ADMIN:
                                         break;
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         id.Visibility = Visibility.Collapsed;
                                         break;
                                     default:
-                                        if (ThePoint.User == Constants.User.SUPER)
+                                        if (UserInfo.UserId == Constants.User.SUPER)
                                         {
                                             string cx = Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "Order_Status"));
                                             if (cx == null)
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             jp.IsEnabled = false;
                             break;
                         case 2:
-                            if (ThePoint.IsOnlineReportSelected() && ThePoint.ReportCaller.DynamicRep && ThePoint.UserType == Constants.UserType.CLIENT)
+                            if (ThePoint.IsOnlineReportSelected() && Global.UserSettings.GetInstance().DynamicRep && UserInfo.UserType == Constants.UserType.CLIENT)
                             {
                                 jh.Content = CashMenuText.ClientTitle;
                             }
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             jp.IsEnabled = false;
                             break;
                         case 3:
-                            if (ThePoint.IsOnlineReportSelected() && ThePoint.ReportCaller.DynamicRep && ThePoint.UserType == Constants.UserType.CLIENT)
+                            if (ThePoint.IsOnlineReportSelected() && Global.UserSettings.GetInstance().DynamicRep && UserInfo.UserType == Constants.UserType.CLIENT)
                             {
                                 jh.Content = CashMenuText.ClientTitle;
                             }
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // id's visibility together with jl.
                             if (OrderRights.IsEnabled())
                             {
-                                switch (ThePoint.User)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.ADMIN:
                                         break;
@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         id.Visibility = Visibility.Collapsed;
                                         break;
                                     default:
-                                        if (ThePoint.User == Constants.User.SUPER)
+                                        if (UserInfo.UserId == Constants.User.SUPER)
                                         {
                                             string dc = Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "Order_Status"));
                                             if (dc == null)
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             jo.IsEnabled = false;
                             jp.IsEnabled = false;
                             // js is enabled only for BRANCH users, and only in this view.
-                            if (ThePoint.User == Constants.User.BRANCH)
+                            if (UserInfo.UserId == Constants.User.BRANCH)
                             {
                                 js.IsEnabled = true;
                             }
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     // This runs after the switch because view 3 turns jr on. An ADMIN user type
                     // must still end up with jr disabled whatever the view.
-                    if (ThePoint.UserType == Constants.UserType.ADMIN)
+                    if (UserInfo.UserType == Constants.UserType.ADMIN)
                     {
                         jr.IsEnabled = false;
                     }

@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // In every other case the plain modify header is kept.
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case 1:
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case 2:
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case 3:
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         mnuOpenPriceHistory.IsVisible = true;
 
                         // Only an Admin user gets the cancel button, and only for this report.
-                        if (Constants.LoggedInUser == Constants.User.Admin)
+                        if (UserInfo.UserId == Constants.User.Admin)
                         {
                             btnCancelReport.IsVisible = true;
                         }
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Trader with advance orders enabled uses the text after the first separator in
                 // the exchange combo. Other Traders and MainCTCL use the logged client code. Any
                 // other user kind leaves it unset.
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         obligationreport.ClLoginName = Constants.SuperUserName;
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 OrderReportRequest objShareObligationReport = ReportMessages.GetOrderReportRequestObject();
                 objShareObligationReport.ClientOrderRepRequest = objOrderReportHeader;
 
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         objShareObligationReport.ClLoginName = Constants.SuperUserName;
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 OrderReportRequest objShareObligationReport = ReportMessages.GetOrderReportRequestObject();
                 objShareObligationReport.ClientOrderRepRequest = objOrderReportHeader;
 
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         objShareObligationReport.ClLoginName = Constants.SuperUserName;
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 OrderReportRequest objShareObligationReport = ReportMessages.GetOrderReportRequestObject();
                 objShareObligationReport.ClientOrderRepRequest = objOrderReportHeader;
 
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         objShareObligationReport.ClLoginName = Constants.SuperUserName;

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.OrderReport
             // Role-specific toggles run first; the report switch below may override the same
             // controls (cn, cs, dd) for spread, exercise and position-analysis reports. A user
             // type not listed here leaves these controls as they were.
-            switch (App.MyApp.LoggedInUserType)
+            switch (UserInfo.UserId)
             {
                 #region Franch
                 case Constants.User.Franchise:
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // replaces it.
                     if (Helper.IsDynamicRepAllow(LoggedInUser.dicModule))
                     {
-                        if (!(App.MyApp.FNORepControl.COA.DynamicRep))
+                        if (!(Global.UserSettings.GetInstance().DynamicRep))
                         {
                             cn.Width = 125;
                             cs.Visibility = Visibility.Visible;
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // flag are true; every other path collapses it.
                         if (Helper.IsRemAdvanceOrderRepActivate())
                         {
-                            if (App.MyApp.FNORepControl.COA.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                             {
                                 df.Visibility = Visibility.Visible;
                             }
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Any failure while populating the grid is shown as a message box with the full
                 // exception text.
-                MessageBoxError(Convert.ToString(ex));
+                GeneralEvents.Reference.ShowMessageBoxError(Convert.ToString(ex));
             }
 
 
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 Client.SendTransRequest(App.MyApp.oReqId, requestHeader.RequestID, scripSymbol);
                 // Records the id of the last order-book request sent, which here is always "1880".
                 ReportData.LastNseFnoRequestID = requestHeader.RequestID;
-                MessageBoxError(Language.GetLangaugeTextByIndex(15910) + requestHeader.RequestID + Language.GetLangaugeTextByIndex(15943) + scripCode);
+                GeneralEvents.Reference.ShowMessageBoxError(Language.GetLangaugeTextByIndex(15910) + requestHeader.RequestID + Language.GetLangaugeTextByIndex(15943) + scripCode);
 
                 // The request is added to the item list in its ToString form after it has been
                 // sent.
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                MessageBoxError(Language.GetLangaugeTextByIndex(2234) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace);
+                GeneralEvents.Reference.ShowMessageBoxError(Language.GetLangaugeTextByIndex(2234) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace);
 
             }
         }
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                MessageBoxError(Language.GetLangaugeTextByIndex(16002) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace);
+                GeneralEvents.Reference.ShowMessageBoxError(Language.GetLangaugeTextByIndex(16002) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace);
 
             }
         }

@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			{
 				// Any failure from the dialogs, grid reads, master lookups or dictionary adds ends
 				// here and is only logged, with no message shown to the user.
-				GeneralEvents.Reference(this, ErrorProvider.DescribeError("PlaceFNOOrder", exc.Message, exc.StackTrace));
+				GeneralEvents.Reference.ErrorLog(this, ErrorProvider.DescribeError("PlaceFNOOrder", exc.Message, exc.StackTrace));
 			}
 		}
 
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 			catch (Exception exc)
 			{
-				GeneralEvents.Reference(this, ErrorProvider.DescribeError("MessengerOrderInfo", exc.Message, Constants.LineCode, exc.StackTrace));
+				GeneralEvents.Reference.ErrorLog(this, ErrorProvider.DescribeError("MessengerOrderInfo", exc.Message, Constants.LineCode, exc.StackTrace));
 				// An empty string is returned on failure, so callers receive an empty active-user
 				// field rather than an exception.
 				return string.Empty;
@@ -377,19 +377,19 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 			catch (ArgumentOutOfRangeException exc)
 			{
-				ShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 			catch (ArgumentNullException exc)
 			{
-				ShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 			catch (ArgumentException exc)
 			{
-				ShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 			catch (Exception exc)
 			{
-				ShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 		}
 
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                ShowMessage(ErrorProvider.DescribeError("ProcessMouseUp", exc.Message, Constants.LineCode, exc.StackTrace));
+                GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("ProcessMouseUp", exc.Message, Constants.LineCode, exc.StackTrace));
             }
         }
 
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // The WPF key name is parsed as a Windows Forms key. A name with no match
                     // there throws and is reported by the catch below.
                     System.Windows.Forms.Keys key = (System.Windows.Forms.Keys)Enum.Parse(typeof(System.Windows.Forms.Keys), e.Key.ToString());
-                    bool result = GeneralEvents.Reference(this, key);
+                    bool result = GeneralEvents.Reference.KeyPressed(this, key);
                 }
 
                 if (e.Key == System.Windows.Input.Key.Return)
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                ShowMessage(ErrorProvider.DescribeError("cmbCustomerList_KeyDown", exc.Message, Constants.LineCode, exc.StackTrace));
+                GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("cmbCustomerList_KeyDown", exc.Message, Constants.LineCode, exc.StackTrace));
             }
         }
 

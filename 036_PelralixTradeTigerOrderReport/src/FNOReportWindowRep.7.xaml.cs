@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // Only demat users with advance orders enabled store the
                                         // current trade style; every other user stores null, which
                                         // resets the saved value.
-                                        string tradestyle = Constants.UserType == Constants.User.Demat && Constants.CommonInstance.IsAdvanceOrderEnabled ? currentTradeStyle : null;
+                                        string tradestyle = UserInfo.UserId == Constants.User.Demat && Constants.CommonInstance.IsAdvanceOrderEnabled ? currentTradeStyle : null;
                                         StrategyPersistence.Set(Constants.ClientCode, "CASH_POSITION_PAGE_TRADESTYLE", tradestyle);
                                         if (Constants.CommonInstance.IsAdvanceOrderEnabled && Constants.IsAdvanceOrderAllowed)
                                         {
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                             // built.
                                             DataCollection._PositionReportWindow.cmbTradeStyle.SelectedItem = dg.SelectedItem;
                                         }
-                                        else if (Constants.UserType == Constants.User.Dealer || Constants.UserType == Constants.User.Demat)
+                                        else if (UserInfo.UserId == Constants.User.Dealer || UserInfo.UserId == Constants.User.Demat)
                                         {
                                             // The key is assembled in a fixed order: prefix,
                                             // neutral id, DH id, DH buy-status id, advisory id,
@@ -178,13 +178,13 @@ namespace Pelralix.TradeTiger.OrderReport
                                             {
                                                 ReportData.LastCashRequestID = string.Empty;
                                                 string currentTradeStyle = dg.SelectedItem == null ? string.Empty : Utility.ConvertToString(dg.SelectedItem);
-                                                string tradestyle = Constants.UserType == Constants.User.Demat && Constants.CommonInstance.IsAdvanceOrderEnabled ? currentTradeStyle : null;
+                                                string tradestyle = UserInfo.UserId == Constants.User.Demat && Constants.CommonInstance.IsAdvanceOrderEnabled ? currentTradeStyle : null;
                                                 StrategyPersistence.Set(Constants.ClientCode, "CASH_POSITION_PAGE_TRADESTYLE", tradestyle);
                                                 if (Constants.CommonInstance.IsAdvanceOrderEnabled && Constants.IsAdvanceOrderAllowed)
                                                 {
                                                     DataCollection._PositionReportWindow.cmbTradeStyle.SelectedItem = dg.SelectedItem;
                                                 }
-                                                else if (Constants.UserType == Constants.User.Dealer || Constants.UserType == Constants.User.Demat)
+                                                else if (UserInfo.UserId == Constants.User.Dealer || UserInfo.UserId == Constants.User.Demat)
                                                 {
                                                     DataCollection._PositionReportWindow.customerId = "CASH_POSITION_PREFIX" + ReportData.CashPositionNeutralId + "SPLIT_DELIMETER" + ReportData.CashPositionDHId + "SPLIT_DELIMETER" + ReportData.CashPositionDHBuyStatusId + "SUB_DELIMETER" + ReportData.CashPositionAdvisoryId + "SUB_DELIMETER" + ReportData.CashPositionTradeStyle;
                                                 }
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception errorInfo)
             {
-                ShowLog("KEY_DOWN_ERROR" + GetInnerException(errorInfo) + "DOT" + GetStactkTrace(errorInfo));
+                GeneralEvents.Reference.ShowLog("KEY_DOWN_ERROR" + GetInnerException(errorInfo) + "DOT" + Pelralix.TradeTiger.Logger.Exceptions.GetStackTrace(errorInfo));
             }
         }
 
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception errorInfo)
             {
-                ShowLog("CONTEXT_MENU_OPENING_ERROR" + GetInnerException(errorInfo) + "DOT" + GetStactkTrace(errorInfo));
+                GeneralEvents.Reference.ShowLog("CONTEXT_MENU_OPENING_ERROR" + GetInnerException(errorInfo) + "DOT" + Pelralix.TradeTiger.Logger.Exceptions.GetStackTrace(errorInfo));
             }
         }
 
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception errorInfo)
             {
-                ShowLog("MOUSE_DOWN_ERROR" + GetInnerException(errorInfo) + "DOT" + GetStactkTrace(errorInfo));
+                GeneralEvents.Reference.ShowLog("MOUSE_DOWN_ERROR" + GetInnerException(errorInfo) + "DOT" + Pelralix.TradeTiger.Logger.Exceptions.GetStackTrace(errorInfo));
             }
         }
 
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                switch (Constants.UserType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Advisory:
                         df.Visibility = System.Windows.Visibility.Collapsed;
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception errorInfo)
             {
-                ShowLog("VISIBILITY_ERROR" + GetInnerException(errorInfo) + "DOT" + GetStactkTrace(errorInfo));
+                GeneralEvents.Reference.ShowLog("VISIBILITY_ERROR" + GetInnerException(errorInfo) + "DOT" + Pelralix.TradeTiger.Logger.Exceptions.GetStackTrace(errorInfo));
             }
         }
 
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception errorInfo)
             {
-                GeneralEvents.RaiseErrorEvent(GeneralEvents.Reference, this, "REP_DATA_SOURCE_ERROR" + GetInnerException(errorInfo) + GetStactkTrace(errorInfo));
+                GeneralEvents.RaiseErrorEvent(GeneralEvents.Reference, this, "REP_DATA_SOURCE_ERROR" + GetInnerException(errorInfo) + Pelralix.TradeTiger.Logger.Exceptions.GetStackTrace(errorInfo));
             }
         }
 
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception errorInfo)
             {
-                ShowLog("REP_CHILD_REFERENCE_ERROR" + GetInnerException(errorInfo) + "DOT" + GetStactkTrace(errorInfo));
+                GeneralEvents.Reference.ShowLog("REP_CHILD_REFERENCE_ERROR" + GetInnerException(errorInfo) + "DOT" + Pelralix.TradeTiger.Logger.Exceptions.GetStackTrace(errorInfo));
             }
         }       
 
@@ -640,9 +640,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The spread quantity is the absolute net quantity, so a net of -50 gives
                         // a quantity of 50; the sign decides the side below.
                         info.Quantity = Math.Abs(Utility.ToInt(Utility.ConvertToString(dq.GetCellValue(rowHandler, "NetQuantity"))));
-                        info.OrderTrdType = Constants.OrderType.Spread;
+                        info.OrderType = Constants.OrderType.Spread;
                         info.ScripCode = Utility.ConvertToString(dq.GetCellValue(rowHandler, "ScripCode"));
-                        info.ScripName = Utility.GetScripName((ScripMaster)DataCollection.GetScripMaster(info.ExchangeCode, info.ScripCode));
+                        info.ScripName = Utility.GetScripName((ScripMaster)MarketData.FetchScrip(info.ExchangeCode, info.ScripCode));
                         info.StgyRequestID = Utility.ConvertToString(dq.GetCellValue(rowHandler, "RequestId")); 
                         info.OrderTypeStatus = "ORDER_TYPE_NORMAL";
                         info.DurationTypeStatus = "VALIDITY_TYPEDAY";
@@ -690,11 +690,11 @@ namespace Pelralix.TradeTiger.OrderReport
                         // catch below logs the error and still returns the partly filled info.
                         info.TradeType = (Constants.OrderTradeType)Enum.Parse(typeof(Constants.OrderTradeType), xx);
                         info.ScripCode = Utility.ConvertToString(dq.GetCellValue(rowHandler, "ScripToken"));
-                        info.ScripName = Utility.GetScripName((ScripMaster)DataCollection.GetScripMaster(info.ExchangeCode, info.ScripCode));
-                        info.ExchangeID = Utility.ConvertToString(dq.GetCellValue(rowHandler, "ExchangeOrderID"));
-                        info.OrderTrdType = orderType;
-                        info.OrderUserId = Utility.ConvertToString(dq.GetCellValue(rowHandler, "OrderUserId"));
-                        info.TradedQty = Utility.ConvertToString(dq.GetCellValue(rowHandler, "TradedQuantity"));
+                        info.ScripName = Utility.GetScripName((ScripMaster)MarketData.FetchScrip(info.ExchangeCode, info.ScripCode));
+                        info.ExhangeOrderId = Utility.ConvertToString(dq.GetCellValue(rowHandler, "ExchangeOrderID"));
+                        info.OrderType = orderType;
+                        info.Userid = Utility.ConvertToString(dq.GetCellValue(rowHandler, "OrderUserId"));
+                        info.ExecutedQty = Utility.ConvertToString(dq.GetCellValue(rowHandler, "TradedQuantity"));
                         info.DisQty = Utility.ConvertToString(dq.GetCellValue(rowHandler, "DisclosedQuantity"));
                         info.CloseoutOriginID = Utility.ConvertToString(dq.GetCellValue(rowHandler, "CloseOriginRequestID"));
                         info.GoodTillDaytest = Utility.ConvertToString(dq.GetCellValue(rowHandler, "GoodTillDays"));
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception errorInfo)
             {
-                ShowLog("ORDER_GRID_DATA_ERROR" + Utility.ConvertToString(errorInfo) + GetStactkTrace(errorInfo));
+                GeneralEvents.Reference.ShowLog("ORDER_GRID_DATA_ERROR" + Utility.ConvertToString(errorInfo) + Pelralix.TradeTiger.Logger.Exceptions.GetStackTrace(errorInfo));
             }
             // Any failure while reading the row is logged, and the partly filled info is returned
             // rather than null.

@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         try
                         {
                             StringBuilder strBForOBConstants = new StringBuilder();
-                            strBForOBConstants.Append(ModuleConstants.ApplicationPath);
+                            strBForOBConstants.Append(FoldersPath.Reference.ApplicationPath);
                             strBForOBConstants.Append(@"\Layout\");
                             // The layout file name comes from the combo's item text. Renaming a
                             // view in the combo orphans any layout already saved under the old
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case 1:
                         StringBuilder strBForOBConstants1 = new StringBuilder();
-                        strBForOBConstants1.Append(ModuleConstants.ApplicationPath);
+                        strBForOBConstants1.Append(FoldersPath.Reference.ApplicationPath);
                         strBForOBConstants1.Append(@"\Layout\");
                         strBForOBConstants1.Append(string.Concat("FNO_", co.SelectedItem.ToString(), ".xml")); // --> layout file of the view
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // View 2 builds its layout path the same way as views 0 and 1:
                         // ApplicationPath\Layout\FNO_<selected item text>.xml. A saved file takes
                         // precedence over the column settings.
-                        strBForOBConstants2.Append(ModuleConstants.ApplicationPath);
+                        strBForOBConstants2.Append(FoldersPath.Reference.ApplicationPath);
                         strBForOBConstants2.Append(@"\Layout\");
                         strBForOBConstants2.Append(string.Concat("FNO_", co.SelectedItem.ToString(), ".xml")); // --> layout file of the view
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case 3:
                         StringBuilder strBForOBConstants3 = new StringBuilder();
-                        strBForOBConstants3.Append(ModuleConstants.ApplicationPath);
+                        strBForOBConstants3.Append(FoldersPath.Reference.ApplicationPath);
                         strBForOBConstants3.Append(@"\Layout\");
                         strBForOBConstants3.Append(string.Concat("FNO_", co.SelectedItem.ToString(), ".xml")); // --> layout file of the view
 
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case 4:
                         StringBuilder strBForOBConstants4 = new StringBuilder();
-                        strBForOBConstants4.Append(ModuleConstants.ApplicationPath);
+                        strBForOBConstants4.Append(FoldersPath.Reference.ApplicationPath);
                         strBForOBConstants4.Append(@"\Layout\");
                         // View 4 looks for its layout under the "FNO_BS_" prefix, not "FNO_". A
                         // layout saved under the plain "FNO_" name for this view is therefore
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, ex.ToString());
+                GeneralEvents.Reference.ErrorLog(this, ex.ToString());
             }
         }
 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             mwitem.Token = dq.GetCellValue(i, ModuleConstants.FNOTCLTOKEN).ToString();
                             // Exchange is never assigned on the new item, so the lookup uses its
                             // default value.
-                            mwitem.ScripDetail = (ScripMaster)PubFun.GetScripMaster(mwitem.Exchange, mwitem.Token);
+                            mwitem.ScripDetail = (ScripMaster)MarketData.FetchScrip(mwitem.Exchange, mwitem.Token);
                         }
 
                         // Only rows with a non-zero order quantity are forwarded. A non-numeric or
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex_greeks)
             {
-                GeneralEvents.Reference(this, string.Concat("AddFnOStockToPortfolioGreek: ", ex_greeks.Message, "\n", ex_greeks.StackTrace));
+                GeneralEvents.Reference.ErrorLog(this, string.Concat("AddFnOStockToPortfolioGreek: ", ex_greeks.Message, "\n", ex_greeks.StackTrace));
             }
         }
         #endregion
@@ -709,7 +709,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                DirectoryInfo folders = new DirectoryInfo(ModuleConstants.ApplicationPath + @"\\Export//FNO//");
+                DirectoryInfo folders = new DirectoryInfo(FoldersPath.Reference.ApplicationPath + @"\\Export//FNO//");
                 if (!folders.Exists)
                 {
                     folders.Create();
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 dlg.DefaultExt = ".xls";
                 dlg.InitialDirectory = System.Windows.Forms.Application.StartupPath + @"\\Export//FNO//";
                 dlg.FileName =
-                    ModuleConstants.ApplicationPath + @"\Export\FNO\" +
+                    FoldersPath.Reference.ApplicationPath + @"\Export\FNO\" +
                     eg.Text + "_" +
                     Pelralix.TradeTiger.Global.Constants.ExchangeTime.ConvertDateWithoutSlash("_");
 

@@ -424,10 +424,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 order = null;
 
                 //call order factory class
-                order = MarketData.OrderFctry.GetOrder(exchange, advOrderType, null, ProductType.NRML);
+                order = OrderFactory.GetOrderObject(exchange, advOrderType, null, ProductType.NRML);
                 try
                 {
-                    order.ClientCode = DataRow[NFOrderReport.ClientCode].ToString();
+                    order.CustomerID = DataRow[NFOrderReport.ClientCode].ToString();
                     if (!string.IsNullOrWhiteSpace(DataRow[NFOrderReport.Account].ToString()))
                     {
                         order.Account = DataRow[NFOrderReport.Account].ToString();
@@ -444,14 +444,14 @@ namespace Pelralix.TradeTiger.OrderReport
                             // DiffQty is the signed open position. Its absolute value is the
                             // quantity to close, and its sign picks the side. For example, -50
                             // gives a Buy of 50 and 75 gives a Sell of 75.
-                            qtyDiffInQty = Helper.ParseNullableInteger(DataRow[NFOrderReport.DiffQty].ToString());
+                            qtyDiffInQty = Utility.ToInteger(DataRow[NFOrderReport.DiffQty].ToString());
                             order.TransQuantity = Math.Abs(qtyDiffInQty);
                             order.OrderType = orderType;
                             exchangeType = order.Exchange;
                             // The SquareOff lookup is keyed by scrip name, while the modify path
                             // uses scrip code. A missing master throws here, and that becomes a
                             // logged null return.
-                            FRmaster = (ScripMaster)MarketData.GetScripMaster(exchangeType.ToString(), DataRow[NFOrderReport.ScripName].ToString());
+                            FRmaster = (ScripMaster)MarketData.FetchScrip(exchangeType.ToString(), DataRow[NFOrderReport.ScripName].ToString());
                             order.ScripName = FRmaster.CompanyName;
                             // Series is taken as the second space-separated word of the company
                             // name. A name without a space throws IndexOutOfRangeException, which
@@ -525,18 +525,18 @@ namespace Pelralix.TradeTiger.OrderReport
                         case OrderInvoke.None:
                         case OrderInvoke.ModifySwiped:
 
-                            order.OrderCurrentStatus = orderStatus;
+                            order.CurrentStatus = orderStatus;
                             // ProductType is derived from the Transaction column, not the
                             // ProductType column. The protection flag lets the helper pick the
                             // product that matches a protection order.
                             order.BuySell = EnumHelper.Parse<BuySellType>(DataRow[NFOrderReport.Transaction].ToString());
-                            order.ProductType = Helper.StringToProductType(DataRow[NFOrderReport.Transaction].ToString(), order.Exchange, advOrderType == AdvOrderType.Protection);
+                            order.ProductType = Utility.GetProductType(DataRow[NFOrderReport.Transaction].ToString(), order.Exchange, advOrderType == AdvOrderType.Protection);
                             Exchange exchangevalue;
                             exchangevalue = order.Exchange;
                             // On this path the scrip master is looked up by ScripCode. An unknown
                             // code gives a null master, and the dereference below throws into the
                             // catch, which returns null.
-                            scripmaster = (ScripMaster)MarketData.GetScripMaster(exchangevalue.ToString(), DataRow[NFOrderReport.ScripCode].ToString());
+                            scripmaster = (ScripMaster)MarketData.FetchScrip(exchangevalue.ToString(), DataRow[NFOrderReport.ScripCode].ToString());
                             order.ScripName = scripmaster.CompanyName;
                             order.ScripCode = scripmaster.ScripCode;
                             exchangevalue = order.Exchange;
@@ -571,11 +571,11 @@ namespace Pelralix.TradeTiger.OrderReport
                                     order.Series = ((CurrencyScripMaster)scripmaster).Series;
                                     break;
                             }
-                            order.OrderPrice = Helper.ParseLargeNumber(DataRow[NFOrderReport.LimitRate].ToString());
+                            order.OrderPrice = Utility.ToDecimal(DataRow[NFOrderReport.LimitRate].ToString());
                             order.OrderType = orderType;
                             order.LimitRateValue = DataRow[NFOrderReport.LimitRateValue].ToString();
                             order.ExecutedQty = DataRow[NFOrderReport.TradedQty].ToString();
-                            order.TriggerPrice = Helper.ParseLargeNumber(DataRow[NFOrderReport.TriggerRate].ToString());
+                            order.TriggerPrice = Utility.ToDecimal(DataRow[NFOrderReport.TriggerRate].ToString());
                             order.OrderSerialNumber = DataRow[NFOrderReport.OrderSerialNo].ToString();
                             order.OrderNumber = DataRow[NFOrderReport.BrokerOrderNo].ToString();
                             order.Validity = EnumHelper.Parse<OrderValidity>(DataRow[NFOrderReport.Validity].ToString());
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             order.DisclosedQty = Convert.ToInt32(DataRow[NFOrderReport.DisclosedQty].ToString());
                             // Pending quantity is the ordered quantity minus the traded quantity.
                             // For example, 100 ordered with 40 traded gives 60 to modify.
-                            order.TransQuantity = Helper.ParseNullableInteger(DataRow[NFOrderReport.Quantity].ToString()) - Helper.ParseNullableInteger(DataRow[NFOrderReport.TradedQty].ToString());
+                            order.TransQuantity = Utility.ToInteger(DataRow[NFOrderReport.Quantity].ToString()) - Utility.ToInteger(DataRow[NFOrderReport.TradedQty].ToString());
                             // Only protection orders get stop-loss and target fields. The report
                             // columns hold these values scaled by 100, so each is divided by 100
                             // when read.
@@ -637,12 +637,12 @@ namespace Pelralix.TradeTiger.OrderReport
                                         iBO.StoplossTriggerValue = 0;
                                         if (order.BuySell == BuySellType.Buy)
                                         {
-                                            iBO.StoplossLimitOffset = Helper.ParseLargeNumber(DataRow[NFOrderReport.FrqInQtySell].ToString()) / 100;
+                                            iBO.StoplossLimitOffset = Utility.ToDecimal(DataRow[NFOrderReport.FrqInQtySell].ToString()) / 100;
                                             iBO.TargetOffset = iBO.StoplossOffsetValue;
                                         }
                                         else
                                         {
-                                            iBO.TargetOffset = Helper.ParseLargeNumber(DataRow[NFOrderReport.FrqInQtyBuy].ToString()) / 100;
+                                            iBO.TargetOffset = Utility.ToDecimal(DataRow[NFOrderReport.FrqInQtyBuy].ToString()) / 100;
                                             iBO.StoplossLimitOffset = iBO.StoplossOffsetValue;
                                         }
 
@@ -653,14 +653,14 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // In every other case the trigger comes from
                                         // ScriOpenHighLow / 100. Only one offset is set, picked by
                                         // side: stop-loss for Buy, target for Sell.
-                                        iBO.StoplossTriggerValue = Helper.ParseLargeNumber(DataRow[NFOrderReport.ScriOpenHighLow].ToString()) / 100;
+                                        iBO.StoplossTriggerValue = Utility.ToDecimal(DataRow[NFOrderReport.ScriOpenHighLow].ToString()) / 100;
                                         if (order.BuySell == BuySellType.Buy)
                                         {
-                                            iBO.StoplossLimitOffset = Helper.ParseLargeNumber(DataRow[NFOrderReport.FrqInQtySell].ToString()) / 100;
+                                            iBO.StoplossLimitOffset = Utility.ToDecimal(DataRow[NFOrderReport.FrqInQtySell].ToString()) / 100;
                                         }
                                         else
                                         {
-                                            iBO.TargetOffset = Helper.ParseLargeNumber(DataRow[NFOrderReport.FrqInQtyBuy].ToString()) / 100;
+                                            iBO.TargetOffset = Utility.ToDecimal(DataRow[NFOrderReport.FrqInQtyBuy].ToString()) / 100;
                                         }
                                     }
                                 }
@@ -730,13 +730,13 @@ namespace Pelralix.TradeTiger.OrderReport
                             // The column is divided by 100 twice here, so the offset is the raw
                             // value / 10000. For example, a raw 25000 gives 2.5. The other
                             // builders divide only once.
-                            res = Helper.ParseNullableDecimal(openrow[NFOrderReport.FrqInQtySell].ToString()) / 100;
+                            res = Utility.ToDecimal(openrow[NFOrderReport.FrqInQtySell].ToString()) / 100;
                             pendingBO.StoplossLimitOffset = res / 100;
                             pendingBO.TargetOffset = 0;
                         }
                         else
                         {
-                            res = Helper.ParseNullableDecimal(openrow[NFOrderReport.FrqInQtyBuy].ToString()) / 100;
+                            res = Utility.ToDecimal(openrow[NFOrderReport.FrqInQtyBuy].ToString()) / 100;
                             pendingBO.TargetOffset = res / 100;
                             pendingBO.StoplossLimitOffset = 0;
                         }
@@ -750,7 +750,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // match is used. The filter is built from strings, so the number's text must match
                 // the child table's text exactly.
                 DataRow[] childRows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReportChild_Single
-                     .SelectRows(NFOChild.BrokerOrderNumber + NFShortHand.Equals + openrow[NFOrderReport.BrokerOrderNo]?.ToString() + NFShortHand.RowFilterEnd);
+                     .Select(NFOChild.BrokerOrderNumber + NFShortHand.Equals + openrow[NFOrderReport.BrokerOrderNo]?.ToString() + NFShortHand.RowFilterEnd);
                 if (childRows.Length == 0) { return null; }
                 datarow = childRows[0];
 
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // A zero trigger rate on the child means there is no stop-loss leg to work on.
                 // This message is raised even during bulk cancels.
-                if (Helper.ParseNullableDecimal(datarow[NFOrderReport.TriggerRate].ToString()) == 0M)
+                if (Utility.ToDecimal(datarow[NFOrderReport.TriggerRate].ToString()) == 0M)
                 {
                     if (OnModifyCancelOrder != null)
                     {
@@ -802,11 +802,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 // target offset.
                 if (buySell == BuySellType.Buy)
                 {
-                    price = Helper.ParseNullableDecimal(datarow[NFOrderReport.FrqInQtySell].ToString());
+                    price = Utility.ToDecimal(datarow[NFOrderReport.FrqInQtySell].ToString());
                 }
                 else
                 {
-                    price = Helper.ParseNullableDecimal(datarow[NFOrderReport.FrqInQtyBuy].ToString());
+                    price = Utility.ToDecimal(datarow[NFOrderReport.FrqInQtyBuy].ToString());
                 }
 
                 advOrderType = AdvOrderType.Protection;
@@ -819,30 +819,30 @@ namespace Pelralix.TradeTiger.OrderReport
                 // lookup runs against NSEFO.
                 if (datarow[NFOrderReport.Exchange].ToString() == NFShortHand.MFExchange)
                 {
-                    order = MarketData.OrderFctry.GetOrder(Exchange.MF, advOrderType, null, ProductType.NRML);
+                    order = OrderFactory.GetOrderObject(Exchange.MF, advOrderType, null, ProductType.NRML);
                 }
                 else
                 {
-                    order = MarketData.OrderFctry.GetOrder(Exchange.NSEFO, advOrderType, null, ProductType.NRML);
+                    order = OrderFactory.GetOrderObject(Exchange.NSEFO, advOrderType, null, ProductType.NRML);
                 }
                 order.BuySell = buySell;
                 order.CoverOrderFlag = coverOrderFlag;
                 // Status, rates and client come from the parent row. Quantity, order number,
                 // serial number and disclosed quantity come from the child row. Mixing up the two
                 // rows would send the wrong order identity.
-                order.OrderCurrentStatus = EnumHelper.Parse<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString());
+                order.CurrentStatus = EnumHelper.Parse<OrderCurrentStatus>(openrow[NFOrderReport.Status].ToString());
                 order.LimitRateValue = openrow[NFOrderReport.LimitRateValue].ToString();
-                order.ClientCode = openrow[NFOrderReport.ClientId].ToString();
-                order.OrderPrice = Helper.ParseNullableDecimal(openrow[NFOrderReport.LimitRate].ToString());
+                order.CustomerID = openrow[NFOrderReport.ClientId].ToString();
+                order.OrderPrice = Utility.ToDecimal(openrow[NFOrderReport.LimitRate].ToString());
                 order.ExecutedQty = datarow[NFOChild.TradedQty].ToString();
-                order.GoodTillDate = null;
+                order.GTDDate = null;
                 order.OrderSerialNumber = datarow[NFOrderReport.OrderSerialNo].ToString();
                 order.OrderType = OrderType.Regular;
                 order.ProductType = ProductType.MIS;
                 order.TransQuantity = Convert.ToInt32(datarow[NFOrderReport.Quantity].ToString());
                 order.RecommendedSource = RecommendedSource.None;
                 Exchange exchangevalue = order.Exchange;
-                scripmaster = (ScripMaster)MarketData.GetScripMaster(exchangevalue.ToString(), datarow[NFOrderReport.ScripCode].ToString());
+                scripmaster = (ScripMaster)MarketData.FetchScrip(exchangevalue.ToString(), datarow[NFOrderReport.ScripCode].ToString());
                 order.ScripCode = scripmaster.ScripCode;
                 order.ScripName = scripmaster.CompanyName;
                 order.OrderNumber = datarow[NFOrderReport.BrokerOrderNo].ToString();
@@ -852,7 +852,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 iBO = order as IBracketOrder;
                 if (iBO != null)
                 {
-                    iBO.ParentLimitRate = Helper.ParseNullableDecimal(datarow[NFOrderReport.LimitRateValue].ToString());
+                    iBO.ParentLimitRate = Utility.ToDecimal(datarow[NFOrderReport.LimitRateValue].ToString());
                     iBO.ParentOrderType = OrderType.Regular;
                     iBO.ParentTransactionType = EnumHelper.Parse<BuySellType>(datarow[NFOrderReport.Transaction].ToString());
                 }
@@ -872,7 +872,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else
                 {
-                    order.TriggerPrice = Helper.ParseNullableDecimal(openrow[NFOrderReport.TriggerRate].ToString());
+                    order.TriggerPrice = Utility.ToDecimal(openrow[NFOrderReport.TriggerRate].ToString());
                     if (iBO != null)
                     {
                         if (buySell == BuySellType.Buy)
@@ -885,7 +885,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             iBO.TargetOffset = price / 100;
                         }
-                        iBO.StoplossTriggerValue = Helper.ParseNullableDecimal(datarow[NFOrderReport.TriggerRate].ToString());
+                        iBO.StoplossTriggerValue = Utility.ToDecimal(datarow[NFOrderReport.TriggerRate].ToString());
                     }
                 }
 
@@ -1153,7 +1153,7 @@ namespace Pelralix.TradeTiger.OrderReport
             if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.Rows.Count <= 0) { return; }
 
             List<IOrder> toLstOrders = new List<IOrder>();
-            foreach (DataRow row in ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.SelectRows(NFOrderReport.Status + NFShortHand.Equals + "Open"))
+            foreach (DataRow row in ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReport.Select(NFOrderReport.Status + NFShortHand.Equals + "Open"))
             {
                 // The quiet builder is tried first. Only when it returns null for a protection row
                 // is the messaging overload used. The second call can then explain the failure
@@ -1200,7 +1200,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 DataTable NFOrderReportChildPreRequest = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNFOrders).dtNFOrderReportChild_Single;
-                DataRow[] NFOrderChildRow = NFOrderReportChildPreRequest.SelectRows(NFOChild.BrokerOrderNumber + NFShortHand.Equals + reportRow[NFOrderReport.BrokerOrderNo]?.ToString() + NFShortHand.RowFilterEnd);
+                DataRow[] NFOrderChildRow = NFOrderReportChildPreRequest.Select(NFOChild.BrokerOrderNumber + NFShortHand.Equals + reportRow[NFOrderReport.BrokerOrderNo]?.ToString() + NFShortHand.RowFilterEnd);
 
                 if (NFOrderChildRow.Length == 0) { return null; }
 
@@ -1216,7 +1216,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     return null;
                 }
 
-                if (Helper.ParseNullableDecimal(openrow[NFOrderReport.TriggerRate].ToString()) == 0M)
+                if (Utility.ToDecimal(openrow[NFOrderReport.TriggerRate].ToString()) == 0M)
                 {
                     return null;
                 }
@@ -1233,22 +1233,22 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (buySellType == BuySellType.Buy)
                 {
-                    stockprice = Helper.ParseNullableDecimal(openrow[NFOrderReport.FrqInQtySell].ToString());
+                    stockprice = Utility.ToDecimal(openrow[NFOrderReport.FrqInQtySell].ToString());
                 }
                 else
                 {
-                    stockprice = Helper.ParseNullableDecimal(openrow[NFOrderReport.FrqInQtyBuy].ToString());
+                    stockprice = Utility.ToDecimal(openrow[NFOrderReport.FrqInQtyBuy].ToString());
                 }
 
                 AdvOrderType = AdvOrderType.Protection;
-                order = MarketData.OrderFctry.GetOrder(Exchange.NSEFO, AdvOrderType, null, ProductType.NRML);
+                order = OrderFactory.GetOrderObject(Exchange.NSEFO, AdvOrderType, null, ProductType.NRML);
                 order.BuySell = buySellType;
-                order.OrderCurrentStatus = EnumHelper.Parse<OrderCurrentStatus>(reportRow[NFOrderReport.Status].ToString());
+                order.CurrentStatus = EnumHelper.Parse<OrderCurrentStatus>(reportRow[NFOrderReport.Status].ToString());
                 order.LimitRateValue = reportRow[NFOrderReport.LimitRateValue].ToString();
-                order.ClientCode = reportRow[NFOrderReport.ClientId].ToString();
+                order.CustomerID = reportRow[NFOrderReport.ClientId].ToString();
                 order.ExecutedQty = openrow[NFOChild.TradedQty].ToString();
-                order.GoodTillDate = null;
-                order.OrderPrice = Helper.ParseNullableDecimal(reportRow[NFOrderReport.LimitRate].ToString());
+                order.GTDDate = null;
+                order.OrderPrice = Utility.ToDecimal(reportRow[NFOrderReport.LimitRate].ToString());
                 order.OrderSerialNumber = openrow[NFOrderReport.OrderSerialNo].ToString();
                 order.OrderType = OrderType.Regular;
                 order.ProductType = ProductType.MIS;
@@ -1256,7 +1256,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 order.RecommendedSource = RecommendedSource.None;
                 Exchange exchangevalue;
                 exchangevalue = order.Exchange;
-                ScripMaster scripmaster = (ScripMaster)MarketData.GetScripMaster(exchangevalue.ToString(), openrow[NFOrderReport.ScripCode].ToString());
+                ScripMaster scripmaster = (ScripMaster)MarketData.FetchScrip(exchangevalue.ToString(), openrow[NFOrderReport.ScripCode].ToString());
                 if (scripmaster != null)
                 {
                     order.ScripName = scripmaster.CompanyName;
@@ -1270,7 +1270,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 IBracketOrder iBO = order as IBracketOrder;
                 if (iBO != null)
                 {
-                    iBO.ParentLimitRate = Helper.ParseNullableDecimal(openrow[NFOrderReport.LimitRateValue].ToString());
+                    iBO.ParentLimitRate = Utility.ToDecimal(openrow[NFOrderReport.LimitRateValue].ToString());
                     iBO.ParentOrderType = OrderType.Regular;
                     iBO.ParentTransactionType = EnumHelper.Parse<BuySellType>(openrow[NFOrderReport.Transaction].ToString());
                     // For exit, the trigger values and the stop-loss offset are cleared.
@@ -1293,12 +1293,12 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         // The trigger is read from ScriOpenHighLow / 100, as in the modify path.
                         // The other builder uses the child's TriggerRate as it stands.
-                        iBO.StoplossTriggerValue = Helper.ParseNullableDecimal(openrow[NFOrderReport.ScriOpenHighLow].ToString()) / 100;
+                        iBO.StoplossTriggerValue = Utility.ToDecimal(openrow[NFOrderReport.ScriOpenHighLow].ToString()) / 100;
                     }
                 }
                 if (!isCancel)
                 {
-                    order.TriggerPrice = Helper.ParseNullableDecimal(reportRow[NFOrderReport.TriggerRate].ToString());
+                    order.TriggerPrice = Utility.ToDecimal(reportRow[NFOrderReport.TriggerRate].ToString());
                 }
 
                 if (scripmaster != null)
