@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                EventsHelper.GenerateAlert(GeneralEvents.Reference, "ShowColumn Failed: ", ex);
+                GeneralEvents.Reference.HandleException("ShowColumn Failed: ", ex);
                 // On failure the alert is raised and the column is hidden rather than shown.
                 return Visibility.Collapsed;
             }

@@ -290,9 +290,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The request is sent only when a handler is attached. If none is attached, the ID
                 // is still recorded but nothing goes out.
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.ClientOrderRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.ClientOrderRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -374,9 +374,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The feed note is written before the send and whether or not a handler is
                 // attached.
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.ObligationReportRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.ObligationReportRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -448,9 +448,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 ReportData.LastCashRequestID = strRequestId;
 
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.ShareObligationReportRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.ShareObligationReportRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -522,9 +522,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 ReportData.LastCashRequestID = strRequestId;
 
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.DPDetailRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.DPDetailRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -595,9 +595,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 ReportData.LastCashRequestID = strRequestId;
 
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.SRDetailRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.SRDetailRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -653,13 +653,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
 
-                if (_onCancelAllOrderHandler != null)
+                if (OnCancelAllOrder != null)
                 {
                     // If no row qualifies, the user sees an error instead of an empty batch being
                     // sent. Nothing at all happens when no handler is attached.
                     if (lstPendingOrders.Count > 0)
                     {
-                        _onCancelAllOrderHandler(lstPendingOrders, Constants.OrderType.Cancel);
+                        OnCancelAllOrder(lstPendingOrders, Constants.OrderType.Cancel);
                     }
                     else
                     {
@@ -746,11 +746,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Execute-all goes through the same handler as cancel-all, and the order type
                 // passed decides the action. An empty batch is dropped without any message, unlike
                 // cancel-all.
-                if (_onCancelAllOrderHandler != null)
+                if (OnCancelAllOrder != null)
                 {
                     if (subOrderList.Count > 0)
                     {
-                        _onCancelAllOrderHandler(subOrderList, Constants.OrderType.Execute);
+                        OnCancelAllOrder(subOrderList, Constants.OrderType.Execute);
                     }
                 }
             }

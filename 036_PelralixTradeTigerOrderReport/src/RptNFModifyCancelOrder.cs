@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // are kept quiet.
                                 if (exchange == Exchange.NSEFO || exchange == Exchange.BSEFO || exchange == Exchange.MF)
                                 {
-                                    if (DataRow[NFOrderReport.ProductType].ToString().ToUpper() == NseOrderProduct.NRML.ToString())
+                                    if (DataRow[NFOrderReport.ProductType].ToString().ToUpper() == ProductType.NRML.ToString())
                                     {
                                         IOrder PlaceOrder = this.ProcessOrderDetails(OrderType.Regular, false, DataRow, IsCancelAll);
                                         if (PlaceOrder != null)
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             case OrderType.Bracket:
                                 if (exchange == Exchange.NSEFO || exchange == Exchange.BSEFO)
                                 {
-                                    if (DataRow[NFOrderReport.ProductType].ToString().ToUpper() == NseOrderProduct.NRML.ToString())
+                                    if (DataRow[NFOrderReport.ProductType].ToString().ToUpper() == ProductType.NRML.ToString())
                                     {
                                         // For Bracket mode the built protection order is never
                                         // handed on. A non-null result only means a live leg
@@ -475,8 +475,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                 CommScripMaster mstr = FRmaster as CommScripMaster;
                                 if (mstr != null)
                                 {
-                                    order.ExpiryDate = mstr.Expiry;
-                                    order.InstrType = mstr.Instrument;
+                                    order.ExpiryDate = mstr.ExpiryDate;
+                                    order.InstrType = mstr.InstrumentType;
                                     order.StrikePrice = mstr.StrikePrice;
                                 }
                             }
@@ -559,8 +559,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                     if (tMaster != null)
                                     {
                                         order.Series = tMaster.Series;
-                                        order.ExpiryDate = tMaster.Expiry;
-                                        order.InstrType = tMaster.Instrument;
+                                        order.ExpiryDate = tMaster.ExpiryDate;
+                                        order.InstrType = tMaster.InstrumentType;
                                         order.StrikePrice = tMaster.StrikePrice;
                                     }
                                     break;
@@ -1128,7 +1128,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void ProcessSqOffSelectedBKTOrder()
         {
-            if (this.CurrentRow[NFOrderReport.ProductType].ToString().ToUpper() == NseOrderProduct.NRML.ToString())
+            if (this.CurrentRow[NFOrderReport.ProductType].ToString().ToUpper() == ProductType.NRML.ToString())
             {
                 IOrder order = this.ProcessOrderDetails(OrderType.Regular, true, this.CurrentRow, false);
                 if (order != null)
