@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 objOrderReportHeader.EncrKey = Constants.RequestSuffix;
 
                 Global.DynaPreRequestHeader objDynaRequestHeader = Global.DynaRequestFactory.CreateNewDynaRequest();
-                objDynaRequestHeader.ObjOrderReportHeader = objOrderReportHeader;
+                objDynaRequestHeader.Header = objOrderReportHeader;
                 objDynaRequestHeader.FromDate = string.Empty;
                 objDynaRequestHeader.ToDate = string.Empty;
                 objDynaRequestHeader.Segment = GetExchangeSegment();
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 objOrderReportHeader.EncrKey = Constants.RequestSuffix;
 
                 Global.DynaPreRequestHeader objDynaRequestHeader = Global.DynaRequestFactory.CreateNewDynaRequest();
-                objDynaRequestHeader.ObjOrderReportHeader = objOrderReportHeader;
+                objDynaRequestHeader.Header = objOrderReportHeader;
                 objDynaRequestHeader.FromDate = string.Empty;
                 objDynaRequestHeader.ToDate = string.Empty;
                 objDynaRequestHeader.Segment = GetExchangeSegment();

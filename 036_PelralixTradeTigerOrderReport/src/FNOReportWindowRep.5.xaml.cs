@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 requestHeader.RequestID = "1880";
                 orderReport.OrderReportHeader.ExtendedMsg = orderReport.OrderReportHeader.ExtendedMsg + Language.GetLangaugeTextByIndex(121);
                 DynaPreRequestHeader ord = DynaPreRequestHeader.GetInstance();
-                ord.Request = requestHeader;
+                ord.Header = requestHeader;
                 ord.Extended_Msg_Number = string.Empty;
                 ord.Extended_Msg = string.Empty;
                 // GetClientCode is called twice. When it is empty, only a message is shown and the
@@ -662,7 +662,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 requestHeader.VendorID = string.Empty;
                 requestHeader.UserID = Language.GetLangaugeTextByIndex(121);
                 SimulatorAddCCBRequest simulatorAddCCBRequest = new SimulatorAddCCBRequest();
-                simulatorAddCCBRequest.OrderReportHeader = requestHeader;
+                simulatorAddCCBRequest.Header = requestHeader;
                 simulatorAddCCBRequest.ClientID = Language.GetLangaugeTextByIndex(791);
                 // Date and time are formatted with localized format strings taken from the
                 // language table.
