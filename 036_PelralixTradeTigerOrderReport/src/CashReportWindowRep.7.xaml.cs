@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // In every other case the plain modify header is kept.
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case 1:
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case 2:
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case 3:
                         if (ReportData.AllowUserToShowPreDynaRepSessionPwdValidationWindow())
                         {
-                            if (Constants.LoggedInTrader.DynamicRep && Constants.LoggedInUserType == Constants.UserType.Trader)
+                            if (Constants.LoggedInTrader.DynamicRep && UserInfo.UserType == Constants.UserType.Trader)
                             {
                                 btnModifyMarket.Content = Constants.ReportHeader_ModifyDynaPre;
                             }
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         mnuOpenPriceHistory.IsVisible = true;
 
                         // Only an Admin user gets the cancel button, and only for this report.
-                        if (Constants.LoggedInUser == Constants.User.Admin)
+                        if (UserInfo.UserId == Constants.User.Admin)
                         {
                             btnCancelReport.IsVisible = true;
                         }
@@ -290,9 +290,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The request is sent only when a handler is attached. If none is attached, the ID
                 // is still recorded but nothing goes out.
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.ClientOrderRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.ClientOrderRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Trader with advance orders enabled uses the text after the first separator in
                 // the exchange combo. Other Traders and MainCTCL use the logged client code. Any
                 // other user kind leaves it unset.
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         obligationreport.ClLoginName = Constants.SuperUserName;
@@ -374,9 +374,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The feed note is written before the send and whether or not a handler is
                 // attached.
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.ObligationReportRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.ObligationReportRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 OrderReportRequest objShareObligationReport = ReportMessages.GetOrderReportRequestObject();
                 objShareObligationReport.ClientOrderRepRequest = objOrderReportHeader;
 
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         objShareObligationReport.ClLoginName = Constants.SuperUserName;
@@ -448,9 +448,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 ReportData.LastCashRequestID = strRequestId;
 
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.ShareObligationReportRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.ShareObligationReportRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 OrderReportRequest objShareObligationReport = ReportMessages.GetOrderReportRequestObject();
                 objShareObligationReport.ClientOrderRepRequest = objOrderReportHeader;
 
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         objShareObligationReport.ClLoginName = Constants.SuperUserName;
@@ -522,9 +522,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 ReportData.LastCashRequestID = strRequestId;
 
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.DPDetailRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.DPDetailRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 OrderReportRequest objShareObligationReport = ReportMessages.GetOrderReportRequestObject();
                 objShareObligationReport.ClientOrderRepRequest = objOrderReportHeader;
 
-                switch (Constants.LoggedInUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         objShareObligationReport.ClLoginName = Constants.SuperUserName;
@@ -595,9 +595,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 ReportData.LastCashRequestID = strRequestId;
 
                 Globals.WriteToFeeds(this, Constants.REQUESTFORCASH_DESC + Convert.ToString(cmbCashRequestType.SelectedValue) + Constants.MESSAGE_FOR_REC_SENT_NOTIFICATION);
-                if (_onOrderReportRequestHandler != null)
+                if (OnOrderReportRequest != null)
                 {
-                    _onOrderReportRequestHandler(Constants.TradeRequestTranCode.SRDetailRequest, strXMLRequest);
+                    OnOrderReportRequest(Constants.TradeRequestTranCode.SRDetailRequest, strXMLRequest);
                 }
             }
             catch (Exception error)
@@ -653,13 +653,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
 
-                if (_onCancelAllOrderHandler != null)
+                if (OnCancelAllOrder != null)
                 {
                     // If no row qualifies, the user sees an error instead of an empty batch being
                     // sent. Nothing at all happens when no handler is attached.
                     if (lstPendingOrders.Count > 0)
                     {
-                        _onCancelAllOrderHandler(lstPendingOrders, Constants.OrderType.Cancel);
+                        OnCancelAllOrder(lstPendingOrders, Constants.OrderType.Cancel);
                     }
                     else
                     {
@@ -746,11 +746,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Execute-all goes through the same handler as cancel-all, and the order type
                 // passed decides the action. An empty batch is dropped without any message, unlike
                 // cancel-all.
-                if (_onCancelAllOrderHandler != null)
+                if (OnCancelAllOrder != null)
                 {
                     if (subOrderList.Count > 0)
                     {
-                        _onCancelAllOrderHandler(subOrderList, Constants.OrderType.Execute);
+                        OnCancelAllOrder(subOrderList, Constants.OrderType.Execute);
                     }
                 }
             }
