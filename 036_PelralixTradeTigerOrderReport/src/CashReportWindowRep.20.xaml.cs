@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion ChangeColumnHeader
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     fv(Global.Constants.TradeRequestTranCode.OrderReportRequest, Utility.ConvertToString(requestString));
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
         }
 
         #endregion LiveOrderRequestSegmentWise
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     fv(Global.Constants.TradeRequestTranCode.OrderReportRequest, Utility.ConvertToString(requestString));
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
         }
 
         #endregion LiveTradeRequestSegmentWise
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message); }
         }
         #endregion UpdateTradeReport
 
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion UpdateOrderReport
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         private void Bracket_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         private void TradeHistory_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         private void Trailing_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion IsVisibleChanged
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 ChangeTradeColumnHeader(sender as GridControl);
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
 
         #endregion grdTradeHistory_ColumnsPopulated
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 grdcontrol.Columns[Constants.DisclosedQty].Header = Constants.TriggerDiff;
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Utility.ConvertToString(Ex)); }
         }
         #endregion grdTrailHistory_ColumnsPopulated
 
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
             }
             catch (Exception Ex)
-            { GeneralEvents.Reference.RaiseOnShowMessage(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
+            { GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.GetCurrentMethod() + Constants.MessageSeperator + Ex.Message + Constants.MessageSeperator + Ex.StackTrace); }
         }
 
         #endregion SaveOrder

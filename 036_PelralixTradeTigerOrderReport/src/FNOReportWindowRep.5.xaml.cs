@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Any failure while populating the grid is shown as a message box with the full
                 // exception text.
-                GeneralEvents.Reference.ShowMessageBoxError(Convert.ToString(ex));
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Convert.ToString(ex), "", MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
 
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 Client.SendTransRequest(App.MyApp.oReqId, requestHeader.RequestID, scripSymbol);
                 // Records the id of the last order-book request sent, which here is always "1880".
                 ReportData.LastNseFnoRequestID = requestHeader.RequestID;
-                GeneralEvents.Reference.ShowMessageBoxError(Language.GetLangaugeTextByIndex(15910) + requestHeader.RequestID + Language.GetLangaugeTextByIndex(15943) + scripCode);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Language.GetLangaugeTextByIndex(15910) + requestHeader.RequestID + Language.GetLangaugeTextByIndex(15943) + scripCode, "", MessageBoxButton.OK, MessageBoxImage.Error);
 
                 // The request is added to the item list in its ToString form after it has been
                 // sent.
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ShowMessageBoxError(Language.GetLangaugeTextByIndex(2234) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Language.GetLangaugeTextByIndex(2234) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace, "", MessageBoxButton.OK, MessageBoxImage.Error);
 
             }
         }
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ShowMessageBoxError(Language.GetLangaugeTextByIndex(16002) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Language.GetLangaugeTextByIndex(16002) + ex.Message + Language.GetLangaugeTextByIndex(766) + ex.StackTrace, "", MessageBoxButton.OK, MessageBoxImage.Error);
 
             }
         }

@@ -377,19 +377,19 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 			catch (ArgumentOutOfRangeException exc)
 			{
-				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessageBox(this, ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 			catch (ArgumentNullException exc)
 			{
-				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessageBox(this, ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 			catch (ArgumentException exc)
 			{
-				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessageBox(this, ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 			catch (Exception exc)
 			{
-				GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
+				GeneralEvents.Reference.RaiseOnShowMessageBox(this, ErrorProvider.DescribeError("PlaceFNOSqOffOrder", exc.ToString()));
 			}
 		}
 
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("ProcessMouseUp", exc.Message, Constants.LineCode, exc.StackTrace));
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, ErrorProvider.DescribeError("ProcessMouseUp", exc.Message, Constants.LineCode, exc.StackTrace));
             }
         }
 
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                GeneralEvents.Reference.RaiseOnShowMessage(ErrorProvider.DescribeError("cmbCustomerList_KeyDown", exc.Message, Constants.LineCode, exc.StackTrace));
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, ErrorProvider.DescribeError("cmbCustomerList_KeyDown", exc.Message, Constants.LineCode, exc.StackTrace));
             }
         }
 
