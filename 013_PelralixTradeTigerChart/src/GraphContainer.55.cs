@@ -345,10 +345,10 @@ namespace Pelralix.TradeTiger.Chart
                         // need their text entry removed.
                         if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Select)
                         {
-                            if (SelectTool.Selection != eSelectToolSelection.None)
+                            if (SelectTool.SelectToolSelection != eSelectToolSelection.NotSelected)
                             {
                                 lstTools.Remove(SelectedTool);
-                                if (SelectTool.ToolType == Constants.ToolType.Text || SelectTool.ToolType == Constants.ToolType.Note)
+                                if (SelectTool.toolType == Constants.ToolType.Text || SelectTool.toolType == Constants.ToolType.Note)
                                 {
                                     GraphCommonMethod.RemoveTextTool(this, SelectedTool);
                                 }
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // so the first pass works on the list with the tool already
                                 // removed.
                                 oToolHolder.Draw(this);
-                                SelectTool.Selection = eSelectToolSelection.NotSelected;
+                                SelectTool.SelectToolSelection = eSelectToolSelection.NotSelected;
                                 SelectTool.SelectedToolName = string.Empty;
                                 oToolHolder.Draw(this);
                                 UpdateObjectTree();
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Select || GlobalOrderVariable.GetIndicatorType() == IndicatorType.CrossHair)
                         {
-                            if (SelectTool.Selection == eSelectToolSelection.None)
+                            if (SelectTool.SelectToolSelection == eSelectToolSelection.NotSelected)
                             {
                                 // The window is only closed when the parent is an Actipro
                                 // ToolWindow; either way the key counts as handled.
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             GlobalOrderVariable.SetIndicatorType(IndicatorType.Select);
                         }
-                        SelectTool.Selection = eSelectToolSelection.NotSelected;
+                        SelectTool.SelectToolSelection = eSelectToolSelection.NotSelected;
                         // The move tool's start, end and move points are all collapsed onto the
                         // selected point, so the next drag begins from zero.
                         Point selectedPoint = SelectTool.SelectedPt;
@@ -897,9 +897,9 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (GraphCommonMethod.GetRightClickTool(this) != null)
                             {
-                                if (SelectTool.Selection != eSelectToolSelection.None)
+                                if (SelectTool.SelectToolSelection != eSelectToolSelection.NotSelected)
                                 {
-                                    if (SelectTool.ToolType == Constants.ToolType.TrendLine)
+                                    if (SelectTool.toolType == Constants.ToolType.TrendLine)
                                     {
                                         GlobalOrderVariable.SetIndicatorType(IndicatorType.Select);
                                         TTTrendLineNew ttTrendLine = GraphCommonMethod.GetRightClickTool(this);

@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The graph counter is stored one higher than GetGraphCounter returns
                             // for the current date range. DockPosition starts as left and may be
                             // changed below.
-                            DataContainer dc = new DataContainer(this.GraphKey.ScripName, this.CandleType, this.GraphKey.Expiry, this.Periodicity, candleInterval, chartStartIndex, chartEndIndex, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.GraphKey.Exchange) + 1, IsLoadChartContainer, App.AppUser.ClientId, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, this.ChartTheme, this.ChartFont, this.ChartBackground);
+                            DataContainer dc = new DataContainer(this.GraphKey.ScripName, this.CandleType, this.GraphKey.ExpiryDate, this.Periodicity, candleInterval, chartStartIndex, chartEndIndex, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.GraphKey.Exchange) + 1, IsLoadChartContainer, App.AppUser.ClientId, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, this.ChartTheme, this.ChartFont, this.ChartBackground);
 
                             if (this.InvokeRequired)
                             {
@@ -212,19 +212,19 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // The first panel holding any control decides the dock
                                         // position, checked in the order left, right, top, bottom.
-                                        if (invokedBaseContainer.ChartContentContainer.LeftPanel.Controls.Count > 0)
+                                        if (invokedBaseContainer.ChartContentContainer.LeftToolStripPanel.Controls.Count > 0)
                                         {
                                             dc.DockPosition = MiscConstants.DOCK_LEFT;
                                         }
-                                        else if (invokedBaseContainer.ChartContentContainer.RightPanel.Controls.Count > 0)
+                                        else if (invokedBaseContainer.ChartContentContainer.RightToolStripPanel.Controls.Count > 0)
                                         {
                                             dc.DockPosition = MiscConstants.DOCK_RIGHT;
                                         }
-                                        else if (invokedBaseContainer.ChartContentContainer.TopPanel.Controls.Count > 0)
+                                        else if (invokedBaseContainer.ChartContentContainer.TopToolStripPanel.Controls.Count > 0)
                                         {
                                             dc.DockPosition = MiscConstants.DOCK_TOP;
                                         }
-                                        else if (invokedBaseContainer.ChartContentContainer.BottomPanel.Controls.Count > 0)
+                                        else if (invokedBaseContainer.ChartContentContainer.BottomToolStripPanel.Controls.Count > 0)
                                         {
                                             dc.DockPosition = MiscConstants.DOCK_BOTTOM;
                                         }
@@ -236,19 +236,19 @@ namespace Pelralix.TradeTiger.Chart
                                 GraphBaseContainer baseContainer = this.Parent.Parent.Parent as GraphBaseContainer;
                                 if (baseContainer != null)
                                 {
-                                    if (baseContainer.ChartContentContainer.LeftPanel.Controls.Count > 0)
+                                    if (baseContainer.ChartContentContainer.LeftToolStripPanel.Controls.Count > 0)
                                     {
                                         dc.DockPosition = MiscConstants.DOCK_LEFT;
                                     }
-                                    else if (baseContainer.ChartContentContainer.RightPanel.Controls.Count > 0)
+                                    else if (baseContainer.ChartContentContainer.RightToolStripPanel.Controls.Count > 0)
                                     {
                                         dc.DockPosition = MiscConstants.DOCK_RIGHT;
                                     }
-                                    else if (baseContainer.ChartContentContainer.TopPanel.Controls.Count > 0)
+                                    else if (baseContainer.ChartContentContainer.TopToolStripPanel.Controls.Count > 0)
                                     {
                                         dc.DockPosition = MiscConstants.DOCK_TOP;
                                     }
-                                    else if (baseContainer.ChartContentContainer.BottomPanel.Controls.Count > 0)
+                                    else if (baseContainer.ChartContentContainer.BottomToolStripPanel.Controls.Count > 0)
                                     {
                                         dc.DockPosition = MiscConstants.DOCK_BOTTOM;
                                     }
@@ -330,14 +330,14 @@ namespace Pelralix.TradeTiger.Chart
                                     // FindAll returns a new list and never returns null. Removing
                                     // items from the holder while iterating this copy is therefore
                                     // allowed.
-                                    List<ChartNewsAndEvents> CurrentNewsEventsList = NewsAndEventsHolder.LstChartNewsAndEvents.FindAll(x => (x.ScripCode == this.ScripCode) && (x.Exchange == this.Exchange));
+                                    List<ChartNewsAndEvents> CurrentNewsEventsList = NewsAndEventsHolder.LstChartNewsAndEvents.FindAll(x => (x.ScripCode == this.GraphKey.ScripCode) && (x.Exchange == this.Exchange));
                                     if (CurrentNewsEventsList != null)
                                     {
                                         if (CurrentNewsEventsList.Count > 0)
                                         {
                                             foreach (var item in CurrentNewsEventsList)
                                             {
-                                                Newseventextention.AddEvtcolor(new EvtClr(item.Category, item.StockCategory, item.Title, item.Description, item.ExchangeEvent, item.NewsDate), this.GraphKey.ScripCode);
+                                                Newseventextention.AddEvtcolor(new EvtClr(item.Category, item.StockCategory, item.HeadLine, item.Description, item.ExchangeEvent, item.NewsDate), this.GraphKey.ScripCode);
                                                 NewsAndEventsHolder.LstChartNewsAndEvents.Remove(item);
                                             }
                                         }
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.Chart
                                     GraphKey keyATB = GraphKey.Build();
                                     keyATB.Exchange = this.GraphKey.Exchange;
                                     keyATB.ScripCode = this.GraphKey.ScripCode;
-                                    keyATB.GraphDataTypeKey = Constants.GraphDataType.Exchange;
+                                    keyATB.GraphDataType = Constants.GraphDataType.Exchange;
                                     keyATB.GraphSettingKey = MiscConstants.ATB_SETTING_KEY;
                                     // The tick-bar values come from the local database under the
                                     // ATB setting key, not from the chart in memory.
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Chart
                             // record and the file submission.
                             UserActivity.UATSaveLoadChart uat = new UserActivity.UATSaveLoadChart(10809);
                             uat.Exchange = this.GraphKey.Exchange;
-                            uat.ScripName = this.GetScripName(this.GraphKey);
+                            uat.ScripName = this.GraphKey.ScripName;
                             uat.ChartInvokFrom = invokefrom;
                             uat.FileName = oSaveChartAsFile.FileName;
                             UserAnalytics.CreateUserActivity(uat);

@@ -276,8 +276,8 @@ namespace Pelralix.TradeTiger.Chart
 
                                 // The up and down colours come from the container's UpPR and
                                 // DownPR pens. The analysed-plot colours always take the defaults.
-                                obj.SetNewUpTrendColor(UpPR.GetColor());
-                                obj.SetNewDownTrendColor(DownPR.GetColor());
+                                obj.SetNewUpTrendColor(UpPR.Color);
+                                obj.SetNewDownTrendColor(DownPR.Color);
 
                                 obj.SetAnalyzedDataPlotUpTrendPenColor(DefaultColor.GetAnalyzedPlot_PositiveTrendColor());
                                 obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetAnalyzedPlot_NegativeTrendColor());
@@ -495,8 +495,8 @@ namespace Pelralix.TradeTiger.Chart
                             obj.SetMaPeriod((byte)3);
                         }
 
-                        obj.SetNewUpTrendColor(UpPR.GetColor());
-                        obj.SetNewDownTrendColor(DownPR.GetColor());
+                        obj.SetNewUpTrendColor(UpPR.Color);
+                        obj.SetNewDownTrendColor(DownPR.Color);
 
                         obj.SetAnalyzedDataPlotUpTrendPenColor(DefaultColor.GetAnalyzedPlot_PositiveTrendColor());
                         obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetAnalyzedPlot_NegativeTrendColor());
