@@ -849,7 +849,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Reset zoom clears the offset and sets zoomfactor back to 1 before the
                         // reset handler runs.
                         GraphCommonMethod.SetZoomOffset(this, 0f);
-                        zoomfactor = 1;
+                        zoomFactor = 1;
                         OnZoomResetClick(null, null);
                         return true;
                     case Constants.ActionName.ObjectTreeHideShow:

@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (oiGraph.GraphType == WinFormChartConstant.GraphType.OISupportResistance)
                                 {
-                                    OISupportResistance oiSupportResistance = oiGraph.BaseObject as OISupportResistance;
+                                    OISupportResistance oiSupportResistance = oiGraph.Param as OISupportResistance;
                                     if (oiSupportResistance != null)
                                     {
                                         // The suffix is appended to the full chosen file name,
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 if (oiGraph.GraphType == WinFormChartConstant.GraphType.TrendingOI)
                                 {
-                                    TrendingOI trendingOI = oiGraph.BaseObject as TrendingOI;
+                                    TrendingOI trendingOI = oiGraph.Param as TrendingOI;
                                     if (trendingOI != null)
                                     {
                                         this.SaveOIIndicatorData(trendingOI.OIDataList, oSaveChartAsFile.FileName + MiscConstants.TRENDING_OI_EXT);
@@ -267,31 +267,31 @@ namespace Pelralix.TradeTiger.Chart
                                 // branch is only reached when GraphSecondaryPen is null.
                                 if (gr.PrimaryGraphKey == MiscConstants.GRAPH_BASEKEY)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, null, 0f, 0, gr.changeInHeight, true, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, null, 0f, 0, gr.changeInHeight, true, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                 }
                                 else if (gr.GraphType == WinFormChartConstant.GraphType.TZICandle)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, null, null, null, null, null, null, null, null, null);
+                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, null, null, null, null, null, null, null, null, null);
                                 }
                                 else if (gr.GraphType == WinFormChartConstant.GraphType.TZIPlus)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, gr.TZIPlusChartColour, gr.TZIPlusLimit1Colour, gr.TZIPlusLimit2Colour, gr.TZIPlusLine1, null, null, null, null, null);
+                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, gr.TZIPlusChartColour, gr.TZIPlusLimit1Colour, gr.TZIPlusLimit2Colour, gr.TZIPlusLine1, null, null, null, null, null);
                                 }
                                 else if (gr.GraphType == WinFormChartConstant.GraphType.TrendIndicator)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, gr.TZIPlusChartColour, gr.TZIPlusLimit1Colour, gr.TZIPlusLimit2Colour, gr.TZIPlusLine1, gr.TZIPlusLine2, gr.SwingLineColour, gr.TrendLineColour, gr.SwingTextColour, gr.TrendTextColour);
+                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, gr.TZIPlusChartColour, gr.TZIPlusLimit1Colour, gr.TZIPlusLimit2Colour, gr.TZIPlusLine1, gr.TZIPlusLine2, gr.SwingLineColour, gr.TrendLineColour, gr.SwingTextColour, gr.TrendTextColour);
                                 }
                                 else if (gr.GraphSecondaryPen != null)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                 }
                                 else if (gr.PrimaryGraphKey == MiscConstants.XLT_GRAPH_KEY)
                                 {
-                                    // The direct cast throws if BaseObject is not an
+                                    // The direct cast throws if Param is not an
                                     // XLTZoneMarker. The exception is caught by the surrounding
                                     // catch, and the rest of the save in this block stops.
-                                    bool isHighLow = ((XLTZoneMarker)gr.BaseObject).ShowHigh;
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, isHighLow, gr.NoOfDays, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                    bool isHighLow = ((XLTZoneMarker)gr.Param).ShowHigh;
+                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, isHighLow, gr.NoOfDays, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                 }
                                 else
                                 {
@@ -300,17 +300,17 @@ namespace Pelralix.TradeTiger.Chart
                                     // fallback stores no secondary pen, with width 0 and alpha 0.
                                     if (gr.GraphFirstArrayPen != null && gr.GraphSecondArrayPen != null)
                                     {
-                                        go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.changeInHeight, gr.GraphFirstArrayPen.Color, gr.GraphSecondArrayPen.Color);
+                                        go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.changeInHeight, gr.GraphFirstArrayPen.Color, gr.GraphSecondArrayPen.Color);
                                     }
                                     else
                                     {
-                                        go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.BaseObject, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, null, 0f, 0, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                        go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, null, 0f, 0, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                     }
                                 }
 
                                 if (gr.GraphType == WinFormChartConstant.GraphType.VWAPTraditional)
                                 {
-                                    VWAPTraditional objvwaptraditional = gr.BaseObject as VWAPTraditional;
+                                    VWAPTraditional objvwaptraditional = gr.Param as VWAPTraditional;
                                     if (objvwaptraditional != null)
                                     {
                                         // For VWAPTraditional, the logarithmic flag is carried in

@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                                  graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                                  graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, null,
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // optional parameters.
                                     objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                                  graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                                  graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // must match the constructor.
                                     objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                                  graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                                  graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // must be set for this type.
                                     objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                                  graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                                  graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                                  graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                                  graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                         graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                        graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                        graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                         graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                         graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                         graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                             graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                            graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                            graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                             graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                             graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                             graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                           graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                          graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                          graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                           graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                           graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                           graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, default(Color?),
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                              graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                             graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                             graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                              graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                              graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                              graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, default(Color?),
@@ -226,10 +226,10 @@ namespace Pelralix.TradeTiger.Chart
                                 //For Volume Weighted Average Price
                                 if (graphDesigner.GraphType == WinFormChartConstant.GraphType.VWAPTraditional)
                                 {
-                                    // The as-cast expects GraphInstance to be a VWAPTraditional
+                                    // The as-cast expects Param to be a VWAPTraditional
                                     // whenever the graph type says so. The calculation type is
                                     // saved only for this type.
-                                    VWAPTraditional vwapTraditional = graphDesigner.GraphInstance as VWAPTraditional;
+                                    VWAPTraditional vwapTraditional = graphDesigner.Param as VWAPTraditional;
                                     objGraphObject.SetTclculationType(vwapTraditional.VWAPCalculationType());
                                 }
 
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                 graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                 graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                 graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                 graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                     graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                    graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                    graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                     graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                     graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                     graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                   graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                  graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                  graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                   graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                   graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                   graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, default(Color?),
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
                                                      graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                     graphDesigner.GraphInstance, graphDesigner.trackID, graphDesigner.Slot,
+                                                     graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
                                                      graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
                                                      graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
                                                      graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, default(Color?),
