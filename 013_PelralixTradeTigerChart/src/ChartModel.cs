@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Chart
                 startDateTimeString = long.Parse(StartDateTime.Date.ToString("yyyyMMdd")).ToString();
 
                 endDateTimeString = string.Empty;
-                if (!Enum.IsDefined(typeof(Constants.DailyIntervals), objGraphContainer.oGraphType.ToString()))
+                if (!Enum.IsDefined(typeof(Constants.DailyIntervals), objGraphContainer.GraphKey.Interval.ToString()))
                 {
                     // Intraday time is written as "H:M:S:" with a trailing colon and no padding.
                     // For example, 14:05:00 gives "14:5:0:". CreateTools builds the same text
@@ -335,21 +335,21 @@ namespace Pelralix.TradeTiger.Chart
                 switch (toolType)
                 {
                     case Constants.ToolType.Target1:
-                        objTools = new Target1New("Target1" + objGraphContainer.oGraphType.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.TargetLineColor, DashStyle.Dash, Properties.Settings.Default.TargetTextColor, "");
+                        objTools = new Target1New("Target1" + objGraphContainer.GraphKey.Interval.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.TargetLineColor, DashStyle.Dash, Properties.Settings.Default.TargetTextColor, "");
                         objTools.strLongName = "Target -1";
                         break;
                     case Constants.ToolType.Target2:
-                        objTools = new Target1New("Target2" + objGraphContainer.oGraphType.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.TargetLineColor, Properties.Settings.Default.Target2DashStyle, Properties.Settings.Default.TargetTextColor, "");
+                        objTools = new Target1New("Target2" + objGraphContainer.GraphKey.Interval.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.TargetLineColor, Properties.Settings.Default.Target2DashStyle, Properties.Settings.Default.TargetTextColor, "");
                         objTools.strLongName = "Target -2";
                         break;
                     case Constants.ToolType.Entry1:
-                        objTools = new Target1New("Entry" + objGraphContainer.oGraphType.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.EntryLineColor, Properties.Settings.Default.EntryDashStyle, Properties.Settings.Default.EntryTextColor, Properties.Settings.Default.EntryText);
+                        objTools = new Target1New("Entry" + objGraphContainer.GraphKey.Interval.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.EntryLineColor, Properties.Settings.Default.EntryDashStyle, Properties.Settings.Default.EntryTextColor, Properties.Settings.Default.EntryText);
                         objTools.strLongName = "Entry Price";
                         break;
                     case Constants.ToolType.Recommended:
                         // Recommended lines share the "Entry" name and entry colour with Entry1,
                         // but they are drawn solid and take 3f in place of a text colour and text.
-                        objTools = new Target1New("Entry" + objGraphContainer.oGraphType.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.EntryLineColor, DashStyle.Solid, 3f, "");
+                        objTools = new Target1New("Entry" + objGraphContainer.GraphKey.Interval.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.EntryLineColor, DashStyle.Solid, 3f, "");
                         // BuyOrSell must not be null. Any value that does not contain "BUY"
                         // (case-sensitive) is labelled as a sell.
                         if (BuyOrSell.Contains("BUY"))
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case Constants.ToolType.StopLoss:
-                        objTools = new Target1New("StopLoss" + objGraphContainer.oGraphType.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.StopLossLineColor, Properties.Settings.Default.StopLossDashStyle, Properties.Settings.Default.StopLossTextColor, "");
+                        objTools = new Target1New("StopLoss" + objGraphContainer.GraphKey.Interval.ToString(), long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, false, true, Val, StartTimePosition, Val, "Target1", startDateTimeString, endDateTimeString, true, toolType, Properties.Settings.Default.StopLossLineColor, Properties.Settings.Default.StopLossDashStyle, Properties.Settings.Default.StopLossTextColor, "");
                         objTools.strLongName = "StopLoss :";
                         break;
                 }
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Time of day is added only for intraday chart types, meaning graph types that are
                 // not in DailyIntervals. Daily charts look up by date alone.
-                if (!Enum.IsDefined(typeof(Constants.DailyIntervals), objGraphContainer.oGraphType.ToString()))
+                if (!Enum.IsDefined(typeof(Constants.DailyIntervals), objGraphContainer.GraphKey.Interval.ToString()))
                 {
                     if (StartDateTime != null)
                     {
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     case Constants.ToolType.HorizontalLine:
                         strPriceTooltip = "Price=" + objGraphContainer.iCounter.ToString();
-                        HorizontalLineNew objHorizontalLineTools = new HorizontalLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), "HorizontalLine" + (objGraphContainer.iHorizontalLineCount + 1).ToString(), Properties.Settings.Default.HorizontalLineColor, Properties.Settings.Default.HorizontalLineDashStyle, Properties.Settings.Default.HorizontalLineWidth, true, StartPrice, SubGraphName, Properties.Settings.Default.HorizontalLineTooltip, Properties.Settings.Default.HorizontalLineShowPrice, Properties.Settings.Default.HorizontalLineFont, Properties.Settings.Default.HorizontalLineFontColor);
+                        HorizontalLineNew objHorizontalLineTools = new HorizontalLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), "HorizontalLine" + (objGraphContainer.iHorizontalLineCount + 1).ToString(), Properties.Settings.Default.HorizontalLineColor, Properties.Settings.Default.HorizontalLineDashStyle, Properties.Settings.Default.HorizontalLineWidth, true, StartPrice, SubGraphName, Properties.Settings.Default.HorizontalLineTooltip, Properties.Settings.Default.HorizontalLineShowPrice, Properties.Settings.Default.HorizontalLineFont, Properties.Settings.Default.HorizontalLineFontColor);
                         objHorizontalLineTools.VersionNo = "HorizontalLine" + (objGraphContainer.iHorizontalLineCount + 1).ToString() + "*" + objGraphContainer.iHorizontalLineCount.ToString();
                         int horizontalLineCount = objGraphContainer.iHorizontalLineCount;
                         // The VersionNo must be unique among the tools already in oToolHolder. On
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.Chart
                         return objHorizontalLineTools;
                     case Constants.ToolType.VerticalLine:
                         strPriceTooltip = "Price=" + objGraphContainer.iCounter.ToString();
-                        VerticalLineNew objVerticalLineTools = new VerticalLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), "VerticalLine" + (objGraphContainer.iVerticalLineCount + 1).ToString(), Properties.Settings.Default.VerticalLineColor, Properties.Settings.Default.VerticalLineDashStyle, Properties.Settings.Default.VerticalLineWidth, false, StartTimePosition, SubGraphName, Properties.Settings.Default.VerticalLineTooltip, Properties.Settings.Default.VerticalLineFont, Properties.Settings.Default.VerticalLineFontColor, Color.Black, Color.White, false);
+                        VerticalLineNew objVerticalLineTools = new VerticalLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), "VerticalLine" + (objGraphContainer.iVerticalLineCount + 1).ToString(), Properties.Settings.Default.VerticalLineColor, Properties.Settings.Default.VerticalLineDashStyle, Properties.Settings.Default.VerticalLineWidth, false, StartTimePosition, SubGraphName, Properties.Settings.Default.VerticalLineTooltip, Properties.Settings.Default.VerticalLineFont, Properties.Settings.Default.VerticalLineFontColor, Color.Black, Color.White, false);
                         objVerticalLineTools.VersionNo = "VerticalLine" + (objGraphContainer.iVerticalLineCount + 1).ToString() + "*" + objGraphContainer.iVerticalLineCount.ToString();
                         objGraphContainer.lstTools.Add(objVerticalLineTools);
                         return objVerticalLineTools;
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // added. The default object is still returned.
                                 if ((StartTimePosition != EndTimePosition) || (StartPrice != EndPrice))
                                 {
-                                    objTrendLine = new TTTrendLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, Properties.Settings.Default.TrendLineColor, Properties.Settings.Default.TrendLineDashStyle, Properties.Settings.Default.TrendLineWidth, true, StartTimePosition, StartPrice, EndTimePosition, EndPrice, true, SubGraphName, false, false, Properties.Settings.Default.TrendLineTooltip, startDateTimeString, endDateTimeString, startTimeString, endTimeString, Properties.Settings.Default.TrendLineStartLabel, Properties.Settings.Default.TrendLineEndLabel, Properties.Settings.Default.TrendLineShowLabels);
+                                    objTrendLine = new TTTrendLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, Properties.Settings.Default.TrendLineColor, Properties.Settings.Default.TrendLineDashStyle, Properties.Settings.Default.TrendLineWidth, true, StartTimePosition, StartPrice, EndTimePosition, EndPrice, true, SubGraphName, false, false, Properties.Settings.Default.TrendLineTooltip, startDateTimeString, endDateTimeString, startTimeString, endTimeString, Properties.Settings.Default.TrendLineStartLabel, Properties.Settings.Default.TrendLineEndLabel, Properties.Settings.Default.TrendLineShowLabels);
                                     objTrendLine.VersionNo = "TrendLine" + (objGraphContainer.iTrendLineCount + 1).ToString() + "*" + objGraphContainer.iTrendLineCount.ToString();
 
                                     int trendLineCount = objGraphContainer.iTrendLineCount;
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             else // for below ray tool
                             {
-                                objTrendLine = new TTTrendLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, Properties.Settings.Default.RayLineColor, Properties.Settings.Default.RayLineDashStyle, Properties.Settings.Default.RayLineWidth, true, StartTimePosition, StartPrice, EndTimePosition, EndPrice, false, SubGraphName, false, false, Properties.Settings.Default.RayLineTooltip, startDateTimeString, endDateTimeString, startTimeString, endTimeString, Properties.Settings.Default.RayLineStartLabel, Properties.Settings.Default.RayLineEndLabel, Properties.Settings.Default.RayLineShowLabels);
+                                objTrendLine = new TTTrendLineNew(strPriceTooltip, long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, Properties.Settings.Default.RayLineColor, Properties.Settings.Default.RayLineDashStyle, Properties.Settings.Default.RayLineWidth, true, StartTimePosition, StartPrice, EndTimePosition, EndPrice, false, SubGraphName, false, false, Properties.Settings.Default.RayLineTooltip, startDateTimeString, endDateTimeString, startTimeString, endTimeString, Properties.Settings.Default.RayLineStartLabel, Properties.Settings.Default.RayLineEndLabel, Properties.Settings.Default.RayLineShowLabels);
                                 int rayCount = objGraphContainer.iRayPerpendicularLine;
                                 // The ray's VersionNo is never set before this loop, so the loop
                                 // only runs if an existing tool has the same initial VersionNo.
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                if (!Enum.IsDefined(typeof(Constants.DailyIntervals), objGraphContainer.oGraphType.ToString()))
+                if (!Enum.IsDefined(typeof(Constants.DailyIntervals), objGraphContainer.GraphKey.Interval.ToString()))
                 {
                     if (StartDateTime != null)
                     {
@@ -621,11 +621,11 @@ namespace Pelralix.TradeTiger.Chart
                 // symbol is added.
                 if (BuyOrSell.Contains("BUY"))
                 {
-                    o = new SymbolNew("BuySymbol", long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, false, Properties.Settings.Default.SymbolBackColor, Properties.Settings.Default.SymbolForeColor, true, font, str, StartTimePosition, StartPrice, SubGraphName, Properties.Settings.Default.BuySymbolColor, startDateTimeString, startTimeString);
+                    o = new SymbolNew("BuySymbol", long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, false, Properties.Settings.Default.SymbolBackColor, Properties.Settings.Default.SymbolForeColor, true, font, str, StartTimePosition, StartPrice, SubGraphName, Properties.Settings.Default.BuySymbolColor, startDateTimeString, startTimeString);
                 }
                 else
                 {
-                    o = new SymbolNew("SellSymbol", long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.oGraphType.ToString(), null, false, Properties.Settings.Default.SymbolBackColor, Properties.Settings.Default.SymbolForeColor, true, font, str, StartTimePosition, StartPrice, SubGraphName, Properties.Settings.Default.SellSymbolColor, startDateTimeString, startTimeString);
+                    o = new SymbolNew("SellSymbol", long.Parse(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), objGraphContainer.GraphKey.Interval.ToString(), null, false, Properties.Settings.Default.SymbolBackColor, Properties.Settings.Default.SymbolForeColor, true, font, str, StartTimePosition, StartPrice, SubGraphName, Properties.Settings.Default.SellSymbolColor, startDateTimeString, startTimeString);
                 }
                 // The symbol's VersionNo is its count plus one, then '*', then the index
                 // GetSymbolIndex gives for the new symbol. The symbol is not yet in lstTools when
