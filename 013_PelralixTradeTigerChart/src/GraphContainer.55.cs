@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // While the global indicator type is Letter, every shortcut is refused and
                 // reported as not handled, before the switch is reached.
-                if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Letter)
+                if (GraphTool.indicatorType == IndicatorType.Letter)
                 { return false; }
                 // Each case returns true when the shortcut belongs to this chart, even if a guard
                 // inside it skipped the work; false means not handled, which lets the caller pass
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Cross hair acts as a toggle: from CrossHair it goes back to the select
                     // pointer, and from any other type except None it turns the cross hair on.
                     case Constants.ActionName.CrossHair:
-                        if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.CrossHair)
+                        if (GraphTool.indicatorType == IndicatorType.CrossHair)
                         {
                             isCrossHair = false;
                             Cursor = Cursors.Default;
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.Chart
                                 GeneralEvents.Reference.AddLog(this, string.Concat(cError, Convert.ToString(e)));
                             }
                         }
-                        else if (GlobalOrderVariable.GetIndicatorType() != IndicatorType.None && GlobalOrderVariable.GetIndicatorType() != IndicatorType.CrossHair)
+                        else if (GraphTool.indicatorType != IndicatorType.None && GraphTool.indicatorType != IndicatorType.CrossHair)
                         {
                             isCrossHair = true;
                             Cursor = Cursors.Default;
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Chart
                     case Constants.ActionName.RemoveTrendLine:
                         // Only a selected tool in Select mode is removed; text and note tools also
                         // need their text entry removed.
-                        if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Select)
+                        if (GraphTool.indicatorType == IndicatorType.Select)
                         {
                             if (SelectTool.SelectToolSelection != eSelectToolSelection.NotSelected)
                             {
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.Chart
                             RefreshGraph(this);
                             return true;
                         }
-                        if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Select || GlobalOrderVariable.GetIndicatorType() == IndicatorType.CrossHair)
+                        if (GraphTool.indicatorType == IndicatorType.Select || GraphTool.indicatorType == IndicatorType.CrossHair)
                         {
                             if (SelectTool.SelectToolSelection == eSelectToolSelection.NotSelected)
                             {
@@ -395,11 +395,11 @@ namespace Pelralix.TradeTiger.Chart
                         // The global type goes back to whichever pointer this chart last used.
                         if (isCrossHair)
                         {
-                            GlobalOrderVariable.SetIndicatorType(IndicatorType.CrossHair);
+                            GraphTool.indicatorType = IndicatorType.CrossHair;
                         }
                         else
                         {
-                            GlobalOrderVariable.SetIndicatorType(IndicatorType.Select);
+                            GraphTool.indicatorType = IndicatorType.Select;
                         }
                         SelectTool.SelectToolSelection = eSelectToolSelection.NotSelected;
                         // The move tool's start, end and move points are all collapsed onto the
@@ -901,7 +901,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     if (SelectTool.toolType == Constants.ToolType.TrendLine)
                                     {
-                                        GlobalOrderVariable.SetIndicatorType(IndicatorType.Select);
+                                        GraphTool.indicatorType = IndicatorType.Select;
                                         TTTrendLineNew ttTrendLine = GraphCommonMethod.GetRightClickTool(this);
                                         string strName = GetUniqueToolName(ttTrendLine);
                                         // A blank unique name stops the copy, and the case returns
