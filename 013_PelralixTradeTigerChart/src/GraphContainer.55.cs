@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // While the global indicator type is Letter, every shortcut is refused and
                 // reported as not handled, before the switch is reached.
-                if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Letter)
+                if (GraphTool.indicatorType == IndicatorType.Letter)
                 { return false; }
                 // Each case returns true when the shortcut belongs to this chart, even if a guard
                 // inside it skipped the work; false means not handled, which lets the caller pass
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Cross hair acts as a toggle: from CrossHair it goes back to the select
                     // pointer, and from any other type except None it turns the cross hair on.
                     case Constants.ActionName.CrossHair:
-                        if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.CrossHair)
+                        if (GraphTool.indicatorType == IndicatorType.CrossHair)
                         {
                             isCrossHair = false;
                             Cursor = Cursors.Default;
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.Chart
                                 GeneralEvents.Reference.AddLog(this, string.Concat(cError, Convert.ToString(e)));
                             }
                         }
-                        else if (GlobalOrderVariable.GetIndicatorType() != IndicatorType.None && GlobalOrderVariable.GetIndicatorType() != IndicatorType.CrossHair)
+                        else if (GraphTool.indicatorType != IndicatorType.None && GraphTool.indicatorType != IndicatorType.CrossHair)
                         {
                             isCrossHair = true;
                             Cursor = Cursors.Default;
@@ -343,12 +343,12 @@ namespace Pelralix.TradeTiger.Chart
                     case Constants.ActionName.RemoveTrendLine:
                         // Only a selected tool in Select mode is removed; text and note tools also
                         // need their text entry removed.
-                        if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Select)
+                        if (GraphTool.indicatorType == IndicatorType.Select)
                         {
-                            if (SelectTool.Selection != eSelectToolSelection.None)
+                            if (SelectTool.SelectToolSelection != eSelectToolSelection.NotSelected)
                             {
                                 lstTools.Remove(SelectedTool);
-                                if (SelectTool.ToolType == Constants.ToolType.Text || SelectTool.ToolType == Constants.ToolType.Note)
+                                if (SelectTool.toolType == Constants.ToolType.Text || SelectTool.toolType == Constants.ToolType.Note)
                                 {
                                     GraphCommonMethod.RemoveTextTool(this, SelectedTool);
                                 }
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // so the first pass works on the list with the tool already
                                 // removed.
                                 oToolHolder.Draw(this);
-                                SelectTool.Selection = eSelectToolSelection.NotSelected;
+                                SelectTool.SelectToolSelection = eSelectToolSelection.NotSelected;
                                 SelectTool.SelectedToolName = string.Empty;
                                 oToolHolder.Draw(this);
                                 UpdateObjectTree();
@@ -378,9 +378,9 @@ namespace Pelralix.TradeTiger.Chart
                             RefreshGraph(this);
                             return true;
                         }
-                        if (GlobalOrderVariable.GetIndicatorType() == IndicatorType.Select || GlobalOrderVariable.GetIndicatorType() == IndicatorType.CrossHair)
+                        if (GraphTool.indicatorType == IndicatorType.Select || GraphTool.indicatorType == IndicatorType.CrossHair)
                         {
-                            if (SelectTool.Selection == eSelectToolSelection.None)
+                            if (SelectTool.SelectToolSelection == eSelectToolSelection.NotSelected)
                             {
                                 // The window is only closed when the parent is an Actipro
                                 // ToolWindow; either way the key counts as handled.
@@ -395,13 +395,13 @@ namespace Pelralix.TradeTiger.Chart
                         // The global type goes back to whichever pointer this chart last used.
                         if (isCrossHair)
                         {
-                            GlobalOrderVariable.SetIndicatorType(IndicatorType.CrossHair);
+                            GraphTool.indicatorType = IndicatorType.CrossHair;
                         }
                         else
                         {
-                            GlobalOrderVariable.SetIndicatorType(IndicatorType.Select);
+                            GraphTool.indicatorType = IndicatorType.Select;
                         }
-                        SelectTool.Selection = eSelectToolSelection.NotSelected;
+                        SelectTool.SelectToolSelection = eSelectToolSelection.NotSelected;
                         // The move tool's start, end and move points are all collapsed onto the
                         // selected point, so the next drag begins from zero.
                         Point selectedPoint = SelectTool.SelectedPt;
@@ -849,7 +849,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Reset zoom clears the offset and sets zoomfactor back to 1 before the
                         // reset handler runs.
                         GraphCommonMethod.SetZoomOffset(this, 0f);
-                        zoomfactor = 1;
+                        zoomFactor = 1;
                         OnZoomResetClick(null, null);
                         return true;
                     case Constants.ActionName.ObjectTreeHideShow:
@@ -897,11 +897,11 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (GraphCommonMethod.GetRightClickTool(this) != null)
                             {
-                                if (SelectTool.Selection != eSelectToolSelection.None)
+                                if (SelectTool.SelectToolSelection != eSelectToolSelection.NotSelected)
                                 {
-                                    if (SelectTool.ToolType == Constants.ToolType.TrendLine)
+                                    if (SelectTool.toolType == Constants.ToolType.TrendLine)
                                     {
-                                        GlobalOrderVariable.SetIndicatorType(IndicatorType.Select);
+                                        GraphTool.indicatorType = IndicatorType.Select;
                                         TTTrendLineNew ttTrendLine = GraphCommonMethod.GetRightClickTool(this);
                                         string strName = GetUniqueToolName(ttTrendLine);
                                         // A blank unique name stops the copy, and the case returns
