@@ -97,8 +97,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 // Both saved codes are searched in cw, even though the second combo elsewhere is
                 // filled from cx.
-                IndexCodeName objIndexAll = cw.FirstOrDefault(x => x.GetIndexCode == storeObj.PositionForBack);
-                IndexCodeName objSelctive = cw.FirstOrDefault(x => x.GetIndexCode == storeObj.selectedIndex);
+                IndexCodeName objIndexAll = cw.FirstOrDefault(x => x.GetIndexCode == storeObj.Index1);
+                IndexCodeName objSelctive = cw.FirstOrDefault(x => x.GetIndexCode == storeObj.Index2);
 
                 if (objIndexAll != null)
                 {
@@ -110,9 +110,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     dh.SelectedItem = objSelctive;
                 }
 
-                if (di.Text != storeObj.selectedTime)
+                if (di.Text != storeObj.TimePeriod)
                 {
-                    di.Text = storeObj.selectedTime;
+                    di.Text = storeObj.TimePeriod;
                 }
 
                 // Cache type 1 resets the first combo to its first item after loading, and type 3
@@ -250,9 +250,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                     // The saved back position is taken after the CSV load so it records the
                     // defaults set just above; the home view becomes the state Back returns to.
-                    storeObj.PositionForBack = dg.SelectedItem.ToString();
-                    storeObj.selectedIndex = dh.SelectedItem.ToString();
-                    storeObj.selectedTime = di.Text;
+                    storeObj.Index1 = dg.SelectedItem.ToString();
+                    storeObj.Index2 = dh.SelectedItem.ToString();
+                    storeObj.TimePeriod = di.Text;
 
                     // Apply is invoked directly with a null event argument, so btnApply_Click must
                     // not rely on e.

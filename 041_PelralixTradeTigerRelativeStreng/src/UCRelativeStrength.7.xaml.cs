@@ -55,10 +55,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     bu.Clear();
                 }
-                storeObj.Index = dg.Text;
-                storeObj.Symbol = dh.Text;
+                storeObj.Index1 = dg.Text;
+                storeObj.Index2 = dh.Text;
                 string defaultTimeFrame;
-                storeObj.TimeFrame = defaultTimeFrame = di.Text;
+                storeObj.TimePeriod = defaultTimeFrame = di.Text;
                 CStore.SetTimeFrame(defaultTimeFrame);
                 RSHelper.SetDisplayMode(2);
                 // The default comparison index is selected only when cw contains one. With null
@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     // LoadType 2 load keeps the stored selection.
                     if (CStore.PreviousLoadType != CStore.LoadType)
                     {
-                        storeObj.Index = dg.Text;
-                        storeObj.Symbol = dh.Text;
-                        storeObj.TimeFrame = di.Text;
+                        storeObj.Index1 = dg.Text;
+                        storeObj.Index2 = dh.Text;
+                        storeObj.TimePeriod = di.Text;
                     }
                     if (RSHelper.HasPeriodData(CStore.SelectedIndex, cd))
                     {
@@ -317,9 +317,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 else
                 {
                     RSHelper.SetDisplayMode(3);
-                    storeObj.Index = dg.Text;
-                    storeObj.Symbol = dh.Text;
-                    storeObj.TimeFrame = di.Text;
+                    storeObj.Index1 = dg.Text;
+                    storeObj.Index2 = dh.Text;
+                    storeObj.TimePeriod = di.Text;
                     if (cy.Any(IsSectorEntry))
                     {
                         bool index = RSHelper.HasPeriodData(CStore.SelectedIndex, cd);

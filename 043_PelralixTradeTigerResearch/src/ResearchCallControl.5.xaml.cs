@@ -580,9 +580,9 @@ namespace Pelralix.TradeTiger.Research
                 UIUtility.EnableResearch(this, "C");
                 if (e.ResearchType.ToUpper() == "CSH")
                 {
-                    // A single-leg call reads only the first data entry. An empty Data list
+                    // A single-leg call reads only the first data entry. An empty ResearchDataList
                     // throws, and the error is logged.
-                    ResearchCallBaseData objData = e.Data.ElementAt(0);
+                    ResearchCallBaseData objData = e.ResearchDataList.ElementAt(0);
                     // The asset class is parsed without regard to case. A value that does not
                     // match the enum throws, so the rest of the loading is skipped.
                     Constants.InstrumentType instrumentType = ((Constants.InstrumentType)Enum.Parse(typeof(Constants.InstrumentType), objData.AssetClass.Trim().ToUpper(), true));
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.Research
                     {
                         LB.IsEnabled = false;
                     }
-                    jl.Data.Add(e.Data.ElementAt(0));
+                    jl.Data.Add(e.ResearchDataList.ElementAt(0));
                     jk = 0;
                     // mr.Items[0] is read after the leg is added to jl.Data, so the grid must
                     // already show that leg.
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger.Research
                 else if (e.ResearchType.ToUpper() == "MULTILEG")
                 {
                     // A multi-leg call copies every leg, in order, into the working call.
-                    foreach (var  ArrayData in e.Data)
+                    foreach (var  ArrayData in e.ResearchDataList)
                     {
                         jl.Data.Add(ArrayData);
                     }

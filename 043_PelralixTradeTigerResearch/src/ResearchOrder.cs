@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Research
                                     {
                                         modifyOrder.TradeType = Constants.OrderTradeType.SELL;
                                         modifyOrder.LastTradeType = Constants.OrderTradeType.SELL;
-                                        modifyOrder.MarketWatchRemark = modifyOrder.TradeType.ToString();
+                                        modifyOrder.RecommendedOrderTradeType = modifyOrder.TradeType.ToString();
                                         MarketWatchAction(modifyOrder, Constants.MarketWatchAction.SellStarted);
                                     }
                                     else
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Research
                                     {
                                         modifyOrder.TradeType = Constants.OrderTradeType.BUY;
                                         modifyOrder.LastTradeType = Constants.OrderTradeType.BUY;
-                                        modifyOrder.MarketWatchRemark = modifyOrder.TradeType.ToString();
+                                        modifyOrder.RecommendedOrderTradeType = modifyOrder.TradeType.ToString();
                                         MarketWatchAction(modifyOrder, Constants.MarketWatchAction.BuyStarted);
                                     }
                                     else
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.Research
                 var rCall = resCall as AdvancedResearchCall;
                 if (rCall != null)
                 {
-                    foreach (ResearchCallBaseData item in rCall.ResearchCallsList)
+                    foreach (ResearchCallBaseData item in rCall.ResearchDataList)
                     {
                         Constants.TradeStatus segmentStatus = Constants.TradeStatus.NotSpecified;
                         switch (item.Exchange)
@@ -575,21 +575,21 @@ namespace Pelralix.TradeTiger.Research
                     switch (Constants.CurrentUser)
                     {
                         case Constants.User.Ignite:
-                            switch (modifyOrder.Item2.BuySellType)
+                            switch (modifyOrder.Item2.BuySell)
                             {
                                 case BuySellType.Buy:
                                     if (Utility.IsNotNullOrEmpty(resCall.SamCallId))
                                     {
-                                        modifyOrder.Item2.BuySellType = BuySellType.Sell;
-                                        modifyOrder.Item2.TradeType = modifyOrder.Item2.BuySellType.ToString();
+                                        modifyOrder.Item2.BuySell = BuySellType.Sell;
+                                        modifyOrder.Item2.RecommendedOrderTradeType = modifyOrder.Item2.BuySell.ToString();
                                     }
                                     RaiseOrderForTrader(modifyOrder.Item2);
                                     break;
                                 case BuySellType.Sell:
                                     if (Utility.IsNotNullOrEmpty(resCall.SamCallId))
                                     {
-                                        modifyOrder.Item2.BuySellType = BuySellType.Buy;
-                                        modifyOrder.Item2.TradeType = modifyOrder.Item2.BuySellType.ToString();
+                                        modifyOrder.Item2.BuySell = BuySellType.Buy;
+                                        modifyOrder.Item2.RecommendedOrderTradeType = modifyOrder.Item2.BuySell.ToString();
                                     }
                                     RaiseOrderForTrader(modifyOrder.Item2);
                                     break;
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.Research
                                     {
                                         modifyOrder.Item1.TradeType = Constants.OrderTradeType.SELL;
                                         modifyOrder.Item1.LastTradeType = Constants.OrderTradeType.SELL;
-                                        modifyOrder.Item1.MarketWatchRemark = modifyOrder.Item1.TradeType.ToString();
+                                        modifyOrder.Item1.RecommendedOrderTradeType = modifyOrder.Item1.TradeType.ToString();
                                         MarketWatchAction(modifyOrder.Item1, Constants.MarketWatchAction.SellStarted);
                                     }
                                     else
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger.Research
                                     {
                                         modifyOrder.Item1.TradeType = Constants.OrderTradeType.BUY;
                                         modifyOrder.Item1.LastTradeType = Constants.OrderTradeType.BUY;
-                                        modifyOrder.Item1.MarketWatchRemark = modifyOrder.Item1.TradeType.ToString();
+                                        modifyOrder.Item1.RecommendedOrderTradeType = modifyOrder.Item1.TradeType.ToString();
                                         MarketWatchAction(modifyOrder.Item1, Constants.MarketWatchAction.BuyStarted);
                                     }
                                     else
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.Research
                 var rCall = resCall as AdvancedResearchCall;
                 if (rCall != null)
                 {
-                    foreach (ResearchCallBaseData item in rCall.ResearchCallsList)
+                    foreach (ResearchCallBaseData item in rCall.ResearchDataList)
                     {
                         Constants.TradeStatus segmentStatus = Constants.TradeStatus.NotSpecified;
                         switch (item.Exchange)
@@ -907,7 +907,7 @@ namespace Pelralix.TradeTiger.Research
                             rP = 0;
 
                         // Prices default to Market and only become Limit when the call status
-                        // supplies a non-zero price; TP and SL1 with a zero price stay Market.
+                        // supplies a non-zero price; T1 and SL1 with a zero price stay Market.
                         if (op != 0 && rP != 0)
                         {
                             switch (orderInfo.TradeType)
@@ -934,7 +934,7 @@ namespace Pelralix.TradeTiger.Research
                             orderInfo.PriceType = Constants.OrderPriceType.Limit;
                         }
                     }
-                    else if (callStatus == ResearchUtility.CloseCallStatus.TP)
+                    else if (callStatus == ResearchUtility.CloseCallStatus.T1)
                     {
                         double tP;
                         if (!Double.TryParse(resCall.Target1, out tP))
@@ -958,11 +958,11 @@ namespace Pelralix.TradeTiger.Research
                     }
 
                     orderInfo.Lot = 1;
-                    orderInfo.TerminalId = Constants.LoginID;
-                    orderInfo.RemoteOrderId = resCall.SamCallId;
+                    orderInfo.RecommendedLoginID = Constants.LoginID;
+                    orderInfo.RecommendedRequestID = resCall.SamCallId;
                     orderInfo.ResearchScripCode = resCall.ScripCode;
-                    orderInfo.ResearchExchange = resCall.Exchange;
-                    orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
+                    orderInfo.RecommendedExchangeName = resCall.Exchange;
+                    orderInfo.RecommendedOrderTradeType = Helpers.GetTradeType(resCall.BuySell).ToString();
                     orderInfo.Remarks = "Research";
                     return Tuple.Create<OrderInfo, IOrder>(orderInfo, null);
                 }
@@ -986,14 +986,14 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
-                order.InstrumentIdentifier = resCall.ScripCode;
-                order.BuySellType = Helpers.GetBuySellType(resCall.BuySell);
+                order.ScripCode = resCall.ScripCode;
+                order.BuySell = Helpers.GetBuySellType(resCall.BuySell);
                 int volume;
                 if (int.TryParse(resCall.LotSize, out volume))
                 {
-                    order.Volume = volume;
+                    order.Quantity = volume;
                 }
-                order.Price = decimal.Zero;
+                order.OrderPrice = decimal.Zero;
 
                 var callStatus = (ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), resCall.CallStatus.Trim(), true);
                 if (callStatus == ResearchUtility.CloseCallStatus.OP)
@@ -1006,31 +1006,31 @@ namespace Pelralix.TradeTiger.Research
 
                     if (op != 0 && rP != 0)
                     {
-                        switch (order.BuySellType)
+                        switch (order.BuySell)
                         {
                             case BuySellType.Buy:
-                                order.Price = Utility.CheckRound((op < rP) ? op : rP);
+                                order.OrderPrice = Utility.CheckRound((op < rP) ? op : rP);
                                 break;
                             case BuySellType.Sell:
-                                order.Price = Utility.CheckRound((op < rP) ? rP : op);
+                                order.OrderPrice = Utility.CheckRound((op < rP) ? rP : op);
                                 break;
                         }
                     }
                     else
                     {
                         if (op == 0)
-                            order.Price = Utility.CheckRound(rP);
+                            order.OrderPrice = Utility.CheckRound(rP);
                         else
-                            order.Price = Utility.CheckRound(op);
+                            order.OrderPrice = Utility.CheckRound(op);
                     }
                 }
-                else if (callStatus == ResearchUtility.CloseCallStatus.TP)
+                else if (callStatus == ResearchUtility.CloseCallStatus.T1)
                 {
                     double tP;
                     if (!Double.TryParse(resCall.Target1, out tP))
                         tP = 0;
                     if (tP != 0)
-                        order.Price = Utility.CheckRound(tP);
+                        order.OrderPrice = Utility.CheckRound(tP);
                 }
                 else if (callStatus == ResearchUtility.CloseCallStatus.SL1)
                 {
@@ -1038,21 +1038,21 @@ namespace Pelralix.TradeTiger.Research
                     if (!Double.TryParse(resCall.StopLossPrice, out sL1))
                         sL1 = 0;
                     if (sL1 != 0)
-                        order.Price = Utility.CheckRound(sL1);
+                        order.OrderPrice = Utility.CheckRound(sL1);
                 }
 
                 // A zero price after the status checks marks the order as at-the-price (ATP), so a
                 // call with no usable price is not sent as a zero limit.
-                if (order.Price == decimal.Zero)
+                if (order.OrderPrice == decimal.Zero)
                 {
                     order.ATP = true;
                 }
-                order.Source = RecommendedSource.Research;
-                order.TerminalId = Constants.LoginID;
-                order.SubTip = resCall.SamCallId;
+                order.RecommendedSource = RecommendedSource.Research;
+                order.RecommendedLoginID = Constants.LoginID;
+                order.RecommendedRequestID = resCall.SamCallId;
                 order.ScripCode = resCall.ScripCode;
-                order.ScripExchange = resCall.Exchange;
-                order.TradeType = Helpers.GetTradeType(resCall.BuySell).ToString();
+                order.RecommendedExchangeName = resCall.Exchange;
+                order.RecommendedOrderTradeType = Helpers.GetTradeType(resCall.BuySell).ToString();
                 order.Remarks = "Research";
             }
             catch (Exception ex)
@@ -1097,8 +1097,8 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
-                order.InstrumentIdentifier = resCall.ScripCode;
-                order.BuySellType = Helpers.GetBuySellType(resCall.BuySell);
+                order.ScripCode = resCall.ScripCode;
+                order.BuySell = Helpers.GetBuySellType(resCall.BuySell);
             }
             catch (Exception ex)
             {
@@ -1153,7 +1153,7 @@ namespace Pelralix.TradeTiger.Research
                         orderInfo.PriceType = Constants.OrderPriceType.Limit;
                     }
                 }
-                else if (callStatus == ResearchUtility.CloseCallStatus.TP)
+                else if (callStatus == ResearchUtility.CloseCallStatus.T1)
                 {
                     double tP;
                     if (!Double.TryParse(resCall.Target1, out tP))
@@ -1177,11 +1177,11 @@ namespace Pelralix.TradeTiger.Research
                 }
 
                 orderInfo.Lot = 1;
-                orderInfo.TerminalId = Constants.LoginID;
-                orderInfo.RemoteOrderId = resCall.SamCallId;
+                orderInfo.RecommendedLoginID = Constants.LoginID;
+                orderInfo.RecommendedRequestID = resCall.SamCallId;
                 orderInfo.ResearchScripCode = resCall.ScripCode;
-                orderInfo.ResearchExchange = resCall.Exchange;
-                orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
+                orderInfo.RecommendedExchangeName = resCall.Exchange;
+                orderInfo.RecommendedOrderTradeType = Helpers.GetTradeType(resCall.BuySell).ToString();
                 orderInfo.Remarks = "Research";
             }
             catch (Exception ex)
@@ -1237,7 +1237,7 @@ namespace Pelralix.TradeTiger.Research
                         orderInfo.PriceType = Constants.OrderPriceType.Limit;
                     }
                 }
-                else if (callStatus == ResearchUtility.CloseCallStatus.TP)
+                else if (callStatus == ResearchUtility.CloseCallStatus.T1)
                 {
                     double tP;
                     if (!Double.TryParse(resCall.Target1, out tP))
@@ -1261,11 +1261,11 @@ namespace Pelralix.TradeTiger.Research
                 }
 
                 orderInfo.Lot = 1;
-                orderInfo.TerminalId = Constants.LoginID;
-                orderInfo.RemoteOrderId = remoteOrderId;
+                orderInfo.RecommendedLoginID = Constants.LoginID;
+                orderInfo.RecommendedRequestID = remoteOrderId;
                 orderInfo.ResearchScripCode = resCall.ScripCode;
-                orderInfo.ResearchExchange = resCall.Exchange;
-                orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
+                orderInfo.RecommendedExchangeName = resCall.Exchange;
+                orderInfo.RecommendedOrderTradeType = Helpers.GetTradeType(resCall.BuySell).ToString();
                 orderInfo.Remarks = "Research";
             }
             catch (Exception ex)
@@ -1301,11 +1301,11 @@ namespace Pelralix.TradeTiger.Research
             {
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.Lot = 1;
-                orderInfo.TerminalId = Constants.LoginID;
-                orderInfo.RemoteOrderId = resCall.SamCallId;
+                orderInfo.RecommendedLoginID = Constants.LoginID;
+                orderInfo.RecommendedRequestID = resCall.SamCallId;
                 orderInfo.ResearchScripCode = string.Empty;
-                orderInfo.ResearchExchange = string.Empty;
-                orderInfo.MarketWatchRemark = string.Empty;
+                orderInfo.RecommendedExchangeName = string.Empty;
+                orderInfo.RecommendedOrderTradeType = string.Empty;
                 orderInfo.Remarks = "Research";
             }
             catch (Exception ex)
@@ -1322,16 +1322,16 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 orderInfo.Lot = 1;
-                orderInfo.TerminalId = Constants.LoginID;
+                orderInfo.RecommendedLoginID = Constants.LoginID;
                 string remoteOrderId = resCall.SamCallId;
                 // RemoteOrderId keeps only the text before the first dash, e.g. "1234-2" becomes
                 // "1234". With no dash IndexOf is -1 and Substring throws; the catch logs it and
                 // the OrderInfo is returned with Lot and TerminalId set but RemoteOrderId unset.
                 remoteOrderId = remoteOrderId.Substring(0, remoteOrderId.IndexOf("-"));
-                orderInfo.RemoteOrderId = remoteOrderId;
+                orderInfo.RecommendedRequestID = remoteOrderId;
                 orderInfo.ResearchScripCode = string.Empty;
-                orderInfo.ResearchExchange = string.Empty;
-                orderInfo.MarketWatchRemark = string.Empty;
+                orderInfo.RecommendedExchangeName = string.Empty;
+                orderInfo.RecommendedOrderTradeType = string.Empty;
                 orderInfo.Remarks = "Research";
             }
             catch (Exception ex)
@@ -1345,7 +1345,7 @@ namespace Pelralix.TradeTiger.Research
         {
             List<OrderInfo> resOrders = new List<OrderInfo>();
             OrderInfo orderInfo = new OrderInfo();
-            foreach (ResearchCallBaseData item in resCall.ResearchCallsList)
+            foreach (ResearchCallBaseData item in resCall.ResearchDataList)
             {
                 try
                 {
@@ -1412,7 +1412,7 @@ namespace Pelralix.TradeTiger.Research
                             orderInfo.PriceType = Constants.OrderPriceType.Limit;
                         }
                     }
-                    else if (callStatus == ResearchUtility.CloseCallStatus.TP)
+                    else if (callStatus == ResearchUtility.CloseCallStatus.T1)
                     {
                         double tP;
                         if (!Double.TryParse(item.Target1, out tP))
@@ -1441,11 +1441,11 @@ namespace Pelralix.TradeTiger.Research
                     }
 
                     orderInfo.Lot = 1;
-                    orderInfo.TerminalId = Constants.LoginID;
-                    orderInfo.RemoteOrderId = item.SamCallId;
+                    orderInfo.RecommendedLoginID = Constants.LoginID;
+                    orderInfo.RecommendedRequestID = item.SamCallId;
                     orderInfo.ResearchScripCode = item.ScripCode;
-                    orderInfo.ResearchExchange = item.Exchange;
-                    orderInfo.MarketWatchRemark = Helpers.GetTradeType(item.BuySell).ToString();
+                    orderInfo.RecommendedExchangeName = item.Exchange;
+                    orderInfo.RecommendedOrderTradeType = Helpers.GetTradeType(item.BuySell).ToString();
                     orderInfo.Remarks = "Research";
                     resOrders.Add(orderInfo);
                 }
@@ -1575,7 +1575,7 @@ namespace Pelralix.TradeTiger.Research
                                 orderInfo.PriceType = Constants.OrderPriceType.Limit;
                             }
                         }
-                        else if (callStatus == ResearchUtility.CloseCallStatus.TP)
+                        else if (callStatus == ResearchUtility.CloseCallStatus.T1)
                         {
                             double tP;
                             if (!Double.TryParse(resCall.Target1, out tP))
@@ -1599,11 +1599,11 @@ namespace Pelralix.TradeTiger.Research
                         }
 
                         orderInfo.Lot = 1;
-                        orderInfo.TerminalId = Constants.LoginID;
-                        orderInfo.RemoteOrderId = resCall.SamCallId;
+                        orderInfo.RecommendedLoginID = Constants.LoginID;
+                        orderInfo.RecommendedRequestID = resCall.SamCallId;
                         orderInfo.ResearchScripCode = resCall.ScripCode;
-                        orderInfo.ResearchExchange = resCall.Exchange;
-                        orderInfo.MarketWatchRemark = Helpers.GetTradeType(resCall.BuySell).ToString();
+                        orderInfo.RecommendedExchangeName = resCall.Exchange;
+                        orderInfo.RecommendedOrderTradeType = Helpers.GetTradeType(resCall.BuySell).ToString();
                         orderInfo.Remarks = "Research";
                     }
                 }
@@ -1759,8 +1759,8 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 IOrder order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
-                order.ScripIdentifier = resCall.ScripCode;
-                order.BuySellType = buySellType;
+                order.ScripCode = resCall.ScripCode;
+                order.BuySell = buySellType;
                 FinalizeOrder(order, null);
             }
             catch (Exception ex)
@@ -1831,7 +1831,7 @@ namespace Pelralix.TradeTiger.Research
                                         // Switching side clears the remote id and price and
                                         // reverts to Market, so the research price and link are
                                         // not carried to the opposite side.
-                                        orderInfo.RemoteOrderId = string.Empty;
+                                        orderInfo.RecommendedRequestID = string.Empty;
                                         orderInfo.Price = string.Empty;
                                         orderInfo.PriceType = Constants.OrderPriceType.Market;
                                         MarketWatchAction(orderInfo, Constants.MarketWatchAction.SellStarted);
@@ -1851,7 +1851,7 @@ namespace Pelralix.TradeTiger.Research
                                     {
                                         orderInfo.TradeType = newTradeType;
                                         orderInfo.Price = string.Empty;
-                                        orderInfo.RemoteOrderId = string.Empty;
+                                        orderInfo.RecommendedRequestID = string.Empty;
                                         orderInfo.PriceType = Constants.OrderPriceType.Market;
                                         MarketWatchAction(orderInfo, Constants.MarketWatchAction.BuyStarted);
                                     }
@@ -1880,7 +1880,7 @@ namespace Pelralix.TradeTiger.Research
                                 {
                                     orderInfo.TradeType = newTradeType;
                                     orderInfo.Price = string.Empty;
-                                    orderInfo.RemoteOrderId = string.Empty;
+                                    orderInfo.RecommendedRequestID = string.Empty;
                                     orderInfo.PriceType = Constants.OrderPriceType.Market;
                                     MarketWatchAction(orderInfo, Constants.MarketWatchAction.BuyStarted);
                                 }
@@ -1911,7 +1911,7 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
-                switch (order.BuySellType)
+                switch (order.BuySell)
                 {
                     case BuySellType.Buy:
                         switch (buySellType)
@@ -1924,9 +1924,9 @@ namespace Pelralix.TradeTiger.Research
                                 {
                                     // Side changes on the IOrder drop the sub-tip and price for
                                     // the same reason as the classic flow.
-                                    order.SubTip = string.Empty;
-                                    order.Price = decimal.Zero;
-                                    order.BuySellType = BuySellType.Sell;
+                                    order.RecommendedRequestID = string.Empty;
+                                    order.OrderPrice = decimal.Zero;
+                                    order.BuySell = BuySellType.Sell;
                                     RaiseOrderForTrader(order);
                                 }
                                 break;
@@ -1940,9 +1940,9 @@ namespace Pelralix.TradeTiger.Research
                                 {
                                     if (AdvMessageBox.Show("Do you want to change the Sell order to Buy?", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.YesNo, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None) == AdvMessageBox.MessageBoxResult.Yes)
                                     {
-                                        order.Price = decimal.Zero;
-                                        order.SubTip = string.Empty;
-                                        order.BuySellType = BuySellType.Buy;
+                                        order.OrderPrice = decimal.Zero;
+                                        order.RecommendedRequestID = string.Empty;
+                                        order.BuySell = BuySellType.Buy;
                                         RaiseOrderForTrader(order);
                                     }
                                 }
@@ -1989,11 +1989,11 @@ namespace Pelralix.TradeTiger.Research
                 switch (buySellType)
                 {
                     case BuySellType.Buy:
-                        order.BuySellType = BuySellType.Buy;
+                        order.BuySell = BuySellType.Buy;
                         FinalizeOrder(order, null);
                         break;
                     case BuySellType.Sell:
-                        order.BuySellType = BuySellType.Sell;
+                        order.BuySell = BuySellType.Sell;
                         FinalizeOrder(order, null);
                         break;
                 }
@@ -2023,7 +2023,7 @@ namespace Pelralix.TradeTiger.Research
                                 && AdvMessageBox.Show("Do you want to change the Buy order to Sell?", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.YesNo, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None) == AdvMessageBox.MessageBoxResult.Yes)
                             {
                                 orderInfo.TradeType = newTradeType;
-                                orderInfo.RemoteOrderId = string.Empty;
+                                orderInfo.RecommendedRequestID = string.Empty;
                                 orderInfo.Price = string.Empty;
                                 orderInfo.PriceType = Constants.OrderPriceType.Market;
                                 MarketWatchAction(orderInfo, Constants.MarketWatchAction.SellStarted);
@@ -2042,7 +2042,7 @@ namespace Pelralix.TradeTiger.Research
                             {
                                 orderInfo.TradeType = newTradeType;
                                 orderInfo.Price = string.Empty;
-                                orderInfo.RemoteOrderId = string.Empty;
+                                orderInfo.RecommendedRequestID = string.Empty;
                                 orderInfo.PriceType = Constants.OrderPriceType.Market;
                                 MarketWatchAction(orderInfo, Constants.MarketWatchAction.BuyStarted);
                             }
@@ -2256,11 +2256,11 @@ namespace Pelralix.TradeTiger.Research
                     return null;
                 }
 
-                ioOrder.InstrumentIdentifier = selectedCall.ScripCode;
-                ioOrder.Price = selectedCall.OrderPrice;
+                ioOrder.ScripCode = selectedCall.ScripCode;
+                ioOrder.OrderPrice = selectedCall.OrderPrice;
 
                 // Zero price means at-the-price, as in the research order builder.
-                if (ioOrder.Price == decimal.Zero)
+                if (ioOrder.OrderPrice == decimal.Zero)
                 {
                     ioOrder.ATP = true;
                 }
@@ -2268,15 +2268,15 @@ namespace Pelralix.TradeTiger.Research
                 ioOrder.IsSAM = isSam;
                 if (isValidOrder)
                 {
-                    ioOrder.Source = RecommendedSource.Research;
-                    ioOrder.TerminalId = Constants.LoginID;
+                    ioOrder.RecommendedSource = RecommendedSource.Research;
+                    ioOrder.RecommendedLoginID = Constants.LoginID;
                     ioOrder.ScripCode = selectedCall.ScripCode;
-                    ioOrder.ScripExchange = selectedCall.ExchangeName;
+                    ioOrder.RecommendedExchangeName = selectedCall.ExchangeName;
                     ioOrder.Remarks = "Research";
-                    ioOrder.SubTip = selectedCall.SubTip;
+                    ioOrder.RecommendedRequestID = selectedCall.SubTip;
                     // TradeType is derived from CallStatus, which holds the BUY or SELL side
                     // converted from the call, not the open or closed status.
-                    ioOrder.TradeType = Helpers.GetTradeType(selectedCall.CallStatus).ToString();
+                    ioOrder.RecommendedOrderTradeType = Helpers.GetTradeType(selectedCall.CallStatus).ToString();
                 }
 
                 return Tuple.Create<IOrder, Tick>(ioOrder, null);
@@ -2420,11 +2420,11 @@ namespace Pelralix.TradeTiger.Research
                     break;
             }
 
-            ioOrder.BuySellType = buySellType;
+            ioOrder.BuySell = buySellType;
 
             // Bracket and cover orders are intraday, or commodity on MCX and NCDEX, overriding the
             // delivery type they were created with.
-            if ((ioOrder.AdvancedOrderType == AdvOrderType.Bracket) || (ioOrder.AdvancedOrderType == AdvOrderType.Cover))
+            if ((ioOrder.AdvOrderType == AdvOrderType.Bracket) || (ioOrder.AdvOrderType == AdvOrderType.Cover))
             {
                 if (ioOrder.Exchange == Exchange.MCX || ioOrder.Exchange == Exchange.NCDEX)
                 {
@@ -2607,7 +2607,7 @@ namespace Pelralix.TradeTiger.Research
 
                         break;
 
-                    case ResearchUtility.CloseCallStatus.TP:
+                    case ResearchUtility.CloseCallStatus.T1:
                         double tP = 0;
                         if (!Double.TryParse(resCall.Target1, out tP))
                             tP = 0;
@@ -2684,7 +2684,7 @@ namespace Pelralix.TradeTiger.Research
 
                         break;
 
-                    case ResearchUtility.CloseCallStatus.TP:
+                    case ResearchUtility.CloseCallStatus.T1:
                         double tP = 0;
                         if (!Double.TryParse(resCall.Target1, out tP))
                             tP = 0;

@@ -152,12 +152,12 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // Returns null when no exchange has this id.
-                var templst = _stockExchangeMaster.Where(item => item.StockExchangeId == id);
+                var templst = _stockExchangeMaster.Where(item => item.ExchangeId == id);
                 if (templst.Count() == 0)
                 {
                     return null;
                 }
-                return templst.ElementAt(0).StockExchangeName;
+                return templst.ElementAt(0).ExchangeName;
             }
             catch (Exception ex)
             {
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     return null;
                 }
-                return templst.ElementAt(0).NewsType;
+                return templst.ElementAt(0).NewsTypeName;
             }
             catch (Exception ex)
             {
@@ -192,12 +192,12 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // The first mapping with this id wins. A missing id yields null.
-                var templst = _stockRecoTypeList.Where(item => item.StockRecoTypeId == stockRecommendation);
+                var templst = _stockRecoTypeList.Where(item => item.RecoTypeId == stockRecommendation);
                 if (templst.Count() == 0)
                 {
                     return null;
                 }
-                return templst.ElementAt(0).StockRecoTypeName;
+                return templst.ElementAt(0).RecoName;
             }
             catch (Exception ex)
             {
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     return 0;
                 }
-                return templst.ElementAt(0).TrendHeaderId;
+                return templst.ElementAt(0).TrendId;
             }
             catch (Exception ex)
             {
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // Looks up by header id despite the parameter name. No match yields null.
-                var templst = _trendList.Where(item => item.TrendHeaderId == trendValue);
+                var templst = _trendList.Where(item => item.TrendId == trendValue);
                 if (templst.Count() == 0)
                 {
                     return null;
@@ -380,21 +380,21 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     string[] value = data[i].Split('|');
                     FinancialViewHeaders objHeader = new FinancialViewHeaders();
-                    objHeader.FinancialHeaders = value[0];
+                    objHeader.HeaderName = value[0];
                     // The position and trend type go through Int32 to Byte, so a value outside
                     // 0-255 throws an OverflowException. That skips this and every later header in
                     // the message, and the sort and dashboard load below do not run.
-                    objHeader.PositionIndex = Convert.ToByte(Convert.ToInt32(value[1]));
+                    objHeader.DisplayOrder = Convert.ToByte(Convert.ToInt32(value[1]));
                     objHeader.ShowStockViewCore = Convert.ToInt32(value[2]);
-                    objHeader.AlternativeViewName = value[3];
+                    objHeader.AliasName = value[3];
                     objHeader.FinancialCategory = Convert.ToInt32(value[4]);
                     objHeader.TrendType = Convert.ToByte(Convert.ToInt32(value[5]));
                     FinancialViewHeadersList.Add(objHeader);
                 }
-                // Headers are re-sorted by PositionIndex before the dashboard is loaded, so the
+                // Headers are re-sorted by DisplayOrder before the dashboard is loaded, so the
                 // server can send them in any order. OrderBy is stable, so rows with equal indexes
                 // keep their arrival order.
-                FinancialViewHeadersList = FinancialViewHeadersList.OrderBy(item => item.PositionIndex).ToList();
+                FinancialViewHeadersList = FinancialViewHeadersList.OrderBy(item => item.DisplayOrder).ToList();
                 LoadStockViewDashBoard();
             }
             catch (Exception exception)
@@ -617,10 +617,10 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                         }
                         // Ranks are recomputed over every dashboard after each batch, highest
-                        // Cmcap first. With Cmcap values 900, 500 and 700, the ranks become 1, 3
+                        // MarketCap first. With MarketCap values 900, 500 and 700, the ranks become 1, 3
                         // and 2. Ties keep their list order because OrderByDescending is a stable
                         // sort.
-                        var templst = _library.OrderByDescending(item => item.Cmcap); int count = 1;
+                        var templst = _library.OrderByDescending(item => item.MarketCap); int count = 1;
                         foreach (var item in templst)
                         {
                             item.ValueRank = count++;
@@ -721,15 +721,15 @@ namespace Pelralix.TradeTiger.StockBoard
                             // When a known symbol arrives with a different scrip code, the old
                             // code is removed from every dashboard view before the new code is
                             // stored.
-                            if (scrip.PelralixScripCode > 0)
+                            if (scrip.NseScripcode > 0)
                             {
-                                if (scrip.PelralixScripCode != ScripCode)
+                                if (scrip.NseScripcode != ScripCode)
                                 {
-                                    int oldCode = scrip.PelralixScripCode;
+                                    int oldCode = scrip.NseScripcode;
                                     ActivateIsDashBoard(oldCode, ScripCode);
                                 }
                             }
-                            scrip.PelralixScripCode = ScripCode;
+                            scrip.NseScripcode = ScripCode;
                             scrip.BseScripCode = Convert.ToInt32(value[1]);
                             scrip.NSESymbol = value[2];
                             scrip.CompanyName = value[3];

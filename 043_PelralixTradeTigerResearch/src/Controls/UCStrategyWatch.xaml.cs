@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // Other products close only the leg selected in the detail grid.
                             if (currentProductType == CurentProducts.Research_Nifty_Derivative || currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
                             {
-                                foreach (ResearchCallBaseData call in advancedCall.AcctualResearchCall)
+                                foreach (ResearchCallBaseData call in advancedCall.ResearchDataList)
                                 {
                                     call.BM_BSStatusLit = call.CloseCall();
                                     uniqIDAlerts.Add(call.strategyID);
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             if (currentProductType == CurentProducts.Research_Nifty_Derivative || currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
                             {
-                                foreach (ResearchCallBaseData call in advancedCall.AcctualResearchCall)
+                                foreach (ResearchCallBaseData call in advancedCall.ResearchDataList)
                                 {
                                     call.BM_BSStatusLit = call.CloseCall();
                                     uniqIDAlerts.Add(call.strategyID);
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 // Only legs that are still open after CloseCall are added to the
                                 // list sent with the event.
-                                foreach (ResearchCallBaseData call in advancedCall.AcctualResearchCall)
+                                foreach (ResearchCallBaseData call in advancedCall.ResearchDataList)
                                 {
                                     call.BM_BSStatusLit = call.CloseCall();
                                     if (call.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_OPEN_CALLSTATUS)
@@ -1089,7 +1089,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 foreach (int row in (grid.View as TableView).GetSelectedRowHandles())
                                 {
-                                    foreach (ResearchCallBaseData call in ((AdvancedResearchCall)grid.GetRow(row)).AcctualResearchCall)
+                                    foreach (ResearchCallBaseData call in ((AdvancedResearchCall)grid.GetRow(row)).ResearchDataList)
                                     {
                                         watch = new MarketWatchItem();
                                         watch.EntityCode = call.BM_EntityCode;
@@ -1150,7 +1150,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 foreach (int row in (grid.View as TableView).GetSelectedRowHandles())
                                 {
-                                    foreach (ResearchCallBaseData call in ((AdvancedResearchCall)grid.GetRow(row)).AcctualResearchCall)
+                                    foreach (ResearchCallBaseData call in ((AdvancedResearchCall)grid.GetRow(row)).ResearchDataList)
                                     {
                                         watch = new MarketWatchItem();
                                         watch.EntityCode = call.BM_EntityCode;
@@ -1587,12 +1587,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                     return;
                 }
 
-                if (advancedCall.AcctualResearchCall == null)
+                if (advancedCall.ResearchDataList == null)
                 {
                     return;
                 }
 
-                if (advancedCall.AcctualResearchCall.Count < 1)
+                if (advancedCall.ResearchDataList.Count < 1)
                 {
                     return;
                 }
