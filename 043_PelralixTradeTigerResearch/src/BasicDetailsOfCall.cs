@@ -117,6 +117,33 @@ namespace Pelralix.TradeTiger.Research
             set { _status = value; }
         }
 
+        private decimal _trailingStopLoss;
+
+        public decimal TrailingStopLoss
+        {
+            get { return _trailingStopLoss; }
+            set { _trailingStopLoss = value; }
+        }
+
+        private string _transactionType;
+
+        /// <summary>
+        /// The call's transaction text; ResearchOrder compares it with "MODIFY".
+        /// </summary>
+        public string TransactionType
+        {
+            get { return _transactionType; }
+            set { _transactionType = value; }
+        }
+
+        private string _subTip;
+
+        public string SubTip
+        {
+            get { return _subTip; }
+            set { _subTip = value; }
+        }
+
 
     }
 }

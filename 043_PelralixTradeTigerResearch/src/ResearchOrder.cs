@@ -888,7 +888,7 @@ namespace Pelralix.TradeTiger.Research
                     orderInfo.OrderType = Constants.OrderType.Regular;
                     orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                     int quantity;
-                    if (int.TryParse(resCall.LotSize, out quantity))
+                    if (int.TryParse(resCall.Quantity, out quantity))
                     {
                         orderInfo.Quantity = quantity;
                     }
@@ -989,7 +989,7 @@ namespace Pelralix.TradeTiger.Research
                 order.ScripCode = resCall.ScripCode;
                 order.BuySell = Helpers.GetBuySellType(resCall.BuySell);
                 int volume;
-                if (int.TryParse(resCall.LotSize, out volume))
+                if (int.TryParse(resCall.Quantity, out volume))
                 {
                     order.Quantity = volume;
                 }
@@ -1119,7 +1119,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                 int quantity;
-                if (int.TryParse(resCall.LotSize, out quantity))
+                if (int.TryParse(resCall.Quantity, out quantity))
                 {
                     orderInfo.Quantity = quantity;
                 }
@@ -1203,7 +1203,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                 int quantity;
-                if (int.TryParse(resCall.Lotsize, out quantity))
+                if (int.TryParse(resCall.Quantity, out quantity))
                 {
                     orderInfo.Quantity = quantity;
                 }
@@ -1373,7 +1373,7 @@ namespace Pelralix.TradeTiger.Research
                     orderInfo.OrderTime = DateTime.Now;
                     orderInfo.TradeType = Helpers.GetTradeType(item.BuySell);
                     int quantity;
-                    if (int.TryParse(item.Lotsize, out quantity))
+                    if (int.TryParse(item.Quantity, out quantity))
                     {
                         orderInfo.Quantity = quantity;
                     }
@@ -1538,7 +1538,7 @@ namespace Pelralix.TradeTiger.Research
                         orderInfo.OrderTime = DateTime.Now;
                         orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                         int quantity;
-                        if (int.TryParse(resCall.Lotsize, out quantity))
+                        if (int.TryParse(resCall.Quantity, out quantity))
                         {
                             orderInfo.Quantity = quantity;
                         }
@@ -2572,7 +2572,7 @@ namespace Pelralix.TradeTiger.Research
                 obj.ExchangeName = resCall.Exchange;
                 obj.ScripCode = resCall.ScripCode;
                 obj.ScripName = resCall.ScripName;
-                obj.Quantity = Utility.ParseIntValue(resCall.LotSize);
+                obj.Quantity = Utility.ParseIntValue(resCall.Quantity);
                 obj.CallStatus = Helpers.ResearchCallStatusConvertFrom(resCall.BuySell);
 
                 switch ((ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), resCall.CallStatus.Trim(), true))
@@ -2649,7 +2649,7 @@ namespace Pelralix.TradeTiger.Research
                 obj.ScripName = resCall.ScripName;
                 // The scrip is not checked against the blocked list in this overload, unlike the
                 // simple call conversion.
-                obj.Quantity = Utility.ParseIntValue(resCall.Lotsize);
+                obj.Quantity = Utility.ParseIntValue(resCall.Quantity);
                 obj.CallStatus = Helpers.ResearchCallStatusConvertFrom(resCall.BuySell);
 
                 switch ((ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), resCall.Status.Trim(), true))

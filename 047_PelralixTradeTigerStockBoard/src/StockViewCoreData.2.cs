@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         var templst = _library.OrderByDescending(item => item.MarketCap); int count = 1;
                         foreach (var item in templst)
                         {
-                            item.ValueRank = count++;
+                            item.Rank = count++;
                         }
                     }
                     // This branch runs outside the lock on _library, so the one-second sleep blocks only
