@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Research
     /// bool so MemberwiseClone and serialization copy values without sharing mutable state.
     /// </summary>
     [Serializable]
-    public class SimpleResearchCall : IResearchCallBaseData, IResearchCallMasterData, INotifyPropertyChanged, ICloneable
+    public partial class SimpleResearchCall : IResearchCallBaseData, IResearchCallMasterData, INotifyPropertyChanged, ICloneable
     {
         #region Fields
         string _MasterResearchID;
