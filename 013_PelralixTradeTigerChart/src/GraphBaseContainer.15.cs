@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Chart
                                                              select d;
                 // Events are grouped by scrip and company name, so each company gets one page
                 // however many events it has.
-                var chartnewseventsgroup = enumerable.GroupBy(cev => new { x = cev.Scrip, y = cev.CompanyName });
+                var chartnewseventsgroup = enumerable.GroupBy(cev => new { x = cev.ScripCode, y = cev.CompanyName });
                 foreach (var item in chartnewseventsgroup)
                 {
                     string scrip = string.Empty;
@@ -45,9 +45,9 @@ namespace Pelralix.TradeTiger.Chart
                     // interval.
                     foreach (ChartNewsAndEvents cve in item)
                     {
-                        if (!string.IsNullOrEmpty(cve.Scrip))
+                        if (!string.IsNullOrEmpty(cve.ScripCode))
                         {
-                            scrip = cve.Scrip;
+                            scrip = cve.ScripCode;
                             companyname = cve.CompanyName;
                             interval = cve.Interval;
                             break;
@@ -55,15 +55,15 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     var key = new GraphKey();
                     key.CompanyName = companyname;
-                    key.Scrip = scrip;
+                    key.ScripCode = scrip;
                     // Every page inherits the current chart's duration, frequency, time frame,
                     // data type and date range, so only the scrip changes between pages.
                     key.Duration = this.anz.GraphKey.Duration;
                     key.Frequency = this.anz.GraphKey.Frequency;
                     key.TimeFrame = this.anz.GraphKey.TimeFrame;
                     key.DataType = this.anz.GraphKey.DataType;
-                    key.FromDate = this.anz.GraphKey.FromDate;
-                    key.ToDate = this.anz.GraphKey.ToDate;
+                    key.StartDate = this.anz.GraphKey.StartDate;
+                    key.EndDate = this.anz.GraphKey.EndDate;
 
                     this.anz.lstChartPage.Add(new ChartPage(key, interval, false, 0));
                 }
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Trim throws if CompanyName is null, and the outer catch then only
                             // logs, so the book is left partly built.
                             key.CompanyName = recSI.CompanyName.Trim();
-                            key.Scrip = recSI.Scrip;
+                            key.ScripCode = recSI.Scrip;
                             // Stock recommendation pages always use daily data with zero frequency
                             // and zero from/to dates, whatever the current key holds; only
                             // TimeFrame is carried over.
@@ -264,21 +264,21 @@ namespace Pelralix.TradeTiger.Chart
                             key.Frequency = 0;
                             key.TimeFrame = cont.GraphKey.TimeFrame;
                             key.DataType = Constants.GraphDataType.Daily;
-                            key.FromDate = 0;
-                            key.ToDate = 0;
+                            key.StartDate = 0;
+                            key.EndDate = 0;
 
                             cont.lstStockInvestorChartPage.Add(new ChartPage(key, recSI.CallDate, false, 0));
                         }
 
                         int index = 0;
-                        // A page matches only when both Scrip and TradeSymbol equal the current
+                        // A page matches only when both ScripCode and TradeSymbol equal the current
                         // key's; the first match in sorted order wins, so a scrip with several
                         // calls lands on its earliest call date.
                         foreach (ChartPage u in cont.lstStockInvestorChartPage)
                         {
-                            if (u.Key.Scrip == cont.GraphKey.Scrip)
+                            if (u.PageKey.ScripCode == cont.GraphKey.ScripCode)
                             {
-                                if (u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
+                                if (u.PageKey.TradeSymbol == cont.GraphKey.TradeSymbol)
                                 {
                                     this.SetCurrentPage(index);
                                     pageExists = true;
@@ -318,18 +318,18 @@ namespace Pelralix.TradeTiger.Chart
 
                 foreach (Tick ti in lst)
                 {
-                    string scrip = ti.Scrip;
+                    string scrip = ti.ScripCode;
                     string companyname = ti.CompanyName;
 
                     var key = new GraphKey();
                     key.CompanyName = companyname;
-                    key.Scrip = scrip;
+                    key.ScripCode = scrip;
                     key.Duration = cont.GraphKey.Duration;
                     key.Frequency = cont.GraphKey.Frequency;
                     key.TimeFrame = cont.GraphKey.TimeFrame;
                     key.DataType = cont.GraphKey.DataType;
-                    key.FromDate = cont.GraphKey.FromDate;
-                    key.ToDate = cont.GraphKey.ToDate;
+                    key.StartDate = cont.GraphKey.StartDate;
+                    key.EndDate = cont.GraphKey.EndDate;
 
                     cont.lstChartPage.Add(new ChartPage(key, ti.TradeSymbol, false, 0));
                 }
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.Chart
                 int index = 0;
                 foreach (ChartPage u in cont.lstChartPage)
                 {
-                    if (u.Key.Scrip == cont.GraphKey.Scrip && u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
+                    if (u.PageKey.ScripCode == cont.GraphKey.ScripCode && u.PageKey.TradeSymbol == cont.GraphKey.TradeSymbol)
                         break;
                     index++;
                 }
@@ -367,18 +367,18 @@ namespace Pelralix.TradeTiger.Chart
 
                 foreach (MarketWatchItem ti in lstm)
                 {
-                    string scrip = ti.Scrip;
+                    string scrip = ti.ScripCode;
                     string companyname = ti.CompanyName;
 
                     var key = new GraphKey();
                     key.CompanyName = companyname;
-                    key.Scrip = scrip;
+                    key.ScripCode = scrip;
                     key.Duration = cont.GraphKey.Duration;
                     key.Frequency = cont.GraphKey.Frequency;
                     key.TimeFrame = cont.GraphKey.TimeFrame;
                     key.DataType = cont.GraphKey.DataType;
-                    key.FromDate = cont.GraphKey.FromDate;
-                    key.ToDate = cont.GraphKey.ToDate;
+                    key.StartDate = cont.GraphKey.StartDate;
+                    key.EndDate = cont.GraphKey.EndDate;
 
                     cont.lstChartPage.Add(new ChartPage(key, ti.TradeSymbol, false, 0));
                 }
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Chart
                 int index = 0;
                 foreach (ChartPage u in cont.lstChartPage)
                 {
-                    if (u.Key.Scrip == cont.GraphKey.Scrip && u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
+                    if (u.PageKey.ScripCode == cont.GraphKey.ScripCode && u.PageKey.TradeSymbol == cont.GraphKey.TradeSymbol)
                         break;
                     index++;
                 }
@@ -423,9 +423,9 @@ namespace Pelralix.TradeTiger.Chart
                     // nothing is rebuilt, and with no match the current page is left as it was.
                     foreach (ChartPage u in cont.lstStockInvestorChartPage)
                     {
-                        if (u.Key.Scrip == cont.GraphKey.Scrip)
+                        if (u.PageKey.ScripCode == cont.GraphKey.ScripCode)
                         {
-                            if (u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
+                            if (u.PageKey.TradeSymbol == cont.GraphKey.TradeSymbol)
                             {
                                 this.SetCurrentPage(index);
                                 break;

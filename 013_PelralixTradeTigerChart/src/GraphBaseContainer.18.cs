@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Chart
                     xltOptCall.priority = 1;
                     xltOptCall.InsertedTime = xltOptCall.UpdatedTime = Pelralix.TradeTiger.Global.TRUtil.GetFTTime();
                     xltOptCall.tradeStyle = (byte)ChartUtil.GetGraphType(anz);
-                    xltOptCall.timeFrame = ChartUtil.GetTimeFrame(anz, graphKey);
+                    xltOptCall.TimeFrame = ChartUtil.GetTimeFrame(anz, graphKey);
 
                     // Direction is inferred from the two markings. A target above the opposite
                     // value gives isBuy 0, and a target at or below it gives isBuy 1. If either
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.Chart
                 // depending on whether trade status is enabled and whether the page has focus.
                 if (!TradeStateControl.TradeStatEnabled)
                 {
-                    if (ChartUtil.GetCurrentMode(graphContainer) != WinFormChartConstant.Mode.MyAnalysis)
+                    if (graphContainer.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                     {
                         if (graphContainer.IsPageFocused())
                         {
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 if (TradeStateControl.TradeStatEnabled)
                 {
-                    if (ChartUtil.GetCurrentMode(graphContainer) != WinFormChartConstant.Mode.MyAnalysis)
+                    if (graphContainer.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                     {
                         if (!graphContainer.IsPageFocused())
                         {

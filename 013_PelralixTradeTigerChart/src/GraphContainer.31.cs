@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if (this.graph.CompanyID != -1 && !this.IsLoadChartContainer)
+                if (this.GraphKey.CompanyID != -1 && !this.IsLoadChartContainer)
                 {
                     this.bbm.Visible = true;
                 }
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // The OI item is hidden for these four exchanges. The intraday branch below may
                 // set it again, so this is only the starting value.
-                if (this.graph.Exchange == "MCXFUT" || this.graph.Exchange == "MCXCOM" || this.graph.Exchange == "CDECUR" || this.graph.Exchange == "CDE")
+                if (this.GraphKey.Exchange == "MCXFUT" || this.GraphKey.Exchange == "MCXCOM" || this.GraphKey.Exchange == "CDECUR" || this.GraphKey.Exchange == "CDE")
                 {
                     this.mnuGraph_OI.Visible = false;
                 }
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     this.mnuGraph_OI.Visible = true;
                 }
-                if (this.graph.GraphDataType == Constants.GraphDataType.Intraday)
+                if (this.GraphKey.GraphDataType == Constants.GraphDataType.Intraday)
                 {
                     this.bar.Visible = true;
                     this.bcy.Visible = true;
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.mnuGraph_AdjustCorpAction.Visible = true;
                     // NFO and NSEFO intraday charts never offer the corporate-action adjustment,
                     // even though it was shown just above.
-                    if (this.graph.Exchange == "NFO" || this.graph.Exchange == "NSEFO")
+                    if (this.GraphKey.Exchange == "NFO" || this.GraphKey.Exchange == "NSEFO")
                     {
                         this.mnuGraph_AdjustCorpAction.Visible = false;
                     }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.bcc.Visible = true;
                     // On NSE intraday the two adx items take the place of volume. If a volume pane
                     // exists, the menu item is hidden and then clicked once to run its handler.
-                    if (this.graph.Exchange == "NSE")
+                    if (this.GraphKey.Exchange == "NSE")
                     {
                         this.bbn.Visible = true;
                         this.bbo.Visible = true;
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Chart
                         // For MCX exchanges the volatility and put/call ratio items are offered,
                         // but any existing panes of those studies are removed, so only the menu
                         // entry survives the switch.
-                        if (this.graph.Exchange == "MCXFUT" || this.graph.Exchange == "MCXCOM" || this.graph.Exchange == "MCX")
+                        if (this.GraphKey.Exchange == "MCXFUT" || this.GraphKey.Exchange == "MCXCOM" || this.GraphKey.Exchange == "MCX")
                         {
                             this.mnuGraph_Volatility.Visible = true;
                             this.mnuGraph_PutCallRatio.Visible = true;
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.Chart
                                 this.RemoveStudy("study=putcallratio");
                             }
                         }
-                        else if (this.graph.Exchange == "NFO")
+                        else if (this.GraphKey.Exchange == "NFO")
                         {
                             this.mnuGraph_OI.Visible = false;
                             this.mnuGraph_Volatility.Visible = false;
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // Every non-intraday type (tick, daily and others) arrives here. Only tick
                     // hides bcy.
-                    if (this.graph.GraphDataType == Constants.GraphDataType.Tick)
+                    if (this.GraphKey.GraphDataType == Constants.GraphDataType.Tick)
                     {
                         this.bcy.Visible = false;
                     }
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.Chart
                         this.bcy.Visible = true;
                     }
                     // CompanyID -1 hides bcq, and line 36 uses the same value to hide bbm.
-                    if (this.graph.CompanyID == -1)
+                    if (this.GraphKey.CompanyID == -1)
                     {
                         this.bcq.Visible = false;
                     }
@@ -247,12 +247,12 @@ namespace Pelralix.TradeTiger.Chart
                     this.bbe.Visible = false;
                     this.mnuGraph_AdjustCorpAction.Visible = false;
                     // Only daily data offers the corporate-action adjustment. Its check mark is
-                    // taken from isCorpActionAdjusted == 1, so any other value shows it unchecked.
-                    if (this.graph.GraphDataType == Constants.GraphDataType.Daily)
+                    // taken from CorpActionAdjusted == 1, so any other value shows it unchecked.
+                    if (this.GraphKey.GraphDataType == Constants.GraphDataType.Daily)
                     {
                         this.mnuGraph_AdjustCorpAction.Visible = true;
                     }
-                    this.mnuGraph_AdjustCorpAction.Checked = this.graph.isCorpActionAdjusted == 1;
+                    this.mnuGraph_AdjustCorpAction.Checked = this.GraphKey.CorpActionAdjusted == 1;
                     this.bca.Visible = false;
                     this.bbb.Visible = true;
                     this.bbc.Visible = true;
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     this.mnuVolume.Visible = true;
                     // Outside NSE the adx studies are removed whatever the check state read above.
-                    if (this.graph.Exchange != "NSE")
+                    if (this.GraphKey.Exchange != "NSE")
                     {
                         this.RemoveStudy("study=adx&adx");
                         this.RemoveStudy("study=adx&adx1");
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     // When CompanyID is greater than 1, the weighted-average item is shown but
                     // unchecked and its study removed. For CompanyID 0 or 1 the study is kept.
-                    if (this.graph.CompanyID > 1)
+                    if (this.GraphKey.CompanyID > 1)
                     {
                         if (this.mnuGraph_WeightedAverage.Checked)
                         {
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // The common refresh runs last so it can override the per-exchange choices above.
                 // The locked state is passed in.
-                RefreshMenu(this, this.graph.Exchange, this.IsGraphLocked(this.graph));
+                RefreshMenu(this, this.GraphKey.Exchange, this.IsGraphLocked(this.GraphKey));
                 UpdateMenuItems(this);
             }
             catch (Exception ex)
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     return;
                 }
-                if (this.graph.GraphDataType == Constants.GraphDataType.Intraday)
+                if (this.GraphKey.GraphDataType == Constants.GraphDataType.Intraday)
                 {
                     // ParentForm.Parent.Parent assumes the form sits inside an MDI client inside
                     // the container. Any other nesting makes the cast null, and nothing is
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 // The data type is read again inside the delegate when it runs,
                                 // not when it was queued.
-                                if (this.graph.GraphDataType == Constants.GraphDataType.Tick)
+                                if (this.GraphKey.GraphDataType == Constants.GraphDataType.Tick)
                                 {
                                     graphBaseContainer.tsDateRangeSub.Visible = false;
                                 }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                             }));
                         }
-                        else if (this.graph.GraphDataType == Constants.GraphDataType.Tick)
+                        else if (this.GraphKey.GraphDataType == Constants.GraphDataType.Tick)
                         {
                             if (graphBaseContainer != null)
                             {

@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Chart
                         data[(BaseKey.Exchange + BaseKey.Scrip + expiry + scripList)].First().BarTime == opt)
                     {
                         // This branch plots with _graphKey's exchange and scrip instead of BaseKey's.
-                        PlotSnapShotData(GraphKey.Exchange, GraphKey.Scrip, expiry, scripList, isOIChange);
+                        PlotSnapShotData(GraphKey.Exchange, GraphKey.ScripCode, expiry, scripList, isOIChange);
                     }
                     else
                     {

@@ -64,13 +64,13 @@ namespace Pelralix.TradeTiger.Chart
                         string interval = string.Empty;
                         // Intraday charts with a set interval record the interval number. All
                         // other charts record the data type name.
-                        if (ScripDetails.GraphDataType == Constants.GraphDataType.Intraday && ScripDetails.Interval != 0)
+                        if (GraphKey.GraphDataType == Constants.GraphDataType.Intraday && GraphKey.Interval != 0)
                         {
-                            interval = ScripDetails.Interval.ToString();
+                            interval = GraphKey.Interval.ToString();
                         }
                         else
                         {
-                            interval = ScripDetails.GraphDataType.ToString();
+                            interval = GraphKey.GraphDataType.ToString();
                         }
 
                         int startX = this.GetXaxisPosition((int)current.StartTime, current.StartDateTime.ToString());
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         // The zone name is the type prefix plus the next count, for example
                         // "DemandZone" with DemandZoneCount 3 gives "DemandZone4".
-                        ZoneRectangleNew t = new ZoneRectangleNew(key, GetToolTimeStamp(), ScripDetails.ScripCode, namePrefix + (zoneCount + 1).ToString(), alertEnabled, alertMessage, zoneNames, true, startX, endX, current.SupplyLevels, current.DemandLevels, zoneType, interval, ScripDetails.ScripCode.ToString(), height, width, large, less, current.StartTime.ToString(), current.EndTime.ToString(), ZoneBorderWidth, ZoneShowBorder, ZoneBorderColor, ZoneBorderStyle, ZoneBottomLineWidth, ZoneBottomLineColor, ZoneBottomLineShowTime, ZoneBottomLineReachedExtend, ZoneBottomLineShowAlert, ZoneBottomLine1AlertTime, ZoneBottomLine2AlertTime, ZoneFontSize, ZoneBackgroundTransparency, L1Description, L2Description, TYDescription, ZoneCategory, runChartMode.ToString(), false, "0", "0", false);
+                        ZoneRectangleNew t = new ZoneRectangleNew(key, GetToolTimeStamp(), GraphKey.ScripCode, namePrefix + (zoneCount + 1).ToString(), alertEnabled, alertMessage, zoneNames, true, startX, endX, current.SupplyLevels, current.DemandLevels, zoneType, interval, GraphKey.ScripCode.ToString(), height, width, large, less, current.StartTime.ToString(), current.EndTime.ToString(), ZoneBorderWidth, ZoneShowBorder, ZoneBorderColor, ZoneBorderStyle, ZoneBottomLineWidth, ZoneBottomLineColor, ZoneBottomLineShowTime, ZoneBottomLineReachedExtend, ZoneBottomLineShowAlert, ZoneBottomLine1AlertTime, ZoneBottomLine2AlertTime, ZoneFontSize, ZoneBackgroundTransparency, L1Description, L2Description, TYDescription, ZoneCategory, runChartMode.ToString(), false, "0", "0", false);
                         t.BackgroundColor = ZoneBackgroundColor;
 
                         // In Auto naming mode the generated name is replaced with the next free
@@ -170,13 +170,13 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else if (t.LinkedNames != null)
                         {
-                            if (!t.LinkedNames.Contains(ScripDetails.ScripCode))
-                                t.LinkedNames.Add(ScripDetails.ScripCode.ToString());
+                            if (!t.LinkedNames.Contains(GraphKey.ScripCode))
+                                t.LinkedNames.Add(GraphKey.ScripCode.ToString());
                         }
 
                         // Record the current scrip once, with no duplicate entries.
-                        if (!t.LinkedScrips.Contains(ScripDetails.ScripCode.ToString()))
-                            t.LinkedScrips.Add(ScripDetails.ScripCode.ToString());
+                        if (!t.LinkedScrips.Contains(GraphKey.ScripCode.ToString()))
+                            t.LinkedScrips.Add(GraphKey.ScripCode.ToString());
 
                         if (t.LinkedNames != null)
                         {
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The entry line starts at the zone's start bar and is drawn at the
                             // entry level.
                             int cur = this.GetXaxisPosition((int)current.StartTime, current.StartDateTime.ToString());
-                            entryLine = new Target1New("Entry_" + toolId, GetToolTimeStamp(), ScripDetails.ScripCode, null, false, true, baseLevel, cur, baseLevel, ActivePanelName, current.StartTime.ToString(), large, true, Constants.ToolType.ZoneEntryLine, ZoneCheckList.Current.EntryLineColor, ZoneCheckList.Current.EntryLineWidth, ZoneCheckList.Current.EntryLineStyle, ZoneCheckList.Current.EntryLineText);
+                            entryLine = new Target1New("Entry_" + toolId, GetToolTimeStamp(), GraphKey.ScripCode, null, false, true, baseLevel, cur, baseLevel, ActivePanelName, current.StartTime.ToString(), large, true, Constants.ToolType.ZoneEntryLine, ZoneCheckList.Current.EntryLineColor, ZoneCheckList.Current.EntryLineWidth, ZoneCheckList.Current.EntryLineStyle, ZoneCheckList.Current.EntryLineText);
                             entryLine.ToolText = "Entry";
                             lstTools.Add(entryLine);
                             AttachToolEvents(entryLine);
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.Chart
                         // outside the inner tries, so the outer catch logs the error and ends the
                         // handler with no stop-loss or target drawn.
                         string datrKey = graphInstContainer.Keys.FirstOrDefault(k => k.Contains("DATR"));
-                        PivotData pivotData = PivotLevels.DicPivotValues[ScripDetails.Exchange + ScripDetails.Symbol];
+                        PivotData pivotData = PivotLevels.DicPivotValues[GraphKey.Exchange + GraphKey.Symbol];
                         DATR sdzDATR = (DATR)graphInstContainer[datrKey].Indicator;
                         // Stop-loss sits one scaled ATR beyond the far edge of the zone: below it
                         // for demand, above it for supply. Example: farLevel 100, ATRValue 250,
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Chart
                                 break;
                             }
 
-                            stopLossLine = new Target1New("StopLoss_" + toolId, GetToolTimeStamp(), ScripDetails.ScripCode, null, false, true, stopLoss, startX, stopLoss, ActivePanelName, current.StartTime.ToString(), large, true, Constants.ToolType.ZoneStopLossLine, ZoneCheckList.Current.StopLossLineColor, ZoneCheckList.Current.StopLossLineWidth, ZoneCheckList.Current.StopLossLineStyle, "");
+                            stopLossLine = new Target1New("StopLoss_" + toolId, GetToolTimeStamp(), GraphKey.ScripCode, null, false, true, stopLoss, startX, stopLoss, ActivePanelName, current.StartTime.ToString(), large, true, Constants.ToolType.ZoneStopLossLine, ZoneCheckList.Current.StopLossLineColor, ZoneCheckList.Current.StopLossLineWidth, ZoneCheckList.Current.StopLossLineStyle, "");
                             stopLossLine.ToolText = "Stop Loss";
                             lstTools.Add(stopLossLine);
                             AttachToolEvents(stopLossLine);
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The target is adjusted the same way as the stop, after the 1:2
                             // distance has been applied.
                             target1 = dualZoneOverlap(target1, baseLevel);
-                            targetLine = new Target1New("Target_" + toolId, GetToolTimeStamp(), ScripDetails.ScripCode, null, false, true, target1, startX, target1, ActivePanelName, current.StartTime.ToString(), large, true, Constants.ToolType.ZoneTargetLine, ZoneCheckList.Current.TargetLineColor, ZoneCheckList.Current.TargetLineWidth, ZoneCheckList.Current.TargetLineStyle, "");
+                            targetLine = new Target1New("Target_" + toolId, GetToolTimeStamp(), GraphKey.ScripCode, null, false, true, target1, startX, target1, ActivePanelName, current.StartTime.ToString(), large, true, Constants.ToolType.ZoneTargetLine, ZoneCheckList.Current.TargetLineColor, ZoneCheckList.Current.TargetLineWidth, ZoneCheckList.Current.TargetLineStyle, "");
                             targetLine.ToolText = "Target";
                             lstTools.Add(targetLine);
                             AttachToolEvents(targetLine);
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Chart
         private void LogToolAdded(Target1New line)
         {
             UserActivity.UATToolAdded toolAdded = new UserActivity.UATToolAdded();
-            toolAdded.Exchange = ScripDetails.Exchange;
+            toolAdded.Exchange = GraphKey.Exchange;
             toolAdded.ScripName = GetScripName(ScripDetails);
             toolAdded.ToolType = line.toolType.ToString();
             UserActivity.UATLogger.Log(toolAdded);

@@ -354,8 +354,8 @@ namespace Pelralix.TradeTiger.WpfChart
                 CheckChartTypes();
                 // The canvas info comes from the centre canvas Tag, and it becomes
                 // currentCanvasInfo.
-                this.currentCanvasInfo = (cCanvasInfo)this.DicCanvasCollection[PatternFinderConstants.Resources_CenterChart].Canvas.Tag;
-                Pelralix.TradeTiger.WpfChart.Tools.VerticalLine oVertical = new Pelralix.TradeTiger.WpfChart.Tools.VerticalLine(this.currentCanvasInfo.Canvas, this.MyChartWindowContainer.mdiChart.GraphWindow);
+                this.currentCanvasInfo = (cCanvasInfo)this.DicCanvasCollection[PatternFinderConstants.Resources_CenterChart].ChartCanvas.Tag;
+                Pelralix.TradeTiger.WpfChart.Tools.VerticalLine oVertical = new Pelralix.TradeTiger.WpfChart.Tools.VerticalLine(this.currentCanvasInfo.ChartCanvas, this.MyChartWindowContainer.mdiChart.GraphWindow);
                 oVertical.PointX = Mouse.GetPosition(grdCenter).X;
                 // Offset example: a grid 400 high gives -400 + 18 = -382.
                 oVertical.OffsetY = -grdCenter.ActualHeight + 18;

@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.WpfChart
     /// One chart panel: the canvas a chart draws on, the value range of its price axis and the
     /// colours and visibility of its axes and labels.
     /// </summary>
-    public class cCanvasInfo
+    public partial class cCanvasInfo
     {
         public cCanvasInfo()
         {
