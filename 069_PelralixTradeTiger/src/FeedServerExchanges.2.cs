@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger
                 // The chart that was just opened is looked up by a fixed key, so ManageChartB2C
                 // must have stored it under Constants.RecentlyOpenedGraph before this lookup, and
                 // only the first TT instance is searched.
-                graphCompleted.SelectedGraph = DictionaryExtensions.SearchFromCollection(TTObjectManager.Instance.TTInstances[0].DicGraphCollection, Constants.RecentlyOpenedGraph);
+                graphCompleted.SelectedGraph = DictionaryExtensions.SearchFromCollection(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection, Constants.RecentlyOpenedGraph);
                 graphCompleted.SnackBarMessage = null;
 
                 try
@@ -42,16 +42,16 @@ namespace Pelralix.TradeTiger
                     // Complete runs on the UI dispatcher and blocks this feed thread until it
                     // returns. An InvalidOperationException here is logged under its own code, so
                     // a failed UI hand-off does not reach the general handler below.
-                    var vb = LocalCache.DispatcherInstance.Invoke(DispatcherPriority.Normal, new ThreadStart(graphCompleted.Complete));
+                    var vb = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(graphCompleted.Complete));
                 }
                 catch (InvalidOperationException e)
                 {
-                    DataManager.Instance.ProcessException(StringConstants.ErrCodeC239, e.ToString());
+                    GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC239, e.ToString());
                 }
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(ex);
+                GeneralEvents.Reference.HandleException(ex);
             }
         }
 
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
                 // On the UI thread the box is shown directly. From any other thread the same work
                 // is marshalled through mo.onMsgNotification, because WPF windows may only be
                 // created on the dispatcher thread.
-                if (LocalCache.DispatcherInstance.CheckAccess())
+                if (MainWindow.Reference.Dispatcher.CheckAccess())
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomExtensions.ShowMessageBox(mo.msg, mo.customMsg);
 
@@ -79,19 +79,19 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    var vb = LocalCache.DispatcherInstance.Invoke(DispatcherPriority.Normal, new ThreadStart(mo.onMsgNotification));
+                    var vb = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(mo.onMsgNotification));
                 }
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC024, ex.ToString());
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC024, ex.ToString());
             }
         }
 
 
         private void FeedServerOrderRequestCallBack(Constants.OrderTradeType orderTradeType, Constants.NewOrderStatus buySell, MarketWatchItem selectedItemEventArgs)
         {
-            TTObjectManager.Instance.FeedServerOrderRequestCallBack(LocalCache.DispatcherInstance, orderTradeType, buySell, selectedItemEventArgs);
+            TTObjectManager.Instance.FeedServerOrderRequestCallBack(MainWindow.Reference.Dispatcher, orderTradeType, buySell, selectedItemEventArgs);
         }
 
 
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                if (LocalCache.DispatcherInstance.CheckAccess())
+                if (MainWindow.Reference.Dispatcher.CheckAccess())
                 {
                     // The duplicate-login prompt is matched by exact text against
                     // StringConstants.MultipleLoginMessage, so any change to that text routes the
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    var vb = LocalCache.DispatcherInstance.Invoke(DispatcherPriority.Normal, new ThreadStart(mo.onMsgNotification));
+                    var vb = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(mo.onMsgNotification));
                 }
 
 
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC049, ex.ToString());
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC049, ex.ToString());
             }
         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC116, ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC116, ex.Message + ex.StackTrace);
             }
         }
         private void OnFeedMsgHandler(object type, string msg, bool isRequest)
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC117, ex.ToString());
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC117, ex.ToString());
             }
         }
         #endregion "---- PRIVATE EVENT HANDLERS END ----"
@@ -268,68 +268,68 @@ namespace Pelralix.TradeTiger
 
                 switch (exchange)
                 {
-                    case StringConstants.NCExcahnge:
-                    case StringConstants.NCExchangeName:
+                    case Constants.NCCode:
+                    case Constants.NCExchangeName:
 
                         cashMasterData = null;
-                        if (NCExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out cashMasterData))
+                        if (NCExchange.DicScripMaster.TryGetValue(mo.scripCode, out cashMasterData))
                         {
                             return cashMasterData;
                         }
 
                         return null;
 
-                    case StringConstants.BCExchange:
-                    case StringConstants.BCExchangeName:
+                    case Constants.BCCode:
+                    case Constants.BCExchangeName:
 
                         CashScripMaster scripMasterBc = null;
-                        if (BCExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out scripMasterBc))
+                        if (BCExchange.DicScripMaster.TryGetValue(mo.scripCode, out scripMasterBc))
                         {
                             return scripMasterBc;
                         }
 
                         return null;
 
-                    case StringConstants.NfExchange:
-                    case StringConstants.NfExchangeName:
+                    case Constants.NFCode:
+                    case Constants.NFExchangeName:
 
                         derivativeData = null;
-                        if (NFExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out derivativeData))
+                        if (NFExchange.DicScripMaster.TryGetValue(mo.scripCode, out derivativeData))
                         {
                             return derivativeData;
                         }
 
                         return null;
 
-                    case StringConstants.RnExchange:
-                    case StringConstants.RnExchangeName:
-                    case StringConstants.RnExchangeAltName:
+                    case Constants.RNCode:
+                    case Constants.RNExchangeName:
+                    case Constants.RNExchangeAlias:
 
                         currencyData = null;
-                        if (RNExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out currencyData))
+                        if (RNExchange.DicScripMaster.TryGetValue(mo.scripCode, out currencyData))
                         {
                             return currencyData;
                         }
 
                         return null;
 
-                    case StringConstants.BfExchange:
-                    case StringConstants.BfExchangeName:
+                    case Constants.BFCode:
+                    case Constants.BFExchangeName:
 
                         bsEType = null;
-                        if (BFExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out bsEType))
+                        if (BFExchange.DicScripMaster.TryGetValue(mo.scripCode, out bsEType))
                         {
                             return bsEType;
                         }
 
                         return null;
 
-                    case StringConstants.MXExchange:
-                    case StringConstants.MXExchangeName:
-                    case StringConstants.MXExchangeAltName:
+                    case Constants.MXCode:
+                    case Constants.MXExchangeName:
+                    case Constants.MXExchangeAlias:
 
                         commodityData = null;
-                        if (MXExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out commodityData))
+                        if (MXExchange.DicScripMaster.TryGetValue(mo.scripCode, out commodityData))
                         {
                             return commodityData;
                         }
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
                     case StringConstants.RMExchangeName:
 
                         currencySpotData = null;
-                        if (RMExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out currencySpotData))
+                        if (RMExchange.DicScripMaster.TryGetValue(mo.scripCode, out currencySpotData))
                         {
                             return currencySpotData;
                         }
@@ -367,12 +367,12 @@ namespace Pelralix.TradeTiger
 
                         return null;
 
-                    case StringConstants.NXExchange:
-                    case StringConstants.NXExchangeName:
-                    case StringConstants.NXExchangeAltName:
+                    case Constants.NXCode:
+                    case Constants.NXExchangeName:
+                    case Constants.NXExchangeAlias:
 
                         mCXSXData = null;
-                        if (NXExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out mCXSXData))
+                        if (NXExchange.DicScripMaster.TryGetValue(mo.scripCode, out mCXSXData))
                         {
                             return mCXSXData;
                         }
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
                     case StringConstants.MfExchange:
 
                         mFmASTER = null;
-                        if (MFExchange.DicScripMaster.SearchFromCollection(mo.scripCode, out mFmASTER))
+                        if (MFExchange.DicScripMaster.TryGetValue(mo.scripCode, out mFmASTER))
                         {
                             return mFmASTER;
                         }
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // An unknown exchange keeps this empty string. A failed lookup returns whatever
-                // SearchFromCollection sets in its out parameter.
+                // TryGetValue sets in its out parameter.
                 var tokenNumber = string.Empty;
                 var exchange = CustomExtensions.GetExchange(exchangeName);
 
@@ -425,51 +425,51 @@ namespace Pelralix.TradeTiger
 
                 switch (exchange)
                 {
-                    case StringConstants.NCExcahnge:
-                    case StringConstants.NCExchangeName:
-                        NCExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                    case Constants.NCCode:
+                    case Constants.NCExchangeName:
+                        NCExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
-                    case StringConstants.BCExchange:
-                    case StringConstants.BCExchangeName:
-                        BCExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                    case Constants.BCCode:
+                    case Constants.BCExchangeName:
+                        BCExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
-                    case StringConstants.NfExchange:
-                    case StringConstants.NfExchangeName:
-                        NFExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                    case Constants.NFCode:
+                    case Constants.NFExchangeName:
+                        NFExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
-                    case StringConstants.RnExchange:
-                    case StringConstants.RnExchangeName:
-                    case StringConstants.RnExchangeAltName:
-                        RNExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                    case Constants.RNCode:
+                    case Constants.RNExchangeName:
+                    case Constants.RNExchangeAlias:
+                        RNExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
-                    case StringConstants.BfExchange:
-                    case StringConstants.BfExchangeName:
-                        BFExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                    case Constants.BFCode:
+                    case Constants.BFExchangeName:
+                        BFExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
-                    case StringConstants.MXExchange:
-                    case StringConstants.MXExchangeName:
-                    case StringConstants.MXExchangeAltName:
-                        MXExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                    case Constants.MXCode:
+                    case Constants.MXExchangeName:
+                    case Constants.MXExchangeAlias:
+                        MXExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
                     case StringConstants.RMExchange:
                     case StringConstants.RMExchangeName:
-                        RMExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                        RMExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
-                    case StringConstants.NXExchange:
-                    case StringConstants.NXExchangeName:
-                    case StringConstants.NXExchangeAltName:
-                        NXExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                    case Constants.NXCode:
+                    case Constants.NXExchangeName:
+                    case Constants.NXExchangeAlias:
+                        NXExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
 
                     case StringConstants.MfExchange:
-                        MFExchange.ReverseScripMaster.SearchFromCollection(symbol, out tokenNumber);
+                        MFExchange.ReverseScripMaster.TryGetValue(symbol, out tokenNumber);
                         break;
                 }
 
@@ -493,9 +493,9 @@ namespace Pelralix.TradeTiger
                 var exchange = CustomExtensions.GetExchange(exchangeName);
                 switch (exchange)
                 {
-                    case StringConstants.NCExcahnge:
-                    case StringConstants.NCExchangeName:
-                        if (NCExchange.DicScripMaster.SearchFromCollection(tokenNumber, out scripMaster))
+                    case Constants.NCCode:
+                    case Constants.NCExchangeName:
+                        if (NCExchange.DicScripMaster.TryGetValue(tokenNumber, out scripMaster))
                         {
                             return scripMaster.ExpiryDate;
                         }
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC118, ex.Message);
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC118, ex.Message);
             }
             return string.Empty;
         }
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC300, ex.ToString());
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC300, ex.ToString());
             }
         }
 
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger
             {
                 // Total-OI data is delivered to every chart in the first instance whose technical
                 // token matches. None, one or several charts may receive the same list.
-                foreach (var keyValuePair in TTObjectManager.Instance.TTInstances[0].DicGraphCollection)
+                foreach (var keyValuePair in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (keyValuePair.Value.GetTechnicalToken() == technicalToken)
                     {
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC197, ex.ToString());
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC197, ex.ToString());
             }
         }
 
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger
             {
                 // MCX options charts are matched on their MCX technical token rather than the
                 // general technical token.
-                foreach (var keyValuePair in TTObjectManager.Instance.TTInstances[0].DicGraphCollection)
+                foreach (var keyValuePair in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (keyValuePair.Value.GetMCXTechToken() == technicalToken)
                     {
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                DataManager.Instance.ProcessException(StringConstants.ErrCodeC196, ex.ToString());
+                GeneralEvents.Reference.HandleException(StringConstants.ErrCodeC196, ex.ToString());
             }
         }
 

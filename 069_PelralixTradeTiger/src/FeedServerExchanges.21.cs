@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger
                 switch (EncodingHelper.DecodeExchangeCode(marketWatchVO.A))
                 {
                     case Constants.ExCode.N:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && NCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             // The DicScripMaster indexer throws if the scrip is in
                             // ScripInMarketWatch but not in the master. The catch below logs that
@@ -38,44 +38,44 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.ExCode.D:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && NFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.U:
                     case Constants.ExCode.Q:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && RNExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RNExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.C:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && BCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.M:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && MXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, MXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.Z:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && RMExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && RMExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RMExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.W:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && NXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.B:
-                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && BFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                         {
                             TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
                     case Constants.Segement.CASH:
                         // ToList takes a snapshot, so the set can change during the loop without
                         // breaking the enumeration.
-                        List<string> lstNCScrip = NCExchange.ScripInMarketWatch.ToList();
+                        List<string> lstNCScrip = NCExchange.ScripInMarketWatch.Keys.ToList();
                         if (tickerScrip.Count > 0)
                         {
                             tickerScrip.Clear();
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstBCScrip = BCExchange.ScripInMarketWatch.ToList();
+                        List<string> lstBCScrip = BCExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstBCScrip.Count > 0)
                         {
                             lstBCScrip.ForEach(delegate (string scripCode)
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Segement.FUTURE:
-                        List<string> lstNFScrip = NFExchange.ScripInMarketWatch.ToList();
+                        List<string> lstNFScrip = NFExchange.ScripInMarketWatch.Keys.ToList();
 
                         if (tickerScrip.Count > 0)
                         {
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstBFScrip = BFExchange.ScripInMarketWatch.ToList();
+                        List<string> lstBFScrip = BFExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstBFScrip.Count > 0)
                         {
                             lstBFScrip.ForEach(delegate (string scripCode)
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstRNScrip = RNExchange.ScripInMarketWatch.ToList();
+                        List<string> lstRNScrip = RNExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstRNScrip.Count > 0)
                         {
                             lstRNScrip.ForEach(delegate (string scripCode)
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Segement.COMMODITY:
-                        List<string> lstMXScrip = MXExchange.ScripInMarketWatch.ToList();
+                        List<string> lstMXScrip = MXExchange.ScripInMarketWatch.Keys.ToList();
 
                         if (tickerScrip.Count > 0)
                         {
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstNXScrip = NXExchange.ScripInMarketWatch.ToList();
+                        List<string> lstNXScrip = NXExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstNXScrip.Count > 0)
                         {
                             lstNXScrip.ForEach(delegate (string scripCode)
@@ -399,37 +399,37 @@ namespace Pelralix.TradeTiger
                             // The exchanges are tried in order and only the first one that watches
                             // the scrip receives the depth. If a code is watched on NC and BC,
                             // only NSE is updated.
-                            if (NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                            if (NCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                             {
                                 TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
-                            else if (BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                            else if (BCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                             {
                                 TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.BSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
                         else if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE)
                         {
-                            if (NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                            if (NFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                             {
                                 TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
-                            else if (BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                            else if (BFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                             {
                                 TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.BSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
-                            else if (RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                            else if (RNExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                             {
                                 TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSECDS, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
                         else if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY)
                         {
-                            if (MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                            if (MXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                             {
                                 TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.MCXSX, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
-                            else if (NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                            else if (NXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
                             {
                                 TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.MFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }

@@ -347,14 +347,14 @@ namespace Pelralix.TradeTiger
                     object objj1 = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal,
                     (ThreadStart)(() =>
                     {
-                        ControlPanelService.SetLogin(TradeTigerClient.Reference.MainTradeTigerWindow);
-                        ControlPanelService.SetLoginToolTip(TradeTigerClient.Reference.MainTradeTigerWindow);
+                        ControlPanelService.SetLogin(MainWindow.Reference);
+                        ControlPanelService.SetLoginToolTip(MainWindow.Reference);
                     }));
                 }
                 else
                 {
-                    ControlPanelService.SetLogin(TradeTigerClient.Reference.MainTradeTigerWindow);
-                    ControlPanelService.SetLoginToolTip(TradeTigerClient.Reference.MainTradeTigerWindow);
+                    ControlPanelService.SetLogin(MainWindow.Reference);
+                    ControlPanelService.SetLoginToolTip(MainWindow.Reference);
                 }
             }
             catch (Exception exp)
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionUtility.FormatExceptionStackTrace(eex));
                         }
                         // For RSA the text from the server is replaced. The message is built from
                         // the unique key when one was captured, e.g. "Dear <key>, Your login
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (!UserSidePanelService.IsFalconNewVersion(TradeTigerClient.Reference))
                                 {
-                                    TradeTigerService.RedirectToFalconBrowser(TradeTigerClient.Reference.MainTradeTigerWindow);
+                                    TradeTigerService.RedirectToFalconBrowser(MainWindow.Reference);
                                 }
                             }
                             AccountInformationControl.CommandBtnActive(TradeTigerClient.Reference, true);
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (!UserSidePanelService.IsFalconNewVersion(TradeTigerClient.Reference))
                                     {
-                                        TradeTigerService.RedirectToFalconBrowser(TradeTigerClient.Reference.MainTradeTigerWindow);
+                                        TradeTigerService.RedirectToFalconBrowser(MainWindow.Reference);
                                     }
                                 }
                                 AccountInformationControl.CommandBtnActive(TradeTigerClient.Reference, true);
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionUtility.FormatExceptionStackTrace(eex));
                         }
                         // As in RSA, the server text is replaced here, and the unique key is
                         // appended only when one was captured.
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionUtility.FormatExceptionStackTrace(eex));
                         }
                         if (strUniqueID.Length > 0)
                         {
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionUtility.FormatExceptionStackTrace(eex));
                         }
                         // CA and the remaining branches show the server's own status2 text
                         // unchanged.
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.Logger.Write("GenTradeExchange_OnInitiateLogin : " + ExceptionHelper.StackTraceLine(exp));
+                Logger.Logger.Write("GenTradeExchange_OnInitiateLogin : " + ExceptionUtility.FormatExceptionStackTrace(exp));
             }
         }
 
@@ -763,7 +763,7 @@ namespace Pelralix.TradeTiger
                 // string.Compare without options compares using the current culture. RowIndex is
                 // set after sorting, so it follows the displayed order: three clients sorted A, B,
                 // C get 0, 1, 2.
-                clientList.Sort((first, second) => string.Compare(first.ClientName, second.ClientName));
+                clientList.Sort((first, second) => string.Compare(first.CustomerName, second.CustomerName));
                 for (int cnt = 0; cnt < clientList.Count; cnt++)
                 {
                     clientList[cnt].RowIndex = cnt;
@@ -835,9 +835,9 @@ namespace Pelralix.TradeTiger
                 // every confirmation, including unknown IDs.
                 if (!clordid.Contains(ReportTagID.UNKNOWN_ID))
                 {
-                    if (TradeTigerClient.Reference.MainTradeTigerWindow != null)
+                    if (MainWindow.Reference != null)
                     {
-                        TradeTigerService.RefreshReports(TradeTigerClient.Reference.MainTradeTigerWindow, true);
+                        TradeTigerService.RefreshReports(MainWindow.Reference, true);
                     }
                 }
                 ReportService.ReadErrorMessages(clordid, color, playTicker);

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class CCV
+    internal sealed partial class CCV
     {
         protected internal static CCV va;
     }

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class EVV
+    internal sealed partial class EVV
     {
         internal static EVV aal;
     }
