@@ -67,13 +67,13 @@ namespace Pelralix.TradeTiger
                 // The derived status is written back into the shared history entry, so later
                 // readers of DicOrderHistory see it.
                 orderInfo.OrderStatus = messageData.OrderStatus();
-                messageData.Price = orderInfo.Price();
+                messageData.OrderPrice = orderInfo.Price;
                 messageData.IsMarketPrice = orderInfo.IsMarketPrice();
-                messageData.Order_trade_type = orderInfo.OrderTradeType();
-                messageData.OrderType = orderInfo.OrderType();
+                messageData.OrderTradeType = orderInfo.OrderTradeType;
+                messageData.OrderType = orderInfo.OrderType;
 
-                messageData.OrderTotalQty = orderInfo.Quantity().ToString();
-                messageData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
+                messageData.Quantity = orderInfo.Quantity.ToString();
+                messageData.OrderTradedQty = orderInfo.ExecutedQty.ToString();
 
                 // Only a broker session forwards the status for the confirmation message, keyed by
                 // the active user id.
@@ -87,12 +87,12 @@ namespace Pelralix.TradeTiger
                 string exCode = orderInfo.ExCode();
                 if (Global.InstrumentIdentifier.FUTIDX.ToString() == exCode || Global.InstrumentIdentifier.FUTSTK.ToString() == exCode)
                 {
-                    var DerScripMasterobj = (DerScripMaster)FOTokenWatch.GetScripMaster(CommonHelper.GetTradeCode(orderInfo.ExCode()), orderInfo.ScripCode());
+                    var DerScripMasterobj = (DerScripMaster)FOTokenWatch.GetScripMaster(CommonHelper.GetTradeCode(orderInfo.ExCode()), orderInfo.ScripCode);
                     messageData.LotSize = Convert.ToString(DerScripMasterobj);
                 }
                 else if (Global.InstrumentIdentifier.FUTCUR.ToString() == exCode || Global.InstrumentIdentifier.OPTCUR.ToString() == exCode)
                 {
-                    var currencyScripMasterobj = (CurrencyScripMaster)FOTokenWatch.GetScripMaster(CommonHelper.GetTradeCode(orderInfo.ExCode()), orderInfo.ScripCode());
+                    var currencyScripMasterobj = (CurrencyScripMaster)FOTokenWatch.GetScripMaster(CommonHelper.GetTradeCode(orderInfo.ExCode()), orderInfo.ScripCode);
                     messageData.LotSize = Convert.ToString(currencyScripMasterobj);
                 }
                 else
@@ -100,10 +100,10 @@ namespace Pelralix.TradeTiger
                     messageData.LotSize = orderInfo.Mkt_Lot();
                 }
 
-                messageData.TriggerPrice = orderInfo.TriggerPrice();
+                messageData.TriggerPrice = orderInfo.TriggerPrice;
                 messageData.PendingID = orderInfo.PendingID();
                 messageData.MarketType = orderInfo.MarketType();
-                messageData.StopLoss = orderInfo.StopLossPrice();
+                messageData.StopLoss = orderInfo.StopLossPrice;
 
                 // This path shows the confirmation whatever the DoNotShowMsgOrderConfirmation
                 // setting is. The bulk path checks that setting.
@@ -173,17 +173,17 @@ namespace Pelralix.TradeTiger
                 // As in the normal path, the status derived from the reply is stored on the
                 // history entry.
                 orderInfo.OrderStatus = messageData.OrderStatus();
-                messageData.Price = orderInfo.Price();
+                messageData.OrderPrice = orderInfo.Price;
                 messageData.IsMarketPrice = orderInfo.IsMarketPrice();
-                messageData.Order_trade_type = orderInfo.OrderTradeType();
-                messageData.OrderType = orderInfo.OrderType();
-                messageData.OrderTotalQty = orderInfo.Quantity().ToString();
+                messageData.OrderTradeType = orderInfo.OrderTradeType;
+                messageData.OrderType = orderInfo.OrderType;
+                messageData.Quantity = orderInfo.Quantity.ToString();
                 messageData.LotSize = orderInfo.Mkt_Lot();
-                messageData.TriggerPrice = orderInfo.TriggerPrice();
+                messageData.TriggerPrice = orderInfo.TriggerPrice;
                 messageData.PendingID = orderInfo.PendingID();
                 messageData.MarketType = orderInfo.MarketType();
-                messageData.StopLoss = orderInfo.StopLossPrice();
-                messageData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
+                messageData.StopLoss = orderInfo.StopLossPrice;
+                messageData.OrderTradedQty = orderInfo.ExecutedQty.ToString();
 
                 // Confirmations in this format are handed to AHCCMS instead of being shown
                 // directly.
@@ -233,17 +233,17 @@ namespace Pelralix.TradeTiger
                         // The status stored here is derived from the empty Response set just
                         // above.
                         orderInfo.OrderStatus = messageData.OrderStatus();
-                        messageData.Price = orderInfo.Price();
+                        messageData.OrderPrice = orderInfo.Price;
                         messageData.IsMarketPrice = orderInfo.IsMarketPrice();
-                        messageData.Order_trade_type = orderInfo.OrderTradeType();
-                        messageData.OrderType = orderInfo.OrderType();
-                        messageData.OrderTotalQty = orderInfo.Quantity().ToString();
+                        messageData.OrderTradeType = orderInfo.OrderTradeType;
+                        messageData.OrderType = orderInfo.OrderType;
+                        messageData.Quantity = orderInfo.Quantity.ToString();
                         messageData.LotSize = orderInfo.Mkt_Lot();
-                        messageData.TriggerPrice = orderInfo.TriggerPrice();
+                        messageData.TriggerPrice = orderInfo.TriggerPrice;
                         messageData.PendingID = orderInfo.PendingID();
                         messageData.MarketType = orderInfo.MarketType();
-                        messageData.StopLoss = orderInfo.StopLossPrice();
-                        messageData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
+                        messageData.StopLoss = orderInfo.StopLossPrice;
+                        messageData.OrderTradedQty = orderInfo.ExecutedQty.ToString();
 
                         GenericClass.AHCCMS(messageData.ToString(), messageData.LastModifyPriceDetails());
                         break;
@@ -268,17 +268,17 @@ namespace Pelralix.TradeTiger
                         AHOrderData.LastModifiedTime = data[9];
                         AHOrderData.LastModifiedDate = data[13];
                         orderInfo.OrderStatus = AHOrderData.OrderStatus();
-                        AHOrderData.Price = orderInfo.Price();
+                        AHOrderData.OrderPrice = orderInfo.Price;
                         AHOrderData.IsMarketPrice = orderInfo.IsMarketPrice();
-                        AHOrderData.Order_trade_type = orderInfo.OrderTradeType();
-                        AHOrderData.OrderType = orderInfo.OrderType();
-                        AHOrderData.OrderTotalQty = orderInfo.Quantity().ToString();
+                        AHOrderData.OrderTradeType = orderInfo.OrderTradeType;
+                        AHOrderData.OrderType = orderInfo.OrderType;
+                        AHOrderData.Quantity = orderInfo.Quantity.ToString();
                         AHOrderData.LotSize = orderInfo.Mkt_Lot();
-                        AHOrderData.TriggerPrice = orderInfo.TriggerPrice();
+                        AHOrderData.TriggerPrice = orderInfo.TriggerPrice;
                         AHOrderData.PendingID = orderInfo.PendingID();
                         AHOrderData.MarketType = orderInfo.MarketType();
-                        AHOrderData.StopLoss = orderInfo.StopLossPrice();
-                        AHOrderData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
+                        AHOrderData.StopLoss = orderInfo.StopLossPrice;
+                        AHOrderData.OrderTradedQty = orderInfo.ExecutedQty.ToString();
 
                         GenericClass.AHCCMS(AHOrderData.ToString(), AHOrderData.LastModifyPriceDetails());
 
@@ -302,17 +302,17 @@ namespace Pelralix.TradeTiger
                         AHOrderData.LastModifiedDate = data[9];
                         AHOrderData.LastModifiedTime = data[10];
                         orderInfo.OrderStatus = AHOrderData.OrderStatus();
-                        AHOrderData.Price = orderInfo.Price();
+                        AHOrderData.OrderPrice = orderInfo.Price;
                         AHOrderData.IsMarketPrice = orderInfo.IsMarketPrice();
-                        AHOrderData.Order_trade_type = orderInfo.OrderTradeType();
-                        AHOrderData.OrderType = orderInfo.OrderType();
-                        AHOrderData.OrderTotalQty = orderInfo.Quantity().ToString();
+                        AHOrderData.OrderTradeType = orderInfo.OrderTradeType;
+                        AHOrderData.OrderType = orderInfo.OrderType;
+                        AHOrderData.Quantity = orderInfo.Quantity.ToString();
                         AHOrderData.LotSize = orderInfo.Mkt_Lot();
-                        AHOrderData.TriggerPrice = orderInfo.TriggerPrice();
+                        AHOrderData.TriggerPrice = orderInfo.TriggerPrice;
                         AHOrderData.PendingID = orderInfo.PendingID();
                         AHOrderData.MarketType = orderInfo.MarketType();
-                        AHOrderData.StopLoss = orderInfo.StopLossPrice();
-                        AHOrderData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
+                        AHOrderData.StopLoss = orderInfo.StopLossPrice;
+                        AHOrderData.OrderTradedQty = orderInfo.ExecutedQty.ToString();
 
                         GenericClass.AHCCMS(AHOrderData.ToString(), AHOrderData.LastModifyPriceDetails());
 
@@ -465,11 +465,11 @@ namespace Pelralix.TradeTiger
                     AHOrderData.LastModifiedDate = ordersReponse[i].LastModifiedDate.Split(new char[] { '=' })[1];
                     AHOrderData.LastModifiedTime = ordersReponse[i].LastModifiedTime.Split(new char[] { '=' })[1];
 
-                    AHOrderData.Price = bulkOrder[i].Ott_ord_stock_price;
+                    AHOrderData.OrderPrice = bulkOrder[i].Ott_ord_stock_price;
                     AHOrderData.IsMarketPrice = isMarketPrice;
-                    AHOrderData.Order_trade_type = order_trade_type;
+                    AHOrderData.OrderTradeType = order_trade_type;
                     AHOrderData.OrderType = ordertype;
-                    AHOrderData.OrderTotalQty = bulkOrder[i].OrderQty;
+                    AHOrderData.Quantity = bulkOrder[i].OrderQty;
                     AHOrderData.LotSize = bulkOrder[i].OrderLotSize;
                     AHOrderData.TriggerPrice = bulkOrder[i].DolTrigger;
                     AHOrderData.StopLoss = bulkOrder[i].OrderStopLoss;

@@ -158,13 +158,13 @@ namespace Pelralix.TradeTiger
                         }
                     }
                     OrderConfirmationMessage confirmationMessage = new OrderConfirmationMessage();
-                    confirmationMessage.OrderNumber = ordersReponse[index].OrderNumber;
+                    confirmationMessage.OrderID = ordersReponse[index].OrderNumber;
                     confirmationMessage.OrderTime = ordersReponse[index].OrderTime;
                     confirmationMessage.DailyVolume = ordersReponse[index].DailyVolume;
-                    confirmationMessage.ClientId = ordersReponse[index].ClientId;
+                    confirmationMessage.CustomerID = ordersReponse[index].ClientId;
                     confirmationMessage.AccountId = ordersReponse[index].AccountId;
                     confirmationMessage.Rate = payLoadDeserialize[index].Rate;
-                    confirmationMessage.PriceType = orderPriceType;
+                    confirmationMessage.OrderPriceType = orderPriceType;
                     confirmationMessage.OrderType = orderTradeType2;
                     confirmationMessage.TradeType = orderType2;
                     confirmationMessage.CTCLId = payLoadDeserialize[index].CTCLID;
@@ -286,12 +286,12 @@ namespace Pelralix.TradeTiger
                     else
                         orderConfirmation.TriggerPrice = "";
                     
-                    orderConfirmation.OrderNumber = ordersReponse[index].OrderNumber;
+                    orderConfirmation.OrderID = ordersReponse[index].OrderNumber;
                     orderConfirmation.OrderTime = ordersReponse[index].OrderTime;
                     orderConfirmation.DailyVolume = ordersReponse[index].DailyVolume;
-                    orderConfirmation.ClientId = ordersReponse[index].ClientId;
+                    orderConfirmation.CustomerID = ordersReponse[index].ClientId;
                     orderConfirmation.AccountId = ordersReponse[index].AccountId;
-                    orderConfirmation.PriceType = orderPriceType;
+                    orderConfirmation.OrderPriceType = orderPriceType;
                     orderConfirmation.OrderType = orderTradeType2;
                     orderConfirmation.TradeType = orderType2;
                     orderConfirmation.CTCLId = payLoadDeserialize[index].CTCLID;
@@ -417,16 +417,16 @@ namespace Pelralix.TradeTiger
 
                 OrderConfirmationMessage orderConfirmation = new OrderConfirmationMessage();
                 orderConfirmation.DailyVolume = equityData.dailyVolume;
-                orderConfirmation.ClientId = equityData.clientID;
+                orderConfirmation.CustomerID = equityData.clientID;
                 orderConfirmation.OrderTime = equityData.orderTime;
-                orderConfirmation.OrderNumber = equityData.orderNumber;
+                orderConfirmation.OrderID = equityData.orderNumber;
 
                 // The fill is built while only the response fields are set on the message. The
                 // order details from val are copied in afterwards, only for the displayed text.
                 val.CopyConfirmation(Controller.OrderFill(orderConfirmation));
 
                 orderConfirmation.Rate = val.Rate;
-                orderConfirmation.PriceType = val.PriceType;
+                orderConfirmation.OrderPriceType = val.PriceType;
                 orderConfirmation.OrderType = val.OrderType;
                 orderConfirmation.TradeType = val.TradeType;
                 int num = val.CTCLId;
@@ -463,14 +463,14 @@ namespace Pelralix.TradeTiger
                 UpdateOrderDetails(equityData.orderNumber, val);
 
                 OrderConfirmationMessage orderConfirmation = new OrderConfirmationMessage();
-                orderConfirmation.ClientId = equityData.clientID;
+                orderConfirmation.CustomerID = equityData.clientID;
                 orderConfirmation.OrderTime = equityData.orderTime;
-                orderConfirmation.OrderNumber = equityData.orderNumber;
+                orderConfirmation.OrderID = equityData.orderNumber;
 
                 val.CopyConfirmation(Controller.OrderFill(orderConfirmation));
 
                 orderConfirmation.Rate = val.Rate;
-                orderConfirmation.PriceType = val.PriceType;
+                orderConfirmation.OrderPriceType = val.PriceType;
                 orderConfirmation.OrderType = val.OrderType;
                 orderConfirmation.TradeType = val.TradeType;
                 int num = val.CTCLId;
@@ -555,16 +555,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                string tag = orderEventArgs.Tag;
+                string tag = orderEventArgs.ToHandle;
                 // "TWS" adds the scrip to market watch, opens its stock board and, when the scrip
                 // is linked to the Order module, brings its market depth window forward.
                 if (tag == "TWS")
                 {
                     MarketWatchItem marketWatchItem = new MarketWatchItem();
-                    marketWatchItem.Exchange = orderEventArgs.Exchange;
-                    marketWatchItem.ExchangeCode = Controller.GetExchangeCode(orderEventArgs.Exchange);
-                    marketWatchItem.Token = orderEventArgs.InstrumentCode;
-                    ScripMaster scripMaster = Controller.FindScript(orderEventArgs.Exchange, orderEventArgs.InstrumentCode) as ScripMaster;
+                    marketWatchItem.Exchange = orderEventArgs.ExchangeName;
+                    marketWatchItem.ExchangeCode = Controller.GetExchangeCode(orderEventArgs.ExchangeName);
+                    marketWatchItem.Token = orderEventArgs.ScripCode;
+                    ScripMaster scripMaster = Controller.FindScript(orderEventArgs.ExchangeName, orderEventArgs.ScripCode) as ScripMaster;
                     if (scripMaster != null)
                     {
                         marketWatchItem.ExpiryDate = scripMaster.ExpiryDate;
@@ -579,10 +579,10 @@ namespace Pelralix.TradeTiger
                     if (Convert.ToInt32(marketWatchItem.Token) > 0)
                     {
                         Controller.GetMarketData(this).AddToMarketWatch(marketWatchItem, true, Constants.TTModules.MarketWatch);
-                        Controller.OpenStockBoardWindow(this, Controller.GetExchangeCode(orderEventArgs.Exchange), orderEventArgs.InstrumentCode, false, null, Constants.TTModules.StockBoardAnalyser);
+                        Controller.OpenStockBoardWindow(this, Controller.GetExchangeCode(orderEventArgs.ExchangeName), orderEventArgs.ScripCode, false, null, Constants.TTModules.StockBoardAnalyser);
                     }
                     // Linked-scrip keys are the exchange code followed directly by the token.
-                    string SelectedScrip = new StringBuilder().Append(Controller.GetExchangeCode(orderEventArgs.Exchange)).Append(orderEventArgs.InstrumentCode).ToString();
+                    string SelectedScrip = new StringBuilder().Append(Controller.GetExchangeCode(orderEventArgs.ExchangeName)).Append(orderEventArgs.ScripCode).ToString();
                     if (!Controller.GetLinkedScrips(this).ContainsKey(SelectedScrip))
                     {
                         return;
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogError(ex.Message + " \n At:" + ex.StackTrace + "\n Message : " + orderEventArgs.Tag);
+                GeneralEvents.Reference.LogError(ex.Message + " \n At:" + ex.StackTrace + "\n Message : " + orderEventArgs.ToHandle);
             }
         }
 

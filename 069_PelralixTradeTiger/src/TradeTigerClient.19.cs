@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger
                                 break;
                         }
 
-                        CreatePlanWindow.LaunchCreatePlan2(SharedClasses.TTLoadedModules, exchangeSegment, tradeStyle);
+                        CreatePlanWindow.LaunchCreatePlan2(MainWindow.Reference, exchangeSegment, tradeStyle);
 
                         return PlanWindow.CPOpened;
                     case PlanWindow.CPFailed:
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 //Log Error
-                ClientUtils.LogException(ex);
+                GeneralEvents.Reference.LogException(ex);
                 // Any exception is logged and reported as not installed, so callers never see a
                 // throw.
                 return PlanWindow.CPNotInstalled;
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger
                             // so both see the updated scrip.
                             UpdateOrderScrip(orderBook); if (isActive)
                             {
-                                SharedClasses.TTLoadedModules.ShowWindow(LocalConstants.REFERENCE);
+                                MainWindow.Reference.ShowWindow(LocalConstants.REFERENCE);
                                 ShowOrderToUI(orderBook);
                             }
                             if (ClientUtils.GetOrderTradeType(orderBook) == Constants.OrderTradeType.FnO)
@@ -155,11 +155,11 @@ namespace Pelralix.TradeTiger
                                     string ESPGlobal = ESPqouteasperglobalsettings.GetGlobalESPquote();
                                     if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.YES))
                                     {
-                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.PLACED_SUCCESSFULLY);
+                                        MainWindow.Reference.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.PLACED_SUCCESSFULLY);
                                     }
                                     else if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.ORDERCONFIG))
                                     {
-                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.ORDERSENT);
+                                        MainWindow.Reference.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.ORDERSENT);
                                     }
                                     break;
                                 // Mutual fund order types get fixed MF messages rather than the
@@ -173,11 +173,11 @@ namespace Pelralix.TradeTiger
                                     ESPGlobal = ESPqouteasperglobalsettings.GetGlobalESPquote();
                                     if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.YES))
                                     {
-                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, LocalConstants.MF_ORDER_PLACED_SUCCESSFULLY);
+                                        MainWindow.Reference.ShowStatusMessage(LocalConstants.REFERENCE, LocalConstants.MF_ORDER_PLACED_SUCCESSFULLY);
                                     }
                                     else if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.ORDERCONFIG))
                                     {
-                                        SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, LocalConstants.MF_ORDERSENT);
+                                        MainWindow.Reference.ShowStatusMessage(LocalConstants.REFERENCE, LocalConstants.MF_ORDERSENT);
                                     }
                                     break;
                             }
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            var retValue = CMBMessageBox.Show(LocalConstants.PERMISSION_DENIED, SharedClasses.GetResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.Ok);
+                            var retValue = CMBMessageBox.Show(LocalConstants.PERMISSION_DENIED, SharedClasses.GetResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.First);
                         }
                     }
                     else
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger
                     // On a locked terminal the user must unlock first. If the unlock fails, the
                     // call ends silently with no message.
                     UnLock();
-                    if (SharedClasses.TTLoadedModules.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         // In the locked path, eligibility is checked before the terms check. In
                         // the unlocked path it is checked after.
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger
                                 // In this path the window is shown and the order pushed to the UI
                                 // without checking isActive. Only the final activation depends on
                                 // it.
-                                SharedClasses.TTLoadedModules.ShowWindow(LocalConstants.REFERENCE);
+                                MainWindow.Reference.ShowWindow(LocalConstants.REFERENCE);
                                 ShowOrderToUI(orderBook);
                                 if (ClientUtils.GetOrderTradeType(orderBook) == Constants.OrderTradeType.FnO)
                                 {
@@ -236,11 +236,11 @@ namespace Pelralix.TradeTiger
                                         string ESPGlobal = ESPqouteasperglobalsettings.GetGlobalESPquote();
                                         if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.YES))
                                         {
-                                            SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.PLACED_SUCCESSFULLY);
+                                            MainWindow.Reference.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.PLACED_SUCCESSFULLY);
                                         }
                                         else if (ESPGlobal != null && string.Equals(ESPGlobal, LocalConstants.ORDERCONFIG))
                                         {
-                                            SharedClasses.TTLoadedModules.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.ORDERSENT);
+                                            MainWindow.Reference.ShowStatusMessage(LocalConstants.REFERENCE, orderBook.OrderType + LocalConstants.ORDERSENT);
                                         }
                                         break;
                                 }
@@ -251,23 +251,23 @@ namespace Pelralix.TradeTiger
                             }
                             else
                             {
-                                var retValue = CMBMessageBox.Show(LocalConstants.PERMISSION_DENIED, SharedClasses.GetResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.Ok);
+                                var retValue = CMBMessageBox.Show(LocalConstants.PERMISSION_DENIED, SharedClasses.GetResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.First);
                             }
                         }
                         else
                         {
-                            var retValue = CMBMessageBox.Show(LocalConstants.LOGIN_REQUIRED, SharedClasses.GetResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.Ok);
+                            var retValue = CMBMessageBox.Show(LocalConstants.LOGIN_REQUIRED, SharedClasses.GetResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.First);
                         }
                         // The unlock flag is cleared after one use, so the next call on a locked
                         // terminal asks for an unlock again.
-                        SharedClasses.TTLoadedModules.IsUnlockSucces = false;
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }
             catch (Exception ex)
             {
                 //Log Error
-                ClientUtils.LogException(ex);
+                GeneralEvents.Reference.LogException(ex);
             }
         }
 
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger
                     case Constants.User.TT:
                         // TT passes when technical and advance order are both enabled. Otherwise
                         // it falls back to the same block trade ID check as CM.
-                        if (SharedClasses.IsTechnicalEnabled() && SharedClasses.GlobalSettings.IsAdvanceOrderEnabled)
+                        if (SharedClasses.IsTechnicalEnabled() && Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
                             isTrue = true;
                         }
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 //Log Error
-                ClientUtils.LogException(ex);
+                GeneralEvents.Reference.LogException(ex);
             }
             return false;
         }
@@ -334,23 +334,23 @@ namespace Pelralix.TradeTiger
                 if (Constants.IsTerminalLocked)
                 {
                     UnLock();
-                    if (SharedClasses.TTLoadedModules.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         if (isActive)
                         {
-                            SharedClasses.TTLoadedModules.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, false, false, "", false);
+                            MainWindow.Reference.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, false, false, "", false);
                         }
-                        SharedClasses.TTLoadedModules.IsUnlockSucces = false;
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
                 else if (isActive)
                 {
-                    SharedClasses.TTLoadedModules.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, false, false, "", false);
+                    MainWindow.Reference.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, false, false, "", false);
                 }
             }
             catch (Exception ex)
             {
-                ClientUtils.LogException(ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.LogException(ex.Message + ex.StackTrace);
             }
         }
 
@@ -368,9 +368,9 @@ namespace Pelralix.TradeTiger
                     if (isActive)
                     {
                         ///If bulk order winodow is not opened from UI thread ,then open it on UI thread
-                        if (SharedClasses.GetDispatcher(SharedClasses.TTLoadedModules) != SMProxy.GetCurrentDispatcher())
+                        if (MainWindow.Reference.Dispatcher != SMProxy.GetCurrentDispatcher())
                         {
-                            SharedClasses.GetDispatcher(SharedClasses.TTLoadedModules).Invoke(System.Windows.Threading.DispatcherPriority.Normal, (System.Threading.ThreadStart)delegate
+                            MainWindow.Reference.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, (System.Threading.ThreadStart)delegate
                             {
                                 ShowBulkOrderWindow(orderBook, OrderInfoList, isActive, isSqrOff, IsMarketwatch, orderInvoke);
                             });
@@ -399,11 +399,11 @@ namespace Pelralix.TradeTiger
                                 // Every other invoke kind passes true.
                                 if (orderInvoke == OrderInvoke.UpdatePrice)
                                 {
-                                    SharedClasses.TTLoadedModules.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, false, isSqrOff, "", IsMarketwatch);
+                                    MainWindow.Reference.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, false, isSqrOff, "", IsMarketwatch);
                                 }
                                 else
                                 {
-                                    SharedClasses.TTLoadedModules.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, true, isSqrOff, "", IsMarketwatch);
+                                    MainWindow.Reference.ShowModifyWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, true, isSqrOff, "", IsMarketwatch);
                                 }
                                 // Reading the first element needs a non-empty list. An empty or
                                 // null list throws after the window is already shown, and the
@@ -416,28 +416,28 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (BulkOrderControl.Addcollection(OrderInfoList))
                                         {
-                                            SharedClasses.TTLoadedModules.ActivateWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, true);
+                                            MainWindow.Reference.ActivateWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, true);
                                         }
                                         else
                                         {
-                                            var retValue = CMBMessageBox.Show(LocalConstants.BULK_ORDER_ADD_MANUAL, SharedClasses.GetAppResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.Ok);
+                                            var retValue = CMBMessageBox.Show(LocalConstants.BULK_ORDER_ADD_MANUAL, SharedClasses.GetAppResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.First);
                                         }
                                     }
                                     else
                                     {
                                         if (BulkOrderControl.Addcollection(orderBook, OrderInfoList, isSqrOff))
                                         {
-                                            SharedClasses.TTLoadedModules.ActivateWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, true);
+                                            MainWindow.Reference.ActivateWindow(LocalConstants.BULK_ORDER_REFERENCE_HEADER, true);
                                         }
                                         else
                                         {
-                                            var retValue = CMBMessageBox.Show(LocalConstants.BULK_ORDER_ADD_MANUAL, SharedClasses.GetAppResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.Ok);
+                                            var retValue = CMBMessageBox.Show(LocalConstants.BULK_ORDER_ADD_MANUAL, SharedClasses.GetAppResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.First);
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    var retValue = CMBMessageBox.Show(LocalConstants.BULK_ORDER_ADD_MANUAL, SharedClasses.GetAppResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.Ok);
+                                    var retValue = CMBMessageBox.Show(LocalConstants.BULK_ORDER_ADD_MANUAL, SharedClasses.GetAppResourceManager(), MessageBoxButton.OK, MessageBoxIcon.Warning, SetButtonFocus.First);
                                 }
                             }
 
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger
                     // unlocked path. orderInvoke is not passed, so the retry uses Manual, and the
                     // unlock flag is left set.
                     UnLock();
-                    if (SharedClasses.TTLoadedModules.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         ShowBulkOrderWindow(orderBook, OrderInfoList, isActive, isSqrOff, IsMarketwatch);
                     }
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 //Log Error
-                ClientUtils.LogException(ex);
+                GeneralEvents.Reference.LogException(ex);
             }
         }
         #region Fundamental data&Research calls
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger
                 // Calls are subscribed only after the master data load has been started.
                 ResearchMaster.OBJResearchMasterHolder.GetSubscribeCall();
             }
-            catch (Exception ex) { ClientUtils.LogException("Error in ResarchCall " + ex); }
+            catch (Exception ex) { GeneralEvents.Reference.LogException("Error in ResarchCall " + ex); }
         }
         /// <summary>
         /// ResearchMaster Method to update research login
@@ -512,9 +512,9 @@ namespace Pelralix.TradeTiger
                 // BeginInvoke queues the work on the modules' dispatcher and returns at once. The
                 // research wiring therefore runs later when called from another thread, and at
                 // once when called on that thread.
-                if (SMProxy.GetCurrentDispatcher() != SharedClasses.GetDispatcher(SharedClasses.TTLoadedModules))
+                if (SMProxy.GetCurrentDispatcher() != MainWindow.Reference.Dispatcher)
                 {
-                    SharedClasses.GetDispatcher(SharedClasses.TTLoadedModules).BeginInvoke(DispatcherPriority.Normal, (System.Threading.ThreadStart)delegate
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (System.Threading.ThreadStart)delegate
                     {
                         ResarchCall();
                     });
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger
                     ResarchCall();
                 }
             }
-            catch (Exception ex) { ClientUtils.LogException(ex); }
+            catch (Exception ex) { GeneralEvents.Reference.LogException(ex); }
         }
 
         /// <summary>
@@ -548,24 +548,24 @@ namespace Pelralix.TradeTiger
                         case "NC":
                             //check for exchange
 
-                            _Isexchange = BseLiveData.GetInstance().NCExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripId) ? BseLiveData.GetInstance().NCExchange.ScripInMarketWatch[callbaseData.ScripId].ToList().Count > 0 ? true : false : false;
+                            _Isexchange = this.FeedServerExchanges.NCExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripCode) ? this.FeedServerExchanges.NCExchange.ScripInMarketWatch[callbaseData.ScripCode].ToList().Count > 0 ? true : false : false;
                             break;
                         case "BC":
                             //check for exchange
 
-                            _Isexchange = BseLiveData.GetInstance().BCExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripId) ? BseLiveData.GetInstance().BCExchange.ScripInMarketWatch[callbaseData.ScripId].ToList().Count > 0 ? true : false : false;
+                            _Isexchange = this.FeedServerExchanges.BCExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripCode) ? this.FeedServerExchanges.BCExchange.ScripInMarketWatch[callbaseData.ScripCode].ToList().Count > 0 ? true : false : false;
                             break;
                         case "NF":
                             //check for exchange
-                            _Isexchange = BseLiveData.GetInstance().NFExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripId) ? BseLiveData.GetInstance().NFExchange.ScripInMarketWatch[callbaseData.ScripId].ToList().Count > 0 ? true : false : false;
+                            _Isexchange = this.FeedServerExchanges.NFExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripCode) ? this.FeedServerExchanges.NFExchange.ScripInMarketWatch[callbaseData.ScripCode].ToList().Count > 0 ? true : false : false;
                             break;
                         case "MX":
                             //check for exchange
-                            _Isexchange = BseLiveData.GetInstance().MXExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripId) ? BseLiveData.GetInstance().MXExchange.ScripInMarketWatch[callbaseData.ScripId].ToList().Count > 0 ? true : false : false;
+                            _Isexchange = this.FeedServerExchanges.MXExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripCode) ? this.FeedServerExchanges.MXExchange.ScripInMarketWatch[callbaseData.ScripCode].ToList().Count > 0 ? true : false : false;
                             break;
                         case "NX":
                             //check for exchange
-                            _Isexchange = BseLiveData.GetInstance().NXExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripId) ? BseLiveData.GetInstance().NXExchange.ScripInMarketWatch[callbaseData.ScripId].ToList().Count > 0 ? true : false : false;
+                            _Isexchange = this.FeedServerExchanges.NXExchange.ScripInMarketWatch.ContainsKey(callbaseData.ScripCode) ? this.FeedServerExchanges.NXExchange.ScripInMarketWatch[callbaseData.ScripCode].ToList().Count > 0 ? true : false : false;
                             break;
                         default:
                             // If a lookup throws, the flag keeps the value from the previous item.
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger
                             break;
                     }
                 }
-                catch (Exception ex) { ClientUtils.LogException(ex); }
+                catch (Exception ex) { GeneralEvents.Reference.LogException(ex); }
 
                 // CreateResearchCall receives the whole call object once for each item, with that
                 // item's flag.
@@ -596,23 +596,23 @@ namespace Pelralix.TradeTiger
                 {
                     case "NC":
                         //check for exchange
-                        _Isexchange = BseLiveData.GetInstance().NCExchange.ScripInMarketWatch.ContainsKey(e.ScripId) ? BseLiveData.GetInstance().NCExchange.ScripInMarketWatch[e.ScripId].ToList().Count > 0 ? true : false : false;
+                        _Isexchange = this.FeedServerExchanges.NCExchange.ScripInMarketWatch.ContainsKey(e.ScripCode) ? this.FeedServerExchanges.NCExchange.ScripInMarketWatch[e.ScripCode].ToList().Count > 0 ? true : false : false;
                         break;
                     case "BC":
                         //check for exchange
-                        _Isexchange = BseLiveData.GetInstance().BCExchange.ScripInMarketWatch.ContainsKey(e.ScripId) ? BseLiveData.GetInstance().BCExchange.ScripInMarketWatch[e.ScripId].ToList().Count > 0 ? true : false : false;
+                        _Isexchange = this.FeedServerExchanges.BCExchange.ScripInMarketWatch.ContainsKey(e.ScripCode) ? this.FeedServerExchanges.BCExchange.ScripInMarketWatch[e.ScripCode].ToList().Count > 0 ? true : false : false;
                         break;
                     case "NF":
                         //check for exchange
-                        _Isexchange = BseLiveData.GetInstance().NFExchange.ScripInMarketWatch.ContainsKey(e.ScripId) ? BseLiveData.GetInstance().NFExchange.ScripInMarketWatch[e.ScripId].ToList().Count > 0 ? true : false : false;
+                        _Isexchange = this.FeedServerExchanges.NFExchange.ScripInMarketWatch.ContainsKey(e.ScripCode) ? this.FeedServerExchanges.NFExchange.ScripInMarketWatch[e.ScripCode].ToList().Count > 0 ? true : false : false;
                         break;
                     case "MX":
                         //check for exchange
-                        _Isexchange = BseLiveData.GetInstance().MXExchange.ScripInMarketWatch.ContainsKey(e.ScripId) ? BseLiveData.GetInstance().MXExchange.ScripInMarketWatch[e.ScripId].ToList().Count > 0 ? true : false : false;
+                        _Isexchange = this.FeedServerExchanges.MXExchange.ScripInMarketWatch.ContainsKey(e.ScripCode) ? this.FeedServerExchanges.MXExchange.ScripInMarketWatch[e.ScripCode].ToList().Count > 0 ? true : false : false;
                         break;
                     case "NX":
                         //check for exchange
-                        _Isexchange = BseLiveData.GetInstance().NXExchange.ScripInMarketWatch.ContainsKey(e.ScripId) ? BseLiveData.GetInstance().NXExchange.ScripInMarketWatch[e.ScripId].ToList().Count > 0 ? true : false : false;
+                        _Isexchange = this.FeedServerExchanges.NXExchange.ScripInMarketWatch.ContainsKey(e.ScripCode) ? this.FeedServerExchanges.NXExchange.ScripInMarketWatch[e.ScripCode].ToList().Count > 0 ? true : false : false;
                         break;
                     default:
                         _Isexchange = false;
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger
                 // created.
                 ResearchMaster.OBJResearchMasterHolder.CreateResearchCall(_Isexchange, e);
             }
-            catch (Exception ex) { ClientUtils.LogException(ex); }
+            catch (Exception ex) { GeneralEvents.Reference.LogException(ex); }
         }
 
         /// <summary>
@@ -729,7 +729,7 @@ namespace Pelralix.TradeTiger
             catch (Exception exception)
             {
 
-                ClientUtils.LogException(LocalConstants.CALLSUBSCRIBE + exception.Message + exception.StackTrace);
+                GeneralEvents.Reference.LogException(LocalConstants.CALLSUBSCRIBE + exception.Message + exception.StackTrace);
             }
 
         }

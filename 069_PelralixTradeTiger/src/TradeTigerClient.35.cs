@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger {
                 OpenTimer(CommonTitle.WaitTimerTitle);
             }
             catch (Exception ex) {
-                Elogs_5(ex.ToString());
+                GeneralEvents.Reference.LogError(ex.ToString());
             }
         }
 
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(LogMessages.PriceAlertReceived + ex.Message);
+                GeneralEvents.Reference.LogError(LogMessages.PriceAlertReceived + ex.Message);
             }
         }
 
@@ -163,9 +163,9 @@ namespace Pelralix.TradeTiger {
                     MarketWatch marketWatch = MainWindow.Reference.GetMarketWatch(mwtgId + currentItem.Key.ToString(), true);
                     // If the collection already holds this account's market watch, that instance
                     // is used for every page instead of the per-page one.
-                    if(Core.DicMarketWatchCollection.Count > 0) {
-                        if(Core.DicMarketWatchCollection.ContainsKey(ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, ""))) {
-                            marketWatch = Core.DicMarketWatchCollection[ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, "")];
+                    if(this.FeedServerExchanges.DicMarketWatchCollection.Count > 0) {
+                        if(this.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, ""))) {
+                            marketWatch = this.FeedServerExchanges.DicMarketWatchCollection[ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, "")];
                         }
                     }
                     // The owning tool window is found by its content. It can be null when the
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(ex.ToString());
+                GeneralEvents.Reference.LogError(ex.ToString());
             }
         }
 
@@ -198,9 +198,9 @@ namespace Pelralix.TradeTiger {
                 // underscores removed. For example, account "A_1" becomes the prefix followed by
                 // "A1".
                 string mwtgid = ConstantStrings.MarketWatch + strAccId.Replace(Constants.UnderScore, "");
-                if(Core.DicMarketWatchCollection.Count > 0) {
-                    if(Core.DicMarketWatchCollection.ContainsKey(mwtgid)) {
-                        marketWatch = Core.DicMarketWatchCollection[mwtgid];
+                if(this.FeedServerExchanges.DicMarketWatchCollection.Count > 0) {
+                    if(this.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(mwtgid)) {
+                        marketWatch = this.FeedServerExchanges.DicMarketWatchCollection[mwtgid];
                     }
                 }
                 if(marketWatch == null) {
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger {
                 marketWatch.LoadMarketWatchData(true);
             }
             catch(Exception ex) {
-                Elogs_5(ex.ToString());
+                GeneralEvents.Reference.LogError(ex.ToString());
             }
         }
 
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger {
                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.OpenOrderReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenOrderReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.OpenOrderReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenOrderReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger {
                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.OpenPledgeUnpledgeReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenPledgeUnpledgeReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.UpdateMarginDetails, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.UpdateMarginDetails, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger {
                                     // The as-cast yields null for non-cash content, and such
                                     // windows are left alone.
                                     if(unitOfCashReport != null && ConfigMaster.Instance.User == Constants.User.TailSell && eReportName != unitOfCashReport.ReportName) {
-                                        if(WindowsSwitcher.ToolWnd != null && ConfigMaster.Instance.ObjInstTailSell.IsAdvanceOrderEnabled) {
+                                        if(WindowsSwitcher.ToolWnd != null && Global.UserSettings.Reference.IsAdvanceOrderEnabled) {
                                             unitOfCashReport.RefereshReport(true);
                                         }
                                     }
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger {
                                             if(ConfigMaster.Instance.User == Constants.User.TailSell) {
                                                 if(figure.ReportName != eReportName) {
                                                     if(WindowsSwitcher.ToolWnd != null) {
-                                                        if(ConfigMaster.Instance.ObjInstTailSell.IsAdvanceOrderEnabled) {
+                                                        if(Global.UserSettings.Reference.IsAdvanceOrderEnabled) {
                                                             figure.RefereshReport();
                                                         }
                                                     }
@@ -403,13 +403,13 @@ namespace Pelralix.TradeTiger {
                             }
                         }
                         catch(Exception ex) {
-                            Elogs_5(string.Concat(LogMessages.RefreshReportItem, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                            GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshReportItem, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
                         }
                     }
                 }
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.RefreshReportOnPin, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshReportOnPin, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger {
             // only while that window shows CashOrderList.
             try {
                 Window hwndWndFrame = null;
-                if(ConfigMaster.Instance.ObjInstTailSell.ShowSeparateReportsWnd) {
+                if(Global.UserSettings.Reference.ShowSeparateReportsWnd) {
                     if(eReportName == ReportsName.CashOrderList) {
                         if(MainWindow.Reference.ToolWndCashOrderReport != null) {
                             hwndWndFrame = Window.GetWindow(MainWindow.Reference.ToolWndCashOrderReport);
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.RefreshToolWindowOnPin, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshToolWindowOnPin, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(ex);
+                GeneralEvents.Reference.LogError(ex);
             }
         }
 
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger {
         /// <param name="sender"></param>
         /// <param name="deMsg"></param>
         private void OnErrorNotification(Object sender, string deMsg) {
-            Elogs_5(deMsg);
+            GeneralEvents.Reference.LogError(deMsg);
         }
 
         /// <summary>
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger {
                 // DynamicRep is on. Otherwise they get the static suffix.
                 if(GetUserType() == Constants.UserType.Customer) {
                     if(IsDynamicReportAllowed()) {
-                        if(ConfigMaster.Instance.ObjInstTailSell.DynamicRep) {
+                        if(Global.UserSettings.Reference.DynamicRep) {
                             Commons.SetPintitle(toolWnd, CommonTitle.DataCashReportTitle_02 + reportName + CommonTitle.DataCashReportTitle_04);
                         }
                         else {
@@ -575,8 +575,8 @@ namespace Pelralix.TradeTiger {
                     string strModule = string.Empty;
                     // A null IsDynCashRptEnablePB counts as false. Title part _09 needs that flag
                     // true and advance orders disabled.
-                    if(ConfigMaster.Instance.ObjInstTailSell.IsDynCashRptEnablePB.HasValue && ConfigMaster.Instance.ObjInstTailSell.IsDynCashRptEnablePB.Value
-                        && ConfigMaster.Instance.ObjInstTailSell.IsAdvanceOrderEnabled == false) {
+                    if(Global.UserSettings.Reference.IsDynCashRptEnablePB.HasValue && Global.UserSettings.Reference.IsDynCashRptEnablePB.Value
+                        && Global.UserSettings.Reference.IsAdvanceOrderEnabled == false) {
                         strModule = CommonTitle.DataCashReportTitle_09;
                     }
                     else {
@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger {
 
                     // The admin setting with advance orders shows the admin's e-mail, or nothing
                     // when admin is null.
-                    if(GetSettingtypeAdmin() == true && ConfigMaster.Instance.ObjInstTailSell.IsAdvanceOrderEnabled) {
+                    if(GetSettingtypeAdmin() == true && Global.UserSettings.Reference.IsAdvanceOrderEnabled) {
                         Commons.SetPintitle(toolWnd, string.Concat(CommonTitle.DataCashReportTitle_02, reportName, CommonTitle.DataCashReportTitle_07, strModule,
                             (admin == null ? "" : admin.CKitEmail)));
                     }
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.CashReportTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashReportTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger {
 
                 if(GetUserType() == Constants.UserType.Customer) {
                     if(IsDynamicReportAllowed()) {
-                        if(ConfigMaster.Instance.ObjInstTailSell.DynamicRep) {
+                        if(Global.UserSettings.Reference.DynamicRep) {
                             Commons.SetPintitle(toolWnd, CommonTitle.DataCashReportTitle_02 + reportName + CommonTitle.DataCashReportTitle_11);
                         }
                         else {
@@ -635,15 +635,15 @@ namespace Pelralix.TradeTiger {
                 }
                 else {
                     string strModule = string.Empty;
-                    if(ConfigMaster.Instance.ObjInstTailSell.IsDynCashRptEnablePB.HasValue && ConfigMaster.Instance.ObjInstTailSell.IsDynCashRptEnablePB.Value
-                        && ConfigMaster.Instance.ObjInstTailSell.IsAdvanceOrderEnabled == false) {
+                    if(Global.UserSettings.Reference.IsDynCashRptEnablePB.HasValue && Global.UserSettings.Reference.IsDynCashRptEnablePB.Value
+                        && Global.UserSettings.Reference.IsAdvanceOrderEnabled == false) {
                         strModule = CommonTitle.DataCashReportTitle_09;
                     }
                     else {
                         strModule = CommonTitle.DataCashReportTitle_10;
                     }
 
-                    if(GetSettingtypeAdmin() == true && ConfigMaster.Instance.ObjInstTailSell.IsAdvanceOrderEnabled) {
+                    if(GetSettingtypeAdmin() == true && Global.UserSettings.Reference.IsAdvanceOrderEnabled) {
                         Commons.SetPintitle(toolWnd, string.Concat(CommonTitle.DataCashReportTitle_02, reportName, CommonTitle.DataCashReportTitle_07, strModule, CommonTitle.DataCashReportTitle_14));
                     }
                     else {
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.CashReportTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashReportTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger {
         /// </summary>
         public void CashSimulationMode(string reportName, ToolWindow toolWnd, AdminUserInfo admin) {
             try {
-                if(GetSettingtypeAdmin() == true && ConfigMaster.Instance.ObjInstTailSell.IsAdvanceOrderEnabled) {
+                if(GetSettingtypeAdmin() == true && Global.UserSettings.Reference.IsAdvanceOrderEnabled) {
                     Commons.SetPintitle(toolWnd, CommonTitle.DataCashReportTitle_02 + reportName + CommonTitle.DataCashReportTitle_08 + admin.CKitEmail);
                 }
                 else {
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                Elogs_5(string.Concat(LogMessages.CashSimulationTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashSimulationTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
             }
         }
     }

@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (global::TradeTiger.Common.Instance.DeriLiveMode)
                         {
-                            if (global::TradeTiger.Common.Instance.DynamicRep)
+                            if (Global.UserSettings.Reference.DynamicRep)
                             {
                                 toolWnd.Title = strRetarget.E + reportName + strRTObject.M;
                             }
@@ -101,14 +101,14 @@ namespace Pelralix.TradeTiger
                         // and true and advanced orders are off. A null IsDynCashRptEnablePB
                         // selects strC521R500N100.W.
                         string accountType = String.Empty;
-                        accountType = global::TradeTiger.Common.Instance.IsDynCashRptEnablePB.HasValue &&
-                                      global::TradeTiger.Common.Instance.IsDynCashRptEnablePB.Value &&
-                                      global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled == false
+                        accountType = Global.UserSettings.Reference.IsDynCashRptEnablePB.HasValue &&
+                                      Global.UserSettings.Reference.IsDynCashRptEnablePB.Value &&
+                                      Global.UserSettings.Reference.IsAdvanceOrderEnabled == false
                                           ? strUAT91.AC
                                           : strC521R500N100.W;
 
                         if (global::TradeTiger.Common.Instance.IsAssosiated &&
-                            global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
+                            Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
                             // When admin is null an empty string is appended, so the title ends
                             // with the account type.
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
                         // DynamicRep changes the title.
                         if (global::TradeTiger.Common.Instance.DeriLiveMode)
                         {
-                            if (global::TradeTiger.Common.Instance.DynamicRep)
+                            if (Global.UserSettings.Reference.DynamicRep)
                             {
                                 toolWnd.Title = strStringTraceLog.M1 + reportName + strStringFnoReport8.C;
                             }
@@ -186,14 +186,14 @@ namespace Pelralix.TradeTiger
                         string accountType = String.Empty;
                         // The account type rule matches the live mode version, and a null flag
                         // selects strC521R500N100.W.
-                        accountType = global::TradeTiger.Common.Instance.IsDynCashRptEnablePB.HasValue &&
-                                      global::TradeTiger.Common.Instance.IsDynCashRptEnablePB.Value &&
-                                      global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled == false
+                        accountType = Global.UserSettings.Reference.IsDynCashRptEnablePB.HasValue &&
+                                      Global.UserSettings.Reference.IsDynCashRptEnablePB.Value &&
+                                      Global.UserSettings.Reference.IsAdvanceOrderEnabled == false
                                           ? strUAT91.AC
                                           : strC521R500N100.W;
 
                         if (global::TradeTiger.Common.Instance.IsAssosiated &&
-                            global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
+                            Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
                             toolWnd.Title = strStringTraceLog.M1 + reportName + strDurationQty.O + accountType + strStringFnoReport12.M;
                         }
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 if (global::TradeTiger.Common.Instance.IsAssosiated &&
-                    global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
+                    Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                 {
                     toolWnd.Title = strStringTraceLog.M1 + reportName + strStringFnoReport11.B + strOrdersDB.Kargf1(admin);
                 }
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (global::TradeTiger.Common.Instance.DeriLiveMode)
                     {
-                        if (global::TradeTiger.Common.Instance.DynamicRep)
+                        if (Global.UserSettings.Reference.DynamicRep)
                         {
                             MainWindow.Reference.ToolWndCashReport.Title = strRequestChannelColumn.C;
                         }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger
                     // Only an associated user with advanced orders enabled gets reportName in the
                     // title; everyone else gets the identity suffix.
                     if (global::TradeTiger.Common.Instance.IsAssosiated &&
-                        global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
+                        Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                     {
                         MainWindow.Reference.ToolWndCashReport.Title = strDTOException.M + reportName;
                     }
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger
             {
                 if (global::TradeTiger.Common.Instance.DeriLiveMode)
                 {
-                    if (global::TradeTiger.Common.Instance.DynamicRep)
+                    if (Global.UserSettings.Reference.DynamicRep)
                     {
                         MainWindow.Reference.ToolWndCashReport.Title = strStringUATFondLigneObject0.M1;
                     }
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
             else
             {
                 if (global::TradeTiger.Common.Instance.IsAssosiated &&
-                    global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
+                    Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                 {
                     MainWindow.Reference.ToolWndCashReport.Title = strOrderServices.Params + reportName;
                 }
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger
             {
                 if (global::TradeTiger.Common.Instance.DeriLiveMode)
                 {
-                    if (global::TradeTiger.Common.Instance.DynamicRep)
+                    if (Global.UserSettings.Reference.DynamicRep)
                     {
                         MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader11.O;
                     }
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             else
             {
                 if (global::TradeTiger.Common.Instance.IsAssosiated &&
-                    global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
+                    Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                 {
                     MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader14.O + reportName;
                 }
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger
             {
                 if (global::TradeTiger.Common.Instance.DeriLiveMode)
                 {
-                    if (global::TradeTiger.Common.Instance.DynamicRep)
+                    if (Global.UserSettings.Reference.DynamicRep)
                     {
                         MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader15.M;
                     }
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             else
             {
                 if (global::TradeTiger.Common.Instance.IsAssosiated &&
-                    global::TradeTiger.Common.Instance.IsAdvanceOrderEnabled)
+                    Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                 {
                     MainWindow.Reference.ToolWndFNOReport.Title = tabName + strStringLoader18.B + reportName;
                 }

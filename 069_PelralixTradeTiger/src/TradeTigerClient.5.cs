@@ -60,14 +60,14 @@ namespace Pelralix.TradeTiger
                 // through SaveReminder succeeds.
                 if (!Constants.IsTerminalLocked)
                 {
-                    Utils.OpenInPelralixBrowser(TradeTigerClient.Reference, url, "Pelralix Trade Tiger", browserOption.ToString());
+                    WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, url, "Pelralix Trade Tiger", browserOption.ToString());
                 }
                 else
                 {
                     SaveReminder("Window Location5");
                     if (TradeTigerClient.Reference.IsUnlockSucces)
                     {
-                        Utils.OpenInPelralixBrowser(TradeTigerClient.Reference, url, "Pelralix Trade Tiger", browserOption.ToString());
+                        WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, url, "Pelralix Trade Tiger", browserOption.ToString());
                         // The success flag is cleared after one use, so a single unlock opens at
                         // most one page and the next locked request has to unlock again.
                         TradeTigerClient.Reference.IsUnlockSucces = false;
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger
                     switch (clickedType)
                     {
                         case "mrERLPAN":
-                            Utils.OpenInPelralixBrowser(TradeTigerClient.Reference, WebLinks.PANAadhaarLink, "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
+                            WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, WebLinks.PANAadhaarLink, "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
                             break;
 
                         case "NomineeUpdate":
@@ -525,18 +525,18 @@ namespace Pelralix.TradeTiger
                             {
                                 if (ReKYCPopup.IsNomineeUpdateApiFailure(nomineeDetails) == SucessFailure.SUCCESS)
                                 {
-                                    Utils.OpenInPelralixBrowser(TradeTigerClient.Reference,
+                                    WebLinks.OpenBrowserWindow(TradeTigerClient.Reference,
                                         $"{ReKYCPopup.ReKYCPopUpInfoLinks(nomineeDetails)}", "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
                                 }
                                 else
                                 {
-                                    Message.Show("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails), Messages.OfflineOperationTitle);
+                                    CustomMessageBox.CustomMessageBox.Show("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails), Messages.OfflineOperationTitle);
                                     Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails));
                                 }
                             }
                             else
                             {
-                                Message.Show("Nominee Details API Error for your client Id. Message : ", Messages.OfflineOperationTitle);
+                                CustomMessageBox.CustomMessageBox.Show("Nominee Details API Error for your client Id. Message : ", Messages.OfflineOperationTitle);
                                 Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : ");
                             }
                             break;
@@ -569,11 +569,11 @@ namespace Pelralix.TradeTiger
             {
                 if (!string.IsNullOrEmpty(ReKYCPopup.ckycKRALink(ckycCaller)))
                 {
-                    Utils.OpenInPelralixBrowser(TradeTigerClient.Reference, ReKYCPopup.ckycKRALink(ckycCaller), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
+                    WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, ReKYCPopup.ckycKRALink(ckycCaller), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
                     return;
                 }
             }
-            Message.Show(ReKYCPopup.ckycKRALinkResponseError(ckycCaller), Messages.OfflineOperationTitle);
+            CustomMessageBox.CustomMessageBox.Show(ReKYCPopup.ckycKRALinkResponseError(ckycCaller), Messages.OfflineOperationTitle);
             Logger.Logger.GetLoggerInstance().LogActionButtonResponse(ReKYCPopup.ckycKRALinkResponseError(ckycCaller));
         }
         /// <summary>
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger
                     }
                     if (!string.IsNullOrEmpty(link))
                     {
-                        Utils.OpenInPelralixBrowser(TradeTigerClient.Reference, link, "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
+                        WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, link, "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
                     }
                 }
                 else
@@ -673,17 +673,17 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (ReKYCPopup.IsNomineeUpdateApiFailure(nomineeDetails) == SucessFailure.SUCCESS)
                                     {
-                                        Utils.OpenInPelralixBrowser(TradeTigerClient.Reference, ReKYCPopup.ReKYCPopUpInfoLinks(nomineeDetails), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
+                                        WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, ReKYCPopup.ReKYCPopUpInfoLinks(nomineeDetails), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
                                     }
                                     else
                                     {
-                                        Message.Show("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails), Messages.OfflineOperationTitle);
+                                        CustomMessageBox.CustomMessageBox.Show("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails), Messages.OfflineOperationTitle);
                                         Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails));
                                     }
                                 }
                                 else
                                 {
-                                    Message.Show("Nominee Details API Error for your client Id. Message : ", Messages.OfflineOperationTitle);
+                                    CustomMessageBox.CustomMessageBox.Show("Nominee Details API Error for your client Id. Message : ", Messages.OfflineOperationTitle);
                                     Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : ");
                                 }
                             }

@@ -87,14 +87,14 @@ namespace Pelralix.TradeTiger
                             groupAlertEntity.AlertCount = 1.ToString();
                             groupAlertEntity.AlertCreatedOn = DateTime.Now;
                             groupAlertEntity.AlertDate = CommonFunction.GetExchangeDateTime(Constants.ExchangeTime).ToString(ConstantStrings.UATDateTimeFormat);
-                            groupAlertEntity.AlertDestination = ConstantStrings.Zero;
+                            groupAlertEntity.AlertDestination = Constants.Zero;
 
                             // strSave must have at least five '$'-separated parts, or indexing [4]
                             // throws and the outer catch ends the whole save. When part 4 is the
                             // zero constant, every '0' in it becomes '1'. The parts are then
                             // joined with ConstantStrings.AtTheRate, not '$', so the stored key
                             // has a different separator from strSave.
-                            if (strSave.ToString().Split(new char[] { '$' })[4].Equals(ConstantStrings.Zero))
+                            if (strSave.ToString().Split(new char[] { '$' })[4].Equals(Constants.Zero))
                             {
                                 string[] separatedOnPipe = strSave.ToString().Split(new char[] { '$' });
                                 separatedOnPipe[4] = separatedOnPipe[4].Replace('0', '1');
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
                                 case ConstantStrings.weekFrame:
                                 case ConstantStrings.monthFrame:
                                     {
-                                        groupAlertEntity.AlertFrequency = ConstantStrings.One;
+                                        groupAlertEntity.AlertFrequency = Constants.One;
                                         break;
                                     }
                                 case ConstantStrings.hourFrame:
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
                             alertItem.Symbol = symbol;
                             // This repeats the key rule from the entity above, so the AlertList
                             // item and the entity carry the same AlertKey.
-                            if (strSave.ToString().Split(new char[] { '$' })[4].Equals(ConstantStrings.Zero))
+                            if (strSave.ToString().Split(new char[] { '$' })[4].Equals(Constants.Zero))
                             {
                                 string[] keyParts = strSave.ToString().Split(new char[] { '$' });
                                 keyParts[4] = keyParts[4].Replace('0', '1');
@@ -207,14 +207,14 @@ namespace Pelralix.TradeTiger
                                             // bar gap positive, so the sign comes only from Y2 -
                                             // Y1. Equal Index1 and Index2 divide by zero, and the
                                             // outer catch ends the save.
-                                            decimal slope = (Convert.ToDecimal(trendLine.Y2) - Convert.ToDecimal(trendLine.Y1)) /
-                                                            Math.Abs(Convert.ToDecimal(trendLine.Index2) - Convert.ToDecimal(trendLine.Index1));
+                                            decimal slope = (Convert.ToDecimal(trendLine.EndPrice) - Convert.ToDecimal(trendLine.StartPrice)) /
+                                                            Math.Abs(Convert.ToDecimal(trendLine.Endindex) - Convert.ToDecimal(trendLine.Startindex));
                                             // The line is projected to the latest bar. Example:
                                             // Y1=100, Y2=110, Index1=10, Index2=15 gives slope 2
                                             // and nextValue 112. With 20 bars, barsAhead = 20-15 =
                                             // 5 and projection = 10, so the line value is 122.
-                                            decimal nextValue = Convert.ToDecimal(trendLine.Y2) + slope;
-                                            decimal barsAhead = Convert.ToDecimal(chartContainer.ChartBaseData.Count - trendLine.Index2);
+                                            decimal nextValue = Convert.ToDecimal(trendLine.EndPrice) + slope;
+                                            decimal barsAhead = Convert.ToDecimal(chartContainer.ChartBaseData.Count - trendLine.Endindex);
                                             decimal projection = slope * barsAhead;
                                             decimal roundedSlope = Math.Round(slope, 2);
                                             // An absolute trigger is added to the projected value:
@@ -229,15 +229,15 @@ namespace Pelralix.TradeTiger
                                             }
 
                                             string toolId = trendLine.ToolId.ToString();
-                                            string extendLeft = ConstantStrings.Zero;
-                                            string extendRight = ConstantStrings.Zero;
-                                            if (trendLine.ExtendLeft)
+                                            string extendLeft = Constants.Zero;
+                                            string extendRight = Constants.Zero;
+                                            if (trendLine.LeftExtension)
                                             {
-                                                extendLeft = ConstantStrings.One;
+                                                extendLeft = Constants.One;
                                             }
-                                            if (trendLine.ExtendRight)
+                                            if (trendLine.RightExtension)
                                             {
-                                                extendRight = ConstantStrings.One;
+                                                extendRight = Constants.One;
                                             }
 
                                             // The field order here is the stored trend-line
@@ -253,17 +253,17 @@ namespace Pelralix.TradeTiger
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(trendLine.X1)
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(trendLine.Date1)
-                                                                                   .Replace(ConstantStrings.DateSeperator, "")
+                                                                                   .Append(trendLine.StartDate)
+                                                                                   .Replace(Constants.DateSeperator, "")
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(trendLine.Y1)
+                                                                                   .Append(trendLine.StartPrice)
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(trendLine.X2)
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(trendLine.Date2)
-                                                                                   .Replace(ConstantStrings.DateSeperator, "")
+                                                                                   .Append(trendLine.EndDate)
+                                                                                   .Replace(Constants.DateSeperator, "")
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(trendLine.Y2)
+                                                                                   .Append(trendLine.EndPrice)
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(extendLeft)
                                                                                    .Append(ConstantStrings.AtTheRate)
@@ -403,15 +403,15 @@ namespace Pelralix.TradeTiger
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(Convert.ToInt32(retracementLine.X1).ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(retracementLine.Date1.ToString().Replace(ConstantStrings.DateSeperator, ""))
+                                                                                   .Append(retracementLine.StartDate.ToString().Replace(Constants.DateSeperator, ""))
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(retracementLine.Y1.ToString())
+                                                                                   .Append(retracementLine.StartPrice.ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(Convert.ToInt32(retracementLine.X2).ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(retracementLine.Date2.ToString().Replace(ConstantStrings.DateSeperator, ""))
+                                                                                   .Append(retracementLine.EndDate.ToString().Replace(Constants.DateSeperator, ""))
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(retracementLine.Y2.ToString())
+                                                                                   .Append(retracementLine.EndPrice.ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(timeFrame)
                                                                                    .ToString();
@@ -475,19 +475,19 @@ namespace Pelralix.TradeTiger
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(Convert.ToInt32(fibLine.X1).ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(fibLine.Date1.ToString().Replace(ConstantStrings.DateSeperator, ""))
+                                                                                   .Append(fibLine.StartDate.ToString().Replace(Constants.DateSeperator, ""))
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(fibLine.Y1.ToString())
+                                                                                   .Append(fibLine.StartPrice.ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(Convert.ToInt32(fibLine.X2).ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(fibLine.Date2.ToString().Replace(ConstantStrings.DateSeperator, ""))
+                                                                                   .Append(fibLine.EndDate.ToString().Replace(Constants.DateSeperator, ""))
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(fibLine.Y2.ToString())
+                                                                                   .Append(fibLine.EndPrice.ToString())
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(fibLine.X3)
                                                                                    .Append(ConstantStrings.AtTheRate)
-                                                                                   .Append(fibLine.Date3.Replace(ConstantStrings.DateSeperator, ""))
+                                                                                   .Append(fibLine.RetDate.Replace(Constants.DateSeperator, ""))
                                                                                    .Append(ConstantStrings.AtTheRate)
                                                                                    .Append(timeFrame)
                                                                                    .ToString();
@@ -573,19 +573,19 @@ namespace Pelralix.TradeTiger
                                                      .Append(ConstantStrings.AtTheRate)
                                                      .Append(Convert.ToInt32(zone.X1).ToString())
                                                      .Append(ConstantStrings.AtTheRate)
-                                                     .Append(zone.Date1.ToString().Replace(ConstantStrings.DateSeperator, ""))
+                                                     .Append(zone.Date1.ToString().Replace(Constants.DateSeperator, ""))
                                                      .Append(ConstantStrings.AtTheRate)
                                                      .Append(zone.Y1.ToString())
                                                      .Append(ConstantStrings.AtTheRate)
                                                      .Append(Convert.ToInt32(zone.X2).ToString())
                                                      .Append(ConstantStrings.AtTheRate)
-                                                     .Append(zone.Date2.ToString().Replace(ConstantStrings.DateSeperator, ""))
+                                                     .Append(zone.Date2.ToString().Replace(Constants.DateSeperator, ""))
                                                      .Append(ConstantStrings.AtTheRate)
                                                      .Append(zone.Y2.ToString())
                                                      .Append(ConstantStrings.AtTheRate)
-                                                     .Append(zone.ExtendLeft ? ConstantStrings.One : ConstantStrings.Zero)
+                                                     .Append(zone.ZoneLeftExtn ? Constants.One : Constants.Zero)
                                                      .Append(ConstantStrings.AtTheRate)
-                                                     .Append(zone.ExtendRight ? ConstantStrings.One : ConstantStrings.Zero)
+                                                     .Append(zone.ZoneRightExtn ? Constants.One : Constants.Zero)
                                                      .Append(ConstantStrings.AtTheRate)
                                                      .Append(timeFrame.ToString())
                                                      .Append(ConstantStrings.AtTheRate);
@@ -608,9 +608,9 @@ namespace Pelralix.TradeTiger
                                             {
                                                 foreach (Target1New target4 in chartContainer.oToolHolder.OfType<Target1New>())
                                                 {
-                                                    if (target4.ToolName != null)
+                                                    if (target4.Name != null)
                                                     {
-                                                        if (target4.ToolName.Contains("TARGET1"))
+                                                        if (target4.Name.Contains("TARGET1"))
                                                         {
                                                             if (target4.SelectedStrikeTime == hash)
                                                             {
@@ -618,9 +618,9 @@ namespace Pelralix.TradeTiger
                                                             }
                                                         }
                                                     }
-                                                    if (target4.ToolName != null)
+                                                    if (target4.Name != null)
                                                     {
-                                                        if (target4.ToolName.Contains("TARGET2"))
+                                                        if (target4.Name.Contains("TARGET2"))
                                                         {
                                                             if (target4.SelectedStrikeTime == hash)
                                                             {
@@ -628,9 +628,9 @@ namespace Pelralix.TradeTiger
                                                             }
                                                         }
                                                     }
-                                                    if (target4.ToolName != null)
+                                                    if (target4.Name != null)
                                                     {
-                                                        if (target4.ToolName.Contains("TARGET3"))
+                                                        if (target4.Name.Contains("TARGET3"))
                                                         {
                                                             if (target4.SelectedStrikeTime == hash)
                                                             {
@@ -659,9 +659,9 @@ namespace Pelralix.TradeTiger
                                                 }
                                                 foreach (Target1New target3 in chartContainer.lstTools.OfType<Target1New>())
                                                 {
-                                                    if (target3.ToolName != null)
+                                                    if (target3.Name != null)
                                                     {
-                                                        if (target3.ToolName.Contains("TARGET1"))
+                                                        if (target3.Name.Contains("TARGET1"))
                                                         {
                                                             if (target3.SelectedStrikeTime == hash)
                                                             {
@@ -669,9 +669,9 @@ namespace Pelralix.TradeTiger
                                                             }
                                                         }
                                                     }
-                                                    if (target3.ToolName != null)
+                                                    if (target3.Name != null)
                                                     {
-                                                        if (target3.ToolName.Contains("TARGET2"))
+                                                        if (target3.Name.Contains("TARGET2"))
                                                         {
                                                             if (target3.SelectedStrikeTime == hash)
                                                             {
@@ -679,9 +679,9 @@ namespace Pelralix.TradeTiger
                                                             }
                                                         }
                                                     }
-                                                    if (target3.ToolName != null)
+                                                    if (target3.Name != null)
                                                     {
-                                                        if (target3.ToolName.Contains("TARGET3"))
+                                                        if (target3.Name.Contains("TARGET3"))
                                                         {
                                                             if (target3.SelectedStrikeTime == hash)
                                                             {
@@ -696,27 +696,27 @@ namespace Pelralix.TradeTiger
                                             // Target field is neither null nor the zero constant;
                                             // otherwise 0 fills that slot, so the field count
                                             // stays fixed.
-                                            if (alertItem.Target1 != null && alertItem.Target1 != ConstantStrings.Zero)
+                                            if (alertItem.Target1 != null && alertItem.Target1 != Constants.Zero)
                                             {
-                                                saveAlert.Append(target.TargetValue).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(target.Val).Append(ConstantStrings.AtTheRate);
                                             }
                                             else
                                             {
                                                 saveAlert.Append(0).Append(ConstantStrings.AtTheRate);
                                             }
 
-                                            if (alertItem.Target2 != null && alertItem.Target2 != ConstantStrings.Zero)
+                                            if (alertItem.Target2 != null && alertItem.Target2 != Constants.Zero)
                                             {
-                                                saveAlert.Append(target1.TargetValue).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(target1.Val).Append(ConstantStrings.AtTheRate);
                                             }
                                             else
                                             {
                                                 saveAlert.Append(0).Append(ConstantStrings.AtTheRate);
                                             }
 
-                                            if (alertItem.Target3 != null && alertItem.Target3 != ConstantStrings.Zero)
+                                            if (alertItem.Target3 != null && alertItem.Target3 != Constants.Zero)
                                             {
-                                                saveAlert.Append(target2.TargetValue).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(target2.Val).Append(ConstantStrings.AtTheRate);
                                             }
                                             else
                                             {
@@ -746,8 +746,8 @@ namespace Pelralix.TradeTiger
                                             alertItem.FillOpacity = zone.FillOpacity;
                                             alertItem.BorderColor = zone.BorderColor;
                                             alertItem.BorderStyle = zone.BorderStyle;
-                                            alertItem.ExtendLeft = zone.ExtendLeft;
-                                            alertItem.ExtendRight = zone.ExtendRight;
+                                            alertItem.ExtendLeft = zone.ZoneLeftExtn;
+                                            alertItem.ExtendRight = zone.ZoneRightExtn;
                                             alertItem.TextFont = zone.TextFont;
                                             // A support zone stores its TopValue as the zone alert
                                             // value, and a resistance zone stores its BottomValue.
