@@ -85,12 +85,12 @@ namespace Pelralix.TradeTiger
                 // Lot size comes from the scrip master for these instrument identifiers. For all
                 // others it comes from the order's own market lot.
                 string exCode = orderInfo.ExCode();
-                if (Global.InstrumentIdentifier.FUTIDX.ToString() == exCode || Global.InstrumentIdentifier.FUTSTK.ToString() == exCode)
+                if (Global.Constants.Instrument.FUTIDX.ToString() == exCode || Global.Constants.Instrument.FUTSTK.ToString() == exCode)
                 {
                     var DerScripMasterobj = (DerScripMaster)FOTokenWatch.GetScripMaster(CommonHelper.GetTradeCode(orderInfo.ExCode()), orderInfo.ScripCode);
                     messageData.LotSize = Convert.ToString(DerScripMasterobj);
                 }
-                else if (Global.InstrumentIdentifier.FUTCUR.ToString() == exCode || Global.InstrumentIdentifier.OPTCUR.ToString() == exCode)
+                else if (Global.Constants.Instrument.FUTCUR.ToString() == exCode || Global.Constants.Instrument.OPTCUR.ToString() == exCode)
                 {
                     var currencyScripMasterobj = (CurrencyScripMaster)FOTokenWatch.GetScripMaster(CommonHelper.GetTradeCode(orderInfo.ExCode()), orderInfo.ScripCode);
                     messageData.LotSize = Convert.ToString(currencyScripMasterobj);

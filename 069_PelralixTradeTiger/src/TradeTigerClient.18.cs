@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    this.WriteLogFileDetails(LanguageManager.GetLocalStringValue(10787));
+                    GeneralEvents.Reference.WriteLog(LanguageManager.GetLocalStringValue(10787));
                     //UnLocked succesfully
                     if (MainWindow.Reference.IsUnlockSucces)
                     {
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger
                 // has succeeded. The flag is not cleared here.
                 if (Constants.IsTerminalLocked)
                 {
-                    this.WriteLogFileDetails(LanguageManager.GetLocalStringValue(10787));
+                    GeneralEvents.Reference.WriteLog(LanguageManager.GetLocalStringValue(10787));
                     if (!MainWindow.Reference.IsUnlockSucces)
                         return false;
                 }

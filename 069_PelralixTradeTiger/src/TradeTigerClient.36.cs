@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger
                 // When no settings object exists yet, defaults are built into a local object and
                 // filled from the file. That local object is never stored on
                 // TradeTigerClient.Reference, so userSettings stays null after this branch.
-                if (TradeTigerClient.Reference.userSettings == null)
+                if (Global.UserSettings.Reference == null)
                 {
                     // If user deletes settings file without opening application and restarts
                     Global.UserSettings tempUserSettings = Core.Instance.InitializeDefaultUserSettings();
@@ -558,12 +558,12 @@ namespace Pelralix.TradeTiger
                     {
 
                         // Create tempuser settings from file in app local data
-                        Core.Instance.ReadSettingsFromFileInAppDataFolder(TradeTigerClient.Reference.userSettings);
+                        Core.Instance.ReadSettingsFromFileInAppDataFolder(Global.UserSettings.Reference);
                     }
                     else
                     {
                         // Create tempUserSettings from application user settings                         
-                        Core.Instance.ReadSettingsFromFileInSTTApplicationFolder(TradeTigerClient.Reference.userSettings);
+                        Core.Instance.ReadSettingsFromFileInSTTApplicationFolder(Global.UserSettings.Reference);
                     }
                 }
 

@@ -65,12 +65,12 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     SaveReminder("Window Location5");
-                    if (TradeTigerClient.Reference.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, url, "Pelralix Trade Tiger", browserOption.ToString());
                         // The success flag is cleared after one use, so a single unlock opens at
                         // most one page and the next locked request has to unlock again.
-                        TradeTigerClient.Reference.IsUnlockSucces = false;
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }
@@ -374,14 +374,14 @@ namespace Pelralix.TradeTiger
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(() =>
                     {
                         if (Constants.AppID != Constants.AppIDs.IGNITE_Excel_App)
-                            TradeTigerClient.Reference.RGCapGainRpts.Visibility = Visibility.Visible;
+                            MainWindow.Reference.RGCapGainRpts.Visibility = Visibility.Visible;
                         TradeTigerClient.Reference.ControlEnvironmentCheckBox.IsChecked = AppSettings.Default.controlEnvironMent;
                     }));
                 }
                 else
                 {
                     if (Constants.AppID != Constants.AppIDs.IGNITE_Excel_App)
-                        TradeTigerClient.Reference.RGCapGainRpts.Visibility = Visibility.Visible;
+                        MainWindow.Reference.RGCapGainRpts.Visibility = Visibility.Visible;
                     TradeTigerClient.Reference.ControlEnvironmentCheckBox.IsChecked = AppSettings.Default.controlEnvironMent;
                 }
                 CommonRequest.SendOPMarginSegmentwise(TradeTigerClient.Reference);
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
                             var nomineeDetails = ReKYCPopup.GetNomineeDetails();
                             if (nomineeDetails != null)
                             {
-                                if (ReKYCPopup.IsNomineeUpdateApiFailure(nomineeDetails) == SucessFailure.SUCCESS)
+                                if (ReKYCPopup.IsNomineeUpdateApiFailure(nomineeDetails) == SucessFailure.Sucess)
                                 {
                                     WebLinks.OpenBrowserWindow(TradeTigerClient.Reference,
                                         $"{ReKYCPopup.ReKYCPopUpInfoLinks(nomineeDetails)}", "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger
                                 var nomineeDetails = ReKYCPopup.GetNomineeDetails();
                                 if (nomineeDetails != null)
                                 {
-                                    if (ReKYCPopup.IsNomineeUpdateApiFailure(nomineeDetails) == SucessFailure.SUCCESS)
+                                    if (ReKYCPopup.IsNomineeUpdateApiFailure(nomineeDetails) == SucessFailure.Sucess)
                                     {
                                         WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, ReKYCPopup.ReKYCPopUpInfoLinks(nomineeDetails), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
                                     }

@@ -246,33 +246,33 @@ namespace Pelralix.TradeTiger
                                             // strips that text from the id, timestamp and
                                             // coordinates already written.
                                             groupAlertEntity.AlertParam = saveAlert.Append((int)((Indicator)trendLine).toolType)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(toolId)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeStamp)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(trendLine.X1)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(trendLine.StartDate)
                                                                                    .Replace(Constants.DateSeperator, "")
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(trendLine.StartPrice)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(trendLine.X2)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(trendLine.EndDate)
                                                                                    .Replace(Constants.DateSeperator, "")
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(trendLine.EndPrice)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(extendLeft)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(extendRight)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(alertValue)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(roundedSlope.ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeFrame)
                                                                                    .ToString();
                                             alertItem.AlertParam = groupAlertEntity.AlertParam;
@@ -319,13 +319,13 @@ namespace Pelralix.TradeTiger
                                             // The horizontal-line parameter string holds only the
                                             // type, id, timestamp, price and time frame.
                                             groupAlertEntity.AlertParam = saveAlert.Append((int)Constants.ToolType.HorizontalLine)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(horizontalLine.ToolId)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeStamp)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(horizontalLine.Val)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeFrame)
                                                                                    .ToString();
                                             alertItem.AlertParam = groupAlertEntity.AlertParam;
@@ -392,27 +392,27 @@ namespace Pelralix.TradeTiger
                                             // loses its separator. X1 and X2 are stored as whole
                                             // numbers through Convert.ToInt32.
                                             groupAlertEntity.AlertParam = saveAlert.Append((int)Constants.ToolType.Retracement)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(retracementId)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeStamp)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(alertItem.LevelValue)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(alertItem.RetracementLevel)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(Convert.ToInt32(retracementLine.X1).ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(retracementLine.StartDate.ToString().Replace(Constants.DateSeperator, ""))
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(retracementLine.StartPrice.ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(Convert.ToInt32(retracementLine.X2).ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(retracementLine.EndDate.ToString().Replace(Constants.DateSeperator, ""))
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(retracementLine.EndPrice.ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeFrame)
                                                                                    .ToString();
                                             alertItem.AlertParam = groupAlertEntity.AlertParam;
@@ -466,29 +466,29 @@ namespace Pelralix.TradeTiger
                                             }
 
                                             groupAlertEntity.AlertParam = saveAlert.Append((int)Constants.ToolType.FibonacciExtension)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(fibId)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeStamp)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(alertItem.LevelValue)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(Convert.ToInt32(fibLine.X1).ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(fibLine.StartDate.ToString().Replace(Constants.DateSeperator, ""))
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(fibLine.StartPrice.ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(Convert.ToInt32(fibLine.X2).ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(fibLine.EndDate.ToString().Replace(Constants.DateSeperator, ""))
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(fibLine.EndPrice.ToString())
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(fibLine.X3)
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(fibLine.RetDate.Replace(Constants.DateSeperator, ""))
-                                                                                   .Append(ConstantStrings.AtTheRate)
+                                                                                   .Append(Constants.ChrAtTheRate)
                                                                                    .Append(timeFrame)
                                                                                    .ToString();
                                             // Only the parameter string is copied for this tool.
@@ -559,36 +559,36 @@ namespace Pelralix.TradeTiger
 
                                             if (((Indicator)tool).toolType == Constants.ToolType.SupportZone)
                                             {
-                                                saveAlert.Append((int)Constants.ToolType.SupportZone).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append((int)Constants.ToolType.SupportZone).Append(Constants.ChrAtTheRate);
                                             }
                                             else
                                             {
-                                                saveAlert.Append((int)Constants.ToolType.ResistanceZone).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append((int)Constants.ToolType.ResistanceZone).Append(Constants.ChrAtTheRate);
                                             }
                                             // The zone string ends with a separator, because
                                             // target, mode, delta and line-type fields follow.
                                             saveAlert.Append(zoneId)
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(timeStamp)
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(Convert.ToInt32(zone.X1).ToString())
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(zone.Date1.ToString().Replace(Constants.DateSeperator, ""))
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(zone.Y1.ToString())
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(Convert.ToInt32(zone.X2).ToString())
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(zone.Date2.ToString().Replace(Constants.DateSeperator, ""))
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(zone.Y2.ToString())
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(zone.ZoneLeftExtn ? Constants.One : Constants.Zero)
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(zone.ZoneRightExtn ? Constants.One : Constants.Zero)
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(timeFrame.ToString())
-                                                     .Append(ConstantStrings.AtTheRate);
+                                                     .Append(Constants.ChrAtTheRate);
 
                                             Target1New target = new Target1New();
                                             Target1New target1 = new Target1New();
@@ -698,35 +698,35 @@ namespace Pelralix.TradeTiger
                                             // stays fixed.
                                             if (alertItem.Target1 != null && alertItem.Target1 != Constants.Zero)
                                             {
-                                                saveAlert.Append(target.Val).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(target.Val).Append(Constants.ChrAtTheRate);
                                             }
                                             else
                                             {
-                                                saveAlert.Append(0).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(0).Append(Constants.ChrAtTheRate);
                                             }
 
                                             if (alertItem.Target2 != null && alertItem.Target2 != Constants.Zero)
                                             {
-                                                saveAlert.Append(target1.Val).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(target1.Val).Append(Constants.ChrAtTheRate);
                                             }
                                             else
                                             {
-                                                saveAlert.Append(0).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(0).Append(Constants.ChrAtTheRate);
                                             }
 
                                             if (alertItem.Target3 != null && alertItem.Target3 != Constants.Zero)
                                             {
-                                                saveAlert.Append(target2.Val).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(target2.Val).Append(Constants.ChrAtTheRate);
                                             }
                                             else
                                             {
-                                                saveAlert.Append(0).Append(ConstantStrings.AtTheRate);
+                                                saveAlert.Append(0).Append(Constants.ChrAtTheRate);
                                             }
 
                                             saveAlert.Append(chartContainer.CurrentMode)
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(optionDelta.ToString())
-                                                     .Append(ConstantStrings.AtTheRate)
+                                                     .Append(Constants.ChrAtTheRate)
                                                      .Append(Constants.AlertLineType.Fixed);
 
                                             groupAlertEntity.AlertParam = saveAlert.ToString();

@@ -192,8 +192,8 @@ namespace Pelralix.TradeTiger
         }
         NVASystemDetails.CleanUp(SystemConfigInfo.Reference);
         IgniteFns.onLogOff(new IgniteCallUpdate(this.OnIgniteLogOff));
-        MainWindow.Reference.TabIgnite.Visibility = Visibility.Collapsed;
-        IgniteFns.CleanUpLogoff(MainWindow.Reference.TabIgnite.DataContext);
+        MainWindow.Reference.tabIgnite.Visibility = Visibility.Collapsed;
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.tabIgnite.DataContext);
         IgniteFns.CleanUpLogoff(MainWindow.Reference.UC_IgnCashIndices1.DataContext);
         IgniteFns.CleanUpLogoff(MainWindow.Reference.UC_ExchnageIndices1.DataContext);
         IgniteFns.CleanUpLogoff(MainWindow.Reference.UC_IgnVolatility.DataContext);
@@ -313,8 +313,8 @@ namespace Pelralix.TradeTiger
     /// </summary>
     private static void ResetLockLayout()
     {
-      MainWindow.Reference.btnLock.ToolTip = "";
-      MainWindow.Reference.btnLock.Content = MainWindow.Reference.TryFindResource("");
+      MainWindow.Reference.btnLockUnLock.ToolTip = "";
+      MainWindow.Reference.btnLockUnLock.Content = MainWindow.Reference.TryFindResource("");
       WM.UpdateMarketWatchOnExitProcess(MainWindow.Reference, false);
       if (MainWindow.Reference.pnlLockScreen.IsEnabled)
         MainWindow.Reference.pnlLockScreen.IsEnabled = false;
@@ -558,13 +558,13 @@ namespace Pelralix.TradeTiger
         {
           MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
           {
-            MainWindow.Reference.btnLock.IsEnabled = false;
+            MainWindow.Reference.btnLockUnLock.IsEnabled = false;
             MainWindow.Reference.UnlockTimerTick.IsEnabled = false;
           }));
         }
         else
         {
-          MainWindow.Reference.btnLock.IsEnabled = false;
+          MainWindow.Reference.btnLockUnLock.IsEnabled = false;
           MainWindow.Reference.UnlockTimerTick.IsEnabled = false;
         }
       }
