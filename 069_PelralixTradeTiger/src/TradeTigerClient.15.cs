@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
                         // throws if the lookup returns some other master type. If the lookup
                         // returns null, the ExpiryDate access throws, and the outer catch then
                         // stops the whole batch.
-                        DerScripMaster scripMaster = (DerScripMaster)Controller.FindScript(Global.Utility.GetExchangeCode(payLoadDeserialize[index].Exchange), payLoadDeserialize[index].Token);
+                        DerScripMaster scripMaster = (DerScripMaster)Controller.FindScript(Controller.GetExchangeCode(payLoadDeserialize[index].Exchange), payLoadDeserialize[index].Token);
                         confirmationMessage.ExpiryDate = scripMaster.ExpiryDate;
                     }
                     else
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
                 {
                     MarketWatchItem marketWatchItem = new MarketWatchItem();
                     marketWatchItem.Exchange = orderEventArgs.ExchangeName;
-                    marketWatchItem.ExchangeCode = Global.Utility.GetExchangeCode(orderEventArgs.ExchangeName);
+                    marketWatchItem.ExchangeCode = Controller.GetExchangeCode(orderEventArgs.ExchangeName);
                     marketWatchItem.Token = orderEventArgs.ScripCode;
                     ScripMaster scripMaster = Controller.FindScript(orderEventArgs.ExchangeName, orderEventArgs.ScripCode) as ScripMaster;
                     if (scripMaster != null)
@@ -579,10 +579,10 @@ namespace Pelralix.TradeTiger
                     if (Convert.ToInt32(marketWatchItem.Token) > 0)
                     {
                         Controller.GetMarketData(this).AddToMarketWatch(marketWatchItem, true, Constants.TTModules.MarketWatch);
-                        Controller.OpenStockBoardWindow(this, Global.Utility.GetExchangeCode(orderEventArgs.ExchangeName), orderEventArgs.ScripCode, false, null, Constants.TTModules.StockBoardAnalyser);
+                        Controller.OpenStockBoardWindow(this, Controller.GetExchangeCode(orderEventArgs.ExchangeName), orderEventArgs.ScripCode, false, null, Constants.TTModules.StockBoardAnalyser);
                     }
                     // Linked-scrip keys are the exchange code followed directly by the token.
-                    string SelectedScrip = new StringBuilder().Append(Global.Utility.GetExchangeCode(orderEventArgs.ExchangeName)).Append(orderEventArgs.ScripCode).ToString();
+                    string SelectedScrip = new StringBuilder().Append(Controller.GetExchangeCode(orderEventArgs.ExchangeName)).Append(orderEventArgs.ScripCode).ToString();
                     if (!Controller.GetLinkedScrips(this).ContainsKey(SelectedScrip))
                     {
                         return;
