@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             {
                 // All failures end here, including the casts, parses and splits above. The user
                 // sees no message, and any state already changed stays changed.
-                Trace.Error(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, Caller.Catch(ex));
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.Error(this, Caller.Catch(ex));
             }
         }
     }

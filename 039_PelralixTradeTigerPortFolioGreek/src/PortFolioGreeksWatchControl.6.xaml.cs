@@ -44,24 +44,24 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                    
                     //Common Greeks
                     oCGreek.dbOption = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Qty").ToString().ToInt();
-                    oCGreek.icall_Put = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Call_Put").ToString();
-                    oCGreek.dbStrike = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Strike").ToString().ToDouble();
-                    oCGreek.sExpiry = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Expiry").ToString();
-                    oCGreek.dbLTP = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
-                    oCGreek.CSpotPrice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Spot").ToString().ToDouble();
+                    oCGreek.optiontype = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Call_Put").ToString();
+                    oCGreek.strikeprice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Strike").ToString().ToDouble();
+                    oCGreek.expiry = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Expiry").ToString();
+                    oCGreek.Ltp = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
+                    oCGreek.spotprice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Spot").ToString().ToDouble();
                     oCGreek.FutPrice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Fut").ToString().ToDouble();
 
                     // The implied volatility and rate come from the global greeks settings, not
                     // from the row.
-                    oCGreek.dbIV = CCOmmon.customGreeksSetting.VolInPer;
+                    oCGreek.volatility = CCOmmon.customGreeksSetting.VolInPer;
                     oCGreek.interestrate = CCOmmon.customGreeksSetting.InterestRate;
 
-                    oCGreek.sUnderlying = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "UnderLying").ToString();
+                    oCGreek.underlying = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "UnderLying").ToString();
                     oCGreek.UOM = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Lot").ToString().ToInt();
                     oCGreek.sFormattedName = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "FormattedInsName").ToString();
                     oCGreek.Lot = iLot;
                     
-                    oCGreek.intToken = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Token").ToString().ToInt();
+                    oCGreek.token = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Token").ToString().ToInt();
                     oCGreek.bidqty = 0.0;
                     oCGreek.askqty = 0.0;
                     oCGreek.bid = 0.0;
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 DataRow[] dr = new DataRow[1];
                                 // Select is assumed to return the row for this token. If it does
                                 // not, dr[0] throws and the general catch below logs the error.
-                                dr = dthedge.Select("[Token] = " + oCGreek.intToken);
+                                dr = dthedge.Select("[Token] = " + oCGreek.token);
                                 dr[0]["Qty"] = oCGreek.Lot;
                                 dthedge.AcceptChanges();
                             }
@@ -96,22 +96,22 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(gridHedgePortfolio.GetCellValue(this.grdView2.FocusedRowHandle, "Token"))))
                     {
                         // Only option rows, marked "ce" or "pe", are rewritten in the hedge table.
-                        if (oCGreek.icall_Put == "ce" || oCGreek.icall_Put == "pe")
+                        if (oCGreek.optiontype == "ce" || oCGreek.optiontype == "pe")
                         {
-                            if (this.HedgeTokens.Contains(oCGreek.intToken))
+                            if (this.HedgeTokens.Contains(oCGreek.token))
                             {
                                 DataRow[] drs = new DataRow[1];
 
                                 lock (dthedge)
                                 {
-                                    string filter = "[Token] = " + oCGreek.intToken;
+                                    string filter = "[Token] = " + oCGreek.token;
                                     drs = dthedge.Select(filter);
 
                                     if (drs.Length > 0)
                                     {
                                         if (oCGreek.Lot == 0)
                                         {
-                                            oCGreek.Lot = ktokenvLotSize[oCGreek.intToken];
+                                            oCGreek.Lot = ktokenvLotSize[oCGreek.token];
                                         }
 
                                         // The whole row is replaced by position, so this array
@@ -121,16 +121,16 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         drs[0].ItemArray = new object[]
                                         {
                                             oCGreek.sFormattedName,
-                                            oCGreek.sUnderlying,
-                                            oCGreek.intToken,
+                                            oCGreek.underlying,
+                                            oCGreek.token,
                                             -1,
                                             "pe",
-                                            oCGreek.intToken,
-                                            oCGreek.dbLTP,
-                                            oCGreek.dbLTP,
+                                            oCGreek.token,
+                                            oCGreek.Ltp,
+                                            oCGreek.Ltp,
                                             oCGreek.Lot,
-                                            oCGreek.sExpiry,
-                                            oCGreek.dbStrike,
+                                            oCGreek.expiry,
+                                            oCGreek.strikeprice,
                                             0,
                                             oCGreek.Lot,
                                             0,
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                             0,
                                             0,
                                             0,
-                                            oCGreek.sUnderlying + " " + oCGreek.sExpiry,
+                                            oCGreek.underlying + " " + oCGreek.expiry,
                                             0,
                                             0,
                                             oCGreek.FutPrice
@@ -152,13 +152,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                             // Hedge greeks are stored under "HEDGE_" + token, which keeps them
                             // apart from portfolio entries for the same token.
-                            if (kTokenvGreeks.ContainsKey("HEDGE_" + oCGreek.intToken))
+                            if (kTokenvGreeks.ContainsKey("HEDGE_" + oCGreek.token))
                             {
-                                kTokenvGreeks["HEDGE_" + oCGreek.intToken] = oCGreek;
+                                kTokenvGreeks["HEDGE_" + oCGreek.token] = oCGreek;
                             }
                             else 
                             { 
-                                kTokenvGreeks.Add("HEDGE_" + oCGreek.intToken, oCGreek); 
+                                kTokenvGreeks.Add("HEDGE_" + oCGreek.token, oCGreek); 
                             }
                             this.RefreshGrid(oCGreek);
                         }
@@ -217,13 +217,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             // that item is not written back to kTokenvGreeks.
                             if (this.gridPortfolio.GetCellValue(griditem, "Qty").ToInt() == 0)
                             {
-                                item.dbLTP = 0.0;
-                                item.vDLTA = 0.0;
-                                item.vGAMA = 0.0;
-                                item.vTheta = 0.0;
-                                item.vVEGA = 0.0;
-                                item.dbIV = 0.0;
-                                item.vRHO = 0.0;
+                                item.Ltp = 0.0;
+                                item.delta = 0.0;
+                                item.gamma = 0.0;
+                                item.theta = 0.0;
+                                item.vega = 0.0;
+                                item.volatility = 0.0;
+                                item.rho = 0.0;
                                 item.PreviousDayExpiryClosePrice = 0.0;
                             }
                             else
@@ -496,10 +496,10 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         Items.CallPut = x["Call_Put"].ToString();
                         if (x["Qty"].ToString().ToInt() > maxQty)
                             maxQty = x["Qty"].ToString().ToInt();
-                        gn.dbIV = x["IV"].ToString().ToDouble() / 100.0;
-                        gn.CSpotPrice = Items.ClosePrice;
+                        gn.volatility = x["IV"].ToString().ToDouble() / 100.0;
+                        gn.spotprice = Items.ClosePrice;
                         gn.Lot = Items.Lot;
-                        gn.icall_Put = Items.CallPut;
+                        gn.optiontype = Items.CallPut;
                         gn.UOM = x["Qty"].ToString().ToInt();
                         gn.sFormattedName = x["FormattedInsName"].ToString();
                         Items.greeks = gn;
@@ -562,13 +562,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             {
                 // One feed message can go to both queues. dp feeds the profit and loss loop, and
                 // dq feeds the greeks display.
-                if (dm.ContainsKey(objMarketWatchVO.wToken.ToInt()))
+                if (dm.ContainsKey(objMarketWatchVO.Tick.Token.ToInt()))
                     dp.Enqueue(objMarketWatchVO);
                 
                 // Feed keys are stored in three forms: "@" + token for portfolio rows, "HEDGE_" +
                 // token for hedge rows, and the bare token. Any of these forms is enough to queue
                 // the update.
-                if (this.FeedKeys.Contains("@" + objMarketWatchVO.wToken) || this.FeedKeys.Contains("HEDGE_" + objMarketWatchVO.wToken) || this.FeedKeys.Contains(objMarketWatchVO.wToken.ToString()))
+                if (this.FeedKeys.Contains("@" + objMarketWatchVO.Tick.Token) || this.FeedKeys.Contains("HEDGE_" + objMarketWatchVO.Tick.Token) || this.FeedKeys.Contains(objMarketWatchVO.Tick.Token.ToString()))
                     dq.Enqueue(objMarketWatchVO);
 
             }
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         // 30*12) / 80 = 10.75. The average must be computed before
                                         // dbBuyQty grows, because it uses the old quantity as its
                                         // weight.
-                                        manualTradeReport.dbAverageBuy = ((manualTradeReport.dbAverageBuy * manualTradeReport.dbBuyQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbBuyQty + drItems["Qty"].ToDouble());
+                                        manualTradeReport.PreAvgBuyPrice = ((manualTradeReport.PreAvgBuyPrice * manualTradeReport.dbBuyQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbBuyQty + drItems["Qty"].ToDouble());
                                         manualTradeReport.dbBuyQty = manualTradeReport.dbBuyQty + drItems["Qty"].ToDouble();
                                     }
                                     else
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         // This is the same weighted average for the sell side. It
                                         // is also computed before dbSellQty is increased, so the
                                         // old quantity weights the old average.
-                                        manualTradeReport.dbAverageSell = ((manualTradeReport.dbAverageSell * manualTradeReport.dbSellQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbSellQty + drItems["Qty"].ToDouble());
+                                        manualTradeReport.PreAvgSellPrice = ((manualTradeReport.PreAvgSellPrice * manualTradeReport.dbSellQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbSellQty + drItems["Qty"].ToDouble());
                                         manualTradeReport.dbSellQty = manualTradeReport.dbSellQty + drItems["Qty"].ToDouble();
                                     }
                                 }
@@ -637,16 +637,16 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             if (drItems["BuySell"].ToString().ToUpper() == "B")
                             {
                                 manualTradeReport.dbBuyQty = drItems["Qty"].ToDouble();
-                                manualTradeReport.dbAverageBuy = drItems["Limitprice"].ToDouble();
+                                manualTradeReport.PreAvgBuyPrice = drItems["Limitprice"].ToDouble();
 
                             }
                             else
                             {
                                 manualTradeReport.dbSellQty = drItems["Qty"].ToDouble();
-                                manualTradeReport.dbAverageSell = drItems["Limitprice"].ToDouble();
+                                manualTradeReport.PreAvgSellPrice = drItems["Limitprice"].ToDouble();
                             }
                             // The report is keyed by MessageID. UpdateInMarketWatch and the
-                            // calculation loop look it up with the feed's wToken, so the MessageID
+                            // calculation loop look it up with the feed's Tick.Token, so the MessageID
                             // and that token must be the same number.
                             dm.Add(drItems["MessageID"].ToInt(), manualTradeReport);
 
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // Items are taken off the dp queue, which UpdateInMarketWatch fills only for
                     // tokens that are already keys in dm.
                     MarketWatchVO objMarketWatchVO = dp.Dequeue();
-                    ManualTradeReport objManualTradeReport1 = dm[Convert.ToInt32(objMarketWatchVO.wToken)];
+                    ManualTradeReport objManualTradeReport1 = dm[Convert.ToInt32(objMarketWatchVO.Tick.Token)];
                     // The lock on dm matches the one in btnRefreshPNL_Click, so averages and
                     // quantities are never read while they are half updated.
                     lock (dm)  /* THIS IS ADDED SO THAT SYCNHRONIZATION BETWEEN TWO THREADS WORKS */
@@ -714,11 +714,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             // 10 and selling 60 at 12 with the ask at 11 gives (12-10)*60 +
                             // (11-10)*40 = 160.
                             if (objManualTradeReport1.dbBuyQty == objManualTradeReport1.dbSellQty)
-                                objManualTradeReport1.dbClosedMTMP = (objManualTradeReport1.dbAverageSell - objManualTradeReport1.dbAverageBuy) * objManualTradeReport1.dbBuyQty;
+                                objManualTradeReport1.PrePNLPrice = (objManualTradeReport1.PreAvgSellPrice - objManualTradeReport1.PreAvgBuyPrice) * objManualTradeReport1.dbBuyQty;
                             else if (objManualTradeReport1.dbBuyQty > objManualTradeReport1.dbSellQty)
-                                objManualTradeReport1.dbClosedMTMP = (objManualTradeReport1.dbAverageSell - objManualTradeReport1.dbAverageBuy) * objManualTradeReport1.dbSellQty + (objMarketWatchVO.askPrice - objManualTradeReport1.dbAverageBuy) * (objManualTradeReport1.dbBuyQty - objManualTradeReport1.dbSellQty);
+                                objManualTradeReport1.PrePNLPrice = (objManualTradeReport1.PreAvgSellPrice - objManualTradeReport1.PreAvgBuyPrice) * objManualTradeReport1.dbSellQty + (objMarketWatchVO.askPrice - objManualTradeReport1.PreAvgBuyPrice) * (objManualTradeReport1.dbBuyQty - objManualTradeReport1.dbSellQty);
                             else if (objManualTradeReport1.dbBuyQty < objManualTradeReport1.dbSellQty)
-                                objManualTradeReport1.dbClosedMTMP = (objManualTradeReport1.dbAverageSell - objManualTradeReport1.dbAverageBuy) * objManualTradeReport1.dbBuyQty + (objManualTradeReport1.dbAverageSell - objMarketWatchVO.bidPrice) * (objManualTradeReport1.dbSellQty - objManualTradeReport1.dbBuyQty);
+                                objManualTradeReport1.PrePNLPrice = (objManualTradeReport1.PreAvgSellPrice - objManualTradeReport1.PreAvgBuyPrice) * objManualTradeReport1.dbBuyQty + (objManualTradeReport1.PreAvgSellPrice - objMarketWatchVO.bidPrice) * (objManualTradeReport1.dbSellQty - objManualTradeReport1.dbBuyQty);
 
                         }
                     }

@@ -79,8 +79,8 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     {
                                         // Keyed by the tick's own token, so this table is later
                                         // read by cash token through KFuttokenVCashtoken to supply
-                                        // spotvalue.
-                                        KCashtokenvLTP[Convert.ToInt32(mWVo.Token)] = Convert.ToSingle(mWVo.LTP);
+                                        // spotprice.
+                                        KCashtokenvLTP[Convert.ToInt32(mWVo.Tick.Token)] = Convert.ToSingle(mWVo.Tick.LTP);
                                        
                                     }
                                 }
@@ -101,31 +101,31 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 // FutureToken stays 0 when the option has no mapped future; 0 then
                                 // acts as "no future" in the dd check and in the lookups further
                                 // down.
-                                if (mWVo.ExchangeName == Constants.MCXFUT)
+                                if (mWVo.Tick.ExchangeName == Constants.MCXFUT)
                                 {
                                     if (rnScripMaster.Count != 0)
                                     {
-                                        if (kCurrOptvFut.ContainsKey(Convert.ToInt32(mWVo.Token)) == true)
+                                        if (kCurrOptvFut.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)) == true)
                                         {
-                                            FutureToken = kCurrOptvFut[Convert.ToInt32(mWVo.Token)];
+                                            FutureToken = kCurrOptvFut[Convert.ToInt32(mWVo.Tick.Token)];
                                         }
                                         // This indexer throws if the token is missing from the
                                         // master; the inner catch logs it and the tick is lost.
-                                        greeks.DerScriptype = rnScripMaster[mWVo.Token].Name;
+                                        greeks.DerScriptype = rnScripMaster[mWVo.Tick.Token].Name;
                                        
                                     }
 
                                 }
                                
-                                if (mWVo.ExchangeName == Constants.NFUT)
+                                if (mWVo.Tick.ExchangeName == Constants.NFUT)
                                 {
                                     if (nfScripMaster.Count != 0)
                                     {
-                                        if (kOptvFut.ContainsKey(Convert.ToInt32(mWVo.Token)) == true)
+                                        if (kOptvFut.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)) == true)
                                         {
-                                            FutureToken = kOptvFut[Convert.ToInt32(mWVo.Token)];
+                                            FutureToken = kOptvFut[Convert.ToInt32(mWVo.Tick.Token)];
                                         }
-                                        greeks.DerScriptype = nfScripMaster[mWVo.Token].Name;
+                                        greeks.DerScriptype = nfScripMaster[mWVo.Tick.Token].Name;
                                     }
                                 }
 
@@ -144,12 +144,12 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                                 // Futures ticks keep the future LTP table current so later option
                                 // ticks on the same underlying can use it as the future price.
-                                if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)))
                                 {
-                                    KFuttokenvLTP[Convert.ToInt32(mWVo.Token)] = Convert.ToSingle(mWVo.LTP);
+                                    KFuttokenvLTP[Convert.ToInt32(mWVo.Tick.Token)] = Convert.ToSingle(mWVo.Tick.LTP);
                                 }
 
-                                greeks.FutureToken = FutureToken;
+                                greeks.futtoken = FutureToken;
                                 int DaysRemain = 0;
                                 // Expiries missing from the table give 0 days remaining, which the
                                 // greek calculation receives as is.
@@ -157,19 +157,19 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 {
                                     DaysRemain = KExpiryVDaysRemaining[mWVo.Expiry];
                                 }
-                                greeks.expiry_date = DaysRemain;
+                                greeks.daysrem = DaysRemain;
                                 int lotsize = 0;
-                                if (ktokenvLotSize.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                if (ktokenvLotSize.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)))
                                 {
-                                    lotsize = ktokenvLotSize[Convert.ToInt32(mWVo.Token)];
+                                    lotsize = ktokenvLotSize[Convert.ToInt32(mWVo.Tick.Token)];
                                 }
 
                                 greeks.optiontype = mWVo.OptionType;
-                                // strike_price holds the instrument token, not a strike; every key
+                                // token holds the instrument token; every key
                                 // and row filter below uses it as the token.
-                                greeks.strike_price = Convert.ToInt32(mWVo.Token);
-                                greeks.undlyvalue = mWVo.LTP;
-                                greeks.IV = mWVo.IV;
+                                greeks.token = Convert.ToInt32(mWVo.Tick.Token);
+                                greeks.undlyvalue = mWVo.Tick.LTP;
+                                greeks.volatility = mWVo.IV;
                                 greeks.scripType = mWVo.ScripType;
 
                                 // Spot price order of preference: cash LTP of the cash token
@@ -177,26 +177,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 // tick.
                                 if (KFuttokenVCashtoken != null)
                                 {
-                                    if (KFuttokenVCashtoken.ContainsKey(greeks.FutureToken))
+                                    if (KFuttokenVCashtoken.ContainsKey(greeks.futtoken))
                                     {
-                                        if (KCashtokenvLTP.ContainsKey(KFuttokenVCashtoken[greeks.FutureToken]))
+                                        if (KCashtokenvLTP.ContainsKey(KFuttokenVCashtoken[greeks.futtoken]))
                                         {
-                                            greeks.spotvalue = KCashtokenvLTP[KFuttokenVCashtoken[greeks.FutureToken]];
+                                            greeks.spotprice = KCashtokenvLTP[KFuttokenVCashtoken[greeks.futtoken]];
                                         }
                                         else
                                         {
-                                            greeks.spotvalue = Convert.ToSingle(mWVo.FutLTP);
+                                            greeks.spotprice = Convert.ToSingle(mWVo.FutLTP);
                                         }
                                     }
                                     else
                                     {
-                                        greeks.spotvalue = Convert.ToSingle(mWVo.FutLTP);
+                                        greeks.spotprice = Convert.ToSingle(mWVo.FutLTP);
                                     }
 
                                 }
                                 else
                                 {
-                                    greeks.spotvalue = Convert.ToSingle(mWVo.FutLTP);
+                                    greeks.spotprice = Convert.ToSingle(mWVo.FutLTP);
                                 }
 
 
@@ -210,20 +210,20 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 {
                                     futPrice = Convert.ToDouble(mWVo.FutLTP);
                                 }
-                                if (KFutTokenVExpiry.ContainsKey(greeks.FutureToken))
+                                if (KFutTokenVExpiry.ContainsKey(greeks.futtoken))
                                 {
-                                    futExpiry = Pelralix.TradeTiger.Common.Util.GetStandardFormatDateTime(KFutTokenVExpiry[greeks.FutureToken]);
+                                    futExpiry = Pelralix.TradeTiger.Common.Util.GetStandardFormatDateTime(KFutTokenVExpiry[greeks.futtoken]);
                                 }
                                 greeks.expiry = mWVo.Expiry;
                                 // With no net position known for the token, one lot is used as the
                                 // quantity so the greeks are still computed per lot.
-                                if (KtokenvNetQty.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                if (KtokenvNetQty.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)))
                                 {
-                                    greeks.NetQty = KtokenvNetQty[Convert.ToInt32(mWVo.Token)];
+                                    greeks.qty = KtokenvNetQty[Convert.ToInt32(mWVo.Tick.Token)];
                                 }
                                 else
                                 {
-                                    greeks.NetQty = lotsize;
+                                    greeks.qty = lotsize;
                                 }
 
                                 greeks.OpenInterest = mWVo.OpenInterest;
@@ -240,25 +240,25 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 // tick.
                                 greeks.volatility = CCOmmon.customGreeksSetting.VolInPer;
                                 greeks.Interest = CCOmmon.customGreeksSetting.InterestRate;
-                                greeks.LastTradedPrice = mWVo.LTP;
+                                greeks.Ltp = mWVo.Tick.LTP;
 
                                 // Only tokens present in the future expiry table take the
                                 // portfolio and hedge path; every other tick goes to dmThreadOP.
-                                if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)))
                                 {
                                     // Only this write to the future LTP table is locked; the write
                                     // further up and the reads are not, so the lock protects only
                                     // writers that also take it.
                                     lock (KFuttokenvLTP)
                                     {
-                                        KFuttokenvLTP[Convert.ToInt32(mWVo.Token)] = Convert.ToSingle(mWVo.LTP);
+                                        KFuttokenvLTP[Convert.ToInt32(mWVo.Tick.Token)] = Convert.ToSingle(mWVo.Tick.LTP);
                                     }
                                     if (mWVo.ScripType == Constants.C_PF)
                                     {
                                         // Portfolio rows are matched by token and script type; if
                                         // no row exists the greeks are still stored in
                                         // kTokenvGreeks under the C_PF key.
-                                        if (KPortfolioTokens.ContainsKey(greeks.strike_price))
+                                        if (KPortfolioTokens.ContainsKey(greeks.token))
                                         {
                                             DataRow[] dr = new DataRow[1];
                                             // dt is locked for both the Select and the ItemArray
@@ -266,30 +266,30 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                             // finding the row and overwriting it.
                                             lock (dt)
                                             {
-                                                dr = dt.Select("" + (Constants.DER + "token_id='" + Convert.ToString(greeks.strike_price) + "' and " + Constants.SCRIPTYPE + "='" + Constants.C_PF + "'"));
+                                                dr = dt.Select("" + (Constants.DER + "token_id='" + Convert.ToString(greeks.token) + "' and " + Constants.SCRIPTYPE + "='" + Constants.C_PF + "'"));
 
                                                 if (dr.Length > 0)
                                                 {
-                                                    if (kTokenvGreeks.ContainsKey(Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)))
+                                                    if (kTokenvGreeks.ContainsKey(Constants.C_PF + "_" + Convert.ToString(greeks.token)))
                                                     {
-                                                        greeks tempgreek = kTokenvGreeks[Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)];
+                                                        greeks tempgreek = kTokenvGreeks[Constants.C_PF + "_" + Convert.ToString(greeks.token)];
                                                         // If the stored greeks for this token had zero
                                                         // quantity, one lot is used; otherwise the row's net
                                                         // quantity is taken. Both paths throw if the lot
                                                         // size table has no entry for the token.
-                                                        if (tempgreek.NetQty == 0)
+                                                        if (tempgreek.qty == 0)
                                                         {
-                                                            greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                            greeks.qty = ktokenvLotSize[greeks.token];
                                                         }else
-                                                         greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                         greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
                                                     }
                                                     else if (Convert.ToInt32(dr[0][Constants.NETQTY]) == 0)
                                                     {
-                                                        greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                        greeks.qty = ktokenvLotSize[greeks.token];
                                                     }
                                                     else
                                                     {
-                                                        greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                        greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
                                                     }
                                                     if (greeks.scripType == Constants.C_PF)
                                                     {
@@ -299,26 +299,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     // the table's column order and count exactly; a
                                                     // column added to dt without a value here makes the
                                                     // assignment throw.
-                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.optiontype,greeks.expiry, 0,greeks.NetQty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype,KtokenvAvgPrice.ContainsKey(greeks.strike_price) ? KtokenvAvgPrice[greeks.strike_price] : greeks.undlyvalue, greeks.LastTradedPrice};
+                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.DerScriptype, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype,greeks.expiry, 0,greeks.qty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype,KtokenvAvgPrice.ContainsKey(greeks.token) ? KtokenvAvgPrice[greeks.token] : greeks.undlyvalue, greeks.Ltp};
                                                 }
                                             }
 
                                             // Keys are the script type, an underscore and the
                                             // token, so portfolio and hedge entries for the same
                                             // token are stored separately.
-                                            if (kTokenvGreeks.ContainsKey(Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)))
+                                            if (kTokenvGreeks.ContainsKey(Constants.C_PF + "_" + Convert.ToString(greeks.token)))
                                             {
-                                                kTokenvGreeks[Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)] = greeks;
+                                                kTokenvGreeks[Constants.C_PF + "_" + Convert.ToString(greeks.token)] = greeks;
                                             }
                                             else
                                             {
-                                                kTokenvGreeks.Add(Constants.C_PF + "_" + Convert.ToString(greeks.strike_price), greeks);
+                                                kTokenvGreeks.Add(Constants.C_PF + "_" + Convert.ToString(greeks.token), greeks);
                                             }
                                         }
                                         // A token can be in both portfolio and hedge lists; both
                                         // rows are refreshed from the same greeks object, so its
-                                        // NetQty ends up as the value set for the hedge.
-                                        if (KHedgeTokens.ContainsKey(greeks.strike_price))
+                                        // qty ends up as the value set for the hedge.
+                                        if (KHedgeTokens.ContainsKey(greeks.token))
                                         {
                                             DataRow[] dr = new DataRow[1];
                                             lock (dthedge)
@@ -326,25 +326,25 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 // Unlike the portfolio filter, this one matches by
                                                 // token only and the value is unquoted, so it relies
                                                 // on the token column being numeric.
-                                                dr = dthedge.Select(Constants.DER + "token_id=" + Convert.ToString(greeks.strike_price));
+                                                dr = dthedge.Select(Constants.DER + "token_id=" + Convert.ToString(greeks.token));
 
                                                 if (dr.Length > 0)
                                                 {
-                                                    if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)))
+                                                    if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.token)))
                                                     {
-                                                        greeks tempgreek = kTokenvGreeks[Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)];
-                                                        if (tempgreek.NetQty == 0)
-                                                            greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                        greeks tempgreek = kTokenvGreeks[Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.token)];
+                                                        if (tempgreek.qty == 0)
+                                                            greeks.qty = ktokenvLotSize[greeks.token];
                                                         else
-                                                            greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                            greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
                                                     }
                                                     else if (Convert.ToInt32(dr[0][Constants.NETQTY]) == 0)
                                                     {
-                                                        greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                        greeks.qty = ktokenvLotSize[greeks.token];
                                                     }
                                                     else
                                                     {
-                                                        greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                        greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
                                                     }
 
                                                     if (greeks.scripType == Constants.C_PF)
@@ -354,16 +354,16 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     // Same layout as the portfolio row, except the
                                                     // average price column is written as 0 for hedge
                                                     // rows.
-                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.optiontype, greeks.expiry, 0, greeks.NetQty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype, 0, 0, greeks.LastTradedPrice };
+                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.DerScriptype, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype, greeks.expiry, 0, greeks.qty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype, 0, 0, greeks.Ltp };
                                                 }
                                             }
-                                            if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)))
+                                            if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.token)))
                                             {
-                                                kTokenvGreeks[Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)] = greeks;
+                                                kTokenvGreeks[Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.token)] = greeks;
                                             }
                                             else
                                             {
-                                                kTokenvGreeks.Add(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price), greeks);
+                                                kTokenvGreeks.Add(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.token), greeks);
                                             }
 
                                         }
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 }
 
                                 // Runs for every tick that reaches this point, portfolio or not,
-                                // after NetQty and the prices have been set.
+                                // after qty and the prices have been set.
                                 greekCalculation(greeks);
                             }
                         }

@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger.Tools
                     order = OrderFactory.CreateOrder(Utility.GetExchange(marketItem.Exchange), AdvOrderType.Normal, null);
 
                     order.Scrip = marketItem.ScripCode;
-                    order.BuySellType = buySellType;
+                    order.BuySell = buySellType;
                 }
                 catch (Exception ex)
                 {
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.Tools
                                 // unlike the position branch below, which fills in the full order.
                                 order = OrderFactory.CreateOrder(Utility.GetExchange(marketItem.Exchange), AdvOrderType.Normal, null);
                                 order.Scrip = marketItem.ScripCode;
-                                order.BuySellType = action == SS_ActionType.Buy ? BuySellType.Buy : BuySellType.Sell;
+                                order.BuySell = action == SS_ActionType.Buy ? BuySellType.Buy : BuySellType.Sell;
                                 break;
                             }
                         case SS_ActionType.SquareOff:
@@ -672,7 +672,7 @@ namespace Pelralix.TradeTiger.Tools
                                 // the order is created.
                                 order.ProductType = Utility.GetStandardProductType(scrip.OrderFlag, order.Exchange, false);
                                 order.Price = "0.00";
-                                order.ValidityType = OrderValidity.NR;
+                                order.Validity = OrderValidity.NR;
                                 // The owner is set only when the position has one; otherwise the
                                 // order keeps whatever CreateOrder gave it.
                                 if (!string.IsNullOrEmpty(scrip.Owner))
@@ -692,11 +692,11 @@ namespace Pelralix.TradeTiger.Tools
                                 {
                                     if (scrip.Quantity > 0)
                                     {
-                                        order.BuySellType = BuySellType.Sell;
+                                        order.BuySell = BuySellType.Sell;
                                     }
                                     else
                                     {
-                                        order.BuySellType = BuySellType.Buy;
+                                        order.BuySell = BuySellType.Buy;
                                     }
                                 }
                                 else
@@ -706,11 +706,11 @@ namespace Pelralix.TradeTiger.Tools
                                     // long here, giving Buy 0.
                                     if (scrip.Quantity >= 0)
                                     {
-                                        order.BuySellType = BuySellType.Buy;
+                                        order.BuySell = BuySellType.Buy;
                                     }
                                     else
                                     {
-                                        order.BuySellType = BuySellType.Sell;
+                                        order.BuySell = BuySellType.Sell;
                                     }
                                 }
                                 break;

@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             recentOrderObject.setRecommendedSource(RecommendedSource.GlobalMarketWatch);
                         }
-                        recentOrderObject.setOrderType(orderType);
+                        recentOrderObject.OrderType = orderType;
                         recentOrderObject.setSourceChannelOrderType(selectedRow[OmDataConstants.CF_SYSCODE].ToString());
                         recentOrderObject.setExchangeType(OrderUtility.getExchange(selectedRow[OmDataConstants.CO_EXCHANGE].ToString()));
                         recentOrderObject.setSegment(selectedRow[OmDataConstants.CF_STRATEGY_ID].ToString());
@@ -156,11 +156,11 @@ namespace Pelralix.TradeTiger.Tools
                         recentOrderObject.setSeries(selectedRow[OmDataConstants.CO_SERIES].ToString());
                         // Decimal.Parse uses the current culture and throws on an empty cell. The
                         // inner catch reports that failure and the method returns null.
-                        recentOrderObject.setOrderPrice(Decimal.Parse(selectedRow[OmDataConstants.CO_ORDERPRICE].ToString()));
+                        recentOrderObject.OrderPrice = Decimal.Parse(selectedRow[OmDataConstants.CO_ORDERPRICE].ToString());
                         // This is an unboxing cast. It only succeeds when the column holds an
                         // Int32; any other stored type throws InvalidCastException.
                         recentOrderObject.setTickGap((int)selectedRow[OmDataConstants.CO_TICK_GAP]);
-                        recentOrderObject.setScripName(selectedRow[OmDataConstants.CO_TRADING_SYMBOL].ToString());
+                        recentOrderObject.ScripName = selectedRow[OmDataConstants.CO_TRADING_SYMBOL].ToString();
                         recentOrderObject.setTradedQuantity(selectedRow[OmDataConstants.CO_TRADED_QTY].ToString());
                         recentOrderObject.setLowerTriggerPrice(Decimal.Parse(selectedRow[OmDataConstants.CO_LOWERTRIGGERPRICE].ToString()));
                         recentOrderObject.setExchangeOrderStatus(selectedRow[OmDataConstants.CF_EXCHANGEORDERSTATUS].ToString());
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Tools
 
                         // The cover-order trigger and stop-loss both take the CO_COTRIGPRICE
                         // value. A trailing step of 0 selects NTSL; any other value selects TSL.
-                        if (recentOrderObject.getAdvOrderType() == AdvOrderType.CoverOrder)
+                        if (recentOrderObject.AdvOrderType == AdvOrderType.CoverOrder)
                         {
                             var co = recentOrderObject as ITSLOrder;
                             decimal coPrice = Decimal.Parse(selectedRow[OmDataConstants.CO_COTRIGPRICE].ToString());
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             // Columns map as follows: target from CO_FLEXTRIGPRICE, stop-loss from
                             // CO_FLEXTRADPRICE, exit from CO_TARGETVAL.
-                            if (recentOrderObject.getAdvOrderType() == AdvOrderType.BracketOrder || recentOrderObject.getAdvOrderType() == AdvOrderType.BracketTSLOrder)
+                            if (recentOrderObject.AdvOrderType == AdvOrderType.BracketOrder || recentOrderObject.AdvOrderType == AdvOrderType.BracketTSLOrder)
                             {
                                 var bo = recentOrderObject as IBracketOrder;
                                 bo.setTargetPrice(Decimal.Parse(selectedRow[OmDataConstants.CO_FLEXTRIGPRICE].ToString()));
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Tools
                                 bo.setExitPrice(Decimal.Parse(selectedRow[OmDataConstants.CO_TARGETVAL].ToString()));
                                 recentOrderObject.setExcutedPrice(currStatus);
 
-                                if (recentOrderObject.getAdvOrderType() == AdvOrderType.BracketTSLOrder)
+                                if (recentOrderObject.AdvOrderType == AdvOrderType.BracketTSLOrder)
                                 {
                                     var boTSL = recentOrderObject as IBracketTSLOrder;
                                     // A trailing bracket reads its step from CO_NETPRICE. A step
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Tools
                                 // every other type gets source None.
                                 if (OrderSetting.Instance.GetChannelState() == Constants.User.New)
                                 {
-                                    if (recentOrderObject.getAdvOrderType() == AdvOrderType.BracketOrder)
+                                    if (recentOrderObject.AdvOrderType == AdvOrderType.BracketOrder)
                                     {
                                         if (currStatus == OrderCurrentStatus.Complete)
                                         {
@@ -336,13 +336,13 @@ namespace Pelralix.TradeTiger.Tools
                             // types carry only the untraded part, so total 100 with traded 40
                             // gives 60.
                             case OrderType.Cancel:
-                                if (recentOrderObject.getAdvOrderType() == AdvOrderType.BracketOrder)
+                                if (recentOrderObject.AdvOrderType == AdvOrderType.BracketOrder)
                                 {
-                                    recentOrderObject.setQuantity(int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()));
+                                    recentOrderObject.Quantity = int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString());
                                 }
                                 else
                                 {
-                                    recentOrderObject.setQuantity(int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()) - int.Parse(selectedRow[OmDataConstants.CO_TRADED_QTY].ToString()));
+                                    recentOrderObject.Quantity = int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()) - int.Parse(selectedRow[OmDataConstants.CO_TRADED_QTY].ToString());
                                 }
                                 break;
                             case OrderType.Modify:
@@ -350,26 +350,26 @@ namespace Pelralix.TradeTiger.Tools
                                 // the full total.
                                 if (currStatus != OrderCurrentStatus.Complete)
                                 {
-                                    recentOrderObject.setQuantity(int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()) - int.Parse(selectedRow[OmDataConstants.CO_TRADED_QTY].ToString()));
+                                    recentOrderObject.Quantity = int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()) - int.Parse(selectedRow[OmDataConstants.CO_TRADED_QTY].ToString());
                                 }
                                 else
                                 {
-                                    recentOrderObject.setQuantity(int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()));
+                                    recentOrderObject.Quantity = int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString());
                                 }
 
                                 // For bracket orders this replaces the quantity set just above. A
                                 // queued bracket sends the remaining quantity; any other state
                                 // sends the full total. For example, a partly executed bracket
                                 // with total 100 and traded 40 sends 100, not 60.
-                                if (recentOrderObject.getAdvOrderType() == AdvOrderType.BracketOrder || recentOrderObject.getAdvOrderType() == AdvOrderType.BracketTSLOrder)
+                                if (recentOrderObject.AdvOrderType == AdvOrderType.BracketOrder || recentOrderObject.AdvOrderType == AdvOrderType.BracketTSLOrder)
                                 {
                                     if (currStatus == OrderCurrentStatus.QueuedInOrderbook)
                                     {
-                                        recentOrderObject.setQuantity(int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()) - int.Parse(selectedRow[OmDataConstants.CO_TRADED_QTY].ToString()));
+                                        recentOrderObject.Quantity = int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()) - int.Parse(selectedRow[OmDataConstants.CO_TRADED_QTY].ToString());
                                     }
                                     else
                                     {
-                                        recentOrderObject.setQuantity(int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString()));
+                                        recentOrderObject.Quantity = int.Parse(selectedRow[OmDataConstants.CO_TOTAL_QUANTITY].ToString());
                                     }
                                 }
                                 break;
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.Tools
 
                         // A true result hands back the built order. Any other result shows the
                         // ORDER_MISSING warning and returns null.
-                        if (OrderUtility.checkIfOrderObjAbsent(recentOrderObject.getAdvOrderType(), recentOrderObject.getCurrentState()))
+                        if (OrderUtility.checkIfOrderObjAbsent(recentOrderObject.AdvOrderType, recentOrderObject.getCurrentState()))
                         {
                             return recentOrderObject;
                         }
