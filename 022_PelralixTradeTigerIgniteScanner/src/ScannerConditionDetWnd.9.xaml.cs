@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // decides and may return null, which aborts the order.
                 if (dgrScanResult.SelectedItems.Count > 1)
                 {
-                    var messageBoxResult = CustomMessageBox.CustomMessageBox.ShowCustomMsgBox("Please select single row cannot proceed with multiple row selection.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    var messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please select single row cannot proceed with multiple row selection.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
                 // Only the new order control path places an order here.
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 // A Trending selection (outside the new setup) clears the editor,
                                 // which forces the reload below whenever the name box is empty.
-                                if (selectedCondition.ScanName.Equals("Trending"))
+                                if (selectedCondition.Name.Equals("Trending"))
                                 {
                                     this.ctlConditions.BoundDataModel = null;
                                 }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // A heat map needs at least one row, while order shortcuts refuse more than one.
                 if (dgrScanResult.SelectedItems.Count == 0)
                 {
-                    var messageBoxResult = CustomMessageBox.CustomMessageBox.ShowCustomMsgBox("Please select atleast one row to view heatmap.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    var messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please select atleast one row to view heatmap.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
                 lstSbwGraph = new List<MarketWatchItem>();
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 // The enum is parsed from the interval combo's display text, so combo item text
                 // must match the IgniteScannerTimeFrame names.
-                Constants.IgniteScannerTimeFrame timeFrame = Pelralix.TradeTiger.Global.Utility.GetEnumValue<Pelralix.TradeTiger.Global.Constants.IgniteScannerTimeFrame>(this.cmbScanInterval.SelectedItem.ToString());
+                Constants.IgniteScannerTimeFrame timeFrame = Pelralix.TradeTiger.Global.EnumHelper.Parse<Pelralix.TradeTiger.Global.Constants.IgniteScannerTimeFrame>(this.cmbScanInterval.SelectedItem.ToString());
                 string timeInterval = "1Day";
                 // Interday and ThirtyMinutes both map to "30Minutes". Any time frame not listed
                 // keeps the "1Day" default.

@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         isUpdate = false;
                         if (scanResultWindow != null)
-                            scanResultWindow.RemoveFromQuote(conditionCollection.ScanId, conditionCollection.ConditionsLst, conditionCollection.socketScanDataID, IsMentor ? Constants.ScanUserType.Enhanced : Constants.ScanUserType.Default);
+                            scanResultWindow.RemoveFromQuote(conditionCollection.ScanId, conditionCollection.Conditions, conditionCollection.socketScanDataID, IsMentor ? Constants.ScanUserType.Enhanced : Constants.ScanUserType.Default);
 
 
                         // The same predefined check applies as in btnScan_Click. The status is
