@@ -492,14 +492,14 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         // For example, a spot of 123.45 becomes 12345.
                         Items.ClosePrice = Convert.ToInt32(x["Spot"].ToString().ToDouble() * 100);
                         Items.AskPrice = Convert.ToInt32(x["BestAsk"].ToString().ToDouble() * 100);
-                        Items.Qty = x["Qty"].ToString().ToInt();
-                        Items.CallPut = x["Call_Put"].ToString();
+                        Items.Netqty = x["Qty"].ToString().ToInt();
+                        Items.OptionType = x["Call_Put"].ToString();
                         if (x["Qty"].ToString().ToInt() > maxQty)
                             maxQty = x["Qty"].ToString().ToInt();
                         gn.volatility = x["IV"].ToString().ToDouble() / 100.0;
                         gn.spotprice = Items.ClosePrice;
                         gn.Lot = Items.Lot;
-                        gn.optiontype = Items.CallPut;
+                        gn.optiontype = Items.OptionType;
                         gn.UOM = x["Qty"].ToString().ToInt();
                         gn.sFormattedName = x["FormattedInsName"].ToString();
                         Items.greeks = gn;
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         
                         // In this call, 1 stands for buy and 2 for sell. A zero quantity counts as
                         // a buy.
-                        Items.nBuySell = x["Qty"].ToString().ToInt() >= 0 ? 1 : 2;
+                        Items.buy1sell2 = x["Qty"].ToString().ToInt() >= 0 ? 1 : 2;
                         Items.ListOfToken = db;
                         IndPayoffItems.Add(Items.token, Items);
                     }

@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         }
                                         // This indexer throws if the token is missing from the
                                         // master; the inner catch logs it and the tick is lost.
-                                        greeks.DerScriptype = rnScripMaster[mWVo.Tick.Token].Name;
+                                        greeks.underlying = rnScripMaster[mWVo.Tick.Token].Name;
                                        
                                     }
 
@@ -125,20 +125,20 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         {
                                             FutureToken = kOptvFut[Convert.ToInt32(mWVo.Tick.Token)];
                                         }
-                                        greeks.DerScriptype = nfScripMaster[mWVo.Tick.Token].Name;
+                                        greeks.underlying = nfScripMaster[mWVo.Tick.Token].Name;
                                     }
                                 }
 
-                                // DerScriptype is null when neither exchange branch matched, so
+                                // underlying is null when neither exchange branch matched, so
                                 // ToUpper throws here and the tick is dropped by the inner catch.
-                                if (dd.ContainsKey(greeks.DerScriptype.ToUpper()) && !dd.ContainsValue(FutureToken) && FutureToken != 0)
+                                if (dd.ContainsKey(greeks.underlying.ToUpper()) && !dd.ContainsValue(FutureToken) && FutureToken != 0)
                                 {
                                     // A future token is recorded once per underlying only when
                                     // that underlying is already a key and the token is new and
                                     // non-zero; WatchListChange is then called for that
                                     // underlying.
-                                    dd.Add(greeks.DerScriptype.ToUpper(), Convert.ToInt32(FutureToken));
-                                    WatchListChange(greeks.DerScriptype);
+                                    dd.Add(greeks.underlying.ToUpper(), Convert.ToInt32(FutureToken));
+                                    WatchListChange(greeks.underlying);
                                     
                                 }
 
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     // the table's column order and count exactly; a
                                                     // column added to dt without a value here makes the
                                                     // assignment throw.
-                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.DerScriptype, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype,greeks.expiry, 0,greeks.qty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype,KtokenvAvgPrice.ContainsKey(greeks.token) ? KtokenvAvgPrice[greeks.token] : greeks.undlyvalue, greeks.Ltp};
+                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.underlying, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype,greeks.expiry, 0,greeks.qty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.underlying + Constants.C_DELTA + greeks.optiontype,KtokenvAvgPrice.ContainsKey(greeks.token) ? KtokenvAvgPrice[greeks.token] : greeks.undlyvalue, greeks.Ltp};
                                                 }
                                             }
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     // Same layout as the portfolio row, except the
                                                     // average price column is written as 0 for hedge
                                                     // rows.
-                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.DerScriptype, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype, greeks.expiry, 0, greeks.qty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.DerScriptype + Constants.C_DELTA + greeks.optiontype, 0, 0, greeks.Ltp };
+                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.underlying, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype, greeks.expiry, 0, greeks.qty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.underlying + Constants.C_DELTA + greeks.optiontype, 0, 0, greeks.Ltp };
                                                 }
                                             }
                                             if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.token)))

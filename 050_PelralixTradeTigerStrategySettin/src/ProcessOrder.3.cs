@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 				switch (orderFromStrategy.OrderJoinType)
 				{
 				case 211:
-					this.LogString("BROKER BUY WITH ORDER id Status:");
+					Logger.Logger.LogString("BROKER BUY WITH ORDER id Status:");
 					// For these four status codes the reply's own Qty is discarded and the whole
 					// remaining open quantity is used. Example: BuyOpenQty 50 and reply Qty 10
 					// with Status "C" gives Qty 50, so open becomes 0 and traded goes up by 50.
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 					break;
 				case 400:
-					this.LogString("BROKER EXIT SELL");
+					Logger.Logger.LogString("BROKER EXIT SELL");
 					// Exit cases test the status stored on the order, not orderResp.Status, so a
 					// reply with such a code in Status alone does not swap in the open quantity.
 					if (orderFromStrategy.BuyStatus == "C" || orderFromStrategy.BuyStatus == "UC" || orderFromStrategy.BuyStatus == "UR" || orderFromStrategy.BuyStatus == "R")
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 					break;
 				case 401:
-					this.LogString("BROKER EXIT BUY");
+					Logger.Logger.LogString("BROKER EXIT BUY");
 					if (orderFromStrategy.SellStatus == "C" || orderFromStrategy.SellStatus == "UC" || orderFromStrategy.SellStatus == "UR" || orderFromStrategy.SellStatus == "R")
 					{
 						orderResp.ExecutedQty = orderFromStrategy.SellOpenQty;
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 		{
 			try
 			{
-				this.LogString("BROKER FOR RMS CALLBACK");
+				Logger.Logger.LogString("BROKER FOR RMS CALLBACK");
 				// Same lookups as the broker path. An unknown OrderID throws before ResponseStatus
 				// is set.
 				int userID = this.dicSheruIDvsUserID[rmsResp.SheruId];
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 				switch (orderFromStrategy.OrderJoinType)
 				{
 				case 211:
-					this.LogString("BROKER RMS CALLBACK BUY WITH ORDER ID _PL:");
+					Logger.Logger.LogString("BROKER RMS CALLBACK BUY WITH ORDER ID _PL:");
 					// The chosen amount is the whole open quantity. Example: BuyOpenQty 30 with
 					// BuyStatus "R" moves 30 to traded, and BUY_OPEN grows by 30.
 					if (orderFromStrategy.BuyStatus == "C" || orderFromStrategy.BuyStatus == "UC" || orderFromStrategy.BuyStatus == "UR" || orderFromStrategy.BuyStatus == "R")
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					// Same settle test as the broker exit path, traded plus remaining equal to
 					// total. It can pass even when the amount moved is 0, if the earlier figures
 					// already add up.
-					this.LogString("BROKER RMS CALLBACK EXIT SELL WITH ORDER ID");
+					Logger.Logger.LogString("BROKER RMS CALLBACK EXIT SELL WITH ORDER ID");
 					if (orderFromStrategy.BuyStatus == "C" || orderFromStrategy.BuyStatus == "UC" || orderFromStrategy.BuyStatus == "UR" || orderFromStrategy.BuyStatus == "R")
 					{
 						qty = orderFromStrategy.BuyOpenQty;
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 					break;
 				case 401:
-					this.LogString("BROKER RMS CALLBACK EXTI BUY WITH ORDER ID");
+					Logger.Logger.LogString("BROKER RMS CALLBACK EXTI BUY WITH ORDER ID");
 					// Case 401 is the only risk-check case that tests SellStatus. It moves the
 					// sell-side open quantity and settles against SELL_PENDING.
 					if (orderFromStrategy.SellStatus == "C" || orderFromStrategy.SellStatus == "UC" || orderFromStrategy.SellStatus == "UR" || orderFromStrategy.SellStatus == "R")

@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             {
                                 // Reached on the rethrow above. Only the fixed message and
                                 // exception are logged, and the request stays pending.
-                                APILogger.Instance.Error(Strings.Get(33653), err);
+                                APILogger.Instance.LogException(Strings.Get(33653), err);
                             }
                             #endregion
                             break;
