@@ -99,12 +99,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
 
                         // Any single region change may alter whether ALL should be ticked, so ALL
-                        // is brought back in line after each one; RegionList must hold a key for
+                        // is brought back in line after each one; ModuleList must hold a key for
                         // every region type that raises this event, or the indexer throws and the
                         // handler only logs.
                         if (regionType != SS_RegionType.ALL)
                         {
-                            UpdateWpfAllRegion(RegionList[regionType].IsVisible);
+                            UpdateWpfAllRegion(ModuleList[regionType].IsVisible);
                         }
 
                         if (item != null)
@@ -143,16 +143,16 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 if (isVisible)
                 {
-                    // RegionList includes ALL itself, so while ALL is still false this test fails
+                    // ModuleList includes ALL itself, so while ALL is still false this test fails
                     // and ALL is never ticked from here when a region is turned on.
-                    if (!RegionList.Any(x => x.Value.IsVisible == false))
+                    if (!ModuleList.Any(x => x.Value.IsVisible == false))
                     {
                         yk = false;
                         zq[SS_RegionType.ALL].IsVisible = true;
                         yk = true;
                     }
                 }
-                else if (RegionList.Any(x => x.Value.IsVisible == true))
+                else if (ModuleList.Any(x => x.Value.IsVisible == true))
                 {
                     yk = false;
                     zq[SS_RegionType.ALL].IsVisible = false;
@@ -215,13 +215,13 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
                     default:
                         {
-                            // An empty RegionList means module visibility has not been set up yet,
+                            // An empty ModuleList means module visibility has not been set up yet,
                             // so nothing but Recent is selected.
-                            if (RegionList.Count > 0)
+                            if (ModuleList.Count > 0)
                             {
-                                if (RegionList[regionType].IsEnabled)
+                                if (ModuleList[regionType].IsEnabled)
                                 {
-                                    if (RegionList[regionType].IsVisible == true)
+                                    if (ModuleList[regionType].IsVisible == true)
                                     {
                                         return true;
                                     }
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             try
             {
                 string filePath = Path.Combine(userFolder, "SearchWindow.xml");
-                List<SS_RegionType> selectedRegionList = RegionList.Where(o => o.Value.IsVisible == true).Select(o => o.Key).ToList();
+                List<SS_RegionType> selectedRegionList = ModuleList.Where(o => o.Value.IsVisible == true).Select(o => o.Key).ToList();
 
                 if (selectedRegionList.Count > 0)
                 {
@@ -418,11 +418,11 @@ namespace Pelralix.TradeTiger.SmartSearch
 
                         foreach (SS_RegionType region in data)
                         {
-                            // A saved key that RegionList does not contain throws here, and that
+                            // A saved key that ModuleList does not contain throws here, and that
                             // failure is reported instead of logged.
-                            if (RegionList[region].IsEnabled)
+                            if (ModuleList[region].IsEnabled)
                             {
-                                RegionList[region].IsVisible = true;
+                                ModuleList[region].IsVisible = true;
                             }
                         }
 
@@ -690,24 +690,24 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 if (!isLogin)
                 {
-                    if (RegionList.Any(x => x.Value.IsVisible == true))
+                    if (ModuleList.Any(x => x.Value.IsVisible == true))
                     {
                         OnSaveCall(actionType: SS_ActionType.SaveModuleVisibility);
                     }
 
                     SelectedSearchContent = string.Empty;
-                    RegionList.Values.ToList().ForEach(x => x.IsVisible = false);
+                    ModuleList.Values.ToList().ForEach(x => x.IsVisible = false);
 
-                    RegionList[SS_RegionType.ALL].IsEnabled = true;
-                    RegionList[SS_RegionType.FAQ].IsEnabled = true;
-                    RegionList[SS_RegionType.ALL].IsVisible = true;
+                    ModuleList[SS_RegionType.ALL].IsEnabled = true;
+                    ModuleList[SS_RegionType.FAQ].IsEnabled = true;
+                    ModuleList[SS_RegionType.ALL].IsVisible = true;
                 }
                 else
                 {
                     // ALL is cleared before the others are set, so that setting them does not set
                     // every region from ALL.
-                    RegionList[SS_RegionType.ALL].IsVisible = false;
-                    RegionList.Values.ToList().ForEach(x => x.IsVisible = true);
+                    ModuleList[SS_RegionType.ALL].IsVisible = false;
+                    ModuleList.Values.ToList().ForEach(x => x.IsVisible = true);
 
                     if (IsRefFolderAvaiable())
                     {
@@ -715,21 +715,21 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                     else
                     {
-                        RegionList[SS_RegionType.ALL].IsVisible = true;
+                        ModuleList[SS_RegionType.ALL].IsVisible = true;
                     }
 
-                    RegionList[SS_RegionType.HINTS].IsEnabled = false;
-                    RegionList[SS_RegionType.RECENT].IsEnabled = false;
+                    ModuleList[SS_RegionType.HINTS].IsEnabled = false;
+                    ModuleList[SS_RegionType.RECENT].IsEnabled = false;
 
                     // The Transaction section is available only to the admin login state.
                     if (Utility.UserState != Constants.User.AdminLogin)
                     {
-                        RegionList[SS_RegionType.TRANSACTION].IsEnabled = false;
+                        ModuleList[SS_RegionType.TRANSACTION].IsEnabled = false;
                     }
 
-                    if (RegionList[SS_RegionType.ALL].IsSelected)
+                    if (ModuleList[SS_RegionType.ALL].IsSelected)
                     {
-                        RegionList[SS_RegionType.ALL].IsSelected = false;
+                        ModuleList[SS_RegionType.ALL].IsSelected = false;
                     }
                 }
             }
