@@ -84,6 +84,12 @@ namespace Pelralix.TradeTiger.SmartSearch
 
         public bool IsEnabled { get; set; }
 
+        /// <summary>
+        /// Whether the region is selected: when the popup closes with no region selected the view
+        /// model selects ALL, and the module visibility update at login clears ALL's selection.
+        /// </summary>
+        public bool IsSelected { get; set; }
+
         public bool IsVisible
         {
             get { return _isVisible; }
