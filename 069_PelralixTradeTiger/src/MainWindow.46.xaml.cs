@@ -314,16 +314,16 @@ namespace Pelralix.TradeTiger
                     // is caught below.
                     Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (Constants.TTClient.UCTodaysCallStmnt == null)
+                        if (Constants.TTClient.UCTodaysCallStatement == null)
                         {
-                            Constants.TTClient.CreateTodaysCallStmntControl();
+                            Constants.TTClient.InitTodaysCallStatement();
                         }
-                        Constants.TTClient.UCTodaysCallStmnt.SetData(this.ResearchTab);
+                        Constants.TTClient.UCTodaysCallStatement.SetData(this.ResearchTab);
                         if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                         {
                             CustomDocumentWindow cust = new CustomDocumentWindow();
                             cust.KeyUp += ToolWindow_KeyUp;
-                            cust.Content = Constants.TTClient.UCTodaysCallStmnt;
+                            cust.Content = Constants.TTClient.UCTodaysCallStatement;
                             cust.FloatingWindowResizable = true;
                             cust.IsCloseEnabled = true;
                             cust.IsMaximizeEnabled = true;
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger
                         {
                             CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                             cust.Title = LanguageManager.GetMWText("FormTodaysCallStmt_Title").Replace("&", "_");
-                            cust.Content = Constants.TTClient.UCTodaysCallStmnt;
+                            cust.Content = Constants.TTClient.UCTodaysCallStatement;
                         }
             }));
                 // This runs on the calling thread after the dispatcher work has finished.

@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
                 // underlying; the integrated option chain never takes this path.
                 if (tick != null && !UCOptionChain.IsIntegratedInTT)
                {
-                   FeedServerExchanges FsExh = Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM);
+                   FeedServerExchanges FsExh = TradeTigerClient.Reference.FeedServerExchanges;
 
                    MarketWatchItem mrk = new MarketWatchItem();
                    mrk.Symbol = Constants.GetExchangeSymbol(optChainInfo.Exchange.ToString());
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
                 // the same instance.
                 if (Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow == null)
                 {
-                    Pelralix.TradeTiger.Global.Constants.optionChainVM.CreateAdvanceBulkOrderWindow();
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.InitializeAdvanceBulkOrder();
                 }
                 if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
@@ -243,10 +243,10 @@ namespace Pelralix.TradeTiger
                         // The market watch control is registered under the same key as the tool
                         // window; the ContainsKey check stops a second Add from throwing when the
                         // dictionary already holds it.
-                        if (!Pelralix.TradeTiger.Global.Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM).DicMarketWatchCollection.ContainsKey(toolWndKey))
+                        if (!TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(toolWndKey))
                         {
                             MarketWatchControl marketWatchCtrl = CreateMarketWatchControl(toolWndKey, titleSO, true, false);
-                            Pelralix.TradeTiger.Global.Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM).DicMarketWatchCollection.Add(toolWndKey, marketWatchCtrl);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Add(toolWndKey, marketWatchCtrl);
                             Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption.GridFOMarketWatchContainer.Children.Add(marketWatchCtrl);
                         }
                         Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption.AddSmartOption_UIScriptsToMarketWatch(tick);
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
                         // already carry one; the request always uses the NSE index exchange.
                         if (tick.LastTradedPrice <= 0)
                         {
-                            FeedServerExchanges FsExh = Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM);
+                            FeedServerExchanges FsExh = TradeTigerClient.Reference.FeedServerExchanges;
                             MarketWatchItem mrk = new MarketWatchItem();
                             mrk.Symbol = Constants.GetExchangeSymbol(Constants.IndexExchNSE);
                             mrk.ExCode = Constants.IndexExchNSE;
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger
                 // window.
                 if (Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI == null)
                 {
-                    Pelralix.TradeTiger.Global.Constants.optionChainVM.CreateAggregateOI();
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.InitAggregateOI();
                 }
 
                 if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
@@ -476,14 +476,14 @@ namespace Pelralix.TradeTiger
                 {
                     this.kr.Title = " : Ignite Call Performance";
                     Constants.IsIgPerformanceOpen = true;
-                    Constants.optionChainVM.LoadIgniteCallPerformance();
+                    Constants.optionChainVM.CreateIgniteCallPerform();
                     this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallPerformsVM;
                 }
                 else if (type == Constants.eAccessModule.XLTCalls)
                 {
                     this.kr.Title = " : XLT Call Performance";
                     Constants.IsXltPerformanceOpen = true;
-                    Constants.optionChainVM.LoadXltCallPerformance();
+                    Constants.optionChainVM.CreateXltCallPerform();
                     this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltCallPerformsVM;
                     Constants.optionChainVM.xltCallPerformsVM.IxltCallPerformsVMOne(true);
                     Constants.optionChainVM.xltCallPerformsVM.CxltCallPerformsVM(true);
@@ -531,13 +531,13 @@ namespace Pelralix.TradeTiger
                 if (type == Constants.eAccessModule.IgniteCalls)
                 {
                     Constants.IsIgniteCallsWatchOpen = true;
-                    Constants.optionChainVM.LoadIgniteCallsWatch();
+                    Constants.optionChainVM.CreateCallWatch();
                     this.ks.Title = " : Ignite Calls Watch";
                     this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallWatch;
                 }
                 else if (type == Constants.eAccessModule.XLTCalls)
                 {
-                    Constants.optionChainVM.LoadXltCallsWatch();
+                    Constants.optionChainVM.LoadXltPicksCalls();
                     Constants.IsXltCallWatchOpen = true;
                     this.ks.Title = " : XLT Calls Watch";
                     this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltPicks;
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
                     this.ku.Owner = this;
                     if (Constants.optionChainVM.XltCallGenerate == null)
                     {
-                        Constants.optionChainVM.CreateXltCallGenerate();
+                        Constants.optionChainVM.InitXltCallGenerate();
                     }
                     this.ku.Content = Constants.optionChainVM.XltCallGenerate;
                     this.ku.SizeToContent = SizeToContent.WidthAndHeight;
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.optionChainVM.IgniteOddEnhance == null)
                 {
-                    Constants.optionChainVM.CreateIgniteOddEnhance(pType);
+                    Constants.optionChainVM.InitOddEnhancer(pType);
                 }
                 // The editor window is reused until it closes. Content and parameters are reset on
                 // every call, and ShowDialog blocks until the user closes it.

@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace(">> Exception in CreateTradeHunterCallGenerationToolWindow >> Error Message: ", ex);
+                GeneralEvents.Reference.LogException(">> Exception in CreateTradeHunterCallGenerationToolWindow >> Error Message: ", ex);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on ToolsCeveatScanner_Click >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on ToolsCeveatScanner_Click >>Error Message >> ", ex);
             }  
 
         }
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("Exception in CreateTradeHunterLevelWatchToolWindow; Error Message: ", ex);
+                GeneralEvents.Reference.LogException("Exception in CreateTradeHunterLevelWatchToolWindow; Error Message: ", ex);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
 
                 }
                 this.ky.Title = TradeHunter.eStrategyType.Backtest.ToString();
-                TradeTigerClient.Reference.DeclareCeveatScannerObject();
+                TradeTigerClient.Reference.InitCaveatScanner();
                 this.ky.Content = TradeTigerClient.Reference.thCeveatScanner;
                 ky.Activate();
 
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("Exception in CreateHunterCeveatScannerWindow; Error Message: ", ex);
+                GeneralEvents.Reference.LogException("Exception in CreateHunterCeveatScannerWindow; Error Message: ", ex);
 
             }
 
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("Exception in HunterDshScanWatch; Error Message: ", ex);
+                GeneralEvents.Reference.LogException("Exception in HunterDshScanWatch; Error Message: ", ex);
 
             }
         }
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_TradeHunterCalls >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_TradeHunterCalls >>Error Message >> ", ex);
             }
         }
         #endregion
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_TradePerformance >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_TradePerformance >>Error Message >> ", ex);
             }
         }
         #endregion
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
             }
         }
 
@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
             }
         }
 
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_XLTOptPerformanceWatchWindow >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_XLTOptPerformanceWatchWindow >>Error Message >> ", ex);
             }
         }
         #endregion
@@ -737,7 +737,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace(">> Exception in CreateXltOptCallGenerationWindow >> Error Message: ", ex);
+                GeneralEvents.Reference.LogException(">> Exception in CreateXltOptCallGenerationWindow >> Error Message: ", ex);
             }
         }
 
@@ -800,7 +800,7 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        WriteDebugLog.Instance.Log("TradeHunterManager.Instance().RohitScanner object is null");
+                        GeneralEvents.Reference.Debug("TradeHunterManager.Instance().RohitScanner object is null");
                     }
                 }
 
@@ -817,7 +817,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace(">> Exception in CreateRohitScannerToolWindow >> Error Message: ", ex);
+                GeneralEvents.Reference.LogException(">> Exception in CreateRohitScannerToolWindow >> Error Message: ", ex);
             }
         }
 
@@ -856,7 +856,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_RohitScanner >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_RohitScanner >>Error Message >> ", ex);
             }
         }
         #endregion

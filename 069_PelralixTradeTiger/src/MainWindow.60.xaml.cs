@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
                 wndErrorsScreen.Owner = this;
                 // The cheque option on the errors screen follows the login state of the first
                 // TradeTiger2 window, not of this window.
-                wndErrorsScreen.IsWindowChequeEnabled = Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(EnumerableExtensions.First(Constants.TradeTiger2Window));
+                wndErrorsScreen.IsWindowChequeEnabled = Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(TradeTigerClient.Reference);
                 wndErrorsScreen.OnSaveLayoutHandlerEvent += new WndErrorsScreen.OnSaveLayoutHandler(WndErrorsScreen_OnSaveLayoutHandler);
             }
         }
@@ -79,14 +79,14 @@ namespace Pelralix.TradeTiger
             switch (ActionToPerform)
             {
                 case Constants.ActionName.PlaceBuyOrder:
-                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(EnumerableExtensions.First(Constants.TradeTiger2Window)))
+                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(TradeTigerClient.Reference))
                     {
                         // On a locked terminal the lock message is always shown first. The order
                         // window opens only if IsUnlockSucces is already true by the time the
                         // message call returns.
                         if (Constants.IsTerminalLocked)
                         {
-                            Functions.ShowAddToBasketInfo(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.LockTradeMsg);
+                            Functions.ShowAddToBasketInfo(TradeTigerClient.Reference, Constants.LockTradeMsg);
                             if (IsUnlockSucces)
                             {
                                 // A failed validation shows an error box whose text is the
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
                                 // window starts from this state rather than one left by an earlier
                                 // order.
                                 Constants.IsOrdTypeRb = false;
-                                Order.OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, Constants.OrderTradeType.BUY);
+                                Order.OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, Constants.OrderTradeType.BUY);
                             }
                         }
                         else
@@ -114,14 +114,14 @@ namespace Pelralix.TradeTiger
                                 return;
                             }
                             Constants.IsOrdTypeRb = false;
-                            Order.OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, Constants.OrderTradeType.BUY);
+                            Order.OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, Constants.OrderTradeType.BUY);
                         }
                     }
                     break;
                 case Constants.ActionName.PlaceSellOrder:
                     // The sell order goes straight to validation after the login check and does
                     // not read IsTerminalLocked or IsUnlockSucces.
-                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(EnumerableExtensions.First(Constants.TradeTiger2Window)))
+                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(TradeTigerClient.Reference))
                     {
                         if (MFUtilFun.PlaceValidationChecksForOrder() == false)
                         {
@@ -129,17 +129,17 @@ namespace Pelralix.TradeTiger
                             return;
                         }
                         Constants.IsOrdTypeRb = false;
-                        Order.OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, Constants.OrderTradeType.SELL);
+                        Order.OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, Constants.OrderTradeType.SELL);
                     }
                     break;
                 case Constants.ActionName.FreezeBuyOrder:
                     // Freeze buy follows the same lock, unlock and validation sequence as the buy
                     // order and only changes the trade type passed to the window.
-                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(EnumerableExtensions.First(Constants.TradeTiger2Window)))
+                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(TradeTigerClient.Reference))
                     {
                         if (Constants.IsTerminalLocked)
                         {
-                            Functions.ShowAddToBasketInfo(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.LockTradeMsg);
+                            Functions.ShowAddToBasketInfo(TradeTigerClient.Reference, Constants.LockTradeMsg);
                             if (IsUnlockSucces)
                             {
                                 if (MFUtilFun.PlaceValidationChecksForOrder() == false)
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger
                                     return;
                                 }
                                 Constants.IsOrdTypeRb = false;
-                                Order.OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZBUY);
+                                Order.OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZBUY);
                             }
                         }
                         else
@@ -159,18 +159,18 @@ namespace Pelralix.TradeTiger
                                 return;
                             }
                             Constants.IsOrdTypeRb = false;
-                            Order.OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZBUY);
+                            Order.OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZBUY);
                         }
                     }
                     break;
                 case Constants.ActionName.FreezeSellOrder:
                     // Freeze sell follows the same sequence as freeze buy, with FREEZSELL as the
                     // trade type.
-                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(EnumerableExtensions.First(Constants.TradeTiger2Window)))
+                    if (Pelralix.TradeTiger.Login.LoginUtils.IsLogIn(TradeTigerClient.Reference))
                     {
                         if (Constants.IsTerminalLocked)
                         {
-                            Functions.ShowAddToBasketInfo(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.LockTradeMsg);
+                            Functions.ShowAddToBasketInfo(TradeTigerClient.Reference, Constants.LockTradeMsg);
                             if (IsUnlockSucces)
                             {
                                 if (MFUtilFun.PlaceValidationChecksForOrder() == false)
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger
                                     return;
                                 }
                                 Constants.IsOrdTypeRb = false;
-                                Order.OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZSELL);
+                                Order.OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZSELL);
                             }
                         }
                         else
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
                                 return;
                             }
                             Constants.IsOrdTypeRb = false;
-                            Order.OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZSELL);
+                            Order.OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, Constants.OrderTradeType.FREEZSELL);
                         }
                     }
                     break;
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.IsNetworkAvailable == false)
                         {
-                            Functions.ShowMessageBox(EnumerableExtensions.First(Constants.TradeTiger2Window), StrRes.CAPTION_NO_INTERNET);
+                            Functions.ShowMessageBox(TradeTigerClient.Reference, StrRes.CAPTION_NO_INTERNET);
                             return;
                         }
                         // A visible button opens the settings window with no owner tab. A
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            if (TabHelper.IsHaveTabItem(EnumerableExtensions.First(Constants.TradeTiger2Window)))
+                            if (TabHelper.IsHaveTabItem(TradeTigerClient.Reference))
                             {
                                 Functions.ShowUserSettingWindow(this, this, null);
                             }
@@ -241,128 +241,128 @@ namespace Pelralix.TradeTiger
             // With no market watch in the collection, the item comes from
             // Functions.GetMarketWatchItem. Otherwise it is the entry keyed by
             // LastFocusedMarketWatch, so the report defaults follow the last focused watch.
-            if (LinqExtender.Count(EnumerableExtensions.First(Constants.TradeTiger2Window).DicMarketWatchCollection) < 1)
+            if (LinqExtender.Count(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection) < 1)
             {
                 currentItem = Functions.GetMarketWatchItem();
             }
             else
             {
-                currentItem = (MarketWatchItem)LinqExtender.First(EnumerableExtensions.First(Constants.TradeTiger2Window).DicMarketWatchCollection, Constants.LastFocusedMarketWatch);
+                currentItem = (MarketWatchItem)LinqExtender.First(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection, Constants.LastFocusedMarketWatch);
             }
 
             // A fresh args object is created for every call, so no field set by an earlier report
             // carries over into this one.
-            EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs = new AdminReportEventArgs();
+            TradeTigerClient.Reference.AdminEventArgs = new AdminReportEventArgs();
 
             switch (actionN)
             {
                 case Constants.ActionName.DownloadReport:
                     // The tab key "DownloadReport" is matched by SetCurrentTab below. The report
                     // type string and the tab key must stay equal.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = currentItem.Exchange;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = currentItem.Exchange;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
                     // Unlike the stock board cases, the download report names a layout to load
                     // inside the tab.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = Constants.TabToLoadDownloadReport;
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, "DownloadReport", EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = Constants.TabToLoadDownloadReport;
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, "DownloadReport", TradeTigerClient.Reference.AdminEventArgs);
                     break;
                 case Constants.ActionName.OpenStockBoard:
                     // This second reset makes no difference, because the args were already renewed
                     // at the top of the method.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs = new AdminReportEventArgs();
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = "StockBoard";//This should not be changed.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = currentItem.Exchange;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = null;
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, "StockBoard", EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs = new AdminReportEventArgs();
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = "StockBoard";//This should not be changed.
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = currentItem.Exchange;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = null;
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, "StockBoard", TradeTigerClient.Reference.AdminEventArgs);
                     break;
                 case Constants.ActionName.MFMainStockBoard:
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = StrRes.LOAD_STOCK_BOARD;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = currentItem.Exchange;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = StrRes.LOAD_STOCK_BOARD;
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = currentItem.Exchange;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
                     // The board is pre-filled with the scrip only for BSEFO or BSECD items. Any
                     // other exchange, or an empty one, leaves the symbol null.
                     if (!string.IsNullOrEmpty(currentItem.Exchange) && (Functions.CheckExchange(currentItem.Exchange, StrRes.BSEFO) || Functions.CheckExchange(currentItem.Exchange, StrRes.BSECD)))
                     {
-                        EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
+                        TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
                     }
                     else
                     {
-                        EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = null;
+                        TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = null;
                     }
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = null;
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, StrRes.LOAD_STOCK_BOARD, EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = null;
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, StrRes.LOAD_STOCK_BOARD, TradeTigerClient.Reference.AdminEventArgs);
                     break;
                 case Constants.ActionName.OpenAlertToTrade:
                     // The alert tab starts with no exchange or scrip preset, because it does not
                     // depend on the focused market watch.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = StrRes.TO_VIEW_ALERT;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = null;
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, StrRes.TO_VIEW_ALERT, EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = StrRes.TO_VIEW_ALERT;
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = null;
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, StrRes.TO_VIEW_ALERT, TradeTigerClient.Reference.AdminEventArgs);
                     break;
                 case Constants.ActionName.OpenPriceAlert:
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = StrRes.TO_VIEW_ALERT;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = StrRes.TO_VIEW_ALERT;
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = null;
                     // Price alerts open the same TO_VIEW_ALERT tab as alert-to-trade. Only
                     // SettingFileToLoad tells the two apart.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.SettingFileToLoad = StrRes.TO_VIEW_PRICE_ALERT;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = null;
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, StrRes.TO_VIEW_ALERT, EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs.SettingFileToLoad = StrRes.TO_VIEW_PRICE_ALERT;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = null;
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = null;
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, StrRes.TO_VIEW_ALERT, TradeTigerClient.Reference.AdminEventArgs);
                     break;
                 case Constants.ActionName.MFOrderReport:
                     // The MF order report reuses the download report tab and picks its content
                     // through TabLayoutToLoad.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = currentItem.Exchange;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = StrRes.LOAD_MF_ORDER_REPORT;
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, "DownloadReport", EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = currentItem.Exchange;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = StrRes.LOAD_MF_ORDER_REPORT;
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, "DownloadReport", TradeTigerClient.Reference.AdminEventArgs);
                     break;
                 case Constants.ActionName.OrderReport:
                     // The order report is filled the same way as the MF order report, down to the
                     // same TabLayoutToLoad, so both open the same view.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs = new AdminReportEventArgs();
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = currentItem.Exchange;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = StrRes.LOAD_MF_ORDER_REPORT;
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, "DownloadReport", EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs = new AdminReportEventArgs();
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = currentItem.Exchange;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = StrRes.LOAD_MF_ORDER_REPORT;
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, "DownloadReport", TradeTigerClient.Reference.AdminEventArgs);
                     break;
                 case Constants.ActionName.ViewStockBoard:
                     // The report type is first set to "DownloadReport" and then overwritten
                     // further down. Only the final "StockBoard" value reaches SetCurrentTab.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.ScripToken = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultExchange = currentItem.Exchange;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultInstrumentType = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultScripCode = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.TabLayoutToLoad = null;
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs.DownloadReportType = "StockBoard";//This should not be changed.
-                    Functions.SetCurrentTab(EnumerableExtensions.First(Constants.TradeTiger2Window).AdminReportWindow, "StockBoard", EnumerableExtensions.First(Constants.TradeTiger2Window).AdminEventArgs);
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = "DownloadReport";//This should not be changed.
+                    TradeTigerClient.Reference.AdminEventArgs.ScripToken = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultExchange = currentItem.Exchange;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultInstrumentType = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
+                    TradeTigerClient.Reference.AdminEventArgs.TabLayoutToLoad = null;
+                    TradeTigerClient.Reference.AdminEventArgs.DownloadReportType = "StockBoard";//This should not be changed.
+                    Functions.SetCurrentTab(TradeTigerClient.Reference.AdminReportWindow, "StockBoard", TradeTigerClient.Reference.AdminEventArgs);
                     break;
             }
         }
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (LoginUtils.IsLogIn(EnumerableExtensions.First(Constants.TradeTiger2Window)))
+                if (LoginUtils.IsLogIn(TradeTigerClient.Reference))
                 {
                     if (Functions.UserType == UserType.Admin)
                     {
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger
                             MsgBox.MessageBoxResult result = MsgBox.MessageBox(StrRes.WND_TITLE_TRADETIGER_PLUS, Pelralix.TradeTiger.Login.LoginUtils.TradeTigerVersion, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error);
                             return;
                         }
-                        OrderWindow.Invoke(EnumerableExtensions.First(Constants.TradeTiger2Window), Constants.OrderType.AddToBasket, e, NewOrderStatus.Open);
+                        OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, e, NewOrderStatus.Open);
                     }
                 }
             }
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger
             // The news window is invoked before checking whether the tab has been moved.
             NewsandEvents.NewsandEventsWindow.Invoke(this, StrRes.NEWS_TABHEADER);
             bool isRelocated = TabHelper.IsThisTabRelocated(this, StrRes.NEWS_TABHEADER, true);
-            bool isNewsTabNull = ControlHelper.IsControlNull(EnumerableExtensions.First(Constants.TradeTiger2Window).UserSettingsWindow.TiNewsEvents);
+            bool isNewsTabNull = ControlHelper.IsControlNull(TradeTigerClient.Reference.UserSettingsWindow.TiNewsEvents);
 
         }
 
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger
         {
             // The onboarding popup is closed before the try block, so an exception there is not
             // caught by the logging handler below.
-            EnumerableExtensions.First(Constants.TradeTiger2Window).CloseOnboardingPopUp();
+            TradeTigerClient.Reference.CloseOnboardingPopUp();
             try
             {
                 if (_isTabItemSetByForceFalse == false)
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger
                     if (tab == null)
                     {
                         ToolWndIPO = new ToolWindow();
-                        ToolWndIPO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewIpo;
+                        ToolWndIPO.Content = TradeTigerClient.Reference.NewIpo;
                         ToolWndIPO.AllowDrag = true;
                         ToolWndIPO.AllowClose = true;
                         ToolWndIPO.AllowFloat = true;
@@ -506,11 +506,11 @@ namespace Pelralix.TradeTiger
                         ToolWndIPO.Dock(dockSiteIPO, Direction.Content);
                         if (ToolWndIPO.IsLoaded == true)
                         {
-                            EnumerableExtensions.First(Constants.TradeTiger2Window).NewIpo.InitializeBrowser();
-                            EnumerableExtensions.First(Constants.TradeTiger2Window).NewIpo.NavigateToIpo();
+                            TradeTigerClient.Reference.NewIpo.InitializeBrowser();
+                            TradeTigerClient.Reference.NewIpo.NavigateToIpo();
                             // IsSubscribeIPO is set only after the browser has been initialised
                             // and navigated.
-                            EnumerableExtensions.First(Constants.TradeTiger2Window).NewIpo.IsSubscribeIPO = true;
+                            TradeTigerClient.Reference.NewIpo.IsSubscribeIPO = true;
                         }
                     }
                     else
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger
                         // An existing pane is reused and only gets its content reattached. No
                         // browser navigation happens on this path.
                         ToolWndIPO = tab;
-                        ToolWndIPO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewIpo;
+                        ToolWndIPO.Content = TradeTigerClient.Reference.NewIpo;
                     }
                     // TabText replaces the raw tab name that was used as the title, on both the
                     // new and the reused pane.
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
         internal void RestoreIpoWindow(string _tabName = "ipo", string _tabHeaderTitle = "", bool _isTabItemSetByForceFalse = false)
         {
 
-            EnumerableExtensions.First(Constants.TradeTiger2Window).CloseOnboardingPopUp();
+            TradeTigerClient.Reference.CloseOnboardingPopUp();
             try
             {
                 if (_isTabItemSetByForceFalse == false)
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
                     if (tab == null)
                     {
                         ToolWndIPO = new ToolWindow();
-                        ToolWndIPO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewIpo;
+                        ToolWndIPO.Content = TradeTigerClient.Reference.NewIpo;
                         ToolWndIPO.AllowDrag = true;
                         ToolWndIPO.AllowClose = true;
                         ToolWndIPO.AllowFloat = true;
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger
                     else
                     {
                         ToolWndIPO = tab;
-                        ToolWndIPO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewIpo;
+                        ToolWndIPO.Content = TradeTigerClient.Reference.NewIpo;
                     }
                     ToolWndIPO.TabText = StrRes.STRING_DARINGIPO;
                     Pelralix.TradeTiger.Global.UAT.UATNewsNEvents newsObj = new UATNewsNEvents(5);
@@ -590,14 +590,14 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal void OpenMacroEventsWindow(string _tabName = "macroevents", string _tabHeaderTitle = "")
         {
-            EnumerableExtensions.First(Constants.TradeTiger2Window).CloseMacroOnboardingPopUp();
+            TradeTigerClient.Reference.CloseMacroOnboardingPopUp();
             try
             {
                 ToolWindow tab = dock.ToolWindows[_tabName];
                 if (tab == null)
                 {
                     ToolWndMACRO = new ToolWindow();
-                    ToolWndMACRO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewMacro;
+                    ToolWndMACRO.Content = TradeTigerClient.Reference.NewMacro;
                     ToolWndMACRO.AllowDrag = true;
                     ToolWndMACRO.AllowClose = true;
                     ToolWndMACRO.AllowFloat = true;
@@ -613,13 +613,13 @@ namespace Pelralix.TradeTiger
                     ToolWndMACRO.Dock(dockSiteIPO, Direction.Content);
                     // Navigation and the domain access count update run only when the pane is
                     // first created. A reused pane keeps its current page.
-                    EnumerableExtensions.First(Constants.TradeTiger2Window).NewMacro.NavigateToMacroEvents();
-                    WebPages.UpdateDomainAccessMaxCount(EnumerableExtensions.First(Constants.TradeTiger2Window).NewMacro);
+                    TradeTigerClient.Reference.NewMacro.NavigateToMacroEvents();
+                    WebPages.UpdateDomainAccessMaxCount(TradeTigerClient.Reference.NewMacro);
                 }
                 else
                 {
                     ToolWndMACRO = tab;
-                    ToolWndMACRO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewMacro;
+                    ToolWndMACRO.Content = TradeTigerClient.Reference.NewMacro;
                 }
                 ToolWndMACRO.TabText = StrRes.STRING_MACROECONOMICEVENTS;
                 // The argument differs from the IPO pane's value. The two panes pass different
@@ -639,14 +639,14 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal void RestoreMacroEventsWindow(string _tabName = "macroevents", string _tabHeaderTitle = "")
         {
-            EnumerableExtensions.First(Constants.TradeTiger2Window).CloseMacroOnboardingPopUp();
+            TradeTigerClient.Reference.CloseMacroOnboardingPopUp();
             try
             {
                 ToolWindow tab = dock.ToolWindows[_tabName];
                 if (tab == null)
                 {
                     ToolWndMACRO = new ToolWindow();
-                    ToolWndMACRO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewMacro;
+                    ToolWndMACRO.Content = TradeTigerClient.Reference.NewMacro;
                     ToolWndMACRO.AllowDrag = true;
                     ToolWndMACRO.AllowClose = true;
                     ToolWndMACRO.AllowFloat = true;
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     ToolWndMACRO = tab;
-                    ToolWndMACRO.Content = EnumerableExtensions.First(Constants.TradeTiger2Window).NewMacro;
+                    ToolWndMACRO.Content = TradeTigerClient.Reference.NewMacro;
                 }
                 ToolWndMACRO.TabText = StrRes.STRING_MACROECONOMICEVENTS;
                 Pelralix.TradeTiger.Global.UAT.UATNewsNEvents newsObj = new UATNewsNEvents(4);
