@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
                             // near the end of this method.
                             if (BaseCore.NOTIFICATION_COUNT > 0)
                             {
-                                WSNotification.DownloadNotificationReport(BaseCore.ConstintialHandler,
+                                WSNotification.DownloadNotificationReport(TradeTigerClient.Reference,
                                     Constants.TradeRequestTranCode.RMAlert);
                             }
                             RGIgniteBlank.Visibility = Visibility.Collapsed;
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                NSE_CO_FileMappings.GetMarketLotSize(BaseCore.ConstintialHandler);
+                NSE_CO_FileMappings.GetMarketLotSize(TradeTigerClient.Reference);
 
                 // The revision-request menu reference is set to null for customers, so code that
                 // uses mainMenuRevisionRequest later must handle null.
@@ -397,8 +397,8 @@ namespace Pelralix.TradeTiger
 
                 // Both RM message and RM alert reports are requested on every call. The alert
                 // report may already have been requested above for non-customers.
-                WSNotification.DownloadNotificationReport(BaseCore.ConstintialHandler, Constants.TradeRequestTranCode.RMMessage);
-                WSNotification.DownloadNotificationReport(BaseCore.ConstintialHandler, Constants.TradeRequestTranCode.RMAlert);
+                WSNotification.DownloadNotificationReport(TradeTigerClient.Reference, Constants.TradeRequestTranCode.RMMessage);
+                WSNotification.DownloadNotificationReport(TradeTigerClient.Reference, Constants.TradeRequestTranCode.RMAlert);
 
                 // The EarliestFuture and LiquidityBooster checks run last and can show
                 // grPelralixPro even when ProAccess hid it earlier. They never hide it.
@@ -576,12 +576,12 @@ namespace Pelralix.TradeTiger
             try
             {
                 ToolWindow toolWin = null;
-                if (BaseCore.ConstintialHandler.AddScripWindow == null)
+                if (TradeTigerClient.Reference.AddScripWindow == null)
                 {
-                    BaseCore.ConstintialHandler.AddScripWindow = new Pelralix.TradeTiger.AddScrip.AddScrip();
+                    TradeTigerClient.Reference.AddScripWindow = new Pelralix.TradeTiger.AddScrip.AddScrip();
                     // The key handler is attached only when the control is created, so reusing the
                     // control never adds a second subscription.
-                    BaseCore.ConstintialHandler.AddScripWindow.PreviewKeyDown += ToolWindow_KeyUp;
+                    TradeTigerClient.Reference.AddScripWindow.PreviewKeyDown += ToolWindow_KeyUp;
                 }
 
                 if (!DockHelper.Find(rootToolWindowManager.ToolWindows, toolWndKey))
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger
                     // The window starts collapsed and becomes visible through ActivateForm after
                     // it is added and sized.
                     toolWin.Visibility = Visibility.Collapsed;
-                    toolWin.Content = BaseCore.ConstintialHandler.AddScripWindow;
+                    toolWin.Content = TradeTigerClient.Reference.AddScripWindow;
                     toolWin.AllowClose = (true);
                     toolWin.AllowMaximize = (false);
                     toolWin.AllowMinimize = (false);
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger
                     // An existing window gets the shared control back as its content, since the
                     // same control may currently be hosted by another window.
                     ToolWindow currentToolWindow = DockHelper.GetToolWindow(rootToolWindowManager.ToolWindows, toolWndKey);
-                    currentToolWindow.Content = BaseCore.ConstintialHandler.AddScripWindow;
+                    currentToolWindow.Content = TradeTigerClient.Reference.AddScripWindow;
                     var isActive = ActivateForm(currentToolWindow);
                 }
 
@@ -666,12 +666,12 @@ namespace Pelralix.TradeTiger
             try
             {
                 ToolWindow toolWin = null;
-                if (BaseCore.ConstintialHandler.UCTCAddScrip == null)
+                if (TradeTigerClient.Reference.UCTCAddScrip == null)
                 {
-                    BaseCore.ConstintialHandler.UCTCAddScrip = new Pelralix.TradeTiger.RelativeStrength.AddScripRS();
-                    BaseCore.ConstintialHandler.UCTCAddScrip.PreviewKeyDown += ToolWindow_KeyUp;
-                    BaseCore.ConstintialHandler.UCTCAddScrip.OnAddScrip += new Pelralix.TradeTiger.RelativeStrength.AddScripRS.OnAddScripHandler(OnAddScripClick);
-                    BaseCore.ConstintialHandler.UCTCAddScrip.OnCloseAddScrip += new Pelralix.TradeTiger.RelativeStrength.AddScripRS.OnCloseAddScripHandler(OnAddScripClose);
+                    TradeTigerClient.Reference.UCTCAddScrip = new Pelralix.TradeTiger.RelativeStrength.AddScripRS();
+                    TradeTigerClient.Reference.UCTCAddScrip.PreviewKeyDown += ToolWindow_KeyUp;
+                    TradeTigerClient.Reference.UCTCAddScrip.OnAddScrip += new Pelralix.TradeTiger.RelativeStrength.AddScripRS.OnAddScripHandler(OnAddScripClick);
+                    TradeTigerClient.Reference.UCTCAddScrip.OnCloseAddScrip += new Pelralix.TradeTiger.RelativeStrength.AddScripRS.OnCloseAddScripHandler(OnAddScripClose);
                 }
 
                 if (!DockHelper.Find(rootToolWindowManager.ToolWindows, toolWndKey))
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger
                     toolWin = new ToolWindow();
                     toolWin.PreviewKeyDown += ToolWindow_KeyUp;
                     toolWin.Visibility = Visibility.Collapsed;
-                    toolWin.Content = BaseCore.ConstintialHandler.UCTCAddScrip;
+                    toolWin.Content = TradeTigerClient.Reference.UCTCAddScrip;
                     toolWin.AllowClose = (true);
                     toolWin.AllowMaximize = (false);
                     toolWin.AllowMinimize = (false);
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     ToolWindow currentToolWindow = DockHelper.GetToolWindow(rootToolWindowManager.ToolWindows, toolWndKey);
-                    currentToolWindow.Content = BaseCore.ConstintialHandler.UCTCAddScrip;
+                    currentToolWindow.Content = TradeTigerClient.Reference.UCTCAddScrip;
                     // Unlike the market-watch pane, an existing window is also resized and
                     // recentred to 365×335 every time it is reopened.
                     ResizeControlToFitMargins(currentToolWindow, new Point((SystemParameters.PrimaryScreenWidth / 2) - 140, (SystemParameters.PrimaryScreenHeight / 2) - 160), new Size(365, 335));
@@ -731,7 +731,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void OnAddScripClick(List<MarketWatchItem> list)
         {
-            BaseCore.ConstintialHandler.UCTradeCalculator.ShowAddScripData(list);
+            TradeTigerClient.Reference.UCTradeCalculator.ShowAddScripData(list);
         }
         #endregion
     }

@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Forms.Integration;
 using System.Runtime.CompilerServices;
-
+using UAT = Pelralix.TradeTiger.Global.UAT;
 using DevExpress.Xpf.Core;
 using Microsoft.Win32;
 using Microsoft.Windows.Controls.Ribbon;
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
                 // any other type throws InvalidCastException, which the catch below only logs.
                 UAT.UATModuleOpenTracker trackingobj11852 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERCALLWATCH);
                 trackingobj11852.LayoutName = ""; ;
-                UATTableLogger.Instance.LogUATData(trackingobj11852);
+                UAT.UATLogger.Log(trackingobj11852);
 
             }
             catch (Exception ex)
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11851 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERLEVELWATCH);
                 trackingobj11851.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11851);
+                UAT.UATLogger.Log(trackingobj11851);
             }
             catch (Exception ex)
             {
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11903 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERBACKTEST);
                 trackingobj11903.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11903);
+                UAT.UATLogger.Log(trackingobj11903);
             }
 
             catch (Exception ex)
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11904 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERFORWRAD);
                 trackingobj11904.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11904);
+                UAT.UATLogger.Log(trackingobj11904);
             }
 
             catch (Exception ex)
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11852 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERCALLWATCH);
                 trackingobj11852.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11852);
+                UAT.UATLogger.Log(trackingobj11852);
             }
             catch (Exception ex)
             {
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
                 // This panel records the given layoutName, while the sibling panels above record
                 // an empty string.
                 trackingobj11853.LayoutName = layoutName;
-                UATTableLogger.Instance.LogUATData(trackingobj11853);
+                UAT.UATLogger.Log(trackingobj11853);
             }
             catch (Exception ex)
             {
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger
                 UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
                 ores.LayoutName = layoutName;
                 ores.ReportType = TTModules.XLT_CALL_RESEARCH;
-                UATTableLogger.Instance.LogUATData(ores);
+                UAT.UATLogger.Log(ores);
             }
             catch (Exception ex)
             {
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger
                 UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
                 ores.LayoutName = layoutName;
                 ores.ReportType = TTModules.XLT_CALL_RESEARCH;
-                UATTableLogger.Instance.LogUATData(ores);
+                UAT.UATLogger.Log(ores);
             }
             catch (Exception ex)
             {
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger
                 UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
                 ores.LayoutName = layoutName;
                 ores.ReportType = TTModules.XLT_CALL_RESEARCH;
-                UATTableLogger.Instance.LogUATData(ores);
+                UAT.UATLogger.Log(ores);
             }
             catch (Exception ex)
             {
@@ -813,7 +813,7 @@ namespace Pelralix.TradeTiger
                 UAT.UATRohitScanner ors = (UAT.UATRohitScanner)UATTableLogger.Instance.GetTrackingObject();
                 ors.LayoutName = layoutName;
                 ors.ReportType = TTModules.ROHITSCANNER;
-                UATTableLogger.Instance.LogUATData(ors);
+                UAT.UATLogger.Log(ors);
             }
             catch (Exception ex)
             {

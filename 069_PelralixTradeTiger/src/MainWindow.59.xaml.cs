@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
                             try
                             {
                                 TradeTigerClient.Reference.LastFocusChart
-                                = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicGraphCollection[
+                                = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[
                                 Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph];
                             }
                             catch (Exception ex)
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
                             try
                             {
                                 TradeTigerClient.Reference.LastFocusChart
-                                = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicGraphCollection[
+                                = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[
                                 Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph];
                             }
                             catch (Exception ex)
@@ -1089,9 +1089,9 @@ namespace Pelralix.TradeTiger
                             // global market watch that is the last focused one in
                             // DicMarketWatchCollection.
                             if ((dockSiteMain.ActiveWindow.ToString() != Strings.WndMarketWatch && dockSiteMain.ActiveWindow.ToString() != Strings.WndGlobalMarketWatch) ||
-                                !Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection.ContainsKey(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
+                                !TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
                                 return;
-                            Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedItem;
+                            Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedItem;
                             // A selected row without an exchange or scrip code opens no chart.
                             if (selectedItem.Exchange == null || selectedItem.ScripCode == null)
                                 return;
@@ -1145,8 +1145,8 @@ namespace Pelralix.TradeTiger
                             // choosing nothing, opens nothing.
                             if (graphWindowName.StartsWith(Strings.WndGlobalMarketWatch) || toolWindowName.StartsWith(Strings.WndGlobalMarketWatch))
                             {
-                                if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection.Count > 0 &&
-                                    Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection.ContainsKey(graphWindowName))
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0 &&
+                                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(graphWindowName))
                                 {
                                     string selectedWatchList = string.Empty;
                                     if (Pelralix.TradeTiger.Global.Constants.listForGMWData.Count > 0)

@@ -689,9 +689,9 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
                                                         // joined by dashes in the order dealer, group, RM,
                                                         // customer, PB.
                                                         cmbPBClientList.Text = string.Concat(Constants.DealerCode
-                                                            , StringConstants.DASH, Constants.GroupCode
-                                                            , StringConstants.DASH, Constants.RMCode, StringConstants.DASH
-                                                            , Constants.CustomerCode, StringConstants.DASH
+                                                            , Constants.SignDash, Constants.GroupCode
+                                                            , Constants.SignDash, Constants.RMCode, Constants.SignDash
+                                                            , Constants.CustomerCode, Constants.SignDash
                                                             , Constants.PBCode);
                                                     }
                                                     else if (Constants.DealerCode.Length != 0)
@@ -781,8 +781,8 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
                         if (Constants.BOCode.Length > 0
                             && Constants.SessionID > 0)
                         {
-                            txtCustomerInfo.Text = string.Concat(Constants.CustomerName, StringConstants.DASH, Constants.CustomerCode
-                                , StringConstants.DASH);
+                            txtCustomerInfo.Text = string.Concat(Constants.CustomerName, Constants.SignDash, Constants.CustomerCode
+                                , Constants.SignDash);
                         }
                         else
                         {
