@@ -108,11 +108,11 @@ namespace Pelralix.TradeTiger
                     // stays hidden even though its buttons are shown.
                     if (Segregation.IsModuleEnabled(Constants.eAccessModule.MarketWatch))
                     {
-                        grOptionChain.Visibility = Visibility.Collapsed;
+                        grpOptionChain.Visibility = Visibility.Collapsed;
                     }
                     else
                     {
-                        grOptionChain.Visibility = Visibility.Visible;
+                        grpOptionChain.Visibility = Visibility.Visible;
                     }
                     btnAdvOptChain.Visibility = Visibility.Visible;
                 }
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger
                 {
                     btnImpliedVolatility.Visibility = Visibility.Collapsed;
                     btnintradayOptionChain.Visibility = Visibility.Collapsed;
-                    grOptionChain.Visibility = Visibility.Collapsed;
+                    grpOptionChain.Visibility = Visibility.Collapsed;
                     btnAdvOptChain.Visibility = Visibility.Collapsed;
                 }
                 // When an option app is available it takes the place of the Ignite position chart.

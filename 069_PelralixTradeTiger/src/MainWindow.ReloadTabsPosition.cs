@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger
                             // right-click. The per-exchange switch below makes them visible only
                             // when the policy allows it.
                             contextMenu.mnuTrailingSL.Visibility = Visibility.Collapsed;
-                            SetBracketOrderVisibility(Visibility.Collapsed);
+                            SetBracketOrderMenuVisibility(Visibility.Collapsed);
 
                             // An empty watch list has no scrip to act on, so the scrip actions are
                             // disabled. Paste is still offered so the list can be filled.
@@ -590,16 +590,16 @@ namespace Pelralix.TradeTiger
                                                     {
                                                         if (Pelralix_Future_Window_Check())
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Visible);
+                                                            SetBracketOrderMenuVisibility(Visibility.Visible);
                                                         }
                                                         else
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Collapsed);
+                                                            SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        SetBracketOrderVisibility(Visibility.Collapsed);
+                                                        SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                     }
                                                     break;
                                                 case Constants.User.Fortune:
@@ -607,16 +607,16 @@ namespace Pelralix.TradeTiger
                                                     {
                                                         if (Fortune_Future_Window_Check())
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Visible);
+                                                            SetBracketOrderMenuVisibility(Visibility.Visible);
                                                         }
                                                         else
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Collapsed);
+                                                            SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        SetBracketOrderVisibility(Visibility.Collapsed);
+                                                        SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                     }
                                                     break;
                                                 case Constants.User.SBTrader:
@@ -624,16 +624,16 @@ namespace Pelralix.TradeTiger
                                                     {
                                                         if (SRT_Future_Window_Check())
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Visible);
+                                                            SetBracketOrderMenuVisibility(Visibility.Visible);
                                                         }
                                                         else
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Collapsed);
+                                                            SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        SetBracketOrderVisibility(Visibility.Collapsed);
+                                                        SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                     }
                                                     break;
                                             }
@@ -654,16 +654,16 @@ namespace Pelralix.TradeTiger
                                                     {
                                                         if (Pelralix_MCXFuture_Window_Check())
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Visible);
+                                                            SetBracketOrderMenuVisibility(Visibility.Visible);
                                                         }
                                                         else
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Collapsed);
+                                                            SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        SetBracketOrderVisibility(Visibility.Collapsed);
+                                                        SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                     }
                                                     break;
                                                 case Constants.User.Fortune:
@@ -671,16 +671,16 @@ namespace Pelralix.TradeTiger
                                                     {
                                                         if (Fortune_MCXFuture_Window_Check())
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Visible);
+                                                            SetBracketOrderMenuVisibility(Visibility.Visible);
                                                         }
                                                         else
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Collapsed);
+                                                            SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        SetBracketOrderVisibility(Visibility.Collapsed);
+                                                        SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                     }
                                                     break;
                                                 case Constants.User.SBTrader:
@@ -688,16 +688,16 @@ namespace Pelralix.TradeTiger
                                                     {
                                                         if (SRT_MCXFuture_Window_Check())
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Visible);
+                                                            SetBracketOrderMenuVisibility(Visibility.Visible);
                                                         }
                                                         else
                                                         {
-                                                            SetBracketOrderVisibility(Visibility.Collapsed);
+                                                            SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        SetBracketOrderVisibility(Visibility.Collapsed);
+                                                        SetBracketOrderMenuVisibility(Visibility.Collapsed);
                                                     }
                                                     break;
                                             }
