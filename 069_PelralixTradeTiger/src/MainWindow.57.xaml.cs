@@ -835,13 +835,13 @@ namespace Pelralix.TradeTiger
                 // returns here, even if equity would pass.
                 if (TradeTigerClient.Reference.TradeStatusNCFO != Constants.TradeStatus.None)
                 {
-                    if (ModulesCollectionObject.ModulesCollectionInstance(TradeTigerClient.Reference).NCExchange.MasterDownloadStatus != Constants.ScripMasterStatus.Downloaded)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.NCExchange.MasterDownloadStatus != Constants.ScripMasterStatus.Downloaded)
                     {
                         NFOTradeHunterError.CreateAlert("NCFO Libraries are not connected (or) Scrip master is not yet downloaded. So we are opening Arjun Scanner in AMIBroker. If you want to use Arjun Scanner, kindly run NC/FO workspace and wait 10 minutes to download scrip master", HtmlMessageBox.Instance.GetOwner());
                         return;
                     }
                 }
-                if (TradeTigerClient.Reference.TradeStatusEquity == Constants.TradeStatus.None || ModulesCollectionObject.ModulesCollectionInstance(TradeTigerClient.Reference).BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)
+                if (TradeTigerClient.Reference.TradeStatusEquity == Constants.TradeStatus.None || TradeTigerClient.Reference.FeedServerExchanges.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)
                 {
                     // The route to the scanner goes through the strategy settings window under the
                     // key "StrategsSetting", not straight to CreateRohitScannerToolWindow.
