@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Forms.Integration;
 using System.Runtime.CompilerServices;
-
+using UAT = Pelralix.TradeTiger.Global.UAT;
 using DevExpress.Xpf.Core;
 using Microsoft.Win32;
 using Microsoft.Windows.Controls.Ribbon;
@@ -66,12 +66,12 @@ namespace Pelralix.TradeTiger
                 // any other type throws InvalidCastException, which the catch below only logs.
                 UAT.UATModuleOpenTracker trackingobj11852 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERCALLWATCH);
                 trackingobj11852.LayoutName = ""; ;
-                UATTableLogger.Instance.LogUATData(trackingobj11852);
+                UAT.UATLogger.Log(trackingobj11852);
 
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace(">> Exception in CreateTradeHunterCallGenerationToolWindow >> Error Message: ", ex);
+                GeneralEvents.Reference.LogException(">> Exception in CreateTradeHunterCallGenerationToolWindow >> Error Message: ", ex);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on ToolsCeveatScanner_Click >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on ToolsCeveatScanner_Click >>Error Message >> ", ex);
             }  
 
         }
@@ -186,11 +186,11 @@ namespace Pelralix.TradeTiger
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11851 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERLEVELWATCH);
                 trackingobj11851.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11851);
+                UAT.UATLogger.Log(trackingobj11851);
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("Exception in CreateTradeHunterLevelWatchToolWindow; Error Message: ", ex);
+                GeneralEvents.Reference.LogException("Exception in CreateTradeHunterLevelWatchToolWindow; Error Message: ", ex);
             }
         }
 
@@ -236,19 +236,19 @@ namespace Pelralix.TradeTiger
 
                 }
                 this.ky.Title = TradeHunter.eStrategyType.Backtest.ToString();
-                TradeTigerClient.Reference.DeclareCeveatScannerObject();
+                TradeTigerClient.Reference.InitCaveatScanner();
                 this.ky.Content = TradeTigerClient.Reference.thCeveatScanner;
                 ky.Activate();
 
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11903 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERBACKTEST);
                 trackingobj11903.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11903);
+                UAT.UATLogger.Log(trackingobj11903);
             }
 
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("Exception in CreateHunterCeveatScannerWindow; Error Message: ", ex);
+                GeneralEvents.Reference.LogException("Exception in CreateHunterCeveatScannerWindow; Error Message: ", ex);
 
             }
 
@@ -305,12 +305,12 @@ namespace Pelralix.TradeTiger
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11904 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERFORWRAD);
                 trackingobj11904.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11904);
+                UAT.UATLogger.Log(trackingobj11904);
             }
 
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("Exception in HunterDshScanWatch; Error Message: ", ex);
+                GeneralEvents.Reference.LogException("Exception in HunterDshScanWatch; Error Message: ", ex);
 
             }
         }
@@ -378,11 +378,11 @@ namespace Pelralix.TradeTiger
                 //UAT-Product
                 UAT.UATModuleOpenTracker trackingobj11852 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERCALLWATCH);
                 trackingobj11852.LayoutName = "";
-                UATTableLogger.Instance.LogUATData(trackingobj11852);
+                UAT.UATLogger.Log(trackingobj11852);
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_TradeHunterCalls >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_TradeHunterCalls >>Error Message >> ", ex);
             }
         }
         #endregion
@@ -441,11 +441,11 @@ namespace Pelralix.TradeTiger
                 // This panel records the given layoutName, while the sibling panels above record
                 // an empty string.
                 trackingobj11853.LayoutName = layoutName;
-                UATTableLogger.Instance.LogUATData(trackingobj11853);
+                UAT.UATLogger.Log(trackingobj11853);
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_TradePerformance >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_TradePerformance >>Error Message >> ", ex);
             }
         }
         #endregion
@@ -517,11 +517,11 @@ namespace Pelralix.TradeTiger
                 UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
                 ores.LayoutName = layoutName;
                 ores.ReportType = TTModules.XLT_CALL_RESEARCH;
-                UATTableLogger.Instance.LogUATData(ores);
+                UAT.UATLogger.Log(ores);
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
             }
         }
 
@@ -576,11 +576,11 @@ namespace Pelralix.TradeTiger
                 UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
                 ores.LayoutName = layoutName;
                 ores.ReportType = TTModules.XLT_CALL_RESEARCH;
-                UATTableLogger.Instance.LogUATData(ores);
+                UAT.UATLogger.Log(ores);
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
             }
         }
 
@@ -650,11 +650,11 @@ namespace Pelralix.TradeTiger
                 UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
                 ores.LayoutName = layoutName;
                 ores.ReportType = TTModules.XLT_CALL_RESEARCH;
-                UATTableLogger.Instance.LogUATData(ores);
+                UAT.UATLogger.Log(ores);
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_XLTOptPerformanceWatchWindow >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_XLTOptPerformanceWatchWindow >>Error Message >> ", ex);
             }
         }
         #endregion
@@ -737,7 +737,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace(">> Exception in CreateXltOptCallGenerationWindow >> Error Message: ", ex);
+                GeneralEvents.Reference.LogException(">> Exception in CreateXltOptCallGenerationWindow >> Error Message: ", ex);
             }
         }
 
@@ -800,7 +800,7 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        WriteDebugLog.Instance.Log("TradeHunterManager.Instance().RohitScanner object is null");
+                        GeneralEvents.Reference.Debug("TradeHunterManager.Instance().RohitScanner object is null");
                     }
                 }
 
@@ -813,11 +813,11 @@ namespace Pelralix.TradeTiger
                 UAT.UATRohitScanner ors = (UAT.UATRohitScanner)UATTableLogger.Instance.GetTrackingObject();
                 ors.LayoutName = layoutName;
                 ors.ReportType = TTModules.ROHITSCANNER;
-                UATTableLogger.Instance.LogUATData(ors);
+                UAT.UATLogger.Log(ors);
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace(">> Exception in CreateRohitScannerToolWindow >> Error Message: ", ex);
+                GeneralEvents.Reference.LogException(">> Exception in CreateRohitScannerToolWindow >> Error Message: ", ex);
             }
         }
 
@@ -835,13 +835,13 @@ namespace Pelralix.TradeTiger
                 // returns here, even if equity would pass.
                 if (TradeTigerClient.Reference.TradeStatusNCFO != Constants.TradeStatus.None)
                 {
-                    if (ModulesCollectionObject.ModulesCollectionInstance(TradeTigerClient.Reference).NCExchange.MasterDownloadStatus != Constants.ScripMasterStatus.Downloaded)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.NCExchange.MasterDownloadStatus != Constants.ScripMasterStatus.Downloaded)
                     {
                         NFOTradeHunterError.CreateAlert("NCFO Libraries are not connected (or) Scrip master is not yet downloaded. So we are opening Arjun Scanner in AMIBroker. If you want to use Arjun Scanner, kindly run NC/FO workspace and wait 10 minutes to download scrip master", HtmlMessageBox.Instance.GetOwner());
                         return;
                     }
                 }
-                if (TradeTigerClient.Reference.TradeStatusEquity == Constants.TradeStatus.None || ModulesCollectionObject.ModulesCollectionInstance(TradeTigerClient.Reference).BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)
+                if (TradeTigerClient.Reference.TradeStatusEquity == Constants.TradeStatus.None || TradeTigerClient.Reference.FeedServerExchanges.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)
                 {
                     // The route to the scanner goes through the strategy settings window under the
                     // key "StrategsSetting", not straight to CreateRohitScannerToolWindow.
@@ -856,7 +856,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteDebugLog.Instance.StackTrace("> Exception on Load_RohitScanner >>Error Message >> ", ex);
+                GeneralEvents.Reference.LogException("> Exception on Load_RohitScanner >>Error Message >> ", ex);
             }
         }
         #endregion
