@@ -133,11 +133,11 @@ namespace Pelralix.TradeTiger.Chart
 
                 // Without a parent container only the range combos are set, and no expiry or
                 // strike data is loaded.
-                if (ParentContainer != null)
+                if (graphContainer != null)
                 {
                     // The chart's exchange name is mapped to the segment name that the expiry and
                     // strike lookups expect. Any other exchange name is passed through unchanged.
-                    string exchange = ParentContainer.Exchange.ToString();
+                    string exchange = graphContainer.Exchange.ToString();
                     if (exchange == "[Exchange A]")
                         exchange = "[Exchange A segment]";
                     if (exchange == "[Exchange B]")
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Only the first space-separated word of the scrip name is used as the symbol.
                     // The expiry list is set here and then reloaded by LoadStrikePrices(false)
                     // below.
-                    cmbExpiry.DataSource = GetExpiryDates(exchange, ParentContainer.ScripName.Split(new char[] { ' ' })[0]);
+                    cmbExpiry.DataSource = GetExpiryDates(exchange, graphContainer.ScripName.Split(new char[] { ' ' })[0]);
                     rbOptionMode3.Checked = true;
                     rbOptionMode4.Checked = true;
                     pnlOptionMode1.Visible = rbOptionMode1.Checked;
@@ -169,13 +169,13 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                string exchange = ParentContainer.Exchange.ToString();
+                string exchange = graphContainer.Exchange.ToString();
                 if (exchange == "[Exchange A]")
                     exchange = "[Exchange A segment]";
                 if (exchange == "[Exchange B]")
                     exchange = "[Exchange B segment]";
 
-                string symbol = ParentContainer.ScripName.Split(new char[] { ' ' })[0];
+                string symbol = graphContainer.ScripName.Split(new char[] { ' ' })[0];
                 symbol = symbol.Trim();
 
                 // When keepExpiryList is true the expiry list is left as it is, so the strikes are
@@ -367,10 +367,10 @@ namespace Pelralix.TradeTiger.Chart
 
                     // Only the first designer whose indicator is a PEBand is updated, even when
                     // the container holds more than one.
-                    GraphDesigner designer = ParentContainer.graphInstContainer.Values.Cast<GraphDesigner>().FirstOrDefault(graph => graph.Indicator is PEBand);
+                    GraphDesigner designer = graphContainer.graphInstContainer.Values.Cast<GraphDesigner>().FirstOrDefault(graph => graph.Param is PEBand);
                     if (designer != null)
                     {
-                        PEBand peBand = designer.Indicator as PEBand;
+                        PEBand peBand = designer.Param as PEBand;
                         // The indicator gets its own copy of the dictionary, so later Clear/Add
                         // calls on the cached values do not change what the band already holds.
                         Dictionary<int, float> peValues = new Dictionary<int, float>();
@@ -465,8 +465,8 @@ namespace Pelralix.TradeTiger.Chart
                             // by name.
                             for (int i = 0; i < flpnlInputType.Controls.Count; i++)
                             {
-                                GraphContainer container = (GraphContainer)this.Owner;
-                                if (container != null && container.graphInstContainer.Contains(Constants.cPervYearToAvgVolumeUpper))
+                                GraphContainer container = this.graphContainer;
+                                if (container != null && container.graphInstContainer.ContainsKey(Constants.cPervYearToAvgVolumeUpper))
                                 {
                                     RadioButton rbRatiocolors = (RadioButton)flpnlInputType.Controls[i];
                                     if (rbRatiocolors != null && rbRatiocolors.Name == Constants.cPervYearToAvgVolumeUpper)
@@ -491,8 +491,8 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             for (int i = 0; i < flpnlInputType.Controls.Count; i++)
                             {
-                                GraphContainer container = (GraphContainer)this.Owner;
-                                if (container != null && container.graphInstContainer.Contains(Constants.cFF_Mkt_Cap_OR_VWAP))
+                                GraphContainer container = this.graphContainer;
+                                if (container != null && container.graphInstContainer.ContainsKey(Constants.cFF_Mkt_Cap_OR_VWAP))
                                 {
                                     RadioButton rbRatiocolors = (RadioButton)flpnlInputType.Controls[i];
                                     if (rbRatiocolors != null && rbRatiocolors.Name == Constants.cFF_Mkt_Cap_OR_VWAP)
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (fnIsPainter(cmbStudy.SelectedValue.ToString()))
                     {
                         int painterIndex = 0;
-                        GraphContainer container = (GraphContainer)this.Owner;
+                        GraphContainer container = this.graphContainer;
                         // This throws when the panel is empty; the exception ends in the catch
                         // below.
                         RadioButton firstRadio = (RadioButton)flpnlInputType.Controls[0];
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                GraphContainer container = (GraphContainer)this.Owner;
+                GraphContainer container = this.graphContainer;
                 DataTable studyTable = GetStudyTable(container, isFromCompareGraph);
                 cmbStudy.DataSource = studyTable;
                 cmbStudy.DisplayMember = studyTable.Columns[1].ColumnName;

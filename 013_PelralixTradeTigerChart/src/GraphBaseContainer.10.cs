@@ -652,13 +652,13 @@ namespace Pelralix.TradeTiger.Chart
                     // Outside MyAnalysis mode, the chart lock follows the live feed. Without live
                     // data, a locked view is unlocked; with live data, an unlocked view is locked.
                     if (!ControlAndAttributes.IsLiveDataStarted)
-                        if (chartProp.drawMode != WinFormChartConstant.Mode.MyAnalysis)
+                        if (chartProp.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                         {
                             if (chartProp.GraphViewlocked)
                                 chartProp.islock = false;
                         }
                     if (ControlAndAttributes.IsLiveDataStarted)
-                        if (chartProp.drawMode != WinFormChartConstant.Mode.MyAnalysis)
+                        if (chartProp.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                         {
                             if (!chartProp.GraphViewlocked)
                                 chartProp.islock = true;

@@ -44,8 +44,8 @@ namespace Pelralix.TradeTiger.Chart
                     // token match the selected key, and its scrip key either equals the
                     // container's or is 0. A scrip key of 0 acts as a wildcard for pages built
                     // without one.
-                    if (chartPagelst[selectedIndex - 1].chartPage.ExchangeSegment == graphContainer.SelectedGraphKey.ExchangeSegment
-                        && chartPagelst[selectedIndex - 1].chartPage.Token == graphContainer.SelectedGraphKey.Token
+                    if (chartPagelst[selectedIndex - 1].PageKey.ExchangeSegment == graphContainer.GraphKey.ExchangeSegment
+                        && chartPagelst[selectedIndex - 1].PageKey.Token == graphContainer.GraphKey.Token
                         && (graphContainer.CurrentScripKey == chartPagelst[selectedIndex - 1].CurrentScripKey || chartPagelst[selectedIndex - 1].CurrentScripKey == 0))
                     {
                         ChartBookControl.btnPre.Height = 15;
@@ -68,8 +68,8 @@ namespace Pelralix.TradeTiger.Chart
                     // greyed and only the next page is checked. The bound check keeps the lookup
                     // inside a one-entry list.
                     if (selectedIndex + 1 < count
-                        && chartPagelst[selectedIndex + 1].chartPage.ExchangeSegment == graphContainer.SelectedGraphKey.ExchangeSegment
-                        && chartPagelst[selectedIndex + 1].chartPage.Token == graphContainer.SelectedGraphKey.Token
+                        && chartPagelst[selectedIndex + 1].PageKey.ExchangeSegment == graphContainer.GraphKey.ExchangeSegment
+                        && chartPagelst[selectedIndex + 1].PageKey.Token == graphContainer.GraphKey.Token
                         && (graphContainer.CurrentScripKey == chartPagelst[selectedIndex + 1].CurrentScripKey || chartPagelst[selectedIndex + 1].CurrentScripKey == 0))
                     {
                         ChartBookControl.btnF7.Height = 15;
@@ -83,8 +83,8 @@ namespace Pelralix.TradeTiger.Chart
                         ChartBookControl.btnF7.BorderBrush = (System.Windows.Media.Brush)new System.Windows.Media.BrushConverter().ConvertFromString("#E5DBDB");
                     }
                 }
-                if (chartPagelst[selectedIndex].chartPage.ExchangeSegment == graphContainer.SelectedGraphKey.ExchangeSegment
-                    && chartPagelst[selectedIndex].chartPage.Token == graphContainer.SelectedGraphKey.Token
+                if (chartPagelst[selectedIndex].PageKey.ExchangeSegment == graphContainer.GraphKey.ExchangeSegment
+                    && chartPagelst[selectedIndex].PageKey.Token == graphContainer.GraphKey.Token
                     && (graphContainer.CurrentScripKey == chartPagelst[selectedIndex].CurrentScripKey || chartPagelst[selectedIndex].CurrentScripKey == 0))
                 {
                     ChartBookControl.btnCurrentScrip.Height = 15;
@@ -102,8 +102,8 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (selectedIndex != (count - 1)
                         && selectedIndex + 1 < count
-                        && chartPagelst[selectedIndex + 1].chartPage.ExchangeSegment == graphContainer.SelectedGraphKey.ExchangeSegment
-                        && chartPagelst[selectedIndex + 1].chartPage.Token == graphContainer.SelectedGraphKey.Token
+                        && chartPagelst[selectedIndex + 1].PageKey.ExchangeSegment == graphContainer.GraphKey.ExchangeSegment
+                        && chartPagelst[selectedIndex + 1].PageKey.Token == graphContainer.GraphKey.Token
                         && (graphContainer.CurrentScripKey == chartPagelst[selectedIndex + 1].CurrentScripKey || chartPagelst[selectedIndex + 1].CurrentScripKey == 0))
                     {
                         ChartBookControl.btnF7.Height = 15;
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Chart
                         graphKey.GraphDataType = arr.Item1;
                         int Day = 0;
                         // Intervals outside DailyIntervals that contain 'D' carry a day count
-                        // before the 'D', so "3D" gives Days = 3. Anything else keeps Days at 0. A
+                        // before the 'D', so "3D" gives NoofDays = 3. Anything else keeps NoofDays at 0. A
                         // non-numeric prefix throws, and the whole list is then returned only
                         // partly built.
                         if (!Enum.IsDefined(typeof(DailyIntervals), it.BarInterval))
@@ -167,11 +167,11 @@ namespace Pelralix.TradeTiger.Chart
                                 Day = Convert.ToInt32(it.BarInterval.Split('D')[0]);
                             }
                         }
-                        graphKey.Days = Day;
+                        graphKey.NoofDays = Day;
                         // Entries whose key equals one already added are skipped, so repeated
                         // calls for the same chart give one page. The first call's id is the one
                         // kept.
-                        if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
+                        if (chartPagelst.Count(x => x.PageKey == graphKey) == 0)
                         {
                             chartPagelst.Add(new ChartPage(graphKey, it.CallID, false, 0));
                         }
@@ -199,8 +199,8 @@ namespace Pelralix.TradeTiger.Chart
                                 Day = Convert.ToInt32(it.BarInterval.Split('D')[0]);
                             }
                         }
-                        graphKey.Days = Day;
-                        if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
+                        graphKey.NoofDays = Day;
+                        if (chartPagelst.Count(x => x.PageKey == graphKey) == 0)
                         {
                             // The CodalToken is stored as the page's scrip key. It is what
                             // SetChartbookCurrentScripFont compares against the container's
@@ -217,8 +217,8 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The key is rebuilt from the stored key's string form, so each returned
                         // page holds its own GraphKey instead of sharing the container's instance.
-                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(chartPage1.chartPage));
-                        if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(chartPage1.PageKey));
+                        if (chartPagelst.Count(x => x.PageKey == graphKey) == 0)
                         {
                             chartPagelst.Add(new ChartPage(graphKey, chartPage1.linktoken, false, 0));
                         }
@@ -230,8 +230,8 @@ namespace Pelralix.TradeTiger.Chart
                     chartPagelst.Clear();
                     foreach (ChartPage NSDTimframe in gc1.lstStockInvestorChartPage)
                     {
-                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(NSDTimframe.chartPage));
-                        if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(NSDTimframe.PageKey));
+                        if (chartPagelst.Count(x => x.PageKey == graphKey) == 0)
                         {
                             chartPagelst.Add(new ChartPage(graphKey, NSDTimframe.linktoken, false, 0));
                         }
@@ -269,20 +269,20 @@ namespace Pelralix.TradeTiger.Chart
 
                 this.anz = (GraphContainer)this.ActiveControl;
                 Pelralix.TradeTiger.Global.GraphKey gKey = new Pelralix.TradeTiger.Global.GraphKey();
-                gKey.ExchangeSegment = anz.lstChartPage[this.IndexCounter].chartPage.ExchangeSegment;
-                gKey.Token = anz.lstChartPage[this.IndexCounter].chartPage.Token;
+                gKey.ExchangeSegment = anz.lstChartPage[this.IndexCounter].PageKey.ExchangeSegment;
+                gKey.Token = anz.lstChartPage[this.IndexCounter].PageKey.Token;
                 int index = 0;
                 // The day count is reset to 0 so the handler and the load below use the navigated
                 // page's own time frame settings.
-                gKey.Days = index;
+                gKey.NoofDays = index;
                 if (this.aof != null)
                 {
                     // The handler gets the old selected key before it is overwritten, so it can
                     // compare the old chart with the new one.
-                    aof(this.anz.SelectedGraphKey, gKey, this.anz);
+                    aof(this.anz.GraphKey, gKey, this.anz);
                 }
-                this.anz.SelectedGraphKey.ExchangeSegment = gKey.ExchangeSegment;
-                this.anz.SelectedGraphKey.Token = gKey.Token;
+                this.anz.GraphKey.ExchangeSegment = gKey.ExchangeSegment;
+                this.anz.GraphKey.Token = gKey.Token;
                 this.anz.SettoDefault();
                 this.anz.ExchangeSegment = gKey.ExchangeSegment;
                 // Switching inside StockInvestor mode clears IsLoadChartContainer, so the next
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (this.PrevMode == WinFormChartConstant.Mode.StockInvestor.ToString())
                         this.anz.IsLoadChartContainer = false;
                 }
-                this.LoadNavigatedChart(this.anz, this.anz.SelectedGraphKey.LinkToken, false);
+                this.LoadNavigatedChart(this.anz, this.anz.GraphKey.LinkToken, false);
                 ((ActiproSoftware.Windows.Controls.Docking.ToolWindow)this.anz.Tag).BringToFront(((ActiproSoftware.Windows.Controls.Docking.ToolWindow)this.anz.Tag));
                 SetChartbookCurrentScripFont();
             }
@@ -489,17 +489,17 @@ namespace Pelralix.TradeTiger.Chart
                     ((ToolStripMenuItem)sender).Checked = true;
                     if (((ToolStripMenuItem)sender).Text == "Daily")
                     {
-                        this.anz.SelectedGraphKey.GraphDataType = graphDataType;
-                        this.anz.SelectedGraphKey.TimeValue = strTimeValue;
-                        this.anz.SelectedGraphKey.Days = Day;
+                        this.anz.GraphKey.GraphDataType = graphDataType;
+                        this.anz.GraphKey.TimeValue = strTimeValue;
+                        this.anz.GraphKey.NoofDays = Day;
                         this.anz.LoadHistoricaldata(WinFormChartConstant.GraphIntervalType.DAILY, false, null);
                     }
                     else
                     {
-                        this.anz.SelectedGraphKey.GraphDataType = graphDataType;
-                        this.anz.SelectedGraphKey.TimeValue = strTimeValue;
-                        this.anz.SelectedGraphKey.Days = Day;
-                        this.LoadNavigatedChart(this.anz, this.anz.SelectedGraphKey.LinkToken, false);
+                        this.anz.GraphKey.GraphDataType = graphDataType;
+                        this.anz.GraphKey.TimeValue = strTimeValue;
+                        this.anz.GraphKey.NoofDays = Day;
+                        this.LoadNavigatedChart(this.anz, this.anz.GraphKey.LinkToken, false);
                     }
                 }
                 this.SetChartbookCurrentScripFont();
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.Chart
             this.anz = (GraphContainer)this.ActiveControl;
             try
             {
-                switch (ct.graphData)
+                switch (ct.DataType)
                 {
                     case GraphDataType.MINUTE:
                         txt = "1 day " + ct.txtTime + ct.timeFrame;
@@ -552,15 +552,15 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case GraphDataType.WEEK:
-                        // A Days value of -1, or a chart loaded locally, has no stored span, so a
+                        // A NoofDays value of -1, or a chart loaded locally, has no stored span, so a
                         // fixed "5 week" caption is used instead.
-                        if (this.anz.isLoadLocal || ct.Days == -1)
+                        if (this.anz.isLoadLocal || ct.NoofDays == -1)
                         {
                             txt = "5 week " + ct.txtTime + ct.timeFrame;
                         }
                         else
                         {
-                            txt = string.Format(ct.Days + "  week {0}{1}", ct.txtTime, ct.timeFrame);
+                            txt = string.Format(ct.NoofDays + "  week {0}{1}", ct.txtTime, ct.timeFrame);
                         }
                         break;
                 }
@@ -595,12 +595,12 @@ namespace Pelralix.TradeTiger.Chart
                     bool local = Login.Details.ocLastViewed4TimeFrames.Remove((sender as ToolStripMenuItem).Tag as ChartTimeFrames);
                     Login.Details.ocLastViewed4TimeFrames.Insert(0, (sender as ToolStripMenuItem).Tag as ChartTimeFrames);
                     ChartTimeFrames last4Time = (sender as ToolStripMenuItem).Tag as ChartTimeFrames;
-                    this.anz.SelectedGraphKey.GraphDataType = last4Time.graphData;
-                    this.anz.SelectedGraphKey.TimeValue = last4Time.txtTime;
-                    this.anz.SelectedGraphKey.TimeFrame = last4Time.timeFrame;
-                    this.anz.SelectedGraphKey.Days = last4Time.Days;
-                    this.anz.SelectedGraphKey.Interval = last4Time.Interval;
-                    this.LoadNavigatedChart(this.anz, this.anz.SelectedGraphKey.LinkToken, false);
+                    this.anz.GraphKey.GraphDataType = last4Time.DataType;
+                    this.anz.GraphKey.TimeValue = last4Time.txtTime;
+                    this.anz.GraphKey.TimeFrame = last4Time.timeFrame;
+                    this.anz.GraphKey.NoofDays = last4Time.NoofDays;
+                    this.anz.GraphKey.Interval = last4Time.Interval;
+                    this.LoadNavigatedChart(this.anz, this.anz.GraphKey.LinkToken, false);
                 }
             }
             catch (Exception ex)

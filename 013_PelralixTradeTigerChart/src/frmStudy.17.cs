@@ -164,12 +164,12 @@ namespace Pelralix.TradeTiger.Chart
                 return;
             }
 
-            UIHelper.setColor(btn, ActiveColor(UIHelper.GetThreadSafeColor(btn)));
+            UIHelper.setColor(btn, SelectColor(UIHelper.GetThreadSafeColor(btn)));
         }
 
         private void rdbtnTimeFonts_CheckedChanged(object sender, EventArgs e)
         {
-            UIHelper.setColor(lblSelectedColorTimeFont, ActiveColor(UIHelper.GetThreadSafeColor(lblSelectedColorTimeFont)));
+            UIHelper.setColor(lblSelectedColorTimeFont, SelectColor(UIHelper.GetThreadSafeColor(lblSelectedColorTimeFont)));
             // When the shared-colour option is set, the preview buttons follow the time font
             // colour.
             if (chkSameFontColor.Checked)
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Chart
         }
         private void rdbtnPriceFonts_CheckedChanged(object sender, EventArgs e)
         {
-            UIHelper.setColor(lblSelectedColorPriceFont, ActiveColor(UIHelper.GetThreadSafeColor(lblSelectedColorPriceFont)));
+            UIHelper.setColor(lblSelectedColorPriceFont, SelectColor(UIHelper.GetThreadSafeColor(lblSelectedColorPriceFont)));
             if (chkSameFontColor.Checked)
             {
                 // The price font colour is also copied onto the time font colour label.
@@ -194,13 +194,13 @@ namespace Pelralix.TradeTiger.Chart
 
         private void lblSelectedColorOption1_Click(object sender, EventArgs e)
         {
-            UIHelper.setColor(lblSelectedColorOption1, ActiveColor(UIHelper.GetThreadSafeColor(lblSelectedColorOption1)));
+            UIHelper.setColor(lblSelectedColorOption1, SelectColor(UIHelper.GetThreadSafeColor(lblSelectedColorOption1)));
             UIHelper.setColor(btnColorPreview, UIHelper.GetThreadSafeColor(lblSelectedColorOption1));
         }
 
         private void lblSelectedColorOption2_Click(object sender, EventArgs e)
         {
-            UIHelper.setColor(lblSelectedColorOption2, ActiveColor(UIHelper.GetThreadSafeColor(lblSelectedColorOption2)));
+            UIHelper.setColor(lblSelectedColorOption2, SelectColor(UIHelper.GetThreadSafeColor(lblSelectedColorOption2)));
             UIHelper.setColor(btnColorPreview, UIHelper.GetThreadSafeColor(lblSelectedColorOption2));
         }
 
