@@ -121,17 +121,17 @@ namespace Pelralix.TradeTiger.DataModel
             catch (IndexOutOfRangeException ex)
             {
                 IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(Core.ParseIndexOutOfRangeException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                GeneralEvents.Reference.Trace(this, MarketT.Concat(Core.ParseIndexOutOfRangeException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
             }
             catch (InvalidCastException ex)
             {
                 IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(Core.ParseInvalidCastFloatException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                GeneralEvents.Reference.Trace(this, MarketT.Concat(Core.ParseInvalidCastFloatException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
             }
             catch (Exception ex)
             {
                 IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(Core.ParseInvalidCastException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                GeneralEvents.Reference.Trace(this, MarketT.Concat(Core.ParseInvalidCastException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
             }
         }
 
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.DataModel
             catch (Exception ex)
             {
                 IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                GeneralEvents.Reference.Trace(this, MarketT.Concat(FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
             }
         }
     }

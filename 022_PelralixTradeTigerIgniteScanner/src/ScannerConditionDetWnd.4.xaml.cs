@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 ConditionCollection selectedConditionSet = null;
                 // The first condition set holding an added entry with the same portfolio and name
                 // wins, and the search stops there.
-                foreach (ConditionSet oConSet in igMain.ItemsSource as IEnumerable<ConditionSet>)
+                foreach (ConditionSet oConSet in igMain.AllConditions as IEnumerable<ConditionSet>)
                 {
                     if (oConSet != null)
                     {
@@ -299,11 +299,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // Report-user accounts match on the report-name box, and other
                                 // users match on the scan-name box. Both names are trimmed before
                                 // comparing.
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtRptScanName.Text.Trim()).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtReportScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (!isMentoredScan) // Mentor
@@ -316,16 +316,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // and r, not the word "User" as a whole. For example,
                                     // "Userscan" becomes "can", because the second 's' is trimmed
                                     // as well.
-                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
                                 }
                                 else
                                 {
-                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtRptScanName.Text.Trim()).FirstOrDefault();
                                 }
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtReportScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
@@ -334,16 +334,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 // In this branch the mentor name is compared untrimmed, unlike the
                                 // branch below.
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == mentorTxtReportScanName.Text).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else
                         {
-                            selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                            selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == mentorTxtReportScanName.Text).FirstOrDefault();
                         }
 
                         if (selectedConditionSet != null)
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                     // The rows of the stored set are checked, not the grid rows, before the modify
                     // callback is raised.
-                    foreach (var item in selectedConditionSet.ConditionCollectionItems)
+                    foreach (var item in selectedConditionSet.Conditions)
                     {
                         if (item.LeftOperand == null || item.RightOperand == null || string.IsNullOrEmpty(item.OperatorNew))
                         {
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         // The callback receives the stored set's name, portfolio and criteria, so
                         // the edited grid rows are not passed along here.
-                        pFormerScanModify(selectedConditionSet.ScanName, selectedConditionSet.Portfolio, selectedConditionSet.Criteria, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User);
+                        pFormerScanModify(selectedConditionSet.Name, selectedConditionSet.Portfolio, selectedConditionSet.Criteria, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User);
                     }
                 }
 
@@ -452,18 +452,18 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             if (txtReportScanName.Text.Trim().StartsWith(ScannerConstant.REPORTScannerName))
                             {
-                                savingOfConditionSet.ScanName = txtReportScanName.Text;
+                                savingOfConditionSet.Name = txtReportScanName.Text;
                             }
                             else
                             {
                                 // For report users the "User" prefix is added once. A name that
                                 // already starts with the report prefix is stored unchanged.
-                                savingOfConditionSet.ScanName = "User" + txtReportScanName.Text;
+                                savingOfConditionSet.Name = "User" + txtReportScanName.Text;
                             }
                         }
                         else
                         {
-                            savingOfConditionSet.ScanName = txtReportScanName.Text;
+                            savingOfConditionSet.Name = txtReportScanName.Text;
                         }
                     }
                     else
@@ -479,12 +479,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 return;
                             }
                         }
-                        savingOfConditionSet.ScanName = txtReportScanName.Text;
+                        savingOfConditionSet.Name = txtReportScanName.Text;
                     }
 
                     // An unset radio button counts as false, so the set is saved as OR-criteria
                     // unless AND is checked.
-                    savingOfConditionSet.IsAndCriteria = rbAnd.IsChecked.GetValueOrDefault();
+                    savingOfConditionSet.IsAllCriteria = rbAnd.IsChecked.GetValueOrDefault();
                     if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                     {
                         // For report users the report-name text is stored as the owner, while the
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     savingOfConditionSet.Portfolio = txtPortfolio.Text;
                     // The set keeps a reference to the grid's collection, so later edits to the
                     // grid rows are visible through it.
-                    savingOfConditionSet.ConditionCollectionItems = igFltrData.ItemsSource as ObservableCollection<Condition>;
+                    savingOfConditionSet.Conditions = igFltrData.ItemsSource as ObservableCollection<Condition>;
 
                     StringBuilder sBuilder = new StringBuilder();
                     if (rbOr.IsChecked == true)
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 UATScanner_Data dt = new UATScanner_Data();
                 if (selectedConditionSet != null)
                 {
-                    dt.ScanID = selectedConditionSet.ScanName;
+                    dt.ScanID = selectedConditionSet.Name;
                     // The first two characters of ScanID decide the Predefined flag. A ScanID
                     // shorter than two characters makes Substring throw, and the outer catch logs
                     // it.
@@ -672,7 +672,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 // Every exception in the handler ends up here and is only logged. The user sees no
                 // message, and controls keep whatever state they had reached.
-                Utility.WriteLogs(GeneralEvents.Reference, this, "Method: " + ex.Source + " , Error : " + ex.Message + ".");
+                GeneralEvents.Reference.LogError(this, "Method: " + ex.Source + " , Error : " + ex.Message + ".");
             }
         }
     }

@@ -49,9 +49,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // Assumes the entry has a second part containing "("; otherwise indexing or
                 // Substring throws, and this handler has no catch.
                 var strSelectedItem = selectedItem[1].ToString().Substring(0, selectedItem[1].ToString().IndexOf("("));
-                foreach (var item in igMain.Conditions)
+                foreach (var item in igMain.AllConditions)
                 {
-                    ConditionCollection Colln1 = item.ConditionList.Where(p => p.ConditionName == strSelectedItem).FirstOrDefault();
+                    ConditionCollection Colln1 = item.ConditionList.Where(p => p.Name == strSelectedItem).FirstOrDefault();
                     if (Colln1 != null)
                     {
                         // Non-mentor users without access are told they cannot use a custom scan,
@@ -103,9 +103,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 string[] selectedItem = gb.SelectedItem.ToString().Split(new string[] { StringResources.TitleSeperator }, StringSplitOptions.RemoveEmptyEntries);
                 var strSelectedItem = selectedItem[1].ToString().Substring(0, selectedItem[1].ToString().IndexOf("("));
-                foreach (var item in igMain.Conditions)
+                foreach (var item in igMain.AllConditions)
                 {
-                    ConditionCollection Colln1 = item.ConditionList.Where(p => p.ConditionName == strSelectedItem).FirstOrDefault();
+                    ConditionCollection Colln1 = item.ConditionList.Where(p => p.Name == strSelectedItem).FirstOrDefault();
                     if (Colln1 != null)
                     {
                         // Runs for every group holding the name, not just the first; the
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         fk.IsSelected = true;
 
                         if (OnScanRunRequest != null)
-                            OnScanRunRequest(Colln1.ScanId, Colln1.Predefined, Colln1.ConditionName);
+                            OnScanRunRequest(Colln1.ScanId, Colln1.Predefined, Colln1.Name);
 
                         Pelralix.TradeTiger.Global.UAT.UATScanner_Data UATScannerData = new Pelralix.TradeTiger.Global.UAT.UATScanner_Data();
                         UATScannerData.ScanID = Colln1.ScanId;
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
             catch (Exception Ex)
             {
-                SendEventsLog.SendEventLogs(GeneralEvents.Reference, this, "In module( mnuScanRep_Click) exception " + Ex.Message + StringResources.ErrorStatus + Ex.StackTrace + ")");
+                GeneralEvents.Reference.LogError(this, "In module( mnuScanRep_Click) exception " + Ex.Message + StringResources.ErrorStatus + Ex.StackTrace + ")");
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             // any other left side gets only Gann Hi-Lo typed studies, and none at
                             // all when SelectedIOperator is the candlestick pattern. The output
                             // name is checked so each curve is listed once.
-                            if (leftOperations.TypeOfStudy == StudyType.GannHilo)
+                            if (leftOperations.studyType == StudyType.GannHilo)
                             {
                                 foreach (var item in ConditionManager.LstGannHiLowStudy)
                                 {
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         if (lstOptOperands.Where(p => p.OutputName == item.OutputName).Count() == 0)
                                             if (SelectedIOperator != StringResources.SelIndiCandleStickPattern)
                                             {
-                                                if (item.TypeOfStudy == StudyType.GannHilo)
+                                                if (item.studyType == StudyType.GannHilo)
                                                 {
                                                     lstOptOperands.Add(item);
                                                 }
@@ -223,8 +223,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             && leftSideCondition.PostfixOperator != StringResources.SelIndiPreDMove
                             && !leftSideCondition.Operation1.OutputName.Contains(StringResources.OutputNameMSI)
                             && !leftSideCondition.Operation1.OutputName.Contains(StringResources.OutputNameIFDI)
-                            && leftSideCondition.Operation1.TypeOfStudy != StudyType.Candlestick
-                            && leftSideCondition.Operation1.TypeOfStudy != StudyType.PeBand)
+                            && leftSideCondition.Operation1.studyType != StudyType.Candlestick
+                            && leftSideCondition.Operation1.studyType != StudyType.PeBand)
                         {
                             Study cc = ConditionManager.GeneralList.Where(b => b.OutputName == StringResources.OutputNameCandleCount).FirstOrDefault();
                             if (ConditionManager.FilteredOperands.Where(b => b.OutputName == StringResources.OutputNameCandleCount).Count() == 0)
@@ -238,9 +238,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         // appears.
                         foreach (var item in lstOptOperands)
                         {
-                            if (ConditionManager.FilteredOperands.Where(b => b.Name == item.Name).FirstOrDefault() == null)
+                            if (ConditionManager.FilteredOperands.Where(b => b.DisplayName == item.DisplayName).FirstOrDefault() == null)
                             {
-                                if (item.TypeOfStudy == StudyType.PeBand) { if (item.Name == leftSideCondition.PostfixOperator) { ConditionManager.FilteredOperands.Add(item); } }
+                                if (item.studyType == StudyType.PeBand) { if (item.DisplayName == leftSideCondition.PostfixOperator) { ConditionManager.FilteredOperands.Add(item); } }
                                 else { ConditionManager.FilteredOperands.Add(item); }
                             }
                         }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 foreach (var item in lstOptionalOperands)
                                 {
-                                    if (ConditionManager.FilteredOperands.Where(b => b.Name == item.Name).Count() == 0)
+                                    if (ConditionManager.FilteredOperands.Where(b => b.DisplayName == item.DisplayName).Count() == 0)
                                     {
                                         ConditionManager.FilteredOperands.Add(item);
                                     }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
             catch (Exception ex)
             {
-                SendEventsLog.SendEventLogs(GeneralEvents.Reference, this, "Error in PART_Editor_GotFocus() " + ex.Message + StringResources.ErrorStatus + ex.StackTrace + ")");
+                GeneralEvents.Reference.LogError(this, "Error in PART_Editor_GotFocus() " + ex.Message + StringResources.ErrorStatus + ex.StackTrace + ")");
             }
         }
 
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (NewValue.Operation1 != null)
                     {
-                        if (NewValue.Operation1.TypeOfStudy == StudyType.PeBand)
+                        if (NewValue.Operation1.studyType == StudyType.PeBand)
                         {
                             List<Study> lstOperands = ConditionManager.GeneralList.Where(a => a.OutputName == StringResources.OutputNameHAWMA
                                                                                               || a.OutputName == StringResources.OutputNameJMACD
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
             catch (Exception exp)
             {
-                SendEventsLog.SendEventLogs(GeneralEvents.Reference, null, "Error in (WRI_ValueChanged) " + exp.Message + StringResources.ErrorStatus + exp.StackTrace + ")");
+                GeneralEvents.Reference.LogError(null, "Error in (WRI_ValueChanged) " + exp.Message + StringResources.ErrorStatus + exp.StackTrace + ")");
             }
         }
 

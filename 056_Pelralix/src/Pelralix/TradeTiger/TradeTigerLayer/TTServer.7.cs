@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             orderItem.ProductType = OrdersHelper.GetProductType(ReplyType.ScripCode.Trim());
                         }
                         orderItem.OrderType = transData.orderType;
-                        orderItem.Quantity = transData.totalQty.ToString();
+                        orderItem.OrderQty = transData.totalQty.ToString();
                         orderItem.Price = transData.price.ToString();
                         orderItem.DisclosedQty = transData.disclosedQty.ToString();
                         orderItem.TriggerPrice = transData.triggerPrice.ToString();
