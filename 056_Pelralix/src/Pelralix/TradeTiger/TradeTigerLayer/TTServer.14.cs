@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Argument {1} comes first in the output, giving for example
                 // "sendfeed,push-12345-AB-678-CD".
                 string message = string.Format("{1},push{0}", tokenDetails.ToString(), "sendfeed");
-                generalMessage.StrMessage = message;
+                generalMessage.Message = message;
                 this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, generalMessage.StructToByte());
                 APILogger.Instance.Info(message);
 
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 generalMessage.Headerlength = 23;
                 // Same layout as the sendfeed notice, for example "waitfeed,push-12345-AB".
                 string message = string.Format("{1},push{0}", tokenDetails.ToString(), "waitfeed");
-                generalMessage.StrMessage = message;
+                generalMessage.Message = message;
                 this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, generalMessage.StructToByte());
                 APILogger.Instance.Info(message);
                 if (APITracker.Reference != null)
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             GeneralMessage generalMessage = new GeneralMessage();
             generalMessage.iMessageType = 99;
             generalMessage.Headerlength = 22;
-            generalMessage.StrMessage = message;
+            generalMessage.Message = message;
             this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, generalMessage.StructToByte());
             APILogger.Instance.Info(message);
 

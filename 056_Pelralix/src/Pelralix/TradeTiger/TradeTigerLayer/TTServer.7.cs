@@ -383,11 +383,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             remark.Append(Constants.STR_FO_API_PREFIX);
                         }
-                        remark.Append(fieldSeparator);
+                        remark.Append(Constants.FieldSeparator);
                         remark.Append(clientCode);
-                        remark.Append(fieldSeparator);
+                        remark.Append(Constants.FieldSeparator);
                         remark.Append(Utility.GetTimeStamp(DateTime.Now));
-                        remark.Append(fieldSeparator);
+                        remark.Append(Constants.FieldSeparator);
                         remark.Append(transData.exchCode.Length > 0 ? transData.exchCode : Constants.STR_ZERO);
                         orderItem.Remarks = remark.ToString();
 

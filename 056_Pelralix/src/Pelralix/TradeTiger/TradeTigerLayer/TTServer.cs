@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The tracking key is the upper-cased exchange followed by the symbol code. For
                 // example, "nse" and "22" give "NSE22", so the exchange is matched without regard
                 // to case but the symbol is matched exactly.
-                string strMktDepthRequest = new StringBuilder().Append(MarketDepthRequest.exchange.ToUpper()).Append(MarketDepthRequest.symbolCode).ToString();
+                string strMktDepthRequest = new StringBuilder().Append(MarketDepthRequest.Exchange.ToUpper()).Append(MarketDepthRequest.ScripCode).ToString();
                 if (IsSubscribe == true)
                 {
                     // A repeated subscribe for a key that is already tracked does nothing and
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             APILogger.Instance.Info("Data Not Found For Token : " + MarketDepthRequest.GetStructInfo());
                         }
-                        APILogger.Instance.Info("Adding market depth to context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
+                        APILogger.Instance.Info("Adding market depth to context : " + MarketDepthRequest.Exchange + MarketDepthRequest.ScripCode + " Context : " + String.Join(",", LstRepeatCount));
                     }
                 }
                 else
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         // subscription before the key leaves the context list.
                         MarketDepthVO response = OnMarketDepth(MarketDepthRequest, false);
                         bool reasponse = LstRepeatCount.Remove(strMktDepthRequest);
-                        APILogger.Instance.Info("Removing market depth from context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
+                        APILogger.Instance.Info("Removing market depth from context : " + MarketDepthRequest.Exchange + MarketDepthRequest.ScripCode + " Context : " + String.Join(",", LstRepeatCount));
                         modata.Message = "Market Depth " + strMktDepthRequest + " removed successfully from exist-context.";
                     }
                     else
@@ -358,8 +358,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 // Opening and closing index values are truncated to
                                                 // int, while the other price fields keep their
                                                 // decimals as formatted text.
-                                                IndResponse.OpeningPrice = (int)valArray.Value.OpenIndex;
-                                                IndResponse.ClosingPrice = (int)valArray.Value.CloseIndex;
+                                                IndResponse.OpeningPrice = (int)valArray.Value.OpenValue;
+                                                IndResponse.ClosingPrice = (int)valArray.Value.CloseValue;
                                                 // The INDICES segment is formatted to four decimals
                                                 // and every other segment to two. This is the
                                                 // opposite way round from the rule for instrument
@@ -371,8 +371,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     IndResponse.Value = Tools.FormatPrice(valArray.Value.IndexValue.ToString(), 2);
                                                     IndResponse.Close = Tools.FormatPrice(valArray.Value.Close.ToString(), 2);
                                                     IndResponse.Open = Tools.FormatPrice(valArray.Value.Open.ToString(), 2);
-                                                    IndResponse.HighPrice = Tools.FormatPrice(valArray.Value.HighIndex.ToString(), 2);
-                                                    IndResponse.LowPrice = Tools.FormatPrice(valArray.Value.LowIndex.ToString(), 2);
+                                                    IndResponse.HighPrice = Tools.FormatPrice(valArray.Value.HighValue.ToString(), 2);
+                                                    IndResponse.LowPrice = Tools.FormatPrice(valArray.Value.LowValue.ToString(), 2);
                                                     IndResponse.Change = Tools.FormatPrice(valArray.Value.NetChange.ToString(), 2);
                                                     IndResponse.PercentageChange = Tools.FormatPrice(valArray.Value.ChangePercent.ToString(), 2);
                                                 }
@@ -383,8 +383,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     IndResponse.Value = Tools.FormatPrice(valArray.Value.IndexValue.ToString(), 4);
                                                     IndResponse.Close = Tools.FormatPrice(valArray.Value.Close.ToString(), 4);
                                                     IndResponse.Open = Tools.FormatPrice(valArray.Value.Open.ToString(), 4);
-                                                    IndResponse.HighPrice = Tools.FormatPrice(valArray.Value.HighIndex.ToString(), 4);
-                                                    IndResponse.LowPrice = Tools.FormatPrice(valArray.Value.LowIndex.ToString(), 4);
+                                                    IndResponse.HighPrice = Tools.FormatPrice(valArray.Value.HighValue.ToString(), 4);
+                                                    IndResponse.LowPrice = Tools.FormatPrice(valArray.Value.LowValue.ToString(), 4);
                                                     IndResponse.Change = Tools.FormatPrice(valArray.Value.NetChange.ToString(), 4);
                                                     IndResponse.PercentageChange = Tools.FormatPrice(valArray.Value.ChangePercent.ToString(), 4);
                                                 }
