@@ -511,49 +511,49 @@ namespace Pelralix.TradeTiger
         {
             // The bulk order window is created on demand. If creation fails, the warehouse loading
             // is skipped but the admin report still opens.
-            if (BulkOrderWindow == null)
+            if (BulkOrderControl == null)
             {
                 BulkOrderCon();
             }
 
-            if (BulkOrderWindow != null)
+            if (BulkOrderControl != null)
             {
                 switch (Constants.AppID)
                 {
                     // Unlike SetBulkorderWarehouse, these calls add reverse masters even when they
                     // are empty.
                     case Constants.AppIDs.NSEFUTURES:
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.NSEF,
                                                         FeedServerExchanges.NFExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.NSEC,
                                                         FeedServerExchanges.NCExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.BSEC,
                                                         FeedServerExchanges.BCExchange.ReverseScripMaster
                                                        );
-                        BulkOrderWindow.AddToWareHouse(Constants.MCX,
+                        BulkOrderControl.AddToWareHouse(Constants.MCX,
                                                        FeedServerExchanges.MXExchange.ReverseScripMaster);
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                        Constants.NCX,
                                                        FeedServerExchanges.NXExchange.ReverseScripMaster
                                                       );
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.BSEF,
                                                         FeedServerExchanges.BFExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.MCXSX,
                                                         FeedServerExchanges.RNExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.BCD,
                                                         FeedServerExchanges.RMExchange.ReverseScripMaster
                                                        );
@@ -561,32 +561,32 @@ namespace Pelralix.TradeTiger
                         break;
 
                     case Constants.AppIDs.NSESLBSELB:
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.NSEF,
                                                         FeedServerExchanges.NFExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.NSEC,
                                                         FeedServerExchanges.NCExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.BSEC,
                                                         FeedServerExchanges.BCExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.BSEF,
                                                         FeedServerExchanges.BFExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.MCXSX,
                                                         FeedServerExchanges.RNExchange.ReverseScripMaster
                                                        );
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                         Constants.BCD,
                                                         FeedServerExchanges.RMExchange.ReverseScripMaster
                                                        );
@@ -594,10 +594,10 @@ namespace Pelralix.TradeTiger
                         break;
 
                     case Constants.AppIDs.RollOver:
-                        BulkOrderWindow.AddToWareHouse(Constants.MCX,
+                        BulkOrderControl.AddToWareHouse(Constants.MCX,
                                                         FeedServerExchanges.MXExchange.ReverseScripMaster);
 
-                        BulkOrderWindow.AddToWareHouse(
+                        BulkOrderControl.AddToWareHouse(
                                                        Constants.NCX,
                                                        FeedServerExchanges.NXExchange.ReverseScripMaster
                                                       );
@@ -691,22 +691,22 @@ namespace Pelralix.TradeTiger
                 objOrderConf.ScripName = sScripName;
                 objOrderConf.LockinPeriod = sLockInPeriod;
                 objOrderConf.Fund = sFundName;
-                objOrderConf.Exchange = oInfo.ExCode;
-                objOrderConf.OrderNo = data[9];
+                objOrderConf.ExchangeName = oInfo.ExCode;
+                objOrderConf.OrderID = data[9];
                 objOrderConf.StatusDesc = data[10];
                 // The order number from data[9] is recorded on the stored OrderInfo before its
                 // status fields are copied. The copied DetailStatus and StatusType therefore
                 // reflect whatever SetOrderConfirmDetails changes.
-                oInfo.SetOrderConfirmDetails(objOrderConf.OrderNo);
+                oInfo.SetOrderConfirmDetails(objOrderConf.OrderID);
 
                 objOrderConf.DetailStatus = oInfo.DetailStatus;
                 objOrderConf.RecordType = oInfo.RecordType;
-                objOrderConf.TradeType = oInfo.TradeType;
+                objOrderConf.OrderTradeType = oInfo.TradeType;
                 objOrderConf.RequestType = oInfo.RequestType;
                 objOrderConf.StatusType = oInfo.StatusType.ToString();
                 objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
                 objOrderConf.TotalQty = oInfo.Quantity;
-                objOrderConf.ClientId = oInfo.CustomerID;
+                objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.ClientName = oInfo.ClientName;
 
@@ -714,10 +714,10 @@ namespace Pelralix.TradeTiger
                 // it happens before the record window is published.
                 if (Constants.UserClientType == Constants.User.SubDealer)
                 {
-                    Constants.AdvisoryWindows.ordConfirmation(objOrderConf.OrderNo);
+                    Constants.AdvisoryWindows.ordConfirmation(objOrderConf.OrderID);
                 }
 
-                PublishOrderConfirmationToRecordInfroWindow(objOrderConf.ToString(), objOrderConf.Exchange);
+                PublishOrderConfirmationToRecordInfroWindow(objOrderConf.ToString(), objOrderConf.ExchangeName);
             }
             catch (Exception ex)
             {
@@ -769,21 +769,21 @@ namespace Pelralix.TradeTiger
                 objOrderConf.ScripName = sScripName;
                 objOrderConf.LockinPeriod = sLockInPeriod;
                 objOrderConf.Fund = sFundName;
-                objOrderConf.Exchange = oInfo.ExCode;
-                objOrderConf.OrderNo = data[9];
+                objOrderConf.ExchangeName = oInfo.ExCode;
+                objOrderConf.OrderID = data[9];
                 objOrderConf.StatusDesc = data[10];
                 // This runs before the copy of DetailStatus and the other status fields, so the
                 // message carries the state after the order number is applied.
-                oInfo.SetOrderConfirmDetails(objOrderConf.OrderNo);
+                oInfo.SetOrderConfirmDetails(objOrderConf.OrderID);
 
                 objOrderConf.DetailStatus = oInfo.DetailStatus;
                 objOrderConf.RecordType = oInfo.RecordType;
-                objOrderConf.TradeType = oInfo.TradeType;
+                objOrderConf.OrderTradeType = oInfo.TradeType;
                 objOrderConf.RequestType = oInfo.RequestType;
                 objOrderConf.StatusType = oInfo.StatusType.ToString();
                 objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
                 objOrderConf.TotalQty = oInfo.Quantity;
-                objOrderConf.ClientId = oInfo.CustomerID;
+                objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.ClientName = oInfo.ClientName;
                 objOrderConf.ProductType = oInfo.ProductType;
@@ -822,7 +822,7 @@ namespace Pelralix.TradeTiger
                     objOrderConf.StopLossPrice = oInfo.StopLossPrice;
                 }
 
-                PublishOrderConfirmationToRecordInfroWindow(objOrderConf.ToString(), objOrderConf.Exchange);
+                PublishOrderConfirmationToRecordInfroWindow(objOrderConf.ToString(), objOrderConf.ExchangeName);
                 // The status description from data[10] is passed to the advisory report after the
                 // record window has been updated.
                 UpdateAdvisoryOrderReport(data[10], oInfo);

@@ -426,11 +426,11 @@ namespace Pelralix.TradeTiger
                         // The running total starts from scrips already subscribed on the five feed
                         // exchanges, so the limit covers every watch, not just this batch.
                         allWatchCount =
-                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).NCExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).BCExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).NFExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).MXExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).NXExchange.ScripSubscriptionList);
+                            CollectionHelper.GetCount(this.FeedServerExchanges.NCExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(this.FeedServerExchanges.BCExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(this.FeedServerExchanges.NFExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(this.FeedServerExchanges.MXExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(this.FeedServerExchanges.NXExchange.ScripSubscriptionList);
 
                         //To Define whether equity watch is completely subscribed or not
                         isEquityWatchSubscribed = false;
@@ -649,8 +649,8 @@ namespace Pelralix.TradeTiger
                         // blocks a request, no key is added, so the module list below stays empty
                         // for that scrip.
                         if (module != TradeTiger.Global.Constants.TTModules.Module11 ||
-                            LowLatencyData.GetInstance(this).DicMarketDepthCollection.Count <= Constants.CountForMarketDepth ||
-                            LowLatencyData.GetInstance(this).DicMarketDepthCollection.Count == 0)
+                            this.FeedServerExchanges.DicMarketDepthCollection.Count <= Constants.CountForMarketDepth ||
+                            this.FeedServerExchanges.DicMarketDepthCollection.Count == 0)
                         {
                             subscribedScrips[scCode] = new List<Constants.TTModules>() { module };
                             modVO = null;
@@ -664,24 +664,24 @@ namespace Pelralix.TradeTiger
                     switch (Helper.GetExchangeCode(mdr.Exchange))
                     {
                         case Constants.NSE:
-                            if (LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
-                                modVO = LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
+                            if (this.FeedServerExchanges.NCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = this.FeedServerExchanges.NCExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.NFO:
-                            if (LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
-                                modVO = LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
+                            if (this.FeedServerExchanges.NFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = this.FeedServerExchanges.NFExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.BSE:
-                            if (LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
-                                modVO = LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
+                            if (this.FeedServerExchanges.BCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = this.FeedServerExchanges.BCExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.MCX:
-                            if (LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
-                                modVO = LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
+                            if (this.FeedServerExchanges.MXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = this.FeedServerExchanges.MXExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.NCDEX:
-                            if (LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
-                                modVO = LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
+                            if (this.FeedServerExchanges.NXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))
+                                modVO = this.FeedServerExchanges.NXExchange.MarketDepthScripSubscriptionList[mdr.ScripCode];
                             break;
                         case Constants.MF:
                             if (LowLatencyData.GetInstance(this).MFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.ScripCode))

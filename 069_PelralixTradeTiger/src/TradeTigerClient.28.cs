@@ -44,14 +44,14 @@ namespace Pelralix.TradeTiger
                 }
                 // A zero price marks a market order. Only a limit order gets a price shown in the
                 // message.
-                if (order.Price == decimal.Zero)
+                if (order.OrderPrice == decimal.Zero)
                 {
                     priceType = Constants.OrderPriceType.Market;
                 }
                 else
                 {
                     priceType = Constants.OrderPriceType.Limit;
-                    message.Price = Convert.ToString(order.Price);
+                    message.OrderPrice = Convert.ToString(order.OrderPrice);
                 }
 
                 // Order types outside GTD, StopLoss and Regular keep the enum default.
@@ -92,12 +92,12 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Enum.TryParse(order.TradeType.ToString(), out tradeType);
+                        Enum.TryParse(order.GetOrderTradeType().ToString(), out tradeType);
                     }
                 }
                 else
                 {
-                    Enum.TryParse(order.TradeType.ToString(), out tradeType);
+                    Enum.TryParse(order.GetOrderTradeType().ToString(), out tradeType);
                 }
 
                 if (order.TriggerPrice != decimal.Zero)
@@ -116,11 +116,11 @@ namespace Pelralix.TradeTiger
                 message.OrderID = ordersReponse[0].OrderID;
                 message.ScripCode = ordersReponse[0].ScripCode;
                 message.ScripName = ordersReponse[0].ScripName;
-                message.PriceType = priceType;
-                message.TradeType = tradeType;
+                message.OrderPriceType = priceType;
+                message.OrderTradeType = tradeType;
                 message.OrderType = orderType;
                 message.Quantity = Convert.ToString(order.Quantity);
-                message.DisclosedQuantity = Convert.ToString(order.DisclosedQuantity);
+                message.DiscloseQty = Convert.ToString(order.DisclosedQty);
 
                 // The symbol comes from the scrip master matching the exchange's segment. If the
                 // lookup or the cast fails, Symbol is left unset rather than raising an error.
@@ -152,13 +152,13 @@ namespace Pelralix.TradeTiger
                         break;
                 }
                 message.Validity = order.Validity;
-                message.ProductType = order.ProductType;
-                message.Exchange = order.Exchange.ToString();
+                message.ProdType = order.ProductType;
+                message.ExchangeName = order.Exchange.ToString();
                 // Dealers record each order number they place so their own orders can be
                 // recognised later.
                 if (Constants.CurrentUser == Constants.User.Dealer)
                 {
-                    Constants.DealerClientList.Add(message.OrderNo);
+                    Constants.DealerClientList.Add(message.OrderID);
                 }
                 message.IsBracketStopLoss = isStopLossLeg;
                 if (order.AdvOrderType == AdvOrderType.BracketOrder)
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
                         break;
                 }
 
-                if (order.Price == decimal.Zero)
+                if (order.OrderPrice == decimal.Zero)
                 {
                     priceType = Constants.OrderPriceType.Market;
                 }
@@ -321,32 +321,32 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                 }
-                Enum.TryParse(order.TradeType.ToString(), out tradeType);
+                Enum.TryParse(order.GetOrderTradeType().ToString(), out tradeType);
 
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
                 message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
                 message.OrderTime = orderTime;
-                message.Exchange = order.Exchange.ToString();
+                message.ExchangeName = order.Exchange.ToString();
                 message.ScripCode = data[9];
                 message.ScripName = data[10];
                 // The order number is copied back onto the cached order, so later updates can
                 // match it to this confirmation.
-                order.OrderNo = message.OrderNo;
-                message.Price = Convert.ToString(order.Price);
-                message.PriceType = priceType;
-                message.TradeType = tradeType;
+                order.OrderNo = message.OrderID;
+                message.OrderPrice = Convert.ToString(order.OrderPrice);
+                message.OrderPriceType = priceType;
+                message.OrderTradeType = tradeType;
                 message.OrderType = orderType;
                 int quantity = order.Quantity;
                 message.Quantity = quantity.ToString();
                 message.Symbol = order.Symbol;
                 message.TriggerPrice = Convert.ToString(order.TriggerPrice);
-                message.ProductType = order.ProductType;
-                message.GoodTillDate = order.GoodTillDate;
+                message.ProdType = order.ProductType;
+                message.GoodTillDate = order.GTDDate;
                 message.Validity = order.Validity;
                 if (Constants.CurrentUser == Constants.User.Dealer)
                 {
-                    Constants.DealerClientList.Add(message.OrderNo);
+                    Constants.DealerClientList.Add(message.OrderID);
                 }
                 if (!Global.UserSettings.Reference.DoNotShowMsgOrderConfirmation)
                 {
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
                         break;
                 }
 
-                if (order.Price == decimal.Zero)
+                if (order.OrderPrice == decimal.Zero)
                 {
                     priceType = Constants.OrderPriceType.Market;
                 }
@@ -432,13 +432,13 @@ namespace Pelralix.TradeTiger
                         orderType = Constants.OrderType.Regular;
                         break;
                 }
-                Enum.TryParse(order.TradeType.ToString(), out tradeType);
+                Enum.TryParse(order.GetOrderTradeType().ToString(), out tradeType);
 
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
                 message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
                 message.OrderTime = orderTime;
-                message.Exchange = order.Exchange.ToString();
+                message.ExchangeName = order.Exchange.ToString();
                 // The positions of scrip code and name are swapped between NX and the RN/BN
                 // currency exchanges. Any other exchange leaves both unset.
                 switch (order.Exchange)
@@ -453,21 +453,21 @@ namespace Pelralix.TradeTiger
                         message.ScripName = data[9];
                         break;
                 }
-                order.OrderNo = message.OrderNo;
-                message.Price = Convert.ToString(order.Price);
-                message.PriceType = priceType;
-                message.TradeType = tradeType;
+                order.OrderNo = message.OrderID;
+                message.OrderPrice = Convert.ToString(order.OrderPrice);
+                message.OrderPriceType = priceType;
+                message.OrderTradeType = tradeType;
                 message.OrderType = orderType;
                 int quantity = order.Quantity;
                 message.Quantity = quantity.ToString();
                 message.Symbol = order.Symbol;
                 message.TriggerPrice = Convert.ToString(order.TriggerPrice);
-                message.ProductType = order.ProductType;
-                message.GoodTillDate = order.GoodTillDate;
+                message.ProdType = order.ProductType;
+                message.GoodTillDate = order.GTDDate;
                 message.Validity = order.Validity;
                 if (Constants.CurrentUser == Constants.User.Dealer)
                 {
-                    Constants.DealerClientList.Add(message.OrderNo);
+                    Constants.DealerClientList.Add(message.OrderID);
                 }
                 if (!Global.UserSettings.Reference.DoNotShowMsgOrderConfirmation)
                 {
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger
                 }
 
                 Constants.OrderPriceType priceType;
-                if (order.Price == decimal.Zero)
+                if (order.OrderPrice == decimal.Zero)
                 {
                     priceType = Constants.OrderPriceType.Market;
                 }
@@ -571,12 +571,12 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Enum.TryParse(order.TradeType.ToString(), out tradeType);
+                        Enum.TryParse(order.GetOrderTradeType().ToString(), out tradeType);
                     }
                 }
                 else
                 {
-                    Enum.TryParse(order.TradeType.ToString(), out tradeType);
+                    Enum.TryParse(order.GetOrderTradeType().ToString(), out tradeType);
                 }
 
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
@@ -584,31 +584,31 @@ namespace Pelralix.TradeTiger
                 message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
                 message.OrderTime = orderTime;
-                message.Exchange = order.Exchange.ToString();
+                message.ExchangeName = order.Exchange.ToString();
                 // Here the scrip code is at index 10 and the name at index 9, the reverse of the
                 // MX handler.
                 message.ScripCode = data[10];
                 message.ScripName = data[9];
-                order.OrderNo = message.OrderNo;
-                decimal price = order.Price;
-                message.Price = price.ToString();
-                message.PriceType = priceType;
-                message.TradeType = tradeType;
+                order.OrderNo = message.OrderID;
+                decimal price = order.OrderPrice;
+                message.OrderPrice = price.ToString();
+                message.OrderPriceType = priceType;
+                message.OrderTradeType = tradeType;
                 message.OrderType = orderType;
                 int quantity = order.Quantity;
                 message.Quantity = quantity.ToString();
                 // The quantity local is reused for the disclosed quantity, after the full quantity
                 // has already been written out.
-                quantity = order.DisclosedQuantity;
-                message.DisclosedQuantity = quantity.ToString();
+                quantity = order.DisclosedQty;
+                message.DiscloseQty = quantity.ToString();
                 message.Symbol = order.Symbol;
                 if (Constants.CurrentUser == Constants.User.Dealer)
                 {
-                    Constants.DealerClientList.Add(message.OrderNo);
+                    Constants.DealerClientList.Add(message.OrderID);
                 }
                 message.TriggerPrice = Convert.ToString(order.TriggerPrice);
-                message.ProductType = order.ProductType;
-                message.GoodTillDate = order.GoodTillDate;
+                message.ProdType = order.ProductType;
+                message.GoodTillDate = order.GTDDate;
                 message.Validity = order.Validity;
                 // Target and stop-loss prices are added only for plain bracket orders, even though
                 // trailing brackets also set the stop-loss leg flag above.

@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
             }
-            catch (Exception ex) { ErrorMessageBox.Instance().Show(Constants.MODULE_TRADETIGERCLIENT + ex.Message + ex.StackTrace); }
+            catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(Constants.MODULE_TRADETIGERCLIENT + ex.Message + ex.StackTrace); }
         }
 
         private void OnOrderSent(object sender, OrderInfo e)
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception ex)
                                     {
-                                        ErrorMessageBox.Instance().Show(ex.Message + ex.StackTrace);
+                                        CustomMessageBox.CustomMessageBox.Show(ex.Message + ex.StackTrace);
                                     }
                                 }
                             }
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -293,13 +293,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
         private void OrderReportControl_Error(object sender, string ErrorMessage)
         {
-            ErrorMessageBox.Instance().Show(ErrorMessage);
+            CustomMessageBox.CustomMessageBox.Show(ErrorMessage);
         }
 
         public void InitializeBulkOrder()
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
 
         }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -437,13 +437,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
         private void BulkOrderControl_Logger(object sender, string message)
         {
-            ErrorMessageBox.Instance().Show(message);
+            CustomMessageBox.CustomMessageBox.Show(message);
         }
 
         private void BulkOrderControl_RequestMarketPrice(object sender, string exchange, string scripCode)
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger
 
                 this.oMFOrderReportControl.OnOrderTradeConfirmation += new MFOrderReportControlRep.OnOrderTradeConfirmationHandler(oMFOrderReportControl_OnOrderTradeConfirmation);
             }
-            catch (Exception ex) { ErrorMessageBox.Instance().Show(ex.ToString()); }
+            catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(ex.ToString()); }
         }
 
         private void oMFOrderReportControl_OnMarketWatchSubscribeSync(object sender, string strMarketWatch, List<MarketWatchItem> marketWatchItemList)
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger
             {
                 GridDataManager.FillGridMarketWatchMF(this.ClientMemoryBlock, marketWatchItemList);
             }
-            catch (Exception ex) { ErrorMessageBox.Instance().Show(ex.ToString()); }
+            catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(ex.ToString()); }
         }
 
         private void oMFOrderReportControl_OnOrderTradeConfirmation(Object sender, string strTrnadeMSG)
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
 
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger
 
                 GridDataManager.FillGridMarketWatchMF(objMarketWatch, marketWatchItemList);
             }
-            catch (Exception ex) { ErrorMessageBox.Instance().Show(ex.ToString()); }
+            catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(ex.ToString()); }
         }
 
         private void oMFOrderReportControl_OnOrderReportRequest(Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode tranCode, string requestString, string responseString)
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
                 this.TradeConnection.SendTradeRequestMsg(requestString, false);
             }
 
-            catch (Exception ex) { ErrorMessageBox.Instance().Show(ex.ToString()); }
+            catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(ex.ToString()); }
         }
 
         private void oMFOrderReportControl_OnMultipleScripAdded(object sender, string stype, List<MarketWatchItem> marketWatchItemList)
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger
             {
                 GridDataManager.FillGridMarketWatchMF(this.ClientMemoryBlock, marketWatchItemList);
             }
-            catch (Exception ex) { ErrorMessageBox.Instance().Show(ex.ToString()); }
+            catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(ex.ToString()); }
         }
 
         private void oMFOrderReportControl_OnModifyOrder(MFOrderInfo e)
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
                 // Every modify request only shows a notice; no order is changed.
                 CustomMessageBox.CustomMessageBox.MessageBoxResult messBox = CustomMessageBox.CustomMessageBox.Show("Under Development", Constants.ApplicationTitle, "Modify Order");
             }
-            catch (Exception ex) { ErrorMessageBox.Instance().Show(ex.ToString()); }
+            catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(ex.ToString()); }
         }
 
         public void InitializeMasterDownloader()
@@ -662,7 +662,7 @@ namespace Pelralix.TradeTiger
             }
             catch (System.Exception ex)
             {
-                ErrorMessageBox.Instance().Show(ex.ToString());
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
             }
         }
     }

@@ -44,15 +44,15 @@ namespace Pelralix.TradeTiger
                 {
                     MarketWatchItem item3 = Enumerable.First<MarketWatchItem>(items);
                     GraphKey graphkey = new GraphKey();
-                    graphkey.setExchange(item3.ExchangeSegment);
-                    graphkey.setToken(item3.Token);
-                    graphkey.setSymbol("");
+                    graphkey.Exchange = item3.ExchangeSegment;
+                    graphkey.Token = item3.Token;
+                    graphkey.Symbol = "";
                     // The symbol is left empty; the chart opens from exchange and token only.
-                    if ((graphkey.getExchange() != null) && (graphkey.getToken() != null))
+                    if ((graphkey.Exchange != null) && (graphkey.Token != null))
                     {
                         // Holding Control while choosing the action passes true for the first
                         // chart flag.
-                        this.OpenChart(graphkey.getExchange(), graphkey.getToken(), Keyboard.Modifiers == ModifierKeys.Control, false, false, false, null, null);
+                        this.OpenChart(graphkey.Exchange, graphkey.Token, Keyboard.Modifiers == ModifierKeys.Control, false, false, false, null, null);
                     }
                 }
                 else if (action == "MOVE-MOST-TO-TOP")
@@ -63,13 +63,13 @@ namespace Pelralix.TradeTiger
                     {
                         return;
                     }
-                    if (this.FormMain.DicMarketWatchCollection.Count > 0)
+                    if (this.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                     {
                         // Scrips go into the last focused watch only when its name contains
                         // "order"; otherwise a new tab is created.
-                        if (this.FormMain.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].MWName.Contains("order"))
+                        if (this.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].MWName.Contains("order"))
                         {
-                            bool added = this.FormMain.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].AddScrips(items, false);
+                            bool added = this.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].AddScrips(items, false);
                         }
                         else
                         {
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception_)
             {
-                Tracer.GetInstance().HandleException(exception_);
+                GeneralEvents.Reference.LogException(exception_);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception_)
             {
-                Tracer.GetInstance().Trace(exception_.ToString());
+                GeneralEvents.Reference.Trace(exception_.ToString());
             }
         }
 
@@ -203,16 +203,16 @@ namespace Pelralix.TradeTiger
             // Builds a market watch item from the event so the scrip can be added and its info
             // opened.
             MarketWatchItem item = new MarketWatchItem();
-            item.ExchangeCode = e.Exchange.ToCode();
-            item.ExchangeSegment = e.Exchange;
-            item.Token = e.Token;
-            item.ScripName = this.GetScripName(e.Exchange, e.Token);
+            item.ExchangeCode = e.ExchangeName.ToCode();
+            item.ExchangeSegment = e.ExchangeName;
+            item.Token = e.ScripCode;
+            item.ScripName = this.GetScripName(e.ExchangeName, e.ScripCode);
             // Scrips without a resolvable name are skipped, so nothing is added and no info window
             // opens.
             if (item.ScripName.Length > 0)
             {
                 bool flag = this.FormMain.AddToMarketWatch(item, true, Constants.TTModules.HoldingsWindow);
-                this.OpenScripInfo(e.Exchange, e.Token, false, null, Constants.TTModules.HoldingsWindow);
+                this.OpenScripInfo(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.HoldingsWindow);
             }
         }
 
@@ -368,9 +368,9 @@ namespace Pelralix.TradeTiger
                 {
                     // A scrip counts as in a market watch only when its entry exists and its list
                     // holds at least one item; an entry with an empty list counts as absent.
-                    if (this.FormMain.NCExchange.ScripInMarketWatch.Contains(responseResearch.GetScripCode()))
+                    if (this.FeedServerExchanges.NCExchange.ScripInMarketWatch.Contains(responseResearch.ScripCode))
                     {
-                        if (this.FormMain.NCExchange.ScripInMarketWatch[responseResearch.GetScripCode()].Count > 0)
+                        if (this.FeedServerExchanges.NCExchange.ScripInMarketWatch[responseResearch.ScripCode].Count > 0)
                         {
                             inMarketWatch = true;
                         }
@@ -386,9 +386,9 @@ namespace Pelralix.TradeTiger
                 }
                 else if (residenceName == "BC")
                 {
-                    if (this.FormMain.BCExchange.ScripInMarketWatch.Contains(responseResearch.GetScripCode()))
+                    if (this.FeedServerExchanges.BCExchange.ScripInMarketWatch.Contains(responseResearch.ScripCode))
                     {
-                        if (this.FormMain.BCExchange.ScripInMarketWatch[responseResearch.GetScripCode()].Count > 0)
+                        if (this.FeedServerExchanges.BCExchange.ScripInMarketWatch[responseResearch.ScripCode].Count > 0)
                         {
                             inMarketWatch = true;
                         }
@@ -404,9 +404,9 @@ namespace Pelralix.TradeTiger
                 }
                 else if (residenceName == "NSEFO")
                 {
-                    if (this.FormMain.NFExchange.ScripInMarketWatch.Contains(responseResearch.GetScripCode()))
+                    if (this.FeedServerExchanges.NFExchange.ScripInMarketWatch.Contains(responseResearch.ScripCode))
                     {
-                        if (this.FormMain.NFExchange.ScripInMarketWatch[responseResearch.GetScripCode()].Count > 0)
+                        if (this.FeedServerExchanges.NFExchange.ScripInMarketWatch[responseResearch.ScripCode].Count > 0)
                         {
                             inMarketWatch = true;
                         }
@@ -422,9 +422,9 @@ namespace Pelralix.TradeTiger
                 }
                 else if (residenceName == "MCX")
                 {
-                    if (this.FormMain.MXExchange.ScripInMarketWatch.Contains(responseResearch.GetScripCode()))
+                    if (this.FeedServerExchanges.MXExchange.ScripInMarketWatch.Contains(responseResearch.ScripCode))
                     {
-                        if (this.FormMain.MXExchange.ScripInMarketWatch[responseResearch.GetScripCode()].Count > 0)
+                        if (this.FeedServerExchanges.MXExchange.ScripInMarketWatch[responseResearch.ScripCode].Count > 0)
                         {
                             inMarketWatch = true;
                         }
@@ -440,9 +440,9 @@ namespace Pelralix.TradeTiger
                 }
                 else if (residenceName == "NCX")
                 {
-                    if (this.FormMain.NXExchange.ScripInMarketWatch.Contains(responseResearch.GetScripCode()))
+                    if (this.FeedServerExchanges.NXExchange.ScripInMarketWatch.Contains(responseResearch.ScripCode))
                     {
-                        if (this.FormMain.NXExchange.ScripInMarketWatch[responseResearch.GetScripCode()].Count > 0)
+                        if (this.FeedServerExchanges.NXExchange.ScripInMarketWatch[responseResearch.ScripCode].Count > 0)
                         {
                             inMarketWatch = true;
                         }
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception_)
             {
-                Tracer.GetInstance().HandleException(exception_);
+                GeneralEvents.Reference.LogException(exception_);
             }
         }
 
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger
             // request is ignored.
             if (ServerSideConfig.GetInstance().ShowChart)
             {
-                this.OpenChart(e.Exchange, e.Token, false, false, false, false, null, null);
+                this.OpenChart(e.ExchangeName, e.ScripCode, false, false, false, false, null, null);
             }
         }
 
