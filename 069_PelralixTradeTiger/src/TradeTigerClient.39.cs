@@ -520,9 +520,9 @@ namespace Pelralix.TradeTiger
             {
                 // The index is increased before use, so every new MF pane gets a distinct title
                 // suffix such as prefix + "1", then prefix + "2".
-                TradeTigerClientGlobalMemoryBlock.MFMarketWatchIndex++;
+                MainWindow.Reference.MFMarketWatchIndex++;
 
-                MFMarketWatchControl objMarketWatch = Executor.AddtheMFMarketWatch(TradeTigerClientGlobalMemoryBlock, Constants.MFMARKETWATCHWINDOWTITLEPREFIX + TradeTigerClientGlobalMemoryBlock.MFMarketWatchIndex.ToString(), excCode, true);
+                MFMarketWatchControl objMarketWatch = Executor.AddtheMFMarketWatch(TradeTigerClientGlobalMemoryBlock, Constants.MFMARKETWATCHWINDOWTITLEPREFIX + MainWindow.Reference.MFMarketWatchIndex.ToString(), excCode, true);
 
                 // This picks the first tool window holding any MFMarketWatchControl, not the one
                 // just created. With several MF panes open, an earlier pane's title may be the one

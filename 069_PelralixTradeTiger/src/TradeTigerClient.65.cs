@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
                     // list's ToString(). LoginId is set just before, so the current user is sent
                     // with it.
                     string sQuery = "11" + Constants.DollarSeperator[0] + Hisitem.ToString();
-                    TradeRequest(Constants.TradeRequestTranCode.TurnoverUpdate, sQuery);
+                    SendTradeRequest(Constants.TradeRequestTranCode.TurnoverUpdate, sQuery);
 
 
                 }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
                 // "5#1#U|#5#1#U". With no items the builder is empty and Remove throws, which is
                 // caught and logged without sending.
                 StringBuilder sbtmppend = sb.Remove(sb.Length - ("|".Length + 1), "|".Length + 1);
-                TradeRequest(Constants.TradeRequestTranCode.DelTurnOver, sbtmppend.ToString());
+                SendTradeRequest(Constants.TradeRequestTranCode.DelTurnOver, sbtmppend.ToString());
 
             }
             catch (Exception ex)
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             // The payload is the login id and the call id, joined by "#".
             string sQuery = Global.UserInfo.LoginId + "#" + callData.IgniteCallID.ToString();
 
-            TradeRequest(Constants.TradeRequestTranCode.HitsReport, sQuery);
+            SendTradeRequest(Constants.TradeRequestTranCode.HitsReport, sQuery);
         }
 
         private void OnIgniteAlertShowPopup(string exchange, string scripName, int igniteCallId)
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger
         }
         private void OnIgniteHitListGenerateRequest(Constants.TradeRequestTranCode transCode, string sQuery)
         {
-            TradeRequest(transCode, sQuery);
+            SendTradeRequest(transCode, sQuery);
         }
 
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // An alert is deleted by its code and the login id, e.g. "7#U".
-                this.TradeRequest(
+                this.SendTradeRequest(
                     Constants.TradeRequestTranCode.IgniteHLDelAlert, saveAlert.IgniteCode.ToString() + "#" + Global.UserInfo.LoginId);
             }
             catch (Exception ex)
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                this.TradeRequest(
+                this.SendTradeRequest(
                     Constants.TradeRequestTranCode.IgniteHLSaveAlert, saveAlert.ToString());
             }
             catch (Exception ex)
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger
             {
                 // A call alert is deleted by its code and the login id, in the same form as hit
                 // alerts.
-                this.TradeRequest(
+                this.SendTradeRequest(
                     Constants.TradeRequestTranCode.IgniteDelAlert, saveAlert.CIgniteCode.ToString() + "#" + Global.UserInfo.LoginId);
             }
             catch (Exception ex)
@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                this.TradeRequest(
+                this.SendTradeRequest(
                     Constants.TradeRequestTranCode.SaveIgniteAdminAlert, saveAlert.ToString());
             }
             catch (Exception ex)
