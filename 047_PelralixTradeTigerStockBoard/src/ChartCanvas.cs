@@ -276,8 +276,8 @@ namespace Pelralix.TradeTiger.StockBoard
 
                             // Picks the most recent event (the highest Ticks value) on the same
                             // calendar day as the data point. Dates are compared as yyyyMMdd
-                            // strings against the integer BJUIDate.
-                            string importance = fundamentalViewList.Where(f => f.BJUAtime.ToString(DateKeyFormat) == dataItem.BJUIDate.ToString())
+                            // strings against the integer Date.
+                            string importance = fundamentalViewList.Where(f => f.InitDate.ToString(DateKeyFormat) == dataItem.Date.ToString())
                                                                    .OrderByDescending(f => f.Ticks)
                                                                    .FirstOrDefault().BNPData;
 
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             // and only for days where a technical view matched.
                             if (dataItem != null)
                             {
-                                TechnicalViewGraph objTechView = techViewList.Where(t => t.BJUAtime.ToString(DateKeyFormat) == dataItem.BJUIDate.ToString())
+                                TechnicalViewGraph objTechView = techViewList.Where(t => t.InitDate.ToString(DateKeyFormat) == dataItem.Date.ToString())
                                                                              .OrderByDescending(t => t.Ticks)
                                                                              .FirstOrDefault();
                                 leftptr1 = new Point(ConvertdatatoPoint(techItem.Key), ConvertyaxisToPoint((double)dataItem.Value));
@@ -503,10 +503,10 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         TechnicalViewGraph objTechView = LstTechView[i];
 
-                        DateTime dt = objTechView.BJUAtime;
+                        DateTime dt = objTechView.InitDate;
                         // Only views dated on or after the first visible day can widen the range.
                         // Earlier views are outside the window.
-                        if (Convert.ToInt32(dt.ToString(DateKeyFormat)) >= Databuffer[0].BJUIDate)
+                        if (Convert.ToInt32(dt.ToString(DateKeyFormat)) >= Databuffer[0].Date)
                         {
                             // For types 1 and 4, entry and target can raise the top and stop-loss
                             // can lower the bottom. Types 2 and 3 reverse this, with stop-loss
@@ -803,10 +803,10 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 GraphDataItem FirstData = Databuffer[0];
                 GraphDataItem LastData = Databuffer.Last();
-                string FirstDataBJU = FirstData.BJUAtime;
-                string LastDataBJU = LastData.BJUAtime;
+                string FirstDataBJU = FirstData.Time;
+                string LastDataBJU = LastData.Time;
 
-                // BJUAtime is read as HH?mm?ss by fixed positions 0, 3 and 6. Any other layout
+                // Time is read as HH?mm?ss by fixed positions 0, 3 and 6. Any other layout
                 // throws and is logged, leaving the interval at SEC.
                 TimeSpan firstTime = new TimeSpan(Convert.ToInt32(FirstDataBJU.Substring(0, 2)), Convert.ToInt32(FirstDataBJU.Substring(3, 2)), Convert.ToInt32(FirstDataBJU.Substring(6, 2)));
 
@@ -867,13 +867,13 @@ namespace Pelralix.TradeTiger.StockBoard
                 for (int i = 0; i < temp.Count; i++)
                 {
                     GraphDataItem dataItem = temp[i];
-                    string time = dataItem.BJUAtime;
+                    string time = dataItem.Time;
                     CurrentHour = Convert.ToInt32(time.Substring(0, 2));
                     CurrentMinute = Convert.ToInt32(time.Substring(3, 2));
                     CurrentSec = Convert.ToInt32(time.Substring(6, 2));
                     // The date and time are joined with '@'. DrawXAxis splits on '@' and reads the
                     // date as yyyyMMdd, so the time text must not contain '@'.
-                    string coord = dataItem.BJUIDate.ToString() + "@" + dataItem.BJUAtime;
+                    string coord = dataItem.Date.ToString() + "@" + dataItem.Time;
 
                     switch (_interval)
                     {
@@ -898,10 +898,10 @@ namespace Pelralix.TradeTiger.StockBoard
                                 DataxAxiscoord.Add(i, coord);
                                 PreviousMinute = CurrentMinute;
                             }
-                            else if (PreviousDate != dataItem.BJUIDate)
+                            else if (PreviousDate != dataItem.Date)
                             {
                                 DataxAxiscoord.Add(i, coord);
-                                PreviousDate = dataItem.BJUIDate;
+                                PreviousDate = dataItem.Date;
                             }
                             else if (CurrentMinute != PreviousMinute)
                             {
@@ -921,10 +921,10 @@ namespace Pelralix.TradeTiger.StockBoard
                                 DataxAxiscoord.Add(i, coord);
                                 PreviousMinute = CurrentMinute;
                             }
-                            else if (PreviousDate != dataItem.BJUIDate)
+                            else if (PreviousDate != dataItem.Date)
                             {
                                 DataxAxiscoord.Add(i, coord);
-                                PreviousDate = dataItem.BJUIDate;
+                                PreviousDate = dataItem.Date;
                             }
                             else if (CurrentMinute != PreviousMinute)
                             {
@@ -943,10 +943,10 @@ namespace Pelralix.TradeTiger.StockBoard
                                 DataxAxiscoord.Add(i, coord);
                                 PreviousMinute = CurrentMinute;
                             }
-                            else if (PreviousDate != dataItem.BJUIDate)
+                            else if (PreviousDate != dataItem.Date)
                             {
                                 DataxAxiscoord.Add(i, coord);
-                                PreviousDate = dataItem.BJUIDate;
+                                PreviousDate = dataItem.Date;
                             }
                             else if (CurrentMinute != PreviousMinute)
                             {
@@ -962,10 +962,10 @@ namespace Pelralix.TradeTiger.StockBoard
                             // A new day or a change of hour each give one caption. The hour is
                             // reset on a day change, so the next hour change is measured from that
                             // first point.
-                            if (PreviousDate != dataItem.BJUIDate)
+                            if (PreviousDate != dataItem.Date)
                             {
                                 DataxAxiscoord.Add(i, coord);
-                                PreviousDate = dataItem.BJUIDate;
+                                PreviousDate = dataItem.Date;
                                 PreviousHour = CurrentHour;
                             }
                             else if (CurrentHour != PreviousHour)
@@ -1118,7 +1118,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     // Padding to eight characters lets a short date integer still be read as
                     // yyyyMMdd. TryParse leaves the value 0 when the text is not a number.
-                    time1 = buffer[i].BJUIDate.ToString().PadLeft(8, '0');
+                    time1 = buffer[i].Date.ToString().PadLeft(8, '0');
                     xPointAlignment = ConvertdatatoPoint(i);
 
                     int.TryParse(time1.Substring(0, 4), out Year);
@@ -1343,7 +1343,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                     if (ParentObj.CurrentpPageViewType == enumChildPageType.TechnicalView && techViewList != null)
                     {
-                        TechnicalViewGraph objTechView = techViewList.Where(t => t.BJUAtime.ToString(DateKeyFormat) == dataItem.BJUIDate.ToString())
+                        TechnicalViewGraph objTechView = techViewList.Where(t => t.InitDate.ToString(DateKeyFormat) == dataItem.Date.ToString())
                                                                      .OrderByDescending(t => t.Ticks)
                                                                      .FirstOrDefault();
                         if (objTechView != null)
@@ -1358,7 +1358,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                     else if (ParentObj.CurrentpPageViewType == enumChildPageType.SlowViewCharts && fundamentalViewList != null)
                     {
-                        FundamentalViewGraph objFunView = fundamentalViewList.Where(f => f.BJUAtime.ToString(DateKeyFormat) == dataItem.BJUIDate.ToString())
+                        FundamentalViewGraph objFunView = fundamentalViewList.Where(f => f.InitDate.ToString(DateKeyFormat) == dataItem.Date.ToString())
                                                                              .OrderByDescending(f => f.Ticks)
                                                                              .FirstOrDefault();
                         if (objFunView != null)
@@ -1398,7 +1398,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // The zone is drawn only when the hovered record is on the view's date.
                     // CurrentIndRec indexes the visible window and must be inside it, otherwise
                     // this throws and the error is logged.
-                    if (Databuffer[nCurrentProc].BJUIDate.ToString() == techView.BJUAtime.Date.ToString(DateKeyFormat))
+                    if (Databuffer[nCurrentProc].Date.ToString() == techView.InitDate.Date.ToString(DateKeyFormat))
                     {
                         // The zone is one data width wide and centred on the hovered point.
                         double left = _widthofeachData * (nCurrentProc + 1) - _widthofeachData / 2;
@@ -1661,7 +1661,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             continue;
                         }
 
-                        FundamentalViewGraph DailydataInfo = objFundmentalInfo.Where(f => f.BJUAtime.ToString(DateKeyFormat) == objG.BJUIDate.ToString())
+                        FundamentalViewGraph DailydataInfo = objFundmentalInfo.Where(f => f.InitDate.ToString(DateKeyFormat) == objG.Date.ToString())
                                                                               .OrderByDescending(f => f.Ticks)
                                                                               .FirstOrDefault();
 
@@ -1675,7 +1675,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 ToolTipModel.Instance.Ticks = DailydataInfo.Ticks;
                                 ToolTipModel.Instance.Value = DailydataInfo.FmtalValue.ToString();
-                                ToolTipModel.Instance.Time = DailydataInfo.BJUAtime.ToString(Constants.DATETIME_FORMAT);
+                                ToolTipModel.Instance.Time = DailydataInfo.InitDate.ToString(Constants.DATETIME_FORMAT);
                                 ToolTipModel.Instance.Description = DailydataInfo.BNPData;
                                 ToolTipModel.Instance.Status = DailydataInfo.StrFmtalValue;
 
@@ -1732,7 +1732,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (objP == null)
                             continue;
 
-                        TechnicalViewGraph objDailyData = techViews.Where(t => t.BJUAtime.ToString(DateKeyFormat) == objP.BJUIDate.ToString())
+                        TechnicalViewGraph objDailyData = techViews.Where(t => t.InitDate.ToString(DateKeyFormat) == objP.Date.ToString())
                                                                    .OrderByDescending(t => t.Ticks)
                                                                    .FirstOrDefault();
 

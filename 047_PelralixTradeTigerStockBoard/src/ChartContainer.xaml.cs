@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Only a buffer whose key text matches this panel's current key and whose graph
                 // name is "CHRT" is taken. Buffers filled for other panels or other terms raise
                 // the same static event and are ignored here.
-                if (sender.BuffGraphKey.ToString() == gk.ToString())
+                if (sender.GraphKey.ToString() == gk.ToString())
                 {
                     if (sender.GraphName == "CHRT")
                     {
@@ -484,11 +484,11 @@ namespace Pelralix.TradeTiger.StockBoard
                     return;
                 }
 
-                if (ChartBuffer.GraphData.GraphValues.Count > 0)
+                if (ChartBuffer.GraphData.Data.Count > 0)
                 {
                     // The last value's rate becomes the last traded price before the time hint is
                     // refreshed. With an empty buffer, the previous price is kept.
-                    cq.LTP = Convert.ToDouble(ChartBuffer.GraphData.GraphValues.Last().Rate);
+                    cq.LTP = Convert.ToDouble(ChartBuffer.GraphData.Data.Last().Rate);
                     if (cq.ChartTime.Visibility == System.Windows.Visibility.Visible)
                     {
                         // Data events can be raised off the UI thread. Canvas work is marshalled
@@ -508,55 +508,55 @@ namespace Pelralix.TradeTiger.StockBoard
                 // the branch.
                 if (dataType == GraphDataType.NormalChart)
                 {
-                    cq.ChartData = ChartBuffer.GraphData.GraphValues;
-                    cq.NoOfPoints = cq.ChartData.Count;
+                    cq.Chartdata = ChartBuffer.GraphData.Data;
+                    cq.NoOfPoints = cq.Chartdata.Count;
                 }
                 else if (dataType == GraphDataType.IndexChart)
                 {
-                    cq.ChartData = ChartBuffer.GraphData.GraphValues;
+                    cq.Chartdata = ChartBuffer.GraphData.Data;
                 } // BarChart
                 else if (CurrentTranCode == TradeRequestTranCode.CompanyChart)
                 {
                     // Bar charts show a window of the newest points: 90 for company charts, 45 for
                     // technical term 2 and 15 otherwise. Difference is how many points lie before
                     // the window. With 120 values and a window of 90, Difference is 30.
-                    if (ChartBuffer.GraphData.GraphValues.Count >= 90)
+                    if (ChartBuffer.GraphData.Data.Count >= 90)
                     {
-                        cq.Difference = ChartBuffer.GraphData.GraphValues.Count - 90;
-                        cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, 90);
+                        cq.Difference = ChartBuffer.GraphData.Data.Count - 90;
+                        cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, 90);
                     }
-                    else if (ChartBuffer.GraphData.GraphValues.Count < 90)
+                    else if (ChartBuffer.GraphData.Data.Count < 90)
                     {
                         cq.Difference = 0;
-                        cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, ChartBuffer.GraphData.GraphValues.Count);
+                        cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, ChartBuffer.GraphData.Data.Count);
                     }
                 }
                 else if (SelectedTechViewTerm == 2)
                 {
-                    if (ChartBuffer.GraphData.GraphValues.Count >= 45)
+                    if (ChartBuffer.GraphData.Data.Count >= 45)
                     {
-                        cq.Difference = ChartBuffer.GraphData.GraphValues.Count - 45;
-                        cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, 45);
+                        cq.Difference = ChartBuffer.GraphData.Data.Count - 45;
+                        cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, 45);
                     }
-                    else if (ChartBuffer.GraphData.GraphValues.Count < 45)
+                    else if (ChartBuffer.GraphData.Data.Count < 45)
                     {
                         cq.Difference = 0;
-                        cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, ChartBuffer.GraphData.GraphValues.Count);
+                        cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, ChartBuffer.GraphData.Data.Count);
                     }
                 }
-                else if (ChartBuffer.GraphData.GraphValues.Count >= 15)
+                else if (ChartBuffer.GraphData.Data.Count >= 15)
                 {
-                    cq.Difference = ChartBuffer.GraphData.GraphValues.Count - 15;
-                    cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, 15);
+                    cq.Difference = ChartBuffer.GraphData.Data.Count - 15;
+                    cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, 15);
                 }
-                else if (ChartBuffer.GraphData.GraphValues.Count < 15)
+                else if (ChartBuffer.GraphData.Data.Count < 15)
                 {
                     cq.Difference = 0;
-                    cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, ChartBuffer.GraphData.GraphValues.Count);
+                    cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, ChartBuffer.GraphData.Data.Count);
                 }
                 // NoOfPoints follows the data just assigned, so the next GetValues call uses this
                 // count.
-                cq.NoOfPoints = cq.ChartData.Count;
+                cq.NoOfPoints = cq.Chartdata.Count;
                 if (Dispatcher.Thread != System.Threading.Thread.CurrentThread)
                 {
                     Dispatcher.Invoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate() { cq.Initialize(); }));
@@ -598,9 +598,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ChartBuffer.GraphData.GraphValues.Count > 0)
+                if (ChartBuffer.GraphData.Data.Count > 0)
                 {
-                    cq.LTP = Convert.ToDouble(ChartBuffer.GraphData.GraphValues.Last().Rate);
+                    cq.LTP = Convert.ToDouble(ChartBuffer.GraphData.Data.Last().Rate);
                     if (cq.ChartTime.Visibility == System.Windows.Visibility.Visible)
                     {
                         if (Dispatcher.Thread != System.Threading.Thread.CurrentThread)
@@ -615,23 +615,23 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 // The canvas data type is set before the data, so Initialize below draws with the
                 // matching mode.
-                cq.GraphDataType = dataType;
+                cq.CharType = dataType;
                 if (dataType == GraphDataType.NormalChart)
                 {
                     cq.Difference = 0;
-                    cq.ChartData = ChartBuffer.GraphData.GraphValues;
+                    cq.Chartdata = ChartBuffer.GraphData.Data;
                     cq.GraphValues = 0;
                 }
                 else if (dataType == GraphDataType.IndexChart)
                 {
                     cq.Difference = 0;
-                    cq.ChartData = ChartBuffer.GraphData.GraphValues;
-                    if (ChartBuffer.GraphData.GraphValues.Count > 100)
+                    cq.Chartdata = ChartBuffer.GraphData.Data;
+                    if (ChartBuffer.GraphData.Data.Count > 100)
                     {
                         // Index charts with more than 100 values start their view 100 points from
                         // the end. With 130 values, GraphValues is 30. With 100 or fewer, the
                         // previous value is left unchanged.
-                        cq.GraphValues = ChartBuffer.GraphData.GraphValues.Count - 100;
+                        cq.GraphValues = ChartBuffer.GraphData.Data.Count - 100;
                     }
                 }
                 else
@@ -641,22 +641,22 @@ namespace Pelralix.TradeTiger.StockBoard
                         // Unlike SetMissingGraph, this path does not check the count first. With
                         // fewer values than the window, Difference becomes negative, for example
                         // 10 values minus 90 gives -80.
-                        cq.Difference = ChartBuffer.GraphData.GraphValues.Count - 90;
-                        cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, 90);
+                        cq.Difference = ChartBuffer.GraphData.Data.Count - 90;
+                        cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, 90);
                     }
                     else if (SelectedTechViewTerm == 2)
                     {
-                        cq.Difference = ChartBuffer.GraphData.GraphValues.Count - 45;
-                        cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, 45);
+                        cq.Difference = ChartBuffer.GraphData.Data.Count - 45;
+                        cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, 45);
                     }
                     else
                     {
-                        cq.Difference = ChartBuffer.GraphData.GraphValues.Count - 15;
-                        cq.ChartData = Functions.GetValues(ChartBuffer.GraphData.GraphValues, cq.NoOfPoints, 15);
+                        cq.Difference = ChartBuffer.GraphData.Data.Count - 15;
+                        cq.Chartdata = Functions.GetValues(ChartBuffer.GraphData.Data, cq.NoOfPoints, 15);
                     }
                     cq.GraphValues = 0;
                 }
-                cq.NoOfPoints = cq.ChartData.Count;
+                cq.NoOfPoints = cq.Chartdata.Count;
                 if (Dispatcher.Thread != System.Threading.Thread.CurrentThread)
                 {
                     Dispatcher.Invoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate() { cq.Initialize(); }));
@@ -680,11 +680,11 @@ namespace Pelralix.TradeTiger.StockBoard
                 // handled.
                 if (e.Delta > 0)
                 {
-                    cq.zoomCanvasPlus();
+                    cq.ZoomIn();
                 }
                 else if (e.Delta < 0)
                 {
-                    cq.zoomCanvasMinus();
+                    cq.ZoomOut();
                 }
 
 
@@ -705,13 +705,13 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
 
 
-                    if (cq.ChartRect.Contains(position))
+                    if (cq.RecChartArea.Contains(position))
                     {
                         if (cq.IsPointInChartArea(position))
                         {
                             TranslateTransform transTemp = new TranslateTransform();
                             Size timeSize = cq.ChartTime.RenderSize;
-                            Rect chartRect = cq.ChartRect;
+                            Rect chartRect = cq.RecChartArea;
                             // The time hint sits 5 pixels right of the pointer. It is flipped
                             // above the pointer near the bottom edge and to its left near the
                             // right edge, so it stays inside the chart rectangle.
@@ -748,7 +748,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 else if (CurrentTranCode == TradeRequestTranCode.TechnicalView)
                 {
-                    if (cq.ChartRect.Contains(position))
+                    if (cq.RecChartArea.Contains(position))
                     {
                         // On the technical view, moving the pointer inside the chart clears the
                         // shared zoom flag before the tooltip is shown.

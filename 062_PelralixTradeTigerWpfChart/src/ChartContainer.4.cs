@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (!dicCanvasInfo.ContainsKey(oITools.CanvasName)) { return; }
+                if (!dicCanvasInfo.ContainsKey(oITools.indicatorKey)) { return; }
 
                 double _temp_startPrice;
                 double _temp_endPrice;
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         if (oITools != null)
                         {
-                            actCanvasInfo = dicCanvasInfo[oITools.CanvasName];
+                            actCanvasInfo = dicCanvasInfo[oITools.indicatorKey];
                         }
                         else if (MainCanvas != null)
                         {
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         if (oITools != null)
                         {
-                            actCanvasInfo = dicCanvasInfo[oITools.CanvasName];
+                            actCanvasInfo = dicCanvasInfo[oITools.indicatorKey];
                         }
                         else if (MainCanvas != null)
                         {
@@ -216,9 +216,9 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 foreach (TextBlocks textBlock in lstTexts)
                 {
-                    if (dicCanvasInfo.ContainsKey(textBlock.CanvasName) == true)
+                    if (dicCanvasInfo.ContainsKey(textBlock.IndicatorKey) == true)
                     {
-                        actCanvasInfo = dicCanvasInfo[textBlock.CanvasName];
+                        actCanvasInfo = dicCanvasInfo[textBlock.IndicatorKey];
 
                         if (!(actCanvasInfo.Canvas.Children.Contains(textBlock.Label)))
                         {
@@ -232,9 +232,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
                 foreach (Symbols symbols in lstSymbols)
                 {
-                    if (dicCanvasInfo.ContainsKey(symbols.CanvasName) == true)
+                    if (dicCanvasInfo.ContainsKey(symbols.IndicatorKey) == true)
                     {
-                        actCanvasInfo = dicCanvasInfo[symbols.CanvasName];
+                        actCanvasInfo = dicCanvasInfo[symbols.IndicatorKey];
                         if (!(actCanvasInfo.Canvas.Children.Contains(symbols.Label)))
                         {
                             actCanvasInfo.Canvas.Children.Add(symbols.Label);

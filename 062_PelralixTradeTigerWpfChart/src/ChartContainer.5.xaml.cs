@@ -63,8 +63,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                     {
                                         cCanvasInfo cvsInfo = generalCanvasSettings.InsertCanvasRowDefination(item.Key, item.Value.chartType, item.Value.WindowType.ToString(), item.Value.uniqueID);
                                         IndicatorCounter++;
-                                        IStudy Study = StudiesFactory.CreateStudy(item.Value.StudySettings.eStudyType);
-                                        Study.StudyUniqueID = item.Value.StudySettings.StudyUniqueID;
+                                        IStudy Study = StudiesFactory.CreateStudy(item.Value.IStudy.Study);
+                                        Study.StudyUniqueID = item.Value.IStudy.StudyUniqueID;
                                         AddNewStudy(Study, false);
                                         DicStudies.Add(cvsInfo.BName.Text, Study);
                                         cvsInfo.GraphTypes = item.Value.uniqueID;
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                                     lstCandleStickPattern.Add(item1.Key);
                                                 }
                                             }
-                                            oChartType = cvsInfo.oChartType = item.Value.chartType;
+                                            oChartType = cvsInfo.ChartType = item.Value.chartType;
 
                                             graphKey.PriceType = item.Value.graphKey.PriceType;
                                             graphKey.GraphDataType = item.Value.graphKey.GraphDataType;
@@ -209,9 +209,9 @@ namespace Pelralix.TradeTiger.WpfChart
                        !string.Equals(item.Key, MyConstant.GraphType.GraphicExplorer.ToString(), StringComparison.OrdinalIgnoreCase))
                     {
                         cCanvasInfo cvsInfo = generalCanvasSettings.InsertCanvasRowDefination(item.Key, item.Value.chartType, item.Value.WindowType.ToString(), item.Value.uniqueID);
-                        oIntervalType = item.Value.GraphType;
-                        IStudy Study = StudiesFactory.CreateStudy(item.Value.StudySettings.eStudyType);
-                        Study.StudyUniqueID = item.Value.StudySettings.StudyUniqueID;
+                        oIntervalType = item.Value.graphIntervalType;
+                        IStudy Study = StudiesFactory.CreateStudy(item.Value.IStudy.Study);
+                        Study.StudyUniqueID = item.Value.IStudy.StudyUniqueID;
                         AddNewStudy(Study, false);
                         DicStudies.Add(cvsInfo.BName.Text, Study);
                         cvsInfo.GraphTypes = item.Value.uniqueID;
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         cvsInfo.GridSplitterLineStyle = item.Value.GridSplitterLineStyle;
                         cvsInfo.PriceAxisStyle = item.Value.PriceAxisStyle;
                         cvsInfo.TopLabelVisibility = item.Value.TopLabelVisibility;
-                        cvsInfo.oChartType = item.Value.chartType;
+                        cvsInfo.ChartType = item.Value.chartType;
                         cvsInfo.TopLabelFont = item.Value.TopLabelFont;
                         cvsInfo.ChartStyle = item.Value.ChartStyle;
                         cvsInfo.GridSplitterColor = ColorHelper.getBrushFromString(GraphKeyControl.Int32ToBrush(GeneralChartSettings.GridSplitterColor));
@@ -266,9 +266,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     SerializedCanvasInfo cvsInfo = new SerializedCanvasInfo();
                     cvsInfo.ChartType = item.Value.GraphType;
-                    cvsInfo.chartType = item.Value.oChartType;
-                    cvsInfo.GraphType = oIntervalType;
-                    cvsInfo.StudySettings = DicStudies[item.Value.BName.Text];
+                    cvsInfo.chartType = item.Value.ChartType;
+                    cvsInfo.graphIntervalType = oIntervalType;
+                    cvsInfo.IStudy = DicStudies[item.Value.BName.Text];
                     cvsInfo.uniqueID = item.Value.GraphTypes;
                     cvsInfo.WindowType = item.Value.WindowType;
                     cvsInfo.GridSplitterLineStyle = item.Value.GridSplitterLineStyle;

@@ -542,13 +542,13 @@ namespace Pelralix.TradeTiger.WpfChart
                     if (item != null)
                     {
                         var itemCanvas = (cCanvasInfo) ((Canvas) item).Tag;
-                        IStudy study = DicStudies.GetValueOrDefault(itemCanvas.CanvasTag);
-                        ICharts charts = DicICharts.GetValueOrDefault(itemCanvas.CanvasTag);
+                        IStudy study = DicStudies.GetValueOrDefault(itemCanvas.ConnectedIndicator);
+                        ICharts charts = DicICharts.GetValueOrDefault(itemCanvas.ConnectedIndicator);
                         var chartPosition = Mouse.GetPosition(itemCanvas.Meta_ChartBody);
                         // Price is the pane's minimum price plus the pixel distance from the
                         // bottom divided by the price-to-pixel ratio. Example: height 400, Y 100,
                         // minimum 50, ratio 2 gives 200.
-                        double Price = charts.MinPrice + (itemCanvas.Meta_ChartBody.ActualHeight - chartPosition.Y)/charts.CharRatio;
+                        double Price = charts.dataMin + (itemCanvas.Meta_ChartBody.ActualHeight - chartPosition.Y)/charts.areaPerPoint;
                         // Both rate-of-change pattern studies are listed under their study type
                         // name; all others under their unique key.
                         if (study.Study == Constants.StudyType.PF_OPRateofChangeBubble || study.Study == Constants.StudyType.PF_OPRateofChangeSphere)

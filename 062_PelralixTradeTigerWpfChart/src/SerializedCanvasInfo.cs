@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.WpfChart
     /// Everytime we need resulting Charts in a consistant format.
     /// </summary>
     [Serializable]
-    public class SerializedCanvasInfo
+    public partial class SerializedCanvasInfo
     {
         /// <summary>
         /// Tools, host results and brushes start out empty, not null; lstgdi, DicResultData and
