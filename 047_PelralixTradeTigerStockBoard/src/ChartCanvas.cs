@@ -582,15 +582,15 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 string[] levels;
-                if (!string.IsNullOrEmpty(objIndexView.ResistanceLevels))
+                if (!string.IsNullOrEmpty(objIndexView.Resistance))
                 {
-                    levels = objIndexView.ResistanceLevels.Split(new char[] { '-' });
+                    levels = objIndexView.Resistance.Split(new char[] { '-' });
                     c1val = string.IsNullOrEmpty(levels[0]) ? 0 : Convert.ToDouble(levels[0]);
                     c2val = levels.Length == 2 ? Convert.ToDouble(levels[1]) : 0;
                 }
-                if (!string.IsNullOrEmpty(objIndexView.SupportLevels))
+                if (!string.IsNullOrEmpty(objIndexView.Support))
                 {
-                    levels = objIndexView.SupportLevels.Split(new char[] { '-' });
+                    levels = objIndexView.Support.Split(new char[] { '-' });
                     // Same format as the resistance levels. A field whose text is empty keeps the
                     // value from the previous render.
                     s1val = string.IsNullOrEmpty(levels[0]) ? 0 : Convert.ToDouble(levels[0]);

@@ -682,7 +682,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 int i = 1;
 
-                DateTime previousDay = MarketData.ExchangeSlaveTime.AddDays(-1);
+                DateTime previousDay = Constants.ExchangeTime.AddDays(-1);
                 DateTime nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(LiteralsEng.YYYYMMDD)));
                 // i starts at 1 because the first working day is already found above. Each pass
                 // steps one day back and then moves to a working day, so 3 gives the third.
@@ -713,7 +713,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 int i = 1;
 
-                DateTime previousDay = MarketData.ExchangeSlaveTime.AddDays(-1);
+                DateTime previousDay = Constants.ExchangeTime.AddDays(-1);
                 nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(LiteralsEng.YYYYMMDD)));
 
                 for (; i < noofDayPrev; i++)
