@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (!dicCanvasInfo.ContainsKey(oITools.CanvasName)) { return; }
+                if (!dicCanvasInfo.ContainsKey(oITools.indicatorKey)) { return; }
 
                 double _temp_startPrice;
                 double _temp_endPrice;
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         if (oITools != null)
                         {
-                            actCanvasInfo = dicCanvasInfo[oITools.CanvasName];
+                            actCanvasInfo = dicCanvasInfo[oITools.indicatorKey];
                         }
                         else if (MainCanvas != null)
                         {
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         if (oITools != null)
                         {
-                            actCanvasInfo = dicCanvasInfo[oITools.CanvasName];
+                            actCanvasInfo = dicCanvasInfo[oITools.indicatorKey];
                         }
                         else if (MainCanvas != null)
                         {
@@ -216,9 +216,9 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 foreach (TextBlocks textBlock in lstTexts)
                 {
-                    if (dicCanvasInfo.ContainsKey(textBlock.CanvasName) == true)
+                    if (dicCanvasInfo.ContainsKey(textBlock.IndicatorKey) == true)
                     {
-                        actCanvasInfo = dicCanvasInfo[textBlock.CanvasName];
+                        actCanvasInfo = dicCanvasInfo[textBlock.IndicatorKey];
 
                         if (!(actCanvasInfo.Canvas.Children.Contains(textBlock.Label)))
                         {
@@ -232,9 +232,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
                 foreach (Symbols symbols in lstSymbols)
                 {
-                    if (dicCanvasInfo.ContainsKey(symbols.CanvasName) == true)
+                    if (dicCanvasInfo.ContainsKey(symbols.IndicatorKey) == true)
                     {
-                        actCanvasInfo = dicCanvasInfo[symbols.CanvasName];
+                        actCanvasInfo = dicCanvasInfo[symbols.IndicatorKey];
                         if (!(actCanvasInfo.Canvas.Children.Contains(symbols.Label)))
                         {
                             actCanvasInfo.Canvas.Children.Add(symbols.Label);
@@ -682,7 +682,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 int i = 1;
 
-                DateTime previousDay = MarketData.ExchangeSlaveTime.AddDays(-1);
+                DateTime previousDay = Constants.ExchangeTime.AddDays(-1);
                 DateTime nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(LiteralsEng.YYYYMMDD)));
                 // i starts at 1 because the first working day is already found above. Each pass
                 // steps one day back and then moves to a working day, so 3 gives the third.
@@ -713,7 +713,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 int i = 1;
 
-                DateTime previousDay = MarketData.ExchangeSlaveTime.AddDays(-1);
+                DateTime previousDay = Constants.ExchangeTime.AddDays(-1);
                 nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(LiteralsEng.YYYYMMDD)));
 
                 for (; i < noofDayPrev; i++)
