@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                g.EXP.Log(GeneralEvents.Reference, this, "Exception in OptionSheet btnShow_Click-" + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.Log(this, "Exception in OptionSheet btnShow_Click-" + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                g.EXP.Log(GeneralEvents.Reference, this, "Exception in OptionSheet SetOptionSheetColumnWidth -" + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.Log(this, "Exception in OptionSheet SetOptionSheetColumnWidth -" + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                g.EXP.Log(GeneralEvents.Reference, this, "Exception in OptionSheet TextBlock_MouseDown- " + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.Log(this, "Exception in OptionSheet TextBlock_MouseDown- " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.OptionChain
                                 // separately, so one row can add two items.
                                 if (optionChain.LToken.InstrumentName.Equals(this.headSecurityName))
                                 {
-                                    g.EXP.Log(GeneralEvents.Reference, this, "Option Call Selected Token" + optionChain.LToken.InstrumentName + "time stamp :" + optionChain.vertualLTPTime.ToString() + "ScrioName" + this.headSecurityName);
+                                    GeneralEvents.Reference.Log(this, "Option Call Selected Token" + optionChain.LToken.InstrumentName + "time stamp :" + optionChain.vertualLTPTime.ToString() + "ScrioName" + this.headSecurityName);
                                     marketWatchItems.Add(new MarketWatchItem { Token = optionChain.LToken.Token.ToString(), PelraLixCode = optionChain.SelectedOption, ProductToken = g.MarketData.GetProductToken(optionChain.SelectedOption) });
                                 }
                             }
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             {
                                 if (optionChain.UToken.InstrumentName.Equals(this.headSecurityName))
                                 {
-                                    g.EXP.Log(GeneralEvents.Reference, this, "Option Puts Selected Token" + optionChain.UToken.InstrumentName + "time stamp :" + optionChain.vertualLTPTime.ToString() + "ScrioName" + this.headSecurityName);
+                                    GeneralEvents.Reference.Log(this, "Option Puts Selected Token" + optionChain.UToken.InstrumentName + "time stamp :" + optionChain.vertualLTPTime.ToString() + "ScrioName" + this.headSecurityName);
                                     marketWatchItems.Add(new MarketWatchItem { Token = optionChain.UToken.Token.ToString(), PelraLixCode = optionChain.SelectedOption, ProductToken = g.MarketData.GetProductToken(optionChain.SelectedOption) });
                                 }
                             }
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                g.EXP.Log(GeneralEvents.Reference, this, "Exception in OptionSheet BulidMarketWatchItem-" + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.Log(this, "Exception in OptionSheet BulidMarketWatchItem-" + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.OptionChain
                                     // Logs the put token when the call grid has no ItemsSource,
                                     // otherwise the call token. This assumes the matching token is
                                     // non-null on that side.
-                                    g.EXP.Log(GeneralEvents.Reference, this, @"In OptionSheet CheckOptionChain. Insufficient status for client code """ + optionScripName + @""" having change in " + ((this.grdOptionChainCall.ItemsSource == null) ? currentoptionChain.UToken.InstrumentName + "strike" : currentoptionChain.LToken.InstrumentName + "strike ") + currentoptionChain.vertualLTPTime.ToString() + sMessage);
+                                    GeneralEvents.Reference.Log(this, @"In OptionSheet CheckOptionChain. Insufficient status for client code """ + optionScripName + @""" having change in " + ((this.grdOptionChainCall.ItemsSource == null) ? currentoptionChain.UToken.InstrumentName + "strike" : currentoptionChain.LToken.InstrumentName + "strike ") + currentoptionChain.vertualLTPTime.ToString() + sMessage);
                                 }
 
                                 // Returns false both when the strike is on display and when any
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                g.EXP.Log(GeneralEvents.Reference, this, "Exception in OptionSheet CheckOptionChain-" + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.Log(this, "Exception in OptionSheet CheckOptionChain-" + ex.Message + " " + ex.StackTrace);
                 return false;
             }
             return false;
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                g.EXP.Log(GeneralEvents.Reference, this, "Exception in OptionSheet BuildOptionChain-" + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.Log(this, "Exception in OptionSheet BuildOptionChain-" + ex.Message + " " + ex.StackTrace);
             }
         }
     }

@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnLogger("REPORT.getExchange()", ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger("REPORT.getExchange()", ex.ToString());
                 retValue = string.Empty;
             }
             return retValue;

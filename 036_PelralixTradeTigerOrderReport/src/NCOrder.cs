@@ -7,6 +7,7 @@ using System.Windows;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.OrderReport.Properties;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -305,9 +306,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The request id is cleared on failure just as on completion. This lets a new
                 // request be issued after an error.
                 ReportData.LastCashRequestID = string.Empty;
-                logger.Err(this, FormattedExceptionMsg(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1181,
+                GeneralEvents.Reference.Error(this, FormattedExceptionMsg(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1181,
                    (ordRepHeader != null ? ordRepHeader.ToStringEx() : String.Empty),
-                    Resources.Resources_Dup_NCOrder_OrderReport_WPF_1191, ex.RecurssiveInnerMessages(),
+                    Resources.Resources_Dup_NCOrder_OrderReport_WPF_1191, Pelralix.TradeTiger.Logger.Exceptions.Messages(ex),
                     Resources.Resources_Dup_NCOrder_OrderReport_WPF_1175, ex.RecurssiveStackTrace()));
                 // On failure the Admin cash-login path still marks the request downloaded and
                 // reloads the grid layout, as the success path does.
@@ -332,7 +333,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             foreach (DataRow row in dtOrderReport.Select(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1272279))
             {
-                if (row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
+                if (row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
                     row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1758).SubtractCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790)));
                 else
                     row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1758).CalcureCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790)));
@@ -343,10 +344,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 decimal CumQty = 0;
                 // If the value does not parse, TryParse leaves CumQty at 0, so the row is skipped.
                 // Only a positive cumulative quantity is recomputed.
-                bool IsCumArrived = decimal.TryParse(row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815), out CumQty);
+                bool IsCumArrived = decimal.TryParse(row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815].GetStringValue(), out CumQty);
                 if (CumQty > 0)
                 {
-                    if (row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
+                    if (row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
                         row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1863).CalcureCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815)));
                     else
                         row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1863).SubtractCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815)));
@@ -367,19 +368,19 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 foreach (DataRow row in dtOrderReport.Select(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1272279 + rowArray[13] + Resources.Resources_Dup_NCOrder_OrderReport_WPF_2036))
                 {
-                    if (row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
+                    if (row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
                         row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1758).SubtractCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790)));
                     else
                         row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1758).CalcureCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1790)));
                 }
                 foreach (DataRow row in dtOrderReport.Select(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1318800 + rowArray[13] + Resources.Resources_Dup_NCOrder_OrderReport_WPF_2036))
                 {
-                    bool IsCumArrived = decimal.TryParse(row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815), out CumQty);
+                    bool IsCumArrived = decimal.TryParse(row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815].GetStringValue(), out CumQty);
 
 
                     if (CumQty > 0)
                     {
-                        if (row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row.GetStringValue("Buy / Sell").Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
+                        if (row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1736) || row["Buy / Sell"].GetStringValue().Equals(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1753))
                             row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1863).CalcureCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815)));
                         else
                             row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815, row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1863).SubtractCumQty(row.GetLongValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_1815)));
@@ -391,7 +392,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                logger.Err(this, "Closeout_ex:" + ex.RecurssiveInnerMessages());
+                GeneralEvents.Reference.Error(this, "Closeout_ex:" + Pelralix.TradeTiger.Logger.Exceptions.Messages(ex));
 
             }
 
@@ -427,7 +428,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         DataRow row = dt.Select()[0];
 
-                        if (row.GetStringValue("Buy / Sell") == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1232)
+                        if (row["Buy / Sell"].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1232)
                             row.SetValue("Buy / Sell", Resources.Resources_Dup_NCOrder_OrderReport_WPF_1238);
                         // With no stored row for the key at inData[13], the table is cleared and
                         // refilled with only the incoming row.
@@ -444,43 +445,43 @@ namespace Pelralix.TradeTiger.OrderReport
                         // or WPF_1272. An incoming WPF_1301 or WPF_1332 is dropped when the stored
                         // row is WPF_1272. It is also dropped when the stored value in column
                         // WPF_2125 is higher than the incoming one.
-                        if (row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_2112)
+                        if (row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_2112)
                         {
-                            if (changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301)
+                            if (changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301)
                                 return true;
-                            else if (changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1272)
+                            else if (changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1272)
                                 return true;
                         }
-                        else if (row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1332)
+                        else if (row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1332)
                         {
-                            if (changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_2112 || changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1231)
+                            if (changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_2112 || changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1231)
                             {
                                 if (row.GetIntValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2125) < changedRow.GetIntValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2125))
                                     return true;
                             }
-                            else if (changedRow.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1272)
+                            else if (changedRow[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1272)
                                 return true;
                         }
 
-                        if (row.GetStringValue("Buy / Sell") == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1232)
+                        if (row["Buy / Sell"].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1232)
                         {
                             row.SetValue("Buy / Sell", Resources.Resources_Dup_NCOrder_OrderReport_WPF_1238);
                         }
-                        if (row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1245)
+                        if (row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1245)
                         {
                             row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069, Resources.Resources_Dup_NCOrder_OrderReport_WPF_1272);
                         }
-                        else if (row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1332)
+                        else if (row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301 || row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1332)
                         {
                             row.SetValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2069, Resources.Resources_Dup_NCOrder_OrderReport_WPF_1301);
                         }
                         // Rows that match both conditions also push their price to the
                         // net-position view through SetPriceByLtpInViewModel.
-                        if (row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2173) == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1407)
+                        if (row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2173].GetStringValue() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_1407)
                         {
-                            if (row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2194).TrimUpperCaseAndRemoveWhiteSpace() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_2225)
+                            if (row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2194].GetStringValue().TrimUpperCaseAndRemoveWhiteSpace() == Resources.Resources_Dup_NCOrder_OrderReport_WPF_2225)
                             {
-                                ReportData.oNetposition.SetPriceByLtpInViewModel(row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_20), row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2004), row.GetStringValue(Resources.Resources_Dup_NCOrder_OrderReport_WPF_2228));
+                                ReportData.oNetposition.SetPriceByLtpInViewModel(row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_20].GetStringValue(), row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2004].GetStringValue(), row[Resources.Resources_Dup_NCOrder_OrderReport_WPF_2228].GetStringValue());
                             }
                         }
                         // After a merge dtOrderReport holds only this one row, and AcceptChanges

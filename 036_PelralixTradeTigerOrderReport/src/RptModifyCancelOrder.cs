@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         #region CreateScripSquareOffObject
                         case OrderInvoke.ModifyImageOrder:
-                            gOrder = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
+                            gOrder = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
                             gOrder.ScripCode = Currentrow["ScripCode"].ToString();
                             // An empty scrip code raises a message, but the code carries on. The
                             // ScripMaster lookup below then runs with the empty code.
@@ -232,22 +232,22 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 OnModifyCancelOrder?.Invoke(new Tuple<bool, string, IOrder>(true, "Scrip details are not available for this position.", null));
                             }
-                            gOrder.ClientCode = Currentrow["Cln Code"].ToString();
+                            gOrder.CustomerID = Currentrow["Cln Code"].ToString();
                             gOrder.TraderID = Currentrow["User Id"].ToString();
                             // The sign of the row quantity is dropped. This path always sells the
                             // absolute quantity, so -50 and 50 both give a sell of 50.
                             gOrder.Quantity = Math.Abs(Convert.ToInt32(Currentrow["Quantity"].ToString()));
                             gOrder.BuySell = BuySellType.Sell;
-                            gOrder.InstrumentIdentifier = ((CashScripMaster)ScripMaster.GetScrip(gOrder.Exchange.ToString(), gOrder.ScripCode)).Symbol;
+                            gOrder.InstrumentIdentifier = ((CashScripMaster)MarketData.FetchScrip(gOrder.Exchange.ToString(), gOrder.ScripCode)).Symbol;
                             return gOrder;
                         #endregion
                         #region CreateSquareOffObject
                         case OrderInvoke.MultpleOrder:
                         case OrderInvoke.CancelOrder:
-                            gOrder = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
+                            gOrder = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
                             gOrder.ScripCode = Currentrow["Scrip Code"].ToString();
                             gOrder.InstrumentIdentifier = Currentrow["Symbol"].ToString();
-                            gOrder.ClientCode = Globals.ClientCode;
+                            gOrder.CustomerID = Globals.ClientCode;
                             gOrder.TraderID = Globals.UserId;
                             gOrder.OrderType = OrderType.NewOrder;
                             netQuantity = Convert.ToInt32(Currentrow["NetQty"].ToString());
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 chainType = Utility.GetProductType(Currentrow["PrdtTyp"].ToString(), nMarketType, false);
                                 CurrentOrderStatus = Utility.GetOrdertatus(Currentrow["BSEStatus"].ToString());
                                 CurrentOrderType = Utility.GetAdvOrderTradeType(Currentrow, true);
-                                gOrder = OrderHandler.CreateOrderObject(nMarketType, CurrentOrderType, plan, chainType);
+                                gOrder = OrderFactory.GetOrderObject(nMarketType, CurrentOrderType, plan, chainType);
                                 // The reference number is copied only when the column exists and
                                 // its value starts with "REF". Other values leave the new order's
                                 // default in place.
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 gOrder.OriginalQuantity = Convert.ToInt32(Currentrow["Qty"].ToString());
                                 gOrder.ChannelUser = Currentrow["ChannelUser"].ToString();
                                 gOrder.SecurityCode = Currentrow["ScripCode"].ToString();
-                                gOrder.ClientCode = Currentrow["Cln Code"].ToString();
+                                gOrder.CustomerID = Currentrow["Cln Code"].ToString();
                                 gOrder.TraderID = Currentrow["User Id"].ToString();
                                 gOrder.BuySell = Utility.GetBuySellType(Currentrow["PrdtTyp"].ToString());
                                 gOrder.ProductName = Common.GetProductName(Currentrow["PrdtTyp"].ToString());
@@ -946,7 +946,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (orderStatus == OrderCurrentStatus.PartiallyExecuted)
                 {
                     AdvOrderType advOrderType = Utility.GetAdvOrderTradeType(parentRow, true);
-                    order = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
+                    order = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
                     order.OrderNumber = parentRow["Order No"].ToString();
                     if (isPlanUser)
                     {
@@ -1063,7 +1063,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     Exchange exchange = Utility.GetExchangeByCode(row["Exch"].ToString());
                     ProductType productType = Utility.GetProductType(row["PrdtTyp"].ToString(), exchange, false);
-                    order = OrderHandler.CreateOrderObject(exchange, advOrderType, plan, productType);
+                    order = OrderFactory.GetOrderObject(exchange, advOrderType, plan, productType);
                     order.IsConfirmed = isConfirmed;
                     order.OrderNumber = row["Order No"].ToString();
                     // The leg quantity is its untraded balance, Qty minus TraQty.
@@ -1203,7 +1203,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 order.CurrentStatus = orderStatus;
                 order.SecurityCode = row["ScripCode"].ToString();
-                order.ClientCode = row["Cln Code"].ToString();
+                order.CustomerID = row["Cln Code"].ToString();
                 order.TraderID = row["User Id"].ToString();
                 order.InstrumentIdentifier = row["Symbol"].ToString();
                 // Advisory orders take the channel from part [1] of the "|"-separated remarks.
@@ -1296,7 +1296,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             plan = PlanHandler.GetInstance().GetPlan(parentRow);
                         }
                     }
-                    order = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
+                    order = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
                     order.OrderNumber = parentRow["Order No"].ToString();
                     if (isPlanUser)
                     {
@@ -1377,7 +1377,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else
                 {
-                    order = OrderHandler.CreateOrderObject(Utility.GetExchangeByCode(row["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
+                    order = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(row["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
                     if (row["GTODate"].ToString() == null || (row["GTODate"].ToString() == "" || row["GTODate"].ToString() == "-"))
                     {
                         order.GTDDate = "-";
@@ -1400,7 +1400,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 order.CurrentStatus = orderStatus;
                 order.SecurityCode = row["ScripCode"].ToString();
-                order.ClientCode = row["Cln Code"].ToString();
+                order.CustomerID = row["Cln Code"].ToString();
                 order.TraderID = row["User Id"].ToString();
                 order.OrderType = pOrderType;
                 order.InstrumentIdentifier = row["Symbol"].ToString();
@@ -1550,7 +1550,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         Exchange exchange = Utility.GetExchangeByCode(rowOrder["Exch"].ToString());
                         AdvOrderType advOrderType = Utility.GetAdvOrderTradeType(rowOrder, true);
                         ProductType productType = Utility.GetProductType(rowOrder["PrdtTyp"].ToString(), exchange, false);
-                        IOrder cancelOrder = OrderHandler.CreateOrderObject(exchange, advOrderType, null, productType);
+                        IOrder cancelOrder = OrderFactory.GetOrderObject(exchange, advOrderType, null, productType);
                         cancelOrder.BuySell = Utility.GetBuySellType(rowOrder["PrdtTyp"].ToString());
                         // The child's status word is mapped to one of two description strings.
                         // CONFIRMED becomes "confirmed at exchange", and every other status
@@ -1599,7 +1599,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 cancelOrder.OrderNote = cancelOrder.OrderNote + "|" + rowOrder["ChannelUser"].ToString() + "|ADV";
                             }
                             orderStatus = rowOrder["BSEStatus"].ToString().ToUpper();
-                            cancelOrder.ClientCode = rowOrder["Cln Code"].ToString();
+                            cancelOrder.CustomerID = rowOrder["Cln Code"].ToString();
                             cancelOrder.TraderID = rowOrder["User Id"].ToString();
                             cancelOrder.SecurityCode = rowOrder["ScripCode"].ToString();
                             cancelOrder.OrderType = OrderType.Cancel;

@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Ct() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Ct() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Dt() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Dt() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Et() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Et() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Ft() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Ft() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Ga() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Ga() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Ha() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Ha() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Ia() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Ia() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method UpdateOHLC() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method UpdateOHLC() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method UpdatePriceTickSize() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method UpdatePriceTickSize() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method UpdateNFBigTradeInfo() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method UpdateNFBigTradeInfo() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method UpdateFOCircuitPrice() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method UpdateFOCircuitPrice() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -687,7 +687,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method UpdateOHLC() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method UpdateOHLC() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Ga() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Ga() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 
@@ -785,7 +785,7 @@ namespace Pelralix.TradeTiger.Order
 			}
 			catch (Exception ex)
 			{
-				Global.TSExceptionMessagePopUp(GeneralEvents.Reference, "Method MIS_Ja() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnShowMessageBox("Method MIS_Ja() : ", ex.Message + " Stack Trace::" + ex.StackTrace);
 			}
 		}
 	}
