@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 dataColumnNunmberStart = 0;
-                ordRepHeader = fetchData.GetOrderReportHeader();
+                ordRepHeader = OrderReportHeader.GetHeader(fetchData);
 
 
                 rowData = new List<string>();
