@@ -53,10 +53,10 @@ namespace Pelralix.TradeTiger
                 // of throwing.
                 Dictionary<string, TTConnectionInfo.CIspData> ispList = Spider.LoadBalanceCommon.SpiLogDetails();
                 string ldBrokerID;
-                if (!ispList.ContainsKey(TradeTigerClient.Reference.UserID))
+                if (!ispList.ContainsKey(Constants.UserID))
                     ldBrokerID = string.Empty;
                 else
-                    ldBrokerID = ispList[TradeTigerClient.Reference.UserID].BrokerID;
+                    ldBrokerID = ispList[Constants.UserID].BrokerID;
 
                 string basketName = TCPWinNumericControl.Reference.txtBasket.Text;
 
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger
                                 Ticker.Ticker.SetServer(TradeTigerClient.Reference.TTClientInitialSettings);
                                 Ticker.Ticker.ConnectToAllServers(TradeTigerClient.Reference.TTClientInitialSettings, false);
                                 bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
-                                AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {TradeTigerClient.Reference.UserID}");
+                                GeneralEvents.Reference.WriteLog(Constants.NEWLINE + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {Constants.UserID}");
                                 LayoutLoader.NextTabBtnText("Connect");
                                 // The "User_Action" argument differs from the empty string used on
                                 // the UI-thread path. ServerSelectionHome may branch on it, so
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                             Ticker.Ticker.SetServer(TradeTigerClient.Reference.TTClientInitialSettings);
                             Ticker.Ticker.ConnectToAllServers(TradeTigerClient.Reference.TTClientInitialSettings, false);
                             bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
-                            AppLogger.GetInstance.WriteTraceLog("Swtiching to ServerSelection Screen (From Landing)");
+                            GeneralEvents.Reference.WriteLog("Swtiching to ServerSelection Screen (From Landing)");
                             LayoutLoader.NextTabBtnText("Connect");
                             ServerSelection.ServerSelectionHome.Reference.btnAutoConnectButtonClicked("");
                         }
@@ -123,12 +123,12 @@ namespace Pelralix.TradeTiger
                     {
                         // With STAYSIGNEDIN advice, the session is kept. Only the primary socket
                         // is re-opened if it has dropped, and no log-off or screen change happens.
-                        bool isStaySignInValid = IntroValidation.ValidateStaySignIn(TradeTigerClient.Reference.UserID, (Constants.BestServer)LoadBalanceServerConstants.LDServer);
+                        bool isStaySignInValid = IntroValidation.ValidateStaySignIn(Constants.UserID, (Constants.BestServer)LoadBalanceServerConstants.LDServer);
                         if (!SpiderSocket.Instance.PrimSClient.IsConnected)
                         {
                             // Reconnects using the basket tied to the user ID, not the basketName
                             // resolved above.
-                            SpiderSocket.Instance.connectSpiderServers(IntroValidation.GetBasketName(TradeTigerClient.Reference.UserID));
+                            SpiderSocket.Instance.connectSpiderServers(IntroValidation.GetBasketName(Constants.UserID));
                         }
                     }
                 }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger
                             Ticker.Ticker.ConnectToAllServers(TradeTigerClient.Reference.TTClientInitialSettings, false);
                             bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
                             LayoutLoader.NextTabBtnText("Connect");
-                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {TradeTigerClient.Reference.UserID}");
+                            GeneralEvents.Reference.WriteLog(Constants.NEWLINE + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {Constants.UserID}");
                             // Intro desktop size is set to 110 by 1200 only on this queued path,
                             // before the auto-connect call that may show it.
                             UCIntroDesktop4._controlHeight = 110;
@@ -170,13 +170,13 @@ namespace Pelralix.TradeTiger
                         bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
                         LayoutLoader.NextTabBtnText("Connect");
                         ServerSelection.ServerSelectionHome.Reference.btnAutoConnectButtonClicked("");
-                        AppLogger.GetInstance.WriteTraceLog("Swtiching to ServerSelection Screen (From Landing)");
+                        GeneralEvents.Reference.WriteLog("Swtiching to ServerSelection Screen (From Landing)");
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetInstance.WriteLog("HandleLDFeasinilty() in MainWindow UserID:" + TradeTigerClient.Reference.UserID + " ErrMsg:" + ex.ToString());
+                Logger.Logger.GetInstance.WriteLog("HandleLDFeasinilty() in MainWindow UserID:" + Constants.UserID + " ErrMsg:" + ex.ToString());
             }
         }
 
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger
                 // Set first so that handlers fired by the teardown below can see that a
                 // stay-signed-in log-off is in progress.
                 TradeTigerClient.Reference.IsStayLoggedOff = true;
-                AppLogger.GetInstance.WriteTraceLog("Staysigned in Logoff started");
+                GeneralEvents.Reference.WriteLog("Staysigned in Logoff started");
                 // Nugget data is sent before the socket instruments are removed and the TT server
                 // is disconnected further down. Moving this send later would run it after those
                 // teardown steps.
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Persist Layout while Staysigned in Logoff for UserID :" + TradeTigerClient.Reference.UserID + " due to File does not exist");
+                            GeneralEvents.Reference.WriteLog(Constants.NEWLINE + "Failed to save Persist Layout while Staysigned in Logoff for UserID :" + Constants.UserID + " due to File does not exist");
                         }
                         // Only the first theme module is saved. An empty list is logged rather
                         // than indexed, which would throw.
@@ -280,13 +280,13 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Theme while Staysigned in Logoff for UserID :" + TradeTigerClient.Reference.UserID + " due to Theme Alpha List is Empty");
+                            GeneralEvents.Reference.WriteLog(Constants.NEWLINE + "Failed to save Theme while Staysigned in Logoff for UserID :" + Constants.UserID + " due to Theme Alpha List is Empty");
                         }
-                        AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Stay signed in PersistLayoutSaved : " + isPersistLayoutSaved + ", ThemeSaved : " + isThemeSaved);
+                        GeneralEvents.Reference.WriteLog(Constants.NEWLINE + "Stay signed in PersistLayoutSaved : " + isPersistLayoutSaved + ", ThemeSaved : " + isThemeSaved);
                     }
                     catch (Exception GTE)
                     {
-                        AppLogger.GetInstance.WriteException(GTE.ToString());
+                        GeneralEvents.Reference.WriteExceptionLog(GTE.ToString());
                     }
                 });
                 _ = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, toolBarInitiationStart);
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger
 
         private void rmbStockInvestorEducation_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinkStockInvestorEducation, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkStockInvestorEducation, "", "");
         }
 
         public void lMarketWatch_Click(object sender, RoutedEventArgs e)
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
 
         private void ScannerHelp_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinkScannerForumInfo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkScannerForumInfo, "", "");
         }
 
         private void ViewAllIndices_Click(object sender, RoutedEventArgs e)
@@ -585,17 +585,17 @@ namespace Pelralix.TradeTiger
 
         private void ATCLivetraining_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinksATCLiveTraining, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinksATCLiveTraining, "", "");
         }
 
         private void AmiBrokerLivetraining_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinksAmiBrokerLiveTraining, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinksAmiBrokerLiveTraining, "", "");
         }
 
         private void TradeExecutionscenarios_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinkTradeExecutionscenarios, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkTradeExecutionscenarios, "", "");
         }
 
         /// <summary>
@@ -662,32 +662,32 @@ namespace Pelralix.TradeTiger
 
         private void rbNewseventsDemo_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinkrbNewseventsDemo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkrbNewseventsDemo, "", "");
         }
 
         private void IntroductiontoSFramework_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinkIntroductiontoSFramework, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkIntroductiontoSFramework, "", "");
         }
 
         private void Scores_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.LinkScores, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkScores, "", "");
         }
 
         private void RiskDisclosuer_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.RiskDisclosusrePDF, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.RiskDisclosusrePDF, "", "");
         }
 
         private void TermsConditions_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.TermsConditionsPDF, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.TermsConditionsPDF, "", "");
         }
 
         private void OnlineDisputeLink_Click(object sender, RoutedEventArgs e)
         {
-            LinkHelpers.ShowHelp(this, WebLinks.OnlineDisputelink, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.OnlineDisputelink, "", "");
         }
 
         private void mnuPencil_Click(object sender, RoutedEventArgs e)

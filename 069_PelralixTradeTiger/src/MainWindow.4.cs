@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.LastFocusedMarketWatch != 0)
                         {
-                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
                         }
                     }
                     // If no row is available the click does nothing, and no message is shown.
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (it.ToString() != null)
                             {
-                                MarketWatchControl getMarketWatchUserControlInfo = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
+                                MarketWatchControl getMarketWatchUserControlInfo = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch);
                                 // The request is built from the grid's own selected node, not from
                                 // it, so both must refer to the same market watch for the chain to
                                 // match the row.
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.LastFocusedMarketWatch != 0)
                         {
-                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
                         }
                     }
                     if (it != null)
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
                                 // case the handler falls through to the NIFTY default below.
                                 if (Constants.LastFocusedMarketWatch != 0)
                                 {
-                                    MarketWatchControl getMarketWatchUserControlInfo = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
+                                    MarketWatchControl getMarketWatchUserControlInfo = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch);
                                     iw = ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(getMarketWatchUserControlInfo);
                                     // A valid scrip opens its own chain and returns early, so the
                                     // default request further down is never sent as well.
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.LastFocusedMarketWatch != 0)
                     {
-                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
                     }
                 }
                 if (it != null)
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.LastFocusedMarketWatch != 0)
                     {
-                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
                     }
                 }
                 if (it != null)
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (Constants.LastFocusedMarketWatch != 0)
                         {
-                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
                         }
                     }
                     if (it != null)
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.LastFocusedMarketWatch != 0)
                             {
-                                it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                                it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
                             }
                         }
                         if (it != null)

@@ -196,9 +196,9 @@ namespace Pelralix.TradeTiger
                 {
                     var idDerScrip =
                            (dtSelectedRow.Exchange == ExchangeNames.NseCode)
-                               ? ExchangeTables.GetInstance(CoreUtilities.GetInstance().YearName).NFExchange
+                               ? TradeTigerClient.Reference.FeedServerExchanges.NFExchange
                                    .DicScripMaster.Values
-                               : ExchangeTables.GetInstance(CoreUtilities.GetInstance().YearName).BFExchange
+                               : TradeTigerClient.Reference.FeedServerExchanges.BFExchange
                                    .DicScripMaster.Values;
                     String analysisSymbol = null;
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger
                                 if (TradeManager.GetInstance().NSECMEnabled() != TradeStatus.NotEnabled)
                                 {
                                     var nseCmScrip =
-                                        ExchangeTables.GetInstance(CoreUtilities.GetInstance().YearName)
+                                        TradeTigerClient.Reference.FeedServerExchanges
                                             .NCExchange
                                             .DicScripMaster.First(
                                                 p =>
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
                                     var analysisSymbol = nseCmScrip.Value.AnalysisSymbol;
                                     if (!string.IsNullOrEmpty(analysisSymbol))
                                         symbol = analysisSymbol;
-                                    return ExchangeTables.GetInstance(CoreUtilities.GetInstance().YearName)
+                                    return TradeTigerClient.Reference.FeedServerExchanges
                                         .NFExchange
                                         .DicScripMaster.Any(
                                             p =>

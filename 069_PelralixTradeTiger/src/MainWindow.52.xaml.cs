@@ -45,9 +45,9 @@ namespace Pelralix.TradeTiger
 
                     // The key is recorded against the report window name, so later lookups by that
                     // name can find this panel.
-                    Constants.SetToolWindowKey(Constants.GetReportWindows().ULWiseRptWindow, toolWndKey);
+                    Constants.SetToolWindowKey(TradeTigerClient.Reference.ULWiseRptWindow, toolWndKey);
                     
-                    UIHelper.SetToolTipLabel(ToolWndULWiseReport, Constants.GetReportWindows().ULWiseRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndULWiseReport, TradeTigerClient.Reference.ULWiseRptWindow);
                     ToolWndULWiseReport.CanFloat = false;
                     ToolWndULWiseReport.CanDrag = true;
                     ToolWndULWiseReport.CanMove = true;
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger
                     // An existing panel also has floating switched off before its tab is selected,
                     // matching the order used for a new panel.
                     ToolWndULWiseReport.CanFloat = false;
-                    UIHelper.SetToolTipLabel(ToolWndULWiseReport, Constants.GetReportWindows().ULWiseRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndULWiseReport, TradeTigerClient.Reference.ULWiseRptWindow);
                 }
 
                 // The tab is selected first, and only then is floating allowed again.
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger
                     ToolWndULWiseReport.Title = "ul.Common.ULWiseRpt";
                 }
 
-                UIHelper.SetDocumentTab(Constants.GetReportWindows().ULWiseRptWindow);
+                UIHelper.SetDocumentTab(TradeTigerClient.Reference.ULWiseRptWindow);
 
                 // The open notice goes out even when the panel was only reused. An empty
                 // layoutName is passed on as it is.
@@ -121,9 +121,9 @@ namespace Pelralix.TradeTiger
                     ToolWndcurrencyLimitstmtReport = new ToolWindow();
                     ToolWndcurrencyLimitstmtReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
 
-                    Constants.SetToolWindowKey(Constants.GetReportWindows().currencyLimitstmtRptWindow, toolWndKey);
+                    Constants.SetToolWindowKey(TradeTigerClient.Reference.currencyLimitstmtRptWindow, toolWndKey);
 
-                    UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, Constants.GetReportWindows().currencyLimitstmtRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, TradeTigerClient.Reference.currencyLimitstmtRptWindow);
                     ToolWndcurrencyLimitstmtReport.CanFloat = false;
                     ToolWndcurrencyLimitstmtReport.CanDrag = true;
                     ToolWndcurrencyLimitstmtReport.CanMove = true;
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger
                     //get toolwindow with key toolWndKey
                     ToolWndcurrencyLimitstmtReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     ToolWndcurrencyLimitstmtReport.CanFloat = false;
-                    UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, Constants.GetReportWindows().currencyLimitstmtRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, TradeTigerClient.Reference.currencyLimitstmtRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndcurrencyLimitstmtReport);
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger
                     ToolWndcurrencyLimitstmtReport.Title = "currencyLimitstmt.Common.RepClimitstmt";
                 }
 
-                UIHelper.SetDocumentTab(Constants.GetReportWindows().currencyLimitstmtRptWindow);
+                UIHelper.SetDocumentTab(TradeTigerClient.Reference.currencyLimitstmtRptWindow);
 
                 UATReportOpen wb = new UATReportOpen();
                 wb.LayoutName = layoutName;
@@ -188,9 +188,9 @@ namespace Pelralix.TradeTiger
                     ToolWndCommLimitReport = new ToolWindow();
                     ToolWndCommLimitReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
 
-                    Constants.SetToolWindowKey(Constants.GetReportWindows().CommLimitRptWindow, toolWndKey);
+                    Constants.SetToolWindowKey(TradeTigerClient.Reference.CommLimitRptWindow, toolWndKey);
 
-                    UIHelper.SetToolTipLabel(ToolWndCommLimitReport, Constants.GetReportWindows().CommLimitRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndCommLimitReport, TradeTigerClient.Reference.CommLimitRptWindow);
                     ToolWndCommLimitReport.CanFloat = false;
                     ToolWndCommLimitReport.CanDrag = true;
                     ToolWndCommLimitReport.CanMove = true;
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger
                     //get toolwindow with key toolWndKey
                     ToolWndCommLimitReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     ToolWndCommLimitReport.CanFloat = false;
-                    UIHelper.SetToolTipLabel(ToolWndCommLimitReport, Constants.GetReportWindows().CommLimitRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndCommLimitReport, TradeTigerClient.Reference.CommLimitRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndCommLimitReport);
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
                     ToolWndCommLimitReport.Title = "CommLimitRpt.Common.RepClimitstmt";
                 }
 
-                UIHelper.SetDocumentTab(Constants.GetReportWindows().CommLimitRptWindow);
+                UIHelper.SetDocumentTab(TradeTigerClient.Reference.CommLimitRptWindow);
 
                 UATReportOpen wb = new UATReportOpen();
                 wb.LayoutName = layoutName;
@@ -255,9 +255,9 @@ namespace Pelralix.TradeTiger
                     ToolWndExcerciseAssignReport = new ToolWindow();
                     ToolWndExcerciseAssignReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
 
-                    Constants.SetToolWindowKey(Constants.GetReportWindows().ExcerciseAssignRptwindow, toolWndKey);
+                    Constants.SetToolWindowKey(TradeTigerClient.Reference.ExcerciseAssignRptwindow, toolWndKey);
 
-                    UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, Constants.GetReportWindows().ExcerciseAssignRptwindow);
+                    UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, TradeTigerClient.Reference.ExcerciseAssignRptwindow);
                     ToolWndExcerciseAssignReport.CanFloat = false;
                     ToolWndExcerciseAssignReport.CanDrag = true;
                     ToolWndExcerciseAssignReport.CanMove = true;
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger
                     //get toolwindow with key toolWndKey
                     ToolWndExcerciseAssignReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     ToolWndExcerciseAssignReport.CanFloat = false;
-                    UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, Constants.GetReportWindows().ExcerciseAssignRptwindow);
+                    UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, TradeTigerClient.Reference.ExcerciseAssignRptwindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndExcerciseAssignReport);
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
                     ToolWndExcerciseAssignReport.Title = "ExcerciseAssign.Common.ExcerciseAssignRpt";
                 }
 
-                UIHelper.SetDocumentTab(Constants.GetReportWindows().ExcerciseAssignRptwindow);
+                UIHelper.SetDocumentTab(TradeTigerClient.Reference.ExcerciseAssignRptwindow);
 
                 UATReportOpen wb = new UATReportOpen();
                 wb.LayoutName = layoutName;
@@ -325,9 +325,9 @@ namespace Pelralix.TradeTiger
                     ToolWndPositionAnalysisReport = new ToolWindow();
                     ToolWndPositionAnalysisReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
 
-                    Constants.SetToolWindowKey(Constants.GetReportWindows().PositionAnalysisRptWindow, toolWndKey);
+                    Constants.SetToolWindowKey(TradeTigerClient.Reference.PositionAnalysisRptWindow, toolWndKey);
 
-                    UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, Constants.GetReportWindows().PositionAnalysisRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, TradeTigerClient.Reference.PositionAnalysisRptWindow);
                     ToolWndPositionAnalysisReport.CanFloat = false;
                     ToolWndPositionAnalysisReport.CanDrag = true;
                     ToolWndPositionAnalysisReport.CanMove = true;
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
                     //get toolwindow with key toolWndKey
                     ToolWndPositionAnalysisReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     ToolWndPositionAnalysisReport.CanFloat = false;
-                    UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, Constants.GetReportWindows().PositionAnalysisRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, TradeTigerClient.Reference.PositionAnalysisRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndPositionAnalysisReport);
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
                     ToolWndPositionAnalysisReport.Title = "Position Analysis";
                 }
 
-                UIHelper.SetDocumentTab(Constants.GetReportWindows().PositionAnalysisRptWindow);
+                UIHelper.SetDocumentTab(TradeTigerClient.Reference.PositionAnalysisRptWindow);
 
                 UATReportOpen wb = new UATReportOpen();
                 wb.LayoutName = layoutName;
@@ -394,9 +394,9 @@ namespace Pelralix.TradeTiger
 
                     // The cash reports use PrefixToolWindowKey instead of SetToolWindowKey, unlike
                     // the other reports in this file.
-                    Constants.PrefixToolWindowKey(Constants.GetReportWindows().AllCashRptWindow, toolWndKey);
+                    Constants.PrefixToolWindowKey(TradeTigerClient.Reference.AllCashRptWindow, toolWndKey);
                     
-                    UIHelper.SetToolTipLabel(ToolWndAllCashReport, Constants.GetReportWindows().AllCashRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndAllCashReport, TradeTigerClient.Reference.AllCashRptWindow);
                     ToolWndAllCashReport.CanFloat = false;
                     ToolWndAllCashReport.CanDrag = true;
                     ToolWndAllCashReport.CanMove = true;
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger
                     //get toolwindow with key toolWndKey
                     ToolWndAllCashReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     ToolWndAllCashReport.CanFloat = false;
-                    UIHelper.SetToolTipLabel(ToolWndAllCashReport, Constants.GetReportWindows().AllCashRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndAllCashReport, TradeTigerClient.Reference.AllCashRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndAllCashReport);
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger
                 }
 
                 // The cash reports use SetDocumentTabReport instead of SetDocumentTab.
-                UIHelper.SetDocumentTabReport(Constants.GetReportWindows().AllCashRptWindow);
+                UIHelper.SetDocumentTabReport(TradeTigerClient.Reference.AllCashRptWindow);
 
                 UATReportOpen wb = new UATReportOpen();
                 wb.LayoutName = layoutName;
@@ -461,9 +461,9 @@ namespace Pelralix.TradeTiger
                     ToolWndCashOrderReport = new ToolWindow();
                     ToolWndCashOrderReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
 
-                    Constants.PrefixToolWindowKey(Constants.GetReportWindows().CashOrderRptWindow, toolWndKey);
+                    Constants.PrefixToolWindowKey(TradeTigerClient.Reference.CashOrderRptWindow, toolWndKey);
                     
-                    UIHelper.SetToolTipLabel(ToolWndCashOrderReport, Constants.GetReportWindows().CashOrderRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndCashOrderReport, TradeTigerClient.Reference.CashOrderRptWindow);
                     ToolWndCashOrderReport.CanFloat = false;
                     ToolWndCashOrderReport.CanDrag = true;
                     ToolWndCashOrderReport.CanMove = true;
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger
                     //get toolwindow with key toolWndKey
                     ToolWndCashOrderReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     ToolWndCashOrderReport.CanFloat = false;
-                    UIHelper.SetToolTipLabel(ToolWndCashOrderReport, Constants.GetReportWindows().CashOrderRptWindow);
+                    UIHelper.SetToolTipLabel(ToolWndCashOrderReport, TradeTigerClient.Reference.CashOrderRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndCashOrderReport);
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger
                     ToolWndCashOrderReport.Title = "Order.Common.CashRpt";
                 }
 
-                UIHelper.SetDocumentTabReport(Constants.GetReportWindows().CashOrderRptWindow);
+                UIHelper.SetDocumentTabReport(TradeTigerClient.Reference.CashOrderRptWindow);
 
                 UATReportOpen wb = new UATReportOpen();
                 wb.LayoutName = layoutName;

@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger
                             // The fourth OpenGraph argument is true only when no graph is open yet
                             // for this session, so a scrip chart reuses an existing graph if one
                             // exists and otherwise opens a new one.
-                            if (TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicGraphCollection.Count > 0)
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
                             {
                                 Terminal.TradeTigerTerminal.OpenGraph(SessionId, searchItem.ScripCode, searchItem.EDToken, false, false, false, false, Constants.TTModules.SmartSearch.ToString());
                             }
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                             // none open, the data downloader message. The All case always shows
                             // the downloader message.
                             case SS_ChartScrip.Scrip:
-                                if (TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicGraphCollection.Count > 0)
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
                                 {
                                     this.CustomMessageBoxShow(Constants.TT_starterMsg);
                                 }
@@ -139,19 +139,19 @@ namespace Pelralix.TradeTiger
                 {
                     if ((SS_ChartScrip)e[SS_Params.ChartOn] == SS_ChartScrip.Scrip)
                     {
-                        if (TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicGraphCollection.Count > 0)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
                         {
                             // This indexer throws if no graph is stored under RecentlyOpenedGraph
                             // even though the collection is not empty; that exception is caught
                             // and logged below.
-                            TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicGraphCollection[Constants.RecentlyOpenedGraph].ShowMessage(Constants.TT_starterMsg, null);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].ShowMessage(Constants.TT_starterMsg, null);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         /// <summary>
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
             {
                 // The fourth OpenGraph argument is true only when no graph is open yet for this
                 // session.
-                if (TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicGraphCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
                 {
                     TradeTigerTerminal.OpenGraph(SessionId, mwItem.ScripCode, mwItem.EDToken, false, false, false, false, Constants.TTModules.SmartSearch.ToString());
                 }
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         /// <summary>
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
                 return null;
             }
         }
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger
                 if (MWItem == null)
                     return;
                 Constants.LastFocusedStgyMarketWatch = MWItem.ToolWindowKey;
-                if (TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicStgyMarketWatchCollection.ContainsKey(Constants.LastFocusedStgyMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection.ContainsKey(Constants.LastFocusedStgyMarketWatch))
                 {
                     // The returned scrip list is not used here; enabling depends only on
                     // VisibleRowCount.
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         /// <summary>
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         /// <summary>
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         private void stgymktWatchControl_OnStgyMonitorShortcut(object shortcutkey)
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger
                 stgymarketWatchControlObj.grdView.ContextMenu = stgycontextMenu.cmStgyMarketWatch;
                 // The new panel is marked as last focused before it is registered and docked.
                 Constants.LastFocusedStgyMarketWatch = key;
-                TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicStgyMarketWatchCollection.Add(key, stgymarketWatchControlObj);
+                TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection.Add(key, stgymarketWatchControlObj);
                 // If the window call returns null, setting Title throws and is caught, but the
                 // control is already in the dictionary.
                 ToolWindow tlWndMktWatch = CreateStgyMarketWatchToolWindow(stgymarketWatchControlObj, key);
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
             return null;
         }
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
             return null;
         }
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         public void stgymktWatchControl_OnAddInMarketWatch(StrategyMarketWatchControl sender, AddStgyScripControl.CScripCombination comb, string caption)
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         public void stgymktWatchControl_OnScripListSaved(string MktName, string fileName)
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         /// <summary>
@@ -596,11 +596,11 @@ namespace Pelralix.TradeTiger
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         /// <summary>
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
                 return null;
             }
         }
@@ -664,16 +664,16 @@ namespace Pelralix.TradeTiger
                 // earlier value, and the lookup below uses that older key.
                 if (portfoliowatchitem != null)
                     Constants.LastFocusedPortfGreeksWatch = portfoliowatchitem.ToolWindowKey;
-                if (TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
                 {
                     // The value read here is not used afterwards.
-                    portfoliowatchitem = TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch];
+                    portfoliowatchitem = TradeTigerClient.Reference.FeedServerExchanges.DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch];
                 }
                 wnd.Activate();
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         private void ToolWndPortfoliowatch_KeyDown(object sender, KeyEventArgs e)
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         private void ToolWndPortfoliowatch_MouseMove(object sender, MouseEventArgs e)
@@ -740,7 +740,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
         /// <summary>
@@ -765,7 +765,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex, MethodBase.GetCurrentMethod().Name));
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
     }

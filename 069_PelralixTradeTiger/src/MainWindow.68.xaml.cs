@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Throws KeyNotFoundException if the last focused name has no entry in the
                     // collection; the catch below only logs it.
-                    string strStgyDisplayName = JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchDisplayName;
+                    string strStgyDisplayName = TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchDisplayName;
                     if (!string.IsNullOrEmpty(strStgyDisplayName))
                     {
                         ToolWindow toolStgyMarketWatchWindow = dockSiteMain.ToolWindows.FirstOrDefault(ToolwindowGUID => ToolwindowGUID.Name == Constants.LastFocusedStgyMarketWatch);
@@ -76,10 +76,10 @@ namespace Pelralix.TradeTiger
                 // clear.
                 if (Constants.LastFocusedStgyMarketWatch != string.Empty)
                 {
-                    JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].ClearDataGrid();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].ClearDataGrid();
                     // The Save menu follows the grid: disabled when no rows remain visible,
                     // enabled otherwise.
-                    if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
                     {
                         EnableSaveToMenu(false);
                     }
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The confirmation is asked only when there are rows; an empty grid returns
                     // without a prompt.
-                    if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Languages.GetResourceString(Localization.StringResources.Delete_All_the_Combinations), Localization.StringResources.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
@@ -113,10 +113,10 @@ namespace Pelralix.TradeTiger
                         {
                             return;
                         }
-                        JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].Clear();
+                        TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].Clear();
                         // Re-reads the visible row count after clearing, because a grid filter or
                         // a failed clear can leave rows behind.
-                        if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
                         {
                             EnableSaveToMenu(false);
                         }
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger
             {
                 // Unlike the handlers above, there is no empty-name check here; a missing key
                 // throws and is only logged.
-                Pelralix.TradeTiger.StrategyMarketWatch.StrategyMarketWatchControl.dualScrip scrips = JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].GetFocusedTwoScrips();
+                Pelralix.TradeTiger.StrategyMarketWatch.StrategyMarketWatchControl.dualScrip scrips = TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].GetFocusedTwoScrips();
                 // Settings open only when the focused row yields a first scrip; with no focused
                 // combination nothing is shown.
                 if (scrips.fuScrip1 != null)
@@ -175,8 +175,8 @@ namespace Pelralix.TradeTiger
 
                     // The scrip master must be loaded before EditStrategySetting so the edited
                     // item can be resolved against it.
-                    JiffyCam.StgySettingWindow.LoadScripMaster(Languages.GetResourceString(Localization.StringResources.SHERUAMI), JiffyCam.GlobalData.NFExchange.DicScripMaster);
-                    JiffyCam.StgySettingWindow.EditStrategySetting(stgyMktItem);
+                    TradeTigerClient.Reference.StgySettingWindow.LoadScripMaster(Languages.GetResourceString(Localization.StringResources.SHERUAMI), TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.StgySettingWindow.EditStrategySetting(stgyMktItem);
                     JiffyCam.CreateStgySettingWindow(ToolwindowKeys.STRATEGY_SETTING_WINDOW);
                 }
             }
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
             {
                 // Stores the focused control in the shared field, so later code reading
                 // stgymktWatchControl sees this watch.
-                stgymktWatchControl = JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch];
+                stgymktWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch];
                 Pelralix.TradeTiger.StrategyMarketWatch.StrategyMarketWatchControl.dualScrip scrips = stgymktWatchControl.GetFocusedTwoScrips();
                 TradeTigerClient.Reference.InvokeStgyMarketDepth(scrips);
             }
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].SaveMarketWatchToByteFile();
+                TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].SaveMarketWatchToByteFile();
             }
             catch (Exception ex)
             {
@@ -249,12 +249,12 @@ namespace Pelralix.TradeTiger
         private void mnuItemSaveStgyScripList_Click(object sender, RoutedEventArgs e)
         {
             // This lookup is outside the try block, so a missing key escapes the handler uncaught.
-            string strStgyDisplayName = JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchDisplayName;
+            string strStgyDisplayName = TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchDisplayName;
             try
             {
                 // The tab is renamed only when the watch holds at least one item and has a display
                 // name.
-                if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchItems.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchItems.Count > 0)
                 {
                     if (!string.IsNullOrEmpty(strStgyDisplayName))
                     {
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Same flow as RemoveAllStgyScrip_Click but without the empty-name check.
-                if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Languages.GetResourceString(Localization.StringResources.Delete_All_the_Combinations), Localization.StringResources.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
@@ -363,8 +363,8 @@ namespace Pelralix.TradeTiger
                     {
                         return;
                     }
-                    JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].Clear();
-                    if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
+                    TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].Clear();
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
                     {
                         EnableSaveToMenu(false);
                     }
@@ -386,10 +386,10 @@ namespace Pelralix.TradeTiger
             {
                 // Removes only the grid's selection via ClearDataGrid, with no confirmation,
                 // unlike the remove-all path.
-                if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
                 {
-                    JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].ClearDataGrid();
-                    if (JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
+                    TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].ClearDataGrid();
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount == 0)
                     {
                         EnableSaveToMenu(false);
                     }
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 this.ShowWindow_SheruAmiStrategySetting(Languages.GetResourceString(Localization.StringResources.SHERUAMI_SETTINGS));
-                JiffyCam.SheruAmiSettingWindow.LoadScripMaster(Languages.GetResourceString(Localization.StringResources.SHERUAMI), JiffyCam.GlobalData.NFExchange.DicScripMaster);
+                TradeTigerClient.Reference.SheruAmiSettingWindow.LoadScripMaster(Languages.GetResourceString(Localization.StringResources.SHERUAMI), TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster);
                 JiffyCam.CreateSheruAmiSettingWindow(ToolwindowKeys.STRATEGY_SETTING_WINDOW);
             }
             catch (Exception ex)
@@ -436,10 +436,10 @@ namespace Pelralix.TradeTiger
                 ToolWindow tw = null;
                 // The settings control is created once and kept on JiffyCam; later calls reuse it
                 // and its loaded state.
-                if (JiffyCam.SheruAmiSettingWindow == null)
+                if (TradeTigerClient.Reference.SheruAmiSettingWindow == null)
                 {
-                    JiffyCam.SheruAmiSettingWindow = new SheruAmiSettingControl();
-                    JiffyCam.SheruAmiSettingWindow.KeyUp += ToolWindow_KeyUp;
+                    TradeTigerClient.Reference.SheruAmiSettingWindow = new SheruAmiSettingControl();
+                    TradeTigerClient.Reference.SheruAmiSettingWindow.KeyUp += ToolWindow_KeyUp;
                 }
                 // The tool window is also built only once per key; afterwards the existing window
                 // gets the control again and reloads settings.
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger
                     tw.KeyDown += ToolWindow_KeyUp;
                     // Starts collapsed and is floated below, so it never shows docked first.
                     tw.Visibility = Visibility.Collapsed;
-                    tw.Content = JiffyCam.SheruAmiSettingWindow;
+                    tw.Content = TradeTigerClient.Reference.SheruAmiSettingWindow;
                     // CanDrag is set twice; the later false is the value that applies.
                     tw.CanDrag = true;
                     tw.CanBecomeDocument = false;
@@ -472,14 +472,14 @@ namespace Pelralix.TradeTiger
                     // centre, e.g. on a 1920 by 1080 screen the top-left lands at 820, 380.
                     tw.Float(new Point(SystemParameters.PrimaryScreenWidth / 2 - 140, SystemParameters.PrimaryScreenHeight / 2 - 160), new Size(730, 500));
                     bool blnActive = tw.IsSelectedTab;
-                    JiffyCam.SheruAmiSettingWindow.LoadSettings();
+                    TradeTigerClient.Reference.SheruAmiSettingWindow.LoadSettings();
                 }
                 else
                 {
                     tw = dockSiteMain.ToolWindows[toolWndKey];
-                    tw.Content = JiffyCam.SheruAmiSettingWindow;
+                    tw.Content = TradeTigerClient.Reference.SheruAmiSettingWindow;
                     bool blnActive = tw.IsSelectedTab;
-                    JiffyCam.SheruAmiSettingWindow.LoadSettings();
+                    TradeTigerClient.Reference.SheruAmiSettingWindow.LoadSettings();
                 }
             }
             catch (Exception ex)
@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 this.ShowWindow_SheruAmiStrategySetting(Languages.GetResourceString(Localization.StringResources.SHERUAMI_SETTINGS));
-                JiffyCam.SheruAmiSettingWindow.EditStrategySetting(stgy);
+                TradeTigerClient.Reference.SheruAmiSettingWindow.EditStrategySetting(stgy);
                 // The edit flag is set before the window is created so the setting window opens in
                 // edit mode rather than as a new strategy.
                 JiffyCam.iseditAmiStgySetting = true;
