@@ -518,9 +518,9 @@ namespace Pelralix.TradeTiger
                 {
                     // A graph is reloaded when either its exchange or its scrip code matches; both
                     // do not need to match.
-                    if ((graph.Value.GetGraphKey().Exchange == Exchange) || (graph.Value.GetGraphKey().ScripCode == ScripCode))
+                    if ((graph.Value.GraphKey.Exchange == Exchange) || (graph.Value.GraphKey.ScripCode == ScripCode))
                     {
-                        WindowsFunction.Instance.LoadGraphData(TradeTigerClient.Reference, Exchange, ScripCode, false, graph.Key, graph.Value.GetGraphKey(), graph.Value.ChartDataInfo, false, false, false, "Link Graph By Scrip", false, false, null, false);
+                        WindowsFunction.Instance.LoadGraphData(TradeTigerClient.Reference, Exchange, ScripCode, false, graph.Key, graph.Value.GraphKey, graph.Value.ChartDataInfo, false, false, false, "Link Graph By Scrip", false, false, null, false);
                     }
                 }
 
