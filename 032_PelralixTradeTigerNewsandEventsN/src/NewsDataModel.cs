@@ -7,7 +7,7 @@ using System.Collections.ObjectModel;
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {
     [Serializable]
-    public class NewsModel : global::System.ComponentModel.INotifyPropertyChanged
+    public partial class NewsModel : global::System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Handlers are not serialized, so screens that bound to an item must subscribe again after

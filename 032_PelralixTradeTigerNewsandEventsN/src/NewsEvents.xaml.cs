@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             // index inside it already triggers a filter pass.
             FillControls();
 
-            sortinfo = new GridSortInfo("Date", ListSortDirection.Descending);
+            sortinfo = new GridSortInfo("NewsDate", ListSortDirection.Descending);
 
             // The pattern is two capital letters followed by ten digits.
             gcIsin.EditSettings = new DevExpress.Xpf.Editors.Settings.TextEditSettings()
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             // icv is the default view of the controller's base list, sorted newest first.
             // UpdateFeed reads rows through this view.
             icv = CollectionViewSource.GetDefaultView(NewsController.Reference.NewsListBase);
-            icv.SortDescriptions.Add(new SortDescription("Date", ListSortDirection.Descending));
+            icv.SortDescriptions.Add(new SortDescription("NewsDate", ListSortDirection.Descending));
             // Selecting an index raises SelectionChanged, which runs UserOperation before the
             // scrip combo box is bound a few lines below.
             cbxNewsInterval.SelectedIndex = 0;
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             mktItem = new MarketWatchItem();
                             mktItem.Exchange = CommonMethods.GetExchangeName(news.Excode);
                             mktItem.ExchangeCode = news.Excode;
-                            mktItem.ScripText = news.ScripName;
+                            mktItem.ScripName = news.ScripName;
                             mktItem.ScripCode = news.ScripCode;
                             items.Add(mktItem);
                         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 mktItem = new MarketWatchItem();
                                 mktItem.Exchange = CommonMethods.GetExchangeName(news.Excode);
                                 mktItem.ExchangeCode = news.Excode;
-                                mktItem.ScripText = news.ScripName;
+                                mktItem.ScripName = news.ScripName;
                                 mktItem.ScripCode = news.ScripCode;
                                 items.Add(mktItem);
                             }
@@ -734,7 +734,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         }
 
         /// <summary>
-        /// Asks for the article body by UDI and scrip name. It returns true even if building the
+        /// Asks for the article body by NewsID and scrip name. It returns true even if building the
         /// request failed.
         /// </summary>
         private bool Reference_OnFeedReceived(NewsModel news)
@@ -748,14 +748,14 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     ObjRqst.UCD = Constants.ANRcvrClient;
                     ObjRqst.ID = Convert.ToString(1);
                     ObjRqst.RequestCode = Constants.DetailID;
-                    ObjRqst.Parameter3 = news.UDI.ToString();
+                    ObjRqst.Parameter3 = news.NewsID.ToString();
                     ObjRqst.Parameter4 = news.ScripName;
                     if (initPrimary != null)
                     {
                         initPrimary(ObjRqst.ToString());
                     }
                     UAT.UATNewsNEvents uatnews = UAT.UATClientFactory.GetNewsNEventsInstance(0);
-                    uatnews.LayoutName = String.Concat(Constants.UATNewsDetail, news.ScripName, Constants.Rows, news.UDI.ToString());
+                    uatnews.LayoutName = String.Concat(Constants.UATNewsDetail, news.ScripName, Constants.Rows, news.NewsID.ToString());
                     UATPageEquityController.LogUATDataManager(uatnews);
 
                 }
@@ -836,7 +836,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 NewsController.Reference.getclientNews = false;
             }
             NewsFilter filterparams = GetFilter();
-            NewsController.Reference.InitNewsFilter(filterparams, 0, null);
+            NewsController.Reference.ResetNews(filterparams, 0, null);
             gcNews.UnselectAll();
         }
         /// <summary>
@@ -887,7 +887,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             NewsFilter filterParams = new NewsFilter();
             filterParams.SetDateTimeAsFilter(fromDate);
             filterParams.ScripName = scripname;
-            filterParams.SearchStr = searchStr;
+            filterParams.KeywordSearch = searchStr;
             NewsController.Reference.getAllNewsfromDate = fromDate;
             return filterParams;
         }
@@ -1019,7 +1019,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 // Fields are copied into the existing news object rather than replacing it,
                 // because the pane's DataContext is bound to that instance. Description holds a
-                // placeholder until RequestNewsDescription fills it.
+                // placeholder until GetDescription fills it.
                 NewsModel selectedNews = gcNews.GetRow(grdView.FocusedRowHandle) as NewsModel;
 
                 if (selectedNews != null)
@@ -1028,13 +1028,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     news.ShortHeader = selectedNews.ShortHeader;
                     news.Intro = selectedNews.Intro;
                     news.NewsDate = selectedNews.NewsDate;
-                    news.DisplayDate = selectedNews.DisplayDate;
+                    news.Time = selectedNews.Time;
                     news.Exchange = selectedNews.Exchange;
                     news.Description = CConstants.Description;
                     news.ScripName = selectedNews.ScripName;
                 }
                 PagedController.Reference.SetCurrentSelectedNews(selectedNews);
-                NewsController.Reference.RequestNewsDescription("", selectedNews);
+                NewsController.Reference.GetDescription("", selectedNews);
                 // The header must be rebuilt first because the count label is copied from it.
                 getNewsHeaderCount(_pagecnt);
                 lblNewsCount.Text = colrownum.Header.ToString().Replace(Constants.NewsHeader, Constants.NewsHeaderCaption);
@@ -1065,7 +1065,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     PriceDetails pdetails = new PriceDetails();
                     pdetails.Exchange = CommonMethods.GetExchangeName(news.Excode);
                     pdetails.ScripCode = CommonMethods.GetScripKey(news.Excode, news.ScripCode);
-                    pdetails.Price = Convert.ToDouble(news.Rate);
+                    pdetails.Price = Convert.ToDouble(news.Current);
                     pdetails.BuySell = buySell;
                     OrderWindowController.OpenOrderWindow(pdetails, buySell, igOrderType, isSam);
                 }
@@ -1137,7 +1137,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     NewsFilter filterparams = new NewsFilter();
                     filterparams.ScripName = sval;
                     filterparams.SetDateTimeAsFilter(GetFromDate((NewsInterval)this.cbxNewsInterval.SelectedValue));
-                    filterparams.SearchStr = txtSearch.Text.ToUpper();
+                    filterparams.KeywordSearch = txtSearch.Text.ToUpper();
                     NewsFilter filter = filterparams;
                     if (sval == Constants.ClientNews)
                     {
@@ -1157,7 +1157,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     {
                         NewsController.Reference.getclientNews = false;
                     }
-                    NewsController.Reference.InitNewsFilter(filter, 0, null);
+                    NewsController.Reference.ResetNews(filter, 0, null);
                     HideShowMsg();
                 }
             }
@@ -1448,7 +1448,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         sortDirection = 1;
                     }
                     sortState = 0;
-                    NewsController.Reference.InitNewsFilter(GetFilter(), sortDirection, Convert.ToString(column.FieldName));
+                    NewsController.Reference.ResetNews(GetFilter(), sortDirection, Convert.ToString(column.FieldName));
                 }
             }
             catch (Exception ex)
@@ -1476,7 +1476,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             NewsModel newsobj = news.Current;
                             if (!string.IsNullOrEmpty(newsobj.ScripCode))
                             {
-                                bool? isInWatchlist = DataManager.MarketWatchItems(newsobj.ExchangeCode, newsobj.ScripCode);
+                                bool? isInWatchlist = DataManager.MarketWatchItems(newsobj.Excode, newsobj.ScripCode);
                                 if (isInWatchlist == true &&
                                     (scrips.Where(x => x.ScripCode == newsobj.ScripCode)).Count() == 0)
                                 {
@@ -1514,7 +1514,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             NewsModel newsobj = news.Current;
                             if (!string.IsNullOrEmpty(newsobj.ScripCode))
                             {
-                                bool? isInWatchlist = DataManager.MarketWatchItems(newsobj.ExchangeCode, newsobj.ScripCode);
+                                bool? isInWatchlist = DataManager.MarketWatchItems(newsobj.Excode, newsobj.ScripCode);
                                 // A null answer from MarketWatchItems counts as "not in the watch
                                 // list", so this method includes those scrips.
                                 if (isInWatchlist == true)
@@ -1556,11 +1556,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     if (i == scrips.Count - 1 && !string.IsNullOrEmpty(scrips[i].ScripCode))
                     {
-                        qryBuilder.Append(scrips[i].ExchangeCode).Append(Constants.rs).Append(scrips[i].ScripCode);
+                        qryBuilder.Append(scrips[i].Excode).Append(Constants.rs).Append(scrips[i].ScripCode);
                     }
                     else
                     {
-                        qryBuilder.Append(scrips[i].ExchangeCode).Append(Constants.rs).Append(scrips[i].ScripCode).Append(Constants.Rows);
+                        qryBuilder.Append(scrips[i].Excode).Append(Constants.rs).Append(scrips[i].ScripCode).Append(Constants.Rows);
                     }
                 }
 
@@ -1600,11 +1600,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     {
                         if (i == scrips.Count - 1)
                         {
-                            qryBuilder.Append(scrips[i].ExchangeCode).Append(Constants.rs).Append(scrips[i].ScripCode);
+                            qryBuilder.Append(scrips[i].Excode).Append(Constants.rs).Append(scrips[i].ScripCode);
                         }
                         else
                         {
-                            qryBuilder.Append(scrips[i].ExchangeCode).Append(Constants.rs).Append(scrips[i].ScripCode).Append(Constants.Rows);
+                            qryBuilder.Append(scrips[i].Excode).Append(Constants.rs).Append(scrips[i].ScripCode).Append(Constants.Rows);
                         }
                     }
 
@@ -1719,15 +1719,15 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             // first three.
                             case 0:
                                 NewsModel newsrow = new NewsModel();
-                                newsrow.UDI = data[cursorPos++];
+                                newsrow.NewsID = data[cursorPos++];
                                 newsrow.ScripHeaders = data[cursorPos++];
                                 newsrow.ScripName = data[cursorPos++].Trim();
                                 newsrow.Symbol = Constants.NseExchangeCode + newsrow.ScripName.ToUpper();
-                                newsrow.ExchangeCode = Constants.NseExchangeCode;
+                                newsrow.Excode = Constants.NseExchangeCode;
                                 if (string.IsNullOrEmpty(newsrow.ScripCode))
                                 {
                                     newsrow.Symbol = Constants.BseExchangeCode + newsrow.ScripName.ToUpper();
-                                    newsrow.ExchangeCode = Constants.BseExchangeCode;
+                                    newsrow.Excode = Constants.BseExchangeCode;
                                 }
                                 // The index is fixed at 19, which is the fifth field of the first
                                 // row. That single value decides the date branch for every row in
@@ -1738,17 +1738,17 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                     // field is still consumed.
                                     if (DateTime.TryParseExact(data[cursorPos++], CConstants.DateFormats, null, DateTimeStyles.None, out parsedDate))
                                     {
-                                        newsrow.Date = parsedDate;
+                                        newsrow.NewsDate = parsedDate;
                                     }
-                                    newsrow.DisplayDate = newsrow.Date;
-                                    DateTime displayDate = newsrow.DisplayDate;
-                                    newsrow.TimeText = displayDate.ToString(Constants.NewsTimeFormat);
+                                    newsrow.Time = newsrow.NewsDate;
+                                    DateTime displayDate = newsrow.Time;
+                                    newsrow._Time = displayDate.ToString(Constants.NewsTimeFormat);
                                     newsrow.ShortHeader = data[cursorPos++];
                                     newsrow.Exchange = data[cursorPos++];
                                     if (!string.IsNullOrEmpty(newsrow.Exchange) && newsrow.Exchange == Constants.IndexNews)
                                     {
                                         newsrow.Symbol = Constants.BseExchangeCode + newsrow.ScripName.ToUpper();
-                                        newsrow.ExchangeCode = Constants.BseExchangeCode;
+                                        newsrow.Excode = Constants.BseExchangeCode;
                                     }
                                     // A market-wide item named scripidNSE with no scrip code gets
                                     // an empty symbol and exchange code. The chart and market
@@ -1756,7 +1756,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                     if (string.IsNullOrEmpty(newsrow.ScripCode) && newsrow.ScripName.Trim().ToUpper() == Constants.scripidNSE)
                                     {
                                         newsrow.Symbol = "";
-                                        newsrow.ExchangeCode = "";
+                                        newsrow.Excode = "";
                                     }
                                     // Only a news type of 0 collects scrips for download. Entries
                                     // with an empty scrip code are skipped.
@@ -1766,9 +1766,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                         {
                                             MarketWatchItem item = new MarketWatchItem();
                                             item.ScripCode = newsrow.ScripCode;
-                                            item.Exchange = CommonMethods.GetExchangeShortName(newsrow.ExchangeCode);
-                                            item.ExchangeCode = newsrow.ExchangeCode;
-                                            item.ScripText = newsrow.ScripName;
+                                            item.Exchange = CommonMethods.GetExchangeShortName(newsrow.Excode);
+                                            item.ExchangeCode = newsrow.Excode;
+                                            item.ScripName = newsrow.ScripName;
                                             if (!newsIndexes.Contains(item))
                                             {
                                                 newsIndexes.Add(item);
@@ -1999,7 +1999,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 string scripRow = sData[cursorPos++];
                                 string[] dataRow = scripRow.Split(new char[] { '$' });
                                 isPercentCalculated = false;
-                                IEnumerable<NewsModel> matches = NewsController.Reference.NewsListBase.Where(x => x.ScripCode == dataRow[1] && x.ExchangeCode == dataRow[0]);
+                                IEnumerable<NewsModel> matches = NewsController.Reference.NewsListBase.Where(x => x.ScripCode == dataRow[1] && x.Excode == dataRow[0]);
                                 if (matches != null)
                                 {
                                     foreach (NewsModel newsItem in matches)
@@ -2023,13 +2023,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                         }
                                         if (dataRow[2].Contains(','))
                                         {
-                                            newsItem.Change = percentChange;
+                                            newsItem.PerChange = percentChange;
                                         }
                                         else
                                         {
                                             // A single value is taken as the change itself, with
                                             // no calculation.
-                                            newsItem.Change = Convert.ToSingle(dataRow[2]);
+                                            newsItem.PerChange = Convert.ToSingle(dataRow[2]);
                                         }
                                     }
                                 }
@@ -2041,12 +2041,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             {
                                 string scripRow = sData[cursorPos++];
                                 string[] dataRow = scripRow.Split(new char[] { '$' });
-                                IEnumerable<NewsModel> matches = NewsController.Reference.NewsListBase.Where(x => x.ScripCode == dataRow[1] && x.ExchangeCode == dataRow[0]);
+                                IEnumerable<NewsModel> matches = NewsController.Reference.NewsListBase.Where(x => x.ScripCode == dataRow[1] && x.Excode == dataRow[0]);
                                 if (matches != null)
                                 {
                                     foreach (NewsModel newsItem in matches)
                                     {
-                                        newsItem.Rate = Convert.ToSingle(dataRow[2]);
+                                        newsItem.Current = Convert.ToSingle(dataRow[2]);
                                     }
                                 }
                             }
@@ -2101,14 +2101,14 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         lock (NewsController.Reference.NewsListBase)
                         {
                             var qry1 = from t1 in filteredNewsList
-                                       where t1.ScripCode == tk.ScripCode && t1.ScripName == tk.Symbol
+                                       where t1.ScripCode == tk.ScripCode && t1.ScripName == tk.ScripName
                                        select t1;
                             if (qry1 != null)
                             {
                                 foreach (NewsModel news in qry1)
                                 {
-                                    news.Rate = tk.Price;
-                                    news.Change = tk.PercentChange;
+                                    news.Current = tk.LTP;
+                                    news.PerChange = tk.PerChange;
                                     news.PreviousChange = tk.NetChange;
                                 }
                             }
@@ -2132,7 +2132,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 if (IsSubscribestockinNews)
                 {
-                    List<MarketWatchItem> lstMktItm = items.Select(x => new MarketWatchItem() { ScripCode = x.ScripCode, Exchange = x.ExchangeCode, ExchangeCode = x.ExchangeCode }).Where(r => !string.IsNullOrEmpty(r.ScripCode)).ToList();
+                    List<MarketWatchItem> lstMktItm = items.Select(x => new MarketWatchItem() { ScripCode = x.ScripCode, Exchange = x.Excode, ExchangeCode = x.Excode }).Where(r => !string.IsNullOrEmpty(r.ScripCode)).ToList();
                     if (OnFeedRequest != null)
                         OnFeedRequest(lstMktItm, false);
                 }
@@ -2143,7 +2143,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             if (IsSubscribestockinNews)
             {
-                List<MarketWatchItem> lstMktItm = newsItems.Select(x => new MarketWatchItem() { ScripCode = x.ScripCode, Exchange = x.ExchangeCode, ExchangeCode = x.ExchangeCode }).Where(r => !String.IsNullOrEmpty(r.ScripCode)).ToList();
+                List<MarketWatchItem> lstMktItm = newsItems.Select(x => new MarketWatchItem() { ScripCode = x.ScripCode, Exchange = x.Excode, ExchangeCode = x.Excode }).Where(r => !String.IsNullOrEmpty(r.ScripCode)).ToList();
                 if (lstMktItm.Count() > 0)
                 {
                     getNewsHeaderCount(_pagecnt);
@@ -2163,7 +2163,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 if (istockslist.Count > 0)
                 {
-                    List<MarketWatchItem> lstMktItm = istockslist.Select(x => new MarketWatchItem() { ScripCode = x.ScripCode, Exchange = x.ExchangeCode, ExchangeCode = x.ExchangeCode }).Where(r => !String.IsNullOrEmpty(r.ScripCode)).ToList();
+                    List<MarketWatchItem> lstMktItm = istockslist.Select(x => new MarketWatchItem() { ScripCode = x.ScripCode, Exchange = x.Excode, ExchangeCode = x.Excode }).Where(r => !String.IsNullOrEmpty(r.ScripCode)).ToList();
                     if (OnFeedRequest != null)
                         OnFeedRequest(lstMktItm, false);
                 }
@@ -2183,7 +2183,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private void txtSearch_TextChanged(object sender, TextChangedEventArgs e)
         {
             string searchchar = txtSearch.Text.ToUpper();
-            NewsController.Reference.InitNewsFilter(GetFilter(), 0, null);
+            NewsController.Reference.ResetNews(GetFilter(), 0, null);
             gcNews.View.FocusedRowHandle = 0;
         }
 
@@ -2232,23 +2232,23 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 var link = (Hyperlink)e.OriginalSource;
                 string hyerlinkUID = (string)link.Tag;
-                // The link is resolved by UDI plus the first selected row's scrip name. A null
+                // The link is resolved by NewsID plus the first selected row's scrip name. A null
                 // result is still passed on to the controller. An empty selection throws here, and
                 // the exception is logged below.
                 string scrip = Convert.ToString(((NewsModel)grdView.SelectedRows[0]).ScripName);
-                NewsModel selctSaved = NewsController.Reference.NewsListBase.FirstOrDefault(p => p.UDI == hyerlinkUID && p.ScripName == scrip);
+                NewsModel selctSaved = NewsController.Reference.NewsListBase.FirstOrDefault(p => p.NewsID == hyerlinkUID && p.ScripName == scrip);
                 PagedController.Reference.SetCurrentSelectedNews(selctSaved);
                 if (selctSaved != null)
                 {
                     news.ScripHeaders = selctSaved.ScripHeaders;
                     news.ShortHeader = selctSaved.ShortHeader;
                     news.Intro = selctSaved.Intro;
-                    news.NewsDate = selctSaved.Date;
-                    news.DisplayDate = selctSaved.DisplayDate;
+                    news.NewsDate = selctSaved.NewsDate;
+                    news.Time = selctSaved.Time;
                     news.Exchange = selctSaved.Exchange;
                     news.Description = CConstants.Description;
                 }
-                NewsController.Reference.RequestNewsDescription("", selctSaved);
+                NewsController.Reference.GetDescription("", selctSaved);
             }
             catch (Exception ex)
             {
@@ -2326,13 +2326,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                if (cmbScrip.Items.IndexOf(mktitem.ScripText.ToUpper()) < 0)
+                if (cmbScrip.Items.IndexOf(mktitem.ScripName.ToUpper()) < 0)
                 {
                     DateTime dt = DateTime.Now;
                     addNewsSymbols(dt.AddHours(-DateTime.Now.Hour));
                     RefreshSymbol();
                 }
-                cmbScrip.SelectedIndex = cmbScrip.Items.IndexOf(mktitem.ScripText.ToUpper());
+                cmbScrip.SelectedIndex = cmbScrip.Items.IndexOf(mktitem.ScripName.ToUpper());
                 isDpsrStockShown = true;
             }
             catch (Exception ex)
@@ -2454,7 +2454,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             NewsFilter filter = new NewsFilter();
             filter.ScripName = string.IsNullOrEmpty(Convert.ToString(cmbScrip.SelectedValue)) ? Constants.AllScrip : Convert.ToString(cmbScrip.SelectedValue);
             filter.SetDateTimeAsFilter(GetFromDate((NewsInterval)cbxNewsInterval.SelectedValue));
-            filter.SearchStr = txtSearch.Text.ToUpper();
+            filter.KeywordSearch = txtSearch.Text.ToUpper();
             NewsModel focusedNews = gcNews.GetRow(gcNews.View.FocusedRowHandle) as NewsModel;
             NewsController.Reference.ReloadNewsFilter(filter, focusedNews, 0, null);
         }

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Research
     /// Row for the close-advice screen; every property setter raises PropertyChanged so a bound
     /// grid refreshes that cell without reloading the row.
     /// </summary>
-    public class UpdateCloseData : INotifyPropertyChanged
+    public partial class UpdateCloseData : INotifyPropertyChanged
     {
         private string pair;
         private string scripName;

@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Research {
                     }
                     // The edits work on a deep copy, so the caller's call object is not changed by
                     // validation and is only touched through ExitCall.
-                    callModel = advCall.CopyDeep() as AdvancedResearchCall;
+                    callModel = advCall.Clone() as AdvancedResearchCall;
 
                     #region Target Status Set
                     // The status list is rebuilt on each load. ItemsSource is cleared first so the
@@ -84,10 +84,10 @@ namespace Pelralix.TradeTiger.Research {
 
                 gridItemsTemp = new List<UpdateCloseData>();
 
-                foreach (ResearchCallBaseData baseData in callModel.CallList) {
+                foreach (ResearchCallBaseData baseData in callModel.ResearchDataList) {
                     // Only calls in T1, PT, PE or PP get a row. Calls in any other status are
                     // never matched at submit time.
-                    if (baseData.Status == Constants.T1 || baseData.Status == Constants.PT || baseData.Status == Constants.PE || baseData.Status == Constants.PP)
+                    if (baseData.CloseCallType == Constants.T1 || baseData.CloseCallType == Constants.PT || baseData.CloseCallType == Constants.PE || baseData.CloseCallType == Constants.PP)
                     {
                         int PartialProfitLots = 0;
                         // PartialProfitLots and the result flags are not used when the row is
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Research {
                         bool b1 = Int32.TryParse(baseData.PartialProfitLots, out PartialProfitLots);
 
                         float ListedCmp = 0.0f;
-                        bool b2 = float.TryParse(baseData.ListedCmp, out ListedCmp);
+                        bool b2 = float.TryParse(baseData.CMP, out ListedCmp);
                         float T1Percent = 0.0f;
                         bool b3 = float.TryParse(baseData.T1Percent, out T1Percent);
                         float T2Percent = 0.0f;
@@ -140,10 +140,10 @@ namespace Pelralix.TradeTiger.Research {
                         });
                     }
                 }
-                txtCallBy.Text = callModel.CallBy;
+                txtCallBy.Text = callModel.RecommendedBy;
                 gvDetail.ItemsSource = gridItemsTemp;
 
-                InitilizeOrderGrid(callModel.CallBy);
+                InitilizeOrderGrid(callModel.RecommendedBy);
                 scripGrid.BestFitColumns();
             }
             catch (Exception ex) {
@@ -151,10 +151,10 @@ namespace Pelralix.TradeTiger.Research {
                 // Here callModel and gridItemsTemp are already set, because any failure that left
                 // callModel null returned at the check above. The grid is shown empty but the
                 // columns are still configured.
-                txtCallBy.Text = callModel.CallBy;
+                txtCallBy.Text = callModel.RecommendedBy;
                 gridItemsTemp.Clear();
                 gvDetail.ItemsSource = gridItemsTemp;
-                InitilizeOrderGrid(callModel.CallBy);
+                InitilizeOrderGrid(callModel.RecommendedBy);
             }
         }
 
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.Research {
 
                 // An ID that converts to 0, including empty or non-numeric input, is rejected
                 // before any row is examined.
-                if (Utilities.ToInt32(txtPassword.Text.Trim()) == 0)
+                if (Utility.ToInt32(txtPassword.Text.Trim()) == 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult response1 = CustomMessageBox.CustomMessageBox.Show(Keys.EnterValidPass, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     txtPassword.Focus();
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger.Research {
                 }
 
                 callModel.CallClosedBy = txtPassword.Text.Trim();
-                foreach (ResearchCallBaseData cModel in callModel.CallList)
+                foreach (ResearchCallBaseData cModel in callModel.ResearchDataList)
                 {
                     // Grid rows are matched to calls by trimmed script name. When several rows
                     // share a name, only the first one (ElementAt(0)) is validated and written
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.Research {
                         // submitted. Calls earlier in the loop have already been changed in place
                         // on callModel by that point, and the same is true after every return
                         // below.
-                        ResearchUtility.CloseCallStatus stat = (ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), cModel.Status);
+                        ResearchUtility.CloseCallStatus stat = (ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), cModel.CloseCallType);
                         ResearchUtility.CloseCallStatus statNew = (ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), tempUpdateCloseData.ElementAt(0).Rank);
                         switch (stat)
                         {
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.Research {
                                 }
 
                                 cModel.CallStatus = Constants.OPEN;
-                                cModel.Status = statNew.ToString();
+                                cModel.CloseCallType = statNew.ToString();
                                 break;
                             // These four statuses close the call. The exit price comes from the
                             // T1Hit column, which was loaded with ListedCmp.
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger.Research {
                             case ResearchUtility.CloseCallStatus.BL:
                             case ResearchUtility.CloseCallStatus.ES:
 
-                                callBy = callModel.CallBy;
+                                callBy = callModel.RecommendedBy;
                                 // For this CallBy, no call may be closed while any row still has a
                                 // partial status (PP, PT, PE or T1). The check covers all rows,
                                 // not just this one, and Rank is upper-cased before it is
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger.Research {
                                 {
                                     if (gridItemsTemp.Where(i => i.Rank.ToUpper() == Constants.PP || i.Rank.ToUpper() == Constants.PT || i.Rank.ToUpper() == Constants.PE || i.Rank.ToUpper() == Constants.T1).Select(i => i.Rank).ToList().Count > 0)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PARIAL + callModel.CallBy + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PARIAL + callModel.RecommendedBy + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return;
                                     }
                                 }
@@ -692,7 +692,7 @@ namespace Pelralix.TradeTiger.Research {
                                 // This sets AWFT before the CallBy switch below, but that switch
                                 // always calls ChangeStatus again for the listed CallBy values.
                                 cModel.ChangeStatus(Constants.AWFT);
-                                cModel.Status = statNew.ToString();
+                                cModel.CloseCallType = statNew.ToString();
                                 cModel.ExitPrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
                                 break;
                             case ResearchUtility.CloseCallStatus.PE:
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.Research {
 
                                 cModel.CallStatus = Constants.OPEN;
                                 cModel.ChangeStatus(Constants.AWFT);
-                                cModel.Status = statNew.ToString();
+                                cModel.CloseCallType = statNew.ToString();
                                 // The partial quantity and both prices are taken from the edited
                                 // row. ClosePrice and ExitPrice get the same value.
                                 cModel.PartialLotsQuantity = Convert.ToString(tempUpdateCloseData.ElementAt(0).PartialLots);
@@ -877,14 +877,14 @@ namespace Pelralix.TradeTiger.Research {
 
                                 cModel.CallStatus = Constants.OPEN;
                                 cModel.ChangeStatus(Constants.AWFT);
-                                cModel.Status = statNew.ToString();
+                                cModel.CloseCallType = statNew.ToString();
                                 cModel.PartialLotsQuantity = Convert.ToString(tempUpdateCloseData.ElementAt(0).PartialLots);
                                 cModel.ClosePrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
                                 cModel.ExitPrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
                                 break;
                         }
 
-                        callBy = callModel.CallBy;
+                        callBy = callModel.RecommendedBy;
                         switch (callBy)
                         {
                             case Constants.Farhan:
