@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                fontsize = (int)Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Size;
+                fontsize = (int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size;
                 rowStyle = new Style(typeof(DevExpress.Xpf.Grid.RowControl));
 
                 // WPF applies style triggers over plain setters, so the focused row shows green
@@ -262,22 +262,22 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 rowStyle.Triggers.Add(trigger);
 
-                rowStyle.Setters.Add(new Setter { Property = Border.BackgroundProperty, Value = new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.MWSettings.Reference().ANBackgroundColor.A, Pelralix.TradeTiger.Global.MWSettings.Reference().ANBackgroundColor.R, Pelralix.TradeTiger.Global.MWSettings.Reference().ANBackgroundColor.G, Pelralix.TradeTiger.Global.MWSettings.Reference().ANBackgroundColor.B)) });
-                rowStyle.Setters.Add(new Setter { Property = TextBlock.ForegroundProperty, Value = new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextColor.A, Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextColor.R, Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextColor.G, Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextColor.B)) });
-                rowStyle.Setters.Add(new Setter { Property = TextElement.FontSizeProperty, Value = (double)Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Size });
+                rowStyle.Setters.Add(new Setter { Property = Border.BackgroundProperty, Value = new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.B)) });
+                rowStyle.Setters.Add(new Setter { Property = TextBlock.ForegroundProperty, Value = new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.B)) });
+                rowStyle.Setters.Add(new Setter { Property = TextElement.FontSizeProperty, Value = (double)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size });
                 rowStyle.Setters.Add(new Setter
                 {
                     Property = TextElement.FontFamilyProperty,
-                    Value = new FontFamily(Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Name)
+                    Value = new FontFamily(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Name)
                 });
 
                 // Net effect: Bold sets the weight, Italic sets the style, and anything not set
                 // falls back to Normal. With neither flag and a non-zero Style value, no weight or
                 // style setter is added.
-                if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Bold)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                 {
                     rowStyle.Setters.Add(new Setter { Property = TextElement.FontWeightProperty, Value = FontWeights.Bold });
-                    if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Italic)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                     {
                         rowStyle.Setters.Add(new Setter { Property = TextElement.FontStyleProperty, Value = FontStyles.Italic });
                     }
@@ -286,10 +286,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         rowStyle.Setters.Add(new Setter { Property = TextElement.FontStyleProperty, Value = FontStyles.Normal });
                     }
                 }
-                else if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Italic)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                 {
                     rowStyle.Setters.Add(new Setter { Property = TextElement.FontStyleProperty, Value = FontStyles.Italic });
-                    if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Bold)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                     {
                         rowStyle.Setters.Add(new Setter { Property = TextElement.FontWeightProperty, Value = FontWeights.Bold });
                     }
@@ -298,23 +298,23 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         rowStyle.Setters.Add(new Setter { Property = TextElement.FontWeightProperty, Value = FontWeights.Normal });
                     }
                 }
-                else if ((int)Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Style == 0)
+                else if ((int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Style == 0)
                 {
                     rowStyle.Setters.Add(new Setter { Property = TextElement.FontWeightProperty, Value = FontWeights.Normal });
                     rowStyle.Setters.Add(new Setter { Property = TextElement.FontStyleProperty, Value = FontStyles.Normal });
                 }
-                if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Underline)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                 {
                     rowStyle.Setters.Add(new Setter { Property = TextBlock.TextDecorationsProperty, Value = TextDecorations.Underline.Clone() });
-                    if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Strikeout)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                     {
                         rowStyle.Setters.Add(new Setter { Property = TextBlock.TextDecorationsProperty, Value = TextDecorations.Strikethrough.Clone() });
                     }
                 }
-                else if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Strikeout)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                 {
                     rowStyle.Setters.Add(new Setter { Property = TextBlock.TextDecorationsProperty, Value = TextDecorations.Strikethrough.Clone() });
-                    if (Pelralix.TradeTiger.Global.MWSettings.Reference().ANTextFont.Underline)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                     {
                         rowStyle.Setters.Add(new Setter { Property = TextBlock.TextDecorationsProperty, Value = TextDecorations.Underline.Clone() });
                     }
@@ -1766,7 +1766,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                         {
                                             MarketWatchItem item = new MarketWatchItem();
                                             item.ScripCode = newsrow.ScripCode;
-                                            item.Exchange = CommonMethods.GetExchangeShortName(newsrow.Excode);
+                                            item.Exchange = Utility.GetExchangeShortName(newsrow.Excode);
                                             item.ExchangeCode = newsrow.Excode;
                                             item.ScripName = newsrow.ScripName;
                                             if (!newsIndexes.Contains(item))
