@@ -474,18 +474,18 @@ namespace Pelralix.TradeTiger
                 }
                 this.NXExchange.InitializeExchange(Constants.ExCode.NX, Constants.FolderNX, Constants.FeedNameNX, 1, 1, 1, 1, 1);
 
-                this.NXExchange.OnIndices += new FeedExchange.OnIndicesCompleteHandler(NXExchange_OnIndices);
-                this.NXExchange.OnAdvIndices += new FeedExchange.OnAdvIndicesCompleteHandler(NXExchange_OnAdvIndices);
+                this.NXExchange.OnIndicesComplete += new FeedExchange.OnIndicesCompleteHandler(NXExchange_OnIndices);
+                this.NXExchange.OnAdvIndicesComplete += new FeedExchange.OnAdvIndicesCompleteHandler(NXExchange_OnAdvIndices);
                 this.NXExchange.OnLogger += new FeedExchange.OnLoggerHandler(NXExchange_OnLogger);
                 this.NXExchange.OnMarketDepth += new FeedExchange.OnMarketDepthHandler(NXExchange_OnMarketDepth);
                 this.NXExchange.OnMarketStatusChange += new FeedExchange.OnMarketStatusChangeHandler(NXExchange_OnMarketStatusChange);
                 this.NXExchange.OnMarketSummaryCompleted += new FeedExchange.OnMarketSummaryCompletedHandler(NXExchange_OnMarketSummaryCompleted);
-                this.NXExchange.OnAdvMarketSummaryComplete += new FeedExchange.OnAdvMarketSummaryCompletedHandler(NXExchange_OnAdvMarketSummaryComplete);
+                this.NXExchange.OnAdvMarketSummaryCompleted += new FeedExchange.OnAdvMarketSummaryCompletedHandler(NXExchange_OnAdvMarketSummaryComplete);
                 this.NXExchange.OnErrorMessage += new FeedExchange.OnErrorMessageHandler(NXExchange_OnErrorMessage);
                 this.NXExchange.OnDOCFCompleted += new FeedExchange.OnDOCFCompletedHandler(NXExchange_OnDOCFCompleted);
-                this.NXExchange.OnAdvMarketSummaryCompletedHandlerByte += new FeedExchange.OnAdvMarketSummaryCompletedHandlerByte(NXExchange_OnAdvMarketSummaryCompletedHandlerByte);
-                this.NXExchange.OnBasicMarketSummaryCompletedHandlerByte += new FeedExchange.OnBasicMarketSummaryCompletedHandlerByte(NXExchange_OnBasicMarketSummaryCompletedHandlerByte);
-                this.NXExchange.OnActionWatchdHandler += new FeedExchange.OnActionWatchdHandler(NXExchange_OnActionWatchdHandler);
+                this.NXExchange.OnAdvMarketSummaryCompletedByte += new FeedExchange.OnAdvMarketSummaryCompletedHandlerByte(NXExchange_OnAdvMarketSummaryCompletedHandlerByte);
+                this.NXExchange.OnBasicMarketSummaryCompletedByte += new FeedExchange.OnBasicMarketSummaryCompletedHandlerByte(NXExchange_OnBasicMarketSummaryCompletedHandlerByte);
+                this.NXExchange.OnActionWatch += new FeedExchange.OnActionWatchdHandler(NXExchange_OnActionWatchdHandler);
                 this.NXExchange.OnMarketWatch += new FeedExchange.OnMarketWatchHandler(NXExchange_OnMarketWatch);
 
                 // The master completion, file completion and progress events are wired before
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger
                                            {
                                                // The conversion narrows IV to a float before it is
                                                // handed to the chart.
-                                               kv.Value.UpdateIVValue(new KeyValuePair<string, float>(structIVTickData.OptionType, Convert.ToSingle(structIVTickData.IV)));
+                                               kv.Value.UpdateIVValue(new KeyValuePair<string, float>(structIVTickData.OptionType, Convert.ToSingle(structIVTickData.IVVal)));
                                            }
                                        }
                                    }
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (kv.Value.InfoSymbol.Expiry.Equals(structIVTickData.Expiry))
                         {
-                            kv.Value.UpdateIVValue(new KeyValuePair<string, float>(structIVTickData.OptionType, Convert.ToSingle(structIVTickData.IV)));
+                            kv.Value.UpdateIVValue(new KeyValuePair<string, float>(structIVTickData.OptionType, Convert.ToSingle(structIVTickData.IVVal)));
                         }
                     }
                 }

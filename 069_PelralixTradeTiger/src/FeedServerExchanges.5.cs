@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger
             {
                 if (ExchangesControl.GetInstance() == null)
                 {
-                    ExceptionLog.GetInstance().OnNext("ExchangesControl is Null & So,returning from chart booklet");
+                    GeneralEvents.Reference.ExceptionLog("ExchangesControl is Null & So,returning from chart booklet");
                     return;
                 }
 
@@ -530,8 +530,8 @@ namespace Pelralix.TradeTiger
                 if (MainWindow.Reference.NCMarketView != null)
                     MainWindow.Reference.NCMarketView.NCMarketWatchControl(_data);
 
-                if (MainWindow.Reference.BulkOrderControl != null)
-                    MainWindow.Reference.BulkOrderControl.NCMKT_OnOrderBookTouchlineUpdated(_data);
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
+                    TradeTigerClient.Reference.BulkOrderControl.NCMKT_OnOrderBookTouchlineUpdated(_data);
 
                 // The shared tick queue is filled on every tick whatever UI is open. An exception
                 // in any earlier consumer skips it.
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void Exchange_OnCollectUpDate(object sender, MasterDateItem _data, bool bStatus)
         {
-            MainWindow.Reference.MasterDownloaderWindow.UpdateDownloadData(_data, bStatus);
+            TradeTigerClient.Reference.MasterDownloaderWindow.UpdateDownloadData(_data, bStatus);
         }
 
         /// <summary>
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger
 
                 if (NXExchange.UpdateBFScrips(sFilePath))
                 {
-                    ExceptionLog.GetInstance().OnNext(Constant.BF_DELETE + NXExchange.BFDeletedScrips.Count);
+                    GeneralEvents.Reference.ExceptionLog(Constant.BF_DELETE + NXExchange.BFDeletedScrips.Count);
                 }
 
             }
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Reference.MasterDownloaderWindow.UpdateStatus(Constant.NE_SCRIP, data);
+                TradeTigerClient.Reference.MasterDownloaderWindow.UpdateStatus(Constant.NE_SCRIP, data);
             }
             catch (Exception ex) { GeneralEvents.Reference.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
         }
@@ -639,9 +639,9 @@ namespace Pelralix.TradeTiger
                     MainWindow.Reference.OBook.UpdateScripMaster(this.NXExchange.DicContractMaster, this.NXExchange.ReverseScripMaster);
                 }
 
-                if (MainWindow.Reference.AddScripWindow != null)
+                if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    MainWindow.Reference.AddScripWindow.LoadDynamicConractAndFutExp(MarketData.GetDicOptionContract(NXExchange), NXExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.LoadDynamicConractAndFutExp(MarketData.GetDicOptionContract(NXExchange), NXExchange.DicScripMaster);
                 }
 
                 MarketData.NXScripmaster = this.NXExchange.DicScripMaster;
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger
                                                             string strData = ApplicationData.UniqueInstance.GenerateAlertReqData(reqID);
 
                                                             MainWindow.Reference.LoginInfo.SendData(strData, false);
-                                                            ExceptionLog.GetInstance().OnNext(GlobalConstants.LOG_ALERT_TO_TRADE_SERIALIZED + reqID);
+                                                            GeneralEvents.Reference.ExceptionLog(GlobalConstants.LOG_ALERT_TO_TRADE_SERIALIZED + reqID);
 
                                                         }
                                                     }

@@ -242,9 +242,9 @@ namespace Pelralix.TradeTiger
                     // add-scrip window gets the exchange codes and the forward master.
                     LoginStateServices.Update_InstrumentChanged(TTWindowHelper.ServicesWindow, Methods.GetExCodeList(MXExchange), MXExchange.ReverseScripMaster);
                 }
-                if(TTWindowHelper.AddScripWindow != null)
+                if(TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    AddScripWindow.Update_InstrumentChanged(TTWindowHelper.AddScripWindow, Methods.GetExchangeCodes(MXExchange), MXExchange.DicScripMaster);
+                    AddScripWindow.Update_InstrumentChanged(TradeTigerClient.Reference.AddScripWindow, Methods.GetExchangeCodes(MXExchange), MXExchange.DicScripMaster);
                 }
                 // The global references are replaced only after the windows have been updated.
                 // Code that reads Global.MarketData during those updates still sees the previous
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
                 // MasterDownloaderWindow is used without a null check. If that window is absent,
                 // everything after this line, including the save, is skipped, and only the indices
                 // load in the second try still runs.
-                TTWindowHelper.MasterDownloaderWindow.UpdateStatus(Constants.nseClientCred, Constants.ScripMasterDownloadCompleted);
+                TradeTigerClient.Reference.MasterDownloaderWindow.UpdateStatus(Constants.nseClientCred, Constants.ScripMasterDownloadCompleted);
 
                 // The steps from here on mirror the MX completion handler, applied to the NX
                 // masters.
@@ -306,9 +306,9 @@ namespace Pelralix.TradeTiger
                 {
                     LoginStateServices.Update_InstrumentChanged(TTWindowHelper.ServicesWindow, Methods.GetExCodeList(NXExchange), NXExchange.ReverseScripMaster);
                 }
-                if(TTWindowHelper.AddScripWindow != null)
+                if(TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    AddScripWindow.Update_InstrumentChanged(TTWindowHelper.AddScripWindow, Methods.GetExchangeCodes(NXExchange), NXExchange.DicScripMaster);
+                    AddScripWindow.Update_InstrumentChanged(TradeTigerClient.Reference.AddScripWindow, Methods.GetExchangeCodes(NXExchange), NXExchange.DicScripMaster);
                 }
                 Global.MarketData.NXScripmaster = NXExchange.DicScripMaster;
                 Global.MarketData.ReverseNXScripMaster = NXExchange.ReverseScripMaster;
@@ -579,50 +579,50 @@ namespace Pelralix.TradeTiger
                     return;
                 }
                 MXExchange.Initialize(Constants.ExCode.MX, Constants.bseClientCred, Constants.MXFeedServerKey, 1, 1, 1, 1, 1);
-                MXExchange.OnIndicesComplete += new OnIndicesCompleteHandler(MXExchange_OnIndicesComplete);
-                MXExchange.OnAdvIndicesComplete += new OnAdvIndicesCompleteHandler(MXExchange_OnAdvIndicesComplete);
-                MXExchange.OnLogger += new OnLoggerHandler(MXExchange_OnLogger);
-                MXExchange.OnMarketDepth += new OnMarketDepthHandler(MXExchange_OnMarketDepth);
-                MXExchange.OnMarketStatusChange += new OnMarketStatusChangeHandler(MXExchange_OnMarketStatusChange);
-                MXExchange.OnMarketSummaryCompleted += new OnMarketSummaryCompletedHandler(MXExchange_OnMarketSummaryCompleted);
-                MXExchange.OnAdvMarketSummaryCompleted += new OnAdvMarketSummaryCompletedHandler(MXExchange_OnAdvMarketSummaryCompleted);
-                MXExchange.OnDOCFCompleted += new OnDOCFCompletedHandler(MXExchange_OnWSListFTP);
-                MXExchange.OnAdvMarketSummaryCompletedByte += new OnAdvMarketSummaryCompletedHandlerByte(MXExchange_OnAdvMarketSummaryCompletedByte);
-                MXExchange.OnBasicMarketSummaryCompletedByte += new OnBasicMarketSummaryCompletedHandlerByte(MXExchange_OnBasicMarketSummaryCompletedByte);
-                MXExchange.OnErrorMessage += new OnErrorMessageHandler(MXExchange_OnErrorMessage);
-                MXExchange.OnMarketWatch += new OnMarketWatchHandler(MXExchange_OnMarketWatch);
-                MXExchange.OnMasterCompleted += new OnMasterCompletedHandler(MXExchange_OnMasterComplete);
+                MXExchange.OnIndicesComplete += new TraderLibrary.FeedExchange.OnIndicesCompleteHandler(MXExchange_OnIndicesComplete);
+                MXExchange.OnAdvIndicesComplete += new TraderLibrary.FeedExchange.OnAdvIndicesCompleteHandler(MXExchange_OnAdvIndicesComplete);
+                MXExchange.OnLogger += new TraderLibrary.FeedExchange.OnLoggerHandler(MXExchange_OnLogger);
+                MXExchange.OnMarketDepth += new TraderLibrary.FeedExchange.OnMarketDepthHandler(MXExchange_OnMarketDepth);
+                MXExchange.OnMarketStatusChange += new TraderLibrary.FeedExchange.OnMarketStatusChangeHandler(MXExchange_OnMarketStatusChange);
+                MXExchange.OnMarketSummaryCompleted += new TraderLibrary.FeedExchange.OnMarketSummaryCompletedHandler(MXExchange_OnMarketSummaryCompleted);
+                MXExchange.OnAdvMarketSummaryCompleted += new TraderLibrary.FeedExchange.OnAdvMarketSummaryCompletedHandler(MXExchange_OnAdvMarketSummaryCompleted);
+                MXExchange.OnDOCFCompleted += new TraderLibrary.FeedExchange.OnDOCFCompletedHandler(MXExchange_OnWSListFTP);
+                MXExchange.OnAdvMarketSummaryCompletedByte += new TraderLibrary.FeedExchange.OnAdvMarketSummaryCompletedHandlerByte(MXExchange_OnAdvMarketSummaryCompletedByte);
+                MXExchange.OnBasicMarketSummaryCompletedByte += new TraderLibrary.FeedExchange.OnBasicMarketSummaryCompletedHandlerByte(MXExchange_OnBasicMarketSummaryCompletedByte);
+                MXExchange.OnErrorMessage += new TraderLibrary.FeedExchange.OnErrorMessageHandler(MXExchange_OnErrorMessage);
+                MXExchange.OnMarketWatch += new TraderLibrary.FeedExchange.OnMarketWatchHandler(MXExchange_OnMarketWatch);
+                MXExchange.OnMasterCompleted += new TraderLibrary.FeedExchange.OnMasterCompletedHandler(MXExchange_OnMasterComplete);
                 // Master-from-file and all-DFT-response share one handler. Both therefore must
                 // raise with the sender described in that handler.
-                MXExchange.OnMasterCompletedFromFile += new OnMasterCompletedFromFileHandler(MXExchange_OnALLDFT_Response);
-                MXExchange.OnMasterProgress += new OnMasterProgressHandler(MXExchange_OnMasterProgress);
-                MXExchange.OnScripMasterVersionUpdate += new OnScripMasterVersionUpdateHandler(MXExchange_OnScripMasterVersionUpdate);
-                MXExchange.OnADSComplete += new OnADSCompleteHandler(MXExchange_OnADSComplete);
-                MXExchange.OnAdvADSComplete += new OnAdvADSCompleteHandler(MXExchange_OnAdvADSComplete);
-                MXExchange.OnLMasterCompleted += new OnLMasterCompletedHandler(MXExchange_OnLMasterComplete);
-                MXExchange.OnLMasterProgress += new OnLMasterProgressHandler(MXExchange_OnLMasterProgress);
-                MXExchange.OnAddInMasterWindow += new OnAddInMasterWindowHandler(MXExchange_OnAddInMasterWindow);
-                MXExchange.OnActionWatchd += new OnActionWatchdHandler(MXExchange_OnActionWatch);
-                MXExchange.OnTickQueryData += new OnTickQueryDataHandler(MXExchange_OnTickQueryData);
-                MXExchange.OnTimeUpdate += new OnTimeUpdateHandler(MXExchange_OnTimeUpdate);
-                MXExchange.OnGraphHeadData += new OnGraphHeadDataHanlder(MXExchange_OnGraphHeadDataHanlder);
-                MXExchange.OnExchangeMessage += new OnExchangeMessageHanlder(MXExchange_OnExchangeMessageHandler);
-                MXExchange.OnGraphIntradayRequest += new OnGraphIntradayRequestHandler(MXExchange_OnGraphIntradayRequest);
-                MXExchange.OnRelativeStrength += new OnRelativeStrengthHandler(MXExchange_OnRelativeStrength);
+                MXExchange.OnMasterCompletedFromFile += new TraderLibrary.FeedExchange.OnMasterCompletedFromFileHandler(MXExchange_OnALLDFT_Response);
+                MXExchange.OnMasterProgress += new TraderLibrary.FeedExchange.OnMasterProgressHandler(MXExchange_OnMasterProgress);
+                MXExchange.OnScripMasterVersionUpdate += new TraderLibrary.FeedExchange.OnScripMasterVersionUpdateHandler(MXExchange_OnScripMasterVersionUpdate);
+                MXExchange.OnADSComplete += new TraderLibrary.FeedExchange.OnADSCompleteHandler(MXExchange_OnADSComplete);
+                MXExchange.OnAdvADSComplete += new TraderLibrary.FeedExchange.OnAdvADSCompleteHandler(MXExchange_OnAdvADSComplete);
+                MXExchange.OnLMasterCompleted += new TraderLibrary.FeedExchange.OnLMasterCompletedHandler(MXExchange_OnLMasterComplete);
+                MXExchange.OnLMasterProgress += new TraderLibrary.FeedExchange.OnLMasterProgressHandler(MXExchange_OnLMasterProgress);
+                MXExchange.OnAddInMasterWindow += new TraderLibrary.FeedExchange.OnAddInMasterWindowHandler(MXExchange_OnAddInMasterWindow);
+                MXExchange.OnActionWatch += new TraderLibrary.FeedExchange.OnActionWatchdHandler(MXExchange_OnActionWatch);
+                MXExchange.OnTickQueryData += new TraderLibrary.FeedExchange.OnTickQueryDataHandler(MXExchange_OnTickQueryData);
+                MXExchange.OnTimeUpdate += new TraderLibrary.FeedExchange.OnTimeUpdateHandler(MXExchange_OnTimeUpdate);
+                MXExchange.OnGraphHeadData += new TraderLibrary.FeedExchange.OnGraphHeadDataHanlder(MXExchange_OnGraphHeadDataHanlder);
+                MXExchange.OnExchangeMessage += new TraderLibrary.FeedExchange.OnExchangeMessageHanlder(MXExchange_OnExchangeMessageHandler);
+                MXExchange.OnGraphIntradayRequest += new TraderLibrary.FeedExchange.OnGraphIntradayRequestHandler(MXExchange_OnGraphIntradayRequest);
+                MXExchange.OnRelativeStrength += new TraderLibrary.FeedExchange.OnRelativeStrengthHandler(MXExchange_OnRelativeStrength);
                 // The MX alert event is handled by the NC handler.
-                MXExchange.OnAlertToTrade += new OnAlertToTradeHandler(NCExchange_OnAlertToTrade);
-                MXExchange.OnIVTickDataUpdation += new OnIVTickDataUpdationHandler(MXExchange_OnIVTickData);
-                MXExchange.OnHeckylDataUpdated += new OnHeckylDataUpdatedHandler(MXExchange_OnHeckylDataUpdated);
-                MXExchange.OnIgniteScannerRegResponse += new OnIgniteScannerRegResponseHandler(MXExchange_OnIgniteScannerRegResponse);
-                MXExchange.OnIgniteScannerRunResponse += new OnIgniteScannerRunResponseHandler(MXExchange_OnIgniteScannerRunResponse);
-                MXExchange.OnIgniteScannerListResponse += new OnIgniteScannerListResponseHandler(MXExchange_OnIgniteScannerListResponse);
-                MXExchange.OnIgniteWndwOpen += new OnIgniteWndwOpenHandler(MXExchange_OnCreatePopUpWindowIgnite);
-                MXExchange.OnAllDFTServerResponseCompleted += new OnAllDFTServerResponseCompletedHandler(MXExchange_OnALLDFT_Response);
-                MXExchange.OnMCDEXPredefinedScrips += new OnMCDEXPredefinedScripsHandler(MXExchange_OnMCDEXPredefinedScrips);
-                MXExchange.OnOISRDataCompleted += new OnOISRDataCompletedHandler(MXExchange_OnOISRDataCompleted);
-                MXExchange.OnTotalOIDataCompleted += new OnTotalOIDataCompletedHandler(MXExchange_OnTotalOIDataCompleted);
+                MXExchange.OnAlertToTrade += new TraderLibrary.FeedExchange.OnAlertToTradeHandler(NCExchange_OnAlertToTrade);
+                MXExchange.OnIVTickDataUpdation += new TraderLibrary.FeedExchange.OnIVTickDataUpdationHandler(MXExchange_OnIVTickData);
+                MXExchange.OnHeckylDataUpdated += new TraderLibrary.FeedExchange.OnHeckylDataUpdatedHandler(MXExchange_OnHeckylDataUpdated);
+                MXExchange.OnIgniteScannerRegResponse += new TraderLibrary.FeedExchange.OnIgniteScannerRegResponseHandler(MXExchange_OnIgniteScannerRegResponse);
+                MXExchange.OnIgniteScannerRunResponse += new TraderLibrary.FeedExchange.OnIgniteScannerRunResponseHandler(MXExchange_OnIgniteScannerRunResponse);
+                MXExchange.OnIgniteScannerListResponse += new TraderLibrary.FeedExchange.OnIgniteScannerListResponseHandler(MXExchange_OnIgniteScannerListResponse);
+                MXExchange.OnIgniteWndwOpen += new TraderLibrary.FeedExchange.OnIgniteWndwOpenHandler(MXExchange_OnCreatePopUpWindowIgnite);
+                MXExchange.OnAllDFTServerResponseCompleted += new TraderLibrary.FeedExchange.OnAllDFTServerResponseCompletedHandler(MXExchange_OnALLDFT_Response);
+                MXExchange.OnMCDEXPredefinedScrips += new TraderLibrary.FeedExchange.OnMCDEXPredefinedScripsHandler(MXExchange_OnMCDEXPredefinedScrips);
+                MXExchange.OnOISRDataCompleted += new TraderLibrary.FeedExchange.OnOISRDataCompletedHandler(MXExchange_OnOISRDataCompleted);
+                MXExchange.OnTotalOIDataCompleted += new TraderLibrary.FeedExchange.OnTotalOIDataCompletedHandler(MXExchange_OnTotalOIDataCompleted);
                 // The NX total-OI handler listens to the MX exchange.
-                MXExchange.OnNXTotalOIDataCompleted += new OnTotalOIDataCompletedHandler(NXExchange_OnTotalOIDataCompleted);
+                MXExchange.OnNXTotalOIDataCompleted += new TraderLibrary.FeedExchange.OnTotalOIDataCompletedHandler(NXExchange_OnTotalOIDataCompleted);
                 // Connect comes after every subscription. If any wiring above throws, Connect is
                 // skipped and the error is only logged.
                 MXExchange.Connect();

@@ -66,11 +66,11 @@ namespace Pelralix.TradeTiger
                 {
                     foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
-                        if (dataGraphContainer.Value.GData.SymToken == ivTickData.ExchToken)
+                        if (dataGraphContainer.Value.GData.SymToken == ivTickData.ScripCode)
                         {
-                            if (dataGraphContainer.Value.GData.ExchangeType == ivTickData.ExchType)
+                            if (dataGraphContainer.Value.GData.ExchangeType == ivTickData.Exchange)
                             {
-                                dataGraphContainer.Value.RefreshGraph(new KeyValuePair<string, float>(ivTickData.Date, Convert.ToSingle(ivTickData.IVValue)));
+                                dataGraphContainer.Value.RefreshGraph(new KeyValuePair<string, float>(ivTickData.Date, Convert.ToSingle(ivTickData.IVVal)));
                             }
                         }
                     }
@@ -91,11 +91,11 @@ namespace Pelralix.TradeTiger
             {
                 foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
-                    if (dataGraphContainer.Value.GData.SymToken == ivTickData.ExchToken)
+                    if (dataGraphContainer.Value.GData.SymToken == ivTickData.ScripCode)
                     {
-                        if (dataGraphContainer.Value.GData.ExchangeType == ivTickData.ExchType)
+                        if (dataGraphContainer.Value.GData.ExchangeType == ivTickData.Exchange)
                         {
-                            dataGraphContainer.Value.RefreshGraph(new KeyValuePair<string, float>(ivTickData.Date, Convert.ToSingle(ivTickData.IVValue)));
+                            dataGraphContainer.Value.RefreshGraph(new KeyValuePair<string, float>(ivTickData.Date, Convert.ToSingle(ivTickData.IVVal)));
                         }
                     }
                 }
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger
             BFExchange.OnIVTickDataUpdation += new FeedExchange.OnIVTickDataUpdationHandler(RMExchange_OnIVTickDataUpdation);
             BFExchange.OnAdvMarketSummaryCompletedByte += new FeedExchange.OnAdvMarketSummaryCompletedHandlerByte(BFExchange_OnAdvMarketSummaryCompletedByte);
             BFExchange.OnBasicMarketSummaryCompletedByte += new FeedExchange.OnBasicMarketSummaryCompletedHandlerByte(BFExchange_OnAdvMarketSummaryCompletedByte);
-            BFExchange.OnError += new FeedExchange.OnErrorMessageHandler(ErrorMessage);
+            BFExchange.OnErrorMessage += new FeedExchange.OnErrorMessageHandler(ErrorMessage);
             BFExchange.OnMarketWatch += new FeedExchange.OnMarketWatchHandler(RMExchange_OnMarketWatch);
             BFExchange.OnMasterCompleted += new FeedExchange.OnMasterCompletedHandler(DisplayAndUpdateDetails);
             BFExchange.OnMasterCompletedFromFile += new FeedExchange.OnMasterCompletedFromFileHandler(DisplayAndUpdateDetailsFromFile);

@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
 								string str = strArrays1[i];
 								try
 								{
-									OrderReportResponse orderReportResponseCash = GetOrderReportResponseCash(str);
+									OrderReportResponse orderReportResponseCash = new OrderReportResponse(str);
 									// A record whose status flag is false marks the end of the
 									// report. Its text is logged and the pending id is cleared,
 									// and any records already collected stay in the list without a
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger
 									}
 									else
 									{
-										this.AddLoggerData(orderReportResponseCash.ReportFlow);
+										this.RaiseOnLogger(orderReportResponseCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -526,14 +526,14 @@ namespace Pelralix.TradeTiger
 								string str1 = strArrays2[j];
 								try
 								{
-									OrderDetails orderDetailsCash = GetOrderDetailsCash(str1);
+									OrderDetails orderDetailsCash = new OrderDetails(str1);
 									if (orderDetailsCash.IsOrderDetailStatus)
 									{
 										this.OrderDetailsList.Add(orderDetailsCash);
 									}
 									else
 									{
-										this.AddLoggerData(orderDetailsCash.ReportFlow);
+										this.RaiseOnLogger(orderDetailsCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -579,14 +579,14 @@ namespace Pelralix.TradeTiger
 								string str2 = strArrays3[k];
 								try
 								{
-									TradeReportResponse tradeReportResponseCash = GetTradeReportResponseCash(str2);
+									TradeReportResponse tradeReportResponseCash = new TradeReportResponse(str2);
 									if (tradeReportResponseCash.IsTradeDetailStatus)
 									{
 										this.TradeReportList.Add(tradeReportResponseCash);
 									}
 									else
 									{
-										this.AddLoggerData(tradeReportResponseCash.ReportFlow);
+										this.RaiseOnLogger(tradeReportResponseCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -618,14 +618,14 @@ namespace Pelralix.TradeTiger
 								string str3 = strArrays4[l];
 								try
 								{
-									NetPositionReport netPosResponseCash = GetNetPosResponseCash(str3);
+									NetPositionReport netPosResponseCash = new NetPositionReport(str3);
 									if (netPosResponseCash.IsNetPosDetailStatus)
 									{
 										this.NetPosReportList.Add(netPosResponseCash);
 									}
 									else
 									{
-										this.AddLoggerData(netPosResponseCash.ReportFlow);
+										this.RaiseOnLogger(netPosResponseCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -657,14 +657,14 @@ namespace Pelralix.TradeTiger
 								string str4 = strArrays5[m];
 								try
 								{
-									TOPositionReport tOPositionReportCash = GetTOPositionReportCash(str4);
+									TOPositionReport tOPositionReportCash = new TOPositionReport(str4);
 									if (tOPositionReportCash.IsTPDetailStatus)
 									{
 										this.TOPosReportList.Add(tOPositionReportCash);
 									}
 									else
 									{
-										this.AddLoggerData(tOPositionReportCash.ReportFlow);
+										this.RaiseOnLogger(tOPositionReportCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -701,14 +701,14 @@ namespace Pelralix.TradeTiger
 									string str5 = strArrays6[n];
 									try
 									{
-										ObligationReport obligationsCash = GetObligationsCash(str5);
+										ObligationReport obligationsCash = new ObligationReport(str5);
 										if (obligationsCash.IsDetailStatus)
 										{
 											this.ObligationReportList.Add(obligationsCash);
 										}
 										else
 										{
-											this.AddLoggerData(obligationsCash.ReportFlow);
+											this.RaiseOnLogger(obligationsCash.ReportFlow);
 											// The obligations view is refreshed both at the
 											// end-of-report marker and when the full count
 											// arrives. The last cash request id is not cleared on
@@ -747,14 +747,14 @@ namespace Pelralix.TradeTiger
 								string str6 = strArrays7[o];
 								try
 								{
-									ShareObligationReport shareObligationReportCash = GetShareObligationReportCash(str6);
+									ShareObligationReport shareObligationReportCash = new ShareObligationReport(str6);
 									if (shareObligationReportCash.IsShareObligationReportStatus)
 									{
 										this.SObligationReportList.Add(shareObligationReportCash);
 									}
 									else
 									{
-										this.AddLoggerData(shareObligationReportCash.ReportFlow);
+										this.RaiseOnLogger(shareObligationReportCash.ReportFlow);
 										ReportsWindow.ChangeStockFocus(ReportsName.ShareObligations);
 										return;
 									}
@@ -790,14 +790,14 @@ namespace Pelralix.TradeTiger
 								string str7 = strArrays8[p];
 								try
 								{
-									DPSRReport dPSRReportCash = GetDPSRReportCash(str7);
+									DPSRReport dPSRReportCash = new DPSRReport(str7);
 									if (dPSRReportCash.IsDPSRReportStatus)
 									{
 										this.DPSRReportList.Add(dPSRReportCash);
 									}
 									else
 									{
-										this.AddLoggerData(dPSRReportCash.ReportFlow);
+										this.RaiseOnLogger(dPSRReportCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -833,14 +833,14 @@ namespace Pelralix.TradeTiger
 									string str8 = strArrays9[q];
 									try
 									{
-										DPDetail dPDetailReportCash = GetDPDetailReportCash(str8);
+										DPDetail dPDetailReportCash = new DPDetail(str8);
 										if (dPDetailReportCash.IsDPReportStatus)
 										{
 											this.DPDetailReportList.Add(dPDetailReportCash);
 										}
 										else
 										{
-											this.AddLoggerData(dPDetailReportCash.ReportFlow);
+											this.RaiseOnLogger(dPDetailReportCash.ReportFlow);
 											ReportsWindow.ChangeStockFocus(ReportsName.DP);
 											return;
 										}
@@ -874,14 +874,14 @@ namespace Pelralix.TradeTiger
 									string str9 = strArrays10[r];
 									try
 									{
-										EMFDetail eMFDetailReportCash = GetEMFDetailReportCash(str9);
+										EMFDetail eMFDetailReportCash = new EMFDetail(str9);
 										if (eMFDetailReportCash.IsEMFReportStatus)
 										{
 											this.EMFDetailReportList.Add(eMFDetailReportCash);
 										}
 										else
 										{
-											this.AddLoggerData(eMFDetailReportCash.ReportFlow);
+											this.RaiseOnLogger(eMFDetailReportCash.ReportFlow);
 											ReportsWindow.ChangeStockFocus(ReportsName.EMF);
 											return;
 										}
@@ -919,14 +919,14 @@ namespace Pelralix.TradeTiger
 								string str11 = strArrays11[s];
 								try
 								{
-									SRDetail sRDetailCash = GetSRDetailCash(str11);
+									SRDetail sRDetailCash = new SRDetail(str11);
 									if (sRDetailCash.IsSRReportStatus)
 									{
 										this.SRDetailReportList.Add(sRDetailCash);
 									}
 									else
 									{
-										this.AddLoggerData(sRDetailCash.ReportFlow);
+										this.RaiseOnLogger(sRDetailCash.ReportFlow);
 										ReportsWindow.ChangeStockFocus(ReportsName.Slump);
 										if (1 < (int)str10.Length)
 										{
@@ -968,14 +968,14 @@ namespace Pelralix.TradeTiger
 								string str12 = strArrays12[t];
 								try
 								{
-									MarginReport marginReportCash = GetMarginReportCash(str12);
+									MarginReport marginReportCash = new MarginReport(str12);
 									if (marginReportCash.IsMarginReportStatus)
 									{
 										this.MarginReportList.Add(marginReportCash);
 									}
 									else
 									{
-										this.AddLoggerData(marginReportCash.ReportFlow);
+										this.RaiseOnLogger(marginReportCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -1007,14 +1007,14 @@ namespace Pelralix.TradeTiger
 								string str13 = strArrays13[u];
 								try
 								{
-									UnsettledPosition unsettledPositionCash = GetUnsettledPositionCash(str13);
+									UnsettledPosition unsettledPositionCash = new UnsettledPosition(str13);
 									if (unsettledPositionCash.IsUSStatus)
 									{
 										this.UnsetPositionReportList.Add(unsettledPositionCash);
 									}
 									else
 									{
-										this.AddLoggerData(unsettledPositionCash.ReportFlow);
+										this.RaiseOnLogger(unsettledPositionCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -1046,14 +1046,14 @@ namespace Pelralix.TradeTiger
 								string str14 = strArrays14[v];
 								try
 								{
-									IntradayLimit intradayLimitCash = GetIntradayLimitCash(str14);
+									IntradayLimit intradayLimitCash = new IntradayLimit(str14);
 									if (intradayLimitCash.IsIdlStatus)
 									{
 										this.IntradayLimitReportList.Add(intradayLimitCash);
 									}
 									else
 									{
-										this.AddLoggerData(intradayLimitCash.ReportFlow);
+										this.RaiseOnLogger(intradayLimitCash.ReportFlow);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -1085,7 +1085,7 @@ namespace Pelralix.TradeTiger
 								string str15 = strArrays15[w];
 								try
 								{
-									StatusDetail statusDetailCash = GetStatusDetailCash(str15);
+									StatusDetail statusDetailCash = new StatusDetail(str15);
 									if (statusDetailCash.IsSDStatus)
 									{
 										// A status value of "01" is logged as a success and any
@@ -1122,7 +1122,7 @@ namespace Pelralix.TradeTiger
 								string str16 = strArrays16[x];
 								try
 								{
-									StatusDetail statusDetailCash1 = GetStatusDetailCash(str16);
+									StatusDetail statusDetailCash1 = new StatusDetail(str16);
 									if (statusDetailCash1.IsSDStatus)
 									{
 										if (!string.Equals(statusDetailCash1.Status, "01"))
@@ -1172,7 +1172,7 @@ namespace Pelralix.TradeTiger
 								string str17 = strArrays17[y];
 								try
 								{
-									OrderResponse orderResponse = GetOrderResponse(str17);
+									OrderResponse orderResponse = new OrderResponse(str17);
 									if (orderResponse.IsOrderResponseStatus)
 									{
 										// The new order control path restarts order processing
@@ -1229,7 +1229,7 @@ namespace Pelralix.TradeTiger
 										string str19 = strArrays19[aa];
 										if (!string.Equals(str19, ""))
 										{
-											OrderResponse orderResponse1 = GetOrderResponse(str19);
+											OrderResponse orderResponse1 = new OrderResponse(str19);
 											if (orderResponse1.IsOrderResponseStatus)
 											{
 												orderResponses1.Add(orderResponse1);
@@ -1293,7 +1293,7 @@ namespace Pelralix.TradeTiger
 										{
 											foreach (string str22 in strArrays)
 											{
-												AdminReportResponse adminReportResponse1 = GetAdminReportResponse(str22);
+												AdminReportResponse adminReportResponse1 = new AdminReportResponse(str22);
 												if (adminReportResponse1.IsAdminReportStatus)
 												{
 													this.StockViewPositionRequest.Add(adminReportResponse1);
@@ -1318,7 +1318,7 @@ namespace Pelralix.TradeTiger
 										{
 											foreach (string str21 in strArrays)
 											{
-												AdminReportResponse adminReportResponse = GetAdminReportResponse(str21);
+												AdminReportResponse adminReportResponse = new AdminReportResponse(str21);
 												if (adminReportResponse.IsAdminReportStatus)
 												{
 													this.StockViewLimitRequest.Add(adminReportResponse);
@@ -1343,7 +1343,7 @@ namespace Pelralix.TradeTiger
 										{
 											foreach (string str23 in strArrays)
 											{
-												AdminReportResponse adminReportResponse2 = GetAdminReportResponse(str23);
+												AdminReportResponse adminReportResponse2 = new AdminReportResponse(str23);
 												if (adminReportResponse2.IsAdminReportStatus)
 												{
 													this.StockViewDpsrRequest.Add(adminReportResponse2);
@@ -1368,7 +1368,7 @@ namespace Pelralix.TradeTiger
 										{
 											foreach (string str24 in strArrays)
 											{
-												AdminReportResponse adminReportResponse3 = GetAdminReportResponse(str24);
+												AdminReportResponse adminReportResponse3 = new AdminReportResponse(str24);
 												if (adminReportResponse3.IsAdminReportStatus)
 												{
 													this.StockViewFnoPositionRequest.Add(adminReportResponse3);
@@ -1432,7 +1432,7 @@ namespace Pelralix.TradeTiger
 											}
 											else
 											{
-												AdminReportResponse adminReportResponse4 = GetAdminReportResponse(str25);
+												AdminReportResponse adminReportResponse4 = new AdminReportResponse(str25);
 												if (adminReportResponse4.IsAdminReportStatus)
 												{
 													this.AdminorderRptList.Add(adminReportResponse4);
@@ -1483,7 +1483,7 @@ namespace Pelralix.TradeTiger
 											}
 											else
 											{
-												AdminReportResponse adminReportResponse5 = GetAdminReportResponse(str26);
+												AdminReportResponse adminReportResponse5 = new AdminReportResponse(str26);
 												if (adminReportResponse5.IsAdminReportStatus)
 												{
 													this.AdminorderRptList.Add(adminReportResponse5);
@@ -1526,7 +1526,7 @@ namespace Pelralix.TradeTiger
 										this.AdminRptColumn = str27;
 										continue;
 									}
-									AdminReportResponse adminReportResponse6 = GetAdminReportResponse(str27);
+									AdminReportResponse adminReportResponse6 = new AdminReportResponse(str27);
 									if (adminReportResponse6.IsAdminReportStatus)
 									{
 										this.AdminorderRptList.Add(adminReportResponse6);
@@ -1576,7 +1576,7 @@ namespace Pelralix.TradeTiger
 										this.AdminRptColumn = str29;
 										continue;
 									}
-									AdminReportResponse adminReportResponse8 = GetAdminReportResponse(str29);
+									AdminReportResponse adminReportResponse8 = new AdminReportResponse(str29);
 									if (adminReportResponse8.IsAdminReportStatus)
 									{
 										this.AdminorderRptList.Add(adminReportResponse8);
@@ -1637,7 +1637,7 @@ namespace Pelralix.TradeTiger
 												}
 												else
 												{
-													AdminReportResponse adminReportResponse9 = GetAdminReportResponse(str30);
+													AdminReportResponse adminReportResponse9 = new AdminReportResponse(str30);
 													if (adminReportResponse9.IsAdminReportStatus)
 													{
 														this.AdminorderRptList.Add(adminReportResponse9);
