@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.AppID == Constants.AppIDs.ScripMasterDownloader)
                     return;
                 // RecordDesc is left out of both log lines, which end with an empty "RecordDesc=".
-                LogHelper.LogMessage("flag=" + flag + ",StockCount=" + StockCount + ",RecordDesc=");
+                GeneralEvents.Reference.LogMessage("flag=" + flag + ",StockCount=" + StockCount + ",RecordDesc=");
                 Logger.Logger.Instance.LogMessage("flag=" + flag + ",StockCount=" + StockCount + ",RecordDesc=");
                 // MasterDownloaderWindow is used without a null check. If that window is absent,
                 // everything after this line, including the save, is skipped, and only the indices

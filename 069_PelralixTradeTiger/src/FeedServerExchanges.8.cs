@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Instance.DisplayMessageBox(ex);
+                GeneralEvents.Reference.ShowMessageBox(ex);
             }
             try
             {
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Instance.DisplayMessageBox(ex);
+                GeneralEvents.Reference.ShowMessageBox(ex);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
                     return;
 
                 TraderHelper.MessageFromThreads("Date Of Download Master : (" + messageDataIndicator.ToString() + ") No.of Instruments Download :" + noOfMessagesRecived.ToString() + ".");
-                LogFile.Instance.DisplayMessageBox((object)("Date Of Download Master : (" + messageDataIndicator.ToString() + ") No.of Instruments Download :" + noOfMessagesRecived.ToString() + "."));
+                GeneralEvents.Reference.ShowMessageBox((object)("Date Of Download Master : (" + messageDataIndicator.ToString() + ") No.of Instruments Download :" + noOfMessagesRecived.ToString() + "."));
                 TradeTigerClient.Reference.MasterDownloaderWindow.MessageLog(StringConstants.DATE_OF_DOWNLOAD_MASTER_MSG, Constants.SUCCESSFULLY);
 
                 Constants.LoadCurrencyStaticMaster(RMExchange.DicScripMaster, RMExchange.ScripMasterVersion.ToString(), Constants.CurrencyMasterFilePath, RMExchange.ReverseScripMaster);
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {                
-                LogFile.Instance.DisplayMessageBox(ex);
+                GeneralEvents.Reference.ShowMessageBox(ex);
             }
         }
         void RMExchange_OnMasterDownloadComplete(object sender, MasterDateItem masterDateItem, bool isAll)
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
                 if (FilePath.RemoveReferenceFiles(RMExchange, tempPath))
                 {
                     int versionNumber = Convert.ToInt32(RMExchange.ServerSideVersionNumber);
-                    LogFile.Instance.DisplayMessageBox((object)("Updated scrip master files for microcache version:" + versionNumber.ToString()));
+                    GeneralEvents.Reference.ShowMessageBox((object)("Updated scrip master files for microcache version:" + versionNumber.ToString()));
                 }
             }
             catch (Exception ex) {
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger
 
         void RMExchange_OnLogMessage(object sender, string message)
         {
-            LogFile.Instance.DisplayMessageBox((object)message);
+            GeneralEvents.Reference.ShowMessageBox((object)message);
         }
 
         void RMExchange_OnOIDataUpdate(object sender, Pelralix.TradeTiger.Global.OIUpdateData OIUpdateData)
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception gEx)
                 {
-                    LogFile.Instance.DisplayMessageBox(gEx);
+                    GeneralEvents.Reference.ShowMessageBox(gEx);
                 }
 
                 PriceAlertHelper.GetInstance().CheckPriceAlert(marketdepthVO);
