@@ -402,13 +402,13 @@ namespace Pelralix.TradeTiger
                             {
                                 TradeTigerClient.Reference.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
                             }
-                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.TradingServerExchanges.MFTExchange != null)
                             {
-                                UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
+                                UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.TradingServerExchanges.MFTExchange.CustomerProfileResponceList);
                             }
-                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.TradingServerExchanges.MFTExchange != null)
                             {
-                                UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
+                                UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.TradingServerExchanges.MFTExchange.PositionReportResponseList);
                             }
                             // Admin selection handling runs before the tool windows refresh and
                             // before the repeat-selection prompt.
@@ -434,14 +434,14 @@ namespace Pelralix.TradeTiger
                                     TradeTigerClient.Reference.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
                                 }
 
-                                if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
+                                if (TradeTigerClient.Reference.TradingServerExchanges.MFTExchange != null)
                                 {
-                                    UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
+                                    UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.TradingServerExchanges.MFTExchange.CustomerProfileResponceList);
                                 }
 
-                                if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
+                                if (TradeTigerClient.Reference.TradingServerExchanges.MFTExchange != null)
                                 {
-                                    UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
+                                    UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.TradingServerExchanges.MFTExchange.PositionReportResponseList);
                                 }                               
                             }
                             
@@ -480,14 +480,14 @@ namespace Pelralix.TradeTiger
                                 TradeTigerClient.Reference.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
                             }
 
-                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.TradingServerExchanges.MFTExchange != null)
                             {
-                                UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
+                                UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.TradingServerExchanges.MFTExchange.CustomerProfileResponceList);
                             }
 
-                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.TradingServerExchanges.MFTExchange != null)
                             {
-                                UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
+                                UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.TradingServerExchanges.MFTExchange.PositionReportResponseList);
                             }
                         }
                         var selectedGroups = new List<ToolWindow>();
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
                                 // travel further once the client is selected.
                                 e.Handled = true;
 
-                                AdminUserInfo.SelectCustomerOnCustomerMarketClientInfoRequest(TradeTigerClient.Reference.GetCorrectClientDataCollection().GenTradeExchange, custinfo);
+                                AdminUserInfo.SelectCustomerOnCustomerMarketClientInfoRequest(TradeTigerClient.Reference.TradingServerExchanges.GenTradeExchange, custinfo);
                                 ReportData.LastCustomerSelectionClient = string.Empty;
                                 Logger.Logger.Instance.WriteDebugLog("Selected client " + CustId);
 

@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
                             catch (Exception exFileIO)
                             {
                                 Logger.Logger.LogInfo("Exception while saving marketwatch layout :");
-                                LogFile.Logger.Instance.SaveLogs(exFileIO.StackTrace);
+                                GeneralEvents.Reference.SaveLog(exFileIO.StackTrace);
                                 // If the restore fails, the .lay file is renamed, so the existence
                                 // check above fails on later opens and the broken layout is not
                                 // retried. If that target name already exists, File.Move throws,
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger
                 // The pane becomes the last-focused watch and is registered under its key before
                 // its tool window is created.
                 Constants.LastFocusedMarketWatch = key;
-                MainProcess.Reference.DicMarketWatchCollection.Add(key, marketWatch);
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Add(key, marketWatch);
 
                 // editorVisibility stays true only while the control is being set up.
                 marketWatch.editorVisibility = false;
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.SaveLogs(ex.StackTrace);
+                GeneralEvents.Reference.SaveLog(ex.StackTrace);
             }
             return null;
         }
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.SaveLogs(ex.StackTrace);
+                GeneralEvents.Reference.SaveLog(ex.StackTrace);
             }
 
         }
@@ -233,10 +233,10 @@ namespace Pelralix.TradeTiger
                 {
                     if (args.IsSchemeSelected)
                     {
-                        if (MainProcess.Reference.DicMFMarketWatchCollection.Contains(Constants.LastFocusedMFMarketWatch))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.Contains(Constants.LastFocusedMFMarketWatch))
                         {
                             string schemeCode = string.Empty;
-                            schemeCode = Convert.ToString(MainProcess.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SelectedSchemeCode);
+                            schemeCode = Convert.ToString(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SelectedSchemeCode);
                             GraphKey graphKeyMapDetails = new GraphKey();
                             graphKeyMapDetails.GraphType = Constants.GRAPH_TYPE_MF_SCHEME;
                             graphKeyMapDetails.GraphId = schemeCode;
@@ -253,9 +253,9 @@ namespace Pelralix.TradeTiger
                 }
                 if (evt.ChangedButton == MouseButton.Right)
                 {
-                    if (MainProcess.Reference.DicMFMarketWatchCollection.Contains(Constants.LastFocusedMFMarketWatch))
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.Contains(Constants.LastFocusedMFMarketWatch))
                     {
-                        MFMarketWatchControl mfControl = MainProcess.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                        MFMarketWatchControl mfControl = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
                         if (mfControl != null)
                         {
                             if (mfControl.gridView1.ShowHorizontalLines)
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.SaveLogs(ex.StackTrace);
+                GeneralEvents.Reference.SaveLog(ex.StackTrace);
             }
         }
 
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (args.IsSchemeSelected)
                     {
-                        if (MainProcess.Reference.DicMFMarketWatchCollection.Contains(Constants.LastFocusedMFMarketWatch))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.Contains(Constants.LastFocusedMFMarketWatch))
                         {
                             GraphKey graphKeyMapDetails = new GraphKey();
                             graphKeyMapDetails.GraphType = Constants.GRAPH_TYPE_MF_SCHEME;
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.SaveLogs(ex.StackTrace);
+                GeneralEvents.Reference.SaveLog(ex.StackTrace);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.SaveLogs(ex.StackTrace);
+                GeneralEvents.Reference.SaveLog(ex.StackTrace);
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.SaveLogs(ex.StackTrace);
+                GeneralEvents.Reference.SaveLog(ex.StackTrace);
             }
         }
 
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.SaveLogs(ex.StackTrace);
+                GeneralEvents.Reference.SaveLog(ex.StackTrace);
                 ErrorMessage = Constants.OrderRequestMessage.BRK_ORDERREQUEST_FAILED;
                 return false;
             }

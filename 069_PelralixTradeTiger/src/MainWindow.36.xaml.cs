@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
                 string nearFutureToken = string.Empty;
                 string exchange;
                 string nTwSeries;
-                GraphKey currentGraphKey = Utility.InitializeGraphKey();
+                GraphKey currentGraphKey = new GraphKey();
                 if (Global.Constants.LastFocusedToolWindow == Utility.GetResourceString("STR_Market_Watch"))
                 {
                     exchange = Utility.GetMarketWatchName(Global.Constants.ApplicationDetails.DicMarketWatchCollection[Global.Constants.LastFocusedMarketWatch]);
@@ -111,8 +111,8 @@ namespace Pelralix.TradeTiger
                                 {
                                     currentGraphKey.ScripName = e.ScripName;
                                     currentGraphKey.Token = e.Token;
-                                    currentGraphKey.LayoutType = Global.Constants.GraphDataType.Cash;
-                                    currentGraphKey.ExchangeName = Constants.MSEexchangesegment;
+                                    currentGraphKey.DataType = Global.Constants.GraphDataType.Cash;
+                                    currentGraphKey.Exchange = Constants.MSEexchangesegment;
                                 }
                                 else
                                 {
@@ -132,10 +132,10 @@ namespace Pelralix.TradeTiger
 
                                 if (Global.Constants.ApplicationDetails.NCExchange.ReverseScripMaster.ContainsKey(nTwSeries))
                                 {
-                                    var tgraphKey = Utility.InitializeGraphKey();
-                                    tgraphKey.LayoutType = currentGraphKey.LayoutType;
-                                    tgraphKey.ExchangeName = currentGraphKey.ExchangeName;
-                                    tgraphKey.BarInterval = currentGraphKey.BarInterval;
+                                    var tgraphKey = new GraphKey();
+                                    tgraphKey.DataType = currentGraphKey.DataType;
+                                    tgraphKey.Exchange = currentGraphKey.Exchange;
+                                    tgraphKey.Interval = currentGraphKey.Interval;
                                     tgraphKey.NPeriods = currentGraphKey.NPeriods;
                                     tgraphKey.NChartperiodicity = currentGraphKey.NChartperiodicity;
                                     tgraphKey.TChartPeriodicity = currentGraphKey.TChartPeriodicity;
@@ -178,10 +178,10 @@ namespace Pelralix.TradeTiger
                                     else
                                     {
                                         isFreshView = true;
-                                        var graphKeys = Utility.InitializeGraphKey();
+                                        var graphKeys = new GraphKey();
                                         graphKeys.ScripName = Constants.NCSegment;
                                         graphKeys.Token = nfScripToken;
-                                        graphKeys.ExchangeName = Constants.MSEexchangesegment;
+                                        graphKeys.Exchange = Constants.MSEexchangesegment;
                                         if (!string.IsNullOrEmpty(graphKeys.ScripName))
                                         {
                                             if (!string.IsNullOrEmpty(graphKeys.Token))
@@ -198,10 +198,10 @@ namespace Pelralix.TradeTiger
                                 }
                                 if (Global.Constants.ApplicationDetails.BCExchange.ReverseScripMaster.ContainsKey(nTwSeries))
                                 {
-                                   GraphKey tgraphKey = Utility.InitializeGraphKey();
-                                    tgraphKey.LayoutType = currentGraphKey.LayoutType;
-                                    tgraphKey.ExchangeName = currentGraphKey.ExchangeName;
-                                    tgraphKey.BarInterval = currentGraphKey.BarInterval;
+                                   GraphKey tgraphKey = new GraphKey();
+                                    tgraphKey.DataType = currentGraphKey.DataType;
+                                    tgraphKey.Exchange = currentGraphKey.Exchange;
+                                    tgraphKey.Interval = currentGraphKey.Interval;
                                     tgraphKey.NPeriods = currentGraphKey.NPeriods;
                                     tgraphKey.NChartperiodicity = currentGraphKey.NChartperiodicity;
                                     tgraphKey.TChartPeriodicity = currentGraphKey.TChartPeriodicity;
@@ -240,10 +240,10 @@ namespace Pelralix.TradeTiger
                                     else
                                     {
                                         isFreshView = true;
-                                        var graphKeys = Utility.InitializeGraphKey();
+                                        var graphKeys = new GraphKey();
                                         graphKeys.ScripName = Constants.BCSegment;
                                         graphKeys.Token = bsescripToken;
-                                        graphKeys.ExchangeName = Constants.MSEexchangesegment;
+                                        graphKeys.Exchange = Constants.MSEexchangesegment;
                                         if (!string.IsNullOrEmpty(graphKeys.ScripName))
                                         {
                                             if (!string.IsNullOrEmpty(graphKeys.Token))
@@ -274,10 +274,10 @@ namespace Pelralix.TradeTiger
                                 }
                                 if (!string.IsNullOrEmpty(nearMonthName))
                                 {
-                                    GraphKey tgraphKey = Utility.InitializeGraphKey();
-                                    tgraphKey.LayoutType = currentGraphKey.LayoutType;
-                                    tgraphKey.ExchangeName = currentGraphKey.ExchangeName;
-                                    tgraphKey.BarInterval = currentGraphKey.BarInterval;
+                                    GraphKey tgraphKey = new GraphKey();
+                                    tgraphKey.DataType = currentGraphKey.DataType;
+                                    tgraphKey.Exchange = currentGraphKey.Exchange;
+                                    tgraphKey.Interval = currentGraphKey.Interval;
                                     tgraphKey.NPeriods = currentGraphKey.NPeriods;
                                     tgraphKey.NChartperiodicity = currentGraphKey.NChartperiodicity;
                                     tgraphKey.TChartPeriodicity = currentGraphKey.TChartPeriodicity;
@@ -313,10 +313,10 @@ namespace Pelralix.TradeTiger
                                     else
                                     {
                                         isFreshView = true;
-                                        var graphKeys = Utility.InitializeGraphKey();
+                                        var graphKeys = new GraphKey();
                                         graphKeys.ScripName = Constants.NFSegment;
                                         graphKeys.Token = fnodescripToken;
-                                        graphKeys.ExchangeName = Constants.MSEexchangesegment;
+                                        graphKeys.Exchange = Constants.MSEexchangesegment;
                                         if (!string.IsNullOrEmpty(graphKeys.ScripName))
                                         {
                                             if (!string.IsNullOrEmpty(graphKeys.Token))
@@ -380,10 +380,10 @@ namespace Pelralix.TradeTiger
                                             {
                                                 isFreshView = true;
                                             }
-                                            var tempgraphkeys = Utility.InitializeGraphKey();
+                                            var tempgraphkeys = new GraphKey();
                                             tempgraphkeys.ScripName = Constants.NFSegment;
                                             tempgraphkeys.Token = nearFutureToken;
-                                            tempgraphkeys.ExchangeName = Constants.MSEexchangesegment;
+                                            tempgraphkeys.Exchange = Constants.MSEexchangesegment;
                                             if (!string.IsNullOrEmpty(tempgraphkeys.ScripName))
                                             {
                                                 if (!string.IsNullOrEmpty(tempgraphkeys.Token))
@@ -436,10 +436,10 @@ namespace Pelralix.TradeTiger
                                             {
                                                 isFreshView = true;
                                             }
-                                            var tempgraphkeys = Utility.InitializeGraphKey();
+                                            var tempgraphkeys = new GraphKey();
                                             tempgraphkeys.ScripName = Constants.NFSegment;
                                             tempgraphkeys.Token = nearOptionToken;
-                                            tempgraphkeys.ExchangeName = Constants.MSEexchangesegment;
+                                            tempgraphkeys.Exchange = Constants.MSEexchangesegment;
                                             if (!string.IsNullOrEmpty(tempgraphkeys.ScripName))
                                             {
                                                 if (!string.IsNullOrEmpty(tempgraphkeys.Token))

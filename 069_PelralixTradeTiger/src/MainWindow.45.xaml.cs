@@ -177,7 +177,7 @@ TradeTigerClient.Reference.InitPriceAlarm();
 
 // A new panel floats centred on the primary screen at 680 x 250. On a 1920 x 1080 screen its
 // corner is (960 - 300, 540 - 125) = (660, 415).
-if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
+if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
 {
 priceAlertToolWnd = new ToolWindow();
 priceAlertToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -192,7 +192,7 @@ priceAlertToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 30
 }
 else
 {
-priceAlertToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
+priceAlertToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 
 // A reused panel gets a refresh first, so it does not show the alerts from when it was last open.
 TradeTigerClient.Reference.PriceAlertWindow.RefreshView("Refresh", null);
@@ -241,7 +241,7 @@ if (TradeTigerClient.Reference.SpanCalculatorWindow == null)
 TradeTigerClient.Reference.InitSpanCalculator();
 }
 
-if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
+if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
 {
 spanCalcToolWnd = new ToolWindow();
 spanCalcToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -260,7 +260,7 @@ spanCalcToolWnd.Activate();
 }
 else
 {
-spanCalcToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
+spanCalcToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 spanCalcToolWnd.Content = TradeTigerClient.Reference.SpanCalculatorWindow;
 }
 System.Windows.Controls.Primitives.ButtonBase bb = this.AddLearnIconInHeader(spanCalcToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
@@ -331,7 +331,7 @@ try
 {
 ToolWindow preorderToolWnd = null;
 TradeTigerClient.Reference.PelraLixTradeWindow.PreOrdersViewLoad();
-if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
+if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
 {
 preorderToolWnd = new ToolWindow();
 preorderToolWnd.CanClose = true;
@@ -357,7 +357,7 @@ preorderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 10, 
 }
 else
 {
-preorderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
+preorderToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 preorderToolWnd.Content = TradeTigerClient.Reference.PelraLixTradeWindow.PreOrders;
 }
 }
@@ -380,7 +380,7 @@ if (LoadPreOrdersView() == false)
 {
 return;
 }
-if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
+if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
 {
 preorderToolWnd = new ToolWindow();
 preorderToolWnd.CanClose = true;
@@ -404,7 +404,7 @@ preorderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 10, 
 }
 else
 {
-preorderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
+preorderToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 preorderToolWnd.Content = jo;
 }
 }
@@ -433,7 +433,7 @@ TradeTigerClient.Reference.UserSettingsWindow.RefreshSettings();
 }
 
 TradeTigerClient.Reference.UserSettingsWindow.LoadSettings();
-if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
+if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
 {
 userSettingsToolWnd = new ToolWindow();
 userSettingsToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -460,7 +460,7 @@ GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerClient.Reference.UserSetti
 }
 else
 {
-userSettingsToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
+userSettingsToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 userSettingsToolWnd.Content = TradeTigerClient.Reference.UserSettingsWindow;
 GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerClient.Reference.UserSettingsWindow);
 }
@@ -635,7 +635,7 @@ else
 {
 // The fallback takes the first graph whose panel equals key. The result is null when there is no
 // match.
-TradeTigerClient.Reference.SettingsWindow.graphcontainer = TradeTigerClient.Reference.GlobalData.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
+TradeTigerClient.Reference.SettingsWindow.graphcontainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
 }
 if (!string.IsNullOrEmpty(selectedSettting))
 {
@@ -655,7 +655,7 @@ TradeTigerClient.Reference.SettingsWindow.graphcontainer = gc;
 }
 else
 {
-TradeTigerClient.Reference.SettingsWindow.graphcontainer = TradeTigerClient.Reference.GlobalData.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
+TradeTigerClient.Reference.SettingsWindow.graphcontainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
 }
 }
 }
@@ -677,7 +677,7 @@ if (TradeTigerClient.Reference.VersionDownloaderWindow == null)
 TradeTigerClient.Reference.InitializeVersionDownloader();
 }
 
-if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
+if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
 {
 versionDownloaderToolWnd = new ToolWindow();
 versionDownloaderToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -703,7 +703,7 @@ versionDownloaderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 
 }
 else
 {
-versionDownloaderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
+versionDownloaderToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 versionDownloaderToolWnd.Content = TradeTigerClient.Reference.VersionDownloaderWindow;
 }
 }

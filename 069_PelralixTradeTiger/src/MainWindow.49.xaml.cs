@@ -23,10 +23,10 @@ namespace Pelralix.TradeTiger
         {
             // With no last focused market watch in the collection, nothing is touched and the menu
             // keeps whatever state it was left in.
-            if (m_UserSetting.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
             {
                 var mw =
-                    m_UserSetting.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                 if (mw == null)
                     return;
 
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
 
                     // The collection is indexed again here. This stays valid because the key was
                     // confirmed present above and the entry was non-null.
-                    if (m_UserSetting.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsMenuVisibleFlag)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsMenuVisibleFlag)
                     {
                         contextMenu.mnuItemShowMenu.Header = Constants.Hide + Constants.MENU;
                         contextMenu.mnuItemShowMenu.Icon = Constants.IconPath + "CollapseMenu.png";
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger
                     #region context menu gridlines
                     // The context-menu item and the ribbon label qc are kept in step, so both
                     // always show the same Show or Hide text.
-                    if (UserSetting.IsGridLinesVisible(m_UserSetting.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]))
+                    if (UserSetting.IsGridLinesVisible(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]))
                     {
                         contextMenu.mnuItemShowGridLine.Header = Constants.HIDE_GRID_LINES;
                         contextMenu.mnuItemShowGridLine.Icon = Constants.IconPath + "CollapseMenu.png";
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger
                     // matches, scripOnDisplay is null, and the ContainsKey call below then throws,
                     // which is caught and logged.
                     string scripOnDisplay =
-                    m_UserSetting.NFExchange.DicScripMaster.Values.Where(item => item.Token == Convert.ToInt32(optInfo.Token))
+                    TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Values.Where(item => item.Token == Convert.ToInt32(optInfo.Token))
                     .Select(item => item.Symbol)
                     .FirstOrDefault();
 
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger
                     // Otherwise a fresh tick is built and the window resolves the price itself.
                     if (AppData.Instance.MarketWatchScripSubscriptionList.ContainsKey(scripOnDisplay))
                     {
-                        m_UserSetting.NFExchange.DicMarketWatchVO.TryGetValue(scripOnDisplay, out tick);
+                        TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(scripOnDisplay, out tick);
                         if (tick != null)
                         {
                             // float.Parse throws on an empty or non-numeric LTP. That exception is

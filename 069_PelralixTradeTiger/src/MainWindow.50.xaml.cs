@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // A failed connection check returns at once, and no window opens.
-                if (!ObjectHolder.TTInstance.ValidateInternetConnection(0))
+                if (!TradeTigerClient.Reference.ValidateInternetConnection(0))
                 {
                     return;
                 }
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                 }
                 // Settings must load before any order window opens. A failure ends the call
                 // without a message.
-                if (!ObjectHolder.TTInstance.ReadSettingsFile())
+                if (!TradeTigerClient.Reference.ReadSettingsFile())
                 {
                     return;
                 }
@@ -133,22 +133,22 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.IsNewOrderControl)
                             {
-                                ObjectHolder.TTInstance.OpenOrderWindowNew(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
+                                TradeTigerClient.Reference.OpenOrderWindowNew(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
                             }
                             else
                             {
-                                UIHelper.OpenOrderWindow(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType);
+                                UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
                             }
                         }
                         else if (focusedWindow != Constants.NAME_OF_WIN_MF_MARKETWATCH && focusedDocument != Constants.NAME_OF_WIN_MF_MARKETWATCH)
                         {
                             if (Constants.IsNewOrderControl)
                             {
-                                ObjectHolder.TTInstance.OpenOrderWindowNew(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
+                                TradeTigerClient.Reference.OpenOrderWindowNew(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
                             }
                             else
                             {
-                                UIHelper.OpenOrderWindow(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType);
+                                UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
                             }
                         }
                     }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Failures are logged only, and the shortcut ends without a message to the user.
-                _log.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
         
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!ObjectHolder.TTInstance.ValidateInternetConnection(0))
+                if (!TradeTigerClient.Reference.ValidateInternetConnection(0))
                 {
                     return;
                 }
@@ -185,18 +185,18 @@ namespace Pelralix.TradeTiger
                     || (focusedWindow == Constants.NAME_OF_WIN_MARKET_WATCH || focusedDocument == Constants.NAME_OF_WIN_MARKET_WATCH))
                 {
                     // Counts active items across all market watch windows held for the terminal.
-                    if (HelperMarketWatch.GetActiveItemsCount(ObjectHolder.GetWindowHolder(ObjectHolder.TTInstance)) > 0)
+                    if (HelperMarketWatch.GetActiveItemsCount(ObjectHolder.GetWindowHolder(TradeTigerClient.Reference)) > 0)
                     {
                         switch (orderStatus)
                         {
                             case Constants.NewOrderStatus.PendingInitialAction:
                             case Constants.NewOrderStatus.LeverageInitialAction:
-                                UIHelper.OpenOrderWindowNew(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType, orderStatus);
+                                UIHelper.OpenOrderWindowNew(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus);
                                 break;
                             // Final action opens its own window here. The catch-all branch below
                             // sends it to the regular order window instead.
                             case Constants.NewOrderStatus.PendingFinalAction:
-                                UIHelper.OpenOrderWindowFinalAction(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType, orderStatus);
+                                UIHelper.OpenOrderWindowFinalAction(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus);
                                 break;
                             case Constants.NewOrderStatus.Open:
                             case Constants.NewOrderStatus.PendingMFOrderStatus:
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger
                             case Constants.NewOrderStatus.PartialTraded:
                             case Constants.NewOrderStatus.Rejected:
                             default:
-                                UIHelper.OpenOrderWindow(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType);
+                                UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
                                 break;
                         }
                     }
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallIgniteToday || focusedDocument == Constants.NAME_OF_WIN_CallIgniteToday)
                 {
-                    ObjectHolder.TTInstance.igniteCallsVM.ExecuteCommand(ignOrdType);
+                    TradeTigerClient.Reference.igniteCallsVM.ExecuteCommand(ignOrdType);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_SAM_ADDON_STRATEGY)
                 {
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_STRATEGY_WATCH || focusedDocument == Constants.NAME_OF_WIN_STRATEGY_WATCH)
                 {
-                    MarketWatchItem mktWatItem = HelperStrategyWatch.GetActiveItem(ObjectHolder.TTInstance.UCStrategyWat, ordType);
+                    MarketWatchItem mktWatItem = HelperStrategyWatch.GetActiveItem(TradeTigerClient.Reference.UCStrategyWat, ordType);
                     // When the window has no active row, nothing opens.
                     if (mktWatItem == null)
                     {
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CommodityWatch || focusedDocument == Constants.NAME_OF_WIN_CommodityWatch)
                 {
-                    MarketWatchItem mktWatItem = HelperForCommodityWatch.GetActiveItem(ObjectHolder.TTInstance.UCCommWat, ordType);
+                    MarketWatchItem mktWatItem = HelperForCommodityWatch.GetActiveItem(TradeTigerClient.Reference.UCCommWat, ordType);
                     if (mktWatItem == null)
                     {
                         return;
@@ -251,11 +251,11 @@ namespace Pelralix.TradeTiger
                 else if (focusedWindow == Constants.NAME_OF_WIN_TradeCalculator || focusedDocument == Constants.NAME_OF_WIN_TradeCalculator)
                 {
                     // The return value is ignored, and no order window is opened from this method.
-                    HelperForTradeCalculator.GetActiveItem(ObjectHolder.TTInstance.UCTradeCalculator, ordType);
+                    HelperForTradeCalculator.GetActiveItem(TradeTigerClient.Reference.UCTradeCalculator, ordType);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CurrencyFundamentalWatch || focusedDocument == Constants.NAME_OF_WIN_CurrencyFundamentalWatch)
                 {
-                    MarketWatchItem mktWatItem = HelperCurrencyOptionChain.GetActiveItem(ObjectHolder.TTInstance.UCCurrFundWatch, ordType);
+                    MarketWatchItem mktWatItem = HelperCurrencyOptionChain.GetActiveItem(TradeTigerClient.Reference.UCCurrFundWatch, ordType);
                     if (mktWatItem == null)
                     {
                         return;
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger
                     {
                         case Constants.NewOrderStatus.PendingInitialAction:
                         case Constants.NewOrderStatus.LeverageInitialAction:
-                            UIHelper.OpenOrderWindowNew(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType, orderStatus);
+                            UIHelper.OpenOrderWindowNew(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus);
                             break;
                         case Constants.NewOrderStatus.Open:
                         case Constants.NewOrderStatus.PendingFinalAction:
@@ -283,14 +283,14 @@ namespace Pelralix.TradeTiger
                         case Constants.NewOrderStatus.PartialTraded:
                         case Constants.NewOrderStatus.Rejected:
                         default:
-                            UIHelper.OpenOrderWindow(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType);
+                            UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
                             break;
                     }
                 }
             }
             catch (Exception ex)
             {
-                _log.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
         
@@ -336,18 +336,18 @@ namespace Pelralix.TradeTiger
                 {
                     case Constants.NewOrderStatus.PendingInitialAction:
                     case Constants.NewOrderStatus.LeverageInitialAction:
-                        UIHelper.OpenOrderWindowNew(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
+                        UIHelper.OpenOrderWindowNew(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
                         break;
                     case Constants.NewOrderStatus.PendingFinalAction:
                         // Final action opens only where PopupOrderControl allows it for this
                         // exchange. Otherwise the user is told to use the wide-screen view.
                         if (PopupOrderControl(this, mktItem.ExchangeName))
                         {
-                            UIHelper.OpenOrderWindow(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
+                            UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
                         }
                         else
                         {
-                            UIHelper.ShowMessageBox(Constants.MarantMsg_OpenTTWideScreen, UIHelper.GetAppTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.MarantMsg_OpenTTWideScreen, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         break;
                     case Constants.NewOrderStatus.Open:
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
                     case Constants.NewOrderStatus.PartialTraded:
                     case Constants.NewOrderStatus.Rejected:
                     default:
-                        UIHelper.OpenOrderWindow(ObjectHolder.TTInstance, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
+                        UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
                         break;
                 }
             }
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger
                 // info-and-charts window that has focus stands in for the panel it belongs to.
                 string strFocusedBrokerWindow = dockSiteMain.ActiveWindow != null ? TTHelperForDocking.GetFocusedWindowName(dockSiteMain.ActiveWindow) : string.Empty;
 
-                if (!ObjectHolder.TTInstance.ValidateInternetConnection(0))
+                if (!TradeTigerClient.Reference.ValidateInternetConnection(0))
                 {
                     return;
                 }
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
                 if (!ignOrderBoolStrTuple.Item1)
                 {
                     if (!string.IsNullOrEmpty(ignOrderBoolStrTuple.Item2))
-                    { UIHelper.ShowMessageBox(ignOrderBoolStrTuple.Item2, UIHelper.GetAppTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First); }
+                    { CustomMessageBox.CustomMessageBox.Show(ignOrderBoolStrTuple.Item2, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First); }
                     return;
                 }
 
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger
                 if (focusedWindow == Constants.NAME_OF_WIN_OPTION_CHAIN || focusedWindow == Constants.NAME_OF_WIN_MARKET_WATCH || focusedDocument == Constants.NAME_OF_WIN_MARKET_WATCH
                     || focusedWindow == Constants.NAME_OF_WIN_MINI_MARKET_WATCH || focusedWindow == Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH)
                 {
-                    HelperBasket.AddInBasket(ObjectHolder.TTInstance, advOrdType, buySellType, pType, ignOrdType, isIgnite, isSAM, false);
+                    HelperBasket.AddInBasket(TradeTigerClient.Reference, advOrdType, buySellType, pType, ignOrdType, isIgnite, isSAM, false);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_OPTION_CHAINV2)
                 {
@@ -451,71 +451,71 @@ namespace Pelralix.TradeTiger
                     // option sheet.
                     if (UCOptionChain.IsIntegratedInTT)
                     {
-                        OptionChainHelper.GetActiveItemtoOpenOrdWin(ObjectHolder.TTInstance.UCOptionChainCntrl, ((buySellType == BuySellType.Sell) ? Constants.OptionChain_SellScripToOrderList_NEW : Constants.OptionChain_BuyScripToOrderList_NEW));
+                        OptionChainHelper.GetActiveItemtoOpenOrdWin(TradeTigerClient.Reference.UCOptionChainCntrl, ((buySellType == BuySellType.Sell) ? Constants.OptionChain_SellScripToOrderList_NEW : Constants.OptionChain_BuyScripToOrderList_NEW));
                     }
                     else
                     {
-                        UCOptionSheetHelper.AddInBasket(ObjectHolder.TTInstance.UcOptionSheet, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
+                        UCOptionSheetHelper.AddInBasket(TradeTigerClient.Reference.UcOptionSheet, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
                     }
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Research || focusedDocument == Constants.NAME_OF_WIN_Research)
                 {
-                    HelperForStockNews.GetActiveResearchItem(ObjectHolder.TTInstance.UCResearchWatch, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    HelperForStockNews.GetActiveResearchItem(TradeTigerClient.Reference.UCResearchWatch, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallIgniteToday || focusedDocument == Constants.NAME_OF_WIN_CallIgniteToday)
                 {
                     // Ignite call windows carry out the command themselves with the ignite order
                     // type. The buy/sell side is not passed to these, only to the level watch and
                     // scanners.
-                    ObjectHolder.TTInstance.igniteCallsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.igniteCallsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallIgnitePerformence || focusedDocument == Constants.NAME_OF_WIN_CallIgnitePerformence)
                 {
-                    ObjectHolder.TTInstance.igniteCallPerformsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.igniteCallPerformsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallxLTToday || focusedDocument == Constants.NAME_OF_WIN_CallxLTToday)
                 {
-                    ObjectHolder.TTInstance.xltpicksCallsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.xltpicksCallsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallxLTPerformance || focusedDocument == Constants.NAME_OF_WIN_CallxLTPerformance)
                 {
-                    ObjectHolder.TTInstance.xltCallPerformsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.xltCallPerformsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TradeHunter_Calls || focusedDocument == Constants.NAME_OF_WIN_TradeHunter_Calls)
                 {
-                    ObjectHolder.TTInstance.tradehunterCalls.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.tradehunterCalls.ExecuteCommandAdv(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TradeHunter_Performance || focusedDocument == Constants.NAME_OF_WIN_TradeHunter_Performance)
                 {
-                    ObjectHolder.TTInstance.tradehunterPerformance.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.tradehunterPerformance.ExecuteCommandAdv(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TRADEHUNTER_LEVEL_WATCH || focusedDocument == Constants.NAME_OF_WIN_TRADEHUNTER_LEVEL_WATCH)
                 {
-                    ObjectHolder.TTInstance.tradehunterLevelWatch.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.tradehunterLevelWatch.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TRADEHUNTER_CEVET_SCANNER || focusedDocument == Constants.NAME_OF_WIN_TRADEHUNTER_CEVET_SCANNER)
                 {
-                    ObjectHolder.TTInstance.thCeveatScanner.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.thCeveatScanner.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TRADEHUNTER_DATR_SCANNER || focusedDocument == Constants.NAME_OF_WIN_TRADEHUNTER_DATR_SCANNER)
                 {
-                    ObjectHolder.TTInstance.thDatrScanner.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.thDatrScanner.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_STRATEGY_WATCH || focusedDocument == Constants.NAME_OF_WIN_STRATEGY_WATCH)
                 {
-                    CommandExecutor.CmdAddStrategyWatch(ObjectHolder.TTInstance.UCStrategyWat, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    CommandExecutor.CmdAddStrategyWatch(TradeTigerClient.Reference.UCStrategyWat, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CommodityWatch || focusedDocument == Constants.NAME_OF_WIN_CommodityWatch)
                 {
-                    CommandExecutor.CmdAddCommWatch(ObjectHolder.TTInstance.UCCommWat, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    CommandExecutor.CmdAddCommWatch(TradeTigerClient.Reference.UCCommWat, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TodaysCall || focusedDocument == Constants.NAME_OF_WIN_TodaysCall)
                 {
-                    CommandExecutor.CmdAddTodaysCallWatch(ObjectHolder.TTInstance.UCTodaysCall, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    CommandExecutor.CmdAddTodaysCallWatch(TradeTigerClient.Reference.UCTodaysCall, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_IgCallsHitTarget || focusedDocument == Constants.NAME_OF_DOC_IgCallsHitTarget)
                 {
-                    ObjectHolder.TTInstance.igniteHitsVM.ExecuteCommandAdv(true, buySellType, ignOrdType);
+                    TradeTigerClient.Reference.igniteHitsVM.ExecuteCommandAdv(true, buySellType, ignOrdType);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Alerts || focusedDocument == Constants.NAME_OF_DOC_Alerts)
                 {
@@ -529,31 +529,31 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_MF_MARKETWATCH || focusedDocument == Constants.NAME_OF_WIN_MF_MARKETWATCH)
                 {
-                    CommandExecutor.CmdAddMFMarketWatch(UIHelper.GetMFMarketWatch(ObjectHolder.TTInstance), buySellType, advOrdType, pType, isIgnite, isSAM);
+                    CommandExecutor.CmdAddMFMarketWatch(UIHelper.GetMFMarketWatch(TradeTigerClient.Reference), buySellType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_StockIdeas || (focusedDocument == Constants.NAME_OF_WIN_StockIdeas || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_StockIdeas))
                 {
-                    CommandExecutor.CmdStockIdeasOpenOrderWindow(ObjectHolder.TTInstance.UCStockIdeas, buySellType, ignOrdType, isSAM, false);
+                    CommandExecutor.CmdStockIdeasOpenOrderWindow(TradeTigerClient.Reference.UCStockIdeas, buySellType, ignOrdType, isSAM, false);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_ViewAllCall || (focusedDocument == Constants.NAME_OF_WIN_ViewAllCall || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_ViewAllCall))
                 {
-                    CommandExecutor.CmdStockIdeasOpenOrderWindow(ObjectHolder.TTInstance.UCStockIdeas, buySellType, ignOrdType, isSAM, false);
+                    CommandExecutor.CmdStockIdeasOpenOrderWindow(TradeTigerClient.Reference.UCStockIdeas, buySellType, ignOrdType, isSAM, false);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_ViewAllRecommends || (focusedDocument == Constants.NAME_OF_DOC_ViewAllRecommends || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_ViewAllRecommends))
                 {
-                    CommandExecutor.CmdViewAllScripsOpenOrderWindow(UIHelper.GetViewAllScrips(ObjectHolder.TTInstance), buySellType, ignOrdType, isSAM);
+                    CommandExecutor.CmdViewAllScripsOpenOrderWindow(UIHelper.GetViewAllScrips(TradeTigerClient.Reference), buySellType, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Announcements || (focusedDocument == Constants.NAME_OF_DOC_Announcements || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_Announcements))
                 {
-                    CommandExecutor.CmdAddAnnouncementsWatch(ObjectHolder.TTInstance.Newfna, buySellType, ignOrdType, isSAM);
+                    CommandExecutor.CmdAddAnnouncementsWatch(TradeTigerClient.Reference.Newfna, buySellType, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_EarningResults || (focusedDocument == Constants.NAME_OF_DOC_EarningResults || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_EarningResults))
                 {
-                    CommandExecutor.CmdAddEarningResultsWatch(ObjectHolder.TTInstance.NewEarnings, buySellType, ignOrdType, isSAM);
+                    CommandExecutor.CmdAddEarningResultsWatch(TradeTigerClient.Reference.NewEarnings, buySellType, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CordinanceActions || (focusedDocument == Constants.NAME_OF_DOC_CordinanceActions || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_CordinanceActions))
                 {
-                    CommandExecutor.CmdAddCorpotateActionsWatch(ObjectHolder.TTInstance.NewCA, buySellType, ignOrdType, isSAM);
+                    CommandExecutor.CmdAddCorpotateActionsWatch(TradeTigerClient.Reference.NewCA, buySellType, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Ignite || focusedDocument == Constants.NAME_OF_DOC_Ignite)
                 {
@@ -565,21 +565,21 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CurrencyFundamentalWatch || focusedDocument == Constants.NAME_OF_WIN_CurrencyFundamentalWatch)
                 {
-                    CommandExecutor.CmdAddCurrFundWatch(ObjectHolder.TTInstance.UCCurrFundWatch, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    CommandExecutor.CmdAddCurrFundWatch(TradeTigerClient.Reference.UCCurrFundWatch, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CurrencyTechWatch || focusedDocument == Constants.NAME_OF_WIN_CurrencyTechWatch)
                 {
-                    CommandExecutor.CmdAddCurrTechWatch(ObjectHolder.TTInstance.UCCurrTechWatch, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    CommandExecutor.CmdAddCurrTechWatch(TradeTigerClient.Reference.UCCurrTechWatch, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_StockViewDashBoard || focusedDocument == Constants.NAME_OF_WIN_StockViewDashBoard)
                 {
-                    CommandExecutor.CmdAddStockViewDashBoard(ObjectHolder.TTInstance.UcStockViewDashBoard, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
+                    CommandExecutor.CmdAddStockViewDashBoard(TradeTigerClient.Reference.UcStockViewDashBoard, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_ALL_CASH_REPORT)
                 {
                     // A report window that is not open yields null, and the shortcut then does
                     // nothing.
-                    CashReportWindow allCashReport = ObjectHolder.TTInstance.AllCashRptWindow;
+                    CashReportWindow allCashReport = TradeTigerClient.Reference.AllCashRptWindow;
                     if (allCashReport != null)
                     {
                         CommandExecutor.CmdAddReportWindow(allCashReport, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
@@ -587,7 +587,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CASH_NET_POSITION_REPORT)
                 {
-                    CashReportWindow cashNetPositionReport = ObjectHolder.TTInstance.CashNetPosRptWindow;
+                    CashReportWindow cashNetPositionReport = TradeTigerClient.Reference.CashNetPosRptWindow;
                     if (cashNetPositionReport != null)
                     {
                         CommandExecutor.CmdAddReportWindow(cashNetPositionReport, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_ALL_DERIVATIVES_REPORT)
                 {
-                    FNOReportWindow allDerivativesReport = ObjectHolder.TTInstance.AllDerivativesRptWindow;
+                    FNOReportWindow allDerivativesReport = TradeTigerClient.Reference.AllDerivativesRptWindow;
                     if (allDerivativesReport != null)
                     {
                         CommandExecutor.CmdAddReportWindow(allDerivativesReport, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TURNOVER_REPORT)
                 {
-                    FNOReportWindow turnOverReport = ObjectHolder.TTInstance.TurnOverRptWindow;
+                    FNOReportWindow turnOverReport = TradeTigerClient.Reference.TurnOverRptWindow;
                     if (turnOverReport != null)
                     {
                         CommandExecutor.CmdAddReportWindow(turnOverReport, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                _log.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                _log.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
 
@@ -656,7 +656,7 @@ namespace Pelralix.TradeTiger
                 // Works on the market watch that last had focus, looked up by name, not on
                 // whichever window is active now. The lookup result is used without a null check,
                 // so a missing entry throws and is only logged below.
-                MarketWatchControl uCMrktWatch = HelperMarketWatch.GetActiveControlfrmDockDic(ObjectHolder.GetWindowHolder(ObjectHolder.TTInstance).DicMarketWatchCollection, Constants.LastFocusedMarketWatch);
+                MarketWatchControl uCMrktWatch = HelperMarketWatch.GetActiveControlfrmDockDic(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection, Constants.LastFocusedMarketWatch);
                 // Rows marked as activated take priority. If any exist, only those are removed and
                 // the plain grid selection is left alone. Otherwise the removal falls back to the
                 // selected rows.
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                _log.Log(UIHelper.GetExceptionMessage(ex));
+                _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
     }

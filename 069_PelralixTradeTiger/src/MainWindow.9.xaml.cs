@@ -337,11 +337,11 @@ namespace Pelralix.TradeTiger
                     marketWatchItem.InfoClickIcon = Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode) != null ? ((ScripMaster)Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode)).ID : string.Empty;
 
                     string strLink = Links.WebLinks.LinkCompanyInfo + marketWatchItem.InfoClickIcon + "&BSSChartAvailable=0";
-                    LinkOpen(strLink, string.Empty, Links.WebLinks.OpenNewWindow);
+                    Links.WebLinks.OpenWebLink(this, strLink, string.Empty, Links.WebLinks.OpenNewWindow);
                 }
                 else
                 {
-                    LinkOpen(Links.WebLinks.LinkCompanyInfo, string.Empty, Links.WebLinks.OpenNewWindow);
+                    Links.WebLinks.OpenWebLink(this, Links.WebLinks.LinkCompanyInfo, string.Empty, Links.WebLinks.OpenNewWindow);
                 }
             }
             catch (Exception ex)
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
                     {
 
                         string strLink = WebLinks.LinkScripMargin + Constants.ConvertClientID;
-                        LinkOpen(strLink, "", WebLinks.OpenNewWindow);
+                        Links.WebLinks.OpenWebLink(this, strLink, "", WebLinks.OpenNewWindow);
                     }
 
                     else
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     string strLink = WebLinks.LinkScripMargin + Constants.BOID;
-                    LinkOpen(strLink, string.Empty, WebLinks.OpenNewWindow);
+                    Links.WebLinks.OpenWebLink(this, strLink, string.Empty, WebLinks.OpenNewWindow);
                 }
                 e.Handled = true;
             }
@@ -408,12 +408,12 @@ namespace Pelralix.TradeTiger
 
                 if (Singleton.GetUserType() == Constants.UserType.Sub_Broker || Singleton.GetUserType() == Constants.UserType.Branch)
                 {
-                    LinkOpen(WebLinks.LinkOrderPlacementDNTPB, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
+                    Links.WebLinks.OpenWebLink(this, WebLinks.LinkOrderPlacementDNTPB, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
                     e.Handled = true;
                 }
                 else
                 {
-                    LinkOpen(WebLinks.LinkOrderPlacementNormal, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
+                    Links.WebLinks.OpenWebLink(this, WebLinks.LinkOrderPlacementNormal, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
                     e.Handled = true;
                 }
             }
@@ -937,7 +937,7 @@ namespace Pelralix.TradeTiger
 
         private void MFResearch_Click(object sender, RoutedEventArgs e)
         {
-            LinkOpen(Links.WebLinks.LinkMutualFundResearch, Global.Language.TextMFResearch, Links.WebLinks.OpenSecure);
+            Links.WebLinks.OpenWebLink(this, Links.WebLinks.LinkMutualFundResearch, Global.Language.TextMFResearch, Links.WebLinks.OpenSecure);
         }
         private void MFExport_Click(object sender, RoutedEventArgs e)
         {
