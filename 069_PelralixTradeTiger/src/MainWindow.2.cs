@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
 
                     // The reports setting decides whether the report opens in its own window or
                     // only brings the docked tab forward.
-                    if (App.Settings.ShowSeparateReportsWnd)
+                    if (Global.UserSettings.Reference.ShowSeparateReportsWnd)
                     {
                         SpecifiedReportsViewModel.ShowSpecifiedRptForCustomerSelection(ChildWindow.GetSingleChildClass(TradeTigerClient.Reference), crntRptName);
                         WindowEventManager.OpenSpecifiedReportsWindow(crntCashReportWindow);
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger
             {
                 // With docked reports, only the shared cash report window is asked, and only while
                 // it is visible.
-                if (!App.Settings.ShowSeparateReportsWnd)
+                if (!Global.UserSettings.Reference.ShowSeparateReportsWnd)
                 {
                     if (ToolWndAllCashReport != null)
                     {
@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger
                         }
                     }
                 }
-                else if (App.Settings.ShowSeparateReportsWnd)
+                else if (Global.UserSettings.Reference.ShowSeparateReportsWnd)
                 {
                     foreach (ToolWindow tw in DoctWndSpecifiedReports.ToolWindows)
                     {

@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
 
                                         if (!string.Equals(Utility.GetChartSettings().ChartProvider, Constants.ExternalChartProvider))
                                         {
-                                            if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                            if (TradeTigerClient.Reference.LastFocusChart.ChartMode == Chart.WinFormChartConstant.Mode.Default)
                                             {
                                                 Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                     isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         temp = temp - 1;
-                                        if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (TradeTigerClient.Reference.LastFocusChart.ChartMode == Chart.WinFormChartConstant.Mode.Default)
                                         {
                                             Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     nTwSeries = nTwSeries + Constants.SeriesSuffix;
                                 }
-                                scripNameList = Global.Constants.ApplicationDetails.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.FUTCUR.ToString()
+                                scripNameList = TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.FUTCUR.ToString()
                                                 && a.Name == nTwSeries + Global.Constants.FuturesMonth.FUT_NEAR_MONTH).Select(x => x.Name).ToList();
                                 if (scripNameList != null && scripNameList.Count > 0)
                                 {
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
                                             Logger.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
                                         temp -= 1;
-                                        if (TradeTigerClient.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (TradeTigerClient.Reference.LastFocusChart.ChartMode == Chart.WinFormChartConstant.Mode.Default)
                                         {
                                             Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, currentGraphKey, null, false, false, false, "4#1", false, false, null, false);
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger
                                 if (Global.Constants.isGraphicalViewby360)
                                 {
                                     double distanceOfnearMonthScripNameWithAtm = 00;
-                                    scripMasterDateList = Global.Constants.ApplicationDetails.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.FUTIDX.ToString()
+                                    scripMasterDateList = TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.FUTIDX.ToString()
                                                 && a.Name.ToLower().Contains(nTwSeries.ToLower() + Global.Constants.FuturesMonth.FUT_CURSYMBOLSEPERATOR.ToString()) && a.Name.Length == (nTwSeries.Length + 12)).ToList();
                                     if (scripMasterDateList.Count > 0)
                                     {
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
                                         alertMessage = alertMessage + Utility.GetResourceString("MSG_SCRIP_NOT_EXIST_IN_FO");
                                     }
                                     
-                                    scripMasterMonthList = Global.Constants.ApplicationDetails.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.OPTIDX.ToString()
+                                    scripMasterMonthList = TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.OPTIDX.ToString()
                                                     && a.Name.ToLower().Contains(nTwSeries.ToLower() + Global.Constants.FuturesMonth.FUT_CURSYMBOLSEPERATOR.ToString()) && (a.Name.Length == (nTwSeries.Length + 15))).ToList();
                                     if (scripMasterMonthList.Count > 0)
                                     {

@@ -199,11 +199,11 @@ TradeTigerClient.Reference.PriceAlertWindow.RefreshView("Refresh", null);
 priceAlertToolWnd.Content = TradeTigerClient.Reference.PriceAlertWindow;
 }
 System.Windows.Controls.Primitives.ButtonBase button = this.AddLearnIconInHeader(priceAlertToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
-// The shared UAT instance is registered on every call, whether the panel is new or reused.
+// A UAT record is logged on every call, whether the panel is new or reused.
 // LayoutName may be null when no layout is given.
-var uATPriceAlert = Pelralix.TradeTiger.Global.UAT.UATPriceAlert.GetInstance();
+var uATPriceAlert = new Pelralix.TradeTiger.Global.UAT.UATPriceAlert();
 uATPriceAlert.LayoutName = layoutName;
-UATManager.AddUAT(uATPriceAlert);
+UATLogger.Log(uATPriceAlert);
 
 }
 catch (Exception ex)
@@ -264,9 +264,9 @@ spanCalcToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 spanCalcToolWnd.Content = TradeTigerClient.Reference.SpanCalculatorWindow;
 }
 System.Windows.Controls.Primitives.ButtonBase bb = this.AddLearnIconInHeader(spanCalcToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
-var uATSpanCalc = Pelralix.TradeTiger.Global.UAT.UATSpanCalc.GetInstance();
+var uATSpanCalc = new Pelralix.TradeTiger.Global.UAT.UATSpanCalc();
 uATSpanCalc.LayoutName = layoutName;
-UATManager.AddUAT(uATSpanCalc);
+UATLogger.Log(uATSpanCalc);
 
 }
 catch (Exception ex)
