@@ -64,12 +64,12 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 ocCanvasInfo.CrossHairLinesBrush = GetBrush(this.FGColorOfCrossHairLines);
                 ocCanvasInfo.ChartAxesBrush = GetBrush(this.FGColorOfChartAxes);
-                ocCanvasInfo.GridLinesBrush = GetBrush(this.GridLinesColor);
+                ocCanvasInfo.GridColor = GetBrush(this.GridLinesColor);
                 ocCanvasInfo.CrossHairVisibility = this.IsCrossHairDisplayed ? Visibility.Visible : Visibility.Hidden;
                 ocCanvasInfo.GridLinesVisibility = this.IsGridLinesDisplayed ? Visibility.Visible : Visibility.Hidden;
                 ocCanvasInfo.CrossHairLabelsBrush = GetBrush(this.BGColorOfCrossHairLabels);
                 ocCanvasInfo.FloatingLabelsBrush = GetBrush(this.BGColorOfFloatingLabels);
-                ocCanvasInfo.AxisLabelsBrush = GetBrush(this.BGColorOfLabelsOnChartAxis);
+                ocCanvasInfo.LabelsBgColor = GetBrush(this.BGColorOfLabelsOnChartAxis);
                 ocCanvasInfo.ocTitleLine.Background = GetBrush(this.BGColorOfTitleLines);
             }
             catch (Exception ex)

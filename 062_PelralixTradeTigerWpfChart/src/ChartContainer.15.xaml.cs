@@ -84,9 +84,9 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // Dropping a pane onto its own row is only a move when that row holds at least two
                 // graphs; a lone graph has nowhere to go, so nothing changes.
-                if (srcpos.Position == destpos.Position)
+                if (srcpos.CanvasRowIndex == destpos.CanvasRowIndex)
                 {
-                    if (GetGraphCountAtPosition(srcpos.Position) < 2)
+                    if (GetGraphCountAtPosition(srcpos.CanvasRowIndex) < 2)
                     {
                         return;
                     }
@@ -95,46 +95,46 @@ namespace Pelralix.TradeTiger.WpfChart
                 int nMaxPos, nMinPos;
                 // Downward drag: the source row sits above the destination row, so rows between
                 // them may have to shift up by one.
-                if (srcpos.Position < destpos.Position)
+                if (srcpos.CanvasRowIndex < destpos.CanvasRowIndex)
                 {
-                    nMaxPos = destpos.Position;
-                    nMinPos = srcpos.Position;
-                    lock (lstAddedCanvas)
+                    nMaxPos = destpos.CanvasRowIndex;
+                    nMinPos = srcpos.CanvasRowIndex;
+                    lock (dicCanvasInfo)
                     {
                         // The source caption is taken out of its old row first, so the graph count
                         // checked next no longer includes the dragged graph.
-                        DicCaptionStackPanel[srcpos.Position].Children.Remove(srcpos.TopCaption);
+                        DicCaptionStackPanel[srcpos.CanvasRowIndex].Children.Remove(srcpos.CLabelStackPanel);
 
 
                         // The dragged graph was alone in its row, so that row empties; every pane
                         // in the range (nMinPos, nMaxPos] moves up one row to close the gap and
                         // the dragged graph takes nMaxPos. Example: source 1, destination 3 moves
                         // rows 2 and 3 to 1 and 2, and the source becomes row 3.
-                        if (GetGraphCountAtPosition(srcpos.Position) < 1)
+                        if (GetGraphCountAtPosition(srcpos.CanvasRowIndex) < 1)
                         {
-                            foreach (var item in lstAddedCanvas)
+                            foreach (var item in dicCanvasInfo)
                             {
-                                if (item.Value.Position <= nMaxPos)
+                                if (item.Value.CanvasRowIndex <= nMaxPos)
                                 {
-                                    if (item.Value.Position > nMinPos)
+                                    if (item.Value.CanvasRowIndex > nMinPos)
                                     {
                                         // A caption has to leave the panel of its old row before
-                                        // Position changes, because the panel is looked up by
-                                        // Position.
-                                        DicCaptionStackPanel[item.Value.Position].Children.Remove(item.Value.TopCaption);
-                                        item.Value.Position--;
-                                        DicCaptionStackPanel[item.Value.Position].Children.Add(item.Value.TopCaption);
+                                        // CanvasRowIndex changes, because the panel is looked up by
+                                        // CanvasRowIndex.
+                                        DicCaptionStackPanel[item.Value.CanvasRowIndex].Children.Remove(item.Value.CLabelStackPanel);
+                                        item.Value.CanvasRowIndex--;
+                                        DicCaptionStackPanel[item.Value.CanvasRowIndex].Children.Add(item.Value.CLabelStackPanel);
                                     }
                                 }
                             }
-                            srcpos.Position = nMaxPos;
+                            srcpos.CanvasRowIndex = nMaxPos;
                         }
                         else
                         {
                             // The source row still holds other graphs, so no row is freed; the
                             // dragged graph instead goes into a new row just below the
                             // destination, at nMaxPos + 1.
-                            if (nMaxPos == lstAddedCanvas.Max(x => x.Value.Position))
+                            if (nMaxPos == dicCanvasInfo.Max(x => x.Value.CanvasRowIndex))
                             {
                                 // The destination is the last row, so nothing lies below it to
                                 // shift; the caption is simply moved to the new last row, and a
@@ -145,15 +145,15 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 // Rows below the destination are pushed down by one to make room,
                                 // but only for panes whose ID contains the source ID.
-                                foreach (var item in lstAddedCanvas)
+                                foreach (var item in dicCanvasInfo)
                                 {
-                                    if (item.Value.Position > nMaxPos)
+                                    if (item.Value.CanvasRowIndex > nMaxPos)
                                     {
                                         if (item.Value.ID.Contains(srcpos.ID))
                                         {
-                                            int temp = item.Value.Position;
-                                            item.Value.Position++;
-                                            int temp2 = item.Value.Position;
+                                            int temp = item.Value.CanvasRowIndex;
+                                            item.Value.CanvasRowIndex++;
+                                            int temp2 = item.Value.CanvasRowIndex;
                                             UpdateRemainingCaptionStackPanelCount(temp, temp2, item.Value);
                                         }
                                     }
@@ -162,14 +162,14 @@ namespace Pelralix.TradeTiger.WpfChart
 
                             // Set only after the shifting above, so the loops never see the
                             // dragged graph at its new row.
-                            srcpos.Position = nMaxPos + 1;
+                            srcpos.CanvasRowIndex = nMaxPos + 1;
                         }
 
                         // The helper above may have placed the caption already; adding it twice to
                         // a WPF panel throws, so membership is checked first.
-                        if (!DicCaptionStackPanel[srcpos.Position].Children.Contains(srcpos.TopCaption))
+                        if (!DicCaptionStackPanel[srcpos.CanvasRowIndex].Children.Contains(srcpos.CLabelStackPanel))
                         {
-                            DicCaptionStackPanel[srcpos.Position].Children.Add(srcpos.TopCaption);
+                            DicCaptionStackPanel[srcpos.CanvasRowIndex].Children.Add(srcpos.CLabelStackPanel);
                         }
 
                     }
@@ -178,8 +178,8 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     // Upward drag: the destination row sits above the source, and the dragged
                     // graph always ends at nMinPos + 1.
-                    nMinPos = destpos.Position;
-                    int nMaxPosition = srcpos.Position;
+                    nMinPos = destpos.CanvasRowIndex;
+                    int nMaxPosition = srcpos.CanvasRowIndex;
                     // Dragging onto the row just above is a no-op when the source is alone in its
                     // row: freeing that row and inserting below the destination would put it back
                     // where it started.
@@ -192,24 +192,24 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     }
 
-                    lock (lstAddedCanvas)
+                    lock (dicCanvasInfo)
                     {
-                        DicCaptionStackPanel[nMaxPosition].Children.Remove(srcpos.TopCaption);
+                        DicCaptionStackPanel[nMaxPosition].Children.Remove(srcpos.CLabelStackPanel);
                         // The source row has emptied, so rows strictly between the destination and
                         // the source shift down by one into the freed slot. Example: destination
                         // 1, source 4 moves rows 2 and 3 to 3 and 4, and the source lands on row
                         // 2.
                         if (GetGraphCountAtPosition(nMaxPosition) < 1)
                         {
-                            foreach (var item in lstAddedCanvas)
+                            foreach (var item in dicCanvasInfo)
                             {
-                                if (item.Value.Position > nMinPos)
+                                if (item.Value.CanvasRowIndex > nMinPos)
                                 {
-                                    if (item.Value.Position < nMaxPosition)
+                                    if (item.Value.CanvasRowIndex < nMaxPosition)
                                     {
-                                        DicCaptionStackPanel[item.Value.Position].Children.Remove(item.Value.TopCaption);
-                                        item.Value.Position++;
-                                        DicCaptionStackPanel[item.Value.Position].Children.Add(item.Value.TopCaption);
+                                        DicCaptionStackPanel[item.Value.CanvasRowIndex].Children.Remove(item.Value.CLabelStackPanel);
+                                        item.Value.CanvasRowIndex++;
+                                        DicCaptionStackPanel[item.Value.CanvasRowIndex].Children.Add(item.Value.CLabelStackPanel);
                                     }
                                 }
                             }
@@ -219,21 +219,21 @@ namespace Pelralix.TradeTiger.WpfChart
                             // The comparison is with nMinPos here, so this branch applies when the
                             // destination is the last row; the caption is moved from the source
                             // row to the row after it.
-                            if (nMinPos == lstAddedCanvas.Max(x => x.Value.Position))
+                            if (nMinPos == dicCanvasInfo.Max(x => x.Value.CanvasRowIndex))
                             {
                                 UpdateRemainingCaptionStackPanelCount(nMaxPosition, nMinPos + 1, srcpos);
                             }
                             else
                             {
-                                foreach (var item in lstAddedCanvas)
+                                foreach (var item in dicCanvasInfo)
                                 {
-                                    if (item.Value.Position > nMinPos)
+                                    if (item.Value.CanvasRowIndex > nMinPos)
                                     {
                                         if (item.Value.ID.Contains(srcpos.ID))
                                         {
-                                            int temp = item.Value.Position;
-                                            item.Value.Position++;
-                                            int temp2 = item.Value.Position;
+                                            int temp = item.Value.CanvasRowIndex;
+                                            item.Value.CanvasRowIndex++;
+                                            int temp2 = item.Value.CanvasRowIndex;
                                             UpdateRemainingCaptionStackPanelCount(temp, temp2, item.Value);
                                         }
                                     }
@@ -243,20 +243,20 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         // In both upward cases the dragged graph is inserted directly below the
                         // destination row.
-                        srcpos.Position = nMinPos + 1;
+                        srcpos.CanvasRowIndex = nMinPos + 1;
 
                         // Unlike the downward path, the row's panel may not exist, so the lookup
                         // is guarded rather than risking a KeyNotFoundException.
-                        if (DicCaptionStackPanel.ContainsKey(srcpos.Position))
+                        if (DicCaptionStackPanel.ContainsKey(srcpos.CanvasRowIndex))
                         {
-                            if (!DicCaptionStackPanel[srcpos.Position].Children.Contains(srcpos.TopCaption))
+                            if (!DicCaptionStackPanel[srcpos.CanvasRowIndex].Children.Contains(srcpos.CLabelStackPanel))
                             {
-                                DicCaptionStackPanel[srcpos.Position].Children.Add(srcpos.TopCaption);
+                                DicCaptionStackPanel[srcpos.CanvasRowIndex].Children.Add(srcpos.CLabelStackPanel);
                             }
                         }
                     }
                 }
-                // Layout is refitted only after every Position and caption has settled, so the
+                // Layout is refitted only after every CanvasRowIndex and caption has settled, so the
                 // grid is never measured in a half-moved state.
                 FitGrdCenterCanvas();
                 UpdateGraphHeight();
@@ -278,18 +278,18 @@ namespace Pelralix.TradeTiger.WpfChart
                 // have a caption panel yet.
                 if (DicCaptionStackPanel.ContainsKey(Key))
                 {
-                    DicCaptionStackPanel[Key].Children.Remove(objData.TopCaption);
+                    DicCaptionStackPanel[Key].Children.Remove(objData.CLabelStackPanel);
                 }
                 if (DicCaptionStackPanel.ContainsKey(EndKey))
                 {
-                    DicCaptionStackPanel[EndKey].Children.Add(objData.TopCaption);
+                    DicCaptionStackPanel[EndKey].Children.Add(objData.CLabelStackPanel);
                 }
                 else
                 {
                     // A row that did not exist before, such as one past the current last row, gets
                     // a new caption panel on demand.
                     DicCaptionStackPanel.Add(EndKey, new StackPanel());
-                    DicCaptionStackPanel[EndKey].Children.Add(objData.TopCaption);
+                    DicCaptionStackPanel[EndKey].Children.Add(objData.CLabelStackPanel);
                 }
             }
             catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
@@ -589,7 +589,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     {
                         // The note's own canvas becomes the edit target, so a commit puts the
                         // edited text back on the same pane.
-                        this.SPText = lstAddedCanvas[item.ActualContol].Canvas;
+                        this.SPText = dicCanvasInfo[item.ActualContol].Canvas;
                         this.SPText.Children.Remove(item.Label);
                         textBlockComplete = item;
                     }

@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // Brushes.Red instance. A new SolidColorBrush of the same colour would
                             // not match. Deselecting swaps in a new brush, which is what drops the
                             // marker out of this loop.
-                            if (objSymbol.sprite.Foreground == Brushes.Red)
+                            if (objSymbol.Label.Foreground == Brushes.Red)
                             {
                                 double symbolTop = Mouse.GetPosition(myCanvas).Y - 8;
 
@@ -69,9 +69,9 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // A WPF element can have only one parent. The sprite must
                                     // leave the old panel's Children before it is added to the new
                                     // one, or the Add throws.
-                                    structCanvasInfo[objSymbol.IndicatorKey].canvas.Children.Remove(objSymbol.sprite);
+                                    structCanvasInfo[objSymbol.IndicatorKey].canvas.Children.Remove(objSymbol.Label);
                                     objSymbol.IndicatorKey = structCanvas.Name;
-                                    structCanvas.ChartCanvas.Children.Add(objSymbol.sprite);
+                                    structCanvas.ChartCanvas.Children.Add(objSymbol.Label);
                                     // Just after switching panels, any top under 30 is snapped to
                                     // 0. Within the same panel only negative tops are clamped. For
                                     // example, a top of 25 becomes 0 on entering a panel but stays
@@ -88,10 +88,10 @@ namespace Pelralix.TradeTiger.WpfChart
                                         symbolTop = 0;
                                     }
                                 }
-                                objSymbol.sprite.Tag = structCanvas.ChartCanvas;
+                                objSymbol.Label.Tag = structCanvas.ChartCanvas;
                                 objSymbol.IndicatorKey = structCanvas.Name;
-                                Canvas.SetLeft(objSymbol.sprite, Mouse.GetPosition(myCanvas).X - 8);
-                                Canvas.SetTop(objSymbol.sprite, symbolTop);
+                                Canvas.SetLeft(objSymbol.Label, Mouse.GetPosition(myCanvas).X - 8);
+                                Canvas.SetTop(objSymbol.Label, symbolTop);
                                 // The bar index uses the same 8-pixel offset as the left position,
                                 // so the stored bar matches where the sprite is drawn. GetPrice is
                                 // given the clamped top for the same reason.
@@ -109,15 +109,15 @@ namespace Pelralix.TradeTiger.WpfChart
                         mnuRBand = false;
                         foreach (TextBlocks objText in lstTexts)
                         {
-                            if (objText.sprite.Foreground == Brushes.Red)
+                            if (objText.Label.Foreground == Brushes.Red)
                             {
                                 double textTop = Mouse.GetPosition(myCanvas).Y - 10;
 
                                 if (objText.IndicatorKey != structCanvas.Name)
                                 {
-                                    structCanvasInfo[objText.IndicatorKey].canvas.Children.Remove(objText.sprite);
+                                    structCanvasInfo[objText.IndicatorKey].canvas.Children.Remove(objText.Label);
                                     objText.IndicatorKey = structCanvas.Name;
-                                    structCanvas.ChartCanvas.Children.Add(objText.sprite);
+                                    structCanvas.ChartCanvas.Children.Add(objText.Label);
                                     if (textTop < 30)
                                     {
                                         textTop = 0;
@@ -131,10 +131,10 @@ namespace Pelralix.TradeTiger.WpfChart
                                     }
                                 }
 
-                                objText.sprite.Tag = structCanvas.ChartCanvas;
+                                objText.Label.Tag = structCanvas.ChartCanvas;
                                 objText.IndicatorKey = structCanvas.Name;
-                                Canvas.SetLeft(objText.sprite, Mouse.GetPosition(myCanvas).X - 10);
-                                Canvas.SetTop(objText.sprite, textTop);
+                                Canvas.SetLeft(objText.Label, Mouse.GetPosition(myCanvas).X - 10);
+                                Canvas.SetTop(objText.Label, textTop);
                                 // Text notes use a 10-pixel offset, the same one used for their
                                 // left position, so the stored bar matches the drawn note.
                                 objText.MouseXPosition = GetBarIndex(Mouse.GetPosition(myCanvas).X - 10);
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         mnuRBand = false;
                         foreach (ITools movingTool in this.lstTools.Where(IsToolMoving))
                         {
-                            if (movingTool.CanvasName != structCanvas.Name)
+                            if (movingTool.indicatorKey != structCanvas.Name)
                             {
                                 // Only the first moving tool is handled, and the method returns
                                 // either way. A tool whose CanvasName differs from the panel under
@@ -170,12 +170,12 @@ namespace Pelralix.TradeTiger.WpfChart
                     foreach (ITools addingTool in this.lstTools.Where(IsToolAdding))
                     {
                         mnuRBand = false;
-                        if (addingTool.CanvasName != structCanvas.Name)
+                        if (addingTool.indicatorKey != structCanvas.Name)
                         {
                             // Vertical-line tools are the one exception to the same-panel rule.
                             // They keep taking points while the mouse is over another panel. Every
                             // other tool type stops as soon as the mouse leaves its own panel.
-                            if (addingTool.IndicatorToolType != WPFChartConstants.ToolTypes.INDICATORVERTICALLINE)
+                            if (addingTool.toolType != WPFChartConstants.ToolTypes.INDICATORVERTICALLINE)
                             {
                                 return;
                             }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     foreach (ITools resizingTool in this.lstTools.Where(IsToolResizing))
                     {
                         mnuRBand = false;
-                        if (resizingTool.CanvasName != structCanvas.Name)
+                        if (resizingTool.indicatorKey != structCanvas.Name)
                         {
                             return;
                         }
@@ -198,9 +198,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     foreach (ITools startedTool in this.lstTools.Where(IsToolStarted))
                     {
                         mnuRBand = false;
-                        if (startedTool.CanvasName != structCanvas.Name)
+                        if (startedTool.indicatorKey != structCanvas.Name)
                         {
-                            if (startedTool.IndicatorToolType != WPFChartConstants.ToolTypes.INDICATORVERTICALLINE)
+                            if (startedTool.toolType != WPFChartConstants.ToolTypes.INDICATORVERTICALLINE)
                             {
                                 return;
                             }
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     foreach (ITools draggedTool in this.lstTools.Where(IsToolDragging))
                     {
                         mnuRBand = false;
-                        if (draggedTool.CanvasName != structCanvas.Name)
+                        if (draggedTool.indicatorKey != structCanvas.Name)
                         {
                             return;
                         }
@@ -394,9 +394,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     {
                         for (int i = 0; i < lstSymbols.Count; i++)
                         {
-                            if (lstSymbols[i].sprite.Foreground == Brushes.Red)
+                            if (lstSymbols[i].Label.Foreground == Brushes.Red)
                             {
-                                lstSymbols[i].sprite.Foreground = new SolidColorBrush(ParentContainer.SymbolColor);
+                                lstSymbols[i].Label.Foreground = new SolidColorBrush(ParentContainer.SymbolColor);
                             }
                         }
                     }
@@ -411,9 +411,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     {
                         for (int i = 0; i < lstTexts.Count; i++)
                         {
-                            if (lstTexts[i].sprite.Foreground == Brushes.Red)
+                            if (lstTexts[i].Label.Foreground == Brushes.Red)
                             {
-                                lstTexts[i].sprite.Foreground = new SolidColorBrush(ParentContainer.TextColor);
+                                lstTexts[i].Label.Foreground = new SolidColorBrush(ParentContainer.TextColor);
                             }
                         }
                     }
@@ -463,8 +463,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                     IToolStyles fibonacciExtensionIToolstyles = fibonacciExtensionTool.ToolStyles;
 
                                     fibonacciExtensionIToolstyles.Cap = ParentContainer.FibonacciExtensionCapStyle;
-                                    fibonacciExtensionIToolstyles.BorderThickness = ParentContainer.FibonacciExtensionThickness;
-                                    fibonacciExtensionIToolstyles.Dashes = ParentContainer.FibonacciExtensionDashStyle;
+                                    fibonacciExtensionIToolstyles.LineWeight = ParentContainer.FibonacciExtensionThickness;
+                                    fibonacciExtensionIToolstyles.LineStyle = ParentContainer.FibonacciExtensionDashStyle;
                                     bool fibonacciMouseDown = fibonacciExtensionTool.MouseDownToolAction(fibonacciExtensionItools, fibonacciExtensionIToolstyles);
                                     this.UpdateGlobalLines(fibonacciExtensionTool, structCanvas);
                                     break;
@@ -486,8 +486,8 @@ namespace Pelralix.TradeTiger.WpfChart
 
                                     IToolStyles freeLineIToolStyles = freeLine.ToolStyles;
                                     freeLineIToolStyles.Cap = ParentContainer.FreeLineCapStyle;
-                                    freeLineIToolStyles.BorderThickness = ParentContainer.FreeLineThickness;
-                                    freeLineIToolStyles.Dashes = ParentContainer.FreeLineDashStyle;
+                                    freeLineIToolStyles.LineWeight = ParentContainer.FreeLineThickness;
+                                    freeLineIToolStyles.LineStyle = ParentContainer.FreeLineDashStyle;
                                     bool freeLineMouseDown = freeLine.MouseDownToolAction(freeLineItools, freeLineIToolStyles);
                                     this.UpdateGlobalLines(freeLine, structCanvas);
                                     break;
@@ -507,8 +507,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                     IToolStyles retracementIToolStyles = retracementTool.ToolStyles;
 
                                     retracementIToolStyles.Cap = ParentContainer.RetracementCapStyle;
-                                    retracementIToolStyles.BorderThickness = ParentContainer.RetracementThickness;
-                                    retracementIToolStyles.Dashes = ParentContainer.RetracementDashStyle;
+                                    retracementIToolStyles.LineWeight = ParentContainer.RetracementThickness;
+                                    retracementIToolStyles.LineStyle = ParentContainer.RetracementDashStyle;
                                     bool retracementMouseDown = retracementTool.MouseDownToolAction(retracementItools, retracementIToolStyles);
                                     this.UpdateGlobalLines(retracementTool, structCanvas);
                                     break;
@@ -524,8 +524,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                     ITools trendItools = trendTool;
                                     IToolStyles trendIToolStyles = trendTool.ToolStyles;
                                     trendIToolStyles.Cap = ParentContainer.TrendLineCapStyle;
-                                    trendIToolStyles.BorderThickness = ParentContainer.TrendLineThickness;
-                                    trendIToolStyles.Dashes = ParentContainer.TrendLineDashStyle;
+                                    trendIToolStyles.LineWeight = ParentContainer.TrendLineThickness;
+                                    trendIToolStyles.LineStyle = ParentContainer.TrendLineDashStyle;
                                     bool trendMouse = trendTool.MouseDownToolAction(trendItools, trendIToolStyles);
                                     this.UpdateGlobalLines(trendTool, structCanvas);
                                     break;

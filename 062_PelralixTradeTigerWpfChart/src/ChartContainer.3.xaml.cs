@@ -42,49 +42,49 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Throws KeyNotFoundException when the key has no canvas; the catch below logs it
                 // and no dialog is shown.
                 cCanvasInfo objCanvasInfo = this.DicCanvasCollection[indicatorKey];
-                DicModStudyInfoCollection[objCanvasInfo.Resultlist] = new cStudyInfo() { };
-                DicModStudyInfoCollection[objCanvasInfo.Resultlist].ChildStudy = DicStudies[objCanvasInfo.Resultlist];
-                DicModStudyInfoCollection[objCanvasInfo.Resultlist].Name = DicStudies[objCanvasInfo.Resultlist].Name;
-                DicModStudyInfoCollection[objCanvasInfo.Resultlist].Parameters = string.Empty;
-                DicModStudyInfoCollection[objCanvasInfo.Resultlist].Class = string.Empty;
+                DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator] = new cStudyInfo() { };
+                DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].IStudy = DicStudies[objCanvasInfo.ConnectedIndicator];
+                DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Name = DicStudies[objCanvasInfo.ConnectedIndicator].Name;
+                DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Parameters = string.Empty;
+                DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Class = string.Empty;
 
-                // Styles are read from the drawn polylines only while the cached ResultData is
+                // Styles are read from the drawn polylines only while the cached DicStudyStyles is
                 // empty; the cStudyInfo was just created above, so this depends on what its
-                // constructor puts in ResultData.
-                if (DicModStudyInfoCollection[objCanvasInfo.Resultlist].ResultData.Count < 1)
+                // constructor puts in DicStudyStyles.
+                if (DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].DicStudyStyles.Count < 1)
                 {
-                    foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.Resultlist].ResultCollection)
+                    foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.ConnectedIndicator].ResultCollection)
                     {
                         // SAR keeps two colours, taken from the Fill of the first and last shape
                         // drawn for the plot; every other study keeps one colour, taken from the
                         // Stroke of the first shape. Both casts assume each plot's items are
                         // Polylines and that the list is not empty.
-                        if (objCanvasInfo.Resultlist.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
+                        if (objCanvasInfo.ConnectedIndicator.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
                         {
                             MacdStudyStyles StudyStyles = new MacdStudyStyles();
 
-                            StudyStyles.SARColor = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.Resultlist].Items[item.Key].First<object>()).Fill);
-                            StudyStyles.SARColor1 = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.Resultlist].Items[item.Key].Last<object>()).Fill);
-                            DicModStudyInfoCollection[objCanvasInfo.Resultlist].MacdResultData[item.Key] = StudyStyles;
+                            StudyStyles.SARColor = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.ConnectedIndicator].Items[item.Key].First<object>()).Fill);
+                            StudyStyles.SARColor1 = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.ConnectedIndicator].Items[item.Key].Last<object>()).Fill);
+                            DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].DicMacdStudyStyles[item.Key] = StudyStyles;
                         }
                         else
                         {
                             StudyStyles StudyStyles = new StudyStyles();
-                            StudyStyles.Plot1Color = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.Resultlist].Items[item.Key].First<object>()).Stroke);
-                            DicModStudyInfoCollection[objCanvasInfo.Resultlist].ResultData[item.Key] = StudyStyles;
+                            StudyStyles.Plot1Color = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.ConnectedIndicator].Items[item.Key].First<object>()).Stroke);
+                            DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].DicStudyStyles[item.Key] = StudyStyles;
                         }
                     }
                 }
 
-                customIndicator.lhsPane.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
-                customIndicator.SelectedStyles = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
-                customIndicator.rhsPane1.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objMacdStyles;
-                customIndicator.propLstBuilder.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].Builder;
+                customIndicator.lhsPane.DataContext = DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].objCurveColourDlg;
+                customIndicator.SelectedStyles = DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].objCurveColourDlg;
+                customIndicator.rhsPane1.DataContext = DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].objMacdStyles;
+                customIndicator.propLstBuilder.DataContext = DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Builder;
 
                 // The dialog edits a clone, so the cached study info stays unchanged unless the OK
                 // handler copies the edits back.
-                objStudyInfo = (cStudyInfo)DicModStudyInfoCollection[objCanvasInfo.Resultlist].Clone();
-                customIndicator.propgrRelatedStudy.SelectedObject = objStudyInfo.ChildStudy;
+                objStudyInfo = (cStudyInfo)DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Clone();
+                customIndicator.propgrRelatedStudy.SelectedObject = objStudyInfo.IStudy;
                 customIndicator.propgrRelatedStudy.Refresh();
                 customIndicator.propgrRelatedStudy.PropertySort = System.Windows.Forms.PropertySort.NoSort;
                 customIndicator.lbPlots.ItemsSource = null;
@@ -92,15 +92,15 @@ namespace Pelralix.TradeTiger.WpfChart
                 // List entries are "StudyName.PlotKey", except SAR, which adds the bare study name
                 // once per plot. lbPlots_SelectionChanged splits on the '.' to find the plot, so a
                 // study name containing '.' would pick the wrong key.
-                foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.Resultlist].ResultCollection)
+                foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.ConnectedIndicator].ResultCollection)
                 {
-                    if (objCanvasInfo.Resultlist.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
+                    if (objCanvasInfo.ConnectedIndicator.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
                     {
-                        lstCommonPatternList.Add(objStudyInfo.ChildStudy.Name);
+                        lstCommonPatternList.Add(objStudyInfo.IStudy.Name);
                     }
                     else
                     {
-                        lstCommonPatternList.Add(objStudyInfo.ChildStudy.Name + "." + item.Key);
+                        lstCommonPatternList.Add(objStudyInfo.IStudy.Name + "." + item.Key);
                     }
                 }
                 int j = 0;
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         cCanvasInfo child = (cCanvasInfo)((StackPanel)sp.Children[i]).Tag;
                         if (child.isStudy)
                         {
-                            IStudy objStudyChild = DicStudies[child.Resultlist];
+                            IStudy objStudyChild = DicStudies[child.ConnectedIndicator];
                             if (customIndicator.StudyName == objStudyChild.StudyName)
                             {
                                 customIndicator.lstPositionBtns[child.iCanvasNumber].IsChecked = true;
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 objCanvasInfo.canvasBackground.Add(bWhite);
                 objCanvasInfo.canvasBackground.Add(bBlack);
                 objCanvasInfo.canvasBackground.Add(bGray);
-                objCanvasInfo.Resultlist = ResultList;
+                objCanvasInfo.ConnectedIndicator = ResultList;
                 objCanvasInfo.isChart = true;
                 objCanvasInfo.isStudy = true;
                 objCanvasInfo.canvasType = GetCanvasType();
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 objCanvasInfo.rightMarginScale.Visibility = Visibility.Visible;
                 this.AddVisualChild(objCanvasInfo.rightMarginScale);
                 // The canvas and the study are registered under the same key; ModifyStudy and
-                // ApplyChanges look a study up through its canvas's Resultlist.
+                // ApplyChanges look a study up through its canvas's ConnectedIndicator.
                 this.DicCanvasCollection.Add((ResultList), (objCanvasInfo));
                 this.DicStudies.Add((ResultList), obj);
 
@@ -270,12 +270,12 @@ namespace Pelralix.TradeTiger.WpfChart
                 if (strSelectedPlotName.Contains(MyConstant.GraphType.Sar.ToString()))
                 {
                     // Every SAR entry shows the same style object, stored under the key "Sar".
-                    customIndicator.propGrdPlotDetails.SelectedObject = objStudyInfo.MacdResultData[MyConstant.GraphType.Sar.ToString()];
+                    customIndicator.propGrdPlotDetails.SelectedObject = objStudyInfo.DicMacdStudyStyles[MyConstant.GraphType.Sar.ToString()];
                 }
                 else
                 {
                     // The text after the first '.' is the plot key built in ModifyStudy.
-                    customIndicator.propGrdPlotDetails.SelectedObject = objStudyInfo.ResultData[strSelectedPlotName.Split('.')[1]];
+                    customIndicator.propGrdPlotDetails.SelectedObject = objStudyInfo.DicStudyStyles[strSelectedPlotName.Split('.')[1]];
                 }
                 customIndicator.propGrdPlotDetails.Refresh();
             }

@@ -128,10 +128,10 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 foreach (var item in lstSymbols)
                 {
-                    if (item.Shape.Parent != null)
+                    if (item.Label.Parent != null)
                     {
-                        if (item.Shape.Parent is Canvas)
-                            ((Canvas)item.Shape.Parent).Children.Remove(item.Shape);
+                        if (item.Label.Parent is Canvas)
+                            ((Canvas)item.Label.Parent).Children.Remove(item.Label);
                     }
                 }
 
@@ -139,10 +139,10 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 foreach (var item in lstTexts)
                 {
-                    if (item.Shape.Parent != null)
+                    if (item.Label.Parent != null)
                     {
-                        if (item.Shape.Parent is Canvas)
-                            ((Canvas)item.Shape.Parent).Children.Remove(item.Shape);
+                        if (item.Label.Parent is Canvas)
+                            ((Canvas)item.Label.Parent).Children.Remove(item.Label);
                     }
                 }
 
@@ -159,26 +159,26 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                int prevRow = canvasInfo.RowIndex;
+                int prevRow = canvasInfo.CanvasRowIndex;
                 switch (action)
                 {
                     case StudyAction.Added:
                         if (canvasInfo.Volume)
-                            canvasInfo.RowIndex = GetNextRowIndex();
+                            canvasInfo.CanvasRowIndex = GetNextRowIndex();
                         else if (this.PlotStudies.ContainsKey(canvasInfo.StudyName))
-                            canvasInfo.RowIndex = this.PlotStudies[canvasInfo.StudyName].RowIndex;
+                            canvasInfo.CanvasRowIndex = this.PlotStudies[canvasInfo.StudyName].RowIndex;
                         break;
                     case StudyAction.Removed:
-                        if (DicCaptionStackPanel.ContainsKey(canvasInfo.RowIndex))
+                        if (DicCaptionStackPanel.ContainsKey(canvasInfo.CanvasRowIndex))
                         {
-                            DicCaptionStackPanel[canvasInfo.RowIndex].Children.Remove(canvasInfo.YLable);
+                            DicCaptionStackPanel[canvasInfo.CanvasRowIndex].Children.Remove(canvasInfo.CLabelStackPanel);
                             foreach (var item in PlotStudies.ToList())
                             {
                                 if (canvasInfo.Volume)
                                 {
                                     if (item.Value.RowIndex > prevRow)
                                     {
-                                        if (DicCaptionStackPanel[canvasInfo.RowIndex].Children.Count < 1)
+                                        if (DicCaptionStackPanel[canvasInfo.CanvasRowIndex].Children.Count < 1)
                                         {
                                             item.Value.RowIndex -= 1;
                                         }
@@ -188,15 +188,15 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         break;
                     case StudyAction.Arranged:
-                        if (DicCaptionStackPanel.ContainsKey(canvasInfo.RowIndex))
+                        if (DicCaptionStackPanel.ContainsKey(canvasInfo.CanvasRowIndex))
                         {
-                            if (DicCaptionStackPanel[canvasInfo.RowIndex].Children.Count < 1)
+                            if (DicCaptionStackPanel[canvasInfo.CanvasRowIndex].Children.Count < 1)
                             {
                                 foreach (var item in PlotStudies.ToList())
                                 {
                                     if (canvasInfo.Volume)
                                     {
-                                        if (item.Value.RowIndex > canvasInfo.RowIndex)
+                                        if (item.Value.RowIndex > canvasInfo.CanvasRowIndex)
                                         {
                                             if (DicCaptionStackPanel.ContainsKey(item.Value.RowIndex))
                                             {
@@ -208,8 +208,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                     }
                                 }
                             }
-                            canvasInfo.RowIndex = this.PlotStudies[canvasInfo.StudyName].RowIndex; 
-                            int index = DicCaptionStackPanel[canvasInfo.RowIndex].Children.IndexOf(canvasInfo.YLable);
+                            canvasInfo.CanvasRowIndex = this.PlotStudies[canvasInfo.StudyName].RowIndex; 
+                            int index = DicCaptionStackPanel[canvasInfo.CanvasRowIndex].Children.IndexOf(canvasInfo.CLabelStackPanel);
                         }        
                         break;
                 }
@@ -301,10 +301,10 @@ namespace Pelralix.TradeTiger.WpfChart
                         SerializedCanvasInfo serItems = new SerializedCanvasInfo();
                         serItems.AllowFix = item.Value.AllowFix;
                         serItems.BaseLinePrice = item.Value.BaseLinePrice;
-                        serItems.CurrentStudyItem = DicStudies[item.Value.ScriptClass];
+                        serItems.IStudy = DicStudies[item.Value.ScriptClass];
                         serItems.StudyName = item.Value.StudyName;
-                        serItems.RowIndex = item.Value.RowIndex;
-                        serItems.Height = item.Value.Height;
+                        serItems.GridRowPosition = item.Value.RowIndex;
+                        serItems.canvasHeight = item.Value.Height;
                         serItems.IndicatorAxisLabelWidth = item.Value.IndicatorAxisLabelWidth;
                         serItems.Volume = item.Value.Volume;
                         serItems.IsOverLay = item.Value.IsOverLay;

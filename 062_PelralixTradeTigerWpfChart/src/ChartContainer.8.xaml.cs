@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                Canvas currentObj = s.InnerCanvas;
+                Canvas currentObj = s.ChartCanvas;
                 // In permanent mode the tracker ball is hidden, but its position is still updated
                 // below.
                 if (oCursorType == WPFChartConstants.CursorTypes.PERMANENT)
@@ -145,9 +145,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
 
                 // Studies whose chart id is not registered are skipped before any scale is read.
-                if (!DicICharts.ContainsKey(s.ChartID)) return;
-                double Barsize = DicICharts[s.ChartID].XScaleValue;
-                double Yratio = DicICharts[s.ChartID].YScaleValue;
+                if (!DicICharts.ContainsKey(s.ConnectedIndicator)) return;
+                double Barsize = DicICharts[s.ConnectedIndicator].XScaleValue;
+                double Yratio = DicICharts[s.ConnectedIndicator].YScaleValue;
                 Point pnt = Mouse.GetPosition(currentObj);
                 Point Data_Y1 = default(Point);
 
@@ -159,8 +159,8 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Positions left of the first bar or right of the last map outside DataHolder. In
                 // that case nothing is updated, although trackerBallIndex has already been stored.
                 if (index >= UIHelper.GetChartDataHolder(this).Data.DataHolder.Count || index < 0) return;
-                Constants.StudyType type = DicStudies[s.ChartID].Type;
-                IStudy curStudy = DicStudies[s.ChartID];
+                Constants.StudyType type = DicStudies[s.ConnectedIndicator].Type;
+                IStudy curStudy = DicStudies[s.ConnectedIndicator];
                 r = UIHelper.GetChartDataHolder(this).Data.DataHolder[index];
                 switch (type)
                 {
@@ -172,13 +172,13 @@ namespace Pelralix.TradeTiger.WpfChart
 
                             SetDataWindowData(r);
                             float _close = mnuDataType ? (float)Math.Log10(r.Close) : r.Close;
-                            double _min = mnuDataType ? Math.Log10(s.MinValue) : s.MinValue;
-                            double _max = mnuDataType ? Math.Log10(s.MaxValue) : s.MaxValue;
+                            double _min = mnuDataType ? Math.Log10(s.CanvasLeftWidthStartPos) : s.CanvasLeftWidthStartPos;
+                            double _max = mnuDataType ? Math.Log10(s.CanvasLeftEndPos) : s.CanvasLeftEndPos;
                             // When max equals min, _v is zero and _g becomes infinite or NaN. The
                             // IsNaN/IsInfinity checks before Canvas.SetTop stop that value from
                             // being used as a position.
                             double _v = Convert.ToDouble(_max - _min);
-                            double _g = Convert.ToDouble(s.InnerCanvas.ActualHeight) / _v;
+                            double _g = Convert.ToDouble(s.ChartCanvas.ActualHeight) / _v;
                             // Pixel Y is measured from the top of the canvas, so the close's
                             // offset above the minimum is subtracted from the height. Example: min
                             // 100, max 200, height 400 gives 4 px per unit, and close 150 lands at
@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger.WpfChart
                                 // In permanent-cursor mode, the readout shows the value under the
                                 // mouse rather than the bar's value. It inverts the pixel-to-value
                                 // scale: value = Barsize + (height - y) / Yratio.
-                                double ypos = Barsize + ((s.InnerCanvas.ActualHeight - pnt.Y) / Yratio);
+                                double ypos = Barsize + ((s.ChartCanvas.ActualHeight - pnt.Y) / Yratio);
                                 if (dicCrossHairData.ContainsKey(curStudy.InstanceId))
-                                    dicCrossHairData[curStudy.InstanceId].Data = ypos.ToString("0.00");
+                                    dicCrossHairData[curStudy.InstanceId].Value = ypos.ToString("0.00");
                                 GetData(ref dicCrossHairData, r);
                             }
 
@@ -282,9 +282,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             // ball at Y 50.
                             Data_Y1 = new Point(pnt.X, currentObj.ActualHeight - (r.Quantity - Barsize) * Yratio);
 
-                            double delta = Barsize + ((s.InnerCanvas.ActualHeight - pnt.Y) / Yratio);
+                            double delta = Barsize + ((s.ChartCanvas.ActualHeight - pnt.Y) / Yratio);
                             if (dicCrossHairData.ContainsKey(curStudy.InstanceId))
-                                dicCrossHairData[curStudy.InstanceId].Data = delta.ToString("0.00");
+                                dicCrossHairData[curStudy.InstanceId].Value = delta.ToString("0.00");
 
                             // The volume readout is keyed by the study's first plot name plus the
                             // chart id. First() throws when the study has no plots, and the local
@@ -293,9 +293,9 @@ namespace Pelralix.TradeTiger.WpfChart
                             string plotName = firstPlot.Key;
                             if (s.ShowCrossHair)
                             {
-                                if (dicCrossHairDataUpper.ContainsKey(plotName + s.ChartID))
+                                if (dicCrossHairDataUpper.ContainsKey(plotName + s.ConnectedIndicator))
                                 {
-                                    CrossHairData volumeData = dicCrossHairDataUpper[plotName + s.ChartID];
+                                    CrossHairData volumeData = dicCrossHairDataUpper[plotName + s.ConnectedIndicator];
                                     long quantity = r.Quantity;
                                     volumeData.Value = quantity.ToString();
                                     // On candlestick charts, colour follows the bar's own
@@ -306,12 +306,12 @@ namespace Pelralix.TradeTiger.WpfChart
                                     {
                                         if (r.Close > r.Open)
                                         {
-                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.UpColor;
+                                            dicCrossHairDataUpper[plotName + s.ConnectedIndicator].ForeColor = s.UpColor;
                                             _blurFocusStroke = s.UpColor;
                                         }
                                         else
                                         {
-                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.DownColor;
+                                            dicCrossHairDataUpper[plotName + s.ConnectedIndicator].ForeColor = s.DownColor;
                                             _blurFocusStroke = s.DownColor;
                                         }
                                     }
@@ -319,22 +319,22 @@ namespace Pelralix.TradeTiger.WpfChart
                                     {
                                         if (r.Close < UIHelper.GetChartDataHolder(this).Data.DataHolder[index - 1].Close)
                                         {
-                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.DownColor;
+                                            dicCrossHairDataUpper[plotName + s.ConnectedIndicator].ForeColor = s.DownColor;
                                             _bgfocusedhairs = s.DownColor;
                                         }
                                         else if (r.Close > UIHelper.GetChartDataHolder(this).Data.DataHolder[index - 1].Close)
                                         {
-                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = s.UpColor;
+                                            dicCrossHairDataUpper[plotName + s.ConnectedIndicator].ForeColor = s.UpColor;
                                             _bgfocusedhairs = s.UpColor;
                                         }
                                         else
                                         {
-                                            dicCrossHairDataUpper[plotName + s.ChartID].Color = _bgfocusedhairs;
+                                            dicCrossHairDataUpper[plotName + s.ConnectedIndicator].ForeColor = _bgfocusedhairs;
                                         }
                                     }
                                     else
                                     {
-                                        dicCrossHairDataUpper[plotName + s.ChartID].Color = Brushes.White;
+                                        dicCrossHairDataUpper[plotName + s.ConnectedIndicator].ForeColor = Brushes.White;
                                     }
                                 }
                             }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     try
                                     {
-                                        if (DicStudies[s.ChartID] is FundamentalIndicator)
+                                        if (DicStudies[s.ConnectedIndicator] is FundamentalIndicator)
                                         {
                                             switch (pair.Key)
                                             {
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // uses the generic offset, while the readout uses the
                                     // PlottedAt offset.
                                     Data_Y1 = new Point(pnt.X, currentObj.ActualHeight - (rd.Result - Barsize) * Yratio);
-                                    if (DicStudies[s.ChartID] is FundamentalIndicator)
+                                    if (DicStudies[s.ConnectedIndicator] is FundamentalIndicator)
                                     {
                                         if (pair.Key.Equals(Constants.PLOT_NAME_OF_EARNINGS))
                                         {
@@ -433,17 +433,17 @@ namespace Pelralix.TradeTiger.WpfChart
                                     }
                                     // The data-window key for a plot is its name plus the
                                     // identifier of the last data series on this chart.
-                                    string nKeyTemp = UIHelper.GetComparisonIdentifier(s.ChartID, UIHelper.GetDataSeriesCount(s.ChartID) - 1, 1);
+                                    string nKeyTemp = UIHelper.GetComparisonIdentifier(s.ConnectedIndicator, UIHelper.GetDataSeriesCount(s.ConnectedIndicator) - 1, 1);
                                     if (oCursorType == WPFChartConstants.CursorTypes.PERMANENT && mnuRBand)
                                     {
-                                        double ypos = Barsize + ((s.InnerCanvas.ActualHeight - pnt.Y) / Yratio);
+                                        double ypos = Barsize + ((s.ChartCanvas.ActualHeight - pnt.Y) / Yratio);
                                         if (dicCrossHairData.ContainsKey(curStudy.InstanceId))
-                                            dicCrossHairData[curStudy.InstanceId].Data = ypos.ToString("0.00");
+                                            dicCrossHairData[curStudy.InstanceId].Value = ypos.ToString("0.00");
                                     }
 
                                     if (s.ShowCrossHair)
                                     {
-                                        if (dicCrossHairDataUpper.ContainsKey(pair.Key + s.ChartID))
+                                        if (dicCrossHairDataUpper.ContainsKey(pair.Key + s.ConnectedIndicator))
                                         {
                                             float plotValue = rd.Result;
                                             string strValue = plotValue.ToString("0.00");
@@ -452,12 +452,12 @@ namespace Pelralix.TradeTiger.WpfChart
                                                 float earningValue = rd.Result;
                                                 strValue = earningValue.ToString("0.00") + "%";
                                             }
-                                            dicCrossHairDataUpper[pair.Key + s.ChartID].Value = strValue;
+                                            dicCrossHairDataUpper[pair.Key + s.ConnectedIndicator].Value = strValue;
                                             // PlotColors is indexed by i, which counts only
                                             // non-empty plots. The colour array therefore has to
                                             // follow the same order as curStudy.Data, without the
                                             // empty entries.
-                                            dicCrossHairDataUpper[pair.Key + s.ChartID].Color = s.PlotColors[i];
+                                            dicCrossHairDataUpper[pair.Key + s.ConnectedIndicator].ForeColor = s.PlotColors[i];
                                         }
                                     }
 
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         double _x, _y;
                         bool _isExtended;
 
-                        Point mPosValidate = Mouse.GetPosition(s.InnerCanvas);
+                        Point mPosValidate = Mouse.GetPosition(s.ChartCanvas);
                         _x = mPosValidate.X;
                         tool.X2 = UIHelper.FindBarByXValue(this, _x);
 
@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             }
                             else
                             {
-                                Point mPosValidate1 = Mouse.GetPosition(s.InnerCanvas);
+                                Point mPosValidate1 = Mouse.GetPosition(s.ChartCanvas);
                                 tool.Y2 = UIHelper.GetListValueByY(this, mPosValidate1.Y, s);
                             }
                             _y = UIHelper.GetValidY(this, Convert.ToDouble(tool.Y2), s);
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 int _x;
                 double b1, b2;
 
-                Point mPosValidate = Mouse.GetPosition(s.InnerCanvas);
+                Point mPosValidate = Mouse.GetPosition(s.ChartCanvas);
                 _y1 = mPosValidate.X;
                 _y2 = 0;
                 // This mirrors the point-2 logic for point 1. Its X bar comes from the centre of
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                     else
                     {
-                        Point mPosValidate1 = Mouse.GetPosition(s.InnerCanvas);
+                        Point mPosValidate1 = Mouse.GetPosition(s.ChartCanvas);
                         gtool.Y1 = UIHelper.GetListValueByY(this, mPosValidate1.Y, s);
                     }
                     _y2 = UIHelper.GetValidY(this, Convert.ToDouble(gtool.Y1), s);

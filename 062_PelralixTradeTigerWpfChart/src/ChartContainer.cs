@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // The overlay shares the parent's position and chart count so it is laid out
                     // as part of that panel. It takes its caption from the first grid entry, not
                     // from its own caption.
-                    CanvasInfo.StudyCaptionText = _chartGrid[_chartGrid.Keys.First()].StudyCaptionText;
+                    CanvasInfo.ConnectedIndicator = _chartGrid[_chartGrid.Keys.First()].ConnectedIndicator;
                     CanvasInfo.CandleCanvasPosition = _chartGrid[CanvasInfo.ParentCanvasKey].CandleCanvasPosition;
                     CanvasInfo.NoOfCharts = _chartGrid[CanvasInfo.ParentCanvasKey].NoOfCharts;
                     CanvasInfo.IsOwnCanvas = false;
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
                 else
                 {
-                    CanvasInfo.StudyCaptionText = captionText;
+                    CanvasInfo.ConnectedIndicator = captionText;
                     CanvasInfo.IsOwnCanvas = true;
                     CanvasInfo.IsVisibilityEnabled = true;
                     // A separate panel takes the next free position and holds exactly one chart.
@@ -71,22 +71,22 @@ namespace Pelralix.TradeTiger.WpfChart
                 Brush InstStudyLine1Color = Brushes.Aqua;
                 Brush InstStudyLine2Color = Brushes.DarkSeaGreen;
                 Brush InstStudySignalLineColor = Brushes.RoyalBlue;
-                // StudyLineColor is read by index, one colour per study line. Bollinger bands swap
+                // studyColor is read by index, one colour per study line. Bollinger bands swap
                 // the first two entries so the first band line is aqua and the second is red.
                 // Every other study starts with red.
                 if (study.Study == Constants.StudyType.BollingerBand)
                 {
-                    CanvasInfo.StudyLineColor.Add(InstStudyLine1Color);
-                    CanvasInfo.StudyLineColor.Add(InstStudyForeGround);
-                    CanvasInfo.StudyLineColor.Add(InstStudyLine2Color);
-                    CanvasInfo.StudyLineColor.Add(InstStudySignalLineColor);
+                    CanvasInfo.studyColor.Add(InstStudyLine1Color);
+                    CanvasInfo.studyColor.Add(InstStudyForeGround);
+                    CanvasInfo.studyColor.Add(InstStudyLine2Color);
+                    CanvasInfo.studyColor.Add(InstStudySignalLineColor);
                 }
                 else
                 {
-                    CanvasInfo.StudyLineColor.Add(InstStudyForeGround);
-                    CanvasInfo.StudyLineColor.Add(InstStudyLine1Color);
-                    CanvasInfo.StudyLineColor.Add(InstStudyLine2Color);
-                    CanvasInfo.StudyLineColor.Add(InstStudySignalLineColor);
+                    CanvasInfo.studyColor.Add(InstStudyForeGround);
+                    CanvasInfo.studyColor.Add(InstStudyLine1Color);
+                    CanvasInfo.studyColor.Add(InstStudyLine2Color);
+                    CanvasInfo.studyColor.Add(InstStudySignalLineColor);
                 }
                 // The study is added to the chart, the grid and DicStudies before the layout
                 // check. The duplicate count below therefore already includes this study.
@@ -101,9 +101,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     if (ExceptionMessage.ShowMessage(Message.CurrentStudyAlreadyExist, Message.DontDisplayCurrentStudy, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
-                        // Answering Yes removes the study again, using CanvasInfo.StudyCaptionText
+                        // Answering Yes removes the study again, using CanvasInfo.ConnectedIndicator
                         // as the key. Answering No keeps both.
-                        this.RemoveStudy(CanvasInfo.StudyCaptionText);
+                        this.RemoveStudy(CanvasInfo.ConnectedIndicator);
                     }
                 }
                 #endregion
@@ -391,23 +391,23 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                if (DicStudies[cci.StudyCaptionText].StudyName != DicStudies[cci.StudyCaptionText].StudyName)
+                if (DicStudies[cci.ConnectedIndicator].StudyName != DicStudies[cci.ConnectedIndicator].StudyName)
                 {
                     return true;
                 }
 
                 // The MACD caption is matched case-insensitively. MACD is checked through its
                 // separate MacdStudyStyles collection.
-                if (string.Equals(cci.StudyCaptionText, "MACD", StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(cci.ConnectedIndicator, "MACD", StringComparison.OrdinalIgnoreCase))
                 {
-                    foreach (KeyValuePair<string, MacdStudyStyles> macdstudyStyles in DicModStudyInfoCollection[cci.StudyCaptionText].MacdStudyStyles)
+                    foreach (KeyValuePair<string, MacdStudyStyles> macdstudyStyles in DicModStudyInfoCollection[cci.ConnectedIndicator].DicMacdStudyStyles)
                     {
                         // Both the histogram colour and the MACD line colour are compared against
-                        // StudyLineColor[0]. The check is true unless both equal that first
+                        // studyColor[0]. The check is true unless both equal that first
                         // colour.
                         if (
-                            (!cci.StudyLineColor[0].Equals(ConvertFromHexadecimal(macdstudyStyles.Value.historgramUpColor))) ||
-                            (!cci.StudyLineColor[0].Equals(ConvertFromHexadecimal(macdstudyStyles.Value.MacdLineColor)))
+                            (!cci.studyColor[0].Equals(ConvertFromHexadecimal(macdstudyStyles.Value.historgramUpColor))) ||
+                            (!cci.studyColor[0].Equals(ConvertFromHexadecimal(macdstudyStyles.Value.MacdLineColor)))
                             )
                         {
                             return true;
@@ -420,9 +420,9 @@ namespace Pelralix.TradeTiger.WpfChart
                     // colour. If there are more styles than colours, the index throws. The
                     // exception is caught and the method returns false.
                     int count = 0;
-                    foreach (KeyValuePair<string, StudyStyles> studyStyles in DicModStudyInfoCollection[cci.StudyCaptionText].StudyStyles)
+                    foreach (KeyValuePair<string, StudyStyles> studyStyles in DicModStudyInfoCollection[cci.ConnectedIndicator].DicStudyStyles)
                     {
-                        if ((!cci.StudyLineColor[count].Equals(ConvertFromHexadecimal(studyStyles.Value.LineColor))))
+                        if ((!cci.studyColor[count].Equals(ConvertFromHexadecimal(studyStyles.Value.LineColor))))
                         {
                             return true;
                         }
@@ -450,42 +450,42 @@ namespace Pelralix.TradeTiger.WpfChart
                 var cci = (cCanvasInfo)customIndicator.Tag;
                 // A clone is stored so later changes in the window do not alter the saved
                 // settings.
-                DicModStudyInfoCollection[cci.StudyCaptionText] = (cStudyInfo)objStudyInfo.Clone();
+                DicModStudyInfoCollection[cci.ConnectedIndicator] = (cStudyInfo)objStudyInfo.Clone();
                 StaticFunctions.CloseWindow(customIndicator);
                 if (IsStudyPropertiesChanged(cci))
                 {
                     // A fresh study of the same type replaces the old one. The edited parameters
                     // are set before Initialize, and the tickers are set before Execute.
-                    DicStudies[cci.StudyCaptionText] = StudyHelper.CreateStudy(DicModStudyInfoCollection[cci.StudyCaptionText].Study.StudyType);
-                    DicStudies[cci.StudyCaptionText].Parameters = DicModStudyInfoCollection[cci.StudyCaptionText].Study.Parameters;
-                    DicStudies[cci.StudyCaptionText].Initialize();
-                    DicStudies[cci.StudyCaptionText].Tickers = StockSelectionHelper.GetStocks(this.WpfChartFormatIndicator).ToList();
-                    DicStudies[cci.StudyCaptionText].Execute();
+                    DicStudies[cci.ConnectedIndicator] = StudyHelper.CreateStudy(DicModStudyInfoCollection[cci.ConnectedIndicator].Study.StudyType);
+                    DicStudies[cci.ConnectedIndicator].Parameters = DicModStudyInfoCollection[cci.ConnectedIndicator].Study.Parameters;
+                    DicStudies[cci.ConnectedIndicator].Initialize();
+                    DicStudies[cci.ConnectedIndicator].Tickers = StockSelectionHelper.GetStocks(this.WpfChartFormatIndicator).ToList();
+                    DicStudies[cci.ConnectedIndicator].Execute();
                     // The colours are cleared and rebuilt from the edited styles, keeping the same
                     // index order that IsStudyPropertiesChanged relies on.
-                    cci.StudyLineColor.Clear();
+                    cci.studyColor.Clear();
 
-                    if (string.Equals(cci.StudyCaptionText, "MACD", StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(cci.ConnectedIndicator, "MACD", StringComparison.OrdinalIgnoreCase))
                     {
-                        foreach (KeyValuePair<string, MacdStudyStyles> macdstudyStyles in DicModStudyInfoCollection[cci.StudyCaptionText].MacdStudyStyles)
+                        foreach (KeyValuePair<string, MacdStudyStyles> macdstudyStyles in DicModStudyInfoCollection[cci.ConnectedIndicator].DicMacdStudyStyles)
                         {
                             // Each MACD style entry adds two colours: the histogram colour, then
                             // the MACD line colour. With several entries, HistogramColor and
                             // MacdLineColor keep the values from the last one.
-                            cci.StudyLineColor.Add(ConvertFromHexadecimal(macdstudyStyles.Value.historgramUpColor));
-                            cci.StudyLineColor.Add(ConvertFromHexadecimal(macdstudyStyles.Value.MacdLineColor));
+                            cci.studyColor.Add(ConvertFromHexadecimal(macdstudyStyles.Value.historgramUpColor));
+                            cci.studyColor.Add(ConvertFromHexadecimal(macdstudyStyles.Value.MacdLineColor));
                             cci.HistogramColor = ConvertFromHexadecimal(macdstudyStyles.Value.historgramUpColor);
                             cci.MacdLineColor = ConvertFromHexadecimal(macdstudyStyles.Value.MacdLineColor);
                         }
                     }
                     else
                     {
-                        foreach (KeyValuePair<string, StudyStyles> studyStyles in DicModStudyInfoCollection[cci.StudyCaptionText].StudyStyles)
+                        foreach (KeyValuePair<string, StudyStyles> studyStyles in DicModStudyInfoCollection[cci.ConnectedIndicator].DicStudyStyles)
                         {
-                            cci.StudyLineColor.Add(ConvertFromHexadecimal(studyStyles.Value.LineColor));
+                            cci.studyColor.Add(ConvertFromHexadecimal(studyStyles.Value.LineColor));
                         }
                     }
-                    // Styles are applied only after StudyLineColor holds the new colours.
+                    // Styles are applied only after studyColor holds the new colours.
                     this.SetStudyStyles(cci);
                     #region Paint Changed Study Unchanged Study region
                     // Repainting happens only for studies whose visibility is enabled.
