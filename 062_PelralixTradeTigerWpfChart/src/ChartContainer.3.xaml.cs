@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 cCanvasInfo objCanvasInfo = this.DicCanvasCollection[indicatorKey];
                 DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator] = new cStudyInfo() { };
                 DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].IStudy = DicStudies[objCanvasInfo.ConnectedIndicator];
-                DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Name = DicStudies[objCanvasInfo.ConnectedIndicator].Name;
+                DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].studyName = DicStudies[objCanvasInfo.ConnectedIndicator].StudyName;
                 DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Parameters = string.Empty;
                 DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].Class = string.Empty;
 
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // constructor puts in DicStudyStyles.
                 if (DicModStudyInfoCollection[objCanvasInfo.ConnectedIndicator].DicStudyStyles.Count < 1)
                 {
-                    foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.ConnectedIndicator].ResultCollection)
+                    foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.ConnectedIndicator].ResultData)
                     {
                         // SAR keeps two colours, taken from the Fill of the first and last shape
                         // drawn for the plot; every other study keeps one colour, taken from the
@@ -92,15 +92,15 @@ namespace Pelralix.TradeTiger.WpfChart
                 // List entries are "StudyName.PlotKey", except SAR, which adds the bare study name
                 // once per plot. lbPlots_SelectionChanged splits on the '.' to find the plot, so a
                 // study name containing '.' would pick the wrong key.
-                foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.ConnectedIndicator].ResultCollection)
+                foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.ConnectedIndicator].ResultData)
                 {
                     if (objCanvasInfo.ConnectedIndicator.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
                     {
-                        lstCommonPatternList.Add(objStudyInfo.IStudy.Name);
+                        lstCommonPatternList.Add(objStudyInfo.IStudy.StudyName);
                     }
                     else
                     {
-                        lstCommonPatternList.Add(objStudyInfo.IStudy.Name + "." + item.Key);
+                        lstCommonPatternList.Add(objStudyInfo.IStudy.StudyName + "." + item.Key);
                     }
                 }
                 int j = 0;

@@ -146,8 +146,8 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 // Studies whose chart id is not registered are skipped before any scale is read.
                 if (!DicICharts.ContainsKey(s.ConnectedIndicator)) return;
-                double Barsize = DicICharts[s.ConnectedIndicator].XScaleValue;
-                double Yratio = DicICharts[s.ConnectedIndicator].YScaleValue;
+                double Barsize = DicICharts[s.ConnectedIndicator].dataMin;
+                double Yratio = DicICharts[s.ConnectedIndicator].areaPerPoint;
                 Point pnt = Mouse.GetPosition(currentObj);
                 Point Data_Y1 = default(Point);
 
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // Positions left of the first bar or right of the last map outside DataHolder. In
                 // that case nothing is updated, although trackerBallIndex has already been stored.
                 if (index >= UIHelper.GetChartDataHolder(this).Data.DataHolder.Count || index < 0) return;
-                Constants.StudyType type = DicStudies[s.ConnectedIndicator].Type;
+                Constants.StudyType type = DicStudies[s.ConnectedIndicator].Study;
                 IStudy curStudy = DicStudies[s.ConnectedIndicator];
                 r = UIHelper.GetChartDataHolder(this).Data.DataHolder[index];
                 switch (type)

@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // A fresh study of the same type replaces the old one. The edited parameters
                     // are set before Initialize, and the tickers are set before Execute.
                     DicStudies[cci.ConnectedIndicator] = StudyHelper.CreateStudy(DicModStudyInfoCollection[cci.ConnectedIndicator].Study.StudyType);
-                    DicStudies[cci.ConnectedIndicator].Parameters = DicModStudyInfoCollection[cci.ConnectedIndicator].Study.Parameters;
+                    DicStudies[cci.ConnectedIndicator].Parameter = DicModStudyInfoCollection[cci.ConnectedIndicator].Study.Parameters;
                     DicStudies[cci.ConnectedIndicator].Initialize();
                     DicStudies[cci.ConnectedIndicator].Tickers = StockSelectionHelper.GetStocks(this.WpfChartFormatIndicator).ToList();
                     DicStudies[cci.ConnectedIndicator].Execute();
