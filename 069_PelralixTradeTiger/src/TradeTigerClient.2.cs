@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(5892), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(5892), ex);
 			}
 		}
 		internal void ShowXltCallLog(List<XltCallLogs> callLogs)
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(5963), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(5963), ex);
 			}
 		}
 		/// <summary>
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ConsoleText(StringTable.Get(6030) + ex.StackTrace);
+				GeneralEvents.Reference.WriteLog(StringTable.Get(6030) + ex.StackTrace);
 			}
 		}
 		internal void InitOddEnhancer(Constants.eAccessModule pType)
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ConsoleText(StringTable.Get(6030) + ex.StackTrace);
+				GeneralEvents.Reference.WriteLog(StringTable.Get(6030) + ex.StackTrace);
 			}
 		}
 		internal void InitXltCallGenerate()
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ConsoleText(StringTable.Get(6121) + ex.StackTrace);
+				GeneralEvents.Reference.WriteLog(StringTable.Get(6121) + ex.StackTrace);
 			}
 		}
 		private void OnIgniteCallLink(Tuple<int, IgniteCall, IgniteHitList> callInfo, Constants.eAccessModule prodType)
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(6208), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(6208), ex);
 			}
 		}
 		private void ExportIgniteCallPerformance(object sender)
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(6359), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(6359), ex);
 			}
 		}
 		private void ExportIgniteCalls(object sender)
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(6524), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(6524), ex);
 			}
 		}
 		/// <summary>
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(ex);
+				GeneralEvents.Reference.LogException(ex);
 			}
 		}
 		private void UpdateIgniteCallStatus(List<int> CallID, int ReportState, int eType)
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ConsoleText(StringTable.Get(6924) + ex.StackTrace);
+				GeneralEvents.Reference.WriteLog(StringTable.Get(6924) + ex.StackTrace);
 			}
 		}
 		private void ClearIgniteScannerData()
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ConsoleText(StringTable.Get(7021) + ex.StackTrace);
+				GeneralEvents.Reference.WriteLog(StringTable.Get(7021) + ex.StackTrace);
 			}
 		}
 		/// <summary>
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ConsoleText(StringTable.Get(6030) + ex.StackTrace);
+				GeneralEvents.Reference.WriteLog(StringTable.Get(6030) + ex.StackTrace);
 			}
 		}
 		private void OnIgniteCallStatusReceived(string response, Constants.TradeRequestTranCode tranCode)
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7136), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7136), ex);
 			}
 		}
 		/// <summary>
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7249), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7249), ex);
 			}
 		}
 		public void XltCallLog(List<XltCallLogs> lstData)
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(ex);
+				GeneralEvents.Reference.LogException(ex);
 			}
 			return false;
 		}
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7327), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7327), ex);
 			}
 		}
 		internal void CreateManagementDashboard()
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7406), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7406), ex);
 			}
 		}
 		internal void OpenOptionCallGeneration(bool isNewCall)
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7493), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7493), ex);
 			}
 		}
 		internal void LoadXltOptionCalls()
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7582), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7582), ex);
 			}
 		}
 		private void PlaceXltOptionBasketOrder(string data)
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7673), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7673), ex);
 			}
 		}
 		/// <summary>
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7738), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7738), ex);
 			}
 		}
 		private void LoadInAdvanceOptionChain(bool IsRemove, MarketWatchItem marketWatchItem)
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7849), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7849), ex);
 			}
 			return false;
 		}
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(7908), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(7908), ex);
 			}
 		}
 		/// <summary>
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8050), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8050), ex);
 			}
 		}
 		public void UnsubscribeCallWatchEvents()
@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8137), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8137), ex);
 			}
 		}
 		private void OnFetchUserSettings()
@@ -730,7 +730,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8223), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8223), ex);
 			}
 		}
 		private void PlaceTradeHunterOrder(IOrder order, Tick md)
@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8332), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8332), ex);
 			}
 		}
 		private void PlaceTradeHunterPerformanceOrder(IOrder order, Tick md)
@@ -752,7 +752,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8431), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8431), ex);
 			}
 		}
 		internal void InitTradeHunterLevelWatch()
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8554), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8554), ex);
 			}
 		}
 		/// <summary>
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8643), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8643), ex);
 			}
 		}
 		/// <summary>
@@ -805,7 +805,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8720), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8720), ex);
 			}
 		}
 		/// <summary>
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				MiscRoutines.ClientException(StringTable.Get(8795), ex);
+				GeneralEvents.Reference.LogException(StringTable.Get(8795), ex);
 			}
 		}
 	}

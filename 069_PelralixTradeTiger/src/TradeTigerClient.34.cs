@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger
 		{
 			// The post-increment gives each heat map a distinct name: with HeatmapCount at 2 the
 			// name is "HeatMap2", and the count becomes 3.
-			MainWindow.Reference.AddHeatMap("HeatMap" + (this.feedaccessor.HeatmapCount++), "1Tick Graph", mItem, 0, null);
+			MainWindow.Reference.AddHeatMap("HeatMap" + (this.FeedServerExchanges.HeatmapCount++), "1Tick Graph", mItem, 0, null);
 		}
 
 		#endregion MethodsForHeatMap
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
 				// Only the first container whose base is a "1Tick Graph" becomes LastFocusChart,
 				// and the loop stops there. A graph whose Tag is null also stops the search, with
 				// nothing counted.
-				foreach (GraphContainer graph in this.feedaccessor.DicGraphCollection.Values)
+				foreach (GraphContainer graph in this.FeedServerExchanges.DicGraphCollection.Values)
 				{
 					GraphBaseContainer graphBaseContainer = null;
 					// Parent must be read on the control's own thread, so the lookup is marshalled
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
 								// RecentlyOpenedGraph is already set before this lookup. If the
 								// window name is not a key in the dictionary, the error is
 								// reported and the loop still counts a match.
-								LastFocusChart = this.feedaccessor.DicGraphCollection[Constants.RecentlyOpenedGraph];
+								LastFocusChart = this.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
 							}
 							catch (Exception ex)
 							{
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger
 				}
 				// The chart is cleared unless a 1Tick graph was found, and a found graph keeps it.
 				// The second Count check repeats the first and never changes the result.
-				if (this.feedaccessor.DicGraphCollection.Count == 0)
+				if (this.FeedServerExchanges.DicGraphCollection.Count == 0)
 				{
 					isClearChart = true;
 				}
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger
 				{
 					isClearChart = false;
 				}
-				if (this.feedaccessor.DicGraphCollection.Count == 0)
+				if (this.FeedServerExchanges.DicGraphCollection.Count == 0)
 				{
 					isClearChart = true;
 				}
@@ -755,27 +755,27 @@ namespace Pelralix.TradeTiger
 				{
 					case Constants.TradeRequestTranCode.OrderDetail:
 					case Constants.TradeRequestTranCode.OrdersWithCharges:
-						NCReportWindow.AcceptOrderDetailList(this.RMSLogin.NCTradeExchange.OrderDetailsList);
+						NCReportWindow.AcceptOrderDetailList(this.TradingServerExchanges.NCTradeExchange.OrderDetailsList);
 						break;
 
 					case Constants.TradeRequestTranCode.TradeDetails:
-						NCReportWindow.AcceptTradeReportList(this.RMSLogin.NCTradeExchange.TradeReportList);
+						NCReportWindow.AcceptTradeReportList(this.TradingServerExchanges.NCTradeExchange.TradeReportList);
 						break;
 
 					case Constants.TradeRequestTranCode.BackOfficeLedgerReport:
-						NCReportWindow.AcceptBackOfficeLedgerList(this.RMSLogin.NCTradeExchange.SObligationReportList);
+						NCReportWindow.AcceptBackOfficeLedgerList(this.TradingServerExchanges.NCTradeExchange.SObligationReportList);
 						break;
 
 					case Constants.TradeRequestTranCode.NetLedgerReport:
-						NCReportWindow.AcceptNetObligationReportList(this.RMSLogin.NCTradeExchange.ObligationReportList);
+						NCReportWindow.AcceptNetObligationReportList(this.TradingServerExchanges.NCTradeExchange.ObligationReportList);
 						break;
 
 					case Constants.TradeRequestTranCode.DPDetails:
-						NCReportWindow.AcceptDPDetailReportList(this.RMSLogin.NCTradeExchange.DPDetailReportList);
+						NCReportWindow.AcceptDPDetailReportList(this.TradingServerExchanges.NCTradeExchange.DPDetailReportList);
 						break;
 
 					case Constants.TradeRequestTranCode.SRDetails:
-						NCReportWindow.AcceptSRDetailReportList(this.RMSLogin.NCTradeExchange.SRDetailReportList);
+						NCReportWindow.AcceptSRDetailReportList(this.TradingServerExchanges.NCTradeExchange.SRDetailReportList);
 						break;
 				}
 

@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger
                 {
 
                     string[] args = new[] { request };
-                    Utility.OpenExternalApplication(GlobalData.Instance.Reference, args, FoldersPath.EndOfDayApp,
+                    Utility.OpenExternalApplication(MainWindow.Reference, args, FoldersPath.EndOfDayApp,
                         Pelralix.TradeTiger.Links.WebLinks.OpenSecure);
                 }
                 else
@@ -140,14 +140,14 @@ namespace Pelralix.TradeTiger
                     // While the terminal is locked, the unlock prompt is shown first. The
                     // end-of-day tool starts only if that prompt reports success.
                     ShowLockMarketWatch(this, Constants.TerminalLocked);
-                    if (GlobalData.Instance.Reference.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         string[] args = new[] { request };
-                        Utility.OpenExternalApplication(GlobalData.Instance.Reference, args, FoldersPath.EndOfDayApp,
+                        Utility.OpenExternalApplication(MainWindow.Reference, args, FoldersPath.EndOfDayApp,
                             Pelralix.TradeTiger.Links.WebLinks.OpenSecure);
                         // The unlock flag is reset after use so that one unlock does not let a
                         // later request skip the prompt.
-                        GlobalData.Instance.Reference.IsUnlockSucces = false;
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
         {
             // Both exchange-mode branches currently do the same thing: they load the journal file
             // and then seed both values with 100000.
-            if (Common.Utility.ValueAtPosition(GlobalData.Instance.Reference.LabelExCodeName.Content, Constants.ApplicationMode.NSEF))
+            if (Common.Utility.ValueAtPosition(MainWindow.Reference.LabelExCodeName.Content, Constants.ApplicationMode.NSEF))
             {
                 // The values are seeded and recalculated only when the journal file loads. If
                 // loading fails, the report keeps whatever it held before.
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger
                 SubscriptionPopUp subscriptionMsg = new SubscriptionPopUp(SubscriptionMessage.RSMsg, SubscriptionMessage.SubscribeContent, (int)Constants.TTModules.RelativeStrength, true);
                 subscriptionMsg.Title = SubscriptionMessage.RSTitle;
                 subscriptionMsg.OnSubscriptionReq = new SubscriptionPopUp.OnSubscriptionReqHandler(this.BuildQueryForSubsRequest);
-                GlobalData.Instance.Reference.objSubscription = subscriptionMsg;
+                MainWindow.Reference.objSubscription = subscriptionMsg;
                 var result = subscriptionMsg.ShowDialog();
         }
 
@@ -252,10 +252,10 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Utility.ManageTabview(GlobalData.Instance.Reference, Constants.TRADE_JOURNAL);
+                Utility.ManageTabview(MainWindow.Reference, Constants.TRADE_JOURNAL);
                 // The visibility result is not used. The call is made for whatever effect it has
                 // on the trade-journal tab.
-                bool isValid = Utility.CheckIsTabVisible(GlobalData.Instance.Reference, Constants.TRADE_JOURNAL, true);
+                bool isValid = Utility.CheckIsTabVisible(MainWindow.Reference, Constants.TRADE_JOURNAL, true);
 
             }
             catch (Exception ex)
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger
                     {
                         // There is no tab for this type yet, so it is created under the type name
                         // before the scrips are added.
-                        Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
+                        Utility.AddToMarketWatchWindow(MainWindow.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
                         Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
                         FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                     }
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger
                 {
                     // When no market-watch tabs exist at all, the key lookup is skipped and the
                     // tab is created directly.
-                    Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
+                    Utility.AddToMarketWatchWindow(MainWindow.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
                     Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
                     FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                 }
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger
         private void UcRelativeStrength_OnMarketDepth(object sender, string index, string exCode)
         {
             // Best-five market depth is requested only when the user setting allows it.
-            if (GlobalData.Instance.ShowBest5Bid)
+            if (Global.UserSettings.Reference.ShowBest5Bid)
             {
                 Request_From_RS_To_MC_FOR_BEST_5(this, index, exCode, false, null, Constants.TTModules.RelativeStrength);
             }
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger
         {
             // The chart request is sent only when charts are enabled. The admin report,
             // relative-strength and trade-calculator panels all share this handler.
-            if (GlobalData.Instance.ShowChart)
+            if (Global.UserSettings.Reference.ShowChart)
             {
                 Request_From_RS_To_MC_FOR_CHART(this, index, exCode, false, false, false, false, null, null);
             }
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger
 
         private void UcOptionChain_OnInitSpanCalculator(object sender)
         {
-            ManageSpan(GlobalData.Instance.Reference, null, null);
+            ManageSpan(MainWindow.Reference, null, null);
         }
 
         internal void SwitchToOptionChainCntrl(Tick objTick, string docId)
@@ -741,13 +741,13 @@ namespace Pelralix.TradeTiger
                 // False opens the add-scrip tab and points it at relative strength.
                 if (responseAddScrip)
                 {
-                    Utility.MarketWatchActive(GlobalData.Instance.Reference, ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH).ToString(), null, false);
+                    Utility.MarketWatchActive(MainWindow.Reference, ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH).ToString(), null, false);
                     Utility.ManageTabview(this, Constants.TRADE_JOURNAL);
                 }
                 else
                 {
-                    Utility.ManageTabview(GlobalData.Instance.Reference, Constants.ADD_SCRIP);
-                    bool isValid = Utility.CheckIsTabVisible(GlobalData.Instance.Reference, Constants.ADD_SCRIP, true);
+                    Utility.ManageTabview(MainWindow.Reference, Constants.ADD_SCRIP);
+                    bool isValid = Utility.CheckIsTabVisible(MainWindow.Reference, Constants.ADD_SCRIP, true);
                     Utility.ActiveRelativeStrength(UCTCAddScrip);
                 }
             }

@@ -243,11 +243,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Reference.ToolWndOrderNew == null)
+                if (MainWindow.Reference.ToolWndOrderNew == null)
                 {
                     return;
                 }
-                ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
+                ToolWindowContainer toolWindowContainer = MainWindow.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
                     Logger.Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (frameworkElements.ContainsKey("SP_Title"))
                 {
-                    OrderControlNew order = TradeTigerClient.Reference.ToolWndOrderNew.Content as OrderControlNew;
+                    OrderControlNew order = MainWindow.Reference.ToolWndOrderNew.Content as OrderControlNew;
                     if (order != null)
                     {
                         if (order.MaxProperties != null)
@@ -308,11 +308,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Reference.ToolWndOrderNew == null)
+                if (MainWindow.Reference.ToolWndOrderNew == null)
                 {
                     return;
                 }
-                ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
+                ToolWindowContainer toolWindowContainer = MainWindow.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
                     Logger.Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger
                 {
                     // If the top bar cannot be found, the tool window is switched to auto-size and
                     // the button state is left unchanged.
-                    TradeTigerClient.Reference.ToolWndOrderNew.FloatSizingBehavior = FloatSizingBehavior.AutoSize;
+                    MainWindow.Reference.ToolWndOrderNew.FloatSizingBehavior = FloatSizingBehavior.AutoSize;
                     return;
                 }
                 Dictionary<string, UIElement> frameworkElements = new Dictionary<string, UIElement>();
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
 
                 if (frameworkElements.ContainsKey("BT_CashOrderEnable"))
                 {
-                    OrderControlNew order = TradeTigerClient.Reference.ToolWndOrderNew.Content as OrderControlNew;
+                    OrderControlNew order = MainWindow.Reference.ToolWndOrderNew.Content as OrderControlNew;
                     if (order != null)
                     {
                         ((TitleBarButton)frameworkElements["BT_CashOrderEnable"]).IsEnabled = !order.IsCashMargin;
@@ -536,9 +536,9 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                if (TradeTigerClient.Reference.ToolWndOrderNew != null)
+                if (MainWindow.Reference.ToolWndOrderNew != null)
                 {
-                    ToolWindowContainer toolWinMax = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
+                    ToolWindowContainer toolWinMax = MainWindow.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                     // This branch runs only while the window is docked, meaning its container is
                     // not hosted in a RaftingHost. A window that already floats is resized through
                     // its RaftingWindow below, so its position is kept.
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger
                             // height from the top-left. On a 1920x1080 screen that is (384, 540).
                             // The size computed above is applied in the same call, so the height
                             // switch must finish before this line.
-                            TradeTigerClient.Reference.ToolWndOrderNew.Float(new Point(SystemParameters.PrimaryScreenWidth - (SystemParameters.PrimaryScreenWidth * 0.8), SystemParameters.PrimaryScreenHeight - (SystemParameters.PrimaryScreenHeight * 0.50)), ordWindowSize);
+                            MainWindow.Reference.ToolWndOrderNew.Float(new Point(SystemParameters.PrimaryScreenWidth - (SystemParameters.PrimaryScreenWidth * 0.8), SystemParameters.PrimaryScreenHeight - (SystemParameters.PrimaryScreenHeight * 0.50)), ordWindowSize);
                         }
                         catch (Exception ex)
                         {
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger
                     // container under a RaftingHost. The rafting window is then found through
                     // RaftingHost and RaftingWindow so that an already floating window is resized
                     // directly.
-                    toolWinMax = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
+                    toolWinMax = MainWindow.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                     if (toolWinMax != null)
                     {
                         RaftingHost host = toolWinMax.Parent as RaftingHost;
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger
                 // The maximised title is refreshed even when no size change happened. OrderWindow
                 // must already exist here, because a null OrderWindow throws and the exception is
                 // only logged.
-                TradeTigerClient.Reference.SetMaxTitle(TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer, advOrderType, OrderWindow.MaxProperties);
+                TradeTigerClient.Reference.SetMaxTitle(MainWindow.Reference.ToolWndOrderNew.Parent as ToolWindowContainer, advOrderType, OrderWindow.MaxProperties);
             }
             catch (Exception ex)
             {

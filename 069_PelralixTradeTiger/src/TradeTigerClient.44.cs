@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				List<Global.MarketWatchItem> itemList = CHelper.SubscribeUnsubscribeScrip(ExchangeMap, optionSheetScrips, IsSubscribe, Global.Constants.TTModules.OptionChain);
+				List<Global.MarketWatchItem> itemList = CHelper.SubscribeUnsubscribeScrip(FeedServerExchanges, optionSheetScrips, IsSubscribe, Global.Constants.TTModules.OptionChain);
 			}
 			catch (Exception Ex)
 			{
@@ -332,30 +332,30 @@ namespace Pelralix.TradeTiger
 			try
 			{
 				DataModel.MarketWatchVO marketWatchVO = null;
-				if (Instance.MarketWatchScripSubscriptionList.Contains(optiontype))
+				if (Reference.MarketWatchScripSubscriptionList.Contains(optiontype))
 				{
 					bool flag;
 					switch (strike)
 					{
 					case "Nse":
-						flag = ExchangeMap.NCExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						flag = FeedServerExchanges.NCExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
 						break;
 					case "NFO":
-						flag = ExchangeMap.NFExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						flag = FeedServerExchanges.NFExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
 						break;
 					case "NCD":
-						flag = ExchangeMap.RNExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						flag = FeedServerExchanges.RNExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
 						break;
 					case "BFO":
-						flag = ExchangeMap.RMExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						flag = FeedServerExchanges.RMExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
 						break;
 					case "Mcx":
-						flag = ExchangeMap.MXExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						flag = FeedServerExchanges.MXExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
 						break;
 					// Any unrecognised exchange code falls back to the NC exchange collection, so
 					// an unknown code looks up the wrong collection instead of failing.
 					default:
-						flag = ExchangeMap.NCExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						flag = FeedServerExchanges.NCExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
 						break;
 					}
 					if (marketWatchVO != null)
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger
 				}
 				else if (optiontype != null)
 				{
-					FeedServerExchanges currentFeedExchanges = ExchangeMap;
+					FeedServerExchanges currentFeedExchanges = FeedServerExchanges;
 					Global.MarketWatchItem item = new Global.MarketWatchItem();
 					item.Segment = Global.Constants.GetProductType(strike);
 					item.FExch = strike;
@@ -516,10 +516,10 @@ namespace Pelralix.TradeTiger
 				pelraLixComponentsController.AddScripToDefaultExchange(this, marketWatchGroupName, marketWatchTabName, false, Global.Constants.TTModules.OptionChain, false);
 				break;
 			case "marketdepth":
-				Instance.CreateMarketDepthControlWithScripInfo(marketWatchGroupName, marketWatchTabName, Global.Constants.TTModules.OptionChain);
+				Reference.CreateMarketDepthControlWithScripInfo(marketWatchGroupName, marketWatchTabName, Global.Constants.TTModules.OptionChain);
 				break;
 			case "adv ticker":
-				Instance.LoadAdvTicker(marketWatchGroupName, marketWatchTabName, false, false, false, false, null, null);
+				Reference.LoadAdvTicker(marketWatchGroupName, marketWatchTabName, false, false, false, false, null, null);
 				break;
 			}
 		}
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger
 						// The heatmap name gets a running suffix from HeatmapCount, which is
 						// incremented after use. For example, a count of 3 yields name + "3" and
 						// leaves the count at 4, so each heatmap opened gets a distinct name.
-						MainWindow.Reference.LoadAggregateOIHeatmapChartBook(Common.Constants.AggregateOIHeatmap + ExchangeMap.HeatmapCount++, Constants.HeatMap, curRowData, 0, null);
+						MainWindow.Reference.LoadAggregateOIHeatmapChartBook(Common.Constants.AggregateOIHeatmap + FeedServerExchanges.HeatmapCount++, Constants.HeatMap, curRowData, 0, null);
 						break;
 					}
 				}
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger
 			bool createNew = true;
 			try
 			{
-				foreach (GraphContainer value in CHelper.GetInstance(Instance).DicGraphCollection.Values)
+				foreach (GraphContainer value in FeedServerExchanges.DicGraphCollection.Values)
 				{
 					GraphBaseContainer grphWndForm = null;
 					// The graph control belongs to Windows Forms, so its parent chain is read on
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
 					Global.Constants.RecentlyOpenedGraph = toolWindow.Name;
 					try
 					{
-						Instance.LastFocusChart = pelraLixComponentsController.FindUniqueGraphInstance<GraphContainer>(CHelper.GetInstance(Instance).DicGraphCollection, Global.Constants.RecentlyOpenedGraph);
+						Reference.LastFocusChart = pelraLixComponentsController.FindUniqueGraphInstance<GraphContainer>(FeedServerExchanges.DicGraphCollection, Global.Constants.RecentlyOpenedGraph);
 					}
 					catch (Exception ex2)
 					{
@@ -639,7 +639,7 @@ namespace Pelralix.TradeTiger
 					chartWindowCount++;
 					break;
 				}
-				if (CHelper.GetInstance(Instance).DicGraphCollection.Count == 0)
+				if (FeedServerExchanges.DicGraphCollection.Count == 0)
 				{
 					createNew = true;
 				}
@@ -647,13 +647,13 @@ namespace Pelralix.TradeTiger
 				{
 					createNew = chartWindowCount == 0;
 				}
-				if (CHelper.GetInstance(Instance).DicGraphCollection.Count == 0)
+				if (FeedServerExchanges.DicGraphCollection.Count == 0)
 				{
 					createNew = true;
 				}
 				// When the user setting hides charts, the search above still runs and updates the
 				// recently opened graph, but no chart is opened.
-				if (Common.UserSettingsBusinessLogic.GetInstance().ShowChart)
+				if (Global.UserSettings.Reference.ShowChart)
 				{
 					OpenChart(chartBookName, scripName, createNew, IsFrompopup: false, IsPreviousChart: false, IsMultiChart: false, "Heatmap", curRowData);
 				}
@@ -714,7 +714,7 @@ namespace Pelralix.TradeTiger
 					ScripCode = indexVoControl.Value.ScripCode
 				});
 			}
-			List<Global.MarketWatchItem> itemList = CHelper.SubscribeUnsubscribeScrip(ExchangeMap, indexExeSubUnSubList, IsSubscribe, Global.Constants.TTModules.ExchangeIndices);
+			List<Global.MarketWatchItem> itemList = CHelper.SubscribeUnsubscribeScrip(FeedServerExchanges, indexExeSubUnSubList, IsSubscribe, Global.Constants.TTModules.ExchangeIndices);
 		}
 
 		internal void InitSpanCalculator()

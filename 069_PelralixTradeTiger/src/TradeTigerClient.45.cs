@@ -204,27 +204,27 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (NewsEvents == null)
+                if (NEevents == null)
                 {
-                    NewsEvents = new NewsEvents();
-                    this.NewsEvents.CloseHandler += new RoutedEventHandler(Close_Handler);
-                    this.NewsEvents.OnRequest += new NewsEvents.OnRequestHandler(NewsEvents_OnRequest);
-                    this.NewsEvents.FeedRequest += new NewsEvents.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
-                    this.NewsEvents.OnScripAddedAfterSorting += new NewsEvents.OnScripAddedAfterSortingNewsNEventsHanlder(MarketWatch_OnScripAddedAfterSorting); ;
-                    this.NewsEvents.OnNewsMarketDepthHandler += new NewsEvents.OnNewsMarketDepthHandler(NewsEvents_OnNewsDepthHandler);
-                    this.NewsEvents.OnAddScripHandler += new NewsEvents.OnAddScripHandler(MarketWatch_OnAddScripHandler);
-                    this.NewsEvents.OnTodaysEventsRequest += new EventHandler(NewsEvents_Changed);
+                    NEevents = new NewsEvents();
+                    this.NEevents.CloseHandler += new RoutedEventHandler(Close_Handler);
+                    this.NEevents.OnRequest += new NewsEvents.OnRequestHandler(NewsEvents_OnRequest);
+                    this.NEevents.FeedRequest += new NewsEvents.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                    this.NEevents.OnScripAddedAfterSorting += new NewsEvents.OnScripAddedAfterSortingNewsNEventsHanlder(MarketWatch_OnScripAddedAfterSorting); ;
+                    this.NEevents.OnNewsMarketDepthHandler += new NewsEvents.OnNewsMarketDepthHandler(NewsEvents_OnNewsDepthHandler);
+                    this.NEevents.OnAddScripHandler += new NewsEvents.OnAddScripHandler(MarketWatch_OnAddScripHandler);
+                    this.NEevents.OnTodaysEventsRequest += new EventHandler(NewsEvents_Changed);
                     // The tab-switching events live on a shared runtime object, not on the news
                     // window. They are attached together with the window, inside the same
                     // once-only guard.
                     ClientRuntimeVars.switchingTabs.NewsEventsScripSelected += new EventHandler(NewsEvents_ScripSelected);
-                    NewsEvents._OnDetailRequestHandler += new NewsEvents.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
+                    NEevents._OnDetailRequestHandler += new NewsEvents.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
                     ClientRuntimeVars.switchingTabs.NewsEventsTabChange += new EventHandler(NewsEvents_TabChange);
                     // All three event windows get their DPSR scrip list from
                     // CorporateEvents_onDPSR.
-                    NewsEvents.onDPSR += CorporateEvents_onDPSR;
-                    this.NewsEvents.OnViewChart += new NewsEvents.OnViewChartHandler(OnViewChartHandler);
-                    NewsEvents.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+                    NEevents.onDPSR += CorporateEvents_onDPSR;
+                    this.NEevents.OnViewChart += new NewsEvents.OnViewChartHandler(OnViewChartHandler);
+                    NEevents.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
 
                 }
             }
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
                     // The news window gets the today's events instance only if
                     // OpenNewTodaysEventsWindow has already created it; until then nothing is
                     // assigned.
-                    NewsEvents.todaysEvents = NETodaysEvents;
+                    NEevents.todaysEvents = NETodaysEvents;
                 }
             }
             catch (Exception ex)

@@ -117,14 +117,14 @@ namespace Pelralix.TradeTiger
             {
                 // Only the stack trace is logged, not the message. Execution then continues to the
                 // order-window step.
-                WriteToFile.Instance().WriteLog(ex.StackTrace);
+                GeneralEvents.Reference.WriteLog(ex.StackTrace);
             }
 
             // The order window is enabled only when regVal is non-empty and the best-five-bid
             // setting is on. regVal must not be null here, because this check is outside the try.
             if (regVal.Length > 0)
             {
-                if (SettingsHelper.Instance().ShowBest5Bid == true)
+                if (Global.UserSettings.Reference.ShowBest5Bid == true)
                 {
                     SLOrderWindow.EnableDisable(this, name, regVal, false, null, Constants.TTModules.SLOrder);
                 }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger
             
             try
             {
-                if (SettingsHelper.Instance().ShowChart == true)
+                if (Global.UserSettings.Reference.ShowChart == true)
                 {
                     // A graph key is taken before the inputs are validated, so a key is used up
                     // even when nothing loads.
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
 
         }
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
         }
 
@@ -227,11 +227,11 @@ namespace Pelralix.TradeTiger
                 string subSeg = regVal.Split('|')[5].Split('$')[2];
                 if (subSeg.Equals(UI.FUTIDX))
                 {
-                    WriteToFile.Instance().WriteDebug(UI.Sell + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
+                    GeneralEvents.Reference.Debug(UI.Sell + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
                 }
                 else
                 {
-                    WriteToFile.Instance().WriteDebug(UI.BuyWithTabs + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
+                    GeneralEvents.Reference.Debug(UI.BuyWithTabs + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
                 }
 
                 // In a UI.Normal list the first five '$' items are the underlying and header data
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
         }
         /// <summary>
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
             return invisible;
         }
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile wf = WriteToFile.Instance();
+                GeneralEvents wf = GeneralEvents.Reference;
                 wf.Write(ex);
             }
         }
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void OpenChartFromTicker(object e, string name, string regVal)
         {
-            if (SettingsHelper.Instance().ShowChart == true)
+            if (Global.UserSettings.Reference.ShowChart == true)
             {
                 GraphKey graph = GraphHelper.GetNextGraphKey(); //graph key    
                 graph.Token = name;

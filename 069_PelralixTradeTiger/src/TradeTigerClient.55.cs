@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger
             {
                 // The chart that raised the event is left out of the filter. That way the chart
                 // which started the unlink keeps its own link state.
-                IEnumerable<GraphContainer> LinkedGraph = DicExchangeXChange.DicGraphCollection.Values.Where(LinkedScrip => LinkedScrip.IsLinkWindow == true && LinkedScrip != e);
+                IEnumerable<GraphContainer> LinkedGraph = FeedServerExchanges.DicGraphCollection.Values.Where(LinkedScrip => LinkedScrip.IsLinkWindow == true && LinkedScrip != e);
                 foreach (GraphContainer objUnLink in LinkedGraph)
                 {
                     if (objUnLink != e)
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger
                 // This runs over every chart, not only the ones that were unlinked. Option charts
                 // are reset and repainted and, when flag is set, the link colour is reapplied,
                 // whatever their link state.
-                foreach (var graph in DicExchangeXChange.DicGraphCollection.Values)
+                foreach (var graph in FeedServerExchanges.DicGraphCollection.Values)
                 {
                     // This expects the container's parent chain to be at least three levels deep.
                     // A shallower chain throws, and the catch below only logs it.
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger
                 {
                     // With no tick cached yet, the scrip is registered with the market-watch feed,
                     // so later ticks can reach the chart.
-                    FeedServerExchanges roi = DicExchangeXChange;
+                    FeedServerExchanges roi = FeedServerExchanges;
                     MarketWatchItem objMarketWatchItem = new MarketWatchItem();
                     objMarketWatchItem.Exchange = key.Exchange;
                     objMarketWatchItem.ExchangeToken = key.Token;
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (GraphUtility.GetGraphType(graphKey) == Constants.GraphDataType.Tick && graphKey.BarWidth > 0)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult id = ApplicationMessageBox.ShowMessage("No ticks are available for selecting this option");
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult id = CustomMessageBox.CustomMessageBox.Show("No ticks are available for selecting this option");
                                 return false;
                             }
                         }
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (GraphUtility.GetGraphType(graphKey) == Constants.GraphDataType.Tick && graphKey.BarWidth > 0)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult id = ApplicationMessageBox.ShowMessage("No ticks are available for selecting this option");
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult id = CustomMessageBox.CustomMessageBox.Show("No ticks are available for selecting this option");
                                 return false;
                             }
                         }
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger
                 // shown to the user and the alert is rejected.
                 if (!string.Equals(ArbError, string.Empty))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult msg = ApplicationMessageBox.ShowMessage(ArbError);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show(ArbError);
                     return false;
                 }
                 return true;
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger
         {
             // The linked-graph update runs only while more than one chart is open. With a single
             // chart there is nothing else to relink.
-            if (DicExchangeXChange.DicGraphCollection.Count > 1)
+            if (FeedServerExchanges.DicGraphCollection.Count > 1)
             {
                 MainWindow.Reference.UpdateLinkedGraphsByScripCode(gk.Exchange, gk.Token);
             }
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    FeedServerExchanges roi = DicExchangeXChange;
+                    FeedServerExchanges roi = FeedServerExchanges;
                     MarketWatchItem objMarketWatchItem = new MarketWatchItem();
                     objMarketWatchItem.Exchange = key.Exchange;
                     objMarketWatchItem.ExchangeToken = key.Token;
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 int iExchCount = 0, iScripCount = 0;
-                foreach (var item in DicExchangeXChange.DicGraphCollection)
+                foreach (var item in FeedServerExchanges.DicGraphCollection)
                 {
                     if (string.Equals(item.Value.GraphKey.Token, gk.Token))
                     {
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger
                 // chart view is reset.
                 if (iExchCount == 1)
                 {
-                    FeedServerExchanges roi = DicExchangeXChange;
+                    FeedServerExchanges roi = FeedServerExchanges;
                     MarketWatchItem objMarketWatchItem = new MarketWatchItem();
                     objMarketWatchItem.Exchange = gk.Exchange;
                     objMarketWatchItem.ExchangeToken = gk.Token;

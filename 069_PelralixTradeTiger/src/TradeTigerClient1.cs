@@ -80,16 +80,16 @@ namespace Pelralix.TradeTiger
 					GraphContainer graphContainer = null;
 					// A key not yet in the collection gets a new container, is registered first,
 					// and only then has drawing tools, events and key settings applied.
-					if (!this.ChartManager.DicGraphCollection.ContainsKey(key))
+					if (!this.FeedServerExchanges.DicGraphCollection.ContainsKey(key))
 					{
 						graphContainer = new GraphContainer(Application.Current, this, exCode, scripCode, key, IsViaShortCut, invokfrom);
 						if (graphContainer != null)
 						{
-							this.ChartManager.DicGraphCollection.Add(key, graphContainer);
+							this.FeedServerExchanges.DicGraphCollection.Add(key, graphContainer);
 						}
 						else
 						{
-							CLogger.GetCLogger().LogInfo(StringResource.GraphInitializeFailed);
+							GeneralEvents.Reference.LogInfo(StringResource.GraphInitializeFailed);
 							return;
 						}
 						if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.CHART_DRAW_TOOLS))
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
 						}
 						catch (InvalidOperationException ex)
 						{
-							CLogger.GetCLogger().LogError(StringResource.GraphBaseContainerError + ex.ToString());
+							GeneralEvents.Reference.LogError(StringResource.GraphBaseContainerError + ex.ToString());
 						}
 						// A passed-in key replaces the one the constructor built, carrying its
 						// periodicity.
@@ -174,9 +174,9 @@ namespace Pelralix.TradeTiger
 						// scrip, the request is ignored unless it comes from an entry line, an
 						// alert or the detail view, or the open-interest mode is set to all
 						// charts.
-						if (this.ChartManager.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
+						if (this.FeedServerExchanges.DicGraphCollection.ContainsKey(Constants.RecentlyOpenedGraph))
 						{
-							GraphContainer recentGraph = this.ChartManager.DicGraphCollection[Constants.RecentlyOpenedGraph];
+							GraphContainer recentGraph = this.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
 							if (recentGraph != null)
 							{
 								if (scripCode == recentGraph.GraphKey.ScripCode)
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
 								}
 							}
 						}
-						graphContainer = this.ChartManager.DicGraphCollection[key];
+						graphContainer = this.FeedServerExchanges.DicGraphCollection[key];
 						GraphKey currentKey = graphContainer.GraphKey;
 						text = currentKey.ExCode;
 						oldScripCode = currentKey.ScripCode;
@@ -206,13 +206,13 @@ namespace Pelralix.TradeTiger
 						// The old feed is unsubscribed only when no other chart still shows the
 						// same exchange and scrip, so charts sharing an instrument keep receiving
 						// ticks after one of them switches away.
-						if (this.ChartManager.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.ExCode == oldExCode && g.GraphKey.ScripCode == oldScripCode) == 0)
+						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.ExCode == oldExCode && g.GraphKey.ScripCode == oldScripCode) == 0)
 						{
 							GraphContainer.SubscribeFeed(false, text, oldScripCode);
 						}
-						if (this.ChartManager.DicGraphCollection.Values.Count(g => g.graphInstContainer.GraphDesigners.Any(d => d.Study is TrendingOI)) > 0)
+						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g.graphInstContainer.GraphDesigners.Any(d => d.Study is TrendingOI)) > 0)
 						{
-							GraphContainer recentGraph = TradeTigerClient.Reference.ChartManager.DicGraphCollection[Constants.RecentlyOpenedGraph];
+							GraphContainer recentGraph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
 							if (recentGraph != null)
 							{
 								GraphDesigner designer = recentGraph.graphInstContainer.GraphDesigners.FirstOrDefault(d => d.Study is TrendingOI);
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger
 											// reloaded.
 											if (ChartSettings.Reference.OIMode == StringResource.OIModeAll || ChartSettings.Reference.OIMode == StringResource.OIModeSelected)
 											{
-												foreach (GraphContainer container in this.ChartManager.DicGraphCollection.Values)
+												foreach (GraphContainer container in this.FeedServerExchanges.DicGraphCollection.Values)
 												{
 													if (container.graphInstContainer.GraphDesigners.FirstOrDefault(d => d.Study is TrendingOI) != null)
 													{
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
 											else
 											{
 												recentGraph.IsTrendingOIVisible = true;
-												recentGraph.LoadTrendingOI(TradeTigerClient.Reference.ChartManager.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.ExCode, TradeTigerClient.Reference.ChartManager.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.ScripCode, trendingOI.FromDate, trendingOI.ToDate, trendingOI.Interval);
+												recentGraph.LoadTrendingOI(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.ExCode, TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.ScripCode, trendingOI.FromDate, trendingOI.ToDate, trendingOI.Interval);
 											}
 										}
 										else
@@ -272,11 +272,11 @@ namespace Pelralix.TradeTiger
 						// visibility below is only adjusted when no other chart already shows this
 						// exchange and scrip, and never for calls coming from the open-interest
 						// side itself.
-						if (this.ChartManager.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.ExCode == exCode && g.GraphKey.ScripCode == scripCode) == 0)
+						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.ExCode == exCode && g.GraphKey.ScripCode == scripCode) == 0)
 						{
 							if (invokfrom != StringResource.InvokeFromOISR)
 							{
-								GraphContainer recentOIGraph = TradeTigerClient.Reference.ChartManager.DicGraphCollection[Constants.RecentlyOpenedGraph];
+								GraphContainer recentOIGraph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
 								if (recentOIGraph != null)
 								{
 									GraphDesigner oiDesigner = recentOIGraph.graphInstContainer.GraphDesigners.FirstOrDefault(d => d.Study is TrendingOI);
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger
 					// open-interest steps above read on the next call.
 					Constants.RecentlyOpenedGraph = key;
 					LastFocusChart = graphContainer;
-					CLogger.GetCLogger().LogInfo(StringResource.GraphOpenedLog + graphContainer.GraphKey.ToString());
+					GeneralEvents.Reference.LogInfo(StringResource.GraphOpenedLog + graphContainer.GraphKey.ToString());
 					if (!IsLoadLayout)
 					{
 						// Chart-book openings of a new chart skip the normal data load because the
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CLogger.GetCLogger().LogError(StringResource.InvokeGraphError + ex);
+				GeneralEvents.Reference.LogError(StringResource.InvokeGraphError + ex);
 			}
 		}
 
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CLogger.GetCLogger().LogError(StringResource.AddToMarketWatchError + ex);
+				GeneralEvents.Reference.LogError(StringResource.AddToMarketWatchError + ex);
 			}
 		}
 
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CLogger.GetCLogger().LogError(StringResource.UpdateCommMessageError + ex);
+				GeneralEvents.Reference.LogError(StringResource.UpdateCommMessageError + ex);
 			}
 		}
 	}
