@@ -155,8 +155,8 @@ namespace Pelralix.TradeTiger
                     bool isCtrlKey = Keyboard.Modifiers == ModifierKeys.Control ? true : false;
                     // Maps the level-watch exchange code to the segment name the chart routine
                     // expects. An unknown code gives an empty segment.
-                    string seg = (arg1.ScripExchange == "NC" ? "NSE Cash" : arg1.ScripExchange == "NF" ? "NSE FO" : arg1.ScripExchange == "BC" ? "BSE Cash" : arg1.ScripExchange == "BF" ? "BSE FO" : arg1.ScripExchange == "MX" ? "MCX" : arg1.ScripExchange == "D" ? "NSE Currency" : "");
-                    string token = arg1.ScripToken.ToString();
+                    string seg = (arg1.Exchange == "NC" ? "NSE Cash" : arg1.Exchange == "NF" ? "NSE FO" : arg1.Exchange == "BC" ? "BSE Cash" : arg1.Exchange == "BF" ? "BSE FO" : arg1.Exchange == "MX" ? "MCX" : arg1.Exchange == "D" ? "NSE Currency" : "");
+                    string token = arg1.Token.ToString();
                     // Charts open only when chart display is enabled in the settings; otherwise
                     // the event is ignored.
                     if (AtsSettings.Instance.ShowChart)

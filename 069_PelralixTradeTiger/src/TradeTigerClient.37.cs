@@ -739,14 +739,14 @@ namespace Pelralix.TradeTiger
                     // The same miss goes to the user-facing error log and also to the application
                     // log as an info line.
                     ObjErrorLog.AddErrorLog(strb.ToString(), false);
-                    AppLogger.Instance.WriteInfo("DicScripAvailable { BC,NC,MX,NF,BF,NX,RN,RM }; Exchange :" + exchange + " , ScripCode :" + scripCode);
+                    GeneralEvents.Reference.Info("DicScripAvailable { BC,NC,MX,NF,BF,NX,RN,RM }; Exchange :" + exchange + " , ScripCode :" + scripCode);
                 }
             }
             catch (Exception ex)
             {
                 // Any failure in the lookup is logged and swallowed, so the caller gets the null
                 // head rather than an exception.
-                AppLogger.Instance.WriteException(ex);
+                GeneralEvents.Reference.LogException(ex);
             }
 
             // Reached on every path that did not return a stored tick.

@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger
                     mwVO = Utility.PrepareMarketWatchVO();
                     Utility.FillMarketVOWithTick(mwVO, tick);
                     FeedServerExchanges.NFExchange.DicMarketWatchVO[tick.Token] = mwVO;
-                    FeedServerExchanges lstNF = FeedServerExchanges.Reference;
+                    FeedServerExchanges lstNF = FeedServerExchanges;
                     MarketWatchItem item = Utility.PrepareMarketWatchItem();
                     Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
                     Utility.SetScripCode(item, "DEFAULT");
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger
                     if (items.Equals(Constants.INDEX))
                     {
                         FeedServerExchanges.AddScrip(newMWItems, true);
-                        Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges.Reference, isFilterRequired);
+                        Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges, isFilterRequired);
                     }
                 }
             }
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges.Reference, isFilterRequired);
+                Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges, isFilterRequired);
             }
             catch (Exception ex)
             {
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
                     mwVO = Utility.PrepareMarketWatchVO();
                     Utility.FillMarketVOWithTick(mwVO, tick);
                     string key = Constants.OPTION_CHAIN_QUERY + Utility.GetOptionCounter(ref Constants.LastFocusedOptionChainNumber);
-                    FeedServerExchanges lstNF = FeedServerExchanges.Reference;
+                    FeedServerExchanges lstNF = FeedServerExchanges;
                     MarketWatchItem item = Utility.PrepareMarketWatchItem();
                     Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
                     Utility.SetScripCode(item, "DEFAULT");

@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger
                 // open. A window that is already open is left alone rather than opened again.
                 if (!MainWindow.Reference.NewsDocWindow.IsOpen)
                 {
-                    MainWindow.Reference.DockSite.Open(MainWindow.Reference.NewsDocWindow);
+                    MainWindow.Reference.dockSiteMain.Open(MainWindow.Reference.NewsDocWindow);
                 }
             }
             catch (Exception ex)

@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                DockingManagerHelper.LoadMFMarketWatch(Connections.DockSite);
+                DockingManagerHelper.LoadMFMarketWatch(MainWindow.Reference.dockSiteMain);
             }
             catch (Exception ex)
             {
@@ -197,11 +197,11 @@ namespace Pelralix.TradeTiger
                 string newKey = UI.DOCF + Constants.TWDOCF;
 
                 Constants.TWDOCF++;
-                toolWindow = DockingManagerHelper.LoadDOCF(Connections.DockSite, newKey, UI.DockingFloatingWindowTitle, null, false, channel, "", null);
+                toolWindow = DockingManagerHelper.LoadDOCF(MainWindow.Reference.dockSiteMain, newKey, UI.DockingFloatingWindowTitle, null, false, channel, "", null);
                 // The new window becomes the focused DOCF view, even if the docking check below
                 // fails.
                 Constants.FocusedDOCFView = newKey;
-                bool t = DockingManagerHelper.CheckDockingOption(Connections.DockSite, newKey, true);
+                bool t = DockingManagerHelper.CheckDockingOption(MainWindow.Reference.dockSiteMain, newKey, true);
                 // The content is assumed to be a DOCFView; any other type throws and is logged.
                 mdi = (DOCFView)toolWindow.Content;
             }

@@ -415,21 +415,21 @@ namespace Pelralix.TradeTiger
                     IIndices oIndices = TopBarData.lstMarketIndex[i];
                     if (oIndices.IsCurrencyIndex)
                     {
-                        reqId2BN.Append(oIndices.IndexToken + oIndices.IndexName + "|");
+                        reqId2BN.Append(oIndices.ScripCode + oIndices.IndexName + "|");
                         foreach (CurrencyChildIndices currChildIndices in ((CurrencyIndex)oIndices).LstCurrChildIndices)
                         {
-                            StringBuilder key = reqId2BN.Append(currChildIndices.IndexToken + currChildIndices.IndexName + "|");
+                            StringBuilder key = reqId2BN.Append(currChildIndices.ScripCode + currChildIndices.IndexName + "|");
                         }
                         continue;
                     }
 
                     if (oIndices.IsNse9Index)
                     {
-                        StringBuilder key = reqId2BN.Append(oIndices.IndexToken + oIndices.IndexName + "|");
+                        StringBuilder key = reqId2BN.Append(oIndices.ScripCode + oIndices.IndexName + "|");
                     }
                     else
                     {
-                        StringBuilder key = reqId2XM.Append(oIndices.IndexToken + oIndices.IndexName + "|");
+                        StringBuilder key = reqId2XM.Append(oIndices.ScripCode + oIndices.IndexName + "|");
                     }
                 }
                 if (reqId2XM.Length > 0)

@@ -199,14 +199,14 @@ namespace Pelralix.TradeTiger
 						}
 						graphContainer = this.FeedServerExchanges.DicGraphCollection[key];
 						GraphKey currentKey = graphContainer.GraphKey;
-						text = currentKey.ExCode;
+						text = currentKey.Exchange;
 						oldScripCode = currentKey.ScripCode;
 						GraphContainer changedGraph = graphContainer;
 						string oldExCode = text;
 						// The old feed is unsubscribed only when no other chart still shows the
 						// same exchange and scrip, so charts sharing an instrument keep receiving
 						// ticks after one of them switches away.
-						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.ExCode == oldExCode && g.GraphKey.ScripCode == oldScripCode) == 0)
+						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.Exchange == oldExCode && g.GraphKey.ScripCode == oldScripCode) == 0)
 						{
 							GraphContainer.SubscribeFeed(false, text, oldScripCode);
 						}
@@ -240,14 +240,14 @@ namespace Pelralix.TradeTiger
 													{
 														TrendingOI containerOI = designer.Study as TrendingOI;
 														container.IsTrendingOIVisible = true;
-														container.LoadTrendingOI(container.GraphKey.ExCode, container.GraphKey.ScripCode, containerOI.FromDate, containerOI.ToDate, containerOI.Interval);
+														container.LoadTrendingOI(container.GraphKey.Exchange, container.GraphKey.ScripCode, containerOI.FromDate, containerOI.ToDate, containerOI.Interval);
 													}
 												}
 											}
 											else
 											{
 												recentGraph.IsTrendingOIVisible = true;
-												recentGraph.LoadTrendingOI(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.ExCode, TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.ScripCode, trendingOI.FromDate, trendingOI.ToDate, trendingOI.Interval);
+												recentGraph.LoadTrendingOI(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.Exchange, TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.ScripCode, trendingOI.FromDate, trendingOI.ToDate, trendingOI.Interval);
 											}
 										}
 										else
@@ -261,9 +261,9 @@ namespace Pelralix.TradeTiger
 						// The chart is cleared before its key is pointed at the new instrument, so
 						// old series are not drawn against the new scrip.
 						this.ClearGraph(graphContainer);
-						currentKey.ExCode = exCode;
+						currentKey.Exchange = exCode;
 						currentKey.ScripCode = scripCode;
-						graphContainer.GraphKey.ExCode = exCode;
+						graphContainer.GraphKey.Exchange = exCode;
 						graphContainer.GraphKey.ScripCode = scripCode;
 						// The key is assigned back as a whole after its fields change, so any
 						// setter logic on GraphKey runs for the switched instrument.
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger
 						// visibility below is only adjusted when no other chart already shows this
 						// exchange and scrip, and never for calls coming from the open-interest
 						// side itself.
-						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.ExCode == exCode && g.GraphKey.ScripCode == scripCode) == 0)
+						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g != changedGraph && g.GraphKey.Exchange == exCode && g.GraphKey.ScripCode == scripCode) == 0)
 						{
 							if (invokfrom != StringResource.InvokeFromOISR)
 							{
@@ -371,10 +371,10 @@ namespace Pelralix.TradeTiger
 				{
 					list.Add(new MarketWatchItem
 					{
-						ExCode = scripData.ExCode,
+						ExCode = scripData.Exchange,
 						ScripCode = scripData.ScripCode,
 						Symbol = scripData.Symbol,
-						Exchange = Constants.GetExchangeName(scripData.ExCode)
+						Exchange = Constants.GetExchangeName(scripData.Exchange)
 					});
 				}
 				this.AddToMarketWatch(list, TTModules.Graph);
@@ -395,8 +395,8 @@ namespace Pelralix.TradeTiger
 			Tick tick = null;
 			try
 			{
-				tick = this.GetTick(scripdata.ExCode, scripdata.ScripCode, Constants.RequestTranCode.AnnualReport);
-				if (mContainer.GraphKey.ExCode == StringResource.CommodityExCode)
+				tick = this.GetTick(scripdata.Exchange, scripdata.ScripCode, Constants.RequestTranCode.AnnualReport);
+				if (mContainer.GraphKey.Exchange == StringResource.CommodityExCode)
 				{
 					CommScripMaster[] array = mContainer.GetCommScripMaster(tick, reqLat, "");
 					if (array != null && array.Length > 0)
