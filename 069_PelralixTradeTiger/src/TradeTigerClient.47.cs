@@ -117,14 +117,14 @@ namespace Pelralix.TradeTiger
             {
                 // Only the stack trace is logged, not the message. Execution then continues to the
                 // order-window step.
-                WriteToFile.Instance().WriteLog(ex.StackTrace);
+                GeneralEvents.Reference.WriteLog(ex.StackTrace);
             }
 
             // The order window is enabled only when regVal is non-empty and the best-five-bid
             // setting is on. regVal must not be null here, because this check is outside the try.
             if (regVal.Length > 0)
             {
-                if (SettingsHelper.Instance().ShowBest5Bid == true)
+                if (Global.UserSettings.Reference.ShowBest5Bid == true)
                 {
                     SLOrderWindow.EnableDisable(this, name, regVal, false, null, Constants.TTModules.SLOrder);
                 }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger
             
             try
             {
-                if (SettingsHelper.Instance().ShowChart == true)
+                if (Global.UserSettings.Reference.ShowChart == true)
                 {
                     // A graph key is taken before the inputs are validated, so a key is used up
                     // even when nothing loads.
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
 
         }
@@ -174,11 +174,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                DockingManagerHelper.LoadMFMarketWatch(Connections.DockSite);
+                DockingManagerHelper.LoadMFMarketWatch(MainWindow.Reference.dockSiteMain);
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
         }
 
@@ -197,17 +197,17 @@ namespace Pelralix.TradeTiger
                 string newKey = UI.DOCF + Constants.TWDOCF;
 
                 Constants.TWDOCF++;
-                toolWindow = DockingManagerHelper.LoadDOCF(Connections.DockSite, newKey, UI.DockingFloatingWindowTitle, null, false, channel, "", null);
+                toolWindow = DockingManagerHelper.LoadDOCF(MainWindow.Reference.dockSiteMain, newKey, UI.DockingFloatingWindowTitle, null, false, channel, "", null);
                 // The new window becomes the focused DOCF view, even if the docking check below
                 // fails.
                 Constants.FocusedDOCFView = newKey;
-                bool t = DockingManagerHelper.CheckDockingOption(Connections.DockSite, newKey, true);
+                bool t = DockingManagerHelper.CheckDockingOption(MainWindow.Reference.dockSiteMain, newKey, true);
                 // The content is assumed to be a DOCFView; any other type throws and is logged.
                 mdi = (DOCFView)toolWindow.Content;
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
         }
 
@@ -227,11 +227,11 @@ namespace Pelralix.TradeTiger
                 string subSeg = regVal.Split('|')[5].Split('$')[2];
                 if (subSeg.Equals(UI.FUTIDX))
                 {
-                    WriteToFile.Instance().WriteDebug(UI.Sell + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
+                    GeneralEvents.Reference.Debug(UI.Sell + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
                 }
                 else
                 {
-                    WriteToFile.Instance().WriteDebug(UI.BuyWithTabs + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
+                    GeneralEvents.Reference.Debug(UI.BuyWithTabs + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
                 }
 
                 // In a UI.Normal list the first five '$' items are the underlying and header data
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
         }
         /// <summary>
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance().Write(ex);
+                GeneralEvents.Reference.Write(ex);
             }
             return invisible;
         }
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile wf = WriteToFile.Instance();
+                GeneralEvents wf = GeneralEvents.Reference;
                 wf.Write(ex);
             }
         }
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void OpenChartFromTicker(object e, string name, string regVal)
         {
-            if (SettingsHelper.Instance().ShowChart == true)
+            if (Global.UserSettings.Reference.ShowChart == true)
             {
                 GraphKey graph = GraphHelper.GetNextGraphKey(); //graph key    
                 graph.Token = name;
