@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
     }
 
     /// <summary>
-    /// Implicit values 0 through 10, with Value as 0 and the default. Append new members to keep
+    /// Implicit values 0 through 13, with Value as 0 and the default. Append new members to keep
     /// existing numbers stable.
     /// </summary>
     public enum StudyType
@@ -39,6 +39,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
         Ichimoku,
         GannHilo,
         Candlestick,
-        PeBand
+        PeBand,
+        Structure,
+        ParabolicSar,
+        Pattern
     }
 }

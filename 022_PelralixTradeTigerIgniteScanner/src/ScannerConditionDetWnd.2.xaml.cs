@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                                     // For Inside, AddOperatorsCustom receives the candidate list
                                     // before the Gann entries are merged in.
-                                    if (item.Operator == ScannerConstant.Inside)
+                                    if (item.OperatorNew == ScannerConstant.Inside)
                                     {
                                         ConditionEngine.AddOperatorsCustom(lstRightOperators);
                                     }
@@ -363,12 +363,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // row.
                                     if (ConditionManager.LstGannHiLowStudy.Count(item1 => item1.StudyType == item.StudyInstance.StudyType) > 0)
                                     {
-                                        if (item.Operator != ScannerConstant.Inside)
+                                        if (item.OperatorNew != ScannerConstant.Inside)
                                         {
                                             if (leftOperations.studyType == StudyType.GannHilo)
                                             {
                                                 //Copying in another list to avoid double study
-                                                if (item.Operator != ScannerConstant.Inside)
+                                                if (item.OperatorNew != ScannerConstant.Inside)
                                                 {
                                                     foreach (var item1 in ConditionManager.LstGannHiLowStudy)
                                                     {
@@ -442,13 +442,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         // The operator is upper-cased before comparing, so these
                                         // four constants match only if they are written in
                                         // capitals.
-                                        if (item.Operator.ToUpper() != ScannerConstant.Streatching90Up)
+                                        if (item.OperatorNew.ToUpper() != ScannerConstant.Streatching90Up)
                                         {
-                                            if (item.Operator.ToUpper() != ScannerConstant.Streatching180Up)
+                                            if (item.OperatorNew.ToUpper() != ScannerConstant.Streatching180Up)
                                             {
-                                                if (item.Operator.ToUpper() != ScannerConstant.Streatching90Down)
+                                                if (item.OperatorNew.ToUpper() != ScannerConstant.Streatching90Down)
                                                 {
-                                                    if (item.Operator.ToUpper() != ScannerConstant.Streatching180Down)
+                                                    if (item.OperatorNew.ToUpper() != ScannerConstant.Streatching180Down)
                                                     {
                                                         if (!item.StudyInstance.StudyName.Contains(General.GannPlotting))
                                                         {
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         {
                                             if (item.StudyInstance.StudyName.Trim().ToUpper() != "NULL_XA")
                                             {
-                                                if (item.Operator != ScannerConstant.Inside)
+                                                if (item.OperatorNew != ScannerConstant.Inside)
                                                 {
                                                     foreach (var item1 in lstOfGannStudy)
                                                     {
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         {
                                             if (ScannerConstant.NumericRegex.IsMatch(item.Input))
                                             {
-                                                if (item.Operator == "OPERATOR_A" || item.Operator == "OPERATOR_B")
+                                                if (item.OperatorNew == "OPERATOR_A" || item.OperatorNew == "OPERATOR_B")
                                                 {
                                                     if (Convert.ToDouble(item.Input) > 100)
                                                     {

@@ -450,20 +450,20 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                if (Convert.ToSingle(tk.SCRIPCODE) > 0)
+                if (Convert.ToSingle(tk.ScripCode) > 0)
                 {
                     // Rows match on ExchangeSegment and IssueType, while subscription keys use
                     // IssueTypeName; changing either side changes which rows receive ticks.
-                    var tickData = IPOController.Reference.IPOList.OfType<NewListings>().Where(m => m.ExchangeSegment == tk.EXCHANGE && m.IssueType == tk.SCRIPNAME);
+                    var tickData = IPOController.Reference.IPOList.OfType<NewListings>().Where(m => m.ExchangeSegment == tk.Exchange && m.IssueType == tk.ScripName);
                     if (tickData != null)
                     {
                         lock (IPOController.Reference.IPOList)
                         {
                             foreach (var c in tickData)
                             {
-                                // The tick's SCRIPCODE is read as the current price and stored in
+                                // The tick's ScripCode is read as the current price and stored in
                                 // Arpu; only values above zero reach here.
-                                c.Arpu = Convert.ToSingle(tk.SCRIPCODE);
+                                c.Arpu = Convert.ToSingle(tk.ScripCode);
                                 // Same formula as in UpdateData, so a live tick and a fresh record
                                 // give the same LTP; e.g. Eps 80 and a tick of 72 give -10. Zero
                                 // Eps yields 0.
@@ -848,7 +848,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                _rowFontsize = (int)AppSettings.Settings.ANTextFont.Size;
+                _rowFontsize = (int)UserSettings.Reference.ANTextFont.Size;
                 _ipoStyle = new Style(typeof(RowControl));
                 Trigger ipoTrigger = new Trigger();
                 ipoTrigger.Property = DataViewBase.IsFocusedRowProperty; ipoTrigger.Value = true;
@@ -859,33 +859,33 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 _ipoStyle.Triggers.Add(ipoTrigger);
 
                 _ipoStyle.Setters.Add(new Setter(Border.BackgroundProperty,
-                                      new SolidColorBrush(Color.FromArgb(AppSettings.Settings.ANBackgroundColor.A, AppSettings.Settings.ANBackgroundColor.R, AppSettings.Settings.ANBackgroundColor.G, AppSettings.Settings.ANBackgroundColor.B))));
+                                      new SolidColorBrush(Color.FromArgb(UserSettings.Reference.ANBackgroundColor.A, UserSettings.Reference.ANBackgroundColor.R, UserSettings.Reference.ANBackgroundColor.G, UserSettings.Reference.ANBackgroundColor.B))));
                 _ipoStyle.Setters.Add(new Setter(TextBlock.ForegroundProperty,
-                                       new SolidColorBrush(Color.FromArgb(AppSettings.Settings.ANTextColor.A, AppSettings.Settings.ANTextColor.R, AppSettings.Settings.ANTextColor.G, AppSettings.Settings.ANTextColor.B))));
+                                       new SolidColorBrush(Color.FromArgb(UserSettings.Reference.ANTextColor.A, UserSettings.Reference.ANTextColor.R, UserSettings.Reference.ANTextColor.G, UserSettings.Reference.ANTextColor.B))));
 
-                _ipoStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)AppSettings.Settings.ANTextFont.Size));
-                _ipoStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(AppSettings.Settings.ANTextFont.Name)));
+                _ipoStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)UserSettings.Reference.ANTextFont.Size));
+                _ipoStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(UserSettings.Reference.ANTextFont.Name)));
                 // Bold and italic are each set on the first two branches; a font with neither
                 // falls through to the style check.
-                if (AppSettings.Settings.ANTextFont.Bold)
+                if (UserSettings.Reference.ANTextFont.Bold)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
 
-                    if (AppSettings.Settings.ANTextFont.Italic)
+                    if (UserSettings.Reference.ANTextFont.Italic)
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
                     else
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
                 }
-                else if (AppSettings.Settings.ANTextFont.Italic)
+                else if (UserSettings.Reference.ANTextFont.Italic)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
 
-                    if (AppSettings.Settings.ANTextFont.Bold)
+                    if (UserSettings.Reference.ANTextFont.Bold)
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
                     else
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
                 }
-                else if ((int)AppSettings.Settings.ANTextFont.Style == 0)
+                else if ((int)UserSettings.Reference.ANTextFont.Style == 0)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
@@ -893,16 +893,16 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 // With both underline and strikeout, two setters target the same property and the
                 // later one, strikethrough, wins.
-                if (AppSettings.Settings.ANTextFont.Underline)
+                if (UserSettings.Reference.ANTextFont.Underline)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Underline));
-                    if (AppSettings.Settings.ANTextFont.Strikeout)
+                    if (UserSettings.Reference.ANTextFont.Strikeout)
                         _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
                 }
-                else if (AppSettings.Settings.ANTextFont.Strikeout)
+                else if (UserSettings.Reference.ANTextFont.Strikeout)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
-                    if (AppSettings.Settings.ANTextFont.Underline)
+                    if (UserSettings.Reference.ANTextFont.Underline)
                         _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Underline));
                 }
                 else
