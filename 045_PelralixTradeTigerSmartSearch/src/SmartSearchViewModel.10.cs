@@ -40,9 +40,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                         for (var j = 0; j < lstKeyWords.Count; j++)
                         {
                             SearchSplit spl = new SearchSplit();
-                            if (lstKeyWords[j].ModuleID != Pelralix.TradeTiger.Global.SS_Modules.NONE)
+                            if (lstKeyWords[j].ModuleName != Pelralix.TradeTiger.Global.SS_Modules.NONE)
                             {
-                                spl.Module = lstKeyWords[j].ModuleID.ToString();
+                                spl.Module = lstKeyWords[j].ModuleName.ToString();
                                 spl.KeyWordType = KeyWordType.MODULENAME;
                                 spl.IsProcessed = true;
                                 lstSpliter.Add(spl);
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             ssi.Modules.Add(new SearchModule()
                             {
                                 ModuleName = moduleid,
-                                RegionType = sskw.RegionType,
+                                RegionType = sskw.RegionName,
                                 SearchString = sskw.SearchString,
                                 uniqueKey = sskw.uniqueKey,
                                 Version = sskw.Version,
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             ssi.Modules.Insert(0, new SearchModule()
                             {
                                 ModuleName = moduleid,
-                                RegionType = sskw.RegionType,
+                                RegionType = sskw.RegionName,
                                 SearchString = sskw.SearchString,
                                 uniqueKey = sskw.uniqueKey,
                                 Version = sskw.Version,
@@ -205,10 +205,10 @@ namespace Pelralix.TradeTiger.SmartSearch
                     return null;
                 // Commands match on the whole trimmed word, case-insensitively; partial words
                 // never match.
-                SearchCommandWord s = LstCommands.FirstOrDefault(x => x.SearchString.Trim().ToUpper() == searchstring.Trim().ToUpper());
+                SearchCommandWord s = LstCommands.FirstOrDefault(x => x.CommandWord.Trim().ToUpper() == searchstring.Trim().ToUpper());
                 if (s != null)
                 {
-                    spl.Module = s.ID.ToString();
+                    spl.Module = s.CommandModule.ToString();
 
                     spl.KeyWordType = KeyWordType.ACTION;
                     spl.IsProcessed = true;
@@ -525,8 +525,8 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             ssi.Modules.Add(new SearchModule()
                             {
-                                ModuleName = skw.ModuleID,
-                                RegionType = skw.RegionType,
+                                ModuleName = skw.ModuleName,
+                                RegionType = skw.RegionName,
                                 SearchString = skw.SearchString,
                             });
                             ssi.IsFocusedModule = true;
@@ -644,9 +644,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                 if (keyword != null)
                 {
                     SearchSplit spl = new SearchSplit();
-                    if (keyword.ModuleID != Pelralix.TradeTiger.Global.SS_Modules.NONE)
+                    if (keyword.ParamModule != Pelralix.TradeTiger.Global.SS_Modules.NONE)
                     {
-                        spl.Module = keyword.ModuleID.ToString();
+                        spl.Module = keyword.ParamModule.ToString();
                         spl.KeyWordType = KeyWordType.MODULENAME;
                         spl.IsProcessed = true;
                         lstSpliter.Add(spl);
