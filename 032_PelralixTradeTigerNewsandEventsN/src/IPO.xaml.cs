@@ -848,7 +848,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                _rowFontsize = (int)UserSettings.Reference.ANTextFont.Size;
+                _rowFontsize = (int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size;
                 _ipoStyle = new Style(typeof(RowControl));
                 Trigger ipoTrigger = new Trigger();
                 ipoTrigger.Property = DataViewBase.IsFocusedRowProperty; ipoTrigger.Value = true;
@@ -859,33 +859,33 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 _ipoStyle.Triggers.Add(ipoTrigger);
 
                 _ipoStyle.Setters.Add(new Setter(Border.BackgroundProperty,
-                                      new SolidColorBrush(Color.FromArgb(UserSettings.Reference.ANBackgroundColor.A, UserSettings.Reference.ANBackgroundColor.R, UserSettings.Reference.ANBackgroundColor.G, UserSettings.Reference.ANBackgroundColor.B))));
+                                      new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.B))));
                 _ipoStyle.Setters.Add(new Setter(TextBlock.ForegroundProperty,
-                                       new SolidColorBrush(Color.FromArgb(UserSettings.Reference.ANTextColor.A, UserSettings.Reference.ANTextColor.R, UserSettings.Reference.ANTextColor.G, UserSettings.Reference.ANTextColor.B))));
+                                       new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.B))));
 
-                _ipoStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)UserSettings.Reference.ANTextFont.Size));
-                _ipoStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(UserSettings.Reference.ANTextFont.Name)));
+                _ipoStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size));
+                _ipoStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Name)));
                 // Bold and italic are each set on the first two branches; a font with neither
                 // falls through to the style check.
-                if (UserSettings.Reference.ANTextFont.Bold)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
 
-                    if (UserSettings.Reference.ANTextFont.Italic)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
                     else
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
                 }
-                else if (UserSettings.Reference.ANTextFont.Italic)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
 
-                    if (UserSettings.Reference.ANTextFont.Bold)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
                     else
                         _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
                 }
-                else if ((int)UserSettings.Reference.ANTextFont.Style == 0)
+                else if ((int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Style == 0)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
                     _ipoStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
@@ -893,16 +893,16 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 // With both underline and strikeout, two setters target the same property and the
                 // later one, strikethrough, wins.
-                if (UserSettings.Reference.ANTextFont.Underline)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Underline));
-                    if (UserSettings.Reference.ANTextFont.Strikeout)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                         _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
                 }
-                else if (UserSettings.Reference.ANTextFont.Strikeout)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                 {
                     _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
-                    if (UserSettings.Reference.ANTextFont.Underline)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                         _ipoStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Underline));
                 }
                 else
