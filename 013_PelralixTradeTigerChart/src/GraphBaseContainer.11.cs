@@ -126,9 +126,9 @@ namespace Pelralix.TradeTiger.Chart
                 // Count() > 0 guards the Last() call, which throws on an empty sequence.
                 if (anz.ChartBaseData.Count() > 0 && anz.ChartBaseData.Last().Offset <= lastNewsIndex)
                 {
-                    ChartNewsAndEvents tmpNews = gd.LstAllNews.FirstOrDefault(o => o.StartIndex == lastNewsIndex);
+                    ChartNewsAndEvents tmpNews = gd.LstAllNews.FirstOrDefault(o => o.Startindex == lastNewsIndex);
                     int newsIndex = anz.GetIndexFromNewsDate(tmpNews.DateTimeOfNews, tmpNews.NewsTime);
-                    NewsSymbol newsOnLast = UtilityFunctions.GetNewsObject(tmpNews.Category, tmpNews.DscID, newsIndex, tmpNews.DateTimeOfNews, tmpNews.NewsTime, tmpNews.NewsSymbolType, tmpNews.StartIndex, tmpNews.EndIndex, anz.Market);
+                    NewsSymbol newsOnLast = UtilityFunctions.GetNewsObject(tmpNews.Category, tmpNews.DscID, newsIndex, tmpNews.DateTimeOfNews, tmpNews.NewsTime, tmpNews.NewsSymbolType, tmpNews.Startindex, tmpNews.EndIndex, anz.Market);
                     UtilityFunctions.AddNewsAndEvents(newsOnLast.LstNews, tmpNews);
                     gd.newsObj = newsOnLast;
                 }

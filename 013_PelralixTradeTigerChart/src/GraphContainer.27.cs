@@ -92,16 +92,16 @@ namespace Pelralix.TradeTiger.Chart
                     // percentage if present, otherwise delivery quantity.
                     if (this.graphInstContainer.ContainsKey(strTagDeliveryPercentage))
                     {
-                        this.PriceDifferenceSubTypeManipulation(graphInstContainer[strTagDeliveryPercentage].Graph as IStudy, false);
+                        this.PriceDifferenceSubTypeManipulation(graphInstContainer[strTagDeliveryPercentage].Param as IStudy, false);
                     }
                     else if (this.graphInstContainer.ContainsKey(strTagDeliveryQuantity))
                     {
-                        this.PriceDifferenceSubTypeManipulation(graphInstContainer[strTagDeliveryQuantity].Graph as IStudy,false);
+                        this.PriceDifferenceSubTypeManipulation(graphInstContainer[strTagDeliveryQuantity].Param as IStudy,false);
                     }
                     if (this.graphInstContainer.ContainsKey(strTagDeliveryPercentage))
                     {
                         mnuGraph_DeliveryPercentage.Visible = true;
-                        IStudy study_Dp = graphInstContainer[strTagDeliveryPercentage].Graph as IStudy;
+                        IStudy study_Dp = graphInstContainer[strTagDeliveryPercentage].Param as IStudy;
                         if (study_Dp != null)
                         {
                             if (study_Dp.ResultData != null)
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (this.graphInstContainer.ContainsKey(strTagDeliveryQuantity))
                     {
                         mnuGraph_DeliveryQuantity.Visible = true;
-                        IStudy study_Dq = graphInstContainer[strTagDeliveryQuantity].Graph as IStudy;
+                        IStudy study_Dq = graphInstContainer[strTagDeliveryQuantity].Param as IStudy;
                         if (study_Dq != null)
                         {
                             if (study_Dq.ResultData != null)
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (keyValue1.Value.Name == strTagOI) // this is for options graph
                             {
-                                IStudy studyForOI = this.graphInstContainer[keyValue1.Key].Graph as IStudy;
+                                IStudy studyForOI = this.graphInstContainer[keyValue1.Key].Param as IStudy;
                                 if (studyForOI != null)
                                 {
                                     this.PriceDifferenceSubTypeManipulation(studyForOI, false);
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Chart
                             // interest above, which writes under StudyName.
                             if (keyValue1.Value.Name == advTypeVolatilityQoutes) // this is for volatility graoh
                             {
-                                IStudy studyForVolQou = this.graphInstContainer[keyValue1.Key].Graph as IStudy;
+                                IStudy studyForVolQou = this.graphInstContainer[keyValue1.Key].Param as IStudy;
                                 if (studyForVolQou != null)
                                 {
                                     this.PriceDifferenceSubTypeManipulation(studyForVolQou, false);
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             if (keyValue1.Value.Name == strTagPcr) // this is for pcr graph
                             {
-                                IStudy studyForPcr = this.graphInstContainer[keyValue1.Key].Graph as IStudy;//pcr
+                                IStudy studyForPcr = this.graphInstContainer[keyValue1.Key].Param as IStudy;//pcr
                                 if (studyForPcr != null)
                                 {
                                     this.PriceDifferenceSubTypeManipulation(studyForPcr, false);
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (item == advTypePricediff)
                                 {
-                                    PriceDifferenceSubTypeManipulation(this.graphInstContainer[item].Graph as IStudy, false);
+                                    PriceDifferenceSubTypeManipulation(this.graphInstContainer[item].Param as IStudy, false);
                                 }
 
                             }
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (key.Value.Name == advTypePricediff)
                     {
-                        IStudy study1 = this.graphInstContainer[key.Key].Graph as IStudy;
+                        IStudy study1 = this.graphInstContainer[key.Key].Param as IStudy;
                         if (study1 != null)
                         {
                             PriceDifferenceSubTypeManipulation(study1, false);

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                 var isAllNextFill = false;
                 var isAllNextInValid = false;
 
-                var excCode = Constants.DfltStudyParaEntityExcCode(ParentChart);
+                var excCode = Constants.DfltStudyParaEntityExcCode(graphContainer);
 
                 foreach (Panel panel in na.Controls.OfType<Panel>())
                 {
@@ -623,12 +623,12 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (this.Text == EditStudyType.Ichimoku.GetStringValue())
                 {
-                    om.BackColor = PickColor(om.BackColor);
+                    om.BackColor = SelectColor(om.BackColor);
                 }
                 else if (this.Text == EditStudyType.PEBand.GetStringValue())
                 {
-                    ExhaustCandle exhaustCandle = (ExhaustCandle)ParentChart.graphInstContainer[kb].Study;
-                    exhaustCandle.CandleColor = PickColor(om.BackColor);
+                    ExhaustCandle exhaustCandle = (ExhaustCandle)graphContainer.graphInstContainer[kb].Param;
+                    exhaustCandle.CandleColor = SelectColor(om.BackColor);
                     om.BackColor = exhaustCandle.CandleColor;
                 }
             }
