@@ -371,13 +371,13 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // lstOISRStudyData keeps its contents across calls, so a date already
                             // stored is not added again when the feed resends it.
-                            if (lstOISRStudyData.Count(o => o.Scrip.Date == model.Date) == 0)
+                            if (lstOISRStudyData.Count(o => o.ScripData.Date == model.Date) == 0)
                                 lstOISRStudyData.Add(new OISRStudyData(scrip, model.Change, model.OpenInt_Change));
                         }
                     }
                 }
                 // The whole accumulated list is passed on each time, not just this batch.
-                var arrScrips = lstOISRStudyData.Select(o => o.Scrip).ToArray();
+                var arrScrips = lstOISRStudyData.Select(o => o.ScripData).ToArray();
                 GeneralEvents.Reference.GWriteInfo(this, "Loaded OISR data from " + scripList[0].Name + ", List of Data with count: " + arrScrips.Count());
                 baa = arrScrips.Length;
                 axt(this, arrScrips.ToList());
@@ -413,12 +413,12 @@ namespace Pelralix.TradeTiger.Chart
                         scrip.Symbol = model.Symbol;
                         if (lstOISRStudyData != null)
                         {
-                            if (lstOISRStudyData.Count(o => o.Scrip.Date == model.Date) == 0)
+                            if (lstOISRStudyData.Count(o => o.ScripData.Date == model.Date) == 0)
                                 lstOISRStudyData.Add(new OISRStudyData(scrip, model.PriceChange, model.OpenIntChange));
                         }
                     }
                 }
-                var arrScrips = lstOISRStudyData.Select(o => o.Scrip).ToArray();
+                var arrScrips = lstOISRStudyData.Select(o => o.ScripData).ToArray();
                 GeneralEvents.Reference.GWriteInfo(this, "Loaded OISR data from " + scripList[0].Name + ", List of Data with count: " + arrScrips.Count());
                 baa = arrScrips.Length;
                 axt(this, arrScrips.ToList());

@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Chart
                             GraphKey.ToString(), "   Does not Match  ", chartBuffer.GraphKey.ToString()));
                         // ToList takes a snapshot, so the loop below does not enumerate the live
                         // dictionary while repaint calls run.
-                        var designers = graphInstContainer.Values.Where(gx => gx.Chart != null).ToList();
+                        var designers = graphInstContainer.Values.Where(gx => gx.Param != null).ToList();
                         if (designers != null)
                         {
                             if (designers.Count > 0)
@@ -54,13 +54,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         foreach (var designer in designers)
                                         {
-                                            if (designer.Chart != null)
+                                            if (designer.Param != null)
                                             {
                                                 // Only comparison charts whose scrip and exchange
                                                 // both equal the buffer's key are rebuilt. A scrip
                                                 // listed on two exchanges stays separate because of
                                                 // the exchange check.
-                                                if ((designer.Chart as CompareChart) is CompareChart gphComparison)
+                                                if ((designer.Param as CompareChart) is CompareChart gphComparison)
                                                 {
                                                     if (gphComparison.ChartBaseData.Scripname ==
                                                         chartBuffer.GraphKey.ScripName)
@@ -96,9 +96,9 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     foreach (var designer in designers)
                                     {
-                                        if (designer.Chart != null)
+                                        if (designer.Param != null)
                                         {
-                                            if ((designer.Chart as CompareChart) is CompareChart gphComparison)
+                                            if ((designer.Param as CompareChart) is CompareChart gphComparison)
                                             {
                                                 if (gphComparison.ChartBaseData.Scripname ==
                                                     chartBuffer.GraphKey.ScripName)
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 bfj = false;
 
-                                IStudy renkoStudy = graphInstContainer["33591"].Chart as IStudy;
+                                IStudy renkoStudy = graphInstContainer["33591"].Param as IStudy;
                                 if (renkoStudy != null)
                                 {
                                     prAddRenko(renkoStudy, true);
@@ -304,8 +304,8 @@ namespace Pelralix.TradeTiger.Chart
                                     // the computed renkoInput is discarded.
                                     if (graphInstContainer.ContainsKey("33591"))
                                     {
-                                        ((RenkoChart)this.graphInstContainer["33591"].Chart).prCalculateRenkoFromBase(renkoInput);
-                                        bool result = ((RenkoChart)this.graphInstContainer["33591"].Chart).bInitReCalcFlag;
+                                        ((RenkoChart)this.graphInstContainer["33591"].Param).prCalculateRenkoFromBase(renkoInput);
+                                        bool result = ((RenkoChart)this.graphInstContainer["33591"].Param).bInitReCalcFlag;
                                         // Periodic data is recomputed after the bricks so the base
                                         // data, sizes and min/max all reflect the new bricks
                                         // before repainting. result and calcflag are not read.
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.Chart
                             GraphKey.ToString(), "   Does not Match  ", chartBuffer.GraphKey.ToString()));
                         // Unlike the first overlay path, both data steps here read the incoming
                         // buffer.
-                        var graphDesign = this.graphInstContainer.Values.Where(gx => gx.Chart != null).ToList();
+                        var graphDesign = this.graphInstContainer.Values.Where(gx => gx.Param != null).ToList();
                         if (graphDesign != null)
                         {
                             if (graphDesign.Count > 0)
@@ -413,9 +413,9 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         foreach (var designer in graphDesign)
                                         {
-                                            if (designer.Chart != null)
+                                            if (designer.Param != null)
                                             {
-                                                if ((designer.Chart as CompareChart) is CompareChart gphComparison)
+                                                if ((designer.Param as CompareChart) is CompareChart gphComparison)
                                                 {
                                                     if (gphComparison.ChartBaseData.Scripname ==
                                                         chartBuffer.GraphKey.ScripName)
@@ -444,9 +444,9 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     foreach (var designer in graphDesign)
                                     {
-                                        if (designer.Chart != null)
+                                        if (designer.Param != null)
                                         {
-                                            if ((designer.Chart as CompareChart) is CompareChart gphComparison)
+                                            if ((designer.Param as CompareChart) is CompareChart gphComparison)
                                             {
                                                 if (gphComparison.ChartBaseData.Scripname ==
                                                     chartBuffer.GraphKey.ScripName)
@@ -630,10 +630,10 @@ namespace Pelralix.TradeTiger.Chart
 
                 // Overlays are updated before the key check below, so a buffer for another scrip
                 // still reaches its comparison chart even though the main series rejects it.
-                if (graphInstContain.Where(s => s.Value.Chart != null).Count() > 0)
+                if (graphInstContain.Where(s => s.Value.Param != null).Count() > 0)
                 {
                     List<GraphDesigner> gDesigners = graphInstContainer.Values
-                        .Where(w => w.Chart != null).ToList();
+                        .Where(w => w.Param != null).ToList();
 
                     if (gDesigners != null)
                     {
@@ -641,9 +641,9 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             foreach (var designer in gDesigners)
                             {
-                                if (designer.Chart != null)
+                                if (designer.Param != null)
                                 {
-                                    if ((designer.Chart as CompareChart) is CompareChart gphComparison)
+                                    if ((designer.Param as CompareChart) is CompareChart gphComparison)
                                     {
                                         if (gphComparison.ChartBaseData.Scripname == chartBuffer.GraphKey.ScripName)
                                         {
