@@ -146,11 +146,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             case "TS":
                                 order.RecommendedBy = RecommendedSource.None;
                                 selectedRow = arrPDRow[0];
-                                order.ClientCode = Convert.ToString(selectedRow["DPCLIENTCODE"]);
+                                order.CustomerID = Convert.ToString(selectedRow["DPCLIENTCODE"]);
                                 break;
                             default:
                                 order.RecommendedBy = RecommendedSource.Customer;
-                                order.ClientCode = Convert.ToString(selectedRow["CLIENTCODE"]);
+                                order.CustomerID = Convert.ToString(selectedRow["CLIENTCODE"]);
                                 break;
                         }
 
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             if (Utility.ConvertToString(selectedRow["CHANNELCODE"]).Contains(CommonMethods.GetChannelCode("SMS")))
                             {
                                 order.RecommendedBy = RecommendedSource.SMS;
-                                order.ChannelCode = string.Format("{0}|{1}|{2}|{3}", order.ClientCode, Utility.ConvertToString(selectedRow["CHANNELCODE"]), Constants.IdentificationCode, "SEND");
+                                order.ChannelCode = string.Format("{0}|{1}|{2}|{3}", order.CustomerID, Utility.ConvertToString(selectedRow["CHANNELCODE"]), Constants.IdentificationCode, "SEND");
                             }
 
                             // strStatus is read from the current selectedRow. For T, Z and TS that
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The simulator gets the DP-bank settlement list. Back-office and branch sessions
                 // fall through to the bank-DP list. Any other session type leaves the combo
                 // without items.
-                switch (Constants.SessionType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.SIMULATOR:
                         this.hc.cboSettlementMethod.ItemsSource = ReportData.GetDPBankSettlementMethodList();

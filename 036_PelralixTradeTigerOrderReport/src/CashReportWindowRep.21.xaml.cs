@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "mnuSaveTrade_Click : " + ex.Message + ". Excpetion: " + ex.StackTrace);
+                GeneralEvents.Reference.ErrorLog(this, "mnuSaveTrade_Click : " + ex.Message + ". Excpetion: " + ex.StackTrace);
             }
         }
 
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "mnuSaveOrder_Click : " + ex.Message + ". Excpetion: " + ex.StackTrace);
+                GeneralEvents.Reference.ErrorLog(this, "mnuSaveOrder_Click : " + ex.Message + ". Excpetion: " + ex.StackTrace);
             }
         }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "mnuSaveLayout_Click. Excpetion: " + ex.Message);
+                GeneralEvents.Reference.ErrorLog(this, "mnuSaveLayout_Click. Excpetion: " + ex.Message);
             }
         }
 
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "mnuRemoveLayout_Click. Excpetion: " + ex.Message);
+                GeneralEvents.Reference.ErrorLog(this, "mnuRemoveLayout_Click. Excpetion: " + ex.Message);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "mnuModify_Click : " + ex);
+                GeneralEvents.Reference.ErrorLog(this, "mnuModify_Click : " + ex);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "ClientSelectedStatus : " + ex);
+                GeneralEvents.Reference.ErrorLog(this, "ClientSelectedStatus : " + ex);
                 // Any failure while reading the user state is treated as not allowed.
                 result = false;
             }
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "DynamicReq : " + ex);
+                GeneralEvents.Reference.ErrorLog(this, "DynamicReq : " + ex);
             }
         }
 
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (System.Exception ex)
             {
                 // A failure during the lookup is logged and treated as not available.
-                LoggedEvents(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "CashReportWindowRep ", ex);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.ErrorLog("CashReportWindowRep ", ex);
                 result = false;
             }
 
@@ -739,18 +739,18 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         else
                         {
-                            LoggedEvents(this, " Invalid order Type :: " + orderType);
+                            GeneralEvents.Reference.ErrorLog(this, " Invalid order Type :: " + orderType);
                         }
                     }
                 }
                 catch (System.Exception ex)
                 {
-                    LoggedEvents(this, "mnuSquareOff_ItemClick : " + ex.Message + ". Excpetion: " + ex.StackTrace);
+                    GeneralEvents.Reference.ErrorLog(this, "mnuSquareOff_ItemClick : " + ex.Message + ". Excpetion: " + ex.StackTrace);
                 }
             }
             catch (System.Exception ex)
             {
-                LoggedEvents(this, "mnuSquareOff_ItemClick : " + ex);
+                GeneralEvents.Reference.ErrorLog(this, "mnuSquareOff_ItemClick : " + ex);
             }
         }
     }

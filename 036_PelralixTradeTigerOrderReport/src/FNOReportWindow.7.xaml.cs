@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[OnLayoutChange]ex.Message=" + ex.Message + " => ", ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[OnLayoutChange]ex.Message=" + ex.Message + " => ", ex.StackTrace);
             }
         }
 
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[IsAval]", ex);
+                GeneralEvents.Reference.LogException("FNOReportWindow[IsAval]", ex);
                 return false;
             }
         }
@@ -128,11 +128,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
                     {
-                        GeneralController.LoadCustomerReport(MainWindow.Instance, ReportName);
+                        GeneralController.LoadCustomerReport(MainWindow.Reference, ReportName);
                     }
                     else
                     {
-                        GeneralController.UpdateWindowsCustomer(MainWindow.Instance, ReportName);
+                        GeneralController.UpdateWindowsCustomer(MainWindow.Reference, ReportName);
                     }
                     // The window's grids are cleared after the customer change is requested.
                     GeneralController.CleardgControls(this);
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "Exception in cmbCustomerList_SelectionChanged:", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("Exception in cmbCustomerList_SelectionChanged:", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Back office users see Turnover not summarised by date, and the
                             // column header texts are taken from the grid only when they are
                             // non-blank.
-                            MainWindow.Instance.TrunOverSummaryByDate = false;
+                            MainWindow.Reference.TrunOverSummaryByDate = false;
 
                             string strDateHeader = GetColumnHeaderText(gcReports, "golblDateHeader");
 
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "In FNOReportWindow[LoadGridByDefault]. ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("In FNOReportWindow[LoadGridByDefault]. ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "In FNOReportWindow[RestoreAdminGridLayout]. ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("In FNOReportWindow[RestoreAdminGridLayout]. ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "In FNOReportWindow[mzSearch]. ex=", ex.ToString());
+                GeneralEvents.Reference.LogException("In FNOReportWindow[mzSearch]. ex=", ex.ToString());
             }
         }
 
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Only an admin with advance orders enabled and a listener attached changes the
                 // window owner.
-                if (Constants.CurrentUserType == Constants.User.ADMIN)
+                if (UserInfo.UserId == Constants.User.ADMIN)
                 {
                     if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && OnInsideRptCustChanged != null)
                     {
@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "In FNOReportWindow[LoadWindowsCustomerComboBox]. ex=", ex.ToString());
+                GeneralEvents.Reference.LogException("In FNOReportWindow[LoadWindowsCustomerComboBox]. ex=", ex.ToString());
             }
         }
 
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // grid is left without the layout and filters applied below.
                         if (GetAdminGridcount() <= 0)
                         {
-                            NotificationManager.Instance.PublishNotification(MainWindow.Instance, "Invalid Client Code. Please try again", BrushColor.Red);
+                            NotificationManager.Instance.PublishNotification(MainWindow.Reference, "Invalid Client Code. Please try again", BrushColor.Red);
                             return;
                         }
 
@@ -566,9 +566,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         WriteGeneric();
 
                         // Turnover closes its other open window once its own data is in place.
-                        if (GeneralController.IsWindowOpen(MainWindow.Instance, ReportsName.Turnover))
+                        if (GeneralController.IsWindowOpen(MainWindow.Reference, ReportsName.Turnover))
                         {
-                            GeneralController.CloseWindow(MainWindow.Instance, ReportsName.Turnover, false);
+                            GeneralController.CloseWindow(MainWindow.Reference, ReportsName.Turnover, false);
                         }
 
                         break;
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[DataCompleted]ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[DataCompleted]ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[ResetGridScroll]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[ResetGridScroll]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -635,12 +635,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 // A grid count of zero or less is shown to the user as an invalid client code.
                 if (GetAdminGridcount() <= 0)
                 {
-                    NotificationManager.Instance.PublishNotification(MainWindow.Instance, "Invalid Client Code. Please try again", BrushColor.Red);
+                    NotificationManager.Instance.PublishNotification(MainWindow.Reference, "Invalid Client Code. Please try again", BrushColor.Red);
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[WriteGeneric]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[WriteGeneric]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[ReloadReport]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[ReloadReport]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -679,14 +679,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     case ReportsName.Old_PrivilegeConfig:
                         // Only employees have the privilege view reset to the first row.
-                        if (Constants.CurrentUserType == Constants.User.EMPLOYEE)
+                        if (UserInfo.UserId == Constants.User.EMPLOYEE)
                         {
                             UpdateCustomerPriviliageView();
                         }
                         break;
 
                     case ReportsName.Turnover:
-                        if (Constants.CurrentUserType == Constants.User.EMPLOYEE)
+                        if (UserInfo.UserId == Constants.User.EMPLOYEE)
                         {
                             UpdateCustomerPriviliageView();
                         }
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[RefreshOrderGrid]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[RefreshOrderGrid]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -733,7 +733,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[UpdateCustomerPriviliageView]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[UpdateCustomerPriviliageView]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -745,7 +745,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[ExpandDefaultRows]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[ExpandDefaultRows]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 
@@ -770,7 +770,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogException(GeneralEvents.Reference, "FNOReportWindow[ExpandDefaultRows]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
+                GeneralEvents.Reference.LogException("FNOReportWindow[ExpandDefaultRows]" + "ex.Message=", ex.Message + " => " + ex.StackTrace);
             }
         }
 

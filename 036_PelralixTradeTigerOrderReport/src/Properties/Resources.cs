@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.OrderReport.Properties
     /// each holds its own name (the dialog and the selections then fail and are logged until the real
     /// texts are known).
     /// </summary>
-    internal static class Resources
+    internal static partial class Resources
     {
         public static string CSVSaveFileFilter = "CSVSaveFileFilter";
         public static string OrderReportExSelect = "OrderReportExSelect";
