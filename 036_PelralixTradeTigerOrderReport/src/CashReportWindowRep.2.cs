@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // In the simulator the channel code is copied as it stands. Every
                             // other branch below also copies the stored channel code, so the
                             // result is the same except for the SMS case that follows.
-                            if (Constants.SessionType == Constants.User.SIMULATOR)
+                            if (UserInfo.UserId == Constants.User.SIMULATOR)
                             {
                                 order.ChannelCode = Utility.ConvertToString(selectedRow["CHANNELCODE"]);
                             }
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 hk.SelectedIndex = 2;
                 // The cash order process runs for everyone except a logged-in branch user. Either
                 // way the report selector still moves to index 2.
-                if (!(Constants.IsLogin && Constants.UserType == Constants.UserType.BRANCH))
+                if (!(Constants.IsLogin && UserInfo.UserType == Constants.UserType.BRANCH))
                 {
                     ReportData.CashOrderProcess(this, null, null);
                 }

@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.OrderReport
             bool result;
             try
             {
-                switch (Constants.SelectedUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Terminal:
                         {
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case Constants.User.Blank:
                     default:
                         {
-                            switch (Constants.SelectedUser)
+                            switch (UserInfo.UserId)
                             {
                                 case Constants.User.Portal:
                                     {
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // A Terminal user sends the account ID as the strategy name, and so
                             // does any account that starts with UID; the exact value "UID" is sent
                             // as the Ignite channel code instead.
-                            if (Constants.SelectedUser == Pelralix.TradeTiger.Global.Constants.User.Terminal)
+                            if (UserInfo.UserId == Pelralix.TradeTiger.Global.Constants.User.Terminal)
                             {
                                 order.StrategyName = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.AccountID)));
                             }

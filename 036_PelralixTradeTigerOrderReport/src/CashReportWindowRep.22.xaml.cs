@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // For an Ignite user, ChannelUserID is the raw SendTo value. For other
                         // users, a SendTo equal to the HOR channel code is mapped to the Ignite
                         // channel code. Every remaining case also uses the raw SendTo value.
-                        if (GlobalMethods.GetUser() == Constants.User.Ignite)
+                        if (UserInfo.UserId == Constants.User.Ignite)
                         {
                             orderInfo.ChannelUserID = Convert.ToString(gridControl.GetCellValue(gridindex, Constants.SendTo));
                         }

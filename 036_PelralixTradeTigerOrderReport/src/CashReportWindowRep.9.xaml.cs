@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The account id that has to be present depends on the user type. Any other type
                 // skips these checks.
-                var userType = General.GetUserTypeValuation();
+                var userType = UserInfo.UserId;
 
                 if (userType == Constants.User.OnlineInvestor)
                 {
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // net position requests, then the limit statement. That makes
                                 // three requests from one click, and only the last message id
                                 // stays in sMessageId.
-                                if (General.GetUserTypeValuation() != Constants.User.OnlineInvestor)
+                                if (UserInfo.UserId != Constants.User.OnlineInvestor)
                                 {
                                     //Datatable for Net Position
                                     RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetPostionReport.Rows.Clear();
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                 // Online investors get an account-type check on the DPSR table
                                 // before the request.
-                                if (General.GetUserTypeValuation() == Constants.User.OnlineInvestor)
+                                if (UserInfo.UserId == Constants.User.OnlineInvestor)
                                 {
                                     General.CheckForUserAccType(Globals.oOrderReport, "DPSR", false);
                                 }
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (General.GetUserTypeValuation() != Constants.User.OnlineInvestor)
+                if (UserInfo.UserId != Constants.User.OnlineInvestor)
                 {
                     General.FocusParticularWindow(Globals.oOrderReport, Constants.socketResponseMessageID.UserXmlReceiveResponse);
                     General.FocusParticularWindow(Globals.oOrderReport, Constants.socketResponseMessageID.SpreadSharingPluginConfigurationResponse);
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Global.EventLogService.ErrorLogging(GeneralEvents.Reference, UVAppMsg.GetString(MessageTable.ExceptionError), ex);
+                GeneralEvents.Reference.ErrorLog(UVAppMsg.GetString(MessageTable.ExceptionError), ex);
             }
         }
 
@@ -395,11 +395,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Call-and-trade dealers cancel only the selected rows (colIndex 1). Online
                     // investors cancel all pending rows (colIndex 0). Every other user type is
                     // refused.
-                    if (General.GetUserTypeValuation() == Constants.User.CallAndTradeUser && General.IsCallAndTradeDealerTradeAllowed() > 0)
+                    if (UserInfo.UserId == Constants.User.CallAndTradeUser && General.IsCallAndTradeDealerTradeAllowed() > 0)
                     {
                         ConfirmAndCancelOrder(1, RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport, dtReportChild, Constants.OrderType.Normal);
                     }
-                    else if (General.GetUserTypeValuation() == Constants.User.OnlineInvestor)
+                    else if (UserInfo.UserId == Constants.User.OnlineInvestor)
                     {
                         ConfirmAndCancelOrder(0, RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport, dtReportChild, Constants.OrderType.Normal);
                     }
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // orders are still sent.
                         try
                         {
-                            if (General.GetUserTypeValuation() == Constants.User.OnlineInvestor)
+                            if (UserInfo.UserId == Constants.User.OnlineInvestor)
                             {
                                 NCinfo.SourceFlag = Convert.ToString(row[Constants.gridCol_Cash_SourceFlag]);
                             }

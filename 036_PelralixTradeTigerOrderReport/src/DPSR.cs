@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // stuck at a partial total.
                 ReportData.LastCashRequestID = string.Empty;
 
-                ReportData.RaiseException(this, " HeaderDetails: " + ((header == null) ? "" : header.ToString()) + " Exception: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseException(this, " HeaderDetails: " + ((header == null) ? "" : header.ToString()) + " Exception: " + ex.Message + " Stack Trace: " + ex.StackTrace);
 
                 //SendMessage to client only if it's request is from trade tiger
                 if (ReportData.IsTradeTigerRequest())
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
 
-                ReportData.RaiseException(this, "exception  " + ex.Message);
+                GeneralEvents.Reference.RaiseException(this, "exception  " + ex.Message);
             }
         }
 

@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         // Reached only when a delegate is attached but no visible row had a
                         // cancellable status, or every candidate row failed to build an OrderInfo.
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBoxLogic.MessageBoxResultError(Constants.CNOOrder, Constants.CNoOrderCollectionToCancel, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show(Constants.CNOOrder, Constants.CNoOrderCollectionToCancel, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                     }
                 }
 
