@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                         if (Constants.IsAdvanceOrderAllowed && Constants.UserSettings.IsAdvanceOrderEnabled)
                         {
                             AdminUserInfo selectedUser = it.SelectedItem as AdminUserInfo;
-                            return selectedUser.LoginId;
+                            return selectedUser.LoginID;
                         }
                         return Constants.DealerLoginId;
                     case Constants.User.SubDealer:
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                         if (Constants.IsAdvanceOrderAllowed && Constants.UserSettings.IsAdvanceOrderEnabled)
                         {
                             AdminUserInfo selectedUser = it.SelectedItem as AdminUserInfo;
-                            return selectedUser.ClientCode;
+                            return selectedUser.CustomerID;
                         }
                         return Constants.DealerCode;
                     case Constants.User.SubDealer:
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                 // only when a report is already chosen.
                 if (it.SelectedItem != null)
                 {
-                    SetSelectedCustomer(((AdminUserInfo)it.SelectedItem).CustomerId);
+                    SetSelectedCustomer(((AdminUserInfo)it.SelectedItem).CustomerID);
                     if (hk.SelectedItem != null)
                     {
                         ReportDataManager.Instance.RefreshReports();

@@ -176,14 +176,14 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // access check, so the user sees why closing is not available.
                                     if (ExchSeg != null && ExchSeg == Constants.C_Temp)
                                     {
-                                        MsgBox.MessageBoxResult Result3 = GSCall.ShowMessageBoxAfterCheckingAction(C_CloseORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
+                                        MsgBox.MessageBoxResult Result3 = MsgBox.Show(C_CloseORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                     // A segment that fails IsClosedOrderButtion gets the
                                     // access-denied message titled with the CMSS report name.
                                     if (!CommonFunctions.IsClosedOrderButtion(Rvm5.ExchSeg))
                                     {
-                                        MsgBox.MessageBoxResult Result4 = GSCall.ShowMessageBoxAfterCheckingAction(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
+                                        MsgBox.MessageBoxResult Result4 = MsgBox.Show(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -196,12 +196,12 @@ namespace Pelralix.TradeTiger.OrderReport
                                     string Segment = Rvm6.eSegment;
                                     if (Segment != null && Segment == Constants.C_Temp)
                                     {
-                                        MsgBox.MessageBoxResult Result5 = GSCall.ShowMessageBoxAfterCheckingAction(C_ModifyORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
+                                        MsgBox.MessageBoxResult Result5 = MsgBox.Show(C_ModifyORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                     if (!CommonFunctions.IsClosedOrderButtion(Rvm6.eSegment))
                                     {
-                                        MsgBox.MessageBoxResult Result6 = GSCall.ShowMessageBoxAfterCheckingAction(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
+                                        MsgBox.MessageBoxResult Result6 = MsgBox.Show(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -474,12 +474,12 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             if (IsPopupShown(NFMarketType))
                             {
-                                MsgBox.MessageBoxResult Result = GSCall.ShowMessageBoxAfterCheckingAction(C_ColumnDisplayFeatureAvailMsg, C_ColumnDisplayFeatureAvailTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
+                                MsgBox.MessageBoxResult Result = MsgBox.Show(C_ColumnDisplayFeatureAvailMsg, C_ColumnDisplayFeatureAvailTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                 return;
                             }
                             if (IsClearMarketWatch(this.ReportType))
                             {
-                                MsgBox.MessageBoxResult Result2 = GSCall.ShowMessageBoxAfterCheckingAction(C_ColumnDisplayPowerUserMsg, C_ColumnDisplayPowerUserTitle, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.None);
+                                MsgBox.MessageBoxResult Result2 = MsgBox.Show(C_ColumnDisplayPowerUserMsg, C_ColumnDisplayPowerUserTitle, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.None);
                                 // Either answer ends the refresh, so this prompt acts as a notice
                                 // that always cancels it.
                                 if (Result2 == MsgBox.MessageBoxResult.Yes || Result2 == MsgBox.MessageBoxResult.No)
