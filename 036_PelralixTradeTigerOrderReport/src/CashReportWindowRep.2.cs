@@ -146,11 +146,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             case "TS":
                                 order.RecommendedBy = RecommendedSource.None;
                                 selectedRow = arrPDRow[0];
-                                order.ClientCode = Convert.ToString(selectedRow["DPCLIENTCODE"]);
+                                order.CustomerID = Convert.ToString(selectedRow["DPCLIENTCODE"]);
                                 break;
                             default:
                                 order.RecommendedBy = RecommendedSource.Customer;
-                                order.ClientCode = Convert.ToString(selectedRow["CLIENTCODE"]);
+                                order.CustomerID = Convert.ToString(selectedRow["CLIENTCODE"]);
                                 break;
                         }
 
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // In the simulator the channel code is copied as it stands. Every
                             // other branch below also copies the stored channel code, so the
                             // result is the same except for the SMS case that follows.
-                            if (Constants.SessionType == Constants.User.SIMULATOR)
+                            if (UserInfo.UserId == Constants.User.SIMULATOR)
                             {
                                 order.ChannelCode = Utility.ConvertToString(selectedRow["CHANNELCODE"]);
                             }
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             if (Utility.ConvertToString(selectedRow["CHANNELCODE"]).Contains(CommonMethods.GetChannelCode("SMS")))
                             {
                                 order.RecommendedBy = RecommendedSource.SMS;
-                                order.ChannelCode = string.Format("{0}|{1}|{2}|{3}", order.ClientCode, Utility.ConvertToString(selectedRow["CHANNELCODE"]), Constants.IdentificationCode, "SEND");
+                                order.ChannelCode = string.Format("{0}|{1}|{2}|{3}", order.CustomerID, Utility.ConvertToString(selectedRow["CHANNELCODE"]), Constants.IdentificationCode, "SEND");
                             }
 
                             // strStatus is read from the current selectedRow. For T, Z and TS that
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 hk.SelectedIndex = 2;
                 // The cash order process runs for everyone except a logged-in branch user. Either
                 // way the report selector still moves to index 2.
-                if (!(Constants.IsLogin && Constants.UserType == Constants.UserType.BRANCH))
+                if (!(Constants.IsLogin && UserInfo.UserType == Constants.UserType.BRANCH))
                 {
                     ReportData.CashOrderProcess(this, null, null);
                 }
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The simulator gets the DP-bank settlement list. Back-office and branch sessions
                 // fall through to the bank-DP list. Any other session type leaves the combo
                 // without items.
-                switch (Constants.SessionType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.SIMULATOR:
                         this.hc.cboSettlementMethod.ItemsSource = ReportData.GetDPBankSettlementMethodList();
