@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.OrderReport.Properties
     /// each holds its own name (the dialog and the selections then fail and are logged until the real
     /// texts are known).
     /// </summary>
-    internal static partial class Resources
+    internal static class Resources
     {
         public static string CSVSaveFileFilter = "CSVSaveFileFilter";
         public static string OrderReportExSelect = "OrderReportExSelect";
@@ -55,5 +55,9 @@ namespace Pelralix.TradeTiger.OrderReport.Properties
         public static string Resources_Dup_NCOrder_OrderReport_WPF_2228 = "Resources_Dup_NCOrder_OrderReport_WPF_2228";
         public static string Resources_Dup_NCOrder_OrderReport_WPF_1272279 = "Resources_Dup_NCOrder_OrderReport_WPF_1272279";
         public static string Resources_Dup_NCOrder_OrderReport_WPF_1318800 = "Resources_Dup_NCOrder_OrderReport_WPF_1318800";
+
+        // The caption CashReportWindow gives its dynamic report switch (.18 and the NotCalled
+        // piece read it); no file gives its text, so it holds its own name.
+        public static string Switch_Dynamic_Report = "Switch_Dynamic_Report";
     }
 }
