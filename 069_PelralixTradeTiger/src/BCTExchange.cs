@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger
                                     if (Constants.IsNewOrderControl)
                                     {
                                         OSFunctions.UpdateDateInprogress(ADUExchange.OrderSegInfo, data);
-                                        if (ADUExchange.UserType == Constants.UserType.Client)
+                                        if (Constants.CurrentUserType == Constants.UserType.Client)
                                         {
                                             if (MarketData.MarketStatus[Constants.ExCode.NSE_C] == Constants.Status.OffLine)
                                             {
