@@ -163,9 +163,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     if (ca != null)
                     {
-                        // An existing row counts as the same action when Symbol, Name and Exchange
+                        // An existing row counts as the same action when CACompanyName (the scrip), Name and EntityName
                         // all match. Every matching row gets the new dates, purpose and dividend.
-                        IEnumerable<CorporateActionsModel> foundAlready = CAistBase.Where(s => s.Symbol == ca.Symbol && s.Name == ca.Name && s.Exchange == ca.Exchange);
+                        IEnumerable<CorporateActionsModel> foundAlready = CAistBase.Where(s => s.CACompanyName == ca.CACompanyName && s.Name == ca.Name && s.EntityName == ca.EntityName);
                         if (foundAlready != null && foundAlready.Count() > 0)
                         {
                             foreach (CorporateActionsModel selectedca in foundAlready)
@@ -183,8 +183,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             // Only a new row adds its symbol and purpose to the filter choices. An
                             // update to an existing row never changes those lists.
                             CAistBase.Add(ca);
-                            CorporateActions.refernce.AddSymbol(ca.Symbol);
-                            CorporateActions.refernce.AddPurpose(ca.CAPurpose);
+                            CorporateActions.refernce.AddSymbol(ca.CACompanyName);
+                            CorporateActions.refernce.AddCATypes(ca.CAPurpose);
                         }
                     }
                 }));
@@ -247,19 +247,19 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     {
                         if (purpose != ComboType.All.ToString() && caNewsFilter.CAStartDate != CConstants.DefaultDate && caNewsFilter.CAEndDate != CConstants.DefaultDate)
                         {
-                            displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.Symbol == caNewsFilter.CASymbol.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
+                            displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.CACompanyName == caNewsFilter.CASymbol.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                         }
                         else if (purpose != ComboType.All.ToString() && (caNewsFilter.CAStartDate == CConstants.DefaultDate || caNewsFilter.CAEndDate == CConstants.DefaultDate))
                         {
-                            displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.Symbol == caNewsFilter.CASymbol.ToString())));
+                            displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.CACompanyName == caNewsFilter.CASymbol.ToString())));
                         }
                         else if (caNewsFilter.CAStartDate != CConstants.DefaultDate || caNewsFilter.CAEndDate != CConstants.DefaultDate)
                         {
-                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.CASymbol.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
+                            displayData = displayData.Where(CAv => ((CAv.CACompanyName == caNewsFilter.CASymbol.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                         }
                         else
                         {
-                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.CASymbol.ToString())));
+                            displayData = displayData.Where(CAv => ((CAv.CACompanyName == caNewsFilter.CASymbol.ToString())));
                         }
                     }
                     else if (caNewsFilter.CAType.ToString() != ComboType.All.ToString())
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         displayData = displayData.Where(CAv => (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate));
                     }
                     var watchlistSymbol = ((IEnumerable<MarketWatchItem>)CorporateActions.refernce.DpCorpaction).AsEnumerable().Select(o => o.Symbol).Distinct().ToList();
-                    displayData = displayData.Where(newsData => watchlistSymbol.Contains(newsData.Symbol)).ToList();
+                    displayData = displayData.Where(newsData => watchlistSymbol.Contains(newsData.CACompanyName)).ToList();
                 }
 
                 if (displayData != null)
@@ -301,13 +301,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         }
                     }
 
-                    // 0 orders by the ExDateString text, not by date value. 1 and 2 sort by the
+                    // 0 orders by the StrCaExDt text, not by date value. 1 and 2 sort by the
                     // named property through reflection. Any other value keeps the filtered order.
                     switch (sortOrder)
                     {
                         //Descending No Sort
                         case 0:
-                            displayData = displayData.OrderByDescending(o => o.ExDateString);
+                            displayData = displayData.OrderByDescending(o => o.StrCaExDt);
                             break;
                         //Ascending
                         case 1:
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 // BeginInvoke queues the search behind the paging work already on the grid
                 // dispatcher, so it runs against the rebuilt pages.
-                CorporateActions.refernce.gridControlMain.Dispatcher.BeginInvoke((Action)(() =>
+                CorporateActions.refernce.gridControlCA.Dispatcher.BeginInvoke((Action)(() =>
                 {
                     if (PagedCAController.Reference.PagedCollection.Count > 0)
                     {
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                     if (PagedCAController.Reference.PagedCollection[i][j].Equals(selectedRow))
                                     {
                                         PagedCAController.Reference.PageIndex = i;
-                                        CorporateActions.refernce.gridControlMain.View.FocusedRowHandle = j;
+                                        CorporateActions.refernce.gridControlCA.View.FocusedRowHandle = j;
                                         return;
                                     }
                                 }

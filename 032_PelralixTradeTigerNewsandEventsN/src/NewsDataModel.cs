@@ -174,6 +174,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
        private ObservableCollection<T> nemodel;
        private string maxVersion;
+       private string locationInTable;
 
        void Notify(string p)
        {
@@ -186,6 +187,15 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
        {
            get { return maxVersion; }
            set { maxVersion = value; Notify("MaxVersion"); }
+       }
+
+       /// <summary>
+       /// The grid location saved beside the list in the cache file (CorporateActionController.Save).
+       /// </summary>
+       public string LocationInTable
+       {
+           get { return locationInTable; }
+           set { locationInTable = value; Notify("LocationInTable"); }
        }
 
        public ObservableCollection<T> NEModel

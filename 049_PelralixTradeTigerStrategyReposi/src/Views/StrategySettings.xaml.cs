@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 setFocus(chkLongShort);
 
                 bool copy = CopyStrategyParams();
-                bool isSaved = Serializer.Serialize<DisplaySettings>(strategySettingVM.DisplaySetting, GlobalData.Instance.GetTessaractDataPath(Constants.DisplaySettingsXMLFileName));
+                bool isSaved = Serializer.Serialize<DisplaySettings>(strategySettingVM.DisplaySetting, SerializeDateProvider.GetStrategyPath("DisplaySettings"));
 
 
                 return status;
