@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     eqTimeFrame.Item1.HasValue ? eqTimeFrame.Item1.Value : DateTime.Now.AddDays(1d));
                                 gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MaxGTDDate,
                                     eqTimeFrame.Item2.HasValue ? eqTimeFrame.Item2.Value : DateTime.Now.AddDays(Constants.EQMYGTDMaxDays));
-                                aa.AcceptChanges();
+                                TargetOrderTable_NSEEQP.AcceptChanges();
                             }
                             else
                             {
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 // The w flag is held for the whole MCX session work and is always
                                 // cleared in finally, even when parsing throws.
                                 w = true;
-                                string[] sessionDetails = GetCycleStartAndEndTime().Split(GlobalConstants.DateSep.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                                string[] sessionDetails = GetCycleStartAndEndTime().Split(Constants.DateSeparator.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                                 if (sessionDetails.Count() > 0)
                                 {
                                     // sessionDetails[1] is read as the session end date. GTD needs
@@ -248,12 +248,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         // time, with the time part dropped, and MaxGTDDate becomes
                                         // the parsed session end.
                                         gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days,
-                                            Convert.ToDateTime(string.Concat(Constants.ExchangeTime.AddDays(1d).Date.ToShortDateString(), ApplicationHelper.DateTimeFormat)).Date);
+                                            Convert.ToDateTime(string.Concat(Constants.ExchangeTime.AddDays(1d).Date.ToShortDateString(), Constants.DateTimeFormat)).Date);
                                         gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MinGTDDate,
-                                            Convert.ToDateTime(string.Concat(Constants.ExchangeTime.AddDays(1d).Date.ToShortDateString(), ApplicationHelper.DateTimeFormat)).Date);
+                                            Convert.ToDateTime(string.Concat(Constants.ExchangeTime.AddDays(1d).Date.ToShortDateString(), Constants.DateTimeFormat)).Date);
                                         gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MaxGTDDate,
-                                            DateTime.ParseExact(sessionDetails[1], ApplicationHelper.DateTimeFormat, CultureInfo.InvariantCulture));
-                                        aa.AcceptChanges();
+                                            DateTime.ParseExact(sessionDetails[1], Constants.DateTimeFormat, CultureInfo.InvariantCulture));
+                                        TargetOrderTable_NSEEQP.AcceptChanges();
                                     }
                                     else
                                     {
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                             catch (Exception ex)
                             {
-                                ShowMessageInDialog(Convert.ToString(ex));
+                                CustomMessageBox.CustomMessageBox.Show(Convert.ToString(ex));
                             }
                             finally
                             {
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                             catch (Exception ex)
                             {
-                                ShowMessageInDialog(Convert.ToString(ex));
+                                CustomMessageBox.CustomMessageBox.Show(Convert.ToString(ex));
                             }
                             finally
                             {
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                ShowMessageInDialog(Convert.ToString(ex));
+                CustomMessageBox.CustomMessageBox.Show(Convert.ToString(ex));
             }
         }
         private void gvBulkOrder_ShownEditor(object sender, EditorEventArgs e)
@@ -403,13 +403,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     }
                     else
                     {
-                        DataRow[] drCommBulkRows = aa.Select(string.Concat(UIConstants.RowKeyFilter, tBulkOrderItemComm[i].RowIndex, UIConstants.FilterSuffix));
+                        DataRow[] drCommBulkRows = TargetOrderTable_NSEEQP.Select(string.Concat(UIConstants.RowKeyFilter, tBulkOrderItemComm[i].RowIndex, UIConstants.FilterSuffix));
                         if (drCommBulkRows.Length != 0) drCommBulkRows[0][GlobalConstants.FID_HEAD_Status] = "Open-Pending";
                     }
                     tArrResponse[i] = ordersReponse[i].SKOrderID.Split('=')[1];
                     if (au != null)
                     {
-                        au(string.Concat(GlobalConstants.OrderConfirmationPrefix, tBulkOrderItemComm[i].ScripName,
+                        au(string.Concat(GlobalConstants.OrderConfirmationPrefix, tBulkOrderItemComm[i].ScripSymbol,
                             GlobalConstants.OrderConfirmationSeparator, tBulkOrderItemComm[i].OrderQty), CommonUtility.Language);
                     }
                 }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         ReqID = requestID,
                         SKOrderID = string.Join("|", tArrResponse)
                     };
-                    UATManager.Update_BulkOrder(bulkOrder);
+                    UATLogger.LogBulkOrderUserAction(bulkOrder);
                 }
             }
             catch (Exception ex)
@@ -484,13 +484,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // Cover so the same row is not sent again.
                 if (OrderStatus != null)
                 {
-                    DataRow[] drCommBulkRows = aa.Select(string.Concat(UIConstants.MatchIdFilter, OrderStatus, UIConstants.FilterSuffix));
+                    DataRow[] drCommBulkRows = TargetOrderTable_NSEEQP.Select(string.Concat(UIConstants.MatchIdFilter, OrderStatus, UIConstants.FilterSuffix));
                     if (drCommBulkRows.Length != 0)
                     {
                         drCommBulkRows[0][UIConstants.Selected] = UIStaticDefaultValue.Unchecked;
                         drCommBulkRows[0][UIConstants.BuySell] = UIStaticDefaultValue.Cover;
                         drCommBulkRows[0][GlobalConstants.FID_HEAD_Status] = id;
-                        aa.AcceptChanges();
+                        TargetOrderTable_NSEEQP.AcceptChanges();
 
                         // The grid refresh is sent to the UI thread because status updates can
                         // come from other threads.

@@ -33,13 +33,13 @@ namespace Pelralix.TradeTiger.BulkOrder
             fileSelector.DefaultExt = @".csv";
             AdminUserInfo adminUserInfo = null;
             var assignedBy = string.Empty;
-            // The reference folder is created first so that InitialDirectory always points at a
+            // The bulk order folder is created first so that InitialDirectory always points at a
             // folder that exists.
-            if (!Directory.Exists(Constants.GetApplicationPath(FoldersPath.Reference)))
+            if (!Directory.Exists(FoldersPath.Reference.BulkOrderFolderPath))
             {
-                Directory.CreateDirectory(Constants.GetApplicationPath(FoldersPath.Reference));
+                Directory.CreateDirectory(FoldersPath.Reference.BulkOrderFolderPath);
             }
-            fileSelector.InitialDirectory = Constants.GetApplicationPath(FoldersPath.Reference);
+            fileSelector.InitialDirectory = FoldersPath.Reference.BulkOrderFolderPath;
             var result = fileSelector.ShowDialog();
             string filename;
             // Only Cancel aborts the import. Any other dialog result is treated as a chosen file.
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     tokens[2] = tokens[2].Trim();
                     // A dealer's rows are always forced to the dealer's own login and access id,
                     // whatever the file contains. Only an admin may assign rows to other users.
-                    switch (Constants.CurrentUser)
+                    switch (Constants.MyUser)
                     {
                         case Constants.User.Dealer:
                             tokens[11] = SKLoginInformation.LoginID;

@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     // The checkbox is reset before the message so the header never stays checked
                     // while no segment and rule are chosen.
                     chkSelectAllOrder.IsChecked = false;
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.SQUREOFF_AMO_SELECT, MessageInfo.GetSplitMessageDetails(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.SQUREOFF_AMO_SELECT, MessageInfo.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     // Nothing is changed in the data when the selection is incomplete. Unchecking
                     // with no selection does not return here and falls through to the filter
                     // below.
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             // Only rows matching both the chosen segment/side and the chosen trading-rule value
             // are touched. If no scrip radio is checked (reachable when unchecking), FOScrip stays
             // empty and the filter is built with an empty segment value.
-            var drones = BulkOrderData.Select(Convert.ToString(filter));
+            var drones = TargetOrderTable_NSEEQPS.Select(Convert.ToString(filter));
             foreach (DataRow dr in drones)
             {
                 string rdoName = EQConstants.IS_ENABLED;
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                Ordermessagebox(Convert.ToString(ex));
+                CustomMessageBox.CustomMessageBox.Show(Convert.ToString(ex));
             }
         }
 
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                             // Committing marks the row unchanged, so these automatic values are
                             // not later treated as user edits of the row state.
-                            BulkOrderData.AcceptChanges();
+                            TargetOrderTable_NSEEQPS.AcceptChanges();
 
                             break;
                         }
@@ -305,11 +305,11 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     // and invariant culture, so it does not depend on the
                                     // machine's regional settings.
                                     gcData.SetCellValue(gvData.FocusedRowHandle, EQConstants.STRIKEPRICE, DateTime.ParseExact(expriedDates[1], EQConstants.EXPIRYDATEFORMAT, CultureInfo.InvariantCulture));
-                                    BulkOrderData.AcceptChanges();
+                                    TargetOrderTable_NSEEQPS.AcceptChanges();
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.EnterValidDate, MessageInfo.GetSplitMessageDetails(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.EnterValidDate, MessageInfo.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 }
 
                             }
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         }
                         catch (Exception ex)
                         {
-                            Ordermessagebox(Convert.ToString(ex));
+                            CustomMessageBox.CustomMessageBox.Show(Convert.ToString(ex));
                         }
                         finally
                         {
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         }
                         catch (Exception ex)
                         {
-                            Ordermessagebox(Convert.ToString(ex));
+                            CustomMessageBox.CustomMessageBox.Show(Convert.ToString(ex));
                         }
                         finally
                         {
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 SetSelectedRows();
                 // The breakdown is only offered for this application mode; in any other mode the
                 // click does nothing.
-                if (Constants.Application == EQConstants.BACKOFFICE)
+                if (Constants.ApplicationName == EQConstants.BACKOFFICE)
                 {
                     if (gcBulkOrder.VisibleRowCount <= 0)
                     {
@@ -394,12 +394,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                     }
                     // The breakdown is computed for exactly one selected row; zero or several
                     // selected rows get the single-row message.
-                    if (CancelSelectedRows.Count == 1)
+                    if (selectedRowHandlesList.Count == 1)
                     {
                         BrokerageTaxes brokerageTaxes = new BrokerageTaxes();
                         var brokerageDetailsCollection = new List<BrokerageDtls>();
                         BrokerageDtls brokerageContrCollectoin = null;
-                        foreach (var rowHandle in CancelSelectedRows)
+                        foreach (var rowHandle in selectedRowHandlesList)
                         {
                             string symbol = Convert.ToString(gcBulkOrder.GetCellValue(rowHandle, EQConstants.SYMBOL)); string exchangeSymbol1 = Convert.ToString(gcBulkOrder.GetCellValue(rowHandle, EQConstants.EXCHANGECODE));
                             // A quantity cell that is empty or non-numeric throws here and is only
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             {
                 // Exceptions are logged only and never shown, so a failure leaves the screen with
                 // no feedback.
-                GeneralEvents.WriteErrorLog(GeneralEvents.Reference, EQConstants.BROKERAGE_CALCUTAION, Common.MapperUtility.LogManager.ExceptionMsg(ex.Message, EQConstants.CLASSBULKORDER, ex.GetFile()));
+                GeneralEvents.Reference.WriteErrorLog(EQConstants.BROKERAGE_CALCUTAION, ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -488,8 +488,26 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteErrorLog(GeneralEvents.Reference, EQConstants.NOTEBULKORDER, Common.MapperUtility.LogManager.ExceptionMsg(ex.Message, EQConstants.CLASSBULKORDER, ex.GetFile()));
+                GeneralEvents.Reference.WriteErrorLog(EQConstants.NOTEBULKORDER, ExceptionUtility.FormatException(ex));
             }
+        }
+
+        /// <summary>
+        /// Takes the order grid's selected rows into selectedRowHandlesList, which the brokerage
+        /// breakdown (tbBrokerageLink_Click) walks right after calling this.
+        /// </summary>
+        private void SetSelectedRows()
+        {
+            selectedRowHandlesList = gvBulkOrder.GetSelectedRowHandles().ToList();
+        }
+
+        /// <summary>
+        /// The text of the scrip chosen in the scrip look-up (cmbLookUpEditScrip), which the
+        /// data grid splits on spaces to read the scrip's expiry date.
+        /// </summary>
+        private string GetSelectedScripText()
+        {
+            return Convert.ToString(cmbLookUpEditScrip.Text);
         }
 
 

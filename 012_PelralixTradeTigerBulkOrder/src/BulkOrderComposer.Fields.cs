@@ -15,5 +15,21 @@ namespace Pelralix.TradeTiger.BulkOrder
         // The bulk order list read back from the window's resources (EQConstants.BULK_ORDER_WINDOW)
         // before Consoidatedata consolidates it.
         private ArrayList BulkData;
+
+        // Raised by gvBulkOrder_CellValueChanged just before it calls UpdateGTDGTC (after a changed
+        // exchange code or product type); no piece lowers it.
+        private bool ae;
+
+        // Raised while gvBulkOrder_CellValueChanged works out an MCX or NCDEX GTD order's session
+        // dates, lowered in its finally blocks.
+        private bool w;
+
+        // The currency exchange's current time details, read from the window's resources
+        // (UIConstants.NSECurExchangeCurrentTime) before ApplyCurrencySessionDetails reads them.
+        private ArrayList x;
+
+        // The BSE order logic, created in the constructor after SetOrderTypeList and before
+        // SetInstrumentsList.
+        private BSE_Logics mBSELogic;
     }
 }

@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // OnLogger subscribers through LoggerHandling instead of going unreported.
                 Dispatcher.UnhandledException += new DispatcherUnhandledExceptionEventHandler(Dispatcher_UnhandledException);
                 KeyboardInputManager.SetKeyUpPreview(this, true, true);
-                TR_tPinMEssage.Text = ipaddress;
+                TR_tPinMEssage.Text = Constants.LoginIPAddress;
                 SetInstruments_Price_Trigger();
                 // The culture is copied by name so that changing its date format does not touch
                 // the thread's shared CurrentCulture object.
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 }
 
                 // The BMD price limit field is visible only for users of type BDMUsr.
-                tbPriceLimitBMD.Visibility = Constants.LoggedInUserType == Constants.User.BDMUsr ? Visibility.Visible : Visibility.Collapsed;
+                tbPriceLimitBMD.Visibility = Constants.MyUser == Constants.User.BDMUsr ? Visibility.Visible : Visibility.Collapsed;
             }
             catch (Exception ex)
             {
