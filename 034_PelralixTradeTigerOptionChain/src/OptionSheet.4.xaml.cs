@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.OptionChain
                     return; 
 
                 //Convert input values
-                double LTP = Global.Round(Global.Convert(_lastTradedPrice), 2);
+                double LTP = Math.Round(Convert.ToDouble(_lastTradedPrice), 2);
 
                 if (LTP <= 0)
                     return;
@@ -73,12 +73,12 @@ namespace Pelralix.TradeTiger.OptionChain
                 DateTime exchTime = Constants.ExchangeTime;
                 namountOfTime = CurrentDate - exchTime;
 
-                double ndaytimetomaturity = Global.Round(((Global.Convert(namountOfTime.TotalDays)) / 365), 4);
+                double ndaytimetomaturity = Math.Round(((Convert.ToDouble(namountOfTime.TotalDays)) / 365), 4);
 
                 //RI_1340
                 double k = LTP * Math.Exp(-1 * istrikePrice * ndaytimetomaturity);//</RI_1334>
 
-                double Xval = Global.Convert(strikePrice);
+                double Xval = Convert.ToDouble(strikePrice);
 
                 //RI_1338
                 double prcB6Option = LTP;  //7591_536
@@ -96,21 +96,21 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 double d2 = d1 - adjustedVol;
 
-                double normX1 = Global.NormalDistribution(d1);//RI_3172
+                double normX1 = NORMSDIST(d1);//RI_3172
 
                 Double secondCalc = Xval * Math.Exp(-1 * RiskFreeRate * ndaytimetomaturity);
 
-                double normX2 = Global.NormalDistribution(d2);
+                double normX2 = NORMSDIST(d2);
 
-                double normXNeg1 = Global.NormalDistribution(-1 * d1);
+                double normXNeg1 = NORMSDIST(-1 * d1);
 
-                double normXNeg2 = Global.NormalDistribution(-1 * d2);
+                double normXNeg2 = NORMSDIST(-1 * d2);
 
 
                 if (callput.Equals("CE"))
                 {
                     ///RI_3030
-                    Movement.Predict = (float)Global.Round(k * normX1 - secondCalc * normX2, 2);
+                    Movement.Predict = (float)Math.Round(k * normX1 - secondCalc * normX2, 2);
                     //RI_3139
                     newIV = (decimal)(normX1 * Math.Exp(-1 * istrikePrice * ndaytimetomaturity));
 
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 else if (callput.Equals("PE"))
                 {
                    ///RI_3030
-                    Movement.Predict = (float)Global.Round(secondCalc * normXNeg2 - k * normXNeg1, 2);
+                    Movement.Predict = (float)Math.Round(secondCalc * normXNeg2 - k * normXNeg1, 2);
                     ///RI_3139
                     newIV = (decimal)(Math.Exp(-istrikePrice * ndaytimetomaturity) * (normX1 - 1));
 
