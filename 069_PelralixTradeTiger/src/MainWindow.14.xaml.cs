@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
 							}
 							catch (Exception ex3)
 							{
-								Service.WriteErrorLogger().LogException(ex3.ToString());
+								GeneralEvents.Reference.LogException(ex3.ToString());
 							}
 						}
 					}
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex4)
 			{
-				Service.WriteErrorLogger().LogException(ex4.ToString());
+				GeneralEvents.Reference.LogException(ex4.ToString());
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				Service.WriteErrorLogger().LogException(ex.ToString());
+				GeneralEvents.Reference.LogException(ex.ToString());
 			}
 		}
 	}

@@ -21,6 +21,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Microsoft.Web.WebView2.Core;
 using Pelralix.TradeTiger.TS.Equity;
+using A;
 
 namespace Pelralix.TradeTiger
 {
