@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// One report row per segment for binding; each amount setter also raises its Disp* name so the
     /// bound formatted text refreshes with the raw value.
     /// </summary>
-    public class FOTurnOver : INotifyPropertyChanged
+    public partial class FOTurnOver : INotifyPropertyChanged
     {
         private String _Segment;
         private Decimal _PrevMnth;

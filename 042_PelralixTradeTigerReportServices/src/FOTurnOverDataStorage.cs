@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 try
                 {
                     // Encrypt Data to store
-                    string encData = new DCryptoWB("ENCRYPTION_KEY_PLACEHOLDER").Encrypt(jsonString);
+                    string encData = new BlowfishEasy("ENCRYPTION_KEY_PLACEHOLDER").EncryptString(jsonString);
 
                     // Store Data
                     File.WriteAllText(storageFullPath, encData);
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // those sections. An empty NotifyRM array throws, and the outer catch skips
                     // every later step, including OnDataCompleted.
                     if (data.NotifyRM != null)
-                        NotifyRM.SetNotifyRM(DataStorage.FORankings.NotifyRM[0], data.NotifyRM[0].Notify);
+                        NotifyRM.SetNotifyRM(DataStorage.FORankings.NotifyRM[0], data.NotifyRM[0].IsRM);
 
                     if (data.TurnoverDetails != null)
                     {
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 string encData = File.ReadAllText(storageFullPath);
 
                 // Decrypt
-                string jsonString = new DCryptoWB("ENCRYPTION_KEY_PLACEHOLDER").Decrypt(encData);
+                string jsonString = new BlowfishEasy("ENCRYPTION_KEY_PLACEHOLDER").DecryptString(encData);
 
                 // Deserialize
                 FOData data = new JavaScriptSerializer().Deserialize<FOData>(jsonString);

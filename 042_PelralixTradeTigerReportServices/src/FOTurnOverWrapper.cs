@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // False if storage or its notify array is missing. An empty array throws, and
                     // that is reported as false.
-                    return DataStorage.FORankings == null ? false : DataStorage.FORankings.NotifyRM == null ? false : DataStorage.FORankings.NotifyRM[0].Notify;
+                    return DataStorage.FORankings == null ? false : DataStorage.FORankings.NotifyRM == null ? false : DataStorage.FORankings.NotifyRM[0].IsRM;
                 }
                 catch (Exception ex)
                 {
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnLogError(this, ExceptionWrapper.ExceptionMessage(ex));
+                GeneralEvents.Reference.OnLogError(this, ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
 
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnLogError(this, ExceptionWrapper.ExceptionMessage(ex));
+                GeneralEvents.Reference.OnLogError(this, ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
 

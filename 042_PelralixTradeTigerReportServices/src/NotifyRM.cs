@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
 	/// <summary>
 	/// Holds only a flag; any meaning beyond the IsRM value lives in code that reads it.
 	/// </summary>
-	public class NotifyRM
+	public partial class NotifyRM
 	{
 		public bool IsRM
 		{

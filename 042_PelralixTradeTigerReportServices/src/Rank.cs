@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// Rank row for binding. Only the two TOof* amounts have formatted Disp* companions; the other
     /// setters raise only their own name.
     /// </summary>
-    public class Rank : INotifyPropertyChanged
+    public partial class Rank : INotifyPropertyChanged
     {
         private String _Segment;
         private Decimal _PrevMnth;
