@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 if (name == ReportsName.HistoricalOrderReport && !CheckViewFromFrontEnd(row))
                     return;
 
-                GeneralEvents.EncryptTraceyLogInfo(CurrentUser.GetInstance(), StringTools.GetString(row, EngineConstants.fcOrderUniquID), name);
+                GeneralEvents.EncryptTraceyLogInfo(UserInfo.UserId, StringTools.GetString(row, EngineConstants.fcOrderUniquID), name);
 
                 switch (name)
                 {

@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     case ReportOptions.Cancel:
                     case ReportOptions.CancelOrder:
                         // The message names BSE for both branches.
-                        if (UserProperty.NCTradeStatus == Constants.TradeStatus.NotAvailable)
+                        if (Constants.NCTradeStatus == Constants.TradeStatus.NotAvailable)
                         {
                             CustomMsgBox.MessageBoxResult msg = CustomMsgBox.Show("BSE servers are not available for performing this operation!!!",
                                "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     case ReportOptions.CancelBCOrder:
                     case ReportOptions.BC_Square_Off:
                     case ReportOptions.BC_ModifyBoth:
-                        if (UserProperty.BCTradeStatus == Constants.TradeStatus.NotAvailable)
+                        if (Constants.BCTradeStatus == Constants.TradeStatus.NotAvailable)
                         {
                             CustomMsgBox.MessageBoxResult msg = CustomMsgBox.Show("BSE servers are not available for performing this operation!!!",
                                "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
