@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.Global
 {
     [Serializable]
-    public class OptionChainInfo
+    public partial class OptionChainInfo
     {
         public OptionChainInfo() { }
         public string ScripName { get; set; }

@@ -37,14 +37,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                 if (SsInput.Scrips.Count > 0)
                 {
 
-					// Only the first scrip is used; its name is overwritten from the token lookup,
+					// Only the first scrip is used; its name is overwritten from the scrip code lookup,
 					// changing the caller's ScripDetail.
 					ScripDetail scripDetail = SsInput.Scrips[0];
-					scripDetail.ScripName = DictionaryData.GetScripName(scripDetail.Token);
+					scripDetail.ScripName = MarketData.GetScripNameFromScripCode(scripDetail.ScripCode);
 					
                     _optionChainInfo.Set(StringConstant.OPTION_CHAIN_INDICES);
-                    // Token is stored upper-cased.
-                    _optionChainInfo.SelectedScriptToken = scripDetail.Token.ToUpper();
+                    // The code is stored upper-cased.
+                    _optionChainInfo.ScripCode = scripDetail.ScripCode.ToUpper();
 
                     _params.Add(SS_Params.OptionChainInfo,_optionChainInfo);
                 }
