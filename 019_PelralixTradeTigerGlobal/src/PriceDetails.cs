@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Global
     /// Price-call details paired with what the client chose. Decimal fields default to zero, so a
     /// zero target or stop loss cannot be told apart from one that was never set.
     /// </summary>
-    public class PriceDetails
+    public partial class PriceDetails
     {
         public PriceDetails()
         {

@@ -112,14 +112,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                 if (scrips.Count > 0)
                 {
                     // With several scrips the first one's contract is used.
-                    r.ContractDescriptor = scrips.First().ContractDescriptor;
+                    r.ScripCode = scrips.First().ScripCode;
                 }
                 if (searchWords.Count > 0)
                 {
                     for (int ii = 0; ii < searchWords.Count; ii++)
                     {
                         if (this._BuyType.ContainsKey(searchWords[ii].Word.ToString()) == true)
-                            r.BuySell = r.BuySellType = this._BuyType[searchWords[ii].Word.ToString()];
+                            r.BuySell = r.ClientBuySell = this._BuyType[searchWords[ii].Word.ToString()];
                         if (searchWords[ii].Word.Contains('@') == true)
                         {
                             var strGetArry = (searchWords[ii].Word).Split('@');
@@ -128,13 +128,13 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 int QuaValue = 0;
                                 if (int.TryParse(strGetArry[0], out QuaValue))
                                 {
-                                    r.OrderQuantity = QuaValue;
+                                    r.Quantity = QuaValue;
                                     decimal PriceValue = 0;
                                     // Parsed with the current culture, so the decimal separator
                                     // follows the machine's settings.
                                     if (decimal.TryParse(strGetArry[1], out PriceValue))
                                     {
-                                        r.OrderPrice = PriceValue;
+                                        r.MarketPrice = PriceValue;
                                     }
                                 }
 
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // A later validity word overwrites an earlier one; the last match in the
                         // list wins.
                         if (this._OrderValidity.ContainsKey(searchWords[ii].Word.ToString()) == true)
-                            r.OrderValidity = this._OrderValidity[searchWords[ii].Word.ToString()];
+                            r.Validity = this._OrderValidity[searchWords[ii].Word.ToString()];
                     }
                     r.IsPendingOrder = false;
                     // Added only when at least one search word exists; with none, Params stays
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // A usable order needs both a contract and a price above zero; a quantity
                         // alone is not enough.
-                        if (priceDetails.ContractDescriptor > 0)
+                        if (priceDetails.ScripCode.ToLong() > 0)
                         {
-                            if (priceDetails.OrderPrice > decimal.Zero)
+                            if (priceDetails.MarketPrice > decimal.Zero)
                             {
                                 return true;
                             }

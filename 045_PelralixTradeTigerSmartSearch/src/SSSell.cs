@@ -105,14 +105,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                 if (scrips.Count > 0)
                 {
                     // When several scrips match, the first one supplies the contract.
-                    r.ContractDescriptor = scrips.First().ContractDescriptor;
+                    r.ScripCode = scrips.First().ScripCode;
                 }
                 if (searchWords.Count > 0)
                 {
                     for (int ii = 0; ii < searchWords.Count; ii++)
                     {
                         if (this._BuyType.ContainsKey(searchWords[ii].Word.ToString()) == true)
-                            r.BuySell = r.BuySellType = this._BuyType[searchWords[ii].Word.ToString()];
+                            r.BuySell = r.ClientBuySell = this._BuyType[searchWords[ii].Word.ToString()];
                         if (searchWords[ii].Word.Contains('@') == true)
                         {
                             var strGetArry = (searchWords[ii].Word).Split('@');
@@ -121,13 +121,13 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 int QuaValue = 0;
                                 if (int.TryParse(strGetArry[0], out QuaValue))
                                 {
-                                    r.OrderQuantity = QuaValue;
+                                    r.Quantity = QuaValue;
                                     decimal PriceValue = 0;
                                     // Uses the current culture, so the decimal separator depends
                                     // on the machine's settings.
                                     if (decimal.TryParse(strGetArry[1], out PriceValue))
                                     {
-                                        r.OrderPrice = PriceValue;
+                                        r.MarketPrice = PriceValue;
                                     }
                                 }
 
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
                         // The last validity word in the list overrides any earlier one.
                         if (this._OrderValidity.ContainsKey(searchWords[ii].Word.ToString()) == true)
-                            r.OrderValidity = this._OrderValidity[searchWords[ii].Word.ToString()];
+                            r.Validity = this._OrderValidity[searchWords[ii].Word.ToString()];
                     }
                     r.IsPendingOrder = false;
                     // Added only if there was at least one search word; otherwise Params stays
@@ -165,9 +165,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // Requires a contract and a price above zero before the parameters count
                         // as present.
-                        if (priceDetails.ContractDescriptor > 0)
+                        if (priceDetails.ScripCode.ToLong() > 0)
                         {
-                            if (priceDetails.OrderPrice > decimal.Zero)
+                            if (priceDetails.MarketPrice > decimal.Zero)
                             {
                                 return true;
                             }
