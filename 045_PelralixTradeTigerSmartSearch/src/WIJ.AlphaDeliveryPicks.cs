@@ -260,14 +260,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
 
                             // Each pick is turned into a display row. Target and stop loss are
-                            // formatted as text, and call price is copied as it is.
+                            // read as numbers, and the call price is copied as it is.
                             objResult.Add(new SS_CallWatchModel
                             {
-                                DeliveryType = ic.CallMode,
-                                Symbol = ic.Symbol,
-                                CallPrice = ic.CallPrice,
-                                Target = ic.TargetPrice.CustomNumberDoubleFormat(),
-                                StopLoss = ic.StopLossPrice.CustomNumberDoubleFormat()
+                                Reco = ic.Reco,
+                                ScripName = ic.ScripName,
+                                Price = ic.Price,
+                                Target = ic.Target.ToDecimal(),
+                                StopLoss = ic.StopLoss.ToDecimal()
                             });
                         }
                     }
