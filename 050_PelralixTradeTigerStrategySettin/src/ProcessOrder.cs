@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 if (!strMessage.IsNullOrEmpty())
                 {
-                    SendMessage(strMessage);
+                    RaiseOrderHandler(strMessage);
                 }
             }
             catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 if (!strMessage.IsNullOrEmpty())
                 {
-                    SendMessage(strMessage);
+                    RaiseOrderHandler(strMessage);
                 }
             }
             catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 if (!strMessage.IsNullOrEmpty())
                 {
-                    SendMessage(strMessage);
+                    RaiseOrderHandler(strMessage);
                 }
             }
             catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 if (!strMessage.IsNullOrEmpty())
                 {
-                    SendMessage(strMessage);
+                    RaiseOrderHandler(strMessage);
                 }
             }
             catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 if (!strMessage.IsNullOrEmpty())
                 {
-                    SendMessage(strMessage);
+                    RaiseOrderHandler(strMessage);
                 }
             }
             catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
@@ -487,17 +487,17 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     strMessage = GetString2L(lstOrderInfo);
                     if (!strMessage.IsNullOrEmpty())
-                        SendMessage(strMessage);
+                        RaiseOrderHandler(strMessage);
                 }
                 else
                 {
                     strMessage = GetString(lstOrderInfo[0]);
                     if (!strMessage.IsNullOrEmpty())
-                        SendMessage(strMessage);
+                        RaiseOrderHandler(strMessage);
 
                     strMessage = GetString(lstOrderInfo[1]);
                     if (!strMessage.IsNullOrEmpty())
-                        SendMessage(strMessage);
+                        RaiseOrderHandler(strMessage);
                 }
             }
             catch (Exception ex)
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             ProcessTradeResponse(objResp.Trade);
                             break;
                         case Constants.objecttype.RMSConf:
-                            ProcessRMSConfirmation(objResp.RMSConf);
+                            ProcessRMSResponse(objResp.RMSConf);
                             UpdateRMSConfirmation(objResp.RMSConf);
                             break;
                     }
