@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // The target order id is used directly as the key into the user-to-strategy map.
                 // If the key is missing, the indexer throws and the catch below writes it to the
                 // common log, so no info line appears for this order.
-                Int64 lngStrategyID = clsGlobal.Instance.dicUserIDvs2LStgyId[objOrder.intTargetOrderID];
+                Int64 lngStrategyID = StgyProcess.StgyRef.dicUserIDvs2LStgyId[objOrder.intTargetOrderID];
 
                 // Every field is written as "Label : value" followed by a comma, so the line ends
                 // with a trailing comma. Example: "StrategyID : 7,OrderID : 1001,...,ErrorCode :
@@ -94,8 +94,8 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 #endregion
 
-                // Info receives one comma-separated line per call.
-                Info(sbMsg.ToString());
+                // LogInfo receives one comma-separated line per call.
+                LogInfo(sbMsg.ToString());
             }
             catch (Exception ex)
             {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // The strategy number takes two lookups: the Sheru id gives the user id, and the
                 // user id gives the strategy. A missing key at either step throws and ends up in
                 // the catch below.
-                Int64 lngStrategyID = clsGlobal.Instance.dicUserIDvs2LStgyId[dicSheruIDvsUserID[intSheruID]];
+                Int64 lngStrategyID = StgyProcess.StgyRef.dicUserIDvs2LStgyId[dicSheruIDvsUserID[intSheruID]];
 
                 // The field layout matches the other log methods: the strategy number comes first,
                 // and each value is followed by a comma.
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 // The line is sent only after the whole body has been built, so a failed lookup
                 // writes nothing partial.
-                Info(strBodyBuilder.ToString());
+                LogInfo(strBodyBuilder.ToString());
             }
             catch (Exception ex)
             {
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     : dicTTSheruIDvsSheruID2L[objOrdResp.strTTSheruOrderID];
                 // The Sheru id gives the user id, and the user id gives the strategy number. Both
                 // indexers throw on a missing key.
-                Int64 lngStrategyID = clsGlobal.Instance.dicUserIDvs2LStgyId[dicSheruIDvsUserID[intSheruID]];
+                Int64 lngStrategyID = StgyProcess.StgyRef.dicUserIDvs2LStgyId[dicSheruIDvsUserID[intSheruID]];
 
                 // Some labels here have no space after the colon, for example "ExchOrdID :5", so
                 // the spacing differs from the other methods.
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         .Append("LogInOut :").Append(objOrdResp.bLogInOut).Append(",");
                 #endregion
                 // The line is written only after a successful build.
-                Info(strBodyBuilder.ToString());
+                LogInfo(strBodyBuilder.ToString());
             }
             catch (Exception ex)
             {
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // The response's intOrderID is used directly as the Sheru id key. No lookup from
                 // the order string is done here, so the value must already be a key in
                 // dicSheruIDvsUserID.
-                Int64 lngStrategyID = clsGlobal.Instance.dicUserIDvs2LStgyId[dicSheruIDvsUserID[objOrder.intOrderID]];
+                Int64 lngStrategyID = StgyProcess.StgyRef.dicUserIDvs2LStgyId[dicSheruIDvsUserID[objOrder.intOrderID]];
 
                 strBodyBuilder.Append("StrategyID : ").Append(lngStrategyID.ToString()).Append(",")
                           .Append("OrderID :").Append(objOrder.intOrderID).Append(",")
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                           .Append("SheruOrderId: ").Append(objOrder.intSheruOrderID).Append(",");
                 #endregion
                 // The line is written only after both lookups succeed.
-                Info(strBodyBuilder.ToString());
+                LogInfo(strBodyBuilder.ToString());
             }
             catch (Exception ex)
             {
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 // intTTOrderID is used directly as the user-id key for the strategy map. A missing
                 // key throws, and the catch only writes it to the common log.
-                Int64 lngStrategyID = clsGlobal.Instance.dicUserIDvs2LStgyId[objOrder.intTTOrderID];
+                Int64 lngStrategyID = StgyProcess.StgyRef.dicUserIDvs2LStgyId[objOrder.intTTOrderID];
 
                 // Labels are padded with two spaces on each side in some places, for example
                 // "TTOrdID  :  ". Anything that parses these lines has to allow both spacings.
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         .Append("LogInOut :").Append(objOrder.intLogInOut).Append(",");
                 #endregion
                 // The line is written only after every field has been appended without error.
-                Info(strBodyBuilder.ToString());
+                LogInfo(strBodyBuilder.ToString());
             }
             catch (Exception ex)
             {

@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 StopThreads();
                 StartThread(ref this.threadProcessAll, "threadProcessAll");
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         #endregion
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 StopThread(ref this.threadProcessAll);
 
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         /// <summary>
         /// Only "threadProcessAll" creates a thread. Any other name leaves objThrd unchanged, so an
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
+                Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
         /// <summary>
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     objThrd.Abort();
                 }
-                catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+                catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
             }
             finally
             {
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     SendNormalOrder(objOrder);
                 }
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
 
         }
 
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
 
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     RaiseOrderHandler(strMessage);
                 }
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         public void SendModifyOrder(Order1Leg objOrder)
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 SendModifyOrderNormal(objOrder);
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
 
         }
         public void SendModifyOrderIOC(Order1Leg objOrder)
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 SendModifyOrderNormalIOC(objOrder);
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
 
         }
         private void SendModifyOrderNormal(Order1Leg objOrder)
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     RaiseOrderHandler(strMessage);
                 }
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         private void SendModifyOrderNormalIOC(Order1Leg objOrder)
         {
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     RaiseOrderHandler(strMessage);
                 }
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         public void SendCancelOrder(Order1Leg objOrder)
         {
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 SendCancelOrderNormal(objOrder);
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
 
         }
        
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     RaiseOrderHandler(strMessage);
                 }
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         break;
                 }
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         private void Send2lNormalOrder(Order2Leg objOrder1)
         {
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     RaiseOrderHandler(strMessage);
                 }
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
+                Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -521,18 +521,18 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 // For status 3 the order id field is not read, so ExchOrderId keeps its default.
                 if (OrderStatus != 3)
-                    LocalInfo.ExchOrderId = Convert.ToInt64(inData[14]);
+                    LocalInfo.ExchID = Convert.ToInt64(inData[14]);
 
-                LocalInfo.Error = inData[9];
+                LocalInfo.ErrMsg = inData[9];
                 LocalInfo.CompletionTime = inData[16];
                 LocalInfo.AverageRate = inData[18];
                 // Only the exact, case-sensitive text "Buy" maps to 1. Every other value becomes
                 // 2.
-                LocalInfo.BuySell = inData[19] == "Buy" ? 1 : 2; 
+                LocalInfo.BuySellIndicator = inData[19] == "Buy" ? 1 : 2; 
                 LocalInfo.Price = Convert.ToInt32(inData[22]);
                 LocalInfo.Qty = Convert.ToInt32(inData[27]);
                 LocalInfo.DisclosedQty = Convert.ToInt32(inData[21]);
-                LocalInfo.Token = inData[32];
+                LocalInfo.Token = Convert.ToInt32(inData[32]);
 
                 LocalInfo.MKT = "CM";
                 LocalInfo.OrderStatus = OrderStatus;
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                HelperCommon.LogMessageToFile(this, ex, "");
+                ErrorLogger.LogError(this, ex, "");
             }
         }
 
@@ -565,8 +565,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 temp.ExchOrderId = Convert.ToInt64(inData[14]);
 
                 temp.BuySell = (inData[19] == "Buy") == true ? 1 : 2;
-                temp.TPrice = Convert.ToInt32(inData[28]);
-                temp.TQty = Convert.ToInt32(inData[27]);
+                temp.FillPrice = Convert.ToInt32(inData[28]);
+                temp.FillQty = Convert.ToInt32(inData[27]);
                 temp.Price = Convert.ToInt32(inData[22]);
                 temp.Qty = Convert.ToInt32(inData[21]);
 
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                HelperCommon.LogMessageToFile(this, ex, "");
+                ErrorLogger.LogError(this, ex, "");
             }
         }
 
@@ -594,17 +594,17 @@ namespace Pelralix.TradeTiger.StrategySetting
                 OrderResp1Leg LocalInfo = new OrderResp1Leg();
                 LocalInfo.ExchRefNo = inData[13];
                 if (OrderStatus != 3)
-                    LocalInfo.ExchOrderId = Convert.ToInt64(inData[16]);
+                    LocalInfo.ExchID = Convert.ToInt64(inData[16]);
 
-                LocalInfo.Error = inData[9];
+                LocalInfo.ErrMsg = inData[9];
 
                 LocalInfo.AverageRate = inData[21];
 
                 LocalInfo.TotalQty = Convert.ToInt32(inData[19]);
                 // Side must already be numeric here. Text such as "Buy" throws and drops the
                 // confirmation.
-                LocalInfo.BuySell = Convert.ToInt32(inData[25]);
-                LocalInfo.Token = inData[15];
+                LocalInfo.BuySellIndicator = Convert.ToInt32(inData[25]);
+                LocalInfo.Token = Convert.ToInt32(inData[15]);
 
                 LocalInfo.MKT = "CM";
                 LocalInfo.OrderStatus = OrderStatus;
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                HelperCommon.LogMessageToFile(this, ex, "");
+                ErrorLogger.LogError(this, ex, "");
             }
         }
 
@@ -634,8 +634,8 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 temp.ExchRefNo = inData[13];
                 temp.ExchOrderId = Convert.ToInt64(inData[16]);
-                temp.TPrice = Convert.ToInt32(inData[23]);
-                temp.TQty = Convert.ToInt32(inData[25]);
+                temp.FillPrice = Convert.ToInt32(inData[23]);
+                temp.FillQty = Convert.ToInt32(inData[25]);
                 temp.Price = Convert.ToInt32(inData[24]);
                 temp.Qty = Convert.ToInt32(inData[21]);
 
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                HelperCommon.LogMessageToFile(this, ex, "");
+                ErrorLogger.LogError(this, ex, "");
             }
         }
         #endregion
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 qObjectsResp.Enqueue(obj);
             }
-            catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             break;
                     }
                 }
-                catch (Exception ex) { Global.HelperCommon.LogMessageToFile(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+                catch (Exception ex) { Global.ErrorLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
             }
         }
         #endregion

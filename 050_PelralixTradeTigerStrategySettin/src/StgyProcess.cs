@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         {
             // The queue size is logged only while the enableHitTimingWindow setting is "1"; the
             // setting is read again on every tick of the timer.
-            if (Convert.ToString(ConfigurationInfo.ApplicationSettings.ApplicationSetting["enableHitTimingWindow"]) == "1")
+            if (Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["enableHitTimingWindow"]) == "1")
             {
                 StrategyMasterLogger.StrategyMasterLogInfo("QueueFeedT22222222 T2: " + QueueFeedT1.Count);
             }
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     }
                                     else
                                     {
-                                        if (Convert.ToString(ConfigurationInfo.ApplicationSettings.ApplicationSetting["enableHitTimingWindow"]) == "1")
+                                        if (Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["enableHitTimingWindow"]) == "1")
                                         {
                                             // Detailed log of a strategy that failed the activity,
                                             // status or depth checks. It is written only while the
