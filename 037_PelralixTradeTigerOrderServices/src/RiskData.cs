@@ -6,7 +6,7 @@ using System.ComponentModel;
 namespace Pelralix.TradeTiger.OrderServices
 {
     [Serializable]
-    public class RiskData : IPlan, INotifyPropertyChanged
+    public partial class RiskData : IPlan, INotifyPropertyChanged
     {
 
         private string _CCBalance;

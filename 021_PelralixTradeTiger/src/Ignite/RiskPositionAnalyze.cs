@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.Ignite
                     }
                     else
                     {
-                        riskData = lstRisk.FirstOrDefault(riskdata => riskdata.PlanName == userType);
+                        riskData = lstRisk.FirstOrDefault(riskdata => riskdata.TradingStyle == userType);
                     }
 
                     if (riskData == null)
@@ -88,17 +88,17 @@ namespace Pelralix.TradeTiger.Ignite
 
                     // TradingStyle is set before the balance and the risk values because the
                     // change callbacks only recalculate when it equals "Intraday".
-                    this.TradingStyle = riskData.PlanName;
-                    //set Cc balance from client
-                    CCBalance = Std.ToDouble(TradeLib.GetClientInfo().GetAvailableMargin(Constants.SegmentType.Equity));
+                    this.TradingStyle = riskData.TradingStyle;
+                    //set Cc balance from the plan row (the balance its record carries and Save writes back)
+                    CCBalance = Constants.GetDouble(riskData.CCBalance);
 
                     // Entries that have never been saved as editable open with zeroed values
                     // instead of their stored ones.
                     if (riskData.IsEditable)
                     {
-                        this.RiskPerTradePercenrage = Std.ToDouble(riskData.RiskPerTradePercenrage);
-                        this.RiskPerTradeRupees = Std.ToDouble((riskData.RiskPerTradeRupees));
-                        this.CapitalAllocation = Std.ToDouble(Convert.ToString(riskData.CapitalAllocation));
+                        this.RiskPerTradePercenrage = Constants.GetDouble(riskData.RiskPerTradePercenrage);
+                        this.RiskPerTradeRupees = Constants.GetDouble((riskData.RiskPerTradeRupees));
+                        this.CapitalAllocation = Constants.GetDouble(Convert.ToString(riskData.CapitalAllocation));
 
                         this.BtnCaption = "Save";
                     }
@@ -127,11 +127,11 @@ namespace Pelralix.TradeTiger.Ignite
             this.IsReadOnlyText = true;
             this.SaveVisible = Visibility.Hidden;
             this.BtnCaption = "Save";
-            this.TradingStyle = riskData.PlanName;
-            CCBalance = Std.ToDouble(TradeLib.GetClientInfo().GetAvailableMargin(Constants.SegmentType.Equity));
-            this.RiskPerTradePercenrage = Std.ToDouble(riskData.RiskPerTradePercenrage);
-            this.RiskPerTradeRupees = Std.ToDouble(Convert.ToString(riskData.RiskPerTradeRupees));
-            this.CapitalAllocation = Std.ToDouble(Convert.ToString(riskData.CapitalAllocation));
+            this.TradingStyle = riskData.TradingStyle;
+            CCBalance = Constants.GetDouble(riskData.CCBalance);
+            this.RiskPerTradePercenrage = Constants.GetDouble(riskData.RiskPerTradePercenrage);
+            this.RiskPerTradeRupees = Constants.GetDouble(Convert.ToString(riskData.RiskPerTradeRupees));
+            this.CapitalAllocation = Constants.GetDouble(Convert.ToString(riskData.CapitalAllocation));
         }
 
         /// <summary> Btn save clicked. </summary>
@@ -147,12 +147,12 @@ namespace Pelralix.TradeTiger.Ignite
                         // The entry is matched on TradingStyle, so the dialog must have been
                         // loaded with an existing entry; if none matches, dataValue is null, the
                         // assignment throws and the catch handler reports it.
-                        RiskData dataValue = CmdIgnite.GetInstance().DicIgniteValues[planName].FirstOrDefault(item => item.PlanName == TradingStyle);
+                        RiskData dataValue = CmdIgnite.GetInstance().DicIgniteValues[planName].FirstOrDefault(item => item.TradingStyle == TradingStyle);
 
                         dataValue.CCBalance = _cCBalance.ToString();
                         dataValue.RiskPerTradePercenrage = Convert.ToString((this.RiskPerTradePercenrage));
                         dataValue.RiskPerTradeRupees = Convert.ToString((this.RiskPerTradeRupees));
-                        dataValue.CapitalAllocation = Convert.ToString((this.CapitalAllocation));
+                        dataValue.CapitalAllocation = Convert.ToDecimal((this.CapitalAllocation));
                         // Marking the entry editable lets later calls to loadData show the saved
                         // values instead of zeros.
                         dataValue.TradePlanEditable = true;
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Ignite
             // to tell an empty box from a zero value.
             if (Convert.ToString(((RiskPositionAnalyzer)param).RiskPerTradePercenrage.Text) == string.Empty || this.RiskPerTradePercenrage < 1000)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.Ignite.Utility.ShowMessageBox("Incorrect value!", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Incorrect value!", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 ((RiskPositionAnalyzer)param).RiskPerTradePercenrage.Text = "0";
                 this.Focus = "RiskPertradeRupees";
                 return false;
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.Ignite
             // empty-capital check below never shows one.
             if (Convert.ToString(((RiskPositionAnalyzer)param).RiskPerTradeRupees.Text) == string.Empty || Convert.ToString(((RiskPositionAnalyzer)param).CapitalAllocation.Text) == string.Empty)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.Ignite.Utility.ShowMessageBox("Please enter correct value(s) in blank textbox(s).", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please enter correct value(s) in blank textbox(s).", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 this.Focus = "RiskPertradePercentage";
                 return false;
             }
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Ignite
             // the message names the amount in rupees.
             if (CapitalAllocation >= RiskPerTradePercenrage)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.Ignite.Utility.ShowMessageBox("Capital allocation is greater than Risk per Trade (Rs.)", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Capital allocation is greater than Risk per Trade (Rs.)", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 this.Focus = "CapitalAllocationFocus";
                 return false;
             }
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Ignite
         static void tb_KeyDown(object sender, KeyEventArgs e)
         {
             // Keystrokes in the attached boxes are passed through a number-only filter.
-            Utility.TextBox_AllowOnlyNumbers(sender as TextBox, e);
+            Utility.NumericCheck(sender as TextBox, e);
         }
 
         /// <summary>
