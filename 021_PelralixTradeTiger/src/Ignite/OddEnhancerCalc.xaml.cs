@@ -35,8 +35,8 @@ namespace Pelralix.TradeTiger.Ignite
             // Only HMASter shows the trade status label.
             if(pType == Constants.eAccessModule.HMASter)
                 grdSession.Visibility = Visibility.Visible;
-            ControlProperties.SetTheming(lblHeader, this);
-            ControlProperties.SetTheming(tblStatus, this);
+            GlobalMethods.ApplyTheme(lblHeader, this);
+            GlobalMethods.ApplyTheme(tblStatus, this);
         }
         public void SetProdType(Constants.eAccessModule pType)
         {
@@ -135,14 +135,14 @@ namespace Pelralix.TradeTiger.Ignite
                             var oddParam = lstOddEnhancer[i];
                             // An empty part keeps the row's default value.
                             if (!string.IsNullOrEmpty(strArr[i]))
-                                oddParam.Value = Convert.ToDecimal(strArr[i]);
+                                oddParam.Score = Convert.ToDecimal(strArr[i]);
                         }
                         // The two derived rows are left out of the total so they never count
                         // themselves.
-                        var srScore = lstOddEnhancer.Where(_ => _.ShortName != "TR-Rating" && _.ShortName != "TR-Normalised Rating").Sum(frm => frm.Value ?? 0);
-                        lstOddEnhancer.Where(_ => _.ShortName == "TR-Rating").First().Value = srScore;
+                        var srScore = lstOddEnhancer.Where(_ => _.EnhancerName != "TR-Rating" && _.EnhancerName != "TR-Normalised Rating").Sum(frm => frm.Score ?? 0);
+                        lstOddEnhancer.Where(_ => _.EnhancerName == "TR-Rating").First().Score = srScore;
                         decimal trScore = CalculateNormalisedScore(srScore);
-                        lstOddEnhancer.Where(_ => _.ShortName == "TR-Normalised Rating").First().Value = trScore;
+                        lstOddEnhancer.Where(_ => _.EnhancerName == "TR-Normalised Rating").First().Score = trScore;
                         TradeStatus = CalculateTradeStatus(trScore);
                     }
                     else
@@ -163,17 +163,17 @@ namespace Pelralix.TradeTiger.Ignite
                         for (int i = 0; i < lstOddEnhancer.Count; i++)
                         {
                             var oddParam = lstOddEnhancer[i];
-                            if (oddParam.Status)
+                            if (oddParam.IsActive)
                             {
                                 // If there are fewer parts than editable rows, this throws and the
                                 // grid stays unbound.
                                 totalvalue += Convert.ToDecimal(strArr[intCounter]);
-                                oddParam.Value = Convert.ToDecimal(strArr[intCounter]);
+                                oddParam.Score = Convert.ToDecimal(strArr[intCounter]);
                                 intCounter++;
                             }
                         }
                         // The last row holds the total of the editable rows only.
-                        lstOddEnhancer.Last().Value = totalvalue;
+                        lstOddEnhancer.Last().Score = totalvalue;
                     }
                     gvHORating.Height = new GridLength(0);
 
@@ -193,11 +193,11 @@ namespace Pelralix.TradeTiger.Ignite
                 // If no row is named TR-Rating, the score stays 0.
                 foreach (var high in lstOddEnhancer)
                 {
-                    if (high.ShortName == "TR-Rating")
+                    if (high.EnhancerName == "TR-Rating")
                     {
                         // ExtRemark must have an integer after its first '-'. If it does not, the
                         // exception is caught and the score is 0.
-                        int digit = Convert.ToInt32(high.ExtRemark.Split('-')[1]);
+                        int digit = Convert.ToInt32(high.Maxvalue.Split('-')[1]);
                         // Normalised score is the total divided by 10 and scaled by the TR-Rating
                         // row's limit, rounded to one decimal. For example, a total of 45 with a
                         // limit of 2 gives 45 / 10 * 2 = 9.0.
@@ -217,9 +217,9 @@ namespace Pelralix.TradeTiger.Ignite
             try
             {
                 // Only the part of Cmp before its first '-' is taken as the price.
-                var cmp = float.Parse((_igniteValues.Cmp).Split('-')[0]);
+                var cmp = float.Parse(Convert.ToString(_igniteValues.CMP).Split('-')[0]);
                 var stp = Convert.ToSingle(_igniteValues.StopLoss);
-                var pt1 = Math.Abs(Convert.ToSingle(_igniteValues.PTGT2) - cmp);
+                var pt1 = Math.Abs(Convert.ToSingle(_igniteValues.TargetTwo) - cmp);
                 var pt2 = Math.Abs(cmp - stp);
                 // These are float values, so a zero stop distance raises no exception. A non-zero
                 // target distance gives infinity, which maps to 3. A zero target distance gives
@@ -312,33 +312,33 @@ namespace Pelralix.TradeTiger.Ignite
                     string odd = null;
                     // The last row is treated as the total row. It is identified by its name, so
                     // any other row with the same name is also excluded from the sum.
-                    var sum = lstOddEnhancer.Last().ShortName;
+                    var sum = lstOddEnhancer.Last().EnhancerName;
                     foreach (var high in lstOddEnhancer)
                     {
-                        if (!high.Status)
+                        if (!high.IsActive)
                             continue;
 
-                        decimal digit = int.Parse(high.ExtRemark.Split('-')[1]);
+                        decimal digit = int.Parse(high.Maxvalue.Split('-')[1]);
                         // A null Value makes both comparisons false and passes. An out-of-range
                         // value is reset to 0 and the total is recomputed before the error is
                         // returned.
-                        if ((digit < high.Value) || (high.Value < 0))
+                        if ((digit < high.Score) || (high.Score < 0))
                         {
-                            high.Value = 0;
-                            var sumOfhitter = lstOddEnhancer.Where(_ => _.ShortName != sum).Sum(_ => _.Value ?? 0);
-                            lstOddEnhancer.Where(_ => _.ShortName == sum).First().Value = sumOfhitter;
+                            high.Score = 0;
+                            var sumOfhitter = lstOddEnhancer.Where(_ => _.EnhancerName != sum).Sum(_ => _.Score ?? 0);
+                            lstOddEnhancer.Where(_ => _.EnhancerName == sum).First().Score = sumOfhitter;
                             // Item1 true means invalid, Item3 is the control to focus, and Item4
                             // is null.
                             return Tuple.Create(true,
-                                    String.Format("Please enter the valid value for '{0}'.", high.ShortName),
+                                    String.Format("Please enter the valid value for '{0}'.", high.EnhancerName),
                                     (Control)gcOddEnhancerShortData, (string)null);
                         }
-                        if (high.Value == null)
-                            high.Value = 0;
+                        if (high.Score == null)
+                            high.Score = 0;
 
                         // Values are joined with the delimiter. The trailing delimiter is trimmed
                         // below, and the result stays null when no row qualifies.
-                        odd = String.Format("{0}{1}", odd, high.Value) + SharedFunctions.Instance.ODDEnhancerDelimiter;
+                        odd = String.Format("{0}{1}", odd, high.Score) + SharedFunctions.Instance.ODDEnhancerDelimiter;
                     }
                     if (odd != null)
                         odd = odd.TrimEnd(SharedFunctions.Instance.ODDEnhancerDelimiter.ToCharArray());
@@ -362,27 +362,27 @@ namespace Pelralix.TradeTiger.Ignite
                 foreach (var high in lstOddEnhancer)
                 {
                     // Profit Zone Index is checked and serialised even when its Status is false.
-                    if (!high.Status)
-                        if (high.ShortName != "Profit Zone Index")
+                    if (!high.IsActive)
+                        if (high.EnhancerName != "Profit Zone Index")
                             continue;
-                    decimal digit = int.Parse(high.ExtRemark.Split('-')[1]);
-                    if ((digit < high.Value) || (high.Value < 0))
+                    decimal digit = int.Parse(high.Maxvalue.Split('-')[1]);
+                    if ((digit < high.Score) || (high.Score < 0))
                     {
-                        high.Value = 0;
+                        high.Score = 0;
                         // After a reset, the profit zone and TR-Rating are recomputed so the grid
                         // shows consistent values alongside the error.
                         var cmp = CalculateProfitZone();
-                        lstOddEnhancer.Where(_ => _.ShortName == "Profit Zone Index").First().Value = cmp;
-                        var sumOfhitter = lstOddEnhancer.Where(_ => _.ShortName != "TR-Rating" && _.ShortName != "TR-Normalised Rating").Sum(_ => _.Value ?? 0);
-                        lstOddEnhancer.Where(_ => _.ShortName == "TR-Rating").First().Value = sumOfhitter;
+                        lstOddEnhancer.Where(_ => _.EnhancerName == "Profit Zone Index").First().Score = cmp;
+                        var sumOfhitter = lstOddEnhancer.Where(_ => _.EnhancerName != "TR-Rating" && _.EnhancerName != "TR-Normalised Rating").Sum(_ => _.Score ?? 0);
+                        lstOddEnhancer.Where(_ => _.EnhancerName == "TR-Rating").First().Score = sumOfhitter;
                         return Tuple.Create(true,
-                                String.Format("Please enter the valid value for '{0}'.", high.ShortName),
+                                String.Format("Please enter the valid value for '{0}'.", high.EnhancerName),
                                 (Control)gcOddEnhancerShortData, (string)null);
                     }
-                    if (high.Value == null)
-                        high.Value = 0;
+                    if (high.Score == null)
+                        high.Score = 0;
 
-                    odd = String.Format("{0}{1}", odd, high.Value) + SharedFunctions.Instance.ODDEnhancerDelimiter;
+                    odd = String.Format("{0}{1}", odd, high.Score) + SharedFunctions.Instance.ODDEnhancerDelimiter;
                 }
                 if (odd != null)
                     odd = odd.TrimEnd(SharedFunctions.Instance.ODDEnhancerDelimiter.ToCharArray());
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.Ignite
                 foreach (var high in lstOddEnhancer)
                 {
                     decimal value = 0;
-                    high.Value = value;
+                    high.Score = value;
                 }
             }
             catch (Exception ex)
@@ -422,9 +422,9 @@ namespace Pelralix.TradeTiger.Ignite
                 if (data != null)
                 {
                     // Rows with no value or no limit are accepted without a range check.
-                    if (!(data.Value != null) || !(data.ExtRemark != null)) return;
-                    var val = (decimal)data.Value;
-                    var arr = (data.ExtRemark).Split('-');
+                    if (!(data.Score != null) || !(data.Maxvalue != null)) return;
+                    var val = (decimal)data.Score;
+                    var arr = (data.Maxvalue).Split('-');
                     var digit = Convert.ToInt32(arr[1]);
                     // A row is valid only when 0 <= value <= the limit after the '-' in ExtRemark.
                     e.IsValid = ((val >= 0) && (val <= digit));
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.Ignite
                     if (!(Decimal.TryParse(e.Value.ToString(), out val)))
                         if (data != null)
                         {
-                            data.Value = default(decimal);
+                            data.Score = default(decimal);
                         }
                 }
                 if (ProdType == Constants.eAccessModule.HMASter)
@@ -461,10 +461,10 @@ namespace Pelralix.TradeTiger.Ignite
 
                     // Every edit recomputes the total, the normalised score and the status
                     // together, so the derived rows never lag behind the entered ones.
-                    var sumOfhitter = lstOddEnhancer.Where(_ => _.ShortName != "TR-Rating" && _.ShortName != "TR-Normalised Rating").Sum(_ => _.Value ?? 0);
-                    lstOddEnhancer.Where(_ => _.ShortName == "TR-Rating").First().Value = sumOfhitter;
+                    var sumOfhitter = lstOddEnhancer.Where(_ => _.EnhancerName != "TR-Rating" && _.EnhancerName != "TR-Normalised Rating").Sum(_ => _.Score ?? 0);
+                    lstOddEnhancer.Where(_ => _.EnhancerName == "TR-Rating").First().Score = sumOfhitter;
                     var trScore = CalculateNormalisedScore(sumOfhitter);
-                    lstOddEnhancer.Where(_ => _.ShortName == "TR-Normalised Rating").First().Value = trScore;
+                    lstOddEnhancer.Where(_ => _.EnhancerName == "TR-Normalised Rating").First().Score = trScore;
                     var trstatus = CalculateTradeStatus(trScore);
                     TradeStatus = trstatus;
                 }
@@ -472,9 +472,9 @@ namespace Pelralix.TradeTiger.Ignite
                 if (ProdType == Constants.eAccessModule.HOPro)
                 {
                     // For HOPro only the total row is refreshed, as the last row of the list.
-                    var sum = lstOddEnhancer.Last().ShortName;
-                    var sumOfhitter = lstOddEnhancer.Where(_ => _.ShortName != sum).Sum(_ => _.Value ?? 0);
-                    lstOddEnhancer.Where(_ => _.ShortName == sum).First().Value = sumOfhitter;
+                    var sum = lstOddEnhancer.Last().EnhancerName;
+                    var sumOfhitter = lstOddEnhancer.Where(_ => _.EnhancerName != sum).Sum(_ => _.Score ?? 0);
+                    lstOddEnhancer.Where(_ => _.EnhancerName == sum).First().Score = sumOfhitter;
                 }
             }
             catch (Exception ex)
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Ignite
                 // matches list order. Only rows with Status true can be edited.
                 var data = lstOddEnhancer.ElementAt(e.RowHandle) as IgniteOddEnhancer;
                 if (!(data != null)) return;
-                e.Cancel = !data.Status;
+                e.Cancel = !data.IsActive;
             }
             catch (Exception ex)
             {
