@@ -108,6 +108,45 @@ namespace Pelralix.TradeTiger.XltOption
                 NotifyPropertyChanged(nameof(LtPrice), ref ltPrice, value);
             }
         }
+        /// <summary>The contract's feed token, which the dialog matches ticks with.</summary>
+        public int ScripToken
+        {
+            get
+            {
+                return scripToken;
+            }
+            set
+            {
+                NotifyPropertyChanged(nameof(ScripToken), ref scripToken, value);
+            }
+        }
+        /// <summary>The scrip the dialog adds (its header).</summary>
+        public string ScripName
+        {
+            get
+            {
+                return scripName;
+            }
+            set
+            {
+                NotifyPropertyChanged(nameof(ScripName), ref scripName, value);
+            }
+        }
+        /// <summary>The exchange segment of the contract's LTP request (shown as its exchange).</summary>
+        public string LTPToken
+        {
+            get
+            {
+                return ltpToken;
+            }
+            set
+            {
+                NotifyPropertyChanged(nameof(LTPToken), ref ltpToken, value);
+            }
+        }
+        private int scripToken;
+        private string scripName;
+        private string ltpToken;
         #endregion PublicProperties
     }
 }

@@ -39,14 +39,14 @@ namespace Pelralix.TradeTiger.XltOption
            
             InitializeComponent();
             _addScripViewModel = new AddScripVM();
-            xltoptactionname = Utility.SharepointAuth.GetAddScriptDefActionName().ToList();
+            xltoptactionname = XltOptBusinessObjects.Reference.GetXltOptAction().ToList();
             cmbOrderActionName.ItemsSource = xltoptactionname;
             cmbOrderActionName.DisplayMemberPath = "";
             cmbOrderActionName.SelectedValuePath = "";
             cmbOrderActionName.SelectedIndex = 0;
             cmbScripName.SelectedIndex = 0;
             DataContext = _addScripViewModel;
-            XltUtility.OnLtpGraphHeaderReqUpdateTickEvent += OnLtpGraphHeaderReqUpdate;
+            XltOptBusinessObjects.OnLtpGraphHeaderReqUpdate += OnLtpGraphHeaderReqUpdate;
         }
                  
         public List<XltOptActionName> xltoptactionname
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.XltOption
             // blank, so values like "0.0" or "NA" pass.
             if (txtRecoLot.Text == "" || txtRecoLot.Text == "0" || txtRecoLot.Text == "NA" || txtRecoLot.Text == "N/A")
             {
-                GlobalUserMessage.ShowMessageDialog("Reco Lot can not be blank !!", Utility.GetActiveWindow(),
+                CustomMessageBox.CustomMessageBox.Show("Reco Lot can not be blank !!", Constants.ApplicationTitle,
                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
                     CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             if (txtRecoPrice.Text == "" || txtRecoPrice.Text == "0")
             {
-                GlobalUserMessage.ShowMessageDialog("Reco Price can not be blank !!", Utility.GetActiveWindow(),
+                CustomMessageBox.CustomMessageBox.Show("Reco Price can not be blank !!", Constants.ApplicationTitle,
                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
                     CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -192,20 +192,20 @@ namespace Pelralix.TradeTiger.XltOption
                             }; break;
                         case PelralixConstants.Currency:
                             {
-                                lstTemp = MarketData.NRScripmaster.Values.Where(IsStocksCurrency).OrderBy(a => ((DerScripMaster)a).Name).ThenBy(b => Convert.ToDateTime(b.Expiry)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
+                                lstTemp = MarketData.NRScripmaster.Values.Where(IsStocksCurrency).OrderBy(a => a.Name).ThenBy(b => Convert.ToDateTime(b.Expiry)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
                             }; break;
                         case PelralixConstants.BSECurrency:
                             {
-                                lstTemp = MarketData.RMScripmaster.Values.Where(IsStocksBSECurrency).OrderBy(a => ((DerScripMaster)a).Name).ThenBy(b => Convert.ToDateTime(b.Expiry)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
+                                lstTemp = MarketData.RMScripmaster.Values.Where(IsStocksBSECurrency).OrderBy(a => a.Name).ThenBy(b => Convert.ToDateTime(b.Expiry)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
                             }; break;
 
                         case PelralixConstants.NseCommodity:
                             {
-                                lstTemp = MarketData.MXScripmaster.Values.Where(IsStocksMX).OrderBy(a => a.StockName).ThenBy(b => Convert.ToDateTime(b.Expiry)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
+                                lstTemp = MarketData.MXScripmaster.Values.Where(IsStocksMX).OrderBy(a => a.Name).ThenBy(b => Convert.ToDateTime(b.ExpiryDate)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
                             }; break;
                         case PelralixConstants.MCX:
                             {
-                                lstTemp = MarketData.NXScripmaster.Values.Where(IsStocksNX).OrderBy(a => a.StockName).ThenBy(b => Convert.ToDateTime(b.Expiry)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
+                                lstTemp = MarketData.NXScripmaster.Values.Where(IsStocksNX).OrderBy(a => a.Name).ThenBy(b => Convert.ToDateTime(b.ExpiryDate)).ThenBy(c => c.StrikePrice).ThenBy(c => c.OptionType).Select(e => e.ToString()).ToList();
                             }; break;
                     }
                 }
@@ -250,8 +250,8 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 if (string.IsNullOrEmpty(m_ScripName))
                     return;
-                string exchange = Utility.SharepointAuth.GetExchangeSegment(m_Exchange);
-                var scripToken = Utility.SharepointAuth.GetScripToken(exchange, Convert.ToString(cmbScripName.SelectedItem));
+                string exchange = GeneralFunctions.GetExchangeSegment(m_Exchange);
+                var scripToken = XltOptBusinessObjects.Reference.GetScripToken(exchange, Convert.ToString(cmbScripName.SelectedItem));
                _addScripViewModel.ScripCode = Convert.ToInt32(scripToken.Item2);
                _addScripViewModel.LTPToken = exchange.Trim();
                // ScripToken changes only when the looked-up token is positive. Otherwise it keeps
@@ -265,9 +265,9 @@ namespace Pelralix.TradeTiger.XltOption
                // OnLtpGraphHeaderReqUpdate(Tick) later picks up.
                var addMarketWatchData = new MarketWatchItem();
                addMarketWatchData.Exchange = exchange;
-               addMarketWatchData.ScripToken = scripToken.Item2;
+               addMarketWatchData.Token = scripToken.Item2;
                var marketWatchData = addMarketWatchData;
-               Utility.SharepointAuth.AddMarketWatchData(marketWatchData);
+               XltOptBusinessObjects.Reference.SendGraphHeaderRequest(marketWatchData);
             }
             catch (Exception ex)
             {
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.XltOption
         /// </summary>
         private bool IsStocksCurrency(CurrencyScripMaster stocks)
         {
-            if (((DerScripMaster)stocks).Name == m_ScripName)
+            if (stocks.Name == m_ScripName)
                 return stocks.StockName.Equals("OPTSTK");
             else
                 return false;
@@ -299,14 +299,14 @@ namespace Pelralix.TradeTiger.XltOption
 
         private bool IsStocksBSECurrency(CurrencyScripMaster stocks)
         {
-            if (((DerScripMaster)stocks).Name == m_ScripName)
+            if (stocks.Name == m_ScripName)
                 return stocks.StockName.Equals("OPTSTK");
             else
                 return false;
         }
         private bool IsStocksMX(CommScripMaster stocks)
         {
-            if (stocks.StockName == m_ScripName)
+            if (stocks.Name == m_ScripName)
                 return stocks.InstrumentType.Equals("OPTSTK");
             else
                 return false;
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.XltOption
 
         private bool IsStocksNX(CommScripMaster stocks)
         {
-            if (stocks.StockName == m_ScripName)
+            if (stocks.Name == m_ScripName)
                 return stocks.InstrumentType.Equals("OPTSTK");
             else
                 return false;
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.XltOption
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
-            XltUtility.OnLtpGraphHeaderReqUpdateTickEvent -= OnLtpGraphHeaderReqUpdate;
+            XltOptBusinessObjects.OnLtpGraphHeaderReqUpdate -= OnLtpGraphHeaderReqUpdate;
         }
 
         private void cmbScripName_PopupOpened(object sender, RoutedEventArgs e)

@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.XltOption
     /// Initializes code to access core names and types applicable for Xlt Option window
     /// </summary>
     /// 
-    public class XltOptBusinessObjects
+    public partial class XltOptBusinessObjects
     {
         private static XltOptBusinessObjects objXltOpt;
 
