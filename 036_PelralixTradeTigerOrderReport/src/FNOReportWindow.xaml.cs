@@ -52,8 +52,6 @@ namespace Pelralix.TradeTiger.OrderReport {
 		
 		#endregion variables
 
-		public Action<IOrder, OrderInvoke> OnPopUpOrder;
-		public Action<List<IOrder>, OrderType, OrderInvoke> OnProcessAllOrder;
 		public Action<Pelralix.TradeTiger.Global.ReportsName, DataRow> OnDetailsReport;
 		public Action OnUpdateDetailsReport;
 		public Action<Pelralix.TradeTiger.Global.ReportsName, string,
