@@ -127,17 +127,17 @@ namespace Pelralix.TradeTiger.OrderReport
                         case Global.Constants.User.Customer:
                             // Investment customers with advance orders enabled are keyed by
                             // CustomerID, all others by the current trading account.
-                            if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && Tools.Utility.CheckIsInvestmentPerson())
+                            if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && Global.Utility.CheckIsInvestmentPerson())
                             {
                                 data = Tuple.Create(ReportID, _segment + MessageInfo.MarketWatch + ReportID + "_" + CustomerID, LstMarketWatch);
                             }
                             else
                             {
-                                data = Tuple.Create(ReportID, _segment + MessageInfo.MarketWatch + ReportID + "_" + Tools.Utility.CurrentTradingAcc, LstMarketWatch);
+                                data = Tuple.Create(ReportID, _segment + MessageInfo.MarketWatch + ReportID + "_" + UserInfo.ActCode, LstMarketWatch);
                             }
                             break;
                         case Global.Constants.User.Admin:
-                            data = Tuple.Create(ReportID, _segment + MessageInfo.MarketWatch + ReportID + "_" + Tools.Utility.CurrentTradingAcc, LstMarketWatch);
+                            data = Tuple.Create(ReportID, _segment + MessageInfo.MarketWatch + ReportID + "_" + UserInfo.ActCode, LstMarketWatch);
                             break;
                     }
                     // Other user types leave data null, so nothing is raised for them.
