@@ -38,10 +38,10 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         public FeedQueue()
         {
-            // The queue is handed a sentinel tick whose DownloadType is "THREADABORT"; when
+            // The queue is handed a sentinel tick whose ScripCode is "THREADABORT"; when
             // FeedRequest dequeues it, the loop breaks and the thread ends.
-            Tick oTick = new Tick((Constants.ExCode.NSE));
-            oTick.DownloadType = "THREADABORT";
+            Tick oTick = new NCTick { Exchange = Constants.ExCode.NSE };
+            oTick.ScripCode = "THREADABORT";
             TickDataQueue.ThreadAbortString = oTick;
             t = new Thread(new ThreadStart(FeedRequest));
             t.CurrentCulture = Constants.AppCulterInfo;
@@ -70,13 +70,13 @@ namespace Pelralix.TradeTiger.OrderReport
                         if (obj == null)
                             return; //already disposed 
                         oTick = ((Tick)obj);
-                        if (oTick.DownloadType == "THREADABORT")
+                        if (oTick.ScripCode == "THREADABORT")
                         {
                             break;
                         }
                         // Each tick is processed inside its own try, so a failure on one tick is
                         // logged and the loop moves on to the next.
-                        ReportData.OrderReportManager.OnProcessTickReport(oTick);
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.UpdateCurrentPrice(oTick);
                     }
                     catch (Exception ex)
                     {
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // Only ticks for instruments in the subscribed list are queued; null ticks and
                     // unsubscribed instruments are dropped.
-                    if (ReportData.OrderReportManager.dicSubscripedList.Contains(oTick.ID))
+                    if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.dicSubscripedList.ContainsKey(oTick.ScripCode))
                             TickDataQueue.Enqueue(oTick);
                 }
             }
