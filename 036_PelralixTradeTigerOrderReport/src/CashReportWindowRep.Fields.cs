@@ -11,5 +11,7 @@ namespace Pelralix.TradeTiger.OrderReport
         private string strRequestId;
         // Set while the orders of a right-click batch are built (.7), cleared when the batch is done.
         private bool _rightclicked;
+        // The bracket legs of one parent row in UpdateBktRow (CashReport.3): the child report's rows of its group.
+        private System.Data.DataRow[] gv;
     }
 }
