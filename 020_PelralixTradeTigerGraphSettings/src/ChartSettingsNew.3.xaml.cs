@@ -382,26 +382,26 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             try
             {
-                dialog.ShowColor = false;
+                fontDialog.ShowColor = false;
                 // MaxSize 25 caps the point sizes the font dialog offers; color picking is turned
                 // off because only the font is used.
-                dialog.MaxSize = 25;
+                fontDialog.MaxSize = 25;
 
                 // After defaults have been applied, the dialog opens on Arial 12 regular instead
                 // of the last chosen font. The flag is cleared only when the user clicks OK.
                 if (ChartSettings.IsDefaultClicked == true)
                 {
-                    dialog.Font = new System.Drawing.Font("Arial", 12f, System.Drawing.FontStyle.Regular);
+                    fontDialog.Font = new System.Drawing.Font("Arial", 12f, System.Drawing.FontStyle.Regular);
                 }
 
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (fontDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     ChartSettings.IsDefaultClicked = false;
-                    dataListingStyle.Font = dialog.Font;
+                    dataListingStyle.Font = fontDialog.Font;
                 }
                 // This label is refreshed even on Cancel and shows the dialog's font, which can be
                 // the Arial default not yet applied to dataListingStyle.
-                txtFontVariable.Text = dialog.Font.Name + " , " + dialog.Font.Style.ToString() + " , " + dialog.Font.Size.ToString();
+                txtFontVariable.Text = fontDialog.Font.Name + " , " + fontDialog.Font.Style.ToString() + " , " + fontDialog.Font.Size.ToString();
             }
             catch (Exception ex)
             {
@@ -487,9 +487,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                                                         displayString.Append(objAlert.ScripCode).Append("~");
                                                         displayString.Append(sTime).Append("~");
                                                         displayString.Append(objAlert.AlertID).Append('|').Append("#");
-                                                        if (OnAlertDeleted != null)
+                                                        if (deleteAlertHandler != null)
                                                         {
-                                                            OnAlertDeleted(this, displayString.ToString());
+                                                            deleteAlertHandler(this, displayString.ToString());
                                                         }
                                                         // This removal runs inside the alert loop, once per
                                                         // matching alert. With two alerts on the same level,

@@ -34,12 +34,12 @@ namespace Pelralix.TradeTiger.GraphSettings
                 if (graphcontainer != null)
                 {
                     // These start as empty instances, not null, so the null checks below always
-                    // pass. A caption that is not found leaves that line with its default ActualY,
+                    // pass. A caption that is not found leaves that line with its default Val,
                     // and the zero checks then treat it as unset.
                     Target1New tEntry = new Target1New();
                     Target1New tStop = new Target1New();
                     Target1New tTarget = new Target1New();
-                    string idtothisgraph = graphcontainer.GraphKeys;
+                    string idtothisgraph = graphcontainer.GraphKey.ToString();
                     switch (graphcontainer.ChartMode)
                     {
                         case WinFormChartConstant.Mode.DayTrading:
@@ -95,13 +95,13 @@ namespace Pelralix.TradeTiger.GraphSettings
                         {
                             if (tStop != null && tEntry != null)
                             {
-                                if (tEntry.ActualY != 0 && tStop.ActualY != 0)
+                                if (tEntry.Val != 0 && tStop.Val != 0)
                                 {
                                     // For a long trade the entry must not sit below the stop. A
-                                    // zero ActualY on either line counts as unset and skips this
+                                    // zero Val on either line counts as unset and skips this
                                     // check, so a line that has not been placed never blocks
                                     // saving.
-                                    if (tEntry.ActualY < tStop.ActualY)
+                                    if (tEntry.Val < tStop.Val)
                                     {
                                         CustomMessageBox.CustomMessageBox.MessageBoxResult msg =
                                             CustomMessageBox.CustomMessageBox.Show("Incorrect Stop Loss Position For Long Trade.");
@@ -120,9 +120,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                                 // For a long trade the entry must not sit above the target. The
                                 // zero check comes after the comparison here, but the outcome
                                 // matches the stop check: an unset line never fails validation.
-                                if (tEntry.ActualY > tTarget.ActualY)
+                                if (tEntry.Val > tTarget.Val)
                                 {
-                                    if (tTarget.ActualY != 0 && tEntry.ActualY != 0)
+                                    if (tTarget.Val != 0 && tEntry.Val != 0)
                                     {
                                         // The same stop-loss message is shown for a target placed
                                         // on the wrong side.
@@ -141,9 +141,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                             ZoneRectangleNew tZoneRec = graphcontainer.SelectedTool as ZoneRectangleNew;
                             if (tEntry != null)
                             {
-                                if (tEntry.ActualY != 0 && tZoneRec != null)
+                                if (tEntry.Val != 0 && tZoneRec != null)
                                 {
-                                    if (tEntry.ActualY > tZoneRec.SLY)
+                                    if (tEntry.Val > tZoneRec.SLY)
                                     {
                                         if (rx.Text.Equals(Constants.ET))
                                         {
@@ -166,9 +166,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                             {
                                 // The short-trade checks mirror the long ones with the comparisons
                                 // reversed: entry must not be above the stop or below the target.
-                                if (tEntry.ActualY > tStop.ActualY)
+                                if (tEntry.Val > tStop.Val)
                                 {
-                                    if (tEntry.ActualY != 0 && tStop.ActualY != 0)
+                                    if (tEntry.Val != 0 && tStop.Val != 0)
                                     {
                                         CustomMessageBox.CustomMessageBox.MessageBoxResult msg =
                                             CustomMessageBox.CustomMessageBox.Show("Incorrect Stop Loss Position For Short Trade.");
@@ -180,9 +180,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                             }
                             if (tEntry != null && tTarget != null)
                             {
-                                if (tEntry.ActualY < tTarget.ActualY)
+                                if (tEntry.Val < tTarget.Val)
                                 {
-                                    if (tTarget.ActualY != 0 && tEntry.ActualY != 0)
+                                    if (tTarget.Val != 0 && tEntry.Val != 0)
                                     {
                                         CustomMessageBox.CustomMessageBox.MessageBoxResult msg =
                                             CustomMessageBox.CustomMessageBox.Show("Incorrect Stop Loss Position For Short Trade.");
@@ -196,9 +196,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                             ZoneRectangleNew tZoneRec = graphcontainer.SelectedTool as ZoneRectangleNew;
                             if (tEntry != null)
                             {
-                                if (tEntry.ActualY != 0 && tZoneRec != null)
+                                if (tEntry.Val != 0 && tZoneRec != null)
                                 {
-                                    if (tEntry.ActualY < tZoneRec.SLY)
+                                    if (tEntry.Val < tZoneRec.SLY)
                                     {
                                         if (rx.Text.Equals(Constants.ET))
                                         {
