@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             float valRet = 0;
             try
             {
-                if (tempRetType.IsEqual("EDIT"))
+                if (tempRetType.EqualsIgnoreCase("EDIT"))
                 {
                     if (lvRetSeries.SelectedIndex > -1)
                     {
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         tempRetType = "ADD";
                     }
                 }
-                else if (tempRetType.IsEqual("ADD"))
+                else if (tempRetType.EqualsIgnoreCase("ADD"))
                 {
                     // TryParse guards only the add path. The edit path converts directly, so bad
                     // text there throws a FormatException and is only logged.
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             try
             {
                 int intSelected = lvFibSeries.SelectedIndex;
-                if (tempFibType.IsEqual("EDIT"))
+                if (tempFibType.EqualsIgnoreCase("EDIT"))
                 {
                     if (intSelected > -1)
                     {
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         tempFibType = "ADD";
                     }
                 }
-                else if (tempFibType.IsEqual("ADD"))
+                else if (tempFibType.EqualsIgnoreCase("ADD"))
                 {
                     // Unlike the retracement add, this doesn't pre-parse the text, so non-numeric
                     // input throws and is only logged, leaving the box unchanged.
