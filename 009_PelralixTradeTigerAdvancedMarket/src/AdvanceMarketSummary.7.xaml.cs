@@ -16,8 +16,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
     {
         /// <summary>
         /// Fills w with the screening conditions for exchn. Exchanges other than BSE and NSE get
-        /// the full set. BSE and NSE get only the four price items. Every item goes through AddTask
-        /// before it is added to w.
+        /// the full set. BSE and NSE get only the four price items. Every item gets its grid columns
+        /// from B before it is added to w.
         /// </summary>
         public void LoadConditionsBasedOnExchange(string exchn, string prevExchn)
         {
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "LTP";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "NSE Close";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
 
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "Day High";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "Day Low";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("High_LTP");
                     ci.ConditionButtonImage.Add("Low_LTP");
                     ci.ConditionButtonImage.Add("%Chg");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
 
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("High_LTP");
                     ci.ConditionButtonImage.Add("Up_Low");
                     ci.ConditionButtonImage.Add("%Chg");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
 
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Bu_Qty");
                     ci.ConditionButtonImage.Add("Sell_Qty");
                     ci.ConditionButtonImage.Add("Ratio");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Total Bu Qty");
                     ci.ConditionButtonImage.Add("Total Sell Qty");
                     ci.ConditionButtonImage.Add("%Chg");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -141,28 +141,28 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     // Daily item.
                     ci.ConditionButtonImage = new List<string>(itemConditionSortYesData.ConditionButtonImage);
                     ci.ConditionName = "Yesterday Data";
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 7;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Circuit";
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.Id = 8;
                     ci.ConditionName = "52Week High";
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.Id = 9;
                     ci.ConditionName = "52Week Low";
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Top More");
                     ci.ConditionButtonImage.Add("Day High");
                     ci.ConditionButtonImage.Add("%Chg");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
 
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Top More");
                     ci.ConditionButtonImage.Add("Day High");
                     ci.ConditionButtonImage.Add("%Chg");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
 
@@ -197,14 +197,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.Id = 10;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Buy Order";
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 11;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Sell Order";
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Sell_Qty");
                     ci.ConditionButtonImage.Add("Ratio");
                     ci.ConditionButtonImage.Add("%Chg");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -230,14 +230,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Sell_Qty");
                     ci.ConditionButtonImage.Add("Ratio");
                     ci.ConditionButtonImage.Add("%Chg");
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 14;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Portfolio Exposure";
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     // RCAS is offered only to users whose module list holds the RCAS access
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         ci.ConditionButtonImage.Add("TopBuyerCount");
                         ci.ConditionButtonImage.Add("TopSellerCount");
                         ci.ConditionButtonImage.Add("ExchangeIns");
-                        AddTask(ci);
+                        B(ci);
                         w.Add(ci);
                     }
                     return;
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "LTP";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "NSE Close";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
 
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "Day High";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
 
                     ci = new ConditionItem();
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionName = "Day Low";
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
-                    AddTask(ci);
+                    B(ci);
                     w.Add(ci);
                 }
             }
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                 // The selected item's text must be a name of ExpiryDt, or Enum.Parse throws. The
                 // request then goes unsent, but the rows are already cleared.
-                var index = (int)(ExpiryDt)Enum.Parse(typeof(ExpiryDt), bq.SelectedItem.ToString());
+                var index = (int)(ExpiryDt)Enum.Parse(typeof(ExpiryDt), cmbExpiry.SelectedItem.ToString());
                 StringBuilder ResquestMsg = new StringBuilder();
                 ResquestMsg.Append("PELRALIXTRADETIGER\n" + Constants.SessionID + "\n3034" + "\n");
                 int tranCode = Constants.RequestTranCode.QueryRequest.GetHashCode();

@@ -74,17 +74,17 @@ namespace Pelralix.TradeTiger.Research
         #region Constructors
 
         /// <summary>
-        /// The grid is bound to the call's BaseDataList, so rows added to that list show up
+        /// The grid is bound to the call's ResearchDataList, so rows added to that list show up
         /// directly in the grid. The pair-trading and cross-currency lists start empty, never null.
         /// </summary>
         public ResearchCallControl()
         {
             this.InitializeComponent();
             this._researchCall = new AdvancedResearchCall();
-            this._researchCall.BaseDataList = new System.ComponentModel.BindingList<ResearchCallBaseData>();
-            this._researchCall.DataListPairTrading = new System.ComponentModel.BindingList<ResearchCallBaseDataPairTrading>();
-            this._researchCall.DataListCrossCurrency = new System.ComponentModel.BindingList<ResearchCrossCurrencyBase>();
-            this.dgResearchCall.ItemsSource = this._researchCall.BaseDataList;
+            this._researchCall.ResearchDataList = new System.ComponentModel.BindingList<ResearchCallBaseData>();
+            this._researchCall.ResearchDataListPairTrading = new System.ComponentModel.BindingList<ResearchCallBaseDataPairTrading>();
+            this._researchCall.ResearchDataListCrossCurrency = new System.ComponentModel.BindingList<ResearchCrossCurrencyBase>();
+            this.dgResearchCall.ItemsSource = this._researchCall.ResearchDataList;
             this.cboReceivers.ItemsSource = EnumHelper.GetAllValuesAndDescriptions(typeof(ReceiverTypes));
             this.cboChannel.ItemsSource = EnumHelper.GetAllValuesAndDescriptions(typeof(RecChannelTypes));
         }

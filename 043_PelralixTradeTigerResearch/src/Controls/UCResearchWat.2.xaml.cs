@@ -79,11 +79,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // Product names are compared after ToUpper and Trim, so case and
                             // surrounding spaces in the data do not matter. Smart Trade Ideas
                             // calls can never be updated from here.
-                            if (ResearchCall.ProductType_Name.ToUpper().Trim() == "INTRADAY")
+                            if (ResearchCall.ProductType.ToUpper().Trim() == "INTRADAY")
                             {
                                 selectedItem = Functions.CreateAdvancedResearchCall(ResearchCall);
                             }
-                            else if (ResearchCall.ProductType_Name.ToUpper().Trim() == "SMART TRADE IDEAS")
+                            else if (ResearchCall.ProductType.ToUpper().Trim() == "SMART TRADE IDEAS")
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // The row is cloned so that edits made during the update do not
                                 // change the object shown in the grid.
                                 selectedItem = (AdvancedResearchCall)multiLeg.ElementAt(0).Clone();
-                                if (selectedItem.ProductType_Name.ToUpper().Trim() == "SMART TRADE IDEAS")
+                                if (selectedItem.ProductType.ToUpper().Trim() == "SMART TRADE IDEAS")
                                 {
                                     CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         else
                         {
                             selectedItem = (AdvancedResearchCall)((AdvancedResearchCall)gridCon.GetRow(rowHandles[0])).Clone();
-                            if (selectedItem.ProductType_Name.ToUpper().Trim() == "SMART TRADE IDEAS")
+                            if (selectedItem.ProductType.ToUpper().Trim() == "SMART TRADE IDEAS")
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;

@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 			{
 				// Each tab header must be a StackPanel whose second child is a TextBlock holding
 				// the exchange name; any other header shape throws and skips the remaining tabs.
-				foreach (TabItem e in tg.mw.Items)
+				foreach (TabItem e in tg.researchTabControl.Items)
 				{
 					string exchange = (((StackPanel)(e.Header)).Children[1] as TextBlock).Text;
 					NativeMethods.AddExchangeToSubscriber(DataSource.Reference, "ResearchWatch", exchange);
@@ -81,8 +81,8 @@ namespace Pelralix.TradeTiger.Research.Controls
 			try
 			{
 				GridViewBase view = ti.View as GridViewBase;
-				// gridView rows are SimpleResearchCall and use ExchangeToken; rows under any other
-				// view are ResearchCallBaseData and use Token.
+				// gridView rows are SimpleResearchCall and rows under any other view are
+				// ResearchCallBaseData; both give their ScripCode.
 				if (view == gridView)
 				{
 					// With gridView active and a product type other than CAPITAL, nothing is built
@@ -96,10 +96,10 @@ namespace Pelralix.TradeTiger.Research.Controls
 						{
 							SimpleResearchCall rItem = (SimpleResearchCall)ti.GetRow(index);
 							item = new MarketWatchItem();
-							item.Symbol = rItem.ExchangeToken;
-							item.TradingSymbol = rItem.ExchangeToken.ToString();
+							item.Symbol = rItem.ScripCode;
+							item.ScripCode = rItem.ScripCode.ToString();
 							item.Exchange = rItem.Exchange;
-							item.productType = rItem.ProductTypeID;
+							item.Product = rItem.ProductType;
 						}
 					}
 				}
@@ -112,10 +112,10 @@ namespace Pelralix.TradeTiger.Research.Controls
 						{
 							ResearchCallBaseData rItem = (ResearchCallBaseData)ti.GetRow(index);
 							item = new MarketWatchItem();
-							item.Symbol = rItem.Token;
-							item.TradingSymbol = rItem.Token.ToString();
+							item.Symbol = rItem.ScripCode;
+							item.ScripCode = rItem.ScripCode.ToString();
 							item.Exchange = rItem.Exchange;
-							item.productType = rItem.ProductTypeID;
+							item.Product = currentProductType;
 						}
 					}
 				}
@@ -126,8 +126,8 @@ namespace Pelralix.TradeTiger.Research.Controls
 
 		/// <summary>
 		/// flag true takes every visible row (CAPITAL) or the selection or all rows (DERIVATIVE);
-		/// flag false takes the selected rows. pType "PTH_FAVOURITE" sends the list to sy, any
-		/// other value to sz.
+		/// flag false takes the selected rows. pType "PTH_FAVOURITE" sends the list to OnAddScrip,
+		/// any other value to OnAddScripAdvMktSummary.
 		/// </summary>
 		private void AddResearch(bool flag, string pType, object sender)
 		{
@@ -171,10 +171,10 @@ namespace Pelralix.TradeTiger.Research.Controls
 							{
 								SimpleResearchCall rItem = (SimpleResearchCall)ti.GetRow(i);
 								newItem = new MarketWatchItem();
-								newItem.Symbol = rItem.ExchangeToken;
-								newItem.TradingSymbol = rItem.ExchangeToken.ToString();
+								newItem.Symbol = rItem.ScripCode;
+								newItem.ScripCode = rItem.ScripCode.ToString();
 								newItem.Exchange = rItem.Exchange;
-								newItem.productType = rItem.ProductTypeID;
+								newItem.Product = rItem.ProductType;
 								ricList.Add(newItem);
 							}
 						}
@@ -194,15 +194,15 @@ namespace Pelralix.TradeTiger.Research.Controls
 							{
 								foreach (int i in ((DevExpress.Xpf.Grid.TableView)(parentView.View)).GetSelectedRowHandles())
 								{
-									IEnumerator newItms = ((AdvancedResearchCall)parentView.GetRow(i)).ToList().GetEnumerator();
+									IEnumerator newItms = ((AdvancedResearchCall)parentView.GetRow(i)).ResearchDataList.ToList().GetEnumerator();
 									while (newItms.MoveNext())
 									{
 										ResearchCallBaseData rItem = (ResearchCallBaseData)newItms.Current;
 										newItem = new MarketWatchItem();
-										newItem.Symbol = rItem.Token;
-										newItem.TradingSymbol = rItem.Token.ToString();
+										newItem.Symbol = rItem.ScripCode;
+										newItem.ScripCode = rItem.ScripCode.ToString();
 										newItem.Exchange = rItem.Exchange;
-										newItem.productType = rItem.ProductTypeID;
+										newItem.Product = currentProductType;
 										ricList.Add(newItem);
 									}
 								}
@@ -215,10 +215,10 @@ namespace Pelralix.TradeTiger.Research.Controls
 								{
 									ResearchCallBaseData rItem = (ResearchCallBaseData)parentView.GetRow(i);
 									newItem = new MarketWatchItem();
-									newItem.Symbol = rItem.Token;
-									newItem.TradingSymbol = rItem.Token.ToString();
+									newItem.Symbol = rItem.ScripCode;
+									newItem.ScripCode = rItem.ScripCode.ToString();
 									newItem.Exchange = rItem.Exchange;
-									newItem.productType = rItem.ProductTypeID;
+									newItem.Product = currentProductType;
 									ricList.Add(newItem);
 								}
 							}
@@ -242,10 +242,10 @@ namespace Pelralix.TradeTiger.Research.Controls
 							{
 								SimpleResearchCall rItem = (SimpleResearchCall)ti.GetRow(i);
 								newItem = new MarketWatchItem();
-								newItem.Symbol = rItem.ExchangeToken;
-								newItem.TradingSymbol = rItem.ExchangeToken.ToString();
+								newItem.Symbol = rItem.ScripCode;
+								newItem.ScripCode = rItem.ScripCode.ToString();
 								newItem.Exchange = rItem.Exchange;
-								newItem.productType = rItem.ProductTypeID;
+								newItem.Product = rItem.ProductType;
 								ricList.Add(newItem);
 							}
 						}
@@ -262,15 +262,15 @@ namespace Pelralix.TradeTiger.Research.Controls
 							{
 								foreach (int i in ((DevExpress.Xpf.Grid.TableView)(parentView.View)).GetSelectedRowHandles())
 								{
-									IEnumerator newItms = ((AdvancedResearchCall)parentView.GetRow(i)).ToList().GetEnumerator();
+									IEnumerator newItms = ((AdvancedResearchCall)parentView.GetRow(i)).ResearchDataList.ToList().GetEnumerator();
 									while (newItms.MoveNext())
 									{
 										ResearchCallBaseData rItem = (ResearchCallBaseData)newItms.Current;
 										newItem = new MarketWatchItem();
-										newItem.Symbol = rItem.Token;
-										newItem.TradingSymbol = rItem.Token.ToString();
+										newItem.Symbol = rItem.ScripCode;
+										newItem.ScripCode = rItem.ScripCode.ToString();
 										newItem.Exchange = rItem.Exchange;
-										newItem.productType = rItem.ProductTypeID;
+										newItem.Product = currentProductType;
 										ricList.Add(newItem);
 									}
 								}
@@ -283,10 +283,10 @@ namespace Pelralix.TradeTiger.Research.Controls
 								var itms = ((DevExpress.Xpf.Grid.TableView)(parentView.View)).GetSelectedRowHandles();
 								ResearchCallBaseData rItem = (ResearchCallBaseData)parentView.GetRow(itms[0]);
 								newItem = new MarketWatchItem();
-								newItem.Symbol = rItem.Token;
-								newItem.TradingSymbol = rItem.Token.ToString();
+								newItem.Symbol = rItem.ScripCode;
+								newItem.ScripCode = rItem.ScripCode.ToString();
 								newItem.Exchange = rItem.Exchange;
-								newItem.productType = rItem.ProductTypeID;
+								newItem.Product = currentProductType;
 								ricList.Add(newItem);
 
 
@@ -300,22 +300,22 @@ namespace Pelralix.TradeTiger.Research.Controls
 
 				}
 
-				// An empty list is never sent, so sy and sz only ever get at least one item.
+				// An empty list is never sent, so the two events only ever get at least one item.
 				if (ricList.Count() > 0)
 				{
 					if (pType.Equals("PTH_FAVOURITE"))
 					{
 						// A null handler drops the list without logging.
-						if (sy != null)
+						if (OnAddScrip != null)
 						{
-							sy("ADD_SCRIPS", ricList);
+							OnAddScrip("ADD_SCRIPS", ricList);
 						}
 					}
 					else
 					{
-						if (sz != null)
+						if (OnAddScripAdvMktSummary != null)
 						{
-							sz("ADD_SCRIPS", ricList);
+							OnAddScripAdvMktSummary("ADD_SCRIPS", ricList);
 						}
 					}
 				}

@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 resContextMenu.mnuItemSaveReport.Click += new RoutedEventHandler(mnuItemSaveReport_Click);
                 #endregion
 
-                this.tg.mw.SelectionChanged +=
+                this.tg.researchTabControl.SelectionChanged +=
                 (new System.Windows.Controls.SelectionChangedEventHandler(this.tbcTabControl_SelectionChanged));
                 this.tg.OnOpenLink += new ResearchWatchSelector.OnOpenLinkHandler(this.RaiseOpenLink);
                 this.ti.ContextMenu = resContextMenu.cmResearch;
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // The product type is the text of the second child of the selected tab's header
                 // panel, so each tab header must be a StackPanel with a TextBlock at index 1 or
                 // the cast throws and the handler only logs.
-                currentProductType = ((TextBlock)((StackPanel)((TabItem)tg.mw.SelectedItem).Header).Children[1]).Text;
+                currentProductType = ((TextBlock)((StackPanel)((TabItem)tg.researchTabControl.SelectedItem).Header).Children[1]).Text;
                 // The first visit to a product type records an empty layout name and selects the
                 // first layout entry; later visits restore the layout name saved for that type.
                 if (productLayouts.ContainsKey(currentProductType))

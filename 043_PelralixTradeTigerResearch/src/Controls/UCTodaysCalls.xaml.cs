@@ -154,9 +154,9 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                             Global.MarketWatchItem mwitem = new Pelralix.TradeTiger.Global.MarketWatchItem();
                             mwitem.Exchange = objAdvancedResearchCall.Exchange;
-                            mwitem.ExchangeCode = Common.GetExchangeCode(objAdvancedResearchCall.Exchange);
-                            mwitem.Scrip = objAdvancedResearchCall.Scrip;
-                            mwitem.Token = objAdvancedResearchCall.Token;
+                            mwitem.ExchangeCode = Global.Utility.GetExchangeCode(objAdvancedResearchCall.Exchange).ToString();
+                            mwitem.ScripName = objAdvancedResearchCall.ScripName;
+                            mwitem.Token = objAdvancedResearchCall.ScripCode;
                             lstMwItems.Add(mwitem);
                         }
                     }
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                             Global.MarketWatchItem mwitem = new Pelralix.TradeTiger.Global.MarketWatchItem();
                             mwitem.Exchange = objAdvancedResearchCall.Exchange;
-                            mwitem.ExchangeCode = Common.GetExchangeCode(objAdvancedResearchCall.Exchange);
-                            mwitem.Scrip = objAdvancedResearchCall.Scrip;
-                            mwitem.Token = objAdvancedResearchCall.Token;
+                            mwitem.ExchangeCode = Global.Utility.GetExchangeCode(objAdvancedResearchCall.Exchange).ToString();
+                            mwitem.ScripName = objAdvancedResearchCall.ScripName;
+                            mwitem.Token = objAdvancedResearchCall.ScripCode;
                             lstMwItems.Add(mwitem);
                         }
                     }
@@ -234,9 +234,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                     IEnumerable<SimpleResearchCall> resCallScrip;
                     lock (lstRafreshData)
                     {
-                        // A row matches when its token equals the tick's ScripName and its
+                        // A row matches when its scrip code equals the tick's ScripName and its
                         // exchange code equals the tick's ExchCode. Both comparisons ignore case.
-                        resCallScrip = lstRafreshData.Where(e => (e.Token.ToUpper() == currTick.ScripName.ToUpper() && Common.GetExchangeCode(e.Exchange).ToLower() == currTick.ExchCode.ToLower()));
+                        resCallScrip = lstRafreshData.Where(e => (e.ScripCode.ToUpper() == currTick.ScripName.ToUpper() && Global.Utility.GetExchangeCode(e.Exchange).ToString().ToLower() == currTick.ExchCode.ToLower()));
                     }
                     if (resCallScrip.Count() == 0)
                         continue;
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // logged and the remaining matches are still updated.
                                 lock (obj)
                                 {
-                                    obj.LTP = RemoveSymbol(currTick.LTP.ToString());
+                                    obj.CMP = RemoveSymbol(currTick.LTP.ToString());
                                     obj.TotalQtyTraded = RemoveSymbol(currTick.TotalTradedQty.ToString());
                                 }
                             }
@@ -334,9 +334,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 {
                                     Global.MarketWatchItem mwitem = new Pelralix.TradeTiger.Global.MarketWatchItem();
                                     mwitem.Exchange = rc.Exchange;
-                                    mwitem.ExchangeCode = Common.GetExchangeCode(rc.Exchange);
-                                    mwitem.Scrip = rc.Scrip.ToString();
-                                    mwitem.Token = rc.Token.ToString();
+                                    mwitem.ExchangeCode = Global.Utility.GetExchangeCode(rc.Exchange).ToString();
+                                    mwitem.ScripName = rc.ScripName.ToString();
+                                    mwitem.Token = rc.ScripCode.ToString();
                                     lstMarwtWatchItem.Add(mwitem);
                                 }
                                 catch (System.Exception err2)
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (objSimpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_R)
                 {
                     objAdvanceResearchCall = new AdvancedResearchCall(objSimpleResearchCall);
-                    lstResUnqID.Add(objSimpleResearchCall.ResUnqID);
+                    lstResUnqID.Add(objSimpleResearchCall.ResearchUniqueID);
                 }
                 else if (objSimpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                 {
@@ -703,15 +703,15 @@ namespace Pelralix.TradeTiger.Research.Controls
                         SimpleResearchCall researchCallClose = (SimpleResearchCall)gridControl.GetRow(info.RowHandle);
                         var resinfo = new ResearchCallBaseData()
                         {
-                            ExchangeCode = researchCallClose.Exchange,
-                            Token = researchCallClose.Token,
-                            Scrip = researchCallClose.Scrip
+                            Exchange = researchCallClose.Exchange,
+                            ScripCode = researchCallClose.ScripCode,
+                            ScripName = researchCallClose.ScripName
                         };
 
                         if (resinfo != null)
                         {
-                            string sExCode = Common.GetExchangeCode(resinfo.ExchangeCode);
-                            this.SendChartRequest(sExCode, resinfo.Token);
+                            string sExCode = Global.Utility.GetExchangeCode(resinfo.Exchange).ToString();
+                            this.SendChartRequest(sExCode, resinfo.ScripCode);
                         }
                     }
                     catch (System.Exception err1)
@@ -798,12 +798,12 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                         // Buy and sell compare trimmed and case-insensitively. Any other
                         // transaction type hides act-on-call.
-                        if (simpleResearch.TransactionType.Trim().ToUpper().Equals(Constants.StrBuy.Trim().ToUpper()))
+                        if (simpleResearch.OrderTradeType.Trim().ToUpper().Equals(Constants.StrBuy.Trim().ToUpper()))
                         {
                             resMenus.mnuItemActOnCall.Header = "Buy below";
                             resMenus.imgActOnCall.Source = new BitmapImage(new Uri(@"/ResearchKits;component/Images/Menu_BuyBelow.png", UriKind.Relative));
                         }
-                        else if (simpleResearch.TransactionType.Trim().ToUpper().Equals(Constants.StrSell.Trim().ToUpper()))
+                        else if (simpleResearch.OrderTradeType.Trim().ToUpper().Equals(Constants.StrSell.Trim().ToUpper()))
                         {
                             resMenus.mnuItemActOnCall.Header = "Sell above";
                             resMenus.imgActOnCall.Source = new BitmapImage(new Uri(@"/ResearchKits;component/Images/Menu_SellAbove.png", UriKind.Relative));
@@ -936,8 +936,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                     SimpleResearchCall item = control.GetRow(info.RowHandle) as SimpleResearchCall;
                     if (item != null)
                     {
-                        string strExchange = Common.GetExchangeCode(item.Exchange);
-                        this.SendMarketDepthRequest(strExchange, item.Token);
+                        string strExchange = Global.Utility.GetExchangeCode(item.Exchange).ToString();
+                        this.SendMarketDepthRequest(strExchange, item.ScripCode);
                     }
                 }
             }
