@@ -403,9 +403,9 @@ namespace Pelralix.TradeTiger.Research.Controls
         /// </summary>
         static IEnumerable<SimpleResearchCall> GetClosedResearchCalls(BindingList<SimpleResearchCall> researchCalls, string curDate)
         {
-            // Convert.ToDateTime throws on an unparseable CallTime. The whole LoadData is then
+            // Convert.ToDateTime throws on an unparseable CreatedDateTime. The whole LoadData is then
             // abandoned and logged, not just that row.
-            List<SimpleResearchCall> lstClosedCalls = researchCalls.Where(e => (Convert.ToDateTime(e.CallTime).ToString("dd/MM/yyyy") == curDate)).ToList();
+            List<SimpleResearchCall> lstClosedCalls = researchCalls.Where(e => (Convert.ToDateTime(e.CreatedDateTime).ToString("dd/MM/yyyy") == curDate)).ToList();
             IEnumerable<SimpleResearchCall> runningCalls = researchCalls.Where(e => ((Convert.ToDateTime(e.ExitDateString).ToString("dd/MM/yyyy") == curDate) && e.IsClosed));
             return lstClosedCalls.Union(runningCalls);
         }
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         /// </summary>
         static IEnumerable<SimpleResearchCall> GetRunningResearchCalls(BindingList<SimpleResearchCall> researchCalls, string curDate)
         {
-            return researchCalls.Where(e => (Convert.ToDateTime(e.CallTime).ToString("dd/MM/yyyy") == curDate));
+            return researchCalls.Where(e => (Convert.ToDateTime(e.CreatedDateTime).ToString("dd/MM/yyyy") == curDate));
         }
 
         /// <summary>
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         #region Context Menu Event Handler
         /// <summary>
         /// Acts only when exactly one row is selected. A status equal to EXEC_STATUS_R sends that
-        /// call with its ResUnqID. EXEC_STATUS_N shows a message and stops. Any other status raises
+        /// call with its ResearchUniqueID. EXEC_STATUS_N shows a message and stops. Any other status raises
         /// OnCloseCall with a default-built call and an empty ID list.
         /// </summary>
         void mnuItemCloseCall_Click(object sender, RoutedEventArgs e)
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         /// <summary>
         /// Acts only when exactly one row is selected. For a status that is neither EXEC_STATUS_R
         /// nor EXEC_STATUS_N, a default-built call is passed on. GeneratedActiveResearchUpReq then
-        /// drops it when mbInstrument is empty.
+        /// drops it when Instrumenttype is empty.
         /// </summary>
         void mnuItemUpdateCall_Click(object sender, RoutedEventArgs e)
         {
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (gridControl.VisibleRowCount == 0)
                     return;
 
-                if (Constants.UserLoginType != Constants.User.InquiryUser)
+                if (UserInfo.UserId != Constants.User.InquiryUser)
                 {
                     int[] iSelectedIndex = gridView.GetSelectedRowHandles();
                     if (iSelectedIndex.Length == 1)
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         gridView.AutoWidth = true;
                     }
                     GeneralEvents.RaiseInfoLogEvent(Global.Utility.GetCurrentMethodName(), @"End Of export");
-                    UATResearch_Data obj = UATResearch_Data.Create(0);
+                    UATResearch_Data obj = new UATResearch_Data(0);
                     obj.IsExport = true;
                     obj.ReportType = TTModules.Research;
                     UATLogger.Log(obj);
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     Visibility isActOnCallVisible = Visibility.Visible;
                     Visibility isTransferVisible = Visibility.Collapsed;
                     Visibility isCostConVisible = Visibility.Collapsed;
-                    if (Constants.UserLoginType == Constants.User.InquiryUser)
+                    if (UserInfo.UserId == Constants.User.InquiryUser)
                         isActOnCallVisible = Visibility.Collapsed;
 
                     // With zero or several rows selected, the row-specific checks are skipped.
@@ -813,7 +813,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                         // Transfer and cost items appear only for NFO rows, and the status check
                         // below hides them again for EXEC_STATUS_N.
-                        if (simpleResearch.Exchange.ToUpper().Equals(DerivativeExchanges.NFO.ToUpper()))
+                        if (simpleResearch.Exchange.ToUpper().Equals(Constants.Exchanges.NFO.ToUpper()))
                         {
                             isTransferVisible = Visibility.Visible;
                             isCostConVisible = Visibility.Visible;
@@ -886,7 +886,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         }
 
         /// <summary>
-        /// The update event is raised only for a non-null call whose mbInstrument is non-empty.
+        /// The update event is raised only for a non-null call whose Instrumenttype is non-empty.
         /// </summary>
         private void GeneratedActiveResearchUpReq(AdvancedResearchCall _gResearchCallClose)
         {
@@ -896,11 +896,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     return;
                 }
-                if (_gResearchCallClose.mbInstrument == null)
+                if (_gResearchCallClose.Instrumenttype == null)
                 {
                     return;
                 }
-                if (_gResearchCallClose.mbInstrument.Length < 1)
+                if (_gResearchCallClose.Instrumenttype.Length < 1)
                 {
                     return;
                 }
@@ -1006,7 +1006,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 return;
             }
 
-            if (Constants.UserLoginType == Constants.User.InquiryUser)
+            if (UserInfo.UserId == Constants.User.InquiryUser)
                 return;
 
             int[] selectedIndex = gridView.GetSelectedRowHandles();
@@ -1014,9 +1014,9 @@ namespace Pelralix.TradeTiger.Research.Controls
             if (selectedIndex.Length == 1)
             {
                 SimpleResearchCall selRow = (SimpleResearchCall)gridControl.GetRow(selectedIndex[0]);
-                BasicDetailsOfCall basicDetails = Utility.WPFParent.GetBasicOrderDetails(selRow, buySellType);
+                BasicDetailsOfCall basicDetails = ResearchOrder.ResearchOrderRef.ConvertToCallDetails(selRow, buySellType);
 
-                Utility.WPFParent.ShowOrderWindow(basicDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
+                ResearchOrder.ResearchOrderRef.InitiateOrderFromShortcut(basicDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
             }
         }
 
