@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Status.Open))
                     {
                         objResearchCall = objSimpleResearchCall.Parent;
-                        objCallList.Add(objSimpleResearchCall.CallId);
+                        objCallList.Add(objSimpleResearchCall.ResearchUniqueID);
                     }
                     else if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Status.Close))
                     {
@@ -360,9 +360,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                         IEnumerable<AdvancedResearchCall> qry = null;
                         objAdvResearchCall = null;
                         objBasecall = (ResearchCallBaseData)grid.GetRow(selRows[0]);
-                        string productId = objBasecall.CallId;
-                        // The product id is the call id up to the first "(", trimmed and
-                        // upper-cased; a call id without "(" makes IndexOf return -1 and Substring
+                        string productId = objBasecall.ResearchUniqueID;
+                        // The product id is the research unique id up to the first "(", trimmed and
+                        // upper-cased; an id without "(" makes IndexOf return -1 and Substring
                         // throw, which is logged by the outer catch.
                         productId = productId.Substring(0, productId.IndexOf("(")).Trim().ToUpper();
                         // These comparisons sit inside the advanced-calls branch and compare
@@ -408,20 +408,20 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // picked.
                         if (this.currentProductType.Equals(ResearchWatchSelector.IntradayCalls))
                         {
-                            foreach (var obj in objResearchCall.lstAdvBaseData)
+                            foreach (var obj in objResearchCall.ResearchDataList)
                             {
                                 obj.IsClicked = obj.IsSelected;
-                                objCallList.Add(obj.CallId);
+                                objCallList.Add(obj.ResearchUniqueID);
                             }
                         }
                         else if (!grid.Tag.Equals("BOND") && grid.View.IsEditing)
                         {
-                            foreach (var objTempAdvCall in objResearchCall.lstAdvBaseData)
+                            foreach (var objTempAdvCall in objResearchCall.ResearchDataList)
                             {
                                 objTempAdvCall.IsClicked = objTempAdvCall.IsSelected;
                                 if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Open))
                                 {
-                                    objCallList.Add(objTempAdvCall.CallId);
+                                    objCallList.Add(objTempAdvCall.ResearchUniqueID);
                                 }
                             }
                         }
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Open))
                                 {
                                     objTempAdvCall.IsClicked = objTempAdvCall.IsSelected;
-                                    objCallList.Add(objTempAdvCall.CallId);
+                                    objCallList.Add(objTempAdvCall.ResearchUniqueID);
                                 }
                                 else if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Close))
                                 {
