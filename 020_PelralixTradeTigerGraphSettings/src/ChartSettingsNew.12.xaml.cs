@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 		{
 			try
 			{
-				MarkStyleChanged(Constants.ToolType.DemandZone);
+				UpdateToolLineStyle(Constants.ToolType.DemandZone);
 				switch (kj.SelectedIndex)
 				{
 				case 0:
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 		{
 			try
 			{
-				MarkStyleChanged(Constants.ToolType.SupplyZone);
+				UpdateToolLineStyle(Constants.ToolType.SupplyZone);
 				switch (kt.SelectedIndex)
 				{
 				case 0:
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 		{
 			try
 			{
-				MarkThicknessChanged(Constants.ToolType.DemandZone);
+				UpdateToolThickness(Constants.ToolType.DemandZone);
 				// Convert.ToSingle parses with the current culture. A null NewValue throws and is
 				// logged, and tempThickness keeps its previous value.
 				tempThickness = Convert.ToSingle(e.NewValue.ToString());
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 		{
 			try
 			{
-				MarkThicknessChanged(Constants.ToolType.SupplyZone);
+				UpdateToolThickness(Constants.ToolType.SupplyZone);
 				// tempThickness is shared with the demand-zone spinner, so it holds the value of
 				// whichever was edited last.
 				tempThickness = Convert.ToSingle(e.NewValue.ToString());

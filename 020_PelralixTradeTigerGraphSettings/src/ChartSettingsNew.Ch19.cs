@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
@@ -27,6 +28,16 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         /// <summary>Border dash style picked for the price-measure tool (cmbMeasureLineStyle).</summary>
         private System.Drawing.Drawing2D.DashStyle J = System.Drawing.Drawing2D.DashStyle.Solid;
+
+        /// <summary>Border dash style picked for the demand zone (cmbDzBorderStyle, ChartSettingsNew.12).</summary>
+        private System.Drawing.Drawing2D.DashStyle L = System.Drawing.Drawing2D.DashStyle.Solid;
+
+        /// <summary>Border dash style picked for the supply zone (cmbSzBorderStyle, ChartSettingsNew.12).</summary>
+        private System.Drawing.Drawing2D.DashStyle M = System.Drawing.Drawing2D.DashStyle.Solid;
+
+        /// <summary>Alerts of the tool that ChartSettingsNew.12's delete button also drops when it
+        /// removes a selected alert from the tool.</summary>
+        private List<AlertList> z = new List<AlertList>();
 
         /// <summary>Set when the price-measure tool's colour opacity was changed last (cleared by
         /// the rectangle's).</summary>
