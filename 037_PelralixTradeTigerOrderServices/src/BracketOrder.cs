@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.OrderServices
     /// Bracket order model: the main order plus the child order's stop-loss and target prices;
     /// every notifying setter feeds bound screens through PropertyChanged.
     /// </summary>
-    public class BracketOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, INotifyPropertyChanged, ICloneable
+    public partial class BracketOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, INotifyPropertyChanged, ICloneable
     {
         private IPlan plan;
 

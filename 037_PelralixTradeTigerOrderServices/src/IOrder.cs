@@ -13,6 +13,12 @@ namespace Pelralix.TradeTiger.OrderServices
         //Margin    
         IMargin RiskMargin { get; set; }
 
+        // Read and set by the plan panel (UCPlan): whether a plan change recalculates risk and
+        // reward, the plan's risk-reward figures, and the deposit percent it writes back.
+        bool AutoCalculate { get; }
+        IRiskRewardObject RiskRewardObject { get; }
+        decimal CurrentDepositPercent { get; set; }
+
         //Control
         bool IsPlanExists { get; }
         /// <summary>

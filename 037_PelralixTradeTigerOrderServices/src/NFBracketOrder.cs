@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.OrderServices
     /// One bracket order: an entry leg plus a stop-loss and target child leg. Most setters notify
     /// only on an actual change so screens do not refresh needlessly.
     /// </summary>
-    public class NFBracketOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, INotifyPropertyChanged, ICloneable
+    public partial class NFBracketOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, INotifyPropertyChanged, ICloneable
     {
         private IPlan _iPlan;
         private bool _isPlanExists;

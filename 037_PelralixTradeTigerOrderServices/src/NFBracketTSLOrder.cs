@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.OrderServices
     /// <summary>
     /// Represents a NF Bracket Order in equity which contains the required properties.
     /// </summary>
-    public class NFBracketTSLOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, ITSLOrder, IBracketTSLOrder, INotifyPropertyChanged, ICloneable
+    public partial class NFBracketTSLOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, ITSLOrder, IBracketTSLOrder, INotifyPropertyChanged, ICloneable
     {
         #region Fields
 

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.OrderServices
 	/// the margin state of the chosen contract. Most setters raise PropertyChanged only when the
 	/// value really changes, so bound screens refresh once per edit.
 	/// </summary>
-	public class NFCoverOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, INotifyPropertyChanged, ICloneable
+	public partial class NFCoverOrder : ICustomer, IOrderDetail, IOrder, ITracking, IBracketOrder, INotifyPropertyChanged, ICloneable
 	{
 		private IPlan igPlan;
 

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Order
 
             if (e.AddedItems.Count > 0)
             {
-                string type = ((RiskData)((object[])e.AddedItems)[0]).AdvisoryTypes;
+                string type = ((RiskData)((object[])e.AddedItems)[0]).TradingStyle;
                 // BTST and the listed control trades use a normal day order; any other plan uses
                 // an intraday immediate order. This applies only to market orders.
                 if (String.Equals(type, Constants.ORDERTYPE_BTST) || Constants.IgniteControlTrades.Contains(type))
@@ -79,17 +79,17 @@ namespace Pelralix.TradeTiger.Order
                     decimal? target;
                     if (order.BuySell == Global.BuySellType.Buy)
                     {
-                        target = bracketOrder.ProfitPrice;
-                        // Casting the nullable target throws when no profit price is set; the
-                        // catch below then skips the rest of the calculation.
+                        target = bracketOrder.TargetPrice;
+                        // The bracket's target price is the profit price; an unset target
+                        // reads as 0.
                         orderPrice.mqpp = (decimal) target;
-                        orderPrice.sl = bracketOrder.LossPrice;
+                        orderPrice.sl = bracketOrder.ChildSLPrice;
                     }
                     else
                     {
-                        target = bracketOrder.SellProfitPrice;
+                        target = bracketOrder.TargetPrice;
                         orderPrice.mqpp = (decimal)target;
-                        orderPrice.sl = bracketOrder.LossPrice;
+                        orderPrice.sl = bracketOrder.ChildSLPrice;
                     }
                 }
                 // A zero order price means no price was entered, so the last traded price from the
@@ -154,29 +154,29 @@ namespace Pelralix.TradeTiger.Order
                     // then LTP. For example, order 100 and stop 95 give a loss of 5.
                     if (order.OrderPrice != 0)
                     {
-                        if (bracketOrder.LossPrice != 0)
+                        if (bracketOrder.ChildSLPrice != 0)
                         {
-                            loss = (order.OrderPrice - bracketOrder.LossPrice);
+                            loss = (order.OrderPrice - bracketOrder.ChildSLPrice);
                         }
                     }
                     else if (order.TriggerPrice != 0)
                     {
-                        if (bracketOrder.LossPrice != 0)
+                        if (bracketOrder.ChildSLPrice != 0)
                         {
-                            loss = (order.TriggerPrice - bracketOrder.LossPrice);
+                            loss = (order.TriggerPrice - bracketOrder.ChildSLPrice);
                         }
                     }
-                    else if (bracketOrder.LossPrice != 0)
+                    else if (bracketOrder.ChildSLPrice != 0)
                     {
                         if (orderControl.LTPwaterMark != null)
                         {
-                            loss = ((decimal)orderControl.LTPwaterMark.LTP - bracketOrder.LossPrice);
+                            loss = ((decimal)orderControl.LTPwaterMark.LTP - bracketOrder.ChildSLPrice);
                         }
                         else
                         {
                             // Reached only when the order price is 0, so this loss is the negated
                             // stop price.
-                            loss =(order.OrderPrice - bracketOrder.LossPrice);
+                            loss =(order.OrderPrice - bracketOrder.ChildSLPrice);
                         }
                     }
 
@@ -184,12 +184,12 @@ namespace Pelralix.TradeTiger.Order
                     decimal? ProfitLossPercent;
                     if (order.BuySell == Global.BuySellType.Buy)
                     {
-                        ProfitLossPercent = bracketOrder.ProfitPrice;
+                        ProfitLossPercent = bracketOrder.TargetPrice;
                         value = (decimal)ProfitLossPercent;
                     }
                     else
                     {
-                        ProfitLossPercent = bracketOrder.SellProfitPrice;
+                        ProfitLossPercent = bracketOrder.TargetPrice;
                         value = (decimal)ProfitLossPercent;
                     }
 

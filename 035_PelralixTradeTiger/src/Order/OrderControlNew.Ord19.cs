@@ -1,0 +1,13 @@
+namespace Pelralix.TradeTiger.Order
+{
+    /// <summary>
+    /// A member of OrderControlNew that the plan panel (UCPlan) reads and that no piece declares.
+    /// </summary>
+    public partial class OrderControlNew
+    {
+        // The tick whose last traded price the window's price watermark shows (a Tick, as the
+        // window's PopulateOrder takes); UCPlan reads its LTP when no order price is entered and
+        // checks it for null. No built piece sets it yet, so it stays null.
+        public DataModel.Tick LTPwaterMark;
+    }
+}
