@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Order
                             // the scrip text.
                             if (!ja.Text.IsNullOrEmpty())
                             {
-                                CashScripMaster ncdexScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
+                                CashScripMaster ncdexScripInfo = (CashScripMaster)MarketData.FetchScrip(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
                                 if (ncdexScripInfo != null)
                                     Validation(Convert.ToDecimal(kn.Text), ncdexScripInfo.PriceTick);
                             }
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Order
                     case Econstants.ExMCX:
                         if (!ja.Text.IsNullOrEmpty())
                         {
-                            CashScripMaster mcxScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
+                            CashScripMaster mcxScripInfo = (CashScripMaster)MarketData.FetchScrip(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
                             if (mcxScripInfo != null)
                                 Validation(Convert.ToDecimal(kn.Text), mcxScripInfo.PriceTick);
                         }
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (!ja.Text.IsNullOrEmpty())
                             {
-                                CashScripMaster ncdexScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
+                                CashScripMaster ncdexScripInfo = (CashScripMaster)MarketData.FetchScrip(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
                                 if (ncdexScripInfo != null)
                                     Validation(Convert.ToDecimal(kd.Text), ncdexScripInfo.PriceTick);
                             }
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (!ja.Text.IsNullOrEmpty())
                             {
-                                CashScripMaster mcxScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
+                                CashScripMaster mcxScripInfo = (CashScripMaster)MarketData.FetchScrip(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
                                 if (mcxScripInfo != null)
                                     Validation(Convert.ToDecimal(kd.Text), mcxScripInfo.PriceTick);
                             }
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (!ja.Text.IsNullOrEmpty())
                             {
-                                CashScripMaster ncdexScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
+                                CashScripMaster ncdexScripInfo = (CashScripMaster)MarketData.FetchScrip(Econstants.ExCodeNCDEX, Econstants.ExCodeNCDEX + ja.Text);
                                 if (ncdexScripInfo != null)
                                     Validation(Convert.ToDecimal(kf.Text), ncdexScripInfo.PriceTick);
                             }
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (!ja.Text.IsNullOrEmpty())
                             {
-                                CashScripMaster mcxScripInfo = (CashScripMaster)Utility.GetScripMaster(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
+                                CashScripMaster mcxScripInfo = (CashScripMaster)MarketData.FetchScrip(Econstants.ExCodeMCX, Econstants.ExCodeMCX + ja.Text);
                                 if (mcxScripInfo != null)
                                     Validation(Convert.ToDecimal(kf.Text), mcxScripInfo.PriceTick);
                             }
