@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.Order
 		/// </summary>
 		void txtTrailByAmt_KeyUp(object sender, KeyEventArgs e)
 		{
-			if (!Convert.ToString(txtTrailByAmt.Text).IsNullOrBlank())
+			if (!Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(txtTrailByAmt.Text)))
 			{
 				if (txtTrailByAmt.Text.IndexOf(".") >= 0 && (txtTrailByAmt.Text.Length - txtTrailByAmt.Text.IndexOf(".")) > 2)
 				{
@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Order
             {
 				// A blank field becomes "0.00" before the decimal conversions below, so an empty
 				// box is checked as zero instead of failing to convert.
-				if (Convert.ToString(txtTrailByAmt.Text).IsNullOrBlank())
+				if (Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(txtTrailByAmt.Text)))
 				{
                     txtTrailByAmt.Text = "0.00";
 				}
@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.Order
 
                         // The tick check runs only when scrip text is present and an item is
                         // selected. Otherwise the amount is kept without a tick check.
-                        if (!Convert.ToString(cmbLookUpEditScrip.Text).IsNullOrBlank())
+                        if (!Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(cmbLookUpEditScrip.Text)))
                         {
 
                             if (cmbLookUpEditScrip.SelectedItem != null)
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.Order
                     case Constants.BSECD:
 
 
-                        if (!Convert.ToString(cmbLookUpEditScrip.Text).IsNullOrBlank())
+                        if (!Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(cmbLookUpEditScrip.Text)))
                         {
                             if (cmbLookUpEditScrip.SelectedItem != null)
                             {
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Order
 		{
 			// A blank field becomes "0.00" so the conversions below see a number. The exchange
 			// rules that follow match those in txtTrailByAmt_LostFocus.
-			if (Convert.ToString(txtBktTslPrice.Text).IsNullOrBlank())
+			if (Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(txtBktTslPrice.Text)))
 			{
 				txtBktTslPrice.Text = "0.00";
 			}
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Order
 					break;
 				case Constants.NSECD:
 
-					if (!Convert.ToString(cmbLookUpEditScrip.Text).IsNullOrBlank())
+					if (!Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(cmbLookUpEditScrip.Text)))
 					{
 
 						if (cmbLookUpEditScrip.SelectedItem != null)
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.Order
 				case Constants.BSECD:
 
 
-					if (!Convert.ToString(cmbLookUpEditScrip.Text).IsNullOrBlank())
+					if (!Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(cmbLookUpEditScrip.Text)))
 					{
 						if (cmbLookUpEditScrip.SelectedItem != null)
 						{
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Order
 			try
 			{
 				// Applies the same two-decimal truncation as txtTrailByAmt_KeyUp.
-				if (!Convert.ToString(txtBktTslPrice.Text).IsNullOrBlank())
+				if (!Helper.IsNullOrEmptyOrWhiteSpace(Convert.ToString(txtBktTslPrice.Text)))
 				{
 					if (txtBktTslPrice.Text.IndexOf(".") >= 0 && (txtBktTslPrice.Text.Length - txtBktTslPrice.Text.IndexOf(".")) > 2)
 					{
