@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 tempDt.Columns.Add(Constants.Date, typeof(string));
-                tempDt.Columns.Add(Constants.T, typeof(string));
+                tempDt.Columns.Add(Constants.Time, typeof(string));
                 tempDt.Columns.Add(Constants.O, typeof(string));
                 tempDt.Columns.Add(Constants.H, typeof(string));
                 tempDt.Columns.Add(Constants.L, typeof(string));
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Chart
                                     if (res == Constants.ProhibitChars)
                                     {
                                         string ProhibitChars = res;
-                                        ProhibitChars = ProhibitChars.Replace(Constants.ProhibitChars, iStudy.RegName);
+                                        ProhibitChars = ProhibitChars.Replace(Constants.ProhibitChars, iStudy.StudyName);
                                         ProhibitChars = ProhibitChars + "(" + cnt;
                                         DataColumn Prob2DC = tempDt.Columns.Add(ProhibitChars, typeof(string));
                                     }
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     else
                                     {
-                                        if (gd.GraphType == "StudyH" && res.Contains("SkipKey"))
+                                        if (gd.GraphType.ToString() == "StudyH" && res.Contains("SkipKey"))
                                         {
                                             continue;
                                         }
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.Chart
                                         columnName = res + "(" + cnt;
                                         DataColumn DateDC = tempDt.Columns.Add(columnName, typeof(string));
                                     }
-                                    if (gd.GraphType == "PriceRelativeGraph")
+                                    if (gd.GraphType.ToString() == "PriceRelativeGraph")
                                     {
                                         columnName = gd.GraphType + "(" + cnt;
                                         DataColumn DataDC = tempDt.Columns.Add(columnName, typeof(string));
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.Chart
                 for (int i = DataSource.Count - 1; i >= 0; i--)
                 {
                     List<string> dataitems = new List<string>();
-                    dataitems.Add(DataSource[i].DateString.ToString(Constants.DateString));
+                    dataitems.Add(DataSource[i].Date.ToString(Constants.DateString));
                     dataitems.Add(DataSource[i].Time == null ? Constants.Empty : DataSource[i].Time.ToString());
                     dataitems.Add(DataSource[i].Open.ToString(temp));
                     dataitems.Add(DataSource[i].High.ToString(temp));
@@ -299,9 +299,9 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 List<float> resultList = new List<float>();
 
-                                                if (gd.GraphType == "Profile" || gd.GraphType == "RunningProfile" || gd.GraphType == "StudyA" || gd.GraphType == "RSIExtremeReversal" || gd.GraphType == "TZIEMD" || gd.GraphType == "TZIMAXx" || gd.GraphType == "TZIEF" || gd.GraphType == "StudyB" || gd.GraphType == "StudyC" || gd.GraphType == "StudyH" || gd.GraphType == "StudyD" || gd.GraphType == "StudyE" || gd.GraphType == "StudyF" || gd.GraphType == "StudyG")
+                                                if (gd.GraphType.ToString() == "Profile" || gd.GraphType.ToString() == "RunningProfile" || gd.GraphType.ToString() == "StudyA" || gd.GraphType.ToString() == "RSIExtremeReversal" || gd.GraphType.ToString() == "TZIEMD" || gd.GraphType.ToString() == "TZIMAXx" || gd.GraphType.ToString() == "TZIEF" || gd.GraphType.ToString() == "StudyB" || gd.GraphType.ToString() == "StudyC" || gd.GraphType.ToString() == "StudyH" || gd.GraphType.ToString() == "StudyD" || gd.GraphType.ToString() == "StudyE" || gd.GraphType.ToString() == "StudyF" || gd.GraphType.ToString() == "StudyG")
                                                 {
-                                                    if (gd.GraphType == "StudyH" && dc.Contains("SkipKey"))
+                                                    if (gd.GraphType.ToString() == "StudyH" && dc.Contains("SkipKey"))
                                                     {
                                                         continue;
                                                     }
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 {
                                                     resultList.Add(iStudy.dicResultData[dc][i + 1].Result);
                                                 }
-                                                if (gd.GraphType == "PriceRelativeGraph")
+                                                if (gd.GraphType.ToString() == "PriceRelativeGraph")
                                                 {
                                                     // The price relative closes are read once per table
                                                     // build and then reused for every later row.
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                                 if (resultList.Count > 0)
                                                 {
-                                                    if (gd.GraphType == "PriceRelativeGraph")
+                                                    if (gd.GraphType.ToString() == "PriceRelativeGraph")
                                                     {
                                                         dataitems.Add(resultList[0].ToString(Constants.oneByThousorobj));
 
@@ -456,14 +456,14 @@ namespace Pelralix.TradeTiger.Chart
                 // The save to file subscription is only checked when the user has the chart module
                 // and the module status is empty; a null status is turned into the question mark
                 // value first, so it never counts as empty.
-                if (SubscriptionManager.Reference.IsUserSubscribed(ModuleID.Chart))
+                if (SubscriptionManager.Reference.IsModuleEnabled(ModuleID.Chart))
                 {
-                    string saveToExcelModuleState = ModuleManager.Reference.GetModuleStatus(ModuleID.Chart, ModuleManager.Chart.SaveDatatoFile);
+                    string saveToExcelModuleState = ModuleManager.Reference.GetParam(ModuleID.Chart, ModuleManager.Chart.SaveDatatoFile);
                     if (saveToExcelModuleState == null)
                         saveToExcelModuleState = Constants.QuesMark;
                     if (saveToExcelModuleState == Constants.Empty)
                     {
-                        if (!SubscriptionManager.Reference.IsUserSubscribed(ModuleID.Charts_SaveToExcel))
+                        if (!SubscriptionManager.Reference.IsModuleEnabled(ModuleID.Charts_SaveToExcel))
                         {
                             this.chart.objSubscription = ControlFactory.GetSubscriptionObject(SubscriptionMessage.saveDatatoFile, SubscriptionMessage.saveDatatoFile, (int)ModuleID.Charts_SaveToExcel, false);
                             ControlFactory.OpenSubscriptionPopUp(this.chart, this.chart.objSubscription);
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.Chart
                     IsExportToExcel = isExportData
                 };
                 UserActivityRepository.SetCommonDetails(UATDecl);
-                LogUATEvents.SendDataListingEXportToExcelLog(dialog.FileName, UATDecl);
+                UserActivityLogger.LogChartFile(dialog.FileName, UATDecl);
             }
 
         }
@@ -788,9 +788,9 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
                 // Tick charts hide the time column.
-                if (this.chart.DatabarType == Constants.GraphDataType.TickChart)
+                if (this.chart.GraphKey.DataType == Constants.GraphDataType.TickChart)
                 {
-                    gridControl.Columns.GetColumnByFieldName(Constants.T).Visible = false;
+                    gridControl.Columns.GetColumnByFieldName(Constants.Time).Visible = false;
                 }
                 string path = FoldersPath.Reference.DataListingFolderPath + Constants.testing;
                 RestoreLayout(path);
