@@ -957,6 +957,8 @@ namespace Pelralix.TradeTiger.Chart
             TrendIndicator,
             OISupportResistance,
             TrendingOI,
+            // The envelope overlay frmStudy.GetScalling lists among the price-scale studies.
+            Envelope,
         };
 
         public enum GraphIntervalType

@@ -593,8 +593,8 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public static bool GetScalling(WinFormChartConstant.GraphType GraphType)
         {
-            if (GraphType == WinFormChartConstant.GraphType.SMA ||
-               GraphType == WinFormChartConstant.GraphType.BollingerBands ||
+            if (GraphType == WinFormChartConstant.GraphType.Average ||
+               GraphType == WinFormChartConstant.GraphType.Bollingar ||
                GraphType == WinFormChartConstant.GraphType.Envelope ||
                GraphType == WinFormChartConstant.GraphType.DoubleAverage ||
                GraphType == WinFormChartConstant.GraphType.ParabolicSar ||
@@ -773,14 +773,14 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Aroon Oscillator fields use 0 as the first argument and a range from -100 to 0,
                 // unlike the Percentage Oscillator call below, which passes 2, 0 and 1.
-                FilNumericTextBoxFalseOnDecimal((TextBox)sender, e, 0, -100, 0);
+                NumbersOnlyCheck((TextBox)sender, e, 0, -100, 0);
             }
             else if (cg.Text == "Percentage Oscillator" || cmbStudy.Text == "Percentage Oscillator")
             {
                 // Same helper with arguments 2, 0 and 1; only these numbers separate the two
                 // oscillator rules, so keep them in step with the copies in AtrValue_KeyPress and
                 // Atr_KeyPress.
-                FilNumericTextBoxFalseOnDecimal((TextBox)sender, e, 2, 0, 1);
+                NumbersOnlyCheck((TextBox)sender, e, 2, 0, 1);
             }
         }
         /// <summary>
@@ -806,11 +806,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             else if (cg.Text == "Aroon Oscillator" || cmbStudy.Text == "Aroon Oscillator")
             {
-                FilNumericTextBoxFalseOnDecimal((TextBox)sender, e, 0, -100, 0);
+                NumbersOnlyCheck((TextBox)sender, e, 0, -100, 0);
             }
             else if (cg.Text == "Percentage Oscillator" || cmbStudy.Text == "Percentage Oscillator")
             {
-                FilNumericTextBoxFalseOnDecimal((TextBox)sender, e, 2, 0, 1);
+                NumbersOnlyCheck((TextBox)sender, e, 2, 0, 1);
             }
         }
         /// <summary>
@@ -834,11 +834,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             else if (cg.Text == "Aroon Oscillator" || cmbStudy.Text == "Aroon Oscillator")
             {
-                FilNumericTextBoxFalseOnDecimal((TextBox)sender, e, 0, -100, 0);
+                NumbersOnlyCheck((TextBox)sender, e, 0, -100, 0);
             }
             else if (cg.Text == "Percentage Oscillator" || cmbStudy.Text == "Percentage Oscillator")
             {
-                FilNumericTextBoxFalseOnDecimal((TextBox)sender, e, 2, 0, 1);
+                NumbersOnlyCheck((TextBox)sender, e, 2, 0, 1);
             }
         }
         private void DayPk_KeyPress(object sender, KeyPressEventArgs e)

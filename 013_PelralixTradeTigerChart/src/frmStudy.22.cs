@@ -100,31 +100,31 @@ namespace Pelralix.TradeTiger.Chart
 
         private void txtPercentage_KeyPress(object sender, KeyPressEventArgs e)
         {
-            NumericTextBox_KeyPress(sender, e);
+            Utilities.UserInputManager.OnFilterDecimal(sender, e);
             if (!e.Handled)
             {
                 // A percentage must stay within 1 to 100.
-                ValidateTextBoxRange((TextBox)sender, e, 0, 1f, 100f);
+                NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 100f);
             }
         }
 
         private void txtValue_KeyPress(object sender, KeyPressEventArgs e)
         {
-            NumericTextBox_KeyPress(sender, e);
+            Utilities.UserInputManager.OnFilterDecimal(sender, e);
             if (!e.Handled)
             {
                 // Unlike the other fields, a value may be 0, giving a range of 0 to 99999.
-                ValidateTextBoxRange((TextBox)sender, e, 0, 0f, 99999f);
+                NumbersOnlyCheck((TextBox)sender, e, 0, 0f, 99999f);
             }
         }
 
         private void txtMultiplier_KeyPress(object sender, KeyPressEventArgs e)
         {
-            NumericTextBox_KeyPress(sender, e);
+            Utilities.UserInputManager.OnFilterDecimal(sender, e);
             if (!e.Handled)
             {
                 // A multiplier must stay within 1 to 10.
-                ValidateTextBoxRange((TextBox)sender, e, 0, 1f, 10f);
+                NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 10f);
             }
         }
 
