@@ -45,21 +45,21 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                 // Add List of Visible Studies
                 foreach (GraphDesigner gd in graphInstance.graphInstContainer.Values)
                 {
-                     if (gd.GraphReferenceKey != graphInstance.GetGraphDesigner("Price").GraphReferenceKey)
+                     if (gd.Name != graphInstance.GetGraphDesigner("Price").Name)
                      {
-                         if (gd.Type != WinFormChartConstant.GraphType.Volume )
+                         if (gd.GraphType != WinFormChartConstant.GraphType.Volume )
                          {
-                                 if (gd.Type != WinFormChartConstant.GraphType.VolumePlus)
+                                 if (gd.GraphType != WinFormChartConstant.GraphType.VolumePlus)
                                  {
                                      CheckBox cb = new CheckBox();
                                      // The cast runs only when the type is VWAPTraditional,
                                      // because && stops first.
-                                     if (!(gd.Type == WinFormChartConstant.GraphType.VWAPTraditional && (gd.Indicator as Pelralix.TradeTiger.Indicators.VWAPTraditional).VWAPPlusVisible))
+                                     if (!(gd.GraphType == WinFormChartConstant.GraphType.VWAPTraditional && (gd.Param as Pelralix.TradeTiger.Indicators.VWAPTraditional).VWAPPlusVisible))
                                      {
                                          // Names run chk0, chk1, ... in the order of the
                                          // container, counting only boxes that were added.
                                          cb.Name = "chk" + i.ToString();
-                                         cb.Content = gd.StudyLegend;
+                                         cb.Content = gd.GCAPTION;
                                          cb.Click += new RoutedEventHandler(chk_Click);
                                          cb.IsChecked = gd.IsVisible;
                                          // Apply reads the study back from DataContext, so each
@@ -165,12 +165,12 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                             List<GraphDesigner> listA = new List<GraphDesigner>();
                             foreach(GraphDesigner gd in graphInstance.graphInstContainer.Values)
                             {
-                                string stkey = graphInstance.GetRefKey(gd.StudyRefKey);
+                                string stkey = graphInstance.GetRefKey(gd.HOSTGRAPHNAME);
                                 // A study that resolves to the price graph gets its StudyRefKey
                                 // rewritten to the resolved key.
-                                if (stkey == graphInstance.GetGraphDesigner("Price").GraphReferenceKey)
-                                    gd.StudyRefKey = stkey;
-                                if(stkey == _gd.GraphReferenceKey)
+                                if (stkey == graphInstance.GetGraphDesigner("Price").Name)
+                                    gd.HOSTGRAPHNAME = stkey;
+                                if(stkey == _gd.Name)
                                     listA.Add(gd);
                             }
 
@@ -179,11 +179,11 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                 // The container entry is marked hidden as well as the study. The
                                 // ATR branch below relies on that flag to drop the stored tool.
                                 graphInstance.HideStudy(_gd);
-                                graphInstance.graphInstContainer[_gd.GraphReferenceKey].Visible = false;
+                                graphInstance.graphInstContainer[_gd.Name].Visible = false;
 
-                                if (_gd.GraphReferenceKey.Contains("ATR"))
+                                if (_gd.Name.Contains("ATR"))
                                 {
-                                    if (graphInstance.graphInstContainer[_gd.GraphReferenceKey].Visible == false)
+                                    if (graphInstance.graphInstContainer[_gd.Name].Visible == false)
                                     {
                                         if (graphInstance.letobj != null) graphInstance.lstTools.Remove(graphInstance.letobj);
                                         graphInstance.letobj = null;
@@ -198,27 +198,27 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                 {
                                     graphInstance.ShowStudy(_gd);
 
-                                    graphInstance.graphInstContainer[_gd.GraphReferenceKey].Visible = true;
+                                    graphInstance.graphInstContainer[_gd.Name].Visible = true;
                                     // Studies referenced to this one are passed to
                                     // HideShowAllOtherStudiesReferncedToRefKey only while their
                                     // parent is visible.
                                     foreach (GraphDesigner g2 in graphInstance.graphInstContainer.Values)
                                     {
-                                        string stkey = graphInstance.GetRefKey(g2.StudyRefKey);
-                                        if (stkey == _gd.GraphReferenceKey)
+                                        string stkey = graphInstance.GetRefKey(g2.HOSTGRAPHNAME);
+                                        if (stkey == _gd.Name)
                                         {
                                             if (graphInstance.graphInstContainer[stkey].IsVisible == true)
-                                                graphInstance.HideShowAllOtherStudiesReferncedToRefKey(g2.GraphReferenceKey, stkey, false, g2.StudyLegend);
+                                                graphInstance.HideShowAllOtherStudiesReferncedToRefKey(g2.Name, stkey, false, g2.GCAPTION);
                                         }
                                     }
 
-                                    if (_gd.GraphReferenceKey.Contains("ATR"))
+                                    if (_gd.Name.Contains("ATR"))
                                     {
-                                        if (graphInstance.graphInstContainer[_gd.GraphReferenceKey].Visible == true)
+                                        if (graphInstance.graphInstContainer[_gd.Name].Visible == true)
                                         {
                                             // The ATR trailing stop is rebuilt from the trimmed
                                             // title and the DATR indicator.
-                                            graphInstance.RefreshATRTrailingStop(_gd.Title.Trim(), _gd.Indicator as Pelralix.TradeTiger.Indicators.DATR);
+                                            graphInstance.RefreshATRTrailingStop(_gd.GCAPTION.Trim(), _gd.Param as Pelralix.TradeTiger.Indicators.DATR);
                                         }
                                     }
                                 }
