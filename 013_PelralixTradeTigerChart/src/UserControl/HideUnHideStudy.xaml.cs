@@ -179,11 +179,11 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                 // The container entry is marked hidden as well as the study. The
                                 // ATR branch below relies on that flag to drop the stored tool.
                                 graphInstance.HideStudy(_gd);
-                                graphInstance.graphInstContainer[_gd.Name].Visible = false;
+                                graphInstance.graphInstContainer[_gd.Name].IsVisible = false;
 
                                 if (_gd.Name.Contains("ATR"))
                                 {
-                                    if (graphInstance.graphInstContainer[_gd.Name].Visible == false)
+                                    if (graphInstance.graphInstContainer[_gd.Name].IsVisible == false)
                                     {
                                         if (graphInstance.letobj != null) graphInstance.lstTools.Remove(graphInstance.letobj);
                                         graphInstance.letobj = null;
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                 {
                                     graphInstance.ShowStudy(_gd);
 
-                                    graphInstance.graphInstContainer[_gd.Name].Visible = true;
+                                    graphInstance.graphInstContainer[_gd.Name].IsVisible = true;
                                     // Studies referenced to this one are passed to
                                     // HideShowAllOtherStudiesReferncedToRefKey only while their
                                     // parent is visible.
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
 
                                     if (_gd.Name.Contains("ATR"))
                                     {
-                                        if (graphInstance.graphInstContainer[_gd.Name].Visible == true)
+                                        if (graphInstance.graphInstContainer[_gd.Name].IsVisible == true)
                                         {
                                             // The ATR trailing stop is rebuilt from the trimmed
                                             // title and the DATR indicator.
