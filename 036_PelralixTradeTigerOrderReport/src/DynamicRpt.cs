@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Tools;
 using System.Windows.Threading;
 namespace Pelralix.TradeTiger.OrderReport
 {
-    public class DynamicRpt : DependencyObject
+    public partial class DynamicRpt : DependencyObject
     {
         /// <summary>
         /// The constructor is private so that instances come only from Refference.

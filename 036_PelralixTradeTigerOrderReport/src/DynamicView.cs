@@ -247,42 +247,42 @@ namespace Pelralix.TradeTiger.OrderReport
             // here are ignored, and if a header appears more than once, the later entry wins.
             foreach (DynamicReport report in DynamicReportSettings.Reference.dynamicItems)
             {
-                switch (report.Header)
+                switch (report.RptName)
                 {
                     case "Cash_Summary":
                         {
-                            if (report.Visibility)
+                            if (report.IsVisible)
                                 DynamicRpt.Refference.CashVisible = Visibility.Visible;
                             else
                                 DynamicRpt.Refference.CashVisible = Visibility.Collapsed;
-                            DynamicRpt.Refference.CashText = report.Name;
+                            DynamicRpt.Refference.CashText = report.RptName;
                         }
                         break;
                     case "FnO_Summary":
                         {
-                            if (report.Visibility)
+                            if (report.IsVisible)
                                 DynamicRpt.Refference.FnoVisible = Visibility.Visible;
                             else
                                 DynamicRpt.Refference.FnoVisible = Visibility.Collapsed;
-                            DynamicRpt.Refference.FnoText = report.Name;
+                            DynamicRpt.Refference.FnoText = report.RptName;
                         }
                         break;
                     case "Comm_Summary":
                         {
-                            if (report.Visibility)
+                            if (report.IsVisible)
                                 DynamicRpt.Refference.CommVisible = Visibility.Visible;
                             else
                                 DynamicRpt.Refference.CommVisible = Visibility.Collapsed;
-                            DynamicRpt.Refference.CommText = report.Name;
+                            DynamicRpt.Refference.CommText = report.RptName;
                         }
                         break;
                     case "Currency_Summary":
                         {
-                            if (report.Visibility)
+                            if (report.IsVisible)
                                 DynamicRpt.Refference.CurrVisible = Visibility.Visible;
                             else
                                 DynamicRpt.Refference.CurrVisible = Visibility.Collapsed;
-                            DynamicRpt.Refference.CurrText = report.Name;
+                            DynamicRpt.Refference.CurrText = report.RptName;
                         }
                         break;
                 }
@@ -403,13 +403,13 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The scroll viewer may not exist yet while the view is loading, so the check is
                 // skipped until it does.
-                if (view.scrollView == null)
+                if (view.svReports == null)
                     return;
 
                 // The right button is needed only while the current offset has not reached the
                 // scrollable end. For example, with offset 0 and ScrollableHeight 40 it is shown,
                 // and with both at 0 it is collapsed.
-                if (view.scrollView.VerticalOffset != view.scrollView.ScrollableHeight)
+                if (view.svReports.VerticalOffset != view.svReports.ScrollableHeight)
                     view.Dispatcher.BeginInvoke(
                         System.Windows.Threading.DispatcherPriority.Normal,
                         (Action)(() => { DynamicRpt.Refference.BtnRightVisibility = Visibility.Visible; }));
@@ -421,12 +421,12 @@ namespace Pelralix.TradeTiger.OrderReport
         }
         /// <summary>
         /// Applies the same rule as OnSelectedTextChanged after a resize, because a resize changes
-        /// ScrollableHeight. The sender must be a DynamicReportOption with scrollView already set.
+        /// ScrollableHeight. The sender must be a DynamicReportOption with svReports already set.
         /// </summary>
         private static void ReportSet_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             DynamicReportOption view = (DynamicReportOption)sender;
-            if (view.scrollView.VerticalOffset != view.scrollView.ScrollableHeight)
+            if (view.svReports.VerticalOffset != view.svReports.ScrollableHeight)
                 view.Dispatcher.BeginInvoke(
                     System.Windows.Threading.DispatcherPriority.Normal,
                     (Action)(() => { DynamicRpt.Refference.BtnRightVisibility = Visibility.Visible; }));
