@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void ShowTradeDetailsReport()
         {
-            eh.DataSource = Cache.GetInstance().oDerTradeDetails.dtNFTradeDetail;
+            eh.DataSource = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNewDerTradeDetails.dtNFTradeDetail;
             eh.RefreshData();
             ee.Visibility = Visibility.Visible;
             dn.Height = new GridLength(70, GridUnitType.Star);
