@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception Ex)
             {
-                this.LogError("LoadUserList : " + Ex.Message + Ex.StackTrace);
+                GeneralEvents.Reference.LogError("LoadUserList : " + Ex.Message + Ex.StackTrace);
             }
         }
         /// <summary>
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception Ex)
             {
-                this.LogError("loadOrder : " + Ex.Message + Ex.StackTrace);
+                GeneralEvents.Reference.LogError("loadOrder : " + Ex.Message + Ex.StackTrace);
             }
         }
 
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Unlike the other handlers, only the message is logged here, without the stack
                 // trace.
-                this.LogError("loadTradeStatus : " + Ex.Message);
+                GeneralEvents.Reference.LogError("loadTradeStatus : " + Ex.Message);
             }
         }
     }
