@@ -63,13 +63,13 @@ namespace Pelralix.TradeTiger.OrderReport
                                 case Key.M:
                                     if (this.ReportName == ReportsName.OrderBook)
                                     {
-                                        FormActivity(ReportOptions.ModifyOrder);
+                                        ProcessReportOption(ReportOptions.ModifyOrder);
                                     }
                                     break;
                                 case Key.S:
                                     if (this.ReportName == ReportsName.DPSR)
                                     {
-                                        FormActivity(ReportOptions.SquareOffAllOffMarket);
+                                        ProcessReportOption(ReportOptions.SquareOffAllOffMarket);
                                     }
                                     else if (this.ReportName == ReportsName.NetPosition)
                                     {
@@ -77,47 +77,47 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // square off all positions.
                                         if (gridReport.SelectedItems.Count < 2)
                                         {
-                                            FormActivity(ReportOptions.SquareOffOne);
+                                            ProcessReportOption(ReportOptions.SquareOffOne);
                                         }
                                         else
                                         {
-                                            FormActivity(ReportOptions.SquareOffAll);
+                                            ProcessReportOption(ReportOptions.SquareOffAll);
                                         }
                                     }
                                     else
                                     {
-                                        FormActivity(ReportOptions.BookProfit);
+                                        ProcessReportOption(ReportOptions.BookProfit);
                                     }
                                     break;
                                 case Key.C:
                                     if (this.ReportName == ReportsName.OrderBook)
                                     {
-                                        FormActivity(ReportOptions.CancelOrder);
+                                        ProcessReportOption(ReportOptions.CancelOrder);
                                     }
                                     break;
                                 case Key.V:
-                                    FormActivity(ReportOptions.ViewDetail);
+                                    ProcessReportOption(ReportOptions.ViewDetail);
                                     break;
                                 case Key.D:
                                     if (this.ReportName == ReportsName.OrderBook)
                                     {
-                                        FormActivity(ReportOptions.DuplicateOrder);
+                                        ProcessReportOption(ReportOptions.DuplicateOrder);
                                     }
                                     break;
                                 case Key.T:
                                     if (this.ReportName == ReportsName.OrderBook)
                                     {
-                                        FormActivity(ReportOptions.ModifyToMarketOrder);
+                                        ProcessReportOption(ReportOptions.ModifyToMarketOrder);
                                     }
                                     break;
                                 case Key.N:
                                     if (this.ReportName == ReportsName.OrderBook)
                                     {
-                                        FormActivity(ReportOptions.NewOrder);
+                                        ProcessReportOption(ReportOptions.NewOrder);
                                     }
                                     break;
                                 case Key.W:
-                                    FormActivity(ReportOptions.EditWatch);
+                                    ProcessReportOption(ReportOptions.EditWatch);
                                     break;
                                 case Key.A:
                                     if (this.ReportName == ReportsName.NetPosition)
@@ -126,20 +126,20 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // does nothing when several rows are selected.
                                         if (gridReport.SelectedItems.Count < 2)
                                         {
-                                            FormActivity(ReportOptions.AddOrder);
+                                            ProcessReportOption(ReportOptions.AddOrder);
                                         }
                                     }
                                     break;
                                 case Key.Q:
                                     if (this.ReportName == ReportsName.NetPosition)
                                     {
-                                        FormActivity(ReportOptions.SquareOffOffMarket);
+                                        ProcessReportOption(ReportOptions.SquareOffOffMarket);
                                     }
                                     break;
                                 case Key.E:
                                     if (this.ReportName == ReportsName.Holding)
                                     {
-                                        FormActivity(ReportOptions.ExitOffMarket);
+                                        ProcessReportOption(ReportOptions.ExitOffMarket);
                                     }
                                     break;
                                 case Key.R:
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     {
                                         if (gridReport.SelectedItems.Count < 2)
                                         {
-                                            FormActivity(ReportOptions.ReverseOrder);
+                                            ProcessReportOption(ReportOptions.ReverseOrder);
                                         }
                                     }
                                     break;
