@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
+                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                 // Only No or Cancel stop the order. Any other result, including one not offered by
                 // these buttons, lets the order pass on to the pop-up handler.
                 if (dialog != CustomMessageBox.MessageBoxResult.No && dialog != CustomMessageBox.MessageBoxResult.Cancel)
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
+                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                 // Same acceptance rule as the single-order overload. Whatever invoke is given, the
                 // list is always passed on as a square-off-all.
                 if (dialog != CustomMessageBox.MessageBoxResult.No && dialog != CustomMessageBox.MessageBoxResult.Cancel)
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         NFOrderVM fnoRptData = this.xHostObject as NFOrderVM;
                         if (fnoRptData != null)
                         {
-                            fnoRptData.CustID = orderInfo.CustId;
+                            fnoRptData.CustID = orderInfo.CustomerID;
                             // Market-watch launches always narrow the FNO report to futures.
                             fnoRptData.OptType = "FUT";
 
@@ -460,11 +460,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.TODAYTRADES:
                         // The customer combo is changed only when the id is already listed and the
                         // order has a symbol. Otherwise the current selection stays.
-                        if (this.ku.Items.IndexOf(orderInfo.CustId) >= 0)
+                        if (this.ku.Items.IndexOf(orderInfo.CustomerID) >= 0)
                         {
                             if (!string.IsNullOrEmpty(orderInfo.Symbol))
                             {
-                                this.ku.SelectedItem = orderInfo.CustId;
+                                this.ku.SelectedItem = orderInfo.CustomerID;
                             }
                         }
 
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Only an admin user with advance orders enabled gets the selection restored. For
                 // anyone else the combo is left as it is.
-                if (Global.UserInfo.User == Constants.User.Admin)
+                if (Global.UserInfo.UserId == Constants.User.Admin)
                 {
                     if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                     {
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // An unknown id makes FirstOrDefault return null, IndexOf return -1, and the
                     // combo clear its selection.
-                    int itemFound = UserInfo.ClientListObserver.IndexOf(UserInfo.ClientListObserver.FirstOrDefault(a => a.CustId == custId));
+                    int itemFound = UserInfo.ClientListObserver.IndexOf(UserInfo.ClientListObserver.FirstOrDefault(a => a.CustomerID == custId));
                     this.CBAdminUserInfo.SelectedIndex = itemFound;
                 }
             }
