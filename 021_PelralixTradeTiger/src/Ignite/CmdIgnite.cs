@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.Ignite
 {
     /// <summary>
     /// The Ignite plans' risk rows by plan type, which the plan message and the risk analyser read
-    /// and fill.
+    /// and fill: the rows of the program's own plan store (037 IgniteUtility, saved by its Serialize).
     /// </summary>
     public class CmdIgnite
     {
@@ -16,6 +16,6 @@ namespace Pelralix.TradeTiger.Ignite
             return instance;
         }
 
-        public Dictionary<string, List<RiskData>> DicIgniteValues { get; } = new Dictionary<string, List<RiskData>>();
+        public Dictionary<string, List<RiskData>> DicIgniteValues => IgniteUtility.Reference.DicIgniteValues;
     }
 }

@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Ignite
                     }
                     // Save runs even when planName is not in the dictionary, so it writes whatever
                     // the dictionary currently holds.
-                    CmdIgnite.GetInstance().Save();
+                    IgniteUtility.Reference.Serialize();
 
                     // The window closes with a true dialog result only after a successful save; a
                     // failed validation leaves it open.
