@@ -20,7 +20,6 @@ namespace Pelralix.TradeTiger.WpfChart
         ChartDataHolder _ChartData;
         GraphKey _Graph;
         ChartContainer _chart;
-        private ThreadStart _thrStart;
         /// <summary>
         /// The chart container the listing belongs to (the one LoadData lists).
         /// </summary>
@@ -241,28 +240,5 @@ namespace Pelralix.TradeTiger.WpfChart
 
         }
         
-        private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                this.Close();
-            }
-        }
-
-        public void BtnPrint_Click(object sender, RoutedEventArgs e)
-        {
-            // The worker thread only queues the print preview back onto the UI thread, so the
-            // preview itself still runs on the Dispatcher.
-            _thrStart = new ThreadStart(() => Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Send, new ThreadStart(SendMeToPrint)));
-            Thread thr = new Thread(_thrStart);
-            thr.Start();
-        }
-
-        private void SendMeToPrint()
-        {
-            TableView c_Print = (TableView)gridData.View;
-            c_Print.ShowPrintPreview(this);
-        }
-
     }
 }
