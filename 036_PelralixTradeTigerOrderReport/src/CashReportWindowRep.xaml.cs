@@ -83,11 +83,6 @@ namespace Pelralix.TradeTiger.OrderReport {
         private DataTable dtReportData;
 
         /// <summary>
-        /// Holds the child output dataset.
-        /// </summary>
-        public static DataTable dtReportChild = Utility.CreateDataTable("dtchild");
-
-        /// <summary>
         /// Holds the output details.
         /// </summary>
         public static DataTable dtReportDetails = Utility.CreateDataTable("dtdetails");
