@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
         /// <summary>
-        /// The update is raised only for a call that has at least one entry in ResearchCallList. A
+        /// The update is raised only for a call that has at least one entry in ResearchDataList (the call's legs). A
         /// null call, a null list or an empty list returns quietly.
         /// </summary>
         private void RaiseUpdateCall(AdvancedResearchCall researchCall)
@@ -436,9 +436,9 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 if (researchCall == null) return;
 
-                if (researchCall.ResearchCallList == null) return;
+                if (researchCall.ResearchDataList == null) return;
 
-                if (researchCall.ResearchCallList.Count < 1) return;
+                if (researchCall.ResearchDataList.Count < 1) return;
 
                 if (OnUpdateCall != null) OnUpdateCall(researchCall);
             }
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         GeneralEvents.Reference.NotifyError(this, "[gridControl_MouseDoubleClick] ValidateSubscription Error : " + exMethodCalled.Message + " : " + exMethodCalled.StackTrace);
                     }
                 }
-                FormatSummaryGrid(currentProductType);
+                FormatSummaryGrid(ti);
             }
             catch (Exception Ex)
             {
