@@ -12,37 +12,6 @@ namespace Pelralix.TradeTiger
 {
     public partial class FeedServerExchanges
     {
-        public NCExchange NCExchange;
-        public BCExchange BCExchange;
-        public BFExchange BFExchange;
-        public NFExchange NFExchange;
-        public RNExchange RNExchange;
-        public MFExchange MFExchange;
-        public MXExchange MXExchange;
-        public RMExchange RMExchange;
-        public NXExchange NXExchange;
-        public GEExchange GEExchange;
-
-        private MarketDepth.MarketDepthControl marketDepthControl;
-        private Global.CXceed cXceed;
-
-        public Dictionary<string, MarketWatch.MarketWatchControl> DicMarketWatchCollection = new Dictionary<string, MarketWatch.MarketWatchControl>();
-        public Dictionary<string, MarketDepth.MarketDepthControl> DicMarketDepthCollection = new Dictionary<string, MarketDepth.MarketDepthControl>();
-        public Dictionary<string, AdvancedMarketSummary.DOCFView> DOCFCollection = new Dictionary<string, AdvancedMarketSummary.DOCFView>();
-        public Dictionary<string, OptionChain.OptionChainControl> DicOptionChain = new Dictionary<string, OptionChain.OptionChainControl>();
-        public Dictionary<string, MarketWatch.NewHitMap> HitMapCollection = new Dictionary<string, MarketWatch.NewHitMap>();
-        public Dictionary<string, MarketWatch.MarketWatchControl> DicOptionChainMarketWatch = new Dictionary<string, MarketWatch.MarketWatchControl>();
-
-        public Dictionary<string, MFMarketWatch.MFMarketWatchControl> DicMFMarketWatchCollection;
-
-        public Pelralix.TradeTiger.Global.CQueue<DataModel.MarketWatchVO> TickQueue = new Pelralix.TradeTiger.Global.CQueue<DataModel.MarketWatchVO>("FeedServerExchangesTickData");
-
-
-        public Dictionary<string, StrategyMarketWatch.StrategyMarketWatchControl> DicStgyMarketWatchCollection = new Dictionary<string, StrategyMarketWatch.StrategyMarketWatchControl>();
-        public Dictionary<string, PortFolioGreeksWatch.PortFolioGreeksWatchControl> DicPortFGreeksWatchCollection = new Dictionary<string, PortFolioGreeksWatch.PortFolioGreeksWatchControl>();
-        public Dictionary<string, AdvanceOptionChain.AdvanceOptionChainControl> DicAdvOptionChainCollection = new Dictionary<string, AdvanceOptionChain.AdvanceOptionChainControl>();
-        public Dictionary<string, MarketDepth.MarketDepthControl> DicStgyMarketDepthCollection = new Dictionary<string, MarketDepth.MarketDepthControl>();
-
         public FeedServerExchanges()
         {
             try
@@ -91,11 +60,6 @@ namespace Pelralix.TradeTiger
         private void RunMetaData()
         {
 
-        }
-
-        public int OptionChainCount
-        {
-            get { return DicOptionChain != null ? DicOptionChain.Count : 0; }
         }
 
         /// <summary>
@@ -409,21 +373,6 @@ namespace Pelralix.TradeTiger
             {
                 Global.Tracer.Error("FeedServerExchanges.SendHeckylNewsEventSubscription():" + ex.ToString());
             }
-        }
-
-        public int MarketWatchCount
-        {
-            get { return DicMarketWatchCollection != null ? DicMarketWatchCollection.Count : 0; }
-        }
-
-        public int MarketDepthCount
-        {
-            get { return DicMarketDepthCollection != null ? DicMarketDepthCollection.Count : 0; }
-        }
-
-        public int MFMarketWatchCount
-        {
-            get { return DicMFMarketWatchCollection != null ? DicMFMarketWatchCollection.Count : 0; }
         }
 
         /// <summary>
