@@ -29,8 +29,6 @@ namespace Pelralix.TradeTiger.Chart
         /// are only defaults that drawing code may change.
         /// </summary>
         private string _Title = string.Empty;
-        public Font XLTZoneFont = new Font("Segoe UI", 8f);
-        public List<ZoneDetails> sortedList = new List<ZoneDetails>();
         private Font CCIfont = new Font("Eras Demi ITC", 9f);
         private Pen CCIPen = new Pen(Color.Blue);
         private Pen CCILowerPen = new Pen(Color.PeachPuff);
@@ -111,86 +109,22 @@ namespace Pelralix.TradeTiger.Chart
         private SolidBrush brushBlue = new SolidBrush(Color.Blue);
         private Font firstRowFont = new Font("Segoe UI", 10f);
         private string tblstudyname = string.Empty;
-        public ToolTip toolA = new ToolTip();
         private char cZoomType = 'N';
         private int zoomlimit = 5;
-        public frmStudy ofrmStudy = new frmStudy();
         public frmModifyStudy ofrmModifyStudy = new frmModifyStudy();
         private string sourcePath = "";
-        public Dictionary<string, ZoneRectangleNew> dicSupDem = new Dictionary<string, ZoneRectangleNew>();
         private List<MarketWatchItem> lstFnOWatchList = new List<MarketWatchItem>();
-        public List<GraphDataItem> rdata = new List<GraphDataItem>();
         private List<int> lstStart = new List<int>();
         public Dictionary<GraphKey, List<GraphDataItem>> DummyDataVal = new Dictionary<GraphKey, List<GraphDataItem>>();
         private bool hasFirstPriceData = true;
         private Font RangeFont = new Font("Microsoft Sans Serif", 8.5f);
         private Pen rightLinePen = new Pen(Color.Blue);
-        public Font HeadFont = new Font("Eras Demi ITC", 10f, FontStyle.Bold);
         public string indOHLC = "";
-        public List<ITool> lstTools = new List<ITool>();
-        // Fields the pieces read under their obfuscated names; no piece declares them.
-        /// <summary>Start point of the price-difference drag (avu is the current mouse point).</summary>
-        private Point avt;
-        private Point avu;
-        /// <summary>Font and brush of the price-difference labels (the brush is replaced for each label).</summary>
-        private Font avv;
-        private Brush avw;
-        /// <summary>Font the tool labels are measured with.</summary>
-        private Font aui;
-        /// <summary>Pens of the drawing tools and of the trigger boxes; their colour is set before each use.</summary>
-        private Pen aql = new Pen(Color.Empty);
-        private Pen aqx;
-        /// <summary>The point of the last click of the data-window selection.</summary>
-        private Point ava;
-        /// <summary>Delivery-percentage rows received so far (lstdpGraphMaster gets all of them).</summary>
-        private List<DeliveryPercentageGraphMaster> avo;
-        /// <summary>Total-OI rows by exchange, scrip, expiry and strikes, each list sorted by strike, highest first.</summary>
-        private Dictionary<string, List<TotalOIData>> aws;
-        /// <summary>Cells of the depth and expiry strips, the cross-hair's price and date panels and the exchange label, in pixels.</summary>
-        private Rectangle auk, aul, aum, aun, auo, aup, auq, aur, aus, aut, auu, auv, auw, aux, auy;
-        /// <summary>Pens of the arc, fan, pitchfork and retracement tools; their colour, width and style are set before each use.</summary>
-        private Pen art = new Pen(Color.Empty), arn = new Pen(Color.Empty), aqw = new Pen(Color.Empty), aqe = new Pen(Color.Empty), aqt = new Pen(Color.Empty), asp = new Pen(Color.Empty);
-        /// <summary>Pens made or handed in before each use (a line's pen; the up, down and study pens of an OI study).</summary>
-        private Pen asa, beu, bez, bey, bfa;
-        /// <summary>Label brushes of the tools; their colour is set before each use.</summary>
-        private SolidBrush asq = new SolidBrush(Color.Empty), ast = new SolidBrush(Color.Empty), asz = new SolidBrush(Color.Empty);
-        /// <summary>Brush of the depth strip's texts and the fonts of the tool values and trigger signs; no piece gives their values.</summary>
-        private Brush bev;
-        private Font aqb, asd, aqz;
-        private bool auh, ath, avx, bef, bfj, bfi, awg, awh, ate;
-        /// <summary>Ticker pair of the OI chart (bab, bac), the last ticker looked up (bad) and the interval text (atm).</summary>
-        private string bad, bab, bac, atm;
-        /// <summary>Requests sent, by exchange and token or by scrip and expiry.</summary>
-        private Dictionary<string, bool> awi = new Dictionary<string, bool>(), awj = new Dictionary<string, bool>();
-        /// <summary>Studies subscribed, by key, with their names.</summary>
-        private Dictionary<string, string> awo = new Dictionary<string, string>(), awp = new Dictionary<string, string>();
-        /// <summary>Scrips (exchange and code) already subscribed.</summary>
-        private List<string> awt = new List<string>();
-        private List<ScripData> bag;
-        /// <summary>The renko study and the moving average of the price-relative chart.</summary>
-        private IStudy beg, awb;
-        /// <summary>Senders of the OI, pattern and intraday-OI requests.</summary>
-        private Action<string> bek, bei, bej;
-        /// <summary>Index drawn last, pane position of the price-relative chart, and the study counter.</summary>
-        private int ber, awe, avb;
-        /// <summary>Mouse point where the last drag step started.</summary>
-        private Point auz;
-        public ConcurrentDictionary<string, ConcurrentDictionary<string, string>> dicAdvOptions = new ConcurrentDictionary<string, ConcurrentDictionary<string, string>>();
-        public List<DeliveryPercentageGraphMaster> lstdpGraphMaster = new List<DeliveryPercentageGraphMaster>();
-        public XYChartDataInfo ChartDataInfo = new XYChartDataInfo();
-        public List<OISRStudyData> lstOISRStudyData = new List<OISRStudyData>();
         public List<Tick> lstOISRTicks = new List<Tick>();
-        private Font font = new Font("Segoe UI", 10f);
         private SolidBrush brushGreen = new SolidBrush(Color.Green);
         private bool isFirstPaint = true;
-        public string captionPR = string.Empty;
-        /// <summary>
-        /// Height of the bid panel in pixels. 0x12 is 18.
-        /// </summary>
-        public int BidPanelHeight = 0x12;
         public IgniteCall tempIgCall = new IgniteCall();
         public IgniteHitList tempIgHL = new IgniteHitList();
-        public List<ChartPage> lstChartPage = new List<ChartPage>();
         public List<ChartPage> lstStockInvestorChartPage = new List<ChartPage>();
         public string LastKey = string.Empty;
         private Dictionary<string, string> dicCallData = new Dictionary<string, string>();
@@ -201,11 +135,7 @@ namespace Pelralix.TradeTiger.Chart
         private List<string> indiStudies = new List<string>();
         public string CCIStudyName = string.Empty;
         private string ScripNStudy = string.Empty;
-        public bool isCrossHair = true;
-        public bool _IsEditable = true;
         private bool _IsDrawingComplete = true;
-        public int zoomfactor = 1;
-        public List<string> Movelst = new List<string>();
         private string _text = "";
         private string _zoomTickControl = "";
         private string _warehouse = "";
@@ -213,17 +143,13 @@ namespace Pelralix.TradeTiger.Chart
         private int _CandleWidth = 100;
         private List<ScripData> _watchlist = new List<ScripData>();
         public bool isMouseUp = true;
-        public string aboveGraphName = string.Empty;
-        public string belowGraphName = string.Empty;
         public List<GraphDataItem> RatrData = new List<GraphDataItem>();
-        public string downLoadPercentage = string.Empty;
         /// <summary>
         /// The field name says green, but the brush starts as Red. Code that uses GreenBrush or
         /// RedBrush gets the colour set here, not the colour in the name.
         /// </summary>
         private SolidBrush GreenBrush = new SolidBrush(Color.Red);
         private SolidBrush RedBrush = new SolidBrush(Color.Green);
-        public int noOfTickToDisp = -1;
         private int _baseRow = 5;
         private int _priceScale = 2;
         private Pen BoxPen = new Pen(Color.DarkBlue);
@@ -241,7 +167,6 @@ namespace Pelralix.TradeTiger.Chart
         private Pen hhhhPen = new Pen(Color.Blue);
         private Pen llllPen = new Pen(Color.Blue);
         private Pen VJLinePen = new Pen(Color.DarkBlue);
-        public string currentlyAddingStudy = string.Empty;
 
         /// <summary>
         /// Builds a chart for one scrip from its code, name and exchange. The scrip code becomes
