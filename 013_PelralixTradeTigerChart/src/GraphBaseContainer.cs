@@ -30,30 +30,9 @@ namespace Pelralix.TradeTiger.Chart
 
         private int sequenceCounter = 3;
 
-        public List<IgniteCallTemp> lstTempCalls = new List<IgniteCallTemp>();
-
-        public IgniteCall igcUpdateCall;
-
-        public IgniteHitList igcUpdateHL;
-
-        public int _IgCallIndex;
-
-        public int xltOptCallIndex;
-
         public int atcCallIndex;
 
-        public int IgniteUpdateCount = 0;
-
-        public System.Timers.Timer CBTimer;
-
         public System.Timers.Timer TmpCBTimer;
-
-        public XltOptCall xltoptUpdateCall;
-
-        public IgniteCall IgcUpdateCall
-        {
-            get { return igcUpdateCall; }
-        }
 
         /// <summary>
         /// Every read builds a fresh copy of CommonData.XltOptCalls and filters it. Callers get a
@@ -109,7 +88,6 @@ namespace Pelralix.TradeTiger.Chart
             get { return _IgCallIndex; }
         }
         
-
         public int XltOptCallIndex
         {
             set { xltOptCallIndex = value;  }
@@ -120,14 +98,6 @@ namespace Pelralix.TradeTiger.Chart
         {
             set { atcCallIndex = value; }
             get { return atcCallIndex; }
-        }
-
-        private int chartPageIndex;
-
-        public int ChartPageIndex
-        {
-            set { chartPageIndex = value; }
-            get { return chartPageIndex; }
         }
 
         public string CurrentCBName
@@ -142,30 +112,11 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        public event OnATCReportWindowOpenHandler OnATCReportWindowOpen;
-
-        public event OnChangeScripForChartBookHandler OnChangeScripForChartBook;
-
         public event OnChangeScripForIgniteHandler OnChangeScripForIgnite;
 
-        public DateTime sDate, eDate;
-        public int RsiDivergenceStartIndex = 0;
-        public int RsiDivergenceEndIndex = 0;
-        public float STRsi = 0;
-        public float EPrice = 0;
-        public float ERsi = 0;
-        public float SPrice = 0;
         public string[] strategyInfoArr = new string[] { };
         public string[] strategyInfoStudyWiseArr = new string[] { };
         public string[] strategyInfoDollorArr = new string[] { };
-
-        /// <summary>The chart container this book works on (the active one, or the one a menu was opened from).</summary>
-        internal GraphContainer anz;
-
-        public string PrevMode = string.Empty;
-        public Pelralix.TradeTiger.TradeHunter.THCallDetails thUpdateCalls;
-        public Pelralix.TradeTiger.TradeHunter.THZoneDetails thZoneUpdateDetails;
-        public List<TradeHunterCallTemp> lstTempThCalls = new List<TradeHunterCallTemp>();
 
         public GraphBaseContainer()
         {
@@ -321,149 +272,8 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         private System.Windows.Forms.ToolStripMenuItem scanToolStripMenuItem;
-        private System.ComponentModel.IContainer components;
-        public System.Windows.Forms.ToolStripContainer ChartContentContainer;
-        public System.Windows.Forms.ToolStripDropDownButton tsMode;
-        public System.Windows.Forms.ToolStripMenuItem iGLevelsToolStripMenuItem;
-        public System.Windows.Forms.ToolStripMenuItem tsMyAnalysis;
-        public System.Windows.Forms.ToolStripLabel tsCurrentMode;
-        public System.Windows.Forms.ToolStripButton tsUpdate;
-        public System.Windows.Forms.ToolStripButton tsChangeScripMain;
-        public System.Windows.Forms.ToolStripDropDownButton tsToolsMain;
-        public System.Windows.Forms.ToolStripLabel tsMTM;
-        public System.Windows.Forms.ToolStripButton tsParallelMain;
-        public System.Windows.Forms.ToolStripButton tsRetracementLineMain;
-        public System.Windows.Forms.ToolStripButton tsFreeLineMain;
-        public System.Windows.Forms.ToolStripButton tVerticalLineMain;
-        public System.Windows.Forms.ToolStripButton tsHorizontalLineMain;
-        public System.Windows.Forms.ToolStripButton tsFibonacciLineMain;
-        public System.Windows.Forms.ToolStripButton tsFibonacciFanMain;
-        public System.Windows.Forms.ToolStripButton tsFibonacciArcMain;
-        public System.Windows.Forms.ToolStripButton tsMeasureToolMain;
-        public System.Windows.Forms.ToolStripMenuItem crossHairToolStripMenuItem;
-        public System.Windows.Forms.ToolStripMenuItem trackerBallToolStripMenuItem;
-        public System.Windows.Forms.ToolStripMenuItem tsSupplyZoneMain;
-        public System.Windows.Forms.ToolStripMenuItem tsStoplossMain;
-        public System.Windows.Forms.ToolStripMenuItem tsTargetMain;
-        public System.Windows.Forms.ToolStripMenuItem tsRemoveToolsMain;
-        public System.Windows.Forms.ToolStripButton tsATCOrderReport;
-        public System.Windows.Forms.ToolStripButton toolStripRemoveToolsMain;
-        public System.Windows.Forms.ToolStripMenuItem tsCopyTo;
-        public System.Windows.Forms.ToolStripButton tsPitchForkMain;
-        public System.Windows.Forms.ToolStripDropDownButton tsChartBookListMain;
-        public System.Windows.Forms.ToolStripButton tsFavoriteMain;
-        public System.Windows.Forms.ToolStripButton tsPlay;
-        public System.Windows.Forms.ToolStripButton tsPause;
-        public System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-        public System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
-        public System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        public System.Windows.Forms.ToolStripButton tsTrendLineMain;
-        public System.Windows.Forms.ToolStripMenuItem stockInvestorToolStripMenuItem;
-        public System.Windows.Forms.ToolStripMenuItem tsDemandZoneMain;
-        public System.Windows.Forms.ToolStripSplitButton tsIntervalMain;
-        public System.Windows.Forms.ToolStripMenuItem customIntervalToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem tsMousePointerMain;
-        public System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
-        public System.Windows.Forms.ToolStripDropDownButton tsChartTypeMain;
-        public System.Windows.Forms.ToolStripMenuItem lineToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem barToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem candleStickToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem heikinAshiToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem renkoToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripDropDownButton tsChartLinkingMain;
-        public System.Windows.Forms.ToolStripMenuItem tsLinkByScripSub;
-        public System.Windows.Forms.ToolStripMenuItem tsLinkByPeriodSub;
-        public System.Windows.Forms.ToolStripMenuItem tsLinkByExchangeSub;
-        public System.Windows.Forms.ToolStripMenuItem tsLinkByNoneSub;
-        public System.Windows.Forms.ToolStripSplitButton tsStudyMain1;
-        public System.Windows.Forms.ToolStripMenuItem tsRemoveStudySub;
-        public System.Windows.Forms.ToolStripMenuItem tsModifyStudySub;
-        public System.Windows.Forms.ToolStripMenuItem tsHideUnhideStudySub;
         private System.Windows.Forms.ToolStripMenuItem chartBookNameToolStripMenuItem;
-        public System.Windows.Forms.ToolStripMenuItem tspredefinedMarketWatchToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem tsLastViewd10ScripsSub;
-        public System.Windows.Forms.ToolStripMenuItem tsSavedMarketWatchSub;
-        public System.Windows.Forms.ToolStripMenuItem tsFavoriteStocksSub;
-        public System.Windows.Forms.ToolStripMenuItem tsNewsSub;
-        public System.Windows.Forms.ToolStripMenuItem tsFNA;
-        public System.Windows.Forms.ToolStripMenuItem tsEarnings;
-        public System.Windows.Forms.ToolStripMenuItem tsCorporateActionEvents;
-        public System.Windows.Forms.ToolStripMenuItem tsNewsType;
-        public System.Windows.Forms.ToolStripMenuItem tsIPO;
-        public System.Windows.Forms.ToolStripMenuItem tsFutureCorporateEvents;
-        public System.Windows.Forms.ToolStripMenuItem tsChartBookSettingsSub;
-        public System.Windows.Forms.ToolStripTextBox toolStripTextBox2;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem6;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem7;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem8;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem9;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem10;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem11;
-        public System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-        public System.Windows.Forms.ToolStripDropDownButton tsBuySellFromChartMain;
-        public System.Windows.Forms.ToolStripMenuItem tsEntryM1;
-        public System.Windows.Forms.ToolStripMenuItem tsEntrySub;
-        public System.Windows.Forms.ToolStripMenuItem tsStopLossSub;
-        public System.Windows.Forms.ToolStripMenuItem tsTargetSub;
-        public System.Windows.Forms.ToolStripMenuItem tsDemandZoneSub;
-        public System.Windows.Forms.ToolStripMenuItem tsSupplyZoneSub;
-        public System.Windows.Forms.ToolStripMenuItem tsRemoveIgniteToolsSub;
-        public System.Windows.Forms.ToolStripDropDownButton tsSettingsMain;
-        public System.Windows.Forms.ToolStripMenuItem tsGeneralSettings;
-        public System.Windows.Forms.ToolStripMenuItem tsToolBarSettings;
-        public System.Windows.Forms.ToolStripMenuItem tsAllStudiesSub;
-        public System.Windows.Forms.ToolStripMenuItem tsRecentFourStudiesSub;
-        public System.Windows.Forms.ToolStripMenuItem mnuVolumeMain;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_ScripSummaryM1;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_AddPriceAlertMain;
-        public System.Windows.Forms.ToolStripMenuItem tsRenkoMain;
-        public System.Windows.Forms.ToolStripMenuItem tsHeikinAshiMain;
-        public System.Windows.Forms.ToolStripMenuItem tsCandleStickMain;
-        public System.Windows.Forms.ToolStripMenuItem tsBarMain;
-        public System.Windows.Forms.ToolStripMenuItem tsLineMain;
-        public System.Windows.Forms.ToolStripMenuItem tsRemoveStudyMain;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomInMain;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomOutMain;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomBoxMain;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomResetMain;
-        public System.Windows.Forms.ToolStripMenuItem tsModifyStudyMain;
-        public System.Windows.Forms.ToolStripMenuItem tsTextMain;
-        public System.Windows.Forms.ToolStripMenuItem tsSymbolMain;
-        public System.Windows.Forms.ToolStrip toolStripChartToolsMenuVisible;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_VerticalLineSub;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_HorizontalLineSub;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_TrendLineSub;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_RetracementLineSub;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_FreeLineSub;
-        public System.Windows.Forms.ToolStripMenuItem fibonacciExtensionToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_SymbolSub;
-        public System.Windows.Forms.ToolStripMenuItem mnuGraph_TextSub;
-        public System.Windows.Forms.ToolStripMenuItem pitchForkToolStripMenuItemSub;
-        public System.Windows.Forms.ToolStripMenuItem tsHideUnHide;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomInSub;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomOutSub;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomBoxSub;
-        public System.Windows.Forms.ToolStripMenuItem tsZoomResetSub;
-        public System.Windows.Forms.ToolStripMenuItem tsDateRangeSub;
-        public System.Windows.Forms.ToolStripMenuItem tsRemoveLinesSub;
-        public System.Windows.Forms.ToolStripMenuItem tsOpenChartsub;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        public System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
-        public System.Windows.Forms.ToolStripMenuItem toolStripMenuItem2;
-        public System.Windows.Forms.ToolStripMenuItem tsfivedaySixtyMin;
-        public System.Windows.Forms.ToolStripMenuItem tsfivedayThirtyMin;
-        public System.Windows.Forms.ToolStripMenuItem tsfivedayFifteenMin;
-        public System.Windows.Forms.ToolStripMenuItem tsfivedayFiveMin;
-        public System.Windows.Forms.ToolStripMenuItem tsDaily;
-        public System.Windows.Forms.ToolStripMenuItem freeHandToolStripMenuItem;
-        public System.Windows.Forms.ToolStripMenuItem tsParallelMain_tsToolsMain;
         private System.Windows.Forms.ToolStripMenuItem toolsMenuItem;
-        public System.Windows.Forms.ToolStripDropDownButton tsIGTools;
-        public System.Windows.Forms.ToolStripMenuItem tsGenerateIGCall;
-        public System.Windows.Forms.ToolStripMenuItem tsUpdateIGCall;
-        public System.Windows.Forms.ToolStripMenuItem tsGenerateIGLevel;
-        public System.Windows.Forms.ToolStripMenuItem tsUpdateIGLevel;
-        public System.Windows.Forms.ToolStripMenuItem tsGenerateXltCall;
         private System.Windows.Forms.ToolStripMenuItem tsIGToolsItem1;
         private System.Windows.Forms.ToolStripMenuItem tsIGToolsItem2;
         private System.Windows.Forms.ToolStripMenuItem tsIGToolsItem3;
@@ -473,7 +283,6 @@ namespace Pelralix.TradeTiger.Chart
         private System.Windows.Forms.ToolStripMenuItem tsIGToolsItem7;
         private System.Windows.Forms.ToolStripMenuItem tsIGToolsItem8;
         private System.Windows.Forms.ToolStripMenuItem tsIGToolsItem9;
-        public System.Windows.Forms.ToolStripMenuItem enhancedCandleStickChartToolStripMenuItemSub;
         private System.Windows.Forms.ToolStripButton toolButton1;
         private System.Windows.Forms.ToolStripButton toolButton2;
         private System.Windows.Forms.ToolStripButton toolButton3;
@@ -494,7 +303,6 @@ namespace Pelralix.TradeTiger.Chart
         private System.Windows.Forms.ToolStripButton toolButton15;
         private System.Windows.Forms.ToolStripSeparator toolSeparator4;
         private System.Windows.Forms.ToolStripButton toolButton16;
-        public System.Windows.Forms.ToolStripMenuItem tsEnhancedCandleStickMain;
         private System.Windows.Forms.ToolStripButton toolButton17;
         private System.Windows.Forms.ToolStripButton toolButton18;
         private System.Windows.Forms.ToolStripMenuItem extraMenuItem;
