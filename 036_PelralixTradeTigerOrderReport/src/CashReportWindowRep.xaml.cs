@@ -83,21 +83,6 @@ namespace Pelralix.TradeTiger.OrderReport {
         private DataTable dtReportData;
 
         /// <summary>
-        /// Holds the output details.
-        /// </summary>
-        public static DataTable dtReportDetails = Utility.CreateDataTable("dtdetails");
-
-        /// <summary>
-        /// Holds the output trade dataset.
-        /// </summary>
-        public static DataTable dtReportTrade = Utility.CreateDataTable("dtTrade");
-
-        /// <summary>
-        /// Holds the output trail dataset.
-        /// </summary>
-        public static DataTable dtReportTrail = Utility.CreateDataTable("dtTrail");
-
-        /// <summary>
         /// This value is static, so all instances of the panel share it.
         /// </summary>
         private static string filterString = "";
@@ -136,11 +121,6 @@ namespace Pelralix.TradeTiger.OrderReport {
         /// Models the list of Market Watch items for OnPopupNewsWindow
         /// </summary>
         private List<Global.MarketWatchItem> marketWatchItems = new List<Global.MarketWatchItem>();
-
-        /// <summary>
-        /// Holds the selected turnover scrip.
-        /// </summary>
-        public string selectedTurnOverScrip;
 
         /// <summary>
         /// Holds the instrument type.
@@ -349,19 +329,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         }
 
         /// <summary>
-        /// OnOrderReportRequest event handle.
-        /// </summary>
-        public event OnOrderReportRequestHandler OnOrderReportRequest;
-
-        /// <summary>
         /// OnModifyOrder event handle.
         /// </summary>
         public event OnModifyOrderHandler OnModifyOrder;
-
-        /// <summary>
-        /// OnCancelAllOrder event handle.
-        /// </summary>
-        public event OnCancelAllOrderHandler OnCancelAllOrder;
 
         /// <summary>
         /// OnTransfer event handle.
