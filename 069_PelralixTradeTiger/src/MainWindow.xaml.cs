@@ -56,11 +56,6 @@ namespace Pelralix.TradeTiger
     /// </summary>
     public partial class MainWindow : Window
     {
-        /// <summary>
-        /// for IsMultiExeRunning
-        /// </summary>
-        static bool IsMultiExeRunning = false;
-
         private Pelralix.TradeTiger.DataModel.LogOffRequest logOffReq;
         /// <summary>
         /// Logout Request Data.
@@ -365,30 +360,6 @@ namespace Pelralix.TradeTiger
         DockSiteLayoutSerializer layoutSerializer = new DockSiteLayoutSerializer();
 
         /// <summary>
-        /// Previous Layout
-        /// </summary>
-        string previousLayout = string.Empty;
-        
-        /// <summary>
-        /// close fialg
-        /// </summary>
-        bool canExit = true;
-
-        /// <summary>
-        /// Market Watch List.
-        /// </summary>
-        List<string> localMktWatchList = new List<string>();
-
-        /// <summary>
-        /// Market Watch List.
-        /// </summary>
-        public List<string> LocalMktWatchList
-        {
-            get { return localMktWatchList; }
-            set { localMktWatchList = value; }
-        }
-
-        /// <summary>
         /// Opened alert windows.
         /// </summary>
         List<AlertWindow> lstAlertWindows = new List<AlertWindow>();
@@ -401,20 +372,6 @@ namespace Pelralix.TradeTiger
         bool isInitialState = true;
 
         string currentLayoutName = string.Empty;
-
-        /// <summary>
-        /// List of Editable scrips
-        /// </summary>
-        List<string> lstEditableMktWatch = new List<string>();
-
-        /// <summary>
-        /// List of Editable scrips
-        /// </summary>
-        List<string> LstEditableMktWatch
-        {
-            get { return lstEditableMktWatch; }
-            set { lstEditableMktWatch = value; }
-        }
 
         System.Windows.ResourceDictionary xamlDoc = new System.Windows.ResourceDictionary();
 
@@ -875,42 +832,6 @@ namespace Pelralix.TradeTiger
             catch (Exception)
             {
                 Constants.Logger.LogInfo("Error in SubscribeWindowNetworkChange");
-            }
-        }
-
-        /// <summary>
-        /// ModeDisplay is use to Change Market Status Display in UI
-        /// </summary>
-        /// <param name="mode">Mode Name</param>
-        /// <param name="tooltip">Tooltip of Mode</param>
-        /// <param name="color">Satus Color</param>
-        public void ModeDisplay(string mode, string tooltip, Brush color)
-        {
-            // Same pattern as above: calls off the UI thread queue the update and return at once.
-            // Only calls on the UI thread have their errors caught here.
-            if (lblMarketMode.Dispatcher.Thread != Thread.CurrentThread)
-            {
-                DispatcherOperation dispatcherOperation = lblMarketMode.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
-                {
-                    lblMarketMode.Content = mode;
-                    lblMarketMode.Background = color;
-                    lblMarketMode.ToolTip = tooltip;
-                }));
-            }
-            else
-            {
-                try
-                {
-                    lblMarketMode.Content = mode;
-                    lblMarketMode.Background = color;
-                    lblMarketMode.ToolTip = tooltip;
-
-                }
-                catch (Exception  )
-                {
-                    Constants.Logger.LogInfo("Error in ModeDisplay" );
-                }
-
             }
         }
 
