@@ -20,11 +20,6 @@ namespace Pelralix.TradeTiger
         static bool IsMultiExeRunning = false;
 
         /// <summary>
-        /// Previous Layout
-        /// </summary>
-        string previousLayout = string.Empty;
-
-        /// <summary>
         /// close fialg
         /// </summary>
         bool canExit = true;

@@ -360,6 +360,11 @@ namespace Pelralix.TradeTiger
         DockSiteLayoutSerializer layoutSerializer = new DockSiteLayoutSerializer();
 
         /// <summary>
+        /// Previous Layout
+        /// </summary>
+        string previousLayout = string.Empty;
+        
+        /// <summary>
         /// Opened alert windows.
         /// </summary>
         List<AlertWindow> lstAlertWindows = new List<AlertWindow>();
