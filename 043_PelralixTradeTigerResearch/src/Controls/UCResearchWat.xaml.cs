@@ -24,25 +24,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         private static Dictionary<string, MemoryStream> layoutStreams = new Dictionary<string, MemoryStream>();
         private bool isTabDataDirty;
         private bool isUpdating;
-        public string currentProductType = string.Empty;
-        public delegate void OnUnLockHandler(string url);
-        public delegate void OnAddScripHandler(string sender, List<MarketWatchItem> e);
-        public delegate void OnAddScripAdvMktSummaryHandler(string sender, List<MarketWatchItem> e);
-        public delegate void OnMarketDepthHandler(object sender, OrderEventArgs e);
-        public delegate void OnGraphViewHandler(object sender, OrderEventArgs e);
-        public delegate void OnUpdateCallHandler(AdvancedResearchCall e);
-        public delegate void OnCloseCallHandler(AdvancedResearchCall e, List<string> lstResUnqID);
-        public delegate void OnOpenLinkHandler();
-#pragma warning disable IDE1006 // Naming Styles
-        public event OnUnLockHandler OnUnLock;
-        public event OnAddScripHandler OnAddScrip;
-        public event OnAddScripAdvMktSummaryHandler OnAddScripAdvMktSummary;
-        public event OnMarketDepthHandler OnMarketDepth;
-        public event OnGraphViewHandler OnGraphView;
-        public event OnUpdateCallHandler OnUpdateCall;
-        public event OnCloseCallHandler OnCloseCall;
-        public static readonly DependencyProperty ExpandedProperty = DependencyProperty.RegisterAttached("Expanded", typeof(bool), typeof(UCResearchWat), new UIPropertyMetadata(false));
-#pragma warning restore IDE1006 // Naming Styles
 
         private void Dispatcher_UnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
@@ -77,8 +58,6 @@ namespace Pelralix.TradeTiger.Research.Controls
                 return false;
             }
         }
-
-        public event OnOpenLinkHandler OnOpenLink;
 
         private void RaiseOpenLink()
         {
