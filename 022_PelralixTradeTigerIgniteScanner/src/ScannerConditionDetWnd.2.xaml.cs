@@ -26,70 +26,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
         #endregion Events
 
-        #region BackGround WorkerProcess
-
-        /// <summary>
-        /// Runs on the worker thread and only reports progress. A sweep goes 0, 2, ... 100 at 100
-        /// ms per step, about five seconds. It repeats until backgroundWorker1 is asked to cancel, so the caller
-        /// must call CancelAsync to end it.
-        /// </summary>
-        private void worker_DoWork(object sender, DoWorkEventArgs e)
-        {
-            for (int i = 0; i <= 100; i += 2)
-            {
-                if (backgroundWorker1.CancellationPending == true) // stop when cancellation was requested
-                {
-                    break;
-                }
-
-                backgroundWorker1.ReportProgress(i);
-
-                System.Threading.Thread.Sleep(100);
-
-                // Setting i to 0 here and then adding 2 makes the next report 2, not 0. Every
-                // sweep after the first starts at 2.
-                if (i >= 100)
-                {
-                    // reset progress if it's over 100
-                    i = 0;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Raised on the thread that started backgroundWorker1, so ge can be set directly without a dispatcher.
-        /// </summary>
-        private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
-        {
-            ge.Value = e.ProgressPercentage;
-        }
-
-        #endregion BackGround WorkerProcess
 
         #region Methods
 
-        /// <summary>
-        /// Passes the order on only when something has subscribed to OnMarketWatchAction. With no handler, the
-        /// request is dropped silently.
-        /// </summary>
-        private void OnOrderRequest(Pelralix.TradeTiger.Global.OrderInfo orderInfo)
-        {
-            if (OnMarketWatchAction != null)
-            {
-                OnMarketWatchAction(orderInfo);
-            }
-        }
-
-        /// <summary>
-        /// Same as OnOrderRequest, but for IOrder requests through OnMarketWatchActionNew.
-        /// </summary>
-        private void OnOrderRequestNew(IOrder orderInfo)
-        {
-            if (OnMarketWatchActionNew != null)
-            {
-                OnMarketWatchActionNew(orderInfo);
-            }
-        }
 
         /// <summary>
         /// Drop down chnaged event

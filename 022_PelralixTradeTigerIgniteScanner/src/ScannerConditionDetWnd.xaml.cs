@@ -27,7 +27,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
     public partial class ScannerConditionDetWnd : UserControl
     {
 
-        public static string SelectedIOperator = string.Empty;
         /// <summary>
         /// The callback passed to PropertyMetadata, DropDownChangedEvent, runs whenever
         /// IsDropdownOpened changes value on any instance of this control.
@@ -80,62 +79,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
         }
 
-        #region public events
-        public event OnScanListRequestHandler OnScanListRequest;
-        public event OnScanDeleteRequestHandler OnScanDeleteRequest;
-        public event OnAddScripHandler OnAddScrip;
-        public event OnPriceAlertOpenHandler OnPriceAlertOpen;
-        public event OnMarketDepthOpenHandler OnMarketDepthOpen;
-        public event OnOptionChainHandler OnOptionChain;
-        public event OnChartOpenHandler OnChartOpen;
-        public event OnMarketWatchBuySellHanlder OnMarketWatchAction;
-        public event OnMarketWatchBuySellHanlderNew OnMarketWatchActionNew;
-        public event EventHandler OnSubscribeScanner;
-        public event OnScanRunRequestHandler OnScanRunRequest;
-        public event OnHeatMapClickHandler OnScanHeatMapClick;
-        #endregion
-
-        #region Private Variables
-        private static string GetColorRGB = String.Empty;
-        private static string HighScanColorRGB = String.Empty;
-        private static string LowScanColorRGB = String.Empty;
-
-      
-        private Dictionary<string, List<MarketWatchItem>> dictMwCategories = new Dictionary<string, List<MarketWatchItem>>();
-        public ObservableCollection<MarketWatchItem> listBind = new ObservableCollection<MarketWatchItem>();
-        public ObservableCollection<string> strings = new ObservableCollection<string>();
-        List<string> lstOfScripCodes = new List<string>();
-        private ObservableCollection<IndexCode> lstIndices = new ObservableCollection<IndexCode>();
-        internal static ConditionCollection conditions;
-        private ConditionCollection selectedConditions;
-        private List<MarketWatchItem> lstMarketWatchItems;
-        private CheckBox chkSelected;
-        private string currentText = "";
-        private ICollectionView ds;
-        private BackgroundWorker backgroundWorker1;
-        List<object> selectedIndices;
-        private ConditionCollection conditionManager;
-        private bool isMentor = false;
-        public string str;
-        public OrderInfo orderInfo;
-        public OptionChainInfo optionChainInfo;
-        private bool isMentorsAllowed;
-        private bool isAllowed;
-        private ICollectionView view;
-        private string conditionType;
-        #endregion
 
         public bool IsDropdownOpened
         { get { return (bool)GetValue(IsDropdownOpenedProperty); } set { SetValue(IsDropdownOpenedProperty, value); } }
-        public List<object> SelectedIndices
-        {
-            get { return selectedIndices; }
-            set { selectedIndices = value; }
-        }
-        public ObservableCollection<IndexCode> LstIndices
-        {
-            get { return lstIndices; }
-        }
         public void SetConditionSource()
         {
             try
