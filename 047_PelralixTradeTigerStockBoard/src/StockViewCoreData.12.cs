@@ -429,19 +429,6 @@ namespace Pelralix.TradeTiger.StockBoard
 
         #region "Properties"
 
-        public IEnumerable<FundamentalView> FundViewData
-        {
-            get
-            {
-                return this._fundamentalViewItems;
-            }
-            set
-            {
-                this._fundamentalViewItems = value;
-                NotifyPropertyChanged("FundViewData");
-            }
-        }
-
         #region "Todays Cue"
 
         /// <summary>

@@ -373,5 +373,18 @@ namespace Pelralix.TradeTiger.StockBoard
         public static event OnChartChangeHandler OnChartChanged;
 
         #endregion
+
+        public IEnumerable<FundamentalView> FundViewData
+        {
+            get
+            {
+                return this._fundamentalViewItems;
+            }
+            set
+            {
+                this._fundamentalViewItems = value;
+                NotifyPropertyChanged("FundViewData");
+            }
+        }
     }
 }

@@ -158,17 +158,6 @@ namespace Pelralix.TradeTiger.Order
         }
 
         /// <summary>
-        /// Function for raising the logger event
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="msg">message to log</param>
-        private void RaiseOnLogger(object sender, string msg)
-        {
-            if (OnLogger != null)
-                OnLogger(this, msg);
-        }
-
-        /// <summary>
         /// Function for Raise On Trade Confirmation ShowTradeConfirmationMessage
         /// </summary>
         /// <param name="orderStatus">order status message</param>

@@ -141,55 +141,6 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        private void cmbPBCustID_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            try
-            {
-                // Each segment name is shown only while its trade status is Active. The list is
-                // rebuilt against the current statuses each time the customer changes.
-                KeyValuePair<Constants.TradeStatus, string>[] segments = new KeyValuePair<Constants.TradeStatus, string>[]
-                {
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus1, "EXCHANGE1"),
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus2, "EXCHANGE2"),
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus3, "EXCHANGE3"),
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus4, "EXCHANGE4"),
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus5, "MCXCOMDEX"),
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus6, "EXCHANGE6"),
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus7, "USDINR"),
-                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus8, "EURINR")
-                };
-                foreach (KeyValuePair<Constants.TradeStatus, string> segment in segments)
-                {
-                    if (segment.Key == Constants.TradeStatus.Active)
-                    {
-                        // The Contains check stops a segment from being listed twice when the
-                        // customer selection changes again.
-                        if (!this.cmbExchange.Items.Contains(segment.Value))
-                        {
-                            // New segments are appended, so the list order follows when each
-                            // segment became active, not the order of this array.
-                            this.cmbExchange.Items.Add(segment.Value);
-                        }
-                    }
-                    else if (this.cmbExchange.Items.Contains(segment.Value))
-                    {
-                        this.cmbExchange.Items.Remove(segment.Value);
-                    }
-                }
-                this.hx = false;
-                // The first segment is picked only when nothing is selected yet, so an existing
-                // choice that is still listed is kept.
-                if ((this.cmbExchange.Items.Count > 0) && (this.cmbExchange.SelectedIndex == -1))
-                {
-                    this.cmbExchange.SelectedIndex = 0;
-                }
-            }
-            catch (Exception exception)
-            {
-                this.RaiseOnLogger(this, "cmbPBCustID_SelectionChanged : " + exception.Message + " : " + exception.StackTrace);
-            }
-        }
-
         public void cmbExchange_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
