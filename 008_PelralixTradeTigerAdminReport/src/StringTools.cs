@@ -1,5 +1,5 @@
-using System;
 using System.Data;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.AdminReport
 {
@@ -8,12 +8,10 @@ namespace Pelralix.TradeTiger.AdminReport
     /// </summary>
     internal static class StringTools
     {
-        /// <summary>A row's cell as text; a column the row's table lacks, or a null cell, gives an empty string.</summary>
+        /// <summary>A row's cell as text (019 TSHelper's column read); a missing column or an empty cell gives an empty string.</summary>
         internal static string GetString(DataRow row, string column)
         {
-            if (row == null || !row.Table.Columns.Contains(column))
-                return string.Empty;
-            return Convert.ToString(row[column]);
+            return TSHelper.CheckToString(TSHelper.FetchColumnInfo(row, column));
         }
     }
 }

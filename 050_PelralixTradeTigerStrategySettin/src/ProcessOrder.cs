@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 OrderResp1Leg LocalInfo = new OrderResp1Leg();
                 LocalInfo.ExchRefNo = inData[13];
 
-                // For status 3 the order id field is not read, so ExchOrderId keeps its default.
+                // For status 3 the order id field is not read, so ExchID keeps its default.
                 if (OrderStatus != 3)
                     LocalInfo.ExchID = Convert.ToInt64(inData[14]);
 

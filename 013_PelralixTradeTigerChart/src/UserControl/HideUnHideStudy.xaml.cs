@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                             foreach(GraphDesigner gd in graphInstance.graphInstContainer.Values)
                             {
                                 string stkey = graphInstance.GetRefKey(gd.HOSTGRAPHNAME);
-                                // A study that resolves to the price graph gets its StudyRefKey
+                                // A study that resolves to the price graph gets its HOSTGRAPHNAME
                                 // rewritten to the resolved key.
                                 if (stkey == graphInstance.GetGraphDesigner("Price").Name)
                                     gd.HOSTGRAPHNAME = stkey;

@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.Ignite
                 {
                     if (high.EnhancerName == "TR-Rating")
                     {
-                        // ExtRemark must have an integer after its first '-'. If it does not, the
+                        // Maxvalue must have an integer after its first '-'. If it does not, the
                         // exception is caught and the score is 0.
                         int digit = Convert.ToInt32(high.Maxvalue.Split('-')[1]);
                         // Normalised score is the total divided by 10 and scaled by the TR-Rating
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.Ignite
                     var val = (decimal)data.Score;
                     var arr = (data.Maxvalue).Split('-');
                     var digit = Convert.ToInt32(arr[1]);
-                    // A row is valid only when 0 <= value <= the limit after the '-' in ExtRemark.
+                    // A row is valid only when 0 <= value <= the limit after the '-' in Maxvalue.
                     e.IsValid = ((val >= 0) && (val <= digit));
                 }
             }

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Ignite
                 {
                     List<RiskData> lstRisk = CmdIgnite.GetInstance().DicIgniteValues[planType];
                     // With no user type the first entry of the plan is taken; otherwise the entry
-                    // whose PlanName matches userType is used.
+                    // whose TradingStyle matches userType is used.
                     if (string.IsNullOrWhiteSpace(userType))
                     {
                         riskData = lstRisk.FirstOrDefault();

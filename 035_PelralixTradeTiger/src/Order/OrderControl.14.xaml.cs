@@ -538,9 +538,9 @@ namespace Pelralix.TradeTiger.Order
                 // UserInfo.IsAdvanceOrderEnabled flag. The second call to IsAdvancedOrderEnabled
                 // always returns true inside this branch, so SetAdvanceOrderOptions(true) is the
                 // only outcome here.
-                if (IsAdvancedOrderEnabled(Utility.ToEnum<Constants.ExCode>(cmbExchange.SelectedItem.ToString())) && UserInfo.IsAdvanceOrderEnabled)
+                if (IsAdvancedOrderEnabled(Utility.ParseEnumValue<Constants.ExCode>(cmbExchange.SelectedItem.ToString(), false)) && UserInfo.IsAdvanceOrderEnabled)
                 {
-                    SetAdvanceOrderOptions(IsAdvancedOrderEnabled(Utility.ToEnum<Constants.ExCode>(cmbExchange.SelectedItem.ToString())));
+                    SetAdvanceOrderOptions(IsAdvancedOrderEnabled(Utility.ParseEnumValue<Constants.ExCode>(cmbExchange.SelectedItem.ToString(), false)));
                 }
                 else
                 {
