@@ -225,13 +225,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
         }
 
-        private void EnableButton(bool isEnabled)
-        {
-            ev.IsEnabled = isEnabled;
-            ex.IsEnabled = isEnabled;
-            fa.IsEnabled = isEnabled;
-        }
-
         /// <summary>
         /// Switches the panel to the plain-user layout. isScan chooses whether the result tab (fk)
         /// or the other tab (ee) is selected.

@@ -145,5 +145,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 OnMarketWatchActionNew(orderInfo);
             }
         }
+
+        // Moved unchanged out of ScannerConditionDetWnd.3.xaml.cs (still out): BasicScan calls it.
+        private void EnableButton(bool isEnabled)
+        {
+            ev.IsEnabled = isEnabled;
+            ex.IsEnabled = isEnabled;
+            fa.IsEnabled = isEnabled;
+        }
     }
 }

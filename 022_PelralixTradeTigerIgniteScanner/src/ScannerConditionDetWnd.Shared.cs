@@ -28,14 +28,24 @@ namespace Pelralix.TradeTiger.IgniteScanner
         // The lambda cache of BasicScan's static lambdas (c.hs.A, c.hs.avs, c.hs.avt), written from their callers:
         // GetSelectedIndexNames joins the picked indices into the scan's ScripCode, which SelectIndexes splits and
         // matches again by IndexCode.Code (.12's SRR.A), so an index is written by its Code; the operand lookups select
-        // a Study's StudyType, which only studyType gives. Its two ConditionCollection filters (A, B of RaiseTreeItemEvent)
-        // stand in no file: which fields they compare no file shows.
+        // a Study's StudyType, which only studyType gives. RaiseTreeItemEvent's two ConditionCollection filters (A, B,
+        // split by access) are static, so they read the static dh, di, dj that AddScannCond's save step (.12's FRR.A)
+        // sets to the saved scan's id, name and trade type; they compare as .12's closure RRR does with the same split:
+        // A matches trade type, name and scan id, B name and scan id.
         private sealed class c
         {
             public static readonly ScannerConditionDetWnd.c hs = new ScannerConditionDetWnd.c();
             internal string A(Pelralix.TradeTiger.Global.IndexCode e)
             {
                 return global::A.PTS.A(e);
+            }
+            internal bool A(ConditionCollection e)
+            {
+                return global::A.IVR.A(global::A.KTR.A(global::A.XVR.A(global::A.NNS.A(e))), global::A.KTR.A(global::A.XVR.A(ScannerConditionDetWnd.dj))) && global::A.IVR.A(global::A.KTR.A(global::A.XVR.A(global::A.OTR.B(e))), global::A.KTR.A(global::A.XVR.A(ScannerConditionDetWnd.di))) && global::A.IVR.A(global::A.JNS.A(e), ScannerConditionDetWnd.dh);
+            }
+            internal bool B(ConditionCollection e)
+            {
+                return global::A.IVR.A(global::A.KTR.A(global::A.XVR.A(global::A.OTR.B(e))), global::A.KTR.A(global::A.XVR.A(ScannerConditionDetWnd.di))) && global::A.IVR.A(global::A.JNS.A(e), ScannerConditionDetWnd.dh);
             }
             internal StudyType avs(Study e)
             {

@@ -22,7 +22,7 @@ using Pelralix.TradeTiger.Global.Subcription;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
-    public static class ScannerConstant
+    public static partial class ScannerConstant
     {
         internal static string ScannerPath { get { return FoldersPath.Reference.ScannerFolderPath + @"\"; } }
         internal const string PROPERTYPATH = @"/";

@@ -1,0 +1,11 @@
+namespace Pelralix.TradeTiger.IgniteScanner
+{
+    /// <summary>
+    /// The scanner window's log prefix (ScannerConditionDetWnd_Events writes it before the handler's name and the
+    /// exception); no file gives its text, so it holds its own name.
+    /// </summary>
+    public static partial class GlobalConstants
+    {
+        public const string ExceptionDetails = "ExceptionDetails";
+    }
+}
