@@ -33,11 +33,11 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Raises a change only while the Financials tab is active, which avoids queries
                 // for hidden tabs.
                 if (model.CurrentCompanyTab == eCompanyTab.Financials)
-                    NotifyPropertyChanged(CS.FinancialData);
+                    NotifyPropertyChanged(nameof(FinancialData));
             }
             catch (Exception tEx)
             {
-                EventsHandler.RaiseDevMessagesPosted(GeneralEvents.Reference, this, YDStrings.GetExceptionMessage2(tEx));
+                GeneralEvents.Reference.PublishLogMessage(this, tEx.ToString());
             }
         }
 

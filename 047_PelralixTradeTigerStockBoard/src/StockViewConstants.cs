@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.StockBoard
     /// The names StockViewCoreData reports its exceptions under (GeneralEvents.RaiseExceptionEvent's first
     /// argument). No file gives their texts, so each holds its own name.
     /// </summary>
-    public static class StockViewConstants
+    public static partial class StockViewConstants
     {
         public const string IssueFrom_StockViewCoreData_GetMarketView = "IssueFrom_StockViewCoreData_GetMarketView";
         public const string IssueFrom_StockViewCoreData_GetCMP = "IssueFrom_StockViewCoreData_GetCMP";

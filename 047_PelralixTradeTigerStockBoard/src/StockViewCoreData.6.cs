@@ -233,9 +233,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     const string fileName = GlobalConstants.FileType;
                     string rootPath = FoldersPath.Reference.GetFilePath();
-                    string path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, fileName, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
+                    string path = string.Concat(rootPath, UserInfo.ClientCode, fileName, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
                     this._customerScripHolding = Serializer.Deserialize<ObservableCollection<ScripHolding>>(Path.Combine(rootPath, path)) ?? new ObservableCollection<ScripHolding>();
-                    path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, GlobalConstants.StockViewScripCodesFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
+                    path = string.Concat(rootPath, UserInfo.ClientCode, GlobalConstants.StockViewScripCodesFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
 
                     this._keyValueMap = Serializer.Deserialize<Dictionary<string, string>>(Path.Combine(rootPath, path)) ?? new Dictionary<string, string>();
                     // The portfolio is requested only when no cached holdings were found for the
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         this.GetCustomersPortfolio_JSON();
                     }
 
-                    path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, GlobalConstants.StockViewCustomerHoldingsFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
+                    path = string.Concat(rootPath, UserInfo.ClientCode, GlobalConstants.StockViewCustomerHoldingsFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
                     this.dicCustomerScripHolding = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(Path.Combine(rootPath, path)) ?? new Dictionary<int, List<CustomerHolding>>();
                     
                     // Security holdings are requested on every load, whether or not a cached file

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 if (Constants.IsTerminalLocked)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.TerminalLocked, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.TerminalLocked, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
                 // forceRefresh reloads even when ScripCode already matches the selected scrip.
@@ -130,14 +130,14 @@ namespace Pelralix.TradeTiger.StockBoard
                 //Sending alert message if Terminal is Lock
                 if (Constants.IsTerminalLocked)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.TerminalLocked, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.TerminalLocked, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
                 //Sending alert message if No Data found in grid
                 if (StockViewCoreData.Reference.PositionBook.Count == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.NoDataFoundInGrid, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.NoDataFoundInGrid, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                         exportContent,
                         "-",
-                        StockViewCoreData.Reference.ClientCode,
+                        UserInfo.ClientCode,
                         "-",
                         Constants.ExchangeTime.FormatDateWithDash()
                 });
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     StockViewCoreData.Reference.ExportToExcel(saveFileDialog);
 
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.ExcelExportMessage, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.ExcelExportMessage, Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 }
             }
             catch (Exception ex)

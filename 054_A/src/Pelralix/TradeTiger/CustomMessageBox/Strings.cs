@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
     /// <summary>
     /// Texts the main window shows in its message boxes.
     /// </summary>
-    public static class Message
+    public static partial class Message
     {
         public const string MARKET_WATCH_EMPTY_MSG = "The market watch is empty. Add a scrip to it first.";
     }

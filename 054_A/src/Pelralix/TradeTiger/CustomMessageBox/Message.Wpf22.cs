@@ -1,0 +1,12 @@
+namespace Pelralix.TradeTiger.CustomMessageBox
+{
+    /// <summary>
+    /// The texts 047's position screen (UCPosition) shows in its message boxes; no file gives their
+    /// text, so each holds its own name, as Constants' keys do.
+    /// </summary>
+    public static partial class Message
+    {
+        public const string NoDataFoundInGrid = "NoDataFoundInGrid";
+        public const string ExcelExportMessage = "ExcelExportMessage";
+    }
+}
