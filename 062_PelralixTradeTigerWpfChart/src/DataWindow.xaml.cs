@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.WpfChart
             this.GetCurrentTheme();
             this.chart = chartContainer;
             obc = new ObservableCollection<DataWindowFileds>();
-            AddResource(TTResources.GetResourcesIntoMemory());
+            AddResource(Themes.ResourceDictionary);
         }
 
         #endregion

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.WpfChart
     /// <summary>
     /// Modification Data for Indicators
     /// </summary>
-    public class IndicatorModificationData : DependencyObject
+    public partial class IndicatorModificationData : DependencyObject
     {
         /// <summary>
         /// Plain fields: only Show is a dependency property, so only Show can be bound or raise WPF

@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.WpfChart
             this.m_ChartContainer = chartcontainer;
 
             /* Apply Theme */
-            SetTheme(ThemeManager.Theme);
+            SetTheme(ThemeManager.resourceDictionary);
 
             /* Method used for drag/drop Drag */
             this.dragMgr = new ListViewDragDropManager<IndicatorModificationData>(this.lvIndicators);
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 ToolModificationData obj = new ToolModificationData();
                 obj.IsVisible = tool.Visibility;
-                obj.SelTools = tool;
+                obj.Tool = tool;
                 obj.ToolName = tool.ToolName();
 
                 this.lstToolsModData.Add(obj);
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.WpfChart
             /* Show All the Tools */
             foreach (var varIndicator in this.lstToolsModData)
             {
-                ITools tool = varIndicator.SelTools;
+                ITools tool = varIndicator.Tool;
                 varIndicator.IsVisible = true;
                 tool.DrawOnChartViewPort = true;
             }
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.WpfChart
             /* Hide All the Tools */
             foreach (var varIndicator in this.lstToolsModData)
             {
-                ITools tool = varIndicator.SelTools;
+                ITools tool = varIndicator.Tool;
                 varIndicator.IsVisible = false;
                 tool.DrawOnChartViewPort = false;
             }
@@ -456,10 +456,10 @@ namespace Pelralix.TradeTiger.WpfChart
             /* Update the tool Property */
             foreach (var tool in this.lstToolsModData)
             {
-                tool.SelTools.DrawOnChartViewPort = tool.IsVisible;
+                tool.Tool.DrawOnChartViewPort = tool.IsVisible;
 
                 /* Add the tool in chart if user makes visible=true explicitly later */
-                this.m_ChartContainer.GetChartToolReference().Add(tool.SelTools);
+                this.m_ChartContainer.GetChartToolReference().Add(tool.Tool);
             }
 
             this.m_ChartContainer.Draw();

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.WpfChart
     /// <summary>
     /// Modification Data for Tools
     /// </summary>
-    public class ToolModificationData : DependencyObject
+    public partial class ToolModificationData : DependencyObject
     {
         /// <summary>
         /// Plain fields: only Show is a dependency property, so only Show supports binding and
