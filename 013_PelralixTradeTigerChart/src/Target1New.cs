@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Chart
     /// and an entry type. Equality is by thickness, tool type and interval only.
     /// </summary>
     [Serializable]
-    public class Target1New : Indicator, ITool, ICloneable
+    public partial class Target1New : Indicator, ITool, ICloneable
     {
         public Target1New()
         {

@@ -866,7 +866,11 @@ namespace Pelralix.TradeTiger.Chart
             None,
             // The live chart mode the chart settings' price-condition list tells apart from the
             // historical ones (ChartSettingsNew.14); no file sets it.
-            LIVE
+            LIVE,
+            // The day and option trading modes, whose entry/stop/target lines the chart settings
+            // read from oToolHolder (ChartSettingsNew.xaml.cs); no file sets them.
+            DayTrading,
+            OptionTrading
         };
 
         #region Enum

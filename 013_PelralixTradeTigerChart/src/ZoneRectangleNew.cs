@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Chart
     #endregion Namespace
 
     [Serializable]
-    public class ZoneRectangleNew : Indicator, ITradeAlertNew, ITool, ICloneable
+    public partial class ZoneRectangleNew : Indicator, ITradeAlertNew, ITool, ICloneable
     {
         /// <summary>
         /// Screen area of the zone's caption.

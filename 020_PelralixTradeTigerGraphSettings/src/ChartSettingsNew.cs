@@ -21,23 +21,6 @@ namespace Pelralix.TradeTiger.GraphSettings
     /// </summary>
     public partial class ChartSettingsNew : Window
     {
-        /// <summary>
-        /// Cancelling the paste command blocks pasted text, so input can only come through the key
-        /// filters.
-        /// </summary>
-        private void OnPaste(object sender, DataObjectPastingEventArgs e)
-        {
-            try
-            {
-                e.CancelCommand();
-                e.Handled = true;
-
-            }
-            catch (Exception Expp)
-            {
-                LogManager.Log(GeneralEvents.Reference, this, Expp.ToString());
-            }
-        }
         private void txtSLVal_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             try
