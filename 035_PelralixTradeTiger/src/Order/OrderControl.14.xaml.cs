@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Order
                     case "Delivery":
                         if (jq != null)
                             jq.IsEnabled = true;
-                        DisableTslAndBrakectOption();
+                        SetAdvanceOrderOptions(false);
                         if (kz != null)
                             kz.Visibility = Visibility.Collapsed;
                         break;
@@ -309,13 +309,13 @@ namespace Pelralix.TradeTiger.Order
                                     jq.SelectedIndex = 0;
                                     jq.IsEnabled = false;
                                 }
-                                DisableTslAndBrakectOption();
+                                SetAdvanceOrderOptions(false);
                                 kz.Visibility = Visibility.Visible;
                             }
                             break;
                         }
                     default:
-                        DisableTslAndBrakectOption();
+                        SetAdvanceOrderOptions(false);
                         break;
                 }
 
@@ -341,10 +341,10 @@ namespace Pelralix.TradeTiger.Order
             // exception is not passed to RaiseOnLogger.
             if (jq.Items[jq.SelectedIndex].ToString().Equals("Bracket"))
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult customMessageBox = CustomMessageBox.CustomMessageBox.Show(Messages.Message153, Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult customMessageBox = CustomMessageBox.CustomMessageBox.Show(Messages.Message153, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 return;
             }
-            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBox = CustomMessageBox.CustomMessageBox.Show(string.Format(Messages.Message246, Environment.NewLine, Environment.NewLine) + string.Empty, Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBox = CustomMessageBox.CustomMessageBox.Show(string.Format(Messages.Message246, Environment.NewLine, Environment.NewLine) + string.Empty, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Order
         /// <param name="e"></param>
         private void tbNoteTslLink_Click(object sender, RoutedEventArgs e)
         {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult customMessageBoxResult = CustomMessageBox.CustomMessageBox.Show(Messages.Message245, Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult customMessageBoxResult = CustomMessageBox.CustomMessageBox.Show(Messages.Message245, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
 
         }
 
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                Validator.ValidateDecimal(kd, e);
+                Pelralix.Chat.Validator.PriceValidator(kd, e);
             }
             catch (Exception ex)
             {
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                Validator.ValidateDecimal(kf, e);
+                Pelralix.Chat.Validator.PriceValidator(kf, e);
             }
             catch (Exception ex)
             {
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.Order
             bool isAdvancedControlSize = false;
             try
             {
-                switch (GeneralInfo.User)
+                switch (Constants.MyUser)
                 {
                     case Constants.User.Online:
 
@@ -694,7 +694,7 @@ namespace Pelralix.TradeTiger.Order
             bool returnAdvanceOrder = false;
             try
             {
-                switch (GeneralInfo.User)
+                switch (Constants.MyUser)
                 {
                     case Constants.User.Online:
                         switch (exCode)
