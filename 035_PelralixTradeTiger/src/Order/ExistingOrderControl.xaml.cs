@@ -48,9 +48,9 @@ namespace Pelralix.TradeTiger.Order
             {
                 // BindInstruments gets the exchange text exactly as typed, while
                 // BindContractDetails gets it upper-cased. Both run in this order, and
-                // GetContractName is evaluated after instruments are bound.
+                // gw.InstrumentName is read after instruments are bound.
                 BindInstruments(cmbExchange.Text);
-                BindContractDetails(null, cmbExchange.Text.ToUpper(), GetContractName());
+                BindContractDetails(null, cmbExchange.Text.ToUpper(), gw.InstrumentName);
             }
             catch (Exception exception)
             {
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                string[] contractParts = GetContractName().Split(new char[] { ' ' });
+                string[] contractParts = gw.InstrumentName.Split(new char[] { ' ' });
                 // The contract name must split on spaces into at least two parts, the second being
                 // the expiry date. A single-word name returns early, before jt.Items is cleared,
                 // so the previous date list stays in place.

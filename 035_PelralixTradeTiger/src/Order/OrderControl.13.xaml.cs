@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.Order
                                     bool flag3 = cashScripMaster == null;
                                     if (!flag3)
                                     {
-                                        this.validateOrder(Convert.ToDecimal(this.ko.Text), cashScripMaster.TickSize);
+                                        this.Validation(Convert.ToDecimal(this.ko.Text), cashScripMaster.TickSize);
                                     }
                                 }
                             }
@@ -649,14 +649,14 @@ namespace Pelralix.TradeTiger.Order
                                 bool flag5 = cashScripMaster2 == null;
                                 if (!flag5)
                                 {
-                                    this.validateOrder(Convert.ToDecimal(this.ko.Text), cashScripMaster2.TickSize);
+                                    this.Validation(Convert.ToDecimal(this.ko.Text), cashScripMaster2.TickSize);
                                 }
                             }
                         }
                     }
                     else
                     {
-                        this.validateOrder(Convert.ToDecimal(this.ko.Text), Convert.ToDecimal(Strings.Get(15355)));
+                        this.Validation(Convert.ToDecimal(this.ko.Text), Convert.ToDecimal(Strings.Get(15355)));
                     }
                 }
                 // hy holds the quantity captured on focus only while the trigger field is being
@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger.Order
                                     bool flag3 = cashScripMaster == null;
                                     if (!flag3)
                                     {
-                                        this.validateOrder(Convert.ToDecimal(this.kp.Text), cashScripMaster.TickSize);
+                                        this.Validation(Convert.ToDecimal(this.kp.Text), cashScripMaster.TickSize);
                                     }
                                 }
                             }
@@ -803,14 +803,14 @@ namespace Pelralix.TradeTiger.Order
                                 bool flag5 = cashScripMaster2 == null;
                                 if (!flag5)
                                 {
-                                    this.validateOrder(Convert.ToDecimal(this.kp.Text), cashScripMaster2.TickSize);
+                                    this.Validation(Convert.ToDecimal(this.kp.Text), cashScripMaster2.TickSize);
                                 }
                             }
                         }
                     }
                     else
                     {
-                        this.validateOrder(Convert.ToDecimal(this.kp.Text), Convert.ToDecimal(Strings.Get(15355)));
+                        this.Validation(Convert.ToDecimal(this.kp.Text), Convert.ToDecimal(Strings.Get(15355)));
                     }
                 }
             }

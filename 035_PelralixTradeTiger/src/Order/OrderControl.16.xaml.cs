@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Order
                     // NSE is checked against the fixed NSE_TICK_SIZE, while the NSECD and BSECD
                     // cases use the tick price of the selected scrip.
                     case string nse when nse == Constants.NSE:
-                        CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), Convert.ToDecimal(Constants.NSE_TICK_SIZE));
+                        Validation(Convert.ToDecimal(txtTrailByAmt.Text), Convert.ToDecimal(Constants.NSE_TICK_SIZE));
                         break;
                     case Constants.NSECD:
 
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Order
 
                             if (cmbLookUpEditScrip.SelectedItem != null)
                             {
-                                CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
+                                Validation(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
                             }
                         }
                         break;
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (cmbLookUpEditScrip.SelectedItem != null)
                             {
-                                CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
+                                Validation(Convert.ToDecimal(txtTrailByAmt.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
                             }
                         }
                         break;
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Order
 			switch (Convert.ToString(cmbExchange.SelectedValue))
 			{
 				case string nse when nse == Constants.NSE:
-					CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), Convert.ToDecimal(Constants.NSE_TICK_SIZE));
+					Validation(Convert.ToDecimal(txtBktTslPrice.Text), Convert.ToDecimal(Constants.NSE_TICK_SIZE));
 					break;
 				case Constants.NSECD:
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Order
 
 						if (cmbLookUpEditScrip.SelectedItem != null)
 						{
-							CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
+							Validation(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
 						}
 					}
 					break;
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Order
 					{
 						if (cmbLookUpEditScrip.SelectedItem != null)
 						{
-							CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
+							Validation(Convert.ToDecimal(txtBktTslPrice.Text), ((CashScripMaster)cmbLookUpEditScrip.SelectedItem).PriceTick);
 						}
 					}
 					break;
