@@ -481,10 +481,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // For Cash, the row must be a SimpleResearchCall. Any other row type
                             // makes this cast throw, and the chart request is skipped.
                             SimpleResearchCall researchCallData = (SimpleResearchCall)ti.GetRow(hitInfo.RowHandle);
-                            objDispResearchSharedGridItem = new ReasearchCallItem();
-                            objDispResearchSharedGridItem.UpdatedToken = researchCallData.UpdatedToken;
-                            objDispResearchSharedGridItem.Symbol = researchCallData.Symbol;
-                            objDispResearchSharedGridItem.InstrumentName = researchCallData.InstrumentName;
+                            objDispResearchSharedGridItem = new ResearchCallBaseData();
+                            objDispResearchSharedGridItem.ScripCode = researchCallData.ScripCode;
+                            objDispResearchSharedGridItem.ScripName = researchCallData.ScripName;
+                            objDispResearchSharedGridItem.Instrument = researchCallData.Instrument;
+                            objDispResearchSharedGridItem.Exchange = researchCallData.Exchange;
                         }
                         else
                         {
@@ -501,12 +502,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (objDispResearchSharedGridItem != null)
                         {
-                            // The instrument name is taken from the row item first, and the symbol
-                            // is then taken from that name. Both steps go through CustomHelper.
-                            string strSymbol = Global.CustomHelper.Reference.ExtractSymbol(Global.CustomHelper.Reference.ExtractInstrumentName(objDispResearchSharedGridItem));
-                            // UpdatedToken is passed in the category slot, so an empty token
+                            // The chart request takes the row's exchange and scrip code, as the other
+                            // research watches send them (OrderEventArgs(exchangeName, scripCode, …)).
+                            string strSymbol = objDispResearchSharedGridItem.Exchange;
+                            // ScripCode is passed in the category slot, so an empty scrip code
                             // suppresses the request.
-                            RaiseGraphViewDetailsData(strSymbol, objDispResearchSharedGridItem.UpdatedToken);
+                            RaiseGraphViewDetailsData(strSymbol, objDispResearchSharedGridItem.ScripCode);
                         }
                     }
                     catch (Exception exGridRowDoubleClickEvent)
