@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Error code 2002 marks this request as done and moves on to the next one, so
                     // a report with no data does not stop the sequence of downloads.
                     isRequestDownloaded = isRequest.isRequested;
-                    ReportData.SendNextRequest();
+                    RequestUtility.OBJRequestMastyerHolder.UpdateExchangeRequest();
                     return;
                 }
 
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (ProfileCrntSelection == (User)Constants.Profile.Current)
                     {
                         isRequestDownloaded = isRequest.isRequested;
-                        ReportData.SendNextRequest();
+                        RequestUtility.OBJRequestMastyerHolder.UpdateExchangeRequest();
                     }
                 }
 
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (ProfileCrntSelection == (User)Constants.Profile.Current)
                     {
                         isRequestDownloaded = isRequest.isRequested;
-                        ReportData.SendNextRequest();
+                        RequestUtility.OBJRequestMastyerHolder.UpdateExchangeRequest();
                     }
                 }
             }

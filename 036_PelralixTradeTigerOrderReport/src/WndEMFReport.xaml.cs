@@ -28,9 +28,9 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             InitializeComponent();
 
-            EMF.EMFHoldingReport += BindHoldingReports;
+            PublishReports.OnEMFHoldingRptCompleted += BindHoldingReports;
 
-            EMF.EMFColateralReport += BindColateralReports;
+            PublishReports.OnEMFColateralRptCompleted += BindColateralReports;
         }
 
         /// <summary>
@@ -231,9 +231,9 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            EMF.EMFHoldingReport -= BindHoldingReports;
+            PublishReports.OnEMFHoldingRptCompleted -= BindHoldingReports;
 
-            EMF.EMFColateralReport -= BindColateralReports;
+            PublishReports.OnEMFColateralRptCompleted -= BindColateralReports;
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
