@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     if (marketValue < 0)
                                     {
                                         fetchdata[6] = marketValue.ToString();
-                                        ReportData.Userrms.isLimitUPdateCom = true;
+                                        RequestUtility.OBJRequestMastyerHolder.isLimitUPdateCom = true;
                                     }
                                     else
                                     {

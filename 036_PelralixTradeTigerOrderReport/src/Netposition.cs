@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                                 lock (dtNetPostionReport)
                                 {
-                                    switch (ReportData.UserType)
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.Branch:
                                             // The table's primary key is two columns, looked up as
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                             lock (dtNetPostionReport)
                             {
-                                switch (ReportData.UserType)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.Branch:
                                         if (!dtNetPostionReport.Rows.Contains(new object[] { requestObj[3].ToString(), requestObj[2].ToString() }))
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     DumpNETPostion();
                     // Branch users get the tab toggled active. Other user types only have it
                     // activated.
-                    if (ReportData.UserType == Constants.User.Branch)
+                    if (UserInfo.UserId == Constants.User.Branch)
                     {
                         ReportData.TradeTigerTT.ActivateDeActivateReportTab("NET_POS_EW", true);
                     }
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 if (preEvent.AutoEvent)
                 {
-                    if (ReportData.UserType == Constants.User.Branch)
+                    if (UserInfo.UserId == Constants.User.Branch)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         ReportData.TradeTigerTT.ShowDataDownloadedMessage();
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEvents.Reference.HandleException(this, "ProcessReport " + ((orHeader == null) ? "" : orHeader.ToString()) + ":" + ex.Message + "," + ex.StackTrace);
                 if (preEvent.AutoEvent)
                 {
-                    if (ReportData.UserType == Constants.User.Branch)
+                    if (UserInfo.UserId == Constants.User.Branch)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         ReportData.TradeTigerTT.ShowDataDownloadedMessage();
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (ReportData.UserType == Constants.User.Branch)
+                if (UserInfo.UserId == Constants.User.Branch)
                 {
                     if (inData[12].ToString().Equals(ReportData.ExchangeMKT))
                     {
