@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Global {
 				if (!String.IsNullOrEmpty(Symbol)) {
 					objStrBuilder.Append("</TQ_SYMBOL>").Append("<TQ_SYMBOL>").Append(Symbol.ToString().ToUpper()).Append("</TQ_SYMBOL>");
 				}
-				objStrBuilder.Append("<ORDER_NO>").Append(OrderNumber.ToString()).Append("</ORDER_NO>");
+				objStrBuilder.Append("<ORDER_NO>").Append(OrderID.ToString()).Append("</ORDER_NO>");
 				if (!String.IsNullOrEmpty(InstrumentType)) {
 					strRetValue = InstrumentType.ToUpper();
 					// InstrumentType values not listed here add no status text.
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.Global {
 				// it unchanged.
 				switch (OrderTradeType) {
 				case Constants.OrderTradeType.B:
-					if (ProductType == ProductType.EMF) {
+					if (ProdType == ProductType.EMF) {
 						objStrBuilder.Append("Mutual Fund + ");
 					} else {
 						objStrBuilder.Append(Constants.C_ORDER_CONFIRMATION_TERM_BUY);
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Global {
 					IsExchangeRecieved = Constants.C_YES;
 					break;
 				case Constants.OrderTradeType.S:
-					if (ProductType == ProductType.EMF) {
+					if (ProdType == ProductType.EMF) {
 						objStrBuilder.Append("Mutual Fund - ");
 					} else {
 						objStrBuilder.Append(Constants.C_ORDER_CONFIRMATION_TERM_SELL);
@@ -175,8 +175,8 @@ namespace Pelralix.TradeTiger.Global {
 				if (!String.IsNullOrEmpty(InstrumentType)) {
 					strRetValue = InstrumentType.ToUpper();
 					if (strRetValue == "AWAITING EXECUTE") {
-						if (DisclosedQuantity.StrToInt() > 0) {
-							float disclosedQuantity = DisclosedQuantity.ToFloat();
+						if (DiscloseQty.StrToInt() > 0) {
+							float disclosedQuantity = DiscloseQty.ToFloat();
 							objStrBuilder.Append("<TQ_LINETYPE>").Append(Convert.ToString(disclosedQuantity)).Append("</TQ_LINETYPE>");
 						}
 						if (RemainingAlertPrice.StrToInt() > 0) {
@@ -184,8 +184,8 @@ namespace Pelralix.TradeTiger.Global {
 							objStrBuilder.Append("<TQ_PRICE>Price Released for ").Append(remainingAlertPrice.ToString()).Append("</TQ_LINETYPE>");
 						}
 					} else if (strRetValue == "OC") {
-						if (LimitPrice.StrToInt() > 0) {
-							float limitPrice = LimitPrice.ToFloat();
+						if (OrderPrice.StrToInt() > 0) {
+							float limitPrice = OrderPrice.ToFloat();
 							objStrBuilder.Append("<TQ_PRICE>").Append(limitPrice.ToString()).Append("</TQ_SPACE>");
 							float triggerPrice = TriggerPrice.ToFloat();
 							objStrBuilder.Append(" @ ").Append(triggerPrice.ToString()).Append("</TQ_PRICE>");
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.Global {
 							float quantity = Quantity.ToFloat();
 							// BigTradePlus orders, and orders with zero quantity, show "-" in
 							// place of a number.
-							if (ProductType != ProductType.BigTradePlus && quantity > 0f) {
+							if (ProdType != ProductType.BigTradePlus && quantity > 0f) {
 								objStrBuilder.Append(" Qty: ").Append(Quantity.ToString()).Append("</TQ_PRICE>");
 							} else {
 								objStrBuilder.Append(" Qty: -").Append("</TQ_PRICE>");

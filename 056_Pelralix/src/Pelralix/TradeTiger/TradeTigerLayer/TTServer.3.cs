@@ -457,11 +457,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             if (APISettings.Reference.IsSimple)
                             {
-                                APITracker.Reference.Default(request.GetStructInfo());
+                                APITracker.Reference.ReceivedData(request.GetStructInfo());
                             }
                             else
                             {
-                                APITracker.Reference.Default(request.ToString());
+                                APITracker.Reference.ReceivedData(request.ToString());
                             }
                         }
                     }
@@ -514,11 +514,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             if (APISettings.Reference.IsSimple)
                             {
-                                APITracker.Reference.Default(request.GetStructInfo());
+                                APITracker.Reference.ReceivedData(request.GetStructInfo());
                             }
                             else
                             {
-                                APITracker.Reference.Default(request.ToString());
+                                APITracker.Reference.ReceivedData(request.ToString());
                             }
                         }
                     }
