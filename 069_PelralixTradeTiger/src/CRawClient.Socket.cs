@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// CRawClient's socket, its exchange name and the connect to a given host and port (moved unchanged from
-    /// CRawClient.cs, whose event, log-in and data-processing members do not build yet).
+    /// CRawClient's socket, its exchange name, the connect to a given host and port and the disconnect (moved unchanged
+    /// from CRawClient.cs, whose event, log-in and data-processing members do not build yet).
     /// </summary>
     public partial class CRawClient
     {
@@ -48,6 +48,39 @@ namespace Pelralix.TradeTiger
                 GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.GetFullException());
             }
             return retVal;
+        }
+
+        /// <summary>
+        /// Diconnect the Current Winsock Connection.
+        /// </summary>
+        /// <param name="isToCheckConnection"> if bool true to check server status and disconectcon</param>
+        /// <returns>True if the socket is no longer connected</returns>
+        public bool Disconnect(bool isToCheckConnection)
+        {
+            try
+            {
+                if (isToCheckConnection)
+                {
+                    if (_objSckt.Connected)
+                    {
+                        // Auto-reconnect is turned off before disconnecting; otherwise the socket
+                        // would reconnect by itself. The return value reflects the socket state
+                        // after the call, even when the disconnect threw.
+                        _objSckt.AutoReconnect = false;
+                        _objSckt.Disconnect();
+                    }
+                }
+                else
+                {
+                    _objSckt.AutoReconnect = false;
+                    _objSckt.Disconnect();
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.FatalError(e.Message);
+            }
+            return !_objSckt.Connected;
         }
     }
 }

@@ -824,38 +824,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Diconnect the Current Winsock Connection.
-        /// </summary>
-        /// <param name="isToCheckConnection"> if bool true to check server status and disconectcon</param>
-        /// <returns>True if the socket is no longer connected</returns>
-        public bool Disconnect(bool isToCheckConnection)
-        {
-            try
-            {
-                if (isToCheckConnection)
-                {
-                    if (_objSckt.Connected)
-                    {
-                        // Auto-reconnect is turned off before disconnecting; otherwise the socket
-                        // would reconnect by itself. The return value reflects the socket state
-                        // after the call, even when the disconnect threw.
-                        _objSckt.AutoReconnect = false;
-                        _objSckt.Disconnect();
-                    }
-                }
-                else
-                {
-                    _objSckt.AutoReconnect = false;
-                    _objSckt.Disconnect();
-                }
-            }
-            catch (Exception e)
-            {
-                GeneralEvents.Reference.FatalError(e.Message);
-            }
-            return !_objSckt.Connected;
-        }
         #endregion---------------------------------------------------
 
         #region Data Process Thread Implementation

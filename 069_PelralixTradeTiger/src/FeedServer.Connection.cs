@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// FeedServer's fields, its connection settings and the connect of its primary and secondary clients (moved
-    /// unchanged from FeedServer.cs, whose constructor, ping, log-out and close members do not build yet).
+    /// FeedServer's fields, its connection settings, the connect of its primary and secondary clients and their close
+    /// (moved from FeedServer.cs, whose constructor, ping and log-out members do not build yet).
     /// </summary>
     public partial class FeedServer
     {
@@ -88,6 +88,23 @@ namespace Pelralix.TradeTiger
         {
             IsSecondaryConnectionProcess = true;
             var result = SecClient.Connect(_checkSum, _secondaryPort);
+        }
+
+        /// <summary>
+        /// Both closes share one try block, so if closing the primary throws, the secondary is
+        /// never closed.
+        /// </summary>
+        internal void CloseConnections()
+        {
+            try
+            {
+                PrimClient.Disconnect(false);
+                SecClient.Disconnect(false);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Error(ex.ToString());
+            }
         }
     }
 }

@@ -113,23 +113,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Both closes share one try block, so if closing the primary throws, the secondary is
-        /// never closed.
-        /// </summary>
-        internal void CloseConnections()
-        {
-            try
-            {
-                ModelBinder.CloseConnection(PrimClient);
-                ModelBinder.CloseConnection(SecClient);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Error(ex.ToString());
-            }
-        }
-
         internal void SendRawRequest(string request)
         {
             try

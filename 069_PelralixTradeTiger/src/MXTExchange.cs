@@ -475,13 +475,13 @@ namespace Pelralix.TradeTiger
                 {
                     amount = Convert.ToDecimal(fundTransferResp.TransferAmount) / 100;
                     string resp = "Fund transfer has been successfully transferred to " + fundTransferResp.ToAccountCode + " from your account.Amount = " + amount.ToString();
-                    ShowMessage(resp, Constants.FundTransferTitle);
+                    MessageBox.Show(resp, Constants.FundTransferTitle);
                 }
                 else
                 {
                     amount = Convert.ToDecimal(fundTransferResp.TransferAmount) / 100;
                     string resp = "Fund transfer has been successfully credited from " + fundTransferResp.TransactionType + " from your account.Amount = " + amount.ToString();
-                    ShowMessage(resp, Constants.MessageBoxTitle);
+                    MessageBox.Show(resp, Constants.MessageBoxTitle);
                 }
             }
 

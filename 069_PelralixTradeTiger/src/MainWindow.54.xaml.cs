@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
                     dockSiteMain.ToolWindows.Add(ToolWndShareObligationReport);
                     // The shared report view gets the key before it becomes the panel's content,
                     // so it knows which panel hosts it.
-                    CHU.A().cashShareObligationRptWindow.WindowKey = toolWndKey;
+                    CHU.A().cashShareObligationRptWindow.ToolKey = toolWndKey;
                     ToolWndShareObligationReport.Content = CHU.A().cashShareObligationRptWindow;
                     // Floats the new panel at 980 x 415, offset from the primary screen's centre.
                     // On a 1920 x 1080 screen the top-left corner lands at (960 - 450, 540 - 207)
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
                     ToolWndIntradayLmtReport.Tag = toolWndKey;
                     ToolWndIntradayLmtReport.ConsistentDimensionToken = 0;
                     dockSiteMain.ToolWindows.Add(ToolWndIntradayLmtReport);
-                    CHU.A().CashIntradayLmtRptWindow.WindowKey = toolWndKey;
+                    CHU.A().CashIntradayLmtRptWindow.ToolKey = toolWndKey;
                     ToolWndIntradayLmtReport.Content = CHU.A().CashIntradayLmtRptWindow;
                     ToolWndIntradayLmtReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
                     ToolWndSRDetailsReport.Tag = toolWndKey;
                     ToolWndSRDetailsReport.ConsistentDimensionToken = 0;
                     dockSiteMain.ToolWindows.Add(ToolWndSRDetailsReport);
-                    CHU.A().CashSRDetailsRptWindow.WindowKey = toolWndKey;
+                    CHU.A().CashSRDetailsRptWindow.ToolKey = toolWndKey;
                     ToolWndSRDetailsReport.Content = CHU.A().CashSRDetailsRptWindow;
                     ToolWndSRDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger
                     ToolWndDPDetailsRepoert.Tag = toolWndKey;
                     ToolWndDPDetailsRepoert.ConsistentDimensionToken = 0;
                     dockSiteMain.ToolWindows.Add(ToolWndDPDetailsRepoert);
-                    CHU.A().CashDPDetailsRptWindow.WindowKey = toolWndKey;
+                    CHU.A().CashDPDetailsRptWindow.ToolKey = toolWndKey;
                     ToolWndDPDetailsRepoert.Content = CHU.A().CashDPDetailsRptWindow;
                     ToolWndDPDetailsRepoert.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger
                     ToolWndEMFDetailsReport.Tag = toolWndKey;
                     ToolWndEMFDetailsReport.ConsistentDimensionToken = 0;
                     dockSiteMain.ToolWindows.Add(ToolWndEMFDetailsReport);
-                    CHU.A().CashEMFDetailsRptWindow.WindowKey = toolWndKey;
+                    CHU.A().CashEMFDetailsRptWindow.ToolKey = toolWndKey;
                     ToolWndEMFDetailsReport.Content = CHU.A().CashEMFDetailsRptWindow;
                     ToolWndEMFDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
                     ToolWndEMFToDPDetailsReport.Tag = toolWndKey;
                     ToolWndEMFToDPDetailsReport.ConsistentDimensionToken = 0;
                     dockSiteMain.ToolWindows.Add(ToolWndEMFToDPDetailsReport);
-                    CHU.A().CashEMFToDPDetailsRptWindow.WindowKey = toolWndKey;
+                    CHU.A().CashEMFToDPDetailsRptWindow.ToolKey = toolWndKey;
                     ToolWndEMFToDPDetailsReport.Content = CHU.A().CashEMFToDPDetailsRptWindow;
                     ToolWndEMFToDPDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }

@@ -131,10 +131,10 @@ namespace Pelralix.TradeTiger
                 }
                 // The view is told to remove itself before its entry is dropped from the
                 // dictionary, so the lookup by key still succeeds.
-                if (Mw.DicStgyMarketDepthCollection.ContainsKey(mdIndex))
+                if (FeedServerExchanges.DicStgyMarketDepthCollection.ContainsKey(mdIndex))
                 {
-                    Mw.DicStgyMarketDepthCollection[mdIndex].Remove(mdHolder.Substring(0, 2), mdHolder.Substring(2, mdHolder.Length - 2), false);
-                    Mw.DicStgyMarketDepthCollection.Remove(mdIndex);
+                    FeedServerExchanges.DicStgyMarketDepthCollection[mdIndex].Remove(mdHolder.Substring(0, 2), mdHolder.Substring(2, mdHolder.Length - 2), false);
+                    FeedServerExchanges.DicStgyMarketDepthCollection.Remove(mdIndex);
                 }
                 // While strategy depths stay open, the recent-depth setting holds the last entry
                 // of DicOpenedMarketDepth as "key,value".

@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger
                 if (isViewMode)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                    OpenDialog(ResMsgConstants.EquitiesViewMode + " " + symbolType);
+                    Show(ResMsgConstants.EquitiesViewMode + " " + symbolType);
                 }
                     
                 return !isViewMode;

@@ -15,23 +15,24 @@ using System.Threading;
 using NSpring.Logging;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
+using Pelralix.PridaNia.Global.DFT;
 
 namespace TradeTiger {
 	internal partial class Log {
 		partial void SendToServer(string moduleName, string errorMessage) {
 			try {
 				if (Constants.SessionValidatorURI.Length == Constants.SessionValidatorURIBaseLength) {
-					ServiceURIHelper.LoadServiceURIs();
+					Constants.SessionValidatorURI = Constants.CentralHttpsaddress + Constants.SessionValidatorURIPath;
 				}
 				if (sentExceptionCount <= Constants.ExceptionCount) {
-					if (!string.IsNullOrEmpty(SessionDetail.GetCustId())) {
+					if (!string.IsNullOrEmpty(ReportData.LoginId)) {
 						exceptionLog = new ExceptionLog();
-						exceptionLog.custId = SessionDetail.GetCustId();
-						exceptionLog.loginId = CustomerDetails.LoginId;
-						exceptionLog.macAddress = UtilityHelper.GetMACAddress();
+						exceptionLog.custId = ReportData.LoginId;
+						exceptionLog.loginId = ReportData.UserLoginId;
+						exceptionLog.macAddress = Utility.MacAddress();
 						exceptionLog.ipAddress = Utility.ClientIP();
 						exceptionLog.osVersion = Environment.OSVersion.ToString();
-						exceptionLog.ttVersion = TypesHelper.GetTTVersion().ToString();
+						exceptionLog.ttVersion = Constants.ApplicationVersion.ToString();
 						exceptionLog.channelCode = Constants.ExceptionChannelCode;
 						exceptionLog.moduleName = moduleName;
 						exceptionLog.errorMsg = errorMessage;
@@ -48,15 +49,15 @@ namespace TradeTiger {
 							apiKey = "",
 							reqData = reqData
 						};
-						string jsonRequest = JsonParser.ConvertToJson(ttWebRequest);
+						string jsonRequest = JsonParser.ConvertToString(ttWebRequest);
 						WebServiceRequest httpclientHelper = new WebServiceRequest();
-						string jsonResponse = httpclientHelper.SendRequest(baseUrl, HttpMethod.POST, StringTable.Get(15354), jsonRequest);
+						string jsonResponse = Constants.HttpAPIs.SendWebRequest(Constants.DAL.GetHttpClient(), baseUrl, HttpMethod.POST, StringTable.Get(15354), jsonRequest);
 						if (string.IsNullOrEmpty(jsonResponse)) {
 							return;
 						}
 						TTWebResponse response = JsonParser.ConverToObject<TTWebResponse>(jsonResponse);
 						int index = 0;
-						ExceptionLogResult[] results = BSConverter.ConvertToStruct<ExceptionLogResult[]>(response.ResData, ref index, (Type)null, 4, 2, true, true);
+						ExceptionLogResult[] results = BSConverter.ConvertToStruct<ExceptionLogResult[]>(response.ResData, ref index, (Type)null, false, 4, 2, true, true);
 						sentExceptionCount++;
 					}
 				}
