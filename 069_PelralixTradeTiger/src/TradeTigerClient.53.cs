@@ -54,18 +54,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public OpenAlertList AlertList
-        {
-            get
-            {
-                return openAlertList;
-            }
-            set
-            {
-                openAlertList = value;
-            }
-        }
-
         public TradePerformanceRpt IgnitePerformanceRpt
         {
             get
@@ -87,18 +75,6 @@ namespace Pelralix.TradeTiger
             set
             {
                 igniteChartContainer = value;
-            }
-        }
-
-        public AlertGroup AlertGroup
-        {
-            get
-            {
-                return oAlertGroupControl;
-            }
-            set
-            {
-                oAlertGroupControl = value;
             }
         }
 
