@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger
                         {
                             // Past the cap, a token already in this exchange's subscription list
                             // is still let through. Only tokens not yet subscribed are held back.
-                            if (optionChainScripSubscriptionListCount < Constants.MaxFeedScrip || selectedExchange.ScripSubscriptionList.ContainsKey(itemselected.Token))
+                            if (optionChainScripSubscriptionListCount < Constants.MaxFeedScrip || selectedExchange.ScripSubscriptionList.Contains(itemselected.Token))
                             {
                                 this.AddScriptModule(selectedExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                             }

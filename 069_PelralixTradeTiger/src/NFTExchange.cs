@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
                                     }
                                 }
                             }
-                            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         }
                         break;
                         #endregion
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
                                             return;
                                         }
                                     }
-                                    catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                                    catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                                 }
 
                                 // Records from earlier calls stay in the list, so a report split
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger
                                     return;
                                 }
                             }
-                            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         }
 
                         // The admin flag is consumed once. Only the first complete order history
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
                                     return;
                                 }
                             }
-                            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         }
 
                         if (TradeDetailReportList.Count >= count)
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger
                                     return;
                                 }
                             }
-                            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         }
 
                         if (ULMarginReportList.Count >= count)
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger
                                     return;
                                 }
                             }
-                            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         }
 
                         if (PosAnalysisReportList.Count >= count)
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
                                         return;
                                     }
                                 }
-                                catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                                catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                             }
 
                             if (ExerciseReportList.Count >= count)
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger
                                     return;
                                 }
                             }
-                            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         }
 
                         if (TOReportResponseList.Count >= count)
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger
                                             }
                                         }
                                     }
-                                    catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                                    catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                                 });
                                 // BeginInvoke queues the action and does not wait. Exceptions
                                 // inside it are caught in the lambda, because the outer catch has
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger
                                 FOOrderEntryManager.Instance.SpanCalculator.UpdateSpanResult(data[9], data[10], data[12], data[11], data[13], data[14]);
                             }
                         }
-                        catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                        catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         break;
                         #endregion
                     // Trade confirmations skip record splitting, and the raw data goes straight to
@@ -615,7 +615,7 @@ namespace Pelralix.TradeTiger
                                     AdminorderRptList.Add(header9);
                                 }
                             }
-                            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+                            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
                         }
                         // The threshold is count - 1 because one incoming record can be consumed
                         // as the column header instead of a data row. With count = 5, four rows
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger
                         #endregion
                 }
             }
-            catch (Exception exceptionit) { LogDebug.WriteLog(exceptionit); }
+            catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
         }
     }
 }

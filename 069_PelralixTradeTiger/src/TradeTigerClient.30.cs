@@ -127,9 +127,9 @@ namespace Pelralix.TradeTiger
                                 // The lookup and the added value both use the proper-case form of
                                 // the enum name, so list entries must be stored in that casing to
                                 // match.
-                                if (lstChartsTypes.Contains(strCharttype.ToProperCase()))
+                                if (lstChartsTypes.Contains(strCharttype.IsProperCase()))
                                 {
-                                    query.Add(new SS_ChartGeneralModel { Value = strCharttype.ToProperCase() });
+                                    query.Add(new SS_ChartGeneralModel { Value = strCharttype.IsProperCase() });
                                 }
                                 break;
                             }
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger
                                 query.Add(
                                       new SS_ChartIndicatorModel
                                       {
-                                          IndicatorDisplayName = item.Key.ToStringOrEmpty(),
+                                          IndicatorDisplayName = Utility.ToStringOrEmpty(item.Key),
                                           IndicatorName = item.Value
                                       });
                             }
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger
                                 query.Clear();
                                 // Fallback key when no case below matches: the parameter's own
                                 // string form.
-                                indicator = searchparams[SS_Params.PresentIndicators_Name].ToStringOrEmpty();
+                                indicator = Utility.ToStringOrEmpty(searchparams[SS_Params.PresentIndicators_Name]);
                                 // The name parameter must hold an SS_ChartIndicators value. Any
                                 // other type throws inside the try, and because the list was
                                 // already cleared, the caller gets an empty list.
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
                                 // An unknown key yields an empty result rather than an exception
                                 // from the indexer.
                                 if (!presentIndicators.ContainsKey(indicator)) { break; }
-                                query.Add(new SS_ChartIndicatorModel { IndicatorDisplayName = presentIndicators[indicator].ToStringOrEmpty(), IndicatorName = indicator });
+                                query.Add(new SS_ChartIndicatorModel { IndicatorDisplayName = Utility.ToStringOrEmpty(presentIndicators[indicator]), IndicatorName = indicator });
                             }
                             break;
                         }

@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any exception, including a too-short args array, is logged and produces an empty
                 // filter instead of being thrown.
-                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, ConstantFunctions.DOT, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex, "E");
+                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, Constants.Dot, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex, "E");
                 return string.Empty;
             }
         }
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, ConstantFunctions.DOT, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
+                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, Constants.Dot, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
                 return false;
             }
         }
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, ConstantFunctions.DOT, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
+                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, Constants.Dot, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
                 return null;
             }
         }
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, ConstantFunctions.DOT, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
+                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, Constants.Dot, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
             }
         }
 
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, ConstantFunctions.DOT, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
+                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, Constants.Dot, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
             }
         }
 
@@ -598,7 +598,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, ConstantFunctions.DOT, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
+                GeneralEvents.Reference.Error(string.Concat(MethodBase.GetCurrentMethod().DeclaringType.FullName, Constants.Dot, System.Reflection.MethodInfo.GetCurrentMethod().ToString()), ex);
                 // Failures also return null, which callers cannot tell apart from disabled
                 // research.
                 return null;

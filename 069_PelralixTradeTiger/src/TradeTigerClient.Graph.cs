@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger
                             // The dialog result is not used; showing the message and returning is
                             // what blocks the chart.
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TP_BSE == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TSD == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TP_ED == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TCD == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TP_SD == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TP_SD == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TCD == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TP_IDX == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger
                         if (ProfileInformation.TradingData.TP_CD == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
-                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                                Show(ResMsgConstants.EquitiesViewMode + " " + callSegment);
                             return;
                         }
                         break;
