@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger
         {
             ScripMaster scripMaster = NCExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
-            tickerData.Exchange = NCExchange.ExchngeName;
+            tickerData.Exchange = NCExchange.ExchangeName;
             tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             // This NC path checks ScripInMarketWatch but reads ExchangeToTouchlineVO. The scrip
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger
         {
             ScripMaster scripMaster = BCExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
-            tickerData.Exchange = BCExchange.ExchngeName;
+            tickerData.Exchange = BCExchange.ExchangeName;
             tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (BCExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger
         {
             ScripMaster scripMaster = MXExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
-            tickerData.Exchange = MXExchange.ExchngeName;
+            tickerData.Exchange = MXExchange.ExchangeName;
             tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (MXExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger
         {
             ScripMaster scripMaster = NXExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
-            tickerData.Exchange = NXExchange.ExchngeName;
+            tickerData.Exchange = NXExchange.ExchangeName;
             tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (NXExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger
         {
             ScripMaster scripMaster = NFExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
-            tickerData.Exchange = NFExchange.ExchngeName;
+            tickerData.Exchange = NFExchange.ExchangeName;
             tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (NFExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger
         {
             ScripMaster scripMaster = BFExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
-            tickerData.Exchange = BFExchange.ExchngeName;
+            tickerData.Exchange = BFExchange.ExchangeName;
             tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (BFExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger
         {
             ScripMaster scripMaster = RNExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
-            tickerData.Exchange = RNExchange.ExchngeName;
+            tickerData.Exchange = RNExchange.ExchangeName;
             tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (RNExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
