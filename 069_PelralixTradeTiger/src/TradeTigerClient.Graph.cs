@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger
                 string ChartDays = ModuleManager.Reference.GetBroadcastParam(ModuleID.CHART, ModuleManager.Chart.ChartDays);
                 int noOfDays = 0;
                 if (!ChartDays.IsNullOrEmpty())
-                    noOfDays = ChartDays.AsInteger();
+                    noOfDays = ChartDays.ToInt();
 
                 foreach (var item in FeedServerExchanges.DicGraphCollection)
                 {
