@@ -36,13 +36,13 @@ namespace Pelralix.TradeTiger.Tools
                 // the end and WPF places it in the last row, next to the collapsed txtFormat3.
                 gridHelp.RowDefinitions.RemoveAt( 7 );
 
-                txtHeader.Text = Language.Tools.Import.ImportHeader;
-                txtTitle.Text = Language.Tools.Import.ImportTitle;
-                txtFile.Text = Language.Tools.Import.ImportFile;
-                txtFileValue.Text = Language.Tools.Import.ImportFile_V;
-                txtFormat.Text = Language.Tools.Import.ImportFormat;
-                txtFormatA.Text = Language.Tools.Import.ImportFormatA;
-                txtFormatB.Text = Language.Tools.Import.ImportFormatB;
+                txtHeader.Text = Tools.Language.Tools.Import.ImportHeader;
+                txtTitle.Text = Tools.Language.Tools.Import.ImportTitle;
+                txtFile.Text = Tools.Language.Tools.Import.ImportFile;
+                txtFileValue.Text = Tools.Language.Tools.Import.ImportFile_V;
+                txtFormat.Text = Tools.Language.Tools.Import.ImportFormat;
+                txtFormatA.Text = Tools.Language.Tools.Import.ImportFormatA;
+                txtFormatB.Text = Tools.Language.Tools.Import.ImportFormatB;
             }
             else
             {
@@ -53,22 +53,22 @@ namespace Pelralix.TradeTiger.Tools
                 txtFormatA.Visibility = Visibility.Collapsed;
                 txtFormatB.Visibility = Visibility.Collapsed;
 
-                txtHeader.Text = Language.Tools.Import.Import;
-                txtTitle.Text = Language.Tools.Import.ImportTitle1;
-                txtFile.Text = Language.Tools.Import.ImportFile1;
-                txtFileValue.Text = Language.Tools.Import.ImportFile_V1;
-                txtFormat.Text = Language.Tools.Import.Formats;
-                txtFormat1.Text = Language.Tools.Import.Format1;
-                txtFormat2.Text = Language.Tools.Import.Format2;
-                txtImportNote.Text = Language.Tools.Import.Import;
-                txtFormat3.Text = Language.Tools.Import.Format3;
+                txtHeader.Text = Tools.Language.Tools.Import.Import;
+                txtTitle.Text = Tools.Language.Tools.Import.ImportTitle1;
+                txtFile.Text = Tools.Language.Tools.Import.ImportFile1;
+                txtFileValue.Text = Tools.Language.Tools.Import.ImportFile_V1;
+                txtFormat.Text = Tools.Language.Tools.Import.Formats;
+                txtFormat1.Text = Tools.Language.Tools.Import.Format1;
+                txtFormat2.Text = Tools.Language.Tools.Import.Format2;
+                txtImportNote.Text = Tools.Language.Tools.Import.Import;
+                txtFormat3.Text = Tools.Language.Tools.Import.Format3;
             }
         }
 
         private void btnSample_Click( object sender, RoutedEventArgs e )
         {
             // Created if absent so the shell has a folder to open.
-            string directory = Path.Combine( CFG.GetUserPath( CFG.GetDBPath() ), Language.Tools.Import.VirtualScrip );
+            string directory = Path.Combine( Utility.GetUserPath(), Tools.Language.Tools.Import.VirtualScrip );
             if ( !Directory.Exists( directory ) )
                 Directory.CreateDirectory( directory );
             System.Diagnostics.Process.Start( directory );
@@ -78,14 +78,14 @@ namespace Pelralix.TradeTiger.Tools
         {
             // The folder is created first so the dialog can open in it even before any sample
             // exists.
-            string directory = Path.Combine( CFG.GetUserPath( CFG.GetDBPath() ), Language.Tools.Import.VirtualScrip );
+            string directory = Path.Combine( Utility.GetUserPath(), Tools.Language.Tools.Import.VirtualScrip );
             if ( !Directory.Exists( directory ) )
                 Directory.CreateDirectory( directory );
             
             System.Windows.Forms.OpenFileDialog o = new System.Windows.Forms.OpenFileDialog();
 
             o.InitialDirectory = directory;
-            o.Filter = Language.Tools.Import.VFormat;
+            o.Filter = Tools.Language.Tools.Import.VFormat;
 
             if ( o.ShowDialog() == System.Windows.Forms.DialogResult.OK )
             {
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.Tools
             List<MarketWatchItem> items = new List<MarketWatchItem>();
 
             // A file without the CSV extension yields an empty list and no message.
-            if ( fileName.ToLower().EndsWith( Language.Tools.Import.CsvExtension ) )
+            if ( fileName.ToLower().EndsWith( Tools.Language.Tools.Import.CsvExtension ) )
             {
                 // FileShare.ReadWrite lets the file be read while another process still has it
                 // open for writing.
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Tools
 
                         // The code must parse as an int but is stored as written, so "05" is kept
                         // as "05". Any columns after the second are ignored on this path.
-                        if ( validCode && Utility.GetScripMaster( exchange, fields[1] ) != null )
+                        if ( validCode && MarketData.FetchScrip( exchange, fields[1] ) != null )
                         {
                             items.Add( new MarketWatchItem { Exchange = exchange, ScripCode = fields[1].Trim(), ExchangeCode = exchange } );
                             continue;
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             // An unknown cash symbol here is dropped without being counted as
                             // invalid.
-                            if ( fields.Length > 3 && !string.IsNullOrEmpty( fields[3] ) && fields[3].Length > 0 && exchange == Language.Tools.Import.ExchangeCash )
+                            if ( fields.Length > 3 && !string.IsNullOrEmpty( fields[3] ) && fields[3].Length > 0 && exchange == Tools.Language.Tools.Import.ExchangeCash )
                             {
                                 CashScripMaster cashScrip = MarketData.NCScripmaster.Values.FirstOrDefault( scrip => scrip.Symbol == fields[3].Trim() );
                                 if ( cashScrip != null )
@@ -186,8 +186,8 @@ namespace Pelralix.TradeTiger.Tools
 
                         // Only the two F&O and two currency exchanges resolve rows by name, so a
                         // named row on any other exchange is dropped without being counted.
-                        if ( !exchange.Equals( Language.Tools.Import.ExchangeFO ) && !exchange.Equals( Language.Tools.Import.ExchangeFO2 )
-                            && !exchange.Equals( Language.Tools.Import.ExchangeCurrency ) && !exchange.Equals( Language.Tools.Import.ExchangeCurrency2 ) )
+                        if ( !exchange.Equals( Tools.Language.Tools.Import.ExchangeFO ) && !exchange.Equals( Tools.Language.Tools.Import.ExchangeFO2 )
+                            && !exchange.Equals( Tools.Language.Tools.Import.ExchangeCurrency ) && !exchange.Equals( Tools.Language.Tools.Import.ExchangeCurrency2 ) )
                             continue;
 
                         if ( AddScripByName( items, exchange, fields[2] ) )
@@ -198,10 +198,10 @@ namespace Pelralix.TradeTiger.Tools
                         // + NearSeries gives just "ABC".
                         string[] parts = fields[2].Split( '-' );
                         string symbol = string.Empty;
-                        if ( parts.Length == 3 && ( parts[2].Trim().EndsWith( Language.Tools.Import.NearSeries )
-                            || parts[2].Trim().EndsWith( Language.Tools.Import.MidSeries )
-                            || parts[2].Trim().EndsWith( Language.Tools.Import.FarSeries ) ) )
-                            symbol = parts[0] + Language.Tools.Import.SymbolSeparator + parts[1];
+                        if ( parts.Length == 3 && ( parts[2].Trim().EndsWith( Tools.Language.Tools.Import.NearSeries )
+                            || parts[2].Trim().EndsWith( Tools.Language.Tools.Import.MidSeries )
+                            || parts[2].Trim().EndsWith( Tools.Language.Tools.Import.FarSeries ) ) )
+                            symbol = parts[0] + Tools.Language.Tools.Import.SymbolSeparator + parts[1];
                         else
                             symbol = parts[0];
 
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Tools
                             continue;
                         }
 
-                        DerScripMaster contract = null;
+                        ScripMaster contract = null;
                         string lastPart = parts[parts.Length - 1];
                         // If the last hyphen part is exactly a series marker the row names a
                         // future. Otherwise it is parsed as an option.
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.Tools
                         if ( expiry != null )
                         {
                             contract = FindContract( exchange, scrip => scrip.Name == symbol.Trim()
-                                && scrip.InstrumentType.Trim() == Language.Tools.Import.FutureInstrument
+                                && scrip.InstrumentType.Trim() == Tools.Language.Tools.Import.FutureInstrument
                                 && scrip.Series == expiry );
                         }
                         else
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.Tools
                             // The option tokens must be split by single spaces. The middle token
                             // is the option type, the first is the series marker and the last is
                             // the strike, compared as a double parsed with the current culture.
-                            if ( optionParts.Length == 3 && ( optionParts[1].Trim() == Language.Tools.Import.OptionType1 || optionParts[1].Trim() == Language.Tools.Import.OptionType2 ) )
+                            if ( optionParts.Length == 3 && ( optionParts[1].Trim() == Tools.Language.Tools.Import.OptionType1 || optionParts[1].Trim() == Tools.Language.Tools.Import.OptionType2 ) )
                             {
                                 string optionExpiry = GetExpiry( optionParts[0].Trim() );
                                 if ( optionExpiry != null )
@@ -254,9 +254,9 @@ namespace Pelralix.TradeTiger.Tools
 
                         // A name ending in a series marker that matched no contract counts as
                         // invalid without another lookup by exact name.
-                        if ( !fields[2].EndsWith( Language.Tools.Import.NearSeries )
-                            && !fields[2].EndsWith( Language.Tools.Import.MidSeries )
-                            && !fields[2].EndsWith( Language.Tools.Import.FarSeries )
+                        if ( !fields[2].EndsWith( Tools.Language.Tools.Import.NearSeries )
+                            && !fields[2].EndsWith( Tools.Language.Tools.Import.MidSeries )
+                            && !fields[2].EndsWith( Tools.Language.Tools.Import.FarSeries )
                             && AddScripByName( items, exchange, fields[2] ) )
                             continue;
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Tools
                     // the exchange are not included, and no message appears if the count is zero.
                     if ( invalidRows > 0 )
                     {
-                        CustomMessageBox.CustomMessageBox.Show( Language.Tools.Import.InvalidRows + invalidRows.ToString() + Language.Tools.Import.InvalidRowsEnd,
+                        CustomMessageBox.CustomMessageBox.Show( Tools.Language.Tools.Import.InvalidRows + invalidRows.ToString() + Tools.Language.Tools.Import.InvalidRowsEnd,
                             Global.Constants.ApplicationTitle,
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
@@ -287,46 +287,46 @@ namespace Pelralix.TradeTiger.Tools
         {
             skipRow = false;
 
-            if ( alias == Language.Tools.Import.ExchangeCashAlias || alias == Language.Tools.Import.ExchangeCash )
+            if ( alias == Tools.Language.Tools.Import.ExchangeCashAlias || alias == Tools.Language.Tools.Import.ExchangeCash )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Commodity;
-                return Language.Tools.Import.ExchangeCash;
+                return Tools.Language.Tools.Import.ExchangeCash;
             }
-            if ( alias == Language.Tools.Import.ExchangeCash2Alias || alias == Language.Tools.Import.ExchangeCash2 )
+            if ( alias == Tools.Language.Tools.Import.ExchangeCash2Alias || alias == Tools.Language.Tools.Import.ExchangeCash2 )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Commodity;
-                return Language.Tools.Import.ExchangeCash2;
+                return Tools.Language.Tools.Import.ExchangeCash2;
             }
-            if ( alias == Language.Tools.Import.ExchangeFOAlias1 || alias == Language.Tools.Import.ExchangeFO || alias == Language.Tools.Import.ExchangeFOAlias2 )
+            if ( alias == Tools.Language.Tools.Import.ExchangeFOAlias1 || alias == Tools.Language.Tools.Import.ExchangeFO || alias == Tools.Language.Tools.Import.ExchangeFOAlias2 )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Commodity;
-                return Language.Tools.Import.ExchangeFO;
+                return Tools.Language.Tools.Import.ExchangeFO;
             }
-            if ( alias == Language.Tools.Import.ExchangeCurrencyAlias1 || alias == Language.Tools.Import.ExchangeCurrencyAlias2
-                || alias == Language.Tools.Import.ExchangeCurrencyAlias3 || alias == Language.Tools.Import.ExchangeCurrency )
+            if ( alias == Tools.Language.Tools.Import.ExchangeCurrencyAlias1 || alias == Tools.Language.Tools.Import.ExchangeCurrencyAlias2
+                || alias == Tools.Language.Tools.Import.ExchangeCurrencyAlias3 || alias == Tools.Language.Tools.Import.ExchangeCurrency )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Commodity;
-                return Language.Tools.Import.ExchangeCurrency;
+                return Tools.Language.Tools.Import.ExchangeCurrency;
             }
-            if ( alias == Language.Tools.Import.ExchangeFO2Alias1 || alias == Language.Tools.Import.ExchangeFO2 || alias == Language.Tools.Import.ExchangeFO2Alias2 )
+            if ( alias == Tools.Language.Tools.Import.ExchangeFO2Alias1 || alias == Tools.Language.Tools.Import.ExchangeFO2 || alias == Tools.Language.Tools.Import.ExchangeFO2Alias2 )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Commodity;
-                return Language.Tools.Import.ExchangeFO2;
+                return Tools.Language.Tools.Import.ExchangeFO2;
             }
-            if ( alias == Language.Tools.Import.ExchangeCommodityAlias1 || alias == Language.Tools.Import.ExchangeCommodity || alias == Language.Tools.Import.ExchangeCommodityAlias2 )
+            if ( alias == Tools.Language.Tools.Import.ExchangeCommodityAlias1 || alias == Tools.Language.Tools.Import.ExchangeCommodity || alias == Tools.Language.Tools.Import.ExchangeCommodityAlias2 )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Equity;
-                return Language.Tools.Import.ExchangeCommodity;
+                return Tools.Language.Tools.Import.ExchangeCommodity;
             }
-            if ( alias == Language.Tools.Import.ExchangeCurrency2Alias || alias == Language.Tools.Import.ExchangeCurrency2 )
+            if ( alias == Tools.Language.Tools.Import.ExchangeCurrency2Alias || alias == Tools.Language.Tools.Import.ExchangeCurrency2 )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Commodity;
-                return Language.Tools.Import.ExchangeCurrency2;
+                return Tools.Language.Tools.Import.ExchangeCurrency2;
             }
-            if ( alias == Language.Tools.Import.ExchangeCommodity2Alias1 || alias == Language.Tools.Import.ExchangeCommodity2 || alias == Language.Tools.Import.ExchangeCommodity2Alias2 )
+            if ( alias == Tools.Language.Tools.Import.ExchangeCommodity2Alias1 || alias == Tools.Language.Tools.Import.ExchangeCommodity2 || alias == Tools.Language.Tools.Import.ExchangeCommodity2Alias2 )
             {
                 skipRow = Global.Constants.AppID == Global.Constants.AppIDs.Equity;
-                return Language.Tools.Import.ExchangeCommodity2;
+                return Tools.Language.Tools.Import.ExchangeCommodity2;
             }
 
             return string.Empty;
@@ -338,28 +338,30 @@ namespace Pelralix.TradeTiger.Tools
         /// </summary>
         private static string GetExpiry( string series )
         {
-            if ( series == Language.Tools.Import.NearSeries )
-                return Language.Tools.Import.NearExpiry;
-            if ( series == Language.Tools.Import.MidSeries )
-                return Language.Tools.Import.MidExpiry;
-            if ( series == Language.Tools.Import.FarSeries )
-                return Language.Tools.Import.FarExpiry;
+            if ( series == Tools.Language.Tools.Import.NearSeries )
+                return Tools.Language.Tools.Import.NearExpiry;
+            if ( series == Tools.Language.Tools.Import.MidSeries )
+                return Tools.Language.Tools.Import.MidExpiry;
+            if ( series == Tools.Language.Tools.Import.FarSeries )
+                return Tools.Language.Tools.Import.FarExpiry;
             return null;
         }
 
         /// <summary>
         /// Returns the first matching contract in the exchange's scrip master, or null for
-        /// exchanges without one here, such as cash or commodity.
+        /// exchanges without one here, such as cash or commodity. The F&O masters hold
+        /// DerScripMaster and the currency masters CurrencyScripMaster; both carry the Name,
+        /// InstrumentType, StrikePrice and Series the match reads, so it takes either.
         /// </summary>
-        private static DerScripMaster FindContract( string exchange, Func<DerScripMaster, bool> match )
+        private static ScripMaster FindContract( string exchange, Func<dynamic, bool> match )
         {
-            if ( exchange == Language.Tools.Import.ExchangeFO )
+            if ( exchange == Tools.Language.Tools.Import.ExchangeFO )
                 return MarketData.NFScripmaster.Values.FirstOrDefault( match );
-            if ( exchange == Language.Tools.Import.ExchangeFO2 )
+            if ( exchange == Tools.Language.Tools.Import.ExchangeFO2 )
                 return MarketData.BFScripmaster.Values.FirstOrDefault( match );
-            if ( exchange == Language.Tools.Import.ExchangeCurrency )
+            if ( exchange == Tools.Language.Tools.Import.ExchangeCurrency )
                 return MarketData.NRScripmaster.Values.FirstOrDefault( scrip => match( scrip ) );
-            if ( exchange == Language.Tools.Import.ExchangeCurrency2 )
+            if ( exchange == Tools.Language.Tools.Import.ExchangeCurrency2 )
                 return MarketData.RMScripmaster.Values.FirstOrDefault( scrip => match( scrip ) );
             return null;
         }
@@ -370,7 +372,7 @@ namespace Pelralix.TradeTiger.Tools
         /// </summary>
         private static bool AddScripByName( List<MarketWatchItem> items, string exchange, string scripName )
         {
-            string scripCode = Utility.GetScripCodeByName( exchange, scripName.Trim() );
+            string scripCode = XMLSerializationHelper.GetSymbolDataIsinfromSymbol( exchange, scripName.Trim() );
             if ( string.IsNullOrEmpty( scripCode ) )
                 return false;
 
