@@ -228,28 +228,28 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     }
                 }
 
-                // An empty symbol or purpose is treated the same as "All".
-                string symbol = string.IsNullOrEmpty(caNewsFilter.CASymbol) ? ComboType.All.ToString() : caNewsFilter.CASymbol.ToString();
-                string purpose = string.IsNullOrEmpty(caNewsFilter.CAType) ? ComboType.All.ToString() : caNewsFilter.CAType.ToString();
+                // An empty symbol or purpose is treated the same as the screen's "ALL" choice (CConstants.ALL).
+                string symbol = string.IsNullOrEmpty(caNewsFilter.CASymbol) ? CConstants.ALL.ToString() : caNewsFilter.CASymbol.ToString();
+                string purpose = string.IsNullOrEmpty(caNewsFilter.CAType) ? CConstants.ALL.ToString() : caNewsFilter.CAType.ToString();
 
                 // With no symbol, purpose or date filter, the full master list passes through
                 // unchanged.
-                if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.CAStartDate == CConstants.DefaultDate && caNewsFilter.CAEndDate == CConstants.DefaultDate)
+                if (symbol == CConstants.ALL.ToString() && purpose == CConstants.ALL.ToString() && caNewsFilter.CAStartDate == CConstants.DefaultDate && caNewsFilter.CAEndDate == CConstants.DefaultDate)
                 {
                 }
                 else
                 {
-                    if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.CAStartDate != CConstants.DefaultDate && caNewsFilter.CAEndDate != CConstants.DefaultDate)
+                    if (symbol == CConstants.ALL.ToString() && purpose == CConstants.ALL.ToString() && caNewsFilter.CAStartDate != CConstants.DefaultDate && caNewsFilter.CAEndDate != CConstants.DefaultDate)
                     {
                         displayData = displayData.Where(CAv => ((CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                     }
-                    else if (symbol != ComboType.All.ToString() && symbol != "WatchList")
+                    else if (symbol != CConstants.ALL.ToString() && symbol != "WatchList")
                     {
-                        if (purpose != ComboType.All.ToString() && caNewsFilter.CAStartDate != CConstants.DefaultDate && caNewsFilter.CAEndDate != CConstants.DefaultDate)
+                        if (purpose != CConstants.ALL.ToString() && caNewsFilter.CAStartDate != CConstants.DefaultDate && caNewsFilter.CAEndDate != CConstants.DefaultDate)
                         {
                             displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.CACompanyName == caNewsFilter.CASymbol.ToString()) && (CAv.CAExDt >= startDate && CAv.CAExDt <= endDate)));
                         }
-                        else if (purpose != ComboType.All.ToString() && (caNewsFilter.CAStartDate == CConstants.DefaultDate || caNewsFilter.CAEndDate == CConstants.DefaultDate))
+                        else if (purpose != CConstants.ALL.ToString() && (caNewsFilter.CAStartDate == CConstants.DefaultDate || caNewsFilter.CAEndDate == CConstants.DefaultDate))
                         {
                             displayData = displayData.Where(CAv => ((CAv.CAPurpose == caNewsFilter.CAType.ToString()) && (CAv.CACompanyName == caNewsFilter.CASymbol.ToString())));
                         }
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             displayData = displayData.Where(CAv => ((CAv.CACompanyName == caNewsFilter.CASymbol.ToString())));
                         }
                     }
-                    else if (caNewsFilter.CAType.ToString() != ComboType.All.ToString())
+                    else if (caNewsFilter.CAType.ToString() != CConstants.ALL.ToString())
                     {
                         if (caNewsFilter.CAStartDate != CConstants.DefaultDate || caNewsFilter.CAEndDate != CConstants.DefaultDate)
                         {
