@@ -814,7 +814,8 @@ namespace Pelralix.TradeTiger.Global
             MWNews = 36, MacroWindow = 37, Market_Watch = 38, NEWLISTINGIPO = 39, NEWS_Snapquote_Cash = 40, NEWS_Snapquote_Commodity = 41, NEWS_Snapquote_Currency = 42, NEWS_Snapquote_FO = 43,
             NSEWBEXCCorporateNews = 44, NSEWBEXCDividendNews = 45, NSEWBEXCGeneralNews = 46, NSEWBEXCResultNews = 47, NewListings = 48, News = NEWS, OPENNOWIPO = 49, OpenIPO = 50,
             Reports = 51, ResearchWindow = 52, TOBELISTEDIPO = 53, TobeListed = 54, UPCOMINGIPO = 55, UpcomingIPO = UPCOMINGIPO, highLow = 56, mKTnEWS = 57,
-            priceFreeze = 58, valueAtRiskPFCircuit = 59
+            priceFreeze = 58, valueAtRiskPFCircuit = 59,
+            UIEvents = 60, SME = 61, IPO = 62, Deals = 63
         }
 
         /// <summary>
