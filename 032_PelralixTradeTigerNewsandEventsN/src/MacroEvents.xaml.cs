@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 if (MacroEventsController.Reference != null)
                 {
                     MacroEventsController.Reference.getMacrodata.Clear();
-                    MacroEventsController.Reference.getFilteredMacrodata.Clear();
+                    MacroEventsController.Reference.MacroEventBase.Clear();
                     MacroEventsController.Reference = null;
                 }
             }
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             // alone.
                             if (!IsMacroReconnect)
                             {
-                                MacroEventsController.Reference.FilterRecords(Constants.ExchangeTime, Constants.ExchangeTime);
+                                MacroEventsController.Reference.SetMacroEvents(Constants.ExchangeTime, Constants.ExchangeTime);
                             }
                             bool value = MacroEventsController.Reference.getMacrodata.Remove(data[13]);
                             UpdateDataToSharedFile(data[13]);
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                fontSize = (Int32)(MacroTabAppearanceControl.SelectedSettings.ANTextFont.Size);
+                fontSize = (Int32)(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size);
                 dataRowControlTemplate = new Style(typeof(RowControl));
                 var hoverFocusTrigger = new Trigger();
                 hoverFocusTrigger.Property = DataViewBase.IsFocusedRowProperty;
@@ -293,15 +293,15 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 hoverFocusTrigger.Setters.Add(new Setter(TextBlock.ForegroundProperty, System.Windows.Media.Brushes.White));
 
                 dataRowControlTemplate.Triggers.Add(hoverFocusTrigger);
-                dataRowControlTemplate.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(@MacroTabAppearanceControl.SelectedSettings.ANBackgroundColor.A, @MacroTabAppearanceControl.SelectedSettings.ANBackgroundColor.R, @MacroTabAppearanceControl.SelectedSettings.ANBackgroundColor.G, @MacroTabAppearanceControl.SelectedSettings.ANBackgroundColor.B))));
-                dataRowControlTemplate.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Color.FromArgb(@MacroTabAppearanceControl.SelectedSettings.ANTextColor.A, @MacroTabAppearanceControl.SelectedSettings.ANTextColor.R, @MacroTabAppearanceControl.SelectedSettings.ANTextColor.G, @MacroTabAppearanceControl.SelectedSettings.ANTextColor.B))));
-                dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontSizeProperty, (Double)@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Size));
-                dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontFamilyProperty, new System.Windows.Media.FontFamily(@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Name)));
-                if (@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Bold)
+                dataRowControlTemplate.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(@Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.A, @Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.R, @Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.G, @Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.B))));
+                dataRowControlTemplate.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Color.FromArgb(@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.A, @Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.R, @Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.G, @Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.B))));
+                dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontSizeProperty, (Double)@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size));
+                dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontFamilyProperty, new System.Windows.Media.FontFamily(@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Name)));
+                if (@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                 {
                     dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontWeightProperty, FontWeights.Bold));
 
-                    if (@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Italic)
+                    if (@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                     {
                         dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontStyleProperty, FontStyles.Italic));
                     }
@@ -310,10 +310,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontStyleProperty, FontStyles.Normal));
                     }
                 }
-                else if (@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Italic)
+                else if (@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                 {
                     dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontStyleProperty, FontStyles.Italic));
-                    if (@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Bold)
+                    if (@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                     {
                         dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontWeightProperty, FontWeights.Bold));
                     }
@@ -324,25 +324,25 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
                 else
                 {
-                    if ((int)@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Style == 0)
+                    if ((int)@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Style == 0)
                     {
                         dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontWeightProperty, FontWeights.Normal));
                         dataRowControlTemplate.Setters.Add(new Setter(TextBlock.FontStyleProperty, FontStyles.Normal));
                     }
                 }
 
-                if (MacroTabAppearanceControl.SelectedSettings.ANTextFont.Underline)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                 {
                     dataRowControlTemplate.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, new System.Windows.TextDecorationCollection(TextDecorations.Underline)));
-                    if (MacroTabAppearanceControl.SelectedSettings.ANTextFont.Strikeout)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                     {
                         dataRowControlTemplate.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, new System.Windows.TextDecorationCollection(TextDecorations.Strikethrough)));
                     }
                 }
-                else if (MacroTabAppearanceControl.SelectedSettings.ANTextFont.Strikeout)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                 {
                     dataRowControlTemplate.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, new System.Windows.TextDecorationCollection(TextDecorations.Strikethrough)));
-                    if (@MacroTabAppearanceControl.SelectedSettings.ANTextFont.Underline)
+                    if (@Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                     {
                         dataRowControlTemplate.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, new System.Windows.TextDecorationCollection(TextDecorations.Underline)));
                     }
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 DateTime startDate, endDate;
                 startDate = endDate = DateTime.Now;
                 GetDateRange((Events)cbxMacroEvents.SelectedItem, out startDate, out endDate);
-                MacroEventsController.Reference.FilterRecords(startDate, endDate, sortcount, sortcolumn);
+                MacroEventsController.Reference.SetMacroEvents(startDate, endDate, sortcount, sortcolumn);
                 UpdateCollectionViewSource();
             }
             catch (Exception ex)
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         /// </summary>
         void UpdateCollectionViewSource()
         {
-            collectionViewSourceFilterMacroEvents = CollectionViewSource.GetDefaultView(MacroEventsController.Reference.getFilteredMacrodata);
+            collectionViewSourceFilterMacroEvents = CollectionViewSource.GetDefaultView(MacroEventsController.Reference.MacroEventBase);
             gridControlMacroEvents.DataContext = collectionViewSourceFilterMacroEvents;
             gridControlMacroEvents.RefreshData();
             if (gridControlMacroEvents.VisibleRowCount > 0)
@@ -480,17 +480,17 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 startDate = endDate = CConstants.DefaultDate;
                 switch (events)
                 {
-                    case Constants.Events.TodaysEvents:
+                    case Events.TodaysEvents:
                         startDate = DateTime.Now.AddDays(-DateTime.Now.ConvertDateTimeFormat());
                         endDate = DateTime.Now.AddDays(-DateTime.Now.ConvertDateTimeFormat());
                         break;
-                    case Constants.Events.NextWeekEvents:
+                    case Events.NextWeekEvents:
                         startDate = DateTime.Now.AddDaysExpectWeekends(1);
                         endDate = DateTime.Now.AddDaysExpectWeekends(7);
                         break;
                     // The end date is five calendar days back, while the start counts seven days
                     // skipping weekends.
-                    case Constants.Events.LastWeekEvents:
+                    case Events.LastWeekEvents:
                         startDate = DateTime.Now.AddDaysExpectWeekends(-7);
                         endDate = DateTime.Now.AddDays(-5);
                         break;
