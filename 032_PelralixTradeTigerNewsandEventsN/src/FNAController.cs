@@ -184,8 +184,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                             // The shown description changes only when nothing is selected or the
                             // selection is this same item.
-                            if (PagedFNAController.Reference.SelectedFNA == null || (symbol == PagedFNAController.Reference.SelectedFNA.Symbol &&
-                                version == PagedFNAController.Reference.SelectedFNA.Customdatetime))
+                            if (PagedFNAController.Reference.SelectedFNANews == null || (symbol == PagedFNAController.Reference.SelectedFNANews.Symbol &&
+                                version == PagedFNAController.Reference.SelectedFNANews.Customdatetime))
                             {
                                 FNA.Refernce.fnafilter.Description = description; // to display in description
                             }
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 // Matches are this symbol's items at or before dt, newest first; the loop below
                 // starts at index 1, so the newest match is skipped and at most five older ones
                 // are appended to lModel, e.g. 8 matches give items 2 to 6.
-                var filteredNews = NewsListFNA.Where(x => x.Symbol == Symbol && x.TimeFNA <= dt).OrderByDescending(x => x.TimeFNA);
+                var filteredNews = NewsListFNA.Where(x => x.Symbol == Symbol && x.Time <= dt).OrderByDescending(x => x.Time);
                 if (filteredNews != null)
                 {
                     if (filteredNews.Count() > 0)
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             try
             {
                 newnow = NewsListFNA.Select(x => x);
-                // The TimeFNA lower bound applies only when the day equals CConstants.DefaultDate;
+                // The Time lower bound applies only when the day equals CConstants.DefaultDate;
                 // any other day drops the date test and filters by symbol alone.
                 if (nowConvert == CConstants.DefaultDate)
                 {
@@ -289,18 +289,18 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         // the watch list further down.
                         if (string.Compare(fnaFilters.Symbol, "CustomSearch", true) != 0)
                         {
-                            newnow = newnow.Where(x => x.TimeFNA >= nowConvert && x.Symbol.ToLower() == fnaFilters.Symbol.ToLower());
+                            newnow = newnow.Where(x => x.Time >= nowConvert && x.Symbol.ToLower() == fnaFilters.Symbol.ToLower());
                         }
                         else
                         {
-                            newnow = newnow.Where(x => x.TimeFNA >= nowConvert);
+                            newnow = newnow.Where(x => x.Time >= nowConvert);
                         }
 
 
                     }
                     else
                     {
-                        newnow = newnow.Where(x => x.TimeFNA >= nowConvert);
+                        newnow = newnow.Where(x => x.Time >= nowConvert);
                     }
                 }
                 else if (fnaFilters.Symbol != CConstants.ALL)
@@ -310,13 +310,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 if (!string.IsNullOrEmpty(fnaFilters.KeywordSearch))
                 {
-                    // The keyword matches case-insensitively on symbol and company name, but LTP
-                    // and PercentChange are compared as their default ToString text, case as
+                    // The keyword matches case-insensitively on symbol and company name, but CMP
+                    // and PerChange are compared as their default ToString text, case as
                     // typed.
                     newnow = newnow.Where(x => x.Symbol.ToLower().Contains(fnaFilters.KeywordSearch.ToLower())
                         || x.CompanyName.ToLower().Contains(fnaFilters.KeywordSearch.ToLower())
-                        || x.LTP.ToString().Contains(fnaFilters.KeywordSearch)
-                        || x.PercentChange.ToString().Contains(fnaFilters.KeywordSearch));
+                        || x.CMP.ToString().Contains(fnaFilters.KeywordSearch)
+                        || x.PerChange.ToString().Contains(fnaFilters.KeywordSearch));
                 }
 
                 if (fnaFilters.Symbol == "CustomSearch")
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             IEnumerable<FNAModel> lFnaData = null;
             try
             {
-                lFnaData = NewsListFNA.Where(x => x.TimeFNA > FNANewsDate);
+                lFnaData = NewsListFNA.Where(x => x.Time > FNANewsDate);
 
                 if (lFnaData.Count() > 0)
                 {
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     // The count is taken before the dispatcher call, because the list is cleared
                     // inside the call and in the finally block.
                     var oldFNAView = fnafilter.fnaViewData.Count();
-                    PagedFNAController.Reference.lvAllfna.Clear();
+                    PagedFNAController.Reference.PagedCollection.Clear();
                     FNA.Refernce.TotalStoryCount = Convert.ToInt32(fnafilter.fnaViewData.Count());
                     if (oldFNAView > 0)
                     {
@@ -426,11 +426,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         var noref = FNA.Refernce.grdFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
                          {
 
-                             PagedFNAController.Reference.lvAllfna.Clear();
+                             PagedFNAController.Reference.PagedCollection.Clear();
                              foreach (var Item in lteGroups)
                              {
 
-                                 PagedFNAController.Reference.AddItem(Item);
+                                 PagedFNAController.Reference.Add(Item);
 
                              }
                              fnafilter.fnaViewData.Clear();
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     var noref = FNA.Refernce.grdFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
                     {
-                        PagedFNAController.Reference.lvAllfna.Clear();
+                        PagedFNAController.Reference.PagedCollection.Clear();
                         FNA.Refernce.TotalStoryCount = Convert.ToInt32(fnafilter.fnaViewData.Count());
                         foreach (FNAModel Fnv in fnafilter.fnaViewData.ToList())
                         {
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             {
                                 Fnv.FilterCount = "Red";
                             }
-                            PagedFNAController.Reference.AddItem(Fnv);
+                            PagedFNAController.Reference.Add(Fnv);
                         }
                         if (fnafilter.fnaViewData.Count > 0)
                         {
