@@ -479,39 +479,6 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
         }
         #endregion
 
-        #region HideScriptErrors
-        public void HideScriptErrors(WebBrowser wb, bool Hide)
-        {
-            try
-            {
-                // Reaches the COM browser held in a non-public field of the WPF WebBrowser; if the
-                // field is not there, the method returns without any change.
-                System.Reflection.FieldInfo fiComWebBrowser = typeof(WebBrowser).GetField("_axIWebBrowser2", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                if (fiComWebBrowser == null)
-                {
-                    return;
-                }
-
-                object objComWebBrowser = fiComWebBrowser.GetValue(wb);
-                if (objComWebBrowser == null)
-                {
-                    // The COM object is only created once the control has loaded, so the call is
-                    // retried from the Loaded event. Each such retry attaches one more handler, so
-                    // calling this several times before load runs it several times.
-                    wb.Loaded += new System.Windows.RoutedEventHandler((s, e) => HideScriptErrors(wb, Hide));
-                    return;
-                }
-                // Setting Silent on the COM browser turns script error dialogs off (true) or back
-                // on (false).
-                object objResult = objComWebBrowser.GetType().InvokeMember("Silent", System.Reflection.BindingFlags.SetProperty, null, objComWebBrowser, new object[] { Hide });
-
-            }
-            catch (Exception ex)
-            {
-                Constants.Logger.Error(ex.ToString());
-            }
-        }
-        #endregion
 
         private void btnResetCorporateAction_Click(object sender, RoutedEventArgs e)
         {

@@ -66,12 +66,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// No handler body, so this menu item does nothing.
-        /// </summary>
-        private void mnuTrailingSL_Click(object sender, RoutedEventArgs e)
-        {
-        }
 
         /// <summary>
         /// Opens order window

@@ -234,45 +234,7 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void mnuItemSaveToFileStgy_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].SaveMarketWatchToByteFile();
-            }
-            catch (Exception ex)
-            {
-                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
-            }
-        }
 
-        private void mnuItemSaveStgyScripList_Click(object sender, RoutedEventArgs e)
-        {
-            // This lookup is outside the try block, so a missing key escapes the handler uncaught.
-            string strStgyDisplayName = TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchDisplayName;
-            try
-            {
-                // The tab is renamed only when the watch holds at least one item and has a display
-                // name.
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchItems.Count > 0)
-                {
-                    if (!string.IsNullOrEmpty(strStgyDisplayName))
-                    {
-                        ToolWindow toolStrategySaveToWindow = dockSiteMain.ToolWindows.FirstOrDefault(ToolwindowGUID => ToolwindowGUID.Name == Constants.LastFocusedStgyMarketWatch);
-
-                        if (toolStrategySaveToWindow != null)
-                        {
-                            toolStrategySaveToWindow.Caption = Path.GetFileNameWithoutExtension(strStgyDisplayName);
-                            toolStrategySaveToWindow.Title = Path.GetFileNameWithoutExtension(strStgyDisplayName);
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
-            }
-        }
 
         private void mnuItemLoadStgyScripList_Click(object sender, RoutedEventArgs e)
         {

@@ -372,9 +372,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void mnuWPFChartCandleStickPattern_Click(object sender, RoutedEventArgs e)
-        {
-        }
 
         #region "Method to Create Orderdata with ltp, stop, target 
 

@@ -89,3 +89,107 @@ namespace Pelralix.TradeTiger
         }
     }
 }
+
+namespace Pelralix.TradeTiger
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Windows;
+    using System.Windows.Controls;
+    using ActiproSoftware.Windows.Controls.Docking;
+    using Global;
+
+    /// <summary>
+    /// Handlers and a helper that other left-out MainWindow pieces wire or call (MainWindow.48 wires the market-watch and
+    /// strategy-watch menu handlers, MainWindow.71 the chart candlestick items, MainWindow.9 hides the browsers' script
+    /// errors), moved here unchanged from MainWindow.50, .70, .31 and .68, whose other members do not build yet.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// No handler body, so this menu item does nothing.
+        /// </summary>
+        private void mnuTrailingSL_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void mnuWPFChartCandleStickPattern_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        #region HideScriptErrors
+        public void HideScriptErrors(WebBrowser wb, bool Hide)
+        {
+            try
+            {
+                // Reaches the COM browser held in a non-public field of the WPF WebBrowser; if the
+                // field is not there, the method returns without any change.
+                System.Reflection.FieldInfo fiComWebBrowser = typeof(WebBrowser).GetField("_axIWebBrowser2", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                if (fiComWebBrowser == null)
+                {
+                    return;
+                }
+
+                object objComWebBrowser = fiComWebBrowser.GetValue(wb);
+                if (objComWebBrowser == null)
+                {
+                    // The COM object is only created once the control has loaded, so the call is
+                    // retried from the Loaded event. Each such retry attaches one more handler, so
+                    // calling this several times before load runs it several times.
+                    wb.Loaded += new System.Windows.RoutedEventHandler((s, e) => HideScriptErrors(wb, Hide));
+                    return;
+                }
+                // Setting Silent on the COM browser turns script error dialogs off (true) or back
+                // on (false).
+                object objResult = objComWebBrowser.GetType().InvokeMember("Silent", System.Reflection.BindingFlags.SetProperty, null, objComWebBrowser, new object[] { Hide });
+
+            }
+            catch (Exception ex)
+            {
+                Constants.Logger.Error(ex.ToString());
+            }
+        }
+        #endregion
+
+        private void mnuItemSaveToFileStgy_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].SaveMarketWatchToByteFile();
+            }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
+            }
+        }
+
+        private void mnuItemSaveStgyScripList_Click(object sender, RoutedEventArgs e)
+        {
+            // This lookup is outside the try block, so a missing key escapes the handler uncaught.
+            string strStgyDisplayName = TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchDisplayName;
+            try
+            {
+                // The tab is renamed only when the watch holds at least one item and has a display
+                // name.
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchItems.Count > 0)
+                {
+                    if (!string.IsNullOrEmpty(strStgyDisplayName))
+                    {
+                        ToolWindow toolStrategySaveToWindow = dockSiteMain.ToolWindows.FirstOrDefault(ToolwindowGUID => ToolwindowGUID.Name == Constants.LastFocusedStgyMarketWatch);
+
+                        if (toolStrategySaveToWindow != null)
+                        {
+                            toolStrategySaveToWindow.Caption = Path.GetFileNameWithoutExtension(strStgyDisplayName);
+                            toolStrategySaveToWindow.Title = Path.GetFileNameWithoutExtension(strStgyDisplayName);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
+            }
+        }
+    }
+}
