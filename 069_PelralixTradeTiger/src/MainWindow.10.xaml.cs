@@ -158,10 +158,6 @@ namespace Pelralix.TradeTiger
         {
             WebLinks.OpenLinkInNewWindow(this, WebLinks.LinkNCDEXBhavCopy, "", WebLinks.OpenNewWindow);
         }
-        private void CorporateAction_Click(object sender, RoutedEventArgs e)
-        {
-            WebLinks.OpenLinkInNewWindow(this, WebLinks.LinkCorporate, "Corporate Action", WebLinks.OpenSecure);
-        }
         private void LMF_Click(object sender, RoutedEventArgs e)
         {
             WebLinks.OpenLinkInNewWindow(this, WebLinks.LinkMutualFund, "MF", WebLinks.OpenSecure);
@@ -553,9 +549,6 @@ namespace Pelralix.TradeTiger
         {
         }
         private void Announcements_Click(object sender, RoutedEventArgs e)
-        {
-        }
-        private void News_Click(object sender, RoutedEventArgs e)
         {
         }
         private void SUpdationProcedure_Click(object sender, RoutedEventArgs e)

@@ -74,21 +74,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void mnuWPFChartROC_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartSTOC_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartRSI_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
 
         /// <summary>
         /// Builds three entries for each study: the item itself goes under Modify, and copies go
@@ -129,25 +114,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void mnuWPFChartLogScale_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartAdjustCorpAction_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartFormatChart_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartRefreshChart_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
         #region Template
 
         private void mnuWPFChartTemplateSave_Click(object sender, RoutedEventArgs e)
@@ -256,11 +222,6 @@ namespace Pelralix.TradeTiger
             {
                 Logger.Logger.Instance.Error(ex);
             }
-        }
-
-        private void mnuWPFChartPolyLine_Click(object sender, RoutedEventArgs e)
-        {
-
         }
 
         private void mnuWPFChartCandleStick_Click(object sender, RoutedEventArgs e)
@@ -421,90 +382,6 @@ namespace Pelralix.TradeTiger
         #endregion
         #endregion
         #region openperiod
-        private void mnuWPFChartPeriodCustom_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod5Day_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriodIntraday_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod60_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod30_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod15M_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod10_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod5_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod3_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod1_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriod0_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriodYearly_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriodHalfYearly_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriodQuarterly_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriodMonthly_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriodWeekly_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void mnuWPFChartPeriodDaily_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
         #endregion
         #region OppositeDrop down
 

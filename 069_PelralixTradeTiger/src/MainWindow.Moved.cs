@@ -99,11 +99,13 @@ namespace Pelralix.TradeTiger
     using System.Windows.Controls;
     using ActiproSoftware.Windows.Controls.Docking;
     using Global;
+    using Links;
 
     /// <summary>
     /// Handlers and a helper that other left-out MainWindow pieces wire or call (MainWindow.48 wires the market-watch and
-    /// strategy-watch menu handlers, MainWindow.71 the chart candlestick items, MainWindow.9 hides the browsers' script
-    /// errors), moved here unchanged from MainWindow.50, .70, .31 and .68, whose other members do not build yet.
+    /// strategy-watch menu handlers, MainWindow.71 the chart candlestick, study, period and format items, MainWindow.9 hides
+    /// the browsers' script errors, MainWindow.59 calls the news and corporate-action link handlers), moved here unchanged
+    /// from MainWindow.50, .70, .31, .68, .72 and .10, whose other members do not build yet.
     /// </summary>
     public partial class MainWindow
     {
@@ -190,6 +192,140 @@ namespace Pelralix.TradeTiger
             {
                 _log.WriteErrorLog(Logger.Logger.GetCurrentMethod().ToString(), ex);
             }
+        }
+
+        private void mnuWPFChartROC_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartSTOC_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartRSI_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartLogScale_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartAdjustCorpAction_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartFormatChart_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartRefreshChart_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPolyLine_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodCustom_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod5Day_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodIntraday_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod60_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod30_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod15M_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod10_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod5_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod3_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod1_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod0_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodYearly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodHalfYearly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodQuarterly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodMonthly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodWeekly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodDaily_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void CorporateAction_Click(object sender, RoutedEventArgs e)
+        {
+            WebLinks.OpenLinkInNewWindow(this, WebLinks.LinkCorporate, "Corporate Action", WebLinks.OpenSecure);
+        }
+
+        private void News_Click(object sender, RoutedEventArgs e)
+        {
         }
     }
 }
