@@ -84,20 +84,6 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Reference.LogToFile("CreateWebWindowPostNow: " + ex.ToString());
             }
         }
-        /// <summary>
-        /// Ctrl+L is swallowed inside the browser frame so it does not reach the hosted page. All
-        /// other keys pass through.
-        /// </summary>
-        private void BrowserFrame_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
-        {
-            if (ModifierKeys.Control == Keyboard.Modifiers)
-            {
-                if (Key.L == e.Key)
-                {
-                    e.Handled = true;
-                }
-            }
-        }
         private void TermsAndConditions_Click(object sender, RoutedEventArgs e)
         {
             try

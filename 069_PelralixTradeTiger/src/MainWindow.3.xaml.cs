@@ -505,19 +505,6 @@ namespace Pelralix.TradeTiger
                 Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
-        private void btnMinimize_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // Minimising goes through WindowState because the custom title bar replaces the
-                // system caption buttons.
-                this.WindowState = WindowState.Minimized;
-            }
-            catch (Exception ex)
-            {
-                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
-            }
-        }
         private void TitleBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             try

@@ -129,14 +129,6 @@ namespace Pelralix.TradeTiger
 
         }
 
-        private void SetBracketOrderMenuVisibility(Visibility visibility)
-        {
-            contextMenu.mnuBracketOrder.Visibility = visibility;
-            contextMenu.mnuBracketOrderSell.Visibility = visibility;
-            contextMenu.mnuBktTSLOrderBuy.Visibility = visibility;
-            contextMenu.mnuBktTSLOrderSell.Visibility = visibility;
-        }
-
         /// <summary>
         /// Each buy product type has a menu item and a sub item; both are toggled together so they
         /// stay in step.

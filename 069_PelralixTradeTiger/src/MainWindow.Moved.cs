@@ -97,6 +97,7 @@ namespace Pelralix.TradeTiger
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Input;
     using ActiproSoftware.Windows.Controls.Docking;
     using Global;
     using Links;
@@ -104,8 +105,9 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// Handlers and a helper that other left-out MainWindow pieces wire or call (MainWindow.48 wires the market-watch and
     /// strategy-watch menu handlers, MainWindow.71 the chart candlestick, study, period and format items, MainWindow.9 hides
-    /// the browsers' script errors, MainWindow.59 calls the news and corporate-action link handlers), moved here unchanged
-    /// from MainWindow.50, .70, .31, .68, .72 and .10, whose other members do not build yet.
+    /// the browsers' script errors, MainWindow.59 calls the news and corporate-action link handlers, MainWindow.9 wires the browser frame's key filter,
+    /// MainWindow.2 the minimise button, MainWindow.ReloadTabsPosition sets the bracket order menus' visibility), moved here
+    /// unchanged from MainWindow.50, .70, .31, .68, .72, .10, .41 and .3, whose other members do not build yet.
     /// </summary>
     public partial class MainWindow
     {
@@ -326,6 +328,43 @@ namespace Pelralix.TradeTiger
 
         private void News_Click(object sender, RoutedEventArgs e)
         {
+        }
+
+        private void SetBracketOrderMenuVisibility(Visibility visibility)
+        {
+            contextMenu.mnuBracketOrder.Visibility = visibility;
+            contextMenu.mnuBracketOrderSell.Visibility = visibility;
+            contextMenu.mnuBktTSLOrderBuy.Visibility = visibility;
+            contextMenu.mnuBktTSLOrderSell.Visibility = visibility;
+        }
+
+        private void btnMinimize_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Minimising goes through WindowState because the custom title bar replaces the
+                // system caption buttons.
+                this.WindowState = WindowState.Minimized;
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Ctrl+L is swallowed inside the browser frame so it does not reach the hosted page. All
+        /// other keys pass through.
+        /// </summary>
+        private void BrowserFrame_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (ModifierKeys.Control == Keyboard.Modifiers)
+            {
+                if (Key.L == e.Key)
+                {
+                    e.Handled = true;
+                }
+            }
         }
     }
 }
