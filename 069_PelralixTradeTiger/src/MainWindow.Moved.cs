@@ -103,11 +103,12 @@ namespace Pelralix.TradeTiger
     using Links;
 
     /// <summary>
-    /// Handlers and a helper that other left-out MainWindow pieces wire or call (MainWindow.48 wires the market-watch and
+    /// Handlers and helpers that other left-out MainWindow pieces wire or call (MainWindow.48 wires the market-watch and
     /// strategy-watch menu handlers, MainWindow.71 the chart candlestick, study, period and format items, MainWindow.9 hides
-    /// the browsers' script errors, MainWindow.59 calls the news and corporate-action link handlers, MainWindow.9 wires the browser frame's key filter,
-    /// MainWindow.2 the minimise button, MainWindow.ReloadTabsPosition sets the bracket order menus' visibility), moved here
-    /// unchanged from MainWindow.50, .70, .31, .68, .72, .10, .41 and .3, whose other members do not build yet.
+    /// the browsers' script errors and wires their key filter, MainWindow.59 calls the news and corporate-action link
+    /// handlers, MainWindow.2 wires the minimise button, MainWindow.ReloadTabsPosition sets the bracket order menus'
+    /// visibility), moved here unchanged from MainWindow.50, .70, .31, .68, .72, .10, .41 and .3, whose other members do not
+    /// build yet.
     /// </summary>
     public partial class MainWindow
     {
