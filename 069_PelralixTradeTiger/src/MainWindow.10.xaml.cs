@@ -84,20 +84,6 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Reference.LogToFile("CreateWebWindowPostNow: " + ex.ToString());
             }
         }
-        /// <summary>
-        /// Ctrl+L is swallowed inside the browser frame so it does not reach the hosted page. All
-        /// other keys pass through.
-        /// </summary>
-        private void BrowserFrame_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
-        {
-            if (ModifierKeys.Control == Keyboard.Modifiers)
-            {
-                if (Key.L == e.Key)
-                {
-                    e.Handled = true;
-                }
-            }
-        }
         private void TermsAndConditions_Click(object sender, RoutedEventArgs e)
         {
             try
@@ -157,10 +143,6 @@ namespace Pelralix.TradeTiger
         private void SNCDEX_Click(object sender, RoutedEventArgs e)
         {
             WebLinks.OpenLinkInNewWindow(this, WebLinks.LinkNCDEXBhavCopy, "", WebLinks.OpenNewWindow);
-        }
-        private void CorporateAction_Click(object sender, RoutedEventArgs e)
-        {
-            WebLinks.OpenLinkInNewWindow(this, WebLinks.LinkCorporate, "Corporate Action", WebLinks.OpenSecure);
         }
         private void LMF_Click(object sender, RoutedEventArgs e)
         {
@@ -553,9 +535,6 @@ namespace Pelralix.TradeTiger
         {
         }
         private void Announcements_Click(object sender, RoutedEventArgs e)
-        {
-        }
-        private void News_Click(object sender, RoutedEventArgs e)
         {
         }
         private void SUpdationProcedure_Click(object sender, RoutedEventArgs e)
