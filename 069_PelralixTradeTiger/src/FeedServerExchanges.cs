@@ -1,4 +1,5 @@
 using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -53,7 +54,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error("FeedServerExchanges.FeedServerExchanges() exception: " + ex.ToString());
+                Global.ErrorLogger.Error("FeedServerExchanges.FeedServerExchanges() exception: " + ex.ToString());
             }
         }
 
@@ -81,7 +82,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex.ToString());
+                Global.ErrorLogger.Error(ex.ToString());
             }
         }
 
@@ -99,7 +100,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex.ToString());
+                Global.ErrorLogger.Error(ex.ToString());
             }
         }
 
@@ -114,7 +115,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex.ToString());
+                Global.ErrorLogger.Error(ex.ToString());
             }
         }
 
@@ -139,7 +140,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex.ToString());
+                Global.ErrorLogger.Error(ex.ToString());
             }
         }
 
@@ -159,7 +160,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex.ToString());
+                Global.ErrorLogger.Error(ex.ToString());
             }
         }
         /// <summary>
@@ -172,7 +173,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Global.Constants.LastFocusedMarketWatch.IsEqualsIgnoreCase(Global.Constants.CustomMarketWatchTag))
+                if (Global.Constants.LastFocusedMarketWatch.EqualsIgnoreCase(Global.Constants.CustomMarketWatchTag))
                 {
                     if (DicMarketWatchCollection.Count > 0)
                     {
@@ -187,7 +188,7 @@ namespace Pelralix.TradeTiger
                 // A new watchlist is created when nothing is focused, none exist, only spotlight
                 // watchlists exist, or the spotlight is focused, so scrips never land in the
                 // spotlight through this path.
-                if (Global.Constants.LastFocusedMarketWatch.Length == 0 || DicMarketWatchCollection.Count == 0 || DicMarketWatchCollection.Keys.Where(IsWatchListNotSpotlight).FirstOrDefault() == null || Global.Constants.LastFocusedMarketWatch.IsEqualsIgnoreCase(Global.Constants.SpotlightTag))
+                if (Global.Constants.LastFocusedMarketWatch.Length == 0 || DicMarketWatchCollection.Count == 0 || DicMarketWatchCollection.Keys.Where(IsWatchListNotSpotlight).FirstOrDefault() == null || Global.Constants.LastFocusedMarketWatch.EqualsIgnoreCase(Global.Constants.SpotlightTag))
                 {
                     MainWindow.mainWindow.CreateNewWatchList();
                 }
@@ -205,7 +206,7 @@ namespace Pelralix.TradeTiger
                 // The default tag is not itself a dictionary key; it resolves to the default tag
                 // plus the highest numbered non-spotlight watchlist. Max() requires at least one
                 // such watchlist, which the creation step above is meant to provide.
-                if (Global.Constants.LastFocusedMarketWatch.IsEqualsIgnoreCase(Global.Constants.DefaultMarketWatchTag))
+                if (Global.Constants.LastFocusedMarketWatch.EqualsIgnoreCase(Global.Constants.DefaultMarketWatchTag))
                 {
                     int index = DicMarketWatchCollection.Keys.Where(IsNotSpotlightMarketWatch).Select(GetNotSpotlightMarketWatchName).Max();
                     Global.Constants.LastFocusedMarketWatch = Global.Constants.DefaultMarketWatchTag + index;
@@ -222,11 +223,11 @@ namespace Pelralix.TradeTiger
                     // message is shown instead of a non-positive count.
                     if (min > 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.ShowConfirmation("Scrip limit exceeds by " + min + ". Hence, Scrip(s) will not be added in Watchlist.\n\n\nOnly Spotlight window accepts more than " + Global.Constants.MarketWatchScripLimit, Global.Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.Show("Scrip limit exceeds by " + min + ". Hence, Scrip(s) will not be added in Watchlist.\n\n\nOnly Spotlight window accepts more than " + Global.Constants.MarketWatchScripLimit, Global.Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.ShowConfirmation("Watchlist limit exceeded, hence this Scrip would not be added.\nOnly Spotlight window accepts more than " + Global.Constants.MarketWatchScripLimit, Global.Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.Show("Watchlist limit exceeded, hence this Scrip would not be added.\nOnly Spotlight window accepts more than " + Global.Constants.MarketWatchScripLimit, Global.Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     }
                     return;
                 }
@@ -245,7 +246,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex.ToString());
+                Global.ErrorLogger.Error(ex.ToString());
             }
         }
 
@@ -257,7 +258,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex.ToString());
+                Global.ErrorLogger.Error(ex.ToString());
             }
         }
 
@@ -275,7 +276,7 @@ namespace Pelralix.TradeTiger
             // empty sequence, so at least one non-spotlight watchlist must exist by this point.
             if (!DicMarketWatchCollection.ContainsKey(Global.Constants.LastFocusedMarketWatch))
             {
-                if (Global.Constants.LastFocusedMarketWatch.IsEqualsIgnoreCase(Global.Constants.CustomMarketWatchTag))
+                if (Global.Constants.LastFocusedMarketWatch.EqualsIgnoreCase(Global.Constants.CustomMarketWatchTag))
                 {
                     int index = DicMarketWatchCollection.Keys.Where(IsNotSpotlightMarketWatch).Select(GetNotSpotlightMarketWatchName).Max();
                     Global.Constants.LastFocusedMarketWatch = Global.Constants.DefaultMarketWatchTag + index;
@@ -322,12 +323,12 @@ namespace Pelralix.TradeTiger
                 if (mwc.marketWatchItems.Count < 50)
                 {
                     nextScripLimit = 50 - mwc.marketWatchItems.Count;
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.ShowConfirmation("Scrip limit exceeds the limit 50 by " + nextScripLimit + ". Hence, Scrip(s) will not be added in MarketWatch.\n\n\nWatch list limit exceeded, hence this Scrip would not be added.", "MarketWatch", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.Show("Scrip limit exceeds the limit 50 by " + nextScripLimit + ". Hence, Scrip(s) will not be added in MarketWatch.\n\n\nWatch list limit exceeded, hence this Scrip would not be added.", "MarketWatch", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 }
                 else
                 {
                     nextScripLimit = mwc.scripLimitForCMW - 50;
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.ShowConfirmation("Scrip limit exceeds the limit 50 by " + nextScripLimit + ". Scrip(s) will not be added in Cloud MarketWatch.\n\n\nMyRadar supports only up to 50 scrips.", "MarketWatch", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult confirm = CustomMessageBox.CustomMessageBox.Show("Scrip limit exceeds the limit 50 by " + nextScripLimit + ". Scrip(s) will not be added in Cloud MarketWatch.\n\n\nMyRadar supports only up to 50 scrips.", "MarketWatch", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 }
             }
         }
@@ -371,7 +372,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error("FeedServerExchanges.SendHeckylNewsEventSubscription():" + ex.ToString());
+                Global.ErrorLogger.Error("FeedServerExchanges.SendHeckylNewsEventSubscription():" + ex.ToString());
             }
         }
 
@@ -574,7 +575,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error("FeedServerExchanges.Reference_OnUnlockProcess() exception: " + ex.ToString());
+                Global.ErrorLogger.Error("FeedServerExchanges.Reference_OnUnlockProcess() exception: " + ex.ToString());
                 return false;
             }
         }
@@ -603,7 +604,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error("FeedServerExchanges.Reference_OnAddToMarketWatch() exception: " + ex.ToString());
+                Global.ErrorLogger.Error("FeedServerExchanges.Reference_OnAddToMarketWatch() exception: " + ex.ToString());
             }
         }
 
@@ -625,7 +626,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex);
+                Global.ErrorLogger.Error(ex);
             }
         }
 
@@ -639,7 +640,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Tracer.Error(ex);
+                Global.ErrorLogger.Error(ex);
             }
         }
     }

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteLog(string.Concat("ATCActivateStudyChartExceptionMessage", ex.Message, ex.StackTrace));
+				ErrorLog.WriteLog(string.Concat("ATCActivateStudyChartExceptionMessage", ex.Message, ex.StackTrace));
 			}
 		}
 
@@ -90,19 +90,19 @@ namespace Pelralix.TradeTiger
 			}
 			catch (IndexOutOfRangeException ex)
 			{
-				CrashLog.Reference.WriteLog(string.Concat("TickReceivedExceptionMessages", ex.ToString()));
+				ErrorLog.WriteLog(string.Concat("TickReceivedExceptionMessages", ex.ToString()));
 			}
 			catch (InvalidOperationException ex)
 			{
-				CrashLog.Reference.WriteLog(string.Concat("TickReceivedExceptionMessages", ex.ToString()));
+				ErrorLog.WriteLog(string.Concat("TickReceivedExceptionMessages", ex.ToString()));
 			}
 			catch (InvalidCastException ex)
 			{
-				CrashLog.Reference.WriteException(ex);
+				GlobalLogger.LogException(ex);
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteException(ex);
+				GlobalLogger.LogException(ex);
 			}
 		}
 
@@ -123,15 +123,15 @@ namespace Pelralix.TradeTiger
 			}
 			catch (InvalidOperationException ex)
 			{
-				CrashLog.Reference.WriteLog(string.Concat("TickReceivedExceptionMessages", ex.ToString()));
+				ErrorLog.WriteLog(string.Concat("TickReceivedExceptionMessages", ex.ToString()));
 			}
 			catch (InvalidCastException ex)
 			{
-				CrashLog.Reference.WriteException(ex);
+				GlobalLogger.LogException(ex);
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteException(ex);
+				GlobalLogger.LogException(ex);
 			}
 		}
 
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteException(ex);
+				GlobalLogger.LogException(ex);
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteLog(string.Concat("InitializeGraphSettingsExceptionMessage", ex.ToString()));
+				ErrorLog.WriteLog(string.Concat("InitializeGraphSettingsExceptionMessage", ex.ToString()));
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteException(ex);
+				GlobalLogger.LogException(ex);
 			}
 		}
 
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteLog(string.Concat("SerializeLast4TimeFramesException", ex.Message, "Class232_0_440", ex.StackTrace));
+				ErrorLog.WriteLog(string.Concat("SerializeLast4TimeFramesException", ex.Message, "Class232_0_440", ex.StackTrace));
 				return false;
 			}
 		}
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				CrashLog.Reference.WriteLog(string.Concat("InvokeGraphMethodException", ex.Message, ex.StackTrace));
+				ErrorLog.WriteLog(string.Concat("InvokeGraphMethodException", ex.Message, ex.StackTrace));
 			}
 		}
 	}
