@@ -541,30 +541,6 @@ namespace Pelralix.TradeTiger
 			}
 			return false;
 		}
-		internal void OpenXltOptionCalls(string callType)
-		{
-			try
-			{
-				// Each call builds a new window object and replaces the reference held in
-				// xltoptCalls.
-				xltoptCalls = new XltOptionCalls(callType);
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogException(StringTable.Get(7327), ex);
-			}
-		}
-		internal void CreateManagementDashboard()
-		{
-			try
-			{
-				mgtDashBoard = new Management_Dashboard();
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogException(StringTable.Get(7406), ex);
-			}
-		}
 		internal void OpenOptionCallGeneration(bool isNewCall)
 		{
 			try

@@ -1,0 +1,39 @@
+using System;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.XltOption;
+using StringTable = global::TradeTiger.StringTable;
+
+namespace Pelralix.TradeTiger
+{
+	/// <summary>
+	/// Members moved unchanged (tc23) out of the left-out TradeTigerClient.2.cs: the Xlt option calls and
+	/// management dashboard panes, which out MainWindow.57 opens through TradeTigerClient.Reference.
+	/// </summary>
+	public sealed partial class TradeTigerClient
+	{
+		internal void OpenXltOptionCalls(string callType)
+		{
+			try
+			{
+				// Each call builds a new window object and replaces the reference held in
+				// xltoptCalls.
+				xltoptCalls = new XltOptionCalls(callType);
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.LogException(StringTable.Get(7327), ex);
+			}
+		}
+		internal void CreateManagementDashboard()
+		{
+			try
+			{
+				mgtDashBoard = new Management_Dashboard();
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.LogException(StringTable.Get(7406), ex);
+			}
+		}
+	}
+}
