@@ -6,7 +6,7 @@ using StringTable = global::TradeTiger.StringTable;
 namespace Pelralix.TradeTiger
 {
 	/// <summary>
-	/// Members moved unchanged (tc23) out of the left-out TradeTigerClient.2.cs: the Xlt option calls and
+	/// Members moved unchanged out of the left-out TradeTigerClient.2.cs: the Xlt option calls and
 	/// management dashboard panes, which out MainWindow.57 opens through TradeTigerClient.Reference.
 	/// </summary>
 	public sealed partial class TradeTigerClient
