@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                             // are added without that check.
                                                             if (item.StudyName == "High")
                                                             {
-                                                                if (ConditionManager.LstInsideOperatorStudy.Count(study => study.StudyName == ScannerConstant.All) > 0)
+                                                                if (ConditionManager.LstInsideOperatorStudy.Count(study => study.StudyName == Constants.All) > 0)
                                                                 {
                                                                     lstLeftOperators.Add(item);
                                                                 }
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         {
                                             // High is added only if it is not already present, so
                                             // the list keeps unique names.
-                                            if (ConditionManager.LstInsideOperatorStudy.Count(study => study.StudyName == ScannerConstant.All) > 0 && ConditionEngine.OperatorList.Count(study => study.StudyName == "High") == 0)
+                                            if (ConditionManager.LstInsideOperatorStudy.Count(study => study.StudyName == Constants.All) > 0 && ConditionEngine.OperatorList.Count(study => study.StudyName == "High") == 0)
                                             {
                                                 var gannHiloItem = ConditionManager.GeneralList.Where(study => study.DisplayName == "High").FirstOrDefault();
                                                 ConditionEngine.OperatorList.Add(gannHiloItem);
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         }
 
                                         //Copying in another list to avoid double study
-                                        List<Study> lstStudy = ConditionManager.GeneralList.Where(study => study.DisplayName == ScannerConstant.High || study.DisplayName == ScannerConstant.Low).ToList<Study>();
+                                        List<Study> lstStudy = ConditionManager.GeneralList.Where(study => study.DisplayName == Constants.High || study.DisplayName == Constants.Low).ToList<Study>();
                                         // The price and volume style studies also get High and Low
                                         // as operands, except with Inside. Each is added only if
                                         // its name is absent.
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                                 // than once.
                                                                 if (ConditionManager.LstInsideOperatorStudy.Count(item1 => item1.StudyName == item.InputParameters.StudyName) > 0)
                                                                 {
-                                                                    var isTrue = ConditionManager.GeneralList.Where(Study => Study.DisplayName == ScannerConstant.High).FirstOrDefault();
+                                                                    var isTrue = ConditionManager.GeneralList.Where(Study => Study.DisplayName == Constants.High).FirstOrDefault();
                                                                     ConditionManager.FilteredOperands.Add(isTrue);
                                                                     continue;
                                                                 }
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                                 {
                                                                     // Remove returns false when High is absent, so this
                                                                     // is fine to repeat on every pass.
-                                                                    var isHighRemoved = ConditionManager.FilteredOperands.Remove(ConditionManager.GeneralList.Where(Study => Study.DisplayName == ScannerConstant.High).FirstOrDefault());
+                                                                    var isHighRemoved = ConditionManager.FilteredOperands.Remove(ConditionManager.GeneralList.Where(Study => Study.DisplayName == Constants.High).FirstOrDefault());
                                                                     continue;
                                                                 }
                                                             }

@@ -1,14 +1,11 @@
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
-    /// Study names the operand lists of ScannerConditionDetWnd.2 look up by DisplayName (beside the literal "High" the
-    /// same method compares with); each is valued by its name.
+    /// The custom study's name, which the operand lists of ScannerConditionDetWnd.2 look up by DisplayName; it is
+    /// valued by its name (High, Low and All are Constants').
     /// </summary>
     public static partial class ScannerConstant
     {
-        public const string High = "High";
-        public const string Low = "Low";
-        public const string All = "All";
         public const string Custom = "Custom";
     }
 }
