@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.OrderReport
   /// Builds a market order that closes the selected report row and passes it to Del; one instance
   /// is shared per menu option, so row and customer data are set before each Execute.
   /// </summary>
-  public class TrailingSquareOff : IExecute
+  public partial class TrailingSquareOff : IExecute
   {
     public Action<Tuple<bool, string, IOrder>> OnErrorOrder;
 
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         if (this.RptName == ReportsName.PositionSummary)
         {
-            newOrder.TradingSymbol = Row[ReportColumnIndex.ScripCode].ToString();
+            newOrder.SetScripName(Row[ReportColumnIndex.ScripCode].ToString());
             newOrder.CustomerID = this.CustomerID;
             newOrder.S2kID = this.S2kID;
             // Signed quantity: positive means a long position, closed by selling; zero or negative
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.OrderReport
         }
         else
         {
-            newOrder.TradingSymbol = Row[ReportColumnIndex.SecurityName].ToString();
+            newOrder.SetScripName(Row[ReportColumnIndex.SecurityName].ToString());
             // Overwritten just below by the sign of DpQty.
             newOrder.BuySell = BuySellType.Sell;
             newOrder.CustomerID = Row[ReportColumnIndex.CustomerID].ToString();

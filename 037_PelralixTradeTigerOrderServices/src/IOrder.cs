@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.OrderServices
     /// Full order contract combining customer, detail and tracking data; INotifyPropertyChanged
     /// lets bound Windows Forms controls refresh when a field changes.
     /// </summary>
-    public interface IOrder: ICustomer, IOrderDetail, ITracking, INotifyPropertyChanged, ICloneable
+    public partial interface IOrder: ICustomer, IOrderDetail, ITracking, INotifyPropertyChanged, ICloneable
     {
         //Margin    
         IMargin RiskMargin { get; set; }

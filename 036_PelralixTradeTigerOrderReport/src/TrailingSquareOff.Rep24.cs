@@ -1,0 +1,14 @@
+namespace Pelralix.TradeTiger.OrderReport
+{
+    public partial class TrailingSquareOff
+    {
+        /// <summary>
+        /// The label texts that CreateOrder reads. No file gives their text, so each holds its own name,
+        /// as the order report's other keys do.
+        /// </summary>
+        private static class Strings
+        {
+            public const string Revoke = "Revoke";
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Pelralix.TradeTiger.OrderServices
+{
+    public partial class NFBracketTSLOrder
+    {
+        /// <summary>
+        /// IOrder.AvgPrice: the average price of the position this order closes (set by the square-off commands).
+        /// </summary>
+        public decimal AvgPrice { get; set; }
+    }
+}
