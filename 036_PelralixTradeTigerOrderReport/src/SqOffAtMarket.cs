@@ -57,12 +57,12 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                Exchange Part_Exch = CurrRow[OrderColumn.Exchange].ToString().GetExchangeType();
-                AdvOrderType Part_AdvOrdType = CurrRow[OrderColumn.AdvOrderType].ToString().GetAdvanceOrderType();
-                ProductType Part_PrdtType = CurrRow[OrderColumn.ScripCode].ToString().GetProductType(Part_Exch, false);
-                long Part_TradedQty = CurrRow[OrderColumn.TradedQty].ToLong();
-                OrderCurrentStatus Part_CurrStatus = CurrRow[OrderColumn.OrderCurrentStatus].ToString().Trim().ToOrderCurrentStatus();
-                OrderTrackStatus Part_TracStatus = CurrRow[OrderColumn.OrderTrackingStatus].ToString().Trim().ToOrderTrackingStatus();
+                Exchange Part_Exch = Utility.GetExchangeByCode(CurrRow[OrderColumn.Exchange].ToString());
+                AdvOrderType Part_AdvOrdType = Utility.GetAdvOrderType(CurrRow[OrderColumn.AdvOrderType].ToString());
+                ProductType Part_PrdtType = Utility.GetProductType(CurrRow[OrderColumn.ScripCode].ToString(), Part_Exch, false);
+                long Part_TradedQty = CurrRow[OrderColumn.TradedQty].ToString().ToLong();
+                OrderCurrentStatus Part_CurrStatus = Utility.GetOrdertatus(CurrRow[OrderColumn.OrderCurrentStatus].ToString().Trim());
+                OrderTrackStatus Part_TracStatus = Utility.GetOrderTrackStatus(CurrRow[OrderColumn.OrderTrackingStatus].ToString().Trim());
 
                 // A row that is Modified with no pending modify or cancel skips the status check
                 // entirely.
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                         
                     // Create Order Object
-                    IOrder OrderToSend = OrderUtil.CreateOrder(Part_Exch, Part_AdvOrdType, null, Part_PrdtType);
+                    IOrder OrderToSend = OrderFactory.GetOrderObject(Part_Exch, Part_AdvOrdType, null, Part_PrdtType);
 
                     OrderToSend.InstrumentIdentifier = CurrRow[OrderColumn.ScripCode].ToString().ToUpper();
                     OrderToSend.ScripName = CurrRow[OrderColumn.ScripName].ToString();
@@ -165,12 +165,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
 
                     OrderToSend.MarketType = CurrRow[OrderColumn.MarketType].ToString();
-                    OrderToSend.Price = SetLimitPrice;
+                    OrderToSend.OrderPrice = SetLimitPrice;
                     // This is a direct cast, so a DisclosedQty cell that is not a boxed int throws
                     // and is logged by the inner catch.
                     OrderToSend.DisclosedQty = (int)CurrRow[OrderColumn.DisclosedQty];
                     OrderToSend.Strategy = CurrRow[OrderColumn.Strategy].ToString();
-                    OrderToSend.TradedQty = CurrRow[OrderColumn.TradedQty].ToString();
+                    OrderToSend.ExecutedQty = CurrRow[OrderColumn.TradedQty].ToString();
 
                     if (Part_PrdtType == ProductType.CurrencyMargin && OrderUtil.IsMarketProduct(OrderToSend.ProductType))
                     {
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
 
                     OrderToSend.GroupName = CurrRow[OrderColumn.GroupName].ToString();
-                    OrderToSend.Validity = CurrRow[OrderColumn.Validity].ToString().GetOrderDuration();
+                    OrderToSend.Validity = Utility.GetOrderValidity(CurrRow[OrderColumn.Validity].ToString());
 
                     // A bracket order with GTD validity is sent as Day with no validity date; any
                     // other order keeps the row's validity and date.
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     else
                     {
-                        OrderToSend.Validity = CurrRow[OrderColumn.Validity].ToString().GetOrderDuration();
+                        OrderToSend.Validity = Utility.GetOrderValidity(CurrRow[OrderColumn.Validity].ToString());
                         OrderToSend.GTDDate = CurrRow[OrderColumn.ValidityDate].ToString();
                     }
 
@@ -226,19 +226,19 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         if (Constants.ApplicationUser == Constants.User.TradeTiger)
                         {
-                            OrderToSend.Channel = CurrRow[OrderColumn.Channel].ToString();
+                            OrderToSend.ChannelCode = CurrRow[OrderColumn.Channel].ToString();
                         }
                         else if (CurrRow[OrderColumn.Channel].ToString() == Constants.IGNITE)
                         {
-                            OrderToSend.Channel = Constants.IgniteChannelCode;
+                            OrderToSend.ChannelCode = Constants.IgniteChannelCode;
                         }
                         else if (CurrRow[OrderColumn.Channel].ToString().Equals(Constants.IGNITE) && CurrRow[OrderColumn.Channel].ToString().StartsWith(Constants.TRADINGVIEW + Constants.SEPRATOR))
                         {
-                            OrderToSend.Channel = CurrRow[OrderColumn.Channel].ToString();
+                            OrderToSend.ChannelCode = CurrRow[OrderColumn.Channel].ToString();
                         }
                         else
                         {
-                            OrderToSend.Channel = CurrRow[OrderColumn.Channel].ToString();
+                            OrderToSend.ChannelCode = CurrRow[OrderColumn.Channel].ToString();
                         }
 
                         // An order type that fails validation is dropped with no message.
