@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 order.Token = Convert.ToUInt32(dr[Config.Token]);
                 order.IID = Convert.ToDouble(dr[Config.LTP]);
                 order.CustomerID = CustomerID;
-                order.S2KID = S2kID;
+                order.S2kID = S2kID;
                 order.OrderType = Global.OrderType.Market;
                 // Adding follows the sign of the position: a long or flat position (0 or more)
                 // buys, a short one sells.

@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 order.Token = Convert.ToUInt32(dr[Config.Token]);
                 order.IID = Convert.ToDouble(dr[Config.LTP]);
                 order.CustomerID = CustomerID;
-                order.S2KID = S2kID;
+                order.S2kID = S2kID;
                 order.OrderType = Global.OrderType.Market;
                 var openQty = Convert.ToInt32(dr[Config.NetOpenPostion]);
                 // The absolute open quantity goes into DisclosedQty, e.g. net -75 gives 75 with a
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
 
                 order.ScripCode = Config.Cash;
-                order.OrderValidity = Global.OrderValidity.Day;
+                order.Validity = Global.OrderValidity.Day;
                 if (!dr[Config.TakeProfitLev].Equals(DBNull.Value))
                 {
                     order.TakeProfitLevel = Convert.ToInt32(dr[Config.TakeProfitLev]);
