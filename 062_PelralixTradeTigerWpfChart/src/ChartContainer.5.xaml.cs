@@ -390,11 +390,6 @@ namespace Pelralix.TradeTiger.WpfChart
             get { return this.parentToolWindow; }
             set { this.parentToolWindow = value; }
         }
-        public GraphKey GraphKey
-        {
-            get { return this.graphKey; }
-            set { this.graphKey = value; }
-        }
         public string ChartType
         {
             get { return this.strGraphKey; }

@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // The source collection is refreshed before it is rebound, so the grid shows
                 // current values.
-                chart.UpdateDataWindow(chart.dicDataWindow);                
+                chart.BuildDataDictionary(chart.dicDataWindow);                
                 gridData.IsEnabled = true;
                 // Setting ItemsSource to null first forces a rebind even when Values
                 // is the same collection instance.

@@ -1,0 +1,14 @@
+namespace Pelralix.TradeTiger.WpfChart
+{
+    /// <summary>
+    /// The translation the chart windows' exception logs pass their text through (DataWindow, TickListing: the failing
+    /// class's full name). No file holds a language table for these texts, so a text keeps its own words.
+    /// </summary>
+    public static partial class TradeTigerLanguage
+    {
+        public static string GetLanguageTranslation(string text)
+        {
+            return text;
+        }
+    }
+}
