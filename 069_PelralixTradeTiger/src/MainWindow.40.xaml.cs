@@ -27,22 +27,22 @@ namespace Pelralix.TradeTiger
             this.iu.OnSingleScripRemoved +=
                 new MarketWatchControl.OnSingleScripRemovedHanlder(mktWatchControl_OnSingleScripRemoved);
             this.iu.OnMultipleScripRemoved += new MarketWatchControl.OnMultipleScripRemovedHanlder(mktWatchControl_OnMultipleScripRemoved);
-            this.iu.OnMarketWatchBuySell += new MarketWatchControl.OnMarketWatchBuySellHanlder(mktWatchControl_OnMarketWatchBuySell);
+            this.iu.OnMarketWatchAction += new MarketWatchControl.OnMarketWatchBuySellHanlder(mktWatchControl_OnMarketWatchBuySell);
             this.iu.OnAddInMarketWatch += new MarketWatchControl.OnAddInMarketWatchHandler(mktWatchControl_OnAddInMarketWatch);
             this.iu.OnSingleScripAdded += new MarketWatchControl.OnSingleScripAddedHanlder(mktWatchControl_OnSingleScripAdded);
             this.iu.OnKeyPressedOnMarketWatch += new MarketWatchControl.OnKeyPressedOnMarketWatchHandler(mktWatchControl_OnKeyPressedOnMarketWatch);
 
-            this.iu.OnEnableDisabeMarketWatch +=
+            this.iu.OnEnableDisableOnMarketWatch +=
                 new MarketWatchControl.EnableDisableOnMarketWatch(mktWatchControl_OnEnableDisableOnMarketWatch);
-            this.iu.OnLoadScripShortCutKey += new MarketWatchControl.OnLoadScripShortCutHandler(mktWatchControl_OnLoadScripShortCutKey);
-            // The newer buy/sell event is routed to the same handler as OnMarketWatchBuySell, so
+            this.iu.OnLoadScripShortCut += new MarketWatchControl.OnLoadScripShortCutHandler(mktWatchControl_OnLoadScripShortCutKey);
+            // The newer buy/sell event is routed to the same handler as OnMarketWatchAction, so
             // both paths share one order flow.
-            this.iu.OnMarketWatchBuySellNew +=
+            this.iu.OnMarketWatchActionNew +=
                 new MarketWatchControl.OnMarketWatchBuySellHanlderNew(
                     mktWatchControl_OnMarketWatchBuySell);
             this.iu.OnScripAddedAfterSorting += new MarketWatchControl.OnScripAddedAfterSortingHanlder(mktWatchControl_OnScripAddedAfterSorting);
 
-            this.iu.OnExcelOrderEvent += new MarketWatchControl.OnExcelOrder(MktWatchControl_OnExcelOrder);
+            this.iu.OnExcelOrderPush += new MarketWatchControl.OnExcelOrder(MktWatchControl_OnExcelOrder);
         }
 
         private void OnDynamicNewsSymbolUpdated(Global.Constants.NewsNeventsModuleType newsType, MarketWatchItem mktWatchItem)
