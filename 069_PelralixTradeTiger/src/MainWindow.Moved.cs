@@ -107,8 +107,8 @@ namespace Pelralix.TradeTiger
     /// strategy-watch menu handlers, MainWindow.71 the chart candlestick, study, period and format items, MainWindow.9 hides
     /// the browsers' script errors and wires their key filter, MainWindow.59 calls the news and corporate-action link
     /// handlers, MainWindow.2 wires the minimise button, MainWindow.ReloadTabsPosition sets the bracket order menus'
-    /// visibility), moved here unchanged from MainWindow.50, .70, .31, .68, .72, .10, .41 and .3, whose other members do not
-    /// build yet.
+    /// visibility; MainWindow.19 fills the macro and IPO news panels), moved here unchanged from MainWindow.50, .70, .31, .68,
+    /// .72, .10, .41, .3 and .60, whose other members do not build yet.
     /// </summary>
     public partial class MainWindow
     {
@@ -338,6 +338,8 @@ namespace Pelralix.TradeTiger
             contextMenu.mnuBktTSLOrderBuy.Visibility = visibility;
             contextMenu.mnuBktTSLOrderSell.Visibility = visibility;
         }
+
+        public ToolWindow ToolWndMACRO, ToolWndIPO;
 
         private void btnMinimize_Click(object sender, RoutedEventArgs e)
         {

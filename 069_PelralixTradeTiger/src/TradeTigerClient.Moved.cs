@@ -187,6 +187,7 @@ namespace Pelralix.TradeTiger
 
         private Tick oTicker;
         public Pelralix.TradeTiger.StockBoard.UCStockBoard UcStockViewDashBoard;
+        public UCRelativeStrength UcRelativeStrength = null;
 
 
         public UCBulkOrderNew AdvanceBulkOrderWindow;

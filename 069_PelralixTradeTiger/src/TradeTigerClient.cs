@@ -74,7 +74,6 @@ namespace Pelralix.TradeTiger
         public UCStrategyWatch UCStrategyWat;
         public UCCommWatch UCCommWat;
         public UCCurrFundamentalWat UCCurrFundWatch;
-        public UCRelativeStrength UcRelativeStrength = null;
         private TopBarSettingWnd topBarSettingWindow;
         private TopBarControlNew topBarControlNew;
         private ResearchCallControl researchCallWindow;
