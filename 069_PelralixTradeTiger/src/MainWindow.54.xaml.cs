@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                CHU.A().CreateFOTurnOverSummaryWindow();
+                CHU.A().InitializeFOTurnOverSummaryWindow();
                 // Setting Owner keeps the window above the main window and closes it along with
                 // it.
                 CHU.A().FOTurnOverSummaryWindow.Owner = this;
