@@ -57,13 +57,13 @@ namespace Pelralix.TradeTiger.Chart
                 foreach (XltOptCall xltOptCall in CollectionViewSource.GetDefaultView(xltCallList))
                 {
                     // A null strategy skips the switch and goes straight to removal.
-                    if (xltOptCall.Strategy != null)
+                    if (xltOptCall.StrategyName != null)
                     {
                         // Names must match exactly, including case; any other text falls out of
                         // the switch and is removed. The status is read from a static member of
                         // XltOptCall chosen by strategy name, not from the call itself. All calls
                         // of one strategy are therefore kept or dropped together.
-                        switch (xltOptCall.Strategy)
+                        switch (xltOptCall.StrategyName)
                         {
                             case "Bullish call spread": if (XltOptCall.BcsCallStatus == Constants.TradeStatus.Open) continue; break;
                             case "Bearish put spread": if (XltOptCall.BpsCallStatus == Constants.TradeStatus.Open) continue; break;

@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			add
 			{
-				frmStudy.OnOpenAddScripHandler onOpenAddScripHandler = this.fj;
+				frmStudy.OnOpenAddScripHandler onOpenAddScripHandler = this.onOpenAddScrip;
 				frmStudy.OnOpenAddScripHandler onOpenAddScripHandler2;
 				do
 				{
@@ -98,13 +98,13 @@ namespace Pelralix.TradeTiger.Chart
 					// CompareExchange publishes the combined delegate only if the field still
 					// holds the snapshot taken above; if another thread changed it meanwhile, the
 					// loop retries with the newer value, so no concurrent subscription is lost.
-					onOpenAddScripHandler = global::System.Threading.Interlocked.CompareExchange<frmStudy.OnOpenAddScripHandler>(ref this.fj, value2, onOpenAddScripHandler2);
+					onOpenAddScripHandler = global::System.Threading.Interlocked.CompareExchange<frmStudy.OnOpenAddScripHandler>(ref this.onOpenAddScrip, value2, onOpenAddScripHandler2);
 				}
 				while (onOpenAddScripHandler != onOpenAddScripHandler2);
 			}
 			remove
 			{
-				frmStudy.OnOpenAddScripHandler onOpenAddScripHandler = this.fj;
+				frmStudy.OnOpenAddScripHandler onOpenAddScripHandler = this.onOpenAddScrip;
 				frmStudy.OnOpenAddScripHandler onOpenAddScripHandler2;
 				do
 				{
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.Chart
 					frmStudy.OnOpenAddScripHandler value2 = (frmStudy.OnOpenAddScripHandler)global::System.Delegate.Remove(onOpenAddScripHandler2, value);
 					// Same lock-free retry as in add; Delegate.Remove returns null once the last
 					// handler is gone, leaving the field null rather than an empty delegate.
-					onOpenAddScripHandler = global::System.Threading.Interlocked.CompareExchange<frmStudy.OnOpenAddScripHandler>(ref this.fj, value2, onOpenAddScripHandler2);
+					onOpenAddScripHandler = global::System.Threading.Interlocked.CompareExchange<frmStudy.OnOpenAddScripHandler>(ref this.onOpenAddScrip, value2, onOpenAddScripHandler2);
 				}
 				while (onOpenAddScripHandler != onOpenAddScripHandler2);
 			}
