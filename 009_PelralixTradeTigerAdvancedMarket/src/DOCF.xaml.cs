@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     // Throws when lbExchange has no selection or no setting matches that segment;
                     // the catch below only logs it.
                     ConditionName item = docfSetting.Where(t => t.MkSegment == ((DOCFSetting)lbExchange.SelectedItem).MkSegment).FirstOrDefault().ConditionName[index];
-                    item.IsCheck = !item.IsCheck;
+                    item.IsSelected = !item.IsSelected;
                 }
             }
             catch (Exception ex)
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     if (ds != null && lb != null)
                     {
                         // A SelectedIndex of -1 throws here and UpdateCondition is skipped.
-                        ds.FirstOrDefault().ConditionName[lb.SelectedIndex].IsCheck = !ds.FirstOrDefault().ConditionName[lb.SelectedIndex].IsCheck;
+                        ds.FirstOrDefault().ConditionName[lb.SelectedIndex].IsSelected = !ds.FirstOrDefault().ConditionName[lb.SelectedIndex].IsSelected;
                     }
                     UpdateCondition();
                 }

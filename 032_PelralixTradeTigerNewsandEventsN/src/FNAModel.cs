@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// and source.
     /// </summary>
     [Serializable]
-    public class FNAModel : INotifyPropertyChanged
+    public partial class FNAModel : INotifyPropertyChanged
     {
         /// <summary>
         /// The event is excluded from serialization so subscribers such as views are not serialized

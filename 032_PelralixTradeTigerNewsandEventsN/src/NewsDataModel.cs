@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
    /// collection, not from this wrapper.
    /// </summary>
    [Serializable]
-   public class NewsNEventsModel<T>
+   public partial class NewsNEventsModel<T>
     where T : class, global::System.ComponentModel.INotifyPropertyChanged
    {
        [field: NonSerialized]
