@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.AdminReport
     /// Event data for opening an administrative report. Every field is an independent string that
     /// starts as null and is never checked, so a handler must cope with any of them being unset.
     /// </summary>
-    public class AdminEventArgs : EventArgs
+    public partial class AdminEventArgs : EventArgs
     {
 
         #region Declarations

@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                ShowMessage("cmbCustomer_KeyDown - Exception" + Environment.NewLine + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.OnNewMessage(this, "cmbCustomer_KeyDown - Exception" + Environment.NewLine + ex.Message + ex.StackTrace);
             }
         }
 
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                ShowMessage("UpdateAdminReport - Exception" + Environment.NewLine + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.OnNewMessage(this, "UpdateAdminReport - Exception" + Environment.NewLine + ex.Message + ex.StackTrace);
             }
         }
         #endregion

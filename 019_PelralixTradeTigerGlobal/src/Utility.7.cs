@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Global
     /// Plain holder for one connection server. The port is kept as a string, so callers must parse
     /// it before opening a socket.
     /// </summary>
-    public class ProxySet
+    public partial class ProxySet
     {
         #region "Variables"
 

@@ -216,6 +216,7 @@ namespace DevExpress.Xpf.Grid
         public TableViewHitInfo CalcHitInfo(DependencyObject d) => new TableViewHitInfo(this, d);
 
         public int GetRowHandleByMouseEventArgs(MouseEventArgs e) => CalcHitInfo(e.OriginalSource as DependencyObject).RowHandle;
+        public ColumnBase GetColumnByMouseEventArgs(MouseEventArgs e) => CalcHitInfo(e.OriginalSource as DependencyObject).Column;
         public int GetRowHandleByTreeElement(DependencyObject d) => CalcHitInfo(d).RowHandle;
         public FrameworkElement GetRowElementByMouseEventArgs(MouseEventArgs e) => null;
         public FrameworkElement GetRowElementByTreeElement(DependencyObject d) => null;

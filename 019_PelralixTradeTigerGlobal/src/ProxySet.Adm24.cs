@@ -1,0 +1,19 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Members of ProxySet that ProxySettings (SetServerReconnect, GetServers) reads from the server
+    /// the load balancer picked, written from those callers: the address, port and multicast value
+    /// it copies into FeedServerIP/FeedServerPort/MCastIP and TradeServerIP/TradeServerPort/MCastPort.
+    /// </summary>
+    public partial class ProxySet
+    {
+        /// <summary>The picked server's address (null when none was given).</summary>
+        public string ActIP { get; set; }
+
+        /// <summary>The picked server's port, as text (ProxySettings keeps ports as strings).</summary>
+        public string ActName { get; set; }
+
+        /// <summary>The picked server's multicast value: the address for a feed server, the port (as text) for a trade server.</summary>
+        public string ActMCast { get; set; }
+    }
+}
