@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Log("Error", ex.GetMessage() + "--" + ex.GetDebugDetails());
+                GeneralEvents.Reference.Log("Error", ex.Message + "--" + ex.StackTrace);
             }
         }
 
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Log("Error", ex.GetMessage() + "--" + ex.GetDebugDetails());
+                GeneralEvents.Reference.Log("Error", ex.Message + "--" + ex.StackTrace);
             }
         }
         #endregion
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Log("Error", ex.GetMessage() + "--" + ex.GetDebugDetails());
+                GeneralEvents.Reference.Log("Error", ex.Message + "--" + ex.StackTrace);
             }
         }
 
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Log("Error", ex.ToString() + ex.GetDebugDetails());
+                GeneralEvents.Reference.Log("Error", ex.ToString() + ex.StackTrace);
             }
         }
 
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Log("Error", ex.GetMessage() + "--" + ex.GetDebugDetails());
+                GeneralEvents.Reference.Log("Error", ex.Message + "--" + ex.StackTrace);
             }
 
             return true;
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Log("Error", ex.GetMessage() + "--" + ex.GetDebugDetails());
+                GeneralEvents.Reference.Log("Error", ex.Message + "--" + ex.StackTrace);
             }
 
             return orderList;

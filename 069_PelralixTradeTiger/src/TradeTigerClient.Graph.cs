@@ -136,9 +136,9 @@ namespace Pelralix.TradeTiger
                 {
                     GraphContainer tempContainer;
                     tempContainer = this.FeedServerExchanges.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
-                    if (tempContainer.IsNotNull())
+                    if (tempContainer != null)
                     {
-                        mode = tempContainer.Mode;
+                        mode = tempContainer.ChartMode;
                         try
                         {
                             // Dispatcher.Invoke runs the request on the UI thread and blocks the
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
                   // A missing entry here throws, because there is no null check and no surrounding
                   // catch.
                   var tContainer2 = this.FeedServerExchanges.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
-                mode = tContainer2.Mode;
+                mode = tContainer2.ChartMode;
                 // Re-applies the container's tool list before the data request, so the drawing
                 // tools match the reopened tab.
                 GraphController.AddAndRemoveTools(tContainer2.lstTools);
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger
                     }
                     // Scanner charts are switched to the Daily2Min interval before the request is
                     // re-sent.
-                    if (item.Value.Mode == Chart.WinFormChartConstant.Mode.IgniteScan) 
+                    if (item.Value.ChartMode == Chart.WinFormChartConstant.Mode.IgniteScan) 
                     {
                         item.Value.GraphInterval = Chart.WinFormChartConstant.Mode.Daily2Min;
                     }
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
                     // The key is passed as the graph name so the response goes back to the same
                     // chart. Any exception stops the loop for the charts that remain and is only
                     // logged.
-                    SendGraphRequest(item.Value.ScripInfo.TScrip, item.Value.ScripInfo.ExchCode, false, item.Key, item.Value.ScripInfo, item.Value.ChartDataInfo, false, false, false, item.Value.Mode.ToString(), false, false, null, false);
+                    SendGraphRequest(item.Value.ScripInfo.TScrip, item.Value.ScripInfo.ExchCode, false, item.Key, item.Value.ScripInfo, item.Value.ChartDataInfo, false, false, false, item.Value.ChartMode.ToString(), false, false, null, false);
                 }
             }
             catch (Exception ex)

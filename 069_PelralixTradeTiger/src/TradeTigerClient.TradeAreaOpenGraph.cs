@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger
                     {
                         // tempContainer is read inside the lambda, so a null container throws
                         // there and reaches the outer catch.
-                        SendGraphRequest(thcalls, pType, tempContainer.Mode);
+                        SendGraphRequest(thcalls, pType, tempContainer.ChartMode);
                     }));
                 }
                 catch (InvalidOperationException ex)
