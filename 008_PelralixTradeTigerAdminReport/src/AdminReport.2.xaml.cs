@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ee)
             {
-                IsLog("Method Name:AdminReportRep:GetOrderPriorityFromStruct()" + ee.Message + ee.StackTrace);
+                LogError("Method Name:AdminReportRep:GetOrderPriorityFromStruct()" + ee.Message + ee.StackTrace);
                 // On failure the caller receives an empty string, never null.
                 return string.Empty;
             }
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                IsLog("Method Name:AdminReportRep:BindActiveOrderRows()" + ex.Message + ex.StackTrace);
+                LogError("Method Name:AdminReportRep:BindActiveOrderRows()" + ex.Message + ex.StackTrace);
             }
         }
         #endregion
