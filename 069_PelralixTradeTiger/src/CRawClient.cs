@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             if (e.ToString() == Constants.ServerDisconn)
             {
                 var client = TradeTigerClient.Reference;
-                if (client.FeedServer.PrimClient.IsNetworkAvailable)
+                if (Constants.IsNetworkAvailable)
                 {
                     if (client.IsValidRefreshSession)
                     {
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger
                     // A clean close (NOERROR) never triggers a request reconnect. Counting starts
                     // at 0 and the check is "<= 3", so up to four retries occur before the fifth
                     // failure reports a failed connection.
-                    if (disSckEvtArgs != Constants.SocketErrorCode.NOERROR && client.FeedServer.PrimClient.IsNetworkAvailable && Constants.IsNetworkAvailable && !Constants.IsValidDisconnection)
+                    if (disSckEvtArgs != Constants.SocketErrorCode.NOERROR && Constants.IsNetworkAvailable && Constants.IsNetworkAvailable && !Constants.IsValidDisconnection)
                     {
                         // When the session is not valid and the count is still 3 or less, neither
                         // branch runs and nothing is reported.
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger
                         CallBacks.UpdateStatusBar(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.REQ_Connected_3);
                         client.ReconnectCount = 0;
                     }
-                    else if (client.FeedServer.PrimClient.IsNetworkAvailable)
+                    else if (Constants.IsNetworkAvailable)
                     {
                         // The counter is raised after a 2-second pause. The retry runs only while
                         // the count is at most 3 and the session is valid; reaching 3 is logged as

@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger
                 {
                     MessengerHeader objMsgHeader = new MessengerHeader();
 
-                    objMsgHeader.objOrderReport = objOrderBook;
+                    objMsgHeader.Header = objOrderBook;
                     objMsgHeader.ReqParam = strTranCode;
                     // The response address reuses the TradeVolume string built above.
                     objMsgHeader.ResAddress = objOrderBook.TradeVolume;

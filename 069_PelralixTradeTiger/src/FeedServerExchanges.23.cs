@@ -174,19 +174,19 @@ namespace Pelralix.TradeTiger
                     if (advanceOptionChainControl.kcallvcallputpair.ContainsKey(Convert.ToInt32(scripList[scripIndex].Token)))
                     {
                         var dualScrip = new AdvanceOptionChainControl.dualScrip();
-                        dualScrip.CallExchange = scripList[scripIndex].Exchange;
-                        dualScrip.CallToken = scripList[scripIndex].Token;
-                        dualScrip.CeScripName = scripList[scripIndex].Name;
-                        CallPutPair callPutPair;
+                        dualScrip.exchangeName = scripList[scripIndex].Exchange;
+                        dualScrip.scripCode1 = scripList[scripIndex].Token;
+                        dualScrip.scripName1 = scripList[scripIndex].ScripName;
+                        CCOmmon.CallPutPair callPutPair;
                         // ContainsKey above guarantees the key exists, so TryGetValue fills
                         // callPutPair here.
                         advanceOptionChainControl.kcallvcallputpair.TryGetValue(Convert.ToInt32(scripList[scripIndex].Token), out callPutPair);
-                        dualScrip.PeScripName = callPutPair.putscripname;
+                        dualScrip.scripName2 = callPutPair.putscripname;
                         callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].Token)];
-                        dualScrip.PutToken = callPutPair.PutToken.ToString();
+                        dualScrip.scripCode2 = callPutPair.PutToken.ToString();
                         dualScrip.IsFromPortfolio = false;
                         callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].Token)];
-                        dualScrip.StrikePrice = callPutPair.StrikePrice;
+                        dualScrip.strikeprice = callPutPair.StrikePrice;
                         dualScrips.Add(dualScrip);
                     }
                 }

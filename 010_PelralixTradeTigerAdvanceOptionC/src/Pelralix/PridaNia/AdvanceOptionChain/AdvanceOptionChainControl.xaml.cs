@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         /// <summary>
         /// Holds two scrip code and name pairs with a shared exchange, lot size and strike.
         /// </summary>
-        public class dualScrip
+        public partial class dualScrip
         {
             #region PROPERTIES
 
