@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // value clears the validity date instead.
                         if (Convert.ToString(e.Value).Trim() == EQConstants.CALL.ToUpper())
                         {
-                            var dates = ExpiryDates();
+                            var dates = GetValidExpiryDates();
 
                             // Check the condition of expirydate null == true
                             //else condition set expirydate as the next date

@@ -42,14 +42,14 @@ namespace Pelralix.TradeTiger.Order
                     this.jq.Items.Add(Strings.Get(44018));
                     // The extra product type is offered only for new orders that are not of trade
                     // type SQF.
-                    if (this.gw.TradeType != Constants.OrderTradeType.SQF && this.gw.NewStatus == Constants.NewOrderStatus.New)
+                    if (this.gw.TradeType != Constants.OrderTradeType.SQF && this.gw.NewOrderStatus == Constants.NewOrderStatus.New)
                     {
                         this.jq.Items.Add(Strings.Get(51945));
                     }
                     this.jq.SelectedIndex = 0;
                     // For a CF order, the earlier product type and GTD date are restored after the
                     // default selection.
-                    if (this.gw.OrderStatus == Constants.OrderType.CF)
+                    if (this.gw.OrderType == Constants.OrderType.CF)
                     {
                         this.jq.SelectedItem = this.gw.ProductType;
                         if (this.gw.ProductType == Strings.Get(44018) && !string.IsNullOrEmpty(this.gw.GTDDate))
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Order
                     this.jq.SelectedIndex = 0;
                     // Each early return leaves the default selection in place when there is not
                     // enough stored data to restore a GTD date.
-                    if (this.gw.OrderStatus != Constants.OrderType.CF)
+                    if (this.gw.OrderType != Constants.OrderType.CF)
                     {
                         return;
                     }
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Order
                     this.jt.Visibility = Visibility.Collapsed;
                     this.js.Visibility = Visibility.Collapsed;
                     this.jq.SelectedIndex = 0;
-                    if (this.gw.OrderStatus != Constants.OrderType.CF)
+                    if (this.gw.OrderType != Constants.OrderType.CF)
                     {
                         return;
                     }
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.Order
         {
             // An OF order clears its AMO fields. Any other status clears the standard order
             // fields.
-            if (this.gw.OrderStatus == Constants.OrderType.OF)
+            if (this.gw.OrderType == Constants.OrderType.OF)
             {
                 this.ClearAMODetails();
             }

@@ -1,0 +1,28 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Members of OrderInfo that the order window (OrderControl.6 and .13) reads and sets and no piece
+    /// held; each has the type its uses give.
+    /// </summary>
+    public partial class OrderInfo
+    {
+        /// <summary>The quantity a square-off may take (OrderControl.6's Checksquaredoff subtracts the
+        /// held and the entered quantity from it).</summary>
+        public int AllowedQuantity { get; set; }
+
+        /// <summary>The quantity on hold (Checksquaredoff asks for a confirmation only when it is
+        /// above zero).</summary>
+        public int HoldQuantity { get; set; }
+
+        /// <summary>The order's start date as text, compared with Constants.OrderFromDate.</summary>
+        public string FromDate { get; set; }
+
+        /// <summary>The validity date and time texts, both set to Constants.ValidityDaiFormat for a
+        /// day order.</summary>
+        public string ValidityDate { get; set; }
+        public string ValidityTime { get; set; }
+
+        /// <summary>The order's mode text; OrderControl.13 compares it with a string-table entry.</summary>
+        public string Mode { get; set; }
+    }
+}
