@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             // type clears Days.
                             if (Convert.ToString(e.Value).ToLower() == UIStaticDefaultValue.GTDOrder.ToLowerInvariant())
                             {
-                                Tuple<DateTime?, DateTime?> eqTimeFrame = GetExchangeAndServerTimeframe();
+                                Tuple<DateTime?, DateTime?> eqTimeFrame = GetValidExpiryDates();
                                 gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MinGTDDate,
                                     eqTimeFrame.Item1.HasValue ? eqTimeFrame.Item1.Value : DateTime.Now.AddDays(1d));
                                 gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MaxGTDDate,
