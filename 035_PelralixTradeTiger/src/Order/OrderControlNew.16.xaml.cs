@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.Order
                     case Exchange.NCM:
                     case Exchange.BCM:
                         // Commodity segments use a fixed step of 0.05 instead of the scrip's tick.
-                        Diff = ConvertToDecimal("0.05");
+                        Diff = Global.Utility.ConvertToDecimal("0.05");
                         if ((CurrentOrder.OrderPrice % Diff) != 0)
                         {
                             return Tuple.Create(false, "Price should be in multiples of 5000 paisa.", cg as UIElement);
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OrderLibrary.LogException(GeneralEvents.Reference, "Price Validation exception", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
+                GeneralEvents.Reference.LogException("Price Validation exception", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
             }
 
             // Also reached for exchanges not listed in the switch, which are accepted without a
@@ -146,16 +146,16 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (OrderLibrary.GetLoginUserType() == Constants.User.LIVE)
+                if (Constants.MyUser == Constants.User.LIVE)
                 {
                     // The calculator needs both a scrip and a quantity. Otherwise an info box is
                     // shown and focus goes to whichever input is missing, scrip first.
-                    if (string.IsNullOrEmpty(CurrentOrder.ScripToken)
+                    if (string.IsNullOrEmpty(CurrentOrder.ScripCode)
                         || CurrentOrder.Quantity == 0)
                     {
 
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
-                        if (string.IsNullOrEmpty(CurrentOrder.ScripToken))
+                        if (string.IsNullOrEmpty(CurrentOrder.ScripCode))
                         {
                             SetFocusOnScrip();
                         }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Order
                             exchange = rExchange,
                             buy_sell = CurrentOrder.BuySell.ToString(),
                             qty = CurrentOrder.Quantity,
-                            token = CurrentOrder.ScripToken
+                            token = CurrentOrder.ScripCode
                         });
 
                         TSOrderHandler.SendBrokerageCalculatorRequestNew(GeneralEvents.Reference, objLstBrokrage, Constants.BrowserOption.IndipendentOption, null);
@@ -196,13 +196,13 @@ namespace Pelralix.TradeTiger.Order
                     // was actually sent.
                     UATModuleOpenTracker uATModuleOpenTracker = new UATModuleOpenTracker(TTUserTracking.BrokerageCalculator);
                     uATModuleOpenTracker.LayoutName = "";
-                    LogOpenReportTrackingDetails(uATModuleOpenTracker);
+                    UATLogger.Log(uATModuleOpenTracker);
 
                 }
             }
             catch (Exception ex)
             {
-                OrderLibrary.LogException(GeneralEvents.Reference, "Event process cmbLookUpEditScript_KeyDown", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
+                GeneralEvents.Reference.LogException("Event process cmbLookUpEditScript_KeyDown", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
             }
         }
 
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OrderLibrary.LogException(GeneralEvents.Reference, "Event process txtSellCredit_Click", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
+                GeneralEvents.Reference.LogException("Event process txtSellCredit_Click", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
             }
         }
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OrderLibrary.LogException(GeneralEvents.Reference, "Event process txtSellCredit_PreviewKeyDown", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
+                GeneralEvents.Reference.LogException("Event process txtSellCredit_PreviewKeyDown", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
             }
         }
 
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                OrderLibrary.LogException(GeneralEvents.Reference, "Event process chkSAM_Checked", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
+                GeneralEvents.Reference.LogException("Event process chkSAM_Checked", string.Concat(ex.Message, Environment.NewLine, ex.StackTrace));
             }
         }
 
