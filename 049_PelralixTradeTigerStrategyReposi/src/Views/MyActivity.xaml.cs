@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 this.ProductID = productID;
                 InitializeComponent();
                 cboPeriod.SelectedIndex = 0;
-                DateTime sysdate = DateHelper.CurrentDate;
+                DateTime sysdate = Constants.ExchangeTime;
 
 
                 for (int i = 1; i < 13; i++)
@@ -134,11 +134,11 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 txtFromDate.MinValue = DateTime.Parse("01/01/2014");
                 // Yesterday is the latest date that can be chosen, so a date-range request never
                 // ends today.
-                txtFromDate.MaxValue = DateHelper.CurrentDate.Date.AddDays(-1);
+                txtFromDate.MaxValue = Constants.ExchangeTime.Date.AddDays(-1);
                 txtToDate.MinValue = DateTime.Parse("01/01/2014");
-                txtToDate.MaxValue = DateHelper.CurrentDate.Date.AddDays(-1);
+                txtToDate.MaxValue = Constants.ExchangeTime.Date.AddDays(-1);
 
-                txtFromDate.EditValue = txtToDate.EditValue = DateHelper.CurrentDate.Date.AddDays(-1);
+                txtFromDate.EditValue = txtToDate.EditValue = Constants.ExchangeTime.Date.AddDays(-1);
 
 
             }
@@ -328,9 +328,9 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     // this field is yyyyMM31 and may not parse, in which case the exception is
                     // reported and no request is sent.
                     DateTime datetmn = DateTime.Parse(parameter[5]).Date;
-                    if (datetmn == DateHelper.CurrentDate.Date)
+                    if (datetmn == Constants.ExchangeTime.Date)
                     {
-                        parameter[5] = DateHelper.CurrentDate.Date.AddDays(-1).ToString("dd/MM/yyyy");
+                        parameter[5] = Constants.ExchangeTime.Date.AddDays(-1).ToString("dd/MM/yyyy");
                         data = string.Join(FeedStructures.Constants.PipeSeperator, parameter);
                     }
                     // The request is raised before the audit is written, so a failing audit does
@@ -416,9 +416,9 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
                     string[] parameter = data.Split(FeedStructures.Constants.CharSeperator);
                     DateTime datetmn = DateTime.Parse(parameter[5]).Date;
-                    if (datetmn == DateHelper.CurrentDate.Date)
+                    if (datetmn == Constants.ExchangeTime.Date)
                     {
-                        parameter[5] = DateHelper.CurrentDate.Date.AddDays(-1).ToString("dd/MM/yyyy");
+                        parameter[5] = Constants.ExchangeTime.Date.AddDays(-1).ToString("dd/MM/yyyy");
                         data = string.Join(FeedStructures.Constants.PipeSeperator, parameter);
                     }
 
