@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.Global
     /// The messaging header fields, kept as key/value pairs and written out in the form
     /// "Key=Value;".
     /// </summary>
-    public partial class MessengerHeader
+    public class MessengerHeader
     {
         #region Private Declaration
 
