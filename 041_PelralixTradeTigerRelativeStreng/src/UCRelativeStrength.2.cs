@@ -203,9 +203,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 mwObject.ScripName = GetScripSymbol("Relative_Strength", selectedScrip);
                 mwObject.ModuleName = Constants.TTModules.RS.ToString();
                 mwScrip.Add(mwObject);
-                if (mwScrip.Count > 0 && AllScripsAddedInScripList != null)
+                if (mwScrip.Count > 0 && OnAddToMWandSaveScripList != null)
                 {
-                    AllScripsAddedInScripList(mwName, mwScrip);
+                    OnAddToMWandSaveScripList(mwName, mwScrip);
                 }
             }
             catch (Exception ex)
@@ -324,9 +324,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     if (chartScripCode != null)
                     {
-                        if (chartScripCode.Length > 0 && ShowChartRequested != null)
+                        if (chartScripCode.Length > 0 && OnInvokeGraph != null)
                         {
-                            ShowChartRequested(this, indexCode, chartScripCode);
+                            OnInvokeGraph(this, indexCode, chartScripCode);
                         }
                     }
                 }

@@ -271,8 +271,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
         private void btnTradeCalc_Click(object sender, RoutedEventArgs e)
         {
             // The callback is optional; a click with no handler assigned does nothing.
-            if (cl != null)
-                cl();
+            if (OnTradeCalculator != null)
+                OnTradeCalculator();
         }
         #endregion
 
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 // The cast throws if the chart's diagram is not an XYDiagram2D; the catch reports
                 // it and leaves the chart unchanged.
-                XYDiagram2D diagram = (XYDiagram2D)dr.Diagram;
+                XYDiagram2D diagram = (XYDiagram2D)chartControl1.Diagram;
                 // Each click flips the rotation and swaps the X axis label template to match, so
                 // the template always follows the current orientation.
                 if (diagram.Rotated)
@@ -368,22 +368,22 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         private void mnuBullish_Click(object sender, RoutedEventArgs e)
         {
-            ConfigureBullBearAcronym(Pelralix.TradeTiger.Global.Constants.BullBearNames.Bullish);
+            AddToMwandSaveScripList(Pelralix.TradeTiger.Global.Constants.BullBearNames.Bullish);
         }
 
         private void mnuBearish_Click(object sender, RoutedEventArgs e)
         {
-            ConfigureBullBearAcronym(Pelralix.TradeTiger.Global.Constants.BullBearNames.Bearish);
+            AddToMwandSaveScripList(Pelralix.TradeTiger.Global.Constants.BullBearNames.Bearish);
         }
 
         private void mnuBullishReversal_Click(object sender, RoutedEventArgs e)
         {
-            ConfigureBullBearAcronym(Pelralix.TradeTiger.Global.Constants.BullBearNames.BullishReversal);
+            AddToMwandSaveScripList(Pelralix.TradeTiger.Global.Constants.BullBearNames.BullishReversal);
         }
 
         private void mnuBearishReversal_Click(object sender, RoutedEventArgs e)
         {
-            ConfigureBullBearAcronym(Pelralix.TradeTiger.Global.Constants.BullBearNames.BearishReversal);
+            AddToMwandSaveScripList(Pelralix.TradeTiger.Global.Constants.BullBearNames.BearishReversal);
         }
 
         #endregion

@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                this.ProcessRSForSectorVsStocksAllPeriod(Constants.eRSUserAction.Click);
+                this.GetStocksForAllPeriod(Constants.eRSUserAction.Click);
             }
             catch (Exception ex)
             {
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
         /// <param name="e">Routed event args type</param>
         private void mnuSectorVsStock_Click(object sender, RoutedEventArgs e)
         {
-            this.ProcessRSForSectorVsStocks(Constants.eRSUserAction.Click);
+            this.GetDtForAllIndexVsScrips(Constants.eRSUserAction.Click);
         }
 
         /// <summary>
