@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     return 0;
                 }
 
-                return this._library.Max(p => p.Version);
+                return this._library.Max(p => p.StockViewVersion);
             }
             catch (Exception ex)
             {
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     return 0;
                 }
 
-                return this._scripmaster.Max(p => p.Version);
+                return this._scripmaster.Max(p => p.UpdateVersion);
             }
             catch (Exception ex)
             {
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     return 0;
                 }
-                return this._stockNewsColorKeyWords.Max(p => p.Version);
+                return this._stockNewsColorKeyWords.Max(p => p.ColorVersion);
             }
             catch (Exception ex)
             {
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 if (this._indexViews.Count > 0)
                 {
-                    long lidxMaxVersion = this._indexViews.Max(p => p.Version);
+                    long lidxMaxVersion = this._indexViews.Max(p => p.IndexVersion);
                     return lidxMaxVersion.ToString();
                 }
             }
@@ -651,10 +651,10 @@ namespace Pelralix.TradeTiger.StockBoard
                     // The result joins the selected scrip code, "Technical" and the highest
                     // current-view version. For example, scrip 100 at version 7 gives
                     // "100Technical7". Versions whose text equals NA are left out.
-                    if (this._technicalViews.Any(p => (p.ScripCode == this.SelectedScripCode) && (!p.Version.ToString(CultureInfo.InvariantCulture).Equals(NA))))
+                    if (this._technicalViews.Any(p => (p.ScripCode == this.SelectedScripCode) && (!p.TechVersion.ToString(CultureInfo.InvariantCulture).Equals(NA))))
                     {
                         long version = this._technicalViews.Where(p => (p.ViewType == (int)ViewTypes.Current) && (p.ScripCode == this.SelectedScripCode)
-                                                                  && (!p.Version.ToString(CultureInfo.InvariantCulture).Equals(NA))).Select(p => p.Version).Max();
+                                                                  && (!p.TechVersion.ToString(CultureInfo.InvariantCulture).Equals(NA))).Select(p => p.TechVersion).Max();
                         return string.Concat(this.SelectedScripCode, "Technical", version);
                     }
                     // When the selected scrip has no versioned rows, the version part is 0.
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     // Max is reached only when news views exist. An empty collection or a failure
                     // returns 0.
-                    return this._newsViews.Max(p => p.Version);
+                    return this._newsViews.Max(p => p.NewsVersion);
                 }
             }
             catch (Exception ex)
