@@ -29,28 +29,28 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             // still holds the value read, otherwise the loop retries with the newer value.
             add
             {
-                OnSingleScripRemovedEventHanlder handler = eh;
+                OnSingleScripRemovedEventHanlder handler = singleScripRemovedEvent;
                 OnSingleScripRemovedEventHanlder assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnSingleScripRemovedEventHanlder newValue = (OnSingleScripRemovedEventHanlder)Delegate.Combine(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref eh, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref singleScripRemovedEvent, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
             // Same retry loop as add; removing a handler that was never added leaves the list
             // unchanged.
             remove
             {
-                OnSingleScripRemovedEventHanlder handler = eh;
+                OnSingleScripRemovedEventHanlder handler = singleScripRemovedEvent;
                 OnSingleScripRemovedEventHanlder assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnSingleScripRemovedEventHanlder newValue = (OnSingleScripRemovedEventHanlder)Delegate.Remove(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref eh, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref singleScripRemovedEvent, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
         }
@@ -59,26 +59,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             add
             {
-                OnMultipleScripRemovedEventHanlder handler = ei;
+                OnMultipleScripRemovedEventHanlder handler = multipleScripsRemovedEvent;
                 OnMultipleScripRemovedEventHanlder assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnMultipleScripRemovedEventHanlder newValue = (OnMultipleScripRemovedEventHanlder)Delegate.Combine(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ei, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref multipleScripsRemovedEvent, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
             remove
             {
-                OnMultipleScripRemovedEventHanlder handler = ei;
+                OnMultipleScripRemovedEventHanlder handler = multipleScripsRemovedEvent;
                 OnMultipleScripRemovedEventHanlder assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnMultipleScripRemovedEventHanlder newValue = (OnMultipleScripRemovedEventHanlder)Delegate.Remove(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ei, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref multipleScripsRemovedEvent, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
         }
@@ -87,26 +87,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             add
             {
-                OnAddInPortfolioWatchEventHandler handler = ej;
+                OnAddInPortfolioWatchEventHandler handler = AddInPortfolioWatch;
                 OnAddInPortfolioWatchEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnAddInPortfolioWatchEventHandler newValue = (OnAddInPortfolioWatchEventHandler)Delegate.Combine(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ej, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref AddInPortfolioWatch, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
             remove
             {
-                OnAddInPortfolioWatchEventHandler handler = ej;
+                OnAddInPortfolioWatchEventHandler handler = AddInPortfolioWatch;
                 OnAddInPortfolioWatchEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnAddInPortfolioWatchEventHandler newValue = (OnAddInPortfolioWatchEventHandler)Delegate.Remove(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ej, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref AddInPortfolioWatch, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
         }
@@ -115,26 +115,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             add
             {
-                OnLoadAddscripEventHandler handler = ek;
+                OnLoadAddscripEventHandler handler = LoadAddScrip;
                 OnLoadAddscripEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnLoadAddscripEventHandler newValue = (OnLoadAddscripEventHandler)Delegate.Combine(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ek, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref LoadAddScrip, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
             remove
             {
-                OnLoadAddscripEventHandler handler = ek;
+                OnLoadAddscripEventHandler handler = LoadAddScrip;
                 OnLoadAddscripEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnLoadAddscripEventHandler newValue = (OnLoadAddscripEventHandler)Delegate.Remove(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref ek, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref LoadAddScrip, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
         }
@@ -143,26 +143,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             add
             {
-                OnSendOrderEventHandler handler = el;
+                OnSendOrderEventHandler handler = SendOrder;
                 OnSendOrderEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnSendOrderEventHandler newValue = (OnSendOrderEventHandler)Delegate.Combine(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref el, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref SendOrder, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
             remove
             {
-                OnSendOrderEventHandler handler = el;
+                OnSendOrderEventHandler handler = SendOrder;
                 OnSendOrderEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnSendOrderEventHandler newValue = (OnSendOrderEventHandler)Delegate.Remove(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref el, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref SendOrder, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
         }
@@ -171,26 +171,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             add
             {
-                OnSendBulkOrderEventHandler handler = em;
+                OnSendBulkOrderEventHandler handler = SendBulkOrderEvent;
                 OnSendBulkOrderEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnSendBulkOrderEventHandler newValue = (OnSendBulkOrderEventHandler)Delegate.Combine(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref em, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref SendBulkOrderEvent, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
             remove
             {
-                OnSendBulkOrderEventHandler handler = em;
+                OnSendBulkOrderEventHandler handler = SendBulkOrderEvent;
                 OnSendBulkOrderEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnSendBulkOrderEventHandler newValue = (OnSendBulkOrderEventHandler)Delegate.Remove(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref em, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref SendBulkOrderEvent, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
         }
@@ -199,26 +199,26 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             add
             {
-                OnLoadPortfolioScripsEventHandler handler = en;
+                OnLoadPortfolioScripsEventHandler handler = loadPortfolioScripsEventHandler;
                 OnLoadPortfolioScripsEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnLoadPortfolioScripsEventHandler newValue = (OnLoadPortfolioScripsEventHandler)Delegate.Combine(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref en, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref loadPortfolioScripsEventHandler, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
             remove
             {
-                OnLoadPortfolioScripsEventHandler handler = en;
+                OnLoadPortfolioScripsEventHandler handler = loadPortfolioScripsEventHandler;
                 OnLoadPortfolioScripsEventHandler assumedValue;
                 do
                 {
                     assumedValue = handler;
                     OnLoadPortfolioScripsEventHandler newValue = (OnLoadPortfolioScripsEventHandler)Delegate.Remove(
                         assumedValue, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref en, newValue, assumedValue);
+                    handler = System.Threading.Interlocked.CompareExchange(ref loadPortfolioScripsEventHandler, newValue, assumedValue);
                 } while (handler != assumedValue);
             }
         }
@@ -226,9 +226,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         public void RaiseOnSingleScripAdded(string exchName, string scripCode, string exchShortName, string scripName)
         {
 
-            if (ef != null)
+            if (OnSingleScripAdded != null)
             {
-                ef(this, exchName, scripCode, exchShortName, scripName);
+                OnSingleScripAdded(this, exchName, scripCode, exchShortName, scripName);
             }
 
         }
@@ -236,9 +236,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         public void RaiseOnMultipleScripsAdded(List<MarketWatchItem> items)
         {
 
-            if (eg != null)
+            if (OnMultipleScripsAdded != null)
             {
-                eg(items);
+                OnMultipleScripsAdded(items);
             }
 
         }
@@ -247,18 +247,18 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             // The field is read twice, so a handler removed on another thread between the check
             // and the call can leave a null to invoke.
-            if (eh != null)
+            if (singleScripRemovedEvent != null)
             {
-                eh(this, ToolWindowKey, exchName, scripCode);
+                singleScripRemovedEvent(this, ToolWindowKey, exchName, scripCode);
             }
         }
 
         public void RaiseOnMultipleScripRemoved(List<MarketWatchItem> marketWatchItems)
         {
 
-            if (ei != null)
+            if (multipleScripsRemovedEvent != null)
             {
-                ei(this, ToolWindowKey, marketWatchItems);
+                multipleScripsRemovedEvent(this, ToolWindowKey, marketWatchItems);
             }
         }
         #endregion

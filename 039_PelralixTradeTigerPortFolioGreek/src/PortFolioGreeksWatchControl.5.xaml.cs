@@ -209,13 +209,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // that match the selected underlying.
                     if (this.dt.Select(StringTable.Get(6679) + this.eu.SelectedItem + StringTable.Get(7946)).Count() > 0)
                     {
-                        // The static gr tells the scrip picker raised through ek which grid
-                        // receives the added scrip, so it is set before ek is invoked.
+                        // The static gr tells the scrip picker raised through LoadAddScrip which grid
+                        // receives the added scrip, so it is set before LoadAddScrip is invoked.
                         PortFolioGreeksWatchControl.gr = this.gridHedgePortfolio;
                         Constants.LastFocusedPortfGreeksWatch = this.ToolWindowKey;
-                        if (this.ek != null)
+                        if (this.LoadAddScrip != null)
                         {
-                            this.ek(this);
+                            this.LoadAddScrip(this);
                         }
                         this.FillGridWithAllScrip(this.eu.SelectedItem.ToString());
                     }
@@ -236,9 +236,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // This handler targets the position grid instead of the hedge grid.
                     PortFolioGreeksWatchControl.gr = this.gridPortfolio;
                     Constants.LastFocusedPortfGreeksWatch = this.ToolWindowKey;
-                    if (this.ek != null)
+                    if (this.LoadAddScrip != null)
                     {
-                        this.ek(this);
+                        this.LoadAddScrip(this);
                     }
                     if (this.eu.SelectedItem != null)
                     {

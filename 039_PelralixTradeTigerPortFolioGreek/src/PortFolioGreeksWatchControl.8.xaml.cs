@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 }
                 // Runs only after a full deserialize succeeds, so a bad or partial file never adds
                 // rows.
-                en(ticks);
+                loadPortfolioScripsEventHandler(ticks);
             }
             catch (Exception ex)
             {
