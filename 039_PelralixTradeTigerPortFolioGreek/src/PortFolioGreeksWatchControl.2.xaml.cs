@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     DataRow dr = dthedge.NewRow();
                     dr["Buy.K/S"] = gr.buysell;
                     dr["TradingSymbol"] = gr.tradesymbol;
-                    dr["IV"] = gr.IV;
+                    dr["IV"] = gr.volatility;
                     dr["GAMMA"] = gr.gamma;
                     dr["DELTALOTS"] = gr.deltalot;
                     dr["DELTA"] = gr.delta;
@@ -379,8 +379,8 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // the cleared, empty table for a non-zero position.
                     gridHedgePortfolio.ItemsSource = dthedge;
                     // Each IV value is recorded once; a repeat value is not added again.
-                    if (!subscribed.Contains(gr.IV))
-                        subscribed.Add(gr.IV);
+                    if (!subscribed.Contains(gr.volatility))
+                        subscribed.Add(gr.volatility);
                 }
             }
             catch (InvalidCastException ex)
