@@ -129,11 +129,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // Any value other than "FNO" loads currency instrument names.
                     if (valpass == "FNO")
                     {
-                        styear = hoFnoScripMaster.Select(dr => dr.Value.InstrumentType).Distinct().ToList();
+                        styear = nfScripMaster.Select(dr => dr.Value.InstrumentType).Distinct().ToList();
                     }
                     else
                     {
-                        styear = hoCurrencyScripMaster.Select(dr => dr.Value.InstrumentName).Distinct().ToList();
+                        styear = rnScripMaster.Select(dr => dr.Value.InstrumentName).Distinct().ToList();
                     }
                     ga.ItemsSource = null;
                     ga.ItemsSource = styear;
