@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             try
             {
                 gr = this.gridPortfolio;
-                // The position table is emptied before reloading. KTokenVNetQty is only updated or
+                // The position table is emptied before reloading. kGreeksTokenvQty is only updated or
                 // extended, so tokens that have closed keep their last quantity there.
                 DataTable dtrefresh = CommonFunction.Instance.NetPostion(7);
                 this.dt.Clear();
@@ -271,13 +271,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     // Positions with a zero net quantity are skipped entirely.
                     if (Convert.ToDouble(item[StringTable.Get(8246)], CultureInfo.InvariantCulture) != 0)
                     {
-                        if (this.KTokenVNetQty.ContainsKey(Convert.ToInt32(item[StringTable.Get(8259)])))
+                        if (this.kGreeksTokenvQty.ContainsKey(Convert.ToInt32(item[StringTable.Get(8259)])))
                         {
-                            this.KTokenVNetQty[Convert.ToInt32(item[StringTable.Get(8259)])] = Convert.ToInt32(item[StringTable.Get(8246)]);
+                            this.kGreeksTokenvQty[Convert.ToInt32(item[StringTable.Get(8259)])] = Convert.ToInt32(item[StringTable.Get(8246)]);
                         }
                         else
                         {
-                            this.KTokenVNetQty.Add(Convert.ToInt32(item[StringTable.Get(8259)]), Convert.ToInt32(item[StringTable.Get(8246)]));
+                            this.kGreeksTokenvQty.Add(Convert.ToInt32(item[StringTable.Get(8259)]), Convert.ToInt32(item[StringTable.Get(8246)]));
                         }
                         MarketWatchItem marketWatchItem = new MarketWatchItem();
                         marketWatchItem.SymbolInfo = item[StringTable.Get(6165)].ToString();
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     }
                     // The edited quantity is stored before the greeks record is built, so later
                     // rebuilds see it.
-                    this.KTokenVNetQty[Convert.ToInt32(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6203)).ToString(), CultureInfo.InvariantCulture)] = timeduration;
+                    this.kGreeksTokenvQty[Convert.ToInt32(this.gridPortfolio.GetCellValue(this.grdView1.FocusedRowHandle, StringTable.Get(6203)).ToString(), CultureInfo.InvariantCulture)] = timeduration;
 
                     PortfolioScripAdder scripAdder = new PortfolioScripAdder();
                     // The record starts from default, so any field not assigned below stays zero
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     {
                         if (values.InstrumentName == StringTable.Get(1933) || values.InstrumentName == StringTable.Get(1529))
                         {
-                            if (this.PortfolioTokens.Contains(values.token))
+                            if (this.PortfolioToken.Contains(values.token))
                             {
                                 DataRow[] r = new DataRow[1];
                                 lock (this.dt)

@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         // Only option rows, marked "ce" or "pe", are rewritten in the hedge table.
                         if (oCGreek.optiontype == "ce" || oCGreek.optiontype == "pe")
                         {
-                            if (this.HedgeTokens.Contains(oCGreek.token))
+                            if (this.HedgeToken.Contains(oCGreek.token))
                             {
                                 DataRow[] drs = new DataRow[1];
 
@@ -402,9 +402,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         // The portfolio feed key is "@" + token, which matches the key form
                         // checked in UpdateInMarketWatch.
                         this.RemoveScripFeed(sUnderlying, "@" + sToken);
-                        if (this.PortfolioTokens.Contains(sToken.ToInt()))
+                        if (this.PortfolioToken.Contains(sToken.ToInt()))
                         {
-                            this.PortfolioTokens.Remove(sToken.ToInt());
+                            this.PortfolioToken.Remove(sToken.ToInt());
                         }
                     }
                     else
@@ -419,9 +419,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         }
                         // The hedge feed key is "HEDGE_" + token.
                         this.RemoveScripFeed(sUnderlying, "HEDGE_" + sToken);
-                        if (this.HedgeTokens.Contains(sToken.ToInt()))
+                        if (this.HedgeToken.Contains(sToken.ToInt()))
                         {
-                            this.HedgeTokens.Remove(sToken.ToInt());
+                            this.HedgeToken.Remove(sToken.ToInt());
                         }
                     }
                     // A negative handle means no data row was focused. The lot-size entry is then

@@ -51,5 +51,17 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         /// recorded once.
         /// </summary>
         private List<double> subscribed = new List<double>();
+
+        /// <summary>
+        /// Each underlying to the token of its nearest-expiry contract; the first
+        /// token added for an underlying is kept.
+        /// </summary>
+        private Dictionary<string, int> dd = new Dictionary<string, int>();
+
+        /// <summary>
+        /// The option strikes (times 100) of the chosen underlying, rebuilt by
+        /// cmbunderlying_SelectionChanged, and handed to the pay-off as its token list.
+        /// </summary>
+        private List<int> db = new List<int>();
     }
 }
