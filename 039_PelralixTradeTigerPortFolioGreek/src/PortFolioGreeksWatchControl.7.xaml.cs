@@ -217,9 +217,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 greeks.expiry = mWVo.Expiry;
                                 // With no net position known for the token, one lot is used as the
                                 // quantity so the greeks are still computed per lot.
-                                if (KtokenvNetQty.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)))
+                                if (kGreeksTokenvQty.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)))
                                 {
-                                    greeks.qty = KtokenvNetQty[Convert.ToInt32(mWVo.Tick.Token)];
+                                    greeks.qty = kGreeksTokenvQty[Convert.ToInt32(mWVo.Tick.Token)];
                                 }
                                 else
                                 {
