@@ -663,12 +663,12 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         }
                     }
                 }
-                // dv is raised only when it has a subscriber and at least one new item was built.
-                if (dv != null)
+                // OnGetScripFeed is raised only when it has a subscriber and at least one new item was built.
+                if (OnGetScripFeed != null)
                 {
                     if (du.Count > 0)
                     {
-                        dv(this, du);
+                        OnGetScripFeed(this, du);
                     }
                 }
                

@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
         /// <summary>
         /// Rebuilds the underlying list from the manual trade portfolio, maps tokens to their
-        /// reports, shows the latest trade time and raises dv with the instruments to subscribe.
+        /// reports, shows the latest trade time and raises OnGetScripFeed with the instruments to subscribe.
         /// </summary>
         private void UpdateUndlying()
         {
@@ -576,23 +576,23 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     }
                 }
 
-                if (dv != null)
+                if (OnGetScripFeed != null)
                 {                    
                     // Cash and currency lists are raised as separate events, and only when
                     // non-empty, so subscribers never get an empty list.
                     if (itemscash.Count() > 0)
                     {
-                        dv(this, itemscash);
+                        OnGetScripFeed(this, itemscash);
                     }
                     if (itemscurrency.Count() > 0)
                     {
-                        dv(this, itemscurrency);
+                        OnGetScripFeed(this, itemscurrency);
                     }
                 }
             }
             catch (InvalidCastException ex)
             {
-                // Any failure leaves the partly filled dm as it is and raises no dv event for this
+                // Any failure leaves the partly filled dm as it is and raises no OnGetScripFeed event for this
                 // call.
                 CLogger.LogError("UpdateUndlying()  DataFeed ", ex);
             }

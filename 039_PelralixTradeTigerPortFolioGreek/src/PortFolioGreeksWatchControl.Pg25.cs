@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 {
@@ -63,5 +64,23 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         /// cmbunderlying_SelectionChanged, and handed to the pay-off as its token list.
         /// </summary>
         private List<int> db = new List<int>();
+
+        /// <summary>
+        /// The manual trade report of each token (or message id), locked while its averages and
+        /// quantities are updated; ticks of tokens not in it are not queued for the profit and
+        /// loss loop.
+        /// </summary>
+        private Dictionary<int, ManualTradeReport> dm = new Dictionary<int, ManualTradeReport>();
+
+        /// <summary>
+        /// Tokens already counted by btnRefreshPNL_Click, so a second press adds none twice.
+        /// </summary>
+        private List<int> ds = new List<int>();
+
+        /// <summary>
+        /// The market watch items btnRefreshPNL_Click builds for new tokens and hands on through
+        /// OnGetScripFeed.
+        /// </summary>
+        private List<MarketWatchItem> du = new List<MarketWatchItem>();
     }
 }
