@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             refernce = this;
             if (CorporateActionController.Reference == null)
-                CorporateActionController.GetInstance();
+                CorporateActionController.CreateCorporateActionController();
             canews = new CorporateActionsModel();
             DataContext = PagedCAController.Reference;
             this.InitializeComponent();
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
             // The download request is added before the view is taken from the list.
             CorporateActionController.Reference.Addrequest();
-            icv = CollectionViewSource.GetDefaultView(CorporateActionController.Reference.CAList);
+            icv = CollectionViewSource.GetDefaultView(CorporateActionController.Reference.CAistBase);
 
             // Sorting Default
             icv.SortDescriptions.Add(new SortDescription("CAAdDtStr", ListSortDirection.Descending));
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                CorporateActionController.Reference.CAList.Clear();
+                CorporateActionController.Reference.CAistBase.Clear();
                 // Clearing the controller reference means the next constructor call creates a
                 // fresh controller.
                 CorporateActionController.Reference = null;
@@ -443,10 +443,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 // grid's dispatcher.
                 this.gridControlCA.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                 {
-                    PagedCAController.Reference.PageCAInfo.Clear();
+                    PagedCAController.Reference.PagedCollection.Clear();
                     // The controller's page items are copied first so the loop works on a stable
                     // snapshot.
-                    List<CorporateActionsModel> caItems = CorporateActionController.Reference.CAPageItems.ToList();
+                    List<CorporateActionsModel> caItems = CorporateActionController.Reference.CAFilterNews.CAViewData.ToList();
                     foreach (CorporateActionsModel caItem in caItems)
                     {
                         // Every row is forced into the corporate action group before it is paged.
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         {
                             caItem.GroupName = CorporateActionGroup;
                         }
-                        PagedCAController.Reference.AddToPage(caItem);
+                        PagedCAController.Reference.Add(caItem);
                     }
                     // Feed subscription is skipped when the page is empty.
                     if (caItems.Count > 0)
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 // The lock is taken on the controller's list object, so writers locking the same
                 // list cannot change it while prices are written into matching rows.
-                lock (CorporateActionController.Reference.CAList)
+                lock (CorporateActionController.Reference.CAistBase)
                 {
                     foreach (CorporateActionsModel caWSFeed in lstCAWSFeeds)
                     {
@@ -751,7 +751,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                                 selectedScrip.Add(marketWatchitem);
                                         }
                                     }
-                                    CorporateActionController.Reference.AddItemstoCaList(caModel);
+                                    CorporateActionController.Reference.AddCA(caModel);
                                     break;
                                 default:
                                     break;
@@ -793,7 +793,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     filtercaNewsfilter = new CANewsFilter();
 
                     // The return value is not used; the call is made for its effect on the list.
-                    bool removestat = CorporateActionController.Reference.CACurrentData(CorporateActionController.Reference.CAList, response);
+                    bool removestat = CorporateActionController.Reference.CACurrentData(CorporateActionController.Reference.CAistBase, response);
 
                     /// update lastupdatedate
                     updateCAlastupdatedate(response);
@@ -818,7 +818,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         }
                     }
                     else if (issnapshot != 0 && !IsCAReconnect)
-                        CorporateActionController.Reference.FilterCAList(filtercaNewsfilter, FilterCriteria.FilterByDateWithSymbol);
+                        CorporateActionController.Reference.SetCANews(filtercaNewsfilter, FilterCriteria.FilterByDateWithSymbol);
                     else
                         updateCAlastupdatedate();
 
@@ -953,7 +953,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     CAInterval val = (CAInterval)e.AddedItems[0];
                     DateTime time = GetDateCorpAction(val);
                     CANewsFilter filterCaNewsFilter = CAFilter();
-                    CorporateActionController.Reference.CASortingAvailableCAList(filterCaNewsFilter, 0, null);
+                    CorporateActionController.Reference.ResetSetCANews(filterCaNewsFilter, 0, null);
                     CorporateActionController.Reference.caNewsdate = time;
                     this.gridControlCA.RefreshData();
                     UpdateNoInfoMessage();
@@ -1325,7 +1325,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 this.noInfoAvaiable.Visibility = Visibility.Collapsed;
                 return;
             }
-            if (PagedCAController.Reference.PageCAInfo.Count > 0)
+            if (PagedCAController.Reference.PagedCollection.Count > 0)
             {
                 this.noInfoAvaiable.Visibility = Visibility.Collapsed;
                 return;
@@ -1337,13 +1337,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private void cbxCATypes_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Sort order 0 with no column applies the filter without sorting.
-            CorporateActionController.Reference.CASortingAvailableCAList(CAFilter(), 0, null);
+            CorporateActionController.Reference.ResetSetCANews(CAFilter(), 0, null);
             this.UpdateNoInfoMessage();
         }
 
         private void cbxCAScrips_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
-            CorporateActionController.Reference.CASortingAvailableCAList(CAFilter(), 0, null);
+            CorporateActionController.Reference.ResetSetCANews(CAFilter(), 0, null);
             this.UpdateNoInfoMessage();
         }
         #endregion
@@ -1380,7 +1380,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     // sort.
                     sortRequestState = 0;
 
-                    CorporateActionController.Reference.CASortingAvailableCAList(CAFilter(), sort_order, col.FieldName.ToString());
+                    CorporateActionController.Reference.ResetSetCANews(CAFilter(), sort_order, col.FieldName.ToString());
                     this.gridControlCA.RefreshData();
                 }
             }
@@ -1433,7 +1433,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 string[] tenperObj = corpaObj;
                                 // Runs against the controller's full list, not just the visible
                                 // page, so every row of the scrip is updated.
-                                var query = CorporateActionController.Reference.CAList.Where(modelClass => modelClass.ScripCode == tenperObj[1] && modelClass.EntityName == tenperObj[0]);
+                                var query = CorporateActionController.Reference.CAistBase.Where(modelClass => modelClass.ScripCode == tenperObj[1] && modelClass.EntityName == tenperObj[0]);
                                 if (query != null)
                                 {
                                     foreach (CorporateActionsModel resultRec in query)
@@ -1472,7 +1472,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 response = sData[iterator++];
                                 corpaObj = response.Split(new char[] { '$' });
                                 string[] ltpObj = corpaObj;
-                                var corpActionquery = CorporateActionController.Reference.CAList.Where(modelClass => modelClass.ScripCode == ltpObj[1] && modelClass.EntityName == ltpObj[0]);
+                                var corpActionquery = CorporateActionController.Reference.CAistBase.Where(modelClass => modelClass.ScripCode == ltpObj[1] && modelClass.EntityName == ltpObj[0]);
                                 if (corpActionquery != null)
                                 {
                                     foreach (CorporateActionsModel resultRec in corpActionquery)
@@ -1604,12 +1604,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             ObservableCollection<CorporateActionsModel> newsItem = new ObservableCollection<CorporateActionsModel>();
             try
             {
-                if (PagedCAController.Reference.PageCAInfo.Count > 0)
+                if (PagedCAController.Reference.PagedCollection.Count > 0)
                 {
-                    int pageCount = PagedCAController.Reference.PageCAInfo.Count;
+                    int pageCount = PagedCAController.Reference.PagedCollection.Count;
                     for (int i = 0; i < pageCount; i++)
                     {
-                        foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PageCAInfo[i])
+                        foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PagedCollection[i])
                         {
                             if (!string.IsNullOrEmpty(modelItem.ScripCode))
                             {
@@ -1681,12 +1681,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             StringBuilder objRequest = new StringBuilder();
             ObservableCollection<CorporateActionsModel> newsItem = new ObservableCollection<CorporateActionsModel>();
-            if (PagedCAController.Reference.PageCAInfo.Count > 0)
+            if (PagedCAController.Reference.PagedCollection.Count > 0)
             {
-                int pageCount = PagedCAController.Reference.PageCAInfo.Count;
+                int pageCount = PagedCAController.Reference.PagedCollection.Count;
                 for (int i = 0; i < pageCount; i++)
                 {
-                    foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PageCAInfo[i])
+                    foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PagedCollection[i])
                     {
                         if (!string.IsNullOrEmpty(modelItem.ScripCode))
                         {
@@ -1857,7 +1857,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 filter.CANewsDate = startDate;
                 filter.CAStartDate = fDt;
                 filter.CAEndDate = tDt;
-                return CorporateActionController.Reference.GetBackData(filter, 0, null);
+                return CorporateActionController.Reference.ExecuteDynamicQuery(filter, 0, null);
             }
             catch (Exception exe)
             {
@@ -1937,7 +1937,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 CorpactionFilter.CAEndDate = endTime;
                 // The focused row is passed so the controller can work with the user's current row
                 // during the background download.
-                CorporateActionController.Reference.Backdownloadfeed(CorpactionFilter, caModel, 0, null);
+                CorporateActionController.Reference.DynamicDataUpdates(CorpactionFilter, caModel, 0, null);
             }
             catch (Exception exe)
             {

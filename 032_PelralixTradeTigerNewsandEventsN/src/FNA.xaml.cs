@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
         try
         {
-            FNAController.Reference.ApplySettings();
+            FNAController.Reference.ApplyFNAUserSettings();
             if (PagedFNAController.Reference.PagedCollection.Count > 0)
             {
                 UT(null, 0);
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 FNANewsFilter filter = new FNANewsFilter();
                 FNAController.Reference.UpdateFnaData(FNAController.Reference.NewsListFNA, fnaData);
-                FNAController.Reference.ApplySettings();
+                FNAController.Reference.ApplyFNAUserSettings();
                 FNAController.Reference.ApplyFilter(filter);
                 // Parsing may run off the UI thread, so OnNewsLoaded is queued on the dispatcher
                 // before it touches grid and panel controls.
@@ -536,14 +536,14 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         string text2 = txtSearch.Text;
         FNANewsFilter fil = new FNANewsFilter
         {
-            FromWhichdate = dtFrom,
+            NewsDate = dtFrom,
             Symbol = text,
-            Headline = text2,
+            HeadLines = text2,
            
         };
         // value carries the sort request from rowClick: 0 for none, 1 for ascending, 2 for
         // descending, with currenttrigger naming the field.
-        FNAController.Reference.ApplyTagFilter(fil, value,currenttrigger);
+        FNAController.Reference.resetFNANews(fil, value,currenttrigger);
 
         FNAController.Reference.SetDatafromwhichdate(dtFrom);
         // Runs after filtering so the no-data message reflects the new result.
