@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             try
             {
                 /// font
-                anTextFont = (int)DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Size;
+                anTextFont = (int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size;
                 eventsStyle = new Style(typeof(RowControl));
 
                 // The focused-row trigger is added before the normal setters; triggers take
@@ -178,51 +178,51 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 toogle1.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Colors.White)));
                 eventsStyle.Triggers.Add(toogle1);
 
-                eventsStyle.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.A, DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.R, DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.G, DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.B))));
-                eventsStyle.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Color.FromArgb(DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.A, DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.R, DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.G, DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.B))));
-                eventsStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Size));
-                eventsStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new System.Windows.Media.FontFamily(DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Name)));
+                eventsStyle.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.B))));
+                eventsStyle.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.B))));
+                eventsStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size));
+                eventsStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new System.Windows.Media.FontFamily(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Name)));
                 // Bold and italic are each set on their own branch; when neither is set and the
                 // font style is zero, weight is ultra light and style normal.
-                if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Bold)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                 {
                     eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Italic)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                         eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Italic));
                     else eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Normal));
                 }
-                else if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Italic)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                 {
                     eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Italic));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Bold)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                         eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
                     else
                         eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.UltraLight));
                 }
-                else if ((int)DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Style == 0)
+                else if ((int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Style == 0)
                 {
                     eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.UltraLight));
                     eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Normal));
                 }
                 //.............Underline
-                if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Underline)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                 {
                     eventsStyle.Setters.Add(
                 new Setter(TextBlock.TextDecorationsProperty,
                 new TextDecorationCollection(System.Windows.TextDecorations.Underline)));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Strikeout)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                     {
                         eventsStyle.Setters.Add(
                         new Setter(TextBlock.TextDecorationsProperty,
                         new TextDecorationCollection(System.Windows.TextDecorations.Strikethrough)));
                     }
                 }
-                else if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Strikeout)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                 {
                     eventsStyle.Setters.Add(
                 new Setter(TextBlock.TextDecorationsProperty,
                 new TextDecorationCollection(System.Windows.TextDecorations.Strikethrough)));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Underline)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                     {
                         eventsStyle.Setters.Add(
                         new Setter(TextBlock.TextDecorationsProperty,
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         {
                             CorporateActionsModel caModel = (CorporateActionsModel)this.gridControlCA.GetRow(intIteratoe);
                             _Item = new MarketWatchItem();
-                            _Item.ExchangeCode = GeneralExtensions.GetExchangeCode(caModel.EntityName);
+                            _Item.ExchangeCode = Global.Utility.GetExchangeCode(caModel.EntityName).ToString();
                             _Item.Exchange = caModel.EntityName;
                             _Item.Symbol = caModel.CACompanyName;
                             _Item.ScripCode = caModel.ScripCode;
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             if (_Item == null)
                             {
                                 _Item = new MarketWatchItem();
-                                _Item.ExchangeCode = GeneralExtensions.GetExchangeCode(caModel.EntityName);
+                                _Item.ExchangeCode = Global.Utility.GetExchangeCode(caModel.EntityName).ToString();
                                 _Item.Exchange = caModel.EntityName;
                                 _Item.Symbol = caModel.CACompanyName;
                                 _Item.ScripCode = caModel.ScripCode;
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             // Matches on both scrip code and company name, so a tick reaches only rows whose
             // symbol equals the tick's symbol. The query is lazy and runs inside the lock below.
-            IEnumerable<CorporateActionsModel> lstCAWSFeeds = icv.OfType<CorporateActionsModel>().Where(modelclass => modelclass.ScripCode == tk.ScripCode && modelclass.CACompanyName == tk.Symbol);
+            IEnumerable<CorporateActionsModel> lstCAWSFeeds = icv.OfType<CorporateActionsModel>().Where(modelclass => modelclass.ScripCode == tk.ScripCode && modelclass.CACompanyName == tk.ScripName);
             // Where never returns null, so this check always passes; an empty match simply leaves
             // the loop with nothing to do.
             if (lstCAWSFeeds != null)
@@ -593,12 +593,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 if (IsSubscribeCA)
                 {
                     // Rows without a scrip code are dropped, since no feed can be requested for
-                    // them. Exchange code and type both take the entity name.
+                    // them. Exchange code and exchange both take the entity name.
                     List<MarketWatchItem> UnSubscribeSymbols = items.Select(item => new MarketWatchItem
                     {
                         ScripCode = item.ScripCode,
                         ExchangeCode = item.EntityName,
-                        ExchangeType = item.EntityName
+                        Exchange = item.EntityName
                     }).Where(item => !string.IsNullOrEmpty(item.ScripCode)).ToList();
                     if (OnFeedRequest != null)
                         this.OnFeedRequest(UnSubscribeSymbols, false);
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     ScripCode = item.ScripCode,
                     ExchangeCode = item.EntityName,
-                    ExchangeType = item.EntityName
+                    Exchange = item.EntityName
                 }).Where(item => !string.IsNullOrEmpty(item.ScripCode)).ToList();
 
                 // The event is raised only when at least one row had a scrip code.
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     {
                         ScripCode = item.ScripCode,
                         ExchangeCode = item.EntityName,
-                        ExchangeType = item.EntityName
+                        Exchange = item.EntityName
                     }).Where(item => !string.IsNullOrEmpty(item.ScripCode)).ToList();
                     if (OnFeedRequest != null)
                         this.OnFeedRequest(UnSubscribeSymbols, false);
@@ -701,11 +701,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                     // The scrip code is looked up on NSE first and falls back to
                                     // BSE only when NSE gives nothing, so a company listed on both
                                     // is always shown as NSE.
-                                    caModel.ScripCode = GeneralExtensions.GetScripCode("NSE", caModel.CACompanyName.Trim().ToUpper());
+                                    caModel.ScripCode = Global.Utility.GetScripCode(Global.Exchange.NSE, caModel.CACompanyName.Trim().ToUpper());
                                     caModel.EntityName = "NSE";
                                     if (string.IsNullOrEmpty(caModel.ScripCode))
                                     {
-                                        caModel.ScripCode = GeneralExtensions.GetScripCode("BSE", caModel.CACompanyName.Trim().ToUpper());
+                                        caModel.ScripCode = Global.Utility.GetScripCode(Global.Exchange.BSE, caModel.CACompanyName.Trim().ToUpper());
                                         caModel.EntityName = "BSE";
                                     }
                                     caModel.CASubject = data[iterator++];
