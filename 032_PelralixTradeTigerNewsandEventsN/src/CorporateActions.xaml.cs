@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             refernce = this;
             if (CorporateActionController.Reference == null)
-                CorporateActionController.GetInstance();
+                CorporateActionController.CreateCorporateActionController();
             canews = new CorporateActionsModel();
             DataContext = PagedCAController.Reference;
             this.InitializeComponent();
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
             // The download request is added before the view is taken from the list.
             CorporateActionController.Reference.Addrequest();
-            icv = CollectionViewSource.GetDefaultView(CorporateActionController.Reference.CAList);
+            icv = CollectionViewSource.GetDefaultView(CorporateActionController.Reference.CAistBase);
 
             // Sorting Default
             icv.SortDescriptions.Add(new SortDescription("CAAdDtStr", ListSortDirection.Descending));
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                CorporateActionController.Reference.CAList.Clear();
+                CorporateActionController.Reference.CAistBase.Clear();
                 // Clearing the controller reference means the next constructor call creates a
                 // fresh controller.
                 CorporateActionController.Reference = null;
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             try
             {
                 /// font
-                anTextFont = (int)DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Size;
+                anTextFont = (int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size;
                 eventsStyle = new Style(typeof(RowControl));
 
                 // The focused-row trigger is added before the normal setters; triggers take
@@ -178,51 +178,51 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 toogle1.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Colors.White)));
                 eventsStyle.Triggers.Add(toogle1);
 
-                eventsStyle.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.A, DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.R, DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.G, DataModel.RegVarGlobalVariableDict.AppTool.ANBackgroundColor.B))));
-                eventsStyle.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Color.FromArgb(DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.A, DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.R, DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.G, DataModel.RegVarGlobalVariableDict.AppTool.ANTextColor.B))));
-                eventsStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Size));
-                eventsStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new System.Windows.Media.FontFamily(DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Name)));
+                eventsStyle.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANBackgroundColor.B))));
+                eventsStyle.Setters.Add(new Setter(TextBlock.ForegroundProperty, new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.A, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.R, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.G, Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextColor.B))));
+                eventsStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Size));
+                eventsStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new System.Windows.Media.FontFamily(Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Name)));
                 // Bold and italic are each set on their own branch; when neither is set and the
                 // font style is zero, weight is ultra light and style normal.
-                if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Bold)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                 {
                     eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Italic)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                         eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Italic));
                     else eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Normal));
                 }
-                else if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Italic)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Italic)
                 {
                     eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Italic));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Bold)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Bold)
                         eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
                     else
                         eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.UltraLight));
                 }
-                else if ((int)DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Style == 0)
+                else if ((int)Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Style == 0)
                 {
                     eventsStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.UltraLight));
                     eventsStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, System.Windows.FontStyles.Normal));
                 }
                 //.............Underline
-                if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Underline)
+                if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                 {
                     eventsStyle.Setters.Add(
                 new Setter(TextBlock.TextDecorationsProperty,
                 new TextDecorationCollection(System.Windows.TextDecorations.Underline)));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Strikeout)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                     {
                         eventsStyle.Setters.Add(
                         new Setter(TextBlock.TextDecorationsProperty,
                         new TextDecorationCollection(System.Windows.TextDecorations.Strikethrough)));
                     }
                 }
-                else if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Strikeout)
+                else if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Strikeout)
                 {
                     eventsStyle.Setters.Add(
                 new Setter(TextBlock.TextDecorationsProperty,
                 new TextDecorationCollection(System.Windows.TextDecorations.Strikethrough)));
-                    if (DataModel.RegVarGlobalVariableDict.AppTool.ANTextFont.Underline)
+                    if (Pelralix.TradeTiger.Global.UserSettings.Reference.ANTextFont.Underline)
                     {
                         eventsStyle.Setters.Add(
                         new Setter(TextBlock.TextDecorationsProperty,
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         {
                             CorporateActionsModel caModel = (CorporateActionsModel)this.gridControlCA.GetRow(intIteratoe);
                             _Item = new MarketWatchItem();
-                            _Item.ExchangeCode = GeneralExtensions.GetExchangeCode(caModel.EntityName);
+                            _Item.ExchangeCode = Global.Utility.GetExchangeCode(caModel.EntityName).ToString();
                             _Item.Exchange = caModel.EntityName;
                             _Item.Symbol = caModel.CACompanyName;
                             _Item.ScripCode = caModel.ScripCode;
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             if (_Item == null)
                             {
                                 _Item = new MarketWatchItem();
-                                _Item.ExchangeCode = GeneralExtensions.GetExchangeCode(caModel.EntityName);
+                                _Item.ExchangeCode = Global.Utility.GetExchangeCode(caModel.EntityName).ToString();
                                 _Item.Exchange = caModel.EntityName;
                                 _Item.Symbol = caModel.CACompanyName;
                                 _Item.ScripCode = caModel.ScripCode;
@@ -443,10 +443,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 // grid's dispatcher.
                 this.gridControlCA.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                 {
-                    PagedCAController.Reference.PageCAInfo.Clear();
+                    PagedCAController.Reference.PagedCollection.Clear();
                     // The controller's page items are copied first so the loop works on a stable
                     // snapshot.
-                    List<CorporateActionsModel> caItems = CorporateActionController.Reference.CAPageItems.ToList();
+                    List<CorporateActionsModel> caItems = CorporateActionController.Reference.CAFilterNews.CAViewData.ToList();
                     foreach (CorporateActionsModel caItem in caItems)
                     {
                         // Every row is forced into the corporate action group before it is paged.
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         {
                             caItem.GroupName = CorporateActionGroup;
                         }
-                        PagedCAController.Reference.AddToPage(caItem);
+                        PagedCAController.Reference.Add(caItem);
                     }
                     // Feed subscription is skipped when the page is empty.
                     if (caItems.Count > 0)
@@ -560,14 +560,14 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             // Matches on both scrip code and company name, so a tick reaches only rows whose
             // symbol equals the tick's symbol. The query is lazy and runs inside the lock below.
-            IEnumerable<CorporateActionsModel> lstCAWSFeeds = icv.OfType<CorporateActionsModel>().Where(modelclass => modelclass.ScripCode == tk.ScripCode && modelclass.CACompanyName == tk.Symbol);
+            IEnumerable<CorporateActionsModel> lstCAWSFeeds = icv.OfType<CorporateActionsModel>().Where(modelclass => modelclass.ScripCode == tk.ScripCode && modelclass.CACompanyName == tk.ScripName);
             // Where never returns null, so this check always passes; an empty match simply leaves
             // the loop with nothing to do.
             if (lstCAWSFeeds != null)
             {
                 // The lock is taken on the controller's list object, so writers locking the same
                 // list cannot change it while prices are written into matching rows.
-                lock (CorporateActionController.Reference.CAList)
+                lock (CorporateActionController.Reference.CAistBase)
                 {
                     foreach (CorporateActionsModel caWSFeed in lstCAWSFeeds)
                     {
@@ -593,12 +593,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 if (IsSubscribeCA)
                 {
                     // Rows without a scrip code are dropped, since no feed can be requested for
-                    // them. Exchange code and type both take the entity name.
+                    // them. Exchange code and exchange both take the entity name.
                     List<MarketWatchItem> UnSubscribeSymbols = items.Select(item => new MarketWatchItem
                     {
                         ScripCode = item.ScripCode,
                         ExchangeCode = item.EntityName,
-                        ExchangeType = item.EntityName
+                        Exchange = item.EntityName
                     }).Where(item => !string.IsNullOrEmpty(item.ScripCode)).ToList();
                     if (OnFeedRequest != null)
                         this.OnFeedRequest(UnSubscribeSymbols, false);
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     ScripCode = item.ScripCode,
                     ExchangeCode = item.EntityName,
-                    ExchangeType = item.EntityName
+                    Exchange = item.EntityName
                 }).Where(item => !string.IsNullOrEmpty(item.ScripCode)).ToList();
 
                 // The event is raised only when at least one row had a scrip code.
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     {
                         ScripCode = item.ScripCode,
                         ExchangeCode = item.EntityName,
-                        ExchangeType = item.EntityName
+                        Exchange = item.EntityName
                     }).Where(item => !string.IsNullOrEmpty(item.ScripCode)).ToList();
                     if (OnFeedRequest != null)
                         this.OnFeedRequest(UnSubscribeSymbols, false);
@@ -701,11 +701,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                     // The scrip code is looked up on NSE first and falls back to
                                     // BSE only when NSE gives nothing, so a company listed on both
                                     // is always shown as NSE.
-                                    caModel.ScripCode = GeneralExtensions.GetScripCode("NSE", caModel.CACompanyName.Trim().ToUpper());
+                                    caModel.ScripCode = Global.Utility.GetScripCode(Global.Exchange.NSE, caModel.CACompanyName.Trim().ToUpper());
                                     caModel.EntityName = "NSE";
                                     if (string.IsNullOrEmpty(caModel.ScripCode))
                                     {
-                                        caModel.ScripCode = GeneralExtensions.GetScripCode("BSE", caModel.CACompanyName.Trim().ToUpper());
+                                        caModel.ScripCode = Global.Utility.GetScripCode(Global.Exchange.BSE, caModel.CACompanyName.Trim().ToUpper());
                                         caModel.EntityName = "BSE";
                                     }
                                     caModel.CASubject = data[iterator++];
@@ -751,7 +751,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                                 selectedScrip.Add(marketWatchitem);
                                         }
                                     }
-                                    CorporateActionController.Reference.AddItemstoCaList(caModel);
+                                    CorporateActionController.Reference.AddCA(caModel);
                                     break;
                                 default:
                                     break;
@@ -793,7 +793,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     filtercaNewsfilter = new CANewsFilter();
 
                     // The return value is not used; the call is made for its effect on the list.
-                    bool removestat = CorporateActionController.Reference.CACurrentData(CorporateActionController.Reference.CAList, response);
+                    bool removestat = CorporateActionController.Reference.CACurrentData(CorporateActionController.Reference.CAistBase, response);
 
                     /// update lastupdatedate
                     updateCAlastupdatedate(response);
@@ -818,7 +818,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         }
                     }
                     else if (issnapshot != 0 && !IsCAReconnect)
-                        CorporateActionController.Reference.FilterCAList(filtercaNewsfilter, FilterCriteria.FilterByDateWithSymbol);
+                        CorporateActionController.Reference.SetCANews(filtercaNewsfilter, FilterCriteria.FilterByDateWithSymbol);
                     else
                         updateCAlastupdatedate();
 
@@ -953,7 +953,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     CAInterval val = (CAInterval)e.AddedItems[0];
                     DateTime time = GetDateCorpAction(val);
                     CANewsFilter filterCaNewsFilter = CAFilter();
-                    CorporateActionController.Reference.CASortingAvailableCAList(filterCaNewsFilter, 0, null);
+                    CorporateActionController.Reference.ResetSetCANews(filterCaNewsFilter, 0, null);
                     CorporateActionController.Reference.caNewsdate = time;
                     this.gridControlCA.RefreshData();
                     UpdateNoInfoMessage();
@@ -1325,7 +1325,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 this.noInfoAvaiable.Visibility = Visibility.Collapsed;
                 return;
             }
-            if (PagedCAController.Reference.PageCAInfo.Count > 0)
+            if (PagedCAController.Reference.PagedCollection.Count > 0)
             {
                 this.noInfoAvaiable.Visibility = Visibility.Collapsed;
                 return;
@@ -1337,13 +1337,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private void cbxCATypes_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Sort order 0 with no column applies the filter without sorting.
-            CorporateActionController.Reference.CASortingAvailableCAList(CAFilter(), 0, null);
+            CorporateActionController.Reference.ResetSetCANews(CAFilter(), 0, null);
             this.UpdateNoInfoMessage();
         }
 
         private void cbxCAScrips_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
-            CorporateActionController.Reference.CASortingAvailableCAList(CAFilter(), 0, null);
+            CorporateActionController.Reference.ResetSetCANews(CAFilter(), 0, null);
             this.UpdateNoInfoMessage();
         }
         #endregion
@@ -1380,7 +1380,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     // sort.
                     sortRequestState = 0;
 
-                    CorporateActionController.Reference.CASortingAvailableCAList(CAFilter(), sort_order, col.FieldName.ToString());
+                    CorporateActionController.Reference.ResetSetCANews(CAFilter(), sort_order, col.FieldName.ToString());
                     this.gridControlCA.RefreshData();
                 }
             }
@@ -1433,7 +1433,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 string[] tenperObj = corpaObj;
                                 // Runs against the controller's full list, not just the visible
                                 // page, so every row of the scrip is updated.
-                                var query = CorporateActionController.Reference.CAList.Where(modelClass => modelClass.ScripCode == tenperObj[1] && modelClass.EntityName == tenperObj[0]);
+                                var query = CorporateActionController.Reference.CAistBase.Where(modelClass => modelClass.ScripCode == tenperObj[1] && modelClass.EntityName == tenperObj[0]);
                                 if (query != null)
                                 {
                                     foreach (CorporateActionsModel resultRec in query)
@@ -1472,7 +1472,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 response = sData[iterator++];
                                 corpaObj = response.Split(new char[] { '$' });
                                 string[] ltpObj = corpaObj;
-                                var corpActionquery = CorporateActionController.Reference.CAList.Where(modelClass => modelClass.ScripCode == ltpObj[1] && modelClass.EntityName == ltpObj[0]);
+                                var corpActionquery = CorporateActionController.Reference.CAistBase.Where(modelClass => modelClass.ScripCode == ltpObj[1] && modelClass.EntityName == ltpObj[0]);
                                 if (corpActionquery != null)
                                 {
                                     foreach (CorporateActionsModel resultRec in corpActionquery)
@@ -1604,12 +1604,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             ObservableCollection<CorporateActionsModel> newsItem = new ObservableCollection<CorporateActionsModel>();
             try
             {
-                if (PagedCAController.Reference.PageCAInfo.Count > 0)
+                if (PagedCAController.Reference.PagedCollection.Count > 0)
                 {
-                    int pageCount = PagedCAController.Reference.PageCAInfo.Count;
+                    int pageCount = PagedCAController.Reference.PagedCollection.Count;
                     for (int i = 0; i < pageCount; i++)
                     {
-                        foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PageCAInfo[i])
+                        foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PagedCollection[i])
                         {
                             if (!string.IsNullOrEmpty(modelItem.ScripCode))
                             {
@@ -1681,12 +1681,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             StringBuilder objRequest = new StringBuilder();
             ObservableCollection<CorporateActionsModel> newsItem = new ObservableCollection<CorporateActionsModel>();
-            if (PagedCAController.Reference.PageCAInfo.Count > 0)
+            if (PagedCAController.Reference.PagedCollection.Count > 0)
             {
-                int pageCount = PagedCAController.Reference.PageCAInfo.Count;
+                int pageCount = PagedCAController.Reference.PagedCollection.Count;
                 for (int i = 0; i < pageCount; i++)
                 {
-                    foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PageCAInfo[i])
+                    foreach (CorporateActionsModel modelItem in PagedCAController.Reference.PagedCollection[i])
                     {
                         if (!string.IsNullOrEmpty(modelItem.ScripCode))
                         {
@@ -1857,7 +1857,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 filter.CANewsDate = startDate;
                 filter.CAStartDate = fDt;
                 filter.CAEndDate = tDt;
-                return CorporateActionController.Reference.GetBackData(filter, 0, null);
+                return CorporateActionController.Reference.ExecuteDynamicQuery(filter, 0, null);
             }
             catch (Exception exe)
             {
@@ -1937,7 +1937,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 CorpactionFilter.CAEndDate = endTime;
                 // The focused row is passed so the controller can work with the user's current row
                 // during the background download.
-                CorporateActionController.Reference.Backdownloadfeed(CorpactionFilter, caModel, 0, null);
+                CorporateActionController.Reference.DynamicDataUpdates(CorpactionFilter, caModel, 0, null);
             }
             catch (Exception exe)
             {
