@@ -121,29 +121,29 @@ namespace Pelralix.TradeTiger
                     // is then found and no message is shown.
                     switch (exch)
                     {
-                        case Exchanges.NSE:
-                            Exchange = ClientInformation.FeedServer.NCExchange;
+                        case Constants.Exchanges.NSE:
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.NCExchange;
                             break;
-                        case Exchanges.NFO:
-                            Exchange = ClientInformation.FeedServer.NFExchange;
+                        case Constants.Exchanges.NFO:
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.NFExchange;
                             break;
-                        case Exchanges.BSE:
-                            Exchange = ClientInformation.FeedServer.BCExchange;
+                        case Constants.Exchanges.BSE:
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.BCExchange;
                             break;
-                        case Exchanges.BFO:
-                            Exchange = ClientInformation.FeedServer.BFExchange;
+                        case Constants.Exchanges.BFO:
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.BFExchange;
                             break;
                         case Exchanges.MX:
-                            Exchange = ClientInformation.FeedServer.MXExchange;
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.MXExchange;
                             break;
                         case Exchanges.NCD:
-                            Exchange = ClientInformation.FeedServer.RNExchange;
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.RNExchange;
                             break;
                         case Exchanges.NDX:
-                            Exchange = ClientInformation.FeedServer.NXExchange;
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.NXExchange;
                             break;
-                        case Exchanges.MCX:
-                            Exchange = ClientInformation.FeedServer.RMExchange;
+                        case Constants.Exchanges.MCX:
+                            Exchange = TradeTigerClient.Reference.FeedServerExchanges.RMExchange;
                             break;
                     }
 
@@ -178,14 +178,14 @@ namespace Pelralix.TradeTiger
 
                         // Captions come out in the order of DicMarketWatchCollection, not in the
                         // order of the scrip's list.
-                        foreach (KeyValuePair<string, MarketWatchControl> eachMarketWatch in ClientInformation.FeedServer.DicMarketWatchCollection)
+                        foreach (KeyValuePair<string, MarketWatchControl> eachMarketWatch in TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection)
                         {
                             foreach (string Name in FileNames)
                             {
                                 if (eachMarketWatch.Key == Name.Trim())
                                 {
                                     // The caption is shown rather than the key used for matching.
-                                    fileName.Append(ClientInformation.FeedServer.DicMarketWatchCollection[Name.Trim()].Caption).Append(",");
+                                    fileName.Append(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Name.Trim()].Caption).Append(",");
                                 }
                             }
                         }
@@ -220,14 +220,14 @@ namespace Pelralix.TradeTiger
                 // These are copies of each exchange's subscription dictionary, so the loop below
                 // walks a fixed snapshot. Entries added to the live dictionaries afterwards are
                 // not seen until the next call.
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.NCExchange.SubscriptionModules));
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.BCExchange.SubscriptionModules));
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.BFExchange.SubscriptionModules));
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.NFExchange.SubscriptionModules));
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.RNExchange.SubscriptionModules));
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.MXExchange.SubscriptionModules));
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.RMExchange.SubscriptionModules));
-                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(ClientInformation.FeedServer.NXExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.NCExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.BCExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.BFExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.NFExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.RNExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.MXExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.RMExchange.SubscriptionModules));
+                eachlist.Add(new Dictionary<string, List<Constants.TTModules>>(TradeTigerClient.Reference.FeedServerExchanges.NXExchange.SubscriptionModules));
 
                 // hj receives the subscription snapshot before the tick data gathered below.
                 hj.Start(eachlist);
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger
 
                             string scripCode = eachScrip.Substring(2, eachScrip.Length - 2);
 
-                            smallTickPacket = ClientInformation.TradeTigerClientProperty.GetScripeData(exCode, scripCode);
+                            smallTickPacket = TradeTigerClient.Reference.GetScripeData(exCode, scripCode);
 
                             // Add throws if the same key turns up in two exchanges' lists. The
                             // graph update is then abandoned and only logged.
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger
 
                 Dictionary<string, string> Indicator_SubscriptionModules = new Dictionary<string, string>();
 
-                foreach (KeyValuePair<GraphKey, ChartBuffer> eachGraphKey in ClientInformation.FeedServer.GetGraphKeys())
+                foreach (KeyValuePair<GraphKey, ChartBuffer> eachGraphKey in TradeTigerClient.Reference.FeedServerExchanges.GetGraphKeys())
                 {
                     // Keys are compared by their string form, so when two GraphKeys render the
                     // same text, only the first one is kept.
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
 
                 Dictionary<string, string> graphsubscriptionModules = new Dictionary<string, string>();
 
-                foreach (KeyValuePair<GraphKey, List<object>> eachgrd in ClientInformation.FeedServer.GetDrawingpadKeys())
+                foreach (KeyValuePair<GraphKey, List<object>> eachgrd in TradeTigerClient.Reference.FeedServerExchanges.GetDrawingpadKeys())
                 {
                     if (!graphsubscriptionModules.ContainsKey(eachgrd.Key.ToString()))
                     {
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger
 
                 Dictionary<string, int> StrategyScrip = new Dictionary<string, int>();
 
-                foreach (KeyValuePair<GraphKey, List<string>> Strategykey in ClientInformation.TradeTigerClientProperty.GetStategyKeys())
+                foreach (KeyValuePair<GraphKey, List<string>> Strategykey in TradeTigerClient.Reference.GetStategyKeys())
                 {
                     // As above, the first strategy key for a given text form wins. The value is
                     // the number of strategies on that key.
@@ -420,18 +420,18 @@ namespace Pelralix.TradeTiger
             {
                 // Every report is opened against the same client property object, with null as the
                 // last argument.
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.OrderReport, ToolWndCashOrderReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.NetPositionReport, ToolWndCashNetPosReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.DPSlipReport, ToolWndCashDPSRReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.CashObligationReport, ToolWndCashObligationReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.ShareObligationReport, ToolWndShareObligationReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.IntraDayTrustLimitReport, ToolWndIntradayLmtReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.SRDetailsReport, ToolWndSRDetailsReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.DPDetailsReport, ToolWndDPDetailsRepoert, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.AllCashDetailRepot, ToolWndEMFDetailsReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.EmfReport, ToolWndEMFDetailsReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.UnSettledPosReport, ToolWndUnsettledPosReport, null);
-                Search_Answers.InitiateOpenTolReport(ClientInformation.TradeTigerClientProperty, ReportsName.LimitSummaryReport, ToolWndLimitSmtReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.OrderReport, ToolWndCashOrderReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.NetPositionReport, ToolWndCashNetPosReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.DPSlipReport, ToolWndCashDPSRReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.CashObligationReport, ToolWndCashObligationReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.ShareObligationReport, ToolWndShareObligationReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.IntraDayTrustLimitReport, ToolWndIntradayLmtReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.SRDetailsReport, ToolWndSRDetailsReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.DPDetailsReport, ToolWndDPDetailsRepoert, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.AllCashDetailRepot, ToolWndEMFDetailsReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.EmfReport, ToolWndEMFDetailsReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.UnSettledPosReport, ToolWndUnsettledPosReport, null);
+                Search_Answers.InitiateOpenTolReport(TradeTigerClient.Reference, ReportsName.LimitSummaryReport, ToolWndLimitSmtReport, null);
                 // The all-cash window is titled only after the reports above have been opened, and
                 // only if that window exists.
                 if (ToolWndAllCashReport != null)

@@ -355,10 +355,10 @@ namespace Pelralix.TradeTiger
                 GroupAlertEntity gAEntity = new GroupAlertEntity();
                 string ArbError = string.Empty;
 
-                gAEntity.UserId = ClientInformation.UserId;
-                gAEntity.ClientCode = ClientInformation.ClientCode;
+                gAEntity.UserId = Utility.UserId;
+                gAEntity.ClientCode = Utility.ClientCode;
                 gAEntity.IsEnableAlert = "1";
-                gAEntity.ClientCode = ClientInformation.ClientCode;
+                gAEntity.ClientCode = Utility.ClientCode;
                 // Constants.ExchangeTime has to parse as a date. If it does not, Convert throws
                 // and the method returns false.
                 gAEntity.Date = Convert.ToDateTime(Constants.ExchangeTime).ToString(Constants.ChartDateFormat);
