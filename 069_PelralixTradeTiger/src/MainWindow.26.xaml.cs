@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
                 string[] sKey = toolWindow.Name.Split('_');
                 switch (sKey[0])
                 {
-                    case Words.MARKETDEPTH:
+                    case Constants.MarketDepth:
 
                         #region Market Depth
 
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
                                 // The most recently added remaining depth window becomes the new
                                 // focus target. Its Tag supplies the exchange and instrument pair
                                 // for RecentlyOpenedMarketDepth.
-                                ToolWindow lastDepthWindow = dockSiteMain.ToolWindows.LastOrDefault(depthWindow => depthWindow.Name.Split('_')[0] == Words.MARKETDEPTH);
+                                ToolWindow lastDepthWindow = dockSiteMain.ToolWindows.LastOrDefault(depthWindow => depthWindow.Name.Split('_')[0] == Constants.MarketDepth);
                                 Constants.RecentlyFocusedMarketDepth = lastDepthWindow != null ? lastDepthWindow.Name : string.Empty;
                                 Constants.RecentlyOpenedMarketDepth = lastDepthWindow != null ? lastDepthWindow.Tag.ToString() : string.Empty;
                             }
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger
 
                         break;
 
-                    case Words.STRATEGY_MARKETWATCH:
+                    case Constants.StrategyMarketWatch:
 
                         #region Strategy Window
 
@@ -689,7 +689,7 @@ namespace Pelralix.TradeTiger
 
                     #endregion
 
-                    case Words.MF_MARKET_WATCH:
+                    case Constants.MFMarketWatch:
 
                         #region MF Market Watch
 
@@ -1060,7 +1060,7 @@ namespace Pelralix.TradeTiger
                             ChartBaseControl chartControl = (ChartBaseControl)e.Window.Content;
                             if (chartControl != null)
                                 chartControl.Dispose();
-                            Common.FlushMemory();
+                            Constants.FlushMemory();
                         }
                         catch (Exception chartException)
                         {

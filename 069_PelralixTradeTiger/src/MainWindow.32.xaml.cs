@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(LanguageConstant.IstoolWindowOpenCatch + ex.Message + LanguageConstant.LogSeparator + ex.StackTrace);
+                Logger.Logger.Log(LanguageConstant.IstoolWindowOpenCatch + ex.Message + FeedStructures.Constants.LogSeparator + ex.StackTrace);
             }
             return false;
         }

@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger
                         docfView.ExpTickQuery.IsExpanded = true;
                         docfView.ExpDOCF.IsExpanded = false;
                     }
-                    else if (sourceName == LanguageConstant.IVSCANNER || sourceName == LanguageConstant.OPTION_CHAIN)
+                    else if (sourceName == LanguageConstant.IVSCANNER || sourceName == Constants.OPTION_CHAIN)
                     {
                         docfView.ExpActionWatch.IsExpanded = true;
                         docfView.ExpTickQuery.IsExpanded = false;
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
                     ToolWindowScanner.AllowDock = AnchorableDockModes.None;
                     // The caption depends on whether a scanner account is in use. It is set on
                     // both paths so it tracks the current account.
-                    ToolWindowScanner.Caption = CheckIsUsingScannerAccount() ? LanguageConstant.OPTIONS_SCANNER_TILE : LanguageConstant.IGNITE_SCANNER_TITLE;
+                    ToolWindowScanner.Caption = CheckIsUsingScannerAccount() ? LanguageConstant.OPTIONS_SCANNER_TILE : Constants.IgniteScannerTitle;
 
                     MainWindow.Reference.ucScanner.MakeUATData();
 
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger
                     // The scaling factor is reapplied only when an existing panel is reused.
                     MainWindow.Reference.ucScanner.ChangeScalingFactor();
                     ToolWindowScanner.Content = MainWindow.Reference.ucScanner;
-                    ToolWindowScanner.Caption = CheckIsUsingScannerAccount() ? LanguageConstant.OPTIONS_SCANNER_TILE : LanguageConstant.IGNITE_SCANNER_TITLE;
+                    ToolWindowScanner.Caption = CheckIsUsingScannerAccount() ? LanguageConstant.OPTIONS_SCANNER_TILE : Constants.IgniteScannerTitle;
                 }
 
                 AddLearnIconInHeader(ToolWindowScanner, LanguageConstant.ADV_MARKET_SUMMARY_ACTIVATION, LanguageConstant.ADV_MARKET_SUMMARY_DETAIL);

@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    string MW = ResourceMessage.MarketWatch;
+                    string MW = Constants.MarketWatch;
                     DisplayMarketWatch(MainWindow.Reference, MW);
                 }
             }

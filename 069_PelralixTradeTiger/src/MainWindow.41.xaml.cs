@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
                                             .DicScripMaster.First(
                                                 p =>
                                                     p.Value.Symbol == symbol && p.Value.InstrumentName ==
-                                                    CommonStrings.EQ);
+                                                    Constants.EQ);
                                     // The analysis symbol, when present, replaces the trading
                                     // symbol, because futures are looked up under it.
                                     var analysisSymbol = nseCmScrip.Value.AnalysisSymbol;

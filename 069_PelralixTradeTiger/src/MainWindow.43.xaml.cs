@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger
                             int numberOfDaysRemaining;
                             // A non-positive expiry falls back to one day remaining, so the
                             // calculator is never given zero from a missing expiry.
-                            if (CommonFunctions.ConvertToInt(_locSid.Trim()) > 0)
+                            if (Utility.ConvertToInt(_locSid.Trim()) > 0)
                             {
                                 expiryDate = CommonFunctions.ConvertToDateTime(_locSid);
                                 // Days are counted from today's date at midnight; an expiry three

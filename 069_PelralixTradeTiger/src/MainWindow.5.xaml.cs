@@ -119,13 +119,13 @@ namespace Pelralix.TradeTiger
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoCustSelect, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoCustSelect, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                     }
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.LOGIN_FIRST_A_LITTLE, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.LOGIN_FIRST_A_LITTLE, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
             }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseExportWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseExportWithoutMW, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
         }
 
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult myResult = CustomMessageBox.CustomMessageBox.Show(Constants.UnlockTerminal, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult myResult = CustomMessageBox.CustomMessageBox.Show(Constants.UnlockTerminal, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                 }
                 else
@@ -394,12 +394,12 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMCX, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMCX, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMW, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
             }
@@ -424,12 +424,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseDerivWithoutFNO, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseDerivWithoutFNO, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMW, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
         }
 
@@ -725,7 +725,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Currency limit statement. When the terminal is unlocked, the request is queued with
-        /// GlobalFieldNames.NC. Both locked paths queue it with a null exchange.
+        /// Constants.NC. Both locked paths queue it with a null exchange.
         /// </summary>
         public void OpenNCCurrLimitStatementRpt(string custID, bool isFromLayout = false)
         {
@@ -738,7 +738,7 @@ namespace Pelralix.TradeTiger
                         if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
 
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CurrencyLimitStmtReport, GlobalFieldNames.NC);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CurrencyLimitStmtReport, Constants.NC);
                         MCXOpenWindow(ReportsName.CurrencyLimitStmtReport, true, custID);
                     }
                 }
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Commodity limit statement. It is always queued with GlobalFieldNames.MCX, whatever the
+        /// Commodity limit statement. It is always queued with Constants.MCX, whatever the
         /// lock state.
         /// </summary>
         public void OpenCommLimitReport(string custID, bool isFromLayout = false)
@@ -794,7 +794,7 @@ namespace Pelralix.TradeTiger
                         if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                             return;
 
-                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, Constants.MCX);
                         MCXOpenWindow(ReportsName.CommLimitReport, true, custID);
                     }
                 }
@@ -806,7 +806,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                 return;
-                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, Constants.MCX);
                             MCXOpenWindow(ReportsName.CommLimitReport, false, null);
                             MainWnd.ShowSepWnd(ReportsName.CommLimitReport);
                         }
@@ -820,7 +820,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (!App.CheckFOPreLoginLoadsStatus(MainWindow.Reference))
                                     return;
-                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(MainWindow.Reference, ReportsName.CommLimitReport, Constants.MCX);
                                 MCXOpenWindow(ReportsName.CommLimitReport, true, custID);
                             }
                         }

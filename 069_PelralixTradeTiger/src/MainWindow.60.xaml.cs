@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger
                     TradeTigerClient.Reference.AdminEventArgs.DefaultScripCode = null;
                     // The board is pre-filled with the scrip only for BSEFO or BSECD items. Any
                     // other exchange, or an empty one, leaves the symbol null.
-                    if (!string.IsNullOrEmpty(currentItem.Exchange) && (Functions.CheckExchange(currentItem.Exchange, StrRes.BSEFO) || Functions.CheckExchange(currentItem.Exchange, StrRes.BSECD)))
+                    if (!string.IsNullOrEmpty(currentItem.Exchange) && (Functions.CheckExchange(currentItem.Exchange, Constants.BSEFO) || Functions.CheckExchange(currentItem.Exchange, Constants.BSECD)))
                     {
                         TradeTigerClient.Reference.AdminEventArgs.DefaultSymbol = currentItem.ScripCode;
                     }

@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger {
                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenOrderReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenOrderReport, ex.Message, FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenOrderReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenOrderReport, ex.Message, FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger {
                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenPledgeUnpledgeReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.OpenPledgeUnpledgeReport, ex.Message, FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.UpdateMarginDetails, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.UpdateMarginDetails, ex.Message, FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -403,13 +403,13 @@ namespace Pelralix.TradeTiger {
                             }
                         }
                         catch(Exception ex) {
-                            GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshReportItem, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                            GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshReportItem, ex.Message, FeedStructures.Constants.LogSeparator, ex.StackTrace));
                         }
                     }
                 }
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshReportOnPin, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshReportOnPin, ex.Message, FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshToolWindowOnPin, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.RefreshToolWindowOnPin, ex.Message, FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashReportTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashReportTitle, ex.ToString(), FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashReportTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashReportTitle, ex.ToString(), FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
 
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger {
                 }
             }
             catch(Exception ex) {
-                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashSimulationTitle, ex.ToString(), ConstantStrings.LogSeparator, ex.StackTrace));
+                GeneralEvents.Reference.LogError(string.Concat(LogMessages.CashSimulationTitle, ex.ToString(), FeedStructures.Constants.LogSeparator, ex.StackTrace));
             }
         }
     }

@@ -225,9 +225,9 @@ namespace Pelralix.TradeTiger
                 // subSeg decides the path below. Only UI.Normal lists are filtered; any other
                 // sub-segment shows the tooltip unchanged.
                 string subSeg = regVal.Split('|')[5].Split('$')[2];
-                if (subSeg.Equals(UI.FUTIDX))
+                if (subSeg.Equals(Constants.Instrument.FUTIDX))
                 {
-                    GeneralEvents.Reference.Debug(UI.Sell + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
+                    GeneralEvents.Reference.Debug(Constants.Sell + UI.ColonWithTabs + regVal.Split('|')[3] + UI.Delimeter + regVal.Split('|')[5]);
                 }
                 else
                 {
@@ -256,14 +256,14 @@ namespace Pelralix.TradeTiger
                     {
                         int invisible = 0;
                         // A positive count means at least one other window's setting matched this
-                        // item and token. The item is then marked UI.Zero so the rebuild loop
+                        // item and token. The item is then marked Constants.Zero so the rebuild loop
                         // drops it.
                         invisible = CheckForBuySell(value, s, invisible, name);
                         if (invisible > 0)
                         {
                             // Marking in place keeps positions stable. Removing items while
                             // innerCtr is counting would shift every later index.
-                            subSegArray[innerCtr + 5] = UI.Zero;
+                            subSegArray[innerCtr + 5] = Constants.Zero;
                         }
                         // innerCtr advances for every item, matched or not, so it stays aligned
                         // with tmpLst.
@@ -271,16 +271,16 @@ namespace Pelralix.TradeTiger
                     }
 
                     string newSubSeg = string.Empty;
-                    // Rebuilds field 5 from every item not marked UI.Zero, including the five
-                    // leading items. An item that already equals UI.Zero is also dropped.
+                    // Rebuilds field 5 from every item not marked Constants.Zero, including the five
+                    // leading items. An item that already equals Constants.Zero is also dropped.
                     for (int j = 0; j < subSegArray.Count; j++)
                     {
-                        if (subSegArray[j] != UI.Zero)
+                        if (subSegArray[j] != Constants.Zero)
                         {
                             if (j == 0)
                                 newSubSeg = subSegArray[j];
                             else
-                                newSubSeg = newSubSeg + UI.Zero + subSegArray[j];
+                                newSubSeg = newSubSeg + Constants.Zero + subSegArray[j];
                         }
                     }
                     // The tooltip is shown only if more than four '$' parts remain after
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger
                                     // the token. Option cases and Filter 1, 2 and 11–14 also need
                                     // the strike to equal printClose exactly, as a float
                                     // comparison.
-                                    case UI.FUTIDX:
+                                    case Constants.Instrument.FUTIDX:
                                         if (sett.Future.IsFirstChecked)
                                         {
                                             if (value == token)

@@ -763,7 +763,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
             {
                 if (!UserSessionManager.IsUserValidated(CurrentWindow))
                 {
-                    txtCustomerInfo.Text = StringConstants.RM_CUST_WATERMARK;
+                    txtCustomerInfo.Text = Constants.RM_CUST_WATERMARK;
                     return;
                 }
 
