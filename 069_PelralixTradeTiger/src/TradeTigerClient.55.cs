@@ -355,10 +355,10 @@ namespace Pelralix.TradeTiger
                 GroupAlertEntity gAEntity = new GroupAlertEntity();
                 string ArbError = string.Empty;
 
-                gAEntity.UserId = Utility.UserId;
-                gAEntity.ClientCode = Utility.ClientCode;
+                gAEntity.UserId = Pelralix.TradeTiger.Global.Utility.UserId;
+                gAEntity.ClientCode = Pelralix.TradeTiger.Global.Utility.ClientCode;
                 gAEntity.IsEnableAlert = "1";
-                gAEntity.ClientCode = Utility.ClientCode;
+                gAEntity.ClientCode = Pelralix.TradeTiger.Global.Utility.ClientCode;
                 // Constants.ExchangeTime has to parse as a date. If it does not, Convert throws
                 // and the method returns false.
                 gAEntity.Date = Convert.ToDateTime(Constants.ExchangeTime).ToString(Constants.ChartDateFormat);
