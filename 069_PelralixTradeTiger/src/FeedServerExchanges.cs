@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger
                 {
                     bool ret;
                     if (x.Segment.Equals(DataModel.PriceType.Derivative))
-                        ret = scrip.pTouchlineMessage.ExpiryDate == x.ExpiryDate && scrip.pTouchlineMessage.OptionType == x.OptionType && scrip.pTouchlineMessage.LotSize == x.LotSize && scrip.pTouchlineMessage.Scripcode == x.Scripcode;
+                        ret = scrip.pTouchlineMessage.ExpiryDate == x.ExpiryDate && scrip.pTouchlineMessage.OptionType == x.OptionType && scrip.pTouchlineMessage.LotSize == x.LotSize && scrip.pTouchlineMessage.Scripcode == x.ScripCode;
                     else
-                        ret = scrip.pTouchlineMessage.Scripcode == x.Scripcode;
+                        ret = scrip.pTouchlineMessage.Scripcode == x.ScripCode;
                     return ret;
                 }
                 // Null entries in the watchlist are skipped so the predicate never dereferences a

@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
 			switch (callInfo.Item1)
 			{
 			case 0:
-				IgnCallReqst(callInfo.Item2.ExchName, callInfo.Item2.ScripName, callInfo.Item2.Ignite_Call_ID, prodType);
+				IgnCallReqst(callInfo.Item2.ExchName, callInfo.Item2.ScripName, callInfo.Item2.IgniteCallID, prodType);
 				break;
 			case 1:
 				ExpandIgniteCalls(callInfo.Item3.ExchangeCode, callInfo.Item3.ScripCode, callInfo.Item3.IgniteCallId);

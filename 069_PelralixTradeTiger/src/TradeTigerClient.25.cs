@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger
         {
             // Completed orders go on only when MTF is allowed for them. Orders in any other status
             // always go on.
-            if (orderInfo.status == Constants.NewOrderStatus.Completed && !ApplicationSettings.IsMTFAllowed(orderInfo))
+            if (orderInfo.Status == Constants.NewOrderStatus.Completed && !ApplicationSettings.IsMTFAllowed(orderInfo))
                 return;
 
             TradeTigerGlobalFunctions.ShowDirectOrderMessage(this, orderInfo);

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger
 				messengerHeader.Header = orderReportHeader;
 				messengerHeader.ProductId = Constants.ProductId;
 				messengerHeader.MessageCode = messageCode.ToString();
-				messengerHeader.UserId = Constants.UserID;
+				messengerHeader.UserID = Constants.UserID;
 				messengerHeader.Surrogate = Constants.Surrogate.Server.ToString("D");
 				messengerHeader.LoadPage = "0";
 				messengerHeader.CoLoadPage = "0";
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger
 				messengerHeader.Header = orderReportHeader;
 				messengerHeader.ProductId = Constants.ProductId;
 				messengerHeader.MessageCode = messageCode.ToString();
-				messengerHeader.UserId = Constants.UserID;
+				messengerHeader.UserID = Constants.UserID;
 				messengerHeader.Surrogate = Constants.Surrogate.Server.ToString("D");
 				messengerHeader.LoadPage = "0";
 				messengerHeader.CoLoadPage = "0";
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger
 				messengerHeader.Header = orderReportHeader;
 				messengerHeader.ProductId = Constants.ProductId;
 				messengerHeader.MessageCode = messageCode.ToString();
-				messengerHeader.UserId = Constants.UserID;
+				messengerHeader.UserID = Constants.UserID;
 				messengerHeader.Surrogate = Constants.Surrogate.Server.ToString("D");
 				messengerHeader.LoadPage = "0";
 				messengerHeader.CoLoadPage = "0";

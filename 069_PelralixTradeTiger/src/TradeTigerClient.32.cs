@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Tick tick = FindChartTick(item.ExchangeType, item.Scrip_Code);
+                Tick tick = FindChartTick(item.ExchangeType, item.ScripCode);
 
                 // With no chart tick, the price alert panel is still shown but is not loaded or
                 // fed a price.
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
                 TTBAlert.g_prodManager.LoadProduct("PriceAlert", null, false);
                 TTBAlert.g_prodManager.ShowProduct("PriceAlert", true);
 
-                priceAlertControl1.GetMarketWatch(item.ExchangeType, item.Scrip_Code, item.FeedType);
+                priceAlertControl1.GetMarketWatch(item.ExchangeType, item.ScripCode, item.FeedType);
 
                 PriceAlertControl pa = priceAlertControl1;
                 float LTP = tick.LTP;
