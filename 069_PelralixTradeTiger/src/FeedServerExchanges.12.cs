@@ -345,9 +345,9 @@ namespace Pelralix.TradeTiger
                     {
                         if (item.Value.GraphSetting.strGraphPeriod == e.ExpiryDate)
                         {
-                            // The last traded price is converted with StrHelper.ToFloat and passed
+                            // The last traded price is converted with Utility.ToFloat and passed
                             // keyed by instrument name.
-                            item.Value.UpdateLTP(new KeyValuePair<string, float>(e.InstrumentName, StrHelper.ToFloat(e.LastTradePrice)));
+                            item.Value.UpdateLTP(new KeyValuePair<string, float>(e.InstrumentName, Utility.ToFloat(e.LastTradePrice)));
                         }
                     }
                 }

@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
                     {
                         foreach (string exchItem in Global.Constants.lstNCDEXPreDefined)
                         {
-                            ExchangesControl.GetInstance().ocChartBooks.Add(new ChartBooklet(Exchange.NCDEX.ToString(), MarketInformation.NCDEX, exchItem, false));
+                            ExchangesControl.GetInstance().ocChartBooks.Add(new ChartBooklet(Exchange.NCDEX.ToString(), Constants.NCDEX, exchItem, false));
                         }
                     }
                 }

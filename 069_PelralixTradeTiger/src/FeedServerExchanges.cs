@@ -355,17 +355,17 @@ namespace Pelralix.TradeTiger
                 }
                 StringBuilder sbSubscri = new StringBuilder();
                 sbSubscri.Append(((int)Global.Constants.TradeRequestTranCode.NewsEventCallback_Subscribe).ToString());
-                sbSubscri.Append(ASCII.Pipe);
+                sbSubscri.Append(Constants.Pipe);
                 sbSubscri.Append(Global.Constants.SessionID);
-                sbSubscri.Append(ASCII.Pipe);
+                sbSubscri.Append(Constants.Pipe);
                 sbSubscri.Append(tranCode);
-                sbSubscri.Append(ASCII.Pipe);
+                sbSubscri.Append(Constants.Pipe);
                 sbSubscri.Append(tranCode + "1");
-                sbSubscri.Append(ASCII.Pipe);
+                sbSubscri.Append(Constants.Pipe);
                 sbSubscri.Append("1");
-                sbSubscri.Append(ASCII.Pipe);
+                sbSubscri.Append(Constants.Pipe);
                 sbSubscri.Append(Exchange+"|"+conditioncode+"|" + Version);
-                sbSubscri.Append(ASCII.Pipe);
+                sbSubscri.Append(Constants.Pipe);
                 sbSubscri.Append(ASCII.EndOfRecord);
 
                 MainWindow.mainWindow.OpenFeedClient.SendOpenFeedRequest(sbSubscri.ToString(), false);

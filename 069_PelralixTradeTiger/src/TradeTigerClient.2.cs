@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger
 		/// </summary>
 		private void OnXltOptionWindowClose(string vc)
 		{
-			MiscRoutines.CloseWindow(RequestManager.Reference.xltOptionWind);
+			Constants.CloseWindow(RequestManager.Reference.xltOptionWind);
 			RequestManager.Reference.xltOptionWind = null;
 		}
 		private void OnXltOptionCallPlaced(XltOptCall optionCall, Constants.eAccessModule prodType)

@@ -270,8 +270,8 @@ namespace Pelralix.TradeTiger
                             // the false result below.
                             switch (exchange)
                             {
-                                case NAMES.NSE:
-                                case NAMES.BSE:
+                                case Constants.Exchanges.NSE:
+                                case Constants.Exchanges.BSE:
                                     dtReportTable = Constants.IsNewReport ? ((ReportServices.PreRequest)NSURPT.oNetposition).dtNetTurnOverReport : ((OrderReport.PreRequest)RSURPT.oNetposition).dtNetTurnOverReport;
 
                                     dv = GetDataView(reportType, Constants.SegmentType.Cash, dtReportTable, parameter);
@@ -284,8 +284,8 @@ namespace Pelralix.TradeTiger
                                         }
                                     }
                                     break;
-                                case NAMES.NSEFO:
-                                case NAMES.BSX:
+                                case Constants.Exchanges.NSEFO:
+                                case Constants.BSX:
                                     // This branch always reads the derivatives table from RSURPT,
                                     // whatever Constants.IsNewFOReport says, and it does not call
                                     // UpdateBooksDefaultView before opening.
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     break;
                                 case NAMES.OPINDEX:
-                                case NAMES.NSEOPT:
+                                case Constants.NSEOPT:
                                     dtReportTable = ((OrderReport.PreRequest)RSURPT.oNFNetPostion).dtNFNetPostionReport;
 
                                     // The option names map to the FUTSTK segment filter here, the
@@ -378,8 +378,8 @@ namespace Pelralix.TradeTiger
 
                             switch (exchange)
                             {
-                                case NAMES.NSE:
-                                case NAMES.BSE:
+                                case Constants.Exchanges.NSE:
+                                case Constants.Exchanges.BSE:
                                     dtReportTable = Constants.IsNewReport ? ((ReportServices.PreRequest)NSURPT.oNCOrder).dtOrderReport : ((OrderReport.PreRequest)RSURPT.oNCOrder).dtOrderReport;
                                     dv = GetDataView(reportType, Constants.SegmentType.Cash, dtReportTable, parameter);
                                     if (ReportUtilities.GetDataTableRowsCount(dv) > 0)
@@ -392,8 +392,8 @@ namespace Pelralix.TradeTiger
                                         }
                                     }
                                     break;
-                                case NAMES.NSEFO:
-                                case NAMES.BSX:
+                                case Constants.Exchanges.NSEFO:
+                                case Constants.BSX:
                                     // As in the turnover branch, the derivatives order table here
                                     // always comes from RSURPT.
                                     dtReportTable = ((OrderReport.PreRequest)RSURPT.oNFOrders).dtNFOrderReport;
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     break;
                                 case NAMES.OPINDEX:
-                                case NAMES.NSEOPT:
+                                case Constants.NSEOPT:
                                     dtReportTable = ((OrderReport.PreRequest)RSURPT.oNFOrders).dtNFOrderReport;
                                     dv = GetDataView(reportType, Constants.SegmentType.FUTSTK, dtReportTable, parameter);
                                     if (ReportUtilities.GetDataTableRowsCount(dv) > 0)

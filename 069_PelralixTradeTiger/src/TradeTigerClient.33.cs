@@ -415,11 +415,11 @@ namespace Pelralix.TradeTiger
             {
                 if (UserInfo.Reference.UserType == Constants.UserType.RETAIL_USER)
                 {
-                    return string.Concat(new string[] { UserInfo.Reference.RimsId, "|", ConvertOR.ClientId, "|", reqData });
+                    return string.Concat(new string[] { UserInfo.Reference.RimsId, "|", Constants.ClientId, "|", reqData });
                 }
                 else
                 {
-                    return string.Concat(new string[] { "2704", "|", ConvertOR.ClientId, "|", reqData });
+                    return string.Concat(new string[] { "2704", "|", Constants.ClientId, "|", reqData });
                 }
             }
             catch (Exception ex)
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 string sFilterRequest = string.Empty;
-                string args = ConvertOR.ClientId + "|";
+                string args = Constants.ClientId + "|";
                 long result = TTSession.Reference.MaxScripMasterUpdatedTime;
                 return args + result.ToString();
             }
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 string sFilterRequest = string.Empty;
-                string args = ConvertOR.ClientId + "|";
+                string args = Constants.ClientId + "|";
                 int result = Constants.SessionID;
                 return args + result.ToString();
             }
@@ -486,12 +486,12 @@ namespace Pelralix.TradeTiger
                 header.RequestId = Constants.SessionID.ToString();
                 int val = (int)transCode;
                 header.TransCode = val.ToString();
-                header.ClientId = Utilities.Reference.ConvertToArgument(ConvertOR.ClientId);
+                header.ClientId = Utilities.Reference.ConvertToArgument(Constants.ClientId);
                 header.Version = "1.0";
                 header.ServiceId = "2029";
                 header.TotalRecord = totalrecord.ToString();
                 header.MoreRecords = string.Empty;
-                header.RefClientID = ConvertOR.ClientId;
+                header.RefClientID = Constants.ClientId;
 
                 if (isTradeServerRequest)
                 {
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger
                     MessengerHeader msgHeader = new MessengerHeader();
                     msgHeader.ORH = header;
                     msgHeader.RoutingKey = "HOCLient";
-                    msgHeader.ClientID = ConvertOR.ClientId;
+                    msgHeader.ClientID = Constants.ClientId;
                     msgHeader.CenterID = "1";
                     msgHeader.NoOfRec = noofRecords.ToString();
                     msgHeader.TotalRecord = totalrecord.ToString();

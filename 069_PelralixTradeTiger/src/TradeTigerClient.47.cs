@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger
                                 // data and printClose depend only on s. They are the same on every
                                 // pass and are recomputed each time.
                                 var data = s.Split('@')[0];
-                                var token = ConvertHelper.ConvertToString(sett.TTI);
+                                var token = Utility.ConvertToString(sett.TTI);
                                 var printClose = 0.0f;
                                 // Without '@' there is no strike. Strike-based cases then compare
                                 // against 0.0.
