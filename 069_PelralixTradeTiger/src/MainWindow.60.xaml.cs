@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger
             }
         }
         /// <summary>
-        /// Opens an order window with NewOrderStatus.Open. It does this only for a logged-in admin
+        /// Opens an order window with Constants.NewOrderStatus.Open. It does this only for a logged-in admin
         /// user whose order validation passes. Any exception is logged and swallowed, so callers
         /// get no error.
         /// </summary>
@@ -416,14 +416,14 @@ namespace Pelralix.TradeTiger
             {
                 if (LoginUtils.IsLogIn(TradeTigerClient.Reference))
                 {
-                    if (Functions.UserType == UserType.Admin)
+                    if (Functions.UserType == Constants.UserType.Admin)
                     {
                         if (MFUtilFun.PlaceValidationChecksForOrder() == false)
                         {
                             MsgBox.MessageBoxResult result = MsgBox.MessageBox(StrRes.WND_TITLE_TRADETIGER_PLUS, Pelralix.TradeTiger.Login.LoginUtils.TradeTigerVersion, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error);
                             return;
                         }
-                        OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, e, NewOrderStatus.Open);
+                        OrderWindow.Invoke(TradeTigerClient.Reference, Constants.OrderType.AddToBasket, e, Constants.NewOrderStatus.Open);
                     }
                 }
             }
