@@ -77,17 +77,17 @@ namespace Pelralix.TradeTiger
                             // exists and otherwise opens a new one.
                             if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
                             {
-                                Terminal.TradeTigerTerminal.OpenGraph(SessionId, searchItem.ScripCode, searchItem.EDToken, false, false, false, false, Constants.TTModules.SmartSearch.ToString());
+                                Terminal.TradeTigerTerminal.OpenGraph(Utility.SessionId, searchItem.ScripCode, searchItem.EDToken, false, false, false, false, Constants.TTModules.SmartSearch.ToString());
                             }
                             else
                             {
-                                Terminal.TradeTigerTerminal.OpenGraph(SessionId, searchItem.ScripCode, searchItem.EDToken, true, false, false, false, Constants.TTModules.SmartSearch.ToString());
+                                Terminal.TradeTigerTerminal.OpenGraph(Utility.SessionId, searchItem.ScripCode, searchItem.EDToken, true, false, false, false, Constants.TTModules.SmartSearch.ToString());
                             }
                             break;
                         // The All case always passes true, regardless of how many graphs are
                         // already open.
                         case SS_ChartScrip.All:
-                            Terminal.TradeTigerTerminal.OpenGraph(SessionId, searchItem.ScripCode, searchItem.EDToken, true, false, false, false, Constants.TTModules.SmartSearch.ToString());
+                            Terminal.TradeTigerTerminal.OpenGraph(Utility.SessionId, searchItem.ScripCode, searchItem.EDToken, true, false, false, false, Constants.TTModules.SmartSearch.ToString());
                             break;
                         default:
                             break;
@@ -167,11 +167,11 @@ namespace Pelralix.TradeTiger
                 // session.
                 if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
                 {
-                    TradeTigerTerminal.OpenGraph(SessionId, mwItem.ScripCode, mwItem.EDToken, false, false, false, false, Constants.TTModules.SmartSearch.ToString());
+                    TradeTigerTerminal.OpenGraph(Utility.SessionId, mwItem.ScripCode, mwItem.EDToken, false, false, false, false, Constants.TTModules.SmartSearch.ToString());
                 }
                 else
                 {
-                    TradeTigerTerminal.OpenGraph(SessionId, mwItem.ScripCode, mwItem.EDToken, true, false, false, false, Constants.TTModules.SmartSearch.ToString());
+                    TradeTigerTerminal.OpenGraph(Utility.SessionId, mwItem.ScripCode, mwItem.EDToken, true, false, false, false, Constants.TTModules.SmartSearch.ToString());
                 }
                 if (Constants.isEnabledGraphLinkByScrip)
                 {
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
             {
                 // Nothing happens without valid licence data for the session, so no lock is
                 // applied and no windows are closed.
-                if (!Func_Layout.GetLicenceKeyDatas(SessionId)) { return; }
+                if (!Func_Layout.GetLicenceKeyDatas(Utility.SessionId)) { return; }
                 // A null label is treated as the unlocked state, so the first call always takes
                 // the lock path.
                 if (akk.Label == null)
@@ -214,12 +214,12 @@ namespace Pelralix.TradeTiger
                         akk.ToolTip = this.FindResource("LockTerminal");
                         IsUnlockSucces = false;
                         Globals.LogInMessagePrompration(MessageInfo.Locked + TradeTigerTerminal.GetTTDynamicMessages("TTResource", "LockSuccessfully"), Globals.GetCurrentDateTime());
-                        TradeTigerTerminal.OnTraderPopUpEventHandlerInvoked(SessionId, TradeTigerTerminal.GetTTDynamicMessages("TTResource", "LockSuccessfully"));
+                        TradeTigerTerminal.OnTraderPopUpEventHandlerInvoked(Utility.SessionId, TradeTigerTerminal.GetTTDynamicMessages("TTResource", "LockSuccessfully"));
                     }
                 }
                 else if (akk.Label.Contains(TradeTigerTerminal.GetTTDynamicMessages("TTResource", "UnLockTerminal")))
                 {
-                    TradeTigerTerminal.OnTraderPopUpEventHandlerInvoked(SessionId, TradeTigerTerminal.GetTTDynamicMessages("TTResource", "UnLockTerminal"));
+                    TradeTigerTerminal.OnTraderPopUpEventHandlerInvoked(Utility.SessionId, TradeTigerTerminal.GetTTDynamicMessages("TTResource", "UnLockTerminal"));
                     IsUnlockSucces = false;
                 }
                 // These windows are closed and the ribbon disabled on every call that passes the
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // The mode is filled before the UI update, and on any thread.
-                TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).FillMode(sender, comb, true);
+                TradeTigerTerminal.Globals.GetDicGraphCollection(Utility.SessionId).FillMode(sender, comb, true);
 
                 // Title, caption and the Delete state are updated only on the UI thread; off that
                 // thread, the queued delegate is empty, so none of them change.
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger
                 });
                 if (delSrips.Count > 0)
                 {
-                    List<MarketWatchItem> removedScrips = TradeTigerTerminal.Globals.GetDicGraphCollection(SessionId).RemoveScrips(delSrips, false, Constants.TTModules.StrategyMarketWatch);
+                    List<MarketWatchItem> removedScrips = TradeTigerTerminal.Globals.GetDicGraphCollection(Utility.SessionId).RemoveScrips(delSrips, false, Constants.TTModules.StrategyMarketWatch);
                 }
 
             }
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                TradeTigerTerminal.SendOrderToServer(SessionId, e, null, OrderInvoke.GridOrder, 0);
+                TradeTigerTerminal.SendOrderToServer(Utility.SessionId, e, null, OrderInvoke.GridOrder, 0);
             }
             catch (Exception ex)
             {
@@ -750,7 +750,7 @@ namespace Pelralix.TradeTiger
         private void loadscripfun(object shortcutkey)
         {
             ShowMessageBox(Constants.openLoadscripMsg, null, false);
-            TradeTigerTerminal.ClickMarketDepthMenuItem(SessionId, Constants.TTKeys.Portfolio);
+            TradeTigerTerminal.ClickMarketDepthMenuItem(Utility.SessionId, Constants.TTKeys.Portfolio);
         }
         public void CreateBlankPortFolioGreekWatchWindow()
         {
