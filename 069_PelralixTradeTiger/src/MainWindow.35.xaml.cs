@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger
                 marketWatch.OnKeyPressedOnMarketWatch += MarketWatch1_OnKeyPressedOnMarketWatch;
                 marketWatch.OnScripListSaved += MarketWatch1_OnScripListSaved;
                 marketWatch.OnLoadScripShortCut += MarketWatch1_OnLoadScripShortCut;
-                marketWatch.OnSaveScriplistShortcut += MarketWatch1_OnSaveScripListShortCut;
+                marketWatch.OnSaveScripListShortCut += MarketWatch1_OnSaveScripListShortCut;
                 marketWatch.enableDisableOnMarketWatch += MarketWatch1_enableDisableOnMarketWatch;
                 marketWatch.OnMarketWatchBuySellNewEntered += new MarketWatchControl.OnMarketWatchBuySellHanlderNew(marketWatch_OnMarketWatchBuySellNew);
                 marketWatch.OnScripAddedAfterSorting += MarketWatch1_OnScripAddedAfterSorting;

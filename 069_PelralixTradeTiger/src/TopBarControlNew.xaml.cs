@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
 										defaultIndices.TotalQtyTrade = e.TotalQuantityTraded;
 										defaultIndices.Yesterday = e.PreviousClosePrice;
 										defaultIndices.FullQtyInfo = e.FullQtyInfo;
-										((ContractIndex)defaultIndices).TurnOver = e.Turnover;
+										((ContractIndex)defaultIndices).Turnover = e.Turnover;
 										((ContractIndex)defaultIndices).OpenInterest = e.OpenInterest;
 									}
 								}
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger
 								case Constants.BSEFO:
 								case Constants.NSECD:
 								case Constants.BSECD:
-									((ContractIndex)defaultIndices).TurnOver = 0;
+									((ContractIndex)defaultIndices).Turnover = 0;
 									((ContractIndex)defaultIndices).OpenInterest = 0;
 									break;
 							}
