@@ -77,32 +77,32 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Must be set before GetOrderNo runs, because the trail branch reads it.
                 this.isChildRow = isChildRow;
 
-                strDroppedOrderId = dr["DroppedOrderID"].TryTrim();
+                strDroppedOrderId = dr["DroppedOrderID"].GetStringValue();
                 // CNNOrderNo is optional. Without the column the order number keeps its earlier
                 // value, which starts empty.
                 if (dr.Table.Columns.Contains("CNNOrderNo"))
-                    strCNNorderNo = dr["CNNOrderNo"].TryTrim();
+                    strCNNorderNo = dr["CNNOrderNo"].GetStringValue();
 
                 // Read before GetOrderNo so the FILLED or rollover check sees this row's value.
-                strCoverOrderId = dr["CoverOrderID"].TryTrim();
+                strCoverOrderId = dr["CoverOrderID"].GetStringValue();
 
-                RptComponentHelper.UpdateRowDetails(componentReport, dr["DateTime"].TryTrim());
-                RptComponentHelper.UpdateOrderID(componentReport, dr["DroppedOrderID"].TryTrim());
+                RptComponentHelper.UpdateRowDetails(componentReport, dr["DateTime"].GetStringValue());
+                RptComponentHelper.UpdateOrderID(componentReport, dr["DroppedOrderID"].GetStringValue());
 
                 // Runs only after the report kind, child flag and both ids are set, since
                 // GetOrderNo depends on all of them.
                 RptComponentHelper.UpdateOrderNo(componentReport, GetOrderNo());
 
-                RptComponentHelper.TransactionType(componentReport, dr["TransactionType"].TryTrim());
-                RptComponentHelper.Scrip(componentReport, dr["ExchangeDescription"].TryTrim());
-                RptComponentHelper.LimitPrice(componentReport, dr["LimitPrice"].TryTrim());
+                RptComponentHelper.TransactionType(componentReport, dr["TransactionType"].GetStringValue());
+                RptComponentHelper.Scrip(componentReport, dr["ExchangeDescription"].GetStringValue());
+                RptComponentHelper.LimitPrice(componentReport, dr["LimitPrice"].GetStringValue());
                 if (dr.Table.Columns.Contains("ExpiryDate"))
-                    RptComponentHelper.ExpiryDate(componentReport, dr["ExpiryDate"].TryTrim());
-                RptComponentHelper.Product(componentReport, dr["Product"].TryTrim());
-                RptComponentHelper.StopLoss(componentReport, dr["StoplossPrice"].TryTrim());
+                    RptComponentHelper.ExpiryDate(componentReport, dr["ExpiryDate"].GetStringValue());
+                RptComponentHelper.Product(componentReport, dr["Product"].GetStringValue());
+                RptComponentHelper.StopLoss(componentReport, dr["StoplossPrice"].GetStringValue());
                 // A null or blank Qty becomes 0. A non-numeric value throws inside
                 // Convert.ToInt64, so the catch skips the visual style update below.
-                RptComponentHelper.Qty(componentReport, dr["Qty"] == null ? 0L : string.IsNullOrEmpty(dr["Qty"].TryTrim()) ? 0L : Convert.ToInt64(dr["Qty"].TryTrim()));
+                RptComponentHelper.Qty(componentReport, dr["Qty"] == null ? 0L : string.IsNullOrEmpty(dr["Qty"].GetStringValue()) ? 0L : Convert.ToInt64(dr["Qty"].GetStringValue()));
 
                 VisualHelper.UpdatedVisualStyles(this, componentReport);
             }
@@ -165,8 +165,8 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                RptComponentHelper.LimitPrice(componentReport, dr["LimitPrice"].TryTrim());
-                RptComponentHelper.StopLoss(componentReport, dr["StoplossPrice"].TryTrim());
+                RptComponentHelper.LimitPrice(componentReport, dr["LimitPrice"].GetStringValue());
+                RptComponentHelper.StopLoss(componentReport, dr["StoplossPrice"].GetStringValue());
             }
             catch (Exception ex)
             {
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RisePostNewErrorLog("CashOrderRptDetails.grdDetail_ColumnsPopulated()", string.Concat(ex.TryTrim(), " : ", ex.StackTrace));
+                GeneralEvents.Reference.RisePostNewErrorLog("CashOrderRptDetails.grdDetail_ColumnsPopulated()", string.Concat(ex.GetStringValue(), " : ", ex.StackTrace));
             }
         }
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RisePostNewErrorLog("CashOrderRptDetails.UpdateShowIndicatorAndVisibility()", string.Concat(ex.TryTrim(), " : ", ex.StackTrace));
+                GeneralEvents.Reference.RisePostNewErrorLog("CashOrderRptDetails.UpdateShowIndicatorAndVisibility()", string.Concat(ex.GetStringValue(), " : ", ex.StackTrace));
             }
         }
 
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     DataView dv = null;
 
-                    reportsName = (ReportsName)Enum.Parse(typeof(ReportsName), rdoBtn.Tag.TryTrim());
+                    reportsName = (ReportsName)Enum.Parse(typeof(ReportsName), rdoBtn.Tag.GetStringValue());
 
                     RptComponentHelper.ReportsName(componentReport, reportsName);
                     // The order number depends on the report kind, so it is recomputed once the
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 var mnuItem = sender as MenuItem;
                 if (mnuItem != null)
                 {
-                    switch ((ReportOptions)Enum.Parse(typeof(ReportOptions), mnuItem.Tag.TryTrim()))
+                    switch ((ReportOptions)Enum.Parse(typeof(ReportOptions), mnuItem.Tag.GetStringValue()))
                     {
                         case ReportOptions.PageSetup:
                             GetLatestRptDetails();
@@ -898,7 +898,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 var btnItemClick = sender as BarButtonItem;
                 if (btnItemClick != null)
                 {
-                    switch ((ReportOptions)Enum.Parse(typeof(ReportOptions), btnItemClick.Tag.TryTrim()))
+                    switch ((ReportOptions)Enum.Parse(typeof(ReportOptions), btnItemClick.Tag.GetStringValue()))
                     {
                         case ReportOptions.PageSetup:
                             GetLatestRptDetails();
