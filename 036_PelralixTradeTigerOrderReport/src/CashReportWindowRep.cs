@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         catch (Exception ex)
                         {
-                            ShowMessage(this, Constants.MSG_ERROR + ex.ToString());
+                            GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.MSG_ERROR + ex.ToString());
                         }
                     }
                 }
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The outer catch covers failures in the dispatcher hand-off. Errors raised while
                 // clearing are reported by the inner catch with its own message.
-                ShowMessage(this, Constants.StrAnErrorOccurredInClearvhdgManagerData + exe.ToString());
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInClearvhdgManagerData + exe.ToString());
             }
         }
 
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exe)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInvhdgManagerDisplayATCReportrvhdgManager + exe.ToString());
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInvhdgManagerDisplayATCReportrvhdgManager + exe.ToString());
             }
         }
 
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInClearDataSourcevhdgManager + exc.ToString());
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInClearDataSourcevhdgManager + exc.ToString());
             }
         }
 
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInvhdgManagerUpdateScriptList + ex.Message);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInvhdgManagerUpdateScriptList + ex.Message);
             }
         }
 
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exe)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInvhdgManagerFilterData + exe.Message);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInvhdgManagerFilterData + exe.Message);
             }
         }
 
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInvhdgManagerRestoreLayout + ex.Message);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInvhdgManagerRestoreLayout + ex.Message);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInSaveGridDataToXlSheetvhdgManager + exc.Message + Constants.Separator + exc.StackTrace);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInSaveGridDataToXlSheetvhdgManager + exc.Message + Constants.Separator + exc.StackTrace);
             }
         }
 
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInUpdateScripInDPSRWindowvhdgManager + exc.ToString());
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInUpdateScripInDPSRWindowvhdgManager + exc.ToString());
             }
         }
 
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exc)
             {
-                ShowMessage(this, Constants.StrAnErrorOccurredInColuumnsEditingvhdgManager + exc.Message);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, Constants.StrAnErrorOccurredInColuumnsEditingvhdgManager + exc.Message);
             }
         }
     }
