@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 ContextMenu contextMenu = csbtnTrailSaveOrder.Parent as ContextMenu;
                 GridControl trailRequest = contextMenu.PlacementTarget as GridControl;
 
-                DirectoryInfo oDirectoryInfo = new DirectoryInfo(Utilities.Utility.GetAppPath() + "\\Reports\\exports");
+                DirectoryInfo oDirectoryInfo = new DirectoryInfo(Global.Constants.DAL.AppPath + "\\Reports\\exports");
                 // Creates the exports folder first, so the dialog's InitialDirectory below points
                 // at a folder that exists.
                 if (oDirectoryInfo.Exists == false)
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 SaveDialog.InitialDirectory = System.Windows.Forms.Application.StartupPath + "\\Reports\\exports";
                 // The file name ends with the exchange time as fourteen digits, year down to
                 // seconds, so repeated exports do not overwrite each other.
-                SaveDialog.FileName = Utilities.Utility.GetAppPath() + "Paper_Trade_Report_" + Global.Constants.ExchangeTime.ToString("yyyyMMddHHmmss");
+                SaveDialog.FileName = Global.Constants.DAL.AppPath + "Paper_Trade_Report_" + Global.Constants.ExchangeTime.ToString("yyyyMMddHHmmss");
                 SaveDialog.Filter = "Excel Workbook (.xls)|*.xls";
                 if (SaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
