@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                DisplayErrorMessage(string.Concat(CGlobalVariables.EX_FORMAT_EX, ex.Message, "\n", ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, string.Concat(CGlobalVariables.EX_FORMAT_EX, ex.Message, "\n", ex.StackTrace));
             }
         }
 
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                DisplayErrorMessage("Error while Control trade" + "\n" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, "Error while Control trade" + "\n" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                 }
             }
-            catch (Exception ex) { DisplayErrorMessage(string.Concat("Error while changing grid column sort order ", ex.Message, "\n", ex.StackTrace)); }
+            catch (Exception ex) { GeneralEvents.Reference.RaiseOnShowMessageBox(this, string.Concat("Error while changing grid column sort order ", ex.Message, "\n", ex.StackTrace)); }
         }
 
         private void gridControl_EndSorting(object sender, RoutedEventArgs e)
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     ChangeColumnSortOrder(FixedStyle.Left);
                 }
             }
-            catch (Exception ex) { DisplayErrorMessage(string.Concat("Error while changing grid column sort order ", ex.Message, "\n", ex.StackTrace)); }
+            catch (Exception ex) { GeneralEvents.Reference.RaiseOnShowMessageBox(this, string.Concat("Error while changing grid column sort order ", ex.Message, "\n", ex.StackTrace)); }
         }
 
         private void mnuSquareOff_ItemClick(object sender, ItemClickEventArgs e)
@@ -522,13 +522,13 @@ namespace Pelralix.TradeTiger.AdminReport
                             }
                         }
                     }
-                    else DisplayErrorMessage(string.Concat(LocConstants.MSG_INVALID_ACTION, orderType.ToString()));
+                    else GeneralEvents.Reference.RaiseOnShowMessageBox(this, string.Concat(LocConstants.MSG_INVALID_ACTION, orderType.ToString()));
                 }
-                catch (Exception ex) { DisplayErrorMessage(string.Concat("Error while Modifying", ex.Message, "\n", ex.StackTrace)); }
+                catch (Exception ex) { GeneralEvents.Reference.RaiseOnShowMessageBox(this, string.Concat("Error while Modifying", ex.Message, "\n", ex.StackTrace)); }
             }
             catch (Exception ex)
             {
-                DisplayErrorMessage(string.Concat("Error while Modifying", ex.Message, "\n", ex.StackTrace));
+                GeneralEvents.Reference.RaiseOnShowMessageBox(this, string.Concat("Error while Modifying", ex.Message, "\n", ex.StackTrace));
             }
         }
 
