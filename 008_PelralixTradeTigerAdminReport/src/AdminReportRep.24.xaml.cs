@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         {
                             if (Convert.ToString(dr["TslModifyTagForGTT"]) == "N/A")
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowNew(ResourceHelper.GetString("EQ_tslmsg_6") + ordType.ToString() + ResourceHelper.GetString("EQ_tslmsg_15"), ResourceHelper.GetString("EQ_CST_MBOX_Caption_01"),
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(ResourceHelper.GetString("EQ_tslmsg_6") + ordType.ToString() + ResourceHelper.GetString("EQ_tslmsg_15"), ResourceHelper.GetString("EQ_CST_MBOX_Caption_01"),
                                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return null;
                             }
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 IOrder clonedOrder = msgboxResult.Item3;
                 if (flag)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgboxResult1 = CustomMessageBox.CustomMessageBox.ShowNew(message,
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgboxResult1 = CustomMessageBox.CustomMessageBox.Show(message,
                         ResourceHelper.GetString("EQ_CST_MBOX_Caption_01"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 

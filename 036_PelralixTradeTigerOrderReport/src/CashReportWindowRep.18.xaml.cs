@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     // For an order type other than CANCEL or MODIFY, the message shown is the
                     // empty string.
-                    MessageBoxDialog.ShowMessage(strMessage, "TradeTiger", MessageBoxDialog.MessageBoxButton.OK, MessageBoxDialog.MessageBoxIcon.Information);
+                    MessageBoxDialog.Show(strMessage, "TradeTiger", MessageBoxDialog.MessageBoxButton.OK, MessageBoxDialog.MessageBoxIcon.Information);
                     grdDerivativeP.View.Focus();
                     return null;
                 }
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 {
                                     if (Convert.ToString(drOrders[0]["strClientCode"]) == "Y")
                                     {
-                                        MessageBoxDialog.ShowMessage("Cannot " + nOrderType + " this bracket order leg.", "TradeTiger", MessageBoxDialog.MessageBoxButton.OK, MessageBoxDialog.MessageBoxIcon.Information);
+                                        MessageBoxDialog.Show("Cannot " + nOrderType + " this bracket order leg.", "TradeTiger", MessageBoxDialog.MessageBoxButton.OK, MessageBoxDialog.MessageBoxIcon.Information);
                                         return null;
                                     }
                                 }
