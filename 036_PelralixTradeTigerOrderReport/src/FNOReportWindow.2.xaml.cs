@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     this.ja.Visibility = Visibility.Visible;
                 }
 
-                if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.End && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                if (TradeTiger.Global.Constants.MyUser == TradeTiger.Global.Constants.User.End && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                     this.jc.Visibility = Visibility.Visible;
                 }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Dealer, End and other users each pick the toggle caption in their own way. For
                 // DuplicateConfirmation and DuplicateSTT it is always "Detail Wise", whatever the
                 // dynamic-report settings.
-                if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.Dealer)
+                if (TradeTiger.Global.Constants.MyUser == TradeTiger.Global.Constants.User.Dealer)
                 {
                     if (ReportType == ReportsName.DuplicateConfirmation || ReportType == ReportsName.DuplicateSTT)
                     {
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         this.je.Content = "Detail Wise";
                     }
                 }
-                else if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.End)
+                else if (TradeTiger.Global.Constants.MyUser == TradeTiger.Global.Constants.User.End)
                 {
                     // A null setting counts as off and gives "Detail Wise".
                     if (UserInfo.SettingsPB.IsDynCashRptEnablePB.HasValue && UserInfo.SettingsPB.IsDynCashRptEnablePB.Value)
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 this.GenerateReport();
                 // For End users the advance-order panel and the client combo are alternatives;
                 // only one of them is loaded.
-                if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.End)
+                if (TradeTiger.Global.Constants.MyUser == TradeTiger.Global.Constants.User.End)
                 {
                     if (UserInfo.SettingsPB.IsAdvanceOrderEnabled)
                     {
