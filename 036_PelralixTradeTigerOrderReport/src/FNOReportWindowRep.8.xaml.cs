@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.OrderReport {
         // Force cancels all the pending and partially filled orders.
         private void N() {
             try {
-                if ((this.dq.GetRowCount() <= 0)) {
+                if ((this.dq.VisibleRowCount <= 0)) {
                     return;
                 }
 
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 
                 System.Data.DataTable dt = Pelralix.TradeTiger.Common.OrderHelper.GetDataTableFromOutGoingDataType(Pelralix.TradeTiger.Global.DataCollection.Instance, 6);
 
-                for (int nIndex = 0; (nIndex < this.dq.GetRowCount()); nIndex++) {
+                for (int nIndex = 0; (nIndex < this.dq.VisibleRowCount); nIndex++) {
                     System.Data.DataRow[] drRows = dt.Select(("OrderNumber = " + (this.dq.GetCellValue(nIndex, "OrderNumber") + " AND DataRowState <> \'9\'")));
 
                     if ((drRows != null && drRows.Length > 0)) {
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.OrderReport {
         /// </summary>
         private void O() {
             try {
-                if ((this.dq.GetRowCount() <= 0)) {
+                if ((this.dq.VisibleRowCount <= 0)) {
                     return;
                 }
 
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 
                 bool NSEWithoutPAN = false;
 
-                for (int nIndex = 0; (nIndex < this.dq.GetRowCount()); nIndex++) {
+                for (int nIndex = 0; (nIndex < this.dq.VisibleRowCount); nIndex++) {
                     System.Data.DataRow dr = ((System.Data.DataRowView)(this.dq.GetRow(nIndex))).Row;
 
                     Pelralix.TradeTiger.Global.Exchange oExchange = ((Pelralix.TradeTiger.Global.Exchange)(System.Convert.ToInt16(dr["Exchange"].ToString())));
