@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             // to 0, so every positive transfer on such a row fails the check
                             // below.
                             double mQty = Convert.ToDouble(dy.GetCellValue(gv.FocusedRowHandle, "RequestQuantity"));
-                            double mTransferQty = (ff.Text as string).ToDouble();
+                            double mTransferQty = Global.Utility.ConvertToDouble(ff.Text as string);
                             // Rejects zero, negatives and fractions below one. A transfer of 0.5,
                             // for example, is refused here.
                             if (mTransferQty < 1)
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 // The cap here is the row's TransferQuantity, not RequestQuantity, even though the
                 // warning text still says "Request qty".
                 double mQty = Convert.ToDouble(dy.GetCellValue(gv.FocusedRowHandle, "TransferQuantity"));
-                double mTransferQty = (ff.Text as string).ToDouble();
+                double mTransferQty = Global.Utility.ConvertToDouble(ff.Text as string);
                 if (mTransferQty < 1)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity is Invalid.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
