@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         myScrip[32] = decimal.Divide(closingQty, closingPrice);
                                     }
 
-                                    switch (Utility.GetApplicationType())
+                                    switch (Constants.MyUser)
                                     {
                                         case Constants.User.PelralixPlus:
                                             // Fields 25 and 31 form the table's primary key, so a
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     myPreviousRow[32] = decimal.Divide(closingQty, closingPrice);
                                 }
 
-                                switch (Utility.GetApplicationType())
+                                switch (Constants.MyUser)
                                 {
                                     case Constants.User.PelralixPlus:
                                         // Same key check and PelralixPlus RMSID filter as the first
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Keeps the loading entry for PelralixPlus with the progress bar on, or for Stl
                     // without advanced orders and with the dynamic cash progress bar off. Every
                     // other setup drops the entry.
-                    if ((Utility.ShowProgressBar() && Utility.GetApplicationType() == Constants.User.PelralixPlus) || (Utility.GetApplicationType() == Constants.User.Stl && !GeneralParams.UGI.IsAdvanceOrderEnabled && Utility.IsFalse(ref GeneralParams.UGI.IsDynCashRptEnablePB) && PreferenceValues.IsFalse(ref GeneralParams.UGI.IsDynCashRptEnablePB)))
+                    if ((Utility.ShowProgressBar() && Constants.MyUser == Constants.User.PelralixPlus) || (Constants.MyUser == Constants.User.Stl && !GeneralParams.UGI.IsAdvanceOrderEnabled && Utility.IsFalse(ref GeneralParams.UGI.IsDynCashRptEnablePB) && PreferenceValues.IsFalse(ref GeneralParams.UGI.IsDynCashRptEnablePB)))
                     {
                         GeneralParams.MainInstance.UpdateLoadingReports("dynderivativestopnet", true);
                     }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // packet, not only the last one.
                 if (Utility.ShowProgressBar())
                 {
-                    if (Utility.GetApplicationType() == Constants.User.PelralixPlus)
+                    if (Constants.MyUser == Constants.User.PelralixPlus)
                     {
                         isRequestDownloaded = isRequest.isRequested;
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (Utility.ShowProgressBar())
                 {
-                    if (Utility.GetApplicationType() == Constants.User.PelralixPlus)
+                    if (Constants.MyUser == Constants.User.PelralixPlus)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         GeneralParams.MainInstance.OnLoadingStatusChanged();
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // Field 12 is the client code. Only confirmations for this client are
                         // applied: the RMSID for PelralixPlus, and the LoginID for Stl without
                         // advanced orders.
-                        if ((Utility.GetApplicationType() == Constants.User.PelralixPlus && Convert.ToString(inData[12]) == GeneralParams.RMSID) || (Utility.GetApplicationType() == Constants.User.Stl && !GeneralParams.UGI.IsAdvanceOrderEnabled && Convert.ToString(inData[12]) == GeneralParams.LoginID))
+                        if ((Constants.MyUser == Constants.User.PelralixPlus && Convert.ToString(inData[12]) == GeneralParams.RMSID) || (Constants.MyUser == Constants.User.Stl && !GeneralParams.UGI.IsAdvanceOrderEnabled && Convert.ToString(inData[12]) == GeneralParams.LoginID))
                         {
                             string CLEINT = Utility.rtrim("|", inData, 12, ReportData.NFNetPositionColumns.Fields.Length - 2);
 
