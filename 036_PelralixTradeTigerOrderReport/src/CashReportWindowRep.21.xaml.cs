@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             if (!InfoReader.Get().IsAdvanceOrderEnabled)
                             {
-                                if (System.String.IsNullOrEmpty(Constants.GetCustomerID()))
+                                if (System.String.IsNullOrEmpty(Pelralix.TradeTiger.ReportServices.ReportsUtility.GetCustomerId()))
                                 {
                                     result = false;
                                 }
