@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, CommonFunctions.GetCurrentMethodName(), ex);
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
                 controlToFocus = null;
                 return false;
             }
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, CommonFunctions.GetCurrentMethodName(), ex);
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
                 controlToFocus = null;
                 return false;
             }
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, CommonFunctions.GetCurrentMethodName(), ex);
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
                 controlToFocus = null;
                 return false;
             }
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, CommonFunctions.GetCurrentMethodName(), ex);
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
                 controlToFocus = null;
                 return false;
             }
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, CommonFunctions.GetCurrentMethodName(), ex);
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
             }
         }
 
@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, CommonFunctions.GetCurrentMethodName(), ex);
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
             }
         }
 

@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.Research
                             // place.
                             if (callType == "IPO")
                             {
-                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Selected exchange is not available for " + callType, CommonFunctions.ApplicationTitle,
+                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Selected exchange is not available for " + callType, Constants.ApplicationTitle,
                                     Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                     Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
                                     Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);

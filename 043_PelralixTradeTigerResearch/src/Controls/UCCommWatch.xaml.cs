@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             bool status = false;
             try
             {
-                StringBuilder settingLayoutPath = CommonFunctions.CreateStringBuilder()
+                StringBuilder settingLayoutPath = Helper.GetStringBuilder()
                     .Append(CommonFunctions.GetApplicationDir())
                     .Append(FoldersPath.Reference.LayoutsFolder)
                     .Append(ResearchLayout);
