@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
       }
     }
 
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
       }
     }
 
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
       }
     }
 
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
       }
     }
     #endregion
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
         return null;
       }
     }
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
       }
     }
     #endregion
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                       if (objHolding.DetailViewType == SS_ColumnType.ALL)
                       {
                         objMwi.ScripCode = objEqModel.FSCode;
-                        objMwi.Exchange = ConstantStrings.NSE;
+                        objMwi.Exchange = ExchangeNames.NSE;
                         break;
                       }
                     }
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   else if (objEqModel.BseStrikePrice > -1)
                   {
                     objMwi.ScripCode = objEqModel.BCScripcode;
-                    objMwi.Exchange = ConstantStrings.BSE;
+                    objMwi.Exchange = ExchangeNames.BSE;
                   }
                   else if (objEqModel.NseStrikePrice > -1)
                   {
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         return null;
                       }
                       objMwi.ScripCode = objEqModel.FSCode;
-                      objMwi.Exchange = ConstantStrings.NSE;
+                      objMwi.Exchange = ExchangeNames.NSE;
                       break;
                     }
                   }
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     return null;
                   }
                   objMwi.ScripCode = objEqModel.BCScripcode;
-                  objMwi.Exchange = ConstantStrings.BSE;
+                  objMwi.Exchange = ExchangeNames.BSE;
                   break;
                 case ScripType.NSEIN:
                   if (objEqModel.NseStrikePrice == -1)
@@ -474,8 +474,8 @@ namespace Pelralix.TradeTiger.SmartSearch
               // unset while the exchange is still copied.
               switch (objOBModel.Exchange)
               {
-                case ConstantStrings.NSE:
-                case ConstantStrings.BSE:
+                case ExchangeNames.NSE:
+                case ExchangeNames.BSE:
                   objMwi.ScripCode = GlobalReferences.GetCompanyCode(GlobalReferences.GetExchangeCode(objOBModel.Exchange), objOBModel.ScripCode);
                   break;
                 case ConstantStrings.NSE_E:
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
         return null;
       }
     }
@@ -541,8 +541,8 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
               switch (ObjNPOM.Exchange)
               {
-                case ConstantStrings.NSE:
-                case ConstantStrings.BSE:
+                case ExchangeNames.NSE:
+                case ExchangeNames.BSE:
                   // For NSE and BSE positions, both square-off and add-to-position go through
                   // AddToPosition with the action passed on.
                   Order = AddToPosition(BuySell, ObjNPOM);
@@ -572,8 +572,8 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
               switch (ObjOBM.Exchange)
               {
-                case ConstantStrings.NSE:
-                case ConstantStrings.BSE:
+                case ExchangeNames.NSE:
+                case ExchangeNames.BSE:
                   // NSE and BSE orders use the Type1 overload with the MODIFY invoke value for
                   // both modify and cancel.
                   Order = OrderParameterFillUp(OT, ObjOBM.Type1, ObjOBM.Exchange, OrderInvoke.MODIFY);
@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         SSUtility.Log(ConstantStrings.ClassName + ConstantStrings.ParameterizedConstructor_Method1
           + ConstantStrings.Exception + objEx.Message
-          + ConstantStrings.StackTrace + objEx.StackTrace, LogType.Exception);
+          + Constants.StackTrace + objEx.StackTrace, LogType.Exception);
         return null;
       }
     }

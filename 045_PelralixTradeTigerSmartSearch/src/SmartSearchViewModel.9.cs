@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
 
-                        int nTigerAppVersion = SmartSearchGlobals.AppVersion.Major * 1000 + SmartSearchGlobals.AppVersion.Minor * 100 + SmartSearchGlobals.AppVersion.Build * 10 + SmartSearchGlobals.AppVersion.Revision;
+                        int nTigerAppVersion = MessageInfo.AppVersion.Major * 1000 + MessageInfo.AppVersion.Minor * 100 + MessageInfo.AppVersion.Build * 10 + MessageInfo.AppVersion.Revision;
 
                         bool bIsApplicable = true;
                         // On the full application a row applies when its first field is no higher
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             strDBFunction = strKWRow[5];
                         }
 
-                        int nTigerAppVersion = SmartSearchGlobals.AppVersion.Major * 1000 + SmartSearchGlobals.AppVersion.Minor * 100 + SmartSearchGlobals.AppVersion.Build * 10 + SmartSearchGlobals.AppVersion.Revision;
+                        int nTigerAppVersion = MessageInfo.AppVersion.Major * 1000 + MessageInfo.AppVersion.Minor * 100 + MessageInfo.AppVersion.Build * 10 + MessageInfo.AppVersion.Revision;
 
                         bool bIsApplicable = true;
                         switch (Constants.AppID)
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             strDDMM = strKWRow[4];
                         }
 
-                        int nTigerAppVersion = SmartSearchGlobals.AppVersion.Major * 1000 + SmartSearchGlobals.AppVersion.Minor * 100 + SmartSearchGlobals.AppVersion.Build * 10 + SmartSearchGlobals.AppVersion.Revision;
+                        int nTigerAppVersion = MessageInfo.AppVersion.Major * 1000 + MessageInfo.AppVersion.Minor * 100 + MessageInfo.AppVersion.Build * 10 + MessageInfo.AppVersion.Revision;
 
                         bool bIsApplicable = true;
                         switch (Constants.AppID)
