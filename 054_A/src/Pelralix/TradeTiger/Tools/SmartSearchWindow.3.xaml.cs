@@ -129,9 +129,9 @@ namespace Pelralix.TradeTiger.Tools
                         addToMW.Add(marketItem);
                         if (addToMW.Count() > 0)
                         {
-                            if (SSUtility.OnAddToMarketWatch != null)
+                            if (Pelralix.TradeTiger.SmartSearch.SSUtility.OnAddToMarketWatch != null)
                             {
-                                SSUtility.OnAddToMarketWatch(addToMW);
+                                Pelralix.TradeTiger.SmartSearch.SSUtility.OnAddToMarketWatch(addToMW);
                             }
                         }
                         break;
@@ -145,9 +145,9 @@ namespace Pelralix.TradeTiger.Tools
                         OrderInvoke orderInvoke = OrderInvoke.FromSmartSearch;
                         if (order != null)
                         {
-                            if (SSUtility.OnPopupOrder != null)
+                            if (Pelralix.TradeTiger.SmartSearch.SSUtility.OnPopupOrder != null)
                             {
-                                SSUtility.OnPopupOrder(order, orderInvoke);
+                                Pelralix.TradeTiger.SmartSearch.SSUtility.OnPopupOrder(order, orderInvoke);
                             }
                         }
                         break;
@@ -161,23 +161,23 @@ namespace Pelralix.TradeTiger.Tools
                         OrderInvoke orderInvokeSqAdd = action == SS_ActionType.SquareOff ? OrderInvoke.FromSmartSearchForSquareOff : OrderInvoke.FromSmartSearchForAddToPosition;
                         if (orderSqAdd != null)
                         {
-                            if (SSUtility.OnPopupOrder != null)
+                            if (Pelralix.TradeTiger.SmartSearch.SSUtility.OnPopupOrder != null)
                             {
-                                SSUtility.OnPopupOrder(orderSqAdd, orderInvokeSqAdd);
+                                Pelralix.TradeTiger.SmartSearch.SSUtility.OnPopupOrder(orderSqAdd, orderInvokeSqAdd);
                             }
                         }
 
                         break;
                     case SS_ActionType.SetAlert:
-                        if (SSUtility.OnSetAlert != null)
+                        if (Pelralix.TradeTiger.SmartSearch.SSUtility.OnSetAlert != null)
                         {
-                            SSUtility.OnSetAlert(marketItem);
+                            Pelralix.TradeTiger.SmartSearch.SSUtility.OnSetAlert(marketItem);
                         }
                         break;
                     case SS_ActionType.Chart:
-                        if (SSUtility.OnOpenChart != null)
+                        if (Pelralix.TradeTiger.SmartSearch.SSUtility.OnOpenChart != null)
                         {
-                            SSUtility.OnOpenChart(marketItem);
+                            Pelralix.TradeTiger.SmartSearch.SSUtility.OnOpenChart(marketItem);
 
                         }
                         break;
@@ -188,9 +188,9 @@ namespace Pelralix.TradeTiger.Tools
                         IOrder orderCanMod = CreateOrderForAction(action, resultItem.SelectedItem);
                         if (orderCanMod != null)
                         {
-                            if (SSUtility.OnPopupOrder != null)
+                            if (Pelralix.TradeTiger.SmartSearch.SSUtility.OnPopupOrder != null)
                             {
-                                SSUtility.OnPopupOrder(orderCanMod, OrderInvoke.FromSmartSearch);
+                                Pelralix.TradeTiger.SmartSearch.SSUtility.OnPopupOrder(orderCanMod, OrderInvoke.FromSmartSearch);
                             }
                         }
                         break;

@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger.Tools {
                     case SS_ModuleType.Dpsr:
                         dpsr = selectedList.SelectedItem as Dpsr;
                         value = new string[] { dpsr.BranchId, dpsr.TMId };
-                        SSUtility.OnOpenReports(ReportsName.DISPLAY, false, value);
+                        Pelralix.TradeTiger.SmartSearch.SSUtility.OnOpenReports(ReportsName.DISPLAY, false, value);
                         break;
                 }
             }
