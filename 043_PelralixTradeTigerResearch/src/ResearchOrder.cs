@@ -884,7 +884,7 @@ namespace Pelralix.TradeTiger.Research
                     orderInfo.Exchange = resCall.Exchange;
                     orderInfo.ScripName = resCall.ScripName;
                     orderInfo.ScripCode = resCall.ScripCode;
-                    orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                    orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                     orderInfo.OrderType = Constants.OrderType.Regular;
                     orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                     int quantity;
@@ -987,7 +987,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
                 order.ScripCode = resCall.ScripCode;
-                order.BuySell = Helpers.GetBuySellType(resCall.BuySell);
+                order.BuySell = Global.Utility.GetBuySellType(resCall.BuySell);
                 int volume;
                 if (int.TryParse(resCall.Quantity, out volume))
                 {
@@ -1072,7 +1072,7 @@ namespace Pelralix.TradeTiger.Research
                     orderInfo.Exchange = resCall.Exchange;
                     orderInfo.ScripName = resCall.ScripName;
                     orderInfo.ScripCode = resCall.ScripCode;
-                    orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                    orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                     orderInfo.OrderType = Constants.OrderType.Regular;
                     orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                     return Tuple.Create<OrderInfo, IOrder>(orderInfo, null);
@@ -1098,7 +1098,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 order = Helpers.GetIOrderInstance(Helpers.GetExchange(resCall.Exchange), AdvOrderType.Normal, null, ProductType.Delivery);
                 order.ScripCode = resCall.ScripCode;
-                order.BuySell = Helpers.GetBuySellType(resCall.BuySell);
+                order.BuySell = Global.Utility.GetBuySellType(resCall.BuySell);
             }
             catch (Exception ex)
             {
@@ -1115,7 +1115,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.Exchange = resCall.Exchange;
                 orderInfo.ScripName = resCall.ScripName;
                 orderInfo.ScripCode = resCall.ScripCode;
-                orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                 int quantity;
@@ -1199,7 +1199,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.Exchange = resCall.Exchange;
                 orderInfo.ScripName = resCall.ScripName;
                 orderInfo.ScripCode = resCall.ScripCode;
-                orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
                 int quantity;
@@ -1283,7 +1283,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.Exchange = resCall.Exchange;
                 orderInfo.ScripName = resCall.ScripName;
                 orderInfo.ScripCode = resCall.ScripCode;
-                orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 orderInfo.TradeType = Helpers.GetTradeType(resCall.BuySell);
             }
@@ -1367,7 +1367,7 @@ namespace Pelralix.TradeTiger.Research
                     orderInfo.Exchange = item.Exchange;
                     orderInfo.ScripName = item.ScripName;
                     orderInfo.ScripCode = item.ScripCode;
-                    orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                    orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                     orderInfo.OrderType = Constants.OrderType.Regular;
                     orderInfo.PriceType = Constants.OrderPriceType.Market;
                     orderInfo.OrderTime = DateTime.Now;
@@ -1532,7 +1532,7 @@ namespace Pelralix.TradeTiger.Research
                         orderInfo.Exchange = resCall.Exchange;
                         orderInfo.ScripName = resCall.ScripName;
                         orderInfo.ScripCode = resCall.ScripCode;
-                        orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                        orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                         orderInfo.OrderType = Constants.OrderType.Regular;
                         orderInfo.PriceType = Constants.OrderPriceType.Market;
                         orderInfo.OrderTime = DateTime.Now;
@@ -1646,7 +1646,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 OrderInfo orderInfo = new OrderInfo();
                 orderInfo.Exchange = "NC";
-                orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                 switch (tradeType)
                 {
                     case Constants.OrderTradeType.BUY:
@@ -1722,7 +1722,7 @@ namespace Pelralix.TradeTiger.Research
                 orderInfo.Exchange = resCall.Exchange;
                 orderInfo.ScripName = resCall.ScripName;
                 orderInfo.ScripCode = resCall.ScripCode;
-                orderInfo.ExchangeSegment = Helpers.GetExchangeSegment(orderInfo.Exchange);
+                orderInfo.ExchangeSegment = GeneralFunctions.GetExchangeSegment(orderInfo.Exchange);
                 orderInfo.OrderType = Constants.OrderType.Regular;
                 switch (tradeType)
                 {
@@ -1984,7 +1984,7 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
-                BuySellType buySellType = Helpers.GetBuySellType(tradeType.ToString());
+                BuySellType buySellType = Global.Utility.GetBuySellType(tradeType.ToString());
                 IOrder order = Helpers.GetIOrderInstance(Helpers.GetExchange("NC"), AdvOrderType.Normal, null, ProductType.Delivery);
                 switch (buySellType)
                 {
@@ -2173,14 +2173,14 @@ namespace Pelralix.TradeTiger.Research
                     {
                         // The side is converted through its name, so it follows what
                         // GetBuySellType maps that string to.
-                        AddOrderWindow(resCall, Helpers.GetBuySellType(buySellType.ToString()));
+                        AddOrderWindow(resCall, Global.Utility.GetBuySellType(buySellType.ToString()));
                     }
                 }
                 else if (resCall.TransactionType.ToUpper().Trim() == "M")
                 {
                     if (AdvMessageBox.Show("Are you sure to modify all the orders", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.YesNo, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None) == AdvMessageBox.MessageBoxResult.Yes)
                     {
-                        AddOrderWindow(resCall, Helpers.GetBuySellType(buySellType.ToString()));
+                        AddOrderWindow(resCall, Global.Utility.GetBuySellType(buySellType.ToString()));
                     }
                 }
             }

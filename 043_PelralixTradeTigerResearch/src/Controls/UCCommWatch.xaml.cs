@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (simpleResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
                     {
                         advancedResearchCall = simpleResearchCall.GetAdvancedCall();
-                        lstUnqResearchID.Add(simpleResearchCall.CallUniqueID);
+                        lstUnqResearchID.Add(simpleResearchCall.ResearchUniqueID);
                     }
                     else if (simpleResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
                     {
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (grid.Name == "gridControlDetail")
                     {
                         var selectedCall = (ResearchCallBaseData)grid.GetRow(selectedRows[0]);
-                        string uid = selectedCall.CallUniqueID;
+                        string uid = selectedCall.ResearchUniqueID;
                         // The parent call id is the part of the sub-call id before the first "F".
                         // For "C123F2" it is "C123". An id without "F" makes IndexOf return -1 and
                         // Substring throw. The exception is logged and nothing is sent.
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     // Copies CallStatus into Status on each sub-contract before
                                     // its id is collected for closing.
                                     oSubContracts.Status = oSubContracts.CallStatus;
-                                    lstUnqResearchID.Add(oSubContracts.CallUniqueID);
+                                    lstUnqResearchID.Add(oSubContracts.ResearchUniqueID);
                                 }
                             }
                             else
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
                                 {
                                     advancedCall.Status = advancedCall.CallStatus;
-                                    lstUnqResearchID.Add(advancedCall.CallUniqueID);
+                                    lstUnqResearchID.Add(advancedCall.ResearchUniqueID);
                                 }
                                 else if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
                                 {
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 foreach (ResearchCallBaseData oSubContracts in advancedResearchCall.FetchSubContracts())
                                 {
                                     oSubContracts.Status = oSubContracts.CallStatus;
-                                    lstUnqResearchID.Add(oSubContracts.CallUniqueID);
+                                    lstUnqResearchID.Add(oSubContracts.ResearchUniqueID);
                                 }
                             }
                             else if (grid.View.IsRootView)
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 {
                                     oSubContracts.Status = oSubContracts.CallStatus;
                                     if (oSubContracts.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
-                                        lstUnqResearchID.Add(oSubContracts.CallUniqueID);
+                                        lstUnqResearchID.Add(oSubContracts.ResearchUniqueID);
                                 }
                             }
                             else
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
                                 {
                                     advancedCall.Status = advancedCall.CallStatus;
-                                    lstUnqResearchID.Add(advancedCall.CallUniqueID);
+                                    lstUnqResearchID.Add(advancedCall.ResearchUniqueID);
                                 }
                                 else if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
                                 {
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // the parent call. Any row of a detail grid shares the same parent id
                             // prefix.
                             var firstCall = (ResearchCallBaseData)grid.GetRow(0);
-                            string uid = firstCall.CallUniqueID;
+                            string uid = firstCall.ResearchUniqueID;
                             uid = uid.Substring(0, uid.IndexOf("F")).ToUpper().Trim();
                             IEnumerable<AdvancedResearchCall> subCallsarc = null;
                             if (currentProductType == Constants.FUTCOMM)
@@ -1992,7 +1992,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     }
                                 }
                             }
-                            string uid = researchCall.CallUniqueID;
+                            string uid = researchCall.ResearchUniqueID;
                             uid = uid.Substring(0, uid.IndexOf("F")).ToUpper().Trim();
                             IEnumerable<AdvancedResearchCall> subCalls = null;
                             if (currentProductType == Constants.FUTCOMM)
@@ -2092,7 +2092,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             // Opens the parent call's details using the same id prefix rule before
                             // the first "F".
-                            string uid = researchRecommendationCall.CallUniqueID;
+                            string uid = researchRecommendationCall.ResearchUniqueID;
                             uid = uid.Substring(0, uid.IndexOf("F")).ToUpper().Trim();
                             IEnumerable<AdvancedResearchCall> subCalls = null;
                             if (currentProductType == Constants.FUTCOMM)
