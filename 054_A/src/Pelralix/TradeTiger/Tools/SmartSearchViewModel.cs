@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                LogHelper.LogDataWrite(GeneralEvents.Reference, "SmartSearchViewModel.ProcessResult" ?? "", ex.Message + "Error: " + ex.StackTrace);               
+                LogHelper.ErrorLogger(GeneralEvents.Reference, "SmartSearchViewModel.ProcessResult" ?? "", ex.Message + "Error: " + ex.StackTrace);               
             }
         }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                LogHelper.LogDataWrite(GeneralEvents.Reference, "SmartSearchViewModel.ProcessScrip" ?? "", ex.Message + "Error: " + ex.StackTrace);               
+                LogHelper.ErrorLogger(GeneralEvents.Reference, "SmartSearchViewModel.ProcessScrip" ?? "", ex.Message + "Error: " + ex.StackTrace);               
             }             
         }
 
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                LogHelper.LogDataWrite(GeneralEvents.Reference, "SmartSearchViewModel.ProcessScrip" ?? "", ex.Message + "Error: " + ex.StackTrace);               
+                LogHelper.ErrorLogger(GeneralEvents.Reference, "SmartSearchViewModel.ProcessScrip" ?? "", ex.Message + "Error: " + ex.StackTrace);               
             }
         }
 
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                LogHelper.LogDataWrite(GeneralEvents.Reference, "SmartSearchViewModel.AddScrip(3sp)" ?? "", ex.Message + "Error: " + ex.StackTrace);
+                LogHelper.ErrorLogger(GeneralEvents.Reference, "SmartSearchViewModel.AddScrip(3sp)" ?? "", ex.Message + "Error: " + ex.StackTrace);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                LogHelper.LogDataWrite(GeneralEvents.Reference, "SmartSearchViewModel.UpdateScrip" ?? "", ex.Message + "Error: " + ex.StackTrace);               
+                LogHelper.ErrorLogger(GeneralEvents.Reference, "SmartSearchViewModel.UpdateScrip" ?? "", ex.Message + "Error: " + ex.StackTrace);               
             }            
         }
 
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                LogHelper.LogDataWrite(GeneralEvents.Reference, "SmartSearchViewModel.CalculateIndexMarketLot" ?? "", ex.Message + "Error: " + ex.StackTrace);
+                LogHelper.ErrorLogger(GeneralEvents.Reference, "SmartSearchViewModel.CalculateIndexMarketLot" ?? "", ex.Message + "Error: " + ex.StackTrace);
             }
         }
 
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                LogHelper.LogDataWrite(GeneralEvents.Reference, "SmartSearchViewModel.GetResults" ?? "", ex.Message + "Error: " + ex.StackTrace);
+                LogHelper.ErrorLogger(GeneralEvents.Reference, "SmartSearchViewModel.GetResults" ?? "", ex.Message + "Error: " + ex.StackTrace);
             }
 
             return marketWatchItems;
