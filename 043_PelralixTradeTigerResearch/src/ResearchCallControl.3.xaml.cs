@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Research
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationMarketDepth, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationMarketDepth, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Research
                         // into a refused call.
                         if ((mk.Value % potentialLossVal) != decimal.Zero)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(string.Format(Strings.ResearchCall_ValidationCorpus, potentialLossVal), Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(string.Format(Strings.ResearchCall_ValidationCorpus, potentialLossVal), Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return false;
                         }
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Research
                     // validate mandatory fields 
                     if (!IsValidInformation(ref errorMessage, out ctrlToFocus))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                         if (ctrlToFocus != null) { bool valFocus = ctrlToFocus.Focus(); }
                         return;
                     }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Research
                     // validate price corpus 
                     if (!IsValidCorpus(ref errorMessage, out ctrlToFocus))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                         if (ctrlToFocus != null) { bool valFocus = ctrlToFocus.Focus(); }
                         return;
                     }
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Research
                         // quantity validations
                         if (Convert.ToInt32(OB.Text.Trim()) == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationRecQty, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationRecQty, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             ctrlToFocus = OB;
                             bool valFocus = OB.Focus();
                             return;
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Research
                         // validate mandatory fields 
                         if (!ValidateMandatoryForSell(ref sellErrorMessage, out sellCtrlToFocus))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(sellErrorMessage, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(sellErrorMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             if (sellCtrlToFocus != null) { bool valFocus = sellCtrlToFocus.Focus(); }
                             return;
                         }
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Research
                         // validate mandatory fields 
                         if (!ValidateMandatoryForBuy(ref buyErrorMessage, out buyCtrlToFocus))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(buyErrorMessage, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(buyErrorMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             if (buyCtrlToFocus != null) { bool valFocus = buyCtrlToFocus.Focus(); }
                             return;
                         }
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Research
                     else if (jl.ListOfResearchCalls.Count < 2)
                     {
                         // not allowed for single call selection
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationCount, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationCount, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         bool valFocus = kn.Focus();
                         return;
                     }
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Research
                     // validate price corpus 
                     if (!IsValidCorpus(ref errorMessage, out ctrlToFocus))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         if (ctrlToFocus != null)
                         {
                             bool valFocus = ctrlToFocus.Focus();
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Research
                     // quantity validations
                     if (Convert.ToInt32(OB.Text.Trim()) == 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationRecQty, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Strings.ResearchCall_ValidationRecQty, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         bool valFocus = OB.Focus();
                         return;
                     }
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Research
                 // check mandatory fields are filled
                 if (!IsValidInformation(ref errorMessage, out ctrlToFocus))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Strings.CustomMessageBox_TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(errorMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                     if (ctrlToFocus != null) { bool valFocus = ctrlToFocus.Focus(); }
                     return;
                 }

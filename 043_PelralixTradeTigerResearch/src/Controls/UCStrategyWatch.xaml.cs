@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
                     {
-                        CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         return;
                     }
                 }
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         else if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
                         }
                     }
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         else if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
                         }
                     }
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             else if (detailCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
             {
-                CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 return false;
             }
             return true;
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         else if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
                         }
                     }
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 advancedCall = (AdvancedResearchCall)obResCall.ElementAt(0).Clone();
                                 if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                                    CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                                     return;
                                 }
                             }
@@ -628,7 +628,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             advancedCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(indexes[0])).Clone();
                             if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
                             {
-                                CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                                CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                                 return;
                             }
                         }
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 XlsExportOptions exportOptions = new XlsExportOptions();
                                 exportOptions.ShowGridLines = true;
                                 tbView.ExportToXls(save.FileName, exportOptions);
-                                CustomMessageBox.CustomMessageBox.Show(GlobalResources.FileExport_SaveSuccessfull_Text, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                CustomMessageBox.CustomMessageBox.Show(GlobalResources.FileExport_SaveSuccessfull_Text, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                 tbView.ShowGroupPanel = true;
                                 grid.RestoreLayoutFromStream(memStream);
                                 ApplyColumnTemplates(grid.View as GridViewBase);
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             XlsExportOptions exportOptions = new XlsExportOptions();
                             exportOptions.ShowGridLines = true;
                             gridView.ExportToXls(save.FileName, exportOptions);
-                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.FileExport_SaveSuccessfull_Text, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(GlobalResources.FileExport_SaveSuccessfull_Text, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             gridView.ShowGroupPanel = true;
                             gridControl.RestoreLayoutFromStream(memStream);
                             ApplyColumnTemplates(gridControl.View as GridViewBase);
@@ -1790,7 +1790,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         else if (basecalldata.BM_BSStatusLit.ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
                         {
-                            if (CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                            if (CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             {
                                 AdvancedResearchCall adv = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
                                 OrderInfo orderInfo = StratergyList.Reference.GetOrderInfo(basecalldata, adv.BM_MasterId);
@@ -2531,7 +2531,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return null;
                             }
                             if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS
-                                && CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                && CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             {
                                 if (StratergyList.Reference.IsOrderAllowed(simpleCall.ISM_ActionStatus.ToLower(), ordType))
                                 {
@@ -2583,7 +2583,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
                             if (basecalldata.BM_BSStatusLit.ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
                             {
-                                if (CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, GlobalResources.LabelPelralixTradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                if (CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                 {
                                     if (StratergyList.Reference.IsOrderAllowed(basecalldata.ISM_ActionStatus.ToLower(), ordType))
                                     {
