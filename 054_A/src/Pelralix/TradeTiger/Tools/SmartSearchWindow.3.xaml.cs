@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Tools
                     case (Constants.Exchange.Bse):
                         if (scrip.CashToken == -1)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return null;
                         }
                         userItemCommon.Token = scrip.CashToken;
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.Tools
                     case Constants.Exchange.Mcx:
                         if (scrip.FuturesToken == -1)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return null;
                         }
                         userItemCommon.Token = scrip.FuturesToken;
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Tools
                     case Constants.Exchange.NseCurr:
                         if (scrip.OptionsToken == -1)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return null;
                         }
                         userItemCommon.Token = scrip.OptionsToken;
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Tools
                     case Constants.Exchange.McxCurr:
                         if (scrip.McxCurrToken == -1)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return null;
                         }
                         userItemCommon.Token = scrip.McxCurrToken;
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Tools
                     case Constants.Exchange.Foreign:
                         if (scrip.ForeignToken == -1)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return null;
                         }
                         userItemCommon.Token = scrip.ForeignToken;
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Tools
                     case Constants.Exchange.Bse:
                         if (scrip.CashToken == -1)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return null;
                         }
                         userItemCurrency.Token = scrip.CashToken;
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Tools
                     case Constants.Exchange.Mcx:
                         if (scrip.CurrencyFuturesToken == -1)
                         {
-                            CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return null;
                         }
                         userItemCurrency.Token = scrip.CurrencyFuturesToken;
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.Tools
                                 {
                                     if (scrip.CashToken == -1)
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                        CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                         return null;
                                     }
                                     userItem.Token = scrip.CashToken;
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Tools
                                 {
                                     if (scrip.BseOptionsToken == -1)
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                        CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                         return null;
                                     }
                                     userItem.Token = scrip.OptionsToken;
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Tools
                             case Constants.Exchange.Mcx:
                                 if (scrip.FuturesToken == -1)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return null;
                                 }
                                 userItem.Token = scrip.FuturesToken;
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Tools
                             case Constants.Exchange.NseCurr:
                                 if (scrip.OptionsToken == -1)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return null;
                                 }
                                 userItem.Token = scrip.OptionsToken;
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.Tools
                             case Constants.Exchange.McxCurr:
                                 if (scrip.McxCurrToken == -1)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return null;
                                 }
                                 userItem.Token = scrip.McxCurrToken;
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.Tools
                             case Constants.Exchange.Foreign:
                                 if (scrip.ForeignToken == -1)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return null;
                                 }
                                 userItem.Token = scrip.ForeignToken;
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Tools
                             case Constants.Exchange.Bse:
                                 if (scrip.CashToken == -1)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return null;
                                 }
                                 userItem.Token = scrip.CashToken;
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.Tools
                             case Constants.Exchange.Mcx:
                                 if (scrip.CurrencyFuturesToken == -1)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show(MSGConstants.MSG_INVALID_SCRIP, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show(Global.Constants.InvalidScrip, MSGConstants.MSG_CAPTION_INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return null;
                                 }
                                 userItem.Token = scrip.CurrencyFuturesToken;
