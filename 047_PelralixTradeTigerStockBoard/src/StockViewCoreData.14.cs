@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             // The whole NewsViews collection is rewritten to NewsViews.xml once per batch, after
             // the lock is released.
-            var NewsViewsString = Global.Serializer.Serialize(NewsViews, Path.Combine(AppPath.DataPath, "NewsViews.xml"));
+            var NewsViewsString = Global.Serializer.Serialize(NewsViews, Path.Combine(Global.Constants.AllUsersPath, "NewsViews.xml"));
             if (ViewedNewsManager != null)
                 ViewedNewsManager.AddNews(rr);
             // NewDataHandler is called only when at least one item qualified. An empty batch
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.StockBoard
             // Unlike the technicals and market handlers, this refreshes on every batch, not only
             // when the selected scrip changed.
             RefreshScripData();
-            var NewsViewsString = Global.Serializer.Serialize(IndexViews, Path.Combine(AppPath.DataPath, "IndexViews.xml"));
+            var NewsViewsString = Global.Serializer.Serialize(IndexViews, Path.Combine(Global.Constants.AllUsersPath, "IndexViews.xml"));
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.StockBoard
             if (techDataLocal.Count > 0)
             {
                 UpdateTechnicalPrice(techDataLocal);
-                var TechnicalsString = Global.Serializer.Serialize(Technicals, Path.Combine(AppPath.DataPath, "Technicals.xml"));
+                var TechnicalsString = Global.Serializer.Serialize(Technicals, Path.Combine(Global.Constants.AllUsersPath, "Technicals.xml"));
             }
 
             if (OnWatch)
@@ -254,11 +254,11 @@ namespace Pelralix.TradeTiger.StockBoard
             // Each file is written while holding its own collection's lock.
             lock (Technicals)
             {
-                var TechnicalsString = Global.Serializer.Serialize(Technicals, Path.Combine(AppPath.DataPath, "Technicals.xml"));
+                var TechnicalsString = Global.Serializer.Serialize(Technicals, Path.Combine(Global.Constants.AllUsersPath, "Technicals.xml"));
             }
             lock (TechnicalViewGraphCollection)
             {
-                var TechnicalGraphsString = Global.Serializer.Serialize(TechnicalViewGraphCollection, Path.Combine(AppPath.DataPath, "TechnicalViewGraphs.xml"));
+                var TechnicalGraphsString = Global.Serializer.Serialize(TechnicalViewGraphCollection, Path.Combine(Global.Constants.AllUsersPath, "TechnicalViewGraphs.xml"));
             }
         }
 
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.StockBoard
             if (OnWatch)
             {
                 RefreshScripData();
-                var MarketViewsString = Global.Serializer.Serialize(MarketViews, Path.Combine(AppPath.DataPath, "MarketViews.xml"));
+                var MarketViewsString = Global.Serializer.Serialize(MarketViews, Path.Combine(Global.Constants.AllUsersPath, "MarketViews.xml"));
             }
         }
 
