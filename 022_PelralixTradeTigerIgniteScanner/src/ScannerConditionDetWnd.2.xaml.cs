@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                 {
                                                     if (Convert.ToDouble(item.Input) > 100)
                                                     {
-                                                        CustomMessageBox.CustomMessageBox.Show("Value should not be greater than 100.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                                        CustomMessageBox.CustomMessageBox.Show("Value should not be greater than 100.", Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                         item.Input = string.Empty;
                                                         return;
                                                     }
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                     {
                                                         if (item.Input.Contains("."))
                                                         {
-                                                            CustomMessageBox.CustomMessageBox.Show("Decimal value is not allowed.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                                            CustomMessageBox.CustomMessageBox.Show("Decimal value is not allowed.", Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                             item.Input = string.Empty;
                                                             return;
                                                         }
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             {
                                                 if (item.Input.Contains("-"))
                                                 {
-                                                    CustomMessageBox.CustomMessageBox.Show("Negative value is not allowed.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                                    CustomMessageBox.CustomMessageBox.Show("Negative value is not allowed.", Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                     item.Input = string.Empty;
                                                     return;
                                                 }

@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 Constants.ExCode ecode =(Constants.ExCode)Enum.Parse(typeof(Constants.ExCode),exchCode);
-                DateTime workingDate = DateTime.ParseExact(currDate.ToString(), LiteralsEng.YYYYMMDD, CultureInfo.InvariantCulture);
+                DateTime workingDate = DateTime.ParseExact(currDate.ToString(), Constants.DATE_FORMAT, CultureInfo.InvariantCulture);
                 if (MarketData.HolidayMaster.ContainsKey(ecode) == true)
                 {
                     List<int> holidays = MarketData.HolidayMaster[ecode];
@@ -658,8 +658,8 @@ namespace Pelralix.TradeTiger.WpfChart
                         // The int key is rebuilt from the previous day each time, because the
                         // holiday list is matched on yyyyMMdd integers. For example, 20240101
                         // becomes 20231231.
-                        currDate = Convert.ToInt32(previousDay.ToString(LiteralsEng.YYYYMMDD));
-                        workingDate = DateTime.ParseExact(currDate.ToString(), LiteralsEng.YYYYMMDD, CultureInfo.InvariantCulture);
+                        currDate = Convert.ToInt32(previousDay.ToString(Constants.DATE_FORMAT));
+                        workingDate = DateTime.ParseExact(currDate.ToString(), Constants.DATE_FORMAT, CultureInfo.InvariantCulture);
                     }
                     return workingDate;
                 }
@@ -683,17 +683,17 @@ namespace Pelralix.TradeTiger.WpfChart
                 int i = 1;
 
                 DateTime previousDay = Constants.ExchangeTime.AddDays(-1);
-                DateTime nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(LiteralsEng.YYYYMMDD)));
+                DateTime nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(Constants.DATE_FORMAT)));
                 // i starts at 1 because the first working day is already found above. Each pass
                 // steps one day back and then moves to a working day, so 3 gives the third.
                 for (; i < noofDayPrev; i++)
                 {
                     DateTime dayBefore = nthPrevDate.AddDays(-1);
-                    nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(dayBefore.ToString(LiteralsEng.YYYYMMDD)));
+                    nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(dayBefore.ToString(Constants.DATE_FORMAT)));
                 }
 
                 DateTime retDate = nthPrevDate;
-                return Convert.ToInt64(retDate.ToString(LiteralsEng.YYYYMMDD));
+                return Convert.ToInt64(retDate.ToString(Constants.DATE_FORMAT));
             }
             catch (Exception ex)
             {
@@ -714,12 +714,12 @@ namespace Pelralix.TradeTiger.WpfChart
                 int i = 1;
 
                 DateTime previousDay = Constants.ExchangeTime.AddDays(-1);
-                nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(LiteralsEng.YYYYMMDD)));
+                nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(previousDay.ToString(Constants.DATE_FORMAT)));
 
                 for (; i < noofDayPrev; i++)
                 {
                     DateTime dayBefore = nthPrevDate.AddDays(-1);
-                    nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(dayBefore.ToString(LiteralsEng.YYYYMMDD)));
+                    nthPrevDate = GetNthWorkingDay(ExchangeName, Convert.ToInt32(dayBefore.ToString(Constants.DATE_FORMAT)));
                 }
 
                 return nthPrevDate;

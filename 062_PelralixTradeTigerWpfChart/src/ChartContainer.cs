@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // A clone is stored so later changes in the window do not alter the saved
                 // settings.
                 DicModStudyInfoCollection[cci.ConnectedIndicator] = (cStudyInfo)objStudyInfo.Clone();
-                StaticFunctions.CloseWindow(customIndicator);
+                Constants.CloseWindow(customIndicator);
                 if (IsStudyPropertiesChanged(cci))
                 {
                     // A fresh study of the same type replaces the old one. The edited parameters
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                StaticFunctions.CloseWindow(customIndicator);
+                Constants.CloseWindow(customIndicator);
                 customIndicator = null;
             }
             catch (Exception exception)

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Order
                     string _MobTrade = cmbExchange.SelectedValue.ToString();
                     switch (_MobTrade)
                     {
-                        case Exchanges.NSECM:
+                        case Constants.NSECM:
                         case Exchanges.BSECM:
                             if (cmbValidity.SelectedItem.ToString() == OrderValidity.Date)
                             {
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.Order
                 if (cmbExchange == null || cmbExchange.SelectedItem == null) return;
                 switch (cmbExchange.SelectedItem.ToString())
                 {
-                    case Exchanges.NSECM:
+                    case Constants.NSECM:
                     case Exchanges.BSECM:
                         // The sell option appears only for cash-segment sells of the sell-option
                         // product type. In every other case it is collapsed and unchecked, so a
@@ -252,13 +252,13 @@ namespace Pelralix.TradeTiger.Order
                         break;
                     // Non-cash segments never offer the sell option. Exchanges not listed here
                     // leave it unchanged.
-                    case Exchanges.NSECD:
-                    case Exchanges.NSEFO:
-                    case Exchanges.MCX:
+                    case Constants.NSECD:
+                    case Constants.Exchanges.NSEFO:
+                    case Constants.Exchanges.MCX:
                     case Exchanges.MCXSX_COM:
-                    case Exchanges.NCDEX:
+                    case Constants.Exchanges.NCDEX:
                     case Exchanges.NCDEX_COMMODITY:
-                    case Exchanges.MCXSX:
+                    case Constants.Exchanges.MCXSX:
                     case Exchanges.NSECD_CURR:
                         chkSellOption.Visibility = Visibility.Collapsed;
                         chkSellOption.IsChecked = false;
@@ -386,12 +386,12 @@ namespace Pelralix.TradeTiger.Order
                 var exchage = cmbExchange.SelectedValue.ToString();
                 switch (exchage)
                 {
-                    case Exchanges.NSECD:
+                    case Constants.NSECD:
                         decimal price = nmbPrice.Value;
                         decimal tickSize = nmbPrice.Increment;
                         bool isTickValid = ErrorPriceMissValidation(price, tickSize);
                         break;
-                    case Exchanges.NSECM:
+                    case Constants.NSECM:
                         if (!string.IsNullOrEmpty(ScripName.Text))
                         {
                             // The master key is the file name followed by the scrip name. The
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.Order
                 nmbPrice.SelectAll();
                 switch (cmbExchange.SelectedItem.ToString())
                 {
-                    case Exchanges.NSECM:
+                    case Constants.NSECM:
                         if (!string.IsNullOrEmpty(ScripName.Text))
                         {
                             CashScripMaster CashScrip = (CashScripMaster)Connector.GetMasterData(Constants.MasterFileNames.NSECashScrip, Constants.MasterFileNames.NSECashScrip + ScripName.Text);
@@ -457,12 +457,12 @@ namespace Pelralix.TradeTiger.Order
                             }
                         }
                         break;
-                    case Exchanges.NSECD:
+                    case Constants.NSECD:
                         // Derivative segments use a fixed step of 0.05 rather than a per-scrip
                         // master lookup.
                         nmbPrice.Increment = 0.05m;
                         break;
-                    case Exchanges.NSEFO:
+                    case Constants.Exchanges.NSEFO:
                         nmbPrice.Increment = 0.05m;
                         break;
                     case Exchanges.MCXSX_COM:
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Order
                             }
                         }
                         break;
-                    case Exchanges.MCXSX:
+                    case Constants.Exchanges.MCXSX:
                         if (!string.IsNullOrEmpty(ScripName.Text))
                         {
                             CurrScrip = (CurrencyScripMaster)Connector.GetMasterData(Constants.MasterFileNames.MCXSXCurrencyScrip, Constants.MasterFileNames.MCXSXCurrencyScrip + ScripName.Text);
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.Order
 
                 // MCXSX and NSE currency trigger prices use the plain key filter. All other
                 // exchanges go through the integer-with-decimal filter.
-                if (cmbExchange.SelectedItem.ToString() != Exchanges.MCXSX)
+                if (cmbExchange.SelectedItem.ToString() != Constants.Exchanges.MCXSX)
                 {
                     if (cmbExchange.SelectedItem.ToString() != Exchanges.NSECD_CURR)
                     {

@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.Order
                     // regard to case.
                     if (!string.IsNullOrEmpty(gw.ResearchCallId))
                     {
-                        if (Utility.GetInt32(gw.ResearchCallId.Trim()) > 0)
+                        if (Utility.ToInt32(gw.ResearchCallId.Trim()) > 0)
                         {
                             if (gw.ResearchExchangeCode.ToUpper() == gw.ExchangeCode.ToUpper())
                             {

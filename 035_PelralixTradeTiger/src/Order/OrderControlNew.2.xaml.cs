@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     this.JB();
                     this.FB();
-                    this.Order.MarginType = Help.GetMarginType(this.Order.Exchange, this.Order.ProductType);
+                    this.Order.MarginType = Globals.GetMarginType(this.Order.Exchange, this.Order.ProductType);
                     this.GB();
                     // D is called again on edits after GB and the margin type have been set, so
                     // the row's values are applied to the form after the defaults.

@@ -247,14 +247,14 @@ namespace Pelralix.TradeTiger.Order
 
                 // When confirmation is skipped, no confirmation window is built. The condition
                 // below short-circuits on the same setting, so aq is not used in that case.
-                if (!Convert.ToBoolean(Constants.UserSettings.SkipOrderConfirmation))
+                if (!Convert.ToBoolean(Constants.UserSettings.DoNotShowMsgOrderConfirmation))
                 {
                     GenerateConfirmWindowOrder(splitOrders.Item3);
                     aq.Order = CurrentOrder;
                     aq.OrderDetail = GetOrderDetail();
                 }
 
-                if (Convert.ToBoolean(Constants.UserSettings.SkipOrderConfirmation) || aq.ShowDialog() == true)
+                if (Convert.ToBoolean(Constants.UserSettings.DoNotShowMsgOrderConfirmation) || aq.ShowDialog() == true)
                 {
                     CurrentOrder.OperationType = opType;
                     ap = CurrentOrder.ProductID;

@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Order
                     symbol = string.Concat(m_value.ToString(), this.DepthSymbol);
                 }
                 // The depth request is raised as an action event for the host to handle.
-                OrderEventArgs args = new OrderEventArgs(exchange.ToString(), symbol, AppConstants.MarketDepth);
+                OrderEventArgs args = new OrderEventArgs(exchange.ToString(), symbol, Constants.MarketDepth);
                 RaiseOnAction(this, args);
             }
             catch (Exception ex)

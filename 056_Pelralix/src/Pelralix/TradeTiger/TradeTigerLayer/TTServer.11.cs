@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogManager.Logger.LogError(ex);
+                Constants.Logger.LogError(ex);
             }
         }
 
