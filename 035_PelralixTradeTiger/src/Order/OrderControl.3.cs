@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Order
                             // clients, so the combo is bound to the empty hg list.
                             if (global::Global.IsCalledFromMtm)
                             {
-                                if (!RefUserDetails.IsAdvanceOrderEnabled)
+                                if (!Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                                 {
                                     Manager(hg);
                                 }
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Order
 
                     #region Qty1
                     case 1:
-                        if (RefUserDetails.OrderKey1 == sKeys)
+                        if (Global.UserSettings.Reference.OrderKey1 == sKeys)
                         {
                             if (cmbExchange.Text == Constants.Exchanges.NSE || cmbExchange.Text == Constants.Exchanges.BSE)
                             {
@@ -351,61 +351,61 @@ namespace Pelralix.TradeTiger.Order
                                 // Cash exchanges add a fixed share count to the current text, e.g.
                                 // 100 + 25 = 125. Convert.ToInt64 throws if the text is not a
                                 // whole number.
-                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(RefUserDetails.OrderCashQty1.ToString()));
+                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(Global.UserSettings.Reference.OrderCashQty1.ToString()));
                             }
                             else 
                             {
                                 // Other exchanges add lots scaled by gu, e.g. 2 lots with gu 50
                                 // add 100 to the value.
-                                je.Value = je.Value + Convert.ToDecimal(RefUserDetails.OrderDerLot1.ToString()) * gu;
+                                je.Value = je.Value + Convert.ToDecimal(Global.UserSettings.Reference.OrderDerLot1.ToString()) * gu;
                             }                           
                         }
                         break;
                     #endregion
                     #region Qty2
                     case 2:
-                        if (RefUserDetails.OrderKey2 == sKeys)
+                        if (Global.UserSettings.Reference.OrderKey2 == sKeys)
                         {
                             if (cmbExchange.Text == Constants.Exchanges.NSE || cmbExchange.Text == Constants.Exchanges.BSE)
                             {
 
-                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(RefUserDetails.OrderCashQty2.ToString()));
+                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(Global.UserSettings.Reference.OrderCashQty2.ToString()));
                             }
                             else
                             {
-                                je.Value = je.Value + Convert.ToDecimal(RefUserDetails.OrderDerLot2.ToString()) * gu;
+                                je.Value = je.Value + Convert.ToDecimal(Global.UserSettings.Reference.OrderDerLot2.ToString()) * gu;
                             }       
                         }
                         break;
                     #endregion
                     #region Qty3
                     case 3:
-                        if (RefUserDetails.OrderKey3 == sKeys)
+                        if (Global.UserSettings.Reference.OrderKey3 == sKeys)
                         {
                             if (cmbExchange.Text == Constants.Exchanges.NSE || cmbExchange.Text == Constants.Exchanges.BSE)
                             {
 
-                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(RefUserDetails.OrderCashQty3.ToString()));
+                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(Global.UserSettings.Reference.OrderCashQty3.ToString()));
                             }
                             else
                             {
-                                je.Value = je.Value + Convert.ToDecimal(RefUserDetails.OrderDerLot3.ToString()) * gu;
+                                je.Value = je.Value + Convert.ToDecimal(Global.UserSettings.Reference.OrderDerLot3.ToString()) * gu;
                             }       
                         }
                         break;
                     #endregion  
                     #region Qty4
                     case 5:
-                        if (RefUserDetails.OrderKey3 == sKeys)
+                        if (Global.UserSettings.Reference.OrderKey3 == sKeys)
                         {
                             if (cmbExchange.Text == Constants.Exchanges.NSE || cmbExchange.Text == Constants.Exchanges.BSE)
                             {
 
-                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(RefUserDetails.OrderCashQty3.ToString()));
+                                je.Text = Convert.ToString(Convert.ToInt64(je.Text) + Convert.ToInt64(Global.UserSettings.Reference.OrderCashQty3.ToString()));
                             }
                             else
                             {
-                                je.Value = je.Value + Convert.ToDecimal(RefUserDetails.OrderDerLot3.ToString()) * gu;
+                                je.Value = je.Value + Convert.ToDecimal(Global.UserSettings.Reference.OrderDerLot3.ToString()) * gu;
                             }       
                         }
                         break;
