@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 					CustomMessageBox.CustomMessageBox.MessageBoxIcon icon = CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning;
 					if (!string.IsNullOrWhiteSpace(((TextBox)e.OriginalSource).Text) && !ScannerConstant.Reservedwords.Contains(((TextBox)e.OriginalSource).Text))
 					{
-						CustomMessageBox.CustomMessageBox.Show(StringResources.ReservedWord, ScannerResources.GetBuildTradeTiger_Title, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+						CustomMessageBox.CustomMessageBox.Show(StringResources.ReservedWord, Constants.AppTitle, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 						((TextBox)e.OriginalSource).Text = string.Empty;
 						e.Handled = true;
 					}
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 							string op = fe.Text;
 							if (condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.Price && !string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && (op == StringResources.Cross || op == StringResources.CrossOver) && Convert.ToDouble(condition.Operand) > 100)
 							{
-								CustomMessageBox.CustomMessageBox.Show(StringResources.WrongPriceOperand, ScannerResources.GetBuildTradeTiger_Title, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+								CustomMessageBox.CustomMessageBox.Show(StringResources.WrongPriceOperand, Constants.AppTitle, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 								// Clearing OperandData1 undoes the invalid choice. The early
 								// return skips the operator and row refresh below.
 								condition.OperandData1 = string.Empty;
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 							// take LastTradedPrice as their operand.
 							if (!condition.LeftOperand.DisplayName.Equals(StringResources.FilteredOperand) && condition.LeftOperand.DisplayName.Trim().ToUpper() != StringResources.Price && condition.LeftOperand.DisplayName.Trim().ToUpper() != StringResources.PEBand && !string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && condition.Operand.Equals(StringResources.LastTradedPrice))
 							{
-								CustomMessageBox.CustomMessageBox.Show(StringResources.WrongPriceOperand, ScannerResources.GetBuildTradeTiger_Title, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+								CustomMessageBox.CustomMessageBox.Show(StringResources.WrongPriceOperand, Constants.AppTitle, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 								condition.OperandData1 = string.Empty;
 								return;
 							}
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 								// Volume studies for day, week or month reject the Days operand.
 								if (!string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && condition.Operand.Equals(StringResources.Days))
 								{
-									CustomMessageBox.CustomMessageBox.Show(StringResources.WrongVolumeDAYOperand, ScannerResources.GetBuildTradeTiger_Title, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+									CustomMessageBox.CustomMessageBox.Show(StringResources.WrongVolumeDAYOperand, Constants.AppTitle, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 									condition.OperandData1 = string.Empty;
 									return;
 								}
@@ -429,21 +429,21 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			case Constants.User.Trader:
 				if (string.IsNullOrWhiteSpace(RMSSettings.GetOrderMargin()))
 				{
-					CustomMessageBox.CustomMessageBox.Show(StringResources.SorryForInconvenience + op + StringResources.BlockTrader, ScannerResources.GetBuildTradeTiger_Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					CustomMessageBox.CustomMessageBox.Show(StringResources.SorryForInconvenience + op + StringResources.BlockTrader, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					return false;
 				}
 				return true;
 			case Constants.User.Master:
 				if (!SettingMediator.Reference.IsAdvanceOrderEnabled && string.IsNullOrWhiteSpace(RMSSettings.GetIPOrderMargin()))
 				{
-					CustomMessageBox.CustomMessageBox.Show(StringResources.SorryForInconvenience + op + StringResources.BlockMaster, ScannerResources.GetBuildTradeTiger_Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					CustomMessageBox.CustomMessageBox.Show(StringResources.SorryForInconvenience + op + StringResources.BlockMaster, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					return false;
 				}
 				return true;
 			case Constants.User.Dealer:
 				if (string.IsNullOrWhiteSpace(RMSSettings.GetIPOrderMargin()))
 				{
-					CustomMessageBox.CustomMessageBox.Show(StringResources.SorryForInconvenience + op + StringResources.BlockMaster, ScannerResources.GetBuildTradeTiger_Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					CustomMessageBox.CustomMessageBox.Show(StringResources.SorryForInconvenience + op + StringResources.BlockMaster, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					return false;
 				}
 				return true;

@@ -310,58 +310,58 @@ namespace Pelralix.TradeTiger.Order
                         }
                         break;
                     case 1:
-                        if (ConfigurationManager.ShortCutConfig.OrderKey1 == sKeys)
+                        if (Global.ShorCutsSettings.Reference.OrderKey1 == sKeys)
                         {
                             if (Order.Exchange == Exchange.NSE || Order.Exchange == Exchange.BSE)
                             {
                                 // Only slot 1 rounds the cash quantity to the nearest lot. Slots 2
                                 // and 3 add the configured value as it is.
-                                this.Order.Quantity = this.Order.Quantity + (CalculationManager.GetQuintityAsNearestLot(ConfigurationManager.ShortCutConfig.OrderCashQty1));
+                                this.Order.Quantity = this.Order.Quantity + (CalculationManager.GetQuintityAsNearestLot(Global.ShorCutsSettings.Reference.OrderCashQty1));
                             }
                             else
                             {
                                 // The product is cast to int, which truncates. For example, 1.5
                                 // lots of size 75 gives 112.5, which becomes 112.
-                                this.Order.Quantity = this.Order.Quantity + (int)(ConfigurationManager.ShortCutConfig.OrderDerLot1 * Convert.ToDecimal(this.LotSize));
+                                this.Order.Quantity = this.Order.Quantity + (int)(Global.ShorCutsSettings.Reference.OrderDerLot1 * Convert.ToDecimal(this.LotSize));
                             }
                         }
                         break;
                     case 2:
-                        if (ConfigurationManager.ShortCutConfig.OrderKey2 == sKeys)
+                        if (Global.ShorCutsSettings.Reference.OrderKey2 == sKeys)
                         {
                             if (Order.Exchange == Exchange.NSE || Order.Exchange == Exchange.BSE)
                             {
-                                this.Order.Quantity = this.Order.Quantity + ConfigurationManager.ShortCutConfig.OrderCashQty2;
+                                this.Order.Quantity = this.Order.Quantity + Global.ShorCutsSettings.Reference.OrderCashQty2;
                             }
                             else
                             {
-                                this.Order.Quantity = this.Order.Quantity + (int)(ConfigurationManager.ShortCutConfig.OrderDerLot2 * Convert.ToDecimal(this.LotSize));
+                                this.Order.Quantity = this.Order.Quantity + (int)(Global.ShorCutsSettings.Reference.OrderDerLot2 * Convert.ToDecimal(this.LotSize));
                             }
                         }
                         break;
                     case 3:
-                        if (ConfigurationManager.ShortCutConfig.OrderKey3 == sKeys)
+                        if (Global.ShorCutsSettings.Reference.OrderKey3 == sKeys)
                         {
                             if (Order.Exchange == Exchange.NSE || Order.Exchange == Exchange.BSE)
                             {
-                                this.Order.Quantity = this.Order.Quantity + ConfigurationManager.ShortCutConfig.OrderCashQty3;
+                                this.Order.Quantity = this.Order.Quantity + Global.ShorCutsSettings.Reference.OrderCashQty3;
                             }
                             else
                             {
-                                this.Order.Quantity = this.Order.Quantity + (int)(ConfigurationManager.ShortCutConfig.OrderDerLot3 * Convert.ToDecimal(this.LotSize));
+                                this.Order.Quantity = this.Order.Quantity + (int)(Global.ShorCutsSettings.Reference.OrderDerLot3 * Convert.ToDecimal(this.LotSize));
                             }
                         }
                         break;
                     case 5:
-                        if (ConfigurationManager.ShortCutConfig.OrderKey3 == sKeys)
+                        if (Global.ShorCutsSettings.Reference.OrderKey3 == sKeys)
                         {
                             if (Order.Exchange == Exchange.NSE || Order.Exchange == Exchange.BSE)
                             {
-                                this.Order.Quantity = this.Order.Quantity + ConfigurationManager.ShortCutConfig.OrderCashQty3;
+                                this.Order.Quantity = this.Order.Quantity + Global.ShorCutsSettings.Reference.OrderCashQty3;
                             }
                             else
                             {
-                                this.Order.Quantity = this.Order.Quantity + (int)(ConfigurationManager.ShortCutConfig.OrderDerLot3 * Convert.ToDecimal(this.LotSize));
+                                this.Order.Quantity = this.Order.Quantity + (int)(Global.ShorCutsSettings.Reference.OrderDerLot3 * Convert.ToDecimal(this.LotSize));
                             }
                         }
                         break;
@@ -678,7 +678,7 @@ namespace Pelralix.TradeTiger.Order
                             // User2 uses the order's own market only when it is authorized for
                             // derivatives with advance orders enabled, or when bq is non-zero.
                             // Otherwise it falls back to the advance-order authorization value.
-                            if ((GlobalData.IsAuthorizedToUser_Derivative() && ConfigurationManager.ShortCutConfig.IsAdvanceOrderEnabled) || bq != 0)
+                            if ((GlobalData.IsAuthorizedToUser_Derivative() && Global.UserSettings.Reference.IsAdvanceOrderEnabled) || bq != 0)
                             {
                                 return (Order == null ? string.Empty : Order.Market);
                             }
