@@ -40,9 +40,9 @@ namespace Pelralix.TradeTiger.Chart
                         while (enumerator.MoveNext())
                         {
                             current2 = enumerator.Current;
-                            if (current2.GraphKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                            if (current2.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
                             {
-                                if (current2.GraphKey.Token == this.anz.GraphKey.Token)
+                                if (current2.PageKey.Token == this.anz.GraphKey.Token)
                                 {
                                     num = CommonGlobal.Reference.lstLastViewd10Charts.IndexOf(current2);
                                     break;
@@ -230,9 +230,9 @@ namespace Pelralix.TradeTiger.Chart
                         while (enumerator.MoveNext())
                         {
                             var current2 = enumerator.Current;
-                            if (current2.GraphKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                            if (current2.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
                             {
-                                if (current2.GraphKey.Token == this.anz.GraphKey.Token)
+                                if (current2.PageKey.Token == this.anz.GraphKey.Token)
                                 {
                                     num++;
                                 }
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Chart
                             return;
                         }
                         cpage.IsFavorite = true;
-                        var chartPage = new ChartPage(cpage.GraphKey, cpage.Script, cpage.IsEodActive,
+                        var chartPage = new ChartPage(cpage.PageKey, cpage.Script, cpage.IsEodActive,
                                                   0L);
                         CommonGlobal.Reference.ocFavoriteChartPages.Add(chartPage);
                         this.tsFavoriteMain.Text         = "Mark as Favorite";
@@ -270,9 +270,9 @@ namespace Pelralix.TradeTiger.Chart
                             while (enumerator.MoveNext())
                             {
                                 var current3 = enumerator.Current;
-                                if (current3.GraphKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                                if (current3.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
                                 {
-                                    if (current3.GraphKey.Token == this.anz.GraphKey.Token)
+                                    if (current3.PageKey.Token == this.anz.GraphKey.Token)
                                     {
                                         index = CommonGlobal.Reference.ocFavoriteChartPages.IndexOf(current3);
                                     }
@@ -292,9 +292,9 @@ namespace Pelralix.TradeTiger.Chart
                             while (enumerator2.MoveNext())
                             {
                                 var current4 = enumerator2.Current;
-                                if (current4.GraphKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                                if (current4.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
                                 {
-                                    if (current4.GraphKey.Token == this.anz.GraphKey.Token)
+                                    if (current4.PageKey.Token == this.anz.GraphKey.Token)
                                     {
                                         CommonGlobal.Reference.ocFavoriteChartPages.RemoveAt(index);
                                     }
@@ -378,8 +378,8 @@ namespace Pelralix.TradeTiger.Chart
                         var current = enumerator.Current;
                         var           graphKey      = new GraphKey()
                                                           {
-                                                  Token         = current.GraphKey.Token,
-                                                  ExchangeName  = current.GraphKey.ExchangeName,
+                                                  Token         = current.PageKey.Token,
+                                                  ExchangeName  = current.PageKey.ExchangeName,
                                                   DefaultType   = this.anz.GraphKey.DefaultType,
                                                   MarketOfferType     = this.anz.GraphKey.MarketOfferType,
                                                   TimeFrameType = this.anz.GraphKey.TimeFrameType,

@@ -915,7 +915,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Point and Figure, and Time and Sales below, are accepted only on RealTime data.
                 // The combo text is set before that check, so a rejected study still leaves the
                 // combo changed.
-                if (param.StudyID.Equals(Constants.S_STUDY_P_AND_F_STRING))
+                if (param.StudyKey.Equals(Constants.S_STUDY_P_AND_F_STRING))
 
                 {
 
@@ -925,7 +925,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     {
 
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(param.StudyID + " can not be applied\n on Historical data.");
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(param.StudyKey + " can not be applied\n on Historical data.");
 
                         return;
 
@@ -951,7 +951,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_ATR_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_ATR_STRING))
 
                 {
 
@@ -959,7 +959,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_ATR_TRAILING_STOP_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_ATR_TRAILING_STOP_STRING))
 
                 {
 
@@ -967,7 +967,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_SAR_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_SAR_STRING))
 
                 {
 
@@ -975,7 +975,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_T_IMI_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_T_IMI_STRING))
 
                 {
 
@@ -983,7 +983,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_EMV_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_EMV_STRING))
 
                 {
 
@@ -991,7 +991,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_VORTEX_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_VORTEX_STRING))
 
                 {
 
@@ -999,7 +999,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_WMA_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_WMA_STRING))
 
                 {
 
@@ -1007,7 +1007,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_SMA_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_SMA_STRING))
 
                 {
 
@@ -1015,7 +1015,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_CHAIKINVOLATILITY_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_CHAIKINVOLATILITY_STRING))
 
                 {
 
@@ -1023,7 +1023,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_COPPOCKCURVE_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_COPPOCKCURVE_STRING))
 
                 {
 
@@ -1031,7 +1031,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_REGRESSIONINDICATORS_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_REGRESSIONINDICATORS_STRING))
 
                 {
 
@@ -1039,7 +1039,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_VOLUMEINDICATORS_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_VOLUMEINDICATORS_STRING))
 
                 {
 
@@ -1047,7 +1047,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_CYCLEINDICATORS_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_CYCLEINDICATORS_STRING))
 
                 {
 
@@ -1055,7 +1055,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_VOLATILITYINDICATORS_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_VOLATILITYINDICATORS_STRING))
 
                 {
 
@@ -1063,7 +1063,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_PRICECHANNELINDICATORS_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_PRICECHANNELINDICATORS_STRING))
 
                 {
 
@@ -1071,7 +1071,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_OSCILLATORINDICATORS_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_OSCILLATORINDICATORS_STRING))
 
                 {
 
@@ -1079,7 +1079,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_MOVINGAVERAGE_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_MOVINGAVERAGE_STRING))
 
                 {
 
@@ -1087,7 +1087,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_MOVINGAVERAGECONVERGENCEDIVERGENCE_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_MOVINGAVERAGECONVERGENCEDIVERGENCE_STRING))
 
                 {
 
@@ -1095,7 +1095,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_ROCMODIFIED_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_ROCMODIFIED_STRING))
 
                 {
 
@@ -1103,7 +1103,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_MOMENTUM_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_MOMENTUM_STRING))
 
                 {
 
@@ -1111,7 +1111,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_CCI_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_CCI_STRING))
 
                 {
 
@@ -1119,7 +1119,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_PERCENT_K_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_PERCENT_K_STRING))
 
                 {
 
@@ -1127,44 +1127,44 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_CAPITAL_CONCETRATION_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_CAPITAL_CONCETRATION_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.CAPITALCONCENTRATIONStudyConstants.CAPITALCONCENTRATION;
                 }
 
-                else if (param.StudyID.Equals(Constants.S_STUDY_LSMA_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_LSMA_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.LSMAStudyConstants.LSMA;
                 }
-                else if (param.StudyID.Equals(Constants.S_STUDY_PT_HIGHEST_LOWEST_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_PT_HIGHEST_LOWEST_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.PTHIGHESTLOWESTStudyConstants.HIGHESTLOWEST;
                 }
-                else if (param.StudyID.Equals(Constants.S_STUDY_PT_HIGHEST_LOWEST_RANGE_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_PT_HIGHEST_LOWEST_RANGE_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.HIGHESTLOWESTRANGEStudyConstants.HIGHESTLOWESTRANGE;
                 }
-                else if (param.StudyID.Equals(Constants.S_STUDY_PRINCE_INTELLIGENCE_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_PRINCE_INTELLIGENCE_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.PRINCEINTELLIGENCEStudyConstants.PRINCEINTELLIGENCE;
                 }
-                else if (param.StudyID.Equals(Constants.S_STUDY_RSI_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_RSI_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.RSIStudyConstants.RSI;
                 }
-                else if (param.StudyID.Equals(Constants.S_STUDY_ZIGZAGHIGHLOW_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_ZIGZAGHIGHLOW_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.ZIGZAGStudyConstants.ZIGZAG;
                 }
-                else if (param.StudyID.Equals(Constants.S_STUDY_FIBOOK_STRING))
+                else if (param.StudyKey.Equals(Constants.S_STUDY_FIBOOK_STRING))
                 {
                     graph.ofrmStudy.cmbStudy.Text = WinFormChartConstant.FIBOOKSTUDYStudyConstants.FIBOOKSTUDY;
                 }
                 else {
 
-                    // Studies without a mapped name fall back to their StudyID as the combo text,
+                    // Studies without a mapped name fall back to their StudyKey as the combo text,
                     // so the ID must match a combo entry.
-                    graph.ofrmStudy.cmbStudy.Text = param.StudyID.ToString();
+                    graph.ofrmStudy.cmbStudy.Text = param.StudyKey.ToString();
 
                 }
 

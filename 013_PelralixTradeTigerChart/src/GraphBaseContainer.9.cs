@@ -100,9 +100,9 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (var current in FinallstChartPage)
                     {
 
-                        if (string.Equals(current.GraphKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
                             {
                                 // The match is on exchange and scrip code only, against the
                                 // combined book list. The index found is positioned in the chart
@@ -125,9 +125,9 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (var current in FinallstChartPage)
                     {
 
-                        if (string.Equals(current.GraphKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
                             {
                                 // In XLT option mode a page also needs the same strike price as
                                 // the current one, so several strikes of one scrip stay distinct.
@@ -147,9 +147,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     foreach (var current in anz.lstStockInvestorChartPage)
                     {
-                        if (string.Equals(current.GraphKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
                             {
                                 SetIndexValue = anz.lstStockInvestorChartPage.IndexOf(current);
                                 break;
@@ -188,9 +188,9 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     foreach (var current in anz.lstChartPage)
                     {
-                        if (string.Equals(current.GraphKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
                             {
                                 SetIndexValue = anz.lstChartPage.IndexOf(current);
                                 break;
@@ -232,9 +232,9 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (var current in FinallstChartPage)
                     {
 
-                        if (string.Equals(current.GraphKey.Exchange, Exchange))
+                        if (string.Equals(current.PageKey.Exchange, Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, ScripCode))
                             {
                                 SetIndexValue = FinallstChartPage.IndexOf(current);
                                 break;
@@ -254,9 +254,9 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (var current in FinallstChartPage)
                     {
 
-                        if (string.Equals(current.GraphKey.Exchange, Exchange))
+                        if (string.Equals(current.PageKey.Exchange, Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, ScripCode))
                             {
                                 // The first page with this exchange and scrip is taken, whatever
                                 // its strike price.
@@ -272,9 +272,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     foreach (var current in anz.lstStockInvestorChartPage)
                     {
-                        if (string.Equals(current.GraphKey.Exchange, Exchange))
+                        if (string.Equals(current.PageKey.Exchange, Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, ScripCode))
                             {
                                 SetIndexValue = anz.lstStockInvestorChartPage.IndexOf(current);
                                 break;
@@ -307,9 +307,9 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     foreach (var current in anz.lstChartPage)
                     {
-                        if (string.Equals(current.GraphKey.Exchange, Exchange))
+                        if (string.Equals(current.PageKey.Exchange, Exchange))
                         {
-                            if (string.Equals(current.GraphKey.ScripCode, ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, ScripCode))
                             {
                                 SetIndexValue = anz.lstChartPage.IndexOf(current);
                                 break;

@@ -18,102 +18,102 @@ namespace Pelralix.TradeTiger.Chart
 
         private void txtNumeric1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric2_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric3_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric4_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric5_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric6_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric7_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric8_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric9_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric10_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric11_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric12_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric13_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric14_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric15_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric16_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric17_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric18_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric19_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtNumeric20_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandleNumbersInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterNumeric(sender, e);
         }
 
         private void txtSignedDecimal1_KeyPress(object sender, KeyPressEventArgs e)
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Chart
 
         private void txtPrice_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TradeTigerUIHelper.HandlePriceInTextBox(sender, e);
+            Utilities.UserInputManager.OnFilterDecimal(sender, e);
         }
         #endregion
 
@@ -778,7 +778,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (txtRenko.Text.Length <= 5)
                 {
-                    TradeTigerUIHelper.HandleDecimalsInTextBox(sender, e);
+                    Utilities.UserInputManager.OnFilterDecimal(sender, e);
                     return;
                 }
                 e.Handled = true;
