@@ -34,11 +34,11 @@ namespace Pelralix.TradeTiger.Chart
                     return;
                 }
 
-                // Must be set before ExecuteAction so the action can find which chart window
+                // Must be set before PerformAction so the action can find which chart window
                 // raised the alert.
                 Constants.RecentlyOpenedGraph = toolWindow.Name;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.ScanPriceAlert);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.ScanPriceAlert);
             }
             catch (Exception ex)
             {
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Chart
                     return;
                 }
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.TargetToolbox);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.TargetToolbox);
             }
             catch (Exception ex)
             {
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.Chart
                 // toolbox action never runs.
                 GeneralMethods.SetSelectedTrendLine(graphContainer, (TTTrendLineNew)(object)graphContainer.SelectedTool);
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.TrendLineToolbox);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.TrendLineToolbox);
             }
             catch (Exception ex)
             {
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.SLToolbox);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.SLToolbox);
             }
             catch (Exception ex)
             {
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.EntryToolbox);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.EntryToolbox);
             }
             catch (Exception ex)
             {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.RemoveToolBox);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.RemoveToolBox);
             }
             catch (Exception ex)
             {
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.DemandZone);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.DemandZone);
             }
             catch (Exception ex)
             {
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.SupplyZone);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.SupplyZone);
             }
             catch (Exception ex)
             {
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.TrendLine);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.TrendLine);
             }
             catch (Exception ex)
             {
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.Timer);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.Timer);
             }
             catch (Exception ex)
             {
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.RemoveIndicator);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.RemoveIndicator);
             }
             catch (Exception ex)
             {
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 graphContainer = (GraphContainer)this.Parent;
 
-                bool isExecuted = GeneralMethods.ExecuteAction(graphContainer, Constants.ActionName.Indicator);
+                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.Indicator);
             }
             catch (Exception ex)
             {

@@ -45,9 +45,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     foreach (var item in CachedDataMgr.GetInstance.ocFavoriteChartPages)
                     {
-                        if (String.Equals(item.GraphKey.Exchange, anz.currentChartPage.Exchange))
+                        if (String.Equals(item.GraphKey.Exchange, anz.GraphKey.Exchange))
                         {
-                            if (String.Equals(item.GraphKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (String.Equals(item.GraphKey.ScripCode, anz.GraphKey.ScripCode))
                             {
                                 FavoriteListCount += 1;
                             }
@@ -100,9 +100,9 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (var current in FinallstChartPage)
                     {
 
-                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.GraphKey.Exchange))
                         {
-                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.GraphKey.ScripCode))
                             {
                                 // The match is on exchange and scrip code only, against the
                                 // combined book list. The index found is positioned in the chart
@@ -125,9 +125,9 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (var current in FinallstChartPage)
                     {
 
-                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.GraphKey.Exchange))
                         {
-                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.GraphKey.ScripCode))
                             {
                                 // In XLT option mode a page also needs the same strike price as
                                 // the current one, so several strikes of one scrip stay distinct.
@@ -147,9 +147,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     foreach (var current in anz.lstStockInvestorChartPage)
                     {
-                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.GraphKey.Exchange))
                         {
-                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.GraphKey.ScripCode))
                             {
                                 SetIndexValue = anz.lstStockInvestorChartPage.IndexOf(current);
                                 break;
@@ -188,9 +188,9 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     foreach (var current in anz.lstChartPage)
                     {
-                        if (string.Equals(current.PageKey.Exchange, anz.currentChartPage.Exchange))
+                        if (string.Equals(current.PageKey.Exchange, anz.GraphKey.Exchange))
                         {
-                            if (string.Equals(current.PageKey.ScripCode, anz.currentChartPage.ScripCode))
+                            if (string.Equals(current.PageKey.ScripCode, anz.GraphKey.ScripCode))
                             {
                                 SetIndexValue = anz.lstChartPage.IndexOf(current);
                                 break;
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Chart
                     // account type comes from the chart currently shown.
                     tempGK.Symbol = ResourceHandler.GetString("String985");
                     tempGK.MarketLot = 0;
-                    tempGK.AccountType = anz.currentChartPage.AccountType;
+                    tempGK.AccountType = anz.GraphKey.AccountType;
                     tempGK.DataType = Constants.GraphDataType.SETK;
                     tempGK.OptionType = 0;
                     tempGK.PriceFactor = 0;
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.Chart
                     tempGK.InstrumentId = item.InstrumentID;
                     tempGK.Symbol = ResourceHandler.GetString("String985");
                     tempGK.MarketLot = 0;
-                    tempGK.AccountType = anz.currentChartPage.AccountType;
+                    tempGK.AccountType = anz.GraphKey.AccountType;
                     tempGK.DataType = Constants.GraphDataType.SETK;
                     tempGK.OptionType = 0;
                     tempGK.PriceFactor = 0;
