@@ -30,12 +30,12 @@ namespace Pelralix.TradeTiger.Chart
                 DrawBoldedLines();
                 ath = false;
                 GraphData.RedrawDrawings(this, ChartData.GetDrawings());
-                if (IndicatorManager.IndicatorType() == IndicatorType.Select || IndicatorManager.IndicatorType() == IndicatorType.CrossHair)
+                if (GraphTool.indicatorType == IndicatorType.Select || GraphTool.indicatorType == IndicatorType.CrossHair)
                 {
                     if (isCrossHair)
-                        IndicatorManager.IndicatorType(IndicatorType.CrossHair);
+                        GraphTool.indicatorType = IndicatorType.CrossHair;
                     else
-                        IndicatorManager.IndicatorType(IndicatorType.Select);
+                        GraphTool.indicatorType = IndicatorType.Select;
                 }
             }
             catch (Exception ex)
@@ -185,12 +185,12 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // The indicator selection is reset only when neither CrossHair nor Tracker is
                 // active, so that those modes survive a change to the indicator.
-                if (IndicatorManager.IndicatorType() != IndicatorType.CrossHair)
+                if (GraphTool.indicatorType != IndicatorType.CrossHair)
                 {
-                    if (IndicatorManager.IndicatorType() != IndicatorType.Tracker)
+                    if (GraphTool.indicatorType != IndicatorType.Tracker)
                     {
                         IndicatorManager.SetIndicatorData(IndicatorManager.IndicatorData());
-                        IndicatorManager.IndicatorType(IndicatorType.Select);
+                        GraphTool.indicatorType = IndicatorType.Select;
                         SelectToolSelector.IndicatorSelection(eSelectToolSelection.NotSelected);
                     }
                 }
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 
-                switch(IndicatorManager.IndicatorType())
+                switch(GraphTool.indicatorType)
                 {
                     case IndicatorType.Tracker:   
                         // A click in Tracker mode clears each graph's pending first point and
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.Chart
                     case IndicatorType.ZoneResize:
                         break;
                     default:
-                        GeneralEvents.Write(GeneralEvents.Reference, this, "Please use to be " + IndicatorManager.IndicatorType().ToString());
+                        GeneralEvents.Write(GeneralEvents.Reference, this, "Please use to be " + GraphTool.indicatorType.ToString());
                         break;
                 }
             }
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                switch (IndicatorManager.IndicatorType())
+                switch (GraphTool.indicatorType)
                 {
                     case IndicatorType.Tracker:
                         foreach (GraphDesigner objPlacedGraphDesigner in graphInstContainer.Values)
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.Chart
                     case IndicatorType.Select:
                         break;
                     default:
-                        GeneralEvents.Write(GeneralEvents.Reference, this, "This not a valid stmt.. " + IndicatorManager.IndicatorType().ToString());
+                        GeneralEvents.Write(GeneralEvents.Reference, this, "This not a valid stmt.. " + GraphTool.indicatorType.ToString());
                         break;
                 }
             }
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
                 // In Letter mode the keys go to text entry, so no shortcut may act on them.
-                if (IndicatorManager.IndicatorType() == IndicatorType.Letter)
+                if (GraphTool.indicatorType == IndicatorType.Letter)
                 {
                     return;
 
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
                         // tool to Select mode.
                         if (!ChartHelper.IsSelectedGraph(this))
                             break;
-                        switch (IndicatorManager.IndicatorType())
+                        switch (GraphTool.indicatorType)
                         {
                             case IndicatorType.TrendLine:
                             case IndicatorType.RetracementLine:
@@ -431,17 +431,17 @@ namespace Pelralix.TradeTiger.Chart
                             case IndicatorType.AreaResize:
                             case IndicatorType.ZoneResize:
                                 // Zoom is left active when grid lines are off.
-                                if(IndicatorType.Zoom == IndicatorManager.IndicatorType() && DrawGridLines.Mode == Gridline.Off)
+                                if(IndicatorType.Zoom == GraphTool.indicatorType && DrawGridLines.Mode == Gridline.Off)
                                 {
                                     break;
                                 }
-                                IndicatorManager.IndicatorType(IndicatorType.Select);
+                                GraphTool.indicatorType = IndicatorType.Select;
                                 SelectToolSelector.IndicatorSelection(eSelectToolSelection.NotSelected);
                                 GraphData.RedrawDrawings(this, IndicatorManager.IndicatorData());
                                 GraphHelper.DrawGraph(this);
                                 break;
                             default:
-                                GeneralEvents.Write(GeneralEvents.Reference, this, "Please Check IndicatorManager.IndicatorType() = " + IndicatorManager.IndicatorType().ToString());
+                                GeneralEvents.Write(GeneralEvents.Reference, this, "Please Check IndicatorManager.IndicatorType() = " + GraphTool.indicatorType.ToString());
                                 break;
                         }
                         break;
