@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Start from everything hidden, then switch items on by module rights.
                 DisableControlsPerMode();
 
-                if (GeneralMethods.IsModuleAccessible(Constants.eAccessModule.CHART_TOOLS))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.CHART_TOOLS))
                 {
                     tsMode.Visible = true;
                     tsCurrentMode.Visible = true;
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Chart
                         tsUpdate.Visible = true;
                     }
                 }
-                else if (!GeneralMethods.IsModuleAccessible(Constants.eAccessModule.CHART_TOOLS))
+                else if (!UserInfo.HasModuleAccess(Constants.eAccessModule.CHART_TOOLS))
                 {
                     // This indexer throws KeyNotFoundException if CHART_TOOLS is missing from
                     // DicModule, which aborts the rest of Load. SetModeVisibility uses ContainsKey
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                if (GeneralMethods.IsModuleAccessible(Constants.eAccessModule.XLT_COSTAR))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.XLT_COSTAR))
                 {
                     tsMode.Visible = true;
                     tsCurrentMode.Visible = true;
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // The PARAMETERS check is inverted: the mode controls are shown when the module is
                 // NOT accessible. In MyAnalysis mode, tsUpdate stays hidden.
-                if (!GeneralMethods.IsModuleAccessible(Constants.eAccessModule.PARAMETERS))
+                if (!UserInfo.HasModuleAccess(Constants.eAccessModule.PARAMETERS))
                 {
                     tsMode.Visible = true;
                     tsCurrentMode.Visible = true;
