@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.Chart
                 // RetainApplyChanges follows whether the toolbar module is licensed. Without it
                 // the flag is cleared, and with it the flag is set. Neither happens in MyAnalysis
                 // mode, which is never the mode at this point since it was just set to XLTCalls.
-                if (!Global.Constants.ObjAccess.IsModuleExists(Constants.eAccessModule.SolvetixTigerTraderToolBar))
+                if (!UserInfo.DicModule.CheckModuleNameDefined(Constants.eAccessModule.SolvetixTigerTraderToolBar))
                 {
                     if (anz.tsCurrentModeChild != WinFormChartConstant.Mode.MyAnalysis)
                     {
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                if (Global.Constants.ObjAccess.IsModuleExists(Constants.eAccessModule.SolvetixTigerTraderToolBar))
+                if (UserInfo.DicModule.CheckModuleNameDefined(Constants.eAccessModule.SolvetixTigerTraderToolBar))
                 {
                     if (anz.tsCurrentModeChild != WinFormChartConstant.Mode.MyAnalysis)
                     {
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     // The same RetainApplyChanges rule as the call handler applies, keyed to the
                     // Ignite toolbar module. It is skipped in MyAnalysis mode.
-                    if (!Global.Constants.ObjAccess.IsModuleExists(Constants.eAccessModule.IgniteToolBar))
+                    if (!UserInfo.DicModule.CheckModuleNameDefined(Constants.eAccessModule.IgniteToolBar))
                     {
                         if (anz.tsCurrentModeChild != WinFormChartConstant.Mode.MyAnalysis)
                         {
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                         }
                     }
-                    if (Global.Constants.ObjAccess.IsModuleExists(Constants.eAccessModule.IgniteToolBar))
+                    if (UserInfo.DicModule.CheckModuleNameDefined(Constants.eAccessModule.IgniteToolBar))
                     {
                         if (anz.tsCurrentModeChild != WinFormChartConstant.Mode.MyAnalysis)
                         {

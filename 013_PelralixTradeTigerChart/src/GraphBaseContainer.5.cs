@@ -42,14 +42,14 @@ namespace Pelralix.TradeTiger.Chart
                 // Both access checks can pass; each one only turns tsIGTools back on, so the
                 // dropdown shows when either module is accessible and stays hidden when neither
                 // is.
-                if (UserInfo.isAccesible(Constants.eAccessModule.XLT_OPTIONS))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.XLT_OPTIONS))
                 {
                     tsIGTools.Visible = true;
                     UtilityExt.SetVisibilityOfToolStripMenus(tsGenerateXltCall, true);
                     UtilityExt.SetVisibilityOfToolStripMenus(aol, false);
                 }
 
-                if (UserInfo.isAccesible(Constants.eAccessModule.IGNITE_LEVELS))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.IGNITE_LEVELS))
                 {
                     tsIGTools.Visible = true;
                     UtilityExt.SetVisibilityOfToolStripMenus(tsGenerateIGLevel, true);
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Chart
                 // The zone, entry, stop-loss and target tools and their graph context menus are
                 // only ever shown here, never hidden, so a user without these modules keeps
                 // whatever visibility they had before.
-                if (UserInfo.DicModule.isAccesible(Constants.eAccessModule.INTRADAY_MASTER_TREND) || UserInfo.isBasicNonprofessionalUser() || UserInfo.DicModule.isAccesible(Constants.eAccessModule.ANGEL_ONE_OR_CAPRI_GLOBAL_BASIC))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.INTRADAY_MASTER_TREND) || UserInfo.isBasicNonprofessionalUser() || UserInfo.HasModuleAccess(Constants.eAccessModule.ANGEL_ONE_OR_CAPRI_GLOBAL_BASIC))
                 {
                     tsDemandZoneMain.Visible = true;
                     tsSupplyZoneMain.Visible = true;
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.Chart
                     case WinFormChartConstant.Mode.TradeHunterCalls:
                         // Without TRADE_HUNTER_CALLS the switch falls through with empty stock and
                         // group names, and the reload below still runs with them.
-                        if (!UserInfo.isAccesible(Constants.eAccessModule.TRADE_HUNTER_CALLS))
+                        if (!UserInfo.HasModuleAccess(Constants.eAccessModule.TRADE_HUNTER_CALLS))
                             break;
 
                         if (thUpdateCalls == null)
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         break;
                     case WinFormChartConstant.Mode.TradeHunterLevelCalls:
-                        if (!UserInfo.isAccesible(Constants.eAccessModule.TRADE_HUNTER_CALLS))
+                        if (!UserInfo.HasModuleAccess(Constants.eAccessModule.TRADE_HUNTER_CALLS))
                             break;
 
                         if (thZoneUpdateDetails == null)
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Reload is skipped only when no call is selected, the mode is XLTOption and the
                 // user has XLT_TO_UPDATE_CHART access; any other case reloads.
-                if (igcUpdateCall != null || (anz.ChartMode != WinFormChartConstant.Mode.XLTOption || !UserInfo.isAccesible(Constants.eAccessModule.XLT_TO_UPDATE_CHART)))
+                if (igcUpdateCall != null || (anz.ChartMode != WinFormChartConstant.Mode.XLTOption || !UserInfo.HasModuleAccess(Constants.eAccessModule.XLT_TO_UPDATE_CHART)))
                     anz.updateRawDataInGC(strStockName, strgrpPublic, callId, anz.ChartMode);
             }
             catch (Exception ex)

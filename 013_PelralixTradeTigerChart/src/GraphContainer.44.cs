@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // High/low repaints happen only when the HighLow module is enabled for the
                     // user.
-                    if (ModeChecker.ModeChecker.DoIhaveThisAccess(Constants.eAccessModule.HighLow))
+                    if (UserInfo.HasModuleAccess(Constants.eAccessModule.HighLow))
                     {
                         if (igHL.Symbol == Symbol)
                         {

@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     ITool toolCallPriceTheCall = this.GetTwoStrokeTool(thcall.ToTwoStrokeLine());
                     // The Connected flag follows access to the TwoStrokeTool module.
-                    if (ApplicationSettings.IsModuleAccessible(Constants.eAccessModule.TwoStrokeTool))
+                    if (UserInfo.HasModuleAccess(Constants.eAccessModule.TwoStrokeTool))
                         toolCallPriceTheCall.Connected = true;
                     else
                         toolCallPriceTheCall.Connected = false;
