@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, string.Concat("mnuAddOptionChain_ItemClick : ", ex.ToString()));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, string.Concat("mnuAddOptionChain_ItemClick : ", ex.ToString()));
             }
 
         }
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, string.Concat("grdAdvanceView_ContextMenuOpening : ", ex.ToString()));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, string.Concat("grdAdvanceView_ContextMenuOpening : ", ex.ToString()));
             }
         }
 
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
         #region Utility Methods
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         }
                         catch (Exception ex)
                         {
-                            Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                            Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
                             continue;
                         }
                     }
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     catch (Exception ex)
                     {
-                        Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                        Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
                     }
                 }
 
@@ -267,13 +267,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             MarketWatchItem item = new MarketWatchItem();
                             item.Exchange = Globals.GetExchange(ExchangeSegment);
                             item.ExchangeSegment = ExchangeSegment;
-                            item.Description = row["Description"].ConvertToString();
-                            item.ScripCode = row["Token"].ConvertToString();
+                            item.Description = Utility.ConvertToString(row["Description"]);
+                            item.ScripCode = Utility.ConvertToString(row["Token"]);
                             watchItems.Add(item);
                         }
                         catch (Exception ex)
                         {
-                            Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                            Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
                             continue;
                         }
                     }
@@ -288,14 +288,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             MarketWatchItem item = new MarketWatchItem();
                             item.Exchange = Globals.GetExchange(ExchangeSegment);
                             item.ExchangeSegment = ExchangeSegment;
-                            item.Description = row["Description"].ConvertToString();
-                            item.ScripCode = row["Token"].ConvertToString();
+                            item.Description = Utility.ConvertToString(row["Description"]);
+                            item.ScripCode = Utility.ConvertToString(row["Token"]);
                             watchItems.Add(item);
                         }
                     }
                     catch (Exception ex)
                     {
-                        Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                        Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
                     }
                 }
             }
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 }
                 catch (Exception ex)
                 {
-                    Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                    Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
                 }
                 finally
                 {
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         // the same number of fields.
                         if (!Convert.IsDBNull(dr[i]))
                         {
-                            streamWriter.Write(dr[i].ConvertToString());
+                            streamWriter.Write(Utility.ConvertToString(dr[i]));
                         }
                         if (i < iColCount - 1)
                         {
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
                 // Returns null on failure, unlike the empty string returned for an out-of-range
                 // column.
                 return null;
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
             }
             finally { releaseObject = null; }
         }
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Globals.SS.LogMessageToFile(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.ToString());
             }
         }
     }
