@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Ignite
         {
             lblHeader.DataContext = Global_Variables.UserName;
             cmbAssetType.ItemsSource = null;
-            HashSet<IgniteAssetType> assetTypes = Ignite_Helper.GetSecurityType(Global_Variables.LoginID, eAccessModule.IgniteHitListSecurityType);
+            HashSet<IgniteAssetType> assetTypes = Ignite_Helper.GetSecurityType(Constants.LoginID, eAccessModule.IgniteHitListSecurityType);
             cmbAssetType.ItemsSource = assetTypes;
             cmbAssetType.DisplayMemberPath = "DisplayName";
             cmbAssetType.SelectedValuePath = "Value";
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.Ignite
             cmbAskRegHigh.ItemsSource = null;
             cmbAskExtemeHigh.ItemsSource = null;
 
-            HashSet<IgniteHLColorType> DisplayColorList = Ignite_HitList_Helper.GetHLDisplayColor(Global_Variables.LoginID);
+            HashSet<IgniteHLColorType> DisplayColorList = Ignite_HitList_Helper.GetHLDisplayColor(Constants.LoginID);
             // Bid bands offer colours with value 0 or 1 and ask bands offer 0 or 2. These are lazy
             // queries over the same set, re-evaluated each time they are enumerated.
             cmbBidExtemeLow.ItemsSource = DisplayColorList.Where(SC => SC.ZoneType == 0 || SC.ZoneType == 1);
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Ignite
                 ClearDomainControls();
 
                 cmbTradeType.ItemsSource = null;
-                HashSet<IgniteHitListTradeType> hashSetTrnType = Ignite_HitList_Helper.GetGenericTranType(Global_Variables.LoginID);
+                HashSet<IgniteHitListTradeType> hashSetTrnType = Ignite_HitList_Helper.GetGenericTranType(Constants.LoginID);
 
                 // This replaces the object built in the constructor. All later edits and requests
                 // use the loaded hit list.
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Ignite
                 if (transCode == TradeRequestTranCode.IgniteHitListTradeQuery)
                 {
                     txtCreatedBy.Clear();
-                    hitListToCreate.ModifiedBy = Global_Variables.ClientID;
+                    hitListToCreate.ModifiedBy = Constants.ClientId;
 
                     cmbTradeType.IsEnabled = false;
 
@@ -171,10 +171,10 @@ namespace Pelralix.TradeTiger.Ignite
                     // modifier are stamped from the current session.
                     hitListToCreate.CreatedBy = Global_Variables.UserName;
                     txtCreatedBy.Clear();
-                    hitListToCreate.ClientID = Global_Variables.ClientID;
-                    hitListToCreate.ModifiedBy = Global_Variables.ClientID;
+                    hitListToCreate.ClientID = Constants.ClientId;
+                    hitListToCreate.ModifiedBy = Constants.ClientId;
 
-                    List<IgniteHitListTradeType> HitListTranTypeList = Ignite_HitList_Helper.GetHLTradeType(Global_Variables.LoginID, hitListToCreate.HitListType, hitListToCreate.Name);
+                    List<IgniteHitListTradeType> HitListTranTypeList = Ignite_HitList_Helper.GetHLTradeType(Constants.LoginID, hitListToCreate.HitListType, hitListToCreate.Name);
                     // Extra trade types for this hit list are merged into the generic set. Because
                     // it is a HashSet, duplicates are merged only when the type's equality treats
                     // them as equal.
@@ -342,10 +342,10 @@ namespace Pelralix.TradeTiger.Ignite
                 // The modify request goes out only when the saved copy from the helper differs, by
                 // Equals, from the edited object. If the two are equal, nothing is sent for the
                 // header.
-                if (!Equals(Ignite_HitList_Helper.GetHitList(Global_Variables.LoginID, hitListToCreate.HitListID), hitListToCreate))
+                if (!Equals(Ignite_HitList_Helper.GetHitList(Constants.LoginID, hitListToCreate.HitListID), hitListToCreate))
                 {
                     hitListToCreate.IsModified = 1;
-                    string queryMessage = string.Concat(TradeRequestKeys.Select_To_Modify_This_HitList.GetDescription(), Constants.DollarSeperator[0], Global_Variables.ClientID, Constants.DollarSeperator[0], hitListToCreate.ToString());
+                    string queryMessage = string.Concat(TradeRequestKeys.Select_To_Modify_This_HitList.GetDescription(), Constants.DollarSeperator[0], Constants.ClientId, Constants.DollarSeperator[0], hitListToCreate.ToString());
                     Send_Request(TradeRequestTranCode.IgniteHitListTradeQuery, queryMessage);
                 }
             }
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.Ignite
         {
             try
             {
-                var hitListModeifiedFields = Ignite_HitList_Helper.GetFieldList(Global_Variables.LoginID, hitListToCreate.HitListID);
+                var hitListModeifiedFields = Ignite_HitList_Helper.GetFieldList(Constants.LoginID, hitListToCreate.HitListID);
                 var hitListDetail = hitListToCreate.HitListDetail.ToList();
                 // Contains relies on the detail type's Equals. Rows equal to the saved copy are
                 // unchanged and are dropped from both lists, so they are not sent again.
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.Ignite
                     // body "A:|B:|" this leaves "A:|B". It runs only when something was appended,
                     // so the length is never too short.
                     queryMessageBuilder.Remove(queryMessageBuilder.Length - (":".Length + 1), ":".Length + 1);
-                    Send_Request(TradeRequestTranCode.IgniteHitListTradeQuery, string.Concat(TradeRequestKeys.Select_To_Modify_This_HitList.GetDescription(), Constants.DollarSeperator[0], Global_Variables.ClientID, Constants.DollarSeperator[0], queryMessageBuilder.ToString()));
+                    Send_Request(TradeRequestTranCode.IgniteHitListTradeQuery, string.Concat(TradeRequestKeys.Select_To_Modify_This_HitList.GetDescription(), Constants.DollarSeperator[0], Constants.ClientId, Constants.DollarSeperator[0], queryMessageBuilder.ToString()));
                 }
 
             }
