@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         {
                             NewsModel news = (NewsModel)gcNews.GetRow(i);
                             mktItem = new MarketWatchItem();
-                            mktItem.Exchange = CommonMethods.GetExchangeName(news.Excode);
+                            mktItem.Exchange = Utility.GetExchangeShortName(news.Excode);
                             mktItem.ExchangeCode = news.Excode;
                             mktItem.ScripName = news.ScripName;
                             mktItem.ScripCode = news.ScripCode;
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             if (mktItem == null)
                             {
                                 mktItem = new MarketWatchItem();
-                                mktItem.Exchange = CommonMethods.GetExchangeName(news.Excode);
+                                mktItem.Exchange = Utility.GetExchangeShortName(news.Excode);
                                 mktItem.ExchangeCode = news.Excode;
                                 mktItem.ScripName = news.ScripName;
                                 mktItem.ScripCode = news.ScripCode;
