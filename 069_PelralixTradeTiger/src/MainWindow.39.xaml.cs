@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger
 
                 // Tool windows are looked up by key in the main dock site's collection. A key
                 // already present means the existing window is reused, not duplicated.
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     toolwndLoginNew = Docking.CreateToolWindow();
                     toolwndLoginNew.KeyUp += ToolWindow_KeyUp;
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolwndLoginNew = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    toolwndLoginNew = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     toolwndLoginNew.AutoHideEnabled = false;
                     toolwndLoginNew.Content = ucLogin;
                     toolwndLoginNew.Caption = "#LoginDetail";
@@ -88,9 +88,9 @@ namespace Pelralix.TradeTiger
 
                 // The scanner panel is closed whenever login is shown, so it cannot stay open
                 // alongside the login screen.
-                if (Docking.FindToolWindow(dockSiteMain.ToolWindows, Constants.IGNITE_SCANNER_WINDOW))
+                if (dockSiteMain.ToolWindows.ToolWindowExists(Constants.IGNITE_SCANNER_WINDOW))
                 {
-                    var isScanClose = Docking.CloseToolWindow(dockSiteMain.ToolWindows, Docking.GetToolWindow(dockSiteMain.ToolWindows, Constants.IGNITE_SCANNER_WINDOW));
+                    var isScanClose = Docking.CloseToolWindow(dockSiteMain.ToolWindows, dockSiteMain.ToolWindows.GetToolWindow(Constants.IGNITE_SCANNER_WINDOW));
                 }
                 // These steps run on both the create and reuse paths, so the control is
                 // re-initialised every time login is shown.
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger
                 if (TradeTigerClient.Reference.ucATViewConfirm == null)
                     TradeTigerClient.Reference.EnsureATViewConfirm();
 
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                    
                     ToolAlertForScrip = Docking.CreateToolWindow();
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolAlertForScrip = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    ToolAlertForScrip = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     ToolAlertForScrip.Content = TradeTigerClient.Reference.ucATViewConfirm; 
                 }
             }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
                 if (MainWindow.Reference.ucAlertList == null)
                     MainWindow.Reference.LoadAlertList();
 
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     ToolAlertList = Docking.CreateToolWindow();
                     AlertToTrade.OpenAlertList.colAlertList.Clear();
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
                 {
                     AlertToTrade.OpenAlertList.colAlertList.Clear();
                     AlertToTrade.OpenAlertList.colAlertArchieve.Clear();
-                    ToolAlertList = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    ToolAlertList = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     ToolAlertList.Content = MainWindow.Reference.ucAlertList;
                     AlertList.SetAlertBrushColor(MainWindow.Reference.ucAlertList);
                 }
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
                 if ((MainWindow.Reference.ucIgniteMentor == null))
                     MainWindow.Reference.LoadIgniteMentorReport();
 
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     ToolIgniteMentorReport = Docking.CreateToolWindow();
                     ToolIgniteMentorReport.Content = MainWindow.Reference.ucIgniteMentor;
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolIgniteMentorReport = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    ToolIgniteMentorReport = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     ToolIgniteMentorReport.Content = MainWindow.Reference.ucIgniteMentor;
                 }
             }
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger
                     MainWindow.Reference.LoadAlertGroup();
                 MainWindow.Reference.ucAlertGroup.alertListGroupedByScrip = objAlert;
 
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     ToolAlertGroup = Docking.CreateToolWindow();
                     ToolAlertGroup.Content = MainWindow.Reference.ucAlertGroup;
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolAlertGroup = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    ToolAlertGroup = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     ToolAlertGroup.Content = MainWindow.Reference.ucAlertGroup;
                 }
                 // The brush colours are applied on both paths, after the content is attached.
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                 if (MainWindow.Reference.advMarketSummary == null)
                     MainWindow.Reference.LoadAdvancedMarketSummary();
 
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     ToolWndAdvMarketSummary = Docking.CreateToolWindow();
                     ToolWndAdvMarketSummary.KeyUp += ToolWindow_KeyUp;
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolWndAdvMarketSummary = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    ToolWndAdvMarketSummary = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     ToolWndAdvMarketSummary.Content = MainWindow.Reference.advMarketSummary;
                 }
                 // The tab is selected after the content is attached, so it works on both the
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
                     return ToolWndDOCF;
                 }
 
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     ToolWndDOCF = Docking.CreateToolWindow();
                     ToolWndDOCF.KeyUp += ToolWindow_KeyUp;
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolWndDOCF = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    ToolWndDOCF = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     ToolWndDOCF.Content = MainWindow.Reference.DOCFManager.DOCFCollection.GetItemFromKey(toolWndKey);
                     ToolWndDOCF.Caption = "#DOCF Control";
 
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     if (MainWindow.Reference.ucScanner == null)
                         MainWindow.Reference.LoadIgniteScanner();
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolWindowScanner = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    ToolWindowScanner = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     if (isMentorScreen)
                     {
                         MainWindow.Reference.ucScanner.ClickScheduledTime();
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
                     MainWindow.Reference.wndMarketWatch = marketWatchControl;
                 }
                 ToolWindow toolWndMarketWatch;
-                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
+                if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     toolWndMarketWatch = Docking.CreateToolWindow();
                     dockSiteMain.ToolWindows.Add(toolWndMarketWatch);
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolWndMarketWatch = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
+                    toolWndMarketWatch = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
 
                     Logger.Logger.LogWrite("In CreateMarketWatchToolWindow key matching Toolindow key"+toolWndKey+Environment.StackTrace);
 

@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger
 
                    MarketWatchItem mrk = new MarketWatchItem();
                    mrk.Symbol = Constants.GetExchangeSymbol(optChainInfo.Exchange.ToString());
-                   mrk.ExCode = optChainInfo.Exchange.ToString();
+                   mrk.ExchangeCode = optChainInfo.Exchange.ToString();
                    mrk.Token = tick.Token;
                    mrk.ScripCode = tick.ScripCode;
 
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
                             FeedServerExchanges FsExh = TradeTigerClient.Reference.FeedServerExchanges;
                             MarketWatchItem mrk = new MarketWatchItem();
                             mrk.Symbol = Constants.GetExchangeSymbol(Constants.IndexExchNSE);
-                            mrk.ExCode = Constants.IndexExchNSE;
+                            mrk.ExchangeCode = Constants.IndexExchNSE;
                             mrk.Token = tick.Token;
                             mrk.ScripCode = tick.ScripCode;
 

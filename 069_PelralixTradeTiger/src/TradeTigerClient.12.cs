@@ -129,56 +129,56 @@ namespace Pelralix.TradeTiger
                             case Constants.NSE:
                                 tick = GetTick(Constants.ExCode.NSE);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.NSEFO:
                                 tick = GetTick(Constants.ExCode.NSEFO);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln1 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.BSEEQ:
                                 tick = GetTick(Constants.ExCode.BSEEQ);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln2 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.BSEFO:
                                 tick = GetTick(Constants.ExCode.BSEFO);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln3 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.MCXFO:
                                 tick = GetTick(Constants.ExCode.MCXFO);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln4 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.MCXEQ:
                                 tick = GetTick(Constants.ExCode.MCXEQ);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln7 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.NCDEX:
                                 tick = GetTick(Constants.ExCode.NCDEX);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln5 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.CDSEFO:
                                 tick = GetTick(Constants.ExCode.CDSEFO);
                                 item = new MarketWatchItem();
-                                item.ExCode = exCode;
+                                item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln6 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
                                 break;

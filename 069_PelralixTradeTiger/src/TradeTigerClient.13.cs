@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger
                             tickVO = TOPMSClient.GetInstance(Constants.ExCode.NSE);
                             {
                                 marketWatchItem = new MarketWatchItem();
-                                marketWatchItem.ExCode = exCode;
+                                marketWatchItem.ExchangeCode = exCode;
                                 marketWatchItem.ScripCode = scripCode;
                                 TradeTigerContainer.DispatchAndBindCommandToClientViaKey(marketWatchItem, true, Constants.TTModules.MDReq);
                             }
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
                             tickVO = TOPMSClient.GetInstance(Constants.ExCode.NFO);
                             {
                                 marketWatchItem = new MarketWatchItem();
-                                marketWatchItem.ExCode = exCode;
+                                marketWatchItem.ExchangeCode = exCode;
                                 marketWatchItem.ScripCode = scripCode;
                                 TradeTigerContainer.DispatchAndBindCommandToClientViaKey(marketWatchItem, true, Constants.TTModules.MDReq);
                             }
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
                             tickVO = TOPMSClient.GetInstance(Constants.ExCode.BSE);
                             {
                                 marketWatchItem = new MarketWatchItem();
-                                marketWatchItem.ExCode = exCode;
+                                marketWatchItem.ExchangeCode = exCode;
                                 marketWatchItem.ScripCode = scripCode;
                                 TradeTigerContainer.DispatchAndBindCommandToClientViaKey(marketWatchItem, true, Constants.TTModules.MDReq);
                             }
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
                             tickVO = TOPMSClient.GetInstance(Constants.ExCode.MCX);
                             {
                                 marketWatchItem = new MarketWatchItem();
-                                marketWatchItem.ExCode = exCode;
+                                marketWatchItem.ExchangeCode = exCode;
                                 marketWatchItem.ScripCode = scripCode;
                                 TradeTigerContainer.DispatchAndBindCommandToClientViaKey(marketWatchItem, true, Constants.TTModules.MDReq);
                             }
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger
                             tickVO = TOPMSClient.GetInstance(Constants.ExCode.NCD);
                             {
                                 marketWatchItem = new MarketWatchItem();
-                                marketWatchItem.ExCode = exCode;
+                                marketWatchItem.ExchangeCode = exCode;
                                 marketWatchItem.ScripCode = scripCode;
                                 TradeTigerContainer.DispatchAndBindCommandToClientViaKey(marketWatchItem, true, Constants.TTModules.MDReq);
                             }
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
                             tickVO = TOPMSClient.GetInstance(Constants.ExCode.BCD);
                             {
                                 marketWatchItem = new MarketWatchItem();
-                                marketWatchItem.ExCode = exCode;
+                                marketWatchItem.ExchangeCode = exCode;
                                 marketWatchItem.ScripCode = scripCode;
                                 TradeTigerContainer.DispatchAndBindCommandToClientViaKey(marketWatchItem, true, Constants.TTModules.MDReq);
                             }
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
                             tickVO = TOPMSClient.GetInstance(Constants.ExCode.ICD);
                             {
                                 marketWatchItem = new MarketWatchItem();
-                                marketWatchItem.ExCode = exCode;
+                                marketWatchItem.ExchangeCode = exCode;
                                 marketWatchItem.ScripCode = scripCode;
                                 TradeTigerContainer.DispatchAndBindCommandToClientViaKey(marketWatchItem, true, Constants.TTModules.MDReq);
                             }

@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
 				{
 					list.Add(new MarketWatchItem
 					{
-						ExCode = scripData.Exchange,
+						ExchangeCode = scripData.Exchange,
 						ScripCode = scripData.ScripCode,
 						Symbol = scripData.Symbol,
 						Exchange = Constants.GetExchangeName(scripData.Exchange)
