@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                 // Errors are reported through the shared exception event instead of being thrown
                 // to the caller.
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(ex));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(ex));
             }
          }                        
         public ObservableCollection<StrategyGroup> StrategyGroups 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
             }
         }
 
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
             }
         }
 
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 }
                 catch (Exception e)
                 {
-                    GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                    GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
                 }
             }
         }
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             catch (Exception e)
             {
 
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
             }
         }
 
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
             }
         }
 
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
             }
         }
 
@@ -587,7 +587,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
             }
         }
 
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.OnException(this, BLLExceptions.ExceptionToString(e));
+                GeneralEvents.Reference.OnException(this, ExceptionUtility.FormatException(e));
             }
         }
 

@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 // The method name from reflection tags the entry in the common log. Execution then
                 // returns normally, so callers cannot tell that the info line was not written.
-                clsLog.WriteLogAzure(clsLog.strCommonLogFileNameWithPath, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+                Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
             }
 
         }
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             catch (Exception ex)
             {
                 // Lookup misses from either map end here. They are logged, not rethrown.
-                clsLog.WriteLogAzure(clsLog.strCommonLogFileNameWithPath, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+                Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
             }
 
         }
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             catch (Exception ex)
             {
                 // Errors are logged and swallowed, and the caller continues.
-                clsLog.WriteLogAzure(clsLog.strCommonLogFileNameWithPath, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+                Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
             }
         }
         /// <summary>
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             catch (Exception ex)
             {
                 // Errors are logged and swallowed, and the caller continues.
-                clsLog.WriteLogAzure(clsLog.strCommonLogFileNameWithPath, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+                Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
             }
         }
         /// <summary>
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 // Failures go to the common log file with the method name, and the caller
                 // continues.
-                clsLog.WriteLogAzure(clsLog.strCommonLogFileNameWithPath, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+                Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
             }
 
         }
