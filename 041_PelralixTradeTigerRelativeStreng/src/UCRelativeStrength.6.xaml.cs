@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 // Each combo keeps its current selection when NIFTY is not found in its list.
                 if (objIndex != null)
                 {
-                    dg.SelectedItem = objIndex;
+                    cmbAll.SelectedItem = objIndex;
                 }
 
                 //Show default indices in combo
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                 if (objSelective != null)
                 {
-                    dh.SelectedItem = objSelective;
+                    cmbSelective.SelectedItem = objSelective;
                 }
 
             }
@@ -102,17 +102,17 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                 if (objIndexAll != null)
                 {
-                    dg.SelectedItem = objIndexAll;
+                    cmbAll.SelectedItem = objIndexAll;
                 }
 
                 if (objSelctive != null)
                 {
-                    dh.SelectedItem = objSelctive;
+                    cmbSelective.SelectedItem = objSelctive;
                 }
 
-                if (di.Text != storeObj.TimePeriod)
+                if (cmbTimePeriod.Text != storeObj.TimePeriod)
                 {
-                    di.Text = storeObj.TimePeriod;
+                    cmbTimePeriod.Text = storeObj.TimePeriod;
                 }
 
                 // Cache type 1 resets the first combo to its first item after loading, and type 3
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     case 1:
                         LoadDataFromCSV(1);
-                        dg.SelectedIndex = 0;
+                        cmbAll.SelectedIndex = 0;
                         break;
                     case 2:
                         LoadDataFromCSV(2);
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         EnableIndexControls(true);
                         SelectedDataKey = cg;
 
-                        dh.IsEnabled = true;
+                        cmbSelective.IsEnabled = true;
                         OnRSUserAction(Pelralix.TradeTiger.Global.Constants.eRSUserAction.Back);
                         break;
                 }
@@ -162,11 +162,11 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 // A missing selection falls back to NIFTY for the first index and BSX for the
                 // second, so both codes are never null after this handler.
-                string indexOneCode = dg.SelectedItem == null ? Indices.NIFTY : dg.SelectedItem.ToString();
+                string indexOneCode = cmbAll.SelectedItem == null ? Indices.NIFTY : cmbAll.SelectedItem.ToString();
 
                 IndexOneCode = indexOneCode;
 
-                IndexTwoCode = dh.SelectedItem != null ? dh.SelectedItem.ToString() : Indices.BSX;
+                IndexTwoCode = cmbSelective.SelectedItem != null ? cmbSelective.SelectedItem.ToString() : Indices.BSX;
                 // SelectedDataKey is looked up in cw while IndexTwoName is looked up in cx; each
                 // code must exist in its own list or the name is null.
                 SelectedDataKey = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(cw.Where(x => x.GetIndexCode == IndexOneCode), x => x.FullName));
@@ -195,9 +195,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                string indexSelectiveCode = dh.SelectedItem == null ? Indices.BSX : dh.SelectedItem.ToString();
+                string indexSelectiveCode = cmbSelective.SelectedItem == null ? Indices.BSX : cmbSelective.SelectedItem.ToString();
                 IndexTwoCode = indexSelectiveCode;
-                IndexOneCode = dg.SelectedItem != null ? dg.SelectedItem.ToString() : Indices.NIFTY;
+                IndexOneCode = cmbAll.SelectedItem != null ? cmbAll.SelectedItem.ToString() : Indices.NIFTY;
                 SelectedDataKey = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(cw.Where(x => x.GetIndexCode == IndexOneCode), x => x.FullName));
                 IndexTwoName = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(cx, x => x.GetIndexCode == IndexTwoCode), x => x.FullName));
 
@@ -227,32 +227,32 @@ namespace Pelralix.TradeTiger.RelativeStrength
             try
             {
                 dk.IsEnabled = false;
-                // The time period is set to index 1 while the combo di is set to index 0; these
+                // The time period is set to index 1 while the combo cmbTimePeriod is set to index 0; these
                 // are separate settings.
                 comTimePeriodSelectedIndex = 1;
 
-                dg.SelectedIndex = 0;
-                di.SelectedIndex = 0;
+                cmbAll.SelectedIndex = 0;
+                cmbTimePeriod.SelectedIndex = 0;
 
                 IndexCodeName objSelctive = cx.FirstOrDefault(x => x.GetIndexCode == Indices.NIFTY);
                 // If NIFTY is missing from cx nothing below runs, leaving the controls as set
                 // above and no data loaded.
                 if (objSelctive != null)
                 {
-                    dh.SelectedItem = objSelctive;
+                    cmbSelective.SelectedItem = objSelctive;
                     EnableIndexControls(true);
                     dl.IsEnabled = false;
-                    dh.IsEnabled = true;
-                    dg.IsEnabled = true;
-                    di.IsEnabled = true;
+                    cmbSelective.IsEnabled = true;
+                    cmbAll.IsEnabled = true;
+                    cmbTimePeriod.IsEnabled = true;
 
                     LoadDataFromCSV(1);
 
                     // The saved back position is taken after the CSV load so it records the
                     // defaults set just above; the home view becomes the state Back returns to.
-                    storeObj.Index1 = dg.SelectedItem.ToString();
-                    storeObj.Index2 = dh.SelectedItem.ToString();
-                    storeObj.TimePeriod = di.Text;
+                    storeObj.Index1 = cmbAll.SelectedItem.ToString();
+                    storeObj.Index2 = cmbSelective.SelectedItem.ToString();
+                    storeObj.TimePeriod = cmbTimePeriod.Text;
 
                     // Apply is invoked directly with a null event argument, so btnApply_Click must
                     // not rely on e.

@@ -55,10 +55,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     bu.Clear();
                 }
-                storeObj.Index1 = dg.Text;
-                storeObj.Index2 = dh.Text;
+                storeObj.Index1 = cmbAll.Text;
+                storeObj.Index2 = cmbSelective.Text;
                 string defaultTimeFrame;
-                storeObj.TimePeriod = defaultTimeFrame = di.Text;
+                storeObj.TimePeriod = defaultTimeFrame = cmbTimePeriod.Text;
                 CStore.SetTimeFrame(defaultTimeFrame);
                 RSHelper.SetDisplayMode(2);
                 // The default comparison index is selected only when cw contains one. With null
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 IndexCodeName indexCodeName = cw.FirstOrDefault(IsDefaultComparisonIndex);
                 if (indexCodeName != null)
                 {
-                    dg.SelectedItem = indexCodeName;
+                    cmbAll.SelectedItem = indexCodeName;
                 }
 
                 // Branch order matters: the stock-versus-index case is tested first and needs both
@@ -273,13 +273,13 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     IndexCodeName indexCodeName = cw.FirstOrDefault(IsPreviousComparisonIndex);
                     if (indexCodeName != null)
                     {
-                        dg.SelectedItem = indexCodeName;
+                        cmbAll.SelectedItem = indexCodeName;
                     }
 
                     IndexCodeName symbolIndexCodeName = cx.FirstOrDefault(IsPreviousSymbolIndex);
                     if (symbolIndexCodeName != null)
                     {
-                        dh.SelectedItem = symbolIndexCodeName;
+                        cmbSelective.SelectedItem = symbolIndexCodeName;
                     }
 
                     RSHelper.SetDisplayMode(2);
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 // HasPeriodData/GetPeriodData call below, since those calls are keyed by it.
                 cd = ConvertToNewFilterSymbol(ci);
                 defaultTimeFrame = ConvertToNewTimeFrame(ci);
-                di.SelectedItem = defaultTimeFrame;
+                cmbTimePeriod.SelectedItem = defaultTimeFrame;
                 CStore.SetTimeFrame(defaultTimeFrame);
                 if (CStore.LoadType == 2)
                 {
@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     // LoadType 2 load keeps the stored selection.
                     if (CStore.PreviousLoadType != CStore.LoadType)
                     {
-                        storeObj.Index1 = dg.Text;
-                        storeObj.Index2 = dh.Text;
-                        storeObj.TimePeriod = di.Text;
+                        storeObj.Index1 = cmbAll.Text;
+                        storeObj.Index2 = cmbSelective.Text;
+                        storeObj.TimePeriod = cmbTimePeriod.Text;
                     }
                     if (RSHelper.HasPeriodData(CStore.SelectedIndex, cd))
                     {
@@ -317,9 +317,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 else
                 {
                     RSHelper.SetDisplayMode(3);
-                    storeObj.Index1 = dg.Text;
-                    storeObj.Index2 = dh.Text;
-                    storeObj.TimePeriod = di.Text;
+                    storeObj.Index1 = cmbAll.Text;
+                    storeObj.Index2 = cmbSelective.Text;
+                    storeObj.TimePeriod = cmbTimePeriod.Text;
                     if (cy.Any(IsSectorEntry))
                     {
                         bool index = RSHelper.HasPeriodData(CStore.SelectedIndex, cd);
