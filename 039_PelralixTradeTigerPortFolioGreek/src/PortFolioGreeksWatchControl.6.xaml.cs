@@ -45,11 +45,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     //Common Greeks
                     oCGreek.dbOption = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Qty").ToString().ToInt();
                     oCGreek.optiontype = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Call_Put").ToString();
-                    oCGreek.strikeprice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Strike").ToString().ToDouble();
+                    oCGreek.strikeprice = Utility.StringToDouble(gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Strike").ToString());
                     oCGreek.expiry = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Expiry").ToString();
-                    oCGreek.Ltp = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
-                    oCGreek.spotprice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Spot").ToString().ToDouble();
-                    oCGreek.FutPrice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Fut").ToString().ToDouble();
+                    oCGreek.Ltp = Utility.StringToDouble(gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString());
+                    oCGreek.spotprice = Utility.StringToDouble(gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Spot").ToString());
+                    oCGreek.FutPrice = Utility.StringToDouble(gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Fut").ToString());
 
                     // The implied volatility and rate come from the global greeks settings, not
                     // from the row.
@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     oCGreek.sins_tp = 0;
                     // close and last are both set to the row's LTP, so no previous close is
                     // carried over.
-                    oCGreek.close = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
-                    oCGreek.last = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
+                    oCGreek.close = Utility.StringToDouble(gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString());
+                    oCGreek.last = Utility.StringToDouble(gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString());
                     oCGreek.PreviousDayExpiryClosePrice = 0.0;
 
                     lock (dthedge)
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                             // A row with zero quantity has its price and greeks shown as zero, and
                             // that item is not written back to kTokenvGreeks.
-                            if (this.gridPortfolio.GetCellValue(griditem, "Qty").ToInt() == 0)
+                            if (Utility.ToInt(this.gridPortfolio.GetCellValue(griditem, "Qty")) == 0)
                             {
                                 item.Ltp = 0.0;
                                 item.delta = 0.0;
@@ -490,13 +490,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         Items.token = x["Token"].ToString().ToInt();
                         // Prices are scaled by 100 and truncated to an int for the payoff engine.
                         // For example, a spot of 123.45 becomes 12345.
-                        Items.ClosePrice = Convert.ToInt32(x["Spot"].ToString().ToDouble() * 100);
-                        Items.AskPrice = Convert.ToInt32(x["BestAsk"].ToString().ToDouble() * 100);
+                        Items.ClosePrice = Convert.ToInt32(Utility.StringToDouble(x["Spot"].ToString()) * 100);
+                        Items.AskPrice = Convert.ToInt32(Utility.StringToDouble(x["BestAsk"].ToString()) * 100);
                         Items.Netqty = x["Qty"].ToString().ToInt();
                         Items.OptionType = x["Call_Put"].ToString();
                         if (x["Qty"].ToString().ToInt() > maxQty)
                             maxQty = x["Qty"].ToString().ToInt();
-                        gn.volatility = x["IV"].ToString().ToDouble() / 100.0;
+                        gn.volatility = Utility.StringToDouble(x["IV"].ToString()) / 100.0;
                         gn.spotprice = Items.ClosePrice;
                         gn.Lot = Items.Lot;
                         gn.optiontype = Items.OptionType;
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         Items.greeks = gn;
                         // lastTradePrice here is a sum of IV values. After the loop it is divided
                         // by count, so the chart gets the mean IV of the selected rows.
-                        lastTradePrice = lastTradePrice + x["IV"].ToString().ToDouble();
+                        lastTradePrice = lastTradePrice + Utility.StringToDouble(x["IV"].ToString());
                         count++;
 
                         // Qty is divided by the lot size using integer division, so a quantity
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     PayOffCharts payOffCharts = CCommon.Paycharts();
                     // The chart's spot uses the same x100 scale as ClosePrice and is taken from
                     // the first matched row.
-                    payOffCharts.spotPrice = row[0]["Spot"].ToString().ToDouble() * 100;
+                    payOffCharts.spotPrice = Utility.StringToDouble(row[0]["Spot"].ToString()) * 100;
                     payOffCharts.sbLastTradePrice.Append(lastTradePrice / count);
                     payOffCharts.sbYAxisMaxValue.Append(maxQty);
                     payOffCharts.sbYAxisMaxValue.Append(maxQty);
@@ -591,23 +591,23 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 {
                     // Tokens already in ds are skipped, so pressing Refresh again does not count a
                     // token's trades twice.
-                    if (!ds.Contains(drItems["Token"].ToInt()))
+                    if (!ds.Contains(Utility.ToInt(drItems["Token"])))
                     {
                         // Only rows whose status is "O", in either case, are counted towards
                         // profit and loss.
                         if (drItems["Status"].ToString() == "O" || drItems["Status"].ToString() == "o")
                         {
-                            ds.Add(drItems["Token"].ToInt());
+                            ds.Add(Utility.ToInt(drItems["Token"]));
                            
                             ManualTradeReport manualTradeReport;
 
                             // A trade whose MessageID is already tracked only folds its quantity
                             // and price into the existing report. The continue stops a second
                             // MarketWatchItem being raised for that MessageID.
-                            if (dm.ContainsKey(drItems["MessageID"].ToInt()))
+                            if (dm.ContainsKey(Utility.ToInt(drItems["MessageID"])))
                             {
 
-                                manualTradeReport = dm[drItems["MessageID"].ToInt()];
+                                manualTradeReport = dm[Utility.ToInt(drItems["MessageID"])];
                                 lock (dm)  /* THIS IS ADDED SO THAT SYCNHRONIZATION BETWEEN TWO THREADS WORKS see in offline mode. */
                                 {
                                     if (drItems["BuySell"].ToString().ToUpper() == "B")
@@ -617,46 +617,46 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         // 30*12) / 80 = 10.75. The average must be computed before
                                         // dbBuyQty grows, because it uses the old quantity as its
                                         // weight.
-                                        manualTradeReport.PreAvgBuyPrice = ((manualTradeReport.PreAvgBuyPrice * manualTradeReport.dbBuyQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbBuyQty + drItems["Qty"].ToDouble());
-                                        manualTradeReport.dbBuyQty = manualTradeReport.dbBuyQty + drItems["Qty"].ToDouble();
+                                        manualTradeReport.PreAvgBuyPrice = ((manualTradeReport.PreAvgBuyPrice * manualTradeReport.dbBuyQty) + (Constants.GetDouble(drItems["Qty"]) * Constants.GetDouble(drItems["Limitprice"]))) / (manualTradeReport.dbBuyQty + Constants.GetDouble(drItems["Qty"]));
+                                        manualTradeReport.dbBuyQty = manualTradeReport.dbBuyQty + Constants.GetDouble(drItems["Qty"]);
                                     }
                                     else
                                     {
                                         // This is the same weighted average for the sell side. It
                                         // is also computed before dbSellQty is increased, so the
                                         // old quantity weights the old average.
-                                        manualTradeReport.PreAvgSellPrice = ((manualTradeReport.PreAvgSellPrice * manualTradeReport.dbSellQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbSellQty + drItems["Qty"].ToDouble());
-                                        manualTradeReport.dbSellQty = manualTradeReport.dbSellQty + drItems["Qty"].ToDouble();
+                                        manualTradeReport.PreAvgSellPrice = ((manualTradeReport.PreAvgSellPrice * manualTradeReport.dbSellQty) + (Constants.GetDouble(drItems["Qty"]) * Constants.GetDouble(drItems["Limitprice"]))) / (manualTradeReport.dbSellQty + Constants.GetDouble(drItems["Qty"]));
+                                        manualTradeReport.dbSellQty = manualTradeReport.dbSellQty + Constants.GetDouble(drItems["Qty"]);
                                     }
                                 }
                                 continue;
                             }
 
                             manualTradeReport = new ManualTradeReport();
-                            manualTradeReport.IOUNo = drItems["MessageID"].ToInt();
+                            manualTradeReport.IOUNo = Utility.ToInt(drItems["MessageID"]);
                             if (drItems["BuySell"].ToString().ToUpper() == "B")
                             {
-                                manualTradeReport.dbBuyQty = drItems["Qty"].ToDouble();
-                                manualTradeReport.PreAvgBuyPrice = drItems["Limitprice"].ToDouble();
+                                manualTradeReport.dbBuyQty = Constants.GetDouble(drItems["Qty"]);
+                                manualTradeReport.PreAvgBuyPrice = Constants.GetDouble(drItems["Limitprice"]);
 
                             }
                             else
                             {
-                                manualTradeReport.dbSellQty = drItems["Qty"].ToDouble();
-                                manualTradeReport.PreAvgSellPrice = drItems["Limitprice"].ToDouble();
+                                manualTradeReport.dbSellQty = Constants.GetDouble(drItems["Qty"]);
+                                manualTradeReport.PreAvgSellPrice = Constants.GetDouble(drItems["Limitprice"]);
                             }
                             // The report is keyed by MessageID. UpdateInMarketWatch and the
                             // calculation loop look it up with the feed's Tick.Token, so the MessageID
                             // and that token must be the same number.
-                            dm.Add(drItems["MessageID"].ToInt(), manualTradeReport);
+                            dm.Add(Utility.ToInt(drItems["MessageID"]), manualTradeReport);
 
                             MarketWatchItem marketWatchItems = new MarketWatchItem();
                             marketWatchItems.sBoardName = CCommon.GetExchangeSegment(CConstants.CM_ACTIVEXL_NAME);
                             marketWatchItems.sFormatedName = CConstants.CM_ACTIVEXL_NAME;
                             // llToken carries the MessageID and lToken the instrument token. Feed
                             // updates for this item are matched back to dm through the MessageID.
-                            marketWatchItems.llToken = drItems["MessageID"].ToInt();
-                            marketWatchItems.lToken = drItems["Token"].ToInt();
+                            marketWatchItems.llToken = Utility.ToInt(drItems["MessageID"]);
+                            marketWatchItems.lToken = Utility.ToInt(drItems["Token"]);
                             MarketWatchItem market = marketWatchItems;
                             du.Add(market);
 
