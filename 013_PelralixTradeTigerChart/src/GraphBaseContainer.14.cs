@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                         while (enumerator.MoveNext())
                         {
                             current2 = enumerator.Current;
-                            if (current2.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                            if (current2.PageKey.Exchange == this.anz.GraphKey.Exchange)
                             {
                                 if (current2.PageKey.Token == this.anz.GraphKey.Token)
                                 {
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.Chart
                         MarketWatchItem current = enumerator.Current;
                         var             graphKey2 = new GraphKey(){
                                                 Token         = current.Token,
-                                                ExchangeName  = current.ExchangeName,
+                                                Exchange  = current.ExchangeName,
                                                 DefaultType   = this.anz.GraphKey.DefaultType,
                                                 MarketOfferType     = this.anz.GraphKey.MarketOfferType,
                                                 TimeFrameType = this.anz.GraphKey.TimeFrameType,
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (CommonGlobal.Reference.ocFavoriteChartPages == null)
                 {
                     CommonGlobal.Reference.ocFavoriteChartPages = new ObservableCollection<ChartPage>();
-                    cpage.IsFavorite                            = true;
+                    cpage.IsFavourite                            = true;
                     var count = CommonGlobal.Reference.ocFavoriteChartPages.Count(
                                    this.A);
                     if (count == 0)
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.Chart
                         while (enumerator.MoveNext())
                         {
                             var current2 = enumerator.Current;
-                            if (current2.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                            if (current2.PageKey.Exchange == this.anz.GraphKey.Exchange)
                             {
                                 if (current2.PageKey.Token == this.anz.GraphKey.Token)
                                 {
@@ -253,8 +253,8 @@ namespace Pelralix.TradeTiger.Chart
                             CustomMessageBox.CustomMessageBox.Show("Upto 50 Charts Maintain in Favorites");
                             return;
                         }
-                        cpage.IsFavorite = true;
-                        var chartPage = new ChartPage(cpage.PageKey, cpage.Script, cpage.IsEodActive,
+                        cpage.IsFavourite = true;
+                        var chartPage = new ChartPage(cpage.PageKey, cpage.ScripName, cpage.IsEodActive,
                                                   0L);
                         CommonGlobal.Reference.ocFavoriteChartPages.Add(chartPage);
                         this.tsFavoriteMain.Text         = "Mark as Favorite";
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.Chart
                             while (enumerator.MoveNext())
                             {
                                 var current3 = enumerator.Current;
-                                if (current3.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                                if (current3.PageKey.Exchange == this.anz.GraphKey.Exchange)
                                 {
                                     if (current3.PageKey.Token == this.anz.GraphKey.Token)
                                     {
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Chart
                             while (enumerator2.MoveNext())
                             {
                                 var current4 = enumerator2.Current;
-                                if (current4.PageKey.ExchangeName == this.anz.GraphKey.ExchangeName)
+                                if (current4.PageKey.Exchange == this.anz.GraphKey.Exchange)
                                 {
                                     if (current4.PageKey.Token == this.anz.GraphKey.Token)
                                     {
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Chart
                         var           graphKey      = new GraphKey()
                                                           {
                                                   Token         = current.PageKey.Token,
-                                                  ExchangeName  = current.PageKey.ExchangeName,
+                                                  Exchange  = current.PageKey.Exchange,
                                                   DefaultType   = this.anz.GraphKey.DefaultType,
                                                   MarketOfferType     = this.anz.GraphKey.MarketOfferType,
                                                   TimeFrameType = this.anz.GraphKey.TimeFrameType,
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Chart
                                                   IsEODChart    = this.anz.GraphKey.IsEODChart,
                                                   EODChartPeriod  = this.anz.GraphKey.EODChartPeriod
                                               };
-                        var chartPage = new ChartPage(graphKey, current.Script, false, 0L);
+                        var chartPage = new ChartPage(graphKey, current.ScripName, false, 0L);
                         this.anz.lstChartPage.Add(chartPage);
                     }
                 }

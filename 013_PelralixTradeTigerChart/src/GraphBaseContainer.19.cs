@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Also updates the shared anz field to the selected container, which the callers
                 // depend on.
                 anz = GeneralMethod.GetSelectedGraphContainer(this);
-                Pelralix.TradeTiger.Global.GraphKey key = new Pelralix.TradeTiger.Global.GraphKey(anz.GetGraphKey().ToString());
+                Pelralix.TradeTiger.Global.GraphKey key = new Pelralix.TradeTiger.Global.GraphKey(anz.GraphKey.ToString());
                 th = thstrategy.GetActiveGraphInstance().GetThCallsbyTradeID(anz.GetGraphInst(key), index, GeneralMethod.GetGraphKeyType(key._graphKey));
                 if (th != null)
                 {
@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 anz = GeneralMethod.GetSelectedGraphContainer(this);
-                Pelralix.TradeTiger.Global.GraphKey key = new Pelralix.TradeTiger.Global.GraphKey(anz.GetGraphKey().ToString());
+                Pelralix.TradeTiger.Global.GraphKey key = new Pelralix.TradeTiger.Global.GraphKey(anz.GraphKey.ToString());
                 zdi = thstrategy.GetActiveGraphInstance().GetCallsbyTradeID(anz.GetGraphInst(key), index, GeneralMethod.GetGraphKeyType(key._graphKey));
                 if (zdi != null)
                 {

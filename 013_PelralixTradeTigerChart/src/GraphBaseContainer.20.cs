@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 anz = (GraphContainer)Parent;
                 GraphKey graphKey = new GraphKey();
-                graphKey.ScriptCode = lstTempThCalls[TabIndex].ScriptCode.Trim().ToUpper();
+                graphKey.ScripCode = lstTempThCalls[TabIndex].ScriptCode.Trim().ToUpper();
                 GraphKey gk = graphKey;
                 int exchange = lstTempThCalls[TabIndex].Exchange;
                 gk.Exchange = exchange.ToString();
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 anz = (GraphContainer)Parent;
                 GraphKey graphKey = new GraphKey();
-                graphKey.ScriptCode = lstTempThCalls[TabIndex].ScriptCode.Trim().ToUpper();
+                graphKey.ScripCode = lstTempThCalls[TabIndex].ScriptCode.Trim().ToUpper();
                 GraphKey gt = graphKey;
                 int exchange = lstTempThCalls[TabIndex].Exchange;
                 gt.Exchange = exchange.ToString();

@@ -324,11 +324,11 @@ namespace Pelralix.TradeTiger.Chart
 
                     if (GetGraphDataType(PericityType) != Global.Constants.GraphDataType.Tick)
                     {
-                        x = GetBarIndex(IndextoPrice(objFreeHand.LstPoint[i].StartDate), objFreeHand.LstPoint[i].StartTime);
+                        x = GetBarIndex(IndextoPrice(objFreeHand.LstPoint[i].FHPStartDate), objFreeHand.LstPoint[i].FHPStartTime);
                     }
                     else
                     {
-                        x = GetBarIndex(IndextoPrice(objFreeHand.LstPoint[i].StartDate), "");
+                        x = GetBarIndex(IndextoPrice(objFreeHand.LstPoint[i].FHPStartDate), "");
                     }
                     if (tpls == ActiveAreaKey)
                     {
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.Chart
                         // The stored bar offset is clamped to the last bar index. For example,
                         // with a bar count of 5 the largest offset is 4, so a stored offset of 7
                         // is drawn at x + 4.
-                        int barindex = GetBarCount(Convert.ToString(objFreeHand.LstPoint[i].StartDate));
+                        int barindex = GetBarCount(Convert.ToString(objFreeHand.LstPoint[i].FHPStartDate));
                         barindex--;
                         if (objFreeHand.LstPoint[i].FreeHandBarIndex <= barindex)
                         {
@@ -351,11 +351,11 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (GetGraphDataType(PericityType) != Global.Constants.GraphDataType.Tick)
                         {
-                            x1 = PricetoY(IndextoPrice(objFreeHand.LstPoint[i].StartDate), objFreeHand.LstPoint[i].StartTime);
+                            x1 = PricetoY(IndextoPrice(objFreeHand.LstPoint[i].FHPStartDate), objFreeHand.LstPoint[i].FHPStartTime);
                         }
                         else
                         {
-                            x1 = PricetoY(IndextoPrice(objFreeHand.LstPoint[i].StartDate), "");
+                            x1 = PricetoY(IndextoPrice(objFreeHand.LstPoint[i].FHPStartDate), "");
                         }
                     }
 

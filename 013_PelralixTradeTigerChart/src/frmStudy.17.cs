@@ -368,14 +368,14 @@ namespace Pelralix.TradeTiger.Chart
                 if (objGInstContainer.oCandleStick.dicSelectedPattern.Count > 0)
                 {
 
-                    objGInstContainer.oCandleStick.isCandleStickClicked = true;
+                    objGInstContainer.oCandleStick.IsCandleStickSelected = true;
 
                     objGInstContainer.graphInstContainer["currentChart"].InitializeGraph(WinFormChartConstant.GraphType.CandleStick);
                 }
 
                 else
                 {
-                    objGInstContainer.oCandleStick.isCandleStickClicked = false;
+                    objGInstContainer.oCandleStick.IsCandleStickSelected = false;
                 }
                 // The pattern is set before saving so that the saved settings include the change
                 // just made.
