@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // unique name from the chart's counter, so it does not share
                                 // alerts or identity with the source tool.
                                 ITool SelectedTool = tsPasteTo_Click(t);
-                                GraphUtils.ClearAlertList(((ZoneRectangleNew)SelectedTool).AlertLists);
+                                GraphUtils.ClearAlertList(((ZoneRectangleNew)SelectedTool).Alerts);
                                 SelectedTool.ToolUniqueName = Convert.ToString(anz._Toolunique_Counter++);
                                 // The literal "XT_InstrumentID" parameter is replaced with this
                                 // chart's global data, so the copy follows the current security.
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Chart
                                     if (count == 0)
                                     {
                                         ITool SelectedTool = tsPasteTo_Click(z);
-                                        GraphUtils.ClearAlertList(((ZoneRectangleNew)SelectedTool).AlertLists);
+                                        GraphUtils.ClearAlertList(((ZoneRectangleNew)SelectedTool).Alerts);
                                         SelectedTool.ToolUniqueName = Convert.ToString(anz._Toolunique_Counter++);
                                         SelectedTool.BindChartContainer(anz.MasterScrip.XT_InstrumentID);
                                         if (SelectedTool.ToolParameter == "XT_InstrumentID")
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.Chart
                         foreach (ITool tool in zoneRects)
                         {
                             ITool SelectedTool = tsPasteTo_Click(tool);
-                            GraphUtils.ClearAlertList(((ZoneRectangleNew)SelectedTool).AlertLists);
+                            GraphUtils.ClearAlertList(((ZoneRectangleNew)SelectedTool).Alerts);
 
                             SelectedTool.ToolUniqueName = Convert.ToString(anz._Toolunique_Counter++);
                             SelectedTool.BindChartContainer(anz.MasterScrip.XT_InstrumentID);
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                 if (alert.Info == newAlertList.Info)
                                                                     existAlert = existAlert + 1;
                                                             }
-                                                            foreach (AlertList toolAlert in Selectedzone.AlertLists)
+                                                            foreach (AlertList toolAlert in Selectedzone.Alerts)
                                                             {
                                                                 if (toolAlert.AlertTargetActivated == newAlertList.AlertTargetActivated)
                                                                 {

@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.Chart
                     // marking is missing, isBuy keeps whatever the constructor set.
                     if (t1New != null && tOppVal != null)
                     {
-                        if (t1New.value > tOppVal.value)
+                        if (t1New.Val > tOppVal.Val)
                         {
                             xltOptCall.isBuy = 0;  
                         }
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Chart
                         // works against 0.
                         if (t1New != null)
                         {
-                            float tempCurrent = t1New.value;
+                            float tempCurrent = t1New.Val;
                             decTCurrent = decimal.Parse(Symbol.RoundoffDecimal(ref tempCurrent, tVarName));
                         }
 
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // This branch reads t1New without a null check. If no target marking
                         // exists, the exception goes to the catch block and nothing is sent.
-                        float tempValue = t1New.value;
+                        float tempValue = t1New.Val;
                         xltoptUpdateCall.tvalue = Symbol.ToFloatEx(ref tempValue);
                     }
                     xltOptCall = xltoptUpdateCall;
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     if (t1New != null)
                     {
-                        float tempVar = t1New.value;
+                        float tempVar = t1New.Val;
                         xltOptCall.tvalue = Symbol.RoundoffDecimal(ref tempVar, tVarName);
                     }
                     else
@@ -228,12 +228,12 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 if (tBuy != null)
                 {
-                    float tempVar2 = tBuy.value;
+                    float tempVar2 = tBuy.Val;
                     xltOptCall.tvalue2 = Symbol.RoundoffDecimal(ref tempVar2, tVarName);
                 }
                 if (tSL != null)
                 {
-                    float tempVar3 = tSL.value;
+                    float tempVar3 = tSL.Val;
                     xltOptCall.tvalue3 = Symbol.RoundoffDecimal(ref tempVar3, tVarName);
                 }
                 // Only a new call takes values 4 and 5 from the opposite value marking, and both
@@ -243,9 +243,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (tOppVal != null)
                     {
-                        float tempVar4 = tOppVal.value;
+                        float tempVar4 = tOppVal.Val;
                         xltOptCall.tvalue4 = Symbol.RoundoffDecimal(ref tempVar4, tVarName);
-                        float tempVar5 = tOppVal.value;
+                        float tempVar5 = tOppVal.Val;
                         xltOptCall.tvalue5 = Symbol.RoundoffDecimal(ref tempVar5, tVarName);
                     }
                 }

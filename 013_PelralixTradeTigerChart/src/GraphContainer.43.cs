@@ -1010,7 +1010,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if ((tick != null) && (tick.GetLTP() != null) && (price != null))
+                if ((tick != null) && (tick.LTP != null) && (price != null))
                 {
                     // && binds tighter than ||. An integrated index symbol updates on any tick,
                     // while an integrated cash symbol updates only when the tick's token matches
@@ -1023,7 +1023,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // The LTP is divided by 100 before it is compared, so the comparison
                             // is in the same unit as price.Tick.
-                            decimal nTemp = Convert.ToDecimal(tick.GetLTP()) / 100;
+                            decimal nTemp = Convert.ToDecimal(tick.LTP) / 100;
 
                             if (nTemp == 0)
                             {

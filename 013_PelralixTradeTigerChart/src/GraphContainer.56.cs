@@ -106,13 +106,13 @@ namespace Pelralix.TradeTiger.Chart
                     // Enum.Parse throws FormatException or ArgumentException if the saved type
                     // text is not a GraphType name. That ends the load here, and the catch
                     // handlers below log it.
-                    graphDesigner.SetGraphType((WinFormChartConstant.GraphType)Enum.Parse(typeof(WinFormChartConstant.GraphType), ChartControllerWinform.GetCType()));
+                    graphDesigner.GraphType = (WinFormChartConstant.GraphType)Enum.Parse(typeof(WinFormChartConstant.GraphType), ChartControllerWinform.GetCType());
                 }
                 else
                 {
                     // Outside MyAnalysis mode, the saved chart type is ignored for the designer,
                     // which always draws candles. The switch below still reads the saved type.
-                    graphDesigner.SetGraphType(WinFormChartConstant.GraphType.Candle);
+                    graphDesigner.GraphType = WinFormChartConstant.GraphType.Candle;
                 }
                 SetIsIndexWatch(ChartControllerWinform.GetIsIndexWatch());
                 SetIsIndexWatchBand(true);

@@ -306,13 +306,13 @@ namespace Pelralix.TradeTiger.Chart
                         // for demand, above it for supply. Example: farLevel 100, ATRValue 250,
                         // ATRFactor 2 gives 250 / 100 * 2 = 5, so a demand stop is 95 and a supply
                         // stop is 105.
-                        float stopLoss = farLevel - sdzDATR.ATRValue / 100f * pivotData.ATRFactor;
+                        float stopLoss = farLevel - sdzDATR.DATRValue / 100f * pivotData.ATRFactor;
                         // This is an exact match on "SupplyZone", while isDemand uses
                         // Contains("DemandZone"). Any other ZoneType value falls through to the
                         // demand-side formula.
                         if (current.ZoneType == "SupplyZone")
                         {
-                            stopLoss = farLevel + sdzDATR.ATRValue / 100f * pivotData.ATRFactor;
+                            stopLoss = farLevel + sdzDATR.DATRValue / 100f * pivotData.ATRFactor;
                         }
                         // The stop is passed through dualZoneOverlap against the entry level
                         // before it is used. The target distance below is measured from this
