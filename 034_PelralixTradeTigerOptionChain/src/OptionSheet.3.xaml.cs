@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 // This handler is added on every click without being removed first, so repeated
                 // shows attach it again.
-                this.grdOptionChainCall.LayoutUpdated += new EventHandler(this.grdOptionChainCall_LayoutUpdated);
+                this.grdOptionChain.LayoutUpdated += new EventHandler(this.grdOptionChainCall_LayoutUpdated);
 
                 // Resetting both times to default forces the next timer tick to treat the data as
                 // fresh instead of comparing with the previous sheet.
@@ -131,16 +131,16 @@ namespace Pelralix.TradeTiger.OptionChain
                 // Chained assignment gives all five columns the same width of 90.
                 this.colStrikePrice.Width = this.colScripCode.Width = this.colExpiryDate.Width = this.colOpenPrice.Width = this.colClosePrice.Width = 90;
 
-                this.tvOptionChainPut.RowMinHeight = 22d;
-                this.tvOptionChainCall.RowMinHeight = 22d;
+                this.grdViewOptionChainPuts.RowMinHeight = 22d;
+                this.grdViewOptionChainCall.RowMinHeight = 22d;
 
                 // Starts at 1, so the first call column keeps its own width. Every other call
                 // column follows the put column at the same index one-way, so both grids need the
                 // same column count and order, or this indexes out of range or pairs the wrong
                 // columns.
-                for (int iColcount = 1; iColcount < this.grdOptionChainCall.Columns.Count; iColcount++)
+                for (int iColcount = 1; iColcount < this.grdOptionChain.Columns.Count; iColcount++)
                 {
-                    this.grdOptionChainCall.Columns[iColcount].SetBinding(BaseColumn.WidthProperty, new Binding("Width") { Source = this.grdOptionChainPut.Columns[iColcount], Mode = BindingMode.OneWay });
+                    this.grdOptionChain.Columns[iColcount].SetBinding(BaseColumn.WidthProperty, new Binding("Width") { Source = this.grdOptionChainPuts.Columns[iColcount], Mode = BindingMode.OneWay });
                 }
             }
             catch (Exception ex)
@@ -301,8 +301,8 @@ namespace Pelralix.TradeTiger.OptionChain
                             // The strike counts as on display only when the matching side's grid
                             // has an ItemsSource. LToken is matched against the call grid and
                             // UToken against the put grid.
-                            if (((this.grdOptionChainCall.ItemsSource != null && currentoptionChain.LToken != null && currentoptionChain.LToken.InstrumentName.Equals(optionScripName)) ||
-                               (this.grdOptionChainPut.ItemsSource != null && currentoptionChain.UToken != null && currentoptionChain.UToken.InstrumentName.Equals(optionScripName))))
+                            if (((this.grdOptionChain.ItemsSource != null && currentoptionChain.LToken != null && currentoptionChain.LToken.InstrumentName.Equals(optionScripName)) ||
+                               (this.grdOptionChainPuts.ItemsSource != null && currentoptionChain.UToken != null && currentoptionChain.UToken.InstrumentName.Equals(optionScripName))))
                             {
                                 string sMessage = string.Empty;
                                 // Only these four modules have a warning text. For any other
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.OptionChain
                                     // Logs the put token when the call grid has no ItemsSource,
                                     // otherwise the call token. This assumes the matching token is
                                     // non-null on that side.
-                                    GeneralEvents.Reference.Log(this, @"In OptionSheet CheckOptionChain. Insufficient status for client code """ + optionScripName + @""" having change in " + ((this.grdOptionChainCall.ItemsSource == null) ? currentoptionChain.UToken.InstrumentName + "strike" : currentoptionChain.LToken.InstrumentName + "strike ") + currentoptionChain.vertualLTPTime.ToString() + sMessage);
+                                    GeneralEvents.Reference.Log(this, @"In OptionSheet CheckOptionChain. Insufficient status for client code """ + optionScripName + @""" having change in " + ((this.grdOptionChain.ItemsSource == null) ? currentoptionChain.UToken.InstrumentName + "strike" : currentoptionChain.LToken.InstrumentName + "strike ") + currentoptionChain.vertualLTPTime.ToString() + sMessage);
                                 }
 
                                 // Returns false both when the strike is on display and when any
@@ -437,9 +437,9 @@ namespace Pelralix.TradeTiger.OptionChain
                             // l_securityObj empty, so nothing below runs.
                             foreach (CommScripMaster comScrip in l_securityObj)
                             {
-                                if (!string.IsNullOrEmpty(comScrip.InstrumentName))
+                                if (!string.IsNullOrEmpty(comScrip.InstrumentType))
                                 {
-                                    this.MKList.Add(comScrip.InstrumentName);
+                                    this.MKList.Add(comScrip.InstrumentType);
                                     securityobj = comScrip;
                                 }
                             }
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.OptionChain
                                 this.MKList = this.MKList.Distinct().ToList();
                                 string firstMK = this.MKList.ElementAt(0);
 
-                                securityobj = l_securityObj.Cast<CommScripMaster>().FirstOrDefault<CommScripMaster>(obj => obj.InstrumentName == firstMK);
+                                securityobj = l_securityObj.Cast<CommScripMaster>().FirstOrDefault<CommScripMaster>(obj => obj.InstrumentType == firstMK);
                             }
                             break;
                         default:
