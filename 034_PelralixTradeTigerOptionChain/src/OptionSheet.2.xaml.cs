@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 string maturityDate = "";
-                maturityDate = GetSelectedExpiryDate();
+                maturityDate = selectedExpiryDate;
                 // Expired expiries give no yield and leave fn unchanged.
                 if (DateTime.Parse(maturityDate) < Constants.ExchangeTime.Date)
                 {
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 // Greeks are skipped once the selected expiry is before the exchange date, since
                 // the time to expiry would be negative.
                 if (optionChain == null || optionChain.Calls == null ||
-                    DateTime.Parse(GetSelectedExpiryDate()) < Constants.ExchangeTime.Date)
+                    DateTime.Parse(selectedExpiryDate) < Constants.ExchangeTime.Date)
                 {
                     return;
                 }
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 if (optionChain == null || optionChain.Puts == null ||
-                    DateTime.Parse(GetSelectedExpiryDate()) < Constants.ExchangeTime.Date)
+                    DateTime.Parse(selectedExpiryDate) < Constants.ExchangeTime.Date)
                 {
                     return;
                 }
@@ -811,7 +811,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 volatility /= 100;
                 double logMoneyness, drift, deviation;
 
-                var TimeExp = Convert.ToDateTime(GetSelectedExpiryDate());
+                var TimeExp = Convert.ToDateTime(selectedExpiryDate);
                 var TimeNow = Constants.ExchangeTime.ToLocalTime();
                 var diff = TimeExp.Subtract(TimeNow.Date);
                 Tdays = diff.TotalDays;
