@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
 
             return null;
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
 
             return null;
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -338,11 +338,11 @@ namespace Pelralix.TradeTiger
             }
             catch (System.ArgumentOutOfRangeException ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -374,11 +374,11 @@ namespace Pelralix.TradeTiger
             }
             catch (System.ArgumentOutOfRangeException ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
 
         }
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
 
                 return null;
             }
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                    Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
                 }
             }
         }
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogError(this.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
             }
         }
     }
