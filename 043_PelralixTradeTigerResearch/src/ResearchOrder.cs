@@ -948,11 +948,11 @@ namespace Pelralix.TradeTiger.Research
                     else if (callStatus == ResearchUtility.CloseCallStatus.SL1)
                     {
                         double sL1;
-                        if (!Double.TryParse(resCall.StopLossPrice, out sL1))
+                        if (!Double.TryParse(resCall.StopLoss1, out sL1))
                             sL1 = 0;
                         if (sL1 != 0)
                         {
-                            orderInfo.Price = resCall.StopLossPrice;
+                            orderInfo.Price = resCall.StopLoss1;
                             orderInfo.PriceType = Constants.OrderPriceType.Limit;
                         }
                     }
@@ -1035,7 +1035,7 @@ namespace Pelralix.TradeTiger.Research
                 else if (callStatus == ResearchUtility.CloseCallStatus.SL1)
                 {
                     double sL1;
-                    if (!Double.TryParse(resCall.StopLossPrice, out sL1))
+                    if (!Double.TryParse(resCall.StopLoss1, out sL1))
                         sL1 = 0;
                     if (sL1 != 0)
                         order.OrderPrice = Utility.CheckRound(sL1);
@@ -1167,11 +1167,11 @@ namespace Pelralix.TradeTiger.Research
                 else if (callStatus == ResearchUtility.CloseCallStatus.SL1)
                 {
                     double sL1;
-                    if (!Double.TryParse(resCall.StopLossPrice, out sL1))
+                    if (!Double.TryParse(resCall.StopLoss1, out sL1))
                         sL1 = 0;
                     if (sL1 != 0)
                     {
-                        orderInfo.Price = resCall.StopLossPrice;
+                        orderInfo.Price = resCall.StopLoss1;
                         orderInfo.PriceType = Constants.OrderPriceType.Limit;
                     }
                 }
@@ -2617,7 +2617,7 @@ namespace Pelralix.TradeTiger.Research
 
                     case ResearchUtility.CloseCallStatus.SL1:
                         double sL1 = 0;
-                        if (!Double.TryParse(resCall.StopLossPrice, out sL1))
+                        if (!Double.TryParse(resCall.StopLoss1, out sL1))
                             sL1 = 0;
                         if (sL1 != 0)
                             (obj).OrderPrice = Utility.CheckRound(sL1);
@@ -2626,7 +2626,7 @@ namespace Pelralix.TradeTiger.Research
 
                 (obj).TargetOne = Utility.IsNullOrEmpty(resCall.Target1) ? decimal.Zero : decimal.Parse(resCall.Target1);
                 (obj).TrailingStopLoss = Utility.IsNullOrEmpty(resCall.TrailingSl) ? decimal.Zero : decimal.Parse(resCall.TrailingSl);
-                (obj).StopLoss = Utility.IsNullOrEmpty(resCall.StopLossPrice) ? decimal.Zero : decimal.Parse(resCall.StopLossPrice);
+                (obj).StopLoss = Utility.IsNullOrEmpty(resCall.StopLoss1) ? decimal.Zero : decimal.Parse(resCall.StopLoss1);
                 (obj).CategoryType = resCall.CategoryType;
                 (obj).TransactionType = Helpers.ResearchCallStatusConvertFrom(resCall.TransactionType).Trim();
 
