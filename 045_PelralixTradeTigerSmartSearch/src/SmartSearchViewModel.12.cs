@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 for (int rowIndex = 0; rowIndex < strList.Count; rowIndex++)
                 {
                     sequence = sequence + 1;
-                    SearchWord word = new SearchWord() { index = sequence, IsNotParam = false, seqList = new List<int>() { sequence }, KeyWordType = KeyWordType.NONE, Word = strList[rowIndex], };
+                    SearchWord word = new SearchWord() { WordNumber = sequence, IsNotParam = false, WordCount = new List<int>() { sequence }, KeyWordType = KeyWordType.NONE, Word = strList[rowIndex], };
 
                     ys.Add(word);
                 }

@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.Tools {
                             
                             keyWordlist.Add(new SearchKeyWord
                             {
-                                KeyWord = keyWord,
+                                Keyword = keyWord,
                                 ActionString = keyWordArray[i],
                                 ExceptionText = string.Empty,
                                 OpenModule = result ? tempOpenModule : SSConstants.SS_Modules.NONE
