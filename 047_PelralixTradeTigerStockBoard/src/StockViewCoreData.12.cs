@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         // Each dashboard scrip is looked up in the cash scrip master under a fixed
                         // exchange code.
-                        CashScripMaster scrip = ScripMaster.GetCashScripObj("1984", item.GetScripCode.ToString()) as CashScripMaster;
+                        CashScripMaster scrip = ScripMaster.GetCashScripObj("1984", item.ScripCode.ToString()) as CashScripMaster;
                         if (scrip != null)
                         {
                             // The multiple-index field holds comma-separated index codes; each
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     var scripToRemove = this._scripmaster.Any(scrip => scrip.ScripCode == scripItem.GetScripCode);
                     if (scripToRemove)
                     {
-                        if (this._scripListForNews.Contains(scripItem.GetScripCode))
+                        if (this._scripListForNews.Contains(scripItem.ScripCode))
                         {
                             scripItem.IsSubscribed = true;
                         }
