@@ -29,9 +29,9 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             // All three builders are returned in the tuple even when their text is empty; on the
             // early returns the empty tuple is made directly instead.
-            StringBuilder FirstText = StringBuilderPool.Allocate();
-            StringBuilder MiddleText = StringBuilderPool.Allocate();
-            StringBuilder LastText = StringBuilderPool.Allocate();
+            StringBuilder FirstText = Helper.GetStringBuilder();
+            StringBuilder MiddleText = Helper.GetStringBuilder();
+            StringBuilder LastText = Helper.GetStringBuilder();
             try
             {
                 List<CommandDetails> lstCommandDetails = null;
