@@ -67,12 +67,12 @@ namespace Pelralix.TradeTiger.GraphSettings
 				{					
 					// The first control is enabled when at least one alert is checked. XD shows
 					// checked only when every alert is checked.
-					int iNoChecked = hor.liAlertList.Count(t => t.isChecked == true);					
+					int iNoChecked = hor.Alerts.Count(t => t.isChecked == true);					
 					if (iNoChecked > 0)					
 						sk.IsEnabled = true;					
 					else					
 						sk.IsEnabled = false;					
-					if (iNoChecked == hor.liAlertList.Count)						
+					if (iNoChecked == hor.Alerts.Count)						
 						XD.IsChecked = true;					
 					else						
 						XD.IsChecked = false;				
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 		{			
 			try			
 			{				
-				foreach (AlertList al in hor.liAlertList)					
+				foreach (AlertList al in hor.Alerts)					
 					al.isChecked = (bool)XD.IsChecked;				
 				if (sm.Items.IsEmpty)				
 				{					
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 				}				
 				else if (sm.Items.Count > 0)				
 				{					
-					int iNoChecked = hor.liAlertList.Count(t => t.isChecked == true);					
+					int iNoChecked = hor.Alerts.Count(t => t.isChecked == true);					
 					if (iNoChecked > 0)					
 						sk.IsEnabled = true;					
 					else					
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 					return;				
 				if (hor != null)				
 				{					
-					if (hor.liAlertList != null)					
+					if (hor.Alerts != null)					
 					{						
 						// Keeps only the alerts not marked deleted. hor.liAlertList is replaced
 						// with the filtered copy.
