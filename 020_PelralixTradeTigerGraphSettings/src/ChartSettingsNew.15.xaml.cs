@@ -168,10 +168,10 @@ namespace Pelralix.TradeTiger.GraphSettings
 				// A new level starts at ratio 1, dashed, width 3. It is then selected and scrolled
 				// to so the user can edit it straight away.
 				PFLevelData pfLvl = new PFLevelData();				
-				pfLvl.Visible = true;				
+				pfLvl.IsPFLevelVisible = true;				
 				pfLvl.fRatioOrRangeValue = 1;				
-				pfLvl.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;				
-				pfLvl.fLineWidth = 3;				
+				pfLvl.PFLevlDashStyle = System.Drawing.Drawing2D.DashStyle.Dash;				
+				pfLvl.PFLevlThickness = 3;				
 				liPFLevel.Add(pfLvl);								
 				qp.SelectedItem = pfLvl;				
 				qp.ScrollIntoView(pfLvl);			
