@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 // it was.
                                 if ((((dy.GetFocusedRowCellValue("DMSTATUS")).ToString().Trim() == (Constants.OrderStatus.Rejected).ToString().Trim()))
                                             || ((dy.GetFocusedRowCellValue("DMSTATUS")).ToString().Trim() == "Allocated")
-                                            || (((dy.GetFocusedRowCellValue("DMSTATUS")).ToString().Trim() == (Constants.OrderStatus.Matched).ToString().Trim()) && ((((dy.GetFocusedRowCellValue("AuthorizationStatus")).ToString().QToInt64()) > 0) && (((dy.GetFocusedRowCellValue("CM_COMMENTS")).ToString() == "Pending Approval") || ((dy.GetFocusedRowCellValue("CM_COMMENTS")).ToString() == "Sent for Approval"))))
+                                            || (((dy.GetFocusedRowCellValue("DMSTATUS")).ToString().Trim() == (Constants.OrderStatus.Matched).ToString().Trim()) && ((((dy.GetFocusedRowCellValue("AuthorizationStatus")).ToString().ToLong()) > 0) && (((dy.GetFocusedRowCellValue("CM_COMMENTS")).ToString() == "Pending Approval") || ((dy.GetFocusedRowCellValue("CM_COMMENTS")).ToString() == "Sent for Approval"))))
                                             || ((((dy.GetFocusedRowCellValue("DMSTATUS")).ToString().Trim() == (Constants.OrderStatus.Reject).ToString().Trim()) || ((dy.GetFocusedRowCellValue("DMSTATUS")).ToString().Trim() == "Committed")) && (((dy.GetFocusedRowCellValue("CM_COMMENTS")).ToString() == "Pending Approval") || ((dy.GetFocusedRowCellValue("CM_COMMENTS")).ToString() == "Sent for Approval"))))
                                 {
                                     ShowHideClearButton((ReportOptions.VerifyDPtoMargin), true);
