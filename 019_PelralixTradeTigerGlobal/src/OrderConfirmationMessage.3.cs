@@ -175,16 +175,16 @@ namespace Pelralix.TradeTiger.Global {
 				if (!String.IsNullOrEmpty(InstrumentType)) {
 					strRetValue = InstrumentType.ToUpper();
 					if (strRetValue == "AWAITING EXECUTE") {
-						if (DiscloseQty.StrToInt() > 0) {
+						if (DiscloseQty.ToInt() > 0) {
 							float disclosedQuantity = DiscloseQty.ToFloat();
 							objStrBuilder.Append("<TQ_LINETYPE>").Append(Convert.ToString(disclosedQuantity)).Append("</TQ_LINETYPE>");
 						}
-						if (RemainingAlertPrice.StrToInt() > 0) {
+						if (RemainingAlertPrice.ToInt() > 0) {
 							float remainingAlertPrice = RemainingAlertPrice.ToFloat();
 							objStrBuilder.Append("<TQ_PRICE>Price Released for ").Append(remainingAlertPrice.ToString()).Append("</TQ_LINETYPE>");
 						}
 					} else if (strRetValue == "OC") {
-						if (OrderPrice.StrToInt() > 0) {
+						if (OrderPrice.ToInt() > 0) {
 							float limitPrice = OrderPrice.ToFloat();
 							objStrBuilder.Append("<TQ_PRICE>").Append(limitPrice.ToString()).Append("</TQ_SPACE>");
 							float triggerPrice = TriggerPrice.ToFloat();
