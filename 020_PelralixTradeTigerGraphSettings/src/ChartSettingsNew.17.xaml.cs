@@ -45,14 +45,14 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 // Every menu takes the state of the master checkbox. An indeterminate (null) state
                 // converts to false and hides all menus.
-                foreach (ToolMenus toolLists in lstToolMenus) { toolLists.IsToolsMenuVisible = Convert.ToBoolean(chkAllToolMenus.IsChecked); }
+                foreach (ToolMenus toolLists in lstToolMenus) { toolLists.IsVisible = Convert.ToBoolean(chkAllToolMenus.IsChecked); }
                 // Visible menus are numbered 0, 1, 2... in list order, and hidden ones get -1.
                 // With three menus all checked, the orders are 0, 1, 2.
                 int curToolMenuOrder = 0;
                 foreach (ToolMenus toolLists in lstToolMenus)
                 {
-                    if (toolLists.IsToolsMenuVisible == true) { toolLists.ToolMenuOrder = curToolMenuOrder; curToolMenuOrder++; }
-                    else { toolLists.ToolMenuOrder = -1; }
+                    if (toolLists.IsVisible == true) { toolLists.VisibleIndex = curToolMenuOrder; curToolMenuOrder++; }
+                    else { toolLists.VisibleIndex = -1; }
                 }
                 // The orders must be assigned before rebinding so the rebuilt list reflects them.
                 BindToolMenus();
