@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     gvItemSelection.CloseEditor();
                     gvItemSelection.ClearSelection();
                     // The timeframe is read from the current panel state at the moment of saving.
-                    Constants.IgniteScannerTimeFrame timeFrame = Utility.GetIgniteScannerTimeFrame(this);
+                    Constants.IgniteScannerTimeFrame timeFrame = this.GetScannerTimeFrame();
 
                     if (pScannerSave != null)
                     {
