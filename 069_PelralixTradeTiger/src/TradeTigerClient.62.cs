@@ -109,14 +109,14 @@ namespace Pelralix.TradeTiger
 								ChartTimeFrames chartTimeFrames = ChartSettings.Reference.ocLastViewed4TimeFrames.FirstOrDefault((ChartTimeFrames lvTimeframe) => lvTimeframe.Days == days && lvTimeframe.Units == 1);
 								ocElement.ChartDataInfo.FromDate = chartTimeFrames.FromDate;
 								ocElement.ChartDataInfo.ToDate = chartTimeFrames.ToDate;
-								ocElement.GraphKey.Days = chartTimeFrames.Days;
+								ocElement.GraphKey.NoofDays = chartTimeFrames.Days;
 								ocElement.GraphKey.Units = chartTimeFrames.Units;
 							}
 							else if (ResourceStrings.Get(51910).Equals(Toolbar))
 							{
 								ocElement.ChartDataInfo.FromDate = ChartSettings.Reference.ocLastViewed4TimeFrames[0].FromDate;
 								ocElement.ChartDataInfo.ToDate = ChartSettings.Reference.ocLastViewed4TimeFrames[0].ToDate;
-								ocElement.GraphKey.Days = ChartSettings.Reference.ocLastViewed4TimeFrames[0].Days;
+								ocElement.GraphKey.NoofDays = ChartSettings.Reference.ocLastViewed4TimeFrames[0].Days;
 								ocElement.GraphKey.Period = ChartSettings.Reference.ocLastViewed4TimeFrames[0].Period;
 								ocElement.GraphKey.Units = ChartSettings.Reference.ocLastViewed4TimeFrames[0].Units;
 							}
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
 							// intraday retention is under 90 days and IntradayChartHistory is not
 							// held. For example, a 60-day key becomes 30 days, with FromDate 30
 							// days back on that exchange.
-							if (ocElement.GraphKey.Days > 30 && ((!UserInfo.IsPremiumUser && !UserInfo.DicModule.ContainsKey(Constants.eAccessModule.AdvancedChart)) || (daystoKeepIntraday < 90 && !UserInfo.DicModule.ContainsKey(Constants.eAccessModule.IntradayChartHistory))))
+							if (ocElement.GraphKey.NoofDays > 30 && ((!UserInfo.IsPremiumUser && !UserInfo.DicModule.ContainsKey(Constants.eAccessModule.AdvancedChart)) || (daystoKeepIntraday < 90 && !UserInfo.DicModule.ContainsKey(Constants.eAccessModule.IntradayChartHistory))))
 							{
 								GraphKey graphKey = ocElement.GraphKey;
 								long value;
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
 								// key, so the two start dates agree.
 								ocElement.ChartDataInfo.FromDate = value = Constants.GetDateTicks(ocElement.GraphKey.Exchange, 30, false);
 								graphKey.FromDate = value;
-								ocElement.GraphKey.Days = 30;
+								ocElement.GraphKey.NoofDays = 30;
 							}
 						}
 					}
@@ -151,19 +151,19 @@ namespace Pelralix.TradeTiger
 					// Historical charts always end one day back on this exchange. Days equal to -1
 					// means no lower bound, so FromDate is 0.
 					ocElement.ChartDataInfo.ToDate = Constants.GetDateTicks(exchange, 1, false);
-					if (ocElement.GraphKey.Days == -1)
+					if (ocElement.GraphKey.NoofDays == -1)
 					{
 						ocElement.ChartDataInfo.FromDate = 0L;
 					}
 					else
 					{
-						ocElement.ChartDataInfo.FromDate = Constants.GetDateTicks(exchange, ocElement.GraphKey.Days, false);
+						ocElement.ChartDataInfo.FromDate = Constants.GetDateTicks(exchange, ocElement.GraphKey.NoofDays, false);
 					}
 					// The key is registered only after it carries the final dates, so GetChartData
 					// is asked for exactly this range.
 					ocElement.GraphKey.FromDate = ocElement.ChartDataInfo.FromDate;
 					ocElement.GraphKey.ToDate = ocElement.ChartDataInfo.ToDate;
-					ocElement.GraphKey.Days = ocElement.GraphKey.Days;
+					ocElement.GraphKey.NoofDays = ocElement.GraphKey.NoofDays;
 					RegisterGraphKey(ocElement.GraphKey);
 					ocElement.ChartData = ChartDataManager.Reference.GetChartData(ocElement, ocElement.GraphKey);
 				}
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
 					// registered.
 					ocElement.GraphKey.FromDate = 0L;
 					ocElement.GraphKey.ToDate = 0L;
-					ocElement.GraphKey.Days = 0;
+					ocElement.GraphKey.NoofDays = 0;
 					RegisterGraphKey(ocElement.GraphKey);
 					ocElement.ChartData = ChartDataManager.Reference.GetChartData(ocElement, ocElement.GraphKey);
 				}
