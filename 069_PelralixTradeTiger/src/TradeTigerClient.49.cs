@@ -233,12 +233,12 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal void InitResearchDistributor()
         {
-            if (this.Distributor == null)
+            if (this.researchUCCtrlDistributor == null)
             {
-                this.Distributor = new ResearchDistributor();
-                this.Distributor.OnOpenUserSettings += new Research.Distributor.OnOpenUserSettingsHandler(this.OpenOrderUserSettings);
-                this.Distributor.OnOrder += new Research.Distributor.OnOrderHandler(this.PlaceResearchOrder);
-                this.Distributor.OnBulkOrder += new Research.Distributor.OnBulkOrderHandler(this.PlaceResearchBulkOrder);
+                this.researchUCCtrlDistributor = new Research.Distributor();
+                this.researchUCCtrlDistributor.OnOpenUserSettings += new Research.Distributor.OnOpenUserSettingsHandler(this.OpenOrderUserSettings);
+                this.researchUCCtrlDistributor.OnOrder += new Research.Distributor.OnOrderHandler(this.PlaceResearchOrder);
+                this.researchUCCtrlDistributor.OnBulkOrder += new Research.Distributor.OnBulkOrderHandler(this.PlaceResearchBulkOrder);
             }
         }
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
             // The distributor is created on first use, so queueing work never depends on an
             // earlier explicit initialisation.
             this.InitResearchDistributor();
-            this.Distributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.AddQueue(args);
         }
 
         private void PlaceResearchBulkOrder(OrderInfo orderAdd, List<OrderInfo> lstQtyOrders, bool bulkFlag)
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
             args[0] = "ShowStatementsPopUp";
             args[1] = popUpItem;
             this.InitResearchDistributor();
-            this.Distributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.AddQueue(args);
         }
 
         /// <summary>
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             args[0] = "ShowSummaryCallData";
             args[1] = callData;
             this.InitResearchDistributor();
-            this.Distributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.AddQueue(args);
         }
 
         internal void ShowLatestCallData(List<ResSqOffData> callData)
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
             args[0] = "ShowLatestCallData";
             args[1] = callData;
             this.InitResearchDistributor();
-            this.Distributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.AddQueue(args);
         }
 
         /// <summary>
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger
             args[1] = screenType;
             args[2] = size;
             this.InitResearchDistributor();
-            this.Distributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.AddQueue(args);
         }
 
         /// <summary>
