@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
             // The distributor is created on first use, so queueing work never depends on an
             // earlier explicit initialisation.
             this.InitResearchDistributor();
-            this.researchUCCtrlDistributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.Enqueue(args);
         }
 
         private void PlaceResearchBulkOrder(OrderInfo orderAdd, List<OrderInfo> lstQtyOrders, bool bulkFlag)
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
             args[0] = "ShowStatementsPopUp";
             args[1] = popUpItem;
             this.InitResearchDistributor();
-            this.researchUCCtrlDistributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.Enqueue(args);
         }
 
         /// <summary>
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             args[0] = "ShowSummaryCallData";
             args[1] = callData;
             this.InitResearchDistributor();
-            this.researchUCCtrlDistributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.Enqueue(args);
         }
 
         internal void ShowLatestCallData(List<ResSqOffData> callData)
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
             args[0] = "ShowLatestCallData";
             args[1] = callData;
             this.InitResearchDistributor();
-            this.researchUCCtrlDistributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.Enqueue(args);
         }
 
         /// <summary>
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger
             args[1] = screenType;
             args[2] = size;
             this.InitResearchDistributor();
-            this.researchUCCtrlDistributor.queue.AddQueue(args);
+            this.researchUCCtrlDistributor.queue.Enqueue(args);
         }
 
         /// <summary>

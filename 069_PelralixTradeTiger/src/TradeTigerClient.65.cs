@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger
                 orderHeader.BrokerId = "1";
                 Global.MessengerHeader messengerHeader = new Global.MessengerHeader()
                 {
-                    OrderReportHeader = orderHeader,
+                    Header = orderHeader,
                     MessageType = "_",
                     TransactionCode = ((int)transcode).ToString(),
                     UserCode = Global.UserInfo.LoginId,
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger
             orderHeader.BrokerId = "1";
             Global.MessengerHeader messengerHeader = new Global.MessengerHeader()
             {
-                OrderReportHeader = orderHeader,
+                Header = orderHeader,
                 MessageType = "CBCLI",
                 TransactionCode = ((int)Constants.TradeRequestTranCode.ResearchPerformance).ToString(),
                 UserCode = Global.UserInfo.LoginId,
