@@ -2,14 +2,11 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// Members of ProxySet that ProxySettings (SetServerReconnect, GetServers) reads from the server
-    /// the load balancer picked, written from those callers: the address, port and multicast value
-    /// it copies into FeedServerIP/FeedServerPort/MCastIP and TradeServerIP/TradeServerPort/MCastPort.
+    /// the load balancer picked, written from those callers: the port and multicast value it copies
+    /// into FeedServerPort/MCastIP and TradeServerPort/MCastPort (the address is the set's ServerIP).
     /// </summary>
     public partial class ProxySet
     {
-        /// <summary>The picked server's address (null when none was given).</summary>
-        public string ActIP { get; set; }
-
         /// <summary>The picked server's port, as text (ProxySettings keeps ports as strings).</summary>
         public string ActName { get; set; }
 

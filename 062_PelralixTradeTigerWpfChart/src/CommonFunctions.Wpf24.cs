@@ -1,5 +1,4 @@
 using System.Windows;
-using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.WpfChart
 {
@@ -9,16 +8,12 @@ namespace Pelralix.TradeTiger.WpfChart
     public static partial class CommonFunctions
     {
         /// <summary>
-        /// Takes the program's current theme into the window: merges the theme dictionary (Themes.ResourceDictionary, which
-        /// DataWindow's own AddResource also merges) into its resources, once.
+        /// Takes the program's current theme into the window, as the other screens do (FTConstant.ApplyTheme
+        /// merges Themes.ResourceDictionary once).
         /// </summary>
         public static void GetCurrentTheme(this Window window)
         {
-            ResourceDictionary theme = Themes.ResourceDictionary;
-            if (theme != null && !window.Resources.MergedDictionaries.Contains(theme))
-            {
-                window.Resources.MergedDictionaries.Add(theme);
-            }
+            Pelralix.TradeTiger.RelativeStrength.FTConstant.ApplyTheme(window);
         }
     }
 }

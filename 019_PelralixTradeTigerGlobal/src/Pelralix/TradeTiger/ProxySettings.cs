@@ -110,13 +110,13 @@ namespace Pelralix.TradeTiger
                     if (DPS == null)
                         return false;
 
-                    if (DPS.ActIP == null)
+                    if (DPS.ServerIP == null)
                     {
                         GeneralEvents.Reference.DoServerActVal(this, "SetServerReconnect");
                         return false;
                     }
 
-                    ProxySettings.Reference.FeedServerIP = DPS.ActIP;
+                    ProxySettings.Reference.FeedServerIP = DPS.ServerIP;
 
                     ProxySettings.Reference.FeedServerPort = DPS.ActName;
 
@@ -130,13 +130,13 @@ namespace Pelralix.TradeTiger
                     if (TPS == null)
                         return false;
 
-                    if (TPS.ActIP == null)
+                    if (TPS.ServerIP == null)
                     {
                         GeneralEvents.Reference.DoServerActVal(this, "SetServerReconnect");
                         return false;
                     }
 
-                    ProxySettings.Reference.TradeServerIP = TPS.ActIP;
+                    ProxySettings.Reference.TradeServerIP = TPS.ServerIP;
 
                     ProxySettings.Reference.TradeServerPort = TPS.ActName;
 
@@ -254,12 +254,12 @@ namespace Pelralix.TradeTiger
 
                     if (DPS != null && TPS != null)
                     {
-                        ProxySettings.Reference.TradeServerIP = TPS.ActIP;
+                        ProxySettings.Reference.TradeServerIP = TPS.ServerIP;
                         ProxySettings.Reference.TradeServerPort = TPS.ActName;
                         ProxySettings.Reference.MCastPort = Convert.ToInt32(TPS.ActMCast);
                         Constants.LDTradeServerName = ProxySettings.Reference.LDTradeServerName;
 
-                        ProxySettings.Reference.FeedServerIP = DPS.ActIP;
+                        ProxySettings.Reference.FeedServerIP = DPS.ServerIP;
                         ProxySettings.Reference.FeedServerPort = DPS.ActName;
                         ProxySettings.Reference.MCastIP = DPS.ActMCast;
                         Constants.LDFeedServerName = ProxySettings.Reference.LDFeedServerName;
