@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         // the grid request is sent first.
                         if (tempRSData == null && tempRSScripList == null)
                         {
-                            Globals.LogToFile(7);
+                            GeneralEvents.Reference.LogToFile(7);
                             Globals.AskForCurrentDataMessageByType = true;
                             string ClexInput = string.Concat(Header(), frmOffline_Trade(Globals.GetLoadAllScripGridContainer(), Constants.eClientSide.LoadAllScrip50.ToString()));
                             UseExternalConnection(ClexInput);
@@ -264,14 +264,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         // code are kept, and only the full-scrip grid is requested.
                         if (tempRSData == null)
                         {
-                            Globals.LogToFile(10);
+                            GeneralEvents.Reference.LogToFile(10);
                             RSdata = tempRSScripList.Where(x => x.IndexCode == strIndexCode).ToList();
                             string ClexInput = string.Concat(SAConstants.Header, frmOffline_Trade(Globals.GetLoadAllScripGridContainer(), Constants.eClientSide.LoadAllScrip50.ToString()));
                             UseExternalConnection(ClexInput);
                         }
                         else if (tempRSScripList == null)
                         {
-                            Globals.LogToFile(8);
+                            GeneralEvents.Reference.LogToFile(8);
                             RSdata = tempRSData.ToList();
                             string strDBLoading = BuildScripRequest(GetScripCode(), new string[] { SpNameTypes.LiveRSMWReteive });
                             string strMWtradeinput = string.Concat(SAConstants.Header, frmMW_Trade(strDBLoading, "KE"));
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             // consulted.
                             if (tempRSData == null)
                             {
-                                Globals.LogToFile(19);
+                                GeneralEvents.Reference.LogToFile(19);
                                 string ClexInput = string.Concat(SAConstants.Header, frmOffline_Trade(Globals.GetLoadAllScripGridContainer(), SpNameTypes.ReteriveRS));
                                 UseExternalConnection(ClexInput);
                             }

@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exp)
             {
-                FileHandling.WriteToLog(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), exp);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), exp);
             }
         }
 
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // Close errors are logged and not rethrown, so closing the panel is not stopped by
                 // a failure here.
-                FileHandling.WriteToLog(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), exp);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), exp);
             }
         }
     }
