@@ -743,11 +743,11 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (!gcainer.aTimer.Enabled)
                         {
-                            if (lsBaseContainer.tsPlay.IsChecked && !gcainer.IsPaused)
+                            if (lsBaseContainer.tsPlay.Checked && !gcainer.IsPaused)
                             {
                                 gcainer.StartOrStopTimer(true);
-                                lsBaseContainer.tsPlay.IsChecked = false;
-                                lsBaseContainer.tsPause.IsChecked = true;
+                                lsBaseContainer.tsPlay.Checked = false;
+                                lsBaseContainer.tsPause.Checked = true;
                                 lsBaseContainer.SetPlayMode(false);
                             }
                         }

@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.Chart
                 TTWebRequest webRequest = new TTWebRequest();
                 // The request struct is serialized to bytes and Base64-encoded so it can go inside
                 // the JSON body.
-                string requestData = Convert.ToBase64String(BSConverter.ConvertToBytes(request, true, true, true));
+                string requestData = Convert.ToBase64String(BSConverter.ConvertToByte(request, true, true, true));
 
                 string[] requestIdParts = new string[5];
                 requestIdParts[0] = Constants.UserId;

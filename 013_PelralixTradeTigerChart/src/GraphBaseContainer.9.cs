@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // The hidden label keeps the previously selected book name. It must be read before
                 // aoj.Text is overwritten with the new selection.
-                ChartBookControl.HiddenLbl.Text = aoj.Text;
+                ChartBookControl.HiddenLbl.Content = aoj.Text;
 
                 ToolStripMenuItem tscb = (ToolStripMenuItem)sender;
                 List<ChartPage> lstTempData;
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                ChartBookControl.HiddenLbl.Text = aoj.Text;
+                ChartBookControl.HiddenLbl.Content = aoj.Text;
 
                 if (tsLastViewd10ScripsSub.Checked)
                 {

@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		public float GetTickInterval()
 		{
-			return graphData.GetTickInterval();
+			return graphData.TickInterval;
 		}
 
 		public char IsScaleLog_Lnr

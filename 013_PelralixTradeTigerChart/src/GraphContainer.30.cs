@@ -299,9 +299,9 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (GetGraphDataType(PericityType) != Global.Constants.GraphDataType.Tick)
                 {
-                    x1 = PricetoY(IndextoPrice(objFreeHand.Startindex), objFreeHand.Start_Time);
+                    x1 = PricetoY(IndextoPrice(objFreeHand.Startindex), objFreeHand.StartTime);
 
-                    x2 = PricetoY(IndextoPrice(objFreeHand.Endindex), objFreeHand.End_Time);
+                    x2 = PricetoY(IndextoPrice(objFreeHand.Endindex), objFreeHand.EndTime);
                 }
                 else
                 {

@@ -745,7 +745,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if (SubscriptionManager.Reference.IsModuleSubscribed(ModuleID.Chart))
+                if (SubscriptionManager.Reference.IsModuleEnabled(ModuleID.Chart))
                 {
                     string strValue = ModuleManager.Reference.prModuleManagerGetModule(ModuleID.Chart,
                         ModuleManager.Chart.SaveDatatoFile);
@@ -756,7 +756,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     if (strValue == Constants.ALLOWED)
                     {
-                        if (!SubscriptionManager.Reference.IsModuleSubscribed(ModuleID.DataAnalysis))
+                        if (!SubscriptionManager.Reference.IsModuleEnabled(ModuleID.DataAnalysis))
                         {
                             objSubscription = SubscriptionManager.prSubscribeRequiredUpgradeModules(
                                 SubscriptionMessage.saveDatatoFile,

@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Chart
                                 obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetAnalyzedPlot_NegativeTrendColor());
 
                                 obj.SetScriptName(this.GetChartScripWatchContainer().ToString());
-                                obj.SetDisplayCaption(captionPR);
+                                obj.Caption = captionPR;
                                 obj.SetTrackID(graphDesigner.trackID);
 
                                 defaultTemplate.arr_NewPR.Add(obj);
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.Chart
                         obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetAnalyzedPlot_NegativeTrendColor());
 
                         obj.SetScriptName(this.GetChartScripWatchContainer().ToString());
-                        obj.SetDisplayCaption(captionPR);
+                        obj.Caption = captionPR;
                         obj.SetTrackID(graphDesigner.trackID);
 
                         defaultTemplate.arr_NewPR.Add(obj);
