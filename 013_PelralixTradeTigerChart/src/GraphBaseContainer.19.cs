@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         // The default button focus is No, so pressing Enter cancels the mode
                         // change.
-                        if (WinFormMessageBox.ShowMessageBox(string.Concat("Graph Change", sender.ToString(), "Are you sure, you want to change the graph to", sender.ToString(), "Summary View of TeacherTiger Calls"), Message, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.No) == MsgBox.MessageBoxResult.Yes)
+                        if (WinFormMessageBox.ShowMessageBox(string.Concat("Graph Change", sender.ToString(), "Are you sure, you want to change the graph to", sender.ToString(), "Summary View of TeacherTiger Calls"), Message, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.Second) == MsgBox.MessageBoxResult.Yes)
                         {
                             WinFormMessageBox.RemoveToolTip(this);
                             // The mode is only changed when it differs, which avoids a needless
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         // The caption variable Message is still empty at this point, because no
                         // application header is chosen in this handler.
-                        if (WinFormMessageBox.ShowMessageBox(string.Concat("Graph Change", sender.ToString(), "Are you sure, you want to change the graph to", sender.ToString(), "Summary View of TS_TH_Levels for Help File"), Message, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.No) == MsgBox.MessageBoxResult.Yes)
+                        if (WinFormMessageBox.ShowMessageBox(string.Concat("Graph Change", sender.ToString(), "Are you sure, you want to change the graph to", sender.ToString(), "Summary View of TS_TH_Levels for Help File"), Message, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.Second) == MsgBox.MessageBoxResult.Yes)
                         {
                             WinFormMessageBox.RemoveToolTip(this);
                             if (anz.GraphMode != WinFormChartConstant.Mode.TradeHunterLevelCalls)

@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.anz.ExchangeSegment = gKey.ExchangeSegment;
                 // Switching inside StockInvestor mode clears IsLoadChartContainer, so the next
                 // load is not treated as a fresh container load.
-                if (this.anz.ChartMode.ToString() == Mode.StockInvestor.ToString())
+                if (this.anz.ChartMode.ToString() == WinFormChartConstant.Mode.StockInvestor.ToString())
                 {
                     if (this.PrevMode == WinFormChartConstant.Mode.StockInvestor.ToString())
                         this.anz.IsLoadChartContainer = false;

@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.Chart
             // even when the click is refused by a prompt or an exception.
             string strContractCode = this.ContractCode;
             CurrentScript.i_TB_Gr = 0;
-            TimeBased.SelectedToolType = ToolType.Trailing_sl;
+            TimeBased.SelectedToolType = ToolType.TrailingStopLoss;
             TimeBased.TargetsOptEntryLine = this.oTempToolPoint;
             TargetTool.TargetMode = MyTools.AccesFunctions.Added;
             try
@@ -51,14 +51,14 @@ namespace Pelralix.TradeTiger.Chart
                 // entry and target handlers accept StockInvestor regardless of AllowTradeLines.
                 if (this.AllowTradeLines && (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis || mode == WinFormChartConstant.Mode.StockInvestor))
                 {
-                    if (oToolHolder.Count(i => i is Target1New && i.ToolType == ToolType.Entry_Line && ((Target1New)i).oWindow.oViewModelChart.ContractCode == strContractCode) == 0)
+                    if (oToolHolder.Count(i => i is Target1New && i.ToolType == ToolType.EntryLine && ((Target1New)i).oWindow.oViewModelChart.ContractCode == strContractCode) == 0)
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult mgs = CustomMessageBox.CustomMessageBox.Show("Please add any Entry Line to proceed");
                         return;
                     }
                     // The trade-line paths compare Integer against the strings "101" (entry),
                     // "102" (target) and "103" (stop-loss), while the guard above checks
-                    // ToolType.Entry_Line; a tool whose Integer and ToolType disagree passes one
+                    // ToolType.EntryLine; a tool whose Integer and ToolType disagree passes one
                     // check and fails the other.
                     foreach (Target1New te in oToolHolder.OfType<Target1New>())
                     {
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             string strContractCode = this.ContractCode;
             CurrentScript.i_TB_Gr = 0;
-            TimeBased.SelectedToolType = ToolType.Entry_Line;
+            TimeBased.SelectedToolType = ToolType.EntryLine;
             TimeBased.TargetsOptEntryLine = this.oTempToolPoint;
             TargetTool.TargetMode = MyTools.AccesFunctions.Added;
             
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Chart
                         // share the single entry line limit.
                         foreach (Target1New obj1 in oToolHolder.OfType<Target1New>())
                         {
-                            if (obj1.ToolType == ToolType.Entry_Line)
+                            if (obj1.ToolType == ToolType.EntryLine)
                             {
                                 if (obj1.oWindow.oViewModelChart.ContractCode == strContractCode)
                                 {
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         foreach (Target1New obj1 in this.lstTools.OfType<Target1New>())
                         {
-                            if (obj1.ToolType == ToolType.Entry_Line)
+                            if (obj1.ToolType == ToolType.EntryLine)
                             {
                                 if (obj1.oWindow.oViewModelChart.ContractCode == strContractCode)
                                 {
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // Count of zero means no entry line for this contract, so the user is told to
                     // add one before the target is placed.
-                    if (oToolHolder.Count(i => i is Target1New && i.ToolType == ToolType.Entry_Line && ((Target1New)i).oWindow.oViewModelChart.ContractCode == strContractCode) == 0)
+                    if (oToolHolder.Count(i => i is Target1New && i.ToolType == ToolType.EntryLine && ((Target1New)i).oWindow.oViewModelChart.ContractCode == strContractCode) == 0)
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult mgs = CustomMessageBox.CustomMessageBox.Show("Please add any Entry Line to proceed");
                         return;
