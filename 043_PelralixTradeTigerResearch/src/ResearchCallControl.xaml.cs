@@ -115,10 +115,10 @@ namespace Pelralix.TradeTiger.Research
 
                 // The login id is shown only when both first and last names are empty. If only one
                 // name is present, the label shows that name with a space beside it.
-                if (string.IsNullOrEmpty(UserSession.FirstName) && string.IsNullOrEmpty(UserSession.LastName))
-                    this.lblUserName.Text = UserSession.LoginId.Trim();
+                if (string.IsNullOrEmpty(UserInfo.FirstName) && string.IsNullOrEmpty(UserInfo.LastName))
+                    this.lblUserName.Text = UserInfo.LoginID.Trim();
                 else
-                    this.lblUserName.Text = UserSession.FirstName + " " + UserSession.LastName;
+                    this.lblUserName.Text = UserInfo.FirstName + " " + UserInfo.LastName;
 
                 if (researchType == "API")
                     this.lblTitle.Text = "API Basic";

@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
 
         // Exchange code is derived first because the scrip key depends on it.
-        objMwi.ExchangeCode = GlobalReferences.GetExchangeCode(objMwi.Exchange);
+        objMwi.ExchangeCode = Global.Utility.GetExchangeCode(objMwi.Exchange).ToString();
         objMwi.ScripKey = GlobalReferences.GetScripKey(objMwi.ExchangeCode, objMwi.ScripCode);
         return objMwi;
       }

@@ -61,12 +61,12 @@ namespace Pelralix.TradeTiger.StockBoard
 
             lock (fundamentalViews)
             {
-                Serializer.Serialize<FundamentalViews>(fundamentalViews, Path.Combine(Utility.DataFolder, ""));
+                Serializer.Serialize<FundamentalViews>(fundamentalViews, Path.Combine(Global.Constants.AllUsersPath, ""));
             }
 
             lock (fundamentalViewGraphs)
             {
-                Serializer.Serialize<List<FundamentalViewGraph>>(fundamentalViewGraphs, Path.Combine(Utility.DataFolder, ""));
+                Serializer.Serialize<List<FundamentalViewGraph>>(fundamentalViewGraphs, Path.Combine(Global.Constants.AllUsersPath, ""));
             }
         }
 
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                     lock (fundamentalViews)
                     {
-                        Serializer.Serialize<FundamentalViews>(fundamentalViews, Path.Combine(Utility.DataFolder, ""));
+                        Serializer.Serialize<FundamentalViews>(fundamentalViews, Path.Combine(Global.Constants.AllUsersPath, ""));
                     }
                 }
             }

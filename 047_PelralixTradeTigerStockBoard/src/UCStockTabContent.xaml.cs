@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 if (Constants.IsTerminalLocked == true)
                 {
-                    CustomMessageBox.CustomMessageBox.Show(Constants.TerminalLockTitle, Utility.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.Show(Constants.TerminalLockTitle, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 if (Utility.GetPortfolioCount(DotNetInitialization.ObjectsContainer.SelectedPortfolioId) > 0)
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                 {
                                     if (Constants.IsTerminalLocked == true)
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show(Constants.TerminalLockTitle, Utility.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.Show(Constants.TerminalLockTitle, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return;
                                     }
 
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.Show(SendMessage.SM19, Utility.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.Show(SendMessage.SM19, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             }
                         }
 

@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Status.Close))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 }
                                 else if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Close))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else if (objResearchCall.Status.Trim().ToUpper().Equals(Status.Close))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }

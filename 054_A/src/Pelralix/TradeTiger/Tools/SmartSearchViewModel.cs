@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Tools
                                 && scripMaster.Expiry.ToUpper() == Constants.CON_THREEMONTHEXPIRYDATE
                             select new MarketWatchItem
                             {
-                                ExchangeCode = ExchangeManager.GetExchangeCode(Constants.CON_NFO),
+                                ExchangeCode = Global.Utility.GetExchangeCode(Constants.CON_NFO).ToString(),
                                 ScripCode = scripMaster.ScripCode,
                                 ScripName = scripMaster.Name
                             }).ToList();
