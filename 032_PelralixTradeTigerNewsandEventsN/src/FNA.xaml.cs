@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 PriceDetails priceDetails = new PriceDetails();
                 priceDetails.ScripCode = int.Parse(fna.ScripCode);
                 priceDetails.Symbol = GeneralFunctions.GetSymbol(fna.ScripCode, fna.Exchange);
-                priceDetails.Price = Convert.ToDouble(fna.LTP);
+                priceDetails.Price = Convert.ToDouble(fna.CMP);
                 priceDetails.BuySell = buySell;
                 priceDetails.PlaceOrder(buySell, igOrderType, isSam);
             }
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             foreach (FNAModel item in items)
             {
-                item.LTP = tk.LTP;
+                item.CMP = tk.LTP;
                 item.Change = tk.Change;
                 item.PerChange = tk.PerChange;
             }

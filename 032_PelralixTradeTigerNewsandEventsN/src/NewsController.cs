@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                         newsObj.Symbol.ToUpper().Contains(newsfilter.KeywordSearch.ToUpper())
                                         || newsObj.PerChange.ToString().Contains(newsfilter.KeywordSearch)
                                         || newsObj.HeadLines.ToUpper().Contains(newsfilter.KeywordSearch.ToUpper())
-                                        || Convert.ToString(newsObj.LTP).Contains(newsfilter.KeywordSearch)));
+                                        || Convert.ToString(newsObj.Current).Contains(newsfilter.KeywordSearch)));
                 }
 
                 if (newsfilter.ExchangeSearch == CConstants.AN_News)
