@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
                 item.ScripCode = scripCode;
                 // The cast to CashScripMaster assumes the master for the cash segment returns that
                 // type; a different type would throw and be logged below.
-                CashScripMaster scripMaster = (CashScripMaster)GlobalMethods.GetScripMaster(global::TradeTiger.StringTable.Get(13550), scripCode);
+                CashScripMaster scripMaster = (CashScripMaster)MarketData.FetchScrip(global::TradeTiger.StringTable.Get(13550), scripCode);
                 if (scripMaster != null)
                 {
                     item.ScripName = scripMaster.Symbol;

@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger
                         // when nothing matches, so a null here means no index was found.
                         if ((indexMasterData = mxIndexValue.Value) != null)
                         {
-                            return FetchDataMA.GetBse30Index(indexMasterData.GetLTP(), indexMasterData.GetChg(), indexMasterData.GetPChg(), "");
+                            return FetchDataMA.GetBse30Index(indexMasterData.LTP, indexMasterData.ChangePoints, indexMasterData.ChangePercent, "");
                         }
 
                         return null;
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger
 
                         if ((indexMasterData = csxIndexValue.Value) != null)
                         {
-                            return FetchDataMA.GetBse30Index(indexMasterData.GetLTP(), indexMasterData.GetChg(), indexMasterData.GetPChg(), "");
+                            return FetchDataMA.GetBse30Index(indexMasterData.LTP, indexMasterData.ChangePoints, indexMasterData.ChangePercent, "");
                         }
 
                         return null;
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger
 
                         if ((indexMasterData = dgcxIndexValue.Value) != null)
                         {
-                            return FetchDataMA.GetBse30Index(indexMasterData.GetLTP(), indexMasterData.GetChg(), indexMasterData.GetPChg(), "");
+                            return FetchDataMA.GetBse30Index(indexMasterData.LTP, indexMasterData.ChangePoints, indexMasterData.ChangePercent, "");
                         }
 
                         return null;

@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
                     }
                     confirmationMessage.ScripName = payLoadDeserialize[index].ScripCode;
                     confirmationMessage.TriggerPrice = payLoadDeserialize[index].TriggerPrice;
-                    confirmationMessage.Exchange = payLoadDeserialize[index].Exchange;
+                    confirmationMessage.ExchangeName = payLoadDeserialize[index].Exchange;
                     confirmationMessage.Instrument = payLoadDeserialize[index].Instrument;
                     confirmationMessage.ProductCode = payLoadDeserialize[index].ProdCode;
                     // Only Trader users get the order added to the stock board. Every user still
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger
                        
                         orderConfirmation.ScripName = payLoadDeserialize[index].ScripCode;
                        
-                    orderConfirmation.Exchange = payLoadDeserialize[index].Exchange;
+                    orderConfirmation.ExchangeName = payLoadDeserialize[index].Exchange;
                     
                     orderConfirmation.Instrument = payLoadDeserialize[index].Instrument;
                     

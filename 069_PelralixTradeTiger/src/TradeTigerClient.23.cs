@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger
                 objOrderConf.TotalQty = oInfo.Quantity;
                 objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.CustomerID = oInfo.CustomerID;
-                objOrderConf.ClientName = oInfo.ClientName;
+                objOrderConf.CustomerName = oInfo.ClientName;
 
                 // Only sub-dealer users forward the confirmation to the advisory windows, and here
                 // it happens before the record window is published.
@@ -785,7 +785,7 @@ namespace Pelralix.TradeTiger
                 objOrderConf.TotalQty = oInfo.Quantity;
                 objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.CustomerID = oInfo.CustomerID;
-                objOrderConf.ClientName = oInfo.ClientName;
+                objOrderConf.CustomerName = oInfo.ClientName;
                 objOrderConf.ProductType = oInfo.ProductType;
 
                 // Qty is only set when some quantity remains; with RemainingQty zero the message

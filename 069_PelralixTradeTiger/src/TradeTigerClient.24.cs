@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
                 // status OrderConfirmationMessage starts with.
                 neword.OrderStatus = ocm.Status;
 
-                ocm.Price = neword.Price.ToString();
+                ocm.OrderPrice = neword.Price.ToString();
 
                 // A zero price marks a market order; any non-zero price is shown as a limit order.
                 ocm.OrderPriceType = neword.Price == decimal.Zero ? Constants.OrderPriceType.Market : Constants.OrderPriceType.Limit;
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Update the Market Summary or Market watch based on the scrip subscribed
-                if (!fe.ScripSubscriptionList.ContainsKey(mwi.ScripCode))
+                if (!fe.ScripSubscriptionList.Contains(mwi.ScripCode))
                 {
                     // Once size reaches the application limit, an unsubscribed scrip is ignored
                     // and indices are not refreshed.

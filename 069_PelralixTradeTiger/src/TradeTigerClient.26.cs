@@ -323,13 +323,13 @@ namespace Pelralix.TradeTiger
 				orderConfirmationMessage.ProdType = prodType;
 				orderConfirmationMessage.ContractNumber = contractNumber;
 				orderConfirmationMessage.StockCode = stockCode;
-				orderConfirmationMessage.Exchange = iOrder.Exchange.ToString();
+				orderConfirmationMessage.ExchangeName = iOrder.Exchange.ToString();
 				orderConfirmationMessage.BuyOrderType = data[9];
 				orderConfirmationMessage.SellOrderType = data[10];
 				// Read only after ProdType, ContractNumber, StockCode and Exchange are set, since
 				// DisplayName is read back from the message.
 				iOrder.DisplayName = orderConfirmationMessage.DisplayName;
-				orderConfirmationMessage.Price = iOrder.Price.ToString();
+				orderConfirmationMessage.OrderPrice = iOrder.Price.ToString();
 				orderConfirmationMessage.OrderPriceType = orderPriceType;
 				orderConfirmationMessage.OrderTradeType = orderTradeType;
 				orderConfirmationMessage.OrderType = orderType;
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
 				orderConfirmationMessage.ScripName = iOrder.ScripName;
 				orderConfirmationMessage.Symbol = iOrder.Symbol;
 				orderConfirmationMessage.ExpiryDate = iOrder.ExpiryDate;
-				orderConfirmationMessage.DisclosedQuantity = iOrder.DisclosedQuantity.ToString();
+				orderConfirmationMessage.DiscloseQty = iOrder.DisclosedQuantity.ToString();
 				orderConfirmationMessage.BuySell = iOrder.BuySell;
 				switch (iOrder.AdvOrderType)
 				{

@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger
 								// The same tick value goes to both the chart data and the graph
 								// key, so the two start dates agree.
 								ocElement.ChartDataInfo.FromDate = value = Constants.GetDateTicks(ocElement.GraphKey.Exchange, 30, false);
-								graphKey.FromDate = value;
+								graphKey.StartDate = value;
 								ocElement.GraphKey.NoofDays = 30;
 							}
 						}
@@ -161,8 +161,8 @@ namespace Pelralix.TradeTiger
 					}
 					// The key is registered only after it carries the final dates, so GetChartData
 					// is asked for exactly this range.
-					ocElement.GraphKey.FromDate = ocElement.ChartDataInfo.FromDate;
-					ocElement.GraphKey.ToDate = ocElement.ChartDataInfo.ToDate;
+					ocElement.GraphKey.StartDate = ocElement.ChartDataInfo.FromDate;
+					ocElement.GraphKey.EndDate = ocElement.ChartDataInfo.ToDate;
 					ocElement.GraphKey.NoofDays = ocElement.GraphKey.NoofDays;
 					RegisterGraphKey(ocElement.GraphKey);
 					ocElement.ChartData = ChartDataManager.Reference.GetChartData(ocElement, ocElement.GraphKey);
@@ -171,8 +171,8 @@ namespace Pelralix.TradeTiger
 				{
 					// Non-historical data clears the date range and days on the key before it is
 					// registered.
-					ocElement.GraphKey.FromDate = 0L;
-					ocElement.GraphKey.ToDate = 0L;
+					ocElement.GraphKey.StartDate = 0L;
+					ocElement.GraphKey.EndDate = 0L;
 					ocElement.GraphKey.NoofDays = 0;
 					RegisterGraphKey(ocElement.GraphKey);
 					ocElement.ChartData = ChartDataManager.Reference.GetChartData(ocElement, ocElement.GraphKey);
