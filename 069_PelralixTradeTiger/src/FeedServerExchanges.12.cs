@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger
                 // The handlers must be attached before GetAllDFTServerResponse is called at the
                 // end, or events raised during that request would find no subscriber.
                 BCExchange.OnIndiciesComplete += BCExchange_OnIndiciesComplete;
-                BCExchange.OnAdvIndiciesComplete += BCExchange_OnAdvIndiciesComplete;
+                BCExchange.OnAdvIndicesComplete += BCExchange_OnAdvIndiciesComplete;
                 BCExchange.OnLogger += BCExchange_OnLogger;
                 BCExchange.OnMarketDepth += BCExchange_OnMarketDepth;
                 BCExchange.OnMarketStatusChange += BCExchange_OnMarketStatusChange;
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
                 BCExchange.OnLMasterCompleted += Ncexchnage_OnLMasterCompleted;
                 BCExchange.OnLMasterProgress += Ncexchnage_OnLMasterProgress;
                 BCExchange.OnAddInMasterWindow += BCExchange_OnAddInMasterWindow;
-                BCExchange.OnActionWatchd += BCExchange_OnActionWatchd;
+                BCExchange.OnActionWatch += BCExchange_OnActionWatchd;
                 BCExchange.OnTickQueryData += BCExchange_OnTickQueryData;
                 BCExchange.OnGraphHeadData += BCEXchange_OnGraphHeadData;
                 BCExchange.OnExchangeMessage += BCExchange_OnExchangeMessage;
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                 Global.HeckylDataStore.BCDicNewsData = BCExchange.DicH82Data;
                 Global.HeckylDataStore.BCEarningsData = BCExchange.DicH81Data;
                 BCExchange.OnHeckylDataUpdated += BCExchange_OnHeckylDataUpdated;
-                BCExchange.OnHeckylUpdateInMW += Bsexchange_OnHeckylUpdateInMW;
+                BCExchange.OnHeckylUpdateInMw += Bsexchange_OnHeckylUpdateInMW;
                 BCExchange.OnDOCFCompleted += Bcexchnage_OnDOCFCompleted;
                 BCExchange.OnAllDFTServerResponseCompleted += BCExchange_OnAllDFTServerResponseCompleted;
 

@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
                 NCExchange.OnLMasterProgress += new FeedExchange.OnLMasterProgressHandler(NCExchange_OnLMasterProgress);
                 NCExchange.OnLMasterCompleted += new FeedExchange.OnLMasterCompletedHandler(NCExchange_OnLMasterCompleted);
                 NCExchange.OnAddInMasterWindow += new FeedExchange.OnAddInMasterWindowHandler(NCExchange_OnAddInMasterWindow);
-                NCExchange.OnActionWatchd += new FeedExchange.OnActionWatchdHandler(NCExchange_OnActionWatchd);
+                NCExchange.OnActionWatch += new FeedExchange.OnActionWatchdHandler(NCExchange_OnActionWatchd);
                 NCExchange.OnTickQueryData += NCExchange_OnTickQueryData;
 
                 NCExchange.OnTimeUpdate += NCExchange_OnTimeUpdate;

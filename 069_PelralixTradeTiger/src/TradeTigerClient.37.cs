@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
                         {
                             // The indexer can yield no window when research was never opened,
                             // hence the null check.
-                            ToolWindow researchWindow = MainWindow.Reference.dpMainWindow.ToolWindows["frmResearch "];
+                            ToolWindow researchWindow = MainWindow.Reference.dockSiteMain.ToolWindows["frmResearch "];
                             if (researchWindow != null)
                             {
                                 researchWindow.Close();
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            ToolWindow researchWindow = MainWindow.Reference.dpMainWindow.ToolWindows["frmResearch "];
+                            ToolWindow researchWindow = MainWindow.Reference.dockSiteMain.ToolWindows["frmResearch "];
                             if (researchWindow != null)
                             {
                                 researchWindow.Close();

@@ -425,9 +425,9 @@ namespace Pelralix.TradeTiger
             {
                 // Unlike the news windows, the report is built again on every call. Each call
                 // replaces the field and wires fresh handlers on the new instance.
-                this.TradePerformanceRpt = new TradePerformanceRpt();
-                this.TradePerformanceRpt.SendTradeReq += new TradePerformanceRpt.SendTradeRequestHandler(Rpt_SendTradeReq);
-                this.TradePerformanceRpt.SendDatatoPlotforIgnite += new TradePerformanceRpt.SendDatatoPlotforIgniteHandler(TradePerformance_SendDatatoPlotforIgnite);
+                this._tradePerformanceRptWindow = new TradePerformanceRpt();
+                this._tradePerformanceRptWindow.SendTradeReq += new TradePerformanceRpt.SendTradeRequestHandler(Rpt_SendTradeReq);
+                this._tradePerformanceRptWindow.SendDatatoPlotforIgnite += new TradePerformanceRpt.SendDatatoPlotforIgniteHandler(TradePerformance_SendDatatoPlotforIgnite);
 
             }
             catch (Exception ex)
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
             MainWindow.Reference.SetAppViewInDocWindow(ClientVariables.STRATEGY_PERFORMANCE, false);
             // This needs TradePerformanceRpt to exist already, meaning OpenTradePerformanceReport
             // must have run first.
-            this.TradePerformanceRpt.ShowTradePerfomFromMentor(tabHeader, imageUrl, htmlContent, height, width);
+            this._tradePerformanceRptWindow.ShowTradePerfomFromMentor(tabHeader, imageUrl, htmlContent, height, width);
         }
 
         #endregion
@@ -530,8 +530,8 @@ namespace Pelralix.TradeTiger
             {
                 // A new calculator control is created on every call, and its close handler is
                 // attached to that instance.
-                this.ttOptionCalculatorCnt = new OptionCalculator.OptionCalculatorControl();
-                this.ttOptionCalculatorCnt.CloseHandler += new OptionCalculator.OptionCalculatorControl.OnCloseHandler(OptionCalculatorControl_CloseForm);
+                this.oOptionCalculatorControl = new OptionCalculator.OptionCalculatorControl();
+                this.oOptionCalculatorControl.CloseHandler += new OptionCalculator.OptionCalculatorControl.OnCloseHandler(OptionCalculatorControl_CloseForm);
             }
             catch (Exception e)
             {

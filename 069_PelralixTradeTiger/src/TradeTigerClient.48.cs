@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
 				// are used.
 				if (CurrentProfile.Instance.ShowSeparateReportsWnd)
 				{
-					foreach (ToolWindow toolWindow in MainWindow.Reference.mainDockSite.ToolWindows)
+					foreach (ToolWindow toolWindow in MainWindow.Reference.dockSiteMain.ToolWindows)
 					{
 						// Cash is checked first, so a window whose name matches both patterns is
 						// handled only as cash.
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
 					}
 					return;
 				}
-				foreach (ToolWindow toolWindow in MainWindow.Reference.mainDockSite.ToolWindows)
+				foreach (ToolWindow toolWindow in MainWindow.Reference.dockSiteMain.ToolWindows)
 				{
 					if (toolWindow.Name == "CashOrderReport" && toolWindow.IsOpen)
 					{

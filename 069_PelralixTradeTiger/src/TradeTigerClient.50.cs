@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (ribbonTab.Visibility == Visibility.Visible)
                 {
-                    MainWindow.Reference.ribbon.SelectedItem = control.Parent;
+                    MainWindow.Reference.ribbonMain.SelectedItem = control.Parent;
                 }
             }
             catch (Exception ex)

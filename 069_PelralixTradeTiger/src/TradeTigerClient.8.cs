@@ -455,8 +455,8 @@ namespace Pelralix.TradeTiger
       {
         if (this.AlertList != null)
           this.AlertList.CleanUp();
-        if (this.PriceAlertControl != null)
-          this.PriceAlertControl.OnExitProcess();
+        if (this.oPriceAlertControl != null)
+          this.oPriceAlertControl.OnExitProcess();
         if (this.AlertTriggerWindow != null)
           this.AlertTriggerWindow.Close();
         this.CloseOwnedWindows();
