@@ -158,8 +158,8 @@ namespace Pelralix.TradeTiger
                         }
                     }
                     OrderConfirmationMessage confirmationMessage = new OrderConfirmationMessage();
-                    confirmationMessage.OrderID = ordersReponse[index].OrderNumber;
-                    confirmationMessage.OrderTime = ordersReponse[index].OrderTime;
+                    confirmationMessage.OrderID = ordersReponse[index].OrderID;
+                    confirmationMessage.OrderDateTime = ordersReponse[index].OrderDateTime;
                     confirmationMessage.DailyVolume = ordersReponse[index].DailyVolume;
                     confirmationMessage.CustomerID = ordersReponse[index].ClientId;
                     confirmationMessage.AccountId = ordersReponse[index].AccountId;
@@ -286,8 +286,8 @@ namespace Pelralix.TradeTiger
                     else
                         orderConfirmation.TriggerPrice = "";
                     
-                    orderConfirmation.OrderID = ordersReponse[index].OrderNumber;
-                    orderConfirmation.OrderTime = ordersReponse[index].OrderTime;
+                    orderConfirmation.OrderID = ordersReponse[index].OrderID;
+                    orderConfirmation.OrderDateTime = ordersReponse[index].OrderDateTime;
                     orderConfirmation.DailyVolume = ordersReponse[index].DailyVolume;
                     orderConfirmation.CustomerID = ordersReponse[index].ClientId;
                     orderConfirmation.AccountId = ordersReponse[index].AccountId;
@@ -407,19 +407,19 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!Constants.DicOrderHistory.ContainsKey(equityData.orderNumber))
+                if (!Constants.DicOrderHistory.ContainsKey(equityData.OrderID))
                 {
                     return;
                 }
 
-                OrderInfo val = Constants.DicOrderHistory[equityData.orderNumber];
-                UpdateOrderDetails(equityData.orderNumber, val);
+                OrderInfo val = Constants.DicOrderHistory[equityData.OrderID];
+                UpdateOrderDetails(equityData.OrderID, val);
 
                 OrderConfirmationMessage orderConfirmation = new OrderConfirmationMessage();
                 orderConfirmation.DailyVolume = equityData.dailyVolume;
                 orderConfirmation.CustomerID = equityData.clientID;
-                orderConfirmation.OrderTime = equityData.orderTime;
-                orderConfirmation.OrderID = equityData.orderNumber;
+                orderConfirmation.OrderDateTime = equityData.OrderDateTime;
+                orderConfirmation.OrderID = equityData.OrderID;
 
                 // The fill is built while only the response fields are set on the message. The
                 // order details from val are copied in afterwards, only for the displayed text.
@@ -454,18 +454,18 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!Constants.DicOrderHistory.ContainsKey(equityData.orderNumber))
+                if (!Constants.DicOrderHistory.ContainsKey(equityData.OrderID))
                 {
                     return;
                 }
 
-                OrderInfo val = Constants.DicOrderHistory[equityData.orderNumber];
-                UpdateOrderDetails(equityData.orderNumber, val);
+                OrderInfo val = Constants.DicOrderHistory[equityData.OrderID];
+                UpdateOrderDetails(equityData.OrderID, val);
 
                 OrderConfirmationMessage orderConfirmation = new OrderConfirmationMessage();
                 orderConfirmation.CustomerID = equityData.clientID;
-                orderConfirmation.OrderTime = equityData.orderTime;
-                orderConfirmation.OrderID = equityData.orderNumber;
+                orderConfirmation.OrderDateTime = equityData.orderTime;
+                orderConfirmation.OrderID = equityData.OrderID;
 
                 val.CopyConfirmation(Controller.OrderFill(orderConfirmation));
 

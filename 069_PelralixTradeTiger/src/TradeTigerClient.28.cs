@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
                 // Only the first response item is used for IDs, time and scrip. An empty list
                 // throws here, which sends control to the outer catch and the fallback bulk view.
                 message.ExchangeOrderId = ordersReponse[0].ExchangeOrderId;
-                message.OrderTime = ordersReponse[0].OrderTime;
+                message.OrderDateTime = ordersReponse[0].OrderTime;
                 message.OrderID = ordersReponse[0].OrderID;
                 message.ScripCode = ordersReponse[0].ScripCode;
                 message.ScripName = ordersReponse[0].ScripName;
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
                 message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
-                message.OrderTime = orderTime;
+                message.OrderDateTime = orderTime;
                 message.ExchangeName = order.Exchange.ToString();
                 message.ScripCode = data[9];
                 message.ScripName = data[10];
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
                 message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
-                message.OrderTime = orderTime;
+                message.OrderDateTime = orderTime;
                 message.ExchangeName = order.Exchange.ToString();
                 // The positions of scrip code and name are swapped between NX and the RN/BN
                 // currency exchanges. Any other exchange leaves both unset.
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger
                 message.IsBracketStopLoss = isStopLossLeg;
                 message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
-                message.OrderTime = orderTime;
+                message.OrderDateTime = orderTime;
                 message.ExchangeName = order.Exchange.ToString();
                 // Here the scrip code is at index 10 and the name at index 9, the reverse of the
                 // MX handler.

@@ -1842,40 +1842,40 @@ namespace Pelralix.TradeTiger
                             // so the data is ignored.
                             if (NCTradeExchange != null)
                             {
-                                NCTradeExchange.PutInQTrade(sdata);
+                                NCTradeExchange.EnQueue(sdata);
                             }
                             break;
                         case ExCode.NFT:
                             if (NFTradeExchange != null)
                             {
-                                NFTradeExchange.PutInQTrade(sdata);
+                                NFTradeExchange.EnQueue(sdata);
                             }
                             break;
                         case ExCode.BCT:
                             {
                                 if (BCTradeExchange != null)
                                 {
-                                    BCTradeExchange.PutInQTrade(sdata);
+                                    BCTradeExchange.EnQueue(sdata);
                                 }
                             }
                             break;
                         case ExCode.MXT:
                             if (MCXTradeExchange != null)
                             {
-                                MCXTradeExchange.PutInQTrade(sdata);
+                                MCXTradeExchange.EnQueue(sdata);
                             }
                             break;
                         case ExCode.NXT:
                             if (NCDEXTradeExchange != null)
                             {
-                                NCDEXTradeExchange.PutInQTrade(sdata);
+                                NCDEXTradeExchange.EnQueue(sdata);
                             }
                             break;
                         case ExCode.MFT:
                             {
                                 if (MFTExchange != null)
                                 {
-                                    MFTExchange.PutInQTrade(sdata);
+                                    MFTExchange.EnQueue(sdata);
                                 }
                             }
                             break;
@@ -1883,7 +1883,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (BFTradeExchange != null)
                                 {
-                                    BFTradeExchange.PutInQTrade(sdata);
+                                    BFTradeExchange.EnQueue(sdata);
                                 }
                             }
                             break;
@@ -1891,7 +1891,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (NCCurrTExchange != null)
                                 {
-                                    NCCurrTExchange.PutInQTrade(sdata);
+                                    NCCurrTExchange.EnQueue(sdata);
                                 }
                             }
                             break;
@@ -1899,20 +1899,20 @@ namespace Pelralix.TradeTiger
                             {
                                 if (MXCurrTExchange != null)
                                 {
-                                    MXCurrTExchange.PutInQTrade(sdata);
+                                    MXCurrTExchange.EnQueue(sdata);
                                 }
                             }
                             break;
                         // Codes not listed above, including the general code itself, fall through
                         // to the general link.
                         default:
-                            GenTradeExchange.PutInQTrade(sdata);
+                            GenTradeExchange.EnQueue(sdata);
                             break;
                     }
                 }
                 else
                 {
-                    GenTradeExchange.PutInQTrade(sdata);
+                    GenTradeExchange.EnQueue(sdata);
                 }
             }
             catch (Exception ex)
