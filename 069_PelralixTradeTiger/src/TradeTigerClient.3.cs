@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogWrite(Utility.GetExceptionMessage(ex));
+                Logger.Logger.LogWrite(Pelralix.TradeTiger.MarketWatch.CharacterConversions.GetExceptionMessage(ex));
             }
         }
 

@@ -164,8 +164,8 @@ namespace Pelralix.TradeTiger {
                     // If the collection already holds this account's market watch, that instance
                     // is used for every page instead of the per-page one.
                     if(this.FeedServerExchanges.DicMarketWatchCollection.Count > 0) {
-                        if(this.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, ""))) {
-                            marketWatch = this.FeedServerExchanges.DicMarketWatchCollection[ConstantStrings.MarketWatch + mwtgId.Replace(Constants.UnderScore, "")];
+                        if(this.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.MarketWatch + mwtgId.Replace(Constants.UnderScore, ""))) {
+                            marketWatch = this.FeedServerExchanges.DicMarketWatchCollection[Constants.MarketWatch + mwtgId.Replace(Constants.UnderScore, "")];
                         }
                     }
                     // The owning tool window is found by its content. It can be null when the
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger {
                 // The collection key is the MarketWatch prefix plus the account id with
                 // underscores removed. For example, account "A_1" becomes the prefix followed by
                 // "A1".
-                string mwtgid = ConstantStrings.MarketWatch + strAccId.Replace(Constants.UnderScore, "");
+                string mwtgid = Constants.MarketWatch + strAccId.Replace(Constants.UnderScore, "");
                 if(this.FeedServerExchanges.DicMarketWatchCollection.Count > 0) {
                     if(this.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(mwtgid)) {
                         marketWatch = this.FeedServerExchanges.DicMarketWatchCollection[mwtgid];

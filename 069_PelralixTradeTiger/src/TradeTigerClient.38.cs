@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Order cannot be modify or cancel.", "Information");
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Order cannot be modify or cancel.", "Information");
 
             }
         }
