@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
                 // status OrderConfirmationMessage starts with.
                 neword.OrderStatus = ocm.Status;
 
-                ocm.Price = neword.Price.ToString();
+                ocm.OrderPrice = neword.Price.ToString();
 
                 // A zero price marks a market order; any non-zero price is shown as a limit order.
                 ocm.OrderPriceType = neword.Price == decimal.Zero ? Constants.OrderPriceType.Market : Constants.OrderPriceType.Limit;
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Update the Market Summary or Market watch based on the scrip subscribed
-                if (!fe.ScripSubscriptionList.ContainsKey(mwi.ScripCode))
+                if (!fe.ScripSubscriptionList.Contains(mwi.ScripCode))
                 {
                     // Once size reaches the application limit, an unsubscribed scrip is ignored
                     // and indices are not refreshed.
@@ -555,15 +555,15 @@ namespace Pelralix.TradeTiger
             var temp = Helpers.CreateTick(a.Scrip.ScripCode);
             temp.LowerCircuitLimit = mi.Scrip.LowerCircuitLimit;
             temp.UpperCircuitLimit = mi.Scrip.UpperCircuitLimit;
-            temp.LastTradedPrice1 = a.CurrentIndexValue;
+            temp.LastTradedPrice1 = a.IndexValue;
             temp.AverageTradedPrice = a.AverageTradedPrice;
-            temp.ClosingPrice = a.ClosingPrice;
-            temp.High = a.IntradayHigh;
-            temp.Low = a.IntradayLow;
-            temp.High52Week = a.HighRange;
-            temp.Low52Week = a.LowRange;
+            temp.ClosingPrice = a.ClosePrice;
+            temp.High = a.HighValue;
+            temp.Low = a.LowValue;
+            temp.High52Week = a.YearHigh;
+            temp.Low52Week = a.YearLow;
             temp.OpenInterest = a.OpenInterest;
-            temp.OpenPrice = a.OpenIndexValue;
+            temp.OpenPrice = a.OpenValue;
             temp.Sell1 = a.Sell1Rate;
             temp.Bid1 = a.Bid1Rate;
             temp.LastUpdateTime = Constants.ExchangeTime;
