@@ -48,7 +48,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 OnHistoricResponse(response, requestDateTime, httpCallType, commodityName, subscribedScrips);
             }
         }
-        public event OnIgniteWndwOpenHandler? OnIgniteWndwOpen;
         private void IgniteWndwOpen()
         {
             if (OnIgniteWndwOpen != null)
@@ -56,7 +55,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 OnIgniteWndwOpen();
             }
         }
-        public event OnAllDFTServerResponseCompletedHandler? OnAllDFTServerResponseCompleted;
         /// <summary>
         /// The user action code is forwarded unchanged so the subscriber can tell which action the
         /// completed server responses belong to.
@@ -70,9 +68,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
         }
 
         public event OnAggregateOIResponseHandler? OnAggregateOIResponse;
-        public event OnMCDEXPredefinedScripsHandler? OnMCDEXPredefinedScrips;
-        public event OnOISRDataCompletedHandler? OnOISRDataCompleted;
-        public event OnTotalOIDataCompletedHandler? OnTotalOIDataCompleted;
         public event OnTotalOIDataCompletedHandler? OnTotalOIDataAdded;
         public event OnScannerResponseHandler? OnScannerResponse;
         private void OnScannerRequest(string RequestType)
@@ -82,7 +77,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 OnScannerResponse(RequestType);
             }
         }
-        public event OnHotListResponseHandler? OnHotListResponse;
         private void OnHotListFetch(string RequestType, string Data)
         {
             if (OnHotListResponse != null)
@@ -90,8 +84,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 OnHotListResponse(RequestType, Data);
             }
         }
-        public event OnSecondaryDisconnectedHanlder? OnSecondaryDisconnected;
-        public event OnOIDataUpdateHandler? OnOIDataUpdate;
         public event OnPCRDataUpdateHandler? OnPCRDataUpdate;
         void SecondaryDisconnected(string errorMessage)
         {
@@ -143,7 +135,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 this.OnNewScans(this, subset);
             }
         }
-        public event OnAllScripMarketWatchHandler? OnAllScripMarketWatch;
         private void AllScripMarketWatch(ExportToExcelFeedList updatedExportList)
         {
             if (OnAllScripMarketWatch != null)

@@ -321,5 +321,17 @@ namespace Pelralix.TradeTiger.TraderLibrary
         }
         #endregion
 
+        #region Feed events (moved from FeedExchange.4; 069 FeedServerExchanges subscribes to them)
+        public event OnIgniteWndwOpenHandler? OnIgniteWndwOpen;
+        public event OnAllDFTServerResponseCompletedHandler? OnAllDFTServerResponseCompleted;
+        public event OnMCDEXPredefinedScripsHandler? OnMCDEXPredefinedScrips;
+        public event OnOISRDataCompletedHandler? OnOISRDataCompleted;
+        public event OnTotalOIDataCompletedHandler? OnTotalOIDataCompleted;
+        public event OnHotListResponseHandler? OnHotListResponse;
+        public event OnSecondaryDisconnectedHanlder? OnSecondaryDisconnected;
+        public event OnOIDataUpdateHandler? OnOIDataUpdate;
+        public event OnAllScripMarketWatchHandler? OnAllScripMarketWatch;
+        #endregion
+
     }
 }

@@ -56,10 +56,9 @@ namespace A
     // for RN: `this.RNExchange = new RNExchange();`), and each forwarder below adds the handler it is given to the
     // FeedExchange event of that delegate type, as FeedServerExchanges.9 wires the same events in the same order
     // (`RNExchange.OnX += new FeedExchange.OnXHandler(...)`). Not written: OCAB (Initialize), WBAB (Connect) and YIAB
-    // (SetTradeStatus), which no built FeedExchange/Constants piece holds; HIAB, XIAB, UHAB, UIAB, ZBAB (OnOIDataUpdate,
-    // OnPCRDataUpdate, OnAllDFTServerResponseCompleted, OnAggregateOIResponse, OnOISRDataCompleted: declared only in
-    // FeedExchange.4, a Repeats piece); YBAB/XBAB (two events, OnTotalOIDataCompleted and OnTotalOIDataAdded, share their
-    // delegate type: which is meant is not shown).
+    // (SetTradeStatus), which no built FeedExchange/Constants piece holds; XIAB, UIAB (OnPCRDataUpdate,
+    // OnAggregateOIResponse: declared only in FeedExchange.4, a Repeats piece); YBAB/XBAB (two events,
+    // OnTotalOIDataCompleted and OnTotalOIDataAdded, share their delegate type: which is meant is not shown).
     internal static partial class ZIAB { internal static Pelralix.TradeTiger.NFExchange A() { return new Pelralix.TradeTiger.NFExchange(); } }
     internal static partial class LFAB { internal static void A(FeedExchange exchange, FeedExchange.OnIndicesCompleteHandler handler) { exchange.OnIndicesComplete += handler; } }
     internal static partial class JFAB { internal static void A(FeedExchange exchange, FeedExchange.OnLoggerHandler handler) { exchange.OnLogger += handler; } }
@@ -70,6 +69,9 @@ namespace A
     internal static partial class CFAB { internal static void A(FeedExchange exchange, FeedExchange.OnAdvMarketSummaryCompletedHandlerByte handler) { exchange.OnAdvMarketSummaryCompletedByte += handler; } }
     internal static partial class EFAB { internal static void A(FeedExchange exchange, FeedExchange.OnErrorMessageHandler handler) { exchange.OnErrorMessage += handler; } }
     internal static partial class BFAB { internal static void A(FeedExchange exchange, FeedExchange.OnBasicMarketSummaryCompletedHandlerByte handler) { exchange.OnBasicMarketSummaryCompletedByte += handler; } }
+    internal static partial class HIAB { internal static void A(FeedExchange exchange, FeedExchange.OnOIDataUpdateHandler handler) { exchange.OnOIDataUpdate += handler; } }
+    internal static partial class UHAB { internal static void A(FeedExchange exchange, FeedExchange.OnAllDFTServerResponseCompletedHandler handler) { exchange.OnAllDFTServerResponseCompleted += handler; } }
+    internal static partial class ZBAB { internal static void A(FeedExchange exchange, FeedExchange.OnOISRDataCompletedHandler handler) { exchange.OnOISRDataCompleted += handler; } }
     internal static partial class ZEAB { internal static void A(FeedExchange exchange, FeedExchange.OnMarketWatchHandler handler) { exchange.OnMarketWatch += handler; } }
     internal static partial class YEAB { internal static void A(FeedExchange exchange, FeedExchange.OnMasterCompletedHandler handler) { exchange.OnMasterCompleted += handler; } }
     internal static partial class XEAB { internal static void A(FeedExchange exchange, FeedExchange.OnMasterCompletedFromFileHandler handler) { exchange.OnMasterCompletedFromFile += handler; } }
