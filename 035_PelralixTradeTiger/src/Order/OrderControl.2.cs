@@ -498,31 +498,31 @@ namespace Pelralix.TradeTiger.Order
             {
                 // The list is rebuilt on each call, starting with the shared risk positions and
                 // then adding the per-exchange values filtered by product.
-                this.hj.Clear();
-                foreach (RiskData obj in IgniteSession.Instance.IgniteRiskPosition)
+                this.riskDataList.Clear();
+                foreach (RiskData obj in IgniteUtility.Reference.IgniteRiskPosition)
                 {
-                    this.hj.Add(obj);
+                    this.riskDataList.Add(obj);
                 }
 
-                if (IgniteSession.Instance.DicIgniteValues.Count > 0)
+                if (IgniteUtility.Reference.DicIgniteValues.Count > 0)
                 {
                     switch (this.cmbExchange.SelectedValue.ToString())
                     {
                         case Exchanges.BSE:
                         case Exchanges.BSE_CLill:
-                            if (IgniteSession.Instance.DicIgniteValues.ContainsKey("BSE") && IgniteSession.Instance.DicIgniteValues["BSE"].Count > 0)
+                            if (IgniteUtility.Reference.DicIgniteValues.ContainsKey("BSE") && IgniteUtility.Reference.DicIgniteValues["BSE"].Count > 0)
                             {
                                 // BSE adds MIS, MTF and CO products; NSE, MCX and currency add
                                 // only NRML.
-                                this.hj.AddRange(IgniteSession.Instance.DicIgniteValues["BSE"].Where(item => item.Product == "MIS" || item.Product == "MTF" || item.Product == ProductType.CO));
+                                this.riskDataList.AddRange(IgniteUtility.Reference.DicIgniteValues["BSE"].Where(item => item.Product == "MIS" || item.Product == "MTF" || item.Product == ProductType.CO));
                             }
 
                             break;
                         case Exchanges.NSE_CLill:
                         case Exchanges.NSE:
-                            if (IgniteSession.Instance.DicIgniteValues.ContainsKey("NSE") && IgniteSession.Instance.DicIgniteValues["NSE"].Count > 0)
+                            if (IgniteUtility.Reference.DicIgniteValues.ContainsKey("NSE") && IgniteUtility.Reference.DicIgniteValues["NSE"].Count > 0)
                             {
-                                this.hj.AddRange(IgniteSession.Instance.DicIgniteValues["NSE"].Where(item => item.Product == ProductType.NRML));
+                                this.riskDataList.AddRange(IgniteUtility.Reference.DicIgniteValues["NSE"].Where(item => item.Product == ProductType.NRML));
                             }
 
                             break;
@@ -530,20 +530,20 @@ namespace Pelralix.TradeTiger.Order
                         case Exchanges.MCX_FO:
                         case Exchanges.MCX_SX_CLill:
                         case Exchanges.MCX_SX:
-                            if (IgniteSession.Instance.DicIgniteValues.ContainsKey("MCX") && IgniteSession.Instance.DicIgniteValues["MCX"].Count > 0)
+                            if (IgniteUtility.Reference.DicIgniteValues.ContainsKey("MCX") && IgniteUtility.Reference.DicIgniteValues["MCX"].Count > 0)
                             {
-                                this.hj.AddRange(IgniteSession.Instance.DicIgniteValues["MCX"].Where(item => item.Product == ProductType.NRML));
+                                this.riskDataList.AddRange(IgniteUtility.Reference.DicIgniteValues["MCX"].Where(item => item.Product == ProductType.NRML));
                             }
 
                             break;
                         case Exchanges.NCDS_FO:
                         case Exchanges.NCDS_SX_CLill:
                         case Exchanges.NCDS_SX:
-                            if (IgniteSession.Instance.DicIgniteValues.ContainsKey(Constants.NCDS_FO))
+                            if (IgniteUtility.Reference.DicIgniteValues.ContainsKey(Constants.NCDS_FO))
                             {
-                                if (IgniteSession.Instance.DicIgniteValues[Constants.NCDS_FO].Count > 0)
+                                if (IgniteUtility.Reference.DicIgniteValues[Constants.NCDS_FO].Count > 0)
                                 {
-                                    this.hj.AddRange(IgniteSession.Instance.DicIgniteValues[Constants.NCDS_FO].Where(item => item.Product == ProductType.NRML));
+                                    this.riskDataList.AddRange(IgniteUtility.Reference.DicIgniteValues[Constants.NCDS_FO].Where(item => item.Product == ProductType.NRML));
                                 }
                             }
 
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.Order
                 // exists; others are added only when they have no risk ID.
                 if (this.gw.OrderType != Constants.OrderType.New)
                 {
-                    foreach (RiskData risk in this.hj)
+                    foreach (RiskData risk in this.riskDataList)
                     {
                         if (risk != null)
                         {
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     // For a new order only positions of the order's own product are listed, each
                     // inserted at the top.
-                    foreach (RiskData risk in this.hj)
+                    foreach (RiskData risk in this.riskDataList)
                     {
                         if (risk != null)
                         {
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     // A CO product with shared risk positions always selects the first entry;
                     // otherwise the entry flagged as selected wins, falling back to the first.
-                    if (this.gw.ProductType.Contains(ProductType.CO) && IgniteSession.Instance.IgniteRiskPosition.Count > 0)
+                    if (this.gw.ProductType.Contains(ProductType.CO) && IgniteUtility.Reference.IgniteRiskPosition.Count > 0)
                     {
                         this.it.SelectedIndex = 0;
                     }
