@@ -430,17 +430,17 @@ namespace Pelralix.TradeTiger.Order
                             this.jl.SelectedIndex = 1;
                         }
 
-                        if (this.ih != null)
+                        if (this.OnToolWindowSize != null)
                         {
-                            this.ih(this, this.ka.Text, 4, 100);
+                            this.OnToolWindowSize(this, this.ka.Text, 4, 100);
                         }
 
                         break;
                     case NewOrderStatus.SLOPEN:
                     case NewOrderStatus.SLPENDING:
-                        if (this.ih != null)
+                        if (this.OnToolWindowSize != null)
                         {
-                            this.ih(this, this.ka.Text, 4, 100);
+                            this.OnToolWindowSize(this, this.ka.Text, 4, 100);
                         }
 
                         break;

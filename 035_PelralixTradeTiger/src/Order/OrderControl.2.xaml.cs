@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 chkSellOption.IsEnabled = false;
                             }
-                            else if (_OrderInfo.Type == Constants.OrderType.Normal)
+                            else if (_orderInfo.OrderType == Constants.OrderType.Normal)
                             {
                                 chkSellOption.IsEnabled = true;
                             }
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Normal orders clear through the limit-order reset. All other order types use the
                 // general control reset.
-                if (_OrderInfo.Type == Constants.OrderType.Normal)
+                if (_orderInfo.OrderType == Constants.OrderType.Normal)
                 {
                     clearLimitOrder();
                 }
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger.Order
                 UpdateErrorMsg(nmbPrice.Text, nmbPrice);
                 if (e.Key != Key.Tab)
                 {
-                    switch (_OrderInfo.Status)
+                    switch (_orderInfo.Status)
                     {
                         //Queued and requested for simply modification.
                         case Constants.NewOrderStatus.Queued:
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger.Order
                             // For queued or requested orders, NSE orders only recheck the
                             // disclosed quantity. Other exchanges run the full control validation
                             // first. Tab is excluded so that moving focus does not revalidate.
-                            if (!string.IsNullOrEmpty(_OrderInfo.Exchange) && _OrderInfo.Exchange == Constants.NSEExchangeCode)
+                            if (!string.IsNullOrEmpty(_orderInfo.Exchange) && _orderInfo.Exchange == Constants.NSEExchangeCode)
                             {
                                 DiscQtyErrorValidation();
                             }

@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                NevException(this, Strings.AllMethods + Strings.Methodlevel + "UpdateClientList " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
+                RaiseOnLogger(this, Strings.AllMethods + Strings.Methodlevel + "UpdateClientList " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
             }
         }
         /// <summary>
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                NevException(this, Strings.AllMethods + Strings.Methodlevel + "UpdateClientList " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
+                RaiseOnLogger(this, Strings.AllMethods + Strings.Methodlevel + "UpdateClientList " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
             }
         }
         internal void UpdateLTP(Tick e)
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                NevException(this, Strings.AllMethods + Strings.Methodlevel + "UpdateLTP " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
+                RaiseOnLogger(this, Strings.AllMethods + Strings.Methodlevel + "UpdateLTP " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                NevException(this, exc.ToString());
+                RaiseOnLogger(this, exc.ToString());
             }
         }
 
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                NevException(this, Strings.Methodlevel + "SetCurrentLotSize" + Strings.message + exc.Message + exc.StackTrace);
+                RaiseOnLogger(this, Strings.Methodlevel + "SetCurrentLotSize" + Strings.message + exc.Message + exc.StackTrace);
             }
             return;
         }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exc)
             {
-                NevException(this, exc.ToString());
+                RaiseOnLogger(this, exc.ToString());
             }
         }
         /// <summary>
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.Order
             } 
             catch (Exception exc)
             {
-                NevException(this, Strings.AllMethods + Strings.Methodlevel + "ProcessQuantityShortcuts " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
+                RaiseOnLogger(this, Strings.AllMethods + Strings.Methodlevel + "ProcessQuantityShortcuts " + Strings.ExceptionFacedWhileExecuting + exc.Message + Strings.LogString + exc.StackTrace);
             
             }
           

@@ -96,14 +96,14 @@ namespace Pelralix.TradeTiger.Order
                         if (!ASDB.A(STEB.A(ja)))
                         {
                             // Unlike the other branches, the currency lookup result is kept in the
-                            // field hz, so a later failed lookup leaves it null for any code that
-                            // reads hz afterwards.
-                            hz = (CurrencyScripMaster)FYDB.A(HODB.A(2288), XYDB.A(HODB.A(2288), STEB.A(ja)));
-                            if (hz != null)
+                            // field currencyScripMaster, so a later failed lookup leaves it null for any code that
+                            // reads currencyScripMaster afterwards.
+                            currencyScripMaster = (CurrencyScripMaster)FYDB.A(HODB.A(2288), XYDB.A(HODB.A(2288), STEB.A(ja)));
+                            if (currencyScripMaster != null)
                             {
                                 // Currency prices use a factor of 10000m, a hundred times the
                                 // commodity factor.
-                                XXEB.A(jj, SDEB.A(NQDB.A(UVEB.A(hz)), 10000m));
+                                XXEB.A(jj, SDEB.A(NQDB.A(UVEB.A(currencyScripMaster)), 10000m));
                             }
                         }
                     }
@@ -111,10 +111,10 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (!ASDB.A(STEB.A(ja)))
                         {
-                            hz = (CurrencyScripMaster)FYDB.A(HODB.A(1679), XYDB.A(HODB.A(1679), STEB.A(ja)));
-                            if (hz != null)
+                            currencyScripMaster = (CurrencyScripMaster)FYDB.A(HODB.A(1679), XYDB.A(HODB.A(1679), STEB.A(ja)));
+                            if (currencyScripMaster != null)
                             {
-                                XXEB.A(jj, SDEB.A(NQDB.A(UVEB.A(hz)), 10000m));
+                                XXEB.A(jj, SDEB.A(NQDB.A(UVEB.A(currencyScripMaster)), 10000m));
                             }
                         }
                     }

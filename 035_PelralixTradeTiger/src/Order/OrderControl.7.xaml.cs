@@ -448,9 +448,9 @@ namespace Pelralix.TradeTiger.Order
                                     }
                                     // The handler is told only when the square-off flag is exactly
                                     // 1 and a handler is attached.
-                                    if (gw.ResearchSquareOffFlag == 1 && ii != null)
+                                    if (gw.ResearchSquareOffFlag == 1 && OnResearchSqrOff != null)
                                     {
-                                        ii(gw.Symbol.ToUpper(), gw.ScripCode.ToUpper(), gw.ExchangeCode.ToUpper(), gw.ParentOrder);
+                                        OnResearchSqrOff(gw.Symbol.ToUpper(), gw.ScripCode.ToUpper(), gw.ExchangeCode.ToUpper(), gw.ParentOrder);
                                     }
                                 }
                             }
