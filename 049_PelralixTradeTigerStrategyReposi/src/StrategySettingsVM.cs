@@ -339,18 +339,18 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                             IEnumerable<CashScripMaster> BCScripMst = from bc in MarketData.BCScripmaster.Values.Where
                                                                         ((s) => s.ScripCode.Contains(AtIndex.ScripCode))
-                                                                      orderby bc.Name select bc;
+                                                                      orderby bc.ScripName select bc;
                             foreach (CashScripMaster CashSM in BCScripMst)
                             {
                                 // UniqueScrips holds at most one Scrip per case-insensitive name
                                 // and ExecId. An Index that needs an existing scrip gets the
                                 // shared object, not a new one.
-                                Scrip isScripavb = StratGroups.UniqueScrips.FirstOrDefault(ss => ss.ScripName.ToUpper() == CashSM.Name.ToUpper() && ss.ExecId == ExecId);
+                                Scrip isScripavb = StratGroups.UniqueScrips.FirstOrDefault(ss => ss.ScripName.ToUpper() == CashSM.ScripName.ToUpper() && ss.ExecId == ExecId);
 
                                 if (isScripavb == null)
                                 {
                                     Scrip sScripName = new Scrip();
-                                    sScripName.ScripName = CashSM.Name;
+                                    sScripName.ScripName = CashSM.ScripName;
                                     sScripName.ExecId = ExecId;
                                     isScripavb = sScripName;
                                     StratGroups.UniqueScrips.Add(isScripavb);
@@ -368,17 +368,17 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                             NCScripMst = from nc in MarketData.NCScripmaster.Values.Where
                                              ((s) => s.ScripCode.Contains(AtIndex.ScripCode))
-                                         orderby nc.Name select nc;
+                                         orderby nc.ScripName select nc;
 
 
                             foreach (CashScripMaster CashSM in NCScripMst)
                             {
-                                Scrip isScripavb = StratGroups.UniqueScrips.FirstOrDefault(ss => ss.ScripName.ToUpper() == CashSM.Name.ToUpper() && ss.ExecId == ExecId);
+                                Scrip isScripavb = StratGroups.UniqueScrips.FirstOrDefault(ss => ss.ScripName.ToUpper() == CashSM.ScripName.ToUpper() && ss.ExecId == ExecId);
 
                                 if (isScripavb == null)
                                 {
                                     Scrip sScripName = new Scrip();
-                                    sScripName.ScripName = CashSM.Name;
+                                    sScripName.ScripName = CashSM.ScripName;
                                     sScripName.ExecId = ExecId;
                                     isScripavb = sScripName;
                                     StratGroups.UniqueScrips.Add(isScripavb);

@@ -119,9 +119,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // The one-leg map is checked first and the two-leg map is used only if the one-leg
                 // map lacks the key. If the key is in neither map, the indexer throws
                 // KeyNotFoundException, the catch below handles it, and no info line is written.
-                Int32 intSheruID = dicTTSheruIdvsSheruID1Leg.ContainsKey(objTrade.strTTSheruOrderID)
-                    ? dicTTSheruIdvsSheruID1Leg[objTrade.strTTSheruOrderID]
-                    : dicTTSheruIDvsSheruID2L[objTrade.strTTSheruOrderID];
+                Int32 intSheruID = dicTTSheruIdvsSheruID1Leg.ContainsKey(objTrade.TTSheruID)
+                    ? dicTTSheruIdvsSheruID1Leg[objTrade.TTSheruID]
+                    : dicTTSheruIDvsSheruID2L[objTrade.TTSheruID];
                 // The strategy number takes two lookups: the Sheru id gives the user id, and the
                 // user id gives the strategy. A missing key at either step throws and ends up in
                 // the catch below.
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // and each value is followed by a comma.
                 strBodyBuilder.Append("StrategyID : ").Append(lngStrategyID.ToString()).Append(",")
                          .Append("OrderId : ").Append(objTrade.intOrderID).Append(",")
-                         .Append("SheruOrdID : ").Append(objTrade.strTTSheruOrderID).Append(",")
+                         .Append("SheruOrdID : ").Append(objTrade.TTSheruID).Append(",")
                          .Append("TargetOrderId : ").Append(objTrade.lngTargetOrderID).Append(",")
                          .Append("TradeQty : ").Append(objTrade.intTradeQty).Append(",")
                          .Append("BuySell : ").Append(objTrade.strBuySell).Append(",")
@@ -167,9 +167,9 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 // Same lookup order as in Log1LTTTrade: the one-leg map first, then the two-leg
                 // map. If the key is in neither, the indexer throws and nothing is logged.
-                Int32 intSheruID = dicTTSheruIdvsSheruID1Leg.ContainsKey(objOrdResp.strTTSheruOrderID)
-                    ? dicTTSheruIdvsSheruID1Leg[objOrdResp.strTTSheruOrderID]
-                    : dicTTSheruIDvsSheruID2L[objOrdResp.strTTSheruOrderID];
+                Int32 intSheruID = dicTTSheruIdvsSheruID1Leg.ContainsKey(objOrdResp.TTSheruId)
+                    ? dicTTSheruIdvsSheruID1Leg[objOrdResp.TTSheruId]
+                    : dicTTSheruIDvsSheruID2L[objOrdResp.TTSheruId];
                 // The Sheru id gives the user id, and the user id gives the strategy number. Both
                 // indexers throw on a missing key.
                 Int64 lngStrategyID = StgyProcess.StgyRef.dicUserIDvs2LStgyId[dicSheruIDvsUserID[intSheruID]];
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // the spacing differs from the other methods.
                 strBodyBuilder.Append("StrategyID : ").Append(lngStrategyID.ToString()).Append(",")
                         .Append("TTOrdID : ").Append(objOrdResp.intTTOrderID).Append(",")
-                        .Append("SheruOrdID : ").Append(objOrdResp.strTTSheruOrderID).Append(",")
+                        .Append("SheruOrdID : ").Append(objOrdResp.TTSheruId).Append(",")
                         .Append("ExchOrdID :").Append(objOrdResp.intExchOrderID).Append(",")
                         .Append("RespType : ").Append(objOrdResp.intRespType).Append(",")
                         .Append("ModifyQty : ").Append(objOrdResp.intModifyQty).Append(",")
