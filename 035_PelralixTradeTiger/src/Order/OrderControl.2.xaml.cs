@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.Order
                                 // Commodity master tick sizes are divided by 100 to get the price
                                 // step. For example, a stored tick of 5 gives an increment of
                                 // 0.05.
-                                nmbPrice.Increment = decimal.Parse(CommScrip.TickSize.ToString()) / new decimal(100);
+                                nmbPrice.Increment = decimal.Parse(CommScrip.PriceTick.ToString()) / new decimal(100);
                             }
                         }
                         break;
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 // This uses the same divide-by-100 scaling as the MCX commodity
                                 // case, taken from the NCDEX master.
-                                nmbPrice.Increment = decimal.Parse(CommScrip.TickSize.ToString()) / new decimal(100);
+                                nmbPrice.Increment = decimal.Parse(CommScrip.PriceTick.ToString()) / new decimal(100);
                             }
                         }
                         break;

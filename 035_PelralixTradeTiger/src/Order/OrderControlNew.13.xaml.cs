@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Order
 							this.ar.PriceMultiplier = Convert.ToDecimal(commScripMaster.Multiplier);
 							this.ar.LotSize = commScripMaster.LotSize;
 							this.Order.ExpiryDate = commScripMaster.ExpiryDate;
-							this.ar.TickSize = Convert.ToDecimal(commScripMaster.TickSize);
+							this.ar.TickSize = Convert.ToDecimal(commScripMaster.PriceTick);
 							this.Order.Series = this.Order.DisplaySeries = commScripMaster.Series;
 							this.Order.InstrType = commScripMaster.InstrumentType;
 							this.Order.StrikePrice = commScripMaster.StrikePrice;
