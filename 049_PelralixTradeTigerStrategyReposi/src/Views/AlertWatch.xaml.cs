@@ -382,10 +382,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                                 // filter on this tab. The segment test also passes when every
                                 // known segment is selected, so a segment not yet in the list is
                                 // still shown once the user has all segments checked.
-                                if (cmbChkStateAlert.SelectedItems.Any(obj => ((StrategyStatusMaster)obj).EnumType == strategyCall.StatusID) &&
+                                if (cmbChkStateAlert.SelectedItems.Any(obj => ((StrategyStatusMaster)obj).StatusID == strategyCall.StatusID) &&
                                     cmbChkExchangeAlert.SelectedItems.Any(obj => ((SubscribedStrategy)obj).SegmentID == strategyCall.SegmentID) &&
-                                    cmbChkClassAlert.SelectedItems.Any(obj => ((Asset)obj).EnumType == GeneralMethods.Reference.GetAssetID(strategyCall.Exchange, strategyCall.SegmentCode)) &&
-                                    cmbChkSrategyAlert.SelectedItems.Any(obj => (obj as TradeMaster).EnumType == strategyCall.ProductTick) &&
+                                    cmbChkClassAlert.SelectedItems.Any(obj => ((Asset)obj).AssetID == GeneralMethods.Reference.GetAssetID(strategyCall.Exchange, strategyCall.SegmentCode)) &&
+                                    cmbChkSrategyAlert.SelectedItems.Any(obj => (obj as TradeMaster).TradeID == strategyCall.ProductTick) &&
                                     (cmbChkSegmentAlert.SelectedItems.Contains(strategyCall.SegmentCode) || cmbChkSegmentAlert.SelectedItems.Count == _MasActedSegments.Count))
                                 {
                                     _ActedStrategyCallsClass.Add(strategyCall);
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
                             foreach (StrategyStatusMaster StrategyStatusMasterObj in cmbChkStateAlert.SelectedItems)
                             {
-                                if (StrategyStatusMasterObj.EnumType == strategyCall.StatusID)
+                                if (StrategyStatusMasterObj.StatusID == strategyCall.StatusID)
                                 {
                                     IsExistsInMasterFilter = true;
                                     break;
@@ -477,10 +477,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         // Same filter set as the acted grid. It also requires the originator to be
                         // "DESK" or "BRANCH" with the matching ATC setting on; any other
                         // originator code is never added.
-                        if (CMBStrategyStatus.SelectedItems.Any(obj => ((StrategyStatusMaster)obj).EnumType == strategyCall.StatusID) &&
+                        if (CMBStrategyStatus.SelectedItems.Any(obj => ((StrategyStatusMaster)obj).StatusID == strategyCall.StatusID) &&
                             cmbChkExchange.SelectedItems.Any(obj => ((SubscribedStrategy)obj).SegmentID == strategyCall.SegmentID) &&
-                            cmbChkAssetClasses.SelectedItems.Any(obj => ((Asset)obj).EnumType == GeneralMethods.Reference.GetAssetID(strategyCall.Exchange, strategyCall.SegmentCode)) &&
-                            cmbChkProducts.SelectedItems.Any(obj => (obj as TradeMaster).EnumType == strategyCall.ProductTick) &&
+                            cmbChkAssetClasses.SelectedItems.Any(obj => ((Asset)obj).AssetID == GeneralMethods.Reference.GetAssetID(strategyCall.Exchange, strategyCall.SegmentCode)) &&
+                            cmbChkProducts.SelectedItems.Any(obj => (obj as TradeMaster).TradeID == strategyCall.ProductTick) &&
                             (cmbChkSegment.SelectedItems.Contains(strategyCall.SegmentCode) || cmbChkSegment.SelectedItems.Count == _MasExchanges.Count) &&
                             ((GeneralMethods.Reference.ATCSettings.ShowDeskCalls && strategyCall.OrginatorCode == "DESK") || (GeneralMethods.Reference.ATCSettings.ShowBranchCalls && strategyCall.OrginatorCode == "BRANCH")))
                         {
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
                     foreach (StrategyStatusMaster StrategyStatusMasterObj in CMBStrategyStatus.SelectedItems)
                     {
-                        if (StrategyStatusMasterObj.EnumType == strategyCall.StatusID)
+                        if (StrategyStatusMasterObj.StatusID == strategyCall.StatusID)
                         {
                             IsExistsInMasterFilter = true;
                             break;
@@ -635,10 +635,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     IEnumerable<StrategyCall> _TempStratCalls = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetStrategyData(ProductID));
                     SubscribedCallsCount = _TempStratCalls.Count();
 
-                    IEnumerable<int> Status = CMBStrategyStatus.SelectedItems.Select(obj => (obj as StrategyStatusMaster).EnumType);
+                    IEnumerable<int> Status = CMBStrategyStatus.SelectedItems.Select(obj => (obj as StrategyStatusMaster).StatusID);
                     IEnumerable<int> Segments = cmbChkExchange.SelectedItems.Select(obj => (obj as SubscribedStrategy).SegmentID);
-                    IEnumerable<int> Assets = cmbChkAssetClasses.SelectedItems.Select(obj => (obj as Asset).EnumType);
-                    IEnumerable<int> Products = cmbChkProducts.SelectedItems.Select(obj => (obj as TradeMaster).EnumType);
+                    IEnumerable<int> Assets = cmbChkAssetClasses.SelectedItems.Select(obj => (obj as Asset).AssetID);
+                    IEnumerable<int> Products = cmbChkProducts.SelectedItems.Select(obj => (obj as TradeMaster).TradeID);
 
                     List<StrategyCall> filtered = _TempStratCalls.Where(cs => (CMBStrategyStatus.SelectedItems.Count == 0 || Status.Contains(cs.StatusID))
                         && (cmbChkExchange.SelectedItems.Count == 0 || Segments.Contains(cs.SegmentID))
@@ -655,10 +655,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 {
                     IEnumerable<StrategyCall> _TempStratCalls = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetActedStrategyCalls(ProductID));
 
-                    IEnumerable<int> Status = cmbChkStateAlert.SelectedItems.Select(obj => (obj as StrategyStatusMaster).EnumType);
+                    IEnumerable<int> Status = cmbChkStateAlert.SelectedItems.Select(obj => (obj as StrategyStatusMaster).StatusID);
                     IEnumerable<int> Segments = cmbChkExchangeAlert.SelectedItems.Select(obj => (obj as SubscribedStrategy).SegmentID);
-                    IEnumerable<int> Assets = cmbChkClassAlert.SelectedItems.Select(obj => (obj as Asset).EnumType);
-                    IEnumerable<int> Products = cmbChkSrategyAlert.SelectedItems.Select(obj => (obj as TradeMaster).EnumType);
+                    IEnumerable<int> Assets = cmbChkClassAlert.SelectedItems.Select(obj => (obj as Asset).AssetID);
+                    IEnumerable<int> Products = cmbChkSrategyAlert.SelectedItems.Select(obj => (obj as TradeMaster).TradeID);
 
                     List<StrategyCall> filtered = _TempStratCalls.Where(cs => (cmbChkStateAlert.SelectedItems.Count == 0 || Status.Contains(cs.StatusID))
                         && (cmbChkExchangeAlert.SelectedItems.Count == 0 || Segments.Contains(cs.SegmentID))
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 IEnumerable<StrategyCall> _TempStrategyCalls = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetStrategyData(ProductID));
                 // This initial load skips the exchange and segment filters, which are all selected
                 // just before, so checking them would change nothing.
-                _AlertWatchCallsClass = new ObservableCollection<StrategyCall>(_TempStrategyCalls.Where(call => CMBStrategyStatus.SelectedItems.Any(obj => ((StrategyStatusMaster)obj).EnumType == call.StatusID) && cmbChkAssetClasses.SelectedItems.Any(obj => ((Asset)obj).EnumType == GeneralMethods.Reference.GetAssetID(call.Exchange, call.SegmentCode)) && cmbChkProducts.SelectedItems.Any(obj => (obj as TradeMaster).EnumType == call.ProductTick) && ((GeneralMethods.Reference.ATCSettings.ShowDeskCalls && call.OrginatorCode == "DESK") || (GeneralMethods.Reference.ATCSettings.ShowBranchCalls && call.OrginatorCode == "BRANCH"))).ToList());
+                _AlertWatchCallsClass = new ObservableCollection<StrategyCall>(_TempStrategyCalls.Where(call => CMBStrategyStatus.SelectedItems.Any(obj => ((StrategyStatusMaster)obj).StatusID == call.StatusID) && cmbChkAssetClasses.SelectedItems.Any(obj => ((Asset)obj).AssetID == GeneralMethods.Reference.GetAssetID(call.Exchange, call.SegmentCode)) && cmbChkProducts.SelectedItems.Any(obj => (obj as TradeMaster).TradeID == call.ProductTick) && ((GeneralMethods.Reference.ATCSettings.ShowDeskCalls && call.OrginatorCode == "DESK") || (GeneralMethods.Reference.ATCSettings.ShowBranchCalls && call.OrginatorCode == "BRANCH"))).ToList());
                 SubscribedCallsCount = _AlertWatchCallsClass.Count;
                 gcAlertWatch.ItemsSource = _AlertWatchCallsClass;
                 _ActedStrategyCallsClass = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetActedStrategyCalls(ProductID));
