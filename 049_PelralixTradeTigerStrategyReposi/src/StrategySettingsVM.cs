@@ -63,10 +63,10 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 if (strategyGrp == null)
                     return null;
 
-                if (strategyGrp.SelectedItems == null)
+                if (strategyGrp.SelectedStrategy == null)
                     return null;
 
-                return strategyGrp.SelectedItems.Items;
+                return strategyGrp.SelectedStrategy.Items;
             }
         }
 
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             if (strategyGrp == null)
                 return;
 
-            if (strategyGrp.SelectedItems == null)
+            if (strategyGrp.SelectedStrategy == null)
                 return;
 
             try
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         Strategy selectStratgy = itms as Strategy;
 
                         // Reference comparison skips the strategy whose picks are being copied.
-                        if (selectStratgy == strategyGrp.SelectedItems)
+                        if (selectStratgy == strategyGrp.SelectedStrategy)
                             continue;
 
                         // Target scrips are paired with the source's selected scrips by
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         // only set to selected; picks the target already had are left as they are.
                         var collec = selectStratgy.UniqueScrips.Join
                                         (
-                                             strategyGrp.SelectedItems.UniqueScrips.Where(ss => ss.isSelected == true),
+                                             strategyGrp.SelectedStrategy.UniqueScrips.Where(ss => ss.isSelected == true),
                                              aa => aa.ScripName.ToUpper(),
                                              bb => bb.ScripName.ToUpper(),
                                              (aa, bb) => new { aa, bb }
