@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Buy,AdvOrderType.TrailingSlOrder, false);
+                    IOrder order = GetOrder(BuySellType.Buy,AdvOrderType.TrailingSlOrder, false);
                     if (order == null)
                         return;
                     ConfirmOrder(order);
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                // Order shortcuts act on one row only. With no row selected, GetOrderObject
+                // Order shortcuts act on one row only. With no row selected, GetOrder
                 // decides and may return null, which aborts the order.
                 if (dgrScanResult.SelectedItems.Count > 1)
                 {
@@ -98,10 +98,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // Only the new order control path places an order here.
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(buySell,advOrderType,isIgnite);
+                    IOrder order = GetOrder(buySell,advOrderType,isIgnite);
                     if (order == null)
                         return;
-                    // Product type and the Sam flag are set after GetOrderObject, so they override
+                    // Product type and the Sam flag are set after GetOrder, so they override
                     // whatever the order object was built with.
                     order.ProductType = pType;
                     order.IsSamOrder = isSam;
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, false);
+                    IOrder order = GetOrder(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, false);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Sell,AdvOrderType.SimpleAdvOrder, false);
+                    IOrder order = GetOrder(BuySellType.Sell,AdvOrderType.SimpleAdvOrder, false);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, true);
+                    IOrder order = GetOrder(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, true);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Sell,AdvOrderType.SimpleAdvOrder,true);
+                    IOrder order = GetOrder(BuySellType.Sell,AdvOrderType.SimpleAdvOrder,true);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;

@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     res.Clear();
                     // An empty or null result is treated as no matches, and only the working lists
                     // are cleared. The bound list is still replaced afterwards, with whatever
-                    // lstMarketWatchItem holds at that point.
+                    // lstMarketWatchItems holds at that point.
                     strResult = ScanResultParser.ScanResult(scanData, 1, lstInstrumentlength);
                     if (string.IsNullOrEmpty(strResult))
                     {
@@ -117,34 +117,34 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         stringsDic.Clear();
                         // Entries are trimmed and de-duplicated before building items, so repeated
                         // codes produce a single market watch item.
-                        lstMarketWatchItem = ScannerHelper.FormMarketWatchItems(list.Select(item => item.Trim()).Distinct().ToList());
+                        lstMarketWatchItems = ScannerHelper.FormMarketWatchItems(list.Select(item => item.Trim()).Distinct().ToList());
                         // The codes that produced no item are looked up by reading the CSV file,
                         // and the items built from them are appended. This keeps the list from
                         // silently losing codes that are missing from the cache.
-                        List<string> diff = ScannerHelper.GetListDifference(list, lstMarketWatchItem);
+                        List<string> diff = ScannerHelper.GetListDifference(list, lstMarketWatchItems);
 
                         if (diff.Count > 0)
                         {
                             ScannerHelper.ReadCSVFile(diff);
-                            lstMarketWatchItem.AddRange(ScannerHelper.FormMarketWatchItems(diff));
+                            lstMarketWatchItems.AddRange(ScannerHelper.FormMarketWatchItems(diff));
                         }
                         this.lstSymbol.Clear();
                         this.lstInstrumentlength.Clear();
                         this.lstCol.Clear();
 
-                        ScannerHelper.SetInCacheList(lstMarketWatchItem);
+                        ScannerHelper.SetInCacheList(lstMarketWatchItems);
                         // The total is the number of comma-separated values in the first column
                         // group, or "-" when there are no groups.
                         string strTotalmatches = lstCol.Count() > 0 ? Constants.strTotal + lstCol[0].Split(Constants.chrComma).Length.ToString() : "-";
                         // The header is queued at ContextIdle so it updates after the current
                         // layout work. It casts Parent to IGN_TabItem, so this control must be
                         // hosted in one.
-                        Dispatcher.Invoke(delegate { this.InvoiceDisplay.Content = ((IGN_TabItem)this.Parent).DisplayName + " - (" + lstMarketWatchItem.Count + "/" + strTotalmatches + ")"; }, DispatcherPriority.ContextIdle);
+                        Dispatcher.Invoke(delegate { this.InvoiceDisplay.Content = ((IGN_TabItem)this.Parent).DisplayName + " - (" + lstMarketWatchItems.Count + "/" + strTotalmatches + ")"; }, DispatcherPriority.ContextIdle);
 
                     }
                     // The bound collection is replaced in place rather than reassigned, and the
                     // list's ItemsSource is then pointed back at it.
-                    this.listBind.ReplaceAll<long>(lstMarketWatchItem);
+                    this.listBind.ReplaceAll<long>(lstMarketWatchItems);
                     listScan.ItemsSource = this.listBind;
                 }));
             }
