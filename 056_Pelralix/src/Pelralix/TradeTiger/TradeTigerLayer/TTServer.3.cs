@@ -358,14 +358,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         try
                         {
                             GraphResponseDataItem dataItem = new GraphResponseDataItem();
-                            dataItem.SetOpen(APIUtility.FormatDecimal(graphItem.GetOpen().ToString(), decimals));
-                            dataItem.SetHigh(APIUtility.FormatDecimal(graphItem.GetHigh().ToString(), decimals));
-                            dataItem.SetTime(graphItem.GetTime());
-                            dataItem.SetLow(APIUtility.FormatDecimal(graphItem.GetLow().ToString(), decimals));
-                            dataItem.SetClose(APIUtility.FormatDecimal(graphItem.GetClose().ToString(), decimals));
-                            dataItem.SetAveragePrice(APIUtility.FormatDecimal(graphItem.GetAveragePrice().ToString(), decimals));
+                            dataItem.SetOpen(APIUtility.FormatDecimal(graphItem.Open.ToString(), decimals));
+                            dataItem.SetHigh(APIUtility.FormatDecimal(graphItem.High.ToString(), decimals));
+                            dataItem.SetTime(graphItem.Time);
+                            dataItem.SetLow(APIUtility.FormatDecimal(graphItem.Low.ToString(), decimals));
+                            dataItem.SetClose(APIUtility.FormatDecimal(graphItem.Close.ToString(), decimals));
+                            dataItem.SetAveragePrice(APIUtility.FormatDecimal(graphItem.AvgPrice.ToString(), decimals));
                             dataItem.SetTradeCount((int)graphItem.GetTradeCount());
-                            dataItem.SetDate(graphItem.GetDate());
+                            dataItem.SetDate(graphItem.Date);
                             // Volume goes through Int16.Parse, so a volume above 32767 throws and
                             // that bar is skipped by the catch below.
                             dataItem.SetVolume(Int16.Parse(graphItem.GetVolume().ToString()));
