@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 // Order shortcuts act on one row only. With no row selected, GetOrder
                 // decides and may return null, which aborts the order.
-                if (dgrScanResult.SelectedItems.Count > 1)
+                if (lvScrips.SelectedItems.Count > 1)
                 {
                     var messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please select single row cannot proceed with multiple row selection.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         private void mnuOptionChain_Click(object sender, RoutedEventArgs e)
         {
             optionChainInfo = new OptionChainInfo();
-            MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+            MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
 
             optionChainInfo.Exchange = scanItem.Exchange;
             optionChainInfo.Symbol = scanItem.Symbol;
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             try
             {
                 // A heat map needs at least one row, while order shortcuts refuse more than one.
-                if (dgrScanResult.SelectedItems.Count == 0)
+                if (lvScrips.SelectedItems.Count == 0)
                 {
                     var messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please select atleast one row to view heatmap.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
@@ -448,11 +448,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // must have a selected item.
                 var symbolName = cmbScreenerName.SelectedItem.ToString();
                 var indexOf = 0;
-                while (indexOf < this.dgrScanResult.SelectedItems.Count)
+                while (indexOf < this.lvScrips.SelectedItems.Count)
                 {
-                    var exchangeType = ((MarketWatchItem)dgrScanResult.SelectedItems[indexOf]).ExchangeType;
-                    var exchange = ((MarketWatchItem)dgrScanResult.SelectedItems[indexOf]).Exchange;
-                    var symbol = ((MarketWatchItem)dgrScanResult.SelectedItems[indexOf]).Symbol;
+                    var exchangeType = ((MarketWatchItem)lvScrips.SelectedItems[indexOf]).ExchangeType;
+                    var exchange = ((MarketWatchItem)lvScrips.SelectedItems[indexOf]).Exchange;
+                    var symbol = ((MarketWatchItem)lvScrips.SelectedItems[indexOf]).Symbol;
                     // Only exchange type, exchange and symbol are copied into fresh items, so the
                     // heat map receives no prices or other row state.
                     lstSbwGraph.Add(new MarketWatchItem { ExchangeType = exchangeType, Exchange = exchange, Symbol = symbol });
@@ -481,9 +481,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // This starting symbol reads the first bound item, so listBind must hold at least
                 // one row before this menu is used.
                 string symbol = this.listBind[0].Symbol;
-                if (this.dgrScanResult.SelectedItem != null)
+                if (this.lvScrips.SelectedItem != null)
                 {
-                    MarketWatchItem selectedItem = ((Pelralix.TradeTiger.Global.MarketWatchItem)this.dgrScanResult.SelectedItem);
+                    MarketWatchItem selectedItem = ((Pelralix.TradeTiger.Global.MarketWatchItem)this.lvScrips.SelectedItem);
                     symbol = selectedItem.Symbol;
                 }
                 // The enum is parsed from the interval combo's display text, so combo item text
@@ -526,9 +526,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         break;
                 }
                 List<MarketWatchItem> selectedItems = new List<MarketWatchItem>();
-                if (this.dgrScanResult.SelectedItems.Count > 0)
+                if (this.lvScrips.SelectedItems.Count > 0)
                 {
-                    var collectionView = (System.Windows.Data.CollectionView)CollectionViewSource.GetDefaultView(this.dgrScanResult.SelectedItems);
+                    var collectionView = (System.Windows.Data.CollectionView)CollectionViewSource.GetDefaultView(this.lvScrips.SelectedItems);
                     // Sorting by Index makes the chart book follow grid order rather than the
                     // order in which rows were selected. The same sort is applied to the full list
                     // when nothing is selected.
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // The key is the symbol and interval wrapped in fixed text. For example, symbol
                 // ABC with FiveMinutes gives "GABCBlack5Minutes300".
                 GraphKey graphKey = Common.GetGraphkey("G" + symbol + "Black" + timeInterval + "300");
-                Common.CallGraph(dbChart, (MarketWatchItem)this.dgrScanResult.SelectedItem, graphKey, "AnalyzeScan", selectedItems);
+                Common.CallGraph(dbChart, (MarketWatchItem)this.lvScrips.SelectedItem, graphKey, "AnalyzeScan", selectedItems);
             }
             catch (Exception ex)
             {
