@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         try
                         {
                             list.LTP = currentTick.LastTradedPrice;
-                            list.PercentChange = currentTick.PercentChange;
+                            list.PercentChange = currentTick.PerChange;
                         }
                         catch (Exception ex)
                         {
