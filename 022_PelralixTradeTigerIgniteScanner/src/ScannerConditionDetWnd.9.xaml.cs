@@ -57,14 +57,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Buy,AdvOrderType.TrailingSlOrder, false);
+                    IOrder order = GetOrder(BuySellType.Buy,AdvOrderType.TrailingSlOrder, false);
                     if (order == null)
                         return;
                     ConfirmOrder(order);
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -88,9 +88,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                // Order shortcuts act on one row only. With no row selected, GetOrderObject
+                // Order shortcuts act on one row only. With no row selected, GetOrder
                 // decides and may return null, which aborts the order.
-                if (dgrScanResult.SelectedItems.Count > 1)
+                if (lvScrips.SelectedItems.Count > 1)
                 {
                     var messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please select single row cannot proceed with multiple row selection.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
@@ -98,10 +98,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // Only the new order control path places an order here.
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(buySell,advOrderType,isIgnite);
+                    IOrder order = GetOrder(buySell,advOrderType,isIgnite);
                     if (order == null)
                         return;
-                    // Product type and the Sam flag are set after GetOrderObject, so they override
+                    // Product type and the Sam flag are set after GetOrder, so they override
                     // whatever the order object was built with.
                     order.ProductType = pType;
                     order.IsSamOrder = isSam;
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, false);
+                    IOrder order = GetOrder(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, false);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Sell,AdvOrderType.SimpleAdvOrder, false);
+                    IOrder order = GetOrder(BuySellType.Sell,AdvOrderType.SimpleAdvOrder, false);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         private void mnuOptionChain_Click(object sender, RoutedEventArgs e)
         {
             optionChainInfo = new OptionChainInfo();
-            MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+            MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
 
             optionChainInfo.Exchange = scanItem.Exchange;
             optionChainInfo.Symbol = scanItem.Symbol;
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, true);
+                    IOrder order = GetOrder(BuySellType.Buy,AdvOrderType.SimpleAdvOrder, true);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 if (Constants.IsNewOrderControl)
                 {
-                    IOrder order = GetOrderObject(BuySellType.Sell,AdvOrderType.SimpleAdvOrder,true);
+                    IOrder order = GetOrder(BuySellType.Sell,AdvOrderType.SimpleAdvOrder,true);
                     if (order == null)
                         return;
                     order.ProductType = ProductType.Bracket;
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    MarketWatchItem scanItem = (MarketWatchItem)this.dgrScanResult.SelectedItem;
+                    MarketWatchItem scanItem = (MarketWatchItem)this.lvScrips.SelectedItem;
                     orderInfo = new OrderInfo();
                     orderInfo.Token = scanItem.Token;
                     orderInfo.ExchangeType = scanItem.ExchangeType;
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             try
             {
                 // A heat map needs at least one row, while order shortcuts refuse more than one.
-                if (dgrScanResult.SelectedItems.Count == 0)
+                if (lvScrips.SelectedItems.Count == 0)
                 {
                     var messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please select atleast one row to view heatmap.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
@@ -448,11 +448,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // must have a selected item.
                 var symbolName = cmbScreenerName.SelectedItem.ToString();
                 var indexOf = 0;
-                while (indexOf < this.dgrScanResult.SelectedItems.Count)
+                while (indexOf < this.lvScrips.SelectedItems.Count)
                 {
-                    var exchangeType = ((MarketWatchItem)dgrScanResult.SelectedItems[indexOf]).ExchangeType;
-                    var exchange = ((MarketWatchItem)dgrScanResult.SelectedItems[indexOf]).Exchange;
-                    var symbol = ((MarketWatchItem)dgrScanResult.SelectedItems[indexOf]).Symbol;
+                    var exchangeType = ((MarketWatchItem)lvScrips.SelectedItems[indexOf]).ExchangeType;
+                    var exchange = ((MarketWatchItem)lvScrips.SelectedItems[indexOf]).Exchange;
+                    var symbol = ((MarketWatchItem)lvScrips.SelectedItems[indexOf]).Symbol;
                     // Only exchange type, exchange and symbol are copied into fresh items, so the
                     // heat map receives no prices or other row state.
                     lstSbwGraph.Add(new MarketWatchItem { ExchangeType = exchangeType, Exchange = exchange, Symbol = symbol });
@@ -481,9 +481,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // This starting symbol reads the first bound item, so listBind must hold at least
                 // one row before this menu is used.
                 string symbol = this.listBind[0].Symbol;
-                if (this.dgrScanResult.SelectedItem != null)
+                if (this.lvScrips.SelectedItem != null)
                 {
-                    MarketWatchItem selectedItem = ((Pelralix.TradeTiger.Global.MarketWatchItem)this.dgrScanResult.SelectedItem);
+                    MarketWatchItem selectedItem = ((Pelralix.TradeTiger.Global.MarketWatchItem)this.lvScrips.SelectedItem);
                     symbol = selectedItem.Symbol;
                 }
                 // The enum is parsed from the interval combo's display text, so combo item text
@@ -526,9 +526,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         break;
                 }
                 List<MarketWatchItem> selectedItems = new List<MarketWatchItem>();
-                if (this.dgrScanResult.SelectedItems.Count > 0)
+                if (this.lvScrips.SelectedItems.Count > 0)
                 {
-                    var collectionView = (System.Windows.Data.CollectionView)CollectionViewSource.GetDefaultView(this.dgrScanResult.SelectedItems);
+                    var collectionView = (System.Windows.Data.CollectionView)CollectionViewSource.GetDefaultView(this.lvScrips.SelectedItems);
                     // Sorting by Index makes the chart book follow grid order rather than the
                     // order in which rows were selected. The same sort is applied to the full list
                     // when nothing is selected.
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // The key is the symbol and interval wrapped in fixed text. For example, symbol
                 // ABC with FiveMinutes gives "GABCBlack5Minutes300".
                 GraphKey graphKey = Common.GetGraphkey("G" + symbol + "Black" + timeInterval + "300");
-                Common.CallGraph(dbChart, (MarketWatchItem)this.dgrScanResult.SelectedItem, graphKey, "AnalyzeScan", selectedItems);
+                Common.CallGraph(dbChart, (MarketWatchItem)this.lvScrips.SelectedItem, graphKey, "AnalyzeScan", selectedItems);
             }
             catch (Exception ex)
             {
