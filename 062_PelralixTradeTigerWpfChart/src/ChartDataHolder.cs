@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     l_chartcontent.MaxChart = l_Max;
 
                                     /* Compare the indicator result with non- indicator and overlap indicator only */
-                                    if (l_study.StudyDisplayType == Constants.DisplayType.overlap)
+                                    if (l_study.DisplayType == Constants.DisplayType.overlap)
                                     {
                                         // Only overlap studies whose plot type is "VB" share the
                                         // candle grid's range. Other overlaps keep their own
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         IStudy l_chartEngine = this.Container.DicStudies[l_canvasinfo.SCName];
 
                         if (l_chartEngine.Study == Constants.StudyType.candleSticks ||
-                            (l_chartEngine.StudyDisplayType == Constants.DisplayType.overlap &&
+                            (l_chartEngine.DisplayType == Constants.DisplayType.overlap &&
                             l_canvasinfo.GPlotType.Equals("VB")))
                         {
                             {
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             }
                             else if (l_chartEngine.DefaultPlotType == null)
                             {
-                                if (l_chartEngine.StudyDisplayType != Constants.DisplayType.overlap)
+                                if (l_chartEngine.DisplayType != Constants.DisplayType.overlap)
                                 {
                                     l_lstMinMax.Add(l_chartcontent.MinChart);
                                     l_lstMinMax.Add(l_chartcontent.MaxChart);
@@ -538,7 +538,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             }
                             else
                             {
-                                if (l_chartEngine.StudyDisplayType == Constants.DisplayType.overlap)
+                                if (l_chartEngine.DisplayType == Constants.DisplayType.overlap)
                                 {
                                     l_lstMinMaxOL.Add(l_chartcontent.MinChart);
                                     l_lstMinMaxOL.Add(l_chartcontent.MaxChart);
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // Candles, studies without result data, and overlaps whose SCName
                             // contains Constants.vbca_name take the grid range. All others are
                             // padded by 1% of their existing container range.
-                            if (l_chartEngine.Study == Constants.StudyType.candleSticks || (l_chartEngine.DefaultPlotType == null || l_chartEngine.DefaultPlotType.ResultData.Count == 0) || (l_chartEngine.StudyDisplayType == Constants.DisplayType.overlap && l_canvasinfo.SCName.Contains(Constants.vbca_name)))
+                            if (l_chartEngine.Study == Constants.StudyType.candleSticks || (l_chartEngine.DefaultPlotType == null || l_chartEngine.DefaultPlotType.ResultData.Count == 0) || (l_chartEngine.DisplayType == Constants.DisplayType.overlap && l_canvasinfo.SCName.Contains(Constants.vbca_name)))
                             {
                                 {
                                     // The adjusted grid bounds carry over to later children in the
