@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     {
                         MarketWatchItem objMarketWatchItem = new MarketWatchItem();
                         objMarketWatchItem.Scrip = objMarketSummary.Scrip;
-                        objMarketWatchItem.exchangeCode = sExchangeCode;
+                        objMarketWatchItem.ExchangeCode = sExchangeCode;
                         lstRequests.Add(objMarketWatchItem);
                     }
                     if (aw != null)
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     foreach (DataRow drc in drcItems)
                     {
                         MarketWatchItem objMarketWatchItem = new MarketWatchItem();
-                        objMarketWatchItem.exchangeCode = exchangeCode;
+                        objMarketWatchItem.ExchangeCode = exchangeCode;
                         // Column 1 of t must hold a value convertible to an int scrip code.
                         // Otherwise the conversion throws, the catch logs it, and nothing is sent.
                         objMarketWatchItem.Scrip = Convert.ToInt32(drc[1]);

@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             {
                 if (IsBasic)
                 {
-                    if (grdBasicView.VisibleRowCount > 0 || grdBasicView.SelectedItem != null)
+                    if (grdBasicView.VisibleRowCount > 0 || grdBasicView.Grid.SelectedItem != null)
                     {
                         MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdBasicView.Grid.GetRow(0);
                         OptionChainInfo optionchaininfo = new OptionChainInfo();
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 }
                 if (IsAdvance)
                 {
-                    if (grdAdvanceView.VisibleRowCount > 0 || grdAdvanceView.SelectedItem != null)
+                    if (grdAdvanceView.VisibleRowCount > 0 || grdAdvanceView.Grid.SelectedItem != null)
                     {
                         // The advanced grid's rows are DataRowView items, so fields are read by
                         // column name and Token holds the scrip code.
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
             try
             {
-                if (grdAdvanceView.VisibleRowCount > 0 || grdAdvanceView.SelectedItem != null)
+                if (grdAdvanceView.VisibleRowCount > 0 || grdAdvanceView.Grid.SelectedItem != null)
                 {
                     MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdAdvanceView.Grid.GetRow(0);
                     co.IsEnabled = IsCreatingOptionChain(ExchangeSegment, objMarketSummaryData.Description);

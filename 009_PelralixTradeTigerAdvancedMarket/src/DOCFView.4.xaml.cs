@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     info.ExchangeCode = fe.ExchangeCode;
                 }
 
-                info.ScriptCode = fe.ScripCode;
+                info.ScripCode = fe.ScripCode;
                 info.ScripName = fe.ScripName;
                 //Sends the Option Chain Request to the DataParcel which handles further.
                 if (fr != null)
