@@ -937,7 +937,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     {
                                         lstDate.ForEach(x =>
                                         {
-                                            _tool.endTime = dateTime;
+                                            _tool.EndTime = dateTime;
                                             ((VerticalLine)_tool).timeInDtFormat = int.Parse(dateTime).CandleToDateTime();
                                             _tool.price = _chartContainer.FindPrice(dateTime, x.label, _candleData);
                                         });
