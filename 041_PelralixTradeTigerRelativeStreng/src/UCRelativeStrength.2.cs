@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     if (sectorIndexList.Any(c => c.IndexCode == SelectedSelectiveIndex))
                     {
                         mwitem.AddRange(GetScripsFromMarketWatchTable(SelectedAllIndex, scripType));
-                        List<MarketWatchItem> selectiveItems = GetScripsFromMarketWatchTable(SelectedSelectiveIndex, new string[] { SelectedExchange }).ToList();
+                        List<MarketWatchItem> selectiveItems = GetScripsFromMarketWatchTable(SelectedSelectiveIndex, new string[] { SAConstants.SelectedExchange }).ToList();
                         for (int i = 0; i < mwitem.Count; i++)
                         {
                             MarketWatchItem duplicate = selectiveItems.FirstOrDefault(m => m.ScripCode == mwitem[i].ScripCode);
