@@ -101,9 +101,9 @@ namespace Pelralix.TradeTiger.WpfChart
                                             {
                                                 ApplyPattern(item.Value.PatternLstPattern);
                                             }
-                                            if (item.Value.DictPatternList != null)
+                                            if (item.Value.DicPatternList != null)
                                             {
-                                                DicPatternList = item.Value.DictPatternList;
+                                                DicPatternList = item.Value.DicPatternList;
                                                 lstCandleStickPattern.Clear();
                                                 foreach (KeyValuePair<string, IPattern> item1 in DicPatternList)
                                                 {
