@@ -685,8 +685,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             Expiry.Add(Constants.str_Current_Month);
             Expiry.Add(Constants.str_Next_Month);
             Expiry.Add(Constants.str_Third_Month);
-            cbExpiry.ItemsSource = Expiry;
-            cbExpiry.SelectedIndex = 0;
+            cmbExpiry.ItemsSource = Expiry;
+            cmbExpiry.SelectedIndex = 0;
 
 
             // One placeholder instance is put at the head of both the NSE and BSE lists. Index 0
