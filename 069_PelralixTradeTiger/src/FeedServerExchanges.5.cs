@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
                         {
                             // After the first three, an NSE index is added hidden, and only if no
                             // booklet with the same stock name exists yet.
-                            int cbIndex = ExchangesControl.GetInstance().ocChartBooks.Count(p => (p.StockName == item.IndexInfo));
+                            int cbIndex = ExchangesControl.GetInstance().ocChartBooks.Count(p => (p.ChartBookName == item.IndexInfo));
                             if (cbIndex == 0)
                             {
                                 ExchangesControl.GetInstance().ocChartBooks.Add(new ChartBooklet(Exchange.NSECM.ToString(), MarketInformation.NIFTYIDX,
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger
                     {
                         // Duplicate check by stock name only, so an NSE booklet with the same name
                         // also blocks the BSE one.
-                        int cbIndex = ExchangesControl.GetInstance().ocChartBooks.Count(p => (p.StockName == item.IndexInfo));
+                        int cbIndex = ExchangesControl.GetInstance().ocChartBooks.Count(p => (p.ChartBookName == item.IndexInfo));
                         if (cbIndex == 0)
                         {
                             ExchangesControl.GetInstance().ocChartBooks.Add(new ChartBooklet(Exchange.BSECM.ToString(), MarketInformation.SENSEX,
@@ -265,20 +265,20 @@ namespace Pelralix.TradeTiger
                     List<ChartBooklet> removeChartBookLet = new List<ChartBooklet>();
                     if (ExchangesControl.GetInstance().ocChartBooks != null && ExchangesControl.GetInstance().ocChartBooks.Count > 0)
                     {
-                        if (ExchangesControl.GetInstance().ocChartBooks.Count(p => p.ExchangeCode == Global.Constants.DefaultExchange) > 0)
+                        if (ExchangesControl.GetInstance().ocChartBooks.Count(p => p.Exchange == Global.Constants.DefaultExchange) > 0)
                         {
                             // Iterates over a snapshot made with ToArray so that removing items
                             // from the live collection does not invalidate the enumeration.
                             foreach (var cBook in ExchangesControl.GetInstance().ocChartBooks.ToArray())
                             {
-                                if (cBook.ExchangeCode == Constants.DefaultExchange)
+                                if (cBook.Exchange == Constants.DefaultExchange)
                                 {
                                     bool remove = (ExchangesControl.GetInstance().ocChartBooks.Remove(cBook));
 
                                     // Booklets that were visible are remembered so the replacement
                                     // MCDEX booklet for the same stock name can keep its
                                     // visibility.
-                                    if (cBook.IsCBVisible)
+                                    if (cBook.IsBookVisible)
                                     {
                                         removeChartBookLet.Add(cBook);
                                     }
@@ -291,14 +291,14 @@ namespace Pelralix.TradeTiger
                     {
                         bool isVisible = false;
 
-                        if (removeChartBookLet.Count(p => p.ExchangeCode == Global.Constants.DefaultExchange &&
-                            p.StockName == mcdx) > 0)
+                        if (removeChartBookLet.Count(p => p.Exchange == Global.Constants.DefaultExchange &&
+                            p.ChartBookName == mcdx) > 0)
                             isVisible = true;
 
                         // An existing MCDEX booklet is updated in place rather than added again.
                         // Its visibility is reset, so a booklet that was visible but not among
                         // those just removed becomes hidden.
-                        ChartBooklet chartBooklet = ExchangesControl.GetInstance().ocChartBooks.FirstOrDefault(p => (p.ExchangeCode == Global.Constants.MCDEXExchange) && (p.StockName == mcdx));
+                        ChartBooklet chartBooklet = ExchangesControl.GetInstance().ocChartBooks.FirstOrDefault(p => (p.Exchange == Global.Constants.MCDEXExchange) && (p.ChartBookName == mcdx));
                         if (chartBooklet == null)
                         {
                             ExchangesControl.GetInstance().ocChartBooks.Add(new ChartBooklet(Exchange.MCDX_OPT.ToString(), MarketInformation.MCDX,
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            chartBooklet.IsCBVisible = isVisible;
+                            chartBooklet.IsBookVisible = isVisible;
                         }
                     }
 
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger
                     // whose instrument token is no longer a predefined MCDEX scrip.
                     foreach (var chartBook in ExchangesControl.GetInstance().ocChartBooks.ToArray())
                     {
-                        if (chartBook.ExchangeCode == Exchange.MCDX_OPT.ToString())
+                        if (chartBook.Exchange == Exchange.MCDX_OPT.ToString())
                         {
                             if (Constants.DicMCDEXPredefinedScrips.ContainsKey(CommonFunctions.GetInstrumentToken(chartBook.StockCode)) == false)
                             {
