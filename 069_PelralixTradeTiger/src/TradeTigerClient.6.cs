@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                 string strOptTransCode = DFTNetwork.BytesToHexString(OptionTransCode);
 
                 Pelralix.TradeTiger.Global.TTWebRequest wbReq = new Pelralix.TradeTiger.Global.TTWebRequest();
-                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToBytes(strcOptReq, true, true, true));
+                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToByte(strcOptReq, true, true, true));
                 wbReq.AppRequest = new Pelralix.TradeTiger.Global.AppRequest()
                 {
                     transCode = strOptTransCode,
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
 
                 strMWTransCode = General.TranCodeIS(ref mwTranscode);
 
-                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToBytes(mwReq, true, true, true));
+                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToByte(mwReq, true, true, true));
 
                 long reqTime = General.GetEpochTime(DateTime.Now);
                 string[] reqID = new string[] { WebServiceRequest.DftApikey, "0808", UserData.AppLoginId, "MW", reqTime.ToString() };
