@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
                     // ShowWhatsNew is nullable, so null or any value other than 1 skips the page.
                     if (showWhatsNew == 1)
                     {
-                        CommonMethods.OpenWebLink(TradeTigerClient.Reference, Links.WebLinks.WhatsNew, "", Links.WebLinks.OpenSecure);
+                        CommonMethods.OpenWebLink(TradeTigerClient.Reference, Links.WebLinks.WhatsNewLink, "", Links.WebLinks.OpenSecure);
                     }
                 }
                 if (TradeTigerClient.Reference.IsValidLogin && Constants.IsStockViewDeserializeSuccessful)
