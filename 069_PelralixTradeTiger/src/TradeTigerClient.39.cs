@@ -312,21 +312,21 @@ namespace Pelralix.TradeTiger
                 // instance would attach a second copy of each handler.
                 this.BulkOrderControl.OnRequestSend += new BulkOrderComposer.OnRequestSendHandler(BulkOrderControl_OnRequestSend);
 
-                this.BulkOrderControl.Logger += new BulkOrderComposer.OnLoggerHandler(BulkOrderControl_Logger);
+                this.BulkOrderControl.OnLogger += new BulkOrderComposer.OnLoggerHandler(BulkOrderControl_Logger);
 
-                this.BulkOrderControl.RequestMarketPrice += new BulkOrderComposer.OnRequestMarketPriceHanlder(BulkOrderControl_RequestMarketPrice);
+                this.BulkOrderControl.OnMarketPriceRequest += new BulkOrderComposer.OnRequestMarketPriceHanlder(BulkOrderControl_RequestMarketPrice);
 
-                this.BulkOrderControl.OrderConfirmationDisplay += new BulkOrderComposer.OnOrderConfirmationDisplayHanlder(ShowOrderConfirmationMessage);
+                this.BulkOrderControl.OnOrderConfirmationDisplay += new BulkOrderComposer.OnOrderConfirmationDisplayHanlder(ShowOrderConfirmationMessage);
 
-                this.BulkOrderControl.LoadScripForOrder += new BulkOrderComposer.OnLoadScripForOrderHandler(BulkOrderControl_LoadScripForOrder);
+                this.BulkOrderControl.OnLoadScripForOrder += new BulkOrderComposer.OnLoadScripForOrderHandler(BulkOrderControl_LoadScripForOrder);
 
-                this.BulkOrderControl.AddScrip += new BulkOrderComposer.OnAddScripHandler(BulkOrderControl_AddScrip);
+                this.BulkOrderControl.OnAddScripOpen += new BulkOrderComposer.OnAddScripHandler(BulkOrderControl_AddScrip);
 
                 // The client list is bound to the grid combo boxes while the handlers are being
                 // attached. By the end of this method all handlers are attached.
                 this.BulkOrderControl.InitializeDataGridComboBind(UserInfo.ClientList);
 
-                this.BulkOrderControl.MarketDepth += new BulkOrderComposer.OnMarketDepthHandler(BulkOrderControl_MarketDepth);
+                this.BulkOrderControl.OnMarketDepth += new BulkOrderComposer.OnMarketDepthHandler(BulkOrderControl_MarketDepth);
 
                 this.BulkOrderControl.OrderConformation += new BulkOrderComposer.OnOrderConformationHandler(BulkOrderControl_OrderConformation);
 
