@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger
 				{
 					IgniteOddEnhance = new OddEnhancerCalc(pType);
 					IgniteOddEnhance.OnOddEnhancerLink += OpenOddEnhancerLink;
-					IgniteOddEnhance.OnClose += OnOddEnhancerClose;
+					IgniteOddEnhance.CloseHandler += OnOddEnhancerClose;
 				}
 			}
 			catch (Exception ex)

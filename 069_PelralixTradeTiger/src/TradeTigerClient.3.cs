@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 LevelWatchVM.OpenChartFromLevelWatchHandler -= OnOpenChartFromTHLevelWatch;
-                LevelWatchPopupDistributer.OnOpenUserSetting -= OnOpenUserSettingsFromLevelWatch;
+                LevelWatchPopupDistributer.OnOpenUserSettings -= OnOpenUserSettingsFromLevelWatch;
                 LevelWatchVM.TradeHunterOrderPlaceAgrsNew -= LevelWatch_OnPlaceOrder;
                 if (tradehunterLevelWatch != null)
                 {
@@ -205,9 +205,9 @@ namespace Pelralix.TradeTiger
                 if (RohitScanner == null)
                 {
                     RohitScanner = new RohitScanner();
-                    RohitScanner.OnSetAsTopBar += new RohitScanner.OnSetAsTopBarHandler(RohitScanner_OnSetAsTopBar);
+                    RohitScanner.OnSetAsTopBarReq += new RohitScanner.OnSetAsTopBarHandler(RohitScanner_OnSetAsTopBar);
                     RohitScanner.OnOptionChain += new RohitScanner.OnOptionChainHandler(RohitScanner_OnOptionChain);
-                    RohitScanner.OnMktDepth += new RohitScanner.OnMktDepthHandler(RohitScanner_OnMktDepth);
+                    RohitScanner.OnMarketDepthOpen += new RohitScanner.OnMktDepthHandler(RohitScanner_OnMktDepth);
                     RohitScanner.OnViewGraph += new RohitScanner.OnViewGraphHandler(RohitScanner_OnViewGraph);
                     RohitScanner.OnAddAlert += new RohitScanner.OnAddAlertHandler(RohitScanner_OnAddAlert);
                     RohitScanner.OnHeatMap += new RohitScanner.OnHeatMapHandler(RohitScanner_OnHeatMap);

@@ -73,13 +73,13 @@ namespace Pelralix.TradeTiger
                 AdminReportWindow.OnAddToMarketWatch += AdminReportWindow_OnAddToMarketWatch;
                 AdminReportWindow.OnLoadScripForAdminReport += AdminReportWindow_OnLoadScripForAdminReport;
                 AdminReportWindow.OnTickReqForOrder += AdminReportWindow_OnTickReqForOrder;
-                AdminReportWindow.OnGraphRequestMarketPrice += AdminReportWindow_OnGraphRequestMarketPrice;
+                AdminReportWindow.OnGraphMarketPriceRequest += AdminReportWindow_OnGraphRequestMarketPrice;
                 AdminReportWindow.OnOrderDetailRequest += AdminReportWindow_OnOrderDetailRequest;
                 AdminReportWindow.OnBuySell += AdminReportWindow_OnBuySell;
                 AdminReportWindow.OnShtRepReq += AdminReportWindow_OnShtRepReq;
                 AdminReportWindow.OnSqaureOffAllOrder += AdminReportWindow_OnSqaureOffAllOrder;
                 AdminReportWindow.OnTransfer += AdminReportWindow_OnTransfer;
-                AdminReportWindow.OnOpenEOD += AdminReportWindow_OnOpenEOD;
+                AdminReportWindow.OnOpenEODReport += AdminReportWindow_OnOpenEOD;
                 AdminReportWindow.OnInvokeGraph += UcRelativeStrength_OnInvokeGraph;
                 AdminReportWindow.OnDetailsReport = ShowReportDetails;
                 AdminReportWindow.OnModifyCancelOrder = ModifyCancelOrder;

@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
 				cashLimitstmtRptWindow.OnLedgerReport2 += new Action<string, Global.Constants.BrowserOption, string, string>(this.OpenLedgerReport);
 				// Fund transfer uses the window's own OnFundTrasferHandler delegate type rather
 				// than an Action, so FundTransfer must keep that signature.
-				cashLimitstmtRptWindow.OnFundTrasferEvent += new CashReportWindow.OnFundTrasferHandler(this.FundTransfer);
+				cashLimitstmtRptWindow.OnFundTrasfer += new CashReportWindow.OnFundTrasferHandler(this.FundTransfer);
 				cashLimitstmtRptWindow.OnLimitMouseUp += new Action<ReportsName, string>(this.LimitMouseUp);
 				cashLimitstmtRptWindow.OnInsideRptCustChanged = new Action<ReportsName>(this.InsideRptCustChanged);
 			}
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger
 					AllCashRptWindow.OnReportOptionRequest += new Action<ReportOptions, string>(this.ReportOptionRequest);
 					AllCashRptWindow.OnNFOrderReportRequest = new Action<string>(this.NFOrderReportRequest);
 					AllCashRptWindow.OnLedgerReport2 += new Action<string, Global.Constants.BrowserOption, string, string>(this.OpenLedgerReport);
-					AllCashRptWindow.OnFundTrasferEvent += new CashReportWindow.OnFundTrasferHandler(this.FundTransfer);
+					AllCashRptWindow.OnFundTrasfer += new CashReportWindow.OnFundTrasferHandler(this.FundTransfer);
 					AllCashRptWindow.OnLimitMouseUp += new Action<ReportsName, string>(this.LimitMouseUp);
 					AllCashRptWindow.OnShowAlertMsg += new Action<string>(this.ShowAlertMsg);
 					AllCashRptWindow.OnShowInfoMsg += new Action<string>(this.ShowInfoMsg);

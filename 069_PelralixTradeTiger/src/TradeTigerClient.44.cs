@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger
 			{
 				AllIndicesWindow = new AllIndicesControl();
 				AllIndicesWindow.OnLogger += AllIndices_OnLogger;
-				AllIndicesWindow.OnAddInMarketWatchhanlder += Custom_OnAddInMarketWatchhanlder;
+				AllIndicesWindow.OnAddInMarketWatch += Custom_OnAddInMarketWatchhanlder;
 				AllIndicesWindow.OnAllIndicesSubUnSub += AllIndices_OnAllIndicesSubUnSub;
 			}
 			catch (Exception Ex)
@@ -728,7 +728,7 @@ namespace Pelralix.TradeTiger
 				MainWindow.Reference.RefreshSpanCalculator();
 				SpanCalculatorWindow.OnLoadScripForSpanCalc += SpanCalculatorWindow_OnLoadScripForSpanCalc;
 				SpanCalculatorWindow.OnReqForSpanCalc += SpanCalculatorWindow_OnReqForSpanCalc;
-				SpanCalculatorWindow.OnAddScrip += SpanCalculatorWindow_OnAddScrip;
+				SpanCalculatorWindow.OnAddScripOpen += SpanCalculatorWindow_OnAddScrip;
 			}
 			catch (Exception ex)
 			{

@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
                 // A new calculator control is created on every call, and its close handler is
                 // attached to that instance.
                 this.oOptionCalculatorControl = new OptionCalculator.OptionCalculatorControl();
-                this.oOptionCalculatorControl.CloseHandler += new OptionCalculator.OptionCalculatorControl.OnCloseHandler(OptionCalculatorControl_CloseForm);
+                this.oOptionCalculatorControl.OnClose += new OptionCalculator.OptionCalculatorControl.OnCloseHandler(OptionCalculatorControl_CloseForm);
             }
             catch (Exception e)
             {

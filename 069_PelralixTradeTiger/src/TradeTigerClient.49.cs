@@ -118,12 +118,12 @@ namespace Pelralix.TradeTiger
             if (this.ResearchCallControlWindow == null)
             {
                 this.ResearchCallControlWindow = new ResearchCallControl();
-                this.ResearchCallControlWindow.OnOpenAddScrip += new ResearchCallControl.OnOpenAddScripHandler(this.OpenTodaysCallWindow);
+                this.ResearchCallControlWindow.OnAddScrip += new ResearchCallControl.OnOpenAddScripHandler(this.OpenTodaysCallWindow);
                 this.ResearchCallControlWindow.OnMarketPriceRequest += new ResearchCallControl.OnMarketPriceRequestHandler(this.RequestResearchMarketPrice);
                 this.ResearchCallControlWindow.OnAction += new ResearchCallControl.OnActionHandler(this.StopScrips);
                 this.ResearchCallControlWindow.OnResearchWindowSize += new ResearchCallControl.OnResearchWindowSizeHandler(this.ResizeTodaysCallWindow);
                 this.ResearchCallControlWindow.OnResearchCall += new ResearchCallControl.OnResearchCallHandler(this.UpdateResearchResponse);
-                this.ResearchCallControlWindow.OnUnlock += new ResearchCallControl.OnUnlockHandler(this.UnlockTodaysCall);
+                this.ResearchCallControlWindow.OnResearchUnlock += new ResearchCallControl.OnUnlockHandler(this.UnlockTodaysCall);
                 // SetUIControl runs after every handler is attached, so anything it raises already
                 // reaches this class.
                 this.ResearchCallControlWindow.SetUIControl();
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger
             {
                 this.UCTodaysCallStatement = new UCTodaysCallsStatement();
                 this.UCTodaysCallStatement.NodeClick += new RoutedEventHandler(this.OnResearchNodeClick);
-                this.UCTodaysCallStatement.OnReport += new UCTodaysCallsStatement.OnReportHandler(this.OnStatementReport);
+                this.UCTodaysCallStatement.OnReportClick += new UCTodaysCallsStatement.OnReportHandler(this.OnStatementReport);
                 this.UCTodaysCallStatement.OnScripinMW += new UCTodaysCallsStatement.OnScripinMWHandler(this.ShowScripInMarketWatch);
                 if (this.UCTodaysCallStatement != null)
                 {

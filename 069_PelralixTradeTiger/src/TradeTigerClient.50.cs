@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger
                 CloseResearchCallWindow.OnResearchCall += new CloseResearchCall.OnResearchCallHandler(CloseResearchCall_OnResearchCall);
                 CloseResearchCallWindow.OnResearchWindowSize += new CloseResearchCall.OnResearchWindowSizeHandler(CloseResearchCall_OnResearchWindowSize);
                 CloseResearchCallWindow.OnAction += new CloseResearchCall.OnActionHandler(CloseResearchCall_OnAction);
-                CloseResearchCallWindow.OnUnlock += new CloseResearchCall.OnUnlockHandler(CloseResearchCall_OnUnlock);
+                CloseResearchCallWindow.OnResearchUnlock += new CloseResearchCall.OnUnlockHandler(CloseResearchCall_OnUnlock);
             }
         }
 
