@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger
                             {
                                 case BuySellType.Buy:
                                     {
-                                        ocm.TargetPrice = bracketOrder.Target.ToString();
+                                        ocm.TargetPrice = bracketOrder.TargetPrice.ToString();
                                         ocm.StoplossPrice = bracketOrder.StopLoss.ToString();
                                         break;
                                     }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
                                 case BuySellType.Sell:
                                     {
                                         ocm.TargetPrice = bracketOrder.StopLoss.ToString();
-                                        ocm.StoplossPrice = bracketOrder.Target.ToString();
+                                        ocm.StoplossPrice = bracketOrder.TargetPrice.ToString();
                                         break;
                                     }
                             }

@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger
 				}
 				// A price of exactly zero marks a market order; any other price, including a
 				// negative one, is labelled limit.
-				Constants.OrderPriceType orderPriceType = ((iOrder.Price == 0m) ? Constants.OrderPriceType.Market : Constants.OrderPriceType.Limit);
+				Constants.OrderPriceType orderPriceType = ((iOrder.OrderPrice == 0m) ? Constants.OrderPriceType.Market : Constants.OrderPriceType.Limit);
 				Constants.OrderTradeType orderTradeType = Constants.OrderTradeType.Delivery;
 				Constants.OrderType orderType = Constants.OrderType.Regular;
 				// The order's trade type is matched to Constants.OrderTradeType by enum name.
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
 				// Read only after ProdType, ContractNumber, StockCode and Exchange are set, since
 				// DisplayName is read back from the message.
 				iOrder.DisplayName = orderConfirmationMessage.DisplayName;
-				orderConfirmationMessage.OrderPrice = iOrder.Price.ToString();
+				orderConfirmationMessage.OrderPrice = iOrder.OrderPrice.ToString();
 				orderConfirmationMessage.OrderPriceType = orderPriceType;
 				orderConfirmationMessage.OrderTradeType = orderTradeType;
 				orderConfirmationMessage.OrderType = orderType;
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
 				orderConfirmationMessage.ScripName = iOrder.ScripName;
 				orderConfirmationMessage.Symbol = iOrder.Symbol;
 				orderConfirmationMessage.ExpiryDate = iOrder.ExpiryDate;
-				orderConfirmationMessage.DiscloseQty = iOrder.DisclosedQuantity.ToString();
+				orderConfirmationMessage.DiscloseQty = iOrder.DisclosedQty.ToString();
 				orderConfirmationMessage.BuySell = iOrder.BuySell;
 				switch (iOrder.AdvOrderType)
 				{

@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
 					order.BuySell = (actionName == "orderput" || actionName == "betaordercall" || actionName == "betaorderput") ? Global.BuySellType.Sell : Global.BuySellType.Buy;
 					order.IsModify = false;
 					order.AtMarketOrder = priceDetails.AtMarket;
-					order.Price = priceDetails.Price;
+					order.OrderPrice = priceDetails.Price;
 					order.CloseOutTime = priceDetails.CloseOutTime;
 					// The order is not sent here. It is handed to the message box together with
 					// the validity result, which handles confirmation.

@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger
                         // moves on.
                         if (trgt1New.startDate != strExistTime)
                         {
-                            if (gi.lstTools.Count(c => c.toolType == arrow.toolType) > 0)
+                            if (gi.lstTools.Count(c => c.ToolType == arrow.toolType) > 0)
                             {
                                 var index = gi.lstTools.FindIndex(delegate (ITool t) { return t.Id == arrow.Id; });
                             }
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
                         // alert.
                         if (Convert.ToInt64(trgt1New.startDate) < graphKey.StartDate || Convert.ToInt64(trgt1New.startDate) > graphKey.EndDate)
                         {
-                            if (gi.lstTools.Count(c => c.toolType == arrow.toolType) > 0)
+                            if (gi.lstTools.Count(c => c.ToolType == arrow.toolType) > 0)
                             {
                                 var index = gi.lstTools.FindIndex(delegate (ITool t) { return t.Id == arrow.Id; });
                             }
