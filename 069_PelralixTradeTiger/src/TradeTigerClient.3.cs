@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
         }
         public MentorModel IgnitwMentorMeodel
         {
-            get { return MentorModel.Instance; }
+            get { return MentorModel.Reference; }
         }
         public CustomerInformation CustomerInfo
         {

@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger
                 List<Module> lstmodule = GetModuleList();
 
                 ModuleManager.Reference.LoadModules(lstmodule);
-                foreach (ModuleParam modprm in ModuleManager.lstModuleParam)
+                foreach (ModuleParam modprm in ModuleManager.Reference.moduleParams)
                 {
                     ModuleManager.Reference.SaveModule(modprm);
                 }
@@ -580,10 +580,10 @@ namespace Pelralix.TradeTiger
                     return 0;
                 }
                 DFTResponse TblValue = JsonParser.ConverToObject<DFTResponse>(str);
-                if (TblValue.skResData == null)
+                if (TblValue.skRes == null)
                     return 0;
 
-                var data = RSAAlgorthm.Decrypt(WebServiceRequest.DftAES, TblValue.skResData);
+                var data = RSAAlgorthm.Decrypt(WebServiceRequest.DftAES, TblValue.skRes);
                 DFTWebResponse res = JsonParser.ConverToObject<DFTWebResponse>(data);
                 if (res.ResData == null || res.ResData.Length == 0)
                     return 0;
