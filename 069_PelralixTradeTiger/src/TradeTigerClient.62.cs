@@ -107,15 +107,15 @@ namespace Pelralix.TradeTiger
 								// many days with Units equal to 1. The next line then throws, and
 								// the outer catch only logs it, so the chart never loads.
 								ChartTimeFrames chartTimeFrames = ChartSettings.Reference.ocLastViewed4TimeFrames.FirstOrDefault((ChartTimeFrames lvTimeframe) => lvTimeframe.Days == days && lvTimeframe.Units == 1);
-								ocElement.ChartDataInfo.FromDate = chartTimeFrames.FromDate;
-								ocElement.ChartDataInfo.ToDate = chartTimeFrames.ToDate;
+								ocElement.ChartDataInfo.StartDate = chartTimeFrames.FromDate;
+								ocElement.ChartDataInfo.EndDate = chartTimeFrames.ToDate;
 								ocElement.GraphKey.NoofDays = chartTimeFrames.Days;
 								ocElement.GraphKey.Units = chartTimeFrames.Units;
 							}
 							else if (ResourceStrings.Get(51910).Equals(Toolbar))
 							{
-								ocElement.ChartDataInfo.FromDate = ChartSettings.Reference.ocLastViewed4TimeFrames[0].FromDate;
-								ocElement.ChartDataInfo.ToDate = ChartSettings.Reference.ocLastViewed4TimeFrames[0].ToDate;
+								ocElement.ChartDataInfo.StartDate = ChartSettings.Reference.ocLastViewed4TimeFrames[0].FromDate;
+								ocElement.ChartDataInfo.EndDate = ChartSettings.Reference.ocLastViewed4TimeFrames[0].ToDate;
 								ocElement.GraphKey.NoofDays = ChartSettings.Reference.ocLastViewed4TimeFrames[0].Days;
 								ocElement.GraphKey.Period = ChartSettings.Reference.ocLastViewed4TimeFrames[0].Period;
 								ocElement.GraphKey.Units = ChartSettings.Reference.ocLastViewed4TimeFrames[0].Units;
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger
 								long value;
 								// The same tick value goes to both the chart data and the graph
 								// key, so the two start dates agree.
-								ocElement.ChartDataInfo.FromDate = value = Constants.GetDateTicks(ocElement.GraphKey.Exchange, 30, false);
+								ocElement.ChartDataInfo.StartDate = value = Constants.GetDateTicks(ocElement.GraphKey.Exchange, 30, false);
 								graphKey.StartDate = value;
 								ocElement.GraphKey.NoofDays = 30;
 							}
@@ -150,19 +150,19 @@ namespace Pelralix.TradeTiger
 				{
 					// Historical charts always end one day back on this exchange. Days equal to -1
 					// means no lower bound, so FromDate is 0.
-					ocElement.ChartDataInfo.ToDate = Constants.GetDateTicks(exchange, 1, false);
+					ocElement.ChartDataInfo.EndDate = Constants.GetDateTicks(exchange, 1, false);
 					if (ocElement.GraphKey.NoofDays == -1)
 					{
-						ocElement.ChartDataInfo.FromDate = 0L;
+						ocElement.ChartDataInfo.StartDate = 0L;
 					}
 					else
 					{
-						ocElement.ChartDataInfo.FromDate = Constants.GetDateTicks(exchange, ocElement.GraphKey.NoofDays, false);
+						ocElement.ChartDataInfo.StartDate = Constants.GetDateTicks(exchange, ocElement.GraphKey.NoofDays, false);
 					}
 					// The key is registered only after it carries the final dates, so GetChartData
 					// is asked for exactly this range.
-					ocElement.GraphKey.StartDate = ocElement.ChartDataInfo.FromDate;
-					ocElement.GraphKey.EndDate = ocElement.ChartDataInfo.ToDate;
+					ocElement.GraphKey.StartDate = ocElement.ChartDataInfo.StartDate;
+					ocElement.GraphKey.EndDate = ocElement.ChartDataInfo.EndDate;
 					ocElement.GraphKey.NoofDays = ocElement.GraphKey.NoofDays;
 					RegisterGraphKey(ocElement.GraphKey);
 					ocElement.ChartData = ChartDataManager.Reference.GetChartData(ocElement, ocElement.GraphKey);
