@@ -507,9 +507,9 @@ namespace Pelralix.TradeTiger
             {
                 // An unknown customer code leaves every entry unchanged, but the window below is
                 // still refreshed for that code.
-                if (MData.Instance.dicMFAuthHolder.ContainsKey(oTermsnConditionResponce.CustomerCode))
+                if (MData.Instance.dicMFAuthHolder.ContainsKey(oTermsnConditionResponce.CustomerId))
                 {
-                    MFAuthentication authentication = MData.Instance.dicMFAuthHolder[oTermsnConditionResponce.CustomerCode];
+                    MFAuthentication authentication = MData.Instance.dicMFAuthHolder[oTermsnConditionResponce.CustomerId];
                     // Only "Y" and "N" change the accepted status. Any other value keeps the
                     // previous status but still replaces the remarks.
                     switch (oTermsnConditionResponce.Acceptstatus)
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
                     }
                     authentication.Remarks = oTermsnConditionResponce.Remarks;
                 }
-                GetDataTermsnCoditionWindow(this, oTermsnConditionResponce.CustomerCode);
+                GetDataTermsnCoditionWindow(this, oTermsnConditionResponce.CustomerId);
             }
             catch (Exception exc)
             {
