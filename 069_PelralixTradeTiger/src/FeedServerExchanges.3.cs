@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
                 // values[index + 1] throw, and the catch below then drops every remaining pair.
                 for (int index = 0; index < values.Length; index = index + 2)
                 {
-                    string exch = Utils.GetString(values[index]);
+                    string exch = Pelralix.TradeTiger.OrderReport.Utils.GetString(values[index]);
                     // These exchanges are skipped entirely for the TradeTigerIsec app, so no scrip
                     // master entry or log line is produced for them.
                     if ((exch == Constants.EXCH_NCM || exch == Constants.EXCH_BCM || exch == Constants.EXCH_NFO ||
