@@ -730,13 +730,13 @@ namespace Pelralix.TradeTiger
                 MarketWatchItem obj = new MarketWatchItem();
                 obj.FeedRequestSCode = Global.ExchangeSegments.Nse_Cash;
                 obj.FeedRequestType = Global.TradeTigerFeedRequestTypes.MarketWatch;
-                obj.strToken = response;
+                obj.Token = response;
                 CashScripMaster objCashScripMaster = (CashScripMaster)Tools.GetScripInfo(Global.ExchangeSegments.Nse_Cash, response);
                 // If the token is not in the scrip master the request is still sent, only without
                 // a symbol name.
                 if (objCashScripMaster != null)
                 {
-                    obj.strSymbol = Tools.GetSymbolNameFromScrip(objCashScripMaster);
+                    obj.Symbol = Tools.GetSymbolNameFromScrip(objCashScripMaster);
                 }
                 bool IsSubscribe = SendDataToFeedServer(this, obj, true, Constants.TTModules.MarketWatch);
             }

@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
                 Global.CommScripMaster cm = (Global.CommScripMaster)Retrive.GetCommScripMaster("Ignite", token);
                 if (cm != null)
                 {
-                    mw.InstrumentType = cm.Instrument;
+                    mw.InstrumentType = cm.InstrumentType;
                 }
                 // The result of ProcessAction is not checked, so a rejected request leaves no
                 // trace here.
