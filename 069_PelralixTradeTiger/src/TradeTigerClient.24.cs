@@ -426,11 +426,11 @@ namespace Pelralix.TradeTiger
                         // The running total starts from scrips already subscribed on the five feed
                         // exchanges, so the limit covers every watch, not just this batch.
                         allWatchCount =
-                            CollectionHelper.GetCount(this.FeedServerExchanges.NCExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(this.FeedServerExchanges.BCExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(this.FeedServerExchanges.NFExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(this.FeedServerExchanges.MXExchange.ScripSubscriptionList) +
-                            CollectionHelper.GetCount(this.FeedServerExchanges.NXExchange.ScripSubscriptionList);
+                            Pelralix.TradeTiger.OrderReport.General.GetCount(this.FeedServerExchanges.NCExchange.ScripSubscriptionList) +
+                            Pelralix.TradeTiger.OrderReport.General.GetCount(this.FeedServerExchanges.BCExchange.ScripSubscriptionList) +
+                            Pelralix.TradeTiger.OrderReport.General.GetCount(this.FeedServerExchanges.NFExchange.ScripSubscriptionList) +
+                            Pelralix.TradeTiger.OrderReport.General.GetCount(this.FeedServerExchanges.MXExchange.ScripSubscriptionList) +
+                            Pelralix.TradeTiger.OrderReport.General.GetCount(this.FeedServerExchanges.NXExchange.ScripSubscriptionList);
 
                         //To Define whether equity watch is completely subscribed or not
                         isEquityWatchSubscribed = false;
