@@ -717,9 +717,9 @@ namespace Pelralix.TradeTiger
                     data.SetUserSes(SharedClasses.GetCPUId());
                 }
                 // Member and UCC are sent as the zero constant, with an empty password and option.
-                data.SetMemberId(LocalConstants.ZERO);
+                data.SetMemberId(Constants.Zero);
                 data.SetTrdPass(string.Empty);
-                data.SetUcc(LocalConstants.ZERO);
+                data.SetUcc(Constants.Zero);
                 data.SetSegment(LocalConstants.ORDOTHERS);
                 data.SetOption(string.Empty);
                 // The request goes out as the string form of the data object. Failures are only
