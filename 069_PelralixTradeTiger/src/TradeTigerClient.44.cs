@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
 					order.BuySell = (actionName == "orderput" || actionName == "betaordercall" || actionName == "betaorderput") ? Global.BuySellType.Sell : Global.BuySellType.Buy;
 					order.IsModify = false;
 					order.AtMarketOrder = priceDetails.AtMarket;
-					order.Price = priceDetails.Price;
+					order.OrderPrice = priceDetails.Price;
 					order.CloseOutTime = priceDetails.CloseOutTime;
 					// The order is not sent here. It is handed to the message box together with
 					// the validity result, which handles confirmation.
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger
 			{
 				AllIndicesWindow = new AllIndicesControl();
 				AllIndicesWindow.OnLogger += AllIndices_OnLogger;
-				AllIndicesWindow.OnAddInMarketWatchhanlder += Custom_OnAddInMarketWatchhanlder;
+				AllIndicesWindow.OnAddInMarketWatch += Custom_OnAddInMarketWatchhanlder;
 				AllIndicesWindow.OnAllIndicesSubUnSub += AllIndices_OnAllIndicesSubUnSub;
 			}
 			catch (Exception Ex)
@@ -728,7 +728,7 @@ namespace Pelralix.TradeTiger
 				MainWindow.Reference.RefreshSpanCalculator();
 				SpanCalculatorWindow.OnLoadScripForSpanCalc += SpanCalculatorWindow_OnLoadScripForSpanCalc;
 				SpanCalculatorWindow.OnReqForSpanCalc += SpanCalculatorWindow_OnReqForSpanCalc;
-				SpanCalculatorWindow.OnAddScrip += SpanCalculatorWindow_OnAddScrip;
+				SpanCalculatorWindow.OnAddScripOpen += SpanCalculatorWindow_OnAddScrip;
 			}
 			catch (Exception ex)
 			{

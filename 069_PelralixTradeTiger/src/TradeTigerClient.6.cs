@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger
                 List<Module> lstmodule = GetModuleList();
 
                 ModuleManager.Reference.LoadModules(lstmodule);
-                foreach (ModuleParam modprm in ModuleManager.lstModuleParam)
+                foreach (ModuleParam modprm in ModuleManager.Reference.moduleParams)
                 {
                     ModuleManager.Reference.SaveModule(modprm);
                 }
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                 string strOptTransCode = DFTNetwork.BytesToHexString(OptionTransCode);
 
                 Pelralix.TradeTiger.Global.TTWebRequest wbReq = new Pelralix.TradeTiger.Global.TTWebRequest();
-                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToBytes(strcOptReq, true, true, true));
+                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToByte(strcOptReq, true, true, true));
                 wbReq.AppRequest = new Pelralix.TradeTiger.Global.AppRequest()
                 {
                     transCode = strOptTransCode,
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
 
                 strMWTransCode = General.TranCodeIS(ref mwTranscode);
 
-                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToBytes(mwReq, true, true, true));
+                string requestData = DFTNetwork.BytesToHexString(BSConverter.ConvertToByte(mwReq, true, true, true));
 
                 long reqTime = General.GetEpochTime(DateTime.Now);
                 string[] reqID = new string[] { WebServiceRequest.DftApikey, "0808", UserData.AppLoginId, "MW", reqTime.ToString() };
@@ -580,10 +580,10 @@ namespace Pelralix.TradeTiger
                     return 0;
                 }
                 DFTResponse TblValue = JsonParser.ConverToObject<DFTResponse>(str);
-                if (TblValue.skResData == null)
+                if (TblValue.skRes == null)
                     return 0;
 
-                var data = RSAAlgorthm.Decrypt(WebServiceRequest.DftAES, TblValue.skResData);
+                var data = RSAAlgorthm.Decrypt(WebServiceRequest.DftAES, TblValue.skRes);
                 DFTWebResponse res = JsonParser.ConverToObject<DFTWebResponse>(data);
                 if (res.ResData == null || res.ResData.Length == 0)
                     return 0;
