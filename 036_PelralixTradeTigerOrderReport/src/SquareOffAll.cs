@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     order.Token = Convert.ToUInt32(dr[Config.Token]);
                     order.IID = Convert.ToDouble(dr[Config.LTP]);
                     order.CustomerID = CustomerID;
-                    order.S2KID = S2kID;
+                    order.S2kID = S2kID;
                     order.OrderType = Global.OrderType.Market;
                     var orderQty = Convert.ToInt32(dr[Config.NetOpenPostion]);
                     if (orderQty > 0)
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // 50.
                     order.DisclosedQty = Math.Abs(orderQty);
                     order.ScripCode = Config.Cash;
-                    order.OrderValidity = Global.OrderValidity.Day;
+                    order.Validity = Global.OrderValidity.Day;
                     if (!dr[Config.TakeProfitLev].Equals(DBNull.Value))
                     {
                         order.TakeProfitLevel = Convert.ToInt32(dr[Config.TakeProfitLev]);
