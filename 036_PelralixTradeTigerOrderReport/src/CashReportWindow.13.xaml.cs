@@ -187,12 +187,12 @@ namespace Pelralix.TradeTiger.OrderReport
                         DPSRVM DPSR = gvm as DPSRVM;
                         if (DPSR == null)
                             return;
-                        if (!string.IsNullOrEmpty(Convert.ToString(DPSR.SelectedExchange)))
+                        if (!string.IsNullOrEmpty(Convert.ToString(DPSR.SelectedDPSRExchange)))
                         {
                             // Filters on the ExchangeCode column, unlike the NetPosition report,
                             // which filters on Exchange.
-                            if (Convert.ToString(DPSR.SelectedExchange) != Constants.ALL)
-                                dxgrdNetPositoryReport.FilterCriteria = CriteriaOperator.Parse("[ExchangeCode] = '" + Convert.ToString(DPSR.SelectedExchange) + "'", new object[0]);
+                            if (Convert.ToString(DPSR.SelectedDPSRExchange) != Constants.ALL)
+                                dxgrdNetPositoryReport.FilterCriteria = CriteriaOperator.Parse("[ExchangeCode] = '" + Convert.ToString(DPSR.SelectedDPSRExchange) + "'", new object[0]);
                         }
 
                         if (!string.IsNullOrEmpty(DPSR.SelectedAccountType))
