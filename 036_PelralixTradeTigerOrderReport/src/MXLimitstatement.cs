@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         for (int i = 1; i <= fetchdata.GetLength(0) - 1; i++)
                         {
                             if (i != 2)//iem 2 Is Udesused margin
-                                totalMarginuilisedAmt += ToDecimal(Convert.ToString(fetchdata[i]));
+                                totalMarginuilisedAmt += Utility.ToDecimal(Convert.ToString(fetchdata[i]));
                         }
                         rlNetPosition = dtMXLimitStatement.Select("SegmentID = 'Total'");
                         if (rlNetPosition.Length > 0)
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         for (int i = 1; i <= 7; i++)
                                         {
                                             if (i != 2)//iem 2 Is Udesused margin
-                                                totalMarginuilisedAmt += ToDecimal(Convert.ToString(fetchdata[i]));
+                                                totalMarginuilisedAmt += Utility.ToDecimal(Convert.ToString(fetchdata[i]));
                                         }
                                     }
                                     DataRow[] dr = dtMXLimitStatement.Select("SegmentID = 'Total'");
