@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                     }
 
-                    IOrder IODetails = OrderFactory.GetNewOrderInstance(exchange, advOrderType, null, productType);
+                    IOrder IODetails = OrderFactory.GetOrderObject(exchange, advOrderType, null, productType);
                     IODetails.ProductCode = Functions.GetProductCode(Convert.ToString(row["ProductType"]));
                     IODetails.ScriptCode = Convert.ToString(row["ScripCode"]);
                     // This generated identifier is overwritten a few lines below by the row's own

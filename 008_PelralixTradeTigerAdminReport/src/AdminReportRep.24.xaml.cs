@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 if (parentOrderCurrentStatus == OrderCurrentStatus.TRADE_CONFIRMED)
                 {
                     advOrderType = HelperFunction.OrderAdvOrderTypeReturn(dr, true);
-                    clonedOrder = OrderFactory.CreateOrder(OrderReports.Common.CommonFunctions.GetExchangeType(dr["MarketSegmentID"].ToString()), advOrderType, objOrderPlan, ProductType.MIS);
+                    clonedOrder = OrderFactory.GetOrderObject(OrderReports.Common.CommonFunctions.GetExchangeType(dr["MarketSegmentID"].ToString()), advOrderType, objOrderPlan, ProductType.MIS);
                     clonedOrder.SequenceNo = dr["ParentSequenceNo"].ToString();
 
                     // The status is read again from the same row, so it is still TRADE_CONFIRMED
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                     Exchange exchange = OrderReports.Common.CommonFunctions.GetExchangeType(drOrder["MarketSegmentID"].ToString());
                     ProductType productType = OrderReports.Common.CommonFunctions.GetProductType(drOrder["InstrumentIdentifier"].ToString(), exchange, false);
-                    clonedOrder = OrderFactory.CreateOrder(exchange, type, objOrderPlan, productType);
+                    clonedOrder = OrderFactory.GetOrderObject(exchange, type, objOrderPlan, productType);
                     clonedOrder.IsModificationAllowed = IsModificationAllowed;
 
                     clonedOrder.SequenceNo = drOrder["ParentSequenceNo"].ToString();

@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         Pelralix.TradeTiger.TS.Equity.DpTransferNCBC dptransfer = new Pelralix.TradeTiger.TS.Equity.DpTransferNCBC();
                         dptransfer.Header = header;
-                        dptransfer.APICustomerId = GetCustomerId();
+                        dptransfer.APICustomerId = Pelralix.TradeTiger.ReportServices.ReportsUtility.GetCustomerId();
                         // DpQty is always sent as "0"; the quantities entered by the user go in
                         // DPIntQty and Dpqty from the dialog text boxes.
                         dptransfer.DpQty = "0";
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         dptransfer.TxnStatus = "0";
                         dptransfer.DPIntQty = hh.txtDPMargin.Text;
                         dptransfer.Dpqty = hh.txtDp.Text;
-                        dptransfer.CustomerId = GetCustomerId();
+                        dptransfer.CustomerId = Pelralix.TradeTiger.ReportServices.ReportsUtility.GetCustomerId();
                         dptransfer.isMarginReq = "0";
 
                         // These flags mark the reply as coming from this report and record the
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The order object comes from the factory for the row's exchange and
                         // advanced order type, and is then filled field by field from the focused
                         // row.
-                        Pelralix.TradeTiger.OrderServices.IOrder order = Pelralix.TradeTiger.OrderServices.OrderFactory.Get(exchange, advOrderType, null);
+                        Pelralix.TradeTiger.OrderServices.IOrder order = Pelralix.TradeTiger.OrderServices.OrderFactory.GetOrderObject(exchange, advOrderType, null);
                         order.CustomerID = Constants.CheckCustomerIDBlank(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.TerminalID))));
                         order.PANKey = Constants.UpdatePanKey(System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.TerminalID)))
                                                                                                                             , exchange
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         order.ScripCode = System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.ExchangeScripCode)));
                         // ScripName is first set to the customer ID and then overwritten with the
                         // row's scrip name further down.
-                        order.ScripName = GetCustomerId();
+                        order.ScripName = Pelralix.TradeTiger.ReportServices.ReportsUtility.GetCustomerId();
                         // Account IDs that start with this prefix are sent as Iclick orders, with
                         // ChildOrders built as scrip|account||ICLICK.
                         if (System.Convert.ToString(gridControl.GetCellValue(curRowIndex, nameof(Pelralix.TradeTiger.Report.CashReport.AccountID))).StartsWith("PelralixIclick1"))

@@ -119,9 +119,9 @@ namespace Pelralix.TradeTiger.OrderReport {
             // row, including bracket rows on other exchanges, is created as a regular order.
             if (((oExchange == Pelralix.TradeTiger.Global.Exchange.MCX) 
                         && (bkr == Pelralix.TradeTiger.Global.AdvOrderType.BracketCover))) {
-                order = Pelralix.TradeTiger.OrderServices.OrderFactory.Create(oExchange, Pelralix.TradeTiger.Global.AdvOrderType.BracketCover, null);
+                order = Pelralix.TradeTiger.OrderServices.OrderFactory.GetOrderObject(oExchange, Pelralix.TradeTiger.Global.AdvOrderType.BracketCover, null);
             } else {
-                order = Pelralix.TradeTiger.OrderServices.OrderFactory.Create(oExchange, Pelralix.TradeTiger.Global.AdvOrderType.Regular, null);
+                order = Pelralix.TradeTiger.OrderServices.OrderFactory.GetOrderObject(oExchange, Pelralix.TradeTiger.Global.AdvOrderType.Regular, null);
             }
 
             try {
