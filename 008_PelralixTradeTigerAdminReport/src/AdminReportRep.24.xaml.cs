@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                     bktOrd.BracketStopLossPrice = Convert.ToDecimal(dr["BRACKETSTOPLOSSPRICE"].ToString());
                                 }
                                 bktOrd.BracketTriggerPrice = Convert.ToDecimal(dr["BRACKETTRIGGERPRICE"].ToString());
-                                clonedOrder.OrderCurrentStatus = parentOrderCurrentStatus;
+                                clonedOrder.CurrentStatus = parentOrderCurrentStatus;
 
                                 if (clonedOrder.AdvOrderType == AdvOrderType.BRACKET_TSL)
                                 {
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 // These common fields are written last, so they overwrite anything set in either
                 // branch, including DisclosedQuantity on the trade-confirmed path.
-                clonedOrder.OrderCurrentStatus = parentOrderCurrentStatus;
+                clonedOrder.CurrentStatus = parentOrderCurrentStatus;
                 clonedOrder.TimeID = drOrder["TimeID"].ToString();
                 clonedOrder.OrderNote = drOrder["Remarks"].ToString();
                 clonedOrder.ISINSYMBOL = drOrder["MarketType"].ToString();
