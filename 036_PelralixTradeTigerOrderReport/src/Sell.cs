@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 order = new OrderServices.Order(exch, AdvOrderType.Normal, null, ProdType);
                 order.ScripCode = rowData[RLVEnum.ScripCode.ToString()].ToString();
                 order.Scrip = rowData[RLVEnum.Scrip.ToString()].ToString();
-                order.Expiry = rowData[RLVEnum.Maturity.ToString()].ToString();
+                order.ExpiryDate = rowData[RLVEnum.Maturity.ToString()].ToString();
                 order.Quantity = Math.Abs(qty);
 
                 order.BuyorSell = BuySellType.Sell;
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     order = new OrderServices.Order(exch, AdvOrderType.Normal, null, ProdType);
                     order.ScripCode = rowData[RLVEnum.ScripCode.ToString()].ToString();
                     order.Scrip = rowData[RLVEnum.Scrip.ToString()].ToString();
-                    order.Expiry = rowData[RLVEnum.Maturity.ToString()].ToString();
+                    order.ExpiryDate = rowData[RLVEnum.Maturity.ToString()].ToString();
                     if (ProdType == ProductType.Commodity)
                     {
                         int quantity = Math.Abs(Convert.ToInt32(rowData[RLVEnum.TrQty.ToString()].ToString()));
