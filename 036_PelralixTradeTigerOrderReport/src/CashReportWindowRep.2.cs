@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         eExchange = CommonMethods.GetExchangeFromSegment(Convert.ToString(selectedRow["EXCHSEGMENT"]));
                         eAdvorderType = APIGatewayUtility.GetAPIGatewayAdvOrderType(selectedRow, true);
-                        order = TradeTigerFactory.GetOrder(eExchange, eAdvorderType, null);
+                        order = OrderFactory.GetOrderObject(eExchange, eAdvorderType, null);
                         order.ScripCode = Utility.ToInteger(Convert.ToString(selectedRow["SCRIPCODE"]));
                         order.ExchangeCode = CommonMethods.GetExchangeCode(Convert.ToString(selectedRow["SCRIPCODE"]), eExchange, false);
                         // The symbol of the first matching equity row decides the series: type
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             order.OrderPrice = Utility.ToDecimal(Convert.ToString(selectedRow["PRICE"]));
                             // This is a direct cast: a QUANTITY column that is not boxed as int
                             // throws here, and the row is skipped.
-                            order.OrderQty = (int)selectedRow["QUANTITY"];
+                            order.Quantity = (int)selectedRow["QUANTITY"];
                             order.DisclosedQty = Convert.ToString(selectedRow["DISCLOSEDQTY"]);
                             order.ExecutedQty = Convert.ToString(selectedRow["TradedQty"]);
                             order.TriggerPrice = Utility.ToDecimal(Convert.ToString(selectedRow["TRIGGERPRICE"]));
