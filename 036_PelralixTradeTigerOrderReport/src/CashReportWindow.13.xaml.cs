@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 {
                     // Under the PelraLix broker configuration the DP list is never refreshed.
-                    if (MyParser.Helper.BROKER_CONFIGURATION() == User.PelraLix)
+                    if (MyParser.Helper.BROKER_CONFIGURATION() == User.Pelralix)
                         return;
 
                     // Only a DPSRVM view model carries a DP list. Any other view model leaves the
