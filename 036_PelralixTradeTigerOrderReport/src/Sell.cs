@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 order.ExpiryDate = rowData[RLVEnum.Maturity.ToString()].ToString();
                 order.Quantity = Math.Abs(qty);
 
-                order.BuyorSell = BuySellType.Sell;
+                order.BuySell = BuySellType.Sell;
                 order.ViewOrder = (CashScripMaster)Utility.GetCashScrip(order.ScripCode.ToString(), order.Instrument);
             }
             catch (Exception ex)
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         int quantity = Math.Abs(qty);
                         order.Quantity = quantity;
                     }
-                    order.BuyorSell = BuySellType.Sell;
+                    order.BuySell = BuySellType.Sell;
                     order.ViewOrder = (CashScripMaster)Utility.GetCashScrip(order.ScripCode.ToString(), order.Instrument);
                     // Also drops zero-quantity commodity rows when a handler is attached; a single
                     // bad row does not abort the batch.
