@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 if (parentOrderCurrentStatus == OrderCurrentStatus.TRADE_CONFIRMED)
                 {
                     advOrderType = HelperFunction.OrderAdvOrderTypeReturn(dr, true);
-                    clonedOrder = OrderFactory.CreateOrder(OrderReports.Common.CommonFunctions.GetExchangeType(dr["MarketSegmentID"].ToString()), advOrderType, objOrderPlan, ProductType.MIS);
+                    clonedOrder = OrderFactory.GetOrderObject(OrderReports.Common.CommonFunctions.GetExchangeType(dr["MarketSegmentID"].ToString()), advOrderType, objOrderPlan, ProductType.MIS);
                     clonedOrder.SequenceNo = dr["ParentSequenceNo"].ToString();
 
                     // The status is read again from the same row, so it is still TRADE_CONFIRMED
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                     bktOrd.BracketStopLossPrice = Convert.ToDecimal(dr["BRACKETSTOPLOSSPRICE"].ToString());
                                 }
                                 bktOrd.BracketTriggerPrice = Convert.ToDecimal(dr["BRACKETTRIGGERPRICE"].ToString());
-                                clonedOrder.OrderCurrentStatus = parentOrderCurrentStatus;
+                                clonedOrder.CurrentStatus = parentOrderCurrentStatus;
 
                                 if (clonedOrder.AdvOrderType == AdvOrderType.BRACKET_TSL)
                                 {
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                     Exchange exchange = OrderReports.Common.CommonFunctions.GetExchangeType(drOrder["MarketSegmentID"].ToString());
                     ProductType productType = OrderReports.Common.CommonFunctions.GetProductType(drOrder["InstrumentIdentifier"].ToString(), exchange, false);
-                    clonedOrder = OrderFactory.CreateOrder(exchange, type, objOrderPlan, productType);
+                    clonedOrder = OrderFactory.GetOrderObject(exchange, type, objOrderPlan, productType);
                     clonedOrder.IsModificationAllowed = IsModificationAllowed;
 
                     clonedOrder.SequenceNo = drOrder["ParentSequenceNo"].ToString();
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 // These common fields are written last, so they overwrite anything set in either
                 // branch, including DisclosedQuantity on the trade-confirmed path.
-                clonedOrder.OrderCurrentStatus = parentOrderCurrentStatus;
+                clonedOrder.CurrentStatus = parentOrderCurrentStatus;
                 clonedOrder.TimeID = drOrder["TimeID"].ToString();
                 clonedOrder.OrderNote = drOrder["Remarks"].ToString();
                 clonedOrder.ISINSYMBOL = drOrder["MarketType"].ToString();

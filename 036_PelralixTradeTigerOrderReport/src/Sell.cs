@@ -281,10 +281,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 order = new OrderServices.Order(exch, AdvOrderType.Normal, null, ProdType);
                 order.ScripCode = rowData[RLVEnum.ScripCode.ToString()].ToString();
                 order.Scrip = rowData[RLVEnum.Scrip.ToString()].ToString();
-                order.Expiry = rowData[RLVEnum.Maturity.ToString()].ToString();
+                order.ExpiryDate = rowData[RLVEnum.Maturity.ToString()].ToString();
                 order.Quantity = Math.Abs(qty);
 
-                order.BuyorSell = BuySellType.Sell;
+                order.BuySell = BuySellType.Sell;
                 order.ViewOrder = (CashScripMaster)Utility.GetCashScrip(order.ScripCode.ToString(), order.Instrument);
             }
             catch (Exception ex)
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     order = new OrderServices.Order(exch, AdvOrderType.Normal, null, ProdType);
                     order.ScripCode = rowData[RLVEnum.ScripCode.ToString()].ToString();
                     order.Scrip = rowData[RLVEnum.Scrip.ToString()].ToString();
-                    order.Expiry = rowData[RLVEnum.Maturity.ToString()].ToString();
+                    order.ExpiryDate = rowData[RLVEnum.Maturity.ToString()].ToString();
                     if (ProdType == ProductType.Commodity)
                     {
                         int quantity = Math.Abs(Convert.ToInt32(rowData[RLVEnum.TrQty.ToString()].ToString()));
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         int quantity = Math.Abs(qty);
                         order.Quantity = quantity;
                     }
-                    order.BuyorSell = BuySellType.Sell;
+                    order.BuySell = BuySellType.Sell;
                     order.ViewOrder = (CashScripMaster)Utility.GetCashScrip(order.ScripCode.ToString(), order.Instrument);
                     // Also drops zero-quantity commodity rows when a handler is attached; a single
                     // bad row does not abort the batch.
