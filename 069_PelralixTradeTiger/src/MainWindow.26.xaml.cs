@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
                                     // CurrentItem may be null or not a Tick. The cast or member
                                     // access then throws, only the redraw is skipped, and
                                     // activation below still runs.
-                                    Constants.ExCode exchangeCode = ((DataModel.Tick)marketWatchLastElement.gridControl.CurrentItem).ExchangeCode;
+                                    Constants.ExCode exchangeCode = ((DataModel.Tick)marketWatchLastElement.gridControl.CurrentItem).Exchange;
                                     SendCleanupRedraw(true, exchangeCode.ToString());
                                 }
                                 catch (Exception)

@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Sets ribbon groups, buttons and menus from the user's module rights, user type and
         /// licence. Later steps overwrite earlier ones for the same control, so the order of the
-        /// blocks decides the final state. Examples are btnWebOpt, grPelralixPro, buttonPriceAlert
+        /// blocks decides the final state. Examples are btnWebOpt, grPelralixPro, btnPriceAlert
         /// and mnuBtnMktDepth. Any exception stops the remaining steps and is only logged, so
         /// controls after the failing step keep whatever visibility they had.
         /// </summary>
@@ -114,14 +114,14 @@ namespace Pelralix.TradeTiger
                     {
                         grpOptionChain.Visibility = Visibility.Visible;
                     }
-                    btnAdvOptChain.Visibility = Visibility.Visible;
+                    btnAdvanceOptionChain.Visibility = Visibility.Visible;
                 }
                 else
                 {
                     btnImpliedVolatility.Visibility = Visibility.Collapsed;
                     btnintradayOptionChain.Visibility = Visibility.Collapsed;
                     grpOptionChain.Visibility = Visibility.Collapsed;
-                    btnAdvOptChain.Visibility = Visibility.Collapsed;
+                    btnAdvanceOptionChain.Visibility = Visibility.Collapsed;
                 }
                 // When an option app is available it takes the place of the Ignite position chart.
                 // Otherwise the chart is shown and fed data unconditionally.
@@ -344,17 +344,17 @@ namespace Pelralix.TradeTiger
                         && UserInfo.DicModule[Constants.eAccessModule.PriceAlert])
                     {
                         btnWebOpt.Visibility = Visibility.Collapsed;
-                        buttonPriceAlert.Visibility = Visibility.Visible;
+                        btnPriceAlert.Visibility = Visibility.Visible;
                     }
                     else
                     {
-                        buttonPriceAlert.Visibility = Visibility.Collapsed;
+                        btnPriceAlert.Visibility = Visibility.Collapsed;
                         btnWebOpt.Visibility = Visibility.Visible;
                     }
                 }
                 else
                 {
-                    buttonPriceAlert.Visibility = Visibility.Collapsed;
+                    btnPriceAlert.Visibility = Visibility.Collapsed;
                     btnWebOpt.Visibility = Visibility.Collapsed;
                 }
 
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger
                     if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.PriceAlert)
                         && UserInfo.DicModule[Constants.eAccessModule.PriceAlert])
                     {
-                        buttonPriceAlert.Visibility = Visibility.Collapsed;
+                        btnPriceAlert.Visibility = Visibility.Collapsed;
                         btnWebOpt.Visibility = Visibility.Collapsed;
                     }
                 }
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger
                 {
                     // An existing window gets the shared control back as its content, since the
                     // same control may currently be hosted by another window.
-                    ToolWindow currentToolWindow = DockHelper.GetToolWindow(rootToolWindowManager.ToolWindows, toolWndKey);
+                    ToolWindow currentToolWindow = rootToolWindowManager.ToolWindows.GetToolWindow(toolWndKey);
                     currentToolWindow.Content = TradeTigerClient.Reference.AddScripWindow;
                     var isActive = ActivateForm(currentToolWindow);
                 }
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
                 if (DockHelper.Find(rootToolWindowManager.ToolWindows, toolWnd))
                 {
                     {
-                        ToolWindow currentToolWindow = DockHelper.GetToolWindow(rootToolWindowManager.ToolWindows, toolWnd);
+                        ToolWindow currentToolWindow = rootToolWindowManager.ToolWindows.GetToolWindow(toolWnd);
                         if (currentToolWindow.IsVisible)
                             return true;
                     }
@@ -700,7 +700,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolWindow currentToolWindow = DockHelper.GetToolWindow(rootToolWindowManager.ToolWindows, toolWndKey);
+                    ToolWindow currentToolWindow = rootToolWindowManager.ToolWindows.GetToolWindow(toolWndKey);
                     currentToolWindow.Content = TradeTigerClient.Reference.UCTCAddScrip;
                     // Unlike the market-watch pane, an existing window is also resized and
                     // recentred to 365×335 every time it is reopened.

@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger
                 }
                 // Uses the last focused market watch's selected item, which throws (and is logged)
                 // if that key is missing or nothing is selected.
-                MarketWatchItem selectedItem = Constants.GlobalData.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMarketWatchItem;
+                MarketWatchItem selectedItem = Constants.GlobalData.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
                 Constants.GlobalData.AdminEventArgs = new AdminEventArgs();
                 // The selected scrip's token is carried over only when its exchange matches the
                 // requested segment. Otherwise only the segment is sent and the report opens

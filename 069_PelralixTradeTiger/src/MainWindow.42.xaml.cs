@@ -241,9 +241,9 @@ namespace Pelralix.TradeTiger
         }
         private void mnuItemViewGraph_Click(object sender, RoutedEventArgs e)
         {
-            // This handler has no try block and reads SelectedMarketWatchItem without a null
+            // This handler has no try block and reads SelectedMWItem without a null
             // check.
-            MarketWatchItem selectedObject = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMarketWatchItem;
+            MarketWatchItem selectedObject = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
             GraphKey selectedItemKey = new GraphKey();
             selectedItemKey.Token = selectedObject.Token;
             selectedItemKey.Exchange = selectedObject.Exchange;
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger
         {
             if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
             {
-                MarketWatchItem SelectedObject = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMarketWatchItem;
+                MarketWatchItem SelectedObject = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
 
                 ModuleCommunicationHelper.OpenMarketDepthWindow(Reference, SelectedObject.Token, SelectedObject.Exchange, false, null, Constants.TTModules.WATCH);
             }

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndULWiseReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolWndULWiseReport = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     // An existing panel also has floating switched off before its tab is selected,
                     // matching the order used for a new panel.
                     ToolWndULWiseReport.CanFloat = false;
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndcurrencyLimitstmtReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolWndcurrencyLimitstmtReport = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     ToolWndcurrencyLimitstmtReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, TradeTigerClient.Reference.currencyLimitstmtRptWindow);
                 }
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndCommLimitReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolWndCommLimitReport = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     ToolWndCommLimitReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndCommLimitReport, TradeTigerClient.Reference.CommLimitRptWindow);
                 }
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndExcerciseAssignReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolWndExcerciseAssignReport = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     ToolWndExcerciseAssignReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, TradeTigerClient.Reference.ExcerciseAssignRptwindow);
                 }
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndPositionAnalysisReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolWndPositionAnalysisReport = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     ToolWndPositionAnalysisReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, TradeTigerClient.Reference.PositionAnalysisRptWindow);
                 }
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndAllCashReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolWndAllCashReport = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     ToolWndAllCashReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndAllCashReport, TradeTigerClient.Reference.AllCashRptWindow);
                 }
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndCashOrderReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolWndCashOrderReport = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     ToolWndCashOrderReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndCashOrderReport, TradeTigerClient.Reference.CashOrderRptWindow);
                 }
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolCashOrderRptDetails = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
+                    ToolCashOrderRptDetails = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     Object content = UIHelper.GetContent(ToolCashOrderRptDetails);
                     
                     // A reused window may hold other content. In that case the cast returns null

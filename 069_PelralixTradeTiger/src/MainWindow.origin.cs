@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger
                 {
                     menuLock.Visibility = Visibility.Collapsed;
                     menuItemUnlock.Visibility = Visibility.Collapsed;
-                    HideUnHide.Visibility = Visibility.Collapsed;
+                    btnHideUnHide.Visibility = Visibility.Collapsed;
                     stackLock.Visibility = Visibility.Collapsed;
                 }
 
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger
 
                 menuLock.Visibility = Visibility.Visible;
                 menuItemUnlock.Visibility = Visibility.Visible;
-                HideUnHide.Visibility = Visibility.Visible;
+                btnHideUnHide.Visibility = Visibility.Visible;
                 if (Constants.AppID != Constants.AppIDs.Ignite)
                 {
                     menuItemExportCSV.Visibility = Visibility.Visible;
