@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(wName))
                             wName = "BSE W500";
 
-                        objMarketWatchItems.Add(new MarketWatchItem { WatchName = wName, ExchToken = indexitem.ExchangeToken, TradingSymbol = indexitem.Name });
+                        objMarketWatchItems.Add(new MarketWatchItem { WatchName = wName, ExchangeToken = indexitem.ExchangeToken, TradingSymbol = indexitem.Name });
                     }
                     NAVIGATION(header, objMarketWatchItems);
                 }

@@ -62,14 +62,14 @@ namespace Pelralix.TradeTiger
                 dftrequestParent.DFTRequest = dftrequest;
                 string jsonData = dftrequestParent.ToJson(true);
                 DFTResponse dftresponse = JsonParser.ConverToObject<DFTResponse>(WebServiceRequest.GetResponse<string>(WebLinks.DftCustomerInfo, HttpMethod.POST, "application/x-www-form-urlencoded", jsonData));
-                // A reply without DftWebResponse counts as "no survey". It reports through
+                // A reply without skRes counts as "no survey". It reports through
                 // OpenSurveyLink and returns null, so NpsSurvey takes its failure path.
-                if (dftresponse.DftWebResponse == null)
+                if (dftresponse.skRes == null)
                 {
                     this.OpenSurveyLink(isBackGroundCall);
                     return null;
                 }
-                DFTWebResponse dftwebResponse = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.GetClientSecureData(WebServiceRequest.DftAES, dftresponse.DftWebResponse));
+                DFTWebResponse dftwebResponse = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.GetClientSecureData(WebServiceRequest.DftAES, dftresponse.skRes));
                 if (dftwebResponse.ResData == null || dftwebResponse.ResData.Length == 0)
                 {
                     Logger.Logger.LogWrite(Constants.LogFileName, "Response recieved = null :");

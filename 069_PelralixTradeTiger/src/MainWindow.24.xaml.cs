@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
                     reqData = strReqData
                 };
 
-                string jsonRequest = Pelralix.TradeTiger.Global.DFT.JsonParser.ConverToStr(webRequest);
+                string jsonRequest = Pelralix.TradeTiger.Global.DFT.JsonParser.ConvertToString(webRequest);
 
                 str = Global.CloudAPI.CBPI(1, url, Global.DFT.HttpMethod.Post, "application/json", jsonRequest);
             }

@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
                 // no chart.
                 if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
-                    it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedItem;
+                    it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
                 }
 
                 // With no usable selection (null item, or a blank exchange or scrip code), a fixed

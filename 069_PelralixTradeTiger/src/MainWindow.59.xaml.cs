@@ -1091,7 +1091,7 @@ namespace Pelralix.TradeTiger
                             if ((dockSiteMain.ActiveWindow.ToString() != Strings.WndMarketWatch && dockSiteMain.ActiveWindow.ToString() != Strings.WndGlobalMarketWatch) ||
                                 !TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
                                 return;
-                            Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedItem;
+                            Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedMWItem;
                             // A selected row without an exchange or scrip code opens no chart.
                             if (selectedItem.Exchange == null || selectedItem.ScripCode == null)
                                 return;

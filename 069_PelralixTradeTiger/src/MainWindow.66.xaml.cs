@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger
                 portfwatchControl.OnSendOrderEvent += portfwatchControl_OnSendOrderEvent;
                 portfwatchControl.OnGetScripFeedEvent += portfwatchControl_OnGetScripFeedEvent;
                 portfwatchControl.OnSendBulkOrder += portfwatchControl_OnSendBulkOrder;
-                portfwatchControl.OnMultipleScripAdded += portfwatchControl_OnMultipleScripAdded;
+                portfwatchControl.OnMultipleScripsAdded += portfwatchControl_OnMultipleScripAdded;
                 portfwatchControl.OnLoadPortfolioScripsEvent += portfwatchControl_OnLoadPortfolioScrips;
 
                 portfwatchControl.ToolWindowKey = key;

@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger
                 {
                     FeedServerExchanges fse = FeedInformation.GetFeedServerConfiguration(FeedConnection.Instance.FeederMgr.GetFeedConnectionInfo());
                     MarketWatchItem mw = new MarketWatchItem();
-                    mw.ExchgCode = Pelralix.TradeTiger.Global.FeedsManger.GetExchCode(sd);
+                    mw.ExchangeCode = Pelralix.TradeTiger.Global.FeedsManger.GetExchCode(sd);
                     mw.ScripCode = Pelralix.TradeTiger.Global.FeedsManger.GetScriptCode(sd);
                     bool result = ScripRequest.ConstructScripRequestMsg(fse, mw, false, Constants.TTModules.MarketWatch);
                 }

@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger
 				float change;
 				// Only the formatting differs for this exact name: the change is the current value
 				// minus the previous close. For example, 100.5 - 98 gives 2.5 before formatting.
-				if (e.IndicesName == "NIFTY BANK")
+				if (e.IndexName == "NIFTY BANK")
 				{
 					change = e.IndicesCurrentValue - e.IndicesPreviousClosingValue;
 					e.IndicesChangePer = change.ToString(Constants.BANKNIFTY_CHANGE_FORMAT);

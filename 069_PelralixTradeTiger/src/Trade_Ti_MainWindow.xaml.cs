@@ -1033,7 +1033,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
         }
         public void mnusnap2ExlDemo_Click(object sender, RoutedEventArgs e)
         {
-            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkSnap2ExclDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkSnap2Exceldemo, string.Empty, string.Empty);
         }
         public void mnuFeelitsayitdemo_Click(object sender, RoutedEventArgs e)
         {
@@ -1077,7 +1077,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
         }
         public void mnuChartToolsDemo_Click(object sender, RoutedEventArgs e)
         {
-            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkChartToolDemo, string.Empty, string.Empty);
+            Links.WebLinks.OpenBrowserWindow(this, Links.WebLinks.LinkChrtngTolsDemo, string.Empty, string.Empty);
         }
         public void mnuChartStdyDemo_Click(object sender, RoutedEventArgs e)
         {
