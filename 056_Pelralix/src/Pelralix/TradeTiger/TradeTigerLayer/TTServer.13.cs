@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     CashOrderReportResponse item = new CashOrderReportResponse();
                                                     // Update ClientCode
                                                     item.ClientCode = val[Array.IndexOf(paramName, Strings.Get(31817))];
-                                                    item.OrderId = val[Array.IndexOf(paramName, Strings.Get(31838))];
+                                                    item.OrderID = val[Array.IndexOf(paramName, Strings.Get(31838))];
                                                     item.Exchange = val[Array.IndexOf(paramName, Strings.Get(31800))].Trim();
                                                     item.OrderDate = val[Array.IndexOf(paramName, Strings.Get(31853))];
                                                     // The scrip code is prefixed with the exchange, so
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     item.OrderType = val[Array.IndexOf(paramName, Strings.Get(32041))];
                                                     item.ProductType = val[Array.IndexOf(paramName, Strings.Get(32068))];
                                                     item.Validity = val[Array.IndexOf(paramName, Strings.Get(32095))];
-                                                    item.ExchangeOrderId = val[Array.IndexOf(paramName, Strings.Get(32118))];
+                                                    item.ExchangeOrderID = val[Array.IndexOf(paramName, Strings.Get(32118))];
                                                     item.OrderTime = val[Array.IndexOf(paramName, Strings.Get(32143))];
                                                     item.ScripName = val[Array.IndexOf(paramName, Strings.Get(32162))];
                                                     item.Symbol = val[Array.IndexOf(paramName, Strings.Get(32177))];
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     DerivativeOrdrRptResponse item = new DerivativeOrdrRptResponse();
                                                     // Update ClientCode
                                                     item.ClientCode = val[Array.IndexOf(paramName, Strings.Get(31817))];
-                                                    item.OrderId = val[Array.IndexOf(paramName, Strings.Get(31838))];
+                                                    item.OrderID = val[Array.IndexOf(paramName, Strings.Get(31838))];
                                                     item.Exchange = val[Array.IndexOf(paramName, Strings.Get(31800))].Trim();
                                                     item.OrderDateTime = val[Array.IndexOf(paramName, Strings.Get(32656))];
                                                     item.OrderQty = Convert.ToDecimal(val[Array.IndexOf(paramName, Strings.Get(31902))]);
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     }
                                                     item.ExpiryDate = val[Array.IndexOf(paramName, Strings.Get(32688))];
                                                     item.OrderDate = val[Array.IndexOf(paramName, Strings.Get(31853))];
-                                                    item.ExchangeOrderId = val[Array.IndexOf(paramName, Strings.Get(32719))];
+                                                    item.ExchangeOrderID = val[Array.IndexOf(paramName, Strings.Get(32719))];
                                                     item.LotSize = Convert.ToDecimal(val[Array.IndexOf(paramName, Strings.Get(32742))]);
                                                     item.OptionType = val[Array.IndexOf(paramName, Strings.Get(32757))];
                                                     item.PendingQty = Convert.ToDecimal(val[Array.IndexOf(paramName, Strings.Get(31974))]);

@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 if (!kd)
                 {
                     LoginResponse dummylogin = new LoginResponse();
-                    dummylogin.SetMessage(Constants.Successful);
+                    dummylogin.Message = Constants.Successful;
                     dummylogin.SetStatusCode(Constants.LoginPending);
                     dummylogin.SetMessageType((int)Constants.APIResponseMessage.RequestLogin);
                     // The reply goes to the first entry in the connection list, not to whichever
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             if (ServerListener.ConnList.Count > 1)
             {
                 deferlogout.SetStatusCode(Constants.MultileLogin);
-                deferlogout.SetMessage(Constants.OrderRouterConErr);
+                deferlogout.Message = Constants.OrderRouterConErr;
                 ServerListener.SendDataToID(e.ConnectionId, deferlogout.StructToByte());
                 ServerListener.ConnList[e.ConnectionId].workSocket.Shutdown(SocketShutdown.Both);
                 ServerListener.ConnList[e.ConnectionId].workSocket.Disconnect(false);
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // With a single connection, the client only gets a disconnect message and stays in the
             // connection list.
             deferlogout.SetStatusCode(Constants.MultileLogin);
-            deferlogout.SetMessage(Constants.DisConnectedErr);
+            deferlogout.Message = Constants.DisConnectedErr;
             APILogger.Instance.Info(Constants.DisConnectedErr);
             ServerListener.SendDataToID(e.ConnectionId, deferlogout.StructToByte());
             APISettingsControl.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => APISettingsControl.Reference.refreshgrid()));

@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     else if (header.GetVersionNumber() == "99" && data.Length >= 9)
                     {
                         GeneralMessage response = GeneralMessage.GetNewEmptyGeneralMessage();
-                        response.SetTransCode(99);
+                        response.TransCode = 99;
                         // Int16.Parse throws on a non-numeric or out-of-range code. The outer
                         // catch logs it and the message is dropped.
                         switch ((Constants.TradeRequestTranCode)Int16.Parse(header.GetMessageLength()))
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                 }
                                 break;
                         }
-                        response.SetMessage(data[9]);
+                        response.Message = data[9];
                         // The reply always goes to the first entry of ConnList, so only one client
                         // receives it even when several are connected.
                         KeyValuePair<int, StateObject> current = ServerListener.ConnList.FirstOrDefault();
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                 if (header.GetErrorCode() == "99")
                                 {
                                     GeneralMessage rms_Response = GeneralMessage.GetNewEmptyGeneralMessage();
-                                    rms_Response.SetTransCode(99);
+                                    rms_Response.TransCode = 99;
                                     // The numeric error is taken from the text after the first '$'
                                     // in data[3]. When there is no '$', the error code stays
                                     // unset. Non-numeric text makes Convert.ToInt32 throw, and the
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                     {
                                         rms_Response.SetErrorCode(Convert.ToInt32(splitMesage[1]));
                                     }
-                                    rms_Response.SetMessage("Resource not available");
+                                    rms_Response.Message = "Resource not available";
                                     // Like the login reply, this goes only to the first connection
                                     // in ConnList.
                                     KeyValuePair<int, StateObject> current1 = ServerListener.ConnList.FirstOrDefault();
@@ -309,29 +309,29 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 if (data.GetStatus() == "COMPLETED")
                 {
-                    if (!kr.Contains(data.GetGraphKey().ToString()))
+                    if (!kr.Contains(data.GraphKey.ToString()))
                     {
                         return;
                     }
-                    bool isRemoved = kr.Remove(data.GetGraphKey().ToString());
+                    bool isRemoved = kr.Remove(data.GraphKey.ToString());
                     GraphResponse response = new GraphResponse();
-                    response.SetSecurityID(data.GetGraphKey().GetSecurityID());
-                    response.SetSecurityName(data.GetGraphKey().GetSecurityName());
-                    Constants.GraphDataType chartInfoDataType = data.GetGraphKey().GetChartInfoDataType();
-                    response.SetDataType(chartInfoDataType.ToString());
-                    response.SetRecordCount(data.GetGraphData().GetGraphDataItems().Count);
-                    response.SetCorporateActionCount(data.GetGraphData().GetCorporateActions().Count);
+                    response.SetSecurityID(data.GraphKey.GetSecurityID());
+                    response.SetSecurityName(data.GraphKey.GetSecurityName());
+                    Constants.GraphDataType chartInfoDataType = data.GraphKey.DataType;
+                    response.DataType = chartInfoDataType.ToString();
+                    response.RecordCount = data.GraphData.Data.Count;
+                    response.CorporateCount = data.GraphData.CorporateAction.Count;
                     int index = 0;
                     // Prices and ratios get 4 decimals for the "NSECurrency" exchange and 2 for
                     // all others. For example, 12.345678 is formatted to 4 or 2 places depending
                     // on that check.
-                    int decimals = response.GetExchange() == "NSECurrency" ? 4 : 2;
+                    int decimals = response.ExchangeName == "NSECurrency" ? 4 : 2;
                     // The array is sized to the full count, but an item whose conversion throws is
                     // only logged and the index does not advance. Each failure therefore leaves a
                     // null slot at the end, while the record counts set above still report the
                     // full totals.
-                    CorporateActionDataItem[] corporateActions = new CorporateActionDataItem[data.GetGraphData().GetCorporateActions().Count];
-                    foreach (CorporateAction action in data.GetGraphData().GetCorporateActions())
+                    CorporateActionDataItem[] corporateActions = new CorporateActionDataItem[data.GraphData.CorporateAction.Count];
+                    foreach (CorporateAction action in data.GraphData.CorporateAction)
                     {
                         try
                         {
@@ -350,22 +350,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             APILogger.Instance.LogException(ex);
                         }
                     }
-                    response.SetCorporateActions(corporateActions);
+                    response.CorporateActionDataItemList = corporateActions;
                     index = 0;
-                    GraphResponseDataItem[] dataItems = new GraphResponseDataItem[data.GetGraphData().GetGraphDataItems().Count];
-                    foreach (GraphDataItem graphItem in data.GetGraphData().GetGraphDataItems())
+                    GraphResponseDataItem[] dataItems = new GraphResponseDataItem[data.GraphData.Data.Count];
+                    foreach (GraphDataItem graphItem in data.GraphData.Data)
                     {
                         try
                         {
                             GraphResponseDataItem dataItem = new GraphResponseDataItem();
                             dataItem.SetOpen(APIUtility.FormatDecimal(graphItem.Open.ToString(), decimals));
                             dataItem.SetHigh(APIUtility.FormatDecimal(graphItem.High.ToString(), decimals));
-                            dataItem.SetTime(graphItem.Time);
+                            dataItem.Time = graphItem.Time;
                             dataItem.SetLow(APIUtility.FormatDecimal(graphItem.Low.ToString(), decimals));
                             dataItem.SetClose(APIUtility.FormatDecimal(graphItem.Close.ToString(), decimals));
                             dataItem.SetAveragePrice(APIUtility.FormatDecimal(graphItem.AvgPrice.ToString(), decimals));
                             dataItem.SetTradeCount((int)graphItem.GetTradeCount());
-                            dataItem.SetDate(graphItem.Date);
+                            dataItem.Date = graphItem.Date;
                             // Volume goes through Int16.Parse, so a volume above 32767 throws and
                             // that bar is skipped by the catch below.
                             dataItem.SetVolume(Int16.Parse(graphItem.GetVolume().ToString()));
@@ -377,20 +377,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             APILogger.Instance.LogException(ex);
                         }
                     }
-                    response.SetDataItems(dataItems);
-                    chartInfoDataType = data.GetGraphKey().GetChartInfoDataType();
+                    response.GraphResponseDataItemList = dataItems;
+                    chartInfoDataType = data.GraphKey.DataType;
                     // Index, Trade and Futures map to transaction codes 61, 62 and 63. Any other
                     // data type leaves the code unset.
                     switch (chartInfoDataType)
                     {
                         case Constants.GraphDataType.Index:
-                            response.SetTransCode(61);
+                            response.TransCode = 61;
                             break;
                         case Constants.GraphDataType.Trade:
-                            response.SetTransCode(62);
+                            response.TransCode = 62;
                             break;
                         case Constants.GraphDataType.Futures:
-                            response.SetTransCode(63);
+                            response.TransCode = 63;
                             break;
                         default:
                             break;
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
                     // The subscription is one-shot: it is dropped as soon as the data has been
                     // sent.
-                    GraphServer.Reference.Unsubscribe(this, data.GetGraphKey(), false, null);
+                    GraphServer.Reference.Unsubscribe(this, data.GraphKey, false, null);
                 }
             }
             catch (Exception ex)

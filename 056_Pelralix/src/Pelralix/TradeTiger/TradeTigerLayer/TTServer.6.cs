@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 orderReq.ClientPassword = string.Empty;
 
                 orderReq.IP = Constants.ServerIP;
-                orderReq.MAC = GetMacAddress();
+                orderReq.MACAddress = GetMacAddress();
 
                 orderReq.Exchange = TTHelper.GetExchange();
                 orderReq.ProductId = Constants.ProductId;

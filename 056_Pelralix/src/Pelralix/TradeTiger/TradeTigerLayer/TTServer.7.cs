@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         }
                         orderItem.OrderType = transData.orderType;
                         orderItem.OrderQty = transData.totalQty.ToString();
-                        orderItem.Price = transData.price.ToString();
+                        orderItem.OrderPrice = transData.price.ToString();
                         orderItem.DisclosedQty = transData.disclosedQty.ToString();
                         orderItem.TriggerPrice = transData.triggerPrice.ToString();
                         orderItem.BuySell = ReplyType.BuySell;
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         // whatever the reply carried.
                         if (orderItem.ProductType.Trim().Equals(Constants.PRODUCT_MARKET))
                         {
-                            orderItem.Price = Constants.STR_ZERO;
+                            orderItem.OrderPrice = Constants.STR_ZERO;
                             orderItem.TriggerPrice = Constants.STR_ZERO;
                         }
                         orderItem.TargetPrice = transData.targetPrice.ToString();
