@@ -30,8 +30,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 objInd.SetMessageType(27);
                 objInd.SetMarketPer(strarrIndicesdata[decplaces]);
                 objInd.SetOpenVal(strarrIndicesdata[decplaces + 1]);
-                objInd.SetIndiceCode(strarrIndicesdata[5]);
-                if (objInd.GetIndiceCode() != Constants.BSEINDICEVALUE)
+                objInd.IndexCode = strarrIndicesdata[5];
+                if (objInd.IndexCode != Constants.BSEINDICEVALUE)
                 {
                     objInd.SetHighVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 2]), 2));
                     objInd.SetLowVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 3]), 2));
