@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     conditionGrid.Operator = fe.Text;
                     // When nothing is picked in fg, the typed text becomes the right operand as a
                     // new Study with only a name, so free-typed values reach the grid.
-                    conditionGrid.RightOperand = (fg.SelectedIndex > -1 ? fg.SelectedItem as Study : new Study { name = fg.Text });
+                    conditionGrid.RightOperand = (fg.SelectedIndex > -1 ? fg.SelectedItem as Study : new Study { DisplayName = fg.Text });
 
                     Condition item = conditionGrid;
                     // The title is built from the operands and operator set just above. It must

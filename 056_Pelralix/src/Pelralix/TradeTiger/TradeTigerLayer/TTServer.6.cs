@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 orderReq.ClientPassword = string.Empty;
 
                 orderReq.IP = Constants.ServerIP;
-                orderReq.MACAddress = GetMacAddress();
+                orderReq.MACAddress = Constants.MacAddress();
 
                 orderReq.Exchange = TTHelper.GetExchange();
                 orderReq.ProductId = Constants.ProductId;
