@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.OrderServices
                             {
                                 flag = new bool?(false);
                             }
-                            else if (UserInfo.IsAAUser() && UserPreferences.Reference.IsAdvanceOrderEnabled && Constants.UserType.Institutional == Constants.LoggedInUserCategory && Global.Constants.User.DirectInstitutional == Constants.LoggedInUserType)
+                            else if (UserInfo.IsAAUser() && Constants.UserPreferences.IsAdvanceOrderEnabled && Constants.UserType.Institutional == Constants.LoggedInUserCategory && Global.Constants.User.DirectInstitutional == Constants.LoggedInUserType)
                             {
                                 flag = new Nullable<Boolean>(true);
                             }
@@ -735,7 +735,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         }
                         break;
                     case Global.Exchange.MCX:
-                        if (UserInfo.IsMcxAccessible() && UserPreferences.Reference.IsAdvanceOrderEnabled && Constants.UserType.Institutional == Constants.LoggedInUserCategory && Global.Constants.User.DirectInstitutional == Constants.LoggedInUserType)
+                        if (UserInfo.IsMcxAccessible() && Constants.UserPreferences.IsAdvanceOrderEnabled && Constants.UserType.Institutional == Constants.LoggedInUserCategory && Global.Constants.User.DirectInstitutional == Constants.LoggedInUserType)
                         {
                             flag = new bool?(true);
                         }
@@ -749,7 +749,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         }
                         break;
                     case Global.Exchange.NCX:
-                        if (UserInfo.IsNcxAccessible() && UserPreferences.Reference.IsAdvanceOrderEnabled && Constants.UserType.Institutional == Constants.LoggedInUserCategory && Global.Constants.User.DirectInstitutional == Constants.LoggedInUserType)
+                        if (UserInfo.IsNcxAccessible() && Constants.UserPreferences.IsAdvanceOrderEnabled && Constants.UserType.Institutional == Constants.LoggedInUserCategory && Global.Constants.User.DirectInstitutional == Constants.LoggedInUserType)
                         {
                             flag = new bool?(true);
                         }
