@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     item.PendingQty = Convert.ToDecimal(val[Array.IndexOf(paramName, Strings.Get(31974))]);
                                                     item.TriggerPrice = Utility.ToDecimal(val[Array.IndexOf(paramName, Strings.Get(31999))], 2);
                                                     item.BuySell = val[Array.IndexOf(paramName, Strings.Get(32018))];
-                                                    item.OrderType = val[Array.IndexOf(paramName, Strings.Get(32041))];
+                                                    item.Order_Type = val[Array.IndexOf(paramName, Strings.Get(32041))];
                                                     item.ProductType = val[Array.IndexOf(paramName, Strings.Get(32068))];
                                                     item.Validity = val[Array.IndexOf(paramName, Strings.Get(32095))];
                                                     item.ExchangeOrderID = val[Array.IndexOf(paramName, Strings.Get(32118))];
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     item.TerminalId = val[Array.IndexOf(paramName, Strings.Get(32819))];
                                                     item.BranchId = val[Array.IndexOf(paramName, Strings.Get(32836))];
                                                     item.UserId = val[Array.IndexOf(paramName, Strings.Get(32857))];
-                                                    item.AfterHours = val[Array.IndexOf(paramName, Strings.Get(32878))];
+                                                    item.AfterHour = val[Array.IndexOf(paramName, Strings.Get(32878))];
                                                     item.Symbol = val[Array.IndexOf(paramName, Strings.Get(32893))];
                                                     item.Series = val[Array.IndexOf(paramName, Strings.Get(32900))];
                                                     item.ErrorMessage = val[Array.IndexOf(paramName, Strings.Get(32909))];

@@ -215,8 +215,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ddresponse.ReqType = (short)Enums.DataType.MarketDepthResponse;
                 // The quantity and order counts are cast to int, which discards any fractional
                 // part of the source values.
-                ddresponse.TotalBuyQty = (int)VOUtility.GetTotalBuyQty(response);
-                ddresponse.TotalSellQty = (int)VOUtility.GetTotalSellQty(response);
+                ddresponse.TotBuyQty = (int)VOUtility.GetTotalBuyQty(response);
+                ddresponse.TotSellQty = (int)VOUtility.GetTotalSellQty(response);
                 ddresponse.LTQ = (int)VOUtility.GetLTQ(response);
                 ddresponse.LTT = (int)VOUtility.GetLTT(response);
                 ddresponse.TotalTradedVolume = (int)VOUtility.GetTotalTradedVolume(response);
