@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             // IsBasedCult or the ALGO module holds. ROOT
                                             // collections always count. The selection-change
                                             // handler accepts owner 32 without that condition.
-                                            if (((Common.IsBasedCult() || UserInfo.DicModule.Contains(Constants.eAccessModule.ALGO)) && cc.OwnerID.ToUpper().IsEqualTo("32")) || cc.ScanId.IsEqualTo("ROOT"))
+                                            if (((Common.IsBasedCult() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ALGO)) && cc.OwnerID.ToUpper().IsEqualTo("32")) || cc.ScanId.IsEqualTo("ROOT"))
                                             {
                                                 // Display names are added once, even when several
                                                 // collections share a name.
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             ConditionSet condSet = null;
                             // Both branches run the same lookup, so the selected map date alone
                             // picks the condition set.
-                            if (Common.IsBasedCult() || UserInfo.DicModule.Contains(Constants.eAccessModule.ALGO))
+                            if (Common.IsBasedCult() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ALGO))
                             {
                                 condSet = igMain.MapList.Where(s => s.MapDate.IsEqualTo(ep.SelectedItem.ToString())).FirstOrDefault();
                             }
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         // In this handler the preset list is emptied for User Scanner (CQG) only
                         // when IsBasedCult or the ALGO module holds.
-                        if (Common.IsBasedCult() || UserInfo.DicModule.Contains(Constants.eAccessModule.ALGO))
+                        if (Common.IsBasedCult() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ALGO))
                         {
                             ScannerConstant.PredefinedScanners.Clear();
                         }
@@ -609,7 +609,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 ConditionCollection ccCol = null;
 
-                if (Common.IsBasedCult() || UserInfo.DicModule.Contains(Constants.eAccessModule.ALGO))
+                if (Common.IsBasedCult() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ALGO))
                 {
                     // For IsBasedCult or ALGO users, a collection owned by the user's own RMS ID
                     // is skipped. The custom scanner ID is never deleted here.
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // has no catch.
                     d.Predefined = d.ScanID.Substring(0, 2).IsEqualTo("00") ? "PREDEFINED" : "USER-DEFINED";
                     d.Status = "DELETE";
-                    d.IsIgniteUser = Common.IsBasedCult() || UserInfo.DicModule.Contains(Constants.eAccessModule.ALGO) ? true : false ;
+                    d.IsIgniteUser = Common.IsBasedCult() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ALGO) ? true : false ;
                     // The server is told of the delete with status DELETE after local subscribers
                     // have been told.
                     RMS.AddEditScannerAndAutomationScanner(d);
