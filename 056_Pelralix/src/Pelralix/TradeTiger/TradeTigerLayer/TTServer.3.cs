@@ -336,12 +336,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         try
                         {
                             CorporateActionDataItem actionItem = new CorporateActionDataItem();
-                            actionItem.SetActionType(action.GetActionType());
+                            actionItem.Type = action.Type;
                             actionItem.SetAdjustmentFactor(APIUtility.FormatDecimal(action.GetAdjustmentFactor().ToString(), decimals));
                             actionItem.SetFromDate((int)action.GetFromDate());
-                            actionItem.SetToDate((int)action.GetToDate());
+                            actionItem.SetToDate((int)action.ToDate);
                             actionItem.SetRatio(APIUtility.FormatDecimal(action.GetRatio().ToString(), decimals));
-                            actionItem.SetRemarks(action.GetRemarks());
+                            actionItem.SetRemarks(action.Remarks);
                             corporateActions[index] = actionItem;
                             index++;
                         }
