@@ -576,10 +576,10 @@ namespace Pelralix.TradeTiger.Research
                 sqrOffOrderInfo.DPID = uniqueOrderRef;
                 sqrOffOrderInfo.ScripCode = resSquareoffData.ScripCode;
                 sqrOffOrderInfo.Contract = resSquareoffData.Contract;
-                sqrOffOrderInfo.Qty = Convert.ToInt32(resSquareoffData.Qty);
+                sqrOffOrderInfo.Qty = Convert.ToInt32(resSquareoffData.Quantity);
                 sqrOffOrderInfo.ValidityType = Utilities.GetValidityType(sqrOffOrderInfo.Contract);
                 sqrOffOrderInfo.OrderType = Constants.OrderType.New;
-                sqrOffOrderInfo.TradeType = GetOrderTradeType(resSquareoffData.TradeType);
+                sqrOffOrderInfo.TradeType = GetOrderTradeType(resSquareoffData.OrderTradeType);
                 sqrOffOrderInfo.ClientId = resSquareoffData.ClientCode;
 
                 // Every rate that cannot be parsed becomes 0, and 0 means "no price" in the switch
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger.Research
                     bookProfitPrice = 0;
                 }
 
-                if (!Double.TryParse(resSquareoffData.StopLossRate, out slPrice))
+                if (!Double.TryParse(resSquareoffData.StopLoss1, out slPrice))
                 {
                     slPrice = 0;
                 }
@@ -607,14 +607,14 @@ namespace Pelralix.TradeTiger.Research
                     bookLossPrice = 0;
                 }
 
-                if (!Double.TryParse(resSquareoffData.ClosePrice, out closePrice))
+                if (!Double.TryParse(resSquareoffData.ExitPrice, out closePrice))
                 {
                     closePrice = 0;
                 }
 
                 // The price is chosen from this entry's own status, not from the status of the
                 // popup item.
-                ResearchUtility.CloseCallStatus callStatus = CheckIsClosedCall(resSquareoffData.CloseCallStatus);
+                ResearchUtility.CloseCallStatus callStatus = CheckIsClosedCall(resSquareoffData.CloseCallType);
 
                 switch (callStatus)
                 {
@@ -757,7 +757,7 @@ namespace Pelralix.TradeTiger.Research
                 sqrOffOrderInfo.TradeAccount = resSquareoffData.TradeAccount;
                 sqrOffOrderInfo.RMSErrorCode = resSquareoffData.Contract;
                 sqrOffOrderInfo.NarrationID = uniqueOrderRef;
-                sqrOffOrderInfo.ExchangeType = Convert.ToString(GetOrderTradeType(resSquareoffData.TradeType));
+                sqrOffOrderInfo.ExchangeType = Convert.ToString(GetOrderTradeType(resSquareoffData.OrderTradeType));
                 // Remarks marks the order as coming from the research close-call flow, for both
                 // single and bulk orders.
                 sqrOffOrderInfo.Remarks = ResearchConstants.RESEARCH_CLOSECALL_QUERY_APP;
