@@ -553,12 +553,12 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     // Candidates start with the typed word, ignoring case, but are not equal to it
                     // once trimmed.
-                    List<SearchKeyWord> arrRemainWords = arrKeywords.Where(keyWord => (String.Compare(keyWord.Word, 0, word, 0, word.Length, true) == 0 && (String.Compare(keyWord.Word.Trim(), word.Trim(), true) != 0))).ToList<SearchKeyWord>();
+                    List<SearchKeyWord> arrRemainWords = arrKeywords.Where(keyWord => (String.Compare(keyWord.Keyword, 0, word, 0, word.Length, true) == 0 && (String.Compare(keyWord.Keyword.Trim(), word.Trim(), true) != 0))).ToList<SearchKeyWord>();
                     List<SearchKeyWord> arrSourceWords = arrKeywords.Where(keyWord => keyWord.Source == window1).ToList<SearchKeyWord>();
 
                     if (arrRemainWords.Count > 0)
                     {
-                        SearchKeyWord objSrchKeySource = arrKeywords.FirstOrDefault(keyWord => (String.Compare(keyWord.Word.Trim(), word.Trim(), true) == 0));
+                        SearchKeyWord objSrchKeySource = arrKeywords.FirstOrDefault(keyWord => (String.Compare(keyWord.Keyword.Trim(), word.Trim(), true) == 0));
                         // No list is shown when the typed word already matches a keyword exactly.
                         // The same holds when exactly one candidate and exactly one keyword from
                         // this window exist.
