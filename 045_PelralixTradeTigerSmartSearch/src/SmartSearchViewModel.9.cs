@@ -797,12 +797,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 ParamHunt fHunt = HuntManager.GetParamHunt(m1.ModuleName);
                                 if (fHunt != null)
                                 {
-                                    fHunt = fHunt.SearchSParam(this, lstInitWords, ref e);
+                                    fHunt = fHunt.SearchParams(this, lstInitWords, ref e);
                                     if (fHunt != null)
                                     {
-                                        if (fHunt.SearchedParams != null)
+                                        if (fHunt.Params != null)
                                         {
-                                            foreach (var item in fHunt.SearchedParams)
+                                            foreach (var item in fHunt.Params)
                                             {
                                                 // When several modules give the same parameter, the
                                                 // first one found is kept.
