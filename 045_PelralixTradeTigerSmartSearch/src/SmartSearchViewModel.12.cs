@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     // Enum.Parse throws when the first word of custName is not an
                                     // SS_Modules name; the catch ends processing of all remaining
                                     // entries.
-                                    SS_Modules modulr = (SS_Modules)Enum.Parse(typeof(SS_Modules), splitted[0].Word);
+                                    SS_Modules modulr = (SS_Modules)Enum.Parse(typeof(SS_Modules), splitted[0].KeyWord);
                                     // A scrip-code entry counts as used only when its keyword
                                     // equals the module string of custName's first word.
                                     lstCommandDetails[index].IsUsedKeyWord = (lstCommandDetails[index].Command == modulr.GetModuleString());
