@@ -35,15 +35,15 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 // Removes every graph point for the token, not just the first match.
-                lock (fundamentalViewGraphs)
+                lock (_fundamentalViewsGraph)
                 {
-                    if (fundamentalViewGraphs.Any(g => g.Token == token))
-                        fundamentalViewGraphs.RemoveAll(g => g.Token == token);
+                    if (_fundamentalViewsGraph.Any(g => g.Token == token))
+                        _fundamentalViewsGraph.RemoveAll(g => g.Token == token);
                 }
 
-                lock (fundamentalViews)
+                lock (_fundamentalViews)
                 {
-                    FundamentalView view = fundamentalViews.FirstOrDefault(v => v.Token == token);
+                    FundamentalView view = _fundamentalViews.FirstOrDefault(v => v.Token == token);
                     // Only views whose scrip is still on the watch list have their alert count
                     // reset. Other views keep their alerts.
                     if (view != null && IsInWatchList(view.ScripCode, ""))
@@ -59,14 +59,14 @@ namespace Pelralix.TradeTiger.StockBoard
             // Each collection is saved under its own lock.
             RefreshFundamentalView();
 
-            lock (fundamentalViews)
+            lock (_fundamentalViews)
             {
-                Serializer.Serialize<FundamentalViews>(fundamentalViews, Path.Combine(Global.Constants.AllUsersPath, ""));
+                Serializer.Serialize<FundamentalViews>(_fundamentalViews, Path.Combine(Global.Constants.AllUsersPath, ""));
             }
 
-            lock (fundamentalViewGraphs)
+            lock (_fundamentalViewsGraph)
             {
-                Serializer.Serialize<List<FundamentalViewGraph>>(fundamentalViewGraphs, Path.Combine(Global.Constants.AllUsersPath, ""));
+                Serializer.Serialize<List<FundamentalViewGraph>>(_fundamentalViewsGraph, Path.Combine(Global.Constants.AllUsersPath, ""));
             }
         }
 
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
             List<FundamentalView> added = new List<FundamentalView>();
 
-            lock (fundamentalViews)
+            lock (_fundamentalViews)
             {
                 for (int i = 0; i < entries.Count; i++)
                 {
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         view.TimeStamp = long.Parse(fields[12]);
                         view.AlertCount = Utility.SafeParse(fields[13]);
 
-                        fundamentalViews.Add(view);
+                        _fundamentalViews.Add(view);
                         added.Add(view);
 
                         // Only a row for the currently selected scrip triggers the refresh at the
@@ -140,9 +140,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     UpdateFundamentalViewGraphs(added);
 
-                    lock (fundamentalViews)
+                    lock (_fundamentalViews)
                     {
-                        Serializer.Serialize<FundamentalViews>(fundamentalViews, Path.Combine(Global.Constants.AllUsersPath, ""));
+                        Serializer.Serialize<FundamentalViews>(_fundamentalViews, Path.Combine(Global.Constants.AllUsersPath, ""));
                     }
                 }
             }
@@ -179,21 +179,21 @@ namespace Pelralix.TradeTiger.StockBoard
         /// </summary>
         private bool ReloadHoldings(int clientId)
         {
-            Holdings.Clear();
+            customerHoldings.Clear();
             holdingTrades.Clear();
             holdingOrders.Clear();
             holdingPositions.Clear();
             holdingDetails.Clear();
             // Publishes zero right after clearing, so bound counters drop at once.
-            HoldingsCount = Holdings.Count;
+            HoldingsCount = customerHoldings.Count;
 
             List<CustomerHolding> holdings = GetCustomerHoldings(clientId);
             if (holdings != null && holdings.Count > 0)
             {
                 foreach (CustomerHolding holding in holdings)
                 {
-                    Holdings.Add(holding);
-                    HoldingsCount = Holdings.Count;
+                    customerHoldings.Add(holding);
+                    HoldingsCount = customerHoldings.Count;
                 }
                 return true;
             }
@@ -206,15 +206,15 @@ namespace Pelralix.TradeTiger.StockBoard
         /// </summary>
         private void MergeHoldings(List<CustomerHolding> holdings, int clientId)
         {
-            var current = Holdings;
+            var current = customerHoldings;
             lock (current)
             {
                 foreach (CustomerHolding holding in holdings)
                 {
-                    CustomerHolding existing = Holdings.FirstOrDefault(h => h.ScripCode == holding.ScripCode);
+                    CustomerHolding existing = customerHoldings.FirstOrDefault(h => h.ScripCode == holding.ScripCode);
                     if (existing == null)
                     {
-                        Holdings.Add(holding);
+                        customerHoldings.Add(holding);
                     }
                     else
                     {
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         existing.HoldingValue = GetHoldingValue(existing.Quantity);
                     }
                 }
-                HoldingsCount = Holdings.Count;
+                HoldingsCount = customerHoldings.Count;
             }
             // Totals are recalculated after the lock is released, once for the whole batch.
             RefreshHoldingTotals();
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.StockBoard
             foreach (DataRow row in rows)
             {
                 int scripCode = int.Parse(Convert.ToString(row[""]));
-                CustomerHolding holding = Holdings.FirstOrDefault(h => h.ScripCode == scripCode);
+                CustomerHolding holding = customerHoldings.FirstOrDefault(h => h.ScripCode == scripCode);
                 if (holding == null)
                 {
                     holding = new CustomerHolding();
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         holding.ScripName = Convert.ToString(row[""]);
                     holding.ClosePrice = Convert.ToDecimal(row[""]);
                     holding.FreeQuantity = Convert.ToInt32(row[""]);
-                    Holdings.Add(holding);
+                    customerHoldings.Add(holding);
                 }
                 else
                 {
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     holding.FreeQuantity = Convert.ToInt32(row[""]);
                 }
             }
-            HoldingsCount = Holdings.Count;
+            HoldingsCount = customerHoldings.Count;
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.StockBoard
             foreach (DataRow row in rows)
             {
                 int scripCode = int.Parse(Convert.ToString(row[""]));
-                CustomerHolding holding = Holdings.FirstOrDefault(h => h.ScripCode == scripCode);
+                CustomerHolding holding = customerHoldings.FirstOrDefault(h => h.ScripCode == scripCode);
                 if (holding == null)
                 {
                     holding = new CustomerHolding();
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // so the result matches the shown average.
                     holding.AveragePrice = Utility.Round(Convert.ToString(row[""]), 2);
                     holding.ProfitLoss = Math.Round((lastPrice - holding.AveragePrice) * holding.NetQuantity, 2);
-                    Holdings.Add(holding);
+                    customerHoldings.Add(holding);
                 }
                 else
                 {
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     holding.ProfitLoss = Math.Round((lastPrice - holding.AveragePrice) * holding.NetQuantity, 2);
                 }
             }
-            HoldingsCount = Holdings.Count;
+            HoldingsCount = customerHoldings.Count;
         }
 
         /// <summary>
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.StockBoard
             foreach (DataRow row in rows)
             {
                 int scripCode = int.Parse(Convert.ToString(row[""]));
-                CustomerHolding holding = Holdings.FirstOrDefault(h => h.ScripCode == scripCode);
+                CustomerHolding holding = customerHoldings.FirstOrDefault(h => h.ScripCode == scripCode);
                 if (holding == null)
                 {
                     holding = new CustomerHolding();
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         holding.ScripName = Convert.ToString(row[""]);
                     holding.PendingBuyQuantity = Convert.ToInt32(row[""]);
                     holding.PendingSellQuantity = Convert.ToInt32(row[""]);
-                    Holdings.Add(holding);
+                    customerHoldings.Add(holding);
                 }
                 else
                 {
@@ -330,18 +330,18 @@ namespace Pelralix.TradeTiger.StockBoard
                     holding.PendingSellQuantity = Convert.ToInt32(row[""]);
                 }
             }
-            HoldingsCount = Holdings.Count;
+            HoldingsCount = customerHoldings.Count;
         }
 
         /// <summary>
-        /// Keeps the same Holdings collection instance, so existing bindings stay attached.
+        /// Keeps the same customerHoldings collection instance, so existing bindings stay attached.
         /// </summary>
         private void ReplaceHoldings(List<CustomerHolding> holdings)
         {
-            Holdings.Clear();
+            customerHoldings.Clear();
             foreach (CustomerHolding holding in holdings)
             {
-                Holdings.Add(holding);
+                customerHoldings.Add(holding);
             }
         }
 
