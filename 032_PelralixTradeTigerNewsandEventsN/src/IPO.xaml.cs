@@ -252,13 +252,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                     // non-empty filter in SGBold.
                                     nlist.ExchangeSegment = "10000";
                                     nlist.OnlyForInst = data[index++]; nlist.Duration = data[index++];
-                                    nlist.Arpu = (data[index++]).ParseFloat();
+                                    nlist.Arpu = Global.Utility.ParseFloat(data[index++]);
                                     nlist.IPOPriceTo = data[index++];
-                                    nlist.IPOPriceFrom = (data[index++]).ParseFloat();
+                                    nlist.IPOPriceFrom = Global.Utility.ParseFloat(data[index++]);
                                     string dt = data[index++];
                                     nlist.ListingDt = dt.ParseDate("dd-MM-yyyy");
                                     nlist.UpdTime = nlist.ListingDt.ToShortDateString();
-                                    nlist.Eps = (data[index++]).ParseFloat();
+                                    nlist.Eps = Global.Utility.ParseFloat(data[index++]);
                                     float currentPrice = nlist.Arpu;
                                     float openingPrice = nlist.Eps;
                                     // Percent change of current price over opening price; e.g.
