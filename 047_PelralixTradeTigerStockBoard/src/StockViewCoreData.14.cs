@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     indexView.HighPrice = values[9];
                     indexView.ExchangeTime = values[10].ToDouble();
                     indexView.ExchangeTimeStamp = values[11].ToLong();
-                    indexView.ExchangeStatus = values[12].ToByte();
+                    indexView.ExchangeStatus = Global.Utility.ToByte(values[12]);
                     indexView.Errorcode = values[13].ToDecimal();
                     if(values.Length > 14)
                         indexView.ErrorMessage = values[14];
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     technicalView.BestBidPrice = values[12];
                     technicalView.PreviousClose = values[13].ToDouble();
                     technicalView.Subscription = values[14].ToLong();
-                    technicalView.ExchangeStatus = values[15].ToByte();
+                    technicalView.ExchangeStatus = Global.Utility.ToByte(values[15]);
                     technicalView.MarketGDT = gdt;
 
 
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     marketView.LTP = values[10].ToDouble();
                     marketView.LastTradeTime = values[8];
                     marketView.Volume = values[9].ToDecimal2();
-                    marketView.ExchangeStatus = values[12].ToByte();
+                    marketView.ExchangeStatus = Global.Utility.ToByte(values[12]);
                     MarketViews.AddOrUpdate(marketView);
 
                     if (!OnWatch && scripCode == SelectedScripCode)

@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 {
                                     var modOrder = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderReference);
                                     if (modOrder != null)
-                                        modOrder.OrderQty = inData[18].ConvertToInt();
+                                        modOrder.OrderQty = Global.Utility.ConvertToInt(inData[18]);
                                 }
                                 break;
                             }
