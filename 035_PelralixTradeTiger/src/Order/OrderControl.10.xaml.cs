@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.Order
         /// </summary>
         private static void ShowAlert(string message)
         {
-            CustomMsgBox.Show(message, Constants.ErrorMessages.MsgCaption.VALIDATION_ERROR, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+            CustomMsgBox.Show(message, Constants.ErrorMessages.MsgCaption.VALIDATION_ERROR, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
         }
     }
 }

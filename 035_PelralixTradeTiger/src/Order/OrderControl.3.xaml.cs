@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 else
                 {
-                    MFEB.A(HODB.A(45570), HODB.A(3997), MessageBoxes.MessageBoxButton.OK, MessageBoxes.MessageBoxIcon.Warning, MessageBoxes.SetButtonFocus.No);
+                    MFEB.A(HODB.A(45570), HODB.A(3997), MessageBoxes.MessageBoxButton.OK, MessageBoxes.MessageBoxIcon.Warning, MessageBoxes.SetButtonFocus.None);
                 }
             }
             catch (Exception ex)
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     else
                     {
-                        MFEB.A(HODB.A(45570), HODB.A(3997), MessageBoxes.MessageBoxButton.OK, MessageBoxes.MessageBoxIcon.Warning, MessageBoxes.SetButtonFocus.No);
+                        MFEB.A(HODB.A(45570), HODB.A(3997), MessageBoxes.MessageBoxButton.OK, MessageBoxes.MessageBoxIcon.Warning, MessageBoxes.SetButtonFocus.None);
                     }
                 }
                 else if (GFEB.A(e) == Key.Return)
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.Order
                             // Enter handling stops before any submit or modify action runs.
                             if (DRDB.A(ERDB.A(FRDB.A(STEB.A(jg))), HODB.A(146)) == 0 || DRDB.A(ERDB.A(FRDB.A(STEB.A(jg))), HODB.A(159)) == 0)
                             {
-                                MFEB.A(HODB.A(15035), HODB.A(28998), MessageBoxes.MessageBoxButton.OK, MessageBoxes.MessageBoxIcon.Warning, MessageBoxes.SetButtonFocus.No);
+                                MFEB.A(HODB.A(15035), HODB.A(28998), MessageBoxes.MessageBoxButton.OK, MessageBoxes.MessageBoxIcon.Warning, MessageBoxes.SetButtonFocus.None);
                                 SFEB.A(jg);
                                 return;
                             }
