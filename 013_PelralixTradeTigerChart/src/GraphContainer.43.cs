@@ -665,13 +665,13 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if (Global.Global.IsNullOrEmpty(ETSTool.Key))
+                if (Global.Utility.IsNullOrEmpty(ETSTool.Key))
                 {
                     GeneralEvents.Reference.Information(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key is null or empty");
                     return string.Empty;
                 }
 
-                if (Global.Global.IsNullOrEmpty(ETSTool.Interval))
+                if (Global.Utility.IsNullOrEmpty(ETSTool.Interval))
                 {
                     if (ETSTool.Key.Contains("$"))
                         return ETSTool.Key.Split('$')[1];
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if (Global.Global.IsNullOrEmpty(interval))
+                if (Global.Utility.IsNullOrEmpty(interval))
                 {
                     GeneralEvents.Reference.Information(null, "Chart=>GraphContainer.cs=>IgniteKeySpilt()=>ETSTool.Key is null or empty");
                     return string.Empty;
