@@ -496,11 +496,11 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         private void LogToolAdded(Target1New line)
         {
-            UserActivity.UATToolAdded toolAdded = new UserActivity.UATToolAdded();
+            Global.UserActivity.UATToolAdded toolAdded = new Global.UserActivity.UATToolAdded();
             toolAdded.Exchange = GraphKey.Exchange;
             toolAdded.ScripName = GetScripName(ScripDetails);
             toolAdded.ToolType = line.toolType.ToString();
-            UserActivity.UATLogger.Log(toolAdded);
+            Global.UAT.UATLogger.Log(toolAdded);
         }
 
         #endregion

@@ -1078,7 +1078,7 @@ namespace Pelralix.TradeTiger.Chart
                         // without stopping the loop or the later GQG call.
                         try
                         {
-                            UserActivity.UATStudyData studyData = OTG.A(10819);
+                            Global.UserActivity.UATStudyData studyData = OTG.A(10819);
                             studyData.Exchange = NTG.A(MTG.A(FTG.A(this)));
                             studyData.ScripName = LTG.A(FTG.A(this), MTG.A(FTG.A(this)));
                             studyData.StudyType = this.kb;
