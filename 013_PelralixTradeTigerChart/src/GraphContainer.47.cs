@@ -274,25 +274,25 @@ namespace Pelralix.TradeTiger.Chart
                 if (curMouseMovePoint.X - auz.X > 0) //next
                 {
                     // If applying _ii would make Offset negative, the view is pinned to Offset 0.
-                    // EndDateIndex is pulled back by the old Offset instead of by _ii.
+                    // EndRecord is pulled back by the old Offset instead of by _ii.
                     if ((graphData.Offset - _ii) < 0)
                     {
-                        if ((_template.Count - 1) > graphData.EndDateIndex)
+                        if ((_template.Count - 1) > graphData.EndRecord)
                         {
                             // When the current end bar is a dummy, the end is snapped to the last
                             // real bar, so the view ends on data rather than on padding.
-                            if (_template[graphData.EndDateIndex].IsDummy)
+                            if (_template[graphData.EndRecord].IsDummy)
                             {
-                                graphData.EndDateIndex = _template.IndexOf(_template.Where(x => !x.IsDummy).Last());
+                                graphData.EndRecord = _template.IndexOf(_template.Where(x => !x.IsDummy).Last());
                             }
                             else
                             {
-                                graphData.EndDateIndex = graphData.EndDateIndex - graphData.Offset;
+                                graphData.EndRecord = graphData.EndRecord - graphData.Offset;
                             }                            
                         }
                         else
                         {
-                            graphData.EndDateIndex = graphData.EndDateIndex - graphData.Offset;
+                            graphData.EndRecord = graphData.EndRecord - graphData.Offset;
                         }
 
                         graphData.Offset = 0;
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.Chart
                     else
                     {
                         graphData.Offset = graphData.Offset - _ii;
-                        graphData.EndDateIndex = graphData.EndDateIndex - _ii;
+                        graphData.EndRecord = graphData.EndRecord - _ii;
                     }
 
                     // auz is moved only when a whole-bar shift happened. A rightward drag can
@@ -331,15 +331,15 @@ namespace Pelralix.TradeTiger.Chart
                         else
                         {
                            // If the new end index would run past the template, _ii dummy bars are
-                           // added first. This runs before EndDateIndex is advanced, so the index
+                           // added first. This runs before EndRecord is advanced, so the index
                            // stays inside the bar list.
-                           if (graphData.EndDateIndex + _ii > (_template.Count - 1))
+                           if (graphData.EndRecord + _ii > (_template.Count - 1))
                            {
                                this.AddDummyBar().AddDummyBars(_ii);
                            }
 
                             graphData.Offset = graphData.Offset + _ii;
-                            graphData.EndDateIndex = graphData.EndDateIndex + _ii;
+                            graphData.EndRecord = graphData.EndRecord + _ii;
 
                             auz = curMouseMovePoint;
 
