@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Chart
                 // The inner request is first turned into JSON and encrypted. Its ciphertext is
                 // then wrapped in a second JSON object, which is the body that actually gets
                 // posted.
-                string encryptedRequest = WebServiceRequest.DftAES.Encrypt(appRequestJson);
+                string encryptedRequest = Pelralix.PridaNia.Global.DFT.WebServiceRequest.DftAES.Encrypt(appRequestJson);
 
                 DFTRequestParent requestParent = new DFTRequestParent();
                 DFTRequest dftRequest = new DFTRequest();
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Chart
                 // ResponseData was checked above, but execution continues here even when it was
                 // null; decrypting null then throws and the error is reported through the catch
                 // block below.
-                DFTWebResponse webResponse = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.DftAES.Decrypt(response.ResponseData));
+                DFTWebResponse webResponse = JsonParser.ConverToObject<DFTWebResponse>(Pelralix.PridaNia.Global.DFT.WebServiceRequest.DftAES.Decrypt(response.ResponseData));
                 int offset = 0;
                 // Decoding starts at byte 0 of ResData; offset is passed by ref, so after the call
                 // it holds the position just past the last byte read.
