@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 anz = (GraphContainer)this.svBaseParentContainer;
-                Constants.ToolType tooltype = tool.GetToolType();
+                Constants.ToolType tooltype = tool.ToolType;
                 switch (tooltype)
                 {
                     case Constants.ToolType.ZoneRectangle:

@@ -244,9 +244,9 @@ namespace Pelralix.TradeTiger.Chart
                         // The three target lines are found by colour: magenta is TP1, green TP2,
                         // red TP3. A first match that is not a Target1New throws on the cast and
                         // is logged by the outer catch.
-                        Target1New new3 = (Target1New) this.anz.lstTools.FirstOrDefault<ITool>(tool => tool.LineColor == Color.Magenta);
-                        Target1New new4 = (Target1New) this.anz.lstTools.FirstOrDefault<ITool>(tool => tool.LineColor == Color.Green);
-                        Target1New new5 = (Target1New) this.anz.lstTools.FirstOrDefault<ITool>(tool => tool.LineColor == Color.Red);
+                        Target1New new3 = (Target1New) this.anz.lstTools.FirstOrDefault<ITool>(tool => tool.ToolColor == Color.Magenta);
+                        Target1New new4 = (Target1New) this.anz.lstTools.FirstOrDefault<ITool>(tool => tool.ToolColor == Color.Green);
+                        Target1New new5 = (Target1New) this.anz.lstTools.FirstOrDefault<ITool>(tool => tool.ToolColor == Color.Red);
                         string tt = Constants.TrailingTP;
                         // The grade is written only when all three lines exist. Otherwise content
                         // goes out unchanged.
