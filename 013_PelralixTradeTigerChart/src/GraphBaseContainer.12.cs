@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.Chart
                             // A trend rectangle keeps its trend-selection flag, while a zone keeps
                             // its plain selection flag, so the copy carries whichever selection
                             // applies to its type.
-                            if (z.GetToolType() == Constants.ToolType.TrendRectangle)
+                            if (z.ToolType == Constants.ToolType.TrendRectangle)
                                 b = z.GetIsTrendSelected();
                             else
                                 b = z.GetIsSelected();
