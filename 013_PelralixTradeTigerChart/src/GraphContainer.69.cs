@@ -274,8 +274,8 @@ namespace Pelralix.TradeTiger.Chart
                     rowValues.Add(item.High.ToString(numberFormat));
                     rowValues.Add(item.Low.ToString(numberFormat));
                     rowValues.Add(item.Close.ToString(numberFormat));
-                    rowValues.Add(item.Volume.ToString());
-                    rowValues.Add(item.OpenInterest.ToString(numberFormat));
+                    rowValues.Add(item.Quantity.ToString());
+                    rowValues.Add(item.Interest.ToString(numberFormat));
 
                     // A failing row is logged and skipped so one bad bar does not stop the rest of
                     // the export.
