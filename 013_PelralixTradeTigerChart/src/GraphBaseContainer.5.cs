@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         strStockName = igcUpdateCall.StrStockName;
                         strgrpPublic = igcUpdateCall.StrGroupName;
-                        callId = igcUpdateCall.CallId;
+                        callId = igcUpdateCall.IgniteCallID;
 
                         break;
                     case WinFormChartConstant.Mode.TradeHunterCalls:
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         strStockName = igcUpdateHL.StrStockName;
                         strgrpPublic = igcUpdateHL.StrGroupName;
-                        callId = igcUpdateHL.CallId;
+                        callId = igcUpdateHL.IgniteCallId;
 
                         break;
                     case WinFormChartConstant.Mode.MyAnalysis:
