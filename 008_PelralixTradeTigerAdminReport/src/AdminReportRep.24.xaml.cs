@@ -214,8 +214,8 @@ namespace Pelralix.TradeTiger.AdminReport
                         clonedOrder.LeavesQuantity = Convert.ToInt32(drOrderParent[0]["LEAVESQUANTITY"].ToString());
                     }
                     clonedOrder.PendingQuantity = 0;
-                    clonedOrder.BuySell = OrderReports.Common.CommonFunctions.GetBuySellType(dr["InstrumentIdentifier"].ToString());
-                    clonedOrder.ProductType = OrderReports.Common.CommonFunctions.GetProductType(dr["InstrumentIdentifier"].ToString(), clonedOrder.Exchange, false);
+                    clonedOrder.BuySell = Utility.GetBuySellType(dr["InstrumentIdentifier"].ToString());
+                    clonedOrder.ProductType = Utility.GetProductType(dr["InstrumentIdentifier"].ToString(), clonedOrder.Exchange, false);
                     clonedOrder.BoardLotQuantity = OrderReports.Common.CommonFunctions.GetMarketLot(dr["InstrumentIdentifier"].ToString());
                     clonedOrder.OrderPrice = Convert.ToDecimal(dr["LIMITPRICE"].ToString());
 
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         }
                     }
                     Exchange exchange = OrderReports.Common.CommonFunctions.GetExchangeType(drOrder["MarketSegmentID"].ToString());
-                    ProductType productType = OrderReports.Common.CommonFunctions.GetProductType(drOrder["InstrumentIdentifier"].ToString(), exchange, false);
+                    ProductType productType = Utility.GetProductType(drOrder["InstrumentIdentifier"].ToString(), exchange, false);
                     clonedOrder = OrderFactory.GetOrderObject(exchange, type, objOrderPlan, productType);
                     clonedOrder.IsModificationAllowed = IsModificationAllowed;
 
@@ -354,13 +354,13 @@ namespace Pelralix.TradeTiger.AdminReport
                     clonedOrder.TotalTradedQuantity = drOrder["FilledQuantity"].ToString();
                     if (clonedOrder.ProductType == ProductType.NRML)
                     {
-                        clonedOrder.BuySell = OrderReports.Common.CommonFunctions.GetBuySellType(dr["InstrumentIdentifier"].ToString());
+                        clonedOrder.BuySell = Utility.GetBuySellType(dr["InstrumentIdentifier"].ToString());
                         clonedOrder.MarketProtectionPercentage = Convert.ToDecimal(dr["MARKETPROTECTION"].ToString());
                         clonedOrder.OrderPrice = Convert.ToDecimal(dr["LIMITPRICE"].ToString());
                         IBracketOrder bktOrd = (clonedOrder as IBracketOrder);
                         if (bktOrd != null)
                         {
-                            bktOrd.BuySellType = OrderReports.Common.CommonFunctions.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
+                            bktOrd.BuySellType = Utility.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
                             // For a child change the bracket trigger comes from the child's
                             // LIMITPRICE, and POINTS fills the stop-loss leg on a buy or the
                             // profit leg on a sell.
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                     bktOrd.BracketProfitPrice = pointsPrice == 0 ? null : (decimal?)pointsPrice;
                                 }
                                 bktOrd.TSLPoints = Convert.ToDecimal(drOrder["TSLPOINTS"].ToString());
-                                bktOrd.BuySellType = OrderReports.Common.CommonFunctions.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
+                                bktOrd.BuySellType = Utility.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
                             }
                             else
                             {
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                     else
                     {
-                        clonedOrder.BuySell = OrderReports.Common.CommonFunctions.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
+                        clonedOrder.BuySell = Utility.GetBuySellType(drOrder["InstrumentIdentifier"].ToString());
                         clonedOrder.MarketProtectionPercentage = Convert.ToDecimal(drOrder["MARKETPROTECTION"].ToString());
                         clonedOrder.OrderPrice = Convert.ToDecimal(drOrder["LIMITPRICE"].ToString());
                     }
