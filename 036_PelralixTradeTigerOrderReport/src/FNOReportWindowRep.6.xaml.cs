@@ -193,24 +193,24 @@ namespace Pelralix.TradeTiger.OrderReport
 									{
 										case "BFO":
 											indexDerivativeMaster = (DerScripMaster)OrderBookUtility.GetScripInfoNew("FNOBFO", orderItemFNO.ScripCodeValue);
-											orderItemFNO.ExpireDate = indexDerivativeMaster.MaturityDate;
+											orderItemFNO.ExpiryDate = indexDerivativeMaster.MaturityDate;
 											break;
 										case "CUR":
 											// Currency rows replace the symbol taken from the
 											// split above with the derivative master's own symbol.
 											derivativeMaster = (DerScripMaster)OrderBookUtility.GetScripInfoNew("FNOCUR", orderItemFNO.ScripCodeValue);
 											orderItemFNO.ScripSymbol = derivativeMaster.ScripSymbol;
-											orderItemFNO.ExpireDate = derivativeMaster.MaturityDate;
+											orderItemFNO.ExpiryDate = derivativeMaster.MaturityDate;
 											break;
 										// NFO and NCD rows take a fixed open expiry, and Options
 										// and MCX rows a default one, instead of a master lookup.
 										case StringConstants.NFO:
 										case StringConstants.NCD:
-											orderItemFNO.ExpireDate = StringConstants.OpenExpiry;
+											orderItemFNO.ExpiryDate = StringConstants.OpenExpiry;
 											break;
 										case StringConstants.Options:
 										case StringConstants.MCX:
-											orderItemFNO.ExpireDate = StringConstants.DefaultExpiry;
+											orderItemFNO.ExpiryDate = StringConstants.DefaultExpiry;
 											break;
 									}
 									orderItemFNO.ProductType = ProductTypes.FNO;
