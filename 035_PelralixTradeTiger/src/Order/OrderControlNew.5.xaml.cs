@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.Order
                                         CustomMessageBox.CustomMessageBox dialogResult = new CustomMessageBox.CustomMessageBox(Constants.AppTitle + "Are you sure to Sell your holding stock " + MessageInfo.SellCreditTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Custom13, isCustomQtyConfig);
                                         // Only Custom10 and Custom12 let the flow continue. Any
                                         // other button cancels the order.
-                                        if (dialogResult.dialogResult != CustomMessageBox.CustomMessageBox.MessageBoxResult.Custom10 && dialogResult.dialogResult != CustomMessageBox.CustomMessageBox.MessageBoxResult.Custom12)
+                                        if (dialogResult.Action != CustomMessageBox.CustomMessageBox.MessageBoxResult.Custom10 && dialogResult.Action != CustomMessageBox.CustomMessageBox.MessageBoxResult.Custom12)
                                             return;
                                         if (Convert.ToBoolean(dialogResult.customMsg))
                                         {
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Order
                                         // Custom12 opens the early-pay link in the same browser
                                         // and reloads the backup order control instead of placing
                                         // the order.
-                                        if (dialogResult.dialogResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Custom12)
+                                        if (dialogResult.Action == CustomMessageBox.CustomMessageBox.MessageBoxResult.Custom12)
                                         {
                                             if (ah != null)
                                                 ah(Constants.LinkName.ESBLink, Constants.BrowserOption.SAME);
