@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 var tickResponse = new TickResponse();
                 // Message type 22 marks a tick response, 28 a bid/offer update and 99 a general
                 // text message.
-                tickResponse.iMessageType = 22;
+                tickResponse.TransCode = 22;
                 tickResponse.LTP = tick.LTP;
                 tickResponse.TotalBuyQty = Convert.ToInt64(tick.TotalBuyQty);
                 tickResponse.TotalSellQty = tick.TotalSellQty;
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 exchangeTokenSplittedByHyphen.ForEach(marketDetails => tokenDetails.Append(string.Concat('-', marketDetails.Token, '-', marketDetails.Exchange)));
 
                 var generalMessage = new GeneralMessage();
-                generalMessage.iMessageType = 99;
+                generalMessage.TransCode = 99;
                 // General notices built from a token request use header length 23, while
                 // LimitExceed uses 22; keep each value matched to its sender.
                 generalMessage.Headerlength = 23;
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 var tokenDetails = new StringBuilder();
                 newSubscribedTokens.ForEach(marketDetails => tokenDetails.Append(string.Concat('-', marketDetails.Token, '-', marketDetails.Exchange)));
                 GeneralMessage generalMessage = new GeneralMessage();
-                generalMessage.iMessageType = 99;
+                generalMessage.TransCode = 99;
                 generalMessage.Headerlength = 23;
                 // Same layout as the sendfeed notice, for example "waitfeed,push-12345-AB".
                 string message = string.Format("{1},push{0}", tokenDetails.ToString(), "waitfeed");
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public void LimitExceed(string message)
         {
             GeneralMessage generalMessage = new GeneralMessage();
-            generalMessage.iMessageType = 99;
+            generalMessage.TransCode = 99;
             generalMessage.Headerlength = 22;
             generalMessage.Message = message;
             this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, generalMessage.StructToByte());
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     BidOffer bidOrderMsg = new BidOffer();
                     bidOrderMsg.exchangeSegment = exchagngeSegment;
                     bidOrderMsg.exchangeToken = feedExchangeToken;
-                    bidOrderMsg.iMessageType = 28;
+                    bidOrderMsg.TransCode = 28;
                     if (exchagngeSegment != Constants.MCX_FO_RM && exchagngeSegment != Constants.NSE_FO_RN)
                     {
                         bidOrderMsg.bidPrice = Utilities.ConvertTICPrice(messageDetails[10], 2);
