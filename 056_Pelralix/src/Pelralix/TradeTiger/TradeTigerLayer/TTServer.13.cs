@@ -207,13 +207,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 // The type sent follows the exchange branch, not the
                                                 // requested type, so a 41 request answered with cash
                                                 // rows is reported as 31.
-                                                parentObj.ReportType = 31;
+                                                parentObj.TransCode = 31;
 
                                                 // TotalRecords is the number of rows that passed
                                                 // filtering and parsing, which can be lower than
                                                 // e[6].
-                                                parentObj.TotalRecords = responseColl.Count;
-                                                parentObj.Records = responseColl.ToArray();
+                                                parentObj.RecordCount = responseColl.Count;
+                                                parentObj.cashOrderReportResponseItems = responseColl.ToArray();
                                                 //Sending Response
                                                 byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
@@ -339,10 +339,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                                                 // As with 31, the sent type follows the exchange
                                                 // branch rather than the request type.
-                                                parentObj.ReportType = 41;
+                                                parentObj.TransCode = 41;
 
-                                                parentObj.TotalRecords = responseColl.Count;
-                                                parentObj.Records = responseColl.ToArray();
+                                                parentObj.RecordCount = responseColl.Count;
+                                                parentObj.derivativeOrdrRptResponseItems = responseColl.ToArray();
                                                 //Sending Response
                                                 byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
@@ -457,10 +457,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                         {
                                             DpsrReportParent parentObj = new DpsrReportParent();
 
-                                            parentObj.ReportType = 32;
+                                            parentObj.TransCode = 32;
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.DPSRReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -603,10 +603,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                         {
                                             CashNetPositionReportParent parentObj = new CashNetPositionReportParent();
 
-                                            parentObj.ReportType = 36;
+                                            parentObj.TransCode = 36;
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.netPositionReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -744,10 +744,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                         {
                                             TurnOverReportParent parentObj = new TurnOverReportParent();
 
-                                            parentObj.ReportType = 42;
+                                            parentObj.TransCode = 42;
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.TurnOverReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -848,10 +848,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                         {
                                             CashOrderDetailsRptParent parentObj = new CashOrderDetailsRptParent();
 
-                                            parentObj.ReportType = 33;
+                                            parentObj.TransCode = 33;
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.CashOrderDetailsReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -959,10 +959,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                         {
                                             CashTradeDetailsRptParent parentObj = new CashTradeDetailsRptParent();
 
-                                            parentObj.ReportType = 34;
+                                            parentObj.TransCode = 34;
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.CashTradeDetailsReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -1125,23 +1125,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             switch (mtype)
                                             {
                                                 case 43:
-                                                    parentObj.ReportType = 43;
+                                                    parentObj.TransCode = 43;
                                                     strOB = Strings.Get(36047);
                                                     break;
                                                 case 45:
-                                                    parentObj.ReportType = 45;
+                                                    parentObj.TransCode = 45;
                                                     strOB = Strings.Get(36160);
                                                     break;
                                                 case 47:
-                                                    parentObj.ReportType = 47;
+                                                    parentObj.TransCode = 47;
                                                     strOB = Strings.Get(36279);
                                                     break;
                                                 case 50:
-                                                    parentObj.ReportType = 50;
+                                                    parentObj.TransCode = 50;
                                                     strOB = Strings.Get(36402);
                                                     break;
                                                 case 52:
-                                                    parentObj.ReportType = 52;
+                                                    parentObj.TransCode = 52;
                                                     strOB = Strings.Get(36517);
                                                     break;
                                                 case 44:
@@ -1150,8 +1150,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     break;
                                             }
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.DerivativeOrderDetailsReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -1303,23 +1303,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             switch (mtype)
                                             {
                                                 case 44:
-                                                    parentObj.ReportType = 44;
+                                                    parentObj.TransCode = 44;
                                                     strOB = Strings.Get(36634);
                                                     break;
                                                 case 46:
-                                                    parentObj.ReportType = 46;
+                                                    parentObj.TransCode = 46;
                                                     strOB = Strings.Get(36749);
                                                     break;
                                                 case 48:
-                                                    parentObj.ReportType = 48;
+                                                    parentObj.TransCode = 48;
                                                     strOB = Strings.Get(36870);
                                                     break;
                                                 case 51:
-                                                    parentObj.ReportType = 51;
+                                                    parentObj.TransCode = 51;
                                                     strOB = Strings.Get(36995);
                                                     break;
                                                 case 53:
-                                                    parentObj.ReportType = 53;
+                                                    parentObj.TransCode = 53;
                                                     strOB = Strings.Get(37110);
                                                     break;
                                                 // Unreachable for the listed types. It keeps the
@@ -1328,8 +1328,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     strOB = Strings.Get(36634);
                                                     break;
                                             }
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.DerivativeTradeDetailsReportResponseItems = responseColl.ToArray();
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
@@ -1467,10 +1467,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                         {
                                             CashLimitReportParent parentObj = new CashLimitReportParent();
 
-                                            parentObj.ReportType = 35;
+                                            parentObj.TransCode = 35;
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.CashLimitReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -1584,15 +1584,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             // not change the type sent.
                                             if (paramName.Contains(Strings.Get(37826)))
                                             {
-                                                parentObj.ReportType = 49;
+                                                parentObj.TransCode = 49;
                                             }
                                             else
                                             {
-                                                parentObj.ReportType = 49;
+                                                parentObj.TransCode = 49;
                                             }
 
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.CommodityLimitReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
@@ -1734,9 +1734,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                         if (responseColl.Count > 0)
                                         {
                                             CommodityLimitReportParent parentObj = new CommodityLimitReportParent();
-                                            parentObj.ReportType = 54;
-                                            parentObj.TotalRecords = responseColl.Count;
-                                            parentObj.Records = responseColl.ToArray();
+                                            parentObj.TransCode = 54;
+                                            parentObj.RecordCount = responseColl.Count;
+                                            parentObj.CommodityLimitReportResponseItems = responseColl.ToArray();
 
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
