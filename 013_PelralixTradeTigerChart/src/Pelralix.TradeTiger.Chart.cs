@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // Find searches nested drop-down items by name. The chart's key is put in
                         // Tag before the menu handler runs for it.
-                        ToolStripMenuItem item = (ToolStripMenuItem) this.aom.DropDownItems.Find(tradeType.tradeType, true).FirstOrDefault<ToolStripItem>();
+                        ToolStripMenuItem item = (ToolStripMenuItem) this.aom.DropDownItems.Find(tradeType.TradeType, true).FirstOrDefault<ToolStripItem>();
                         item.Tag = this.anz.GraphKey;
                         this.UpdateCallMenu(item, null);
                     }
@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else
                     {
-                        ToolStripMenuItem item2 = (ToolStripMenuItem) this.iGLevelsToolStripMenuItem.DropDownItems.Find(type2.tradeType, true).FirstOrDefault<ToolStripItem>();
+                        ToolStripMenuItem item2 = (ToolStripMenuItem) this.iGLevelsToolStripMenuItem.DropDownItems.Find(type2.TradeType, true).FirstOrDefault<ToolStripItem>();
                         // The levels item is looked up in every mode but is applied only in
                         // IgniteLevels mode.
                         if (this.anz.IgniteTradeMode == WinFormChartConstant.Mode.IgniteLevels)
