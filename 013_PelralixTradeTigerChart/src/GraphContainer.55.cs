@@ -1018,7 +1018,7 @@ namespace Pelralix.TradeTiger.Chart
                                         IgRTBarCounter = IgRTBarCounter + 1;
                                         if (newTrendLine != null)
                                         {
-                                            SetSelectedTool(newTrendLine);
+                                            SelectedTool = newTrendLine;
                                         }
                                         oToolHolder.Draw(this);
                                         OnToolsChanged(this, false);

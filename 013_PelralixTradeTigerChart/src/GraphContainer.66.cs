@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 // Disable the opening of graph templates for the ATC clients.
-                if(this.GetMode()== WinFormChartConstant.Mode.ATC)
+                if(this.ChartMode== WinFormChartConstant.Mode.ATC)
                 {
                     return;
                 }
@@ -113,14 +113,14 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 // Disable the graph deletion for ATC mode.
-                if (GetMode() == WinFormChartConstant.Mode.ATC)
+                if (ChartMode == WinFormChartConstant.Mode.ATC)
                 {                    
                     // Answering Yes switches the chart to MyAnalysis mode before the dock group
                     // update, so the chart is no longer treated as ATC. Answering No leaves
                     // everything unchanged.
                     if (CustomMessageBox.CustomMessageBox.Show("Can't delete an ATC chart. If you want to delete, please do it from ATC order window", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
-                        SetMode(WinFormChartConstant.Mode.MyAnalysis);
+                        ChartMode = WinFormChartConstant.Mode.MyAnalysis;
                         UpdateDockGroupInGraphList(false);                        
                     }
                 }
