@@ -349,12 +349,12 @@ namespace Pelralix.TradeTiger
                 // NullReferenceException, which is caught and logged.
                 if (OnIndexScrip(lstIndices[0]))
                 {
-                    switch (selectedIndices.SegmentID)
+                    switch (selectedIndices.ExchangeSegment)
                     {
                         case "NC":
                         case "BC":
                             EquityIndex objEquityIndex = new EquityIndex();
-                            objEquityIndex.ExchangeSegment = selectedIndices.SegmentID;
+                            objEquityIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
                             objEquityIndex.Token = selectedIndices.Token;
                             objEquityIndex.ScripName = selectedIndices.ScripName;
                             objEquityIndex.IsSelected = true;
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger
                         case "MX":
                         case "NX":
                             CommodityIndex objCommodityIndex = new CommodityIndex();
-                            objCommodityIndex.ExchangeSegment = selectedIndices.SegmentID;
+                            objCommodityIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
                             objCommodityIndex.Token = selectedIndices.Token;
                             objCommodityIndex.ScripName = selectedIndices.ScripName;
                             objCommodityIndex.IsSelected = true;
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger
                         case "CC":
                         case "CD":
                             CurrencyIndex objCurrencyIndex = new CurrencyIndex();
-                            objCurrencyIndex.ExchangeSegment = selectedIndices.SegmentID;
+                            objCurrencyIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
                             objCurrencyIndex.Token = selectedIndices.Token;
                             objCurrencyIndex.ScripName = selectedIndices.ScripName;
                             objCurrencyIndex.IsSelected = true;
@@ -422,12 +422,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    switch (selectedIndices.SegmentID)
+                    switch (selectedIndices.ExchangeSegment)
                     {
                         case "NC":
                         case "BC":
                             ScripIndex objScripIndex = new ScripIndex();
-                            objScripIndex.ExchangeSegment = selectedIndices.SegmentID;
+                            objScripIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
                             objScripIndex.Token = selectedIndices.Token;
                             objScripIndex.ScripName = selectedIndices.ScripName;
                             objScripIndex.IsSelected = false;
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger
                             // throw.
                             objContractIndex.ScripName = selectedIndices.ScripName.Substring(0, selectedIndices.ScripName.IndexOf(' '));
                             objContractIndex.Expiry = selectedIndices.ScripName.Substring(selectedIndices.ScripName.IndexOf(' ') + 1);
-                            objContractIndex.ExchangeSegment = selectedIndices.SegmentID;
+                            objContractIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
                             objContractIndex.Token = selectedIndices.Token;
                             objContractIndex.IsSelected = false;
                             //store contract to dictionary for subscribe all at once
