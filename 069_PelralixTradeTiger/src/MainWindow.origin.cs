@@ -756,7 +756,7 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        if (CustomMessageBox.CustomMessageBox.Show(Constants.MessageInfo.LockAppMsg, Utility.GetApplicationTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (CustomMessageBox.CustomMessageBox.Show(Constants.MessageInfo.LockAppMsg, GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             Constants.IsTerminalLocked = true;
                             Constants.IsManualLock = true;
