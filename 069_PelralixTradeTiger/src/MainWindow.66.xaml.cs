@@ -207,8 +207,8 @@ namespace Pelralix.TradeTiger
                     MarketWatchItem mktItem = new MarketWatchItem
                     {
                         Token = buyScrip.token,
-                        ScripCode = buyScrip.scripcode,
-                        ExchangeType = buyScrip.exchange,
+                        ScripCode = buyScrip.ScripCode,
+                        ExchangeType = buyScrip.Exchange,
                         DivisorValue = buyScrip.strpriceDivisor
                     };
                     mktItems.Add(mktItem);
