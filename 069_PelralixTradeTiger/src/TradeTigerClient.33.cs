@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger
             {
                 // Only retail users take part in the daily survey; every other user type returns
                 // without touching the file.
-                if (UserInfo.Reference.UserType == Constants.UserType.RETAIL_USER)
+                if (UserInfo.UserType == Constants.UserType.RETAIL_USER)
                 {
                     // The file lives one folder above the local app data folder, so it is shared
                     // by every profile kept under that parent.
@@ -413,9 +413,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UserInfo.Reference.UserType == Constants.UserType.RETAIL_USER)
+                if (UserInfo.UserType == Constants.UserType.RETAIL_USER)
                 {
-                    return string.Concat(new string[] { UserInfo.Reference.RimsId, "|", Constants.ClientId, "|", reqData });
+                    return string.Concat(new string[] { UserInfo.RimsId, "|", Constants.ClientId, "|", reqData });
                 }
                 else
                 {
@@ -634,8 +634,8 @@ namespace Pelralix.TradeTiger
                 // && binds tighter than ||. The user qualifies when any of these holds: a dealer
                 // flagged for stock view, a research user, or a user who has both the stock-view
                 // module and its billing type.
-                if (UserInfo.Reference.UserType == Constants.UserType.DEALER_USER && UserInfo.Reference.IsUserStockView
-                    || UserInfo.Reference.UserType == Constants.UserType.RESEARCH_USER
+                if (UserInfo.UserType == Constants.UserType.DEALER_USER && UserInfo.IsUserStockView
+                    || UserInfo.UserType == Constants.UserType.RESEARCH_USER
                     || UserHaveModule(UserInfo.DicModule, Constants.eAccessModule.STOCKVIEW_TERMINAL)
                     && UserHaveBillingType(UserInfo.DicModule, Constants.eAccessModule.STOCKVIEW_TERMINAL))
                 {

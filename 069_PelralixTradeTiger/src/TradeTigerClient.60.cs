@@ -143,10 +143,10 @@ namespace Pelralix.TradeTiger
 				// than once adds duplicate handlers, so each request would be handled repeatedly.
 				Pelralix.TradeTiger.Data.DataStore.Reference.DataRequest += new Pelralix.TradeTiger.Data.DataStore.OnDataRequestHandler(this.OnDataRequest);
 				Pelralix.TradeTiger.Data.DataStore.Reference.DataIntervalRequest += new Pelralix.TradeTiger.Data.DataStore.OnDataIntervalRequestHandler(this.OnDataIntervalRequest);
-				Pelralix.TradeTiger.Data.FundamentalData.Reference.DataRequest += new Pelralix.TradeTiger.Data.FundamentalData.OnDataRequestHandler(this.OnFundamentalDataRequest);
-				Pelralix.TradeTiger.Data.FundamentalData.Reference.DataComplete += new Pelralix.TradeTiger.Data.FundamentalData.OnDataCompleteHandler(this.OnFundamentalDataComplete);
-				Pelralix.TradeTiger.Data.FundamentalData.Reference.IVSubDataRequest += new Pelralix.TradeTiger.Data.FundamentalData.OnIVSubDataRequestHandler(this.OnIVSubscribeRequest);
-				Pelralix.TradeTiger.Data.FundamentalData.Reference.IVUnSubDataRequest += new Pelralix.TradeTiger.Data.FundamentalData.OnIVUnSubDataRequestHandler(this.OnIVUnsubscribeRequest);
+				Pelralix.TradeTiger.Data.FundamentalData.OnDataRequest += new Pelralix.TradeTiger.Data.FundamentalData.OnDataRequestHandler(this.OnFundamentalDataRequest);
+				Pelralix.TradeTiger.Data.FundamentalData.OnDataComplete += new Pelralix.TradeTiger.Data.FundamentalData.OnDataCompleteHandler(this.OnFundamentalDataComplete);
+				Pelralix.TradeTiger.Data.FundamentalData.OnIVSubDataRequest += new Pelralix.TradeTiger.Data.FundamentalData.OnIVSubDataRequestHandler(this.OnIVSubscribeRequest);
+				Pelralix.TradeTiger.Data.FundamentalData.OnIVUnSubDataRequest += new Pelralix.TradeTiger.Data.FundamentalData.OnIVUnSubDataRequestHandler(this.OnIVUnsubscribeRequest);
 			}
 			catch (Exception ex)
 			{
