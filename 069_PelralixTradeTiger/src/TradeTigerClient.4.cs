@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
                 OrderWindow.OnOrderTradeConfirmation += OrderWindowNew_OnOrderTradeConfirmation;
                 OrderWindow.OnToolWindowSize += OrderWindowNew_OnToolWindowSize;
                 OrderWindow.OnUnLock += OrderControlObj_OnUnLock;
-                IgniteUtility.Instance.OnPopUpOrder += IgniteUtility_OnPopUpOrder;
+                IgniteUtility.Reference.OnPopUpOrder += IgniteUtility_OnPopUpOrder;
                 OrderWindow.OnOpenLink += OrderWindowNew_OnOpenLink;
                 OrderWindow.OnBigTradeReqForOrder += new OnBigTradeReqForOrderHandler(OrderWindowNew_OnBigTradeReqForOrder);
                 OrderWindow.OnShowBTPlusTnC += OrderWindow_OnShowBTPlusTnC;
