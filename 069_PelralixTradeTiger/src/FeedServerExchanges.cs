@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger
                 InitializeExchanges();
                 Global.MasterData.OnFetchScripCode += new Global.MasterData.OnFetchScripCodeHandler(MasterData_OnFetchScripCode);
                 Global.MasterData.OnFetchScripData += new Global.MasterData.OnFetchScripDataHandler(MasterData_OnFetchScripData);
-                Global.MasterData.OnFetchIndexCodesData += new Global.MasterData.OnFetchIndexCodesDataHandler(MasterData_OnFetchIndexCodesData);
+                Global.MasterData.OnFetchIndexCodes += new Global.MasterData.OnFetchIndexCodesDataHandler(MasterData_OnFetchIndexCodesData);
                 Global.GeneralEvents.Reference.OnServerDataTypeChanged += new Global.GeneralEvents.OnServerDataTypeChangedHanlder(Reference_OnServerDataTypeChanged);
                 Global.GeneralEvents.Reference.OnShowMessageBox += new Global.GeneralEvents.OnShowMessageBoxHanlder(Reference_OnShowMessageBox);
                 Global.GeneralEvents.Reference.OnToolWindowOpenClose += new Global.GeneralEvents.OnToolWindowOpenCloseHanlder(Reference_OnToolWindowOpenClose);

@@ -385,8 +385,8 @@ namespace Pelralix.TradeTiger
 			{
 				this.squareOffMaxTrade = new SquareOffMaxTrade();
 				this.squareOffMaxTrade.CreateSquareOffDetail(lst);
-				this.squareOffMaxTrade.Square += new SquareOffMaxTrade.SquareOffHandler(this.SquareOffMaxTrade_Square);
-				this.squareOffMaxTrade.CancelSquare += new SquareOffMaxTrade.CancelSquareOffHandler(this.SquareOffMaxTrade_CancelSquare);
+				this.squareOffMaxTrade.OnSquareOff += new SquareOffMaxTrade.SquareOffHandler(this.SquareOffMaxTrade_Square);
+				this.squareOffMaxTrade.OnCancelSquareOff += new SquareOffMaxTrade.CancelSquareOffHandler(this.SquareOffMaxTrade_CancelSquare);
 			}
 			catch (Exception e)
 			{

@@ -279,9 +279,9 @@ namespace Pelralix.TradeTiger
                 if (TTServer == null)
                 {
                     TTServer = TradeTigerLayer.TTServer.GetInstance();
-                    TradeTigerLayer.TTServer.ev_DataRequestHandler += new TradeTigerLayer.TTServer.OnDataRequestHandler(TTServer_ev_DataRequestHandler);
+                    TradeTigerLayer.TTServer.OnDataRequest += new TradeTigerLayer.TTServer.OnDataRequestHandler(TTServer_ev_DataRequestHandler);
 
-                    TradeTigerLayer.TTServer.ev_MarketDepthHandler += new TradeTigerLayer.TTServer.OnMarketDepthHandler(TTServer_ev_MarketDepthHandler);
+                    TradeTigerLayer.TTServer.OnMarketDepth += new TradeTigerLayer.TTServer.OnMarketDepthHandler(TTServer_ev_MarketDepthHandler);
                     TradeTigerLayer.TTServer.ev_SendRzFeedRequest += new TradeTigerLayer.TTServer.SendFeedRequest(TTServer_ev_SendRzFeedRequest);
                 }
                 TTServer.StartTTServer();
