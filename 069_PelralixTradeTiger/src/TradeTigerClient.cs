@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger
                 Pelralix.TradeTiger.Login.FAuthSmartQ.OnSmartAns = new FAuthSmartQ.OnSmartAnsHandler(oFAuthSmartQ_OnSmartAns);
                 Pelralix.TradeTiger.Login.FAuthSubscreptionPin.OnPin = new FAuthSubscreptionPin.OnPinHandler(oFAuthSubscreptionPin_OnPin);
 
-                Pelralix.TradeTiger.OrderServices.IgniteUtility.Reference.OnPopUpCreatPlan = new Pelralix.TradeTiger.OrderServices.IgniteUtility.OnPopUpCreatPlanHandler(oIgniteUtilityNew_OnPopUpCreatPlan);
+                Pelralix.TradeTiger.OrderServices.IgniteUtility.Instance().OnPopUpCreatPlan = new Pelralix.TradeTiger.OrderServices.IgniteUtility.OnPopUpCreatPlanHandler(oIgniteUtilityNew_OnPopUpCreatPlan);
                 StockViewCoreData.OnStockViewCoreCompleted = StockViewCoreData_OnStockViewCoreCompletedHandler;
                 StockViewCoreData.OnStockViewDeltaDownloadCompleted = StockViewCoreData_OnStockViewDeltaDownloadCompletedHandler;
                 StockViewCoreData.OnInitiateDetailView = StockViewCoreData_OnInitiateDetailView;
