@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
                 if (objTJReport == null)
                 {
                     objTJReport = new TradingJournalReport();
-                    objTJReport.OnLoggerFile += objTJReport_OnLoggerFile;
+                    objTJReport.ErrorMessage += objTJReport_OnLoggerFile;
                 }
                 // Session data is reloaded on every call, even when the report already exists.
                 SetCisValues(Utility.GetSessionData());
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger
             // handled.
             UcOptionChain = new OptionChainControl();
             UcOptionChain.OnAddScrip += UcOptionChain_OnAddScrip;
-            UcOptionChain.onFilter += UcOptionChain_onFilter;
+            UcOptionChain.OnFilterMarketWatch += UcOptionChain_onFilter;
             UcOptionChain.OnMarketPriceRequest += UcOptionChain_OnMarketPriceRequest;
             UcOptionChain.OnSortMarketwatch += UcOptionChain_OnSortMarketwatch;
             UcOptionChain.OnChangeScrip += UcOptionChain_OnChangeScrip;
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger
             if (Utility.GetTradeClientInstance().UcSmartOption == null)
             {
                 UcSmartOption = new SmartOption();
-                UcSmartOption.onFilter += UcOptionChain_onFilter;
+                UcSmartOption.OnFilterMarketWatch += UcOptionChain_onFilter;
                 UcSmartOption.OnMarketPriceRequest += UcSmartOption_OnMarketPriceRequest;
             }
         }
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger
             // InitializeOptionChain, it does not call InitialAssignments.
             UcOptionChain = new OptionChainControl(true);
             UcOptionChain.OnAddScrip += UcOptionChain_OnAddScrip;
-            UcOptionChain.onFilter += UcOptionChain_onFilter;
+            UcOptionChain.OnFilterMarketWatch += UcOptionChain_onFilter;
             UcOptionChain.OnMarketPriceRequest += UcOptionChain_OnMarketPriceRequest;
             UcOptionChain.OnSortMarketwatch += UcOptionChain_OnSortMarketwatch;
             UcOptionChain.OnChangeScrip += UcOptionChain_OnChangeScrip;
