@@ -90,9 +90,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                LevelWatchVM.OpenChartFromLevelWatchHandler -= OnOpenChartFromTHLevelWatch;
+                LevelWatchVM.OpenChartFromTradeHunterLevelWatchCallback -= OnOpenChartFromTHLevelWatch;
                 LevelWatchPopupDistributer.OnOpenUserSettings -= OnOpenUserSettingsFromLevelWatch;
-                LevelWatchVM.TradeHunterOrderPlaceAgrsNew -= LevelWatch_OnPlaceOrder;
+                LevelWatchVM.TradeHunterOrderPlaceCallback -= LevelWatch_OnPlaceOrder;
                 if (tradehunterLevelWatch != null)
                 {
                     tradehunterLevelWatch = null;

@@ -574,10 +574,10 @@ namespace Pelralix.TradeTiger
                     igniteHitsAlert = new IgniteHitListAlert();
 
 
-                    igniteHitsAlert.Closeview += this.OnIgniteHitsAlertClosed;
+                    igniteHitsAlert.OnIgniteHLAlertClose += this.OnIgniteHitsAlertClosed;
 
-                    igniteHitsAlert.IHLSaveAlert += this.OnIgniteHitsSaveAlert;
-                    igniteHitsAlert.IHLDelAlert += this.OnIgniteHitsDeleteAlert;
+                    igniteHitsAlert.OnIgniteHLSaveAlert += this.OnIgniteHitsSaveAlert;
+                    igniteHitsAlert.OnIgniteHLDeleteAlert += this.OnIgniteHitsDeleteAlert;
                 }
             }
             catch (Exception ex)
