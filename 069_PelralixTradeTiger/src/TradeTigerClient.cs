@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal bool vmIgnCallInstance_OnserverConnected()
         {
-            return (XltOptBusinessObjects.Instance.ServerStatus == ServerConnectionStatus.Connected) ? true : false;
+            return (XltOptBusinessObjects.Reference.ServerStatus == ServerConnectionStatus.Connected) ? true : false;
         }
 
 
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
         internal bool XltvmIgnCall_vmIgnCallInstance_OnserverConnected()
         {
 
-            return (RohitScannerBusinessObjects.Instance.ServerStatus == ServerConnectionStatus.Connected) ? true : false;
+            return (RohitScannerBusinessObjects.Reference.ServerStatus == ServerConnectionStatus.Connected) ? true : false;
         }
     }
 }
