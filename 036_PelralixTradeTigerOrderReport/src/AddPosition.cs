@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 AdvOrderType advOrderType = AdvOrderType.Normal;
                 // Options need the EQOption advanced type; every other product goes as Normal.
                 if (productType == ProductType.OPT) advOrderType = AdvOrderType.EQOption;
-                order = new EquityMarketOrder(exchange, advOrderType, null, productType);
+                order = OrderFactory.GetOrderObject(exchange, advOrderType, null, productType);
                 order.Token = Convert.ToUInt32(dr[Config.Token]);
                 order.IID = Convert.ToDouble(dr[Config.LTP]);
                 order.CustomerID = CustomerID;
@@ -110,9 +110,9 @@ namespace Pelralix.TradeTiger.OrderReport
                     order.TakeProfitLevel = Convert.ToInt32(dr[Config.TakeProfitLev]);
                 }
 
-                if (TMClient.ClientData == Constants.User.TommyClient_User)
+                if (Constants.MyUser == Constants.User.TommyClient_User)
                 {
-                    order.IMEI = TMClient.GetMAC;
+                    order.IMEI = Utility.MacAddress();
                     order.AdditionalInfo = TMClient.GetAdditionalInfo;
                 }
 

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // at 9 + 9 = 18.
                             dataColumnNunmberStart += recordcount;
                             Variables.SetData(rowData);
-                            WriteLog("Commodity limit statement received");
+                            GeneralEvents.Reference.WriteLog("Commodity limit statement received");
                             break;
                         }
                     }
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // arrived, and only for TS users.
                 if (ReportData.RMSLimitStatementDownloaded())
                 {
-                    if (ReportData.userType == Constants.User.TS)
+                    if (UserInfo.UserId == Constants.User.TS)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         if (Constants.IsNewReport)
@@ -201,10 +201,10 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The message is pipe-separated: description, stack trace, a literal "0", then the
                 // error text. Any request still waiting is released as well.
-                ExceptionMessage(this, "Limit statement processing failed" + CharConstants.Pipe + ex.StackTrace + CharConstants.Pipe + "0" + CharConstants.Pipe + ex.Message);
+                GeneralEvents.Reference.OnExceptionMessage(this, "Limit statement processing failed" + Constants.Pipe + ex.StackTrace + Constants.Pipe + "0" + Constants.Pipe + ex.Message);
                 if (ReportData.RMSLimitStatementDownloaded())
                 {
-                    if (ReportData.userType == Constants.User.TS)
+                    if (UserInfo.UserId == Constants.User.TS)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         ConvertToUserRequestState(GetUserRequest());
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ExceptionMessage(this, "Limit statement MTM update failed" + CharConstants.Pipe + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionMessage(this, "Limit statement MTM update failed" + Constants.Pipe + ex.StackTrace);
             }
         }
         /// <summary>
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ExceptionMessage(this, "Limit statement brokerage update failed" + CharConstants.Pipe + ex.StackTrace + ex.Message);
+                GeneralEvents.Reference.OnExceptionMessage(this, "Limit statement brokerage update failed" + Constants.Pipe + ex.StackTrace + ex.Message);
 
             }
         }
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ExceptionMessage(this, "Limit statement total update failed" + CharConstants.Pipe + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionMessage(this, "Limit statement total update failed" + Constants.Pipe + ex.StackTrace);
 
             }
         }

@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     return null;
                 }
 
-                order = new EquityMarketOrder(exchange, AdvOrderType.Normal, null, productType);
+                order = OrderFactory.GetOrderObject(exchange, AdvOrderType.Normal, null, productType);
                 order.Token = Convert.ToUInt32(dr[Config.Token]);
                 order.IID = Convert.ToDouble(dr[Config.LTP]);
                 order.CustomerID = CustomerID;
@@ -172,9 +172,9 @@ namespace Pelralix.TradeTiger.OrderReport
                     order.TakeProfitLevel = Convert.ToInt32(dr[Config.TakeProfitLev]);
                 }
 
-                if (TMClient.ClientData == Constants.User.TommyClient_User)
+                if (Constants.MyUser == Constants.User.TommyClient_User)
                 {
-                    order.IMEI = TMClient.GetMAC;
+                    order.IMEI = Utility.MacAddress();
                     order.AdditionalInfo = TMClient.GetAdditionalInfo;
                 }
 

@@ -100,11 +100,11 @@ namespace Pelralix.TradeTiger.OrderReport
             string msg;
             if (rptCommand == Global.ReportOptions.SquareOff_All_BFO || rptCommand == Global.ReportOptions.SquareOff_All_BSX)
             {
-                msg = Util.ConcatStrings(Config.PosNotExists, Environment.NewLine, Config.SquareOffAllLineOne, Environment.NewLine, Config.SquareOffAllLineTwo, Environment.NewLine, Config.Nooutstandingpositions, Environment.NewLine, Config.OnlyDesiPosSquared);
+                msg = string.Concat(Config.PosNotExists, Environment.NewLine, Config.SquareOffAllLineOne, Environment.NewLine, Config.SquareOffAllLineTwo, Environment.NewLine, Config.Nooutstandingpositions, Environment.NewLine, Config.OnlyDesiPosSquared);
             }
             else
             {
-                msg = Util.ConcatStrings(Config.CashPosNotPresent, Environment.NewLine, Config.SquareOffAllLineOne, Environment.NewLine, Config.SquareOffAllLineTwo, Environment.NewLine, Config.NoCashPositions, Environment.NewLine, Config.OnlyDesiPosSquared);
+                msg = string.Concat(Config.CashPosNotPresent, Environment.NewLine, Config.SquareOffAllLineOne, Environment.NewLine, Config.SquareOffAllLineTwo, Environment.NewLine, Config.NoCashPositions, Environment.NewLine, Config.OnlyDesiPosSquared);
             }
 
             Tuple<bool, string, IOrder> error = Tuple.Create(true, msg, (IOrder)null);
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         continue;
                     }
 
-                    order = new EquityMarketOrder(exchange, AdvOrderType.Normal, null, productType);
+                    order = OrderFactory.GetOrderObject(exchange, AdvOrderType.Normal, null, productType);
                     order.Token = Convert.ToUInt32(dr[Config.Token]);
                     order.IID = Convert.ToDouble(dr[Config.LTP]);
                     order.CustomerID = CustomerID;
@@ -207,9 +207,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         order.TakeProfitLevel = Convert.ToInt32(dr[Config.TakeProfitLev]);
                     }
 
-                    if (TMClient.ClientData == Constants.User.TommyClient_User)
+                    if (Constants.MyUser == Constants.User.TommyClient_User)
                     {
-                        order.IMEI = TMClient.GetMAC;
+                        order.IMEI = Utility.MacAddress();
                         order.AdditionalInfo = TMClient.GetAdditionalInfo;
                     }
 
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private bool Confirmation(int count)
         {
-            string msg = Util.ConcatStrings(Config.PosNotExists, Environment.NewLine, Config.SquareOffAllLineOne, Environment.NewLine, Config.SquareOffAllLineTwo, Environment.NewLine, Config.Nooutstandingpositions, Environment.NewLine, Config.OnlyDesiPosSquared);
+            string msg = string.Concat(Config.PosNotExists, Environment.NewLine, Config.SquareOffAllLineOne, Environment.NewLine, Config.SquareOffAllLineTwo, Environment.NewLine, Config.Nooutstandingpositions, Environment.NewLine, Config.OnlyDesiPosSquared);
             var sendMsg = string.Concat(Config.OpenPosition, count.ToString(), Config.AreAvailForSquareOff);
             return CMessageBox.Show(TMClient.TradeWindow, msg, sendMsg);
         }
