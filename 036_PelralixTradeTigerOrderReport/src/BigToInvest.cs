@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 //create order request
                 MargintoInvestment marginInvestmentReport = new MargintoInvestment();
-                marginInvestmentReport.RptHeader = ordReportHeader;
+                marginInvestmentReport.Header = ordReportHeader;
                 marginInvestmentReport.MessageType = this.rptCommand;
 
                 //order type
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 marginInvestmentReport.Decision = Convert.ToString(data[3]);
                 // The transfer type is always DP. Unlike the share-movement classes, it never
                 // comes from the payload.
-                marginInvestmentReport.transType = Constants.TransferType.DP;
+                marginInvestmentReport.Type = Constants.TransferType.DP;
              
                 // Any positive value picks the first date option, and zero or a negative value
                 // picks the other. For example, "1" gives MsgConst[1153] and "0" gives

@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.TS.Equity
     /// Outgoing margin-to-investment transfer request. Only the map entries and the transfer type
     /// are serialized.
     /// </summary>
-    public class MargintoInvestment
+    public partial class MargintoInvestment
     {
         #region members
 
