@@ -286,17 +286,17 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // Each history record is read as exchange, operation, LTP, net P&L and comment
                     // (fields 1 to 5). The timestamp is the local time of arrival, not a value
                     // from the feed.
-                    var x2 = new StrategyCallHistory { ExchangeName = Utilities.ToString(tp[1]), TimeStamp = (new Timestamp()).MilliSecondsTime, OperationID = Utility.ToByte(tp[2]), LastTradedPrice = Utility.ToDecimal(tp[3]), NetProfitLoss = Utility.ToDecimal(tp[4]), Comment = tp[5] };
+                    var x2 = new StrategyCallHistory { ExchangeName = Utility.ConvertToString(tp[1]), TimeStamp = (new Timestamp()).MilliSecondsTime, OperationID = Utility.ToByte(tp[2]), LastTradedPrice = Utility.ToDecimal(tp[3]), NetProfitLoss = Utility.ToDecimal(tp[4]), Comment = tp[5] };
 
                     if (scs != null)
                     {
-                        x2.StrategyCall = GetStrategyData(Utilities.ToString(tp[1]), scs.ScripRefNo);
+                        x2.StrategyCall = GetStrategyData(Utility.ConvertToString(tp[1]), scs.ScripRefNo);
                         scs.Histories.Add(x2);
                     }
 
                     if (sca != null)
                     {
-                        x2.StrategyCall = GetStrategyData(Utilities.ToString(tp[1]), sca.ScripRefNo);
+                        x2.StrategyCall = GetStrategyData(Utility.ConvertToString(tp[1]), sca.ScripRefNo);
                         sca.Histories.Add(x2);
                     }
                 }

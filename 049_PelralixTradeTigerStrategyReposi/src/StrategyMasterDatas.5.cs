@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 int SubscribeVersion = Utility.ConvertToInt(splData[4]);
                 // The duplicate flag arrives as an integer and is turned into a bool through
                 // ConvertToBool.
-                bool SubScripDuplicateStatus = Utility.ConvertToBool(Utility.ConvertToInt(splData[5]));
+                bool SubScripDuplicateStatus = Utility.ParseBoolValue(Utility.ConvertToInt(splData[5]));
                 lock (lstSubscribeScrip)
                 {
                     subscribeScrip = new SubscribeScrip();
@@ -360,14 +360,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         {
                             // Buy and sell set the same percentages and force Normal product; a
                             // BuySellType other than Buy or Sell leaves the bracket untouched.
-                            switch (orderInfo.BuySellType)
+                            switch (orderInfo.BuySell)
                             {
                                 case BuySellType.Buy:
                                     orderBracket.StopLossPerc = (decimal)Math.Round(strategyCall.PrimaryStoploss, 2);
                                     orderBracket.TargetPerc = (decimal)Math.Round(strategyCall.PrimaryTarget, 2);
 
                                     // OrderSpecification
-                                    orderInfo.Product = ProductType.Normal;
+                                    orderInfo.ProductType = ProductType.Normal;
                                     break;
 
                                 case BuySellType.Sell:
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                     orderBracket.TargetPerc = (decimal)Math.Round(strategyCall.PrimaryTarget, 2);
 
                                     //OrderSpecification
-                                    orderInfo.Product = ProductType.Normal;
+                                    orderInfo.ProductType = ProductType.Normal;
                                     break;
                             }
                         }
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 {
                     return 0;
                 }
-                return product.Version;
+                return product.ProductVersion;
             }
             catch (Exception ex)
             {
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     return 0;
                 }
 
-                return resultStrategy.Max(s => s.Version);
+                return resultStrategy.Max(s => s.StrategyVersion);
 
             }
             catch (Exception ex)
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 {
                     // SqrOffTime left at its default means no square-off yet; when the latest
                     // value is still default DateTime the result is NIL.
-                    DateTime lastUpdatedTime = actedOrder.Max(s => s.SqrOffTime);
+                    DateTime lastUpdatedTime = actedOrder.Max(s => s.SqOffOrderDateTime);
                     
                     if (lastUpdatedTime == new DateTime())
                     {

@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ReportException(ReflectionHelper.CurrentMethodName(), ex);
+                GeneralEvents.Reference.ReportException(Utility.GetCurrentMethodName(), ex);
             }
         }
 
@@ -752,7 +752,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             // AddedItems[0] is assumed to be a TabItem. SelectionChanged bubbles up from child
             // selectors, such as combos, so a non-tab item would fail this cast.
-            GeneralEvents.ReportUAT(new UAT.UATATCWatchData { ReportType = ((TabItem)e.AddedItems[0]).Header.ToString() });
+            GeneralEvents.ReportUAT(new Global.UAT.UATATCWatchData { ReportType = ((TabItem)e.AddedItems[0]).Header.ToString() });
         }
 
         /// <summary>

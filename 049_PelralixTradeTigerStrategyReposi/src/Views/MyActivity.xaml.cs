@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
                 cboStrategy.DisplayMemberPath = StrategyReportFunctions.StrategyObj.StrategyName.Name;
                 cboStrategy.SelectedValuePath = StrategyReportFunctions.StrategyObj.StrategyID.Name;
-                List<StrategyMaster> strategyList = new List<StrategyMaster>(StrategyManager.Instance.AllStrategies);
+                List<StrategyMaster> strategyList = new List<StrategyMaster>(StrategyMasterDatas.Reference.GetStrategy());
                 // Id 0 stands for all strategies and is sent as 0 in the request.
                 strategyList.Insert(0, new StrategyMaster(new StrategyData { StrategyId = 0, StrategyName = "[All]" }));
                 this.cboStrategy.ItemsSource = strategyList;
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 cboCalltype.DisplayMemberPath = StrategyCallFunctions.StrategyCallObj.Name.Name;
                 cboCalltype.SelectedValuePath = StrategyCallFunctions.StrategyCallObj.CallType.Name;
 
-                List<Asset> strategyCallList = new List<Asset>(StrategyManager.Instance.AllAssets);
+                List<Asset> strategyCallList = new List<Asset>(StrategyMasterDatas.Reference.GetSegment());
                 Asset strategyCall = new Asset();
                 strategyCall.CallType = 0;
                 strategyCall.Name = "[All]";
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
                 // The date editors are given a culture with a dd/MM/yyyy long date pattern. The
                 // request builder writes dates in this same form.
-                CultureInfo culture = new CultureInfo(ClientInfoManager.CurrentCulture);
+                CultureInfo culture = new CultureInfo(Constants.AppCulterInfo.Name);
                 culture.DateTimeFormat.LongDatePattern = "dd/MM/yyyy";
                 DateTimeFormatInfo info = new DateTimeFormatInfo();
                 info.LongDatePattern = "dd/MM/yyyy";
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         case 0:
                             foreach (var item in notifications)
                             {
-                                this.activity.LstSummary.Add(StrategyReportFunctions.FeedSummary(item.Split(FeedStructures.Constants.CharSeperator)));
+                                this.activity.LstSummary.Add(new Summary(item.Split(FeedStructures.Constants.CharSeperator)));
                                 // The first-column format depends on the period mode at the time
                                 // the reply arrives, not when it was sent.
                                 if (this.cboPeriod.SelectedIndex is 0)
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         case 1:
                             foreach (var item in notifications)
                             {
-                                StrategyReport data = StrategyReportFunctions.FeedStrategyReport(item.Split(FeedStructures.Constants.CharSeperator));
+                                StrategyReport data = new StrategyReport(item.Split(FeedStructures.Constants.CharSeperator));
                                 // Report rows take their date from the parent summary, because the
                                 // month or day range of the next level is built from it.
                                 data.SummaryDate = summary.Month;
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                             break;
                         case 2:
                             foreach (var item in notifications)
-                                this.strategyrpt.LstCalls.Add(StrategyReportFunctions.FeedCall(item.Split(FeedStructures.Constants.CharSeperator)));
+                                this.strategyrpt.LstCalls.Add(new Calls(item.Split(FeedStructures.Constants.CharSeperator)));
                             this.strategyrpt = null;
 
                             break;
