@@ -86,8 +86,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         break;
                     case Constants.OrderType.SENT:
                         // Only the part before the first '-' in orderID is matched against
-                        // OrderNo, so "123-1" and "123-2" both resolve to order 123.
-                        var strategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderID.Split('-')[0].Trim());
+                        // SkOrderId, so "123-1" and "123-2" both resolve to order 123.
+                        var strategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderID.Split('-')[0].Trim());
                         if (strategyOrderInfo != null)
                         {
                             StrategyCall oldActedCall = null;
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                             // can no longer be found, the call is reverted to not applied, dropped
                             // from the acted list and a DELETE is raised through la.
                             bool isAdded = StrategyOrderInfos.AddWithCheck(strategyOrderInfo);
-                            var newStrategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderID.Split('-')[0].Trim());
+                            var newStrategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderID.Split('-')[0].Trim());
                             if (newStrategyOrderInfo == null)
                             {
                                 oldActedCall = SubscribedStrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == strategyOrderInfo.StrategyCallId);
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                         break;
                     case Constants.OrderType.COMPLETE:
-                        var completedOrder = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderID.Split('-')[0].Trim());
+                        var completedOrder = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderID.Split('-')[0].Trim());
                         // On COMPLETE only the quantity is copied from the order; the other fields
                         // of the stored order info stay as they are.
                         if (completedOrder != null)
@@ -155,12 +155,12 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 switch (GeneralMethods.GetOrderLastStatus(orderInfo))
                 {
                     case OrderType.SENT:
-                        var strategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderID.Split('-')[0].Trim());
+                        var strategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderID.Split('-')[0].Trim());
                         if (strategyOrderInfo != null)
                         {
                             StrategyCall modifiedCall = StrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == strategyOrderInfo.StrategyCallId);
                             bool isAdded = StrategyOrderInfos.AddWithCheck(strategyOrderInfo);
-                            var newStrategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderID.Split('-')[0].Trim());
+                            var newStrategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderID.Split('-')[0].Trim());
                             if (newStrategyOrderInfo == null)
                             {
                                 oldActedCall = SubscribedStrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == strategyOrderInfo.StrategyCallId);
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                         break;
                     case OrderType.COMPLETE:
-                        var completedOrder = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderID.Split('-')[0].Trim());
+                        var completedOrder = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderID.Split('-')[0].Trim());
                         if (completedOrder != null)
                             completedOrder.OrderQty = orderInfo.OrderQty;
                         break;
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     if (inData[32] != Constants.ATCDATA)
                         return;
 
-                    // Field 13 is compared with OrderNo as it is, without the '-' split or the
+                    // Field 13 is compared with SkOrderId as it is, without the '-' split or the
                     // trim used by the order-status overloads.
                     String orderReference = inData[13];
                     // Field 24 holds the current status; pending, rejected, cancelled and
@@ -345,13 +345,13 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         case Constants.ORDER_CANCELLED:
                         case Constants.ORDER_MODPEND:
                             {
-                                var strategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderReference);
+                                var strategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderReference);
                                 if (strategyOrderInfo != null)
                                 {
                                     StrategyCall oldActedCall = null;
                                     StrategyCall modifiedCall = StrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == strategyOrderInfo.StrategyCallId);
                                     bool isAdded = StrategyOrderInfos.AddWithCheck(strategyOrderInfo);
-                                    var newStrategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderReference);
+                                    var newStrategyOrderInfo = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderReference);
                                     if (newStrategyOrderInfo == null)
                                     {
                                         oldActedCall = SubscribedStrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == strategyOrderInfo.StrategyCallId);
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 // field 25 reports the order as modified.
                                 if (inData[25].GetStatus() == Constants.ORDER_MODIFIED)
                                 {
-                                    var modOrder = StrategyOrderInfos.FirstOrDefault(st => st.OrderNo == orderReference);
+                                    var modOrder = StrategyOrderInfos.FirstOrDefault(st => st.SkOrderId == orderReference);
                                     if (modOrder != null)
                                         modOrder.OrderQty = Global.Utility.ConvertToInt(inData[18]);
                                 }
