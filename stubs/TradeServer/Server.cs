@@ -1,0 +1,387 @@
+// TradeServer: a stand-in for TradeTiger's feed and trading servers, the hosts that are not rebuilt. A console
+// program that listens on 127.0.0.1 at the client's ports (feed 19345 and 19346, as FeedServer sets them; trading
+// 20345 and 20346, or 21345 and 21346 when the UseSSL setting is 1, as TradingServer sets them), reads what the
+// client writes in the layout of the program's own message classes (Pelralix.TradeTiger.TradeTigerLayer, codes of
+// APIConstants.TransCode) and answers in that layout: the log-in reply for the user it was sent, the scrip master of
+// an exchange from the file of scrips beside it, ticks for each subscribed scrip computed from the scrip and a
+// counter, and for an order a confirmation that carries the order it was sent. It checks no password, keeps no
+// order book and matches no order.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Pelralix.TradeTiger.TradeTigerLayer;
+
+namespace TradeServer
+{
+    /// <summary>
+    /// One line of the scrips file: exchange|segment|scrip code|scrip name|base price (paise); '#' opens a comment.
+    /// </summary>
+    public sealed class Scrip
+    {
+        public string Exchange, Segment, Code, Name;
+        public int Price;
+
+        public static Scrip[] Load(string path)
+        {
+            return File.ReadAllLines(path).Select(line => line.Trim()).Where(line => line.Length > 0 && !line.StartsWith("#"))
+                .Select(line => line.Split('|'))
+                .Select(f => new Scrip { Exchange = f[0], Segment = f[1], Code = f[2], Name = f[3], Price = int.Parse(f[4]) }).ToArray();
+        }
+    }
+
+    /// <summary>
+    /// The listeners on 127.0.0.1, one session for each client that connects.
+    /// </summary>
+    public sealed class Server : IDisposable
+    {
+        public static readonly int[] ClientPorts = { 19345, 19346, 20345, 20346, 21345, 21346 };
+
+        private readonly List<TcpListener> listeners = new List<TcpListener>();
+        private readonly List<Session> sessions = new List<Session>();
+        internal readonly Scrip[] Scrips;
+
+        /// <summary>
+        /// Milliseconds between two rounds of ticks.
+        /// </summary>
+        public int TickInterval = 1000;
+
+        public Server(Scrip[] scrips, params int[] ports)
+        {
+            Scrips = scrips;
+            foreach (int port in ports)
+            {
+                listeners.Add(new TcpListener(IPAddress.Loopback, port));
+            }
+        }
+
+        public int[] Ports
+        {
+            get { return listeners.Select(listener => ((IPEndPoint)listener.LocalEndpoint).Port).ToArray(); }
+        }
+
+        public void Start()
+        {
+            foreach (TcpListener listener in listeners)
+            {
+                listener.Start();
+                new Thread(() => Accept(listener)) { IsBackground = true }.Start();
+            }
+        }
+
+        private void Accept(TcpListener listener)
+        {
+            try
+            {
+                while (true)
+                {
+                    Session session = new Session(this, listener.AcceptTcpClient());
+                    lock (sessions)
+                    {
+                        sessions.Add(session);
+                    }
+                    new Thread(session.Run) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException)
+            {
+                // The listener was stopped.
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (TcpListener listener in listeners)
+            {
+                listener.Stop();
+            }
+            lock (sessions)
+            {
+                sessions.ForEach(session => session.Close());
+            }
+        }
+
+        /// <summary>
+        /// TradeServer [scrips file [port ...]]: the scrips file defaults to scrips.txt beside the program, the ports
+        /// to the client's feed and trading ports. Runs until it is stopped (Ctrl+C).
+        /// </summary>
+        public static void Main(string[] args)
+        {
+            string file = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scrips.txt");
+            int[] ports = args.Length > 1 ? args.Skip(1).Select(int.Parse).ToArray() : ClientPorts;
+            Server server = new Server(Scrip.Load(file), ports);
+            server.Start();
+            Console.WriteLine("TradeServer: " + server.Scrips.Length + " scrips, listening on 127.0.0.1 at " + string.Join(", ", server.Ports));
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+
+    /// <summary>
+    /// One client's link: reads its messages, answers each, and sends the ticks of the scrips it subscribed.
+    /// </summary>
+    internal sealed class Session
+    {
+        // TickRequest writes each scrip in a slot of Constants.TT_SCRIP_LEN bytes.
+        private const int ScripSlot = 10;
+
+        private readonly Server server;
+        private readonly TcpClient client;
+        private readonly NetworkStream stream;
+        private readonly List<Scrip> subscribed = new List<Scrip>();
+        private readonly Timer ticker;
+        private int counter;
+
+        public Session(Server server, TcpClient client)
+        {
+            this.server = server;
+            this.client = client;
+            stream = client.GetStream();
+            ticker = new Timer(state => SendTicks(), null, server.TickInterval, server.TickInterval);
+        }
+
+        public void Run()
+        {
+            try
+            {
+                bool bigEndian;
+                byte[] message;
+                while ((message = Read(out bigEndian)) != null)
+                {
+                    Answer(message, bigEndian);
+                }
+            }
+            catch (IOException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("TradeServer: " + ex);
+            }
+            Close();
+        }
+
+        public void Close()
+        {
+            ticker.Dispose();
+            client.Close();
+        }
+
+        /// <summary>
+        /// A message opens with its 4-byte length. Login and LoginResponse write their numbers big-endian (Endian), the
+        /// other messages little-endian (BitConverter): a length under 64 KB read in the wrong order is 64 KB or more,
+        /// so the smaller reading is the length, and its order is the order of the code behind it.
+        /// </summary>
+        private byte[] Read(out bool bigEndian)
+        {
+            bigEndian = false;
+            byte[] head = new byte[4];
+            if (!ReadFully(head, 0))
+            {
+                return null;
+            }
+            int little = BitConverter.ToInt32(head, 0), big = IPAddress.NetworkToHostOrder(little);
+            bigEndian = (uint)big < (uint)little;
+            int length = bigEndian ? big : little;
+            if (length < 6 || length > 65535)
+            {
+                throw new IOException("TradeServer: a message of " + length + " bytes");
+            }
+            byte[] message = new byte[length];
+            Buffer.BlockCopy(head, 0, message, 0, 4);
+            return ReadFully(message, 4) ? message : null;
+        }
+
+        private bool ReadFully(byte[] buffer, int offset)
+        {
+            while (offset < buffer.Length)
+            {
+                int read = stream.Read(buffer, offset, buffer.Length - offset);
+                if (read == 0)
+                {
+                    return false;
+                }
+                offset += read;
+            }
+            return true;
+        }
+
+        private void Answer(byte[] message, bool bigEndian)
+        {
+            short code = bigEndian ? Endian.ToInt16(message, 4) : BitConverter.ToInt16(message, 4);
+            switch ((APIConstants.TransCode)code)
+            {
+                case APIConstants.TransCode.Login:
+                    Send(LogIn(new Login(message)));
+                    break;
+                case APIConstants.TransCode.LogOff:
+                    Close();
+                    break;
+                case APIConstants.TransCode.Scripmaster:
+                    Send(ScripMaster(new ScripMasterReq(message)));
+                    break;
+                case APIConstants.TransCode.FeedSubscription:
+                    Subscribe(new TickRequest(message), true);
+                    break;
+                case APIConstants.TransCode.FeedUnSubscription:
+                    Subscribe(new TickRequest(message), false);
+                    break;
+                case APIConstants.TransCode.Order:
+                    Send(Confirm(message));
+                    break;
+                default:
+                    Console.WriteLine("TradeServer: no answer for message code " + code);
+                    break;
+            }
+        }
+
+        private void Send(byte[] reply)
+        {
+            lock (stream)
+            {
+                stream.Write(reply, 0, reply.Length);
+            }
+        }
+
+        /// <summary>
+        /// The reply names the user of the log-in as its one client.
+        /// </summary>
+        private static byte[] LogIn(Login login)
+        {
+            LoginResponse reply = new LoginResponse { TransCode = (short)APIConstants.TransCode.Login, StatusCode = 0, ClientList = new[] { login.LoginId } };
+            return reply.StructToByte();
+        }
+
+        /// <summary>
+        /// The scrips of the file for the exchange asked, one cash scrip master record each.
+        /// </summary>
+        private byte[] ScripMaster(ScripMasterReq request)
+        {
+            ScripMasterResponse reply = new ScripMasterResponse { TransCode = (short)APIConstants.TransCode.Scripmaster, ExchangeName = request.Exchange };
+            reply.ScripMasterList = server.Scrips.Where(scrip => scrip.Exchange == request.Exchange)
+                .Select(scrip => new CashScripMasterItem { Segment = scrip.Segment, ScripCode = scrip.Code, ScripName = scrip.Name }).ToArray();
+            return reply.StructToByte();
+        }
+
+        /// <summary>
+        /// Adds or drops the file's scrips that the request names; a new scrip gets its first tick at once.
+        /// </summary>
+        private void Subscribe(TickRequest request, bool add)
+        {
+            for (int slot = 0; slot + ScripSlot <= request.scripList.Length; slot += ScripSlot)
+            {
+                string code = Encoding.ASCII.GetString(request.scripList, slot, ScripSlot).Trim('\0');
+                Scrip scrip = server.Scrips.FirstOrDefault(s => s.Code == code);
+                if (scrip == null)
+                {
+                    continue;
+                }
+                lock (subscribed)
+                {
+                    if (!add)
+                    {
+                        subscribed.Remove(scrip);
+                    }
+                    else if (!subscribed.Contains(scrip))
+                    {
+                        subscribed.Add(scrip);
+                        Send(Tick(scrip, counter));
+                    }
+                }
+            }
+        }
+
+        private void SendTicks()
+        {
+            try
+            {
+                lock (subscribed)
+                {
+                    if (subscribed.Count > 0)
+                    {
+                        counter++;
+                        subscribed.ForEach(scrip => Send(Tick(scrip, counter)));
+                    }
+                }
+            }
+            catch (IOException)
+            {
+                Close();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// A tick of the scrip at the counter (the rounds sent while scrips are subscribed): the price steps up by
+        /// 5 paise a round from the base price for 20 rounds and starts again; the quantity runs 1 to 10.
+        /// </summary>
+        private static byte[] Tick(Scrip scrip, int round)
+        {
+            int price = scrip.Price + 5 * (round % 20), quantity = 1 + round % 10;
+            TickResponse tick = new TickResponse
+            {
+                TransCode = (short)APIConstants.TransCode.FeedSubscription,
+                Exchange = scrip.Exchange,
+                ScripCode = scrip.Code,
+                LTPrice = price,
+                LTQty = quantity,
+                TotalTradedQty = 5 * round + quantity,
+                BidPrice = price - 5,
+                BidQty = quantity,
+                OfferPrice = price + 5,
+                OfferQty = quantity,
+                Open = scrip.Price,
+                Close = scrip.Price,
+                High = scrip.Price + 95,
+                Low = scrip.Price,
+                LTDate = DateTime.Now.ToString("dd/MM/yyyy"),
+            };
+            return tick.StructToByte();
+        }
+
+        /// <summary>
+        /// One confirmation for each order of the request: its order id, RMS code and, as the message, what it asks.
+        /// The request is read as OrderRequest.ByteToStruct reads it, with the widths of the class (length, code,
+        /// request id, count, exchange, order type, then the orders, each opening with its own length): that method
+        /// shows a WPF message box on a bad request, so it does not load where WPF is missing.
+        /// </summary>
+        private static byte[] Confirm(byte[] message)
+        {
+            OrderRequest layout = new OrderRequest();
+            int at = layout.DataLengthsLength + 2;
+            string requestId = Encoding.ASCII.GetString(message, at, layout.RequestIdLength);
+            at += layout.RequestIdLength;
+            short count = BitConverter.ToInt16(message, at);
+            at += layout.OrderCountLength;
+            string exchange = Encoding.ASCII.GetString(message, at, layout.ExchangeLength).TrimEnd('\0');
+            at += layout.ExchangeLength + layout.OrderType1Length;
+            List<OrderItem> orders = new List<OrderItem>();
+            for (int i = 0; i < count; i++)
+            {
+                int size = BitConverter.ToInt32(message, at);
+                orders.Add(new OrderItem(message.Skip(at).Take(size).ToArray()));
+                at += size;
+            }
+            OrderResponse reply = new OrderResponse { TransCode = (short)APIConstants.TransCode.PelralixOrderConfirmation, RequestId = requestId, ExchangeName = exchange };
+            reply.OrderConfirmaionItems = orders.Select(order => new OrderConfirmationItem
+            {
+                PelralixOrderID = order.OrderID,
+                RMSCode = order.RMSCode,
+                ExchangeDateTime = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"),
+                Message = string.Join(" ", order.CustomerID, order.BuySell, order.OrderQty, order.ScripToken, "@", order.OrderPrice),
+            }).ToArray();
+            return reply.StructToByte();
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using TradeServer;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    // The client's requests, built with the program's message classes, go over the trading link (CRawSClient) to the
+    // stand-in server of stubs/TradeServer on 127.0.0.1; its answers are read with the same classes.
+    public class TradeServerTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly string scripsFile = Path.GetTempFileName();
+        private readonly Server server;
+        private readonly CRawSClient link = new CRawSClient();
+        private readonly List<byte> received = new List<byte>();
+
+        public TradeServerTests()
+        {
+            File.WriteAllLines(scripsFile, new[] { "# exchange|segment|code|name|price", "NC|EQ|2885|RELIANCE|245000", "NC|EQ|1594|INFOSYS|152000", "BC|EQ|500325|RELIANCE|245050" });
+            server = new Server(Scrip.Load(scripsFile), 0) { TickInterval = 100 };
+            server.Start();
+            ManualResetEventSlim connected = new ManualResetEventSlim();
+            int code = -1;
+            link.OnConnected += (sender, e) => { code = e.ErrCode; connected.Set(); };
+            link.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); Monitor.PulseAll(received); } };
+            link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+            Assert.Equal(0, code);
+        }
+
+        public void Dispose()
+        {
+            link.Disconnect();
+            server.Dispose();
+            File.Delete(scripsFile);
+        }
+
+        // The next message on the link; its 4-byte length is big-endian for the log-in reply (Endian), else little-endian.
+        private byte[] Next(bool bigEndian = false)
+        {
+            lock (received)
+            {
+                Func<int> length = () => bigEndian ? Endian.BigEndian.ToInt32(received.ToArray(), 0) : BitConverter.ToInt32(received.ToArray(), 0);
+                while (received.Count < 4 || received.Count < length())
+                    Assert.True(Monitor.Wait(received, Wait));
+                byte[] message = received.Take(length()).ToArray();
+                received.RemoveRange(0, message.Length);
+                return message;
+            }
+        }
+
+        [Fact]
+        public void LogInIsAnsweredForTheUserItWasSent()
+        {
+            link.SendBytes(new Login { TransCode = (short)APIConstants.TransCode.Login, LoginId = "U1", MemberKadavusol = "", TradingKadavusol = "", IP = "" }.StructToByte());
+
+            LoginResponse reply = new LoginResponse(Next(true));
+
+            Assert.Equal((short)APIConstants.TransCode.Login, reply.TransCode);
+            Assert.Equal(new[] { "U1" }, reply.ClientList);
+        }
+
+        [Fact]
+        public void ScripMasterOfAnExchangeListsItsScripsFromTheFile()
+        {
+            link.SendBytes(new ScripMasterReq { TransCode = (short)APIConstants.TransCode.Scripmaster, Exchange = "NC" }.StructToByte());
+
+            byte[] bytes = Next();
+            ScripMasterResponse reply = new ScripMasterResponse(bytes);
+            int size = BitConverter.ToInt32(bytes, 8);
+            CashScripMasterItem[] scrips = Enumerable.Range(0, reply.ScripMasterLength / size).Select(i => new CashScripMasterItem(bytes.Skip(8 + i * size).ToArray())).ToArray();
+
+            Assert.Equal("NC", reply.ExchangeName);
+            Assert.Equal(new[] { "2885 RELIANCE", "1594 INFOSYS" }, scrips.Select(s => s.ScripCode + " " + s.ScripName));
+        }
+
+        [Fact]
+        public void SubscribedScripTicksFromItsPriceWithTheCounter()
+        {
+            link.SendBytes(new TickRequest { TransCode = (short)APIConstants.TransCode.FeedSubscription, Count = 1, scripList = APIConstants.GetPreciseArrayForString("1594", 10) }.StructToByte());
+
+            TickResponse first = new TickResponse(Next()), second = new TickResponse(Next());
+
+            Assert.Equal(new[] { "NC 1594", "NC 1594" }, new[] { first, second }.Select(t => t.Exchange + " " + t.ScripCode));
+            Assert.Equal(new[] { 152000, 152005 }, new[] { first.LTPrice, second.LTPrice });
+            Assert.Equal(new[] { 1, 2 }, new[] { first.LTQty, second.LTQty });
+        }
+
+        [Fact]
+        public void OrderIsConfirmedWithTheOrderItCarried()
+        {
+            OrderItem order = new OrderItem { OrderID = "T7", CustomerID = "C1", ScripToken = "2885", BuySell = "B", OrderQty = 10, OrderPrice = 245000, RMSCode = "R1" };
+            link.SendBytes(new OrderRequest { TransCode = (short)APIConstants.TransCode.Order, OrderCount = 1, Exchange = "NC", OrderItems = new[] { order } }.StructToByte());
+
+            OrderResponse reply = new OrderResponse(Next());
+            OrderConfirmationItem confirmation = reply.OrderConfirmaionItems.Single();
+
+            Assert.Equal((short)APIConstants.TransCode.PelralixOrderConfirmation, reply.TransCode);
+            Assert.Equal(new[] { "T7", "R1", "C1 B 10 2885 @ 245000" }, new[] { confirmation.PelralixOrderID, confirmation.RMSCode, confirmation.Message });
+        }
+    }
+}
