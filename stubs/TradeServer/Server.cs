@@ -194,7 +194,7 @@ namespace TradeServer
             int length = bigEndian ? big : little;
             if (length < 6 || length > 65535)
             {
-                throw new IOException("TradeServer: a message of " + length + " bytes");
+                throw new InvalidDataException("not a message of the TradeTigerLayer layout (length " + length + ")");
             }
             byte[] message = new byte[length];
             Buffer.BlockCopy(head, 0, message, 0, 4);
