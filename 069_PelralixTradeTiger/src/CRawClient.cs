@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         else if ((Constants.IsAutoLoggedIn && Constants.SessionID == -1) || (!Constants.IsLoginClicked && Constants.IsAutoServerSelection))
                                         {
-                                            Trade.DataSnd(MainWindow.mainWindow, Constants.TradeRequest.LoginInfo, Convert.ToString(Trade.GetLoginInfoString(MainWindow.mainWindow, false)));
+                                            MainWindow.mainWindow.ConnectClient(Constants.TradeRequest.LoginInfo, Convert.ToString(MainWindow.mainWindow.BuildStaySignInRequest(false)));
                                             GeneralEvents.Reference.Debug(Constants.CRawClient_OnConnect_LIS);
                                         }
                                         else if (Constants.IsAutoServerSelection)
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger
                     if (connectStatus == 0)
                     {
                         StartProcessThread();
-                        CallBacks.SendFeedRequest(MainWindow.mainWindow, Constants.FeedRequest.Connect, REQ.GetConnectRequest(client.FeedServer.PrimClient.ConnId.ToString()));
+                        MainWindow.mainWindow.ConnectClient(Constants.FeedRequest.Connect, REQ.GetConnectRequest(client.FeedServer.PrimClient.ConnId.ToString()));
                         GeneralEvents.Reference.Debug(Constants.REQ_Connected);
                         GeneralEvents.Reference.Debug(Constants.REQ_Connected_1 + Constants.ReqValue + Constants.REQ_Connected_2 + client.FeedServer.PrimClient.ConnId);
                         CallBacks.UpdateStatusBar(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.REQ_Connected_3);
@@ -604,8 +604,8 @@ namespace Pelralix.TradeTiger
         {
             // The heartbeat timer is stopped before every reconnect attempt. A missed heartbeat
             // during the reconnect therefore does not start a second one.
-            MainWindow.mainWindow.TimerFSHeartBeat.Stop();
-            MainWindow.mainWindow.TimerFSHeartBeat.IsEnabled = false;
+            MainWindow.mainWindow.FeedHeartBeatTimer.Stop();
+            MainWindow.mainWindow.FeedHeartBeatTimer.IsEnabled = false;
             // The main window is asked to reconnect only while auto-reconnect is on; Disconnect
             // and Connect turn it off for planned closes.
             if (_objSckt.AutoReconnect)
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.mainWindow.alertControl.tbdpAlert.Visibility = Visibility.Collapsed;
+                MainWindow.mainWindow.messageBoardControl.tbdpAlert.Visibility = Visibility.Collapsed;
             }
             catch (Exception e)
             {

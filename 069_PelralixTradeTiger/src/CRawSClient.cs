@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger
     /// Socket link to the trading server (TradingServer.PrimSClient and SecSClient): a raw socket
     /// with the host and port that TradingServer sets before it connects.
     /// </summary>
-    public class CRawSClient : RawSocketClient
+    public partial class CRawSClient : RawSocketClient
     {
         public string RemoteHost { get; set; }
 
