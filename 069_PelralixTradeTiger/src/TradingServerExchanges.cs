@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
                 GenTradeExchange.OnIgniteSentIgniteLevelWatch += new TradeExchange.OnIgniteSentIgniteLevelWatchHandler(GenTradeExchange_OnIgniteSentIgniteLevelWatch);
                 GenTradeExchange.OnResponseIgnCallPerformanceVM += new TradeExchange.OnIgnCallPerformanceVM(GenTradeExchange_OnIgnSummaryResponse);
                 GenTradeExchange.OnIgniteClientSummaryResponse += new GETExchange.OnIgniteClientSummaryResponseHandler(GenTradeExchange_OnIgniteClientSummaryResponse);
-                GenTradeExchange.OnIgnSummaryResponse += new TradeExchange.OnIgnSummaryResponseHandler(GenTradeExchange_OnIgnSummaryResponse);
+                GenTradeExchange.OnIgnSummaryResponse += new TradeExchange.OnIgnSummaryResponseHandler(GenTradeExchange_OnIgniteClientSummaryResponse);
                 GenTradeExchange.OnSubscriptionWindowClosed += new GETExchange.OnSubscriptionWindowClosedHandler(GenTradeExchange_OnSubscriptionWindowClosed);
                 GenTradeExchange.OnSubscriptionDownloaded += new TradeExchange.OnSubscriptionDownloadedHandler(GenTradeExchange_OnSubscriptionDownloaded);
                 GenTradeExchange.OnInitiateLogin += new TradeExchange.OnInitiateLoginHandler(GenTradeExchange_OnInitiateLogin);
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Only a multi-client provider with advanced orders enabled gets the client
                     // list pushed to the advanced bulk order screen.
-                    if (UserInfo.User == Constants.User.Provider)
+                    if (UserInfo.UserId == Constants.User.Provider)
                     {
                         if (TTResources.GetInstance().IsAdvanceOrderEnabled == true)
                         {
