@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger
 	/// type. Report lists are public and live as long as the instance, and most are not cleared
 	/// after delivery, so listeners receive the same list object each time.
 	/// </summary>
-	public class NCTExchange : TradeExchange
+	public partial class NCTExchange : TradeExchange
 	{
 		public List<OrderReportResponse> OrderReportList = new List<OrderReportResponse>();
 
