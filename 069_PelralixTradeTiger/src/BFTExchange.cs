@@ -11,7 +11,7 @@ using System.Linq;
 namespace Pelralix.TradeTiger
 {
     // Code:FNo ReportLayer
-    public class BFTExchange : TradeExchange
+    public partial class BFTExchange : TradeExchange
     {
         public string AdminRptColumn;
         public List<ExerciseReport> ExerciseReportList = new List<ExerciseReport>();

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger
     /// type once the header's expected count has been collected. The lists are public fields and
     /// are never cleared here, so records pile up across replies until a caller clears them.
     /// </summary>
-    public class MFTExchange : Pelralix.TradeTiger.TraderLibrary.TradeExchange
+    public partial class MFTExchange : Pelralix.TradeTiger.TraderLibrary.TradeExchange
     {
         public event OnOrderReportResponceHandler OnOrderReportResponce;
         public event OnPortfolioResponceHandler OnPortfolioResponce;
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var termsnConditionResponce = new TermsnConditionResponce(record);
                                 if (termsnConditionResponce.IsTermsnConditionAvailable)
-                                    AppGlobal.MFSocketNew.SendGetNamineeList(termsnConditionResponce);
+                                    SendGetNamineeList(termsnConditionResponce);
                                 else
                                 {
                                     ReportData.LastMFRequestID = string.Empty;
@@ -385,19 +385,19 @@ namespace Pelralix.TradeTiger
                         // AppGlobal.TradeExchange with the full raw data array, including the
                         // header fields, not the rejoined payload. They still pass the zero-count
                         // check above first.
-                        AppGlobal.TradeExchange.DataProcessing(data);
+                        TradeTigerClient.Reference.TradingServerExchanges.GenTradeExchange.EnQueue(data);
                         break;
 
                     case Constants.TradeRequestTranCode.TradeRequestCommonResponse:
-                        AppGlobal.TradeExchange.CommonDataProcessing(data);
+                        TradeTigerClient.Reference.TradingServerExchanges.GenTradeExchange.EnQueue(data);
                         break;
 
                     case Constants.TradeRequestTranCode.TradeRequestLoginMessageResponse:
-                        AppGlobal.TradeExchange.DataProcessing(data);
+                        TradeTigerClient.Reference.TradingServerExchanges.GenTradeExchange.EnQueue(data);
                         break;
 
                     case Constants.TradeRequestTranCode.TradeRequestLoginRequest:
-                        AppGlobal.TradeExchange.LoginDataProcessing(data);
+                        TradeTigerClient.Reference.TradingServerExchanges.GenTradeExchange.EnQueue(data);
                         break;
 
                     case Constants.TradeRequestTranCode.TranCodeGetCustomerProfileDetails:

@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger
     /// Parses order-server replies for the currency segment and routes each one by the header's
     /// request code.
     /// </summary>
-    public class MXCurrTExchange : TradeExchange
+    public partial class MXCurrTExchange : TradeExchange
     {
         public List<Pelralix.TradeTiger.TS.Commodity.OrderResponse> OrderResponseList = new List<Pelralix.TradeTiger.TS.Commodity.OrderResponse>();
 

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger
    /// header. The lists are never cleared here, so a second request of the same report type adds to
    /// the earlier records and can reach the count early.
    /// </summary>
-   public class MXTExchange : TradeExchange
+   public partial class MXTExchange : TradeExchange
     {
         public List<FundTransferResponse> FundTransferList = new List<FundTransferResponse>();
         public delegate void OnBulkOrderResponseHanlder(List<BulkOrderResponse> orderReponse, string requestID);

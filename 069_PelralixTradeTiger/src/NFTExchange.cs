@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger
     /// code. Report lists are public, and values keep building up across calls until other code
     /// clears them.
     /// </summary>
-    public class NFTExchange : TradeExchange
+    public partial class NFTExchange : TradeExchange
     {
         public delegate void OnPositionAnalysisReportHanlder(List<PosAnalysisReport> reportData);
         public event OnPositionAnalysisReportHanlder OnPosAnalysisReport;

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger
     /// Turns trading-server replies into order, bulk-order, broadcast and login updates. The report
     /// lists are public fields for other code to fill and read; nothing here touches them.
     /// </summary>
-    public class NXTExchange : TradeExchange
+    public partial class NXTExchange : TradeExchange
     {
         public List<FundTransferResponse> FundTransferList = new List<FundTransferResponse>();
 
