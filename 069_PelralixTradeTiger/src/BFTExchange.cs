@@ -81,8 +81,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var noOfRecords = Convert.ToInt32(Utility.ParseReportHeader(header));
-                var pageNumber = Convert.ToInt32(Utility.ParsePageNumber(header));
+                var noOfRecords = Convert.ToInt32(header.GetRecordCount());
+                var pageNumber = Convert.ToInt32(header.PageNumber);
                 // The first nine fields of data are the reply header; only the fields from index 9
                 // onward carry records, and they are rejoined so the record delimiter can split
                 // them again.
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger
                 }
 
                 var clientDetails = cl.Split(Global.Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
-                Global.Constants.TradeRequestTranCode reportTransCode = (Global.Constants.TradeRequestTranCode)Enum.Parse(typeof(Global.Constants.TradeRequestTranCode), Utility.GetTransCode(header));
+                Global.Constants.TradeRequestTranCode reportTransCode = (Global.Constants.TradeRequestTranCode)Enum.Parse(typeof(Global.Constants.TradeRequestTranCode), header.TranCode);
 
                 switch (reportTransCode)
                 {
@@ -110,9 +110,9 @@ namespace Pelralix.TradeTiger
                             {
                                 var report = new PosAnalysisReport(c);
 
-                                if (Constants.IsFNOQuoteValid(report))
+                                if (report.IsParsed)
                                 {
-                                    Utility.AddToPosAnalysisReportList(PosAnalysisReportList, report);
+                                    PosAnalysisReportList.Add(report);
                                 }
                                 else
                                 {
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
                         // across calls. The screen is only notified once the count reaches the
                         // header's record total, e.g. 25 records sent as 10 + 10 + 5 fire on the
                         // third page.
-                        if (Utility.PosAnalysisCount(PosAnalysisReportList) >= noOfRecords)
+                        if (PosAnalysisReportList.Count >= noOfRecords)
                         {
                             ReportData.LastNseFnoRequestID = string.Empty;
                             OnPosAnalysisRptResponse(PosAnalysisReportList);
@@ -147,9 +147,9 @@ namespace Pelralix.TradeTiger
                             {
                                 var report = new ExerciseReport(c);
 
-                                if (Constants.IsFNOQuoteValid(report))
+                                if (report.IsParsed)
                                 {
-                                    Utility.AddToExerciseReportList(ExerciseReportList, report);
+                                    ExerciseReportList.Add(report);
                                 }
                                 else
                                 {
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
 
                         // Same paging rule as position analysis: the event waits until the
                         // collected exercise records cover the header's total.
-                        if (Utility.ExerciseCount(ExerciseReportList) >= noOfRecords)
+                        if (ExerciseReportList.Count >= noOfRecords)
                         {
                             ReportData.LastNseFnoRequestID = string.Empty;
                             OnExcerAssignRptResponse(ExerciseReportList);
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     var bulkOrderResponse = new BulkOrderResponse(detail);
 
-                                    if (Constants.IsFNOQuoteValid(bulkOrderResponse))
+                                    if (bulkOrderResponse.IsParsed)
                                         bulkOrderResponseList.Add(bulkOrderResponse);
                                 }
                             }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
                         if (bulkOrderResponseList.Count >= noOfRecords)
                         {
                             if (OnBulkOrderReponse != null)
-                                OnBulkOrderRptResponse(bulkOrderResponseList, Utility.GetReqType(header));
+                                OnBulkOrderRptResponse(bulkOrderResponseList, header.GetRequestType());
 
                             // Bulk order replies clear the cash request ID, not the FnO one.
                             ReportData.LastCashRequestID = string.Empty;
@@ -214,11 +214,11 @@ namespace Pelralix.TradeTiger
                                 // so only one of the two is updated.
                                 if (Constants.IsNewOrderControl == true)
                                 {
-                                    OrderReportController.OnBulkFnoRptResponse(bulkOrderResponseList, Utility.GetReqType(header));
+                                    OrderReportController.OnBulkFnoRptResponse(bulkOrderResponseList, header.GetRequestType());
                                 }
                                 else
                                 {
-                                    BulkOrderReportControl_WPF.OnRptResponse(bulkOrderResponseList, Utility.GetReqType(header));
+                                    BulkOrderReportControl_WPF.OnRptResponse(bulkOrderResponseList, header.GetRequestType());
                                 }
                             }
                         }
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger
                             // A request type marked as a span calculator request routes the result
                             // only to the calculator window; every other margin reply goes to the
                             // trade guard window.
-                            if (Utility.GetReqType(header).Contains(Global.Constants.SpanCalculatorRequest))
+                            if (header.GetRequestType().Contains(Global.Constants.SpanCalculatorRequest))
                             {
                                 // Window state is read and updated on the UI thread, because this
                                 // parser is not running on it.
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger
                                             if (WindowController.Instance.SpanCalculatorWindow != null)
                                             {
                                                 SpanCalcResult result = new SpanCalcResult();
-                                                result.RequestID = Utility.GetReqType(header);
+                                                result.RequestID = header.GetRequestType();
                                                 result.SpanMargin = data[9];
                                                 result.ExposureMargin = data[10];
                                                 result.TotalMargin = data[12];

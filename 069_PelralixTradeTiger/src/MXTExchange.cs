@@ -345,12 +345,12 @@ namespace Pelralix.TradeTiger
                             // Only records that hold the start-of-data tag are read. Each one is
                             // split on '^' into individual bulk-order entries, and entries not
                             // from Pelralix are dropped.
-                            if (record.Contains(Tag.StartDataReportCode))
+                            if (record.Contains(Constants.BulkOrderCode))
                             {
                                 foreach (string innerValue in record.Split('^'))
                                 {
                                     BulkOrderResponse response = new BulkOrderResponse(innerValue);
-                                    if (RecordValidator.IsFromPelralix(response))
+                                    if (response.IsParsed)
                                     {
                                         bulkOrderRespList.Add(response);
                                     }
@@ -473,13 +473,13 @@ namespace Pelralix.TradeTiger
                 // message text.
                 if (string.Compare(fundTransferResp.TransactionType, "U", true) == 0)
                 {
-                    amount = Convert.ToDecimal(fundTransferResp.TransferAmount) / 100;
+                    amount = Convert.ToDecimal(fundTransferResp.Amount) / 100;
                     string resp = "Fund transfer has been successfully transferred to " + fundTransferResp.ToAccountCode + " from your account.Amount = " + amount.ToString();
                     MessageBox.Show(resp, Constants.FundTransferTitle);
                 }
                 else
                 {
-                    amount = Convert.ToDecimal(fundTransferResp.TransferAmount) / 100;
+                    amount = Convert.ToDecimal(fundTransferResp.Amount) / 100;
                     string resp = "Fund transfer has been successfully credited from " + fundTransferResp.TransactionType + " from your account.Amount = " + amount.ToString();
                     MessageBox.Show(resp, Constants.MessageBoxTitle);
                 }

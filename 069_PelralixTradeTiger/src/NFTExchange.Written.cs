@@ -16,5 +16,17 @@ namespace Pelralix.TradeTiger
             }
             return instance;
         }
+
+        /// <summary>
+        /// Reports an error reply (such as the "no data" code NSECM037) to the listeners of
+        /// OnReportError, as the ErrorResponse reply does with its text.
+        /// </summary>
+        private void ReportError(string errorMessage)
+        {
+            if (OnReportError != null)
+            {
+                OnReportError(errorMessage);
+            }
+        }
     }
 }

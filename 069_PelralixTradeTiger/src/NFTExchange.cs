@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger
                     ReportHelper.ShowReportError(header.RequestID);
                     return;
                 }
-                string[] orderDatas = combinedString.Split(new string[] { Constants.RecordDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                string[] orderDatas = combinedString.Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
                 // Enum.Parse throws for an unknown tran code. The outer catch logs it and nothing
                 // is dispatched.
                 Constants.TradeRequestTranCode tranCode = (Constants.TradeRequestTranCode)Enum.Parse(typeof(Constants.TradeRequestTranCode), header.TranCode);
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     continue;
                                 }
-                                if (ReportHelper.IsOrderResponse(ReportHelper.GetOrderResponse(orderData)))
+                                if (new OrderResponse(orderData).IsParsed)
                                 {
                                     if (Constants.IsNewOrderControl)
                                     {
@@ -222,8 +222,8 @@ namespace Pelralix.TradeTiger
                                 {
                                     try
                                     {
-                                        var header1 = ReportHelper.GetOrderReportHeader(orderData.ToString());
-                                        if (ReportHelper.IsRptResponseData(header1))
+                                        var header1 = new OrderReportResponse(orderData.ToString());
+                                        if (header1.IsParsed)
                                         {
                                             OrderReportResponseList.Add(header1);
                                         }
@@ -260,8 +260,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                var header2 = ReportHelper.GetOrderHistoryRptHeader(orderData.ToString());
-                                if (ReportHelper.IsOhRptResponseData(header2))
+                                var header2 = new OrderHistoryReport(orderData.ToString());
+                                if (header2.IsParsed)
                                 {
                                     OrderHistoryReportList.Add(header2);
                                 }
@@ -302,8 +302,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                var header3 = ReportHelper.GetRptTradeData(orderData.ToString());
-                                if (ReportHelper.IsTdRptResponseData(header3))
+                                var header3 = new TradeDetailReportResponse(orderData.ToString());
+                                if (header3.IsParsed)
                                 {
                                     TradeDetailReportList.Add(header3);
                                 }
@@ -330,8 +330,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                var header4 = ReportHelper.GetUlMarginData(orderData.ToString());
-                                if (ReportHelper.IsULMarginRptResponseData(header4))
+                                var header4 = new ULMarginReport(orderData.ToString());
+                                if (header4.IsParsed)
                                 {
                                     ULMarginReportList.Add(header4);
                                 }
@@ -358,8 +358,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                var header5 = ReportHelper.GetUnsettledPosAnaData(orderData.ToString());
-                                if (ReportHelper.IsPosAnalysisResponseData(header5))
+                                var header5 = new PosAnalysisReport(orderData.ToString());
+                                if (header5.IsParsed)
                                 {
                                     PosAnalysisReportList.Add(header5);
                                 }
@@ -407,8 +407,8 @@ namespace Pelralix.TradeTiger
                             {
                                 try
                                 {
-                                    var header6 = ReportHelper.GetExecAssignmentData(orderData.ToString());
-                                    if (ReportHelper.IsExceAssignResponseData(header6))
+                                    var header6 = new ExerciseReport(orderData.ToString());
+                                    if (header6.IsParsed)
                                     {
                                         ExerciseReportList.Add(header6);
                                     }
@@ -451,8 +451,8 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                var header7 = ReportHelper.GetTOData(orderData.ToString());
-                                if (ReportHelper.IsTORptResponseData(header7))
+                                var header7 = new TOReportResponse(orderData.ToString());
+                                if (header7.IsParsed)
                                 {
                                     TOReportResponseList.Add(header7);
                                 }
@@ -548,13 +548,13 @@ namespace Pelralix.TradeTiger
                                 {
                                     // Only a record equal to the bulk indicator is split on '^'.
                                     // Every other record in orderDatas is ignored.
-                                    if (string.Compare(orderData, ReportHelper.RptBlkIndicator) == 0)
+                                    if (string.Compare(orderData, Constants.BulkOrderCode) == 0)
                                     {
                                         string[] splitedResult = orderData.Split(new char[] { '^' });
                                         foreach (var item in splitedResult)
                                         {
-                                            BulkOrderResponse bulkOrder = ReportHelper.GetBulkOrderStatus(item.ToString());
-                                            if (ReportHelper.IsRptBulkResponseData(bulkOrder))
+                                            BulkOrderResponse bulkOrder = new BulkOrderResponse(item.ToString());
+                                            if (bulkOrder.IsParsed)
                                             {
                                                 bulkOrderList.Add(bulkOrder);
                                             }
@@ -609,8 +609,8 @@ namespace Pelralix.TradeTiger
                                     AdminRptColumn = orderData;
                                     continue;
                                 }
-                                var header9 = ReportHelper.GeAdmintRptDataList(orderData);
-                                if (ReportHelper.IsAdminFNOTradeRptResponseData(header9))
+                                var header9 = new AdminReportResponse(orderData);
+                                if (header9.IsParsed)
                                 {
                                     AdminorderRptList.Add(header9);
                                 }

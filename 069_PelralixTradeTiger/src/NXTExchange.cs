@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (string.Compare(record, string.Empty) != 0)
                                 {
-                                    if (OrderFunctions.IsOwn(record))
+                                    if (OrderReportHeader.IsFromPelralix(OrderReportHeader.Parse(record)))
                                     {
                                         // The setting picks which handler the response goes to;
                                         // only one of them is called for each record.
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
                                 });
                                 foreach (string orderPart in orderParts)
                                 {
-                                    BulkOrderResponse bulkOrderResponse = OrderFunctions.ParseBulkOrderData(orderPart);
+                                    BulkOrderResponse bulkOrderResponse = new BulkOrderResponse(orderPart);
                                     if (bulkOrderResponse != null)
                                     {
                                         list.Add(bulkOrderResponse);
