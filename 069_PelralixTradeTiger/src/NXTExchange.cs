@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger
     /// Turns trading-server replies into order, bulk-order, broadcast and login updates. The report
     /// lists are public fields for other code to fill and read; nothing here touches them.
     /// </summary>
-    public class NXTExchange : TradeExchange
+    public partial class NXTExchange : TradeExchange
     {
         public List<FundTransferResponse> FundTransferList = new List<FundTransferResponse>();
 
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (string.Compare(record, string.Empty) != 0)
                                 {
-                                    if (OrderFunctions.IsOwn(record))
+                                    if (OrderReportHeader.IsFromPelralix(OrderReportHeader.Parse(record)))
                                     {
                                         // The setting picks which handler the response goes to;
                                         // only one of them is called for each record.
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
                                 });
                                 foreach (string orderPart in orderParts)
                                 {
-                                    BulkOrderResponse bulkOrderResponse = OrderFunctions.ParseBulkOrderData(orderPart);
+                                    BulkOrderResponse bulkOrderResponse = new BulkOrderResponse(orderPart);
                                     if (bulkOrderResponse != null)
                                     {
                                         list.Add(bulkOrderResponse);
