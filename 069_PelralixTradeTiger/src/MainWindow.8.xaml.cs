@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger
 					// logoff link is configured.
 					if (Constants.AppID != Constants.AppIDs.TradeTigerV3 && WebLinks.LogoffLink != null)
 					{
-						Strategy.StratergyInstance.OpenWebClient(this, Methods.RPFromEncrypt(WebLinks.LogoffLink, "logintoken", eFeedUserId), Methods.DecryptString("W{mM$'-*\"Jcp5=puq$w\""), WebLinks.OpenSecure);
+						WebLinks.OpenWebLink(this, Methods.RPFromEncrypt(WebLinks.LogoffLink, "logintoken", eFeedUserId), Methods.DecryptString("W{mM$'-*\"Jcp5=puq$w\""), WebLinks.OpenSecure);
 					}
 					Constants.NpsData = null;
 					Methods.ClearValues();
@@ -206,8 +206,8 @@ namespace Pelralix.TradeTiger
 
 		private void HomeMarketWatch_Click(object sender, RoutedEventArgs e)
 		{
-			Loadwise.ReportFormChangeInTabheader(ribbonMain, ou);
-			LoadMarketWatch();
+			Loadwise.ReportFormChangeInTabheader(ribbonMain, tabMarketWatch);
+			CreateBlankMarketWatchWindow();
 		}
 
 		public void HomeChart_Click(object sender, RoutedEventArgs e)
@@ -219,9 +219,9 @@ namespace Pelralix.TradeTiger
 				CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Notifications_GraphDisable", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				return;
 			}
-			Loadwise.ReportFormChangeInTabheader(ribbonMain, aei);
-			aei.Visibility = Visibility.Visible;
-			StartChart(Names.HomeChart);
+			Loadwise.ReportFormChangeInTabheader(ribbonMain, tabChart);
+			tabChart.Visibility = Visibility.Visible;
+			OpenChartFromRibbon(Names.HomeChart);
 		}
 
 		/// <summary>
