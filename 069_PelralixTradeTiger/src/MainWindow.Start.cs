@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows;
@@ -9,8 +10,10 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using A;
+using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MessageBoard;
+using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger
 {
@@ -27,6 +30,78 @@ namespace Pelralix.TradeTiger
         private void LaunchApplication(object state)
         {
             TradeTigerClient.Reference.InitApp();
+        }
+
+        /// <summary>
+        /// Brings back the dynamic report view when the window's restore flags hold it (the report tool's title
+        /// request registers tiDynamicRep and restores it from the settings screen's tab the same way).
+        /// </summary>
+        internal void RestoreIfhasProperty()
+        {
+            if (UserSettingsWindow != null && CHRestorationManager.GetValue(this, "tiDynamicRep", false))
+            {
+                bool isRestored = Ticker.Restoration.RestoringDynamicReportView(UserSettingsWindow.tiDynamicRep);
+            }
+        }
+
+        /// <summary>Registers the restore flags the window keeps from earlier runs: the dynamic report view's.</summary>
+        internal void RestoreOldRestoreInfo()
+        {
+            CHRestorationManager.Register(this, "tiDynamicRep");
+        }
+
+        /// <summary>
+        /// Begins the research calls' push link (SignalR). No file holds a SignalR client (the tradehunter calls'
+        /// LinkProxyServicesToKWS stands in none), so there is no link to begin.
+        /// </summary>
+        internal void ShapedBeginSignalR()
+        {
+        }
+
+        /// <summary>Enables or disables the home tab's watch list buttons, which the start-up keeps off until the log-in.</summary>
+        internal void SetLDHomeWatchLists(bool isEnabled)
+        {
+            btnHomeMarketWatch.IsEnabled = isEnabled;
+            btnHomeStgyMarketWatch.IsEnabled = isEnabled;
+            btnHomeAdvancedWatchList.IsEnabled = isEnabled;
+        }
+
+        /// <summary>Opens the workspace's message board panel.</summary>
+        internal void LoadPanels()
+        {
+            MessageBoardToolwindow.Open();
+        }
+
+        /// <summary>Shows the status bar's notification area.</summary>
+        internal void DiaplayNotification()
+        {
+            gridNotification.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Reads the saved layout: the dock site's tool windows come back from the newest .layout file in the user's
+        /// layout folder, when there is one.
+        /// </summary>
+        private void LoadLayoutSettings()
+        {
+            string layoutFile = Directory.GetFiles(FoldersPath.Reference.LayoutUserDefinedFolderPath, "*.layout").OrderByDescending(File.GetLastWriteTime).FirstOrDefault();
+            if (layoutFile != null)
+                dockSiteLayoutSerializer.LoadFromFile(layoutFile, dockSiteMain);
+        }
+
+        /// <summary>Logs a change of the downloaded files' index (the version or the OTA files).</summary>
+        private void DownloadFile_OnChangeIntimation(eDownloadFileListType listType)
+        {
+            Logger.Logger.LogWrite("Download index changed: " + listType);
+        }
+
+        /// <summary>
+        /// Whether the report named in the search is checked, so that it opens without the unlock prompt. No file
+        /// holds that check, so it stays unpassed and the report tool's title request asks to unlock first.
+        /// </summary>
+        internal bool IsSearchReportNameChecked()
+        {
+            return false;
         }
     }
 }
