@@ -103,5 +103,15 @@ namespace Pelralix.TradeTiger
         {
             return false;
         }
+
+        /// <summary>
+        /// The status bar update that UpdateStatusBar queues: when set, the status bar's texts are put back to their
+        /// start (InitialStatusBarTexts), the exchange status marked down on an abrupt call.
+        /// </summary>
+        private void OnUpdateStatusBar(bool isSet, bool isAbrupt)
+        {
+            if (isSet)
+                InitialStatusBarTexts(isAbrupt);
+        }
     }
 }
