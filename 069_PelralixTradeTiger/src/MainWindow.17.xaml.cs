@@ -636,15 +636,15 @@ namespace Pelralix.TradeTiger
                         // Sends only when the session is up, the primary link is connected, the
                         // network is available and a session id has been set. Any one failing
                         // calls OnTSHeartBeatFailed, once per interval for as long as it lasts.
-                        if (Constants.IsTSSessionConnected && Constants.objTradeTigerTSConnect.ObjSecTcpTS.IsPrimaryConnect && Constants.IsNetworkAvailable && Constants.SessionID > -1)
+                        if (Constants.IsTSSessionConnected && TradeTigerClient.Reference.TradingServer.PrimSClient?.Connected == true && Constants.IsNetworkAvailable && Constants.SessionID > -1)
                         {
-                            Constants.objTradeTigerTSConnect.ObjSecTcpTS.CheckAndSendHeartBeat(HB, false);
+                            TradeTigerClient.Reference.TradingServer.SendToPrimary(HB);
                             TTLogger.Log("TS primary heartbeat sending " + Constants.IsTSSessionConnected);
-                            if (Constants.objTradeTigerTSConnect.ObjSecTcpTS.IsSecondoryConnect)
+                            if (TradeTigerClient.Reference.TradingServer.SecSClient?.Connected == true)
                             {                                   
                                 // The secondary link gets the same code with "9\x02" appended,
                                 // unlike the FS loop, which sends the same string to both links.
-                                Constants.objTradeTigerTSConnect.ObjSecTcpTS.CheckAndSendHeartBeat(HB + "9\x02");
+                                TradeTigerClient.Reference.TradingServer.SendToSecondary(HB + "9\x02");
                                 TTLogger.Log("TS secondary heartbeat sending " + Constants.IsTSSessionConnected);
                             }
                         }
@@ -678,16 +678,16 @@ namespace Pelralix.TradeTiger
 
                         // Unlike the TS loop, this does not check SessionID, so feed heartbeats
                         // continue while the session id is -1.
-                        if (Constants.IsTSSessionConnected && Constants.objTradeTigerTSConnect.ObjSecTcpFS.IsPrimaryConnect && Constants.IsNetworkAvailable)
+                        if (Constants.IsTSSessionConnected && TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected && Constants.IsNetworkAvailable)
                         {
-                            Constants.objTradeTigerTSConnect.ObjSecTcpFS.CheckAndSendHeartBeat(HB, false);
+                            TradeTigerClient.Reference.FeedServer.PrimClient.SendRequest(HB);
                             TTLogger.Log("FS primary heartbeat sending " + Constants.IsTSSessionConnected);
-                            if (Constants.objTradeTigerTSConnect.ObjSecTcpFS.IsSecondoryConnect)
+                            if (TradeTigerClient.Reference.FeedServer.SecClient.IsConnected)
                             {
                                 // The send to the secondary link waits 100 ms after the primary
                                 // send, which adds to that interval's wait.
                                 Thread.Sleep(100);
-                                Constants.objTradeTigerTSConnect.ObjSecTcpFS.CheckAndSendHeartBeat(HB);
+                                TradeTigerClient.Reference.FeedServer.SecClient.SendRequest(HB);
                                 TTLogger.Log("FS secondary heartbeat sending " + Constants.IsTSSessionConnected);
                             }
                         }
