@@ -240,8 +240,8 @@ namespace Pelralix.TradeTiger
                 // A modal dialog blocks until the user closes it. The popup is stored on the main
                 // window while it is open, so other code can reach it.
                 SubscriptionPopUp subscriptionMsg = new SubscriptionPopUp(SubscriptionMessage.RSMsg, SubscriptionMessage.SubscribeContent, (int)Constants.TTModules.RelativeStrength, true);
-                subscriptionMsg.Title = SubscriptionMessage.RSTitle;
-                subscriptionMsg.OnSubscriptionReq = new SubscriptionPopUp.OnSubscriptionReqHandler(this.BuildQueryForSubsRequest);
+                subscriptionMsg.Title = Constants.RelativeStrengthTitle;
+                subscriptionMsg.OnSubscriptionReq += new SubscriptionPopUp.OnSubscriptionReqHandler(this.BuildQueryForSubsRequest);
                 MainWindow.Reference.objSubscription = subscriptionMsg;
                 var result = subscriptionMsg.ShowDialog();
         }
@@ -777,7 +777,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalData.Instance.GetInstance().Request_From_MW_To_MC(scripCode, false);
+                Constants.GlobalData.Request_From_MW_To_MC(scripCode, false);
             }
             catch (Exception ex)
             {

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.TradeTigerLayer;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members the relative strength and trade calculator handlers (TradeTigerClient.38) read that no piece declares,
+    /// written from their calls.
+    /// </summary>
+    public partial class TradeTigerClient
+    {
+        /// <summary>
+        /// A screen's feed request for one scrip (the relative strength's OnFeedRequest): its feed subscription (or
+        /// its stop) on the feed link, in the request header layout.
+        /// </summary>
+        public void Request_From_MW_To_MC(string scripCode, bool isUnsubscribe)
+        {
+            SendFeedLinkRequest(isUnsubscribe ? APIConstants.TransCode.FeedUnSubscription : APIConstants.TransCode.FeedSubscription, null, scripCode);
+        }
+
+        /// <summary>The chart data request of a scrip that the relative strength or trade calculator invokes a chart for.</summary>
+        public void Request_From_RS_To_MC_FOR_CHART(object sender, string exchange, string scripCode, params object[] chartOptions)
+        {
+            SendFeedLinkRequest(APIConstants.TransCode.IntraDayChart, exchange, scripCode);
+        }
+
+        /// <summary>The best five (market depth) subscription of a scrip the trade calculator asks for.</summary>
+        public void Request_From_RS_To_MC_FOR_BEST_5(object sender, string exchange, string scripCode, params object[] depthOptions)
+        {
+            SendFeedLinkRequest(APIConstants.TransCode.MarketDepthSubscripe, exchange, scripCode);
+        }
+
+        /// <summary>Sends a request of the code for a scrip on the feed link: a request header with the code and session.</summary>
+        void SendFeedLinkRequest(APIConstants.TransCode code, string exchange, string scripCode)
+        {
+            FeedServer.SendRawRequest(new OrderReportHeader
+            {
+                TransCode = ((int)code).ToString(),
+                SessionId = Convert.ToString(Constants.SessionID),
+                Exchange = exchange,
+                ScripCode = scripCode
+            }.ToString());
+        }
+    }
+
+    /// <summary>The values of a keyed collection as a list (the relative strength handler counts the open market watches).</summary>
+    internal static class ObservableBinder
+    {
+        internal static List<TValue> GetList<TKey, TValue>(Dictionary<TKey, TValue> dictionary)
+        {
+            return new List<TValue>(dictionary.Values);
+        }
+    }
+}
