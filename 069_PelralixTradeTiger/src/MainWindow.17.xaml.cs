@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger
 
                 // The list is rebuilt on every open so that it follows the current LstStudies
                 // keys.
-                afg.Items.Clear();
+                mbtnIndicators.Items.Clear();
 
                 chart.ofrmStudy.StudyInProcess = false;
 
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger
                     item.Name = key;
                     item.Click += mnuWPFChartMovingAvg_Click;
                     item.Tag = i;
-                    int j = afg.Items.Add(item);
+                    int j = mbtnIndicators.Items.Add(item);
                     i++;
                 }
             }
@@ -760,7 +760,7 @@ namespace Pelralix.TradeTiger
 
             // The order opens as a fresh order with margin product type, and messages from the
             // order window are shown to the user.
-            GlobalMethods.CallOrderWindow(this, WindowKeyName, SelectedKey, false, buySellType, igOrderType, Pelralix.TradeTiger.Global.AdvOrderType.FRESH, Pelralix.TradeTiger.Global.ProductType.MARGIN, bShowVEMessageBox: true);
+            OpenOrderWindowFromShortCutNew(WindowKeyName, SelectedKey, false, buySellType, igOrderType, Pelralix.TradeTiger.Global.AdvOrderType.FRESH, Pelralix.TradeTiger.Global.ProductType.MARGIN, isIgnite: true);
         }
 
         private void rmiIgniteBuy_Click(object sender, RoutedEventArgs e) // Ignite Buy
