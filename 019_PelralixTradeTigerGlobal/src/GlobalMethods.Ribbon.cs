@@ -1,3 +1,4 @@
+using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
 
 namespace Pelralix.TradeTiger.Global
@@ -34,5 +35,15 @@ namespace Pelralix.TradeTiger.Global
         {
             CustomMessageBox.CustomMessageBox.Show("The file opens in its own program, outside " + Constants.ApplicationTitle + ".", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
         }
+
+        /// <summary>
+        /// The window of the log-on program when it runs in this terminal (a login activated here), which the capital
+        /// gain reports require. No file holds that program's window, so none: null, and the reports stay refused.
+        /// </summary>
+        public static Window LogOnExeNotRunningWindow()
+        {
+            return null;
+        }
     }
 }
+

@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger
             {
                 // Iris charts do not support a date range, so the user gets an information message
                 // instead of the date range window.
-                if (Global.DataCenter.Reference.DicGraphCollection.GetFormItem(Constants.RecentlyOpenedGraph).GraphDataType == Constants.GraphDataType.Iris)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphDataType == Constants.GraphDataType.Iris)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resource_Chart.ChartMsgBox_DateRange_StatusMsg, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger
         {
             if (string.IsNullOrEmpty(Constants.RecentlyOpenedGraph) == false)
             {
-                GraphContainer chart = Global.DataCenter.Reference.DicGraphCollection.GetFormItem(Constants.RecentlyOpenedGraph);
+                GraphContainer chart = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
 
                 // The IL and JL entries are hidden for Iris and Admin charts and shown for all
                 // other charts.
@@ -306,12 +306,12 @@ namespace Pelralix.TradeTiger
             }
 
 
-            switch (Global.GlobalMethods.GetUser())
+            switch (Constants.MyUser)
             {
                 case Constants.User.Client:
                     // When advance orders are enabled for a client, the user must log off and log
                     // in again before opening the reports.
-                    if (WatchItemExecutor.Reference.IsAdvanceOrderEnabled)
+                    if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("You are already logged in, please log off from the terminal and Kindly (re) login to avail this service.", "Capital Gain Reports", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         return;

@@ -30,6 +30,49 @@ namespace Pelralix.TradeTiger
                 TTLogger.Log("OpenExeFile " + filePath + " : " + ExceptionUtility.FormatException(ex));
             }
         }
+
+        /// <summary>
+        /// The profile lock prompt that a locked terminal puts to an auto-logged-in user before a report opens (true
+        /// once passed). No file holds the prompt, so it is never passed: false, and the report stays refused.
+        /// </summary>
+        private bool ShowProfileLockWindow(string userAction)
+        {
+            return false;
+        }
+    }
+
+    /// <summary>The client id the capital gain reports' link carries for a login.</summary>
+    internal static class TTUserProxiesHelper
+    {
+        /// <summary>No file holds a proxy mapping of logins, so the login id itself.</summary>
+        internal static string GetUserProxies(string loginId)
+        {
+            return loginId;
+        }
+    }
+
+    /// <summary>Window titles the ribbon's message boxes read; no file gives their text, so each is valued by its own name.</summary>
+    internal static class Title_Resource
+    {
+        internal const string InformationMsgWindowTitle = "InformationMsgWindowTitle";
+    }
+
+    /// <summary>The chart messages the ribbon reads; valued by their own names.</summary>
+    internal static class Resource_Chart
+    {
+        internal const string ChartMsgBox_DateRange_StatusMsg = "ChartMsgBox_DateRange_StatusMsg";
+    }
+
+    /// <summary>The capital gain reports' texts; valued by their own names.</summary>
+    internal static class Resource_CapitalGain
+    {
+        internal const string titleName = "titleName";
+    }
+
+    /// <summary>The user lock's action names; valued by their own names.</summary>
+    internal static class Resource_UserLock
+    {
+        internal const string usraction_showballoon = "usraction_showballoon";
     }
 
     /// <summary>The user settings' action names the ribbon reads; no file gives their text, so each is valued by its own name.</summary>
