@@ -5,10 +5,14 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's handlers in MainWindow.17.xaml.cs read that no piece declares, written from their calls.
+    /// Members the ribbon's and alert windows' handlers in MainWindow.17.xaml.cs read that no piece declares, written from
+    /// their calls.
     /// </summary>
     public partial class MainWindow
     {
+        /// <summary>The alert window last activated (wndAlertWindow_Activated, which the alert windows of .81 wire).</summary>
+        AlertToTrade.AlertWindow gu;
+
         /// <summary>
         /// The Ignite buy and sell items' order when the new order control is off: the older control's order window
         /// for the order trade type (OTC, OTAOTC).

@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Ink;
+using System.Windows.Input;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Animation;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Subcription;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.MarketWatch;
+using Microsoft.Win32;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using Pelralix.TradeTiger.StockBoard;
+using System.Windows.Automation.Peers;
+using System.Windows.Automation;
+using Pelralix.TradeTiger.DataModel;
+using System.Windows.Forms.Integration;
+using System.Windows.Forms;
+using System.Security.Cryptography;
+using System.Management;
+using System.Net.Http;
+using System.Dynamic;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.MarketDepth;
+using System.Security.Principal;
+using Pelralix.TradeTiger.AddScrip;
+using System.Windows.Automation.Provider;
+using System.Media;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        public void InitializeAdminReport()
+        {
+            try
+            {
+                AdminReportWindow = new AdminReportRep();
+                AdminReportWindow.OnLogger += AdminReportWindow_OnLogger;
+                AdminReportWindow.OnRequest += AdminReportWindow_OnRequest;
+                AdminReportWindow.OnModifyOrder += AdminReportWindow_OnModifyOrder;
+                AdminReportWindow.OnCancelAllOrder += AdminReportWindow_OnCancelAllOrder;
+                AdminReportWindow.OnAddToMarketWatch += AdminReportWindow_OnAddToMarketWatch;
+                AdminReportWindow.OnLoadScripForAdminReport += AdminReportWindow_OnLoadScripForAdminReport;
+                AdminReportWindow.OnTickReqForOrder += AdminReportWindow_OnTickReqForOrder;
+                AdminReportWindow.OnGraphMarketPriceRequest += AdminReportWindow_OnGraphRequestMarketPrice;
+                AdminReportWindow.OnOrderDetailRequest += AdminReportWindow_OnOrderDetailRequest;
+                AdminReportWindow.OnBuySell += AdminReportWindow_OnBuySell;
+                AdminReportWindow.OnShtRepReq += AdminReportWindow_OnShtRepReq;
+                AdminReportWindow.OnSqaureOffAllOrder += AdminReportWindow_OnSqaureOffAllOrder;
+                AdminReportWindow.OnTransfer += AdminReportWindow_OnTransfer;
+                AdminReportWindow.OnOpenEODReport += AdminReportWindow_OnOpenEOD;
+                AdminReportWindow.OnInvokeGraph += UcRelativeStrength_OnInvokeGraph;
+                AdminReportWindow.OnDetailsReport = ShowReportDetails;
+                AdminReportWindow.OnModifyCancelOrder = ModifyCancelOrder;
+                AdminReportWindow.OnShowKYCMsg = ShowKYCMsg;
+                AdminReportWindow.OnPopUpOrder += AdminReportWindow_OnPopUpOrder;
+                AdminReportWindow.OnProcessAllOrder += AdminReportWindow_OnProcessAllOrder;
+                AdminReportWindow.OnProcessAllOrderNew = AdminReportWindow_OnProcessAllOrder;
+
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.GetInstance.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Bulk processing reached through both the event and the OnProcessAllOrderNew delegate
+        /// ends up here, with both trailing flags passed as false.
+        /// </summary>
+        private void AdminReportWindow_OnProcessAllOrder(System.Collections.Generic.List<IOrder> obj, OrderType orderType, OrderInvoke invokedBy)
+        {
+            ProcessAllOrders(obj, orderType, invokedBy, false, false);
+        }
+
+        /// <summary>
+        /// Only an order that still has an unfilled quantity opens the modify window. A fully
+        /// filled, cancelled or rejected order has PendingQty of zero or less and only gets an
+        /// information message.
+        /// </summary>
+        private void AdminReportWindow_OnPopUpOrder(IOrder order, OrderInvoke invokedBy = OrderInvoke.ADMIN_REPORT)
+        {
+            if (order.PendingQty > 0)
+            {
+                ORDModify(this, order, null, invokedBy);
+            }
+            else
+            {
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Order cannot be modify or cancel.", "Information");
+
+            }
+        }
+
+        private void AdminReportWindow_OnOpenEOD(string request)
+        {
+            try
+            {
+                // Both branches pass the same single-argument array to the end-of-day app. The
+                // only difference is whether an unlock has to happen before launch.
+                if (!Constants.IsTerminalLocked)
+                {
+
+                    string[] args = new[] { request };
+                    Utility.OpenExternalApplication(MainWindow.Reference, args, FoldersPath.EndOfDayApp,
+                        Pelralix.TradeTiger.Links.WebLinks.OpenSecure);
+                }
+                else
+                {
+                    // While the terminal is locked, the unlock prompt is shown first. The
+                    // end-of-day tool starts only if that prompt reports success.
+                    ShowLockMarketWatch(this, Constants.TerminalLocked);
+                    if (MainWindow.Reference.IsUnlockSucces)
+                    {
+                        string[] args = new[] { request };
+                        Utility.OpenExternalApplication(MainWindow.Reference, args, FoldersPath.EndOfDayApp,
+                            Pelralix.TradeTiger.Links.WebLinks.OpenSecure);
+                        // The unlock flag is reset after use so that one unlock does not let a
+                        // later request skip the prompt.
+                        MainWindow.Reference.IsUnlockSucces = false;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.GetInstance.Error(ex);
+            }
+        }
+
+        private void AdminReportWindow_OnTransfer(string request)
+        {
+            TransferHandler.Transfer(request, false);
+        }
+
+        public void InitializeTradeJournal()
+        {
+            try
+            {
+                // The journal report is created once and reused. Its logger handler is attached
+                // only on creation, so calling this again does not subscribe twice.
+                if (objTJReport == null)
+                {
+                    objTJReport = new TradingJournalReport();
+                    objTJReport.ErrorMessage += objTJReport_OnLoggerFile;
+                }
+                // Session data is reloaded on every call, even when the report already exists.
+                SetCisValues(Utility.GetSessionData());
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.GetInstance.Error("TradeTigerClient.InitializeTradeJournal : " + ex);
+            }
+        }
+
+        private void SetCisValues(List<SessionData> lstSessionData)
+        {
+            // Both exchange-mode branches currently do the same thing: they load the journal file
+            // and then seed both values with 100000.
+            if (Common.Utility.ValueAtPosition(MainWindow.Reference.LabelExCodeName.Content, Constants.ApplicationMode.NSEF))
+            {
+                // The values are seeded and recalculated only when the journal file loads. If
+                // loading fails, the report keeps whatever it held before.
+                if (objTJReport.LoadJournalData(FoldersPath.TradeJournalDataFilePath))
+                {
+                    objTJReport.setCisValue(100000, 100000, lstSessionData);
+                    objTJReport.updateCalue();
+                }
+            }
+            else
+            {
+                if (objTJReport.LoadJournalData(FoldersPath.TradeJournalDataFilePath))
+                {
+                    objTJReport.setCisValue(100000, 100000, lstSessionData);
+                    objTJReport.updateCalue();
+                }
+            }
+        }
+
+        private void objTJReport_OnLoggerFile(object sender, RelativeStrength.ErrorLog e)
+        {
+            Logger.Logger.GetInstance.Error("UCTradeCalculator.objTJReport_OnLoggerFile : " + Constants.TradeCalcLogger(e));
+        }
+
+        private void UcRelativeStrength_OnBulkOrder(System.Collections.Generic.List<Pelralix.TradeTiger.Global.OrderInfo> itemList)
+        {
+            try
+            {
+                // A bulk future order is placed only if that order type is allowed for the user.
+                if (IsOrderTypeAllowed(Constants.OrderType.BULK_FUTURE))
+                {
+                    PlaceNSEFBulkOrder(BulkOrder, itemList, Constants.OrderType.BULK_FUTURE);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.GetInstance.Error(ex);
+            }
+        }
+    }
+}
