@@ -91,11 +91,11 @@ namespace Pelralix.TradeTiger
 				// A null sender or the Names.onTimeout sentinel skips the confirmation, so
 				// timeouts and programmatic calls log off without asking; any other sender must
 				// answer Yes.
-				if (sender != null && sender != (object)Names.onTimeout)
+				if (sender != null && sender != (object)onTimeout)
 				{
 					yes = CustomMessageBox.CustomMessageBox.Show("Notifications_ConfirmLogoff", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
-				if (yes == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes || sender == (object)Names.onTimeout)
+				if (yes == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes || sender == (object)onTimeout)
 				{
 					Constants.IsValidDisconnection = true;
 					Constants.IsOneTimeLogin = false;
@@ -119,8 +119,8 @@ namespace Pelralix.TradeTiger
 					StopHeartBeatTS();
 					StopHeartBeatFS();
 					Constants.CounterFSHeartBeat = 0;
-					Methods.WriteClientTypeIntoSBLogdb(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
-					UserSettingsValues.SaveRibbonState(MessageWindow.GetResizeModeByValue(ribbonMain.IsMinimized));
+					WriteClientTypeIntoSBLogdb(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
+					SaveRibbonState(ribbonMain.IsMinimized);
 					// The "task complete" message is shown only for a user-driven logoff; a null
 					// sender completes silently.
 					if (sender != null)
@@ -131,10 +131,10 @@ namespace Pelralix.TradeTiger
 					// logoff link is configured.
 					if (Constants.AppID != Constants.AppIDs.TradeTigerV3 && WebLinks.LogoffLink != null)
 					{
-						WebLinks.OpenWebLink(this, Methods.RPFromEncrypt(WebLinks.LogoffLink, "logintoken", eFeedUserId), Methods.DecryptString("W{mM$'-*\"Jcp5=puq$w\""), WebLinks.OpenSecure);
+						WebLinks.OpenWebLink(this, RPFromEncrypt(WebLinks.LogoffLink, "logintoken", eFeedUserId), Methods.DecryptString("W{mM$'-*\"Jcp5=puq$w\""), WebLinks.OpenSecure);
 					}
 					Constants.NpsData = null;
-					Methods.ClearValues();
+					UserInfo.ClearUserInfo();
 					btnLogIn.IsEnabled = true;
 					Constants.TSBrokerCode = string.Empty;
 					ClearWindows();
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
 					// twice.
 					if (oDynamicRptControl != null)
 					{
-						OrderReportView.ReportView.UnLoadDynamicPanel(Extensions.DynamicRptArgs(), new OrderReport.DynamicView.OnDynamicReqHandler(this.OnDynamicReport));
+						OrderReport.DynamicView.Refference.OnDynamicReqsend -= new OrderReport.DynamicView.OnDynamicReqHandler(this.OnReportTitle);
 						oDynamicRptControl = null;
 					}
 					// The UAT session is marked logged out and recorded before the status writer
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger
 			catch (Exception exception1)
 			{
 				Exception exception = exception1;
-				WriteLog.WriteLogEntry(Translate.ConvertTo("TS_FAT_Local1439") + exception.ToString());
+				WriteLog.WriteLogEntry(WpfChart.TradeTigerLanguage.GetLanguageTranslation("TS_FAT_Local1439") + exception.ToString());
 			}
 		}
 
@@ -171,11 +171,11 @@ namespace Pelralix.TradeTiger
 				// On exit the selected sheet of an open Add Scrip window is stored, adding or
 				// replacing its entry, so it can be restored later; logout runs even if this step
 				// throws.
-				ToolWindow addScripWindow = LBChild.IsVisibleDocWindow(dockSiteMain, ToolWindows.WnAddScrip.ToString());
+				ToolWindow addScripWindow = IsVisibleDocWindow(dockSiteMain, Constants.AddScripWindow);
 				if (addScripWindow != null)
 				{
 					AddScripControl content = (AddScripControl)addScripWindow.Content;
-					string windowName = ToolWindows.WnAddScrip.ToString();
+					string windowName = Constants.AddScripWindow;
 					if ((Dictionary<string, object>)UserData.dicRecentlyOpenedMW != null)
 					{
 						if (!((Dictionary<string, object>)UserData.dicRecentlyOpenedMW).ContainsKey(windowName))
@@ -197,16 +197,16 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				WriteLog.WriteLogEntry(Translate.ConvertTo("TS_FAT_Local1398") + exception.ToString());
+				WriteLog.WriteLogEntry(WpfChart.TradeTigerLanguage.GetLanguageTranslation("TS_FAT_Local1398") + exception.ToString());
 			}
 			// The active layout document is cleared before logout.
-			Methods.SetActiveLayoutDocument(null);
-			TradeTigerLayerInstance.LogOut(this);
+			SetActiveLayoutDocument(null);
+			LogOut(this);
 		}
 
 		private void HomeMarketWatch_Click(object sender, RoutedEventArgs e)
 		{
-			Loadwise.ReportFormChangeInTabheader(ribbonMain, tabMarketWatch);
+			ReportFormChangeInTabheader(ribbonMain, tabMarketWatch);
 			CreateBlankMarketWatchWindow();
 		}
 
@@ -214,14 +214,14 @@ namespace Pelralix.TradeTiger
 		{
 			// A Graph entry that is present and true in the module map blocks charts and shows a
 			// notice.
-			if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Graph) && LDValues.GetPropertyBooleanValue(UserInfo.DicModule, Constants.eAccessModule.Graph))
+			if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Graph) && UserInfo.DicModule[Constants.eAccessModule.Graph])
 			{
 				CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Notifications_GraphDisable", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				return;
 			}
-			Loadwise.ReportFormChangeInTabheader(ribbonMain, tabChart);
+			ReportFormChangeInTabheader(ribbonMain, tabChart);
 			tabChart.Visibility = Visibility.Visible;
-			OpenChartFromRibbon(Names.HomeChart);
+			OpenChartFromRibbon(nameof(btnHomeChart));
 		}
 
 		/// <summary>
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger
 			catch (Exception exception1)
 			{
 				Exception exception = exception1;
-				WriteLog.WriteLogEntry(Methods.ExceptionMessage(exception));
+				WriteLog.WriteLogEntry(ExceptionUtility.FormatExceptionMessage(exception));
 			}
 		}
 
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger
 			{
 				if (Constants.AppID == Constants.AppIDs.TradeTigerV3)
 				{
-					ObjGraphKey.ExchangeCode = Names.NSE;
+					ObjGraphKey.ExchangeCode = Constants.NSE;
 					ObjGraphKey.Token = "3045";
 				}
 				else
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
 			catch (Exception exception1)
 			{
 				Exception exception = exception1;
-				WriteLog.WriteLogEntry(Methods.ExceptionMessage(exception));
+				WriteLog.WriteLogEntry(ExceptionUtility.FormatExceptionMessage(exception));
 			}
 		}
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
 		/// </summary>
 		private void ChangeTitleImage(string Them)
 		{
-			Status_DB_Writer.Status_Work.AddStatusTableInfo(UAT_Controller.GetThemeSession());
+			AddStatusTableInfo(GetThemeSession());
 		}
 
 		private void Black_Click(object sender, RoutedEventArgs e)
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger
 				{
 					if (ToolWndOrderNew != null && ToolWndOrderNew.Parent != null)
 					{
-						global::Methods.ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
+						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
 						// Black reads IsCentralOrderWindow with a default of false, while the
 						// other themes read IsShowCentralOrderWindow.
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
 				{
-					global::Methods.ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
+					ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
 					this.FadeInControl(ToolWndOrder.Parent as ToolWindowContainer);
 				}
 				OrderPanelLayout();
@@ -427,14 +427,14 @@ namespace Pelralix.TradeTiger
 				{
 					if (ToolWndOrderNew != null && ToolWndOrderNew.Parent != null)
 					{
-						global::Methods.ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
+						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
 						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.OrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
 				{
-					global::Methods.ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
+					ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
 					this.FadeInControl(ToolWndOrder.Parent as ToolWindowContainer);
 				}
 				OrderPanelLayout();
@@ -468,14 +468,14 @@ namespace Pelralix.TradeTiger
 				{
 					if (ToolWndOrderNew != null && ToolWndOrderNew.Parent != null)
 					{
-						global::Methods.ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
+						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
 						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.OrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
 				{
-					global::Methods.ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
+					ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
 					this.FadeInControl(ToolWndOrder.Parent as ToolWindowContainer);
 				}
 				OrderPanelLayout();
@@ -509,14 +509,14 @@ namespace Pelralix.TradeTiger
 				{
 					if (ToolWndOrderNew != null && ToolWndOrderNew.Parent != null)
 					{
-						global::Methods.ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
+						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
 						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.OrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
 				{
-					global::Methods.ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
+					ParameterHandler(ToolWndOrder, FloatSizingBehavior.FitToParent);
 					this.FadeInControl(ToolWndOrder.Parent as ToolWindowContainer);
 				}
 				OrderPanelLayout();
@@ -582,15 +582,15 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				Methods.HideLayoutAnchors(this);
+				HideLayoutAnchors(this);
 				// Both names use the index value before the increment, so every new MF watch list
 				// gets a unique pair of names.
-				string str = string.Concat(Names.WnMFMarketWatch_, MFMarketWatchIndex.ToString());
-				string str1 = string.Concat(Names.MF_MarketWatch_, MFMarketWatchIndex.ToString());
+				string str = string.Concat(Constants.MFMWNamePrefix, MFMarketWatchIndex.ToString());
+				string str1 = string.Concat(Constants.MFMarketWatch, MFMarketWatchIndex.ToString());
 				MFMarketWatchIndex++;
-				MFMarketWatchControl toolWindowContainer = Methods.CreateToolWindowContainer(this, str, str1, true);
+				MFMarketWatchControl toolWindowContainer = CreateBlankMFMarketWatchWindow(str, str1, true);
 				// Inserts the new container, or replaces an existing entry with the same name.
-				AxMarketWatch.ValueInsertOrUpdate(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection, str, toolWindowContainer);
+				TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[str] = toolWindowContainer;
 			}
 			catch (Exception exception1)
 			{

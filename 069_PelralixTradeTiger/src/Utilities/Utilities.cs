@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Utilities
     /// The checksum that Global's request builders put in the request header: the MD5 digest of the
     /// text as lowercase hex.
     /// </summary>
-    public static class Utilities
+    public static partial class Utilities
     {
         public static string GetMD5Hash(string input)
         {
