@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
                                     // Makes sure an Advanced Market Watch tab exists for this
                                     // window before the prompt reads its caption.
                                     if (ReferenceStore.AddMwTab(window) == null)
-                                        Utilities.addNewAdMWTab(window, window.Title);
+                                        Utilities.Utilities.addNewAdMWTab(window, window.Title);
 
                                     // The question depends on cloudLimitForAMw: when set, a
                                     // Yes/No/Cancel box asks about saving locally; otherwise the

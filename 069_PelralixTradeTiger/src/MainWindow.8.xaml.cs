@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
 						IOrder content = ToolWndOrderNew.Content as IOrder;
 						// Black reads IsCentralOrderWindow with a default of false, while the
 						// other themes read IsShowCentralOrderWindow.
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.OrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsCentralOrderWindow.GetValueOrDefault());
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsCentralOrderWindow.GetValueOrDefault());
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger
 					{
 						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.OrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger
 					{
 						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.OrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger
 					{
 						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.OrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)

@@ -80,6 +80,16 @@ namespace Pelralix.TradeTiger
         {
             window.FloatSizingBehavior = behavior;
         }
+
+        /// <summary>
+        /// Fades the re-fitted order window's container in again after a theme change (the order type and central
+        /// window choice are those of its order screen).
+        /// </summary>
+        private void FadeInControl(ToolWindowContainer container, AdvOrderType orderType = AdvOrderType.None, bool isCentralOrderWindow = false)
+        {
+            if (container != null)
+                container.BeginAnimation(UIElement.OpacityProperty, new System.Windows.Media.Animation.DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(300)));
+        }
     }
 
     /// <summary>The Add Scrip window's state kept in UserData.dicRecentlyOpenedMW (serialised with it): its selected sheet.</summary>
