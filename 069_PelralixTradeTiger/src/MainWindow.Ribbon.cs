@@ -1,97 +1,101 @@
 using System;
-using System.Diagnostics;
+using System.Linq;
+using System.Windows;
+using ActiproSoftware.Windows.Controls.Docking;
+using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's and alert windows' handlers in MainWindow.17.xaml.cs read that no piece declares, written from
-    /// their calls.
+    /// Members the ribbon's home handlers (MainWindow.8.xaml.cs: log-off, exit, home tabs, themes) read that no piece
+    /// declares, written from their calls.
     /// </summary>
     public partial class MainWindow
     {
-        /// <summary>The alert window last activated (wndAlertWindow_Activated, which the alert windows of .81 wire).</summary>
-        AlertToTrade.AlertWindow gu;
+        /// <summary>The sender a timed-out session's log-off passes: it logs off without asking.</summary>
+        private static readonly object onTimeout = new object();
+
+        /// <summary>The forms the log-off names; frmMdLogin is the log-in window.</summary>
+        private enum frmName { frmMdLogin }
+
+        /// <summary>The log-in window, which the log-off names by its form name.</summary>
+        private Window GetfrmLoginWin(string name)
+        {
+            return LoginWindow;
+        }
+
+        /// <summary>Writes the session's client type to the log at the log-off.</summary>
+        private static void WriteClientTypeIntoSBLogdb(Window loginWindow)
+        {
+            WriteLog.WriteLogEntry("Client type: " + Constants.GetClientType);
+        }
+
+        /// <summary>Keeps the ribbon's minimised state in the user settings (HideRibbon) at the log-off.</summary>
+        private static void SaveRibbonState(bool isMinimized)
+        {
+            Global.UserSettings.Instance.HideRibbon = isMinimized;
+        }
+
+        /// <summary>The link with its parameter placeholder (key) replaced by the value.</summary>
+        private static string RPFromEncrypt(string link, string key, string value)
+        {
+            return link.Replace(key, value);
+        }
+
+        /// <summary>The open tool window of the dock site with the given name, or null.</summary>
+        private static ToolWindow IsVisibleDocWindow(DockSite dockSite, string name)
+        {
+            return dockSite.ToolWindows.FirstOrDefault(w => w.Name == name && w.IsOpen);
+        }
+
+        /// <summary>Logs the session off (without asking) when one is logged in, then closes the program.</summary>
+        private void LogOut(MainWindow window)
+        {
+            if (!window.btnLogIn.IsEnabled)
+                window.LogOff_Click(null, null);
+            Application.Current.Shutdown();
+        }
+
+        /// <summary>Selects the ribbon tab that the opened screen belongs to.</summary>
+        private static void ReportFormChangeInTabheader(Ribbon ribbon, RibbonTab tab)
+        {
+            tab.IsSelected = true;
+        }
+
+        /// <summary>The theme status line: the current theme's name.</summary>
+        private static string GetThemeSession()
+        {
+            return "Theme: " + Themes.CurrentTheme;
+        }
+
+        /// <summary>Writes a status line to the program's log.</summary>
+        private static void AddStatusTableInfo(string status)
+        {
+            WriteLog.WriteLogEntry(status);
+        }
+
+        /// <summary>Sets how a tool window is sized when floated.</summary>
+        private static void ParameterHandler(ToolWindow window, FloatSizingBehavior behavior)
+        {
+            window.FloatSizingBehavior = behavior;
+        }
 
         /// <summary>
-        /// The Ignite buy and sell items' order when the new order control is off: the older control's order window
-        /// for the order trade type (OTC, OTAOTC).
+        /// Fades the re-fitted order window's container in again after a theme change (the order type and central
+        /// window choice are those of its order screen).
         /// </summary>
-        private void CallPlaceOrder(Constants.OrderTradeType orderTradeType)
+        private void FadeInControl(ToolWindowContainer container, AdvOrderType orderType = AdvOrderType.None, bool isCentralOrderWindow = false)
         {
-            OpenOrderWinNew(false, ordType: orderTradeType);
-        }
-
-        /// <summary>Opens a file (a sample plan or blank template) in the program Windows gives it; a failure is logged.</summary>
-        private void OpenExeFile(string filePath)
-        {
-            try
-            {
-                Process.Start(filePath);
-            }
-            catch (Exception ex)
-            {
-                TTLogger.Log("OpenExeFile " + filePath + " : " + ExceptionUtility.FormatException(ex));
-            }
-        }
-
-        /// <summary>
-        /// The profile lock prompt that a locked terminal puts to an auto-logged-in user before a report opens (true
-        /// once passed). No file holds the prompt, so it is never passed: false, and the report stays refused.
-        /// </summary>
-        private bool ShowProfileLockWindow(string userAction)
-        {
-            return false;
+            if (container != null)
+                container.BeginAnimation(UIElement.OpacityProperty, new System.Windows.Media.Animation.DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(300)));
         }
     }
 
-    /// <summary>The client id the capital gain reports' link carries for a login.</summary>
-    internal static class TTUserProxiesHelper
+    /// <summary>The Add Scrip window's state kept in UserData.dicRecentlyOpenedMW (serialised with it): its selected sheet.</summary>
+    [Serializable]
+    public class AddUserData
     {
-        /// <summary>No file holds a proxy mapping of logins, so the login id itself.</summary>
-        internal static string GetUserProxies(string loginId)
-        {
-            return loginId;
-        }
-    }
-
-    /// <summary>Window titles the ribbon's message boxes read; no file gives their text, so each is valued by its own name.</summary>
-    internal static class Title_Resource
-    {
-        internal const string InformationMsgWindowTitle = "InformationMsgWindowTitle";
-    }
-
-    /// <summary>The chart messages the ribbon reads; valued by their own names.</summary>
-    internal static class Resource_Chart
-    {
-        internal const string ChartMsgBox_DateRange_StatusMsg = "ChartMsgBox_DateRange_StatusMsg";
-    }
-
-    /// <summary>The capital gain reports' texts; valued by their own names.</summary>
-    internal static class Resource_CapitalGain
-    {
-        internal const string titleName = "titleName";
-    }
-
-    /// <summary>The user lock's action names; valued by their own names.</summary>
-    internal static class Resource_UserLock
-    {
-        internal const string usraction_showballoon = "usraction_showballoon";
-    }
-
-    /// <summary>The user settings' action names the ribbon reads; no file gives their text, so each is valued by its own name.</summary>
-    internal static class Resource_UserSettings
-    {
-        internal const string useraction_UserSettingOpen_ShortCuts_param = "useraction_UserSettingOpen_ShortCuts_param";
-    }
-
-    /// <summary>
-    /// The names of the sample plan and blank template files that the Tools ribbon opens from the Samples and Templates
-    /// folders; no file gives them, so each is valued by its own name.
-    /// </summary>
-    internal static class Resource_Exe
-    {
-        internal const string RBSamplePlansFilename = "RBSamplePlansFilename";
-        internal const string RBBlankTemplatesFileName = "RBBlankTemplatesFileName";
+        public string SheetName;
     }
 }
