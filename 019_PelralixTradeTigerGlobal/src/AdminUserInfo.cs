@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
   using Global = Pelralix.TradeTiger.Global.Utility;
 
   [Serializable]
-  public class AdminUserInfo
+  public partial class AdminUserInfo
   {
     Dictionary<string, string> data = new Dictionary<string, string>();
     /// <summary>

@@ -81,6 +81,6 @@ namespace Pelralix.TradeTiger
         internal int CounterFSDisconnected, CounterTSDisconnected;
 
         /// <summary>The stay-signed-in details of the last log-in.</summary>
-        Pelralix.TradeTiger.Global.StayLoggedIn LoggedInData;
+        internal Pelralix.TradeTiger.Global.StayLoggedIn LoggedInData;
     }
 }

@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The unique key is captured only after an auto login. Otherwise it stays
                     // empty, and the session-expired messages below use their generic wording.
-                    strUniqueID = MainWindow.Reference.LoggedInData == null || MainWindow.Reference.LoggedInData.UniqueKey == null ? string.Empty : MainWindow.Reference.LoggedInData.UniqueKey.ToString();
+                    strUniqueID = MainWindow.Reference.LoggedInData == null || MainWindow.Reference.LoggedInData.LoginId == null ? string.Empty : MainWindow.Reference.LoggedInData.LoginId.ToString();
 
                     // UI calls are marshalled only when the event arrives off the UI thread. This
                     // same check-then-invoke pattern repeats for every UI touch in this method.
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger
                             status2 = "Your login session has been expired due to invalid login.";
                         }
                         Logger.Logger.Write("Login status : " + status2);
-                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
+                        MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard(status2);
                         break;
 
                     case Constants.StayLoginError.DuplicateLogin:
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
                             status2 = "Your login session has been expired as someone has logged in using same user id.";
                         }
                         Logger.Logger.Write("Login status : " + status2);
-                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
+                        MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard(status2);
                         break;
 
                     case Constants.StayLoginError.CA:
@@ -374,17 +374,17 @@ namespace Pelralix.TradeTiger
                         // CA and the remaining branches show the server's own status2 text
                         // unchanged.
                         Logger.Logger.Write("Login status : " + status2);
-                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
+                        MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard(status2);
                         break;
 
                     case Constants.StayLoginError.RegionNotDetected:
                         Logger.Logger.Write("Region not detected : " + status2);
-                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
+                        MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard(status2);
                         break;
 
                     default:
                         Logger.Logger.Write("Unhandled login status : " + status2);
-                        MessageBoardService.AppendTextBox(TradeTigerClient.Reference, status2);
+                        MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard(status2);
                         break;
                 }
 
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
         {
             if (TradeTigerClient.Reference.BulkOrderControl != null)
             {
-                TradeTigerClient.Reference.BulkOrderControl.ReadExchangeConfirmation(data);
+                TradeTigerClient.Reference.BulkOrderControl.UpdateBulkOrderStatus(data);
             }
         }
 
@@ -441,11 +441,11 @@ namespace Pelralix.TradeTiger
                 // Only T2E and XLT select a view model. Any other tran code is ignored.
                 if (tranCode == Constants.TradeRequestTranCode.T2E)
                 {
-                    IgniteExtender.SetCallPerformVMSummary(TradeTigerClient.Reference.igniteCallPerformsVM);
+                    TradeTigerClient.Reference.igniteCallPerformsVM?.LoadCalls();
                 }
                 else if (tranCode == Constants.TradeRequestTranCode.XLT)
                 {
-                    IgniteExtender.SetCallPerformVMSummary(TradeTigerClient.Reference.xltCallPerformsVM);
+                    TradeTigerClient.Reference.xltCallPerformsVM?.LoadXltCalls();
                 }
             }
             catch (Exception ex)
@@ -459,14 +459,14 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void GenTradeExchange_OnIgniteClientSummaryResponse(List<IgniteSummaryData> igniteSummaryData)
         {
-            IgniteClientSummaryExtender.SetCallPerformVMSummary(TradeTigerClient.Reference.UCIgniteClientSummary, igniteSummaryData);
+            TradeTigerClient.Reference.UCIgniteClientSummary?.ProcessData(igniteSummaryData);
         }
 
         private void GenTradeExchange_OnResearchStkIdeaResponse(List<ResearchStockIdea> researchStockIdea, Constants.TradeRequestTranCode trancode)
         {
             try
             {
-                ResearchStockIdeaExtender.SetResearchStockIdea(UCDashboardService.UC, researchStockIdea, trancode);
+                StockIdeaProcessor.OBJStockIdeaHolder.AddResearch(researchStockIdea, trancode);
             }
             catch (Exception ex)
             {
@@ -548,12 +548,12 @@ namespace Pelralix.TradeTiger
             // The statement and call screens are synced only if they are currently open.
             if (TradeTigerClient.Reference.UCTodaysCallStatement != null)
             {
-                TodaysAlertsServices.SyncTodaysAlertStatementInformation(TradeTigerClient.Reference.UCTodaysCallStatement, ResearchDataService.ParseTodaysCall(oResearchAlert));
+                TradeTigerClient.Reference.UCTodaysCallStatement.EnqueueData(oResearchAlert);
             }
 
             if (TradeTigerClient.Reference.UCTodaysCall != null)
             {
-                TodaysCallsExtender.SetAlerts(TradeTigerClient.Reference.UCTodaysCall);
+                TradeTigerClient.Reference.UCTodaysCall.LoadData();
             }
         }
 
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger
 
                 if (TradeTigerClient.Reference.oClientList != null)
                 {
-                    TradeTigerClient.Reference.oClientList.ItemsSource = clientList;
+                    TradeTigerClient.Reference.oClientList.UpdateClient(clientList);
                 }
 
                 TradeTigerService.SetHeaderMessage("Client list loaded, record count " + recordCount.ToString() + ".", Colours.Information);
@@ -688,7 +688,7 @@ namespace Pelralix.TradeTiger
 
         private void GenTradeExchange_OnResponseIgnitePerformance(List<IgnitePerformance> igniteperformance)
         {
-            IgnitePerformanceExtender.SetIgnitePerformance(GlobalDataManager.InstanceVM(TradeTigerClient.Reference), igniteperformance);
+            Ignite.Model.IgnitePerfData.RefIgnitePerformance.AddPerformanceData(igniteperformance);
         }
 
         private void GenTradeExchange_OnIgniteSentIgniteLevelWatch()
