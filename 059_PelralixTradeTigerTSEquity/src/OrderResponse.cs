@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.TS.Equity
     /// kept as its whole "key=value" piece, as its readers take the part after '=' themselves.
     /// Validation and IsOrderResponseStatus tell whether the item carried any pair.
     /// </summary>
-    public class OrderResponse
+    public partial class OrderResponse
     {
         private readonly Dictionary<string, string> fields = new Dictionary<string, string>();
 

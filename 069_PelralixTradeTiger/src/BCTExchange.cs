@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger
     /// Parses order replies from the trade server and raises OnBulkOrderReponse with the parsed
     /// orders and the reply code.
     /// </summary>
-    public class BCTExchange : TradeExchange
+    public partial class BCTExchange : TradeExchange
     {
         public delegate void OnBulkOrderResponseHanlder(List<OrderResponse> orderReponse, string requestID);
         public event OnBulkOrderResponseHanlder OnBulkOrderReponse;

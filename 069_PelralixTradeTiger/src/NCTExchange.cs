@@ -580,13 +580,13 @@ namespace Pelralix.TradeTiger
 								try
 								{
 									TradeReportResponse tradeReportResponseCash = new TradeReportResponse(str2);
-									if (tradeReportResponseCash.IsTradeDetailStatus)
+									if (tradeReportResponseCash.IsParsed)
 									{
 										this.TradeReportList.Add(tradeReportResponseCash);
 									}
 									else
 									{
-										this.RaiseOnLogger(tradeReportResponseCash.ReportFlow);
+										this.RaiseOnLogger(str2);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -791,13 +791,13 @@ namespace Pelralix.TradeTiger
 								try
 								{
 									DPSRReport dPSRReportCash = new DPSRReport(str7);
-									if (dPSRReportCash.IsDPSRReportStatus)
+									if (dPSRReportCash.IsParsed)
 									{
 										this.DPSRReportList.Add(dPSRReportCash);
 									}
 									else
 									{
-										this.RaiseOnLogger(dPSRReportCash.ReportFlow);
+										this.RaiseOnLogger(str7);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -834,13 +834,13 @@ namespace Pelralix.TradeTiger
 									try
 									{
 										DPDetail dPDetailReportCash = new DPDetail(str8);
-										if (dPDetailReportCash.IsDPReportStatus)
+										if (dPDetailReportCash.IsParsed)
 										{
 											this.DPDetailReportList.Add(dPDetailReportCash);
 										}
 										else
 										{
-											this.RaiseOnLogger(dPDetailReportCash.ReportFlow);
+											this.RaiseOnLogger(str8);
 											ReportsWindow.ChangeStockFocus(ReportsName.DP);
 											return;
 										}
@@ -875,13 +875,13 @@ namespace Pelralix.TradeTiger
 									try
 									{
 										EMFDetail eMFDetailReportCash = new EMFDetail(str9);
-										if (eMFDetailReportCash.IsEMFReportStatus)
+										if (eMFDetailReportCash.IsParsed)
 										{
 											this.EMFDetailReportList.Add(eMFDetailReportCash);
 										}
 										else
 										{
-											this.RaiseOnLogger(eMFDetailReportCash.ReportFlow);
+											this.RaiseOnLogger(str9);
 											ReportsWindow.ChangeStockFocus(ReportsName.EMF);
 											return;
 										}
@@ -969,13 +969,13 @@ namespace Pelralix.TradeTiger
 								try
 								{
 									MarginReport marginReportCash = new MarginReport(str12);
-									if (marginReportCash.IsMarginReportStatus)
+									if (marginReportCash.IsParsed)
 									{
 										this.MarginReportList.Add(marginReportCash);
 									}
 									else
 									{
-										this.RaiseOnLogger(marginReportCash.ReportFlow);
+										this.RaiseOnLogger(str12);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -1008,13 +1008,13 @@ namespace Pelralix.TradeTiger
 								try
 								{
 									UnsettledPosition unsettledPositionCash = new UnsettledPosition(str13);
-									if (unsettledPositionCash.IsUSStatus)
+									if (unsettledPositionCash.IsParsed)
 									{
 										this.UnsetPositionReportList.Add(unsettledPositionCash);
 									}
 									else
 									{
-										this.RaiseOnLogger(unsettledPositionCash.ReportFlow);
+										this.RaiseOnLogger(str13);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -1047,13 +1047,13 @@ namespace Pelralix.TradeTiger
 								try
 								{
 									IntradayLimit intradayLimitCash = new IntradayLimit(str14);
-									if (intradayLimitCash.IsIdlStatus)
+									if (intradayLimitCash.IsParsed)
 									{
 										this.IntradayLimitReportList.Add(intradayLimitCash);
 									}
 									else
 									{
-										this.RaiseOnLogger(intradayLimitCash.ReportFlow);
+										this.RaiseOnLogger(str14);
 										ReportData.LastCashRequestID = string.Empty;
 										return;
 									}
@@ -1153,7 +1153,7 @@ namespace Pelralix.TradeTiger
 							// along with that field.
 							if (!string.Equals(data[9].Trim(), "C10"))
 							{
-								this.AddLoggerData(string.Concat("Failed Login Attempt! Username: ", Utils.GetLoginUserName(), "", data[9]), LogType.ApplicationLogTypes.Error);
+								this.AddLoggerData(string.Concat("Failed Login Attempt! Username: ", UserInfo.LoginID, "", data[9]), LogType.ApplicationLogTypes.Error);
 							}
 							else
 							{
@@ -1185,7 +1185,7 @@ namespace Pelralix.TradeTiger
 											// so a reply carrying several records reprocesses the
 											// packet once for each accepted record.
 											StartFromBegining(TradeTigerClient.Reference, data);
-											if (Utils.GetUserType() == Constants.UserType.NORMAL && MarketData.MarketStatus[Constants.ExCode.NSE] == Constants.Status.Closed)
+											if (UserInfo.UserType == Constants.UserType.NORMAL && MarketData.MarketStatus[Constants.ExCode.NSE] == Constants.Status.Closed)
 											{
 												ReportsWindow.ChangeStockFocus(ReportsName.OrderBook, new string[] { Constants.OnlyOneTrailingData() });
 											}
@@ -1294,7 +1294,7 @@ namespace Pelralix.TradeTiger
 											foreach (string str22 in strArrays)
 											{
 												AdminReportResponse adminReportResponse1 = new AdminReportResponse(str22);
-												if (adminReportResponse1.IsAdminReportStatus)
+												if (adminReportResponse1.IsParsed)
 												{
 													this.StockViewPositionRequest.Add(adminReportResponse1);
 												}
@@ -1319,7 +1319,7 @@ namespace Pelralix.TradeTiger
 											foreach (string str21 in strArrays)
 											{
 												AdminReportResponse adminReportResponse = new AdminReportResponse(str21);
-												if (adminReportResponse.IsAdminReportStatus)
+												if (adminReportResponse.IsParsed)
 												{
 													this.StockViewLimitRequest.Add(adminReportResponse);
 												}
@@ -1344,7 +1344,7 @@ namespace Pelralix.TradeTiger
 											foreach (string str23 in strArrays)
 											{
 												AdminReportResponse adminReportResponse2 = new AdminReportResponse(str23);
-												if (adminReportResponse2.IsAdminReportStatus)
+												if (adminReportResponse2.IsParsed)
 												{
 													this.StockViewDpsrRequest.Add(adminReportResponse2);
 												}
@@ -1369,7 +1369,7 @@ namespace Pelralix.TradeTiger
 											foreach (string str24 in strArrays)
 											{
 												AdminReportResponse adminReportResponse3 = new AdminReportResponse(str24);
-												if (adminReportResponse3.IsAdminReportStatus)
+												if (adminReportResponse3.IsParsed)
 												{
 													this.StockViewFnoPositionRequest.Add(adminReportResponse3);
 												}
@@ -1395,7 +1395,7 @@ namespace Pelralix.TradeTiger
 								try
 								{
 									ReportsWindow.ParseAdminReports(Threading.AdminRept(), null, TradeTigerClient.Reference.VLSelectedXchange, string.Empty);
-									Threading.AdminRept().oWriteVoiceLoggerData.AddServerXchangeLogTrade(data);
+									Threading.AdminRept().oWriteVoiceLoggerData.RepEnqueueVoice(data);
 								}
 								catch (Exception exception17)
 								{
@@ -1433,7 +1433,7 @@ namespace Pelralix.TradeTiger
 											else
 											{
 												AdminReportResponse adminReportResponse4 = new AdminReportResponse(str25);
-												if (adminReportResponse4.IsAdminReportStatus)
+												if (adminReportResponse4.IsParsed)
 												{
 													this.AdminorderRptList.Add(adminReportResponse4);
 												}
@@ -1484,7 +1484,7 @@ namespace Pelralix.TradeTiger
 											else
 											{
 												AdminReportResponse adminReportResponse5 = new AdminReportResponse(str26);
-												if (adminReportResponse5.IsAdminReportStatus)
+												if (adminReportResponse5.IsParsed)
 												{
 													this.AdminorderRptList.Add(adminReportResponse5);
 												}
@@ -1527,7 +1527,7 @@ namespace Pelralix.TradeTiger
 										continue;
 									}
 									AdminReportResponse adminReportResponse6 = new AdminReportResponse(str27);
-									if (adminReportResponse6.IsAdminReportStatus)
+									if (adminReportResponse6.IsParsed)
 									{
 										this.AdminorderRptList.Add(adminReportResponse6);
 									}
@@ -1577,7 +1577,7 @@ namespace Pelralix.TradeTiger
 										continue;
 									}
 									AdminReportResponse adminReportResponse8 = new AdminReportResponse(str29);
-									if (adminReportResponse8.IsAdminReportStatus)
+									if (adminReportResponse8.IsParsed)
 									{
 										this.AdminorderRptList.Add(adminReportResponse8);
 									}
@@ -1638,7 +1638,7 @@ namespace Pelralix.TradeTiger
 												else
 												{
 													AdminReportResponse adminReportResponse9 = new AdminReportResponse(str30);
-													if (adminReportResponse9.IsAdminReportStatus)
+													if (adminReportResponse9.IsParsed)
 													{
 														this.AdminorderRptList.Add(adminReportResponse9);
 														this.adminUnsettledRecordCount++;
@@ -1876,7 +1876,7 @@ namespace Pelralix.TradeTiger
 															// position reports are requested again only for a
 															// restricted dealer with dynamic reports in the new
 															// report mode.
-															if (Utils.GetUserRole() == Constants.User.Dealer && RestrictedInfo.AdminRestricted() && Utils.GetUserInfo().DynamicRep && Constants.IsNewReport)
+															if (UserInfo.UserId == Constants.User.Dealer && RestrictedInfo.AdminRestricted() && Global.UserSettings.Instance.DynamicRep && Constants.IsNewReport)
 															{
 																TradeProxyFAL.GetReport(Threading.NCT(), ReportsName.NetPosition);
 																TradeProxyFAL.PegReportProcessing(Threading.NCT(), ReportsName.NetPosition);
@@ -1917,13 +1917,13 @@ namespace Pelralix.TradeTiger
 							if (data[9].ToString().Contains("C10"))
 							{
 								GeneralEvents.Instance.AddLog(string.Concat("", data[10].Trim("".ToCharArray())), LogType.ApplicationLogTypes.Success);
-								if (Utils.GetUserRole() == Constants.User.Dealer && RestrictedInfo.AdminRestricted() && Utils.GetUserInfo().DynamicRep)
+								if (UserInfo.UserId == Constants.User.Dealer && RestrictedInfo.AdminRestricted() && Global.UserSettings.Instance.DynamicRep)
 								{
 									Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
 									{
 										try
 										{
-											if (Utils.GetUserRole() == Constants.User.Dealer && RestrictedInfo.AdminRestricted() && Utils.GetUserInfo().DynamicRep && Constants.IsNewReport)
+											if (UserInfo.UserId == Constants.User.Dealer && RestrictedInfo.AdminRestricted() && Global.UserSettings.Instance.DynamicRep && Constants.IsNewReport)
 											{
 												TradeProxyFAL.GetReport(Threading.NCT(), ReportsName.TradeBook);
 												TradeProxyFAL.PegReportProcessing(Threading.NCT(), ReportsName.TradeBook);
