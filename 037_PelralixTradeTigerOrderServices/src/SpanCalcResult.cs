@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.OrderServices
     /// Margin figures returned for one request, kept as text as received; RequestID ties the result
     /// back to the request that produced it.
     /// </summary>
-    public class SpanCalcResult : ICloneable 
+    public partial class SpanCalcResult : ICloneable 
     {
         private String _RequestID;
         private String _ScanRisk;

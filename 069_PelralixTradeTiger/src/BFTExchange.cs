@@ -293,8 +293,8 @@ namespace Pelralix.TradeTiger
                                                 SpanCalcResult result = new SpanCalcResult();
                                                 result.RequestID = header.GetRequestType();
                                                 result.SpanMargin = data[9];
-                                                result.ExposureMargin = data[10];
-                                                result.TotalMargin = data[12];
+                                                result.GEMargin = data[10];
+                                                result.Total = data[12];
                                                 result.PremiumMargin = data[11];
                                                 result.MarginBenefit = data[13];
                                                 result.NetMargin = data[14];

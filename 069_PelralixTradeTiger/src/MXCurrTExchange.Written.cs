@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Pelralix.TradeTiger.TraderLibrary;
+
 namespace Pelralix.TradeTiger
 {
     public partial class MXCurrTExchange
@@ -15,6 +18,33 @@ namespace Pelralix.TradeTiger
                 instance = new MXCurrTExchange();
             }
             return instance;
+        }
+    
+        /// <summary>
+        /// One order of a bulk reply, or null when it does not parse (such orders are left out).
+        /// </summary>
+        private static TS.Commodity.BulkOrderResponse ValidateBulkTradeRe(string order)
+        {
+            TS.Commodity.BulkOrderResponse response = new TS.Commodity.BulkOrderResponse(order);
+            return response.IsParsed ? response : null;
+        }
+
+        /// <summary>
+        /// Hands an order reply (new, modify, cancel) to the order screens: its records go to the
+        /// listeners of OnOrderTradeConfirmation.
+        /// </summary>
+        protected void UpdateOrderResponse(string[] data)
+        {
+            RaiseOnOrderTradeConfirmation(string.Join("^", data, 9, data.Length - 9));
+        }
+
+        /// <summary>
+        /// The order screen's part of a bulk order reply: the orders themselves reach the bulk order
+        /// window through OnBulkOrderReponse; the reply is noted in the exchange's log.
+        /// </summary>
+        protected void UpdateBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> orders, string replyText)
+        {
+            RaiseOnLogger("Bulk order reply " + replyText + ": " + orders.Count + " orders");
         }
     }
 }

@@ -52,13 +52,13 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (string.Empty.Equals(rec))
                                         continue;
-                                    if (Validation.ValidateTradeRer(rec))
+                                    if (new TS.Commodity.OrderResponse(rec).IsParsed)
                                     {
                                         // The flag picks which order screen handles the
                                         // confirmation.
                                         if (Constants.IsNewOrderControl)
                                         {
-                                            ClosedPosition.TapitWnd().ProcessSingleOrderRes(data);
+                                            UpdateOrderResponse(data);
                                         }
                                         else
                                         {
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
                                     {
                                         foreach (string singleOrder in strRecord.Split('^'))
                                         {
-                                            TS.Commodity.BulkOrderResponse bRes = Validation.ValidateBulkTradeRe(singleOrder);
+                                            TS.Commodity.BulkOrderResponse bRes = ValidateBulkTradeRe(singleOrder);
                                             // Orders that fail validation come back null and are
                                             // left out.
                                             if (bRes != null)
@@ -106,11 +106,11 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (Constants.IsNewOrderControl)
                                         {
-                                            ClosedPosition.TapitWnd().ProcessBulkOrderRespopnse(lstBulkOrderResponses, header.ReplyText);
+                                            UpdateBulkOrderResponse(lstBulkOrderResponses, header.ReplyText);
                                         }
                                         else
                                         {
-                                            BulkOrderControl.Instance.OnBulkOrderResponse(lstBulkOrderResponses, header.ReplyText);
+                                            UpdateBulkOrderResponse(lstBulkOrderResponses, header.ReplyText);
                                         }
                                     }
 

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger
     /// Order link of the NSE currency segment. Its replies come in the same form as those of the
     /// MCX currency segment, so they are parsed and routed as MXCurrTExchange does.
     /// </summary>
-    public class NCCurrTExchange : MXCurrTExchange
+    public partial class NCCurrTExchange : MXCurrTExchange
     {
     }
 }

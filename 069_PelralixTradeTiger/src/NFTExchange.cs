@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
                 if ((combinedString.CompareTo("NSECM037") == 0) || (combinedString.CompareTo("BSECA027") == 0))
                 {
                     // NSE Message received or BSE Message received
-                    CommonHelper.Instance.Info("NSECM037");
+                    ErrorLogger.Instance.Info("NSECM037");
                     if (Constants.IsNewFOReport)
                     {
                         FreezeIcon(header.RequestID);
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
                     {
                         ReportData.LastNseFnoRequestID = string.Empty;
                     }
-                    ReportHelper.ShowReportError(header.RequestID);
+                    ShowReportError(header.RequestID);
                     return;
                 }
                 string[] orderDatas = combinedString.Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
@@ -199,11 +199,11 @@ namespace Pelralix.TradeTiger
                                         // The whole data array is passed rather than orderData.
                                         // The screen gets the full response once for each valid
                                         // record in it.
-                                        FOOrderEntryManager.Instance.UpdateOrderResponse(data);
+                                        UpdateOrderResponse(data);
                                     }
                                     else
                                     {
-                                        NFTEntryScreen.UpdateOrderResponse(data);
+                                        UpdateOrderResponse(data);
                                     }
                                 }
                             }
@@ -489,23 +489,23 @@ namespace Pelralix.TradeTiger
                                 {
                                     try
                                     {
-                                        var settings = MainWindow.Reference.UserSettings.Settings;
+                                        var settings = Constants.UserSettings.Settings;
                                         // The result is shown only when the user setting exists
                                         // and converts to true. A missing key leaves the control
                                         // untouched.
                                         if (settings.ContainsKey(Constants.SpanCalcSettingKey) && Convert.ToBoolean(settings[Constants.SpanCalcSettingKey]))
                                         {
-                                            if (FOOrderEntryManager.Instance.SpanMarginControl != null)
+                                            if (SpanMarginControl != null)
                                             {
                                                 SpanCalcResult result = new SpanCalcResult();
                                                 result.RequestID = header.RequestID;
                                                 result.SpanMargin = data[9];
-                                                result.ExposureMargin = data[10];
-                                                result.TotalMargin = data[12];
+                                                result.GEMargin = data[10];
+                                                result.Total = data[12];
                                                 result.PremiumMargin = data[11];
                                                 result.Status = data[13];
                                                 result.Message = data[14];
-                                                FOOrderEntryManager.Instance.SpanMarginControl.ShowSpanResult(result);
+                                                ShowSpanResult(result);
                                             }
                                         }
                                     }
@@ -517,9 +517,9 @@ namespace Pelralix.TradeTiger
                                 MainWindow.Reference.Dispatcher.BeginInvoke(spanAction, new object[0]);
                                 return;
                             }
-                            if (FOOrderEntryManager.Instance.SpanCalculator != null)
+                            if (TradeTigerClient.Reference.SpanCalculatorWindow != null)
                             {
-                                FOOrderEntryManager.Instance.SpanCalculator.UpdateSpanResult(data[9], data[10], data[12], data[11], data[13], data[14]);
+                                TradeTigerClient.Reference.SpanCalculatorWindow.SetData(data[9], data[10], data[12], data[11], data[13], data[14]);
                             }
                         }
                         catch (Exception exceptionit) { ErrorLogger.LogDebug(exceptionit); }
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger
                     // Trade confirmations skip record splitting, and the raw data goes straight to
                     // the entry screen.
                     case Constants.TradeRequestTranCode.TradeConfirmFo:
-                        NFTEntryScreen.UpdateTradeResponse(this, data);
+                        UpdateTradeResponse(this, data);
                         break;
                     case Constants.TradeRequestTranCode.ErrorResponse:
                         ReportData.LastNseFnoRequestID = string.Empty;
@@ -577,11 +577,11 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (Constants.IsNewOrderControl)
                                         {
-                                            FOOrderEntryManager.UpdateBulkOrderResponse(bulkOrderList, header.RequestID);
+                                            UpdateBulkOrderResponse(bulkOrderList, header.RequestID);
                                         }
                                         else
                                         {
-                                            NFTEntryScreen.UpdateBulkOrderResponse(bulkOrderList, header.RequestID);
+                                            UpdateBulkOrderResponse(bulkOrderList, header.RequestID);
                                         }
                                     }
                                 }
