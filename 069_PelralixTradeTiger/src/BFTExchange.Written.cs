@@ -1,3 +1,5 @@
+using Pelralix.TradeTiger.OrderServices;
+
 namespace Pelralix.TradeTiger
 {
     public partial class BFTExchange
@@ -15,6 +17,15 @@ namespace Pelralix.TradeTiger
                 instance = new BFTExchange();
             }
             return instance;
+        }
+    
+        /// <summary>
+        /// Shows a span reply in the client's span calculator window, in the order of its six figures
+        /// (span, exposure, total, premium, margin benefit, net margin).
+        /// </summary>
+        private void ShowSpanResult(SpanCalcResult result)
+        {
+            TradeTigerClient.Reference.SpanCalculatorWindow.SetData(result.SpanMargin, result.GEMargin, result.Total, result.PremiumMargin, result.MarginBenefit, result.NetMargin);
         }
     }
 }

@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
                                         if (MainWindow.Reference.windowManager.OpenWindows.ContainsKey(Global.Constants.SpanCalculatorWindowKey)
                                             && MainWindow.Reference.windowManager.OpenWindows[Global.Constants.SpanCalculatorWindowKey].IsVisible)
                                         {
-                                            if (WindowController.Instance.SpanCalculatorWindow != null)
+                                            if (TradeTigerClient.Reference.SpanCalculatorWindow != null)
                                             {
                                                 SpanCalcResult result = new SpanCalcResult();
                                                 result.RequestID = header.GetRequestType();
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger
                                                 result.PremiumMargin = data[11];
                                                 result.MarginBenefit = data[13];
                                                 result.NetMargin = data[14];
-                                                WindowController.Instance.SpanCalculatorWindow.OnSpanCalcResult(result);
+                                                ShowSpanResult(result);
                                             }
                                         }
                                     }
