@@ -288,17 +288,17 @@ namespace Pelralix.TradeTiger
                                         if (MainWindow.Reference.windowManager.OpenWindows.ContainsKey(Global.Constants.SpanCalculatorWindowKey)
                                             && MainWindow.Reference.windowManager.OpenWindows[Global.Constants.SpanCalculatorWindowKey].IsVisible)
                                         {
-                                            if (WindowController.Instance.SpanCalculatorWindow != null)
+                                            if (TradeTigerClient.Reference.SpanCalculatorWindow != null)
                                             {
                                                 SpanCalcResult result = new SpanCalcResult();
                                                 result.RequestID = header.GetRequestType();
                                                 result.SpanMargin = data[9];
-                                                result.ExposureMargin = data[10];
-                                                result.TotalMargin = data[12];
+                                                result.GEMargin = data[10];
+                                                result.Total = data[12];
                                                 result.PremiumMargin = data[11];
                                                 result.MarginBenefit = data[13];
                                                 result.NetMargin = data[14];
-                                                WindowController.Instance.SpanCalculatorWindow.OnSpanCalcResult(result);
+                                                ShowSpanResult(result);
                                             }
                                         }
                                     }
