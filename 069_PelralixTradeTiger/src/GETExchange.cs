@@ -22,6 +22,7 @@ using System.Windows;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.TradeHunter;
 using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.TradeServerData;
 
 namespace Pelralix.TradeTiger
 {
@@ -56,7 +57,7 @@ namespace Pelralix.TradeTiger
                                 string _msg = data[0].Substring(9, (data[0].Length - 9));
 
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 // Only this case holds both codes, so the code is tested again to
                                 // send the series to the matching option or future chain setter. A
@@ -85,7 +86,7 @@ namespace Pelralix.TradeTiger
                             {
                                 string[] arrayResponseString =
                                                     data[0].Substring(9, (data[0].Length - 9))
-                                    .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                    .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 AdvanceOptionResponse oAdvanceOptionResponse;
@@ -141,7 +142,7 @@ namespace Pelralix.TradeTiger
                                 // segment reuses 1, 2, 3 and so on.
                                 int uniqueID = 0;
                                 string[] arrayPerfResponseString =
-                                         data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter },
+                                         data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter,
                                              System.StringSplitOptions.RemoveEmptyEntries);
                                 foreach (var item in arrayPerfResponseString)
                                 {
@@ -202,7 +203,7 @@ namespace Pelralix.TradeTiger
 
                             if (countOfmessageCount > 0 && countOfTotalSegment > 0)
                             {
-                                string[] arrayPerfResponseString = data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter },
+                                string[] arrayPerfResponseString = data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter,
                                                                                                              System.StringSplitOptions.RemoveEmptyEntries);
 
                                 var orderPlanningList = new List<OrderPlanningResponse>();
@@ -262,7 +263,7 @@ namespace Pelralix.TradeTiger
                             {
                                 string[] arrayPerfResponseString =
                                                     data[0].Substring(9, (data[0].Length - 9))
-                                    .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                    .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 foreach (string strPerfchain in arrayPerfResponseString)
@@ -302,7 +303,7 @@ namespace Pelralix.TradeTiger
                             {
                                 int uniqueID = 0;
                                 string[] arrayPerfResponseString =
-                                        data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter },
+                                        data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter,
                                             System.StringSplitOptions.RemoveEmptyEntries);
                                 foreach (string item in arrayPerfResponseString)
                                 {
@@ -349,7 +350,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                    .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                    .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
                                 {
@@ -396,7 +397,7 @@ namespace Pelralix.TradeTiger
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
                                 string[] varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                                .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                                .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (string item in varListMinSeries)
                                 {
@@ -409,9 +410,9 @@ namespace Pelralix.TradeTiger
                                             // Call IDs are kept without repeats. Several
                                             // square-off rows for one research call give one entry
                                             // in ResearchCallIDList.
-                                            if (!ResearchCallIDList.Contains(ResearchResponse.KeyResearchCallID.ToInt()))
+                                            if (!ResearchCallIDList.Contains(ResearchResponse.MasterResearchID.ToInt()))
                                             {
-                                                ResearchCallIDList.Add(ResearchResponse.KeyResearchCallID.ToInt());
+                                                ResearchCallIDList.Add(ResearchResponse.MasterResearchID.ToInt());
                                             }
                                         }
                                         catch (Exception ex)
@@ -445,7 +446,7 @@ namespace Pelralix.TradeTiger
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                var varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter },
+                                var varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter,
                                                                             System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
@@ -490,7 +491,7 @@ namespace Pelralix.TradeTiger
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter },
+                                string[] varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter,
                                                                                     System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (string item in varListMinSeries)
@@ -539,7 +540,7 @@ namespace Pelralix.TradeTiger
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter },
+                                string[] varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter,
                                                                                     System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (string item in varListMinSeries)
@@ -583,7 +584,7 @@ namespace Pelralix.TradeTiger
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter },
+                                string[] varListMinSeries = data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter,
                                                                                      System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (string item in varListMinSeries)
@@ -634,7 +635,7 @@ namespace Pelralix.TradeTiger
                                 // whose fields 1 and 2 are record counts.
                                 string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
 
-                                List<IgniteResponse> clear;
+                                List<IgniteCall> clear;
 
                                 DataParser.ParseIgniteResponseData(varListMinSeries[0], out clear);
                                 // The call list is sent at once on every message, before the
@@ -659,7 +660,7 @@ namespace Pelralix.TradeTiger
                                             // record delimiter again and always reads record 2.
                                             // Several summary parts therefore add the same record
                                             // several times.
-                                            string[] _msgData = _msg.Split(new[] { Constants.RecordDelimiter },
+                                            string[] _msgData = _msg.Split(Constants.RecordDelimiter,
                                                                         System.StringSplitOptions.RemoveEmptyEntries);
 
                                             if (_msgData.Length > 2)
@@ -688,7 +689,7 @@ namespace Pelralix.TradeTiger
                         {
 
 
-                            string[] varListMinSeries = (data[0].Substring(9, (data[0].Length - 9))).Split(Constants.RecordDelimiter.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                            string[] varListMinSeries = (data[0].Substring(9, (data[0].Length - 9))).Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
                             // The first record of an INVITATION reply becomes Constants.UniqueID
                             // before the popup thread starts, so the popup can read it.
                             Constants.UniqueID = varListMinSeries[0];
@@ -843,7 +844,7 @@ namespace Pelralix.TradeTiger
                                 // Splitting dollar in between to get the list of ignite calls and Ignite DS zone data.
                                 string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
 
-                                List<IgniteResponse> clear;
+                                List<IgniteCall> clear;
 
                                 // clear is filled by the parser through its out argument and sent
                                 // at once. The name does not describe its content.
@@ -897,7 +898,7 @@ namespace Pelralix.TradeTiger
                                 // Splitting dollar in between to get the list of ignite calls and Ignite DS zone data.
                                 string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
 
-                                List<IgniteResponse> clear;
+                                List<IgniteCall> clear;
 
                                 DataParser.ParseIgniteResponseData(varListMinSeries[0], out clear);
 
@@ -939,7 +940,7 @@ namespace Pelralix.TradeTiger
 
                                 string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
                                 var igniteResponceSummaryData = varListMinSeries[0];
-                                var LstIgniteResponseSummaryData = new List<IgniteResponse>();
+                                var LstIgniteResponseSummaryData = new List<IgniteCall>();
                                 DataParser.ParseIgniteResponseData(igniteResponceSummaryData, out LstIgniteResponseSummaryData);
                                 MainWindow.TradingManager.ExchangeDataResourceManager.SetIgniteCallResponseData(LstIgniteResponseSummaryData);
 
@@ -961,7 +962,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 if (varListMinSeries.Length > 2)
                                 {
-                                    var LstIgniteTradeLogResponse = new List<IgniteTradeLog>();
+                                    var LstIgniteTradeLogResponse = new List<Ignite.Model.IgniteTradeLog>();
                                     var varIgniteTradeLogMinSeries = varListMinSeries[2].Split(Convert.ToChar(Constants.RecordDelimiter));
                                     foreach (var item in varIgniteTradeLogMinSeries)
                                     {
@@ -1175,7 +1176,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                                .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                                .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
                                 {
@@ -1202,7 +1203,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                                .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                                .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
                                 {
@@ -1229,7 +1230,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                                .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                                .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
                                 {
@@ -1256,7 +1257,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                                .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                                .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
                                 {
@@ -1282,7 +1283,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                             .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                             .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
                                 {
@@ -1310,7 +1311,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                             .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                             .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
                                 {
@@ -1336,7 +1337,7 @@ namespace Pelralix.TradeTiger
                             if (countOfmessageCount > 0 && countOfTotalSegments > 0)
                             {
                                 var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
-                                                               .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                               .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
                                 // Only the first record of a broker configuration reload is used.
                                 CustomGrid.ReloadConfigMsg(varListMinSeries[0]);
                             }
@@ -1474,7 +1475,7 @@ namespace Pelralix.TradeTiger
                                 // so the sections after it move down one place.
                                 string[] arrayResponseString =
                                         data[0].Substring(9, (data[0].Length - 9))
-                                        .Split(new[] { Constants.DollarSeperator }, System.StringSplitOptions.RemoveEmptyEntries);
+                                        .Split(Constants.DollarSeperator, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 // sub-string for summary data 
                                 XltCallResponseData(iMessageCount, arrayResponseString[0]);
@@ -1515,7 +1516,7 @@ namespace Pelralix.TradeTiger
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
                                 string[] arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                        .Split(new[] { Constants.DollarSeperator }, System.StringSplitOptions.RemoveEmptyEntries);
+                                        .Split(Constants.DollarSeperator, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 // For Call
                                 if (arrayResponseString.Length > 0)
@@ -1610,7 +1611,7 @@ namespace Pelralix.TradeTiger
                             {
 
                                 string[] arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                                        .Split(new[] { Constants.RecordDelimiter },
+                                                                        .Split(Constants.RecordDelimiter,
                                                                             StringSplitOptions.RemoveEmptyEntries);
 
 
@@ -1668,7 +1669,7 @@ namespace Pelralix.TradeTiger
                             if (associatedOptionStrategieID > 0 && _iTotalSegments > 0)
                             {
                                 string[] arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                                        .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                                        .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 for (int i = 0; i < arrayResponseString.Length; i++)
                                 {
@@ -1709,7 +1710,7 @@ namespace Pelralix.TradeTiger
                             {
                                 string[] sArrayResponseString =
                                         data[0].Substring(9, (data[0].Length - 9))
-                                        .Split(new[] { Constants.DollarSeperator }, System.StringSplitOptions.RemoveEmptyEntries);
+                                        .Split(Constants.DollarSeperator, System.StringSplitOptions.RemoveEmptyEntries);
                                 string[] sArrayResponseSubStr;
                                 string[] sArrayResponseSubString;
 
@@ -1754,7 +1755,7 @@ namespace Pelralix.TradeTiger
                             {
                                 string[] sArrayResponseString =
                                         data[0].Substring(9, (data[0].Length - 9))
-                                        .Split(new[] { Constants.DollarSeperator }, System.StringSplitOptions.RemoveEmptyEntries);
+                                        .Split(Constants.DollarSeperator, System.StringSplitOptions.RemoveEmptyEntries);
                                 string[] sArrayResponseSubStr;
                                 string[] sArrayResponseSubString;
 
@@ -1862,7 +1863,7 @@ namespace Pelralix.TradeTiger
                             {
                                 string[] sArrayResponseString =
                                     data[0].Substring(9, (data[0].Length - 9))
-                                        .Split(new[] { Constants.DollarSeperator }, StringSplitOptions.RemoveEmptyEntries);
+                                        .Split(Constants.DollarSeperator, StringSplitOptions.RemoveEmptyEntries);
 
                                 string[] sArrayResponseSubStr;
                                 string[] sArrayResponseSub;
@@ -1898,7 +1899,7 @@ namespace Pelralix.TradeTiger
                             if (countOfmessageCount > 0 && countOfTotalSegment > 0)
                             {
                                 string[] sArrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                                      .Split(new[] { Constants.DollarSeperator }, StringSplitOptions.RemoveEmptyEntries);
+                                                                      .Split(Constants.DollarSeperator, StringSplitOptions.RemoveEmptyEntries);
 
                                 string[] sArrayResponseSubStr;
                                 string[] sArrayResponse;
@@ -1980,7 +1981,7 @@ namespace Pelralix.TradeTiger
 
                             var strAlerts = data[0].Substring(9, (data[0].Length - 9));
 
-                            string[] varListMinSeries = strAlerts.Split(new[] { Constants.DollarSeperator }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] varListMinSeries = strAlerts.Split(Constants.DollarSeperator, StringSplitOptions.RemoveEmptyEntries);
 
                             // The first dollar section names the signal format, and the later
                             // sections hold its records. Codes not listed are ignored.
@@ -1988,7 +1989,7 @@ namespace Pelralix.TradeTiger
                             {
                                 case DataFormatCode.ScanSignals:
                                     {
-                                        var lstData = varListMinSeries[1].Split(new[] { Constants.RecordDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                                        var lstData = varListMinSeries[1].Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
 
                                         // Each scan message replaces the scan alert list, and the
                                         // received flag is set even when the list is empty.
@@ -2007,7 +2008,7 @@ namespace Pelralix.TradeTiger
                                         var lstSignalResultSet2Red = new List<SherutraderRed>();
                                         isMoniteringDataReceived = true;
                                         // For SignalResultSet 1
-                                        var lstData = varListMinSeries[1].Split(new[] { Constants.RecordDelimiter },
+                                        var lstData = varListMinSeries[1].Split(Constants.RecordDelimiter,
                                             StringSplitOptions.RemoveEmptyEntries);
                                         foreach (var item in lstData)
                                         {
@@ -2016,7 +2017,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         // For SignalResultSet 2
-                                        lstData = varListMinSeries[2].Split(new[] { Constants.RecordDelimiter },
+                                        lstData = varListMinSeries[2].Split(Constants.RecordDelimiter,
                                             StringSplitOptions.RemoveEmptyEntries);
                                         foreach (var item in lstData)
                                         {
@@ -2037,7 +2038,7 @@ namespace Pelralix.TradeTiger
                             var countOfTotalSegment = (int)HexDec(header.TotalSegments);
                             if (countOfmessageCount > 0 && countOfTotalSegment > 0)
                             {
-                                var arrayMarginResponseString = data[0].Substring(9, (data[0].Length - 9)).Split(new[] { Constants.RecordDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                                var arrayMarginResponseString = data[0].Substring(9, (data[0].Length - 9)).Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
                                 foreach (var item in arrayMarginResponseString)
                                 {
                                     var perMessage = ParseResponse.ParseMarginMessage(item);
@@ -2066,7 +2067,7 @@ namespace Pelralix.TradeTiger
                             if (countOfmessageCount > 0 && countOfTotalSegment > 0)
                             {
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                               .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                               .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var lstOrderReportForGrid = new List<IOrderReportFieldsForReport>();
@@ -2174,7 +2175,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                               .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                               .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2199,7 +2200,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                    .Split(new[] { Constants.RecordDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                                    .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2224,7 +2225,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                               .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                               .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2250,7 +2251,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                               .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                                               .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2276,7 +2277,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                                               .Split(new[] { Constants.RecordDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                                                               .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2302,7 +2303,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                    .Split(new[] { Constants.RecordDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                                    .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2331,7 +2332,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series
                                 var arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                    .Split(new[] { Constants.RecordDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                                    .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2390,7 +2391,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Splitting semi-colon in between to get the individual series
                                 string[] arrayResponseString = data[0].Substring(9, (data[0].Length - 9))
-                                    .Split(new[] { Constants.RecordDelimiter }, System.StringSplitOptions.RemoveEmptyEntries);
+                                    .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in arrayResponseString)
                                 {
@@ -2443,7 +2444,7 @@ namespace Pelralix.TradeTiger
                                                 // After span information arrives, a non-dealer with
                                                 // at least one order has its risk data processed
                                                 // again and the span-in-progress flag reset.
-                                                if (Constants.UserType != UserType.Dealer && (MainWindow.TradingManager.TradingResourcesManager as TradeResourceManager2).OrderManager.GetMyOrderAsList.Count > 0)
+                                                if (Constants.GetClientType != UserType.Dealer && (MainWindow.TradingManager.TradingResourcesManager as TradeResourceManager2).OrderManager.GetMyOrderAsList.Count > 0)
                                                 {
                                                     MainWindow.TradingManager.PositionManagervm.IsSpanCallInProgress = false;
                                                     MainWindow.TradingManager.PositionManagervm.ProcessRiskData();
