@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger
                                 // The body is split on the dollar separator. Part 0 is the ignite
                                 // call list, and each later non-empty part is a summary header
                                 // whose fields 1 and 2 are record counts.
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
+                                string[] varListMinSeries = _msg.Split(Constants.DollarSeperator, StringSplitOptions.None);
 
                                 List<IgniteCall> clear;
 
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 // The ignite lists are locked only while they are filled. The
                                 // count check, copy and clear below run outside the lock.
@@ -749,7 +749,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 lock (lstIgniteDSZoneDetail)
                                 {
@@ -796,7 +796,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                 lock (lstIgniteTradeLogDelta)
                                 {
                                     foreach (var item in varListMinSeries)
@@ -842,7 +842,7 @@ namespace Pelralix.TradeTiger
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
 
                                 // Splitting dollar in between to get the list of ignite calls and Ignite DS zone data.
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
+                                string[] varListMinSeries = _msg.Split(Constants.DollarSeperator, StringSplitOptions.None);
 
                                 List<IgniteCall> clear;
 
@@ -866,7 +866,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     lock (LstIgniteDSZoneDetail)
                                     {
-                                        string[] varIgniteDsZoneMinSeries = varListMinSeries[1].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                        string[] varIgniteDsZoneMinSeries = varListMinSeries[1].Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                         foreach (var item in varIgniteDsZoneMinSeries)
                                         {
                                             DataParser.ParseIgniteDsZoneResponse(item, LstIgniteDSZoneDetail);
@@ -896,7 +896,7 @@ namespace Pelralix.TradeTiger
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
 
                                 // Splitting dollar in between to get the list of ignite calls and Ignite DS zone data.
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
+                                string[] varListMinSeries = _msg.Split(Constants.DollarSeperator, StringSplitOptions.None);
 
                                 List<IgniteCall> clear;
 
@@ -914,7 +914,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     lock (LstIgniteDSZoneDetail)
                                     {
-                                        string[] varIgniteDsZoneMinSeries = varListMinSeries[1].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                        string[] varIgniteDsZoneMinSeries = varListMinSeries[1].Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                         foreach (var item in varIgniteDsZoneMinSeries)
                                         {
                                             DataParser.ParseIgniteDsZoneResponse(item, LstIgniteDSZoneDetail);
@@ -938,7 +938,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
 
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
+                                string[] varListMinSeries = _msg.Split(Constants.DollarSeperator, StringSplitOptions.None);
                                 var igniteResponceSummaryData = varListMinSeries[0];
                                 var LstIgniteResponseSummaryData = new List<IgniteCall>();
                                 DataParser.ParseIgniteResponseData(igniteResponceSummaryData, out LstIgniteResponseSummaryData);
@@ -949,7 +949,7 @@ namespace Pelralix.TradeTiger
                                 // section exists.
                                 if (varListMinSeries.Length > 1)
                                 {
-                                    var varIgniteDsZoneMinSeries = varListMinSeries[1].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                    var varIgniteDsZoneMinSeries = varListMinSeries[1].Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                     foreach (var item in varIgniteDsZoneMinSeries)
                                     {
                                         DataParser.ParseIgniteDsZoneResponse(item, DsZoneResponse);
@@ -963,7 +963,7 @@ namespace Pelralix.TradeTiger
                                 if (varListMinSeries.Length > 2)
                                 {
                                     var LstIgniteTradeLogResponse = new List<Ignite.Model.IgniteTradeLog>();
-                                    var varIgniteTradeLogMinSeries = varListMinSeries[2].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                    var varIgniteTradeLogMinSeries = varListMinSeries[2].Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                     foreach (var item in varIgniteTradeLogMinSeries)
                                     {
                                         DataParser.ParseIggniteTradeLogResponse(item, LstIgniteTradeLogResponse);
@@ -997,7 +997,7 @@ namespace Pelralix.TradeTiger
 
 
                                 // Splitting dollar in between to get the list of ignite hitlist and ignite hitlist detail data.
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
+                                string[] varListMinSeries = _msg.Split(Constants.DollarSeperator, StringSplitOptions.None);
 
                                 IgniteHitList igniteHitLitList;
                                 Ignite.Model.IgniteHitListDetail igniteHitListDetail;
@@ -1012,7 +1012,7 @@ namespace Pelralix.TradeTiger
 
                                 if (varListMinSeries.Length > 1)
                                 {
-                                    string[] varIgniteHitLitMinSeries = varListMinSeries[1].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                    string[] varIgniteHitLitMinSeries = varListMinSeries[1].Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                     foreach (var item in varIgniteHitLitMinSeries)
                                     {
                                         // The detail parser gets MessageCount converted as
@@ -1049,7 +1049,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
                                 // Splitting dollar in between to get the list of ignite hitlist and ignite hitlist detail data.
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.DollarSeperator));
+                                string[] varListMinSeries = _msg.Split(Constants.DollarSeperator, StringSplitOptions.None);
                                 IgniteHitList igniteHitLitList;
                                 Ignite.Model.IgniteHitListDetail igniteHitListDetail;
 
@@ -1065,7 +1065,7 @@ namespace Pelralix.TradeTiger
                                 // A body with no dollar separator throws at the index.
                                 if (!string.IsNullOrEmpty(varListMinSeries[1]))
                                 {
-                                    string[] varIgniteHitLitMinSeries = varListMinSeries[1].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                    string[] varIgniteHitLitMinSeries = varListMinSeries[1].Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                     foreach (var item in varIgniteHitLitMinSeries)
                                     {
                                         DataParser.ParseIgniteHitLitDetailResponse(Convert.ToInt32(header.MessageCount), item, lstIgniteHitLitDetail, out igniteHitListDetail);
@@ -1096,7 +1096,7 @@ namespace Pelralix.TradeTiger
                                 // A delta clears the detail list before parsing, so each delta
                                 // message is sent on its own.
                                 lstIgniteHitLitDetail.Clear();
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                 foreach (var item in varListMinSeries)
                                 {
                                     Ignite.Model.IgniteHitListDetail igniteHitListDetail;
@@ -1123,7 +1123,7 @@ namespace Pelralix.TradeTiger
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
 
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                 foreach (var item in varListMinSeries)
                                 {
                                     CIgniteCallAlert igniteCallAlert;
@@ -1150,7 +1150,7 @@ namespace Pelralix.TradeTiger
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
 
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                 foreach (var item in varListMinSeries)
                                 {
                                     CIgniteHLAlert igniteHLAlert;
@@ -1354,7 +1354,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 lock (_lstCall)
                                 {
@@ -1386,7 +1386,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 lock (_lstXltDsZoneDetail)
                                 {
@@ -1415,7 +1415,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
                                 // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 lock (_lstHitList)
                                 {
@@ -1444,7 +1444,7 @@ namespace Pelralix.TradeTiger
                             {
                                 var _msg = data[0].Substring(9, (data[0].Length - 9));
 
-                                string[] varListMinSeries = _msg.Split(Convert.ToChar(Constants.RecordDelimiter));
+                                string[] varListMinSeries = _msg.Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 foreach (string item in varListMinSeries)
                                 {
@@ -1714,7 +1714,7 @@ namespace Pelralix.TradeTiger
                                 string[] sArrayResponseSubStr;
                                 string[] sArrayResponseSubString;
 
-                                sArrayResponseSubStr = sArrayResponseString[0].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                sArrayResponseSubStr = sArrayResponseString[0].Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 foreach (var item in sArrayResponseSubStr)
                                 {
@@ -1759,7 +1759,7 @@ namespace Pelralix.TradeTiger
                                 string[] sArrayResponseSubStr;
                                 string[] sArrayResponseSubString;
 
-                                sArrayResponseSubStr = sArrayResponseString[0].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                sArrayResponseSubStr = sArrayResponseString[0].Split(Constants.RecordDelimiter, StringSplitOptions.None);
                                 int intValueIndex = 0;
                                 foreach (var item in sArrayResponseSubStr)
                                 {
@@ -1868,7 +1868,7 @@ namespace Pelralix.TradeTiger
                                 string[] sArrayResponseSubStr;
                                 string[] sArrayResponseSub;
 
-                                sArrayResponseSubStr = sArrayResponseString[0].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                sArrayResponseSubStr = sArrayResponseString[0].Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 foreach (var resp in sArrayResponseSubStr)
                                 {
@@ -1906,7 +1906,7 @@ namespace Pelralix.TradeTiger
                                 string[] cashPosiData;
                                 string[] fnoPosiData;
 
-                                sArrayResponseSubStr = sArrayResponseString[0].Split(Convert.ToChar(Constants.RecordDelimiter));
+                                sArrayResponseSubStr = sArrayResponseString[0].Split(Constants.RecordDelimiter, StringSplitOptions.None);
 
                                 // Record 0 holds cash positions and record 2 holds F&O positions.
                                 // Both go into the same lstRiskData list.
