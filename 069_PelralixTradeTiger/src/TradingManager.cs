@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger
         public ETIDerivativeManager ETIDerivativeManager { get; } = new ETIDerivativeManager();
         public StockBoardTableManager StockBoardTableManager { get; } = new StockBoardTableManager();
         public IgniteCallsManager IgniteCallsManager { get; } = new IgniteCallsManager();
-        public OrderManager OrderManager { get; } = new OrderManager();
+        public OrderListManager OrderManager { get; } = new OrderListManager();
         public OrderBookManagementDataManager OrderBookManagementDataManager { get; } = new OrderBookManagementDataManager();
 
         public List<OrderPlanningResponse> OrderPlanningResponce { get; private set; }
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The client's own orders (the open orders of the last open-order reply).
     /// </summary>
-    public class OrderManager
+    public class OrderListManager
     {
         public List<IOrderReportFieldsForReport> GetMyOrderAsList { get; set; } = new List<IOrderReportFieldsForReport>();
     }

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger
     /// Helpers the general trading exchange (GETExchange.ParseData) reads for the open-order history, written from
     /// its calls.
     /// </summary>
-    public static class AppHelper
+    public static partial class AppHelper
     {
         /// <summary>
         /// The reply text whose UTF-8 bytes it carries one per character; bytes that are no UTF-8 read as replacement.
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The account the client is dealing for, as the kept history is keyed.
     /// </summary>
-    public static class AppHelperWPF
+    public static partial class AppHelperWPF
     {
         /// <summary>
         /// The code of the account in use: the selected client.
@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The grids' broker configuration, reloaded when the server sends ReloadBrokerConfiguration.
     /// </summary>
-    public static class CustomGrid
+    public static partial class CustomGrid
     {
         /// <summary>
         /// The last broker configuration message.
