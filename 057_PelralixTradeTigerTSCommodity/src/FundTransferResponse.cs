@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
     /// Holds a fund-transfer reply that is positional, not "key=value": reference, amount and error
     /// message in that order.
     /// </summary>
-    public class FundTransferResponse
+    public partial class FundTransferResponse
     {
         private bool _isparsed_;
         private Dictionary<string, string> Response;

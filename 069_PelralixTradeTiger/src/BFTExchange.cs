@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
                 // so it must be caught before parsing or the request would stay pending.
                 if (cl.Contains("No Data Found") || cl.Contains(Global.Constants.NoRecordsFound))
                 {
-                    Utility.NotifyFnOResponseReceivedForRequestId("No Data Found", AppVar.LastProcessedMessageID);
+                    NotifyFnOResponseReceivedForRequestId("No Data Found", header.RequestID);
                     // Clearing the pending FnO request ID lets the next report request go out;
                     // every path that finishes a request clears it.
                     ReportData.LastNseFnoRequestID = string.Empty;
@@ -214,11 +214,11 @@ namespace Pelralix.TradeTiger
                                 // so only one of the two is updated.
                                 if (Constants.IsNewOrderControl == true)
                                 {
-                                    OrderReportController.OnBulkFnoRptResponse(bulkOrderResponseList, header.GetRequestType());
+                                    UpdateBulkOrderResponse(bulkOrderResponseList, header.GetRequestType());
                                 }
                                 else
                                 {
-                                    BulkOrderReportControl_WPF.OnRptResponse(bulkOrderResponseList, header.GetRequestType());
+                                    UpdateBulkOrderResponse(bulkOrderResponseList, header.GetRequestType());
                                 }
                             }
                         }
@@ -235,15 +235,15 @@ namespace Pelralix.TradeTiger
                                 // sent to the admin screens.
                                 if (cd.CompareTo(String.Empty) == 0)
                                     continue;
-                                var e = CSPParseSymbol(cd);
+                                var e = new AdminReportResponse(cd);
 
-                                if (IsAdminReportNormalQuoteValid(e))
+                                if (e.IsParsed)
                                 {
                                     // The admin controller gets the raw data array, not the parsed
                                     // record, and this runs once for every valid record in the
                                     // reply.
-                                    FnOTSAdminController.OnNormalOrderRptResponse(data);
-                                    OrderReportController.OnNormalRptResponse();
+                                    OnNormalOrderRptResponse(data);
+                                    OnNormalRptResponse();
                                 }
                             }
                             catch (Exception e)
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
                         // Square-off replies are handed straight to the confirmation box, which
                         // parses the raw fields itself; paging and the pending request ID are not
                         // touched here.
-                        FnOSqaureOffConfirmationBox.ParseSqOffFnoTradeRsp(this, data);
+                        ParseSqOffFnoTradeRsp(this, data);
                         break;
 
                     case Global.Constants.TradeRequestTranCode.FnoReportErrorResponse:
@@ -285,8 +285,8 @@ namespace Pelralix.TradeTiger
                                     {
                                         // The result is dropped unless the calculator window is
                                         // both registered as open and visible.
-                                        if (MainWindow.Reference.windowManager.OpenWindows.ContainsKey(Global.Constants.SpanCalculatorWindowKey)
-                                            && MainWindow.Reference.windowManager.OpenWindows[Global.Constants.SpanCalculatorWindowKey].IsVisible)
+                                        if (TradeTigerClient.Reference.SpanCalculatorWindow != null
+                                            && TradeTigerClient.Reference.SpanCalculatorWindow.IsVisible)
                                         {
                                             if (TradeTigerClient.Reference.SpanCalculatorWindow != null)
                                             {
@@ -312,8 +312,8 @@ namespace Pelralix.TradeTiger
                                 return;
                             }
 
-                            if (WindowController.Instance.TradeGuardWindow != null)
-                                WindowController.Instance.TradeGuardWindow.ShowMargin(data[9], data[10], data[12], data[11], data[13], data[14]);
+                            if (TradeTigerClient.Reference.SpanCalculatorWindow != null)
+                                TradeTigerClient.Reference.SpanCalculatorWindow.SetData(data[9], data[10], data[12], data[11], data[13], data[14]);
                         }
                         catch (Exception ex)
                         {

@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
                         // These reads use data indexes 9 to 14 directly, so a NormalOrderAdvice
                         // needs at least 15 fields. Note that the arguments are passed in the
                         // order 9, 10, 12, 11, 13, 14.
-                        TradeInfo.Instance.ReCalculateEDisMaxOrderValue(data[9], data[10], data[12], data[11], data[13], data[14]);
+                        ReCalculateEDisMaxOrderValue(data[9], data[10], data[12], data[11], data[13], data[14]);
                         break;
                     case Constants.TradeRequestTranCode.OrderReportRequest:
                         foreach (string record in lines)
@@ -322,11 +322,11 @@ namespace Pelralix.TradeTiger
                                     // termination. The same switch is used for bulk orders below.
                                     if (Constants.IsNewOrderControl)
                                     {
-                                        NSECMDOrderService.OnNSECMDSessionTerminationFromExchange(Cash.Application.Instance().FormMainInstance, data);
+                                        OnNSECMDSessionTerminationFromExchange(data);
                                     }
                                     else
                                     {
-                                        NSECMDService.OnNSECMDSessionTerminationFromExchange(data);
+                                        OnNSECMDSessionTerminationFromExchange(data);
                                     }
                                 }
                             }
@@ -376,17 +376,17 @@ namespace Pelralix.TradeTiger
 
                                 if (Constants.IsNewOrderControl)
                                 {
-                                    BulkOrderService.OnBulkOrderStatusFromExchange(bulkOrderRespList, header.GetMessageResponseTracker());
+                                    OnBulkOrderStatusFromExchange(bulkOrderRespList, header.GetMessageResponseTracker());
                                 }
                                 else
                                 {
-                                    Financials.OnBulkOrderStatusFromExchange(bulkOrderRespList, header.GetMessageResponseTracker());
+                                    OnBulkOrderStatusFromExchange(bulkOrderRespList, header.GetMessageResponseTracker());
                                 }
                             }
                         }
                         break;
                     case Constants.TradeRequestTranCode.FO_ContractDetails:
-                        Financials.OnFOContractReceived(this, data);
+                        OnFOContractReceived(this, data);
                         break;
                     case Constants.TradeRequestTranCode.FundTransferReport:
                         try
