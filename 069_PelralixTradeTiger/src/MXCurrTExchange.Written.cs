@@ -46,5 +46,24 @@ namespace Pelralix.TradeTiger
         {
             RaiseOnLogger("Bulk order reply " + replyText + ": " + orders.Count + " orders");
         }
+
+        /// <summary>
+        /// Hands the server's log-off reply on, as the sibling exchanges hand their log-in and common
+        /// replies: the raw reply goes to the general trade exchange's queue, whose ParseData handles
+        /// the server's log-in and log-off replies. Nothing is decided here.
+        /// </summary>
+        protected void ParseUserOff(string[] data)
+        {
+            TradeTigerClient.Reference.TradingServerExchanges.GenTradeExchange.EnQueue(data);
+        }
+
+        /// <summary>
+        /// Hands the fields of a create-token reply (9, 10, 12, 11, 13, 14) on, unchanged, to the
+        /// OnGeneral listeners of the general trade exchange.
+        /// </summary>
+        protected static void ProcessCachRRes(TradingServerExchanges exchanges, string field9, string field10, string field12, string field11, string field13, string field14)
+        {
+            exchanges.GenTradeExchange.RaiseGeneral(((int)Global.Constants.TradeRequestTranCode.CreateToken).ToString(), string.Join("|", field9, field10, field12, field11, field13, field14));
+        }
     }
 }

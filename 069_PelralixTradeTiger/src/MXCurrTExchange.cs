@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
                             // Token reply values sit at fixed positions 9 to 14 and are passed in
                             // the order 9, 10, 12, 11, 13, 14. A shorter reply throws, and the
                             // outer catch logs it.
-                            ProcessCachRRes(GM.MainTWdw().TradeExesList, data[9], data[10], data[12], data[11], data[13], data[14]);
+                            ProcessCachRRes(TradeTigerClient.Reference.TradingServerExchanges, data[9], data[10], data[12], data[11], data[13], data[14]);
                             break;
                         // This code is accepted but needs no handling.
                         case Constants.TradeRequestTranCode.UserAddChannel:

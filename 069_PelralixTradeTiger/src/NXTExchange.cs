@@ -74,11 +74,11 @@ namespace Pelralix.TradeTiger
                                         // only one of them is called for each record.
                                         if (Constants.IsNewOrderControl)
                                         {
-                                            TraderGeneralEvents.ProcessTradingResponse(Fetcher.Trader, data);
+                                            ProcessOrderResponse(data);
                                         }
                                         else
                                         {
-                                            TraderGeneralEvents.ProcessOrderResponse(data);
+                                            ProcessOrderResponse(data);
                                         }
                                     }
                                 }
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger
                         // skipped.
                         foreach (string record in records)
                         {
-                            if (record.Contains(Fetcher.AppResourcesValue_CarrotDelim))
+                            if (record.Contains(FeedStructures.Constants.CapSeperator))
                             {
                                 string[] orderParts = record.Split(new char[]
                                 {
@@ -131,31 +131,31 @@ namespace Pelralix.TradeTiger
                             {
                                 if (Constants.IsNewOrderControl)
                                 {
-                                    TraderGeneralEvents.ProcessBulkTradingResponse(list, header.SequenceNumber);
+                                    ProcessBulkOrderResponse(list, header.SequenceNumber);
                                 }
                                 else
                                 {
-                                    TraderGeneralEvents.ProcessBulkOrderResponse(list, header.SequenceNumber);
+                                    ProcessBulkOrderResponse(list, header.SequenceNumber);
                                 }
                             }
                         }
                         break;
                     }
                 case Constants.TradeRequestTranCode.InformationBroadcast:
-                    TraderGeneralEvents.ProcessInformationBroadcast(data);
-                    if (Fetcher.Trader.TraderInformationControl != null)
+                    ProcessInformationBroadcast(data);
+                    if (MainWindow.Reference.MessageBoard != null)
                     {
-                        TradeExchange.ProcessTraderInformationResponse(Fetcher.Trader.TraderInformationControl, data);
+                        ProcessTraderInformationResponse(MainWindow.Reference.MessageBoard, data);
                     }
-                    if (Fetcher.Trader.BulkOrderControl != null)
+                    if (TradeTigerClient.Reference.BulkOrderControl != null)
                     {
-                        TradeExchange.ProcessBulkOrderInformation(Fetcher.Trader.BulkOrderControl, data);
+                        ProcessBulkOrderInformation(TradeTigerClient.Reference.BulkOrderControl, data);
                     }
                     break;
                 case Constants.TradeRequestTranCode.Login:
                     // Login fields are read by position from index 9 on. The order passed is 9,
                     // 10, 12, 11, 13, 14, so fields 11 and 12 are swapped on purpose at the call.
-                    Fetcher.Trader.SsoLoginSuccessfulData.Login(data[9], data[10], data[12], data[11], data[13], data[14]);
+                    SsoLoginSuccessfulData(data[9], data[10], data[12], data[11], data[13], data[14]);
                     break;
                 }
             }

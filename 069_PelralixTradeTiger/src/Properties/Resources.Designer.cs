@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Properties
     using System.Resources;
 
     [DebuggerNonUserCode, GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-    internal class Resources
+    internal partial class Resources
     {
         private static ResourceManager resourceMan;
 
