@@ -5292,9 +5292,14 @@ namespace Pelralix.TradeTiger.Global
             public const string ExchangeTwo = "ExchangeTwo";
             public const string Five = "Five";
             public const string Four = "Four";
+            // Exchange names of the scrip data look-up (069 FeedServerExchanges.2); no file gives the text.
+            public const string MfExchange = "MfExchange";
             // Name prefix of a market watch tool window (069 MainWindow.25); no file gives the text.
             public const string Mw = "Mw";
             public const string One = "1";
+            // Exchange names of the scrip data look-up (069 FeedServerExchanges.2); no file gives the text.
+            public const string RMExchange = "RMExchange";
+            public const string RMExchangeName = "RMExchangeName";
             public const string Three = "Three";
             public const string Two = "Two";
             public const string Zero = "0";

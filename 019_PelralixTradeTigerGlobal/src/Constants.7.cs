@@ -1302,7 +1302,7 @@ namespace Pelralix.TradeTiger.Global
             RTMarketMessage = 3047213, RTMessage = 3047214, ReqBegin = 3047215, ReqSubscribe = 3047216, ReqSubscribeBegin = 3047217, ReqSubscribeStop = 3047218, ResearchMarketPrice = 3047219, ResponseForTickerSubscriptionRequest = 3047220,
             ResponseToTickerSubscriptionRequestWithoutUserID = 3047221, SCANNERRESULTRESPONSE = 3047222, SECONDARYFEED = 3047223, SPANMARGINRESPONSE = 3047224, SUBSCRIBE_MARKET_DEPTH = 3047225, ScannerRequest = 3047226, ScripDetails = 3047227, ScripDetailsFeasy = 3047228,
             SheruResponse = 3047229, Subscribe = 3047230, SubscribeData = 3047231, SubscribeMarketDepthReq = 3047232, TERMINALNEWSID = 3047233, TR_CK = 3047234, Tick_Subscription = 3047235, Ticker = 3047236,
-            TickerData = 3047237, TouchLine = 3047238, UNSUBSCRIBE_MARKET_DEPTH = 3047239, UnSubscribeMarketDepthReq = 3047240, WORLDINDEXRESPONSE = 3047241
+            TickerData = 3047237, TouchLine = 3047238, UNSUBSCRIBE_MARKET_DEPTH = 3047239, UnSubscribeMarketDepthReq = 3047240, WORLDINDEXRESPONSE = 3047241, CircuitQuantityBook = 3047242
         }
 
         /// <summary>

@@ -148,8 +148,8 @@ namespace Pelralix.TradeTiger
 
                         return null;
 
-                    case StringConstants.RMExchange:
-                    case StringConstants.RMExchangeName:
+                    case Constants.StringConstants.RMExchange:
+                    case Constants.StringConstants.RMExchangeName:
 
                         currencySpotData = null;
                         if (RMExchange.DicScripMaster.TryGetValue(mo.scripCode, out currencySpotData))
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
                         return null;
                     // The mutual-fund exchange is matched only by its short code, with no name
                     // alias.
-                    case StringConstants.MfExchange:
+                    case Constants.StringConstants.MfExchange:
 
                         mFmASTER = null;
                         if (MFExchange.DicScripMaster.TryGetValue(mo.scripCode, out mFmASTER))

@@ -373,11 +373,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void OpenResearchWindow(string code)
-        {
-            Utility.StartIE(MainWindow.Reference, Utility.GetResearchURL(code), "Research", Links.WebLinks.OpenSecure);
-        }
-
         /// <summary>
         /// Admin analysts get the alerts page keyed by admin info for the code. Otherwise an
         /// enabled alert opens the edit page and a disabled one the plain alerts page.
@@ -399,36 +394,6 @@ namespace Pelralix.TradeTiger
                 return;
             }
             Utility.StartIE(MainWindow.Reference, Utility.GetAlertsURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
-        }
-
-        internal void ShowAddScripWindow()
-        {
-            try
-            {
-                AddScripWindow = new AddScripControl();
-                AddScripWindow.OnCloseAddScrip += new AddScripControl.OnCloseAddScripHandler(AddScripControl_OnCloseAddScrip);
-                AddScripWindow.OnAddScrip += new AddScripControl.OnAddScripHandler(AddScripControl_OnAddScrip);
-                AddScripWindow.OnRefreshAddScrip += new AddScripControl.OnRefreshAddScripHandler(RefreshAddScripWindow);
-                AddScripWindow.OnLogger += new AddScripControl.OnLoggerHandler(OpenResearchWindow);
-                AddScripWindow.OnForceClose += new Action(OnAddScripFormClosed);
-                AddScripWindow.OnAddScripMB += new AddScripControl.OnAddScripMBHandler(AddScripWindow_OnAddScripMB);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogWrite(ex);
-            }
-        }
-
-        private void AddScripWindow_OnAddScripMB(string userId, string message)
-        {
-            try
-            {
-                MainWindow.Reference.MessageBoard.Add("AddScrip " + userId + ": " + message);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogWrite(ex);
-            }
         }
 
         internal void OpenSimulatorScripSelectionWindow()

@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger
                 // Each heat map gets its own request id from a shared counter, e.g. "HeatMap_0",
                 // then "HeatMap_1", so open heat maps do not share feed requests.
                 string requestId = "HeatMap_" + FeedServerExchanges.HeatmapCount++;
-                window.SenseHub(requestId, exchange, data, 0, null);
+                window.CreateHeatMapToolWindow(requestId, exchange, data, 0, null);
             }
             catch (Exception ex)
             {
@@ -179,19 +179,19 @@ namespace Pelralix.TradeTiger
                 {
                     // The last traded price is passed through the 24-hour check before use as the
                     // alert price.
-                    float ltp = LTPIfLessThanHoursin24Hr(vo.Ltp);
+                    float ltp = LTPIfLessThanHoursin24Hr(vo.Tick.LTP);
                     qty = ltp.ToString();
                     // A price that truncates to zero counts as having no usable quote, so a
                     // circuit quantity request is sent to the trading server. The alert still
                     // opens with the zero price.
                     if (Convert.ToInt32(Convert.ToDouble(qty)) == 0)
                     {
-                        Tick tick = RequestTSAndReceiveFeed(this, item.Segment, item.Token, RequestTranCode.CircuitQuantityBook);
+                        Tick tick = GraphHeadRequest(item.Segment, item.Token, Constants.RequestTranCode.CircuitQuantityBook);
                     }
                 }
                 else
                 {
-                    Tick tick = RequestTSAndReceiveFeed(this, item.Segment, item.Token, RequestTranCode.CircuitQuantityBook);
+                    Tick tick = GraphHeadRequest(item.Segment, item.Token, Constants.RequestTranCode.CircuitQuantityBook);
                 }
 
                 VoiceHelper.SpeakText(MainWindow.Reference, "Alert Trade", null, false);
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger
 
                 // The alert window is filled after the voice prompt, with the segment, token,
                 // display name and the price text found above, which may be empty.
-                RICAlertWindow.SetScrip(item.Segment, item.Token, item.DisplayName);
+                RICAlertWindow.SetScrip(item.Segment, item.Token, item.Symbol);
                 RICAlertWindow.SetPrice(qty);
             }
 
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                 if (!string.IsNullOrEmpty(passKey.Exchange))
                 {
                     if (!string.IsNullOrEmpty(passKey.Token))
-                        OpenOrCloseGraph_Main(this, passKey.Exchange, passKey.Token, false, false, false, false, null, null);
+                        InvokeGraph(passKey.Exchange, passKey.Token, false, false, false, false, null, null);
                 }
             }
             catch (Exception ex)
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger
 
                 if (marketwatchVO != null)
                 {
-                    item.LTP = LTPIfLessThanHoursin24Hr(marketwatchVO.Ltp);
+                    item.LTP = LTPIfLessThanHoursin24Hr(marketwatchVO.Tick.LTP);
                 }
                 MainWindow.Reference.OpenAdvanceOptionChain(item);
             }
@@ -411,6 +411,41 @@ namespace Pelralix.TradeTiger
                 FeedServerExchanges.RMFSInitialCheck = true;
                 FeedServerExchanges.CDFSInitialCheck = true;
                 TradingServerExchanges = new TradingServerExchanges();
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.LogWrite(ex);
+            }
+        }
+
+        internal void ShowAddScripWindow()
+        {
+            try
+            {
+                AddScripWindow = new AddScripControl();
+                AddScripWindow.OnCloseAddScrip += new AddScripControl.OnCloseAddScripHandler(AddScripControl_OnCloseAddScrip);
+                AddScripWindow.OnAddScrip += new AddScripControl.OnAddScripHandler(AddScripControl_OnAddScrip);
+                AddScripWindow.OnRefreshAddScrip += new AddScripControl.OnRefreshAddScripHandler(RefreshAddScripWindow);
+                AddScripWindow.OnLogger += new AddScripControl.OnLoggerHandler(OpenResearchWindow);
+                AddScripWindow.OnForceClose += new Action(OnAddScripFormClosed);
+                AddScripWindow.OnAddScripMB += new AddScripControl.OnAddScripMBHandler(AddScripWindow_OnAddScripMB);
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.LogWrite(ex);
+            }
+        }
+
+        private void OpenResearchWindow(string code)
+        {
+            Utility.StartIE(MainWindow.Reference, Utility.GetResearchURL(code), "Research", Links.WebLinks.OpenSecure);
+        }
+
+        private void AddScripWindow_OnAddScripMB(string userId, string message)
+        {
+            try
+            {
+                MainWindow.Reference.MessageBoard.Add("AddScrip " + userId + ": " + message);
             }
             catch (Exception ex)
             {
