@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
                 AddScripWindow = new AddScripControl();
                 AddScripWindow.OnCloseAddScrip += new AddScripControl.OnCloseAddScripHandler(AddScripControl_OnCloseAddScrip);
                 AddScripWindow.OnAddScrip += new AddScripControl.OnAddScripHandler(AddScripControl_OnAddScrip);
-                AddScripWindow.OnRefreshAddScrip += new AddScripControl.OnRefreshAddScripHandler(RefreshAddScripWindow);
+                AddScripWindow.OnRefreshAddScrip += new AddScripControl.OnRefreshAddScripHandler(UpdateAddScrip);
                 AddScripWindow.OnLogger += new AddScripControl.OnLoggerHandler(OpenResearchWindow);
                 AddScripWindow.OnForceClose += new Action(OnAddScripFormClosed);
                 AddScripWindow.OnAddScripMB += new AddScripControl.OnAddScripMBHandler(AddScripWindow_OnAddScripMB);
