@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
 
                                 foreach (var item in varListMinSeries)
                                 {
-                                    ResearchResponse researchresponse = ResearchCallsParser.PraseProprietaryResearchCalls(item);
+                                    ResearchResponse researchresponse = new ResearchResponse(item);
 
                                     if (researchresponse.IsParsed)
                                     {
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger
 
                                 foreach (string item in varListMinSeries)
                                 {
-                                    ResSqOffData ResearchResponse = ResearchResSqOffParser.ParseResearchResSqOffData(item);
+                                    ResSqOffData ResearchResponse = new ResSqOffData(item);
                                     if (ResearchResponse.IsParsed)
                                     {
                                         try
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger
 
                                 foreach (var item in varListMinSeries)
                                 {
-                                    var researchresponse = ResearchPerformanceParser.ParseResearchPerformanceList(item);
+                                    var researchresponse = new RsrchPerformanceResponse(item);
 
                                     if (researchresponse.IsParsed)
                                     {
@@ -667,7 +667,7 @@ namespace Pelralix.TradeTiger
                                                 string[] arrayResponseString = _msgData[2].Split(Convert.ToChar(Constants.DataDelimiter));
                                                 if (arrayResponseString.Length > 0)
                                                 {
-                                                    lstIgniteSummaryData.Add(DataParser.ParseIngnitePerfResponseSummary(arrayResponseString));
+                                                    lstIgniteSummaryData.Add(new IgniteSummaryData(arrayResponseString));
                                                 }
                                             }
                                         }
