@@ -6,6 +6,7 @@ using System.Reflection;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.Model;
+using Pelralix.TradeTiger.TradeHunter;
 using Pelralix.TradeTiger.TradeServerData;
 using Pelralix.TradeTiger.XltOption;
 using Constants = Pelralix.TradeTiger.Global.Constants;
@@ -360,5 +361,67 @@ namespace Pelralix.TradeTiger
         public void StartProcessRiskInputResponse(string json) { RiskInputResponse = json; }
         public void StartProcessSpanHoldResponse(string json) { SpanHoldResponse = json; }
         public void StartProcessSpanResponse(string json) { SpanResponse = json; }
+    }
+
+    /// <summary>
+    /// The TradeHunter zone records of the XLT option replies.
+    /// </summary>
+    public static class DataConvertor
+    {
+        /// <summary>
+        /// The IH levels of a zone record: its IH field split on the comma (Constants.Comma).
+        /// </summary>
+        public static List<string> CreateIHLevelList(string levels)
+        {
+            return (levels ?? string.Empty).Split(new[] { Constants.Comma }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
+        /// <summary>
+        /// The IS levels of a zone record: its IS field split on the comma (Constants.Comma).
+        /// </summary>
+        public static List<string> CreateISLevelList(string levels)
+        {
+            return (levels ?? string.Empty).Split(new[] { Constants.Comma }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
+        /// <summary>
+        /// A zone record that holds no data delimiter: its one field in THZoneDetails' declared order.
+        /// </summary>
+        public static THZoneDetails AssignValueToTHZoneDetail(string record)
+        {
+            return RecordFields.Fill(new THZoneDetails(), RecordFields.Split(record));
+        }
+    }
+
+    /// <summary>
+    /// The margin and order records of the general trading server's report replies.
+    /// </summary>
+    public static class ParseResponse
+    {
+        /// <summary>
+        /// One margin details record, as text (the caller keeps the part before its first data delimiter).
+        /// </summary>
+        public static string ParseMarginMessage(string record)
+        {
+            return (record ?? string.Empty).Trim();
+        }
+
+        /// <summary>
+        /// One order record, its fields (split on the data delimiter) in OrderData's declared order; null for an empty
+        /// record.
+        /// </summary>
+        public static TradeServerData.OrderData ParseOrderMessage(string record)
+        {
+            if (string.IsNullOrEmpty(record)) return null;
+            return RecordFields.Fill(new TradeServerData.OrderData(), RecordFields.Split(record));
+        }
+
+        /// <summary>
+        /// Whether an order's status reads as an error (Constants.ERROR).
+        /// </summary>
+        public static bool GetErrorStatus(string tradeStatusMask)
+        {
+            return string.Equals((tradeStatusMask ?? string.Empty).Trim(), Constants.ERROR, StringComparison.OrdinalIgnoreCase);
+        }
     }
 }
