@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
 
                                 foreach (var item in varListMinSeries)
                                 {
-                                    ResearchResponse researchresponse = ResearchCallsParser.PraseProprietaryResearchCalls(item);
+                                    ResearchResponse researchresponse = new ResearchResponse(item);
 
                                     if (researchresponse.IsParsed)
                                     {
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger
 
                                 foreach (string item in varListMinSeries)
                                 {
-                                    ResSqOffData ResearchResponse = ResearchResSqOffParser.ParseResearchResSqOffData(item);
+                                    ResSqOffData ResearchResponse = new ResSqOffData(item);
                                     if (ResearchResponse.IsParsed)
                                     {
                                         try
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger
 
                                 foreach (var item in varListMinSeries)
                                 {
-                                    var researchresponse = ResearchPerformanceParser.ParseResearchPerformanceList(item);
+                                    var researchresponse = new RsrchPerformanceResponse(item);
 
                                     if (researchresponse.IsParsed)
                                     {
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger
                                                 string[] arrayResponseString = _msgData[2].Split(Convert.ToChar(Constants.DataDelimiter));
                                                 if (arrayResponseString.Length > 0)
                                                 {
-                                                    lstIgniteSummaryData.Add(DataParser.ParseIngnitePerfResponseSummary(arrayResponseString));
+                                                    lstIgniteSummaryData.Add(new IgniteSummaryData(arrayResponseString));
                                                 }
                                             }
                                         }
