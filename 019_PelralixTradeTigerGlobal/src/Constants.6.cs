@@ -967,7 +967,8 @@ namespace Pelralix.TradeTiger.Global
             Simulation, Stockdata, T, TICK, TICK_DATA, TIGGRAPH_COMPARE, TIME_GRAPH, TS_CLOSING,
             TS_PREVCLOSING, Tick = TICK, TickChart, TickData = TICK_DATA, TicksWise, TimeBased, TimeFrame, TimeLine,
             TimeWise, Trade, TrendIntraday, V, WEEKLY, Weekly = WEEKLY, XYGRAPHDATA, XYRange,
-            candle = Candle, category, line, pivotintraday, rectangle, speed, volume
+            candle = Candle, category, line, pivotintraday, rectangle, speed, volume,
+            Admin, Iris
         }
         public enum DownloadType
         {

@@ -77,13 +77,13 @@ namespace Pelralix.TradeTiger
             {
                 // Iris charts do not support a date range, so the user gets an information message
                 // instead of the date range window.
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphDataType == Constants.GraphDataType.Iris)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].GraphKey.GraphDataType == Constants.GraphDataType.Iris)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resource_Chart.ChartMsgBox_DateRange_StatusMsg, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
                 }
 
-                DataCenter.Reference.ShowGraphDateRangeWindow(null, null);
+                TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].mnuGraph_DateRange_Click(null, null);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
 
                 // The IL and JL entries are hidden for Iris and Admin charts and shown for all
                 // other charts.
-                if ((chart.GraphDataType == Constants.GraphDataType.Iris) || (chart.GraphDataType == Constants.GraphDataType.Admin))
+                if ((chart.GraphKey.GraphDataType == Constants.GraphDataType.Iris) || (chart.GraphKey.GraphDataType == Constants.GraphDataType.Admin))
                 {
                     IL.Visibility = Visibility.Collapsed;
                     JL.Visibility = Visibility.Collapsed;
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resource.Please_Wait, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resource_UserLock.Please_Wait, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
                 }
             }

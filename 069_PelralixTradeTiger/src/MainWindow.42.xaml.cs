@@ -60,14 +60,14 @@ namespace Pelralix.TradeTiger
                     contextMenu.mnuItemShowGridLine.Tag = "Hide Grid Line";
                     // The button name is swapped with the state so it matches the grid-line mode
                     // now shown.
-                    qc.Name = "ButtonHideGrid";
+                    btnGridLine.Name = "ButtonHideGrid";
                 }
                 else if (Convert.ToString(contextMenu.mnuItemShowGridLine.Tag) == "Hide Grid Line")
                 {
                     selectedMarketWatch.ShowOrHideGridLines(false);
                     contextMenu.mnuItemShowGridLine.Header = "Show Grid Line";
                     contextMenu.mnuItemShowGridLine.Tag = "Show Grid Line";
-                    qc.Name = "ButtonGrid";
+                    btnGridLine.Name = "ButtonGrid";
                 }
             }
         }
@@ -82,17 +82,17 @@ namespace Pelralix.TradeTiger
         {
             if (Convert.ToString(contextMenu.mnuItemShowMenu.Tag) == "Show Menu")
             {
-                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideMenu(true);
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsMenuVisible(true);
                 // The choice is also stored in application data, so it outlives this watch; the
                 // other state lives only on the menu item.
-                ApplicationData.Instance().ShowMenuInMW = true;
+                GeneralSettings.Instance.ShowMenuInMW = true;
                 contextMenu.mnuItemShowMenu.Header = "Hide Menu";
                 contextMenu.mnuItemShowMenu.Tag = "Hide Menu";
             }
             else if (Convert.ToString(contextMenu.mnuItemShowMenu.Tag) == "Hide Menu")
             {
-                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideMenu(false);
-                ApplicationData.Instance().ShowMenuInMW = false;
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsMenuVisible(false);
+                GeneralSettings.Instance.ShowMenuInMW = false;
                 contextMenu.mnuItemShowMenu.Header = "Show Menu";
                 contextMenu.mnuItemShowMenu.Tag = "Show Menu";
             }
@@ -138,9 +138,9 @@ namespace Pelralix.TradeTiger
 
                     MarketWatchItem objItem = new MarketWatchItem();
                     objItem.Token = tick.Token;
-                    objItem.Symbol = tick.Symbol;
-                    objItem.Exchange = tick.Exchange;
-                    objItem.InstrumentName = tick.InstrumentName;
+                    objItem.Symbol = tick.ScripName;
+                    objItem.Exchange = tick.ExchangeName;
+                    objItem.InstrumentType = tick.InstrumentType;
                     priceAlertlist.Add(objItem);
 
                     // The scrip must be handed to the module and the module loaded before the
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger
                     float ltp = tick.LTP;
                     // The alert price starts at the tick's last traded price, formatted with the
                     // current culture's float format.
-                    priceAlert.SetAlertPrice(ltp.ToString());
+                    priceAlert.SetPrice(ltp.ToString());
                 }
                 else
                 {
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
             GraphKey selectedItemKey = new GraphKey();
             selectedItemKey.Token = selectedObject.Token;
             selectedItemKey.Exchange = selectedObject.Exchange;
-            selectedItemKey.ChartType = "Graph";
+            selectedItemKey.DataType = Constants.GraphDataType.Graph;
             // The contract window opens only when both token and exchange are present; an empty
             // selection opens nothing.
             if (!string.IsNullOrEmpty(selectedItemKey.Token) && !string.IsNullOrEmpty(selectedItemKey.Exchange))
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
             // The UAT notification is sent whether or not the user confirmed the save dialog.
             UATSnapToExcel_Open snaptoexcel = new UATSnapToExcel_Open();
             snaptoexcel.NewSnap = true;
-            UATInfo.NotifyUAT(snaptoexcel);
+            UATLogger.Log(snaptoexcel);
         }
         /// <summary>
         /// Unlike the plain snapshot handlers, the order variants do not check for an already open
@@ -489,9 +489,9 @@ namespace Pelralix.TradeTiger
         private bool mnuOrder()
         {
             bool dontProceed = false;
-            if (ApplicationData.CurrentUserGroup == Constants.User.ViewOnlyUser)
+            if (Constants.MyUser == Constants.User.ViewOnlyUser)
             {
-                var order = CustomMessageBox.CustomMessageBox.Show("This type of order is not permitted", ApplicationData.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                var order = CustomMessageBox.CustomMessageBox.Show("This type of order is not permitted", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 dontProceed = true;
             }
             return dontProceed;
@@ -557,16 +557,16 @@ namespace Pelralix.TradeTiger
                 MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                 // Schemes are added only when rows are selected; a null or empty selection does
                 // nothing.
-                if (currentTabMarketWatch.SelectedRows != null)
+                if (currentTabMarketWatch.CheckedList != null)
                 {
-                    if (currentTabMarketWatch.SelectedRows.Count > 0)
+                    if (currentTabMarketWatch.CheckedList.Count > 0)
                     {
                         // The fund watch is shown before the schemes are added, so they land in an
                         // open window.
                         ModuleCommunicationHelper.ShowMFMarketWatch(this);
                         // Each selected tick is reduced to token, symbol, exchange and instrument
                         // name before it is handed to the fund watch.
-                        List<MarketWatchItem> addedScripsForMF = currentTabMarketWatch.SelectedTicks.Select(tick => new MarketWatchItem { Token = tick.Token, Symbol = tick.Symbol, Exchange = tick.Exchange, InstrumentName = tick.InstrumentName }).ToList();
+                        List<MarketWatchItem> addedScripsForMF = currentTabMarketWatch.CheckedList.Select(tick => new MarketWatchItem { Token = tick.Token, Symbol = tick.ScripName, Exchange = tick.ExchangeName, InstrumentType = tick.InstrumentType }).ToList();
 
                         TradeTigerClient.Reference.FeedServerExchanges.AddSchemes(addedScripsForMF, true, Constants.TTModules.WATCH);
 

@@ -14,6 +14,12 @@ namespace Pelralix.TradeTiger
         AlertToTrade.AlertWindow gu;
 
         /// <summary>
+        /// The two chart-tab items that the indicator list hides for Iris and Admin charts and shows for every other
+        /// chart (btnIndicators_DropDownOpened); MainWindow.xaml names no element for them.
+        /// </summary>
+        Microsoft.Windows.Controls.Ribbon.RibbonMenuItem IL = new Microsoft.Windows.Controls.Ribbon.RibbonMenuItem(), JL = new Microsoft.Windows.Controls.Ribbon.RibbonMenuItem();
+
+        /// <summary>
         /// The Ignite buy and sell items' order when the new order control is off: the older control's order window
         /// for the order trade type (OTC, OTAOTC).
         /// </summary>
@@ -77,6 +83,7 @@ namespace Pelralix.TradeTiger
     internal static class Resource_UserLock
     {
         internal const string usraction_showballoon = "usraction_showballoon";
+        internal const string Please_Wait = "Please_Wait";
     }
 
     /// <summary>The user settings' action names the ribbon reads; no file gives their text, so each is valued by its own name.</summary>
