@@ -81,11 +81,10 @@ namespace Pelralix.TradeTiger
                 window.EnableDisableMktWatchMenus(enable);
             }
 
-            /// <summary>The order window (buy or sell) for the focused watch's scrip, with the order's trade type.</summary>
-            internal static void OpenOrderEntry(MainWindow window, OrderInfo order, List<OrderInfo> orders, bool b1, bool b2, bool b3, OrderInvoke invoke)
+            /// <summary>The client's order list window for the selected orders (the Buy and Sell items).</summary>
+            internal static void OpenOrderEntry(MainWindow window, OrderInfo order, List<OrderInfo> orders, bool isActive, bool isSqrOff, bool isMarketWatch, OrderInvoke invoke)
             {
-                BuySellType buySellType = order.OrderTradeType == Constants.OrderTradeType.Sell ? BuySellType.Sell : BuySellType.Buy;
-                window.OpenOrderWinNew(false, buySellType, order.OrderTradeType);
+                TradeTigerClient.Reference.ShowBulkOrderWindow(order, orders, isActive, isSqrOff, isMarketWatch, invoke);
             }
 
             /// <summary>Shows the mutual fund watch last focused, or opens a new one.</summary>

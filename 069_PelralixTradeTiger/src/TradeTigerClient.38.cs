@@ -125,10 +125,10 @@ namespace Pelralix.TradeTiger
                 {
                     UCTradeCalculator = new UCTradeCalculator();
                     UCTradeCalculator.OnOpenAddScrip += UcRelativeStrength_OnOpenAddScrip;
-                    UCTradeCalculator.OnOrder += UcRelativeStrength_OnOrder;
-                    // The trade calculator's bulk-order event is routed to the single-order
+                    UCTradeCalculator.OnBulkOrder += UcRelativeStrength_OnOrder;
+                    // The trade calculator's order event is routed to the single-order
                     // handler. That handler acts only on buy, sell and short actions.
-                    UCTradeCalculator.OnBulkOrder += RMOrderCancelHandler;
+                    UCTradeCalculator.OnOrder += RMOrderCancelHandler;
                     UCTradeCalculator.OnAddToMWandSaveScripList += UcRelativeStrength_OnAddToMWandSaveScripList;
                     UCTradeCalculator.OnMarketDepth += UcRelativeStrength_OnMarketDepth;
                     UCTradeCalculator.OnInvokeGraph += UcRelativeStrength_OnInvokeGraph;
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
                 {
                     return;
                 }
-                Utility.Order(this, objOrderInfo, lstMultipleOrders, true, false, false, OrderInvoke.ADMIN_REPORT);
+                ShowBulkOrderWindow(objOrderInfo, lstMultipleOrders, true, false, false, OrderInvoke.ADMIN_REPORT);
             }
             catch (Exception ex)
             {
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
                             // An order without a token is silently dropped.
                             if (!Utility.IsNullOrEmpty(item.Token))
                             {
-                                Utility.AddToBullsReplyfunc(this, item, true);
+                                ShowBulkOrderWindow(item, true);
                             }
                         }
                         break;
@@ -325,14 +325,14 @@ namespace Pelralix.TradeTiger
             UcOptionChain.OnSortMarketwatch += UcOptionChain_OnSortMarketwatch;
             UcOptionChain.OnChangeScrip += UcOptionChain_OnChangeScrip;
             UcOptionChain.OnInitSpanCalculator += UcOptionChain_OnInitSpanCalculator;
-            UcOptionChain.InitialAssignments(obj, docID);
+            UcOptionChain.LoadScrip(obj, docID);
         }
 
         internal void InitializeSmartOption()
         {
             // The existing instance is checked through the client accessor, so the smart-option
             // control and its handlers are created only once.
-            if (Utility.GetTradeClientInstance().UcSmartOption == null)
+            if (Reference.UcSmartOption == null)
             {
                 UcSmartOption = new SmartOption();
                 UcSmartOption.OnFilterMarketWatch += UcOptionChain_onFilter;
@@ -348,9 +348,9 @@ namespace Pelralix.TradeTiger
                 // If the scrip is already subscribed, its cached quote is pushed straight to the
                 // smart-option view. Otherwise a subscription is started, and the price arrives
                 // later through the feed.
-                if (Utility.GetTradeClientInstance().MarketWatchScripSubscriptionList.Contains(exCode))
+                if (Reference.MarketWatchScripSubscriptionList.Contains(exCode))
                 {
-                    bool isContains = FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    bool isContains = FeedServerExchanges.NFExchange.AddedMarketWatch.TryGetValue(exCode, out mwVO);
                     if (mwVO != null)
                     {
                         // A last traded price of zero or less is treated as no live feed yet. Only
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (mwVO != null && mwVO.Tick != null)
                             {
-                                Logger.Logger.GetInstance.Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
+                                Logger.Logger.GetInstance.Error("Query Feed is Null " + mwVO.Tick.ScripName);
                             }
                             else
                             {
@@ -390,13 +390,13 @@ namespace Pelralix.TradeTiger
                     Utility.SetFeedExchange(tick, Utility.GetFeedExchange(tick.Exchange));
                     mwVO = Utility.PrepareMarketWatchVO();
                     Utility.FillMarketVOWithTick(mwVO, tick);
-                    FeedServerExchanges.NFExchange.DicMarketWatchVO[tick.Token] = mwVO;
+                    FeedServerExchanges.NFExchange.AddedMarketWatch[tick.Token] = mwVO;
                     FeedServerExchanges lstNF = FeedServerExchanges;
                     MarketWatchItem item = Utility.PrepareMarketWatchItem();
                     Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
                     Utility.SetScripCode(item, "DEFAULT");
                     Utility.SetToken(item, tick.Token);
-                    Utility.SetTradeSymbol(item, tick.TradeSymbol);
+                    Utility.SetTradeSymbol(item, tick.ScripName);
                     bool isAdded = lstNF.AddScrip(item, true, Constants.TTModules.OPTION_CHAIN);
                     mwVO = null;
                 }
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger
 
         private void UcOptionChain_OnInitSpanCalculator(object sender)
         {
-            ManageSpan(MainWindow.Reference, null, null);
+            MainWindow.Reference.ToolsSpanCalc_Click(null, null);
         }
 
         internal void SwitchToOptionChainCntrl(Tick objTick, string docId)
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger
                 }
                 // The window holding this scrip's chain is found by scrip code, and its
                 // market-watch caption is set to the expiry.
-                ToolWindow selectedWin = FindToolWindow(DocumentWindowManager.DOCWindows, scripCode);
+                ToolWindow selectedWin = FindToolWindow(MainWindow.Reference.dockSiteMain.ToolWindows, scripCode);
                 if (selectedWin != null)
                 {
                     OptionChainControl uC_OC = Utility.SelectOptionView(selectedWin) as OptionChainControl;
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger
                 // option chain. A cache miss here is not logged.
                 if (MarketWatchScripSubscriptionList.Contains(exCode))
                 {
-                    bool isContains = FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    bool isContains = FeedServerExchanges.NFExchange.AddedMarketWatch.TryGetValue(exCode, out mwVO);
                     if (mwVO != null)
                     {
                         if (mwVO.Tick.LTP > 0)
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (mwVO != null && mwVO.Tick != null)
                             {
-                                Logger.Logger.GetInstance.Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
+                                Logger.Logger.GetInstance.Error("Query Feed is Null " + mwVO.Tick.ScripName);
                             }
                             else
                             {
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
                     Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
                     Utility.SetScripCode(item, "DEFAULT");
                     Utility.SetToken(item, tick.Token);
-                    Utility.SetTradeSymbol(item, tick.TradeSymbol);
+                    Utility.SetTradeSymbol(item, tick.ScripName);
                     bool isAdded = lstNF.AddScrip(item, true, Constants.TTModules.OPTION_CHAIN);
                     mwVO = null;
                 }
