@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
                 // while loading is missed.
                 NCExchange.OnIndicesComplete += NCExchange_OnIndicesComplete;
                 NCExchange.OnAdvIndicesComplete += NCExchange_OnAdvIndicesComplete;
-                NCExchange.OnMessageForLogger += new FeedExchange.OnLoggerHandler(NCExchange_OnMessageForLogger);
+                NCExchange.OnLogger += new FeedExchange.OnLoggerHandler(NCExchange_OnLogMessage);
                 NCExchange.OnMarketDepth += NCExchange_OnMarketDepthReceived;
                 NCExchange.OnMarketStatusChange += NCExchange_OnMarketStatusChange;
                 NCExchange.OnMarketSummaryCompleted += NCExchange_OnMarketSummaryCompleted;
@@ -91,14 +91,14 @@ namespace Pelralix.TradeTiger
                 NCExchange.OnGraphHeadData += new FeedExchange.OnGraphHeadDataHanlder(NCExchange_OnIndursoftGraphHead);
                 NCExchange.OnExchangeMessage += new FeedExchange.OnExchangeMessageHanlder(NCExchange_OnExchangeMessage);
                 NCExchange.OnGraphIntradayRequest += new FeedExchange.OnGraphIntradayRequestHandler(NCExchange_OnIndursoftGraphIntradayRequest);
-                NCExchange.OnRelativeStrength += new FeedExchange.OnRelativeStrengthHandler(NCExchange_OnRelativeStrength);
-                NCExchange.OnRelativeStrengthByte += NCExchange_OnRelativeStrengthByte;
+                NCExchange.OnRelativeStrength += new FeedExchange.OnRelativeStrengthHandler(NCExchange_OnRelativeStrengthByte);
+                NCExchange.OnRelativeStrengthByte += NCExchange_OnRelativeStrength;
                 NCExchange.OnAlertToTrade += NCExchange_OnAlertToTrade;
                 NCExchange.OnIVTickDataUpdation += NCExchange_OnIVTickDataUpdation;
                 // The news and earnings stores are given the collections exposed by the feed
                 // object, so later additions made by the feed show up in these stores.
-                Global.HeckylDataStore.NCDicNewsData = NCExchange.CollNCNews;
-                Global.HeckylDataStore.BCEarningsData = NCExchange.CollNCEaningResults;
+                Global.HeckylDataStore.NCDicNewsData = NCExchange.DicNewsData;
+                Global.HeckylDataStore.BCEarningsData = NCExchange.DicEarningsData;
                 NCExchange.OnHeckylDataUpdated += new FeedExchange.OnHeckylDataUpdatedHandler(NCExchange_OnHeckylDataUpdated);
                 NCExchange.OnHeckylUpdateInMw += new FeedExchange.OnHeckylUpdateInMwHandler(NCExchange_OnHeckylUpdateInMw);
                 NCExchange.OnIgniteScannerRegResponse += new FeedExchange.OnIgniteScannerRegResponseHandler(NCExchange_OnIgniteScannerRegResponse);
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        void NCExchange_OnMarketSummaryCompleted(object sender, Constants.ExCode exCode)
+        void NCExchange_OnMarketSummaryCompleted(object sender, Constants.MarketSummaryType type, List<MarketSummaryData> lstSummary)
         {
             try
             {

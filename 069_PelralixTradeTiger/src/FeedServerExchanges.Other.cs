@@ -348,5 +348,185 @@ namespace Pelralix.TradeTiger
                 Global.ErrorLogger.Error(ex);
             }
         }
+
+        /// <summary>
+        /// Enabling an exchange re-runs its initialisation on every set to true, even if it is
+        /// already enabled. Disabling marks it inaccessible before disconnecting, and disconnects
+        /// only if it was accessible, so repeated disables are no-ops. The same pattern holds for
+        /// every exchange flag below.
+        /// </summary>
+        public bool IsNCEnabled
+        {
+            get { return isNCEnabled; }
+            set
+            {
+                isNCEnabled = value;
+                if (isNCEnabled)
+                {
+                    InitializeNCExchange();
+                    return;
+                }
+                if (this.NCExchange.IsAccessable)
+                {
+                    this.NCExchange.IsAccessable = false;
+                    this.NCExchange.Disconnect();
+                }
+            }
+        }
+
+        public bool IsBCEnabled
+        {
+            get { return isBCEnabled; }
+            set
+            {
+                isBCEnabled = value;
+                if (isBCEnabled)
+                {
+                    InitializeBCExchange();
+                    return;
+                }
+                if (this.BCExchange.IsAccessable)
+                {
+                    this.BCExchange.IsAccessable = false;
+                    this.BCExchange.Disconnect();
+                }
+            }
+        }
+
+        public bool IsNFEnabled
+        {
+            get { return isNFEnabled; }
+            set
+            {
+                isNFEnabled = value;
+                if (isNFEnabled)
+                {
+                    InitializeNFExchange();
+                    return;
+                }
+                if (this.NFExchange.IsAccessable)
+                {
+                    this.NFExchange.IsAccessable = false;
+                    this.NFExchange.Disconnect();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The NR flag drives the RNExchange instance.
+        /// </summary>
+        public bool IsNREnabled
+        {
+            get { return isNREnabled; }
+            set
+            {
+                isNREnabled = value;
+                if (isNREnabled)
+                {
+                    InitializeRNExchange();
+                    return;
+                }
+                if (this.RNExchange.IsAccessable)
+                {
+                    this.RNExchange.IsAccessable = false;
+                    this.RNExchange.Disconnect();
+                }
+            }
+        }
+
+        public bool IsBFEnabled
+        {
+            get { return isBFEnabled; }
+            set
+            {
+                isBFEnabled = value;
+                if (isBFEnabled)
+                {
+                    InitializeBFExchange();
+                    return;
+                }
+                if (this.BFExchange.IsAccessable)
+                {
+                    this.BFExchange.IsAccessable = false;
+                    this.BFExchange.Disconnect();
+                }
+            }
+        }
+
+        public bool IsMXEnabled
+        {
+            get { return isMXEnabled; }
+            set
+            {
+                isMXEnabled = value;
+                if (isMXEnabled)
+                {
+                    InitializeMXExchange();
+                    return;
+                }
+                if (this.MXExchange.IsAccessable)
+                {
+                    this.MXExchange.IsAccessable = false;
+                    this.MXExchange.Disconnect();
+                }
+            }
+        }
+
+        public bool IsRMEnabled
+        {
+            get { return isRMEnabled; }
+            set
+            {
+                isRMEnabled = value;
+                if (isRMEnabled)
+                {
+                    InitializeRMExchange();
+                    return;
+                }
+                if (this.RMExchange.IsAccessable)
+                {
+                    this.RMExchange.IsAccessable = false;
+                    this.RMExchange.Disconnect();
+                }
+            }
+        }
+
+        public bool IsNXEnabled
+        {
+            get { return isNXEnabled; }
+            set
+            {
+                isNXEnabled = value;
+                if (isNXEnabled)
+                {
+                    InitializeNXExchange();
+                    return;
+                }
+                if (this.NXExchange.IsAccessable)
+                {
+                    this.NXExchange.IsAccessable = false;
+                    this.NXExchange.Disconnect();
+                }
+            }
+        }
+
+        public bool IsMFEnabled
+        {
+            get { return isMFEnabled; }
+            set
+            {
+                isMFEnabled = value;
+                if (isMFEnabled)
+                {
+                    InitializeMFExchange();
+                    return;
+                }
+                if (this.MFExchange.IsAccessable)
+                {
+                    this.MFExchange.IsAccessable = false;
+                    this.MFExchange.Disconnect();
+                }
+            }
+        }
     }
 }

@@ -72,186 +72,6 @@ namespace Pelralix.TradeTiger
 
 
         /// <summary>
-        /// Enabling an exchange re-runs its initialisation on every set to true, even if it is
-        /// already enabled. Disabling marks it inaccessible before disconnecting, and disconnects
-        /// only if it was accessible, so repeated disables are no-ops. The same pattern holds for
-        /// every exchange flag below.
-        /// </summary>
-        public bool IsNCEnabled
-        {
-            get { return isNCEnabled; }
-            set
-            {
-                isNCEnabled = value;
-                if (isNCEnabled)
-                {
-                    InitializeNCExchange();
-                    return;
-                }
-                if (this.NCExchange.IsAccessable)
-                {
-                    this.NCExchange.IsAccessable = false;
-                    this.NCExchange.Disconnect();
-                }
-            }
-        }
-
-        public bool IsBCEnabled
-        {
-            get { return isBCEnabled; }
-            set
-            {
-                isBCEnabled = value;
-                if (isBCEnabled)
-                {
-                    InitializeBCExchange();
-                    return;
-                }
-                if (this.BCExchange.IsAccessable)
-                {
-                    this.BCExchange.IsAccessable = false;
-                    this.BCExchange.Disconnect();
-                }
-            }
-        }
-
-        public bool IsNFEnabled
-        {
-            get { return isNFEnabled; }
-            set
-            {
-                isNFEnabled = value;
-                if (isNFEnabled)
-                {
-                    InitializeNFExchange();
-                    return;
-                }
-                if (this.NFExchange.IsAccessable)
-                {
-                    this.NFExchange.IsAccessable = false;
-                    this.NFExchange.Disconnect();
-                }
-            }
-        }
-
-        /// <summary>
-        /// The NR flag drives the RNExchange instance.
-        /// </summary>
-        public bool IsNREnabled
-        {
-            get { return isNREnabled; }
-            set
-            {
-                isNREnabled = value;
-                if (isNREnabled)
-                {
-                    InitializeRNExchange();
-                    return;
-                }
-                if (this.RNExchange.IsAccessable)
-                {
-                    this.RNExchange.IsAccessable = false;
-                    this.RNExchange.Disconnect();
-                }
-            }
-        }
-
-        public bool IsBFEnabled
-        {
-            get { return isBFEnabled; }
-            set
-            {
-                isBFEnabled = value;
-                if (isBFEnabled)
-                {
-                    InitializeBFExchange();
-                    return;
-                }
-                if (this.BFExchange.IsAccessable)
-                {
-                    this.BFExchange.IsAccessable = false;
-                    this.BFExchange.Disconnect();
-                }
-            }
-        }
-
-        public bool IsMXEnabled
-        {
-            get { return isMXEnabled; }
-            set
-            {
-                isMXEnabled = value;
-                if (isMXEnabled)
-                {
-                    InitializeMXExchange();
-                    return;
-                }
-                if (this.MXExchange.IsAccessable)
-                {
-                    this.MXExchange.IsAccessable = false;
-                    this.MXExchange.Disconnect();
-                }
-            }
-        }
-
-        public bool IsRMEnabled
-        {
-            get { return isRMEnabled; }
-            set
-            {
-                isRMEnabled = value;
-                if (isRMEnabled)
-                {
-                    InitializeRMExchange();
-                    return;
-                }
-                if (this.RMExchange.IsAccessable)
-                {
-                    this.RMExchange.IsAccessable = false;
-                    this.RMExchange.Disconnect();
-                }
-            }
-        }
-
-        public bool IsNXEnabled
-        {
-            get { return isNXEnabled; }
-            set
-            {
-                isNXEnabled = value;
-                if (isNXEnabled)
-                {
-                    InitializeNXExchange();
-                    return;
-                }
-                if (this.NXExchange.IsAccessable)
-                {
-                    this.NXExchange.IsAccessable = false;
-                    this.NXExchange.Disconnect();
-                }
-            }
-        }
-
-        public bool IsMFEnabled
-        {
-            get { return isMFEnabled; }
-            set
-            {
-                isMFEnabled = value;
-                if (isMFEnabled)
-                {
-                    InitializeMFExchange();
-                    return;
-                }
-                if (this.MFExchange.IsAccessable)
-                {
-                    this.MFExchange.IsAccessable = false;
-                    this.MFExchange.Disconnect();
-                }
-            }
-        }
-
-        /// <summary>
         /// Blocks on the unlock window and reports whether the unlock succeeded. Any exception
         /// counts as not unlocked.
         /// </summary>
@@ -261,7 +81,7 @@ namespace Pelralix.TradeTiger
             {
                 string unlockMessage = string.Empty;
                 unlockMessage = "Please unlock the application to continue.";
-                MainWindow.mainWindow.ShowUnlockWindow(unlockMessage);
+                TradeTigerClient.Reference.UnlockProcess(unlockMessage);
                 if (MainWindow.mainWindow.IsUnlockSucces)
                 {
                     return true;
@@ -275,13 +95,15 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void Reference_OnInvokeChart(string scripCode, string exchange, Global.Constants.TTModules module)
+        private void Reference_OnInvokeChart(string scripName, int scripCode, bool isNew, string exchange)
         {
-            MainWindow.mainWindow.InvokeChart(scripCode, exchange, module);
+            TradeTigerClient.Reference.InvokeGraph(exchange, scripCode.ToString(), isNew);
         }
 
-        private void Reference_OnAddToMarketWatch(List<Global.MarketWatchItem> scripList, bool isAdded, Global.Constants.TTModules module)
+        private void Reference_OnAddToMarketWatch(string sender, List<Global.MarketWatchItem> scripList)
         {
+            bool isAdded = true;
+            Global.Constants.TTModules module = Global.Constants.TTModules.General;
             try
             {
                 // Batches go through the multi-scrip path and a single item through the
@@ -304,13 +126,13 @@ namespace Pelralix.TradeTiger
         }
 
 
-        private void Reference_OnInvokeChartWithTimeFrame(string exchange, int timeFrame, bool isNewWindow, string scripCode)
+        private void Reference_OnInvokeChartWithTimeFrame(string scripName, int scripCode, bool isNewWindow, string exchange, int timeFrame)
         {
             try
             {
                 // The time frame is passed as text, and the chart opens with all optional flags
                 // off and no extra arguments.
-                MainWindow.mainWindow.OpenChart(scripCode, timeFrame.ToString(), isNewWindow, false, false, false, null, null);
+                TradeTigerClient.Reference.InvokeGraph(exchange, scripCode.ToString(), isNewWindow);
             }
             catch (Exception ex)
             {

@@ -1,0 +1,56 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.TraderLibrary;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Handlers of the NSE cash feed exchange's events that InitializeExchanges wires, written from the events'
+    /// delegates and the handlers of the same kind in FeedServerExchanges.13.
+    /// </summary>
+    public partial class FeedServerExchanges
+    {
+        /// <summary>An index of the exchange is complete: its value goes to the open DOCF views, as a tick's does.</summary>
+        void NCExchange_OnIndicesComplete(object sender, MarketIndex e)
+        {
+            if (e != null && DOCFCollection.Count > 0)
+            {
+                FillMarketSummarizeIndexData(e.Name, e.LTP);
+            }
+        }
+
+        /// <summary>An advanced index of the exchange is complete: handled as NCExchange_OnIndicesComplete.</summary>
+        void NCExchange_OnAdvIndicesComplete(object sender, MarketIndex e)
+        {
+            NCExchange_OnIndicesComplete(sender, e);
+        }
+
+        /// <summary>The feed exchange reported an error: it is logged.</summary>
+        void NCExchange_OnErrorMessage()
+        {
+            TTLogger.Instance.Error("NCExchange error message");
+        }
+
+        /// <summary>The scrip master download finished: its source, count and error numbers are logged.</summary>
+        void NCExchange_OnMasterCompleted(object sender, char source, int count, string errorNos)
+        {
+            TTLogger.Instance.Info("NCExchange scrip master completed: " + source + " " + count + " " + errorNos);
+        }
+
+        /// <summary>Progress of the scrip master download is received but not shown, as NCExchange_OnLMasterProgress.</summary>
+        void NCExchange_OnMasterProgress(object sender, string precentage)
+        {
+        }
+
+        /// <summary>The local master load finished: its error numbers are logged.</summary>
+        void NCExchange_OnLMasterCompleted(object sender, string errorNos)
+        {
+            TTLogger.Instance.Info("NCExchange local master completed: " + errorNos);
+        }
+
+        /// <summary>The server's scrip master version of the exchange is kept on the exchange.</summary>
+        void NCExchange_OnScripMasterVersionUpdate(object sender, Constants.ExCode code, long ver)
+        {
+            NCExchange.Version = ver;
+        }
+    }
+}
