@@ -1,3 +1,4 @@
+using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
 
@@ -51,6 +52,12 @@ namespace Pelralix.TradeTiger
         void NCExchange_OnScripMasterVersionUpdate(object sender, Constants.ExCode code, long ver)
         {
             NCExchange.Version = ver;
+        }
+
+        /// <summary>Market depth of a scrip: handed to the open depth windows through DepthPrmAndOldScrip.</summary>
+        void NCExchange_OnMarketDepthReceived(object sender, MarketDepthVO e)
+        {
+            DepthPrmAndOldScrip(e);
         }
     }
 }
