@@ -1769,7 +1769,7 @@ namespace Pelralix.TradeTiger.Global
         public const string High = "High";
         public static string HighPrice = "HighPrice";
         public static string HistoricVolatility = "HistoricVolatility";
-        public static string HistoricalDataFromServer = "HistoricalDataFromServer";
+        public static System.Collections.Generic.Dictionary<string, string> HistoricalDataFromServer = new System.Collections.Generic.Dictionary<string, string>();
         public const string HistoryReport = "HistoryReport";
         public static string HistoryTradeTag = "HistoryTradeTag";
         public static string HitTarget = "HitTarget";
@@ -2096,10 +2096,10 @@ namespace Pelralix.TradeTiger.Global
         public static string LinkByScrip = "LinkByScrip";
         public static string LinkGraph = "LinkGraph";
         public static string ListHistoryFileName = "ListHistoryFileName";
-        public static string ListOfDsZoneDetail = "ListOfDsZoneDetail";
-        public static string ListOfStrategies = "ListOfStrategies";
-        public static string ListOfXltCalls = "ListOfXltCalls";
-        public static string ListOflogDetail = "ListOflogDetail";
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptDSZoneDetail> ListOfDsZoneDetail = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptDSZoneDetail>();
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptTradeStrategy> ListOfStrategies = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptTradeStrategy>();
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptCall> ListOfXltCalls = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptCall>();
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptLogDetail> ListOflogDetail = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptLogDetail>();
         public static string ListenerEventHandler = "ListenerEventHandler";
         public static string ListingDate = "ListingDate";
         public static string ListingPrice = "ListingPrice";
@@ -2134,7 +2134,7 @@ namespace Pelralix.TradeTiger.Global
         public const string Low = "Low";
         public static string LowPrice = "LowPrice";
         public const string LowerBand = "LowerBand";
-        public static string LstAdvanceOptionChainResponse = "LstAdvanceOptionChainResponse";
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.AdvanceOptionResponse> LstAdvanceOptionChainResponse = new System.Collections.Generic.List<Pelralix.TradeTiger.AdvanceOptionResponse>();
         public const string Ltp = "Ltp";
         public const string Indicator = "Indicator";
         public static string M = "M";
@@ -4355,7 +4355,7 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>The add-scrip currency refresh message of the first exchange, which the other version reads as jq (jq here is the private exchange list); valued by that name, as kq and lq are.</summary>
         public static string jqMessage = "jq";
         public static string lstIgniteMasterPlan = "lstIgniteMasterPlan";
-        public static string lstReportsData = "lstReportsData";
+        public static System.Collections.Generic.List<string> lstReportsData = new System.Collections.Generic.List<string>();
         public static string m = "m";
         public static string m_AdminReportCsvFilter = "m_AdminReportCsvFilter";
         public static string macSpecialSegment = "macSpecialSegment";

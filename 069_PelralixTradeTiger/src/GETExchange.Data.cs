@@ -49,6 +49,10 @@ namespace Pelralix.TradeTiger
         private readonly List<THZoneDetails> lstTHZoneDetails = new List<THZoneDetails>();
         private readonly List<THCallDetails> lstTHCallDetails = new List<THCallDetails>();
         private readonly List<THCallDetails> _lstTHCallDetails = new List<THCallDetails>();
+        /// <summary>
+        /// The instant-call rows each TradeHunter instant-call or performance row is handed (THCallDetails.ListInstantCallObject).
+        /// </summary>
+        private readonly List<THCallDetails> mListInstantCallDetails = new List<THCallDetails>();
         private readonly List<RiskData> lstRiskData = new List<RiskData>();
         private readonly List<string> lstSegmentFlags = new List<string>();
         private readonly List<string> lstRequiredScripsAre = new List<string>();

@@ -252,6 +252,17 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
+    /// The format codes that open the first dollar section of a Sheru signal alert (TradeRequestTranCode.SHERU_SignalAlert):
+    /// the scan signals, and the signal monitoring data with its two result sets. Valued by their own names, as the
+    /// program's constants are where no layout gives the text.
+    /// </summary>
+    public static class DataFormatCode
+    {
+        public const string ScanSignals = "ScanSignals";
+        public const string SignalMonitorDataInformation = "SignalMonitorDataInformation";
+    }
+
+    /// <summary>
     /// One scan alert record of the Sheru trader, its fields (split on the data delimiter) in SherutraderRed's
     /// declared order.
     /// </summary>
@@ -385,11 +396,12 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// A zone record that holds no data delimiter: its one field in THZoneDetails' declared order.
+        /// A zone record that holds no data delimiter: its one field in THZoneDetails' declared order (the level lists,
+        /// which the delimited records fill, passed over).
         /// </summary>
         public static THZoneDetails AssignValueToTHZoneDetail(string record)
         {
-            return RecordFields.Fill(new THZoneDetails(), RecordFields.Split(record));
+            return RecordFields.Fill(new THZoneDetails(), RecordFields.Split(record), "ListIHLevels", "ListISLevels");
         }
     }
 

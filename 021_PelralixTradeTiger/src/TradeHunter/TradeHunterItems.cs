@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     /// One TradeHunter call as the call watch, its popup, the orders and the chart read it.
     /// </summary>
     [Serializable]
-    public class THCallDetails
+    public partial class THCallDetails
     {
         public long CallNo { get; set; }
         public long CallID { get; set; }
@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     /// One TradeHunter level (zone) record of the level watch, as the chart draws it.
     /// </summary>
     [Serializable]
-    public class THZoneDetails
+    public partial class THZoneDetails
     {
         public long ID { get; set; }
         public int ScripCode { get; set; }
