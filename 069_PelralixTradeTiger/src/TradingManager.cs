@@ -4,7 +4,6 @@ using System.Linq;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.TradeHunter;
 using Pelralix.TradeTiger.TradeServerData;
 using Pelralix.TradeTiger.XltOption;
@@ -396,19 +395,19 @@ namespace Pelralix.TradeTiger
     public class MainViewModel
     {
         /// <summary>
-        /// Makes the log-in window (as MainWindow.OpenLoginWindow does).
+        /// Makes the log-in window (MainWindow.OpenLoginWindow, on the window's thread).
         /// </summary>
         public void OpenLogin()
         {
-            MainWindow.Reference.LoginWindow = new LoginNew();
+            MainWindow.Reference.OpenLoginOnServerRequest();
         }
 
         /// <summary>
-        /// Logs the signed-in session off without closing the application.
+        /// Logs the signed-in session off without closing the application (MainWindow's log-off, on the window's thread).
         /// </summary>
         public bool CLogout()
         {
-            MainWindow.Reference.StaySignedInLogOff();
+            MainWindow.Reference.LogOffOnServerRequest();
             return true;
         }
     }
