@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Global;
 /// Holds one string per named header field in a dictionary keyed by the field name; every property
 /// reads and writes its own fixed key.
 /// </summary>
-public class DynaPreRequestHeader
+public partial class DynaPreRequestHeader
 {
 	private Dictionary<string, string> fields;
 

@@ -1,6 +1,7 @@
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
+using Pelralix.PridaNia.Global.DFT;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Tools;
 using System;
@@ -99,77 +100,7 @@ namespace Pelralix.TradeTiger
                     gm++;
                 }
 
-                pa.Items.Add(bullBearMenu);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogException(ex);
-            }
-        }
-
-        public void LoadBullBearScripList(string caption, string toolWndKey, string extn)
-        {
-            try
-            {
-                MarketWatchControl marketWatchControl = OpenMarketWatch(caption, toolWndKey, true);
-                dockSiteMain.ToolWindows[Constants.LastFocusedMarketWatch].Title = marketWatchControl.Caption;
-                // The caption must be an exact BullBearNames member name, or Enum.Parse throws and
-                // the error is logged after the window has already opened.
-                switch ((Constants.BullBearNames)Enum.Parse(typeof(Constants.BullBearNames), caption))
-                {
-                    case Constants.BullBearNames.ScripMasteD_Bear_CE_OTM_5_10:
-                        marketWatchControl.LoadScripList(Constants.BearCEOTM5To10List, caption);
-                        break;
-                    case Constants.BullBearNames.ScripMasteD_Bear_CE_ITM_15_20:
-                        marketWatchControl.LoadScripList(Constants.BearCEITM15To20List, caption);
-                        break;
-                    case Constants.BullBearNames.ScripMasteD_Bull_PE_OTM_10_15:
-                        marketWatchControl.LoadScripList(Constants.BullPEOTM10To15List, caption);
-                        break;
-                    case Constants.BullBearNames.ScripMasteD_Bull_PE_ITM_20:
-                        marketWatchControl.LoadScripList(Constants.BullPEITM20List, caption);
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogError(ex.ToString());
-            }
-        }
-
-        public void FetchUserDefinedScripListForRS()
-        {
-            try
-            {
-                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.ScripListPath);
-                if (Directory.Exists(FoldersPath.Reference.ScripListPath))
-                {
-                    FileInfo[] respnonsefiles = directoryInfo.GetFiles("*.dat");
-                    Constants.ClearUserDefinedScripListForRS();
-                    foreach (FileInfo file in respnonsefiles)
-                    {
-                        var itemName = Path.GetFileNameWithoutExtension(file.Name);
-                        using (Stream stream = new FileStream(FoldersPath.Reference.ScripListPath + itemName + ".dat", FileMode.Open, FileAccess.Read))
-                        {
-                            BinaryFormatter listMarketWatchItem = new BinaryFormatter();
-                            // Zero-length files are skipped rather than deserialized.
-                            if (stream.Length != 0)
-                            {
-                                List<MarketWatchItem> List = (List<MarketWatchItem>)listMarketWatchItem.Deserialize(stream);
-                                if (List.Count > 0)
-                                {
-                                    // A list is registered for relative strength only if at least
-                                    // one item matches IsRelativeStrengthScrip. The registry is
-                                    // cleared first, so lists that no longer qualify drop out.
-                                    if (List.Any(IsRelativeStrengthScrip))
-                                    {
-                                        Constants.AddUserDefinedScripListForRS(itemName, List);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
+                sbtnLoadScrip.Items.Add(bullBearMenu);
             }
             catch (Exception ex)
             {
@@ -199,9 +130,9 @@ namespace Pelralix.TradeTiger
         {
             // The three menus are emptied before rebuilding so that repeated calls do not add
             // duplicate entries.
-            pa.Items.Clear();
-            pd.Items.Clear();
-            pc.Items.Clear();
+            sbtnLoadScrip.Items.Clear();
+            mniRemoveAllScrip.Items.Clear();
+            mniRemoveScrip.Items.Clear();
             // The limit is taken from the user's options when present and non-empty, and falls
             // back to 505 otherwise. A non-numeric value makes Convert.ToInt32 throw, and nothing
             // in this method catches that.
@@ -298,7 +229,7 @@ namespace Pelralix.TradeTiger
                 }
             }
 
-            pa.Items.Add(RbnmnuitmMainLocal);
+            sbtnLoadScrip.Items.Add(RbnmnuitmMainLocal);
         }
 
         private List<string> SplitScripListFile(string fileName, string Dir)
@@ -386,7 +317,7 @@ namespace Pelralix.TradeTiger
             RbnmnuitmMain.ImageSource = (ImageSource)FindResource(GetImageResourceKey("ServerScripListImage"));
             RbnmnuitmMain.Items.Clear();
             GetLoadScripList(RbnmnuitmMain);
-            pa.Items.Add(RbnmnuitmMain);
+            sbtnLoadScrip.Items.Add(RbnmnuitmMain);
         }
 
         public void GetLoadScripList(RibbonMenuItem rb)
@@ -421,7 +352,7 @@ namespace Pelralix.TradeTiger
                 var data = DFTHelper.ToJson(reqMessage);
                 // The response arrives through OnLoadScripListResponse, which is outside this
                 // method's try block.
-                WebServiceRequest.Instance.SendRequest(new WebServiceRequest.CallBackDelegate(OnLoadScripListResponse), req, HttpMethod.Post, "application/json", data, null);
+                WebServiceRequest.Instance.SendAsync(new WebServiceRequest.CallBackDelegate(OnLoadScripListResponse), req, HttpMethod.Post, "application/json", data, null);
             }
             catch (Exception ex)
             {
@@ -440,48 +371,6 @@ namespace Pelralix.TradeTiger
             catch (Exception e)
             {
                 Logger.Logger.Instance.LogException(e);
-            }
-        }
-
-        private void AddServerScripListMenuItem(string status, RibbonMenuItem rb)
-        {
-            try
-            {
-                RibbonMenuItem MnuItem = new RibbonMenuItem();
-                MnuItem.Name = "RbnmnuitmLoadAll";
-                MnuItem.Header = "Load All";
-                MnuItem.ImageSource = (ImageSource)FindResource(GetImageResourceKey("LoadAllScripListImage"));
-                if (status == "Load")
-                {
-                    // Clearing rb before adding Load All keeps this item first and prevents it
-                    // from being duplicated on repeated responses.
-                    rb.Items.Clear();
-                    rb.Items.Add(MnuItem);
-                    // The separator is added only when hg holds more than one element.
-                    if (hg != null && hg.Length > 1)
-                    {
-                        RibbonSeparator separator = new RibbonSeparator();
-                        separator.IsEnabled = false;
-                        rb.Items.Add(separator);
-                    }
-                    MnuItem.Click += LoadServerScripListMenuItem_Click;
-                }
-                else if (status == "Remove")
-                {
-                    pd.Items.Clear();
-                    pd.Items.Add(MnuItem);
-                    if (hg != null && hg.Length > 1)
-                    {
-                        RibbonSeparator separator = new RibbonSeparator();
-                        separator.IsEnabled = false;
-                        pd.Items.Add(separator);
-                    }
-                    MnuItem.Click += RemoveServerScripListMenuItem_Click;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogError("AddServerScripListMenuItem error: " + (hg == null ? "no server scrip list " : "") + ex.ToString());
             }
         }
 
@@ -516,21 +405,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void CreateMnuItemforScripListCMW(string name, string header, RibbonMenuItem rb)
-        {
-            try
-            {
-                if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
-                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => AddScripListMenuItemCMW(name, header, rb)));
-                else
-                    AddScripListMenuItemCMW(name, header, rb);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogException(ex);
-            }
-        }
-
         public void CreateMnuItemforScripList(string name, string header)
         {
             try
@@ -543,63 +417,6 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 Logger.Logger.Instance.LogException(ex);
-            }
-        }
-
-        public void CreateMnuItemforScripListCMW(string name, string header, string oldname, RibbonMenuItem rb)
-        {
-            try
-            {
-                if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
-                {
-                    var e = new ThreadStart(() => AddScripListMenuItemCMW
-                        (name, header, oldname, rb));
-                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, e);
-                }
-                else
-                {
-                    AddScripListMenuItemCMW(name, header, oldname, rb);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogException(ex);
-            }
-        }
-
-        public void CreateMnuItemforScripListCMW(string name, string header, string oldname, MenuItem rb)
-        {
-            try
-            {
-                if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
-                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => AddScripListMenuItemCMW(name, header, oldname, rb)));
-                else
-                    AddScripListMenuItemCMW(name, header, oldname, rb);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogException(ex);
-            }
-        }
-
-        public void CreateMnuItemforScripListCMW(string name, string header)
-        {
-            try
-            {
-                if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
-                {
-                    ThreadStart e = new ThreadStart(() => AddScripListMenuItemCMW
-                        (name, header));
-                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, e);
-                }
-                else
-                {
-                    AddScripListMenuItemCMW(name, header);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogError("CreateMnuItemforScripListCMW error: " + ex.ToString());
             }
         }
 
@@ -647,7 +464,7 @@ namespace Pelralix.TradeTiger
                     var cnt = 0;
                     // Duplicate checks for Remove entries always look in pc, whatever menu was
                     // passed in.
-                    foreach (object current in pc.Items)
+                    foreach (object current in mniRemoveScrip.Items)
                     {
                         if (current is Separator)
                             continue;
@@ -663,18 +480,18 @@ namespace Pelralix.TradeTiger
 
                     if (cnt == 0)
                     {
-                        pc.Items.Add(MnuItem);
+                        mniRemoveScrip.Items.Add(MnuItem);
                     }
 
-                    mh.Label = "Scrip List";
+                    sbtnRemoveScrip.Label = "Scrip List";
                     // pc is enabled only when it holds items.
-                    if (pc.Items.Count > 0)
+                    if (mniRemoveScrip.Items.Count > 0)
                     {
-                        pc.IsEnabled = true;
+                        mniRemoveScrip.IsEnabled = true;
                     }
                     else
                     {
-                        pc.IsEnabled = false;
+                        mniRemoveScrip.IsEnabled = false;
                     }
                 }
 
@@ -703,15 +520,15 @@ namespace Pelralix.TradeTiger
                 else if (name == "Remove")
                 {
                     MnuItem.Click += RemoveScripListMenuItem_Click;
-                    pc.Items.Add(MnuItem);
-                    mh.Label = "Scrip List";
-                    if (pc.Items.Count > 0)
+                    mniRemoveScrip.Items.Add(MnuItem);
+                    sbtnRemoveScrip.Label = "Scrip List";
+                    if (mniRemoveScrip.Items.Count > 0)
                     {
-                        pc.IsEnabled = true;
+                        mniRemoveScrip.IsEnabled = true;
                     }
                     else
                     {
-                        pc.IsEnabled = false;
+                        mniRemoveScrip.IsEnabled = false;
                     }
                 }
 

@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger
                 // The close button runs the same closing routine as the application's Closing
                 // event. It passes null sender and args, so that routine must not dereference
                 // either.
-                Current_Closing(null, null);
+                Window_Closing(null, null);
             }
             catch (Exception ex)
             {
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger
             {
                 // While gd is Visible (set by Restore, collapsed by Maximize), a left press on the
                 // title bar goes to RestoreWindow. Otherwise the press starts a window drag.
-                if (gd.Visibility == Visibility.Visible)
+                if (btnMaximize.Visibility == Visibility.Visible)
                 {
                     WindowExtensions.RestoreWindow(this);
                 }
@@ -540,8 +540,8 @@ namespace Pelralix.TradeTiger
                 // gb and gd are swapped in opposite directions by Maximize and Restore. The
                 // visibility of gd is what the title-bar handler reads to decide between restoring
                 // and dragging.
-                gb.Visibility = System.Windows.Visibility.Visible;
-                gd.Visibility = System.Windows.Visibility.Collapsed;
+                btnRestore.Visibility = System.Windows.Visibility.Visible;
+                btnMaximize.Visibility = System.Windows.Visibility.Collapsed;
 
                 // The work-area sizing is applied only from the Normal state. The window is sized
                 // to SystemParameters.WorkArea rather than set to WindowState.Maximized, so it
@@ -580,8 +580,8 @@ namespace Pelralix.TradeTiger
             {
                 // gd becomes Visible here. A title-bar press then calls RestoreWindow instead of
                 // starting a drag.
-                gb.Visibility = System.Windows.Visibility.Collapsed;
-                gd.Visibility = System.Windows.Visibility.Visible;
+                btnRestore.Visibility = System.Windows.Visibility.Collapsed;
+                btnMaximize.Visibility = System.Windows.Visibility.Visible;
 
                 // The restored window is 70% of the work area in each direction (half plus a
                 // fifth). For a 1920 by 1040 work area that gives 1344 by 728.
