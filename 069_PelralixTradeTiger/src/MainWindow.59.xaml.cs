@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger
                 // With no user logged in, only Ctrl+L and Ctrl+X do anything. Every other key
                 // returns here without setting Handled, so it reaches the focused control
                 // normally.
-                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser == null)
+                if (Global.UserSettings.Reference == null)
                 {
                     // The modifier test is an exact match, so Ctrl+Shift+L or Ctrl+Alt+X does
                     // nothing before login.
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
                 // e.SystemKey in that case; this one keeps ActionName.None.
                 if (e.SystemKey == Key.System || e.SystemKey == Key.None)
                 {
-                    actionSelected = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers,
+                    actionSelected = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers,
                           e.Key, Global.Constants.TTModules.ActionHotKeySetting);
                 }
 
@@ -207,12 +207,12 @@ namespace Pelralix.TradeTiger
                                     // and not the general hotkey table.
                                     if (e.SystemKey == Key.System || e.SystemKey == Key.None)
                                     {
-                                        chartAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers,
+                                        chartAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers,
                                          e.Key, Global.Constants.TTModules.ActionChartHotkeys);
                                     }
                                     else
                                     {
-                                        chartAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, e.SystemKey, Global.Constants.TTModules.ActionChartHotkeys);
+                                        chartAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.SystemKey, Global.Constants.TTModules.ActionChartHotkeys);
                                     }
 
                                     // This repeats the test that opened the block, so it holds
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
                                         // is kept only if it is a candle-zoom action.
                                         if (e.Key == Key.OemPlus)
                                         {
-                                            chartAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, Key.Add, Global.Constants.TTModules.ActionChartHotkeys);
+                                            chartAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, Key.Add, Global.Constants.TTModules.ActionChartHotkeys);
                                             // For example, if Add is bound to
                                             // ChartZoomBullishCandle, OemPlus triggers it too. If
                                             // Add is bound to anything else, OemPlus does nothing
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
                                             // Main-keyboard '-' (OemMinus) is looked up as numpad
                                             // Subtract, with the same rule that only candle-zoom
                                             // actions are kept.
-                                            chartAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, Key.Subtract, Global.Constants.TTModules.ActionChartHotkeys);
+                                            chartAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, Key.Subtract, Global.Constants.TTModules.ActionChartHotkeys);
                                             if (chartAction != Constants.ActionName.ChartZoomBullishCandle && chartAction != Constants.ActionName.ChartZoomBearishCandle)
                                             {
                                                 chartAction = Constants.ActionName.None;
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         else if (e.Key == Key.NumPad5 || e.Key == Key.Clear)
                                         {
-                                            chartAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, Key.D5, Global.Constants.TTModules.ActionChartHotkeys);
+                                            chartAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, Key.D5, Global.Constants.TTModules.ActionChartHotkeys);
                                             if (chartAction != Constants.ActionName.Neutral)
                                             {
                                                 chartAction = Constants.ActionName.None;
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger
 
                 // Over the browser panel, the +/- keys are left alone so they never become order
                 // shortcuts.
-                if (graphWindowName == Strings.WndBrowser || toolWindowName == Strings.WndBrowser)
+                if (graphWindowName == Constants.WebBrowser || toolWindowName == Constants.WebBrowser)
                 {
                     if (e.Key == Key.Add || e.Key == Key.Subtract || e.Key == Key.OemPlus || e.Key == Key.OemMinus)
                         return;
@@ -285,20 +285,20 @@ namespace Pelralix.TradeTiger
 
                 // Watch-list style panels check the market-watch hotkey table first. Option chain
                 // and global market watch match only by graphWindowName.
-                if (graphWindowName == Strings.WndMarketWatch || toolWindowName == Strings.WndMarketWatch ||
+                if (graphWindowName == Constants.NAME_OF_WIN_MARKET_WATCH || toolWindowName == Constants.NAME_OF_WIN_MARKET_WATCH ||
                     graphWindowName == Strings.WndPortfolio || toolWindowName == Strings.WndPortfolio ||
                     graphWindowName == Strings.WndFnO || toolWindowName == Strings.WndFnO ||
-                    graphWindowName == Strings.WndOptionChain || graphWindowName == Strings.WndGlobalMarketWatch)
+                    graphWindowName == Constants.NAME_OF_WIN_OPTION_CHAIN || graphWindowName == Strings.WndGlobalMarketWatch)
                 {
                     // Alt-style combinations are looked up by SystemKey, and all others by Key.
                     // The same rule is used for the general table below.
                     if (e.SystemKey == Key.System || e.SystemKey == Key.None)
                     {
-                        hotKeyAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, e.Key, Global.Constants.TTModules.ActionMarketWatchHotkeys);
+                        hotKeyAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.Key, Global.Constants.TTModules.ActionMarketWatchHotkeys);
                     }
                     else
                     {
-                        hotKeyAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, e.SystemKey, Global.Constants.TTModules.ActionMarketWatchHotkeys);
+                        hotKeyAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.SystemKey, Global.Constants.TTModules.ActionMarketWatchHotkeys);
                     }
                     // Insert with no modifiers always means AddScrip in these panels, whatever the
                     // hotkey table says.
@@ -316,11 +316,11 @@ namespace Pelralix.TradeTiger
                 {
                     if (e.SystemKey == Key.System || e.SystemKey == Key.None)
                     {
-                        hotKeyAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, e.Key, Global.Constants.TTModules.ActionHotKeySetting);
+                        hotKeyAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.Key, Global.Constants.TTModules.ActionHotKeySetting);
                     }
                     else
                     {
-                        hotKeyAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, e.SystemKey, Global.Constants.TTModules.ActionHotKeySetting);
+                        hotKeyAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.SystemKey, Global.Constants.TTModules.ActionHotKeySetting);
                     }
                     // Ctrl+O always maps to Open when no panel action was found, even if the
                     // general table binds it to something else or to nothing.
@@ -358,9 +358,9 @@ namespace Pelralix.TradeTiger
                 // watch and F&O panels. This lookup always uses e.Key, even for Alt-style keys.
                 if (hotKeyAction == Constants.ActionName.None)
                 {
-                    if (graphWindowName == Strings.WndMarketWatch || graphWindowName == Strings.WndFnO)
+                    if (graphWindowName == Constants.NAME_OF_WIN_MARKET_WATCH || graphWindowName == Strings.WndFnO)
                     {
-                        hotKeyAction = IniFileProcessor.KeyStrokIniFile.GetAction(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser, e.KeyboardDevice.Modifiers, e.Key, Global.Constants.TTModules.ActionMarketWatchHotkeys);
+                        hotKeyAction = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.Key, Global.Constants.TTModules.ActionMarketWatchHotkeys);
                     }
                 }
 
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
                 // early keep it handled, and only the None case and the default path below clear
                 // it. When orders cannot be sent, Handled stays false, and the cases that stop on
                 // CanOrderBeSent leave the key to normal routing.
-                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                if (!Constants.IsTerminalLocked)
                 {
                     e.Handled = true;
                 }
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger
                     // Close, order entry, ShowNotifications, Search and others) work even when
                     // orders cannot be sent.
                     case Constants.ActionName.OrderBook:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         OrderBook_Click(null, null);
                         // Focus moves to the order book only if OrderBook_Click made the panel
@@ -394,11 +394,11 @@ namespace Pelralix.TradeTiger
                     // PushOntoStack. This does not depend on IsAdvanceOrderAllowed, while cases
                     // like OptionChain and OptionCalculator also require that flag.
                     case Constants.ActionName.OpenMarketDepthWindow:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                        if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                            if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
                                 OpenAdvanceOrderWindow(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
@@ -422,13 +422,13 @@ namespace Pelralix.TradeTiger
                         TileVerticalDock_Click(null, null);
                         return;
                     case Constants.ActionName.Quote:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This follows the same advance-order redirect and visible-scrip rule as
                         // the depth window case.
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                        if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                            if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
                                 OpenAdvanceOrderWindow(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
@@ -443,13 +443,13 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.ScripInfo:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This follows the same advance-order redirect and visible-scrip rule as
                         // the depth window case.
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                        if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                            if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
                                 OpenAdvanceOrderWindow(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
@@ -464,13 +464,13 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.SnapQuote:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This follows the same advance-order redirect and visible-scrip rule as
                         // the depth window case.
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                        if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                            if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
                                 OpenAdvanceOrderWindow(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
@@ -485,22 +485,22 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Ticker:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         TickerView_Click(null, null);
                         return;
                     case Constants.ActionName.NewOrderStatus:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         this.OrderReport_Click(null, null);
                         return;
                     case Constants.ActionName.NetPosition:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         NetPosition_Click(null, null);
                         return;
                     case Constants.ActionName.TradeReport:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         TradeReport_Click(null, null);
                         return;
@@ -508,9 +508,9 @@ namespace Pelralix.TradeTiger
                     // is set. The advance order window opens directly and nothing is pushed onto
                     // the stack.
                     case Constants.ActionName.NewExitAdvanceOrderDepth:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() != Constants.User.PARENT_USER ||
+                        if (Constants.MyUser != Constants.User.PARENT_USER ||
                             !Pelralix.TradeTiger.Global.Constants.IsInternational2MarketServiceEnabled)
                             return;
                         OpenAdvanceOrderWindow(null, null);
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.SearchClient:
                         try
                         {
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                            if (Constants.IsTerminalLocked)
                                 return;
                             // SelectAll lets the next characters typed replace the previous search
                             // text.
@@ -540,15 +540,15 @@ namespace Pelralix.TradeTiger
                         }
                         return;
                     case Constants.ActionName.OptionChain:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // The redirect to the advance order window here also requires
                         // IsAdvanceOrderAllowed, unlike the depth and quote cases.
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                 {
                                     OpenAdvanceOrderWindow(null, null);
                                     this.PushOntoStack(hotKeyAction, e);
@@ -564,15 +564,15 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.News:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // When the advance-order conditions hold for a parent user, this key does
                         // nothing and returns silently. Nothing is opened and no message is shown.
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                     return;
                             }
                         }
@@ -584,22 +584,22 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Research:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This returns silently for a parent user with advance orders allowed and
                         // enabled, the same as News.
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                     return;
                             }
                         }
                         if (IsMarketWatchScripVisible())
                         {
                             // CanOrderBeSent is tested a second time, just before Research opens.
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                            if (Constants.IsTerminalLocked)
                                 return;
                             Research_Click(null, null);
                             return;
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.CorporateAction:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // There is no advance-order rule here, only the visible-scrip check.
                         if (IsMarketWatchScripVisible())
@@ -618,15 +618,15 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.TimeAndSales:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This returns silently for parent users with advance orders allowed and
                         // enabled.
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                     return;
                             }
                         }
@@ -638,13 +638,13 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.SpreadOrder:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // Parent users with advance orders enabled get the advance order window.
                         // The spread order does not require a visible scrip.
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                        if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                            if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
                                 OpenAdvanceOrderWindow(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
@@ -656,13 +656,13 @@ namespace Pelralix.TradeTiger
                     // Despite its name, this action opens the same order report as NewOrderStatus,
                     // but only when a scrip is visible.
                     case Constants.ActionName.ScripOrderStatus:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                     return;
                             }
                         }
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.HistoricalData:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (IsMarketWatchScripVisible())
                         {
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.PriceAlert:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (IsMarketWatchScripVisible())
                         {
@@ -696,27 +696,27 @@ namespace Pelralix.TradeTiger
                     // Basket and snap orders exist only inside the advance order window. If any of
                     // the three conditions fails, the key does nothing.
                     case Constants.ActionName.BasketOrder:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed ||
-                            !Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled ||
-                            Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() != Constants.User.PARENT_USER)
+                            !Global.UserSettings.Reference.IsAdvanceOrderEnabled ||
+                            Constants.MyUser != Constants.User.PARENT_USER)
                             return;
                         OpenAdvanceOrderWindow(null, null);
                         this.PushOntoStack(hotKeyAction, e);
                         return;
                     case Constants.ActionName.SnapOrder:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed ||
-                            !Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled ||
-                            Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() != Constants.User.PARENT_USER)
+                            !Global.UserSettings.Reference.IsAdvanceOrderEnabled ||
+                            Constants.MyUser != Constants.User.PARENT_USER)
                             return;
                         OpenAdvanceOrderWindow(null, null);
                         this.PushOntoStack(hotKeyAction, e);
                         return;
                     case Constants.ActionName.AdvancedMarketSummary:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         OpenMarketSummary(null, null);
                         return;
@@ -726,20 +726,20 @@ namespace Pelralix.TradeTiger
                         e.Handled = false;
                         return;
                     case Constants.ActionName.TradeBook:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         TradeBook_Click(null, null);
                         return;
                     case Constants.ActionName.OptionCalculator:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This follows the same advance-order redirect as OptionChain, including
                         // the IsAdvanceOrderAllowed condition.
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                 {
                                     OpenAdvanceOrderWindow(null, null);
                                     this.PushOntoStack(hotKeyAction, e);
@@ -755,15 +755,15 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Fundamentals:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This returns silently for parent users with advance orders allowed and
                         // enabled.
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                     return;
                             }
                         }
@@ -775,21 +775,21 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.PeerComparison:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // This returns silently for parent users with advance orders allowed and
                         // enabled. CanOrderBeSent is checked again before the window opens.
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
-                            if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
+                            if (Global.UserSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() == Constants.User.PARENT_USER)
+                                if (Constants.MyUser == Constants.User.PARENT_USER)
                                     return;
                             }
                         }
                         if (IsMarketWatchScripVisible())
                         {
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                            if (Constants.IsTerminalLocked)
                                 return;
                             PeerComparison_Click(null, null);
                             return;
@@ -797,7 +797,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Holdings:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         Holdings_Click(null, null);
                         return;
@@ -807,43 +807,43 @@ namespace Pelralix.TradeTiger
                         ExitApplication();
                         return;
                     case Constants.ActionName.ColorPreferences:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // Preferences_Click receives a non-null RoutedEventArgs, unlike the other
                         // handlers that are called here with null arguments.
                         Preferences_Click(null, new RoutedEventArgs(null, null));
                         return;
                     case Constants.ActionName.FontSetting:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         FontSettingTab_Click(null, null);
                         return;
                     case Constants.ActionName.ToolTipSetting:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         ToolTipSettingTab_Click(null, null);
                         return;
                     case Constants.ActionName.GlobalChartSetting:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         GlobalChartSetting_Click(null, null);
                         return;
                     case Constants.ActionName.Properties:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         PropertyTab_Click(null, null);
                         return;
                     case Constants.ActionName.AddScrip:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // Predefined market watches cannot have scrips added.
-                        if (string.Equals(graphWindowName, Strings.WndPredefinedMarketWatch) || string.Equals(toolWindowName, Strings.WndPredefinedMarketWatch))
+                        if (string.Equals(graphWindowName, Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH) || string.Equals(toolWindowName, Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH))
                             return;
                         // The Add Scrip tab opens once and is reused. SetAddScripTarget tells it
                         // which list receives the scrip. Global market watch and option chain
                         // match only by graphWindowName.
-                        if (graphWindowName == Strings.WndMarketWatch || graphWindowName == Strings.WndGlobalMarketWatch ||
-                            toolWindowName == Strings.WndMarketWatch || graphWindowName == Strings.WndFnO || toolWindowName == Strings.WndFnO)
+                        if (graphWindowName == Constants.NAME_OF_WIN_MARKET_WATCH || graphWindowName == Strings.WndGlobalMarketWatch ||
+                            toolWindowName == Constants.NAME_OF_WIN_MARKET_WATCH || graphWindowName == Strings.WndFnO || toolWindowName == Strings.WndFnO)
                         {
                             // Nothing happens if the client has no market watch to add to.
                             if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).TotalMarketWatch <= 0)
@@ -852,9 +852,9 @@ namespace Pelralix.TradeTiger
                             {
                                 OpenTab(Strings.WndAddScrip, null, false);
                             }
-                            if (graphWindowName == Strings.WndMarketWatch || toolWindowName == Strings.WndMarketWatch)
+                            if (graphWindowName == Constants.NAME_OF_WIN_MARKET_WATCH || toolWindowName == Constants.NAME_OF_WIN_MARKET_WATCH)
                             {
-                                TradeTigerClient.Reference.SetAddScripTarget(Strings.WndMarketWatch);
+                                TradeTigerClient.Reference.SetAddScripTarget(Constants.NAME_OF_WIN_MARKET_WATCH);
                                 return;
                             }
                             if (graphWindowName == Strings.WndGlobalMarketWatch)
@@ -880,9 +880,9 @@ namespace Pelralix.TradeTiger
                         // Beyond these panels, only Strategy Watch accepts AddScrip. Scanner and
                         // every other panel return.
                         if (string.Equals(graphWindowName, Strings.WndScanner) || string.Equals(toolWindowName, Strings.WndScanner) ||
-                            (!string.Equals(graphWindowName, Strings.WndStrategyWatch) && !string.Equals(toolWindowName, Strings.WndStrategyWatch)))
+                            (!string.Equals(graphWindowName, Constants.NAME_OF_WIN_STRATEGY_WATCH) && !string.Equals(toolWindowName, Constants.NAME_OF_WIN_STRATEGY_WATCH)))
                             return;
-                        TradeTigerClient.Reference.SetAddScripTarget(Strings.WndStrategyWatch);
+                        TradeTigerClient.Reference.SetAddScripTarget(Constants.NAME_OF_WIN_STRATEGY_WATCH);
                         return;
                     // IsNewOrderControl picks between the two order-entry implementations. Each
                     // branch gets its own enum family for the same order.
@@ -890,18 +890,18 @@ namespace Pelralix.TradeTiger
                         // Plain buy and sell orders have no CanOrderBeSent check in this switch.
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.NEW_BUY, Global.AdvOrderType.NONE, Global.ProductType.NORMAL, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.NEW_BUY, Global.AdvOrderType.NONE, Global.ProductType.NORMAL, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.BUY, Constants.IgOrderType.NEW_BUY, Constants.NewOrderStatus.Product_NormalOrder);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.BUY, Constants.IgOrderType.NEW_BUY, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
                     case Constants.ActionName.NewBuyOrderAfterMarket:
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_AFTER_MARKET, Global.AdvOrderType.NONE, Global.ProductType.AFTER_MARKET, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_AFTER_MARKET, Global.AdvOrderType.NONE, Global.ProductType.AFTER_MARKET, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.BUY, Constants.IgOrderType.BUY_AFTER_MARKET, Constants.NewOrderStatus.Product_NormalOrder);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.BUY, Constants.IgOrderType.BUY_AFTER_MARKET, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
                     case Constants.ActionName.NewSellOrder:
                         // IsOrdTypeRb is reset before every sell-side and advance order entry
@@ -909,10 +909,10 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.Global.Constants.IsOrdTypeRb = false;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.NEW_SELL, Global.AdvOrderType.NONE, Global.ProductType.NORMAL, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.NEW_SELL, Global.AdvOrderType.NONE, Global.ProductType.NORMAL, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.SELL, Constants.IgOrderType.NEW_SELL, Constants.NewOrderStatus.Product_NormalOrder);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.SELL, Constants.IgOrderType.NEW_SELL, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
                     case Constants.ActionName.NewSellOrderAfterMarket:
                         Pelralix.TradeTiger.Global.Constants.IsOrdTypeRb = false;
@@ -924,42 +924,42 @@ namespace Pelralix.TradeTiger
                                     return;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_AFTER_MARKET, Global.AdvOrderType.NONE, Global.ProductType.AFTER_MARKET, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_AFTER_MARKET, Global.AdvOrderType.NONE, Global.ProductType.AFTER_MARKET, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.SELL, Constants.IgOrderType.SELL_AFTER_MARKET, Constants.NewOrderStatus.Product_NormalOrder);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.SELL, Constants.IgOrderType.SELL_AFTER_MARKET, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
                     // GTD orders exist only in the new order control. With the older control, the
                     // key does nothing.
                     case Constants.ActionName.NewBuyAdvanceOrder_GTD_Limit:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
-                        CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_GTD_LIMIT, Global.AdvOrderType.LIMIT, Global.ProductType.GTD, false);
+                        OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_GTD_LIMIT, Global.AdvOrderType.LIMIT, Global.ProductType.GTD, false);
                         return;
                     case Constants.ActionName.NewSellAdvanceOrder_GTD_Limit:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
-                        CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_GTD_LIMIT, Global.AdvOrderType.LIMIT, Global.ProductType.GTD, false);
+                        OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_GTD_LIMIT, Global.AdvOrderType.LIMIT, Global.ProductType.GTD, false);
                         return;
                     case Constants.ActionName.NewBuyAdvanceOrder_GTD:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
                         // GTD without "Limit" is passed AdvOrderType.STOP_LOSS, while the _Limit
                         // variants are passed LIMIT.
-                        CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_GTD, Global.AdvOrderType.STOP_LOSS, Global.ProductType.GTD, false);
+                        OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_GTD, Global.AdvOrderType.STOP_LOSS, Global.ProductType.GTD, false);
                         return;
                     case Constants.ActionName.NewSellAdvanceOrder_GTD:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
-                        CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_GTD, Global.AdvOrderType.STOP_LOSS, Global.ProductType.GTD, false);
+                        OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_GTD, Global.AdvOrderType.STOP_LOSS, Global.ProductType.GTD, false);
                         return;
                     // In this exit order, the third argument is true, unlike the other order
                     // entries. The older control uses SQUARE_OFF instead of SELL.
@@ -967,88 +967,88 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.Global.Constants.IsOrdTypeRb = false;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, true, Global.BuySellType.SELL, Constants.IgOrderType.NEW_SELL, Global.AdvOrderType.NONE, Global.ProductType.NORMAL, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, true, Global.BuySellType.SELL, Constants.IgOrderType.NEW_SELL, Global.AdvOrderType.NONE, Global.ProductType.NORMAL, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, true, Constants.OrderTradeType.SQUARE_OFF, Constants.IgOrderType.NEW_SELL, Constants.NewOrderStatus.Product_NormalOrder);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, true, Constants.OrderTradeType.SQUARE_OFF, Constants.IgOrderType.NEW_SELL, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
                     // Two-leg advance orders are allowed only for TRADER user types. The final
                     // argument, true, is set only for these two-leg orders.
                     case Constants.ActionName.NewBuyAdvanceOrder_2L:
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetUserType() != Constants.UserType.TRADER)
+                        if (UserInfo.UserType != Constants.UserType.TRADER)
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_VAIBHAV_2L, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, true);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_VAIBHAV_2L, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, true);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_BUY, Constants.IgOrderType.BUY_VAIBHAV_2L, Constants.NewOrderStatus.Product_Vaibhav_TwoLeg);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_BUY, Constants.IgOrderType.BUY_VAIBHAV_2L, Constants.NewOrderStatus.Product_Vaibhav_TwoLeg);
                         return;
                     case Constants.ActionName.NewSellAdvanceOrder_2L:
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetUserType() != Constants.UserType.TRADER)
+                        if (UserInfo.UserType != Constants.UserType.TRADER)
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_VAIBHAV_2L, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, true);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_VAIBHAV_2L, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, true);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_SELL, Constants.IgOrderType.SELL_VAIBHAV_2L, Constants.NewOrderStatus.Product_Vaibhav_TwoLeg);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_SELL, Constants.IgOrderType.SELL_VAIBHAV_2L, Constants.NewOrderStatus.Product_Vaibhav_TwoLeg);
                         return;
                     case Constants.ActionName.NewBuyAdvanceOrder_STP:
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_VAIBHAV_STP, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_VAIBHAV_STP, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_BUY, Constants.IgOrderType.BUY_VAIBHAV_STP, Constants.NewOrderStatus.Product_Vaibhav);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_BUY, Constants.IgOrderType.BUY_VAIBHAV_STP, Constants.NewOrderStatus.Product_Vaibhav);
                         return;
                     case Constants.ActionName.NewSellAdvanceOrder_STP:
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_VAIBHAV_STP, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_VAIBHAV_STP, Global.AdvOrderType.LIMIT, Global.ProductType.VAIBHAV, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_SELL, Constants.IgOrderType.SELL_VAIBHAV_STP, Constants.NewOrderStatus.Product_Vaibhav);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_SELL, Constants.IgOrderType.SELL_VAIBHAV_STP, Constants.NewOrderStatus.Product_Vaibhav);
                         return;
                     // Bracket orders are passed STOP_LOSS with the NORMAL product in the new
                     // control, and Product_Bracket in the older one.
                     case Constants.ActionName.NewBuyOrder_Bracket:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_BRACKET, Global.AdvOrderType.STOP_LOSS, Global.ProductType.NORMAL, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_BRACKET, Global.AdvOrderType.STOP_LOSS, Global.ProductType.NORMAL, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.BUY, Constants.IgOrderType.BUY_BRACKET, Constants.NewOrderStatus.Product_Bracket);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.BUY, Constants.IgOrderType.BUY_BRACKET, Constants.NewOrderStatus.Product_Bracket);
                         return;
                     case Constants.ActionName.NewSellOrder_Bracket:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_BRACKET, Global.AdvOrderType.STOP_LOSS, Global.ProductType.NORMAL, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_BRACKET, Global.AdvOrderType.STOP_LOSS, Global.ProductType.NORMAL, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.SELL, Constants.IgOrderType.SELL_BRACKET, Constants.NewOrderStatus.Product_Bracket);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.SELL, Constants.IgOrderType.SELL_BRACKET, Constants.NewOrderStatus.Product_Bracket);
                         return;
                     case Constants.ActionName.NewBuyAdvanceOrder:
                         Pelralix.TradeTiger.Global.Constants.IsOrdTypeRb = false;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_VAIBHAV, Global.AdvOrderType.NONE, Global.ProductType.VAIBHAV, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_VAIBHAV, Global.AdvOrderType.NONE, Global.ProductType.VAIBHAV, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_BUY, Constants.IgOrderType.BUY_VAIBHAV, Constants.NewOrderStatus.Product_NormalOrder);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_BUY, Constants.IgOrderType.BUY_VAIBHAV, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
                     case Constants.ActionName.NewSellAdvanceOrder:
                         Pelralix.TradeTiger.Global.Constants.IsOrdTypeRb = false;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
-                            CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_VAIBHAV, Global.AdvOrderType.NONE, Global.ProductType.VAIBHAV, false);
+                            OpenOrderWindowFromShortCutNew(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_VAIBHAV, Global.AdvOrderType.NONE, Global.ProductType.VAIBHAV, false);
                             return;
                         }
-                        CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_SELL, Constants.IgOrderType.SELL_VAIBHAV, Constants.NewOrderStatus.Product_NormalOrder);
+                        OpenOrderWindowFromShortCut(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_SELL, Constants.IgOrderType.SELL_VAIBHAV, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
                     // This case reads dockSiteMain.ActiveWindow directly, not the names resolved
                     // above.
@@ -1057,9 +1057,9 @@ namespace Pelralix.TradeTiger
                             // In the option chain, charts open only with the new layout. An
                             // integrated option chain control handles the key itself before the
                             // option sheet is tried.
-                            if (dockSiteMain.ActiveWindow.ToString() == Strings.WndOptionChain)
+                            if (dockSiteMain.ActiveWindow.ToString() == Constants.NAME_OF_WIN_OPTION_CHAIN)
                             {
-                                bool? isNewOptionChainLayout = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsNewOptionChainLayout;
+                                bool? isNewOptionChainLayout = Global.UserSettings.Reference.IsNewOptionChainLayout;
                                 if (isNewOptionChainLayout != true)
                                     return;
                                 if (UCOptionChain.IsIntegratedInTT)
@@ -1088,7 +1088,7 @@ namespace Pelralix.TradeTiger
                             // Outside the option chain, charts open only from a market watch or
                             // global market watch that is the last focused one in
                             // DicMarketWatchCollection.
-                            if ((dockSiteMain.ActiveWindow.ToString() != Strings.WndMarketWatch && dockSiteMain.ActiveWindow.ToString() != Strings.WndGlobalMarketWatch) ||
+                            if ((dockSiteMain.ActiveWindow.ToString() != Constants.NAME_OF_WIN_MARKET_WATCH && dockSiteMain.ActiveWindow.ToString() != Strings.WndGlobalMarketWatch) ||
                                 !TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
                                 return;
                             Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedMWItem;
@@ -1100,14 +1100,14 @@ namespace Pelralix.TradeTiger
                         }
                     case Constants.ActionName.MarketDepth:
                         {
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                            if (Constants.IsTerminalLocked)
                                 return;
                             // In the option chain with the new layout, the option sheet takes
                             // priority for depth. The integrated control is used only when there
                             // is no sheet.
-                            if (dockSiteMain.ActiveWindow.ToString() == Strings.WndOptionChain)
+                            if (dockSiteMain.ActiveWindow.ToString() == Constants.NAME_OF_WIN_OPTION_CHAIN)
                             {
-                                bool? isNewOptionChainLayout = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsNewOptionChainLayout;
+                                bool? isNewOptionChainLayout = Global.UserSettings.Reference.IsNewOptionChainLayout;
                                 if (isNewOptionChainLayout != true)
                                     return;
                                 if (TradeTigerClient.Reference.UcOptionSheet != null)
@@ -1126,11 +1126,11 @@ namespace Pelralix.TradeTiger
                             return;
                         }
                     case Constants.ActionName.Open:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
                         // Predefined watches and the scanner have no Open. Portfolio panels open
                         // the portfolio picker, matched by name prefix.
-                        if (string.Equals(graphWindowName, Strings.WndPredefinedMarketWatch) || string.Equals(toolWindowName, Strings.WndPredefinedMarketWatch) ||
+                        if (string.Equals(graphWindowName, Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH) || string.Equals(toolWindowName, Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH) ||
                             string.Equals(graphWindowName, Strings.WndScanner) || string.Equals(toolWindowName, Strings.WndScanner))
                             return;
                         if (graphWindowName.StartsWith(Strings.WndPortfolio) || toolWindowName.StartsWith(Strings.WndPortfolio))
@@ -1183,9 +1183,9 @@ namespace Pelralix.TradeTiger
                         }
                         return;
                     case Constants.ActionName.New:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
-                        if (string.Equals(graphWindowName, Strings.WndPredefinedMarketWatch) || string.Equals(toolWindowName, Strings.WndPredefinedMarketWatch))
+                        if (string.Equals(graphWindowName, Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH) || string.Equals(toolWindowName, Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH))
                             return;
                         // New portfolio needs an exact name match on graphWindowName. Watch-list
                         // panels match by prefix on either name.
@@ -1194,7 +1194,7 @@ namespace Pelralix.TradeTiger
                             NewPortfolio_Click(null, null);
                             return;
                         }
-                        if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
+                        if (graphWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) || toolWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) ||
                             graphWindowName.StartsWith(Strings.WndGlobalMarketWatch) || toolWindowName.StartsWith(Strings.WndGlobalMarketWatch) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
                         {
@@ -1204,7 +1204,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.WatchListClose:
                         // Only the exact market watch or global market watch active-window names
                         // can be closed this way.
-                        if (graphWindowName == Strings.WndMarketWatch || graphWindowName == Strings.WndGlobalMarketWatch)
+                        if (graphWindowName == Constants.NAME_OF_WIN_MARKET_WATCH || graphWindowName == Strings.WndGlobalMarketWatch)
                         {
                             CloseMarketWatch_Click(null, null);
                         }
@@ -1242,36 +1242,36 @@ namespace Pelralix.TradeTiger
                     // The move-scrip keys act only in market watch and F&O panels, matched by name
                     // prefix. Elsewhere they are consumed without effect.
                     case Constants.ActionName.MoveScripToTop:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
-                        if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
+                        if (graphWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) || toolWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
                         {
                             MoveScripToTop_Click(null, null);
                         }
                         return;
                     case Constants.ActionName.MoveScripUp:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
-                        if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
+                        if (graphWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) || toolWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
                         {
                             MoveScripUp_Click(null, null);
                         }
                         return;
                     case Constants.ActionName.MoveScripDown:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
-                        if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
+                        if (graphWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) || toolWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
                         {
                             MoveScripDown_Click(null, null);
                         }
                         return;
                     case Constants.ActionName.MoveScripToBottom:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
+                        if (Constants.IsTerminalLocked)
                             return;
-                        if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
+                        if (graphWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) || toolWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
                         {
                             MoveScripToBottom_Click(null, null);
