@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger
                         }
                         else if (e.Key == Key.X)
                         {
-                            ExitApplication();
+                            ExitBtn_Click(null, null);
                         }
                     }
                     // This return comes before any configured hotkey lookup, because GetAction is
@@ -381,12 +381,12 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.OrderBook:
                         if (Constants.IsTerminalLocked)
                             return;
-                        OrderBook_Click(null, null);
+                        OpenCashOrderReport();
                         // Focus moves to the order book only if OrderBook_Click made the panel
                         // visible.
-                        if (orderBookPanel.Visibility == System.Windows.Visibility.Visible)
+                        if (ToolWndCashOrderReport.Visibility == System.Windows.Visibility.Visible)
                         {
-                            FocusManager.SetFocusedElement(rootGrid, orderBookPanel);
+                            FocusManager.SetFocusedElement(gridWorkspace, ToolWndCashOrderReport);
                         }
                         return;
                     // For a parent user with advance orders enabled, the depth key opens the
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
-                                OpenAdvanceOrderWindow(null, null);
+                                ToolsAdvBulkOrder_Click(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
                                 return;
                             }
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
-                                OpenAdvanceOrderWindow(null, null);
+                                ToolsAdvBulkOrder_Click(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
                                 return;
                             }
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
-                                OpenAdvanceOrderWindow(null, null);
+                                ToolsAdvBulkOrder_Click(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
                                 return;
                             }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
-                                OpenAdvanceOrderWindow(null, null);
+                                ToolsAdvBulkOrder_Click(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
                                 return;
                             }
@@ -492,17 +492,17 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.NewOrderStatus:
                         if (Constants.IsTerminalLocked)
                             return;
-                        this.OrderReport_Click(null, null);
+                        this.OpenCashOrderReport();
                         return;
                     case Constants.ActionName.NetPosition:
                         if (Constants.IsTerminalLocked)
                             return;
-                        NetPosition_Click(null, null);
+                        RNetPosition_Click(null, null);
                         return;
                     case Constants.ActionName.TradeReport:
                         if (Constants.IsTerminalLocked)
                             return;
-                        TradeReport_Click(null, null);
+                        RibTradeReport_Click(null, null);
                         return;
                     // This opens only for a parent user while IsInternational2MarketServiceEnabled
                     // is set. The advance order window opens directly and nothing is pushed onto
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger
                         if (Constants.MyUser != Constants.User.PARENT_USER ||
                             !Pelralix.TradeTiger.Global.Constants.IsInternational2MarketServiceEnabled)
                             return;
-                        OpenAdvanceOrderWindow(null, null);
+                        ToolsAdvBulkOrder_Click(null, null);
                         return;
                     // The visible client control gets focus: the search text box takes priority
                     // over the client combo. When both are collapsed, nothing happens.
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (Constants.MyUser == Constants.User.PARENT_USER)
                                 {
-                                    OpenAdvanceOrderWindow(null, null);
+                                    ToolsAdvBulkOrder_Click(null, null);
                                     this.PushOntoStack(hotKeyAction, e);
                                     return;
                                 }
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger
                             // CanOrderBeSent is tested a second time, just before Research opens.
                             if (Constants.IsTerminalLocked)
                                 return;
-                            Research_Click(null, null);
+                            mnuItemResearch_Click(null, null);
                             return;
                         }
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.MyUser == Constants.User.PARENT_USER)
                             {
-                                OpenAdvanceOrderWindow(null, null);
+                                ToolsAdvBulkOrder_Click(null, null);
                                 this.PushOntoStack(hotKeyAction, e);
                                 return;
                             }
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger
                         }
                         if (IsMarketWatchScripVisible())
                         {
-                            this.OrderReport_Click(null, null);
+                            this.OpenCashOrderReport();
                             return;
                         }
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger
                             !Global.UserSettings.Reference.IsAdvanceOrderEnabled ||
                             Constants.MyUser != Constants.User.PARENT_USER)
                             return;
-                        OpenAdvanceOrderWindow(null, null);
+                        ToolsAdvBulkOrder_Click(null, null);
                         this.PushOntoStack(hotKeyAction, e);
                         return;
                     case Constants.ActionName.SnapOrder:
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger
                             !Global.UserSettings.Reference.IsAdvanceOrderEnabled ||
                             Constants.MyUser != Constants.User.PARENT_USER)
                             return;
-                        OpenAdvanceOrderWindow(null, null);
+                        ToolsAdvBulkOrder_Click(null, null);
                         this.PushOntoStack(hotKeyAction, e);
                         return;
                     case Constants.ActionName.AdvancedMarketSummary:
@@ -728,7 +728,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.TradeBook:
                         if (Constants.IsTerminalLocked)
                             return;
-                        TradeBook_Click(null, null);
+                        RibTradeReport_Click(null, null);
                         return;
                     case Constants.ActionName.OptionCalculator:
                         if (Constants.IsTerminalLocked)
@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (Constants.MyUser == Constants.User.PARENT_USER)
                                 {
-                                    OpenAdvanceOrderWindow(null, null);
+                                    ToolsAdvBulkOrder_Click(null, null);
                                     this.PushOntoStack(hotKeyAction, e);
                                     return;
                                 }
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger
                         }
                         if (IsMarketWatchScripVisible())
                         {
-                            Fundamentals_Click(null, null);
+                            SOFundamentals_Click(null, null);
                             return;
                         }
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -804,7 +804,7 @@ namespace Pelralix.TradeTiger
                     // Close exits the application with no CanOrderBeSent check, the same as Ctrl+X
                     // before login.
                     case Constants.ActionName.Close:
-                        ExitApplication();
+                        ExitBtn_Click(null, null);
                         return;
                     case Constants.ActionName.ColorPreferences:
                         if (Constants.IsTerminalLocked)
@@ -831,7 +831,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.Properties:
                         if (Constants.IsTerminalLocked)
                             return;
-                        PropertyTab_Click(null, null);
+                        Properties_Click(null, null);
                         return;
                     case Constants.ActionName.AddScrip:
                         if (Constants.IsTerminalLocked)
@@ -1135,7 +1135,7 @@ namespace Pelralix.TradeTiger
                             return;
                         if (graphWindowName.StartsWith(Strings.WndPortfolio) || toolWindowName.StartsWith(Strings.WndPortfolio))
                         {
-                            OpenPortfolio_Click(null, null);
+                            ToolsPortfolio_Click(null, null);
                             return;
                         }
                         try

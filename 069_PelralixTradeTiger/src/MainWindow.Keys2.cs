@@ -27,6 +27,49 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
+        /// The scrip search list that Ctrl+L and the Search shortcut (.59) close and open: the smart search window,
+        /// which CreateSmartSearchToolWindow shows.
+        /// </summary>
+        private System.Windows.Window ComboLbxScripList
+        {
+            get { return Pelralix.TradeTiger.SmartSearch.SmartSearchWindow.Instance; }
+        }
+
+        /// <summary>Closes the scrip search list (hides the smart search window).</summary>
+        private void CloseScripComboLbxList(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ComboLbxScripList.Hide();
+        }
+
+        /// <summary>Opens the scrip search list (shows the smart search window).</summary>
+        private void OpenScripComboLbxList(object sender, System.Windows.RoutedEventArgs e)
+        {
+            CreateSmartSearchToolWindow();
+        }
+
+        /// <summary>
+        /// Whether a market watch scrip is there for the scrip windows (depth, quote, option chain ...) that the
+        /// shortcuts open: the last focused market watch is in the client's collection and has a selected row.
+        /// </summary>
+        private bool IsMarketWatchScripVisible()
+        {
+            return TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Global.Constants.LastFocusedMarketWatch)
+                && TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Global.Constants.LastFocusedMarketWatch].SelectedMWItem != null;
+        }
+
+        /// <summary>
+        /// The shortcuts that were redirected to the advance order window, with their key events, newest on top.
+        /// </summary>
+        private readonly System.Collections.Generic.Stack<System.Collections.Generic.KeyValuePair<Global.Constants.ActionName, System.Windows.Input.KeyEventArgs>> shortcutStack =
+            new System.Collections.Generic.Stack<System.Collections.Generic.KeyValuePair<Global.Constants.ActionName, System.Windows.Input.KeyEventArgs>>();
+
+        /// <summary>Keeps a shortcut redirected to the advance order window, with its key event.</summary>
+        private void PushOntoStack(Global.Constants.ActionName action, System.Windows.Input.KeyEventArgs e)
+        {
+            shortcutStack.Push(new System.Collections.Generic.KeyValuePair<Global.Constants.ActionName, System.Windows.Input.KeyEventArgs>(action, e));
+        }
+
+        /// <summary>
         /// The titles of the Daring Info Kit and Derivative Digest links (.60): no file gives their texts, so each is
         /// valued by its own name.
         /// </summary>
