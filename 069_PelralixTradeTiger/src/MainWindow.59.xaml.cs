@@ -1226,7 +1226,7 @@ namespace Pelralix.TradeTiger
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNetworkAvailable)
                         {
-                            TradeTigerClient.Reference.ShowStatusMessage(Strings.NETWORK_UNAVAILABLE_MSG);
+                            GeneralEvents.Reference.ShowStatusMessage(Strings.NETWORK_UNAVAILABLE_MSG);
                             return;
                         }
                         if (ComboLbxScripList.Visibility != System.Windows.Visibility.Collapsed)

@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The scrip search list that Ctrl+L and the Search shortcut (.59) close and open: the smart search window,
-        /// which CreateSmartSearchToolWindow shows.
+        /// which the smart search of the ribbon shows.
         /// </summary>
         private System.Windows.Window ComboLbxScripList
         {
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger
         /// <summary>Opens the scrip search list (shows the smart search window).</summary>
         private void OpenScripComboLbxList(object sender, System.Windows.RoutedEventArgs e)
         {
-            CreateSmartSearchToolWindow();
+            ComboLbxScripList.Show();
         }
 
         /// <summary>
