@@ -1,0 +1,82 @@
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// The panel names, message texts and option-chain action names that the keyboard shortcuts (.59) compare
+        /// and show where Constants holds no name of the same meaning: no file gives their texts, so each is valued
+        /// by its own name, as Global's Constants.12 values the names it holds. OptionChainDepthAction is the action
+        /// that the client's option-chain handler (TradeTigerClient.44) opens a depth for.
+        /// </summary>
+        private static class Strings
+        {
+            internal const string WndAddPortfolioScrip = "WndAddPortfolioScrip";
+            internal const string WndAddScrip = "WndAddScrip";
+            internal const string WndChart = "WndChart";
+            internal const string WndFnO = "WndFnO";
+            internal const string WndGlobalMarketWatch = "WndGlobalMarketWatch";
+            internal const string WndPortfolio = "WndPortfolio";
+            internal const string WndScanner = "WndScanner";
+            internal const string GMW_EMPTY_MSG = "GMW_EMPTY_MSG";
+            internal const string GMW_TITLE = "GMW_TITLE";
+            internal const string NETWORK_UNAVAILABLE_MSG = "NETWORK_UNAVAILABLE_MSG";
+            internal const string OptionChainDepthAction = "marketdepth";
+            internal const string OptionChainGraphAction = "OptionChainGraphAction";
+            internal const string OptionSheetExchange = "OptionSheetExchange";
+            internal const string ChartExchange = "ChartExchange";
+        }
+
+        /// <summary>
+        /// The scrip search list that Ctrl+L and the Search shortcut (.59) close and open: the smart search window,
+        /// which the smart search of the ribbon shows.
+        /// </summary>
+        private System.Windows.Window ComboLbxScripList
+        {
+            get { return Pelralix.TradeTiger.SmartSearch.SmartSearchWindow.Instance; }
+        }
+
+        /// <summary>Closes the scrip search list (hides the smart search window).</summary>
+        private void CloseScripComboLbxList(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ComboLbxScripList.Hide();
+        }
+
+        /// <summary>Opens the scrip search list (shows the smart search window).</summary>
+        private void OpenScripComboLbxList(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ComboLbxScripList.Show();
+        }
+
+        /// <summary>
+        /// Whether a market watch scrip is there for the scrip windows (depth, quote, option chain ...) that the
+        /// shortcuts open: the last focused market watch is in the client's collection and has a selected row.
+        /// </summary>
+        private bool IsMarketWatchScripVisible()
+        {
+            return TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Global.Constants.LastFocusedMarketWatch)
+                && TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Global.Constants.LastFocusedMarketWatch].SelectedMWItem != null;
+        }
+
+        /// <summary>
+        /// The shortcuts that were redirected to the advance order window, with their key events, newest on top.
+        /// </summary>
+        private readonly System.Collections.Generic.Stack<System.Collections.Generic.KeyValuePair<Global.Constants.ActionName, System.Windows.Input.KeyEventArgs>> shortcutStack =
+            new System.Collections.Generic.Stack<System.Collections.Generic.KeyValuePair<Global.Constants.ActionName, System.Windows.Input.KeyEventArgs>>();
+
+        /// <summary>Keeps a shortcut redirected to the advance order window, with its key event.</summary>
+        private void PushOntoStack(Global.Constants.ActionName action, System.Windows.Input.KeyEventArgs e)
+        {
+            shortcutStack.Push(new System.Collections.Generic.KeyValuePair<Global.Constants.ActionName, System.Windows.Input.KeyEventArgs>(action, e));
+        }
+
+        /// <summary>
+        /// The titles of the Daring Info Kit and Derivative Digest links (.60): no file gives their texts, so each is
+        /// valued by its own name.
+        /// </summary>
+        private static class StrRes
+        {
+            internal const string DAILY_DIGEST = "DAILY_DIGEST";
+            internal const string DERIVATIVE_DIGEST = "DERIVATIVE_DIGEST";
+        }
+    }
+}
