@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger
             TTLogger.Instance.Info(obj);
         }
 
-        void NCExchange_OnMarketStatusChange(object sender, MarketIndex obj)
+        void NCExchange_OnMarketStatusChange(object sender, Constants.ExCode code, string status)
         {
             // The queued call re-enters this handler on the UI thread, where CheckAccess is true
             // and the index data is filled.
@@ -28,13 +28,13 @@ namespace Pelralix.TradeTiger
             {
                 DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                 {
-                    this.NCExchange_OnMarketStatusChange(sender, obj);
+                    this.NCExchange_OnMarketStatusChange(sender, code, status);
                 }));
             }
 
-            if (MainWindow.Reference.UcExchangeIndices != null)
+            if (NCExchange != null)
             {
-                this.FillMarketSummarizeIndexData(obj);
+                this.FillMarketSummarizeIndexData(code, status);
             }
         }
         #endregion
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
         {
             // The casts fix the event contract: sender must be a cash scrip master array and obj1
             // a company master array, otherwise an InvalidCastException is thrown here.
-            MainWindow.Reference.OnFundamentalDataComplete((Global.DFTCashScripMaster[])sender, (Global.DFTCompanyMaster[])obj1);
+            TradeTigerClient.Reference.DownloadedNSECM((Global.DFTCashScripMaster[])sender, (Global.DFTCompanyMaster[])obj1);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (item != null)
                             {
-                                item.FillMarketIndex(obj, value);
+                                item.setAIOFilterBasedOnLtp(obj, value);
                             }
                         }
                     }));
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (item != null)
                             {
-                                item.FillMarketIndex(obj, value);
+                                item.setAIOFilterBasedOnLtp(obj, value);
                             }
                         }
                     }
@@ -204,9 +204,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (MainWindow.Reference.UcAdvMarketSummary != null)
+                        if (TradeTigerClient.Reference.AdvanceMarketSummaryView != null)
                         {
-                            MainWindow.Reference.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
+                            TradeTigerClient.Reference.AdvanceMarketSummaryView.UpdateMktSummaryDataByte(strExchange, strIndex, indexdata);
                         }
                     }));
                 }
@@ -214,9 +214,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.UcAdvMarketSummary != null)
+                        if (TradeTigerClient.Reference.AdvanceMarketSummaryView != null)
                         {
-                            MainWindow.Reference.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
+                            TradeTigerClient.Reference.AdvanceMarketSummaryView.UpdateMktSummaryDataByte(strExchange, strIndex, indexdata);
                         }
                     }
                     catch (StackOverflowException sov)
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.ProcessDataByte(obj, obj2, obj3);
                         }
                     }));
                 }
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.ProcessDataByte(obj, obj2, obj3);
                         }
                     }
 
@@ -292,9 +292,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (MainWindow.Reference.UcAdvMarketSummary != null)
+                        if (TradeTigerClient.Reference.AdvanceMarketSummaryView != null)
                         {
-                            MainWindow.Reference.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
+                            TradeTigerClient.Reference.AdvanceMarketSummaryView.UpdateMktSummaryDataByte(strExchange, strIndex, indexdata);
                         }
                     }));
                 }
@@ -302,9 +302,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.UcAdvMarketSummary != null)
+                        if (TradeTigerClient.Reference.AdvanceMarketSummaryView != null)
                         {
-                            MainWindow.Reference.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
+                            TradeTigerClient.Reference.AdvanceMarketSummaryView.UpdateMktSummaryDataByte(strExchange, strIndex, indexdata);
                         }
                     }
                     catch (StackOverflowException sov)
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.ProcessData(obj, obj2, obj3);
                         }
                     }));
                 }
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (TradeTigerClient.Reference.UcRelativeStrength != null)
                         {
-                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                            TradeTigerClient.Reference.UcRelativeStrength.objRSIAnalyzer.ProcessData(obj, obj2, obj3);
                         }
                     }
 
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Global.ParameterSettings.EnableResearch)
+                if (Global.UserSettings.Reference.EnableResearch)
                 {
                     // Research data is loaded only when research is switched on in the parameter
                     // settings.
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
                 // are set after them.
                 if (TradeTigerClient.Reference.AddScripWindow != null)
                 {
-                    TradeTigerClient.Reference.AddScripWindow.OnScripMasterComplete(NCExchange.ExCD, NCExchange.DicScripMaster);
+                    TradeTigerClient.Reference.AddScripWindow.LoadScrip(ExchangeNames.NSE, NCExchange.DicScripMaster);
                 }
                 if (MainWindow.Reference.FnO_OrderWindow != null)
                 {
@@ -431,9 +431,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (MainWindow.Reference.UcAdvMarketSummary != null)
+                        if (TradeTigerClient.Reference.AdvanceMarketSummaryView != null)
                         {
-                            MainWindow.Reference.UcAdvMarketSummary.FillMarketSummary(obj);
+                            TradeTigerClient.Reference.AdvanceMarketSummaryView.UpdateMktSummaryData(obj);
                         }
                     }));
                 }
@@ -441,9 +441,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (MainWindow.Reference.UcAdvMarketSummary != null)
+                        if (TradeTigerClient.Reference.AdvanceMarketSummaryView != null)
                         {
-                            MainWindow.Reference.UcAdvMarketSummary.FillMarketSummary(obj);
+                            TradeTigerClient.Reference.AdvanceMarketSummaryView.UpdateMktSummaryData(obj);
                         }
                     }
                     catch (StackOverflowException sov)
@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger
             {
                 // The message is added to the exchange message screen's queue rather than to a
                 // control.
-                Global.MessageQueue.AddNewMsg(MainWindow.mainWindow.ExchangeMessages.msgQueue, obj);
+                MainWindow.mainWindow.MessageBoard.PushInMsgQueue(obj);
             }
             catch (Exception ex)
             {
@@ -538,10 +538,15 @@ namespace Pelralix.TradeTiger
         /// One tick is fanned out to every screen that follows strategies, reports, order books,
         /// DOCF views and alerts; one failing screen stops the screens after it for this tick.
         /// </summary>
-        void NCExchange_OnIVTickDataUpdation(object sender, Tick obj)
+        void NCExchange_OnIVTickDataUpdation(object sender, IVTickData ivTick)
         {
             try
             {
+                Tick obj = GetIVTick(ivTick);
+                if (obj == null)
+                {
+                    return;
+                }
                 if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
                     TradeTigerClient.Reference.BulkOrderControl.FetchStrategyUpdates(obj);
@@ -556,7 +561,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (TradeTigerClient.Reference.AdminReportWindow != null)
                 {
-                    TradeTigerClient.Reference.AdminReportWindow.OnTickUpdtInMW(obj);
+                    TradeTigerClient.Reference.AdminReportWindow.UpdateMarketPrice(obj);
                 }
                 // The strategy report feed queue is filled only with the new report switched on;
                 // the detail view gets the tick only while the viewer is open.
@@ -578,10 +583,10 @@ namespace Pelralix.TradeTiger
                 // dispatcher work on every tick.
                 if (TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Count > 0)
                 {
-                    FillMarketSummarizeIndexData(obj.strSymbol, obj.LTP);
+                    FillMarketSummarizeIndexData(obj.ScripCode, obj.LTP);
                 }
                 // Alerts are checked only while the price alert screen is open.
-                if (MainWindow.Reference.UcPriceAlertCTRL != null)
+                if (TradeTigerClient.Reference.PriceAlertWindow != null)
                 {
                     MainWindow.Reference.CheckForAlerts(obj);
                 }
@@ -598,7 +603,7 @@ namespace Pelralix.TradeTiger
             {
                 // The summary is read from the feed object, not from the event arguments; the
                 // exchange code passed in is not used.
-                MainWindow.mainWindow.NCExchange_OnMarketSummaryCompleted(NCExchange.MarketSummary);
+                TradeTigerClient.Reference.AdvanceMarketSummaryView.GetMktSummaryData(type, lstSummary);
             }
 
             catch (Exception ex)
@@ -614,15 +619,15 @@ namespace Pelralix.TradeTiger
                 // The response string is the token; the request is always made on the NSE cash
                 // segment as a market watch feed.
                 MarketWatchItem obj = new MarketWatchItem();
-                obj.FeedRequestSCode = Global.ExchangeSegments.Nse_Cash;
-                obj.FeedRequestType = Global.TradeTigerFeedRequestTypes.MarketWatch;
+                obj.Exchange = ExchangeNames.NSE;
+                obj.ModuleName = Constants.TTModules.MarketWatch.ToString();
                 obj.Token = response;
-                CashScripMaster objCashScripMaster = (CashScripMaster)Tools.GetScripInfo(Global.ExchangeSegments.Nse_Cash, response);
+                CashScripMaster objCashScripMaster = (CashScripMaster)MarketData.FetchScrip(obj.Exchange, response);
                 // If the token is not in the scrip master the request is still sent, only without
                 // a symbol name.
                 if (objCashScripMaster != null)
                 {
-                    obj.Symbol = Tools.GetSymbolNameFromScrip(objCashScripMaster);
+                    obj.Symbol = objCashScripMaster.Symbol;
                 }
                 bool IsSubscribe = SendDataToFeedServer(this, obj, true, Constants.TTModules.MarketWatch);
             }

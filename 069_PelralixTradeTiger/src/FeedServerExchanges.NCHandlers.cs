@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
@@ -58,6 +60,60 @@ namespace Pelralix.TradeTiger
         void NCExchange_OnMarketDepthReceived(object sender, MarketDepthVO e)
         {
             DepthPrmAndOldScrip(e);
+        }
+
+        /// <summary>The exchange's advances, declines and unchanged figures: handled as NCExchange_OnAdvADSComplete.</summary>
+        void NCExchange_OnADSComplete(object sender, MarketADS e)
+        {
+            NCExchange_OnAdvADSComplete(sender, e);
+        }
+
+        /// <summary>The exchange's time update is received but not acted on here, as NCExchange_OnTickQueryData.</summary>
+        void NCExchange_OnTimeUpdate(object sender, Constants.ExCode exchange)
+        {
+        }
+
+        /// <summary>A graph head tick of a scrip: handed to the open DOCF views as the tick handler does.</summary>
+        void NCExchange_OnIndursoftGraphHead(object sender, Tick tick)
+        {
+            if (tick != null && DOCFCollection.Count > 0)
+            {
+                FillMarketSummarizeIndexData(tick.ScripCode, tick.LTP);
+            }
+        }
+
+        /// <summary>The ignite scanner's registration response: logged.</summary>
+        void NCExchange_OnIgniteScannerRegResponse(string[] data)
+        {
+            TTLogger.Instance.Info("NCExchange ignite scanner registration: " + (data == null ? string.Empty : string.Join(",", data)));
+        }
+
+        /// <summary>The ignite scanner's run response: its status, scan and message are logged.</summary>
+        void NCExchange_OnIgniteScannerRunResponse(string status, DateTime updateTime, string scanID, string message, string[] items)
+        {
+            TTLogger.Instance.Info("NCExchange ignite scan " + scanID + " " + status + " " + updateTime + ": " + message);
+        }
+
+        /// <summary>The ignite scanner's scan list response: logged.</summary>
+        void NCExchange_OnIgniteScannerListResponse(List<string> datatpart)
+        {
+            TTLogger.Instance.Info("NCExchange ignite scan list: " + (datatpart == null ? 0 : datatpart.Count));
+        }
+
+        /// <summary>The feed asks for the ignite window: it is logged, as no ignite window is kept here.</summary>
+        void NCExchange_OnIgniteWndwOpen()
+        {
+            TTLogger.Instance.Info("NCExchange ignite window open");
+        }
+
+        /// <summary>DOCF results are received but not acted on here, as NCExchange_OnTickQueryData.</summary>
+        void NCExchange_OnDOCFCompleted(object sender, string[] data)
+        {
+        }
+
+        /// <summary>News raised by the feed is received but not acted on here, as NCExchange_OnHeckylDataUpdated.</summary>
+        void NCExchange_OnRaiseNews(string[] data)
+        {
         }
     }
 }

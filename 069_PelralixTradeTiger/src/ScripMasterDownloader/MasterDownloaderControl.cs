@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.ScripMasterDownloader
     /// The scrip-master download screen that the exchanges report their master downloads to
     /// (TradeTigerClient.MasterDownloaderWindow).
     /// </summary>
-    public class MasterDownloaderControl : UserControl
+    public partial class MasterDownloaderControl : UserControl
     {
     }
 }

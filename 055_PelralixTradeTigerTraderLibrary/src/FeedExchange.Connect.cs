@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.TraderLibrary
+{
+    /// <summary>
+    /// The set-up and first load of a feed exchange that the client's FeedServerExchanges calls before and after it
+    /// attaches its handlers (written from those calls and from Init in FeedExchange.5).
+    /// </summary>
+    public abstract partial class FeedExchange
+    {
+        /// <summary>The exchange's code, as Connect gave it.</summary>
+        public Constants.ExCode ExCD
+        {
+            get { return this._exchangeCode; }
+        }
+
+        /// <summary>
+        /// Sets the exchange up as Init does: its code, exchange code and name, and empty scrip master holders. No socket
+        /// is opened here: the feed comes through the client's feed server connection. The thread counts are not used.
+        /// </summary>
+        public void Connect(Constants.ExCode excode, string exchangeCode, string exchangeName, int feedThreadCount, int graphThreadCount, int otherThreadCount, int generalThreadCount, int reservedThreadCount)
+        {
+            this._exchangeCode = excode;
+            ExchangeCode = exchangeCode;
+            ExchangeName = exchangeName;
+            ReverseScripMaster = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            ScripMaster = new Dictionary<string, ScripMaster>();
+        }
+
+        /// <summary>
+        /// Loads the scrip master that the exchange keeps on disk (DeSerializeScripMasterData) and, when one is found,
+        /// raises OnMasterCompletedFromFile with the number of scrips loaded.
+        /// </summary>
+        public void LoadData()
+        {
+            if (DeSerializeScripMasterData(null) != null)
+            {
+                RaiseOnMasterCompletedFromFile('F', ReverseScripMaster.Count, string.Empty);
+            }
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members that the NSE cash feed's handlers (FeedServerExchanges.13) hand their data to, written from those
+    /// handlers and the screens the program holds.
+    /// </summary>
+    public partial class FeedServerExchanges
+    {
+        /// <summary>
+        /// An exchange's market status: kept as the NSE cash feed exchange's MarketStatus when the text names one
+        /// (Constants.Status, by name, case ignored); other texts leave it as it is.
+        /// </summary>
+        internal void FillMarketSummarizeIndexData(Constants.ExCode code, string status)
+        {
+            Constants.Status marketStatus;
+            if (Enum.TryParse(status, true, out marketStatus))
+            {
+                NCExchange.MarketStatus = marketStatus;
+            }
+        }
+
+        /// <summary>
+        /// The tick of an implied volatility update's scrip, as the NSE cash feed exchange holds it in its market
+        /// watch; null when the scrip is not there.
+        /// </summary>
+        private Tick GetIVTick(IVTickData ivTick)
+        {
+            MarketWatchVO marketWatch;
+            if (ivTick != null && NCExchange.GetSymbol(ivTick.ScripCode, out marketWatch) && marketWatch != null)
+            {
+                return marketWatch.Tick;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The NSE advances, declines and unchanged figures go to the advanced market summary window while it is
+        /// open (its UpdateNSEADS); the figures are given back as they came.
+        /// </summary>
+        private MarketADS UpdateAdvancedADS(MarketADS item)
+        {
+            if (TradeTigerClient.Reference.AdvanceMarketSummaryView != null)
+            {
+                TradeTigerClient.Reference.AdvanceMarketSummaryView.UpdateNSEADS(item);
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// Subscribes (or unsubscribes) one scrip's feed through Reference_OnFeedRequest, with the item's token as
+        /// its scrip code when it has none; true once the request is sent.
+        /// </summary>
+        private bool SendDataToFeedServer(object sender, MarketWatchItem item, bool isSubscribe, Constants.TTModules module)
+        {
+            if (string.IsNullOrEmpty(item.ScripCode))
+            {
+                item.ScripCode = item.Token;
+            }
+            Reference_OnFeedRequest(new List<MarketWatchItem> { item }, isSubscribe, module);
+            return true;
+        }
+        /// <summary>
+        /// Research data of the NSE cash scrips, loaded once the scrip master is in: no file of the program holds a
+        /// research store to load it from, so nothing is loaded.
+        /// </summary>
+        private void LoadResearchDataFromDB()
+        {
+        }
+
+        /// <summary>
+        /// Saved scan details, loaded once the scrip master is in: no file of the program holds a scan store to load
+        /// them from, so nothing is loaded.
+        /// </summary>
+        private void LoadScanDetailsFromDB()
+        {
+        }
+
+        /// <summary>
+        /// Saved strategy data, loaded once the scrip master is in: no file of the program holds a strategy store to
+        /// load it from, so nothing is loaded.
+        /// </summary>
+        private void LoadStrategyDataFromDB()
+        {
+        }
+
+        /// <summary>
+        /// The NSE cash news: HeckylDataStore.NCDicNewsData is the feed exchange's own news dictionary
+        /// (InitializeExchanges), which the feed fills as news comes; nothing else is loaded.
+        /// </summary>
+        private void LoadHeckylNews()
+        {
+        }
+
+        /// <summary>
+        /// The NSE cash earnings results: HeckylDataStore holds the feed exchange's own earnings dictionary
+        /// (InitializeExchanges), which the feed fills as results come; nothing else is loaded.
+        /// </summary>
+        private void LoadHeckylEarnings()
+        {
+        }
+
+        /// <summary>
+        /// The advanced option chain's data once the NSE cash scrip master is in: no built option chain screen takes
+        /// a scrip master from here, so nothing is filled.
+        /// </summary>
+        private void FillDatainAdvancedOptionChain()
+        {
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.PriceAlert;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// A news marker (NEC) that the NSE cash feed sends for a scrip goes onto the tick that the exchange's market
+        /// watch holds for that scrip.
+        /// </summary>
+        internal void NCExchange_OnHeckylUpdateInMw(Tick tick)
+        {
+            MarketWatchVO marketWatch;
+            if (tick != null && TradeTigerClient.Reference.FeedServerExchanges.NCExchange.GetSymbol(tick.ScripCode, out marketWatch)
+                && marketWatch != null && marketWatch.Tick != null)
+            {
+                marketWatch.Tick.NEC = tick.NEC;
+            }
+        }
+
+        /// <summary>A tick of the price alert's scrip sets the alert's price (PriceAlertControl.SetPrice).</summary>
+        internal void CheckForAlerts(Tick tick)
+        {
+            PriceAlertControl alert = TradeTigerClient.Reference.PriceAlertWindow;
+            if (alert != null && tick != null && alert.Token == tick.ScripCode)
+            {
+                alert.SetPrice(tick.LTP.ToString());
+            }
+        }
+    }
+}
