@@ -391,9 +391,9 @@ namespace Pelralix.TradeTiger
                 {
                     TradeTigerClient.Reference.AddScripWindow.LoadScrip(ExchangeNames.NSE, NCExchange.DicScripMaster);
                 }
-                if (MainWindow.Reference.FnO_OrderWindow != null)
+                if (TradeTigerClient.Reference.OrderWindow != null)
                 {
-                    MainWindow.Reference.FnO_OrderWindow.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
+                    TradeTigerClient.Reference.OrderWindow.LoadScripList("ReverseScripMaster", NCExchange.ReverseScripMaster);
                 }
 
                 if (TradeTigerClient.Reference.BulkOrderControl != null)
@@ -554,9 +554,9 @@ namespace Pelralix.TradeTiger
                 // The strategy order control is updated only when the new order control is in use.
                 if (Constants.IsNewOrderControl)
                 {
-                    if (MainWindow.Reference.FnOStrategyOrderControl != null)
+                    if (TradeTigerClient.Reference.OrderWindowNew != null)
                     {
-                        MainWindow.Reference.FnOStrategyOrderControl.UpdateStrategyLeg(obj);
+                        TradeTigerClient.Reference.OrderWindowNew.UpdateMarketPrice(obj);
                     }
                 }
                 if (TradeTigerClient.Reference.AdminReportWindow != null)
