@@ -49,30 +49,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		public PriceAlert.PriceAlertControl PriceAlertWindow
-		{
-			get
-			{
-				return this.oPriceAlertControl;
-			}
-			private set
-			{
-				this.oPriceAlertControl = value;
-			}
-		}
-
-		public SpanCalculator.SpanCalculatorControl SpanCalculatorWindow
-		{
-			get
-			{
-				return this.oSpanCalculatorControl;
-			}
-			internal set
-			{
-				this.oSpanCalculatorControl = value;
-			}
-		}
-
 		public Downloader.VersionDownloader VersionDownloaderWindow
 		{
 			get

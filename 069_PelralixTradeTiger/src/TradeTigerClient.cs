@@ -63,7 +63,6 @@ namespace Pelralix.TradeTiger
     /// <summary> TradeTiger main class </summary>
     public sealed partial class TradeTigerClient
     {
-        private TradingServerExchanges _objTradingServerExchange;
         public Import ImportScripList;
         public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
         /// <summary>
