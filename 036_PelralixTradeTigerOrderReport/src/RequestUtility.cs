@@ -59,10 +59,6 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
 
-        private void OnError(string e)
-        {
-            GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, e);
-        }
 
         public void RaiseOnReWnd(string msg, string custID)
         {
@@ -91,12 +87,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #endregion
 
-        /// <summary>
-        /// The single instance is built when the type is first touched, and its constructor
-        /// registers every report handler, so the handlers exist before any caller can reach them
-        /// through OBJRequestMastyerHolder.
-        /// </summary>
-        private static readonly RequestUtility OBJ = new RequestUtility();
 
         #region "Public variables"
 
@@ -136,13 +126,11 @@ namespace Pelralix.TradeTiger.OrderReport
 
         public TradeReport oNCTradeReport;
 
-        public WriteVoiceLoggerData oWriteVoiceLoggerData;
 
         public FeedQueue oFeedQueue;
 
         public ReportAckQueue oReportAckQueue;
 
-        public ReportQueue oReportQueue;
 
         public Dictionary<string, string> oReqId;
 
@@ -150,10 +138,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #region "Public properties"
 
-        public static RequestUtility OBJRequestMastyerHolder
-        {
-            get { return OBJ; }
-        }
 
         #endregion
 
@@ -968,23 +952,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        /// <summary>
-        /// Only stores the data, exchange and file name on the shared logger object. Whatever
-        /// writing happens is left to that object.
-        /// </summary>
-        public void WriteVLData(string[] data, string xchange, string fileName)
-        {
-            try
-            {
-                oWriteVoiceLoggerData.Data = data;
-                oWriteVoiceLoggerData.XChange = xchange;
-                oWriteVoiceLoggerData.FileName = fileName;
-            }
-            catch (Exception ex)
-            {
-                OnError("Error while WriteVLData RequestUtility.WriteVLData: " + ex.Message + " " + ex.StackTrace);
-            }
-        }
 
         #endregion
 
