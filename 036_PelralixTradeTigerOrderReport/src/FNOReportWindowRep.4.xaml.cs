@@ -284,69 +284,6 @@ namespace Pelralix.TradeTiger.OrderReport
             dp.Height = new GridLength(30, GridUnitType.Star);
         }
 
-        public void UpdateExcerAssign(List<ExerciseReport> reportData)
-        {
-            try
-            {
-                lock (dq)
-                {
-                    if (dq.Dispatcher.Thread != Thread.CurrentThread)
-                    {
-                        dq.Dispatcher.Invoke(DispatcherPriority.Normal,
-                       new ThreadStart(delegate
-                       {
-                           // Each entry is added through PopulateExerciseReports, then the whole
-                           // list is passed to the extension grid. The same two steps run on
-                           // either thread.
-                           reportData.ForEach(PopulateExerciseReports);
-                           PopulateDataInExientionGrid(reportData);
-                       }));
-                    }
-                    else
-                    {
-                        reportData.ForEach(PopulateExerciseReports);
-                        PopulateDataInExientionGrid(reportData);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.WriteToLog(Constants.UpdateExcerAssign + ex.Message + ex.StackTrace);
-            }
-        }
-
-        public void UpdatePosAnalysis(List<PosAnalysisReport> reportData)
-        {
-            try
-            {
-                lock (dq)
-                {
-                    if (dq.Dispatcher.Thread != Thread.CurrentThread)
-                    {
-                        dq.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate
-                        {
-                            // Each entry is added through PopulatePosReports before the
-                            // debit/credit grid is filled from the same list.
-                            reportData.ForEach(PopulatePosReports);
-                            PopulateDataInDebitCreditGrid(reportData);
-                        }));
-                    }
-                    else
-                    {
-                        reportData.ForEach(PopulatePosReports);
-                        PopulateDataInDebitCreditGrid(reportData);
-                    }
-                }
-            }
-            catch (IndexOutOfRangeException cex)
-            {
-                GeneralEvents.Reference.WriteToLog(Constants.UpdatePosAnalysis + cex.Message + cex.StackTrace);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.WriteToLog(Constants.UpdatePosAnalysis + ex.Message + ex.StackTrace);
-            }
-        }
         #endregion Global Methods
 
         #region Private Methods

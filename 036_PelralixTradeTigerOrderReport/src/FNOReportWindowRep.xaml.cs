@@ -80,14 +80,6 @@ namespace Pelralix.TradeTiger.OrderReport
         public event OnUnlockProcessHandler OnUnlockProcess;
         #endregion
 
-        private static FNOReportWindowRep objRequestMatserHolder = null;
-        public static FNOReportWindowRep OBJRequestMastyerHolder
-        {
-            get
-            {
-                return objRequestMatserHolder;
-            }
-        }
 
         /// <summary>
         /// Creating an instance replaces the static holder, so OBJRequestMastyerHolder always
