@@ -276,18 +276,18 @@ namespace Pelralix.TradeTiger
         private void LaunchScanner()
         {
             // The mentor object is created on first use. The scanner opens in non-mentor mode.
-            if (TradeTigerClient.Reference.MentorObject == null)
+            if (TradeTigerClient.Reference.ScannerCondition == null)
             {
                 TradeTigerClient.Reference.InitializeMentor();
             }
-            TradeTigerClient.Reference.MentorObject.IsMentor = false;
+            TradeTigerClient.Reference.ScannerCondition.IsMentor = false;
 
             Login.MiniPanel3.ShowIgnScannerStats(this, Constants.IGNITE_SCANNER, false, false, null, false);
             // WriteModulesOpened and WriteModulesClosed bracket the focus call, so the modules are
             // recorded around it.
-            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.ScannerCondition);
             bool blnResult = GlobalMethods.ManageWindowState(this, Constants.IGNITE_SCANNER, true);
-            AlphaScreenModuleHelper.WriteModulesClosed(TradeTigerClient.Reference.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesClosed(TradeTigerClient.Reference.ScannerCondition);
         }
 
         private void rbMenuEdit_Click(object sender, RoutedEventArgs e)
@@ -301,18 +301,18 @@ namespace Pelralix.TradeTiger
             // End-of-day tool windows are closed before the scanner opens in edit mode.
             WindowsFunction.Instance.CloseAllToolWindow(TradeTigerClient.Reference, Constants.AlphaScreenModules.EODC, false);
 
-            if (TradeTigerClient.Reference.MentorObject == null)
+            if (TradeTigerClient.Reference.ScannerCondition == null)
             {
                 TradeTigerClient.Reference.InitializeMentor();
             }
-            TradeTigerClient.Reference.MentorObject.IsMentor = false;
+            TradeTigerClient.Reference.ScannerCondition.IsMentor = false;
 
             Login.MiniPanel3.ShowIgnScannerStats(this, Constants.IGNITE_SCANNER, false, false, null, false);
 
-            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.ScannerCondition);
 
             bool blnResult = GlobalMethods.ManageWindowState(this, Constants.IGNITE_SCANNER, true);
-            AlphaScreenModuleHelper.WriteModulesClosed(TradeTigerClient.Reference.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesClosed(TradeTigerClient.Reference.ScannerCondition);
 
             // Marks the event handled so the ribbon does not route it further.
             e.Handled = true;
@@ -320,20 +320,20 @@ namespace Pelralix.TradeTiger
 
         private void rbMentor_Click(object sender, RoutedEventArgs e)
         {
-            if (TradeTigerClient.Reference.MentorObject == null)
+            if (TradeTigerClient.Reference.ScannerCondition == null)
             {
                 TradeTigerClient.Reference.InitializeMentor();
             }
             // IsMentor is set before InitializeMentor is called again. Moving this line changes
             // what that call sees.
-            TradeTigerClient.Reference.MentorObject.IsMentor = true;
+            TradeTigerClient.Reference.ScannerCondition.IsMentor = true;
 
             TradeTigerClient.Reference.InitializeMentor();
             // The fourth argument is true here, unlike in the scanner and edit-mode paths, which
             // pass false.
             Login.MiniPanel3.ShowIgnScannerStats(this, Constants.IGNITE_SCANNER, false, true, null, false);
 
-            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.ScannerCondition);
             bool blnResult = GlobalMethods.ManageWindowState(this, Constants.IGNITE_SCANNER, true);
         }
 

@@ -42,5 +42,24 @@ namespace Pelralix.TradeTiger
             toolWindow.Activate();
             return toolWindow;
         }
+
+        /// <summary>
+        /// The record of the alpha screen modules (the ignite scanner) the ribbon's scanner and mentor items open and
+        /// leave (MainWindow.3), kept in the program's log.
+        /// </summary>
+        private static class AlphaScreenModuleHelper
+        {
+            /// <summary>Logs that the scanner module (its window given) opens.</summary>
+            internal static void WriteModulesOpened(IgniteScanner.ScannerConditionDetWnd scanner)
+            {
+                TTLogger.Log("Module opened: scanner");
+            }
+
+            /// <summary>Logs that the scanner module (its window given) is left.</summary>
+            internal static void WriteModulesClosed(IgniteScanner.ScannerConditionDetWnd scanner)
+            {
+                TTLogger.Log("Module closed: scanner");
+            }
+        }
     }
 }
