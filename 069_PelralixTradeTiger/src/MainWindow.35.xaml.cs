@@ -181,47 +181,6 @@ namespace Pelralix.TradeTiger
 
         }
 
-        /// <summary>
-        /// Tool windows are looked up by key. If one already exists, only its content is replaced;
-        /// its title, tooltip and dock position are kept. A new window is docked into tabbedMdiContainer as
-        /// content and activated.
-        /// </summary>
-        private void CreateMFMarketWatchWindow(MFMarketWatchControl mfMarketWatch, string key, string caption)
-        {
-            try
-            {
-                Constants.LastFocusedMFMarketWatch = key;
-                ToolWindow toolWndMFMarketWatch = null;
-                if (mfMarketWatch == null)
-                {
-                    mfMarketWatch = new MFMarketWatchControl();
-                }
-                if (!dockSiteMain.ToolWindows.Contains(key))
-                {
-                    toolWndMFMarketWatch = new ToolWindow();
-                    toolWndMFMarketWatch.Title = key;
-                    toolWndMFMarketWatch.CanClose = true;
-                    toolWndMFMarketWatch.Name = key;
-                    toolWndMFMarketWatch.TabIndex = 0;
-                    toolWndMFMarketWatch.ToolTip = caption;
-                    toolWndMFMarketWatch.Content = mfMarketWatch;
-                    toolWndMFMarketWatch.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
-                    dockSiteMain.ToolWindows.Add(toolWndMFMarketWatch);
-                    toolWndMFMarketWatch.Dock(tabbedMdiContainer, Direction.Content);
-                    toolWndMFMarketWatch.Activate();
-                }
-                else
-                {
-                    toolWndMFMarketWatch = dockSiteMain.ToolWindows[key];
-                    toolWndMFMarketWatch.Content = mfMarketWatch;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogException(ex);
-            }
-        }
-
         private void MFMarketWatch_OnRowMouseUp(object sender, MFMarketDepthEventArgs args, MouseButtonEventArgs evt)
         {
             try
