@@ -134,47 +134,6 @@ namespace Pelralix.TradeTiger
 
         #region Advance Option Chain
 
-        private void ToolWndAdvOptionChain_KeyDown(object sender, KeyEventArgs e)
-        {
-            try
-            {
-                if (e.Key == Key.Escape)
-                {
-                    // On Escape, only a floating active window is closed, so docked chain windows
-                    // are kept. The active window is not null-checked on this branch.
-                    if (dockSiteMain.ActiveWindow.State == ActiproSoftware.Windows.Controls.Docking.DockingWindowState.Floating)
-                    {
-                        dockSiteMain.ActiveWindow.Close();
-                    }
-                }
-                else if (dockSiteMain.ActiveWindow != null)
-                {
-                    if (dockSiteMain.ActiveWindow.State == ActiproSoftware.Windows.Controls.Docking.DockingWindowState.Floating)
-                    {
-                        if (Keyboard.FocusedElement != null)
-                        {
-                            // Keys typed into a TextBox are not forwarded, so text entry is not
-                            // taken as a shortcut.
-                            if (Keyboard.FocusedElement.GetType() != typeof(TextBox))
-                            {
-                                ToolWindow_KeyUp(this, e);
-                            }
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
-        private void ToolWndAdvOptionChain_MouseMove(object sender, MouseEventArgs e)
-        {
-            // Any mouse movement over the chain window resets the idle counter.
-            ApplicationInfo.IdleCount = 0;
-        }
-
         public void CreateBlankAdvanceOptionChainWindow()
         {
             try
