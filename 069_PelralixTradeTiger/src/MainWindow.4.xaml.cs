@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Only this dialog can turn the result into No; a No answer cancels the close
                     // further down.
-                    messageBoxResult = CustomMessageBox.CustomMessageBox.Show(ResourceMessage.ExitMsg, StaticResource.GetString("ApplicationName"), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
+                    messageBoxResult = CustomMessageBox.CustomMessageBox.Show(ResourceMessage.ExitMsg, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
                 }
                 if (messageBoxResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                 {
@@ -107,8 +107,8 @@ namespace Pelralix.TradeTiger
 
                     // Makes this window the main window and ties shutdown to its closing, so the
                     // application ends when this window closes.
-                    TraderApplication.Current.MainWindow = this;
-                    TraderApplication.Current.ShutdownMode = ShutdownMode.OnMainWindowClose;
+                    Application.Current.MainWindow = this;
+                    Application.Current.ShutdownMode = ShutdownMode.OnMainWindowClose;
                     // Set before the heartbeat is stopped and the process exits, so native code
                     // sees that termination is allowed.
                     NativeGMethods.canTerminate = true;
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger
                         {
                             // Intermediary object data is cleared only for the Intermediary
                             // terminal; trade memory is cleared for every terminal.
-                            if (Constants.CurrentTerminal == Constants.User.Intermediary)
+                            if (Constants.MyUser == Constants.User.Intermediary)
                             {
                                 IntermediaryData.Reference.ClearObject();
                                 IntermediaryData.Reference.ClearIntermediaryObjectData();
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
                             // The feed thread is told to stop before the lists it fills are
                             // cleared.
                             SubscriptionManager.Reference.StopHTFeedThread = true;
-                            aiz.Items.Clear();
+                            tabAdditional.Items.Clear();
                             EN.Items.Clear();
                             FN.Items.Clear();
                             SN.Items.Clear();
@@ -161,12 +161,12 @@ namespace Pelralix.TradeTiger
 
                         // The result is not checked; the reports, market watch, system config and
                         // layout are saved whether or not this succeeds.
-                        bool result = UserSettingManager.CreateAllConfigFiles(Constants.CurrentUser.ClientID);
+                        bool result = UserSettingManager.CreateAllConfigFiles(Constants.CurrentUser.CustomerID);
 
                         SendReports.OrderReports.Reference.SaveSendReport();
                         RefreshMarketWatch.Reference.SaveMarketWatch();
-                        SystemConfigInfo.Reference.SaveSystemConfigData();
-                        LayoutSave();
+                        SystemConfigInfo.Reference.SerializeUsabilityReport();
+                        SaveLayout();
                         // The heartbeat thread is aborted only if it exists and is still running,
                         // so a thread that has already ended is left as it is.
                         if (hk != null)
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
                 // entry the flag is treated as unset.
                 if (UserData.dicRecentlyOpenedMW.ContainsKey(ResourceMessage.GlobalMW))
                 {
-                    Constants.isCheckedForGM = ((GlobalMW)UserData.dicRecentlyOpenedMW[ResourceMessage.GlobalMW]).isFlagEnable;
+                    Constants.isCheckedForGM = ((GlobalMW)UserData.dicRecentlyOpenedMW[ResourceMessage.GlobalMW]).DtrepatMsgGM;
                 }
                 else
                 {
@@ -247,13 +247,13 @@ namespace Pelralix.TradeTiger
                 }
                 // The count of open market watches is read before the prompt and passed to it for
                 // its message text.
-                int newMWMessage = UtilityMethods.GetMarketWatchCount(MainWindow.Reference, null);
+                int newMWMessage = TradeTigerClient.Reference.FeedServerExchanges.MarketWatchCount;
                 AlertMessageForMW alertmessagemw;
                 #endregion
 
-                alertmessagemw = MarketWatch.MarketWatch.ShowAlertMessageForMW();
-                ExtensionMethods.OwnWindow(alertmessagemw, this);
-                MarketWatch.MarketWatch.GetTotalMessages(alertmessagemw, newMWMessage);
+                alertmessagemw = new AlertMessageForMW();
+                Utility.SetOwnerForWPFWindow(alertmessagemw);
+                alertmessagemw.Count = newMWMessage;
                 alertmessagemw.chkDontRepeat.IsChecked = Constants.isCheckedForGM;
 
                 #region Opening MarketWatches
@@ -268,15 +268,15 @@ namespace Pelralix.TradeTiger
                 }
                 // The dialog can return null, which is handled the same as false: no watch is
                 // opened.
-                bool? dialog = alertmessagemw.ShowDialogByUser();
+                bool? dialog = alertmessagemw.ShowDialog();
                 if (dialog == true)
                 {
-                    if (alertmessagemw.MarketWatchType == ResourceMessage.MarketWatchMyTrader)
+                    if (alertmessagemw.OpenWindow == ResourceMessage.MarketWatchMyTrader)
                     {
                         string cmwKey = ResourceMessage.CustomMW + CMarketWatchIndex;
                         var CMarketWatch = UtilityMethods.OpenMarketWatch(this, cmwKey, isMyTrader: true);
                     }
-                    else if (alertmessagemw.MarketWatchType == ResourceMessage.GlobalMW)
+                    else if (alertmessagemw.OpenWindow == ResourceMessage.GlobalMW)
                     {
                         // The flag is only ever set to true here; unchecking the box leaves the
                         // current value unchanged.
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger
                 if (!UserData.dicRecentlyOpenedMW.ContainsKey(ResourceMessage.GlobalMW))
                 {
                     var val = new GlobalMW();
-                    val.isRemove = isRemoveFlag;
+                    val.DtrepatMsgGM = isRemoveFlag;
                     UserData.dicRecentlyOpenedMW.Add(ResourceMessage.GlobalMW, val);
                 }
                 else
@@ -315,11 +315,11 @@ namespace Pelralix.TradeTiger
                     // The existing entry is replaced rather than updated, so any other fields it
                     // held are lost.
                     var v = new GlobalMW();
-                    v.isRemove = isRemoveFlag;
+                    v.DtrepatMsgGM = isRemoveFlag;
                     UserData.dicRecentlyOpenedMW[ResourceMessage.GlobalMW] = v;
                 }
                 // Writes the settings folder so the changed flag survives a restart.
-                UserSettingManager.CreateUserSettingsFolder(null);
+                UserData.SerializeUserDetails(null);
             }
         }
         #endregion
@@ -450,8 +450,8 @@ namespace Pelralix.TradeTiger
                 {
                     // When the watch has no selected scrip, reading it fails and the exception is
                     // written to the log.
-                    MarketWatchItem scrip = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedScrip();
-                    MarketDepthWindow.GetMarketDepthWindow(MainWindow.Reference, scrip.XCode, scrip.Token, false, null, Constants.TTModules.MarketDepth);
+                    MarketWatchItem scrip = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
+                    TradeTigerClient.Reference.InvokeMarketDepth(scrip.Exchange, scrip.Token, false, null, Constants.TTModules.MarketDepth);
                 }
             }
             catch (Exception ex)

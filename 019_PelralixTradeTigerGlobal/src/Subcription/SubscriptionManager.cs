@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Global.Subcription
     /// through Reference.
     /// </summary>
     [Serializable]
-    public class SubscriptionManager
+    public partial class SubscriptionManager
     {
 
         public static SubscriptionManager Reference = new SubscriptionManager();

@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.Global.UAT
 	/// <summary>
 	/// UATDataLog
 	/// </summary>
-	public class UATDataLog : UATHeader
+	public partial class UATDataLog : UATHeader
 	{
 		public Dictionary<string, BitSize> dicData;
 
