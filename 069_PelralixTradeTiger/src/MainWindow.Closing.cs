@@ -9,6 +9,7 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger
 {
@@ -155,27 +156,21 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Shows the tool window of that key with the control as its content, adding it to the dock
-        /// site when it is not there, as CreateAddScripToolWindow does.
+        /// Shows the tool window of that key in the main dock site with the control as its content,
+        /// adding the window when the dock site does not hold it.
         /// </summary>
         private void OpenIndicesToolWindow(string key, object content)
         {
-            ToolWindow toolWin;
-            if (!DockHelper.Find(rootToolWindowManager.ToolWindows, key))
+            ToolWindow toolWin = dockSiteMain.ToolWindows.GetToolWindow(key);
+            if (toolWin == null)
             {
                 toolWin = new ToolWindow();
                 toolWin.Key = key;
                 toolWin.Title = key;
-                toolWin.Content = content;
-                toolWin.State = ToolWindowState.Docked;
-                rootToolWindowManager.ToolWindows.Add(toolWin);
+                dockSiteMain.ToolWindows.Add(toolWin);
             }
-            else
-            {
-                toolWin = rootToolWindowManager.ToolWindows.GetToolWindow(key);
-                toolWin.Content = content;
-            }
-            var isActive = ActivateForm(toolWin);
+            toolWin.Content = content;
+            toolWin.Activate();
         }
 
         /// <summary>
