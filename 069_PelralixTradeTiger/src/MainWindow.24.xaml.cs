@@ -160,11 +160,6 @@ namespace Pelralix.TradeTiger
         {
             WebLinks.OpenWebLink(this, WebLinks.LinkAlrtToTradeDemo, string.Empty, string.Empty);
         }
-        private void rbDownload_Click(object sender, RoutedEventArgs e)
-        {
-
-            DownloadAndUpdateFiles(null);
-        }
         public void AllScripMasterDownloader(object obj)
         {
             try
@@ -397,47 +392,6 @@ namespace Pelralix.TradeTiger
                 WriteToMsgBoard.GetInstance().EndPointLog("Error in Downloaded ScripMaster WebAgent: ", e);
             }
             return str;
-        }
-
-        /// <summary>
-        /// Deserializer ScripMaster From Local File
-        /// </summary>
-        public ScripMasterSerialize DeSerializeScripMasterData(string fileName)
-        {
-            try
-            {
-                string path = Path.Combine(fileName, "ScripMaster.bin");
-                if (File.Exists(path))
-                {
-                    using (Stream stream = File.Open(path, FileMode.Open, FileAccess.Read))
-                    {
-                        ScripMasterSerialize sms = (ScripMasterSerialize)(new BinaryFormatter().Deserialize(stream));
-                        stream.Close();
-
-                        if (string.IsNullOrEmpty(sms.FilePathForUpdate) || sms.FilePathForUpdate == EnvironmentVariables.logFilePath)
-                            sms.LocalVersion = 0;
-
-                        if (path.Contains("MFMaster.bin"))
-                            WriteToMsgBoard.GetInstance().ErrorLog("DeSerializeScripMasterData Count:" + sms.DicIndexMasterColl.Count);       //For Fresh Master
-
-                        if (path.Contains("OtherMasterAll.bin"))
-                            WriteToMsgBoard.GetInstance().ErrorLog("DeSerializeScripMasterData Count:" + sms.DicIndexMasterColl.Count);
-
-                        if (path.Contains("MCDerScripMaster.bin"))
-                            WriteToMsgBoard.GetInstance().ErrorLog("DeSerializeScripMasterData Count:" + sms.DicMasterColleciton.Count);
-                        else if (path.Contains("MCXDerivativeScripMaster.bin"))
-                            WriteToMsgBoard.GetInstance().ErrorLog("DeSerializeScripMasterData Count:" + sms.DicMasterColleciton.Count);
-
-                        return sms;
-                    }
-                }
-                return null;
-            }
-            catch (Exception E)
-            {
-                WriteToMsgBoard.GetInstance().EndPointLog("DeSerializeScripMasterData error: ", E);
-                return null;
-            }
         }
 
         #endregion
