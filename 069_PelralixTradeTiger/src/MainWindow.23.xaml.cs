@@ -622,50 +622,50 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                akt.Text = Messages.WELCOME_TITLE;
-                akv.Text = Messages.FO_STATUS;
-                akv.ToolTip = Messages.FO_STATUS_TOOLTIP;
-                akw.Text = Messages.CUR_STATUS;
-                akw.ToolTip = Messages.CUR_STATUS_TOOLTIP;
+                txtStatusBar1.Text = Messages.WELCOME_TITLE;
+                txtStatusBar3.Text = Messages.FO_STATUS;
+                txtStatusBar3.ToolTip = Messages.FO_STATUS_TOOLTIP;
+                txtStatusBar4.Text = Messages.CUR_STATUS;
+                txtStatusBar4.ToolTip = Messages.CUR_STATUS_TOOLTIP;
 
                 // For auto or one-time logins the current trader text is kept. The tooltip is
                 // reset on every call either way.
                 if (!Constants.IsAutoLoggedIn && !Constants.IsOneTimeLogin)
-                    akx.Text = Messages.TRADER;
-                akx.ToolTip = Messages.TRADER;
+                    txtStatusBar5.Text = Messages.TRADER;
+                txtStatusBar5.ToolTip = Messages.TRADER;
 
-                akz.Text = Messages.OFF_TIME;
-                ala.Text = Messages.OFF_TIME_LTC;
+                txtStatusBar7.Text = Messages.OFF_TIME;
+                txtStatusBar8.Text = Messages.OFF_TIME_LTC;
 
                 // Internet available: the exchange status changes only on an abrupt call;
                 // otherwise the current status is left as it is. No internet but network flagged:
                 // a one-time login shows disconnected, any other login shows connected. Neither
                 // available: network failed.
-                if (Utilities.IsInternetConnectionAvailable())
+                if (Utilities.Utilities.IsInternetConnectionAvailable())
                 {
                     if (isAbrupt)
                     {
                         if (Constants.IsNetworkAvailable)
-                            SetExchangeStatus(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.COLOR_RED);
+                            ModeDisplay(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.DisConnectRedCOLOR);
                         else
-                            SetExchangeStatus(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.COLOR_RED);
+                            ModeDisplay(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.DisConnectRedCOLOR);
                     }
                 }
                 else if (Constants.IsNetworkAvailable)
                 {
                     if (Constants.IsOneTimeLogin)
-                        SetExchangeStatus(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.COLOR_RED);
+                        ModeDisplay(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.DisConnectRedCOLOR);
                     else
-                        SetExchangeStatus(Messages.EXCHANGE_CONNECTED, Messages.EXCHANGE_CONNECTED, Constants.COLOR_GREEN);
+                        ModeDisplay(Messages.EXCHANGE_CONNECTED, Messages.EXCHANGE_CONNECTED, Constants.ConnectGreenCOLOR);
                 }
                 else
                 {
-                    SetExchangeStatus(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.COLOR_RED);
+                    ModeDisplay(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.DisConnectRedCOLOR);
                 }
 
                 // The welcome tooltip copies the final text of akt, so it must stay after every
                 // assignment to akt.Text.
-                akt.ToolTip = akt.Text;
+                txtStatusBar1.ToolTip = txtStatusBar1.Text;
             }
             catch (Exception ex)
             {
@@ -683,7 +683,7 @@ namespace Pelralix.TradeTiger
                 // The lock serializes writers of Constants.ExchangeTime. When the update is queued
                 // to the dispatcher, the labels read Constants.ExchangeTime when the queued call
                 // runs. They can therefore show a later value than the dt passed here.
-                lock (gh)
+                lock (syncLock)
                 {
                     Constants.ExchangeTime = dt;
                     UpdateTimeExchangeWise();
@@ -715,9 +715,9 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    akz.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
-                    ala.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_U39H_MM_SS);
-                    gf.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
+                    txtStatusBar7.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
+                    txtStatusBar8.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_U39H_MM_SS);
+                    lbLoginDateTime.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
                 }
            
     }
