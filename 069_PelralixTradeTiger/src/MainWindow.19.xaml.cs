@@ -90,12 +90,12 @@ namespace Pelralix.TradeTiger
             {
                 object dispatcherResult = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                 {
-                    LoadExpiryDateComboBox(Global.MDConstants.Segment_NSEFO);
+                    LoadExpiryDateComboBox(Global.Exchange.NSEFO);
                 }));
                 return;
             }
 
-            LoadExpiryDateComboBox(Global.MDConstants.Segment_NSEFO);
+            LoadExpiryDateComboBox(Global.Exchange.NSEFO);
         }
 
         private void BSE_DropDownOpened(object sender, EventArgs e)
@@ -104,12 +104,12 @@ namespace Pelralix.TradeTiger
             {
                 object dispatcherResult = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                 {
-                    LoadExpiryDateComboBox(Global.MDConstants.Segment_BSEFO);
+                    LoadExpiryDateComboBox(Global.Exchange.BSEFO);
                 }));
                 return;
             }
 
-            LoadExpiryDateComboBox(Global.MDConstants.Segment_BSEFO);
+            LoadExpiryDateComboBox(Global.Exchange.BSEFO);
         }
 
         #region Macro Window Handler
@@ -202,8 +202,8 @@ namespace Pelralix.TradeTiger
             // subscription.
             if (!ToolWndNewsNEvents.HasContent)
             {
-                ToolWndNewsNEvents.Content = new News.NewsView(MainWindow.Reference.UserSettings);
-                MainWindow.Reference.UserSettings.IsSubscribestockinNews = true;
+                ToolWndNewsNEvents.Content = new NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NEevents);
+                TradeTigerClient.Reference.NEevents.IsSubscribestockinNews = true;
             }
             DockShow(ToolWndNewsNEvents);
         }
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger
         {
             // Saved settings are restored before the FNA window is shown, whether an existing
             // window is reused or a new link is opened.
-            IgniteAdd.RestoreSettings(ribbonMain, yl);
+            IgniteAdd.RestoreSettings(ribbonMain, tabReports);
             // An FNA window that is already open is brought forward instead of opening the link a
             // second time.
             foreach (ToolWindow AP in MainWindow.Reference.dockSiteMain.ToolWindows)
@@ -255,9 +255,9 @@ namespace Pelralix.TradeTiger
             AddNewToolWindow("EARNINGS", MW_NE_EarningsExpectations, false);
             if (!ToolWndEarnings.HasContent)
             {
-                ToolWndEarnings.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewEarnings);
-                MainWindow.Reference.NewEarnings.IsSubscribeEarnings = true;
-                MainWindow.Reference.NewEarnings.IsWndVisible = true;
+                ToolWndEarnings.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewEarnings);
+                TradeTigerClient.Reference.NewEarnings.IsSubscribeEarnings = true;
+                TradeTigerClient.Reference.NewEarnings.IsWndVisible = true;
             }
             DockShow(ToolWndEarnings);
         }
@@ -267,8 +267,8 @@ namespace Pelralix.TradeTiger
             AddNewToolWindow("WinCA", MW_NE_Alerts, false);
             if (!ToolWndCA.HasContent)
             {
-                ToolWndCA.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewCA);
-                MainWindow.Reference.NewCA.IsSubscribeCA = true;
+                ToolWndCA.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewCA);
+                TradeTigerClient.Reference.NewCA.IsSubscribeCA = true;
 
             }
             // The CA window is activated rather than docked, unlike the other news panels.
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
             MacroWindowHandler("Macro", MW_NE_Macroviews);
             if (!ToolWndMACRO.HasContent)
             {
-                ToolWndMACRO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewMacro);
+                ToolWndMACRO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewMacro);
             }
             DockShow(ToolWndMACRO);
         }
@@ -290,8 +290,8 @@ namespace Pelralix.TradeTiger
             AddNewToolWindow("WinIPO", MW_NE_IPOs, false);
             if (!ToolWndIPO.HasContent)
             {
-                ToolWndIPO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewIpo);
-                MainWindow.Reference.NewIpo.IsSubscribeIPO = true;
+                ToolWndIPO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewIpo);
+                TradeTigerClient.Reference.NewIpo.IsSubscribeIPO = true;
             }
             DockShow(ToolWndIPO);
         }
