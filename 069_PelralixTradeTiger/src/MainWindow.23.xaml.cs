@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger
             {
                 if (!Constants.IsTerminalLocked)
                 {
-                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    if (UserInfo.UserType == Constants.UserType.Trader)
                     {
-                        ToActiveTOTP.ToActiveTOTPWindow.OpenLink(this, Global.Utility.Utilities.GetKeyResults(), Messages.ACTIVE_TOTP_TITLE, WebLinks.OpenSecure);
+                        WebLinks.OpenWebLink(this, Global.Utility.Utilities.GetKeyResults(), Messages.ACTIVE_TOTP_TITLE, WebLinks.OpenSecure);
                     }
                 }
                 else
@@ -202,32 +202,6 @@ namespace Pelralix.TradeTiger
                 {
                     Utilities.ShowRelativeStrengthWindow(this, Messages.RELATIVE_STRENGTH, "");
                     MarketWatch.WindowChildClosed(this, Messages.RELATIVE_STRENGTH, true);
-                }
-                else
-                {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
-                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogError(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
-        private void rbadvToolsLevelHunter_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // As written, the restriction window opens when level hunter is granted and
-                // alert-to-trade is absent or false. Every other combination shows the generic
-                // advanced-tools notice.
-                if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_LEVEL_HUNTER) && UserInfo.DicModule[Constants.eAccessModule.TOOL_LEVEL_HUNTER]
-                    && (!UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_ALERT_TO_TRADE) || !UserInfo.DicModule[Constants.eAccessModule.TOOL_ALERT_TO_TRADE]))
-                {
-                    Utilities.ShowRestrictionWindow(this, Messages.ALERT_TO_TRADE, Constants.eAccessModule.TOOL_ALERT_TO_TRADE, "");
                 }
                 else
                 {
@@ -450,7 +424,7 @@ namespace Pelralix.TradeTiger
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
                 else
-                    ToActiveTOTP.ToActiveTOTPWindow.OpenLink(this, actualWeb, null, WebLinks.OpenNewWindow);
+                    WebLinks.OpenWebLink(this, actualWeb, null, WebLinks.OpenNewWindow);
             }
             catch (Exception ex)
             {
@@ -501,7 +475,7 @@ namespace Pelralix.TradeTiger
             {
                 if (!Constants.IsTerminalLocked)
                 {
-                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    if (UserInfo.UserType == Constants.UserType.Trader)
                     {
                         // BeginInvoke only queues the window creation. Exceptions thrown inside
                         // the lambda happen later and are not caught by this try block.
@@ -539,7 +513,7 @@ namespace Pelralix.TradeTiger
                 {
                     // This form is offered only to WriteUser accounts. Locked terminals always get
                     // the screen-locked notice, whatever the user type.
-                    if (Constants.UserInformation == Constants.UserType.WriteUser)
+                    if (UserInfo.UserType == Constants.UserType.WriteUser)
                     {
                         Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
                         {
@@ -571,7 +545,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Trader accounts only. On a locked terminal the screen-locked notice is shown
                     // first.
-                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    if (UserInfo.UserType == Constants.UserType.Trader)
                     {
                         Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
                         {
@@ -592,27 +566,6 @@ namespace Pelralix.TradeTiger
             }
         }
         #endregion
-
-        private void StartAutoDownloading(eDownloadFileListType eType)
-        {
-            try
-            {
-                if (eType == eDownloadFileListType.MasterDownload)
-                {
-                    // Background priority runs after all pending normal-priority UI work, so the
-                    // window is created once the dispatcher is otherwise idle. Only MasterDownload
-                    // does anything; other list types are ignored.
-                    Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new ThreadStart(() =>
-                    {
-                        ToolsDownloader downloaderWindow = new ToolsDownloader();
-                    }));
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Error(ex);
-            }
-        }
 
         //To find disk space issue
         public void ToFindDiskSpaceIssue()
