@@ -384,28 +384,28 @@ namespace Pelralix.TradeTiger
                         {
                             // If this check returns false, actualWeb stays empty and the
                             // restriction notice below is shown instead of a link.
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.TradeHunter;
                             break;
                         }
 
                     case Messages.TOOL_IV_INDICATOR:
                         {
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.IVIndicator;
                             break;
                         }
 
                     case Messages.TOOL_PAI_INDICATOR:
                         {
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.PAIindicator;
                             break;
                         }
 
                     case Messages.TOOL_EXHAUSTION_CANDLE:
                         {
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.ExhaustionCandle;
                             break;
                         }
