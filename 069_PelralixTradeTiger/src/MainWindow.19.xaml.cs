@@ -90,12 +90,12 @@ namespace Pelralix.TradeTiger
             {
                 object dispatcherResult = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                 {
-                    LoadExpiryDateComboBox(Global.MDConstants.Segment_NSEFO);
+                    LoadExpiryDateComboBox(Global.Exchange.NSEFO);
                 }));
                 return;
             }
 
-            LoadExpiryDateComboBox(Global.MDConstants.Segment_NSEFO);
+            LoadExpiryDateComboBox(Global.Exchange.NSEFO);
         }
 
         private void BSE_DropDownOpened(object sender, EventArgs e)
@@ -104,12 +104,12 @@ namespace Pelralix.TradeTiger
             {
                 object dispatcherResult = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                 {
-                    LoadExpiryDateComboBox(Global.MDConstants.Segment_BSEFO);
+                    LoadExpiryDateComboBox(Global.Exchange.BSEFO);
                 }));
                 return;
             }
 
-            LoadExpiryDateComboBox(Global.MDConstants.Segment_BSEFO);
+            LoadExpiryDateComboBox(Global.Exchange.BSEFO);
         }
 
         #region Macro Window Handler
@@ -202,8 +202,8 @@ namespace Pelralix.TradeTiger
             // subscription.
             if (!ToolWndNewsNEvents.HasContent)
             {
-                ToolWndNewsNEvents.Content = new News.NewsView(MainWindow.Reference.UserSettings);
-                MainWindow.Reference.UserSettings.IsSubscribestockinNews = true;
+                ToolWndNewsNEvents.Content = new NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NEevents);
+                TradeTigerClient.Reference.NEevents.IsSubscribestockinNews = true;
             }
             DockShow(ToolWndNewsNEvents);
         }
@@ -225,12 +225,6 @@ namespace Pelralix.TradeTiger
         }
 
         #endregion
-
-        public void MWNewsNEventsSettings(object sender, EventArgs e)
-        {
-            UserSettings.GeneralHelper.CreateThemeFlag(this, MW_NewsandEvents);
-            bool isFlagUpdated = UserSettings.GeneralHelper.UpdateThemeFlag(this, MW_NewsandEvents, true);
-        }
         #endregion
 
 
@@ -238,7 +232,7 @@ namespace Pelralix.TradeTiger
         {
             // Saved settings are restored before the FNA window is shown, whether an existing
             // window is reused or a new link is opened.
-            IgniteAdd.RestoreSettings(ribbonMain, yl);
+            IgniteAdd.RestoreSettings(ribbonMain, tabReports);
             // An FNA window that is already open is brought forward instead of opening the link a
             // second time.
             foreach (ToolWindow AP in MainWindow.Reference.dockSiteMain.ToolWindows)
@@ -261,9 +255,9 @@ namespace Pelralix.TradeTiger
             AddNewToolWindow("EARNINGS", MW_NE_EarningsExpectations, false);
             if (!ToolWndEarnings.HasContent)
             {
-                ToolWndEarnings.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewEarnings);
-                MainWindow.Reference.NewEarnings.IsSubscribeEarnings = true;
-                MainWindow.Reference.NewEarnings.IsWndVisible = true;
+                ToolWndEarnings.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewEarnings);
+                TradeTigerClient.Reference.NewEarnings.IsSubscribeEarnings = true;
+                TradeTigerClient.Reference.NewEarnings.IsWndVisible = true;
             }
             DockShow(ToolWndEarnings);
         }
@@ -273,8 +267,8 @@ namespace Pelralix.TradeTiger
             AddNewToolWindow("WinCA", MW_NE_Alerts, false);
             if (!ToolWndCA.HasContent)
             {
-                ToolWndCA.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewCA);
-                MainWindow.Reference.NewCA.IsSubscribeCA = true;
+                ToolWndCA.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewCA);
+                TradeTigerClient.Reference.NewCA.IsSubscribeCA = true;
 
             }
             // The CA window is activated rather than docked, unlike the other news panels.
@@ -286,7 +280,7 @@ namespace Pelralix.TradeTiger
             MacroWindowHandler("Macro", MW_NE_Macroviews);
             if (!ToolWndMACRO.HasContent)
             {
-                ToolWndMACRO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewMacro);
+                ToolWndMACRO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewMacro);
             }
             DockShow(ToolWndMACRO);
         }
@@ -296,8 +290,8 @@ namespace Pelralix.TradeTiger
             AddNewToolWindow("WinIPO", MW_NE_IPOs, false);
             if (!ToolWndIPO.HasContent)
             {
-                ToolWndIPO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewIpo);
-                MainWindow.Reference.NewIpo.IsSubscribeIPO = true;
+                ToolWndIPO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(TradeTigerClient.Reference.NewIpo);
+                TradeTigerClient.Reference.NewIpo.IsSubscribeIPO = true;
             }
             DockShow(ToolWndIPO);
         }
@@ -718,137 +712,6 @@ namespace Pelralix.TradeTiger
 
         #region Reconnect Part of the Terminal
 
-        /// <summary>
-        /// This Method decides whether to Reconnect or go for Auto Login Server Selection Method.
-        /// </summary>
-        public void ReconnectTradeServer(bool IsReConnect = false, bool IsCountAccountable = true)
-        {
-            // Outside a reconnect, a counter above zero means an earlier attempt has already
-            // failed, so a server is chosen again instead of simply reconnecting.
-            if (!IsReConnect)
-            {
-                Logger.Logger.WriteToLogInfo(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
-
-                if (CounterTSDisconnected > 0)
-                {
-                    if (Global.Constants.IsLDAvailable && Global.Constants.IsAutoServerSelection)
-                    {
-                        SelectBestServer(this);
-                    }
-                    else
-                    {
-                        Logger.Logger.WriteToLogInfo(Keys.LDSERVERFAILMSG);
-                        ReconnectClient(this, false);
-                    }
-
-                }
-                else
-                {
-                    Logger.Logger.WriteToLogInfo(Keys.STAYLOGGEDINORDINARYMODE);
-
-                    // The first attempt only reconnects the primary trade client if it is down.
-                    // IsCountAccountable false lets a caller retry without spending an attempt.
-                    if (!(TradeTigerClient.Reference.TradingServer.PrimSClient.Connected))
-                    {
-                        if (IsCountAccountable)
-                        {
-                            CounterTSDisconnected++;
-                        }
-
-                        TradeTigerClient.Reference.TradingServer.ConnectPrimary();
-                    }
-                }
-            }
-            else if (IsReConnect)
-            {
-                if (Global.Constants.IsLDAvailable)
-                {
-                    // When the live server is already the best server, only a dropped link is
-                    // reconnected and the counter is left unchanged.
-                    if (StayLoginHelper.IsBestServer(Global.Constants.BestServer.LiveServer))
-                    {
-                        if (!TradeTigerClient.Reference.TradingServer.PrimSClient.Connected)
-                        {
-                            ConnectClient(Global.Constants.TradeRequest.AutoLogin, BuildStaySignInRequest(false).ToString());
-                        }
-                    }
-                    else
-                    {
-                        try
-                        {
-                            // Escalation by counter: 0 and 1 pick a server again and add one, 2
-                            // opens the login window with automatic server selection and adds one,
-                            // and 3 or more opens it with automatic selection turned off.
-                            if (this.CounterTSDisconnected < 2)
-                            {
-                                this.CounterTSDisconnected++;
-
-                                if (Global.Constants.IsLDAvailable && Global.Constants.IsAutoServerSelection)
-                                {
-                                    SelectBestServer(this);
-                                }
-                                else
-                                {
-                                    Logger.Logger.WriteToLogInfo(Keys.LDSERVERFAILRECONNECTMSG);
-                                    ReconnectClient(this, false);
-                                }
-                            }
-                            else
-                            {
-                                if (this.CounterTSDisconnected < 3)
-                                {
-                                    this.CounterTSDisconnected++;
-                                    ShowConnectingStatus(false);
-                                    SendLoginRequest(true);
-                                }
-                                else
-                                {
-                                    Logger.Logger.WriteToLogInfo(Keys.RECONNECTLIMITREACHEDMSG + CounterTSDisconnected);
-                                    ShowConnectingStatus(false);
-                                    SendLoginRequest(false);
-                                }
-
-                                // Both login-window branches end by logging, showing the
-                                // disconnected balloon and updating the logged-status theme flag.
-                                Logger.Logger.WriteToLogInfo(Keys.LOGINWINDOWREQUESTMSG);
-                                System.Diagnostics.Trace.WriteLine("GetLDServerInfo_BackUPServerT専敷拭毎 from SelectBestServerHelper");
-                                ShowBalloonMessage(Keys.TRADESERVERDISCONNECTEDTITLE, Keys.TRADESERVERDISCONNECTEDMSG, DateTime.Now);
-                                bool isFlagUpdated = UserSettings.GeneralHelper.UpdateThemeFlag(this, Global.Constants.TerminalLoggedStatus, true);
-                            }
-                        }
-                        catch (Exception e)
-                        {
-                            Logger.Logger.WriteToLogInfo(e.ToString());
-                        }
-                    }
-                }
-                else
-                {
-                    Logger.Logger.WriteToLogInfo(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
-                    // Without the load distribution server, later attempts reconnect to the same
-                    // client with no server selection.
-                    if (CounterTSDisconnected > 0)
-                    {
-                        Logger.Logger.WriteToLogInfo(Keys.LDUNAVAILABLEMSG);
-                        ReconnectClient(this, false);
-                    }
-                    else
-                    {
-                        Logger.Logger.WriteToLogInfo(Keys.LDUNAVAILABLEORDINARYMODE);
-
-                        if (!(TradeTigerClient.Reference.TradingServer.PrimSClient.Connected))
-                        {
-                            if (IsCountAccountable)
-                            {
-                                CounterTSDisconnected++;
-                            }
-
-                            TradeTigerClient.Reference.TradingServer.ConnectPrimary();
-                        }
-                    }
-                }
-            }
-        }
         private void SendLoginRequest(bool e)
         {
             // The login window must be created on the UI thread, so a call from another thread is

@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger
             {
                 if (!Constants.IsTerminalLocked)
                 {
-                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    if (UserInfo.UserType == Constants.UserType.Trader)
                     {
-                        ToActiveTOTP.ToActiveTOTPWindow.OpenLink(this, Global.Utility.Utilities.GetKeyResults(), Messages.ACTIVE_TOTP_TITLE, WebLinks.OpenSecure);
+                        WebLinks.OpenWebLink(this, Global.Utility.Utilities.GetKeyResults(), Messages.ACTIVE_TOTP_TITLE, WebLinks.OpenSecure);
                     }
                 }
                 else
@@ -202,32 +202,6 @@ namespace Pelralix.TradeTiger
                 {
                     Utilities.ShowRelativeStrengthWindow(this, Messages.RELATIVE_STRENGTH, "");
                     MarketWatch.WindowChildClosed(this, Messages.RELATIVE_STRENGTH, true);
-                }
-                else
-                {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
-                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogError(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
-        private void rbadvToolsLevelHunter_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // As written, the restriction window opens when level hunter is granted and
-                // alert-to-trade is absent or false. Every other combination shows the generic
-                // advanced-tools notice.
-                if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_LEVEL_HUNTER) && UserInfo.DicModule[Constants.eAccessModule.TOOL_LEVEL_HUNTER]
-                    && (!UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_ALERT_TO_TRADE) || !UserInfo.DicModule[Constants.eAccessModule.TOOL_ALERT_TO_TRADE]))
-                {
-                    Utilities.ShowRestrictionWindow(this, Messages.ALERT_TO_TRADE, Constants.eAccessModule.TOOL_ALERT_TO_TRADE, "");
                 }
                 else
                 {
@@ -410,28 +384,28 @@ namespace Pelralix.TradeTiger
                         {
                             // If this check returns false, actualWeb stays empty and the
                             // restriction notice below is shown instead of a link.
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.TradeHunter;
                             break;
                         }
 
                     case Messages.TOOL_IV_INDICATOR:
                         {
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.IVIndicator;
                             break;
                         }
 
                     case Messages.TOOL_PAI_INDICATOR:
                         {
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.PAIindicator;
                             break;
                         }
 
                     case Messages.TOOL_EXHAUSTION_CANDLE:
                         {
-                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                            if (Utilities.Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
                                 actualWeb = WebLinks.ExhaustionCandle;
                             break;
                         }
@@ -450,7 +424,7 @@ namespace Pelralix.TradeTiger
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
                 else
-                    ToActiveTOTP.ToActiveTOTPWindow.OpenLink(this, actualWeb, null, WebLinks.OpenNewWindow);
+                    WebLinks.OpenWebLink(this, actualWeb, null, WebLinks.OpenNewWindow);
             }
             catch (Exception ex)
             {
@@ -501,7 +475,7 @@ namespace Pelralix.TradeTiger
             {
                 if (!Constants.IsTerminalLocked)
                 {
-                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    if (UserInfo.UserType == Constants.UserType.Trader)
                     {
                         // BeginInvoke only queues the window creation. Exceptions thrown inside
                         // the lambda happen later and are not caught by this try block.
@@ -539,7 +513,7 @@ namespace Pelralix.TradeTiger
                 {
                     // This form is offered only to WriteUser accounts. Locked terminals always get
                     // the screen-locked notice, whatever the user type.
-                    if (Constants.UserInformation == Constants.UserType.WriteUser)
+                    if (UserInfo.UserType == Constants.UserType.WriteUser)
                     {
                         Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
                         {
@@ -571,7 +545,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Trader accounts only. On a locked terminal the screen-locked notice is shown
                     // first.
-                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    if (UserInfo.UserType == Constants.UserType.Trader)
                     {
                         Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
                         {
@@ -593,27 +567,6 @@ namespace Pelralix.TradeTiger
         }
         #endregion
 
-        private void StartAutoDownloading(eDownloadFileListType eType)
-        {
-            try
-            {
-                if (eType == eDownloadFileListType.MasterDownload)
-                {
-                    // Background priority runs after all pending normal-priority UI work, so the
-                    // window is created once the dispatcher is otherwise idle. Only MasterDownload
-                    // does anything; other list types are ignored.
-                    Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new ThreadStart(() =>
-                    {
-                        ToolsDownloader downloaderWindow = new ToolsDownloader();
-                    }));
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Error(ex);
-            }
-        }
-
         //To find disk space issue
         public void ToFindDiskSpaceIssue()
         {
@@ -622,50 +575,50 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                akt.Text = Messages.WELCOME_TITLE;
-                akv.Text = Messages.FO_STATUS;
-                akv.ToolTip = Messages.FO_STATUS_TOOLTIP;
-                akw.Text = Messages.CUR_STATUS;
-                akw.ToolTip = Messages.CUR_STATUS_TOOLTIP;
+                txtStatusBar1.Text = Messages.WELCOME_TITLE;
+                txtStatusBar3.Text = Messages.FO_STATUS;
+                txtStatusBar3.ToolTip = Messages.FO_STATUS_TOOLTIP;
+                txtStatusBar4.Text = Messages.CUR_STATUS;
+                txtStatusBar4.ToolTip = Messages.CUR_STATUS_TOOLTIP;
 
                 // For auto or one-time logins the current trader text is kept. The tooltip is
                 // reset on every call either way.
                 if (!Constants.IsAutoLoggedIn && !Constants.IsOneTimeLogin)
-                    akx.Text = Messages.TRADER;
-                akx.ToolTip = Messages.TRADER;
+                    txtStatusBar5.Text = Messages.TRADER;
+                txtStatusBar5.ToolTip = Messages.TRADER;
 
-                akz.Text = Messages.OFF_TIME;
-                ala.Text = Messages.OFF_TIME_LTC;
+                txtStatusBar7.Text = Messages.OFF_TIME;
+                txtStatusBar8.Text = Messages.OFF_TIME_LTC;
 
                 // Internet available: the exchange status changes only on an abrupt call;
                 // otherwise the current status is left as it is. No internet but network flagged:
                 // a one-time login shows disconnected, any other login shows connected. Neither
                 // available: network failed.
-                if (Utilities.IsInternetConnectionAvailable())
+                if (Utilities.Utilities.IsInternetConnectionAvailable())
                 {
                     if (isAbrupt)
                     {
                         if (Constants.IsNetworkAvailable)
-                            SetExchangeStatus(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.COLOR_RED);
+                            ModeDisplay(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.DisConnectRedCOLOR);
                         else
-                            SetExchangeStatus(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.COLOR_RED);
+                            ModeDisplay(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.DisConnectRedCOLOR);
                     }
                 }
                 else if (Constants.IsNetworkAvailable)
                 {
                     if (Constants.IsOneTimeLogin)
-                        SetExchangeStatus(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.COLOR_RED);
+                        ModeDisplay(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.DisConnectRedCOLOR);
                     else
-                        SetExchangeStatus(Messages.EXCHANGE_CONNECTED, Messages.EXCHANGE_CONNECTED, Constants.COLOR_GREEN);
+                        ModeDisplay(Messages.EXCHANGE_CONNECTED, Messages.EXCHANGE_CONNECTED, Constants.ConnectGreenCOLOR);
                 }
                 else
                 {
-                    SetExchangeStatus(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.COLOR_RED);
+                    ModeDisplay(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.DisConnectRedCOLOR);
                 }
 
                 // The welcome tooltip copies the final text of akt, so it must stay after every
                 // assignment to akt.Text.
-                akt.ToolTip = akt.Text;
+                txtStatusBar1.ToolTip = txtStatusBar1.Text;
             }
             catch (Exception ex)
             {
@@ -683,7 +636,7 @@ namespace Pelralix.TradeTiger
                 // The lock serializes writers of Constants.ExchangeTime. When the update is queued
                 // to the dispatcher, the labels read Constants.ExchangeTime when the queued call
                 // runs. They can therefore show a later value than the dt passed here.
-                lock (gh)
+                lock (syncLock)
                 {
                     Constants.ExchangeTime = dt;
                     UpdateTimeExchangeWise();
@@ -715,9 +668,9 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    akz.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
-                    ala.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_U39H_MM_SS);
-                    gf.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
+                    txtStatusBar7.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
+                    txtStatusBar8.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_U39H_MM_SS);
+                    lbLoginDateTime.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
                 }
            
     }

@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger
 			{
 				// The lock is held across both the advance and VB, so VB runs against the time set
 				// on this tick.
-				lock (gh)
+				lock (syncLock)
 				{
 					Constants.ExchangeTime = Constants.ExchangeTime.Add(timerTick.Interval);
 					UpdateTimeExchangeWise();
@@ -38,6 +38,5 @@ namespace Pelralix.TradeTiger
 		{
 			timerTick.Stop();
 		}
-
 	}
 }
