@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
                                         // Keys the chart does not use stay unhandled and move on
                                         // to normal WPF routing.
                                         if (chartAction != Constants.ActionName.None)
-                                            e.Handled = TradeTigerClient.Reference.LastFocusChart.ExecuteHotKeyAction(chartAction);
+                                            e.Handled = TradeTigerClient.Reference.LastFocusChart.PerformAction(chartAction);
                                     }
                                 }
                             }
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
                         // handled.
                         if (IsMarketWatchScripVisible())
                         {
-                            OpenDepthView(null, null);
+                            MarketDepth_Click(null, null);
                             return;
                         }
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger
                         }
                         if (IsMarketWatchScripVisible())
                         {
-                            ScripInfo_Click(null, null);
+                            mnuItemContractInfo_Click(null, null);
                             return;
                         }
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -799,7 +799,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.Holdings:
                         if (Constants.IsTerminalLocked)
                             return;
-                        Holdings_Click(null, null);
+                        ViewMyDpStocks_Click(null, null);
                         return;
                     // Close exits the application with no CanOrderBeSent check, the same as Ctrl+X
                     // before login.
@@ -811,7 +811,7 @@ namespace Pelralix.TradeTiger
                             return;
                         // Preferences_Click receives a non-null RoutedEventArgs, unlike the other
                         // handlers that are called here with null arguments.
-                        Preferences_Click(null, new RoutedEventArgs(null, null));
+                        SUserSettings_Click(null, new RoutedEventArgs(null, null));
                         return;
                     case Constants.ActionName.FontSetting:
                         if (Constants.IsTerminalLocked)
@@ -826,7 +826,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.GlobalChartSetting:
                         if (Constants.IsTerminalLocked)
                             return;
-                        GlobalChartSetting_Click(null, null);
+                        SGraphSettings_Click(null, null);
                         return;
                     case Constants.ActionName.Properties:
                         if (Constants.IsTerminalLocked)
@@ -846,7 +846,7 @@ namespace Pelralix.TradeTiger
                             toolWindowName == Constants.NAME_OF_WIN_MARKET_WATCH || graphWindowName == Strings.WndFnO || toolWindowName == Strings.WndFnO)
                         {
                             // Nothing happens if the client has no market watch to add to.
-                            if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).TotalMarketWatch <= 0)
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count <= 0)
                                 return;
                             if (!dockSiteMain.ToolWindows.Contains(Strings.WndAddScrip))
                             {
@@ -1080,9 +1080,9 @@ namespace Pelralix.TradeTiger
                                 {
                                     exchange = Strings.ChartExchange;
                                 }
-                                CallsNPuts callsNPuts = TradeTigerClient.Reference.UcOptionSheet.SelectedCallsNPuts;
-                                int scripCode = callsNPuts.ScripCode;
-                                TradeTigerClient.Reference.OpenChart(exchange, scripCode.ToString(), false, false, false, true, null, null);
+                                CallsNPuts callsNPuts = TradeTigerClient.Reference.UcOptionSheet.GetCurrentData();
+                                string scripCode = callsNPuts.ScripCode;
+                                TradeTigerClient.Reference.InvokeGraph(exchange, scripCode.ToString(), false, false, false, true, null, null);
                                 return;
                             }
                             // Outside the option chain, charts open only from a market watch or
@@ -1095,7 +1095,7 @@ namespace Pelralix.TradeTiger
                             // A selected row without an exchange or scrip code opens no chart.
                             if (selectedItem.Exchange == null || selectedItem.ScripCode == null)
                                 return;
-                            TradeTigerClient.Reference.OpenChart(selectedItem.Exchange, selectedItem.ScripCode, false, false, false, true, null, null);
+                            TradeTigerClient.Reference.InvokeGraph(selectedItem.Exchange, selectedItem.ScripCode, false, false, false, true, null, null);
                             return;
                         }
                     case Constants.ActionName.MarketDepth:
@@ -1153,10 +1153,10 @@ namespace Pelralix.TradeTiger
                                     {
                                         GlobalMwListWnd globalMwListWnd = new GlobalMwListWnd();
                                         globalMwListWnd.Owner = this;
-                                        globalMwListWnd.LoadWatchLists(Pelralix.TradeTiger.Global.Constants.listForGMWData);
+                                        globalMwListWnd.lstMarketWatch = new System.Collections.ObjectModel.ObservableCollection<string>(Pelralix.TradeTiger.Global.Constants.listForGMWData);
                                         if (globalMwListWnd.ShowDialog() == true)
                                         {
-                                            selectedWatchList = globalMwListWnd.SelectedWatchList;
+                                            selectedWatchList = globalMwListWnd.SelectedMarketWatch;
                                         }
                                     }
                                     else
@@ -1166,7 +1166,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     if (!string.IsNullOrEmpty(selectedWatchList))
                                     {
-                                        OpenGlobalMarketWatch(selectedWatchList, "");
+                                        MWLoadScripList(selectedWatchList, "");
                                     }
                                 }
                             }
@@ -1174,7 +1174,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Every other panel, including ones that are not watch lists,
                                 // opens the standard market-watch picker.
-                                OpenMarketWatch_Click(null, null);
+                                LoadScrip_Click(null, null);
                             }
                         }
                         catch (Exception ex)
@@ -1191,7 +1191,7 @@ namespace Pelralix.TradeTiger
                         // panels match by prefix on either name.
                         if (graphWindowName == Strings.WndPortfolio)
                         {
-                            NewPortfolio_Click(null, null);
+                            rbtPort_Click(null, null);
                             return;
                         }
                         if (graphWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) || toolWindowName.StartsWith(Constants.NAME_OF_WIN_MARKET_WATCH) ||

@@ -78,5 +78,15 @@ namespace Pelralix.TradeTiger
             internal const string DAILY_DIGEST = "DAILY_DIGEST";
             internal const string DERIVATIVE_DIGEST = "DERIVATIVE_DIGEST";
         }
+
+        /// <summary>
+        /// Closes the last focused market watch (the watch-list close key): its tool window in the dock site,
+        /// as the window's own close button does.
+        /// </summary>
+        private void CloseMarketWatch_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (dockSiteMain.ToolWindows.ToolWindowExists(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
+                dockSiteMain.ToolWindows[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].Close();
+        }
     }
 }
