@@ -34,32 +34,32 @@ namespace Pelralix.TradeTiger
                 if (isColumnVisibilitySet)
                     marketWatch.SetColumnVisibility();
                 marketWatch.BindCommands();
-                marketWatch.OnRowDoubleClickedMarketWatch += MarketWatch1_OnRowDoubleClickedMarketWatch;
+                marketWatch.OnMouseUpOnMarketWatch += MarketWatch1_OnRowDoubleClickedMarketWatch;
                 marketWatch.OnSingleScripRemoved += MarketWatch1_OnSingleScripRemoved;
                 marketWatch.OnMultipleScripRemoved += MarketWatch1_OnMultipleScripRemoved;
-                marketWatch.OnMarketWatchBuySellNew += MarketWatch1_OnMarketWatchBuySellNew;
+                marketWatch.OnMarketWatchAction += MarketWatch1_OnMarketWatchBuySellNew;
                 marketWatch.OnAddInMarketWatch += MarketWatch1_OnAddInMarketWatch;
                 marketWatch.OnSingleScripAdded += MarketWatch1_OnSingleScripAdded;
                 marketWatch.OnKeyPressedOnMarketWatch += MarketWatch1_OnKeyPressedOnMarketWatch;
                 marketWatch.OnScripListSaved += MarketWatch1_OnScripListSaved;
                 marketWatch.OnLoadScripShortCut += MarketWatch1_OnLoadScripShortCut;
-                marketWatch.OnSaveScripListShortCut += MarketWatch1_OnSaveScripListShortCut;
-                marketWatch.enableDisableOnMarketWatch += MarketWatch1_enableDisableOnMarketWatch;
-                marketWatch.OnMarketWatchBuySellNewEntered += new MarketWatchControl.OnMarketWatchBuySellHanlderNew(marketWatch_OnMarketWatchBuySellNew);
+                marketWatch.OnSaveScriplistShortcut += MarketWatch1_OnSaveScripListShortCut;
+                marketWatch.OnEnableDisableOnMarketWatch += status => MarketWatch1_enableDisableOnMarketWatch(status, marketWatch.Caption);
+                marketWatch.OnMarketWatchActionNew += new MarketWatchControl.OnMarketWatchBuySellHanlderNew(marketWatch_OnMarketWatchBuySellNew);
                 marketWatch.OnScripAddedAfterSorting += MarketWatch1_OnScripAddedAfterSorting;
-                marketWatch.OnStreamNewsNEvents += MarketWatch1_OnStreamTitle;
+                marketWatch.OnOpenNewsWindow += MarketWatch1_OnStreamTitle;
                 marketWatch.OnRemoveInvisibleMarketWatchScrips += MarketWatch1_OnRemoveInvisibleMarketWatchScrips;
                 marketWatch.OnExportToExcelGraphHeadReqt += MarketWatch1_OnExportToExcelGraphHeadReqt;
-                marketWatch.OnExcelOrder += MarketWatch1_OnExcelOrder;
+                marketWatch.OnExcelOrderPush += MarketWatch1_OnExcelOrder;
                 marketWatch.ToolWindowKey = key;
                 marketWatch.MWName = key;
                 marketWatch.DiffMWName = key;
                 marketWatch.Caption = caption;
                 marketWatch.grdView.ContextMenu = contextMenu.cmMarketWatch;
-                marketWatch.IsPredictMW = isPredefined;
+                marketWatch.isPreDefine = isPredefined;
                 // A saved grid layout is applied only when both MarketWatch.lay and its .xml
                 // sibling exist under the folder named by the caption.
-                if (marketWatch.HasSavedLayout)
+                if (IsLayout)
                 {
                     //CHECK LAYOUT EXISTS?
                     string pathOfMarketWatchLayouts = FoldersPath.Reference.MarketWatchLayoutsPath + marketWatch.Caption + "\\MarketWatch.lay";
@@ -121,9 +121,9 @@ namespace Pelralix.TradeTiger
             return null;
         }
 
-        private void MarketWatch1_OnSaveScripListShortCut(object obj)
+        private void MarketWatch1_OnSaveScripListShortCut()
         {
-            StatusBar.RaiseScripSaveEvent(this, null, null);
+            SaveScrip_Click(this, null);
         }
 
         private void MarketWatch1_enableDisableOnMarketWatch(bool status, string tabName)
