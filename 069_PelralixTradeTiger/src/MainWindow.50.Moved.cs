@@ -52,11 +52,11 @@ namespace Pelralix.TradeTiger
                 // window is not read unless the special case below applies.
                 if (dockSiteMain.PrimaryDocument != null)
                 {
-                    focusedWindow = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.PrimaryDocument);
+                    focusedWindow = dockSiteMain.PrimaryDocument.ToString();
                 }
                 else if (dockSiteMain.ActiveWindow != null)
                 {
-                    focusedDocument = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.ActiveWindow);
+                    focusedDocument = dockSiteMain.ActiveWindow.ToString();
                 }
                 // Focus inside the info-and-charts or wide-screen message window does not count as
                 // a target. The name is cleared and the active docked window is used in its place.
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger
                     focusedWindow = string.Empty;
                     if (dockSiteMain.ActiveWindow != null)
                     {
-                        focusedDocument = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.ActiveWindow);
+                        focusedDocument = dockSiteMain.ActiveWindow.ToString();
                     }
                 }
                 // Settings must load before any order window opens. A failure ends the call
@@ -89,22 +89,22 @@ namespace Pelralix.TradeTiger
                         {
                             if (Constants.IsNewOrderControl)
                             {
-                                TradeTigerClient.Reference.OpenOrderWindowNew(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
+                                TradeTigerClient.Reference.MarketWatchOrder(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
                             }
                             else
                             {
-                                UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
+                                TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.Regular, ordType);
                             }
                         }
                         else if (focusedWindow != Constants.NAME_OF_WIN_MF_MARKETWATCH && focusedDocument != Constants.NAME_OF_WIN_MF_MARKETWATCH)
                         {
                             if (Constants.IsNewOrderControl)
                             {
-                                TradeTigerClient.Reference.OpenOrderWindowNew(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
+                                TradeTigerClient.Reference.MarketWatchOrder(AdvOrderType.Regular, buySellType, ProductType.NRML, false, isSAM, false);
                             }
                             else
                             {
-                                UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
+                                TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.Regular, ordType);
                             }
                         }
                     }
@@ -141,18 +141,18 @@ namespace Pelralix.TradeTiger
                     || (focusedWindow == Constants.NAME_OF_WIN_MARKET_WATCH || focusedDocument == Constants.NAME_OF_WIN_MARKET_WATCH))
                 {
                     // Counts active items across all market watch windows held for the terminal.
-                    if (HelperMarketWatch.GetActiveItemsCount(ObjectHolder.GetWindowHolder(TradeTigerClient.Reference)) > 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                     {
                         switch (orderStatus)
                         {
                             case Constants.NewOrderStatus.PendingInitialAction:
                             case Constants.NewOrderStatus.LeverageInitialAction:
-                                UIHelper.OpenOrderWindowNew(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus);
+                                TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.Regular, ordType, orderStatus);
                                 break;
                             // Final action opens its own window here. The catch-all branch below
                             // sends it to the regular order window instead.
                             case Constants.NewOrderStatus.PendingFinalAction:
-                                UIHelper.OpenOrderWindowFinalAction(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus);
+                                TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.Regular, ordType, orderStatus);
                                 break;
                             case Constants.NewOrderStatus.Open:
                             case Constants.NewOrderStatus.PendingMFOrderStatus:
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger
                             case Constants.NewOrderStatus.PartialTraded:
                             case Constants.NewOrderStatus.Rejected:
                             default:
-                                UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
+                                TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.Regular, ordType);
                                 break;
                         }
                     }
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallIgniteToday || focusedDocument == Constants.NAME_OF_WIN_CallIgniteToday)
                 {
-                    TradeTigerClient.Reference.igniteCallsVM.ExecuteCommand(ignOrdType);
+                    TradeTigerClient.Reference.igniteCallsVM.GetNewOrderMenu(true, ignOrdType, false);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_SAM_ADDON_STRATEGY)
                 {
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger
                     {
                         case Constants.NewOrderStatus.PendingInitialAction:
                         case Constants.NewOrderStatus.LeverageInitialAction:
-                            UIHelper.OpenOrderWindowNew(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus);
+                            TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.Regular, ordType, orderStatus);
                             break;
                         case Constants.NewOrderStatus.Open:
                         case Constants.NewOrderStatus.PendingFinalAction:
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
                         case Constants.NewOrderStatus.PartialTraded:
                         case Constants.NewOrderStatus.Rejected:
                         default:
-                            UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType);
+                            TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.Regular, ordType);
                             break;
                     }
                 }
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger
                 _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
-
+        
         /// <summary>
         /// Opens order window for the given market watch item
         /// </summary>
@@ -264,14 +264,14 @@ namespace Pelralix.TradeTiger
                 {
                     case Constants.NewOrderStatus.PendingInitialAction:
                     case Constants.NewOrderStatus.LeverageInitialAction:
-                        UIHelper.OpenOrderWindowNew(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
+                        TradeTigerClient.Reference.ShowOrderWindowMarketWatchItem(Constants.OrderType.Regular, ordType, orderStatus, mktItem);
                         break;
                     case Constants.NewOrderStatus.PendingFinalAction:
                         // Final action opens only where PopupOrderControl allows it for this
                         // exchange. Otherwise the user is told to use the wide-screen view.
                         if (PopupOrderControl(this, mktItem.ExchangeName))
                         {
-                            UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
+                            TradeTigerClient.Reference.ShowOrderWindowMarketWatchItem(Constants.OrderType.Regular, ordType, orderStatus, mktItem);
                         }
                         else
                         {
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
                     case Constants.NewOrderStatus.PartialTraded:
                     case Constants.NewOrderStatus.Rejected:
                     default:
-                        UIHelper.OpenOrderWindow(TradeTigerClient.Reference, Constants.OrderType.Regular, ordType, orderStatus, mktItem);
+                        TradeTigerClient.Reference.ShowOrderWindowMarketWatchItem(Constants.OrderType.Regular, ordType, orderStatus, mktItem);
                         break;
                 }
             }
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
             {
                 // Read before any other check, because the docked-window name is needed later. An
                 // info-and-charts window that has focus stands in for the panel it belongs to.
-                string strFocusedBrokerWindow = dockSiteMain.ActiveWindow != null ? TTHelperForDocking.GetFocusedWindowName(dockSiteMain.ActiveWindow) : string.Empty;
+                string strFocusedBrokerWindow = dockSiteMain.ActiveWindow != null ? dockSiteMain.ActiveWindow.ToString() : string.Empty;
 
                 if (!TradeTigerClient.Reference.ValidateInternetConnection(0))
                 {
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
                     // The primary document takes precedence. Open documents are scanned only when
                     // it yields no name.
                     if (dockSiteMain.PrimaryDocument != null)
-                    { focusedWindow = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.PrimaryDocument); }
+                    { focusedWindow = dockSiteMain.PrimaryDocument.ToString(); }
                     if (string.IsNullOrEmpty(focusedWindow))
                     {
                         // The loop does not stop at the first match, so if more than one document
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger
                         foreach (ToolWindow window in dockSiteMain.Documents)
                         {
                             if (window.IsActive)
-                            { focusedDocument = TTHelperForDocking.GetFocusedWindowName(window); }
+                            { focusedDocument = window.ToString(); }
                         }
                     }
                     // Tool windows are scanned only when neither a document name nor a window name
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger
                             foreach (ToolWindow activeDocument in dockSiteMain.ToolWindows)
                             {
                                 if (activeDocument.IsActive)
-                                { focusedWindow = TTHelperForDocking.GetFocusedWindowName(activeDocument); }
+                                { focusedWindow = activeDocument.ToString(); }
                             }
                         }
                     }
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger
                 if (focusedWindow == Constants.NAME_OF_WIN_OPTION_CHAIN || focusedWindow == Constants.NAME_OF_WIN_MARKET_WATCH || focusedDocument == Constants.NAME_OF_WIN_MARKET_WATCH
                     || focusedWindow == Constants.NAME_OF_WIN_MINI_MARKET_WATCH || focusedWindow == Constants.NAME_OF_WIN_PREDEFINED_MARKET_WATCH)
                 {
-                    HelperBasket.AddInBasket(TradeTigerClient.Reference, advOrdType, buySellType, pType, ignOrdType, isIgnite, isSAM, false);
+                    TradeTigerClient.Reference.MarketWatchOrder(advOrdType, buySellType, pType, ignOrdType, isIgnite, isSAM, false);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_OPTION_CHAINV2)
                 {
@@ -395,39 +395,39 @@ namespace Pelralix.TradeTiger
                     // Ignite call windows carry out the command themselves with the ignite order
                     // type. The buy/sell side is not passed to these, only to the level watch and
                     // scanners.
-                    TradeTigerClient.Reference.igniteCallsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.igniteCallsVM.GetNewOrderMenu(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallIgnitePerformence || focusedDocument == Constants.NAME_OF_WIN_CallIgnitePerformence)
                 {
-                    TradeTigerClient.Reference.igniteCallPerformsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.igniteCallPerformsVM.PlaceOrderMethod(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallxLTToday || focusedDocument == Constants.NAME_OF_WIN_CallxLTToday)
                 {
-                    TradeTigerClient.Reference.xltpicksCallsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.xltpicksCallsVM.GetNewOrderMenu(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CallxLTPerformance || focusedDocument == Constants.NAME_OF_WIN_CallxLTPerformance)
                 {
-                    TradeTigerClient.Reference.xltCallPerformsVM.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.xltCallPerformsVM.PlaceOrderMethod(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TradeHunter_Calls || focusedDocument == Constants.NAME_OF_WIN_TradeHunter_Calls)
                 {
-                    TradeTigerClient.Reference.tradehunterCalls.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.tradehunterCalls.OpenOrderWindow(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TradeHunter_Performance || focusedDocument == Constants.NAME_OF_WIN_TradeHunter_Performance)
                 {
-                    TradeTigerClient.Reference.tradehunterPerformance.ExecuteCommandAdv(true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.tradehunterPerformance.OpenOrderWindow(true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TRADEHUNTER_LEVEL_WATCH || focusedDocument == Constants.NAME_OF_WIN_TRADEHUNTER_LEVEL_WATCH)
                 {
-                    TradeTigerClient.Reference.tradehunterLevelWatch.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.tradehunterLevelWatch.OpenOrderWindow(buySellType, true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TRADEHUNTER_CEVET_SCANNER || focusedDocument == Constants.NAME_OF_WIN_TRADEHUNTER_CEVET_SCANNER)
                 {
-                    TradeTigerClient.Reference.thCeveatScanner.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.thCeveatScanner.PlaceOrder(buySellType, true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TRADEHUNTER_DATR_SCANNER || focusedDocument == Constants.NAME_OF_WIN_TRADEHUNTER_DATR_SCANNER)
                 {
-                    TradeTigerClient.Reference.thDatrScanner.ExecuteCommandAdv(buySellType, true, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.thDatrScanner.PlaceOrder(buySellType, true, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_STRATEGY_WATCH || focusedDocument == Constants.NAME_OF_WIN_STRATEGY_WATCH)
                 {
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_IgCallsHitTarget || focusedDocument == Constants.NAME_OF_DOC_IgCallsHitTarget)
                 {
-                    TradeTigerClient.Reference.igniteHitsVM.ExecuteCommandAdv(true, buySellType, ignOrdType);
+                    TradeTigerClient.Reference.igniteHitsVM.PlaceOrderMethod(true, buySellType, ignOrdType);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Alerts || focusedDocument == Constants.NAME_OF_DOC_Alerts)
                 {
