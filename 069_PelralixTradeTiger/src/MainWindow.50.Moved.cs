@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_STRATEGY_WATCH || focusedDocument == Constants.NAME_OF_WIN_STRATEGY_WATCH)
                 {
-                    MarketWatchItem mktWatItem = HelperStrategyWatch.GetActiveItem(TradeTigerClient.Reference.UCStrategyWat, ordType);
+                    MarketWatchItem mktWatItem = TradeTigerClient.Reference.UCStrategyWat.FetchMarketWatchItemSimpleCall(ordType);
                     // When the window has no active row, nothing opens.
                     if (mktWatItem == null)
                     {
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CommodityWatch || focusedDocument == Constants.NAME_OF_WIN_CommodityWatch)
                 {
-                    MarketWatchItem mktWatItem = HelperForCommodityWatch.GetActiveItem(TradeTigerClient.Reference.UCCommWat, ordType);
+                    MarketWatchItem mktWatItem = TradeTigerClient.Reference.UCCommWat.FetchMarketWatchItemSimpleCall(ordType);
                     if (mktWatItem == null)
                     {
                         return;
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CurrencyFundamentalWatch || focusedDocument == Constants.NAME_OF_WIN_CurrencyFundamentalWatch)
                 {
-                    MarketWatchItem mktWatItem = HelperCurrencyOptionChain.GetActiveItem(TradeTigerClient.Reference.UCCurrFundWatch, ordType);
+                    MarketWatchItem mktWatItem = TradeTigerClient.Reference.UCCurrFundWatch.FetchMarketWatchItemSimpleCall(ordType);
                     if (mktWatItem == null)
                     {
                         return;
@@ -379,11 +379,11 @@ namespace Pelralix.TradeTiger
                     // option sheet.
                     if (UCOptionChain.IsIntegratedInTT)
                     {
-                        OptionChainHelper.GetActiveItemtoOpenOrdWin(TradeTigerClient.Reference.UCOptionChainCntrl, ((buySellType == BuySellType.Sell) ? Constants.OptionChain_SellScripToOrderList_NEW : Constants.OptionChain_BuyScripToOrderList_NEW));
+                        TradeTigerClient.Reference.UCOptionChainCntrl.ExecuteHotKey(((buySellType == BuySellType.Sell) ? Constants.OptionChain_SellScripToOrderList_NEW : Constants.OptionChain_BuyScripToOrderList_NEW));
                     }
                     else
                     {
-                        UCOptionSheetHelper.AddInBasket(TradeTigerClient.Reference.UcOptionSheet, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
+                        TradeTigerClient.Reference.UcOptionSheet.PlaceOrderShortCut(isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
                     }
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Research || focusedDocument == Constants.NAME_OF_WIN_Research)
@@ -431,15 +431,15 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_STRATEGY_WATCH || focusedDocument == Constants.NAME_OF_WIN_STRATEGY_WATCH)
                 {
-                    CommandExecutor.CmdAddStrategyWatch(TradeTigerClient.Reference.UCStrategyWat, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    TradeTigerClient.Reference.UCStrategyWat.PlaceOrder(buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CommodityWatch || focusedDocument == Constants.NAME_OF_WIN_CommodityWatch)
                 {
-                    CommandExecutor.CmdAddCommWatch(TradeTigerClient.Reference.UCCommWat, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    TradeTigerClient.Reference.UCCommWat.PlaceOrder(buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_TodaysCall || focusedDocument == Constants.NAME_OF_WIN_TodaysCall)
                 {
-                    CommandExecutor.CmdAddTodaysCallWatch(TradeTigerClient.Reference.UCTodaysCall, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    TradeTigerClient.Reference.UCTodaysCall.PlaceOrder(buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_IgCallsHitTarget || focusedDocument == Constants.NAME_OF_DOC_IgCallsHitTarget)
                 {
@@ -461,11 +461,11 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_StockIdeas || (focusedDocument == Constants.NAME_OF_WIN_StockIdeas || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_StockIdeas))
                 {
-                    CommandExecutor.CmdStockIdeasOpenOrderWindow(TradeTigerClient.Reference.UCStockIdeas, buySellType, ignOrdType, isSAM, false);
+                    TradeTigerClient.Reference.UCStockIdeas.Placeorder(buySellType, ignOrdType, isSAM, false);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_ViewAllCall || (focusedDocument == Constants.NAME_OF_WIN_ViewAllCall || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_ViewAllCall))
                 {
-                    CommandExecutor.CmdStockIdeasOpenOrderWindow(TradeTigerClient.Reference.UCStockIdeas, buySellType, ignOrdType, isSAM, false);
+                    TradeTigerClient.Reference.UCStockIdeas.Placeorder(buySellType, ignOrdType, isSAM, false);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_ViewAllRecommends || (focusedDocument == Constants.NAME_OF_DOC_ViewAllRecommends || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_ViewAllRecommends))
                 {
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Announcements || (focusedDocument == Constants.NAME_OF_DOC_Announcements || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_Announcements))
                 {
-                    CommandExecutor.CmdAddAnnouncementsWatch(TradeTigerClient.Reference.Newfna, buySellType, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.Newfna.PlaceOrder(buySellType, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_EarningResults || (focusedDocument == Constants.NAME_OF_DOC_EarningResults || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_EarningResults))
                 {
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CordinanceActions || (focusedDocument == Constants.NAME_OF_DOC_CordinanceActions || focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts && strFocusedBrokerWindow == Constants.NAME_OF_WIN_CordinanceActions))
                 {
-                    CommandExecutor.CmdAddCorpotateActionsWatch(TradeTigerClient.Reference.NewCA, buySellType, ignOrdType, isSAM);
+                    TradeTigerClient.Reference.NewCA.PlaceOrder(buySellType, ignOrdType, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_Ignite || focusedDocument == Constants.NAME_OF_DOC_Ignite)
                 {
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CurrencyFundamentalWatch || focusedDocument == Constants.NAME_OF_WIN_CurrencyFundamentalWatch)
                 {
-                    CommandExecutor.CmdAddCurrFundWatch(TradeTigerClient.Reference.UCCurrFundWatch, buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
+                    TradeTigerClient.Reference.UCCurrFundWatch.PlaceOrder(buySellType, ignOrdType, advOrdType, pType, isIgnite, isSAM);
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CurrencyTechWatch || focusedDocument == Constants.NAME_OF_WIN_CurrencyTechWatch)
                 {
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger
                     CashReportWindow allCashReport = TradeTigerClient.Reference.AllCashRptWindow;
                     if (allCashReport != null)
                     {
-                        CommandExecutor.CmdAddReportWindow(allCashReport, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
+                        allCashReport.PlaceOrderShortCut(isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
                     }
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_CASH_NET_POSITION_REPORT)
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger
                     CashReportWindow cashNetPositionReport = TradeTigerClient.Reference.CashNetPosRptWindow;
                     if (cashNetPositionReport != null)
                     {
-                        CommandExecutor.CmdAddReportWindow(cashNetPositionReport, isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
+                        cashNetPositionReport.PlaceOrderShortCut(isSAM, buySellType, ignOrdType, advOrdType, pType, isIgnite);
                     }
                 }
                 else if (focusedWindow == Constants.NAME_OF_WIN_ALL_DERIVATIVES_REPORT)
