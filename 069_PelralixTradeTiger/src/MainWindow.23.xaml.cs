@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger
                 // notice for advanced tools.
                 if (!Constants.IsTerminalLocked)
                 {
-                    OpenAdvanceBulkOrderWindow(Messages.ADVANCE_BULK_ORDER, string.Empty);
+                    CreateAdvanceBulkOrderToolwindow(Messages.ADVANCE_BULK_ORDER, string.Empty);
                     // Runs right after the window is opened, with the same title key used to open
                     // it.
                     MarketWatch.WindowChildClosed(this, Messages.ADVANCE_BULK_ORDER, true);
@@ -147,11 +147,11 @@ namespace Pelralix.TradeTiger
                     // change in rights shows up on the next open.
                     if(Constants.IsControlledTradesRights)
                     {
-                        UN.Visibility = Visibility.Visible;
+                        mniAdvancedControlTraders.Visibility = Visibility.Visible;
                     }
                     else
                     {
-                        UN.Visibility = Visibility.Collapsed;
+                        mniAdvancedControlTraders.Visibility = Visibility.Collapsed;
                     }
 
                     // These items are only ever made visible here. If the position planner right
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger
             {
                 if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_RELATIVE_STRENGTH) && UserInfo.DicModule[Constants.eAccessModule.TOOL_RELATIVE_STRENGTH])
                 {
-                    Utilities.ShowRelativeStrengthWindow(this, Messages.RELATIVE_STRENGTH, "");
+                    CreateRelativeStrengthToolWindow(Messages.RELATIVE_STRENGTH, "");
                     MarketWatch.WindowChildClosed(this, Messages.RELATIVE_STRENGTH, true);
                 }
                 else
