@@ -492,60 +492,6 @@ namespace Pelralix.TradeTiger
 
         #region MarketDepth
 
-        /// <summary>
-        /// Creates MarketDepth ToolWindow
-        /// </summary>
-        /// <param name="toolWndKey">The Toolwindow Key</param>
-        /// <param name="exCode">The ExchangeCode</param>
-        /// <param name="scripCode">The ScripCode</param>
-        public MarketDepthControl CreateMarketDepthToolWindow(string toolWndKey, string excode, string scripCode, Constants.TTModules ttModule, string layoutName = null, bool isViaShortCut = false)
-        {
-            try
-            {
-                ToolWindow toolWndMarketDepth = null;
-                MarketDepthControl marketDepthControl = null;
-                marketDepthControl = new MarketDepthControl();
-                if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
-                {
-                    ////Create a new tool window configred to dock the tool window when it is opened.    
-                    toolWndMarketDepth = XBlock.CreateToolWindow();
-                    toolWndMarketDepth.Content = marketDepthControl;
-                    toolWndMarketDepth.KeyUp += ToolWindow_KeyUp;
-                    // The depth window does not take activation when shown, so focus stays in the
-                    // window that opened it.
-                    toolWndMarketDepth.AcceptsActivation = false;
-                    toolWndMarketDepth.TabText = excode + scripCode;
-                    toolWndMarketDepth.Title = excode + scripCode;
-                    toolWndMarketDepth.Tag = excode + scripCode;
-                    toolWndMarketDepth.Key = toolWndKey;
-                    toolWndMarketDepth.Name = toolWndKey;
-
-                    KeyboardNavigation.SetTabIndex(toolWndMarketDepth, 0);
-                    marketDepthControl.Tag = toolWndMarketDepth;
-                    DockSite.GetDockedToolWindows(dockSiteMain).Add(toolWndMarketDepth);
-
-                }
-                else
-                {
-                    toolWndMarketDepth = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
-                    toolWndMarketDepth.Content = marketDepthControl;
-                    // A reused window's tag also carries the key after a colon, unlike a new
-                    // window whose tag is only exchange code plus scrip code.
-                    toolWndMarketDepth.Tag = excode + scripCode + ":" + toolWndKey;
-                    marketDepthControl.Tag = toolWndMarketDepth;
-                }
-                UATMarketDepth uatMarketDepth = UATHelper.InitMarketDepthOpenUAT();
-                uatMarketDepth.LayoutName = layoutName;
-                UATLogger.Log(uatMarketDepth);
-                return marketDepthControl;
-            }
-            catch (Exception ex)
-            {
-                GlobalLogger.LogWriter("CreateMarketDepthToolWindow in MainWindow Market Depth : ", ex);
-            }
-            return null;
-        }
-
         #endregion MarketDepth
 
         #region OptionCalculator

@@ -88,10 +88,10 @@ namespace Pelralix.TradeTiger
 
                             if (mdWindow == null)
                             {
-                                mdWindow = new MarketDepthControl(MainWindow, lsMdkey,exCode,scripCode, ttModule, null,false);
+                                mdWindow = MainWindow.Reference.CreateMarketDepthToolWindow(lsMdkey,exCode,scripCode, ttModule, null,false);
                             }
                             isReUse = true;
-                            mdWindow.OnMarketDepthReq += ChangeInMarketDepthReq;
+                            mdWindow.OnMarketDepthReq += MainWindow.Reference.ConnectClient;
                             TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Add(lsMdkey, mdWindow);
                         }
                         else
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
                             // rest as the token. This only matches how the string was built when
                             // the stored exchange code is two characters long.
                             mdReq.Exchange = arr[0].Substring(0, 2);
-                            mdReq.TokenNo = arr[0].Substring(2);
+                            mdReq.ScripCode = arr[0].Substring(2);
                             //Retrieving Snapshot data
                             MarketDepthVO currMarketVO = GetMarketDepthSnapshot(mdReq, false, Constants.TTModules.MarketDepth);
                             TTModulesButtons(ttModule, arr[0]);
@@ -122,75 +122,75 @@ namespace Pelralix.TradeTiger
 
                         Tick tick =null;
                         MarketWatchItem item = null;
-                        Constants.ExCode exCodeEnum = Converter.ConvertExCodeToExEnum(exCode);
+                        Constants.ExCode exCodeEnum = ExCodeConvertor.GetExCode(exCode);
 
                         switch(exCode)
                         {
-                            case Constants.NSE:
-                                tick = GetTick(Constants.ExCode.NSE);
+                            case Constants.Exchanges.NSE:
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.NSEFO:
-                                tick = GetTick(Constants.ExCode.NSEFO);
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln1 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln1 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.BSEEQ:
-                                tick = GetTick(Constants.ExCode.BSEEQ);
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln2 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln2 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.BSEFO:
-                                tick = GetTick(Constants.ExCode.BSEFO);
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln3 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln3 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.MCXFO:
-                                tick = GetTick(Constants.ExCode.MCXFO);
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln4 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln4 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.MCXEQ:
-                                tick = GetTick(Constants.ExCode.MCXEQ);
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln7 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln7 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.NCDEX:
-                                tick = GetTick(Constants.ExCode.NCDEX);
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln5 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln5 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.CDSEFO:
-                                tick = GetTick(Constants.ExCode.CDSEFO);
+                                tick = GetTick(exCode, scripCode);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
-                                bool bln6 = Workspace.BulkInsertScripfromSBW(item, true, Constants.TTModules.MarketDepth);
+                                bool bln6 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                         }
 
                         // Exchanges not listed in the switch still get a tick through the
                         // converted enum, but they are not added to the watch list.
                         if(tick==null)
-                            tick = GetTick(exCodeEnum);
+                            tick = GetTick(exCode, scripCode);
 
                         DepthVO depth = new DepthVO();
-                        depth.depth = Converter.ConvertExCodetoMarketDepth(exCodeEnum);
+                        depth.depth = ConvertExCodetoMarketDepth(exCodeEnum);
                         depth.tick = tick;
                         depth.ExCode = exCode;
 
@@ -203,17 +203,17 @@ namespace Pelralix.TradeTiger
                         mdWindow.MarketDepthDataTable = depth.GetDataTable();
                         MarketDepthRequest req = new MarketDepthRequest();
                         req.Exchange = exCode;
-                        req.TokenNo = scripCode;
+                        req.ScripCode = scripCode;
 
                         MarketDepthVO vo = GetMarketDepthSnapshot(req, true, Constants.TTModules.MarketDepth);
 
-                        ToolWindow tw = mdWindow.MdWindow as ToolWindow;
+                        ToolWindow tw = mdWindow.Tag as ToolWindow;
 
                         if (tw != null)
                         {
-                            if (!MainWindow.dockSiteMain.ToolWindows.Contains(tw))
+                            if (!MainWindow.Reference.dockSiteMain.ToolWindows.Contains(tw))
                             {
-                                MainWindow.dockSiteMain.ToolWindows.Add(tw);
+                                MainWindow.Reference.dockSiteMain.ToolWindows.Add(tw);
                             }
 
                             // Positioning runs only for a reused floating window or one that has
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count > 1)
                                 {
-                                    ToolWindow lolastToolWindow = (ToolWindow)TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lsMdkey].MdWindow;
+                                    ToolWindow lolastToolWindow = (ToolWindow)TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lsMdkey].Tag;
 
 
 
@@ -241,10 +241,10 @@ namespace Pelralix.TradeTiger
 
                                         // The new window is offset only from a different window,
                                         // never from itself.
-                                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].MdWindow.ToString() != lsMdkey)
+                                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].Tag.ToString() != lsMdkey)
                                         {
                                             String lastToolKey = Constants.RecentlyFocusedMarketDepth;
-                                            ToolWindow lastToolWindow = (ToolWindow)TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lastToolKey].MdWindow;
+                                            ToolWindow lastToolWindow = (ToolWindow)TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lastToolKey].Tag;
                                             double lastWindow_x = lastToolWindow.Location.Value.X;
                                             double lastWindow_y = lastToolWindow.Location.Value.Y;
                                             // The new window cascades 20 px from the focused one.
@@ -311,9 +311,9 @@ namespace Pelralix.TradeTiger
                             StringBuilder hostFooterMessageTest = hostFooterMessage.Append(exCode + Constants.MarketDepthFooterSeparator);
                             // The exchange name is appended only when the scrip master knows the
                             // scrip. Otherwise the title is just the exchange and the separator.
-                            if (GetScripMaster(exCode,scripCode) != null)
+                            if (Utility.GetScripMasterBySecurity(exCode,scripCode) != null)
                             {
-                                StringBuilder hostFooterMessageTest2 = hostFooterMessageTest.Append(GetScripMaster(exCode, scripCode).GetExchangeNameFromExchange()).Append(")");
+                                StringBuilder hostFooterMessageTest2 = hostFooterMessageTest.Append(Utility.GetScripMasterBySecurity(exCode, scripCode).ScripName).Append(")");
                             }
 
                             tw.Title = hostFooterMessage.ToString();
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger
 
                         switch(exCode)
                         {
-                            case Constants.NSE:
+                            case Constants.Exchanges.NSE:
                                 sb.Append("NSE is open now");
                                 break;
                             case Constants.BSEEQ:
@@ -355,9 +355,9 @@ namespace Pelralix.TradeTiger
                     if (GetScripMaster(exCode, Convert.ToInt32(scripCode)) != null)
                     {
                         UATMarketDepth_Data uatobj = new UATMarketDepth_Data();
-                        uatobj.ScripInfo = exCode + Constants.delimiter + GetScripMaster(exCode, Convert.ToInt32(scripCode)).GetExchangeNameFromExchange();
+                        uatobj.ScripInfo = exCode + Constants.delimiter + GetScripMaster(exCode, Convert.ToInt32(scripCode)).ScripName;
                         uatobj.SourceModule = ttModule.ToString();
-                        UATHandler.AddtoQueue(uatobj);
+                        UATLogger.Log(uatobj);
                     }
 
                 }

@@ -25,18 +25,6 @@ namespace Pelralix.TradeTiger
 {
 	public sealed partial class TradeTigerClient
 	{
-		public AllIndicesControl AllIndicesWindow
-		{
-			get
-			{
-				return this.oIndicesControl;
-			}
-			private set
-			{
-				this.oIndicesControl = value;
-			}
-		}
-
 		public OptionCalculator.OptionCalculatorControl OptionCalculatorWindow
 		{
 			get
@@ -94,18 +82,6 @@ namespace Pelralix.TradeTiger
 			set
 			{
 				this.unlock = value;
-			}
-		}
-
-		public WorldIndicesControl WorldIndicesWindow
-		{
-			get
-			{
-				return this.wordIndicesControl;
-			}
-			private set
-			{
-				this.wordIndicesControl = value;
 			}
 		}
 
@@ -654,43 +630,6 @@ namespace Pelralix.TradeTiger
 			{
 				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
 			}
-		}
-
-		/// <summary>
-		/// Unlike the option sheet, each call here creates a new indices control and wires new
-		/// handlers. The previous instance's handlers are not detached here.
-		/// </summary>
-		internal void InitAllIndices()
-		{
-			try
-			{
-				AllIndicesWindow = new AllIndicesControl();
-				AllIndicesWindow.OnLogger += AllIndices_OnLogger;
-				AllIndicesWindow.OnAddInMarketWatch += Custom_OnAddInMarketWatchhanlder;
-				AllIndicesWindow.OnAllIndicesSubUnSub += AllIndices_OnAllIndicesSubUnSub;
-			}
-			catch (Exception Ex)
-			{
-				TTLogger.GetLogger().Error(Ex);
-			}
-		}
-
-		/// <summary>
-		/// Every index in the market data is subscribed or unsubscribed as one batch under the
-		/// exchange-indices module. The feed exchange is derived from each index's segment.
-		/// </summary>
-		private void AllIndices_OnAllIndicesSubUnSub(bool IsSubscribe)
-		{
-			List<Global.MarketWatchItem> indexExeSubUnSubList = new List<Global.MarketWatchItem>();
-			foreach (KeyValuePair<string, Global.MarketIndex> indexVoControl in Global.MarketData.IndexValues)
-			{
-				indexExeSubUnSubList.Add(new Global.MarketWatchItem
-				{
-					FExch = GlobalMethods.GetFeedExchange(indexVoControl.Value.Segment),
-					ScripCode = indexVoControl.Value.ScripCode
-				});
-			}
-			List<Global.MarketWatchItem> itemList = CHelper.SubscribeUnsubscribeScrip(FeedServerExchanges, indexExeSubUnSubList, IsSubscribe, Global.Constants.TTModules.ExchangeIndices);
 		}
 
 		internal void InitSpanCalculator()

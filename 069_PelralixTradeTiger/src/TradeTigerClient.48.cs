@@ -304,30 +304,6 @@ namespace Pelralix.TradeTiger
 		{
 		}
 
-		public void InitializeWorldIndices()
-		{
-			try
-			{
-				WorldIndices = WorldIndicesWindowFactory.CreateWorldIndicesWindow();
-				WorldIndices.OnWorldIndicesRequest += WorldIndices_OnRequest;
-				WorldIndices.OnLogger += WorldIndices_OnLogger;
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.WriteExceptionLog(ex);
-			}
-		}
-
-		private void WorldIndices_OnLogger(object sender, string response)
-		{
-			GeneralEvents.Reference.WriteErrorLog(response);
-		}
-
-		private void WorldIndices_OnRequest(object request, string response)
-		{
-			RequestHandler.SendRequest(response, false);
-		}
-
 		/// <summary>
 		/// Decides from the unlock reply whether the terminal unlocks. The status sits at index 9,
 		/// so inData needs at least ten fields or the outer catch logs the error and nothing

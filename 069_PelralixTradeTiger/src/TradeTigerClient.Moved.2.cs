@@ -90,5 +90,89 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
+		public AllIndicesControl AllIndicesWindow
+		{
+			get
+			{
+				return this.oIndicesControl;
+			}
+			private set
+			{
+				this.oIndicesControl = value;
+			}
+		}
+
+		public WorldIndicesControl WorldIndicesWindow
+		{
+			get
+			{
+				return this.wordIndicesControl;
+			}
+			private set
+			{
+				this.wordIndicesControl = value;
+			}
+		}
+
+		/// <summary>
+		/// Unlike the option sheet, each call here creates a new indices control and wires new
+		/// handlers. The previous instance's handlers are not detached here.
+		/// </summary>
+		internal void InitAllIndices()
+		{
+			try
+			{
+				AllIndicesWindow = new AllIndicesControl();
+				AllIndicesWindow.OnLogger += WorldIndices_OnLogger;
+				AllIndicesWindow.OnAddInMarketWatch += Custom_OnAddInMarketWatchhanlder;
+				AllIndicesWindow.OnAllIndicesSubUnSub += AllIndices_OnAllIndicesSubUnSub;
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Ex);
+			}
+		}
+
+		/// <summary>
+		/// Every index in the market data is subscribed or unsubscribed as one batch under the
+		/// exchange-indices module. The feed exchange is derived from each index's segment.
+		/// </summary>
+		private void AllIndices_OnAllIndicesSubUnSub(bool IsSubscribe)
+		{
+			List<Global.MarketWatchItem> indexExeSubUnSubList = new List<Global.MarketWatchItem>();
+			foreach (KeyValuePair<string, Global.MarketIndex> indexVoControl in Global.MarketData.IndexValues)
+			{
+				indexExeSubUnSubList.Add(new Global.MarketWatchItem
+				{
+					Exchange = indexVoControl.Value.ExchangeName,
+					ScripCode = indexVoControl.Value.ScripCode
+				});
+			}
+			List<Global.MarketWatchItem> itemList = FeedServerExchanges.SubscribeUnsubscribeScrip(indexExeSubUnSubList, IsSubscribe, Global.Constants.TTModules.ExchangeIndices);
+		}
+
+		public void InitializeWorldIndices()
+		{
+			try
+			{
+				WorldIndicesWindow = new WorldIndicesControl();
+				WorldIndicesWindow.OnWorldIndicesRequest += WorldIndices_OnRequest;
+				WorldIndicesWindow.OnLogger += WorldIndices_OnLogger;
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.WriteExceptionLog(ex);
+			}
+		}
+
+		private void WorldIndices_OnLogger(object sender, string response)
+		{
+			GeneralEvents.Reference.WriteErrorLog(response);
+		}
+
+		private void WorldIndices_OnRequest(object request, string response)
+		{
+			FeedServer.SendRawRequest(response);
+		}
     }
 }
