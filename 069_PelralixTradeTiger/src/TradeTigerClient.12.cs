@@ -127,56 +127,56 @@ namespace Pelralix.TradeTiger
                         switch(exCode)
                         {
                             case Constants.Exchanges.NSE:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.NSE);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.NSEFO:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.NSEFO);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln1 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.BSEEQ:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.BSEEQ);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln2 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.BSEFO:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.BSEFO);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln3 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.MCXFO:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.MCXFO);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln4 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.MCXEQ:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.MCXEQ);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln7 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.NCDEX:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.NCDEX);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
                                 bool bln5 = FeedServerExchanges.AddScrip(item, true, Constants.TTModules.MarketDepth);
                                 break;
                             case Constants.CDSEFO:
-                                tick = GetTick(exCode, scripCode);
+                                tick = GetTick(Constants.ExCode.CDSEFO);
                                 item = new MarketWatchItem();
                                 item.ExchangeCode = exCode;
                                 item.ScripCode = scripCode;
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger
                         // Exchanges not listed in the switch still get a tick through the
                         // converted enum, but they are not added to the watch list.
                         if(tick==null)
-                            tick = GetTick(exCode, scripCode);
+                            tick = GetTick(exCodeEnum);
 
                         DepthVO depth = new DepthVO();
                         depth.depth = ConvertExCodetoMarketDepth(exCodeEnum);

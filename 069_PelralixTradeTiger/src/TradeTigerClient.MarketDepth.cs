@@ -46,6 +46,17 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
+        /// A blank tick of the exchange for a depth window, its exchange set (the feed fills it): the cash tick (NCTick)
+        /// for the cash exchanges, the derivative tick (BFTick) for the others.
+        /// </summary>
+        Tick GetTick(Constants.ExCode exCode)
+        {
+            Tick tick = exCode == Constants.ExCode.NSE || exCode == Constants.ExCode.BSEEQ || exCode == Constants.ExCode.MCXEQ ? (Tick)new NCTick() : new BFTick();
+            tick.Exchange = exCode;
+            return tick;
+        }
+
+        /// <summary>
         /// An empty order book for a depth window of the exchange (every exchange shows Depth.Levels levels).
         /// </summary>
         Depth ConvertExCodetoMarketDepth(Constants.ExCode exCode)
