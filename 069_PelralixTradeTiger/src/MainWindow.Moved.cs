@@ -87,24 +87,6 @@ namespace Pelralix.TradeTiger
 
             }
         }
-
-        /// <summary>
-        /// Always queued through the dispatcher, even from the UI thread, so the status bar changes
-        /// after the current work completes, not during this call.
-        /// </summary>
-        public void UpdateStatusBar(bool isSet, bool isAbrupt = false)
-        {
-            try
-            {
-                Dispatcher.BeginInvoke(DispatcherPriority.Normal,
-                                            new ThreadStart(() => OnUpdateStatusBar(isSet, isAbrupt)));
-            }
-            catch (Exception exc)
-            {
-                Logger.Logger.WriteLogFile(exc.ToString());
-            }
-
-        }
     }
 }
 

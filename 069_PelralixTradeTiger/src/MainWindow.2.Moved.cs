@@ -1,0 +1,34 @@
+namespace Pelralix.TradeTiger
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Threading;
+    using System.Windows;
+    using System.Windows.Media;
+    using System.Windows.Threading;
+    using Global;
+    /// <summary>
+    /// UpdateStatusBar, moved unchanged out of MainWindow.2.cs (left out), which CRawClient's callbacks and the client
+    /// call; it waits with MainWindow.Start.cs, which holds the OnUpdateStatusBar it queues.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Always queued through the dispatcher, even from the UI thread, so the status bar changes
+        /// after the current work completes, not during this call.
+        /// </summary>
+        public void UpdateStatusBar(bool isSet, bool isAbrupt = false)
+        {
+            try
+            {
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                                            new ThreadStart(() => OnUpdateStatusBar(isSet, isAbrupt)));
+            }
+            catch (Exception exc)
+            {
+                Logger.Logger.WriteLogFile(exc.ToString());
+            }
+
+        }
+    }
+}
