@@ -10,12 +10,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
     /// </summary>
     public abstract partial class FeedExchange
     {
-        /// <summary>The exchange's code, as Connect gave it.</summary>
-        public Constants.ExCode ExCD
-        {
-            get { return this._exchangeCode; }
-        }
-
         /// <summary>
         /// Sets the exchange up as Init does: its code, exchange code and name, and empty scrip master holders. No socket
         /// is opened here: the feed comes through the client's feed server connection. The thread counts are not used.
