@@ -239,53 +239,53 @@ namespace Pelralix.TradeTiger
 				{
 					if (Constants.LastFocusedMarketWatch.Length != 0)
 					{
-						if (UserData.ContainsKeyInDictionary(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection, Constants.LastFocusedMarketWatch))
+						if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
 						{
-							it = (MarketWatchItem)TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+							it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
 						}
 					}
 				}
-				if (it != null && it.FocusedExchange != null && it.FocusedToken != null && TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
+				if (it != null && it.Exchange != null && it.ScripCode != null && TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
 				{
-					graphKey.ExchangeCode = it.FocusedExchange;
-					graphKey.Token = it.FocusedToken;
-					graphKey.InterSegment = Names.Index;
+					graphKey.ExchangeCode = it.Exchange;
+					graphKey.Token = it.ScripCode;
+					graphKey.InterSegment = Constants.Index;
 					if (!string.IsNullOrEmpty(graphKey.ExchangeCode) && !string.IsNullOrEmpty(graphKey.Token))
 					{
 						// Only the InvokeGraphForceFully caller passes true in the fourth argument
 						// for a focused scrip.
 						if (!string.Equals(InvokeFrom, Constants.InvokeGraphForceFully))
 						{
-							ChartCommunicator.OpenChart(LBValues.GetLDValues(), graphKey.ExchangeCode, graphKey.Token, false, false, false, false, null, null);
+							TradeTigerClient.Reference.InvokeGraph(graphKey.ExchangeCode, graphKey.Token, false, false, false, false, null, null);
 						}
 						else
 						{
-							ChartCommunicator.OpenChart(LBValues.GetLDValues(), graphKey.ExchangeCode, graphKey.Token, true, false, false, false, null, null);
+							TradeTigerClient.Reference.InvokeGraph(graphKey.ExchangeCode, graphKey.Token, true, false, false, false, null, null);
 						}
 					}
 				}
 				else
 				{
 					InitiateCashSegmentGraphKey(graphKey);
-					graphKey.InterSegment = Names.Index;
+					graphKey.InterSegment = Constants.Index;
 					if (!string.IsNullOrEmpty(graphKey.ExchangeCode) && !string.IsNullOrEmpty(graphKey.Token))
 					{
 						// In the fallback, true is passed only when graphs exist and none of them
 						// share the Index inter-segment; with no graphs at all false is passed.
 						if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
 						{
-							if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values.Count((GraphContainer O) => O.InterSegment == graphKey.InterSegment) == 0)
+							if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values.Count((GraphContainer O) => O.GraphKey.InterSegment == graphKey.InterSegment) == 0)
 							{
-								ChartCommunicator.OpenChart(LBValues.GetLDValues(), graphKey.ExchangeCode, graphKey.Token, true, false, false, false, null, null);
+								TradeTigerClient.Reference.InvokeGraph(graphKey.ExchangeCode, graphKey.Token, true, false, false, false, null, null);
 							}
 							else
 							{
-								ChartCommunicator.OpenChart(LBValues.GetLDValues(), graphKey.ExchangeCode, graphKey.Token, false, false, false, false, null, null);
+								TradeTigerClient.Reference.InvokeGraph(graphKey.ExchangeCode, graphKey.Token, false, false, false, false, null, null);
 							}
 						}
 						else
 						{
-							ChartCommunicator.OpenChart(LBValues.GetLDValues(), graphKey.ExchangeCode, graphKey.Token, false, false, false, false, null, null);
+							TradeTigerClient.Reference.InvokeGraph(graphKey.ExchangeCode, graphKey.Token, false, false, false, false, null, null);
 						}
 					}
 				}
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
 						IOrder content = ToolWndOrderNew.Content as IOrder;
 						// Black reads IsCentralOrderWindow with a default of false, while the
 						// other themes read IsShowCentralOrderWindow.
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsCentralOrderWindow.GetValueOrDefault());
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, Global.UserSettings.Instance.IsCentralOrderWindow.GetValueOrDefault());
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger
 					{
 						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, Global.UserSettings.Instance.IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger
 					{
 						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, Global.UserSettings.Instance.IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger
 					{
 						ParameterHandler(ToolWndOrderNew, FloatSizingBehavior.FitToParent);
 						IOrder content = ToolWndOrderNew.Content as IOrder;
-						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, UserSettingsValues.GetUserPreferences().IsShowCentralOrderWindow);
+						this.FadeInControl(ToolWndOrderNew.Parent as ToolWindowContainer, (content != null) ? content.AdvOrderType : AdvOrderType.None, Global.UserSettings.Instance.IsShowCentralOrderWindow);
 					}
 				}
 				else if (ToolWndOrder != null && ToolWndOrder.Parent != null)

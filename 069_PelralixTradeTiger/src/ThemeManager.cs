@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Utilities;
 
 namespace Pelralix.TradeTiger
 {
-    public static class ThemeManager
+    public static partial class ThemeManager
     {
         public static ResourceDictionary resourceDictionary = new ResourceDictionary();
         /// <summary>

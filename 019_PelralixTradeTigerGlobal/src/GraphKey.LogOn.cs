@@ -1,0 +1,11 @@
+namespace Pelralix.TradeTiger.Global
+{
+    public partial class GraphKey
+    {
+        /// <summary>
+        /// The segment group the chart of this key is opened for (Constants.Index for the ribbon's chart), which the
+        /// ribbon compares against the open charts' keys.
+        /// </summary>
+        public string InterSegment { get; set; }
+    }
+}
