@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
 				}
 				else if (Constants.isEnabledGraphLinkByExchange)
 				{
-					GraphLink.Communicator.OnLinkValueChanged(LBValues.GetLDValues().SetExchagePair(graphKey.ExchangeCode, graphKey.Token, false));
+					GraphLink.Communicator.OnLinkValueChanged(new Pelralix.TradeTiger.MarketWatch.MarketDepthEventArgs(graphKey.ExchangeCode, graphKey.Token, false));
 				}
 			}
 			catch (Exception exception1)
@@ -602,8 +602,8 @@ namespace Pelralix.TradeTiger
 		private void MFAddScheme_Click(object sender, RoutedEventArgs e)
 		{
 			// The scheme picker is refreshed before it is made visible.
-			NSBase.RefreshWindow(this, Names.frmMFAddScheme);
-			bool flag = Extensions.VisibleWnChangePwd(this, Names.frmMFAddScheme, true);
+			NSBase.RefreshWindow(this, Constants.frmMFAddScheme);
+			bool flag = GlobalMethods.ManageWindowState(this, Constants.frmMFAddScheme, true);
 		}
 	}
 }
