@@ -1,5 +1,7 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MFMarketWatch;
+using System.Windows.Input;
 
 namespace Pelralix.TradeTiger
 {
@@ -35,6 +37,39 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static void HideLayoutAnchors(MainWindow window)
         {
+        }
+
+        /// <summary>
+        /// A click on a scheme row of an MF watch (the right button; CreateBlankMFMarketWatchWindow calls it once for a
+        /// new watch as if it were clicked): that watch becomes the one last focused, and the MF watch menus follow
+        /// whether it holds schemes, as its add and remove handlers set them.
+        /// </summary>
+        private void tradeTigerMFMarketWatch_GotFocusonScrip(object sender, MFMarketDepthEventArgs e, MouseButtonEventArgs mouseEventArgs)
+        {
+            MFMarketWatchControl watch = sender as MFMarketWatchControl;
+            if (watch != null)
+            {
+                Constants.LastFocusedMFMarketWatch = watch.Key;
+                EnableDisableMFMktWatchMenus(watch.gridControl1.VisibleRowCount > 0);
+            }
+        }
+
+        /// <summary>
+        /// A left click or double click on an MF watch's row (the watch's CallMkData): the watch is focused as by a
+        /// click on a scheme row.
+        /// </summary>
+        private void tradeTigerMFMarketWatch_GotFocusonMFWatch(object sender, MFMarketDepthEventArgs e, MouseButtonEventArgs mouseEventArgs)
+        {
+            tradeTigerMFMarketWatch_GotFocusonScrip(sender, e, mouseEventArgs);
+        }
+
+        /// <summary>
+        /// The key under which an MF watch's scheme stands in the MF feed's ScripInMarketWatch map: its scrip code
+        /// (the MF add-scrip window's MFCode, the code the watch's rows carry).
+        /// </summary>
+        private static string GetMarketWatchItem(MarketWatchItem item)
+        {
+            return item.ScripCode;
         }
     }
 }
