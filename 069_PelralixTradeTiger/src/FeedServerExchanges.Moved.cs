@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger
         public Dictionary<string, MarketWatch.NewHitMap> HitMapCollection = new Dictionary<string, MarketWatch.NewHitMap>();
         public Dictionary<string, MarketWatch.MarketWatchControl> DicOptionChainMarketWatch = new Dictionary<string, MarketWatch.MarketWatchControl>();
 
-        public Dictionary<string, MFMarketWatch.MFMarketWatchControl> DicMFMarketWatchCollection;
+        public Dictionary<string, MFMarketWatch.MFMarketWatchControl> DicMFMarketWatchCollection = new Dictionary<string, MFMarketWatch.MFMarketWatchControl>();
 
         public Pelralix.TradeTiger.Global.CQueue<DataModel.MarketWatchVO> TickQueue = new Pelralix.TradeTiger.Global.CQueue<DataModel.MarketWatchVO>("FeedServerExchangesTickData");
 

@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger
 				string str = string.Concat(Constants.MFMWNamePrefix, MFMarketWatchIndex.ToString());
 				string str1 = string.Concat(Constants.MFMarketWatch, MFMarketWatchIndex.ToString());
 				MFMarketWatchIndex++;
-				MFMarketWatchControl toolWindowContainer = CreateBlankMFMarketWatchWindow(str, str1, true);
+				MFMarketWatchControl toolWindowContainer = ModuleCommunicationHelper.ShowOrCreateMFMarketWatchWithName(this, str, str1, true);
 				// Inserts the new container, or replaces an existing entry with the same name.
 				TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[str] = toolWindowContainer;
 			}
