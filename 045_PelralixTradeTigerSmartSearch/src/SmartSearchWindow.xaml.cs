@@ -35,33 +35,6 @@ namespace Pelralix.TradeTiger.SmartSearch
       this.DataContext = (object) this._objViewModel;
     }
 
-    private static SmartSearchWindow _instance = (SmartSearchWindow) null;
-    private static readonly object syncRoot = new object();
-
-    public static SmartSearchWindow Instance
-    {
-      get
-      {
-        if (SmartSearchWindow._instance == null)
-        {
-          object syncRoot = SmartSearchWindow.syncRoot;
-          bool lockTaken = false;
-          try
-          {
-            Monitor.Enter(syncRoot, ref lockTaken);
-            if (SmartSearchWindow._instance == null)
-              SmartSearchWindow._instance = new SmartSearchWindow();
-          }
-          finally
-          {
-            if (lockTaken)
-              Monitor.Exit(syncRoot);
-          }
-        }
-        return SmartSearchWindow._instance;
-      }
-    }
-
     public void Dispose()
     {
     }

@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger
                 {
                     pr.IsEnabled = true;
                     ps.IsEnabled = true;
-                    pn.IsEnabled = true;
+                    btnOptionChain.IsEnabled = true;
                 }
 
                 // pn is enabled for any non-empty tab above but disabled again here for every tab
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger
                     yb.IsEnabled = false;
                     acp.IsEnabled = false;
                     ajk.IsEnabled = false;
-                    pn.IsEnabled = false;
+                    btnOptionChain.IsEnabled = false;
                 }
 
             }
