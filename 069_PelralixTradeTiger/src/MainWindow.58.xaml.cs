@@ -232,22 +232,6 @@ namespace Pelralix.TradeTiger
 
         #region grid event
 
-        private void SaveScrip_Click(object sender, RoutedEventArgs e)
-        {
-            // Saving passes the clicked element on, and this handler does not mark the event
-            // handled.
-            UtilityFunctions.SaveMarketWatchScrip(this, sender);
-
-        }
-        private void LoadScrip_Click(object sender, RoutedEventArgs e)
-        {
-            UtilityFunctions.LoadMarketWatchScrip(this);
-            // The null check lets these handlers be called directly with no event args. When args
-            // are given, marking them handled stops the click from bubbling to parent elements.
-            if (e != null) e.Handled = true;
-
-        }
-
         private void AddblankRow_Click(object sender, RoutedEventArgs e)
         {
             UtilityFunctions.AddBlankRow(this);

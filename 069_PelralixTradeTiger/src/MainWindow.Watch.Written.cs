@@ -1,11 +1,13 @@
 using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketWatch;
 
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the add-scrip pane's opener (CreateAddScripToolWindow, MainWindow.Watch.2.cs) reads and that no piece
-    /// declares, written from its calls.
+    /// Members that the add-scrip pane's opener (CreateAddScripToolWindow, MainWindow.Watch.2.cs) and the ribbon's Save and
+    /// Load scrip list handlers (MainWindow.Watch.58.cs) read and that no piece declares, written from their calls.
     /// </summary>
     public partial class MainWindow
     {
@@ -28,6 +30,36 @@ namespace Pelralix.TradeTiger
             toolWindow.Visibility = Visibility.Visible;
             toolWindow.Activate();
             return toolWindow.IsOpen;
+        }
+
+        /// <summary>
+        /// The ribbon's scrip list actions on the focused market watch (Constants.LastFocusedMarketWatch).
+        /// </summary>
+        private static class UtilityFunctions
+        {
+            /// <summary>Saves the focused market watch's scrip list (MarketWatchControl.ScripListSave).</summary>
+            public static void SaveMarketWatchScrip(MainWindow window, object sender)
+            {
+                MarketWatchControl marketWatch = GetFocusedMarketWatch();
+                if (marketWatch != null)
+                    marketWatch.ScripListSave();
+            }
+
+            /// <summary>Loads a scrip list into the focused market watch (MarketWatchControl.ScripListLoad).</summary>
+            public static void LoadMarketWatchScrip(MainWindow window)
+            {
+                MarketWatchControl marketWatch = GetFocusedMarketWatch();
+                if (marketWatch != null)
+                    marketWatch.ScripListLoad();
+            }
+
+            /// <summary>The market watch last focused, or null when none is open under that key.</summary>
+            private static MarketWatchControl GetFocusedMarketWatch()
+            {
+                MarketWatchControl marketWatch;
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.TryGetValue(Constants.LastFocusedMarketWatch, out marketWatch);
+                return marketWatch;
+            }
         }
     }
 }
