@@ -14,11 +14,11 @@ namespace Pelralix.TradeTiger.Global.DFT
 		{
 			try
 			{
-				MacAddress = BackendInfo.MachineAddress;
-				loginID = LocalCache.Instance.Get<string>(CacheKey.LoginID);
+				MacAddress = Utility.MacAddress();
+				loginID = UserInfo.LoginId;
 				// A blank customer ID, or one that fails TryParse, leaves custID at 0.
-				if (!string.IsNullOrWhiteSpace(LocalCache.Instance.Get<string>(CacheKey.CustID)))
-					Int64.TryParse(LocalCache.Instance.Get<string>(CacheKey.CustID), out custID);
+				if (!string.IsNullOrWhiteSpace(UserInfo.CustomerID))
+					Int64.TryParse(UserInfo.CustomerID, out custID);
 				else
 					custID = 0;
 
