@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Starts from an empty price object so that only the entered price is filled in.
-                PriceDetails priceDetails = PriceDetails.EmptyObject();
+                PriceDetails priceDetails = new PriceDetails();
                 HelperMarketDepth.FillPriceDetails(priceDetails, UIHelper.GetPriceEntered(Constants.lstExchange[0]));
                 UIHelper.AddInBasketForCashEQ(priceDetails, buySellType, ignOrdType, isSAM);
             }

@@ -65,10 +65,6 @@ namespace Pelralix.TradeTiger
     {
         public Import ImportScripList;
         public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
-        /// <summary>
-        /// Wach page at Portfolio..
-        /// </summary>
-        public UCResearchWat UCResearchWatch;
         public UCTodaysCalls UCTodaysCall;
         public UCStrategyWatch UCStrategyWat;
         public UCCommWatch UCCommWat;

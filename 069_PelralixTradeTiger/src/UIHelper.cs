@@ -1,5 +1,6 @@
 using System;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderServices;
 
 namespace Pelralix.TradeTiger
 {
@@ -20,6 +21,24 @@ namespace Pelralix.TradeTiger
                 return new Tuple<bool, string>(false, string.Empty);
             }
             return new Tuple<bool, string>(true, string.Empty);
+        }
+
+        /// <summary>
+        /// The price entry the order shortcut starts from when the focused window offers no scrip
+        /// (MainWindow.AddInBasketExchWindow): the given exchange only.
+        /// </summary>
+        public static PriceDetails GetPriceEntered(Exchange exchange)
+        {
+            return new PriceDetails { Exchange = exchange.ToString() };
+        }
+
+        /// <summary>
+        /// The cash equity order entry from the given price details (MainWindow.AddInBasketExchWindow), through the
+        /// program's order path (OrderTypeRights.PlaceOrder, which checks the session and the order rights).
+        /// </summary>
+        public static void AddInBasketForCashEQ(PriceDetails priceDetails, BuySellType buySellType, Constants.IgOrderType ignOrdType, bool isSAM)
+        {
+            OrderTypeRights.PlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
         }
     }
 }

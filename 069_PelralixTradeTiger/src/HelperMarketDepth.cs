@@ -1,0 +1,18 @@
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// The market depth's price details helper that MainWindow's order shortcut (MainWindow.50.Moved.cs,
+    /// AddInBasketExchWindow) calls, with the member it uses, written from its call.
+    /// </summary>
+    public static class HelperMarketDepth
+    {
+        /// <summary>Fills the order's price details from the price entered: its exchange and scrip.</summary>
+        public static void FillPriceDetails(PriceDetails priceDetails, PriceDetails priceEntered)
+        {
+            priceDetails.Exchange = priceEntered.Exchange;
+            priceDetails.ScripCode = priceEntered.ScripCode;
+        }
+    }
+}
