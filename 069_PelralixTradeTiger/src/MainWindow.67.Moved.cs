@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger
                 };
                 // Only the single scrip just added is subscribed, wrapped as a one-item list with
                 // the exchange and scrip code given by the control.
-                feedServerExchanges.SubscribeScrips(marketWatchItems, true);
+                feedServerExchanges.SubscribeUnsubscribeScrip(marketWatchItems, true, Constants.TTModules.AdvanceOptionChain);
             }
             catch (Exception ex)
             {
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Unsubscribing is tagged with the AdvanceOptionChain module, and the result
                     // is not used.
-                    List<MarketWatchItem> unsubscribedItems = TradeTigerClient.Reference.FeedServerExchanges.UnsubscribeScrips(removedItems, false, Constants.TTModules.AdvanceOptionChain);
+                    List<MarketWatchItem> unsubscribedItems = TradeTigerClient.Reference.FeedServerExchanges.SubscribeUnsubscribeScrip(removedItems, false, Constants.TTModules.AdvanceOptionChain);
                 }
             }
             catch (ArgumentOutOfRangeException ex)

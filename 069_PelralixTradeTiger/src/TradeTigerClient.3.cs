@@ -418,40 +418,5 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        internal void ShowAddScripWindow()
-        {
-            try
-            {
-                AddScripWindow = new AddScripControl();
-                AddScripWindow.OnCloseAddScrip += new AddScripControl.OnCloseAddScripHandler(AddScripControl_OnCloseAddScrip);
-                AddScripWindow.OnAddScrip += new AddScripControl.OnAddScripHandler(AddScripControl_OnAddScrip);
-                AddScripWindow.OnRefreshAddScrip += new AddScripControl.OnRefreshAddScripHandler(UpdateAddScrip);
-                AddScripWindow.OnLogger += new AddScripControl.OnLoggerHandler(OpenResearchWindow);
-                AddScripWindow.OnForceClose += new Action(OnAddScripFormClosed);
-                AddScripWindow.OnAddScripMB += new AddScripControl.OnAddScripMBHandler(AddScripWindow_OnAddScripMB);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogWrite(ex);
-            }
-        }
-
-        private void OpenResearchWindow(string code)
-        {
-            Utility.StartIE(MainWindow.Reference, Utility.GetResearchURL(code), "Research", Links.WebLinks.OpenSecure);
-        }
-
-        private void AddScripWindow_OnAddScripMB(string userId, string message)
-        {
-            try
-            {
-                MainWindow.Reference.MessageBoard.Add("AddScrip " + userId + ": " + message);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogWrite(ex);
-            }
-        }
-
     }
 }
