@@ -861,31 +861,6 @@ namespace Pelralix.TradeTiger
             oBO.SendRequest(outData.ToString(), false);
         }
 
-        /// <summary>
-        /// Sends message type 1934. The fields are the main customer code, a timestamp, moduleId,
-        /// Period, a second timestamp and the HMAC.
-        /// </summary>
-        public void BuildQueryForSubsRequest(int moduleId, string Period)
-        {
-            StringBuilder outData = new StringBuilder();
-            OrderReportHeader reportHeader = new OrderReportHeader();
-            reportHeader.SeesionId = Extensions.GetValue(ref Constants.SessionID);
-            int messageType = 1934;
-            reportHeader.MessageType = Extensions.GetValue(ref messageType);
-            reportHeader.ProductCode = Extensions.GetValue(reportHeader.GetLength(), Constants.ConstantOrder);
-            reportHeader.SourceID = Constants.ProdType;
-            reportHeader.ExchangeCode = Constants.LocalExchange;
-            reportHeader.EndofTail = string.Empty;
-            reportHeader.ProcessID = Constants.ConstantOrder;
-			outData.Append(reportHeader.ToString()).Append(Singleton<ClientAuthentication>.Instance.MainUstomerCode).Append(Constants.SplitChar);
-            outData.Append(Utils.GetCurrentTimeStamp()).Append(Constants.SplitChar);
-			outData.Append(moduleId).Append(Constants.SplitChar).Append(Period).Append(Constants.SplitChar);
-            // A second timestamp is taken here, so it can differ from the first one.
-            outData.Append(Utils.GetCurrentTimeStamp()).Append(Constants.SplitChar).Append(Constants.HMAC);
-            oBO.SendRequest(outData.ToString(), false);
-            Logger.Logger.Instance.Info("BuildQueryForSubsRequest - Request sent.....");
-        }
-
 		/// <summary>
 		/// Callback function from the server
 		/// </summary>
