@@ -1,6 +1,9 @@
 namespace Pelralix.TradeTiger
 {
     using System;
+    using System.Linq;
+
+    using Pelralix.TradeTiger.Global;
 
     /// <summary>
     /// Members the order pieces (TradeTigerClient.Orders*.cs) read that no piece declares, written from their calls.
@@ -14,6 +17,38 @@ namespace Pelralix.TradeTiger
         private static string GetCurrentTimeStamp()
         {
             return DateTime.Now.ToString("dd MMM yyyy hh:mm:ss.fff tt");
+        }
+
+        /// <summary>
+        /// Whether a scrip is a future, an index or an option (GraphHeadRequest hands out no stored tick for those):
+        /// a scrip code of the index list (MarketData.IndexValues), or a derivative whose scrip master names a FUT or OPT
+        /// instrument.
+        /// </summary>
+        private static bool IsFutIndOrOption(MarketWatchItem item)
+        {
+            if (MarketData.IndexValues.Values.Any(index => index != null && index.ScripCode == item.ScripCode))
+            {
+                return true;
+            }
+            DerScripMaster master = MarketData.FetchScrip(item.Exchange, item.ScripCode) as DerScripMaster;
+            return master != null && master.InstrumentName != null && (master.InstrumentName.StartsWith("FUT") || master.InstrumentName.StartsWith("OPT"));
+        }
+
+        /// <summary>
+        /// The unlock of a locked terminal that ShowBulkOrderWindow asks for before it opens the bulk order window: no
+        /// unlock is made here, so the terminal stays locked and MainWindow.IsUnlockSucces is left as it is.
+        /// </summary>
+        private void UnLock()
+        {
+        }
+
+        /// <summary>
+        /// Whether the technical module is enabled for the user (EQ and TT users get the bulk order window only then):
+        /// no file gives that permission, so it is refused.
+        /// </summary>
+        private static bool IsTechnicalEnabled()
+        {
+            return false;
         }
     }
 }
