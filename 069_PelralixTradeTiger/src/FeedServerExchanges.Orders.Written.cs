@@ -15,5 +15,29 @@ namespace Pelralix.TradeTiger
         {
             return GetFeedExchange(exchange);
         }
+
+        /// <summary>
+        /// Adds (isAdded) or removes a scrip token in the exchange's subscription list for the module window of the key
+        /// (AddRemoveScripsInAdvanceOptionChain, a scrip at a time); the feed request itself goes out once for the whole
+        /// list afterwards.
+        /// </summary>
+        private void AddScriptModule(FeedExchange exchange, string token, string moduleKey, bool isAdded)
+        {
+            if (exchange == null || token == null)
+            {
+                return;
+            }
+            if (isAdded)
+            {
+                if (!exchange.ScripSubscriptionList.Contains(token))
+                {
+                    exchange.ScripSubscriptionList.Add(token);
+                }
+            }
+            else
+            {
+                exchange.ScripSubscriptionList.Remove(token);
+            }
+        }
     }
 }

@@ -226,55 +226,6 @@ TTLogger.Logger.Error("CreateScripMasterToolWindow", ex);
 }
 }
 
-/// <summary>
-/// Opens the span calculator panel or reuses the one under toolWndKey. The view is created only on
-/// first use.
-/// </summary>
-public void CreateSpanCalculatorToolWindow(string toolWndKey, string layoutName = null, bool isViaShortCut = false)
-{
-try
-{
-ToolWindow spanCalcToolWnd = null;
-
-if (TradeTigerClient.Reference.SpanCalculatorWindow == null)
-{
-TradeTigerClient.Reference.InitSpanCalculator();
-}
-
-if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
-{
-spanCalcToolWnd = new ToolWindow();
-spanCalcToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
-spanCalcToolWnd.CanClose = true;
-spanCalcToolWnd.Content = TradeTigerClient.Reference.SpanCalculatorWindow;
-spanCalcToolWnd.CanRaft = true;
-spanCalcToolWnd.Title = toolWndKey;
-spanCalcToolWnd.Name = toolWndKey;
-spanCalcToolWnd.TabIndex = 0;
-spanCalcToolWnd.Tag = "SpanCal";
-dockSiteMain.ToolWindows.Add(spanCalcToolWnd);
-// The offsets are half of 585 x 430, so the panel is centred. On 1920 x 1080 its corner is (668,
-// 325).
-spanCalcToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 292, (SystemParameters.PrimaryScreenHeight / 2) - 215), new Size(585, 430));
-spanCalcToolWnd.Activate();
-}
-else
-{
-spanCalcToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-spanCalcToolWnd.Content = TradeTigerClient.Reference.SpanCalculatorWindow;
-}
-System.Windows.Controls.Primitives.ButtonBase bb = this.AddLearnIconInHeader(spanCalcToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
-var uATSpanCalc = new Pelralix.TradeTiger.Global.UAT.UATSpanCalc();
-uATSpanCalc.LayoutName = layoutName;
-UATLogger.Log(uATSpanCalc);
-
-}
-catch (Exception ex)
-{
-TTLogger.Logger.Error("CreateSettingsToolWindow", ex);
-}
-}
-
 public void CreateTickQueryToolWindow(string toolWndKey, string layoutName = null, bool isViaShortCut = false)
 {
 }
@@ -411,63 +362,6 @@ preorderToolWnd.Content = jo;
 catch (Exception ex)
 {
 TTLogger.Logger.Error("CreatePreOrdersToolWindow", ex);
-}
-}
-/// <summary>
-/// The first call creates and initialises the settings view. Later calls refresh the existing one.
-/// LoadSettings runs on both paths.
-/// </summary>
-public void CreateUserSettingsToolWindow(string toolWndKey)
-{
-try
-{
-ToolWindow userSettingsToolWnd = null;
-if (TradeTigerClient.Reference.UserSettingsWindow == null)
-{
-TradeTigerClient.Reference.InitializeUserSettingsControl();
-TradeTigerClient.Reference.InitUserSettingView();
-}
-else
-{
-TradeTigerClient.Reference.UserSettingsWindow.RefreshSettings();
-}
-
-TradeTigerClient.Reference.UserSettingsWindow.LoadSettings();
-if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
-{
-userSettingsToolWnd = new ToolWindow();
-userSettingsToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
-userSettingsToolWnd.CanClose = true;
-userSettingsToolWnd.CanAutoHide = false;
-userSettingsToolWnd.CanAttach = false;
-userSettingsToolWnd.CanBecomeDocument = false;
-userSettingsToolWnd.CanMaximize = false;
-userSettingsToolWnd.CanRaft = false;
-userSettingsToolWnd.CanDrag = false;
-userSettingsToolWnd.CanClose = false;
-userSettingsToolWnd.CanDockTop = false;
-userSettingsToolWnd.CanDockLeft = true;
-userSettingsToolWnd.Content = TradeTigerClient.Reference.UserSettingsWindow;
-userSettingsToolWnd.Title = toolWndKey;
-userSettingsToolWnd.Name = toolWndKey;
-userSettingsToolWnd.TabIndex = 0;
-userSettingsToolWnd.Tag = "Settings";
-dockSiteMain.ToolWindows.Add(userSettingsToolWnd);
-// The offsets are not half of 650 x 700. On 1920 x 1080 the corner is (699, 263).
-userSettingsToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 261, (SystemParameters.PrimaryScreenHeight / 2) - 277), new Size(650, 700));
-// Runs on both the new and reused paths, after the view is set as content.
-GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerClient.Reference.UserSettingsWindow);
-}
-else
-{
-userSettingsToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-userSettingsToolWnd.Content = TradeTigerClient.Reference.UserSettingsWindow;
-GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerClient.Reference.UserSettingsWindow);
-}
-}
-catch (Exception ex)
-{
-TTLogger.Logger.Error("CreateUserSettingsToolWindow", ex);
 }
 }
 public void CreateHotListToolWindow(string toolWndKey)

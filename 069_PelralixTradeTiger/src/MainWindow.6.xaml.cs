@@ -369,26 +369,6 @@ namespace Pelralix.TradeTiger
 
         }
 
-        public void ToolsSpanCalc_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                Utility.Show(this, StringResources.spanCalc, null);
-
-                // Setting the index to -1 before activation and back to 0 afterwards forces a real
-                // change, so selection handlers run even when the exchange box was already on
-                // index 0; assigning the same index again would raise no change.
-                SPANCalc.ApplicationViewModel(Application.Current).cmbExchange.SelectedIndex = -1;
-                Utility.Activate(this, StringResources.spanCalc);
-
-                SPANCalc.ApplicationViewModel(Application.Current).cmbExchange.SelectedIndex = 0;
-                // The margin reset runs after the exchange is set back to index 0, so the reset
-                // applies to the first exchange rather than to an empty selection.
-                SPANCalc.ApplicationViewModel(Application.Current).ResetMargin();
-            }
-            catch (Exception ex) { _log.Fatal(ex.ToString()); }
-        }
-
         private void ToolsTickQuery_Click(object sender, RoutedEventArgs e)
         {
             try

@@ -5,6 +5,8 @@ namespace Pelralix.TradeTiger.Order
     /// </summary>
     public static class LocalConstants
     {
+        public const string BULK_ORDER_ADD_MANUAL = "BULK_ORDER_ADD_MANUAL";
+        public const string BULK_ORDER_REFERENCE_HEADER = "BULK_ORDER_REFERENCE_HEADER";
         public const string NSENDStrategiesTextConstant = "NSENDStrategiesTextConstant";
         public const string cAdvanceLimitOrder = "cAdvanceLimitOrder";
         public const string cAdvanceTSLModifyOrder = "cAdvanceTSLModifyOrder";
