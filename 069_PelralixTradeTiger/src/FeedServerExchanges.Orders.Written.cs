@@ -1,0 +1,43 @@
+namespace Pelralix.TradeTiger
+{
+    using Pelralix.TradeTiger.TraderLibrary;
+
+    /// <summary>
+    /// Members the order pieces read of the feed exchanges that no piece declares, written from their calls.
+    /// </summary>
+    public partial class FeedServerExchanges
+    {
+        /// <summary>
+        /// The feed exchange of an exchange code (NC, BC, NF ...) or name, for the client's pieces (GraphHeadRequest):
+        /// the one GetFeedExchange matches; null when none does.
+        /// </summary>
+        internal FeedExchange FeedExchangeOf(string exchange)
+        {
+            return GetFeedExchange(exchange);
+        }
+
+        /// <summary>
+        /// Adds (isAdded) or removes a scrip token in the exchange's subscription list for the module window of the key
+        /// (AddRemoveScripsInAdvanceOptionChain, a scrip at a time); the feed request itself goes out once for the whole
+        /// list afterwards.
+        /// </summary>
+        private void AddScriptModule(FeedExchange exchange, string token, string moduleKey, bool isAdded)
+        {
+            if (exchange == null || token == null)
+            {
+                return;
+            }
+            if (isAdded)
+            {
+                if (!exchange.ScripSubscriptionList.Contains(token))
+                {
+                    exchange.ScripSubscriptionList.Add(token);
+                }
+            }
+            else
+            {
+                exchange.ScripSubscriptionList.Remove(token);
+            }
+        }
+    }
+}
