@@ -519,43 +519,43 @@ namespace Pelralix.TradeTiger
             {
                 if (!Constants.IsTerminalLocked)
                 {
-                    if (TradeTigerClient.ValidationHelper.IsValidateAccount())
+                    if (IsValidLogin)
                     {
                         if (!String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
                         {
-                            if (lstMarketwatch.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
+                            if (FeedServerExchanges.DicMarketWatchCollection.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
                             {
-                                OrderInfo order = TradeTigerClient.UiHelper.GetNewOrderWindowData(lstMarketwatch[Constants.LastFocusedMarketWatch], orderType, orderTradeType, Ignite);
+                                OrderInfo order = GetNewOrderWindowData(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], orderType, orderTradeType, Ignite);
                                 // A null order means the focused row could not produce order data.
                                 // The user is told and nothing is opened.
                                 if (order == null)
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                                 }
                                 else
                                 {
-                                    if (!TradeTigerClient.BusinessHelper.IsValidOrderInfo(order))
+                                    if (!IsValidOrderInfo(order))
                                         return;
                                 }
 
                                 // The client id is always taken from the Equity segment of the
                                 // selected account, even when the order is on another segment.
-                                order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(MainWindow.Reference.SelectedAccount, Constants.SegmentType.Equity);
+                                order.CustomerID = CustomerInfo.CustId;
 
-                                if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
+                                if (OrderTypeRights.IsShowOrderWindow())
                                 {
                                     // The token is added before the tool window is created. The
                                     // update preparation then runs against the new token.
-                                    this.AddNewToken(order);
-                                    MainWindow.Reference.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
-                                    this.OrderUpdatePreprationAfterCreatinToken(order);
-                                    this.expClicked = false;
+                                    this.SetCurrentOrder(order);
+                                    AddLinkForMaximizeFromOrder_Streaming(StringTable.Get(19691));
+                                    this.OrderStatisticsEvent(order);
+                                    OrderWindow.expClicked = false;
                                     // The remembered last order type is reset to Market whatever
                                     // orderType was requested.
-                                    TradeTigerClient.PlaceOrderHelper.SetLastOrderType(this, Constants.OrderType.Market);
-                                    TradeTigerClient.PlaceOrderHelper.SetPnL(this, order);
+                                    OrderWindow.PendingOrderType = Constants.OrderType.Market;
+                                    OrderWindow.SetOrder(order);
                                     // Only these six order types get the trade-status suffix on
                                     // the window text. Any other type opens the window without it.
                                     switch (orderType)
@@ -566,24 +566,24 @@ namespace Pelralix.TradeTiger
                                         case Constants.OrderType.MarketOnOpen:
                                         case Constants.OrderType.MarketOnClose:
                                         case Constants.OrderType.LimitOnOpen:
-                                            string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                            if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                                            string tradeStatus = Themes.CurrentTheme;
+                                            if (tradeStatus == StringTable.Get(13950))
                                             {
-                                                MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
+                                                SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
                                             }
-                                            else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                                            else if (tradeStatus == StringTable.Get(19682))
                                             {
-                                                MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
+                                                SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19751));
                                             }
                                             break;
                                     }
 
-                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
-                                    TradeTigerClient.PlaceOrderHelper.SetOrderPrice(this);
+                                    bool _isActiveTool = AddWindowIndentifies(StringTable.Get(19691), true);
+                                    OrderWindow.SetDefaultFocus();
                                 }
                                 else
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                 }
                             }
@@ -592,12 +592,14 @@ namespace Pelralix.TradeTiger
                         {
                             // With no focused market watch, a default order is built and its
                             // exchange is chosen from whichever exchange is open.
-                            OrderInfo order = TradeTigerClient.UiHelper.CreateNewOrder();
+                            OrderInfo order = new OrderInfo();
                             order.OrderType = orderType;
                             order.OrderTradeType = orderTradeType;
                             if (Constants.IsOrdTypeRb)
                             {
-                                order.OrderTypeName = LanguageManager.GetLocalStringValue(19920);
+                                Constants.OrderPriceType priceType;
+                                if (Enum.TryParse(StringTable.Get(19920), out priceType))
+                                    order.PriceType = priceType;
                             }
 
                             // Tries the primary exchange first (i = 0) and then the secondary (i =
@@ -610,13 +612,13 @@ namespace Pelralix.TradeTiger
                                 string exchangeName;
                                 if (i == 0)
                                 {
-                                    exchangeStatus = TradeHelper.GetPrimaryExchangeStatus();
-                                    exchangeName = LanguageManager.GetLocalStringValue(13543);
+                                    exchangeStatus = Constants.NSEEQTradeStatus;
+                                    exchangeName = StringTable.Get(13543);
                                 }
                                 else
                                 {
-                                    exchangeStatus = TradeHelper.GetSecondaryExchangeStatus();
-                                    exchangeName = LanguageManager.GetLocalStringValue(13550);
+                                    exchangeStatus = Constants.NSEFONTradeStatus;
+                                    exchangeName = StringTable.Get(13550);
                                 }
                                 if (exchangeStatus == Constants.TradeStatus.Open)
                                 {
@@ -628,114 +630,114 @@ namespace Pelralix.TradeTiger
                             }
 
                             order.NewOrderStatus = Constants.NewOrderStatus.Default;
-                            if (!TradeTigerClient.BusinessHelper.IsValidOrderInfo(order))
+                            if (!IsValidOrderInfo(order))
                                 return;
 
-                            order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(MainWindow.Reference.SelectedAccount, Constants.SegmentType.Equity);
+                            order.CustomerID = CustomerInfo.CustId;
 
-                            if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
+                            if (OrderTypeRights.IsShowOrderWindow())
                             {
-                                this.AddNewToken(order);
-                                MainWindow.Reference.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
-                                this.OrderUpdatePreprationAfterCreatinToken(order);
-                                this.expClicked = false;
-                                TradeTigerClient.PlaceOrderHelper.SetLastOrderType(this, Constants.OrderType.Market);
-                                TradeTigerClient.PlaceOrderHelper.SetPnL(this, order);
+                                this.SetCurrentOrder(order);
+                                AddLinkForMaximizeFromOrder_Streaming(StringTable.Get(19691));
+                                this.OrderStatisticsEvent(order);
+                                OrderWindow.expClicked = false;
+                                OrderWindow.PendingOrderType = Constants.OrderType.Market;
+                                OrderWindow.SetOrder(order);
                                 // On this path and in the unlock path, only Market, Limit and
                                 // MarketOnClose get the status suffix.
                                 if (orderType == Constants.OrderType.Market || orderType == Constants.OrderType.Limit || orderType == Constants.OrderType.MarketOnClose)
                                 {
-                                    string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                    if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                                    string tradeStatus = Themes.CurrentTheme;
+                                    if (tradeStatus == StringTable.Get(13950))
                                     {
-                                        MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
+                                        SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
                                     }
-                                    else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                                    else if (tradeStatus == StringTable.Get(19682))
                                     {
-                                        MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
+                                        SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19751));
                                     }
                                 }
                             }
                             else
                             {
-                                CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                 MessageBoxIcon.Information, SetButtonFocus.None);
                             }
                         }
                     }
                     else
                     {
-                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                        CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                       MessageBoxIcon.Information, SetButtonFocus.None);
                     }
                 }
                 else
                 {
-                    GeneralEvents.Reference.WriteLog(LanguageManager.GetLocalStringValue(10787));
+                    GeneralEvents.Reference.WriteLog(StringTable.Get(10787));
                     //UnLocked succesfully
                     if (MainWindow.Reference.IsUnlockSucces)
                     {
-                        if (TradeTigerClient.ValidationHelper.IsValidateAccount())
+                        if (IsValidLogin)
                         {
-                            if (!String.IsNullOrEmpty(Constants.LastFocusedMarketWatch) && (lstMarketwatch.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch)))
+                            if (!String.IsNullOrEmpty(Constants.LastFocusedMarketWatch) && (FeedServerExchanges.DicMarketWatchCollection.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch)))
                             {
                                 OrderInfo order = null;
 
                                 if (!String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
                                 {
-                                    order = TradeTigerClient.UiHelper.GetNewOrderWindowData(lstMarketwatch[Constants.LastFocusedMarketWatch], orderType, orderTradeType, Ignite);
+                                    order = GetNewOrderWindowData(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], orderType, orderTradeType, Ignite);
 
                                     if (order == null)
                                     {
-                                        CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                        CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                         MessageBoxIcon.Information, SetButtonFocus.None);
                                     }
                                     else
                                     {
-                                        if (!TradeTigerClient.BusinessHelper.IsValidOrderInfo(order))
+                                        if (!IsValidOrderInfo(order))
                                             return;
                                     }
                                 }
                                 else
                                 {
-                                    order = TradeTigerClient.UiHelper.CreateNewOrder();
+                                    order = new OrderInfo();
                                 }
 
-                                if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
+                                if (OrderTypeRights.IsShowOrderWindow())
                                 {
-                                    this.AddNewToken(order);
-                                    MainWindow.Reference.CreateToolWindow(LanguageManager.GetLocalStringValue(19691));
-                                    this.OrderUpdatePreprationAfterCreatinToken(order);
-                                    this.expClicked = false;
-                                    TradeTigerClient.PlaceOrderHelper.SetLastOrderType(this, Constants.OrderType.Market);
-                                    TradeTigerClient.PlaceOrderHelper.SetPnL(this, order);
+                                    this.SetCurrentOrder(order);
+                                    AddLinkForMaximizeFromOrder_Streaming(StringTable.Get(19691));
+                                    this.OrderStatisticsEvent(order);
+                                    OrderWindow.expClicked = false;
+                                    OrderWindow.PendingOrderType = Constants.OrderType.Market;
+                                    OrderWindow.SetOrder(order);
 
                                     if (orderType == Constants.OrderType.Market || orderType == Constants.OrderType.Limit || orderType == Constants.OrderType.MarketOnClose)
                                     {
-                                        string tradeStatus = TradeHelper.GetTradeStatusValue();
-                                        if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                                        string tradeStatus = Themes.CurrentTheme;
+                                        if (tradeStatus == StringTable.Get(13950))
                                         {
-                                            MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19702));
+                                            SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19702));
                                         }
-                                        else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                                        else if (tradeStatus == StringTable.Get(19682))
                                         {
-                                            MainWindow.Reference.SetStaticText(LanguageManager.GetLocalStringValue(19691), orderType.ToString() + LanguageManager.GetLocalStringValue(19751));
+                                            SetWindowTheme(StringTable.Get(19691), orderType.ToString() + StringTable.Get(19751));
                                         }
                                     }
 
-                                    bool _isActiveTool = MainWindow.Reference.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
-                                    TradeTigerClient.PlaceOrderHelper.SetOrderPrice(this);
+                                    bool _isActiveTool = AddWindowIndentifies(StringTable.Get(19691), true);
+                                    OrderWindow.SetDefaultFocus();
                                 }
                                 else
                                 {
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(19764), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                 }
                             }
                         }
                         else
                         {
-                            CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                            CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                             MessageBoxIcon.Information, SetButtonFocus.None);
                         }
                         // The unlock flag is consumed by one call. The next call while the
@@ -762,9 +764,9 @@ namespace Pelralix.TradeTiger
                 if (!TradeTigerClient.ValidationHelper.IsValidTradeTigerClient(this))
                     return;
 
-                if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
+                if (!IsValidLogin)
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return;
                 }
@@ -773,13 +775,13 @@ namespace Pelralix.TradeTiger
                 IPlan plan = null;
                 // Builds the order from the selected row of the focused market watch. If no watch
                 // is focused, a default order is built from the first selected segment instead.
-                if (lstMarketwatch.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
+                if (FeedServerExchanges.DicMarketWatchCollection.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
                 {
-                    if (lstMarketwatch.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
+                    if (FeedServerExchanges.DicMarketWatchCollection.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
                     {
                         if (IsIgnite == true)
                         {
-                            MarketWatchItem objMarketWatchItem = TradeTigerClient.RowDetails.GetSelectedRow(lstMarketwatch[Constants.LastFocusedMarketWatch]);
+                            MarketWatchItem objMarketWatchItem = TradeTigerClient.RowDetails.GetSelectedRow(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
                             Exchange selectedExchange;
                             // A row without an exchange falls back to the first selected segment.
                             // If no exchanges are loaded at all, the method returns with no
@@ -807,7 +809,7 @@ namespace Pelralix.TradeTiger
                                 case Exchange.BSE: plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), selectedExchange);
                                     break;
                                 default:
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                             }
@@ -825,7 +827,7 @@ namespace Pelralix.TradeTiger
                             }
 
                         }
-                        order = TradeTigerClient.HandlingMarketWatchByRefactor.GetGeneratedOrderByRefactor(lstMarketwatch[Constants.LastFocusedMarketWatch],
+                        order = TradeTigerClient.HandlingMarketWatchByRefactor.GetGeneratedOrderByRefactor(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch],
                                         advOrderType, buySellType, plan, productType, ref token);
                     }
                 }
@@ -845,7 +847,7 @@ namespace Pelralix.TradeTiger
                                     plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0));
                                     break;
                                 default:
-                                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                                    CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
                                     MessageBoxIcon.Information, SetButtonFocus.None);
                                     return;
                             }
@@ -933,27 +935,27 @@ namespace Pelralix.TradeTiger
                 if (!TradeTigerClient.ValidationHelper.IsValidTradeTigerClient(this))
                     return;
 
-                if (!TradeTigerClient.ValidationHelper.IsValidateAccount())
+                if (!IsValidLogin)
                 {
-                    CustomMessageBoxResult _result = ProgressMessageBox.MessageBox.ShowCustomWindow(LanguageManager.GetLocalStringValue(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
+                    CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(19933), Constants.MessageBoxCaption, MessageBoxButton.OK,
                     MessageBoxIcon.Information, SetButtonFocus.None);
                     return;
                 }
 
-                if (lstMarketwatch.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
+                if (FeedServerExchanges.DicMarketWatchCollection.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
                 {
                     // The focused watch must contain at least one item before the bracket/cover
                     // order is tried.
-                    if (lstMarketwatch.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch) &&
-                        lstMarketwatch[Constants.LastFocusedMarketWatch].marketWatchItems.Count > 0)
+                    if (FeedServerExchanges.DicMarketWatchCollection.Count > 0 && !String.IsNullOrEmpty(Constants.LastFocusedMarketWatch) &&
+                        FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].marketWatchItems.Count > 0)
                     {
                         // The bracket/cover path runs only when GetCurrentOrderStatus returns
                         // false for the focused watch. Once taken, the method returns even when
                         // the tuple or its order is null, so nothing falls through to the plain
                         // overload.
-                        if (TradeTigerClient.OrderHelper.GetCurrentOrderStatus(lstMarketwatch[Constants.LastFocusedMarketWatch]) == false)
+                        if (TradeTigerClient.OrderHelper.GetCurrentOrderStatus(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]) == false)
                         {
-                            Tuple<IOrder, Tick> objTuple = TradeTigerClient.HandlingMarketWatchByRefactor.GetGeneratedOrderByBOCO(lstMarketwatch[Constants.LastFocusedMarketWatch],
+                            Tuple<IOrder, Tick> objTuple = TradeTigerClient.HandlingMarketWatchByRefactor.GetGeneratedOrderByBOCO(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch],
                                 buySellType, ignOrdType, isSAM);
                             if (objTuple != null)
                             {

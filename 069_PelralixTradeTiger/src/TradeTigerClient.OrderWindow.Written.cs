@@ -1,6 +1,7 @@
 using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketWatch;
 
 namespace Pelralix.TradeTiger
 {
@@ -85,6 +86,29 @@ namespace Pelralix.TradeTiger
             order.OrderType = orderType;
             order.OrderTradeType = orderTradeType;
             return order;
+        }
+
+        /// <summary>
+        /// The order of the focused row of a market watch (ShowOrderWindow with a new-order status): the
+        /// watch's FetchOrderInfo for the order type and trade type, tagged with the status passed in.
+        /// </summary>
+        private OrderInfo GetNewOrderWindowData(MarketWatchControl marketWatch, Constants.OrderType orderType, Constants.OrderTradeType orderTradeType, Constants.NewOrderStatus orderStatus)
+        {
+            OrderInfo order = marketWatch.FetchOrderInfo(orderType, orderTradeType);
+            if (order != null)
+            {
+                order.NewOrderStatus = orderStatus;
+            }
+            return order;
+        }
+
+        /// <summary>
+        /// Whether an order can go to the order window: it names an exchange (a default order keeps none when
+        /// no exchange is open).
+        /// </summary>
+        private bool IsValidOrderInfo(OrderInfo order)
+        {
+            return order != null && !string.IsNullOrEmpty(order.ExchangeName);
         }
     }
 }
