@@ -761,7 +761,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!TradeTigerClient.ValidationHelper.IsValidTradeTigerClient(this))
+                if (!IsValidLogin)
                     return;
 
                 if (!IsValidLogin)
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (IsIgnite == true)
                         {
-                            MarketWatchItem objMarketWatchItem = TradeTigerClient.RowDetails.GetSelectedRow(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                            MarketWatchItem objMarketWatchItem = GetSelectedRow(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
                             Exchange selectedExchange;
                             // A row without an exchange falls back to the first selected segment.
                             // If no exchanges are loaded at all, the method returns with no
@@ -790,7 +790,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (Constants.lstExchange.Count > 0)
                                 {
-                                    selectedExchange = TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0);
+                                    selectedExchange = Constants.lstExchange[0];
                                 }
                                 else
                                 {
@@ -799,14 +799,14 @@ namespace Pelralix.TradeTiger
                             }
                             else
                             {
-                                selectedExchange = TradeTigerClient.EnumsHelper.GetTradeTigerClientEnumsExchange(objMarketWatchItem.Exchange);
+                                selectedExchange = (Exchange)Enum.Parse(typeof(Exchange), objMarketWatchItem.Exchange);
                             }
                             // Ignite plans are offered only for NSE and BSE. Any other exchange
                             // shows a message and stops.
                             switch (selectedExchange)
                             {
                                 case Exchange.NSE:
-                                case Exchange.BSE: plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), selectedExchange);
+                                case Exchange.BSE: plan = GetAllowedOrderPlan(selectedExchange);
                                     break;
                                 default:
                                     CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
@@ -817,7 +817,7 @@ namespace Pelralix.TradeTiger
                             // NotSet or False aborts. Any other answer continues with a null plan.
                             if (plan == null)
                             {
-                                PlanWindow planWindow = TradeTigerClient.HandlingOrderPlan.GetPlanCreationAction(selectedExchange, null);
+                                PlanWindow planWindow = GetPlanCreationAction(selectedExchange, null);
                                 switch (planWindow)
                                 {
                                     case PlanWindow.NotSet:
@@ -827,7 +827,7 @@ namespace Pelralix.TradeTiger
                             }
 
                         }
-                        order = TradeTigerClient.HandlingMarketWatchByRefactor.GetGeneratedOrderByRefactor(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch],
+                        order = GetGeneratedOrderByRefactor(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch],
                                         advOrderType, buySellType, plan, productType, ref token);
                     }
                 }
@@ -839,12 +839,12 @@ namespace Pelralix.TradeTiger
                     {
                         if (IsIgnite == true)
                         {
-                            Exchange selectedExchange = TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0);
+                            Exchange selectedExchange = Constants.lstExchange[0];
                             switch (selectedExchange)
                             {
                                 case Exchange.NSE:
                                 case Exchange.BSE:
-                                    plan = TradeTigerClient.HandlingOrderPlan.GetAllowedOrderPlan(TradeManager.GetInstance(), TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0));
+                                    plan = GetAllowedOrderPlan(Constants.lstExchange[0]);
                                     break;
                                 default:
                                     CustomMessageBoxResult _result = MsgBox.Show(StringTable.Get(20034), Constants.MessageBoxCaption, MessageBoxButton.OK,
@@ -854,7 +854,7 @@ namespace Pelralix.TradeTiger
 
                             if (plan == null)
                             {
-                                PlanWindow planWindow = TradeTigerClient.HandlingOrderPlan.GetPlanCreationAction(TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0), null);
+                                PlanWindow planWindow = GetPlanCreationAction(Constants.lstExchange[0], null);
                                 switch (planWindow)
                                 {
                                     case PlanWindow.NotSet:
@@ -863,49 +863,49 @@ namespace Pelralix.TradeTiger
                                     // Confirming plan creation builds an SL_Limit Normal order
                                     // with no plan, regardless of the advOrderType passed in.
                                     case PlanWindow.True:
-                                        order = TradeTigerClient.HandlingMarketWatchByRefactor.GetNormalOrderByRefactor(TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0),
+                                        order = OrderFactory.GetOrderObject(Constants.lstExchange[0],
                                             AdvOrderType.SL_Limit, null, ProductType.Normal);
                                         break;
                                 }
                             }
                             else
                             {
-                                order = TradeTigerClient.HandlingMarketWatchByRefactor.GetNormalOrderByRefactor(TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0),
+                                order = OrderFactory.GetOrderObject(Constants.lstExchange[0],
                                     advOrderType, plan, ProductType.Normal);
                             }
                         }
                         else
                         {
                             // Outside Ignite the plan is always null here.
-                            order = TradeTigerClient.HandlingMarketWatchByRefactor.GetNormalOrderByRefactor(TradeTigerClient.ExchangeHelper.GetExchangeForSelectedSegments(Constants.lstExchange, 0),
+                            order = OrderFactory.GetOrderObject(Constants.lstExchange[0],
                                     advOrderType, plan, ProductType.Normal);
                         }
                     }
                 }
                 if (order != null)
                 {
-                    TradeTigerClient.ProductHelper.SetMWOrderBuySell(order, buySellType);
-                    TradeTigerClient.ProductHelper.SetSAMForOrderPlan(order, isSAM);
+                    order.BuySell = buySellType;
+                    order.IsSAM = isSAM;
                     // For BSEFO and NSEFO stop-loss orders, both limit and market, the price is
                     // cleared and the product is forced to CarryForward, whatever productType the
                     // caller asked for. Every other exchange or order type keeps the caller's
                     // product.
-                    if (TradeTigerClient.OrdersHelper.GetOrderExchange(order) == Exchange.BSEFO || TradeTigerClient.OrdersHelper.GetOrderExchange(order) == Exchange.NSEFO)
+                    if (order.Exchange == Exchange.BSEFO || order.Exchange == Exchange.NSEFO)
                     {
-                        if (TradeTigerClient.HandlingMarketWatchByRefactor.GetOrderAdvanceType(order) == AdvOrderType.SL_Limit
-                            || TradeTigerClient.HandlingMarketWatchByRefactor.GetOrderAdvanceType(order) == AdvOrderType.SL_Market)
+                        if (order.AdvOrderType == AdvOrderType.SL_Limit
+                            || order.AdvOrderType == AdvOrderType.SL_Market)
                         {
-                            TradeTigerClient.OrdersHelper.MakePriceZero(order);
-                            TradeTigerClient.ProductHelper.SetMWOrderCustomProductType(order, ProductType.CarryForward);
+                            order.OrderPrice = 0;
+                            order.ProductType = ProductType.CarryForward;
                         }
                         else
                         {
-                            TradeTigerClient.ProductHelper.SetMWOrderCustomProductType(order, productType);
+                            order.ProductType = productType;
                         }
                     }
                     else
                     {
-                        TradeTigerClient.ProductHelper.SetMWOrderCustomProductType(order, productType);
+                        order.ProductType = productType;
                     }
                     PopulateOrder(order, token);
                     // The price is zeroed only after PopulateOrder has run. PopulateOrder
@@ -913,7 +913,7 @@ namespace Pelralix.TradeTiger
                     // order object is changed afterwards.
                     if (isMarketOrder == true)
                     {
-                        TradeTigerClient.OrdersHelper.MakePriceZero(order);
+                        order.OrderPrice = 0;
                     }
                 }
 
@@ -932,7 +932,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!TradeTigerClient.ValidationHelper.IsValidTradeTigerClient(this))
+                if (!IsValidLogin)
                     return;
 
                 if (!IsValidLogin)
@@ -953,9 +953,9 @@ namespace Pelralix.TradeTiger
                         // false for the focused watch. Once taken, the method returns even when
                         // the tuple or its order is null, so nothing falls through to the plain
                         // overload.
-                        if (TradeTigerClient.OrderHelper.GetCurrentOrderStatus(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]) == false)
+                        if (GetCurrentOrderStatus(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]) == false)
                         {
-                            Tuple<IOrder, Tick> objTuple = TradeTigerClient.HandlingMarketWatchByRefactor.GetGeneratedOrderByBOCO(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch],
+                            Tuple<IOrder, Tick> objTuple = GetGeneratedOrderByBOCO(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch],
                                 buySellType, ignOrdType, isSAM);
                             if (objTuple != null)
                             {
@@ -965,11 +965,11 @@ namespace Pelralix.TradeTiger
                                     // cleared on this path.
                                     if (isSAM == true)
                                     {
-                                        TradeTigerClient.ProductHelper.SetSAMForOrderPlan(objTuple.Item1, isSAM);
+                                        objTuple.Item1.IsSAM = isSAM;
                                     }
                                     if (isMarketOrder == true)
                                     {
-                                        TradeTigerClient.OrdersHelper.MakePriceZero(objTuple.Item1);
+                                        objTuple.Item1.OrderPrice = 0;
                                     }
                                     PopulateOrder(objTuple.Item1, objTuple.Item2);
                                 }

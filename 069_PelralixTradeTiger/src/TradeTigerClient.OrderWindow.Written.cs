@@ -1,7 +1,10 @@
+using System;
 using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger
 {
@@ -109,6 +112,73 @@ namespace Pelralix.TradeTiger
         private bool IsValidOrderInfo(OrderInfo order)
         {
             return order != null && !string.IsNullOrEmpty(order.ExchangeName);
+        }
+
+        /// <summary>
+        /// The watch item of the focused row of a market watch (MarketWatchOrder's ignite route): the exchange,
+        /// code, token, symbol and name the watch's FetchOrderInfo reads from that row.
+        /// </summary>
+        private MarketWatchItem GetSelectedRow(MarketWatchControl marketWatch)
+        {
+            OrderInfo row = marketWatch.FetchOrderInfo(Constants.OrderType.Regular, Constants.OrderTradeType.NORMAL);
+            return new MarketWatchItem { Exchange = row.Exchange, ScripCode = row.ScripCode, Token = row.Token, Symbol = row.Symbol, ScripName = row.ScripName };
+        }
+
+        /// <summary>
+        /// The ignite order plan allowed on an exchange (MarketWatchOrder's ignite route). No file holds the
+        /// plans a user is allowed, so none is: the route then asks GetPlanCreationAction.
+        /// </summary>
+        private IPlan GetAllowedOrderPlan(Exchange exchange)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// What the user chose when no ignite plan is allowed (MarketWatchOrder's ignite route). No file holds
+        /// the plan creation, so nothing was chosen (NotSet) and the route opens no order.
+        /// </summary>
+        private PlanWindow GetPlanCreationAction(Exchange exchange, IPlan plan)
+        {
+            return PlanWindow.NotSet;
+        }
+
+        /// <summary>
+        /// The order of the focused row of a market watch (MarketWatchOrder): an order of the row's exchange with
+        /// the advanced type, plan and product asked for, the buy/sell side and the row's scrip name. The row's
+        /// tick is left as it came (PopulateOrder takes none).
+        /// </summary>
+        private IOrder GetGeneratedOrderByRefactor(MarketWatchControl marketWatch, AdvOrderType advOrderType, BuySellType buySellType, IPlan plan, ProductType productType, ref Tick token)
+        {
+            MarketWatchItem row = GetSelectedRow(marketWatch);
+            Exchange exchange;
+            if (!Enum.TryParse(row.Exchange, out exchange))
+            {
+                return null;
+            }
+            IOrder order = OrderFactory.GetOrderObject(exchange, advOrderType, plan, productType);
+            order.BuySell = buySellType;
+            order.ScripName = row.ScripName;
+            return order;
+        }
+
+        /// <summary>
+        /// Whether the focused row of a market watch gives no scrip (its token is empty); MarketWatchOrder then
+        /// skips the bracket/cover route and builds the plain order.
+        /// </summary>
+        private bool GetCurrentOrderStatus(MarketWatchControl marketWatch)
+        {
+            return string.IsNullOrEmpty(GetSelectedRow(marketWatch).Token);
+        }
+
+        /// <summary>
+        /// The bracket order of the focused row of a market watch (MarketWatchOrder with an ignite order type): the
+        /// row's order as a Bracket order with no plan, with its tick.
+        /// </summary>
+        private Tuple<IOrder, Tick> GetGeneratedOrderByBOCO(MarketWatchControl marketWatch, BuySellType buySellType, Constants.IgOrderType ignOrdType, bool isSAM)
+        {
+            Tick token = null;
+            IOrder order = GetGeneratedOrderByRefactor(marketWatch, AdvOrderType.Bracket, buySellType, null, ProductType.NRML, ref token);
+            return order == null ? null : Tuple.Create(order, token);
         }
     }
 }
