@@ -12,15 +12,12 @@ namespace Pelralix.TradeTiger
     public sealed partial class TradeTigerClient
     {
         /// <summary>
-        /// The scanner's "add to chart book": opens the chart of the chosen row with the scanner's rows as its list,
-        /// as a chart opened from the Ignite scanner (ViewCharthOpenFromScanner).
+        /// The scanner's "add to chart book": opens the chart of the chosen row in a new chart window with the scanner's
+        /// rows as its list (the client's chart opener, InvokeGraph).
         /// </summary>
         private void RohitScanner_OnAddToChartBook(object sender, string exchangeName, string scripCode, List<MarketWatchItem> lst)
         {
-            GraphKey key = new GraphKey();
-            key.Exchange = exchangeName;
-            key.Symbol = scripCode;
-            ViewCharthOpenFromScanner(null, key, nameof(TTModules.RohitScanner), lst);
+            InvokeGraph(exchangeName, scripCode, true, false, false, false, nameof(TTModules.RohitScanner), lst);
         }
 
         /// <summary>
