@@ -24,7 +24,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
     public partial class AdvanceMarketSummary : UserControl
     {
         #region Layout
-        private Grid SummaryGrid;
         private StackPanel pnlExchange;
         private Label lblExchange;
         private ComboBox cmbExchange;

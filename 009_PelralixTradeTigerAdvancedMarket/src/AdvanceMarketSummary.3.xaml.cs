@@ -326,18 +326,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
         }
 
-        /// <summary>
-        /// The feed thread only queues the update; queued updates at equal priority run in arrival
-        /// order on the UI thread.
-        /// </summary>
-        public void UpdateNSEADS(MarketADS objADS)
-        {
-            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
-            {
-                SetADSData(objADS);
-            }));
-        }
-
         public void UpdateBSEADS(MarketADS objADS)
         {
             Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
@@ -446,35 +434,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
         }
 
-        /// <summary>
-        /// Safe to call from any thread: off the UI thread the call re-posts itself through the
-        /// dispatcher and returns at once, so the display changes later, not on return.
-        /// </summary>
-        public void SetADSData(MarketADS objADS)
-        {
-            try
-            {
-                if (SummaryGrid.Dispatcher.Thread != Thread.CurrentThread)
-                {
-                    Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
-                    {
-                        SetADSData(objADS);
-                    }));
-                }
-                else
-                {
-                    // The same MarketADS object, such as the reused bc, can arrive again with new
-                    // counts. Assigning an identical DataContext raises no change, so clearing it
-                    // first forces every binding to read the fresh values.
-                    bx.DataContext = null;
-                    bx.DataContext = objADS;
-                }
-            }
-            catch (Exception exc)
-            {
-                GeneralEvents.PublishException(GeneralEvents.Reference, this, exc.GetFullException());
-            }
-        }
         #endregion
 
     }

@@ -412,36 +412,6 @@ namespace Pelralix.TradeTiger
         #endregion
 
         #region- DepthPrmAndOldScrip_Lms -
-        public void DepthPrmAndOldScrip(MarketDepthVO target)
-        {
-            try
-            {
-                // Normal depth windows update for any TL value. Strategy depth updates only when
-                // TL is "M".
-                if (MarketDepthWindows.ContainsKey(target.TkSymbol))
-                {
-                    TradeTigerConnector.UpdateDepth(ScreenContolVariables.TradeTigerTerminalObj,
-                                            target._Exchange,
-                                            target._Token,
-                                            target.TkSymbol);
-                }
-                if (target.TL == "M")
-                {
-                    if (OpenStrategyDepthDic.ContainsKey(target.TkSymbol))
-                    {
-                        TradeTigerConnector.UpdateStgyDepth(this, ScreenContolVariables.TradeTigerTerminalObj, target._Exchange, target._Token, target.TkSymbol);
-                    }
-                }
-            }
-            catch (StackOverflowException exp)
-            {
-                Logger.Logger.GetInstance.WriteFeedErrorLog("DepthPrmAndOldScrip() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
-            }
-            catch (Exception exp)
-            {
-                Logger.Logger.GetInstance.WriteFeedErrorLog("DepthPrmAndOldScrip() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
-            }
-        }
         #endregion
 
         #region- UpdatePcrData -

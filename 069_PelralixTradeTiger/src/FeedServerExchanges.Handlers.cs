@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Adds (or removes) scrips in the focused market watch through AddRemoveScripsInMarketWatch and returns
+        /// Adds (or removes) scrips in the focused market watch (AddScrip, RemoveScripsFromModule) and returns
         /// them; an empty list when no market watch has the focus.
         /// </summary>
         public List<MarketWatchItem> AddScripsToMarketWatch(List<MarketWatchItem> scripList, bool isAdded, Constants.TTModules module)
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
             {
                 return new List<MarketWatchItem>();
             }
-            AddRemoveScripsInMarketWatch(marketWatch, scripList, isAdded);
+            if (isAdded) AddScrip(scripList, true, module); else RemoveScripsFromModule(scripList, true, false, false);
             return scripList;
         }
 

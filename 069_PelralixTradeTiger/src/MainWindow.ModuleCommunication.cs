@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger
             /// <summary>The View Graph item's window: the chart of the scrip.</summary>
             internal static void OpenContractDetailsWindow(MainWindow window, string token, string exchange, bool b1, bool b2, bool b3, bool b4, object o1, object o2)
             {
-                TradeTigerClient.Reference.InvokeGraph(exchange, token, false, null, null, null);
+                TradeTigerClient.Reference.InvokeGraph(exchange, token, false);
             }
 
             /// <summary>The market depth window of the scrip, for the calling module.</summary>
