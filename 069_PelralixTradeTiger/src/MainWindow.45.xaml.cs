@@ -161,56 +161,6 @@ TTLogger.Logger.Error("AddSettingButton", ex);
 
 
 
-/// <summary>
-/// Opens the price alert panel, or reuses the panel already registered under toolWndKey. The alert
-/// view is created once and shared by every call.
-/// </summary>
-public void CreatePriceAlertToolWindow(string toolWndKey, string layoutName = null, bool isViaShortCut = false)
-{
-try
-{
-ToolWindow priceAlertToolWnd = null;
-if (TradeTigerClient.Reference.PriceAlertWindow == null)
-{
-TradeTigerClient.Reference.InitPriceAlarm();
-}
-
-// A new panel floats centred on the primary screen at 680 x 250. On a 1920 x 1080 screen its
-// corner is (960 - 300, 540 - 125) = (660, 415).
-if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
-{
-priceAlertToolWnd = new ToolWindow();
-priceAlertToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
-priceAlertToolWnd.Content = TradeTigerClient.Reference.PriceAlertWindow;
-priceAlertToolWnd.CanRaft = false;
-priceAlertToolWnd.Title = toolWndKey;
-priceAlertToolWnd.Name = toolWndKey;
-priceAlertToolWnd.TabIndex = 0;
-priceAlertToolWnd.Tag = "PriceAlert";
-dockSiteMain.ToolWindows.Add(priceAlertToolWnd);
-priceAlertToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 300, (SystemParameters.PrimaryScreenHeight / 2) - 125), new Size(680, 250));
-}
-else
-{
-priceAlertToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-
-// A reused panel gets a refresh first, so it does not show the alerts from when it was last open.
-TradeTigerClient.Reference.PriceAlertWindow.RefreshView("Refresh", null);
-priceAlertToolWnd.Content = TradeTigerClient.Reference.PriceAlertWindow;
-}
-System.Windows.Controls.Primitives.ButtonBase button = this.AddLearnIconInHeader(priceAlertToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
-// A UAT record is logged on every call, whether the panel is new or reused.
-// LayoutName may be null when no layout is given.
-var uATPriceAlert = new Pelralix.TradeTiger.Global.UAT.UATPriceAlert();
-uATPriceAlert.LayoutName = layoutName;
-UATLogger.Log(uATPriceAlert);
-
-}
-catch (Exception ex)
-{
-TTLogger.Logger.Error("CreatePriceAlertToolWindow", ex);
-}
-}
 
 public void CreateScripMasterToolWindow()
 {

@@ -512,28 +512,5 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		internal void InitPriceAlarm()
-		{
-			try
-			{
-				PriceAlertWindow = new PriceAlert.PriceAlertControl();
-				PriceAlertWindow.OnClosingEvent += PriceAlarm_OnClosingEvent;
-				PriceAlertWindow.OnOpenAddScrip += PriceAlarm_OnOpenAddScrip;
-				PriceAlertWindow.OnAddClick += PriceAlarm_OnAddClick;
-				PriceAlertWindow.OnDeleteClick += PriceAlarm_OnDeleteClick;
-				PriceAlertWindow.OnAlertMsgSend += ResearchwindowAlert_OnAlertMsgSend;
-				PriceAlertWindow.OnPriceAlertPopUP += PriceAlertWindow_OnPriceAlertPopUP;
-				PriceAlertWindow.OnPriceAlertMultipleScripSubScription += PriceAlerWindow_OnPriceAlertMultipleScripSubScription;
-			}
-			catch (Exception Ex)
-			{
-				TTLogger.GetLogger().Error(Ex);
-			}
-		}
-
-		private void PriceAlertWindow_OnPriceAlertPopUP(string msgTittle, string msgBody, string scripName)
-		{
-			ShowPriceAlertPopUp(msgTittle, msgBody, scripName);
-		}
 	}
 }
