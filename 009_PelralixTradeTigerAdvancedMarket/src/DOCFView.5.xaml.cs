@@ -180,22 +180,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
         }
 
-        /// <summary>
-        /// This method use to process the condition after minutes are reached to respective OI counter
-        /// </summary>
-        /// <param name="scripCode"></param>
-        /// <param name="ltp"></param>
-        public void setAIOFilterBasedOnLtp(string scripCode, float ltp)
-        {
-            try
-            {
-                UpdateAIOforScrip(scripCode, ltp, fy);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Log(this, string.Concat("setAIOFilterBasedOnLtp - setAIOFilterBasedOnLtp - Error in updating CPR condtions after 5 mins are reached : " + ex));
-            }
-        }
 
         /// <summary>
         /// This method process the condition after minutes are reached to respective OI counter

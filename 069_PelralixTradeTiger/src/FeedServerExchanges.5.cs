@@ -19,29 +19,6 @@ namespace Pelralix.TradeTiger
     public partial class FeedServerExchanges
     {
         #region Ignite
-        /// <summary>
-        /// Runs on the feed thread and marshals onto the UI thread with a blocking Invoke, so the
-        /// feed thread waits until the cover-order update and any message box it shows have
-        /// finished. Only transaction codes LF215 and LF210 are handled; every other code is
-        /// dropped without logging.
-        /// </summary>
-        public void NCExchange_OnAlertToTrade(object sender, string[] data, string reqID, string tranCode)
-        {
-            try
-            {
-                // Invoke rather than BeginInvoke: the caller does not continue until
-                // UpdateCoverOrderStatus returns. Exceptions thrown inside the delegate come back
-                // through Invoke and are logged by the catch below.
-                Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
-                {
-                    if (tranCode == IgniteConst.LF215 || tranCode == IgniteConst.LF210)
-                    {
-                        UpdateCoverOrderStatus(data);
-                    }
-                }));
-            }
-            catch (Exception ex) { GeneralEvents.Reference.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
-        }
 
         /// <summary>
         /// Expects at least eleven fields. data[2] selects the message type, data[8] the action

@@ -690,11 +690,6 @@ namespace Pelralix.TradeTiger
 
         }
 
-        void NCExchange_OnMarketWatch(object sender, MarketWatchVO indices)
-        {
-            // Index updates from this event are stored in the BSE national index table.
-            UpdateIndices(indices, MarketData.BSENationalIndexHT);
-        }
 
         private void BFExchange_OnAddInMasterWindow(object sender, Constants.ExCode exchCode, long count)
         {

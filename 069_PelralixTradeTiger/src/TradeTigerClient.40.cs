@@ -119,22 +119,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Cash segments pass the company master alongside the scrip list so both are loaded in one
-        /// call.
-        /// </summary>
-        internal void DownloadedNSECM(DFTCashScripMaster[] MasterResponseCollection, DFTCompanyMaster[] DFTCompanyMasterCollection)
-        {
-            try
-            {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.NCExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.NCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
-            }
-            catch (Exception ex)
-            {
-                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
-            }
-        }
 
         internal void DownloadedBSECM(DFTCashScripMaster[] MasterResponseCollection, DFTCompanyMaster[] DFTCompanyMasterCollection)
         {

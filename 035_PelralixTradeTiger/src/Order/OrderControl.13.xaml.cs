@@ -321,10 +321,6 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        public void LoadScripList(string exchange, Dictionary<string, string> dicScrip)
-        {
-            this.CreateDateMapping(exchange, dicScrip);
-        }
 
         public void UpdateMarketPrice(Tick tick)
         {
