@@ -143,57 +143,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void Reference_OnShowBrokerageBrowser(
-             List<BrokerageDtls> lstBrokerageDtl,
-            Constants.BrowserOption browserOption = Constants.BrowserOption.Normal,
-            TTModules? ttModules = null)
-        {
-            try
-            {
-                // A locked terminal shows the KYC message first. The page opens only if the unlock
-                // has succeeded. Otherwise the method returns.
-                if (Constants.IsTerminalLocked)
-                {
-                    ShowKYCMsg("Sorry, you cant access this page, Contact your branch for more details");
-
-                    if (!TradeTigerClient.Reference.IsUnlockSucces)
-                    {
-                        return;
-                    }
-                }
-                BrokerageTaxes staticData = BrokerageTaxData.Instance.PopulateStaticData();
-                BrowserOptions options = new BrowserOptions();
-                string clientID = SPANRequest.Instance.GetClientID();
-                var urlreq = BrokerageTaxRequest.Instance.QueryParam(staticData, SPANRequest.Instance.GetTransactionDate(),
-                    clientID, lstBrokerageDtl);
-                // A null query means the brokerage request could not be built, so no browser is
-                // opened and no message is shown.
-                if (urlreq != null)
-                {
-                    options.Url = WebLinks.BrokerageService;
-                    options.Data = urlreq;
-                    options.Title = MessageInfo.BrokerageTaxesTitle;
-                    // The width is 25% of the Yaxis value, for example 1000 becomes 250. X is 38%
-                    // of the same value, for example 380. The height is 83% of the main window's
-                    // height.
-                    options.Width = Yaxis(TradeTigerClient.Reference) - (Yaxis(TradeTigerClient.Reference) * 0.75);
-                    options.Height = TradeTigerClient.Reference.Height - (TradeTigerClient.Reference.Height * 0.17);
-                    options.X = Yaxis(TradeTigerClient.Reference) - (Yaxis(TradeTigerClient.Reference) * 0.62);
-                    options.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                    options.HeaderContent = "PopUp_Jalrarex";
-
-                    // The query parameters are sent as a POST body to the brokerage service rather
-                    // than as part of the URL.
-                    options.Method = "POST";
-
-                    Reference_ShowBrokerageBrowser(options);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogError(ex);
-            }
-        }
 
         private void OrderWindow_OnPushToBulkOrder(List<IOrder> lstOrders, int type)
         {

@@ -562,59 +562,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		/// <summary>
-		/// Runs the modal unlock flow and returns at once if a lock-unlock is already in progress.
-		/// The unlock window is created once and reused.
-		/// </summary>
-		public void UnlockProcess(string Message)
-		{
-			try
-			{
-				if (!LockUnlockStarted.Instance.IsLockUnlock(this))
-				{
-					return;
-				}
-				// Installs the two-factor handler only when none is set, so an existing one is not
-				// replaced.
-				if (LoginRepository.OnTwoFactorRequest == null)
-				{
-					LoginRepository.OnTwoFactorRequest = MainWindow.Reference.LoginControl_OnLoginTradeRequest;
-				}
-				if (Unlock == null)
-				{
-					Xmlreader(Message);
-				}
-				// If Xmlreader failed, Unlock is still null and this throws into the catch.
-				Unlock.SetMessageOnLbl(Message);
-				DisplayRptOnLockUnlock();
-				// Focus restore is switched to Auto only while the modal dialog is open and set
-				// back to None after it closes.
-				Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
-				if (CurrentProfile.Instance.UserType == UserType.Drv)
-				{
-					if (!WindowFactoryUi.Instance.BrowserScreenfirstload)
-					{
-						MainWindow.Reference.LockUnlockWindow.ShowBrwoserScreenPopup();
-						MainWindow.Reference.LockUnlockWindow.LockShowScreen(Message);
-					}
-				}
-				// Blocks until the dialog closes; the result comes from IsUnlockSucces, which
-				// ValidateLockUnlock sets.
-				bool? dialogResult = Unlock.ShowDialog();
-				Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
-				if (MainWindow.Reference.IsUnlockSucces)
-				{
-					LockUnlockStarted.Instance.AfterUnlocked(MainWindow.Reference, MainWindow.Reference.ToolMFBrowserWindow);
-					LockUnlockStarted.Instance.AfterUnlocked(MainWindow.Reference, MainWindow.Reference.ToolFundTransferWindow);
-					LockUnlockStarted.Instance.AfterUnlocked(MainWindow.Reference, MainWindow.Reference.toolBrowWin);
-					LockUnlockStarted.Instance.AfterUnlockCommon(MainWindow.Reference);
-				}
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.WriteErrorLog("TradeInfoEvents.cs-Unlock" + ex?.StackTrace);
-			}
-		}
 
 		private void Xmlreader(string Message)
 		{

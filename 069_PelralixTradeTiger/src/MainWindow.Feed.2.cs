@@ -1,0 +1,19 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        /// <summary>The browser's tool window (MainWindow.9 names its Navigated handler; the unlock flow hands it on).</summary>
+        internal ToolWindow toolBrowWin;
+
+        /// <summary>
+        /// The two-factor request of an unlock (LoginRepository.OnTwoFactorRequest, set by UnlockProcess). No file
+        /// holds how it is sent; written to refuse: nothing is sent, so no unlock is verified through it.
+        /// </summary>
+        public void LoginControl_OnLoginTradeRequest(Constants.TradeRequest request, string message)
+        {
+        }
+    }
+}
