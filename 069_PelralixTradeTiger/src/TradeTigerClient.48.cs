@@ -563,23 +563,6 @@ namespace Pelralix.TradeTiger
 		}
 
 
-		private void Xmlreader(string Message)
-		{
-			try
-			{
-				UnlockCreator.Instance.showWindowUnlock(MainWindow.Reference, UnlockInitialize.Instance.Initialize(true));
-				MainWindow.Reference.LockUnlockWindow.Height = 380.0;
-				MainWindow.Reference.LockUnlockWindow.Width = 325.0;
-				// The window height and width must be set before the dynamic window is built from
-				// it.
-				Unlock = StartProcess.Instance.CreateDynamicWindow(Message, MainWindow.Reference.LockUnlockWindow);
-				Unlock.OnUnlockClick += Unlock_OnUnlockClick;
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.WriteErrorLog("WindowHelper.cs-Xmlreader()" + ex?.StackTrace);
-			}
-		}
 
 		/// <summary>
 		/// A stay-logged-off state forces the lock status to true, whatever the caller passes.

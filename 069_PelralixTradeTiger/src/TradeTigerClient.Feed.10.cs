@@ -71,5 +71,23 @@ namespace Pelralix.TradeTiger
 				GeneralEvents.Reference.WriteErrorLog("TradeInfoEvents.cs-Unlock" + ex?.StackTrace);
 			}
 		}
+
+		private void Xmlreader(string Message)
+		{
+			try
+			{
+				UnlockCreator.Instance.showWindowUnlock(MainWindow.Reference, UnlockInitialize.Instance.Initialize(true));
+				MainWindow.Reference.LockUnlockWindow.Height = 380.0;
+				MainWindow.Reference.LockUnlockWindow.Width = 325.0;
+				// The window height and width must be set before the dynamic window is built from
+				// it.
+				Unlock = StartProcess.Instance.CreateDynamicWindow(Message, MainWindow.Reference.LockUnlockWindow);
+				Unlock.OnUnlockClick += Unlock_OnUnlockClick;
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.WriteErrorLog("WindowHelper.cs-Xmlreader()" + ex?.StackTrace);
+			}
+		}
     }
 }

@@ -6,5 +6,13 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>The unlock dialog of the terminal lock, which UnlockProcess shows (null until one is made).</summary>
         private Unlock Unlock;
+
+        /// <summary>
+        /// The unlock dialog's unlock click. No file holds how the entry is checked; written to keep the lock in force:
+        /// nothing is checked, so MainWindow.IsUnlockSucces stays false.
+        /// </summary>
+        private void Unlock_OnUnlockClick(string sender)
+        {
+        }
     }
 }
