@@ -21,11 +21,11 @@ namespace Pelralix.TradeTiger
             try
             {
                 GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.NCExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.NCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
+                TradeTigerClient.Reference.FeedServerExchanges.NCExchange.ParseDFTScripMasterData(MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
             }
             catch (Exception ex)
             {
-                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+                TTLogger.GetLogger().Error(ExceptionUtility.FormatException(ex));
             }
         }
     }
