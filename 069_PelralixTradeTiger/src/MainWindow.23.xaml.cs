@@ -571,60 +571,6 @@ namespace Pelralix.TradeTiger
         public void ToFindDiskSpaceIssue()
         {
         }
-		public void InitialStatusBarTexts(bool isAbrupt = false)
-        {
-            try
-            {
-                txtStatusBar1.Text = Messages.WELCOME_TITLE;
-                txtStatusBar3.Text = Messages.FO_STATUS;
-                txtStatusBar3.ToolTip = Messages.FO_STATUS_TOOLTIP;
-                txtStatusBar4.Text = Messages.CUR_STATUS;
-                txtStatusBar4.ToolTip = Messages.CUR_STATUS_TOOLTIP;
-
-                // For auto or one-time logins the current trader text is kept. The tooltip is
-                // reset on every call either way.
-                if (!Constants.IsAutoLoggedIn && !Constants.IsOneTimeLogin)
-                    txtStatusBar5.Text = Messages.TRADER;
-                txtStatusBar5.ToolTip = Messages.TRADER;
-
-                txtStatusBar7.Text = Messages.OFF_TIME;
-                txtStatusBar8.Text = Messages.OFF_TIME_LTC;
-
-                // Internet available: the exchange status changes only on an abrupt call;
-                // otherwise the current status is left as it is. No internet but network flagged:
-                // a one-time login shows disconnected, any other login shows connected. Neither
-                // available: network failed.
-                if (Utilities.Utilities.IsInternetConnectionAvailable())
-                {
-                    if (isAbrupt)
-                    {
-                        if (Constants.IsNetworkAvailable)
-                            ModeDisplay(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.DisConnectRedCOLOR);
-                        else
-                            ModeDisplay(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.DisConnectRedCOLOR);
-                    }
-                }
-                else if (Constants.IsNetworkAvailable)
-                {
-                    if (Constants.IsOneTimeLogin)
-                        ModeDisplay(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.DisConnectRedCOLOR);
-                    else
-                        ModeDisplay(Messages.EXCHANGE_CONNECTED, Messages.EXCHANGE_CONNECTED, Constants.ConnectGreenCOLOR);
-                }
-                else
-                {
-                    ModeDisplay(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.DisConnectRedCOLOR);
-                }
-
-                // The welcome tooltip copies the final text of akt, so it must stay after every
-                // assignment to akt.Text.
-                txtStatusBar1.ToolTip = txtStatusBar1.Text;
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Error(ex);
-            }
-        }
 		/// <summary>
         /// this method will update UTC server time to exchange time.
         /// </summary>
@@ -648,38 +594,5 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// UpdateTimeExchangeWise()
-        /// </summary>
-        private void UpdateTimeExchangeWise()
-        {
-            try
-            {
-                // UpdateTime can be called from any thread, but the status bar text blocks belong
-                // to the window's dispatcher. Off the UI thread the method queues itself and
-                // returns. The queued call runs on the dispatcher thread, so it takes the else
-                // branch and does not loop.
-                if (Dispatcher.CheckAccess() != true)
-                {
-                    Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
-                    {
-                       UpdateTimeExchangeWise();
-                    }));
-                }
-                else
-                {
-                    txtStatusBar7.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
-                    txtStatusBar8.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_U39H_MM_SS);
-                    lbLoginDateTime.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
-                }
-           
-    }
-            catch (Exception ex)
-            {
-                // Only the exception message is logged here, without the stack trace that the
-                // other handlers in this file record.
-                Logger.Logger.Error(ex.Message);
-            }
-        }
     }
 }

@@ -52,23 +52,6 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         WndErrorsScreen wndErrorsScreen;
-        /// <summary>
-        /// Each Print Screen key-up builds a new WndErrorsScreen and replaces the previous
-        /// reference in the field, so a handler is subscribed per press, on that press's instance
-        /// only.
-        /// </summary>
-        private void MainWindow_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Snapshot)
-            {
-                this.wndErrorsScreen = new WndErrorsScreen();
-                wndErrorsScreen.Owner = this;
-                // The cheque option on the errors screen follows the login state of the first
-                // TradeTiger2 window, not of this window.
-                wndErrorsScreen.LoginUser = TradeTigerClient.Reference.IsLoggedIn;
-                wndErrorsScreen.OnSaveLayout += new WndErrorsScreen.OnSaveLayoutHandler(SaveLayout);
-            }
-        }
         private void rbNewsandEvnts_Click(object sender, RoutedEventArgs e)
         {
 

@@ -8,8 +8,8 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window
-	{
+    public partial class MainWindow
+    {
 		/// <summary>
 		/// The exchange clock is advanced by the timer's own interval rather than read again, so
 		/// each tick adds exactly one interval to Constants.ExchangeTime.
@@ -38,5 +38,5 @@ namespace Pelralix.TradeTiger
 		{
 			timerTick.Stop();
 		}
-	}
+    }
 }
