@@ -83,11 +83,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void SaveLayout()
-        {
-            VBBB.A(this, ADU.A(120279), null);
-        }
-
         private void ChatWithUs_Click(object sender, RoutedEventArgs e)
         {
             OpenChatWithUs();

@@ -51,7 +51,6 @@ namespace Pelralix.TradeTiger
 {
     public partial class MainWindow
     {
-        WndErrorsScreen wndErrorsScreen;
         private void rbNewsandEvnts_Click(object sender, RoutedEventArgs e)
         {
 

@@ -51,6 +51,7 @@ namespace Pelralix.TradeTiger
 {
     public partial class MainWindow
     {
+        WndErrorsScreen wndErrorsScreen;
         /// <summary>
         /// Each Print Screen key-up builds a new WndErrorsScreen and replaces the previous
         /// reference in the field, so a handler is subscribed per press, on that press's instance
