@@ -297,59 +297,6 @@ namespace Pelralix.TradeTiger
         }
         #region Stay Logged In Facility
 
-        /// <summary>
-        /// Locks / Unlocks the Terminal.
-        /// </summary>
-        /// <param name="isLock">Specifies to Lock or Unlock the Terminal.</param>
-        public void LockTerminal(bool isLock = false)
-        {
-            // Locking changes only the flag and the status label. It does not close any sessions.
-            if (isLock)
-            {
-                Global.Constants.IsTerminalLocked = true;
-
-                // The label belongs to the UI thread. From another thread the update is queued, so
-                // the label may change after this method has returned.
-                if (this.Dispatcher.CheckAccess() == false)
-                {
-                    DispatcherOperation doStatus = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
-                    {
-                        btnLockUnLock.Label = Keys.TERMINALLOCKED;
-                        btnLockUnLock.ToolTip = this.FindResource("MainWindowTerminalLocked");
-                    })));
-                }
-                else
-                {
-                    btnLockUnLock.Label = Keys.TERMINALLOCKED;
-                    btnLockUnLock.ToolTip = this.FindResource("MainWindowTerminalLocked");
-                }
-
-                IsUnlockSucces = false;
-            }
-            else
-            {
-                // Unlocking also clears the auto-login flag, so later sign-in requests use the
-                // terminal name and default password instead of the saved credentials.
-                Global.Constants.IsAutoLoggedIn = false;
-                Global.Constants.IsTerminalLocked = false;
-
-                if (this.Dispatcher.CheckAccess() == false)
-                {
-
-                    DispatcherOperation loginlabel = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
-                    {
-                        MainWindow.Reference.btnLockUnLock.Label = Keys.LOGGEDINNAME;
-                        MainWindow.Reference.btnLockUnLock.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
-                    })));
-                }
-                else
-                {
-                    MainWindow.Reference.btnLockUnLock.Label = Keys.LOGGEDINNAME;
-                    MainWindow.Reference.btnLockUnLock.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
-                }
-            }
-        }
-
         #endregion
 
         // Default (AutoLogged In) Login Request

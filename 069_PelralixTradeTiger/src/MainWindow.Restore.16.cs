@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
                     else
                     {
                         Logger.Logger.LogInfo("Reconnect status, Feed socket: All servers are disconnected");
-                        ServerUnavailable(false);
+                        ServerConnectionFailed(false);
                     }
                 }
                 else
@@ -87,13 +87,13 @@ namespace Pelralix.TradeTiger
                     Logger.Logger.LogInfo("Reconnect status, Feed socket: Connect to FS");
                     // A new connection is only started when PrimClient is false, and the counter
                     // is only raised in that case as well.
-                    if (!_tradeTiger.PrimClient)
+                    if (!TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                     {
                         // IsCountAccountable false retries without using up one of the counted
                         // attempts.
                         if (IsCountAccountable)
                             CounterFSDisconnected++;
-                        _tradeTiger.ConnectToFS();
+                        TradeTigerClient.Reference.FeedServer.Initialize();
                     }
 
                 }
@@ -108,9 +108,9 @@ namespace Pelralix.TradeTiger
                     // BestServer.PrimaryServer. Otherwise the counter escalates below.
                     if (Ignite(Constants.BestServer.PrimaryServer))
                     {
-                        if (!_tradeTiger.PrimClient)
+                        if (!TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                         {
-                            _tradeTiger.ConnectToFS(PrimaryServer());
+                            TradeTigerClient.Reference.FeedServer.Initialize();
                         }
                     }
                     else
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger
                                 else
                                 {
                                     Logger.Logger.LogInfo("Feed server is disconnected.");
-                                    ServerUnavailable(false);
+                                    ServerConnectionFailed(false);
                                 }
                             }
                             else
@@ -170,16 +170,16 @@ namespace Pelralix.TradeTiger
                     if (CounterFSDisconnected > maxReconnectAttempts)
                     {
                         Logger.Logger.LogInfo("Reconnect status, Feed socket: All servers are disconnected");
-                        ServerUnavailable(false);
+                        ServerConnectionFailed(false);
                     }
                     else
                     {
                         Logger.Logger.LogInfo("Reconnect status, Feed socket: Connect to FS");
-                        if (!_tradeTiger.PrimClient)
+                        if (!TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                         {
                             if (IsCountAccountable)
                                 CounterFSDisconnected++;
-                            _tradeTiger.ConnectToFS();
+                            TradeTigerClient.Reference.FeedServer.Initialize();
                         }
                     }
                 }

@@ -27,16 +27,16 @@ namespace Pelralix.TradeTiger
                     // minute.
                     if (Constants.CounterTerminalLock >= UserInfo.TradePreferance.InactiveMinites)
                     {
-                        if (Constants.UserInfo.IsLoggedIn())
+                        if (TradeTigerClient.Reference.IsLoggedIn)
                         {
-                            if (Constants.UserInfo.IsServerON())
+                            if (TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                             {
                                 // The flag is set before calling LockUnLock_Click, and the call
                                 // passes a null RoutedEventArgs. That null is what sends
                                 // LockUnLock_Click down its inactivity branch, which locks without
                                 // asking the user to confirm.
                                 Constants.IsTerminalLocked = true;
-                                LockUnLock_Click(this, null);
+                                LockTerminal(true);
                             }
                         }
                     }
@@ -66,12 +66,12 @@ namespace Pelralix.TradeTiger
                     // DoFSDisconnectActivity cannot fire again on the next tick. Something else
                     // has to restart the timer.
                     TimerFSHeartBeat.Stop();
-                    TimerFSHeartBeat.Enabled = false;
-                    Logger.Logger.Info("Lost FS Connection" + Constants.UserInfo.IsLoggedIn().ToString());
+                    TimerFSHeartBeat.IsEnabled = false;
+                    Logger.Logger.Info("Lost FS Connection" + TradeTigerClient.Reference.IsLoggedIn.ToString());
                     // This flag is cleared before DoFSDisconnectActivity runs, so that routine
                     // sees the disconnection marked as not valid.
-                    Constants.UserInfo.IsValidFSDisconnection = false;
-                    Utility.GetFS(Constants.UserInfo).DoFSDisconnectActivity();
+                    TradeTigerClient.Reference.IsValidFSDisconnection = false;
+                    ReconnectFeedServer(false);
                     // The reset is skipped if DoFSDisconnectActivity throws, but the timer is
                     // already stopped by then.
                     Constants.CounterFSHeartBeat = 0;
