@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
 
                     // This path connects to PrimaryServer() only when Ignite accepts
                     // BestServer.PrimaryServer. Otherwise the counter escalates below.
-                    if (Ignite(Constants.BestServer.PrimaryServer))
+                    if (ProxySettings.Reference.SetServerReconnect(Constants.BestServer.PrimaryServer))
                     {
                         if (!TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                         {
