@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Global
     /// Settings for opening an embedded browser window. Sizes default to 0, and no value is checked
     /// here.
     /// </summary>
-    public class BrowserOptions
+    public partial class BrowserOptions
     {
         string url;
         string title;

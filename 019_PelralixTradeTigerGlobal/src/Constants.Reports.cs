@@ -1,0 +1,8 @@
+namespace Pelralix.TradeTiger.Global
+{
+    public partial class Constants
+    {
+        /// <summary>The name of the message the report openers log an error under, valued by its own name as the messages of Constants.12.</summary>
+        public static string DNLDevoloperMsg = "DNLDevoloperMsg";
+    }
+}

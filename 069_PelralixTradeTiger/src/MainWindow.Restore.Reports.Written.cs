@@ -1,0 +1,171 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
+using System.Collections.Generic;
+using System.Windows;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Opens a report in its tool window of the main dock site, as the market depth window opens: a new docked tool
+        /// window keyed by the report's name holding the report's view, else the one already open; isActivate brings it to
+        /// the front. The customer the report is opened for is kept with OrderRptUtility's report customer ids.
+        /// </summary>
+        public void OpenNewReportWindow(ReportsName report, bool isActivate, string custID = null)
+        {
+            if (custID != null && OrderRptUtility.GetCustIdOfReport(report) == null)
+                OrderRptUtility.AddRptCustIds(report, custID);
+            string key = report.ToString();
+            ToolWindow toolWnd;
+            if (!DockSite.GetIsToolWindowOpened(dockSiteMain, key))
+            {
+                toolWnd = new ToolWindow();
+                toolWnd.Content = ReportView(report);
+                toolWnd.KeyUp += ToolWindow_KeyUp;
+                toolWnd.Title = key;
+                toolWnd.TabText = key;
+                toolWnd.Key = key;
+                toolWnd.Name = key;
+                DockSite.GetDockedToolWindows(dockSiteMain).Add(toolWnd);
+            }
+            else
+            {
+                toolWnd = DockSite.GetToolWindow(dockSiteMain, key);
+            }
+            if (isActivate)
+                toolWnd.Activate();
+        }
+
+        /// <summary>
+        /// The view a report shows: the client's cash or derivative report window of that report (made on first use);
+        /// other cash reports show the all cash report, other derivative reports the all derivatives report.
+        /// </summary>
+        object ReportView(ReportsName report)
+        {
+            TradeTigerClient client = TradeTigerClient.Reference;
+            switch (report)
+            {
+                case ReportsName.CashOrders: return client.CashOrderRptWindow ?? (client.CashOrderRptWindow = new CashReportWindow());
+                case ReportsName.CashNetPositions: return client.CashNetPosRptWindow ?? (client.CashNetPosRptWindow = new CashReportWindow());
+                case ReportsName.DPSR_ShareTrf_Report: return client.CashDPSRRptWindow ?? (client.CashDPSRRptWindow = new CashReportWindow());
+                case ReportsName.CashLimitStatement: return client.cashLimitstmtRptWindow ?? (client.cashLimitstmtRptWindow = new CashReportWindow());
+                case ReportsName.CashObligation: return client.cashCaObligationRptWindow ?? (client.cashCaObligationRptWindow = new CashReportWindow());
+                case ReportsName.ShareObligation: return client.cashShareObligationRptWindow ?? (client.cashShareObligationRptWindow = new CashReportWindow());
+                case ReportsName.DpDetails: return client.CashDPDetailsRptWindow ?? (client.CashDPDetailsRptWindow = new CashReportWindow());
+                case ReportsName.SRDetailsReport: return client.CashSRDetailsRptWindow ?? (client.CashSRDetailsRptWindow = new CashReportWindow());
+                case ReportsName.IntraDayLimit: return client.CashIntradayLmtRptWindow ?? (client.CashIntradayLmtRptWindow = new CashReportWindow());
+                case ReportsName.EMFToDPDetails: return client.CashEMFToDPDetailsRptWindow ?? (client.CashEMFToDPDetailsRptWindow = new CashReportWindow());
+                case ReportsName.EMFDPTransaction: return client.CashEMFDetailsRptWindow ?? (client.CashEMFDetailsRptWindow = new CashReportWindow());
+                case ReportsName.UnsettledPos: return client.cashUnsettledRptwindow ?? (client.cashUnsettledRptwindow = new CashReportWindow());
+                case ReportsName.AllOrders: return client.FOOrderRptWindow ?? (client.FOOrderRptWindow = new FNOReportWindow());
+                case ReportsName.TurnOverDetail: return client.TurnOverRptWindow ?? (client.TurnOverRptWindow = new FNOReportWindow());
+                case ReportsName.UtilizeDetail: return client.ULWiseRptWindow ?? (client.ULWiseRptWindow = new FNOReportWindow());
+                case ReportsName.CallOptionturnover: return client.ExcerciseAssignRptwindow ?? (client.ExcerciseAssignRptwindow = new FNOReportWindow());
+                case ReportsName.PositionAnalysis: return client.PositionAnalysisRptWindow ?? (client.PositionAnalysisRptWindow = new FNOReportWindow());
+                case ReportsName.LimitStatement:
+                case ReportsName.Obligation: return client.AllDerivativesRptWindow ?? (client.AllDerivativesRptWindow = new FNOReportWindow());
+                default: return client.AllCashRptWindow ?? (client.AllCashRptWindow = new CashReportWindow());
+            }
+        }
+
+        /// <summary>
+        /// The risk (RMS) check a report opener runs before its report opens. No file gives its rule, so it refuses:
+        /// the report does not open.
+        /// </summary>
+        bool RmsChecking(MainWindow window)
+        {
+            return false;
+        }
+
+        /// <summary>Logs the report a window opens.</summary>
+        void TraceInfo(string window, ReportsName report)
+        {
+            _log.Debug(window + " opens " + report);
+        }
+
+        /// <summary>The dock site the reports open in.</summary>
+        DockSite ReportCollection
+        {
+            get { return dockSiteMain; }
+        }
+
+        /// <summary>
+        /// Opens a derivative report as its siblings do: a locked terminal opens it only from a layout or after the unlock
+        /// prompt succeeds; then the report's check runs and the report opens in its window, brought to the front unless
+        /// it comes from a layout.
+        /// </summary>
+        void OpenDeriReport(ReportsName report, string custID, bool isFromLayout)
+        {
+            if (Constants.IsTerminalLocked && !isFromLayout)
+            {
+                TradeTigerClient.Reference.UnlockProcess(Constants.MessageToUnlockPin);
+                if (!IsUnlockSucces)
+                    return;
+            }
+            if (!Constants.IsNewFOReport || !RmsChecking(this))
+                return;
+            OpenNewReportWindow(report, !isFromLayout, custID);
+        }
+
+        /// <summary>Opens the derivative orders of an exchange (OpenDeriReports, AllOrders).</summary>
+        public void OpenDerivativeReports(string exchange, bool isFromLayout = false)
+        {
+            OpenDeriReport(ReportsName.AllOrders, null, isFromLayout);
+        }
+
+        /// <summary>Opens the derivative turnover detail of an exchange (OpenDeriReports, TurnOverDetail).</summary>
+        public void OpenTurnOverDetRpt(string exchange, string custID, bool isFromLayout = false)
+        {
+            OpenDeriReport(ReportsName.TurnOverDetail, custID, isFromLayout);
+        }
+
+        /// <summary>Opens the derivative margin utilisation detail of an exchange (OpenDeriReports, UtilizeDetail).</summary>
+        public void OpenUtilizeDetRpt(string exchange, string custID, bool isFromLayout = false)
+        {
+            OpenDeriReport(ReportsName.UtilizeDetail, custID, isFromLayout);
+        }
+
+        /// <summary>Opens the derivative limit statement (OpenDeriReports, LimitStatement).</summary>
+        public void OpenLimitStatementRpt(string custID, bool isFromLayout = false)
+        {
+            OpenDeriReport(ReportsName.LimitStatement, custID, isFromLayout);
+        }
+
+        /// <summary>Opens the derivative obligation report (OpenDeriReports, Obligation).</summary>
+        public void OpenObligationRpt(string custID, bool isFromLayout = false)
+        {
+            OpenDeriReport(ReportsName.Obligation, custID, isFromLayout);
+        }
+
+        /// <summary>Opens the call option turnover (exercise and assignment) report of an exchange (OpenDeriReports, CallOptionturnover).</summary>
+        public void OpenCallReports(string exchange, string custID, bool isFromLayout = false)
+        {
+            OpenDeriReport(ReportsName.CallOptionturnover, custID, isFromLayout);
+        }
+    }
+
+    /// <summary>The reports the current layout holds, as the report openers record them.</summary>
+    internal static class LayoutMapping
+    {
+        internal static readonly HashSet<ReportsName> Reports = new HashSet<ReportsName>();
+
+        /// <summary>Records a report in the current layout.</summary>
+        internal static void AddtoLayoutMapping(Application application, ReportsName report, string exchange = null)
+        {
+            Reports.Add(report);
+        }
+    }
+
+    /// <summary>The docked report windows.</summary>
+    internal static class DockExtension
+    {
+        /// <summary>Brings the report's tool window (keyed by the report's name) to the front, if it is open.</summary>
+        internal static void ActivateReport(DockSite dockSite, ReportsName report)
+        {
+            if (DockSite.GetIsToolWindowOpened(dockSite, report.ToString()))
+                DockSite.GetToolWindow(dockSite, report.ToString()).Activate();
+        }
+    }
+}
