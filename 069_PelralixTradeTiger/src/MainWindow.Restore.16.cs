@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger
                                 // The reloader is closed first and the downloader is shown
                                 // afterwards, with the two QHUVUD texts and ServerDT.
                                 TTFReLoader.ForceClose("Reloader");
-                                ShowDownloader(QHUVUD.GWs(74296), QHUVUD.GWs(74323), ServerDT);
+                                ShowDownloader(QHUVUD.GWs(74296), QHUVUD.GWs(74323), Constants.ExchangeTime);
                                 bool isCreate = CheckChildWindow(this, ExchangeWindows.CommodityDerivativeCash, true);
                             }
                         }
