@@ -870,7 +870,10 @@ namespace Pelralix.TradeTiger.Chart
             // The day and option trading modes, whose entry/stop/target lines the chart settings
             // read from oToolHolder (ChartSettingsNew.xaml.cs); no file sets them.
             DayTrading,
-            OptionTrading
+            OptionTrading,
+            // The line chart of the watch graph, in which the ribbon's study menus open nothing
+            // (MainWindow.mnuWPFChartMovingAvg_Click); no file sets it.
+            WatchGraphLinechart
         };
 
         #region Enum
