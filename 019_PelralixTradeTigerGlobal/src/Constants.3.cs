@@ -534,8 +534,8 @@ namespace Pelralix.TradeTiger.Global
         { "3008", "ATV"},
     };
 
-        public static Dictionary<string, ScripData> ScripMaster_Local = new Dictionary<string, ScripData>();
-        public static Dictionary<string, ScripData> ScripMaster_Server = new Dictionary<string, ScripData>();
+        public static Dictionary<string, object> ScripMaster_Local = new Dictionary<string, object>();
+        public static Dictionary<string, Tuple<long, object>> ScripMaster_Server = new Dictionary<string, Tuple<long, object>>();
         public static Boolean IsFOMyGTDEnabledInServer = false;
         public static int EQMYGTDMaxDays = 30;
         public static int CurrStrikePriceMultiplier = 100;

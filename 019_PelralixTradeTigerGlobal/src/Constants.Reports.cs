@@ -4,5 +4,8 @@ namespace Pelralix.TradeTiger.Global
     {
         /// <summary>The name of the message the report openers log an error under, valued by its own name as the messages of Constants.12.</summary>
         public static string DNLDevoloperMsg = "DNLDevoloperMsg";
+
+        /// <summary>The name of the message the scrip master download logs when it fails (MainWindow.AllScripMasterDownloader).</summary>
+        public static string DownloadScripMasterFailed = "DownloadScripMasterFailed";
     }
 }
