@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger
                 DFTMFMaster reqMF = MasterRequestScripMaster.GenerateMFMasterRequestObj((int)sampleData[8]);// For MUTUALFUND Only
                 obj.mfscripMasterReq[0] = reqMF;
 
-                byte[] bytesScripMasterReq = PSSerialize.Serialize(obj, true, true, true);
+                byte[] bytesScripMasterReq = BSConverter.ConvertToByte(obj, true, true, true);
                 strReqData = AES.ByteToString(bytesScripMasterReq);
 
                 TTWebRequest mWbReq = webRequest;
