@@ -53,7 +53,6 @@ namespace Pelralix.TradeTiger.BulkOrder
         public string[] GtdDates = new string[8];
         private string[] Trails = new string[] { "Trail1", "Trail2", "Trail3", "Trail4" };
         private OrderInfo OrderInfoScrip = new OrderInfo();
-        private DataTable TargetOrderTable_NSEEQP = new DataTable("ftx");
         private DataTable TargetOrderTable_NSEEQPS = new DataTable("mud");
         private int _FocusedRowHandle = -99998;
 

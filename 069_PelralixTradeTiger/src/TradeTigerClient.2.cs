@@ -359,18 +359,6 @@ namespace Pelralix.TradeTiger
 		{
 			IgnLinkCallReqst(callInfo, prodType);
 		}
-		/// <summary>
-		/// The distributor is created lazily on first use, so its handlers are attached only once.
-		/// </summary>
-		internal void InitIgnitePopupDistributor()
-		{
-			if (ignitePopupDistributor == null)
-			{
-				ignitePopupDistributor = new IgnitePopupDistributor();
-				ignitePopupDistributor.OnIgniteShowChart += OnIgniteCallLink;
-				ignitePopupDistributor.OpenIgniteSettings += OpenIgniteUserSettings;
-			}
-		}
 		private void RefreshCallPerformance(Constants.eAccessModule prodType)
 		{
 			try

@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Tools
     }
 
     /// <summary>The thread monitor's helpers, which no file holds.</summary>
-    internal static class CommonMethods
+    internal static partial class CommonMethods
     {
         /// <summary>Empties a list the monitor shows before it is filled again.</summary>
         public static void EmptyList(IList list)
