@@ -4962,6 +4962,7 @@ namespace Pelralix.TradeTiger.Global
             public const string FUTSTK = "FUTSTK";
             public const string OPTCUR = "OPTCUR";
             public const string OPTIDX = "OPTIDX";
+            public const string OPTSTK = "OPTSTK";
         }
         public static class InstrumentName
         {

@@ -13,10 +13,10 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public static partial class Utility
     {
-        /// <summary>A blank derivative tick (BFTick, the derivatives tick of the data model) of the segment (the option chain and smart option ask for NFO).</summary>
+        /// <summary>A blank derivative tick of the segment (the option chain and smart option ask for NFO).</summary>
         public static Tick InitializeTick(Constants.ExCode exCode)
         {
-            Tick tick = new BFTick();
+            Tick tick = new NFTick();
             tick.Exchange = exCode;
             return tick;
         }

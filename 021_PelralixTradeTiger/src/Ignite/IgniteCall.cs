@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.Ignite
     /// alert windows; its shape is IIgniteCallBase, with the fields the order, copy and chart code
     /// read beside it.
     /// </summary>
-    public class IgniteCall : IIgniteCallBase
+    public partial class IgniteCall : IIgniteCallBase
     {
         private readonly ObservableCollectionEx<IgniteDSZoneDetail> lstIgniteDSDetail = new ObservableCollectionEx<IgniteDSZoneDetail>();
         private readonly ObservableCollectionEx<IgniteTradeLog> lstTradeLog = new ObservableCollectionEx<IgniteTradeLog>();

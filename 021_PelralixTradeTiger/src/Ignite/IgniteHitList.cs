@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Ignite
     /// One Ignite hit list (price level) record as shown in the hit list watch, its popup and the
     /// chart; its shape is IIgniteHitList, with the fields its screens read beside it.
     /// </summary>
-    public class IgniteHitList : IIgniteHitList
+    public partial class IgniteHitList : IIgniteHitList
     {
         public int HitListID { get; set; }
         public byte TradeID { get; set; }
