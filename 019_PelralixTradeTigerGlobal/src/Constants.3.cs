@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>
         /// A HashSet, so adding the same item again leaves the count unchanged.
         /// </summary>
-        public static HashSet<string> TotalMktWatchAddedItems = new HashSet<string>();
+        public static HashSet<MarketWatchItem> TotalMktWatchAddedItems = new HashSet<MarketWatchItem>();
 
         public static IDictionary<string, string> dicIgCallUpdates = new Dictionary<string, string>();
         public static IDictionary<global::Pelralix.TradeTiger.Global.GraphKey, GraphDataItem> dicChartPivotData = new Dictionary<global::Pelralix.TradeTiger.Global.GraphKey, GraphDataItem>();
