@@ -156,5 +156,15 @@ namespace Pelralix.TradeTiger
         private void OnDocfMouseUp(object sender, string exchange, string scripCode)
         {
         }
+
+        /// <summary>
+        /// Shows a scrip's option chain (from a DOCF or market summary view) in the client's option
+        /// chain control, when one is made.
+        /// </summary>
+        private void OpenOptionChain(OptionChainInfo optInfo)
+        {
+            if (UcOptionChain != null && optInfo != null)
+                UcOptionChain.LoadScrip(optInfo);
+        }
     }
 }
