@@ -347,11 +347,6 @@ namespace Pelralix.TradeTiger
         }
         #endregion
 
-        /// <summary>
-        /// Synchronization object.
-        /// </summary>
-        object syncLock = new object();
-
         private System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
 
         /// <summary>
