@@ -1,7 +1,8 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members of MainWindow that the status-bar clock (UpdateTime) uses, kept apart from the left-out
+    /// Members of MainWindow that the status-bar clock (UpdateTime) the thread monitor button (ThreadMonitorBtn_Click) and the
+    /// remove-all-layouts item (RemoveallLayout_Click) use, kept apart from the left-out
     /// MainWindow.xaml.cs.
     /// </summary>
     public partial class MainWindow
@@ -10,5 +11,18 @@ namespace Pelralix.TradeTiger
         /// Synchronization object.
         /// </summary>
         object syncLock = new object();
+
+        /// <summary>
+        /// The thread monitor window that ThreadMonitorBtn_Click opens; null while none is open.
+        /// </summary>
+        private Pelralix.TradeTiger.Tools.ThreadMonitor hj;
+
+        /// <summary>
+        /// Takes the saved-layout entries off the context menu when RemoveallLayout_Click deletes every layout.
+        /// Those entries are put there only by AddContextTreeViewItem, which nothing calls, so there is none to take off.
+        /// </summary>
+        private void RemoveContextMenuItem()
+        {
+        }
     }
 }
