@@ -4872,7 +4872,7 @@ namespace Pelralix.TradeTiger.Global
         {
             public static string MX = "MX";
         }
-        public static class Exchanges
+        public static partial class Exchanges
         {
             public const string BCD = "BCD";
             public const string BFO = "BFO";

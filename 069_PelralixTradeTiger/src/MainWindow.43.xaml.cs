@@ -241,42 +241,6 @@ namespace Pelralix.TradeTiger
         #region BulkOrder
 
         /// <summary>
-        /// Header context menus are turned off only when the bulk order window is the active tabbed
-        /// document; in any other tabbed state they are turned back on, and in non-tabbed states
-        /// the column is left unchanged.
-        /// </summary>
-        private void gvBulkOrder_ShowGridMenu(object sender, GridMenuEventArgs e)
-        {
-            try
-            {
-                if (toolWndBulkOrder != null )
-                {
-                    if (toolWndBulkOrder.IsOpen)
-                    {
-                        if (toolWndBulkOrder.IsTabbedDocumentHost)
-                        {
-                            if (toolWndBulkOrder.TabbedDocumentState == DockingWindowState.ActiveDocument)
-                            {
-                                // Compared by the menu class name string, so only the DevExpress
-                                // grid header menu is affected; other grid menus keep their
-                                // current setting.
-                                if (e.MenuClassId.ToString() == "DevExpress.Xpf.Grid.HeaderMenu")
-                                {
-                                    e.Column.AllowHeaderContextMenu = false;
-                                    return;
-                                }
-                            }
-                            e.Column.AllowHeaderContextMenu = true;
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "gvBulkOrder_ShowGridMenu" + ex?.Message);
-            }
-        }
-        /// <summary>
         /// Hovering the new order window marks bulk orders as coming from the order screen.
         /// </summary>
         private void ToolWndCashReport_MouseEnter(object sender, MouseEventArgs e)

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                 if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
                 {
                     //Create a new tool window configred to dock the tool window when it is opened.    
-                    toolWndBulkOrder = XBlock.CreateToolWindow();
+                    toolWndBulkOrder = new ToolWindow();
                     toolWndBulkOrder.KeyUp += ToolWindow_KeyUp;
                     toolWndBulkOrder.ShowInWindowsMenu = true;
                     toolWndBulkOrder.Content = TradeTigerClient.Reference.BulkOrderControl;
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger
                     toolWndBulkOrder.Key = toolWndKey;
                     toolWndBulkOrder.Name = toolWndKey;
                     KeyboardNavigation.SetTabIndex(toolWndBulkOrder, 0);
-                    toolWndBulkOrder.Title = Properties.Resources.WindowHeaderBulkOrder;
+                    toolWndBulkOrder.Title = toolWndKey;
                     DockSite.GetDockedToolWindows(dockSiteMain).Add(toolWndBulkOrder);
 
                     // Floating position and size are set only for a newly created window, so a
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                     // In a research call, branch users get the normal layout with the passed
                     // square-off flag, while other users always get the research layout with
                     // square-off forced on.
-                    if (Backdata.Instance.GetUserType() == Pelralix.TradeTiger.Global.Constants.UserType.Branch)
+                    if (UserInfo.UserType == Pelralix.TradeTiger.Global.Constants.UserType.Branch)
                     {
                         TradeTigerClient.Reference.BulkOrderControl.LoadBulkOrderWiseLayout(false, isSqrOff);
                     }
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
                 // Applied after the layout is loaded, so the mode settings are not overwritten by
                 // the layout.
                 TradeTigerClient.Reference.BulkOrderControl.ApplyModeWise();
-                UATBulkOrder_Open bulkOrderOpen = UATHelper.InitBulkOrderOpenUAT();
+                UATBulkOrder_Open bulkOrderOpen = new UATBulkOrder_Open();
                 // The usage event carries the layout name, which is empty when the window is
                 // opened outside a layout load.
                 bulkOrderOpen.LayoutName = layoutName;

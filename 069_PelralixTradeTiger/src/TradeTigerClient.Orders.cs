@@ -121,13 +121,13 @@ namespace Pelralix.TradeTiger
                                 // Reading the first element needs a non-empty list. An empty or
                                 // null list throws after the window is already shown, and the
                                 // catch below only logs it.
-                                if (BulkOrderControl.IsValidOrder(OrderInfoList[0]))
+                                if (BulkOrderControl.CheckExchangeForOrderBook(OrderInfoList[0]))
                                 {
                                     // Squareoff and UpdatePrice add just the list. Other invoke
                                     // kinds also pass the single order and the square-off flag.
                                     if (orderInvoke == OrderInvoke.Squareoff || orderInvoke == OrderInvoke.UpdatePrice)
                                     {
-                                        if (BulkOrderControl.Addcollection(OrderInfoList))
+                                        if (BulkOrderControl.InitilizeOrderBookNew(OrderInfoList))
                                         {
                                             Global.Utility.CheckIsTabVisible(MainWindow.Reference, LocalConstants.BULK_ORDER_REFERENCE_HEADER, true);
                                         }
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     else
                                     {
-                                        if (BulkOrderControl.Addcollection(orderBook, OrderInfoList, isSqrOff))
+                                        if (BulkOrderControl.InitilizeOrderBook(orderBook, OrderInfoList, isSqrOff))
                                         {
                                             Global.Utility.CheckIsTabVisible(MainWindow.Reference, LocalConstants.BULK_ORDER_REFERENCE_HEADER, true);
                                         }
