@@ -132,6 +132,18 @@ namespace Pelralix.TradeTiger.BulkOrder
             {
                 return;
             }
+            UpdateMarketPrice(tick);
+        }
+
+        /// <summary>
+        /// Takes a scrip's market price: each row of the tick's scrip gets its last traded price.
+        /// </summary>
+        public void UpdateMarketPrice(Tick tick)
+        {
+            if (tick == null)
+            {
+                return;
+            }
             foreach (OrderInfo row in BulkOrderRows.Where(r => r.Token == tick.ScripCode))
             {
                 row.Price = tick.LTP.ToString();

@@ -20,6 +20,22 @@ namespace Pelralix.TradeTiger.BulkOrder
     /// </summary>
     public partial class BulkOrderComposer : UserControl
     {
+        public event OnLoggerHandler OnLogger;
+
+        public event OnMarketDepthHandler OnMarketDepth;
+
+        public event OnRequestMarketPriceHanlder OnMarketPriceRequest;
+
+        public event OnOrderConfirmationDisplayHanlder OnOrderConfirmationDisplay;
+
+        public event OnOrderConformationHandler OnOrderCoformation;
+
+        public event OnRequestSendHandler OnRequestSend;
+
+        public event OnAddScripHandler OnAddScripOpen;
+
+        public event OnLoadScripForOrderHandler OnLoadScripForOrder;
+
         /// <summary>
         /// Loads a batch for bulk placement. Returns false for a null order, a null list or an
         /// empty list. The list is copied, so later changes by the caller do not reach the grid.

@@ -57,22 +57,6 @@ namespace Pelralix.TradeTiger.BulkOrder
         private DataTable TargetOrderTable_NSEEQPS = new DataTable("mud");
         private int _FocusedRowHandle = -99998;
 
-        public event OnLoggerHandler OnLogger;
-
-        public event OnMarketDepthHandler OnMarketDepth;
-
-        public event OnRequestMarketPriceHanlder OnMarketPriceRequest;
-
-        public event OnOrderConfirmationDisplayHanlder OnOrderConfirmationDisplay;
-
-        public event OnOrderConformationHandler OnOrderCoformation;
-
-        public event OnRequestSendHandler OnRequestSend;
-
-        public event OnAddScripHandler OnAddScripOpen;
-
-        public event OnLoadScripForOrderHandler OnLoadScripForOrder;
-
         public event OnUnlockProcessHandler OnUnlockProcess;
 
         public static readonly DependencyProperty CInfoProperty = DependencyProperty.Register("CInfo", typeof(System.Globalization.CultureInfo), typeof(BulkOrderComposer), new PropertyMetadata(System.Globalization.CultureInfo.CurrentCulture));

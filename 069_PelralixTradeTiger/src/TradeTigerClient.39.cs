@@ -302,50 +302,9 @@ namespace Pelralix.TradeTiger
             CustomMessageBox.CustomMessageBox.Show(ErrorMessage);
         }
 
-        public void InitializeBulkOrder()
-        {
-            try
-            {
-                BulkOrderControl = WindowManager.BulkOrderControlManager();
-
-                // Each handler is attached once per call. Calling this again on the same control
-                // instance would attach a second copy of each handler.
-                this.BulkOrderControl.OnRequestSend += new BulkOrderComposer.OnRequestSendHandler(BulkOrderControl_OnRequestSend);
-
-                this.BulkOrderControl.OnLogger += new BulkOrderComposer.OnLoggerHandler(BulkOrderControl_Logger);
-
-                this.BulkOrderControl.OnMarketPriceRequest += new BulkOrderComposer.OnRequestMarketPriceHanlder(BulkOrderControl_RequestMarketPrice);
-
-                this.BulkOrderControl.OnOrderConfirmationDisplay += new BulkOrderComposer.OnOrderConfirmationDisplayHanlder(ShowOrderConfirmationMessage);
-
-                this.BulkOrderControl.OnLoadScripForOrder += new BulkOrderComposer.OnLoadScripForOrderHandler(BulkOrderControl_LoadScripForOrder);
-
-                this.BulkOrderControl.OnAddScripOpen += new BulkOrderComposer.OnAddScripHandler(BulkOrderControl_AddScrip);
-
-                // The client list is bound to the grid combo boxes while the handlers are being
-                // attached. By the end of this method all handlers are attached.
-                this.BulkOrderControl.InitializeDataGridComboBind(UserInfo.ClientList);
-
-                this.BulkOrderControl.OnMarketDepth += new BulkOrderComposer.OnMarketDepthHandler(BulkOrderControl_MarketDepth);
-
-                this.BulkOrderControl.OrderConformation += new BulkOrderComposer.OnOrderConformationHandler(BulkOrderControl_OrderConformation);
-
-            }
-            catch (Exception ex)
-            {
-                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
-            }
-
-        }
-
         private void DisplayMarketWatchDataInMarketWatchControl(List<MarketWatchItem> marketWatchItemList, TTModules module)
         {
             this.AddInMarketWatch(marketWatchItemList, module);
-        }
-
-        private void ShowColorInMessageBoard(string message, Brush colors)
-        {
-            MessageBoards.ShowColorInMessageBoard(message, colors);
         }
 
         private void BulkOrderControl_MarketDepth(string scripcode, string exch)
@@ -371,105 +330,6 @@ namespace Pelralix.TradeTiger
             string strMarketMarketDepth = new StringBuilder().Append(TradeTigerClientMarketWatchDataManagement.ScripCodeToExchangeCode(scripcode)).Append(exch).ToString();
 
             bool bOpenMarketDepth = TradeTigerClientMarketWatchValidationManagement.MarketWatchExistWithName(this.ClientDockingManager, strMarketMarketDepth);
-        }
-
-        private void BulkOrderControl_AddScrip()
-        {
-            try
-            {
-                this.ShowAddScripWindow("BulkOrder");
-            }
-            catch (Exception ex)
-            {
-                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
-            }
-        }
-
-        private void BulkOrderControl_LoadScripForOrder(object sender, string exchange)
-        {
-            try
-            {
-                switch (exchange)
-                {
-                    case "NC":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NCExchange.ReverseScripMaster);
-                        break;
-
-                    case "NF":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NFExchange.ReverseScripMaster);
-                        break;
-
-                    case "BC":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.BCExchange.ReverseScripMaster);
-                        break;
-
-                    case "MX":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.MXExchange.ReverseScripMaster);
-                        break;
-
-                    case "NX":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NXExchange.ReverseScripMaster);
-                        break;
-
-                    case "BF":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.BFExchange.ReverseScripMaster);
-                        break;
-
-                    case "RN":
-                    // "RN" and "RNX" both load the RN master. The bulk-order list has no "RM"
-                    // case, while the admin report has one.
-                    case "RNX":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.RNExchange.ReverseScripMaster);
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
-            }
-        }
-
-        private void BulkOrderControl_OnRequestSend(string requestString)
-        {
-            try
-            {
-                this.TradeConnection.SendTradeRequestMsg(requestString, false);
-            }
-            catch (Exception ex)
-            {
-                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
-            }
-        }
-
-        private void BulkOrderControl_Logger(object sender, string message)
-        {
-            CustomMessageBox.CustomMessageBox.Show(message);
-        }
-
-        private void BulkOrderControl_RequestMarketPrice(object sender, string exchange, string scripCode)
-        {
-            try
-            {
-                this.BulkOrderControl.UpdateMarketPrice(this.GetMarketPriceResponse(exchange, scripCode, Constants.RequestTranCode.MarketPrice));
-            }
-            catch (Exception ex)
-            {
-                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
-            }
-        }
-
-        private void ShowOrderConfirmationMessage(object sender, OrderConfirmationMessage orderConfirmationMessage)
-        {
-            try
-            {
-                // The message colour comes from the confirmation itself, so each kind of
-                // confirmation can be shown in its own colour.
-                TradeTigerClientGlobalMemoryBlock.MessageBoard.Add(orderConfirmationMessage.ToString(), orderConfirmationMessage.GetOrderConfirmationColor());
-            }
-            catch (Exception ex)
-            {
-                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
-            }
         }
 
         internal void InitializeMFOrderReport()
