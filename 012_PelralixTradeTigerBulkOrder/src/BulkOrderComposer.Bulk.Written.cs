@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Controls;
-using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
@@ -22,19 +20,6 @@ namespace Pelralix.TradeTiger.BulkOrder
 
         /// <summary>The rows the composer holds, one per order of the loaded batch.</summary>
         public List<OrderInfo> BulkOrderRows { get; } = new List<OrderInfo>();
-
-        /// <summary>The view of the bulk order grid (the .xaml's gvBulkOrder).</summary>
-        internal TableView gvBulkOrder = new TableView();
-
-        /// <summary>
-        /// The exchange chooser (the .xaml's ExchangeComboBox), listing the exchanges whose orders
-        /// the composer takes.
-        /// </summary>
-        internal ComboBox ExchangeComboBox = new ComboBox
-        {
-            ItemsSource = new[] { Exchanges.NSE, Exchanges.BSE, Exchanges.NCOM, Exchanges.CDS, Exchanges.NFO, Exchanges.UNO, Exchanges.NCDEX, Exchanges.MCX, Exchanges.BCD, Exchanges.BFO }
-                .Select(code => new ExchangeName { ExchShortName = code, ExchLongName = code }).ToList()
-        };
 
         /// <summary>The segments of each exchange whose orders the composer takes: the exchange's own code.</summary>
         private readonly List<string> _nseSeriesList = new List<string> { Exchanges.NSE };
