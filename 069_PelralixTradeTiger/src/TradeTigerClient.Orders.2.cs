@@ -1,3 +1,4 @@
+using StringTable = global::TradeTiger.StringTable;
 using System;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
@@ -56,7 +57,7 @@ namespace Pelralix.TradeTiger
                     this.SetOrderWindowCustomization();
                 }
 
-                switch (TradeTigerClient.OrdersHelper.GetOrderType(order))
+                switch (order.OrderType)
                 {
                     // Plan orders are populated with row id 0, whatever rowId was passed.
                     case OrderType.OrderPlan:
@@ -79,11 +80,11 @@ namespace Pelralix.TradeTiger
                         {
                             TradeTigerClient.OrdersHelper.AddNewOrderToLastOrderPrice(TradeManager.GetInstance(), order.Exchange);
 
-                            MainWindow.Reference.ChangeWindowHeader(LanguageManager.GetLocalStringValue(19691));
+                            MainWindow.Reference.ChangeWindowHeader(StringTable.Get(19691));
 
                             MainWindow.Reference.ToolWindowsFunctions(MainWindow.Reference.ToolWndOrderNew, order.Exchange);
 
-                            bool IsActiveTool = MainWindow.Reference.SetActiveToolWindow(LanguageManager.GetLocalStringValue(19691), true);
+                            bool IsActiveTool = AddWindowIndentifies(StringTable.Get(19691), true);
 
                             TradeTigerClient.HandlingOrderWindowImp.PopulateOrderWindow(OrderWindow, order, tick, orderInvoke, rowId);
 
@@ -94,7 +95,7 @@ namespace Pelralix.TradeTiger
                     // window is not activated here.
                     case OrderType.Normal:
                         TradeTigerClient.OrdersHelper.AddNewOrderToLastOrderPrice(TradeManager.GetInstance(), order.Exchange);
-                        MainWindow.Reference.ChangeWindowHeader(LanguageManager.GetLocalStringValue(19691));
+                        MainWindow.Reference.ChangeWindowHeader(StringTable.Get(19691));
                         MainWindow.Reference.ToolWindowsFunctions(MainWindow.Reference.ToolWndOrderNew, order.Exchange);
                         TradeTigerClient.HandlingOrderWindowImp.PopulateOrderWindow(OrderWindow, order, tick, orderInvoke, rowId);
                         MainWindow.Reference.RecentOrder(order);
@@ -105,13 +106,13 @@ namespace Pelralix.TradeTiger
                 // name and appears only for the two recognised trade-status values. Any other
                 // status leaves the text unchanged.
                 MainWindow window = MainWindow.Reference;
-                string tradeStatus = TradeHelper.GetTradeStatusValue();
-                if (tradeStatus == LanguageManager.GetLocalStringValue(13950))
+                string tradeStatus = Themes.CurrentTheme;
+                if (tradeStatus == StringTable.Get(13950))
                 {
-                    window.SetStaticText(LanguageManager.GetLocalStringValue(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + LanguageManager.GetLocalStringValue(19702)); }
-                else if (tradeStatus == LanguageManager.GetLocalStringValue(19682))
+                    SetWindowTheme(StringTable.Get(19691), order.OrderType.ToString() + StringTable.Get(19702)); }
+                else if (tradeStatus == StringTable.Get(19682))
                 {
-                    window.SetStaticText(LanguageManager.GetLocalStringValue(19691), TradeTigerClient.OrdersHelper.GetOrderType(order).ToString() + LanguageManager.GetLocalStringValue(19751)); }
+                    SetWindowTheme(StringTable.Get(19691), order.OrderType.ToString() + StringTable.Get(19751)); }
             }
         }
     }
