@@ -13,12 +13,13 @@ namespace Pelralix.TradeTiger
     public sealed partial class TradeTigerClient
     {
         /// <summary>
-        /// Makes the client's order window, the first time an order is populated (PopulateOrder calls it
-        /// while OrderWindow is null).
+        /// Makes the client's order window with the elements of its .xaml, the first time an order is populated
+        /// (PopulateOrder calls it while OrderWindow is null).
         /// </summary>
         private void SetOrderWindowCustomization()
         {
             OrderWindow = new OrderControl();
+            OrderWindow.InitializeComponent();
         }
 
         /// <summary>
