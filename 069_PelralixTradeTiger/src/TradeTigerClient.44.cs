@@ -73,18 +73,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		public Unlock Unlock
-		{
-			get
-			{
-				return this.unlock;
-			}
-			set
-			{
-				this.unlock = value;
-			}
-		}
-
 		public CustomerInfo.CustomerInfoControl CustomerInfoWindow
 		{
 			get

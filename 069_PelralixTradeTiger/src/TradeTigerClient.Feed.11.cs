@@ -4,8 +4,17 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
     {
-        /// <summary>The unlock dialog of the terminal lock, which UnlockProcess shows (null until one is made).</summary>
-        private Unlock Unlock;
+		public Unlock Unlock
+		{
+			get
+			{
+				return this.unlock;
+			}
+			set
+			{
+				this.unlock = value;
+			}
+		}
 
         /// <summary>
         /// The unlock dialog's unlock click. No file holds how the entry is checked; written to keep the lock in force:
