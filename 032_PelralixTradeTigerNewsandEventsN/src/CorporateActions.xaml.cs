@@ -913,31 +913,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 GeneralEvents.Reference.ExceptionLog(this, exe.ToString());
             }
         }
-        /// <summary>
-        /// PlaceOrder
-        /// </summary>
-        public void PlaceOrder(BuySellType buySell, Constants.IgOrderType igOrderType, bool isSam)
-        {
-            try
-            {
-                CorporateActionsModel caModel = this.gridControlCA.GetRow(this.gridControlCA.View.FocusedRowHandle) as CorporateActionsModel;
-                if (caModel != null)
-                {
-                    PriceDetails priceDetails = new PriceDetails();
-                    priceDetails.Exchange = GeneralExtensions.GetExchangeCode(caModel.EntityName);
-                    priceDetails.FeedScripID = GeneralExtensions.GetFeedScripId(caModel.EntityName, caModel.ScripCode);
-                    // The order dialog gets the action type as the scrip short name; the feed
-                    // scrip id is derived from exchange and scrip code.
-                    priceDetails.ScripShortName = caModel.StrCAActtype;
-                    priceDetails.BuySellType = buySell;
-                    OrderController.OpenMarketDepth(priceDetails, buySell, igOrderType, isSam);
-                }
-            }
-            catch (Exception exe)
-            {
-                GeneralEvents.Reference.ExceptionLog(this, exe.ToString());
-            }
-        }
         #endregion
 
 

@@ -241,27 +241,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         this.cbxScrip.Items.Refresh();
     }
 
-    public void PlaceOrder(BuySellType buySell, Constants.IgOrderType igOrderType, bool isSam)
-    {
-        try
-        {
-            FNAModel fna = this.grdFNA.GetRow(this.grdFNA.View.FocusedRowHandle) as FNAModel;
-            if (fna != null)
-            {
-                PriceDetails priceDetails = new PriceDetails();
-                priceDetails.ScripCode = int.Parse(fna.ScripCode);
-                priceDetails.Symbol = GeneralFunctions.GetSymbol(fna.ScripCode, fna.Exchange);
-                priceDetails.Price = Convert.ToDouble(fna.CMP);
-                priceDetails.BuySell = buySell;
-                priceDetails.PlaceOrder(buySell, igOrderType, isSam);
-            }
-        }
-        catch (Exception ex)
-        {
-            GeneralEvents.Reference.OnException(this, ex.ToString());
-        }
-    }
-
     public void UpdateData(string[] data)
     {
         try

@@ -651,60 +651,6 @@ namespace Pelralix.TradeTiger.OptionChain
 
         #region PlaceOrder
 
-        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
-        {
-            try
-            {
-                // Starts from fresh price details, so a missing row leaves no leftover contract
-                // behind.
-                ez = null;
-                ez = Common.Common.GetPriceDetails();
-
-                // The call grid is used whenever it has a current column; the put grid is tried
-                // only otherwise. If neither grid has a usable row, the order window opens with
-                // the default price details.
-                if (grdOptionChain.CurrentColumn != null)
-                {
-                    DerivativeOptionChain derOptionChain = grdOptionChain.GetFocusedRow() as DerivativeOptionChain;
-                    if (derOptionChain != null)
-                    {
-                        if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
-                            return;
-
-                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
-                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.Calls.ScripCode.ToString();
-                        if (buySellType == BuySellType.Buy)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.BuyTradeType);
-                        else if (buySellType == BuySellType.Sell)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.SellTradeType);
-                    }
-                }
-                else if (grdOptionChainPuts.CurrentColumn != null)
-                {
-                    DerivativeOptionChain derOptionChain = grdOptionChainPuts.GetFocusedRow() as DerivativeOptionChain;
-                    if (derOptionChain != null)
-                    {
-                        if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
-                            return;
-
-                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
-                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.Puts.ScripCode.ToString();
-                        if (buySellType == BuySellType.Buy)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.BuyTradeType);
-                        else if (buySellType == BuySellType.Sell)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.SellTradeType);
-
-                    }
-                }
-
-                RaiseShowOrderWindow(ez, buySellType, ignOrdType, isSAM);
-            }
-            catch (Exception ex)
-            {
-                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "OptionChain:Shortcut Place Order:Exception:" + ex.Message + ":" + ex.StackTrace);
-            }
-        }
-
         #endregion PlaceOrder
 
         #region ImpliedVolatility

@@ -2179,42 +2179,6 @@ namespace Pelralix.TradeTiger.OrderReport
             return result;
         }
 
-        /// <summary>
-        /// Order entry gets pre-filled with exchange and scrip from the focused holding row.
-        /// Otherwise it opens with only the first configured exchange. isIgnite, advOrdType and
-        /// pType are not used here.
-        /// </summary>
-        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
-        {
-            try
-            {
-                PriceDetails priceDetails = new PriceDetails();
-                // The row is read only when dbz() is not negative. If that row is not a
-                // DataRowView, exchange and scrip stay unset and the exchange fallback is not
-                // applied.
-                if (this.ReportType == ReportsName.cHoldingWindow && dbz() >= 0)
-                {
-                    DataRowView dataRowView = gridOtherReports.CurrentItem as DataRowView;
-                    if (dataRowView != null)
-                    {
-                        priceDetails.Exchange = Convert.ToString(dataRowView[global::A.NEGB.A(20)]);
-                        priceDetails.ScripCode = Convert.ToString(dataRowView[global::A.NEGB.A(15337)]);
-                    }
-                }
-                else
-                {
-                    // This throws if no exchange is configured. The error is logged and order
-                    // entry does not open.
-                    priceDetails.Exchange = Constants.lstExchange[0].ToString();
-                }
-                ExchangeOperation.UpdateControlsOnPlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogError(this, global::A.NEGB.A(64163) + ex.Message + global::A.NEGB.A(54537) + ex.StackTrace);
-            }
-        }
-
         // moved unchanged from CashReportWindow.15.xaml.cs
         /// <summary>
         /// Refreshes the scrip list of the view model for the current report. A call for any other

@@ -65,23 +65,16 @@ namespace Pelralix.TradeTiger
     {
         public Import ImportScripList;
         public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
-        public UCTodaysCalls UCTodaysCall;
-        public UCStrategyWatch UCStrategyWat;
-        public UCCommWatch UCCommWat;
-        public UCCurrFundamentalWat UCCurrFundWatch;
         private TopBarSettingWnd topBarSettingWindow;
         private TopBarControlNew topBarControlNew;
         private ResearchCallControl researchCallWindow;
         private UpdateCloseResearchCall updCloseResearchCallWindow;
         private NewsandEventsNew.NewsEvents newsNeventsNew;
-        public NewsandEventsNew.FNA Newfna;
-        public NewsandEventsNew.CorporateActions NewCA;
         public NewsandEventsNew.MacroEvents NewMacro;
         public NewsandEventsNew.IPO NewIpo;
         public NewsandEventsNew.TodaysEvents NETodaysEvents;
         public Ignite.IgniteHitListGenerate UcIgniteHitListGenerate;
         public Ignite.View.IgniteHitListWatch igniteHitListWatch;
-        public Ignite.ViewModel.IgniteHitsVM igniteHitsVM;
         #region Construction
 
         /// <summary> Trade tiger class constructor </summary>

@@ -40,7 +40,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         /// its last filter. Values are combo item strings such as "Open Calls".
         /// </summary>
         private Dictionary<string, string> _cboStausValue = new Dictionary<string, string>();
-        private ResearchCallBaseData _currentResearchRowObj;
 
         public delegate void OnAddScripHandler(string sender, List<MarketWatchItem> e);
 
@@ -54,11 +53,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         public delegate void OnOpenLinkHandler();
 
-        public delegate void OnUnLockHandler(string url);
-
         public delegate void OnUpdateCallHandler(AdvancedResearchCall e);
-
-        public string currentProductType = string.Empty;
 
         private TableView gridView_Advance;
 
@@ -126,8 +121,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         public event OnUpdateCallHandler OnUpdateCall;
 
         public event OnCloseCallHandler OnCloseCall;
-
-        public event OnUnLockHandler OnUnLock;
 
         public event OnOpenLinkHandler OnOpenLink;
 
@@ -914,16 +907,6 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         #region " Right Click Context Menu for Selected Row in Grid "
 
-        /// <summary>
-        /// Raised with the act-on-call name, so the host can release its lock state when the action
-        /// is aborted.
-        /// </summary>
-        private void NotifyProcessingComplete()
-        {
-            if (OnUnLock != null)
-                OnUnLock("mnuItemActOnCall_Click");
-        }
-
         private void mnuItemActOnCall_Click(object sender, RoutedEventArgs e)
         {
             try
@@ -1665,15 +1648,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 GeneralEvents.Reference.OnWriteToFile(this, "|ProceedOrderWindow|" + ex.StackTrace + "|" + ex.Message);
             }
-        }
-
-        private static CustomMessageBoxControl.MessageBoxResult ShowAlreadyActedOnMessage()
-        {
-            return CustomMessageBoxControl.Show("This call is already acted on. Do you want to proceed?",
-                Constants.MessageBoxTitle,
-                CustomMessageBoxControl.MessageBoxButton.YesNo,
-                CustomMessageBoxControl.MessageBoxIcon.Information,
-                CustomMessageBoxControl.SetButtonFocus.None);
         }
 
         private void gridControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -2728,102 +2702,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        /// <summary>
-        /// Returns a watch item only when the order type is allowed for the call's mode. OPEN
-        /// proceeds directly; ActedOn needs confirmation. Any other status returns null.
-        /// </summary>
-        public MarketWatchItem FetchMarketWatchItemSimpleCall(Constants.OrderTradeType ordType)
-        {
-            try
-            {
-                int[] activeRows = gridView.GetSelectedRowHandles();
-
-                if (activeRows.Length == 1)
-                {
-                    try
-                    {
-                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
-                        {
-                            var activeResearchCall = (SimpleResearchCall)gridControl.GetRow(activeRows[0]);
-                            if (activeResearchCall.Status.ToUpper() == ExchangeConstants.Open)
-                            {
-                                if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
-                                {
-                                    return WindowManager.windowManager.ConvertSimpleCallToMarketWatchItem(activeResearchCall);
-                                }
-                                return null;
-                            }
-                            if (activeResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn &&
-                                ShowAlreadyActedOnMessage() == CustomMessageBoxControl.MessageBoxResult.Yes)
-                            {
-                                if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
-                                {
-                                    return WindowManager.windowManager.ConvertSimpleCallToMarketWatchItem(activeResearchCall);
-                                }
-                                return null;
-                            }
-                        }
-                        else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
-                        {
-                            return FetchMarketWatchItemAdvancedCall(ordType);
-                        }
-                    }
-                    catch
-                    {
-                        return null;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnWriteToFile("UCCommWatch", ex);
-            }
-            return null;
-        }
-
-        public MarketWatchItem FetchMarketWatchItemAdvancedCall(Constants.OrderTradeType ordType)
-        {
-            try
-            {
-                if (string.Equals(gridControl.View.Name, gridView.Name))
-                {
-                    GridViewBase gView = gridControl.View as GridViewBase;
-                    if (gView != null)
-                    {
-                        int[] activeRows = gView.GetSelectedRowHandles();
-                        if (activeRows.Length == 1)
-                        {
-                            var activeResearchCall = (ResearchCallBaseData)gridControl.GetRow(activeRows[0]);
-                            if (activeResearchCall.CallStatus.ToUpper() == ExchangeConstants.Open)
-                            {
-                                if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
-                                {
-                                    return WindowManager.windowManager.ConvertSubCallToMarketWatchItem(activeResearchCall);
-                                }
-                                return null;
-                            }
-                            if (activeResearchCall.CallStatus.ToUpper() == ExchangeConstants.ActedOn)
-                            {
-                                if (ShowAlreadyActedOnMessage() == CustomMessageBoxControl.MessageBoxResult.Yes)
-                                {
-                                    if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
-                                    {
-                                        return WindowManager.windowManager.ConvertSubCallToMarketWatchItem(activeResearchCall);
-                                    }
-                                    return null;
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnWriteToFile("UCCommWatch|FetchMarketWatchItemAdvancedCall", ex);
-            }
-            return null;
-        }
-
         private void detail_MouseDown(object sender, MouseButtonEventArgs e)
         {
             GetCurrentSelectedRow(sender);
@@ -2863,42 +2741,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         private void detail_KeyDown(object sender, KeyEventArgs e)
         {
             GetCurrentSelectedRow(sender);
-        }
-
-        /// <summary>
-        /// Locked terminals and reporting users never place orders. Advanced calls use the cached
-        /// detail row, so nothing is sent until a detail row was clicked or keyed.
-        /// </summary>
-        public void PlaceOrder(BuySellType buySellType, Constants.IgOrderType ordTradeType, AdvOrderType advOrdType,
-                               ProductType pType, bool isIgnite, bool isSam)
-        {
-            if (Constants.IsTerminalLocked)
-            {
-                NotifyProcessingComplete();
-                return;
-            }
-            if (Constants.BOUser == Constants.User.Reporting)
-                return;
-            int[] activeRows = gridView.GetSelectedRowHandles();
-            if (activeRows.Length == 1)
-            {
-                if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
-                {
-                    var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(activeRows[0]);
-                    var basicDetailsOfCall = WindowManager.windowManager.FetchBasicDetailsOfCall(simpleResearchCall,
-                                                                                                 buySellType);
-                    WindowManager.windowManager.SendOrderFromResearchCall(basicDetailsOfCall, buySellType, ordTradeType,
-                                                                          advOrdType, pType, isIgnite, isSam);
-                    return;
-                }
-                if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL && _currentResearchRowObj != null)
-                {
-                    var basicDetailsOfCall = WindowManager.windowManager.FetchBasicDetailsOfSubCall(
-                        _currentResearchRowObj, buySellType);
-                    WindowManager.windowManager.SendOrderFromResearchCall(basicDetailsOfCall, buySellType, ordTradeType,
-                                                                          advOrdType, pType, isIgnite, isSam);
-                }
-            }
         }
 
         /// <summary>

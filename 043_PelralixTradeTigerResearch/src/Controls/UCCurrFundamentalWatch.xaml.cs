@@ -42,9 +42,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         private bool isLayoutDirty = false;
         private Dictionary<string, string> statusByProduct = new Dictionary<string, string>();
         private MemoryStream layoutStream = null;
-        public string currentProductType = string.Empty;
         private static UCCurrFundamentalWat instance = null;
-        private ResearchCallBaseData selectedDetailCall = null;
 
         #endregion
 
@@ -73,10 +71,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         public delegate void OnCloseCallHandler(AdvancedResearchCall e, List<string> lstResUnqID);
 
         public event OnCloseCallHandler OnCloseCall;
-
-        public delegate void OnUnLockHandler(string url);
-
-        public event OnUnLockHandler OnUnLock;
 
         public delegate void OnOpenLinkHandler();
 
@@ -183,14 +177,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         #endregion
 
         #region UnLock event
-
-        private void SendUnLockMsg()
-        {
-            if (OnUnLock != null)
-            {
-                OnUnLock.Invoke("comunnock");
-            }
-        }
 
         #endregion
 
@@ -2801,136 +2787,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        public MarketWatchItem FetchMarketWatchItemSimpleCall(Constants.OrderTradeType ordType)
-        {
-            try
-            {
-                int[] totalRows = gridView.GetSelectedRowHandles();
-                if (totalRows.Length == 1)
-                {
-
-                    try
-                    {
-                        if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
-                        {
-                            SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
-                            // An open call gives a market watch item only if the order side agrees
-                            // with the call's direction. A closed call needs user confirmation as
-                            // well. Any other status gives null.
-                            if (researchCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYA)
-                            {
-                                if (StrategyWatch.Reference.CheckTradeType(researchCall.CallDirection.Trim(), ordType))
-                                {
-                                    return StrategyWatch.Reference.CreateMarketWatchItemForSimpleCall(researchCall);
-                                }
-                                else
-                                    return null;
-                            }
-                            if (researchCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC && CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
-                            {
-                                if (StrategyWatch.Reference.CheckTradeType(researchCall.CallDirection.Trim(), ordType))
-                                {
-                                    return StrategyWatch.Reference.CreateMarketWatchItemForSimpleCall(researchCall);
-                                }
-                                else
-                                    return null;
-                            }
-                        }
-                        else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
-                        {
-                            return FetchMarketWatchItemAdvancedCall(ordType);
-                        }
-                    }
-                    catch
-                    {
-                        return null;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnErrorLogger("UCCurrFundamentalWat:FetchMarketWatchItemSimpleCall(ordType):", ex);
-            }
-            return null;
-        }
-
-        public MarketWatchItem FetchMarketWatchItemAdvancedCall(Constants.OrderTradeType ordType)
-        {
-            try
-            {
-                if (gridControl.View.Name.Equals(gridView.Name))
-                {
-                    GridViewBase structure = gridControl.View as GridViewBase;
-                    if (structure != null)
-                    {
-                        int[] totalRows = structure.GetSelectedRowHandles();
-                        if (totalRows.Length == 1)
-                        {
-                            ResearchCallBaseData resAdvCall = (ResearchCallBaseData)gridControl.GetRow(totalRows[0]);
-                            if (resAdvCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYA)
-                            {
-                                if (StrategyWatch.Reference.CheckTradeType(resAdvCall.CallDirection.Trim(), ordType))
-                                {
-                                    return StrategyWatch.Reference.CreateMarketWatchItemForAdvancedCall(resAdvCall);
-                                }
-                                else
-                                    return null;
-                            }
-                            if (resAdvCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYC)
-                            {
-                                if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
-                                {
-                                    if (StrategyWatch.Reference.CheckTradeType(resAdvCall.CallDirection.Trim(), ordType))
-                                    {
-                                        return StrategyWatch.Reference.CreateMarketWatchItemForAdvancedCall(resAdvCall);
-                                    }
-                                    else
-                                        return null;
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnErrorLogger("UCCurrFundamentalWat:ShowOrderWindowForAdvanceCall()::", ex);
-            }
-            return null;
-        }
-
-        public void PlaceOrder(BuySellType buySellType, Constants.IgOrderType ordTradeType, AdvOrderType advOrdType, ProductType pType, bool isIgnite, bool isSam)
-        {
-            if (Constants.IsTerminalLocked)
-            {
-                SendUnLockMsg();
-                return;
-            }
-            if (Constants.WorkingUser == Constants.User.PELRALIX_CALL)
-            {
-                return;
-            }
-            // Orders go through only for a single selected master row, and they are skipped while
-            // the terminal is locked or for the call user.
-            int[] totalRows = gridView.GetSelectedRowHandles();
-            if (totalRows.Length == 1)
-            {
-                if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
-                {
-                    SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
-                    BasicDetailsOfCall callDetails = StrategyWatch.Reference.GetBasicDetailsOfCall(researchCall, buySellType);
-                    StrategyWatch.Reference.PlaceOrder(callDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
-                    return;
-                }
-                // For advanced calls the leg last selected in a detail grid is used, which may
-                // belong to a different master row than the one now selected.
-                if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper() && selectedDetailCall != null)
-                {
-                    BasicDetailsOfCall callDetails = StrategyWatch.Reference.GetBasicDetailsOfCall(selectedDetailCall, buySellType);
-                    StrategyWatch.Reference.PlaceOrder(callDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
-                }
-            }
-        }
         #endregion
 
         /// <summary>

@@ -981,44 +981,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         #region UnLock Event Handling
 
-        public delegate void OnUnLockHandler(string url);
-        public event OnUnLockHandler OnUnLock;
-
-        private void UnLock()
-        {
-            if (this.OnUnLock != null)
-            {
-                this.OnUnLock(Constants.LockScreenMessage);
-            }
-        }
         #endregion
-
-        /// <summary>
-        /// On a locked terminal, the unlock request is raised instead of an order. Inquiry users
-        /// are ignored. An order window opens only when exactly one row is selected.
-        /// </summary>
-        public void PlaceOrder(BuySellType buySellType, Constants.IgOrderType ordTradeType, AdvOrderType advOrdType, ProductType pType, bool isIgnite, bool isSam)
-        {
-
-            if (Constants.IsTerminalLocked == true)
-            {
-                UnLock();
-                return;
-            }
-
-            if (UserInfo.UserId == Constants.User.InquiryUser)
-                return;
-
-            int[] selectedIndex = gridView.GetSelectedRowHandles();
-
-            if (selectedIndex.Length == 1)
-            {
-                SimpleResearchCall selRow = (SimpleResearchCall)gridControl.GetRow(selectedIndex[0]);
-                BasicDetailsOfCall basicDetails = ResearchOrder.ResearchOrderRef.ConvertToCallDetails(selRow, buySellType);
-
-                ResearchOrder.ResearchOrderRef.InitiateOrderFromShortcut(basicDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
-            }
-        }
 
         #region Save/LoadLayout
         /// <summary>

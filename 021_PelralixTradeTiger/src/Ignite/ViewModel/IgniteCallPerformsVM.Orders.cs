@@ -84,59 +84,6 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             }
         }
 
-        public event IgniteOrderPlaceAgrsNew OnIgniteOrderPlaceNew;
-        public void PlaceOrderMethod(bool isShortCut, Constants.IgOrderType orderType = Constants.IgOrderType.None, bool isSam = false)
-        {
-            try
-            {
-                // The results of any earlier attempt are cleared first, so a failed preparation
-                // leaves no stale order to send.
-                _objIgOrder = null;
-                _objLiveTickData = null;
-
-                if (Constants.IsNewOrderControl)
-                {
-                    // Orders are only allowed on calls with status 1 or 2. Anything else,
-                    // including having no selection, shows the control error box.
-                    if (OnIgniteOrderPlaceNew != null && SelectedIgniteCallPerf != null &&
-                        (SelectedIgniteCallPerf.callStatus == 1 ||
-                        SelectedIgniteCallPerf.callStatus == 2))
-                    {
-                        // _objLiveTickData was just set to null, so CreateIgOrder always receives
-                        // a null tick here.
-                        Tuple<IOrder, Tick> orderTickTuple = IgniteOrderLogic.CreateIgOrder(IgniteManager.Instance.GetAssetType(SelectedIgniteCallPerf.exchangeCode), _objLiveTickData, orderType, isShortCut, isSam);
-                        if (orderTickTuple != null && orderTickTuple.Item1 != null)
-                            OnIgniteOrderPlaceNew(orderTickTuple.Item1, orderTickTuple.Item2);
-                    }
-                    else
-                    {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Trade order control error!!!\n[Please report this to TradeTigerSupport!]", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                    }
-                }
-                else
-                {
-                    if (OnIgniteOrderPlace != null)
-                    {
-                        if (SelectedIgniteCallPerf != null &&
-                            (SelectedIgniteCallPerf.callStatus == 1 ||
-                            SelectedIgniteCallPerf.callStatus == 2))
-                        {
-                            // The enum is boxed, so PreparedObj always receives a non-null type
-                            // here and takes the CheckOrder path for trade types 1–4.
-                            if (PreparedObj((object)orderType))
-                            {
-                                OnIgniteOrderPlace(_objIgOrder);
-                            }
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnApplicationError(this, ex.ToString());
-            }
-        }
-
         /// <summary>
         /// This fills _objIgOrder from the selected call and returns false when the order must not
         /// be sent. A false result comes from an existing order, a rejected type, or the user
