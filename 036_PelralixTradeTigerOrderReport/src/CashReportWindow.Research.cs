@@ -38,12 +38,18 @@ namespace Pelralix.TradeTiger.OrderReport
         /// <summary>The other reports grid of CashReportWindow.xaml (x:Name gridOtherReports); the order shortcut reads its current row.</summary>
         internal DevExpress.Xpf.Grid.GridControl gridOtherReports;
 
+        /// <summary>The focused row handle of the other reports grid; PlaceOrderShortCut reads the row only when it is not negative.</summary>
+        private int dbz()
+        {
+            return gridOtherReports.View.FocusedRowHandle;
+        }
+
         /// <summary>
         /// Order entry gets pre-filled with exchange and scrip from the focused holding row.
         /// Otherwise it opens with only the first configured exchange. isIgnite, advOrdType and
         /// pType are not used here.
         /// </summary>
-        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
+        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, Global.ProductType pType, bool isIgnite = false)
         {
             try
             {
@@ -66,7 +72,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // entry does not open.
                     priceDetails.Exchange = Constants.lstExchange[0].ToString();
                 }
-                ExchangeOperation.UpdateControlsOnPlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
+                OrderTypeRights.PlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
             }
             catch (Exception ex)
             {

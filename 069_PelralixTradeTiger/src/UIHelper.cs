@@ -40,5 +40,28 @@ namespace Pelralix.TradeTiger
         {
             OrderTypeRights.PlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
         }
+
+        /// <summary>
+        /// The MF market watch the user last focused (Constants.LastFocusedMFMarketWatch, the key of
+        /// FeedServerExchanges.DicMFMarketWatchCollection); null when none is open under that key.
+        /// </summary>
+        public static MFMarketWatch.MFMarketWatchControl GetMFMarketWatch(TradeTigerClient client)
+        {
+            MFMarketWatch.MFMarketWatchControl watch = null;
+            if (Constants.LastFocusedMFMarketWatch != null)
+            {
+                client.FeedServerExchanges.DicMFMarketWatchCollection.TryGetValue(Constants.LastFocusedMFMarketWatch, out watch);
+            }
+            return watch;
+        }
+
+        /// <summary>
+        /// The window that lists View All Recommends: the stock ideas control (TradeTigerClient.UCStockIdeas), which the
+        /// View All Calls shortcut orders from as well.
+        /// </summary>
+        public static Research.Controls.UCStockIdeas GetViewAllScrips(TradeTigerClient client)
+        {
+            return client.UCStockIdeas;
+        }
     }
 }
