@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 NotifyProcessingComplete();
                 return;
             }
-            if (Constants.BOUser == Constants.User.Reporting)
+            if (UserInfo.UserId == Constants.User.Reporting)
                 return;
             int[] activeRows = gridView.GetSelectedRowHandles();
             if (activeRows.Length == 1)

@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 SendUnLockMsg();
                 return;
             }
-            if (Constants.WorkingUser == Constants.User.PELRALIX_CALL)
+            if (UserInfo.UserId == Constants.User.PELRALIX_CALL)
             {
                 return;
             }

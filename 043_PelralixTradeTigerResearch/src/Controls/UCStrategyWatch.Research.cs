@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
 
             // Research accounts cannot place orders from here.
-            if (Constants.UserTyp == Constants.User.RESEARCHACCOUNT)
+            if (UserInfo.UserId == Constants.User.RESEARCHACCOUNT)
                 return;
 
             int[] ObjRoW = gridView.GetSelectedRowHandles();
