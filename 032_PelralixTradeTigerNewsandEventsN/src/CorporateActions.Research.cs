@@ -29,8 +29,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// </summary>
     public partial class CorporateActions : UserControl
     {
-        /// <summary>The corporate actions grid of CorporateActions.xaml (x:Name gridControlCA); PlaceOrder reads its focused row.</summary>
-        internal DevExpress.Xpf.Grid.GridControl gridControlCA;
 
         /// <summary>
         /// PlaceOrder

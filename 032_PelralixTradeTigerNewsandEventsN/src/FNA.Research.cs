@@ -15,8 +15,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 	
 	public partial class FNA : UserControl
 	{
-        /// <summary>The announcements grid of FNA.xaml (x:Name grdFNA); PlaceOrder reads its focused row.</summary>
-        internal DevExpress.Xpf.Grid.GridControl grdFNA;
 
     public void PlaceOrder(BuySellType buySell, Constants.IgOrderType igOrderType, bool isSam)
     {

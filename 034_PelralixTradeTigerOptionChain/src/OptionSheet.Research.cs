@@ -23,8 +23,6 @@ namespace Pelralix.TradeTiger.OptionChain
     /// </summary>
     public partial class OptionSheet : UserControl, INotifyPropertyChanged
     {
-        /// <summary>The calls and puts grids of OptionSheet.xaml (x:Name grdOptionChain, grdOptionChainPuts); the order shortcut reads their focused rows.</summary>
-        internal DevExpress.Xpf.Grid.GridControl grdOptionChain, grdOptionChainPuts;
 
         public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
         {

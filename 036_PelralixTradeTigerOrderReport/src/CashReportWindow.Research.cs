@@ -35,8 +35,6 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     public partial class CashReportWindow : UserControl
     {
-        /// <summary>The other reports grid of CashReportWindow.xaml (x:Name gridOtherReports); the order shortcut reads its current row.</summary>
-        internal DevExpress.Xpf.Grid.GridControl gridOtherReports;
 
         /// <summary>The focused row handle of the other reports grid; PlaceOrderShortCut reads the row only when it is not negative.</summary>
         private int dbz()

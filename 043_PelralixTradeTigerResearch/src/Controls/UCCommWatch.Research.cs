@@ -26,10 +26,6 @@ namespace Pelralix.TradeTiger.Research.Controls
 {
     public partial class UCCommWatch
     {
-        /// <summary>The calls grid of UCCommWatch.xaml (x:Name gridControl); the order shortcuts read its selected row.</summary>
-        internal DevExpress.Xpf.Grid.GridControl gridControl;
-        /// <summary>The table view of that grid (x:Name gridView, public in the .xaml).</summary>
-        public DevExpress.Xpf.Grid.TableView gridView;
 
         private ResearchCallBaseData _currentResearchRowObj;
 

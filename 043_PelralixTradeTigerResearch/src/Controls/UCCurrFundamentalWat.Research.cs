@@ -31,10 +31,6 @@ namespace Pelralix.TradeTiger.Research.Controls
     /// </summary>
     public partial class UCCurrFundamentalWat : UserControl
     {
-        /// <summary>The calls grid of UCCurrFundamentalWatch.xaml (x:Name gridControl); the order shortcuts read its selected row.</summary>
-        internal DevExpress.Xpf.Grid.GridControl gridControl;
-        /// <summary>The table view of that grid (x:Name gridView, public in the .xaml).</summary>
-        public DevExpress.Xpf.Grid.TableView gridView;
 
         public string currentProductType = string.Empty;
 
