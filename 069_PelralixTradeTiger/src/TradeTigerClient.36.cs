@@ -579,35 +579,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void InitializeUserSettingsControl()
-        {
-            // The control and its event wiring are created once; later calls reuse the same window
-            // so handlers are not attached twice.
-            if (UserSettingsWindow == null)
-            {
-                UserSettingsWindow = new UserSettingsControl();
-
-                UserSettingsWindow.OnSettingsApplied += new UserSettingsControl.OnSettingsAppliedHanlder(this.UpdateOnRaiseSettingsApplied);
-
-                UserSettingsWindow.OnRaisePBClientList += new UserSettingsControl.OnRaisePBClientListHandler(userSettings_OnRaisePBClientList);
-
-                UserSettingsWindow.OnTestResearchPopUp += new UserSettingsControl.OnTestResearchPopUpHanlder(UpdateOnTestResearchPopUp);
-
-                UserSettingsWindow.OnRaiseUpdateRschStockIdea += new UserSettingsControl.OnRaiseUpdateRschStockIdeaHandler(UserSettingsWindow_OnRaiseUpdateRschStockIdea);
-
-                UserSettingsWindow.OnTestIgnitePopUp += new UserSettingsControl.OnTestIgnitePopUpHanlder(UpdateOnTestIgnitePopUp);
-                // These members are assigned with = rather than subscribed with +=, so each one
-                // holds a single handler and replaces any earlier one.
-                UserSettingsWindow.OnReportSeparation = new Action(UserSettingsWindow_OnReportSeparation);
-                UserSettingsWindow.OnDynamicRptEnable = new Action(UserSettingsWindow_OnDynamicRptEnable);
-                UserSettingsWindow.OnReportPBClientVisibile = UserSettingsWindow_OnReportPBClientVisibile;
-                UserSettingsWindow.OnHideRibbonMenu = new Action(UserSettingsWindow_OnHideRibbonMenu);
-                // The remaining handlers are attached after the ones above, on the same single
-                // instance.
-                LinkUserSettingsEvents(UserSettingsWindow);
-            }
-        }
-
         #endregion
 
         #region Common Methods

@@ -1,0 +1,90 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.UserSettings;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        /// <summary>
+        /// Sets up the settings view made by InitializeUserSettingsControl the first time it is shown (MainWindow's
+        /// CreateUserSettingsToolWindow): it is filled as a later opening refreshes it (RefreshSettings).
+        /// </summary>
+        public void InitUserSettingView()
+        {
+            UserSettingsWindow.RefreshSettings();
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnSettingsApplied (wired by InitializeUserSettingsControl): the applied
+        /// settings file is logged; the windows read the saved settings as they next load them.
+        /// </summary>
+        private void UpdateOnRaiseSettingsApplied(object sender, Constants.SettingsFile settingsFile)
+        {
+            Logger.Logger.Instance.Debug("Settings applied: " + settingsFile);
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnRaisePBClientList (wired by InitializeUserSettingsControl): the view asks
+        /// for the PB client list; nothing is sent from here.
+        /// </summary>
+        private void userSettings_OnRaisePBClientList(object sender)
+        {
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnTestResearchPopUp (wired by InitializeUserSettingsControl): the test of the
+        /// research pop-up; no test pop-up stands in the program, so nothing is shown.
+        /// </summary>
+        private void UpdateOnTestResearchPopUp()
+        {
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnRaiseUpdateRschStockIdea (wired by InitializeUserSettingsControl): the stock
+        /// idea settings changed; the stock idea window reads them as it next loads.
+        /// </summary>
+        private void UserSettingsWindow_OnRaiseUpdateRschStockIdea()
+        {
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnTestIgnitePopUp (wired by InitializeUserSettingsControl): the test of the
+        /// Ignite pop-up; no test pop-up stands in the program, so nothing is shown.
+        /// </summary>
+        private void UpdateOnTestIgnitePopUp()
+        {
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnReportSeparation (set by InitializeUserSettingsControl): the report
+        /// separation setting changed; the report windows read it as they next open.
+        /// </summary>
+        private void UserSettingsWindow_OnReportSeparation()
+        {
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnReportPBClientVisibile (set by InitializeUserSettingsControl): the PB client
+        /// setting of the reports changed; the report windows read it as they next open.
+        /// </summary>
+        private void UserSettingsWindow_OnReportPBClientVisibile()
+        {
+        }
+
+        /// <summary>
+        /// Handler of the settings view's OnHideRibbonMenu (set by InitializeUserSettingsControl): the ribbon setting
+        /// changed; the ribbon reads it as the main window next loads.
+        /// </summary>
+        private void UserSettingsWindow_OnHideRibbonMenu()
+        {
+        }
+
+        /// <summary>
+        /// Attaches the settings view's remaining handlers (InitializeUserSettingsControl): the view raises no other event
+        /// that the client handles, so there is nothing more to attach.
+        /// </summary>
+        private void LinkUserSettingsEvents(UserSettingsControl userSettingsControl)
+        {
+        }
+    }
+}
