@@ -25,7 +25,6 @@ namespace Pelralix.TradeTiger.OrderReport {
 	/// </summary>
 	public partial class FNOReportWindow : UserControl { 
 		private GeneralVM xHostObject; 
-		private ReportsName xBasicReportType;
 		private BarButtonItem xButtonItem;
 
 		#region variables
@@ -172,12 +171,6 @@ namespace Pelralix.TradeTiger.OrderReport {
 			// not the UI thread.
 			mReqTimer = new System.Timers.Timer(1000);
 			mReqTimer.Elapsed += new System.Timers.ElapsedEventHandler(RequestTimer_Tick);
-		}
-		public ReportsName ReportType {
-			get { return xBasicReportType; }
-			private set {
-				xBasicReportType = value;
-			}
 		}
 
 		#region ObjMWtoNetPos

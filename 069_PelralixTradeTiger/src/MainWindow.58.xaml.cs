@@ -68,37 +68,6 @@ namespace Pelralix.TradeTiger
 
         #endregion
 
-        /// <summary>
-        /// This routes the heatmap's subscribe or unsubscribe request to the shared feed, tagged
-        /// with the HeatMap module so the feed can tell its subscriptions apart. The feed's reply
-        /// is passed back to the heatmap.
-        /// </summary>
-        private List<MarketWatchItem> fnSocketSubscriptionHM(List<MarketWatchItem> objReqScrips, bool blnStatus)
-        {
-            return TradeTigerClient.Reference.FeedServerExchanges.MarketDataSocketSubscription(objReqScrips, blnStatus, Constants.TTModules.HeatMap);
-        }
-        /// <summary>
-        /// The key is not used here. Every call subscribes (true) the given scrips for the HeatMap
-        /// module.
-        /// </summary>
-        private void fnHMSocketSubscrption(string key, List<MarketWatchItem> forHMSubscrpitons)
-        {
-            TradeTigerClient.Reference.FeedServerExchanges.MarketDataSocketHandler(forHMSubscrpitons, true, Constants.TTModules.HeatMap);
-        }
-        private void hitMap_OnClick(OrderServices.IOrder OrderOjbect)
-        {
-            TTGlobal.ObjMainWindow.OpenNormalOrder(OrderOjbect);
-        }
-        private void hitMap_OnClick(MarketWatchItem str)
-        {
-            // Holding Ctrl while clicking is passed on as a flag with the scrip's exchange and
-            // token.
-            TTGlobal.ObjMainWindow.RaiseLtpEvents(str.Exchange, str.Token, Keyboard.Modifiers == ModifierKeys.Control, null, Constants.TTModules.HeatMap);
-        }
-        private void hitMap_OnHMClick(MarketWatchItem str)
-        {
-            TTGlobal.ObjMainWindow.RaiseSelFromTrdWindowEvents(str.Exchange, str.Token, false, false, false, false, null, null);
-        }
         private void mnuItemHeatap_Click(object sender, RoutedEventArgs e)
         {
             try

@@ -72,12 +72,12 @@ namespace Pelralix.TradeTiger
                 // is registered and loaded, so subscription requests raised during loading reach
                 // the feed.
                 hitMap = new NewHitMap(null, gridlen);
-                hitMap.OnSocketSubscription += fnSocketSubscriptionHM;
+                hitMap.OnScripSubscription += fnSocketSubscriptionHM;
                 hitMap.OnClick += hitMap_OnClick;
-                hitMap.OnHMClick += hitMap_OnHMClick;
+                hitMap.OnDoubleClick += hitMap_OnHMClick;
                 // The same handler is attached to two events. It is the overload that takes an
                 // order object, so both events open the normal order window.
-                hitMap.OnClicks += hitMap_OnClick;
+                hitMap.OnBuySellClick += hitMap_OnClick;
                 hitMap.MarketWatchHitMapHandler += fnHMSocketSubscrption;
 
                 // The heatmap is registered in the feed under the tool window key, so the feed can
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
                 // constructor decides the layout.
                 if (gridlen == 0)
                 {
-                    hitMap.LoadRows(mktItems);
+                    hitMap.AddItemsInHitmap(mktItems);
                 }
                 if (mktItems != null)
                     Logger.Logger.Instance.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
@@ -102,16 +102,16 @@ namespace Pelralix.TradeTiger
                     // This centres a 1015 x 450 window on the primary screen, offset from the
                     // centre by 500 across and 200 down. For example, a 1920 x 1080 screen puts it
                     // at (460, 340).
-                    Utilities.SetToolWindowLocationAndSize(tlWindow, new Point((SystemParameters.PrimaryScreenWidth / 2) - 500, (SystemParameters.PrimaryScreenHeight / 2) - 200), new Size(1015, 450));
-                    Utilities.SetToolWindowTab(tlWindow, toolWndKey);
-                    Utilities.SetToolWindowTag(tlWindow, toolWndKey);
-                    Utilities.SetToolWindowZIndex(tlWindow, 0);
+                    tlWindow.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 500, (SystemParameters.PrimaryScreenHeight / 2) - 200), new Size(1015, 450));
+                    tlWindow.TabText = toolWndKey;
+                    tlWindow.Tag = toolWndKey;
+                    tlWindow.TabIndex = 0;
                     // The watchlist caption goes into the title only when items were given.
                     // Otherwise the title is just "HEATMAP".
                     if (mktItems != null)
-                        Utilities.SetToolWindowTitle(tlWindow, "HEATMAP-" + title);
+                        tlWindow.Title = "HEATMAP-" + title;
                     else
-                        Utilities.SetToolWindowTitle(tlWindow, "HEATMAP");
+                        tlWindow.Title = "HEATMAP";
                 }
                 else
                 {
@@ -120,13 +120,13 @@ namespace Pelralix.TradeTiger
                     // longer shown in it.
                     tlWindow = dockSiteMain.ToolWindows[toolWndKey];
                     tlWindow.Visibility = System.Windows.Visibility.Visible;
-                    Utilities.SetToolWindowContent(tlWindow, (UserControl)hitMap);
+                    tlWindow.Content = (UserControl)hitMap;
                     // The title and template are applied only when a template is supplied.
                     // Otherwise the reused window keeps its earlier title.
                     if (ObjHM != null)
                     {
-                        Utilities.SetToolWindowTitle(tlWindow, title);
-                        hitMap.SetHeatMapTemplate(ObjHM);
+                        tlWindow.Title = title;
+                        hitMap.AddItemsInHitmapForLayout(ObjHM);
                     }
                 }
 

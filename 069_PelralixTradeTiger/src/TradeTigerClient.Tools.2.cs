@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                if (TradeTigerClient.Reference.UserType == UserType.DP)
+                if (UserInfo.UserType == UserType.DP)
                 {
                     SetReportToolWindowRef(CashOrderRptWindow, MainWindow.mainWindow.ToolWndCashOrderReport);
                     SetReportToolWindowRef(CashNetPosRptWindow, MainWindow.mainWindow.ToolWndCashNetPosReport);
@@ -66,14 +66,14 @@ namespace Pelralix.TradeTiger
                 UpdatedActiveLinkLabelText(ReportsName.DERIVATIVES_ORDER.ToString(), MainWindow.mainWindow.ToolWndDeriOrderReport);
                 UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT.ToString(), MainWindow.mainWindow.ToolWndTurnOverReport);
                 UpdatedActiveLinkLabelText(ReportsName.UL_WISE_QTY_REPORT.ToString(), MainWindow.mainWindow.ToolWndULWiseReport);
-                UpdatedActiveLinkLabelText(Localization.Parse(LocalizationStrings.LIMIT_STATEMENT), MainWindow.mainWindow.ToolWndcurrencyLimitstmtReport);
-                UpdatedActiveLinkLabelText(Localization.Parse(LocalizationStrings.LIMIT_STATEMENT), MainWindow.mainWindow.ToolWndCommLimitReport);
+                UpdatedActiveLinkLabelText(ReportsName.LIMIT_STATEMENT.ToString(), MainWindow.mainWindow.ToolWndcurrencyLimitstmtReport);
+                UpdatedActiveLinkLabelText(ReportsName.LIMIT_STATEMENT.ToString(), MainWindow.mainWindow.ToolWndCommLimitReport);
                 if (AllDerivativesRptWindow != null)
                 {
                     // Currency and commodity limit statements share one localized label; other
                     // derivatives report types use their enum description.
                     UpdatedActiveLinkLabelText(
-                        (GetFNOReportType(AllDerivativesRptWindow) == ReportsName.CURRENCY_LIMIT_STATEMENT) || (GetFNOReportType(AllDerivativesRptWindow) == ReportsName.COMMODITY_LIMIT_STATEMENT) ? Localization.Parse(LocalizationStrings.LIMIT_STATEMENT) :
+                        (GetFNOReportType(AllDerivativesRptWindow) == ReportsName.CURRENCY_LIMIT_STATEMENT) || (GetFNOReportType(AllDerivativesRptWindow) == ReportsName.COMMODITY_LIMIT_STATEMENT) ? ReportsName.LIMIT_STATEMENT.ToString() :
                         GetFNOReportType(AllDerivativesRptWindow).GetDescription(), MainWindow.mainWindow.ToolWndAllDerivativesReport);
                 }
             }

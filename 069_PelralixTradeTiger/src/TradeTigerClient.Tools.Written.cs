@@ -1,4 +1,6 @@
+using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.UserSettings;
 
 namespace Pelralix.TradeTiger
@@ -85,6 +87,42 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void LinkUserSettingsEvents(UserSettingsControl userSettingsControl)
         {
+        }
+
+        /// <summary>
+        /// Binds a report window to its tool window again (UserSettingsWindow_OnDynamicRptEnable, for DP users): the
+        /// report becomes the tool window's content; either being absent (not opened yet) leaves things as they are.
+        /// </summary>
+        private void SetReportToolWindowRef(object reportWindow, ToolWindow toolWindow)
+        {
+            if (reportWindow != null && toolWindow != null)
+                toolWindow.Content = reportWindow;
+        }
+
+        /// <summary>
+        /// Sets the label of a report's tool window to the report's name (UserSettingsWindow_OnDynamicRptEnable); a tool
+        /// window not opened yet is left.
+        /// </summary>
+        private void UpdatedActiveLinkLabelText(string text, ToolWindow toolWindow)
+        {
+            if (toolWindow != null)
+                toolWindow.Title = text;
+        }
+
+        /// <summary>
+        /// The report the combined cash report window shows.
+        /// </summary>
+        private ReportsName GetAllCashReportType(CashReportWindow reportWindow)
+        {
+            return reportWindow.ReportType;
+        }
+
+        /// <summary>
+        /// The report the combined derivatives report window shows.
+        /// </summary>
+        private ReportsName GetFNOReportType(FNOReportWindow reportWindow)
+        {
+            return reportWindow.ReportType;
         }
     }
 }
