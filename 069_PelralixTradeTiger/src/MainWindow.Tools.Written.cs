@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Media;
 using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 
 namespace Pelralix.TradeTiger
 {
@@ -18,6 +20,15 @@ namespace Pelralix.TradeTiger
             toolWindow.Content = content;
             dockSite.ToolWindows.Add(toolWindow);
             return toolWindow;
+        }
+
+        /// <summary>
+        /// Opens the normal order window filled from the given order (a heat map tile's buy/sell), as the option chain's
+        /// single order does (AdvOptionChain_MnuClickSendSingleOrder).
+        /// </summary>
+        internal void OpenNormalOrder(IOrder order)
+        {
+            TradeTigerClient.Reference.PopulateOrder(order, null, OrderInvoke.Default, 0);
         }
     }
 }
