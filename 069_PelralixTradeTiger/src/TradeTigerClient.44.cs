@@ -145,17 +145,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		public NewsandEventsNew.NewsEvents NEevents
-		{
-			get
-			{
-				return this.newsNeventsNew;
-			}
-			set
-			{
-				this.newsNeventsNew = value;
-			}
-		}
 
 		/// <summary>
 		/// The previous turnover window is closed through the tool-window manager before it is

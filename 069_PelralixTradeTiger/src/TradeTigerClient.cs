@@ -73,12 +73,7 @@ namespace Pelralix.TradeTiger
         private TopBarControlNew topBarControlNew;
         private ResearchCallControl researchCallWindow;
         private UpdateCloseResearchCall updCloseResearchCallWindow;
-        private NewsandEventsNew.NewsEvents newsNeventsNew;
         public NewsandEventsNew.FNA Newfna;
-        public NewsandEventsNew.CorporateActions NewCA;
-        public NewsandEventsNew.MacroEvents NewMacro;
-        public NewsandEventsNew.IPO NewIpo;
-        public NewsandEventsNew.TodaysEvents NETodaysEvents;
         public Ignite.IgniteHitListGenerate UcIgniteHitListGenerate;
         public Ignite.View.IgniteHitListWatch igniteHitListWatch;
         public Ignite.ViewModel.IgniteHitsVM igniteHitsVM;
