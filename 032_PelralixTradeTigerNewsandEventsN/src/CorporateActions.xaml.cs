@@ -30,24 +30,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     public partial class CorporateActions : UserControl
     {
         #region Variables
-        public delegate void OnRequestHandler(Constants.RequestTranCode sender, string e);
-        public event OnRequestHandler OnRequest;
-        public delegate void FeedRequest(List<MarketWatchItem> lstMktItm, bool isSuscribe);
-        public event FeedRequest OnFeedRequest;
-        public static event OnDPSRInCorpactionHandler OnDPSRInCorpaction;
-        public delegate List<MarketWatchItem> OnDPSRInCorpactionHandler();
-        public event OnViewChartHandler OnViewChart;
-        public delegate void OnViewChartHandler(string exchange, string scripcode);
-        public delegate void OnAddScripHandler(string sender, List<MarketWatchItem> e);
-        public event OnAddScripHandler OnAddScrip;
         public delegate void OnAddScripAdvMktSummaryHandler(string sender, List<MarketWatchItem> e);
         public event OnAddScripAdvMktSummaryHandler OnAddScripAdvMktSummary;
-        public event OnCADepthHandler OnCAMarketDepth;
-        public delegate void OnCADepthHandler(object sender, CAOrderEventArgs  e);
         public static CorporateActions refernce;
-        public delegate void OnScripAddedAfterSortingNewsNEventsCAHanlder(string qry);
-        public event OnScripAddedAfterSortingNewsNEventsCAHanlder OnScripAddedAfterSortingCA;
-        public Action<string> UpdateInSmartSearch;
 
         public ICollectionView icv;
         public List<MarketWatchItem> DpCorpaction;

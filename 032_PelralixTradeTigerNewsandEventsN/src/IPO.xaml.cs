@@ -32,12 +32,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// </summary>
     public partial class IPO : UserControl
     {
-        public delegate void OnRequestHandler(RequestTranCode sender, string e);
-        public event OnRequestHandler OnRequest;
 
 
-        public delegate void FeedRequest(List<MarketWatchItem> lstMktItm, bool isSuscribe);
-        public event FeedRequest OnFeedRequest;
 
         private static IPO _instance;
         public static IPO Refernce
@@ -46,14 +42,11 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         }
         ICollectionView view;
 
-        public delegate void OnDetailRequestHandler(string id);
-        public event OnDetailRequestHandler initPrimary;
         GridSortInfo _sortInfo;
         GridControl _grdIPO;
         #region Constructor
         int _rowFontsize;
         Style _ipoStyle;
-        public Action<string> UpdateInSmartSearch = null;
         public DateTime IPOResponseDt;
         public bool IsSubscribeIPO;
         public IPO()

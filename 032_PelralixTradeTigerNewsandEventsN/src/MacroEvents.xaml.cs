@@ -19,13 +19,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     public partial class MacroEvents : UserControl
     {
         /// <summary>
-        /// Raised with a transaction code and the formatted request text; nothing is sent when no
-        /// handler is attached.
-        /// </summary>
-        public delegate void OnRequestHandler(RequestTranCode sender, string e);
-        public event OnRequestHandler OnRequest;
-        public Action<string> UpdateInSmartSearch;
-        /// <summary>
         /// Holds the most recently constructed instance, which the static Refernce property
         /// returns.
         /// </summary>

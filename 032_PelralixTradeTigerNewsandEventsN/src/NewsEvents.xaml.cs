@@ -31,40 +31,22 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         #region Public Events
 
         public event PropertyChangedEventHandler PropertyChanged;
-        public event EventHandler UCTodaysEvents;
         public event EventHandler MWSettings;
         public event EventHandler UCEventsReport;
 
-        public delegate void OnRequestHandler(Constants.RequestTranCode sender, string e);
-        public event OnRequestHandler OnRequest;
 
-        public delegate void FeedRequest(List<MarketWatchItem> lstMktItm, bool isSuscribe);
-        public event FeedRequest OnFeedRequest;
 
-        public delegate void OnDetailRequestHandler(string id);
-        public static event OnDetailRequestHandler initPrimary;
 
-        public delegate List<MarketWatchItem> OnDPSRInNewsNeventsHandler();
-        public static event OnDPSRInNewsNeventsHandler OnDPSRInNewsNevents;
 
         public List<MarketWatchItem> dpitems;
 
-        public delegate void OnNewsMarketDepthHandler(object sender, NewsOrderEventArgs e);
-        public event OnNewsMarketDepthHandler OnNewsMarketDepth;
 
-        public delegate void OnViewChartHandler(string exchange, string scripcode);
-        public event OnViewChartHandler OnViewChart;
 
-        public delegate void OnScripAddedAfterSortingNewsNEventsHanlder(string qry);
-        public event OnScripAddedAfterSortingNewsNEventsHanlder OnScripAddedAfterSortingAllNews;
 
-        public delegate void OnAddScripHandler(string sender, List<MarketWatchItem> e);
-        public event OnAddScripHandler OnAddScrip;
 
         public delegate void OnAddScripAdvMktSummaryHandler(string sender, List<MarketWatchItem> e);
         public event OnAddScripAdvMktSummaryHandler OnAddScripAdvMktSummary;
 
-        public Action<string> UpdateInSmartSearch;
         #endregion Public Events
 
         #region Properties
@@ -115,7 +97,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private GridSortInfo sortinfo;
         public bool Flashnews;
         public bool Dynamicnews;
-        public TodaysEvents todaysEvents;
         private int _pagecnt;
 
         public bool isallnewsSortFeedResponseCompleted = true;

@@ -47,6 +47,22 @@ namespace Pelralix.TradeTiger
         #endregion
         #region IPO-News and Events
 
+        /// <summary>
+        /// opens the help screen for given tabs
+        /// </summary>
+        /// <param name="newsModule"></param>
+        private void OpenNewsHelp(Constants.NewsNeventsModuleType newsModule)
+        {
+            try
+            {
+                Utility.GoToNewsHelp(MainWindow.Reference, newsModule);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.LogDebug(Convert.ToString(ex));
+            }
+        }
+
         #region hookings
 
 

@@ -29,10 +29,10 @@ namespace Pelralix.TradeTiger
             if (NewIpo == null)
             {
                 NewIpo = new IPO();
-                this.NewIpo.FeedRequest += new IPO.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                this.NewIpo.OnFeedRequest += new IPO.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
                 this.NewIpo.OnRequest += new IPO.OnRequestHandler(NewIpo_OnRequest);
                 this.NewIpo.CloseHandler += new RoutedEventHandler(Close_Handler);
-                this.NewIpo._OnDetailRequestHandler += new IPO.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
+                this.NewIpo.initPrimary += new IPO.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
                 NewIpo.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
 
             }
@@ -65,14 +65,14 @@ namespace Pelralix.TradeTiger
             {
                 NewCA = new CorporateActions();
                 this.NewCA.CloseHandler += new RoutedEventHandler(Close_Handler);
-                this.NewCA.OnRequest += new CorporateActions.OnRequestHandler(NewCA_OnRequest);
-                this.NewCA.FeedRequest += new CorporateActions.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
-                this.NewCA.OnCADepthHandler += new CorporateActions.OnCADepthHandler(NewCA_OnCADepthHandler);
-                this.NewCA.OnAddScripHandler += new CorporateActions.OnAddScripHandler(MarketWatch_OnAddScripHandler);
-                this.NewCA.OnScripAddedAfterSorting += new CorporateActions.OnScripAddedAfterSortingNewsNEventsCAHanlder(MarketWatch_OnScripAddedAfterSorting);
+                this.NewCA.OnRequest += new CorporateActions.OnRequestHandler(NewMacro_OnRequest);
+                this.NewCA.OnFeedRequest += new CorporateActions.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                this.NewCA.OnCAMarketDepth += new CorporateActions.OnCADepthHandler(NewCA_OnRequest);
+                this.NewCA.OnAddScrip += new CorporateActions.OnAddScripHandler(MarketWatch_OnAddScripHandler);
+                this.NewCA.OnScripAddedAfterSortingCA += new CorporateActions.OnScripAddedAfterSortingNewsNEventsCAHanlder(MarketWatch_OnScripAddedAfterSorting);
                 // onDPSR is a static event on CorporateActions. It is subscribed inside the null
                 // guard, so it is added once for each instance this method creates.
-                CorporateActions.onDPSR += CorporateEvents_onDPSR;
+                CorporateActions.OnDPSRInCorpaction += CorporateEvents_onDPSR;
                 this.NewCA.OnViewChart += new CorporateActions.OnViewChartHandler(OnViewChartHandler);
                 NewCA.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
 
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger
                     // Holding Control while asking for a chart opens it in a new window; otherwise
                     // the existing chart window is reused.
                     bool blnchartnewwindow = Keyboard.Modifiers == ModifierKeys.Control;
-                    Utility.GoToChart(this, strExchange, strScripCode, blnchartnewwindow);
+                    InvokeGraph(strExchange, strScripCode, blnchartnewwindow);
                 }
 
             }
@@ -116,9 +116,9 @@ namespace Pelralix.TradeTiger
                 NewEarnings = new Earnings();
                 this.NewEarnings.CloseHandler += new RoutedEventHandler(Close_Handler);
                 this.NewEarnings.OnRequest += new Earnings.OnRequestHandler(NewEarnings_OnRequest); ;
-                this.NewEarnings.FeedRequest += new Earnings.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
-                this.NewEarnings.OnEarningsMarketDepthHandler += new Earnings.OnEarningsMarketDepthHandler(NewEarnings_OnEarningsDepthHandler);
-                this.NewEarnings.OnAddScripHandler += new Earnings.OnAddScripHandler(MarketWatch_OnAddScripHandler);
+                this.NewEarnings.OnFeedRequest += new Earnings.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                this.NewEarnings.OnEarningsMarketDepth += new Earnings.OnEarningsMarketDepthHandler(NewEarnings_OnRequest);
+                this.NewEarnings.OnAddScrip += new Earnings.OnAddScripHandler(MarketWatch_OnAddScripHandler);
                 this.NewEarnings.OnScripAddedAfterSorting += new Earnings.OnScripAddedAfterSortingNewsNEventsEarningsHanlder(MarketWatch_OnScripAddedAfterSorting);
                 // Earnings.onDPSR is static too and shares the same DPSR builder as the corporate
                 // actions and news windows.
@@ -141,21 +141,21 @@ namespace Pelralix.TradeTiger
                 {
                     NEevents = new NewsEvents();
                     this.NEevents.CloseHandler += new RoutedEventHandler(Close_Handler);
-                    this.NEevents.OnRequest += new NewsEvents.OnRequestHandler(NewsEvents_OnRequest);
-                    this.NEevents.FeedRequest += new NewsEvents.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
-                    this.NEevents.OnScripAddedAfterSorting += new NewsEvents.OnScripAddedAfterSortingNewsNEventsHanlder(MarketWatch_OnScripAddedAfterSorting); ;
-                    this.NEevents.OnNewsMarketDepthHandler += new NewsEvents.OnNewsMarketDepthHandler(NewsEvents_OnNewsDepthHandler);
-                    this.NEevents.OnAddScripHandler += new NewsEvents.OnAddScripHandler(MarketWatch_OnAddScripHandler);
-                    this.NEevents.OnTodaysEventsRequest += new EventHandler(NewsEvents_Changed);
+                    this.NEevents.OnRequest += new NewsEvents.OnRequestHandler(NewMacro_OnRequest);
+                    this.NEevents.OnFeedRequest += new NewsEvents.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                    this.NEevents.OnScripAddedAfterSortingAllNews += new NewsEvents.OnScripAddedAfterSortingNewsNEventsHanlder(MarketWatch_OnScripAddedAfterSorting); ;
+                    this.NEevents.OnNewsMarketDepth += new NewsEvents.OnNewsMarketDepthHandler(NewsEvents_OnRequest);
+                    this.NEevents.OnAddScrip += new NewsEvents.OnAddScripHandler(MarketWatch_OnAddScripHandler);
+                    this.NEevents.UCTodaysEvents += new EventHandler(NewsEvents_Changed);
                     // The tab-switching events live on a shared runtime object, not on the news
                     // window. They are attached together with the window, inside the same
                     // once-only guard.
                     ClientRuntimeVars.switchingTabs.NewsEventsScripSelected += new EventHandler(NewsEvents_ScripSelected);
-                    NEevents._OnDetailRequestHandler += new NewsEvents.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
+                    NewsEvents.initPrimary += new NewsEvents.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
                     ClientRuntimeVars.switchingTabs.NewsEventsTabChange += new EventHandler(NewsEvents_TabChange);
                     // All three event windows get their DPSR scrip list from
                     // CorporateEvents_onDPSR.
-                    NEevents.onDPSR += CorporateEvents_onDPSR;
+                    NewsEvents.OnDPSRInNewsNevents += CorporateEvents_onDPSR;
                     this.NEevents.OnViewChart += new NewsEvents.OnViewChartHandler(OnViewChartHandler);
                     NEevents.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
 
@@ -198,22 +198,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// opens the help screen for given tabs
-        /// </summary>
-        /// <param name="newsModule"></param>
-        private void OpenNewsHelp(Constants.NewsNeventsModuleType newsModule)
-        {
-            try
-            {
-                Utility.GoToNewsHelp(MainWindow.Reference, newsModule);
-            }
-            catch (Exception ex)
-            {
-                ErrorLogger.LogDebug(Convert.ToString(ex));
-            }
-        }
-
         void NewsEvents_TabChange(object sender, EventArgs e)
         {
             // A news tab change is routed to the main window's docking selection handler with null
@@ -230,7 +214,7 @@ namespace Pelralix.TradeTiger
         {
             // Every feed request from these windows is tagged with the NewsAndEvents module,
             // whichever window asked for it. IsforUpdate is passed through unchanged.
-            List<MarketWatchItem> lstFeed = ClientData.PriceFeed(CollectionofMarketWatchItem, IsforUpdate, Constants.TTModules.NewsAndEvents);
+            List<MarketWatchItem> lstFeed = FeedServerExchanges.SubscribeUnsubscribeScrip(CollectionofMarketWatchItem, IsforUpdate, Constants.TTModules.NewsAndEvents);
         }
 
         /// <summary>
@@ -268,7 +252,7 @@ namespace Pelralix.TradeTiger
             // the request is ignored.
             if (Global.UserSettings.Reference.ShowBest5Bid)
             {
-                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
+                InvokeMarketDepth(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.NewsAndEvents);
             }
         }
 
@@ -284,7 +268,7 @@ namespace Pelralix.TradeTiger
             {
                 // Requests from the earnings window are logged under the NewsAndEvents module as
                 // well, the same as the news and CA windows.
-                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
+                InvokeMarketDepth(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.NewsAndEvents);
             }
         }
 
@@ -298,7 +282,7 @@ namespace Pelralix.TradeTiger
         {
             if (Global.UserSettings.Reference.ShowBest5Bid)
             {
-                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.ScripCode, e.ExchangeName, false, null, Constants.TTModules.NewsAndEvents);
+                InvokeMarketDepth(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.NewsAndEvents);
             }
         }
 
@@ -310,11 +294,11 @@ namespace Pelralix.TradeTiger
             List<MarketWatchItem> CollectionofMarketWatchItem = new List<MarketWatchItem>();
             // An empty DPSR report table gives an empty list, never null. The loop reads the same
             // shared report table each time.
-            if (((PreRequest)ClientRuntimeVars.ttReportRequest.oDPSR).dtDPSRReport.Rows.Count > 0)
+            if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count > 0)
             {
-                for (int i = 0; i < ((PreRequest)ClientRuntimeVars.ttReportRequest.oDPSR).dtDPSRReport.Rows.Count; i++)//Total no of replies
+                for (int i = 0; i < ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count; i++)//Total no of replies
                 {
-                    DataRow dt = ((PreRequest)ClientRuntimeVars.ttReportRequest.oDPSR).dtDPSRReport.Rows[i];
+                    DataRow dt = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows[i];
                     // Only the scrip code is trimmed; the exchange value is copied as it is read.
                     CollectionofMarketWatchItem.Add(new MarketWatchItem() { ScripCode = Convert.ToString(dt["SCRIP_CODE"]).Trim(), Exchange = Convert.ToString(dt["EXCHANGE"]) });
                 }
