@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
                             // a graph-data request falls through to the log and the null head
                             // instead of returning that tick. Any other request code, a non-NFTick
                             // tick or a non-zero previous close returns the stored tick as usual.
-                            if (nfTick == null || nfTick.PreviousClose != decimal.Zero || transCode != Constants.RequestTranCode.GET_GRAPH_DATA)
+                            if (nfTick == null || nfTick.PrevDayClose != 0 || transCode != Constants.RequestTranCode.GET_GRAPH_DATA)
                             {
                                 return FeedServerExchanges.NFExchange.AddedMarketWatch[scripCode].Tick;
                             }
