@@ -69,10 +69,6 @@ namespace Pelralix.TradeTiger
         private TopBarControlNew topBarControlNew;
         private ResearchCallControl researchCallWindow;
         private UpdateCloseResearchCall updCloseResearchCallWindow;
-        private NewsandEventsNew.NewsEvents newsNeventsNew;
-        public NewsandEventsNew.MacroEvents NewMacro;
-        public NewsandEventsNew.IPO NewIpo;
-        public NewsandEventsNew.TodaysEvents NETodaysEvents;
         public Ignite.IgniteHitListGenerate UcIgniteHitListGenerate;
         public Ignite.View.IgniteHitListWatch igniteHitListWatch;
         #region Construction
