@@ -380,9 +380,6 @@ namespace Pelralix.TradeTiger
        
 
               
-        private void SOFundamentals_Click(object sender, RoutedEventArgs e)
-        {
-        }
         private void Announcements_Click(object sender, RoutedEventArgs e)
         {
         }

@@ -571,30 +571,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// While the terminal is locked, the portfolio is shown only after a successful password
-        /// check, and only for auto-logged-in users. Other users get a warning and nothing opens.
-        /// </summary>
-        private void rbtPort_Click(object sender, RoutedEventArgs e)
-        {
-            if (Constants.IsTerminalLocked)
-            {
-                if (Constants.IsAutoLoggedIn)
-                {
-                    if (!EnterPassword(UserActions.Portfolio_View))
-                        return;
-                }
-                else
-                {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = ShowMessageBox(LogMessageText.MyPortfolio_Text, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
-                    return;
-                }
-            }
-            ShowMyPortfolio();
-
-
-        }
-
-        /// <summary>
         /// The result comes from Unlock's IsUnlockSucces after VerifyPassword, not from
         /// VerifyPassword's own return.
         /// </summary>

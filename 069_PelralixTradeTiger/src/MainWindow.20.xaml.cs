@@ -498,43 +498,6 @@ namespace Pelralix.TradeTiger
             e.Handled = true;
         }
 
-        private void ViewMyDpStocks_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
-                // The DP stock report is held by one of two PreRequest types, depending on
-                // IsNewReport. Both paths read the ScripCode column, map it to a BSE/NSE code, and
-                // build one market watch item per row.
-                if (Constants.IsNewReport)
-                {
-                    DataTable dtDPSRReport = ((ReportServices.PreRequest)ReportsManager.Reference.oDPSR).dtDPSRReport;
-                    for (int rows = 0; rows < dtDPSRReport.Rows.Count; rows++)
-                    {
-                        string scripCode = dtDPSRReport.Rows[rows]["ScripCode"].ToString();
-                        string bseNseCode = ScripMasterInfo.Reference.GetGfCode(scripCode);
-                        string key = GetKey(scripCode, bseNseCode);
-                        marketWatchItems.Add(new MarketWatchItem() { ScripCode = scripCode, BseNseCode = bseNseCode, Key = key });
-                    }
-                }
-                else
-                {
-                    // The cast and the property lookups repeat on every iteration, including the
-                    // Rows.Count in the loop condition.
-                    for (int rows = 0; rows < ((Pelralix.TradeTiger.OrderReport.PreRequest)ReportsManager.Reference.oDPSR).dtDPSRReport.Rows.Count; rows++)
-                    {
-                        string scripCode = ((Pelralix.TradeTiger.OrderReport.PreRequest)ReportsManager.Reference.oDPSR).dtDPSRReport.Rows[rows]["ScripCode"].ToString();
-                        string bseNseCode = ScripMasterInfo.Reference.GetGfCode(scripCode);
-                        string key = GetKey(scripCode, bseNseCode);
-                        marketWatchItems.Add(new MarketWatchItem() { ScripCode = scripCode, BseNseCode = bseNseCode, Key = key });
-                    }
-                }
-                XamlHelper.GetMarketWatch(MainWindow.Reference, Constants.HEAT_MAP + TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++, Constants.MARKETWATCH, marketWatchItems);
-                e.Handled = true;
-            }
-            catch (Exception ex) { Logger.Logger.GetInstance.WriteLog(ex.ToString()); }
-        }
-
         private void btnPreviousOpenLine_Click(object sender, RoutedEventArgs e)
         {
             try

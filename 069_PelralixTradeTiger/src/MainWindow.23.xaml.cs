@@ -43,40 +43,6 @@ namespace Pelralix.TradeTiger
     {
         #region Methods
 
-        /// <param name="sender">referece to the first parameter Advance Bulk Order Source</param>
-        /// <param name="e">Routed Event Arguments</param>
-        private void ToolsAdvBulkOrder_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // Three outcomes. Unlocked opens the tool. Locked after an auto login shows the
-                // screen-locked notice. Locked after a manual login shows the not-authorized
-                // notice for advanced tools.
-                if (!Constants.IsTerminalLocked)
-                {
-                    CreateAdvanceBulkOrderToolwindow(Messages.ADVANCE_BULK_ORDER, string.Empty);
-                    // Runs right after the window is opened, with the same title key used to open
-                    // it.
-                    MarketWatch.WindowChildClosed(this, Messages.ADVANCE_BULK_ORDER, true);
-                }
-                else if (Constants.IsAutoLoggedIn)
-                {
-                    ShowMessage(Messages.SCREEN_LOCKED);
-                }
-                else
-                {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
-                    result = CustomMessageBox.CustomMessageBox.Show(Messages.NOT_AUTHORIZED_ADVTOOLS, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Error(ex);
-            }
-        }
-
         private void rbActiveTOTP_Click(object sender, RoutedEventArgs e)
         {
             try

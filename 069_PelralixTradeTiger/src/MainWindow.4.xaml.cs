@@ -57,103 +57,6 @@ namespace Pelralix.TradeTiger
 
         #region NewMarketWatch_Click
 
-        /// <summary>
-        /// Opens a new market watch. If "don't repeat" was saved for the global watch, it opens one
-        /// directly without asking the user.
-        /// </summary>
-        private void NewMarketWatch_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                #region Global MW Functionality
-
-                // The saved flag is read from recently opened watches; when there is no global
-                // entry the flag is treated as unset.
-                if (UserData.dicRecentlyOpenedMW.ContainsKey(ResourceMessage.GlobalMW))
-                {
-                    Constants.isCheckedForGM = ((GlobalMW)UserData.dicRecentlyOpenedMW[ResourceMessage.GlobalMW]).DtrepatMsgGM;
-                }
-                else
-                {
-                    Constants.isCheckedForGM = false;
-                }
-                // The count of open market watches is read before the prompt and passed to it for
-                // its message text.
-                int newMWMessage = TradeTigerClient.Reference.FeedServerExchanges.MarketWatchCount;
-                AlertMessageForMW alertmessagemw;
-                #endregion
-
-                alertmessagemw = new AlertMessageForMW();
-                Utility.SetOwnerForWPFWindow(alertmessagemw);
-                alertmessagemw.Count = newMWMessage;
-                alertmessagemw.chkDontRepeat.IsChecked = Constants.isCheckedForGM;
-
-                #region Opening MarketWatches
-
-                // When the flag is set, a global watch opens and the method returns before the
-                // dialog is shown.
-                if (Constants.isCheckedForGM)
-                {
-                    string gmKey = ResourceMessage.GlobalMW + MarketWatchIndex;
-                    var GlobalMW = UtilityMethods.OpenMarketWatch(this, gmKey);
-                    return;
-                }
-                // The dialog can return null, which is handled the same as false: no watch is
-                // opened.
-                bool? dialog = alertmessagemw.ShowDialog();
-                if (dialog == true)
-                {
-                    if (alertmessagemw.OpenWindow == ResourceMessage.MarketWatchMyTrader)
-                    {
-                        string cmwKey = ResourceMessage.CustomMW + CMarketWatchIndex;
-                        var CMarketWatch = UtilityMethods.OpenMarketWatch(this, cmwKey, isMyTrader: true);
-                    }
-                    else if (alertmessagemw.OpenWindow == ResourceMessage.GlobalMW)
-                    {
-                        // The flag is only ever set to true here; unchecking the box leaves the
-                        // current value unchanged.
-                        if ((bool)alertmessagemw.chkDontRepeat.IsChecked)
-                            Constants.isCheckedForGM = (bool)alertmessagemw.chkDontRepeat.IsChecked;
-                        // The flag is persisted before the global watch opens, so the next click
-                        // honours it.
-                        SetGlobalMwFlag(Constants.isCheckedForGM);
-                        string gmKey = ResourceMessage.GlobalMW + MarketWatchIndex;
-                        var GlobalMW = UtilityMethods.OpenMarketWatch(this, gmKey);
-                    }
-                }
-                #endregion
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Reference.LogException(ex.ToString());
-            }
-        }
-        /// <summary>
-        /// Replaces the global watch entry with a new GlobalMW holding only isRemove, then writes
-        /// the user settings. Nothing is done when the dictionary is null.
-        /// </summary>
-        public void SetGlobalMwFlag(bool isRemoveFlag)
-        {
-            if (UserData.dicRecentlyOpenedMW != null)
-            {
-                if (!UserData.dicRecentlyOpenedMW.ContainsKey(ResourceMessage.GlobalMW))
-                {
-                    var val = new GlobalMW();
-                    val.DtrepatMsgGM = isRemoveFlag;
-                    UserData.dicRecentlyOpenedMW.Add(ResourceMessage.GlobalMW, val);
-                }
-                else
-                {
-                    // The existing entry is replaced rather than updated, so any other fields it
-                    // held are lost.
-                    var v = new GlobalMW();
-                    v.DtrepatMsgGM = isRemoveFlag;
-                    UserData.dicRecentlyOpenedMW[ResourceMessage.GlobalMW] = v;
-                }
-                // Writes the settings folder so the changed flag survives a restart.
-                UserData.SerializeUserDetails(null);
-            }
-        }
         #endregion
         #endregion
 
@@ -273,24 +176,6 @@ namespace Pelralix.TradeTiger
 
         #region MarketDepth_Click
 
-        private void MarketDepth_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // Nothing opens when the focused watch is not in the collection.
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
-                {
-                    // When the watch has no selected scrip, reading it fails and the exception is
-                    // written to the log.
-                    MarketWatchItem scrip = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
-                    TradeTigerClient.Reference.InvokeMarketDepth(scrip.Exchange, scrip.Token, false, null, Constants.TTModules.MarketDepth);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Reference.LogException(ex.ToString());
-            }
-        }
         #endregion
         #endregion
     }

@@ -17,26 +17,6 @@ namespace Pelralix.TradeTiger
     {
         #region User Setting ShortKey command def
 
-        /// <summary>
-        /// The settings window is constructed, then shown as a tool window, then its Market Watch
-        /// tab is given focus. The focus call reaches it through MainWindow.Reference.UserSettingsWindow,
-        /// not through the new instance.
-        /// </summary>
-        private void Properties_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                new UserSettingsWindow(this, Constants.SHOW_USER_SETTING_TAB);
-                bool isShow = ShowToolWindow(Constants.SHOW_USER_SETTING_TAB, true);
-
-                bool isTabSelected = MainWindow.Reference.UserSettingsWindow.tabMarketWatch.Focus();
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Write(ex.ToString());
-            }
-        }
-
         private void Contract_Click(object sender, RoutedEventArgs e)
         {
             ScripContractFile();
@@ -147,14 +127,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The price alert window is created with no scrip and no extra context.
-        /// </summary>
-        private void PriceAlert_Click(object sender, RoutedEventArgs e)
-        {
-            new PriceAlert.PriceAlert(this, null, null);
-        }
-
-        /// <summary>
         /// This checks only that some market watch exists. The export then goes to the one stored
         /// under LastFocusedMarketWatch.
         /// </summary>
@@ -251,10 +223,6 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Write(ex.ToString());
             }
             return;
-        }
-
-        private void ToolsPortfolio_Click(object sender, RoutedEventArgs e)
-        {
         }
 
         /// <summary>

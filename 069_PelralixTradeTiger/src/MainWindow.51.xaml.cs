@@ -271,72 +271,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void MWLoadScripList(string fileName, string extn)
-        {
-            try
-            {
-                string mwName = string.Empty;
-                // A rooted path is used as is and its name becomes the tab name; a bare name is
-                // taken as a saved list in the buy-files folder with an ".xml" extension, e.g.
-                // "Banks" becomes "<buy-files>/Banks.xml".
-                if (Path.IsPathRooted(fileName))
-                {
-                    mwName = Path.GetFileNameWithoutExtension(fileName);
-                }
-                else
-                {
-                    mwName = fileName;
-                    fileName = Path.Combine(FoldersPath.Reference.ScripListFolderPath, fileName + ".xml");
-                }
-
-                var buyFilePath = FoldersPath.Reference.ScripListFolderPath;
-                // GetFilesToOpen may return several files; each one opens in its own new tab.
-                var files = GetFilesToOpen(fileName, buyFilePath);
-
-                foreach (var f in files)
-                {
-                    // A rooted file overrides the tab name, so each tab is named after its own
-                    // file; otherwise the name from the argument is reused.
-                    if (Path.IsPathRooted(f))
-                    {
-                        mwName = Path.GetFileNameWithoutExtension(f);
-                    }
-
-                    MarketWatchControl marketWatch = Grt.Local.Common.addNewTab(this, mwName, true, null, null, false, false, false, false);
-                    // The tab caption is copied to the docked window that is now last focused, so
-                    // addNewTab must have updated LastFocusedMarketWatch to the new tab.
-                    dockSiteMain.ValueById(Constants.LastFocusedMarketWatch).Title = marketWatch.Caption;
-
-                    // The extension check is an exact, case-sensitive match on "XLS"; any other
-                    // value goes to the spend-data loaders.
-                    if (extn.Equals("XLS"))
-                    {
-                        Grt.Local.IO.FileIOHelper.LoadFromNormalXls_V1(marketWatch, f, false, false);
-                    }
-                    else if (Path.IsPathRooted(Path.GetDirectoryName(f) + LocalStrings.ValueById(6615) + mwName + ".sccmw"))
-                    {
-                        Grt.Local.IO.FileIOHelper.LoadSpenDataFromFile(marketWatch, f, true, false);
-                    }
-                    else
-                    {
-                        Grt.Local.IO.FileIOHelper.LoadSpenDataFromFile(marketWatch, f, false, false);
-                    }
-
-                    // The timers are started only after the rows are loaded, so the first ticks
-                    // and sync runs see the filled watch.
-                    Grt.Local.Common.CreateTimer(marketWatch, false);
-                    Grt.Local.Common.CreateTimerForMktWahchItemSync(marketWatch, false);
-                    Grt.Local.Common.CreateTimerForSync5Paisa(marketWatch, false);
-
-
-                }
-            }
-            catch (Exception ex)
-            {
-                ErrorLogger.Error(ex);
-            }
-        }
-
         public void MWLoadScripListForCMW(string mktWatchName, string extn)
         {
             try
@@ -382,18 +316,6 @@ namespace Pelralix.TradeTiger
         #endregion Scrip Actions
 
         #region MW Actions
-
-        private void mnuItemContractInfo_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                Grt.Local.Common.ShowScripInfo(this, sender, null);
-            }
-            catch (Exception ex)
-            {
-                ErrorLogger.Error(ex);
-            }
-        }
 
         private void mnuItemAddBlankRow_Click(object sender, RoutedEventArgs e)
         {

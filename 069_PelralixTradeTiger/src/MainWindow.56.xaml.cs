@@ -172,60 +172,6 @@ namespace Pelralix.TradeTiger
         {
             Pelralix.TradeTiger.Global.Constants.optionChainVM.AddScriptsToMarketWatch(marketWatchItemsCollection, moduleType);
         }
-        public void CreateAdvanceBulkOrderToolwindow(string toolWndKey, string layoutName = "")
-        {
-            try
-            {
-                // When advanced bulk orders are disabled the method returns before any window or
-                // usage tag is created.
-                if (!Pelralix.TradeTiger.Global.Constants.IsAdvBulkEnabled) return;
-                // The bulk order view is created lazily once and shared; a reopened window gets
-                // the same instance.
-                if (Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow == null)
-                {
-                    Pelralix.TradeTiger.Global.Constants.optionChainVM.InitializeAdvanceBulkOrder();
-                }
-                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
-                {
-                    this.toolWndAdvanceBulkOrder = new ToolWindow();
-                    this.toolWndAdvanceBulkOrder.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
-                    this.toolWndAdvanceBulkOrder.CanClose = true;
-                    this.toolWndAdvanceBulkOrder.IsFloating = true;
-                    this.toolWndAdvanceBulkOrder.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow;
-                    this.toolWndAdvanceBulkOrder.CanFloat = true;
-                    this.toolWndAdvanceBulkOrder.CanAutoHide = true;
-                    this.toolWndAdvanceBulkOrder.CanDockAsTabbedDocument = true;
-                    this.toolWndAdvanceBulkOrder.CanDockAsToolWindow = true;
-                    this.toolWndAdvanceBulkOrder.CanTogglePinState = true;
-                    this.toolWndAdvanceBulkOrder.CanHide = true;
-                    this.toolWndAdvanceBulkOrder.Name = toolWndKey;
-                    this.toolWndAdvanceBulkOrder.Tag = toolWndKey;
-                    this.toolWndAdvanceBulkOrder.TabIndex = 0;
-                    this.toolWndAdvanceBulkOrder.Title = "Advance BulkOrder";
-                    this.dockSiteMain.ToolWindows.Add(this.toolWndAdvanceBulkOrder);
-                    // Unlike the other panels this one is not docked but floated and centred at a
-                    // fixed 1050 by 550 size.
-                    this.toolWndAdvanceBulkOrder.CenterToContainer(new System.Windows.Point(200, 200), new System.Windows.Size(1050, 550));
-                }
-                else
-                {
-                    this.toolWndAdvanceBulkOrder = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                    this.toolWndAdvanceBulkOrder.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow;
-
-                }
-                // Pinning and the usage tag run on both the new and the reused path, so every open
-                // is logged with its layout name, which is empty by default.
-                this.toolWndAdvanceBulkOrder.IsPinned = true;
-                UATBulkOrder_Open objUatBulkOrderOpen = GetObjBO_UATBulkOrder_Open();
-                objUatBulkOrderOpen.LayoutName = layoutName;
-                AddTagForUATLog(objUatBulkOrderOpen);
-            }
-            catch (Exception ex)
-            {
-                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAdvanceBulkOrderToolwindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + (ex == null ? null : ex.ToString()));
-            }
-
-        }
         //Smart Option
         public void CreateSmartOptionToolWindow(string toolWndKey, Pelralix.TradeTiger.DataModel.Tick tick)
         {

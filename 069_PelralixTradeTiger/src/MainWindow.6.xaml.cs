@@ -286,19 +286,6 @@ namespace Pelralix.TradeTiger
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
-        private void SUserSettings_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // The saved layout is reset before activation. Then the General tab is focused,
-                // while the shortcuts handler focuses the shortcuts tab.
-                Utility.ResetLayoutFromMemory(this, StringResources.userSettings);
-                bool tradeResult = Utility.Activate(this, StringResources.userSettings);
-                bool tradeRes = TradeTigerClient.Reference.UserSettingsWindow.TiGeneral.Focus();
-            }
-            catch (Exception ex) { _log.Fatal(ex.ToString()); }
-        }
-
         private void SShortCuts_Click(object sender, RoutedEventArgs e)
         {
             try
@@ -308,11 +295,6 @@ namespace Pelralix.TradeTiger
                 bool tradeRes = TradeTigerClient.Reference.UserSettingsWindow.tiShortcuts.Focus();
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
-        }
-
-        private void SGraphSettings_Click(object sender, RoutedEventArgs e)
-        {
-            GraphSettings.GraphSettings.Show(this, Constants.ToolType.None, StringResources.graphSettings, null, null, null, null);
         }
 
         private void SCheckUpdates_Click(object sender, RoutedEventArgs e)

@@ -368,18 +368,6 @@ namespace Pelralix.TradeTiger
 
 
 
-        private void OptionCalculator_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                OptionCalcFunctionality();
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
         private void SpanCalculator_Click(object sender, RoutedEventArgs e)
         {
             try

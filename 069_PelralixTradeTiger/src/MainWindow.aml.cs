@@ -455,12 +455,6 @@ namespace Pelralix.TradeTiger
             CommonFunctions.SetPeriodicity(graph, graph, WebLinks.OpenNewWindow);
         }
 
-        private void RibTradeReport_Click(object sender, RoutedEventArgs e)
-        {
-            TabActive(Constants.WindowName.TradeDashboardWindow, false);
-            this.OpenWindow(Constants.WindowName.TradeDashboardWindow);
-        }
-
         /// <summary>
         /// The existing mentor screen is closed before it is reopened, so the window always starts
         /// fresh under the same name.
