@@ -15,6 +15,21 @@ namespace Pelralix.TradeTiger.OptionChain
 {
     public partial class OptionSheet : UserControl, INotifyPropertyChanged
     {
+        /// <summary>The call and put grids of the sheet (named elements of OptionSheet.xaml, which is out: null until it builds).</summary>
+        internal GridControl grdOptionChain, grdOptionChainPuts;
+
+        /// <summary>The underlying scrip of the sheet: its exchange, token and segment.</summary>
+        private MarketWatchItem fg;
+
+        /// <summary>
+        /// Whether the contract may be opened in the module (the market depth of the sheet). No file holds the rule that
+        /// permits a contract, so it refuses: the depth stays closed.
+        /// </summary>
+        private bool AllowOpenDeratives(DerivativeOptionChain contract, TTModules module)
+        {
+            return false;
+        }
+
         public void OpenMarketDepth()
         {
             try

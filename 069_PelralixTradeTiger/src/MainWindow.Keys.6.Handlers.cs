@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger
                                     // it does not stay on with no chain open.
                                     if (this.dockSiteMain.ActiveWindow != null)
                                     {
-                                        if (this.dockSiteMain.ActiveWindow.Title.Contains(StaticConstants.REQUEST_OPT_C_INFO + 1))
+                                        if (this.dockSiteMain.ActiveWindow.Title.Contains(Constants.kNewAdvOptionChainItem + 1))
                                         {
                                             this.pn.IsChecked = false;
                                         }
@@ -351,9 +351,9 @@ namespace Pelralix.TradeTiger
                 {
                     // The cast and the property lookups repeat on every iteration, including the
                     // Rows.Count in the loop condition.
-                    for (int rows = 0; rows < ((Pelralix.TradeTiger.OrderReport.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count; rows++)
+                    for (int rows = 0; rows < ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count; rows++)
                     {
-                        string scripCode = ((Pelralix.TradeTiger.OrderReport.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows[rows]["ScripCode"].ToString();
+                        string scripCode = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows[rows]["ScripCode"].ToString();
                         string bseNseCode = ScripMasterInfo.Reference.GetGfCode(scripCode);
                         string key = GetKey(scripCode, bseNseCode);
                         marketWatchItems.Add(new MarketWatchItem() { ScripCode = scripCode, Exchange = bseNseCode, PriceQuoteKey = key });

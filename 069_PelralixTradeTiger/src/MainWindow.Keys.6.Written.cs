@@ -7,6 +7,7 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.Portfolio;
@@ -233,17 +234,9 @@ namespace Pelralix.TradeTiger
         /// <summary>The option chain in the new layout: the advance option chain, opened for the selected scrip.</summary>
         private static void OptionChain_NewLayout(MainWindow window)
         {
-            MarketWatchItem item = window.SelectedScripOfFocusedWatch();
-            OptionChainInfo info = new OptionChainInfo();
-            if (item != null)
-            {
-                info.ScripName = item.ScripName;
-                info.ScripCode = item.ScripCode;
-                info.Exchange = item.Exchange;
-                info.Segment = item.Exchange;
-                info.Instrument = item.InstrumentType;
-            }
-            window.OpenAdvanceOptionChain(info);
+            MarketWatchControl watch;
+            TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.TryGetValue(Constants.LastFocusedMarketWatch, out watch);
+            window.OpenAdvanceOptionChain(ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(watch));
         }
 
         /// <summary>The option calculator, docked under its module's name.</summary>
@@ -252,7 +245,7 @@ namespace Pelralix.TradeTiger
             OpenKeyToolWindow(Constants.TTModules.OptionCalculator.ToString(), () => new OptionCalculatorControl());
         }
 
-        /// <summary>The key of a DP stock's row: the exchange and the scrip code, as the market watch keys its prices (ExCodeConvertor.PriceKey).</summary>
+        /// <summary>The key of a DP stock's row: its exchange and scrip code joined by "_" (the form of ExCodeConvertor.PriceKey).</summary>
         private static string GetKey(string scripCode, string exchange)
         {
             return exchange + "_" + scripCode;
@@ -346,6 +339,18 @@ namespace Pelralix.TradeTiger
             MoveSelectedScrip((index, count) => count - 1);
         }
 
+        /// <summary>The usage note of an advance bulk order window's opening.</summary>
+        private static UATBulkOrder_Open GetObjBO_UATBulkOrder_Open()
+        {
+            return new UATBulkOrder_Open();
+        }
+
+        /// <summary>Writes a usage note to the program's usage log (GlobalLogger.LogUAT).</summary>
+        private static void AddTagForUATLog(UATHeader tag)
+        {
+            GlobalLogger.LogUAT(tag);
+        }
+
         /// <summary>The user actions the profile lock prompt (ShowProfileLockWindow) is asked for; valued by their own names.</summary>
         private static class UserActions
         {
@@ -367,6 +372,35 @@ namespace Pelralix.TradeTiger
             internal string GetGfCode(string scripCode)
             {
                 return MarketData.FetchScrip("NC", scripCode) != null ? "NC" : "BC";
+            }
+        }
+
+        /// <summary>The option chain request of a market watch's selected row (OptionChain_Click).</summary>
+        private sealed class ProcessEventHandler
+        {
+            static readonly ProcessEventHandler instance = new ProcessEventHandler();
+
+            internal static ProcessEventHandler GetInstance()
+            {
+                return instance;
+            }
+
+            /// <summary>The request for the option chain of the watch's selected row: its scrip, exchange and instrument (empty with no row).</summary>
+            internal OptionChainInfo GetOptionChainRequestFromGridSelectedNode(MarketWatchControl watch)
+            {
+                OptionChainInfo info = new OptionChainInfo();
+                MarketWatchItem item = watch == null ? null : watch.SelectedMWItem;
+                if (item != null)
+                {
+                    info.ScripName = item.ScripName;
+                    info.ScripCode = item.ScripCode;
+                    info.Exchange = item.Exchange;
+                    info.Segment = item.Exchange;
+                    info.Instrument = item.InstrumentType;
+                    info.StrikePrice = item.StrikePrice;
+                    info.OptionType = item.OptionType;
+                }
+                return info;
             }
         }
 

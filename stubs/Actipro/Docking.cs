@@ -239,6 +239,8 @@ namespace ActiproSoftware.Windows.Controls.Docking
         internal bool IsFromLayout;
         internal string AdditionalValue;
 
+        /// <summary>Whether the window is pinned (not auto-hidden).</summary>
+        public bool IsPinned { get => State != DockingWindowState.AutoHide; set { if (value && State == DockingWindowState.AutoHide) State = DockingWindowState.Docked; else if (!value) State = DockingWindowState.AutoHide; } }
         public bool IsFloating { get => State == DockingWindowState.Floating; set => State = value ? DockingWindowState.Floating : DockingWindowState.Docked; }
         public bool IsAutoHidden => State == DockingWindowState.AutoHide;
         public bool IsTabbedDocumentHost => State == DockingWindowState.Document;
@@ -268,6 +270,13 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public void Float(Point location, Size size) { InitializeFloatingWindow(location, size); State = DockingWindowState.Floating; IsOpen = true; }
         public void Float(Point location, FloatSizingBehavior behavior) { FloatSizingBehavior = behavior; Float(location, FloatingSize); }
         public void ShowWindow(Point location, Size size) { Float(location, size); Activate(); }
+        /// <summary>Floats the window at size, centred over its dock site (at location while the site has no size yet).</summary>
+        public void CenterToContainer(Point location, Size size)
+        {
+            if (DockSite != null && DockSite.ActualWidth > 0)
+                location = new Point((DockSite.ActualWidth - size.Width) / 2, (DockSite.ActualHeight - size.Height) / 2);
+            Float(location, size);
+        }
 
         /// <summary>The local value of property, or defaultValue while it has none.</summary>
         public T TryGetValue<T>(DependencyProperty property, T defaultValue) { var value = ReadLocalValue(property); return value == DependencyProperty.UnsetValue ? defaultValue : (T)value; }
