@@ -12,13 +12,17 @@ namespace Pelralix.TradeTiger.DataModel
     /// Tick for the equity futures and options segment; it fills the shared Feed fields from either
     /// a delimited text record or a binary packet.
     /// </summary>
-    public partial class NFTick : Tick
+    public class NFTick : Tick
     {
         private string MaxTradeAllow_;
         private string MaxMTIAllow_;
         private decimal MaxBigTradePerc_ = 0;
         private decimal MarketPadingPerc_ = 0;
         private string IsPhysicalMandate_;
+
+        public NFTick()
+        {
+        }
 
         public string MaxTradeAllow
         {

@@ -15,9 +15,6 @@ namespace Pelralix.TradeTiger.OptionChain
 {
     public partial class OptionSheet : UserControl, INotifyPropertyChanged
     {
-        /// <summary>The call and put grids of the sheet (named elements of OptionSheet.xaml, which is out: null until it builds).</summary>
-        internal GridControl grdOptionChain, grdOptionChainPuts;
-
         /// <summary>The underlying scrip of the sheet: its exchange, token and segment.</summary>
         private MarketWatchItem fg;
 

@@ -16,12 +16,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
 {
     public partial class UCRelativeStrength : UserControl
     {
-        /// <summary>
-        /// The index, compare-index and option expiry pickers of the control's view, which its .xaml names; held here
-        /// as plain combo boxes while that view is not built.
-        /// </summary>
-        internal ComboBox cmbIndexSeleted = new ComboBox(), cmbCompareIndex = new ComboBox(), cmbOptionExpiry = new ComboBox();
-
         List<string> cmbOptionExpiryList;
         /// <summary>
         /// If called from a non-UI thread, this re-posts itself to the dispatcher and returns at

@@ -13,11 +13,5 @@ namespace Pelralix.TradeTiger
         {
             AddScripTarget = windowName;
         }
-
-        /// <summary>Makes the advance bulk order view that the advance bulk order window shows (CreateAdvanceBulkOrderToolwindow).</summary>
-        public void InitializeAdvanceBulkOrder()
-        {
-            AdvanceBulkOrderWindow = new Pelralix.TradeTiger.BulkOrder.UCBulkOrderNew();
-        }
     }
 }

@@ -338,7 +338,6 @@ namespace Pelralix.TradeTiger
 
         private NewsandEventsNew.NewsEvents newsNeventsNew;
 
-        public NewsandEventsNew.CorporateActions NewCA;
         public NewsandEventsNew.MacroEvents NewMacro;
         public NewsandEventsNew.IPO NewIpo;
         public NewsandEventsNew.TodaysEvents NETodaysEvents;
