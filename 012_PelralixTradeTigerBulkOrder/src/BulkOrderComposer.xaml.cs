@@ -306,19 +306,5 @@ namespace Pelralix.TradeTiger.BulkOrder
                 this.OnRequestSend(_OrderCon);
         }
 
-        private void MarketPriceRequest(string str, string Mtype)
-        {
-            if (this.OnMarketPriceRequest != null)
-            {
-                // StreamLoopIndex is called once for the check and again for the value. A request
-                // goes out only when there is a subscriber and the returned index is neither null
-                // nor empty.
-                if (!string.IsNullOrEmpty(Global.ExchangeDpth.StreamLoopIndex(str, Mtype)))
-                {
-                    OnMarketPriceRequest(this, str, Global.ExchangeDpth.StreamLoopIndex(str, Mtype));
-                }
-            }
-        }
-
     }
 }
