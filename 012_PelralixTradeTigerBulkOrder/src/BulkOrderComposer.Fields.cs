@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.BulkOrder
         private ArrayList BulkData;
 
         // Raised by gvBulkOrder_CellValueChanged just before it calls UpdateGTDGTC (after a changed
-        // exchange code or product type); no piece lowers it.
+        // exchange code or product type); UpdateGTDGTC lowers it.
         private bool ae;
 
         // Raised while gvBulkOrder_CellValueChanged works out an MCX or NCDEX GTD order's session
