@@ -75,17 +75,17 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         }
                         // The source is reset to null before it is assigned again, so the grid
                         // treats v as a new source even when it is the same collection instance.
-                        cr.ItemsSource = null;
+                        grdBasic.ItemsSource = null;
 
-                        cr.ItemsSource = v;
+                        grdBasic.ItemsSource = v;
 
                         da.Text = Constants.ConvertExchangeTimeFormat(ref Constants.ExchangeTime);
                         // The basic view has no paging, so the shown count and the total count are
                         // both the full record count.
                         dk.Text = "Contracts : " + v.Count.ToString() + "/" + v.Count.ToString();
-                        if ((cy != null && this.Name == Constants.AdvanceMktSummaryToolname) || (cy != null && this.Name == Constants.AdvanceOptionChainName) || (cy != null && this.Name == Constants.AdvanceMktSummaryBuyersToolName))
+                        if ((colBasicScrip != null && this.Name == Constants.AdvanceMktSummaryToolname) || (colBasicScrip != null && this.Name == Constants.AdvanceOptionChainName) || (colBasicScrip != null && this.Name == Constants.AdvanceMktSummaryBuyersToolName))
                         {
-                            cy.Width = 180;
+                            colBasicScrip.Width = 180;
                         }
 
                         grdBasicView.RefreshData();
@@ -116,17 +116,17 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     else
                     {
-                        int conditionID = u.ConditionID;
+                        int conditionID = Request.ConditionID;
 
                         // A SubConditionID of zero means a main condition, which is matched by
                         // MainID. Any other value is matched by SubID alone.
-                        if (u.SubConditionID == 0)
+                        if (Request.SubConditionID == 0)
                         {
-                            currentCondition = w.FirstOrDefault(x => x.MainID == conditionID);
+                            currentCondition = w.FirstOrDefault(x => x.Id == conditionID);
                         }
                         else
                         {
-                            currentCondition = w.FirstOrDefault(x => x.SubID == u.SubConditionID);
+                            currentCondition = w.FirstOrDefault(x => x.SubID == Request.SubConditionID);
                         }
                     }
                     {
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 ConditionItem currentCondition = null;
                 if (Constants.lastMKTRequest.SubConditionID == 0)
                 {
-                    currentCondition = w.FirstOrDefault(x => x.MainID == conditionID);
+                    currentCondition = w.FirstOrDefault(x => x.Id == conditionID);
                 }
                 else
                 {

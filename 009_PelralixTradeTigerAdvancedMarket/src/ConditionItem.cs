@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
-    public class ConditionItem
+    public partial class ConditionItem
     {
         #region Variables
         private string _conditionName;

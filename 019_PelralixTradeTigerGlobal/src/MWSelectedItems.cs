@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Global
     /// Exchange match.
     /// </summary>
     [Serializable]
-    public class MarketWatchItem : IComparable<MarketWatchItem>, IEqualityComparer<MarketWatchItem>
+    public partial class MarketWatchItem : IComparable<MarketWatchItem>, IEqualityComparer<MarketWatchItem>
     {
         private string sector = string.Empty;
 

@@ -1,0 +1,15 @@
+namespace Pelralix.TradeTiger.Global
+{
+    public partial class MarketWatchItem
+    {
+        /// <summary>
+        /// The name of the screen the item was taken from (the market summary panel's Name).
+        /// </summary>
+        public string DownloadedAt { get; set; }
+
+        /// <summary>
+        /// The latest tick of the scrip when the item was made (null when none was at hand).
+        /// </summary>
+        public Pelralix.TradeTiger.DataModel.Tick Tick { get; set; }
+    }
+}
