@@ -70,25 +70,25 @@ namespace Pelralix.TradeTiger
                         return;
                     }
                 }
-                BrokerageTaxes staticData = BrokerageTaxData.Instance.PopulateStaticData();
+                BrokerageTaxes staticData = new BrokerageTaxes();
                 BrowserOptions options = new BrowserOptions();
-                string clientID = SPANRequest.Instance.GetClientID();
-                var urlreq = BrokerageTaxRequest.Instance.QueryParam(staticData, SPANRequest.Instance.GetTransactionDate(),
+                string clientID = Constants.ClientId;
+                var urlreq = staticData.GetBrokerageLink(Constants.LoginID,
                     clientID, lstBrokerageDtl);
                 // A null query means the brokerage request could not be built, so no browser is
                 // opened and no message is shown.
                 if (urlreq != null)
                 {
                     options.Url = WebLinks.BrokerageService;
-                    options.Data = urlreq;
+                    options.PostData = urlreq;
                     options.Title = MessageInfo.BrokerageTaxesTitle;
                     // The width is 25% of the Yaxis value, for example 1000 becomes 250. X is 38%
                     // of the same value, for example 380. The height is 83% of the main window's
                     // height.
                     options.Width = Yaxis(TradeTigerClient.Reference) - (Yaxis(TradeTigerClient.Reference) * 0.75);
-                    options.Height = TradeTigerClient.Reference.Height - (TradeTigerClient.Reference.Height * 0.17);
+                    options.Height = MainWindow.Reference.Height - (MainWindow.Reference.Height * 0.17);
                     options.X = Yaxis(TradeTigerClient.Reference) - (Yaxis(TradeTigerClient.Reference) * 0.62);
-                    options.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                    options.StartUpLoctionBrow = WindowStartupLocation.CenterOwner;
                     options.HeaderContent = "PopUp_Jalrarex";
 
                     // The query parameters are sent as a POST body to the brokerage service rather

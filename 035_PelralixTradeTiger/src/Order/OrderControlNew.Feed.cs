@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.Order
 				}
 				else
 				{
-					if (this.Order == null)
+					if (this.CurrentOrder == null)
 					{
 						return;
 					}
