@@ -63,14 +63,12 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         private ComboBoxItem cmbItemCount5;
         private Button btnApply;
         private GridControl grdAdvance;
-        private TableView grdAdvanceView;
         private DevExpress.Xpf.Bars.BarButtonItem mnuAddScrip;
         private DevExpress.Xpf.Bars.BarButtonItem mnuAddAllScrip;
         private DevExpress.Xpf.Bars.BarButtonItem mnuAddOptionChain;
         private DevExpress.Xpf.Bars.BarButtonItem mnuExportToExcel;
         private DevExpress.Xpf.Bars.BarButtonItem mnuViewInHeatMap;
         private GridControl lvBasicMktSummaryData;
-        private TableView grdBasicView;
         private DevExpress.Xpf.Bars.BarButtonItem mnuBasicAddScrip;
         private DevExpress.Xpf.Bars.BarButtonItem mnuBasicAddAllScrip;
         private DevExpress.Xpf.Bars.BarButtonItem mnuBasicAddOptionChain;

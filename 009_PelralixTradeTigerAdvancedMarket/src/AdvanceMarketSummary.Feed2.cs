@@ -220,10 +220,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         /// </summary>
         internal GridControl cl = new GridControl();
 
-        /// <summary>
-        /// The views of the basic and advanced grids, refreshed after each feed update.
-        /// </summary>
-        internal TableView grdBasicView = new TableView(), grdAdvanceView = new TableView();
+        private TableView grdAdvanceView;
+        private TableView grdBasicView;
 
         /// <summary>
         /// The condition selector: its selected item is the condition whose replies are shown.
