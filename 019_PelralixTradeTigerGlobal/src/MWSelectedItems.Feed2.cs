@@ -8,8 +8,9 @@ namespace Pelralix.TradeTiger.Global
         public string DownloadedAt { get; set; }
 
         /// <summary>
-        /// The latest tick of the scrip when the item was made (null when none was at hand).
+        /// The latest tick of the scrip when the item was made (null when none was at hand); not saved with the item.
         /// </summary>
+        [field: System.NonSerialized]
         public Pelralix.TradeTiger.DataModel.Tick Tick { get; set; }
     }
 }
