@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.OptionChain
     /// One side of a strike in the option sheet, call or put (or the underlying, or the future):
     /// the contract, its touchline, open interest and greeks, and the predicted move.
     /// </summary>
-    public class CallsNPuts : Notifier
+    public partial class CallsNPuts : Notifier
     {
         private float lTP, netChange, bidPrice, askPrice;
         private long openInterest, changeInOpenInterest;

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 // Starts from fresh price details, so a missing row leaves no leftover contract
                 // behind.
                 ez = null;
-                ez = Common.Common.GetPriceDetails();
+                ez = new PriceDetails();
 
                 // The call grid is used whenever it has a current column; the put grid is tried
                 // only otherwise. If neither grid has a usable row, the order window opens with
@@ -44,12 +44,12 @@ namespace Pelralix.TradeTiger.OptionChain
                         if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
                             return;
 
-                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
-                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.Calls.ScripCode.ToString();
+                        Utils.SetExchange(ez, derOptionChain.Exchange);
+                        ez.ScripCode = Utils.GetExchangeCode(derOptionChain.Exchange) + derOptionChain.Calls.ScripCode.ToString();
                         if (buySellType == BuySellType.Buy)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.BuyTradeType);
+                            ez.PType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.BuyTradeType);
                         else if (buySellType == BuySellType.Sell)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.SellTradeType);
+                            ez.PType = Utils.GetProductTypeFromProductCode(derOptionChain.Calls.SellTradeType);
                     }
                 }
                 else if (grdOptionChainPuts.CurrentColumn != null)
@@ -60,12 +60,12 @@ namespace Pelralix.TradeTiger.OptionChain
                         if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
                             return;
 
-                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
-                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.Puts.ScripCode.ToString();
+                        Utils.SetExchange(ez, derOptionChain.Exchange);
+                        ez.ScripCode = Utils.GetExchangeCode(derOptionChain.Exchange) + derOptionChain.Puts.ScripCode.ToString();
                         if (buySellType == BuySellType.Buy)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.BuyTradeType);
+                            ez.PType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.BuyTradeType);
                         else if (buySellType == BuySellType.Sell)
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.SellTradeType);
+                            ez.PType = Utils.GetProductTypeFromProductCode(derOptionChain.Puts.SellTradeType);
 
                     }
                 }

@@ -83,21 +83,21 @@ namespace Pelralix.TradeTiger.OptionChain
                         if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
                             return;
 
-                        ez = Common.Common.GetPriceDetails();
-                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(fb));
+                        ez = new PriceDetails();
+                        Utils.SetExchange(ez, fb.Exchange);
 
                         //Call
                         if (fa.ToUpper().Contains(Constants.CALL_OPTIONTYPE))
                         {
                             // The instrument code is the exchange code prefixed to the scrip code.
                             // A bid cell maps to a sell order and uses the scrip's SellTradeType.
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Calls.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Calls.SellTradeType);
+                            ez.ScripCode = Utils.GetExchangeCode(fb.Exchange) + fb.Calls.ScripCode.ToString();
+                            ez.PType = Utils.GetProductTypeFromProductCode(fb.Calls.SellTradeType);
                         }
                         else if (fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))//Put
                         {
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Puts.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Puts.SellTradeType);
+                            ez.ScripCode = Utils.GetExchangeCode(fb.Exchange) + fb.Puts.ScripCode.ToString();
+                            ez.PType = Utils.GetProductTypeFromProductCode(fb.Puts.SellTradeType);
                         }
                         RaiseShowOrderWindow(ez, BuySellType.Sell, Constants.IgOrderType.Sell, false);
 
@@ -107,20 +107,20 @@ namespace Pelralix.TradeTiger.OptionChain
                         if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
                             return;
 
-                        ez = Common.Common.GetPriceDetails();
-                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(fb));
+                        ez = new PriceDetails();
+                        Utils.SetExchange(ez, fb.Exchange);
 
                         //Call
                         if (fa.ToUpper().Contains(Constants.CALL_OPTIONTYPE))
                         {
                             // An offer cell maps to a buy order and uses BuyTradeType.
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Calls.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Calls.BuyTradeType);
+                            ez.ScripCode = Utils.GetExchangeCode(fb.Exchange) + fb.Calls.ScripCode.ToString();
+                            ez.PType = Utils.GetProductTypeFromProductCode(fb.Calls.BuyTradeType);
                         }
                         else if (fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))//Put
                         {
-                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.Puts.ScripCode.ToString();
-                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.Puts.BuyTradeType);
+                            ez.ScripCode = Utils.GetExchangeCode(fb.Exchange) + fb.Puts.ScripCode.ToString();
+                            ez.PType = Utils.GetProductTypeFromProductCode(fb.Puts.BuyTradeType);
                         }
                         RaiseShowOrderWindow(ez, BuySellType.Buy, Constants.IgOrderType.Buy, false);
                     }//when clicked on columns other than Bid and Offer columns
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.LTP))
                             return;
 
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)),
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(fb.Exchange),
                                                      fb.Calls.ScripCode.ToString(), isCtrlDown,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
                     }
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.LTP))
                             return;
 
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)),
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(fb.Exchange),
                                                      fb.Puts.ScripCode.ToString(), isCtrlDown,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
                     }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.MarketWatch))
                                 return;
 
-                            string scrip = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb));
+                            string scrip = Utils.GetExchangeCode(fb.Exchange);
 
                             Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.Calls.ScripCode.ToString(),
                                                                  fb.Calls.ScripCode, isCtrlDown, scrip);
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.MarketWatch))
                                 return;
 
-                            string scrip = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb));
+                            string scrip = Utils.GetExchangeCode(fb.Exchange);
 
                             Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.Puts.ScripCode.ToString(), fb.Puts.ScripCode, isCtrlDown, scrip);
                         }
@@ -223,28 +223,6 @@ namespace Pelralix.TradeTiger.OptionChain
         }
 
         #endregion grdOptionChain_MouseDoubleClick -- Place Order on MouseDoubleClick
-
-        private void RaiseLtpByOptionSheet(bool isCheckEnable, List<MarketWatchItem> objtwatchItem)
-        {
-            try
-            {
-                // The event may be raised from a worker thread, so the call is re-posted to the UI
-                // dispatcher before handlers run.
-                if (Dispatcher.Thread != Thread.CurrentThread)
-                {
-                    Dispatcher.BeginInvoke(DispatcherPriority.Normal,
-                       new ThreadStart(() => RaiseLtpByOptionSheet(isCheckEnable, objtwatchItem)));
-                }
-                else if (ev != null)
-                {
-                    ev(isCheckEnable, objtwatchItem);
-                }
-            }
-            catch (Exception ex)
-            {
-                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(Constants.common_exception_text, ex);
-            }
-        }
 
         #region grdViewOptionChain_ShowGridMenu -- To show the right click menu
 
@@ -273,7 +251,7 @@ namespace Pelralix.TradeTiger.OptionChain
                     }
                     else
                     {
-                        grdOptionSheet.ContextMenu = ey.cmOptionSheet;
+                        grdOptionSheet.ContextMenu = ey.cmAgrregate;
                     }
                 }
                 else
@@ -349,24 +327,24 @@ namespace Pelralix.TradeTiger.OptionChain
                     //check if cur col is CallBid
                     if (colName.ToUpper().Contains(Constants.CALLBID_FIELDNAME))
                     {
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)),
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(derOptionChain.Exchange),
                                                      derOptionChain.Calls.ScripCode.ToString(), false,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
 
                         Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.Calls.ScripKey,
                                                      derOptionChain.Calls.ScripCode, false,
-                                                     Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)));
+                                                     Utils.GetExchangeCode(derOptionChain.Exchange));
 
                     }//check if cur col is PutBid
                     else if (colName.ToUpper().Contains(Constants.PUTBID_FIELDNAME))
                     {
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)),
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(derOptionChain.Exchange),
                                                      derOptionChain.Puts.ScripCode.ToString(), false,
                                                      Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
 
                         Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.Puts.ScripKey,
                                                      derOptionChain.Puts.ScripCode, false,
-                                                     Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)));
+                                                     Utils.GetExchangeCode(derOptionChain.Exchange));
                     }
                 }
             }
@@ -480,10 +458,10 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 // Losing focus puts the combo text back to the value in gh, dropping any partial
                 // typing.
-                if (gq.Text.Equals(gh))
+                if (cmbScripName.Text.Equals(gh))
                     return;
 
-                gq.Text = gh;
+                cmbScripName.Text = gh;
             }
             catch (Exception ex)
             {
@@ -559,94 +537,6 @@ namespace Pelralix.TradeTiger.OptionChain
 
         #region SaveLayout --To save change in Layout
 
-        public void SaveLayout(string layoutPath)
-        {
-            try
-            {
-                //prepare object to be saved
-                OptionChainInfo obj = new OptionChainInfo();
-                obj.ExchangeName = fe.ExpiryCompleteInfo;
-                obj.SelectedIndex = fe.SelectedIndex;
-                obj.CurrentStrikeIndex = gj;
-
-                // Stored as IsTotalVisible so the total-row switch can be restored.
-                if (gm)
-                {
-                    obj.IsTotalVisible = true;
-                }
-               else
-                {
-                    obj.IsTotalVisible = false;
-                }
-
-                string folder = Path.Combine(layoutPath, Constants.Layout_Folder);
-
-                if (!Directory.Exists(folder))
-                    Directory.CreateDirectory(folder);
-
-                // The chain settings and the grid layout are written to two files in the same
-                // folder; only the call grid saves its layout.
-                Serializer.Serialize(obj, Path.Combine(folder, Constants.OPTIONCHAIN_FILENAME));
-
-               grdOptionChain.SaveLayoutToXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
-            }
-            catch (Exception ex)
-            {
-                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, Constants.common_exception_text + ex.Message + ":" + ex.StackTrace);
-            }
-        }
-
-        public void LoadGridLayout(string layoutPath)
-        {
-            try
-            {
-                string folder = Path.Combine(layoutPath, Constants.Layout_Folder);
-
-                if (!Directory.Exists(folder))
-                    Directory.CreateDirectory(folder);
-
-                // With no saved layout file, the grid keeps its default columns.
-                if (File.Exists(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME)))
-                    grdOptionChain.RestoreLayoutFromXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
-
-                //show total row
-                grdViewOptionChainCall.ShowTotalSummary = true;
-
-                grdViewOptionChainCall.TotalSummaryStyle = grdOptionChain.TryFindResource(Constants.GRIDSTYLE_TOTALSUMMARY_KEY) as Style;
-
-                // Sum summaries are added only when none exist, so a restored layout or a repeated
-                // call does not duplicate them. The first two use the decimal format and the third
-                // the plain format.
-                if (grdOptionChain.TotalSummary.Count == 0)
-                {
-                    grdOptionChain.TotalSummary.Add(new GridSummaryItem
-                    {
-                        FieldName = hk.FieldName,
-                        SummaryType = DevExpress.Data.SummaryItemType.Sum,
-                        DisplayFormat = Constants.GRIDTOTALSUMMARYDECIMALFORMAT
-                    });
-
-                    grdOptionChain.TotalSummary.Add(new GridSummaryItem
-                    {
-                        FieldName = ho.FieldName,
-                        SummaryType = DevExpress.Data.SummaryItemType.Sum,
-                        DisplayFormat = Constants.GRIDTOTALSUMMARYDECIMALFORMAT
-                    });
-
-                    grdOptionChain.TotalSummary.Add(new GridSummaryItem
-                    {
-                        FieldName = hu.FieldName,
-                        SummaryType = DevExpress.Data.SummaryItemType.Sum,
-                        DisplayFormat = Constants.GRIDTOTALSUMMARYFORMAT
-                    });
-                }
-            }
-            catch (Exception ex)
-            {
-                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, Constants.common_exception_text + ex.Message + ":" + ex.StackTrace);
-            }
-        }
-
         #endregion SaveLayout --To save change in Layout
 
         #region PlaceOrder
@@ -655,106 +545,6 @@ namespace Pelralix.TradeTiger.OptionChain
 
         #region ImpliedVolatility
 
-        /// <summary>
-        /// Estimates implied volatility by repeatedly pricing the option at a trial volatility and
-        /// moving the trial value according to whether the model premium is above or below the LTP.
-        /// The result is returned multiplied by 100, and 0 is returned when no calculation is made.
-        /// </summary>
-        public double GetImpliedVolatility(double ltp, string optiontype, string exchg, float strikeprice)
-        {
-            double VV = 0.0;
-
-            // Returns 0 without pricing when the screen does not need implied volatility.
-            if (!IsRequiredtoCalculateImpliedVolatility())
-                return VV;
-
-            try
-            {
-                S = ChainInfo.SpotPrice;
-                T = Utils.ConvertToDouble(ChainInfo.DaysToExpiry);
-
-                // A zero spot, zero days to expiry or zero LTP gives no usable input, so 0 is
-                // returned.
-                if (S == 0 || T == 0 || ltp == 0)
-                    return VV;
-                double premium = 0;
-                double differencePremLTP = 0;
-                double smallDifference = 2.0;
-                double maxVV = 0.0;
-                double prevVV = 0.0;
-                double currentMaxVV = 0.0;
-                double currentMinVV = 0.0;
-
-                // The search starts at 2.0 and walks up in steps of smallDifference (2.0) while
-                // the model premium stays below the LTP, so a first pass at 2.0 that falls short
-                // tries 4.0 next.
-                VV = smallDifference;
-                prevVV = VV;
-                // Bounded at 20 passes: whatever estimate remains after the last pass is returned
-                // scaled by 100, converged or not.
-                for (int count = 0; count < 20; count++)
-                {
-                    // CalculateOptionPricing takes no volatility argument, so the trial value is
-                    // handed over through fh and the premium comes back in fi; these two lines
-                    // must stay in this order.
-                    fh = VV;
-                    fi = CalculateOptionPricing(optiontype, strikeprice);
-
-                    premium = fi;
-                    differencePremLTP = ltp - premium;
-                    // Early exit only for the NCDEX and NSE currency segments: it fires when the
-                    // rounded gap between LTP and model premium is exactly one tick (0.01 after
-                    // rounding to 2 places, or 0.0001 after rounding to 4). Other exchanges always
-                    // run all 20 passes.
-                    if ((exchg.Equals(Constants.EXCHANGE_NCDEX) || exchg.Equals(Constants.EXCHANGE_NCDEXSLBM))
-                        && Math.Abs(Math.Round(differencePremLTP, 2)) == 0.01
-                        || (exchg.Equals(Constants.EXCHANGE_NSECURRENCY) || exchg.Equals(Constants.EXCHANGE_NSECURRENCYSLBM))
-                            && Math.Abs(Math.Round(differencePremLTP, 4)) == 0.0001)
-                        return VV * 100;
-
-                    if (ltp > premium)
-                    {
-                        currentMinVV = VV;
-                        maxVV = prevVV;
-                        // Once the estimate has moved below an earlier overshoot, bisect toward
-                        // that overshoot; otherwise keep stepping upward.
-                        if (VV < prevVV && premium < ltp)
-                            VV = (VV + maxVV) / 2;
-                        else
-                            VV = VV + smallDifference;
-                    }
-                    else if (ltp < premium)
-                    {
-                        currentMaxVV = currentMinVV;
-                        // Model premium above LTP: remember the current value as prevVV and halve
-                        // toward currentMinVV, the last value that priced too low.
-                        if (VV > currentMinVV && premium > ltp)
-                        {
-                            prevVV = VV;
-                            VV = (VV + currentMaxVV) / 2;
-
-                        }
-                        else if (currentMinVV > smallDifference)
-                        {
-                            currentMinVV = currentMinVV - smallDifference;
-                        }
-
-                    }
-                }
-
-                return VV * 100;
-
-
-            }
-            catch (Exception ex)
-            {
-
-                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(Constants.OptionChainArealabel + " : GetImpliedVolatility", ex);
-                // On an exception the last trial value is returned unscaled, unlike the normal
-                // exits, which multiply by 100.
-                return VV;
-            }
-        }
         #endregion ImpliedVolatility
         #endregion Custom - Methods
 
