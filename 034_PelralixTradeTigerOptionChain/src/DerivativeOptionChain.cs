@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.OptionChain
     /// One strike row of the chain: call and put quotes for the strike, plus spot, futures and
     /// put-call ratios shared across the row.
     /// </summary>
-    public class DerivativeOptionChain : Notifier
+    public partial class DerivativeOptionChain : Notifier
     {
         private string exchange;
         public string Exchange

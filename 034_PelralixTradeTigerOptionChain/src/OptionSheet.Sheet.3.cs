@@ -30,25 +30,25 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 //Check call sheet
-                if (this.cmbCallHeadScripName.SelectedItem != null)
+                if (this.cmbScripName.SelectedItem != null)
                 {
-                    if (this.cmbCallHeadScripName.SelectedItem.ToString().Length <= 0)
+                    if (this.cmbScripName.SelectedItem.ToString().Length <= 0)
                     {
                         CustomMessageBox.MessageBoxResult CustomMessageBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCCALL"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     }
                 }
                 //Check put sheet
-                if (this.cmbPutHeadScripName.SelectedItem != null)
+                if (this.cmbScripName.SelectedItem != null)
                 {
-                    if (this.cmbPutHeadScripName.SelectedItem.ToString().Length <= 0)
+                    if (this.cmbScripName.SelectedItem.ToString().Length <= 0)
                     {
                         CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCPUT"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     }
                 }
                 //Check quote sheet
-                if (this.cmbQuoteHeadScripName.SelectedItem != null)
+                if (this.cmbScripName.SelectedItem != null)
                 {
-                    if (this.cmbQuoteHeadScripName.SelectedItem.ToString().Length <= 0)
+                    if (this.cmbScripName.SelectedItem.ToString().Length <= 0)
                     {
                         CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCQUOTE"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     }

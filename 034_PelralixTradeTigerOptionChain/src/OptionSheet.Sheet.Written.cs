@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.Xpf.Grid;
@@ -89,6 +92,140 @@ namespace Pelralix.TradeTiger.OptionChain
         /// <summary>Wired by both grid views; the sheet does nothing on a move.</summary>
         private void grdViewOptionChainCall_MouseMove(object sender, MouseEventArgs e)
         {
+        }
+
+        /// <summary>The width of the columns that are not resized (taken from the sheet's width for the dummy column); 0 until a layout sets it.</summary>
+        private double U;
+
+        private double columnToResizeWidth, dummyColumnWidth;
+
+        /// <summary>The width each of the two resized columns gets (SetGridWidth).</summary>
+        public double ColumnToResizeWidth
+        {
+            get { return columnToResizeWidth; }
+            set { columnToResizeWidth = value; bfx("ColumnToResizeWidth"); }
+        }
+
+        /// <summary>The width of the dummy column that fills the rest of the sheet (SetGridWidth).</summary>
+        public double DummyColumnWidth
+        {
+            get { return dummyColumnWidth; }
+            set { dummyColumnWidth = value; bfx("DummyColumnWidth"); }
+        }
+
+        /// <summary>The put grid's scroll viewer, or null before it is drawn.</summary>
+        private ScrollViewer ScrollOwnerPuts
+        {
+            get { return GetScrollViewer(grdOptionChainPuts); }
+        }
+
+        /// <summary>The put grid's vertical scroll bar, or null before it is drawn.</summary>
+        private ScrollBar VerticalScrollBar
+        {
+            get { return FindVisualChild<ScrollBar>(grdOptionChainPuts, bar => bar.Orientation == Orientation.Vertical); }
+        }
+
+        /// <summary>The time of the last cutover of the sheet; reset by Show so the next refresh takes the data as fresh.</summary>
+        private DateTime ShowCutoverTimer { get; set; }
+
+        /// <summary>The spot (underlying) row of the chain; Show resets its tick time.</summary>
+        private SpotRow spotOptionChain = new SpotRow();
+
+        /// <summary>The chain shown before the last Show, which the next build compares against (cleared by Show).</summary>
+        private List<DerivativeOptionChain> previousOptionChain;
+
+        /// <summary>The Uid of the strike price text block of a row.</summary>
+        private const string CDSCAN_STRIKEPRICE = "CDSCAN_STRIKEPRICE";
+
+        /// <summary>Hands the host the contracts of the chain to subscribe when the head scrip is shown again.</summary>
+        private void ToggleScollBar(string headSecurityName, OptionChainChange change)
+        {
+            WatchCompletelist(true, es.SelectMany(row => new[] { row.Calls, row.Puts }).Where(contract => contract != null).Select(contract => contract.ToMarketWatchItem()).ToList());
+        }
+
+        /// <summary>Refreshes the column widths once the call grid has been laid out (Show wires it).</summary>
+        private void grdOptionChainCall_LayoutUpdated(object sender, EventArgs e)
+        {
+            SetGridWidth(sender, e);
+        }
+
+        /// <summary>The first scroll viewer inside the element, or null.</summary>
+        private static ScrollViewer GetScrollViewer(object element)
+        {
+            return FindVisualChild<ScrollViewer>(element as DependencyObject);
+        }
+
+        /// <summary>The first element of type T (that passes the test, if one is given) below the element in the visual tree, or null.</summary>
+        private static T FindVisualChild<T>(DependencyObject element, Func<T, bool> test = null) where T : DependencyObject
+        {
+            if (element == null)
+                return null;
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(element, i);
+                T found = child as T;
+                if (found != null && (test == null || test(found)))
+                    return found;
+                found = FindVisualChild(child, test);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>The spot row of the chain: the time of its last tick.</summary>
+        private class SpotRow
+        {
+            public DateTime LastTickTime { get; set; }
+        }
+
+        /// <summary>A column's width as the sheet's width code reads it (its value in pixels).</summary>
+        private struct GridColumnWidth
+        {
+            public double Value;
+
+            public static implicit operator GridColumnWidth(double width)
+            {
+                return new GridColumnWidth { Value = width };
+            }
+        }
+
+        /// <summary>The sheet's shared services as its handlers name them, each handing on to the program's own.</summary>
+        private static class g
+        {
+            /// <summary>The sheet's texts by key: no file gives them, so each text is its key (as OptionSheet's Messages).</summary>
+            internal static readonly Texts TTResourceManagerr = new Texts();
+            /// <summary>The user action records (GlobalLogger.LogUAT).</summary>
+            internal static readonly UserActions UAT = new UserActions();
+            /// <summary>Opening a scrip in its module.</summary>
+            internal static readonly Modules GEVT = new Modules();
+            /// <summary>The scrip masters (MarketData.FetchScrip).</summary>
+            internal static readonly ScripLookup MarketData = new ScripLookup();
+
+            internal class ScripLookup
+            {
+                internal object GetScripDetails(string exchange, string scripCode) { return Pelralix.TradeTiger.Global.MarketData.FetchScrip(exchange, scripCode); }
+            }
+
+            internal class Texts
+            {
+                internal string GetString(string key) { return key; }
+            }
+
+            internal class UserActions
+            {
+                internal T CreateUATByEvent<T>() where T : new() { return new T(); }
+                internal void SendUATRecordToServer(object record) { GlobalLogger.LogUAT(record); }
+            }
+
+            internal class Modules
+            {
+                /// <summary>Opens the scrip as the chain's double click does (RaiseCacheScrip: name, token, Ctrl held, exchange).</summary>
+                internal void RequestTTModule(GeneralEvents events, string scripName, int token, bool isCtrlDown, string exchange)
+                {
+                    events.RaiseCacheScrip(scripName, token, isCtrlDown, exchange);
+                }
+            }
         }
 
         /// <summary>The sheet's helpers for orders and grids.</summary>

@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 double scrollbarsWidth = 0;
-                var contentPresenter = grdViewOptionChainCall.TreeViewDataCellPresenter as ScrollContentPresenter;
+                var contentPresenter = FindVisualChild<ScrollContentPresenter>(grdViewOptionChainCall);
                 if (contentPresenter == null)
                 {
                     return;
@@ -50,9 +50,9 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     scrollbarsWidth = VerticalScrollBar.ActualWidth;
                 }
-                GridColumnWidth symbolColumnWidth = hz.Width;
-                this.ColumnToResizeWidth = (gn.ActualWidth - scrollbarsWidth - symbolColumnWidth.Value) / 2;
-                this.DummyColumnWidth = gn.ActualWidth - U;
+                GridColumnWidth symbolColumnWidth = Strikeprice.Width;
+                this.ColumnToResizeWidth = (SideGrid.ActualWidth - scrollbarsWidth - symbolColumnWidth.Value) / 2;
+                this.DummyColumnWidth = SideGrid.ActualWidth - U;
                 if (ScrollOwnerPuts != null)
                 {
                     // This re-runs the width calculation whenever the put grid's scrollbar appears
