@@ -26,11 +26,11 @@ namespace Pelralix.TradeTiger.OptionChain
 
         /// <summary>
         /// Whether the user may act on the contract in the module (an order through the chain, its LTP, its market watch).
-        /// It asks the program's module check (GeneralEvents.RaiseOnUnlockProcess), which refuses when nothing answers.
+        /// No file holds the rights of a contract per module, so it refuses, as AllowOpenDeratives does.
         /// </summary>
         private bool CheckAccessRights(DerivativeOptionChain contract, TTModules module)
         {
-            return GeneralEvents.Reference.RaiseOnUnlockProcess(module);
+            return false;
         }
 
         /// <summary>
