@@ -18,6 +18,12 @@ namespace Pelralix.TradeTiger.OptionChain
     /// </summary>
     public partial class OptionSheet : UserControl, INotifyPropertyChanged
     {
+        /// <summary>Builds the sheet's elements from its .xaml.</summary>
+        public OptionSheet()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>The price details of the order the sheet opens (made fresh for each order, then filled with the contract's exchange, code and product).</summary>
         private PriceDetails ez;
 
