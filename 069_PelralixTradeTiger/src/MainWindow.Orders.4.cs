@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
                 // reach it by that key. Registering again under the same key replaces the earlier
                 // heatmap.
                 TradeTigerClient.Reference.FeedServerExchanges.HitMapCollection.AddOrUpdate(toolWndKey, hitMap);
-                List<MarketWatchItem> hmItems = Utilities.GetDefaultScripList();
+                List<MarketWatchItem> hmItems = Global.Utility.GetDefaultScripList();
 
                 // A gridlen of zero means the rows come from the watchlist items passed in. Any
                 // other value leaves the rows unloaded here, and the grid length given to the

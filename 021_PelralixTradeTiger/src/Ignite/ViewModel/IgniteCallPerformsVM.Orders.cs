@@ -26,9 +26,6 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     /// </summary>
     public partial class IgniteCallPerformsVM
     {
-        private OrderInfo _objIgOrder = null;
-        private Tick _objLiveTickData;
-
         public void ProcessData(Tick currentTick)
         {
             try

@@ -26,6 +26,9 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     /// </summary>
     public partial class IgniteCallPerformsVM
     {
+        private OrderInfo _objIgOrder = null;
+        private Tick _objLiveTickData;
+
         public event IgniteOrderPlaceAgrsNew OnIgniteOrderPlaceNew;
 
         public void PlaceOrderMethod(bool isShortCut, Constants.IgOrderType orderType = Constants.IgOrderType.None, bool isSam = false)
@@ -42,12 +45,12 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     // Orders are only allowed on calls with status 1 or 2. Anything else,
                     // including having no selection, shows the control error box.
                     if (OnIgniteOrderPlaceNew != null && SelectedIgniteCallPerf != null &&
-                        (SelectedIgniteCallPerf.callStatus == 1 ||
-                        SelectedIgniteCallPerf.callStatus == 2))
+                        (SelectedIgniteCallPerf.CallStatusID == 1 ||
+                        SelectedIgniteCallPerf.CallStatusID == 2))
                     {
                         // _objLiveTickData was just set to null, so CreateIgOrder always receives
                         // a null tick here.
-                        Tuple<IOrder, Tick> orderTickTuple = IgniteOrderLogic.CreateIgOrder(IgniteManager.Instance.GetAssetType(SelectedIgniteCallPerf.exchangeCode), _objLiveTickData, orderType, isShortCut, isSam);
+                        Tuple<IOrder, Tick> orderTickTuple = OrderBO.PlaceOrder(IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallById(SelectedIgniteCallPerf.IgniteCallID), _objLiveTickData, orderType, isShortCut, isSam);
                         if (orderTickTuple != null && orderTickTuple.Item1 != null)
                             OnIgniteOrderPlaceNew(orderTickTuple.Item1, orderTickTuple.Item2);
                     }
@@ -61,8 +64,8 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     if (OnIgniteOrderPlace != null)
                     {
                         if (SelectedIgniteCallPerf != null &&
-                            (SelectedIgniteCallPerf.callStatus == 1 ||
-                            SelectedIgniteCallPerf.callStatus == 2))
+                            (SelectedIgniteCallPerf.CallStatusID == 1 ||
+                            SelectedIgniteCallPerf.CallStatusID == 2))
                         {
                             // The enum is boxed, so PreparedObj always receives a non-null type
                             // here and takes the CheckOrder path for trade types 1–4.

@@ -60,13 +60,15 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
 
                 igCall.ScripCode = selectedHH.ScripCode;
 
-                igCall.CallPrice = selectedHH.CallPrice;
+                igCall.Exchange = selectedHH.Exchange;
 
-                igCall.Hits = selectedHH.Hits;
+                igCall.CallPrice = selectedHH.CMP;
+
+                igCall.Hits = selectedHH.HitsId;
 
                 igCall.BuySell = 1;
 
-                igCall.Price = selectedHH.CallPrice.ToString();
+                igCall.Price = selectedHH.CMP.ToString();
 
                 igCall.IsHitsOrder = 0;
 
@@ -91,7 +93,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 {
                     if (onIgniteOrderPlaceNew != null)
                     {
-                        if (SelectedIgniteHL != null && SelectedIgniteHL.HitStatus == (int)HitStatus.RUNNING)
+                        if (SelectedIgniteHL != null && SelectedIgniteHL.StatusID == (int)HitStatus.RUNNING)
                         {
                             var Ighitlist = GetIgniteOrderCall(SelectedIgniteHL);
                             // In IgniteCall, a buy is 0 and a sell is 1.

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Pelralix.TradeTiger.MarketWatch
+{
+    public partial class NewHitMap
+    {
+        /// <summary>
+        /// Subscription of the map's scrips under its tool window key (key, scrips). The map
+        /// subscribes its rows through OnScripSubscription, so no file raises this one.
+        /// </summary>
+        public event MarketWatchHandler MarketWatchHitMapHandler;
+    }
+}
