@@ -35,5 +35,16 @@ namespace Pelralix.TradeTiger
         {
             OnSelFromTrdWindowEvents?.Invoke(exchange, token, flag1, flag2, flag3, flag4, value1, value2);
         }
+
+        /// <summary>
+        /// Brings a new span calculator up to date with the log-in: the exchanges the user trades and the
+        /// customer ID's visibility, through the calculator's own EnableDisableExchange.
+        /// </summary>
+        public void RefreshSpanCalculator()
+        {
+            if (TradeTigerClient.Reference.SpanCalculatorWindow == null)
+                return;
+            TradeTigerClient.Reference.SpanCalculatorWindow.EnableDisableExchange();
+        }
     }
 }

@@ -446,37 +446,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		internal void InitSpanCalculator()
-		{
-			try
-			{
-				// RefreshSpanCalculator runs after the new control is assigned but before its
-				// events are wired. Any event it raises during the refresh therefore reaches no
-				// handler from this class.
-				SpanCalculatorWindow = new SpanCalculator.SpanCalculatorControl();
-				MainWindow.Reference.RefreshSpanCalculator();
-				SpanCalculatorWindow.OnLoadScripForSpanCalc += SpanCalculatorWindow_OnLoadScripForSpanCalc;
-				SpanCalculatorWindow.OnReqForSpanCalc += SpanCalculatorWindow_OnReqForSpanCalc;
-				SpanCalculatorWindow.OnAddScripOpen += SpanCalculatorWindow_OnAddScrip;
-			}
-			catch (Exception ex)
-			{
-				TTLogger.GetLogger().Error(ex);
-			}
-		}
-
-		private void SpanCalculatorWindow_OnAddScrip()
-		{
-			try
-			{
-				LoadDetachedWindow(this, "AddScrip");
-			}
-			catch (Exception Ex)
-			{
-				TTLogger.GetLogger().Error(Ex);
-			}
-		}
-
 		private void SpanCalculator_OnReqForOptionChain(Global.OptionChainInfo meObj)
 		{
 			try

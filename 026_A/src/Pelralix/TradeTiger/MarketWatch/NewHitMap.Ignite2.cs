@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.MarketWatch
 {
@@ -8,6 +10,6 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// Subscription of the map's scrips under its tool window key (key, scrips). The map
         /// subscribes its rows through OnScripSubscription, so no file raises this one.
         /// </summary>
-        public event MarketWatchHandler MarketWatchHitMapHandler;
+        public event Action<string, List<MarketWatchItem>> MarketWatchHitMapHandler;
     }
 }
