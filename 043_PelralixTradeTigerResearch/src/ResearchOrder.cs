@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.Research
     /// <summary>
     /// This Class is Implemented to Track Order Status of Research Orders that Placed from Research Modules.
     /// </summary>
-    public sealed class ResearchOrder : IDisposable
+    public sealed partial class ResearchOrder : IDisposable
     {
         #region Private Variables
 
@@ -27,8 +27,6 @@ namespace Pelralix.TradeTiger.Research
 
         #region Private Properties
 
-        private static volatile ResearchOrder m_ResearchOrder;
-        private static object _sync = new object(); 
 
         #endregion
 
@@ -135,27 +133,6 @@ namespace Pelralix.TradeTiger.Research
         }
 
         #endregion
-
-        public static ResearchOrder ResearchOrderRef
-        {
-            get
-            {
-                // Double-checked lock: the volatile field lets the unlocked first read see a fully
-                // built instance, and the second check inside the lock stops two threads each
-                // creating one.
-                if (m_ResearchOrder == null)
-                {
-                    lock (_sync)
-                    {
-                        if (m_ResearchOrder == null)
-                        {
-                            m_ResearchOrder = new ResearchOrder();
-                        }
-                    }
-                }
-                return m_ResearchOrder;
-            }
-        }
 
         #region Single Call Order
 
@@ -1456,66 +1433,6 @@ namespace Pelralix.TradeTiger.Research
             return resOrders;
         }
 
-        /// <summary>
-        /// Returns true, meaning do not trade, for unknown exchange codes, for inactive currency,
-        /// commodity or BSE derivative segments, for scrips with no name in the scrip master, and
-        /// for any exception.
-        /// </summary>
-        private bool IsScriptBlocked(string exchange, string scripCode)
-        {
-            try
-            {
-                switch (exchange)
-                {
-                    case "NC":
-                    case "NSE":
-                        // Cash and NSE derivative segments are checked only against the scrip
-                        // master; their segment status is not consulted here.
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("NSE", scripCode));
-                    case "BC":
-                    case "BSE":
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("BSE", scripCode));
-                    case "NF":
-                    case "NFO":
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("NFO", scripCode));
-                    case "RN":
-                    case "CDS":
-                        if (Constants.CurrencyStatus != Constants.TradeStatus.Active)
-                            return true;
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("CDS", scripCode));
-                    case "MX":
-                    case "MCX":
-                    case "MCXSX":
-                        if (Constants.McxStatus != Constants.TradeStatus.Active)
-                            return true;
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("MCX", scripCode));
-                    case "NX":
-                    case "NCDEX":
-                    case "NCDEXCOMM":
-                        if (Constants.NcdexStatus != Constants.TradeStatus.Active)
-                            return true;
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("NCDEX", scripCode));
-                    case "BSEFO":
-                    case "BFO":
-                    case "BF":
-                        if (Constants.BseFoStatus != Constants.TradeStatus.Active)
-                            return true;
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("BFO", scripCode));
-                    case "BR":
-                    case "BCD":
-                        if (Constants.BseCurrencyStatus != Constants.TradeStatus.Active)
-                            return true;
-                        return Utility.IsNullOrEmpty(MarketData.GetScripName("BCD", scripCode));
-                }
-                return true;
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
-                return true;
-            }
-        }
-
         private OrderInfo getResearchLegOrder(ResearchCallBaseData resCall)
         {
             // An OrderInfo is always returned, never null; for non-"N" transactions or
@@ -1680,38 +1597,6 @@ namespace Pelralix.TradeTiger.Research
             {
                 Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("AddEmptyMarketWatch", ex.Source, "994", ex.StackTrace));
             }
-        }
-
-        internal MarketWatchItem CreateMarketWatchItem(SimpleResearchCall resCall)
-        {
-            MarketWatchItem item = new MarketWatchItem();
-            item.Exchange = resCall.Exchange;
-            item.ExchangeId = Helpers.GetExchangeId(resCall.Exchange);
-            item.ScripName = resCall.ScripName;
-            item.ScripCode = resCall.ScripCode;
-            if (IsScriptBlocked(item.Exchange, item.ScripCode))
-            {
-                var confirmation = AdvMessageBox.Show("SameScript", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
-                return null;
-            }
-            return item;
-        }
-
-        internal MarketWatchItem CreateMarketWatchItem(ResearchCallBaseData resCall)
-        {
-            MarketWatchItem item = new MarketWatchItem();
-            item.Exchange = resCall.Exchange;
-            item.ExchangeId = Helpers.GetExchangeId(resCall.Exchange);
-            item.ScripName = resCall.ScripName;
-            item.ScripCode = resCall.ScripCode;
-            // The blocked check here is given item.Segment, not the exchange code, so the result
-            // depends on what Segment holds for a freshly built item.
-            if (IsScriptBlocked(item.Segment, item.ScripCode))
-            {
-                var confirmation = AdvMessageBox.Show("SameScript", Constants.ApplicationTitle, AdvMessageBox.MessageBoxButton.OK, AdvMessageBox.MessageBoxIcon.Information, AdvMessageBox.SetButtonFocus.None);
-                return null;
-            }
-            return item;
         }
 
         internal void AddMarketWatch(SimpleResearchCall resCall, Constants.OrderTradeType tradeType)

@@ -71,20 +71,20 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             var activeResearchCall = (SimpleResearchCall)gridControl.GetRow(activeRows[0]);
-                            if (activeResearchCall.Status.ToUpper() == ExchangeConstants.Open)
+                            if (activeResearchCall.Status.ToUpper() == Constants.EXEC_STATUS_R)
                             {
-                                if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(activeResearchCall.OrderTradeType, ordType))
                                 {
-                                    return WindowManager.windowManager.ConvertSimpleCallToMarketWatchItem(activeResearchCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(activeResearchCall);
                                 }
                                 return null;
                             }
-                            if (activeResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn &&
+                            if (activeResearchCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N &&
                                 ShowAlreadyActedOnMessage() == CustomMessageBoxControl.MessageBoxResult.Yes)
                             {
-                                if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(activeResearchCall.OrderTradeType, ordType))
                                 {
-                                    return WindowManager.windowManager.ConvertSimpleCallToMarketWatchItem(activeResearchCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(activeResearchCall);
                                 }
                                 return null;
                             }
@@ -120,21 +120,21 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (activeRows.Length == 1)
                         {
                             var activeResearchCall = (ResearchCallBaseData)gridControl.GetRow(activeRows[0]);
-                            if (activeResearchCall.CallStatus.ToUpper() == ExchangeConstants.Open)
+                            if (activeResearchCall.CallStatus.ToUpper() == Constants.EXEC_STATUS_R)
                             {
-                                if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(activeResearchCall.OrderTradeType, ordType))
                                 {
-                                    return WindowManager.windowManager.ConvertSubCallToMarketWatchItem(activeResearchCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(activeResearchCall);
                                 }
                                 return null;
                             }
-                            if (activeResearchCall.CallStatus.ToUpper() == ExchangeConstants.ActedOn)
+                            if (activeResearchCall.CallStatus.ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 if (ShowAlreadyActedOnMessage() == CustomMessageBoxControl.MessageBoxResult.Yes)
                                 {
-                                    if (WindowManager.windowManager.IsLimitedOrder(activeResearchCall.ModeOfCall.Trim(), ordType))
+                                    if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(activeResearchCall.OrderTradeType, ordType))
                                     {
-                                        return WindowManager.windowManager.ConvertSubCallToMarketWatchItem(activeResearchCall);
+                                        return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(activeResearchCall);
                                     }
                                     return null;
                                 }
@@ -170,18 +170,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                 {
                     var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(activeRows[0]);
-                    var basicDetailsOfCall = WindowManager.windowManager.FetchBasicDetailsOfCall(simpleResearchCall,
-                                                                                                 buySellType);
-                    WindowManager.windowManager.SendOrderFromResearchCall(basicDetailsOfCall, buySellType, ordTradeType,
-                                                                          advOrdType, pType, isIgnite, isSam);
+                    ResearchOrder.ResearchOrderRef.PlaceCallOrder(simpleResearchCall, buySellType, ordTradeType, isSam);
                     return;
                 }
                 if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL && _currentResearchRowObj != null)
                 {
-                    var basicDetailsOfCall = WindowManager.windowManager.FetchBasicDetailsOfSubCall(
-                        _currentResearchRowObj, buySellType);
-                    WindowManager.windowManager.SendOrderFromResearchCall(basicDetailsOfCall, buySellType, ordTradeType,
-                                                                          advOrdType, pType, isIgnite, isSam);
+                    ResearchOrder.ResearchOrderRef.PlaceCallOrder(_currentResearchRowObj, buySellType, ordTradeType, isSam);
                 }
             }
         }

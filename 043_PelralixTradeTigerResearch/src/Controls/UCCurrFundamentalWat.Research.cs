@@ -58,32 +58,32 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                     try
                     {
-                        if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
                             // An open call gives a market watch item only if the order side agrees
                             // with the call's direction. A closed call needs user confirmation as
                             // well. Any other status gives null.
-                            if (researchCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYA)
+                            if (researchCall.CallStatus.ToUpper() == Constants.WINDOW_CODE_KYA)
                             {
-                                if (StrategyWatch.Reference.CheckTradeType(researchCall.CallDirection.Trim(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(researchCall.OrderTradeType, ordType))
                                 {
-                                    return StrategyWatch.Reference.CreateMarketWatchItemForSimpleCall(researchCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(researchCall);
                                 }
                                 else
                                     return null;
                             }
-                            if (researchCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC && CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                            if (researchCall.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC && CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             {
-                                if (StrategyWatch.Reference.CheckTradeType(researchCall.CallDirection.Trim(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(researchCall.OrderTradeType, ordType))
                                 {
-                                    return StrategyWatch.Reference.CreateMarketWatchItemForSimpleCall(researchCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(researchCall);
                                 }
                                 else
                                     return null;
                             }
                         }
-                        else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                        else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             return FetchMarketWatchItemAdvancedCall(ordType);
                         }
@@ -114,22 +114,22 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (totalRows.Length == 1)
                         {
                             ResearchCallBaseData resAdvCall = (ResearchCallBaseData)gridControl.GetRow(totalRows[0]);
-                            if (resAdvCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYA)
+                            if (resAdvCall.CallStatus.ToUpper() == Constants.WINDOW_CODE_KYA)
                             {
-                                if (StrategyWatch.Reference.CheckTradeType(resAdvCall.CallDirection.Trim(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(resAdvCall.OrderTradeType, ordType))
                                 {
-                                    return StrategyWatch.Reference.CreateMarketWatchItemForAdvancedCall(resAdvCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(resAdvCall);
                                 }
                                 else
                                     return null;
                             }
-                            if (resAdvCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYC)
+                            if (resAdvCall.CallStatus.ToUpper() == Constants.WINDOW_CODE_KYC)
                             {
-                                if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                 {
-                                    if (StrategyWatch.Reference.CheckTradeType(resAdvCall.CallDirection.Trim(), ordType))
+                                    if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(resAdvCall.OrderTradeType, ordType))
                                     {
-                                        return StrategyWatch.Reference.CreateMarketWatchItemForAdvancedCall(resAdvCall);
+                                        return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(resAdvCall);
                                     }
                                     else
                                         return null;
@@ -162,19 +162,17 @@ namespace Pelralix.TradeTiger.Research.Controls
             int[] totalRows = gridView.GetSelectedRowHandles();
             if (totalRows.Length == 1)
             {
-                if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                 {
                     SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
-                    BasicDetailsOfCall callDetails = StrategyWatch.Reference.GetBasicDetailsOfCall(researchCall, buySellType);
-                    StrategyWatch.Reference.PlaceOrder(callDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
+                    ResearchOrder.ResearchOrderRef.PlaceCallOrder(researchCall, buySellType, ordTradeType, isSam);
                     return;
                 }
                 // For advanced calls the leg last selected in a detail grid is used, which may
                 // belong to a different master row than the one now selected.
-                if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper() && selectedDetailCall != null)
+                if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL && selectedDetailCall != null)
                 {
-                    BasicDetailsOfCall callDetails = StrategyWatch.Reference.GetBasicDetailsOfCall(selectedDetailCall, buySellType);
-                    StrategyWatch.Reference.PlaceOrder(callDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
+                    ResearchOrder.ResearchOrderRef.PlaceCallOrder(selectedDetailCall, buySellType, ordTradeType, isSam);
                 }
             }
         }

@@ -53,28 +53,28 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     try
                     {
-                        if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(ObjRow[0]);
-                            if (simpleCall.ISM_CallStatus.ToUpper() == LabelResource.Research_OPEN_CALLSTATUS)
+                            if (simpleCall.CallStatus.ToUpper() == Constants.EXEC_STATUS_R)
                             {
-                                if (StratergyList.Reference.IsOrderAllowed(simpleCall.ISM_ActionStatus.ToLower(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(simpleCall.OrderTradeType, ordType))
                                 {
-                                    return StratergyList.Reference.GetMarketWatchItem(simpleCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(simpleCall);
                                 }
                                 return null;
                             }
-                            if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS
+                            if (simpleCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N
                                 && CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             {
-                                if (StratergyList.Reference.IsOrderAllowed(simpleCall.ISM_ActionStatus.ToLower(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(simpleCall.OrderTradeType, ordType))
                                 {
-                                    return StratergyList.Reference.GetMarketWatchItem(simpleCall);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(simpleCall);
                                 }
                                 return null;
                             }
                         }
-                        else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                        else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             return this.FetchMarketWatchItemAdvancedCall(ordType);
                         }
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Write(GlobalResources.Research_ON_CREATEORDER, ex);
+                GeneralEvents.Reference.Write("UCStrategyWatch:FetchMarketWatchItemSimpleCall", ex);
             }
             return null;
         }
@@ -107,21 +107,21 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (ObjRoW.Length == 1)
                         {
                             ResearchCallBaseData basecalldata = (ResearchCallBaseData)gridControl.GetRow(ObjRoW[0]);
-                            if (basecalldata.BM_BSStatusLit.ToUpper() == LabelResource.Research_OPEN_CALLSTATUS)
+                            if (basecalldata.CallStatus.ToUpper() == Constants.EXEC_STATUS_R)
                             {
-                                if (StratergyList.Reference.IsOrderAllowed(basecalldata.ISM_ActionStatus.ToLower(), ordType))
+                                if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(basecalldata.OrderTradeType, ordType))
                                 {
-                                    return StratergyList.Reference.GetMarketWatchItem(basecalldata);
+                                    return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(basecalldata);
                                 }
                                 return null;
                             }
-                            if (basecalldata.BM_BSStatusLit.ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
+                            if (basecalldata.CallStatus.ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 if (CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                 {
-                                    if (StratergyList.Reference.IsOrderAllowed(basecalldata.ISM_ActionStatus.ToLower(), ordType))
+                                    if (ResearchOrder.ResearchOrderRef.IsOrderAllowed(basecalldata.OrderTradeType, ordType))
                                     {
-                                        return StratergyList.Reference.GetMarketWatchItem(basecalldata);
+                                        return ResearchOrder.ResearchOrderRef.CreateMarketWatchItem(basecalldata);
                                     }
                                     return null;
                                 }
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Write(GlobalResources.Research_ONCLICKGRID, ex);
+                GeneralEvents.Reference.Write("UCStrategyWatch:FetchMarketWatchItemAdvancedCall", ex);
             }
             return null;
         }
@@ -158,19 +158,15 @@ namespace Pelralix.TradeTiger.Research.Controls
             int[] ObjRoW = gridView.GetSelectedRowHandles();
             if (ObjRoW.Length == 1)
             {
-                if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                 {
                     SimpleResearchCall call = (SimpleResearchCall)gridControl.GetRow(ObjRoW[0]);
-                    BasicDetailsOfCall basicCall = StratergyList.Reference.GetOrderDetails(call, buySellType);
-                    StratergyList.Reference.ShowOrderDetailsHoldings(basicCall, buySellType, ordTradeType,
-                        advOrdType, pType, isIgnite, isSam);
+                    ResearchOrder.ResearchOrderRef.PlaceCallOrder(call, buySellType, ordTradeType, isSam);
                     return;
                 }
-                if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID && selectedResearchCall != null)
+                if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL && selectedResearchCall != null)
                 {
-                    BasicDetailsOfCall basicCall = StratergyList.Reference.GetOrderDetails(selectedResearchCall, buySellType);
-                    StratergyList.Reference.ShowOrderDetailsHoldings(basicCall, buySellType, ordTradeType,
-                        advOrdType, pType, isIgnite, isSam);
+                    ResearchOrder.ResearchOrderRef.PlaceCallOrder(selectedResearchCall, buySellType, ordTradeType, isSam);
                 }
             }
         }

@@ -64,9 +64,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             if (selectedIndex.Length == 1)
             {
                 SimpleResearchCall selRow = (SimpleResearchCall)gridControl.GetRow(selectedIndex[0]);
-                BasicDetailsOfCall basicDetails = ResearchOrder.ResearchOrderRef.ConvertToCallDetails(selRow, buySellType);
-
-                ResearchOrder.ResearchOrderRef.InitiateOrderFromShortcut(basicDetails, buySellType, ordTradeType, advOrdType, pType, isIgnite, isSam);
+                ResearchOrder.ResearchOrderRef.PlaceCallOrder(selRow, buySellType, ordTradeType, isSam);
             }
         }
     }
