@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (iSelectedIndex.Length == 1)
                     {
                         SimpleResearchCall objResearchCall = (SimpleResearchCall)gridControl.GetRow(iSelectedIndex[0]);
-                        Utility.WPFParent.lockOrderWindow(objResearchCall);
+                        ResearchOrder.ResearchOrderRef.PlaceCallOrder(objResearchCall, ResearchUtility.RecommendationTypes.GetOrderTypeForRecomNew(objResearchCall.OrderTradeType), Constants.IgOrderType.Normal, false);
                     }
                 }
             }
