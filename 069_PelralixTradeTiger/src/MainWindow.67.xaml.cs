@@ -57,98 +57,11 @@ namespace Pelralix.TradeTiger
     {
         #region Strategy Master
 
-        /// <summary>
-        /// Replaces existing strategy masters in the collection and re-adds each one to the
-        /// monitor. A failure on one item is logged and the loop moves on to the rest. Ids not yet
-        /// in the collection are still added to the monitor.
-        /// </summary>
-        private void SaveStrategyMasters(List<CStrategyMaster> strategyMasters)
-        {
-            foreach (CStrategyMaster strategyMaster in strategyMasters)
-            {
-                try
-                {
-                    if (StrategyCollection.GetInstance().kStgyidvStrategyMaster.ContainsKey(strategyMaster.StgyMasterId))
-                    {
-                        StrategyCollection.GetInstance().kStgyidvStrategyMaster[strategyMaster.StgyMasterId] = strategyMaster;
-                        StrategyCollection.GetInstance().UpdateStrategyMaster(strategyMaster);
-                    }
-                    // Unlike the other two update methods, this one removes the master through
-                    // RemoveStrategyMaster instead of RemoveStrategy before re-adding it.
-                    StrategyMonitorCollection.GetInstance().RemoveStrategyMaster(strategyMaster.StgyMasterId);
-                    StrategyMonitorCollection.GetInstance().AddStrategyMaster(strategyMaster);
-                }
-                catch (Exception ex)
-                {
-                    _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-                }
-            }
-        }
-
-        private void UpdateStrategyMaster(CStrategyMaster strategyMaster)
-        {
-            try
-            {
-                if (StrategyCollection.GetInstance().kStgyidvStrategyMaster.ContainsKey(strategyMaster.StgyMasterId))
-                {
-                    StrategyCollection.GetInstance().kStgyidvStrategyMaster[strategyMaster.StgyMasterId] = strategyMaster;
-                    StrategyCollection.GetInstance().UpdateStrategyMaster(strategyMaster);
-                }
-                // The entry is removed before it is re-added, so the monitor keeps a single entry
-                // per id rather than a duplicate.
-                StrategyMonitorCollection.GetInstance().RemoveStrategy(strategyMaster.StgyMasterId);
-                StrategyMonitorCollection.GetInstance().AddStrategyMaster(strategyMaster);
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
-        /// <summary>
-        /// Does the same as UpdateStrategyMaster for each item. A failure on one master does not
-        /// stop the others.
-        /// </summary>
-        private void UpdateStrategyMasters(List<CStrategyMaster> strategyMasters)
-        {
-            foreach (CStrategyMaster strategyMaster in strategyMasters)
-            {
-                try
-                {
-                    if (StrategyCollection.GetInstance().kStgyidvStrategyMaster.ContainsKey(strategyMaster.StgyMasterId))
-                    {
-                        StrategyCollection.GetInstance().kStgyidvStrategyMaster[strategyMaster.StgyMasterId] = strategyMaster;
-                        StrategyCollection.GetInstance().UpdateStrategyMaster(strategyMaster);
-                    }
-                    StrategyMonitorCollection.GetInstance().RemoveStrategy(strategyMaster.StgyMasterId);
-                    StrategyMonitorCollection.GetInstance().AddStrategyMaster(strategyMaster);
-                }
-                catch (Exception ex)
-                {
-                    _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-                }
-            }
-        }
 
         #endregion Strategy Master
 
         #region Advance Option Chain
 
-        public void CreateBlankAdvanceOptionChainWindow()
-        {
-            try
-            {
-                // The caption is built from the current index before the overload below increments
-                // it. Caption and key therefore share the same number.
-                string key = null;
-                key = Constants.kAdvOptionChainWindow + AdvOptionChainIndex;
-                AdvanceOptionChainControl advOptionControl = CreateBlankAdvanceOptionChainWindow(key, true);
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
 
         #endregion Advance Option Chain
 
@@ -310,7 +223,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Selects rt in ribbonMain before opening the add-scrip panel.
-                ribbonMain.SelectedItem = rt;
+                ribbonMain.SelectedItem = tabStrategy;
                 HomeAddScriptPanel();
             }
             catch (Exception ex)
@@ -346,7 +259,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!so.IsSelected || (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Enum_OptionChain) && UserInfo.DicModule[Constants.eAccessModule.Enum_OptionChain]))
+                if (!tabAdvanceOptionChain.IsSelected || (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Enum_OptionChain) && UserInfo.DicModule[Constants.eAccessModule.Enum_OptionChain]))
                 {
                     // Marks the portfolio watch as opened from the ribbon rather than from a
                     // report.
@@ -356,7 +269,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowOKWindow(eOYFeatureAccess.kFeatureAccessStatus, eOYFeatureAccess.kClient, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(eOYFeatureAccess.kFeatureAccessStatus, eOYFeatureAccess.kClient, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)
@@ -414,7 +327,7 @@ namespace Pelralix.TradeTiger
                 // only at that time, so the handler is never attached twice.
                 if (TradeTigerClient.Reference.greeksSettings == null)
                 {
-                    TradeTigerClient.Reference.greeksSettings = new GreeksSettingControl();
+                    TradeTigerClient.Reference.greeksSettings = new GreeksSettings();
                     TradeTigerClient.Reference.greeksSettings.OnCloseAction += GreeksSettingControlOnCloseAction;
                 }
                 if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
