@@ -62,14 +62,5 @@ namespace Pelralix.TradeTiger
             if (!string.IsNullOrEmpty(title))
                 child.Title = title;
         }
-
-        /// <summary>
-        /// Opens the add strategy scrip window (CreateStgyAddScripToolWindow, keyed kAddStrategyScrip) that the AmiBroker and
-        /// strategy tabs' add-scrip buttons show; the arguments are unused.
-        /// </summary>
-        void OpenAddScripWindow(object scrip = null, object scripList = null)
-        {
-            CreateStgyAddScripToolWindow(Constants.kAddStrategyScrip);
-        }
     }
 }
