@@ -156,32 +156,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void Reference_ShowBrokerageBrowser(BrowserOptions options)
-        {
-            try
-            {
-                WebBrowserHelper browser = Utilities.BrowserOptions.OpenBrowser(TradeTigerClient.Reference, options);
-                if (browser != null)
-                {
-                    BrowserWindow browserWindow = ModelDependency.ConstructBrowserWindow(browser, options);
-
-                    browserWindow.Owner = TradeTigerClient.Reference;
-                    // Focus restore is turned on only while the modal browser is open, and then
-                    // turned off again. If ShowDialog throws, the catch leaves the mode at Auto.
-                    Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
-                    bool? dialogResult = browserWindow.ShowDialog();
-                    Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
-                }
-                else
-                {
-                    Logger.Logger.Instance.LogInfo("Browser is null");
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogError(ex);
-            }
-        }
 
         void OrderWindow_OnMarginRequest(string orderNumber)
         {

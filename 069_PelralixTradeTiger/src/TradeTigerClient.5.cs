@@ -617,37 +617,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void ShowKYCMsg(string customerId = null)
-        {
-            try
-            {
-                CustomMessageBox.CustomMessageBox.MessageBoxButton buttons = CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo;
-                // Retail and normal clients get the update or incomplete buttons; every other user
-                // type keeps plain Yes/No.
-                if (Constants.UserType == Constants.UserType.RetailClient || Constants.UserType == Constants.UserType.NormalClient)
-                {
-                    // Amber lamping without position, or KYC status X, selects the update buttons.
-                    if (Utils.IsAmberNdLampingWithOutPositionNonMargin(customerId) || Utils.CheckKYCStatus(customerId) == Constants.KYCIndicator.X)
-                    {
-                        buttons = CustomMessageBox.CustomMessageBox.MessageBoxButton.KYCUpdate;
-                    }
-                    else
-                    {
-                        buttons = CustomMessageBox.CustomMessageBox.MessageBoxButton.KYCIncomplete;
-                    }
-                }
-
-                // Only a Yes result opens the CKYC/KRA link.
-                if (CustomMessageBox.CustomMessageBox.Show(Messages.GetKYCMessage(customerId), Constants.AppTitle, buttons) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
-                {
-                    this.CKYCKRAOpenLink();
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.GetLoggerInstance().LogEvents("ShowKYCMsg" + ExceptionUtility.FormatException(ex));
-            }
-        }
 
         /// <summary>
         /// To show Nominee screen when nominee details are not updated

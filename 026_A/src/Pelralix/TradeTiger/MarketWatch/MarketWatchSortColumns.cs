@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.MarketWatch
     /// for the report they open. The names are used only inside the program, so each holds its own
     /// name.
     /// </summary>
-    public static class ApplicationData
+    public static partial class ApplicationData
     {
         public const string INSTALL_COMMODITIES = "INSTALL_COMMODITIES";
         public const string INSTALL_COMMODITYFUTURES = "INSTALL_COMMODITYFUTURES";

@@ -1,0 +1,28 @@
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// The client's KYC state that the KYC message (TradeTigerClient.ShowKYCMsg) reads to choose its buttons.
+    /// </summary>
+    internal static partial class Utils
+    {
+        /// <summary>
+        /// Whether the client is amber-lamped (no position, non-margin). The terminal holds no lamping state of a
+        /// client, so it is taken as flagged: the KYC message keeps showing the update choice.
+        /// </summary>
+        internal static bool IsAmberNdLampingWithOutPositionNonMargin(string customerId)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The KYC indicator the log-on stored for the user (UserInfo.KYC_INDICATOR); NA when it names no indicator.
+        /// </summary>
+        internal static Constants.KYCIndicator CheckKYCStatus(string customerId)
+        {
+            Constants.KYCIndicator indicator;
+            return System.Enum.TryParse(UserInfo.KYC_INDICATOR, out indicator) ? indicator : Constants.KYCIndicator.NA;
+        }
+    }
+}
