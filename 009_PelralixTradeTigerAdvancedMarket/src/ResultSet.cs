@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
     /// One row of a DOCF panel's result set.
     /// </summary>
     [Serializable]
-    public class ResultSet
+    public partial class ResultSet
     {
     }
 }
