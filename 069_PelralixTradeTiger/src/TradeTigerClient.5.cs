@@ -559,24 +559,6 @@ namespace Pelralix.TradeTiger
             }
         }
         /// <summary>
-        /// Opens the CKYC/KRA link only when the JSON response is valid and carries a non-empty
-        /// link. Every other outcome shows the response error, and no exception is caught here.
-        /// </summary>
-        public void CKYCKRAOpenLink()
-        {
-            Tuple<bool, string, string> ckycCaller = Utils.GetDataFromJson(APIAction.PanDetailsCkycKRA, WebLinks.CKYCKRALink);
-            if (ReKYCPopup.IsValidckycKRAJsonResponce(ckycCaller))
-            {
-                if (!string.IsNullOrEmpty(ReKYCPopup.ckycKRALink(ckycCaller)))
-                {
-                    WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, ReKYCPopup.ckycKRALink(ckycCaller), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
-                    return;
-                }
-            }
-            CustomMessageBox.CustomMessageBox.Show(ReKYCPopup.ckycKRALinkResponseError(ckycCaller), Messages.OfflineOperationTitle);
-            Logger.Logger.GetLoggerInstance().LogActionButtonResponse(ReKYCPopup.ckycKRALinkResponseError(ckycCaller));
-        }
-        /// <summary>
         /// In the new KYC flow, the URL is built from the dormancy token and a per-user link, and
         /// only INA and SKS users get one. In the old flow, the built value is posted to kycLink as
         /// the body. Either way, nothing opens when the result is empty.

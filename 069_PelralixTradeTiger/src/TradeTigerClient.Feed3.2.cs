@@ -47,5 +47,24 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.GetLoggerInstance().LogEvents("ShowKYCMsg" + ExceptionUtility.FormatException(ex));
             }
         }
+
+        /// <summary>
+        /// Opens the CKYC/KRA link only when the JSON response is valid and carries a non-empty
+        /// link. Every other outcome shows the response error, and no exception is caught here.
+        /// </summary>
+        public void CKYCKRAOpenLink()
+        {
+            Tuple<bool, string, string> ckycCaller = Utils.GetDataFromJson(APIAction.PanDetailsCkycKRA, WebLinks.CKYCKRALink);
+            if (ReKYCPopup.IsValidckycKRAJsonResponce(ckycCaller))
+            {
+                if (!string.IsNullOrEmpty(ReKYCPopup.ckycKRALink(ckycCaller)))
+                {
+                    WebLinks.OpenBrowserWindow(MainWindow.Reference, ReKYCPopup.ckycKRALink(ckycCaller), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
+                    return;
+                }
+            }
+            CustomMessageBox.CustomMessageBox.Show(ReKYCPopup.ckycKRALinkResponseError(ckycCaller), Messages.OfflineOperationTitle);
+            Logger.Logger.GetLoggerInstance().LogActionButtonResponse(ReKYCPopup.ckycKRALinkResponseError(ckycCaller));
+        }
     }
 }

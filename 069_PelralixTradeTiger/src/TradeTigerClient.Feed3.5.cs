@@ -1,24 +1,8 @@
 using System.Windows;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
-    public sealed partial class TradeTigerClient
-    {
-        /// <summary>
-        /// Opens the CKYC/KRA page, the KYC link the log-on stored for the user (UserInfo.KYC_LINK), in a new browser
-        /// window; nothing opens when no link is stored.
-        /// </summary>
-        private void CKYCKRAOpenLink()
-        {
-            string link = UserInfo.KYC_LINK;
-            if (string.IsNullOrEmpty(link) || link == Constants.KYCIndicator.NA.ToString())
-                return;
-            WebLinks.OpenLinkInNewWindow(MainWindow.Reference, link, "CKYC/KRA", WebLinks.OpenSecure);
-        }
-    }
-
     /// <summary>
     /// The modal window a browser page (a WebBrowserHelper's host) is shown in, with the page's title and size.
     /// </summary>

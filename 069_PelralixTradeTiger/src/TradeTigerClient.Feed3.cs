@@ -41,9 +41,9 @@ namespace Pelralix.TradeTiger
 			{
 				if (UserInfo.UserId == User.Admin)
 				{
-					if (AdminReport.AdminReportRep.Instance.IsLoaded && !Constants.IsTerminalLocked)
+					if (Pelralix.TradeTiger.AdminReport.AdminReportRep.Instance.IsLoaded && !Constants.IsTerminalLocked)
 					{
-						AdminReport.AdminReportRep.Instance.RefreshReport();
+						Pelralix.TradeTiger.AdminReport.AdminReportRep.Instance.RefreshReport();
 						return;
 					}
 				}
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger
 					}
 					if (toolWindow.Name == "AdminReport" && toolWindow.IsOpen)
 					{
-						AdminReport.AdminReportRep adminReport = toolWindow.Content as AdminReport.AdminReportRep;
+						Pelralix.TradeTiger.AdminReport.AdminReportRep adminReport = toolWindow.Content as Pelralix.TradeTiger.AdminReport.AdminReportRep;
 						if (adminReport != null)
 						{
 							if (Constants.IsTerminalLocked)
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								adminReport.LoadReport(null, AdminReport.AdminReportRep.DefaultFilter);
+								adminReport.LoadReport(null, Pelralix.TradeTiger.AdminReport.AdminReportRep.DefaultFilter);
 							}
 						}
 					}

@@ -24,5 +24,14 @@ namespace Pelralix.TradeTiger
             Constants.KYCIndicator indicator;
             return System.Enum.TryParse(UserInfo.KYC_INDICATOR, out indicator) ? indicator : Constants.KYCIndicator.NA;
         }
+
+        /// <summary>
+        /// The reply of the KYC web API for an action (validity, link, error text). The terminal holds no client of that
+        /// API, so no reply is valid: (false, empty link, empty error), and no KYC link opens.
+        /// </summary>
+        internal static System.Tuple<bool, string, string> GetDataFromJson(APIAction action, string url)
+        {
+            return System.Tuple.Create(false, string.Empty, string.Empty);
+        }
     }
 }
