@@ -559,24 +559,6 @@ namespace Pelralix.TradeTiger
             }
         }
         /// <summary>
-        /// Opens the CKYC/KRA link only when the JSON response is valid and carries a non-empty
-        /// link. Every other outcome shows the response error, and no exception is caught here.
-        /// </summary>
-        public void CKYCKRAOpenLink()
-        {
-            Tuple<bool, string, string> ckycCaller = Utils.GetDataFromJson(APIAction.PanDetailsCkycKRA, WebLinks.CKYCKRALink);
-            if (ReKYCPopup.IsValidckycKRAJsonResponce(ckycCaller))
-            {
-                if (!string.IsNullOrEmpty(ReKYCPopup.ckycKRALink(ckycCaller)))
-                {
-                    WebLinks.OpenBrowserWindow(TradeTigerClient.Reference, ReKYCPopup.ckycKRALink(ckycCaller), "Pelralix Trade Tiger", WebLinks.OpenNewWindow);
-                    return;
-                }
-            }
-            CustomMessageBox.CustomMessageBox.Show(ReKYCPopup.ckycKRALinkResponseError(ckycCaller), Messages.OfflineOperationTitle);
-            Logger.Logger.GetLoggerInstance().LogActionButtonResponse(ReKYCPopup.ckycKRALinkResponseError(ckycCaller));
-        }
-        /// <summary>
         /// In the new KYC flow, the URL is built from the dormancy token and a per-user link, and
         /// only INA and SKS users get one. In the old flow, the built value is posted to kycLink as
         /// the body. Either way, nothing opens when the result is empty.
@@ -617,37 +599,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void ShowKYCMsg(string customerId = null)
-        {
-            try
-            {
-                CustomMessageBox.CustomMessageBox.MessageBoxButton buttons = CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo;
-                // Retail and normal clients get the update or incomplete buttons; every other user
-                // type keeps plain Yes/No.
-                if (Constants.UserType == Constants.UserType.RetailClient || Constants.UserType == Constants.UserType.NormalClient)
-                {
-                    // Amber lamping without position, or KYC status X, selects the update buttons.
-                    if (Utils.IsAmberNdLampingWithOutPositionNonMargin(customerId) || Utils.CheckKYCStatus(customerId) == Constants.KYCIndicator.X)
-                    {
-                        buttons = CustomMessageBox.CustomMessageBox.MessageBoxButton.KYCUpdate;
-                    }
-                    else
-                    {
-                        buttons = CustomMessageBox.CustomMessageBox.MessageBoxButton.KYCIncomplete;
-                    }
-                }
-
-                // Only a Yes result opens the CKYC/KRA link.
-                if (CustomMessageBox.CustomMessageBox.Show(Messages.GetKYCMessage(customerId), Constants.AppTitle, buttons) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
-                {
-                    this.CKYCKRAOpenLink();
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.GetLoggerInstance().LogEvents("ShowKYCMsg" + ExceptionUtility.FormatException(ex));
-            }
-        }
 
         /// <summary>
         /// To show Nominee screen when nominee details are not updated
