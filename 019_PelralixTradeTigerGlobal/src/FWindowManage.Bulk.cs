@@ -39,11 +39,5 @@ namespace Pelralix.TradeTiger.Global
                 records.Enqueue(tick);
             }
         }
-
-        /// <summary>Takes the first tick of the queue; false when it is empty.</summary>
-        public bool TryTake(out Tick tick)
-        {
-            return records.TryDequeue(out tick);
-        }
     }
 }

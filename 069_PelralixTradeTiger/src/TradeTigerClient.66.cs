@@ -16,6 +16,24 @@ namespace Pelralix.TradeTiger
         {
         }
 
+        /// <summary>
+        /// With isAuto set, market depth opens only when the Best 5 Bid setting is on. A manual
+        /// request always opens it.
+        /// </summary>
+        public void InitializeMarketDepth(string exchangeShortName, string scripCode, bool isNew, Constants.TTModules moduleName, bool isAuto)
+        {
+            if (isAuto)
+            {
+                if (Global.UserSettings.Reference.ShowBest5Bid)
+                {
+                    this.InvokeMarketDepth(exchangeShortName, scripCode, isNew, null, moduleName);
+                }
+            }
+            else
+            {
+                this.InvokeMarketDepth(exchangeShortName, scripCode, isNew, null, moduleName);
+            }
+        }
 
         private void OnMessageReceived(object sender, short messageCode)
         {
