@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // The detail grids take their name from the product constant, so a grid with this
                 // name is a detail grid with its own selection; any other grid uses the master
                 // view's selection.
-                if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                if (targetGrid.Name == Research_Constants.OPTIONS)
                     rowHandles = ((TableView)targetGrid.View).GetSelectedRowHandles();
                 else
                     rowHandles = gridView.GetSelectedRowHandles();
@@ -338,23 +338,23 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 // Dispatch is by product type. A product that matches neither branch sends
                 // resAdvCall as a blank AdvancedResearchCall with an empty ID list.
-                if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                 {
                     SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(rowHandles[0]);
-                    if (simpleCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
+                    if (simpleCall.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
                     {
-                        resAdvCall = simpleCall.MapToAdvancedCall();    //mapping simple call to advanced call
+                        resAdvCall = new AdvancedResearchCall(simpleCall);    //mapping simple call to advanced call
                         lstResUnqID.Add(simpleCall.ResearchUniqueID);   //add call id
                     }
-                    else if (simpleCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                    else if (simpleCall.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         return;
                     }
                 }
-                else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                 {
-                    if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                    if (targetGrid.Name == Research_Constants.OPTIONS)
                     {
                         ResearchCallBaseData selectedCall = (ResearchCallBaseData)targetGrid.GetRow(rowHandles[0]);
                         string uniqueKey = selectedCall.ResearchUniqueID;
@@ -368,17 +368,17 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // The main call is looked up in a different cache collection depending on
                         // the product. If the product matches none of these, advCall stays null
                         // and Count() throws.
-                        if (currentProductType == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLCURROPTWAT)
+                        if (currentProductType == Research_Constants.DELIVERY_SERIES)
                         {
-                            advCall = from res in DataBaseCache.Reference.objResDeliverySeries where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                            advCall = from res in ResearchMaster.OBJResearchMasterHolder.objResDeliverySeries.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                         }
-                        else if (currentProductType == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT)
+                        else if (currentProductType == Research_Constants.OPTION_STRATEGY)
                         {
-                            advCall = from res in DataBaseCache.Reference.objOptionStrategy where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                            advCall = from res in ResearchMaster.OBJResearchMasterHolder.objOptionStrategy.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                         }
-                        else if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                        else if (currentProductType == Research_Constants.CROSSCURRENCY)
                         {
-                            advCall = from res in DataBaseCache.Reference.objCrossCurrency where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                            advCall = from res in ResearchMaster.OBJResearchMasterHolder.objCrossCurrency.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                         }
 
                         AdvancedResearchCall mainCallCopy = null;
@@ -393,16 +393,16 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // cached ones.
                         resAdvCall = (AdvancedResearchCall)mainCallCopy.Clone();
 
-                        if (resAdvCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
+                        if (resAdvCall.Status.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
                         {
-                            if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES || currentProductType == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT)
+                            if (currentProductType == Research_Constants.CROSSCURRENCY || currentProductType == Research_Constants.OPTION_STRATEGY)
                             {
                                 // For these strategy products, closing applies to every leg. Each
                                 // leg's status is put back from its backup and every leg's ID is
                                 // sent.
                                 foreach (ResearchCallBaseData call in resAdvCall.objResDeliverySeries)
                                 {
-                                    call.ResearchStatus = call.BackUpResearchStatus;
+                                    call.CallStatus = call.BackUpResearchStatus;
                                     lstResUnqID.Add(call.ResearchUniqueID);   //add call id
                                 }
                             }
@@ -415,21 +415,21 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     return;
 
                                 ResearchCallBaseData resCallBaseData = (ResearchCallBaseData)targetGrid.GetRow(rowHandlesNew[0]);
-                                if (resCallBaseData.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
+                                if (resCallBaseData.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
                                 {
-                                    resCallBaseData.ResearchStatus = resCallBaseData.BackUpResearchStatus;
+                                    resCallBaseData.CallStatus = resCallBaseData.BackUpResearchStatus;
                                     lstResUnqID.Add(resCallBaseData.ResearchUniqueID);   //add call id
                                 }
-                                else if (resCallBaseData.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                                else if (resCallBaseData.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return;
                                 }
                             }
                         }
-                        else if (resAdvCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                        else if (resAdvCall.Status.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return;
                         }
                     }
@@ -437,13 +437,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         resAdvCall = (AdvancedResearchCall)((AdvancedResearchCall)targetGrid.GetRow(rowHandles[0])).Clone();
 
-                        if (resAdvCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
+                        if (resAdvCall.Status.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
                         {
-                            if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES || currentProductType == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT)
+                            if (currentProductType == Research_Constants.CROSSCURRENCY || currentProductType == Research_Constants.OPTION_STRATEGY)
                             {
                                 foreach (ResearchCallBaseData call in resAdvCall.objResDeliverySeries)
                                 {
-                                    call.ResearchStatus = call.BackUpResearchStatus;
+                                    call.CallStatus = call.BackUpResearchStatus;
                                     lstResUnqID.Add(call.ResearchUniqueID);   //add call id
                                 }
                             }
@@ -454,8 +454,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // row.
                                 foreach (ResearchCallBaseData call in resAdvCall.objResDeliverySeries)
                                 {
-                                    call.ResearchStatus = call.BackUpResearchStatus;
-                                    if (call.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
+                                    call.CallStatus = call.BackUpResearchStatus;
+                                    if (call.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
                                     {
                                         lstResUnqID.Add(call.ResearchUniqueID);
                                     }
@@ -468,21 +468,21 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     return;
 
                                 ResearchCallBaseData resCallBaseData = (ResearchCallBaseData)targetGrid.GetRow(totalRowHandles[0]);
-                                if (resCallBaseData.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
+                                if (resCallBaseData.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
                                 {
-                                    resCallBaseData.ResearchStatus = resCallBaseData.BackUpResearchStatus;
+                                    resCallBaseData.CallStatus = resCallBaseData.BackUpResearchStatus;
                                     lstResUnqID.Add(resCallBaseData.ResearchUniqueID);   //add call id
                                 }
-                                else if (resCallBaseData.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                                else if (resCallBaseData.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return;
                                 }
                             }
                         }
-                        else if (resAdvCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                        else if (resAdvCall.Status.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return;
                         }
                     }
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (targetGrid == null)
                     return;
                 int[] rowHandles;
-                if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                if (targetGrid.Name == Research_Constants.OPTIONS)
                     rowHandles = ((TableView)targetGrid.View).GetSelectedRowHandles();
                 else
                     rowHandles = gridView.GetSelectedRowHandles();
@@ -526,22 +526,22 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // raised.
                 if (rowHandles.Length == 1) //user has selected single row to perform operation
                 {
-                    if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(rowHandles[0]);
-                        if (simpleCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
+                        if (simpleCall.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYA)
                         {
-                            resAdvCall = simpleCall.MapToAdvancedCall();    //mapping simple call to advanced call
+                            resAdvCall = new AdvancedResearchCall(simpleCall);    //mapping simple call to advanced call
                         }
-                        else if (simpleCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                        else if (simpleCall.CallStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return;
                         }
                     }
-                    else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
-                        if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                        if (targetGrid.Name == Research_Constants.OPTIONS)
                         {
                             // This branch reads detail row 0, not the selected row, to find the
                             // master ID, so the first leg's MasterID decides which main call is
@@ -553,13 +553,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // Only the two strategy products have a lookup here; for any other
                             // product advCall stays null and Count() throws, which is caught and
                             // logged.
-                            if (currentProductType == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT)
+                            if (currentProductType == Research_Constants.OPTION_STRATEGY)
                             {
-                                advCall = from res in DataBaseCache.Reference.objOptionStrategy where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                                advCall = from res in ResearchMaster.OBJResearchMasterHolder.objOptionStrategy.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                             }
-                            else if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                            else if (currentProductType == Research_Constants.CROSSCURRENCY)
                             {
-                                advCall = from res in DataBaseCache.Reference.objCrossCurrency where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                                advCall = from res in ResearchMaster.OBJResearchMasterHolder.objCrossCurrency.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                             }
 
                             // If no main call matches, resAdvCall stays the blank instance, and
@@ -567,9 +567,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                             if (advCall.Count() > 0)
                             {
                                 resAdvCall = (AdvancedResearchCall)advCall.ElementAt(0).Clone();
-                                if (resAdvCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                                if (resAdvCall.Status.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                    CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     return;
                                 }
                             }
@@ -577,9 +577,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                         else
                         {
                             resAdvCall = (AdvancedResearchCall)((AdvancedResearchCall)targetGrid.GetRow(rowHandles[0])).Clone();
-                            if (resAdvCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
+                            if (resAdvCall.Status.ToUpper().Trim() == Constants.WINDOW_CODE_KYC)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                 return;
                             }
                         }
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // ".xls".
                     if (saveFileDialog.FileName.IndexOf(".xlsx") > 0)
                     {
-                        if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                        if (targetGrid.Name == Research_Constants.OPTIONS)
                         {
                             TableView tableView = targetGrid.View as TableView;
                             if (tableView != null)
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else if (saveFileDialog.FileName.IndexOf(".xls") > 0)
                     {
-                        if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                        if (targetGrid.Name == Research_Constants.OPTIONS)
                         {
                             TableView tableView = targetGrid.View as TableView;
                             if (tableView != null)
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             gridView.ExportToXls(saveFileDialog.FileName, new DevExpress.XtraPrinting.XlsExportOptions() { SheetName = "Research" });
                         }
                     }
-                    else if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                    else if (targetGrid.Name == Research_Constants.OPTIONS)
                     {
                         TableView exp2 = targetGrid.View as TableView;
                         if (exp2 != null)
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 exp2.ShowTotalSummary = false;
                                 exp2.ExportToXls(saveFileDialog.FileName, new DevExpress.XtraPrinting.XlsExportOptions() { ShowGridLines = true });
 
-                                CustomMessageBox.CustomMessageBox.Show(Constants.STR_EXPORT_SUCCESSFUL, DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
+                                CustomMessageBox.CustomMessageBox.Show(Constants.STR_EXPORT_SUCCESSFUL, Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
                                 exp2.ShowTotalSummary = true;
                                 targetGrid.RestoreLayoutFromStream(gStream);
 
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             gridView.ShowTotalSummary = false;
                             gridView.ExportToXls(saveFileDialog.FileName, new DevExpress.XtraPrinting.XlsExportOptions() { ShowGridLines = true });
 
-                            CustomMessageBox.CustomMessageBox.Show(Constants.STR_EXPORT_SUCCESSFUL, DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.STR_EXPORT_SUCCESSFUL, Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
                             gridView.ShowTotalSummary = true;
 
                             gridControl.RestoreLayoutFromStream(destination);
@@ -710,10 +710,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                     GeneralEvents.Reference.OnInfoLogger(this, "Report Export Function Done");
 
                     // An export event is sent only after a confirmed save dialog.
-                    var obj = UATResearch_Data.InitializeUATParams(0);
+                    var obj = new UATResearch_Data(0);
                     obj.IsExport = true;
                     obj.ReportType = Pelralix.TradeTiger.Global.TTModules.RESEARCH;
-                    UATEventAndDataProcessor.Reference.SendUATResearchEvents(obj);
+                    UATLogger.Log(obj);
                 }
 
             }
@@ -777,7 +777,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     return;
                 }
                 if (gridControl.VisibleRowCount == 0) return;
-                if (Constants.WorkingUser != Constants.User.PELRALIX_CALL)
+                if (UserInfo.UserId != Constants.User.PELRALIX_CALL)
                 {
                     var contextMenuItem = sender as MenuItem;
                     if (contextMenuItem == null)
@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (targetGrid == null)
                         return;
                     int[] rowHandles;
-                    if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                    if (targetGrid.Name == Research_Constants.OPTIONS)
                         rowHandles = ((TableView)targetGrid.View).GetSelectedRowHandles();
                     else
                         rowHandles = gridView.GetSelectedRowHandles();
@@ -797,24 +797,24 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // Acts only with exactly one row selected, and only for the two product types
                     // below.
                     if (rowHandles.Length == 1)
-                        if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(rowHandles[0]);
-                            StrategyWatch.Reference.ShowOrderWindow(simpleCall);
+                            ShowOrderWindow(simpleCall);
                         }
-                        else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                        else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
-                            if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                            if (targetGrid.Name == Research_Constants.OPTIONS)
                             {
                                 // A detail row is passed with the product type so the order window
                                 // can find the leg's main call.
                                 ResearchCallBaseData advCall = targetGrid.GetRow(rowHandles[0]) as ResearchCallBaseData;
-                                StrategyWatch.Reference.ShowOrderWindow(advCall, currentProductType);
+                                ShowOrderWindow(advCall, currentProductType);
                             }
                             else
                             {
                                 AdvancedResearchCall advCall = (AdvancedResearchCall)targetGrid.GetRow(rowHandles[0]);
-                                StrategyWatch.Reference.ShowOrderWindow(advCall);
+                                ShowOrderWindow(advCall);
                             }
                         }
                 }
@@ -864,25 +864,25 @@ namespace Pelralix.TradeTiger.Research.Controls
                     gridControl.ItemsSource = null;
                     switch (currentProductType)
                     {
-                        case ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC:
+                        case Research_Constants.CURR_POSITIONAL:
                             // ToList binds a snapshot of the cache collection. Later changes to
                             // the cache appear in the grid only after the next rebind.
-                            gridControl.ItemsSource = DataBaseCache.Reference.objCurrPositional.ToList();
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objCurrPositional.ResearchCalls.ToList();
                             break;
-                        case ProductConstants.PRODUCT_SPECIALRESEARCH_POSITIONAL:
-                            gridControl.ItemsSource = DataBaseCache.Reference.objDirectional.ToList();
+                        case Research_Constants.DIRECTIONAL:
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objDirectional.ResearchCalls.ToList();
                             break;
-                        case ProductConstants.PRODUCT_SPECIALRESEARCH_STRATEGIES:
-                            gridControl.ItemsSource = DataBaseCache.Reference.objSpecialResearch.ToList();
+                        case Research_Constants.SPECIAL:
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objSpecialResearch.ResearchCalls.ToList();
                             break;
-                        case ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES:
-                            gridControl.ItemsSource = DataBaseCache.Reference.objCrossCurrency.ToList();
+                        case Research_Constants.CROSSCURRENCY:
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objCrossCurrency.LstResearchCalls.ToList();
                             break;
-                        case ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS:
-                            gridControl.ItemsSource = DataBaseCache.Reference.objOptions.ToList();
+                        case Research_Constants.OPTIONS:
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objOptions.ResearchCalls.ToList();
                             break;
-                        case ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT:
-                            gridControl.ItemsSource = DataBaseCache.Reference.objOptionStrategy.ToList();
+                        case Research_Constants.OPTION_STRATEGY:
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objOptionStrategy.LstResearchCalls.ToList();
                             break;
                         default:
 
@@ -1085,7 +1085,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 switch (currentProductType)
                 {
-                    case ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT:
+                    case Research_Constants.OPTION_STRATEGY:
                         if (gridControl.Columns["Symbol"] != null)
                         {
                             gridControl.Columns["Symbol"].Header = ResearchConstants.SYMBOL;
@@ -1127,7 +1127,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             gridControl.Columns["RightBorder"].VisibleIndex = 7;
                         }
                         break;
-                    case ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES:
+                    case Research_Constants.CROSSCURRENCY:
                         if (gridControl.Columns["Symbol"] != null)
                         {
                             gridControl.Columns["Symbol"].Header = ResearchConstants.SYMBOL;
@@ -1285,23 +1285,23 @@ namespace Pelralix.TradeTiger.Research.Controls
                     try
                     {
                         ResearchCallBaseData resGenericCall = null;
-                        if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(hitInfo.RowHandle);
                             resGenericCall = new ResearchCallBaseData();
-                            resGenericCall.SetProductName(researchCall.ProductName);
-                            resGenericCall.SetUniqueId(researchCall.UniqueId);
-                            resGenericCall.SetMarketWatchProduct(researchCall.MarketWatchProduct);
+                            resGenericCall.Exchange = researchCall.Exchange;
+                            resGenericCall.ScripCode = researchCall.ScripCode;
+                            resGenericCall.Instrument = researchCall.Instrument;
                         }
-                        else if (clickedGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                        else if (clickedGrid.Name == Research_Constants.OPTIONS)
                         {
                             // Row 0 of the clicked grid is used, not the row under the mouse.
                             resGenericCall = clickedGrid.GetRow(0) as ResearchCallBaseData;
                         }
                         if (resGenericCall != null)
                         {
-                            string filterKey = GenericResearchSubscriptionKeyGenerator.GenerateKey(resGenericCall.GetProductName());
-                            OpenGraphView(filterKey, resGenericCall.GetUniqueId());
+                            string filterKey = resGenericCall.Exchange;
+                            OpenGraphView(filterKey, resGenericCall.ScripCode);
                         }
                     }
                     catch (Exception ex)
@@ -1313,15 +1313,15 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // graph view does not stop it.
                     try
                     {
-                        if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(hitInfo.RowHandle);
-                            DataBaseCache.Reference.PublishSnapQuote(researchCall);
+                            PublishSnapQuote(researchCall);
                         }
-                        else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                        else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             AdvancedResearchCall researchCall = (AdvancedResearchCall)gridControl.GetRow(hitInfo.RowHandle);
-                            DataBaseCache.Reference.PublishSnapQuote(researchCall);
+                            PublishSnapQuote(researchCall);
                         }
                     }
                     catch (Exception ex)
@@ -1351,12 +1351,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                     Visibility enableUpdateCall = Visibility.Collapsed;
                     Visibility enableCloseCall = Visibility.Collapsed;
 
-                    if (Constants.WorkingUser == Constants.User.PELRALIX_CALL)
+                    if (UserInfo.UserId == Constants.User.PELRALIX_CALL)
                     {
                         enableActOnCall = Visibility.Collapsed;
                     }
                     Visibility enableSeparator;
-                    if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         int[] rowHandles = gridView.GetSelectedRowHandles();
                         if (rowHandles.Length == 1)
@@ -1364,15 +1364,15 @@ namespace Pelralix.TradeTiger.Research.Controls
                             SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(rowHandles[0]);
                             // Act On Call is offered only when the contract is known not to have
                             // expired. An unknown result (null) hides it as well.
-                            bool? isExpired = Constants.IsContractExpired(GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.ProductName), researchCall.UniqueId);
+                            bool? isExpired = Utility.IsOptionExpired(researchCall.Exchange, researchCall.ScripCode);
                             if (isExpired == false)
                             {
-                                if (string.Compare(researchCall.CallDirection.ToUpper().Trim(), DirectionBuy.ToUpper(), true) == 0)
+                                if (string.Compare(researchCall.OrderTradeType.ToUpper().Trim(), DirectionBuy.ToUpper(), true) == 0)
                                 {
                                     resContextMenu.mnuItemActOnCall.Header = ResearchConstants.MENU_ACT_ON_CALL;
                                     resContextMenu.imgActOnCall.Source = new BitmapImage(new Uri(@"/Pelralix.TradeTiger.MenuContainer;component/Images/ActOnCall.png", UriKind.Relative));
                                 }
-                                else if (string.Compare(researchCall.CallDirection.ToUpper().Trim(), DirectionSell.ToUpper(), true) == 0)
+                                else if (string.Compare(researchCall.OrderTradeType.ToUpper().Trim(), DirectionSell.ToUpper(), true) == 0)
                                 {
                                     resContextMenu.mnuItemActOnCall.Header = ResearchConstants.MENU_SEL_ACT_ON_CALL;
                                     resContextMenu.imgActOnCall.Source = new BitmapImage(new Uri(@"/Pelralix.TradeTiger.MenuContainer;component/Images/ActOnCall.png", UriKind.Relative));
@@ -1390,19 +1390,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // Update and Close are offered only for calls that originated from the
                             // same terminal type as this one, and never once the call has the KYC
                             // status, because that check runs last and overrides it.
-                            if (researchCall.TTCTerminalType.Trim().ToUpper() == DBOperations.TTC_TERMINAL_TYPE.Trim().ToUpper())
+                            if (researchCall.TTCTerminalType.Trim().ToUpper() == TTC_TERMINAL_TYPE.Trim().ToUpper())
                             {
                                 enableUpdateCall = Visibility.Visible;
                                 enableCloseCall = Visibility.Visible;
                             }
-                            if (researchCall.ResearchStatus.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
+                            if (researchCall.CallStatus.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
                             {
                                 enableUpdateCall = Visibility.Collapsed;
                                 enableCloseCall = Visibility.Collapsed;
                             }
                         }
                     }
-                    else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         int[] rowHandles = gridView.GetSelectedRowHandles();
                         if (rowHandles.Length == 1)
@@ -1412,10 +1412,10 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                             AdvancedResearchCall advCall = (AdvancedResearchCall)gridControl.GetRow(rowHandles[0]);
 
-                            if (advCall.TTCTerminalType.Trim().ToUpper() == DBOperations.TTC_TERMINAL_TYPE.Trim().ToUpper())
+                            if (advCall.TTCTerminalType.Trim().ToUpper() == TTC_TERMINAL_TYPE.Trim().ToUpper())
                             {
                                 enableUpdateCall = Visibility.Visible;
-                                if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                                if (currentProductType == Research_Constants.CROSSCURRENCY)
                                 {
                                     enableCloseCall = Visibility.Visible;
                                 }
@@ -1424,7 +1424,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     enableCloseCall = Visibility.Collapsed;
                                 }
                             }
-                            if (advCall.ResearchStatus.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
+                            if (advCall.Status.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
                             {
                                 enableUpdateCall = Visibility.Collapsed;
                                 enableCloseCall = Visibility.Collapsed;
@@ -1530,11 +1530,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     Visibility enableUpdateCall = Visibility.Collapsed;
                     Visibility enableCloseCall = Visibility.Collapsed;
 
-                    if (Constants.WorkingUser == Constants.User.PELRALIX_CALL)
+                    if (UserInfo.UserId == Constants.User.PELRALIX_CALL)
                     {
                         enableActOnCall = Visibility.Collapsed;
                     }
-                    if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         // For the generic product, the row is read from the master grid's
                         // selection even though this menu belongs to a detail grid.
@@ -1542,11 +1542,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (rowHandles.Length == 1)
                         {
                             SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(rowHandles[0]);
-                            if (string.Compare(researchCall.CallDirection.ToUpper().Trim(), DirectionBuy.ToUpper(), true) == 0)
+                            if (string.Compare(researchCall.OrderTradeType.ToUpper().Trim(), DirectionBuy.ToUpper(), true) == 0)
                             {
                                 actOnCallItem.Header = ResearchConstants.MENU_ACT_ON_CALL;
                             }
-                            else if (string.Compare(researchCall.CallDirection.ToUpper().Trim(), DirectionSell.ToUpper(), true) == 0)
+                            else if (string.Compare(researchCall.OrderTradeType.ToUpper().Trim(), DirectionSell.ToUpper(), true) == 0)
                             {
                                 actOnCallItem.Header = ResearchConstants.MENU_SEL_ACT_ON_CALL;
                             }
@@ -1555,19 +1555,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 enableActOnCall = Visibility.Collapsed;
                             }
 
-                            if (researchCall.TTCTerminalType.Trim().ToUpper() == DBOperations.TTC_TERMINAL_TYPE.Trim().ToUpper())
+                            if (researchCall.TTCTerminalType.Trim().ToUpper() == TTC_TERMINAL_TYPE.Trim().ToUpper())
                             {
                                 enableUpdateCall = Visibility.Visible;
                                 enableCloseCall = Visibility.Visible;
                             }
-                            if (researchCall.ResearchStatus.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
+                            if (researchCall.CallStatus.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
                             {
                                 enableUpdateCall = Visibility.Collapsed;
                                 enableCloseCall = Visibility.Collapsed;
                             }
                         }
                     }
-                    else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         int[] rowHandles = ((TableView)detail.View).GetSelectedRowHandles();
                         if (rowHandles.Length == 1)
@@ -1575,13 +1575,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                             actOnCallItem.Header = ResearchConstants.MENU_ACT_ON_CALL;
 
                             ResearchCallBaseData resCallGenericData = (ResearchCallBaseData)detail.GetRow(rowHandles[0]);
-                            if (string.Compare(resCallGenericData.CallDirection.ToUpper().Trim(), DirectionBuy.ToUpper(), true) == 0)
+                            if (string.Compare(resCallGenericData.OrderTradeType.ToUpper().Trim(), DirectionBuy.ToUpper(), true) == 0)
                             {
                                 var targetControl = actOnCallItem.Icon as System.Windows.Controls.Image;
                                 if (targetControl != null)
                                     targetControl.Source = new BitmapImage(new Uri(@"/Pelralix.TradeTiger.MenuContainer;component/Images/ActOnCall.png", UriKind.Relative));
                             }
-                            else if (string.Compare(resCallGenericData.CallDirection.ToUpper().Trim(), DirectionSell.ToUpper(), true) == 0)
+                            else if (string.Compare(resCallGenericData.OrderTradeType.ToUpper().Trim(), DirectionSell.ToUpper(), true) == 0)
                             {
                                 var targetControl = actOnCallItem.Icon as System.Windows.Controls.Image;
                                 if (targetControl != null)
@@ -1593,13 +1593,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                             string uniqueKey = resCallGenericData.ResearchUniqueID;
                             uniqueKey = uniqueKey.Substring(0, uniqueKey.IndexOf(MasterIdSeparator)).ToUpper().Trim();
                             IEnumerable<AdvancedResearchCall> advCall = null; //masterid
-                            if (currentProductType == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT)
+                            if (currentProductType == Research_Constants.OPTION_STRATEGY)
                             {
-                                advCall = from res in DataBaseCache.Reference.objOptionStrategy where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                                advCall = from res in ResearchMaster.OBJResearchMasterHolder.objOptionStrategy.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                             }
-                            else if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                            else if (currentProductType == Research_Constants.CROSSCURRENCY)
                             {
-                                advCall = from res in DataBaseCache.Reference.objCrossCurrency where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                                advCall = from res in ResearchMaster.OBJResearchMasterHolder.objCrossCurrency.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                             }
 
                             AdvancedResearchCall mainCallCopy = null;
@@ -1613,12 +1613,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return;
                             }
 
-                            if (mainCallCopy.TTCTerminalType.Trim().ToUpper() == DBOperations.TTC_TERMINAL_TYPE.Trim().ToUpper())
+                            if (mainCallCopy.TTCTerminalType.Trim().ToUpper() == TTC_TERMINAL_TYPE.Trim().ToUpper())
                             {
                                 enableUpdateCall = Visibility.Visible;
                                 // Close Call is offered only for the cross-currency strategy
                                 // product; other products show Update alone.
-                                if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                                if (currentProductType == Research_Constants.CROSSCURRENCY)
                                 {
                                     enableCloseCall = Visibility.Visible;
                                 }
@@ -1627,7 +1627,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     enableCloseCall = Visibility.Collapsed;
                                 }
                             }
-                            if (mainCallCopy.ResearchStatus.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
+                            if (mainCallCopy.Status.Trim().ToUpper() == Constants.WINDOW_CODE_KYC)
                             {
                                 enableUpdateCall = Visibility.Collapsed;
                                 enableCloseCall = Visibility.Collapsed;
@@ -1663,7 +1663,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 if (grid.Columns["ExpiryDate"] != null)
                 {
-                    if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                    if (currentProductType == Research_Constants.CROSSCURRENCY)
                         grid.Columns["ExpiryDate"].Header = ResearchConstants.EXPIRY;
                     else
                         grid.Columns["ExpiryDate"].Header = ResearchConstants.EXPIRY;
@@ -1672,7 +1672,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 if (grid.Columns["T3Price"] != null)
                 {
-                    if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                    if (currentProductType == Research_Constants.CROSSCURRENCY)
                         grid.Columns["T3Price"].Header = "T3";
                     else
                         grid.Columns["T3Price"].Header = "T3Price";
@@ -1794,7 +1794,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 switch (currentProductType)
                 {
-                    case ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT:
+                    case Research_Constants.OPTION_STRATEGY:
                         if (grid.Columns["SymbolSplit"] != null)
                         {
                             grid.Columns["SymbolSplit"].Visible = true;
@@ -1881,7 +1881,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             grid.Columns["ResearchID"].VisibleIndex = 18;
                         }
                         break;
-                    case ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES:
+                    case Research_Constants.CROSSCURRENCY:
                         if (grid.Columns["SymbolSplit"] != null)
                         {
                             grid.Columns["SymbolSplit"].Visible = true;
@@ -1978,25 +1978,25 @@ namespace Pelralix.TradeTiger.Research.Controls
                     ResearchCallBaseData resGenericCall = null;
                     try
                     {
-                        if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             // For the generic product the row under the mouse is read from the
                             // master grid by the detail grid's handle.
                             SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(hitInfo.RowHandle);
                             resGenericCall = new ResearchCallBaseData();
-                            resGenericCall.SetProductName(researchCall.ProductName);
-                            resGenericCall.SetUniqueId(researchCall.UniqueId);
-                            resGenericCall.SetMarketWatchProduct(researchCall.MarketWatchProduct);
+                            resGenericCall.Exchange = researchCall.Exchange;
+                            resGenericCall.ScripCode = researchCall.ScripCode;
+                            resGenericCall.Instrument = researchCall.Instrument;
                         }
-                        else if (detail.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                        else if (detail.Name == Research_Constants.OPTIONS)
                         {
                             int[] totalRows = ((TableView)detail.View).GetSelectedRowHandles();
                             resGenericCall = detail.GetRow(totalRows[0]) as ResearchCallBaseData;
                         }
                         if (resGenericCall != null)
                         {
-                            string filterKey = GenericResearchSubscriptionKeyGenerator.GenerateKey(resGenericCall.GetProductName());
-                            OpenGraphView(filterKey, resGenericCall.GetUniqueId());
+                            string filterKey = resGenericCall.Exchange;
+                            OpenGraphView(filterKey, resGenericCall.ScripCode);
                         }
                     }
                     catch (Exception ex)
@@ -2012,13 +2012,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                             string uniqueKey = resGenericCall.ResearchUniqueID;
                             uniqueKey = uniqueKey.Substring(0, uniqueKey.IndexOf(MasterIdSeparator)).ToUpper().Trim();
                             IEnumerable<AdvancedResearchCall> advCall = null;
-                            if (currentProductType == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLOPTIONSTWAT)
+                            if (currentProductType == Research_Constants.OPTION_STRATEGY)
                             {
-                                advCall = from res in DataBaseCache.Reference.objOptionStrategy where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                                advCall = from res in ResearchMaster.OBJResearchMasterHolder.objOptionStrategy.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                             }
-                            else if (currentProductType == ProductConstants.PRODUCT_SPECIALRESEARCH_CUROPTIONSTRATEGIES)
+                            else if (currentProductType == Research_Constants.CROSSCURRENCY)
                             {
-                                advCall = from res in DataBaseCache.Reference.objCrossCurrency where res.MasterID.ToUpper().Trim() == uniqueKey select res;
+                                advCall = from res in ResearchMaster.OBJResearchMasterHolder.objCrossCurrency.LstResearchCalls where res.MasterResearchID.ToUpper().Trim() == uniqueKey select res;
                             }
                             AdvancedResearchCall mainCallCopy = null;
                             if (advCall.Count() > 0)
@@ -2027,7 +2027,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 return;
                             }
-                            DataBaseCache.Reference.PublishSnapQuote(mainCallCopy);
+                            PublishSnapQuote(mainCallCopy);
                         }
                     }
                     catch (Exception ex)
@@ -2068,7 +2068,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     di.Create();
                 }
                 string path = null;
-                if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                if (targetGrid.Name == Research_Constants.OPTIONS)
                 {
                     path = Constants.LoginID + "_" + currentProductType + "_AdvWatch.dat";
                     targetGrid.SaveLayoutToXml(System.IO.Path.Combine(ApplicationFolder, path));
@@ -2102,7 +2102,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (Directory.Exists(System.Windows.Forms.Application.StartupPath + System.IO.Path.DirectorySeparatorChar + "Layouts"))
                 {
                     string fileName = null;
-                    if (targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                    if (targetGrid.Name == Research_Constants.OPTIONS)
                     {
                         fileName = Constants.LoginID + "_" + currentProductType + "_AdvWatch.dat";
                     }
@@ -2182,13 +2182,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                 var hitInfo = tableView.CalcHitInfo(e.OriginalSource as DependencyObject);
                 if (hitInfo.RowHandle >= 0)
                 {
-                    if (detail.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                    if (detail.Name == Research_Constants.OPTIONS)
                     {
                         ResearchCallBaseData researchCall = detail.GetRow(hitInfo.RowHandle) as ResearchCallBaseData;
                         if (researchCall != null)
                         {
-                            string filterKey = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.GetProductName());
-                            OpenMarketDepth(filterKey, researchCall.GetUniqueId());
+                            string filterKey = researchCall.Exchange;
+                            OpenMarketDepth(filterKey, researchCall.ScripCode);
                         }
                     }
                 }
@@ -2342,60 +2342,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             ucCurrFundSelector.HighlightCall(reportName);
         }
 
-        /// <summary>
-        /// Returns the focused row as a market watch item, or null if no row is focused or reading
-        /// the row fails.
-        /// </summary>
-        public MarketWatchItem FetchResearchData()
-        {
-            MarketWatchItem mwItem = null;
-            try
-            {
-                GridViewBase currentView = gridControl.View as GridViewBase;
-                // Compared by reference to tell the master table view apart from any view that has
-                // replaced it.
-                if (((object)currentView) == ((object)gridView))
-                {
-                    if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
-                    {
-                        int rowHandle = gridView.FocusedRowHandle;
-                        if (rowHandle >= 0)
-                        {
-                            SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(rowHandle);
-                            mwItem = new MarketWatchItem();
-                            mwItem.Symbol = researchCall.ProductName;
-                            mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.ProductName);
-                            mwItem.UniqueId = researchCall.UniqueId;
-                            mwItem.Product = researchCall.MarketWatchProduct;
-                        }
-                    }
-                }
-                else
-                {
-                    GridViewBase tableView = currentView;
-                    if (tableView != null)
-                    {
-                        int rowHandle = tableView.FocusedRowHandle;
-                        if (rowHandle >= 0)
-                        {
-                            ResearchCallBaseData resGenericCall = (ResearchCallBaseData)gridControl.GetRow(rowHandle);
-                            mwItem = new MarketWatchItem();
-                            mwItem.Symbol = resGenericCall.GetProductName();
-                            mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(resGenericCall.GetProductName());
-                            mwItem.UniqueId = resGenericCall.GetUniqueId();
-                            mwItem.Product = resGenericCall.GetMarketWatchProduct();
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnInfoLogger(this, "UCCurrFundamentalWat:FetchResearchData():" + ex.Message + "<StackTrace>" + ex.StackTrace);
-                mwItem = null;
-            }
-            return mwItem;
-        }
-
         #region Add to MarketWatch
 
         /// <summary>
@@ -2424,7 +2370,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 if (isAddAll)
                 {
-                    if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         try
                         {
@@ -2434,10 +2380,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(i);
                                 mwItem = new MarketWatchItem();
-                                mwItem.Symbol = researchCall.ProductName;
-                                mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.ProductName);
-                                mwItem.Product = researchCall.MarketWatchProduct;
-                                mwItem.UniqueId = researchCall.UniqueId;
+                                mwItem.Symbol = researchCall.ScripName;
+                                mwItem.Exchange = researchCall.Exchange;
+                                mwItem.Product = researchCall.Instrument;
+                                mwItem.ScripCode = researchCall.ScripCode;
                                 lstMwi.Add(mwItem);
                             }
                         }
@@ -2446,11 +2392,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                             GeneralEvents.Reference.OnInfoLogger(this, "UCCurrFundamentalWat:MouseActionAddAll():" + ex.Message + "<StackTrace>" + ex.StackTrace);
                         }
                     }
-                    else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         try
                         {
-                            if (targetGrid != null && targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                            if (targetGrid != null && targetGrid.Name == Research_Constants.OPTIONS)
                             {
                                 TableView tableView = targetGrid.View as TableView;
                                 if (tableView != null)
@@ -2466,10 +2412,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                             foreach (ResearchCallBaseData call in researchCall.objResDeliverySeries)
                                             {
                                                 mwItem = new MarketWatchItem();
-                                                mwItem.Symbol = call.GetProductName();
-                                                mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(call.GetProductName());
-                                                mwItem.Product = call.GetMarketWatchProduct();
-                                                mwItem.UniqueId = call.GetUniqueId();
+                                                mwItem.Symbol = call.ScripName;
+                                                mwItem.Exchange = call.Exchange;
+                                                mwItem.Product = call.Instrument;
+                                                mwItem.ScripCode = call.ScripCode;
                                                 lstMwi.Add(mwItem);
                                             }
                                         }
@@ -2484,10 +2430,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     if (researchCall != null)
                                     {
                                         mwItem = new MarketWatchItem();
-                                        mwItem.Symbol = researchCall.GetProductName();
-                                        mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.GetProductName());
-                                        mwItem.Product = researchCall.GetMarketWatchProduct();
-                                        mwItem.UniqueId = researchCall.GetUniqueId();
+                                        mwItem.Symbol = researchCall.ScripName;
+                                        mwItem.Exchange = researchCall.Exchange;
+                                        mwItem.Product = researchCall.Instrument;
+                                        mwItem.ScripCode = researchCall.ScripCode;
                                         lstMwi.Add(mwItem);
                                     }
                                 }
@@ -2501,7 +2447,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 else
                 {
-                    if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         try
                         {
@@ -2511,10 +2457,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 if (researchCall != null)
                                 {
                                     mwItem = new MarketWatchItem();
-                                    mwItem.Symbol = researchCall.ProductName;
-                                    mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.ProductName);
-                                    mwItem.Product = researchCall.MarketWatchProduct;
-                                    mwItem.UniqueId = researchCall.UniqueId;
+                                    mwItem.Symbol = researchCall.ScripName;
+                                    mwItem.Exchange = researchCall.Exchange;
+                                    mwItem.Product = researchCall.Instrument;
+                                    mwItem.ScripCode = researchCall.ScripCode;
                                     lstMwi.Add(mwItem);
                                 }
                             }
@@ -2524,11 +2470,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                             GeneralEvents.Reference.OnInfoLogger(this, "UCCurrFundamentalWat:MouseActionAddAll():" + ex.Message + "<StackTrace>" + ex.StackTrace);
                         }
                     }
-                    else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         try
                         {
-                            if (targetGrid != null && targetGrid.Name == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS)
+                            if (targetGrid != null && targetGrid.Name == Research_Constants.OPTIONS)
                             {
                                 TableView tableView = targetGrid.View as TableView;
                                 if (tableView != null)
@@ -2541,10 +2487,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                             foreach (ResearchCallBaseData call in researchCall.objResDeliverySeries)
                                             {
                                                 mwItem = new MarketWatchItem();
-                                                mwItem.Symbol = call.GetProductName();
-                                                mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(call.GetProductName());
-                                                mwItem.Product = call.GetMarketWatchProduct();
-                                                mwItem.UniqueId = call.GetUniqueId();
+                                                mwItem.Symbol = call.ScripName;
+                                                mwItem.Exchange = call.Exchange;
+                                                mwItem.Product = call.Instrument;
+                                                mwItem.ScripCode = call.ScripCode;
                                                 lstMwi.Add(mwItem);
                                             }
                                         }
@@ -2564,10 +2510,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     if (researchCall != null)
                                     {
                                         mwItem = new MarketWatchItem();
-                                        mwItem.Symbol = researchCall.GetProductName();
-                                        mwItem.FilterString = GenericResearchSubscriptionKeyGenerator.GenerateKey(researchCall.GetProductName());
-                                        mwItem.Product = researchCall.GetMarketWatchProduct();
-                                        mwItem.UniqueId = researchCall.GetUniqueId();
+                                        mwItem.Symbol = researchCall.ScripName;
+                                        mwItem.Exchange = researchCall.Exchange;
+                                        mwItem.Product = researchCall.Instrument;
+                                        mwItem.ScripCode = researchCall.ScripCode;
                                         lstMwi.Add(mwItem);
                                     }
                                 }
@@ -2611,182 +2557,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         #endregion
 
         #region place order
-        public void ShowOrderWindowForResCall(Constants.OrderTradeType ordTradeType)
-        {
-            try
-            {
-                // The dealer and non-dealer branches run the same steps; a single selected row
-                // gives a call-specific window, any other selection count a plain one.
-                if (Constants.WorkingUser == Constants.User.DEALER)
-                {
-                    int[] totalRows = gridView.GetSelectedRowHandles();
-                    if (totalRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
-                            {
-                                SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
-                                StrategyWatch.Reference.ShowOrderWindow(researchCall, ordTradeType);
-                            }
-                            else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
-                            {
-                                ShowOrderWindowForAdvanceCall(ordTradeType);
-                            }
-                            // Any failure in the call-specific path returns silently with no
-                            // fallback window.
-                            return;
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                        StrategyWatch.Reference.ShowOrderWindow(ordTradeType);
-                }
-                else
-                {
-                    int[] totalRows = gridView.GetSelectedRowHandles();
-                    if (totalRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
-                            {
-                                SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
-                                StrategyWatch.Reference.ShowOrderWindow(researchCall, ordTradeType);
-                            }
-                            else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
-                            {
-                                ShowOrderWindowForAdvanceCall(ordTradeType);
-                            }
-                            return;
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                        StrategyWatch.Reference.ShowOrderWindow(ordTradeType);
-
-                }
-
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnErrorLogger("UCCurrFundamentalWat:ShowOrderWindowForResCall(ordType):", ex);
-            }
-        }
-        public void ShowOrderWindowForResCallNew(BuySellType ordTradeType)
-        {
-            try
-            {
-                Constants.OrderTradeType ordType = Utility.GetOrderTradeType(ordTradeType.ToString());
-                if (Constants.WorkingUser == Constants.User.DEALER)
-                {
-                    int[] totalRows = gridView.GetSelectedRowHandles();
-                    if (totalRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
-                            {
-                                SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
-                                StrategyWatch.Reference.ShowOrderWindow(researchCall, ordTradeType);
-                            }
-                            else if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
-                            {
-                                ShowOrderWindowForAdvanceCall(ordType);
-                            }
-                            return;
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                        StrategyWatch.Reference.ShowOrderWindow(ordType);
-                }
-                else
-                {
-                    int[] totalRows = gridView.GetSelectedRowHandles();
-                    if (totalRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLGENERIC.ToUpper())
-                            {
-                                SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(totalRows[0]);
-                                // For non-dealers only the generic product gets a call-specific
-                                // window; for other products with one row selected nothing opens.
-                                StrategyWatch.Reference.ShowOrderWindow(researchCall, ordTradeType, ordType);
-                            }
-                            return;
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                        StrategyWatch.Reference.ShowOrderWindow(ordType);
-
-                }
-
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnErrorLogger("UCCurrFundamentalWat:ShowOrderWindowForResCall(ordType):", ex);
-            }
-        }
-        private void ShowOrderWindowForAdvanceCall(Constants.OrderTradeType e)
-        {
-            try
-            {
-                // The order is built from the master grid only while its current view is gridView;
-                // otherwise a plain order window opens without research context.
-                if (gridControl.View.Name.Equals(gridView.Name))
-                {
-                    int[] totalRows = ((TableView)gridControl.View).GetSelectedRowHandles();
-
-                    if (totalRows.Length == 1)
-                    {
-                        ResearchCallBaseData resAdvCall = (ResearchCallBaseData)gridControl.GetRow(totalRows[0]);
-                        if (resAdvCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYA)
-                        {
-                            // The master ID comes from the focused row, which may differ from the
-                            // selected row used for resAdvCall.
-                            AdvancedResearchCall call = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
-                            OrderInfo info = StrategyWatch.Reference.CreateOrderInfoForAdvanceCall(resAdvCall, call.MasterID);
-                            StrategyWatch.Reference.ShowOrderWindow(info, e);
-                        }
-                        else if (resAdvCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYC)
-                        {
-                            // A closed call still opens the order window, but only after the user
-                            // confirms; the default button is No.
-                            if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
-                            {
-                                AdvancedResearchCall call = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
-                                OrderInfo info = StrategyWatch.Reference.CreateOrderInfoForAdvanceCall(resAdvCall, call.MasterID);
-                                StrategyWatch.Reference.ShowOrderWindow(info, e);
-                            }
-                        }
-                    }
-                    else
-                        StrategyWatch.Reference.ShowOrderWindow(e);
-                }
-                else
-                    StrategyWatch.Reference.ShowOrderWindow(e);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnErrorLogger("UCCurrFundamentalWat:ShowOrderWindowForAdvanceCall()::", ex);
-            }
-        }
-
         #endregion
 
         /// <summary>
@@ -2803,7 +2573,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     if (((TableView)detail.View).Grid.VisibleRowCount > 0)
                     {
-                        if (currentProductType.ToUpper() == ProductConstants.PRODUCT_DERIVATIVES_ADVCALLPMS.ToUpper())
+                        if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             totalRows = ((TableView)detail.View).GetSelectedRowHandles();
                             if (totalRows.Length == 1)
@@ -2818,46 +2588,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 GeneralEvents.Reference.OnInfoLogger(this, "UCCurrFundamentalWat:SelectDetailRow():" + ex.Message + "<StackTrace>" + ex.StackTrace);
             }
-        }
-
-        /// <summary>
-        /// Finds the product type by master ID, searching option strategies first and
-        /// cross-currency calls only if no product type was found there. Returns empty when neither
-        /// has one; a null masterID throws and also returns empty.
-        /// </summary>
-        public static string GetProductType(string masterID)
-        {
-            string productType = string.Empty;
-            try
-            {
-                IEnumerable<AdvancedResearchCall> advCall = from res in DataBaseCache.Reference.objOptionStrategy where res.MasterID.ToUpper().Trim() == masterID.ToUpper().Trim() select res;
-                if (advCall.Count() > 0)
-                {
-                    productType = advCall.ElementAt(0).ProductType;
-                }
-                else
-                {
-                    productType = string.Empty;
-                }
-                if (string.IsNullOrWhiteSpace(productType))
-                {
-                    IEnumerable<AdvancedResearchCall> crossCall = from res in DataBaseCache.Reference.objCrossCurrency where res.MasterID.ToUpper().Trim() == masterID.ToUpper().Trim() select res;
-                    if (crossCall.Count() > 0)
-                    {
-                        productType = crossCall.ElementAt(0).ProductType;
-                    }
-                    else
-                    {
-                        productType = string.Empty;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnErrorLogger(null, ex);
-                return productType;
-            }
-            return productType;
         }
 
         #endregion
@@ -2886,27 +2616,6 @@ namespace Pelralix.TradeTiger.Research.Controls
                 GeneralEvents.Reference.OnErrorLogger("UCCurrFundamentalWat:RestoreLayout():", ex);
             }
             return isRestored;
-        }
-
-        /// <summary>
-        /// Subscribes every product tab under the "CurrFundWat" key, then lets the cache process
-        /// unsubscriptions for that key.
-        /// </summary>
-        public void ProcessSubscripUnSubscriptionForCurrFundWat()
-        {
-            try
-            {
-                foreach (TabItem tab in ucCurrFundSelector.tbcTabControl.Items)
-                {
-                    string productType = ((TextBlock)((StackPanel)tab.Header).Children[1]).Text;
-                    DataBaseCache.Reference.ProcessSubscription("CurrFundWat", productType);
-                }
-                DataBaseCache.Reference.ProcessUnSubscription("CurrFundWat");
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnInfoLogger(this, "UCCurrFundamentalWat:ProcessSubscripUnSubscriptionForCurrFundWat():" + ex.Message + "<StackTrace>" + ex.StackTrace);
-            }
         }
 
         /// <summary>
