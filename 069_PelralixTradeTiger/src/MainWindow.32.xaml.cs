@@ -503,44 +503,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Runs synchronously on the tool pad's dispatcher, so a worker thread calling this blocks
-        /// until the ribbon is updated. The value argument is ignored.
-        /// </summary>
-        public void EnableDisableMktWatchMenus(bool value)
-        {
-            try
-            {
-                var result = mainToolPad.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
-                {
-                    // Stops the ribbon trigger timer before changing the menus, so the timer does
-                    // not fire while the menu visibility is being reset.
-                    RibbonTriggerTimer.Stop();
-                    mnuBtnshowquantity.Visibility = Visibility.Visible;
-                    mnuBtnShowValue.Visibility = Visibility.Visible;
-                    btnAuthorise.Visibility = Visibility.Collapsed;
-                    btnConsolidateMode.Visibility = Visibility.Collapsed;
-                    btnGenericOrder.Visibility = Visibility.Collapsed;
-                    btnF6Header.Visibility = Visibility.Collapsed;
-                    grpStockFutProLaor.Visibility = Visibility.Collapsed;
-                    btnBulkModifyOption.Visibility = Visibility.Collapsed;
-                    btnBulkConvertOption.Visibility = Visibility.Collapsed;
-                    btnBulkCancelOption.Visibility = Visibility.Collapsed;
-                    btnMarketWatchColumn.Visibility = Visibility.Collapsed;
-                    btnBulkOrder.Visibility = Visibility.Collapsed;
-                    btnBulkModify.Visibility = Visibility.Collapsed;
-                    btnBulkCancel.Visibility = Visibility.Collapsed;
-                    btnBulkUpdate.Visibility = Visibility.Collapsed;
-
-                });
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Log(LanguageConstant.EnableDisableMarketWatchMenusExceptionMsg + ex.ToString());
-            }
-
-        }
-
-        /// <summary>
         /// Unlike the market-watch version, this call is queued asynchronously. An exception thrown
         /// inside the delegate is not caught by this try block. The value argument is ignored.
         /// </summary>

@@ -108,64 +108,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void CreateStgyAddScripToolWindow(string toolWndKey)
-        {
-            try
-            {
-
-                ToolWindow stgyAddscripToolWindow = null;
-                // The add-strategy-scrip control is created once and kept on the client.
-                // Reopening the window reuses it, so its state carries over.
-                if (TradeTigerClient.Reference.AddStgyScripWindow == null)
-                {
-                    TradeTigerClient.Reference.AddStgyScripWindow = new AddStgyScripControl();
-                    TradeTigerClient.Reference.AddStgyScripWindow.PreviewKeyDown += ToolWindow_KeyUp;
-                }
-                if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
-                {
-                    stgyAddscripToolWindow = new ToolWindow();
-
-                    stgyAddscripToolWindow.PreviewKeyDown += ToolWindow_KeyUp;
-                    // The window starts collapsed. Float below shows it as a fixed dialog that
-                    // cannot be docked, dragged or attached. CanAttach is set twice, and the later
-                    // false value is the one that applies.
-                    stgyAddscripToolWindow.Visibility = Visibility.Collapsed;
-                    stgyAddscripToolWindow.Content = TradeTigerClient.Reference.AddStgyScripWindow;
-                    stgyAddscripToolWindow.CanAttach = true;
-                    stgyAddscripToolWindow.CanAutoHide = false;
-                    stgyAddscripToolWindow.CanBecomeDocument = false;
-                    stgyAddscripToolWindow.CanDockBottom = false;
-                    stgyAddscripToolWindow.CanDockLeft = false;
-                    stgyAddscripToolWindow.CanDockRight = false;
-                    stgyAddscripToolWindow.CanDockTop = false;
-                    stgyAddscripToolWindow.CanAttach = false;
-                    stgyAddscripToolWindow.CanDrag = false;
-                    stgyAddscripToolWindow.CanClose = true;
-                    stgyAddscripToolWindow.Key = toolWndKey;
-                    stgyAddscripToolWindow.SerializationKey = toolWndKey;
-                    stgyAddscripToolWindow.ContextMenuCommandID = 0;
-
-                    stgyAddscripToolWindow.Caption = Constants.kAddStrategyScrip;
-
-                    dockSiteMain.ToolWindows.Add(stgyAddscripToolWindow);
-                    // Floats the window near the screen centre. For example, on a 1920x1080 screen
-                    // the top-left corner lands at (820, 380).
-                    stgyAddscripToolWindow.Float(new Point(SystemParameters.PrimaryScreenWidth / 2d - 140d, SystemParameters.PrimaryScreenHeight / 2d - 160d), new Size(300d, 230d));
-                    stgyAddscripToolWindow.Focus();
-                }
-                else
-                {
-                    stgyAddscripToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                    stgyAddscripToolWindow.Content = TradeTigerClient.Reference.AddStgyScripWindow;
-                    stgyAddscripToolWindow.Focus();
-                }
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
         public void CreateStgySettingToolWindow(string toolWndKey)
         {
             try

@@ -751,52 +751,6 @@ namespace Pelralix.TradeTiger
             return modVO;
         }
 
-        public void ScannerCondition_OnScanListRequest(string mentorDate, string userDate)
-        {
-            StringBuilder requestMessage = new StringBuilder();
-
-            try
-            {
-                // Back-office users and holders of the Module43 access right get the ALL order
-                // type; everyone else is limited to CNC.
-                bool isAllScrips = Helper.IsBackOfficeUser() || UserInfo.DicModule.ContainsKey(TradeTiger.Global.Constants.eAccessModule.Module43);
-                // The order type number doubles as the transaction code in the request.
-                int tranCode = isAllScrips
-                    ? (int)TradeTiger.Ticker.Global.Enum.eOrderType.ALL
-                    : (int)TradeTiger.Ticker.Global.Enum.eOrderType.CNC;
-
-                // Prepare the subscribe request message to server
-                requestMessage.Append(Constants.SERVER_REQUEST_MSG_START_CHAR).Append(Constants.DELIMITER_MSG)
-                    .Append(Constants.SessionID).Append(Constants.DELIMITER_MSG)
-                    .Append(tranCode).Append(Constants.DELIMITER_MSG)
-                    .Append(Helper.GetSegment(tranCode.ToString(), Constants.SCANNER_SCRIP_LIST_REQUEST)).Append(Constants.DELIMITER_MSG)
-                    .Append(Constants.CompanyNameKeyList).Append(Constants.DELIMITER_MSG)
-                    .Append(Constants.NSE).Append(Constants.MSG_ATTR_DELIMITER)
-                    .Append(Constants.SearchText).Append(Constants.MSG_ATTR_DELIMITER)
-                    .Append(3).Append(Constants.MSG_ATTR_DELIMITER)
-                    .Append(mentorDate).Append(Constants.MSG_ATTR_DELIMITER);
-                requestMessage.Append(userDate);
-                // Only the CNC-restricted request carries the extra attribute 1 and an extra
-                // message delimiter before the end character; the ALL request ends straight after
-                // the user date.
-                if (!isAllScrips)
-                {
-                    requestMessage.Append(Constants.MSG_ATTR_DELIMITER).Append(1).Append(Constants.DELIMITER_MSG);
-                }
-                requestMessage.Append(Constants.SERVER_REQUEST_MSG_END_CHAR);
-
-                // Send message to server
-                SPRequestClass.GetInstance(this).SubScribeSPMsgs(requestMessage.ToString(), false);
-
-                // The dates are logged only after a send that did not throw.
-                GeneralEvents.Reference.LogInfo("#Scanner User Date " + userDate + " Mentor Date " + mentorDate);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException("Scanner:ScannerCondition_OnScanListRequest", ex);
-            }
-        }
-
         #endregion
 
     }
