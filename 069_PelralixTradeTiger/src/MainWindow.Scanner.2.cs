@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var result = mainToolPad.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                var result = ribbonMain.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
                 {
                     // Stops the ribbon trigger timer before changing the menus, so the timer does
                     // not fire while the menu visibility is being reset.

@@ -25,20 +25,20 @@ namespace Pelralix.TradeTiger
         /// </summary>
         public void InitializeScannerWndw()
         {
-            ScannerConditionDetWnd = new ScannerConditionDetWnd();
-            ScannerConditionDetWnd.OnScanListRequest += ScannerCondition_OnScanListRequest;
-            ScannerConditionDetWnd.OnScanRegisterRequest += ScannerCondition_OnScanRegisterRequest;
-            ScannerConditionDetWnd.OnScanRunRequest += ScannerCondition_OnScanRunRequest;
-            ScannerConditionDetWnd.OnScanDeleteRequest += ScannerCondition_OnScanDeleteRequest;
-            ScannerConditionDetWnd.OnAddScrip += TradeTigerClient_OnAddScrip;
-            ScannerConditionDetWnd.OnPriceAlertOpen += mnuPriceAlert_Click;
-            ScannerConditionDetWnd.OnMarketWatchBuySell += ScannerCondition_OnMarketWatchAction;
-            ScannerConditionDetWnd.OnMarketWatchBuySellNew += ScannerCondition_OnMarketWatchActionNew;
-            ScannerConditionDetWnd.OnMarketDepthOpen += MarketDepthOpenFromScanner;
-            ScannerConditionDetWnd.OnChartOpen += ViewCharthOpenFromScanner;
-            ScannerConditionDetWnd.OnOptionChain += ScannerCondition_OnOptionChain;
-            ScannerConditionDetWnd.OnSubscriptionRequest += IgniteScaner_OnSubscriptionRequest;
-            ScannerConditionDetWnd.OnHeatMapClick += IgnitHeatMap_OnHeatMapClick;
+            ScannerCondition = new ScannerConditionDetWnd();
+            ScannerCondition.OnScanListRequest += ScannerCondition_OnScanListRequest;
+            ScannerCondition.OnScanRegisterRequest += ScannerCondition_OnScanRegisterRequest;
+            ScannerCondition.OnScanRunRequest += ScannerCondition_OnScanRunRequest;
+            ScannerCondition.OnScanDeleteRequest += ScannerCondition_OnScanDeleteRequest;
+            ScannerCondition.OnAddScrip += TradeTigerClient_OnAddScrip;
+            ScannerCondition.OnPriceAlertOpen += mnuPriceAlert_Click;
+            ScannerCondition.OnMarketWatchAction += ScannerCondition_OnMarketWatchAction;
+            ScannerCondition.OnMarketWatchActionNew += ScannerCondition_OnMarketWatchActionNew;
+            ScannerCondition.OnMarketDepthOpen += MarketDepthOpenFromScanner;
+            ScannerCondition.OnChartOpen += ViewCharthOpenFromScanner;
+            ScannerCondition.OnOptionChain += ScannerCondition_OnOptionChain;
+            ScannerCondition.OnSubscribeScanner += IgniteScaner_OnSubscriptionRequest;
+            ScannerCondition.OnScanHeatMapClick += IgnitHeatMap_OnHeatMapClick;
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger
 
                 // The request is sent without waiting for a reply. Any failure to build or send it
                 // is only logged, and the caller gets no signal.
-                ToolsServer.SendSocketRequest(objLoginBuilder.ToString(), false);
+                TradingServer.SendToPrimary(objLoginBuilder.ToString(), false);
             }
             catch (Exception exp)
             {
@@ -209,8 +209,8 @@ namespace Pelralix.TradeTiger
         private void IgnitHeatMap_OnHeatMapClick(string StrHeatMapTitle, List<MarketWatchItem> marketWatchItemList)
         {
             MainWindow mainWindow = MainWindow.Reference;
-            string stockGroupName = "HeatMap" + exchange.HeatmapCount++;
-            mainWindow.ShowHeatmap(stockGroupName, StrHeatMapTitle, marketWatchItemList);
+            string stockGroupName = "HeatMap" + FeedServerExchanges.HeatmapCount++;
+            mainWindow.CreateHeatMapToolWindow(stockGroupName, StrHeatMapTitle, marketWatchItemList, 0, null);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void IgniteScaner_OnSubscriptionRequest(object sender, EventArgs e)
         {
-            MainWindow.Reference.objSubscription = new SubscriptionPopUp(SubscriptionMessage.ScannerMsg, SubscriptionMessage.SubscribeContent, 28);
+            MainWindow.Reference.objSubscription = new SubscriptionPopUp(SubscriptionMessage.ScannerMsg, SubscriptionMessage.SubscribeContent, 28, true);
             MainWindow.Reference.objSubscription.OnSubscriptionReq += BuildQueryForSubsRequest;
             bool? dialogResult = MainWindow.Reference.objSubscription.ShowDialog();
         }
@@ -230,10 +230,10 @@ namespace Pelralix.TradeTiger
             // added in either case.
             if (!string.IsNullOrEmpty(stockGroupName))
             {
-                TradeTigerGlobalFunctions.fnShowMarketWatch(MainWindow.Reference, stockGroupName, true);
+                MainWindow.Reference.CreateBlankMarketWatchWindow(stockGroupName, true);
             }
 
-            TradeTigerGlobalFunctions.AddScripsToMarketWatch(exchange, selectedScrip, true, Constants.TTModules.IgniteScanner);
+            FeedServerExchanges.AddScrip(selectedScrip, true, Constants.TTModules.IgniteScanner);
         }
 
         public void MarketDepthOpenFromScanner(MarketWatchItem mkt)
@@ -242,8 +242,8 @@ namespace Pelralix.TradeTiger
             // ignored.
             if (mkt == null)
                 return;
-            TradeTigerGlobalFunctions.ShowMarketDepth(this, TradeTigerGlobalFunctions.fnGetStockCode(mkt),
-                TradeTigerGlobalFunctions.fnGetExchange(mkt), false, null, Constants.TTModules.IgniteScanner);
+            InvokeMarketDepth(mkt.Exchange,
+                mkt.ScripCode, false, null, Constants.TTModules.IgniteScanner);
         }
 
         public void ScannerCondition_OnMarketWatchAction(OrderInfo orderInfo)
@@ -253,12 +253,12 @@ namespace Pelralix.TradeTiger
             if (orderInfo.Status == Constants.NewOrderStatus.Completed && !ApplicationSettings.IsMTFAllowed(orderInfo))
                 return;
 
-            TradeTigerGlobalFunctions.ShowDirectOrderMessage(this, orderInfo);
+            ShowBulkOrderWindow(orderInfo, true);
         }
 
         public void ScannerCondition_OnMarketWatchActionNew(IOrder orderInfo)
         {
-            TradeTigerGlobalFunctions.ShowDirectOrderMessage(this, orderInfo);
+            PopulateOrder(orderInfo);
         }
 
         public void ScannerCondition_OnOptionChain(OptionChainInfo optionChainInfo)
@@ -268,12 +268,12 @@ namespace Pelralix.TradeTiger
             // Otherwise the token in optionChainInfo is kept as it is.
             if (optionChainInfo.No != null && optionChainInfo.No.Equals("9441"))
             {
-                exchange.NCExchange.hdrMarketWatchTable.TryGetValue(optionChainInfo.Key, out oVO);
+                FeedServerExchanges.NCExchange.GetSymbol(optionChainInfo.ScripCode, out oVO);
             }
             if (oVO != null)
-                optionChainInfo.Token = Convert.ToString(oVO.Token);
+                optionChainInfo.ScripCode = Convert.ToString(oVO.Tick.Token);
 
-            TradeTigerGlobalFunctions.ShowOptionChain(MainWindow.Reference, optionChainInfo);
+            OpenOptionChain(optionChainInfo);
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger
 
                 int blnMainGraphExists = 0;
                 bool sAddGraphToTG = false;
-                foreach (GraphContainer childGraphContainer in App.GetInstance().Workspace.DicGraphCollection.Values)
+                foreach (GraphContainer childGraphContainer in FeedServerExchanges.DicGraphCollection.Values)
                 {
                     GraphBaseContainer childGraphBaseContainer = null;
                     // The graph containers are Windows Forms controls, so reading their Parent
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger
 
                     // Only the first chart with the scanner's link color is used, because the loop
                     // breaks at it. That chart becomes RecentlyOpenedGraph.
-                    if (childGraphBaseContainer != null && childGraphBaseContainer.LinkColor == ScannerConditionDetWnd.LinkColor)
+                    if (childGraphBaseContainer != null && childGraphBaseContainer.LinkColor == ScannerCondition.LinkColor)
                     {
                         var currentGraph = childGraphContainer.HostWindow as ActiproSoftware.Windows.Controls.Docking.ToolWindow;
                         if (currentGraph != null) Constants.RecentlyOpenedGraph = currentGraph.Name;
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger
                         {
                             // If the name is not a key in the collection, the indexer throws. This
                             // is logged, and the chart is still counted as found.
-                            LastFocusChart = App.GetInstance().Workspace.DicGraphCollection[Constants.RecentlyOpenedGraph];
+                            LastFocusChart = FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
                         }
                         catch (Exception ex)
                         {
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                if (App.GetInstance().Workspace.DicGraphCollection.Count == 0 || blnMainGraphExists == 0)
+                if (FeedServerExchanges.DicGraphCollection.Count == 0 || blnMainGraphExists == 0)
                 {
                     sAddGraphToTG = true;
                 }
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger
 
 
                 // With no charts open, adding is forced on again, whatever invokfrom was.
-                if (App.GetInstance().Workspace.DicGraphCollection.Count == 0)
+                if (FeedServerExchanges.DicGraphCollection.Count == 0)
                 {
                     sAddGraphToTG = true;
                 }
@@ -356,12 +356,12 @@ namespace Pelralix.TradeTiger
                 // becomes 6.
                 if (!String.IsNullOrEmpty(Constants.RecentlyOpenedGraph) && !sAddGraphToTG)
                 {
-                    TradeTigerGlobalFunctions.OpenGraph(this, gr.Symbol, gr.Exchange, sAddGraphToTG, Constants.RecentlyOpenedGraph, gr, null, false, false, false, invokfrom, false, false, lst);
+                    InvokeGraph(gr.Exchange, gr.Symbol, sAddGraphToTG, Constants.RecentlyOpenedGraph, gr, null, false, false, false, invokfrom, false, false, lst);
                 }
                 else
                 {
                     string title = "Graph" + Constants.TWGraph++;
-                    TradeTigerGlobalFunctions.OpenGraph(this, gr.Symbol, gr.Exchange, sAddGraphToTG, title, gr, null, false, false, false, invokfrom, false, false, lst);
+                    InvokeGraph(gr.Exchange, gr.Symbol, sAddGraphToTG, title, gr, null, false, false, false, invokfrom, false, false, lst);
                 }
             }
             catch (Exception ex)
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger
                 }
                 objLoginBuilder.Append("13993");
 
-                ToolsServer.SendSocketRequest(objLoginBuilder.ToString(), false);
+                TradingServer.SendToPrimary(objLoginBuilder.ToString(), false);
             }
             catch (Exception exp)
             {
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
                 // The scan id and name are logged before sending, so a run that fails during the
                 // send is still traceable.
                 FileLogger.Instance.Debug("26782" + scanID + "26889" + scanName);
-                ToolsServer.SendSocketRequest(objLoginBuilder.ToString(), false);
+                TradingServer.SendToPrimary(objLoginBuilder.ToString(), false);
             }
             catch (Exception exp)
             {

@@ -32,29 +32,29 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             #region try block
             try
             {
-                _objIgOrder.Exchange = SelectedIgniteCallPerf.exchange;
-                _objIgOrder.ScripCode = SelectedIgniteCallPerf.Token.ToString();
-                _objIgOrder.InstrType = SelectedIgniteCallPerf.instrument;
-                _objIgOrder.OrderState = LastTraded.GetOrderState(_objIgOrder.OrderType);
-                _objIgOrder.SharedInfoType = Constants.OrderType.Limit;
+                _objIgOrder.Exchange = SelectedIgniteCallPerf.Exchange;
+                _objIgOrder.ScripCode = SelectedIgniteCallPerf.ScripCode.ToString();
+                _objIgOrder.InstrumentName = SelectedIgniteCallPerf.AssetName;
+                _objIgOrder.OrderState = LastTraded.GetOrderState(_objIgOrder.OrderCurrentType);
+                _objIgOrder.OrderType = Constants.OrderType.Limit;
                 // This blocks a second order on a call when LastTraded reports one is already
                 // placed for this type and state.
-                if (LastTraded.IsOrderPlaced(_objIgOrder.OrderType.ToUpper(), _objIgOrder.OrderState))
+                if (LastTraded.IsOrderPlaced(_objIgOrder.OrderCurrentType.ToUpper(), _objIgOrder.OrderState))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You cannot place another order in \nthe same call which is placed already !!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return false;
                 }
-                _objIgOrder.BuySell = LastTraded.GetOrderTradeType(SelectedIgniteCallPerf.buySell);
+                _objIgOrder.TradeType = LastTraded.GetOrderTradeType(SelectedIgniteCallPerf.RecoType);
                 _objIgOrder.Quantity = 1;
-                _objIgOrder.SubBroker = Constants.LoginID;
-                _objIgOrder.Token = SelectedIgniteCallPerf.instrument;
-                _objIgOrder.ExchangeName = SelectedIgniteCallPerf.exchange;
+                _objIgOrder.Userid = Constants.LoginID;
+                _objIgOrder.Token = SelectedIgniteCallPerf.AssetName;
+                _objIgOrder.ExchangeName = SelectedIgniteCallPerf.Exchange;
                 _objIgOrder.FolioNo = "MISCALLS";
                 // Only the part before the first hyphen is kept, so "NSE-FO" becomes "NSE".
                 // RemoveEmptyEntries makes "-FO" yield "FO".
-                _objIgOrder.ExchangeSegment = SelectedIgniteCallPerf.segment.Contains('-') ? SelectedIgniteCallPerf.segment.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries)[0] : SelectedIgniteCallPerf.segment;
+                _objIgOrder.ExchangeSegment = SelectedIgniteCallPerf.Exchange.Contains('-') ? SelectedIgniteCallPerf.Exchange.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries)[0] : SelectedIgniteCallPerf.Exchange;
                 // ScripToken carries the call's entry price as text, not a token.
-                _objIgOrder.ScripToken = SelectedIgniteCallPerf.Entryprice.ToString();
+                _objIgOrder.ScripToken = SelectedIgniteCallPerf.RecoPrice.ToString();
                 Constants.IgOrderType resultOrderType = Constants.IgOrderType.None;
                 if (ordType != null)
                 {
@@ -63,14 +63,14 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     resultOrderType = (Constants.IgOrderType)Enum.Parse(typeof(Constants.IgOrderType), ordType.ToString());
                 }
 
-                byte tradeType = SelectedIgniteCallPerf.tradeType;
+                byte tradeType = SelectedIgniteCallPerf.TradeID;
                 // Trade types 1 to 4 decide place-or-modify from the current order status. Other
                 // types place a new order when no type is given.
                 if (tradeType >= 1 && tradeType <= 4)
                 {
                     if (ordType == null)
                     {
-                        string orderType = _objIgOrder.OrderType;
+                        string orderType = _objIgOrder.OrderCurrentType;
                         // An Open or Partial order is modified instead of placing a duplicate.
                         if (orderType != null && (orderType == Constants.eGeneralOrderStatus.Open.ToString() || orderType == Constants.eGeneralOrderStatus.Partial.ToString()))
                             _objIgOrder.NewOrderStatus = Constants.NewOrderStatus.Modify;
@@ -82,19 +82,19 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         // call's stop loss.
                         if (_objIgOrder.NewOrderStatus == Constants.NewOrderStatus.Modify)
                         {
-                            _objIgOrder.Trigger = SelectedIgniteCallPerf.ScripStop;
+                            _objIgOrder.TriggerPrice = SelectedIgniteCallPerf.StopLoss.ToString();
 
-                            switch (_objIgOrder.BuySell)
+                            switch (_objIgOrder.TradeType)
                             {
                                 case Constants.OrderTradeType.Buy:
-                                    _objIgOrder.BuyPrice = SelectedIgniteCallPerf.Targetprice.ToString();
-                                    _objIgOrder.StopLoss = SelectedIgniteCallPerf.Stoploss.ToString();
-                                    _objIgOrder.BuySell = Constants.OrderTradeType.Cover;
+                                    _objIgOrder.Price = SelectedIgniteCallPerf.TargetOne.ToString();
+                                    _objIgOrder.StopLossPrice = SelectedIgniteCallPerf.StopLoss.ToString();
+                                    _objIgOrder.TradeType = Constants.OrderTradeType.Cover;
                                     break;
                                 case Constants.OrderTradeType.Short:
-                                    _objIgOrder.SellPrice = SelectedIgniteCallPerf.Targetprice.ToString();
-                                    _objIgOrder.StopLoss = SelectedIgniteCallPerf.Stoploss.ToString();
-                                    _objIgOrder.BuySell = Constants.OrderTradeType.Sell;
+                                    _objIgOrder.Price = SelectedIgniteCallPerf.TargetOne.ToString();
+                                    _objIgOrder.StopLossPrice = SelectedIgniteCallPerf.StopLoss.ToString();
+                                    _objIgOrder.TradeType = Constants.OrderTradeType.Sell;
                                     break;
                             }
                         }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnApplicationError(Utility.Tracer.GetMethod(), ex);
+                GeneralEvents.Reference.OnApplicationError(this, ex);
             }
             #endregion
             return true;
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 case Constants.IgOrderType.EGBO:
                 case Constants.IgOrderType.CLBO:
                 case Constants.IgOrderType.CLSO:
-                    result = _objIgOrder.OrderType;
+                    result = _objIgOrder.OrderCurrentType;
                     // CRBO, SBO, CLBO and CLSO need an Open or Partial order and are silently
                     // refused otherwise. EGBO and EGSO go on without that check.
                     if (result == null || (result != Constants.eGeneralOrderStatus.Open.ToString() && result != Constants.eGeneralOrderStatus.Partial.ToString()))
@@ -147,27 +147,27 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     // Each of these pairs asks for the side opposite to the order's, so the user
                     // must confirm a cancel and the side gets flipped. Matching pairs instead get
                     // target and stop loss prices below.
-                    if (_objIgOrder.BuySell == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.SBO
-                        || _objIgOrder.BuySell == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.CRBO
-                        || _objIgOrder.BuySell == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.EGBO
-                        || _objIgOrder.BuySell == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.EGSO
-                        || _objIgOrder.BuySell == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.CLSO
-                        || _objIgOrder.BuySell == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.CLBO)
+                    if (_objIgOrder.TradeType == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.SBO
+                        || _objIgOrder.TradeType == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.CRBO
+                        || _objIgOrder.TradeType == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.EGBO
+                        || _objIgOrder.TradeType == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.EGSO
+                        || _objIgOrder.TradeType == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.CLSO
+                        || _objIgOrder.TradeType == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.CLBO)
                     {
                         if (!CancelOrderAlert())
                             return false;
                     }
                     else if (objIgOrderRes == Constants.IgOrderType.CRBO || objIgOrderRes == Constants.IgOrderType.SBO || objIgOrderRes == Constants.IgOrderType.CLBO || objIgOrderRes == Constants.IgOrderType.CLSO)
                     {
-                        switch (_objIgOrder.BuySell)
+                        switch (_objIgOrder.TradeType)
                         {
                             case Constants.OrderTradeType.Buy:
-                                _objIgOrder.BuyPrice = SelectedIgniteCallPerf.Targetprice.ToString();
-                                _objIgOrder.StopLoss = SelectedIgniteCallPerf.Stoploss.ToString();
+                                _objIgOrder.Price = SelectedIgniteCallPerf.TargetOne.ToString();
+                                _objIgOrder.StopLossPrice = SelectedIgniteCallPerf.StopLoss.ToString();
                                 break;
                             case Constants.OrderTradeType.Short:
-                                _objIgOrder.SellPrice = SelectedIgniteCallPerf.Targetprice.ToString();
-                                _objIgOrder.StopLoss = SelectedIgniteCallPerf.Stoploss.ToString();
+                                _objIgOrder.Price = SelectedIgniteCallPerf.TargetOne.ToString();
+                                _objIgOrder.StopLossPrice = SelectedIgniteCallPerf.StopLoss.ToString();
                                 break;
                         }
                     }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     break;
                 case Constants.IgOrderType.SLBO:
                 case Constants.IgOrderType.SLSO:
-                    result = _objIgOrder.OrderType;
+                    result = _objIgOrder.OrderCurrentType;
                     // Stop-loss changes only apply to an Open or Partial order and are always sent
                     // as Modify.
                     if (result == null || (result != Constants.eGeneralOrderStatus.Open.ToString() && result != Constants.eGeneralOrderStatus.Partial.ToString()))
@@ -198,26 +198,26 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     else
                     {
                         _objIgOrder.NewOrderStatus = Constants.NewOrderStatus.Modify;
-                        _objIgOrder.Trigger = SelectedIgniteCallPerf.ScripStop;
-                        if (_objIgOrder.BuySell == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.SLSO ||
-                        (_objIgOrder.BuySell == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.SLBO))
+                        _objIgOrder.TriggerPrice = SelectedIgniteCallPerf.StopLoss.ToString();
+                        if (_objIgOrder.TradeType == Constants.OrderTradeType.Buy && objIgOrderRes == Constants.IgOrderType.SLSO ||
+                        (_objIgOrder.TradeType == Constants.OrderTradeType.Short && objIgOrderRes == Constants.IgOrderType.SLBO))
                         {
                             if (!CancelOrderAlert())
                                 return false;
                         }
                         else
                         {
-                            switch (_objIgOrder.BuySell)
+                            switch (_objIgOrder.TradeType)
                             {
                                 case Constants.OrderTradeType.Buy:
-                                    _objIgOrder.BuyPrice = SelectedIgniteCallPerf.Targetprice.ToString();
-                                    _objIgOrder.StopLoss = SelectedIgniteCallPerf.Stoploss.ToString();
-                                    _objIgOrder.BuySell = Constants.OrderTradeType.Cover;
+                                    _objIgOrder.Price = SelectedIgniteCallPerf.TargetOne.ToString();
+                                    _objIgOrder.StopLossPrice = SelectedIgniteCallPerf.StopLoss.ToString();
+                                    _objIgOrder.TradeType = Constants.OrderTradeType.Cover;
                                     break;
                                 case Constants.OrderTradeType.Short:
-                                    _objIgOrder.SellPrice = SelectedIgniteCallPerf.Targetprice.ToString();
-                                    _objIgOrder.StopLoss = SelectedIgniteCallPerf.Stoploss.ToString();
-                                    _objIgOrder.BuySell = Constants.OrderTradeType.Sell;
+                                    _objIgOrder.Price = SelectedIgniteCallPerf.TargetOne.ToString();
+                                    _objIgOrder.StopLossPrice = SelectedIgniteCallPerf.StopLoss.ToString();
+                                    _objIgOrder.TradeType = Constants.OrderTradeType.Sell;
                                     break;
                                 default:
                                     break;
@@ -230,8 +230,8 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     _objIgOrder.NewOrderStatus = Constants.NewOrderStatus.Place;
                     // Only the cross pairs, Buy with LS and Short with LB, need the cancel
                     // confirmation. Same-side limit orders are placed directly.
-                    if ((_objIgOrder.BuySell != Constants.OrderTradeType.Buy || objIgOrderRes != Constants.IgOrderType.LS) &&
-                    (_objIgOrder.BuySell != Constants.OrderTradeType.Short || objIgOrderRes != Constants.IgOrderType.LB))
+                    if ((_objIgOrder.TradeType != Constants.OrderTradeType.Buy || objIgOrderRes != Constants.IgOrderType.LS) &&
+                    (_objIgOrder.TradeType != Constants.OrderTradeType.Short || objIgOrderRes != Constants.IgOrderType.LB))
                         break;
 
                     if (!CancelOrderAlert())
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     break;
                 // Unknown types are logged but still return true, so the order goes ahead.
                 default:
-                    GeneralEvents.Reference.OnApplicationError(Utility.Tracer.GetMethod(), objIgOrderRes.ToString());
+                    GeneralEvents.Reference.OnApplicationError(this, objIgOrderRes.ToString());
                     break;
             }
             return true;
@@ -259,37 +259,37 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             try
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult dialogResult = CustomMessageBox.CustomMessageBox.MessageBoxResult.None;
-                if (_objIgOrder.BuySell == Constants.OrderTradeType.Buy)
+                if (_objIgOrder.TradeType == Constants.OrderTradeType.Buy)
                 {
                     dialogResult = CustomMessageBox.CustomMessageBox.Show("Order placed is Long..! Do you want to cancel the order?", "Attention", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
-                else if (_objIgOrder.BuySell == Constants.OrderTradeType.Short)
+                else if (_objIgOrder.TradeType == Constants.OrderTradeType.Short)
                 {
                     dialogResult = CustomMessageBox.CustomMessageBox.Show("Order placed is Short..! Do you want to cancel the order?", "Attention", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 if (dialogResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
                 {
-                    switch (_objIgOrder.BuySell)
+                    switch (_objIgOrder.TradeType)
                     {
                         case Constants.OrderTradeType.Buy:
                             if (_objIgOrder.NewOrderStatus == Constants.NewOrderStatus.Modify)
                             {
-                                _objIgOrder.BuySell = Constants.OrderTradeType.Sell;
+                                _objIgOrder.TradeType = Constants.OrderTradeType.Sell;
                             }
                             else
                             {
-                                _objIgOrder.BuySell = Constants.OrderTradeType.Short;
+                                _objIgOrder.TradeType = Constants.OrderTradeType.Short;
                             }
 
                             break;
                         case Constants.OrderTradeType.Short:
                             if (_objIgOrder.NewOrderStatus == Constants.NewOrderStatus.Modify)
                             {
-                                _objIgOrder.BuySell = Constants.OrderTradeType.Cover;
+                                _objIgOrder.TradeType = Constants.OrderTradeType.Cover;
                             }
                             else
                             {
-                                _objIgOrder.BuySell = Constants.OrderTradeType.Buy;
+                                _objIgOrder.TradeType = Constants.OrderTradeType.Buy;
                             }
 
                             break;
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnApplicationError(Utility.Tracer.GetMethod(), ex);
+                GeneralEvents.Reference.OnApplicationError(this, ex);
                 return false;
             }
             return true;
