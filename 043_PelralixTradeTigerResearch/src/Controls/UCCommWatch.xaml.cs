@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 gridControl.ContextMenu = _resCommContextMenu.cmResearch;
                 Loaded += UCCommWatch_Loaded;
                 // Must run after InitializeComponent, because gridView is created by it.
-                GridColumnShow.HideGridMenu(gridView, false);
+                HideGridMenu(gridView, false);
                 ucReference = this;
             }
             catch (Exception ex)
@@ -176,30 +176,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             if (OnOpenLink != null)
                 OnOpenLink();
-        }
-
-        /// <summary>
-        /// Unsubscribes CommWatch feeds for every product tab, then resubscribes once. The order
-        /// matters: the resubscribe must follow all unsubscribes.
-        /// </summary>
-        public void ProcessSubscripUnSubscriptionForCommWat()
-        {
-            try
-            {
-                foreach (var selectedItem in cmnControlSelector.tbcMarketInfo.Items)
-                {
-                    // The product type is the text of the second child of the tab header's
-                    // StackPanel. It throws if a header has a different shape.
-                    var productType =
-                     ((TextBlock)((StackPanel)((TabItem)selectedItem).Header).Children[1]).Text;
-                    DataProvider.Reference.UnsubscribeCommWatchScript("CommWatch", productType);
-                }
-                DataProvider.Reference.ReSubscribeCommWatchScript("CommWatch");
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnWriteToFile(this, "|ProcessSubscripUnSubscriptionForCommWat|" + ex.StackTrace + "|" + ex.Message);
-            }
         }
 
         /// <summary>
@@ -287,7 +263,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 gridControl.FilterCriteria = null;
             }
-            else if (strStatus.ToUpper() == ExchangeConstants.Open)
+            else if (strStatus.ToUpper() == Constants.EXEC_STATUS_R)
             {
                 gridControl.FilterCriteria = null;
                 gridControl.FilterCriteria = CriteriaOperator.Parse("[CallStatus] = 'OPEN'");
@@ -389,8 +365,8 @@ namespace Pelralix.TradeTiger.Research.Controls
         private static MarketWatchItem CreateMarketWatchItem(SimpleResearchCall simpleResearchCall)
         {
             var marketWatchItem = new MarketWatchItem();
-            marketWatchItem.Symbol = simpleResearchCall.Symbol;
-            marketWatchItem.ScripName = simpleResearchCall.Symbol.Trim();
+            marketWatchItem.Symbol = simpleResearchCall.ScripName;
+            marketWatchItem.ScripName = simpleResearchCall.ScripName.Trim();
             marketWatchItem.Exchange = simpleResearchCall.Exchange;
             marketWatchItem.ScripCode = simpleResearchCall.ScripCode;
             return marketWatchItem;
@@ -399,8 +375,8 @@ namespace Pelralix.TradeTiger.Research.Controls
         private static MarketWatchItem CreateMarketWatchItem(ResearchCallBaseData researchCall)
         {
             var marketWatchItem = new MarketWatchItem();
-            marketWatchItem.Symbol = researchCall.Symbol;
-            marketWatchItem.ScripName = researchCall.Symbol.Trim();
+            marketWatchItem.Symbol = researchCall.ScripName;
+            marketWatchItem.ScripName = researchCall.ScripName.Trim();
             marketWatchItem.Exchange = researchCall.Exchange;
             marketWatchItem.ScripCode = researchCall.ScripCode;
             return marketWatchItem;
@@ -419,7 +395,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             try
             {
                 StringBuilder settingLayoutPath = Helper.GetStringBuilder()
-                    .Append(CommonFunctions.GetApplicationDir())
+                    .Append(Constants.DAL.AppPath)
                     .Append(FoldersPath.Reference.LayoutsFolder)
                     .Append(ResearchLayout);
 
@@ -489,12 +465,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                 {
                     var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                    if (simpleResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
+                    if (simpleResearchCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                     {
-                        advancedResearchCall = simpleResearchCall.GetAdvancedCall();
+                        advancedResearchCall = new AdvancedResearchCall(simpleResearchCall);
                         lstUnqResearchID.Add(simpleResearchCall.ResearchUniqueID);
                     }
-                    else if (simpleResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                    else if (simpleResearchCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                     {
                         ShowRecertifiedCallMessage();
                         return;
@@ -513,7 +489,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         IEnumerable<AdvancedResearchCall> subCallsarc = null;
                         if (currentProductType == Constants.FUTCOMM)
                         {
-                            subCallsarc = DataProvider.Reference.objResInterCommSpread.Where(x => x.CallID.ToUpper().Trim() == uid);
+                            subCallsarc = ResearchMaster.OBJResearchMasterHolder.objResInterCommSpread.LstResearchCalls.Where(x => x.MasterResearchID.ToUpper().Trim() == uid);
                         }
                         AdvancedResearchCall researchCall = null;
                         if (subCallsarc.Count() > 0)
@@ -527,16 +503,16 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                         // The matched spread row is replaced by its ParentObject. Status checks
                         // and sub-contract lists come from the parent.
-                        advancedResearchCall = (AdvancedResearchCall)researchCall.ParentObject;
-                        if (advancedResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
+                        advancedResearchCall = (AdvancedResearchCall)researchCall;
+                        if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
                             if (currentProductType == Constants.FUTCOMM)
                             {
-                                foreach (ResearchCallBaseData oSubContracts in advancedResearchCall.FetchSubContracts())
+                                foreach (ResearchCallBaseData oSubContracts in advancedResearchCall.ResearchDataList)
                                 {
                                     // Copies CallStatus into Status on each sub-contract before
                                     // its id is collected for closing.
-                                    oSubContracts.Status = oSubContracts.CallStatus;
+                                    oSubContracts.CallStatus = oSubContracts.CallStatus;
                                     lstUnqResearchID.Add(oSubContracts.ResearchUniqueID);
                                 }
                             }
@@ -548,19 +524,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     return;
                                 }
                                 var advancedCall = (ResearchCallBaseData)grid.GetRow(selectedRowsinner[0]);
-                                if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
+                                if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                                 {
-                                    advancedCall.Status = advancedCall.CallStatus;
+                                    advancedCall.CallStatus = advancedCall.CallStatus;
                                     lstUnqResearchID.Add(advancedCall.ResearchUniqueID);
                                 }
-                                else if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                                else if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                                 {
                                     ShowRecertifiedCallMessage();
                                     return;
                                 }
                             }
                         }
-                        else if (advancedResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                        else if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             ShowRecertifiedCallMessage();
                             return;
@@ -568,23 +544,23 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else
                     {
-                        advancedResearchCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(selectedRows[0])).ParentObject;
-                        if (advancedResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
+                        advancedResearchCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(selectedRows[0]));
+                        if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
                             if (currentProductType == Constants.FUTCOMM)
                             {
-                                foreach (ResearchCallBaseData oSubContracts in advancedResearchCall.FetchSubContracts())
+                                foreach (ResearchCallBaseData oSubContracts in advancedResearchCall.ResearchDataList)
                                 {
-                                    oSubContracts.Status = oSubContracts.CallStatus;
+                                    oSubContracts.CallStatus = oSubContracts.CallStatus;
                                     lstUnqResearchID.Add(oSubContracts.ResearchUniqueID);
                                 }
                             }
                             else if (grid.View.IsRootView)
                             {
-                                foreach (ResearchCallBaseData oSubContracts in advancedResearchCall.FetchSubContracts())
+                                foreach (ResearchCallBaseData oSubContracts in advancedResearchCall.ResearchDataList)
                                 {
-                                    oSubContracts.Status = oSubContracts.CallStatus;
-                                    if (oSubContracts.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
+                                    oSubContracts.CallStatus = oSubContracts.CallStatus;
+                                    if (oSubContracts.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                                         lstUnqResearchID.Add(oSubContracts.ResearchUniqueID);
                                 }
                             }
@@ -596,19 +572,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     return;
                                 }
                                 var advancedCall = (ResearchCallBaseData)grid.GetRow(selectedRowsinner[0]);
-                                if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
+                                if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                                 {
-                                    advancedCall.Status = advancedCall.CallStatus;
+                                    advancedCall.CallStatus = advancedCall.CallStatus;
                                     lstUnqResearchID.Add(advancedCall.ResearchUniqueID);
                                 }
-                                else if (advancedCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                                else if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                                 {
                                     ShowRecertifiedCallMessage();
                                     return;
                                 }
                             }
                         }
-                        else if (advancedResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                        else if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             ShowRecertifiedCallMessage();
                             return;
@@ -678,11 +654,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                        if (simpleResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.Open)
+                        if (simpleResearchCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
-                            advancedResearchCall = simpleResearchCall.GetAdvancedCall();
+                            advancedResearchCall = new AdvancedResearchCall(simpleResearchCall);
                         }
-                        else if (simpleResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                        else if (simpleResearchCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             ShowRecertifiedCallMessage();
                             return;
@@ -701,12 +677,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                             IEnumerable<AdvancedResearchCall> subCallsarc = null;
                             if (currentProductType == Constants.FUTCOMM)
                             {
-                                subCallsarc = DataProvider.Reference.objResInterCommSpread.Where(x => x.CallID.ToUpper().Trim() == uid);
+                                subCallsarc = ResearchMaster.OBJResearchMasterHolder.objResInterCommSpread.LstResearchCalls.Where(x => x.MasterResearchID.ToUpper().Trim() == uid);
                             }
                             if (subCallsarc.Count() > 0)
                             {
-                                advancedResearchCall = (AdvancedResearchCall)subCallsarc.ElementAt(0).ParentObject;
-                                if (advancedResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                                advancedResearchCall = (AdvancedResearchCall)subCallsarc.ElementAt(0);
+                                if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                                 {
                                     ShowRecertifiedCallMessage();
                                     return;
@@ -715,8 +691,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         else
                         {
-                            advancedResearchCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(selectedRows[0])).ParentObject;
-                            if (advancedResearchCall.CallStatus.ToUpper().Trim() == ExchangeConstants.ActedOn)
+                            advancedResearchCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(selectedRows[0]));
+                            if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                             {
                                 ShowRecertifiedCallMessage();
                                 return;
@@ -822,7 +798,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // in the file. The layout is saved first and restored afterwards,
                             // because the restore can drop the column templates, so they are
                             // applied again.
-                            using (MemoryStream layoutStream = CommonFunctions.CreateMemoryStream())
+                            using (MemoryStream layoutStream = new MemoryStream())
                             {
                                 grid.SaveLayoutToStream(layoutStream);
                                 layoutStream.Seek(0, SeekOrigin.Begin);
@@ -841,7 +817,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else
                     {
-                        using (MemoryStream layoutStream = CommonFunctions.CreateMemoryStream())
+                        using (MemoryStream layoutStream = new MemoryStream())
                         {
                             gridControl.SaveLayoutToStream(layoutStream);
                             layoutStream.Seek(0, SeekOrigin.Begin);
@@ -862,7 +838,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     var objUAT = new UATResearch_Data(0);
                     objUAT.IsExport = true;
                     objUAT.ReportType = TTModules.Research;
-                    UATGeneration.UatGenerateFile(objUAT);
+                    UATLogger.Log(objUAT);
                 }
             }
             catch (Exception ex)
@@ -924,7 +900,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     return;
                 }
                 // Reporting users can never act on a call.
-                if (Constants.BOUser != Constants.User.Reporting)
+                if (UserInfo.UserId != Constants.User.Reporting)
                 {
                     MenuItem menuItem = sender as MenuItem;
                     if (menuItem == null)
@@ -953,19 +929,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                            WindowManager.windowManager.SendOrderFromResearchCall(simpleResearchCall);
+                            SendOrderFromResearchCall(simpleResearchCall);
                         }
                         else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             if (grid.Name == "gridControlDetail")
                             {
                                 var researchCall = grid.GetRow(selectedRows[0]) as ResearchCallBaseData;
-                                WindowManager.windowManager.SendOrderFromResearchCall(researchCall, currentProductType);
+                                SendOrderFromResearchCall(researchCall, currentProductType);
                             }
                             else
                             {
                                 var advancedResearchCall = (AdvancedResearchCall)grid.GetRow(selectedRows[0]);
-                                WindowManager.windowManager.SendOrderFromResearchCall(advancedResearchCall);
+                                SendOrderFromResearchCall(advancedResearchCall);
                             }
                         }
                     }
@@ -1018,23 +994,23 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         if (productType == "Intraday")
                         {
-                            gridControl.ItemsSource = DataProvider.Reference.objResIntradayComm;
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResIntradayComm.ResearchCalls;
                         }
                         else if (productType == "Momentum")
                         {
-                            gridControl.ItemsSource = DataProvider.Reference.objResMomentumComm;
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResMomentumComm.ResearchCalls;
                         }
                         else if (productType == "DTC")
                         {
-                            gridControl.ItemsSource = DataProvider.Reference.objResCommDTC;
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResCommDTC.ResearchCalls;
                         }
                         else if (productType == "Positional")
                         {
-                            gridControl.ItemsSource = DataProvider.Reference.objResPositionalComm;
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResPositionalComm.ResearchCalls;
                         }
                         else if (productType == Constants.FUTCOMM)
                         {
-                            gridControl.ItemsSource = DataProvider.Reference.objResInterCommSpread;
+                            gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResInterCommSpread.LstResearchCalls;
                         }
                     }
                     gridControl.RefreshData();
@@ -1205,7 +1181,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 foreach (int rowHandle in ((TableView)grid.View).GetSelectedRowHandles())
                                 {
-                                    foreach (ResearchCallBaseData oSubContracts in ((AdvancedResearchCall)grid.GetRow(rowHandle)).FetchSubContracts())
+                                    foreach (ResearchCallBaseData oSubContracts in ((AdvancedResearchCall)grid.GetRow(rowHandle)).ResearchDataList)
                                     {
                                         lstMarketWatchItems.Add(CreateMarketWatchItem(oSubContracts));
                                     }
@@ -1251,7 +1227,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 foreach (int rowHandle in ((TableView)grid.View).GetSelectedRowHandles())
                                 {
-                                    foreach (ResearchCallBaseData oSubContracts in ((AdvancedResearchCall)grid.GetRow(rowHandle)).FetchSubContracts())
+                                    foreach (ResearchCallBaseData oSubContracts in ((AdvancedResearchCall)grid.GetRow(rowHandle)).ResearchDataList)
                                     {
                                         lstMarketWatchItems.Add(CreateMarketWatchItem(oSubContracts));
                                     }
@@ -1579,11 +1555,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     return;
                 }
-                if (advancedResearchCall.FetchSubContracts() == null)
+                if (advancedResearchCall.ResearchDataList == null)
                 {
                     return;
                 }
-                if (advancedResearchCall.FetchSubContracts().Count < 1)
+                if (advancedResearchCall.ResearchDataList.Count < 1)
                 {
                     return;
                 }
@@ -1594,59 +1570,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             catch (Exception ex)
             {
                 GeneralEvents.Reference.OnWriteToFile(this, "|ProceedUpdateCall|" + ex.StackTrace + "|" + ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// Places an order from the single selected sub-call on the main view. ActedOn calls need a
-        /// Yes from the user. Any other selection count, or another view, opens a blank order of
-        /// the given type.
-        /// </summary>
-        private void ProceedOrderWindow(Constants.OrderTradeType ordTradeType)
-        {
-            try
-            {
-                if (string.Equals(gridControl.View.Name, gridView.Name))
-                {
-                    GridViewBase gView = gridControl.View as GridViewBase;
-                    if (gView != null)
-                    {
-                        int[] selectedRows = gView.GetSelectedRowHandles();
-                        if (selectedRows.Length == 1)
-                        {
-                            var researchCall = (ResearchCallBaseData)gridControl.GetRow(selectedRows[0]);
-                            if (researchCall.CallStatus.ToUpper() == ExchangeConstants.Open)
-                            {
-                                // The parent CallID comes from the focused row, which can differ
-                                // from the selected row when several rows are involved.
-                                var parentCall = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
-                                OrderInfo orderInfo = WindowManager.windowManager.FetchOrderInfo(researchCall, parentCall.CallID);
-                                WindowManager.windowManager.SendOrder(orderInfo, ordTradeType);
-                            }
-                            else if (researchCall.CallStatus.ToUpper() == ExchangeConstants.ActedOn)
-                            {
-                                if (ShowAlreadyActedOnMessage() == CustomMessageBoxControl.MessageBoxResult.Yes)
-                                {
-                                    var parentCall = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
-                                    OrderInfo orderInfo = WindowManager.windowManager.FetchOrderInfo(researchCall, parentCall.CallID);
-                                    WindowManager.windowManager.SendOrder(orderInfo, ordTradeType);
-                                }
-                            }
-                        }
-                        else
-                        {
-                            WindowManager.windowManager.SendOrder(ordTradeType);
-                        }
-                    }
-                }
-                else
-                {
-                    WindowManager.windowManager.SendOrder(ordTradeType);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnWriteToFile(this, "|ProceedOrderWindow|" + ex.StackTrace + "|" + ex.Message);
             }
         }
 
@@ -1673,7 +1596,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(hitInfo.RowHandle);
                             researchRecommendationCall = new ResearchCallBaseData();
-                            researchRecommendationCall.Symbol = simpleResearchCall.Symbol;
+                            researchRecommendationCall.ScripName = simpleResearchCall.ScripName;
                             researchRecommendationCall.ScripCode = simpleResearchCall.ScripCode;
                             researchRecommendationCall.Exchange = simpleResearchCall.Exchange;
                         }
@@ -1688,7 +1611,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                         if (researchRecommendationCall != null)
                         {
-                            string symbol = researchRecommendationCall.Symbol.Trim();
+                            string symbol = researchRecommendationCall.ScripName.Trim();
                             OnAddGraphView(symbol, researchRecommendationCall.ScripCode);
                         }
                     }
@@ -1702,12 +1625,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(hitInfo.RowHandle);
-                            DataProvider.Reference.DisplayCallDetailSimpleCall(simpleResearchCall);
+                            DisplayCallDetail(simpleResearchCall);
                         }
                         else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             var advancedResearchCall = (AdvancedResearchCall)gridControl.GetRow(hitInfo.RowHandle);
-                            DataProvider.Reference.DisplayCallDetail(advancedResearchCall);
+                            DisplayCallDetail(advancedResearchCall);
                         }
                     }
                     catch (Exception ex)
@@ -1736,7 +1659,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     Visibility updateCalls = Visibility.Collapsed;
                     Visibility closeCalls = Visibility.Collapsed;
 
-                    if (Constants.BOUser == Constants.User.Reporting)
+                    if (UserInfo.UserId == Constants.User.Reporting)
                     {
                         actOnCalls = Visibility.Collapsed;
                     }
@@ -1747,12 +1670,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (selectedRows.Length == 1)
                         {
                             var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                            if (string.Compare(simpleResearchCall.ModeOfCall.ToUpper().Trim(), ExchangeConstants.CashTrade, true) == 0)
+                            if (string.Compare(simpleResearchCall.Instrument.ToUpper().Trim(), Constants.CASH, true) == 0)
                             {
                                 _resCommContextMenu.mnuItemActOnCall.Header = "Cash Only";
                                 _resCommContextMenu.imgActOnCall.Source = new BitmapImage(new Uri("/Images/iconCash.png", UriKind.Relative));
                             }
-                            else if (string.Compare(simpleResearchCall.ModeOfCall.ToUpper().Trim(), ExchangeConstants.FutTrade, true) == 0)
+                            else if (string.Compare(simpleResearchCall.Instrument.ToUpper().Trim(), Constants.FNO, true) == 0)
                             {
                                 _resCommContextMenu.mnuItemActOnCall.Header = "F&&O Only";
                                 _resCommContextMenu.imgActOnCall.Source = new BitmapImage(new Uri("/Images/iconFnO.png", UriKind.Relative));
@@ -1764,13 +1687,13 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                             // Update and Close show only for calls created by the current
                             // recommender. ActedOn then hides both again.
-                            if (simpleResearchCall.CreatedByname.Trim().ToUpper() == ValidateCall.CallRecommender().Trim().ToUpper())
+                            if (simpleResearchCall.RecommendedBy.Trim().ToUpper() == UserInfo.LoginID.Trim().ToUpper())
                             {
                                 updateCalls = Visibility.Visible;
                                 closeCalls = Visibility.Visible;
                             }
 
-                            if (simpleResearchCall.CallStatus.Trim().ToUpper() == ExchangeConstants.ActedOn)
+                            if (simpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCalls = Visibility.Collapsed;
                                 closeCalls = Visibility.Collapsed;
@@ -1787,7 +1710,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             _resCommContextMenu.mnuItemActOnCall.Header = "Act On Call";
                             _resCommContextMenu.imgActOnCall.Source = null;
                             var advancedResearchCall = (AdvancedResearchCall)gridControl.GetRow(selectedRows[0]);
-                            if (advancedResearchCall.CreatedByname.Trim().ToUpper() == ValidateCall.CallRecommender().Trim().ToUpper())
+                            if (advancedResearchCall.RecommendedBy.Trim().ToUpper() == UserInfo.LoginID.Trim().ToUpper())
                             {
                                 updateCalls = Visibility.Visible;
                                 if (currentProductType == Constants.FUTCOMM)
@@ -1795,7 +1718,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     closeCalls = Visibility.Collapsed;
                                 }
                             }
-                            if (advancedResearchCall.CallStatus.Trim().ToUpper() == ExchangeConstants.ActedOn)
+                            if (advancedResearchCall.Status.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCalls = Visibility.Collapsed;
                                 closeCalls = Visibility.Collapsed;
@@ -1898,7 +1821,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     Visibility updateCalls = Visibility.Collapsed;
                     Visibility closeCalls = Visibility.Collapsed;
 
-                    if (Constants.BOUser == Constants.User.Reporting)
+                    if (UserInfo.UserId == Constants.User.Reporting)
                     {
                         actOnCalls = Visibility.Collapsed;
                     }
@@ -1910,12 +1833,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
                             if (mnuItemActOnCal != null &&
-                                string.Compare(simpleResearchCall.ModeOfCall.ToUpper().Trim(), ExchangeConstants.CashTrade, true) == 0)
+                                string.Compare(simpleResearchCall.Instrument.ToUpper().Trim(), Constants.CASH, true) == 0)
                             {
                                 mnuItemActOnCal.Header = "Cash Only";
                             }
                             else if (mnuItemActOnCal != null &&
-                                     string.Compare(simpleResearchCall.ModeOfCall.ToUpper().Trim(), ExchangeConstants.FutTrade, true) == 0)
+                                     string.Compare(simpleResearchCall.Instrument.ToUpper().Trim(), Constants.FNO, true) == 0)
                             {
                                 mnuItemActOnCal.Header = "F&&O Only";
                             }
@@ -1923,13 +1846,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 actOnCalls = Visibility.Collapsed;
                             }
-                            if (simpleResearchCall.CreatedByname.Trim().ToUpper() == ValidateCall.CallRecommender().Trim().ToUpper())
+                            if (simpleResearchCall.RecommendedBy.Trim().ToUpper() == UserInfo.LoginID.Trim().ToUpper())
                             {
                                 updateCalls = Visibility.Visible;
                                 closeCalls = Visibility.Visible;
                             }
 
-                            if (simpleResearchCall.CallStatus.Trim().ToUpper() == ExchangeConstants.ActedOn)
+                            if (simpleResearchCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCalls = Visibility.Collapsed;
                                 closeCalls = Visibility.Collapsed;
@@ -1949,7 +1872,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             var researchCall = (ResearchCallBaseData)grid.GetRow(selectedRows[0]);
                             if (mnuItemActOnCal != null)
                             {
-                                if (string.Compare(researchCall.ModeOfCall.ToUpper().Trim(), ExchangeConstants.CashTrade, true) == 0)
+                                if (string.Compare(researchCall.Instrument.ToUpper().Trim(), Constants.CASH, true) == 0)
                                 {
                                     var image = mnuItemActOnCal.Icon as Image;
                                     if (image != null)
@@ -1957,7 +1880,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                         image.Source = new BitmapImage(new Uri("/Images/iconCash.png", UriKind.Relative));
                                     }
                                 }
-                                else if (string.Compare(researchCall.ModeOfCall.ToUpper().Trim(), ExchangeConstants.FutTrade, true) == 0)
+                                else if (string.Compare(researchCall.Instrument.ToUpper().Trim(), Constants.FNO, true) == 0)
                                 {
                                     var image = mnuItemActOnCal.Icon as Image;
                                     if (image != null)
@@ -1971,7 +1894,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             IEnumerable<AdvancedResearchCall> subCalls = null;
                             if (currentProductType == Constants.FUTCOMM)
                             {
-                                subCalls = DataProvider.Reference.objResInterCommSpread.Where(x => x.CallID.ToUpper().Trim() == uid);
+                                subCalls = ResearchMaster.OBJResearchMasterHolder.objResInterCommSpread.LstResearchCalls.Where(x => x.MasterResearchID.ToUpper().Trim() == uid);
                             }
                             AdvancedResearchCall ar = null;
                             if (subCalls.Count() > 0)
@@ -1985,12 +1908,12 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                             // In detail grids Close Call stays hidden even for the call's own
                             // recommender.
-                            if (ar.CreatedByname.Trim().ToUpper() == ValidateCall.CallRecommender().Trim().ToUpper())
+                            if (ar.RecommendedBy.Trim().ToUpper() == UserInfo.LoginID.Trim().ToUpper())
                             {
                                 updateCalls = Visibility.Visible;
                                 closeCalls = Visibility.Collapsed;
                             }
-                            if (ar.CallStatus.Trim().ToUpper() == ExchangeConstants.ActedOn)
+                            if (ar.Status.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCalls = Visibility.Collapsed;
                                 closeCalls = Visibility.Collapsed;
@@ -2038,7 +1961,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(hitInfo.RowHandle);
                             researchRecommendationCall = new ResearchCallBaseData();
-                            researchRecommendationCall.Symbol = simpleResearchCall.Symbol;
+                            researchRecommendationCall.ScripName = simpleResearchCall.ScripName;
                             researchRecommendationCall.ScripCode = simpleResearchCall.ScripCode;
                             researchRecommendationCall.Exchange = simpleResearchCall.Exchange;
                         }
@@ -2050,7 +1973,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                         if (researchRecommendationCall != null)
                         {
-                            string symbol = researchRecommendationCall.Symbol.Trim();
+                            string symbol = researchRecommendationCall.ScripName.Trim();
                             OnAddGraphView(symbol, researchRecommendationCall.ScripCode);
                         }
                     }
@@ -2071,7 +1994,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             IEnumerable<AdvancedResearchCall> subCalls = null;
                             if (currentProductType == Constants.FUTCOMM)
                             {
-                                subCalls = DataProvider.Reference.objResInterCommSpread.Where(x => x.CallID.ToUpper().Trim() == uid);
+                                subCalls = ResearchMaster.OBJResearchMasterHolder.objResInterCommSpread.LstResearchCalls.Where(x => x.MasterResearchID.ToUpper().Trim() == uid);
                             }
                             AdvancedResearchCall parentCall = null;
                             if (subCalls.Count() > 0)
@@ -2082,7 +2005,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 return;
                             }
-                            DataProvider.Reference.DisplayCallDetail(parentCall);
+                            DisplayCallDetail(parentCall);
                         }
                     }
                     catch (Exception ex)
@@ -2121,7 +2044,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     grid = cm.PlacementTarget as GridControl;
                 }
-                string lauYOutPath = CommonFunctions.GetApplicationDir() + FoldersPath.Reference.LayoutsFolder;
+                string lauYOutPath = Constants.DAL.AppPath + FoldersPath.Reference.LayoutsFolder;
                 var dir = new DirectoryInfo(lauYOutPath);
                 if (!dir.Exists)
                 {
@@ -2167,7 +2090,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     return;
                 }
 
-                if (new DirectoryInfo(CommonFunctions.GetApplicationDir() + FoldersPath.Reference.LayoutsFolder).Exists)
+                if (new DirectoryInfo(Constants.DAL.AppPath + FoldersPath.Reference.LayoutsFolder).Exists)
                 {
                     string savedLayOutName = null;
                     if (grid.Name == "gridControlDetail")
@@ -2183,9 +2106,9 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                     // The path here is concatenated directly, while the save uses Path.Combine, so
                     // the two match only when LayoutsFolder ends with a separator.
-                    if (File.Exists(CommonFunctions.GetApplicationDir() + FoldersPath.Reference.LayoutsFolder + savedLayOutName))
+                    if (File.Exists(Constants.DAL.AppPath + FoldersPath.Reference.LayoutsFolder + savedLayOutName))
                     {
-                        File.Delete(CommonFunctions.GetApplicationDir() + FoldersPath.Reference.LayoutsFolder + savedLayOutName);
+                        File.Delete(Constants.DAL.AppPath + FoldersPath.Reference.LayoutsFolder + savedLayOutName);
                     }
                 }
             }
@@ -2231,7 +2154,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 if (!string.IsNullOrEmpty(productType))
                 {
-                    oMemoryStream = CommonFunctions.CreateMemoryStream();
+                    oMemoryStream = new MemoryStream();
                     gridControl.SaveLayoutToStream(oMemoryStream);
                     _layoutStreamlist[productType] = oMemoryStream;
                 }
@@ -2304,66 +2227,6 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             layoutStream.Close();
                             layoutStream = null;
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnWriteToFile(this, ex);
-            }
-            finally
-            {
-                if (fileStream != null)
-                {
-                    fileStream.Close();
-                }
-            }
-        }
-
-        /// <summary>
-        /// Restores the current product's saved layout from disk, then loads every file in the
-        /// CommWatch folder into the in-memory cache. Each file is keyed by its name without
-        /// extension, so the key matches the product the tab uses later in RestoreColumnLayout.
-        /// </summary>
-        public void LoadCommWatchLayout(string layoutRoot)
-        {
-            FileStream fileStream = null;
-            string productType = string.Empty;
-            string layoutPath = string.Empty;
-            try
-            {
-                if (!string.IsNullOrEmpty(currentProductType))
-                {
-                    // The folder name is appended with a backslash, so layoutRoot is expected to
-                    // end with a separator.
-                    layoutPath = layoutRoot + "CommWatch\\" + currentProductType + Constants.SaveResAdvCommLayoutPath;
-                    if (File.Exists(layoutPath))
-                    {
-                        gridControl.RestoreLayoutFromXml(layoutPath);
-                    }
-                }
-                foreach (string layoutFile in Directory.GetFiles(layoutRoot + "CommWatch\\"))
-                {
-                    try
-                    {
-                        oMemoryStream = CommonFunctions.CreateMemoryStream();
-                        fileStream = new FileStream(layoutFile, FileMode.Open, FileAccess.Read);
-                        fileStream.CopyTo(oMemoryStream);
-                        // For a file named "Intraday.xml", the cache key becomes "Intraday".
-                        productType = Path.GetFileNameWithoutExtension(layoutFile);
-                        _layoutStreamlist[productType] = oMemoryStream;
-                    }
-                    catch (Exception ex)
-                    {
-                        GeneralEvents.Reference.OnWriteToFile(this, ex);
-                    }
-                    finally
-                    {
-                        if (fileStream != null)
-                        {
-                            fileStream.Close();
-                            fileStream = null;
                         }
                     }
                 }
@@ -2470,12 +2333,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     gridControl.FilterCriteria = null;
                 }
-                else if (selectedStatus.ToUpper().Equals(ExchangeConstants.Open))
+                else if (selectedStatus.ToUpper().Equals(Constants.EXEC_STATUS_R))
                 {
                     gridControl.FilterCriteria = null;
                     gridControl.FilterCriteria = CriteriaOperator.Parse("[CallStatus] = '" + selectedStatus.Trim() + "'");
                 }
-                else if (selectedStatus.ToUpper().Equals(ExchangeConstants.ActedOn))
+                else if (selectedStatus.ToUpper().Equals(Constants.EXEC_STATUS_N))
                 {
                     gridControl.FilterCriteria = null;
                     gridControl.FilterCriteria = CriteriaOperator.Parse("[CallStatus] = 'ACTEDON'");
@@ -2516,7 +2379,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     var simpleResearchCall = grid.GetRow(hitInfo.RowHandle) as SimpleResearchCall;
                     if (simpleResearchCall != null)
                     {
-                        string symbol = simpleResearchCall.Symbol.Trim();
+                        string symbol = simpleResearchCall.ScripName.Trim();
                         OnAddMarketDepth(symbol, simpleResearchCall.ScripCode);
                     }
                 }
@@ -2553,7 +2416,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         researchCallBase = grid.GetRow(hitInfo.RowHandle) as ResearchCallBaseData;
                         if (researchCallBase != null)
                         {
-                            string symbol = researchCallBase.Symbol.Trim();
+                            string symbol = researchCallBase.ScripName.Trim();
                             OnAddMarketDepth(symbol, researchCallBase.ScripCode);
                         }
                     }
@@ -2562,143 +2425,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             catch (Exception ex)
             {
                 GeneralEvents.Reference.OnWriteToFile(this, "|detail_MouseLeftButtonDown|" + ex.StackTrace + "|" + ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// Dealers send simple calls through SendOrder; other users go through
-        /// SendOrderFromResearchCall. Advanced calls use ProceedOrderWindow in both cases. Without
-        /// exactly one selected row, a blank order of that type opens.
-        /// </summary>
-        public void ShowOrderWindowForResCall(Constants.OrderTradeType ordTradeType)
-        {
-            try
-            {
-                if (Constants.BOUser == Constants.User.Dealer)
-                {
-                    int[] selectedRows = gridView.GetSelectedRowHandles();
-                    if (selectedRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
-                            {
-                                SimpleResearchCall simpleResearchCall =
-                                    (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                                WindowManager.windowManager.SendOrder(simpleResearchCall, ordTradeType);
-                            }
-                            else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
-                            {
-                                ProceedOrderWindow(ordTradeType);
-                            }
-                        }
-                        catch
-                        {
-                        }
-                    }
-                    else
-                    {
-                        WindowManager.windowManager.SendOrder(ordTradeType);
-                    }
-                }
-                else
-                {
-                    int[] selectedRows = gridView.GetSelectedRowHandles();
-                    if (selectedRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
-                            {
-                                SimpleResearchCall simpleResearchCall =
-                                    (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                                WindowManager.windowManager.SendOrderFromResearchCall(simpleResearchCall, ordTradeType);
-                            }
-                            else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
-                            {
-                                ProceedOrderWindow(ordTradeType);
-                            }
-                        }
-                        catch
-                        {
-                        }
-                    }
-                    else
-                    {
-                        WindowManager.windowManager.SendOrder(ordTradeType);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnWriteToFile(this, "|ShowOrderWindowForResCall|" + ex.StackTrace + "|" + ex.Message);
-            }
-        }
-
-        public void ShowOrderWindowForResCallNew(BuySellType ordTradeType)
-        {
-            try
-            {
-                var orderTradeType = Constants.GetOrderType(ordTradeType.ToString());
-                if (Constants.BOUser == Constants.User.Dealer)
-                {
-                    int[] selectedRows = gridView.GetSelectedRowHandles();
-                    if (selectedRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
-                            {
-                                SimpleResearchCall simpleResearchCall =
-                                    (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                                WindowManager.windowManager.SendOrder(simpleResearchCall, ordTradeType);
-                            }
-                            else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
-                            {
-                                ProceedOrderWindow(orderTradeType);
-                            }
-                        }
-                        catch
-                        {
-                        }
-                    }
-                    else
-                    {
-                        WindowManager.windowManager.SendOrder(orderTradeType);
-                    }
-                }
-                else
-                {
-                    int[] selectedRows = gridView.GetSelectedRowHandles();
-                    if (selectedRows.Length == 1)
-                    {
-                        try
-                        {
-                            if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
-                            {
-                                SimpleResearchCall simpleResearchCall =
-                                    (SimpleResearchCall)gridControl.GetRow(selectedRows[0]);
-                                WindowManager.windowManager.SendOrder(simpleResearchCall, ordTradeType,
-                                                                      orderTradeType);
-                            }
-                            else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
-                            {
-                                ProceedOrderWindow(orderTradeType);
-                            }
-                        }
-                        catch
-                        {
-                        }
-                    }
-                    else
-                    {
-                        WindowManager.windowManager.SendOrder(orderTradeType);
-                    }
-                }
-            }
-            catch (Exception exception)
-            {
-                GeneralEvents.Reference.OnWriteToFile("UCCommWatch", exception);
             }
         }
 

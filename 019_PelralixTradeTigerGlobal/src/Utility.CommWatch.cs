@@ -1,0 +1,17 @@
+using Pelralix.TradeTiger.Research;
+
+namespace Pelralix.TradeTiger.Global
+{
+    public static partial class Utility
+    {
+        /// <summary>
+        /// The MT-bills search of a today's-calls row (its hyperlink on a double click). No file or
+        /// setting holds an MT-bills address, so the search opens nothing for any row.
+        /// </summary>
+        public static void MTBillsSearch(ResearchMaster master, SimpleResearchCall item)
+        {
+            if (master == null || item == null)
+                return;
+        }
+    }
+}
