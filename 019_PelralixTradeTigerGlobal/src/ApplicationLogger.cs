@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.Global
         }
     }
 
-    public static class GeneralExtensions
+    public static partial class GeneralExtensions
     {
         /// <summary>The source line of the call, for the error log.</summary>
         public static int GetLineNumber([CallerLineNumber] int lineNumber = 0)

@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// <summary>
     /// Singleton through Reference; holds the news list and turns filter settings into grid rows.
     /// </summary>
-    public class FNAController
+    public partial class FNAController
     {
         public delegate bool onDescriptionHandlerFNA(FNAModel n);
 
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 foreach (var fna in getResults)
                                 {
                                     fna.Description = nLine.Description;
-                                    FNA.Refernce.fnafilter.Description = nLine.Description;
+                                    FNA.Refernce.fnanews.Description = nLine.Description;
                                 }
 
                             }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             if (PagedFNAController.Reference.SelectedFNANews == null || (symbol == PagedFNAController.Reference.SelectedFNANews.Symbol &&
                                 version == PagedFNAController.Reference.SelectedFNANews.Customdatetime))
                             {
-                                FNA.Refernce.fnafilter.Description = description; // to display in description
+                                FNA.Refernce.fnanews.Description = description; // to display in description
                             }
                         }
                     }
@@ -247,18 +247,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         #endregion
 
         #region SetFNANews
-        public void SetFNANews(FNANewsFilter fn)
-        {
-            fn.NewsDate = FNANewsDate;
-            fn.Symbol = "CustomSearch";
-            var fnanow = DateTime.Now;
-            var difftime = DateTime.Now;
-            // Subtracting the time of day gives today's midnight.
-            FNA.Refernce.NewsFilterDate = fnanow.Add(-difftime.TimeOfDay);
-            var filternews = FilterFNANews(fn);
-
-            showFNANewsInPages();
-        }
         #endregion
         public void resetFNANews(FNANewsFilter fn, int sortby = 0, string headerColumn = null)
         {
