@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.NewsandEventsNew
+{
     public partial class CorporateActionController
     {
         /// <summary>

@@ -12,6 +12,7 @@ using System.IO;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.NewsandEventsNew
+{
     public partial class FNAController
     {
         public void SetFNANews(FNANewsFilter fn)

@@ -114,8 +114,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         BinaryFormatter bf = new BinaryFormatter();
                         this.usersettings = ((Global.NewsNEventsSettings)bf.Deserialize(fs));
                         // FNASettingsHeaderfield names the property used for the default sort:
-                        // "TimeFNA" when viewing by time, otherwise "EntryDateTime".
-                        this.FNASettingsHeaderfield = usersettings.FNA_ViewbyTime ? "TimeFNA" : "EntryDateTime";
+                        // "Time" when viewing by time, otherwise "EntryDateTime".
+                        this.FNASettingsHeaderfield = usersettings.FNA_ViewbyTime ? "Time" : "EntryDateTime";
                     }
                 }
             }));
