@@ -54,5 +54,22 @@ namespace Pelralix.TradeTiger.Global
             decimal factor = (decimal)Math.Pow(10, decimals);
             return (float)(Math.Truncate((decimal)value * factor) / factor);
         }
+
+        /// <summary>
+        /// Whether the logged-in user is a back-office user, whom the scanner's scrip-list request
+        /// asks all scrips for. No file holds such a flag of the user, so no user is one.
+        /// </summary>
+        public static bool IsBackOfficeUser()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The segment field of a server request: the request's own name, sent beside its transaction code.
+        /// </summary>
+        public static string GetSegment(string tranCode, string requestName)
+        {
+            return requestName;
+        }
     }
 }

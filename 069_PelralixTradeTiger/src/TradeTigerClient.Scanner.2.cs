@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
                 requestMessage.Append(Constants.SERVER_REQUEST_MSG_END_CHAR);
 
                 // Send message to server
-                SPRequestClass.GetInstance(this).SubScribeSPMsgs(requestMessage.ToString(), false);
+                TradingServer.SendToPrimary(requestMessage.ToString(), false);
 
                 // The dates are logged only after a send that did not throw.
                 GeneralEvents.Reference.LogInfo("#Scanner User Date " + userDate + " Mentor Date " + mentorDate);
