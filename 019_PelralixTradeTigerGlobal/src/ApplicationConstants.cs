@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Global
     /// <summary>
     /// The long names of the exchange segments as the order screens show them.
     /// </summary>
-    public static class GlobalResources
+    public static partial class GlobalResources
     {
         public const string BSEEquity = "BSE Equity", NSEEquity = "NSE Equity", BSEDerivatives = "BSE Derivatives", NSEDerivatives = "NSE Derivatives";
         public const string MCX = "MCX", NCDEX = "NCDEX", NSECurrency = "NSE Currency", MCXSX = "MCX-SX";

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Research.Controls
     /// <summary>
     /// The texts the strategy watch shows about a research call.
     /// </summary>
-    public static class LabelResource
+    public static partial class LabelResource
     {
         /// <summary>
         /// The question asked before an order on a closed call goes on, in the words the currency fundamental watch

@@ -164,26 +164,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        public void ProcessSubscripUnSubscriptionForStrategyWat()
-        {
-            try
-            {
-                // Every tab's product type is subscribed or unsubscribed, then the calls as a
-                // whole.
-                foreach (TabItem item in ucStrategySelector.tbcTabControl.Items)
-                {
-                    string ProductType = ((TextBlock)((StackPanel)item.Header).Children[1]).Text;
-
-                    PreservedEvents.Reference.RESSubUnSubsEvent(UniversalTasks.IsLocalBroadcast, ProductType);
-                }
-                PreservedEvents.Reference.RESSubUnSubsCall(UniversalTasks.IsLocalBroadcast);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(this, "Problem in Window ProcessSubscripUnSubscriptionForStrategyWat : " + ex.Message + Environment.NewLine + ex.StackTrace);
-            }
-        }
-
         /// <summary>
         /// Strategy tab selection change
         /// </summary>
@@ -309,29 +289,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         }
 
         /// <summary>
-        /// Returns true only when the layout file existed and was restored. A missing file or an
-        /// error leaves the grid unchanged.
-        /// </summary>
-        public static bool RestoreLayout(string ResearchLayout, GridControl grid)
-        {
-            bool restored = false;
-            try
-            {
-                StringBuilder layoutFilePath = new StringBuilder().Append(Directory.GetCurrentDirectory()).Append(FoldersPath.Reference.UserFolder).Append(ResearchLayout);
-                if (File.Exists(Convert.ToString(layoutFilePath)))
-                {
-                    grid.RestoreLayoutFromXml(Convert.ToString(layoutFilePath));
-                    restored = true;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(LabelResource.Research_RestoreLayout, ex);
-            }
-            return restored;
-        }
-
-        /// <summary>
         /// Closes one research call. Exactly one row must be selected, and the grid the menu was
         /// opened on decides where the row is read from. A call that is already closed shows a
         /// warning and stops.
@@ -373,47 +330,47 @@ namespace Pelralix.TradeTiger.Research.Controls
                     return;
                 }
 
-                if (CommonFunctions.GetLinkProductID(this.currentProductType) == CurentProducts.Research_Delivery)
+                if (Constants.GetCallType(this.currentProductType) == Constants.SIMPLECALL)
                 {
                     // Delivery rows are SimpleResearchCall objects in the main grid. The advanced
                     // call they carry is sent out as is, not cloned.
                     SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(indexes[0]);
 
-                    if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_OPEN_CALLSTATUS)
+                    if (simpleCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                     {
-                        advancedCall = simpleCall.TagAdvancedCall;
-                        uniqIDAlerts.Add(simpleCall.UniqueResearchID);
+                        advancedCall = new AdvancedResearchCall(simpleCall);
+                        uniqIDAlerts.Add(simpleCall.ResearchUniqueID);
                     }
-                    else if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
+                    else if (simpleCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                     {
                         CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         return;
                     }
                 }
-                else if (CommonFunctions.GetLinkProductID(this.currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                else if (Constants.GetCallType(this.currentProductType) == Constants.ADVANCEDCALL)
                 {
                     if (grid.Name == "detail")
                     {
                         AdvancedResearchCall foundCall = null;
                         ResearchCallBaseData selectedCall = (ResearchCallBaseData)grid.GetRow(indexes[0]);
-                        string strResID = selectedCall.strategyID;
+                        string strResID = selectedCall.ResearchUniqueID;
                         // The strategy ID is expected to contain a "|". The part before it is the
                         // master ID used to find the parent advanced call. If there is no "|",
                         // IndexOf returns -1 and Substring throws, which the outer catch logs.
                         strResID = strResID.Substring(0, strResID.IndexOf("|")).ToUpper().Trim();
 
                         IEnumerable<AdvancedResearchCall> obResCall = null;
-                        if (currentProductType == CurentProducts.Research_Derivatives)
+                        if (currentProductType == Research_Constants.DELIVERY_SERIES)
                         {
-                            obResCall = CommonFunctions.GetKBSDatas().objResDeliverySeries.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                            obResCall = ResearchMaster.OBJResearchMasterHolder.objResDeliverySeries.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                         }
-                        else if (currentProductType == CurentProducts.Research_Nifty_Derivative)
+                        else if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                         {
-                            obResCall = CommonFunctions.GetKBSDatas().objResNiftyDerivStrategy.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                            obResCall = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                         }
-                        else if (currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                        else if (currentProductType == Research_Constants.PAIRTRADING)
                         {
-                            obResCall = CommonFunctions.GetKBSDatas().objResNiftyPairTrading.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                            obResCall = ResearchMaster.OBJResearchMasterHolder.objResNiftyPairTrading.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                         }
                         // obResCall stays null when the product matches none of the branches
                         // above, and Count would then throw. That error is caught and logged by
@@ -431,16 +388,16 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // handled.
                         advancedCall = (AdvancedResearchCall)foundCall.Clone();
 
-                        if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_OPEN_CALLSTATUS)
+                        if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
                             // For Nifty strategies and pair trades every leg is closed together.
                             // Other products close only the leg selected in the detail grid.
-                            if (currentProductType == CurentProducts.Research_Nifty_Derivative || currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                            if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY || currentProductType == Research_Constants.PAIRTRADING)
                             {
                                 foreach (ResearchCallBaseData call in advancedCall.ResearchDataList)
                                 {
-                                    call.BM_BSStatusLit = call.CloseCall();
-                                    uniqIDAlerts.Add(call.strategyID);
+                                    call.CallStatus = call.CloseCall();
+                                    uniqIDAlerts.Add(call.ResearchUniqueID);
                                 }
                             }
                             else if (!CloseSelectedDetailCall(grid, uniqIDAlerts))
@@ -448,7 +405,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return;
                             }
                         }
-                        else if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
+                        else if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
@@ -458,14 +415,14 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         advancedCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(indexes[0])).Clone();
 
-                        if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_OPEN_CALLSTATUS)
+                        if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
-                            if (currentProductType == CurentProducts.Research_Nifty_Derivative || currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                            if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY || currentProductType == Research_Constants.PAIRTRADING)
                             {
                                 foreach (ResearchCallBaseData call in advancedCall.ResearchDataList)
                                 {
-                                    call.BM_BSStatusLit = call.CloseCall();
-                                    uniqIDAlerts.Add(call.strategyID);
+                                    call.CallStatus = call.CloseCall();
+                                    uniqIDAlerts.Add(call.ResearchUniqueID);
                                 }
                             }
                             else if (grid.View.IsFocusedView)
@@ -474,10 +431,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // list sent with the event.
                                 foreach (ResearchCallBaseData call in advancedCall.ResearchDataList)
                                 {
-                                    call.BM_BSStatusLit = call.CloseCall();
-                                    if (call.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_OPEN_CALLSTATUS)
+                                    call.CallStatus = call.CloseCall();
+                                    if (call.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                                     {
-                                        uniqIDAlerts.Add(call.strategyID);
+                                        uniqIDAlerts.Add(call.ResearchUniqueID);
                                     }
                                 }
                             }
@@ -486,7 +443,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return;
                             }
                         }
-                        else if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
+                        else if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
@@ -512,12 +469,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                 return false;
             }
             ResearchCallBaseData detailCall = (ResearchCallBaseData)grid.GetRow(detailIndexes[0]);
-            if (detailCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_OPEN_CALLSTATUS)
+            if (detailCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
             {
-                detailCall.BM_BSStatusLit = detailCall.CloseCall();
-                uniqIDAlerts.Add(detailCall.strategyID);
+                detailCall.CallStatus = detailCall.CloseCall();
+                uniqIDAlerts.Add(detailCall.ResearchUniqueID);
             }
-            else if (detailCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
+            else if (detailCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
             {
                 CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 return false;
@@ -559,49 +516,49 @@ namespace Pelralix.TradeTiger.Research.Controls
                 AdvancedResearchCall advancedCall = new AdvancedResearchCall();
                 if (indexes.Length == 1)
                 {
-                    if (CommonFunctions.GetLinkProductID(this.currentProductType) == CurentProducts.Research_Delivery)
+                    if (Constants.GetCallType(this.currentProductType) == Constants.SIMPLECALL)
                     {
                         SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(indexes[0]);
 
-                        if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_OPEN_CALLSTATUS)
+                        if (simpleCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
-                            advancedCall = simpleCall.TagAdvancedCall;
+                            advancedCall = new AdvancedResearchCall(simpleCall);
                         }
-                        else if (simpleCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
+                        else if (simpleCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
                         }
                     }
-                    else if (CommonFunctions.GetLinkProductID(this.currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                    else if (Constants.GetCallType(this.currentProductType) == Constants.ADVANCEDCALL)
                     {
                         if (grid.Name == "detail")
                         {
                             // In a detail grid the first row, not the selected one, is used to
                             // find the parent call. All legs of one detail grid share that parent.
                             ResearchCallBaseData recall = (ResearchCallBaseData)grid.GetRow(0);
-                            string strResID = recall.strategyID;
+                            string strResID = recall.ResearchUniqueID;
                             strResID = strResID.Substring(0, strResID.IndexOf("|")).ToUpper().Trim();
 
                             IEnumerable<AdvancedResearchCall> obResCall = null;
-                            if (currentProductType == CurentProducts.Research_Derivatives)
+                            if (currentProductType == Research_Constants.DELIVERY_SERIES)
                             {
-                                obResCall = CommonFunctions.GetKBSDatas().objResDeliverySeries.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                                obResCall = ResearchMaster.OBJResearchMasterHolder.objResDeliverySeries.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                             }
-                            else if (currentProductType == CurentProducts.Research_Nifty_Derivative)
+                            else if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                             {
-                                obResCall = CommonFunctions.GetKBSDatas().objResNiftyDerivStrategy.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                                obResCall = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                             }
-                            else if (currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                            else if (currentProductType == Research_Constants.PAIRTRADING)
                             {
-                                obResCall = CommonFunctions.GetKBSDatas().objResNiftyPairTrading.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                                obResCall = ResearchMaster.OBJResearchMasterHolder.objResNiftyPairTrading.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                             }
                             // If no parent is found, advancedCall stays as an empty new instance,
                             // and UpdateCall then stops because it has no legs.
                             if (obResCall.Count() > 0)
                             {
                                 advancedCall = (AdvancedResearchCall)obResCall.ElementAt(0).Clone();
-                                if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
+                                if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                                 {
                                     CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                                     return;
@@ -611,7 +568,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         else
                         {
                             advancedCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(indexes[0])).Clone();
-                            if (advancedCall.BM_BSStatusLit.ToUpper().Trim() == LabelResource.Research_CLOSED_CALLSTATUS)
+                            if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                                 return;
@@ -739,7 +696,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     UATResearch_Data UATResearch = new UATResearch_Data(0);
                     UATResearch.IsExport = true;
                     UATResearch.ReportType = TTModules.Research;
-                    TerminalSummary.Write(UATResearch);
+                    UATLogger.Log(UATResearch);
                 }
             }
             catch (Exception ex)
@@ -806,7 +763,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     if (indexes.Length == 1)
                     {
-                        if (CommonFunctions.GetLinkProductID(this.currentProductType) == CurentProducts.Research_Delivery)
+                        if (Constants.GetCallType(this.currentProductType) == Constants.SIMPLECALL)
                         {
                             // Delivery rows are always read from the main grid, whichever grid
                             // opened the menu.
@@ -814,7 +771,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                             StratergyList.Reference.ActOnCall(simpleCall);
                         }
-                        else if (CommonFunctions.GetLinkProductID(this.currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                        else if (Constants.GetCallType(this.currentProductType) == Constants.ADVANCEDCALL)
                         {
                             if (grid.Name == "detail")
                             {
@@ -869,19 +826,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // ItemsSource is set to null first, so a product with no branch below is left
                     // with an empty grid and not the previous product's data.
                     gridControl.ItemsSource = null;
-                    if (currentProductType == CurentProducts.Research_Nifty_Derivative)
+                    if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                     {
-                        gridControl.ItemsSource = CommonFunctions.GetKBSDatas().objResNiftyDerivStrategy;
+                        gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy;
                     }
-                    else if (currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                    else if (currentProductType == Research_Constants.PAIRTRADING)
                     {
-                        gridControl.ItemsSource = CommonFunctions.GetKBSDatas().objResNiftyPairTrading;
+                        gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResNiftyPairTrading;
                     }
-                    else if (currentProductType == CurentProducts.Research_Pelralix_Idea)
+                    else if (currentProductType == Research_Constants.DRIVEIDEA)
                     {
                         // Idea calls are wrapped through FetchOrderData before binding; the other
                         // products bind their cached collections directly.
-                        gridControl.ItemsSource = FetchOrderData.ObjDerivativeResearchCollection(CommonFunctions.GetKBSDatas().objResDerivativeIdea);
+                        gridControl.ItemsSource = FetchOrderData.ObjDerivativeResearchCollection(ResearchMaster.OBJResearchMasterHolder.objResDerivativeIdea);
                     }
                     gridControl.RefreshData();
                     gridView.Focus();
@@ -964,59 +921,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         }
 
         /// <summary>
-        /// Order management component and common component
-        /// </summary>
-        public MarketWatchItem FetchResearchData()
-        {
-            MarketWatchItem researchData = null;
-            try
-            {
-                GridViewBase view = gridControl.View as GridViewBase;
-                if (view == gridView)
-                {
-                    if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
-                    {
-                        int ObjRoW = gridView.FocusedRowHandle;
-                        if (ObjRoW >= 0)
-                        {
-                            var simpleResearch = (SimpleResearchCall)gridControl.GetRow(ObjRoW);
-
-                            researchData = new MarketWatchItem();
-                            researchData.EntityCode = simpleResearch.BM_EntityCode;
-                            researchData.ScripCode = CommonFunctions.GetBaseAssetResearch(simpleResearch.BM_EntityCode);
-                            researchData.UniqueResearchID = simpleResearch.BM_ResearchID;
-                            researchData.StrategyID = simpleResearch.BM_StrategyID;
-                        }
-                    }
-                }
-                else
-                {
-                    var v = view;
-                    if (v != null)
-                    {
-                        int ObjRoW = v.FocusedRowHandle;
-                        if (ObjRoW >= 0)
-                        {
-                            var simpleResearch = (ResearchCallBaseData)gridControl.GetRow(ObjRoW);
-                            researchData = new MarketWatchItem();
-                            researchData.EntityCode = simpleResearch.BM_EntityCode;
-                            researchData.ScripCode = CommonFunctions.GetBaseAssetResearch(simpleResearch.BM_EntityCode);
-                            researchData.UniqueResearchID = simpleResearch.BM_ResearchID;
-                            researchData.StrategyID = simpleResearch.BM_StrategyID;
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(this, "Problem in Window FetchResearchData : " + ex.Message + Environment.NewLine + ex.StackTrace);
-                researchData = null;
-            }
-
-            return researchData;
-        }
-
-        /// <summary>
         /// This method is responsible for add scrip from research to market watch or simple Call
         /// </summary>
         /// <param name="isAll">To decline what to add (one scrip or all)</param>
@@ -1043,7 +947,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 if (isAll)
                 {
-                    if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         try
                         {
@@ -1051,10 +955,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(i);
                                 watch = new MarketWatchItem();
-                                watch.EntityCode = simpleCall.BM_EntityCode;
-                                watch.ScripCode = CommonFunctions.GetBaseAssetResearch(simpleCall.BM_EntityCode);
-                                watch.StrategyID = simpleCall.BM_StrategyID;
-                                watch.UniqueResearchID = simpleCall.BM_ResearchID;
+                                watch.EntityCode = simpleCall.ScripCode;
+                                watch.ScripCode = simpleCall.ScripCode;
+                                watch.StrategyID = simpleCall.ResearchUniqueID;
+                                watch.UniqueResearchID = simpleCall.ResearchUniqueID;
                                 marketWatchItems.Add(watch);
                             }
                         }
@@ -1063,7 +967,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             GeneralEvents.Reference.Write(this, "Problem in Window AddScrip : " + ex.Message + Environment.NewLine + ex.StackTrace);
                         }
                     }
-                    else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         try
                         {
@@ -1077,10 +981,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     foreach (ResearchCallBaseData call in ((AdvancedResearchCall)grid.GetRow(row)).ResearchDataList)
                                     {
                                         watch = new MarketWatchItem();
-                                        watch.EntityCode = call.BM_EntityCode;
-                                        watch.ScripCode = CommonFunctions.GetBaseAssetResearch(call.BM_EntityCode);
-                                        watch.StrategyID = call.BM_StrategyID;
-                                        watch.UniqueResearchID = call.BM_ResearchID;
+                                        watch.EntityCode = call.ScripCode;
+                                        watch.ScripCode = call.ScripCode;
+                                        watch.StrategyID = call.ResearchUniqueID;
+                                        watch.UniqueResearchID = call.ResearchUniqueID;
                                         marketWatchItems.Add(watch);
                                     }
                                 }
@@ -1091,10 +995,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 {
                                     ResearchCallBaseData call = (ResearchCallBaseData)grid.GetRow(i);
                                     watch = new MarketWatchItem();
-                                    watch.EntityCode = call.BM_EntityCode;
-                                    watch.ScripCode = CommonFunctions.GetBaseAssetResearch(call.BM_EntityCode);
-                                    watch.StrategyID = call.BM_StrategyID;
-                                    watch.UniqueResearchID = call.BM_ResearchID;
+                                    watch.EntityCode = call.ScripCode;
+                                    watch.ScripCode = call.ScripCode;
+                                    watch.StrategyID = call.ResearchUniqueID;
+                                    watch.UniqueResearchID = call.ResearchUniqueID;
                                     marketWatchItems.Add(watch);
                                 }
                             }
@@ -1107,7 +1011,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 else
                 {
-                    if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         try
                         {
@@ -1115,10 +1019,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(i);
                                 watch = new MarketWatchItem();
-                                watch.EntityCode = simpleCall.BM_EntityCode;
-                                watch.ScripCode = CommonFunctions.GetBaseAssetResearch(simpleCall.BM_EntityCode);
-                                watch.StrategyID = simpleCall.BM_StrategyID;
-                                watch.UniqueResearchID = simpleCall.BM_ResearchID;
+                                watch.EntityCode = simpleCall.ScripCode;
+                                watch.ScripCode = simpleCall.ScripCode;
+                                watch.StrategyID = simpleCall.ResearchUniqueID;
+                                watch.UniqueResearchID = simpleCall.ResearchUniqueID;
                                 marketWatchItems.Add(watch);
                             }
                         }
@@ -1127,7 +1031,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             GeneralEvents.Reference.Write(this, "Problem in Window AddScrip : " + ex.Message + Environment.NewLine + ex.StackTrace);
                         }
                     }
-                    else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         try
                         {
@@ -1138,10 +1042,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     foreach (ResearchCallBaseData call in ((AdvancedResearchCall)grid.GetRow(row)).ResearchDataList)
                                     {
                                         watch = new MarketWatchItem();
-                                        watch.EntityCode = call.BM_EntityCode;
-                                        watch.ScripCode = CommonFunctions.GetBaseAssetResearch(call.BM_EntityCode);
-                                        watch.StrategyID = call.BM_StrategyID;
-                                        watch.UniqueResearchID = call.BM_ResearchID;
+                                        watch.EntityCode = call.ScripCode;
+                                        watch.ScripCode = call.ScripCode;
+                                        watch.StrategyID = call.ResearchUniqueID;
+                                        watch.UniqueResearchID = call.ResearchUniqueID;
                                         marketWatchItems.Add(watch);
                                     }
                                 }
@@ -1155,10 +1059,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 ResearchCallBaseData call = (ResearchCallBaseData)grid.GetRow(indexes[0]);
 
                                 watch = new MarketWatchItem();
-                                watch.EntityCode = call.BM_EntityCode;
-                                watch.ScripCode = CommonFunctions.GetBaseAssetResearch(call.BM_EntityCode);
-                                watch.StrategyID = call.BM_StrategyID;
-                                watch.UniqueResearchID = call.BM_ResearchID;
+                                watch.EntityCode = call.ScripCode;
+                                watch.ScripCode = call.ScripCode;
+                                watch.StrategyID = call.ResearchUniqueID;
+                                watch.UniqueResearchID = call.ResearchUniqueID;
                                 marketWatchItems.Add(watch);
                             }
                         }
@@ -1311,7 +1215,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                if (currentProductType == CurentProducts.Research_Nifty_Derivative)
+                if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                 {
                     ShowColumn(gridControl, "NiftyInstrument", 2, LabelResource.Research_CM_COL_525);
                     ShowColumn(gridControl, "ISM_LongPositionName", 3);
@@ -1320,7 +1224,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     ShowColumn(gridControl, "ISM_ShortPositionName", 6);
                     ShowColumn(gridControl, "ISM_Reason", 7);
                 }
-                else if (currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                else if (currentProductType == Research_Constants.PAIRTRADING)
                 {
                     ShowColumn(gridControl, "NiftyInstrument", 2, LabelResource.Research_CM_COL_525);
                     ShowColumn(gridControl, "ISM_CreatedDate", 4, LabelResource.Research_CM_COL_526);
@@ -1420,7 +1324,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                if (currentProductType == CurentProducts.Research_Nifty_Derivative)
+                if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                 {
                     ShowColumn(grid, "ISM_ScripName", 0);
                     ShowColumn(grid, "ISM_CallStatus", 1);
@@ -1439,7 +1343,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     ShowColumn(grid, "ISM_PNLPer", 17);
                     ShowColumn(grid, "ISM_ClosedPrice", 18);
                 }
-                else if (currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                else if (currentProductType == Research_Constants.PAIRTRADING)
                 {
                     ShowColumn(grid, "ISM_ScripName", 0);
                     ShowColumn(grid, "ISM_CallStatus", 1);
@@ -1593,212 +1497,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        /// <summary>
-        /// Raising Event When Order Placement
-        /// </summary>
-        public void ShowOrderWindowForResCall(Constants.OrderTradeType ordTradeType)
-        {
-            // Dealers and other users get different single-row actions for delivery calls. When
-            // the selection is not exactly one row, both fall back to a generic order with no call
-            // attached.
-            try
-            {
-                if (Constants.UserTyp == Constants.User.DEALER)
-                {
-                    int[] ObjRow = gridView.GetSelectedRowHandles();
-                    if (ObjRow.Length == 1)
-                    {
-                        try
-                        {
-                            if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
-                            {
-                                SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(ObjRow[0]);
-                                StratergyList.Reference.ActOnOrder(simpleCall, ordTradeType);
-                            }
-                            else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
-                            {
-                                ShowOrder(ordTradeType);
-                            }
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                    {
-                        StratergyList.Reference.ActOnOrder(ordTradeType);
-                    }
-                }
-                else
-                {
-                    int[] ObjRow = gridView.GetSelectedRowHandles();
-                    if (ObjRow.Length == 1)
-                    {
-                        try
-                        {
-                            if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
-                            {
-                                SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(ObjRow[0]);
-                                StratergyList.Reference.ActOnClientOrder(simpleCall, ordTradeType);
-                            }
-                            else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
-                            {
-                                ShowOrder(ordTradeType);
-                            }
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                    {
-                        StratergyList.Reference.ActOnOrder(ordTradeType);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(GlobalResources.Research_ON_CREATEORDER, ex);
-            }
-        }
-
-        public void ShowOrderWindowForResCallNew(BuySellType ordTradeType)
-        {
-            try
-            {
-                // The buy/sell type is converted by name into the order trade type, so the two
-                // enums must use the same member names.
-                Constants.OrderTradeType ordType = Utils.Convert<Constants.OrderTradeType>(ordTradeType.ToString());
-                if (Constants.UserTyp == Constants.User.DEALER)
-                {
-                    int[] ObjRow = gridView.GetSelectedRowHandles();
-                    if (ObjRow.Length == 1)
-                    {
-                        try
-                        {
-                            if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
-                            {
-                                SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(ObjRow[0]);
-                                StratergyList.Reference.ActOnOrder(simpleCall, ordTradeType);
-                            }
-                            else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
-                            {
-                                ShowOrder(ordType);
-                            }
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                    {
-                        StratergyList.Reference.ActOnOrder(ordType);
-                    }
-                }
-                else
-                {
-                    int[] ObjRow = gridView.GetSelectedRowHandles();
-                    if (ObjRow.Length == 1)
-                    {
-                        try
-                        {
-                            if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
-                            {
-                                SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(ObjRow[0]);
-                                StratergyList.Reference.ActOnOrder(simpleCall, ordTradeType, ordType);
-                            }
-                            else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
-                            {
-                                ShowOrder();
-                            }
-                        }
-                        catch
-                        {
-                            return;
-                        }
-                    }
-                    else
-                    {
-                        StratergyList.Reference.ActOnOrder(ordType);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(GlobalResources.Research_ON_CREATEORDER, ex);
-            }
-        }
-
-        private void ShowOrder()
-        {
-            if (gridView.Grid.VisibleRowCount < 0)
-                return;
-
-            int[] ObjRoW = gridView.GetSelectedRowHandles();
-            ObjRoW = ((TableView)gridControl.View).GetSelectedRowHandles();
-
-            if (detailTableView.Grid.VisibleRowCount > 0)
-            {
-                object resCallData = detailTableView.Grid.GetRow(0);
-            }
-
-            if (ObjRoW.Length == 1)
-            {
-                ResearchCallBaseData basecalldata = (ResearchCallBaseData)gridControl.GetRow(ObjRoW[0]);
-            }
-        }
-
-        /// <summary>
-        /// An open call is ordered straight away. A closed call asks the user to confirm first. The
-        /// parent master ID comes from the focused row, which is expected to be the selected one.
-        /// </summary>
-        private void ShowOrder(Constants.OrderTradeType ordTradeType)
-        {
-            try
-            {
-                if (gridControl.View.Name.Equals(gridView.Name))
-                {
-                    int[] ObjRoW = ((TableView)gridControl.View).GetSelectedRowHandles();
-
-                    if (ObjRoW.Length == 1)
-                    {
-                        ResearchCallBaseData basecalldata = (ResearchCallBaseData)gridControl.GetRow(ObjRoW[0]);
-
-                        if (basecalldata.BM_BSStatusLit.ToUpper() == LabelResource.Research_OPEN_CALLSTATUS)
-                        {
-                            AdvancedResearchCall adv = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
-                            OrderInfo orderInfo = StratergyList.Reference.GetOrderInfo(basecalldata, adv.BM_MasterId);
-                            StratergyList.Reference.ActOnOrder(orderInfo, ordTradeType);
-                        }
-                        else if (basecalldata.BM_BSStatusLit.ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
-                        {
-                            if (CustomMessageBox.CustomMessageBox.Show(LabelResource.Research_CLOSECALLMESSAGEBUY, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
-                            {
-                                AdvancedResearchCall adv = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
-                                OrderInfo orderInfo = StratergyList.Reference.GetOrderInfo(basecalldata, adv.BM_MasterId);
-                                StratergyList.Reference.ActOnOrder(orderInfo, ordTradeType);
-                            }
-                        }
-                    }
-                    else
-                    {
-                        StratergyList.Reference.ActOnOrder(ordTradeType);
-                    }
-                }
-                else
-                {
-                    StratergyList.Reference.ActOnOrder(ordTradeType);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(GlobalResources.Research_ONCLICKGRID, ex);
-            }
-        }
-
         #endregion
 
         /// <summary>
@@ -1822,13 +1520,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         ResearchCallBaseData data = null;
 
-                        if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             var simpleCall = (SimpleResearchCall)gridControl.GetRow(info.RowHandle);
                             data = new ResearchCallBaseData();
-                            data.BM_EntityCode = simpleCall.BM_EntityCode;
-                            data.BM_ResearchID = simpleCall.BM_ResearchID;
-                            data.BM_StrategyID = simpleCall.BM_StrategyID;
+                            data.ScripCode = simpleCall.ScripCode;
+                            data.ResearchUniqueID = simpleCall.ResearchUniqueID;
+                            data.ResearchUniqueID = simpleCall.ResearchUniqueID;
                         }
                         else if (grid != null)
                         {
@@ -1840,8 +1538,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (data != null)
                         {
-                            string entityCode = CommonFunctions.GetBaseAssetResearch(data.BM_EntityCode);
-                            RaiseGraphView(entityCode, data.BM_ResearchID);
+                            string entityCode = data.ScripCode;
+                            RaiseGraphView(entityCode, data.ResearchUniqueID);
                         }
                     }
                     catch (Exception ex)
@@ -1852,12 +1550,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // in one still lets the other run.
                     try
                     {
-                        if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             var simpleCall = (SimpleResearchCall)gridControl.GetRow(info.RowHandle);
                             MermaidActionRouter.ResearchReport(CommonFunctions.GetBaseAssetResearch(), simpleCall);
                         }
-                        else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                        else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             AdvancedResearchCall advCall = (AdvancedResearchCall)gridControl.GetRow(info.RowHandle);
                             MermaidActionRouter.ResearchReportOptions(CommonFunctions.GetBaseAssetResearch(), advCall);
@@ -1897,7 +1595,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         actOnCallVisibility = Visibility.Collapsed;
                     }
 
-                    if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         int[] ObjRoW = gridView.GetSelectedRowHandles();
 
@@ -1923,20 +1621,20 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // Update and close are offered only to the user who created the call,
                             // and never for a closed call. The closed check runs second so that it
                             // wins.
-                            if (call.BM_CreatedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
+                            if (call.RecommendedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
                             {
                                 updateCallVisibility = Visibility.Visible;
                                 closeCallVisibility = Visibility.Visible;
                             }
 
-                            if (call.BM_BSStatusLit.Trim().ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
+                            if (call.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCallVisibility = Visibility.Collapsed;
                                 closeCallVisibility = Visibility.Collapsed;
                             }
                         }
                     }
-                    else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         int[] ObjRoW = gridView.GetSelectedRowHandles();
                         if (ObjRoW.Length == 1)
@@ -1945,12 +1643,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                             resContextMenuControl.imgActOnCall.Source = null;
                             AdvancedResearchCall AdvancedCall = (AdvancedResearchCall)gridControl.GetRow(ObjRoW[0]);
 
-                            if (AdvancedCall.BM_CreatedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
+                            if (AdvancedCall.RecommendedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
                             {
                                 updateCallVisibility = Visibility.Visible;
                             }
 
-                            if (AdvancedCall.BM_BSStatusLit.Trim().ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
+                            if (AdvancedCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCallVisibility = Visibility.Collapsed;
                                 closeCallVisibility = Visibility.Collapsed;
@@ -2031,50 +1729,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        /// <summary>
-        /// Searches the Nifty strategy calls first and then the pair trades for the master ID,
-        /// matching after trimming and ignoring case. Returns an empty string when neither has it
-        /// or when an error occurs.
-        /// </summary>
-        public static string GetProductType(string masterID)
-        {
-            string productType = string.Empty;
-            try
-            {
-                var obResCall = from objRes in CommonFunctions.GetKBSDatas().objResNiftyDerivStrategy
-                                where objRes.BM_MasterId.ToUpper().Trim() == masterID.ToUpper().Trim()
-                                select objRes;
-                if (obResCall.Count() > 0)
-                {
-                    productType = obResCall.ElementAt(0).strategyProduct;
-                }
-                else
-                {
-                    productType = string.Empty;
-                }
-                if (string.IsNullOrEmpty(productType))
-                {
-                    var obResPair = from objRes in CommonFunctions.GetKBSDatas().objResNiftyPairTrading
-                                    where objRes.BM_MasterId.ToUpper().Trim() == masterID.ToUpper().Trim()
-                                    select objRes;
-                    if (obResPair.Count() > 0)
-                    {
-                        productType = obResPair.ElementAt(0).strategyProduct;
-                    }
-                    else
-                    {
-                        productType = string.Empty;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(null, ex);
-                return productType;
-            }
-            return productType;
-        }
-
         private void detail_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             try
@@ -2109,7 +1763,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         actOnCallVisibility = Visibility.Collapsed;
                     }
 
-                    if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                    if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                     {
                         int[] ObjRoW = gridView.GetSelectedRowHandles();
 
@@ -2130,20 +1784,20 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 actOnCallVisibility = Visibility.Collapsed;
                             }
 
-                            if (call.BM_CreatedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
+                            if (call.RecommendedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
                             {
                                 updateCallVisibility = Visibility.Visible;
                                 closeCallVisibility = Visibility.Visible;
                             }
 
-                            if (call.BM_BSStatusLit.Trim().ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
+                            if (call.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCallVisibility = Visibility.Collapsed;
                                 closeCallVisibility = Visibility.Collapsed;
                             }
                         }
                     }
-                    else if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                    else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                     {
                         int[] ObjRoW = ((TableView)grid.View).GetSelectedRowHandles();
                         if (ObjRoW.Length == 1)
@@ -2171,17 +1825,17 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 }
                             }
 
-                            string strResID = selectedCall.strategyID;
+                            string strResID = selectedCall.ResearchUniqueID;
                             strResID = strResID.Substring(0, strResID.IndexOf("|")).ToUpper().Trim();
 
                             IEnumerable<AdvancedResearchCall> obResCall = null;
-                            if (currentProductType == CurentProducts.Research_Nifty_Derivative)
+                            if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                             {
-                                obResCall = CommonFunctions.GetKBSDatas().objResNiftyDerivStrategy.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                                obResCall = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                             }
-                            else if (currentProductType == CurentProducts.Research_Nifty_Pair_Trading)
+                            else if (currentProductType == Research_Constants.PAIRTRADING)
                             {
-                                obResCall = CommonFunctions.GetKBSDatas().objResNiftyPairTrading.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                                obResCall = ResearchMaster.OBJResearchMasterHolder.objResNiftyPairTrading.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                             }
                             AdvancedResearchCall AdvancedCall = null;
                             if (obResCall.Count() > 0)
@@ -2193,14 +1847,14 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return;
                             }
 
-                            if (AdvancedCall.BM_CreatedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
+                            if (AdvancedCall.RecommendedBy.Trim().ToUpper() == Constants.AccountInfo.UserName.Trim().ToUpper())
                             {
                                 updateCallVisibility = Visibility.Visible;
                                 // On detail legs, the creator can update but close stays hidden.
                                 closeCallVisibility = Visibility.Collapsed;
                             }
 
-                            if (AdvancedCall.BM_BSStatusLit.Trim().ToUpper() == LabelResource.Research_CLOSED_CALLSTATUS)
+                            if (AdvancedCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCallVisibility = Visibility.Collapsed;
                                 closeCallVisibility = Visibility.Collapsed;
@@ -2261,13 +1915,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                     ResearchCallBaseData data = null;
                     try
                     {
-                        if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Delivery)
+                        if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             var simpleCall = (SimpleResearchCall)gridControl.GetRow(tableViewHitInfo.RowHandle);
                             data = new ResearchCallBaseData();
-                            data.BM_EntityCode = simpleCall.BM_EntityCode;
-                            data.BM_ResearchID = simpleCall.BM_ResearchID;
-                            data.BM_StrategyID = simpleCall.BM_StrategyID;
+                            data.ScripCode = simpleCall.ScripCode;
+                            data.ResearchUniqueID = simpleCall.ResearchUniqueID;
+                            data.ResearchUniqueID = simpleCall.ResearchUniqueID;
                         }
                         else if (grid.Name == "detail")
                         {
@@ -2276,8 +1930,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (data != null)
                         {
-                            string entityCode = CommonFunctions.GetBaseAssetResearch(data.BM_EntityCode);
-                            RaiseGraphView(entityCode, data.BM_ResearchID);
+                            string entityCode = data.ScripCode;
+                            RaiseGraphView(entityCode, data.ResearchUniqueID);
                         }
                     }
                     catch (Exception ex)
@@ -2288,19 +1942,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         if (data != null)
                         {
-                            string strResID = data.strategyID;
+                            string strResID = data.ResearchUniqueID;
                             // The master ID is the part of the strategy ID before "|"; an ID
                             // without "|" throws, and the exception is logged.
                             strResID = strResID.Substring(0, strResID.IndexOf("|")).ToUpper().Trim();
 
                             IEnumerable<AdvancedResearchCall> obResCall = null;
-                            if (currentProductType == CurentProducts.Research_Derivatives)
+                            if (currentProductType == Research_Constants.DELIVERY_SERIES)
                             {
-                                obResCall = CommonFunctions.GetKBSDatas().objResDeliverySeries.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                                obResCall = ResearchMaster.OBJResearchMasterHolder.objResDeliverySeries.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                             }
-                            else if (currentProductType == CurentProducts.Research_Nifty_Derivative)
+                            else if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                             {
-                                obResCall = CommonFunctions.GetKBSDatas().objResNiftyDerivStrategy.Where(objRes => objRes.BM_MasterId.ToUpper().Trim() == strResID);
+                                obResCall = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy.LstResearchCalls.Where(objRes => objRes.MasterResearchID.ToUpper().Trim() == strResID);
                             }
                             AdvancedResearchCall advCall = null;
                             if (obResCall.Count() > 0)
@@ -2478,8 +2132,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                             data = grid.GetRow(info.RowHandle) as ResearchCallBaseData;
                             if (data != null)
                             {
-                                string entityCode = CommonFunctions.GetBaseAssetResearch(data.BM_EntityCode);
-                                RaiseMarketDepth(entityCode, data.BM_ResearchID);
+                                string entityCode = data.ScripCode;
+                                RaiseMarketDepth(entityCode, data.ResearchUniqueID);
                             }
                         }
                     }
@@ -2511,7 +2165,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     if (((TableView)detail.View).Grid.VisibleRowCount > 0)
                     {
-                        if (CommonFunctions.GetLinkProductID(currentProductType) == CurentProducts.Research_Nifty_DerivativeID)
+                        if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             ObjRoW = ((TableView)detail.View).GetSelectedRowHandles();
                             if (ObjRoW.Length == 1)
@@ -2531,122 +2185,6 @@ namespace Pelralix.TradeTiger.Research.Controls
         private void detail_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             SetRESData(sender);
-        }
-
-        /// <summary>
-        /// Writes every stored layout stream to one file per product. A failure on one file is
-        /// logged and the loop moves on to the next product.
-        /// </summary>
-        public void SaveStrategyWatchLayout(string layoutPath)
-        {
-            FileStream fileStream = null;
-            layoutStream = null;
-
-            try
-            {
-                if (isLayoutChanged)
-                {
-                    // The layout of the tab on screen is snapshotted first, so pending edits on
-                    // that tab are included in the save.
-                    this.SaveLayoutToStream(currentProductType);
-                }
-
-                foreach (var item in layoutStreams)
-                {
-                    try
-                    {
-                        string strLayout = layoutPath + item.Key + LabelResource.Research_RestoreResearchLayout;
-                        layoutStream = item.Value;
-                        fileStream = new FileStream(strLayout, FileMode.Create, FileAccess.Write);
-                        // WriteTo copies the whole buffer no matter where the stream position is,
-                        // so no seek is needed before it.
-                        layoutStream.WriteTo(fileStream);
-                    }
-                    catch (Exception ex)
-                    {
-                        GeneralEvents.Reference.Write(this, ex);
-                    }
-                    finally
-                    {
-                        if (fileStream != null)
-                        {
-                            fileStream.Close();
-                            fileStream = null;
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(this, ex);
-            }
-            finally
-            {
-                if (fileStream != null)
-                {
-                    fileStream.Close();
-                }
-            }
-        }
-
-        /// <summary>
-        /// Restores the current product's file straight into the grid, then loads every file in the
-        /// layout folder into memory. Each file name without its extension becomes the key, and
-        /// that key must match the product type for LoadLayout to find it.
-        /// </summary>
-        public void LoadStrategyWatchLayout(string layoutRoot)
-        {
-            FileStream fileStream = null;
-            string key = string.Empty;
-            string strLayoutPath = string.Empty;
-            try
-            {
-                if (!string.IsNullOrEmpty(currentProductType))
-                {
-                    strLayoutPath = layoutRoot + LabelResource.Research_ResAdvanceLayoutconsider + currentProductType + LabelResource.Research_RestoreResearchLayout;
-                    if (File.Exists(strLayoutPath))
-                    {
-                        gridControl.RestoreLayoutFromXml(strLayoutPath);
-                    }
-                }
-                string[] layoutFilePaths = Directory.GetFiles(layoutRoot + LabelResource.Research_ResAdvanceLayoutconsider);
-
-                foreach (string items in layoutFilePaths)
-                {
-                    try
-                    {
-                        layoutStream = null;
-                        layoutStream = new MemoryStream();
-                        fileStream = new FileStream(items, FileMode.Open, FileAccess.Read);
-                        fileStream.CopyTo(layoutStream);
-                        key = Path.GetFileNameWithoutExtension(items);
-                        layoutStreams[key] = layoutStream;
-                    }
-                    catch (Exception ex)
-                    {
-                        GeneralEvents.Reference.Write(this, ex);
-                    }
-                    finally
-                    {
-                        if (fileStream != null)
-                        {
-                            fileStream.Close();
-                            fileStream = null;
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(this, ex);
-            }
-            finally
-            {
-                if (fileStream != null)
-                {
-                    fileStream.Close();
-                }
-            }
         }
 
         /// <summary>
