@@ -23,8 +23,6 @@ namespace Pelralix.TradeTiger.Research.Controls
 {
     public partial class UCStrategyWatch : System.Windows.Controls.UserControl
     {
-    public partial class UCStrategyWatch : System.Windows.Controls.UserControl
-    {
         public void ProcessSubscripUnSubscriptionForStrategyWat()
         {
             try
@@ -260,25 +258,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        private void ShowOrder()
-        {
-            if (gridView.Grid.VisibleRowCount < 0)
-                return;
-
-            int[] ObjRoW = gridView.GetSelectedRowHandles();
-            ObjRoW = ((TableView)gridControl.View).GetSelectedRowHandles();
-
-            if (detailTableView.Grid.VisibleRowCount > 0)
-            {
-                object resCallData = detailTableView.Grid.GetRow(0);
-            }
-
-            if (ObjRoW.Length == 1)
-            {
-                ResearchCallBaseData basecalldata = (ResearchCallBaseData)gridControl.GetRow(ObjRoW[0]);
-            }
-        }
-
         /// <summary>
         /// An open call is ordered straight away. A closed call asks the user to confirm first. The
         /// parent master ID comes from the focused row, which is expected to be the selected one.
@@ -369,62 +348,6 @@ namespace Pelralix.TradeTiger.Research.Controls
                 return productType;
             }
             return productType;
-        }
-
-        /// <summary>
-        /// Writes every stored layout stream to one file per product. A failure on one file is
-        /// logged and the loop moves on to the next product.
-        /// </summary>
-        public void SaveStrategyWatchLayout(string layoutPath)
-        {
-            FileStream fileStream = null;
-            layoutStream = null;
-
-            try
-            {
-                if (isLayoutChanged)
-                {
-                    // The layout of the tab on screen is snapshotted first, so pending edits on
-                    // that tab are included in the save.
-                    this.SaveLayoutToStream(currentProductType);
-                }
-
-                foreach (var item in layoutStreams)
-                {
-                    try
-                    {
-                        string strLayout = layoutPath + item.Key + LabelResource.Research_RestoreResearchLayout;
-                        layoutStream = item.Value;
-                        fileStream = new FileStream(strLayout, FileMode.Create, FileAccess.Write);
-                        // WriteTo copies the whole buffer no matter where the stream position is,
-                        // so no seek is needed before it.
-                        layoutStream.WriteTo(fileStream);
-                    }
-                    catch (Exception ex)
-                    {
-                        GeneralEvents.Reference.Write(this, ex);
-                    }
-                    finally
-                    {
-                        if (fileStream != null)
-                        {
-                            fileStream.Close();
-                            fileStream = null;
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Write(this, ex);
-            }
-            finally
-            {
-                if (fileStream != null)
-                {
-                    fileStream.Close();
-                }
-            }
         }
 
         /// <summary>

@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // handled.
                         advancedCall = (AdvancedResearchCall)foundCall.Clone();
 
-                        if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
+                        if (advancedCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
                             // For Nifty strategies and pair trades every leg is closed together.
                             // Other products close only the leg selected in the detail grid.
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return;
                             }
                         }
-                        else if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
+                        else if (advancedCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         advancedCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(indexes[0])).Clone();
 
-                        if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
+                        if (advancedCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
                             if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY || currentProductType == Research_Constants.PAIRTRADING)
                             {
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return;
                             }
                         }
-                        else if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
+                        else if (advancedCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                         {
                             CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             return;
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             if (obResCall.Count() > 0)
                             {
                                 advancedCall = (AdvancedResearchCall)obResCall.ElementAt(0).Clone();
-                                if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
+                                if (advancedCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                                 {
                                     CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                                     return;
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         else
                         {
                             advancedCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(indexes[0])).Clone();
-                            if (advancedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_N)
+                            if (advancedCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(GlobalResources.Research_CLOSEDCALL_DUMMY_MESSAGE, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                                 return;
@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     return;
                 }
 
-                if (Constants.UserTyp != Constants.User.RESEARCHACCOUNT)
+                if (UserInfo.UserId != Constants.User.RESEARCHACCOUNT)
                 {
                     MenuItem menu = sender as MenuItem;
                     if (menu == null) { return; }
@@ -769,19 +769,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // opened the menu.
                             SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(indexes[0]);
 
-                            StratergyList.Reference.ActOnCall(simpleCall);
+                            ResearchOrder.ResearchOrderRef.PlaceCallOrder(simpleCall, ResearchUtility.RecommendationTypes.GetOrderTypeForRecomNew(simpleCall.OrderTradeType), Constants.IgOrderType.Normal, false);
                         }
                         else if (Constants.GetCallType(this.currentProductType) == Constants.ADVANCEDCALL)
                         {
                             if (grid.Name == "detail")
                             {
                                 ResearchCallBaseData call = grid.GetRow(indexes[0]) as ResearchCallBaseData;
-                                StratergyList.Reference.ActOnCall(call, currentProductType);
+                                ResearchOrder.ResearchOrderRef.PlaceCallOrder(call, ResearchUtility.RecommendationTypes.GetOrderTypeForRecomNew(call.OrderTradeType), Constants.IgOrderType.Normal, false);
                             }
                             else
                             {
                                 AdvancedResearchCall advancedCall = (AdvancedResearchCall)grid.GetRow(indexes[0]);
-                                StratergyList.Reference.ActOnCall(advancedCall);
+                                foreach (ResearchCallBaseData leg in advancedCall.ResearchDataList) ResearchOrder.ResearchOrderRef.PlaceCallOrder(leg, ResearchUtility.RecommendationTypes.GetOrderTypeForRecomNew(leg.OrderTradeType), Constants.IgOrderType.Normal, false);
                             }
                         }
                     }
@@ -828,17 +828,17 @@ namespace Pelralix.TradeTiger.Research.Controls
                     gridControl.ItemsSource = null;
                     if (currentProductType == Research_Constants.NIFTY_DERIVE_STRATEGY)
                     {
-                        gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy;
+                        gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy.LstResearchCalls;
                     }
                     else if (currentProductType == Research_Constants.PAIRTRADING)
                     {
-                        gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResNiftyPairTrading;
+                        gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResNiftyPairTrading.LstResearchCalls;
                     }
                     else if (currentProductType == Research_Constants.DRIVEIDEA)
                     {
                         // Idea calls are wrapped through FetchOrderData before binding; the other
                         // products bind their cached collections directly.
-                        gridControl.ItemsSource = FetchOrderData.ObjDerivativeResearchCollection(ResearchMaster.OBJResearchMasterHolder.objResDerivativeIdea);
+                        gridControl.ItemsSource = ResearchMaster.OBJResearchMasterHolder.objResDerivativeIdea.ResearchCalls;
                     }
                     gridControl.RefreshData();
                     gridView.Focus();
@@ -1415,7 +1415,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // throws here, and the exception is logged.
                 if (entityCode.Length > 0 && masterID != null && masterID.Length > 0)
                 {
-                    OrderEventArgs args = CommonFunctions.GenerateOrderEvent(entityCode, masterID, GlobalResources.Research_ORDER_SOURCE);
+                    OrderEventArgs args = GenerateOrderEvent(entityCode, masterID, GlobalResources.Research_ORDER_SOURCE);
                     if (OnMarketDepth != null)
                     {
                         OnMarketDepth(this, args);
@@ -1434,7 +1434,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 if (entityCode.Length > 0 && masterID != null && masterID.Length > 0)
                 {
-                    OrderEventArgs args = CommonFunctions.GenerateOrderEvent(entityCode, masterID, GlobalResources.Research_ORDER_SOURCE);
+                    OrderEventArgs args = GenerateOrderEvent(entityCode, masterID, GlobalResources.Research_ORDER_SOURCE);
                     if (OnGraphView != null)
                     {
                         OnGraphView(this, args);
@@ -1497,6 +1497,25 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
+        private void ShowOrder()
+        {
+            if (gridView.Grid.VisibleRowCount < 0)
+                return;
+
+            int[] ObjRoW = gridView.GetSelectedRowHandles();
+            ObjRoW = ((TableView)gridControl.View).GetSelectedRowHandles();
+
+            if (detailTableView.Grid.VisibleRowCount > 0)
+            {
+                object resCallData = detailTableView.Grid.GetRow(0);
+            }
+
+            if (ObjRoW.Length == 1)
+            {
+                ResearchCallBaseData basecalldata = (ResearchCallBaseData)gridControl.GetRow(ObjRoW[0]);
+            }
+        }
+
         #endregion
 
         /// <summary>
@@ -1553,12 +1572,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                         if (Constants.GetCallType(currentProductType) == Constants.SIMPLECALL)
                         {
                             var simpleCall = (SimpleResearchCall)gridControl.GetRow(info.RowHandle);
-                            MermaidActionRouter.ResearchReport(CommonFunctions.GetBaseAssetResearch(), simpleCall);
+                            RaiseOpenLink();
                         }
                         else if (Constants.GetCallType(currentProductType) == Constants.ADVANCEDCALL)
                         {
                             AdvancedResearchCall advCall = (AdvancedResearchCall)gridControl.GetRow(info.RowHandle);
-                            MermaidActionRouter.ResearchReportOptions(CommonFunctions.GetBaseAssetResearch(), advCall);
+                            RaiseOpenLink();
                         }
                     }
                     catch (Exception ex)
@@ -1590,7 +1609,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     Visibility closeCallVisibility = Visibility.Collapsed;
                     Visibility addScripVisibility;
 
-                    if (Constants.UserTyp == Constants.User.RESEARCHACCOUNT)
+                    if (UserInfo.UserId == Constants.User.RESEARCHACCOUNT)
                     {
                         actOnCallVisibility = Visibility.Collapsed;
                     }
@@ -1603,12 +1622,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             SimpleResearchCall call = (SimpleResearchCall)gridControl.GetRow(ObjRoW[0]);
 
-                            if (string.Compare(call.ISM_ActionStatus.ToUpper().Trim(), EnumHelper.GetDescription(ActionStatus.STATUS_ACTIVE).ToUpper(), true) == 0)
+                            if (!call.HasActed)
                             {
                                 resContextMenuControl.mnuItemActOnCall.Header = GlobalResources.Research_GRID_MENUITEM_CONTEXTMENU_ACTION_ON_CALL;
                                 resContextMenuControl.imgActOnCall.Source = new BitmapImage(new Uri(GlobalResources.Research_GRID_MENUITEM_CONTEXTMENU_OBJACTIONONCALL, UriKind.Relative));
                             }
-                            else if (string.Compare(call.ISM_ActionStatus.ToUpper().Trim(), EnumHelper.GetDescription(ActionStatus.STATUS_IGNITE).ToUpper(), true) == 0)
+                            else if (call.HasActed)
                             {
                                 resContextMenuControl.mnuItemActOnCall.Header = GlobalResources.Research_GRID_MENUITEM_CONTEXTMENU_EDIT_ACTION;
                                 resContextMenuControl.imgActOnCall.Source = new BitmapImage(new Uri(GlobalResources.Research_GRID_MENUITEM_CONTEXTMENU_OBJEDIT, UriKind.Relative));
@@ -1648,7 +1667,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 updateCallVisibility = Visibility.Visible;
                             }
 
-                            if (AdvancedCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
+                            if (AdvancedCall.Status.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCallVisibility = Visibility.Collapsed;
                                 closeCallVisibility = Visibility.Collapsed;
@@ -1758,7 +1777,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     Visibility updateCallVisibility = Visibility.Collapsed;
                     Visibility closeCallVisibility = Visibility.Collapsed;
 
-                    if (Constants.UserTyp == Constants.User.RESEARCHACCOUNT)
+                    if (UserInfo.UserId == Constants.User.RESEARCHACCOUNT)
                     {
                         actOnCallVisibility = Visibility.Collapsed;
                     }
@@ -1771,11 +1790,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             SimpleResearchCall call = (SimpleResearchCall)gridControl.GetRow(ObjRoW[0]);
 
-                            if (actOnCallItem != null && string.Compare(call.ISM_ActionStatus.ToUpper().Trim(), EnumHelper.GetDescription(ActionStatus.STATUS_ACTIVE).ToUpper(), true) == 0)
+                            if (actOnCallItem != null && !call.HasActed)
                             {
                                 actOnCallItem.Header = GlobalResources.Research_GRID_MENUITEM_CONTEXTMENU_ACTION_ON_CALL;
                             }
-                            else if (actOnCallItem != null && string.Compare(call.ISM_ActionStatus.ToUpper().Trim(), EnumHelper.GetDescription(ActionStatus.STATUS_IGNITE).ToUpper(), true) == 0)
+                            else if (actOnCallItem != null && call.HasActed)
                             {
                                 actOnCallItem.Header = GlobalResources.Research_GRID_MENUITEM_CONTEXTMENU_EDIT_ACTION;
                             }
@@ -1808,7 +1827,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
 
                             ResearchCallBaseData selectedCall = (ResearchCallBaseData)grid.GetRow(ObjRoW[0]);
-                            if (actOnCallItem != null && string.Compare(selectedCall.ISM_ActionStatus.ToUpper().Trim(), EnumHelper.GetDescription(ActionStatus.STATUS_ACTIVE).ToUpper(), true) == 0)
+                            if (actOnCallItem != null && selectedCall.CallStatus.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                             {
                                 Image icon = actOnCallItem.Icon as Image;
                                 if (icon != null)
@@ -1816,7 +1835,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     icon.Source = new BitmapImage(new Uri(GlobalResources.Research_GRID_MENUITEM_CONTEXTMENU_OBJACTIONONCALL, UriKind.Relative));
                                 }
                             }
-                            else if (actOnCallItem != null && string.Compare(selectedCall.ISM_ActionStatus.ToUpper().Trim(), EnumHelper.GetDescription(ActionStatus.STATUS_IGNITE).ToUpper(), true) == 0)
+                            else if (actOnCallItem != null && selectedCall.CallStatus.ToUpper().Trim() != Constants.EXEC_STATUS_R)
                             {
                                 Image icon = actOnCallItem.Icon as Image;
                                 if (icon != null)
@@ -1854,7 +1873,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 closeCallVisibility = Visibility.Collapsed;
                             }
 
-                            if (AdvancedCall.CallStatus.Trim().ToUpper() == Constants.EXEC_STATUS_N)
+                            if (AdvancedCall.Status.Trim().ToUpper() == Constants.EXEC_STATUS_N)
                             {
                                 updateCallVisibility = Visibility.Collapsed;
                                 closeCallVisibility = Visibility.Collapsed;
@@ -1965,7 +1984,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 return;
                             }
-                            MermaidActionRouter.ResearchReportOptions(CommonFunctions.GetBaseAssetResearch(), advCall);
+                            RaiseOpenLink();
                         }
                     }
                     catch (Exception ex)
@@ -2185,6 +2204,62 @@ namespace Pelralix.TradeTiger.Research.Controls
         private void detail_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             SetRESData(sender);
+        }
+
+        /// <summary>
+        /// Writes every stored layout stream to one file per product. A failure on one file is
+        /// logged and the loop moves on to the next product.
+        /// </summary>
+        public void SaveStrategyWatchLayout(string layoutPath)
+        {
+            FileStream fileStream = null;
+            layoutStream = null;
+
+            try
+            {
+                if (isLayoutChanged)
+                {
+                    // The layout of the tab on screen is snapshotted first, so pending edits on
+                    // that tab are included in the save.
+                    this.SaveLayoutToStream(currentProductType);
+                }
+
+                foreach (var item in layoutStreams)
+                {
+                    try
+                    {
+                        string strLayout = layoutPath + item.Key + LabelResource.Research_RestoreResearchLayout;
+                        layoutStream = item.Value;
+                        fileStream = new FileStream(strLayout, FileMode.Create, FileAccess.Write);
+                        // WriteTo copies the whole buffer no matter where the stream position is,
+                        // so no seek is needed before it.
+                        layoutStream.WriteTo(fileStream);
+                    }
+                    catch (Exception ex)
+                    {
+                        GeneralEvents.Reference.Write(this, ex);
+                    }
+                    finally
+                    {
+                        if (fileStream != null)
+                        {
+                            fileStream.Close();
+                            fileStream = null;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Write(this, ex);
+            }
+            finally
+            {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
+            }
         }
 
         /// <summary>
