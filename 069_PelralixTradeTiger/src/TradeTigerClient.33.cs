@@ -661,51 +661,6 @@ namespace Pelralix.TradeTiger
         #region Bulk Orders
 
         /// <summary>
-        /// This method initializes Advance Bulk Order User control.
-        /// And registers the events for it.
-        /// </summary>
-        public void InitializeAdvanceBulkOrder()
-        {
-            try
-            {
-                // Each call builds a new control and wires all its handlers to this client,
-                // replacing any earlier instance.
-                AdvanceBulkOrderWindow = new UCBulkOrderNew();
-                AdvanceBulkOrderWindow.OnShowOrder = ShowOrderPanel;
-                AdvanceBulkOrderWindow.OnAddScrip = AddScripHandler;
-                AdvanceBulkOrderWindow.OnSendOrder = PlaceAdvanceBulkOrder;
-                AdvanceBulkOrderWindow.OnGraphHeadRequest = SendMarketWatchRequest;
-                AdvanceBulkOrderWindow.OnBigTradeReqForOrder = OrderWindowNew_OnBigTradeReqForOrder;
-            }
-            catch (Exception ex)
-            {
-                nspring.Logger.Reference.LogError(ex.ToString());
-            }
-        }
-
-        /// <summary>
-        /// This Event is invoked when user wants to open any 
-        /// Order Panel to show it on the screen.
-        /// </summary>
-        /// <param name="i">
-        /// This Parameter will differentiate the order Panel which is to show.
-        /// </param>
-        /// <param name="order">
-        /// The order to show.
-        /// </param>
-        private void ShowOrderPanel(int i, IOrder order)
-        {
-            try
-            {
-                Utility.DisplayOrderWindow(this, order, null, OrderInvoke.None, i);
-            }
-            catch (Exception ex)
-            {
-                nspring.Logger.Reference.LogError(ex.ToString());
-            }
-        }
-
-        /// <summary>
         /// This Event is invoked when user clicks on the header of the UCOrderButton on the bulk order panel.
         /// </summary>
         /// <param name="menu">
@@ -732,39 +687,6 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 nspring.Logger.Reference.LogError(ex.ToString());
-            }
-        }
-
-        /// <summary>
-        /// This Method is used to subscribe the list of scrips received from Bulk Order Panel. 
-        /// </summary>
-        /// <param name="joinedWatchItems">This is the list of scrip to be subscribed.</param>
-        /// <param name="module">The module requesting the subscription.</param>
-        internal void SendMarketWatchRequest(List<MarketWatchItem> joinedWatchItems, TTModules module)
-        {
-            try
-            {
-                // A null or empty list sends nothing, which also keeps the trailing-separator
-                // removal below from running on an empty builder.
-                if (joinedWatchItems != null && joinedWatchItems.Count != 0)
-                {
-                    StringBuilder reqBuilder = new StringBuilder();
-                    for (int i = 0; i < joinedWatchItems.Count; i++)
-                        reqBuilder.Append((string)joinedWatchItems[i].UniqueIndice + joinedWatchItems[i].ScripCode).Append("|");
-                    // Drops the final "|", e.g. items "NSEEQ1" and "NSEEQ2" give "NSEEQ1|NSEEQ2".
-                    reqBuilder.Remove(reqBuilder.Length - 1, 1);
-                    string dscrpStr = null;
-                    var mktWtachReq = FeedServerExchanges.BuildFeedRequest(reqBuilder, 3070.ToString(), out dscrpStr);
-                    // The descriptor links the reply back to the module that asked. Dictionary.Add
-                    // throws if the same descriptor is already pending; the catch below logs it
-                    // and the request is not sent.
-                    Constants.dicMultipleScripReq.Add(dscrpStr, module);
-                    Trackers.Reference.GetCoreHandlerInstance().SendRequestForTradeWatch(mktWtachReq, false);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Reference.LogException(ex);
             }
         }
 

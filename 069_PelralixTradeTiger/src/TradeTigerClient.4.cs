@@ -396,33 +396,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Passes the big trade rates of a scrip to the order window or to the bulk order window.
-        /// </summary>
-        /// <param name="exchange">string</param>
-        /// <param name="scripCode">string</param>
-        public void OrderWindowNew_OnBigTradeReqForOrder(string exchange, string scripCode, TTModules ttModule)
-        {
-            try
-            {
-                // Only the main window and the bulk order window take big-trade quotes. Other
-                // modules are ignored.
-                if (ttModule == TTModules.MAINWINDOW)
-                {
-                    OrderWindow.ThinOrderData(GetTick(exchange, scripCode, Constants.RequestTranCode.BigTradeQuote));
-                }
-                else if (ttModule == TTModules.BULKORDER)
-                {
-                    AdvanceBulkOrderWindow.OnDtsChanged(GetTick(exchange, scripCode, Constants.RequestTranCode.BigTradeQuote));
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.LogError(ex);
-            }
-
-        }
-
         void OrderWindowNew_OnTickReqForOrder(string exchange, string scripCode)
         {
             try
