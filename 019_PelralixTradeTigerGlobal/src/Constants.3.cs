@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Global
         public static string UpdateTTSearchLog = UrlhttpStart + DftAddrress + "/reports/TTSearchLogs/updateSearchLog.aspx";
         public static string ContentLength = "Content-Length";
 
-        public static Dictionary<string, string> dicMultipleScripReq = new Dictionary<string, string>();
+        public static Dictionary<string, Pelralix.TradeTiger.Global.TTModules> dicMultipleScripReq = new Dictionary<string, Pelralix.TradeTiger.Global.TTModules>();
         public static string DftCustInfo = "XXXXXX";
         public static NpsPortfolioResponse NpsData = null;
         public enum FeedDataTypes { String, Snap,

@@ -16,6 +16,70 @@ namespace Pelralix.TradeTiger
 {
 	public sealed partial class TradeTigerClient
 	{
+		/// <summary>
+		/// Returns null for a null or unknown exchange code, or for a scrip that segment does not
+		/// hold. Each segment code reads from its own exchange collection in SessionData.
+		/// </summary>
+		public Tick GetTick(string exCode, string scripCode)
+		{
+			Tick result = null;
+			if (exCode != null)
+			{
+				switch (exCode)
+				{
+				case "NSE_FO":
+					if (SessionData.NCExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.NCExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				case "BSE_CUR":
+					if (SessionData.BCExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.BCExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				case "NSE_OPT":
+					if (SessionData.NFExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.NFExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				case "BSE_COM":
+					if (SessionData.BFExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.BFExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				case "NSE_COM":
+					if (SessionData.MXExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.MXExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				case "BSE_FO":
+					if (SessionData.NXExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.NXExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				case "NSE_CUR":
+					if (SessionData.RNExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.RNExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				case "BSE_EQ":
+					if (SessionData.RMExchange.Scrips.ContainsKey(scripCode))
+					{
+						result = SessionData.RMExchange.Scrips[scripCode].Tick;
+					}
+					break;
+				}
+			}
+			return result;
+		}
+
 		private void OpenAlertGraphProperties(string exchange, string token, string alertKey, XYChartDataInfo alertData, GraphContainer ocElement, bool isNew, string Toolbar = "")
 		{
 			try

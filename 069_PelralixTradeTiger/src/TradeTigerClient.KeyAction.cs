@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
                 {
                     StringBuilder reqBuilder = new StringBuilder();
                     for (int i = 0; i < joinedWatchItems.Count; i++)
-                        reqBuilder.Append((string)joinedWatchItems[i].UniqueIndice + joinedWatchItems[i].ScripCode).Append("|");
+                        reqBuilder.Append((string)joinedWatchItems[i].ExchangeSegment + joinedWatchItems[i].ScripCode).Append("|");
                     // Drops the final "|", e.g. items "NSEEQ1" and "NSEEQ2" give "NSEEQ1|NSEEQ2".
                     reqBuilder.Remove(reqBuilder.Length - 1, 1);
                     string dscrpStr = null;
@@ -126,11 +126,11 @@ namespace Pelralix.TradeTiger
                 // modules are ignored.
                 if (ttModule == TTModules.MAINWINDOW)
                 {
-                    OrderWindow.ThinOrderData(GetTick(exchange, scripCode));
+                    OrderWindow.ThinOrderData(MarketDataCollection.GetTick(scripCode));
                 }
                 else if (ttModule == TTModules.BULKORDER)
                 {
-                    AdvanceBulkOrderWindow.OnDtsChanged(GetTick(exchange, scripCode));
+                    AdvanceBulkOrderWindow.OnDtsChanged(MarketDataCollection.GetTick(scripCode));
                 }
             }
             catch (Exception ex)
@@ -139,70 +139,6 @@ namespace Pelralix.TradeTiger
             }
 
         }
-
-		/// <summary>
-		/// Returns null for a null or unknown exchange code, or for a scrip that segment does not
-		/// hold. Each segment code reads from its own exchange collection in SessionData.
-		/// </summary>
-		public Tick GetTick(string exCode, string scripCode)
-		{
-			Tick result = null;
-			if (exCode != null)
-			{
-				switch (exCode)
-				{
-				case "NSE_FO":
-					if (SessionData.NCExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.NCExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				case "BSE_CUR":
-					if (SessionData.BCExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.BCExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				case "NSE_OPT":
-					if (SessionData.NFExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.NFExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				case "BSE_COM":
-					if (SessionData.BFExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.BFExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				case "NSE_COM":
-					if (SessionData.MXExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.MXExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				case "BSE_FO":
-					if (SessionData.NXExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.NXExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				case "NSE_CUR":
-					if (SessionData.RNExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.RNExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				case "BSE_EQ":
-					if (SessionData.RMExchange.Scrips.ContainsKey(scripCode))
-					{
-						result = SessionData.RMExchange.Scrips[scripCode].Tick;
-					}
-					break;
-				}
-			}
-			return result;
-		}
 
         /// <summary>
         /// The advance bulk order panel's send: each order of the panel opens in the order window, as the panel's
