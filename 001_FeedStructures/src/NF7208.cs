@@ -11,7 +11,7 @@ namespace FeedStructures
 /// three, so they are lost on any round trip.
 /// </summary>
 [Serializable]
-    public class NF7208 : I7208, IStruct, IStructBase
+    public partial class NF7208 : I7208, IStruct, IStructBase
     {
         private Header mHeader;/// <summary>
         /// Header

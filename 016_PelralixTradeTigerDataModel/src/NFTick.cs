@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.DataModel
     /// Tick for the equity futures and options segment; it fills the shared Feed fields from either
     /// a delimited text record or a binary packet.
     /// </summary>
-    public class NFTick : Tick
+    public partial class NFTick : Tick
     {
         private string MaxTradeAllow_;
         private string MaxMTIAllow_;
@@ -92,49 +92,49 @@ namespace Pelralix.TradeTiger.DataModel
         public override void ParseFeed(string[] data)
         {
             //Mark Feed Parsinhg Starts
-            IsMarketFeedDLL = false;
+            IsParsed = false;
 
             try
             {
-                FeedExchange = Constants.ExCode.NSE;
-                FeedExchangeCode = "NFO";
-                FeedExchangeType = "F";
+                Exchange = Constants.ExCode.NSE;
+                ExchCode = "NFO";
+                InstrumentType = "F";
 
-                FeedTickType = data[8];
+                Token = data[8];
                 // The trade date comes from field 6 and is rewritten in the shared feed time
                 // format, so both parse paths hand out the same layout.
-                FeedTradeDate = MarketTime.Parse(data[6]).ToString(Core.FeedTimeFormat);
-                FeedClose = MarketF.SafeDecimal(data[28]);
-                FeedLotQty = MarketI.SafeInt16(data[9]);
+                LUTime = Helper.GetDateTime(data[6]).ToString(Constants.DateTimeFormat);
+                SpotPrice = data[28].ToSingle();
+                BookType = data[9].ToInt32();
 
-                FeedTBQ = MarketI.SafeInt16(data[10]);
-                FeedTSQ = MarketI.SafeInt64(data[11]);
-                FeedLTP = MarketF.SafeDecimal(data[12]);
-                FeedLTT = data[13];
-                FeedAS = MarketF.SafeDecimal(data[14]);
-                FeedAP = MarketI.SafeInt64(data[15]);
-                FeedLTQ = MarketF.SafeDecimal(data[17]);
-                FeedAT = MarketI.SafeInt64(data[18]);
-                FeedAPerc = MarketF.SafeDecimal(data[19]);
-                FeedBS = MarketI.SafeInt64(data[20]);
-                FeedHigh = MarketF.SafeDecimal(data[21]);
-                FeedLow = MarketF.SafeDecimal(data[22]);
-                FeedOpen = MarketF.SafeDecimal(data[23]);
-                FeedTclose = MarketF.SafeDecimal(data[24]);
-                FeedLastClose = MarketF.SafeDecimal(data[25]);
-                FeedDPR = MarketF.SafeDecimal(data[26]);
-                FeedLptradeflag = MarketF.SafeDecimal(data[27]);
-                FeedTurnOver = data[29];
+                TradeStatus = data[10].ToInt32();
+                TotalTradedQty = data[11].ToLong();
+                LastTradePrice = data[12].ToSingle();
+                NetChangeIndicator = data[13].ToInt32();
+                PriceChange = data[14].ToSingle();
+                LTQty = data[15].ToLong();
+                AvgTrdPrice = data[17].ToSingle();
+                BidQty1 = data[18].ToLong();
+                BidPrice1 = data[19].ToSingle();
+                OfferQty1 = data[20].ToLong();
+                OfferPrice1 = data[21].ToSingle();
+                ClosePrice = data[22].ToSingle();
+                Open = data[23].ToSingle();
+                High = data[24].ToSingle();
+                Low = data[25].ToSingle();
+                CostOfCarry1 = data[26].ToSingle();
+                CostOfCarry2 = data[27].ToSingle();
+                OITime = data[29];
                 // Unlike the Safe helpers, Convert.ToDecimal throws on bad text, and the whole
                 // record is then rejected.
-                FeedOI = Convert.ToDecimal(data[30]);
-                FeedBQ = Convert.ToDecimal(data[31]);
-                FeedSQ = Convert.ToDecimal(data[32]);
-                FeedLocalTime = MarketTime.Parse(data[16]);
-                FeedExchangeTime = FeedLocalTime.ToString(Core.FeedTimeFormat);
+                OI = Convert.ToDecimal(data[30]);
+                OIHigh = Convert.ToDecimal(data[31]);
+                OILow = Convert.ToDecimal(data[32]);
+                LTDate = Helper.GetDateTime(data[16]);
+                LTTime = LTDate.ToString(Constants.DateTimeFormat);
                 // Value is quantity times price in units of 100000, rounded to a whole number. For
                 // example, 250000 x 120.50 = 30125000 / 100000 = 301.25, which becomes 301.
-                FeedValue = Math.Round(Convert.ToDecimal(FeedTSQ * FeedLTQ) / 100000.00m, 0);
+                TurnOver = Math.Round(Convert.ToDecimal(TotalTradedQty * AvgTrdPrice) / 100000.00m, 0);
                 FeedOPP = 0;
                 FeedTBV = 0;
                 FeedLTV = 0;
@@ -143,71 +143,71 @@ namespace Pelralix.TradeTiger.DataModel
                 // shorter than that, the index error rejects the whole tick.
                 if (MarketB.LicenseNSE())
                 {
-                    FeedOImarketLot = MarketF.SafeDecimal(data[43]);
-                    FeedOIpctChange = MarketF.SafeDecimal(data[44]);
+                    FeedOImarketLot = data[43].ToDecimal();
+                    FeedOIpctChange = data[44].ToDecimal();
                 }
 
                 // Contract detail strings are cleared on every parse so values from an earlier
                 // record never carry over to this one.
-                FeedNFsymbol = string.Empty;
-                FeedNFexpiry = string.Empty;
+                ScripName = string.Empty;
+                ExpiryDate = string.Empty;
                 FeedNFstrike = string.Empty;
-                FeedNFoptionType = string.Empty;
+                CallPut = string.Empty;
 
                 // Each optional tail block is guarded by the highest index it reads; Length > 39
                 // means index 39 exists.
                 if (data.Length > 39)
                 {
-                    FeedMaxTradeAllow = MarketI.SafeInt64(data[38]);
-                    FeedMaxMTIAllow = MarketI.SafeInt64(data[39]);
+                    TotalBuyQty = data[38].ToLong();
+                    TotalSellQty = data[39].ToLong();
                 }
                 if (data.Length > 42)
                 {
-                    FeedPricePercChange = MarketF.SafeDecimal(data[42]);
-                    FeedPriceChange = MarketF.SafeDecimal(data[41]);
+                    PerChange = data[42].ToSingle();
+                    PriceChange = data[41].ToSingle();
                 }
-                FeedPhysicalMandate = string.Empty;
+                IsPhysicalMandate = string.Empty;
 
                 // Older, shorter records have no separate last-trade fields, so this falls back to
                 // the record time (field 16) and field 15 instead.
                 if (data.Length > 34)
                 {
-                    FeedLastTradeTime = data[33];
-                    FeedLastTradeQty = MarketI.SafeInt64(data[34]);
+                    PrevTrdTime = data[33];
+                    TradedQuantity = data[34].ToLong();
                 }
                 else
                 {
-                    FeedLastTradeTime = data[16];
-                    FeedLastTradeQty = MarketI.SafeInt64(data[15]);
+                    PrevTrdTime = data[16];
+                    TradedQuantity = data[15].ToLong();
                 }
                 if (data.Length > 37)
                 {
-                    FeedBV = MarketI.SafeInt64(data[35]);
-                    FeedSV = MarketI.SafeInt64(data[36]);
-                    FeedAuctionPrice = MarketF.SafeDecimal(data[37]);
+                    PrevOI = data[35].ToLong();
+                    OIDifference = data[36].ToLong();
+                    OIDiffPercentage = data[37].ToSingle();
                 }
                 if (data.Length > 40)
                 {
-                    FeedTurnOverPerc = MarketF.SafeDecimal(data[40]);
+                    SettlementPrice = data[40].ToSingle();
                 }
 
                 //Mark Feed Parsinhg Ends
-                IsMarketFeedDLL = true;
+                IsParsed = true;
             }
             catch (IndexOutOfRangeException ex)
             {
-                IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(Core.ParseIndexOutOfRangeException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, string.Concat(Core.ParseIndexOutOfRangeException, Exchange.ToString(), Core.ReferenceParse, ex.ToString()));
             }
             catch (InvalidCastException ex)
             {
-                IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(Core.ParseInvalidCastFloatException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, string.Concat(Core.ParseInvalidCastFloatException, Exchange.ToString(), Core.ReferenceParse, ex.ToString()));
             }
             catch (Exception ex)
             {
-                IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(Core.ParseInvalidCastException, FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, string.Concat(Core.ParseInvalidCastException, Exchange.ToString(), Core.ReferenceParse, ex.ToString()));
             }
         }
 
@@ -217,68 +217,68 @@ namespace Pelralix.TradeTiger.DataModel
         /// </summary>
         public override void ParseFeedByte(byte[] bdata)
         {
-            IsMarketFeedDLL = false;
+            IsParsed = false;
 
             try
             {
                 NF7208 feedData = new NF7208();
                 // Parse runs before any field is set, so a packet that fails here leaves all Feed
                 // fields as they were.
-                feedData.Parse(bdata);
+                feedData.ByteToStruct(bdata);
 
-                FeedExchange = Constants.ExCode.NSE;
-                FeedExchangeCode = "NFO";
-                FeedExchangeType = "F";
-                FeedTickType = feedData.LTTfeedType.ToString();
-                FeedClose = feedData.Close / 100f;
-                FeedLotQty = feedData.QNO;
-                FeedTBQ = feedData.TBQ;
-                FeedTSQ = feedData.TSQ;
-                FeedLTP = feedData.LTP / 100f;
-                FeedLow = feedData.Low / 100f;
-                FeedOpen = feedData.Open / 100f;
-                FeedTclose = feedData.Tclose / 100f;
-                FeedLastClose = feedData.LastClose / 100f;
-                FeedDPR = feedData.DPR / 100f;
-                FeedLptradeflag = feedData.Lptradeflag / 100f;
-                FeedTurnOver = feedData.TurnOver.ToString();
-                FeedOI = Convert.ToDecimal(feedData.OI);
+                Exchange = Constants.ExCode.NSE;
+                ExchCode = "NFO";
+                InstrumentType = "F";
+                Token = feedData.ScripCode.ToString();
+                SpotPrice = feedData.SpotPrice / 100f;
+                BookType = feedData.BookType;
+                TradeStatus = feedData.TradingStatus;
+                TotalTradedQty = feedData.VolumeTradedToday;
+                LastTradePrice = feedData.LastTradePrice / 100f;
+                ClosePrice = feedData.ClosePrice / 100f;
+                Open = feedData.OpenPrice / 100f;
+                High = feedData.HighPrice / 100f;
+                Low = feedData.LowPrice / 100f;
+                CostOfCarry1 = feedData.DPR / 100f;
+                CostOfCarry2 = feedData.Lptradeflag / 100f;
+                OITime = feedData.OITime.ToString();
+                OI = Convert.ToDecimal(feedData.OI);
                 // Bid and sell quantities use the same divide-by-100 scale as prices.
-                FeedBQ = Convert.ToDecimal(feedData.BQ) / 100;
-                FeedSQ = Convert.ToDecimal(feedData.SQ) / 100;
-                FeedExchangeTime = FeedLocalTime.ToLocalTime().ToString();
-                FeedValue = Math.Round(Convert.ToDecimal(FeedTSQ * FeedLTQ) / 100000.00m, 0);
+                OIHigh = Convert.ToDecimal(feedData.OIHigh) / 100;
+                OILow = Convert.ToDecimal(feedData.OILow) / 100;
+                LTTime = LTDate.ToLocalTime().ToString();
+                TurnOver = Math.Round(Convert.ToDecimal(TotalTradedQty * AvgTrdPrice) / 100000.00m, 0);
                 // The percentage change is measured against the low. A zero low makes this
                 // division throw, and the packet is then reported as failed.
-                FeedPricePercChange = (FeedLTP - FeedLow) / FeedLow * 100f;
+                PerChange = (LastTradePrice - ClosePrice) / ClosePrice * 100f;
                 FeedOPP = 0;
                 FeedTBV = 0;
                 FeedLTV = 0;
 
-                FeedNFsymbol = string.Empty;
-                FeedNFexpiry = string.Empty;
+                ScripName = string.Empty;
+                ExpiryDate = string.Empty;
                 FeedNFstrike = string.Empty;
-                FeedNFoptionType = string.Empty;
+                CallPut = string.Empty;
 
-                FeedMaxTradeAllow = (long)feedData.MaxTradeAllow;
-                FeedMaxMTIAllow = (long)feedData.MaxMTIAllow;
-                FeedPriceChange = FeedLTP - FeedLow;
-                FeedPhysicalMandate = string.Empty;
+                TotalBuyQty = (long)feedData.TotalBuyQuantity;
+                TotalSellQty = (long)feedData.TotalSellQuantity;
+                PriceChange = LastTradePrice - ClosePrice;
+                IsPhysicalMandate = string.Empty;
 
                 // Last trade time arrives as a count of seconds added to the dtPingTime base, then
                 // is converted to local time.
-                FeedLastTradeTime = Constants.dtPingTime.AddSeconds(feedData.LastTradeTime).ToLocalTime().ToString();
-                FeedLastTradeQty = feedData.LastTradeQty;
-                FeedBV = feedData.BV;
-                FeedSV = feedData.SV;
-                FeedAuctionPrice = feedData.AuctionPrice / 100f;
+                PrevTrdTime = Constants.dtPingTime.AddSeconds(feedData.PreviousLastTradedTime).ToLocalTime().ToString();
+                TradedQuantity = feedData.PreviousLastTradeQuantity;
+                PrevOI = feedData.PrevOI;
+                OIDifference = feedData.OIDiff;
+                OIDiffPercentage = feedData.OIDiffPer / 100f;
 
-                IsMarketFeedDLL = true;
+                IsParsed = true;
             }
             catch (Exception ex)
             {
-                IsMarketFeedDLL = false;
-                GeneralTracer.Trace(GeneralEvents.Reference, this, MarketT.Concat(FeedExchange.ToString(), Core.ReferenceParse, MarketEx.ExceptionDetail(ex)));
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, string.Concat(Exchange.ToString(), Core.ReferenceParse, ex.ToString()));
             }
         }
     }
