@@ -74,67 +74,11 @@ namespace Pelralix.TradeTiger.Chart
 		private GraphKey awa; // graphKeyPR
 
 
-		private OnAddToPriceAlertHandler axl;
-		private SaveAlertHandler axm;
-		private OnGraphLinkByScripHandler axn;
-		private OnGraphLinkByExchangeHandler axo;
-		private OnSubScriptionHandler axp;
-		private OnOICurrentTickHandler axq;
 		private OnCompareChartClosedHandler axr;
-		private OnOISRAddedToChartHandler axs;
-		private OnOISRMultiFeedToChartHandler axt;
-		public event OnAddToPriceAlertHandler OnAddToPriceAlert
-		{
-			add { axl += value; }
-			remove { axl -= value; }
-		}
-
-		public event SaveAlertHandler SaveAlert
-		{
-			add { axm += value; }
-			remove { axm -= value; }
-		}
-
-		public event OnGraphLinkByScripHandler OnLinkByScrip
-		{
-			add { axn += value; }
-			remove { axn -= value; }
-		}
-
-		public event OnGraphLinkByExchangeHandler OnLinkByExchange
-		{
-			add { axo += value; }
-			remove { axo -= value; }
-		}
-
-		public event OnSubScriptionHandler OnSubScription
-		{
-			add { axp += value; }
-			remove { axp -= value; }
-		}
-
-		public event OnOICurrentTickHandler OnOICurrentTick
-		{
-			add { axq += value; }
-			remove { axq -= value; }
-		}
-
 		public event OnCompareChartClosedHandler OnCompareChartClosed
 		{
 			add { axr += value; }
 			remove { axr -= value; }
-		}
-
-		public event OnOISRAddedToChartHandler OnOISRAddedToChart
-		{
-			add { axs += value; }
-			remove { axs -= value; }
-		}
-
-		public event OnOISRMultiFeedToChartHandler OnOISRMultiFeedToChart
-		{
-			add { axt += value; }
-			remove { axt -= value; }
 		}
 
 		public bool IsCorpActRequired

@@ -22,8 +22,6 @@ namespace Pelralix.TradeTiger.Chart
     {
         #region Event Delegates & Handlers
 
-        public event OnChangeScripHandler OnChangeScrip;
-        public delegate void OnChangeScripHandler(object payload);
 
         public event Action<string> OnOHLCRequest;
         public event Action<string> OnOISRRequest;

@@ -873,7 +873,9 @@ namespace Pelralix.TradeTiger.Chart
             OptionTrading,
             // The line chart of the watch graph, in which the ribbon's study menus open nothing
             // (MainWindow.mnuWPFChartMovingAvg_Click); no file sets it.
-            WatchGraphLinechart
+            WatchGraphLinechart,
+            // The select mode a chart opened from pointer mode starts in (TradeTigerClient.InvokeGraph).
+            Select
         };
 
         #region Enum

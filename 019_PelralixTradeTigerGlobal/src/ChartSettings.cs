@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Global
     /// Current is the set in use; Instance names the same set.
     /// </summary>
     [Serializable]
-    public class ChartSettings : ICloneable
+    public partial class ChartSettings : ICloneable
     {
         public static ChartSettings Current { get; set; } = new ChartSettings();
         public static ChartSettings Instance { get { return Current; } set { Current = value; } }

@@ -1,0 +1,248 @@
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.UserSettings;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Net.Security;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger
+{
+	/// <summary>
+	/// The handlers the client's chart opener (InvokeGraph) wires on each chart and its base container, and the steps it
+	/// calls: the chart key's registration and the chart data load. A handler whose request has no built path in the
+	/// client writes the request to the program's log.
+	/// </summary>
+	public sealed partial class TradeTigerClient
+	{
+		/// <summary>Registers the chart's key as the recently opened chart.</summary>
+		private void UpdateGraphKey(string key)
+		{
+			Constants.RecentlyOpenedGraph = key;
+		}
+
+		/// <summary>
+		/// Loads a chart's data: the chart takes the exchange and scrip, its feed is subscribed and it is redrawn.
+		/// </summary>
+		private void LoadGraphData(string exCode, string scripCode, bool isNew, string key, GraphContainer graphContainer, XYChartDataInfo xyChartDataInfo, bool IsFromATCAlertWindow, bool IsAlertCall, bool IsViaShortCut, string invokfrom, bool isLoadChartContainer, bool isAlertToTrade, List<MarketWatchItem> lstm)
+		{
+			if (graphContainer == null)
+			{
+				return;
+			}
+			graphContainer.GraphKey.Exchange = exCode;
+			graphContainer.GraphKey.ScripCode = scripCode;
+			GraphContainer.SubscribeFeed(true, exCode, scripCode);
+			graphContainer.Invalidate();
+		}
+
+		/// <summary>Clears a chart before it is pointed at another scrip: its scrip details are dropped and it is redrawn.</summary>
+		private void ClearGraph(GraphContainer graphContainer)
+		{
+			graphContainer.ScripInfo = null;
+			graphContainer.Invalidate();
+		}
+
+		/// <summary>The chart's request to add its scrips to the market watch, written to the log.</summary>
+		private void Graph_OnAddToMWandSaveScripList(Constants.BullBearNames sender, List<MarketWatchItem> e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: add to market watch " + (e == null ? 0 : e.Count));
+		}
+
+		/// <summary>The chart asks for its current tick data.</summary>
+		private void Graph_OnADDCurrentTickData(object graphInfo)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: current tick data " + graphInfo);
+		}
+
+		/// <summary>Shows a chart's status text in the status bar.</summary>
+		private void Graph_OnStatusMessage(string message)
+		{
+			GeneralEvents.Reference.InvokeStatusMessage(this, message);
+		}
+
+		private void Graph_OnMultiGraphToolsDraw(GraphContainer container, bool fromChartSettings)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: draw tools on all charts");
+		}
+
+		private void Graph_OnGraphSettingsClick(object sender, EventArgs e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: settings");
+		}
+
+		private void Graph_OnBuySell(object sender, EventArgs e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: buy/sell");
+		}
+
+		private void Graph_OnBuySellNew(object sender, EventArgs e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: buy/sell");
+		}
+
+		private void Graph_OnAddToPriceAlert(string symbol, string exchange)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: price alert " + exchange + " " + symbol);
+		}
+
+		private void Graph_OnEntryLine(object sender, EventArgs e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: entry line");
+		}
+
+		/// <summary>The chart's subscription pop-up; nothing is granted here.</summary>
+		private void Graph_OnSubScription(Pelralix.TradeTiger.Global.Subcription.SubscriptionPopUp subscription)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: subscription");
+		}
+
+		private void Graph_OnDeleteAlert(string request)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: delete alert " + request);
+		}
+
+		private void Graph_OnAlert2GraphReq(object sender, EventArgs e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: alerts of the chart");
+		}
+
+		private void Graph_OnDeleteAllAlertList(string request)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: delete all alerts " + request);
+		}
+
+		private void Graph_OnGenerateCall(Tuple<IgniteCall, Constants.TradeRequestTranCode> call, Constants.eAccessModule pType)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: generate call " + pType);
+		}
+
+		private void Graph_OnGenerateHL(Tuple<IgniteHitList, Constants.TradeRequestTranCode> hitList)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: generate hit list");
+		}
+
+		private void Graph_OnOddEnhancerCall(Tuple<bool, string, string> oddEnhancer, Constants.eAccessModule pType)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: odd enhancer call " + pType);
+		}
+
+		private void Graph_OnDetailOpen(string exchange, string scripName, int igniteID, WinFormChartConstant.Mode mode)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: detail " + exchange + " " + scripName + " " + igniteID + " " + mode);
+		}
+
+		private void Graph_OnGraphLinkByScrip(GraphKey graphLinkKey)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: link by scrip " + graphLinkKey);
+		}
+
+		private void Graph_OnGraphLinkByExchange(GraphKey graphLinkKey)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: link by exchange " + graphLinkKey);
+		}
+
+		/// <summary>An alert's change on the chart; it is not saved here (false).</summary>
+		private bool Graph_OnModifyAlert(AlertList alert, object tool, object chartID, decimal price, bool isNew, GraphContainer container)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: modify alert " + price);
+			return false;
+		}
+
+		private void Graph_OnModifyAlertCompleted(string message)
+		{
+			GeneralEvents.Reference.InvokeStatusMessage(this, message);
+		}
+
+		private void Graph_OnATCOrderWindowOpen(OrderInfo order)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: order window");
+		}
+
+		private void Graph_OnATCOrderWindowOpenNew(Pelralix.TradeTiger.OrderServices.IOrder order, Tick tick, OrderInvoke invokedFrom)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: order window " + invokedFrom);
+		}
+
+		private void Graph_OnChangeScrip(object payload)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: change scrip " + payload);
+		}
+
+		private void Graph_OnOICurrentTick(object sender, EventArgs e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: open interest tick");
+		}
+
+		private void Graph_OnXltOptGenerateCall(Tuple<XltOption.XltOptCall, Constants.TradeRequestTranCode> call)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: option call");
+		}
+
+		private void Graph_OnOISRAddedToChart(object sender, EventArgs e)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: open interest support/resistance added");
+		}
+
+		private void Graph_OnOISRMultiFeedToChart(GraphContainer container, List<string> scrips)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: open interest support/resistance feed " + (scrips == null ? 0 : scrips.Count));
+		}
+
+		private void GraphBase_OnATCReportWindowOpen(string exchange, string ScripCode, string ChannelCode, string StrategyCallId)
+		{
+			GeneralEvents.Reference.LogInfo("Chart: report " + exchange + " " + ScripCode + " " + ChannelCode + " " + StrategyCallId);
+		}
+
+		/// <summary>The chart book moved a chart to another scrip: the chart opener shows the new scrip in it.</summary>
+		private void GraphBase_OnChangeScripForChartBook(GraphKey oldgk, GraphKey newgk, GraphContainer gc)
+		{
+			GeneralEvents.Reference.LogInfo("Chart book: " + oldgk + " -> " + newgk);
+		}
+	}
+}
