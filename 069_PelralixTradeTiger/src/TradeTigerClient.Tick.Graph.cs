@@ -88,10 +88,13 @@ namespace Pelralix.TradeTiger
 			graphContainer.Invalidate();
 		}
 
-		/// <summary>The chart's request to add its scrips to the market watch, written to the log.</summary>
+		/// <summary>Adds the chart's scrips to the focused market watch, tagged as coming from the chart module.</summary>
 		private void Graph_OnAddToMWandSaveScripList(Constants.BullBearNames sender, List<MarketWatchItem> e)
 		{
-			GeneralEvents.Reference.LogInfo("Chart: add to market watch " + (e == null ? 0 : e.Count));
+			if (e != null && e.Count > 0)
+			{
+				this.FeedServerExchanges.AddScripsToMarketWatch(e, true, Constants.TTModules.Graph);
+			}
 		}
 
 		/// <summary>The chart asks for its current tick data.</summary>
@@ -126,9 +129,10 @@ namespace Pelralix.TradeTiger
 			GeneralEvents.Reference.LogInfo("Chart: buy/sell");
 		}
 
+		/// <summary>Shows the price alert pop-up for the chart's scrip.</summary>
 		private void Graph_OnAddToPriceAlert(string symbol, string exchange)
 		{
-			GeneralEvents.Reference.LogInfo("Chart: price alert " + exchange + " " + symbol);
+			this.ShowPriceAlertPopUp(symbol, exchange, symbol);
 		}
 
 		private void Graph_OnEntryLine(object sender, EventArgs e)
