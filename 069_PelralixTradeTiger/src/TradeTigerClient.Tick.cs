@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
 				{
 					if (UserInfo.DicModule[Constants.eAccessModule.CHART_ANALYSIS])
 					{
-						CustomMessageBox.CustomMessageBox.Show(StringResource.ChartModuleAccessMessage, CustomMessageBox.CustomMessageBox.ShowCustomErrMsg(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+						CustomMessageBox.CustomMessageBox.Show(StringResource.ChartModuleAccessMessage, CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
 						return;
 					}
 				}
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger
 					// and only then has drawing tools, events and key settings applied.
 					if (!this.FeedServerExchanges.DicGraphCollection.ContainsKey(key))
 					{
-						graphContainer = new GraphContainer(Application.Current, this, exCode, scripCode, key, IsViaShortCut, invokfrom);
+						graphContainer = new GraphContainer(scripCode, scripCode, exCode, this);
 						if (graphContainer != null)
 						{
 							this.FeedServerExchanges.DicGraphCollection.Add(key, graphContainer);
@@ -116,8 +116,8 @@ namespace Pelralix.TradeTiger
 						graphContainer.OnGenerateHL += new GraphContainer.OnGenerateHLHandler(this.Graph_OnGenerateHL);
 						graphContainer.OnOddEnhancerCall += new GraphContainer.OnOddEnhancerCallHandler(this.Graph_OnOddEnhancerCall);
 						graphContainer.OnDetailOpen += new GraphContainer.OnDetailOpenHandler(this.Graph_OnDetailOpen);
-						graphContainer.OnGraphLinkByScrip += new GraphContainer.OnGraphLinkByScripHandler(this.Graph_OnGraphLinkByScrip);
-						graphContainer.OnGraphLinkByExchange += new GraphContainer.OnGraphLinkByExchangeHandler(this.Graph_OnGraphLinkByExchange);
+						graphContainer.OnLinkByScrip += new GraphContainer.OnGraphLinkByScripHandler(this.Graph_OnGraphLinkByScrip);
+						graphContainer.OnLinkByExchange += new GraphContainer.OnGraphLinkByExchangeHandler(this.Graph_OnGraphLinkByExchange);
 						graphContainer.OnModifyAlert += new GraphContainer.OnModifyAlertHandler(this.Graph_OnModifyAlert);
 						graphContainer.OnModifyAlertCompleted += new GraphContainer.OnModifyAlertCompletedHandler(this.Graph_OnModifyAlertCompleted);
 						graphContainer.OnATCOrderWindowOpen += new GraphContainer.OnATCOrderWindowOpenHandler(this.Graph_OnATCOrderWindowOpen);
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
 							// The base container sits three visual levels above the chart; if the
 							// tree is not built yet the lookup can throw, which is logged and the
 							// chart still opens without those two events.
-							GraphBaseContainer graphBaseContainer = VisualTreeHelper.GetParent(VisualTreeHelper.GetParent(VisualTreeHelper.GetParent(graphContainer))) as GraphBaseContainer;
+							GraphBaseContainer graphBaseContainer = graphContainer.Parent.Parent.Parent as GraphBaseContainer;
 							if (graphBaseContainer != null)
 							{
 								graphBaseContainer.OnATCReportWindowOpen += new GraphBaseContainer.OnATCReportWindowOpenHandler(this.GraphBase_OnATCReportWindowOpen);
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger
 										{
 											if (invokfrom != StringResource.InvokeFromDetail)
 											{
-												if (ChartSettings.Reference.OIMode != StringResource.OIModeAll)
+												if (ChartSettings.Current.OIMode != StringResource.OIModeAll)
 												{
 													return;
 												}
@@ -210,12 +210,12 @@ namespace Pelralix.TradeTiger
 						{
 							GraphContainer.SubscribeFeed(false, text, oldScripCode);
 						}
-						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g.graphInstContainer.GraphDesigners.Any(d => d.Study is TrendingOI)) > 0)
+						if (this.FeedServerExchanges.DicGraphCollection.Values.Count(g => g.graphInstContainer.Values.Any(d => d.Study is TrendingOI)) > 0)
 						{
 							GraphContainer recentGraph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
 							if (recentGraph != null)
 							{
-								GraphDesigner designer = recentGraph.graphInstContainer.GraphDesigners.FirstOrDefault(d => d.Study is TrendingOI);
+								GraphDesigner designer = recentGraph.graphInstContainer.Values.FirstOrDefault(d => d.Study is TrendingOI);
 								if (designer != null)
 								{
 									TrendingOI trendingOI = designer.Study as TrendingOI;
@@ -232,11 +232,11 @@ namespace Pelralix.TradeTiger
 											// using the date range and interval of the recent
 											// chart's study; otherwise only the recent chart is
 											// reloaded.
-											if (ChartSettings.Reference.OIMode == StringResource.OIModeAll || ChartSettings.Reference.OIMode == StringResource.OIModeSelected)
+											if (ChartSettings.Current.OIMode == StringResource.OIModeAll || ChartSettings.Current.OIMode == StringResource.OIModeSelected)
 											{
 												foreach (GraphContainer container in this.FeedServerExchanges.DicGraphCollection.Values)
 												{
-													if (container.graphInstContainer.GraphDesigners.FirstOrDefault(d => d.Study is TrendingOI) != null)
+													if (container.graphInstContainer.Values.FirstOrDefault(d => d.Study is TrendingOI) != null)
 													{
 														TrendingOI containerOI = designer.Study as TrendingOI;
 														container.IsTrendingOIVisible = true;
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
 								GraphContainer recentOIGraph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
 								if (recentOIGraph != null)
 								{
-									GraphDesigner oiDesigner = recentOIGraph.graphInstContainer.GraphDesigners.FirstOrDefault(d => d.Study is TrendingOI);
+									GraphDesigner oiDesigner = recentOIGraph.graphInstContainer.Values.FirstOrDefault(d => d.Study is TrendingOI);
 									if (oiDesigner != null)
 									{
 										if (oiDesigner.Study is TrendingOI)
@@ -343,9 +343,9 @@ namespace Pelralix.TradeTiger
 							{
 								// A chart book is loaded only when it has scrips and the call is
 								// not from an alert or alert-to-trade.
-								if (ChartSettings.Reference.ChartBookScrips.Count != 0 && !IsAlertCall && !isAlertToTrade)
+								if (ChartSettings.Current.ChartBookScrips.Count != 0 && !IsAlertCall && !isAlertToTrade)
 								{
-									graphContainer.LoadChartBook(ChartSettings.Reference.ChartBookScrips, isNew);
+									graphContainer.LoadChartBook(ChartSettings.Current.ChartBookScrips, isNew);
 								}
 							}
 						}
@@ -359,70 +359,6 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Converts chart scrips into market-watch rows, deriving the exchange name from each
-		/// exchange code, and adds them in one batch tagged as coming from the chart module.
-		/// </summary>
-		private void Graph_OnAddToMWandSaveScripList(GraphContainer mContainer, List<ScripData> lstScripData)
-		{
-			try
-			{
-				List<MarketWatchItem> list = new List<MarketWatchItem>();
-				foreach (ScripData scripData in lstScripData)
-				{
-					list.Add(new MarketWatchItem
-					{
-						ExchangeCode = scripData.Exchange,
-						ScripCode = scripData.ScripCode,
-						Symbol = scripData.Symbol,
-						Exchange = Constants.GetExchangeName(scripData.Exchange)
-					});
-				}
-				this.AddToMarketWatch(list, TTModules.Graph);
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogError(StringResource.AddToMarketWatchError + ex);
-			}
-		}
-
-		/// <summary>
-		/// Fetches the current tick and loads the matching contract list into the container:
-		/// commodity lists for the commodity exchange, derivative lists otherwise. Empty or null
-		/// lists leave the container unchanged.
-		/// </summary>
-		private Tick Graph_OnADDCurrentTickData(GraphContainer mContainer, ScripData scripdata, int reqLat = 100, string req = "")
-		{
-			Tick tick = null;
-			try
-			{
-				tick = this.GetTick(scripdata.Exchange, scripdata.ScripCode, Constants.RequestTranCode.AnnualReport);
-				if (mContainer.GraphKey.Exchange == StringResource.CommodityExCode)
-				{
-					CommScripMaster[] array = mContainer.GetCommScripMaster(tick, reqLat, "");
-					if (array != null && array.Length > 0)
-					{
-						mContainer.SetCommScripMaster(array);
-					}
-				}
-				else
-				{
-					DerScripMaster[] array2 = mContainer.GetDerScripMaster(tick, reqLat, req);
-					if (array2 != null && array2.Length > 0)
-					{
-						mContainer.SetDerScripMaster(array2);
-					}
-				}
-			}
-			catch (Exception ex)
-			{
-				// Failures are reported as a status message and the tick fetched so far, possibly
-				// null, is still returned.
-				GeneralEvents.Reference.InvokeStatusMessage(this, StringResource.CurrentTickError + ex);
-			}
-			return tick;
-		}
-
-		/// <summary>
 		/// Shared by both the general and open-interest communication events of every chart; errors
 		/// are logged so a status update never breaks the caller.
 		/// </summary>
@@ -430,7 +366,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				this.LoginControl.UpdateCtrlCom(commMessage, false);
+				GeneralEvents.Reference.InvokeStatusMessage(this, commMessage);
 			}
 			catch (Exception ex)
 			{
