@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            BrowserWindow.Reference.CreateBrowserWindow(this, (Links.WebLinks.LinkFundTransferWindow(StaticMethods.FundTransferQuerystringGenerator())).ToString(), "Fund Transfer");
+                            WebLinks.OpenBrowserWindow(this, (Links.WebLinks.LinkFundTransferWindow(StaticMethods.FundTransferQuerystringGenerator())).ToString(), "Fund Transfer", WebLinks.OpenSecure);
                         }
                         // This return stops the no-login page from also opening after the pane is
                         // shown.
@@ -159,9 +159,9 @@ namespace Pelralix.TradeTiger
                 if (!StaticMethods.IsTerminalLocked(MainWindow.Reference))
                     return;
 
-                if (!StaticMethods.CheckConnection())
+                if (!Constants.IsTSSessionConnected)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = Global.StaticMethods.CustomMessageBoxShow("Please check the Connection before Navigating to Trade Reports.", MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Close);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show("Please check the Connection before Navigating to Trade Reports.", MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
 
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
 
                 // Only dealers, advisors and registered clients get a report. Any other login type
                 // falls through and nothing opens.
-                switch (Constants.LoggedInUserType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Dealer:
                         {
@@ -225,119 +225,6 @@ namespace Pelralix.TradeTiger
 
         #endregion
 
-         public void LockUnLockBrowserWindow(ToolWindow browserToolWindow)
-        {
-            try
-            {
-                
-                if (browserToolWindow != null)
-                {
-                  
-                    // Panes with no content, or with content that is not a DockPanel, are left
-                    // untouched.
-                    if (GetToolWindowContents(browserToolWindow) != null)
-                    {
-                        DockPanel panel = GetToolWindowContents(browserToolWindow) as DockPanel;
-                        if (panel == null)
-                        {
-                            return;
-                        }
-                        // These positional reads depend on the child order set when the pane was
-                        // built. A missing or different child yields null and is skipped.
-                        TextBlock txtformessage = panel.Children[0] as TextBlock;
-                        WebBrowser webbrowserEMFDashBoard = panel.Children[1] as WebBrowser;
-                        if (txtformessage != null)
-                        {
-                            // Assigning Text replaces all existing inlines, so messages added by
-                            // earlier lock calls do not pile up on each call.
-                            txtformessage.Text = StaticMethods.GetLoginMessage() ;
-                            string htmlDisableMessage = MessageInfo.LockFundTransferInfo;
-                            string htmlSessionExpireMessage = Global.MessageInfo.SessionExpireMessage;
-                            txtformessage.Text = StaticMethods.GetLoginMessage();
-                            // The branch order decides which message is shown. Logged off and
-                            // locked together gives the session message plus an unlock link.
-                            // Neither flag set enables the browser and hides the text. Logged off
-                            // alone gives the session message. Locked alone gives the lock
-                            // message.
-                            if ((Constants.LoggedInUserInfo.IsStayLoggedOff == true && Constants.IsTerminalLocked == true))
-                            {
-                                if (webbrowserEMFDashBoard != null)
-                                    webbrowserEMFDashBoard.IsEnabled = false;
-                                
-                                txtformessage.Inlines.Add(WebLinks.AddHyperLink(htmlSessionExpireMessage, Global.MessageInfo.UnlockNewTerminal, htmlDisableMessage));
-                                txtformessage.Visibility = Visibility.Visible;
-                            }
-                            else if ((Constants.IsTerminalLocked == false && Constants.LoggedInUserInfo.IsStayLoggedOff == false))
-                            {
-                                if (webbrowserEMFDashBoard != null)
-                                    webbrowserEMFDashBoard.IsEnabled = true;
-                                txtformessage.Visibility = Visibility.Collapsed;
-                            }
-                            else if ((Constants.LoggedInUserInfo.IsStayLoggedOff == true))
-                            {
-                                if (webbrowserEMFDashBoard != null)
-                                    webbrowserEMFDashBoard.IsEnabled = false;
-                                txtformessage.Inlines.Add(htmlSessionExpireMessage);
-                                txtformessage.Visibility = Visibility.Visible;
-                            }
-                            else if ((Constants.IsTerminalLocked == true))
-                            {
-                                if (webbrowserEMFDashBoard != null)
-                                    webbrowserEMFDashBoard.IsEnabled = false;
-                                txtformessage.Inlines.Add(htmlDisableMessage);
-                                txtformessage.Visibility = Visibility.Visible;
-                            }
-                        }
-                        else
-                        {
-                            // A pane with no message block still gets its browser disabled while
-                            // the user is logged off or the terminal is locked.
-                            if (webbrowserEMFDashBoard != null)
-                            {
-                                if (Constants.LoggedInUserInfo.IsStayLoggedOff == true || Constants.IsTerminalLocked == true)
-                                    webbrowserEMFDashBoard.IsEnabled = false;
-                                else
-                                    webbrowserEMFDashBoard.IsEnabled = true;
-                            }
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException("LockUnLockEMFDashBoardWindow :\n LINK -->", ex);
-
-            }
-        }
-        public  void LockUnLockOtherBrowserWindows()
-        {
-            try
-            {
-                // A null list means there are no panes to update.
-                if (LstBrowserWndwWithLockUnlock == null)
-                    return;
-
-                // The loop walks a snapshot of the list, so panes added or removed during the loop
-                // do not break the enumeration.
-                foreach (ToolWindow browserToolWindow in LstBrowserWndwWithLockUnlock.ToList())
-                {
-                    // Every pane is handled by the Gecko or WebBrowser variant, chosen by the
-                    // current global setting rather than by how that pane was created.
-                    if (Constants.IsGeckoBrowEnabled == true)
-                    {
-                        LockUnLockGeckoBrowserWindow(browserToolWindow);
-                    }
-                    else
-                    {
-                        LockUnLockBrowserWindow(browserToolWindow);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException("LockUnLockOtherBrowserWindows.", ex);
-            }
-        }
 
        
         #region "WebLink Button Clicks"
@@ -398,7 +285,7 @@ namespace Pelralix.TradeTiger
 
         private void CheckConnection_Click(object sender, RoutedEventArgs e)
         {
-            StaticMethods.CheckConnection(StaticMethods.GetActiveWindow());
+            TradeTigerClient.Reference.CheckConnection();
 
         }
         private void SOGeneral_Click(object sender, RoutedEventArgs e)
@@ -503,74 +390,5 @@ namespace Pelralix.TradeTiger
        }
 
 
-       internal void ListWorkSpaceItemsOnRibbon()
-        {
-            try
-            {
-
-                // The menu is cleared first, so calling this again rebuilds the list instead of
-                // adding duplicates.
-                mh.Items.Clear();
-                // Order matters. Index 0 is tagged "System" and every later folder is tagged
-                // "User".
-                string[] _dirsDrives = { FoldersPath.Reference.LayoutCommonFolderPath, FoldersPath.Reference.LayoutUserDefinedFolderPath };
-                for (int k = 0; k < _dirsDrives.Length; k++)
-                {
-                    gp = _dirsDrives[k];
-
-                    gl = new DirectoryInfo(gp);
-
-                    // A folder that does not exist is skipped. Files are found only directly
-                    // inside it, with the .syw extension.
-                    if (Directory.Exists(gp))
-                    {
-
-                        files = gl.GetFiles("*.syw");
-
-                        foreach (FileInfo myFile in files)
-                        {
-                            RibbonMenuItem mnuitem = new RibbonMenuItem();
-                            mnuitem.Header = "Group : " + Interlocked.Increment(ref gn);
-
-                            if (k == 0)
-                            {
-                                // The tag is a source prefix, a comma, then the full file path.
-                                mnuitem.Tag = "System," + myFile.FullName;
-                            }
-                            else
-                                mnuitem.Tag = "User," + myFile.FullName;
-
-                            // The header set at 633 is replaced here, so the menu shows the file
-                            // name without its .syw extension.
-                            mnuitem.Header = Path.GetFileNameWithoutExtension(myFile.FullName);
-                            mnuitem.Click += new RoutedEventHandler(WkSpaceLoad);
-                            int uindex = mh.Items.Add(mnuitem);
-                        }
-                    }
-                }
-
-                // These three items are enabled or disabled together, depending only on whether
-                // any workspace file was found.
-                if (mh.Items.Count > 0)
-                {
-                    mh.IsEnabled = true;
-                    mj.IsEnabled = true;
-                    mi.IsEnabled = true;
-                }
-                else
-                {
-                    mh.IsEnabled = false;
-                    mj.IsEnabled = false;
-                    mi.IsEnabled = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Reference.LogException(ex);
-            }
-            // This runs after the catch, so profile files are gathered even when listing the menu
-            // failed.
-            StaticMethods.GetWorkSpaceAccumulateProfileFiles();
-        }
    }
 }

@@ -684,30 +684,6 @@ namespace Pelralix.TradeTiger
 				GeneralEvents.Reference.LogException(StringTable.Get(8137), ex);
 			}
 		}
-		private void OnFetchUserSettings()
-		{
-			try
-			{
-				RequestManager.Reference.GetModuleRestrictValue(StringTable.Get(8198));
-				bool onState = RequestManager.Reference.GetHasRight(StringTable.Get(8198), true);
-				bool igniteTabState = UserSettingsWindow.tabIgnite.onState;
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogException(StringTable.Get(8223), ex);
-			}
-		}
-		private void PlaceTradeHunterOrder(IOrder order, Tick md)
-		{
-			try
-			{
-				Orders(order, md, OrderInvoke.LocalOrder, 0);
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogException(StringTable.Get(8332), ex);
-			}
-		}
 		private void PlaceTradeHunterPerformanceOrder(IOrder order, Tick md)
 		{
 			try
@@ -717,41 +693,6 @@ namespace Pelralix.TradeTiger
 			catch (Exception ex)
 			{
 				GeneralEvents.Reference.LogException(StringTable.Get(8431), ex);
-			}
-		}
-		internal void InitTradeHunterLevelWatch()
-		{
-			try
-			{
-				if (tradehunterLevelWatch == null)
-				{
-					tradehunterLevelWatch = new LevelWatch();
-					LevelWatchVM.OpenChartFromTradeHunterLevelWatchCallback += OnOpenChartFromTHLevelWatch;
-					LevelWatchPopupDistributer.FetchUserSettings += OnFetchUserSettings;
-					LevelWatchVM.TradeHunterOrderPlaceCallback += PlaceTradeHunterOrder;
-				}
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogException(StringTable.Get(8554), ex);
-			}
-		}
-		/// <summary>
-		/// The scanner object is created once, but Init runs on every call.
-		/// </summary>
-		internal void InitCaveatScanner()
-		{
-			try
-			{
-				if (thCeveatScanner == null)
-				{
-					thCeveatScanner = new CeveatScanner();
-				}
-				thCeveatScanner.Init();
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogException(StringTable.Get(8643), ex);
 			}
 		}
 		/// <summary>
