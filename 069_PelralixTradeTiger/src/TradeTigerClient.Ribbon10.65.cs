@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 AccessModule = Global.Constants.eAccessModule.IGNITE;
-                var Exchange = Global.Tools.Helper.ConvertDecimalExchangeToExchange(zonedataitem.exchange);
+                var Exchange = zonedataitem.strExchange;
                 var ScripName = zonedataitem.ScripCode.ToString();
                 if (IsOpenCharts(zonedataitem.exchange, Exchange))
                 {
@@ -36,24 +36,24 @@ namespace Pelralix.TradeTiger
                     // Move is called on the reused chart before OpenChart, so the zone data
                     // reaches that chart before it is repointed.
                     if (!string.IsNullOrEmpty(Global.Constants.RecentlyOpenedGraph) && !isInPopUps)
-                        Global.Tools.Helper.Move(FeedServerExchanges.DicGraphCollection[Global.Constants.RecentlyOpenedGraph], zonedataitem);
+                        AddAndRemoveTools(FeedServerExchanges.DicGraphCollection[Global.Constants.RecentlyOpenedGraph].GetTHLevelToolLists(zonedataitem));
 
-                    OpenChart(Exchange, ScripName, isInPopUps, false, false, false, AccessModule.ToString(), null);
+                    InvokeGraph(Exchange, ScripName, isInPopUps, false, false, false, AccessModule.ToString(), null);
 
                     // This lookup needs OpenChart to have set RecentlyOpenedGraph to a key in
                     // DicGraphCollection; a missing key throws, which the outer catch logs.
                     GraphContainer container = FeedServerExchanges.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
-                    WinFormChartConstant.Mode ChartMode = Common.NG.ChartVM.GetMode(container);
+                    WinFormChartConstant.Mode ChartMode = container.ChartMode;
 
                     try
                     {
                         // Setting Mode touches the chart control, so it runs synchronously on the
                         // UI dispatcher. InvalidOperationException here is logged on its own, so
                         // only the mode change is lost and the chart stays open.
-                        object modeValue = app.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(
+                        object modeValue = System.Windows.Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(
                                 () =>
                                 {
-                                    container.Mode = ChartMode;
+                                    container.ChartMode = ChartMode;
                                 }));
                     }
                     catch (InvalidOperationException ex)

@@ -12,5 +12,14 @@ namespace Pelralix.TradeTiger
                 thDatrScanner = new DATRScanner();
             }
         }
+
+        /// <summary>
+        /// The right to open a chart of the level watch's zone (exchange code and name); no file gives it, so it is
+        /// refused and the level watch opens no chart.
+        /// </summary>
+        private bool IsOpenCharts(decimal exchangeCode, string exchange)
+        {
+            return false;
+        }
     }
 }
