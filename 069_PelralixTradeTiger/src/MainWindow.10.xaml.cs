@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger
         {
             // Any mouse movement over the window counts as activity and resets the session count
             // to zero.
-            StaticMethods.SetSessionCount(0);
+            Constants.g_intIdleTime = 0;
         }
        
         private void ForthComing_Click(object sender, RoutedEventArgs e)
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
         private void SnapToExcel_Click(object sender, RoutedEventArgs e)
         {
 
-            StaticMethods.ExternalExcelDownload(this, null, null);
+            mnuItemNewSnap_Click(null, null);
 
 
             e.Handled = true;
