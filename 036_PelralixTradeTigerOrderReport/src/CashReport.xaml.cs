@@ -214,66 +214,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #region [ ... ColumnsPopulated Event ... ]
 
-        private void gridOrderReport_ColumnsPopulated(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                GridControl grid = sender as GridControl;
-                if (grid == null)
-                {
-                    return;
-                }
-
-                // When the mo layout file exists, the market watch grid is only refreshed and no
-                // colours, templates or snapshot layout are applied.
-                if (mo != null && File.Exists(mo.ToString()))
-                {
-                    if (grid.Name == Constants.DataGridMarketWatch)
-                    {
-                        UpdateMarketWatchListGrid();
-                    }
-                }
-                else if (grid.Name == Constants.DataGridMarketWatch)
-                {
-                    LoadMarketWatchSpecificColor(grid, false);
-
-                    Nullable<bool> mIsHeatMapChecked = chkOrderGroup.IsChecked;
-                    // Heat map grids sx and tq are coloured only when the heat map option is
-                    // checked; a null IsChecked counts as unchecked.
-                    if (mIsHeatMapChecked == true)
-                    {
-                        LoadMarketWatchSpecificColor(grdExecuted, false);
-                        LoadMarketWatchSpecificColor(grdOthers, false);
-                        Loadrecord();
-                    }
-
-                    // Row style and column templates are applied before the header selection and
-                    // the snapshot layout are loaded.
-                    ChangeRowStyle();
-
-                    ApplyColumnTemplates();
-
-                    SelectHeader();
-                    LoadColumnSnapShotLayout(grid);
-                }
-
-                // The position margin grid gets its colours, snapshot layout, copied layout and
-                // sort only when no mp layout file exists.
-                if (grid.Name == btnPosMargin && !File.Exists(mp.ToString()))
-                {
-                    TableView view = grid.View as TableView;
-
-                    LoadMarketWatchSpecificColor(grid, false);
-                    LoadColumnSnapShotLayout(grid);
-                    CopyLayout(grid);
-                    SortingOnGridColumn(view, 0.00);
-                }
-            }
-            catch (Exception exp)
-            {
-                GeneralEvents.Reference.PrintDebugLog(Constants.ExceptionInCashReport + " gridOrderReport_ColumnsPopulated", exp.ToString() + " : " + exp.StackTrace);
-            }
-        }
 
         #endregion [ : ]
     }

@@ -22,14 +22,6 @@ namespace Pelralix.TradeTiger.OrderReport
     {
         #region CashReportWindow
 
-        /// <summary>
-        /// Advances the view model time span by one second
-        /// </summary>
-        private void AddTimeSpanSecond()
-        {
-            // Each call adds exactly one second, so N calls add N seconds.
-            objGeneralVM.TimeSpan = objGeneralVM.TimeSpan.Add(TimeSpan.FromSeconds(1));
-        }
 
         /// <summary>
         /// On Click event of Modify or Cancel 
@@ -45,26 +37,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        /// <summary>
-        /// To Initialize the UI elements
-        /// </summary>
-        private void InitUI()
-        {
-            // Setting the source to null first forces a rebind even when it is the same
-            // collection.
-            cmbCustomerList.ItemsSource = null;
-            cmbCustomerList.ItemsSource = UserInfo.ClientListObserver;
-            cmbCustomerList.Title = Utils.GetSafeString(54097);
-            cmbCustomerList.TextBoxTitle = Utils.GetSafeString(41674);
-
-            if (XCoreReportWindow.SelectedRow == null)
-            {
-                // This needs at least one client in ClientListObserver; an empty list throws here.
-                XCoreReportWindow.SelectedRow = UserInfo.ClientListObserver[0];
-            }
-
-            cmbCustomerList.SelectedItem = Utils.GetAdminUserInfo(XCoreReportWindow.SelectedRow);
-        }
 
         #endregion
 

@@ -186,22 +186,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
         }
 
-        /// <summary>
-        /// This method will be executed when user click all period with respect to sector vs stocks
-        /// </summary>
-        /// <param name="sender">Object type argument</param>
-        /// <param name="e">Routed event args type</param>
-        private void mnuSectorPerfAllPeriod_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                this.GetStocksForAllPeriod(Constants.eRSUserAction.Click);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9919), ex);
-            }
-        }
 
         /// <summary>
         /// Clears bw, bv and bu in place instead of replacing them, so any holder of the same list
@@ -230,15 +214,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
         }
 
-        /// <summary>
-        /// This method will be executed when user click stocks with respect to sector
-        /// </summary>
-        /// <param name="sender">Object type argument</param>
-        /// <param name="e">Routed event args type</param>
-        private void mnuSectorVsStock_Click(object sender, RoutedEventArgs e)
-        {
-            this.GetDtForAllIndexVsScrips(Constants.eRSUserAction.Click);
-        }
 
         /// <summary>
         /// Get the relative strength details of indexor sector versus all stocks for All Period
