@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                ReportsAPI.ValidateTextBoxKeys(this.re.Text, this.re.CaretIndex, e);
+                Utility.IntegerCheck(this.txtTransferAmt.Text, this.txtTransferAmt.CaretIndex, e);
             }
             catch (Exception exception)
             {

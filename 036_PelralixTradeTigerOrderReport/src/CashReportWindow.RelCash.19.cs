@@ -154,18 +154,18 @@ namespace Pelralix.TradeTiger.OrderReport
 								case OrderReportGrids.gridBracketPending:
 									// The other two bracket views are reset to the top, to match
 									// the refocused first row.
-									this.ScrollToOffset(this.gvExecuted, 0d);
-									this.ScrollToOffset(this.gvOthers, 0d);
+									this.ScrollToTop(this.gvExecuted, 0d);
+									this.ScrollToTop(this.gvOthers, 0d);
 									break;
 
 								case OrderReportGrids.gridBracketInOrder:
-									this.ScrollToOffset(this.gvPending, 0d);
-									this.ScrollToOffset(this.gvOthers, 0d);
+									this.ScrollToTop(this.gvPending, 0d);
+									this.ScrollToTop(this.gvOthers, 0d);
 									break;
 
 								case OrderReportGrids.gridBracketTraded:
-									this.ScrollToOffset(this.gvPending, 0d);
-									this.ScrollToOffset(this.gvExecuted, 0d);
+									this.ScrollToTop(this.gvPending, 0d);
+									this.ScrollToTop(this.gvExecuted, 0d);
 									break;
 
 								default:

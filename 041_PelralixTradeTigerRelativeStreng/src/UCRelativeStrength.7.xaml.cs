@@ -140,14 +140,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 // co is built from CStore, not from the combo-box text. It is set only on success,
                 // because every early return skips it.
                 co = string.Concat(MZKC.JXKC.MexZKC(9677), CStore.SelectedIndex, MZKC.JXKC.MexZKC(7919), CStore.SelectedSymbol);
-                // The action is logged last, so that CStore and the radio buttons already reflect
-                // the new view.
-                LogUserAction(action);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9698), ex);
-            }
         }
 
         /// <summary>

@@ -38,5 +38,13 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             this.GetDtForAllIndexVsScrips(Constants.eRSUserAction.Click);
         }
+                // The action is logged last, so that CStore and the radio buttons already reflect
+                // the new view.
+                LogUserAction(action);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9698), ex);
+            }
 }
 }
