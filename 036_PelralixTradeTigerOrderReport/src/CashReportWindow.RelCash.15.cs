@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     {
                                         // One selected row squares off that position; two or more
                                         // square off all positions.
-                                        if (gridReport.SelectedItems.Count < 2)
+                                        if (gridOtherReports.SelectedItems.Count < 2)
                                         {
                                             ProcessReportOption(ReportOptions.SquareOffOne);
                                         }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     {
                                         // Adding to a position needs a single row, so the shortcut
                                         // does nothing when several rows are selected.
-                                        if (gridReport.SelectedItems.Count < 2)
+                                        if (gridOtherReports.SelectedItems.Count < 2)
                                         {
                                             ProcessReportOption(ReportOptions.AddOrder);
                                         }
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     if (this.ReportName == ReportsName.NetPosition ||
                                         this.ReportName == ReportsName.DPSR)
                                     {
-                                        if (gridReport.SelectedItems.Count < 2)
+                                        if (gridOtherReports.SelectedItems.Count < 2)
                                         {
                                             ProcessReportOption(ReportOptions.ReverseOrder);
                                         }

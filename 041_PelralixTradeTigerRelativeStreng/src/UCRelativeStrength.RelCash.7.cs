@@ -38,13 +38,40 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             this.GetDtForAllIndexVsScrips(Constants.eRSUserAction.Click);
         }
-                // The action is logged last, so that CStore and the radio buttons already reflect
-                // the new view.
-                LogUserAction(action);
+        /// <summary>
+        /// This method is used to log the user action data for the RelativeStrength control
+        /// </summary>
+        /// <param name="action">eRSUserAction</param>
+        private void LogUserAction(Constants.eRSUserAction action)
+        {
+            try
+            {
+                // With df null the display value stays empty, and the log parameter still carries
+                // index, symbol and time frame.
+                string display = string.Empty;
+                if (df != null)
+                {
+                    // df takes precedence over dp. The third value is logged only when neither is
+                    // checked.
+                    if (df.IsChecked == true)
+                    {
+                        display = MZKC.JXKC.MexZKC(9791);
+                    }
+                    else
+                    {
+                        display = dp.IsChecked == true ? MZKC.JXKC.MexZKC(9784) : MZKC.JXKC.MexZKC(9779);
+                    }
+                }
+
+                UATRSData uatData = new UATRSData();
+                uatData.Parameter = string.Concat(new string[] { MZKC.JXKC.MexZKC(9806), CStore.SelectedIndex, MZKC.JXKC.MexZKC(9819), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(9834), CStore.SelectedTimeFrame, MZKC.JXKC.MexZKC(9851), display });
+                uatData.UserAction = action;
+                UATLogger.Log(uatData);
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9698), ex);
+                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9868), ex);
             }
+        }
 }
 }
