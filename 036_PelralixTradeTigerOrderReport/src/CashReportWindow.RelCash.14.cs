@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The client list handles its own navigation keys first; Ctrl shortcuts and Return
                 // are processed afterwards, even if that handler acted on the key.
-                this.cmbCustomerList.HandleKeyDown(e, false);
+                this.cmbCustomerList.PreviewKeyAccessibleBtn(e, false);
                 if (GeneralEvents.IsCtrlKeyPressed(e))
                 {
                     // A WPF Key name is parsed into a Windows Forms Keys value. A name with no

@@ -29,5 +29,39 @@ namespace Pelralix.TradeTiger.OrderReport
                 grid.InvalidateVisual();
             }
         }
+
+        /// <summary>
+        /// The focused row of the other-reports grid (ExpandCollapse_Click reads it as a DataRowView).
+        /// </summary>
+        private object GetFocusedRow()
+        {
+            return gridOtherReports.GetFocusedRow();
+        }
+
+        /// <summary>
+        /// Applies the tree view choice of the grid menu (ExpandCollapse_Click) to the view it was
+        /// opened on: expand all or collapse all every master row; for a single row the state that
+        /// FocusRowState read (true expands, false collapses, none leaves the row as it is).
+        /// </summary>
+        private void ChangeExpandStatus(ReportOptions reportOption, bool? expandState, TableView tableView)
+        {
+            GridControl grid = tableView.Grid;
+            if (grid == null || expandState == null)
+            {
+                return;
+            }
+            if (reportOption == ReportOptions.TreeViewExpandAll || reportOption == ReportOptions.TreeViewCollapseAll)
+            {
+                ExpandCollapseAllRow(grid, expandState.Value);
+            }
+            else if (expandState.Value)
+            {
+                grid.ExpandMasterRow(tableView.FocusedRowHandle);
+            }
+            else
+            {
+                grid.CollapseMasterRow(tableView.FocusedRowHandle);
+            }
+        }
     }
 }
