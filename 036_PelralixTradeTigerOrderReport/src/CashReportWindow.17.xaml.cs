@@ -213,42 +213,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #region Sort Functions
 
-        private void SetReportOrderBookColumnSorting()
-        {
-            try
-            {
-                // mv is cleared before the default sort is applied. The sort-change handler then
-                // takes its default path, where a Time sort on the main grid turns into a
-                // Status-descending sort on the child-executed grid.
-                mv = false;
-                switch (ReportName)
-                {
-                    case ReportsName.OrderBook:
-                        this.grdPending.ClearSorting();
-                        // The Order Book defaults to newest first. The other reports default to
-                        // oldest first on their date or time column.
-                        if (this.grdPending.Columns["Time"] != null) this.grdPending.Columns["Time"].SortOrder = ColumnSortOrder.Descending;
-                        break;
-                    case ReportsName.AllOrdersLog:
-                        this.gridOtherReports.ClearSorting();
-                        if (this.gridOtherReports.Columns["OrderDateTime"] != null) this.gridOtherReports.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
-                        break;
-                    case ReportsName.PendingOrders:
-                        this.gridOtherReports.ClearSorting();
-                        if (this.gridOtherReports.Columns["Time"] != null) this.gridOtherReports.Columns["Time"].SortOrder = ColumnSortOrder.Ascending;
-                        break;
-                    case ReportsName.FundOrderLog:
-                    case ReportsName.BankAccountLog:
-                        this.gridEMFDetails.ClearSorting();
-                        if (this.gridEMFDetails.Columns["OrderDateTime"] != null) this.gridEMFDetails.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
-            }
-        }
 
         private void SyncSortGridsColumns()
         {

@@ -70,5 +70,5 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEvents.Reference.Occurred("CashReportWindow.btnItemClick_Click", ex.Message, ex);
             }
         }
-}
+    }
 }

@@ -225,5 +225,5 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEventLog.GeneralEvent.SaveGeneralEvent(GeneralEvents.Reference, ("CashReportWindow" + ", " + "ExpandCollapseAllRow( )"), (ex.Message + " || On: " + ex.StackTrace));
             }
         }
-}
+    }
 }

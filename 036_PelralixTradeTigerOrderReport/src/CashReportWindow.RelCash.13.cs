@@ -96,5 +96,5 @@ namespace Pelralix.TradeTiger.OrderReport
                         ex.Message + NullConverter.Helper.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
             }
         }
-}
+    }
 }

@@ -52,5 +52,5 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEvents.Reference.WriteLog("TransferAmount.txtTransferAmt_PreviewKeyDown", exception.ToString());
             }
         }
-}
+    }
 }

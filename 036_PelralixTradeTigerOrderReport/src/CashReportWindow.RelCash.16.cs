@@ -224,5 +224,5 @@ namespace Pelralix.TradeTiger.OrderReport
 
             return expandState;
         }
-}
+    }
 }

@@ -468,5 +468,5 @@ namespace Pelralix.TradeTiger.OrderReport
                 }));
             }
         }
-}
+    }
 }

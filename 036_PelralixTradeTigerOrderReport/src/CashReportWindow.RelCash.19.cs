@@ -237,5 +237,5 @@ namespace Pelralix.TradeTiger.OrderReport
 				return null;
 			}
 		}
-}
+    }
 }

@@ -118,5 +118,5 @@ namespace Pelralix.TradeTiger.OrderReport
             // returns default(ReportsName), the member with value zero.
             return Enum.GetValues(typeof(ReportsName)).Cast<ReportsName>().FirstOrDefault(x => x.ToString() == reportName);
         }
-}
+    }
 }

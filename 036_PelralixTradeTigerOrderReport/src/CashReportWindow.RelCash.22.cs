@@ -276,5 +276,5 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEvents.Reference.LogError(global::A.NEGB.A(79459), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
             }
         }
-}
+    }
 }

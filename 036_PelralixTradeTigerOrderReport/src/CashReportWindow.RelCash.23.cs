@@ -45,5 +45,5 @@ namespace Pelralix.TradeTiger.OrderReport
             // Each call adds exactly one second, so N calls add N seconds.
             objGeneralVM.TimeSpan = objGeneralVM.TimeSpan.Add(TimeSpan.FromSeconds(1));
         }
-}
+    }
 }

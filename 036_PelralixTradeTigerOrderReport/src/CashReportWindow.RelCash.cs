@@ -84,5 +84,5 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEvents.Reference.PrintDebugLog(Constants.ExceptionInCashReport + " gridOrderReport_ColumnsPopulated", exp.ToString() + " : " + exp.StackTrace);
             }
         }
-}
+    }
 }

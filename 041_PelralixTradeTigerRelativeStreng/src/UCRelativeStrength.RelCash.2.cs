@@ -296,5 +296,5 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 GeneralEvents.Reference.RaiseExceptionEvent(this, "(AddToMwandSaveScripList) Handled in UCRelativeStrength -> " + ex?.ToString());
             }
         }
-}
+    }
 }

@@ -270,5 +270,5 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 GeneralEvents.Reference.DisplayExceptionError("UCRelativeStrength.btnHome_Click", generalException);
             }
         }
-}
+    }
 }

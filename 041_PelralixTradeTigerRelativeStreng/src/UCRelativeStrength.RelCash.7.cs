@@ -73,5 +73,5 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9868), ex);
             }
         }
-}
+    }
 }

@@ -320,5 +320,5 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 GeneralEvents.Reference.LogException(Constants.UserIdForErrorLogging, ex);
             }
         }
-}
+    }
 }
