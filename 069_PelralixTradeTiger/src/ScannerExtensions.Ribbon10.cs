@@ -7,29 +7,26 @@ namespace Pelralix.TradeTiger
     /// <summary>The level hunter opener of the ribbon's tools.</summary>
     public static class DXWindowExtenstion
     {
-        /// <summary>Opens the trade hunter level watch pane under title when the user has the module (the check the layout restore makes).</summary>
+        /// <summary>Opens the trade hunter level watch pane under title.</summary>
         public static void OpenLevelHunter(MainWindow owner, string title, Constants.eAccessModule module, string layoutName)
         {
-            if (UserInfo.HasModuleAccess(module))
-                owner.CreateTradeHunterLevelWatchToolWindow(title, module, layoutName);
+            owner.CreateTradeHunterLevelWatchToolWindow(title, module, layoutName);
         }
     }
 
     /// <summary>The caveat scanner openers of the ribbon's tools.</summary>
     public static class CeveatScannerExtension
     {
-        /// <summary>Opens the caveat scanner pane (the partial exit view list) when the user has the module.</summary>
+        /// <summary>Opens the caveat scanner pane (the partial exit view list).</summary>
         public static void OpenCeveatScannerViewList(MainWindow owner, string title, Constants.eAccessModule module, string layoutName)
         {
-            if (UserInfo.HasModuleAccess(module))
-                owner.CreateTHCeveatScannerToolWindow(title, module, layoutName);
+            owner.CreateTHCeveatScannerToolWindow(title, module, layoutName);
         }
 
-        /// <summary>Opens the DATR (level break) scanner pane when the user has the module.</summary>
+        /// <summary>Opens the DATR (level break) scanner pane.</summary>
         public static void OpenLevel_BreakCeveatScanner(MainWindow owner, string title, Constants.eAccessModule module, string layoutName)
         {
-            if (UserInfo.HasModuleAccess(module))
-                owner.CreateTHDatrScannerToolWindow(title, module, layoutName);
+            owner.CreateTHDatrScannerToolWindow(title, module, layoutName);
         }
     }
 
