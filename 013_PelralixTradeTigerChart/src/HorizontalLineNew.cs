@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Chart
     /// match to two decimals and their tool type and drawn interval are the same.
     /// </summary>
     [Serializable]
-	public class HorizontalLineNew : Indicator,ITradeAlertNew, ITool, ICloneable
+	public partial class HorizontalLineNew : Indicator,ITradeAlertNew, ITool, ICloneable
 	{
 		private float val;
         [Browsable(false)]

@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.GraphSettings
   /// Alert settings kept as coded fields and joined into one '$'-delimited message for the alert
   /// service.
   /// </summary>
-  public class GroupAlertEntity
+  public partial class GroupAlertEntity
   {
     private Dictionary<string, string> dicAlertEntityNode;
     private OrderReportHeader header;

@@ -75,11 +75,11 @@ namespace Pelralix.TradeTiger
                         AlertTriggerAKW2017.ActivityFlag = intResAKW2017.ToString();
                         AlertTriggerAKW2017.CRCD = Constants.CRCD;
                         dExpireTimeAKW2017 = Convert.ToDateTime(Constants.ExchangeTime);
-                        AlertTriggerAKW2017.ActivityTime = dExpireTimeAKW2017.ToString(Constants.EXCHANGETIMEFORMATE_ALERT);
+                        AlertTriggerAKW2017.ExchangeDateTime = dExpireTimeAKW2017.ToString(Constants.EXCHANGETIMEFORMATE_ALERT);
                         AlertTriggerAKW2017.ExchangeType = Constants.ConstNIRIni.ValueZero;
-                        AlertTriggerAKW2017.ScripCode = currentSegment.ToString();
+                        AlertTriggerAKW2017.GraphKey = currentSegment.ToString();
                         intResAKW2017 = _alertXmlAKW2017.TradeSide;
-                        AlertTriggerAKW2017.NotifyPrice = AlertTriggerAKW2017.BuySell = intResAKW2017.ToString();
+                        AlertTriggerAKW2017.Tools = AlertTriggerAKW2017.BuySell = intResAKW2017.ToString();
                         intResAKW2017 = _alertXmlAKW2017.AlertBehaviour;
                         AlertTriggerAKW2017.Qty = intResAKW2017.ToString();
                         dltargetAKW2017 = _alertXmlAKW2017.Price;
@@ -90,9 +90,9 @@ namespace Pelralix.TradeTiger
                         AlertTriggerAKW2017.CurrentPrice = Constants.PRICETYPE;
                         AlertTriggerAKW2017.Product = "";
                         AlertTriggerAKW2017.MktType = _alertXmlAKW2017.Exchange;
-                        AlertTriggerAKW2017.AddCond = _alertXmlAKW2017.Condition;
+                        AlertTriggerAKW2017.PriceCondition = _alertXmlAKW2017.Condition;
                         dExpireTimeAKW2017 = Convert.ToDateTime(_alertXmlAKW2017.AlertExpireDate);
-                        AlertTriggerAKW2017.Expiry = dExpireTimeAKW2017.ToString(Constants.ConstNIRIni.AlertExpiryFormat);
+                        AlertTriggerAKW2017.ValidatyDate = dExpireTimeAKW2017.ToString(Constants.ConstNIRIni.AlertExpiryFormat);
                         _alertXmlAKW2017.Exchange = AlertExchangeCodeAKW2017;
                         _alertXmlAKW2017.ChartKey = currentSegment.ToString();
                         sScripCodeAKW2017 = AlertTriggerAKW2017.MktType;
@@ -187,8 +187,8 @@ namespace Pelralix.TradeTiger
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(sBreakcanAKW2017)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(sBreakCondAKW2017)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(iaveintAKW2017);
-                                    AlertTriggerAKW2017.NotifyPrice = SryAKW2017.ToString();
-                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
+                                    AlertTriggerAKW2017.Tools = SryAKW2017.ToString();
+                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.Tools;
                                     variablesAKW2017.drTradinglines = drTRoAKW2017;
                                     break;
                                 case Constants.ToolType.HORIZONTAL_LINE:
@@ -216,11 +216,11 @@ namespace Pelralix.TradeTiger
                                     // The details string keeps the unrounded line price as a
                                     // double while the level uses the price rounded to two places,
                                     // so the two can differ in later decimals.
-                                    AlertTriggerAKW2017.NotifyPrice = SryAKW2017.Append(6).Append(Constants.ConstNIRIni.CommaSeparated).Append(((HorizontalLineNew)indicators).sGroupNameNew)
+                                    AlertTriggerAKW2017.Tools = SryAKW2017.Append(6).Append(Constants.ConstNIRIni.CommaSeparated).Append(((HorizontalLineNew)indicators).sGroupNameNew)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(sStrategyTypeAKW2017)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append((double)((HorizontalLineNew)indicators).Val)
                                         .Append(Constants.ConstNIRIni.CommaSeparated).Append(iaveintAKW2017).ToString();
-                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
+                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.Tools;
                                     variablesAKW2017.drTradinglines = (HorizontalLineNew)indicators;
                                     break;
                                 case Constants.ToolType.RETRACEMENT_LINE:
@@ -260,8 +260,8 @@ namespace Pelralix.TradeTiger
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(((ReTracementLineNew)indicators).EndDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
                                     fPointAKW2017 = ((ReTracementLineNew)indicators).EndPrice;
-                                    AlertTriggerAKW2017.NotifyPrice = SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated).Append(iaveintAKW2017).ToString();
-                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
+                                    AlertTriggerAKW2017.Tools = SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated).Append(iaveintAKW2017).ToString();
+                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.Tools;
                                     variablesAKW2017.drTradinglines = (ReTracementLineNew)indicators;
                                     break;
                                 case Constants.ToolType.FIB_EXTENSION:
@@ -294,11 +294,11 @@ namespace Pelralix.TradeTiger
                                     SryAKW2017.Append(intResAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(((FibonacciExtensionLineNew)indicators).EndDate.ToString().Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated);
                                     fPointAKW2017 = ((FibonacciExtensionLineNew)indicators).EndPrice;
-                                    AlertTriggerAKW2017.NotifyPrice = SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
+                                    AlertTriggerAKW2017.Tools = SryAKW2017.Append(fPointAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(((FibonacciExtensionLineNew)indicators).RetTime).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(((FibonacciExtensionLineNew)indicators).RetDate.Replace(Constants.ConstNIRIni.DateSeparator, "")).Append(Constants.ConstNIRIni.CommaSeparated)
                                         .Append(iaveintAKW2017).ToString();
-                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
+                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.Tools;
                                     variablesAKW2017.drTradinglines = (FibonacciExtensionLineNew)indicators;
                                     break;
                                 // Pattern zones share this branch for both target types; the only
@@ -384,24 +384,24 @@ namespace Pelralix.TradeTiger
                                     TradeTimetargetAKW2017 = new Target1New();
                                     TradeTimestoplossAKW2017 = new Target1New();
                                     TradeTimeTrailAKW2017 = new Target1New();
-                                    sChartIdAKW2017 = objAKW2017.GraphId;
+                                    sChartIdAKW2017 = objAKW2017.SubGraphName;
                                     iChartIntervalAKW2017 = 0;
                                     // End-of-day charts keep an interval of 0; intraday and
                                     // historical charts take the interval from their update timers
                                     // on the container three parents up, and stay 0 if that
                                     // container or timer is absent.
-                                    if (objAKW2017.ChartMode != WinFormChartConstant.Mode.EndOfDay)
+                                    if (objAKW2017.GraphKey.GraphDataType != Constants.GraphDataType.EndOfDay)
                                     {
                                         GraphBaseContainer baseContainerAKW2017 = objAKW2017.Parent.Parent.Parent as GraphBaseContainer;
                                         if (baseContainerAKW2017 != null)
                                         {
-                                            if (objAKW2017.ChartMode == WinFormChartConstant.Mode.Intraday && baseContainerAKW2017.IgcUpdateCall != null)
+                                            if (objAKW2017.GraphKey.GraphDataType == Constants.GraphDataType.Intraday && baseContainerAKW2017.IgcUpdateCall != null)
                                             {
-                                                iChartIntervalAKW2017 = baseContainerAKW2017.IgcUpdateCall.Interval;
+                                                int.TryParse(baseContainerAKW2017.IgcUpdateCall.Interval, out iChartIntervalAKW2017);
                                             }
-                                            if (objAKW2017.ChartMode == WinFormChartConstant.Mode.Historical && baseContainerAKW2017.igcUpdateHL != null)
+                                            if (objAKW2017.GraphKey.GraphDataType == Constants.GraphDataType.Historical && baseContainerAKW2017.igcUpdateHL != null)
                                             {
-                                                iChartIntervalAKW2017 = baseContainerAKW2017.igcUpdateHL.Interval;
+                                                int.TryParse(baseContainerAKW2017.igcUpdateHL.Interval, out iChartIntervalAKW2017);
                                             }
                                         }
                                     }
@@ -412,21 +412,21 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (targetToolAKW2017.Name.Contains(Constants.ConstNIRIni.TargetToolName))
                                         {
-                                            if (targetToolAKW2017.GraphIdJNew == sChartIdAKW2017)
+                                            if (targetToolAKW2017.GraphName == sChartIdAKW2017)
                                             {
                                                 TradeTimetargetAKW2017 = targetToolAKW2017;
                                             }
                                         }
                                         if (targetToolAKW2017.Name.Contains(Constants.ConstNIRIni.StoplossToolName))
                                         {
-                                            if (targetToolAKW2017.GraphIdJNew == sChartIdAKW2017)
+                                            if (targetToolAKW2017.GraphName == sChartIdAKW2017)
                                             {
                                                 TradeTimestoplossAKW2017 = targetToolAKW2017;
                                             }
                                         }
                                         if (targetToolAKW2017.Name.Contains(Constants.ConstNIRIni.TrailToolName))
                                         {
-                                            if (targetToolAKW2017.GraphIdJNew == sChartIdAKW2017)
+                                            if (targetToolAKW2017.GraphName == sChartIdAKW2017)
                                             {
                                                 TradeTimeTrailAKW2017 = targetToolAKW2017;
                                             }
@@ -459,8 +459,8 @@ namespace Pelralix.TradeTiger
                                         SryAKW2017.Append(0).Append(Constants.ConstNIRIni.CommaSeparated);
                                     }
                                     SryAKW2017.Append(objAKW2017.ChartMode).Append(Constants.ConstNIRIni.CommaSeparated).Append(iChartIntervalAKW2017.ToString()).Append(Constants.ConstNIRIni.CommaSeparated).Append(Constants.AlertLineType.NONE);
-                                    AlertTriggerAKW2017.NotifyPrice = SryAKW2017.ToString();
-                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.NotifyPrice;
+                                    AlertTriggerAKW2017.Tools = SryAKW2017.ToString();
+                                    _alertXmlAKW2017.NotifyPrice = AlertTriggerAKW2017.Tools;
                                     _alertXmlAKW2017.TargetBreakPoint = ((ZoneRectangleNew)indicators).TargetBreakPoint;
                                     _alertXmlAKW2017.TargetBreakPointType = ((ZoneRectangleNew)indicators).TargetBreakPointType;
                                     _alertXmlAKW2017.TargetBreakPointCandle = ((ZoneRectangleNew)indicators).TargetBreakPointCandle;
@@ -475,12 +475,12 @@ namespace Pelralix.TradeTiger
                                     _alertXmlAKW2017.TrailBreakPointCandle = ((ZoneRectangleNew)indicators).TrailBreakPointCandle;
                                     _alertXmlAKW2017.TrailBreakPointCandleTime = ((ZoneRectangleNew)indicators).TrailBreakPointCandleTime;
                                     _alertXmlAKW2017.CancelCriteriaJNew = ((ZoneRectangleNew)indicators).CancelCriteriaJNew;
-                                    _alertXmlAKW2017.IsUpperBreakJNew = ((ZoneRectangleNew)indicators).IsUpperBreakJNew;
-                                    _alertXmlAKW2017.IsLowerBreakJNew = ((ZoneRectangleNew)indicators).IsLowerBreakJNew;
+                                    _alertXmlAKW2017.IsUpperBreakJNew = ((ZoneRectangleNew)indicators).IsUpperBreakJNew.ToString();
+                                    _alertXmlAKW2017.IsLowerBreakJNew = ((ZoneRectangleNew)indicators).IsLowerBreakJNew.ToString();
                                     // This repeats the assignment made a few lines above and
                                     // leaves the value unchanged.
                                     _alertXmlAKW2017.StoplossBreakPointCandle = ((ZoneRectangleNew)indicators).StoplossBreakPointCandle;
-                                    intResAKW2017 = objAKW2017.BarCount;
+                                    intResAKW2017 = objAKW2017.ChartBaseData.Count;
                                     _alertXmlAKW2017.TradableBarCount = intResAKW2017.ToString();
                                     if (((ZoneRectangleNew)indicators).ToolType == Constants.ToolType.TARGET1_PATTERN)
                                     {
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger
                     // Matching tools are replaced, not updated, so the list holds the current
                     // drawn object for each alert key; a missing match adds it.
                     IEnumerable<ITradeAlertNew> newToolHolder = ((IEnumerable<ITradeAlertNew>)LatestToolHolder.liTool).Where(variablesAKW2017.IsSameAlert);
-                    _selectedToolTypeAKW2017 = variablesAKW2017.drTradinglines.ToolTypeJNew;
+                    _selectedToolTypeAKW2017 = variablesAKW2017.drTradinglines.ToolType;
                     #region Switch Type
                     switch (_selectedToolTypeAKW2017)
                     {
