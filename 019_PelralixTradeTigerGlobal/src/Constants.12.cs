@@ -4770,7 +4770,7 @@ namespace Pelralix.TradeTiger.Global
         {
             public static string AlertExpiryFormat = "AlertExpiryFormat";
             public static string BuySellGroupTwo = "BuySellGroupTwo";
-            public static string CommaSeparated = "CommaSeparated";
+            public static string CommaSeparated = ",";
             public static string DateSeparator = "-";
             public static string ExchangeNameNSECurrency = "ExchangeNameNSECurrency";
             public static string InvalidData = "InvalidData";

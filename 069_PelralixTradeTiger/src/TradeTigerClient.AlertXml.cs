@@ -82,16 +82,15 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Saves one chart alert: it takes the level as its trigger value and the entity's details
-        /// string, and joins the drawn tool's alerts if it is not among them yet. It returns an
-        /// empty text on success, else the error text.
+        /// Saves one chart alert: it takes the level as its trigger value and joins the drawn
+        /// tool's alerts if it is not among them yet (the caller keeps the entity's details on the
+        /// alert and stores it). It returns an empty text on success, else the error text.
         /// </summary>
         private string SaveGroupAlert(AlertList alert, object tool, GraphKey graphKey, GroupAlertEntity entity, decimal level, bool isSave, GraphContainer chart)
         {
             try
             {
-                alert.AlertTriggerValue = level;
-                alert.AlertString = entity.ToString();
+                alert.TriggerValue = level;
                 ITradeAlertNew alertTool = tool as ITradeAlertNew;
                 if (isSave && alertTool != null && !alertTool.Alerts.Contains(alert))
                 {
