@@ -2,7 +2,6 @@ using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Global;
 using System;
-using System.Collections.Generic;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger
 {
