@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.HeikinAshi);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.Heikin_AshiCharttype);
                 // The chart window is looked up by ChartCount read after the open call, so the
                 // open must have updated the count first for the new chart to be activated.
                 TabActive(Constants.RecentlyOpenedGraph, true);
