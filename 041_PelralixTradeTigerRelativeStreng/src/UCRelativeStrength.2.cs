@@ -97,26 +97,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
             return value.ToString();
         }
 
-        private void getChartScripCode5YR(string indexCode, string chartScripCode)
-        {
-            try
-            {
-                if (indexCode.Length > 0)
-                {
-                    if (chartScripCode != null)
-                    {
-                        if (chartScripCode.Length > 0 && OnInvokeGraph != null)
-                        {
-                            OnInvokeGraph(this, indexCode, chartScripCode);
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(string.Empty, ex);
-            }
-        }
 
 
         private void LoadComboBoxTimePeriod()

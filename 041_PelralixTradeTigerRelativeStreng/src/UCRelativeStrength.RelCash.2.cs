@@ -33,8 +33,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             e.Handled = false;
                             if (chi.SeriesPoint.Tag is SeriesTag stag)
                             {
-                                selectedScrip = stag.ScripCode;
-                                selectedPeriod = stag.Period;
+                                selectedScrip = stag.ScripName;
+                                selectedPeriod = stag.PeriodName;
                             }
                             contextIndexCode = SelectedAllIndex;
                             CurrentScrip = selectedScrip;
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             e.Handled = false;
                             if (chi.SeriesPoint.Tag is SeriesTag stag)
                             {
-                                selectedScrip = stag.ScripCode;
+                                selectedScrip = stag.ScripName;
                             }
                         }
                         else
@@ -124,8 +124,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 SelectedTimePeriodText = GetPeriodText(selectedPeriod);
             }
-            if (lastRequest.AllIndex != SelectedAllIndex ||
-            lastRequest.SelectiveIndex != SelectedSelectiveIndex ||
+            if (lastRequest.Index1 != SelectedAllIndex ||
+            lastRequest.Index2 != SelectedSelectiveIndex ||
             lastRequest.TimePeriod != SelectedTimePeriod)
             {
                 GetDayData(false);
@@ -172,29 +172,29 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 }
                 btnHome.IsEnabled = true;
                 SetRadioButtonsEnabled(false);
-                if (allIndexList.Any(IsFinalIndexUnavailable))
+                if (cmbOptionIndexCodesList.Any(IsFinalIndexUnavailable))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Information", "SC_RSFIN Index not Available", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     SetRadioButtonsEnabled(true);
                     return;
                 }
-                storeObj.AllIndex = cmbAll.Text;
-                storeObj.SelectiveIndex = cmbSelective.Text;
+                storeObj.Index1 = cmbAll.Text;
+                storeObj.Index2 = cmbSelective.Text;
                 ScripDetail Index;
                 string timePeriod;
                 storeObj.TimePeriod = timePeriod = cmbTimePeriod.Text;
                 SelectedTimePeriodText = timePeriod;
                 SelectedPageIndex = 0;
-                Index = scripDetails.FirstOrDefault(b => b.cmap == "SC_RSFIN");
+                Index = scripDetails.FirstOrDefault(b => b.ScripCode == "SC_RSFIN");
                 if (Index != null)
                 {
-                    SelectedIsin = Index.isin;
+                    SelectedIsin = Index.ScripCode;
                 }
                 CurrentScrip = Index.ScripCode;
-                if (HasValue(SelectedAllIndex) && HasValue(storeObj.SelectiveIndex))
+                if (HasValue(SelectedAllIndex) && HasValue(storeObj.Index2))
                 {
                     List<RSIDataSelective> daySeriesAll = new List<RSIDataSelective>(GetRSDataForIndex(SelectedAllIndex));
-                    List<RSIDataSelective> getDay = GetRSDataForIndex(storeObj.SelectiveIndex);
+                    List<RSIDataSelective> getDay = GetRSDataForIndex(storeObj.Index2);
                     daySeriesAll.AddRange(getDay);
                     rsChartData = new List<RSIDataSelective>(daySeriesAll);
                     DisplayChart();
@@ -203,14 +203,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     DrillLevel = 16;
                     savedFinalGetSS = new List<RSIDataSelective>(GetRSDataForIndex(SelectedAllIndex));
-                    string indexName = indexNameList.Where(i => i.IndexCode == SelectedAllIndex).Select(i => i.IndexName).FirstOrDefault();
+                    string indexName = cmbOptionIndexCodesList.Where(i => i.IndexCode == SelectedAllIndex).Select(i => i.IndexName).FirstOrDefault();
                     string stringMessage = SAConstants.Header + GetIndexDisplayName(indexName);
                     SetHeaderText(stringMessage);
                 }
-                else if (HasValue(storeObj.SelectiveIndex))
+                else if (HasValue(storeObj.Index2))
                 {
                     DrillLevel = 17;
-                    savedFinalGetSS = new List<RSIDataSelective>(GetRSDataForIndex(storeObj.SelectiveIndex));
+                    savedFinalGetSS = new List<RSIDataSelective>(GetRSDataForIndex(storeObj.Index2));
                     string stringMessage = SAConstants.Header + GetIndexDisplayName(SelectedSelectiveIndexName);
                     SetHeaderText(stringMessage);
                 }
@@ -220,8 +220,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     string stringMessage = SAConstants.Header + GetPeriodHeader(PeriodFromDate, PeriodToDate);
                     SetHeaderText(stringMessage);
                 }
-                lastRequest.AllIndex = SelectedAllIndex;
-                lastRequest.SelectiveIndex = SelectedSelectiveIndex;
+                lastRequest.Index1 = SelectedAllIndex;
+                lastRequest.Index2 = SelectedSelectiveIndex;
                 lastRequest.TimePeriod = SelectedTimePeriod;
                 GetDayData(true);
                 csvExportName = string.Concat("RS_", SelectedAllIndex, "_", SelectedSelectiveIndex);
@@ -270,11 +270,11 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                mwScrip.Clear();
+                marketWatchItems.Clear();
                 if (string.IsNullOrEmpty(selectedScrip))
                 { return; }
 
-                if (allIndexList.Any(IsMwIndexUnavailable))
+                if (cmbOptionIndexCodesList.Any(IsMwIndexUnavailable))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Information", "SC_RSFIN Index not Available", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
@@ -285,10 +285,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 mwObject.ScripCode = selectedScrip;
                 mwObject.ScripName = GetScripSymbol("Relative_Strength", selectedScrip);
                 mwObject.ModuleName = Constants.TTModules.RS.ToString();
-                mwScrip.Add(mwObject);
-                if (mwScrip.Count > 0 && OnAddToMWandSaveScripList != null)
+                marketWatchItems.Add(mwObject);
+                if (marketWatchItems.Count > 0 && OnAddToMWandSaveScripList != null)
                 {
-                    OnAddToMWandSaveScripList(mwName, mwScrip);
+                    OnAddToMWandSaveScripList(mwName, marketWatchItems);
                 }
             }
             catch (Exception ex)

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                ActionLogging(Constants.eRSUserAction.HitGo);
+                LogUserAction(Constants.eRSUserAction.HitGo);
             }
             catch (Exception ex)
             {
@@ -37,12 +37,12 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 Globals.AskForCurrentDataMessageByType = false;
                 LoadComboBoxData();
 
-                if (_ETFsCodeNamelist.Any(x => x.IndexName == _cmbNewsIndex.Text.Trim()) || _ETFsCodeNamelist.Any(x => x.IndexName == _cmbNewsIndex.Text.Trim()))
+                if (_ETFsCodeNamelist.Any(x => x.IndexName == cmbIndexSeleted.Text.Trim()) || _ETFsCodeNamelist.Any(x => x.IndexName == cmbIndexSeleted.Text.Trim()))
                 {
-                    if (_cmbTimeBand.SelectedIndex == 0)//Live
+                    if (cmbTimePeriod.SelectedIndex == 0)//Live
                     {
                         string strIndexCode = "";
-                        strIndexCode = GetIndexCode(_cmbNewsIndex.SelectedItem.ToString());
+                        strIndexCode = GetIndexCodeFromName(cmbIndexSeleted.SelectedItem.ToString());
                         Globals.CurrentPositionDate(1);
 
                         List<RSIDataSelective> tempRSData = Globals.GetSPOutputFormat(strIndexCode);
@@ -55,12 +55,12 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         {
                             GeneralEvents.Reference.LogToFile(7);
                             Globals.AskForCurrentDataMessageByType = true;
-                            string ClexInput = string.Concat(Header(), frmOffline_Trade(Globals.GetLoadAllScripGridContainer(), Constants.eClientSide.LoadAllScrip50.ToString()));
+                            string ClexInput = string.Concat(SAConstants.Header, frmOffline_Trade(Globals.GetLoadAllScripGridContainer(), Constants.eClientSide.LoadAllScrip50.ToString()));
                             UseExternalConnection(ClexInput);
 
                             Thread.Sleep(50);
                             string strDBLoading = BuildScripRequest(GetScripCode(), new string[] { SpNameTypes.LiveRSMWReteive });
-                            string ClexInput1 = string.Concat(Header(), frmMW_Trade(strDBLoading, "KE"));
+                            string ClexInput1 = string.Concat(SAConstants.Header, frmMW_Trade(strDBLoading, "KE"));
                             UseExternalConnection(ClexInput1);
                         }
 
@@ -94,9 +94,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         // The previous state is saved on every live request, whether data came
                         // from cache or a request was sent. It takes the index and date from the
                         // Globals last-request values rather than from the combo boxes.
-                        _previousState.IndexCode = Globals.RS_LAST_REQUEST_IDX;
-                        _previousState.ScripCode = GetScripCode();
-                        _previousState.RequestDate = Globals.RS_LAST_REQUEST_DATE;
+                        prevStateObj.oldAllIndex = Globals.RS_LAST_REQUEST_IDX;
+                        prevStateObj.oldSelectiveIndex = GetScripCode();
+                        prevStateObj.oldTimePeriod = Globals.RS_LAST_REQUEST_DATE;
                         SavePreviousState(true);
                         // Key layout: last request date, a fixed marker, last request index, an
                         // empty part, and the scrip code, joined with no separator.
@@ -113,17 +113,17 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     }
                 }
 
-                else if (sender == _btnGo || sender == _btnChartLink)
+                else if (sender == btnGetData || sender == btnShow)
                 {
-                    if (_cmbTimeBand.SelectedIndex == 0)//Live
+                    if (cmbTimePeriod.SelectedIndex == 0)//Live
                     {
                         string strIndexCode = "";
-                        strIndexCode = GetIndexCode(_cmbNewsIndex.SelectedItem.ToString());
+                        strIndexCode = GetIndexCodeFromName(cmbIndexSeleted.SelectedItem.ToString());
                         Globals.CurrentPositionDate(1);
 
                         // A feed request or grid fill happens only when the date check passes. The
                         // previous-state save below still runs when it fails.
-                        if (Globals.IsValidDate(strIndexCode, ((IndexCodeName)_cmbTimeBand.SelectedItem).IndexCode))
+                        if (Globals.IsValidDate(strIndexCode, ((IndexCodeName)cmbTimePeriod.SelectedItem).IndexCode))
                         {
                             List<RSIDataSelective> tempRSData = Globals.GetSPOutputFormat(strIndexCode);
                             // Only index data is looked up on this path; scrip output is not
@@ -141,9 +141,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             }
                         }
 
-                        _previousState.IndexCode = Globals.RS_LAST_REQUEST_IDX;
-                        _previousState.ScripCode = GetScripCode();
-                        _previousState.RequestDate = Globals.RS_LAST_REQUEST_DATE;
+                        prevStateObj.oldAllIndex = Globals.RS_LAST_REQUEST_IDX;
+                        prevStateObj.oldSelectiveIndex = GetScripCode();
+                        prevStateObj.oldTimePeriod = Globals.RS_LAST_REQUEST_DATE;
                         SavePreviousState(true);
                         _strIndexCode = string.Concat(new string[] { Globals.RS_LAST_REQUEST_DATE, "Global.RS*50", Globals.RS_LAST_REQUEST_IDX, "", GetScripCode() });
                     }
@@ -195,15 +195,15 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         case 3:
                             foreach (RSIDataSelective dptPoint in SC_higherRSRS100)
                             {
-                                if (dptPoint.ScripDate == tag.Argument)
+                                if (dptPoint.ScripName == tag.ScripName)
                                 {
                                     // Green is given only to negative RLP values at or above the
                                     // threshold. Any positive RLP gets the control colour. Example
                                     // with a threshold of -5: an RLP of -3 is green, while -7 and
                                     // 2 both get the control colour.
-                                    if (dptPoint.RLP < 0)
+                                    if (dptPoint.PerChange < 0)
                                     {
-                                        if (dptPoint.RLP >= _dblHigherThresholdEqualPoint)
+                                        if (dptPoint.PerChange >= _dblHigherThresholdEqualPoint)
                                         {
                                             e.SeriesPointDrawOptions.Color = Color.FromRgb(Convert.ToByte(96), Convert.ToByte(181), Convert.ToByte(56));
                                         }
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                                     // The label is the argument and the value with no separator
                                     // between them. Points in none of the three lists keep their
                                     // default label.
-                                    e.LabelText = tag.Argument + "" + tag.Value.ToString() + "";
+                                    e.LabelText = tag.ScripName + "" + tag.RSI.ToString() + "";
                                     blnHighBrushModified = true;
                                     break;
                                 }
@@ -225,10 +225,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             //************************************************************************
                             foreach (RSIDataSelective dptPoint in SC_lowerRSRS100)
                             {
-                                if (dptPoint.ScripDate == tag.Argument)
+                                if (dptPoint.ScripName == tag.ScripName)
                                 {
                                     e.SeriesPointDrawOptions.Color = Colors.Red;
-                                    e.LabelText = tag.Argument + "" + tag.Value.ToString() + "";
+                                    e.LabelText = tag.ScripName + "" + tag.RSI.ToString() + "";
                                     blnHighBrushModified = true;
                                     break;
                                 }
@@ -237,10 +237,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             //************************************************************************
                             foreach (RSIDataSelective dptPoint in SC_HigherRSBetInd)
                             {
-                                if (dptPoint.ScripDate == tag.Argument)
+                                if (dptPoint.ScripName == tag.ScripName)
                                 {
                                     e.SeriesPointDrawOptions.Color = Colors.Green;
-                                    e.LabelText = tag.Argument + "" + tag.Value.ToString() + "";
+                                    e.LabelText = tag.ScripName + "" + tag.RSI.ToString() + "";
                                     break;
                                 }
                             }
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         case 0:
                         case 2:
                         case 4:
-                            if (tag.Argument == GetScripCode())
+                            if (tag.ScripName == GetScripCode())
                             {
                                 e.SeriesPointDrawOptions.Color = Colors.Green;
                             }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                                 // assigned inside that callback.
                                 Globals.RunOnUiThread(Globals.OthersScripColorPicker, picker => { e.SeriesPointDrawOptions.Color = picker.SelectedColor; });
                             }
-                            e.LabelText = tag.Argument + "" + tag.Value.ToString() + "";
+                            e.LabelText = tag.ScripName + "" + tag.RSI.ToString() + "";
                             break;
                     }
                 }
@@ -276,33 +276,33 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         case 3:
                             foreach (RSIDataSelective dptPoint in SC_higherRSRS100)
                             {
-                                if (dptPoint.ScripDate == tag.Argument)
+                                if (dptPoint.ScripName == tag.ScripName)
                                 {
                                     e.SeriesPointDrawOptions.Color = SystemColors.ControlColor;
                                 }
                             }
                             foreach (RSIDataSelective dptPoint in SC_lowerRSRS100)
                             {
-                                if (dptPoint.ScripDate == tag.Argument)
+                                if (dptPoint.ScripName == tag.ScripName)
                                 {
                                     e.SeriesPointDrawOptions.Color = Colors.Red;
                                 }
                             }
                             foreach (RSIDataSelective dptPoint in SC_HigherRSBetInd)
                             {
-                                if (dptPoint.ScripDate == tag.Argument)
+                                if (dptPoint.ScripName == tag.ScripName)
                                 {
                                     e.SeriesPointDrawOptions.Color = Colors.Green;
                                 }
                             }
                             // This mode labels with ActualValue instead of Value. Every point in
                             // areas 1 and 3 gets a label, even one found in no list.
-                            e.LabelText = tag.Argument + "" + tag.ActualValue.ToString();
+                            e.LabelText = tag.ScripName + "" + tag.RSI.ToString();
                             break;
                         case 0:
                         case 2:
                         case 4:
-                            if (tag.Argument == GetScripCode())
+                            if (tag.ScripName == GetScripCode())
                             {
                                 e.SeriesPointDrawOptions.Color = Colors.Green;
                             }
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             {
                                 Globals.RunOnUiThread(Globals.OthersScripColorPicker, picker => { e.SeriesPointDrawOptions.Color = picker.SelectedColor; });
                             }
-                            e.LabelText = tag.Argument + "" + tag.ActualValue.ToString();
+                            e.LabelText = tag.ScripName + "" + tag.RSI.ToString();
                             break;
                     }
                 }
