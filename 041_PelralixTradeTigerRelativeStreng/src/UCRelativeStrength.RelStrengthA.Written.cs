@@ -88,6 +88,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
         /// <summary>The graph type field of the offline request.</summary>
         private string _strGraphType = string.Empty;
 
+        /// <summary>The time periods the time period combo offers.</summary>
+        private List<string> source;
+
         /// <summary>The file dialog's filter and title of the CSV export.</summary>
         private string csvExportName = "CSV (*.csv)|*.csv";
 
