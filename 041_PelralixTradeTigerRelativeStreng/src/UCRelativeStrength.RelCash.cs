@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             UseExternalConnection(ClexInput);
 
                             Thread.Sleep(50);
-                            string strDBLoading = BuildScripRequest(GetScripCode(), new string[] { SpNameTypes.LiveRSMWReteive });
+                            string strDBLoading = BuildScripRequest(GetScripCode(), new string[] { ((int)SAConstants.FeedData.RSIScripData).ToString() });
                             string ClexInput1 = string.Concat(SAConstants.Header, frmMW_Trade(strDBLoading, "KE"));
                             UseExternalConnection(ClexInput1);
                         }
@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         {
                             GeneralEvents.Reference.LogToFile(8);
                             RSdata = tempRSData.ToList();
-                            string strDBLoading = BuildScripRequest(GetScripCode(), new string[] { SpNameTypes.LiveRSMWReteive });
+                            string strDBLoading = BuildScripRequest(GetScripCode(), new string[] { ((int)SAConstants.FeedData.RSIScripData).ToString() });
                             string strMWtradeinput = string.Concat(SAConstants.Header, frmMW_Trade(strDBLoading, "KE"));
                             UseExternalConnection(strMWtradeinput);
                         }
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             if (tempRSData == null)
                             {
                                 GeneralEvents.Reference.LogToFile(19);
-                                string ClexInput = string.Concat(SAConstants.Header, frmOffline_Trade(Globals.GetLoadAllScripGridContainer(), SpNameTypes.ReteriveRS));
+                                string ClexInput = string.Concat(SAConstants.Header, frmOffline_Trade(Globals.GetLoadAllScripGridContainer(), ((int)SAConstants.FeedData.RSIAllIndex).ToString()));
                                 UseExternalConnection(ClexInput);
                             }
                             else
