@@ -101,11 +101,11 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// A relative strength request needs an index code and a time band code.
+        /// A relative strength request needs an index code and a time band.
         /// </summary>
-        public static bool IsValidDate(string indexCode, string timeBandCode)
+        public static bool IsValidDate(string indexCode, string timeBand)
         {
-            return !string.IsNullOrEmpty(indexCode) && !string.IsNullOrEmpty(timeBandCode);
+            return !string.IsNullOrEmpty(indexCode) && !string.IsNullOrEmpty(timeBand);
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     if (cmbTimePeriod.SelectedIndex == 0)//Live
                     {
                         string strIndexCode = "";
-                        strIndexCode = GetIndexCodeFromName(cmbIndexSeleted.SelectedItem.ToString());
+                        strIndexCode = GetIndexCodeFromName(cmbIndexSeleted.Text);
                         Globals.CurrentPositionDate(1);
 
                         List<RSIDataSelective> tempRSData = Globals.GetSPOutputFormat(strIndexCode);
@@ -118,12 +118,12 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     if (cmbTimePeriod.SelectedIndex == 0)//Live
                     {
                         string strIndexCode = "";
-                        strIndexCode = GetIndexCodeFromName(cmbIndexSeleted.SelectedItem.ToString());
+                        strIndexCode = GetIndexCodeFromName(cmbIndexSeleted.Text);
                         Globals.CurrentPositionDate(1);
 
                         // A feed request or grid fill happens only when the date check passes. The
                         // previous-state save below still runs when it fails.
-                        if (Globals.IsValidDate(strIndexCode, ((IndexCodeName)cmbTimePeriod.SelectedItem).IndexCode))
+                        if (Globals.IsValidDate(strIndexCode, cmbTimePeriod.Text))
                         {
                             List<RSIDataSelective> tempRSData = Globals.GetSPOutputFormat(strIndexCode);
                             // Only index data is looked up on this path; scrip output is not

@@ -114,16 +114,16 @@ namespace Pelralix.TradeTiger.RelativeStrength
         private DateTime PeriodFromDate = DateTime.Today;
         private DateTime PeriodToDate = DateTime.Today;
 
-        /// <summary>The index code chosen in the first index combo.</summary>
+        /// <summary>The index code chosen in the first index combo (its item, or the code itself where the item is a code).</summary>
         private string SelectedAllIndex
         {
-            get { return (cmbAll.SelectedItem as IndexCodeName)?.IndexCode; }
+            get { return (cmbAll.SelectedItem as IndexCodeName)?.IndexCode ?? cmbAll.SelectedItem as string; }
         }
 
-        /// <summary>The index code chosen in the second index combo.</summary>
+        /// <summary>The index code chosen in the second index combo (its item, or the code itself where the item is a code).</summary>
         private string SelectedSelectiveIndex
         {
-            get { return (cmbSelective.SelectedItem as IndexCodeName)?.IndexCode; }
+            get { return (cmbSelective.SelectedItem as IndexCodeName)?.IndexCode ?? cmbSelective.SelectedItem as string; }
         }
 
         /// <summary>The index name chosen in the second index combo.</summary>
@@ -186,12 +186,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
         /// <summary>The relative strength rows held for an index, or none.</summary>
         private List<RSIDataSelective> GetRSDataForIndex(string indexCode)
         {
-            List<RSIDataSelective> rows;
-            if (indexCode != null && RSIAnalyzer.RSDictionary.TryGetValue(indexCode, out rows) && rows != null)
-            {
-                return rows;
-            }
-            return new List<RSIDataSelective>();
+            return Globals.GetSPOutputFormat(indexCode) ?? new List<RSIDataSelective>();
         }
 
         /// <summary>
