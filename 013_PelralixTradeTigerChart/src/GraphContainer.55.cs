@@ -237,28 +237,28 @@ namespace Pelralix.TradeTiger.Chart
                     // IsOrderAllowed passes; the margin and cash order shortcuts below have no
                     // such check.
                     case Constants.ActionName.AdvOrder_BuySidebar:
-                        if (OrderFormHelper.IsOrderAllowed(false))
+                        if (IsOrderEntryAllowed("OrderEntry"))
                         {
-                            OrderFormHelper.OpenAdvanceOrder(this, AdvOrderType.Bracket, BuySellType.Buy, ProductType.Derivative, true, false, RecommendedSource.None, true);
+                            UpdateValuesFrmToolTab(AdvOrderType.Bracket, BuySellType.Buy, ProductType.Derivative, true, false, RecommendedSource.None, true);
                         }
                         return true;
                     case Constants.ActionName.AdvOrder_SellSidebar:
-                        if (OrderFormHelper.IsOrderAllowed(false))
+                        if (IsOrderEntryAllowed("OrderEntry"))
                         {
-                            OrderFormHelper.OpenAdvanceOrder(this, AdvOrderType.Bracket, BuySellType.Sell, ProductType.Derivative, true, false, RecommendedSource.None, true);
+                            UpdateValuesFrmToolTab(AdvOrderType.Bracket, BuySellType.Sell, ProductType.Derivative, true, false, RecommendedSource.None, true);
                         }
                         return true;
                     case Constants.ActionName.Buy_Order:
-                        OrderFormHelper.OpenAdvanceOrder(this, AdvOrderType.Bracket, BuySellType.Buy, ProductType.Margin, false, false, RecommendedSource.None, true);
+                        UpdateValuesFrmToolTab(AdvOrderType.Bracket, BuySellType.Buy, ProductType.Margin, false, false, RecommendedSource.None, true);
                         return true;
                     case Constants.ActionName.Sell_Order:
-                        OrderFormHelper.OpenAdvanceOrder(this, AdvOrderType.Bracket, BuySellType.Sell, ProductType.Margin, false, false, RecommendedSource.None, true);
+                        UpdateValuesFrmToolTab(AdvOrderType.Bracket, BuySellType.Sell, ProductType.Margin, false, false, RecommendedSource.None, true);
                         return true;
                     case Constants.ActionName.AdvOrder_BuySidebar3:
-                        OrderFormHelper.OpenAdvanceOrder(this, AdvOrderType.Trailing, BuySellType.Buy, ProductType.Cash, false, false, RecommendedSource.None, true);
+                        UpdateValuesFrmToolTab(AdvOrderType.Trailing, BuySellType.Buy, ProductType.Cash, false, false, RecommendedSource.None, true);
                         return true;
                     case Constants.ActionName.AdvOrder_SellSidebar3:
-                        OrderFormHelper.OpenAdvanceOrder(this, AdvOrderType.Trailing, BuySellType.Sell, ProductType.Cash, false, false, RecommendedSource.None, true);
+                        UpdateValuesFrmToolTab(AdvOrderType.Trailing, BuySellType.Sell, ProductType.Cash, false, false, RecommendedSource.None, true);
                         return true;
                     case Constants.ActionName.DailyTimeFrame:
                         PrintTimeCategory(WinFormChartConstant.GraphIntervalType.DAILY, false, Cgraph);
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.Chart
                     // active chart, then with nothing selected it closes the docking window, and
                     // only after that does it clear the selection.
                     case Constants.ActionName.Exit:
-                        if (esChartType.Name == GlobalListners.ActiveGraphName && isToolDrawing)
+                        if (esChartType.Name == GlobalListners.ActiveGraphName && isDrawingStarted)
                         {
                             Cursor = Cursors.Default;
                             RefreshGraph(this);
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // value in outValue, so the check tests that default
                                         // pattern.
                                         Enum.TryParse<Pattern>(Convert.ToString(innerNode.Tag), out outValue);
-                                        if (oCandleStick.dicSelectedPattern.Contains(outValue))
+                                        if (oCandleStick.dicSelectedPattern.ContainsKey(outValue))
                                             innerNode.Checked = true;
                                         else
                                             innerNode.Checked = false;
@@ -961,19 +961,19 @@ namespace Pelralix.TradeTiger.Chart
                                         // A single-bar line is only copied when a next bar exists,
                                         // one bar to the right at the same price. Any other line
                                         // is moved one bar to the right and k higher.
-                                        if (ttTrendLine.YStartTime == ttTrendLine.XEndTime)
+                                        if (ttTrendLine.Startindex == ttTrendLine.Endindex)
                                         {
                                             // On the last bar, or for a data type that is neither
                                             // live nor historical, nothing is added. The counter
                                             // below still goes up.
-                                            if (ttTrendLine.YStartTime < lstPriceDataFut.Count - 1)
+                                            if (ttTrendLine.Startindex < lstPriceDataFut.Count - 1)
                                             {
                                                 if (CurrentGraphInfo.DataType == Constants.GraphDataType.LiveExchange)
                                                 {
-                                                    int calPrice = StrengthOscillator.GetIntValue(lstPriceDataFut[ttTrendLine.YStartTime + 1]);
+                                                    int calPrice = StrengthOscillator.GetIntValue(lstPriceDataFut[ttTrendLine.Startindex + 1]);
                                                     string strId = string.Concat(Labels.dvl_candleStick, IgRTBarCounter.ToString());
                                                     newTrendLine = WinFormChartHelper.CreateTrendLine(strId, strDate, CurrentGraphInfo.LTP, null, CurrentMemoryInfo.Current.Exchange, CurrentMemoryInfo.Current.Symbol, CurrentMemoryInfo.Current.LastTradedPrice, true,
-                                                                                           ttTrendLine.YStartTime + 1, ttTrendLine.YStartValue, ttTrendLine.XEndTime + 1, ttTrendLine.XEndValue, false, ttTrendLine.isIgniteChart,
+                                                                                           ttTrendLine.Startindex + 1, ttTrendLine.StartPrice, ttTrendLine.Endindex + 1, ttTrendLine.EndPrice, false, ttTrendLine.isIgniteChart,
                                                                                            ttTrendLine.Bp1value, ttTrendLine.Sd1value, ttTrendLine.Sc2value, calPrice.ToString(), calPrice.ToString(), ttTrendLine.StartClose, ttTrendLine.EndClose, ttTrendLine.Bpoverride, ttTrendLine.Slsetoverride, ttTrendLine.Bull);
                                                     SetUniqueTrendLineName(newTrendLine);
                                                     AddTool(newTrendLine, false);
@@ -981,10 +981,10 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                                 else if (CurrentGraphInfo.DataType == Constants.GraphDataType.HistoricalExchange || CurrentGraphInfo.DataType == Constants.GraphDataType.HistoricalContinuous)
                                                 {
-                                                    string strOpen = StrengthOscillator.StrengthIndicator(lstPriceDataFut[ttTrendLine.YStartTime + 1]);
+                                                    string strOpen = StrengthOscillator.StrengthIndicator(lstPriceDataFut[ttTrendLine.Startindex + 1]);
                                                     string strId = string.Concat(Labels.dvl_candleStick, IgRTBarCounter.ToString());
                                                     newTrendLine = WinFormChartHelper.CreateTrendLine(strId, strDate, CurrentGraphInfo.LTP, null, CurrentMemoryInfo.Current.Exchange, CurrentMemoryInfo.Current.Symbol, ttTrendLine.XEndPrice, true,
-                                                                                           ttTrendLine.YStartTime + 1, ttTrendLine.YStartValue, ttTrendLine.XEndTime + 1, ttTrendLine.XEndValue, false, ttTrendLine.isIgniteChart,
+                                                                                           ttTrendLine.Startindex + 1, ttTrendLine.StartPrice, ttTrendLine.Endindex + 1, ttTrendLine.EndPrice, false, ttTrendLine.isIgniteChart,
                                                                                            ttTrendLine.Bp1value, ttTrendLine.Sd1value, ttTrendLine.Sc2value, ttTrendLine.StartOpen, ttTrendLine.EndOpen, strOpen, strOpen, ttTrendLine.Bpoverride, ttTrendLine.Slsetoverride, ttTrendLine.Bull);
                                                     SetUniqueTrendLineName(newTrendLine);
                                                     lstTools.Add(newTrendLine);
@@ -994,13 +994,13 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else
                                         {
-                                            string Open = StrengthOscillator.StrengthIndicator(lstPriceDataFut[ttTrendLine.YStartTime]);
+                                            string Open = StrengthOscillator.StrengthIndicator(lstPriceDataFut[ttTrendLine.Startindex]);
                                             string strClose = string.Empty;
                                             // The end close comes from XEndTime only when the next
                                             // bar exists; otherwise the last bar is used.
-                                            if (lstPriceDataFut.Count > ttTrendLine.XEndTime + 1)
+                                            if (lstPriceDataFut.Count > ttTrendLine.Endindex + 1)
                                             {
-                                                strClose = StrengthOscillator.StrengthIndicator(lstPriceDataFut[ttTrendLine.XEndTime]);
+                                                strClose = StrengthOscillator.StrengthIndicator(lstPriceDataFut[ttTrendLine.Endindex]);
                                             }
                                             else
                                             {
@@ -1008,7 +1008,7 @@ namespace Pelralix.TradeTiger.Chart
                                             }
                                             string strId = string.Concat(Labels.dvl_candleStick, IgRTBarCounter.ToString());
                                             newTrendLine = WinFormChartHelper.CreateTrendLine(strId, strDate, CurrentGraphInfo.LTP, null, CurrentMemoryInfo.Current.Exchange, CurrentMemoryInfo.Current.Symbol, ttTrendLine.XEndPrice, true,
-                                                                                           ttTrendLine.YStartTime + 1, ttTrendLine.YStartValue + k, ttTrendLine.XEndTime + 1, ttTrendLine.XEndValue + k, false, ttTrendLine.isIgniteChart,
+                                                                                           ttTrendLine.Startindex + 1, ttTrendLine.StartPrice + k, ttTrendLine.Endindex + 1, ttTrendLine.EndPrice + k, false, ttTrendLine.isIgniteChart,
                                                                                            ttTrendLine.Bp1value, ttTrendLine.Sd1value, ttTrendLine.Sc2value, ttTrendLine.StartOpen, ttTrendLine.EndOpen, Open, strClose, ttTrendLine.Bpoverride, ttTrendLine.Slsetoverride, ttTrendLine.Bull);
                                             SetUniqueTrendLineName(newTrendLine);
                                             lstTools.Add(newTrendLine);
@@ -1050,8 +1050,8 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (IndicatorList.Count > 0)
                             {
-                                UserControl.HideUnHide objHideUnhide = new UserControl.HideUnHide();
-                                objHideUnhide.LoadIndicators(this);
+                                Chart.UserControl.HideUnHide objHideUnhide = new Chart.UserControl.HideUnHide();
+                                objHideUnhide.InitializeHideUnHide(this);
                                 objHideUnhide.ShowDialog();
                             }
                             else

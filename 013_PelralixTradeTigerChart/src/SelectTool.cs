@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Chart
     /// Shared selection state for chart tools. Every member is static, so all instances and all
     /// charts in the process share one selection, and value copies hold no state.
     /// </summary>
-    public struct SelectTool
+    public partial struct SelectTool
     {
         private static Rectangle s_Bound1;
         private static Rectangle s_Bound2;

@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.Chart
     /// layout. Equality depends on position, prices, graph and dates, not on identity.
     /// </summary>
     [Serializable]
-    public class TTTrendLineNew : Indicator, ITradeAlertNew, ITool, ICloneable
+    public partial class TTTrendLineNew : Indicator, ITradeAlertNew, ITool, ICloneable
     {
 
         /// <summary>
