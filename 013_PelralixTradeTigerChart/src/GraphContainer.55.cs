@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         return true;
                     case Constants.ActionName.ShowDataValue:
-                        mnuShowDataValue.PerformClick();
+                        toolStripDataWindow.PerformClick();
                         return true;
                     // Escape follows a fixed order: first it stops an unfinished drawing on the
                     // active chart, then with nothing selected it closes the docking window, and
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         return true;
                     case Constants.ActionName.HideShowDataValue:
-                        mnuHideShowDataValue.PerformClick();
+                        toolStripDataWindow.PerformClick();
                         return true;
                     case Constants.ActionName.SpreadOverlay:
                         return true;
@@ -829,7 +829,7 @@ namespace Pelralix.TradeTiger.Chart
                         mnuVolumePlus.PerformClick();
                         return true;
                     case Constants.ActionName.ShowAllTrendline:
-                        mnuShowAllTrendline.PerformClick();
+                        hideUnhideToolsToolStripMenuItem.PerformClick();
                         return true;
                     case Constants.ActionName.MoveLeft:
                         // Holding Ctrl turns on the modifier flag in MoveLeft and MoveRight. The
@@ -1050,8 +1050,8 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (IndicatorList.Count > 0)
                             {
-                                Chart.UserControl.HideUnHide objHideUnhide = new Chart.UserControl.HideUnHide();
-                                objHideUnhide.InitializeHideUnHide(this);
+                                Chart.UserControl.HideUnHideStudy objHideUnhide = new Chart.UserControl.HideUnHideStudy();
+                                objHideUnhide.InitializeHUStudies(this);
                                 objHideUnhide.ShowDialog();
                             }
                             else
