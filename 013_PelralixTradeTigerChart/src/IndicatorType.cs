@@ -37,7 +37,12 @@ namespace Pelralix.TradeTiger.Chart
         FibArc,
         MeasureTool,
         FibTime,
-        RectangleBox
+        RectangleBox,
+        /// <summary>
+        /// No pointer at all: the chart's keyboard shortcuts (GraphContainer.PerformAction) leave the
+        /// cross hair off while the pointer type is None.
+        /// </summary>
+        None
     }
 
     public enum Pattern
