@@ -135,16 +135,6 @@ namespace Pelralix.TradeTiger.Chart
             return graphInstContainer.ContainsKey(graphKey);
         }
 
-        /// <summary>Puts a drawn tool into the chart's tool holder.</summary>
-        private void AddTool(ITool tool, bool redraw)
-        {
-            oToolHolder.Add(tool);
-            if (redraw)
-            {
-                Invalidate();
-            }
-        }
-
         /// <summary>Tells the chart its tools changed, so it redraws them.</summary>
         private void OnToolsChanged(GraphContainer graph, bool isRemoved)
         {
