@@ -45,12 +45,6 @@ namespace Pelralix.TradeTiger.Chart
         }
     }
 
-    /// <summary>The chart the user worked with last (set when a chart is switched to).</summary>
-    public static class GlobalListners
-    {
-        public static string ActiveGraphName;
-    }
-
     /// <summary>
     /// Whether the Ignite application is open for the chart's Ignite settings. No file holds the
     /// Ignite module's state, so the check stays in force by refusing.

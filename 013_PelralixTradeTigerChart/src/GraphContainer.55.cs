@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Chart
                     case Constants.ActionName.AddStudytoChart:
                         // In ATC mode the study window only opens when editing is allowed; every
                         // other mode always opens it.
-                        if (IsEditingAllowed || ChartMode != WinFormChartConstant.Mode.ATC)
+                        if (_IsEditable || ChartMode != WinFormChartConstant.Mode.ATC)
                         {
                             OnStudyClick(cShortcutKey, null);
                         }
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.Chart
                     // active chart, then with nothing selected it closes the docking window, and
                     // only after that does it clear the selection.
                     case Constants.ActionName.Exit:
-                        if (esChartType.Name == GlobalListners.ActiveGraphName && isDrawingStarted)
+                        if (esChartType.Name == GraphTool.GraphTWName && isDrawingStarted)
                         {
                             Cursor = Cursors.Default;
                             RefreshGraph(this);
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (ContainsGraph(cCandleChart))
                         {
                             ofrmStudy.cmbStudy.Text = cCandlePatternStudy;
-                            IsCandlePatternMode = true;
+                            isCandleStickPatternStudy = true;
                             OnStudyClick(this, null);
                             if (oCandleStick == null)
                             {
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             return false;
                         }
-                        if (IsEditingAllowed || ChartMode != WinFormChartConstant.Mode.ATC)
+                        if (_IsEditable || ChartMode != WinFormChartConstant.Mode.ATC)
                         {
                             OnConvertToChartClick(Cgraph, null);
                         }
@@ -687,7 +687,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             return false;
                         }
-                        if (IsEditingAllowed || ChartMode != WinFormChartConstant.Mode.ATC)
+                        if (_IsEditable || ChartMode != WinFormChartConstant.Mode.ATC)
                         {
                             OnConvertToRealtimeChartClick(Cgraph, null);
                         }
@@ -1181,7 +1181,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         private bool CanUseDrawingTool()
         {
-            return IsEditingAllowed && ChartMode == WinFormChartConstant.Mode.MyAnalysis || ChartMode != WinFormChartConstant.Mode.MyAnalysis;
+            return _IsEditable && ChartMode == WinFormChartConstant.Mode.MyAnalysis || ChartMode != WinFormChartConstant.Mode.MyAnalysis;
         }
 
         /// <summary>

@@ -55,9 +55,6 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Key of the main price graph in graphInstContainer.</summary>
         private string RandomSelectedInstrumentForGraph { get { return ChartConstants.CandleStick; } }
 
-        /// <summary>Whether the user may edit this chart's drawings (set by the window that opens it).</summary>
-        public bool IsEditingAllowed = true;
-
         /// <summary>Whether the dotted price lines are drawn; the HideShowDotsLine shortcut toggles it.</summary>
         public bool showDotsLine;
 
@@ -69,9 +66,6 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>Number of trend lines named so far on this chart.</summary>
         public int TrendLineCounter;
-
-        /// <summary>Whether the study window was opened for the candle patterns.</summary>
-        public bool IsCandlePatternMode;
 
         /// <summary>The future bars that follow the base data in lstPriceDataFut.</summary>
         private List<GraphDataItem> FutureBars
@@ -94,7 +88,6 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Makes the chart the active one after a shortcut.</summary>
         private void OnSwitchWindow(GraphContainer sender, GraphContainer graph)
         {
-            GlobalListners.ActiveGraphName = graph.Name;
             graph.Focus();
         }
 
@@ -135,9 +128,13 @@ namespace Pelralix.TradeTiger.Chart
             return graphInstContainer.ContainsKey(graphKey);
         }
 
-        /// <summary>Tells the chart its tools changed, so it redraws them.</summary>
-        private void OnToolsChanged(GraphContainer graph, bool isRemoved)
+        /// <summary>Tells the chart's listeners its tools changed (the tools are drawn on the linked charts too) and redraws it.</summary>
+        private void OnToolsChanged(GraphContainer graph, bool fromChartSettings)
         {
+            if (onMultiGraphToolsDraw != null)
+            {
+                onMultiGraphToolsDraw(graph, fromChartSettings);
+            }
             graph.Invalidate();
         }
 
@@ -237,7 +234,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             if (onRefreshGraph != null)
             {
-                onRefreshGraph(currentGraphKey);
+                onRefreshGraph(GraphKey);
             }
         }
 
@@ -246,7 +243,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             if (onRefreshGraph != null)
             {
-                onRefreshGraph(currentGraphKey);
+                onRefreshGraph(GraphKey);
             }
         }
 
