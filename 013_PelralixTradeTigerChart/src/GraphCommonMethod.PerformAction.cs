@@ -91,16 +91,16 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Shows or hides the volume graph.</summary>
         public static void ToggleVolumeBar(GraphContainer graph)
         {
-            GraphDesigner volume = graph.graphInstContainer[Constants.Volume];
+            GraphDesigner volume = graph.graphInstContainer[Constants.VolumeControl];
             volume.IsVisible = !volume.IsVisible;
         }
 
-        /// <summary>Shows or hides the graphs other than the main price graph.</summary>
+        /// <summary>Shows or hides the indicator graphs: the graphs other than the main price graph and the volume graph.</summary>
         public static void HideIndicatorGraph(GraphContainer graph, bool isVisible)
         {
-            foreach (GraphDesigner graphDesigner in graph.graphInstContainer.Where(g => g.Key != ChartConstants.CandleStick).Select(g => g.Value))
+            foreach (GraphDesigner graphDesigner in graph.graphInstContainer.Where(g => g.Key != ChartConstants.CandleStick && g.Key != Constants.VolumeControl).Select(g => g.Value))
             {
-                graphDesigner.IsVisible = !graphDesigner.IsVisible;
+                graphDesigner.IsVisible = isVisible;
             }
         }
 

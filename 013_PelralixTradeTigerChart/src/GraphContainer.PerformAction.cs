@@ -33,17 +33,17 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>The replay status while a replay runs.</summary>
         private const string cReplayOn = "ON";
         /// <summary>Key of the volume graph in graphInstContainer.</summary>
-        private const string cVolumeGraph = Constants.Volume;
+        private const string cVolumeGraph = Constants.VolumeControl;
 
         /// <summary>The main price graph's key and kind as AddPriceChart takes them (line, bar, candle).</summary>
         private static string cLineChart { get { return ChartConstants.LineChart; } }
         private static string cBarChart { get { return ChartConstants.OHLCChart; } }
         private static string cCandleChart { get { return ChartConstants.CandleStick; } }
         private static string cEnhancedCandleChart { get { return ChartConstants.RibbonCandleStick; } }
-        /// <summary>Key of the indicator graph: the first graph that is not the main price graph.</summary>
+        /// <summary>Key of the indicator graph: the first graph that is neither the main price graph nor the volume graph.</summary>
         private string cIndicatorGraph
         {
-            get { return graphInstContainer.Keys.FirstOrDefault(k => k != RandomSelectedInstrumentForGraph) ?? string.Empty; }
+            get { return graphInstContainer.Keys.FirstOrDefault(k => k != RandomSelectedInstrumentForGraph && k != cVolumeGraph) ?? string.Empty; }
         }
 
         /// <summary>The chart a shortcut acts on: this container.</summary>
