@@ -201,10 +201,10 @@ namespace Pelralix.TradeTiger.Chart
                         mnuReconnect.PerformClick();
                         return true;
                     case Constants.ActionName.MinuteTimeframe:
-                        mnuMinuteTimeframe.PerformClick();
+                        Graph?.toolStripMenuItem1.PerformClick();
                         return true;
                     case Constants.ActionName.HourTimeframe:
-                        mnuHourTimeframe.PerformClick();
+                        Graph?.toolStripMenuItem2.PerformClick();
                         return true;
                     case Constants.ActionName.INTERVAL10MINTIMEFRAME:
                         mnuInterval10Min.PerformClick();
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Chart
                         mnuInterval30Min.PerformClick();
                         return true;
                     case Constants.ActionName.IntraWeek5min:
-                        mnuIntraWeek5Min.PerformClick();
+                        Graph?.tsfivedayFiveMin.PerformClick();
                         return true;
                     case Constants.ActionName.LastMonthCharttype:
                         mnuLastMonth.PerformClick();
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Chart
                         mnuCandlestickTimeframe.PerformClick();
                         return true;
                     case Constants.ActionName.CustomTimeframe:
-                        mnuCustomTimeframe.PerformClick();
+                        Graph?.customIntervalToolStripMenuItemSub.PerformClick();
                         return true;
                     // The sidebar order shortcuts open a Derivative bracket order only when
                     // IsOrderAllowed passes; the margin and cash order shortcuts below have no
