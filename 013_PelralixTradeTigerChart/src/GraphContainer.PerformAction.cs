@@ -346,10 +346,10 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        /// <summary>Saves the analysis: the drawings are kept in the tool holder, so the chart is redrawn from it.</summary>
+        /// <summary>Saves the analysis: the context menu's Save Chart.</summary>
         private void OnSaveAnalysisClick(object sender, EventArgs e)
         {
-            Invalidate();
+            mnuGraph_SaveChart.PerformClick();
         }
 
         /// <summary>Puts the zoom back to the whole base data.</summary>
