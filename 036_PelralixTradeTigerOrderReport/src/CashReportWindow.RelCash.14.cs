@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (e.Key == Key.Return)
                 {
                     // Return starts the cash inquiry for the client currently shown in the list.
-                    this.C(ReportOptions.CashInquiry);
+                    this.ProcessReportOption(ReportOptions.CashInquiry);
                 }
             }
             catch (Exception exception)

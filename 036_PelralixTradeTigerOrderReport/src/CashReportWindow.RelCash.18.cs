@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Escape releases focus using the cache key of the report currently shown.
                 if (e.Key == Key.Escape)
                 {
-                    String strReportCacheKey = CommonMethods.GetReportCacheKeyForReportTag(_currentReports);
+                    String strReportCacheKey = CommonMethods.GetReportCacheKeyForReportTag(ReportType);
                     CommonMethods.Ucl_LostFocus(GeneralEvents.Reference, this, strReportCacheKey, false);
                 }
             }
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (e.ChangedButton == MouseButton.Left)
                 {
-                    switch (_currentReports)
+                    switch (ReportType)
                     {
                         case ReportsName.BOAmended:
                             ShowCancelWindow();
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // In the BO amended and pending reports a right-click only moves focus and
                         // leaves the selection alone. Everywhere else the clicked row is also
                         // selected. Negative handles are not data rows, so they are ignored.
-                        if (_currentReports != ReportsName.BOAmended && _currentReports != ReportsName.BOPending)
+                        if (ReportType != ReportsName.BOAmended && ReportType != ReportsName.BOPending)
                         {
                             gvOtherReports.SelectRow(rowHandle);
                         }
