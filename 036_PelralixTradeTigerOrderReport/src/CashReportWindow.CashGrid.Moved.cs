@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             foreach (GridControl grid in new[] { grdPending, grdExecuted, grdOthers })
                             {
-                                GridColumn column = grid.Columns[TradeBook.ExchCol];
+                                GridColumn column = grid.Columns[ReportColumns.ExchangeSegment];
                                 if (column != null && column.CellStyle == null)
                                 {
                                     column.CellStyle = exchangeStyle;

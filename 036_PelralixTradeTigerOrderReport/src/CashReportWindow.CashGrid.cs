@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// <summary>Refreshes the order report's list grid when its saved layout stands.</summary>
         private void UpdateMarketWatchListGrid()
         {
-            grdOrderReport.RefreshData();
+            grdPending.RefreshData();
         }
 
         /// <summary>Repaints the grid in the colours of the current theme, refreshing its rows first when asked.</summary>

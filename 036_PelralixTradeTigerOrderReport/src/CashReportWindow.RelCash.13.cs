@@ -58,8 +58,8 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 GeneralEventLogs.Helper.objEventLogger(GeneralEvents.Reference,
-                    NullConverter.Helper.GetEnumDescription(Constants.eMessages.CMBCUSTOMERLIST_SELECTIONCHANGED),
-                    ex.Message + NullConverter.Helper.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
+                    EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.CMBCUSTOMERLIST_SELECTIONCHANGED),
+                    ex.Message + EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
             }
         }
         /// <summary>
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 {
                     // Under the PelraLix broker configuration the DP list is never refreshed.
-                    if (MyParser.Helper.BROKER_CONFIGURATION() == User.Pelralix)
+                    if (Constants.MyUser == User.Pelralix)
                         return;
 
                     // Only a DPSRVM view model carries a DP list. Any other view model leaves the
@@ -92,8 +92,8 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 GeneralEventLogs.Helper.objEventLogger(GeneralEvents.Reference,
-                        NullConverter.Helper.GetEnumDescription(Constants.eMessages.UPDATEDPID),
-                        ex.Message + NullConverter.Helper.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
+                        EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.UPDATEDPID),
+                        ex.Message + EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
             }
         }
     }

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// the column delimiter, which joins and splits a row's fields: the '|' of the report replies
     /// (as FOTurnOverDataStorage splits them).
     /// </summary>
-    public static class Common
+    public static partial class Common
     {
         public const string CASE_SENSITIVE_NAME = "CASE_SENSITIVE_NAME";
         public const string COLUMN_DELIMITER = "|";

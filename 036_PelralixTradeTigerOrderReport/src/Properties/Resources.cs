@@ -56,8 +56,9 @@ namespace Pelralix.TradeTiger.OrderReport.Properties
         public static string Resources_Dup_NCOrder_OrderReport_WPF_1272279 = "Resources_Dup_NCOrder_OrderReport_WPF_1272279";
         public static string Resources_Dup_NCOrder_OrderReport_WPF_1318800 = "Resources_Dup_NCOrder_OrderReport_WPF_1318800";
 
-        // The caption CashReportWindow gives its dynamic report switch (.18 and the NotCalled
-        // piece read it); no file gives its text, so it holds its own name.
+        // The captions CashReportWindow gives its dynamic report switch (.18 and the NotCalled
+        // piece read them); no file gives their text, so each holds its own name.
+        public static string Dynamic_Report = "Dynamic_Report";
         public static string Switch_Dynamic_Report = "Switch_Dynamic_Report";
     }
 }
