@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // existing category is told to change.
                     if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
                     {
-                        SelectedReportView.Helper.AddReportControl(View.Common.Constants.GvmReport, ActiveReportType());
+                        SelectedReportView.Helper.AddReportControl(View.Common.Constants.GvmReport, ReportType);
                     }
                     else
                     {
@@ -77,14 +77,14 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // Only a DPSRVM view model carries a DP list. Any other view model leaves the
                     // list as it is.
-                    if (gvm is DPSRVM drm)
+                    if (objGeneralVM is DPSRVM drm)
                     {
-                        drm.UpdateDpIdList();
+                        drm.LoadDpList();
                         // With an empty list the previous SelectedBranchDp is kept, but the combo
                         // box is still updated with the empty list.
-                        if (drm.SelectedBranchDps.Count > 0)
-                            drm.SelectedBranchDp = drm.SelectedBranchDps[0];
-                        cmbBranchDpList.UpdateAccTypeDp(drm.SelectedBranchDps);
+                        if (drm.DPSRDPList.Count > 0)
+                            drm.SelectedDPSRDP = drm.DPSRDPList[0];
+                        cmbBranchDpList.UpdateAccTypeDp(drm.DPSRDPList);
                     }
 
                 }
