@@ -7,14 +7,23 @@ namespace Pelralix.TradeTiger.Global
     public partial class Constants
     {
         /// <summary>
-        /// The log captions of the cash report window's customer-list handlers (036 CashReportWindow.RelCash.13),
-        /// read through their descriptions: no file gives a text, so each is known by its own name.
+        /// The log captions of the cash report window's customer-list handlers (036 CashReportWindow.RelCash.13), read
+        /// through their descriptions: no file gives a text, so each is known by its own name. The class is partial, as
+        /// the report window's other message lookups (CashReportWindow._CSharp, eMessages.GetMessage) belong beside them.
         /// </summary>
-        public enum eMessages
+        public static partial class eMessages
         {
-            CMBCUSTOMERLIST_SELECTIONCHANGED,
-            ERROR_DETAIL,
-            UPDATEDPID
+            /// <summary>The captions, one a handler.</summary>
+            public enum Caption
+            {
+                CMBCUSTOMERLIST_SELECTIONCHANGED,
+                ERROR_DETAIL,
+                UPDATEDPID
+            }
+
+            public const Caption CMBCUSTOMERLIST_SELECTIONCHANGED = Caption.CMBCUSTOMERLIST_SELECTIONCHANGED;
+            public const Caption ERROR_DETAIL = Caption.ERROR_DETAIL;
+            public const Caption UPDATEDPID = Caption.UPDATEDPID;
         }
 
         /// <summary>
