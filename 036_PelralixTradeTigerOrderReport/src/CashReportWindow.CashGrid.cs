@@ -196,10 +196,16 @@ namespace Pelralix.TradeTiger.OrderReport
                         column.Visible = false;
         }
 
-        /// <summary>Shows or hides the order-group grid.</summary>
-        private void SetGridsOrderGroup(bool show)
+        /// <summary>
+        /// Sets whether the three order grids keep the order group's grouping: off (the only use, on either side of the
+        /// order-group switch) takes their grouping off.
+        /// </summary>
+        private void SetGridsOrderGroup(bool grouped)
         {
-            grdOrderGroup.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+            if (grouped)
+                return;
+            foreach (GridControl grid in new[] { grdPending, grdExecuted, grdOthers })
+                Ui.Utils.SetGrouppedView(grid, null);
         }
 
         /// <summary>Resets the right-click menu when the grids are switched.</summary>

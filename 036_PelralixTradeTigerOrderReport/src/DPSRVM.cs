@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.OrderReport
     using Pelralix.TradeTiger.Tools;
 
 
-    public class DPSRVM: GeneralVM
+    public partial class DPSRVM: GeneralVM
     {
         private ObservableCollection<SortScrip> mScripList;
         private ICollectionView mScriptView;
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception exp)
             {
                 // Failures are reported through GeneralEvents instead of being thrown to the view.
-                GeneralEvents.Reference.Invoke("DPSRVM.LoadDpList() : ", exp.Description());
+                GeneralEvents.Reference.Invoke("DPSRVM.LoadDpList() : ", exp.Message);
             }
         }
 
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.Invoke("DPSRVM.GetDPList() : ", exp.Description());
+                GeneralEvents.Reference.Invoke("DPSRVM.GetDPList() : ", exp.Message);
             }
 
             return collection;
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.Invoke("DPSRVM.UpdateScripCombo() : ", exp.Description());
+                GeneralEvents.Reference.Invoke("DPSRVM.UpdateScripCombo() : ", exp.Message);
 
             } 
         }
@@ -408,11 +408,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Shows the loading indicator only when a DPSR report request is still pending,
                 // and restarts the elapsed time at zero.
                 LoadingRequired = PreRequest.ShowRequestLoading(PreRequest.IsRequestPending(((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport));
-                TotalSeconds = TimeSpan.Zero;
+                TimeSpan = TimeSpan.Zero;
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.Invoke("DPSRVM.LoadComboLists() : ", exp.Description());
+                GeneralEvents.Reference.Invoke("DPSRVM.LoadComboLists() : ", exp.Message);
             }
         }
     }

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// the download state of its request, and the packet, confirmation and price entry points that
     /// each report implements.
     /// </summary>
-    public abstract class PreRequest
+    public abstract partial class PreRequest
     {
         /// <summary>
         /// Download state of a report's request: not sent, sent and waiting, or downloaded.

@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// confirmations, price ticks and news events. Rows are keyed on scrip code plus exchange,
     /// because every Contains and Find call below passes that pair as the key.
     /// </summary>
-    public class DPSR : PreRequest
+    public partial class DPSR : PreRequest
     {
         /// <summary>
         /// This is set once a "5001" header page has been handled, and cleared again when a
