@@ -85,7 +85,10 @@ namespace Pelralix.TradeTiger.OrderReport
                     window.ContextMenu.Opacity = 1;
             }
 
-            /// <summary>Shows (state 1) or hides (state 0) the columns of the view's grid that are not grouped.</summary>
+            /// <summary>
+            /// Shows every column of the view's grid (state 0, the default layout the order-group switch returns to), or
+            /// hides its columns that are not grouped (any other state).
+            /// </summary>
             internal static void ShowHideColumns(TableView view, int state)
             {
                 GridControl grid = view == null ? null : view.DataControl as GridControl;
@@ -93,8 +96,10 @@ namespace Pelralix.TradeTiger.OrderReport
                     return;
                 foreach (GridColumn column in grid.Columns)
                 {
-                    if (column.GroupIndex < 0)
-                        column.Visible = state != 0;
+                    if (state == 0)
+                        column.Visible = true;
+                    else if (column.GroupIndex < 0)
+                        column.Visible = false;
                 }
             }
 
@@ -184,16 +189,15 @@ namespace Pelralix.TradeTiger.OrderReport
                     column.Visible = true;
         }
 
-        /// <summary>Hides in the three order grids the columns that the order group (ms) shows.</summary>
+        /// <summary>Shows the amended-order column (Constants.ReportColumns.IsModified) in the three order grids that hold it.</summary>
         private void SetAmendedColumn()
         {
-            GridControl group = ms == null ? null : ms.DataControl as GridControl;
-            if (group == null)
-                return;
             foreach (GridControl grid in new[] { grdPending, grdExecuted, grdOthers })
-                foreach (GridColumn column in grid.Columns)
-                    if (group.Columns[column.FieldName] != null && group.Columns[column.FieldName].Visible)
-                        column.Visible = false;
+            {
+                GridColumn column = grid.Columns[Constants.ReportColumns.IsModified];
+                if (column != null)
+                    column.Visible = true;
+            }
         }
 
         /// <summary>
