@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // existing category is told to change.
                     if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
                     {
-                        SelectedReportView.Helper.AddReportControl(View.Common.Constants.GvmReport, ActiveReportType());
+                        SelectedReportView.Helper.AddReportControl(View.Common.Constants.GvmReport, ReportType);
                     }
                     else
                     {
@@ -58,8 +58,8 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 GeneralEventLogs.Helper.objEventLogger(GeneralEvents.Reference,
-                    NullConverter.Helper.GetEnumDescription(Constants.eMessages.CMBCUSTOMERLIST_SELECTIONCHANGED),
-                    ex.Message + NullConverter.Helper.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
+                    EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.CMBCUSTOMERLIST_SELECTIONCHANGED),
+                    ex.Message + EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
             }
         }
         /// <summary>
@@ -72,19 +72,19 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 {
                     // Under the PelraLix broker configuration the DP list is never refreshed.
-                    if (MyParser.Helper.BROKER_CONFIGURATION() == User.Pelralix)
+                    if (Constants.MyUser == User.Pelralix)
                         return;
 
                     // Only a DPSRVM view model carries a DP list. Any other view model leaves the
                     // list as it is.
-                    if (gvm is DPSRVM drm)
+                    if (objGeneralVM is DPSRVM drm)
                     {
-                        drm.UpdateDpIdList();
+                        drm.LoadDpList();
                         // With an empty list the previous SelectedBranchDp is kept, but the combo
                         // box is still updated with the empty list.
-                        if (drm.SelectedBranchDps.Count > 0)
-                            drm.SelectedBranchDp = drm.SelectedBranchDps[0];
-                        cmbBranchDpList.UpdateAccTypeDp(drm.SelectedBranchDps);
+                        if (drm.DPSRDPList.Count > 0)
+                            drm.SelectedDPSRDP = drm.DPSRDPList[0];
+                        cmbBranchDpList.UpdateAccTypeDp(drm.DPSRDPList);
                     }
 
                 }
@@ -92,8 +92,8 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 GeneralEventLogs.Helper.objEventLogger(GeneralEvents.Reference,
-                        NullConverter.Helper.GetEnumDescription(Constants.eMessages.UPDATEDPID),
-                        ex.Message + NullConverter.Helper.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
+                        EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.UPDATEDPID),
+                        ex.Message + EnumToDescriptionConverter.GetEnumDescription(Constants.eMessages.ERROR_DETAIL) + ex.StackTrace);
             }
         }
     }
