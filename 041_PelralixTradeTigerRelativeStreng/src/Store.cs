@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
     /// <summary>
     /// Class to store latest Selections
     /// </summary>
-    public class CStore
+    public partial class CStore
     {
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
     /// <summary>
     /// To Store the Previous Selection selected from combobox
     /// </summary>
-    public class PreviousState
+    public partial class PreviousState
     {
         /// <summary>
         /// Old All Selective Index

@@ -94,12 +94,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
         #endregion
 
         #region InitializeMixedControls
-        private void InitializeMixedControls(bool isEnabled)
-        {
-            de.IsEnabled = isEnabled;
-            dp.IsEnabled = isEnabled;
-            df.IsEnabled = isEnabled;
-        }
         #endregion
 
         #region cmbAllIndex_SelectionChanged

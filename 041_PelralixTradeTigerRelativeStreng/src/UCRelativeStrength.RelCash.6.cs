@@ -17,10 +17,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                // Both saved codes are searched in cw, even though the second combo elsewhere is
-                // filled from cx.
-                IndexCodeName objIndexAll = cw.FirstOrDefault(x => x.GetIndexCode == storeObj.Index1);
-                IndexCodeName objSelctive = cw.FirstOrDefault(x => x.GetIndexCode == storeObj.Index2);
+                // Both saved codes are searched in cmbOptionIndexCodesList, even though the second combo elsewhere is
+                // filled from cmbCompareIndexCodesList.
+                IndexCodeName objIndexAll = cmbOptionIndexCodesList.FirstOrDefault(x => x.IndexCode == storeObj.Index1);
+                IndexCodeName objSelctive = cmbOptionIndexCodesList.FirstOrDefault(x => x.IndexCode == storeObj.Index2);
 
                 if (objIndexAll != null)
                 {
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 }
                 // The back button is disabled after every restore so a second Back does nothing
                 // until a new view is saved.
-                dl.IsEnabled = false;
+                btnBack.IsEnabled = false;
             }
             catch (Exception generalException)
             {
@@ -105,21 +105,27 @@ namespace Pelralix.TradeTiger.RelativeStrength
             if (OnTradeCalculator != null)
                 OnTradeCalculator();
         }
+        private void InitializeMixedControls(bool isEnabled)
+        {
+            rdbRS.IsEnabled = isEnabled;
+            rdbRSChange.IsEnabled = isEnabled;
+            rdbPerChange.IsEnabled = isEnabled;
+        }
         private void cmbAllIndex_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {
                 // A missing selection falls back to NIFTY for the first index and BSX for the
                 // second, so both codes are never null after this handler.
-                string indexOneCode = cmbAll.SelectedItem == null ? Indices.NIFTY : cmbAll.SelectedItem.ToString();
+                string indexOneCode = cmbAll.SelectedItem == null ? Constants.NIFTY : cmbAll.SelectedItem.ToString();
 
                 IndexOneCode = indexOneCode;
 
-                IndexTwoCode = cmbSelective.SelectedItem != null ? cmbSelective.SelectedItem.ToString() : Indices.BSX;
-                // SelectedDataKey is looked up in cw while IndexTwoName is looked up in cx; each
+                IndexTwoCode = cmbSelective.SelectedItem != null ? cmbSelective.SelectedItem.ToString() : Constants.BSX;
+                // SelectedDataKey is looked up in cmbOptionIndexCodesList while IndexTwoName is looked up in cmbCompareIndexCodesList; each
                 // code must exist in its own list or the name is null.
-                SelectedDataKey = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(cw.Where(x => x.GetIndexCode == IndexOneCode), x => x.FullName));
-                IndexTwoName = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(cx, x => x.GetIndexCode == IndexTwoCode), x => x.FullName));
+                SelectedDataKey = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(cmbOptionIndexCodesList.Where(x => x.IndexCode == IndexOneCode), x => x.IndexName));
+                IndexTwoName = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(cmbCompareIndexCodesList, x => x.IndexCode == IndexTwoCode), x => x.IndexName));
 
                 // Mixed controls stay disabled after a Back, an all-index state or no prior state;
                 // any other previous state turns them on.
@@ -141,11 +147,11 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                string indexSelectiveCode = cmbSelective.SelectedItem == null ? Indices.BSX : cmbSelective.SelectedItem.ToString();
+                string indexSelectiveCode = cmbSelective.SelectedItem == null ? Constants.BSX : cmbSelective.SelectedItem.ToString();
                 IndexTwoCode = indexSelectiveCode;
-                IndexOneCode = cmbAll.SelectedItem != null ? cmbAll.SelectedItem.ToString() : Indices.NIFTY;
-                SelectedDataKey = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(cw.Where(x => x.GetIndexCode == IndexOneCode), x => x.FullName));
-                IndexTwoName = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(cx, x => x.GetIndexCode == IndexTwoCode), x => x.FullName));
+                IndexOneCode = cmbAll.SelectedItem != null ? cmbAll.SelectedItem.ToString() : Constants.NIFTY;
+                SelectedDataKey = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(cmbOptionIndexCodesList.Where(x => x.IndexCode == IndexOneCode), x => x.IndexName));
+                IndexTwoName = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(cmbCompareIndexCodesList, x => x.IndexCode == IndexTwoCode), x => x.IndexName));
 
                 if (bx == PreviousState.Back || bx == PreviousState.AllIndex || bx == PreviousState.Null)
                 {
@@ -169,9 +175,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 // cq is cleared in both.
                 bz = false;
                 cq = false;
-                if (ed != null)
+                if (change != null)
                 {
-                    ed.Content = QMsgHelper.GetItem(ClientMessageKeys.RelativeStrength);
+                    change.Text = rdbRS.Content as string;
                 }
                 // Only cache type 3 reloads data on a mode switch, using the key stored in db
                 // instead of the current selection.
@@ -202,7 +208,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                 // Unlike rdbRS_Checked, ed is used here without a null check, so this throws if
                 // the handler fires before ed exists.
-                ed.Content = QMsgHelper.GetItem(ClientMessageKeys.RSCPrice);
+                change.Text = rdbRSChange.Content as string;
                 SetDefaultColumnsVisiblity();
                 RSTypeAction(Pelralix.TradeTiger.Global.Constants.eRSUserAction.Change);
             }
@@ -231,7 +237,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                dk.IsEnabled = false;
+                btnGetData.IsEnabled = false;
                 // The time period is set to index 1 while the combo cmbTimePeriod is set to index 0; these
                 // are separate settings.
                 comTimePeriodSelectedIndex = 1;
@@ -239,14 +245,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 cmbAll.SelectedIndex = 0;
                 cmbTimePeriod.SelectedIndex = 0;
 
-                IndexCodeName objSelctive = cx.FirstOrDefault(x => x.GetIndexCode == Indices.NIFTY);
-                // If NIFTY is missing from cx nothing below runs, leaving the controls as set
+                IndexCodeName objSelctive = cmbCompareIndexCodesList.FirstOrDefault(x => x.IndexCode == Constants.NIFTY);
+                // If NIFTY is missing from cmbCompareIndexCodesList nothing below runs, leaving the controls as set
                 // above and no data loaded.
                 if (objSelctive != null)
                 {
                     cmbSelective.SelectedItem = objSelctive;
                     EnableIndexControls(true);
-                    dl.IsEnabled = false;
+                    btnBack.IsEnabled = false;
                     cmbSelective.IsEnabled = true;
                     cmbAll.IsEnabled = true;
                     cmbTimePeriod.IsEnabled = true;
@@ -261,7 +267,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                     // Apply is invoked directly with a null event argument, so btnApply_Click must
                     // not rely on e.
-                    btnApply_Click(dk, null);
+                    btnGetData_Click(btnGetData, null);
                 }
 
             }
