@@ -19,14 +19,20 @@ namespace Pelralix.TradeTiger.RelativeStrength
         /// <summary>Rows of a single-source all-period view.</summary>
         private List<RSIDataSelective> bw;
 
-        /// <summary>The sector and stock entries the comparisons are looked up in.</summary>
-        private List<IndexCodeName> cy = new List<IndexCodeName>();
+        /// <summary>The index entries the comparisons are looked up in: those of both pickers.</summary>
+        private List<IndexCodeName> cy
+        {
+            get { return (cmbOptionIndexCodesList ?? new List<IndexCodeName>()).Concat(cmbCompareIndexCodesList ?? new List<IndexCodeName>()).ToList(); }
+        }
 
         /// <summary>The period key of the all-period view.</summary>
         private string cd;
 
-        /// <summary>The stored filter the all-period view is derived from.</summary>
-        private string ci;
+        /// <summary>The filter the all-period view is derived from: the time period chosen in the selector.</summary>
+        private string ci
+        {
+            get { return cmbTimePeriod.Text; }
+        }
 
         /// <summary>Description of the loaded view (time frame, index and symbol).</summary>
         private string co;
@@ -121,10 +127,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
             LogUserAction(action);
         }
 
-        /// <summary>Shows the bar series again after a mode change.</summary>
+        /// <summary>Draws the bars (columns) of the shown rows again after a mode change.</summary>
         private void SetDefaultColumnsVisiblity()
         {
-            barSeries.Visibility = Visibility.Visible;
+            DrawRSChart(_rsDisplayList);
         }
 
         /// <summary>Shows the merged rows (cr).</summary>
@@ -187,6 +193,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
             return string.IsNullOrEmpty(filter) ? cmbTimePeriod.Text : filter;
         }
 
+        /// <summary>
+        /// Tests of an index entry against the selection (CStore.SelectedIndex / SelectedSymbol, the
+        /// stored pickers of storeObj, or NIFTY as the default index).
+        /// </summary>
         private bool IsComparisonIndexMatch(IndexCodeName item) { return item.IndexCode == CStore.SelectedIndex; }
         private bool IsSymbolIndexMatch(IndexCodeName item) { return item.IndexCode == CStore.SelectedSymbol; }
         private bool IsAllPeriodComparisonIndexMatch(IndexCodeName item) { return IsComparisonIndexMatch(item); }
@@ -204,6 +214,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
         private bool IsAllPeriodIndexEntry(IndexCodeName item) { return IsComparisonIndexMatch(item); }
         private bool IsAllPeriodNoDataEntry(IndexCodeName item) { return IsSymbolIndexMatch(item); }
 
+        /// <summary>
+        /// Row filters: a scrip row belongs to the selected symbol, an index row to the selected index.
+        /// </summary>
         private bool FilterScripRow(RSIDataSelective row) { return row.IndexCode == CStore.SelectedSymbol; }
         private bool FilterIndexRow(RSIDataSelective row) { return row.IndexCode == CStore.SelectedIndex; }
         private bool FilterScripOnlyRow(RSIDataSelective row) { return FilterScripRow(row); }
