@@ -38,12 +38,11 @@ namespace Pelralix.TradeTiger.RelativeStrength
         }
 
         /// <summary>
-        /// Code of the symbol the index is compared with in the stored selection.
+        /// Code of the symbol the index is compared with: the second picker's code.
         /// </summary>
         public string ComparisonSymbol
         {
-            get;
-            set;
+            get { return SelectedSymbol; }
         }
     }
 

@@ -206,8 +206,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     LoadDataFromCacheOrCSV(3);
                 }
 
-                // Unlike rdbRS_Checked, ed is used here without a null check, so this throws if
-                // the handler fires before ed exists.
+                // Unlike rdbRS_Checked, change is used here without a null check, so this throws if
+                // the handler fires before change exists.
                 change.Text = rdbRSChange.Content as string;
                 SetDefaultColumnsVisiblity();
                 RSTypeAction(Pelralix.TradeTiger.Global.Constants.eRSUserAction.Change);
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     storeObj.Index2 = cmbSelective.SelectedItem.ToString();
                     storeObj.TimePeriod = cmbTimePeriod.Text;
 
-                    // Apply is invoked directly with a null event argument, so btnApply_Click must
+                    // Apply is invoked directly with a null event argument, so btnGetData_Click must
                     // not rely on e.
                     btnGetData_Click(btnGetData, null);
                 }

@@ -46,12 +46,12 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                // With df null the display value stays empty, and the log parameter still carries
+                // With rdbPerChange null the display value stays empty, and the log parameter still carries
                 // index, symbol and time frame.
                 string display = string.Empty;
                 if (rdbPerChange != null)
                 {
-                    // df takes precedence over dp. The third value is logged only when neither is
+                    // rdbPerChange takes precedence over rdbRSChange. The third value is logged only when neither is
                     // checked.
                     if (rdbPerChange.IsChecked == true)
                     {
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         SetHeader(uatHeader);
                     }
                 }
-                // bx records the selection that was actually loaded, read back from CStore after
+                // prevStateObj records the selection that was actually loaded, read back from CStore after
                 // any combo-box changes made above.
                 prevStateObj.oldAllIndex = CStore.SelectedIndex;
                 prevStateObj.oldSelectiveIndex = CStore.SelectedSymbol;
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 RSHelper.SetNoDataFound(false);
 
-                // Same validation as the single-time-frame path, but done before dk is enabled, so
+                // Same validation as the single-time-frame path, but done before btnGetData is enabled, so
                 // a rejected choice leaves the panel state untouched.
                 if (!cmbOptionIndexCodesList.Any(IsAllPeriodComparisonIndexMatch))
                 {
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             dtScripData = dtScripData.Where(FilterScripRowForStock).ToList();
 
                             // An empty filtered symbol list aborts the load before merging, with
-                            // an error that names the symbol and time frame. bx, co and the
+                            // an error that names the symbol and time frame. prevStateObj, co and the
                             // user-action log are left unchanged.
                             if (dtScripData.Count <= 0)
                             {

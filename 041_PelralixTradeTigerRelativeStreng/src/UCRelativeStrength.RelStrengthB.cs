@@ -108,11 +108,15 @@ namespace Pelralix.TradeTiger.RelativeStrength
             LoadDataFromCacheOrCSV(cacheType);
         }
 
-        /// <summary>Shows the received data for SelectedDataKey (else the first index) and keeps the cache type.</summary>
+        /// <summary>
+        /// Shows the received data of the index named SelectedDataKey (else of the first index) and
+        /// keeps the cache type. The data is held by index code.
+        /// </summary>
         private void LoadDataFromCacheOrCSV(int cacheType)
         {
             CurrentCacheType = cacheType;
-            ShowRSData(RSHelper.CloneList(RSHelper.GetData(SelectedDataKey ?? IndexOneCode)));
+            string code = cy.Where(item => item.IndexName == SelectedDataKey).Select(item => item.IndexCode).FirstOrDefault() ?? IndexOneCode;
+            ShowRSData(RSHelper.CloneList(RSHelper.GetData(code)));
         }
 
         /// <summary>Logs the user action.</summary>
