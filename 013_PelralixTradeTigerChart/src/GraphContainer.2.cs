@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// Builds a chart for one scrip from its code, name and exchange. The scrip code becomes
-        /// GraphKey.TableName. Any code containing "F&amp;O_" is typed as futures and options.
+        /// GraphKey.ScripCode. Any code containing "F&amp;O_" is typed as futures and options.
         /// </summary>
         public GraphContainer(string scripCode, string scripName, string exchange, object sender)
         {
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Chart
             this.BackColor = Color.Black;
             // GraphKey must be filled in before GraphDataHolder is made below, because the holder
             // is given this control and may read the key.
-            this.GraphKey.TableName = scripCode;
+            this.GraphKey.ScripCode = scripCode;
             this.GraphKey.Exchange = exchange;
             this.GraphKey.DataType = Constants.GraphDataType.Scrip;
             // IntervalType is copied from Interval for every scrip here. The GraphKey-based
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Chart
             IndicatorType = IndicatorType.Select;
             // Contains is tested here, but StartsWith decides the volume pane below. So a code
             // like "X_F&O_1" is typed as F&O yet gets no VOLUME_3 pane.
-            if (this.GraphKey.TableName.Contains("F&O_"))
+            if (this.GraphKey.ScripCode.Contains("F&O_"))
             {
                 this.GraphKey.DataType = Constants.GraphDataType.FuturesAndOption;
             }
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Chart
             this.avh = this.graphInstContainer["PRICEBAR_1"];
             this.mapListChartBufferContainer = new Dictionary<string, ChartBuffer>();
             this.mapListRatrChartBufferContainer = new Dictionary<string, ChartBuffer>();
-            if (this.GraphKey.TableName.StartsWith("F&O_"))
+            if (this.GraphKey.ScripCode.StartsWith("F&O_"))
             {
                 // F&O scrips get an extra volume pane under "VOLUME_3". Adding it twice would
                 // throw, because Dictionary.Add rejects duplicate keys.
@@ -243,9 +243,9 @@ namespace Pelralix.TradeTiger.Chart
             System.Windows.Application.Current.DispatcherUnhandledException += new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(this.ThrowUnhandledExceptionApp);
             // When the user has chosen a font, it replaces the default RangeFont. The default Font
             // is not disposed here.
-            if (Constants.SelectedFontDetail != null)
+            if (Constants._FontFamily != null)
             {
-                this.RangeFont = new Font(Constants.SelectedFontDetail.FontFamily, (float)Constants.SelectedFontDetail.FontSize, Constants.SelectedFontDetail.FontStyle);
+                this.RangeFont = new Font(Constants._FontFamily.FontFamily, (float)Constants._FontFamily.Size, Constants._FontFamily.Style);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.TabToolTip = graphKey.ScripName;
                 // The GraphKey passed in is the same object stored on this control, so changing
                 // DataType here also changes it for the caller.
-                if (this.GraphKey.TableName.Contains("F&O_"))
+                if (this.GraphKey.ScripCode.Contains("F&O_"))
                 {
                     this.GraphKey.DataType = Constants.GraphDataType.FuturesAndOption;
                 }
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.avh = this.graphInstContainer["PRICEBAR_1"];
                 this.mapListChartBufferContainer = new Dictionary<string, ChartBuffer>();
                 this.mapListRatrChartBufferContainer = new Dictionary<string, ChartBuffer>();
-                if (this.GraphKey.TableName.StartsWith("F&O_"))
+                if (this.GraphKey.ScripCode.StartsWith("F&O_"))
                 {
                     this.graphInstContainer.Add("VOLUME_3", new GraphDesigner(this, true, true, WinFormChartConstant.GraphType.Volume, "VOLUME_3", this.graphData, 3, 1, null, "VOLUME_3", null, new Pen(Color.DarkTurquoise), new Pen(Color.DarkTurquoise), true, null));
                     if (!this.IsChartBook)
@@ -310,9 +310,9 @@ namespace Pelralix.TradeTiger.Chart
                     this.GraphKey.IntervalType = this.GraphKey.Interval;
                 }
                 Constants.CurrentGrInterval = this.GraphKey.CurrentGrInterval;
-                if (Constants.SelectedFontDetail != null)
+                if (Constants._FontFamily != null)
                 {
-                    this.RangeFont = new Font(Constants.SelectedFontDetail.FontFamily, (float)Constants.SelectedFontDetail.FontSize, Constants.SelectedFontDetail.FontStyle);
+                    this.RangeFont = new Font(Constants._FontFamily.FontFamily, (float)Constants._FontFamily.Size, Constants._FontFamily.Style);
                 }
             }
             catch (Exception exception)
@@ -352,13 +352,13 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Enum.GetNames is case-sensitive and matches exact names only. An IntervalType
                 // that differs only in letter case is treated as not daily.
-                if (!Enum.GetNames(typeof(Constants.DailyIntervals)).ToList<string>().Contains(tool.IntervalType))
+                if (!Enum.GetNames(typeof(Constants.DailyIntervals)).ToList<string>().Contains(tool.DrawnInterval))
                 {
-                    str = "WEEKLY" + tool.IntervalType + "~";
+                    str = "WEEKLY" + tool.DrawnInterval + "~";
                 }
                 else
                 {
-                    str = "~" + tool.IntervalType + "~";
+                    str = "~" + tool.DrawnInterval + "~";
                 }
                 return str;
             }

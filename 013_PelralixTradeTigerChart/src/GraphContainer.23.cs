@@ -58,7 +58,6 @@ namespace Pelralix.TradeTiger.Chart
 		private int azo; // CrossHairHeigth
 		private int azp; // RectveriValWidth
 		private int azq; // RectveriValHeight
-		private WinFormChartConstant.GraphIntervalType azr; // GraphIntervalType
 		private char atd; // IsScaleLog_Lnr
 		private string atc; // DataCompletedStatus
 		private bool atg; // IsVerticalLineEnabled
@@ -392,12 +391,6 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			get { return azq; }
 			set { azq = value; }
-		}
-
-		public WinFormChartConstant.GraphIntervalType GraphIntervalType
-		{
-			get { return azr; }
-			set { azr = value; }
 		}
 
 		/// <summary>

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Pelralix.TradeTiger.Data;
+using Pelralix.TradeTiger.Global;
+using Constants = Pelralix.TradeTiger.Global.Constants;
+
+namespace Pelralix.TradeTiger.Chart
+{
+	/// <summary>
+	/// The members that GraphContainer's constructors (GraphContainer.2) set up: the chart's interval type, its
+	/// current mouse tool, its tab tip, the chart book flag, the chart buffer handlers and buffer maps, the study
+	/// block, the handlers of unhandled exceptions and the drawing that OnPaint calls.
+	/// </summary>
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
+	{
+		private WinFormChartConstant.GraphIntervalType azr; // GraphIntervalType
+		public WinFormChartConstant.GraphIntervalType GraphIntervalType
+		{
+			get { return azr; }
+			set { azr = value; }
+		}
+
+		/// <summary>
+		/// The chart's current mouse tool (Select when a chart is built).
+		/// </summary>
+		public IndicatorType IndicatorType { get; set; }
+
+		/// <summary>
+		/// The text of the chart's tab tip: the scrip name the chart was opened with.
+		/// </summary>
+		public string TabToolTip { get; set; }
+
+		/// <summary>
+		/// True when the chart is a page of a chart book; such a chart shows its volume pane only when the book asks.
+		/// </summary>
+		public bool IsChartBook { get; set; }
+
+		/// <summary>
+		/// True when the user's modules hold no chart analysis: BlockStudy sets it, and the chart adds no study then.
+		/// </summary>
+		public bool IsStudyBlocked { get; private set; }
+
+		/// <summary>
+		/// The chart buffer handlers the constructors point at this chart's fill, add, update and progress methods.
+		/// </summary>
+		private ChartBuffer.OnDataFillHandler ChartBufferOnFill;
+		private ChartBuffer.OnDataAddHandler ChartBufferOnAdd;
+		private ChartBuffer.OnDataUpdateHandler ChartBufferOnUpdate;
+		private ChartBuffer.OnDataProgressHandler ChartBufferOnProgress;
+
+		/// <summary>
+		/// The chart buffers of the chart's scrips and of its ratio (RATR) scrips, by key.
+		/// </summary>
+		public Dictionary<string, ChartBuffer> mapListChartBufferContainer;
+		public Dictionary<string, ChartBuffer> mapListRatrChartBufferContainer;
+
+		/// <summary>
+		/// Sets the chart's interval type from its key: a daily interval name (Constants.DailyIntervals D, W, M, Q,
+		/// H, Y) gives DAILY to YEARLY in that order; any other interval leaves the type as it is (INTRADAY).
+		/// </summary>
+		public void SetGraphInterval()
+		{
+			Constants.DailyIntervals daily;
+			string interval = this.GraphKey.Interval;
+			if (!string.IsNullOrEmpty(interval) && Enum.IsDefined(typeof(Constants.DailyIntervals), interval) && Enum.TryParse(interval, out daily))
+			{
+				this.GraphIntervalType = (WinFormChartConstant.GraphIntervalType)(int)daily;
+			}
+		}
+
+		/// <summary>
+		/// Blocks the chart's studies when the user's modules hold no chart analysis (UserInfo.HasModuleAccess); it
+		/// never lifts a block.
+		/// </summary>
+		private void BlockStudy()
+		{
+			if (!UserInfo.HasModuleAccess(Constants.eAccessModule.CHART_ANALYSIS))
+			{
+				this.IsStudyBlocked = true;
+			}
+		}
+
+		/// <summary>
+		/// The chart buffer has filled the chart's data: the chart is drawn again.
+		/// </summary>
+		private void ChartBuffer_OnFill(ChartBuffer sender, bool ismissingTick)
+		{
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The chart buffer has added a bar: the chart is drawn again.
+		/// </summary>
+		private void NewData(ChartBuffer sender)
+		{
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The chart buffer has updated the last bar: the chart is drawn again.
+		/// </summary>
+		private void UpdateData(ChartBuffer sender)
+		{
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The chart buffer reports its progress: the status goes to the status bar.
+		/// </summary>
+		private void ChartBuffer_OnProgress(ChartBuffer sender, string status)
+		{
+			GeneralEvents.Reference.InvokeStatusMessage(status);
+		}
+
+		/// <summary>
+		/// Repaints the chart on its own thread.
+		/// </summary>
+		private void RedrawChart()
+		{
+			if (this.IsDisposed)
+			{
+				return;
+			}
+			if (this.InvokeRequired)
+			{
+				base.BeginInvoke(new MethodInvoker(this.RedrawChart));
+				return;
+			}
+			this.Invalidate();
+		}
+
+		/// <summary>
+		/// An unhandled exception of a WinForms thread is reported with code "C14.1".
+		/// </summary>
+		private void ThrowUnhandledExceptionThread(object sender, ThreadExceptionEventArgs e)
+		{
+			GeneralEvents.Reference.SendEventIntimationMsg(this, "C14.1: " + e.Exception.ToString());
+		}
+
+		/// <summary>
+		/// An unhandled exception of the WPF dispatcher is reported with code "C14.2".
+		/// </summary>
+		private void ThrowUnhandledExceptionApp(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+		{
+			GeneralEvents.Reference.SendEventIntimationMsg(this, "C14.2: " + e.Exception.ToString());
+		}
+
+		/// <summary>
+		/// Draws the chart over the painted background: the scrip of the chart (its tab tip) at the top left in
+		/// the range font.
+		/// </summary>
+		private void DrawGraph(PaintEventArgs e)
+		{
+			if (!string.IsNullOrEmpty(this.TabToolTip))
+			{
+				using (SolidBrush brush = new SolidBrush(Color.White))
+				{
+					e.Graphics.DrawString(this.TabToolTip, this.RangeFont, brush, 2f, 2f);
+				}
+			}
+		}
+	}
+}
