@@ -162,5 +162,59 @@ namespace Pelralix.TradeTiger.Chart
 				}
 			}
 		}
+		/// <summary>
+		/// True while the chart takes its keys; the modify-study form turns it back on when a key is pressed there.
+		/// </summary>
+		private static bool keyEnabled = true;
+
+		/// <summary>
+		/// Turns the charts' key handling on or off.
+		/// </summary>
+		public static void setKeyEnabled(bool enabled)
+		{
+			keyEnabled = enabled;
+		}
+
+		/// <summary>
+		/// True when the chart's studies may be changed (BlockStudy has not blocked them): the modify-study form then
+		/// opens the picked study; otherwise it removes the ticked studies.
+		/// </summary>
+		public bool isStudyape_allowed()
+		{
+			return !this.IsStudyBlocked;
+		}
+
+		/// <summary>
+		/// Removes the panes of a study from the chart: every designer whose key starts with the study's name (the
+		/// keys are the name and the pane number, as "VOLUME_3"), never the price pane; the chart is drawn again.
+		/// </summary>
+		public void removeStudy(string studyName)
+		{
+			if (string.IsNullOrEmpty(studyName))
+			{
+				return;
+			}
+			List<string> keys = new List<string>();
+			foreach (string key in this.graphInstContainer.Keys)
+			{
+				if (key != "PRICEBAR_1" && key.StartsWith(studyName + "_"))
+				{
+					keys.Add(key);
+				}
+			}
+			foreach (string key in keys)
+			{
+				this.graphInstContainer.Remove(key);
+			}
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// Drops from the loaded studies those whose pane the chart no longer holds.
+		/// </summary>
+		public void removeStudyFromList()
+		{
+			loadedStudies.RemoveAll(study => !this.graphInstContainer.ContainsKey(study));
+		}
 	}
 }
