@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Chart.Properties
     using System.Resources;
 
     [DebuggerNonUserCode, GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-    internal class Resources
+    internal partial class Resources
     {
         private static ResourceManager resourceMan;
         private static CultureInfo resourceCulture;
