@@ -216,5 +216,257 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			loadedStudies.RemoveAll(study => !this.graphInstContainer.ContainsKey(study));
 		}
+		/// <summary>
+		/// The context menu's demand zone tool: the chart's mouse tool becomes DemandZone.
+		/// </summary>
+		private void mnuGraph_DemandZone_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.DemandZone;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's supply zone tool: the chart's mouse tool becomes SupplyZone.
+		/// </summary>
+		private void mnuGraph_SupplyZone_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.SupplyZone;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's entry line tool: the chart's mouse tool becomes Entry.
+		/// </summary>
+		private void mnuGraph_EntryLine_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.Entry;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's stop loss line tool: the chart's mouse tool becomes Stoploss.
+		/// </summary>
+		private void mnuGraph_StopLoss_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.Stoploss;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's target line tool: the chart's mouse tool becomes Target1.
+		/// </summary>
+		private void mnuGraph_TargetLine_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.Target1;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's text tool: the chart's mouse tool becomes Letter.
+		/// </summary>
+		private void mnuGraph_Text_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.Letter;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's symbol tool: the chart's mouse tool becomes Symbol.
+		/// </summary>
+		private void mnuGraph_Symbol_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.Symbol;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's zoom box tool: the chart's mouse tool becomes Zoom.
+		/// </summary>
+		private void mnuGraph_ZoomBox_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.Zoom;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's Fibonacci extension tool: the chart's mouse tool becomes FiboExtensionLine.
+		/// </summary>
+		private void fibonacciExtensionToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.FiboExtensionLine;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The context menu's selection (no drawing tool) tool: the chart's mouse tool becomes Select.
+		/// </summary>
+		private void mnuGraph_ClearSelection_Click(object sender, EventArgs e)
+		{
+			this.IndicatorType = IndicatorType.Select;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The chart is drawn again at its new size.
+		/// </summary>
+		private void GraphContainer_Resize(object sender, EventArgs e)
+		{
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The chart is drawn again at its new client size.
+		/// </summary>
+		private void GraphContainer_ClientSizeChanged(object sender, EventArgs e)
+		{
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// Records the Control and Shift keys held while the chart takes its keys (setKeyEnabled).
+		/// </summary>
+		private void GraphContainer_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (!keyEnabled)
+			{
+				return;
+			}
+			this.iscontrolpressed = e.Control;
+			this.isShiftPressed = e.Shift;
+		}
+
+		/// <summary>
+		/// Records the Control and Shift keys still held when a key is released.
+		/// </summary>
+		private void GraphContainer_KeyUp(object sender, KeyEventArgs e)
+		{
+			this.iscontrolpressed = e.Control;
+			this.isShiftPressed = e.Shift;
+		}
+
+		/// <summary>
+		/// Keeps the point the mouse was pressed at (mouseclick); the button is down until MouseUp.
+		/// </summary>
+		private void GraphContainer_MouseDown(object sender, MouseEventArgs e)
+		{
+			this.mouseclick = e.Location;
+			this.isMouseUp = false;
+		}
+
+		/// <summary>
+		/// The mouse button is up again: the chart is drawn again.
+		/// </summary>
+		private void GraphContainer_MouseUp(object sender, MouseEventArgs e)
+		{
+			this.isMouseUp = true;
+			this.RedrawChart();
+		}
+		/// <summary>
+		/// The context menu's settings item: the chart's settings are asked for (OnGraphSettingsClick).
+		/// </summary>
+		private void mnuSettings_Click(object sender, EventArgs e)
+		{
+			if (this.onGraphSettingsClick != null)
+			{
+				this.onGraphSettingsClick(this, e);
+			}
+		}
+
+		/// <summary>
+		/// The context menu's depth item: the market depth of the chart's scrip is asked for (OnMarketDepth).
+		/// </summary>
+		private void mnuGraph_ShowDepthWindow_Click(object sender, EventArgs e)
+		{
+			if (this.onInvokeMarketDepth != null)
+			{
+				this.onInvokeMarketDepth(this.GraphKey.Exchange, this.TabToolTip, false);
+			}
+		}
+
+		/// <summary>
+		/// The period menu's item 1: the chart's interval change is asked for with the item as sender (OnIntervalChange).
+		/// </summary>
+		private void mnuGraph_Period1_Click(object sender, EventArgs e)
+		{
+			if (this.onIntervalChange != null)
+			{
+				this.onIntervalChange(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// The period menu's item 2: the chart's interval change is asked for with the item as sender (OnIntervalChange).
+		/// </summary>
+		private void mnuGraph_Period2_Click(object sender, EventArgs e)
+		{
+			if (this.onIntervalChange != null)
+			{
+				this.onIntervalChange(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// The period menu's item 3: the chart's interval change is asked for with the item as sender (OnIntervalChange).
+		/// </summary>
+		private void mnuGraph_Period3_Click(object sender, EventArgs e)
+		{
+			if (this.onIntervalChange != null)
+			{
+				this.onIntervalChange(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// The period menu's item 4: the chart's interval change is asked for with the item as sender (OnIntervalChange).
+		/// </summary>
+		private void mnuGraph_Period4_Click(object sender, EventArgs e)
+		{
+			if (this.onIntervalChange != null)
+			{
+				this.onIntervalChange(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// The period menu's item 5: the chart's interval change is asked for with the item as sender (OnIntervalChange).
+		/// </summary>
+		private void mnuGraph_Period5_Click(object sender, EventArgs e)
+		{
+			if (this.onIntervalChange != null)
+			{
+				this.onIntervalChange(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// The period menu's item 6: the chart's interval change is asked for with the item as sender (OnIntervalChange).
+		/// </summary>
+		private void mnuGraph_Period6_Click(object sender, EventArgs e)
+		{
+			if (this.onIntervalChange != null)
+			{
+				this.onIntervalChange(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// A scrip dragged over the chart as text may be dropped (copied).
+		/// </summary>
+		private void GraphContainer_DragEnter(object sender, DragEventArgs e)
+		{
+			e.Effect = e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.Copy : DragDropEffects.None;
+		}
+
+		/// <summary>
+		/// A scrip dropped on the chart: its text and the dropped data go to OnSingleScripDragged.
+		/// </summary>
+		private void GraphContainer_DragDrop(object sender, DragEventArgs e)
+		{
+			string symbolName = e.Data.GetData(DataFormats.Text) as string;
+			if (!string.IsNullOrEmpty(symbolName) && this.onSingleScripDraged != null)
+			{
+				this.onSingleScripDraged(symbolName, e.Data);
+			}
+		}
 	}
 }
