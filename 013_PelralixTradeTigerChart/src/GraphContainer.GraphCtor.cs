@@ -468,5 +468,84 @@ namespace Pelralix.TradeTiger.Chart
 				this.onSingleScripDraged(symbolName, e.Data);
 			}
 		}
+		/// <summary>
+		/// The context menu's note item: the note box opens, empty, at the point last pressed on the chart.
+		/// </summary>
+		private void noteToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.txtNote.Location = this.mouseclick;
+			this.txtNote.Text = string.Empty;
+			this.txtNote.Visible = true;
+			this.txtNote.Focus();
+		}
+
+		/// <summary>
+		/// The note box is left: its text is kept (_text), the box closes and the chart is drawn again.
+		/// </summary>
+		private void txtNote_Leave(object sender, EventArgs e)
+		{
+			this._text = this.txtNote.Text;
+			this.txtNote.Visible = false;
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// Escape in the note box gives the focus back to the chart, which closes the box (txtNote_Leave).
+		/// </summary>
+		private void txtNote_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Escape)
+			{
+				this.Focus();
+			}
+		}
+
+		/// <summary>
+		/// The context menu's zoom reset: the chart leaves any zoom (cZoomType 'N') and is drawn again.
+		/// </summary>
+		private void mnuGraph_ZoomReset_Click(object sender, EventArgs e)
+		{
+			this.cZoomType = 'N';
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The context menu's show tool menu item is ticked or unticked and the chart is drawn again.
+		/// </summary>
+		private void toolStripShowToolMenu_Click(object sender, EventArgs e)
+		{
+			ToolStripMenuItem item = sender as ToolStripMenuItem;
+			if (item != null)
+			{
+				item.Checked = !item.Checked;
+			}
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The context menu's hide/unhide tools item is ticked or unticked and the chart is drawn again.
+		/// </summary>
+		private void hideUnhideToolsToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			ToolStripMenuItem item = sender as ToolStripMenuItem;
+			if (item != null)
+			{
+				item.Checked = !item.Checked;
+			}
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The context menu's show purchase time item is ticked or unticked and the chart is drawn again.
+		/// </summary>
+		private void toolStripShowPurchaseTime_Click(object sender, EventArgs e)
+		{
+			ToolStripMenuItem item = sender as ToolStripMenuItem;
+			if (item != null)
+			{
+				item.Checked = !item.Checked;
+			}
+			this.RedrawChart();
+		}
 	}
 }
