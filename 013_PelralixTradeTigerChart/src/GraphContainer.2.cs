@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// Builds a chart for one scrip from its code, name and exchange. The scrip code becomes
-        /// GraphKey.ScripCode. Any code containing "F&amp;O_" is typed as futures and options.
+        /// GraphKey.TableName. Any code containing "F&amp;O_" is typed as futures and options.
         /// </summary>
         public GraphContainer(string scripCode, string scripName, string exchange, object sender)
         {

@@ -547,5 +547,18 @@ namespace Pelralix.TradeTiger.Chart
 			}
 			this.RedrawChart();
 		}
+
+		/// <summary>
+		/// The context menu's data window item is ticked or unticked and the chart is drawn again.
+		/// </summary>
+		private void ToggleDataWindow(object sender, EventArgs e)
+		{
+			ToolStripMenuItem item = sender as ToolStripMenuItem;
+			if (item != null)
+			{
+				item.Checked = !item.Checked;
+			}
+			this.RedrawChart();
+		}
 	}
 }
