@@ -857,14 +857,6 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        public void mnuGraph_ScripSummary_Click(object sender, EventArgs e)
-        {
-            // The scrip summary request is raised only when a handler is attached.
-            if (onInvokeMarketDepth != null)
-            {
-                onInvokeMarketDepth(GraphKey.Exchange, GraphKey.ScripName, false);
-            }
-        }
 
         private void GraphContainer_Load(object sender, System.EventArgs e)
         {

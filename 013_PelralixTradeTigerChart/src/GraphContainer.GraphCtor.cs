@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			if (this.onInvokeMarketDepth != null)
 			{
-				this.onInvokeMarketDepth(this.GraphKey.Exchange, this.TabToolTip, false);
+				this.onInvokeMarketDepth(this.GraphKey.Exchange, this.GraphKey.ScripName, false);
 			}
 		}
 
@@ -560,5 +560,14 @@ namespace Pelralix.TradeTiger.Chart
 			}
 			this.RedrawChart();
 		}
+
+        public void mnuGraph_ScripSummary_Click(object sender, EventArgs e)
+        {
+            // The scrip summary request is raised only when a handler is attached.
+            if (onInvokeMarketDepth != null)
+            {
+                onInvokeMarketDepth(GraphKey.Exchange, GraphKey.ScripName, false);
+            }
+        }
 	}
 }
