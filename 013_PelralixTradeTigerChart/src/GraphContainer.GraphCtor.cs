@@ -354,13 +354,22 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The mouse button is up again: the chart is drawn again.
+		/// The mouse button is up again at MouseUpPoint: the chart is drawn again.
 		/// </summary>
 		private void GraphContainer_MouseUp(object sender, MouseEventArgs e)
 		{
+			this.MouseUpPoint = e.Location;
 			this.isMouseUp = true;
 			this.RedrawChart();
 		}
+		/// <summary>
+		/// Keeps the point the mouse is over (MouseMovePoint).
+		/// </summary>
+		private void GraphContainer_MouseMove(object sender, MouseEventArgs e)
+		{
+			this.MouseMovePoint = e.Location;
+		}
+
 		/// <summary>
 		/// The context menu's settings item: the chart's settings are asked for (OnGraphSettingsClick).
 		/// </summary>
@@ -559,6 +568,53 @@ namespace Pelralix.TradeTiger.Chart
 				item.Checked = !item.Checked;
 			}
 			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The context menu's corporate action item is ticked or unticked; the chart's key records whether its data
+		/// are adjusted for corporate actions (GraphKey.CorpActionAdjusted 1 or 0) and the chart is drawn again.
+		/// </summary>
+		private void mnuGraph_AdjustCorpAction_Click(object sender, EventArgs e)
+		{
+			this.mnuGraph_AdjustCorpAction.Checked = !this.mnuGraph_AdjustCorpAction.Checked;
+			this.GraphKey.CorpActionAdjusted = this.mnuGraph_AdjustCorpAction.Checked ? 1 : 0;
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The point of the note box where the left button was pressed, while the box is dragged.
+		/// </summary>
+		private Point noteDragPoint = Point.Empty;
+
+		/// <summary>
+		/// The left button pressed on the note box starts dragging it.
+		/// </summary>
+		private void txtNote_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+			{
+				this.noteDragPoint = e.Location;
+			}
+		}
+
+		/// <summary>
+		/// While the left button is held, the note box follows the mouse over the chart.
+		/// </summary>
+		private void txtNote_MouseMove(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left && this.noteDragPoint != Point.Empty)
+			{
+				this.txtNote.Left += e.X - this.noteDragPoint.X;
+				this.txtNote.Top += e.Y - this.noteDragPoint.Y;
+			}
+		}
+
+		/// <summary>
+		/// The button released ends dragging the note box.
+		/// </summary>
+		private void txtNote_MouseUp(object sender, MouseEventArgs e)
+		{
+			this.noteDragPoint = Point.Empty;
 		}
 
         public void mnuGraph_ScripSummary_Click(object sender, EventArgs e)
