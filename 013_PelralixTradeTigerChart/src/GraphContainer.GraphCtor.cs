@@ -162,6 +162,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 			}
 		}
+
 		/// <summary>
 		/// True while the chart takes its keys; the modify-study form turns it back on when a key is pressed there.
 		/// </summary>
@@ -216,6 +217,7 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			loadedStudies.RemoveAll(study => !this.graphInstContainer.ContainsKey(study));
 		}
+
 		/// <summary>
 		/// The context menu's demand zone tool: the chart's mouse tool becomes DemandZone.
 		/// </summary>
@@ -362,6 +364,7 @@ namespace Pelralix.TradeTiger.Chart
 			this.isMouseUp = true;
 			this.RedrawChart();
 		}
+
 		/// <summary>
 		/// Keeps the point the mouse is over (MouseMovePoint).
 		/// </summary>
@@ -477,6 +480,7 @@ namespace Pelralix.TradeTiger.Chart
 				this.onSingleScripDraged(symbolName, e.Data);
 			}
 		}
+
 		/// <summary>
 		/// The context menu's note item: the note box opens, empty, at the point last pressed on the chart.
 		/// </summary>
