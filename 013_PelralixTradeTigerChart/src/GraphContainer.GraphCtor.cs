@@ -621,6 +621,18 @@ namespace Pelralix.TradeTiger.Chart
 			this.noteDragPoint = Point.Empty;
 		}
 
+		/// <summary>
+		/// The open interest timer (OIDataTimer, once after three minutes) has elapsed: the chart's current open interest
+		/// tick is asked for (OnOICurrentTick).
+		/// </summary>
+		private void OIDataTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+		{
+			if (this.axq != null)
+			{
+				this.axq(this, e);
+			}
+		}
+
         public void mnuGraph_ScripSummary_Click(object sender, EventArgs e)
         {
             // The scrip summary request is raised only when a handler is attached.
