@@ -219,12 +219,44 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
+		/// Makes a drawing tool the chart's mouse tool and draws the chart again.
+		/// </summary>
+		private void SelectTool(IndicatorType tool)
+		{
+			this.IndicatorType = tool;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// Ticks or unticks a context menu item and draws the chart again.
+		/// </summary>
+		private void ToggleMenuItem(object sender)
+		{
+			ToolStripMenuItem item = sender as ToolStripMenuItem;
+			if (item != null)
+			{
+				item.Checked = !item.Checked;
+			}
+			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// Asks for the chart's interval change with the period item as sender (OnIntervalChange).
+		/// </summary>
+		private void RaiseIntervalChange(object sender, EventArgs e)
+		{
+			if (this.onIntervalChange != null)
+			{
+				this.onIntervalChange(sender, e);
+			}
+		}
+
+		/// <summary>
 		/// The context menu's demand zone tool: the chart's mouse tool becomes DemandZone.
 		/// </summary>
 		private void mnuGraph_DemandZone_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.DemandZone;
-			this.Refresh();
+			this.SelectTool(IndicatorType.DemandZone);
 		}
 
 		/// <summary>
@@ -232,8 +264,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_SupplyZone_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.SupplyZone;
-			this.Refresh();
+			this.SelectTool(IndicatorType.SupplyZone);
 		}
 
 		/// <summary>
@@ -241,8 +272,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_EntryLine_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.Entry;
-			this.Refresh();
+			this.SelectTool(IndicatorType.Entry);
 		}
 
 		/// <summary>
@@ -250,8 +280,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_StopLoss_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.Stoploss;
-			this.Refresh();
+			this.SelectTool(IndicatorType.Stoploss);
 		}
 
 		/// <summary>
@@ -259,8 +288,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_TargetLine_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.Target1;
-			this.Refresh();
+			this.SelectTool(IndicatorType.Target1);
 		}
 
 		/// <summary>
@@ -268,8 +296,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Text_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.Letter;
-			this.Refresh();
+			this.SelectTool(IndicatorType.Letter);
 		}
 
 		/// <summary>
@@ -277,8 +304,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Symbol_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.Symbol;
-			this.Refresh();
+			this.SelectTool(IndicatorType.Symbol);
 		}
 
 		/// <summary>
@@ -286,8 +312,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_ZoomBox_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.Zoom;
-			this.Refresh();
+			this.SelectTool(IndicatorType.Zoom);
 		}
 
 		/// <summary>
@@ -295,8 +320,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void fibonacciExtensionToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.FiboExtensionLine;
-			this.Refresh();
+			this.SelectTool(IndicatorType.FiboExtensionLine);
 		}
 
 		/// <summary>
@@ -304,8 +328,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_ClearSelection_Click(object sender, EventArgs e)
 		{
-			this.IndicatorType = IndicatorType.Select;
-			this.Refresh();
+			this.SelectTool(IndicatorType.Select);
 		}
 
 		/// <summary>
@@ -400,10 +423,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Period1_Click(object sender, EventArgs e)
 		{
-			if (this.onIntervalChange != null)
-			{
-				this.onIntervalChange(sender, e);
-			}
+			this.RaiseIntervalChange(sender, e);
 		}
 
 		/// <summary>
@@ -411,10 +431,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Period2_Click(object sender, EventArgs e)
 		{
-			if (this.onIntervalChange != null)
-			{
-				this.onIntervalChange(sender, e);
-			}
+			this.RaiseIntervalChange(sender, e);
 		}
 
 		/// <summary>
@@ -422,10 +439,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Period3_Click(object sender, EventArgs e)
 		{
-			if (this.onIntervalChange != null)
-			{
-				this.onIntervalChange(sender, e);
-			}
+			this.RaiseIntervalChange(sender, e);
 		}
 
 		/// <summary>
@@ -433,10 +447,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Period4_Click(object sender, EventArgs e)
 		{
-			if (this.onIntervalChange != null)
-			{
-				this.onIntervalChange(sender, e);
-			}
+			this.RaiseIntervalChange(sender, e);
 		}
 
 		/// <summary>
@@ -444,10 +455,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Period5_Click(object sender, EventArgs e)
 		{
-			if (this.onIntervalChange != null)
-			{
-				this.onIntervalChange(sender, e);
-			}
+			this.RaiseIntervalChange(sender, e);
 		}
 
 		/// <summary>
@@ -455,10 +463,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Period6_Click(object sender, EventArgs e)
 		{
-			if (this.onIntervalChange != null)
-			{
-				this.onIntervalChange(sender, e);
-			}
+			this.RaiseIntervalChange(sender, e);
 		}
 
 		/// <summary>
@@ -527,12 +532,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void toolStripShowToolMenu_Click(object sender, EventArgs e)
 		{
-			ToolStripMenuItem item = sender as ToolStripMenuItem;
-			if (item != null)
-			{
-				item.Checked = !item.Checked;
-			}
-			this.RedrawChart();
+			this.ToggleMenuItem(sender);
 		}
 
 		/// <summary>
@@ -540,12 +540,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void hideUnhideToolsToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ToolStripMenuItem item = sender as ToolStripMenuItem;
-			if (item != null)
-			{
-				item.Checked = !item.Checked;
-			}
-			this.RedrawChart();
+			this.ToggleMenuItem(sender);
 		}
 
 		/// <summary>
@@ -553,12 +548,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void toolStripShowPurchaseTime_Click(object sender, EventArgs e)
 		{
-			ToolStripMenuItem item = sender as ToolStripMenuItem;
-			if (item != null)
-			{
-				item.Checked = !item.Checked;
-			}
-			this.RedrawChart();
+			this.ToggleMenuItem(sender);
 		}
 
 		/// <summary>
@@ -566,12 +556,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void ToggleDataWindow(object sender, EventArgs e)
 		{
-			ToolStripMenuItem item = sender as ToolStripMenuItem;
-			if (item != null)
-			{
-				item.Checked = !item.Checked;
-			}
-			this.RedrawChart();
+			this.ToggleMenuItem(sender);
 		}
 
 		/// <summary>
