@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// <summary>
 		/// Makes a drawing tool the chart's mouse tool and draws the chart again.
 		/// </summary>
-		private void SelectTool(IndicatorType tool)
+		private void UseDrawingTool(IndicatorType tool)
 		{
 			this.IndicatorType = tool;
 			this.Refresh();
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_DemandZone_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.DemandZone);
+			this.UseDrawingTool(IndicatorType.DemandZone);
 		}
 
 		/// <summary>
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_SupplyZone_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.SupplyZone);
+			this.UseDrawingTool(IndicatorType.SupplyZone);
 		}
 
 		/// <summary>
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_EntryLine_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.Entry);
+			this.UseDrawingTool(IndicatorType.Entry);
 		}
 
 		/// <summary>
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_StopLoss_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.Stoploss);
+			this.UseDrawingTool(IndicatorType.Stoploss);
 		}
 
 		/// <summary>
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_TargetLine_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.Target1);
+			this.UseDrawingTool(IndicatorType.Target1);
 		}
 
 		/// <summary>
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Text_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.Letter);
+			this.UseDrawingTool(IndicatorType.Letter);
 		}
 
 		/// <summary>
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_Symbol_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.Symbol);
+			this.UseDrawingTool(IndicatorType.Symbol);
 		}
 
 		/// <summary>
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_ZoomBox_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.Zoom);
+			this.UseDrawingTool(IndicatorType.Zoom);
 		}
 
 		/// <summary>
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void fibonacciExtensionToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.FiboExtensionLine);
+			this.UseDrawingTool(IndicatorType.FiboExtensionLine);
 		}
 
 		/// <summary>
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Chart
 		/// </summary>
 		private void mnuGraph_ClearSelection_Click(object sender, EventArgs e)
 		{
-			this.SelectTool(IndicatorType.Select);
+			this.UseDrawingTool(IndicatorType.Select);
 		}
 
 		/// <summary>
