@@ -46,38 +46,6 @@ namespace Pelralix.TradeTiger.OrderReport
         {
         }
 
-        private void ProcessAllOrder(List<IOrder> lstIorders, OrderType orderType, OrderInvoke invokeSource)
-        {
-            OnProcessAllOrder?.Invoke(lstIorders, orderType, invokeSource);
-        }
-        private void OpenPriceAlert(MarketWatchItem pDetails)
-        {
-            OnPriceAlert?.Invoke(pDetails);
-        }
-        /// <summary>
-        /// Returns true only for a Yes-like answer. Both No and Cancel count as declining.
-        /// </summary>
-        private bool CancelAlertBox(string message, string title)
-        {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show(message, title, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-            if ( popUpResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || popUpResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel )
-                return false;
-            return true;
-        }
-        private void OpenDetailedReport(ReportsName mReportType, DataRow dr)
-        {
-            try
-            {
-                if ( OnDetailsReport != null )
-                {
-                    OnDetailsReport(mReportType, dr);
-                }
-            }
-            catch ( Exception ex )
-            {
-                GeneralEvents.UpdateDebugMsg(GeneralEvents.Reference, "[CashReportWindow.OpenDetailedReport]", ex.GetType() + Constants.exMessage + ex.Message);
-            }
-        }
         /// <summary>
         /// Bulk modification is refused while sd still has an items source. The user is told to
         /// clear the reverse and select-all choices first.

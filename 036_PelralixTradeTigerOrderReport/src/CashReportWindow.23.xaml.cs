@@ -23,21 +23,6 @@ namespace Pelralix.TradeTiger.OrderReport
         #region CashReportWindow
 
 
-        /// <summary>
-        /// On Click event of Modify or Cancel 
-        /// </summary>
-        /// <param name="order"></param>
-        private void DoModifyCancelOrder(IOrder order)
-        {
-            if (OnModifyCancelOrder != null)
-            {
-                // The order is always raised as a Modify, even for a cancel click. Nothing happens
-                // when no handler is attached.
-                OnModifyCancelOrder(order, OrderInvoke.Modify);
-            }
-        }
-
-
         #endregion
 
         #region Grid Format
@@ -105,14 +90,6 @@ namespace Pelralix.TradeTiger.OrderReport
                 grdExecuted.ItemsSource = null;
                 grdOthers.ItemsSource = null;
             }
-        }
-
-        /// <summary>
-        /// Clears the report grid
-        /// </summary>
-        private void ClearReportGrid()
-        {
-            gridEMFDetails.ItemsSource = null;
         }
 
         /// <summary>

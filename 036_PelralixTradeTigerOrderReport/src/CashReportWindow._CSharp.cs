@@ -107,17 +107,17 @@ namespace Pelralix.TradeTiger.OrderReport
 					if (this.ReportType == ReportsName.Settlementamount || this.ReportType == ReportsName.SettlementamountFO)
 					{
 						Constants.GetServiceMapping().ClearReportData(this.ReportType);
-						CustomMiscPresenter.RequestReportByDate(this.ReportType, new string[]
+						ReportsUtility.SendReportRequest(this.ReportType, new string[]
 						{
 							windowName,
-							(this.dtShFrom.SelectedDate == null) ? string.Empty : Convert.ToString(this.dtShFrom.SelectedDate),
-							(this.dtShTo.SelectedDate == null) ? string.Empty : Convert.ToString(this.dtShTo.SelectedDate)
+							(this.dtFromDate.EditValue == null) ? string.Empty : Convert.ToString(this.dtFromDate.EditValue),
+							(this.dtToDate.EditValue == null) ? string.Empty : Convert.ToString(this.dtToDate.EditValue)
 						});
 					}
 					else if (this.ReportType == ReportsName.Cashledger || this.ReportType == ReportsName.Broker || this.ReportType == ReportsName.DPToMarginStatus)
 					{
 						Constants.GetServiceMapping().ClearReportData(this.ReportType);
-						CustomMiscPresenter.RequestReport(this.ReportType, new string[]
+						ReportsUtility.SendReportRequest(this.ReportType, new string[]
 						{
 							windowName
 						});
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								if (Constants.IsClientOnline)
 								{
-									CustomMiscPresenter.SendReportRequest(ReportsName.PendingOrders, new string[]
+									ReportsUtility.SendReportRequest(ReportsName.PendingOrders, new string[]
 									{
 										windowName
 									});
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									{
 										CustomMiscPresenter.ShowNetPositionWindow(true);
 									}
-									CustomMiscPresenter.SendReportRequest(ReportsName.NetPosition, new string[]
+									ReportsUtility.SendReportRequest(ReportsName.NetPosition, new string[]
 									{
 										windowName
 									});
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.OrderReport
 										{
 											CustomMiscPresenter.ShowOrderStatusFOWindow(true);
 										}
-										CustomMiscPresenter.SendReportRequest(ReportsName.OrderStatusFO, new string[]
+										ReportsUtility.SendReportRequest(ReportsName.OrderStatusFO, new string[]
 										{
 											windowName
 										});
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.OrderReport
 								this.ClearSelectedRow();
 								this.AfterUnlockProcess();
 							}
-							CustomMiscPresenter.SendReportRequest(this.ReportType, new string[]
+							ReportsUtility.SendReportRequest(this.ReportType, new string[]
 							{
 								windowName
 							});
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					// After any refresh path, a dropped primary port shows the disconnected state
 					// and triggers a reconnect.
-					if (!ReportsUtility.OnPrimaryPortConnected)
+					if (!ReportsUtility.OnPrimaryPortConnected())
 					{
 						this.ShowDisconnectedStatus();
 						ReportsUtility.ReconnectPrimaryPort();
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// The focus and scroll position are saved only for modify, so the grid can
 						// go back to the same place after the order update.
 						this.savedFocusedRow = this.GetFocusedRowIndex();
-						ScrollViewer scrollViewer = this.GetScrollViewer(this.gridOrderReport);
+						ScrollViewer scrollViewer = this.GetScrollViewer(this.gvOtherReports);
 						this.savedVerticalOffset = scrollViewer.VerticalOffset;
 					}
 					break;
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						popUpFormReqObj5.rptCommand = ReportOptions.cancelAll;
 						popUpFormReqObj5.CurrentRows = orderRows;
 						popUpFormReqObj5.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						popUpFormReqObj5.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ExecuteCancelSquareOffAndAll);
+						popUpFormReqObj5.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ProcessAllOrder);
 					}
 					break;
 				case ReportOptions.BracketLegExit:
@@ -492,8 +492,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj6.rptCommand = ReportOptions.BracketLegExit;
 						popUpFormReqObj6.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						popUpFormReqObj6.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ExecuteCancelSquareOffAndAll);
-						popUpFormReqObj6.OnSqAllBktOrder = new Func<string, string, bool>(this.IsMessageBoxReturnYes);
+						popUpFormReqObj6.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ProcessAllOrder);
+						popUpFormReqObj6.OnSqAllBktOrder = new Func<string, string, bool>(this.CancelAlertBox);
 					}
 					break;
 				case ReportOptions.details:
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj7.RowData = oneSelectedrowview.Row;
 						popUpFormReqObj7.PopupHeader = this.ReportHeader;
-						popUpFormReqObj7.OnGetOrderDetails = new Action<ReportsName, DataRow>(this.ExecuteReportDetailsEvent);
+						popUpFormReqObj7.OnGetOrderDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
 					break;
 				case ReportOptions.TradeDetails:
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj8.RowData = oneSelectedrowview.Row;
 						popUpFormReqObj8.PopupHeader = this.ReportHeader;
-						popUpFormReqObj8.OnGetTradeDetails = new Action<ReportsName, DataRow>(this.ExecuteReportDetailsEvent);
+						popUpFormReqObj8.OnGetTradeDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
 					break;
 				case ReportOptions.Trailinghistory:
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						popUpFormReqObj9.RowData = oneSelectedrowview.Row;
 						popUpFormReqObj9.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj9.PopupHeader = this.ReportHeader;
-						popUpFormReqObj9.OnGetTRLDetails = new Action<ReportsName, DataRow>(this.ExecuteReportDetailsEvent);
+						popUpFormReqObj9.OnGetTRLDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
 					break;
 				case ReportOptions.Save:
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// ModifyTarget is gated on the cash segment and the stop-loss quantity option
 					// on the derivative segment. Either one being not Open shows TSMessage24 and
 					// stops.
-					if ((style == ReportOptions.ModifyTarget && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.modifyStopLossQuantity && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.ModifyTarget && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.modifyStopLossQuantity && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if ((style == ReportOptions.addposition && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.AddMTF && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.addposition && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.AddMTF && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -737,7 +737,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if ((style == ReportOptions.squareoffselected && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.squareoffselected_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.squareoffselected && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.squareoffselected_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						squareOffAll.HeaderText = windowName;
 						squareOffAll.OrderType = currentActiveOrder;
 						squareOffAll.OnErrorOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						squareOffAll.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrders);
+						squareOffAll.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrder);
 					}
 					else
 					{
@@ -827,7 +827,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if ((style == ReportOptions.squareoffall && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.squareoff_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.squareoffall && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.squareoff_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -882,7 +882,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						squareOffAll2.HeaderText = windowName;
 						squareOffAll2.OrderType = currentActiveOrder;
 						squareOffAll2.OnErrorOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						squareOffAll2.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrders);
+						squareOffAll2.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrder);
 					}
 					else
 					{
@@ -1148,8 +1148,8 @@ namespace Pelralix.TradeTiger.OrderReport
 							// Moving the focused row handle back one and then forward one ends on
 							// the same row. Only the change events raised in between differ from
 							// doing nothing.
-							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle - 1;
-							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle + 1;
+							this.gvOtherReports.FocusedRowHandle = this.gvOtherReports.FocusedRowHandle - 1;
+							this.gvOtherReports.FocusedRowHandle = this.gvOtherReports.FocusedRowHandle + 1;
 							BindingList<EMFToDPDetail> lstEMFToDPDetail = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail;
 							List<EMFToDPDetail> marginToDPList;
 							lock (lstEMFToDPDetail)
@@ -1183,7 +1183,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// Runs for any online, non-client or non-new-pledge path, including report
 						// types that match neither branch above. The return means the shared
 						// pop-up tail is never reached when online.
-						this.gridControlReport.RefreshData();
+						this.gridOtherReports.RefreshData();
 						return;
 					}
 					// This offline path reads the row from CurrentItem only, ignoring any
@@ -1299,7 +1299,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj11.RowData = ordRow;
 						popUpFormReqObj11.OnSqOffAtMarket = new Action<Tuple<bool, string, IOrder>>(this.ProcessSqOffAtMarketResult);
-						popUpFormReqObj11.IsMsgBoxReturnYes = new Func<string, string, bool>(this.IsMessageBoxReturnYes);
+						popUpFormReqObj11.IsMsgBoxReturnYes = new Func<string, string, bool>(this.CancelAlertBox);
 					}
 					break;
 				case ReportOptions.MarketDepth:
@@ -1365,7 +1365,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj12.RowData = oneSelectedrowview.Row;
 						popUpFormReqObj12.Owner = this.ReportType;
-						popUpFormReqObj12.OnPriceAlert = new Action<MarketWatchItem>(this.AtPriceAlert);
+						popUpFormReqObj12.OnPriceAlert = new Action<MarketWatchItem>(this.OpenPriceAlert);
 					}
 					break;
 				case ReportOptions.allorderstatus:
@@ -1374,7 +1374,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// These options export or refresh through the helper and return, so no pop-up
 					// is shown.
 					this.ReportHelperAndExport(style);
-					this.gridControlReport.RefreshData();
+					this.gridOtherReports.RefreshData();
 					return;
 				case ReportOptions.DpTransaction:
 				case ReportOptions.margintodptransaction:
