@@ -179,5 +179,49 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			this.gridOtherReports.UnselectAll();
 		}
+
+		/// <summary>
+		/// True when the row already has a modify or cancel waiting; no file keeps such a queue for
+		/// the cash report, so no row is held back.
+		/// </summary>
+		private bool CheckModifyCancelQueue(DataRow row, bool isBulk, string action)
+		{
+			return false;
+		}
+
+		/// <summary>Brings the report window forward (after an unlock).</summary>
+		private void MakeWindowForegroundAfterUnlock()
+		{
+			this.Focus();
+		}
+
+		/// <summary>True when the row holds data to show.</summary>
+		private bool CheckIsDataIsAvailable(DataRowView rowView)
+		{
+			return rowView != null && rowView.Row != null;
+		}
+
+		/// <summary>
+		/// True when the order has traded: its trade number is neither empty, "0" nor "NA" (the
+		/// not-yet-traded marks of the report's rows).
+		/// </summary>
+		private bool CheckEmptyTradeNumber(string tradeNo, Exchange exchange)
+		{
+			return !string.IsNullOrEmpty(tradeNo) && tradeNo != "0" && tradeNo.ToUpper() != "NA";
+		}
+
+		/// <summary>The report grid's row of the given order number; null when none.</summary>
+		private DataRow GetOrderRowByOrderNo(string orderNo)
+		{
+			for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
+			{
+				DataRowView rowView = this.gridOtherReports.GetRow(rowHandle) as DataRowView;
+				if (rowView != null && Convert.ToString(rowView.Row["OrderNo"]) == orderNo)
+				{
+					return rowView.Row;
+				}
+			}
+			return null;
+		}
 	}
 }

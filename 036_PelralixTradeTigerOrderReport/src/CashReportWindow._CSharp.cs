@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						if (Constants.IsTerminalLocked)
 						{
 							this.MakeWindowForegroundAfterUnlock();
-							this.AfterUnlockProcess();
+							this.ShowReport(null);
 						}
 						return;
 					}
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// A failure while resetting row counts is logged and the refresh goes on.
 					try
 					{
-						this.ResetAllRowCount();
+						this.ResetGroupCount();
 					}
 					catch (Exception ex)
 					{
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					if (this.ReportType == ReportsName.Settlementamount || this.ReportType == ReportsName.SettlementamountFO)
 					{
 						Constants.GetServiceMapping().ClearReportData(this.ReportType);
-						ReportsUtility.SendReportRequest(this.ReportType, new string[]
+						CustomMiscPresenter.RequestReportByDate(this.ReportType, new string[]
 						{
 							windowName,
 							(this.dtFromDate.EditValue == null) ? string.Empty : Convert.ToString(this.dtFromDate.EditValue),
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					else if (this.ReportType == ReportsName.Cashledger || this.ReportType == ReportsName.Broker || this.ReportType == ReportsName.DPToMarginStatus)
 					{
 						Constants.GetServiceMapping().ClearReportData(this.ReportType);
-						ReportsUtility.SendReportRequest(this.ReportType, new string[]
+						CustomMiscPresenter.RequestReport(this.ReportType, new string[]
 						{
 							windowName
 						});
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								if (Constants.IsClientOnline)
 								{
-									ReportsUtility.SendReportRequest(ReportsName.PendingOrders, new string[]
+									CustomMiscPresenter.SendReportRequest(ReportsName.PendingOrders, new string[]
 									{
 										windowName
 									});
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									{
 										CustomMiscPresenter.ShowNetPositionWindow(true);
 									}
-									ReportsUtility.SendReportRequest(ReportsName.NetPosition, new string[]
+									CustomMiscPresenter.SendReportRequest(ReportsName.NetPosition, new string[]
 									{
 										windowName
 									});
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.OrderReport
 										{
 											CustomMiscPresenter.ShowOrderStatusFOWindow(true);
 										}
-										ReportsUtility.SendReportRequest(ReportsName.OrderStatusFO, new string[]
+										CustomMiscPresenter.SendReportRequest(ReportsName.OrderStatusFO, new string[]
 										{
 											windowName
 										});
@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								this.refreshTimer.Interval = TimeSpan.Zero;
 								this.ClearSelectedRow();
-								this.AfterUnlockProcess();
+								this.ShowReport(null);
 							}
-							ReportsUtility.SendReportRequest(this.ReportType, new string[]
+							CustomMiscPresenter.SendReportRequest(this.ReportType, new string[]
 							{
 								windowName
 							});
@@ -264,12 +264,12 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					loadWindow.ReportOption = style;
+					loadWindow.rptCommand = style;
 					// OrderType carries the window name only for admins with advance orders
 					// enabled. For everyone else it stays null.
 					loadWindow.OrderType = (UserInfo.UserId == Constants.User.Admin && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) ? windowName : null;
 					loadWindow.OnLoadLimitWindow = new Action<ReportOptions, string>(this.ProcessLoadLimitWindow);
-					this.ResetAllRowCount();
+					this.ResetGroupCount();
 					break;
 				}
 				case ReportOptions.ADPFTransfer:
@@ -279,9 +279,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					string orderType = windowName;
 					try
 					{
-						if (this.OnTransferDPFromADHolding != null)
+						if (this.OnOpenEODReportNew != null)
 						{
-							this.OnTransferDPFromADHolding(ReportsUtility.GetReportUrl(new string[]
+							this.OnOpenEODReportNew(ReportsUtility.GetReportUrl(new string[]
 							{
 								orderType
 							}), Constants.BrowserOption.DirectURL, orderType, "AccountDeptFund");
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj7.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj7.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj7.PopupHeader = this.ReportHeader;
 						popUpFormReqObj7.OnGetOrderDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj8.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj8.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj8.PopupHeader = this.ReportHeader;
 						popUpFormReqObj8.OnGetTradeDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj9.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj9.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj9.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj9.PopupHeader = this.ReportHeader;
 						popUpFormReqObj9.OnGetTRLDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
@@ -962,10 +962,10 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj10.OnErrorOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj10.RowData = oneSelectedrowview.Row;
-						popUpFormReqObj10.ReportName = this.ReportType;
+						popUpFormReqObj10.RptName = this.ReportType;
 						popUpFormReqObj10.HeaderText = windowName;
 						popUpFormReqObj10.OrderType = currentActiveOrder;
-						popUpFormReqObj10.OnPopUpOrder = new TrailingSquareOff.OnPopUpOrderHandler(this.ProcessPopUpOrder);
+						popUpFormReqObj10.Del = new TrailingSquareOff.OnPopUpOrderHandler(this.ProcessPopUpOrder);
 					}
 					break;
 				case ReportOptions.changetoinvestment:
@@ -1044,7 +1044,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							if (this.ReportType == ReportsName.Shareholding)
 							{
-								this.ResetAllRowCount();
+								this.ResetGroupCount();
 							}
 							this.OnLimitMouseUp(ReportsName.DPToMarginStatus, windowName);
 							this.AddReportLayoutInDb(Constants.eUserAction.dptomarginOpen);
@@ -1176,7 +1176,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						else if (this.ReportType == ReportsName.Shareholding)
 						{
-							this.ResetAllRowCount();
+							this.ResetGroupCount();
 							this.OnLimitMouseUp(ReportsName.MarginToDPStatus, windowName);
 							this.AddReportLayoutInDb(Constants.eUserAction.margintodpOpen);
 						}
@@ -1331,8 +1331,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						marketDepthReqObj.RowData = oneSelectedrowview.Row;
-						marketDepthReqObj.Owner = this.ReportType;
+						marketDepthReqObj.CurrRow = oneSelectedrowview.Row;
+						marketDepthReqObj.ReportType = this.ReportType;
 						marketDepthReqObj.OnMarketDepth = new Action<MarketWatchItem>(this.ProcessRequestForDepth);
 					}
 					break;
@@ -1363,8 +1363,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj12.RowData = oneSelectedrowview.Row;
-						popUpFormReqObj12.Owner = this.ReportType;
+						popUpFormReqObj12.CurrRow = oneSelectedrowview.Row;
+						popUpFormReqObj12.ReportType = this.ReportType;
 						popUpFormReqObj12.OnPriceAlert = new Action<MarketWatchItem>(this.OpenPriceAlert);
 					}
 					break;
