@@ -223,5 +223,47 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 			return null;
 		}
+
+		/// <summary>The scrip of the transfer being prepared (its symbol is set from the selected row).</summary>
+		MarketWatchItem transferScrip = new MarketWatchItem();
+
+		/// <summary>A transfer needs a selected row.</summary>
+		private bool ValidateTransferRow(DataRow row, ReportOptions option)
+		{
+			return row != null;
+		}
+
+		/// <summary>The transfer pop-up's request goes on to the window's transfer event.</summary>
+		private void CheckForeignDematInTransferWindow(string data)
+		{
+			this.OnTransfer?.Invoke(data);
+		}
+
+		/// <summary>The watch items of the report grid's rows (exchange, scrip code and symbol of each row).</summary>
+		private List<MarketWatchItem> GetReportMarketWatchItems(ReportsName reportName)
+		{
+			List<MarketWatchItem> items = new List<MarketWatchItem>();
+			for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
+			{
+				DataRowView rowView = this.gridOtherReports.GetRow(rowHandle) as DataRowView;
+				if (rowView == null)
+				{
+					continue;
+				}
+				DataColumnCollection columns = rowView.Row.Table.Columns;
+				MarketWatchItem item = new MarketWatchItem();
+				item.Exchange = columns.Contains("Exchange") ? Convert.ToString(rowView.Row["Exchange"]).Trim() : string.Empty;
+				item.ScripCode = columns.Contains("Scrip") ? Convert.ToString(rowView.Row["Scrip"]) : string.Empty;
+				item.Symbol = columns.Contains("Symbol") ? Convert.ToString(rowView.Row["Symbol"]) : item.ScripCode;
+				items.Add(item);
+			}
+			return items;
+		}
+
+		/// <summary>Prints the report grid (its print preview).</summary>
+		private void PrintReport()
+		{
+			this.gvOtherReports.ShowPrintPreview(this);
+		}
 	}
 }

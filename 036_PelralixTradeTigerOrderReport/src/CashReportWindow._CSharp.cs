@@ -131,9 +131,9 @@ namespace Pelralix.TradeTiger.OrderReport
 							// detached. Other reports use the single gcOtherReports grid.
 							if (this.ReportType == ReportsName.AllOrderStatus)
 							{
-								this.gvAllOr.ItemsSource = null;
-								this.gvAllOrdStat.ItemsSource = null;
-								this.gvAllTrad.ItemsSource = null;
+								this.grdPending.ItemsSource = null;
+								this.grdExecuted.ItemsSource = null;
+								this.grdOthers.ItemsSource = null;
 							}
 							else
 							{
@@ -454,10 +454,10 @@ namespace Pelralix.TradeTiger.OrderReport
 					// outer handler.
 					if (this.GetVisibleRowCount() > 0)
 					{
-						DataRow[] orderRows = new DataRow[this.gvAllOr.VisibleRowCount];
-						for (int i = 0; i < this.gvAllOr.VisibleRowCount; i++)
+						DataRow[] orderRows = new DataRow[this.grdPending.VisibleRowCount];
+						for (int i = 0; i < this.grdPending.VisibleRowCount; i++)
 						{
-							orderRows[i] = ((DataRowView)this.gvAllOr.GetRow(i)).Row;
+							orderRows[i] = ((DataRowView)this.grdPending.GetRow(i)).Row;
 						}
 						RptModifyCancelOrder popUpFormReqObj5 = popUpFormReportObj as RptModifyCancelOrder;
 						if (popUpFormReqObj5 == null)
@@ -1018,8 +1018,8 @@ namespace Pelralix.TradeTiger.OrderReport
 					// local clock.
 					transferData[3] = SystemDateTime.ToTransferDate(SystemDateTime.GetSettlementDate(this.serverClock.ServerDateTime));
 					bigToInvest.HeaderText = windowName;
-					bigToInvest.TransferData = transferData;
-					bigToInvest.OnTransferRequest = new BigToInvest.OnTransferHandler(this.CheckForeignDematInTransferWindow);
+					bigToInvest.Data = transferData;
+					bigToInvest.Del = new BigToInvest.OnTransferHandler(this.CheckForeignDematInTransferWindow);
 					this.AddReportLayoutInDb(Constants.eUserAction.InvestmentTransferOpen);
 					// The server clock is stopped only after the pop-up data is prepared.
 					// ServerDateTime above is read while it is still running.
@@ -1078,8 +1078,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						array[1] = SystemDateTime.ConvertDateAccToRegion(SystemDateTime.GetTradeDate(this.serverClock.ServerDateTime));
 						array[2] = Utility.GetSafeString(oneSelectedrowview.Row["Exchange"]);
 						dpToMarginReqObj.HeaderText = windowName;
-						dpToMarginReqObj.TransferData = array;
-						dpToMarginReqObj.OnTransferRequest = new DPtoMargin.OnTransferHandler(this.CheckForeignDematInTransferWindow);
+						dpToMarginReqObj.Data = array;
+						dpToMarginReqObj.Del = new DPtoMargin.OnTransferHandler(this.CheckForeignDematInTransferWindow);
 						this.serverClock.Stop();
 						this.AddReportLayoutInDb(Constants.eUserAction.dptomarginOpen);
 					}
@@ -1213,8 +1213,8 @@ namespace Pelralix.TradeTiger.OrderReport
 					marginToDPData[1] = SystemDateTime.ConvertDateAccToRegion(SystemDateTime.GetTradeDate(this.serverClock.ServerDateTime));
 					marginToDPData[2] = Utility.GetSafeString(oneSelectedrowview.Row["Exchange"]);
 					marginToDP.HeaderText = windowName;
-					marginToDP.TransferData = marginToDPData;
-					marginToDP.OnTransferRequest = new MargintoDP.OnTransferHandler(this.CheckForeignDematInTransferWindow);
+					marginToDP.Data = marginToDPData;
+					marginToDP.Del = new MargintoDP.OnTransferHandler(this.CheckForeignDematInTransferWindow);
 					this.serverClock.Stop();
 					this.AddReportLayoutInDb(Constants.eUserAction.margintodpOpen);
 					break;
