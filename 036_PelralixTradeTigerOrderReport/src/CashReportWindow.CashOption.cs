@@ -265,5 +265,25 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			this.gvOtherReports.ShowPrintPreview(this);
 		}
+
+		/// <summary>True when the report grid shows a bracket order (a row of order type "BO").</summary>
+		private bool IsBracketOrderExist()
+		{
+			for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
+			{
+				DataRowView rowView = this.gridOtherReports.GetRow(rowHandle) as DataRowView;
+				if (rowView != null && rowView.Row.Table.Columns.Contains("OrderType") && Convert.ToString(rowView.Row["OrderType"]).ToUpper() == "BO")
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>A sell order from the EMF report goes on as a pop-up order.</summary>
+		private void ProcessEMFSellOrder(IOrder order)
+		{
+			this.ProcessPopUpOrder(order, OrderInvoke.PopupOrder);
+		}
 	}
 }

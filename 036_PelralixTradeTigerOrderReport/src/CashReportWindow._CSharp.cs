@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					heatMap.ScripList = ReportsUtility.GetReportScrips(this.ReportType);
+					heatMap.DtMarketWatch = ReportsUtility.GetReportScrips(this.ReportType);
 					heatMap.OnHeatMap = new Action<List<MarketWatchItem>>(this.ProcessMarketWatchItems);
 					break;
 				}
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					chartBook.ScripList = ReportsUtility.GetReportScrips(this.ReportType);
+					chartBook.DtMarketWatc = ReportsUtility.GetReportScrips(this.ReportType);
 					// Handle 0 is only the initial value. It is always replaced by the single
 					// selected handle or, failing that, by the focused handle.
 					int rowHandle = 0;
@@ -361,11 +361,11 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						rowHandle = this.gvOtherReports.FocusedRowHandle;
 					}
-					chartBook.Exchange = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
-					chartBook.Symbol = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Scrip"));
+					chartBook.exchangeName = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
+					chartBook.scripCode = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Scrip"));
 					// The selected scrip key is the trimmed exchange followed by the untrimmed
 					// symbol.
-					chartBook.SelectedScrip = string.Concat(chartBook.Exchange, chartBook.Symbol);
+					chartBook.SelectedScrip = string.Concat(chartBook.exchangeName, chartBook.scripCode);
 					chartBook.OnChartBook = new Action<string, string, List<MarketWatchItem>>(this.ProcessChartBookRequest);
 					break;
 				}
@@ -376,8 +376,8 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					addtoMarketWatch.MarketWatchItems = this.GetReportMarketWatchItems(this.ReportType);
-					addtoMarketWatch.CurrentOwnerType = this.ReportType;
+					addtoMarketWatch.LstMarketWatch = this.GetReportMarketWatchItems(this.ReportType);
+					addtoMarketWatch.ReportID = this.ReportType;
 					addtoMarketWatch.HeaderText = windowName;
 					addtoMarketWatch.OnAddToMarketWatch = new Action<Tuple<ReportsName, string, List<MarketWatchItem>>>(this.ProcessAddToMarketWatchRequest);
 					break;
