@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Global
         /// The message table read by eMessageCode: no file gives the texts, so each message is its
         /// code's own name (as eMessageCode's values and 036 AppMessages hold theirs).
         /// </summary>
-        public static class eMessages
+        public static partial class eMessages
         {
             public static string GetMessage(string code)
             {
