@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						if (Constants.IsTerminalLocked)
 						{
 							this.MakeWindowForegroundAfterUnlock();
-							this.AfterUnlockProcess();
+							this.ShowReport(null);
 						}
 						return;
 					}
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// A failure while resetting row counts is logged and the refresh goes on.
 					try
 					{
-						this.ResetAllRowCount();
+						this.ResetGroupCount();
 					}
 					catch (Exception ex)
 					{
@@ -110,8 +110,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						CustomMiscPresenter.RequestReportByDate(this.ReportType, new string[]
 						{
 							windowName,
-							(this.dtShFrom.SelectedDate == null) ? string.Empty : Convert.ToString(this.dtShFrom.SelectedDate),
-							(this.dtShTo.SelectedDate == null) ? string.Empty : Convert.ToString(this.dtShTo.SelectedDate)
+							(this.dtFromDate.EditValue == null) ? string.Empty : Convert.ToString(this.dtFromDate.EditValue),
+							(this.dtToDate.EditValue == null) ? string.Empty : Convert.ToString(this.dtToDate.EditValue)
 						});
 					}
 					else if (this.ReportType == ReportsName.Cashledger || this.ReportType == ReportsName.Broker || this.ReportType == ReportsName.DPToMarginStatus)
@@ -131,9 +131,9 @@ namespace Pelralix.TradeTiger.OrderReport
 							// detached. Other reports use the single gcOtherReports grid.
 							if (this.ReportType == ReportsName.AllOrderStatus)
 							{
-								this.gvAllOr.ItemsSource = null;
-								this.gvAllOrdStat.ItemsSource = null;
-								this.gvAllTrad.ItemsSource = null;
+								this.grdPending.ItemsSource = null;
+								this.grdExecuted.ItemsSource = null;
+								this.grdOthers.ItemsSource = null;
 							}
 							else
 							{
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								this.refreshTimer.Interval = TimeSpan.Zero;
 								this.ClearSelectedRow();
-								this.AfterUnlockProcess();
+								this.ShowReport(null);
 							}
 							CustomMiscPresenter.SendReportRequest(this.ReportType, new string[]
 							{
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					// After any refresh path, a dropped primary port shows the disconnected state
 					// and triggers a reconnect.
-					if (!ReportsUtility.OnPrimaryPortConnected)
+					if (!ReportsUtility.OnPrimaryPortConnected())
 					{
 						this.ShowDisconnectedStatus();
 						ReportsUtility.ReconnectPrimaryPort();
@@ -264,12 +264,12 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					loadWindow.ReportOption = style;
+					loadWindow.rptCommand = style;
 					// OrderType carries the window name only for admins with advance orders
 					// enabled. For everyone else it stays null.
 					loadWindow.OrderType = (UserInfo.UserId == Constants.User.Admin && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) ? windowName : null;
 					loadWindow.OnLoadLimitWindow = new Action<ReportOptions, string>(this.ProcessLoadLimitWindow);
-					this.ResetAllRowCount();
+					this.ResetGroupCount();
 					break;
 				}
 				case ReportOptions.ADPFTransfer:
@@ -279,9 +279,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					string orderType = windowName;
 					try
 					{
-						if (this.OnTransferDPFromADHolding != null)
+						if (this.OnOpenEODReportNew != null)
 						{
-							this.OnTransferDPFromADHolding(ReportsUtility.GetReportUrl(new string[]
+							this.OnOpenEODReportNew(ReportsUtility.GetReportUrl(new string[]
 							{
 								orderType
 							}), Constants.BrowserOption.DirectURL, orderType, "AccountDeptFund");
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					heatMap.ScripList = ReportsUtility.GetReportScrips(this.ReportType);
+					heatMap.DtMarketWatch = ReportsUtility.GetReportScrips(this.ReportType);
 					heatMap.OnHeatMap = new Action<List<MarketWatchItem>>(this.ProcessMarketWatchItems);
 					break;
 				}
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					chartBook.ScripList = ReportsUtility.GetReportScrips(this.ReportType);
+					chartBook.DtMarketWatc = ReportsUtility.GetReportScrips(this.ReportType);
 					// Handle 0 is only the initial value. It is always replaced by the single
 					// selected handle or, failing that, by the focused handle.
 					int rowHandle = 0;
@@ -361,11 +361,11 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						rowHandle = this.gvOtherReports.FocusedRowHandle;
 					}
-					chartBook.Exchange = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
-					chartBook.Symbol = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Scrip"));
+					chartBook.exchangeName = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
+					chartBook.scripCode = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Scrip"));
 					// The selected scrip key is the trimmed exchange followed by the untrimmed
 					// symbol.
-					chartBook.SelectedScrip = string.Concat(chartBook.Exchange, chartBook.Symbol);
+					chartBook.SelectedScrip = string.Concat(chartBook.exchangeName, chartBook.scripCode);
 					chartBook.OnChartBook = new Action<string, string, List<MarketWatchItem>>(this.ProcessChartBookRequest);
 					break;
 				}
@@ -376,8 +376,8 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					addtoMarketWatch.MarketWatchItems = this.GetReportMarketWatchItems(this.ReportType);
-					addtoMarketWatch.CurrentOwnerType = this.ReportType;
+					addtoMarketWatch.LstMarketWatch = this.GetReportMarketWatchItems(this.ReportType);
+					addtoMarketWatch.ReportID = this.ReportType;
 					addtoMarketWatch.HeaderText = windowName;
 					addtoMarketWatch.OnAddToMarketWatch = new Action<Tuple<ReportsName, string, List<MarketWatchItem>>>(this.ProcessAddToMarketWatchRequest);
 					break;
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// The focus and scroll position are saved only for modify, so the grid can
 						// go back to the same place after the order update.
 						this.savedFocusedRow = this.GetFocusedRowIndex();
-						ScrollViewer scrollViewer = this.GetScrollViewer(this.gridOrderReport);
+						ScrollViewer scrollViewer = this.GetScrollViewer(this.gvOtherReports);
 						this.savedVerticalOffset = scrollViewer.VerticalOffset;
 					}
 					break;
@@ -454,10 +454,10 @@ namespace Pelralix.TradeTiger.OrderReport
 					// outer handler.
 					if (this.GetVisibleRowCount() > 0)
 					{
-						DataRow[] orderRows = new DataRow[this.gvAllOr.VisibleRowCount];
-						for (int i = 0; i < this.gvAllOr.VisibleRowCount; i++)
+						DataRow[] orderRows = new DataRow[this.grdPending.VisibleRowCount];
+						for (int i = 0; i < this.grdPending.VisibleRowCount; i++)
 						{
-							orderRows[i] = ((DataRowView)this.gvAllOr.GetRow(i)).Row;
+							orderRows[i] = ((DataRowView)this.grdPending.GetRow(i)).Row;
 						}
 						RptModifyCancelOrder popUpFormReqObj5 = popUpFormReportObj as RptModifyCancelOrder;
 						if (popUpFormReqObj5 == null)
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						popUpFormReqObj5.rptCommand = ReportOptions.cancelAll;
 						popUpFormReqObj5.CurrentRows = orderRows;
 						popUpFormReqObj5.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						popUpFormReqObj5.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ExecuteCancelSquareOffAndAll);
+						popUpFormReqObj5.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ProcessAllOrder);
 					}
 					break;
 				case ReportOptions.BracketLegExit:
@@ -492,8 +492,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj6.rptCommand = ReportOptions.BracketLegExit;
 						popUpFormReqObj6.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						popUpFormReqObj6.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ExecuteCancelSquareOffAndAll);
-						popUpFormReqObj6.OnSqAllBktOrder = new Func<string, string, bool>(this.IsMessageBoxReturnYes);
+						popUpFormReqObj6.OnProcessCancelSqOffAllOrder = new Action<List<IOrder>, OrderType, OrderInvoke>(this.ProcessAllOrder);
+						popUpFormReqObj6.OnSqAllBktOrder = new Func<string, string, bool>(this.CancelAlertBox);
 					}
 					break;
 				case ReportOptions.details:
@@ -513,9 +513,9 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj7.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj7.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj7.PopupHeader = this.ReportHeader;
-						popUpFormReqObj7.OnGetOrderDetails = new Action<ReportsName, DataRow>(this.ExecuteReportDetailsEvent);
+						popUpFormReqObj7.OnGetOrderDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
 					break;
 				case ReportOptions.TradeDetails:
@@ -550,9 +550,9 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj8.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj8.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj8.PopupHeader = this.ReportHeader;
-						popUpFormReqObj8.OnGetTradeDetails = new Action<ReportsName, DataRow>(this.ExecuteReportDetailsEvent);
+						popUpFormReqObj8.OnGetTradeDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
 					break;
 				case ReportOptions.Trailinghistory:
@@ -576,10 +576,10 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj9.RowData = oneSelectedrowview.Row;
+						popUpFormReqObj9.CurrentRow = oneSelectedrowview.Row;
 						popUpFormReqObj9.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj9.PopupHeader = this.ReportHeader;
-						popUpFormReqObj9.OnGetTRLDetails = new Action<ReportsName, DataRow>(this.ExecuteReportDetailsEvent);
+						popUpFormReqObj9.OnGetTRLDetails = new Action<ReportsName, DataRow>(this.OpenDetailedReport);
 					}
 					break;
 				case ReportOptions.Save:
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// ModifyTarget is gated on the cash segment and the stop-loss quantity option
 					// on the derivative segment. Either one being not Open shows TSMessage24 and
 					// stops.
-					if ((style == ReportOptions.ModifyTarget && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.modifyStopLossQuantity && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.ModifyTarget && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.modifyStopLossQuantity && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if ((style == ReportOptions.addposition && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.AddMTF && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.addposition && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.AddMTF && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -737,7 +737,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if ((style == ReportOptions.squareoffselected && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.squareoffselected_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.squareoffselected && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.squareoffselected_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						squareOffAll.HeaderText = windowName;
 						squareOffAll.OrderType = currentActiveOrder;
 						squareOffAll.OnErrorOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						squareOffAll.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrders);
+						squareOffAll.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrder);
 					}
 					else
 					{
@@ -827,7 +827,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if ((style == ReportOptions.squareoffall && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.squareoff_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
+					if ((style == ReportOptions.squareoffall && Constants.CashSegmentStatus != Constants.TradeStatus.Open.ToString()) || (style == ReportOptions.squareoff_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open.ToString()))
 					{
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
@@ -882,7 +882,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						squareOffAll2.HeaderText = windowName;
 						squareOffAll2.OrderType = currentActiveOrder;
 						squareOffAll2.OnErrorOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
-						squareOffAll2.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrders);
+						squareOffAll2.OnProcessAllOrder = new SquareOffAll.OnProcessAllOrderHandler(this.ProcessAllOrder);
 					}
 					else
 					{
@@ -962,10 +962,10 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj10.OnErrorOrder = new Action<Tuple<bool, string, IOrder>>(this.ProcessModifyAndCancelOrdersFromReport);
 						popUpFormReqObj10.RowData = oneSelectedrowview.Row;
-						popUpFormReqObj10.ReportName = this.ReportType;
+						popUpFormReqObj10.RptName = this.ReportType;
 						popUpFormReqObj10.HeaderText = windowName;
 						popUpFormReqObj10.OrderType = currentActiveOrder;
-						popUpFormReqObj10.OnPopUpOrder = new TrailingSquareOff.OnPopUpOrderHandler(this.ProcessPopUpOrder);
+						popUpFormReqObj10.Del = new TrailingSquareOff.OnPopUpOrderHandler(this.ProcessPopUpOrder);
 					}
 					break;
 				case ReportOptions.changetoinvestment:
@@ -1018,8 +1018,8 @@ namespace Pelralix.TradeTiger.OrderReport
 					// local clock.
 					transferData[3] = SystemDateTime.ToTransferDate(SystemDateTime.GetSettlementDate(this.serverClock.ServerDateTime));
 					bigToInvest.HeaderText = windowName;
-					bigToInvest.TransferData = transferData;
-					bigToInvest.OnTransferRequest = new BigToInvest.OnTransferHandler(this.CheckForeignDematInTransferWindow);
+					bigToInvest.Data = transferData;
+					bigToInvest.Del = new BigToInvest.OnTransferHandler(this.CheckForeignDematInTransferWindow);
 					this.AddReportLayoutInDb(Constants.eUserAction.InvestmentTransferOpen);
 					// The server clock is stopped only after the pop-up data is prepared.
 					// ServerDateTime above is read while it is still running.
@@ -1044,7 +1044,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							if (this.ReportType == ReportsName.Shareholding)
 							{
-								this.ResetAllRowCount();
+								this.ResetGroupCount();
 							}
 							this.OnLimitMouseUp(ReportsName.DPToMarginStatus, windowName);
 							this.AddReportLayoutInDb(Constants.eUserAction.dptomarginOpen);
@@ -1078,8 +1078,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						array[1] = SystemDateTime.ConvertDateAccToRegion(SystemDateTime.GetTradeDate(this.serverClock.ServerDateTime));
 						array[2] = Utility.GetSafeString(oneSelectedrowview.Row["Exchange"]);
 						dpToMarginReqObj.HeaderText = windowName;
-						dpToMarginReqObj.TransferData = array;
-						dpToMarginReqObj.OnTransferRequest = new DPtoMargin.OnTransferHandler(this.CheckForeignDematInTransferWindow);
+						dpToMarginReqObj.Data = array;
+						dpToMarginReqObj.Del = new DPtoMargin.OnTransferHandler(this.CheckForeignDematInTransferWindow);
 						this.serverClock.Stop();
 						this.AddReportLayoutInDb(Constants.eUserAction.dptomarginOpen);
 					}
@@ -1148,8 +1148,8 @@ namespace Pelralix.TradeTiger.OrderReport
 							// Moving the focused row handle back one and then forward one ends on
 							// the same row. Only the change events raised in between differ from
 							// doing nothing.
-							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle - 1;
-							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle + 1;
+							this.gvOtherReports.FocusedRowHandle = this.gvOtherReports.FocusedRowHandle - 1;
+							this.gvOtherReports.FocusedRowHandle = this.gvOtherReports.FocusedRowHandle + 1;
 							BindingList<EMFToDPDetail> lstEMFToDPDetail = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail;
 							List<EMFToDPDetail> marginToDPList;
 							lock (lstEMFToDPDetail)
@@ -1176,14 +1176,14 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						else if (this.ReportType == ReportsName.Shareholding)
 						{
-							this.ResetAllRowCount();
+							this.ResetGroupCount();
 							this.OnLimitMouseUp(ReportsName.MarginToDPStatus, windowName);
 							this.AddReportLayoutInDb(Constants.eUserAction.margintodpOpen);
 						}
 						// Runs for any online, non-client or non-new-pledge path, including report
 						// types that match neither branch above. The return means the shared
 						// pop-up tail is never reached when online.
-						this.gridControlReport.RefreshData();
+						this.gridOtherReports.RefreshData();
 						return;
 					}
 					// This offline path reads the row from CurrentItem only, ignoring any
@@ -1213,8 +1213,8 @@ namespace Pelralix.TradeTiger.OrderReport
 					marginToDPData[1] = SystemDateTime.ConvertDateAccToRegion(SystemDateTime.GetTradeDate(this.serverClock.ServerDateTime));
 					marginToDPData[2] = Utility.GetSafeString(oneSelectedrowview.Row["Exchange"]);
 					marginToDP.HeaderText = windowName;
-					marginToDP.TransferData = marginToDPData;
-					marginToDP.OnTransferRequest = new MargintoDP.OnTransferHandler(this.CheckForeignDematInTransferWindow);
+					marginToDP.Data = marginToDPData;
+					marginToDP.Del = new MargintoDP.OnTransferHandler(this.CheckForeignDematInTransferWindow);
 					this.serverClock.Stop();
 					this.AddReportLayoutInDb(Constants.eUserAction.margintodpOpen);
 					break;
@@ -1299,7 +1299,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						}
 						popUpFormReqObj11.RowData = ordRow;
 						popUpFormReqObj11.OnSqOffAtMarket = new Action<Tuple<bool, string, IOrder>>(this.ProcessSqOffAtMarketResult);
-						popUpFormReqObj11.IsMsgBoxReturnYes = new Func<string, string, bool>(this.IsMessageBoxReturnYes);
+						popUpFormReqObj11.IsMsgBoxReturnYes = new Func<string, string, bool>(this.CancelAlertBox);
 					}
 					break;
 				case ReportOptions.MarketDepth:
@@ -1331,8 +1331,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						marketDepthReqObj.RowData = oneSelectedrowview.Row;
-						marketDepthReqObj.Owner = this.ReportType;
+						marketDepthReqObj.CurrRow = oneSelectedrowview.Row;
+						marketDepthReqObj.ReportType = this.ReportType;
 						marketDepthReqObj.OnMarketDepth = new Action<MarketWatchItem>(this.ProcessRequestForDepth);
 					}
 					break;
@@ -1363,9 +1363,9 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						popUpFormReqObj12.RowData = oneSelectedrowview.Row;
-						popUpFormReqObj12.Owner = this.ReportType;
-						popUpFormReqObj12.OnPriceAlert = new Action<MarketWatchItem>(this.AtPriceAlert);
+						popUpFormReqObj12.CurrRow = oneSelectedrowview.Row;
+						popUpFormReqObj12.ReportType = this.ReportType;
+						popUpFormReqObj12.OnPriceAlert = new Action<MarketWatchItem>(this.OpenPriceAlert);
 					}
 					break;
 				case ReportOptions.allorderstatus:
@@ -1374,7 +1374,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// These options export or refresh through the helper and return, so no pop-up
 					// is shown.
 					this.ReportHelperAndExport(style);
-					this.gridControlReport.RefreshData();
+					this.gridOtherReports.RefreshData();
 					return;
 				case ReportOptions.DpTransaction:
 				case ReportOptions.margintodptransaction:
