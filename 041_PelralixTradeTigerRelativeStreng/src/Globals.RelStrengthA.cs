@@ -42,9 +42,16 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>
         /// The colour picker whose colour the chart gives to the scrips other than the selected one; none until the
-        /// screen sets one.
+        /// screen sets one. It is kept in an object field so that Globals, which the order services read, loads
+        /// without the WPF assemblies.
         /// </summary>
-        public static Pelralix.TradeTiger.Tools.ColorPicker OthersScripColorPicker { get; set; }
+        public static Pelralix.TradeTiger.Tools.ColorPicker OthersScripColorPicker
+        {
+            get { return (Pelralix.TradeTiger.Tools.ColorPicker)_othersScripColorPicker; }
+            set { _othersScripColorPicker = value; }
+        }
+
+        private static object _othersScripColorPicker;
 
         /// <summary>
         /// The trade area (0 to 4) whose relative strength the screen shows.
