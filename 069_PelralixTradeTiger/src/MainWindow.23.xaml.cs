@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (UserInfo.UserType == Constants.UserType.Trader)
                     {
-                        WebLinks.OpenWebLink(this, Global.Utility.Utilities.GetKeyResults(), Messages.ACTIVE_TOTP_TITLE, WebLinks.OpenSecure);
+                        WebLinks.OpenWebLink(this, WebLinks.GetKeyResults(), Messages.ACTIVE_TOTP_TITLE, WebLinks.OpenSecure);
                     }
                 }
                 else
@@ -134,8 +134,8 @@ namespace Pelralix.TradeTiger
 
                         // The planner and the last-day call tracker open only after both menu
                         // items have been made visible.
-                        Utilities.ShowTPostionPlanner(this);
-                        Utilities.ShowTradingCallTrackerLastDay(this);
+                        Utilities.Utilities.ShowTPostionPlanner(this);
+                        Utilities.Utilities.ShowTradingCallTrackerLastDay(this);
                     }
                 }
                 else
@@ -166,8 +166,8 @@ namespace Pelralix.TradeTiger
             {
                 if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_RELATIVE_STRENGTH) && UserInfo.DicModule[Constants.eAccessModule.TOOL_RELATIVE_STRENGTH])
                 {
-                    CreateRelativeStrengthToolWindow(Messages.RELATIVE_STRENGTH, "");
-                    MarketWatch.WindowChildClosed(this, Messages.RELATIVE_STRENGTH, true);
+                    ToolsRelativeStrength_Click(sender, e);
+                    GlobalMethods.ManageWindowState(this, Messages.RELATIVE_STRENGTH, true);
                 }
                 else
                 {
@@ -255,11 +255,11 @@ namespace Pelralix.TradeTiger
             {
                 // The IV scanner window is opened inside the market watch before its watchlist
                 // interval is registered.
-                Utilities.OpenChildInsideMarketWatch(this, Messages.IV_Scanner, null, false, true);
-                MarketWatch.WindowChildClosed(this, Messages.IV_Scanner, true);
+                Utilities.Utilities.OpenChildInsideMarketWatch(this, Messages.IV_Scanner, null, false, true);
+                GlobalMethods.ManageWindowState(this, Messages.IV_Scanner, true);
                 // The portfolio ID comes from the IV scanner's market watch index, so the interval
                 // applies to that watchlist only.
-                Global.OptionChain.OptionChainUtility.WatchlistDataInterval(Pelralix.TradeTiger.OptionChain.Utility.GeneratePortFolioID((int)Constants.MarketWatchIndex.TOOLS_IV_SCANNER));
+                WatchlistDataInterval(GeneratePortFolioID((int)Constants.MarketWatchIndex.TOOLS_IV_SCANNER));
             }
             else
             {
@@ -272,8 +272,8 @@ namespace Pelralix.TradeTiger
         }
         private void rbAdvControlledTradeReport_Click(object sender, RoutedEventArgs e)
         {
-            Utilities.OpenChildInsideMarketWatch(this, Messages.CONTROLLED_TRADES_REPORT, true);
-            MarketWatch.WindowChildClosed(this, Messages.CONTROLLED_TRADES_REPORT, true);
+            Utilities.Utilities.OpenChildInsideMarketWatch(this, Messages.CONTROLLED_TRADES_REPORT, true);
+            GlobalMethods.ManageWindowState(this, Messages.CONTROLLED_TRADES_REPORT, true);
         }
         #endregion
 
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Global.Utility.Utilities.OpenWindow(this);
+                Utilities.Utilities.OpenWindow(this);
             }
             catch (Exception ex)
             {

@@ -525,10 +525,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void CreateActionWatchToolWindow(string toolWndKey, string layoutName = null, bool isViaShortCut = false)
-        {
-        }
-
         /// <summary>
         /// Same pattern for the relative-strength calculator's add-instrument pane. The add and
         /// close events are wired once, when the shared control is created.

@@ -314,10 +314,6 @@ catch (Exception ex)
 TTLogger.Logger.Error("CreatePreOrdersToolWindow", ex);
 }
 }
-public void CreateHotListToolWindow(string toolWndKey)
-{
-
-}
 
 /// <summary>
 /// Sets the global selected object type and the dialog title for the tool. On first use it builds

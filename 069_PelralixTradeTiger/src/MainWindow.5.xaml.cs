@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.SessionID != 0)
                 {
-                    if (((GlobalMethods.GetUserType() == Constants.UserType.BrokerUser) || (GlobalMethods.GetUserType() == Constants.UserType.Branch)))
+                    if (((UserInfo.UserType == Constants.UserType.BrokerUser) || (UserInfo.UserType == Constants.UserType.Branch)))
                     {
                         if (!String.IsNullOrEmpty(ReportServices.ReportsUtility.GetCustomerId()))
                         {
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void OptionCalcualto_Click(object sender, RoutedEventArgs e)
         {
-            new OptionCalculator.OptionCalculator(this);
+            OpenKeyToolWindow(Constants.TTModules.OptionCalculator.ToString(), () => new OptionCalculator.OptionCalculatorControl());
             return;
         }
 
@@ -160,15 +160,15 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsGridLineVisible)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsHorizontalLineVisible)
                 {
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(false);
-                    qc.Label = "Show Grid Line";
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideGridLines(false);
+                    btnGridLine.Label = "Show Grid Line";
                 }
                 else
                 {
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(true);
-                    qc.Label = "Hide Grid Line";
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideGridLines(true);
+                    btnGridLine.Label = "Hide Grid Line";
                 }
             }
             catch (Exception ex)
@@ -185,9 +185,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                new UserSettingsWindow(this, Constants.SHOW_USER_SETTING_TAB);
-                bool isShow = ShowToolWindow(Constants.SHOW_USER_SETTING_TAB, true);
-                bool isTabSelected = MainWindow.Reference.UserSettingsWindow.tiShortcuts.Focus();
+                CreateUserSettingsToolWindow(Constants.SHOW_USER_SETTING_TAB);
+                bool isShow = GlobalMethods.ManageWindowState(this, Constants.SHOW_USER_SETTING_TAB, true);
+                bool isTabSelected = TradeTigerClient.Reference.UserSettingsWindow.tiShortcuts.Focus();
             }
             catch (Exception ex)
             {
@@ -215,8 +215,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                OpenHotListWindow("HotList");
-                ShowToolWindow("HotList", true);
+                CreateHotListToolWindow("HotList");
+                GlobalMethods.ManageWindowState(this, "HotList", true);
             }
             catch (Exception ex)
             {
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
-                ShowToolWindow("Select Watch List..", true);
+                GlobalMethods.ManageWindowState(this, "Select Watch List..", true);
 
                 if (MainWindow.Reference.SelectWatchListWindow != null)
                 {
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
-                ShowToolWindow("Select Watch List..", true);
+                GlobalMethods.ManageWindowState(this, "Select Watch List..", true);
 
                 if (MainWindow.Reference.SelectWatchListWindow != null)
                 {
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
-                ShowToolWindow("Select Watch List..", true);
+                GlobalMethods.ManageWindowState(this, "Select Watch List..", true);
 
                 if (MainWindow.Reference.SelectWatchListWindow != null)
                 {
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 OpenMarketWatchWindow("Select Watch List..", null, false, false);
-                ShowToolWindow("Select Watch List..", true);
+                GlobalMethods.ManageWindowState(this, "Select Watch List..", true);
 
                 MainWindow.Reference.SelectWatchListWindow.ShowOneClickFilters();
             }
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                OpenActionWatch(sender, e);
+                CreateActionWatchToolWindow(Constants.TTModules.ActionWatch.ToString());
             }
             catch (Exception ex)
             {
@@ -336,8 +336,8 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    OpenBulkOrderWindow(GlobalFieldNames.BulkOrderWindow, false, false, "", false);
-                    ShowToolWindow(GlobalFieldNames.BulkOrderWindow, true);
+                    CreateBulkOrderToolwindow(GlobalFieldNames.BulkOrderWindow, false, false, "", false);
+                    GlobalMethods.ManageWindowState(this, GlobalFieldNames.BulkOrderWindow, true);
                 }
             }
             catch (Exception ex)

@@ -1,0 +1,94 @@
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members the ribbon's View and Tools handlers (MainWindow.5.xaml.cs) read that no piece declares, written from
+    /// their calls.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Brings up the separate reports window of the key (what a locked, auto-logged-in user gets instead of a
+        /// trading tool); nothing when no tool window of that key is docked.
+        /// </summary>
+        private void ShowSepWnd(string wndKey)
+        {
+            GlobalMethods.ManageWindowState(this, wndKey, true);
+        }
+
+        /// <summary>
+        /// Brings up the tools window of a segment (MCX for the commodity tools, FNO for the derivative tools), docked
+        /// under the segment's name; nothing when none is docked.
+        /// </summary>
+        private void ShowSegmentWindow(Constants.Segement segment)
+        {
+            GlobalMethods.ManageWindowState(this, segment.ToString(), true);
+        }
+
+        /// <summary>
+        /// Opens the market watch tool window of the key (the Tools group's "Select Watch List.." selector): brings up
+        /// the docked tool window of that key; no file holds the selector's content, so none is created.
+        /// </summary>
+        private void OpenMarketWatchWindow(string toolWndKey, string layoutName, bool isRestore, bool isFocus)
+        {
+            GlobalMethods.ManageWindowState(this, toolWndKey, isFocus);
+        }
+
+        /// <summary>
+        /// The watch-list selector that the Top Traded, Best 20, Worst 20 and One Click Filters items load. No file
+        /// holds that screen, so none is open (null): the items then load nothing.
+        /// </summary>
+        public WatchListSelector SelectWatchListWindow
+        {
+            get { return null; }
+        }
+    }
+
+    /// <summary>
+    /// The watch-list selector of the Tools group as the ribbon's items call it (MainWindow.SelectWatchListWindow).
+    /// No file holds its lists or their request, so it loads nothing.
+    /// </summary>
+    public sealed class WatchListSelector
+    {
+        /// <summary>Loads the named predefined list (TOPTRADED, BEST20, WORST20) into the selector.</summary>
+        public void LoadWatchList(string listName)
+        {
+        }
+
+        /// <summary>Shows the selector's one-click filters.</summary>
+        public void ShowOneClickFilters()
+        {
+        }
+    }
+
+    /// <summary>Keys and titles of the windows the ribbon's View and Tools handlers open (MainWindow.5.xaml.cs).</summary>
+    public static class GlobalFieldNames
+    {
+        /// <summary>Title of the scrip contract specification page.</summary>
+        public const string ScripContractSpecification = "Scrip Contract Specification";
+
+        /// <summary>Key of the separate reports window.</summary>
+        public const string ReportsWnd = "ReportsWnd";
+
+        /// <summary>Key of the bulk order tool window: the one CreateBulkOrderToolwindow docks it under.</summary>
+        public const string BulkOrderWindow = Pelralix.TradeTiger.Order.LocalConstants.BULK_ORDER_REFERENCE_HEADER;
+    }
+
+    /// <summary>The values of the logged-in user's session that the scrip margin item (MainWindow.5, ScripMargin) reads.</summary>
+    public static class MyValues
+    {
+        /// <summary>The session's values.</summary>
+        public static class MyValue
+        {
+            /// <summary>
+            /// How many MFO login customers the customer ID has. No file holds that list, so none (0): a broker or
+            /// branch user then gets the no-customer warning, as the check asks.
+            /// </summary>
+            public static int CountMFOLoginCustomers(string customerId)
+            {
+                return 0;
+            }
+        }
+    }
+}
