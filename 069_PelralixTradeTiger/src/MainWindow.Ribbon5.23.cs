@@ -102,11 +102,17 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The MUN CKYC/KRA redirect of the ribbon (MainWindow.rbMunCKYCKRA_Click). No file holds its page, so it opens
-    /// nothing.
+    /// The MUN CKYC/KRA redirect of the ribbon (MainWindow.rbMunCKYCKRA_Click): made, it asks the CKYC/KRA link and
+    /// opens it, as the client's own KYC route does (TradeTigerClient.CKYCKRAOpenLink).
     /// </summary>
     public class MunKYC
     {
+        /// <summary>Asks the CKYC/KRA link and opens it (or shows why it failed).</summary>
+        public MunKYC()
+        {
+            TradeTigerClient.Reference.CKYCKRAOpenLink();
+        }
+
         /// <summary>The window that owns the redirect.</summary>
         public Window Owner { get; set; }
     }
