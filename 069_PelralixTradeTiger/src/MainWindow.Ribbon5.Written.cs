@@ -18,12 +18,14 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Brings up the tools window of a segment (MCX for the commodity tools, FNO for the derivative tools), docked
-        /// under the segment's name; nothing when none is docked.
+        /// Shows the segment window of the tools menu (MCX for the commodity tools, FNO for the derivative tools): the
+        /// main window's commodity/derivative child window, placed and brought to the front as the relative strength
+        /// item does with its own (AppWindowPosition, CheckChildWindow).
         /// </summary>
         private void ShowSegmentWindow(Constants.Segement segment)
         {
-            GlobalMethods.ManageWindowState(this, segment.ToString(), true);
+            AppWindowPosition(ExchangeWindows.CommodityDerivativeCash, "");
+            bool isCreate = CheckChildWindow(this, ExchangeWindows.CommodityDerivativeCash, true);
         }
 
         /// <summary>
