@@ -9,12 +9,12 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// Brings up the separate reports window of the key (what a locked, auto-logged-in user gets instead of a
-        /// trading tool); nothing when no tool window of that key is docked.
+        /// Shows the separate reports window (what a locked, auto-logged-in user gets instead of Bulk Order): the order
+        /// reports window, opened as the ribbon's report items open it (OpenCashOrderReport).
         /// </summary>
         private void ShowSepWnd(string wndKey)
         {
-            GlobalMethods.ManageWindowState(this, wndKey, true);
+            OpenCashOrderReport(false);
         }
 
         /// <summary>
