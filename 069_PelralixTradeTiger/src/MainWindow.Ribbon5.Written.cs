@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void OpenMarketWatchWindow(string toolWndKey, string layoutName, bool isRestore, bool isFocus)
         {
-            GlobalMethods.ManageWindowState(this, toolWndKey, isFocus);
+            GlobalMethods.ManageWindowState(this, toolWndKey, true);
         }
 
         /// <summary>

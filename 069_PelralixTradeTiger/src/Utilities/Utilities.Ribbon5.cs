@@ -24,7 +24,8 @@ namespace Pelralix.TradeTiger.Utilities
         /// <summary>Brings up the child tool window of the key inside the main window (IV scanner, controlled trades report).</summary>
         public static void OpenChildInsideMarketWatch(Window owner, string key, bool activate)
         {
-            GlobalMethods.ManageWindowState(owner as MainWindow ?? MainWindow.Reference, key, activate);
+            if (activate)
+                GlobalMethods.ManageWindowState(owner as MainWindow ?? MainWindow.Reference, key, true);
         }
 
         /// <summary>Same, with the layout to restore and whether it is a restore (no layout is kept for these windows).</summary>
