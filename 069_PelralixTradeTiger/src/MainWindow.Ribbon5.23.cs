@@ -90,14 +90,16 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The dormancy and reactivation status of the ribbon (MainWindow.rbDormanceReactivation_Click). No file holds its
-    /// page or its server's reply layout, so Show shows nothing.
+    /// The dormancy and reactivation status of the ribbon (MainWindow.rbDormanceReactivation_Click): the user's KYC
+    /// indicator (DORMANT, DORMANT_REVOKE ...) and status as the log-in gave them (UserInfo.KYC_INDICATOR, KYC_STATUS).
     /// </summary>
     public class DormancyAndReactivationStatus
     {
-        /// <summary>Shows the status (nothing: see the class).</summary>
+        /// <summary>Shows the user's indicator and status in a message box.</summary>
         public void Show()
         {
+            CustomMessageBox.CustomMessageBox.Show(string.Concat(UserInfo.KYC_INDICATOR, " ", UserInfo.KYC_STATUS).Trim(), Constants.TradeTiger,
+                CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
         }
     }
 
