@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
                 // The same module right gates both opening the scanner and editing it.
                 if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_IGNITE_TRADE) && UserInfo.DicModule[Constants.eAccessModule.TOOL_IGNITE_TRADE])
                 {
-                    OpenVideoToolWindow();
+                    LaunchScanner();
                 }
                 else
                 {

@@ -273,23 +273,6 @@ namespace Pelralix.TradeTiger
             LaunchScanner();
         }
 
-        private void LaunchScanner()
-        {
-            // The mentor object is created on first use. The scanner opens in non-mentor mode.
-            if (TradeTigerClient.Reference.ScannerCondition == null)
-            {
-                TradeTigerClient.Reference.InitializeMentor();
-            }
-            TradeTigerClient.Reference.ScannerCondition.IsMentor = false;
-
-            Login.MiniPanel3.ShowIgnScannerStats(this, Constants.IGNITE_SCANNER, false, false, null, false);
-            // WriteModulesOpened and WriteModulesClosed bracket the focus call, so the modules are
-            // recorded around it.
-            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.ScannerCondition);
-            bool blnResult = GlobalMethods.ManageWindowState(this, Constants.IGNITE_SCANNER, true);
-            AlphaScreenModuleHelper.WriteModulesClosed(TradeTigerClient.Reference.ScannerCondition);
-        }
-
         private void rbMenuEdit_Click(object sender, RoutedEventArgs e)
         {
             MenuEdit_Click(e);

@@ -38,16 +38,14 @@ namespace Pelralix.TradeTiger
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
         }
 
-        /// <summary>Brings up the Ignite scanner tool window (the Scanner New item), if one is docked.</summary>
-        private void OpenVideoToolWindow()
-        {
-            GlobalMethods.ManageWindowState(this, Constants.IGNITE_SCANNER, true);
-        }
-
-        /// <summary>Brings up the Ignite scanner tool window for editing (the scanner's Edit item); the click is handled.</summary>
+        /// <summary>
+        /// Opens the Ignite scanner for editing (the advanced tools' scanner Edit item), as the ribbon's own edit item does
+        /// (MainWindow.3 MenuEdit_Click: LaunchScanner's steps, the click marked handled); that item's closing of the
+        /// end-of-day tool windows first stands only in the left-out MainWindow.3 (AlphaScreenModules.EODC is held nowhere).
+        /// </summary>
         private void EditScannerToolWindow(RoutedEventArgs e)
         {
-            GlobalMethods.ManageWindowState(this, Constants.IGNITE_SCANNER, true);
+            LaunchScanner();
             e.Handled = true;
         }
 
