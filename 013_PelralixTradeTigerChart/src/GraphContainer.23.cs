@@ -521,20 +521,6 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		/// <summary>
-		/// The save-alert event is raised only when there are subscribers and the list is not
-		/// empty. liAddAlert must not be null, or Count throws.
-		/// </summary>
-		public void RaiseOnSetAlertFromGraph(object sender, List<AlertList> liAddAlert, object senderobj, GraphKey graphKey)
-		{
-			if (axm != null)
-			{
-				if (liAddAlert.Count > 0)
-				{
-					axm(sender, liAddAlert, senderobj, graphKey);
-				}
-			}
-		}
 
 		#endregion
 
