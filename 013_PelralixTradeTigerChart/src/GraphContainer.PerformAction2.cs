@@ -29,6 +29,95 @@ namespace Pelralix.TradeTiger.Chart
             mnuRange = new ToolStripMenuItem(), mnuLtpLine = new ToolStripMenuItem(), mnuLtpBreakLine = new ToolStripMenuItem(),
             mnuGraph_ABCD = new ToolStripMenuItem(), mnuChangeGraphView = new ToolStripMenuItem(), mnuOrders = new ToolStripMenuItem();
 
+        /// <summary>
+        /// The graph of the given key in graphInstContainer (found case-insensitively); the name
+        /// "price" gives the main price graph. A name no graph holds gives null.
+        /// </summary>
+        public GraphDesigner GetGraphDesigner(string graphName)
+        {
+            if (string.Equals(graphName, "price", StringComparison.OrdinalIgnoreCase) && graphInstContainer.ContainsKey(RandomSelectedInstrumentForGraph))
+            {
+                return graphInstContainer[RandomSelectedInstrumentForGraph];
+            }
+            string key = graphInstContainer.Keys.FirstOrDefault(x => string.Equals(x, graphName, StringComparison.OrdinalIgnoreCase));
+            return key != null ? graphInstContainer[key] : null;
+        }
+
+        /// <summary>
+        /// The key of the graph a study is drawn on, from the study's HOSTGRAPHNAME: the key of the
+        /// graph of that key or name (case-insensitive); a host no graph holds gives the name back.
+        /// </summary>
+        public string GetRefKey(string hostGraphName)
+        {
+            if (string.IsNullOrEmpty(hostGraphName))
+            {
+                return hostGraphName;
+            }
+            GraphDesigner host = GetGraphDesigner(hostGraphName);
+            if (host == null)
+            {
+                return hostGraphName;
+            }
+            return graphInstContainer.First(g => g.Value == host).Key;
+        }
+
+        /// <summary>
+        /// Shows (hide false) or hides a study that is drawn on the study of refKey, with it.
+        /// </summary>
+        public void HideShowAllOtherStudiesReferncedToRefKey(string graphName, string refKey, bool hide, string caption)
+        {
+            if (graphInstContainer.ContainsKey(graphName))
+            {
+                graphInstContainer[graphName].IsVisible = !hide;
+            }
+        }
+
+        /// <summary>
+        /// Puts the ATR trailing-stop letter (letobj) back on the chart when its study is shown
+        /// again, once (as the chart does when it redraws), and redraws the chart.
+        /// </summary>
+        public void RefreshATRTrailingStop(string caption, Pelralix.TradeTiger.Indicators.DATR datr)
+        {
+            if (letobj != null && !lstTools.Contains(letobj))
+            {
+                lstTools.Add(letobj);
+            }
+            Invalidate();
+        }
+
+        /// <summary>After studies are shown or hidden, the chart's options are redrawn.</summary>
+        public void Setoptionchart()
+        {
+            Invalidate();
+        }
+
+        /// <summary>Whether the chart's studies or layout changed since the chart was loaded or saved.</summary>
+        private bool isChangesMade;
+
+        /// <summary>Marks the chart's studies or layout as changed (changed true) or not.</summary>
+        public void ResetChangesMade(bool changed)
+        {
+            isChangesMade = changed;
+        }
+
+        /// <summary>Redraws the legend (the study captions are drawn with the chart).</summary>
+        public void SetLegend()
+        {
+            Invalidate();
+        }
+
+        /// <summary>Redraws the volume panel after the volume study is shown or hidden.</summary>
+        public void configureVolumePanel()
+        {
+            GetVolumeBarDisplay(this, true);
+        }
+
+        /// <summary>Redraws the price panel once the studies beside it are shown or hidden.</summary>
+        public void ResetPricePanelMargins()
+        {
+            Invalidate();
+        }
+
         /// <summary>Number of the next "Object_N" name AddTool gives an unnamed tool.</summary>
         private int lastID;
 
@@ -307,5 +396,215 @@ namespace Pelralix.TradeTiger.Chart
 				}
 			}
 		}
+
+        /// <summary>Whether a study is drawn in a pane of its own (a sub-chart) rather than over another graph.</summary>
+        private bool GraphContainer_IsSubChart(GraphDesigner gd)
+        {
+            return gd.IsSelfGraph;
+        }
+
+        /// <summary>Shows (show true) or hides a study that goes with another one (the VWAP line of TrendingOI, a pane's sharer).</summary>
+        private void someEventHandler(GraphDesigner gd, bool show)
+        {
+            gd.IsVisible = show;
+        }
+
+        /// <summary>The key of the study a study of this group is drawn under, or null when the group names no graph.</summary>
+        private string RetrieveSubmenu(string studyGroup)
+        {
+            return !string.IsNullOrEmpty(studyGroup) && graphInstContainer.ContainsKey(studyGroup) ? studyGroup : null;
+        }
+
+        /// <summary>Makes a study the one that owns its pane (primary true), as when the pane's own study is hidden.</summary>
+        private void SetPrimaryStudy(GraphDesigner gd, bool primary)
+        {
+            gd.IsSelfGraph = primary;
+        }
+
+        /// <summary>Draws the panes' y axes again after the panes were laid out anew.</summary>
+        private void Change_Y_Axis(GraphContainer graph)
+        {
+            graph.Invalidate();
+        }
+
+        /// <summary>
+        /// Hides one study. If it lives in its own sub-pane, every later active pane moves up by
+        /// the hidden study's SubplaneSize, and the study's own paneOrder is set to 0. Each
+        /// exception is logged rather than thrown.
+        /// </summary>
+        public void HideStudy(GraphDesigner gr)
+        {
+            try
+            {
+                if (GraphContainer_IsSubChart(gr))
+                {
+                    string text = string.Empty;
+                    foreach (GraphDesigner current in this.graphInstContainer.Values)
+                    {
+                        if (current.GraphType == WinFormChartConstant.GraphType.TrendingOI)
+                        {
+                            // While a TrendingOI study is present, hiding any sub-chart study also
+                            // hides the VWAP line tied to it.
+                            GraphDesigner graphDesigner = this.graphInstContainer.Values.FirstOrDefault(data => data.GraphType == WinFormChartConstant.GraphType.VWAP);
+                            if (graphDesigner != null)
+                            {
+                                someEventHandler(graphDesigner, false);
+                            }
+                        }
+                        string text2 = this.RetrieveSubmenu(current.StudyGroup);
+                        if (text2 == null)
+                        {
+                            text2 = string.Empty;
+                        }
+                        // This list does not depend on current and is rebuilt on every pass. Its
+                        // first entry is the same each time, so it is hidden again on every pass
+                        // unless it is the price study.
+                        List<GraphDesigner> list = this.graphInstContainer.Values.Where(data => data.Order == gr.Order && data.Name != gr.Name).ToList();
+                        if (list.Count >= 1 && list[0].Name != this.GetGraphDesigner("price").Name)
+                        {
+                            someEventHandler(list[0], false);
+                        }
+                        if (gr.Order == current.Order && gr.Name != current.Name && text2.Length == 0)
+                        {
+                            // When the first sharer of the pane is an overlay, promoting a primary
+                            // study is skipped, but the pane shift below is skipped too for this
+                            // item.
+                            if (list.Count >= 1 && list[0].StudyType == "Overlay")
+                            {
+                                continue;
+                            }
+                            // text is empty until the first promotion, so at most one study
+                            // sharing the hidden pane becomes primary.
+                            if (text.Length == 0 && text2 == text)
+                            {
+                                SetPrimaryStudy(current, true);
+                                text = current.Name;
+                            }
+                        }
+                        // Worked example: with panes at orders 1, 2 and 4, hiding the study at 2
+                        // with SubplaneSize 1 moves the study at 4 to 3. Order is read, paneOrder
+                        // is written.
+                        if (current.IsVisible && current.Order > gr.Order)
+                        {
+                            current.paneOrder = current.Order - gr.SubplaneSize;
+                        }
+                    }
+                }
+                gr.paneOrder = 0;
+                if (this.anyAreaAdjustment)
+                {
+                    Change_Y_Axis(this);
+                }
+            }
+            catch (InvalidOperationException ex)
+            {
+                GeneralEvents.Reference.WriteErrorLog(this, "HideStudy : " + ex.Message + " : " + ex.StackTrace);
+            }
+            catch (Exception ex2)
+            {
+                GeneralEvents.Reference.WriteErrorLog(this, "HideStudy : " + ex2.Message + " : " + ex2.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Shows a hidden study again and picks its pane. A sub-chart with no submenu joins the
+        /// pane of another study in its group, or else goes below all active sub-panes. A study
+        /// with a submenu joins that parent when the parent is active. Anything else overlays the
+        /// price pane.
+        /// </summary>
+        public void UnHideStudy(GraphDesigner grMain)
+        {
+            try
+            {
+                string text = Convert.ToString(this.RetrieveSubmenu(grMain.StudyGroup));
+                int num = 1;
+                if (grMain.GraphType == WinFormChartConstant.GraphType.TrendingOI)
+                {
+                    GraphDesigner graphDesigner = this.graphInstContainer.Values.FirstOrDefault(data => data.GraphType == WinFormChartConstant.GraphType.VWAP);
+                    Pelralix.TradeTiger.Indicators.TrendingOI trendingOI = grMain.Param as Pelralix.TradeTiger.Indicators.TrendingOI;
+                    if (trendingOI != null && graphDesigner != null)
+                    {
+                        // TrendingOI brings its VWAP line back only when the study's vWapLine
+                        // setting is true.
+                        someEventHandler(graphDesigner, Convert.ToBoolean(trendingOI.vWapLine));
+                    }
+                }
+                if (GraphContainer_IsSubChart(grMain) && (text == null || text.Length == 0))
+                {
+                    int num2 = 0;
+                    // An order of 0 from a group member counts as "no group pane", so a new pane
+                    // is appended.
+                    if (this.graphInstContainer.Values.FirstOrDefault(data => data.StudyGroup == grMain.StudyGroup && data.Name != grMain.Name) != null)
+                    {
+                        num2 = this.graphInstContainer.Values.FirstOrDefault(data => data.StudyGroup == grMain.StudyGroup && data.Name != grMain.Name).Order;
+                    }
+                    if (num2 == 0)
+                    {
+                        foreach (GraphDesigner current in this.graphInstContainer.Values)
+                        {
+                            if (GraphContainer_IsSubChart(current) && current.Name != grMain.Name)
+                            {
+                                // The new pane index starts at 1 and adds the SubplaneSize of
+                                // every active sub-chart. Example: two active sub-panes of size 1
+                                // and 2 give pane 4.
+                                num += (current.IsVisible ? current.SubplaneSize : 0);
+                                continue;
+                            }
+                            // Active overlays whose group parent is hidden also take space. This
+                            // indexer throws KeyNotFoundException when StudyGroup is not a key,
+                            // and the outer catch logs it.
+                            if (!GraphContainer_IsSubChart(current) && current.Name != grMain.Name && current.IsVisible && current.StudyGroup.Length > 0 && !this.graphInstContainer[current.StudyGroup].IsVisible)
+                            {
+                                num += (current.IsVisible ? current.SubplaneSize : 0);
+                            }
+                        }
+                        grMain.paneOrder = num;
+                        someEventHandler(grMain, true);
+                    }
+                    else
+                    {
+                        grMain.paneOrder = num2;
+                    }
+                }
+                else if (text != null && text.Length > 0)
+                {
+                    // Throws when the submenu name is not a key in graphInstContainer. The error
+                    // is logged and paneOrder stays unchanged.
+                    if (this.graphInstContainer[text].IsVisible)
+                    {
+                        GraphDesigner @value = this.graphInstContainer[text];
+                        grMain.paneOrder = @value.Order;
+                    }
+                    else
+                    {
+                        foreach (GraphDesigner current2 in this.graphInstContainer.Values)
+                        {
+                            if (GraphContainer_IsSubChart(current2) && current2.Name != grMain.Name)
+                            {
+                                num += (current2.IsVisible ? current2.SubplaneSize : 0);
+                            }
+                        }
+                        grMain.paneOrder = num;
+                    }
+                }
+                else
+                {
+                    GraphDesigner graphDesigner2 = this.graphInstContainer[this.GetGraphDesigner("price").Name];
+                    grMain.paneOrder = graphDesigner2.Order;
+                }
+                if (this.anyAreaAdjustment)
+                {
+                    Change_Y_Axis(this);
+                }
+            }
+            catch (InvalidOperationException ex)
+            {
+                GeneralEvents.Reference.WriteErrorLog(this, ex.Message + " : " + ex.StackTrace);
+            }
+            catch (Exception ex2)
+            {
+                GeneralEvents.Reference.WriteErrorLog(this, ex2.Message + " : " + ex2.StackTrace);
+            }
+        }
     }
 }

@@ -8,7 +8,7 @@ using System.Linq;
 namespace Pelralix.TradeTiger.Indicators {
 
     [Serializable]
-    public class VWAPTraditional : IStudy {
+    public partial class VWAPTraditional : IStudy {
 
         [NonSerialized]
         private Dictionary<string, List<ResultData>> resultData;

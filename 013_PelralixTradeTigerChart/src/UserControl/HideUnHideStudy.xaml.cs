@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                 // that is already visible is not drawn twice.
                                 if (!_gd.IsVisible)
                                 {
-                                    graphInstance.ShowStudy(_gd);
+                                    graphInstance.UnHideStudy(_gd);
 
                                     graphInstance.graphInstContainer[_gd.Name].IsVisible = true;
                                     // Studies referenced to this one are passed to
