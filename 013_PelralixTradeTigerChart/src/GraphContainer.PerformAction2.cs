@@ -11,7 +11,8 @@ namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
     /// The chart menu items that the keyboard shortcuts of PerformAction (GraphContainer.55) click and
-    /// that the chart's menus do not hold, and the adding of a copied tool (CloneTrendline).
+    /// that the chart's menus do not hold, the adding of a copied tool (CloneTrendline), and what the
+    /// study hide/unhide dialog (UserControl.HideUnHideStudy, the HideShowToolbar shortcut) calls on the chart.
     /// </summary>
     public partial class GraphContainer : System.Windows.Forms.UserControl
     {
