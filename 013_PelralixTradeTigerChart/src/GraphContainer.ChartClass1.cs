@@ -25,29 +25,53 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Draws the main price graph in another chart style: the graph type is set on it (GraphCommonMethod.SetGraphType),
-		/// the style items are ticked (SetChartType) and the chart is drawn again; a chart without a main price graph only
-		/// draws again.
+		/// The keys GraphContainer.2's constructors give the main price graph and the volume graph in graphInstContainer.
+		/// </summary>
+		private const string cPriceBarGraph = "PRICEBAR_1";
+		private const string cVolumeBarGraph = "VOLUME_3";
+
+		/// <summary>
+		/// The graph held under the first of the keys that graphInstContainer holds; null when it holds none of them.
+		/// </summary>
+		private GraphDesigner FindGraphByKeys(params string[] keys)
+		{
+			foreach (string key in keys)
+			{
+				if (graphInstContainer.ContainsKey(key))
+				{
+					return graphInstContainer[key];
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Draws the main price graph (PRICEBAR_1, or the key PerformAction's AddMainPriceGraph gives it) in another chart
+		/// style: the graph type is set on it (GraphCommonMethod.SetGraphType), the style items are ticked (SetChartType,
+		/// and the Renko item for Renko) and the chart is drawn again; a chart without a main price graph only draws again.
 		/// </summary>
 		private void SetMainGraphStyle(WinFormChartConstant.GraphType graphType, WinFormChartConstant.ChartType chartType)
 		{
-			if (graphInstContainer.ContainsKey(RandomSelectedInstrumentForGraph))
+			GraphDesigner mainGraph = FindGraphByKeys(cPriceBarGraph, RandomSelectedInstrumentForGraph);
+			if (mainGraph != null)
 			{
-				GraphCommonMethod.SetGraphType(graphInstContainer[RandomSelectedInstrumentForGraph], graphType);
+				GraphCommonMethod.SetGraphType(mainGraph, graphType);
 				SetChartType(chartType);
+				mnuGraph_Renko.Checked = chartType == WinFormChartConstant.ChartType.RenkoChart;
 			}
 			RefreshGraph(this);
 		}
 
 		/// <summary>
-		/// Draws the volume graph (Constants.VolumeControl) as plain volume or as volume plus, ticks the item of that
+		/// Draws the volume graph (VOLUME_3, or Constants.VolumeControl) as plain volume or as volume plus, ticks the item of that
 		/// style and unticks the other, and draws the chart again.
 		/// </summary>
 		private void SetVolumeStyle(WinFormChartConstant.GraphType graphType)
 		{
-			if (graphInstContainer.ContainsKey(Constants.VolumeControl))
+			GraphDesigner volumeGraph = FindGraphByKeys(cVolumeBarGraph, Constants.VolumeControl);
+			if (volumeGraph != null)
 			{
-				GraphCommonMethod.SetGraphType(graphInstContainer[Constants.VolumeControl], graphType);
+				GraphCommonMethod.SetGraphType(volumeGraph, graphType);
 			}
 			mnuVolume.Checked = graphType == WinFormChartConstant.GraphType.Volume;
 			mnuVolumePlus.Checked = graphType == WinFormChartConstant.GraphType.VolumePlus;
@@ -56,10 +80,15 @@ namespace Pelralix.TradeTiger.Chart
 
 		/// <summary>
 		/// Adds a study through the chart's add-study path: the study window (ofrmStudy) is set on the study
-		/// (addStudyBox1, with the study's Constants.StudyType name) and opened by the context menu's Add Study.
+		/// (addStudyBox1, with the study's Constants.StudyType name) and opened by the context menu's Add Study. While
+		/// the chart's studies are blocked (IsStudyBlocked: the user's modules hold no chart analysis) no study is added.
 		/// </summary>
 		private void AddStudyFromMenu(Constants.StudyType studyType)
 		{
+			if (this.IsStudyBlocked)
+			{
+				return;
+			}
 			ofrmStudy.addStudyBox1(studyType.ToString());
 			mnuGraph_AddStudy.PerformClick();
 		}
@@ -169,12 +198,11 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The chart style item Renko: the main price graph is drawn as a Renko chart and the Renko item is ticked.
+		/// The chart style item Renko: the main price graph is drawn as a Renko chart.
 		/// </summary>
 		private void mnuGraph_Renko_Click(object sender, EventArgs e)
 		{
 			SetMainGraphStyle(WinFormChartConstant.GraphType.RenkoChart, WinFormChartConstant.ChartType.RenkoChart);
-			mnuGraph_Renko.Checked = true;
 		}
 
 		/// <summary>
