@@ -154,12 +154,28 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The mouse wheel zooms the chart as its zoom shortcuts do (PerformAction): turned back (a negative delta) it
-		/// zooms out, otherwise it zooms in, one step a notch, as the WPF chart's wheel does.
+		/// The mouse wheel zooms the chart as its zoom shortcuts do (PerformAction's ZoomIn and ZoomOut, through
+		/// GraphManager): turned back (a negative delta) it zooms out, while enough bars remain beyond the offset and the
+		/// visible minimum, otherwise it zooms in, one step a notch, as the WPF chart's wheel does.
 		/// </summary>
 		private void GraphContainer_MouseWheel(object sender, MouseEventArgs e)
 		{
-			this.PerformAction(e.Delta < 0 ? Constants.ActionName.ZoomOut : Constants.ActionName.ZoomIn);
+			if (e.Delta < 0)
+			{
+				if ((GetPriceData(false).Count - 1) -
+					(GraphManager.chartOffSet(graphData) + GraphManager.GetMinNoOfTicks(graphData)) < graphData.MinNoofTickWhileZoom)
+				{
+					return;
+				}
+				GraphManager.ChartZoomOut(graphData, GraphManager.GetMinNoOfTicks(graphData));
+			}
+			else
+			{
+				GraphManager.ChartZoomIn(graphData, GraphManager.GetMinNoOfTicks(graphData));
+			}
+			WinFormChartHelper.FreeGraph(this);
+			GetVolumeBarDisplay(this, true);
+			RefreshGraph(this);
 		}
 
 		/// <summary>
