@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Add to Market Watch
     /// </summary>
-    public class AddtoMarketWatch : IExecute
+    public partial class AddtoMarketWatch : IExecute
     {
         /// <summary>
         /// AddMarketWatch Action

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Class is responsible to call BigToInvest for Export based on ReportOption value sent from client
     /// </summary>
-    public class BigToInvest : IExecute
+    public partial class BigToInvest : IExecute
     {
         #region Members
         public delegate void OnTransferHandler(string sender);

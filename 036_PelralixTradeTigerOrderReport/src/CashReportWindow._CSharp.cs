@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
 								{
-									this.OnChangeReportHeader?.Invoke(this.ReportType, this.adminInfo.oInfo as AdminUserInfo);
+									this.OnChangeReportHeader?.Invoke(this.ReportType, this.cmbCustomerList.SelectedItem as AdminUserInfo);
 								}
 							}
 						}
@@ -714,7 +714,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						SquareOff squareOff = popUpFormReportObj as SquareOff;
+						TrailingSquareOff squareOff = popUpFormReportObj as TrailingSquareOff;
 						if (squareOff == null)
 						{
 							return;
@@ -723,7 +723,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						squareOff.RowData = oneSelectedrowview.Row;
 						squareOff.HeaderText = windowName;
 						squareOff.OrderType = currentActiveOrder;
-						squareOff.OnPopUpOrder = new SquareOff.OnPopUpOrderHandler(this.ProcessPopUpOrder);
+						squareOff.Del = new TrailingSquareOff.OnPopUpOrderHandler(this.ProcessPopUpOrder);
 					}
 					break;
 				case ReportOptions.squareoffselected:

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Class is responsible to call ChartBook for Analysis based on ReportOption value sent from client
     /// </summary>
-    public class ChartBook : IExecute
+    public partial class ChartBook : IExecute
     {
         /// <summary>
         /// Receives the exchange name, the scrip code and the list of items built from

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Class is responsible to call DPtoMargin for Export based on ReportOption value sent from client
     /// </summary>
-    public class DPtoMargin : IExecute
+    public partial class DPtoMargin : IExecute
     {
         #region Members
         public delegate void OnTransferHandler(string sender);

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Class is responsible to call LoadWindow based on ReportOption value sent from client
     /// </summary>
-    public class LoadWindow : IExecute
+    public partial class LoadWindow : IExecute
     {
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Class is responsible to call MargintoDP for Export based on ReportOption value sent from client
     /// </summary>
-    public class MargintoDP : IExecute
+    public partial class MargintoDP : IExecute
     {
         #region Members
 

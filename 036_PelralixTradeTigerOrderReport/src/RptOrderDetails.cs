@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Class is responsible to call Orders Details based on ReportOption value sent from client
     /// </summary>
-    public class RptOrderDetails : IExecute
+    public partial class RptOrderDetails : IExecute
     {
         public Action<ReportsName, DataRow> OnGetOrderDetails;
         #region Properties

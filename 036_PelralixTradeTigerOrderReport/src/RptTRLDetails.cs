@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// all other rows by client number. A sell row without a usable trail ID raises an alert
     /// instead of a report.
     /// </summary>
-    public class RptTRLDetails : IExecute
+    public partial class RptTRLDetails : IExecute
     {
         public Action<ReportsName, DataRow> OnGetTRLDetails;
 

@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// Report command for trade details: clears the client's cached trade rows, then raises
     /// OnGetTradeDetails with a copy of the selected row.
     /// </summary>
-    public class RptTradeDetails : IExecute
+    public partial class RptTradeDetails : IExecute
     {
         public Action<ReportsName, DataRow> OnGetTradeDetails;
 
