@@ -71,6 +71,26 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 		}
 
+		/// <summary>
+		/// The branch DP list that UpdateDpID (CashReportWindow.RelCash.13.cs) hands the reloaded DP ids
+		/// to. The window's .xaml holds no DP combo, so the list is shown nowhere: it keeps the last list
+		/// it was given.
+		/// </summary>
+		private sealed class BranchDpList
+		{
+			/// <summary>The DP ids last given.</summary>
+			public IList<string> Items { get; private set; }
+
+			/// <summary>Keeps the DP ids of the account.</summary>
+			public void UpdateAccTypeDp(IList<string> dpList)
+			{
+				this.Items = dpList;
+			}
+		}
+
+		/// <summary>The branch DP list of UpdateDpID; shown nowhere.</summary>
+		private readonly BranchDpList cmbBranchDpList = new BranchDpList();
+
 		/// <summary>The server clock of the transfer options.</summary>
 		private readonly ServerClock serverClock = new ServerClock();
 

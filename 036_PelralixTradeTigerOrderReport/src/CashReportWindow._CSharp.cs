@@ -1097,7 +1097,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// collection do not affect it.
 					lock (lstEMFDetail)
 					{
-						lessToMarginList = RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Where((EMFDetail items) => ConstantServices.ToSafeString(items.EMFID) != ConstantHelper.Value44 && items.EMF == Constants.MTF && items.MarginEMFCollateral.LstMarginEMFForLess.Count > 0).ToList<EMFDetail>();
+						lessToMarginList = RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Where((EMFDetail items) => Utility.GetSafeString(items.EMFID) != ConstantHelper.Value44 && items.EMF == Constants.MTF && items.MarginEMFCollateral.LstMarginEMFForLess.Count > 0).ToList<EMFDetail>();
 					}
 					// ToList never returns null, so the null test is always true. An empty
 					// snapshot shows the retrieve-error message and stops.
@@ -1154,7 +1154,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							List<EMFToDPDetail> marginToDPList;
 							lock (lstEMFToDPDetail)
 							{
-								marginToDPList = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Where((EMFToDPDetail items) => ConstantServices.ToSafeString(items.EMFToDPID) != ConstantHelper.Value44).ToList<EMFToDPDetail>();
+								marginToDPList = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Where((EMFToDPDetail items) => Utility.GetSafeString(items.EMFToDPID) != ConstantHelper.Value44).ToList<EMFToDPDetail>();
 							}
 							if (marginToDPList != null && marginToDPList.Count == 0)
 							{
