@@ -91,6 +91,15 @@ namespace Pelralix.TradeTiger.OrderReport
 		/// <summary>The branch DP list of UpdateDpID; shown nowhere.</summary>
 		private readonly BranchDpList cmbBranchDpList = new BranchDpList();
 
+		/// <summary>
+		/// The constants the EMF options compare with. No file gives their text, so each holds its own
+		/// name, as the order report's other keys do.
+		/// </summary>
+		private static class ConstantHelper
+		{
+			public const string Value44 = "Value44";
+		}
+
 		/// <summary>The server clock of the transfer options.</summary>
 		private readonly ServerClock serverClock = new ServerClock();
 

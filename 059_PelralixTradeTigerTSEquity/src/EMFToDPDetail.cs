@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.TS.Equity
     /// A stock line moved from a margin pledge back to the depository. The pledged quantity also
     /// starts as the pay-out quantity.
     /// </summary>
-    public class EMFToDPDetail : INotifyPropertyChanged
+    public partial class EMFToDPDetail : INotifyPropertyChanged
     {
         #region Private Fields
         bool isChecked;       
