@@ -38,6 +38,9 @@ namespace Pelralix.TradeTiger.Global
                     return new SaveReport();
                 case ReportOptions.SquareOffTrailSL:
                 case ReportOptions.trailingCnc:
+                case ReportOptions.squareoff:
+                case ReportOptions.squareoff_Normal:
+                case ReportOptions.squareoff_Cnc:
                     return new TrailingSquareOff(option);
                 case ReportOptions.changetoinvestment:
                     return new BigToInvest();
