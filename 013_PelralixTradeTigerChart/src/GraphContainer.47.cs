@@ -355,10 +355,6 @@ namespace Pelralix.TradeTiger.Chart
         #endregion
 
         #region Context Menu Event Handle Methods
-        public void mnuGraph_PrevOpen_Click(object sender, EventArgs e)
-        {
-            Toggle_PrevOpenLine(Resources.DIRECT);
-        }
 
         public void Toggle_PrevOpenLine(string invikeFrom,bool isEnable = false)
         {
@@ -397,11 +393,6 @@ namespace Pelralix.TradeTiger.Chart
         }
 
 
-        public void mnuGraph_PrevHigh_Click(object sender, EventArgs e)
-        {
-            Toggle_PrevHighLine(Resources.DIRECT);
-        }
-
         public void Toggle_PrevHighLine(string invikeFrom,bool isEnable = false)
         {
             try
@@ -432,11 +423,6 @@ namespace Pelralix.TradeTiger.Chart
             {
                 ApplicationLogger.LogError(GeneralEvents.Reference, this, _exp.Message + " - " + _exp.StackTrace);
             }
-        }
-
-        public void mnuGraph_PrevLow_Click(object sender, EventArgs e)
-        {
-            Toggle_PrevLowLine(Resources.DIRECT);
         }
 
         public void Toggle_PrevLowLine(string invikeFrom,bool isEnable = false)

@@ -517,18 +517,5 @@ namespace Pelralix.TradeTiger.Chart
         }
 
 
-        public void mnuGraph_LoadTemplate_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                // The menu item's tag identifies the template to apply. The empty second argument
-                // is passed on unchanged.
-                this.ApplyTemplate(ToolStripMenuItem_Helper.GetTag(sender), "");
-            }
-            catch (Exception Ex)
-            {
-                GeneralEvents.Reference.LogError(this, "GraphContainer.cs: " + "mnuGraph_LoadTemplate_Click() :" + " - " + Ex.Message + " : " + Ex.StackTrace);
-            }
-        }
     }
 }
