@@ -14,8 +14,6 @@ namespace Pelralix.TradeTiger.Chart
 	{
 		// Backing fields of the properties below, under the names their accessors read; no piece declares them.
 		private bool axu; // IsCorpActRequired
-		private WinFormChartConstant.ChartType axv; // ChartType
-		private string axw; // ScripName
 		private string axx; // TWGraphName
 		private long axy; // Date
 		private float axz; // Open
@@ -44,11 +42,6 @@ namespace Pelralix.TradeTiger.Chart
 		private int azb; // ZoneGraphObjectIndex
 		private int aza; // GraphObjectIndex
 		private bool azc; // IsDataWindowVisible
-		private bool azd; // IsTickAvg
-		private bool aze; // IsPrevClose
-		private bool azf; // IsPrevLow
-		private bool azg; // IsPrevOpen
-		private bool azh; // IsPrevHigh
 		private bool azi; // IsToolMenu
 		private float azj; // GraphAreaWidth
 		private float azk; // GraphAreaHeight
@@ -84,18 +77,6 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			get { return axu; }
 			set { axu = value; }
-		}
-
-		public WinFormChartConstant.ChartType ChartType
-		{
-			get { return axv; }
-			set { axv = value; }
-		}
-
-		public string ScripName
-		{
-			get { return axw; }
-			set { axw = value; }
 		}
 
 		/// <summary>
@@ -285,51 +266,6 @@ namespace Pelralix.TradeTiger.Chart
 				azc = value;
 				RefreshDataWindow();
 			}
-		}
-
-		/// <summary>
-		/// The setter recomputes the tick average at once. Assigning the same value still triggers
-		/// the update.
-		/// </summary>
-		public bool IsTickAvg
-		{
-			get { return azd; }
-			set
-			{
-				azd = value;
-				UpdateTickAverage();
-			}
-		}
-
-		/// <summary>
-		/// The setter redraws the previous-close marker immediately.
-		/// </summary>
-		public bool IsPrevClose
-		{
-			get { return aze; }
-			set
-			{
-				aze = value;
-				UpdatePrevClose();
-			}
-		}
-
-		public bool IsPrevLow
-		{
-			get { return azf; }
-			set { azf = value; }
-		}
-
-		public bool IsPrevOpen
-		{
-			get { return azg; }
-			set { azg = value; }
-		}
-
-		public bool IsPrevHigh
-		{
-			get { return azh; }
-			set { azh = value; }
 		}
 
 		/// <summary>

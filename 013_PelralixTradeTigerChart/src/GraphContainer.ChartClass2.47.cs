@@ -30,5 +30,105 @@ namespace Pelralix.TradeTiger.Chart
         {
             Toggle_PrevOpenLine(Resources.DIRECT);
         }
+
+        public void Toggle_PrevOpenLine(string invikeFrom,bool isEnable = false)
+        {
+            try
+            {
+                // A call from Resources.SERVER sets the given state. Any other caller flips the
+                // current state, so a repeated call undoes the earlier one.
+                if (invikeFrom == Resources.SERVER)
+                {
+                    this.IsPrevOpen=isEnable;                    
+                }
+                else
+                {
+                    this.IsPrevOpen = !this.IsPrevOpen;
+                }
+
+                // The menu check mark follows the flag so that the two cannot disagree.
+                if (this.IsPrevOpen)
+                {
+                    this.toolStripPrevOpen.Checked = true;
+                }
+                else
+                {
+                    this.toolStripPrevOpen.Checked = false;
+                }
+                   
+                // The chart is redrawn before UpdateLineType, and UpdateLineType is always passed
+                // Resources.DIRECT, whatever the caller was.
+                this.ReDrawGraph();
+                this.UpdateLineType(this, Resources.DIRECT);
+            }
+            catch (Exception _exp)
+            {
+                ApplicationLogger.LogError(GeneralEvents.Reference, this, _exp.Message + " - " + _exp.StackTrace);
+            }
+        }
+
+        public void Toggle_PrevHighLine(string invikeFrom,bool isEnable = false)
+        {
+            try
+            {
+                // Same SERVER-set versus toggle rule as Toggle_PrevOpenLine, with toolStripPrevHigh as the menu
+                // item.
+                if (invikeFrom == Resources.SERVER)
+                {
+                    this.IsPrevHigh =isEnable;                    
+                }
+                else
+                {
+                    this.IsPrevHigh = !this.IsPrevHigh;
+                }
+
+                if (this.IsPrevHigh)
+                {
+                    this.toolStripPrevHigh.Checked = true;
+                }
+                else
+                {
+                    this.toolStripPrevHigh.Checked = false;
+                }
+                this.ReDrawGraph();
+                this.UpdateLineType(this, Resources.DIRECT);
+            }
+            catch (Exception _exp)
+            {
+                ApplicationLogger.LogError(GeneralEvents.Reference, this, _exp.Message + " - " + _exp.StackTrace);
+            }
+        }
+
+        public void Toggle_PrevLowLine(string invikeFrom,bool isEnable = false)
+        {
+            try
+            {
+                // Same SERVER-set versus toggle rule as Toggle_PrevOpenLine, with toolStripPrevLow as the menu
+                // item.
+                if (invikeFrom == Resources.SERVER)
+                {
+                    this.IsPrevLow = isEnable;
+                }
+                else
+                {
+                    this.IsPrevLow = !this.IsPrevLow;
+                }
+
+                if (this.IsPrevLow)
+                {
+                    this.toolStripPrevLow.Checked = true;
+                }
+                else
+                {
+                    this.toolStripPrevLow.Checked = false;
+                }
+                this.ReDrawGraph();
+                this.UpdateLineType(this, Resources.DIRECT);
+            }
+            catch (Exception _exp)
+            {
+                ApplicationLogger.LogError(GeneralEvents.Reference, this, _exp.Message + " - " + _exp.StackTrace);
+            }
+        }
     }
 }

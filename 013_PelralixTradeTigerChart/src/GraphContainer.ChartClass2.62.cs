@@ -218,5 +218,164 @@ namespace Pelralix.TradeTiger.Chart
                 GeneralEvents.Reference.AddException(this, "Error in RemoveStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
             }
         }
+
+        public void LoadChart(string invokeFrom, string chartPath = "")
+        {
+            try
+            {
+                // Charts in ATC mode never load a file. The method returns before any dialog is
+                // shown.
+                if (this.ChartMode == WinFormChartConstant.Mode.ATC)
+                    return;
+                // With no path supplied, the user picks a file. Cancelling leaves the path empty,
+                // and then nothing below runs.
+                if (string.IsNullOrEmpty(chartPath))
+                {
+                    OpenFileDialog OpenFile = new OpenFileDialog();
+                    OpenFile.Title = "Load Chart";
+                    OpenFile.InitialDirectory = FoldersPath.Reference.ChartFolderPath;
+                    OpenFile.Filter = "Pelralix.Chart Files (*.sct)|*.sct";
+                    if (OpenFile.ShowDialog() == DialogResult.OK)
+                    {
+                        chartPath = OpenFile.FileName;
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(chartPath))
+                {
+                    // These flags are set before the extension is checked. An unsupported
+                    // extension still leaves them set when the method returns early.
+                    this.IsLoadChartContainer = true;
+                    this.SetLoadingLebal(false);
+                    GraphBaseContainer ctn = null;
+                    if (this.InvokeRequired)
+                    {
+                        IAsyncResult res = this.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            ctn = this.Parent.Parent.Parent as GraphBaseContainer;
+                        }));
+                    }
+                    else
+                    {
+                        ctn = this.Parent.Parent.Parent as GraphBaseContainer;
+                    }
+                    if (ctn != null)
+                    {
+                        ctn.BlockTabIndication(false);
+                    }
+                    // The extension picks the load route. The comparison ignores case, so ".SCT"
+                    // and ".sct" take the same branch.
+                    var ext = Path.GetExtension(chartPath);
+                    if (ext.EqualsIgnoreCase(WinFormChartConstant.FileType.c3))
+                    {
+                        try
+                        {
+                            //in case of opening file, chart type may be different from which is saved.
+                            //so opening file get loaded into last selected intrabar chart
+                            Graph.ChartToolBar.ChangeChartType(_graphKey, this.SubGraphData.Settings);
+                            // The chart type is switched before the data is set, so the file is
+                            // drawn in the current chart type.
+                            this.SetGraphData(chartPath);
+                        }
+                        catch (Exception ex)
+                        {
+                            GeneralEvents.Reference.AddException(this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                        }
+                    }
+                    else if (ext.EqualsIgnoreCase(WinFormChartConstant.FileType.c1))
+                    {
+                        // ToList forces the whole buffer to be read before it is handed to
+                        // SetOHLCData.
+                        var data = GenerateChartBuffer(chartPath).ToList();
+                        ChartHelper.SetOHLCData(data);
+                    }
+                    else
+                    {
+                        // Any other extension shows an error and returns. No drawing load and no
+                        // activity log happen for it.
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mout = CustomMessageBox.CustomMessageBox.ShowCodeBase("Chart Load", "Pelralix.Chart Files (*.sct)|*.sct", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                        return;
+                    }
+
+                    try
+                    {
+                        // From here on, chartPath points at the companion file with the c2
+                        // extension, not the file that was opened. The activity log below records
+                        // this changed path.
+                        chartPath = Path.ChangeExtension(chartPath, WinFormChartConstant.FileType.c2);
+                        // If a saved drawing file exists, drawings are loaded from it. Otherwise
+                        // the chart is built with the default study.
+                        if (File.Exists(chartPath))
+                        {
+                            this.LoadDrawingFromFile(chartPath, true);
+                            this.DrawChart();
+                        }
+                        else
+                        {
+                            string studyinfo = string.Empty;
+                            // With zero bars configured, nothing is drawn and the default study is
+                            // not applied.
+                            if (Convert.ToInt32(this.SubGraphData.Settings.NoOfBars) > 0)
+                            {
+                                this.GraphKey.StudyList = "DefaultStudy";
+                                this.GraphKey.StudyInfo = studyinfo;
+                                this.IsModifyStudy = true;
+                                // The order matters: the study is flagged as modified, then the
+                                // data is drawn, then the buffer is drawn, then the base data is
+                                // rebuilt from the drawn table, then the control is repainted.
+                                this.DrawDataOnChart();
+                                this.DrawAllFromBuffer();
+                                this.ChartBaseData = this.ConvertDataTableToList();
+                                this.Refresh();
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        GeneralEvents.Reference.AddException(this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    }
+
+                    try
+                    {
+                        // A null source is logged as "no sender found". The file-filter text comes
+                        // from the right-click menu item, so it is logged as a right click.
+                        if (invokeFrom == null)
+                        {
+                            invokefrom = WinFormChartConstant.FeatureActivityLevelConstant.NoSenderFound;
+                        }
+                        else if (invokeFrom.EqualsIgnoreCase("Pelralix.Chart Files (*.sct)|*.sct"))
+                        {
+                            invokefrom = WinFormChartConstant.DisplayText.RightClick;
+                        }
+
+                        #region ---------User Activity Logging---------
+                        // Logging sits in its own try block, so a logging failure never undoes a
+                        // chart that has already loaded.
+                        var args = new Pelralix.TradeTiger.Global.UserActivity.UATSaveLoadChart((int)Pelralix.TradeTiger.Global.UserActivity.LogEvent.LoadChart)
+                        {
+                            Exchange = this.GraphKey.Exchange,
+                            ScripName = this.GetScripCode(this.GraphKey),
+                            ChartInvokFrom = invokefrom,
+                            FileName = chartPath
+                        };
+                        Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
+                        Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.LogChartFile(chartPath, args);
+                        #endregion
+                    }
+                    catch (Exception ex)
+                    {
+                        GeneralEvents.Reference.AddException(null, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    }
+                }
+            }
+            catch (InvalidOperationException io)
+            {
+                GeneralEvents.Reference.AddException(null, "Invalid operation in LoadChart: " + io.Message + Environment.NewLine + io.StackTrace);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.AddException(null, "Exception in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
     }
 }

@@ -20,8 +20,8 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public void bidAskPanelToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bdo.Checked = !bdo.Checked;
-            BidControler.LoadBidAskPanel(this, "", bdo.Checked);
+            bidAskPanelToolStripMenuItem.Checked = !bidAskPanelToolStripMenuItem.Checked;
+            BidControler.LoadBidAskPanel(this, "", bidAskPanelToolStripMenuItem.Checked);
         }
 
         public void crossHairToolStripMenuItem_Click(object sender, EventArgs e)
@@ -91,11 +91,11 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 ChartDataManager.Instance.UpdateLinkforSelectedChart("EXCHANGELINK");
-                bdn.Checked = true;
-                bdn.CheckState = CheckState.Checked;
-                bdk.Checked = false;
-                bdl.Checked = false;
-                bdm.Checked = false;
+                exchangeToolStripMenuItem.Checked = true;
+                exchangeToolStripMenuItem.CheckState = CheckState.Checked;
+                noneToolStripMenuItem.Checked = false;
+                scripToolStripMenuItem.Checked = false;
+                periodToolStripMenuItem.Checked = false;
                 Constants.isEnabledGraphLinkByScrip = false;
                 Constants.isEnabledGraphLinkByPeriod = false;
                 Constants.isEnabledGraphLinkByExchange = true;
@@ -192,14 +192,14 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                // The four link menu items bdk, bdl, bdm and bdn act as one exclusive choice. Each
+                // The four link menu items noneToolStripMenuItem, scripToolStripMenuItem, periodToolStripMenuItem and exchangeToolStripMenuItem act as one exclusive choice. Each
                 // link handler checks its own item and clears the other three.
                 ChartDataManager.Instance.UpdateLinkforSelectedChart("NONELINK");
-                bdk.Checked = true;
-                bdk.CheckState = CheckState.Checked;
-                bdl.Checked = false;
-                bdm.Checked = false;
-                bdn.Checked = false;
+                noneToolStripMenuItem.Checked = true;
+                noneToolStripMenuItem.CheckState = CheckState.Checked;
+                scripToolStripMenuItem.Checked = false;
+                periodToolStripMenuItem.Checked = false;
+                exchangeToolStripMenuItem.Checked = false;
                 // Unlinked charts keep their price/volume control enabled. Only scrip linking
                 // disables it.
                 DesignerConstructor.EnablePriceVolumeControl(this);
@@ -240,11 +240,11 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 ChartDataManager.Instance.UpdateLinkforSelectedChart("PERIODLINK");
-                bdm.Checked = true;
-                bdm.CheckState = CheckState.Checked;
-                bdk.Checked = false;
-                bdl.Checked = false;
-                bdn.Checked = false;
+                periodToolStripMenuItem.Checked = true;
+                periodToolStripMenuItem.CheckState = CheckState.Checked;
+                noneToolStripMenuItem.Checked = false;
+                scripToolStripMenuItem.Checked = false;
+                exchangeToolStripMenuItem.Checked = false;
                 // Period linking redesigns the chart with the current option before the global
                 // flags are switched.
                 CommonFunctions.DesignChart(this, CommonFunctions.GetToolWindow(this), SelectedChartOption, true);
@@ -300,11 +300,11 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 ChartDataManager.Instance.UpdateLinkforSelectedChart("SCRIPLINK");
-                bdl.Checked = true;
-                bdl.CheckState = CheckState.Checked;
-                bdk.Checked = false;
-                bdm.Checked = false;
-                bdn.Checked = false;
+                scripToolStripMenuItem.Checked = true;
+                scripToolStripMenuItem.CheckState = CheckState.Checked;
+                noneToolStripMenuItem.Checked = false;
+                periodToolStripMenuItem.Checked = false;
+                exchangeToolStripMenuItem.Checked = false;
                 DesignerConstructor.DisablePriceVolumeControl(this);
                 // These flags are static, so they set the link mode for every chart, not just this
                 // one. The "none" handler does not change them.
@@ -335,6 +335,72 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception exc)
             {
                 GeneralEvents.Reference.ShowException(this, "Exception in scripToolStripMenuItem_Click function: " + exc);
+            }
+        }
+
+        /// <summary>
+        /// Only invokeFrom "BROADCAST" applies isEnable directly. Any other value, including "",
+        /// flips the current state and ignores isEnable.
+        /// </summary>
+        public void Toggle_TickAvgLine(string invokeFrom, bool isEnable = false)
+        {
+            try
+            {
+                if (invokeFrom == "BROADCAST")
+                {
+                    IsTickAvg = isEnable;
+                }
+                else
+                {
+                    IsTickAvg = !IsTickAvg;
+                }
+                if (IsTickAvg)
+                {
+                    toolStripTickAverageLine.Checked = true;
+                }
+                else
+                {
+                    toolStripTickAverageLine.Checked = false;
+                }
+                CommonFunctions.BuildControlPath(this);
+                QuickChartController.UpdateChart(this, this, "");
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.ShowException(this, "Exception in Toggle TickAvgLine function: " + e);
+            }
+        }
+
+        /// <summary>
+        /// Here the rule is inverted compared with Toggle_TickAvgLine. Only "" flips the state, and
+        /// every non-empty invokeFrom applies isEnable.
+        /// </summary>
+        public void Toggle_PrevCloseLine(string invokeFrom, bool isEnable = false)
+        {
+            try
+            {
+                if (invokeFrom == "")
+                {
+                    IsPrevClose = !IsPrevClose;
+                }
+                else
+                {
+                    IsPrevClose = isEnable;
+                }
+                if (IsPrevClose)
+                {
+                    toolStripPrevClose.Checked = true;
+                }
+                else
+                {
+                    toolStripPrevClose.Checked = false;
+                }
+                CommonFunctions.BuildControlPath(this);
+                QuickChartController.UpdateChart(this, this, "");
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.ShowException(this, "Exception in Toggle_PrevCloseLine function: " + e);
             }
         }
     }

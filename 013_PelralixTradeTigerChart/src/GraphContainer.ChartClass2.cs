@@ -571,5 +571,43 @@ namespace Pelralix.TradeTiger.Chart
                 LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_ZoomOut_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
+
+        /// <summary>
+        /// Method to clear all newsmarque symbols from lstTools.
+        /// </summary>
+        public void ClearlstToolsWithoutNewsSymbol()
+        {
+            try
+            {
+                // News symbols are copied out first because Clear empties the whole list. The
+                // copies are then added back in their original order.
+                List<NewsSymbol> lstnewssymbol = new List<NewsSymbol>();
+                foreach (var item in lstTools.OfType<NewsSymbol>())
+                {
+                    lstnewssymbol.Add(item);
+                }
+                // Every tool is logged before the clear, including news symbols that are then
+                // re-added.
+                foreach (ITool tool in lstTools)
+                {
+                    string obj = tool.ToString();
+                    obj = "Indicator Type:" + this.GraphKey.EntityName + ", Symbol:" + this.GraphKey.Symbol + Constants.NEWLINE + obj;
+                    LogManager.WriteLog(TraceLevel.Info, GeneralEvents.Reference, this, "removed item:" + obj);
+
+                }
+                // Clearing the list while the loops above run would throw, so the clear happens
+                // only after both loops have finished.
+                this.lstTools.Clear();
+
+                foreach (NewsSymbol newssymb in lstnewssymbol)
+                {
+                    this.lstTools.Add(newssymb);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.ClearlstToolsWithoutNewsSymbol()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
+            }
+        }
     }
 }

@@ -20,73 +20,9 @@ namespace Pelralix.TradeTiger.Chart
 
         #region Tick Average Line Top Menu Functionality
 
-        /// <summary>
-        /// Only invokeFrom "BROADCAST" applies isEnable directly. Any other value, including "",
-        /// flips the current state and ignores isEnable.
-        /// </summary>
-        public void Toggle_TickAvgLine(string invokeFrom, bool isEnable = false)
-        {
-            try
-            {
-                if (invokeFrom == "BROADCAST")
-                {
-                    IsAverageLineEnabled = isEnable;
-                }
-                else
-                {
-                    IsAverageLineEnabled = !IsAverageLineEnabled;
-                }
-                if (IsAverageLineEnabled)
-                {
-                    bdh.Checked = true;
-                }
-                else
-                {
-                    bdh.Checked = false;
-                }
-                CommonFunctions.BuildControlPath(this);
-                QuickChartController.UpdateChart(this, this, "");
-            }
-            catch (Exception e)
-            {
-                GeneralEvents.Reference.ShowException(this, "Exception in Toggle TickAvgLine function: " + e);
-            }
-        }
         #endregion
         #region Prev Close Line Top And Context Menu Functionality
 
-        /// <summary>
-        /// Here the rule is inverted compared with Toggle_TickAvgLine. Only "" flips the state, and
-        /// every non-empty invokeFrom applies isEnable.
-        /// </summary>
-        public void Toggle_PrevCloseLine(string invokeFrom, bool isEnable = false)
-        {
-            try
-            {
-                if (invokeFrom == "")
-                {
-                    IsPreviousLineEnabled = !IsPreviousLineEnabled;
-                }
-                else
-                {
-                    IsPreviousLineEnabled = isEnable;
-                }
-                if (IsPreviousLineEnabled)
-                {
-                    bdg.Checked = true;
-                }
-                else
-                {
-                    bdg.Checked = false;
-                }
-                CommonFunctions.BuildControlPath(this);
-                QuickChartController.UpdateChart(this, this, "");
-            }
-            catch (Exception e)
-            {
-                GeneralEvents.Reference.ShowException(this, "Exception in Toggle_PrevCloseLine function: " + e);
-            }
-        }
         #endregion
 
         #region Link Toolbar Menu Opening Functionality

@@ -5121,7 +5121,7 @@ namespace Pelralix.TradeTiger.Global
         {
             public static string MainClient = "MainClient";
         }
-        public static class Messages
+        public static partial class Messages
         {
             public static string LOST_SERVER_CONNECTIVITY = "LOST_SERVER_CONNECTIVITY";
             public static string PROCEED_WITH_LOGOFF = "PROCEED_WITH_LOGOFF";
