@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Chart
     /// The chart's log prefixes: each names the chart action whose failure the text after it
     /// describes.
     /// </summary>
-    public static class ConstantNests
+    public static partial class ConstantNests
     {
         /// <summary>Prefix of a failed mode change on an ignite call.</summary>
         public static string ChangeModeEvent = "ChangeModeEvent";

@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Chart
                 // subscriber, the click does nothing.
                 if (axl != null)
                 {
-                    axl(Symbol, Exchange);
+                    axl(GraphKey.Symbol, Exchange);
                 }
             }
             catch (Exception ex)

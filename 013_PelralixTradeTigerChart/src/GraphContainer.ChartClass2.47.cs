@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.Chart
                    
                 // The chart is redrawn before UpdateLineType, and UpdateLineType is always passed
                 // Resources.DIRECT, whatever the caller was.
-                this.ReDrawGraph();
+                this.RedrawChart();
                 this.UpdateLineType(this, Resources.DIRECT);
             }
             catch (Exception _exp)
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     this.toolStripPrevHigh.Checked = false;
                 }
-                this.ReDrawGraph();
+                this.RedrawChart();
                 this.UpdateLineType(this, Resources.DIRECT);
             }
             catch (Exception _exp)
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     this.toolStripPrevLow.Checked = false;
                 }
-                this.ReDrawGraph();
+                this.RedrawChart();
                 this.UpdateLineType(this, Resources.DIRECT);
             }
             catch (Exception _exp)

@@ -26,11 +26,11 @@ namespace Pelralix.TradeTiger.Chart
                 // The cursor is created from the chart control's handle. Reflection then sets its
                 // non-public "handle" field to the cursor loaded from the .cur file. This depends
                 // on that field name existing in the framework's Cursor class.
-                Cursor cursor = new System.Windows.Forms.Cursor(cntGrpControl.Handle);
-                IntPtr cursorHandle = SGlobal.LoadCursorFromFile(Application.StartupPath + "\\Cursors\\FibTime.cur");
+                Cursor cursor = new System.Windows.Forms.Cursor(this.Handle);
+                IntPtr cursorHandle = LoadCursorFromFile(Application.StartupPath + "\\Cursors\\FibTime.cur");
                 var ptra = cursor.GetType().InvokeMember("handle", BindingFlags.SetField | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, cursor, new object[] { cursorHandle });
                 this.Cursor = cursor;
-                cntGrpControl.Indicator = IndicatorType.FibTime;
+                this.IndicatorType = IndicatorType.FibTime;
                 // Focusing the WPF docking host lets keyboard input reach the chart while the tool
                 // is active.
                 ActiproSoftware.Windows.Controls.Docking.ToolWindow parent = this.HostWindow as ActiproSoftware.Windows.Controls.Docking.ToolWindow;
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                     System.Windows.Input.Keyboard.Focus(parent);
                 }
                 // A repaint shows the new tool state right away.
-                this.InvalidateGraphics();
+                this.Invalidate();
 
             }
             catch (Exception ex)
@@ -59,18 +59,18 @@ namespace Pelralix.TradeTiger.Chart
                 // As with FibTime, the counter is reset and the cursor handle is replaced through
                 // reflection.
                 RectangleBoxToolNo = 0;
-                Cursor cursor = new System.Windows.Forms.Cursor(cntGrpControl.Handle);
-                IntPtr cursorHandle = SGlobal.LoadCursorFromFile(Application.StartupPath + "\\Cursors\\RectangleBox.cur");
+                Cursor cursor = new System.Windows.Forms.Cursor(this.Handle);
+                IntPtr cursorHandle = LoadCursorFromFile(Application.StartupPath + "\\Cursors\\RectangleBox.cur");
                 var ptra = cursor.GetType().InvokeMember("handle", BindingFlags.SetField | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, cursor, new object[] { cursorHandle });
                 this.Cursor = cursor;
-                cntGrpControl.Indicator = IndicatorType.RectangleBox;
+                this.IndicatorType = IndicatorType.RectangleBox;
                 ActiproSoftware.Windows.Controls.Docking.ToolWindow parent = this.HostWindow as ActiproSoftware.Windows.Controls.Docking.ToolWindow;
                 if (parent != null)
                 {
                     parent.Focus();
                     System.Windows.Input.Keyboard.Focus(parent);
                 }
-                this.InvalidateGraphics();
+                this.Invalidate();
             }
             catch (Exception ex)
             {

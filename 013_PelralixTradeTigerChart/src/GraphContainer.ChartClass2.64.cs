@@ -15,13 +15,13 @@ namespace Pelralix.TradeTiger.Chart
                 graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.Bar;
                 if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(StringResources.Get(37009));
+                    AddMainPriceGraph(StringResources.Get(37009));
                 }
                 graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.Bar;
                 ChartType = WinFormChartConstant.ChartType.Bar;
                 ResetGraphSettings();
                 CalculateGraph();
-                RedrawGraph();
+                RedrawChart();
                 // The chart-type event fires twice here: once with a fixed value and again with
                 // invokefrom.
                 OnChartTypeChanged(this, StringResources.Get(89308));
@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.Chart
                 graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.Candle;
                 if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(StringResources.Get(4440));
+                    AddMainPriceGraph(StringResources.Get(4440));
                 }
                 // The candle renderer is created on first use and kept for later switches.
                 if (oCandleStick == null)
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Chart
                 graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.CandleStick;
                 ResetGraphSettings();
                 CalculateGraph();
-                RedrawGraph();
+                RedrawChart();
                 if (sender == null)
                 {
                     invokefrom = StringResources.Get(89148);
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Chart
                 graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.Line;
                 if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(StringResources.Get(10735));
+                    AddMainPriceGraph(StringResources.Get(10735));
                 }
                 graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.Line;
                 // ChartType is set again after the designer may have been added, in case adding it
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.Chart
                 ChartType = WinFormChartConstant.ChartType.Line;
                 ResetGraphSettings();
                 CalculateGraph();
-                RedrawGraph();
+                RedrawChart();
                 // invokefrom keeps its previous value when the sender is non-null and does not
                 // match the menu text.
                 if (sender == null)
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Chart
                 graphInstContainer[GetGraphkey(StringResources.Get(1781)).ToString()].GraphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
                 if (!graphInstContainer.ContainsKey(StringResources.Get(1781)))
                 {
-                    AddGraphDesigner(StringResources.Get(4481));
+                    AddMainPriceGraph(StringResources.Get(4481));
                 }
                 ChartType = WinFormChartConstant.ChartType.EnhancedCandleStick;
                 graphInstContainer[StringResources.Get(1781)].GraphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Chart
                     oCandleStick = new CandleStick(this);
                 }
                 IsCandleHide = false;
-                RedrawGraph();
+                RedrawChart();
                 if (sender == null)
                 {
                     invokefrom = StringResources.Get(89148);
@@ -212,6 +212,154 @@ namespace Pelralix.TradeTiger.Chart
             // an empty string.
             invokefrom = Convert.ToString(sender);
             ShareScreenShotFun(this, invokefrom);
+        }
+
+        private void ZB(object a, EventArgs e)
+        {
+            try
+            {
+                try
+                {
+                    if (string.Equals(Convert.ToString(a), StringResources.Get(103157)))
+                    {
+                        // The pattern match is only reached when the sender's string form equals
+                        // the looked-up text, so a sender of another type leaves the pen
+                        // unchanged.
+                        GraphObject graphObject = a as GraphObject;
+                        if (graphObject != null)
+                        {
+                            beu.Color = Color.FromArgb(graphObject.graphTransparency, graphObject.graphColor);
+                            Pen pen = beu;
+                            float penWidth;
+                            // A zero pen width is treated as unset: it is written back to the
+                            // graph object as 1 so later reads see the same width that is drawn.
+                            if (graphObject.graphPenWidth != 0f)
+                            {
+                                penWidth = graphObject.graphPenWidth;
+                            }
+                            else
+                            {
+                                graphObject.graphPenWidth = 1f;
+                                penWidth = 1f;
+                            }
+                            pen.Width = penWidth;
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // Any failure while styling replaces the shared pen with an empty-colour pen,
+                    // so the study below is still added, drawn with that pen.
+                    beu = new Pen(Color.Empty);
+                }
+                // The menu item's Enabled flag doubles as the on/off state of the delivery study:
+                // disabled means not loaded, so this branch loads it and then enables the item.
+                if (!mnuGraph_DeliveryQuantity.Enabled)
+                {
+                    string studyName = Constants.StudyType.DeliveryQuantity.ToString();
+                    var study = StudyRequest.Create(studyName, studyName);
+                    LoadStudy(study, false);
+                    if (study.ResponseResultData != null)
+                    {
+                        // The result dictionary is locked while its series is rebuilt and applied
+                        // to every master graph, so readers never see a half-built list.
+                        lock (study.ResponseResultData)
+                        {
+                            study.ScripToken = ConnectionInfo.Scrip.Token;
+                            int deliveryIndex = 0;
+                            // deliveryIndex is passed by ref into the projection, so each item
+                            // sees the count left by the previous one; ToList forces this to run
+                            // once, in order.
+                            study.ResponseResultData[StringResources.Get(42145)] = study.GraphDataItems.ToList()
+                                .Select(item => CreateDeliveryResultData(item, ref deliveryIndex))
+                                .ToList();
+                            // An empty delivery series is stored but not pushed to the master
+                            // graphs.
+                            if (study.ResponseResultData[StringResources.Get(42145)].Count > 0)
+                            {
+                                if (lstdpGraphMaster.Count > 0)
+                                {
+                                    lstdpGraphMaster.ForEach(master => ApplyDeliveryStudy(study, master));
+                                }
+                            }
+                        }
+                    }
+                    // The study is added even when no response data came back, so the overlay and
+                    // the enabled menu state stay in step.
+                    AddStudy(study, beu, new Pen(Color.Empty), new Pen(Color.DarkGreen), true, -1, "", null, null);
+                    mnuGraph_DeliveryQuantity.Enabled = true;
+                }
+                else
+                {
+                    // Disabling the item first records the study as off even if the removal below
+                    // throws.
+                    mnuGraph_DeliveryQuantity.Enabled = false;
+                    RemoveStudy(StringResources.Get(37148));
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteLog(null, string.Concat(StringResources.Get(113313), ex.Message, StringResources.Get(1008), ex.StackTrace));
+            }
+        }
+
+        /// <summary>
+        /// Runs after the candlestick switch to bring the menus and the orientation-dependent entry
+        /// in line with the chart.
+        /// </summary>
+        private void AC(object a, EventArgs e)
+        {
+            try
+            {
+                UpdateMenus();
+                // The entry is enabled only for orientation 'L'; its text also changes with the
+                // orientation.
+                bbe.Enabled = GraphOrientation == 'L';
+                if (GraphOrientation == 'L')
+                {
+                    bbe.Text = StringResources.Get(113397);
+                }
+                else
+                {
+                    bbe.Text = StringResources.Get(101645);
+                }
+                RedrawChart();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteLog(this, string.Concat(StringResources.Get(113422), ex.Message, StringResources.Get(1008), ex.StackTrace));
+            }
+        }
+
+        /// <summary>
+        /// Runs after the enhanced candlestick switch; it does nothing unless the chart was built
+        /// on previous-close data.
+        /// </summary>
+        private void BC(object a, EventArgs e)
+        {
+            try
+            {
+                if (GraphParam.DataType != Constants.GraphDataType.TS_PREVCLOSING)
+                {
+                    return;
+                }
+                // The data type is switched to closing before the rebuild, so a second call
+                // returns early even when charts are hidden and nothing is rebuilt.
+                GraphParam.DataType = Constants.GraphDataType.TS_CLOSING;
+                if (ChartPreferences.Current.ShowChart)
+                {
+                    CreateGraph(new GraphCaller(GraphCaller.ContainerIndex, this, GraphParam));
+                    // A shared panel is shared again so others see the rebuilt chart.
+                    if (ConnectionInfo.ChartPanelSharing)
+                    {
+                        ShareChartPanel(ConnectionInfo, false);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteLog(this, string.Concat(StringResources.Get(113441), ex.Message, StringResources.Get(1008), ex.StackTrace));
+            }
         }
     }
 }

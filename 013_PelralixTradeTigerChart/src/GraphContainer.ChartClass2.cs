@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.ChangeCursorForToolsOnPanelGraph(retraceTool);
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.FibArc);
 
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.ChangeCursorForToolsOnPanelGraph(retraceTool);
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.FibFan);
 
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.ChangeCursorForToolsOnPanelGraph(toolCursor);
                 }
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.FreeHand);
-                toolWindow = this.GetParent() as ToolWindow;
+                toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Keyboard focus goes to the hosting ToolWindow so that key input reaches the
                 // chart while drawing. This cast throws if the parent is not a ToolWindow; the
                 // exception is caught and logged below.
-                System.Windows.Input.Keyboard.Focus((ToolWindow)this.GetParent());
+                System.Windows.Input.Keyboard.Focus((ToolWindow)this.HostWindow);
 
                 this.Refresh();
             }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Chart
                 TrendLine.IsPointToPointBackTrendLineExists = false;
                 this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "trendLine.curà"));
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.TrendLine);
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.ShowReferenceAndHideOthers(this.GetGraphDataHolderAnalysisData(), IndicatorType.HorizontalLine, this.GetPanelGraph());
                 HLineEquator.AddHLineEquator(this.GetPanelGraph());
 
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.ChangeCursorForToolsOnPanelGraph(retraceTool);
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.MeasureTool);
 
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "Retrace.curà"));
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.RetracementLine);
 
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.Chart
                 TrendLine.IsTrendLineLimited2PointsOnly = true;
                 this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "trendLine.curà"));
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.TrendLine);
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.Chart
                 // drawn with the mouse, so the default cursor is kept.
                 this.ShowReferenceAndHideOthers(this.GetGraphDataHolderAnalysisData(), IndicatorType.VerticalLine, this.GetPanelGraph());
                 DateLine.AddDateLine(this.GetPanelGraph());
-                ToolWindow toolWindow = this.GetParent() as ToolWindow;
+                ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
                     toolWindow.ForceIsActive();
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Holding Ctrl while clicking selects the right-left zoom variant. The returned
                 // flag is not used.
-                bool isToZoomRightLeft = this.graphData.DoZoomInRightLeft(System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control);
+                bool isToZoomRightLeft = this.graphData.ZoomIn(System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control);
 
                 // The suspend and resume pair with nothing in between forces a layout pass. The
                 // chart is then repainted with the new record count.
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // This mirrors zoom in: Ctrl selects the right-left variant, and the result is not
                 // used.
-                bool isToZoomRightLeft = this.graphData.DoZoomOutRightLeft(System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control);
+                bool isToZoomRightLeft = this.graphData.ZoomOut(System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control);
 
                 this.SuspendLayout();
 
