@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (SubscriptionManager.Reference.IsModuleEnabled(ModuleID.Chart))
                 {
-                    string strValue = ModuleManager.Reference.prModuleManagerGetModule(ModuleID.Chart,
+                    string strValue = ModuleManager.Reference.GetParam(ModuleID.Chart,
                         ModuleManager.Chart.SaveDatatoFile);
                     if (strValue == null)
                     {
@@ -39,10 +39,10 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (!SubscriptionManager.Reference.IsModuleEnabled(ModuleID.DataAnalysis))
                         {
-                            objSubscription = SubscriptionManager.prSubscribeRequiredUpgradeModules(
+                            objSubscription = ControlFactory.GetSubscriptionObject(
                                 SubscriptionMessage.saveDatatoFile,
                                 SubscriptionMessage.SubscribeContent, (int)ModuleID.DataAnalysis, false);
-                            SubscriptionManager.prShowMessageBoxForSubscription(this, objSubscription);
+                            ControlFactory.OpenSubscriptionPopUp(this, objSubscription);
                             return;
                         }
                     }
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.Chart
                 // nothing.
                 if (saveFileDialog.ShowDialog(this).ToString() == "OK")
                 {
-                    this.prSaveData(saveFileDialog);
+                    this.SaveData2File(saveFileDialog);
                     try
                     {
                         // The menu text tells a menu-bar invocation apart from a right-click,
@@ -77,12 +77,12 @@ namespace Pelralix.TradeTiger.Chart
                             invokefrom = "Menu-Bar";
                         var userActData = new UATSaveLoadChart(10855);
                         userActData.Exchange = GraphKey.Exchange;
-                        userActData.ScripName = this.prGetScripName(GraphKey);
+                        userActData.ScripName = MarketData.GetScripName(GraphKey.Exchange, GraphKey.ScripCode);
                         userActData.ChartInvokFrom = invokefrom;
                         userActData.FileName = saveFileDialog.FileName;
                         // Publishing runs on the thread pool so the UI does not wait on the
                         // activity stream. The return value is not checked.
-                        bool queued = ThreadPool.QueueUserWorkItem(state => UserActivityEvent.Reference.prLocalPublishUATtoStreamAsync(userActData));
+                        bool queued = ThreadPool.QueueUserWorkItem(state => Global.UAT.UATLogger.Log(userActData));
                     }
                     catch (Exception ex)
                     {
@@ -120,9 +120,9 @@ namespace Pelralix.TradeTiger.Chart
                         invokefrom = "Menu-Bar";
                     var userActData = new UATDataListingOpen();
                     userActData.Exchange = GraphKey.Exchange;
-                    userActData.ScripName = this.prGetScripName(GraphKey);
+                    userActData.ScripName = MarketData.GetScripName(GraphKey.Exchange, GraphKey.ScripCode);
                     userActData.ChartInvokFrom = invokefrom;
-                    UserActivityEvent.prLocalPublishUATtoStream(userActData);
+                    Global.UAT.UATLogger.Log(userActData);
                 }
                 catch (Exception ex)
                 {

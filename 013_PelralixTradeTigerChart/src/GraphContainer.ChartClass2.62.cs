@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowCodeBase(WinFormChartConstant.DisplayText.NoStudiesToRemoveTitle);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(WinFormChartConstant.DisplayText.NoStudiesToRemoveTitle);
                 }
 
             }
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // Any other extension shows an error and returns. No drawing load and no
                         // activity log happen for it.
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mout = CustomMessageBox.CustomMessageBox.ShowCodeBase("Chart Load", "Pelralix.Chart Files (*.sct)|*.sct", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mout = CustomMessageBox.CustomMessageBox.Show("Chart Load", "Pelralix.Chart Files (*.sct)|*.sct", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         return;
                     }
 

@@ -223,6 +223,71 @@ namespace Pelralix.TradeTiger.Chart
             graph.OnShareClick(graph, EventArgs.Empty);
         }
 
+        /// <summary>The chart's data listing window (DataListing) for this chart.</summary>
+        private DataListing prGetDataListing()
+        {
+            return new DataListing(this);
+        }
+
+        /// <summary>Whether the study dialog removes studies (true) or modifies them.</summary>
+        private bool isDeleteIndicator;
+
+        /// <summary>Whether the study dialog is the removal one (its title and list are the removal ones).</summary>
+        private bool isModStudyLabel;
+
+        /// <summary>The study dialog removes studies, or modifies them.</summary>
+        public void SetIsDeleteIndicator(bool isDelete)
+        {
+            this.isDeleteIndicator = isDelete;
+        }
+
+        /// <summary>Marks the study dialog as the removal one, or not.</summary>
+        public void SetIsModStudyLable(bool isRemoval)
+        {
+            this.isModStudyLabel = isRemoval;
+        }
+
+        /// <summary>The scrip code of the chart key (logged with the chart's study actions).</summary>
+        public string GetScripCode(GraphKey graphKey)
+        {
+            return graphKey.ScripCode;
+        }
+
+        /// <summary>Sets the study dialog back after it closed (no longer the removal one) and draws the chart again.</summary>
+        public void ResetStudy(bool isRemoval)
+        {
+            this.isModStudyLabel = isRemoval;
+            this.ofrmStudy.ResetStudy();
+            this.RedrawChart();
+        }
+
+        /// <summary>Makes the study dialog.</summary>
+        private static class ChartHelper
+        {
+            /// <summary>A new study dialog.</summary>
+            public static frmStudy CreateStudyForm()
+            {
+                return new frmStudy();
+            }
+        }
+
+        /// <summary>The tag a menu item carries.</summary>
+        private static class ToolStripMenuItem_Helper
+        {
+            /// <summary>The tag of the menu item that sent the click, as text ("" when it carries none).</summary>
+            public static string GetTag(object sender)
+            {
+                ToolStripItem item = sender as ToolStripItem;
+                return item == null ? string.Empty : System.Convert.ToString(item.Tag);
+            }
+        }
+
+        /// <summary>Applies the chart template the path names (LoadTemplate).</summary>
+        public void ApplyTemplate(string templatePath, string invokeFrom)
+        {
+            this.LoadTemplate(invokeFrom, templatePath);
+        }
+
         /// <summary>The bid/ask panel of the chart.</summary>
         private static class BidControler
         {

@@ -609,5 +609,82 @@ namespace Pelralix.TradeTiger.Chart
                 LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.ClearlstToolsWithoutNewsSymbol()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
+
+        /// <summary>
+        /// Load the selected template (user defined OR vendor provided) for this graph
+        /// </summary>
+        public void LoadTemplate(string invokeFrom, string templatePath = "")
+        {
+            try
+            {
+                // Disable the opening of graph templates for the ATC clients.
+                if(this.ChartMode== WinFormChartConstant.Mode.ATC)
+                {
+                    return;
+                }
+
+                // Initialize the folder path to open the template file (If Template file is not provided) 
+                StringBuilder currentFolderPath = CombinePath(GlobalFolders.UserSettings, FoldersPath.Reference);
+                DirectoryInfo objFolder = null; // To Store the directory path info
+
+                // If user does not pass a template file, then we will provide them a file browse dialog to select the template.
+                if (string.IsNullOrEmpty(templatePath))
+                {
+                    OpenFileDialog dlgBrowseTemplate = new OpenFileDialog();
+                    dlgBrowseTemplate.Title = "Select Template";
+                    // Fixed graphs keep their templates in "Trends-F" and the others in "Trends",
+                    // both under the user settings reference folder.
+                    currentFolderPath.Append(this.GraphKey.GraphType == Constants.GraphDataType.Fixed ? "Trends-F" : "Trends");
+                    objFolder = new DirectoryInfo(currentFolderPath.ToString());
+
+                    // Trend-F and Trend-S folders will be created if does not exists.
+                    if (!objFolder.Exists)
+                    {
+                        objFolder.Create();
+                    }
+                    dlgBrowseTemplate.InitialDirectory = objFolder.FullName;
+                    dlgBrowseTemplate.Filter = "TT Template files (*.ttg)|*.ttg"; // ttg - TradeTiger Graph
+                    if (dlgBrowseTemplate.ShowDialog() == DialogResult.OK)
+                    {
+                        // Check for Valid extensions of template files.
+                        if (Path.GetExtension(dlgBrowseTemplate.FileName) == ".ttg")
+                            templatePath = dlgBrowseTemplate.FileName;
+                        else
+                        {
+                            templatePath = string.Empty;
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Invalid .TTG file.", "Invalid File Error", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation);
+                            return;
+                        }
+                    }
+                }
+                else
+                {
+                    // The folder of a given path is created if it is missing, even when the file
+                    // itself does not exist or has the wrong extension.
+                    objFolder = new DirectoryInfo(Path.GetDirectoryName(templatePath));
+                    // Trend-F and Trend-S folders will be created if does not exists.
+                    if (!objFolder.Exists)
+                    {
+                        objFolder.Create();
+                    }
+
+                    // If another file is given then backup file (.ttg) provided by the vendor, take empty.
+                    if (Path.GetExtension(templatePath) != ".ttg")
+                        templatePath = string.Empty;
+                }
+
+                // Check for Template file. Add entity only if the file name has a valid name.
+                if (!string.IsNullOrEmpty(templatePath))
+                {
+                    // Load the template on the background thread
+                    bool returnType = ThreadPool.QueueUserWorkItem(new WaitCallback(state => LoadSelectedTemplateOnBackgroundThread(templatePath, invokeFrom)));
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.LoadTemplate()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
+            }
+
+        }
     }
 }

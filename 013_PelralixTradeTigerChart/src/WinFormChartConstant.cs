@@ -15,7 +15,7 @@ using System.Data;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public class WinFormChartConstant
+    public partial class WinFormChartConstant
     {
         #region Tick Interval
 
