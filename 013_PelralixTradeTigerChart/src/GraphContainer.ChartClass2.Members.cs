@@ -1,4 +1,6 @@
 using System;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
 using System.Windows.Forms;
 
 namespace Pelralix.TradeTiger.Chart
@@ -64,6 +66,12 @@ namespace Pelralix.TradeTiger.Chart
             public static string ASBCursorPath
             {
                 get { return Application.StartupPath + "\\Cursors\\"; }
+            }
+
+            /// <summary>The folder of the user's chart templates (GraphTemplate), with its trailing separator.</summary>
+            public static string UserSettings
+            {
+                get { return FoldersPath.Reference.GraphTemplateFolderPath + "\\"; }
             }
         }
 
@@ -286,6 +294,12 @@ namespace Pelralix.TradeTiger.Chart
         public void ApplyTemplate(string templatePath, string invokeFrom)
         {
             this.LoadTemplate(invokeFrom, templatePath);
+        }
+
+        /// <summary>The folder path to build on: the folder as given (its files' folders are FoldersPath's).</summary>
+        private static System.Text.StringBuilder CombinePath(string folder, FoldersPath paths)
+        {
+            return new System.Text.StringBuilder(folder);
         }
 
         /// <summary>The bid/ask panel of the chart.</summary>

@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger.Chart
                     dlgBrowseTemplate.Title = "Select Template";
                     // Fixed graphs keep their templates in "Trends-F" and the others in "Trends",
                     // both under the user settings reference folder.
-                    currentFolderPath.Append(this.GraphKey.GraphType == Constants.GraphDataType.Fixed ? "Trends-F" : "Trends");
+                    currentFolderPath.Append(this.GraphKey.DataType == Constants.GraphDataType.Fixed ? "Trends-F" : "Trends");
                     objFolder = new DirectoryInfo(currentFolderPath.ToString());
 
                     // Trend-F and Trend-S folders will be created if does not exists.

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Chart
     ///<summary>Class that implements Measure tool</summary>
     ///<remarks> Most of the properties of the class are defined here</remarks>
     [Serializable]
-    public class MeasureTool : Indicator, ITradeAlertNew, ITool, ICloneable
+    public partial class MeasureTool : Indicator, ITradeAlertNew, ITool, ICloneable
     {
         #region Attributes(Scoped)
 
