@@ -302,6 +302,18 @@ namespace Pelralix.TradeTiger.Chart
             return new System.Text.StringBuilder(folder);
         }
 
+        /// <summary>The chart's earlier views (start and end record of its data), the last on top.</summary>
+        private readonly System.Collections.Generic.Stack<int[]> graphDataStack = new System.Collections.Generic.Stack<int[]>();
+
+        /// <summary>Keeps the chart's view as it now stands (start and end record) on the chart's stack of views.</summary>
+        public void SaveGraphDataToStack()
+        {
+            if (this.graphData != null)
+            {
+                this.graphDataStack.Push(new int[] { this.graphData.StartRecord, this.graphData.EndRecord });
+            }
+        }
+
         /// <summary>The bid/ask panel of the chart.</summary>
         private static class BidControler
         {

@@ -86,5 +86,27 @@ namespace Pelralix.TradeTiger.Chart
                 return true;
             }
         }
+
+        /// <summary>
+        /// Start record of the data to be presented in the context.
+        /// </summary>
+        public int StartRecord
+        {
+            get { return startRecord; }
+            set 
+            { 
+                // Every assignment pushes a stack entry unless isFromTemplate is set, so methods
+                // that change the window push one entry per StartRecord write.
+                startRecord = value;
+                if (parentContainer != null)
+                {
+                    if (!this.isFromTemplate)
+                    {
+                        parentContainer.SaveGraphDataToStack();
+                    }
+                }
+                
+            }
+        }
     }
 }

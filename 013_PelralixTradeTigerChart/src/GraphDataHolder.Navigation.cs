@@ -14,27 +14,6 @@ namespace Pelralix.TradeTiger.Chart
     public partial class GraphDataHolder
     {
         /// <summary>
-        /// Start record of the data to be presented in the context.
-        /// </summary>
-        public int StartRecord
-        {
-            get { return startRecord; }
-            set 
-            { 
-                // Every assignment pushes a stack entry unless isFromTemplate is set, so methods
-                // that change the window push one entry per StartRecord write.
-                startRecord = value;
-                if (parentContainer != null)
-                {
-                    if (!this.isFromTemplate)
-                    {
-                        parentContainer.SaveGraphDataToStack();
-                    }
-                }
-                
-            }
-        }
-        /// <summary>
         /// Same as assigning StartRecord, including the stack save.
         /// </summary>
         public void SetStartRecord(int sRecord)
