@@ -314,6 +314,30 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
+        /// <summary>Whether the chart holds drawn tools (lines, zones, texts ...).</summary>
+        private bool IsGraphHasToolsOn()
+        {
+            return this.lstTools != null && this.lstTools.Count > 0;
+        }
+
+        /// <summary>Whether a graph (price graph or study) is shown on any of the chart's panes.</summary>
+        private bool GetIsIndicatorVisibleOnAnyPanelGraph()
+        {
+            return this.graphInstContainer.Count > 0;
+        }
+
+        /// <summary>Takes this chart's alert tools out of the cached alert tools.</summary>
+        public void RemoveCachedAlerts(System.Collections.Generic.List<ITradeAlertNew> cachedAlerts)
+        {
+            cachedAlerts.RemoveAll(alert => this.lstTools.Contains(alert as ITool));
+        }
+
+        /// <summary>Takes the alert tools this chart shows out of the cached alert tools.</summary>
+        public void RemoveAlertsOnScreen(System.Collections.Generic.List<ITradeAlertNew> cachedAlerts)
+        {
+            this.RemoveCachedAlerts(cachedAlerts);
+        }
+
         /// <summary>The bid/ask panel of the chart.</summary>
         private static class BidControler
         {

@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (GetIsIndicatorVisibleOnAnyPanelGraph())
                     {
-                        GraphKey graphKey = GeneralMethods.ParseGraphKey(this.GraphKey.ToString());
+                        GraphKey graphKey = new GraphKey(this.GraphKey.ToString());
                         // All lines and indicators of this graph key are marked as selected before
                         // the prompt is shown. The value 1 is passed through to MaxChart
                         // unchanged.
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Chart
                             // removal too.
                             foreach (AlertList alist1 in AlertList.SerializedAlerts)
                             {
-                                GraphKey alertGraphKey = GeneralMethods.ParseGraphKey(alist1.GraphKey);
+                                GraphKey alertGraphKey = new GraphKey(alist1.GraphKey);
                                 if (alertGraphKey.EntityName == this.GraphKey.EntityName)
                                 {
                                     if (alertGraphKey.Symbol == this.GraphKey.Symbol)
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // The timestamp is taken from exchange time, not local
                                             // time, so the record matches the exchange's clock.
                                             // For example, 2:05:09.120 PM becomes "...140509120".
-                                            DateTime dtExchangeTime = TimeStaticDataHolder.GetTime(Constants.ExchangeTime); // Time based on country
+                                            DateTime dtExchangeTime = Constants.ExchangeTime; // Time based on country
                                             string timeString = dtExchangeTime.ToString("yyyyMMddHHmmssfff");
                                             strxml = GlobalMethods.GetEntityCode(this.GraphKey.EntityName);
                                             int messageType = 14;
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     if (alertsOnScreen != null || alertsOnScreen.Count() > 0)
                                                     {
                                                         string strxml = string.Empty;
-                                                        DateTime dtExchangeTime = TimeStaticDataHolder.GetTime(Constants.ExchangeTime); // Time based on country
+                                                        DateTime dtExchangeTime = Constants.ExchangeTime; // Time based on country
                                                         string timeString = dtExchangeTime.ToString("yyyyMMddHHmmssfff");
                                                         strxml = GlobalMethods.GetEntityCode(this.GraphKey.EntityName);
                                                         int messageType = 10;
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     GeneralMethods.ShowToolsDialog(eSelectToolSelection.NotSelected);
 
-                    string graphValue = this.GetCurrentGraphKey();
+                    string graphValue = this.GraphKey.ToString();
                     // The tool holder is rebuilt from the current lists, so it matches whatever
                     // survived above.
                     this.oToolHolder.Initialize(this);
