@@ -32,12 +32,12 @@ namespace Pelralix.TradeTiger.Chart
 
                 foreach (GraphDesigner graphinst in graphInstContainer.Values)
                 {
-                    if (graphinst.GraphInstance is IStudy)
+                    if (graphinst.Param is IStudy)
                     {
                         columnCount++;
-                        IStudy objind = (IStudy)graphinst.GraphInstance;
+                        IStudy objind = (IStudy)graphinst.Param;
 
-                        foreach (string resultgrp in (objind.Result.Keys))
+                        foreach (string resultgrp in (objind.ResultData.Keys))
                         {
                             string colName;
 
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Chart
                             if (resultgrp == Constants.constZero)
                             {
                                 colName = (resultgrp);
-                                colName = colName.Replace(Constants.constZero, objind.HelperProp_ModuleReferenceName);
+                                colName = colName.Replace(Constants.constZero, objind.DisplayName);
                                 colName = colName + Constants.colSplitter + columnCount;
                                 DataColumn dtc_IndName = tmptable.Columns.Add(colName, typeof(string));
                             }
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // Works on copies of the chart bars so later changes to the shared chart data do
                 // not alter the rows while the table is being filled.
-                List<GraphDataItem> lst_Data = DataHandler.ChartData.GraphData.Select(st_p => st_p.Copy()).ToList();
+                List<GraphDataItem> lst_Data = this.ChartBaseData.Select(st_p => st_p.Copy()).ToList();
                 List<float> lst_PriceRel = new List<float>();
                 // Rows are added from the newest bar back to the oldest, so the exported file
                 // lists the latest bar first; rowIndex is also the bar index matched against
@@ -109,16 +109,16 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         foreach (GraphDesigner graphinst in graphInstContainer.Values)
                         {
-                            if (graphinst.GraphInstance is IStudy)
+                            if (graphinst.Param is IStudy)
                             {
-                                IStudy objStudy = (IStudy)graphinst.GraphInstance;
+                                IStudy objStudy = (IStudy)graphinst.Param;
                                 Dictionary<string, List<ResultData>> resultCopy;
                                 // The study's output is copied under its own lock so the per-row
                                 // lookups below read a fixed snapshot while indicators may be
                                 // recalculating it.
-                                lock (objStudy.OutputResult)
+                                lock (objStudy.ResultData)
                                 {
-                                    resultCopy = new Dictionary<string, List<ResultData>>(objStudy.OutputResult);
+                                    resultCopy = new Dictionary<string, List<ResultData>>(objStudy.ResultData);
                                 }
                                 lock (resultCopy)
                                 {
