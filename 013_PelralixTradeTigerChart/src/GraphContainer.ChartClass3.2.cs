@@ -94,13 +94,13 @@ namespace Pelralix.TradeTiger.Chart
                                 // and trending OI come before the generic pen-presence tests.
                                 if (graphDesigner.Name.Contains("A.QPI.B")) //CandleStick Pattern
                                 {
-                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                                                 graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                                                 graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                                                 graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                                                 graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, null,
-                                                                 default(float), 0, graphDesigner.changeInHeight, Convert: true);
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                                                 graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                                                 graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                                                 graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                                                 graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                                                 graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, null,
+                                                                 default(float), 0, graphDesigner.changeInHeight, isrenko: true);
 
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TZICandle || graphDesigner.GraphType == WinFormChartConstant.GraphType.TZIPlus) 
@@ -108,15 +108,15 @@ namespace Pelralix.TradeTiger.Chart
                                     // TZI graphs also carry paging and the four breakout arrow
                                     // colours. These are passed by name because they follow
                                     // optional parameters.
-                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                                                 graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                                                 graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                                                 graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                                                 graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
-                                                                 graphDesigner.Pencil_Color_CandleBorder.GetColor(),
-                                                                 graphDesigner.Pencil_Color_CandleBorder.Width, graphDesigner.Pencil_Color_CandleBorder.GetColor().A,
-                                                                 graphDesigner.changeInHeight, Convert: false,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                                                 graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                                                 graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                                                 graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                                                 graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                                                 graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
+                                                                 graphDesigner.AdxPen.Color,
+                                                                 graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
+                                                                 graphDesigner.changeInHeight, isrenko: false,
                                                                  ispaging: graphDesigner.IspagingOn,
                                                                  longUpBreakoutArrowColor: graphDesigner.LongUpArrowColor,
                                                                  longDownBreakoutArrowColor: graphDesigner.LongDownArrowColor,
@@ -130,14 +130,14 @@ namespace Pelralix.TradeTiger.Chart
                                     // their opacities, and the up-arrow colour on top of the
                                     // border pen. The arguments are positional, so their order
                                     // must match the constructor.
-                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                                                 graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                                                 graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                                                 graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                                                 graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
-                                                                 graphDesigner.Pencil_Color_CandleBorder.GetColor(),
-                                                                 graphDesigner.Pencil_Color_CandleBorder.Width, graphDesigner.Pencil_Color_CandleBorder.GetColor().A,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                                                 graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                                                 graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                                                 graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                                                 graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                                                 graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
+                                                                 graphDesigner.AdxPen.Color,
+                                                                 graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
                                                                  graphDesigner.changeInHeight, false, false, null,
                                                                  graphDesigner.IspagingOn,
                                                                  graphDesigner.LongUpArrowColor,
@@ -162,65 +162,65 @@ namespace Pelralix.TradeTiger.Chart
                                     // Trending OI always reads the candle up and down pens without
                                     // the null checks used by the generic branches, so both pens
                                     // must be set for this type.
-                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                                                 graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                                 graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                                                 graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                                                 graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                                                 graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                                                 graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                                                 graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                                                 graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                                                 graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                                                 graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                  graphDesigner.changeInHeight,
-                                                                 graphDesigner.Pencil_Color_CandleUp.GetColor(),
-                                                                 graphDesigner.Pencil_Color_CandleDown.GetColor()
+                                                                 graphDesigner.LightGreenPen.Color,
+                                                                 graphDesigner.LightRedPen.Color
                                                                  );
                                 }
-                                else if (graphDesigner.Pencil_Color_CandleBorder != null)
+                                else if (graphDesigner.AdxPen != null)
                                 {
-                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                                        graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                        graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                                        graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                                        graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                                        graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
-                                                        graphDesigner.Pencil_Color_CandleBorder.GetColor(),
-                                                        graphDesigner.Pencil_Color_CandleBorder.Width, graphDesigner.Pencil_Color_CandleBorder.GetColor().A,
-                                                        graphDesigner.changeInHeight, Convert: false);
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                                        graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                                        graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                                        graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                                        graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                                        graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
+                                                        graphDesigner.AdxPen.Color,
+                                                        graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
+                                                        graphDesigner.changeInHeight, isrenko: false);
                                 }
-                                else if (graphDesigner.Pencil_Color_CandleUp != null)
+                                else if (graphDesigner.LightGreenPen != null)
                                 {
                                     // An up pen without a down pen falls back to the plain
                                     // constructor, so the up colour alone is not saved.
-                                    if (graphDesigner.Pencil_Color_CandleDown != null)
+                                    if (graphDesigner.LightRedPen != null)
                                     {
-                                        objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                                            graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                            graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                                            graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                                            graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                                            graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A,
+                                        objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                                            graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                                            graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                                            graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                                            graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                                            graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                                             graphDesigner.changeInHeight,
-                                                            graphDesigner.Pencil_Color_CandleUp.GetColor(),
-                                                            graphDesigner.Pencil_Color_CandleDown.GetColor());
+                                                            graphDesigner.LightGreenPen.Color,
+                                                            graphDesigner.LightRedPen.Color);
                                     }
                                     else
                                     {
-                                        objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                          graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                          graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                          graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                          graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                          graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, default(Color?),
-                                          default(float), 0, graphDesigner.changeInHeight, Convert: false);
+                                        objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                          graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                          graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                          graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                          graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                          graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
+                                          default(float), 0, graphDesigner.changeInHeight, isrenko: false);
                                     }
                                 }
                                 else
                                 {
-                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.ScriptName, graphDesigner.MappingAxis,
-                                                             graphDesigner.IsShowInWindow, graphDesigner.GraphType, xyChartGroupType,
-                                                             graphDesigner.Param, graphDesigner.trackID, graphDesigner.Slot,
-                                                             graphDesigner.Pencil_Color_First.GetColor(), graphDesigner.Pencil_Color_Second.GetColor(),
-                                                             graphDesigner.IsDoubleColor, graphDesigner.Pencil_Color_First.Width, graphDesigner.Pencil_Color_Second.Width,
-                                                             graphDesigner.Pencil_Color_First.GetColor().A, graphDesigner.Pencil_Color_Second.GetColor().A, default(Color?),
-                                                             default(float), 0, graphDesigner.changeInHeight, Convert: false);
+                                    objGraphObject = new GraphObject(graphDesigner.Name, graphDesigner.GCAPTION, graphDesigner.IsSelfGraph,
+                                                             graphDesigner.IsOwnScalling, graphDesigner.GraphType, xyChartGroupType,
+                                                             graphDesigner.Param, graphDesigner.Position, graphDesigner.Proportion,
+                                                             graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
+                                                             graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
+                                                             graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
+                                                             default(float), 0, graphDesigner.changeInHeight, isrenko: false);
                                 }
 
                                 //For Volume Weighted Average Price
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                 obj.SetScriptName(this.GetChartScripWatchContainer().ToString());
                                 obj.Caption = captionPR;
-                                obj.SetTrackID(graphDesigner.trackID);
+                                obj.SetTrackID(graphDesigner.Position);
 
                                 defaultTemplate.arr_NewPR.Add(obj);
 

@@ -263,46 +263,46 @@ namespace Pelralix.TradeTiger.Chart
                                 // base graph is checked before any type test. A graph with a
                                 // secondary pen is captured before the XLT key test, so the XLT
                                 // branch is only reached when GraphSecondaryPen is null.
-                                if (gr.PrimaryGraphKey == MiscConstants.GRAPH_BASEKEY)
+                                if (gr.Name == MiscConstants.GRAPH_BASEKEY)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, null, 0f, 0, gr.changeInHeight, true, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                    go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, null, 0f, 0, gr.changeInHeight, true, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                 }
                                 else if (gr.GraphType == WinFormChartConstant.GraphType.TZICandle)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, null, null, null, null, null, null, null, null, null);
+                                    go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, gr.AdxPen.Color, gr.AdxPen.Width, gr.AdxPen.Color.A, gr.changeInHeight, false, false, null, gr.LegRallyStrongPen, gr.LegDropStrongPen, gr.LegDropSluggishPen, gr.LegRallySluggishPen, gr.BasePen, null, null, null, null, null, null, null, null, null);
                                 }
                                 else if (gr.GraphType == WinFormChartConstant.GraphType.TZIPlus)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, gr.TZIPlusChartColour, gr.TZIPlusLimit1Colour, gr.TZIPlusLimit2Colour, gr.TZIPlusLine1, null, null, null, null, null);
+                                    go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, gr.AdxPen.Color, gr.AdxPen.Width, gr.AdxPen.Color.A, gr.changeInHeight, false, false, null, gr.LegRallyStrongPen, gr.LegDropStrongPen, gr.LegDropSluggishPen, gr.LegRallySluggishPen, gr.BasePen, gr.StrongDZCColor, gr.StrongSZColor, gr.TestingDZCColor, gr.TestingSZColor, null, null, null, null, null);
                                 }
                                 else if (gr.GraphType == WinFormChartConstant.GraphType.TrendIndicator)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, gr.DtcHighLowCount, gr.DtcOpenCloseCount, gr.DtcExponentialCount, gr.DtcSimpleCount, gr.DtcWeightedCount, gr.TZIPlusChartColour, gr.TZIPlusLimit1Colour, gr.TZIPlusLimit2Colour, gr.TZIPlusLine1, gr.TZIPlusLine2, gr.SwingLineColour, gr.TrendLineColour, gr.SwingTextColour, gr.TrendTextColour);
+                                    go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, gr.AdxPen.Color, gr.AdxPen.Width, gr.AdxPen.Color.A, gr.changeInHeight, false, false, null, gr.LegRallyStrongPen, gr.LegDropStrongPen, gr.LegDropSluggishPen, gr.LegRallySluggishPen, gr.BasePen, gr.StrongDZCColor, gr.StrongSZColor, gr.TestingDZCColor, gr.TestingSZColor, gr.UpTrendColor, gr.DownTrendColor, gr.OverBoughtUpTrendColor, gr.OverSoldDownTrendColor, gr.SideWayTrendColor);
                                 }
-                                else if (gr.GraphSecondaryPen != null)
+                                else if (gr.AdxPen != null)
                                 {
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                    go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, gr.AdxPen.Color, gr.AdxPen.Width, gr.AdxPen.Color.A, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                 }
-                                else if (gr.PrimaryGraphKey == MiscConstants.XLT_GRAPH_KEY)
+                                else if (gr.Name == MiscConstants.XLT_GRAPH_KEY)
                                 {
                                     // The direct cast throws if Param is not an
                                     // XLTZoneMarker. The exception is caught by the surrounding
                                     // catch, and the rest of the save in this block stops.
                                     bool isHighLow = ((XLTZoneMarker)gr.Param).ShowHigh;
-                                    go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.GraphSecondaryPen.Color, gr.GraphSecondaryPen.Width, gr.GraphSecondaryPen.Color.A, gr.changeInHeight, false, isHighLow, gr.NoOfDays, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                    go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, gr.AdxPen.Color, gr.AdxPen.Width, gr.AdxPen.Color.A, gr.changeInHeight, false, isHighLow, gr.OE4Pen, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                 }
                                 else
                                 {
                                     // Both pens must be present to use the overload that stores
                                     // the first and second array pen colours. Otherwise the
                                     // fallback stores no secondary pen, with width 0 and alpha 0.
-                                    if (gr.GraphFirstArrayPen != null && gr.GraphSecondArrayPen != null)
+                                    if (gr.LightGreenPen != null && gr.LightRedPen != null)
                                     {
-                                        go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, gr.changeInHeight, gr.GraphFirstArrayPen.Color, gr.GraphSecondArrayPen.Color);
+                                        go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, gr.changeInHeight, gr.LightGreenPen.Color, gr.LightRedPen.Color);
                                     }
                                     else
                                     {
-                                        go = new GraphObject(gr.PrimaryGraphKey, gr.PreviousAttachedGraphKey, gr.IsPrimaryGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.GraphId, gr.GraphCount, gr.GraphArrayPen.Color, gr.GraphHighlightedPen.Color, gr.IsAxisVisible, gr.GraphArrayPen.Width, gr.GraphHighlightedPen.Width, gr.GraphArrayPen.Color.A, gr.GraphHighlightedPen.Color.A, null, 0f, 0, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                                        go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, null, 0f, 0, gr.changeInHeight, false, false, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                     }
                                 }
 
