@@ -172,23 +172,6 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        public void SaveOISRDataForSaveChart(Object obj, string fileName)
-        {
-            try
-            {
-                using (Stream stream = File.Open(fileName, FileMode.Create, FileAccess.Write))
-                {
-                    BinaryFormatter bFormatter = new BinaryFormatter();
-                    bFormatter.Serialize(stream, obj);
-                    stream.Close();
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Error(this, string.Format("EX={0}", ex));
-            }
-        }
-
         public Dictionary<string, List<ResultData>> LoadOISRDataForSaveChart(string fileName)
         {
             Dictionary<string, List<ResultData>> oisrDic = new Dictionary<string, List<ResultData>>();

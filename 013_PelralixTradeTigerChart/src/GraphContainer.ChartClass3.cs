@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Chart
                     oSaveChartAsFile.InitialDirectory = FoldersPath.Reference.ChartsFolder;
                     // The suggested name is the charts folder path followed by exchange type and
                     // display name, with scrip-name separators removed.
-                    oSaveChartAsFile.FileName = FoldersPath.Reference.ChartsFolder + this.GraphKey.Exchange + this.GetScripDisplayName().Replace(MiscConstants.SCRIP_NAME_SEPARATOR, "");
+                    oSaveChartAsFile.FileName = FoldersPath.Reference.ChartsFolder + this.GraphKey.Exchange + this.GetScripDisplayName().Replace(Constants.SCRIP_SEPARATOR, "");
                     oSaveChartAsFile.Filter = "ChartOnly";
                     if (oSaveChartAsFile.ShowDialog() == DialogResult.OK)
                     {
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // extension included. For example, "X.ext" becomes "X.ext"
                                         // followed by OI_SUPPORT_RESISTANCE_EXT. If several graphs
                                         // of this type exist, each writes to the same path.
-                                        this.SaveOIIndicatorData(oiSupportResistance.OIDataList, oSaveChartAsFile.FileName + MiscConstants.OI_SUPPORT_RESISTANCE_EXT);
+                                        this.SaveOISRDataForSaveChart(oiSupportResistance.ResultData, oSaveChartAsFile.FileName + MiscConstants.OI_SUPPORT_RESISTANCE_EXT);
                                     }
                                 }
                                 if (oiGraph.GraphType == WinFormChartConstant.GraphType.TrendingOI)
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.Chart
                                     TrendingOI trendingOI = oiGraph.Param as TrendingOI;
                                     if (trendingOI != null)
                                     {
-                                        this.SaveOIIndicatorData(trendingOI.OIDataList, oSaveChartAsFile.FileName + MiscConstants.TRENDING_OI_EXT);
+                                        this.SaveOISRDataForSaveChart(trendingOI.ResultData, oSaveChartAsFile.FileName + MiscConstants.TRENDING_OI_EXT);
                                     }
                                 }
                             }
@@ -429,12 +429,12 @@ namespace Pelralix.TradeTiger.Chart
                             uat.ScripName = this.GraphKey.ScripName;
                             uat.ChartInvokFrom = invokefrom;
                             uat.FileName = oSaveChartAsFile.FileName;
-                            UserAnalytics.CreateUserActivity(uat);
+                            Global.UAT.UATLogger.Log(uat);
 
                             //UAT custom data submission
-                            UAT.UATFile info = new UAT.UATFile();
+                            Global.UAT.UATFile info = new Global.UAT.UATFile();
                             info.TranCode = 10809;
-                            UAT.HandleUserFileActivity(oSaveChartAsFile.FileName, info);
+                            Global.UAT.UATLogger.Log(info);
                         }
                         catch (Exception ex)
                         {
@@ -452,5 +452,22 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         #endregion
+
+        public void SaveOISRDataForSaveChart(Object obj, string fileName)
+        {
+            try
+            {
+                using (Stream stream = File.Open(fileName, FileMode.Create, FileAccess.Write))
+                {
+                    BinaryFormatter bFormatter = new BinaryFormatter();
+                    bFormatter.Serialize(stream, obj);
+                    stream.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Error(this, string.Format("EX={0}", ex));
+            }
+        }
     }
 }

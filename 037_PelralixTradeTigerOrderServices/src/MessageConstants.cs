@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.OrderServices
     /// <summary>
     /// Names of the properties the margin and scrip classes raise in PropertyChanged.
     /// </summary>
-    public static class MessageConstants
+    public static partial class MessageConstants
     {
         public const string PropApprQty = "ApprQty";
         // The tag the report windows log an unexpected failure under (a key used only in the log).
