@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // several tick-bar graphs only the last write remains.
                                     using (Stream theStream = new FileStream(Path.ChangeExtension(oSaveChartAsFile.FileName, MiscConstants.UATETCA), FileMode.Create, FileAccess.Write))
                                     {
-                                        App.BSF.Serialize(theStream, rdata);
+                                        Constants.CONFIGURATION_SERIALIZER.Serialize(theStream, rdata);
                                         theStream.Close();
                                     }
                                 }
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Save other settings during save action
                             using (Stream theStream = new FileStream(Path.ChangeExtension(oSaveChartAsFile.FileName, MiscConstants.UATCA), FileMode.Create, FileAccess.Write))
                             {
-                                App.BSF.Serialize(theStream, dc);
+                                Constants.CONFIGURATION_SERIALIZER.Serialize(theStream, dc);
                                 theStream.Close();
                             }
 
