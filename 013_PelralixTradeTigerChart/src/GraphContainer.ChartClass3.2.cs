@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                                                  graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                                                  graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, null,
-                                                                 default(float), 0, graphDesigner.changeInHeight, isrenko: true);
+                                                                 default(float), 0, graphDesigner.changeInHeight, Convert: true);
 
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TZICandle || graphDesigner.GraphType == WinFormChartConstant.GraphType.TZIPlus) 
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                                                  graphDesigner.AdxPen.Color,
                                                                  graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
-                                                                 graphDesigner.changeInHeight, isrenko: false,
+                                                                 graphDesigner.changeInHeight, Convert: false,
                                                                  ispaging: graphDesigner.IspagingOn,
                                                                  longUpBreakoutArrowColor: graphDesigner.LongUpArrowColor,
                                                                  longDownBreakoutArrowColor: graphDesigner.LongDownArrowColor,
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                                         graphDesigner.AdxPen.Color,
                                                         graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
-                                                        graphDesigner.changeInHeight, isrenko: false);
+                                                        graphDesigner.changeInHeight, Convert: false);
                                 }
                                 else if (graphDesigner.LightGreenPen != null)
                                 {
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Chart
                                           graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                           graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                           graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
-                                          default(float), 0, graphDesigner.changeInHeight, isrenko: false);
+                                          default(float), 0, graphDesigner.changeInHeight, Convert: false);
                                     }
                                 }
                                 else
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.Chart
                                                              graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                                              graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                                              graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
-                                                             default(float), 0, graphDesigner.changeInHeight, isrenko: false);
+                                                             default(float), 0, graphDesigner.changeInHeight, Convert: false);
                                 }
 
                                 //For Volume Weighted Average Price
