@@ -54,5 +54,30 @@ namespace Pelralix.TradeTiger.Chart
             GraphDesigner graphDesigner;
             return this.graphInstContainer.TryGetValue(name, out graphDesigner) ? graphDesigner.HOSTGRAPHNAME : string.Empty;
         }
+
+        /// <summary>
+        /// The kind of data the chart shows (its CurrentGraphInfo); GRM.GetGraphType reads it.
+        /// </summary>
+        public ChartGraphInfo GetChartGraphInfo()
+        {
+            return this.CurrentGraphInfo;
+        }
+
+        /// <summary>
+        /// The scrip the chart is drawn for (its key); the Save Template activity record takes exchange and name from it,
+        /// as mnuGraph_SaveChart_Click's record takes them from GraphKey.
+        /// </summary>
+        public GraphKey GetChartBaseScriptInfo()
+        {
+            return this.GraphKey;
+        }
+
+        /// <summary>
+        /// The scrip name of the given key, for the activity record.
+        /// </summary>
+        public string GetChartScriptInfo(GraphKey key)
+        {
+            return key.ScripName;
+        }
     }
 }
