@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // Additional_Tick_and_Bar
                                 if (go.HasAdditionalTickBar)
                                 {
-                                    GraphKey keyATB = GraphKey.Build();
+                                    GraphKey keyATB = new GraphKey();
                                     keyATB.Exchange = this.GraphKey.Exchange;
                                     keyATB.ScripCode = this.GraphKey.ScripCode;
                                     keyATB.GraphDataType = Constants.GraphDataType.Exchange;
