@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// Builds a market order that adds to the selected position in the same direction, then passes
     /// it to Del for the order pop-up.
     /// </summary>
-    public class AddPosition : IExecute
+    public partial class AddPosition : IExecute
     {
         // Fields
 
@@ -101,13 +101,13 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Quantity is left to the user in the pop-up; disclosed quantity starts at 0.
                 order.DisclosedQty = 0;
-                order.ScripCode = Config.Cash;
+                order.SegmentName = Config.Cash;
                 order.Validity = Global.OrderValidity.Day;
                 // Take-profit level is copied only when the row has one; DBNull leaves the order
                 // default.
                 if (!dr[Config.TakeProfitLev].Equals(DBNull.Value))
                 {
-                    order.TakeProfitLevel = Convert.ToInt32(dr[Config.TakeProfitLev]);
+                    order.ProfitOrder = Convert.ToInt32(dr[Config.TakeProfitLev]);
                 }
 
                 if (Constants.MyUser == Constants.User.TommyClient_User)

@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// Squares off the selected order at market: it checks the row's status, asks the user to
     /// confirm, builds a reverse order from the row and passes it to OnSqOffAtMarket.
     /// </summary>
-    public class SqOffAtMarket : IExecute
+    public partial class SqOffAtMarket : IExecute
     {
         #region Action
         public Action<Tuple<bool, string, IOrder>> OnSqOffAtMarket;
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             BracketOrder.TrailingPoints = 0;
                             BracketOrder.TargetPrice = 0;
-                            BracketOrder.StopLossPrice = 0;
+                            BracketOrder.ChildSLPrice = 0;
                         }
                     }
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     if (PassOrderType == OrderType.Sell)
                     {
-                        if (Constants.ApplicationUser == Constants.User.TradeTiger)
+                        if (Constants.MyUser == Constants.User.TradeTiger)
                         {
                             OrderToSend.ChannelCode = CurrRow[OrderColumn.Channel].ToString();
                         }

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// Builds closing market orders for many position rows at once and sends them together through
     /// Del.
     /// </summary>
-    public class SquareOffAll : IExecute
+    public partial class SquareOffAll : IExecute
     {
         // Delegates
 
@@ -200,11 +200,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Closing quantity is the absolute net position, e.g. net 50 gives a Sell of
                     // 50.
                     order.DisclosedQty = Math.Abs(orderQty);
-                    order.ScripCode = Config.Cash;
+                    order.SegmentName = Config.Cash;
                     order.Validity = Global.OrderValidity.Day;
                     if (!dr[Config.TakeProfitLev].Equals(DBNull.Value))
                     {
-                        order.TakeProfitLevel = Convert.ToInt32(dr[Config.TakeProfitLev]);
+                        order.ProfitOrder = Convert.ToInt32(dr[Config.TakeProfitLev]);
                     }
 
                     if (Constants.MyUser == Constants.User.TommyClient_User)

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The report is requested only after the columns exist, so the response binds into
                 // a ready grid; Invalid sends no request.
-                if (reportsName != ReportsName.Invalid) EMF.GetEMFReport(reportsName, s2KId);
+                if (reportsName != ReportsName.Invalid) DFTReq.SendReportRequest(reportsName, s2KId);
             }
             catch (Exception ex)
             {
@@ -178,53 +178,6 @@ namespace Pelralix.TradeTiger.OrderReport
         /// Must be set by the caller before Sell is used; it is invoked without a null check.
         /// </summary>
         public Action<IOrder> OnSell;
-
-        private void btnSell_Click(object sender, RoutedEventArgs e)
-        {
-            IOrder oc = null;
-            try
-            {
-                // A true result ends the click before any order is built.
-                if (CashReportWindow.dcl(true))
-                {
-                    return;
-                }
-
-                if (_reportsName == ReportsName.EMFHoldingReport)
-                {
-                    EMFHoldingResponseStructure p = gridEMFReportData.SelectedItem as EMFHoldingResponseStructure;
-
-                    // Nothing happens when no row is selected or it is not a holding row.
-                    if (p == null) return;
-
-                    oc = OrderFactory.GetOrderObject(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
-                    oc.BuySell = BuySellType.Sell;
-                    oc.EntryServiceType = EntryServiceType.NSECMS;
-                    // Convert.ToInt32 throws on a non-numeric code; the catch below logs it and no
-                    // order is sent.
-                    oc.Symbol = Convert.ToInt32(p.SCRIP_CODE);
-                }
-                else if (_reportsName == ReportsName.EMFColateralReport)
-                {
-                    EMFColateralResponseStructure p = gridEMFReportData.SelectedItem as EMFColateralResponseStructure;
-
-                    if (p == null) return;
-
-                    oc = OrderFactory.GetOrderObject(Exchange.NSE, AdvOrderType.Nothing, null, ProductType.EDIS);
-                    oc.BuySell = BuySellType.Sell;
-                    oc.EntryServiceType = EntryServiceType.NSECMS;
-                    // Collateral rows carry no scrip code, so the sequence number is used as the
-                    // symbol.
-                    oc.Symbol = Convert.ToInt32(p.SEQNO);
-                }
-
-                if (oc != null) OnSell(oc);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Raise("WndEMFReport.btnSell_Click", ex.Message + ": " + ex.StackTrace);
-            }
-        }
 
         /// <summary>
         /// Detaches both handlers so report responses after closing do not touch this window.

@@ -1,0 +1,62 @@
+namespace Pelralix.TradeTiger.OrderReport
+{
+    using Pelralix.TradeTiger.Global;
+
+    public partial class AddPosition
+    {
+        /// <summary>The header (window name) of the report that opened the pop-up.</summary>
+        public string HeaderText { get; set; }
+
+        /// <summary>The active order of the report window (CashReportWindow.GetCurrentActiveOrder).</summary>
+        public string OrderType { get; set; }
+
+        /// <summary>The handler that opens the order pop-up (CashReportWindow.ProcessPopUpOrder); it is Del.</summary>
+        public OnPopUpOrderHandler OnPopUpOrder
+        {
+            get { return Del; }
+            set { Del = value; }
+        }
+
+        /// <summary>
+        /// The position-row columns OrderPlace reads. No file gives their text, so each holds its own
+        /// name, as the order report's other keys do.
+        /// </summary>
+        private static class Config
+        {
+            public const string Exchange = "Exchange";
+            public const string Token = "Token";
+            public const string LTP = "LTP";
+            public const string ProductType = "ProductType";
+            public const string NetOpenPostion = "NetOpenPostion";
+            public const string TakeProfitLev = "TakeProfitLev";
+            public const string Cash = "Cash";
+            public const string ErrorAddPosition = "ErrorAddPosition";
+        }
+
+        /// <summary>The row codes OrderPlace turns into the exchange and the product.</summary>
+        private static class EnumConverter
+        {
+            /// <summary>The exchange of the row's exchange number.</summary>
+            public static Exchange GetExchange(int exchange)
+            {
+                return (Exchange)exchange;
+            }
+
+            /// <summary>The product of the row's product number on the exchange (Utility.GetProductType).</summary>
+            public static ProductType GetProductType(int productType, Exchange exchange)
+            {
+                return Utility.GetProductType(productType.ToString(), exchange, false);
+            }
+        }
+
+        /// <summary>The client state OrderPlace reads.</summary>
+        private static class TMClient
+        {
+            /// <summary>The client's additional info; no file gives it, so it is empty.</summary>
+            public static string GetAdditionalInfo
+            {
+                get { return string.Empty; }
+            }
+        }
+    }
+}
