@@ -42,6 +42,17 @@ namespace Pelralix.TradeTiger.Global
                 case ReportOptions.squareoff_Normal:
                 case ReportOptions.squareoff_Cnc:
                     return new TrailingSquareOff(option);
+                case ReportOptions.squareoffselected:
+                case ReportOptions.squareoffselected_Mis:
+                case ReportOptions.exitorder:
+                case ReportOptions.squareoffall:
+                case ReportOptions.squareoff_Mis:
+                    return new SquareOffAll(option);
+                case ReportOptions.sqatmarket:
+                    return new SqOffAtMarket();
+                case ReportOptions.OrderRightClickAddPosition:
+                case ReportOptions.DematJournalRightAddPosition:
+                    return new AddPosition(option);
                 case ReportOptions.changetoinvestment:
                     return new BigToInvest();
                 case ReportOptions.dptomargin:

@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// The position-row columns OrderPlace reads. No file gives their text, so each holds its own
-        /// name, as the order report's other keys do.
+        /// name, as the order report's other keys do, but the open quantity.
         /// </summary>
         private static class Config
         {
@@ -27,7 +27,8 @@ namespace Pelralix.TradeTiger.OrderReport
             public const string Token = "Token";
             public const string LTP = "LTP";
             public const string ProductType = "ProductType";
-            public const string NetOpenPostion = "NetOpenPostion";
+            /// <summary>The open quantity: the position report's "Quantity" column (as ProcessReportOption reads it).</summary>
+            public const string NetOpenPostion = "Quantity";
             public const string TakeProfitLev = "TakeProfitLev";
             public const string Cash = "Cash";
             public const string ErrorAddPosition = "ErrorAddPosition";

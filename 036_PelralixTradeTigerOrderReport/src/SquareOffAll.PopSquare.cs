@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// The position-row columns and the message texts that Execute and OrderPlace read. No file gives
-        /// their text, so each holds its own name, as the order report's other keys do.
+        /// their text, so each holds its own name, as the order report's other keys do, but the open quantity.
         /// </summary>
         private static class Config
         {
@@ -36,7 +36,8 @@ namespace Pelralix.TradeTiger.OrderReport
             public const string Token = "Token";
             public const string LTP = "LTP";
             public const string ProductType = "ProductType";
-            public const string NetOpenPostion = "NetOpenPostion";
+            /// <summary>The open quantity: the position report's "Quantity" column (as ProcessReportOption reads it).</summary>
+            public const string NetOpenPostion = "Quantity";
             public const string TakeProfitLev = "TakeProfitLev";
             public const string Cash = "Cash";
             public const string PosNotExists = "PosNotExists";

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The report is requested only after the columns exist, so the response binds into
                 // a ready grid; Invalid sends no request.
-                if (reportsName != ReportsName.Invalid) DFTReq.SendReportRequest(reportsName, s2KId);
+                if (reportsName != ReportsName.Invalid) CustomMiscPresenter.RequestReport(reportsName, new[] { s2KId });
             }
             catch (Exception ex)
             {
