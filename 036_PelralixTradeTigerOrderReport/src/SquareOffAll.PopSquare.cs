@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// <summary>The contract test OrderPlace makes before it falls back to the other exchange.</summary>
         private static class DataBaseHelper
         {
-            /// <summary>No file keeps a contract list by token, so every contract counts as present.</summary>
+            /// <summary>No scrip master is kept under the CF and FO exchanges OrderPlace uses (MarketData.FetchScrip knows NC, BC, NF ...), so every contract counts as present.</summary>
             public static bool IsExists(Exchange exchange, uint token)
             {
                 return true;
