@@ -527,9 +527,9 @@ namespace Pelralix.TradeTiger.Global
         Open = OPEN, OpenNotTraded, OrderCancelledAtExchange, OrderConfirmAtExchange, OrderConfirmPutOnHold, OrderPendingAtExchange, OrderSuspendedInsufficientBalance, OrderSuspendedInsufficientQuantity,
         Orderconfirmation, PARTIALLY_CHANGED, PARTIALLY_TRADED, PartFilled, PartialBuy, PartialComplete, PartialExecuted, PartialExecutedPendingInOrderbook,
         PartialExecution, PartialFilled, PartialSell, PartiallyComplete, PartiallyConfirmed, PartiallyExecuted, PartiallyExecuting, PartiallyTraded = PARTIALLY_TRADED,
-        PartiallyTradedPending, Partially_Executed = PartiallyExecuted, PendingReleased, Placed, Queued, QueuedInOrderbook, Received, RejectedByExchange,
+        PartiallyTradedPending, PendingReleased = PartiallyExecuted + 1, Placed, Queued, QueuedInOrderbook, Received, RejectedByExchange,
         RejectedFromBackoffice, Requested, RevNew, Sent, SentToExchange, Sqr_Off, StoplossModify, TRADE_CONFIRMED,
-        TRIGGERPENDING, TradeConfirmed = TRADE_CONFIRMED, Traded, TradedCancelled, TriggerPending = TRIGGERPENDING, WaitModifyAck, WaitingForOpen, WaitingForUser
+        TRIGGERPENDING, TradeConfirmed = TRADE_CONFIRMED, Traded, TradedCancelled, TriggerPending = TRIGGERPENDING, WaitModifyAck, WaitingForOpen, WaitingForUser, Partially_Executed
     }
 
     #region New Additions

@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// through OnModifyCancelOrder, with true meaning error and a message. Batches go to
     /// OnProcessCancelSqOffAllOrder.
     /// </summary>
-    public class RptModifyCancelOrder : IExecute
+    public partial class RptModifyCancelOrder : IExecute
     {
         public ReportOptions rptCommand { get; set; }
         public OrderType orderType { get; set; }
@@ -46,16 +46,16 @@ namespace Pelralix.TradeTiger.OrderReport
                     // A Private user with a user count above zero cancels only the LINKED orders
                     // and stops there. Other Private users get the "not available" message,
                     // because only OptionFut users cancel all non-linked orders.
-                    if (Constants.CurrentUser == Constants.User.Private)
+                    if (UserInfo.UserId == Constants.User.Private)
                     {
-                        if (Settings.UserCount > 0)
+                        if (Utility.MappedClientCount > 0)
                         {
                             oSqOff_CnlOrder(1, dtOrder, dtChild, Constants.OrderType.Cancel);
                             return;
                         }
                     }
 
-                    if (Constants.CurrentUser == Constants.User.OptionFut)
+                    if (UserInfo.UserId == Constants.User.OptionFut)
                     {
                         oSqOff_CnlOrder(0, dtOrder, dtChild, Constants.OrderType.Cancel);
                     }
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         #region CreateScripSquareOffObject
                         case OrderInvoke.ModifyImageOrder:
                             gOrder = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
-                            gOrder.ScripCode = Currentrow["ScripCode"].ToString();
+                            gOrder.SetScripName(MarketData.GetScripName(gOrder.Exchange.ToString(), Currentrow["ScripCode"].ToString()));
                             // An empty scrip code raises a message, but the code carries on. The
                             // ScripMaster lookup below then runs with the empty code.
                             if (string.IsNullOrEmpty(gOrder.ScripCode))
@@ -245,10 +245,10 @@ namespace Pelralix.TradeTiger.OrderReport
                         case OrderInvoke.MultpleOrder:
                         case OrderInvoke.CancelOrder:
                             gOrder = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(Currentrow["Exch"].ToString()), AdvOrderType.Regular, null, ProductType.CNC);
-                            gOrder.ScripCode = Currentrow["Scrip Code"].ToString();
+                            gOrder.SetScripName(MarketData.GetScripName(gOrder.Exchange.ToString(), Currentrow["Scrip Code"].ToString()));
                             gOrder.InstrumentIdentifier = Currentrow["Symbol"].ToString();
-                            gOrder.CustomerID = Globals.ClientCode;
-                            gOrder.TraderID = Globals.UserId;
+                            gOrder.CustomerID = UserInfo.ClientCode;
+                            gOrder.TraderID = UserInfo.LoginID;
                             gOrder.OrderType = OrderType.NewOrder;
                             netQuantity = Convert.ToInt32(Currentrow["NetQty"].ToString());
                             // For square-off, the order side is the opposite of the net position.
@@ -289,10 +289,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 gOrder.BoardLot = Convert.ToInt32(Currentrow["BoardLot"].ToString());
                             }
-                            if (Constants.CurrentUser == Constants.User.Dealer)
+                            if (UserInfo.UserId == Constants.User.Dealer)
                             {
-                                gOrder.DealerCode = Globals.DealerCode;
-                                gOrder.DealerId = Globals.DealerId;
+                                gOrder.DealerCode = UserInfo.DealerCode;
+                                gOrder.DealerId = UserInfo.DealerId;
                             }
                             return gOrder;
                         #endregion
@@ -345,8 +345,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                                 gOrder.OrderType = p_enuOrderType;
                                 gOrder.OriginalQuantity = Convert.ToInt32(Currentrow["Qty"].ToString());
-                                gOrder.ChannelUser = Currentrow["ChannelUser"].ToString();
-                                gOrder.SecurityCode = Currentrow["ScripCode"].ToString();
+                                gOrder.ChannelCode = Currentrow["ChannelUser"].ToString();
+                                gOrder.SetScripName(MarketData.GetScripName(gOrder.Exchange.ToString(), Currentrow["ScripCode"].ToString()));
                                 gOrder.CustomerID = Currentrow["Cln Code"].ToString();
                                 gOrder.TraderID = Currentrow["User Id"].ToString();
                                 gOrder.BuySell = Utility.GetBuySellType(Currentrow["PrdtTyp"].ToString());
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 gOrder.ExecutedQty = Currentrow["TraQty"].ToString();
                                 gOrder.TriggerPrice = Convert.ToDecimal(Currentrow["Trig Price"].ToString());
                                 gOrder.ExchangeOrderNumber = Currentrow["Exchange Order No."].ToString();
-                                gOrder.OrderNumber = Currentrow["Order No"].ToString();
+                                gOrder.ShareOrdID = Currentrow["Order No"].ToString();
                                 gOrder.Validity = Utility.GetOrderValidity(Currentrow["Validity"].ToString());
                                 // Day and NoCheck validity never send a date, even when the row
                                 // has one. A GTD date is read as dd/MM/yyyy, and the result is
@@ -389,9 +389,9 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // TSLTriggerPrice. Its sign picks the strategy: positive
                                         // gives GreaterThan, and zero or negative gives
                                         // LesserThan.
-                                        sltsl.TrailingPoints = sltsl.TSLTriggerPrice = Convert.ToDecimal(Currentrow["TriggrePrice"].ToString());
+                                        sltsl.TrailingPrice = sltsl.TSLTriggerPrice = Convert.ToDecimal(Currentrow["TriggrePrice"].ToString());
                                         sltsl.TrailingGap = Convert.ToDecimal(Currentrow["TrailingSL"].ToString());
-                                        if (sltsl.TrailingPoints > 0)
+                                        if (sltsl.TrailingPrice > 0)
                                             sltsl.TSLStatergy = TSLStatergy.GreaterThan;
                                         else
                                             sltsl.TSLStatergy = TSLStatergy.LesserThan;
@@ -458,8 +458,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                             IBracketTSLOrder bracketTslOrder = gOrder as IBracketTSLOrder;
                                             if (bracketTslOrder != null)
                                             {
-                                                bracketTslOrder.TrailingPoints = Convert.ToDecimal(Currentrow["TSL Value"].ToString());
-                                                if (bracketTslOrder.TrailingPoints > 0)
+                                                bracketTslOrder.TrailingPrice = Convert.ToDecimal(Currentrow["TSL Value"].ToString());
+                                                if (bracketTslOrder.TrailingPrice > 0)
                                                     bracketTslOrder.TSLStatergy = TSLStatergy.GreaterThan;
                                                 else
                                                     bracketTslOrder.TSLStatergy = TSLStatergy.LesserThan;
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                 // A bare "PLAN" channel is replaced by the fixed
                                                 // channel code. Named plan channels keep their value
                                                 // and get the plan attached.
-                                                gOrder.ChannelUser = Constants.IgniteChannelCode;
+                                                gOrder.ChannelCode = Constants.IgniteChannelCode;
                                             }
                                             else if (Currentrow["ChannelUser"].ToString().Contains("PLAN"))
                                             {
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // Pending is marked Advisory. Non-bracket orders are
                                         // marked REGULAR with no source, but they still get the
                                         // remark.
-                                        if (Constants.CurrentUser == Constants.User.OptionFut)
+                                        if (UserInfo.UserId == Constants.User.OptionFut)
                                         {
                                             if (gOrder.AdvOrderType == AdvOrderType.BracketOrder)
                                             {
@@ -656,7 +656,7 @@ namespace Pelralix.TradeTiger.OrderReport
             // data before the lookups below.
             if (dtChild.Select(filterExpress + orderNo + "'").Length != 2)
             {
-                DataView bracketOrder = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.QueryChildData(CurrentRow["Order No"].ToString());
+                DataView bracketOrder = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.CreateBKTRows(CurrentRow["Order No"].ToString());
             }
             // The flag chooses the source of the children. When false, only the ParentOrderNo rows
             // in dtReportChild are searched. When true, the MainOrderNo rows in dtReportChildTemp
@@ -947,7 +947,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     AdvOrderType advOrderType = Utility.GetAdvOrderTradeType(parentRow, true);
                     order = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
-                    order.OrderNumber = parentRow["Order No"].ToString();
+                    order.ShareOrdID = parentRow["Order No"].ToString();
                     if (isPlanUser)
                     {
                         order.RecommendedSource = RecommendedSource.Plan;
@@ -974,9 +974,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         ITSLOrder sltsl = order as ITSLOrder;
                         if (sltsl != null)
                         {
-                            sltsl.TrailingPoints = sltsl.TSLTriggerPrice = Convert.ToDecimal(parentRow["TriggrePrice"].ToString());
+                            sltsl.TrailingPrice = sltsl.TSLTriggerPrice = Convert.ToDecimal(parentRow["TriggrePrice"].ToString());
                             sltsl.TrailingGap = Convert.ToDecimal(parentRow["TrailingSL"].ToString());
-                            if (sltsl.TrailingPoints > 0)
+                            if (sltsl.TrailingPrice > 0)
                                 sltsl.TSLStatergy = TSLStatergy.GreaterThan;
                             else
                                 sltsl.TSLStatergy = TSLStatergy.LesserThan;
@@ -1013,8 +1013,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // The trailing points are the leg's stop price minus the
                                     // trigger price. For example, a stop of 105 and a trigger of
                                     // 100 give 5, which is GreaterThan.
-                                    tslOrder.TrailingPoints = bracketOrder == null ? decimal.Zero : bracketOrder.PriceorStopPrice - tslOrder.TSLTriggerPrice;
-                                    if (tslOrder.TrailingPoints > 0)
+                                    tslOrder.TrailingPrice = bracketOrder == null ? decimal.Zero : bracketOrder.PriceorStopPrice - tslOrder.TSLTriggerPrice;
+                                    if (tslOrder.TrailingPrice > 0)
                                         tslOrder.TSLStatergy = TSLStatergy.GreaterThan;
                                     else
                                         tslOrder.TSLStatergy = TSLStatergy.LesserThan;
@@ -1065,7 +1065,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     ProductType productType = Utility.GetProductType(row["PrdtTyp"].ToString(), exchange, false);
                     order = OrderFactory.GetOrderObject(exchange, advOrderType, plan, productType);
                     order.IsConfirmed = isConfirmed;
-                    order.OrderNumber = row["Order No"].ToString();
+                    order.ShareOrdID = row["Order No"].ToString();
                     // The leg quantity is its untraded balance, Qty minus TraQty.
                     order.Quantity = Convert.ToInt32(row["Qty"].ToString()) - Convert.ToInt32(row["TraQty"].ToString());
                     order.DisclosedQty = Convert.ToInt32(row["VolDisc"].ToString());
@@ -1119,7 +1119,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         else if (order.AdvOrderType == AdvOrderType.BracketOrder && orderStatus == OrderCurrentStatus.Partially_Executed)
                         {
-                            order.OrderNumber = parentRow["Order No"].ToString();
+                            order.ShareOrdID = parentRow["Order No"].ToString();
                             order.OrderType = OrderType.Modify;
                             order.ExchangeOrderNumber = parentRow["Exchange Order No."].ToString();
                             order.OrderPrice = decimal.Zero;
@@ -1167,7 +1167,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             // Every BTST bracket leg order is marked for leg cancellation,
                             // whatever pOrderType is.
-                            bracketOrder.LegOrderType = OrderType.Cancel;
+                            bracketOrder.ChildOrderType = OrderType.Cancel;
                         }
                         if (order.AdvOrderType == AdvOrderType.BracketTSL_Order)
                         {
@@ -1181,13 +1181,13 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // 195 on a buy.
                                 if (order.BuySell == BuySellType.Sell)
                                 {
-                                    bracketTslOrder.TrailingPoints = bracketTslOrder.PriceorStopPrice + bracketTslOrder.TSLTriggerPrice;
+                                    bracketTslOrder.TrailingPrice = bracketTslOrder.PriceorStopPrice + bracketTslOrder.TSLTriggerPrice;
                                 }
                                 else
                                 {
-                                    bracketTslOrder.TrailingPoints = bracketTslOrder.PriceorStopPrice - bracketTslOrder.TSLTriggerPrice;
+                                    bracketTslOrder.TrailingPrice = bracketTslOrder.PriceorStopPrice - bracketTslOrder.TSLTriggerPrice;
                                 }
-                                if (bracketTslOrder.TrailingPoints > 0)
+                                if (bracketTslOrder.TrailingPrice > 0)
                                     bracketTslOrder.TSLStatergy = TSLStatergy.GreaterThan;
                                 else
                                     bracketTslOrder.TSLStatergy = TSLStatergy.LesserThan;
@@ -1202,7 +1202,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
                 order.CurrentStatus = orderStatus;
-                order.SecurityCode = row["ScripCode"].ToString();
+                order.SetScripName(MarketData.GetScripName(order.Exchange.ToString(), row["ScripCode"].ToString()));
                 order.CustomerID = row["Cln Code"].ToString();
                 order.TraderID = row["User Id"].ToString();
                 order.InstrumentIdentifier = row["Symbol"].ToString();
@@ -1212,9 +1212,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (order.RecommendedSource != RecommendedSource.Plan)
                 {
                     if (order.RecommendedSource == RecommendedSource.Advisory)
-                        order.ChannelUser = order.OrderNote.Split(new char[] { '|' })[1];
+                        order.ChannelCode = order.OrderNote.Split(new char[] { '|' })[1];
                     else
-                        order.ChannelUser = "NA";
+                        order.ChannelCode = "NA";
                 }
                 return order;
             }
@@ -1297,7 +1297,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                     order = OrderFactory.GetOrderObject(Utility.GetExchangeByCode(parentRow["Exch"].ToString()), advOrderType, plan, ProductType.CNC);
-                    order.OrderNumber = parentRow["Order No"].ToString();
+                    order.ShareOrdID = parentRow["Order No"].ToString();
                     if (isPlanUser)
                     {
                         order.RecommendedSource = RecommendedSource.Plan;
@@ -1323,9 +1323,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         ITSLOrder sltsl = order as ITSLOrder;
                         if (sltsl != null)
                         {
-                            sltsl.TrailingPoints = sltsl.TSLTriggerPrice = Convert.ToDecimal(parentRow["TriggrePrice"].ToString());
+                            sltsl.TrailingPrice = sltsl.TSLTriggerPrice = Convert.ToDecimal(parentRow["TriggrePrice"].ToString());
                             sltsl.TrailingGap = Convert.ToDecimal(parentRow["TrailingSL"].ToString());
-                            if (sltsl.TrailingPoints > 0)
+                            if (sltsl.TrailingPrice > 0)
                                 sltsl.TSLStatergy = TSLStatergy.GreaterThan;
                             else
                                 sltsl.TSLStatergy = TSLStatergy.LesserThan;
@@ -1348,8 +1348,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                 IBracketTSLOrder bracketTslOrder = order as IBracketTSLOrder;
                                 if (bracketTslOrder != null)
                                 {
-                                    bracketTslOrder.TrailingPoints = Convert.ToDecimal(parentRow["TSL Value"].ToString());
-                                    if (bracketTslOrder.TrailingPoints > 0)
+                                    bracketTslOrder.TrailingPrice = Convert.ToDecimal(parentRow["TSL Value"].ToString());
+                                    if (bracketTslOrder.TrailingPrice > 0)
                                         bracketTslOrder.TSLStatergy = TSLStatergy.GreaterThan;
                                     else
                                         bracketTslOrder.TSLStatergy = TSLStatergy.LesserThan;
@@ -1395,11 +1395,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     order.PourSPrice = row["PourSPrice"].ToString();
                     order.ExecutedQty = row["TraQty"].ToString();
                     order.TriggerPrice = Convert.ToDecimal(row["Trig Price"].ToString());
-                    order.OrderNumber = row["Order No"].ToString();
+                    order.ShareOrdID = row["Order No"].ToString();
                     order.Quantity = Convert.ToInt32(row["Qty"].ToString()) - Convert.ToInt32(row["TraQty"].ToString());
                 }
                 order.CurrentStatus = orderStatus;
-                order.SecurityCode = row["ScripCode"].ToString();
+                order.SetScripName(MarketData.GetScripName(order.Exchange.ToString(), row["ScripCode"].ToString()));
                 order.CustomerID = row["Cln Code"].ToString();
                 order.TraderID = row["User Id"].ToString();
                 order.OrderType = pOrderType;
@@ -1407,9 +1407,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (order.RecommendedSource != RecommendedSource.Plan)
                 {
                     if (order.RecommendedSource == RecommendedSource.Advisory)
-                        order.ChannelUser = order.OrderNote.Split(new char[] { '|' })[1];
+                        order.ChannelCode = order.OrderNote.Split(new char[] { '|' })[1];
                     else
-                        order.ChannelUser = "NA";
+                        order.ChannelCode = "NA";
                 }
                 return order;
             }
@@ -1568,30 +1568,30 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // child, and the order number is taken from the child's
                                 // ParentOrderNo.
                                 rowOrder = rowChild[0];
-                                cancelOrder.OrderNumber = rowOrder["ParentOrderNo"].ToString();
+                                cancelOrder.ShareOrdID = rowOrder["ParentOrderNo"].ToString();
                                 break;
                             default:
                                 cancelOrder.RecommendedSource = RecommendedSource.Plan;
-                                cancelOrder.OrderNumber = rowOrder["Order No"].ToString();
+                                cancelOrder.ShareOrdID = rowOrder["Order No"].ToString();
                                 break;
                         }
                         try
                         {
-                            if (Constants.CurrentUser == Constants.User.OptionFut)
+                            if (UserInfo.UserId == Constants.User.OptionFut)
                             {
-                                cancelOrder.ChannelUser = rowOrder["ChannelUser"].ToString();
+                                cancelOrder.ChannelCode = rowOrder["ChannelUser"].ToString();
                             }
                             else if (rowOrder["ChannelUser"].ToString() == "PLAN")
                             {
-                                cancelOrder.ChannelUser = Constants.IgniteChannelCode;
+                                cancelOrder.ChannelCode = Constants.IgniteChannelCode;
                             }
                             else if (rowOrder["ChannelUser"].ToString().Contains("PLAN") && rowOrder["ChannelUser"].ToString() != "PLAN-SELF")
                             {
-                                cancelOrder.ChannelUser = rowOrder["ChannelUser"].ToString();
+                                cancelOrder.ChannelCode = rowOrder["ChannelUser"].ToString();
                             }
                             else
                             {
-                                cancelOrder.ChannelUser = rowOrder["ChannelUser"].ToString();
+                                cancelOrder.ChannelCode = rowOrder["ChannelUser"].ToString();
                             }
                             if (rowOrder["ChannelUser"].ToString().Contains("ADV"))
                             {
@@ -1601,7 +1601,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             orderStatus = rowOrder["BSEStatus"].ToString().ToUpper();
                             cancelOrder.CustomerID = rowOrder["Cln Code"].ToString();
                             cancelOrder.TraderID = rowOrder["User Id"].ToString();
-                            cancelOrder.SecurityCode = rowOrder["ScripCode"].ToString();
+                            cancelOrder.SetScripName(MarketData.GetScripName(cancelOrder.Exchange.ToString(), rowOrder["ScripCode"].ToString()));
                             cancelOrder.OrderType = OrderType.Cancel;
                             cancelOrder.InstrumentIdentifier = rowOrder["Symbol"].ToString();
                             cancelOrder.OrderPrice = decimal.Parse(rowOrder["Rate"].ToString());
@@ -1675,103 +1675,6 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception objException)
             {
                 Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.oSqOff_CnlOrder", objException.Message + " : " + objException.StackTrace);
-            }
-        }
-        /// <summary>
-        /// Checks the per-user, per-exchange permission for AUTO or MANUAL orders. Any other mode,
-        /// user or exchange falls through to true, and an exception gives false.
-        /// </summary>
-        private bool IsOrderAllowed(DataRow row, string orderMode)
-        {
-            try
-            {
-                switch (orderMode)
-                {
-                    case "AUTO":
-                        if (!OrderPermissions.IsEnabled)
-                            return false;
-                        switch (Constants.CurrentUser)
-                        {
-                            case Constants.User.None:
-                                break;
-                            case Constants.User.OptionFut:
-                                switch (row["Exch"].ToString())
-                                {
-                                    case "NSE":
-                                        return OrderPermissions.OptionFutNseAuto;
-                                    case "BSE":
-                                        bool optionFutBseAuto = OrderPermissions.OptionFutBseAuto;
-                                        return true;
-                                }
-                                break;
-                            case Constants.User.Private:
-                                switch (row["Exch"].ToString())
-                                {
-                                    case "NSE":
-                                        return OrderPermissions.PrivateNseAuto;
-                                    case "BSE":
-                                        bool privateBseAuto = OrderPermissions.PrivateBseAuto;
-                                        return true;
-                                }
-                                break;
-                            case Constants.User.Dealer:
-                                switch (row["Exch"].ToString())
-                                {
-                                    case "NSE":
-                                        return OrderPermissions.DealerNseAuto;
-                                    case "BSE":
-                                        bool dealerBseAuto = OrderPermissions.DealerBseAuto;
-                                        return true;
-                                }
-                                break;
-                        }
-                        break;
-                    case "MANUAL":
-                        if (!OrderPermissions.IsEnabled)
-                            return false;
-                        switch (Constants.CurrentUser)
-                        {
-                            case Constants.User.None:
-                                break;
-                            case Constants.User.OptionFut:
-                                switch (row["Exch"].ToString())
-                                {
-                                    case "NSE":
-                                        return OrderPermissions.OptionFutNseManual;
-                                    case "BSE":
-                                        bool optionFutBseManual = OrderPermissions.OptionFutBseManual;
-                                        return true;
-                                }
-                                break;
-                            case Constants.User.Private:
-                                switch (row["Exch"].ToString())
-                                {
-                                    case "NSE":
-                                        return OrderPermissions.PrivateManual;
-                                    case "BSE":
-                                        bool privateManual = OrderPermissions.PrivateManual;
-                                        return true;
-                                }
-                                break;
-                            case Constants.User.Dealer:
-                                switch (row["Exch"].ToString())
-                                {
-                                    case "NSE":
-                                        return OrderPermissions.DealerNseManual;
-                                    case "BSE":
-                                        bool dealerBseManual = OrderPermissions.DealerBseManual;
-                                        return true;
-                                }
-                                break;
-                        }
-                        break;
-                }
-                return true;
-            }
-            catch (Exception objException)
-            {
-                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.IsOrderAllowed", objException.Message + " : " + objException.StackTrace);
-                return false;
             }
         }
         /// <summary>

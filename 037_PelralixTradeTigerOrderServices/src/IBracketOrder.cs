@@ -2,7 +2,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderServices
 {
-    public interface IBracketOrder
+    public partial interface IBracketOrder
     {
         /// <summary>
         /// Nullable so a price band that was never set stays distinct from a zero price.

@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderServices
 {
-    public interface ITSLOrder
+    public partial interface ITSLOrder
     {
         /// <summary>
         /// TSLStatergy selects how TrailingPrice and TargetPrice are applied.

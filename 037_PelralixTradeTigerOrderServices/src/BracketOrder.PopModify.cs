@@ -1,0 +1,32 @@
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.OrderServices
+{
+    public partial class BracketOrder
+    {
+        /// <summary>
+        /// IOrder.TraderID ... IsConfirmed: the report values 036 RptModifyCancelOrder copies onto a modify,
+        /// cancel or square-off order (see IOrder.PopModify.cs).
+        /// </summary>
+        public string TraderID { get; set; }
+        public string InstrumentIdentifier { get; set; }
+        public int BoardLot { get; set; }
+        public string DealerCode { get; set; }
+        public string DealerId { get; set; }
+        public string ReferenceNo { get; set; }
+        public int OriginalQuantity { get; set; }
+        public string ProductName { get; set; }
+        public string PourSPrice { get; set; }
+        public string ExchangeOrderNumber { get; set; }
+        public bool IsConfirmed { get; set; }
+
+        /// <summary>
+        /// IBracketOrder.BuySLRate ... PriceorStopPrice: the leg stop-loss rates, the bracket's side and its price
+        /// or stop price as the order report gives them (see IOrder.PopModify.cs).
+        /// </summary>
+        public decimal? BuySLRate { get; set; }
+        public decimal? SellSLRate { get; set; }
+        public BuySellType BracketBuySell { get; set; }
+        public decimal PriceorStopPrice { get; set; }
+    }
+}
