@@ -6,13 +6,12 @@ namespace Pelralix.TradeTiger.OrderServices
     {
         /// <summary>
         /// The values 036 RptModifyCancelOrder copies from an order report row onto the order it builds for a
-        /// modify, cancel or square-off: the trading user's id ("User Id"), the symbol ("Symbol"), the board lot,
+        /// modify, cancel or square-off: the trading user's id ("User Id"), the symbol ("Symbol", IOrder.InstrumentIdentifier of IOrder.PopSquare.cs), the board lot,
         /// the dealer's code and id (dealer log-ins), the "REF" reference number, the quantity first ordered
         /// ("Qty"), the product's name ("PrdtTyp"), the price or stop price as shown ("PourSPrice"), the
         /// exchange's order number ("Exchange Order No.") and whether the order is confirmed at the exchange.
         /// </summary>
         string TraderID { get; set; }
-        string InstrumentIdentifier { get; set; }
         int BoardLot { get; set; }
         string DealerCode { get; set; }
         string DealerId { get; set; }

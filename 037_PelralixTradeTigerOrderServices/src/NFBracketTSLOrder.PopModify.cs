@@ -9,7 +9,6 @@ namespace Pelralix.TradeTiger.OrderServices
         /// cancel or square-off order (see IOrder.PopModify.cs).
         /// </summary>
         public string TraderID { get; set; }
-        public string InstrumentIdentifier { get; set; }
         public int BoardLot { get; set; }
         public string DealerCode { get; set; }
         public string DealerId { get; set; }
