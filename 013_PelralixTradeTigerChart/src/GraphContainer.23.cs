@@ -13,7 +13,6 @@ namespace Pelralix.TradeTiger.Chart
 	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		// Backing fields of the properties below, under the names their accessors read; no piece declares them.
-		private bool axu; // IsCorpActRequired
 		private string axx; // TWGraphName
 		private long axy; // Date
 		private float axz; // Open
@@ -41,8 +40,6 @@ namespace Pelralix.TradeTiger.Chart
 		private bool ayz; // IsMaximized
 		private int azb; // ZoneGraphObjectIndex
 		private int aza; // GraphObjectIndex
-		private bool azc; // IsDataWindowVisible
-		private bool azi; // IsToolMenu
 		private float azj; // GraphAreaWidth
 		private float azk; // GraphAreaHeight
 		private float azl; // GraphAreaLeft
@@ -53,8 +50,6 @@ namespace Pelralix.TradeTiger.Chart
 		private int azq; // RectveriValHeight
 		private char atd; // IsScaleLog_Lnr
 		private string atc; // DataCompletedStatus
-		private bool atg; // IsVerticalLineEnabled
-		private bool atf; // IsHorzontalLineEnabled
 		private bool azs; // IsAdjustMarketHours
 		private ChartBuffer azt; // ChartBuffer
 		private bool azu; // ModifyStudy

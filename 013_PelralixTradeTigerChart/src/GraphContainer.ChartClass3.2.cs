@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                 // picked by graph type. An intraday chart resolves to
                 // "<root><Reference>Template\Intraday\", and every other graph type goes to
                 // "Template\EOD\".
-                StringBuilder sb = Paths.GetGlobalRootDirectory().Append(FoldersPath.Reference);
+                StringBuilder sb = CombinePath(GlobalFolders.UserSettings, FoldersPath.Reference);
                 StringBuilder templateFolderPath = sb.Append(GRM.GetGraphType(this.GetChartGraphInfo()) == Constants.GraphDataType.Intraday ? @"Template\Intraday\" : @"Template\EOD\");
                 var dir = templateFolderPath.ToString();
                 var d = new DirectoryInfo(dir);
@@ -63,13 +63,13 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The last three arguments carry the previous, current and next secondary
                         // modes. GetMyAnalysisStudyTemplates passes true for all three instead.
-                        GraphTemplate defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), (int)this.ChartMode, this.Get2ndaryMode(),
-                            this.GetYUnitType(), azc, atf, atg, (ChartDataInfo.noOfRowsPerPage + 1), IsLoadChartContainer,
-                            GlobalDataAccessor.Instance.GetDataAccessor(), this.GetXYUnitValue(), this.GetChartScriptSubscriptionStart(),
-                            new bool?(azi), new bool?(bdo.Checked), Constants.ifChartRenderedSuccessfully, this.PreviousChartMode_2nd(), this.CurrentChartMode_2nd(), this.NextChartMode_2nd());
+                        GraphTemplate defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), this.GraphIntervalType, this.GraphKey.Interval,
+                            axu, azc, atf, atg, (this.GetNoOfDays() + 1), IsLoadChartContainer,
+                            CompSettings.CompMenuInfo, this.IsPrevClose, this.IsTickAvg,
+                            new bool?(azi), new bool?(bidAskPanelToolStripMenuItem.Checked), Constants.ifChartRenderedSuccessfully, this.IsPrevOpen, this.IsPrevHigh, this.IsPrevLow);
                         // The data range is stored with the template, so the file holds more than
                         // display settings.
-                        defaultTemplate.myDataRange = this.GetMyAllChartData();
+                        defaultTemplate.NOofDaysinXYRange = this.GetNoOfDays();
 
                         // The candle stick helper is created on demand so its selected-pattern
                         // dictionary exists before the template takes it.
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                                                  graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                                                  graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, null,
-                                                                 default(float), 0, graphDesigner.changeInHeight, Convert: true);
+                                                                 default(float), 0, graphDesigner.changeInHeight);
 
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TZICandle || graphDesigner.GraphType == WinFormChartConstant.GraphType.TZIPlus) 
@@ -116,12 +116,11 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                                                  graphDesigner.AdxPen.Color,
                                                                  graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
-                                                                 graphDesigner.changeInHeight, Convert: false,
-                                                                 ispaging: graphDesigner.IspagingOn,
-                                                                 longUpBreakoutArrowColor: graphDesigner.LongUpArrowColor,
-                                                                 longDownBreakoutArrowColor: graphDesigner.LongDownArrowColor,
-                                                                 shortUpBreakOutArrowColor: graphDesigner.ShortUpArrowColor,
-                                                                 shortDownBreakoutArrowColor: graphDesigner.ShortDownArrowColor
+                                                                 graphDesigner.changeInHeight,
+                                                                 strongDZColor: graphDesigner.StrongDZCColor,
+                                                                 strongSZColor: graphDesigner.StrongSZColor,
+                                                                 testingDZColor: graphDesigner.TestingDZCColor,
+                                                                 testingSZColor: graphDesigner.TestingSZColor
                                                                  );
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TrendIndicator)
@@ -139,22 +138,22 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.AdxPen.Color,
                                                                  graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
                                                                  graphDesigner.changeInHeight, false, false, null,
-                                                                 graphDesigner.IspagingOn,
-                                                                 graphDesigner.LongUpArrowColor,
-                                                                 graphDesigner.LongDownArrowColor,
-                                                                 graphDesigner.ShortUpArrowColor,
-                                                                 graphDesigner.ShortDownArrowColor,
-                                                                 graphDesigner.Pencil_Color_High,
-                                                                 graphDesigner.Pencil_Color_Close,
-                                                                 graphDesigner.Pencil_Color_Open,
-                                                                 graphDesigner.Pencil_Color_Low,
+                                                                 graphDesigner.LegRallyStrongPen,
+                                                                 graphDesigner.LegDropStrongPen,
+                                                                 graphDesigner.LegDropSluggishPen,
+                                                                 graphDesigner.LegRallySluggishPen,
+                                                                 graphDesigner.BasePen,
+                                                                 graphDesigner.StrongDZCColor,
+                                                                 graphDesigner.StrongSZColor,
+                                                                 graphDesigner.TestingDZCColor,
+                                                                 graphDesigner.TestingSZColor,
                                                                  //For Trend Indicator Start
-                                                                 graphDesigner.UpTrendArrowFillColor,
-                                                                 graphDesigner.DownTrendArrowFillColor,
-                                                                 graphDesigner.UpTrendArrowFillColorOpacity,
-                                                                 graphDesigner.DownTrendArrowFillColorOpacity,
+                                                                 graphDesigner.UpTrendColor,
+                                                                 graphDesigner.DownTrendColor,
+                                                                 graphDesigner.OverBoughtUpTrendColor,
+                                                                 graphDesigner.OverSoldDownTrendColor,
                                                                  //For Trend Indicator End
-                                                                 graphDesigner.ArrowUpColor
+                                                                 graphDesigner.SideWayTrendColor
                                                                  );
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TrendingOI)
@@ -183,7 +182,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                                         graphDesigner.AdxPen.Color,
                                                         graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
-                                                        graphDesigner.changeInHeight, Convert: false);
+                                                        graphDesigner.changeInHeight);
                                 }
                                 else if (graphDesigner.LightGreenPen != null)
                                 {
@@ -209,7 +208,7 @@ namespace Pelralix.TradeTiger.Chart
                                           graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                           graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                           graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
-                                          default(float), 0, graphDesigner.changeInHeight, Convert: false);
+                                          default(float), 0, graphDesigner.changeInHeight);
                                     }
                                 }
                                 else
@@ -220,7 +219,7 @@ namespace Pelralix.TradeTiger.Chart
                                                              graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                                              graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                                              graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
-                                                             default(float), 0, graphDesigner.changeInHeight, Convert: false);
+                                                             default(float), 0, graphDesigner.changeInHeight);
                                 }
 
                                 //For Volume Weighted Average Price
