@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // whenever the graph type says so. The calculation type is
                                     // saved only for this type.
                                     VWAPTraditional vwapTraditional = graphDesigner.Param as VWAPTraditional;
-                                    objGraphObject.SetTclculationType(vwapTraditional.VWAPCalculationType());
+                                    objGraphObject.SetTclculationType(vwapTraditional.Input);
                                 }
 
                                 // The OHLC colours are assigned after construction for every
@@ -256,17 +256,17 @@ namespace Pelralix.TradeTiger.Chart
 
                                 // PR settings come from the shared awb moving average, not from
                                 // the designer. Only the track ID is taken per designer.
-                                obj.SetMAPeriodValue(WinFormChartHelper.GetDisplaySelectedValue((MovingAverage)awb).ToString());
+                                obj.SetMAPeriodValue(((MovingAverage)awb).AvgType.ToString());
 
 
                                 // A minutes value of zero falls back to a period of 3.
                                 // Convert.ToByte on the string throws for anything outside 0 to
                                 // 255 or anything non-numeric. The inner catch then logs it, the
                                 // save is dropped, and the activity step still runs.
-                                if (Convert.ToByte(BaseGraphObject.GetMAPeriodMinutesValue((MovingAverage)awb).ToString()) != 0)
+                                if (Convert.ToByte(((MovingAverage)awb).AvgPeriod.ToString()) != 0)
                                 {
 
-                                    obj.SetMaPeriod(Convert.ToByte(BaseGraphObject.GetMAPeriodMinutesValue((MovingAverage)awb).ToString()));
+                                    obj.SetMaPeriod(Convert.ToByte(((MovingAverage)awb).AvgPeriod.ToString()));
                                 }
                                 else
                                 {
@@ -278,10 +278,10 @@ namespace Pelralix.TradeTiger.Chart
                                 obj.SetNewUpTrendColor(UpPR.Color);
                                 obj.SetNewDownTrendColor(DownPR.Color);
 
-                                obj.SetAnalyzedDataPlotUpTrendPenColor(DefaultColor.GetAnalyzedPlot_PositiveTrendColor());
-                                obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetAnalyzedPlot_NegativeTrendColor());
+                                obj.SetAnalyzedDataPlotUpTrendPenColor(DefaultColor.GetUpDefaultColor());
+                                obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetDownDefaultColor());
 
-                                obj.SetScriptName(this.GetChartScripWatchContainer().ToString());
+                                obj.SetScriptName(this.GetScripDisplayName().ToString());
                                 obj.Caption = captionPR;
                                 obj.SetTrackID(graphDesigner.Position);
 
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         // The analysed-script status is set only when the holder's container is a
                         // GraphBaseContainer. Otherwise the template is written without it.
-                        GraphBaseContainer wpfChartContainer = this.GetChartContainerHolder().GetChartContainer() as GraphBaseContainer;
+                        GraphBaseContainer wpfChartContainer = this.Parent.Parent.Parent as GraphBaseContainer;
                         if (wpfChartContainer != null)
                         {
 

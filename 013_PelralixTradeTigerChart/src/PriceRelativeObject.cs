@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Chart
     /// serializable so it can be saved with the chart.
     /// </summary>
     [Serializable()]
-    public class PriceRelativeObject
+    public partial class PriceRelativeObject
     {
         public PriceRelativeObject()
         {
