@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // one decides the status. A chart with items in several
                                 // collections is tagged by the earliest match. If all are empty,
                                 // no status is set.
-                                if (wpfChartContainer.ChartContentContainer.Items.GetLength().ToString().GetIntValue() > 0)
+                                if (wpfChartContainer.ChartContentContainer.ContentPanel.Controls.GetLength().ToString().GetIntValue() > 0)
                                 {
                                     LWQM.SetAnalysedScriptName(defaultTemplate, Constants.ifChartRenderedSuccessfully);
                                 }
