@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                 // picked by graph type. An intraday chart resolves to
                 // "<root><Reference>Template\Intraday\", and every other graph type goes to
                 // "Template\EOD\".
-                StringBuilder sb = Paths.GetGlobalRootDirectory().Append(FoldersPath.Reference);
+                StringBuilder sb = CombinePath(GlobalFolders.UserSettings, FoldersPath.Reference);
                 StringBuilder templateFolderPath = sb.Append(GRM.GetGraphType(this.GetChartGraphInfo()) == Constants.GraphDataType.Intraday ? @"Template\Intraday\" : @"Template\EOD\");
                 var dir = templateFolderPath.ToString();
                 var d = new DirectoryInfo(dir);
@@ -63,13 +63,13 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The last three arguments carry the previous, current and next secondary
                         // modes. GetMyAnalysisStudyTemplates passes true for all three instead.
-                        GraphTemplate defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), (int)this.ChartMode, this.Get2ndaryMode(),
-                            this.GetYUnitType(), azc, atf, atg, (ChartDataInfo.noOfRowsPerPage + 1), IsLoadChartContainer,
-                            GlobalDataAccessor.Instance.GetDataAccessor(), this.GetXYUnitValue(), this.GetChartScriptSubscriptionStart(),
-                            new bool?(azi), new bool?(bdo.Checked), Constants.ifChartRenderedSuccessfully, this.PreviousChartMode_2nd(), this.CurrentChartMode_2nd(), this.NextChartMode_2nd());
+                        GraphTemplate defaultTemplate = new GraphTemplate(GRM.GetGraphType(this.GetChartGraphInfo()), this.GraphIntervalType, this.GraphKey.Interval,
+                            axu, azc, atf, atg, (this.GetNoOfDays() + 1), IsLoadChartContainer,
+                            CompSettings.CompMenuInfo, this.IsPrevClose, this.IsTickAvg,
+                            new bool?(azi), new bool?(bidAskPanelToolStripMenuItem.Checked), Constants.ifChartRenderedSuccessfully, this.IsPrevOpen, this.IsPrevHigh, this.IsPrevLow);
                         // The data range is stored with the template, so the file holds more than
                         // display settings.
-                        defaultTemplate.myDataRange = this.GetMyAllChartData();
+                        defaultTemplate.NOofDaysinXYRange = this.GetNoOfDays();
 
                         // The candle stick helper is created on demand so its selected-pattern
                         // dictionary exists before the template takes it.
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                                                  graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                                                  graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, null,
-                                                                 default(float), 0, graphDesigner.changeInHeight, Convert: true);
+                                                                 default(float), 0, graphDesigner.changeInHeight);
 
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TZICandle || graphDesigner.GraphType == WinFormChartConstant.GraphType.TZIPlus) 
@@ -116,12 +116,11 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                                                  graphDesigner.AdxPen.Color,
                                                                  graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
-                                                                 graphDesigner.changeInHeight, Convert: false,
-                                                                 ispaging: graphDesigner.IspagingOn,
-                                                                 longUpBreakoutArrowColor: graphDesigner.LongUpArrowColor,
-                                                                 longDownBreakoutArrowColor: graphDesigner.LongDownArrowColor,
-                                                                 shortUpBreakOutArrowColor: graphDesigner.ShortUpArrowColor,
-                                                                 shortDownBreakoutArrowColor: graphDesigner.ShortDownArrowColor
+                                                                 graphDesigner.changeInHeight,
+                                                                 strongDZColor: graphDesigner.StrongDZCColor,
+                                                                 strongSZColor: graphDesigner.StrongSZColor,
+                                                                 testingDZColor: graphDesigner.TestingDZCColor,
+                                                                 testingSZColor: graphDesigner.TestingSZColor
                                                                  );
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TrendIndicator)
@@ -139,22 +138,22 @@ namespace Pelralix.TradeTiger.Chart
                                                                  graphDesigner.AdxPen.Color,
                                                                  graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
                                                                  graphDesigner.changeInHeight, false, false, null,
-                                                                 graphDesigner.IspagingOn,
-                                                                 graphDesigner.LongUpArrowColor,
-                                                                 graphDesigner.LongDownArrowColor,
-                                                                 graphDesigner.ShortUpArrowColor,
-                                                                 graphDesigner.ShortDownArrowColor,
-                                                                 graphDesigner.Pencil_Color_High,
-                                                                 graphDesigner.Pencil_Color_Close,
-                                                                 graphDesigner.Pencil_Color_Open,
-                                                                 graphDesigner.Pencil_Color_Low,
+                                                                 graphDesigner.LegRallyStrongPen,
+                                                                 graphDesigner.LegDropStrongPen,
+                                                                 graphDesigner.LegDropSluggishPen,
+                                                                 graphDesigner.LegRallySluggishPen,
+                                                                 graphDesigner.BasePen,
+                                                                 graphDesigner.StrongDZCColor,
+                                                                 graphDesigner.StrongSZColor,
+                                                                 graphDesigner.TestingDZCColor,
+                                                                 graphDesigner.TestingSZColor,
                                                                  //For Trend Indicator Start
-                                                                 graphDesigner.UpTrendArrowFillColor,
-                                                                 graphDesigner.DownTrendArrowFillColor,
-                                                                 graphDesigner.UpTrendArrowFillColorOpacity,
-                                                                 graphDesigner.DownTrendArrowFillColorOpacity,
+                                                                 graphDesigner.UpTrendColor,
+                                                                 graphDesigner.DownTrendColor,
+                                                                 graphDesigner.OverBoughtUpTrendColor,
+                                                                 graphDesigner.OverSoldDownTrendColor,
                                                                  //For Trend Indicator End
-                                                                 graphDesigner.ArrowUpColor
+                                                                 graphDesigner.SideWayTrendColor
                                                                  );
                                 }
                                 else if (graphDesigner.GraphType == WinFormChartConstant.GraphType.TrendingOI)
@@ -183,7 +182,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A,
                                                         graphDesigner.AdxPen.Color,
                                                         graphDesigner.AdxPen.Width, graphDesigner.AdxPen.Color.A,
-                                                        graphDesigner.changeInHeight, Convert: false);
+                                                        graphDesigner.changeInHeight);
                                 }
                                 else if (graphDesigner.LightGreenPen != null)
                                 {
@@ -209,7 +208,7 @@ namespace Pelralix.TradeTiger.Chart
                                           graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                           graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                           graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
-                                          default(float), 0, graphDesigner.changeInHeight, Convert: false);
+                                          default(float), 0, graphDesigner.changeInHeight);
                                     }
                                 }
                                 else
@@ -220,7 +219,7 @@ namespace Pelralix.TradeTiger.Chart
                                                              graphDesigner.GreenPen.Color, graphDesigner.RedPen.Color,
                                                              graphDesigner.IsVisible, graphDesigner.GreenPen.Width, graphDesigner.RedPen.Width,
                                                              graphDesigner.GreenPen.Color.A, graphDesigner.RedPen.Color.A, default(Color?),
-                                                             default(float), 0, graphDesigner.changeInHeight, Convert: false);
+                                                             default(float), 0, graphDesigner.changeInHeight);
                                 }
 
                                 //For Volume Weighted Average Price
@@ -230,7 +229,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // whenever the graph type says so. The calculation type is
                                     // saved only for this type.
                                     VWAPTraditional vwapTraditional = graphDesigner.Param as VWAPTraditional;
-                                    objGraphObject.SetTclculationType(vwapTraditional.VWAPCalculationType());
+                                    objGraphObject.SetTclculationType(vwapTraditional.Input);
                                 }
 
                                 // The OHLC colours are assigned after construction for every
@@ -257,17 +256,17 @@ namespace Pelralix.TradeTiger.Chart
 
                                 // PR settings come from the shared awb moving average, not from
                                 // the designer. Only the track ID is taken per designer.
-                                obj.SetMAPeriodValue(WinFormChartHelper.GetDisplaySelectedValue((MovingAverage)awb).ToString());
+                                obj.SetMAPeriodValue(((MovingAverage)awb).AvgType.ToString());
 
 
                                 // A minutes value of zero falls back to a period of 3.
                                 // Convert.ToByte on the string throws for anything outside 0 to
                                 // 255 or anything non-numeric. The inner catch then logs it, the
                                 // save is dropped, and the activity step still runs.
-                                if (Convert.ToByte(BaseGraphObject.GetMAPeriodMinutesValue((MovingAverage)awb).ToString()) != 0)
+                                if (Convert.ToByte(((MovingAverage)awb).AvgPeriod.ToString()) != 0)
                                 {
 
-                                    obj.SetMaPeriod(Convert.ToByte(BaseGraphObject.GetMAPeriodMinutesValue((MovingAverage)awb).ToString()));
+                                    obj.SetMaPeriod(Convert.ToByte(((MovingAverage)awb).AvgPeriod.ToString()));
                                 }
                                 else
                                 {
@@ -279,10 +278,10 @@ namespace Pelralix.TradeTiger.Chart
                                 obj.SetNewUpTrendColor(UpPR.Color);
                                 obj.SetNewDownTrendColor(DownPR.Color);
 
-                                obj.SetAnalyzedDataPlotUpTrendPenColor(DefaultColor.GetAnalyzedPlot_PositiveTrendColor());
-                                obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetAnalyzedPlot_NegativeTrendColor());
+                                obj.SetAnalyzedDataPlotUpTrendPenColor(DefaultColor.GetUpDefaultColor());
+                                obj.SetAnalyzedDataPlotDownTrendPenColor(DefaultColor.GetDownDefaultColor());
 
-                                obj.SetScriptName(this.GetChartScripWatchContainer().ToString());
+                                obj.SetScriptName(this.GetScripDisplayName().ToString());
                                 obj.Caption = captionPR;
                                 obj.SetTrackID(graphDesigner.Position);
 
@@ -296,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         // The analysed-script status is set only when the holder's container is a
                         // GraphBaseContainer. Otherwise the template is written without it.
-                        GraphBaseContainer wpfChartContainer = this.GetChartContainerHolder().GetChartContainer() as GraphBaseContainer;
+                        GraphBaseContainer wpfChartContainer = this.Parent.Parent.Parent as GraphBaseContainer;
                         if (wpfChartContainer != null)
                         {
 
@@ -313,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // one decides the status. A chart with items in several
                                 // collections is tagged by the earliest match. If all are empty,
                                 // no status is set.
-                                if (wpfChartContainer.ChartContentContainer.Items.GetLength().ToString().GetIntValue() > 0)
+                                if (wpfChartContainer.ChartContentContainer.ContentPanel.Controls.GetLength().ToString().GetIntValue() > 0)
                                 {
                                     LWQM.SetAnalysedScriptName(defaultTemplate, Constants.ifChartRenderedSuccessfully);
                                 }
