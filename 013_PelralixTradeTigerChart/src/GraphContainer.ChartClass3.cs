@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The graph counter is stored one higher than GetGraphCounter returns
                             // for the current date range. DockPosition starts as left and may be
                             // changed below.
-                            DataContainer dc = new DataContainer(this.GraphKey.ScripName, this.CandleType, this.GraphKey.ExpiryDate, this.Periodicity, candleInterval, chartStartIndex, chartEndIndex, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.GraphKey.Exchange) + 1, IsLoadChartContainer, App.AppUser.ClientId, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, this.ChartTheme, this.ChartFont, this.ChartBackground);
+                            DataContainer dc = new DataContainer(this.GraphKey.ScripName, this.GraphKey.DataType, this.GraphKey.ExpiryDate, this.GraphKey.Periodicity, this.GraphKey.Interval, graphData.StartRecord, graphData.EndRecord, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.GraphKey.Exchange) + 1, IsLoadChartContainer, UserInfo.ClientCode, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, Themes.CurrentTheme, this.Font, ChartSettings.Current.ChartBackColor);
 
                             if (this.InvokeRequired)
                             {
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // The direct cast throws if Param is not an
                                     // XLTZoneMarker. The exception is caught by the surrounding
                                     // catch, and the rest of the save in this block stops.
-                                    bool isHighLow = ((XLTZoneMarker)gr.Param).ShowHigh;
+                                    bool isHighLow = ((XLTZoneMarker)gr.Param).IsOE4;
                                     go = new GraphObject(gr.Name, gr.GCAPTION, gr.IsSelfGraph, gr.IsVisible, gr.GraphType, graphKey, gr.Param, gr.Position, gr.Proportion, gr.GreenPen.Color, gr.RedPen.Color, gr.IsOwnScalling, gr.GreenPen.Width, gr.RedPen.Width, gr.GreenPen.Color.A, gr.RedPen.Color.A, gr.AdxPen.Color, gr.AdxPen.Width, gr.AdxPen.Color.A, gr.changeInHeight, false, isHighLow, gr.OE4Pen, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                                 }
                                 else
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Chart
                             // is updated only after every tool has saved.
                             oToolHolder.ForEach(tool => tool.ToolInitialization());
                             oToolHolder.ForEach(tool => tool.ToolSettingsSave());
-                            oToolHolder.UpdatingToolSettings(this);
+                            oToolHolder.SerializeGraphToolobj(this);
                             this.GraphKey.ScripCode = _initoverride;
                             this.HandleUATFile(this, false);
                         }

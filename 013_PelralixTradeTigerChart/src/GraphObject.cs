@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Chart
     /// An individual instance for adding the graph objects
     /// </summary>
     [Serializable()]
-    public class GraphObject
+    public partial class GraphObject
     {
 
         /// <summary>

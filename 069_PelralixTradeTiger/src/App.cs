@@ -13,7 +13,7 @@ using System.Threading;
 
 namespace Pelralix.TradeTiger
 {
-    public class App : Application
+    public partial class App : Application
     {
         public static SplashScreenWindow splashWindow;
         static DateTime dt = DateTime.Now;
