@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Chart
                             // is updated only after every tool has saved.
                             oToolHolder.ForEach(tool => tool.ToolInitialization());
                             oToolHolder.ForEach(tool => tool.ToolSettingsSave());
-                            oToolHolder.SerializeGraphToolobj(this);
+                            oToolHolder.UpdatingToolSettings(this);
                             this.GraphKey.ScripCode = _initoverride;
                             this.HandleUATFile(this, false);
                         }
