@@ -228,18 +228,18 @@ namespace Pelralix.TradeTiger.Chart
                         GraphObject graphObject = a as GraphObject;
                         if (graphObject != null)
                         {
-                            beu.Color = Color.FromArgb(graphObject.graphTransparency, graphObject.graphColor);
+                            beu.Color = Color.FromArgb(graphObject.UpColor.A, graphObject.UpColor);
                             Pen pen = beu;
                             float penWidth;
                             // A zero pen width is treated as unset: it is written back to the
                             // graph object as 1 so later reads see the same width that is drawn.
-                            if (graphObject.graphPenWidth != 0f)
+                            if (graphObject.GreenPenWidth != 0f)
                             {
-                                penWidth = graphObject.graphPenWidth;
+                                penWidth = graphObject.GreenPenWidth;
                             }
                             else
                             {
-                                graphObject.graphPenWidth = 1f;
+                                graphObject.GreenPenWidth = 1f;
                                 penWidth = 1f;
                             }
                             pen.Width = penWidth;
@@ -339,16 +339,16 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if (GraphParam.DataType != Constants.GraphDataType.TS_PREVCLOSING)
+                if (GraphKey.DataType != Constants.GraphDataType.TS_PREVCLOSING)
                 {
                     return;
                 }
                 // The data type is switched to closing before the rebuild, so a second call
                 // returns early even when charts are hidden and nothing is rebuilt.
-                GraphParam.DataType = Constants.GraphDataType.TS_CLOSING;
+                GraphKey.DataType = Constants.GraphDataType.TS_CLOSING;
                 if (ChartPreferences.Current.ShowChart)
                 {
-                    CreateGraph(new GraphCaller(GraphCaller.ContainerIndex, this, GraphParam));
+                    CreateGraph(new GraphCaller(GraphCaller.ContainerIndex, this, GraphKey));
                     // A shared panel is shared again so others see the rebuilt chart.
                     if (ConnectionInfo.ChartPanelSharing)
                     {

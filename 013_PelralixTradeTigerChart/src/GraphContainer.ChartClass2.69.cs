@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // Works on copies of the chart bars so later changes to the shared chart data do
                 // not alter the rows while the table is being filled.
-                List<GraphDataItem> lst_Data = this.ChartBaseData.Select(st_p => st_p.Copy()).ToList();
+                List<GraphDataItem> lst_Data = this.ChartBaseData.Select(st_p => new GraphDataItem(st_p)).ToList();
                 List<float> lst_PriceRel = new List<float>();
                 // Rows are added from the newest bar back to the oldest, so the exported file
                 // lists the latest bar first; rowIndex is also the bar index matched against
@@ -94,8 +94,8 @@ namespace Pelralix.TradeTiger.Chart
                     GraphDataItem item = lst_Data[rowIndex];
                     string numberFormat = iscurrency ? Constants.CurrencyFormat : Constants.PriceFormat;
                     List<string> rowValues = new List<string>();
-                    rowValues.Add(ChartUtility.ConvertToDateString(item.Timefield, Constants.ExportDateTimeFormat));
-                    rowValues.Add(item.Exchange == null ? Constants.NotAvailable : item.Exchange.ToString());
+                    rowValues.Add(ChartUtility.ConvertToDateString(item, Constants.ExportDateTimeFormat));
+                    rowValues.Add(this.GraphKey.Exchange == null ? Constants.NotAvailable : this.GraphKey.Exchange.ToString());
                     rowValues.Add(item.Open.ToString(numberFormat));
                     rowValues.Add(item.High.ToString(numberFormat));
                     rowValues.Add(item.Low.ToString(numberFormat));

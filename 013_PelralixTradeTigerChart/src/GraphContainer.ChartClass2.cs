@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // Only ITradeAlertNew tools with AlertDrawnObject set
                                         // count as on-screen alerts. If there are none, no
                                         // confirmation is asked and the removal goes ahead.
-                                        IEnumerable<ITradeAlertNew> alertsOnScreen = lstTools.OfType<ITradeAlertNew>().Where(t => t.AlertDrawnObject == true);
+                                        IEnumerable<ITradeAlertNew> alertsOnScreen = lstTools.OfType<ITradeAlertNew>().Where(t => t.IsAlertSet == true);
 
                                         if (alertsOnScreen != null)
                                         {
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     // The query is run again after the dialog. It is
                                                     // lazy, so it reflects lstTools as it stands once
                                                     // the user answers.
-                                                    alertsOnScreen = lstTools.OfType<ITradeAlertNew>().Where(t => t.AlertDrawnObject == true);
+                                                    alertsOnScreen = lstTools.OfType<ITradeAlertNew>().Where(t => t.IsAlertSet == true);
 
                                                     // Note: The alertsOnScreen will be NULL & no need to update DB, 
                                                     //       if Client Log-in, Re-open Application & Removing Alerts without having theses alerts plot on chart.
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Chart
                     string graphValue = this.GraphKey.ToString();
                     // The tool holder is rebuilt from the current lists, so it matches whatever
                     // survived above.
-                    this.oToolHolder.Initialize(this);
+                    this.oToolHolder.GetToolFromOtoolHolder(this);
                     this.UpdateSpecificMaxChartsInSymbolManager(this, false);
                     this.Refresh();
                 }
