@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             //in case of opening file, chart type may be different from which is saved.
                             //so opening file get loaded into last selected intrabar chart
-                            Graph.ChartToolBar.ChangeChartType(_graphKey, this.SubGraphData.Settings);
+                            ctn.ChartToolBar.ChangeChartType(_graphKey, this.SubGraphData.Settings);
                             // The chart type is switched before the data is set, so the file is
                             // drawn in the current chart type.
                             this.SetGraphData(chartPath);

@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>Makes the study dialog.</summary>
-        private static class ChartHelper
+        private static partial class ChartHelper
         {
             /// <summary>A new study dialog.</summary>
             public static frmStudy CreateStudyForm()

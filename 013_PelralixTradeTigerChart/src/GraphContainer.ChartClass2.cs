@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Chart
                     string graphValue = this.GraphKey.ToString();
                     // The tool holder is rebuilt from the current lists, so it matches whatever
                     // survived above.
-                    this.oToolHolder.GetToolFromOtoolHolder(this);
+                    this.oToolHolder.Initialize(this);
                     this.UpdateSpecificMaxChartsInSymbolManager(this, false);
                     this.Refresh();
                 }

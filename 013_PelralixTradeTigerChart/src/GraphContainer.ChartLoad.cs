@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 
@@ -9,6 +11,156 @@ namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer
     {
+        /// <summary>
+        /// Shows (true) or hides (false) that the chart is loading: the chart's wait cursor.
+        /// </summary>
+        private void SetLoadingLebal(bool isLoading)
+        {
+            this.Cursor = isLoading ? Cursors.WaitCursor : Cursors.Default;
+        }
+
+        /// <summary>
+        /// The chart's sub graph data: its settings (the number of bars the chart holds).
+        /// </summary>
+        private ChartSubGraphData SubGraphData
+        {
+            get { return new ChartSubGraphData { Settings = new ChartSubGraphSettings { NoOfBars = this.ChartBaseData.Count } }; }
+        }
+
+        /// <summary>
+        /// Makes the bars of a chart file (GenerateChartBuffer) the chart's bars and draws the chart again.
+        /// </summary>
+        private void SetGraphData(string chartPath)
+        {
+            this.ChartBaseData = this.GenerateChartBuffer(chartPath).ToList();
+            this.RedrawChart();
+        }
+
+        /// <summary>
+        /// The bars of a chart file: one bar a line, its fields date, time, price and quantity separated by commas;
+        /// lines that do not read as a bar are passed over.
+        /// </summary>
+        private IEnumerable<GraphDataItem> GenerateChartBuffer(string chartPath)
+        {
+            foreach (string line in File.ReadAllLines(chartPath))
+            {
+                string[] fields = line.Split(',');
+                if (fields.Length < 4)
+                {
+                    continue;
+                }
+                GraphDataItem item = new GraphDataItem(fields[0], fields[1], fields[2], fields[3]);
+                if (item.IsParsed)
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the chart's drawings (its tools, kept with the program's serializer) from the file beside the chart
+        /// file and makes them the chart's tools; a file that cannot be read is logged and leaves the tools as they are.
+        /// </summary>
+        private void LoadDrawingFromFile(string drawingPath, bool replace)
+        {
+            try
+            {
+                List<ITool> tools;
+                using (Stream stream = File.Open(drawingPath, FileMode.Open, FileAccess.Read))
+                {
+                    tools = Constants.CONFIGURATION_SERIALIZER.Deserialize(stream) as List<ITool>;
+                }
+                if (tools == null)
+                {
+                    return;
+                }
+                if (replace)
+                {
+                    this.lstTools.Clear();
+                }
+                this.lstTools.AddRange(tools);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteLog(this, "GraphContainer.LoadDrawingFromFile() " + ex.Message + Constants.NEWLINE + ex.StackTrace);
+            }
+        }
+
+        /// <summary>Draws the chart with its bars and drawings: the chart is drawn again.</summary>
+        private void DrawChart()
+        {
+            this.RedrawChart();
+        }
+
+        /// <summary>Draws all of the chart's buffered bars: the chart is drawn again.</summary>
+        private void DrawAllFromBuffer()
+        {
+            this.RedrawChart();
+        }
+
+        /// <summary>
+        /// The chart's bars as drawn: the bars a bar file last gave (ChartHelper.SetOHLCData), else the chart's own bars.
+        /// </summary>
+        private List<GraphDataItem> ConvertDataTableToList()
+        {
+            List<GraphDataItem> loaded = ChartHelper.LoadedOHLCData;
+            return loaded != null ? new List<GraphDataItem>(loaded) : new List<GraphDataItem>(this.ChartBaseData);
+        }
+
+        /// <summary>The sub graph data of the chart (its settings).</summary>
+        private sealed class ChartSubGraphData
+        {
+            public ChartSubGraphSettings Settings { get; set; }
+        }
+
+        /// <summary>The settings of the chart's sub graph: the number of bars it holds.</summary>
+        private sealed class ChartSubGraphSettings
+        {
+            public int NoOfBars { get; set; }
+        }
+
+        private static partial class ChartHelper
+        {
+            /// <summary>The bars a chart bar file last gave (SetOHLCData); null until one is loaded.</summary>
+            public static List<GraphDataItem> LoadedOHLCData { get; private set; }
+
+            /// <summary>Keeps the bars a chart bar file gave, for the chart to draw.</summary>
+            public static void SetOHLCData(List<GraphDataItem> data)
+            {
+                LoadedOHLCData = data;
+            }
+        }
+
+        /// <summary>
+        /// Reads the chosen template file (.ttg, a GraphTemplate kept with the program's serializer) off the UI
+        /// thread, then on the UI thread makes it the chart's template (objGraphTemplate) and draws the chart again.
+        /// A file that is missing or cannot be read is logged and changes nothing.
+        /// </summary>
+        private void LoadSelectedTemplateOnBackgroundThread(string templatePath, string invokeFrom)
+        {
+            try
+            {
+                if (!File.Exists(templatePath))
+                {
+                    return;
+                }
+                GraphTemplate template;
+                using (Stream stream = File.Open(templatePath, FileMode.Open, FileAccess.Read))
+                {
+                    template = (GraphTemplate)Constants.CONFIGURATION_SERIALIZER.Deserialize(stream);
+                }
+                this.BeginInvoke(new MethodInvoker(() =>
+                {
+                    this.objGraphTemplate = template;
+                    this.RedrawChart();
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteLog(this, "GraphContainer.LoadSelectedTemplateOnBackgroundThread() " + ex.Message + Constants.NEWLINE + ex.StackTrace);
+            }
+        }
+
         /// <summary>
         /// Sends an alert record of the chart (entity code, client, message type, exchange time, graph key, "|END")
         /// as the chart's delete-all-alerts request (OnDeleteAllAlertList), which the client handles.
