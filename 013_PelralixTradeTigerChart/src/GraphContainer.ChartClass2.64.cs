@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Disabling the item first records the study as off even if the removal below
                     // throws.
                     mnuGraph_DeliveryQuantity.Enabled = false;
-                    RemoveStudy(StringResources.Get(37148));
+                    RemoveStudyGraph(StringResources.Get(37148));
                 }
             }
             catch (Exception ex)

@@ -328,9 +328,10 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Removes the chart's graph of the study the name gives (graphInstContainer) and draws the chart again.
+        /// Removes the chart's graph of the study the name gives (graphInstContainer) and draws the chart again
+        /// (RemoveStudy names the chart's study-removal flag).
         /// </summary>
-        private void RemoveStudy(string studyName)
+        private void RemoveStudyGraph(string studyName)
         {
             if (this.graphInstContainer.Remove(studyName))
             {
