@@ -316,15 +316,15 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     LWQM.SetAnalysedScriptName(defaultTemplate, Constants.ifChartRenderedSuccessfully);
                                 }
-                                else if (wpfChartContainer.ChartContentContainer.TwoDChart.GetLength().ToString().GetIntValue() > 0)
+                                else if (wpfChartContainer.ChartContentContainer.TwoDChart().GetLength().ToString().GetIntValue() > 0)
                                 {
                                     LWQM.SetAnalysedScriptName(defaultTemplate, Constants.ErrorOccuredInDataLoadingOf_3D);
                                 }
-                                else if (wpfChartContainer.ChartContentContainer.CandleTickChart.GetLength().ToString().GetIntValue() > 0)
+                                else if (wpfChartContainer.ChartContentContainer.CandleTickChart().GetLength().ToString().GetIntValue() > 0)
                                 {
                                     LWQM.SetAnalysedScriptName(defaultTemplate, Constants.ErrorOccuredInDataLoadingOf_CandleTick);
                                 }
-                                else if (wpfChartContainer.ChartContentContainer.RangeBarChart.GetLength().ToString().GetIntValue() > 0)
+                                else if (wpfChartContainer.ChartContentContainer.RangeBarChart().GetLength().ToString().GetIntValue() > 0)
                                 {
                                     LWQM.SetAnalysedScriptName(defaultTemplate, Constants.ErrorOccuredInDataLoadingOf_Range);
                                 }
