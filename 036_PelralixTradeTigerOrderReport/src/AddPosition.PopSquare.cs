@@ -33,31 +33,5 @@ namespace Pelralix.TradeTiger.OrderReport
             public const string Cash = "Cash";
             public const string ErrorAddPosition = "ErrorAddPosition";
         }
-
-        /// <summary>The row codes OrderPlace turns into the exchange and the product.</summary>
-        private static class EnumConverter
-        {
-            /// <summary>The exchange of the row's exchange number.</summary>
-            public static Exchange GetExchange(int exchange)
-            {
-                return (Exchange)exchange;
-            }
-
-            /// <summary>The product of the row's product number on the exchange (Utility.GetProductType).</summary>
-            public static ProductType GetProductType(int productType, Exchange exchange)
-            {
-                return Utility.GetProductType(productType.ToString(), exchange, false);
-            }
-        }
-
-        /// <summary>The client state OrderPlace reads.</summary>
-        private static class TMClient
-        {
-            /// <summary>The client's additional info; no file gives it, so it is empty.</summary>
-            public static string GetAdditionalInfo
-            {
-                get { return string.Empty; }
-            }
-        }
     }
 }

@@ -52,22 +52,6 @@ namespace Pelralix.TradeTiger.OrderReport
             public const string AreAvailForSquareOff = "AreAvailForSquareOff";
         }
 
-        /// <summary>The row codes OrderPlace turns into the exchange and the product.</summary>
-        private static class EnumConverter
-        {
-            /// <summary>The exchange of the row's exchange number.</summary>
-            public static Exchange GetExchange(int exchange)
-            {
-                return (Exchange)exchange;
-            }
-
-            /// <summary>The product of the row's product number on the exchange (Utility.GetProductType).</summary>
-            public static ProductType GetProductType(int productType, Exchange exchange)
-            {
-                return Utility.GetProductType(productType.ToString(), exchange, false);
-            }
-        }
-
         /// <summary>The contract test OrderPlace makes before it falls back to the other exchange.</summary>
         private static class DataBaseHelper
         {
@@ -75,28 +59,6 @@ namespace Pelralix.TradeTiger.OrderReport
             public static bool IsExists(Exchange exchange, uint token)
             {
                 return true;
-            }
-        }
-
-        /// <summary>The client state OrderPlace and Confirmation read.</summary>
-        private static class TMClient
-        {
-            /// <summary>The BSE circuit's trade status; nothing sets it.</summary>
-            public static Constants.TradeStatus CirBSEStatus;
-
-            /// <summary>The NSE circuit's trade status; nothing sets it.</summary>
-            public static Constants.TradeStatus CirNSEStatus;
-
-            /// <summary>The client's additional info; no file gives it, so it is empty.</summary>
-            public static string GetAdditionalInfo
-            {
-                get { return string.Empty; }
-            }
-
-            /// <summary>The program's main window, the owner of the confirmation.</summary>
-            public static Window TradeWindow
-            {
-                get { return Application.Current != null ? Application.Current.MainWindow : null; }
             }
         }
 
@@ -108,6 +70,44 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 return CustomMessageBox.CustomMessageBox.Show(string.Concat(message, Environment.NewLine, question), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes;
             }
+        }
+    }
+
+    /// <summary>The row codes that the report pop-ups' OrderPlace (SquareOffAll, AddPosition) turn into the exchange and the product.</summary>
+    internal static class EnumConverter
+    {
+        /// <summary>The exchange of the row's exchange number.</summary>
+        public static Exchange GetExchange(int exchange)
+        {
+            return (Exchange)exchange;
+        }
+
+        /// <summary>The product of the row's product number on the exchange (Utility.GetProductType).</summary>
+        public static ProductType GetProductType(int productType, Exchange exchange)
+        {
+            return Utility.GetProductType(productType.ToString(), exchange, false);
+        }
+    }
+
+    /// <summary>The client state that the report pop-ups (SquareOffAll, AddPosition) read.</summary>
+    internal static class TMClient
+    {
+        /// <summary>The BSE circuit's trade status; nothing sets it.</summary>
+        public static Constants.TradeStatus CirBSEStatus;
+
+        /// <summary>The NSE circuit's trade status; nothing sets it.</summary>
+        public static Constants.TradeStatus CirNSEStatus;
+
+        /// <summary>The client's additional info; no file gives it, so it is empty.</summary>
+        public static string GetAdditionalInfo
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>The program's main window, the owner of the confirmation.</summary>
+        public static Window TradeWindow
+        {
+            get { return Application.Current != null ? Application.Current.MainWindow : null; }
         }
     }
 }
