@@ -24,6 +24,15 @@ namespace Pelralix.TradeTiger.Chart
             this.Save(key, dataType, studyType, masters);
         }
 
+        /// <summary>
+        /// The chart data kept for a key (the chart save's additional tick-and-bar series): the saved settings keep
+        /// no bars, so the buffer for the key is empty.
+        /// </summary>
+        public Data.ChartBuffer GetGraphData(object sender, GraphKey key)
+        {
+            return new Data.ChartBuffer(key);
+        }
+
         /// <summary>Writes one record to its file, replacing an earlier one of the same key.</summary>
         public void Save(string key, Constants.GraphDataType dataType, Constants.StudyType studyType, object value)
         {

@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             foreach (var item in CurrentNewsEventsList)
                                             {
-                                                Newseventextention.AddEvtcolor(new EvtClr(item.Category, item.StockCategory, item.HeadLine, item.Description, item.ExchangeEvent, item.NewsDate), this.GraphKey.ScripCode);
+                                                Newseventextention.AddEvtcolor(new EvtClr(item.NewsType, item.ScripName, item.HeadLine, item.Description, item.Exchange, item.ChartStrNewsDateTime), this.GraphKey.ScripCode);
                                                 NewsAndEventsHolder.LstChartNewsAndEvents.Remove(item);
                                             }
                                         }
@@ -360,10 +360,10 @@ namespace Pelralix.TradeTiger.Chart
                                     keyATB.ScripCode = this.GraphKey.ScripCode;
                                     keyATB.GraphDataType = Constants.GraphDataType.Exchange;
                                     keyATB.GraphSettingKey = MiscConstants.ATB_SETTING_KEY;
-                                    // The tick-bar values come from the local database under the
-                                    // ATB setting key, not from the chart in memory.
-                                    ChartBuffer cbefore = App.LocalDBAppData.GetGraphData(this, keyATB);// Just See if any value in the database for graph	
-                                    rdata.ATBTick = cbefore.Ticks.Values;
+                                    // The tick-bar values are read from the chart's saved settings under
+                                    // the ATB setting key.
+                                    ChartBuffer cbefore = App.DbAppData.GetGraphData(this, keyATB);// Just See if any value in the database for graph	
+                                    rdata = cbefore.GraphData.Data;
 
                                     // ChangeExtension replaces the chosen extension rather than
                                     // appending to it. FileMode.Create truncates the file, so with

@@ -968,6 +968,8 @@ namespace Pelralix.TradeTiger.Chart
             TrendingOI,
             // The envelope overlay frmStudy.GetScalling lists among the price-scale studies.
             Envelope,
+            // The tick-events graph, whose start and end times the chart save stores.
+            TickEvents,
         };
 
         public enum GraphIntervalType

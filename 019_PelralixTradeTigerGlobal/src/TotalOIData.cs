@@ -43,5 +43,10 @@ namespace Pelralix.TradeTiger.Global
         /// Gets or sets LstPutCallOI
         /// </summary>
         public List<TotalOI> LstPutCallOI { get; set; }
+
+        /// <summary>
+        /// Gets or sets Stockprice, the underlying's price of the snapshot (the chart's save sorts the lists by it)
+        /// </summary>
+        public decimal Stockprice { get; set; }
     }
 }
