@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Global
     /// <summary>
     /// General helpers of the research and order modules.
     /// </summary>
-    public static class GeneralFunctions
+    public static partial class GeneralFunctions
     {
         public static void TTWriteLog(params object[] args) { GeneralEvents.Reference.Error(args); }
         /// <summary>The segment code of an exchange name (its exchange code's number), which the order report

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// Abstract class to indicate the base class of all the scripMaster class which represnts single scrip infomation
     /// </summary>
     [Serializable]
-    public abstract class ScripMaster
+    public abstract partial class ScripMaster
     {
         private string companyName;
         private string sector;

@@ -162,19 +162,6 @@ TTLogger.Logger.Error("AddSettingButton", ex);
 
 
 
-public void CreateScripMasterToolWindow()
-{
-try
-{
-Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
-{
-}));
-}
-catch (Exception ex)
-{
-TTLogger.Logger.Error("CreateScripMasterToolWindow", ex);
-}
-}
 
 public void CreateTickQueryToolWindow(string toolWndKey, string layoutName = null, bool isViaShortCut = false)
 {
@@ -497,54 +484,6 @@ else
 {
 TradeTigerClient.Reference.SettingsWindow.graphcontainer = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values.FirstOrDefault(g => g.graphPanel == key);
 }
-}
-}
-catch (Exception ex)
-{
-TTLogger.Logger.Error("CreateSettingsToolWindow", ex);
-}
-}
-/// <summary>
-/// Opens the version downloader panel or reuses it. The view is created only once.
-/// </summary>
-public void CreateVersionDownloaderToolWindow(string toolWndKey)
-{
-try
-{
-ToolWindow versionDownloaderToolWnd = null;
-if (TradeTigerClient.Reference.VersionDownloaderWindow == null)
-{
-TradeTigerClient.Reference.InitializeVersionDownloader();
-}
-
-if (!dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
-{
-versionDownloaderToolWnd = new ToolWindow();
-versionDownloaderToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
-versionDownloaderToolWnd.CanClose = true;
-versionDownloaderToolWnd.CanAutoHide = false;
-versionDownloaderToolWnd.CanAttach = false;
-versionDownloaderToolWnd.CanBecomeDocument = false;
-versionDownloaderToolWnd.CanMaximize = false;
-versionDownloaderToolWnd.CanRaft = false;
-versionDownloaderToolWnd.CanDrag = false;
-versionDownloaderToolWnd.CanClose = false;
-versionDownloaderToolWnd.CanDockTop = false;
-versionDownloaderToolWnd.CanDockLeft = true;
-versionDownloaderToolWnd.Title = toolWndKey;
-// The Name is always "VersionDownloader", whatever toolWndKey is. Only Title follows the key.
-versionDownloaderToolWnd.Name = "VersionDownloader";
-versionDownloaderToolWnd.TabIndex = 0;
-versionDownloaderToolWnd.Content = TradeTigerClient.Reference.VersionDownloaderWindow;
-versionDownloaderToolWnd.Tag = "VersionDownload";
-dockSiteMain.ToolWindows.Add(versionDownloaderToolWnd);
-// The panel is centred at 350 x 280. On 1920 x 1080 its corner is (785, 400).
-versionDownloaderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 175, (SystemParameters.PrimaryScreenHeight / 2) - 140), new Size(350, 280));
-}
-else
-{
-versionDownloaderToolWnd = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-versionDownloaderToolWnd.Content = TradeTigerClient.Reference.VersionDownloaderWindow;
 }
 }
 catch (Exception ex)

@@ -27,46 +27,6 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow : Window
     {
 
-        private void InvokePositionAnalysis(string toolName, RoutedEventArgs e, string exchange)
-        {
-            if (Constants.IsNewFOReport)
-            {
-                // Opens the derivative report and then toggles the separate F&O window or the
-                // combined derivatives window, depending on the user setting.
-                OpenDerivativeReports(exchange, false);
-                if (ApplicationViewModel().ShowSeparateReportsWnd)
-                { ToolShowHide(TradeTigerClient.Reference.FOOrderRptWindow, toolName); }
-                else { ToolShowHide(TradeTigerClient.Reference.AllDerivativesRptWindow, toolName); }
-            }
-            // The toggle button is updated only when called from a routed event. A null e skips
-            // it.
-            if (e != null) { SetToggleButtonUI(e, true); }
-        }
-
-        private void InvokeCallOption(string toolName, RoutedEventArgs e, string exchange)
-        {
-            if (Constants.IsNewFOReport)
-            {
-                OpenDerivativeReports(exchange, false);
-                if (ApplicationViewModel().ShowSeparateReportsWnd)
-                { ToolShowHide(TradeTigerClient.Reference.FOOrderRptWindow, toolName); }
-                else { ToolShowHide(TradeTigerClient.Reference.AllDerivativesRptWindow, toolName); }
-            }
-            if (e != null) { SetToggleButtonUI(e, true); }
-        }
-
-        private void InvokeReports(string toolName, RoutedEventArgs e, string exchange)
-        {
-            if (Constants.IsNewFOReport)
-            {
-                OpenDerivativeReports(exchange, false);
-                if (ApplicationViewModel().ShowSeparateReportsWnd)
-                { ToolShowHide(TradeTigerClient.Reference.FOOrderRptWindow, toolName); }
-                else { ToolShowHide(TradeTigerClient.Reference.AllDerivativesRptWindow, toolName); }
-            }
-            if (e != null) { SetToggleButtonUI(e, true); }
-        }
-
         private void RDOrders_Click(object sender, RoutedEventArgs e)
         {
             if (Constants.IsNewFOReport)
@@ -115,7 +75,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.AllOrders, StringResources.NCDName);
+                    OpenDeriReports(ReportsName.AllOrders, Constants.Currency);
                 }
             }
             catch(Exception ex) { _log.Fatal(ex.ToString()); }
@@ -128,7 +88,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.TurnOverDetail, StringResources.NCDName);
+                    OpenDeriReports(ReportsName.TurnOverDetail, Constants.Currency);
                 }
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -140,7 +100,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.UtilizeDetail, StringResources.NCDName);
+                    OpenDeriReports(ReportsName.UtilizeDetail, Constants.Currency);
                 }
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -152,7 +112,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.LimitStatement, StringResources.NCDName);
+                    OpenDeriReports(ReportsName.LimitStatement, Constants.Currency);
                 }
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -169,16 +129,16 @@ namespace Pelralix.TradeTiger
 
                 // The tool is seeded from the last focused market watch when it still exists.
                 // Otherwise the active docked window is checked for an option chain.
-                if (Hits.GetApplicationVM(Application.Current).DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
-                    tick = Tick.GetLTP(Hits.GetApplicationVM(Application.Current).DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                    tick = Tick.GetLTP(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
 
                     // If the focused market watch gives no tick, the price alert tool opens
                     // unseeded and the LTP assignment at the end is skipped.
                     if (tick == null)
                     {
-                        Utility.Show(this, StringResources.priceAlert, null);
-                        Utility.Activate(this, StringResources.priceAlert);
+                        CreatePriceAlertToolWindow(Constants.STR_Exe_PriceAlert, null);
+                        GlobalMethods.ManageWindowState(this, Constants.STR_Exe_PriceAlert, true);
                         return;
                     }
 
@@ -188,37 +148,37 @@ namespace Pelralix.TradeTiger
 
                     List<MarketWatchItem> priceAlert = new List<MarketWatchItem>();
                     MarketWatchItem oMWItem = new MarketWatchItem();
-                    oMWItem.Symbol = tick.Symbol;
-                    oMWItem.OptionType = tick.OptionType;
-                    oMWItem.StrikePrice = tick.StrikePrice;
-                    oMWItem.Instrument = tick.Instrument;
+                    oMWItem.Symbol = tick.ScripName;
+                    oMWItem.OptionType = tick.CallPut;
+                    oMWItem.StrikePrice = tick.StrikePrice.ToString();
+                    oMWItem.InstrumentType = tick.InstrumentType;
                     priceAlert.Add(oMWItem);
                     // A one-item list holding the focused scrip's symbol, option type, strike and
                     // instrument pre-fills the price alert tool.
-                    Utility.SetScripList(Application.Current, StringResources.priceAlert, priceAlert);
+                    Utility.SetScripList(Application.Current, Constants.STR_Exe_PriceAlert, priceAlert);
 
-                    float ltp = tick.GetLTPF();
+                    float ltp = tick.LTP;
                     strTickString = ltp.ToString();
                 }
                 else if (this.dockSiteMain.ActiveWindow != null)
                 {
                     if (this.dockSiteMain.ActiveWindow.Title.Equals(StringResources.optionChain))
                     {
-                        if (ApplicationViewModel().IsNewOptionChainLayout == true)
+                        if (Global.UserSettings.Reference.IsNewOptionChainLayout == true)
                         {
                             // When the option chain is integrated, the price alert opens against
                             // that control and returns at once, so no LTP is seeded here.
                             if (UCOptionChain.IsIntegratedInTT)
                             {
-                                PriceAlertWindow.Show(TradeTigerClient.Reference.UCOptionChainCntrl, StringResources.priceAlert);
+                                CreatePriceAlertToolWindow(Constants.STR_Exe_PriceAlert, null);
                                 return;
                             }
 
-                            CallsNPuts UCCallsNPuts = TradeTigerClient.Reference.UcOptionSheet.GetCallsNPuts();
+                            CallsNPuts UCCallsNPuts = TradeTigerClient.Reference.UcOptionSheet.GetCurrentData();
 
                             if (UCCallsNPuts != null)
                             {
-                                string strCallPut = Convert.ToString(TradeTigerClient.Reference.UcOptionSheet.SelectedCallPut);
+                                string strCallPut = Convert.ToString(UCCallsNPuts.OptionType);
 
                                 // The call/put selection is mapped from the call label to CE
                                 // before the symbol lookup.
@@ -250,12 +210,12 @@ namespace Pelralix.TradeTiger
                                     oMWItem.Symbol = Symbol;
                                     oMWItem.OptionType = strCallPut;
                                     oMWItem.StrikePrice = strStrikePrice;
-                                    oMWItem.Instrument = strInstrument;
+                                    oMWItem.InstrumentType = strInstrument;
                                     lstMIWItem.Add(oMWItem);
-                                    Utility.SetScripList(Application.Current, StringResources.priceAlert, lstMIWItem);
+                                    Utility.SetScripList(Application.Current, Constants.STR_Exe_PriceAlert, lstMIWItem);
                                 }
 
-                                float ltp = UCCallsNPuts.GetLTP();
+                                float ltp = UCCallsNPuts.LTP;
                                 strTickString = ltp.ToString();
                             }
                         }
@@ -264,12 +224,12 @@ namespace Pelralix.TradeTiger
 
                 // Every path that reaches here opens and activates the tool. When no scrip was
                 // found, strTickString stays empty and the LTP is set to an empty string.
-                Utility.Show(this, StringResources.priceAlert, null);
-                Utility.Activate(this, StringResources.priceAlert);
+                CreatePriceAlertToolWindow(Constants.STR_Exe_PriceAlert, null);
+                GlobalMethods.ManageWindowState(this, Constants.STR_Exe_PriceAlert, true);
 
                 // The LTP is assigned after Show and Activate, so it reaches the tool's view model
                 // once the tool is open.
-                PriceAlertWindow.ApplicationViewModel(Application.Current).LTP = strTickString;
+                TradeTigerClient.Reference.PriceAlertWindow.SetPrice(strTickString);
 
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -280,7 +240,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                TickQuery.TickQuery.OpenTickQuery(this, sender, e);
+                TimeAndSales_Click(sender, e);
 
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -290,8 +250,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Utility.ResetLayoutFromMemory(this, StringResources.userSettings);
-                bool tradeResult = Utility.Activate(this, StringResources.userSettings);
+                CreateUserSettingsToolWindow(Constants.SHOW_USER_SETTING_TAB);
+                bool tradeResult = GlobalMethods.ManageWindowState(this, Constants.SHOW_USER_SETTING_TAB, true);
                 bool tradeRes = TradeTigerClient.Reference.UserSettingsWindow.tiShortcuts.Focus();
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -300,8 +260,8 @@ namespace Pelralix.TradeTiger
         private void SCheckUpdates_Click(object sender, RoutedEventArgs e)
         {
             // The update check runs first, and the tool is then activated by its title.
-            UpdateManager.Check(this, StringResources.checkUpdates);
-            bool tradeResult = Utility.Activate(this, StringResources.checkUpdates);
+            CreateVersionDownloaderToolWindow(StringResources.checkUpdates);
+            bool tradeResult = GlobalMethods.ManageWindowState(this, StringResources.checkUpdates, true);
         }
         private void SMarketStatus_Click(object sender, RoutedEventArgs e)
         {
@@ -319,7 +279,7 @@ namespace Pelralix.TradeTiger
 
             // The refresh must come after all the assignments, or the board would show stale
             // statuses.
-            Notify.RefreshMarketStatus(Application.Current);
+            TradeTigerClient.Reference.RequestForMarketStatus();
         }
 
         public void AdminReport_Click(object sender, RoutedEventArgs e)
@@ -338,21 +298,21 @@ namespace Pelralix.TradeTiger
                 {
                     // The grid visibility check runs only when the admin report window already
                     // exists, so the first open skips it.
-                    if (TradeTigerClient.Reference.AdminReportWindow != null) { PelralixWindow.CheckReportGridVisibility(TradeTigerClient.Reference.AdminReportWindow); }
+                    if (TradeTigerClient.Reference.AdminReportWindow != null) { CheckReportGridVisibility(TradeTigerClient.Reference.AdminReportWindow); }
 
-                    Utility.Show(this, StringResources.adminReport);
-                    bool tradeResult = Utility.Activate(this, StringResources.adminReport);
+                    ShowAdminReportWindow();
+                    bool tradeResult = GlobalMethods.ManageWindowState(this, Constants.AdminReportWindow, true);
                 }
                 else
                 {
                     // While locked, the admin report is only activated after a successful unlock.
                     // The Show call from the unlocked path is not made here.
-                    Utility.Unlock(Application.Current, StringResources.unlockReportsMsg);
+                    TradeTigerClient.Reference.UnlockProcess(Constants.MessageToUnlockPin);
                     if (IsUnlockSucces)
                     {
                         if (TradeTigerClient.Reference.AdminReportWindow != null)
-                        { PelralixWindow.CheckReportGridVisibility(TradeTigerClient.Reference.AdminReportWindow); }
-                        bool tradeResult = Utility.Activate(this, StringResources.adminReport);
+                        { CheckReportGridVisibility(TradeTigerClient.Reference.AdminReportWindow); }
+                        bool tradeResult = GlobalMethods.ManageWindowState(this, Constants.AdminReportWindow, true);
                         // The unlock flag is cleared after use, so a later locked request has to
                         // unlock again.
                         IsUnlockSucces = false;
@@ -376,7 +336,7 @@ namespace Pelralix.TradeTiger
             {
                 TradeTigerClient.Reference.IsManulScripMaster = true;
                 Constants.isScripMasterManuallyDownloaded = true;
-                ScripMaster.Show(this);
+                CreateScripMasterToolWindow();
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
@@ -387,12 +347,12 @@ namespace Pelralix.TradeTiger
             {
                 // The cash order window needs at least one market watch holding an NC or BC scrip.
                 // Otherwise an error box explains which condition failed.
-                if (Hits.GetMarketWatchCount(Hits.GetApplicationVM(Application.Current).DicMarketWatchCollection) > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
                     // A scrip in either the NC or BC exchange is enough to open the cash order
                     // frame.
-                    if (Hits.GetCount(Hits.GetApplicationVM(Application.Current).NCExchange.ScripInMarketWatch) > 0 ||
-                        Hits.GetCount(Hits.GetApplicationVM(Application.Current).BCExchange.ScripInMarketWatch) > 0)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.NCExchange.ScripInMarketWatch.Count > 0 ||
+                        TradeTigerClient.Reference.FeedServerExchanges.BCExchange.ScripInMarketWatch.Count > 0)
                     {
                         //To activate Order frame on equity to derivative
                         OrderWindowMain(Constants.Segement.Cash);
@@ -405,132 +365,6 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.CMMarketWatch, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
-                }
-            }
-            catch (Exception ex) { _log.Fatal(ex.ToString()); }
-        }
-
-        /// <summary>
-        /// Opens the requested cash report
-        /// </summary>
-        private void OpenCashReportsInternal(ReportsName cashName, bool ToggleButtonUpdate, string CustomerID = null)
-        {
-            try
-            {
-                // With separate report windows, each cash report gets its own tool window.
-                // Otherwise all of them share the combined cash report window.
-                if (ApplicationViewModel().ShowSeparateReportsWnd)
-                {
-                    switch (cashName)
-                    {
-                        case ReportsName.CashOrders:
-                            Notify.Show(this, StringResources.cashOrders, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, cashName, ToolWndCashOrderReport);
-                            // For CashOrders, the report window is shown only when a toggle update
-                            // is requested and the user is not an admin. Other cases ignore
-                            // ToggleButtonUpdate.
-                            if (ToggleButtonUpdate && GeneralFunctions.GetUserType() != Constants.User.Admin)
-                            {
-                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashOrderRptWindow, null);
-                            }
-                            break;
-
-                        case ReportsName.CashNetPositions:
-                            Notify.Show(this, StringResources.cashNetPos, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashNetPositions, ToolWndCashNetPosReport);
-
-                            // Admin users get the tool registered but the report window is not
-                            // shown.
-                            if (GeneralFunctions.GetUserType() != Constants.User.Admin)
-                            {
-                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashNetPosRptWindow, CustomerID);
-                            }
-
-                            break;
-
-                        case ReportsName.DPSR_ShareTrf_Report:
-                            Notify.Show(this, StringResources.DPSR, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.DPSR_ShareTrf_Report, ToolWndCashDPSRReport);
-
-                            if (GeneralFunctions.GetUserType() != Constants.User.Admin)
-                            {
-                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashDPSRRptWindow, CustomerID);
-                            }
-
-                            break;
-                        case ReportsName.CashLimitStatement:
-                            Notify.Show(this, StringResources.limitMsg, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashLimitStatement, ToolWndLimitSmtReport);
-                            if (GeneralFunctions.GetUserType() != Constants.User.Admin)
-                            {
-                                PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashLimitstmtRptWindow, CustomerID);
-                            }
-                            break;
-
-                        case ReportsName.CashObligationReport:
-                            Notify.Show(this, StringResources.cashObligation, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashObligationReport, ToolWndCashObligationReport);
-                            // The obligation, DP, EMF, SR, intraday and unsettled reports are
-                            // shown for every user type, including admins.
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashCaObligationRptWindow, null);
-                            break;
-                        case ReportsName.CashShareObligationReport:
-                            Notify.Show(this, StringResources.cashShareObligation, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashShareObligationReport, ToolWndShareObligationReport);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashShareObligationRptWindow, null);
-                            break;
-                        case ReportsName.DP_InOut_Report:
-                            Notify.Show(this, StringResources.cashDPInOut, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.DP_InOut_Report, ToolWndDPDetailsRepoert);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashDPDetailsRptWindow, CustomerID);
-                            break;
-                        case ReportsName.EMF_Settle_Report:
-                            Notify.Show(this, StringResources.cashEMFSettle, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.EMF_Settle_Report, ToolWndEMFDetailsReport);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashEMFDetailsRptWindow, CustomerID);
-                            break;
-                        case ReportsName.EMFToDP_Report:
-                            Notify.Show(this, StringResources.cashEMFToDPDetails, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.EMFToDP_Report, ToolWndEMFToDPDetailsReport);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashEMFToDPDetailsRptWindow, CustomerID);
-                            break;
-                        case ReportsName.SR_Details_Report:
-                            Notify.Show(this, StringResources.cashSRDetails, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.SR_Details_Report, ToolWndSRDetailsReport);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashSRDetailsRptWindow, CustomerID);
-                            break;
-                        case ReportsName.IntradayLmt:
-                            Notify.Show(this, StringResources.cashIntradayLimits, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.IntradayLmt, ToolWndIntradayLmtReport);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashIntradayLmtRptWindow, CustomerID);
-                            break;
-                        case ReportsName.UnsettledPos:
-                            Notify.Show(this, StringResources.cashUnsettled, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.UnsettledPos, ToolWndUnsettledPosReport);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.cashUnsettledRptwindow, CustomerID);
-                            break;
-                        // An unknown report name falls back to the cash orders window and shows it
-                        // for every user.
-                        default:
-                            Notify.Show(this, StringResources.cashOrders, "");
-                            PelralixWindow.AddIntegratedToolToStore(Application.Current, cashName, ToolWndCashOrderReport);
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.CashOrderRptWindow, null);
-                            break;
-                    }
-                }
-                else
-                {
-                    Notify.ShowToolLoadChanged(this, StringResources.cashReport, cashName, "");
-                    PelralixWindow.AddIntegratedToolToStore(Application.Current, cashName, ToolWndAllCashReport);
-                    // In the combined window the report is shown only for a toggle update by a
-                    // non-admin user. A layout restore passes false and only registers the tool.
-                    if (ToggleButtonUpdate)
-                    {
-                        if (GeneralFunctions.GetUserType() != Constants.User.Admin)
-                        {
-                            PelralixWindow.ShowReportWindow(TradeTigerClient.Reference.AllCashRptWindow, null);
-                        }
-                    }
                 }
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }

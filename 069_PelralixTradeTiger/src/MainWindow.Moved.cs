@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// close fialg
         /// </summary>
-        bool canExit = true;
+        internal bool canExit = true;
 
         /// <summary>
         /// Market Watch List.

@@ -37,18 +37,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		public Downloader.VersionDownloader VersionDownloaderWindow
-		{
-			get
-			{
-				return this.oVersDownloader;
-			}
-			private set
-			{
-				this.oVersDownloader = value;
-			}
-		}
-
 		public TopBarSettingWnd TopBarSettingWindow
 		{
 			get
