@@ -7,7 +7,7 @@ using System.Windows;
 namespace Pelralix.TradeTiger
 {
     /// <summary>The main window's docked web pages that the cash report openers show.</summary>
-    internal static class HelperMethods
+    internal static partial class HelperMethods
     {
         /// <summary>Whether a document window of that key is open.</summary>
         internal static bool CheckAndOpenHomePage(ToolWindowCollection documentWindows, string key)

@@ -67,49 +67,49 @@ namespace Pelralix.TradeTiger
     {
       try
       {
-        if (!HelperMethods.CheckNetConnection())
+        if (!Utilities.Utilities.IsInternetConnectionAvailable())
         {
-          var dr = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+          var dr = CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
           return;
         }
 
         if (!Constants.IsTerminalLocked)
         {
-          switch (Constants.CurrentUser)
+          switch (UserInfo.UserId)
           {
             case Constants.User.Admin:
-              HelperMethods.OpenWindow(this, Commons.HelperMethods.GetTransactionUrl(Commons.HelperMethods.GetITIUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
+              WebLinks.OpenLinkInNewWindow(this, WebLinks.GetTransactionUrl(WebLinks.GetITIUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
               break;
             case Constants.User.RMS:
-              HelperMethods.OpenWindow(this, Commons.HelperMethods.GetTransactionUrl(Commons.HelperMethods.GetITIDealerUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
+              WebLinks.OpenLinkInNewWindow(this, WebLinks.GetTransactionUrl(WebLinks.GetITIDealerUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
               break;
             case Constants.User.Operations:
               // Operations users with both market orders and advanced orders enabled get the
               // advanced order tab. The break inside the if leaves the switch, so the web page
               // does not open.
-              if (CommonFunctions.IsMarketOrderEnabled())
+              if (StaticMethods.IsAdvanceOrderOpened())
               {
-                if (CustomerInfo.IsAdvanceOrderEnabled)
+                if (Constants.UserPreferences.IsAdvanceOrderEnabled)
                 {
                   HelperMethods.ShowAdvOrderTab(Constants.WndSheruMain, Constants.TrasanctionStatus);
                   break;
                 }
               }
-              HelperMethods.OpenWindow(this, Commons.HelperMethods.GetTransactionUrl(Commons.HelperMethods.GetITIUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
+              WebLinks.OpenLinkInNewWindow(this, WebLinks.GetTransactionUrl(WebLinks.GetITIUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
               break;
           }
         }
         else
         {
-          HelperMethods.ShowMessage(Constants.WndSheruMain, Constants.MessageToUnlockPin);
+          TradeTigerClient.Reference.UnlockProcess(Constants.MessageToUnlockPin);
           if (IsUnlockSucces)
           {
             // After an unlock the URL is chosen by CurrentUserType, not CurrentUser. Operations
             // users therefore never reach the advanced order tab on this path.
             if (Constants.CurrentUserType == Constants.UserType.RMS)
-              HelperMethods.OpenWindow(this, Commons.HelperMethods.GetTransactionUrl(Commons.HelperMethods.GetITIDealerUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
+              WebLinks.OpenLinkInNewWindow(this, WebLinks.GetTransactionUrl(WebLinks.GetITIDealerUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
             else
-              HelperMethods.OpenWindow(this, Commons.HelperMethods.GetTransactionUrl(Commons.HelperMethods.GetITIUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
+              WebLinks.OpenLinkInNewWindow(this, WebLinks.GetTransactionUrl(WebLinks.GetITIUrl()), Constants.TrasanctionStatus, WebLinks.OpenSecure);
             // The flag is cleared so the next locked action has to unlock again instead of reusing
             // this success.
             IsUnlockSucces = false;
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
       {
         if (Constants.IsTerminalLocked)
         {
-          HelperMethods.ShowMessage(Constants.WndSheruMain, Constants.MessageToUnlockPin);
+          TradeTigerClient.Reference.UnlockProcess(Constants.MessageToUnlockPin);
 
           if (!this.IsUnlockSucces)
             return;
@@ -179,11 +179,11 @@ namespace Pelralix.TradeTiger
 
         // Operations users with advanced orders enabled only get a message and the dialog never
         // opens.
-        if (Global.Constants.CurrentUser == Constants.User.Operations)
+        if (UserInfo.UserId == Constants.User.Operations)
         {
-          if (CustomerInfo.IsAdvanceOrderEnabled)
+          if (Constants.UserPreferences.IsAdvanceOrderEnabled)
           {
-            var result = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+            var result = CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
             return;
           }
         }
@@ -191,13 +191,13 @@ namespace Pelralix.TradeTiger
         // The customer id comes from the trading session for RMS users and from the shared trading
         // id for Admin and Operations. Any other role opens the report with null.
         String custId = null;
-        if (Global.Constants.CurrentUser == Constants.User.RMS)
+        if (UserInfo.UserId == Constants.User.RMS)
         {
-          custId = RefreshTrading.CustomerId;
+          custId = UserInfo.AdminClientInfo.CustomerID;
         }
-        else if (Global.Constants.CurrentUser == Constants.User.Admin || Global.Constants.CurrentUser == Constants.User.Operations)
+        else if (UserInfo.UserId == Constants.User.Admin || UserInfo.UserId == Constants.User.Operations)
         {
-          custId = SharedMethods.GetCustomerTradingId();
+          custId = UserInfo.CustomerID;
         }
         WndEMFReport wndEmfHoldings = new WndEMFReport(ReportsName.EMFDetails, custId);
         HelperMethods.OpenWindowModuleReload(wndEmfHoldings, this);
@@ -222,29 +222,29 @@ namespace Pelralix.TradeTiger
       {
         if (Constants.IsTerminalLocked)
         {
-          HelperMethods.ShowMessage(Constants.WndSheruMain, Constants.MessageToUnlockPin);
+          TradeTigerClient.Reference.UnlockProcess(Constants.MessageToUnlockPin);
 
           if (!this.IsUnlockSucces)
             return;
         }
 
-        if (Global.Constants.CurrentUser == Constants.User.Operations)
+        if (UserInfo.UserId == Constants.User.Operations)
         {
-          if (CustomerInfo.IsAdvanceOrderEnabled)
+          if (Constants.UserPreferences.IsAdvanceOrderEnabled)
           {
-            var result = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+            var result = CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
             return;
           }
         }
 
         String custId = null;
-        if (Global.Constants.CurrentUser == Constants.User.RMS)
+        if (UserInfo.UserId == Constants.User.RMS)
         {
-          custId = RefreshTrading.CustomerId;
+          custId = UserInfo.AdminClientInfo.CustomerID;
         }
-        else if (Global.Constants.CurrentUser == Constants.User.Admin || Global.Constants.CurrentUser == Constants.User.Operations)
+        else if (UserInfo.UserId == Constants.User.Admin || UserInfo.UserId == Constants.User.Operations)
         {
-          custId = SharedMethods.GetCustomerTradingId();
+          custId = UserInfo.CustomerID;
         }
         WndEMFReport wndEmfCollateral = new WndEMFReport(ReportsName.EMFCollateral, custId);
         HelperMethods.OpenWindowModuleReload(wndEmfCollateral, this);
@@ -264,41 +264,41 @@ namespace Pelralix.TradeTiger
     /// </summary>
     private void REMFDashBoard_Click(object sender, RoutedEventArgs e)
     {
-      if (!HelperMethods.CheckNetConnection())
+      if (!Utilities.Utilities.IsInternetConnectionAvailable())
       {
-        var dr = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+        var dr = CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
         return;
       }
 
       if (Constants.IsTerminalLocked)
       {
-        HelperMethods.ShowMessage(Constants.WndSheruMain, MessageInfo.LockFundTransferInfo);
+        TradeTigerClient.Reference.UnlockProcess(MessageInfo.LockFundTransferInfo);
 
         // The success flag is read from App, as in the EMF report methods.
-        if (!App.GetInstance().IsUnlockSucces)
+        if (!IsUnlockSucces)
           return;
       }
 
-      switch (Constants.CurrentUser)
+      switch (UserInfo.UserId)
       {
         case Constants.User.Admin:
-          HelperMethods.OpenWindow(this, Commons.HelperMethods.GetEMFDashboardUrl(Commons.HelperMethods.GetITIUrl()), Constants.EmfStatus);
+          WebLinks.OpenLinkInNewWindow(this, WebLinks.GetEMFDashboardUrl(WebLinks.GetITIUrl()), Constants.EmfStatus, WebLinks.OpenNewWindow);
           break;
         case Constants.User.RMS:
-          HelperMethods.OpenWindow(this, Commons.HelperMethods.GetEMFDashboardUrl(Commons.HelperMethods.GetITIDealerUrl()), Constants.EmfStatus);
+          WebLinks.OpenLinkInNewWindow(this, WebLinks.GetEMFDashboardUrl(WebLinks.GetITIDealerUrl()), Constants.EmfStatus, WebLinks.OpenNewWindow);
           break;
         case Constants.User.Operations:
           // As in RTransaction_Click, Operations users with market and advanced orders get the
           // advanced order tab and no dashboard page opens.
-          if (CommonFunctions.IsMarketOrderEnabled())
+          if (StaticMethods.IsAdvanceOrderOpened())
           {
-            if (CustomerInfo.IsAdvanceOrderEnabled)
+            if (Constants.UserPreferences.IsAdvanceOrderEnabled)
             {
               HelperMethods.ShowAdvOrderTab(Constants.WndSheruMain, Constants.TrasanctionStatus);
               break;
             }
           }
-          HelperMethods.OpenWindow(this, Commons.HelperMethods.GetEMFDashboardUrl(Commons.HelperMethods.GetITIUrl()), Constants.EmfStatus);
+          WebLinks.OpenLinkInNewWindow(this, WebLinks.GetEMFDashboardUrl(WebLinks.GetITIUrl()), Constants.EmfStatus, WebLinks.OpenNewWindow);
           break;
       }
     }
