@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
                 // heatmap under its own key ("Heatmap~0", then "Heatmap~1", and so on). The window
                 // removed above is looked up by a different key, built from the watchlist name.
                 CreateHeatMapToolWindow("Heatmap~" + (TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++), TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].Caption, mktItems, 0, null);
-                ActiveToolWindow(this, toolWndKey, true);
+                GlobalMethods.ManageWindowState(this, toolWndKey, true);
             }
             catch (Exception ex)
             {
@@ -110,33 +110,6 @@ namespace Pelralix.TradeTiger
         }
 
         #region grid event
-
-        private void AddblankRow_Click(object sender, RoutedEventArgs e)
-        {
-            UtilityFunctions.AddBlankRow(this);
-            if (e != null) e.Handled = true;
-
-        }
-
-        private void CopyRow_Click(object sender, RoutedEventArgs e)
-        {
-            UtilityFunctions.CopyRow(this);
-            if (e != null) e.Handled = true;
-
-        }
-
-        private void PasteRow_Click(object sender, RoutedEventArgs e)
-        {
-            UtilityFunctions.PasteRow(this);
-            if (e != null) e.Handled = true;
-
-        }
-
-        private void SelectAll_DeselectAll_Click(object sender, RoutedEventArgs e)
-        {
-            BtnSelectAllUnSelAll_Click();
-            if (e != null) e.Handled = true;
-        }
 
         private void Add_Click(object sender, RoutedEventArgs e)
         {
@@ -151,13 +124,13 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.ImportScripList == null)
                 {
-                    TTGlobal.ObjMainWindow.InitializePelraLixFreedomImport();
+                    InitializePelraLixFreedomImport();
                 }
                 // The import list is created only on first use. It is then set read-only under the
                 // "ImportScripList" name before its window is launched and activated.
                 PelraLixFreedomImport.SetIsReadOnly(TradeTigerClient.Reference.ImportScripList, "ImportScripList");
                 LaunchToolWindowContent(this, AppConstants.EXCEL_IMPORT);
-                ActiveToolWindow(this, AppConstants.EXCEL_IMPORT, true);
+                GlobalMethods.ManageWindowState(this, AppConstants.EXCEL_IMPORT, true);
                 if (e != null) e.Handled = true;
             }
             catch (Exception ex)
@@ -173,7 +146,7 @@ namespace Pelralix.TradeTiger
             {
                 // The font changes apply only to the last focused watchlist, and only when it is
                 // still in the collection. Otherwise nothing happens.
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
                     MarketWatchControl marketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                     if (marketWatchControl != null)
@@ -190,7 +163,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
                     MarketWatchControl marketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                     if (marketWatchControl != null)
@@ -208,7 +181,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
                     MarketWatchControl marketWatchControl = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                     // The trailing cache is cleared only when the focus is on a normal watchlist.
@@ -222,7 +195,7 @@ namespace Pelralix.TradeTiger
                         chkUnchkSelectAllMarketWatchItems(false);
                     else
                         chkUnchkSelectAllMarketWatchItems(true);
-                    marketWatchControl.RemoveScrip(true);
+                    marketWatchControl.DeleteSelectedRowsFromGrid();
                 }
             }
             catch (Exception ex)
@@ -444,13 +417,13 @@ namespace Pelralix.TradeTiger
             try
             {
                 // When not connected, the method returns with no message of its own here.
-                if (!TTGlobal.ObjMainWindow.CheckConnectivityIsConnected())
+                if (!TradeTigerClient.Reference.ValidateInternetConnection(0))
                     return;
                 if (!Constants.IsServerReady)
                 {
                     // When the server is not ready, only an information box is shown and no order
                     // window opens. The result of the box is not used.
-                    MessageBox.MessageBoxResult result = MessageBox.Show(AppConstants.ORDER_SERVER_NOT_READY, AppConstants.MessageBox_Hedaer_Msg, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
+                    MessageBox.MessageBoxResult result = MessageBox.Show(AppConstants.ORDER_SERVER_NOT_READY, Constants.MessageBoxCaption, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
                 }
                 else
                 {
@@ -486,7 +459,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
                         {
-                            UtilityFunctions.Order(TTGlobal.ObjMainWindow, Constants.OrderType.NORMAL, TradetradeType);
+                            TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.NORMAL, TradetradeType);
                         }
                     }
                     else if ((Convert.ToString(linkname) == AppConstants.FEATURE_LINK_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.FEATURE_LINK_STOCKIDEAS))
@@ -494,14 +467,14 @@ namespace Pelralix.TradeTiger
                         if (TradeTigerClient.Reference.FeedServerExchanges.GetTotalScripsCount() > 0)
                         {
                             LaunchToolWindowContent(this, AppConstants.TOOLWND_KEY_ALERTTRADE);
-                            ActiveToolWindow(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
+                            GlobalMethods.ManageWindowState(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
                         }
                     }
                     else
                     {
                         // Any other active window, including none, falls through to a normal order
                         // of the requested trade type.
-                        UtilityFunctions.Order(TTGlobal.ObjMainWindow, Constants.OrderType.NORMAL, TradetradeType);
+                        TradeTigerClient.Reference.ShowOrderWindow(Constants.OrderType.NORMAL, TradetradeType);
                     }
                 }
             }
@@ -521,11 +494,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!TTGlobal.ObjMainWindow.CheckConnectivityIsConnected())
+                if (!TradeTigerClient.Reference.ValidateInternetConnection(0))
                     return;
                 if (!Constants.IsServerReady)
                 {
-                    MessageBox.MessageBoxResult result = MessageBox.Show(AppConstants.ORDER_SERVER_NOT_READY, AppConstants.MessageBox_Hedaer_Msg, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
+                    MessageBox.MessageBoxResult result = MessageBox.Show(AppConstants.ORDER_SERVER_NOT_READY, Constants.MessageBoxCaption, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
                 }
                 else
                 {
@@ -561,7 +534,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
                         {
-                            TTGlobal.ObjMainWindow.OpenNormalOrder(advanceOrderType, buySellType, productType, false, IsAmo, IsPendingOrder);
+                            TradeTigerClient.Reference.MarketWatchOrder(advanceOrderType, buySellType, productType, false, IsAmo, IsPendingOrder);
                         }
                     }
                     else if ((Convert.ToString(linkname) == AppConstants.FEATURE_LINK_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.FEATURE_LINK_STOCKIDEAS))
@@ -569,22 +542,22 @@ namespace Pelralix.TradeTiger
                         if (TradeTigerClient.Reference.FeedServerExchanges.GetTotalScripsCount() > 0)
                         {
                             LaunchToolWindowContent(this, AppConstants.TOOLWND_KEY_ALERTTRADE);
-                            ActiveToolWindow(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
+                            GlobalMethods.ManageWindowState(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
                         }
                     }
-                    else if ((Convert.ToString(linkname) == AppConstants.TOOLWND_KEY_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.TOOLWND_KEY_STOCKIDEAS))
+                    else if ((Convert.ToString(linkname) == Constants.RESEARCH_STOCK_IDEAS) || (Convert.ToString(ToolWindowKey) == Constants.RESEARCH_STOCK_IDEAS))
                     {
                         // The stock ideas and strategy views both open an order on the stock ideas
                         // control, with the pending flag fixed to false.
-                        TTGlobal.OpenStockIdeasOrder(TradeTigerClient.Reference.UCStockIdeas, buySellType, orderType, IsAmo, false);
+                        TradeTigerClient.Reference.UCStockIdeas.Placeorder(buySellType, orderType, IsAmo, false);
                     }
                     else if ((Convert.ToString(linkname) == AppConstants.TOOLWND_KEY_STRATEGYVIEW) || (Convert.ToString(ToolWindowKey) == AppConstants.TOOLWND_KEY_STRATEGYVIEW))
                     {
-                        TTGlobal.OpenStockIdeasOrder(TradeTigerClient.Reference.UCStockIdeas, buySellType, orderType, IsAmo, false);
+                        TradeTigerClient.Reference.UCStockIdeas.Placeorder(buySellType, orderType, IsAmo, false);
                     }
                     else
                     { 
-                        TTGlobal.ObjMainWindow.OpenNormalOrder(advanceOrderType, buySellType, productType, false, IsAmo, IsPendingOrder);
+                        TradeTigerClient.Reference.MarketWatchOrder(advanceOrderType, buySellType, productType, false, IsAmo, IsPendingOrder);
                     }
                 }
             }

@@ -11,34 +11,6 @@ namespace Pelralix.TradeTiger
 	public sealed partial class TradeTigerClient
 	{
 		/// <summary>
-		/// Handler for when the order tool window is undocked to float. It makes the floating
-		/// container size itself to the order content, then refreshes the layout.
-		/// </summary>
-		private void OrderWindowFloated(object sender, string windowName, int left, int top)
-		{
-			try
-			{
-				TradeTigerClient ttClient = Instance;
-
-				if (ttClient.ToolWndOrder != null)
-					ttClient.ToolWndOrder.FloatSizingBehavior = FloatSizingBehavior.SizeToContent;
-
-				// This runs even when ToolWndOrder is null, and then throws a
-				// NullReferenceException. The catch only logs the message, without the stack
-				// trace.
-				ttClient.UpdateOrderWindowContainer(ttClient.ToolWndOrder.Parent as ToolWindowContainer);
-
-				orderWindowControl.UpdateLayout();
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.WriteLog(ex.Message);
-			}
-		}
-
-
-
-		/// <summary>
 		/// Entry point for the option chain screens. Only OptionChain and AdvanceOptioChain open a
 		/// window; any other module value does nothing. Unlike the other entry points, this one
 		/// shows no message when the network is down.
@@ -63,8 +35,8 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					ShowUnlockTerminal("Please Enter TradeTiger Password to Unlock");
-					if (Instance.IsUnlockSucces)
+					UnlockProcess("Please Enter TradeTiger Password to Unlock");
+					if (MainWindow.Reference.IsUnlockSucces)
 					{
 						if (NetworkInterface.GetIsNetworkAvailable())
 						{
@@ -80,7 +52,7 @@ namespace Pelralix.TradeTiger
 
 						// Cleared even when the network is down or the module does not match, so
 						// the next call has to unlock again.
-						Instance.IsUnlockSucces = false;
+						MainWindow.Reference.IsUnlockSucces = false;
 					}
 				}
 			}
@@ -98,21 +70,21 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				if (orderWindowControl.OpenOrder(currentOrder))
+				if (OrderWindow.OpenOrder(currentOrder))
 				{
-					orderWindowControl.SetOrder(currentOrder);
+					OrderWindow.SetOrder(currentOrder);
 
 					if (ordertype == Constants.OrderType.Buy || ordertype == Constants.OrderType.Sell || ordertype == Constants.OrderType.ClosePosition)
 					{
 						string themeName = Themes.CurrentTheme;
 						if (themeName == StringTable.Get(13950))
-							Instance.SetWindowTheme(StringTable.Get(19691), ordertype.ToString() + StringTable.Get(19702));
+							Reference.SetWindowTheme(StringTable.Get(19691), ordertype.ToString() + StringTable.Get(19702));
 						else if (themeName == StringTable.Get(19682))
-							Instance.SetWindowTheme(StringTable.Get(19691), ordertype.ToString() + StringTable.Get(19751));
+							Reference.SetWindowTheme(StringTable.Get(19691), ordertype.ToString() + StringTable.Get(19751));
 					}
 
 					// The return value is not used here.
-					bool result = Instance.AddWindowIndentifies(StringTable.Get(19691), true);
+					bool result = Reference.AddWindowIndentifies(StringTable.Get(19691), true);
 				}
 				else
 				{
