@@ -875,7 +875,10 @@ namespace Pelralix.TradeTiger.Chart
             // (MainWindow.mnuWPFChartMovingAvg_Click); no file sets it.
             WatchGraphLinechart,
             // The select mode a chart opened from pointer mode starts in (TradeTigerClient.InvokeGraph).
-            Select
+            Select,
+            // The mutual fund chart, whose indicators the ribbon's format indicator button leaves alone
+            // (MainWindow.mnuWPFChartFormatIndicator_Click); no file sets it.
+            MF
         };
 
         #region Enum
@@ -981,7 +984,13 @@ namespace Pelralix.TradeTiger.Chart
             QUARTERLY,
             HALFYEARLY,
             YEARLY,
-            XYRANGEDATA
+            XYRANGEDATA,
+            // The main window's period gallery's three-, five- and ten-day intraday spans and its live ticks
+            // (MainWindow.rgChart_SelectionChanged); no chart draws them as its periodicity.
+            ThreeDay,
+            FiveDay,
+            TenDay,
+            LiveTick
         };
 
         public enum GraphDataType

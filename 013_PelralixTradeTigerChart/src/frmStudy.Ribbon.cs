@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Chart
     }
 
     /// <summary>The chart's context menu add-ons.</summary>
-    public static class ContextMenuControl
+    public static partial class ContextMenuControl
     {
         /// <summary>Records that the chart opened an add-on (the action names which) in the log.</summary>
         public static void LoadRecentlyOpenedGraphAddon(GraphContainer chart, Global.Constants.ActionName action)

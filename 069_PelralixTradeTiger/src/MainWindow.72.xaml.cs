@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.RecentlyOpenedGraph != "")
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.SaveGraphTemplate(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].mnuGraph_SaveTemplate_Click(null, null);
                 }
             }
             catch (Exception ex)
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
 
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.LoadGraphTemplate(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].mnuGraph_LoadTemplate_Click(null, null);
                 }
             }
             catch (Exception ex)
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.RecentlyOpenedGraph != "")
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.LoadGraphDataFromDB(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].mnuGraph_LoadChart_Click(null, null);
                 }
                
             }
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
             if (Constants.RecentlyOpenedGraph != "")
             {
                 if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                    GlobalMethods.SaveGraphDataToDB(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                    TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].mnuGraph_SaveChart_Click(null, null);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger
 
                 // No name check is made before the lookup. A name absent from DicGraphCollection
                 // throws, and the exception is logged.
-                ContextMenuControl.SaveImageMethod(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null);
+                TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].mnuGraph_SChtToJPEG_Click(null, null);
 
 
 
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.RecentlyOpenedGraph != "")
                 {
                     if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
-                        ContextMenuControl.SaveDataMethod(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                        TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].mnuGraph_SaveData2File_Click(null, null);
                 }
               
 
@@ -192,8 +192,8 @@ namespace Pelralix.TradeTiger
             {
                 // The chart is switched first, so the icon sync reads the GraphType the container
                 // holds after the change.
-                ContextMenuControl.ShowCandleStickChart(Constants.SelectedGraphContainer, null, null);
-                SyncChartTypeIconForRibbonMenu(Constants.SelectedGraphContainer.GraphType.ToString());
+                TradeTigerClient.Reference.LastFocusChart.mnuDGr_Candlestick_Click(null, null);
+                SyncChartTypeIconForRibbonMenu(TradeTigerClient.Reference.LastFocusChart.ChartType.ToString());
             }
             catch (Exception ex)
             {
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
             {
                 // Bar mode passes the clicked item on and does not sync the ribbon icons here.
                 // They are synced the next time the chart-type drop-down opens.
-                ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, sender, null);
+                TradeTigerClient.Reference.LastFocusChart.mnuDGr_Bar_Click(sender, null);
             }
             catch (Exception ex)
             {
@@ -221,8 +221,8 @@ namespace Pelralix.TradeTiger
             {
                 // Same order as the candlestick case: switch, then sync the icons from the
                 // container's new GraphType.
-                ContextMenuControl.ShowLineChart(Constants.SelectedGraphContainer, null, null);
-                SyncChartTypeIconForRibbonMenu(Constants.SelectedGraphContainer.GraphType.ToString());
+                TradeTigerClient.Reference.LastFocusChart.mnuDGr_Line_Click(null, null);
+                SyncChartTypeIconForRibbonMenu(TradeTigerClient.Reference.LastFocusChart.ChartType.ToString());
             }
             catch (Exception ex)
             {
@@ -231,37 +231,6 @@ namespace Pelralix.TradeTiger
         }
 
         #region SubFunctions
-        /// <summary>
-        /// Marks the chosen chart-type menu item by appending a suffix to its header. The previous
-        /// item's header is rebuilt from its Tag, so exactly one item carries the suffix.
-        /// </summary>
-        public void WPFChartMenuHighLightType(object sender)
-        {
-            try
-            {
-                MenuItem _curHighlightMenu = sender as MenuItem;
-                // When lh is null, the candlestick item is highlighted first.
-                if (lh == null)
-                    HighlightChartTypeMenu(WinFormChartConstant.CHART_TYPE_CANDLESTICK);
-
-                if (lg != null)
-                {
-                    // Restoring from Tag assumes the Tag holds the plain header text.
-                    lg.Header = lg.Tag;
-                }
-                if (_curHighlightMenu != null)
-                {
-                    // A null Tag leaves only the suffix as the header. Non-MenuItem senders change
-                    // nothing, and lg keeps the previous item.
-                    _curHighlightMenu.Header = _curHighlightMenu.Tag?.ToString() + Constants.HIGHLIGHTED_MENU_SUFFIX;
-                    lg = _curHighlightMenu;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.Error(ex);
-            }
-        }
 
         /// <summary>
         /// Shows the "Selected" icon on the single button that matches chartType and the normal
@@ -281,50 +250,50 @@ namespace Pelralix.TradeTiger
                     case WinFormChartConstant.CHART_TYPE_CANDLESTICK:
                         // FindResource throws if a resource key is not found. The exception is
                         // caught below and the remaining icons are not updated.
-                        TL.Icon = this.FindResource("CandleStickChartSelectedIcon");
-                        RL.Icon = this.FindResource("LineChartIcon");
-                        SL.Icon = this.FindResource("BarChartIcon");
+                        mniChartCandleStick.Icon = this.FindResource("CandleStickChartSelectedIcon");
+                        mniChartLine.Icon = this.FindResource("LineChartIcon");
+                        mniChartBar.Icon = this.FindResource("BarChartIcon");
                         VL.Icon = this.FindResource("PositionChartIcon");
                         UL.Icon = this.FindResource("ConfluenceChartIcon");
                         WL.Icon = this.FindResource("FootPrintChartIcon");
                         break;
                     case WinFormChartConstant.CHART_TYPE_LINE_CHART:
-                        TL.Icon = this.FindResource("CandleStickChartIcon");
-                        RL.Icon = this.FindResource("LineChartSelectedIcon");
-                        SL.Icon = this.FindResource("BarChartIcon");
+                        mniChartCandleStick.Icon = this.FindResource("CandleStickChartIcon");
+                        mniChartLine.Icon = this.FindResource("LineChartSelectedIcon");
+                        mniChartBar.Icon = this.FindResource("BarChartIcon");
                         VL.Icon = this.FindResource("PositionChartIcon");
                         UL.Icon = this.FindResource("ConfluenceChartIcon");
                         WL.Icon = this.FindResource("FootPrintChartIcon");
                         break;
                     case WinFormChartConstant.CHART_TYPE_BAR_GRAPH:
-                        TL.Icon = this.FindResource("CandleStickChartIcon");
-                        RL.Icon = this.FindResource("LineChartIcon");
-                        SL.Icon = this.FindResource("BarChartSelectedIcon");
+                        mniChartCandleStick.Icon = this.FindResource("CandleStickChartIcon");
+                        mniChartLine.Icon = this.FindResource("LineChartIcon");
+                        mniChartBar.Icon = this.FindResource("BarChartSelectedIcon");
                         VL.Icon = this.FindResource("PositionChartIcon");
                         UL.Icon = this.FindResource("ConfluenceChartIcon");
                         WL.Icon = this.FindResource("FootPrintChartIcon");
                         break;
                     case WinFormChartConstant.CHART_TYPE_CONFLUENCE:
-                        TL.Icon = this.FindResource("CandleStickChartIcon");
-                        RL.Icon = this.FindResource("LineChartIcon");
-                        SL.Icon = this.FindResource("BarChartIcon");
+                        mniChartCandleStick.Icon = this.FindResource("CandleStickChartIcon");
+                        mniChartLine.Icon = this.FindResource("LineChartIcon");
+                        mniChartBar.Icon = this.FindResource("BarChartIcon");
                         VL.Icon = this.FindResource("PositionChartIcon");
                         UL.Icon = this.FindResource("ConfluenceChartSelectedIcon");
                         WL.Icon = this.FindResource("FootPrintChartIcon");
                         break;
                     // The OHAC chart type lights the VL button's icon.
                     case WinFormChartConstant.CHART_TYPE_OHAC:
-                        TL.Icon = this.FindResource("CandleStickChartIcon");
-                        RL.Icon = this.FindResource("LineChartIcon");
-                        SL.Icon = this.FindResource("BarChartIcon");
+                        mniChartCandleStick.Icon = this.FindResource("CandleStickChartIcon");
+                        mniChartLine.Icon = this.FindResource("LineChartIcon");
+                        mniChartBar.Icon = this.FindResource("BarChartIcon");
                         VL.Icon = this.FindResource("PositionChartSelectedIcon");
                         UL.Icon = this.FindResource("ConfluenceChartIcon");
                         WL.Icon = this.FindResource("FootPrintChartIcon");
                         break;
                     case WinFormChartConstant.CHART_TYPE_FOOTPRINT:
-                        TL.Icon = this.FindResource("CandleStickChartIcon");
-                        RL.Icon = this.FindResource("LineChartIcon");
-                        SL.Icon = this.FindResource("BarChartIcon");
+                        mniChartCandleStick.Icon = this.FindResource("CandleStickChartIcon");
+                        mniChartLine.Icon = this.FindResource("LineChartIcon");
+                        mniChartBar.Icon = this.FindResource("BarChartIcon");
                         VL.Icon = this.FindResource("PositionChartIcon");
                         UL.Icon = this.FindResource("ConfluenceChartIcon");
                         WL.Icon = this.FindResource("FootPrintChartSelectedIcon");
@@ -351,9 +320,9 @@ namespace Pelralix.TradeTiger
         {
             // Leaving the gallery with no selected item means any later pick, even the period
             // already in use, counts as a change and raises rgChart_SelectionChanged.
-            aeo.SelectedItem = RibbonGalleryManager.GetCurrentPeriod();
-            aeo.SelectedItem = null;
-            aeo.SelectedValue = null;
+            galleryChartPeriod.SelectedItem = RibbonGalleryManager.GetCurrentPeriod();
+            galleryChartPeriod.SelectedItem = null;
+            galleryChartPeriod.SelectedValue = null;
         }
 
         private void rgChart_SelectionChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
@@ -362,7 +331,7 @@ namespace Pelralix.TradeTiger
             {
                 if (sender == null)
                     return;
-                RibbonGalleryItem rgiSelected = aeo.SelectedItem as RibbonGalleryItem;
+                RibbonGalleryItem rgiSelected = galleryChartPeriod.SelectedItem as RibbonGalleryItem;
                 if (rgiSelected == null)
                     return;
                 // A gallery item without a Tag throws here. The exception is logged and the chart
@@ -373,68 +342,68 @@ namespace Pelralix.TradeTiger
                         // Each numeric tag maps to the same number as a float, so "15" becomes
                         // 15f. A tag that is not listed falls through to default and changes
                         // nothing.
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 0f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 0f, false, null);
                         break;
                     case "1":
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 1f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 1f, false, null);
                         break;
                     case "3":
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 3f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 3f, false, null);
                         break;
                     case "5":
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 5f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 5f, false, null);
                         break;
                     case "10":
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 10f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 10f, false, null);
                         break;
                     case "15":
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 15f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 15f, false, null);
                         break;
                     case "30":
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 30f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 30f, false, null);
                         break;
                     case "60":
-                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 60f, false, null);
+                        ContextMenuControl.ChartingModeContainers(TradeTigerClient.Reference.LastFocusChart, 60f, false, null);
                         break;
                     // Both tags share one action: the seconds period with a value of 0.
                     case Constants.PERIOD_TAG_SECONDS:
                     case Constants.PERIOD_TAG_SECONDS_ALT:
-                        ContextMenuControl.ChangeSecondsPeriodFromToolbarMenu(Constants.SelectedGraphContainer, 0, false, null);
+                        ContextMenuControl.ChangeSecondsPeriodFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, 0, false, null);
                         break;
                     case Constants.PERIOD_TAG_FIVE_SECONDS:
-                        ContextMenuControl.ChangeSecondsPeriodFromToolbarMenu(Constants.SelectedGraphContainer, 5, false, null);
+                        ContextMenuControl.ChangeSecondsPeriodFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, 5, false, null);
                         break;
                     case Constants.PERIOD_TAG_CUSTOM:
                         // The custom period goes through ShowCustomPeriod and takes no value from
                         // the gallery.
-                        ContextMenuControl.ShowCustomPeriod(Constants.SelectedGraphContainer);
+                        TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.CustomTimeframe);
                         break;
                     case "intraday":
                         // Reloads only when the interval type differs. Picking the interval
                         // already in use does nothing, and the same holds for each intraday and
                         // daily case below.
-                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.IntraDay)
-                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.IntraDay, false, null);
+                        if (TradeTigerClient.Reference.LastFocusChart.DrawIntervalType != WinFormChartConstant.GraphIntervalType.INTRADAY)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, WinFormChartConstant.GraphIntervalType.INTRADAY, false, null);
                         break;
                     case "3days":
-                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.ThreeDay)
-                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.ThreeDay, false, null);
+                        if (TradeTigerClient.Reference.LastFocusChart.DrawIntervalType != WinFormChartConstant.GraphIntervalType.ThreeDay)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, WinFormChartConstant.GraphIntervalType.ThreeDay, false, null);
                         break;
                     case "5days":
-                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.FiveDay)
-                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.FiveDay, false, null);
+                        if (TradeTigerClient.Reference.LastFocusChart.DrawIntervalType != WinFormChartConstant.GraphIntervalType.FiveDay)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, WinFormChartConstant.GraphIntervalType.FiveDay, false, null);
                         break;
                     case "10Days":
-                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.TenDay)
-                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.TenDay, false, null);
+                        if (TradeTigerClient.Reference.LastFocusChart.DrawIntervalType != WinFormChartConstant.GraphIntervalType.TenDay)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, WinFormChartConstant.GraphIntervalType.TenDay, false, null);
                         break;
                     case "Daily":
-                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.DAILY)
-                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.DAILY, false, null);
+                        if (TradeTigerClient.Reference.LastFocusChart.DrawIntervalType != WinFormChartConstant.GraphIntervalType.DAILY)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, WinFormChartConstant.GraphIntervalType.DAILY, false, null);
                         break;
                     case "Live Tick":
-                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.LiveTick)
-                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.LiveTick, false, null);
+                        if (TradeTigerClient.Reference.LastFocusChart.DrawIntervalType != WinFormChartConstant.GraphIntervalType.LiveTick)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(TradeTigerClient.Reference.LastFocusChart, WinFormChartConstant.GraphIntervalType.LiveTick, false, null);
                         break;
                     default:
                         break;
@@ -455,9 +424,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void btnChartType_DropDownOpened(object sender, EventArgs e)
         {
-            GraphContainer _selGraphContainer = Constants.SelectedGraphContainer;
+            GraphContainer _selGraphContainer = TradeTigerClient.Reference.LastFocusChart;
             if (_selGraphContainer != null)
-                SyncChartTypeIconForRibbonMenu(_selGraphContainer.GraphType.ToString());
+                SyncChartTypeIconForRibbonMenu(_selGraphContainer.ChartType.ToString());
         }
         #endregion
         /// <summary>
@@ -468,23 +437,23 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                aex.IsSelected = false;
-                aey.IsSelected = false;
-                aff.IsSelected = false;
-                aez.IsSelected = false;
-                afa.IsSelected = false;
-                afb.IsSelected = false;
-                afc.IsSelected = false;
-                afd.IsSelected = false;
-                afe.IsSelected = false;
-                aep.IsSelected = false;
-                aeq.IsSelected = false;
-                aer.IsSelected = false;
-                aes.IsSelected = false;
-                aet.IsSelected = false;
-                aeu.IsSelected = false;
-                aev.IsSelected = false;
-                aew.IsSelected = false;
+                rgiChartPeriod09.IsSelected = false;
+                rgiChartPeriod10.IsSelected = false;
+                rgiChartPeriod17.IsSelected = false;
+                rgiChartPeriod11.IsSelected = false;
+                rgiChartPeriod12.IsSelected = false;
+                rgiChartPeriod13.IsSelected = false;
+                rgiChartPeriod14.IsSelected = false;
+                rgiChartPeriod15.IsSelected = false;
+                rgiChartPeriod16.IsSelected = false;
+                rgiChartPeriod01.IsSelected = false;
+                rgiChartPeriod02.IsSelected = false;
+                rgiChartPeriod03.IsSelected = false;
+                rgiChartPeriod04.IsSelected = false;
+                rgiChartPeriod05.IsSelected = false;
+                rgiChartPeriod06.IsSelected = false;
+                rgiChartPeriod07.IsSelected = false;
+                rgiChartPeriod08.IsSelected = false;
             }
             catch (Exception ex)
             {
@@ -499,7 +468,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Passes the window itself, not the chart container, as the first argument.
-                ContextMenuControl.ShowLiveTickData(this, null, null);
+                TradeTigerClient.Reference.LastFocusChart.mnuVolumePlus.PerformClick();
             }
             catch (Exception ex)
             {
@@ -514,7 +483,7 @@ namespace Pelralix.TradeTiger
                // The context-menu item passed in selects which market statistic is requested:
                // weighted average here. The handlers below follow the same pattern for delivery
                // percent, open interest, volatility and put/call ratio.
-               ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartWeighted, null);
+               TradeTigerClient.Reference.LastFocusChart.mnuGraph_WeightedAverage.PerformClick();
             }
             catch (Exception ex)
             {
@@ -526,7 +495,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartDeliveryPercent, null);
+                TradeTigerClient.Reference.LastFocusChart.mnuGraph_DeliveryPercentage.PerformClick();
             }
             catch (Exception ex)
             {
@@ -538,7 +507,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartOpenInterest, null);
+                TradeTigerClient.Reference.LastFocusChart.mnuGraph_OI.PerformClick();
             }
             catch (Exception ex)
             {
@@ -550,7 +519,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartVolatility, null);
+                TradeTigerClient.Reference.LastFocusChart.mnuGraph_Volatility.PerformClick();
             }
             catch (Exception ex)
             {
@@ -562,7 +531,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartPutCallRatio, null);
+                TradeTigerClient.Reference.LastFocusChart.mnuGraph_PutCallRatio.PerformClick();
             }
             catch (Exception ex)
             {
