@@ -1,84 +1,61 @@
-using DevExpress.Xpf.Grid;
-using Microsoft.Win32;
-using Microsoft.Windows.Controls.Ribbon;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using NSpring.Logging;
-using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.ExchangeIndices;
-using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Ignite.Model;
-using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.MarketDepth;
-using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.UserSettings;
-using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.Linq;
-using System.Net.NetworkInformation;
-using System.Threading;
-using System.Timers;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Forms;
-using System.Windows.Input;
-using System.Windows.Threading;
-using Button = System.Windows.Controls.Button;
-using CheckBox = System.Windows.Controls.CheckBox;
-using ComboBox = System.Windows.Controls.ComboBox;
-using ContextMenu = System.Windows.Controls.ContextMenu;
-using Image = System.Windows.Controls.Image;
-using Label = System.Windows.Controls.Label;
-using RichTextBox = System.Windows.Controls.RichTextBox;
-using Timer = System.Timers.Timer;
-using ToolTip = System.Windows.Controls.ToolTip;
-using UserControl = System.Windows.Controls.UserControl;
-using WindowChrome = System.Windows.Shell.WindowChrome;
-using Orientation = System.Windows.Controls.Orientation;
-using Paragraph = System.Windows.Documents.Paragraph;
-using ComboBoxItem = System.Windows.Controls.ComboBoxItem;
-using ListBoxItem = System.Windows.Controls.ListBoxItem;
-using RadioButton = System.Windows.Controls.RadioButton;
-using RibbonTab = Microsoft.Windows.Controls.Ribbon.RibbonTab;
-using SelectionMode = System.Windows.Controls.SelectionMode;
-using TabControl = System.Windows.Controls.TabControl;
-using TextBox = System.Windows.Controls.TextBox;
-using VerticalAlignment = System.Windows.VerticalAlignment;
-using System.Xml.Serialization;
-using RibbonApplicationMenu = Microsoft.Windows.Controls.Ribbon.RibbonApplicationMenu;
-using Microsoft.Windows.Controls;
-using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.TraderLibrary;
-using FeedStructures;
-using System.Collections.Concurrent;
-using System.Data;
-using System.Drawing;
-using System.ServiceModel;
-using System.Windows.Media.Animation;
-using static System.Windows.Forms.AxHost;
-using DevExpress.Xpf.Core.Native;
-using Point = System.Windows.Point;
-using Application = System.Windows.Application;
-using Constants = Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.BulkOrder;
-using Pelralix.TradeTiger.StrategySetting;
-using Pelralix.TradeTiger.PriceAlert;
-using Pelralix.TradeTiger.OptionCalculator;
-using System.Deployment.Application;
-using System.Windows.Forms.Integration;
-using System.Windows.Input.StylusPlugIns;
-
 namespace Pelralix.TradeTiger
 {
+    using DevExpress.Xpf.Grid;
+    using Microsoft.Win32;
+    using Microsoft.Windows.Controls.Ribbon;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
+    using NSpring.Logging;
+    using Pelralix.TradeTiger.Chart;
+    using Pelralix.TradeTiger.DataModel;
+    using Pelralix.TradeTiger.ExchangeIndices;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Ignite.Model;
+    using Pelralix.TradeTiger.IgniteScanner;
+    using Pelralix.TradeTiger.MarketDepth;
+    using Pelralix.TradeTiger.MarketWatch;
+    using Pelralix.TradeTiger.Order;
+    using Pelralix.TradeTiger.OrderServices;
+    using Pelralix.TradeTiger.Tools;
+    using Pelralix.TradeTiger.Ticker;
+    using Pelralix.TradeTiger.TS.Equity;
+    using Pelralix.TradeTiger.UserSettings;
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.Linq;
+    using System.Net.NetworkInformation;
+    using System.Threading;
+    using System.Timers;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Forms;
+    using System.Windows.Input;
+    using System.Windows.Threading;
+    using Button = System.Windows.Controls.Button;
+    using CheckBox = System.Windows.Controls.CheckBox;
+    using ComboBox = System.Windows.Controls.ComboBox;
+    using ContextMenu = System.Windows.Controls.ContextMenu;
+    using Image = System.Windows.Controls.Image;
+    using Label = System.Windows.Controls.Label;
+    using RichTextBox = System.Windows.Controls.RichTextBox;
+    using Timer = System.Timers.Timer;
+    using ToolTip = System.Windows.Controls.ToolTip;
+    using UserControl = System.Windows.Controls.UserControl;
+    using WindowChrome = System.Windows.Shell.WindowChrome;
+    using Orientation = System.Windows.Controls.Orientation;
+    using Paragraph = System.Windows.Documents.Paragraph;
+    using ComboBoxItem = System.Windows.Controls.ComboBoxItem;
+    using ListBoxItem = System.Windows.Controls.ListBoxItem;
+    using RadioButton = System.Windows.Controls.RadioButton;
+    using RibbonTab = Microsoft.Windows.Controls.Ribbon.RibbonTab;
+    using SelectionMode = System.Windows.Controls.SelectionMode;
+    using TabControl = System.Windows.Controls.TabControl;
+    using TextBox = System.Windows.Controls.TextBox;
+    using VerticalAlignment = System.Windows.VerticalAlignment;
+    using System.Xml.Serialization;
+    using RibbonApplicationMenu = Microsoft.Windows.Controls.Ribbon.RibbonApplicationMenu;
+
     public partial class MainWindow : Window
     {
         public void GraphWindow_OnRefreshGraph(GraphKey key)
@@ -458,7 +435,43 @@ namespace Pelralix.TradeTiger
 
 
         }
+    }
+}
 
+namespace Pelralix.TradeTiger
+{
+    using Microsoft.Windows.Controls;
+    using Microsoft.Windows.Controls.Ribbon;
+    using Pelralix.TradeTiger.Chart;
+    using Pelralix.TradeTiger.DataModel;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Ignite;
+    using Pelralix.TradeTiger.IgniteScanner;
+    using Pelralix.TradeTiger.StockBoard;
+    using Pelralix.TradeTiger.Tools;
+    using Pelralix.TradeTiger.TraderLibrary;
+    using Pelralix.TradeTiger.UserSettings;
+    using FeedStructures;
+    using System;
+    using System.Collections.Concurrent;
+    using System.Data;
+    using System.Drawing;
+    using System.Net.NetworkInformation;
+    using System.ServiceModel;
+    using System.Threading;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Media.Animation;
+    using System.Windows.Threading;
+    using static System.Windows.Forms.AxHost;
+    using DevExpress.Xpf.Core.Native;
+    using Timer = System.Timers.Timer;
+    using Point = System.Windows.Point;
+    using Application = System.Windows.Application;
+    using Constants = Pelralix.TradeTiger.Global.Constants;
+
+    public partial class MainWindow : Window
+    {
 		/// <summary>
 		/// Attaches the chart context menu items to their handlers. Every line uses +=, so calling
 		/// this more than once would attach duplicates and each click would run its handler again.
@@ -810,7 +823,39 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Instance.LogException(ex);
             }
         }
+    }
+}
 
+namespace Pelralix.TradeTiger
+{
+    using System;
+    using System.Windows;
+    using System.Windows.Controls;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Order;
+    using Pelralix.TradeTiger.AddScrip;
+    using Pelralix.TradeTiger.BulkOrder;
+    using Pelralix.TradeTiger.Ticker;
+    using Pelralix.TradeTiger.Chart;
+    using Pelralix.TradeTiger.Tools;
+    using Pelralix.TradeTiger.UserSettings;
+    using Pelralix.TradeTiger.StrategySetting;
+    using Pelralix.TradeTiger.MarketWatch;
+    using Pelralix.TradeTiger.ExchangeIndices;
+    using Pelralix.TradeTiger.TraderLibrary;
+    using Pelralix.TradeTiger.PriceAlert;
+    using Pelralix.TradeTiger.OptionCalculator;
+    using Pelralix.TradeTiger.OrderServices;
+    using Pelralix.TradeTiger.StockBoard;
+    using System.Deployment.Application;
+    using Microsoft.Win32;
+    using System.Windows.Forms.Integration;
+    using System.ServiceModel;
+    using System.Windows.Input.StylusPlugIns;
+    using Microsoft.Windows.Controls.Ribbon;
+
+    public partial class MainWindow : Window
+    {
         /// <summary>
         /// Marks the chosen chart-type menu item by appending a suffix to its header. The previous
         /// item's header is rebuilt from its Tag, so exactly one item carries the suffix.
