@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                // Passes the window itself, not the chart container, as the first argument.
+                // The focused chart's own volume plus item draws its volume as volume plus.
                 TradeTigerClient.Reference.LastFocusChart.mnuVolumePlus.PerformClick();
             }
             catch (Exception ex)
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-               // The context-menu item passed in selects which market statistic is requested:
+               // The focused chart's own advanced option item adds the market statistic:
                // weighted average here. The handlers below follow the same pattern for delivery
                // percent, open interest, volatility and put/call ratio.
                TradeTigerClient.Reference.LastFocusChart.mnuGraph_WeightedAverage.PerformClick();
