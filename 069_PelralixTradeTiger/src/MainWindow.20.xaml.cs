@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    TCPWinNumericControl.Reference.ShowTCPWnd(this, windowTitle, "", false, BuySellType.Buy, Constants.IgOrderType.Regular, AdvOrderType.None, ProductType.Delivery);
+                    TradeTigerClient.Reference.MarketWatchOrder(AdvOrderType.None, BuySellType.Buy, Global.ProductType.Delivery, Constants.IgOrderType.Regular);
                 }
             }
             catch (Exception ex)
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
 
         private void OrderButton_Click(BuySellType oBuySellType, Constants.IgOrderType oIgOrderType, bool IsFavStockOrderBtnClk, bool IsArrowBtnClk = false)
         {
-            TradeTigerClient.Reference.UCStockIdeas.Initialize(oBuySellType, oIgOrderType, IsFavStockOrderBtnClk, IsArrowBtnClk);
+            TradeTigerClient.Reference.UCStockIdeas.Placeorder(oBuySellType, oIgOrderType, IsFavStockOrderBtnClk, IsArrowBtnClk);
         }
 
         private void rmiStockDoItYoursel_Click(object sender, RoutedEventArgs e)
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger
         {
             // MarketWatchIndex is appended so each new watch gets a distinct title.
             string title = Constants.MARKETWATCH + MarketWatchIndex;
-            MarketWatchControl oMarketWatchControl = TCPWinNumericControl.Reference.ShowMarketWatchInfo(this, title, true);
+            MarketWatchControl oMarketWatchControl = CreateBlankMarketWatchWindow(title, true);
             // e is null when this is called from code rather than from a click.
             if (e != null)
             {
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     string title = Constants.GLOBALMARKETWATCH + CMarketWatchIndex;
-                    MarketWatchControl oMarketWatchControl = TCPWinNumericControl.Reference.ShowMarketWatchInfo(this, title, true, null, null, false, false, false, true);
+                    MarketWatchControl oMarketWatchControl = CreateBlankMarketWatchWindow(title, true, null, null, false, false, false, true);
                     if (e != null)
                     {
                         e.Handled = true;
@@ -175,30 +175,7 @@ namespace Pelralix.TradeTiger
 
         private void NewScan_Click(object sender, RoutedEventArgs e)
         {
-            RunNewScanner();
-        }
-
-        /// <summary>
-        /// The scanner module is loaded and the position sizing is reset to non-mentor defaults
-        /// before the window opens. The top bar then shows those settings.
-        /// </summary>
-        private void RunNewScanner()
-        {
-            try
-            {
-                LayoutLoader.LoadModule(TradeTigerClient.Reference, AlphaScreenModules.NewScanner, false);
-                if (TradeTigerClient.Reference.ScanPositionSizing == null)
-                    TradeTigerClient.Reference.ScanPositionSizing = new IgniteScanner.Models.ScanPositionSizing();
-                TradeTigerClient.Reference.ScanPositionSizing.IsMentor = false;
-                PositionSizingHelper.GetDefaultPSValuesForScannerWnd(TradeTigerClient.Reference.ScanPositionSizing);
-                MarketWatch.MarketWatchScanHelpers.OpenScannerWnd(this, Constants.IGNITE_SCANNER, false, false, null, false);
-                XamlHelper.ShowControl(this, Constants.IGNITE_SCANNER, true);
-                ScannerTopBarHelper.ShowCurrentSettings(TradeTigerClient.Reference.ScanPositionSizing);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.GetInstance.WriteLog("RunNewScan() in MainWindow ErrMsg:" + ex.ToString());
-            }
+            LaunchScanner();
         }
 
         private void ScannerHelp_Click(object sender, RoutedEventArgs e)
@@ -317,7 +294,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                UCTrendline.Reference.AddTrendLine(InteractiveMenus.chartControl, null, null);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.FreeDrawing);
             }
             catch (Exception GTE)
             {

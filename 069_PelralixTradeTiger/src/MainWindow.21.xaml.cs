@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger
             {
                 // A null ActiveChart throws here; the catch logs it and the click does nothing.
                 // The same holds for the other drawing-tool handlers.
-                MainWindow.Reference.ActiveChart.FibonacciFan(null, null);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.FibonacciFan);
             }
             catch (Exception exception)
             {
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Reference.ActiveChart.FibonacciArc(null, null);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.FibonacciArc);
             }
             catch (Exception exception)
             {
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Reference.ActiveChart.Measure(null, null);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.MeasureTool);
             }
             catch (Exception exception)
             {
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Reference.ActiveChart.RectangleBox(null, null);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.RectangleBox);
             }
             catch (Exception exception)
             {
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Reference.ActiveChart.FibonacciTime(null, null);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.FibonacciTime);
             }
             catch (Exception exception)
             {
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Reference.ActiveChart.EnhancedCandlestick(null, null);
+                TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.EnhancedCandlestickCharttype);
                 // The status bar is given the chart type read after the switch, so it shows the
                 // new type.
                 this.UpdateChartStatus(MainWindow.Reference.ActiveChart.ChartType.ToString());

@@ -443,5 +443,28 @@ namespace Pelralix.TradeTiger
                 return null;
             }
         }
+
+        /// <summary>
+        /// The scanner module is loaded and the position sizing is reset to non-mentor defaults
+        /// before the window opens. The top bar then shows those settings.
+        /// </summary>
+        private void RunNewScanner()
+        {
+            try
+            {
+                LayoutLoader.LoadModule(TradeTigerClient.Reference, AlphaScreenModules.NewScanner, false);
+                if (TradeTigerClient.Reference.ScanPositionSizing == null)
+                    TradeTigerClient.Reference.ScanPositionSizing = new IgniteScanner.Models.ScanPositionSizing();
+                TradeTigerClient.Reference.ScanPositionSizing.IsMentor = false;
+                PositionSizingHelper.GetDefaultPSValuesForScannerWnd(TradeTigerClient.Reference.ScanPositionSizing);
+                MarketWatch.MarketWatchScanHelpers.OpenScannerWnd(this, Constants.IGNITE_SCANNER, false, false, null, false);
+                XamlHelper.ShowControl(this, Constants.IGNITE_SCANNER, true);
+                ScannerTopBarHelper.ShowCurrentSettings(TradeTigerClient.Reference.ScanPositionSizing);
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.GetInstance.WriteLog("RunNewScan() in MainWindow ErrMsg:" + ex.ToString());
+            }
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
 
         private void OpenUserAlertWindow()
         {
-            TabActive(Constants.WindowName.UserAlertWindow);
+            TabActive(Constants.WindowName.UserAlertWindow, false);
             this.OpenWindow(Constants.WindowName.UserAlertWindow);
         }
 
@@ -148,13 +148,13 @@ namespace Pelralix.TradeTiger
         {
             if (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].isCrossHair)
             {
-                YL.IsChecked = true;
-                XL.IsChecked = false;
+                mniCrossHair.IsChecked = true;
+                mniTracker.IsChecked = false;
             }
             else
             {
-                XL.IsChecked = true;
-                YL.IsChecked = false;
+                mniTracker.IsChecked = true;
+                mniCrossHair.IsChecked = false;
             }
         }
 
@@ -164,18 +164,18 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void mnuTracker_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.SetTrack(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
+            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].trackerBallToolStripMenuItem_Click(null, null);
 
-            XL.IsChecked = true;
-            YL.IsChecked = false;
+            mniTracker.IsChecked = true;
+            mniCrossHair.IsChecked = false;
         }
 
         private void mnuCrossHair_Click(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.SetCrosshair(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph], WebLinks.OpenNewWindow, null);
+            TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph].crossHairToolStripMenuItem_Click(null, null);
 
-            YL.IsChecked = true;
-            XL.IsChecked = false;
+            mniCrossHair.IsChecked = true;
+            mniTracker.IsChecked = false;
         }
 
         /// <summary>
@@ -185,9 +185,8 @@ namespace Pelralix.TradeTiger
         private void btnPreviousCloseLine_Click(object sender, RoutedEventArgs e)
         {
             GraphContainer graph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
-            graph.SetPreviousCloseLine(!graph.IsPreviousCloseLine);
-            graph.SetCandleSticks();
-            CommonFunctions.SetPeriodicity(graph, graph, WebLinks.OpenNewWindow);
+            graph.Toggle_PrevCloseLine("", false);
+            graph.Refresh();
         }
 
         /// <summary>
@@ -197,9 +196,8 @@ namespace Pelralix.TradeTiger
         private void btnTickAvgLine_Click(object sender, RoutedEventArgs e)
         {
             GraphContainer graph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
-            graph.IsTickAvgLine = !graph.IsTickAvgLine;
-            graph.SetCandleSticks();
-            CommonFunctions.SetPeriodicity(graph, graph, WebLinks.OpenNewWindow);
+            graph.Toggle_TickAvgLine("", false);
+            graph.Refresh();
         }
 
         /// <summary>
@@ -208,8 +206,8 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void btnMentorScreen_Click(object sender, RoutedEventArgs e)
         {
-            CloseWindow(CommonFunctions.GetWindowName("", Constants.WindowName.MentorScreenWindow, ""));
-            this.OpenWindow(CommonFunctions.GetWindowName("", Constants.WindowName.MentorScreenWindow, ""));
+            CloseCustomWindow(Constants.WindowName.MentorScreenWindow, null);
+            this.OpenWindow(Constants.WindowName.MentorScreenWindow);
         }
 
         private void DaringDerivative_Click(object sender, RoutedEventArgs e)
@@ -349,7 +347,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.SessionID < 1)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = MessageBoxCustom.Show(Constants.OMSErrorPopupLabel, Constants.OMSErrorMaintanancePopupMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.OMSErrorPopupLabel, Constants.OMSErrorMaintanancePopupMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 else
                 {

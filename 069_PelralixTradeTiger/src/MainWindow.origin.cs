@@ -88,13 +88,13 @@ namespace Pelralix.TradeTiger
         private void TellAFrnd_Click(object sender, RoutedEventArgs e)
         {
             TellAFriend objTellaFriend;
-            if (Constants.UserInfo.IsLoggedIn())
+            if (Constants.IsLoggedIn)
             {
                 if (UserInfo.dicUserInfo.ContainsKey(Constants.PK_LEAD))
                 {
                     // An empty middle name leaves a double space between the first and last names.
                     string name = UserInfo.FirstName + " " + UserInfo.MiddleName + " " + UserInfo.LastName;
-                    objTellaFriend = new TellAFriendClientFCRM(name, UserInfo.EmailID);
+                    objTellaFriend = new TellAFriend(name, UserInfo.EmailID);
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
 
         private void FaceBook_Click(object sender, RoutedEventArgs e)
         {
-            LinkParserManager.Request(this, WebLinks.LinkFacebook, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkFacebook, string.Empty, string.Empty);
         }
         private void HideUnHide_Click(object sender, RoutedEventArgs e)
         {
