@@ -48,8 +48,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         public event OnDynamicColor OnDynaColor;
 
-        public Action OnNewsNEventsStore;
-
         public void RaiseOnDynaColo()
         {
             if (OnDynaColor != null)

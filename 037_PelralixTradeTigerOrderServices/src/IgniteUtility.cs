@@ -19,10 +19,6 @@ namespace Pelralix.TradeTiger.OrderServices
         [NonSerialized]
         private OnPopUpOrderHandler popUpOrderHandler;
 
-        public delegate Pelralix.TradeTiger.Global.PlanWindow OnPopUpCreatPlanHandler(Pelralix.TradeTiger.Global.Exchange exchange, string tradStyle);
-        [NonSerialized]
-        private OnPopUpCreatPlanHandler popUpCreatPlanHandler;
-
         [NonSerialized]
         private ObservableCollection<IPlan> ignitePlans = new ObservableCollection<IPlan>();
         public ObservableCollection<IPlan> LstIgnitePlan
@@ -65,34 +61,6 @@ namespace Pelralix.TradeTiger.OrderServices
                     newEventHandler = temp;
                     OnPopUpOrderHandler temp2 = (OnPopUpOrderHandler)Delegate.Remove(newEventHandler, value);
                     temp = System.Threading.Interlocked.CompareExchange(ref popUpOrderHandler, temp2, newEventHandler);
-                }
-                while (temp != newEventHandler);
-            }
-        }
-
-        public event OnPopUpCreatPlanHandler OnPopUpCreatPlan
-        {
-            add
-            {
-                OnPopUpCreatPlanHandler temp = popUpCreatPlanHandler;
-                OnPopUpCreatPlanHandler newEventHandler;
-                do
-                {
-                    newEventHandler = temp;
-                    OnPopUpCreatPlanHandler temp2 = (OnPopUpCreatPlanHandler)Delegate.Combine(newEventHandler, value);
-                    temp = System.Threading.Interlocked.CompareExchange(ref popUpCreatPlanHandler, temp2, newEventHandler);
-                }
-                while (temp != newEventHandler);
-            }
-            remove
-            {
-                OnPopUpCreatPlanHandler temp = popUpCreatPlanHandler;
-                OnPopUpCreatPlanHandler newEventHandler;
-                do
-                {
-                    newEventHandler = temp;
-                    OnPopUpCreatPlanHandler temp2 = (OnPopUpCreatPlanHandler)Delegate.Remove(newEventHandler, value);
-                    temp = System.Threading.Interlocked.CompareExchange(ref popUpCreatPlanHandler, temp2, newEventHandler);
                 }
                 while (temp != newEventHandler);
             }

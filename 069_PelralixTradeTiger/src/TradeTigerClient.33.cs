@@ -33,6 +33,7 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
     {
+        public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
         public void InitializeSmartSerachData()
         {
             #region Smart Search
@@ -378,12 +379,6 @@ namespace Pelralix.TradeTiger
                 // processing stuck off.
                 Constants.IsProcessStockViewRequest = true;
             }
-        }
-
-        public void StockViewCoreData_OnInitiateDetailView(int scripCode, string scripName, eCompanyTab eTab)
-        {
-            MainWindow.Reference.SetCompanyDetailsWindow(scripCode, scripName, eTab, "COM_DETAIL_PANEL", false, "");
-            var isloaded = MainWindow.Reference.LoadToolWindow("COM_DETAIL_PANEL", true);
         }
 
         private void RequestForStockView(Constants.TradeRequestTranCode tranCode, string outputData)

@@ -25,6 +25,9 @@ namespace Pelralix.TradeTiger
 {
 	public sealed partial class TradeTigerClient
 	{
+        private TopBarSettingWnd topBarSettingWindow;
+        private TopBarControlNew topBarControlNew;
+        private UpdateCloseResearchCall updCloseResearchCallWindow;
 		public OptionCalculator.OptionCalculatorControl OptionCalculatorWindow
 		{
 			get

@@ -64,13 +64,7 @@ namespace Pelralix.TradeTiger
     public sealed partial class TradeTigerClient
     {
         public Import ImportScripList;
-        public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
-        private TopBarSettingWnd topBarSettingWindow;
-        private TopBarControlNew topBarControlNew;
         private ResearchCallControl researchCallWindow;
-        private UpdateCloseResearchCall updCloseResearchCallWindow;
-        public Ignite.IgniteHitListGenerate UcIgniteHitListGenerate;
-        public Ignite.View.IgniteHitListWatch igniteHitListWatch;
         #region Construction
 
         /// <summary> Trade tiger class constructor </summary>
@@ -90,28 +84,28 @@ namespace Pelralix.TradeTiger
                 // Handlers assigned with "=" from here on replace whatever single handler was
                 // there before. The most recently constructed client therefore owns these static
                 // callbacks.
-                TradeTigerMessageBox.OnOpenLink = new CustomMessageBox.TradeTigerMessageBox.OnOpenLinkHander(openLinkHander);
+                TradeTigerMessageBox.OnOpenLink += new CustomMessageBox.TradeTigerMessageBox.OnOpenLinkHander(openLinkHander);
                 Pelralix.TradeTiger.Login.FAuthSmartQ.OnSmartAns = new FAuthSmartQ.OnSmartAnsHandler(oFAuthSmartQ_OnSmartAns);
                 Pelralix.TradeTiger.Login.FAuthSubscreptionPin.OnPin = new FAuthSubscreptionPin.OnPinHandler(oFAuthSubscreptionPin_OnPin);
 
-                Pelralix.TradeTiger.OrderServices.IgniteUtility.Instance().OnPopUpCreatPlan = new Pelralix.TradeTiger.OrderServices.IgniteUtility.OnPopUpCreatPlanHandler(oIgniteUtilityNew_OnPopUpCreatPlan);
-                StockViewCoreData.OnStockViewCoreCompleted = StockViewCoreData_OnStockViewCoreCompletedHandler;
-                StockViewCoreData.OnStockViewDeltaDownloadCompleted = StockViewCoreData_OnStockViewDeltaDownloadCompletedHandler;
-                StockViewCoreData.OnInitiateDetailView = StockViewCoreData_OnInitiateDetailView;
-                StockViewCoreData.OnRequest = StockViewCoreData_OnRequest;
-                StockViewCoreData.OnLtpRequest = StockViewCoreData_OnLtpRequest;
-                StockViewCoreData.OnDeltaValuesCompleted = StockViewCoreData_OnDeltaValuesCompleted;
-                StockViewCoreData.OnRefreshRequest = new StockBoard.OnRefreshRequestHandler(GraphWindow_OnRefreshGraph);
+                Pelralix.TradeTiger.OrderServices.IgniteUtility.Reference.OnPopUpCreatPlan += new Pelralix.TradeTiger.OrderServices.IgniteUtility.OnPopUpCreatPlanHandler(oIgniteUtilityNew_OnPopUpCreatPlan);
+                StockViewCoreData.OnStockViewCoreCompleted += StockViewCoreData_OnStockViewCoreCompletedHandler;
+                StockViewCoreData.OnDeltaDownloadCompleted += StockViewCoreData_OnStockViewDeltaDownloadCompletedHandler;
+                StockViewCoreData.OnInitiateDetailView += StockViewCoreData_OnInitiateDetailView;
+                StockViewCoreData.OnServerRequest += StockViewCoreData_OnRequest;
+                StockViewCoreData.OnLtpRequest += StockViewCoreData_OnLtpRequest;
+                StockViewCoreData.OnDeltaValuesCompleted += StockViewCoreData_OnDeltaValuesCompleted;
+                StockViewCoreData.OnRefreshReqList += new StockBoard.OnRefreshRequestHandler(GraphWindow_OnRefreshGraph);
 
-                LoadGreeksSetting();
-                Global.Constants.OnInactiveLock = new Global.Constants.OnInactiveLockHandler(oOnInactiveLockHandler);
-                Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew.OnNewsNEventsStore = new Action(NNE_NewsNeventsStore);
+                CCOmmon.Deserialize();
+                Global.Constants.OnInactiveLock += new Global.Constants.OnInactiveLockHandler(oOnInactiveLockHandler);
+                Pelralix.TradeTiger.OrderReport.RequestUtility.OBJRequestMastyerHolder.OnNewsNEventsStore = new Action(NNE_NewsNeventsStore);
                 Pelralix.TradeTiger.Global.Constants.TradeRequestTranCodeComp.OnStgyOnFly = new Action<Global.Constants.TradeRequestTranCode, string>(OnStgyOnFly);
                 StickyWindowComponent.OnPopupIntialize = new Action<ReportsName, global::ReportServices.ReportRequest>(OnPopupIntialize);
                 ReportsUtility.OnReportDataCompleted = new Action<ReportsName, object>(OnStockReportDataCompleted);
                 ReportsUtility.OnMCastDataCompleted = new Action<ReportsName, string>(OnMCastDataCompleted);
                 ReportsUtility.OnBracketUpdated = new Action<bool, string>(OnBracketUpdated);
-                ReportsUtility.OnScripListCompleted = new ReportsUtility.OnScripListCompletedHandler(OnScripListCompleted);
+                ReportsUtility.OnScripListCompleted = new ReportsUtility.OnScripListCompletedHandler(UpdateReportWindow);
                 ReportsUtility.OnUpdateReports = new Action<ReportsName, int, int>(OnUpdateReports);
                 ReportsUtility.OnDetailsReport = new Action<string, ReportsName, bool>(OnDetailsReport);
                 ReportsUtility.OnInvokeGraph = InvokeGraph;
@@ -124,7 +118,7 @@ namespace Pelralix.TradeTiger
                 Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew.OnGraphMarketPriceRequest += new Action<List<MarketWatchItem>>(RequestUtilityNew_OnGraphMarketPriceRequest);
                 NewsNeventsStocks.OnDynamicDownloadCompleted = new Action<Global.Constants.NewsNeventsModuleType, Global.Constants.DownloadType, List<MarketWatchItem>>(NewsNeventsStocks_OnDynamicDownloadCompleted);
                 NewsNeventsStocks.OnDynamicClearNewsSymbols = new Action(NewsNeventsStocks_OnDynamicClearNewsSymbols);
-                Pelralix.TradeTiger.CMSRepository.DataStorage.CMSData.OnCMSCoreCompleted = new OnCMSCoreCompletedArgs(CMSDataInstance_OnCMSCoreCompleted);
+                Pelralix.TradeTiger.CMSRepository.DataStorage.OnCMSCoreCompleted += new CMSRepository.DataStorage.OnCMSCoreCompletedArgs(CMSDataInstance_OnCMSCoreCompleted);
                 FOTurnOverDataStorage.OnDataCompleted = CreateFOTOverSummaryWindow;
                 ReportsUtility.OnUpdateFNOReportMTMBPL = new Action<decimal, decimal>(UpdateFNOReportMTMBPL);
                 ReportsUtility.OnFetchFNOReportMTMBPL = new Action(FteFNOReportMTMBPL);
@@ -133,19 +127,19 @@ namespace Pelralix.TradeTiger
                 // callbacks are set, so the reference is already in place when the handlers are
                 // attached.
                 XltOptBusinessObjects.TTClient = this;
-                XltOptBusinessObjects.XltOptRequest = new XltOptBusinessObjects.XltOptRequestHandler(XltOptRequestHandlerInstance_XltOptRequest);
-                XltOptBusinessObjects.OnCallWatchUpdate = new XltOptBusinessObjects.OnCallWatchUpdateHandler(XltOptRequestHandlerInstance_OnCallWatchUpdate);
-                XltOptBusinessObjects.OnXltOptOpenChart = new XltOptBusinessObjects.OnXltOptOpenChartHandler(XltOptionBusinessObjectOnXltOptOpenChart);
-                XltOptBusinessObjects.OnOpenChartFromPerfomance = new XltOptBusinessObjects.OnOpenChartFromPerfomanceHandler(XltOptionBusinessObjects_OnOpenChartFromPerfomance);
-                XltOptBusinessObjects.OnLtpRequest = new XltOptBusinessObjects.OnLtpRequestHandler(XltOptiontBusinessObjects_OnLtpRequest);
-                XltOptBusinessObjects.OnLtpGraphHeaderReq = new XltOptBusinessObjects.OnLtpGraphHeaderReqHanlder(XltOptionBusinessObjects_OnLtpGraphHeaderReq);
-                XltOptBusinessObjects.OnLtpGraphHeaderReq_List = new XltOptBusinessObjects.OnLtpGraphHeaderReqHanlder_List(XltOptionBusinessObjects_OnLtpGraphHeaderReq_List);
-                TradeHunterBusinessObjects.TradeHunterRequest = new TradeHunterBusinessObjects.TradeHunterRequestHandler(TradeHunterRequestHandlerInstance_TradeHunterRequest);
-                TradeHunterBusinessObjects.OnLtpRequest = new TradeHunterBusinessObjects.OnLtpRequestHandler(TradeHunterBusinessObjects_OnLtpRequest);
-                TradeHunterBusinessObjects.OnLtpSingleRequest = new TradeHunterBusinessObjects.OnLtpSingleRequestHandler(TradeHunterBusinessObjects_OnLtpSingleRequest);
-                RohitScannerBusinessObjects.OnLtpRequest = new RohitScannerBusinessObjects.OnLtpRequestHandler(RohitScannerBusinessObjects_OnLtpRequest);
-                RohitScannerBusinessObjects.RohitScannerRequest = new RohitScannerBusinessObjects.RohitScannerRequestHandler(RohitScannerRequestHandlerInstance_RohitScannerRequest);
-                RohitScannerBusinessObjects.TradeOrderConfirmation = new RohitScannerBusinessObjects.OnTradeOrderConfirmation(RohitScannerBusinessObjects_OnTradeOrderConfiramtion);
+                XltOptBusinessObjects.OnRequestHandler += new XltOptBusinessObjects.XltOptRequestHandler(XltOptRequestHandlerInstance_XltOptRequest);
+                XltOptBusinessObjects.OnUpdateCallWatch += new XltOptBusinessObjects.OnCallWatchUpdateHandler(XltOptRequestHandlerInstance_OnCallWatchUpdate);
+                XltOptBusinessObjects.OnOpenChart += new XltOptBusinessObjects.OnXltOptOpenChartHandler(XltOptionBusinessObjectOnXltOptOpenChart);
+                XltOptBusinessObjects.OnOpenChartFromPerf += new XltOptBusinessObjects.OnOpenChartFromPerfomanceHandler(XltOptionBusinessObjects_OnOpenChartFromPerfomance);
+                XltOptBusinessObjects.OnLtpRequest += new XltOptBusinessObjects.OnLtpRequestHandler(XltOptiontBusinessObjects_OnLtpRequest);
+                XltOptBusinessObjects.OnLtpGraphHeaderReq += new XltOptBusinessObjects.OnLtpGraphHeaderReqHanlder(XltOptionBusinessObjects_OnLtpGraphHeaderReq);
+                XltOptBusinessObjects.OnLtpGraphHeadReq += new XltOptBusinessObjects.OnLtpGraphHeaderReqHanlder_List(XltOptionBusinessObjects_OnLtpGraphHeaderReq_List);
+                TradeHunterBusinessObjects.OnRequestHandler += new TradeHunterBusinessObjects.TradeHunterRequestHandler(TradeHunterRequestHandlerInstance_TradeHunterRequest);
+                TradeHunterBusinessObjects.OnLtpRequest += new TradeHunterBusinessObjects.OnLtpRequestHandler(TradeHunterBusinessObjects_OnLtpRequest);
+                TradeHunterBusinessObjects.OnLtpSingleRequest += new TradeHunterBusinessObjects.OnLtpSingleRequestHandler(TradeHunterBusinessObjects_OnLtpSingleRequest);
+                RohitScannerBusinessObjects.OnLtpRequest += new RohitScannerBusinessObjects.OnLtpRequestHandler(RohitScannerBusinessObjects_OnLtpRequest);
+                RohitScannerBusinessObjects.OnServerRequestHandler += new RohitScannerBusinessObjects.RohitScannerRequestHandler(RohitScannerRequestHandlerInstance_RohitScannerRequest);
+                RohitScannerBusinessObjects.OnTradeOrderConfiramtion += new RohitScannerBusinessObjects.OnTradeOrderConfirmation(RohitScannerBusinessObjects_OnTradeOrderConfiramtion);
             }
             catch (Exception Ex)
             {
@@ -168,10 +162,10 @@ namespace Pelralix.TradeTiger
                     // The module is given both to the constructor and to ModuleID below. Keep the
                     // two values the same when changing either.
                     igniteCallPerformsVM = new IgniteCallPerformsVM(Global.Constants.eAccessModule.CBR);
-                    igniteCallPerformsVM.OnInvokeIgnitePerformArgs = new IgniteCallPerformAgrs(oInvokeIgnitePerfom);
-                    igniteCallPerformsVM.OnIgnitePlaceOrder = new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
-                    igniteCallPerformsVM.OnIgniteSaveReport = new OnIgniteSaveReportAgrs(OIgniteReport);
-                    igniteCallPerformsVM.OnInvokeGraphIgnCall = new IgniteCallPerformsVM.OnInvokeGraphHandler(igniteCallVM_OnInvokeGraphIgnCall);
+                    igniteCallPerformsVM.OnIgniteCallPerformance += new IgniteCallPerformAgrs(oInvokeIgnitePerfom);
+                    igniteCallPerformsVM.OnIgniteOrderPlaceNew += new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
+                    igniteCallPerformsVM.OnIgniteSaveReport += new OnIgniteSaveReportAgrs(OIgniteReport);
+                    igniteCallPerformsVM.OnInvokeGraph += new IgniteCallPerformsVM.OnInvokeGraphHandler(igniteCallVM_OnInvokeGraphIgnCall);
 
                     igniteCallPerformsVM.ModuleID = Global.Constants.eAccessModule.CBR;
                 }
@@ -197,10 +191,10 @@ namespace Pelralix.TradeTiger
                 if (xltCallPerformsVM == null)
                 {
                     xltCallPerformsVM = new IgniteCallPerformsVM(Global.Constants.eAccessModule.XBR);
-                    xltCallPerformsVM.OnInvokeIgnitePerformArgs = new IgniteCallPerformAgrs(oInvokeIgnitePerfom);
-                    xltCallPerformsVM.OnIgnitePlaceOrder = new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
-                    xltCallPerformsVM.OnIgniteSaveReport = new OnIgniteSaveReportAgrs(OIgniteReport);
-                    xltCallPerformsVM.OnInvokeGraphIgnCall = new IgniteCallPerformsVM.OnInvokeGraphHandler(igniteCallVM_OnInvokeGraphIgnCall);
+                    xltCallPerformsVM.OnIgniteCallPerformance += new IgniteCallPerformAgrs(oInvokeIgnitePerfom);
+                    xltCallPerformsVM.OnIgniteOrderPlaceNew += new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
+                    xltCallPerformsVM.OnIgniteSaveReport += new OnIgniteSaveReportAgrs(OIgniteReport);
+                    xltCallPerformsVM.OnInvokeGraph += new IgniteCallPerformsVM.OnInvokeGraphHandler(igniteCallVM_OnInvokeGraphIgnCall);
 
                     xltCallPerformsVM.ModuleID = Global.Constants.eAccessModule.XBR;
                 }
@@ -227,10 +221,10 @@ namespace Pelralix.TradeTiger
                 if (igniteCallsVM == null)
                 {
                     igniteCallsVM = new IgniteCallsVM(Global.Constants.eAccessModule.CBR);
-                    igniteCallsVM.OnIgniteOrderPlace = new IgniteOrderPlaceAgrs(oIgniteOrderPlace);
+                    igniteCallsVM.OnIgniteOrderPlace += new IgniteOrderPlaceAgrs(oIgniteOrderPlace);
                     igniteCallsVM.OnIgnitePlaceOrder = new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
-                    igniteCallsVM.OnIgniteShowPopUp = new IgniteShowPopupAgrs(oIgniteShowPopupWindow);
-                    igniteCallsVM.OnIgniteSetAlert = new IgniteSetAlertAgrs(oIgniteSetAlert);
+                    igniteCallsVM.OnIgniteShowPopup += new IgniteShowPopupAgrs(oIgniteShowPopupWindow);
+                    igniteCallsVM.OnIgniteSetAlert += new IgniteSetAlertAgrs(oIgniteSetAlert);
                     igniteCallsVM.OnIgnitecallUpdated = new OnIgnitecallUpdateHandler(oIgniteCall_Updated);
                     igniteCallsVM.OnIgniteSaveReport = new OnIgniteSaveReportAgrs(OIgniteCallsReport);
                     igniteCallsVM.OnInvokeShowChart = new OnIgniteShowChart(onOpenChart);
@@ -260,15 +254,5 @@ namespace Pelralix.TradeTiger
             return (XltOptBusinessObjects.Reference.ServerStatus == ServerConnectionStatus.Connected) ? true : false;
         }
 
-
-        /// <summary>
-        /// This is the same check as above, but it reads the RohitScanner server status instead of
-        /// the XltOpt one.
-        /// </summary>
-        internal bool XltvmIgnCall_vmIgnCallInstance_OnserverConnected()
-        {
-
-            return (RohitScannerBusinessObjects.Reference.ServerStatus == ServerConnectionStatus.Connected) ? true : false;
-        }
     }
 }

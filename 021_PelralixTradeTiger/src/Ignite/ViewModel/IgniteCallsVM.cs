@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     /// View model of the Ignite call watch: the rows of the calls held by the Ignite business
     /// objects, loaded by id when a download completes, with the filter lists of the screen.
     /// </summary>
-    public class IgniteCallsVM : IIgniteCalls
+    public partial class IgniteCallsVM : IIgniteCalls
     {
         private readonly ObservableCollectionEx<IgniteCallWatchVM> igniteCalls = new ObservableCollectionEx<IgniteCallWatchVM>();
 

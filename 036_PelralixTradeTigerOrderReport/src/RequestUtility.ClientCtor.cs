@@ -1,0 +1,9 @@
+using System;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    public partial class RequestUtility
+    {
+        public Action OnNewsNEventsStore;
+    }
+}

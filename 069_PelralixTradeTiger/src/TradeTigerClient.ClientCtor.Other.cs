@@ -1,0 +1,75 @@
+using System;
+using System.Windows;
+using System.Collections.Generic;
+using System.Collections.Concurrent;
+using System.Data;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.CustomMessageBox;
+
+namespace Pelralix.TradeTiger
+{
+    using Pelralix.MCastRawSocket;
+    using Pelralix.TradeTiger.ScripMasterDownloader;
+    using Pelralix.TradeTiger.AddScrip;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.MFAddScrip;
+    using Pelralix.TradeTiger.AdvancedMarketSummary;
+    using Pelralix.TradeTiger.AdvanceOptionChain;
+    using Pelralix.TradeTiger.AddStgyScrip;
+    using Pelralix.TradeTiger.AlertToTrade;
+    using Pelralix.TradeTiger.AdminReport;
+    using Pelralix.TradeTiger.MFOrder;
+    using Pelralix.TradeTiger.BulkOrder;
+    using Pelralix.TradeTiger.DataModel;
+    using Pelralix.TradeTiger.Downloader;
+    using Global;
+    using Chart;
+    using GraphSettings;
+    using Ignite.ViewModel;
+    using Ignite;
+    using Ignite.View;
+    using IgniteScanner;
+    using Pelralix.TradeTiger.Login;
+    using MarketWatch;
+    using MarketDepth;
+    using MFMarketWatch;
+    using MFOrderReport;
+    using NewsandEventsNew;
+    using Indices;
+    using RelativeStrength;
+    using OrderReport;
+    using OptionChain;
+    using OptionCalculator;
+    using Order;
+    using PriceAlert;
+    using ReportServices;
+    using Research.Controls;
+    using Research;
+    using TradeTigerLayer;
+    using SpanCalculator;
+    using StockBoard;
+    using StrategySetting;
+    using TradeHunter;
+    using SheruAmibroker;
+    using Tools;
+    using UserSettings;
+    using XltOption;
+    using Ticker;
+    using ExchangeIndices;
+    using CustomerInfo;
+    using System.Security.Cryptography;
+    using System.Security.Cryptography.X509Certificates;
+
+    public sealed partial class TradeTigerClient
+    {
+        /// <summary>
+        /// This is the same check as above, but it reads the RohitScanner server status instead of
+        /// the XltOpt one.
+        /// </summary>
+        internal bool XltvmIgnCall_vmIgnCallInstance_OnserverConnected()
+        {
+
+            return (RohitScannerBusinessObjects.Reference.ServerStatus == ServerConnectionStatus.Connected) ? true : false;
+        }
+    }
+}
