@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// DataStorage.FORankings, and every path here logs and swallows exceptions, so callers never
     /// see a failure.
     /// </summary>
-    public static class FOTurnOverDataStorage
+    public static partial class FOTurnOverDataStorage
     {
         /// <summary>
         /// Fixed once, when the type is first touched. A session that runs past midnight keeps
@@ -28,8 +28,6 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             get;private set;
         }
-
-        public static OnDataCompletedHandler OnDataCompleted;
 
         static string storageFullPath = null;
 
