@@ -363,9 +363,11 @@ namespace Pelralix.TradeTiger
         {
         }
 
-        /// <summary>An Ignite call watch row's pop-up.</summary>
+        /// <summary>An Ignite call watch row's pop-up: shown through the client's Ignite pop-up distributor.</summary>
         private void oIgniteShowPopupWindow(IIgniteCallWatchVM callWatch, Constants.eAccessModule prodType)
         {
+            InitIgnitePopupDistributor();
+            ignitePopupDistributor.ShowIgniteCallPopup(callWatch.Exchange, callWatch.ScripName, prodType, callWatch.IgniteCallID);
         }
 
         /// <summary>An Ignite call watch row's alert.</summary>
