@@ -81,9 +81,9 @@ namespace Pelralix.TradeTiger
                 _objTouchSocket.OnDataIn += new McRawSocketClient.OnDataInHandler(_objTouchSocket_OnDataInTouchLine);
                 _objXchangeTouchLineSocket.OnDataIn += new McRawSocketClient.OnDataInHandler(_objXchangeTouchLineSocket_OnDataIn);
 
-                // Handlers assigned with "=" from here on replace whatever single handler was
-                // there before. The most recently constructed client therefore owns these static
-                // callbacks.
+                // The two second-factor callbacks below are assigned with "=", so they replace
+                // whatever single handler was there before and the most recently constructed
+                // client owns them; the events after them add a subscriber with "+=".
                 TradeTigerMessageBox.OnOpenLink += new CustomMessageBox.TradeTigerMessageBox.OnOpenLinkHander(openLinkHander);
                 Pelralix.TradeTiger.Login.FAuthSmartQ.OnSmartAns = new FAuthSmartQ.OnSmartAnsHandler(oFAuthSmartQ_OnSmartAns);
                 Pelralix.TradeTiger.Login.FAuthSubscreptionPin.OnPin = new FAuthSubscreptionPin.OnPinHandler(oFAuthSubscreptionPin_OnPin);
