@@ -474,7 +474,9 @@ namespace Pelralix.TradeTiger.Global
             StockScanner,
             HideRibbonMenu,
             Topbar,
-            NewScanner, None
+            NewScanner, None,
+            /// <summary>The end-of-day tool windows (closed before the scanner opens in edit mode: MainWindow.3 MenuEdit_Click).</summary>
+            EODC
         }
         public enum AppIDs
         {

@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
                     hj = new ThreadMonitor();
                     hj.OnReload += new ThreadMonitor.OnReloadHanlder(OnReloadThreadMonitor);
                     hj.OnAddRemoveThread += new ThreadMonitor.OnAddRemoveThreadHanlder(OnAddRemoveThreadMonitor);
-                    hj.OnDetailThread += new ThreadMonitor.OnDetailHandler(OpenDetailInfo);
+                    hj.OnViewDetail += new ThreadMonitor.OnDetailHandler(OpenDetailInfo);
                     hj.Closed += (sender1, e1) => { hj = null; };
                     hj.Show();
                     UATTools UATTools = new UATTools();

@@ -1,0 +1,51 @@
+using System;
+using System.Threading;
+using Pelralix.TradeTiger.Links;
+using static Pelralix.TradeTiger.Global.Constants;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members of MainWindow that the ribbon's small handlers (MainWindow.12 ThreadMonitorBtn_Click,
+    /// MainWindow.22 rbDownloadAddOn_Click) use.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// The thread monitor's Reload (ThreadMonitor.OnReload): the monitor has emptied its lists and rebinds them after
+        /// this returns. No file holds the feed's per-exchange subscription lists that fill them, so they stay empty.
+        /// </summary>
+        private void OnReloadThreadMonitor()
+        {
+        }
+
+        /// <summary>
+        /// The thread monitor's Add/Remove Thread items (ThreadMonitor.OnAddRemoveThread) for the selected exchange and
+        /// queue size. No file holds a feed queue thread that can be added or removed, so nothing changes.
+        /// </summary>
+        private void OnAddRemoveThreadMonitor(ExCode exchCode, QueueType queueType, bool isAdd)
+        {
+        }
+
+        /// <summary>
+        /// The thread monitor's detail request for a scrip (ThreadMonitor.OnViewDetail). No file holds the feed's
+        /// per-scrip detail list, so no detail is shown.
+        /// </summary>
+        private void OpenDetailInfo(string scripCode, string shortExchange)
+        {
+        }
+
+        /// <summary>
+        /// The add-on download that DownloadAddon queues on the thread pool: hands the Gecko add-on of this machine's
+        /// bitness to the program's downloader (OnDownloadFile), as rbDownloadVcpp_Click hands it the VC++ runtime.
+        /// </summary>
+        private void DownloadAddonInBackground(object state)
+        {
+            if (OnDownloadFile != null)
+            {
+                OnDownloadFile(IsNative64bit ? WebLinks.GeckoAddon64Bit : WebLinks.GeckoAddon32Bit,
+                    System.IO.Path.Combine(AddOnDownloadsPath, Global.MessageInfo.downExtractedPath));
+            }
+        }
+    }
+}
