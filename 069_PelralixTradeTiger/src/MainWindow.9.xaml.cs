@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveScripFm_OldBplus();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveSelectedScheme();
                 }
 
                 // The key is checked again because the removal may have closed or replaced the
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The watchlist is saved first and then exported through ExportMFBPlus. The
                     // returned path is not used here.
-                    string strPath = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveMarketWatch();
+                    string strPath = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveSchemeList();
 
                     ExportMFBPlus();
                 }
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger
                 // Sub-brokers and branch users must pick a client. An empty client id, or one
                 // equal to the NSE SM exchange constant, is treated as no selection. Every other
                 // user type gets the page for its own BOID.
-                if (Singleton.GetUserType() == Constants.UserType.Sub_Broker || Singleton.GetUserType() == Constants.UserType.Branch)
+                if (UserInfo.UserType == Constants.UserType.Sub_Broker || UserInfo.UserType == Constants.UserType.Branch)
                 {
                     if (Constants.ConvertClientID.Length > 0 && Constants.ConvertClientID != Constants.NSE_SM_EXCHANGE)
                     {
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                     return;
                 }
 
-                if (Singleton.GetUserType() == Constants.UserType.Sub_Broker || Singleton.GetUserType() == Constants.UserType.Branch)
+                if (UserInfo.UserType == Constants.UserType.Sub_Broker || UserInfo.UserType == Constants.UserType.Branch)
                 {
                     Links.WebLinks.OpenWebLink(this, WebLinks.LinkOrderPlacementDNTPB, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
                     e.Handled = true;

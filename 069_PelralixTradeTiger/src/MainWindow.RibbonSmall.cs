@@ -1,13 +1,15 @@
 using System;
 using System.Threading;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.MFMarketWatch;
 using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Members of MainWindow that the ribbon's small handlers (MainWindow.12 ThreadMonitorBtn_Click,
-    /// MainWindow.22 rbDownloadAddOn_Click) use.
+    /// MainWindow.22 rbDownloadAddOn_Click, the MF items of MainWindow.9) use.
     /// </summary>
     public partial class MainWindow
     {
@@ -46,6 +48,42 @@ namespace Pelralix.TradeTiger
                 OnDownloadFile(IsNative64bit ? WebLinks.GeckoAddon64Bit : WebLinks.GeckoAddon32Bit,
                     System.IO.Path.Combine(AddOnDownloadsPath, Global.MessageInfo.downExtractedPath));
             }
+        }
+
+        /// <summary>
+        /// Shows or hides the MF B-plus switch button after the MF watch's rows change (MainWindow.MFRemove_Click).
+        /// The ribbon (MainWindow.73) holds no such button, so nothing changes.
+        /// </summary>
+        private void MFBPlusSwitchButtonShowHide(bool show)
+        {
+        }
+
+        /// <summary>Clears the focused MF watch (MainWindow.MFRemoveAll_Click); the watch asks for confirmation first.</summary>
+        internal static void RemoveAllMFBPlusWithEvenDemat(MainWindow window)
+        {
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveAllSchemes();
+        }
+
+        /// <summary>Loads a saved scheme list into the focused MF watch (MainWindow.MFLoad_Click).</summary>
+        internal static void LoadMFBplus(MainWindow window)
+        {
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].LoadSchemeList();
+        }
+
+        /// <summary>
+        /// The B-plus export that follows the save of an MF watch (MainWindow.MFSave_Click). No file holds a B-plus
+        /// export format, so nothing is written beyond the saved scheme list.
+        /// </summary>
+        private void ExportMFBPlus()
+        {
+        }
+
+        /// <summary>Exports the MF watch's grid to an Excel file the user picks (MainWindow.MFExport_Click).</summary>
+        private void ExportMFMarketWatchGridToXLS(MFMarketWatchControl mfMarketWatch)
+        {
+            mfMarketWatch.SaveDataToFile();
         }
     }
 }
