@@ -108,58 +108,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void CreateStgySettingToolWindow(string toolWndKey)
-        {
-            try
-            {
-                ToolWindow stgysettingToolWindow = null;
-                if (TradeTigerClient.Reference.StgySettingWindow == null)
-                {
-                    TradeTigerClient.Reference.StgySettingWindow = new StrategySettingControl();
-                    TradeTigerClient.Reference.StgySettingWindow.PreviewKeyDown += ToolWindow_KeyUp;
-                }
-                if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
-                {
-                    stgysettingToolWindow = new ToolWindow();
-
-                    stgysettingToolWindow.PreviewKeyDown += ToolWindow_KeyUp;
-                    stgysettingToolWindow.Visibility = Visibility.Collapsed;
-                    stgysettingToolWindow.Content = TradeTigerClient.Reference.StgySettingWindow;
-                    stgysettingToolWindow.CanAttach = true;
-                    stgysettingToolWindow.CanAutoHide = false;
-                    stgysettingToolWindow.CanBecomeDocument = false;
-                    stgysettingToolWindow.CanDockBottom = false;
-                    stgysettingToolWindow.CanDockLeft = false;
-                    stgysettingToolWindow.CanDockRight = false;
-                    stgysettingToolWindow.CanDockTop = false;
-                    stgysettingToolWindow.CanAttach = false;
-                    stgysettingToolWindow.CanDrag = false;
-                    stgysettingToolWindow.CanClose = true;
-                    stgysettingToolWindow.Key = toolWndKey;
-                    stgysettingToolWindow.SerializationKey = toolWndKey;
-                    stgysettingToolWindow.ContextMenuCommandID = 0;
-                    stgysettingToolWindow.Caption = Constants.kSettings;
-                    dockSiteMain.ToolWindows.Add(stgysettingToolWindow);
-                    stgysettingToolWindow.Float(new Point(SystemParameters.PrimaryScreenWidth / 2d - 140d, SystemParameters.PrimaryScreenHeight / 2d - 160d), new Size(730d, 600d));
-                    stgysettingToolWindow.Focus();
-                    // Menus are rebuilt every time the window is shown, whether it was just
-                    // created or already open.
-                    TradeTigerClient.Reference.StgySettingWindow.CreateMenus();
-                }
-                else
-                {
-                    stgysettingToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                    stgysettingToolWindow.Content = TradeTigerClient.Reference.StgySettingWindow;
-                    stgysettingToolWindow.Focus();
-                    TradeTigerClient.Reference.StgySettingWindow.CreateMenus();
-                }
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
         private void HomeStgyMarketWatch_Click(object sender, RoutedEventArgs e)
         {
             try
@@ -253,68 +201,6 @@ namespace Pelralix.TradeTiger
                 else
                     CascadeToolWindowCreation(Constants.kGreeksSettings);
 
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-            }
-        }
-
-        public void CreateGreeksSettingsToolWindow(string toolWndKey)
-        {
-            try
-            {
-                ToolWindow greeksSettingsToolWindow = null;
-                // The greeks settings control is created once, and its close handler is attached
-                // only at that time, so the handler is never attached twice.
-                if (TradeTigerClient.Reference.greeksSettings == null)
-                {
-                    TradeTigerClient.Reference.greeksSettings = new GreeksSettings();
-                    TradeTigerClient.Reference.greeksSettings.OnCloseAction += GreeksSettingControlOnCloseAction;
-                }
-                if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
-                {
-                    greeksSettingsToolWindow = new ToolWindow();
-                    greeksSettingsToolWindow.Visibility = Visibility.Collapsed;
-                    greeksSettingsToolWindow.Content = TradeTigerClient.Reference.greeksSettings;
-                    greeksSettingsToolWindow.CanAttach = true;
-                    greeksSettingsToolWindow.CanAutoHide = false;
-                    greeksSettingsToolWindow.CanBecomeDocument = false;
-                    greeksSettingsToolWindow.CanDockBottom = false;
-                    greeksSettingsToolWindow.CanDockLeft = false;
-                    greeksSettingsToolWindow.CanDockRight = false;
-                    greeksSettingsToolWindow.CanDockTop = false;
-                    greeksSettingsToolWindow.CanAttach = false;
-                    greeksSettingsToolWindow.CanDrag = false;
-                    greeksSettingsToolWindow.CanClose = true;
-                    greeksSettingsToolWindow.Key = toolWndKey;
-                    greeksSettingsToolWindow.SerializationKey = toolWndKey;
-                    greeksSettingsToolWindow.ContextMenuCommandID = 0;
-                    greeksSettingsToolWindow.Caption = Constants.kGreeksSettings;
-                    dockSiteMain.ToolWindows.Add(greeksSettingsToolWindow);
-                    greeksSettingsToolWindow.Float(new Point(SystemParameters.PrimaryScreenWidth / 2d - 140d, SystemParameters.PrimaryScreenHeight / 2d - 160d), new Size(500d, 200d));
-                    greeksSettingsToolWindow.Focus();
-                }
-                else
-                {
-                    greeksSettingsToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                    greeksSettingsToolWindow.Content = TradeTigerClient.Reference.greeksSettings;
-                    greeksSettingsToolWindow.Focus();
-                }
-            }
-            catch (Exception ex)
-            {
-                _log.Error(MethodBase.GetCurrentMethod().Name, ex);
-
-            }
-        }
-        private void GreeksSettingControlOnCloseAction()
-        {
-            try
-            {
-                // Closing from inside the control hides the window through OpenToolWindow with
-                // false.
-                OpenToolWindow(Constants.kGreeksSettings, false);
             }
             catch (Exception ex)
             {

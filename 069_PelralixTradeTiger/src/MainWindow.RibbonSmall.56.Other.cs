@@ -215,5 +215,455 @@ namespace Pelralix.TradeTiger
         {
             ToolsavedPerformanceLayoutSelection(this, LcDasCollection.Controls.WindowKeys.IgniteCallPerformance, Constants.eAccessModule.IgniteCalls, "");
         }
+
+        public void CreateOptionSheetToolWindow(string toolWndKey, OptionChainInfo optChainInfo, Pelralix.TradeTiger.DataModel.Tick tick= null)
+        {
+            try
+            {
+                // The title is rebuilt on every call, so reopening an existing key retitles the
+                // window for the new underlying instead of keeping the old one.
+                string titleOS = " : " + optChainInfo.ToString();
+                if (UCOptionChain.IsIntegratedInTT)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.GetOptionChainHeaders(optChainInfo);
+                }
+                else 
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.GetOptionSheetHeaders(optChainInfo);
+                }
+
+                // The quote request is sent only for the option sheet and only when a tick was
+                // passed in, so a sheet opened from another window gets market data for the
+                // underlying; the integrated option chain never takes this path.
+                if (tick != null && !UCOptionChain.IsIntegratedInTT)
+               {
+                   FeedServerExchanges FsExh = TradeTigerClient.Reference.FeedServerExchanges;
+
+                   MarketWatchItem mrk = new MarketWatchItem();
+                   mrk.Symbol = Constants.GetExchangeSymbol(optChainInfo.Exchange.ToString());
+                   mrk.ExchangeCode = optChainInfo.Exchange.ToString();
+                   mrk.Token = tick.Token;
+                   mrk.ScripCode = tick.ScripCode;
+
+                   bool resp = FsExh.RequestMarketWatchQuote(mrk, true, Pelralix.TradeTiger.Global.Constants.TTModules.DefaultView);//Adding for Mkt data request when called opt chain from other windows.
+               }
+
+                // Tool windows are keyed by toolWndKey: a second call with the same key reuses the
+                // docked window and only swaps its title and content, so at most one window exists
+                // per key.
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.kg = new ToolWindow();
+                    this.kg.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+
+                    // Which control is hosted depends on IsIntegratedInTT; the same flag chooses
+                    // the headers and the market-watch hookup, so all three branches must stay in
+                    // agreement.
+                    if (UCOptionChain.IsIntegratedInTT)
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl;
+                    }
+                    else
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet;
+                    }
+                    this.kg.CanClose = true;
+                    this.kg.CanFloat = true;
+                    this.kg.CanAutoHide = true;
+                    this.kg.CanDockAsTabbedDocument = true;
+                    this.kg.CanDockAsToolWindow = true;
+                    this.kg.CanDockAsMdiDocument = false;
+                    this.kg.CanTogglePinState = true;
+                    this.kg.CanHide = true;
+                    this.kg.Name = toolWndKey;
+                    this.kg.Tag = toolWndKey;
+                    this.kg.TabIndex = 0;
+                    this.kg.Title = titleOS;
+                    this.dockSiteMain.ToolWindows.Add(this.kg);
+                    // Docking into tabbedMdiContainer as Content places the window as a tab in the main document
+                    // area rather than as a side pane.
+                    this.kg.Dock(this.tabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    this.kg = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kg.Title = titleOS;
+                    if (UCOptionChain.IsIntegratedInTT)
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl;
+                    }
+                    else
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet;
+                    }
+                }
+                this.kg.Focus();
+
+                // Invoke at Background priority blocks until the dispatcher has drained
+                // higher-priority work, so the tool window just docked and focused is laid out
+                // before scrips are added to its market watch below.
+                object dummyObject = this.Dispatcher.Invoke(DispatcherPriority.Background, ji);
+                if (Pelralix.TradeTiger.OptionChain.UCOptionChain.IsIntegratedInTT)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl.AddOptionChain_UIScriptsToMarketWatch(optChainInfo);
+                }
+                else
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet.AddOptionSheet_UIScriptsToMarketWatch(optChainInfo);
+                }
+             }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + " : Error: ", ex);
+            }
+        }
+
+        /// <summary>
+        /// Builds a tick for the underlying from the exchange and token, registers it with
+        /// BluezenAPI, then opens the sheet under the fixed key "TradeTiger Head1", so every call
+        /// through this overload replaces the same window.
+        /// </summary>
+        private void CreateOptionSheetToolWindow(Global.OptionChainInfo optChainInfo, string zToken)
+   {
+            
+                try
+                {
+                    Pelralix.TradeTiger.Global.Constants.ExCode ExcodeEnum = Constants.GetExCode(optChainInfo.Exchange);
+                    Exchange exSeg = Constants.GetExchange(optChainInfo.Exchange);
+                    Pelralix.TradeTiger.DataModel.Tick curTick = Constants.GetNewTick(ExcodeEnum);
+                    curTick.Token = zToken;
+                    curTick.ExchangeSegment = Constants.GetExchangeSegmentValue(exSeg);
+                    // The tick is registered before the window is created, so the quote request in
+                    // the called overload refers to a tick that already exists.
+                    BluezenAPI.AddTick(curTick);
+                    String TTH = "TradeTiger Head1";
+                    CreateOptionSheetToolWindow(TTH, optChainInfo, curTick);
+                }
+                catch (Exception ex)
+                {
+                    _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + ex.ToString());
+                }
+
+            
+        }
+
+        //Smart Option
+        public void CreateSmartOptionToolWindow(string toolWndKey, Pelralix.TradeTiger.DataModel.Tick tick)
+        {
+            try
+            {
+                String titleSO = " Smart Option";
+                // The smart option key becomes the last focused market watch before anything else
+                // runs, so later scrip additions from elsewhere go to this panel.
+                Constants.LastFocusedMarketWatch = toolWndKey;
+                Pelralix.TradeTiger.Global.Constants.optionChainVM.InitializeSmartOption();
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    if (Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption != null)
+                    {
+                        // The market watch control is registered under the same key as the tool
+                        // window; the ContainsKey check stops a second Add from throwing when the
+                        // dictionary already holds it.
+                        if (!TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(toolWndKey))
+                        {
+                            MarketWatchControl marketWatchCtrl = CreateMarketWatchControl(toolWndKey, titleSO, true, false);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Add(toolWndKey, marketWatchCtrl);
+                            Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption.GridFOMarketWatchContainer.Children.Add(marketWatchCtrl);
+                        }
+                        Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption.AddSmartOption_UIScriptsToMarketWatch(tick);
+                    }
+                    if (tick != null)
+                    {
+                        // A quote is requested only when the tick has no traded price yet (zero or
+                        // negative), so the panel shows a price without resubscribing ticks that
+                        // already carry one; the request always uses the NSE index exchange.
+                        if (tick.LastTradedPrice <= 0)
+                        {
+                            FeedServerExchanges FsExh = TradeTigerClient.Reference.FeedServerExchanges;
+                            MarketWatchItem mrk = new MarketWatchItem();
+                            mrk.Symbol = Constants.GetExchangeSymbol(Constants.IndexExchNSE);
+                            mrk.ExchangeCode = Constants.IndexExchNSE;
+                            mrk.Token = tick.Token;
+                            mrk.ScripCode = tick.ScripCode;
+
+                            bool resp = FsExh.RequestMarketWatchQuote(mrk, true, Pelralix.TradeTiger.Global.Constants.TTModules.SmartOption);//Adding for Mkt data request when called opt chain from other windows.
+                        }
+                    }
+
+                    kg = new ToolWindow();
+                    kg.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption;
+                    this.kg.CanClose = true;
+                    this.kg.CanFloat = true;
+                    this.kg.CanAutoHide = true;
+                    this.kg.CanDockAsTabbedDocument = true;
+                    this.kg.CanDockAsToolWindow = false;
+                    this.kg.CanDockAsMdiDocument = false;
+                    this.kg.CanTogglePinState = true;
+                    this.kg.CanHide = true;
+                    this.kg.Name = toolWndKey;
+                    this.kg.Tag = toolWndKey;
+                    this.kg.TabIndex = 0;
+                    this.kg.Title = titleSO;
+                    this.dockSiteMain.ToolWindows.Add(this.kg);
+                    this.kg.Dock(this.tabbedMdiContainer, Direction.Content);
+                    // GotFocus is wired on both paths, so reopening an existing window adds
+                    // another handler each time and the handler then runs once per open.
+                    this.kg.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
+                }
+                else
+                {
+                    this.kg = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kg.Title = titleSO;
+                    kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption;
+                    this.kg.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
+                }
+                this.kg.Focus();
+            }
+            catch (Exception e)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateSmartOptionToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, e);
+            }
+        }
+
+        public void CreateAggregateOIToolWindow(string toolWndKey)
+        {
+            try
+            {
+                // The aggregate OI control is created once on first use and reused for every later
+                // window.
+                if (Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI == null)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.InitAggregateOI();
+                }
+
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.kq = new ToolWindow();
+                    this.kq.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    this.kq.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI;
+                    this.kq.CanClose = true;
+                    this.kq.CanFloat = true;
+                    this.kq.CanAutoHide = true;
+                    this.kq.CanDockAsTabbedDocument = true;
+                    this.kq.CanDockAsToolWindow = false;
+                    this.kq.CanDockAsMdiDocument = false;
+                    this.kq.CanTogglePinState = true;
+                    this.kq.CanHide = true;
+                    this.kq.Name = toolWndKey;
+                    this.kq.Tag = toolWndKey;
+                    this.kq.TabIndex = 0;
+                    this.kq.Title = "Aggregate OI";
+                    this.dockSiteMain.ToolWindows.Add(this.kq);
+                    this.kq.Dock(this.tabbedMdiContainer, Direction.Content);
+                    this.kq.Focus();
+                }
+                else
+                {
+                    this.kq = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kq.Title = "Aggregate OI";
+                    this.kq.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI;
+                    this.kq.Focus();
+                }
+            }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAggregateOIToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+
+        public void CreateIgniteCallPerformToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
+        {
+            try
+            {
+
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.kr = new ToolWindow();
+                    this.kr.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    this.kr.CanClose = true;
+                    this.kr.CanFloat = true;
+                    this.kr.CanAutoHide = true;
+                    this.kr.CanDockAsTabbedDocument = true;
+                    this.kr.CanDockAsToolWindow = false;
+                    this.kr.CanDockAsMdiDocument = false;
+                    this.kr.CanTogglePinState = true;
+                    this.kr.CanHide = true;
+                    this.kr.Name = toolWndKey;
+                    this.kr.Tag = toolWndKey;
+                    this.kr.TabIndex = 0;
+                    this.dockSiteMain.ToolWindows.Add(this.kr);
+                    this.kr.Dock(this.tabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    this.kr = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+                }
+                // Title, content and the open flag are set only for IgniteCalls or XLTCalls; for
+                // any other module a new window stays empty and untitled.
+                if (type == Constants.eAccessModule.IgniteCalls)
+                {
+                    this.kr.Title = " : Ignite Call Performance";
+                    Constants.IsIgPerformanceOpen = true;
+                    Constants.optionChainVM.CreateIgniteCallPerform();
+                    this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallPerformsVM;
+                }
+                else if (type == Constants.eAccessModule.XLTCalls)
+                {
+                    this.kr.Title = " : XLT Call Performance";
+                    Constants.IsXltPerformanceOpen = true;
+                    Constants.optionChainVM.CreateXltCallPerform();
+                    this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltCallPerformsVM;
+                    Constants.optionChainVM.xltCallPerformsVM.IxltCallPerformsVMOne(true);
+                    Constants.optionChainVM.xltCallPerformsVM.CxltCallPerformsVM(true);
+                }
+                this.kr.Focus();
+                // The usage tag always reports IgniteCallsPerformance, even when the XLT branch
+                // ran.
+                UATResearch_Open objUatResearchOpen = GetObjBO_UATResearch_Open(1);
+                objUatResearchOpen.LayoutName = layoutName;
+                objUatResearchOpen.ReportType = TTModules.IgniteCallsPerformance;
+                AddTagForUATLog(objUatResearchOpen);
+            }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        public void CreateIgniteCallWatchToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
+        {
+            try
+            {
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.ks = new ToolWindow();
+                    this.ks.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    this.ks.CanClose = true;
+                    this.ks.CanFloat = true;
+                    this.ks.CanAutoHide = true;
+                    this.ks.CanDockAsTabbedDocument = true;
+                    this.ks.CanDockAsToolWindow = false;
+                    this.ks.CanDockAsMdiDocument = false;
+                    this.ks.CanTogglePinState = true;
+                    this.ks.CanHide = true;
+                    this.ks.Name = toolWndKey;
+                    this.ks.Tag = toolWndKey;
+                    this.ks.TabIndex = 0;
+                    this.ks.IsPinned = false;
+                    this.dockSiteMain.ToolWindows.Add(this.ks);
+                    this.ks.Dock(this.tabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    this.ks = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+                }
+                if (type == Constants.eAccessModule.IgniteCalls)
+                {
+                    Constants.IsIgniteCallsWatchOpen = true;
+                    Constants.optionChainVM.CreateCallWatch();
+                    this.ks.Title = " : Ignite Calls Watch";
+                    this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallWatch;
+                }
+                else if (type == Constants.eAccessModule.XLTCalls)
+                {
+                    Constants.optionChainVM.LoadXltPicksCalls();
+                    Constants.IsXltCallWatchOpen = true;
+                    this.ks.Title = " : XLT Calls Watch";
+                    this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltPicks;
+                }
+                // The calls-window-open event fires after the content is chosen, using the current
+                // module from GetTTModule.
+                Constants.IsCallsWindowOpenEvent(Constants.GetTTModule());
+                this.ks.Focus();
+                UATResearch_Open objUatresearchOpen = GetObjBO_UATResearch_Open(1);
+                objUatresearchOpen.LayoutName = layoutName;
+                objUatresearchOpen.ReportType = TTModules.IgniteCallsIdeas;
+                AddTagForUATLog(objUatresearchOpen);
+            }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        public void CreateXltCallGenerationToolWindow(string toolWndKey, Tuple<Pelralix.TradeTiger.Ignite.IgniteCall, Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode> inParams)
+        {
+            try
+            {
+                // The generation dialog is created once and reset to null on close; the Escape and
+                // Closed handlers are attached only at creation, so they are never duplicated.
+                if (ku == null)
+                {
+                    this.ku = new DevExpress.Xpf.Core.DXWindow();
+                    this.ku.Owner = this;
+                    if (Constants.optionChainVM.XltCallGenerate == null)
+                    {
+                        Constants.optionChainVM.InitXltCallGenerate();
+                    }
+                    this.ku.Content = Constants.optionChainVM.XltCallGenerate;
+                    this.ku.SizeToContent = SizeToContent.WidthAndHeight;
+                    this.ku.WindowStyle = WindowStyle.ToolWindow;
+                    this.ku.ShowIcon = false;
+                    this.ku.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    this.ku.KeyDown += new KeyEventHandler(delegate (object x, KeyEventArgs y) { if (y.Key == Key.Escape) { CloseWindow(x, y); } });
+                    this.ku.Closed += new EventHandler(delegate (object s, EventArgs e) { ku = null; });
+                }
+                // Only the two known tran codes set a title; any other code keeps the previous
+                // title, or none on a new window.
+                switch (inParams.Item2)
+                {
+                    case Constants.TradeRequestTranCode.IgniteXLTCall:
+                        this.ku.Title =" Xlt Trade";
+                        break;
+                    case Constants.TradeRequestTranCode.IgniteBlockTrade:
+                        this.ku.Title =" Ignite Block Trade";
+                        break;
+                    default:
+                        break;
+                }
+                // Parameters are passed before Show, so the dialog opens already filled in.
+                Constants.optionChainVM.XltCallGenerate.sendParameters(inParams);
+                this.ku.Show();
+            }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateXltCallGenerationToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        public void CreateIgniteOddEnhancerToolWindow(string toolWndKey, Tuple<bool, string, string> inParams, Constants.eAccessModule pType)
+        {
+            try
+            {
+                if (Constants.optionChainVM.IgniteOddEnhance == null)
+                {
+                    Constants.optionChainVM.InitOddEnhancer(pType);
+                }
+                // The editor window is reused until it closes. Content and parameters are reset on
+                // every call, and ShowDialog blocks until the user closes it.
+                if (this.kv == null)
+                {
+                    this.kv = new DevExpress.Xpf.Core.DXWindow();
+                    this.kv.Name = toolWndKey;
+                    this.kv.Tag = toolWndKey;
+                    this.kv.TabIndex = 0;
+                    this.kv.Closed += new EventHandler(ToolwndIgniteOddEnhancer_Closed);
+                    this.kv.WindowStyle = WindowStyle.ToolWindow;
+                    this.kv.ResizeMode = ResizeMode.NoResize;
+                    this.kv.MinWidth = 250;
+                    this.kv.MinHeight = 270;
+                    this.kv.ShowIcon = false;
+                    this.kv.Owner = this;
+                    this.kv.Title = " Odd Enhancer Editor";
+                }
+                this.kv.Content = Constants.optionChainVM.IgniteOddEnhance;
+                // The odd enhancer view is created with the first pType it receives; later calls
+                // only pass the new type through SetParameters.
+                Constants.optionChainVM.IgniteOddEnhance.SetParameters(inParams, pType);
+                this.kv.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteOddEnhancerToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
     }
 }
