@@ -664,52 +664,6 @@ namespace Pelralix.TradeTiger
         #endregion CreateRelativeStrengthToolWindow
 
         #region CreateTradeCalculatorToolWindow
-        public void CreateTradeCalculatorToolWindow(string toolWndKey)
-        {
-            try
-            {
-                // The trade-calculator control is created once and then reused, while its title
-                // always comes from APP_OPTION_CALCULATOR_TITLE.
-                if (TradeTigerClient.Reference.UCTradeCalculator == null)
-                    TradeTigerClient.Reference.InitializeTradeCalculator();
-
-                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
-                {
-                    toolTradeCalculator = new ToolWindow();
-                    toolTradeCalculator.KeyUp += ToolWindow_KeyUp;
-                    toolTradeCalculator.Content = TradeTigerClient.Reference.UCTradeCalculator;
-                    toolTradeCalculator.CanClose = true;
-                    toolTradeCalculator.CanDockInDocumentHost = true;
-                    toolTradeCalculator.CanFloat = true;
-                    toolTradeCalculator.CanDrag = true;
-                    toolTradeCalculator.CanDockAsTabbedDocument = false;
-                    toolTradeCalculator.CanDockInToolHosts = false;
-                    toolTradeCalculator.CanAutoHide = true;
-                    toolTradeCalculator.CanMove = true;
-                    toolTradeCalculator.Key = toolWndKey;
-                    toolTradeCalculator.Name = toolWndKey;
-                    toolTradeCalculator.AreTabsVisible = false;
-                    toolTradeCalculator.Title = Constants.APP_OPTION_CALCULATOR_TITLE;
-                    dockSiteMain.ToolWindows.Add(toolTradeCalculator);
-                    toolTradeCalculator.Dock(tabbedMdiContainer, Direction.Content);
-                    // A new calculator panel is docked into the tabbed container before it is
-                    // shown, and a reused panel keeps wherever it was last placed.
-                    toolTradeCalculator.Show();
-                }
-                else
-                {
-                    toolTradeCalculator = dockSiteMain.ToolWindows[toolWndKey];
-                    toolTradeCalculator.Title = Constants.APP_OPTION_CALCULATOR_TITLE;
-                    toolTradeCalculator.Content = TradeTigerClient.Reference.UCTradeCalculator;
-
-                    toolTradeCalculator.Show();
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
-            }
-        }
         #endregion CreateTradeCalculatorToolWindow
     }
 }

@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
                         // The calculator is opened or focused before the values are pushed, so
                         // OpenOptionPricingWindow has a window to fill.
                         Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
-                        bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(46476), true);
+                        bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(46476), true);
                         // IndexOf must be greater than 0, not >= 0, so a marker found at the very
                         // start of the comment does not count and no values are prefilled.
                         if (currentScripDetail.Comment.IndexOf(LocalStrings.ValueById(134639)) > 0 || currentScripDetail.Comment.IndexOf(LocalStrings.ValueById(134648)) > 0
@@ -143,13 +143,13 @@ namespace Pelralix.TradeTiger
                     else
                     {
                         Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
-                        bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(46476), true);
+                        bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(46476), true);
                     }
                 }
                 else
                 {
                     Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
-                    bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(46476), true);
+                    bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(46476), true);
                 }
             }
             catch (Exception ex)
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
                         }
                         else//NOTE: Do not remove this.
                         {
-                            bool focusedMWTabEnable = mainWindowGlueObj.SetMarketWatchTabFocus(this, Constants.LastFocusedMarketWatch, true);
+                            bool focusedMWTabEnable = GlobalMethods.ManageWindowState(this, Constants.LastFocusedMarketWatch, true);
                         }
                     }
                 }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
                     }
                     else//NOTE: Do not remove this.
                     {
-                        bool focusedMWTabEnable = mainWindowGlueObj.SetMarketWatchTabFocus(this, Constants.LastFocusedMarketWatch, true);
+                        bool focusedMWTabEnable = GlobalMethods.ManageWindowState(this, Constants.LastFocusedMarketWatch, true);
                     }
                 }
             }
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 Grt.Local.Common.OpenMutualFundWindow(this, LocalStrings.ValueById(86221));
-                bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(86221), true);
+                bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(86221), true);
             }
             catch (Exception ex)
             {
@@ -360,8 +360,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Grt.Local.Common.OpenTradeCalculatorWindow(this, LocalStrings.ValueById(24791));
-                bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(24791), true);
+                CreateTradeCalculatorToolWindow(LocalStrings.ValueById(24791));
+                bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(24791), true);
             }
             catch (Exception ex)
             {
