@@ -69,39 +69,6 @@ namespace Pelralix.TradeTiger
         #region Event Handlers : Mutual Funds
 
         #region PreRequisites
-        /// <summary>
-        /// Runs the MF login, product-list and fund-list requests once per process. The static flag
-        /// is set only after all three calls return; if any of them throws, the flag stays false
-        /// and the next call repeats all three.
-        /// </summary>
-        public void MFPreRequest()
-        {
-            try
-            {
-                if (!Constants.IsMFPreRequestFlag)
-                {
-
-                    // This flag is set before the requests are sent.
-                    Constants.IsFrmCustDnt = true;
-
-                    // Refreshes the shared user id field, which the unlock checks also use.
-                    ix = GetUserId(Singleton.Instance);
-                    Singleton.Instance.Do_LoginPreRequisitesForMF(ix);
-                    Singleton.Instance.Do_ProductListMFRequisitesForMF(ix);
-                    Singleton.Instance.Do_FundListMFPreRequisitesForMF(ix);
-                    Constants.IsMFPreRequestFlag = true;
-                }
-
-            }
-            catch (Exception ex)
-            {
-
-                GlobalLogger.Instance.Log(ex.ToString());
-            }
-
-
-        }
-
 
         #endregion
         #region MFTab
@@ -117,7 +84,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
                 {
-                    TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveScripFm_OldBplus();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveSelectedScheme();
                 }
 
                 // The key is checked again because the removal may have closed or replaced the
@@ -182,7 +149,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The watchlist is saved first and then exported through ExportMFBPlus. The
                     // returned path is not used here.
-                    string strPath = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveMarketWatch();
+                    string strPath = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveSchemeList();
 
                     ExportMFBPlus();
                 }
@@ -271,7 +238,7 @@ namespace Pelralix.TradeTiger
                 // Sub-brokers and branch users must pick a client. An empty client id, or one
                 // equal to the NSE SM exchange constant, is treated as no selection. Every other
                 // user type gets the page for its own BOID.
-                if (Singleton.GetUserType() == Constants.UserType.Sub_Broker || Singleton.GetUserType() == Constants.UserType.Branch)
+                if (UserInfo.UserType == Constants.UserType.Sub_Broker || UserInfo.UserType == Constants.UserType.Branch)
                 {
                     if (Constants.ConvertClientID.Length > 0 && Constants.ConvertClientID != Constants.NSE_SM_EXCHANGE)
                     {
@@ -317,7 +284,7 @@ namespace Pelralix.TradeTiger
                     return;
                 }
 
-                if (Singleton.GetUserType() == Constants.UserType.Sub_Broker || Singleton.GetUserType() == Constants.UserType.Branch)
+                if (UserInfo.UserType == Constants.UserType.Sub_Broker || UserInfo.UserType == Constants.UserType.Branch)
                 {
                     Links.WebLinks.OpenWebLink(this, WebLinks.LinkOrderPlacementDNTPB, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
                     e.Handled = true;
@@ -335,275 +302,10 @@ namespace Pelralix.TradeTiger
 
         }
 
-        private void CreateBrowserWindow(string path, string toolWndKey, string title, bool isSingleWindow)
-        {
-            try
-            {
-                ToolWindow toolWindow = null;
-                // With isSingleWindow set, an existing tab whose Title equals toolWndKey is reused
-                // instead of creating a second one. A match is found only when the caller passes
-                // the same string for title and toolWndKey, because new tabs take their Title from
-                // title (line 507).
-                if (isSingleWindow)
-                {
-                    if (LstBrowserWndwWithLockUnlock != null)
-                    {
-                        if (LstBrowserWndwWithLockUnlock.Count > 0)
-                        {
-                            toolWindow = LstBrowserWndwWithLockUnlock.FirstOrDefault(wndw => wndw.Title == toolWndKey);
-                        }
-                    }
-                }
-                if (toolWindow == null)
-                {
-
-                    DockPanel tempDockPanel = new DockPanel();
-                    tempDockPanel.LastChildFill = true;
-
-                    // ho is a shared field, so each new tab reassigns it to that tab's loading
-                    // caption. Any later use of ho refers to the most recent tab.
-                    ho = new TextBlock();
-                    ho.FontSize = 20;
-                    ho.TextAlignment = TextAlignment.Center;
-                    DockPanel.SetDock(ho, Dock.Top);
-                    ho.Text = Global.Language.TextLoadingPage;
-                    ho.Foreground = Singleton.getBrushforUI();
-                    tempDockPanel.Children.Add(ho);
-                    if (LstBrowserWndwWithLockUnlock == null)
-                    {
-                        LstBrowserWndwWithLockUnlock = new List<ToolWindow>();
-                    }
-                    toolWindow = new ToolWindow();
-                    // The tab is registered before it is docked. The single-window lookup above
-                    // therefore finds it on the next call even if docking later throws.
-                    LstBrowserWndwWithLockUnlock.Add(toolWindow);
-                    WebBrowser webBrowser = new WebBrowser();
-                    tempDockPanel.Children.Add(webBrowser);
-                    webBrowser.PreviewKeyDown += new KeyEventHandler(BrowserFrame_PreviewKeyDown);
-
-                    webBrowser.Source = new Uri(path);
-                    // Script errors are suppressed before the tab is shown, so page errors do not
-                    // pop up dialogs over the terminal.
-                    HideScriptErrors(webBrowser, true);
-
-                    toolWindow.Content = tempDockPanel;
-                    // Tag keeps the WebBrowser so handlers can reach it from the tool window
-                    // without searching its DockPanel content.
-                    toolWindow.Tag = webBrowser;
-                    webBrowser.Navigated += new NavigatedEventHandler(toolBrowWin_Navigated);
-
-                    toolWindow.Title = title;
-                    // The description uses the key only up to its first space; for example
-                    // "Research Page" gives the hyperlink text plus "Research".
-                    toolWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
-                    dockSiteMain.Windows.Add(toolWindow);
-                    toolWindow.Dock(tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
-                }
-
-                toolWindow.Activate();
-                bool isFocused = toolWindow.Focus();
-            }
-            catch (Exception ex)
-            {
-
-                GlobalLogger.Instance.Log("CreateBrowserWindowInBWI" + ex);
-            }
-
-
-        }
-        public void CreateBrowserWindow(string path, string toolWndKey, string openSecure)
-        {
-
-            try
-            {
-                // With the Gecko browser enabled, every request goes through OpenBrowserWindow and
-                // returns at once. The Ctrl/external rule, the thread handling and the usage
-                // record below are skipped.
-                if (Constants.IsGeckoBrowEnabled)
-                {
-                    BrowserOptions browserOptions = new BrowserOptions();
-                    browserOptions.Url = path;
-                    browserOptions.ToolWindowKey = toolWndKey;
-                    OpenBrowserWindow(openSecure, browserOptions, null, false);
-                    return;
-                }
-
-                if (Keyboard.Modifiers == ModifierKeys.Control || !Constants.IsResponsiveRelease)
-                {
-                    openSecure = string.Empty;
-                }
-
-                if (openSecure.Equals(WebLinks.OpenSecure))
-                {
-                    if (Util.GetThreadForDispatcher(this.Dispatcher) != Util.GetMainThreadIDForDispatcher())
-                    {
-                        DispatcherOperation op1 = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
-                                new ThreadStart(delegate
-                                {
-                                    // The queued call uses the two-argument overload, not this
-                                    // method, so the secure option is not checked again on the UI
-                                    // thread.
-                                    CreateBrowserWindow(path, toolWndKey);
-                                }));
-                    }
-                    else
-                    {
-                        // BrowserWindow is overwritten on each call, so it always points at the
-                        // last tab opened here. Unlike the single-window path, this never reuses
-                        // an existing tab.
-                        BrowserWindow = new ToolWindow();
-                        WebBrowser webBrowser = new WebBrowser();
-                        webBrowser.PreviewKeyDown += new KeyEventHandler(BrowserFrame_PreviewKeyDown);
-                        webBrowser.Source = new Uri(path);
-                        HideScriptErrors(webBrowser, true);
-                        BrowserWindow.Content = webBrowser;
-                        BrowserWindow.Tag = webBrowser;
-                        BrowserWindow.Title = toolWndKey;
-                        // News tabs show the full key as their description. Other tabs show only
-                        // the first word after the hyperlink text.
-                        if (toolWndKey.Contains(Constants.NewsString))
-                        {
-                            BrowserWindow.Description = toolWndKey;
-                        }
-                        else
-                        {
-                            BrowserWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
-                        }
-                        dockSiteMain.Windows.Add(BrowserWindow);
-                        BrowserWindow.Dock(tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
-
-                        BrowserWindow.Activate();
-                        bool isFocused = BrowserWindow.Focus();
-                    }
-                }
-                else
-                {
-                    Process.Start(path);
-                }
-                UATTools uATTools = new UATTools();
-                uATTools.Data = path;
-                uATTools.SubTranCode = 5;
-                GlobalLogger.LogUAT(uATTools);
-            }
-            catch (Exception ex)
-            {
-                GlobalLogger.Instance.Log(ex);
-            }
-        }
         #endregion
 
         #region Events :Order Report, Portfolio Summary, Postion Report, Cash Statements
 
-        /// <summary>
-        /// Sets up MF access before any MF report opens: it blocks admin users who have advanced
-        /// orders enabled, authenticates or re-authenticates the current user, runs the one-time
-        /// prerequisites, and creates the report window once.
-        /// </summary>
-        public void MFReport()
-        {
-            try
-            {
-                if (Constants.IsLoggedIn)
-                {
-                    if (UserSetting.Instance.IsAdvanceOrderEnabled)
-                    {
-                        if (GetUserType() == Constants.User.Admin)
-                        {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
-                            return;
-                        }
-                    }
-                }
-                ix = GetUserId(Singleton.Instance);
-                // An empty user id means MF is unavailable. The user is told so and nothing is
-                // authenticated.
-                if (string.IsNullOrEmpty(ix))
-                {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.Show(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
-                    return;
-                }
-                // Authentication state is kept per user id. An id seen before is re-authenticated
-                // with its existing entry. A new id gets an entry first, so the lookup at line 626
-                // cannot miss.
-                if (MFAuthHolder.Instance.dicMFAuthHolder.ContainsKey(ix))
-                {
-                    Singleton.Instance.Do_ReAuthenticateForMF(ix);
-                }
-                else
-                {
-                    MFAuthHolder.Instance.dicMFAuthHolder.Add(ix, new MFAuthentication());
-                    Singleton.Instance.Do_AuthenticateForMF(ix);
-                }
-                objMFAuthentication = MFAuthHolder.Instance.dicMFAuthHolder[ix];
-                // Prerequisites run after authentication. The static flag in MFPreRequest limits
-                // them to once per process, even when the user changes.
-                MFPreRequest();
-                objMFAuthentication.SetMFAccess(MFAccessInvoke.Report);
-                // The report control is created only once. Later reports reuse it and just switch
-                // pages through MFReportPage.
-                if (TradeTigerClient.Reference.oMFOrderReportControl == null)
-                {
-                    CreateMFReportWindow(Constants.MFReportKey);
-                }
-            }
-            catch (Exception ex)
-            {
-                GlobalLogger.Instance.Log("MFReport" + ex.Message + ex.StackTrace);
-            }
-        }
-
-        private void MFOrderReport_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                if (!Constants.IsTerminalLocked)
-                {
-                    MFReport();
-                    MFReportPage(Constants.MFOrderReport);
-
-                }
-                else
-                {
-                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
-                    if (IsUnlockSucces)
-                    {
-                        MFReport();
-                        MFReportPage(Constants.MFOrderReport);
-                    }
-                }
-
-            }
-            catch (Exception ex)
-            {
-                GlobalLogger.Instance.Log("MFOrderReport_Click" + ex.Message + ex.StackTrace);
-            }
-        }
-
-
-        /// <summary>
-        /// This assumes MFReport left oMFOrderReportControl set. If MFReport returned early before
-        /// any window existed, the first line throws, and the caller's catch block logs it.
-        /// </summary>
-        private void MFReportPage(string toolWndKey)
-        {
-            TradeTigerClient.Reference.oMFOrderReportControl.CreateOrderReportDataGrid(toolWndKey);
-
-            // The popup keyed by MFReportKey is closed only once authentication is accepted.
-            // Otherwise it stays open.
-            if (objMFAuthentication.MFAuth == MFAuthAccepted.Accepted)
-            {
-                bool isClosed = WClosePopUpWindow(Constants.MFReportKey, true);
-            }
-
-            // For admin users, the report tab title shows the client selected in the client combo
-            // box. This assumes an item is selected.
-            if (GetUserType() == Constants.User.Admin)
-            {
-                AdminUserInfo AdminUserInfoObj = (AdminUserInfo)this.cmbPBClientList.SelectedItem;
-                ToolWindow tempToolWindow = ToolWndMFReport;
-                tempToolWindow.Title = Constants.ClientString + AdminUserInfoObj.PBClientCode;
-            }
-        }
 
 
 
