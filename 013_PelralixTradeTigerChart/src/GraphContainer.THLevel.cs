@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 string entryTime = p.EntryTime.ToString("yyyyMMdd");
                 string strEntryTime = string.IsNullOrEmpty(p.EntryStartTime) ? string.Empty : p.EntryStartTime.ToString();
-                // EntryTime and StoplossTime must render as integers, or int.Parse throws.
+                // EntryTime and StoplossTime are dates: the bar lookup reads them as yyyyMMdd numbers.
                 int portNoEntryTime = this.GetPortFromList(int.Parse(entryTime), strEntryTime);
                 string stopLossTime = p.StoplossTime.ToString("yyyyMMdd");
                 string strStoplosstime = string.IsNullOrEmpty(p.StoplossStartTime) ? string.Empty : p.StoplossStartTime.ToString();
@@ -119,9 +119,9 @@ namespace Pelralix.TradeTiger.Chart
                 // A zone counts as indicative by either its type name or its type code 1.
                 if (p.ZoneType == Pelralix.TradeTiger.TradeHunter.eTHZoneType.IndicativePriceZone.ToString() || p.ZoneTypeCode == 1)
                 {
-                    // The indicative zone passes toTimeFrame as its third argument and uses the
-                    // intraday expiry settings. The zone name uses the current indicative count
-                    // plus one. The height is |entry - stop|, for example |100 - 95| = 5.
+                    // The indicative zone passes toTimeFrame as its third argument and takes the
+                    // chart's zone style. The zone name uses the current indicative count plus
+                    // one. The height is |entry - stop|, for example |100 - 95| = 5.
                     ret = new ZoneRectangleNew(timeToDisplay, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), toTimeFrame, "IndicativeZone" + (this.GetIndicativeZoneCount() + 1), false, string.Empty, null, true, portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, Constants.ToolType.THIndicativeZoneRectangle.ToString(), fromTimeFrame, toTimeFrame, Math.Abs(p.EntryPrice - p.StoplossPrice), Math.Abs(this.GetPriceUnit(portNoEntryTime) - this.GetPriceUnit(portNoStopLossTime)), strEntryTime, strStoplosstime, entryTime, stopLossTime, ZoneTool.ZoneOpacity, ZoneTool.ZoneRightExtn, ZoneTool.ToolColor, ZoneTool.zBorderStyle, ZoneTool.zBorderThickness, ZoneTool.zBorderColor, ZoneTool.WithBorder, false, ZoneTool.ZoneSnap2Price, portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, entryTime, stopLossTime, strEntryTime, strStoplosstime, this.GraphKey.Interval, false, "", "", true);
                     // The tool lists itself as its only linked tool.
                     ret.LinkedToolIds = new List<string> { ret.Name };
@@ -131,8 +131,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    // A normal zone passes the instrument code and uses the delivery settings
-                    // instead of the intraday ones.
+                    // A normal zone passes the scrip code as its third argument and takes the
+                    // same zone style.
                     ret = new ZoneRectangleNew(timeToDisplay, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), this.GraphKey.ScripCode, "Zone" + (this.GetZoneCount() + 1), false, string.Empty, null, true, portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, Constants.ToolType.THZoneRectangle.ToString(), fromTimeFrame, toTimeFrame, Math.Abs(p.EntryPrice - p.StoplossPrice), Math.Abs(this.GetPriceUnit(portNoEntryTime) - this.GetPriceUnit(portNoStopLossTime)), strEntryTime, strStoplosstime, entryTime, stopLossTime, ZoneTool.ZoneOpacity, ZoneTool.ZoneRightExtn, ZoneTool.ToolColor, ZoneTool.zBorderStyle, ZoneTool.zBorderThickness, ZoneTool.zBorderColor, ZoneTool.WithBorder, false, ZoneTool.ZoneSnap2Price, portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, entryTime, stopLossTime, strEntryTime, strStoplosstime, this.GraphKey.Interval, false, "", "", true);
 
                     ret.LinkedToolIds = new List<string> { ret.Name };
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.TradeHunteToolNo++;
 
                 }
-                // The checks keep the instrument code and tool id from being added twice to
+                // The checks keep the scrip code and tool name from being added twice to
                 // AlertIDsList.
                 if (!ret.AlertIDsList.Contains(this.GraphKey.ScripCode))
                     ret.AlertIDsList.Add(this.GraphKey.ScripCode);
