@@ -17,31 +17,6 @@ namespace Pelralix.TradeTiger
     {
         #region Methods
 
-        /// <summary>
-        /// Opens the research call watch as a floating window; the research type defaults to
-        /// terminal research.
-        /// </summary>
-        public void OpenCallWatch(Constants.ResearchType researchType = Constants.ResearchType.RsrcTerminalResearch)
-        {
-            try
-            {
-                // The open flag is set before logging and opening, so it stays set even if opening
-                // the window throws below.
-                Constants.IsResCallOpen = true;
-                UATLog.WriteUAT(this, Constants.ResearchCall, String.Empty);
-                bool webResult = UpdateUserActivity(this, Constants.ResearchCall, true);
-                // The floating research watch is checked for a reset before it is opened on the
-                // second screen.
-                ProjectHelperFunctions.CheckForResetFloating(SystemConstants.FloatingResearch.UCResearchWatch);
-                ProjectHelperFunctions.OpenFloatingWindowOnSecondScreen(SystemConstants.FloatingResearch.UCResearchWatch, researchType);
-            }
-            catch (Exception ex)
-            {
-                // A failure is logged and swallowed, so a caller is never told that the watch did
-                // not open.
-                BussinessLogger.AmiLogger.Error($"{SystemConstants.TradeTigerClientUI} OpenCallWatch() : {ex.ToString()}");
-            }
-        } 
           private void ToolsRsrchPerformance_Click(object sender, RoutedEventArgs e)
         {
             UATLog.WriteUAT(this, Constants.ResearchPerformance, "");
@@ -51,22 +26,22 @@ namespace Pelralix.TradeTiger
         {
             if (!Constants.IsTerminalLocked)
             {
-                if (TradeData.TradeTiger != null)
+                if (TradeTigerClient.Reference != null)
                 {
                     // Sets the research type on the shared TradeTiger object before the selection
                     // centre loads, and only when that object exists.
-                    TradeData.TradeTiger.researchType = "SelectionCenter";
+                    TradeTigerClient.Reference.researchType = "SelectionCenter";
                 }
 
                 UATLog.WriteUAT(this, Constants.Automation_Create_Call, null);
                 bool webResult = UpdateUserActivity(this, Constants.Automation_Create_Call, true);
-                var result =ProjectHelperFunctions.LoadResearchSelectionCenter(TradeData.TradeTiger, "SelectionCenter");
+                var result =ProjectHelperFunctions.LoadResearchSelectionCenter(TradeTigerClient.Reference, "SelectionCenter");
             }
             else
             {
                 // While the terminal is locked no selection-centre call is created; the user must
                 // unlock first.
-                LoginHelperFunctions.StartLoginFromDependentApplications(MainWindow.mainWindow, ApplicationInterop.TradeTigerLockStage);
+                TradeTigerClient.Reference.UnlockProcess(Constants.MessageToUnlockPin);
                 if (IsUnlockSucces)
                 {
                     // Retries the same click only after a successful unlock; if the unlock fails
@@ -91,7 +66,7 @@ namespace Pelralix.TradeTiger
             Constants.IsStratCallOpen = true;
             UATLog.WriteUAT(this, Constants.StrategyCall, "");
             bool webResult = UpdateUserActivity(this, Constants.StrategyCall, true);
-            ProjectHelperFunctions.OpenWindowOnSecondScreen(SystemConstants.FloatingResearch.UCStrategyWat);
+            CreateStatergyWatchToolWindow(Constants.NAME_OF_WIN_STRATEGY_WATCH);
         }
 
 
@@ -106,86 +81,9 @@ namespace Pelralix.TradeTiger
             UATLog.WriteUAT(this, Constants.CommodityCall, "");
             bool webResult = UpdateUserActivity(this, Constants.CommodityCall, true);
 
-            ProjectHelperFunctions.OpenWindowOnSecondScreen(SystemConstants.FloatingResearch.UCCommWat);
+            CreateCommCallToolWindow(Constants.CommodityCall);
         }
 
-        public void StockIdeaRequest()
-        {
-            // Without cached research products there is nothing to request, so no path is built
-            // and no call is sent.
-            if (ResearchDataCache.IsResearchProductsNullOrEmpty())
-            {
-                return;
-            }
-
-            const string strListName = "Pelralix Stock Idea";
-
-            var products = new[]
-            {
-                Constants.StockIdeas.ProductIntraday,
-                Constants.StockIdeas.ProductShort,
-                Constants.StockIdeas.ProductDelivery
-            };
-
-            // A product sharing a preferred exchange with another product sends that exchange's
-            // request again on the same pass.
-            foreach (var product in products)
-            {
-                // The path is built per product and per exchange date, so a layout saved on an
-                // earlier day is not found and a new request is sent.
-                string path = Path.Combine(Constants.AllUsersPath, WSConstant.ResearchBO, Utility.UtilityExtensions.FilterProfileName(strListName),
-                    product, Constants.ExchangeTime.ToSystemConstantDateFormat(), WSConstant.StockIdeasLayout);
-
-                // A product without a preferred exchange returns null and is skipped; an exchange
-                // other than NSE, BSE or NSEBSE is skipped as well.
-                string tag = ResearchDataCache.GetPreferedExchange(product);
-
-                if (tag != null)
-                {
-                    if (tag.Equals(SystemConstants.Exchange.NSE))
-                    {
-
-                        // For each preferred exchange, a stock-ideas layout file already saved for
-                        // today means the calls are pushed from it; otherwise a fresh request goes
-                        // out with the transaction code of that exchange.
-                        if (File.Exists(path.ToSystemFileFormat()))
-                        {
-                            // The product passed here is fixed by the exchange branch, not taken
-                            // from the loop variable: NSE pushes the short product, BSE intraday,
-                            // NSEBSE delivery.
-                            ProjectHelperFunctions.GetPushStockIdeaCall(ATOMLib.ThisLib.TradeTiger, strListName, Constants.StockIdeas.ProductShort, (Constants.TradeRequestTranCode)TTTranCodes.TranStockListen);
-                        }
-                        else
-                        {
-                            ProjectHelperFunctions.SendStockIdeaRequest(MainWindow.mainWindow, (Constants.TradeRequestTranCode)TTTranCodes.TranStockListen);
-                        }
-                    }
-                    else if (tag.Equals(SystemConstants.Exchange.BSE))
-                    {
-                        if (File.Exists(path.ToSystemFileFormat()))
-                        {
-                            ProjectHelperFunctions.GetPushStockIdeaCall(ATOMLib.ThisLib.TradeTiger, strListName, Constants.StockIdeas.ProductIntraday, (Constants.TradeRequestTranCode)TTTranCodes.TranBSSListen);
-                        }
-                        else
-                        {
-                            ProjectHelperFunctions.SendStockIdeaRequest(MainWindow.mainWindow, (Constants.TradeRequestTranCode)TTTranCodes.TranBSSListen);
-                        }
-                    }
-                    else if (tag.Equals(SystemConstants.Exchange.NSEBSE))
-                    {
-
-                        if (File.Exists(path.ToSystemFileFormat()))
-                        {
-                            ProjectHelperFunctions.GetPushStockIdeaCall(ATOMLib.ThisLib.TradeTiger, strListName, Constants.StockIdeas.ProductDelivery, (Constants.TradeRequestTranCode)TTTranCodes.TranCombStkListen);
-                        }
-                        else
-                        {
-                            ProjectHelperFunctions.SendStockIdeaRequest(MainWindow.mainWindow, (Constants.TradeRequestTranCode)TTTranCodes.TranCombStkListen);
-                        }
-                    }
-                }
-            }
-        }
         private void ToolsStockIdeas_Click(object sender, RoutedEventArgs e)
         {
             // The request is started first, so the window below opens without waiting for it to
@@ -198,12 +96,12 @@ namespace Pelralix.TradeTiger
             // nothing opens and no activity is recorded.
             if (tsTab == ResearchTab)
             {
-                ProjectHelperFunctions.OpenFloatingWindow(this, Constants.StockIdeas1, string.Empty, tsTab, Constants.ResearchType.RsrcTerminalResearch);
+                CreateResearchStockIdeaToolWindow(Constants.RESEARCH_STOCK_IDEAS, string.Empty, tsTab, Constants.ResearchType.RsrcTerminalResearch);
                  bool webResult = UpdateUserActivity(this, Constants.StockIdeas1, true);
             }
-            else if (tsTab == aio)
+            else if (tsTab == tabInvestor)
             {
-                ProjectHelperFunctions.OpenFloatingWindow(this, Constants.StockIdeas2, string.Empty, tsTab, Constants.ResearchType.RsrcTerminalResearch);
+                CreateResearchStockIdeaToolWindow(Constants.STR_Stock_Idea, string.Empty, tsTab, Constants.ResearchType.RsrcTerminalResearch);
                 bool webResult = UpdateUserActivity(this, Constants.StockIdeas2, true);
             }
         }
@@ -226,12 +124,12 @@ namespace Pelralix.TradeTiger
                 // The flag is set before the window opens; an exception afterwards is only logged
                 // and the flag stays set.
                 Constants.IsTodCallOpen = true;
-                ProjectHelperFunctions.OpenFloatingWindow(this, Constants.OpenTodayCallAsHelp, string.Empty);
+                CreateTodaysCallToolWindow(Constants.OpenTodayCallAsHelp);
                 bool webResult = UpdateUserActivity(this, Constants.OpenTodayCallAsHelp, true);
             }
             catch (Exception exception)
             {
-                UserLog.WriteLog(exception);
+                ErrorLogger.LogError(exception);
 
             }
 
@@ -291,12 +189,12 @@ namespace Pelralix.TradeTiger
                 UATResearchReports objRsrchReports = new UATResearchReports();
                 objRsrchReports.LayoutName = string.Empty;
                 objRsrchReports.ReportType = Convert.ToString(tab.Tag);
-                ProjectHelperFunctions.CallUATResearchReports(objRsrchReports);
+                UATLogger.Log(objRsrchReports);
                 #endregion "UAT"
             }
             catch (Exception exception)
             {
-                UserLog.WriteLog(exception);
+                ErrorLogger.LogError(exception);
             }
         }
 
@@ -318,7 +216,7 @@ namespace Pelralix.TradeTiger
                             // On this path the tag goes through TradeObjectHelper.ToCommonType
                             // before it becomes the setting name; the UI-thread path below
                             // converts it directly.
-                            StrategySettingManager.OpenStrategySetting(TradeData.TradeTiger.UserSettingsWindow, Convert.ToString(TradeObjectHelper.ToCommonType(tab.Tag)));
+                            OpenStrategySetting(TradeTigerClient.Reference.UserSettingsWindow, Convert.ToString(TradeObjectHelper.ToCommonType(tab.Tag)));
                         }
                    }));
                 }
@@ -331,13 +229,13 @@ namespace Pelralix.TradeTiger
                       bool webResult = UpdateUserActivity(this, Constants.ResearchLegendSettings, true); 
                       if (tab != null)
                       {
-                          StrategySettingManager.OpenStrategySetting(TradeData.TradeTiger.UserSettingsWindow,Convert.ToString(tab.Tag));
+                          OpenStrategySetting(TradeTigerClient.Reference.UserSettingsWindow,Convert.ToString(tab.Tag));
                       }
                }
             }
             catch (Exception exception)
             {
-                UserLog.WriteLog(exception);
+                ErrorLogger.LogError(exception);
             } 
         }
         private void ToolsRschDisclaimer_Click(object sender, RoutedEventArgs e)
@@ -350,7 +248,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                UserLog.WriteLog(exception);
+                ErrorLogger.LogError(exception);
             }
         }
         #endregion

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger
         /// Notes that owner opened the module named by key, with detail (empty or null for most menus). No file gives the
         /// activity record these notes go out in, so the key and detail are written to the debug log.
         /// </summary>
-        public static void WriteUAT(Window owner, string key, string detail)
+        public static void WriteUAT(Window owner, string key, string detail = null)
         {
             GeneralEvents.Reference.Debug("UAT | " + key + " | " + detail);
         }
