@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger
         {
             // HeatmapCount is post-incremented, so each heat map title gets a new number. For
             // example, a count of 3 gives title HEAT_MAP+"3" and leaves the count at 4.
-            XamlHelper.GetMarketWatch(this, Constants.HEAT_MAP + TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++, Constants.EXCHANGE_HEAT_MAP, null, 30);
+            CreateHeatMapToolWindow(Constants.HEAT_MAP + TradeTigerClient.Reference.FeedServerExchanges.HeatmapCount++, Constants.EXCHANGE_HEAT_MAP, null, 30, null);
             e.Handled = true;
         }
 
@@ -196,12 +196,11 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Toggles a previous-day line on the most recently opened chart. If no chart is
-                // found, ctrl is null and the exception is only logged. The data objects are
-                // refilled before the chart filter is reapplied, so the change shows.
-                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection, Constants.RecentlyOpenedGraph);
-                ctrl.IsPreviousDayOpenLineVisible = !ctrl.IsPreviousDayOpenLineVisible;
-                RepeatRequest.FillDataObjects(ctrl);
-                ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
+                // found, the lookup throws and the exception is only logged. The toggle redraws
+                // the chart and Refresh repaints it, so the change shows.
+                GraphContainer ctrl = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
+                ctrl.Toggle_PrevOpenLine("", false);
+                ctrl.Refresh();
             }
             catch (Exception ex)
             {
@@ -213,10 +212,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection, Constants.RecentlyOpenedGraph);
-                ctrl.IsPreviousDayHighLineVisible = !ctrl.IsPreviousDayHighLineVisible;
-                RepeatRequest.FillDataObjects(ctrl);
-                ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
+                GraphContainer ctrl = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
+                ctrl.Toggle_PrevHighLine("", false);
+                ctrl.Refresh();
             }
             catch (Exception ex)
             {
@@ -228,10 +226,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection, Constants.RecentlyOpenedGraph);
-                ctrl.IsPreviousDayLowLineVisible = !ctrl.IsPreviousDayLowLineVisible;
-                RepeatRequest.FillDataObjects(ctrl);
-                ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
+                GraphContainer ctrl = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
+                ctrl.Toggle_PrevLowLine("", false);
+                ctrl.Refresh();
             }
             catch (Exception ex)
             {

@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation dispatcherOperation = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
                     {
-                        Pelralix.TradeTiger.Tools.BrowserWindow browserWindow = HelperWindows.OpenNpsSurveyForm(surveyCode);
+                        BrowserWindow browserWindow = OpenNpsSurveyForm(surveyCode);
                         browserWindow.Owner = Application.Current.MainWindow;
                         // The dialog is 75% of the main window in each direction. Width comes from
                         // Width but height from ActualHeight, so both follow the sizes as they are
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Pelralix.TradeTiger.Tools.BrowserWindow browserWindow = HelperWindows.OpenNpsSurveyForm(surveyCode);
+                    BrowserWindow browserWindow = OpenNpsSurveyForm(surveyCode);
                     browserWindow.Owner = Application.Current.MainWindow;
                     browserWindow.Width = this.Width - this.Width * 0.25;
                     browserWindow.Height = this.ActualHeight - this.ActualHeight * 0.25;
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger
                 TradeTigerClient.Reference.LastFocusChart.PerformAction(Constants.ActionName.EnhancedCandlestickCharttype);
                 // The status bar is given the chart type read after the switch, so it shows the
                 // new type.
-                this.UpdateChartStatus(TradeTigerClient.Reference.LastFocusChart.ChartType.ToString());
+                this.SyncChartTypeIconForRibbonMenu(TradeTigerClient.Reference.LastFocusChart.ChartType.ToString());
             }
             catch (Exception exception)
             {
