@@ -125,14 +125,14 @@ namespace Pelralix.TradeTiger
 
         private void AddCombination_Click(object sender, RoutedEventArgs e)
         {
-            DisplayCombinationControl();
+            CreateStgyAddScripToolWindow(Constants.kAddStrategyScrip);
         }
 
         private void StrategySetting_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                DisplayStrategySettingControl();
+                CreateStgySettingToolWindow(Constants.kSettings);
             }
             catch (Exception ex)
             {
@@ -175,13 +175,13 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                SpanCalcFunctionality(Constants.kSpanCalculator, null, false);
+                CreateSpanCalculatorToolWindow(Constants.kSpanCalculator, null, false);
 
                 // Setting the index to -1 and then 0 forces a selection change even when 0 was
                 // already selected, so the exchange-dependent view is refreshed.
-                TradeTigerClient.Reference.spanControl.cmbExchange.SelectedIndex = -1;
-                TradeTigerClient.Reference.spanControl.cmbExchange.SelectedIndex = 0;
-                TradeTigerClient.Reference.spanControl.UpdateSpanCalculatorVisiblity();
+                TradeTigerClient.Reference.SpanCalculatorWindow.cmbExchange.SelectedIndex = -1;
+                TradeTigerClient.Reference.SpanCalculatorWindow.cmbExchange.SelectedIndex = 0;
+                TradeTigerClient.Reference.SpanCalculatorWindow.EnableDisableExchange();
             }
             catch (Exception ex)
             {
@@ -195,11 +195,11 @@ namespace Pelralix.TradeTiger
             {
                 // The greeks window is created first. If it is then open, it is shown through
                 // OpenToolWindow; otherwise creation is tried once more.
-                CascadeToolWindowCreation(Constants.kGreeksSettings);
+                CreateGreeksSettingsToolWindow(Constants.kGreeksSettings);
                 if (dockSiteMain.ToolWindows.IsToolWindowOpen(Constants.kGreeksSettings))
                     OpenToolWindow(Constants.kGreeksSettings, true);
                 else
-                    CascadeToolWindowCreation(Constants.kGreeksSettings);
+                    CreateGreeksSettingsToolWindow(Constants.kGreeksSettings);
 
             }
             catch (Exception ex)

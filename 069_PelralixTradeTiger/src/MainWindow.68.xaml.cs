@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
                     // without a prompt.
                     if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Languages.GetResourceString(Localization.StringResources.Delete_All_the_Combinations), Localization.StringResources.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Delete_All_the_Combinations", Constants.TT_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
                         // Any answer other than Yes, including closing the box, leaves the
                         // combinations untouched.
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
                 // Same flow as RemoveAllStgyScrip_Click but without the empty-name check.
                 if (TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].gridControl.VisibleRowCount != 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Languages.GetResourceString(Localization.StringResources.Delete_All_the_Combinations), Localization.StringResources.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Delete_All_the_Combinations", Constants.TT_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
                     if (result != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {

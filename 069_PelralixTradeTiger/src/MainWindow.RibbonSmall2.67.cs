@@ -91,14 +91,14 @@ namespace Pelralix.TradeTiger
                     stgysettingToolWindow.Focus();
                     // Menus are rebuilt every time the window is shown, whether it was just
                     // created or already open.
-                    TradeTigerClient.Reference.StgySettingWindow.CreateMenus();
+                    TradeTigerClient.Reference.StgySettingWindow.SetCustomerList();
                 }
                 else
                 {
                     stgysettingToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     stgysettingToolWindow.Content = TradeTigerClient.Reference.StgySettingWindow;
                     stgysettingToolWindow.Focus();
-                    TradeTigerClient.Reference.StgySettingWindow.CreateMenus();
+                    TradeTigerClient.Reference.StgySettingWindow.SetCustomerList();
                 }
             }
             catch (Exception ex)

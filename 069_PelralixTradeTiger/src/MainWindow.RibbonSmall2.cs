@@ -1,0 +1,133 @@
+using System;
+using System.Windows;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.PortFolioGreeksWatch;
+using Pelralix.TradeTiger.StrategyMarketWatch;
+using Pelralix.TradeTiger.StrategySetting;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members of MainWindow that the strategy and advance option chain ribbon handlers (MainWindow.67, MainWindow.68)
+    /// use: the openers of their screens in the dock site, as the built Create*ToolWindow openers open theirs.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Whether the portfolio greeks watch is opened from a report (TradeTigerClient.53) rather than from the ribbon
+        /// (PortfolioGreekWatch_Click).
+        /// </summary>
+        internal bool PortFolioWatchfromReport;
+
+        /// <summary>
+        /// Shows (activates) or closes the tool window of the dock site under toolWndKey; nothing when no such window is
+        /// there (GreeksSettings_Click, GreeksSettingControlOnCloseAction).
+        /// </summary>
+        private void OpenToolWindow(string toolWndKey, bool isOpen)
+        {
+            ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+            if (toolWindow == null)
+                return;
+            if (isOpen)
+                toolWindow.Activate();
+            else
+                toolWindow.Close();
+        }
+
+        /// <summary>
+        /// Docks a control as content of tabbedMdiContainer in a tool window named, titled and captioned by its key and
+        /// activates it; an open window of that key shows the control again (the strategy and portfolio watches, the
+        /// strategy monitor).
+        /// </summary>
+        private ToolWindow DockToolWindow(FrameworkElement content, string toolWndKey)
+        {
+            ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+            if (toolWindow == null)
+            {
+                toolWindow = new ToolWindow();
+                toolWindow.Key = toolWndKey;
+                toolWindow.Name = toolWndKey;
+                toolWindow.Title = toolWndKey;
+                toolWindow.Caption = toolWndKey;
+                toolWindow.CanClose = true;
+                toolWindow.PreviewKeyDown += ToolWindow_KeyUp;
+                toolWindow.Content = content;
+                dockSiteMain.ToolWindows.Add(toolWindow);
+                toolWindow.Dock(tabbedMdiContainer, Direction.Content);
+            }
+            else
+            {
+                toolWindow.Content = content;
+            }
+            toolWindow.Activate();
+            return toolWindow;
+        }
+
+        /// <summary>
+        /// A new strategy watch under key (NewStgyMarketWatch_Click): kept in the feed's strategy watch collection, made
+        /// the last focused one and docked; the next watch takes the next index.
+        /// </summary>
+        private StrategyMarketWatchControl NewStrategyMarketWatch(string key, bool isColumnVisibilitySet)
+        {
+            StrategyMarketWatchControl stgyWatch = new StrategyMarketWatchControl();
+            stgyWatch.Caption = key;
+            TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[key] = stgyWatch;
+            Constants.LastFocusedStgyMarketWatch = key;
+            StgyMarketWatchIndex++;
+            DockToolWindow(stgyWatch, key);
+            return stgyWatch;
+        }
+
+        /// <summary>
+        /// The strategy monitor (StrategyMonitor_Click), docked under its module's name and made the last focused one; an
+        /// open monitor is shown again.
+        /// </summary>
+        private void DisplayStgyMonitor()
+        {
+            string key = Constants.TTModules.StrategyMonitor.ToString();
+            ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(key);
+            DockToolWindow(toolWindow != null && toolWindow.Content is StrategyMonitorControl ? (StrategyMonitorControl)toolWindow.Content : new StrategyMonitorControl(), key);
+            Constants.LastFocusedStgyMonitor = key;
+        }
+
+        /// <summary>
+        /// A new portfolio greeks watch under key (PortfolioGreekWatch_Click): it is the main window's portfolio watch, the
+        /// last focused one, and docked; the next watch takes the next index.
+        /// </summary>
+        private PortFolioGreeksWatchControl CreateBlankPortFwatchWindow(string key, bool isColumnVisibilitySet)
+        {
+            PortFolioGreeksWatchControl portfWatch = new PortFolioGreeksWatchControl();
+            portfWatch.ToolWindowKey = key;
+            portfWatch.Caption = key;
+            Constants.LastFocusedPortfGreeksWatch = key;
+            PortfwatchIndex++;
+            DockToolWindow(portfWatch, key);
+            return portfWatch;
+        }
+
+        /// <summary>
+        /// Enables or disables the strategy tab's Save button (MnuitmRemovestgyScrip_Click, RemoveAllStgyScrip_Click: a
+        /// strategy watch with no rows has nothing to save).
+        /// </summary>
+        private void EnableSaveToMenu(bool isEnabled)
+        {
+            btnSaveStgyScrip.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// Loads a saved strategy watch (LoadStgyScrip_Click): asks for a file as the watch's save writes it and fills a
+        /// new strategy watch from it.
+        /// </summary>
+        private void CreateAndAddToolWindow_LoadStrategyMarketWatchScrip()
+        {
+            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog();
+            dialog.DefaultExt = ".bin";
+            dialog.Filter = "Strategy watch (*.bin)|*.bin";
+            if (dialog.ShowDialog() != true)
+                return;
+            StrategyMarketWatchControl stgyWatch = NewStrategyMarketWatch(Constants.kNewStgyMarketWatch + StgyMarketWatchIndex, true);
+            stgyWatch.LoadLayout(dialog.FileName, false, false);
+        }
+    }
+}
