@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger
                 // combination nothing is shown.
                 if (scrips.fuScrip1 != null)
                 {
-                    this.ShowWindow_StrategySetting(Languages.GetResourceString(Localization.StringResources.Strategy_Settings));
+                    this.ShowWindow_StrategySetting("Strategy_Settings");
                     StgyMarketWatchItem stgyMktItem = new StgyMarketWatchItem();
 
                     stgyMktItem.FuProduct = scrips.fuScrip1;
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger
 
                     // The scrip master must be loaded before EditStrategySetting so the edited
                     // item can be resolved against it.
-                    TradeTigerClient.Reference.StgySettingWindow.LoadScripMaster(Languages.GetResourceString(Localization.StringResources.SHERUAMI), TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.StgySettingWindow.LoadScripMaster("SHERUAMI", TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster);
                     TradeTigerClient.Reference.StgySettingWindow.EditStrategySetting(stgyMktItem);
-                    JiffyCam.CreateStgySettingWindow(ToolwindowKeys.STRATEGY_SETTING_WINDOW);
+                    CreateStgySettingToolWindow(Constants.kSettings);
                 }
             }
             catch (Exception ex)
@@ -192,9 +192,9 @@ namespace Pelralix.TradeTiger
             {
                 // The add-combination window reuses the strategy-setting key, so it shares one
                 // tool window slot with the settings form.
-                this.ShowWindow_StrategyAddScrip(Languages.GetResourceString(Localization.StringResources.Add_New_Combination));
+                this.ShowWindow_StrategyAddScrip("Add_New_Combination");
 
-                JiffyCam.CreateAddStgyScripWindow(ToolwindowKeys.STRATEGY_SETTING_WINDOW);
+                CreateStgyAddScripToolWindow(Constants.kAddStrategyScrip);
             }
             catch (Exception ex)
             {
@@ -209,8 +209,8 @@ namespace Pelralix.TradeTiger
                 // If the creator returns null after an error, setting Caption throws; the catch
                 // below logs it.
                 ToolWindow tWndRef = CreateStrategyMonitorToolWindow(ToolwindowKeys.STRATEGY_MONITOR_WINDOW);
-                tWndRef.Caption = Languages.GetResourceString(Localization.StringResources.Scrip_Monitor);
-                tWndRef.Title = Languages.GetResourceString(Localization.StringResources.Scrip_Monitor);
+                tWndRef.Caption = "Scrip_Monitor";
+                tWndRef.Title = "Scrip_Monitor";
             }
             catch (Exception ex)
             {
