@@ -21,17 +21,17 @@ namespace Pelralix.TradeTiger
             {
                 // When nobody is logged in, the method does nothing at all: no lock, no log entry,
                 // no form disabling.
-                if (Constants.UserInfo.IsLoggedIn() == false)
+                if (Constants.IsLoggedIn == false)
                 {
                     return;
                 }
                 // A null header is treated as Lock, so the first call after startup always takes
                 // the locking path.
-                if (btnUnlock.Header == null)
+                if (btnLockUnLock.Label == null)
                 {
-                    btnUnlock.Header = MenuHelp.Lock;
+                    btnLockUnLock.Label = Keys.LOGGEDINNAME;
                 }
-                if (btnUnlock.Header.IsEqual(MenuHelp.Lock))
+                if (btnLockUnLock.Label.Equals(Keys.LOGGEDINNAME))
                 {
                     // A null e means the call came from the inactivity timer, not from a click.
                     // Only a real click gets the Yes/No prompt and sets IsManualLock.
@@ -39,40 +39,40 @@ namespace Pelralix.TradeTiger
                     {
                         // Thus called when the terminal is locked being timed-out
                         Constants.IsTerminalLocked = true;
-                        btnUnlock.Header = MenuHelp.Unlock;
-                        btnUnlock.Icon = FindResource(MenuHelp.UnlockImage);
+                        btnLockUnLock.Label = Keys.TERMINALLOCKED;
+                        btnLockUnLock.ToolTip = FindResource("MainWindowTerminalLocked");
                         IsUnlockSucces = false;
-                        MessageWindow.ShowMessageTextBlock(Constants.MessageInfo.TerminalLockDue2Inactivity, Utility.FundsInformation());
-                        Constants.UserInfo.LogLocked(MenuHelp.TerminalLocked);
+                        MessageBoard.InsertInMessengerBoard(MessageInfo.TerminalLockDue2Inactivity);
+                        Logger.Logger.Info(MessageInfo.TerminalLocked);
                     }
                     else
                     {
-                        if (CustomMessageBox.CustomMessageBox.Show(Constants.MessageInfo.LockAppMsg, GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (CustomMessageBox.CustomMessageBox.Show(MessageInfo.LockAppMsg, GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             Constants.IsTerminalLocked = true;
                             Constants.IsManualLock = true;
-                            btnUnlock.Header = MenuHelp.Unlock;
-                            btnUnlock.Icon = FindResource(MenuHelp.UnlockImage);
+                            btnLockUnLock.Label = Keys.TERMINALLOCKED;
+                            btnLockUnLock.ToolTip = FindResource("MainWindowTerminalLocked");
                             IsUnlockSucces = false;
-                            MessageWindow.ShowMessageTextBlock(Pelralix.TradeTiger.Global.MessageInfo.Locked + MenuHelp.TerminalLocked, Utility.FundsInformation());
-                            Constants.UserInfo.LogLocked(MenuHelp.TerminalLocked);
+                            MessageBoard.InsertInMessengerBoard(Pelralix.TradeTiger.Global.MessageInfo.Locked + MessageInfo.TerminalLocked);
+                            Logger.Logger.Info(MessageInfo.TerminalLocked);
                         }
                     }
                 }
-                else if (btnUnlock.Header.IsEqual(MenuHelp.Unlock))
+                else if (btnLockUnLock.Label.Equals(Keys.TERMINALLOCKED))
                 {
-                    Constants.UserInfo.LogLocked(MenuHelp.TerminalUnlocked);
+                    Logger.Logger.Info(MessageInfo.TerminalUnlocked);
                     IsUnlockSucces = false;
                 }
 
                 // These calls run on every path that reaches here, including a declined prompt and
                 // the unlock branch. Each one reads the current lock state and applies it to its
                 // window.
-                Utility.GetCommon().DisableFormsIfLocked(Utility.GetCommon().ToolMFBrowserWindow);
-                Utility.GetCommon().DisableFormsIfLocked(Utility.GetCommon().ToolFundTransferWindow);
-                Utility.GetCommon().DisableFormsIfLocked(Utility.GetCommon().toolBrowWin);
+                DisableFormsIfLocked(ToolMFBrowserWindow);
+                DisableFormsIfLocked(ToolFundTransferWindow);
+                DisableFormsIfLocked(toolBrowWin);
 
-                Utility.GetCommon().CtrlDisableFormIfLocked();
+                TradeTigerClient.Reference.DisplayRptOnLockUnlock();
 
             }
             catch (Exception ex)
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
             // The check state is flipped in code and then applied to the active watch grid. This
             // assumes MarketWatchManager.ActiveWatch is not null.
             menuItemShowAppName.IsChecked = !menuItemShowAppName.IsChecked;
-            Constants.UserInfo.ManageAppNameColumnVisibility(MarketWatchManager.ActiveWatch.WatchGrid, menuItemShowAppName.IsChecked);
+            ManageAppNameColumnVisibility(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].gridControl, menuItemShowAppName.IsChecked);
         }
 
     }
