@@ -466,29 +466,5 @@ namespace Pelralix.TradeTiger
                 GeneralEvents.Reference.LogException("CreateStockView/CreateToolWindow", ex);
             }
         }
-
-        /// <summary>
-        /// Shows the turnover summary as a separate owned window rather than a docked panel. It is
-        /// placed 220 from the top and aligned with this window's left edge.
-        /// </summary>
-        public void CreateFOTurnOverSummaryToolWindow()
-        {
-            try
-            {
-                CHU.A().InitializeFOTurnOverSummaryWindow();
-                // Setting Owner keeps the window above the main window and closes it along with
-                // it.
-                CHU.A().FOTurnOverSummaryWindow.Owner = this;
-                CHU.A().FOTurnOverSummaryWindow.Top = 220;
-                CHU.A().FOTurnOverSummaryWindow.Left = this.Left;
-                CHU.A().FOTurnOverSummaryWindow.Show();
-            }
-            catch (Exception fotoex)
-            {
-                // Only the message and details are written to the debug log; the exception is not
-                // rethrown.
-                GeneralEvents.Reference.Debug("CreateFOTurnOverSummaryToolWindow | Exception | " + fotoex.Message + " | " + fotoex.GetFullException());
-            }
-        }
     }
 }

@@ -58,50 +58,6 @@ namespace Pelralix.TradeTiger
 
     public partial class MainWindow : Window
     {
-        public void GraphWindow_OnRefreshGraph(GraphKey key)
-        {
-            try
-            {
-                List<GraphKey> graphkey = null;
-                // The Bar and Tick cases pick the same charts: every open chart except the one
-                // that raised the refresh. Any other data type leaves the list null and nothing is
-                // sent.
-                switch (GlobalMethods.GraphDataType(key))
-                {
-                    case Constants.GraphDataType.Bar:
-                        graphkey = GraphDataService.GraphDataInstance.WinformChartContainerCollection.Values.ToList().Where(g => g.GraphData.IsOpenGraph==true &&  g.GraphData.GraphKey != key).ToList();
-                        break;
-                    case Constants.GraphDataType.Tick:
-                        graphkey = GraphDataService.GraphDataInstance.WinformChartContainerCollection.Values.ToList().Where(g => g.GraphData.IsOpenGraph == true && g.GraphData.GraphKey != key).ToList();
-                        break;
-                    default:
-                        break;
-                }
-
-                // An empty list skips the call altogether, so a single open chart does nothing.
-                if (graphkey != null)
-                {
-                    if (graphkey.Count() > 0)
-                    {
-                        // Each other chart gets SendKeyToOtherGraph through
-                        // CommonHelper.WhereParallelForEach, so the order in which the charts are
-                        // refreshed is not fixed.
-                        CommonHelper.WhereParallelForEach(graphkey, c => SendKeyToOtherGraph(key, c));
-                    }
-                }
-            }
-            catch (ArgumentNullException ex)
-            {
-                Logger.Logger.LogError("Satish-Error in GraphWindow_OnRefreshGraph method\t EoferrMsg :", ex);
-            }
-            catch (Exception e)
-            {
-                Logger.Logger.LogError("Satish-Error in GraphWindow_OnRefreshGraph method\t EoferrMsg :", e);
-            }
-
-
-        }
-
         /// <summary>
         /// Copies one drawing tool to a linked chart by calling GraphWindow_OnToolClicked with the
         /// "LinkedGraph" source and the chart's type format. drawingTool must be the concrete type

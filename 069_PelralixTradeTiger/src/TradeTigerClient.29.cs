@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
 						// whole interface for three seconds before the summary window is created.
 						var fo = MainWindow.Reference.Dispatcher.BeginInvoke((Action)delegate() {
 							System.Threading.Thread.Sleep(3000);
-							MainWindow.Reference.CreateWindow("ForeClosureSummaryWindow");
+							MainWindow.Reference.CreateFOTurnOverSummaryToolWindow();
 						}, DispatcherPriority.Normal);
 					}
 				}

@@ -125,27 +125,6 @@ namespace Pelralix.TradeTiger
 		}
 
 
-		/// <summary>
-		/// The previous turnover window is closed through the tool-window manager before it is
-		/// replaced, so only one instance stays docked.
-		/// </summary>
-		public void InitializeFOTurnOverSummaryWindow()
-		{
-			try
-			{
-				if (this.FOTurnOverSummaryWindow != null)
-				{
-					ToolWindowManager.Close(this.FOTurnOverSummaryWindow);
-					this.FOTurnOverSummaryWindow = null;
-				}
-				this.FOTurnOverSummaryWindow = new FOTurnOverSummaryControl();
-			}
-			catch (Exception exception)
-			{
-				TTLogger.GetLogger().Error(exception.StackTrace + Constants.EXCEPTION + exception.Message);
-			}
-		}
-
 		private void UcOptionSheet_OnLtpRequest(bool IsSubscribe, List<Global.MarketWatchItem> optionSheetScrips)
 		{
 			try
