@@ -64,33 +64,6 @@ namespace Pelralix.TradeTiger
 
         }
 
-        public void UserIdSpecificLayout()
-        {
-            try
-            {
-                var path1 = Path.Combine(FolderPath(), "AllWindowsLayoutSave");
-
-                var path2 = Path.Combine(FolderPath(), "Layout" + TTGlobal.EasylotUserid);
-
-                if (!Directory.Exists(path1)) // folder contains all windows layout
-                {
-                    DirectoryInfo sr = Directory.CreateDirectory(path1);
-                    if (!Directory.Exists(path2)) { DirectoryInfo dir = Directory.CreateDirectory(path2); }
-
-                }
-                else if (!Directory.Exists(path2))
-                {
-                    DirectoryInfo d = Directory.CreateDirectory(path2);
-
-                    DirectoryCopy(path1, path2, true);//it can do recursively
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Error(ex);
-            }
-
-        }
 
         internal void SaveLayout1_Click(object sender, RoutedEventArgs e)
         {
@@ -107,11 +80,11 @@ namespace Pelralix.TradeTiger
 
             string AppStartupPath = string.Empty;
 
-            AppStartupPath = Path.Combine(FolderPath());
+            AppStartupPath = Path.Combine(FoldersPath.Reference.LayoutUserDefinedFolderPath);
 
             if (IsMainLayout)
             {
-                if (TTGlobal.EasylotUserid.Length > 0)
+                if (Constants.UserID.Length > 0)
                 {
                     AppStartupPath = Path.Combine(AppStartupPath, "AllWindowsLayoutSave");
                 }
@@ -143,8 +116,8 @@ namespace Pelralix.TradeTiger
                     sfd.DefaultExt = ".layout";
                     sfd.Filter = "Dock Layout Files|*.layout";
 
-                    var Path1 = FolderPath();
-                    var Path2 = FolderPath();
+                    var Path1 = FoldersPath.Reference.LayoutUserDefinedFolderPath;
+                    var Path2 = FoldersPath.Reference.LayoutUserDefinedFolderPath;
 
                     if (!Directory.Exists(Path1))
                     {
@@ -174,11 +147,11 @@ namespace Pelralix.TradeTiger
 
                     else if (!IsMainLayout)
                     {
-                        if (mh.Label != "Save Layout")
+                        if (mbtnLoadLayout.Label != "Save Layout")
                         {
-                            if (mh.Label.Length > 0)
+                            if (mbtnLoadLayout.Label.Length > 0)
                             {
-                                sfd.FileName = mh.Tag.ToString().Substring(2);
+                                sfd.FileName = mbtnLoadLayout.Tag.ToString().Substring(2);
                             }
                         }
                     }
@@ -233,7 +206,7 @@ namespace Pelralix.TradeTiger
                 var dirInfo2 = Directory.CreateDirectory(Path.Combine(filename, "Backup"));
                 //Saving Market Watch
 
-                foreach (var item in CTSGlobal.ViewModelMain.DicMarketWatchCollection)
+                foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection)
                 {
                     var path = Path.Combine(Path.Combine(filename, "Layout"), $"{item.Value.ToolWindowKey}_{item.Value.Caption}.xml");
                     item.Value.SaveFile(path);
@@ -242,7 +215,7 @@ namespace Pelralix.TradeTiger
                 }
 
                 //Save MFMarketWatch
-                foreach (var item in CTSGlobal.ViewModelMain.DicMFMarketWatchCollection)
+                foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection)
                 {
                     item.Value.SaveFile(Path.Combine(Path.Combine(filename, "Backup"), $"{item.Value.Title}.xml"));
                 }
@@ -254,7 +227,7 @@ namespace Pelralix.TradeTiger
                 var dirInfo3 = Directory.CreateDirectory(Path.Combine(filename, "StrategyMarketWatch"));
 
                 //Saving Strategy Market Watch
-                foreach (var item in CTSGlobal.ViewModelMain.DicStgyMarketWatchCollection)
+                foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection)
                 {
                     var path = Path.Combine(Path.Combine(filename, "StrategyMarketWatch"), $"{item.Value.ToolWindowKey}_{item.Value.Caption}.dat");
                     item.Value.SaveFile(path);
@@ -267,7 +240,7 @@ namespace Pelralix.TradeTiger
                 }
                 var dirInfo4 = Directory.CreateDirectory(Path.Combine(filename, "ADAdvanceMarketWatch"));
 
-                foreach (var item in CTSGlobal.ViewModelMain.DOCFCollection)
+                foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection)
                 {
                     string tempName = ((ToolWindow)item.Value.Tag).UniqueId.ToString();
                     XmlFile.Serialize(new DOCFLayoutInfo(item.Value.FileName, item.Value.Title, item.Value.SourceName, tempName, ((DOCFViewModel)item.Value.DataContext).DOCFDataObj), Path.Combine(Path.Combine(filename, "ADAdvanceMarketWatch"), $"{tempName}.dat"));
@@ -323,7 +296,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (item.Title.Contains("Today's Call"))
                         {
-                            CTSGlobal.ViewModelMain.UCTodaysCall.Save(Path.Combine(filename, "TodaysCall"));
+                            TradeTigerClient.Reference.UCTodaysCall.Save(Path.Combine(filename, "TodaysCall"));
                             continue;
                         }
                         if (item.Title.Contains("Research"))
@@ -334,7 +307,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo8 = Directory.CreateDirectory(path);
-                            CTSGlobal.ViewModelMain.UCResearchWatch.Save(path);
+                            TradeTigerClient.Reference.UCResearchWatch.Save(path);
                             continue;
                         }
 
@@ -349,7 +322,7 @@ namespace Pelralix.TradeTiger
 
                             var dirInfo9 = Directory.CreateDirectory(path);
 
-                            CTSGlobal.ViewModelMain.UCStrategyWat.Save(path);
+                            TradeTigerClient.Reference.UCStrategyWat.Save(path);
                             continue;
                         }
 
@@ -361,7 +334,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo10 = Directory.CreateDirectory(path);
-                            CTSGlobal.ViewModelMain.UCStockIdeas.Save(path);
+                            TradeTigerClient.Reference.UCStockIdeas.Save(path);
                             continue;
                         }
 
@@ -374,7 +347,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo11 = Directory.CreateDirectory(path);
-                            CTSGlobal.ViewModelMain.UCCurrFundWatch.Save(path);
+                            TradeTigerClient.Reference.UCCurrFundWatch.Save(path);
                             continue;
                         }
 
@@ -387,7 +360,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo12 = Directory.CreateDirectory(path);
-                            CTSGlobal.ViewModelMain.UCCurrTechWatch.Save(path);
+                            TradeTigerClient.Reference.UCCurrTechWatch.Save(path);
                             continue;
                         }
 
@@ -400,7 +373,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo13 = Directory.CreateDirectory(path);
-                            CTSGlobal.ViewModelMain.UCCommWat.Save(path);
+                            TradeTigerClient.Reference.UCCommWat.Save(path);
                         }
                     }
                 }
@@ -429,7 +402,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (item.Title == "Advanced Option Chain")
                         {
-                            CTSGlobal.ViewModelMain.UcOptionSheet.Save(filename);
+                            TradeTigerClient.Reference.UcOptionSheet.Save(filename);
                         }
                     }
                 }
@@ -437,7 +410,7 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Info("Layout Serialization Start");
                 GraphLayout graphLayout = new GraphLayout();
 
-                foreach (var v in CTSGlobal.ViewModelMain.DicGraphCollection)
+                foreach (var v in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (!CommonFunctions.IsKeyContains(v.Key))
                     {
@@ -453,7 +426,7 @@ namespace Pelralix.TradeTiger
                         g.GraphType = v.Value.GraphType;
 
                         graphLayout.graphLayout.Add(v.Value.Information.Name, g);
-                        (CTSGlobal.ViewModelMain.DicGraphCollection[v.Value.Information.Name].oToolHolder).data = (CTSGlobal.ViewModelMain.DicGraphCollection[v.Value.Information.Name]);
+                        (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[v.Value.Information.Name].oToolHolder).data = (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[v.Value.Information.Name]);
 
 
 
@@ -471,7 +444,7 @@ namespace Pelralix.TradeTiger
 
                 string finalpath = Path.Combine(AppStartupPath, final + ".layout");
                
-                gj.SaveToFile(finalpath, dockSiteMain);
+                dockSiteLayoutSerializer.SaveToFile(finalpath, dockSiteMain);
 
 
                 File.Copy(finalpath, Path.Combine(filename, Path.GetFileName(finalpath)));
@@ -484,13 +457,13 @@ namespace Pelralix.TradeTiger
                         UpdateMenu();
                         if (final.Length <= 15)
                         {
-                            mh.Label = final;
+                            mbtnLoadLayout.Label = final;
                         }
                         else
                         {
-                            mh.Label = final.Substring(0, 12) + "...";
+                            mbtnLoadLayout.Label = final.Substring(0, 12) + "...";
                         }
-                        mh.Tag = ".\\" + final + ".layout";
+                        mbtnLoadLayout.Tag = ".\\" + final + ".layout";
                     }
                 }
                 if (sender != null)
@@ -559,7 +532,7 @@ namespace Pelralix.TradeTiger
             {
                 foreach (DirectoryInfo subdir in sourcedirs)
                 {
-                    if (subdir.Name != TTGlobal.EasylotUserid)
+                    if (subdir.Name != Constants.UserID)
                     {
                         string temppath = Path.Combine(destDirName, subdir.Name);
                         DirectoryCopy(subdir.FullName, temppath, copySubDirs);

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class CPV
+    internal sealed partial class CPV
     {
         protected internal static CPV vz;
     }
