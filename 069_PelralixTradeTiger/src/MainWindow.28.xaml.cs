@@ -228,8 +228,8 @@ public partial class MainWindow : Window
 					{
 						List<MarketWatchItem> list = A.YIW.A(A.JIU.A(A.CHU.A()).DicMarketWatchCollection, A.XZU.A(toolWindow18)).marketWatchItems.Select((DataModel.Tick t) => new MarketWatchItem
 						{
-							InstrumentIdentifier = t.InstrumentIdentifier,
-							ExchangeCode = t.Exchange
+							InstrumentIdentifier = t.ScripCode,
+							ExchangeCode = t.ExchangeName
 						}).ToList();
 						B(list, A.YIW.A(A.JIU.A(A.CHU.A()).DicMarketWatchCollection, A.XZU.A(toolWindow18)));
 					}

@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (item.Title.Contains("Today's Call"))
                         {
-                            TradeTigerClient.Reference.UCTodaysCall.Save(Path.Combine(filename, "TodaysCall"));
+                            TradeTigerClient.Reference.UCTodaysCall.SaveTodayCallLayout(Path.Combine(filename, "TodaysCall"));
                             continue;
                         }
                         if (item.Title.Contains("Research"))
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
 
                             var dirInfo9 = Directory.CreateDirectory(path);
 
-                            TradeTigerClient.Reference.UCStrategyWat.Save(path);
+                            TradeTigerClient.Reference.UCStrategyWat.SaveStrategyWatchLayout(path);
                             continue;
                         }
 
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo10 = Directory.CreateDirectory(path);
-                            TradeTigerClient.Reference.UCStockIdeas.Save(path);
+                            TradeTigerClient.Reference.UCStockIdeas.SaveLayout(path);
                             continue;
                         }
 
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo11 = Directory.CreateDirectory(path);
-                            TradeTigerClient.Reference.UCCurrFundWatch.Save(path);
+                            TradeTigerClient.Reference.UCCurrFundWatch.SaveFundWatchLayout(path);
                             continue;
                         }
 
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger
                                 Directory.Delete(path, true);
                             }
                             var dirInfo13 = Directory.CreateDirectory(path);
-                            TradeTigerClient.Reference.UCCommWat.Save(path);
+                            TradeTigerClient.Reference.UCCommWat.SaveCommWatchLayout(path);
                         }
                     }
                 }

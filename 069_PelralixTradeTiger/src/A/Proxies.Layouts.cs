@@ -25,7 +25,8 @@ namespace A
     // from its text; KKU.A and XKU.A the formatter that reads the file's text back (the binary formatter the main window's
     // layout files are read with, MainWindow.30) and its read; QDCB.A the dock site's content, the tab host when it is one;
     // XZU.A a tool window's name (the key of the watch collections); ZLX.A and YIW.A whether a collection holds a key and its
-    // value; NDCB.A the layout activity record and NVU.A its hand-over to the activity log (UATLogger.Log).
+    // value; NDCB.A the layout activity record and NVU.A its hand-over to the activity log (UATLogger.Log); WWU.B the main
+    // window's dispatcher, which VWU.A runs the empty action through ("the panes from the new layout be in place").
     internal static class MDCB { internal static string A(RibbonMenuButton button) { return button.Label; } }
     internal static class XIBB { internal static void A(RibbonMenuButton button, string label) { button.Label = label; } }
     internal static class NBW { internal static object A(RibbonMenuButton button) { return button.Tag; } }
@@ -59,4 +60,5 @@ namespace A
     internal static class YIW { internal static TValue A<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TKey key) { return dictionary[key]; } }
     internal static class NDCB { internal static UATLayOut A() { return new UATLayOut(); } }
     internal static class NVU { internal static void A(UATHeader record) { UATLogger.Log(record); } }
+    internal static partial class WWU { internal static System.Windows.Threading.Dispatcher B(System.Windows.Window window) { return window.Dispatcher; } }
 }
