@@ -44,52 +44,6 @@ namespace Pelralix.TradeTiger
 {
     public partial class MainWindow : System.Windows.Window
     {
-        #region RemoveLayout
-        private void RemoveLayout_Click(object sender, RoutedEventArgs e)
-        {
-            // Only a custom layout can be removed; while the label shows the lite mode text, an
-            // information message is shown instead.
-            if (mbtnLoadLayout.Label != LiteModeText)
-            {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(
-                 RemoveLayoutText + mbtnLoadLayout.Tag.ToString().Substring(2) + LayoutQMarkText,
-                    this.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question,
-                    CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
-                try
-                {
-                    if (res == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
-                    {
-                        // Tag carries a two-character prefix before the layout file name;
-                        // Substring(2) strips it. The file and the folder named after it are both
-                        // deleted, then the menu is rebuilt and the mode falls back to lite.
-                        File.Delete(FoldersPath.Reference.LayoutUserDefinedFolderPath + @"\" + mbtnLoadLayout.Tag.ToString().Substring(2));
-                        // Directory.Delete throws if the folder is missing, after the file is
-                        // already gone. The menu is then left unrefreshed and the error is only
-                        // logged.
-                        Directory.Delete(FoldersPath.Reference.LayoutUserDefinedFolderPath + @"\" + Path.GetFileNameWithoutExtension(mbtnLoadLayout.Tag.ToString().Substring(2)), true);
-                        mbtnLoadLayout.Items.Clear();
-                        LoadLayoutMenu();
-                        mbtnLoadLayout.Label = LiteModeText;
-                    }
-                    else
-                    {
-                        e.Handled = true;
-                        return;
-                    }
-                }
-                catch (Exception ex)
-                {
-                    Constants.Logger.Error(ex.ToString());
-                }
-                e.Handled = true;
-                return;
-            }
-            CustomMessageBox.CustomMessageBox.MessageBoxResult reslts = CustomMessageBox.CustomMessageBox.Show(
-              XmlLayoutModeText,
-                this.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                 CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
-        }
-        #endregion
 
 
         #region RemoveCreatedWatches
