@@ -135,6 +135,7 @@ namespace Pelralix.TradeTiger
 					}
 					Constants.NpsData = null;
 					UserInfo.ClearUserInfo();
+					EndSession();
 					btnLogIn.IsEnabled = true;
 					Constants.TSBrokerCode = string.Empty;
 					ClearWindows();

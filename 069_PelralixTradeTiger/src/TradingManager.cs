@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The last log-in (FO_LoginSubResp, CustomerInformationJava) or new-user reply, kept as it came: its fields,
-        /// its transaction code and, for a new user, the session id of its header. Nothing is decided from it here.
+        /// its transaction code and, for a new user, the session id of its header.
         /// </summary>
         public string[] LoginResponseData { get; private set; }
         public Constants.TradeRequestTranCode LoginResponseTranCode { get; private set; }
@@ -181,13 +181,15 @@ namespace Pelralix.TradeTiger
         public void SetOrderHeaderReport(DynaOrderHeaderReport data) { OrderHeaderReport = data; }
 
         /// <summary>
-        /// Keeps a log-in or new-user reply as it came, with its transaction code and session id.
+        /// Keeps a log-in or new-user reply as it came, with its transaction code and session id, and hands it to the
+        /// main window's log-in (MainWindow.OnLoginReply), which signs the session in when the reply grants it.
         /// </summary>
         public void LoginResponse(string[] data, Constants.TradeRequestTranCode tranCode, string sessionId = null)
         {
             LoginResponseData = data;
             LoginResponseTranCode = tranCode;
             LoginSessionId = sessionId;
+            MainWindow.Reference.OnLoginReply(data, sessionId);
         }
 
         public void SetOpenOrderData(List<IOrderReportFieldsForReport> data) { OpenOrderData = data; }
