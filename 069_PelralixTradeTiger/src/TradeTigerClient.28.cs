@@ -649,14 +649,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Thin pass-through to the trade connection.
-        /// </summary>
-        internal void SendTradeRequest(Constants.TradeRequestTranCode tranCode, string request)
-        {
-            TraderLayer.Reference.SendRequest(tranCode, request);
-        }
-
-        /// <summary>
         /// Thin pass-through to the report connection, kept separate from the trade channel.
         /// </summary>
         internal void SendReportRequest(Constants.TradeRequestTranCode tranCode, string request)
