@@ -19,8 +19,6 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
     {
-        public Ignite.IgniteHitListGenerate UcIgniteHitListGenerate;
-        public Ignite.View.IgniteHitListWatch igniteHitListWatch;
 
 
 

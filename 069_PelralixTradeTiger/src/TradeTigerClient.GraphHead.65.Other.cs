@@ -19,6 +19,9 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
     {
+        public Ignite.IgniteHitListGenerate UcIgniteHitListGenerate;
+        public Ignite.View.IgniteHitListWatch igniteHitListWatch;
+
         internal void ShowIgniteHitListUpdate()
         {
             try
