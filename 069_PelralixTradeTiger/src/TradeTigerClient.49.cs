@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger
 
         private void OpenResearchReportLink()
         {
-            MainWindow.OpenWebLink(WebLinks.LinkResearchRptKnowthisProduct, "/Close:true", null);
+            WebLinks.OpenLink(MainWindow.Reference, "", WebLinks.LinkResearchRptKnowthisProduct);
         }
 
         /// <summary>
@@ -55,9 +55,9 @@ namespace Pelralix.TradeTiger
         {
             // Charts open only when the server side configuration allows them; otherwise the
             // request is ignored.
-            if (ServerSideConfig.GetInstance().ShowChart)
+            if (UserInfo.ShowChart)
             {
-                this.OpenChart(e.ExchangeName, e.ScripCode, false, false, false, false, null, null);
+                this.InvokeGraph(e.ExchangeName, e.ScripCode, false, false, false, false, null, null);
             }
         }
 

@@ -28,5 +28,56 @@ namespace Pelralix.TradeTiger
             header.Message = request;
             TradingServer.SendToPrimary(header.ToString());
         }
+
+        /// <summary>
+        /// A research watch's request to unlock a locked module (UnlockResearch): no file holds the unlock of a
+        /// research module, so the module stays locked and nothing is opened.
+        /// </summary>
+        internal void UnlockModule(string moduleName)
+        {
+        }
+
+        /// <summary>
+        /// A research watch asks for the market depth of a call's scrip: it opens as the stock ideas' does, when the
+        /// best-five setting allows it, tagged with the Research module.
+        /// </summary>
+        private void OnResearchMarketDepth(object sender, Research.OrderEventArgs e)
+        {
+            if (Global.UserSettings.Reference.ShowBest5Bid)
+            {
+                InvokeMarketDepth(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.Research);
+            }
+        }
+
+        /// <summary>
+        /// A research watch asks for the chart of a call's scrip: opened when the chart setting allows it, in a new
+        /// window while Ctrl is held, as the stock ideas' chart opens.
+        /// </summary>
+        private void OnResearchGraphView(object sender, Research.OrderEventArgs e)
+        {
+            if (Global.UserSettings.Reference.ShowChart)
+            {
+                InvokeGraph(e.ExchangeName, e.ScripCode, System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control, false, false, false, null, null);
+            }
+        }
+
+        /// <summary>
+        /// A research watch adds its calls' scrips to the focused market watch, tagged with the Research module.
+        /// </summary>
+        private void OnResearchAddScrip(string action, List<MarketWatchItem> items)
+        {
+            if (items != null)
+            {
+                FeedServerExchanges.AddScrip(items, true, Constants.TTModules.Research);
+            }
+        }
+
+        /// <summary>
+        /// A research watch's scrips for the advanced market summary: kept nowhere, as the stock ideas' handler of
+        /// the same event.
+        /// </summary>
+        private void OnResearchAddScripAdvMktSummary(string action, List<MarketWatchItem> items)
+        {
+        }
     }
 }
