@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
 
         private void rmiControlTraders_Click(object sender, RoutedEventArgs e)
         {
-            ControlTraders();
+            SuirNewServices.OpenIgniteControlTrades(this);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 LoadPlanMenu();
-                IgniteToolHelper.AnalyzeRiskPosition(this);
+                Utilities.Utilities.ShowTPostionPlanner(this);
             }
             catch (Exception ex)
             {
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 LoadPlanMenu();
-                IgniteToolHelper.AnalyzeRiskPosition(this);
+                Utilities.Utilities.ShowTPostionPlanner(this);
             }
             catch (Exception ex)
             {
@@ -356,21 +356,21 @@ namespace Pelralix.TradeTiger
                     // control or its input is absent, the OrderSettings defaults remain.
                     if (Constants.IsNewOrderControl)
                     {
-                        if (NewOrderWindow.GetInstance(Constants.SessionID) != null)
+                        if (TradeTigerClient.Reference.OrderWindowNew != null)
                         {
-                            if (NewOrderWindow.GetInstance(Constants.SessionID).eOrderInput != null)
+                            if (TradeTigerClient.Reference.OrderWindowNew.eOrderInput != null)
                             {
-                                ordSettings.ApplyPriceChangeTick = NewOrderWindow.GetInstance(Constants.SessionID).eOrderInput.PriceChangeTickSelected;
-                                ordSettings.AllowedPriceChangeTickCount = NewOrderWindow.GetInstance(Constants.SessionID).eOrderInput.AllowedPriceChangeTickCount;
+                                ordSettings.ApplyPriceChangeTick = TradeTigerClient.Reference.OrderWindowNew.eOrderInput.PriceChangeTickSelected;
+                                ordSettings.AllowedPriceChangeTickCount = TradeTigerClient.Reference.OrderWindowNew.eOrderInput.AllowedPriceChangeTickCount;
                             }
                         }
                     }
                     else
                     {
-                        if (OrderWindow.GetInstance(Constants.SessionID) != null)
+                        if (TradeTigerClient.Reference.OrderWindow != null)
                         {
-                            ordSettings.ApplyPriceChangeTick = OrderWindow.GetInstance(Constants.SessionID).ApplyPriceChangeTick;
-                            ordSettings.AllowedPriceChangeTickCount = OrderWindow.GetInstance(Constants.SessionID).AllowedPriceChangeTickCount;
+                            ordSettings.ApplyPriceChangeTick = TradeTigerClient.Reference.OrderWindow.ApplyPriceChangeTick;
+                            ordSettings.AllowedPriceChangeTickCount = TradeTigerClient.Reference.OrderWindow.AllowedPriceChangeTickCount;
                         }
                     }
 
