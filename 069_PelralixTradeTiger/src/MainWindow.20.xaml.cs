@@ -305,17 +305,17 @@ namespace Pelralix.TradeTiger
             // The flag is set before the window is shown, so code run by the show and navigate
             // calls sees the window as open.
             Constants.IsCurrencyTechCallOpen = true;
-            XamlHelper.ShowWindow(this, Constants.CURRENCY_TECHNICAL_WATCH, "");
-            XamlHelper.ShowControl(this, Constants.CURRENCY_TECHNICAL_WATCH, true);
-            XamlHelper.NavigateToCurrencyTechnicalWatchScreen(TradeTigerClient.Reference.UCCurrTechWatch);
+            OpenKeyToolWindow(Constants.CURRENCY_TECHNICAL_WATCH, () => TradeTigerClient.Reference.UCCurrTechWatch ?? (TradeTigerClient.Reference.UCCurrTechWatch = new Pelralix.TradeTiger.Research.Controls.UCCurrTechnicalWatch()));
+            GlobalMethods.ManageWindowState(this, Constants.CURRENCY_TECHNICAL_WATCH, true);
+            TradeTigerClient.Reference.UCCurrTechWatch.BringIntoView();
         }
 
         private void rbtnCurrencyFundamental_Click(object sender, RoutedEventArgs e)
         {
             Constants.IsCurrencyCallOpen = true;
-            XamlHelper.ShowWindow(this, Constants.CURRENCY_FUNDAMENTAL_WATCH, "");
-            XamlHelper.ShowControl(this, Constants.CURRENCY_FUNDAMENTAL_WATCH, true);
-            XamlHelper.NavigateToCurrencyWatchScreen(TradeTigerClient.Reference.UCCurrFundWatch);
+            OpenKeyToolWindow(Constants.CURRENCY_FUNDAMENTAL_WATCH, () => TradeTigerClient.Reference.UCCurrFundWatch ?? (TradeTigerClient.Reference.UCCurrFundWatch = new Pelralix.TradeTiger.Research.Controls.UCCurrFundamentalWat()));
+            GlobalMethods.ManageWindowState(this, Constants.CURRENCY_FUNDAMENTAL_WATCH, true);
+            TradeTigerClient.Reference.UCCurrFundWatch.BringIntoView();
         }
     }
 }
