@@ -108,13 +108,13 @@ namespace Pelralix.TradeTiger
         //XLT calls watch
         private void ToolsXLTCallsWatch_Click(object sender, RoutedEventArgs e)
         {
-            ToolsavedLayoutSelection(this, LcDasCollection.Controls.WindowKeys.XltCallsWatch, Constants.eAccessModule.XLTCalls, "");
+            CreateXltOptCallWatchToolWindow(LcDasCollection.Controls.WindowKeys.XltCallsWatch, "");
         }
 
         //XLT calls performance
         private void ToolsXLTCallPerformance_Click(object sender, RoutedEventArgs e)
         {
-            ToolsavedPerformanceLayoutSelection(this, LcDasCollection.Controls.WindowKeys.XltCallPerformance, Constants.eAccessModule.XLTCalls, "");
+            CreateXltOptCallPerformanceToolWindow(LcDasCollection.Controls.WindowKeys.XltCallPerformance, "");
         }
 
         //TradeHunter Tradeing Idea

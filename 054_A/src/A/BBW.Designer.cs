@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class BBW
+    internal sealed partial class BBW
     {
         protected internal static BBW tc;
     }

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class CFV
+    internal sealed partial class CFV
     {
         protected internal static CFV vg;
     }

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class DFV
+    internal sealed partial class DFV
     {
         internal static DFV xg;
     }

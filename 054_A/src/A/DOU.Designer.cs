@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class DOU
+    internal sealed partial class DOU
     {
         internal static DOU xv;
     }

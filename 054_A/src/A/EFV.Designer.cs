@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class EFV
+    internal sealed partial class EFV
     {
         protected internal static EFV zf;
     }

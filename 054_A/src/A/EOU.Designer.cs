@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class EOU
+    internal sealed partial class EOU
     {
         internal static EOU zv;
     }

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class FOU
+    internal sealed partial class FOU
     {
         internal static FOU abu;
     }

@@ -55,7 +55,7 @@ namespace A
     internal static class KKU { internal static BinaryFormatter A() { return new BinaryFormatter(); } }
     internal static class XKU { internal static object A(BinaryFormatter formatter, Stream stream) { return formatter.Deserialize(stream); } }
     internal static class QDCB { internal static object A(DockSite dockSite) { return dockSite.Child; } }
-    internal static class XZU { internal static string A(ToolWindow toolWindow) { return toolWindow.Name; } }
+    internal static partial class XZU { internal static string A(ToolWindow toolWindow) { return toolWindow.Name; } }
     internal static class ZLX { internal static bool A<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TKey key) { return dictionary.ContainsKey(key); } }
     internal static class YIW { internal static TValue A<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TKey key) { return dictionary[key]; } }
     internal static class NDCB { internal static UATLayOut A() { return new UATLayOut(); } }

@@ -1,0 +1,15 @@
+namespace LcDasCollection.Controls
+{
+    /// <summary>
+    /// The dock keys (and titles) of the windows that MainWindow.56's ribbon handlers open: the aggregate OI screen,
+    /// the XLT calls watch and performance (MainWindow.57's openers) and the TradeHunter screens.
+    /// </summary>
+    public static class WindowKeys
+    {
+        public const string AggregateOI = "Aggregate OI";
+        public const string XltCallsWatch = "XLT Calls Watch";
+        public const string XltCallPerformance = "XLT Call Performance";
+        public const string TradeHunterTradingIdea = "TradeHunter Trading Idea";
+        public const string TradeHunterPerformance = "TradeHunter Performance";
+    }
+}
