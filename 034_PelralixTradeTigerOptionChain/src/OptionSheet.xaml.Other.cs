@@ -45,43 +45,6 @@ namespace Pelralix.TradeTiger.OptionChain
             }
         }
 
-        public void SaveLayout(string layoutPath)
-        {
-            try
-            {
-                //prepare object to be saved
-                OptionChainInfo obj = new OptionChainInfo();
-                obj.ExchangeName = fe.ExpiryCompleteInfo;
-                obj.SelectedIndex = fe.SelectedIndex;
-                obj.CurrentStrikeIndex = gj;
-
-                // Stored as IsTotalVisible so the total-row switch can be restored.
-                if (gm)
-                {
-                    obj.IsTotalVisible = true;
-                }
-               else
-                {
-                    obj.IsTotalVisible = false;
-                }
-
-                string folder = Path.Combine(layoutPath, Constants.Layout_Folder);
-
-                if (!Directory.Exists(folder))
-                    Directory.CreateDirectory(folder);
-
-                // The chain settings and the grid layout are written to two files in the same
-                // folder; only the call grid saves its layout.
-                Serializer.Serialize(obj, Path.Combine(folder, Constants.OPTIONCHAIN_FILENAME));
-
-               grdOptionChain.SaveLayoutToXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
-            }
-            catch (Exception ex)
-            {
-                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, Constants.common_exception_text + ex.Message + ":" + ex.StackTrace);
-            }
-        }
-
         public void LoadGridLayout(string layoutPath)
         {
             try

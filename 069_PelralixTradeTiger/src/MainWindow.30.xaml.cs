@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger
                 //Save MFMarketWatch
                 foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection)
                 {
-                    item.Value.SaveFile(Path.Combine(Path.Combine(filename, "Backup"), $"{item.Value.Title}.xml"));
+                    item.Value.SaveFile(Path.Combine(Path.Combine(filename, "Backup"), $"{item.Value.Caption}.xml"));
                 }
 
                 if (Directory.Exists(Path.Combine(filename, "StrategyMarketWatch")))
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
                         if (item.Title.Contains("NewHitMap"))
                         {
                             string fileName = item.Title.Split('_').LastOrDefault();
-                            ((NewHitMap)item.Content).Save(item.Title, item.Name, Path.Combine(Path.Combine(filename, "StockView"), fileName));
+                            ((NewHitMap)item.Content).SerializeObjects(item.Name, item.Title, Path.Combine(Path.Combine(filename, "StockView"), fileName));
                         }
                     }
                 }
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
                         if (item.Title.Contains("Ignite Scanner"))
                         {
                             string fileName = item.Title.Split('_').LastOrDefault();
-                            ((RohitScanner)item.Content).Save(item.Title, item.Name, Path.Combine(Path.Combine(filename, "Scanner"), fileName));
+                            ((RohitScanner)item.Content).SerializeObjects(item.Name, item.Title, Path.Combine(Path.Combine(filename, "Scanner"), fileName));
                         }
                     }
                 }
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (item.Title == @"3aeb60ef-cca0-428c-8fd1-f1f8cd6d3333")
                         {
-                            var Result = Serializer.Serialize<StockBoard.SaveStockViewLayout>(StockBoard.ViewModel.SMLocator.SaveStockViewLayout, Path.Combine(Path.Combine(filename, "StockBoard"), "StockWatch"));
+                            var Result = Serializer.Serialize<StockBoard.SaveStockViewLayout>(StockBoard.StockViewCoreData.Reference.SaveDetailsForLoyout(), Path.Combine(Path.Combine(filename, "StockBoard"), "StockWatch"));
                         }
                     }
                 }
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (item.Title == "Advanced Option Chain")
                         {
-                            TradeTigerClient.Reference.UcOptionSheet.Save(filename);
+                            TradeTigerClient.Reference.UcOptionSheet.SaveLayout(filename);
                         }
                     }
                 }

@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger
                 }
                 CorporateActionHolder.lstCADerived.Clear();
                 CorporateActionHolder.NoOfRecordDownloaded = 0;
-                Pelralix.TradeTiger.OrderReports.OptionROW.ReadCorporateActionCSV(TradeTigerClient.Reference);
+                ReadCorporateActionCSV(TradeTigerClient.Reference);
                 Constants.Logger.Debug("Corporate action data downloaded" + CorporateActionHolder.lstCADerived.Count);
                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Corporate action csv is Updated.");
             }

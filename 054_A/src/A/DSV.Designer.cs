@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class DSV
+    internal sealed partial class DSV
     {
         protected internal static DSV ye;
     }
