@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.OptionChain
     /// <summary>
     /// Holds the exchange, scrip, expiry and strike range selected for the chain.
     /// </summary>
-    public class OptionChainFilterCriteria
+    public partial class OptionChainFilterCriteria
     {
         public OptionChainFilterCriteria()
         {

@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 //prepare object to be saved
                 OptionChainInfo obj = new OptionChainInfo();
-                obj.ExchangeName = fe.ExpiryCompleteInfo;
+                obj.ExchangeName = fe.Expiry;
                 obj.SelectedIndex = fe.SelectedIndex;
                 obj.CurrentStrikeIndex = gj;
 

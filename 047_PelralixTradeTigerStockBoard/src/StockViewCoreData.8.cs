@@ -393,25 +393,6 @@ namespace Pelralix.TradeTiger.StockBoard
             if(eTab == eCompanyTab.Peers)
             { RaiseSendPropertyChanged(eStockViewFeed.PeerComparison, true); }
         }
-        public SaveStockViewLayout SaveDetailsForLoyout()
-        {
-            try
-            {
-                var saveLayout = new SaveStockViewLayout();
-                saveLayout.ScripCode = this.SelectedScripCode;
-                StockViewScripDetail selScrip = GetScripDetails(this.SelectedScripCode);
-                // This throws when the selected scrip has no details. The exception is logged and
-                // null is returned.
-                saveLayout.Option = selScrip.ScripCode;
-                saveLayout.eTabSelected = this.CurrentCompanyTab;
-                return saveLayout;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogMessage(this,  ex.ToString());
-            }
-            return null;
-        }
         public void RaiseDetailScrip(int scripCode, string scripName , eCompanyTab eTab)
         {
             try

@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (!CommonFunctions.IsKeyContains(v.Key))
                     {
-                        Logger.Logger.Info("Writing Graph : " + v.Value.GraphType.ToString() + " layout");
+                        Logger.Logger.Info("Writing Graph : " + v.Value.GraphKey.ToString() + " layout");
                         var g = new XGraphTemplate();
                         g.TransparencyColor = Serializer.GetColor(v.Value.Information.BkgClr);
                         if (g.TransparencyColor == null)
@@ -422,11 +422,11 @@ namespace Pelralix.TradeTiger
                             Logger.Logger.Info("color null");
                         }
 
-                        g.chartDataInfo = v.Value.ChartDataInfo;
-                        g.GraphType = v.Value.GraphType;
+                        g.XYChartDataInfo = v.Value.ChartDataInfo;
+                        g.GraphKey = v.Value.GraphKey;
 
-                        graphLayout.graphLayout.Add(v.Value.Information.Name, g);
-                        (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[v.Value.Information.Name].oToolHolder).data = (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[v.Value.Information.Name]);
+                        graphLayout.graphLayout.Add(v.Key, g);
+                        (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[v.Key].oToolHolder).data = (TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection[v.Key]);
 
 
 
