@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Pelralix.TradeTiger.Global
 {
-    public class Serializer
+    public partial class Serializer
     {
         private Serializer() { }
 

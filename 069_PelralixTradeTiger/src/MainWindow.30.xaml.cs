@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger
                     {
                         Logger.Logger.Info("Writing Graph : " + v.Value.GraphKey.ToString() + " layout");
                         var g = new XGraphTemplate();
-                        g.TransparencyColor = Serializer.GetColor(v.Value.Information.BkgClr);
+                        g.TransparencyColor = Serializer.GetColor(v.Value.BackColor);
                         if (g.TransparencyColor == null)
                         {
                             Logger.Logger.Info("color null");

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Order
     /// <summary>
     /// What the order form's converters change on the order they show.
     /// </summary>
-    public static class CommonFunctions
+    public static partial class CommonFunctions
     {
         /// <summary>
         /// Sets the order's SAM choice, which the form's SAM box shows.

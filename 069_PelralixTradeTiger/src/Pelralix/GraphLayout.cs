@@ -18,7 +18,7 @@ namespace Pelralix
     }
 
     [Serializable]
-    public class XGraphTemplate
+    public partial class XGraphTemplate
     {
         public GraphTemplate GraphTemplate { get; set; }
 

@@ -1,0 +1,16 @@
+using System.Drawing;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// The colour form a saved layout keeps (MainWindow.30's SaveLayout1_Click writes a chart's background with it).
+    /// </summary>
+    public partial class Serializer
+    {
+        /// <summary>A colour in the HTML form ColorTranslator writes and reads back ("#RRGGBB" or its name).</summary>
+        public static string GetColor(Color color)
+        {
+            return ColorTranslator.ToHtml(color);
+        }
+    }
+}
