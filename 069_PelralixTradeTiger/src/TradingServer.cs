@@ -107,6 +107,8 @@ namespace Pelralix.TradeTiger
                     TraderGeneralEvents.DestroyClient(this.PrimSClient);
                 }
                 this.PrimSClient = ModelFunctions.AddRawSocket("Prim");
+                this.PrimSClient.EOL = Constants.EOT;
+                this.PrimSClient.OnDataIn += this.PrimSClient_OnDataIn;
                 this.PrimSClient.RemoteHost = this.ServerIP;
                 this.PrimSClient.RemotePort = this.PrimaryPort;
                 ModelFunctions.ConnectSocket(this.PrimSClient);
@@ -114,6 +116,19 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 ExceptionUtility.WriteLog(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// A reply of the primary link (one text up to its EOT, as the feed link's messages): its fields, with the header
+        /// they carry, go to TradingServerExchanges.PutInQTrade, which queues them on the link of the header's segment.
+        /// </summary>
+        private void PrimSClient_OnDataIn(object sender, DataInEventArgs e)
+        {
+            string[] reply = ((CRawSClient)sender).TakeReply(e);
+            if (reply != null)
+            {
+                TradeTigerClient.Reference.TradingServerExchanges.PutInQTrade(OrderReportHeader.GetHeader(reply), reply);
             }
         }
 

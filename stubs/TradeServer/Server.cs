@@ -5,7 +5,9 @@
 // APIConstants.TransCode) and answers in that layout: the log-in reply for the user it was sent, the scrip master of
 // an exchange from the file of scrips beside it, ticks for each subscribed scrip computed from the scrip and a
 // counter, and for an order a confirmation that carries the order it was sent. It checks no password, keeps no
-// order book and matches no order.
+// order book and matches no order. The text sign-in of the trading link (LoginNew's LoginRequestNew: Name=Value pairs
+// joined by '|') is answered in the text layout the client's trading link reads (OrderReportHeader's Name=Value pairs,
+// ending with EOT): the log-in reply for the user it names, refused when its user ID or password is empty.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +45,7 @@ namespace TradeServer
 
         private readonly List<TcpListener> listeners = new List<TcpListener>();
         private readonly List<Session> sessions = new List<Session>();
+        private int lastSessionId;
         internal readonly Scrip[] Scrips;
 
         /// <summary>
@@ -94,6 +97,14 @@ namespace TradeServer
             catch (ObjectDisposedException)
             {
             }
+        }
+
+        /// <summary>
+        /// A new session number for a granted log-in: 1, 2, ... in the order of the log-ins.
+        /// </summary>
+        internal int NewSessionId()
+        {
+            return Interlocked.Increment(ref lastSessionId);
         }
 
         public void Dispose()
@@ -150,11 +161,18 @@ namespace TradeServer
         {
             try
             {
-                bool bigEndian;
+                bool bigEndian, text;
                 byte[] message;
-                while ((message = Read(out bigEndian)) != null)
+                while ((message = Read(out bigEndian, out text)) != null)
                 {
-                    Answer(message, bigEndian);
+                    if (text)
+                    {
+                        AnswerText(Encoding.Default.GetString(message));
+                    }
+                    else
+                    {
+                        Answer(message, bigEndian);
+                    }
                 }
             }
             catch (IOException)
@@ -179,15 +197,22 @@ namespace TradeServer
         /// <summary>
         /// A message opens with its 4-byte length. Login and LoginResponse write their numbers big-endian (Endian), the
         /// other messages little-endian (BitConverter): a length under 64 KB read in the wrong order is 64 KB or more,
-        /// so the smaller reading is the length, and its order is the order of the code behind it.
+        /// so the smaller reading is the length, and its order is the order of the code behind it. A text request opens
+        /// with 4 printable characters instead (a length under 64 KB has two zero bytes): see ReadText.
         /// </summary>
-        private byte[] Read(out bool bigEndian)
+        private byte[] Read(out bool bigEndian, out bool text)
         {
             bigEndian = false;
             byte[] head = new byte[4];
             if (!ReadFully(head, 0))
             {
+                text = false;
                 return null;
+            }
+            text = head.All(b => b >= 0x20 && b < 0x7F);
+            if (text)
+            {
+                return ReadText(head);
             }
             int little = BitConverter.ToInt32(head, 0), big = IPAddress.NetworkToHostOrder(little);
             bigEndian = (uint)big < (uint)little;
@@ -199,6 +224,26 @@ namespace TradeServer
             byte[] message = new byte[length];
             Buffer.BlockCopy(head, 0, message, 0, 4);
             return ReadFully(message, 4) ? message : null;
+        }
+
+        /// <summary>
+        /// A text request of the trading link (TradingServer.SendToPrimary) carries no length and no end mark: it is
+        /// what the client wrote in one go, read to the end of what has come.
+        /// </summary>
+        private byte[] ReadText(byte[] head)
+        {
+            List<byte> text = new List<byte>(head);
+            byte[] buffer = new byte[4096];
+            while (stream.DataAvailable)
+            {
+                int read = stream.Read(buffer, 0, buffer.Length);
+                if (read == 0)
+                {
+                    break;
+                }
+                text.AddRange(buffer.Take(read));
+            }
+            return text.ToArray();
         }
 
         private bool ReadFully(byte[] buffer, int offset)
@@ -242,6 +287,56 @@ namespace TradeServer
                     Console.WriteLine("TradeServer: no answer for message code " + code);
                     break;
             }
+        }
+
+        /// <summary>
+        /// A text request: its Name=Value pairs; the sign-in (LoginNew's code in PasswordChangeFlag, as LoginNew writes
+        /// it) is answered, anything else is only logged.
+        /// </summary>
+        private void AnswerText(string request)
+        {
+            Dictionary<string, string> fields = request.Split('|').Select(field => field.Split(new[] { '=' }, 2)).Where(pair => pair.Length == 2)
+                .GroupBy(pair => pair[0]).ToDictionary(pairs => pairs.Key, pairs => pairs.First()[1]);
+            string code;
+            if (fields.TryGetValue("PasswordChangeFlag", out code) && code == ((int)Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode.LoginNew).ToString())
+            {
+                Send(Encoding.Default.GetBytes(SignIn(fields)));
+            }
+            else
+            {
+                Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);
+            }
+        }
+
+        /// <summary>
+        /// The log-in reply in the layout of the trading link's replies, as the client's GETExchange reads it: the
+        /// header's Name=Value pairs (OrderReportHeader) ending with EOT (Constants.EOT), TranCode FO_LoginSubResp. A
+        /// sign-in with a user ID and a password gets StatusCode 0, a new session and the user as its own client; one
+        /// whose user ID or password is empty is refused (StatusCode 1) with its message.
+        /// </summary>
+        private string SignIn(Dictionary<string, string> request)
+        {
+            string user, password;
+            request.TryGetValue("UserID", out user);
+            request.TryGetValue("LoginPassword", out password);
+            Pelralix.TradeTiger.Global.OrderReportHeader reply = new Pelralix.TradeTiger.Global.OrderReportHeader
+            {
+                TranCode = ((int)Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode.FO_LoginSubResp).ToString(),
+                UserID = user,
+            };
+            if (string.IsNullOrEmpty(user) || string.IsNullOrEmpty(password))
+            {
+                reply.StatusCode = "1";
+                reply.Message = "User ID and password are required.";
+            }
+            else
+            {
+                reply.StatusCode = "0";
+                reply.SessionId = server.NewSessionId().ToString();
+                reply.ClientCode = user;
+                reply.Message = "Log-in of " + user + " accepted.";
+            }
+            return reply + "EOT";
         }
 
         private void Send(byte[] reply)

@@ -3,11 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using TradeServer;
 using Xunit;
+using LoginRequestNew = Pelralix.TradeTiger.Login.LoginRequestNew;
+using OrderReportHeader = Pelralix.TradeTiger.Global.OrderReportHeader;
+using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode;
 
 namespace TradeTiger.Tests
 {
@@ -65,6 +69,34 @@ namespace TradeTiger.Tests
 
             Assert.Equal((short)APIConstants.TransCode.Login, reply.TransCode);
             Assert.Equal(new[] { "U1" }, reply.ClientList);
+
+            // The text sign-in that LoginNew sends (LoginRequestNew), answered in the trading link's text layout: the
+            // link cuts each reply at its EOT (Constants.EOT, which TradingServer sets) and CRawSClient.TakeReply gives
+            // its fields, which OrderReportHeader reads as GETExchange does.
+            link.EOL = "EOT";
+            List<string[]> replies = new List<string[]>();
+            link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); Monitor.PulseAll(replies); } };
+            Func<string, string, OrderReportHeader> signIn = (user, password) =>
+            {
+                OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)TradeRequestTranCode.LoginNew).ToString() };
+                link.SendBytes(Encoding.Default.GetBytes(new LoginRequestNew { SessionManager = header, UserID = user, LoginPassword = password }.ToString()));
+                lock (replies)
+                {
+                    while (replies.Count == 0)
+                        Assert.True(Monitor.Wait(replies, Wait));
+                    string[] fields = replies[0];
+                    replies.RemoveAt(0);
+                    return OrderReportHeader.GetHeader(fields);
+                }
+            };
+
+            OrderReportHeader granted = signIn("U2", "secret"), refused = signIn("U3", "");
+            string loginReply = ((int)TradeRequestTranCode.FO_LoginSubResp).ToString();
+
+            Assert.Equal(new[] { loginReply, "0", "U2", "U2" }, new[] { granted.TranCode, granted.StatusCode, granted.UserID, granted.ClientCode });
+            Assert.True(int.Parse(granted.SessionId) > 0);
+            Assert.Equal(new[] { loginReply, "1", "U3", "User ID and password are required." }, new[] { refused.TranCode, refused.StatusCode, refused.UserID, refused.Message });
+            Assert.Null(refused.SessionId);
         }
 
         [Fact]
