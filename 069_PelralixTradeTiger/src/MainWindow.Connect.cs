@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
@@ -7,7 +8,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// Sends a request of the trading link (sign-in, stay-signed-in): the primary link is opened first when it is
-        /// down; the request text carries its own code.
+        /// down, to the program's server host; the request text carries its own code.
         /// </summary>
         public void ConnectClient(Constants.TradeRequest request, string requestData)
         {
@@ -16,7 +17,9 @@ namespace Pelralix.TradeTiger
                 TradingServer server = TradeTigerClient.Reference.TradingServer;
                 if (server.PrimSClient == null || !ModelFunctions.CheckSocketConnection(server.PrimSClient))
                 {
-                    server.ConnectPrimary();
+                    server.Connect(Constants.ServerHost);
+                    // The link opens in the background (RawSocketClient.Connect): the request waits for it, 5 seconds at most.
+                    SpinWait.SpinUntil(() => ModelFunctions.CheckSocketConnection(server.PrimSClient), TimeSpan.FromSeconds(5));
                 }
                 server.SendToPrimary(requestData);
             }
