@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
             // layout is on, it always takes the new layout path and skips the login checks.
             try
             {
-                if (DataManager.GetInstance().IsNewOptionChainLayout == true)
+                if (Global.UserSettings.Reference.IsNewOptionChainLayout == true)
                 {
                     OptionChain_NewLayout(this);
                 }
@@ -76,22 +76,22 @@ namespace Pelralix.TradeTiger
                     // is offline. Being logged in to any one segment is enough to continue.
                     if (GetTradeStatus == Constants.TradeStatus.Offline && GetDerivativeTradeStatus == Constants.TradeStatus.Offline && GetCurrencyTradeStatus == Constants.TradeStatus.Offline && GetCommodityTradeStatus == Constants.TradeStatus.Offline)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show(InformationManager.iObject.WarningMessage.NeedToBeLogin, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show(Constants.LOGIN_FIRST_A_LITTLE, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         return;
                     }
                     // it is a window-level field. When no normal market watch has focus, or the
                     // focused id is 0, it keeps whatever row an earlier handler left in it.
                     if (Constants.IsFocusNormalMarketWatch)
                     {
-                        if (Constants.LastFocusedMarketWatch != 0)
+                        if (Constants.LastFocusedMarketWatch != string.Empty)
                         {
-                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).SelectedMWItem;
                         }
                     }
                     // If no row is available the click does nothing, and no message is shown.
                     if (it != null)
                     {
-                        if (it.MarketWatchDatumBVO != null)
+                        if (it.ScripCode != null)
                         {
                             if (it.ToString() != null)
                             {
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger
                                 // it, so both must refer to the same market watch for the chain to
                                 // match the row.
                                 iw = ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(getMarketWatchUserControlInfo);
-                                CreateOptionChainHandler.GetInstance().NormalOptionChainRequest(this, iw);
+                                OpenAdvanceOptionChain(iw);
                             }
                         }
                     }
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+                GlobalLogger.Instance.Error(ex.ToString());
             }
         }
         /// <summary>
@@ -119,11 +119,11 @@ namespace Pelralix.TradeTiger
         {
             if (GetTradeStatus != Constants.TradeStatus.Offline)
             {
-                CreateOptionChainHandler.GetInstance().SmartOptionChainRequest(this);
+                SmartOptionChainRequest();
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show(InformationManager.iObject.InformationMessage.INFO_NO_REALTIME_SCRIP_SMARTOC_REQUEST);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show(Constants.LOGIN_FIRST_A_LITTLE);
             }
         }
         #region "EzyOption"
@@ -147,14 +147,14 @@ namespace Pelralix.TradeTiger
                 contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
                 if (Constants.IsFocusNormalMarketWatch)
                 {
-                    if (Constants.LastFocusedMarketWatch != 0)
+                    if (Constants.LastFocusedMarketWatch != string.Empty)
                     {
-                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).SelectedMWItem;
                     }
                 }
                 if (it != null)
                 {
-                    if (it.MarketWatchDatumBVO != null)
+                    if (it.ScripCode != null)
                     {
                         if (it.ToString() != null)
                         {
@@ -162,14 +162,14 @@ namespace Pelralix.TradeTiger
 
                             // Asks for the short names of the selected row. Charts are opened from
                             // that response, not directly from this handler.
-                            ProcessEventHandler.GetInstance().ShortNamesRequest(ProcessEventHandler.GetInstance().ReqShortNames(it.MarketWatchDatumBVO, selectedScripName, false));
+                            TradeTigerClient.Reference.InvokeGraph(it.Exchange, it.ScripCode, false);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+                GlobalLogger.Instance.Error(ex.ToString());
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger
                     contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD_STOP;
                     // Linking is switched on before the other modes' flags are cleared. Callers
                     // must not rely on only one flag being true while linkTWGraph runs.
-                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_PERIOD);
+                    linkTWGraph(StaticConstants.LINK_VALUE_PERIOD);
 
                     contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
                     contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE;
@@ -206,12 +206,12 @@ namespace Pelralix.TradeTiger
                     contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD;
                     // Stopping resets only this mode and its header. The other modes were already
                     // off, because starting this one cleared them.
-                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_NONE);
+                    linkTWGraph(StaticConstants.LINK_VALUE_NONE);
                 }
             }
             catch (Exception ex)
             {
-                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+                GlobalLogger.Instance.Error(ex.ToString());
             }
         }
 
@@ -233,26 +233,26 @@ namespace Pelralix.TradeTiger
                     contextMenu.mnuItemGraphLinkByScrip.IsChecked = Constants.isEnabledGraphLinkByScrip = false;
                     contextMenu.mnuItem360GraphicalView.IsChecked = Constants.isGraphicalViewby360 = false;
                     contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE_STOP;
-                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_EXCHANGE);
+                    linkTWGraph(StaticConstants.LINK_VALUE_EXCHANGE);
 
                     contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD;
                     contextMenu.mnuItemGraphLinkByScrip.Header = StaticConstants.LINK_TYPE_SCRIP;
 
                     if (Constants.IsFocusNormalMarketWatch)
                     {
-                        if (Constants.LastFocusedMarketWatch != 0)
+                        if (Constants.LastFocusedMarketWatch != string.Empty)
                         {
-                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).SelectedMWItem;
                         }
                     }
                     if (it != null)
                     {
-                        if (it.MarketWatchDatumBVO != null)
+                        if (it.ScripCode != null)
                         {
                             if (it.ToString() != null)
                             {
                                 string selectedScripName = it.ToString();
-                                ProcessEventHandler.GetInstance().ShortNamesRequest(ProcessEventHandler.GetInstance().ReqShortNames(it.MarketWatchDatumBVO, selectedScripName, false));
+                                TradeTigerClient.Reference.InvokeGraph(it.Exchange, it.ScripCode, false);
                                 // Returns so the rollback below runs only when no usable row was
                                 // found.
                                 return;
@@ -269,12 +269,12 @@ namespace Pelralix.TradeTiger
                 {
                     contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
                     contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE;
-                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_NONE);
+                    linkTWGraph(StaticConstants.LINK_VALUE_NONE);
                 }
             }
             catch (Exception ex)
             {
-                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+                GlobalLogger.Instance.Error(ex.ToString());
             }
         }
 
@@ -301,24 +301,24 @@ namespace Pelralix.TradeTiger
                         // The stop header here reuses the exchange-and-scrip stop text rather than
                         // a scrip-only one.
                         contextMenu.mnuItemGraphLinkByScrip.Header = StaticConstants.LINK_TYPE_EXCHANGE_SCRIP_STOP;
-                        TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_SCRIP);
+                        linkTWGraph(StaticConstants.LINK_VALUE_SCRIP);
                         contextMenu.mnuItem360GraphicalView.IsChecked = Constants.isGraphicalViewby360 = false;
                         if (Constants.IsFocusNormalMarketWatch)
                         {
-                            if (Constants.LastFocusedMarketWatch != 0)
+                            if (Constants.LastFocusedMarketWatch != string.Empty)
                             {
-                                it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                                it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).SelectedMWItem;
                             }
                         }
                         if (it != null)
                         {
-                            if (it.MarketWatchDatumBVO != null)
+                            if (it.ScripCode != null)
                             {
                                 if (it.ToString() != null)
                                 {
                                     // Opens the selected scrip's graph directly, so the linked
                                     // charts pick it up under the scrip link just set.
-                                    TTMainPageVM.GetInstance().OpenGraph(it.MarketWatchDatumBVO, it.ToString(), false, false, false, false, null, null);
+                                    TradeTigerClient.Reference.InvokeGraph(it.Exchange, it.ScripCode, false, false, false, false, null, null);
                                 }
                             }
                         }
@@ -328,12 +328,12 @@ namespace Pelralix.TradeTiger
                 {
                     contextMenu.mnuItemGraphLinkByScrip.IsChecked = Constants.isEnabledGraphLinkByScrip = false;
                     contextMenu.mnuItemGraphLinkByScrip.Header = StaticConstants.LINK_TYPE_SCRIP;
-                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_NONE);
+                    linkTWGraph(StaticConstants.LINK_VALUE_NONE);
                 }
             }
             catch (Exception ex)
             {
-                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+                GlobalLogger.Instance.Error(ex.ToString());
             }
         }
         #endregion

@@ -209,10 +209,10 @@ namespace Pelralix.TradeTiger
                 // scrip.
                 if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
-                    MarketWatchItem marketWatchItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedMarketWatchItem();
+                    MarketWatchItem marketWatchItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
                     // The scrip lookup runs twice. When it returns null, InfoClickIcon becomes
                     // empty and the link ends up with no scrip id.
-                    marketWatchItem.InfoClickIcon = Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode) != null ? ((ScripMaster)Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode)).ID : string.Empty;
+                    marketWatchItem.InfoClickIcon = Utility.GetScripMasterBySecurity(marketWatchItem.Exchange, marketWatchItem.ScripCode) != null ? ((ScripMaster)Utility.GetScripMasterBySecurity(marketWatchItem.Exchange, marketWatchItem.ScripCode)).ID : string.Empty;
 
                     string strLink = Links.WebLinks.LinkCompanyInfo + marketWatchItem.InfoClickIcon + "&BSSChartAvailable=0";
                     Links.WebLinks.OpenWebLink(this, strLink, string.Empty, Links.WebLinks.OpenNewWindow);
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (!string.IsNullOrEmpty(objGrphKey.ChartScrip))
                         {
-                            Singleton.Instance.LaunchChartWindow(objGrphKey.ChartWithCompare, objGrphKey.ChartScrip, false, false, false, false, null, null);
+                            TradeTigerClient.Reference.InvokeGraph(objGrphKey.ChartWithCompare, objGrphKey.ChartScrip, false, false, false, false, null, null);
                         }
                     }
                 }

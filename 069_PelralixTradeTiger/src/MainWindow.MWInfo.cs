@@ -1,0 +1,111 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OptionChain;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members the market watch's context menu (MainWindow.4, wired by MainWindow.48), the option ribbon and the AmiBroker
+    /// and strategy tabs' handlers (MainWindow.67) read that no piece declares, written from their calls over the built
+    /// screens.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// The texts of the context menu's chart link items (their headers while off, and while on: "Stop ...") and the
+        /// link modes the items hand to the charts (linkTWGraph).
+        /// </summary>
+        internal static class StaticConstants
+        {
+            internal const string LINK_TYPE_PERIOD = "Link By Period";
+            internal const string LINK_TYPE_PERIOD_STOP = "Stop Link By Period";
+            internal const string LINK_TYPE_EXCHANGE = "Link By Exchange";
+            internal const string LINK_TYPE_EXCHANGE_STOP = "Stop Link By Exchange";
+            internal const string LINK_TYPE_SCRIP = "Link By Scrip";
+            internal const string LINK_TYPE_EXCHANGE_SCRIP_STOP = "Stop Link By Scrip";
+            internal const string LINK_VALUE_NONE = "None";
+            internal const string LINK_VALUE_PERIOD = "Period";
+            internal const string LINK_VALUE_EXCHANGE = "Exchange";
+            internal const string LINK_VALUE_SCRIP = "Scrip";
+        }
+
+        /// <summary>The dock-site key of the smart option chain (SmartOption_Click).</summary>
+        private const string SmartOptionWindowKey = "Smart Option";
+
+        /// <summary>
+        /// The trade status of the derivative, currency and commodity segments that the option chain item
+        /// (mnuItemOptionChain_Click) checks beside the equity one. No piece keeps a log-in status of these segments, so
+        /// each is Offline: the item then needs the equity segment online, as the ribbon's option chain (OptionChain_Click).
+        /// </summary>
+        private Constants.TradeStatus GetDerivativeTradeStatus
+        {
+            get { return Constants.TradeStatus.Offline; }
+        }
+
+        private Constants.TradeStatus GetCurrencyTradeStatus
+        {
+            get { return Constants.TradeStatus.Offline; }
+        }
+
+        private Constants.TradeStatus GetCommodityTradeStatus
+        {
+            get { return Constants.TradeStatus.Offline; }
+        }
+
+        /// <summary>
+        /// Opens the smart option chain (034 SmartOption) in the dock site, or activates the one open (SmartOption_Click).
+        /// </summary>
+        private void SmartOptionChainRequest()
+        {
+            OpenKeyToolWindow(SmartOptionWindowKey, () => new SmartOption());
+        }
+
+        /// <summary>
+        /// Sets the mode by which the open charts are linked (StaticConstants.LINK_VALUE_*, LINK_VALUE_NONE to unlink) in
+        /// the chart settings (ChartSettings.GraphLinkMode), beside the Constants.isEnabledGraphLinkBy* switches the
+        /// context menu's link items set.
+        /// </summary>
+        private void linkTWGraph(string linkValue)
+        {
+            ChartSettings.Instance.GraphLinkMode = linkValue;
+        }
+
+        /// <summary>
+        /// Links the open charts by period (the Link By Period item): the charts follow the mode that linkTWGraph has just
+        /// set and Constants.isEnabledGraphLinkByPeriod, so nothing more is handed on.
+        /// </summary>
+        private void linkgraphPeriod()
+        {
+        }
+
+        /// <summary>
+        /// Opens the order window of the context menu's order items (Buy, Sell, Short Sell, EMF, BigTrade+, Max) for the
+        /// focused market watch row, through the market watch order of the client (TradeTigerClient.MarketWatchOrder, with
+        /// its log-in check). The exchange and scrip are left to the order window (empty); short sell opens as a sell.
+        /// </summary>
+        private void LaunchOrderWindow(MainWindow owner, string exchange, string scripCode, bool isShortSell, BuySellType buySellType,
+            Constants.IgOrderType igOrderType, AdvOrderType advOrderType, ProductType productType, bool isSAM)
+        {
+            TradeTigerClient.Reference.MarketWatchOrder(advOrderType, buySellType, productType, igOrderType, false, isSAM);
+        }
+
+        /// <summary>
+        /// Opens the order book, where the orders placed are managed (the AmiBroker tab's Order Management,
+        /// OrderManagement_click), as the ribbon's order report opens it (OpenCashOrderReport, with its lock check).
+        /// </summary>
+        private void DisplayOrderManagement(object scrip)
+        {
+            OpenCashOrderReport(false);
+        }
+
+        /// <summary>
+        /// Saves the focused strategy watch's scrips to a file (SaveStgyScrip_Click) through the watch's own save
+        /// (StrategyMarketWatchControl.SaveMarketWatchToByteFile); nothing when no strategy watch has focus.
+        /// </summary>
+        private void OpenBestRateBuySell()
+        {
+            if (Constants.LastFocusedStgyMarketWatch != string.Empty
+                && TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection.ContainsKey(Constants.LastFocusedStgyMarketWatch))
+                TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].SaveMarketWatchToByteFile();
+        }
+    }
+}
