@@ -25,13 +25,13 @@ namespace Pelralix.TradeTiger
                 // ValueById is called without a ContainsKey check here, unlike the option pricing
                 // and load handlers; if no market watch has focus, the null or thrown result lands
                 // in the catch below.
-                selectedItemsMWindow = Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch);
+                selectedItemsMWindow = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch);
                 // The confirmation is only shown when the grid has rows; an empty watch just
                 // disables the scrip-dependent controls.
-                if (selectedItemsMWindow.gridControl.Items.Count != 0)
+                if (selectedItemsMWindow.gridControl.VisibleRowCount != 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
-                    CustomMessageBox.CustomMessageBox.Show(LocalStrings.ValueById(143168), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
+                    CustomMessageBox.CustomMessageBox.Show(LocalStrings.ValueById(143168), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     if (msgResult != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
@@ -43,12 +43,12 @@ namespace Pelralix.TradeTiger
                     // count.
                     if (Constants.IsFocusNormalMarketWatch)
                     {
-                        Grt.Local.Common.clearMarketWatch(selectedItemsMWindow);
+                        clearMarketWatch(selectedItemsMWindow);
                     }
 
                     // The row count is re-read after clearing because clearMarketWatch may leave
                     // rows, and the enabled state must match what is actually in the grid.
-                    if (selectedItemsMWindow.gridControl.Items.Count == 0)
+                    if (selectedItemsMWindow.gridControl.VisibleRowCount == 0)
                     {
                         IsControlUIEnabled(false);
                     }
@@ -79,9 +79,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 Tick currentScripDetail = null;
-                if (Grt.Local.Common.MarketList.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
-                    currentScripDetail = Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch).getFocusedRowTickDetail();
+                    currentScripDetail = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).SelectedTick;
                 }
                 if (currentScripDetail != null)
                 {
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
                     {
                         // The calculator is opened or focused before the values are pushed, so
                         // OpenOptionPricingWindow has a window to fill.
-                        Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
+                        OptionCalcFunctionality();
                         bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(46476), true);
                         // IndexOf must be greater than 0, not >= 0, so a marker found at the very
                         // start of the comment does not count and no values are prefilled.
@@ -142,13 +142,13 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
+                        OptionCalcFunctionality();
                         bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(46476), true);
                     }
                 }
                 else
                 {
-                    Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
+                    OptionCalcFunctionality();
                     bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(46476), true);
                 }
             }
@@ -162,11 +162,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Grt.Local.Common.MarketList.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
                     // "DMW" watches load from the global watch list in Constants.listForGMWData;
                     // "CMW" and the no-focus case browse for a file instead.
-                    if ((Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch).DiffMWName.Equals("DMW")))
+                    if ((TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).DiffMWName.Equals("DMW")))
                     {
                         try
                         {
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger
                             // attempted.
                             if (!string.IsNullOrEmpty(returnFile))
                             {
-                                mainWindowGlueObj.MWLoadScripList(this, returnFile, "");
+                                MWLoadScripList(returnFile, "");
                             }
                         }
                         catch (Exception ex)
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger
                             ErrorLogger.Error(ex);
                         }
                     }
-                    else if ((Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch).DiffMWName.Equals("CMW")))
+                    else if ((TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).DiffMWName.Equals("CMW")))
                     {
                         // The submenu entries are cleared before browsing.
                         contextMenu.mnuItemLoadScripList.Items.Clear();
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger
                         if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
                             string mwName = Path.GetFileNameWithoutExtension(ofd.FileName);
-                            mainWindowGlueObj.CMWLoadScripList(this, ofd.FileName, mwName);
+                            MWLoadScripList(ofd.FileName, "");
                             IsControlUIEnabled(true);
                         }
                         else//NOTE: Do not remove this.
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
                     if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         string mwName = Path.GetFileNameWithoutExtension(ofd.FileName);
-                        mainWindowGlueObj.CMWLoadScripList(this, ofd.FileName, mwName);
+                        MWLoadScripList(ofd.FileName, "");
                         IsControlUIEnabled(true);
                     }
                     else//NOTE: Do not remove this.
@@ -280,10 +280,10 @@ namespace Pelralix.TradeTiger
             try
             {
                 // There is no focus check here either; a missing entry falls to the catch.
-                MarketWatchControl mwC = Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch);
+                MarketWatchControl mwC = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch);
                 Grt.Local.Common.addScripBlankRow(mwC);
                 // The control state follows the row count after the blank row is added.
-                if (mwC.gridControl.Items.Count == 0)
+                if (mwC.gridControl.VisibleRowCount == 0)
                 {
                     IsControlUIEnabled(false);
                 }
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger
                     return;
                 }
 
-                List<MarketWatchItem> list = Grt.Local.Common.GetScripForBulkOrder(Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch));
+                List<MarketWatchItem> list = Grt.Local.Common.GetScripForBulkOrder(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch));
 
                 // Runs before the list is checked, so this step happens even when the warning is
                 // shown afterwards.
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
-                    CustomMessageBox.CustomMessageBox.Show(LocalStrings.ValueById(143610), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.Show(LocalStrings.ValueById(143610), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }

@@ -1,4 +1,5 @@
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.OptionChain;
 
 namespace Pelralix.TradeTiger
@@ -106,6 +107,38 @@ namespace Pelralix.TradeTiger
             if (Constants.LastFocusedStgyMarketWatch != string.Empty
                 && TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection.ContainsKey(Constants.LastFocusedStgyMarketWatch))
                 TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].SaveMarketWatchToByteFile();
+        }
+
+        /// <summary>
+        /// Enables or disables the focused market watch's scrip actions after its rows changed (the context menu's Remove
+        /// All, Load Scrip List and Add Blank Row items), as the watch's Delete key does (MarketWatchControl.UpdateMenuState).
+        /// </summary>
+        private void IsControlUIEnabled(bool isEnabled)
+        {
+            MarketWatchControl watch;
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.TryGetValue(Constants.LastFocusedMarketWatch, out watch))
+                watch.UpdateMenuState(isEnabled);
+        }
+
+        /// <summary>
+        /// Whether the user is a CTI or IWIN user, whom the context menu's Bulk Order item serves. No file keeps these user
+        /// types, so the check refuses (the item does nothing).
+        /// </summary>
+        private bool IsCTIorIWINUser(TradeTigerClient client)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Removes every scrip of the market watch (the context menu's Remove All item), as the ribbon's Remove Scrip
+        /// removes the checked ones (RemoveScrip_Click): every row checked (CheckedList), then the checked rows deleted.
+        /// </summary>
+        private void clearMarketWatch(MarketWatchControl watch)
+        {
+            watch.CheckedList.Clear();
+            foreach (Pelralix.TradeTiger.DataModel.Tick tick in watch.marketWatchItems)
+                watch.CheckedList.Add(tick);
+            watch.DeleteSelectedRowsFromGrid();
         }
     }
 }
