@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// A research watch's OnUpdateCall: opens the call in the research call screen of the dock site. A locked
-        /// terminal asks for the unlock first and opens the call only if the unlock succeeded.
+        /// terminal asks for the unlock first and tries again only if the unlock succeeded.
         /// </summary>
         private void OnResearchNodeClick(AdvancedResearchCall researchCall)
         {
