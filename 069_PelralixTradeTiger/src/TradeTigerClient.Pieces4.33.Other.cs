@@ -156,6 +156,57 @@ namespace Pelralix.TradeTiger
             return null;
         }
 
+        public void FetchNPSData()
+        {
+            try
+            {
+                // Only retail users take part in the daily survey; every other user type returns
+                // without touching the file.
+                if (UserInfo.UserType == Constants.UserType.RETAIL_USER)
+                {
+                    // The file lives one folder above the local app data folder, so it is shared
+                    // by every profile kept under that parent.
+                    string npsSqlStorePath = FoldersPath.Reference.NPSFolderPath + @"\..\loginInfo.sql";
+
+                    bool isLocalDBOld = false;
+                    if (File.Exists(npsSqlStorePath))
+                    {
+                        using (FileStream fileStream = File.Open(npsSqlStorePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                        {
+                            // Only a single DateTime may be deserialized from the file; the binder
+                            // rejects every other type, so a file holding anything else throws and
+                            // is logged by the catch below instead of being turned into objects.
+                            BinaryFormatter formatter = new BinaryFormatter { Binder = new DateTimeOnlyBinder() };
+                            System.DateTime fileCreatedTime = (System.DateTime)formatter.Deserialize(fileStream);
+                            System.DateTime dateToCheck = fileCreatedTime.Date;
+                            // The file holds a timestamp of the last survey check. If its date
+                            // equals today's exchange date, the survey has already run today and
+                            // is not queued again; any other date, or a missing file, lets it run.
+                            if (dateToCheck.Equals(Constants.ExchangeTime.Date))
+                            {
+                                isLocalDBOld = true;
+                            }
+
+                            fileStream.Close();
+                        }
+                    }
+
+                    if (isLocalDBOld == false)
+                    {
+
+                        // The survey runs on a pool thread so login is not held up; false is
+                        // passed as its state argument.
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(MainWindow.Reference.NpsSurvey), (bool)false);
+                    }
+
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(31703) + e.Message + global::TradeTiger.StringTable.Get(440) + e.StackTrace);
+            }
+        }
+
         private void StockViewSubscription(Constants.eCRUD subsType, StockViewDashBoard scripObj)
         {
             try
