@@ -39,17 +39,17 @@ namespace Pelralix.TradeTiger
 						if (!this.dicStgyDepthKey.ContainsKey(dual.BuyToken) && !this.dicStgyDepthKey.ContainsKey(dual.SellToken))
 						{
 							key = "StgyMarketDepth" + "_" + "Buy" + "_" + exchange + "_" + dual.BuyToken;
-							marketDepthControl = MarketDepthControl.CreateMarketDepthControl(TradeTigerClient.LoadCompleteTradeTiger(), key, exchange, dual.BuyToken, Constants.TTModules.StgyMarketWatch, null, false);
+							marketDepthControl = TradeTigerClient.LoadCompleteTradeTiger().CreateMarketDepthToolWindow(key, exchange, dual.BuyToken, Constants.TTModules.StgyMarketWatch, null, false);
 							hasOpened = true;
-							marketDepthControl.registerMarketDepthReqHandler(new MarketDepthControl.OnMarketDepthReqHandler(this.AuthenticateMKWRequest));
+							marketDepthControl.registerMarketDepthReqHandler(new MarketDepthControl.OnMarketDepthReqHandler(MainWindow.Reference.ConnectClient));
 							// Dictionary.Add throws if the token is already registered, for
 							// example when the buy and sell tokens are equal. The catch below
 							// would then log it, and no window would be refreshed or titled.
 							this.FeedServerExchanges.DicStgyMarketDepthCollection.Add(dual.BuyToken, marketDepthControl);
 							key2 = "StgyMarketDepth" + "_" + "Sell" + "_" + exchange2 + "_" + dual.SellToken;
-							marketDepthControl2 = MarketDepthControl.CreateMarketDepthControl(TradeTigerClient.LoadCompleteTradeTiger(), key2, exchange2, dual.SellToken, Constants.TTModules.StgyMarketWatch, null, false);
+							marketDepthControl2 = TradeTigerClient.LoadCompleteTradeTiger().CreateMarketDepthToolWindow(key2, exchange2, dual.SellToken, Constants.TTModules.StgyMarketWatch, null, false);
 							hasOpened = true;
-							marketDepthControl2.registerMarketDepthReqHandler(new MarketDepthControl.OnMarketDepthReqHandler(this.AuthenticateMKWRequest));
+							marketDepthControl2.registerMarketDepthReqHandler(new MarketDepthControl.OnMarketDepthReqHandler(MainWindow.Reference.ConnectClient));
 							this.FeedServerExchanges.DicStgyMarketDepthCollection.Add(dual.SellToken, marketDepthControl2);
 							if (this.dicStgyDepthKey.Count > 1)
 							{
@@ -77,51 +77,51 @@ namespace Pelralix.TradeTiger
 								switch (exchange)
 								{
 								case "NSEEQ":
-									if (this.FeedServerExchanges.NCExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.NCExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NCExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NCExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								case "BSEEQ":
-									if (this.FeedServerExchanges.BCExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.BCExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BCExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BCExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								case "NSEFNO":
-									if (this.FeedServerExchanges.NFExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.NFExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NFExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NFExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								case "MCXCOM":
-									if (this.FeedServerExchanges.MXExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.MXExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.MXExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.MXExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								case "NSECUR":
-									if (this.FeedServerExchanges.NXExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.NXExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NXExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NXExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								case "BSEFNO":
-									if (this.FeedServerExchanges.BFExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.BFExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BFExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BFExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								case "MCXSX":
-									if (this.FeedServerExchanges.RNExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.RNExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RNExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RNExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								case "MCXAGRI":
-									if (this.FeedServerExchanges.RMExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.RMExchange.AddedMarketWatch.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RMExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RMExchange.AddedMarketWatch[dual.BuyToken]);
 									}
 									break;
 								}
@@ -131,58 +131,58 @@ namespace Pelralix.TradeTiger
 								switch (exchange2)
 								{
 								case "NSEEQ":
-									if (this.FeedServerExchanges.NCExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.NCExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NCExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NCExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								case "BSEEQ":
-									if (this.FeedServerExchanges.BCExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.BCExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BCExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BCExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								case "NSEFNO":
-									if (this.FeedServerExchanges.NFExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.NFExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NFExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NFExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								case "MCXCOM":
-									if (this.FeedServerExchanges.MXExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.MXExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.MXExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.MXExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								case "NSECUR":
-									if (this.FeedServerExchanges.NXExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.NXExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NXExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NXExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								case "BSEFNO":
-									if (this.FeedServerExchanges.BFExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.BFExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BFExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BFExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								case "MCXSX":
-									if (this.FeedServerExchanges.RNExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.RNExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RNExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RNExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								case "MCXAGRI":
-									if (this.FeedServerExchanges.RMExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.RMExchange.AddedMarketWatch.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RMExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RMExchange.AddedMarketWatch[dual.SellToken]);
 									}
 									break;
 								}
 							}
 							if (i == 0)
 							{
-								Constants.ExCode exCode = TradeTigerClient.GetExCodeFromExchange(exchange);
+								Constants.ExCode exCode = ExCodeConvertor.GetExCode(exchange);
 								// With no stored quote, a default tick for the exchange is used so
 								// the depth window still shows something.
 								if (tick == null)
@@ -197,10 +197,10 @@ namespace Pelralix.TradeTiger
 								// The control is read back from the shared collection under the
 								// buy token, so it is the one registered above.
 								marketDepthControl = this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken];
-								marketDepthControl.UpdateDepthtoUI(depthVO);
+								marketDepthControl.SetData(depthVO);
 								marketDepthControl.UpdateBidAskQty(TradeTigerClient.GetBidAsk(depthVO));
-								marketDepthControl.UpdateScrip(exchange, dual.BuyToken, true);
-								toolWindow = (marketDepthControl.Content as ToolWindow);
+								marketDepthControl.Subscribe(exchange, dual.BuyToken, true);
+								toolWindow = (marketDepthControl.Tag as ToolWindow);
 								if (toolWindow != null)
 								{
 									// The window is added to the main layout's tabs only when its
@@ -219,16 +219,16 @@ namespace Pelralix.TradeTiger
 											ToolWindow toolWindow2 = null;
 											if (i == 0)
 											{
-												toolWindow2 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken].Content;
+												toolWindow2 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken].Tag;
 											}
 											else
 											{
-												toolWindow2 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken].Content;
+												toolWindow2 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken].Tag;
 											}
 											if (this.FeedServerExchanges.DicStgyMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth) && this.FeedServerExchanges.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].Content.ToString().Equals(key))
 											{
 												string key3 = Constants.RecentlyFocusedMarketDepth;
-												ToolWindow toolWindow3 = (ToolWindow)this.FeedServerExchanges.DicMarketDepthCollection[key3].Content;
+												ToolWindow toolWindow3 = (ToolWindow)this.FeedServerExchanges.DicMarketDepthCollection[key3].Tag;
 												double x = ((Point?)toolWindow3.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().X;
 												double y = ((Point?)toolWindow3.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().Y;
 												// The new window is offset 20 px from the recently
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger
 									// The cast assumes the scrip master lookup returns a
 									// ScripMaster for this exchange and token. Anything else
 									// throws here, and the catch logs it.
-									stringBuilder.Append(((ScripMaster)TradeTigerClient.GetScripMaster(exchange, dual.BuyToken)).TradingSymbol).Append(")");
+									stringBuilder.Append(((ScripMaster)Utility.GetScripMasterBySecurity(exchange, dual.BuyToken)).ScripName).Append(")");
 									toolWindow.Title = stringBuilder.ToString();
 									// The tag holds the title followed by a comma and the window
 									// key, for example "NSEEQ
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger
 							{
 								// The sell leg repeats the buy leg's steps with the sell exchange,
 								// token and key.
-								Constants.ExCode exCode2 = TradeTigerClient.GetExCodeFromExchange(dual.SellExchangeCode);
+								Constants.ExCode exCode2 = ExCodeConvertor.GetExCode(dual.SellExchangeCode);
 								if (tick == null)
 								{
 									tick = TradeTigerClient.GetDefaultTickObject(exCode2);
@@ -299,12 +299,12 @@ namespace Pelralix.TradeTiger
 								depthVO2.depth = TradeTigerClient.GetDepthFromEx(exCode2);
 								depthVO2.tick = tick;
 								ToolWindow toolWindow4 = null;
-								TradeTigerClient.LogOrders(depthVO2, TradeTigerClient.GetExCodeFromExchange(dual.SellExchangeCode).ToString());
+								TradeTigerClient.LogOrders(depthVO2, ExCodeConvertor.GetExCode(dual.SellExchangeCode).ToString());
 								marketDepthControl2 = this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken];
-								marketDepthControl2.UpdateDepthtoUI(depthVO2);
+								marketDepthControl2.SetData(depthVO2);
 								marketDepthControl2.UpdateBidAskQty(TradeTigerClient.GetBidAsk(depthVO2));
-								marketDepthControl2.UpdateScrip(exchange2, dual.SellToken, true);
-								toolWindow4 = (marketDepthControl2.Content as ToolWindow);
+								marketDepthControl2.Subscribe(exchange2, dual.SellToken, true);
+								toolWindow4 = (marketDepthControl2.Tag as ToolWindow);
 								if (!TradeTigerClient.LoadCompleteTradeTiger().MainLayout.Tabs.Contains(FloatingWindowUtility.GetHostTabGroup(toolWindow4)))
 								{
 									TradeTigerClient.LoadCompleteTradeTiger().MainLayout.Tabs.Add(toolWindow4);
@@ -318,16 +318,16 @@ namespace Pelralix.TradeTiger
 										ToolWindow toolWindow5 = null;
 										if (i == 0)
 										{
-											toolWindow5 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken].Content;
+											toolWindow5 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken].Tag;
 										}
 										else
 										{
-											toolWindow5 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken].Content;
+											toolWindow5 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken].Tag;
 										}
 										if (this.FeedServerExchanges.DicStgyMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth) && this.FeedServerExchanges.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].Content.ToString().Equals(key))
 										{
 											string key4 = Constants.RecentlyFocusedMarketDepth;
-											ToolWindow toolWindow6 = (ToolWindow)this.FeedServerExchanges.DicMarketDepthCollection[key4].Content;
+											ToolWindow toolWindow6 = (ToolWindow)this.FeedServerExchanges.DicMarketDepthCollection[key4].Tag;
 											double x2 = ((Point?)toolWindow6.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().X;
 											double y2 = ((Point?)toolWindow6.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().Y;
 											// Same 20 px offset rule as the buy leg, based on the
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
 								}
 								stringBuilder.Remove(0, stringBuilder.Length);
 								stringBuilder.Append(exchange2 + " (");
-								stringBuilder.Append(((ScripMaster)TradeTigerClient.GetScripMaster(exchange2, dual.SellToken)).TradingSymbol).Append(")");
+								stringBuilder.Append(((ScripMaster)Utility.GetScripMasterBySecurity(exchange2, dual.SellToken)).ScripName).Append(")");
 								toolWindow4.Title = stringBuilder.ToString();
 								// The sell window's tag is its title, a comma, and the sell key.
 								toolWindow4.Tag = stringBuilder.Append(',').Append(key2).ToString();

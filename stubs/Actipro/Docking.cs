@@ -57,6 +57,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
 
         public ToolWindowCollection ToolWindows { get; }
         public ToolWindowCollection Windows => ToolWindows;
+        public ToolWindowCollection Tabs => ToolWindows;
         public IEnumerable<DockingWindow> DockingWindows => ToolWindows;
         public ToolWindowCollection FloatingWindows => InState(DockingWindowState.Floating);
         public ToolWindowCollection DocumentWindows => InState(DockingWindowState.Document);
@@ -280,6 +281,14 @@ namespace ActiproSoftware.Windows.Controls.Docking
 
         /// <summary>The local value of property, or defaultValue while it has none.</summary>
         public T TryGetValue<T>(DependencyProperty property, T defaultValue) { var value = ReadLocalValue(property); return value == DependencyProperty.UnsetValue ? defaultValue : (T)value; }
+    }
+
+    /// <summary>Where a window floats: its top-left position (a Point?) and the tab group that hosts it (the window itself here).</summary>
+    public static class FloatingWindowUtility
+    {
+        public static readonly DependencyProperty HostFloatingWindowTopLeftPositionKey =
+            DependencyProperty.RegisterAttached("HostFloatingWindowTopLeftPosition", typeof(Point?), typeof(FloatingWindowUtility));
+        public static ToolWindow GetHostTabGroup(ToolWindow window) => window;
     }
 
     public static class DockSiteWindowCommands
