@@ -152,31 +152,31 @@ namespace Pelralix.TradeTiger
                 Pelralix.TradeTiger.StrategyMarketWatch.StrategyMarketWatchControl.dualScrip scrips = TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].GetFocusedTwoScrips();
                 // Settings open only when the focused row yields a first scrip; with no focused
                 // combination nothing is shown.
-                if (scrips.fuScrip1 != null)
+                if (scrips.ScripCode1 != null)
                 {
-                    this.ShowWindow_StrategySetting("Strategy_Settings");
+                    this.CreateStgySettingToolWindow(Constants.kSettings);
                     StgyMarketWatchItem stgyMktItem = new StgyMarketWatchItem();
 
-                    stgyMktItem.FuProduct = scrips.fuScrip1;
-                    stgyMktItem.NmConnectProduct = scrips.NmConnectProduct;
-                    stgyMktItem.StgyWatchDisplayName = scrips.StgyWatchDisplayName;
-                    stgyMktItem.StrategyExpiry = scrips.StrategyExpiry;
-                    stgyMktItem.Exchange = scrips.Exchange;
-                    // Both expiry dates are stored as strings via ToString, so their format
-                    // follows the current culture.
-                    stgyMktItem.FuExpiryDate = scrips.FuExpiryDate.ToString();
-                    stgyMktItem.SymbolName = scrips.SymbolName;
-                    stgyMktItem.SoScrip1 = scrips.soScrip1;
-                    stgyMktItem.NmConnectExchange = scrips.NmConnectExchange;
-                    stgyMktItem.TtScrip1 = scrips.ttScrip1;
-                    stgyMktItem.FutureUnderlying = scrips.FutureUnderlying;
-                    stgyMktItem.FuStrikePrice = scrips.FuStrikePrice;
-                    stgyMktItem.SoExpiryDate = scrips.SoExpiryDate.ToString();
+                    stgyMktItem.ScripCode1 = scrips.ScripCode1;
+                    stgyMktItem.ScripCode2 = scrips.ScripCode2;
+                    stgyMktItem.ScripName1 = Utility.GetScripMasterBySecurity(scrips.Exchange1, scrips.ScripCode1)?.ScripName;
+                    stgyMktItem.Price1ratio = scrips.Ratio1;
+                    stgyMktItem.Exchange1 = scrips.Exchange1;
+                    // The short exchange names are the legs' exchanges, as the strategy monitor
+                    // fills them.
+                    stgyMktItem.ExchangeShortName1 = scrips.Exchange1;
+                    stgyMktItem.ScripName2 = Utility.GetScripMasterBySecurity(scrips.Exchange2, scrips.ScripCode2)?.ScripName;
+                    stgyMktItem.Price2ratio = scrips.Ratio2;
+                    stgyMktItem.Exchange2 = scrips.Exchange2;
+                    stgyMktItem.ApplyPr2diff = scrips.IsPriceDiff;
+                    stgyMktItem.ExchangeShortName2 = scrips.Exchange2;
+                    stgyMktItem.Instrument1 = scrips.Series1;
+                    stgyMktItem.Instrument2 = scrips.Series2;
 
-                    // The scrip master must be loaded before EditStrategySetting so the edited
-                    // item can be resolved against it.
-                    TradeTigerClient.Reference.StgySettingWindow.LoadScripMaster("SHERUAMI", TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster);
-                    TradeTigerClient.Reference.StgySettingWindow.EditStrategySetting(stgyMktItem);
+                    // LoadScrip starts the form's strategy object, which getvalue then fills
+                    // from the item.
+                    TradeTigerClient.Reference.StgySettingWindow.LoadScrip("SHERUAMI", TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.StgySettingWindow.getvalue(stgyMktItem);
                     CreateStgySettingToolWindow(Constants.kSettings);
                 }
             }
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
             {
                 // The add-combination window reuses the strategy-setting key, so it shares one
                 // tool window slot with the settings form.
-                this.ShowWindow_StrategyAddScrip("Add_New_Combination");
+                this.CreateStgyAddScripToolWindow(Constants.kAddStrategyScrip);
 
                 CreateStgyAddScripToolWindow(Constants.kAddStrategyScrip);
             }
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
             {
                 // If the creator returns null after an error, setting Caption throws; the catch
                 // below logs it.
-                ToolWindow tWndRef = CreateStrategyMonitorToolWindow(ToolwindowKeys.STRATEGY_MONITOR_WINDOW);
+                ToolWindow tWndRef = CreateStrategyMonitorToolWindow(Constants.TTModules.StrategyMonitor.ToString());
                 tWndRef.Caption = "Scrip_Monitor";
                 tWndRef.Title = "Scrip_Monitor";
             }
