@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger
                     return;
                 }
 
-                List<MarketWatchItem> list = Grt.Local.Common.GetScripForBulkOrder(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch));
+                List<MarketWatchItem> list = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch).GetMarketWatchItemList();
 
                 // Runs before the list is checked, so this step happens even when the warning is
                 // shown afterwards.
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Grt.Local.Common.OpenMutualFundWindow(this, LocalStrings.ValueById(86221));
+                ModuleCommunicationHelper.ShowOrCreateMFMarketWatchWithName(this, LocalStrings.ValueById(86221), LocalStrings.ValueById(86221), true);
                 bool isValid = GlobalMethods.ManageWindowState(this, LocalStrings.ValueById(86221), true);
             }
             catch (Exception ex)
