@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
                 selectedItemsMWindow.SetCurrentIndexRow(true);
 
                 // Refreshes the list of existing market-watch items after the change.
-                mainWindowGlueObj.UpdateMwListBox(selectedItemsMWindow.lstExistingMWItems);
+                UpdateMwListBox(selectedItemsMWindow.lstExistingMWItems);
             }
             catch (Exception ex)
             {
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
 
                                 tokenBoth = lastTradePrice.ToString(LocalStrings.ValueById(27314));
                             }
-                            MainWindow.Reference.mainWindowGlueObj.OpenOptionPricingWindow(TradeTigerClient.Reference, tokenBoth, instType, activeDays.ToString());
+                            MainWindow.Reference.OpenOptionPricingWindow(TradeTigerClient.Reference, tokenBoth, instType, activeDays.ToString());
                         }
                     }
                     else

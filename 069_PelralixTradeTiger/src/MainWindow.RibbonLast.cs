@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.StrategySetting;
 
 namespace Pelralix.TradeTiger
@@ -16,6 +19,29 @@ namespace Pelralix.TradeTiger
             toolWindow = DockToolWindow(toolWindow != null && toolWindow.Content is StrategyMonitorControl ? (StrategyMonitorControl)toolWindow.Content : new StrategyMonitorControl(), toolWndKey);
             Constants.LastFocusedStgyMonitor = toolWndKey;
             return toolWindow;
+        }
+
+        /// <summary>
+        /// Refreshes a watch's record of the rows it has subscribed (its lstExistingMWItems) after its rows were removed
+        /// (mnuItemRemoveAllScrips_Click): the record is emptied, so the watch's next subscription pass records the rows it
+        /// still shows.
+        /// </summary>
+        private void UpdateMwListBox(List<MarketWatchItem> existingItems)
+        {
+            existingItems.Clear();
+        }
+
+        /// <summary>
+        /// Fills the open option calculator (opened by OptionCalcFunctionality just before, mnuItemOptionPricing_Click) with
+        /// the scrip's price and days to expiry and prices it; the strike is left for the user. Nothing when no calculator
+        /// is open.
+        /// </summary>
+        internal void OpenOptionPricingWindow(TradeTigerClient client, string price, string instType, string days)
+        {
+            ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(Constants.TTModules.OptionCalculator.ToString());
+            OptionCalculatorControl calculator = toolWindow == null ? null : toolWindow.Content as OptionCalculatorControl;
+            if (calculator != null)
+                calculator.LoadValues(price, string.Empty, days);
         }
     }
 }
