@@ -40,17 +40,14 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Keeps an event under its scrip's code.</summary>
         internal static void AddEvtcolor(EvtClr evt, string scripCode)
         {
-            lock (EventsByScrip)
+            List<EvtClr> events;
+            if (!EventsByScrip.TryGetValue(scripCode, out events))
             {
-                List<EvtClr> events;
-                if (!EventsByScrip.TryGetValue(scripCode, out events))
-                {
-                    events = new List<EvtClr>();
-                    EventsByScrip.Add(scripCode, events);
-                }
-
-                events.Add(evt);
+                events = new List<EvtClr>();
+                EventsByScrip.Add(scripCode, events);
             }
+
+            events.Add(evt);
         }
     }
 

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Makes the log-in window, which the reconnect path (SendLoginRequest) then shows.
+        /// Makes the log-in window, which LogIn_Click (and the start's connection paths) then shows.
         /// </summary>
         private void OpenLoginWindow(object sender, RoutedEventArgs e)
         {
