@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class ADV
+    internal sealed partial class ADV
     {
         protected internal static ADV rh;
     }

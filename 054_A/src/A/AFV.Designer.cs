@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class AFV
+    internal sealed partial class AFV
     {
         protected internal static AFV rl;
     }

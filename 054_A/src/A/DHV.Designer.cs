@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class DHV
+    internal sealed partial class DHV
     {
         protected internal static DHV xk;
     }

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class FHV
+    internal sealed partial class FHV
     {
         protected internal static FHV abi;
     }

@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class FQU
+    internal sealed partial class FQU
     {
         protected internal static FQU aby;
         internal static FQU abz;
