@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
         #region Research
         private void mnuItemAddScrip_Click(object sender, RoutedEventArgs e)
         {
-            Grt.Local.Common.OpenResearchWindow(this, null, null);
+            OpenResearchWindow(this, null, null);
         }
 
         private void mnuItemAddScheme_Click(object sender, RoutedEventArgs e)
@@ -371,8 +371,8 @@ namespace Pelralix.TradeTiger
 
         private void ToolsTradeJournal_Click(object sender, RoutedEventArgs e)
         {
-            Grt.Local.opentWindow.OpenTradeJournalWindow();
-            Grt.Local.opentWindow.CreateTradeJournalWindow(TradeTigerClient.Reference);
+            OpenTradeJournalWindow();
+            CreateTradeJournalWindow(TradeTigerClient.Reference);
         }
         #endregion
 

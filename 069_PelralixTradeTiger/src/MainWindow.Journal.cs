@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Controls;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.Tools;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members the Tools ribbon's trade journal button (MainWindow.51 ToolsTradeJournal_Click), the market watch
+    /// menu's Add Scrip (MainWindow.51 mnuItemAddScrip_Click, wired by MainWindow.48) and the research selection centre (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.Method.Research's
+    /// ToolsGenerateCalls_Click) read that no piece declares, written from their calls over the built screens.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Brings the open trade journal window (keyed Constants.WT_ID_TradeJournyReport, the key the client's
+        /// reconnect pass looks for) to the front; false when none is open.
+        /// </summary>
+        internal bool OpenTradeJournalWindow()
+        {
+            return GlobalMethods.ManageWindowState(this, Constants.WT_ID_TradeJournyReport, true);
+        }
+
+        /// <summary>
+        /// Docks the trade journal window when none is open (else brings it up): a read-only grid of the journal's
+        /// session rows, read from the journal data file the program keeps (FoldersPath.TradeJournalDataFilePath, a
+        /// binary-serialized SessionData list; no rows while the file is absent). client is accepted but not used.
+        /// </summary>
+        internal void CreateTradeJournalWindow(TradeTigerClient client)
+        {
+            OpenKeyToolWindow(Constants.WT_ID_TradeJournyReport, () => new DataGrid { IsReadOnly = true, ItemsSource = LoadTradeJournalRows() });
+        }
+
+        /// <summary>The journal's session rows from FoldersPath.TradeJournalDataFilePath; empty when it is absent or unreadable.</summary>
+        private static List<SessionData> LoadTradeJournalRows()
+        {
+            try
+            {
+                string path = FoldersPath.TradeJournalDataFilePath;
+                if (File.Exists(path))
+                {
+                    using (FileStream stream = File.OpenRead(path))
+                    {
+                        List<SessionData> rows = new BinaryFormatter().Deserialize(stream) as List<SessionData>;
+                        if (rows != null)
+                            return rows;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+            return new List<SessionData>();
+        }
+
+        /// <summary>
+        /// The market watch menu's Add Scrip: opens the add-scrip pane for the focused watch (CreateAddScripToolWindow,
+        /// keyed Constants.AddScripWindow, as the market watch ribbon's DisplayMarketWatch opens it); the scrip and list
+        /// arguments are unused, as in OpenAddScripWindow.
+        /// </summary>
+        internal void OpenResearchWindow(MainWindow window, object scrip, object scripList)
+        {
+            window.CreateAddScripToolWindow(Constants.AddScripWindow);
+        }
+
+        /// <summary>
+        /// Opens the client's research call screen (043 ResearchCallControl) in the dock site, keyed by the research
+        /// type, as the research call opener of MainWindow.Research4 opens its screen, and sets the screen's research
+        /// type; true when the screen is open.
+        /// </summary>
+        internal bool OpenResearchCallControlWindow(TradeTigerClient client, string researchType)
+        {
+            OpenKeyToolWindow(researchType, () => client.ResearchCallControlWindow ?? new ResearchCallControl());
+            ToolWindow toolWindow = dockSiteMain.ToolWindows[researchType];
+            ResearchCallControl researchCallControl = toolWindow != null ? toolWindow.Content as ResearchCallControl : null;
+            if (researchCallControl == null)
+                return false;
+            researchCallControl.researchType = researchType;
+            return true;
+        }
+    }
+}
