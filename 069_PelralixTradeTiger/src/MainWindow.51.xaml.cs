@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
             {
                 // There is no focus check here either; a missing entry falls to the catch.
                 MarketWatchControl mwC = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.GetValueOrDefault(Constants.LastFocusedMarketWatch);
-                Grt.Local.Common.addScripBlankRow(mwC);
+                addScripBlankRow(mwC);
                 // The control state follows the row count after the blank row is added.
                 if (mwC.gridControl.VisibleRowCount == 0)
                 {
@@ -313,12 +313,12 @@ namespace Pelralix.TradeTiger
 
                 // Runs before the list is checked, so this step happens even when the warning is
                 // shown afterwards.
-                Grt.Local.Common.MethodListForOldUI(this, LocalStrings.ValueById(24822), "");
+                MethodListForOldUI(this, LocalStrings.ValueById(24822), "");
 
                 // A null or empty list shows a warning instead of opening the bulk order window.
                 if (list != null && list.Count > 0)
                 {
-                    Grt.Local.Common.OpenBulkOrderWindow(TradeTigerClient.Reference.AdvanceBulkOrderWindow, list);
+                    OpenBulkOrderWindow(TradeTigerClient.Reference.AdvanceBulkOrderWindow, list);
                 }
                 else
                 {

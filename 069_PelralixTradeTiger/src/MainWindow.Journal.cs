@@ -4,7 +4,10 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Tools;
 
@@ -12,7 +15,8 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Members the Tools ribbon's trade journal button (MainWindow.51 ToolsTradeJournal_Click), the market watch
-    /// menu's Add Scrip (MainWindow.51 mnuItemAddScrip_Click, wired by MainWindow.48) and the research selection centre (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.Method.Research's
+    /// menu's Add Scrip, Add Blank Row and Bulk Order (MainWindow.51 mnuItemAddScrip_Click, mnuItemAddBlankRow_Click,
+    /// mnuItemAddBulkOrder_Click, wired by MainWindow.48) and the research selection centre (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.Method.Research's
     /// ToolsGenerateCalls_Click) read that no piece declares, written from their calls over the built screens.
     /// </summary>
     public partial class MainWindow
@@ -67,6 +71,37 @@ namespace Pelralix.TradeTiger
         internal void OpenResearchWindow(MainWindow window, object scrip, object scripList)
         {
             window.CreateAddScripToolWindow(Constants.AddScripWindow);
+        }
+
+        /// <summary>
+        /// The market watch menu's Add Blank Row: adds a row with no scrip (empty scrip code, no symbol: the watch's
+        /// converters paint a row without Symbol as blank) at the end of the watch's rows; the row is an NCTick, as the
+        /// order report's feed queue makes its placeholder tick.
+        /// </summary>
+        internal void addScripBlankRow(MarketWatchControl marketWatch)
+        {
+            marketWatch.marketWatchItems.Add(new NCTick { ScripCode = string.Empty });
+        }
+
+        /// <summary>
+        /// The market watch menu's Bulk Order, first step: opens the advance bulk order window under the key with the
+        /// layout name (CreateAdvanceBulkOrderToolwindow, which makes the client's AdvanceBulkOrderWindow that the next
+        /// step fills).
+        /// </summary>
+        internal void MethodListForOldUI(MainWindow window, string toolWndKey, string layoutName)
+        {
+            window.CreateAdvanceBulkOrderToolwindow(toolWndKey, layoutName);
+        }
+
+        /// <summary>
+        /// The market watch menu's Bulk Order, second step: hands the watch's scrips to the open advance bulk order
+        /// panel through its own request (OnGraphHeadRequest, which the client answers with SendMarketWatchRequest)
+        /// under Basket_Window, whose rates the feed passes back to the panel; nothing while the panel is not made.
+        /// </summary>
+        internal void OpenBulkOrderWindow(UCBulkOrderNew bulkOrder, List<MarketWatchItem> items)
+        {
+            if (bulkOrder != null && bulkOrder.OnGraphHeadRequest != null)
+                bulkOrder.OnGraphHeadRequest(items, TTModules.Basket_Window);
         }
 
         /// <summary>
