@@ -16,8 +16,9 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// Members the Tools ribbon's trade journal button (MainWindow.51 ToolsTradeJournal_Click), the market watch
     /// menu's Add Scrip, Add Blank Row and Bulk Order (MainWindow.51 mnuItemAddScrip_Click, mnuItemAddBlankRow_Click,
-    /// mnuItemAddBulkOrder_Click, wired by MainWindow.48) and the research selection centre (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.Method.Research's
-    /// ToolsGenerateCalls_Click) read that no piece declares, written from their calls over the built screens.
+    /// mnuItemAddBulkOrder_Click, wired by MainWindow.48) and the research selection centre
+    /// (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.Method.Research's ToolsGenerateCalls_Click)
+    /// read that no piece declares, written from their calls over the built screens.
     /// </summary>
     public partial class MainWindow
     {
