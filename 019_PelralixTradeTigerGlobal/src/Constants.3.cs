@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Global
 
         public static Dictionary<string, Pelralix.TradeTiger.Global.TTModules> dicMultipleScripReq = new Dictionary<string, Pelralix.TradeTiger.Global.TTModules>();
         public static string DftCustInfo = "XXXXXX";
-        public static NpsPortfolioResponse NpsData = null;
+        public static NpsSurveyCustInfo NpsData = null;
         public enum FeedDataTypes { String, Snap,
             Byte, JIFFY, LIVE, Request };
         public static FeedDataTypes CurrentFeedDataType = FeedDataTypes.String;

@@ -1,6 +1,7 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
+using Pelralix.PridaNia.Global.DFT;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Tools;
 using System;
@@ -34,14 +35,14 @@ namespace Pelralix.TradeTiger
             {
                 NpsSurveyCustInfo npsSurveyCustInfo = Constants.NpsData;
                 DFTRequestParent dftrequestParent = new DFTRequestParent();
-                string text = npsSurveyCustInfo.ToJson(true, true, true);
+                string text = JsonParser.ConvertToString(npsSurveyCustInfo);
                 // reqID is built from the key fields, a fixed token and the encrypted current
                 // time, so every request gets a different ID.
                 string text2 = string.Concat(new string[]
                 {
-                    Contants.iGitAesKey,
+                    Constants.iGitAesKey,
                     "pqGBhJnw9w8",
-                    Contants.iGitIVKey,
+                    Constants.iGitIVKey,
                     "",
                     DateTime.Now.ToString("yyNMdThmmsCsS").Encrypt()
                 });
@@ -51,7 +52,7 @@ namespace Pelralix.TradeTiger
                 appRequest.apiKey = string.Empty;
                 appRequest.reqData = text;
                 appRequest.reqID = text2;
-                string reqData = appRequest.AppToJson();
+                string reqData = JsonParser.ConvertToString(appRequest);
                 Logger.Logger.LogWrite(Constants.LogFileName, "appReq Info :");
                 // The request JSON is encrypted with DftAES and wrapped in DFTRequest.skReq. The
                 // reply at line 65 is decrypted with the same DftAES, so both sides must use the
@@ -60,7 +61,7 @@ namespace Pelralix.TradeTiger
                 DFTRequest dftrequest = new DFTRequest();
                 dftrequest.skReq = data;
                 dftrequestParent.DFTRequest = dftrequest;
-                string jsonData = dftrequestParent.ToJson(true);
+                string jsonData = JsonParser.ConvertToString(dftrequestParent);
                 DFTResponse dftresponse = JsonParser.ConverToObject<DFTResponse>(WebServiceRequest.GetResponse<string>(WebLinks.DftCustomerInfo, HttpMethod.POST, "application/x-www-form-urlencoded", jsonData));
                 // A reply without skRes counts as "no survey". It reports through
                 // OpenSurveyLink and returns null, so NpsSurvey takes its failure path.

@@ -112,7 +112,7 @@ namespace Pelralix.PridaNia.Global.DFT
                     // session date is not the exchange day, or when the hardware id no longer
                     // matches the stored one. A renewal failure still lets the request go ahead,
                     // because the validator catches its own errors.
-                    if (ClientInfo.InfoSID == null || ClientInfo.TokenDetails == null || ClientInfo.SessionDate.Date != Constants.ExchangeTime.Date || ClientInfo.InfoSID != SID.GetHexSID())
+                    if (ClientInfo.InfoSID == null || ClientInfo.TokenDetails == null || ClientInfo.SessionDate.Date != Constants.ExchangeTime.Date || ClientInfo.InfoSID != Utility.MacAddress())
                     {
                         DFTSessionValidatorRequest();
                         GeneralEvents.Reference.InfoEvent(this, "Send method true");
