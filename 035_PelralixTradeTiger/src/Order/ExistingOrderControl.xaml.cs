@@ -42,22 +42,6 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        private void CmbSymbol_RegToPIChngEvntHndlr()
-        {
-            try
-            {
-                // BindInstruments gets the exchange text exactly as typed, while
-                // BindContractDetails gets it upper-cased. Both run in this order, and
-                // gw.InstrumentName is read after instruments are bound.
-                BindInstruments(cmbExchange.Text);
-                BindContractDetails(null, cmbExchange.Text.ToUpper(), gw.InstrumentName);
-            }
-            catch (Exception exception)
-            {
-                RaiseOnLogger(this, "Function CmbSymbol_RegToPIChngEvntHndlr : " + exception.ToString());
-            }
-        }
-
         private void SetOrderSymbol(string exchange)
         {
             try

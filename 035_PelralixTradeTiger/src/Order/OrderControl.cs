@@ -89,27 +89,6 @@ namespace Pelralix.TradeTiger.Order
         {
         }
 
-        public void InitializePreOrdersWindow()
-        {
-            try
-            {
-                // The window and its Load handler are made only once. Calling this again reuses
-                // the same window and doesn't attach btnLoad_Click a second time.
-                if (this.PreOrdersWindow == null)
-                {
-                    this.PreOrdersWindow = new PreOrders(im);
-                    this.PreOrdersWindow.btnLoad.Click += new RoutedEventHandler(this.btnLoad_Click);
-                }
-                // This runs on every call, including when the window already exists, with the
-                // application's main window as the argument.
-                this.PreOrdersWindow.B(Application.Current.MainWindow);
-            }
-            catch (Exception exception)
-            {
-                this.RaiseOnLogger(this, "InitializePreOrdersWindow : " + exception.Message + " : " + exception.StackTrace);
-            }
-        }
-
         private void C()
         {
             try
@@ -141,65 +120,6 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        public void cmbExchange_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            try
-            {
-                // Commodity spot and basket orders skip the per-segment setup below. The label
-                // changes after this block still run for every order type.
-                if ((this.gw.OrderType != Constants.OrderType.CommoditySPOT) && (this.gw.OrderType != Constants.OrderType.Basket))
-                {
-                    this.B();
-                    // Each helper gets the segment name as a string, so an empty selection passes
-                    // an empty string rather than null.
-                    this.C(Convert.ToString(this.cmbExchange.SelectedItem));
-                    this.E(Convert.ToString(this.cmbExchange.SelectedItem));
-                    this.S(Convert.ToString(this.cmbExchange.SelectedItem), string.Empty);
-                    this.B(Convert.ToString(this.cmbExchange.Text));
-                    this.B(this.gw.OrderType);
-                    this.H();
-                    // The tool window is resized to the height of ka only when hx is set. The
-                    // customer-change handler clears hx before choosing a default segment.
-                    if (this.hx)
-                    {
-                        if (this.OnToolWindowSize != null)
-                        {
-                            this.OnToolWindowSize(this, this.ka.ActualHeight, 0, 0);
-                        }
-                        this.hx = true;
-                    }
-                    this.cmbExchange.Focus();
-                }
-                // The two currency segments get the shorter "Exp." label. Every other segment, and
-                // no selection at all, shows "Expiry".
-                if ((Convert.ToString(this.cmbExchange.Text) == "USDINR") || (Convert.ToString(this.cmbExchange.Text) == "EURINR"))
-                {
-                    this.iy.Text = "Exp.";
-                }
-                else
-                {
-                    this.iy.Text = "Expiry";
-                }
-                // The strike label jh is shown only for MCXCOMDEX. Its text is reset to "Strike"
-                // only when it is hidden, so while shown it keeps whatever text it last had.
-                if (Convert.ToString(this.cmbExchange.Text) == "MCXCOMDEX")
-                {
-                    this.jh.Visibility = Visibility.Visible;
-                }
-                else
-                {
-                    this.jh.Visibility = Visibility.Collapsed;
-                    this.jh.Text = "Strike";
-                }
-            }
-            catch (Exception exception)
-            {
-                // Errors while switching segment are logged and not rethrown, so the labels may
-                // keep the previous segment's values.
-                this.RaiseOnLogger(this, "cmbExchange_SelectionChanged : " + exception.Message + exception.StackTrace);
-            }
-        }
-
         public long IncreDisQty
         {
             get
@@ -211,7 +131,7 @@ namespace Pelralix.TradeTiger.Order
                 // The field is stored before the message is raised, so anything reacting to the
                 // message reads the new value.
                 this.increDisQty = value;
-                this.H("Accepted the Incremental qty");
+                this.RaisePropertyChanged("Accepted the Incremental qty");
             }
         }
     }
