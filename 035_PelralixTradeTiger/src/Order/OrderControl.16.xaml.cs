@@ -35,10 +35,6 @@ namespace Pelralix.TradeTiger.Order
 				}
 			}
 		}
-        private void txtTrailByAmt_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            HandlePreviewKeyDownAsButtonClick(txtTrailByAmt, e);
-        }
         void txtTrailByAmt_LostFocus(object sender, RoutedEventArgs e)
         {
             try
@@ -191,11 +187,6 @@ namespace Pelralix.TradeTiger.Order
 			}
 
 		}
-        private void txtBktTslPrice_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            HandlePreviewKeyDownAsButtonClick(txtBktTslPrice, e);
-        }
-
         /// <summary>
         /// Space opens the link from the keyboard. This call passes null for the sender and the
         /// event arguments, so the handler must not rely on them.
@@ -214,13 +205,6 @@ namespace Pelralix.TradeTiger.Order
                 tbNoteTslLink_Click(sender, e);
             }
         }
-        void tbTSLLink_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Space)
-            {
-                tbTSLLink_Click(sender, e);
-            }
-        }
         void tbNoteLink_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Space)
@@ -228,78 +212,11 @@ namespace Pelralix.TradeTiger.Order
                 tbNoteLink_Click(sender, e);
             }
         }
-        void linkVTD_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Space)
-            {
-                linkVTD_Click(sender, e);
-            }
-        }
-		private void linkBKT_Click(object sender, RoutedEventArgs e)
-		{
-			if (_soundManager != null)
-			{
-				_soundManager.PlaySoundOnHyperlink(Pelralix.TradeTiger.Global.Constants.LinkName.BKT, Constants.BrowserOption.OnHyperLinkClick);
-			}
-		}
-        void linkBKT_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Space)
-            {
-                // Passes null arguments. linkBKT_Click does not read them and only plays the
-                // hyperlink sound.
-                linkBKT_Click(null, null);
-            }
-        }
-
-		private void Hyperlink_Click(object sender, RoutedEventArgs e)
-		{
-			if (_soundManager != null)
-			{
-				_soundManager.PlaySoundOnHyperlink(Pelralix.TradeTiger.Global.Constants.LinkName.CancelAll, Constants.BrowserOption.OnHyperLinkClick);
-			}
-		}
-        void Hyperlink_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Space)
-            {
-                Hyperlink_Click(null, null);
-            }
-        }
-
-		/// <summary>
-		/// Returns true only when the risk setting's allowed order type equals the current order's
-		/// type.
-		/// </summary>
-		bool CheckRiskDataValidationForLimitMKT(RiskData _userRiskData)
-		{
-			return _userRiskData.AllowLimitOrMarketOrder == _orderInfo.OrderType;
-		}
-
         bool CheckRiskDataValidationForLimitMKT(CashIndexMaster _cashIndexMaster)
         {
             // Compares the index's exchange order type with the text shown in the scrip box.
             return _cashIndexMaster.ExchangeOrderType == cmbLookUpEditScrip.Text;
         }
-        bool CheckRiskDataValidationForSellCNCScrip(RiskData _userRiskData)
-        {
-            return _userRiskData.AllowLimitOrMarketOrder == _orderInfo.OrderType;
-        }
-
-        private void InitializeOrderWindow()
-        {
-            try
-            {
-                // A failure while clearing is reported with its message and stack trace and does
-                // not stop the window from opening.
-                ClearOrderWindow();
-            }
-            catch (Exception exc)
-            {
-                GeneralEvents.Reference.RaiseOnLogger(this, String.Format(Constants.OnActivateOrder, exc.Message, exc.StackTrace));
-            }
-        }
-
 		#region IndexControlLocation
 
 		bool CheckRiskDataValidationForSellCNCScrip_Index(CashIndexMaster _cashIndexMaster)
@@ -310,15 +227,6 @@ namespace Pelralix.TradeTiger.Order
 
 
 		#endregion
-
-		private void SetOrderInfo(OrderInfo _orderInfo)
-		{
-            NoSel = false;
-			// The field must be assigned before FormOrderControlData runs, because that method
-			// fills the control from the stored order.
-			this._orderInfo = _orderInfo;
-			FormOrderControlData();
-        }
 
 	}
 }

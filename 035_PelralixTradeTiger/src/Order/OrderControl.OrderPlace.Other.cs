@@ -1,3 +1,6 @@
+using System.Windows.Resources;
+using DevExpress.Xpf.Editors;
+using xReports = Pelralix.TradeTiger.ReportServices;
 using System.Windows.Media;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.TS.Commodity;
@@ -191,6 +194,103 @@ namespace Pelralix.TradeTiger.Order
             catch (Exception exception)
             {
                 RaiseOnLogger(this, "Function CmbSymbol_RegToPIChngEvntHndlr : " + exception.ToString());
+            }
+        }
+
+        private void txtTrailByAmt_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            HandlePreviewKeyDownAsButtonClick(txtTrailByAmt, e);
+        }
+
+        private void txtBktTslPrice_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            HandlePreviewKeyDownAsButtonClick(txtBktTslPrice, e);
+        }
+
+        void tbTSLLink_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Space)
+            {
+                tbTSLLink_Click(sender, e);
+            }
+        }
+
+        void linkVTD_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Space)
+            {
+                linkVTD_Click(sender, e);
+            }
+        }
+
+		private void linkBKT_Click(object sender, RoutedEventArgs e)
+		{
+			if (_soundManager != null)
+			{
+				_soundManager.PlaySoundOnHyperlink(Pelralix.TradeTiger.Global.Constants.LinkName.BKT, Constants.BrowserOption.OnHyperLinkClick);
+			}
+		}
+
+		private void Hyperlink_Click(object sender, RoutedEventArgs e)
+		{
+			if (_soundManager != null)
+			{
+				_soundManager.PlaySoundOnHyperlink(Pelralix.TradeTiger.Global.Constants.LinkName.CancelAll, Constants.BrowserOption.OnHyperLinkClick);
+			}
+		}
+
+		/// <summary>
+		/// Returns true only when the risk setting's allowed order type equals the current order's
+		/// type.
+		/// </summary>
+		bool CheckRiskDataValidationForLimitMKT(RiskData _userRiskData)
+		{
+			return _userRiskData.AllowLimitOrMarketOrder == _orderInfo.OrderType;
+		}
+
+        bool CheckRiskDataValidationForSellCNCScrip(RiskData _userRiskData)
+        {
+            return _userRiskData.AllowLimitOrMarketOrder == _orderInfo.OrderType;
+        }
+
+        private void InitializeOrderWindow()
+        {
+            try
+            {
+                // A failure while clearing is reported with its message and stack trace and does
+                // not stop the window from opening.
+                ClearOrderWindow();
+            }
+            catch (Exception exc)
+            {
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Format(Constants.OnActivateOrder, exc.Message, exc.StackTrace));
+            }
+        }
+
+		private void SetOrderInfo(OrderInfo _orderInfo)
+		{
+            NoSel = false;
+			// The field must be assigned before FormOrderControlData runs, because that method
+			// fills the control from the stored order.
+			this._orderInfo = _orderInfo;
+			FormOrderControlData();
+        }
+
+        void linkBKT_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Space)
+            {
+                // Passes null arguments. linkBKT_Click does not read them and only plays the
+                // hyperlink sound.
+                linkBKT_Click(null, null);
+            }
+        }
+
+        void Hyperlink_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Space)
+            {
+                Hyperlink_Click(null, null);
             }
         }
     }
