@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
-using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.MarketWatch;
 
 namespace Pelralix.TradeTiger
@@ -17,9 +16,11 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Puts back the market watches of a saved layout from the folder the save wrote beside it (folder ends with the
         /// separator): each watch file of its Layout folder (MarketWatchControl.SaveFile: the watch's key, caption and scrips)
-        /// goes into the watch held for that key in FeedServerExchanges.DicMarketWatchCollection, whose rows are emptied and
-        /// each saved scrip added again (B); a key the collection does not hold, whose tool window the layout brought back,
-        /// gets a blank watch with the saved scrips (CreateBlankMarketWatchWindow, which docks it into that window).
+        /// goes into the watch held for that key in FeedServerExchanges.DicMarketWatchCollection (a key the collection does
+        /// not hold, whose tool window the layout brought back, first gets a blank watch through CreateBlankMarketWatchWindow,
+        /// which docks it into that window): its rows are emptied and each saved scrip put back, as the tick the client
+        /// holds for it (TradeTigerClient.GetTick) or, when it holds none, as a scrip added to the watch
+        /// (RaiseOnSingleScripAdded).
         /// layoutTextMatches is the load's comparison of the layout text read by its second loader (PGU.A); the restore does
         /// not need it.
         /// </summary>
@@ -41,20 +42,33 @@ namespace Pelralix.TradeTiger
                     {
                         continue;
                     }
-                    List<MarketWatchItem> items = saved.Elements("Scrip").Select(s => new MarketWatchItem
+                    MarketWatchControl watch;
+                    if (!watches.TryGetValue(key, out watch))
                     {
-                        ExchangeCode = (string)s.Attribute("Exchange"),
-                        InstrumentIdentifier = (string)s.Attribute("ScripCode"),
-                        Exchange = (string)s.Attribute("Exchange"),
-                        Token = (string)s.Attribute("ScripCode")
-                    }).ToList();
-                    if (watches.ContainsKey(key))
-                    {
-                        B(items, watches[key]);
+                        if (!dockSiteMain.ToolWindows.Contains(key))
+                        {
+                            continue;
+                        }
+                        watch = CreateBlankMarketWatchWindow(key, (string)saved.Attribute("Caption") ?? key, true, false);
+                        if (watch == null)
+                        {
+                            continue;
+                        }
                     }
-                    else if (dockSiteMain.ToolWindows.Contains(key))
+                    watch.marketWatchItems.Clear();
+                    foreach (XElement scrip in saved.Elements("Scrip"))
                     {
-                        CreateBlankMarketWatchWindow(key, (string)saved.Attribute("Caption") ?? key, true, false, items);
+                        string exchange = (string)scrip.Attribute("Exchange");
+                        string scripCode = (string)scrip.Attribute("ScripCode");
+                        Tick tick = TradeTigerClient.Reference.GetTick(exchange, scripCode);
+                        if (tick != null)
+                        {
+                            watch.marketWatchItems.Add(tick);
+                        }
+                        else
+                        {
+                            watch.RaiseOnSingleScripAdded(exchange, scripCode);
+                        }
                     }
                 }
                 catch (Exception ex)
