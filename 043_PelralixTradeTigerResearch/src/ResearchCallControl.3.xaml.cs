@@ -38,41 +38,6 @@ namespace Pelralix.TradeTiger.Research
         // handles preview key down event to validate the textbox values while typing
         //
 
-        private void textbox_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            var textBox = sender as TextBox;
-
-            // The keystroke rule depends on the segment held in jd. Equity, equity-derivative and
-            // index segments use the corpus rule, while currency and commodity segments use
-            // DiallowKeys. An empty or unlisted segment leaves the key unfiltered.
-            switch (jd)
-            {
-                case "NSE.EQ.DEFAULT":
-                case "NSE.OPT":
-                case "BSE.EQ.DEFAULT":
-                case "NSE.OPT.WEEK":
-                case "NSE.FUTSTK.DEFAULT":
-                case "NSE.FUTIDX.DEFAULT":
-                case "BSE.FUTSTK.DEFAULT":
-                case "BSE.FUTIDX.DEFAULT":
-                case "NSE.OPTIDX":
-                case "NSE.OPTIDX.WEEK":
-                case "NSE.OPTSTK":
-                case "NSE.OPTSTK.WEEK":
-                case "BSE.OPTIDX":
-                case "BSE.OPTSTK":
-                    Utilities.ValidateCorpus(textBox, e);
-                    break;
-                case "NSE.FUTCUR.DEFAULT":
-                case "NSE.OPTCUR.DEFAULT":
-                case "MCX.FUTCOM.DEFAULT":
-                case "MCX.FUTCUR.DEFAULT":
-                case "MCX.OPTFUT.DEFAULT":
-                    Utilities.DiallowKeys(textBox, e, false);
-                    break;
-            }
-        }
-
 
         //
         // handles preview key down event to validate the corpus textbox
