@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Research
 
         private void txtCorpus_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (sender is TextBox textBox) { Utilities.ValidateCorpus(textBox, e); }
+            if (sender is TextBox textBox) { KeyBoardEvents.EnableDecimal(textBox, e); }
         }
 
 
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Research
 
         private void txtQuantity_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (sender is TextBox textBox) { Utilities.ValidateQuantity(textBox.Text, textBox.CaretIndex, e); }
+            if (sender is TextBox textBox) { KeyBoardEvents.EnableNumeric(textBox, e, false); }
         }
 
 
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Research
                 if (Constants.IsTerminalLocked)
                 {
                     // if terminal is locked then unlock it first
-                    if (kd != null) { kd(); }
+                    if (_OnResearchUnlock != null) { _OnResearchUnlock(); }
                     return;
                 }
 

@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (string.IsNullOrEmpty(txtBuyScrip.Text))
                 {
-                    var dialogResult = TTMessageBox.ShowSnackbarOklMessageBox(Constants.MessageIdForNoQuoteScipFoundMessage, GetSnackbarMessageQueue(), TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
+                    var dialogResult = TTMessageBox.Show(Constants.MessageIdForNoQuoteScipFoundMessage, Constants.ApplicationTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
                     txtBuyScrip.Focus();
                     return;
                 }
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (string.IsNullOrEmpty(txtSellScrip.Text))
                 {
-                    var dialogResult = TTMessageBox.ShowSnackbarOklMessageBox(Constants.MessageIdForNoQuoteScipFoundMessage, GetSnackbarMessageQueue(), TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
+                    var dialogResult = TTMessageBox.Show(Constants.MessageIdForNoQuoteScipFoundMessage, Constants.ApplicationTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
                     txtSellScrip.Focus();
                     return;
                 }
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (string.IsNullOrEmpty(txtSellScripAdj.Text) || string.IsNullOrEmpty(txtSellScrip.Text))
                 {
-                    var dialogResult = TTMessageBox.ShowSnackbarOklMessageBox(BasketOrderConstant.MessageIdForNoQuoteScipFoundMessage, GetSnackbarMessageQueue(), TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
+                    var dialogResult = TTMessageBox.Show(Constants.MessageIdForNoQuoteScipFoundMessage, Constants.ApplicationTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
                     txtSellScrip.Focus();
                     return;
                 }
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (string.IsNullOrEmpty(txtBuyScripAdj.Text) || string.IsNullOrEmpty(txtBuyScrip.Text))
                 {
-                    var dialogResult = TTMessageBox.ShowSnackbarOklMessageBox(Constants.MessageIdForNoQuoteScipFoundMessage, GetSnackbarMessageQueue(), TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
+                    var dialogResult = TTMessageBox.Show(Constants.MessageIdForNoQuoteScipFoundMessage, Constants.ApplicationTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
                     txtBuyScrip.Focus();
                     return;
                 }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Research
         {
             // Shortcuts come from the shared action map for this module, so changing a key binding
             // there changes this mapping too.
-            var action = ActionHandler.GetInstance().GetAction(e.KeyboardDevice.Modifiers, e.Key, Constants.TTModules.ResearchCall);
+            var action = Global.UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.Key, Constants.TTModules.ResearchCall);
             switch (action)
             {
                 case Constants.ActionName.ACTION_14: //To Show Buy Mode.
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Research
                 // Only the normal-scrip refresh marks the tick as clicked; the buy and sell
                 // refreshes leave that flag untouched.
                 tickClicked = true;
-                GetQuote(exch[0].Trim(), exch[1].Trim());
+                RequestTickMarketPrice(exch[0].Trim(), exch[1].Trim());
             }
             catch (Exception ex)
             {
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Research
                 }
 
                 var exch = Utility.KillNull(txtBuyScrip.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
-                GetQuote(exch[0].Trim(), exch[1].Trim());
+                RequestTickMarketPrice(exch[0].Trim(), exch[1].Trim());
             }
             catch (Exception ex)
             {
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.Research
                 }
 
                 var exch = Utility.KillNull(txtSellScrip.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
-                GetQuote(exch[0].Trim(), exch[1].Trim());
+                RequestTickMarketPrice(exch[0].Trim(), exch[1].Trim());
             }
             catch (Exception ex)
             {
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (string.IsNullOrEmpty(txtBuyScripCC.Text))
                 {
-                    var result = TTMessageBox.ShowSnackbarOklMessageBox("No Quote found for this Scrip!", GetSnackbarMessageQueue(), TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
+                    var result = TTMessageBox.Show("No Quote found for this Scrip!", Constants.ApplicationTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
                     txtBuyScripCC.Focus();
                     return;
                 }
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (string.IsNullOrEmpty(txtSellScripCC.Text))
                 {
-                    var result = TTMessageBox.ShowSnackbarOklMessageBox("No Quote found for this Scrip!", GetSnackbarMessageQueue(), TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
+                    var result = TTMessageBox.Show("No Quote found for this Scrip!", Constants.ApplicationTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Warning, TTMessageBox.SetButtonFocus.None);
                     txtSellScripCC.Focus();
                     return;
                 }
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Research
                 }
 
                 var exch = Utility.KillNull(txtBuyScripCC.Tag).Split(Constants.TT_UNDERSCORE.ToCharArray());
-                GetQuote(exch[0].Trim(), exch[1].Trim());
+                RequestTickMarketPrice(exch[0].Trim(), exch[1].Trim());
             }
             catch (Exception ex)
             {
