@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger
 
 
                 //if top bar is hide then show it after apply button click
-                if (TopBarData.lstMarketIndex.FirstOrDefault(x => x.Token != null) != null)
+                if (TopBarData.lstMarketIndex.FirstOrDefault(x => x.ScripCode != null) != null)
                 {
                     ObjUserSetting.AppConfigs.IsTopBarEnable = true;
                 }
@@ -354,10 +354,10 @@ namespace Pelralix.TradeTiger
                         case "NC":
                         case "BC":
                             EquityIndex objEquityIndex = new EquityIndex();
-                            objEquityIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
-                            objEquityIndex.Token = selectedIndices.Token;
-                            objEquityIndex.ScripName = selectedIndices.ScripName;
-                            objEquityIndex.IsSelected = true;
+                            objEquityIndex.ExchShortName = selectedIndices.ExchangeSegment;
+                            objEquityIndex.ScripCode = selectedIndices.Token;
+                            objEquityIndex.IndexName = selectedIndices.ScripName;
+                            objEquityIndex.IsIndexScrip = true;
                             //store equity indices to dictionary for subscribe all at once
                             LstSettingIndices.RemoveAt(CurrentIndex);
                             LstSettingIndices.Insert(CurrentIndex, objEquityIndex);
@@ -370,10 +370,10 @@ namespace Pelralix.TradeTiger
                         case "MX":
                         case "NX":
                             CommodityIndex objCommodityIndex = new CommodityIndex();
-                            objCommodityIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
-                            objCommodityIndex.Token = selectedIndices.Token;
-                            objCommodityIndex.ScripName = selectedIndices.ScripName;
-                            objCommodityIndex.IsSelected = true;
+                            objCommodityIndex.ExchShortName = selectedIndices.ExchangeSegment;
+                            objCommodityIndex.ScripCode = selectedIndices.Token;
+                            objCommodityIndex.IndexName = selectedIndices.ScripName;
+                            objCommodityIndex.IsIndexScrip = true;
                             //store commodity indices to dictionary for subscribe all at once
                             LstSettingIndices.RemoveAt(CurrentIndex);
                             LstSettingIndices.Insert(CurrentIndex, objCommodityIndex);
@@ -383,10 +383,10 @@ namespace Pelralix.TradeTiger
                         case "CC":
                         case "CD":
                             CurrencyIndex objCurrencyIndex = new CurrencyIndex();
-                            objCurrencyIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
-                            objCurrencyIndex.Token = selectedIndices.Token;
-                            objCurrencyIndex.ScripName = selectedIndices.ScripName;
-                            objCurrencyIndex.IsSelected = true;
+                            objCurrencyIndex.ExchShortName = selectedIndices.ExchangeSegment;
+                            objCurrencyIndex.ScripCode = selectedIndices.Token;
+                            objCurrencyIndex.IndexName = selectedIndices.ScripName;
+                            objCurrencyIndex.IsIndexScrip = true;
                             // The expiry list is rebuilt from the shared contract list on every
                             // pick, so earlier edits to this object's list do not carry over.
                             objCurrencyIndex.SelectedContractExpiry = DateTime.Now;
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger
                                 // exception is logged, and nothing for this pick is added to the
                                 // pending map.
                                 objCurrencyIndex.ExpiryDate.RemoveAt(index);
-                                objCurrencyIndex.ExpiryDate.Insert(index, new CurrencyChildIndices { Token = "1", ScripName = "USDINR", ExchangeName = "CC" });
+                                objCurrencyIndex.ExpiryDate.Insert(index, new CurrencyChildIndices { ScripCode = "1", IndexName = "USDINR", ExchShortName = "CC" });
                             }
                             #endregion
                             //store currency indices to dictionary for subscribe all at once
@@ -427,10 +427,10 @@ namespace Pelralix.TradeTiger
                         case "NC":
                         case "BC":
                             ScripIndex objScripIndex = new ScripIndex();
-                            objScripIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
-                            objScripIndex.Token = selectedIndices.Token;
-                            objScripIndex.ScripName = selectedIndices.ScripName;
-                            objScripIndex.IsSelected = false;
+                            objScripIndex.ExchShortName = selectedIndices.ExchangeSegment;
+                            objScripIndex.ScripCode = selectedIndices.Token;
+                            objScripIndex.IndexName = selectedIndices.ScripName;
+                            objScripIndex.IsIndexScrip = false;
                             //store scrip to dictionary for subscribe all at once
                             LstSettingIndices.RemoveAt(CurrentIndex);
                             LstSettingIndices.Insert(CurrentIndex, objScripIndex);
@@ -450,11 +450,11 @@ namespace Pelralix.TradeTiger
                             // space. For example, "GOLD 05FEB" gives ScripName "GOLD" and Expiry
                             // "05FEB". A name with no space makes IndexOf return -1 and Substring
                             // throw.
-                            objContractIndex.ScripName = selectedIndices.ScripName.Substring(0, selectedIndices.ScripName.IndexOf(' '));
+                            objContractIndex.IndexName = selectedIndices.ScripName.Substring(0, selectedIndices.ScripName.IndexOf(' '));
                             objContractIndex.Expiry = selectedIndices.ScripName.Substring(selectedIndices.ScripName.IndexOf(' ') + 1);
-                            objContractIndex.ExchangeSegment = selectedIndices.ExchangeSegment;
-                            objContractIndex.Token = selectedIndices.Token;
-                            objContractIndex.IsSelected = false;
+                            objContractIndex.ExchShortName = selectedIndices.ExchangeSegment;
+                            objContractIndex.ScripCode = selectedIndices.Token;
+                            objContractIndex.IsIndexScrip = false;
                             //store contract to dictionary for subscribe all at once
                             LstSettingIndices.RemoveAt(CurrentIndex);
                             LstSettingIndices.Insert(CurrentIndex, objContractIndex);
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger
             {
                 // "NX" has no case, so commodity items from that segment keep the display name
                 // that is already set.
-                switch (indices.ExchangeSegment)
+                switch (indices.ExchShortName)
                 {
                     case "NC":
                         LstSettingIndices[index].DisplayName = Convert.ToString(Application.Current.FindResource("TopBarNC"));

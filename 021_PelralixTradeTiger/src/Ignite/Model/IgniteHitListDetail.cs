@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
     /// property type here supports it.
     /// </summary>
     [Serializable]
-    public class IgniteHitListDetail : IIgniteHitListDetail
+    public partial class IgniteHitListDetail : IIgniteHitListDetail
     {
         public IgniteHitListDetail()
         {}

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     /// <summary>
     /// One row of the Ignite hit list watch, made from the hit list record it shows.
     /// </summary>
-    public class IgniteHitListVM : IgniteHitList
+    public partial class IgniteHitListVM : IgniteHitList
     {
         public IgniteHitListVM() { }
 

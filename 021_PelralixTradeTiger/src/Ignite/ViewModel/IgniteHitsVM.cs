@@ -133,80 +133,12 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
 
         #region Constructor
 
-        /// <summary>
-        /// Each command's CanExecute method decides when it is enabled, and every one except the
-        /// popup needs a selected hit that is not pending. Any failure here is logged and
-        /// swallowed, which can leave the asset list empty.
-        /// </summary>
-        public IgniteHitsVM()
-        {
-            try
-            {
-                SaveReport = new RelayCommand(SaveMethod);
-
-                ShowPopup = new RelayCommand(ShowPopupMethod, ControlEnableMethodPopup);
-
-                CreateModifyAlert = new RelayCommand(CreateModAlertMethod, ControlEnableMethod);
-
-                ViewChart = new RelayCommand(ShowChart, ControlEnableChartMethod);
-
-                // Registers this instance as the single removal callback. It is an assignment
-                // rather than +=, so the most recently built instance replaces any earlier one.
-                IgniteBusinessObject.OnIgniteHLAddRemove = new IgniteRemoveHLItemArgs(RemoveHLItemMethod);
-
-                IgniteAsset = new List<IgniteAssetType>();
-                this.IgniteAsset.AddRange(AccessBO.GetIgniteCashCommodityTypeList(StaticData.UserId, Constants.eAccessModule.IGNITE));
-                // "All" is inserted at index 0 with ExchangeID 0 after the user's asset types are
-                // loaded, and it is selected as the default below.
-                this.IgniteAsset.Insert(0, new IgniteAssetType() { ExchangeID = 0, DisplayName = "All" });
-
-                SelectedAsset = this.IgniteAsset[0];
-            }
-            catch (Exception Ex)
-            {
-                LogWriter.WriteLog(GeneralEvents.Reference, this, Ex.ToString());
-            }
-        }
         #endregion
 
         #region Implementing Methods
 
         #region Hit List
 
-        /// <summary>
-        /// Removes the hit whose HitID matches obj's HitsId on the UI thread. If obj is not an
-        /// IIgniteHitList, the lookup throws inside the dispatched delegate and only gets logged.
-        /// If no hit matches, Remove(null) leaves the list unchanged.
-        /// </summary>
-        private void RemoveHLItemMethod(object obj)
-        {
-            try
-            {
-                var hitItem = obj as IIgniteHitList;
-
-                // Invoke blocks the calling thread until the UI thread has applied the removal.
-                Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
-                {
-                    try
-                    {
-                        lock (lstIgniteHL)
-                        {
-                            IgniteHitListVM existedItem = lstIgniteHL.FirstOrDefault(y => y.HitsId == hitItem.HitsId);
-                            lstIgniteHL.Remove(existedItem);
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        LogWriter.WriteLog(GeneralEvents.Reference, this, ex.ToString());
-                    }
-                });
-
-            }
-            catch (Exception Ex)
-            {
-                LogWriter.WriteLog(GeneralEvents.Reference, this, Ex.ToString());
-            }
-        }
 
         public void SaveMethod(object obj)
         {
@@ -252,7 +184,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 {
                     // This is the source code the chart handler receives as Item1 of the tuple.
                     const int HITS = 1;
-                    var hitsList = AccessBO.GetIgniteHitsListByHitId(StaticData.UserId, SelectedIgniteHL.HitsId);
+                    var hitsList = IgcBusinessObjects.GetIgniteHitsListByHitId(Constants.LoginID, SelectedIgniteHL.HitsId);
 
                     onIgniteShowChart(Tuple.Create(HITS, default(IgniteCall), hitsList), Constants.eAccessModule.IGNITE);
                 }
@@ -263,24 +195,6 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             }
         }
 
-        public void CreateModAlertMethod(object obj)
-        {
-            try
-            {
-                // Modify is raised when the hit already has an alert and Create is raised
-                // otherwise; nothing is raised without a selection or a subscriber.
-                if (onIgniteSetAlert == null || selectedIgniteHL == null) return;
-
-                if (selectedIgniteHL.IsAlertModify)
-                    onIgniteSetAlert(SetAlert.Modify, selectedIgniteHL);
-                else
-                    onIgniteSetAlert(SetAlert.Create, selectedIgniteHL);
-            }
-            catch (Exception Ex)
-            {
-                LogWriter.WriteLog(GeneralEvents.Reference, this, Ex.ToString());
-            }
-        }
 
         private bool ControlEnableMethodPopup(object dp)
         {
@@ -289,44 +203,8 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             return false;
         }
 
-        private bool ControlEnableChartMethod(object dp)
-        {
-            if (SelectedIgniteHL != null && SelectedIgniteHL.HitStatus != (int)HitStatus.PENDING)
-                return true;
-            return false;
-        }
 
-        private bool ControlEnableMethod(object dp)
-        {
-            if (SelectedIgniteHL != null && SelectedIgniteHL.HitStatus != (int)HitStatus.PENDING)
-                return true;
-            return false;
-        }
 
-        /// <summary>
-        /// A non-hit item always passes the filter. A hit passes only when its TabStatus equals
-        /// SelectedTabIx + 1, so tab 0 shows TabStatus 1 and tab 1 shows TabStatus 2. If the
-        /// comparison throws, the item is hidden.
-        /// </summary>
-        private bool FilterRecordMethod(object d)
-        {
-            var status = false;
-            var IgnHL = d as IgniteHitListVM;
-
-            if (IgnHL == null)
-                return true;
-
-            try
-            {
-                status = IgnHL.TabStatus == SelectedTabIx + 1;
-            }
-            catch (Exception ex)
-            {
-                LogWriter.WriteLog(GeneralEvents.Reference, this, ex.ToString());
-            }
-            return status;
-
-        }
         #endregion
 
         #region Tick
@@ -336,52 +214,6 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
 
         CQueue<Tick> cTickQueue = new CQueue<Tick>("Ignite Hits");
 
-        /// <summary>
-        /// Applies one tick's LTP and percent change to every hit with the same scrip code and
-        /// exchange. A single tick can update several hits.
-        /// </summary>
-        public void ProcessData(Tick currentTick)
-        {
-            try
-            {
-                if (currentTick == null)
-                {
-                    return;
-                }
-
-                if (this.lstIgniteHL == null)
-                    return;
-                // BeginInvoke queues the update without waiting, so the filter over lstIgniteHL
-                // runs on the UI thread, which is the same thread the add and remove paths marshal
-                // to.
-                var hitInfo = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
-                {
-                    IList<IgniteHitListVM> ignHLVms = lstIgniteHL.Where(ignHLVm => ignHLVm.ScripCode.ToString() == currentTick.Token && ignHLVm.Hits.Exchange == currentTick.Exchange).ToList();
-
-                    if (ignHLVms == null || ignHLVms.Count == 0)
-                        return;
-
-                    foreach (var list in ignHLVms)
-                    {
-                        try
-                        {
-                            list.LTP = currentTick.LastTradedPrice;
-                            list.PercentChange = currentTick.PerChange;
-                        }
-                        catch (Exception ex)
-                        {
-                            // A failure on one hit is logged and the loop goes on to the next
-                            // matching hit.
-                            LogWriter.WriteLog(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
-                        }
-                    }
-                });
-            }
-            catch (Exception ex)
-            {
-                LogWriter.WriteLog(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
-            }
-        }
 
         /// <summary>
         /// Ticks are queued only once tickThread has been assigned; until then they are dropped
@@ -420,10 +252,10 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             try
             {
                 igHL = new IgniteHitListVM(obj);
-                var listDetails = obj.IgniteHitListDetails;
+                var listDetails = obj.LstHitListDetail;
                 // Key is HitActionRef, Value is HitData, and Text is quantity and price joined by
                 // an underscore, so a quantity of 50 at 101.5 gives "50_101.5".
-                KeyValuePair<byte, string, string> entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.ENTRY_PRICE && x.HitStatus != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
+                KeyValuePair<byte, string, string> entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.ENTRY_PRICE && x.Status != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
                 if (entryPrices != null)
                 {
                     igHL.EntryPoint = entryPrices.Value;
@@ -441,7 +273,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     }
                 }
 
-                entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.MODIFIED_ENTRY_PRICE1 && x.HitStatus != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
+                entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.MODIFIED_ENTRY_PRICE1 && x.Status != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
                 if (entryPrices != null)
                 {
                     igHL.ModifiedEntryPoint1 = entryPrices.Value;
@@ -457,7 +289,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     }
                 }
 
-                entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.MODIFIED_ENTRY_PRICE2 && x.HitStatus != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
+                entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.MODIFIED_ENTRY_PRICE2 && x.Status != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
                 if (entryPrices != null)
                 {
                     igHL.ModifiedEntryPoint2 = entryPrices.Value;
@@ -475,7 +307,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     }
                 }
 
-                entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.MODIFIED_ENTRY_PRICE3 && x.HitStatus != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
+                entryPrices = listDetails.Where(x => x.HitFor == HIT_FOR_TYPE.MODIFIED_ENTRY_PRICE3 && x.Status != 2).Select(x => new KeyValuePair<byte, string, string>(x.HitActionRef, x.HitData, x.HitQty.ToString() + "_" + x.HitPrice.ToString())).FirstOrDefault();
                 if (entryPrices != null)
                 {
                     igHL.ModifiedEntryPoint3 = entryPrices.Value;
@@ -509,7 +341,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         {
             try
             {
-                var lstIgnHL = IgniteBusinessObject.GetIgniteHitsList(StaticData.UserId);
+                var lstIgnHL = IgcBusinessObjects.GetIgniteHitsList(Constants.LoginID);
 
                 for (int i = 0; i < lstIgnHL.Count; i++)
                 {
@@ -544,37 +376,6 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             }
         }
 
-        /// <summary>
-        /// Appends a market watch entry for each hit that has Hits set, reading the shared
-        /// StaticData list directly. The parameter is never read, and repeated calls add duplicate
-        /// entries.
-        /// </summary>
-        private void LoadIgniteHLWatch(List<IgniteHitsVM> lstIgnHLWt)
-        {
-            try
-            {
-                var lstMktWatchItems = StaticData.IgniteMarketWatchItems;
-
-                MarketWatchItem objMarketWatchItem = null;
-
-                foreach (var p in lstIgniteHL)
-                {
-                    if (p.Hits != null)
-                    {
-                        objMarketWatchItem = new MarketWatchItem();
-                        objMarketWatchItem.ExchangeID = p.Hits.ExchangeID;
-                        objMarketWatchItem.Exchange = p.Hits.Exchange;
-                        objMarketWatchItem.Symbol = p.Symbol.ToString();
-                        objMarketWatchItem.ScripCode = p.ScripCode.ToString();
-                        lstMktWatchItems.Add(objMarketWatchItem);
-                    }
-                }
-            }
-            catch (Exception Ex)
-            {
-                LogWriter.WriteLog(GeneralEvents.Reference, "LoadIgniteHLWatch", Ex.ToString());
-            }
-        }
 
         /// <summary>
         /// read new ignite call's  from Database
@@ -587,7 +388,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 {
                     // Each ID is fetched and mapped separately, so a batch of N IDs results in N
                     // calls.
-                    var offSetIndex = IgniteBusinessObject.GetIgniteHitsListByHitId(StaticData.UserId, id);
+                    var offSetIndex = IgcBusinessObjects.GetIgniteHitsListByHitId(Constants.LoginID, id);
                     var objIgnHL = HitsMapping(offSetIndex);
                     Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
                     {
@@ -672,7 +473,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         LoadIgniteHLAdd(lstHitIds);
                         if (Constants.IsIgniteHitListOpen)
                         {
-                            IgniteBusinessObject.RefreshHitList(StaticData.UserId, Constants.eAccessModule.IGNITE, eIgnitetabs.IgniteLevelWatch);
+                            IgcBusinessObjects.AddSubsUnsubForLevels(Constants.eAccessModule.IGNITE, eIgnitetabs.IgniteLevelWatch);
                         }
 
                         break;
@@ -683,7 +484,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         List<int> lstHistIds = lstHL.Select(p => p.HitsId).Distinct().ToList();
                         LoadIgniteHLRemove(lstHistIds);
 
-                        IgniteBusinessObject.BraodCastHitsNotification(StaticData.UserId, lstHL);
+                        IgcBusinessObjects.RemoveFeedSubscription(lstHL);
                         break;
                 }
             }
