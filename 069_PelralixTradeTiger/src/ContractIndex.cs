@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger
     /// Serializable in the same way as EquityIndex: subscribers are not kept across serialization.
     /// </summary>
     [Serializable]
-    public class ContractIndex : IIndices, IScripDetails, INotifyPropertyChanged
+    public partial class ContractIndex : IIndices, IScripDetails, INotifyPropertyChanged
     {
         #region Variables
         private bool isIndexScrip;
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
     /// F&amp;O turnover, and it adds Volume and OI.
     /// </summary>
     [Serializable]
-    public class CommodityIndex : IIndices, IIndexDetails, INotifyPropertyChanged
+    public partial class CommodityIndex : IIndices, IIndexDetails, INotifyPropertyChanged
     {
         #region Variables
         private bool isIndexScrip;

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger
     /// indices.
     /// </summary>
     [Serializable]
-    public class CurrencyIndex : IIndices , INotifyPropertyChanged
+    public partial class CurrencyIndex : IIndices , INotifyPropertyChanged
     {
         #region Properties - Private memmbers
 

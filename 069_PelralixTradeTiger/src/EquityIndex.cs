@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger
     /// saved with the object and are absent after it is deserialized.
     /// </summary>
     [Serializable]
-    public class EquityIndex : IIndices, IIndexDetails, INotifyPropertyChanged
+    public partial class EquityIndex : IIndices, IIndexDetails, INotifyPropertyChanged
     {
         #region Variables
         private bool isIndexScrip;

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger
         float OiPercentage { get; set; }
     }
 
-    public interface IIndices
+    public partial interface IIndices
     {
         #region Properties
 

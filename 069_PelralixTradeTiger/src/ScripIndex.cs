@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
     /// ScripIndex represents the properties of an Index.
     /// </summary>
     [Serializable]
-    public class ScripIndex : IIndices, IScripDetails, INotifyPropertyChanged
+    public partial class ScripIndex : IIndices, IScripDetails, INotifyPropertyChanged
     {
         #region Private members
 

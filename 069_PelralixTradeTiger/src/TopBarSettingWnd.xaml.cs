@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger
                         // The outgoing object was already removed, so a match here comes from
                         // another slot. That same instance is inserted, and two slots then share
                         // one object.
-                        var obj = TopBarData.lstMarketIndex.FirstOrDefault(x => x.RefId == item.Key.RefId);
+                        var obj = TopBarData.lstMarketIndex.FirstOrDefault(x => x.ScripCode == item.Key.ScripCode);
 
                         TopBarData.lstMarketIndex.Insert(item.Value, obj);
                     }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
             {
                 // Matching is by RefId only, not by reference or segment. Any exception is logged
                 // and reported as "not a duplicate".
-                if (TopBarData.lstMarketIndex.Any(x => x.RefId == cIndices.RefId))
+                if (TopBarData.lstMarketIndex.Any(x => x.ScripCode == cIndices.ScripCode))
                 {
                     isAvailable = true;
                 }
@@ -390,10 +390,10 @@ namespace Pelralix.TradeTiger
                             // The expiry list is rebuilt from the shared contract list on every
                             // pick, so earlier edits to this object's list do not carry over.
                             objCurrencyIndex.SelectedContractExpiry = DateTime.Now;
-                            objCurrencyIndex.ExpiryDate.Clear();
+                            objCurrencyIndex.CurrecnyChild.Clear();
                             foreach (CurrencyChildIndices item in ObjUtility.UsdInrContractExpiry)
                             {
-                                objCurrencyIndex.ExpiryDate.Add(item);
+                                objCurrencyIndex.CurrecnyChild.Add(item);
                             }
 
                             #region Set previously selected contract to combo
@@ -402,12 +402,12 @@ namespace Pelralix.TradeTiger
                             string objCheck = objCurrencyIndex.SelectedExchSegment;
                             if (objCheck != null && (objCheck == "BO" || objCheck == "NO" || objCheck == "MO"))
                             {
-                                int index = objCurrencyIndex.ExpiryDate.IndexOf(objCurrencyIndex.ExpiryDate.Where(x => x.ExchangeName == objCurrencyIndex.SelectedExchSegment).FirstOrDefault());
+                                int index = objCurrencyIndex.CurrecnyChild.IndexOf(objCurrencyIndex.CurrecnyChild.Where(x => x.ExchShortName == objCurrencyIndex.SelectedExchSegment).FirstOrDefault());
                                 // If no entry matches, IndexOf returns -1 and RemoveAt throws. The
                                 // exception is logged, and nothing for this pick is added to the
                                 // pending map.
-                                objCurrencyIndex.ExpiryDate.RemoveAt(index);
-                                objCurrencyIndex.ExpiryDate.Insert(index, new CurrencyChildIndices { ScripCode = "1", IndexName = "USDINR", ExchShortName = "CC" });
+                                objCurrencyIndex.CurrecnyChild.RemoveAt(index);
+                                objCurrencyIndex.CurrecnyChild.Insert(index, new CurrencyChildIndices { ScripCode = "1", IndexName = "USDINR", ExchShortName = "CC" });
                             }
                             #endregion
                             //store currency indices to dictionary for subscribe all at once

@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.Ignite
                 // for each of them. Duplicate rows with the same name are left untouched.
                 for (int i = 0; i < CheckBoxList.Count; i++)
                 {
-                    var HitListRecord = hitListToCreate.HitListDetail.Where(x => x.DisplayName == CheckBoxList[i]).FirstOrDefault();
+                    var HitListRecord = hitListToCreate.LstHitListDetail.Where(x => x.DisplayName == CheckBoxList[i]).FirstOrDefault();
                     if (HitListRecord != null)
                     {
                         switch (HitListRecord.DisplayName)
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Ignite
                 {
                     hitListToCreate.IsModified = 1;
                     string queryMessage = string.Concat(TradeRequestKeys.Select_To_Modify_This_HitList.GetDescription(), Constants.DollarSeperator[0], Constants.ClientId, Constants.DollarSeperator[0], hitListToCreate.ToString());
-                    Send_Request(TradeRequestTranCode.IgniteHitListTradeQuery, queryMessage);
+                    Send_Request(TradeRequestTranCode.TTIgniteHitListUpdate, queryMessage);
                 }
             }
             catch (Exception generalException)
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Ignite
             try
             {
                 var hitListModeifiedFields = Ignite_HitList_Helper.GetFieldList(Constants.LoginID, hitListToCreate.HitListID);
-                var hitListDetail = hitListToCreate.HitListDetail.ToList();
+                var hitListDetail = hitListToCreate.LstHitListDetail.ToList();
                 // Contains relies on the detail type's Equals. Rows equal to the saved copy are
                 // unchanged and are dropped from both lists, so they are not sent again.
                 var nonModifiedFields = hitListModeifiedFields.Where(x => hitListDetail.Contains(x)).ToList();
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Ignite
                     // body "A:|B:|" this leaves "A:|B". It runs only when something was appended,
                     // so the length is never too short.
                     queryMessageBuilder.Remove(queryMessageBuilder.Length - (":".Length + 1), ":".Length + 1);
-                    Send_Request(TradeRequestTranCode.IgniteHitListTradeQuery, string.Concat(TradeRequestKeys.Select_To_Modify_This_HitList.GetDescription(), Constants.DollarSeperator[0], Constants.ClientId, Constants.DollarSeperator[0], queryMessageBuilder.ToString()));
+                    Send_Request(TradeRequestTranCode.TTIgniteHitListUpdate, string.Concat(TradeRequestKeys.Select_To_Modify_This_HitList.GetDescription(), Constants.DollarSeperator[0], Constants.ClientId, Constants.DollarSeperator[0], queryMessageBuilder.ToString()));
                 }
 
             }
@@ -221,20 +221,20 @@ namespace Pelralix.TradeTiger.Ignite
                 }
                 switch (transCode)
                 {
-                    case TradeRequestTranCode.IgniteHitListTradeRequest:
+                    case TradeRequestTranCode.TTIgniteHitListNew:
                         hitListToCreate.ActionType = Ignite_HitList_Values.I.GetDescription();
                         hitListToCreate.IsModified = 0;
                         var builder = new StringBuilder();
                         StringBuilder queryString = builder.Append(hitListToCreate.ToString()).Append(Constants.DollarSeperator[0]);
 
-                        if (hitListToCreate.HitListDetail.Count > 0)
+                        if (hitListToCreate.LstHitListDetail.Count > 0)
                         {
                             int i = 0;
-                            while (i < hitListToCreate.HitListDetail.Count)
+                            while (i < hitListToCreate.LstHitListDetail.Count)
                             {
                                 // Appending through builder also grows queryString, because both
                                 // names refer to the same instance; detailList is never read.
-                                StringBuilder detailList = builder.Append(hitListToCreate.HitListDetail[i].ToString()).Append(":").Append(Constants.DSEX_FS);
+                                StringBuilder detailList = builder.Append(hitListToCreate.LstHitListDetail[i].ToString()).Append(":").Append(Constants.DSEX_FS);
                                 i++;
                             }
                             // queryString and builder are the same StringBuilder, so this trims
@@ -243,10 +243,10 @@ namespace Pelralix.TradeTiger.Ignite
                             // the request ends with that dollar separator.
                             queryString.Remove(queryString.Length - (":".Length + 1), ":".Length + 1);
                         }
-                        Send_Request(TradeRequestTranCode.IgniteHitListTradeRequest, queryString.ToString());
+                        Send_Request(TradeRequestTranCode.TTIgniteHitListNew, queryString.ToString());
                         break;
 
-                    case TradeRequestTranCode.IgniteHitListTradeQuery:
+                    case TradeRequestTranCode.TTIgniteHitListUpdate:
 
                         GetTranTypeSetUp();
 
