@@ -169,13 +169,13 @@ namespace Pelralix.TradeTiger.Ignite
                     {
                         // A row already tied to this hit list is sent as changed (1). Any other
                         // row is re-pointed at this hit list and sent as new (0).
-                        if (hitListDetail[j].HitList_ID == hitListToCreate.HitListID)
+                        if (hitListDetail[j].IhlHitListID == hitListToCreate.HitListID)
                         {
                             hitListDetail[j].IsModified = 1;
                         }
                         else
                         {
-                            hitListDetail[j].HitList_ID = hitListToCreate.HitListID;
+                            hitListDetail[j].IhlHitListID = hitListToCreate.HitListID;
                             hitListDetail[j].IsModified = 0;
                         }
                         queryMessageBuilder.Append(hitListDetail[j].ToString()).Append(":").Append(Constants.DSEX_FS);

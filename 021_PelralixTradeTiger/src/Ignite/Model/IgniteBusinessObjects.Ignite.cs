@@ -29,5 +29,30 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 return hitList.FirstOrDefault(x => x.HitsId == hitId);
             }
         }
+
+        /// <summary>
+        /// The kept hit list of a hit list id (null when none), written from IgniteHitListGenerate.GetTranTypeSetUp
+        /// (through Ignite_HitList_Helper.GetHitList), which sends a modify request only when the edited hit list
+        /// differs from it.
+        /// </summary>
+        public IgniteHitList GetKeptHitList(int hitListId)
+        {
+            lock (hitList)
+            {
+                return hitList.FirstOrDefault(x => x.HitListID == hitListId);
+            }
+        }
+
+        /// <summary>
+        /// The kept detail rows of a hit list id, written from IgniteHitListGenerate.GetCalcTypeSetUp (through
+        /// Ignite_HitList_Helper.GetFieldList), which compares them with the edited rows.
+        /// </summary>
+        public List<IgniteHitListDetail> GetKeptHitListDetails(int hitListId)
+        {
+            lock (hitListDetails)
+            {
+                return hitListDetails.Where(x => x.IhlHitListID == hitListId).ToList();
+            }
+        }
     }
 }

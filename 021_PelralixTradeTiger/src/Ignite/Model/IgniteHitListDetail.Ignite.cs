@@ -13,6 +13,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public string HitData { get; set; }
         public int HitQty { get; set; }
         public decimal HitPrice { get; set; }
+
+        /// <summary>
+        /// The band a detail row is (its display name), its colour and third value as the hit list generator sets
+        /// them (IgniteHitListGenerate.SetColorType), and its change mark in a modify request (0 new, 1 changed,
+        /// 2 removed; IgniteHitListGenerate.GetCalcTypeSetUp).
+        /// </summary>
+        public string DisplayName { get; set; }
+        public int DisplayColor { get; set; }
+        public string F3Value { get; set; }
+        public int IsModified { get; set; }
     }
 
     /// <summary>
