@@ -16,6 +16,91 @@ namespace Pelralix.TradeTiger
         {
             get { return TopBarUserSetting.Reference; }
         }
+
+        /// <summary>
+        /// The contracts the settings window offers for a currency index, written from
+        /// TopBarSettingWnd.UpdateTopBarIndicesList (UsdInrContractExpiry: the USDINR contracts; none until filled).
+        /// </summary>
+        private TopBarUtility ObjUtility
+        {
+            get { return TopBarUtility.Reference; }
+        }
+    }
+
+    /// <summary>The contract lists of the top bar settings window (TopBarSettingWnd.ObjUtility).</summary>
+    public class TopBarUtility
+    {
+        /// <summary>The one instance the settings window uses.</summary>
+        public static readonly TopBarUtility Reference = new TopBarUtility();
+
+        /// <summary>The USDINR contracts offered for a currency index of the bar.</summary>
+        public List<CurrencyChildIndices> UsdInrContractExpiry { get; } = new List<CurrencyChildIndices>();
+    }
+
+    /// <summary>
+    /// The top bar's handler, written from TopBarSettingWnd (ApplyTopBarIndices, btnReplaceScrip_Click, Window_Closing,
+    /// SelectScrip): the live feed of the bar's indices (the feed's own subscription,
+    /// FeedServerExchanges.SubscribeUnsubscribeScrip, for the TopBar module), the bar's tap data, and the add-scrip
+    /// window the settings window picks a scrip from (TradeTigerClient.AddScripWindow, opened as the market watch
+    /// opens it: MainWindow.CreateAddScripToolWindow).
+    /// </summary>
+    internal sealed class CHandler
+    {
+        /// <summary>The one handler of the bar.</summary>
+        internal static readonly CHandler Instance = new CHandler();
+
+        /// <summary>The bar's tap data: the settings window's position and the scrip and contract slots' feed.</summary>
+        internal TopBarTapData LibTapBarData { get; } = new TopBarTapData();
+
+        /// <summary>The add-scrip window (null until opened).</summary>
+        internal Pelralix.TradeTiger.AddScrip.AddScripControl AddScripWindow
+        {
+            get { return TradeTigerClient.Reference.AddScripWindow; }
+        }
+
+        /// <summary>Subscribes (true) or unsubscribes (false) the live feed of an index of the bar.</summary>
+        internal void GetLiveData(IIndices index, bool isSubscribe)
+        {
+            if (index == null)
+                return;
+            List<MarketWatchItem> items = new List<MarketWatchItem>
+            {
+                new MarketWatchItem { ExchangeCode = index.ExchShortName, ScripCode = index.ScripCode }
+            };
+            TradeTigerClient.Reference.FeedServerExchanges.SubscribeUnsubscribeScrip(items, isSubscribe, Constants.TTModules.TopBar);
+        }
+
+        /// <summary>Opens the add-scrip window.</summary>
+        internal void AddScrip()
+        {
+            MainWindow.Reference.CreateAddScripToolWindow(Constants.AddScripWindow);
+        }
+
+        /// <summary>Shows the named window: the add-scrip window ("AddScripWindow"); other names show nothing.</summary>
+        internal void ActivateWindow(string windowName)
+        {
+            if (windowName == "AddScripWindow")
+                AddScrip();
+        }
+    }
+
+    /// <summary>
+    /// The bar's tap data (CHandler.LibTapBarData): where the settings window was last closed and the feed of the
+    /// bar's scrip and contract slots.
+    /// </summary>
+    internal class TopBarTapData
+    {
+        public double SettingWindowLeft { get; set; }
+        public double SettingWindowTop { get; set; }
+
+        /// <summary>
+        /// The feed of a scrip or contract slot of the bar: subscribed (isSubscribe true) or unsubscribed through
+        /// CHandler.GetLiveData; the second flag is not read.
+        /// </summary>
+        public void SubscribeTapBareIndices(IIndices index, bool isSubscribe, bool isRemove)
+        {
+            CHandler.Instance.GetLiveData(index, isSubscribe);
+        }
     }
 
     /// <summary>
