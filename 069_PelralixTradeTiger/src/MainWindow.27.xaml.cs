@@ -22,44 +22,9 @@ namespace Pelralix.TradeTiger
     /// </summary>
     public partial class MainWindow : Window
     {
-        /// <summary>
-        ///     Unsubscribe the live price feed for a instrument whose graph is closed.  
-        /// </summary>
-        /// <param name="graphKey"></param>
-        public void CheckFeedUnSubscriptionOnGraph(GraphKey graphKey)
-        {
-            bool unsubscribe = true;
-            // A chart for the same instrument is still open only if both Token and Segment match.
-            // The same token in another segment does not keep the feed alive.
-            foreach (GraphContainer gContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values)
-            {
-                if (gContainer.GKey.Token == graphKey.Token)
-                {
-                    if (gContainer.GKey.Segment == graphKey.Segment)
-                    {
-                        unsubscribe = false;
-                        break;
-                    }
-                }
-
-            }
-            // The feed is removed only when no remaining graph uses this token and segment. The
-            // item is built from just those two fields, because they are all RemoveToken is given
-            // to identify the subscription here.
-            if (unsubscribe)
-            {
-                MarketWatchItem mwi = new MarketWatchItem();
-                mwi.Token = graphKey.Token;
-                mwi.Segment = graphKey.Segment;
-                // The result of RemoveToken is not used, so a failed removal goes unnoticed by the
-                // caller.
-                bool result = TradeTigerController.Instance.RemoveToken(mwi, false, Constants.TTModules.GraphModule);
-            }
-        }
-
         private void dockManager_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (TradeTigerController.Instance.LoggedInUserType == Constants.UserType.AdvisoryUser || TradeTigerController.Instance.LoggedInUserType == Constants.UserType.AdvisoryUser_Client)
+            if (UserInfo.UserType == Constants.UserType.AdvisoryUser || UserInfo.UserType == Constants.UserType.AdvisoryUser_Client)
             {
                 DisplayOrderBook();
             }
@@ -105,7 +70,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     else
                                     {
-                                        segmentComboText = Constants.lstExchange[0];
+                                        segmentComboText = Constants.lstExchange[0].ToString();
                                     }
                                     UpdateOrderTitle(tw, segmentComboText);
                                 }
@@ -128,7 +93,7 @@ namespace Pelralix.TradeTiger
                     return;
                 // Advisory users get the order book shown on every tool window activation, the
                 // same as in dockManager_GotFocus.
-                if (TradeTigerController.Instance.LoggedInUserType == Constants.UserType.AdvisoryUser || TradeTigerController.Instance.LoggedInUserType == Constants.UserType.AdvisoryUser_Client)
+                if (UserInfo.UserType == Constants.UserType.AdvisoryUser || UserInfo.UserType == Constants.UserType.AdvisoryUser_Client)
                 {
                     DisplayOrderBook();
                 }
@@ -147,7 +112,7 @@ namespace Pelralix.TradeTiger
                     {
                         title = tw.Title;
                     }
-                    ControllerScheduler.CommandCoordinator.CommandHelperExtensions.ActivateChart(ControllerScheduler.CommandCoordinator.CommandHelperExtensions.Instance, title);
+                    ActivateChart(title);
                     // Auto-hidden windows are restored only when the hm collection exists and is
                     // not empty.
                     if (hm != null)
@@ -215,9 +180,9 @@ namespace Pelralix.TradeTiger
                                         // switch.
                                         if (IsFloatingWindowClosing == false)
                                         {
-                                            if (ou.Visibility == Visibility.Visible)
+                                            if (tabMarketWatch.Visibility == Visibility.Visible)
                                             {
-                                                ribbonMain.SelectedTab = ou;
+                                                ribbonMain.SelectedTab = tabMarketWatch;
                                             }
                                         }
                                     }
@@ -267,9 +232,9 @@ namespace Pelralix.TradeTiger
                                 break;
                             case Constants.AdvancedMarketSummary:
                             case Constants.StockWorld:
-                                if (Constants.IsNetworkAvailable && ta.Visibility == Visibility.Visible)
+                                if (Constants.IsNetworkAvailable && tabReports.Visibility == Visibility.Visible)
                                 {
-                                    ribbonMain.SelectedTab = ta;
+                                    ribbonMain.SelectedTab = tabReports;
                                 }
                                 break;
                             case Constants.AdminReport:
@@ -277,30 +242,30 @@ namespace Pelralix.TradeTiger
                                 // not exist yet. The tab is switched whatever the outcome.
                                 if (TradeTigerClient.Reference.AdminReportWindow == null)
                                 {
-                                    if (TradeTigerController.Instance.IndiasLoginDetails.tokenType == Constants.User.AdvisoryUser)
+                                    if (UserInfo.UserId == Constants.User.AdvisoryUser)
                                     {
-                                        DockingWindowUtilities.OpenWindow(this, Constants.AdminReport);
+                                        ShowAdminReportWindow();
                                     }
                                 }
-                                ribbonMain.SelectedTab = ta;
+                                ribbonMain.SelectedTab = tabReports;
                                 break;
                             case Constants.IndicesMW:
                             case Constants.EDISMW:
-                                px.IsEnabled = false;
+                                btnAddScrip.IsEnabled = false;
                                 break;
                             case Constants.MiscellaneousReport:
                                 // A docked miscellaneous report is moved to its own window only
                                 // when dynamic reports are on, the user is a normal user, and the
                                 // setting is true. A null setting counts as false.
-                                if ((TradeTigerController.Instance.LoginViewModel.DynamicRep) && (TradeTigerController.Instance.IndiasLoginDetails.tokenType == Constants.User.User) && tw.State == DockingWindowState.Docked)
+                                if ((Global.UserSettings.Instance.DynamicRep) && (UserInfo.UserId == Constants.User.User) && tw.State == DockingWindowState.Docked)
                                 {
-                                    Boolean? result = TradeTigerController.Instance.IsLaunchMiscellanousInNewWindow;
+                                    Boolean? result = IsLaunchMiscellanousInNewWindow;
                                     bool resultvalue = true;
                                     // The nullable comparison is already false for null, so the
                                     // extra null check does not change the result.
                                     if ((result == resultvalue) && (result != null))
                                     {
-                                        DockingWindowUtilities.SetWindowState(tw, false);
+                                        SetWindowState(tw, false);
                                     }
                                 }
                                 break;
@@ -361,9 +326,9 @@ namespace Pelralix.TradeTiger
                                 Constants.IsFocusNormalMarketWatch = true;
                                 if (IsFloatingWindowClosing == false)
                                 {
-                                    if (rt.Visibility == Visibility.Visible)
+                                    if (tabStrategy.Visibility == Visibility.Visible)
                                     {
-                                        ribbonMain.SelectedTab = rt;
+                                        ribbonMain.SelectedTab = tabStrategy;
                                     }
                                 }
                                 break;
@@ -372,15 +337,15 @@ namespace Pelralix.TradeTiger
                             case Constants.StrategyMarketWatch:
                                 if (IsFloatingWindowClosing == false)
                                 {
-                                    ribbonMain.SelectedTab = rt;
+                                    ribbonMain.SelectedTab = tabStrategy;
                                 }
                                 break;
                             case Constants.PortColumnEdit:
                                 if (IsFloatingWindowClosing == false)
                                 {
-                                    if (rt.Visibility == Visibility.Visible)
+                                    if (tabStrategy.Visibility == Visibility.Visible)
                                     {
-                                        ribbonMain.SelectedTab = rt;
+                                        ribbonMain.SelectedTab = tabStrategy;
                                     }
                                 }
                                 break;
@@ -388,9 +353,9 @@ namespace Pelralix.TradeTiger
                                 Constants.LastFocusedPortfGreeksWatch = tw.Title;
                                 if (IsFloatingWindowClosing == false)
                                 {
-                                    if (so.Visibility == Visibility.Visible)
+                                    if (tabAdvanceOptionChain.Visibility == Visibility.Visible)
                                     {
-                                        ribbonMain.SelectedTab = so;
+                                        ribbonMain.SelectedTab = tabAdvanceOptionChain;
                                     }
                                 }
                                 break;
@@ -398,9 +363,9 @@ namespace Pelralix.TradeTiger
                                 Constants.LastFocusedAdvanceOptionChain = tw.Title;
                                 if (IsFloatingWindowClosing == false)
                                 {
-                                    if (so.Visibility == Visibility.Visible)
+                                    if (tabAdvanceOptionChain.Visibility == Visibility.Visible)
                                     {
-                                        ribbonMain.SelectedTab = so;
+                                        ribbonMain.SelectedTab = tabAdvanceOptionChain;
                                     }
                                 }
                                 break;
@@ -408,9 +373,9 @@ namespace Pelralix.TradeTiger
                                 Constants.LastFocuseBridgeWithAmiBroker = tw.Title;
                                 if (IsFloatingWindowClosing == false)
                                 {
-                                    if (sd.Visibility == Visibility.Visible)
+                                    if (tabAmiBroker.Visibility == Visibility.Visible)
                                     {
-                                        ribbonMain.SelectedTab = sd;
+                                        ribbonMain.SelectedTab = tabAmiBroker;
                                     }
                                 }
                                 break;
@@ -447,7 +412,7 @@ namespace Pelralix.TradeTiger
                                     Constants.LastFocusedMarketWatch = tw.Title;
                                     if (IsFloatingWindowClosing == false)
                                     {
-                                        ribbonMain.SelectedTab = ou;
+                                        ribbonMain.SelectedTab = tabMarketWatch;
                                     }
                                     Constants.IsFocusNormalMarketWatch = true;
                                 }
@@ -464,15 +429,15 @@ namespace Pelralix.TradeTiger
                             case Constants.ProfitLossSharing:
                                 // All order and position reports share one ribbon tab, which is
                                 // selected only if it is visible.
-                                if (yl.Visibility == Visibility.Visible)
+                                if (tabReports.Visibility == Visibility.Visible)
                                 {
-                                    ribbonMain.SelectedTab = yl;
+                                    ribbonMain.SelectedTab = tabReports;
                                 }
                                 break;
                             case Constants.MFOrderReport:
                                 // Unlike most cases, this one ignores IsFloatingWindowClosing and
                                 // tab visibility.
-                                ribbonMain.SelectedTab = aan;
+                                ribbonMain.SelectedTab = tabMutualFund;
                                 break;
                             default:
                                 // Titles with no case of their own are matched by a self or peer
@@ -480,9 +445,9 @@ namespace Pelralix.TradeTiger
                                 // is visible.
                                 if (title.Contains(Constants.self + "_") || title.Contains(Constants.peer + "_"))
                                 {
-                                    if (aiz.Visibility == Visibility.Visible)
+                                    if (tabAdditional.Visibility == Visibility.Visible)
                                     {
-                                        ribbonMain.SelectedTab = aiz;
+                                        ribbonMain.SelectedTab = tabAdditional;
                                     }
                                 }
                                 break;
@@ -544,7 +509,7 @@ namespace Pelralix.TradeTiger
                 // market watch tabs.
                 if (IsFloatingWindowClosing == false)
                 {
-                    ribbonMain.SelectedTab = aan;
+                    ribbonMain.SelectedTab = tabMutualFund;
                 }
             }
             catch (Exception ex)

@@ -1,0 +1,122 @@
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// The window-type keys that MainWindow's dock site events (dockManager_WindowClosed,
+    /// dockManager_WindowActivated) compare with the first part of a tool window's Name
+    /// ("&lt;type&gt;_&lt;suffix&gt;"); each key is valued by its own name, as Constants' keys are.
+    /// </summary>
+    public static class Words
+    {
+        public const string ADD_SCRIP_TT = "ADD_SCRIP_TT";
+        public const string ADVANCE_MARKETSUMMARYview = "ADVANCE_MARKETSUMMARYview";
+        public const string ADVANCE_OPTION_CHAIN_MW = "ADVANCE_OPTION_CHAIN_MW";
+        public const string AGGREGAT_OI = "AGGREGAT_OI";
+        public const string ALERT_TO_TRADE_MW = "ALERT_TO_TRADE_MW";
+        public const string ALERT_TO_TRADE_SETTINGS = "ALERT_TO_TRADE_SETTINGS";
+        public const string ALL_INDICES = "ALL_INDICES";
+        public const string BROWSER_WINDOW_MF_ZONE = "BROWSER_WINDOW_MF_ZONE";
+        public const string BROWSER_WINDOW_RSI_INDICATOR_SCREEN = "BROWSER_WINDOW_RSI_INDICATOR_SCREEN";
+        public const string BROWSER_WINDOW_RSI_SCANNER = "BROWSER_WINDOW_RSI_SCANNER";
+        public const string BROWSER_WINDOW_TT = "BROWSER_WINDOW_TT";
+        public const string BROWSER_WINDOW_XLT_CALL_PERFORMANCE = "BROWSER_WINDOW_XLT_CALL_PERFORMANCE";
+        public const string BROWSER_WINDOW_XLT_GENERATE_CALL = "BROWSER_WINDOW_XLT_GENERATE_CALL";
+        public const string CALLER_OPEN_POSITION_DIAL = "CALLER_OPEN_POSITION_DIAL";
+        public const string CASH_HOLDINGS = "CASH_HOLDINGS";
+        public const string CASH_LIMIT_STATEMENT = "CASH_LIMIT_STATEMENT";
+        public const string CASH_NET_POSITION = "CASH_NET_POSITION";
+        public const string CASH_ORDER_HISTORY = "CASH_ORDER_HISTORY";
+        public const string CASH_ORDER_REPORT = "CASH_ORDER_REPORT";
+        public const string CASH_ORDER_SQUAREOFF = "CASH_ORDER_SQUAREOFF";
+        public const string CASH_ORDER_SQUAREOFF_DETAILS = "CASH_ORDER_SQUAREOFF_DETAILS";
+        public const string CASH_SQUAREOFF_DETAILS_WINDOW = "CASH_SQUAREOFF_DETAILS_WINDOW";
+        public const string CASH_SQUAREOFF_POSITION = "CASH_SQUAREOFF_POSITION";
+        public const string CASH_SQUAREOFF_WINDOW = "CASH_SQUAREOFF_WINDOW";
+        public const string CASH_TRADE_HISTORY = "CASH_TRADE_HISTORY";
+        public const string CASH_TRADE_REPORT = "CASH_TRADE_REPORT";
+        public const string CASH_TURNOVER = "CASH_TURNOVER";
+        public const string CHART_CONTAINER_TT = "CHART_CONTAINER_TT";
+        public const string COMMODITY_CALLS = "COMMODITY_CALLS";
+        public const string COMMODITY_DAILY_COMMENTRY = "COMMODITY_DAILY_COMMENTRY";
+        public const string COMPANY_DETAIL_VIEW = "COMPANY_DETAIL_VIEW";
+        public const string CURRENCYERROR = "CURRENCYERROR";
+        public const string CURRENCY_DAILY_COMMENTRY = "CURRENCY_DAILY_COMMENTRY";
+        public const string CURRENCY_TECHNICAL = "CURRENCY_TECHNICAL";
+        public const string DAILY_ONELINER = "DAILY_ONELINER";
+        public const string DAY_END_ANALYSIS = "DAY_END_ANALYSIS";
+        public const string DERI_ORDER_DETAILS = "DERI_ORDER_DETAILS";
+        public const string DOCF_SETTINGS = "DOCF_SETTINGS";
+        public const string DOCF_VIEW = "DOCF_VIEW";
+        public const string DiscOpenPosn = "DiscOpenPosn";
+        public const string EMF_DASH_BOARD = "EMF_DASH_BOARD";
+        public const string FNO_LIMIT_STATEMENT = "FNO_LIMIT_STATEMENT";
+        public const string FNO_NET_POSITION = "FNO_NET_POSITION";
+        public const string FNO_ORDER_REPORT = "FNO_ORDER_REPORT";
+        public const string FNO_ORDER_SQUAREOFF = "FNO_ORDER_SQUAREOFF";
+        public const string FNO_ORDER_SQUAREOFF_DETAILS = "FNO_ORDER_SQUAREOFF_DETAILS";
+        public const string FNO_SQUAREOFF_POSITION = "FNO_SQUAREOFF_POSITION";
+        public const string FNO_SQUAREOFF_WINDOW = "FNO_SQUAREOFF_WINDOW";
+        public const string FNO_TRADE_REPORT = "FNO_TRADE_REPORT";
+        public const string FNO_TURNOVER = "FNO_TURNOVER";
+        public const string FUND_TRANSFER = "FUND_TRANSFER";
+        public const string GRAPHICAL_VIEW = "GRAPHICAL_VIEW";
+        public const string GRAPH_WINDOW = "GRAPH_WINDOW";
+        public const string GREEKS_SETTING = "GREEKS_SETTING";
+        public const string HIT_MAP = "HIT_MAP";
+        public const string IGNITE_HIT_LIST = "IGNITE_HIT_LIST";
+        public const string IGNITE_PERFORMANCE = "IGNITE_PERFORMANCE";
+        public const string IGNITE_PERFORMANCE_TAB = "IGNITE_PERFORMANCE_TAB";
+        public const string IGNITE_SCANNER_OPTION_VIEW = "IGNITE_SCANNER_OPTION_VIEW";
+        public const string IGNITE_WATCH = "IGNITE_WATCH";
+        public const string IGNITE_XLT_PERFORMANCE = "IGNITE_XLT_PERFORMANCE";
+        public const string IGNITE_XLT_WATCH = "IGNITE_XLT_WATCH";
+        public const string IG_XLT_GENERATE_CALL = "IG_XLT_GENERATE_CALL";
+        public const string IG_XLT_OPTION_VIEW = "IG_XLT_OPTION_VIEW";
+        public const string IG_XLT_OPTION_VIEW_TT = "IG_XLT_OPTION_VIEW_TT";
+        public const string INSTR_FO_MASTER_DOWNLOAD = "INSTR_FO_MASTER_DOWNLOAD";
+        public const string INSTR_MASTER_DOWNLOAD = "INSTR_MASTER_DOWNLOAD";
+        public const string MARGIN_MODE = "MARGIN_MODE";
+        public const string MARKET_DETAILS = "MARKET_DETAILS";
+        public const string MARKET_LOTNO_DETAILS = "MARKET_LOTNO_DETAILS";
+        public const string MARKET_WATCH_DEFAULT = "MARKET_WATCH_DEFAULT";
+        public const string MARKET_WATCH_PREDEFINED = "MARKET_WATCH_PREDEFINED";
+        public const string MARKET_WATCH_WINDOW = "MARKET_WATCH_WINDOW";
+        public const string MF_BROWSER_WINDOW = "MF_BROWSER_WINDOW";
+        public const string MGT_DASHBOARD = "MGT_DASHBOARD";
+        public const string MULTIPLE_ORDER_ENTRY = "MULTIPLE_ORDER_ENTRY";
+        public const string NEWS_CORPORATE_ACTION = "NEWS_CORPORATE_ACTION";
+        public const string NEWS_EARNINGS = "NEWS_EARNINGS";
+        public const string NEWS_IPO = "NEWS_IPO";
+        public const string NEWS_MACRO = "NEWS_MACRO";
+        public const string OPTION_CHAIN_MW = "OPTION_CHAIN_MW";
+        public const string OPTION_CHAIN_MW_TT = "OPTION_CHAIN_MW_TT";
+        public const string OPTION_CHAIN_SHEET = "OPTION_CHAIN_SHEET";
+        public const string ORDER = "ORDER";
+        public const string ORDERCONFIRMATION = "ORDERCONFIRMATION";
+        public const string ORDER_TOOLWINDOW = "ORDER_TOOLWINDOW";
+        public const string PERFORMANCE = "PERFORMANCE";
+        public const string PORTFOLIO_GREEKS_WATCH = "PORTFOLIO_GREEKS_WATCH";
+        public const string PRICE_ALERT = "PRICE_ALERT";
+        public const string QuantityPopUp = "QuantityPopUp";
+        public const string RESEARCH_CALLS = "RESEARCH_CALLS";
+        public const string RESEARCH_TRADERS_WATCH = "RESEARCH_TRADERS_WATCH";
+        public const string ROHIT_SCANNER_CALL_WATCH = "ROHIT_SCANNER_CALL_WATCH";
+        public const string RSI_INDICATOR_SCREEN = "RSI_INDICATOR_SCREEN";
+        public const string SCRIP_ADD = "SCRIP_ADD";
+        public const string SHERU_AMI = "SHERU_AMI";
+        public const string SPREAD_ORDER = "SPREAD_ORDER";
+        public const string SPREAD_ORDER_SETTINGS = "SPREAD_ORDER_SETTINGS";
+        public const string SQUAREOFF_DETAIL = "SQUAREOFF_DETAIL";
+        public const string STOCK_BOARD = "STOCK_BOARD";
+        public const string STOCK_IDEA = "STOCK_IDEA";
+        public const string STOCK_IDEA_PERFORMANCE = "STOCK_IDEA_PERFORMANCE";
+        public const string STOCK_ONLY_ORDER_FRAME = "STOCK_ONLY_ORDER_FRAME";
+        public const string STRATEGY_CALLS = "STRATEGY_CALLS";
+        public const string STRATEGY_STOCK_ONLY_FRAME = "STRATEGY_STOCK_ONLY_FRAME";
+        public const string TICKER_VIEW = "TICKER_VIEW";
+        public const string TRADE_HUNTER_CALL_WATCH = "TRADE_HUNTER_CALL_WATCH";
+        public const string TRADE_HUNTER_LEVELS_WINDOW = "TRADE_HUNTER_LEVELS_WINDOW";
+        public const string TRADE_HUNTER_PERFORMANCE = "TRADE_HUNTER_PERFORMANCE";
+        public const string TRADE_HUNTER_WINDOW = "TRADE_HUNTER_WINDOW";
+        public const string UserSettings = "UserSettings";
+    }
+}
