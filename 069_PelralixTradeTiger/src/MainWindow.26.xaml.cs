@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (item != null)
                                     {
-                                        MarketWatchItem itemss = Constants.TotalMktWatchAddedItems.FirstOrDefault(item1 => item1.InstrumentIdentifier == item.InstrumentIdentifier);
+                                        MarketWatchItem itemss = Constants.TotalMktWatchAddedItems.FirstOrDefault(item1 => item1.InstrumentIdentifier == item.Token);
                                         if (itemss != null)
                                         {
                                             // i is used only as a found flag. The inner loop
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
                                             {
                                                 if (con != control)
                                                 {
-                                                    if (con.marketWatchItems.Where(items => items != null).FirstOrDefault(items => item.InstrumentIdentifier == items.InstrumentIdentifier) != null)
+                                                    if (con.marketWatchItems.Where(items => items != null).FirstOrDefault(items => item.Token == items.Token) != null)
                                                     {
                                                         i++;
                                                         break;
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger
 
                         Constants.IsResCallOpen = false;
                         CallWatchManager.Instance.CheckForCallWatchClosed(Words.RESEARCH_CALLS);
-                        Constants.TTClient.UCResearchWatch.ItemsSource = null;
+                        Constants.TTClient.UCResearchWatch.ti.ItemsSource = null;
 
                         break;
 
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger
 
                         Constants.IsStratCallOpen = false;
                         CallWatchManager.Instance.CheckForCallWatchClosed(Words.STRATEGY_CALLS);
-                        Constants.TTClient.UCStrategyWat.ItemsSource = null;
+                        Constants.TTClient.UCStrategyWat.gridControl.ItemsSource = null;
 
                         break;
 
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger
 
                         Constants.IsCurrencyCallOpen = false;
                         CallWatchManager.Instance.CheckForCallWatchClosed(Words.CURRENCY_DAILY_COMMENTRY);
-                        Constants.TTClient.UCCurrFundWatch.ItemsSource = null;
+                        Constants.TTClient.UCCurrFundWatch.gridControl.ItemsSource = null;
 
                         break;
 
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger
                         // This branch passes COMMODITY_CALLS rather than the window's own key
                         // COMMODITY_DAILY_COMMENTRY to the close check.
                         CallWatchManager.Instance.CheckForCallWatchClosed(Words.COMMODITY_CALLS);
-                        Constants.TTClient.UCCommWat.ItemsSource = null;
+                        Constants.TTClient.UCCommWat.gridControl.ItemsSource = null;
 
                         break;
 
@@ -672,7 +672,7 @@ namespace Pelralix.TradeTiger
                         Constants.IsStockIdeaOpen = false;
                         CallWatchManager.Instance.CheckForCallWatchClosed(Words.STOCK_IDEA);
                         CallWatchManager.Instance.CheckForCallWatchClosed(Words.STOCK_IDEA_PERFORMANCE);
-                        Constants.TTClient.UCStockIdeas.ItemsSource = null;
+                        Constants.TTClient.UCStockIdeas.gridControl.ItemsSource = null;
 
                         break;
 
@@ -816,8 +816,8 @@ namespace Pelralix.TradeTiger
                         {
                             spreadItems.Add(new MarketWatchItem
                             {
-                                InstrumentIdentifier = legTick.InstrumentIdentifier,
-                                Symbol = legTick.Symbol,
+                                InstrumentIdentifier = legTick.Token,
+                                Symbol = legTick.ScripName,
                                 ExchangeCode = Common.GetExchangeName(legTick.ExchangeCode)
                             });
                             Constants.TTClient.SpreadOrderControl.FirstLegTick = null;
@@ -827,8 +827,8 @@ namespace Pelralix.TradeTiger
                         {
                             spreadItems.Add(new MarketWatchItem
                             {
-                                InstrumentIdentifier = legTick.InstrumentIdentifier,
-                                Symbol = legTick.Symbol,
+                                InstrumentIdentifier = legTick.Token,
+                                Symbol = legTick.ScripName,
                                 ExchangeCode = Common.GetExchangeName(legTick.ExchangeCode)
                             });
                             Constants.TTClient.SpreadOrderControl.SecondLegTick = null;
@@ -916,16 +916,16 @@ namespace Pelralix.TradeTiger
                                 GraphKey closedGraphKey = closedContainer.GraphKey;
                                 foreach (KeyValuePair<string, GraphContainer> graphPair in Constants.TTClient.FeedServerExchanges.DicGraphCollection)
                                 {
-                                    if (graphPair.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier)
+                                    if (graphPair.Value.GraphKey.Token == closedGraphKey.Token)
                                     {
                                         if (graphPair.Value.GraphKey.ExchangeCode == closedGraphKey.ExchangeCode)
                                             sameScripCount++;
                                     }
-                                    if (graphPair.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier)
+                                    if (graphPair.Value.GraphKey.Token == closedGraphKey.Token)
                                     {
                                         if (graphPair.Value.GraphKey.ExchangeCode == closedGraphKey.ExchangeCode)
                                         {
-                                            if (graphPair.Value.GraphKey.ChartType == closedGraphKey.ChartType)
+                                            if (graphPair.Value.GraphKey.DataType == closedGraphKey.DataType)
                                                 sameChartTypeCount++;
                                         }
                                     }
@@ -940,7 +940,7 @@ namespace Pelralix.TradeTiger
                                         Constants.TTClient.FeedServerExchanges.UnsubscribeScrip(new MarketWatchItem
                                         {
                                             ExchangeCode = closedGraphKey.ExchangeCode,
-                                            InstrumentIdentifier = closedGraphKey.InstrumentIdentifier
+                                            InstrumentIdentifier = closedGraphKey.Token
                                         }, false, Constants.TTModules.Chart);
                                     }
                                 }
@@ -954,7 +954,7 @@ namespace Pelralix.TradeTiger
                                 // been disposed yet.
                                 foreach (KeyValuePair<string, GraphContainer> linkedPair in Constants.TTClient.FeedServerExchanges.DicGraphCollection)
                                 {
-                                    if (linkedPair.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier)
+                                    if (linkedPair.Value.GraphKey.Token == closedGraphKey.Token)
                                     {
                                         if (linkedPair.Value.GraphKey.ExchangeCode == closedGraphKey.ExchangeCode)
                                             linkedPair.Value.RefreshIndicators();
@@ -966,13 +966,13 @@ namespace Pelralix.TradeTiger
                                 // disposed.
                                 if (!closedContainer.IsLoadChartContainer)
                                 {
-                                    ChartHelper.UnSubscribeOI(false, closedContainer.GraphKey.ExchangeCode, closedContainer.GraphKey.InstrumentIdentifier);
+                                    ChartHelper.UnSubscribeOI(false, closedContainer.GraphKey.ExchangeCode, closedContainer.GraphKey.Token);
                                     GraphDesigner oiDesigner = closedContainer.graphInstContainer.Designers.FirstOrDefault(designer => designer.Indicator is TrendingOI);
                                     if (oiDesigner != null)
                                     {
                                         TrendingOI trendingOI = oiDesigner.Indicator as TrendingOI;
                                         if (trendingOI != null)
-                                            closedContainer.SaveTrendingOI(closedContainer.GraphKey.ExchangeCode, closedContainer.GraphKey.InstrumentIdentifier, trendingOI.Expiry, trendingOI.StrikePrice, trendingOI.OptionType);
+                                            closedContainer.SaveTrendingOI(closedContainer.GraphKey.ExchangeCode, closedContainer.GraphKey.Token, trendingOI.Expiry, trendingOI.StrikePrice, trendingOI.OptionType);
                                     }
                                 }
                                 closedContainer.DisposeObjects();
@@ -981,8 +981,8 @@ namespace Pelralix.TradeTiger
                                 // nothing keeps using it.
                                 if (Constants.TTClient.LastFocusChart == closedContainer)
                                     Constants.TTClient.LastFocusChart = null;
-                                if (Constants.TTClient.ActiveGraphContainer == closedContainer)
-                                    Constants.TTClient.ActiveGraphContainer = null;
+                                if (Constants.TTClient.LastFocusChart == closedContainer)
+                                    Constants.TTClient.LastFocusChart = null;
                                 if (Constants.TTClient.FeedServerExchanges.DicGraphCollection[toolWindow.Name] != null)
                                     Constants.TTClient.FeedServerExchanges.DicGraphCollection[toolWindow.Name] = null;
                                 Constants.TTClient.FeedServerExchanges.DicGraphCollection.Remove(toolWindow.Name);
@@ -1000,7 +1000,7 @@ namespace Pelralix.TradeTiger
                                         if (alert.Container != null)
                                         {
                                             GraphKey alertKey = alert.Container.GraphKey;
-                                            if (closedGraphKey.InstrumentIdentifier == alertKey.InstrumentIdentifier)
+                                            if (closedGraphKey.Token == alertKey.Token)
                                             {
                                                 LatestToolHolder.liTool.Remove(LatestToolHolder.liTool[toolIndex]);
                                                 toolIndex--;
@@ -1043,7 +1043,7 @@ namespace Pelralix.TradeTiger
                                 // instrument. LastClosedGraphKey is always updated.
                                 if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.Count == 0)
                                     Constants.TTClient.ClosedGraphKey = null;
-                                else if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.Where(graph => graph.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier).ToList().Count == 0)
+                                else if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.Where(graph => graph.Value.GraphKey.Token == closedGraphKey.Token).ToList().Count == 0)
                                     Constants.TTClient.ClosedGraphKey = closedGraphKey;
                                 Constants.TTClient.LastClosedGraphKey = closedGraphKey;
                             }
@@ -1138,7 +1138,7 @@ namespace Pelralix.TradeTiger
                             // The closed entry is still in the collection, so this count is at
                             // least 1 whenever the lookup above succeeded.
                             if (Constants.TTClient.FeedServerExchanges.HitMapCollection.Count > 0)
-                                Constants.TTClient.FeedServerExchanges.HitMapCollection[toolWindow.Name].DisposeObjects();
+                                Constants.TTClient.FeedServerExchanges.HitMapCollection[toolWindow.Name].Dispose();
                             Constants.TTClient.FeedServerExchanges.HitMapCollection.Remove(toolWindow.Name);
                         }
                         catch (Exception hitMapException)
@@ -1156,7 +1156,7 @@ namespace Pelralix.TradeTiger
 
                         try
                         {
-                            ((AllIndicesControl)dockSiteMain.ToolWindows[toolWindow.Name].Content).Cleanup();
+                            ((AllIndicesControl)dockSiteMain.ToolWindows[toolWindow.Name].Content).Dispose();
                         }
                         catch (Exception indicesException)
                         {

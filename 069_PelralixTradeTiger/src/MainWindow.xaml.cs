@@ -154,7 +154,6 @@ namespace Pelralix.TradeTiger
 
                 lblVersion.Content = Constants.tradetigerVersion.ToString();
                 dockSiteMain.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
-                CreateDockManagerEvents();
                 // Reference and WPFParent point to this window only from here on. Code run earlier
                 // in the constructor must not rely on them.
                 mainWindow = this;
