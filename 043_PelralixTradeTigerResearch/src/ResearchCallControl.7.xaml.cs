@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogError(this, EventDescriptions.Reference + ex.ToStringWithData(), ex.StackTrace);
+                GeneralEvents.Reference.LogError(this, EventDescriptions.Reference + ex.GetFullException(), ex.StackTrace);
             }
         }
         private void btnLTPRefPTSellCC_Click(object sender, RoutedEventArgs e)
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogError(this, EventDescriptions.Reference + ex.ToStringWithData(), ex.StackTrace);
+                GeneralEvents.Reference.LogError(this, EventDescriptions.Reference + ex.GetFullException(), ex.StackTrace);
             }
         }
 
@@ -112,14 +112,9 @@ namespace Pelralix.TradeTiger.Research
         {
             // Keystrokes are filtered before they reach the box, so only decimal input within the
             // range is accepted.
-            InputValidator.ValidateDecimalWithRange(sender as TextBox, e);
+            KeyBoardEvents.EnableDecimal(sender as TextBox, e);
         }
         #endregion
 
-        private bool IsSameScrip(ResearchCallBaseData researchCall)
-        {
-            // Calls are matched on scrip code only, not on name or exchange segment.
-            return researchCall.ScripCode == _selectedScripCode;
-        }
     }
 }

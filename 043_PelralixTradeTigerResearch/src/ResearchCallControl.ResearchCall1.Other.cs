@@ -1,0 +1,930 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global;
+using static Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Research.Classes.Core;
+using Pelralix.TradeTiger.DataModel;
+using A;
+using Pelralix.TradeTiger.Tools;
+using System.Windows.Documents;
+using System.Windows.Media;
+using Pelralix.TradeTiger.CustomMessageBox;
+using System.Windows.Input;
+
+namespace Pelralix.TradeTiger.Research
+{
+    public partial class ResearchCallControl : UserControl
+    {
+        /// <summary>
+        /// Formats a numeric string with the currency label resource. Text that does not parse is
+        /// returned trimmed and unchanged. A null argument throws at Trim. Example: " 12.5 " parses
+        /// to 12.5 and is then formatted.
+        /// </summary>
+        private static string ConvertMarketPrice(string strPrice)
+        {
+            double price;
+            if (double.TryParse(strPrice.Trim(), out price))
+                return string.Format(Resources.Label_Rs_DollerSymbol, Convert.ToDouble(price.ToString()));
+            else
+                return strPrice.Trim();
+        }
+
+        /// <summary>
+        /// Same as ConvertMarketPrice but uses the other currency label resource.
+        /// </summary>
+        private static string ConvertPrice(string strPrice)
+        {
+            double price;
+            if (double.TryParse(strPrice.Trim(), out price))
+                return string.Format(Resources.Label_RsDollerSymbol, Convert.ToDouble(price.ToString()));
+            else
+                return strPrice.Trim();
+        }
+
+        /// <summary>
+        /// Must run after the control is created and before use. It fills the terms, call types and
+        /// settings, then removes all input tooltips. Any failure is logged and leaves the rest of
+        /// the form partly loaded.
+        /// </summary>
+        public void LoadData()
+        {
+            try
+            {
+                this.txtSegment.Text = ApplicationSegment.Name;
+                this.LoadRecTerms();
+                this.LoadSegmentData();
+                this.LoadResearchSettings();
+
+                // The login id is shown only when both first and last names are empty. If only one
+                // name is present, the label shows that name with a space beside it.
+                if (string.IsNullOrEmpty(UserInfo.FirstName) && string.IsNullOrEmpty(UserInfo.LastName))
+                    this.lblUserName.Text = UserInfo.LoginID.Trim();
+                else
+                    this.lblUserName.Text = UserInfo.FirstName + " " + UserInfo.LastName;
+
+                if (researchType == "API")
+                    this.lblTitle.Text = "API Basic";
+                else this.lblTitle.Text ="Basic";
+
+                // The channel is fixed to the first entry and locked for this panel.
+                this.cboChannel.SelectedIndex = 0;
+                this.cboChannel.IsEnabled = false;
+
+                this.txtBuyExit.ToolTip = null;
+                this.txtBuyTarget2.ToolTip = null;
+                this.txtBuyStopLoss.ToolTip = null;
+                this.txtBuyTarget1.ToolTip = null;
+                this.txtBuyEntry.ToolTip = null;
+                this.txtBuyNote.ToolTip = null;
+                this.txtBuyScrip.ToolTip = null;
+                this.txtEntry.ToolTip = null;
+                this.txtExit.ToolTip = null;
+                this.txtHeadline.ToolTip = null;
+                this.txtQuantity.ToolTip = null;
+                this.txtSellExit.ToolTip = null;
+                this.txtSellTarget2.ToolTip = null;
+                this.txtSellStopLoss.ToolTip = null;
+                this.txtSellTarget1.ToolTip = null;
+                this.txtSellEntry.ToolTip = null;
+                this.txtSellNote.ToolTip = null;
+                this.txtSellScrip.ToolTip = null;
+                this.txtTarget2.ToolTip = null;
+                this.txtStopLoss.ToolTip = null;
+                this.txtTarget1.ToolTip = null;
+                this.txtDetails.ToolTip = null;
+                this.txtSummary.ToolTip = null;
+                this.txtCurrencyBuyExit.ToolTip = null;
+                this.txtCurrencyBuyEntry.ToolTip = null;
+                this.txtCurrencyBuyScrip.ToolTip = null;
+                this.txtCurrencySellExit.ToolTip = null;
+                this.txtCurrencySellMarketPrice.ToolTip = null;
+                this.txtCurrencySellEntry.ToolTip = null;
+                this.txtCurrencySellTarget.ToolTip = null;
+                this.txtCurrencyBuyStopLoss.ToolTip = null;
+                this.txtCurrencySellStopLoss.ToolTip = null;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+            }
+        }
+
+        private void LoadSegmentData()
+        {
+            try
+            {
+                // The call types depend on the current application segment. Index 0 becomes the
+                // default, and SetScrip relies on a selection existing.
+                this.cboCallType.ItemsSource = DataProvider.GetRecTermsList(ApplicationSegment.Name);                
+                this.cboCallType.SelectedIndex = 0;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+            }
+        }
+
+        public void AddScrip(string Exchange, string ScripCode, string ScripName)
+        {
+            // Callers may arrive from a non-UI thread. The call is re-posted asynchronously to the
+            // dispatcher, so the scrip is applied later, in order, on the UI thread.
+            if (base.Dispatcher.CheckAccess())
+            {
+                try
+                {
+                    this.SetScrip(Exchange, ScripCode, ScripName);
+                }
+                catch (Exception ex)
+                {
+                    GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+                }
+            }
+            else
+            {
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                    new ThreadStart(() => AddScrip(Exchange, ScripCode, ScripName)));
+            }
+        }
+
+        private void SetScrip(string Exchange, string ScripCode, string ScripName)
+        {
+            try
+            {
+                // SelectedItem must be non-null. A null selection throws here and the whole method
+                // ends in the catch.
+                string callType = this.cboCallType.SelectedItem.ToString().Trim();
+                switch (Exchange)
+                {
+                    case ExchangeConstants.NATIONAL_STOCK_EXCHANGE:
+                    case ExchangeConstants.NATIONAL_STOCK_EXCHANGE_FO:
+                        {
+                            this.imageScripLogo.Text = Resources.Image_NSE_Logo;
+                            break;
+                        }
+                    case ExchangeConstants.BOMBAY_Exchange:
+                    case ExchangeConstants.BOMBAY_Exchange_FO:
+                        {
+                            // IPO calls cannot use this exchange. Returning here skips every field
+                            // update and price request, so the previously selected scrip stays in
+                            // place.
+                            if (callType == "IPO")
+                            {
+                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Selected exchange is not available for " + callType, Constants.ApplicationTitle,
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                return;
+                            }
+                            this.imageScripLogo.Text = Resources.Image_BSE_Logo;
+                            break;
+                        }
+                    case ExchangeConstants.MULTI_COMMODITY_EXCHANGE:
+                    case ExchangeConstants.MULTI_COMMODITY_EXCHANGE_FO:
+                        {
+                            this.imageScripLogo.Text = Resources.Image_MCX_Logo;
+                            break;
+                        }
+                    case ExchangeConstants.NATIONAL_COMMODITY_EXCHANGE:
+                    case ExchangeConstants.NATIONAL_commodity_EXCHANGE:
+                        {
+                            this.imageScripLogo.Text = Resources.Image_NCDEX_Logo;
+                            break;
+                        }
+                }
+
+                if (this.cboCallType.SelectedItem.ToString().Trim() == "Cash")
+                {
+                    // tickPriority is set to "High" or "Low" by the buy and sell scrip buttons and
+                    // is compared in upper case. When neither button has been used it is empty, so
+                    // no cash field is filled.
+                    if (this.tickPriority.ToUpper() == "HIGH")
+                    {
+                        this.txtBuyScrip.Text = ScripName;
+                        this.txtBuyScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.buyExchange = this.exchange;
+                        this.buyScripCode = ScripCode;
+                        // This check runs after Text was already assigned from ScripName, so it
+                        // returns early only when ScripName itself was null.
+                        if (this.txtBuyScrip.Text == null)
+                        {
+                            return;
+                        }
+                        // The cash scrip tick is always looked up on the national stock exchange,
+                        // whatever exchange was picked, using the first space-separated word of
+                        // the displayed scrip name. The cast fails with an exception if the
+                        // returned info is not a CashScripMaster; the catch below then logs it and
+                        // the market price request is skipped.
+                        Pelralix.TradeTiger.Global.CashScripMaster master = (Pelralix.TradeTiger.Global.CashScripMaster)CommonConnection.DataRequester.GetScripInfo(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, CommonFunctions.GetScripCodeByName(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, this.txtBuyScrip.Text.Split(' ')[0]));
+                        // Both the buy-side tick code and the shared tickScripCode are set,
+                        // because RequestTickMarketPrice below reads the shared field rather than
+                        // the side-specific one.
+                        this.buyTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        this.lblBuyScrip.Focus();
+                    }
+                    else if (this.tickPriority.ToUpper() == "LOW")
+                    {
+                        this.txtSellScrip.Text = ScripName;
+                        this.txtSellScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.sellExchange = this.exchange;
+                        this.sellScripCode = ScripCode;
+                        // Unlike the buy side there is no null check before the split, so a null
+                        // ScripName throws here and lands in the catch below.
+                        Pelralix.TradeTiger.Global.CashScripMaster master = (Pelralix.TradeTiger.Global.CashScripMaster)CommonConnection.DataRequester.GetScripInfo(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, CommonFunctions.GetScripCodeByName(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, this.txtSellScrip.Text.Split(' ')[0]));
+                        this.sellTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        this.lblSellScrip.Focus();
+                    }
+                }
+                else if (this.cboCallType.SelectedItem.ToString().Trim() == "Currency")
+                {
+                    // currencyTickPriority is compared exactly as "HIGH" or "LOW" with no case
+                    // folding, unlike tickPriority in the cash branch. When it matches neither, no
+                    // field is filled but the price requests below still run.
+                    if (this.currencyTickPriority == "HIGH")
+                    {
+                        this.txtCurrencyBuyMarketPrice.Text = string.Empty;
+                        this.txtCurrencyBuyScrip.Text = ScripName;
+                        this.txtCurrencyBuyScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.buyExchange = this.exchange;
+                        this.buyScripCode = ScripCode;
+                        if (this.txtCurrencyBuyScrip.Text == null)
+                        {
+                            return;
+                        }
+                        // Currency lookups use the selected exchange, unlike cash, and use a safe
+                        // cast; when the result is not a CurrencyScripMaster the previous
+                        // tickScripCode is left in place and is what gets requested below.
+                        Pelralix.TradeTiger.Global.CurrencyScripMaster master = CommonConnection.DataRequester.GetScripInfo(Exchange, CommonFunctions.GetScripCodeByName(Exchange, this.txtCurrencyBuyScrip.Text.Split(' ')[0])) as Pelralix.TradeTiger.Global.CurrencyScripMaster;
+                        if (master != null)
+                        {
+                            this.buyTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        }
+                        this.lblCurrencyBuyScrip.Focus();
+                    }
+                    else if (this.currencyTickPriority == "LOW")
+                    {
+                        this.txtCurrencySellMarketPrice.Text = string.Empty;
+                        this.txtCurrencySellScrip.Text = ScripName;
+                        this.txtCurrencySellScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.sellExchange = this.exchange;
+                        this.sellScripCode = ScripCode;
+                        Pelralix.TradeTiger.Global.CurrencyScripMaster master = CommonConnection.DataRequester.GetScripInfo(Exchange, CommonFunctions.GetScripCodeByName(Exchange, this.txtCurrencySellScrip.Text.Split(' ')[0])) as Pelralix.TradeTiger.Global.CurrencyScripMaster;
+                        if (master != null)
+                        {
+                            this.sellTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        }
+                        this.lblCurrencySellScrip.Focus();
+                    }
+                }
+                else
+                {
+                    // Any call type other than Cash or Currency clears the single-scrip form and
+                    // resets quantity to 1 before showing the new scrip. The cached last/open/high
+                    // are cleared so prices from the previous scrip are not shown.
+                    this.txtScrip.Clear();
+                    this.txtQuantity.Text = "1";
+                    this.txtEntry.Clear();
+                    this.txtExit.Clear();
+                    this.txtStopLoss.Clear();
+                    this.txtTarget1.Clear();
+                    this.txtTarget2.Clear();
+                    this.nudLots.Value = decimal.Zero;
+                    this.txtNote.Clear();
+                    this.txtScrip.Text = ScripName;
+                    this.txtScrip.Tag = Exchange + " - " + ScripCode;
+                    this.existingScrip = true;
+                    this.scripCode = ScripCode;
+                    this.scripName = ScripName;
+                    this.exchange = Exchange;
+                    this.last = string.Empty;
+                    this.open = string.Empty;
+                    this.high = string.Empty;
+                }
+
+                // Both requests go through the same market price event. The second one asks for
+                // the tick scrip on a possibly different exchange so the tick panel can show
+                // figures for it.
+                this.RequestMarketPrice(Exchange, ScripCode);
+                if (this.cboCallType.SelectedItem.ToString().Trim() == "Cash")
+                {
+                    this.RequestTickMarketPrice(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, this.tickScripCode);
+                }
+                else if (this.cboCallType.SelectedItem.ToString().Trim() == "Currency")
+                {
+                    this.RequestTickMarketPrice(Exchange, this.tickScripCode);
+                }
+                this.SetExchangeType(CommonFunctions.GetExchangeType(Exchange));
+                // Derivative and commodity calls take whole-number lots starting at zero, so the
+                // lots mask and minimum are reset each time a scrip is picked.
+                if (this.cboCallType.SelectedItem.ToString().Trim() == "Derivatives" || this.cboCallType.SelectedItem.ToString().Trim() == "Commodity")
+                {
+                    this.nudLots.Mask = "d";
+                    this.nudLots.MinValue = new decimal?(default(decimal));
+                    this.nudLots.Value = decimal.Zero;
+                }
+                this.UpdateCallDescription();
+                this.txtEntry.Focus();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+            }
+        }
+
+        public void UpdateMarketPrice(Tick tick)
+        {
+            try
+            {
+                // The live price label is refreshed through the main WPF window's dispatcher.
+                // Errors inside are swallowed so a failed lookup does not stop the tick fields
+                // below from updating.
+                Utility.WPFParent.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                {
+                    try
+                    {
+                        if (tick.ScripCode != null && tick.Exchange != null)
+                        {
+                            this.lblMarketPriceBuy.Text = CommonFunctions.getLivePrice(tick.ScripCode, tick.Exchange);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }), new object[0]);
+
+                // These fields are written on the calling thread and then read inside the
+                // UI-thread delegate below.
+                this.last = tick.LTP.ToString();
+                this.open = tick.Open.ToString();
+                this.high = tick.High.ToString();
+                // This fixed pause blocks the calling thread for 100 ms on every tick before the
+                // second UI update.
+                Thread.Sleep(100);
+
+                this.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                {
+                    // Tick figures are shown only while the tick panel is visible and the data
+                    // flow mode is not "3".
+                    if (this.panelTick.Visibility == Visibility.Visible && GlobalSettingsHolder.DataFlowMode != "3")
+                    {
+                        this.txtBuyTick_ltp.Text = ConvertMarketPrice(this.last);
+                        this.txtOpen.Text = ConvertMarketPrice(this.open);
+                        this.txtHigh.Text = ConvertMarketPrice(this.high);
+                    }
+                }), new object[0]);
+            }
+            catch (Exception ex)
+            {
+                // Failures here go to the tick log instead of the general exception log used
+                // elsewhere in this control.
+                GeneralEvents.Reference.WRITE_APPLICATION_TICK_LOG(this, "UpdateMarketPrice() " + ex.Message + " " + ex.StackTrace);
+            }
+            finally
+            {
+                // The lock is released in every case, including after an exception, as long as the
+                // tick carries an exchange. A tick with a null exchange leaves IsLocked unchanged.
+                if (tick.Exchange != null)
+                {
+                    this.IsLocked = false;
+                }
+            }
+        }
+
+        private sealed partial class SPE
+        {
+            /// <summary>
+            /// The segment code picks the text format for the quantity box: the first set goes
+            /// through B, the second through C, and any other code leaves the box unchanged.
+            /// </summary>
+            internal void B()
+            {
+                string code = this.afb.jd;
+                float value;
+                if (code != null)
+                {
+                    if (code == YRE.A(12169) || code == YRE.A(12174) || (code == YRE.A(12184) || code == YRE.A(12179)) || (code == YRE.A(12194) || code == YRE.A(12189) || (code == YRE.A(14604) || code == YRE.A(14611))) || (code == YRE.A(15085) || code == YRE.A(14640) || (code == YRE.A(15096) || code == YRE.A(14647)) || (code == YRE.A(14618) || code == YRE.A(14629))))
+                    {
+                        TextBox target = this.afb.GB;
+                        value = VXG.A(this.afa);
+                        MNG.A(target, ResearchCallControl.B(SXG.A(ref value)));
+                    }
+                    else if (code == YRE.A(12199) || code == YRE.A(12204) || (code == YRE.A(15111) || code == YRE.A(15124) || code == YRE.A(15139)))
+                    {
+                        TextBox target = this.afb.GB;
+                        value = VXG.A(this.afa);
+                        MNG.A(target, ResearchCallControl.C(SXG.A(ref value)));
+                    }
+                }
+                // When ke is set, only the quantity box is reformatted below; the per-leg price
+                // boxes are left alone.
+                if (!this.afb.ke)
+                {
+                    if (ISE.A(CXE.A(NXG.A(this.afb.kh))) == YRE.A(1079))
+                    {
+                        if (ODF.A(this.afb.jq) == YRE.A(4850))
+                        {
+                            // Both checks run, so a tick whose code matches both jf and jg fills
+                            // both legs' boxes.
+                            if (SFG.A(this.afa) == this.afb.jf)
+                            {
+                                TextBox target = this.afb.lh;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.B(SXG.A(ref value)));
+                            }
+                            if (SFG.A(this.afa) == this.afb.jg)
+                            {
+                                TextBox target = this.afb.lm;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.B(SXG.A(ref value)));
+                            }
+                        }
+                        else if (ODF.A(this.afb.jq) == YRE.A(4857))
+                        {
+                            if (SFG.A(this.afa) == this.afb.jf)
+                            {
+                                TextBox target = this.afb.lq;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.B(SXG.A(ref value)));
+                            }
+                            if (SFG.A(this.afa) == this.afb.jg)
+                            {
+                                TextBox target = this.afb.lv;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.B(SXG.A(ref value)));
+                            }
+                        }
+                    }
+                    else if (ISE.A(CXE.A(NXG.A(this.afb.kh))) == YRE.A(1137))
+                    {
+                        if (this.afb.jr == YRE.A(4850))
+                        {
+                            if (SFG.A(this.afa) == this.afb.jf)
+                            {
+                                TextBox target = this.afb.W;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.C(SXG.A(ref value)));
+                                // X is kept as a copy of W, so it must be set after W has been
+                                // filled.
+                                MNG.A(this.afb.X, GNG.A(this.afb.W));
+                            }
+                            if (SFG.A(this.afa) == this.afb.jg)
+                            {
+                                TextBox target = this.afb.AB;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.C(SXG.A(ref value)));
+                            }
+                        }
+                        else if (this.afb.jr == YRE.A(4857))
+                        {
+                            if (SFG.A(this.afa) == this.afb.jf)
+                            {
+                                TextBox target = this.afb.BB;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.C(SXG.A(ref value)));
+                                // CB mirrors BB in the same way and must follow the write to BB.
+                                MNG.A(this.afb.CB, GNG.A(this.afb.BB));
+                            }
+                            if (SFG.A(this.afa) == this.afb.jg)
+                            {
+                                TextBox target = this.afb.EB;
+                                value = VXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.C(SXG.A(ref value)));
+                            }
+                        }
+                    }
+                    // The first tick after jm is cleared only sets jm again and fills nothing, so
+                    // HB is first refreshed on the second tick.
+                    if (this.afb.jm)
+                    {
+                        // When kl reads 0 or 2, HB takes its value from UXG; any other value takes
+                        // it from TXG.
+                        if (KPG.A(this.afb.kl) == 0 || KPG.A(this.afb.kl) == 2)
+                        {
+                            if (this.afb.jd == YRE.A(12199) || this.afb.jd == YRE.A(12204))
+                            {
+                                TextBox target = this.afb.HB;
+                                value = UXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.C(SXG.A(ref value)));
+                            }
+                            else
+                            {
+                                TextBox target = this.afb.HB;
+                                value = UXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.B(SXG.A(ref value)));
+                            }
+                            VNG.A(this.afb.IB);
+                        }
+                        else
+                        {
+                            if (this.afb.jd == YRE.A(12199) || this.afb.jd == YRE.A(12204))
+                            {
+                                TextBox target = this.afb.HB;
+                                value = TXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.C(SXG.A(ref value)));
+                            }
+                            else
+                            {
+                                TextBox target = this.afb.HB;
+                                value = TXG.A(this.afa);
+                                MNG.A(target, ResearchCallControl.B(SXG.A(ref value)));
+                            }
+                            VNG.A(this.afb.IB);
+                        }
+                    }
+                    else
+                    {
+                        this.afb.jm = true;
+                    }
+                }
+                // This runs on every pass, including when ke is set or the code matched nothing
+                // above.
+                FOG.A(this.afb.HB);
+            }
+        }
+
+        /// <summary>
+        /// Captures the control and the call for a deferred update; ml gets one of two texts by
+        /// researchType before the call is passed to B.
+        /// </summary>
+        private sealed class TPE
+        {
+            public ResearchCallControl afc;
+            public AdvancedResearchCall afd;
+            internal void A()
+            {
+                // Failures are logged rather than thrown, so one bad call leaves the control
+                // usable.
+                try
+                {
+                    if (this.afc.researchType == YRE.A(30204))
+                    {
+                        FMG.A(this.afc.ml, YRE.A(30217));
+                    }
+                    else
+                    {
+                        FMG.A(this.afc.ml, YRE.A(1641));
+                    }
+                    this.afc.B(this.afd);
+                }
+                catch (Exception e)
+                {
+                    AYE.A(GeneralEvents.Reference, CYE.A(), e);
+                }
+            }
+        }
+        /// <summary>
+        /// Captures the control and a string for a deferred call to FCH; exceptions are logged, not
+        /// thrown.
+        /// </summary>
+        private sealed class UPE
+        {
+            public ResearchCallControl afe;
+            public string aff;
+            internal void A()
+            {
+                try
+                {
+                    FCH.A(this.afe, this.aff);
+                }
+                catch (Exception e)
+                {
+                    AYE.A(GeneralEvents.Reference, CYE.A(), e);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Checks the single-stock entry, target and stop-loss values against the current price and
+        /// the buy or sell side. On failure it returns false with a message and the control to
+        /// focus. If anything throws, the exception is logged and the method returns false with a
+        /// null focus control and whatever message was set before the throw.
+        /// </summary>
+        private bool VerifyHighListAndLowList(ref string errorMessage, out System.Windows.Controls.Control controlToFocus)
+        {
+            int validDays = 0;
+            try
+            {
+                errorMessage = string.Empty;
+                // Every later check reads fields that initialisation fills, so nothing else is
+                // checked until that flag is set.
+                if (!_mInUpdateMode)
+                {
+                    errorMessage = "Research call control can not be functioned without calling \"InitializeResearchCallControl\" method.";
+                    controlToFocus = ucRoot;
+                    return false;
+                }
+
+                if (string.IsNullOrEmpty(EntryLow.Text) && string.IsNullOrEmpty(EntryHigh.Text)) { errorMessage = "Entry can not be blank"; controlToFocus = EntryLow; return false; }
+                // These recommendations must carry both a target and a numeric stop loss. The
+                // comparison is made on the upper-cased item text, so a change in letter case
+                // alone still matches.
+                if (cbRecommendation.SelectedItem.ToString().ToUpper() == "BOOK PROFIT" || cbRecommendation.SelectedItem.ToString().ToUpper() == "BUY" || cbRecommendation.SelectedItem.ToString().ToUpper() == "OVER BOUGHT" || cbRecommendation.SelectedItem.ToString().ToUpper() == "SELL" || cbRecommendation.SelectedItem.ToString().ToUpper() == "BOOK LOSS" || cbRecommendation.SelectedItem.ToString().ToUpper() == "OVER SOLD" || cbRecommendation.SelectedItem.ToString().ToUpper() == "ACCUMULATE" || cbRecommendation.SelectedItem.ToString().ToUpper() == "WAIT & WATCH" || cbRecommendation.SelectedItem.ToString().Trim().ToUpper() == "BOOK LOSS" || cbRecommendation.SelectedItem.ToString().Trim().ToUpper() == "TAKE POSITION" || cbRecommendation.SelectedItem.ToString().Trim().ToUpper() == "M2M" || cbRecommendation.SelectedItem.ToString().ToUpper() == "AVERAGE")
+                {
+                    if (string.IsNullOrEmpty(TargetEntry.Text)) { errorMessage = "Target can not be blank"; controlToFocus = TargetEntry; return false; }
+                    if (string.IsNullOrEmpty(StopLoss.Text)) { errorMessage = "Stop Loss can not be blank"; controlToFocus = StopLoss; return false; }
+                    double dStopLossEntry = 0;
+                    if (!double.TryParse(StopLoss.Text, out dStopLossEntry)) { errorMessage = "Enter a valid value for Stop Loss"; controlToFocus = StopLoss; return false; }
+                }
+                if (!string.IsNullOrEmpty(TargetEntry2.Text))
+                {
+                    if (string.IsNullOrEmpty(TargetEntry.Text)) { errorMessage = "Target can not be blank"; controlToFocus = TargetEntry; return false; }
+                }
+                // This compares the exact displayed text, with case, unlike the upper-cased
+                // comparison above.
+                if (cbRecommendation.Text == "Intraday" || cbRecommendation.Text == "Investment")
+                {
+                    if (string.IsNullOrEmpty(dtpExpireDate.Text)) { errorMessage = "Expire Date can not be blank"; controlToFocus = dtpExpireDate; return false; }
+                    if (string.IsNullOrEmpty(dtpExpireTime.Text)) { errorMessage = "Expire Time can not be blank"; controlToFocus = dtpExpireTime; return false; }
+                    if (string.IsNullOrEmpty(txtValidDays.Text)) { errorMessage = "Validity days can not be blank"; controlToFocus = txtValidDays; return false; }
+                    // A non-numeric value passes this check, because the comparison only runs when
+                    // the parse succeeds. Only a parsed value below 1 is rejected.
+                    if (int.TryParse(txtValidDays.Text, out validDays) && validDays < 1) { errorMessage = "Validity days should be greater than zero"; controlToFocus = txtValidDays; return false; }
+                }
+
+                double dCurrentPrice = 0;
+                // Every target and stop-loss comparison below is made against this price, so a
+                // price that will not parse stops the whole check.
+                if (!double.TryParse(CurrentPrice.Text.Trim(), out dCurrentPrice)) { errorMessage = "Current price is not available"; controlToFocus = ucRoot; return false; }
+                double dEntryLow = 0;
+                // A blank field leaves its value at 0. The comparisons below look at the field
+                // text as well as the number, so a blank is not treated as a price of 0.
+                if (!string.IsNullOrEmpty(EntryLow.Text.Trim()))
+                {
+                    if (!double.TryParse(EntryLow.Text, out dEntryLow)) { errorMessage = "Enter a valid value for Entry"; controlToFocus = EntryLow; return false; }
+                }
+                double dEntryHigh = 0;
+                if (!string.IsNullOrEmpty(EntryHigh.Text.Trim()))
+                {
+                    if (!double.TryParse(EntryHigh.Text, out dEntryHigh)) { errorMessage = "Enter a valid value for Entry"; controlToFocus = EntryHigh; return false; }
+                }
+                double dTargetEntry = 0;
+                if (!string.IsNullOrEmpty(TargetEntry.Text.Trim()))
+                {
+                    if (!double.TryParse(TargetEntry.Text, out dTargetEntry)) { errorMessage = "Enter a valid value for Target"; controlToFocus = TargetEntry; return false; }
+                }
+                double dTargetEntry2 = 0;
+                if (!string.IsNullOrEmpty(TargetEntry2.Text.Trim()))
+                {
+                    if (!double.TryParse(TargetEntry2.Text, out dTargetEntry2)) { errorMessage = "Enter a valid value for Second Target"; controlToFocus = TargetEntry2; return false; }
+                }
+                double dStopLoss = 0;
+                if (!string.IsNullOrEmpty(StopLoss.Text.Trim()))
+                {
+                    if (!double.TryParse(StopLoss.Text, out dStopLoss)) { errorMessage = "Stop Loss should be a valid number"; controlToFocus = StopLoss; return false; }
+                }
+
+                if (EntryLow.IsEnabled || EntryHigh.IsEnabled)
+                {
+                    if (!string.IsNullOrEmpty(EntryLow.Text) || !string.IsNullOrEmpty(EntryHigh.Text))
+                    {
+                        // This catches an entry that was typed but parses to zero in both fields,
+                        // for example "0" in Entry Low with Entry High left blank.
+                        if (dEntryLow == 0 && dEntryHigh == 0)
+                        {
+                            errorMessage = "Enter a valid value for Entry Low or Entry High";
+                            controlToFocus = EntryLow;
+                            return false;
+                        }
+
+                        // Indices 0 and 2 are the buy side, which is coloured green in
+                        // cbRecommendation_SelectionChanged, and 1 and 3 are the sell side. A buy
+                        // range runs upward, for example a low of 100 and a high of 105. A sell
+                        // range runs downward.
+                        switch (cbBUYSell.SelectedIndex)
+                        {
+                            case 0:
+                            case 2:
+                                // The order between the two fields is only enforced when both
+                                // fields are filled. A single entry value is accepted as it is.
+                                if (dEntryLow >= dEntryHigh && !string.IsNullOrEmpty(EntryLow.Text) && !string.IsNullOrEmpty(EntryHigh.Text))
+                                {
+                                    errorMessage = "Entry Low should be lesser than Entry High";
+                                    controlToFocus = EntryHigh;
+                                    return false;
+                                }
+                                break;
+                            case 1:
+                            case 3:
+                                if (dEntryLow <= dEntryHigh && !string.IsNullOrEmpty(EntryLow.Text) && !string.IsNullOrEmpty(EntryHigh.Text))
+                                {
+                                    errorMessage = "Entry Low should be greater than Entry High";
+                                    controlToFocus = EntryHigh;
+                                    return false;
+                                }
+                                break;
+                        }
+                    }
+                }
+
+                // On the buy side the target must be above both the current price and the top of
+                // the entry. For example, with a price of 100 and an entry of 98 to 102, the
+                // target must be above 102. When only Entry Low is filled, the target is compared
+                // with that value instead.
+                if (TargetEntry.IsEnabled)
+                {
+                    if (!string.IsNullOrEmpty(TargetEntry.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            if (dTargetEntry <= dCurrentPrice) { errorMessage = "Target should be greater than current price"; controlToFocus = TargetEntry; return false; }
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dTargetEntry <= dEntryHigh) { errorMessage = "Target should be greater than Entry High"; controlToFocus = TargetEntry; return false; }
+                            if (string.IsNullOrEmpty(EntryHigh.Text) && !string.IsNullOrEmpty(EntryLow.Text) && dTargetEntry <= dEntryLow) { errorMessage = "Target should be greater than Entry Low"; controlToFocus = TargetEntry; return false; }
+                        }
+                        else if (cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3)
+                        {
+                            if (dTargetEntry >= dCurrentPrice) { errorMessage = "Target should be lesser than current price"; controlToFocus = TargetEntry; return false; }
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dTargetEntry >= dEntryHigh) { errorMessage = "Target should be lesser than Entry High"; controlToFocus = TargetEntry; return false; }
+                            if (string.IsNullOrEmpty(EntryHigh.Text) && !string.IsNullOrEmpty(EntryLow.Text) && dTargetEntry >= dEntryLow) { errorMessage = "Target should be lesser than Entry Low"; controlToFocus = TargetEntry; return false; }
+                        }
+                    }
+                    // Once both targets are filled, the second one must lie further in the
+                    // direction of the trade than the first.
+                    if (!string.IsNullOrEmpty(TargetEntry.Text) && !string.IsNullOrEmpty(TargetEntry2.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            if (dTargetEntry2 <= dTargetEntry) { errorMessage = "Second Target should be greater than Target"; controlToFocus = TargetEntry2; return false; }
+                        }
+                        else if ((cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3) && dTargetEntry2 >= dTargetEntry)
+                        {
+                            errorMessage = "Second Target should be lesser than Target";
+                            controlToFocus = TargetEntry2;
+                            return false;
+                        }
+                    }
+                }
+                else if (TargetEntry2.IsEnabled)
+                {
+                    if (!string.IsNullOrEmpty(TargetEntry.Text) && !string.IsNullOrEmpty(TargetEntry2.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            if (dTargetEntry2 <= dCurrentPrice) { errorMessage = "Second Target should be greater than current price"; controlToFocus = TargetEntry2; return false; }
+                        }
+                        else if (cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3)
+                        {
+                            if (dTargetEntry2 >= dCurrentPrice) { errorMessage = "Second Target should be lesser than current price"; controlToFocus = TargetEntry2; return false; }
+                        }
+                    }
+                }
+
+                // The stop-loss checks are skipped when the ignore box is both visible and ticked.
+                // If IsChecked is null, .Value throws, and the catch below returns false.
+                if (!(chkIgnoreStopLoss.IsVisible && chkIgnoreStopLoss.IsChecked.Value))
+                {
+                    if (StopLoss.IsEnabled && !string.IsNullOrEmpty(StopLoss.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            // On the buy side the stop loss must be below the current price and
+                            // below both entry bounds. For example, with a price of 100 and an
+                            // entry of 98 to 102, the stop loss must be under 98.
+                            if (dStopLoss >= dCurrentPrice) { errorMessage = "Stop Loss should be lesser than current price"; controlToFocus = StopLoss; return false; }
+                            if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss >= dEntryLow) { errorMessage = "Stop Loss should be lesser than Entry Low"; controlToFocus = StopLoss; return false; }
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dEntryHigh > 0 && dStopLoss >= dEntryHigh) { errorMessage = "Stop Loss should be lesser than Entry High"; controlToFocus = StopLoss; return false; }
+                        }
+                        else if (cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3)
+                        {
+                            if (dStopLoss <= dCurrentPrice) { errorMessage = "Stop Loss should be greater than current price"; controlToFocus = StopLoss; return false; }
+                            if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss <= dEntryHigh) { errorMessage = "Stop Loss should be greater than Entry"; controlToFocus = StopLoss; return false; }
+                            // The dEntryHigh > 0 guard skips this comparison when Entry High holds
+                            // text that parses to zero.
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dEntryHigh > 0)
+                            {
+                                if (dStopLoss <= dEntryHigh) { errorMessage = "Stop Loss should be greater than Entry High"; controlToFocus = StopLoss; return false; }
+                            }
+                            else if (string.IsNullOrEmpty(EntryHigh.Text))
+                            {
+                                if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss <= dEntryLow) { errorMessage = "Stop Loss should be greater than Entry Low"; controlToFocus = StopLoss; return false; }
+                            }
+                        }
+                    }
+                }
+                controlToFocus = null;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
+                controlToFocus = null;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A status event is raised only when both message and before are non-empty. A null or
+        /// empty before drops the update without notice.
+        /// </summary>
+        private void InvokeUpdateStatus(string message, string before)
+        {
+            try
+            {
+                if (message.Length > 0)
+                {
+                    if (before != null)
+                    {
+                        if (before.Length <= 0) return;
+                        OrderEventArgs mArguments = new OrderEventArgs(message, before, "Research Call");
+                        if (UpdateStatusEventHandler != null) UpdateStatusEventHandler(this, mArguments);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
+            }
+        }
+
+        void SendMessageEventHandler(List<string> receiverTypes)
+        {
+            if (KeyWordChatHandler != null) KeyWordChatHandler(this, receiverTypes);
+        }
+
+        void OnMessageInformation(List<string> receiverTypes)
+        {
+            if (KeyWordChatHandler != null) KeyWordChatHandler(this, receiverTypes);
+        }
+
+        /// <summary>
+        /// Copies the form values into the call record. The receivers are stored as their enum
+        /// integers joined with "|". For example, two selected types with values 1 and 2 give
+        /// "1|2".
+        /// </summary>
+        void LoadGroupNames()
+        {
+            try
+            {
+                _mResearchCall.StockCode = StockCode.Text.Trim();
+                _mResearchCall.CallMessage = txtCallMsg.Text.Trim();
+                _mResearchCall.Recommendation = cbRecommendation.SelectedItem.ToString();
+                _mResearchCall.SenderId = GetUserId();
+                _mResearchCall.Source = "Research";
+                if (lbSendToUsers.SelectedItems.Contains("All"))
+                {
+                    string strReceivers = string.Empty;
+                    foreach (Pelralix.TradeTiger.Global.Constants.ReceiverTypes eReceiverType in Enum.GetValues(typeof(Pelralix.TradeTiger.Global.Constants.ReceiverTypes)))
+                    {
+                        // The System receiver type is never included, even when All is selected.
+                        if (eReceiverType == Constants.ReceiverTypes.System) continue;
+
+                        strReceivers += string.Format("{0}{1}", (int)eReceiverType, "|");
+                    }
+                    // This removes the trailing separator that the loop leaves after the last
+                    // value.
+                    if (!string.IsNullOrEmpty(strReceivers)) strReceivers = strReceivers.Substring(0, strReceivers.Length - 1);
+                    _mResearchCall.Receivers = strReceivers;
+                }
+                else
+                {
+                    string strReceivers = string.Empty;
+                    foreach (string reciever in lbSendToUsers.SelectedItems)
+                    {
+                        // The parse ignores case. A list item that names no enum member throws,
+                        // and the catch then leaves Receivers as it was before this call.
+                        strReceivers += string.Format("{0}{1}", (int)(Pelralix.TradeTiger.Global.Constants.ReceiverTypes)Enum.Parse(typeof(Pelralix.TradeTiger.Global.Constants.ReceiverTypes), reciever, true), "|");
+                    }
+                    if (!string.IsNullOrEmpty(strReceivers)) strReceivers = strReceivers.Substring(0, strReceivers.Length - 1);
+                    _mResearchCall.Receivers = strReceivers;
+                }
+            }
+            catch (Exception ex)
+            {
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
+            }
+        }
+
+        private void textbox_GotFocus(object sender, System.Windows.RoutedEventArgs e)
+        {
+            System.Windows.Controls.TextBox mTextBox = sender as System.Windows.Controls.TextBox;
+            // Places the caret at the end of the text when the box receives focus, so typing adds
+            // to the existing value.
+            if (mTextBox != null) { CommonActions.MoveCursorToEnd(mTextBox); }
+        }
+
+        private bool IsSameScrip(ResearchCallBaseData researchCall)
+        {
+            // Calls are matched on scrip code only, not on name or exchange segment.
+            return researchCall.ScripCode == _selectedScripCode;
+        }
+    }
+}

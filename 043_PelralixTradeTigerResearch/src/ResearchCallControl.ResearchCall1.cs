@@ -1,0 +1,97 @@
+using System.Windows.Controls;
+
+namespace Pelralix.TradeTiger.Research
+{
+    public partial class ResearchCallControl : UserControl
+    {
+        /// <summary>
+        /// Whether the control edits an existing call; cbRecommendation_SelectionChanged then clears the entry
+        /// and fills it with the buy or sell rate. Nothing sets it, so the control starts as a new call.
+        /// </summary>
+        private bool _mInUpdateMode;
+
+        /// <summary>The buy rate cbRecommendation_SelectionChanged puts into the entry in update mode.</summary>
+        private double _mBuyRate;
+
+        /// <summary>The sell rate cbRecommendation_SelectionChanged puts into the entry in update mode.</summary>
+        private double _mSellRate;
+
+        /// <summary>
+        /// Marks the selection change that lbSendToUsers_SelectionChanged / lbChannelTypes_SelectionChanged cause
+        /// themselves by adding "All", so the nested event returns without acting.
+        /// </summary>
+        private bool _mInSenderTypeSelectionChanged;
+
+        /// <summary>Marks the selection change the two list handlers cause themselves by removing "All".</summary>
+        private bool _mInSenderTypeSelectionRemoved;
+
+        /// <summary>The exchange segment of the cross-currency buy scrip whose depth lnkMktDepthAdjBuyCC_Click fetches.</summary>
+        private string _exchangeSegmentBuyCC = string.Empty;
+
+        /// <summary>The cross-currency buy scrip whose depth lnkMktDepthAdjBuyCC_Click fetches; empty until a scrip is selected.</summary>
+        private string _scripNameBuyCC = string.Empty;
+
+        /// <summary>The exchange segment of the cross-currency sell scrip whose depth lnkMktDepthAdjSellCC_Click fetches.</summary>
+        private string _exchangeSegmentSellCC = string.Empty;
+
+        /// <summary>The cross-currency sell scrip whose depth lnkMktDepthAdjSellCC_Click fetches; empty until a scrip is selected.</summary>
+        private string _scripNameSellCC = string.Empty;
+
+        /// <summary>True only while a cross-currency depth link's fetch runs.</summary>
+        private bool _isButtonPressedForMktDepthAdjCC;
+
+        /// <summary>
+        /// The text a rate shows in the entry box (cbRecommendation_SelectionChanged).
+        /// </summary>
+        private string GetRateString(double rate)
+        {
+            return rate.ToString();
+        }
+
+        /// <summary>
+        /// Fetches the figures of the cross-currency buy scrip for its block (lnkMktDepthAdjBuyCC_Click): asks
+        /// the client for the scrip's market price through the control's price request, as SetScrip does.
+        /// </summary>
+        private void GetDepthAndUpdateStaticBlockBuyCC(string exchangeSegment, string scripName)
+        {
+            this.RequestMarketPrice(exchangeSegment, scripName);
+        }
+
+        /// <summary>
+        /// Fetches the figures of the cross-currency sell scrip for its block (lnkMktDepthAdjSellCC_Click), as the
+        /// buy one does.
+        /// </summary>
+        private void GetDepthAndUpdateStaticBlockSellCC(string exchangeSegment, string scripName)
+        {
+            this.RequestMarketPrice(exchangeSegment, scripName);
+        }
+
+        /// <summary>
+        /// Refreshes the cross-currency sell block from the two parts of the scrip box's tag (btnLTPRefPTSellCC_Click):
+        /// asks the client for that scrip's market price through the control's price request.
+        /// </summary>
+        private void SetValueInStaticBlockSellCC(string exchange, string scripCode)
+        {
+            this.RequestMarketPrice(exchange, scripCode);
+        }
+
+        /// <summary>
+        /// The warnings the cross-currency depth links show. No file gives their texts, so each holds its own
+        /// name, as the program's other unknown texts do.
+        /// </summary>
+        private static class CustomControlsResources
+        {
+            internal const string Subscribe_Scrip_First = "Subscribe_Scrip_First";
+            internal const string Select_Scrip_CC = "Select_Scrip_CC";
+        }
+
+        /// <summary>
+        /// The text the cross-currency depth links put before a logged failure. No file gives it, so it holds
+        /// its own name.
+        /// </summary>
+        private static class EventDescriptions
+        {
+            internal const string Reference = "Reference";
+        }
+    }
+}
