@@ -10,6 +10,223 @@ namespace Pelralix.TradeTiger.Research
         #region Verification
 
         /// <summary>
+        /// Checks the single-stock entry, target and stop-loss values against the current price and
+        /// the buy or sell side. On failure it returns false with a message and the control to
+        /// focus. If anything throws, the exception is logged and the method returns false with a
+        /// null focus control and whatever message was set before the throw.
+        /// </summary>
+        private bool VerifyHighListAndLowList(ref string errorMessage, out System.Windows.Controls.Control controlToFocus)
+        {
+            int validDays = 0;
+            try
+            {
+                errorMessage = string.Empty;
+                // Every later check reads fields that initialisation fills, so nothing else is
+                // checked until that flag is set.
+                if (!_mInUpdateMode)
+                {
+                    errorMessage = "Research call control can not be functioned without calling \"InitializeResearchCallControl\" method.";
+                    controlToFocus = ucRoot;
+                    return false;
+                }
+
+                if (string.IsNullOrEmpty(EntryLow.Text) && string.IsNullOrEmpty(EntryHigh.Text)) { errorMessage = "Entry can not be blank"; controlToFocus = EntryLow; return false; }
+                // These recommendations must carry both a target and a numeric stop loss. The
+                // comparison is made on the upper-cased item text, so a change in letter case
+                // alone still matches.
+                if (cbRecommendation.SelectedItem.ToString().ToUpper() == "BOOK PROFIT" || cbRecommendation.SelectedItem.ToString().ToUpper() == "BUY" || cbRecommendation.SelectedItem.ToString().ToUpper() == "OVER BOUGHT" || cbRecommendation.SelectedItem.ToString().ToUpper() == "SELL" || cbRecommendation.SelectedItem.ToString().ToUpper() == "BOOK LOSS" || cbRecommendation.SelectedItem.ToString().ToUpper() == "OVER SOLD" || cbRecommendation.SelectedItem.ToString().ToUpper() == "ACCUMULATE" || cbRecommendation.SelectedItem.ToString().ToUpper() == "WAIT & WATCH" || cbRecommendation.SelectedItem.ToString().Trim().ToUpper() == "BOOK LOSS" || cbRecommendation.SelectedItem.ToString().Trim().ToUpper() == "TAKE POSITION" || cbRecommendation.SelectedItem.ToString().Trim().ToUpper() == "M2M" || cbRecommendation.SelectedItem.ToString().ToUpper() == "AVERAGE")
+                {
+                    if (string.IsNullOrEmpty(TargetEntry.Text)) { errorMessage = "Target can not be blank"; controlToFocus = TargetEntry; return false; }
+                    if (string.IsNullOrEmpty(StopLoss.Text)) { errorMessage = "Stop Loss can not be blank"; controlToFocus = StopLoss; return false; }
+                    double dStopLossEntry = 0;
+                    if (!double.TryParse(StopLoss.Text, out dStopLossEntry)) { errorMessage = "Enter a valid value for Stop Loss"; controlToFocus = StopLoss; return false; }
+                }
+                if (!string.IsNullOrEmpty(TargetEntry2.Text))
+                {
+                    if (string.IsNullOrEmpty(TargetEntry.Text)) { errorMessage = "Target can not be blank"; controlToFocus = TargetEntry; return false; }
+                }
+                // This compares the exact displayed text, with case, unlike the upper-cased
+                // comparison above.
+                if (cbRecommendation.Text == "Intraday" || cbRecommendation.Text == "Investment")
+                {
+                    if (string.IsNullOrEmpty(dtpExpireDate.Text)) { errorMessage = "Expire Date can not be blank"; controlToFocus = dtpExpireDate; return false; }
+                    if (string.IsNullOrEmpty(dtpExpireTime.Text)) { errorMessage = "Expire Time can not be blank"; controlToFocus = dtpExpireTime; return false; }
+                    if (string.IsNullOrEmpty(txtValidDays.Text)) { errorMessage = "Validity days can not be blank"; controlToFocus = txtValidDays; return false; }
+                    // A non-numeric value passes this check, because the comparison only runs when
+                    // the parse succeeds. Only a parsed value below 1 is rejected.
+                    if (int.TryParse(txtValidDays.Text, out validDays) && validDays < 1) { errorMessage = "Validity days should be greater than zero"; controlToFocus = txtValidDays; return false; }
+                }
+
+                double dCurrentPrice = 0;
+                // Every target and stop-loss comparison below is made against this price, so a
+                // price that will not parse stops the whole check.
+                if (!double.TryParse(CurrentPrice.Text.Trim(), out dCurrentPrice)) { errorMessage = "Current price is not available"; controlToFocus = ucRoot; return false; }
+                double dEntryLow = 0;
+                // A blank field leaves its value at 0. The comparisons below look at the field
+                // text as well as the number, so a blank is not treated as a price of 0.
+                if (!string.IsNullOrEmpty(EntryLow.Text.Trim()))
+                {
+                    if (!double.TryParse(EntryLow.Text, out dEntryLow)) { errorMessage = "Enter a valid value for Entry"; controlToFocus = EntryLow; return false; }
+                }
+                double dEntryHigh = 0;
+                if (!string.IsNullOrEmpty(EntryHigh.Text.Trim()))
+                {
+                    if (!double.TryParse(EntryHigh.Text, out dEntryHigh)) { errorMessage = "Enter a valid value for Entry"; controlToFocus = EntryHigh; return false; }
+                }
+                double dTargetEntry = 0;
+                if (!string.IsNullOrEmpty(TargetEntry.Text.Trim()))
+                {
+                    if (!double.TryParse(TargetEntry.Text, out dTargetEntry)) { errorMessage = "Enter a valid value for Target"; controlToFocus = TargetEntry; return false; }
+                }
+                double dTargetEntry2 = 0;
+                if (!string.IsNullOrEmpty(TargetEntry2.Text.Trim()))
+                {
+                    if (!double.TryParse(TargetEntry2.Text, out dTargetEntry2)) { errorMessage = "Enter a valid value for Second Target"; controlToFocus = TargetEntry2; return false; }
+                }
+                double dStopLoss = 0;
+                if (!string.IsNullOrEmpty(StopLoss.Text.Trim()))
+                {
+                    if (!double.TryParse(StopLoss.Text, out dStopLoss)) { errorMessage = "Stop Loss should be a valid number"; controlToFocus = StopLoss; return false; }
+                }
+
+                if (EntryLow.IsEnabled || EntryHigh.IsEnabled)
+                {
+                    if (!string.IsNullOrEmpty(EntryLow.Text) || !string.IsNullOrEmpty(EntryHigh.Text))
+                    {
+                        // This catches an entry that was typed but parses to zero in both fields,
+                        // for example "0" in Entry Low with Entry High left blank.
+                        if (dEntryLow == 0 && dEntryHigh == 0)
+                        {
+                            errorMessage = "Enter a valid value for Entry Low or Entry High";
+                            controlToFocus = EntryLow;
+                            return false;
+                        }
+
+                        // Indices 0 and 2 are the buy side, which is coloured green in
+                        // cbRecommendation_SelectionChanged, and 1 and 3 are the sell side. A buy
+                        // range runs upward, for example a low of 100 and a high of 105. A sell
+                        // range runs downward.
+                        switch (cbBUYSell.SelectedIndex)
+                        {
+                            case 0:
+                            case 2:
+                                // The order between the two fields is only enforced when both
+                                // fields are filled. A single entry value is accepted as it is.
+                                if (dEntryLow >= dEntryHigh && !string.IsNullOrEmpty(EntryLow.Text) && !string.IsNullOrEmpty(EntryHigh.Text))
+                                {
+                                    errorMessage = "Entry Low should be lesser than Entry High";
+                                    controlToFocus = EntryHigh;
+                                    return false;
+                                }
+                                break;
+                            case 1:
+                            case 3:
+                                if (dEntryLow <= dEntryHigh && !string.IsNullOrEmpty(EntryLow.Text) && !string.IsNullOrEmpty(EntryHigh.Text))
+                                {
+                                    errorMessage = "Entry Low should be greater than Entry High";
+                                    controlToFocus = EntryHigh;
+                                    return false;
+                                }
+                                break;
+                        }
+                    }
+                }
+
+                // On the buy side the target must be above both the current price and the top of
+                // the entry. For example, with a price of 100 and an entry of 98 to 102, the
+                // target must be above 102. When only Entry Low is filled, the target is compared
+                // with that value instead.
+                if (TargetEntry.IsEnabled)
+                {
+                    if (!string.IsNullOrEmpty(TargetEntry.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            if (dTargetEntry <= dCurrentPrice) { errorMessage = "Target should be greater than current price"; controlToFocus = TargetEntry; return false; }
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dTargetEntry <= dEntryHigh) { errorMessage = "Target should be greater than Entry High"; controlToFocus = TargetEntry; return false; }
+                            if (string.IsNullOrEmpty(EntryHigh.Text) && !string.IsNullOrEmpty(EntryLow.Text) && dTargetEntry <= dEntryLow) { errorMessage = "Target should be greater than Entry Low"; controlToFocus = TargetEntry; return false; }
+                        }
+                        else if (cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3)
+                        {
+                            if (dTargetEntry >= dCurrentPrice) { errorMessage = "Target should be lesser than current price"; controlToFocus = TargetEntry; return false; }
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dTargetEntry >= dEntryHigh) { errorMessage = "Target should be lesser than Entry High"; controlToFocus = TargetEntry; return false; }
+                            if (string.IsNullOrEmpty(EntryHigh.Text) && !string.IsNullOrEmpty(EntryLow.Text) && dTargetEntry >= dEntryLow) { errorMessage = "Target should be lesser than Entry Low"; controlToFocus = TargetEntry; return false; }
+                        }
+                    }
+                    // Once both targets are filled, the second one must lie further in the
+                    // direction of the trade than the first.
+                    if (!string.IsNullOrEmpty(TargetEntry.Text) && !string.IsNullOrEmpty(TargetEntry2.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            if (dTargetEntry2 <= dTargetEntry) { errorMessage = "Second Target should be greater than Target"; controlToFocus = TargetEntry2; return false; }
+                        }
+                        else if ((cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3) && dTargetEntry2 >= dTargetEntry)
+                        {
+                            errorMessage = "Second Target should be lesser than Target";
+                            controlToFocus = TargetEntry2;
+                            return false;
+                        }
+                    }
+                }
+                else if (TargetEntry2.IsEnabled)
+                {
+                    if (!string.IsNullOrEmpty(TargetEntry.Text) && !string.IsNullOrEmpty(TargetEntry2.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            if (dTargetEntry2 <= dCurrentPrice) { errorMessage = "Second Target should be greater than current price"; controlToFocus = TargetEntry2; return false; }
+                        }
+                        else if (cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3)
+                        {
+                            if (dTargetEntry2 >= dCurrentPrice) { errorMessage = "Second Target should be lesser than current price"; controlToFocus = TargetEntry2; return false; }
+                        }
+                    }
+                }
+
+                // The stop-loss checks are skipped when the ignore box is both visible and ticked.
+                // If IsChecked is null, .Value throws, and the catch below returns false.
+                if (!(chkIgnoreStopLoss.IsVisible && chkIgnoreStopLoss.IsChecked.Value))
+                {
+                    if (StopLoss.IsEnabled && !string.IsNullOrEmpty(StopLoss.Text))
+                    {
+                        if (cbBUYSell.SelectedIndex == 0 || cbBUYSell.SelectedIndex == 2)
+                        {
+                            // On the buy side the stop loss must be below the current price and
+                            // below both entry bounds. For example, with a price of 100 and an
+                            // entry of 98 to 102, the stop loss must be under 98.
+                            if (dStopLoss >= dCurrentPrice) { errorMessage = "Stop Loss should be lesser than current price"; controlToFocus = StopLoss; return false; }
+                            if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss >= dEntryLow) { errorMessage = "Stop Loss should be lesser than Entry Low"; controlToFocus = StopLoss; return false; }
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dEntryHigh > 0 && dStopLoss >= dEntryHigh) { errorMessage = "Stop Loss should be lesser than Entry High"; controlToFocus = StopLoss; return false; }
+                        }
+                        else if (cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3)
+                        {
+                            if (dStopLoss <= dCurrentPrice) { errorMessage = "Stop Loss should be greater than current price"; controlToFocus = StopLoss; return false; }
+                            if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss <= dEntryHigh) { errorMessage = "Stop Loss should be greater than Entry"; controlToFocus = StopLoss; return false; }
+                            // The dEntryHigh > 0 guard skips this comparison when Entry High holds
+                            // text that parses to zero.
+                            if (!string.IsNullOrEmpty(EntryHigh.Text) && dEntryHigh > 0)
+                            {
+                                if (dStopLoss <= dEntryHigh) { errorMessage = "Stop Loss should be greater than Entry High"; controlToFocus = StopLoss; return false; }
+                            }
+                            else if (string.IsNullOrEmpty(EntryHigh.Text))
+                            {
+                                if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss <= dEntryLow) { errorMessage = "Stop Loss should be greater than Entry Low"; controlToFocus = StopLoss; return false; }
+                            }
+                        }
+                    }
+                }
+                controlToFocus = null;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
+                controlToFocus = null;
+                return false;
+            }
+        }
+        /// <summary>
         /// A stock code is required only for Intraday and Investment calls. Every call needs at
         /// least one receiver and at least one channel selected.
         /// </summary>

@@ -5,8 +5,9 @@ namespace Pelralix.TradeTiger.Research
     public partial class ResearchCallControl : UserControl
     {
         /// <summary>
-        /// Whether the control edits an existing call; cbRecommendation_SelectionChanged then clears the entry
-        /// and fills it with the buy or sell rate. Nothing sets it, so the control starts as a new call.
+        /// Whether the control has been set up for a call (VerifyHighListAndLowList refuses until it is);
+        /// cbRecommendation_SelectionChanged then clears the entry and fills it with the buy or sell rate.
+        /// Nothing sets it, so it stays false.
         /// </summary>
         private bool _mInUpdateMode;
 
