@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Research
                         bool valFocus = OB.Focus();
                         return;
                     }
-                    List<string> omsCalls = jl.GetAllOMSRecords(jp);
+                    List<string> omsCalls = jl.GetAllOMSRecords(_researchCall);
                     if (omsCalls != null)
                     {
                         AddBasketDataInDB(omsCalls);
