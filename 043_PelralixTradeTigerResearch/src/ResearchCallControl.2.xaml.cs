@@ -463,88 +463,6 @@ namespace Pelralix.TradeTiger.Research
         #endregion
 
         #region Event Invokers
-        /// <summary>
-        /// A status event is raised only when both message and before are non-empty. A null or
-        /// empty before drops the update without notice.
-        /// </summary>
-        private void InvokeUpdateStatus(string message, string before)
-        {
-            try
-            {
-                if (message.Length > 0)
-                {
-                    if (before != null)
-                    {
-                        if (before.Length <= 0) return;
-                        OrderEventArgs mArguments = new OrderEventArgs(message, before, "Research Call");
-                        if (UpdateStatusEventHandler != null) UpdateStatusEventHandler(this, mArguments);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
-            }
-        }
-
-        void SendMessageEventHandler(List<string> receiverTypes)
-        {
-            if (KeyWordChatHandler != null) KeyWordChatHandler(this, receiverTypes);
-        }
-
-        void OnMessageInformation(List<string> receiverTypes)
-        {
-            if (KeyWordChatHandler != null) KeyWordChatHandler(this, receiverTypes);
-        }
-
-        /// <summary>
-        /// Copies the form values into the call record. The receivers are stored as their enum
-        /// integers joined with "|". For example, two selected types with values 1 and 2 give
-        /// "1|2".
-        /// </summary>
-        void LoadGroupNames()
-        {
-            try
-            {
-                _mResearchCall.StockCode = StockCode.Text.Trim();
-                _mResearchCall.CallMessage = txtCallMsg.Text.Trim();
-                _mResearchCall.Recommendation = cbRecommendation.SelectedItem.ToString();
-                _mResearchCall.SenderId = GetUserId();
-                _mResearchCall.Source = "Research";
-                if (lbSendToUsers.SelectedItems.Contains("All"))
-                {
-                    string strReceivers = string.Empty;
-                    foreach (Pelralix.TradeTiger.Global.Constants.ReceiverTypes eReceiverType in Enum.GetValues(typeof(Pelralix.TradeTiger.Global.Constants.ReceiverTypes)))
-                    {
-                        // The System receiver type is never included, even when All is selected.
-                        if (eReceiverType == Constants.ReceiverTypes.System) continue;
-
-                        strReceivers += string.Format("{0}{1}", (int)eReceiverType, "|");
-                    }
-                    // This removes the trailing separator that the loop leaves after the last
-                    // value.
-                    if (!string.IsNullOrEmpty(strReceivers)) strReceivers = strReceivers.Substring(0, strReceivers.Length - 1);
-                    _mResearchCall.Receivers = strReceivers;
-                }
-                else
-                {
-                    string strReceivers = string.Empty;
-                    foreach (string reciever in lbSendToUsers.SelectedItems)
-                    {
-                        // The parse ignores case. A list item that names no enum member throws,
-                        // and the catch then leaves Receivers as it was before this call.
-                        strReceivers += string.Format("{0}{1}", (int)(Pelralix.TradeTiger.Global.Constants.ReceiverTypes)Enum.Parse(typeof(Pelralix.TradeTiger.Global.Constants.ReceiverTypes), reciever, true), "|");
-                    }
-                    if (!string.IsNullOrEmpty(strReceivers)) strReceivers = strReceivers.Substring(0, strReceivers.Length - 1);
-                    _mResearchCall.Receivers = strReceivers;
-                }
-            }
-            catch (Exception ex)
-            {
-                Global.GeneralEvents.AddToMesageLogHandler(GeneralEvents.Reference, Global.Utility.GetCurrentMethodName(), ex);
-            }
-        }
-
         void CloseResearchCall()
         {
             GeneralEvents.RemoveControlHandler(GeneralEvents.Reference, this, "Research Call", false);
@@ -721,12 +639,5 @@ namespace Pelralix.TradeTiger.Research
         {
         }
 
-        private void textbox_GotFocus(object sender, System.Windows.RoutedEventArgs e)
-        {
-            System.Windows.Controls.TextBox mTextBox = sender as System.Windows.Controls.TextBox;
-            // Places the caret at the end of the text when the box receives focus, so typing adds
-            // to the existing value.
-            if (mTextBox != null) { CommonActions.MoveCursorToEnd(mTextBox); }
-        }
     }
 }
