@@ -1096,19 +1096,19 @@ namespace Pelralix.TradeTiger.Global
 
         public enum RecChannelTypes
         {
-            TT
+            [Description("TT")] TT
         } // Receiver Channels
 
         //Research receiver types
         public enum ReceiverTypes
         {
-            All = 0,
-            Normal,
-            DNT,
-            PB,
+            [Description("All")] All = 0,
+            [Description("Normal")] Normal,
+            [Description("DNT")] DNT,
+            [Description("PB")] PB,
 
-            HNI,
-            System = 5
+            [Description("HNI")] HNI,
+            [Description("System")] System = 5
         }
 
         public enum ReportStatus
