@@ -94,43 +94,5 @@ namespace Pelralix.TradeTiger
             return false;
         }
         
-        /// <summary>
-        /// Removes script in marketwatch
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void mnuItemRemoveScrip_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                // Works on the market watch that last had focus, looked up by name, not on
-                // whichever window is active now. The lookup result is used without a null check,
-                // so a missing entry throws and is only logged below.
-                MarketWatchControl uCMrktWatch = HelperMarketWatch.GetActiveControlfrmDockDic(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection, Constants.LastFocusedMarketWatch);
-                // Rows marked as activated take priority. If any exist, only those are removed and
-                // the plain grid selection is left alone. Otherwise the removal falls back to the
-                // selected rows.
-                if (uCMrktWatch.activatedItem != null && uCMrktWatch.activatedItem.getActiveMarketWatchItemCount() > 0)
-                {
-                    HelperMarketWatch.RemoveSelActivedItems(uCMrktWatch);
-                }
-                else
-                {
-                    HelperMarketWatch.RemoveSelItems(uCMrktWatch);
-                }
-                // The menu state is taken from the grid after removal. Reading it before would
-                // leave the items enabled for rows that are already gone.
-                if (uCMrktWatch.gridControl.GetSelectedRowHandles().Length == 0)
-                { HelperMenuStatusUpdation.MenuEnableDisableInCaseOfAllExMktWatchframe(this, false); }
-                else
-                { HelperMenuStatusUpdation.MenuEnableDisableInCaseOfAllExMktWatchframe(this, true); }
-                // Runs after the removal so the order window sees the selection that remains.
-                HelperMinimizeMarketWatch.UpdateSelectionForOrderWin(uCMrktWatch, true);
-            }
-            catch (Exception ex)
-            {
-                _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
-            }
-        }
     }
 }
