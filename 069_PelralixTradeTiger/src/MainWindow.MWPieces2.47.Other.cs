@@ -515,5 +515,6 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
+    }
 }
-}
+#endregion

@@ -67,5 +67,5 @@ namespace Pelralix.TradeTiger
                 _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
             }
         }
-}
+    }
 }

@@ -741,5 +741,5 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
-}
+    }
 }
