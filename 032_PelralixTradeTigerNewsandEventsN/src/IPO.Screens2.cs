@@ -42,5 +42,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
         /// <summary>Raised when the page is closed (the client then brings the news dock window back).</summary>
         public event RoutedEventHandler CloseHandler;
+        public bool IsSubscribeIPO;
     }
 }

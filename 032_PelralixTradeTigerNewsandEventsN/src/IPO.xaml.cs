@@ -48,7 +48,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         int _rowFontsize;
         Style _ipoStyle;
         public DateTime IPOResponseDt;
-        public bool IsSubscribeIPO;
         public IPO()
         {
             InitializeComponent();

@@ -111,7 +111,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private double scrollLastGridSize;
         public DateTime ResponseDt;
         public bool IsANReconnect;
-        public bool IsSubscribestockinNews;
         private bool isDpsrStockShown;
         public IList<NewsModel> istockslist;
         private TableViewHitInfo hitInfo;
