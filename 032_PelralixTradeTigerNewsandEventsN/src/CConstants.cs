@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// Shared markers and formats for news messages. Most are static fields and not const, so any
     /// code can change them at run time.
     /// </summary>
-    public class CConstants
+    public partial class CConstants
     {
         /// <summary>
         /// Start, end and data markers that frame the parts of a news message; sender and reader

@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 if (EnableTopNews)
                 {
                     int totallstCount = FilterNews.ViewData.Count;
-                    NewsEvents.Refernce.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                    NewsEvents.Refernce.gcNews.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                     {
                         PagedController.Reference.PagedCollection.Clear();
                         NewsEvents.Refernce.OnNewsCount(FilterNews.ViewData.Count());
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             }
                             if (FilterNews.ViewData.Count > 0)
                             {
-                                if (NewsEvents.Refernce.dgNewsList.ItemsSource != null)
+                                if (NewsEvents.Refernce.gcNews.ItemsSource != null)
                                     NewsEvents.Refernce.UpdateNewsGrid(FilterNews.ViewData);
                             }
                             FilterNews.ViewData.Clear();
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
                 else
                 {
-                    NewsEvents.Refernce.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ShowAllNews));
+                    NewsEvents.Refernce.gcNews.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ShowAllNews));
                 }
             }
             catch (Exception ex)
@@ -287,9 +287,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             if (FilterNews.ViewData.Count > 0)
             {
-                if (NewsEvents.Refernce.dgNewsList.ItemsSource != null)
+                if (NewsEvents.Refernce.gcNews.ItemsSource != null)
                 {
-                    NewsEvents.Refernce.UpdateNewsGrid((IList<NewsModel>)NewsEvents.Refernce.dgNewsList.ItemsSource);
+                    NewsEvents.Refernce.UpdateNewsGrid((IList<NewsModel>)NewsEvents.Refernce.gcNews.ItemsSource);
                 }
             }
             FilterNews.ViewData.Clear();

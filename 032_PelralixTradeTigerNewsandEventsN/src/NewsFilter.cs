@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// Holds the search values and the switches that choose which of them apply when news is
     /// filtered.
     /// </summary>
-    public class NewsFilter
+    public partial class NewsFilter
     {
         #region Public Properties
         public DateTime NewsDate { get; set; }

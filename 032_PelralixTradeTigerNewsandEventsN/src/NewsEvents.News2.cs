@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace Pelralix.TradeTiger.NewsandEventsNew
+{
+    public partial class NewsEvents
+    {
+        /// <summary>Shows the number of headlines the controller's filter found (NewsController.CreatePagedFlowDocument, ShowAllNews) in the news count label.</summary>
+        public void OnNewsCount(int count)
+        {
+            lblNewsCount.Text = count.ToString();
+        }
+
+        /// <summary>Has the news grid show the rows the controller has put in the paged list (NewsController.CreatePagedFlowDocument, ShowAllNews).</summary>
+        public void UpdateNewsGrid(IList<NewsModel> news)
+        {
+            gcNews.RefreshData();
+        }
+
+        /// <summary>Rereads the news grid's rows and shows or hides the "no data" message (NewsController.ShowAllNews).</summary>
+        public void RefreshNewsGrid()
+        {
+            gcNews.RefreshData();
+            HideShowMsg();
+        }
+    }
+}
