@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// Builds a news request string: the header text followed by the field values joined with
     /// \x0001.
     /// </summary>
-    public class NewEvents
+    public partial class NewEvents
     {
         private Dictionary<string, string> arrOfRequests;
         HeaderRequest _headerrequest = new HeaderRequest();

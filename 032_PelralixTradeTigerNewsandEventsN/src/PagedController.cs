@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// Holds news split into pages of at most 15 items, plus the paging, search and selected-symbol
     /// state bound by the news screen.
     /// </summary>
-    public class PagedController : INotifyPropertyChanged
+    public partial class PagedController : INotifyPropertyChanged
     {
         #region Global Variables
 
