@@ -10,6 +10,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         /// <summary>The date the news screen's filter starts from (NewsEvents.GetFilter).</summary>
         public DateTime getAllNewsfromDate;
 
+        /// <summary>Raised with a headline whose description the news screen shows (the screen attaches its Reference_onDescription in FillControls).</summary>
+        public event onDescriptionHandler onDescription;
+
         /// <summary>Makes ready the lists the news screen binds (NewsEvents.FillControls): made where the controller has none yet.</summary>
         public void InitializeController()
         {

@@ -103,6 +103,36 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
 
 
+        public void GetLastFiveNews(ObservableCollection<NewsModel> lModel, string Symbol, DateTime dt)
+        {
+            try
+            {
+                var thisNews = from newsObj in NewsListBase
+                               where newsObj.Symbol == Symbol && newsObj.NewsDate > dt
+                               orderby newsObj.NewsDate descending
+                               select newsObj;
+                if (thisNews != null)
+                {
+                    if(thisNews.Count() >0)
+                    {
+                        var topNews = thisNews.Take(6);
+                        {
+                            for (int i = 1; i < topNews.Count(); i++)
+                            {
+                                lModel.Add(topNews.ElementAt(i));
+
+                            }
+                        }
+                    }
+                   
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
         public void ResetNews(NewsFilter nf, int orderby = 0, string headercolumn = null)
         {
             IEnumerable<NewsModel> lstnews = DynamicQueryFilter(nf, orderby, headercolumn);

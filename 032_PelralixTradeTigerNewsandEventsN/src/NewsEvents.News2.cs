@@ -4,6 +4,14 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 {
     public partial class NewsEvents
     {
+        /// <summary>The controller's description notice (NewsController.onDescription, attached in FillControls): hands on as the
+        /// change of the shown article's Description, as the string handler beside it does.</summary>
+        private bool Reference_onDescription(NewsModel news)
+        {
+            Reference_onDescription("Description");
+            return true;
+        }
+
         /// <summary>Shows the number of headlines the controller's filter found (NewsController.CreatePagedFlowDocument, ShowAllNews) in the news count label.</summary>
         public void OnNewsCount(int count)
         {

@@ -615,7 +615,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             // by index, so it depends on this order.
             _scripname.Clear();
             _scripname.Insert(0, Constants.AllScrip);
-            if (PreferenceSetting.Reference().UserType == Constants.UserType.Advisor)
+            if (Constants.CurrentUserType == Constants.UserType.Advisor)
             {
                 _scripname.Insert(1, Constants.ClientNews);
                 _scripname.Insert(2, Constants.scripidNSE);
@@ -957,7 +957,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     pdetails.ScripCode = CommonMethods.GetScripKey(news.Excode, news.ScripCode);
                     pdetails.Price = Convert.ToDouble(news.Current);
                     pdetails.BuySell = buySell;
-                    OrderWindowController.OpenOrderWindow(pdetails, buySell, igOrderType, isSam);
+                    OrderServices.OrderTypeRights.PlaceOrder(pdetails, buySell, igOrderType, isSam);
                 }
             }
             catch (Exception ex)
@@ -969,7 +969,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private void LoadLastFiveNews(NewsModel selectedNews)
         {
             newsModelList.Clear();
-            NewsController.Reference.SetallnewsDataContext(newsModelList, selectedNews.ScripName, selectedNews.NewsDate);
+            NewsController.Reference.GetLastFiveNews(newsModelList, selectedNews.ScripName, selectedNews.NewsDate);
         }
 
         private NewsModel GetFocusedRowObject()
@@ -1070,7 +1070,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 filterparams.SetDateTimeAsFilter(GetFromDate((NewsInterval)this.cbxNewsInterval.SelectedValue));
                 NewsFilter filter = filterparams;
                 NewsController.Reference.getclientNews = false;
-                NewsController.Reference.getNewsForSameRow(filter);
+                NewsController.Reference.ResetNews(filter);
             }
         }
 
