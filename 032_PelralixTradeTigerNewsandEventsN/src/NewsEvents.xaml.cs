@@ -953,7 +953,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 if (news != null)
                 {
                     PriceDetails pdetails = new PriceDetails();
-                    pdetails.Exchange = CommonMethods.GetExchangeName(news.Excode);
+                    pdetails.Exchange = Utility.GetExchangeNameForOrder(news.Excode);
                     pdetails.ScripCode = CommonMethods.GetScripKey(news.Excode, news.ScripCode);
                     pdetails.Price = Convert.ToDouble(news.Current);
                     pdetails.BuySell = buySell;
