@@ -4397,7 +4397,7 @@ namespace Pelralix.TradeTiger.Global
         public static string sStockViewFolder = "sStockViewFolder";
         public static string sStockViewLstScrips = "sStockViewLstScrips";
         public static string sTransferredValue = "sTransferredValue";
-        public static int scripidNSE = 0;
+        public static string scripidNSE = "scripidNSE";
         public static System.Drawing.Color scrollBarBorder;
         public static string self = "self";
         public static string spDirectory = "spDirectory";

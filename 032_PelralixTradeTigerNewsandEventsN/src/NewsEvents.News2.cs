@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {
@@ -29,6 +30,21 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             gcNews.RefreshData();
             HideShowMsg();
+        }
+
+        /// <summary>
+        /// The market watches' scrips, for the news screen's watch-list filters (the two loops over PagedController's pages):
+        /// whether a market watch of the client holds the scrip (its exchange and scrip code); null while the client has no
+        /// watches, which those loops count as "not in the watch list".
+        /// </summary>
+        private static class DataManager
+        {
+            internal static bool? MarketWatchItems(string exchange, string scripCode)
+            {
+                var watches = TradeTigerClient.Reference?.FeedServerExchanges?.DicMarketWatchCollection;
+                if (watches == null) return null;
+                return watches.Values.Any(w => w.marketWatchItems.Any(t => t.ScripCode == scripCode && t.ExchangeName == exchange));
+            }
         }
     }
 }

@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             // Selecting an index raises SelectionChanged, which runs UserOperation before the
             // scrip combo box is bound a few lines below.
             cbxNewsInterval.SelectedIndex = 0;
-            GA.NE.SetGridAppearanceSettings(grdView);
+            SetAllNewsGridAppearanceSettings();
             cmbScrip.ItemsSource = _scripname;
             cmbScrip.SelectedIndex = 0;
             RefreshSymbol();
@@ -954,8 +954,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     PriceDetails pdetails = new PriceDetails();
                     pdetails.Exchange = Utility.GetExchangeNameForOrder(news.Excode);
-                    pdetails.ScripCode = CommonMethods.GetScripKey(news.Excode, news.ScripCode);
-                    pdetails.Price = Convert.ToDouble(news.Current);
+                    pdetails.ScripCode = news.ScripCode;
+                    pdetails.MarketPrice = Convert.ToDecimal(news.Current);
                     pdetails.BuySell = buySell;
                     OrderServices.OrderTypeRights.PlaceOrder(pdetails, buySell, igOrderType, isSam);
                 }
