@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
     {
         private void WB()
         {
-            CommonFunctions.ShowBusy();
+            Order.CommonFunctions.ShowBusy();
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
                     Constants.IsFrmCustDnt = true;
                    
                     // Only dealers and admins switch clients here.
-                    if (App.UserType == Constants.UserType.Dealer || App.UserType == Constants.UserType.Admin)
+                    if (UserInfo.UserType == Constants.UserType.Dealer || UserInfo.UserType == Constants.UserType.Admin)
                     {
                         // Without a connection no client request can be sent. The message is shown
                         // in the id box and nothing is reset.
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger
                         string CustNameId = string.Empty;
                         string CustId = string.Empty;
 
-                        if (App.Type == Constants.User.Admin)
+                        if (UserInfo.UserId == Constants.User.Admin)
                         {
                             // An admin must have picked an entry from the list. Typed text with no
                             // matching item stops here.
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            if (App.Type == Constants.User.Customer)
+                            if (UserInfo.UserId == Constants.User.Customer)
                             {
                                 if (ToolWndMFReport != null)
                                 {
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger
                             CustNameId = txtUserID.Text;
                             // The box still holds the logged-in user's own caption, so no client
                             // was entered and nothing is sent.
-                            if (Convert.ToString(txtUserID.Text) == Convert.ToString(App.CustomerName) + "(" + App.LoginId + ") - ")
+                            if (Convert.ToString(txtUserID.Text) == Convert.ToString(App.CustomerName) + "(" + UserInfo.LoginID + ") - ")
                             {
                                 return;
                             }
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger
 
                         // A window whose title matches more than one pattern is added once per
                         // match, so it is refreshed that many times.
-                        foreach (ToolWindow grp in DoctWndSpecifiedReports.ToolWindows)
+                        foreach (ToolWindow grp in dockSiteMain.ToolWindows)
                         {
                             if (grp.Title.Contains("Mutual Fund"))
                             {
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger
                         // The busy indicator is shown before the request is sent.
                         WB();
 
-                        if (App.Type == Constants.User.Admin)
+                        if (UserInfo.UserId == Constants.User.Admin)
                         {
                             CustomerInformation custinfo = AdminUserInfo.GetCustomerInformationFromCustomerCollection(CustId);
 
@@ -320,9 +320,9 @@ namespace Pelralix.TradeTiger
 
                 // For dealers this runs on every key press, not only Enter, and it runs again
                 // after Enter has already been handled above.
-                if (App.Type != Constants.User.Customer)
+                if (UserInfo.UserId != Constants.User.Customer)
                 {
-                    if (App.UserType == Constants.UserType.Dealer)
+                    if (UserInfo.UserType == Constants.UserType.Dealer)
                     {
                         HandleSelectionChnageForPBClient(cmbPBClientList, e, false);
                     }

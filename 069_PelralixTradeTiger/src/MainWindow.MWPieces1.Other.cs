@@ -2784,5 +2784,265 @@ namespace Pelralix.TradeTiger
                 GlobalLogger.LogWriter("CreateOrderToolWindowNew in MainWindow Order : ", ex);
             }
         }
+
+        private void mnuItemSaveScripList_Click(object sender, RoutedEventArgs e)
+        {
+            SaveScripListForCMW();
+        }
+
+        private void SaveScripListForCMW(bool? isFlash = null, string tempMarketWatchKey = null)
+        {
+            try
+            {
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection == null)
+                {
+                    Logger.Logger.GetInstance.WriteLog(CommonStrings.CMarketWtchIsNull);
+                    return;
+                }
+
+                // With no flash value, the last focused watch is saved. A watch whose DiffMWName
+                // is the false string, or the last-focused placeholder itself, is renamed to its
+                // cloud-formatted name; a user-named one opens the cloud popup instead.
+                if (isFlash == null)
+                {
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch)
+                   )
+                    {
+                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]
+                            .SaveScripsFlag = false;
+
+                        var cloudLmt = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]
+                            .DiffMWName;
+
+                        if (cloudLmt.Equals(CommonStrings.Falsestring) || Constants.LastFocusedMarketWatch.Equals(CommonStrings.LastFocusedMktWtch)
+                        )
+                        {
+                            var CmwKey =
+                                CoreUtilities.GetInstance()
+                                    .GetCloudFormatedMWName(CoreUtilities.GetInstance()
+                                        .DicMarketWatchCollection[
+                                            Constants.LastFocusedMarketWatch]);
+                            try
+                            {
+                                if (!string.IsNullOrEmpty(CmwKey))
+                                {
+                                    var fa =
+                                        layout.Windows.FirstOrDefault(o => o.Name == Constants.LastFocusedMarketWatch);
+                                    if (fa != null)
+                                    {
+                                        // Name and Title are kept equal, because later lookups
+                                        // find docking windows by Name. Both the header and footer
+                                        // scrip-list menus are renamed.
+                                        fa.Title = fa.Name = CmwKey;
+                                        MarketWatchUtilitiesWPF.RenameScripListForCMW(this,
+                                            CommonStrings.ScriptWatchFileHeader, fa.Title, RbnmnuitmMainLocal);
+                                        MarketWatchUtilitiesWPF.RenameScripListForCMW(this,
+                                            CommonStrings.ScriptWatchFileFooter, fa.Title, RbnmnuitmMainLocal);
+
+                                    }
+                                }
+                                else
+                                {
+                                    MarketWatchUtilitiesWPF.SaveScripListForCMW(this, Constants.LastFocusedMarketWatch, true);
+                                }
+
+                            }
+                            catch (Exception ex)
+                            {
+                                Logger.Logger.GetInstance.WriteLogWF(CommonStrings.TestMktName + ex);
+                            }
+                        }
+                        else
+                        {
+                            if (cloudLmt.Equals(CommonStrings.UserStr))
+                            {
+                                OpenCloudPopupWindow(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], null);
+                            }
+
+                        }
+                    }
+                }
+                // isFlash true renames the window given by tempMarketWatchKey. isFlash false
+                // reopens the cloud popup for the last focused watch and assumes that key exists
+                // in the collection.
+                if (isFlash != null)
+                {
+                    if (isFlash == true)
+                    {
+                        if (tempMarketWatchKey != null)
+                        {
+                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(tempMarketWatchKey))
+                            {
+                                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tempMarketWatchKey]
+                                    .SaveScripsFlag = false;
+                                var cmwKey =
+                                    CoreUtilities.GetInstance()
+                                        .GetCloudFormatedMWName(CoreUtilities.GetInstance()
+                                            .DicMarketWatchCollection[tempMarketWatchKey]);
+                                try
+                                {
+                                    if (!string.IsNullOrEmpty(cmwKey))
+                                    {
+                                        var fa =
+                                            layout.Windows.FirstOrDefault(o => o.Name == tempMarketWatchKey);
+                                        if (fa != null)
+                                        {
+                                            // A user-named watch gets the default name plus a
+                                            // running index before the rename, and the index
+                                            // advances so each name is distinct.
+                                            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tempMarketWatchKey]
+                                                .DiffMWName.Equals(CommonStrings.UserStr))
+                                            {
+                                                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[tempMarketWatchKey]
+                                                    .DiffMWName = CommonStrings.DefaultMWName + MarketWatchIndex;
+                                                MarketWatchIndex++;
+                                            }
+                                            fa.Title = fa.Name = cmwKey;
+                                            MarketWatchUtilitiesWPF.RenameScripListForCMW(this,
+                                                CommonStrings.ScriptWatchFileHeader, fa.Title, RbnmnuitmMainLocal);
+                                            MarketWatchUtilitiesWPF.RenameScripListForCMW(this,
+                                                CommonStrings.ScriptWatchFileFooter, fa.Title, RbnmnuitmMainLocal);
+                                        }
+                                    }
+                                    else
+                                    {
+                                        MarketWatchUtilitiesWPF.SaveScripListForCMW(this, Constants.LastFocusedMarketWatch, true);
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+                                    Logger.Logger.GetInstance.WriteLogWF(CommonStrings.TestFlashMktName + ex);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch
+                                ]
+                            .SaveScripsFlag = false;
+                        OpenCloudPopupWindow(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], null);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.GetInstance.WriteLogWF(CommonStrings.SaveScripListErr + ex);
+            }
+        }
+
+        private void mnuItemSaveToFile_Click(object sender, RoutedEventArgs e)
+        {
+            MarketWatchUtilitiesWPF.SaveMarketWatchToFile(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+        }
+
+        /// <summary>
+        /// open mutual fund flexi sip url in browser
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemFlexiSIP_Click(object sender, RoutedEventArgs e)
+        {
+
+            try
+            {
+                // The dictionary is indexed directly, so a missing title key throws; the catch
+                // below logs it and no browser page opens.
+                WebLinks.OpenLink(this, Properties.Resources.FlexisipLinkTitle, WebLinks.MFLinks[Properties.Resources.FlexisipLinkTitle]);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "FlexiSIP", ex);
+            }
+        }
+
+        /// <summary>
+        /// open mutual fund sip url in browser
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemSIP_Click(object sender, RoutedEventArgs e)
+        {
+
+            try
+            {
+                WebLinks.OpenLink(this, Properties.Resources.MutualFundSIPLink, WebLinks.MFLinks[Properties.Resources.MutualFundSIPLink]);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "MutualFundSIP", ex);
+            }
+        }
+
+        /// <summary>
+        /// open mutual fund buy scheme url in browser
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemBuyScheme_Click(object sender, RoutedEventArgs e)
+        {
+
+            try
+            {
+                WebLinks.OpenLink(this, Properties.Resources.MutualFundBuySchemeLink, WebLinks.MFLinks[Properties.Resources.MutualFundBuySchemeLink]);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "MutualFundBuyScheme", ex);
+            }
+        }
+
+        /// <summary>
+        /// Hides or unhides rows of the focused mutual fund market watch and saves it
+        /// </summary>
+        private void mnuItemMFHideUnHide_Click(object sender, RoutedEventArgs e)
+        {
+            // All actions here work on the last focused mutual-fund market watch; nothing happens
+            // if that key is not in the collection.
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            {
+                // The hide/unhide command is sent first so that the save below writes the watch
+                // with its new row state.
+                SendMessage2MFMarketwatch(Constants.MarketWatchCommands.mnuItemMFHideUnHide);
+
+                MFMarketWatchControl objMarket = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                // Saved under the current layout, so the hidden rows persist with that layout
+                // only.
+                AppSetting.Instance.UserConfigurationDoc.SaveMarketWatch(CurrentUserSetting.Instance.Layout, objMarket);
+                bool result = CommonFunctions.IsWorkSpaceSynchronized(this, Constants.MarketWatchCommands.mnuItemMFHideUnHide, true);
+            }
+
+        }
+
+        /// <summary>
+        /// show gird lines
+        /// </summary>
+        private void mnuItemMFShowGridLine_Click(object sender, RoutedEventArgs e)
+        {
+            // This handler indexes the collection without a ContainsKey check, so it throws if no
+            // mutual-fund market watch has focus.
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].GridLinesVisibility)
+            {
+                // Toggles gridlines: if they are currently visible the hidden property is set to
+                // false, otherwise to true, as the utility defines it.
+                StaticUtility.SetGridLineHiddenProperty(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], false);
+            }
+            else
+            {
+                StaticUtility.SetGridLineHiddenProperty(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], true);
+            }
+        }
+
+        /// <summary>
+        /// Exports the last focused mutual-fund market watch to an XML file; nothing happens if no
+        /// such watch is registered.
+        /// </summary>
+        private void mnuItemSaveDataToFile_Click(object sender, RoutedEventArgs e)
+        {
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            {
+                CommonFunctions.SaveMarketWatchInXmlFile(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch]);
+            }
+        }
     }
 }
