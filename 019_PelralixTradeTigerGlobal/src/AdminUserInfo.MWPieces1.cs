@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using Pelralix.TradeTiger.DataModel;
+
 namespace Pelralix.TradeTiger.Global
 {
   public partial class AdminUserInfo
@@ -17,6 +21,44 @@ namespace Pelralix.TradeTiger.Global
     public static string GetCustNameNId(AdminUserInfo info)
     {
       return info == null ? string.Empty : info.CustomerName + "(" + info.CustomerID + ")";
+    }
+
+    /// <summary>
+    /// The client of the given id in the user's client list (UserInfo.ClientList), as the customer information the
+    /// selection hands on; null when the list holds no such client (MainWindow.cmbPBClientList_KeyDown).
+    /// </summary>
+    public static CustomerInformation GetCustomerInformationFromCustomerCollection(string custId)
+    {
+      AdminUserInfo info = UserInfo.ClientList.FirstOrDefault(c => c != null && c.CustomerID == custId);
+      return info == null ? null : new CustomerInformation { CustId = info.CustomerID, CustomerName = info.CustomerName };
+    }
+
+    /// <summary>
+    /// Makes the given client the selected one, where the program keeps the selected client's id and name
+    /// (UserInfo.ClientCustId, UserInfo.ClientCustName), for the requests sent on the given trade exchange.
+    /// </summary>
+    public static void SelectCustomerOnCustomerMarketClientInfoRequest(GETExchange exchange, CustomerInformation info)
+    {
+      UserInfo.ClientCustId = info.CustId;
+      UserInfo.ClientCustName = info.CustomerName;
+    }
+
+    /// <summary>
+    /// Whether the given client is the selected one (UserInfo.ClientCustId).
+    /// </summary>
+    public static bool IsSelectedAdminCustomer(CustomerInformation info)
+    {
+      return info != null && info.CustId == UserInfo.ClientCustId;
+    }
+
+    /// <summary>
+    /// The code the client of the given id is shared under (codeSharing: client id to code), or the id itself when it
+    /// is not shared (MainWindow.cmbPBClientList_KeyDown hands it to ChildWindow.ProcessingOnNewCodeCD).
+    /// </summary>
+    public static string GetCustomerIdAndCodeSharing(Dictionary<string, string> codeSharing, string custId)
+    {
+      string code;
+      return codeSharing != null && custId != null && codeSharing.TryGetValue(custId, out code) ? code : custId;
     }
   }
 }

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Windows.Input;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TS.MutualFund;
 
 namespace Pelralix.TradeTiger
@@ -27,6 +30,50 @@ namespace Pelralix.TradeTiger
             {
                 TradeTigerClient.Reference.oMFOrderReportControl.ParseMFRepPositionReport(positions);
             }
+        }
+
+        /// <summary>
+        /// Makes the client chosen in the client list (App.CurrentClientInfo) the one the cash reports are for: the
+        /// selected client's id and name (UserInfo.ClientCustId, UserInfo.ClientCustName).
+        /// </summary>
+        private void cmbPBClientList_SelectionChanged()
+        {
+            if (App.CurrentClientInfo != null)
+            {
+                UserInfo.ClientCustId = App.CurrentClientInfo.CustomerID;
+                UserInfo.ClientCustName = App.CurrentClientInfo.CustomerName;
+            }
+        }
+
+        /// <summary>
+        /// Makes the client chosen in the client list the one the F&amp;O reports are for: the same selected client
+        /// the cash reports read.
+        /// </summary>
+        private void cmbParentsFO_SelectionChanged()
+        {
+            cmbPBClientList_SelectionChanged();
+        }
+
+        /// <summary>
+        /// Keeps the client chosen in the client list (an AdminUserInfo item) as the current client
+        /// (App.CurrentClientInfo); typed text that matches no item leaves it as it is.
+        /// </summary>
+        private void HandleSelectionChnageForPBClient(XComboBox clientList, KeyEventArgs e, bool isFromMouse)
+        {
+            AdminUserInfo chosen = clientList.SelectedItem as AdminUserInfo;
+            if (chosen != null)
+            {
+                App.CurrentClientInfo = chosen;
+            }
+        }
+
+        /// <summary>
+        /// Lays out again a report tool window of the dock site after another client is chosen, so that it shows the
+        /// chosen client's data.
+        /// </summary>
+        private void RefreshToolWindowOnCustomerSelection(ToolWindow toolWindow)
+        {
+            toolWindow.UpdateLayout();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
@@ -11,6 +12,28 @@ namespace Pelralix.TradeTiger
         public bool GetConnectionFlag()
         {
             return Constants.IsTSSessionConnected;
+        }
+
+        /// <summary>
+        /// The client codes shared with this user (client id to the code it is shared under), kept in memory; the
+        /// client selection (MainWindow.cmbPBClientList_KeyDown) resolves a typed client through it.
+        /// </summary>
+        public Dictionary<string, string> CodeSharingData { get; } = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Clears what the client's open order and MF report screens hold for the previous client when another client
+        /// is chosen (MainWindow.cmbPBClientList_KeyDown).
+        /// </summary>
+        public void ResetValuesOnCustomerSelectionChange()
+        {
+            if (oNormalOrderWindow != null)
+            {
+                oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
+            }
+            if (oMFOrderReportControl != null)
+            {
+                oMFOrderReportControl.MFReports_ResetFunds();
+            }
         }
     }
 }
