@@ -999,20 +999,21 @@ namespace Pelralix.TradeTiger.Global
             SMP,
             ADVANCE_BUY, ADVANCE_SELL, AMO, AO, AfterMarket, Algo, Amobuy, Auction,
             Auto, BO, BOSELL, BOTH, BRACKET, BUY, BUYCOVER, BUYLIQUIDATE,
-            BUYLORDER, BUYMIS, BY, BlockDealRightsSubscriptionBuy, BlockDealRightsSubscriptionSell, BookProfitBookLoss, Both = BOTH, Bracket = BRACKET,
-            BracketOrder, BracketSLTP, Btbuy, Btsell, Buy = BUY, BuyBack, BuyFreshSingle, BuyMkt,
-            BuySquareOff, BuySquear, CO, COVER, Cash, CashIntraday, Confirm, Cover = COVER,
+            BUYLORDER, BUYMIS, BY, BlockDealRightsSubscriptionBuy, BlockDealRightsSubscriptionSell, BookProfitBookLoss,
+            BracketOrder, BracketSLTP, Btbuy, Btsell, BuyBack, BuyFreshSingle, BuyMkt,
+            BuySquareOff, BuySquear, CO, COVER, Cash, CashIntraday, Confirm,
             Delivery, DisclosedQty, ETBuy, EndOfSession, FREEZBUY, FREEZSELL, FS, FnO,
             ForcedExit, GoodTillCancel, GoodTillDate, HO, HS, IOC, Intraday, LONG,
             LONGEXIT, MFEx365_360Sell, MFEx90Sell, MF_BOTH, MF_BUY, MF_SELL, MIS, MTF,
             Margin, MarginBuy, MarginIntraday, MarginPlus, MarginSell, Market, Modify, NA,
-            NONE = None, NORMAL, NoneSelected, Normal = NORMAL, NormalOrder, OCO, OTAOTC, OTC,
+            NORMAL, NoneSelected, NormalOrder, OCO, OTAOTC, OTC,
             Ordinary, OverNightOrder, PerProSquareOff, Pledge, Proceed, REST_MODIFY_EXECUTED, RSS, RefOrder,
             Regular, RolledOver, SAM, SAMBUY, SAMSELL, SBYT, SELL, SELLCONDORDER,
             SELLCOVER, SELLLIQUIDATE, SELLMARGIN, SELLMIS, SELLMORDER, SHORT, SHORTEXIT, SHORTSELL,
-            SIP, SL, SQF, SQUAREOFF, SQUAREOFFSELL, SQUARE_OFF = SQUAREOFF, STOPLOSS, Sell = SELL,
-            SellFreshSingle, SellMkt, SellPerProSquareOff, SellSquareOff, SellSquear, Short = SHORT, Square, StopLoss = STOPLOSS,
-            StopLossBuy, StopLossSell, TSLADVORDER, TrailingStopLossOrder, UPDATE
+            SIP, SL, SQF, SQUAREOFF, SQUAREOFFSELL, STOPLOSS,
+            SellFreshSingle, SellMkt, SellPerProSquareOff, SellSquareOff, SellSquear, Square,
+            StopLossBuy, StopLossSell, TSLADVORDER, TrailingStopLossOrder, UPDATE,
+            Both = BOTH, Bracket = BRACKET, Buy = BUY, Cover = COVER, NONE = None, Normal = NORMAL, SQUARE_OFF = SQUAREOFF, Sell = SELL, Short = SHORT, StopLoss = STOPLOSS
         }
 
         public enum OrderType

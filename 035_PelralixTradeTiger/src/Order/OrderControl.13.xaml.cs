@@ -453,63 +453,6 @@ namespace Pelralix.TradeTiger.Order
                 GeneralEvents.Reference.WriteToBlotter(ex, Strings.Get(28812));
             }
         }
-        private void ButtonsOrderDetails()
-        {
-            try
-            {
-                bool isTerminalLocked = Constants.IsTerminalLocked;
-                if (isTerminalLocked)
-                {
-                    this.ShowTerminalLockedMessage();
-                }
-                else
-                {
-                    try
-                    {
-                        // hu blocks re-entry while an order is being validated, built, confirmed
-                        // and placed. The finally block always clears it, so an exception cannot
-                        // leave the button stuck.
-                        bool flag = !this.hu;
-                        if (flag)
-                        {
-                            this.hu = true;
-                            this.hm = true;
-                            // The steps run in a fixed order: entry checks, then risk checks, then
-                            // build, then confirm, then place. Any failed step stops everything
-                            // after it. BuildOrder runs before ConfirmOrder, so the confirmation
-                            // sees the built order.
-                            bool flag2 = !this.ValidateOrderEntry();
-                            if (!flag2)
-                            {
-                                bool flag3 = !this.ValidateOrderRisk();
-                                if (!flag3)
-                                {
-                                    this.BuildOrder();
-                                    bool flag4 = !this.ConfirmOrder();
-                                    if (!flag4)
-                                    {
-                                        this.PlaceOrder();
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    catch (Exception ex2)
-                    {
-                        GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(53165), ex2.Message, ex2.StackTrace));
-                    }
-                    finally
-                    {
-                        this.hu = false;
-                        this.hm = false;
-                    }
-                }
-            }
-            catch (Exception ex3)
-            {
-                GeneralEvents.Reference.RaiseOnLogger(this, string.Concat(Strings.Get(53165), ex3.Message, ex3.StackTrace));
-            }
-        }
         public void btnAdvTslPlace_Click(object sender, RoutedEventArgs e)
         {
             // Null sender and event arguments are passed, so btnTslPlace_Click must not rely on

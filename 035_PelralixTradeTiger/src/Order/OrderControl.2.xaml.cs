@@ -343,13 +343,6 @@ namespace Pelralix.TradeTiger.Order
 
 
 
-        internal void btnPlace_Click(object sender, RoutedEventArgs e)
-        {
-            // The flag is cleared before placing so that placeButton treats this click as a
-            // regular place.
-            bgtOrder = false;
-            placeButton();
-        }
 
         private void btnPlace_PreviewKeyDown(object sender, KeyEventArgs e)
         {

@@ -83,7 +83,6 @@ namespace Pelralix.TradeTiger.Order
         internal TextBlock ji;
         internal DevExpress.Xpf.Editors.SpinEdit jj;
         internal RadioButton jk;
-        internal ComboBox jl;
         public TextBlock txtBID;
         public XComboBox cmbPBCustID;
         internal TextBlock jm;
@@ -92,7 +91,6 @@ namespace Pelralix.TradeTiger.Order
         internal TextBlock jp;
         internal ComboBox jq;
         internal TextBlock jr;
-        internal DevExpress.Xpf.Editors.DateEdit js;
         internal ComboBox jt;
         internal Button ju;
         internal Button jv;
