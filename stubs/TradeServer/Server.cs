@@ -7,7 +7,8 @@
 // counter, and for an order a confirmation that carries the order it was sent. It checks no password, keeps no
 // order book and matches no order. The text sign-in of the trading link (LoginNew's LoginRequestNew: Name=Value pairs
 // joined by '|') is answered in the text layout the client's trading link reads (OrderReportHeader's Name=Value pairs,
-// ending with EOT): the log-in reply for the user it names, refused when its user ID or password is empty.
+// ending with EOT): the log-in reply for the user it names, refused when its user ID or password is empty, and the
+// order window's text order (NewOrder) with an order reply carrying that order.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -302,6 +303,10 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(SignIn(fields)));
             }
+            else if (fields.TryGetValue("TranCode", out code) && code == ((int)Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode.NewOrder).ToString())
+            {
+                Send(Encoding.Default.GetBytes(OrderReply(fields)));
+            }
             else
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);
@@ -337,6 +342,35 @@ namespace TradeServer
                 reply.Message = "Log-in of " + user + " accepted.";
             }
             return reply + "EOT";
+        }
+
+        /// <summary>
+        /// The reply to a text order (the order window's NewOrder request: OrderReportHeader's Name=Value pairs), in
+        /// the layout the client's trade exchanges read an order reply (NCTExchange and its siblings): nine header
+        /// pairs (the segment's link code ExCode, the exchange code with "T" as TradingServerExchanges.PutInQTrade
+        /// routes it; ReplyCode NewOrder; the request's order id as RequestNumber; one record), then the order's
+        /// record of Name=Value pairs (its order id as SKOrderID, exchange, scrip, trade type, quantity, price, status
+        /// Accepted) closed by the record delimiter "#!", then EOT. An order without a quantity is Rejected.
+        /// </summary>
+        private static string OrderReply(Dictionary<string, string> request)
+        {
+            Func<string, string> field = name => { string value; return request.TryGetValue(name, out value) ? value : string.Empty; };
+            string code = ((int)Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode.NewOrder).ToString();
+            int quantity;
+            bool accepted = int.TryParse(field("Quantity"), out quantity) && quantity > 0;
+            string[] header =
+            {
+                "ExCode=" + field("ExchangeCode") + "T", "ReplyCode=" + code, "TranCode=" + code, "RequestNumber=" + field("OrderID"),
+                "TotalRecord=1", "RecordCount=1", "StatusCode=" + (accepted ? "0" : "1"), "SessionId=" + field("SessionId"),
+                "ClientCode=" + field("ClientCode"),
+            };
+            string[] order =
+            {
+                "SKOrderID=" + field("OrderID"), "ExchangeCode=" + field("ExchangeCode"), "ScripCode=" + field("ScripCode"),
+                "ScripName=" + field("ScripName"), "TradeType=" + field("TradeType"), "Quantity=" + field("Quantity"),
+                "Price=" + field("Price"), "Status=" + (accepted ? "Accepted" : "Rejected"),
+            };
+            return string.Join("|", header) + "|" + string.Join("|", order) + "#!EOT";
         }
 
         private void Send(byte[] reply)

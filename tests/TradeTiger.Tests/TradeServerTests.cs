@@ -136,6 +136,30 @@ namespace TradeTiger.Tests
 
             Assert.Equal((short)APIConstants.TransCode.PelralixOrderConfirmation, reply.TransCode);
             Assert.Equal(new[] { "T7", "R1", "C1 B 10 2885 @ 245000" }, new[] { confirmation.PelralixOrderID, confirmation.RMSCode, confirmation.Message });
+
+            // The order window's text order (035 OrderControl.BuildOrder: OrderReportHeader's pairs with TranCode
+            // NewOrder, sent by SendOrderRequest on the primary link), answered with an order reply that the trade
+            // exchange of its segment reads: nine header pairs (ExCode routes it in PutInQTrade, ReplyCode picks the
+            // order case), then the order's record up to "#!", then EOT.
+            link.EOL = "EOT";
+            List<string[]> replies = new List<string[]>();
+            link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); Monitor.PulseAll(replies); } };
+            string newOrder = ((int)TradeRequestTranCode.NewOrder).ToString();
+            OrderReportHeader request = new OrderReportHeader { SessionId = "1", TranCode = newOrder, ClientCode = "C1", OrderID = "T8", ExchangeCode = "NC", ScripCode = "2885", ScripName = "RELIANCE", TradeType = "B", Quantity = "10", Price = "2450.00" };
+            link.SendBytes(Encoding.Default.GetBytes(request.ToString()));
+            string[] answer;
+            lock (replies)
+            {
+                while (replies.Count == 0)
+                    Assert.True(Monitor.Wait(replies, Wait));
+                answer = replies[0];
+            }
+            OrderReportHeader header = OrderReportHeader.GetHeader(answer);
+
+            Assert.Equal(new[] { "NCT", newOrder, "T8", "0", "1" }, new[] { header.ExCode, header.ReplyCode, header.RequestNumber, header.StatusCode, header.TotalRecord });
+            Assert.Equal(new[] { "NC", "2885", "RELIANCE", "B", "10", "2450.00" }, new[] { header.ExchangeCode, header.ScripCode, header.ScripName, header.TradeType, header.Quantity, header.Price });
+            Assert.Equal("SKOrderID=T8", answer[9]);
+            Assert.StartsWith("Status=Accepted#!", answer.Last());
         }
     }
 }
