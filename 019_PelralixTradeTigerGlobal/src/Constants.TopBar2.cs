@@ -1,0 +1,16 @@
+using System.Windows;
+
+namespace Pelralix.TradeTiger.Global
+{
+    public partial class Constants
+    {
+        /// <summary>
+        /// Keeps the window above the others (true) or not (false), written from TopBarControlNew.btnAlwaysOnTop_Click.
+        /// </summary>
+        public static void SetAlwaysOnTop(Window window, bool isAlwaysOnTop)
+        {
+            if (window != null)
+                window.Topmost = isAlwaysOnTop;
+        }
+    }
+}
