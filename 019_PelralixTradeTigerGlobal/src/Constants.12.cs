@@ -2801,7 +2801,7 @@ namespace Pelralix.TradeTiger.Global
         public static string PBCode = "PBCode";
         public static string PC = "PC";
         public static string PDF = "PDF";
-        public static int PE = 0;
+        public static string PE = "PE";
         public const string PEBandAlias = "PEBandAlias";
         public static string PEBandStaticMaxString = "PEBandStaticMaxString";
         public static string PEKeyMinus = "PEKeyMinus";
@@ -2829,7 +2829,7 @@ namespace Pelralix.TradeTiger.Global
         public static string POSITION_TYPE_OPEN = "POSITION_TYPE_OPEN";
         public static string POSTAPIResult = "POSTAPIResult";
         public const string POS_SMV_ADJUSTED_P_E_RATIO_KEY = "POS_SMV_ADJUSTED_P_E_RATIO_KEY";
-        public static int PP = 0;
+        public static string PP = "PP";
         public static string PREDEFINED_SCAN = "PREDEFINED_SCAN";
         public static string PREMIUM = "PREMIUM";
         public static string PRICE = "PRICE";
@@ -2856,7 +2856,7 @@ namespace Pelralix.TradeTiger.Global
         public const string PROXYTYPE_NONE = "PROXYTYPE_NONE";
         public const string PROXYTYPE_SOCKS4 = "PROXYTYPE_SOCKS4";
         public const string PROXYTYPE_SOCKS5 = "PROXYTYPE_SOCKS5";
-        public static int PT = 0;
+        public static string PT = "PT";
         public static string PURPOSE = "PURPOSE";
         public static string PURPOSE_CAPTION = "PURPOSE_CAPTION";
         public const string PUT = "PUT";
@@ -3730,7 +3730,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SysData_YES = "SysData_YES";
         public static string SystemInfo = "SystemInfo";
         public static int T = 0;
-        public static int T1 = 0;
+        public static string T1 = "T1";
         public static string T15007 = "T15007";
         public static string T1Hit = "T1Hit";
         public static string T1Live = "T1Live";

@@ -289,16 +289,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        private void mnuAddAllScripAdvance_Click(object sender, RoutedEventArgs e)
-        {
-            AddResearch(true, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
-        }
-
-        private void mnuAddScripAdvance_Click(object sender, RoutedEventArgs e)
-        {
-            AddResearch(false, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
-        }
-
         private void mnuAddAllScrip_Click(object sender, RoutedEventArgs e)
         {
             if (ti.VisibleRowCount == 0)
@@ -392,24 +382,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 GeneralEvents.Reference.RaiseError(LanguageManager.Reference.GetValue("RESEARCH011"), ex);
             }
-        }
-
-        private static string GetProductDisplay(string strProductName)
-        {
-            string productName = string.Empty;
-            // Only "SMALLCAP" has its own label. "VOLATILITY" and every other name share the
-            // default label. A null name throws on ToUpper.
-            switch (strProductName.ToUpper())
-            {
-                case "SMALLCAP":
-                    productName = LanguageManager.Reference.GetValue("RESEARCH012");
-                    break;
-                case "VOLATILITY":
-                default:
-                    productName = LanguageManager.Reference.GetValue("RESEARCH013");
-                    break;
-            }
-            return productName;
         }
 
         /// <summary>
@@ -548,102 +520,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        #region Function to Fill Res_Performance data on Grid
-        private void DrawPerformance()
-        {
-            try
-            {
-                // The grid is refilled on the UI thread. Calls from other threads are re-posted
-                // through the Dispatcher and return at once without waiting.
-                if (Dispatcher.CheckAccess() == false)
-                {
-                    Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (System.Threading.ThreadStart)(() =>
-                    {
-                        DrawPerformance();
-                    }));
-                }
-                else
-                {
-                    FillPerformanceGrid();
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseError(LanguageManager.Reference.GetValue("RESEARCH014"), ex);
-            }
-        }
-
-        private void FillPerformanceGrid()
-        {
-            try
-            {
-                lock (ti)
-                {
-                    // ItemsSource is cleared first so that the grid rebinds even when the same
-                    // collection is assigned again. A product type with no case leaves the grid
-                    // empty.
-                    ti.ItemsSource = null;
-                    switch (currentProductType)
-                    {
-                        case "IntraDaySimple":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResIntraday)));
-                            break;
-                        case "BTST":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResBTST)));
-                            break;
-                        case "MID":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResMID)));
-                            break;
-                        case "Momentum":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResMomentum)));
-                            break;
-                        case "Positional":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResPositional)));
-                            break;
-                        case "Hot Chocolate":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResHotChocolates)));
-                            break;
-                        case "Smart Trade Ideas":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResSmartTradeIdeas)));
-                            break;
-                        case "Top 5 Stock":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResSmartTrade250)));
-                            break;
-                        case "Best 10 Stock":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResSmartTrade500)));
-                            break;
-                        case "Top 20 Stock":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResSmartTradeMega)));
-                            break;
-                        case "IntraDayAdvanced":
-                            ti.ItemsSource = ((IEnumerable<AdvancedResearchCall>)((Functions.GetResearchMidCall().objResDeliverySeries)));
-                            break;
-                        case "Option Analyser":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResNiftyDerivatives)));
-                            break;
-                        case "Technical View":
-                            ti.ItemsSource = ((IEnumerable<AdvancedResearchCall>)((Functions.GetResearchMidCall().objResNiftyDerivStrategy)));
-                            break;
-                        case "En2en":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResAlphaDelivery)));
-                            break;
-                        case "Premium Technical View":
-                            ti.ItemsSource = ((IEnumerable<SimpleResearchCall>)((Functions.GetResearchMidCall().objResPremiumTechnicalView)));
-                            break;
-                    }
-                    GridControlService.ApplyTTGridDefaultSetting(ti);
-                    NotifyPropertyChanged(this);
-                    // A handler is added on every refill and is never removed here, so repeated
-                    // refills attach gridControl_LayoutUpdated more than once.
-                    ti.LayoutUpdated += new EventHandler(gridControl_LayoutUpdated);
-                }
-            }
-            catch (Exception exInner)
-            {
-                GeneralEvents.Reference.RaiseError(LanguageManager.Reference.GetValue("RESEARCH015"), exInner);
-            }
-        }
-        #endregion
         private void Clear_FilterButton(GridViewBase g1)
         {
             try

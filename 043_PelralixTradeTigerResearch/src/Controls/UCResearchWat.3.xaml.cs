@@ -49,28 +49,6 @@ namespace Pelralix.TradeTiger.Research.Controls
 			}
 		}
 
-		public void ProcessSubscripUnSubscriptionForRsrchWat()
-		{
-			try
-			{
-				// Each tab header must be a StackPanel whose second child is a TextBlock holding
-				// the exchange name; any other header shape throws and skips the remaining tabs.
-				foreach (TabItem e in tg.researchTabControl.Items)
-				{
-					string exchange = (((StackPanel)(e.Header)).Children[1] as TextBlock).Text;
-					NativeMethods.AddExchangeToSubscriber(DataSource.Reference, "ResearchWatch", exchange);
-				}
-
-				// Runs only after every open exchange has been added to the "ResearchWatch"
-				// subscriber, once per call of this method.
-				NativeMethods.ClearWatchData(DataSource.Reference, "ResearchWatch");
-			}
-			catch (Exception _e)
-			{
-				GeneralEvents.Reference.OnAppLog(this, "UCResearchWat.ProcessSubscripUnSubscriptionForRsrchWat : " + _e.Message + " : " + _e.Source);
-			}
-		}
-
 		/// <summary>
 		/// Builds a MarketWatchItem from the focused row, or returns null when no row has focus,
 		/// the product type has no branch, the view is not a GridViewBase or anything throws.

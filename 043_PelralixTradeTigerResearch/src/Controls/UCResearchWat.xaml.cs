@@ -107,14 +107,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        public string KnowthisProductLink
-        {
-            set
-            {
-                tg.ResearchProductToOpen = value;
-            }
-        }
-
         private void UCResearchWat_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
         }
