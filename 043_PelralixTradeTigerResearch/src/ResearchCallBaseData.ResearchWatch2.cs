@@ -1,7 +1,8 @@
 namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
-    /// The leg's targets, lots and close values that UpdateCloseResearchCall's submit reads and writes back.
+    /// The leg's targets, lots and close values that UpdateCloseResearchCall's submit reads and writes back,
+    /// and the selection flags the research watch's close-call menu reads.
     /// </summary>
     public partial class ResearchCallBaseData
     {
@@ -27,6 +28,11 @@ namespace Pelralix.TradeTiger.Research
         public string T3Min { get; set; }
         /// <summary>The leg's lot size, as the text of a number.</summary>
         public string VolumeSetup { get; set; }
+
+        /// <summary>The leg's row is ticked in the research watch's grid.</summary>
+        public bool IsSelected { get; set; }
+        /// <summary>The leg was ticked when the close was asked (the research watch copies IsSelected into it).</summary>
+        public bool IsClicked { get; set; }
 
         /// <summary>
         /// Sets the leg's status to the given status code (Constants.AWFT, Constants.WTSP ...).

@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 return;
                             }
                         }
-                        ShowErrorMessage(selectedItem);
+                        RaiseUpdateCall(selectedItem);
                     }
                     else if (currentProductType == "IntraDayAdvanced" || currentProductType == "Technical View")
                     {
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
 
                         }
-                        ShowErrorMessage(selectedItem);
+                        RaiseUpdateCall(selectedItem);
                     }
                 }
             }
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // must select the action again.
                 if (Constants.IsTerminalLocked)
                 {
-                    UnlockTerminal();
+                    RaiseUnLock();
                     return;
                 }
                 if (ti.VisibleRowCount == 0)

@@ -9,8 +9,9 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.Research.Controls
 {
     /// <summary>
-    /// The layout items of the research watch's context menu that its constructor wires, written as the strategy watch's
-    /// (UCStrategyWatch.mnuSaveLayout_Click / mnuRemoveLayout_Click) do them for its main grid.
+    /// What the research watch's constructor and its context menu's handlers call and no piece holds: the layout items,
+    /// written as the strategy watch's (UCStrategyWatch.mnuSaveLayout_Click / mnuRemoveLayout_Click) do them for its main
+    /// grid.
     /// </summary>
     public partial class UCResearchWat
     {

@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 // Reached with an empty list when the product type is neither simple nor advanced,
                 // or when no status branch added a call.
-                CloseCall(objResearchCall, objCallList);
+                RaiseCloseCall(objResearchCall, objCallList);
             }
             catch (Exception ec)
             {
