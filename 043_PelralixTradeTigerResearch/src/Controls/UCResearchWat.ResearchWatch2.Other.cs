@@ -25,34 +25,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        private void mnuAddAllScripAdvance_Click(object sender, RoutedEventArgs e)
-        {
-            AddResearch(true, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
-        }
-
-        private void mnuAddScripAdvance_Click(object sender, RoutedEventArgs e)
-        {
-            AddResearch(false, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
-        }
-
-        private static string GetProductDisplay(string strProductName)
-        {
-            string productName = string.Empty;
-            // Only "SMALLCAP" has its own label. "VOLATILITY" and every other name share the
-            // default label. A null name throws on ToUpper.
-            switch (strProductName.ToUpper())
-            {
-                case "SMALLCAP":
-                    productName = LanguageManager.Reference.GetValue("RESEARCH012");
-                    break;
-                case "VOLATILITY":
-                default:
-                    productName = LanguageManager.Reference.GetValue("RESEARCH013");
-                    break;
-            }
-            return productName;
-        }
-
         #region Function to Fill Res_Performance data on Grid
         private void DrawPerformance()
         {
