@@ -107,14 +107,6 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
-        public string KnowthisProductLink
-        {
-            set
-            {
-                tg.ResearchProductToOpen = value;
-            }
-        }
-
         private void UCResearchWat_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
         }
@@ -438,7 +430,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 // Reached with an empty list when the product type is neither simple nor advanced,
                 // or when no status branch added a call.
-                CloseCall(objResearchCall, objCallList);
+                RaiseCloseCall(objResearchCall, objCallList);
             }
             catch (Exception ec)
             {
