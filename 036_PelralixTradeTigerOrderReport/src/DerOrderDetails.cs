@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 // Back-office setups acknowledge every message, using the new-report
                 // acknowledgement when Constants.IsNewReport is set.
-                if (Common.SendAckToServer())
+                if (ReportServices.Common.SendAckToServer())
                 {
                     if (UserInfo.UserId == Constants.User.BOSetup)
                     {
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "ProcessReport() - " + ex.Message + Environment.NewLine + ex.StackTrace);
 
-                if (Common.SendAckToServer())
+                if (ReportServices.Common.SendAckToServer())
                 {
                     if (UserInfo.UserId == Constants.User.BOSetup)
                     {

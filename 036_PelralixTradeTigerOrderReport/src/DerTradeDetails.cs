@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 // Acknowledgement is sent for every message, not only the last one, but only on
                 // back-office setups and only when SendAckToServer allows it.
-                if (Common.SendAckToServer())
+                if (ReportServices.Common.SendAckToServer())
                 {
                     if (UserInfo.UserId == Constants.User.BOSetup)
                     {
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "ProcessReport() - " + ex.Message + Environment.NewLine + ex.StackTrace);
 
-                if (Common.SendAckToServer())
+                if (ReportServices.Common.SendAckToServer())
                 {
                     if (UserInfo.UserId == Constants.User.BOSetup)
                     {
