@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Data;
 
 namespace Pelralix.TradeTiger.OrderReport
@@ -49,6 +50,24 @@ namespace Pelralix.TradeTiger.OrderReport
         protected void AckNewReport(string setupName)
         {
             AckForReport(setupName);
+        }
+
+        /// <summary>
+        /// The profile the reports are shown for (Constants.Profile.Current: the signed-in user's rows
+        /// only; Constants.Profile.Consolidated: every row): appSettings "ProfileCrntSelection" (empty when unset).
+        /// </summary>
+        protected static string ProfileCrntSelection
+        {
+            get { return ConfigurationManager.AppSettings["ProfileCrntSelection"] ?? string.Empty; }
+        }
+
+        /// <summary>
+        /// Whether a served report marks its request downloaded and sends the next pending one
+        /// (UnsettledPos): appSettings "RequestDownloadMessage" set to true (false when unset).
+        /// </summary>
+        protected static bool RequestDownloadMessage()
+        {
+            return ConfigurationManager.AppSettings["RequestDownloadMessage"] == "true";
         }
     }
 }

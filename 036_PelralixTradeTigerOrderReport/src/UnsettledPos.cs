@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Error code 2002 marks this request as done and moves on to the next one, so
                     // a report with no data does not stop the sequence of downloads.
                     isRequestDownloaded = isRequest.isRequested;
-                    RequestUtility.OBJRequestMastyerHolder.UpdateExchangeRequest();
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                     return;
                 }
 
@@ -136,13 +136,13 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // value, every row is added.
                                     switch (ProfileCrntSelection)
                                     {
-                                        case (User)Constants.Profile.Current:
+                                        case string current when current == Constants.Profile.Current:
                                             {
                                                 if (MyUtility.SRtrim(rowValues[0]) == Constants.UserID)
                                                     dtUnSettledPos.Rows.Add(rowValues);
                                             }
                                             break;
-                                        case (User)Constants.Profile.Consolidated:
+                                        case string consolidated when consolidated == Constants.Profile.Consolidated:
                                         default:
                                             dtUnSettledPos.Rows.Add(rowValues);
                                             break;
@@ -180,13 +180,13 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 switch (ProfileCrntSelection)
                                 {
-                                    case (User)Constants.Profile.Current:
+                                    case string current when current == Constants.Profile.Current:
                                         {
                                             if (MyUtility.SRtrim(rowValues[0]) == Constants.UserID)
                                                 dtUnSettledPos.Rows.Add(rowValues);
                                         }
                                         break;
-                                    case (User)Constants.Profile.Consolidated:
+                                    case string consolidated when consolidated == Constants.Profile.Consolidated:
                                     default:
                                         dtUnSettledPos.Rows.Add(rowValues);
                                         break;
@@ -209,10 +209,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Added for Download
                 if (RequestDownloadMessage())
                 {
-                    if (ProfileCrntSelection == (User)Constants.Profile.Current)
+                    if (ProfileCrntSelection == Constants.Profile.Current)
                     {
                         isRequestDownloaded = isRequest.isRequested;
-                        RequestUtility.OBJRequestMastyerHolder.UpdateExchangeRequest();
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                     }
                 }
 
@@ -224,10 +224,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Added for Download
                 if (RequestDownloadMessage())
                 {
-                    if (ProfileCrntSelection == (User)Constants.Profile.Current)
+                    if (ProfileCrntSelection == Constants.Profile.Current)
                     {
                         isRequestDownloaded = isRequest.isRequested;
-                        RequestUtility.OBJRequestMastyerHolder.UpdateExchangeRequest();
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                     }
                 }
             }
@@ -252,12 +252,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // A confirmation is added only for the Current profile and only when field 12
                     // is the signed-in user; with Consolidated it is ignored.
-                    if (ProfileCrntSelection == (User)Constants.Profile.Current)
+                    if (ProfileCrntSelection == Constants.Profile.Current)
                     {
                         if (MyUtility.SRtrim(fetchData[12]) == Constants.UserID)
                         {
                             // The client code is split on a colon into the values of the new row.
-                            dtUnSettledPos.Rows.Add(CommonFunctions.InArray(clientCode, Colon));
+                            dtUnSettledPos.Rows.Add(Order.CommonFunctions.InArray(clientCode, Colon));
                         }
                     }
                 }

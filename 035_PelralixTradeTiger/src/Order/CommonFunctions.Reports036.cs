@@ -1,0 +1,14 @@
+namespace Pelralix.TradeTiger.Order
+{
+    public static partial class CommonFunctions
+    {
+        /// <summary>
+        /// The values of a separated text, one per item, as a table row takes them (036 UnsettledPos adds
+        /// a confirmation's client row split on Constants.Colon).
+        /// </summary>
+        public static object[] InArray(string value, string separator)
+        {
+            return value.Split(new string[] { separator }, System.StringSplitOptions.None);
+        }
+    }
+}
