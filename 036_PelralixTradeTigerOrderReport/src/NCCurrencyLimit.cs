@@ -220,12 +220,12 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Call margin and payout come from the first row of the NF net position report.
                 // Values that fail to parse are sent as 0.
-                if (RequestUtility.OBJRequestMastyerHolder.oNFNetPostion.dtNFNetPostionReport.Rows.Count != 0)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count != 0)
                 {
                     double ifCallMargin = 0;
-                    var parseCallMargin = double.TryParse(Convert.ToString(RequestUtility.OBJRequestMastyerHolder.oNFNetPostion.dtNFNetPostionReport.Rows[0]["CallMargin_Currency"]), out ifCallMargin);
+                    var parseCallMargin = double.TryParse(Convert.ToString(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows[0]["CallMargin_Currency"]), out ifCallMargin);
                     double ifPayOutAmount = 0;
-                    var parsePayAmount = double.TryParse(Convert.ToString(RequestUtility.OBJRequestMastyerHolder.oNFNetPostion.dtNFNetPostionReport.Rows[0]["PayoutAmount_Currency"]), out ifPayOutAmount);
+                    var parsePayAmount = double.TryParse(Convert.ToString(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows[0]["PayoutAmount_Currency"]), out ifPayOutAmount);
 
                     UpdateFramework(this, ifCallMargin, ifPayOutAmount);
                 }

@@ -1,5 +1,6 @@
 using System.Configuration;
 using System.Data;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -68,6 +69,65 @@ namespace Pelralix.TradeTiger.OrderReport
         protected static bool RequestDownloadMessage()
         {
             return ConfigurationManager.AppSettings["RequestDownloadMessage"] == "true";
+        }
+
+        /// <summary>The reply text of a limit statement that holds no record (the report services' NoRecordIC).</summary>
+        protected const string NO_RECORD_FOUND = ReportServices.Common.NoRecordIC;
+
+        /// <summary>The value a limit statement's empty field is shown as (Constants.NoValue, as the report services' statements show it).</summary>
+        protected static string NIL_AS_STRING
+        {
+            get { return Constants.NoValue; }
+        }
+
+        /// <summary>The request of the report being read: the report itself, which the request steps below act on.</summary>
+        protected PreRequest GetUserRequest()
+        {
+            return this;
+        }
+
+        /// <summary>
+        /// Marks the report's request served and tells its waiters, as the report services' limit
+        /// statements do once the statement is in (RequestUtilityNew.RaiseOnRepCompleted).
+        /// </summary>
+        protected static void ConvertToUserRequestState(PreRequest request)
+        {
+            request.isRequestDownloaded = isRequest.isRequested;
+            ReportServices.RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
+        }
+
+        /// <summary>The same step for the new reports' grid view (Constants.IsNewReport).</summary>
+        protected static void ConvertToUserGridViewRequest(PreRequest request)
+        {
+            ConvertToUserRequestState(request);
+        }
+
+        /// <summary>
+        /// Sends the next pending report request once a statement has been read (the report services'
+        /// RequestUtilityNew.UpdateExchangeRequest), while the request is served.
+        /// </summary>
+        protected static void AddClient(PreRequest request)
+        {
+            if (request.isRequestDownloaded == isRequest.isRequested)
+                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
+        }
+
+        /// <summary>The header name of field index of a statement's stored header, trimmed (as the report services' MXLimitstatement names its rows).</summary>
+        protected static string DataRowNoAsColumns(string[] header, int index)
+        {
+            return header[index].Trim();
+        }
+
+        /// <summary>
+        /// Hands the latest call-margin and payout figures to the limit statement that read them:
+        /// the commodity statement's ProcessUpdateMTM, the currency statement's ProcessUpdateMTMCurr.
+        /// </summary>
+        protected static void UpdateFramework(PreRequest report, double callMargin, double payOutAmount)
+        {
+            if (report is MXLimitstatement)
+                ((MXLimitstatement)report).ProcessUpdateMTM(callMargin, payOutAmount);
+            else if (report is NCCurrencyLimit)
+                ((NCCurrencyLimit)report).ProcessUpdateMTMCurr(callMargin, payOutAmount);
         }
     }
 }

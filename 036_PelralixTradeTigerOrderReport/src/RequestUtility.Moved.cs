@@ -38,6 +38,7 @@ namespace Pelralix.TradeTiger.OrderReport
             get { return OBJ; }
         }
         public ReportQueue oReportQueue;
+        public bool isLimitUPdateCom;
         public WriteVoiceLoggerData oWriteVoiceLoggerData;
         /// <summary>
         /// The single instance is built when the type is first touched, and its constructor

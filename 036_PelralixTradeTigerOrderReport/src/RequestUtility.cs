@@ -161,7 +161,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         public bool isLimitUPdateFno;
 
-        public bool isLimitUPdateCom;
 
         public bool isLimitUpdateCURR;
 
