@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger
                 else if (BCTradeExchange != null && BCTradeExchange.IsAccessable)
                 {
                     BCTradeExchange.IsAccessable = false;
-                    BCTradeExchange.Disconnect();
+                    BCTradeExchange.Stop();
                 }
             }
         }
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger
                 else if (MCXTradeExchange != null && MCXTradeExchange.IsAccessable)
                 {
                     MCXTradeExchange.IsAccessable = false;
-                    MCXTradeExchange.Disconnect();
+                    MCXTradeExchange.Stop();
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
                 else if (NCDEXTradeExchange != null && NCDEXTradeExchange.IsAccessable)
                 {
                     NCDEXTradeExchange.IsAccessable = false;
-                    NCDEXTradeExchange.Disconnect();
+                    NCDEXTradeExchange.Stop();
                 }
             }
         }
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger
                 else if (MFTExchange != null && MFTExchange.IsAccessable)
                 {
                     MFTExchange.IsAccessable = false;
-                    MFTExchange.Disconnect();
+                    MFTExchange.Stop();
                 }
             }
         }
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger
                 else if (NCCurrTExchange != null && NCCurrTExchange.IsAccessable)
                 {
                     NCCurrTExchange.IsAccessable = false;
-                    NCCurrTExchange.Disconnect();
+                    NCCurrTExchange.Stop();
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
                 else if (MXCurrTExchange != null && MXCurrTExchange.IsAccessable)
                 {
                     MXCurrTExchange.IsAccessable = false;
-                    MXCurrTExchange.Disconnect();
+                    MXCurrTExchange.Stop();
                 }
             }
         }
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger
                 if (NCTradeExchange == null)
                 {
                     NCTradeExchange = NCTExchange.GetInstance();
-                    NCTradeExchange.SetExCode(Constants.ExCode.NCT, ExCode.NCT, TradeTigerPath.NCTShareFilePath, true, 1);
+                    NCTradeExchange.Init(Constants.ExCode.NCT, ExCode.NCT, TradeTigerPath.NCTShareFilePath, true, 1);
                     NCTradeExchange.OnOrderDetail += new NCTExchange.OnOrderDetailHandler(NCTradeExchange_OnOrderDetailHandler);
                     NCTradeExchange.OnTradeReport += new NCTExchange.OnTradeReportHandler(NCTradeExchange_OnTradeReportHandler);
                     NCTradeExchange.OnObligationReport += new NCTExchange.OnObligationReportHandler(NCTradeExchange_OnObligationReportHandler);
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnTrailingReportUpdate += new TradeExchange.OnTrailingReportUpdateHandler(NCTradeExchange_OnTrailingReportUpdate);
                     // SetExchange comes after all handlers are attached, so events raised while
                     // the link starts have a subscriber.
-                    NCTradeExchange.SetExchange();
+                    NCTradeExchange.Start();
                 }
             }
             catch (Exception ex)
@@ -477,10 +477,10 @@ namespace Pelralix.TradeTiger
                 BCTradeExchange.OnBulkOrderReponse += new BCTExchange.OnBulkOrderResponseHanlder(BCTradeExchange_OnBulkOrderResponse);
                 // Here SetExCode runs after the first two subscriptions. For the other segments it
                 // runs before them.
-                BCTradeExchange.SetExCode(Constants.ExCode.BCT, ExCode.BCT, TradeTigerPath.BCTShareFilePath, true, 1);
+                BCTradeExchange.Init(Constants.ExCode.BCT, ExCode.BCT, TradeTigerPath.BCTShareFilePath, true, 1);
                 BCTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(BCTradeExchange_OnOrderTradeConfirmation);
                 BCTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                BCTradeExchange.SetExchange();
+                BCTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger
                 if (NFTradeExchange == null)
                 {
                     NFTradeExchange = NFTExchange.GetInstance();
-                    NFTradeExchange.SetExCode(Constants.ExCode.NFT, ExCode.NFT, TradeTigerPath.NFTShareFilePath, true, 1);
+                    NFTradeExchange.Init(Constants.ExCode.NFT, ExCode.NFT, TradeTigerPath.NFTShareFilePath, true, 1);
                     NFTradeExchange.OnExcerAssignReport += new NFTExchange.OnExcerAssignReportHanlder(NFTradeExchange_OnExcerAssignReportHanlder);
                     NFTradeExchange.OnPositionAnalysisReport += new NFTExchange.OnPositionAnalysisReportHanlder(NFTradeExchange_OnPositionAnalysisReportHanlder);
                     NFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NFTradeExchange_OnLogger);
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
                     NFTradeExchange.OnAdminRptFNOOrderDetailData += new NFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
                     NFTradeExchange.OOnAdminRptFNOTradeDetailData += new NFTExchange.OOnAdminRptFNOTradeDetailDataHandler(NFTradeExchange_OnAdminRptFNOTradeDetailDataHandler);
                     NFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                    NFTradeExchange.SetExchange();
+                    NFTradeExchange.Start();
                 }
             }
             catch (Exception ex)
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 BFTradeExchange = BFTExchange.GetInstance();
-                BFTradeExchange.SetExCode(Constants.ExCode.BFT, ExCode.BFT, TradeTigerPath.BFTShareFilePath, true, 1);
+                BFTradeExchange.Init(Constants.ExCode.BFT, ExCode.BFT, TradeTigerPath.BFTShareFilePath, true, 1);
                 BFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(BFTradeExchange_OnLogger);
                 BFTradeExchange.OnReportError += new BFTExchange.OnReportErrorHanlder(BFTradeExchange_OnReportErrorHanlder);
                 BFTradeExchange.OnBulkOrderReponse += new BFTExchange.OnBulkOrderResponseHanlder(BFTradeExchange_BulkOrder_OnBulkOrderResponse);
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger
                 BFTradeExchange.OnAdminRptFNOOrderDetailData += new BFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
                 BFTradeExchange.OOnAdminRptFNOTradeDetailData += new BFTExchange.OOnAdminRptFNOTradeDetailDataHandler(BFTradeExchange_OOnAdminRptFNOTradeDetailDataHandler);
                 BFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(BFTradeExchange_OnMessengerConfirmation);
-                BFTradeExchange.SetExchange();
+                BFTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -732,12 +732,12 @@ namespace Pelralix.TradeTiger
             try
             {
                 NCDEXTradeExchange = NXTExchange.GetInstance();
-                NCDEXTradeExchange.SetExCode(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
+                NCDEXTradeExchange.Init(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
                 NCDEXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCDEXTradeExchange_OnLogger);
                 NCDEXTradeExchange.OnBulkOrderReponse += new NXTExchange.OnBulkOrderResponseHanlder(NCDEXTradeExchange_BulkOrder_OnBulkOrderResponse);
                 NCDEXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCDEXTradeExchange_OnOrderTradeConfirmation);
                 NCDEXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                NCDEXTradeExchange.SetExchange();
+                NCDEXTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -791,14 +791,14 @@ namespace Pelralix.TradeTiger
             try
             {
                 MCXTradeExchange = MXTExchange.GetInstance();
-                MCXTradeExchange.SetExCode(Constants.ExCode.MXT, ExCode.MXT, TradeTigerPath.MXTShareFilePath, true, 1);
+                MCXTradeExchange.Init(Constants.ExCode.MXT, ExCode.MXT, TradeTigerPath.MXTShareFilePath, true, 1);
                 MCXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(MCXTradeExchange_OnLogger);
                 MCXTradeExchange.OnOrderDetail += new MXTExchange.OnOrderDetailHandler(MCXTradeExchange_OnOrderDetailHandler);
                 MCXTradeExchange.OnTradeReport += new MXTExchange.OnTradeReportHandler(MCXTradeExchange_OnTradeReportHandler);
                 MCXTradeExchange.OnBulkOrderReponse += new MXTExchange.OnBulkOrderResponseHanlder(MCXTradeExchange_BulkOrder_OnBulkOrderResponse);
                 MCXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MCXTradeExchange_OnOrderTradeConfirmation);
                 MCXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                MCXTradeExchange.SetExchange();
+                MCXTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -860,7 +860,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 MFTExchange = MFTExchange.GetInstance();
-                MFTExchange.SetExCode(Constants.ExCode.MFT, ExCode.MFT, ExCode.MFT, true, 1);
+                MFTExchange.Init(Constants.ExCode.MFT, ExCode.MFT, ExCode.MFT, true, 1);
                 MFTExchange.OnOrderReportResponce += new MFTExchange.OnOrderReportResponceHandler(MFTExchange_OnOrderReportResponceHandler);
                 MFTExchange.OnPortfolioResponce += new MFTExchange.OnPortfolioResponceHandler(MFTExchange_OnPortfolioResponceHandler);
                 MFTExchange.OnSIPOrderReportResponce += new MFTExchange.OnSIPOrderReportResponceHandler(MFTExchange_OnSIPOrderReportResponceHandler);
@@ -874,7 +874,7 @@ namespace Pelralix.TradeTiger
                 MFTExchange.OnCustomerProfileResponce += new MFTExchange.OnCustomerProfileResponceHandler(MFTExchange_OnCustomerProfileResponceHandler);
                 MFTExchange.OnPositionReportResponse += new MFTExchange.OnPositionReportResponseHandler(MFTExchange_OnPositionReportResponseHandler);
                 MFTExchange.OnRepNamineeDetailsResponce += new MFTExchange.OnRepNamineeDetailsResponceHandler(MFTExchange_OnRepNamineeDetailsResponceHandler);
-                MFTExchange.SetExchange();
+                MFTExchange.Start();
             }
             catch (Exception ex)
             {
@@ -1052,11 +1052,11 @@ namespace Pelralix.TradeTiger
         private void InitializeNCCurrExchange()
         {
             NCCurrTExchange = NCCurrTExchange.GetInstance();
-            NCCurrTExchange.SetExCode(Constants.ExCode.NCCURRT, ExCode.NCCURRT, ExCode.NCCURRT, true, 1);
+            NCCurrTExchange.Init(Constants.ExCode.NCCURRT, ExCode.NCCURRT, ExCode.NCCURRT, true, 1);
             NCCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCCurrTExchange_OnLogger);
             NCCurrTExchange.OnBulkOrderReponse += new NCCurrTExchange.OnBulkOrderResponseHanlder(NCCurrTExchange_BulkOrder_OnBulkOrderResponse);
             NCCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCCurrTExchange_OnOrderTradeConfirmation);
-            NCCurrTExchange.SetExchange();
+            NCCurrTExchange.Start();
         }
 
         private void NCCurrTExchange_OnLogger(object sender, string message)
@@ -1101,11 +1101,11 @@ namespace Pelralix.TradeTiger
         private void InitializeMXCurrExchange()
         {
             MXCurrTExchange = MXCurrTExchange.GetInstance();
-            MXCurrTExchange.SetExCode(Constants.ExCode.MXCURRT, ExCode.MXCURRT, ExCode.MXCURRT, true, 1);
+            MXCurrTExchange.Init(Constants.ExCode.MXCURRT, ExCode.MXCURRT, ExCode.MXCURRT, true, 1);
             MXCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(MXCurrTExchange_OnLogger);
             MXCurrTExchange.OnBulkOrderReponse += new MXCurrTExchange.OnBulkOrderResponseHanlder(MXCurrTExchange_BulkOrder_OnBulkOrderResponse);
             MXCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MXCurrTExchange_OnOrderTradeConfirmation);
-            MXCurrTExchange.SetExchange();
+            MXCurrTExchange.Start();
         }
 
         private void MXCurrTExchange_OnLogger(object sender, string message)

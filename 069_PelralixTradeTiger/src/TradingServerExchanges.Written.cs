@@ -52,6 +52,46 @@ namespace Pelralix.TradeTiger
             {
                 get { return FoldersPath.Reference.ApplicationPath + "\\GenTShareFile"; }
             }
+
+            /// <summary>
+            /// The share file path of the NSE cash segment's trade link, beside the general link's.
+            /// </summary>
+            public static string NCTShareFilePath
+            {
+                get { return FoldersPath.Reference.ApplicationPath + "\\NCTShareFile"; }
+            }
+
+            /// <summary>
+            /// The share file path of the BSE cash segment's trade link, beside the general link's.
+            /// </summary>
+            public static string BCTShareFilePath
+            {
+                get { return FoldersPath.Reference.ApplicationPath + "\\BCTShareFile"; }
+            }
+
+            /// <summary>
+            /// The share file path of the NSE F&amp;O segment's trade link, beside the general link's.
+            /// </summary>
+            public static string NFTShareFilePath
+            {
+                get { return FoldersPath.Reference.ApplicationPath + "\\NFTShareFile"; }
+            }
+
+            /// <summary>
+            /// The share file path of the BSE F&amp;O segment's trade link, beside the general link's.
+            /// </summary>
+            public static string BFTShareFilePath
+            {
+                get { return FoldersPath.Reference.ApplicationPath + "\\BFTShareFile"; }
+            }
+
+            /// <summary>
+            /// The share file path of the MCX segment's trade link, beside the general link's.
+            /// </summary>
+            public static string MXTShareFilePath
+            {
+                get { return FoldersPath.Reference.ApplicationPath + "\\MXTShareFile"; }
+            }
         }
         /// <summary>
         /// The main window's status and header texts and the log-in state the general link's handlers set.
