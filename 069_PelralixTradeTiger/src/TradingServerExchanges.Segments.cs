@@ -227,8 +227,8 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnExchangeMesssage += new TradeExchange.OnExchangeMesssageHandler(NCTradeExchange_OnExchangeMessage);
                     NCTradeExchange.OnAdminRptData += new NCTExchange.OnAdminRptDataHandler(NCTradeExchange_OnAdminRptDataHandler);
                     NCTradeExchange.OnAdminRptOrderDetailData += new NCTExchange.OnAdminRptOrderDetailDataHandler(NCTradeExchange_OnAdminRptOrderDetailDataHandler);
-                    NCTradeExchange.OnAdminRptTradeDetailData += new NCTExchange.OnAdminRptTradeDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
-                    NCTradeExchange.OnAdminRptFOTradeDetailData += new NCTExchange.OnAdminRptFOTradeDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
+                    NCTradeExchange.OnAdminRptTradeDetail += new NCTExchange.OnAdminRptTradeDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
+                    NCTradeExchange.OnAdminRptFOTradeDetail += new NCTExchange.OnAdminRptFOTradeDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
                     NCTradeExchange.OnBulkOrderReponse += new NCTExchange.OnBulkOrderResponseHanlder(NCTradeExchange_BulkOrder_OnBulkOrderResponse);
                     NCTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCTradeExchange_OnLogger);
                     NCTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCTradeExchange_OnOrderTradeConfirmation);
@@ -542,15 +542,15 @@ namespace Pelralix.TradeTiger
                     NFTradeExchange = NFTExchange.GetInstance();
                     NFTradeExchange.Init(Constants.ExCode.NFT, ExCode.NFT, TradeTigerPath.NFTShareFilePath, true, 1);
                     NFTradeExchange.OnExcerAssignReport += new NFTExchange.OnExcerAssignReportHanlder(NFTradeExchange_OnExcerAssignReportHanlder);
-                    NFTradeExchange.OnPositionAnalysisReport += new NFTExchange.OnPositionAnalysisReportHanlder(NFTradeExchange_OnPositionAnalysisReportHanlder);
+                    NFTradeExchange.OnPosAnalysisReport += new NFTExchange.OnPositionAnalysisReportHanlder(NFTradeExchange_OnPositionAnalysisReportHanlder);
                     NFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NFTradeExchange_OnLogger);
                     NFTradeExchange.OnReportError += new NFTExchange.OnReportErrorHanlder(NFTradeExchange_OnReportErrorHanlder);
                     NFTradeExchange.OnBulkOrderReponse += new NFTExchange.OnBulkOrderResponseHanlder(NFTradeExchange_BulkOrder_OnBulkOrderResponse);
                     NFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NFTradeExchange_OnOrderTradeConfirmation);
                     // FNO order detail data is routed to the NC admin report handler, which shares
                     // its signature.
-                    NFTradeExchange.OnAdminRptFNOOrderDetailData += new NFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
-                    NFTradeExchange.OOnAdminRptFNOTradeDetailData += new NFTExchange.OOnAdminRptFNOTradeDetailDataHandler(NFTradeExchange_OnAdminRptFNOTradeDetailDataHandler);
+                    NFTradeExchange.OnAdminRptFNOOrderDetail += new NFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
+                    NFTradeExchange.OnAdminRptFNOTradeDetail += new NFTExchange.OOnAdminRptFNOTradeDetailDataHandler(NFTradeExchange_OnAdminRptFNOTradeDetailDataHandler);
                     NFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
                     NFTradeExchange.Start();
                 }
@@ -655,8 +655,8 @@ namespace Pelralix.TradeTiger
                 BFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(BFTradeExchange_OnOrderTradeConfirmation);
                 // BF order detail data is routed to the NC trade detail handler, which shares its
                 // signature.
-                BFTradeExchange.OnAdminRptFNOOrderDetailData += new BFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
-                BFTradeExchange.OOnAdminRptFNOTradeDetailData += new BFTExchange.OOnAdminRptFNOTradeDetailDataHandler(BFTradeExchange_OOnAdminRptFNOTradeDetailDataHandler);
+                BFTradeExchange.OnAdminRptFNOOrderDetail += new BFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
+                BFTradeExchange.OnAdminRptFNOTradeDetail += new BFTExchange.OOnAdminRptFNOTradeDetailDataHandler(BFTradeExchange_OOnAdminRptFNOTradeDetailDataHandler);
                 BFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(BFTradeExchange_OnMessengerConfirmation);
                 BFTradeExchange.Start();
             }
