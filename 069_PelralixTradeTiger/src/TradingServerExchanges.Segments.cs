@@ -22,6 +22,7 @@ using Pelralix.TradeTiger.MFOrderReport;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.TraderLibrary;
@@ -225,8 +226,8 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnSRDetail += new NCTExchange.OnSRDetailHandler(NCTradeExchange_OnSRDetailHandler);
                     NCTradeExchange.OnStatusDetail += new NCTExchange.OnStatusDetailHandler(NCTradeExchange_OnStatusDetailHandler);
                     NCTradeExchange.OnExchangeMesssage += new TradeExchange.OnExchangeMesssageHandler(NCTradeExchange_OnExchangeMessage);
-                    NCTradeExchange.OnAdminRptData += new NCTExchange.OnAdminRptDataHandler(NCTradeExchange_OnAdminRptDataHandler);
-                    NCTradeExchange.OnAdminRptOrderDetailData += new NCTExchange.OnAdminRptOrderDetailDataHandler(NCTradeExchange_OnAdminRptOrderDetailDataHandler);
+                    NCTradeExchange.OnAdminRpt += new NCTExchange.OnAdminRptDataHandler(NCTradeExchange_OnAdminRptOrderDetailDataHandler);
+                    NCTradeExchange.OnAdminRptOrderDetail += new NCTExchange.OnAdminRptOrderDetailDataHandler(NCTradeExchange_OnOrderDetailHandler);
                     NCTradeExchange.OnAdminRptTradeDetail += new NCTExchange.OnAdminRptTradeDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
                     NCTradeExchange.OnAdminRptFOTradeDetail += new NCTExchange.OnAdminRptFOTradeDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
                     NCTradeExchange.OnBulkOrderReponse += new NCTExchange.OnBulkOrderResponseHanlder(NCTradeExchange_BulkOrder_OnBulkOrderResponse);
@@ -275,7 +276,7 @@ namespace Pelralix.TradeTiger
                 // An invalid-session reply is parsed as a mutual fund order error according to its
                 // tran code. Any other reply goes to the admin report window, but only when that
                 // window is open.
-                if (aReportHeader.RawDataRcvd.Contains(OrderReportConstants.INVALID_SESSION) == true)
+                if (aReportHeader.RawDataRcvd.Contains(Constants.INVALID_SESSION_ID) == true)
                 {
                     // Enum.Parse throws on an unknown tran code. The outer catch logs it and no
                     // error parsing happens.
@@ -293,12 +294,12 @@ namespace Pelralix.TradeTiger
                             {
                                 tOrdErrorCode = Convert.ToInt32(tempSdata[2]);
                             }
-                            ParseOrderReport.ParseMFNormalOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode);
+                            ParseOrderReport.ParseMFNormalOrderReportError(MFTExchange.GetInstance(), adminreport, tOrdErrorCode);
                             Logger.Logger.Write("MF Normal Order Error No. : " + tOrdErrorCode.ToString());
                             break;
 
                         case Constants.TradeRequestTranCode.SIPORDERPLACE:
-                            ParseOrderReport.ParseMFSIPOrderReportError(MutualFundService.GetInstance(), adminreport);
+                            ParseOrderReport.ParseMFSIPOrderReportError(MFTExchange.GetInstance(), adminreport);
                             Logger.Logger.Write("MF SIP Order Error");
                             break;
                         case Constants.TradeRequestTranCode.STPORDERPLACE:
@@ -310,11 +311,11 @@ namespace Pelralix.TradeTiger
                                 tOrdErrorCode1 = Convert.ToInt32(tempSdata1[2]);
                             }
 
-                            ParseOrderReport.ParseMFSTPOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode1);
+                            ParseOrderReport.ParseMFSTPOrderReportError(MFTExchange.GetInstance(), adminreport, tOrdErrorCode1);
                             Logger.Logger.Write("MF STP Order Error No. : " + tOrdErrorCode1.ToString());
                             break;
                         case Constants.TradeRequestTranCode.SWPORDERPLACE:
-                            ParseOrderReport.ParseMFSWPOrderReportError(MutualFundService.GetInstance(), adminreport);
+                            ParseOrderReport.ParseMFSWPOrderReportError(MFTExchange.GetInstance(), adminreport);
                             Logger.Logger.Write("MF SWP Order Error");
                             break;
 
@@ -341,7 +342,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NCTObligation.ReadResponse(NSUExtender.GetInstance().cashOblig, obligationReport);
+                RequestUtilityNew.ObjRequestUtilityNew.cashOblig.ObligatiReportResponse(obligationReport);
             }
             catch (Exception ex)
             {
@@ -353,7 +354,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NCTPositionAnalysis.ReadResponse(NSUExtender.GetInstance().shareOblig, shareObligationReport);
+                RequestUtilityNew.ObjRequestUtilityNew.shareOblig.ObligatiReportSharResponse(shareObligationReport);
             }
             catch (Exception ex)
             {
@@ -369,7 +370,7 @@ namespace Pelralix.TradeTiger
                 // Otherwise they are dropped.
                 if (Constants.IsNewReport)
                 {
-                    NCTradeExchange_DP_NewOCT.ReadResponse(NSUExtender.GetInstance().dpDetail, dpDetail);
+                    NCTradeExchange_DP_NewOCT.ReadResponse(RequestUtilityNew.ObjRequestUtilityNew.dpDetail, dpDetail);
                 }
             }
             catch (Exception ex)
@@ -384,7 +385,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewReport)
                 {
-                    NCTradeExchange_EMF_NewOCT.ReadResponse(NSUExtender.GetInstance().emfDetail, eMFDetail);
+                    NCTradeExchange_EMF_NewOCT.ReadResponse(RequestUtilityNew.ObjRequestUtilityNew.emfDetail, eMFDetail);
                 }
             }
             catch (Exception ex)
@@ -399,7 +400,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewReport)
                 {
-                    NCTradeExchange_SR_NewOCT.ReadResponse(NSUExtender.GetInstance().srDetail, srDetail);
+                    RequestUtilityNew.ObjRequestUtilityNew.srDetail.SRDetailResponse(srDetail);
                 }
             }
             catch (Exception ex)
@@ -582,7 +583,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NFTExcerciseData.ReadResponse(tExcReport);
+                ExcerciseReport.UpadateReport(tExcReport);
             }
             catch (Exception exp)
             {
@@ -594,7 +595,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NFTPositionAnalaysis.ReadResponse(tNFTPositionReport);
+                PositionAnalysis.UpadateReport(tNFTPositionReport);
             }
             catch (Exception exp)
             {
