@@ -3257,41 +3257,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        /// <summary>
-        /// Binds the order report to one grid, or split over three filtered grids when checked
-        /// </summary>
-        private void ShowOrderWise(bool copyTable)
-        {
-            if (chkOrderGroup.IsChecked == false)
-            {
-                // A copy detaches the grid from the shared table, so later changes to the report
-                // table do not show until the grid is bound again.
-                DataView dataView = new DataView(copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport);
-                grdPending.ItemsSource = dataView;
-                SortDefaultColumn(grdPending);
-            }
-            else
-            {
-                // The three views share one table, copied or not, so an edit through one grid
-                // shows in the others.
-                DataTable orderTable = copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
-                DataView dataView = new DataView(orderTable);
-                dataView.RowFilter = Utils.GetSafeString(74299);
-                grdPending.ItemsSource = dataView;
-                dataView = new DataView(orderTable);
-                dataView.RowFilter = Utils.GetSafeString(74377);
-                grdExecuted.ItemsSource = dataView;
-                dataView = new DataView(orderTable);
-                dataView.RowFilter = Utils.GetSafeString(74430);
-                grdOthers.ItemsSource = dataView;
-
-                // Only the first grid gets the default sort; the other two keep the order of their
-                // views.
-                SortDefaultColumn(grdPending);
-            }
-
-        }
-
         // moved unchanged from CashReportWindow.24.xaml.cs
         // Function for Editing Row
         public void RowChangeEditing(DataRow dtr, string mtfCategory, OrderGroup orderGroup)

@@ -7,10 +7,13 @@ namespace Pelralix.TradeTiger.OrderReport
     {
         /// <summary>
         /// Refreshes the shown report after the trading server changed the report of the type for the scrip
-        /// (TradeTigerClient.RefreshReports, for the selected report tab): the window is drawn again from its bound data.
+        /// (TradeTigerClient.RefreshReports, for the selected report tab): the order grids are bound to the order book's table
+        /// for an order book report (ShowOrderWise), and the window is drawn again from its bound data.
         /// </summary>
         public void GetReportType(ReportsName reportType, string scripInformation)
         {
+            if (IsOrderBookReport(reportType))
+                ShowOrderWise(false);
             InvalidateVisual();
         }
     }

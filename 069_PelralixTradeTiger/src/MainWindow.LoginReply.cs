@@ -42,7 +42,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// The post-log-in steps, on the window's thread: the log-in window is hidden, the ribbon, its home tab and the
         /// home watch list buttons that the start-up keeps off until the log-in are enabled, the log-in button gives way
-        /// to the log-off button, and the trading and feed heartbeats start with their disconnect counts at zero.
+        /// to the log-off button, the trading and feed heartbeats start with their disconnect counts at zero, and the
+        /// trading links of the segments the user may trade are opened (TradingServerExchanges.EnableSegments).
         /// </summary>
         private void StartSession()
         {
@@ -56,6 +57,7 @@ namespace Pelralix.TradeTiger
             CounterFSDisconnected = 0;
             StartHeartBeatTS();
             StartHeartBeatFS();
+            TradeTigerClient.Reference.TradingServerExchanges?.EnableSegments(TradeTigerClient.Reference.FeedServerExchanges);
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MessageBoard;
 using Pelralix.TradeTiger.ReportServices;
@@ -137,6 +139,96 @@ namespace Pelralix.TradeTiger
                     if (table.Columns.Contains("Target1")) row["Target1"] = targetPrice;
                 }
             }
+        }
+
+        /// <summary>
+        /// Opens the trading links of the segments the user may trade, when the log-in is granted (MainWindow.StartSession).
+        /// A segment whose status the log-in reply gives (NCStatus, BCStatus, NFStatus, BFStatus, MXStatus, NXStatus,
+        /// MFStatus, NCCurrStatus, MXCurrStatus, as UserInfo reads them) is opened unless that status is Restricted or
+        /// FeedOnly; when the reply gives no segment status, the segments whose feed the client checks at its start
+        /// (FeedServerExchanges' *FSInitialCheck, set by TradeTigerClient.3) are opened.
+        /// </summary>
+        internal void EnableSegments(FeedServerExchanges feed)
+        {
+            Dictionary<string, string> info = new Dictionary<string, string>(UserInfo.dicUserInfo, StringComparer.OrdinalIgnoreCase);
+            string[] keys = { "NCStatus", "BCStatus", "NFStatus", "BFStatus", "MXStatus", "NXStatus", "MFStatus", "NCCurrStatus", "MXCurrStatus" };
+            if (keys.Any(key => info.ContainsKey(key)))
+            {
+                IsNCEnabled = MayTrade(info, "NCStatus");
+                IsBCEnabled = MayTrade(info, "BCStatus");
+                IsNFEnabled = MayTrade(info, "NFStatus");
+                IsBFEnabled = MayTrade(info, "BFStatus");
+                IsMXEnabled = MayTrade(info, "MXStatus");
+                IsNXEnabled = MayTrade(info, "NXStatus");
+                IsMFEnabled = MayTrade(info, "MFStatus");
+                IsNseCurrEnabled = MayTrade(info, "NCCurrStatus");
+                IsMcxCurrEnabled = MayTrade(info, "MXCurrStatus");
+            }
+            else if (feed != null)
+            {
+                IsNCEnabled = feed.NCFSInitialCheck;
+                IsBCEnabled = feed.BCFSInitialCheck;
+                IsNFEnabled = feed.NFFSInitialCheck;
+                IsBFEnabled = feed.BFFSInitialCheck;
+                IsMXEnabled = feed.MXFSInitialCheck;
+                IsNXEnabled = feed.NXFSInitialCheck;
+                IsNseCurrEnabled = feed.CDFSInitialCheck;
+            }
+        }
+
+        /// <summary>
+        /// Whether the log-in reply's status of a segment lets the user trade it: a status it gives that is neither
+        /// Restricted nor FeedOnly.
+        /// </summary>
+        private static bool MayTrade(Dictionary<string, string> info, string key)
+        {
+            string value;
+            int status;
+            if (!info.TryGetValue(key, out value) || !int.TryParse(value, out status))
+                return false;
+            return status != (int)Constants.TradeStatus.Restricted && status != (int)Constants.TradeStatus.FeedOnly;
+        }
+
+        /// <summary>
+        /// The NC link's order replies (NCTExchange.OnOrderResponse) into the order book: each order goes on the report
+        /// utility's confirmation queue (RequestUtilityNew.oReportAckQueue) as an order confirmation, whose worker
+        /// (ReportAckQueue -> RequestUtilityNew.UpdateConfirmation -> NCOrder) puts it in the order book's table
+        /// (RequestUtilityNew.oNCOrder.dtOrderReport). Before the order book's columns are known (no order book has been
+        /// read yet), the order book is asked for instead, as BCTExchange's order replies ask for it.
+        /// </summary>
+        private void NCTradeExchange_OnOrderResponse(List<TS.Equity.OrderResponse> responses)
+        {
+            string[] columns = ReportsColumnMapping.Instance.CmtObjConfFields;
+            if (columns == null)
+            {
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.OrderBook, Constants.ReportStatus.IsRequested);
+                RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
+                return;
+            }
+            foreach (TS.Equity.OrderResponse response in responses)
+            {
+                RequestUtilityNew.ObjRequestUtilityNew.oReportAckQueue.RepEnqueue(OrderConfirmation(response, columns));
+            }
+        }
+
+        /// <summary>
+        /// An order reply as the order book's confirmation packet (RequestUtilityNew.UpdateConfirmation, NCOrder.ProcessConfirmation):
+        /// the header's transaction code DynamicOrderConf, then from field 12 the order's values in the order book's
+        /// confirmation columns (ReportsColumnMapping.CmtObjConfFields), each read from the reply's field of that name.
+        /// </summary>
+        internal static string[] OrderConfirmation(TS.Equity.OrderResponse response, string[] columns)
+        {
+            string[] data = new string[12 + columns.Length];
+            data[0] = "TransactionCode=" + (int)Constants.TradeRequestTranCode.DynamicOrderConf;
+            for (int i = 1; i < 12; i++)
+            {
+                data[i] = string.Empty;
+            }
+            for (int i = 0; i < columns.Length; i++)
+            {
+                data[12 + i] = response.FieldValue(columns[i]);
+            }
+            return data;
         }
 
         /// <summary>

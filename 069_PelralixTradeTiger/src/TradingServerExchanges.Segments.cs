@@ -236,6 +236,7 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnCCBChanged += new NCTExchange.OnCCBChangedHandler(NCTradeExchange_OnCCBChanged);
                     NCTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
                     NCTradeExchange.OnTrailingReportUpdate += new TradeExchange.OnTrailingReportUpdateHandler(NCTradeExchange_OnTrailingReportUpdate);
+                    NCTradeExchange.OnOrderResponse += new NCTExchange.OnOrderResponseHandler(NCTradeExchange_OnOrderResponse);
                     // SetExchange comes after all handlers are attached, so events raised while
                     // the link starts have a subscriber.
                     NCTradeExchange.Start();

@@ -1,0 +1,91 @@
+// Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the constructor piece and the handler
+// pieces .10, .12 to .20 and .22 and CashReport.xaml.cs (which the window's .xaml needs), and out of .4, .11, .21, .23 and .24, so that those pieces
+// hold only what the window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Grid;
+using DevExpress.Data.Filtering;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Logger;
+using Pelralix.TradeTiger.Tools;
+using static Pelralix.TradeTiger.Global.Constants;
+using DevExpress.Data;
+using System.IO;
+using System.Text;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.TS.Commodity;
+using System.Collections;
+using System.Windows.Controls.Primitives;
+using MessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    public partial class CashReportWindow
+    {
+        /// <summary>
+        /// Binds the order report to one grid, or split over three filtered grids when checked
+        /// </summary>
+        private void ShowOrderWise(bool copyTable)
+        {
+            if (chkOrderGroup.IsChecked == false)
+            {
+                // A copy detaches the grid from the shared table, so later changes to the report
+                // table do not show until the grid is bound again.
+                DataView dataView = new DataView(copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport);
+                grdPending.ItemsSource = dataView;
+                SortDefaultColumn(grdPending);
+            }
+            else
+            {
+                // The three views share one table, copied or not, so an edit through one grid
+                // shows in the others.
+                DataTable orderTable = copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
+                DataView dataView = new DataView(orderTable);
+                dataView.RowFilter = Utils.GetSafeString(74299);
+                grdPending.ItemsSource = dataView;
+                dataView = new DataView(orderTable);
+                dataView.RowFilter = Utils.GetSafeString(74377);
+                grdExecuted.ItemsSource = dataView;
+                dataView = new DataView(orderTable);
+                dataView.RowFilter = Utils.GetSafeString(74430);
+                grdOthers.ItemsSource = dataView;
+
+                // Only the first grid gets the default sort; the other two keep the order of their
+                // views.
+                SortDefaultColumn(grdPending);
+            }
+
+        }
+
+        /// <summary>
+        /// Puts the order grid back in its default order (ShowOrderWise, after binding): every sort the user set is taken
+        /// off, so the rows stand in the order of the order book's table.
+        /// </summary>
+        private void SortDefaultColumn(GridControl grid)
+        {
+            grid.SortInfo.Clear();
+        }
+
+        /// <summary>
+        /// Whether a changed report is the order book (RequestUtilityNew.oNCOrder.dtOrderReport, which NCOrder completes
+        /// as NCOrder and the trading links ask for as OrderBook / CashOrderReport), whose grids GetReportType binds again.
+        /// </summary>
+        private static bool IsOrderBookReport(ReportsName reportType)
+        {
+            return reportType == ReportsName.NCOrder || reportType == ReportsName.OrderBook || reportType == ReportsName.CashOrderReport;
+        }
+    }
+}
