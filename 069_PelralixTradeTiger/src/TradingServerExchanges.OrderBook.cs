@@ -146,34 +146,25 @@ namespace Pelralix.TradeTiger
         /// A segment whose status the log-in reply gives (NCStatus, BCStatus, NFStatus, BFStatus, MXStatus, NXStatus,
         /// MFStatus, NCCurrStatus, MXCurrStatus, as UserInfo reads them) is opened unless that status is Restricted or
         /// FeedOnly; when the reply gives no segment status, the segments whose feed the client checks at its start
-        /// (FeedServerExchanges' *FSInitialCheck, set by TradeTigerClient.3) are opened.
+        /// (FeedServerExchanges' *FSInitialCheck, set by TradeTigerClient.3) are opened. Only the segments to open are set
+        /// (the NC, NF and BF setters open their link whatever they are set to).
         /// </summary>
         internal void EnableSegments(FeedServerExchanges feed)
         {
             Dictionary<string, string> info = new Dictionary<string, string>(UserInfo.dicUserInfo, StringComparer.OrdinalIgnoreCase);
             string[] keys = { "NCStatus", "BCStatus", "NFStatus", "BFStatus", "MXStatus", "NXStatus", "MFStatus", "NCCurrStatus", "MXCurrStatus" };
-            if (keys.Any(key => info.ContainsKey(key)))
-            {
-                IsNCEnabled = MayTrade(info, "NCStatus");
-                IsBCEnabled = MayTrade(info, "BCStatus");
-                IsNFEnabled = MayTrade(info, "NFStatus");
-                IsBFEnabled = MayTrade(info, "BFStatus");
-                IsMXEnabled = MayTrade(info, "MXStatus");
-                IsNXEnabled = MayTrade(info, "NXStatus");
-                IsMFEnabled = MayTrade(info, "MFStatus");
-                IsNseCurrEnabled = MayTrade(info, "NCCurrStatus");
-                IsMcxCurrEnabled = MayTrade(info, "MXCurrStatus");
-            }
-            else if (feed != null)
-            {
-                IsNCEnabled = feed.NCFSInitialCheck;
-                IsBCEnabled = feed.BCFSInitialCheck;
-                IsNFEnabled = feed.NFFSInitialCheck;
-                IsBFEnabled = feed.BFFSInitialCheck;
-                IsMXEnabled = feed.MXFSInitialCheck;
-                IsNXEnabled = feed.NXFSInitialCheck;
-                IsNseCurrEnabled = feed.CDFSInitialCheck;
-            }
+            bool replyGives = keys.Any(key => info.ContainsKey(key));
+            if (!replyGives && feed == null)
+                return;
+            if (replyGives ? MayTrade(info, "NCStatus") : feed.NCFSInitialCheck) IsNCEnabled = true;
+            if (replyGives ? MayTrade(info, "BCStatus") : feed.BCFSInitialCheck) IsBCEnabled = true;
+            if (replyGives ? MayTrade(info, "NFStatus") : feed.NFFSInitialCheck) IsNFEnabled = true;
+            if (replyGives ? MayTrade(info, "BFStatus") : feed.BFFSInitialCheck) IsBFEnabled = true;
+            if (replyGives ? MayTrade(info, "MXStatus") : feed.MXFSInitialCheck) IsMXEnabled = true;
+            if (replyGives ? MayTrade(info, "NXStatus") : feed.NXFSInitialCheck) IsNXEnabled = true;
+            if (replyGives && MayTrade(info, "MFStatus")) IsMFEnabled = true;
+            if (replyGives ? MayTrade(info, "NCCurrStatus") : feed.CDFSInitialCheck) IsNseCurrEnabled = true;
+            if (replyGives && MayTrade(info, "MXCurrStatus")) IsMcxCurrEnabled = true;
         }
 
         /// <summary>
