@@ -203,6 +203,15 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
+        /// The NC link's order report rows (NCTExchange.OnOrderReport) into the order book, as its order replies
+        /// (NCTradeExchange_OnOrderResponse): each row carries the same "key=value|" fields as an order reply.
+        /// </summary>
+        private void NCTradeExchange_OnOrderReport(List<TS.Equity.OrderReportResponse> rows)
+        {
+            NCTradeExchange_OnOrderResponse(rows.Select(row => new TS.Equity.OrderResponse(row.ReportFlow)).ToList());
+        }
+
+        /// <summary>
         /// An order reply as the order book's confirmation packet (RequestUtilityNew.UpdateConfirmation, NCOrder.ProcessConfirmation):
         /// the header's transaction code DynamicOrderConf, then from field 12 the order's values in the order book's
         /// confirmation columns (ReportsColumnMapping.CmtObjConfFields), each read from the reply's field of that name.

@@ -237,6 +237,7 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
                     NCTradeExchange.OnTrailingReportUpdate += new TradeExchange.OnTrailingReportUpdateHandler(NCTradeExchange_OnTrailingReportUpdate);
                     NCTradeExchange.OnOrderResponse += new NCTExchange.OnOrderResponseHandler(NCTradeExchange_OnOrderResponse);
+                    NCTradeExchange.OnOrderReport += new NCTExchange.OnOrderReportDataHandler(NCTradeExchange_OnOrderReport);
                     // SetExchange comes after all handlers are attached, so events raised while
                     // the link starts have a subscriber.
                     NCTradeExchange.Start();
