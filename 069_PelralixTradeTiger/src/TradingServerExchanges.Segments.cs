@@ -22,6 +22,7 @@ using Pelralix.TradeTiger.MFOrderReport;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.TraderLibrary;
@@ -73,7 +74,7 @@ namespace Pelralix.TradeTiger
                 else if (BCTradeExchange != null && BCTradeExchange.IsAccessable)
                 {
                     BCTradeExchange.IsAccessable = false;
-                    BCTradeExchange.Disconnect();
+                    BCTradeExchange.Stop();
                 }
             }
         }
@@ -118,7 +119,7 @@ namespace Pelralix.TradeTiger
                 else if (MCXTradeExchange != null && MCXTradeExchange.IsAccessable)
                 {
                     MCXTradeExchange.IsAccessable = false;
-                    MCXTradeExchange.Disconnect();
+                    MCXTradeExchange.Stop();
                 }
             }
         }
@@ -143,7 +144,7 @@ namespace Pelralix.TradeTiger
                 else if (NCDEXTradeExchange != null && NCDEXTradeExchange.IsAccessable)
                 {
                     NCDEXTradeExchange.IsAccessable = false;
-                    NCDEXTradeExchange.Disconnect();
+                    NCDEXTradeExchange.Stop();
                 }
             }
         }
@@ -161,7 +162,7 @@ namespace Pelralix.TradeTiger
                 else if (MFTExchange != null && MFTExchange.IsAccessable)
                 {
                     MFTExchange.IsAccessable = false;
-                    MFTExchange.Disconnect();
+                    MFTExchange.Stop();
                 }
             }
         }
@@ -179,7 +180,7 @@ namespace Pelralix.TradeTiger
                 else if (NCCurrTExchange != null && NCCurrTExchange.IsAccessable)
                 {
                     NCCurrTExchange.IsAccessable = false;
-                    NCCurrTExchange.Disconnect();
+                    NCCurrTExchange.Stop();
                 }
             }
         }
@@ -197,7 +198,7 @@ namespace Pelralix.TradeTiger
                 else if (MXCurrTExchange != null && MXCurrTExchange.IsAccessable)
                 {
                     MXCurrTExchange.IsAccessable = false;
-                    MXCurrTExchange.Disconnect();
+                    MXCurrTExchange.Stop();
                 }
             }
         }
@@ -215,7 +216,7 @@ namespace Pelralix.TradeTiger
                 if (NCTradeExchange == null)
                 {
                     NCTradeExchange = NCTExchange.GetInstance();
-                    NCTradeExchange.SetExCode(Constants.ExCode.NCT, ExCode.NCT, TradeTigerPath.NCTShareFilePath, true, 1);
+                    NCTradeExchange.Init(Constants.ExCode.NCT, ExCode.NCT, TradeTigerPath.NCTShareFilePath, true, 1);
                     NCTradeExchange.OnOrderDetail += new NCTExchange.OnOrderDetailHandler(NCTradeExchange_OnOrderDetailHandler);
                     NCTradeExchange.OnTradeReport += new NCTExchange.OnTradeReportHandler(NCTradeExchange_OnTradeReportHandler);
                     NCTradeExchange.OnObligationReport += new NCTExchange.OnObligationReportHandler(NCTradeExchange_OnObligationReportHandler);
@@ -225,19 +226,21 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnSRDetail += new NCTExchange.OnSRDetailHandler(NCTradeExchange_OnSRDetailHandler);
                     NCTradeExchange.OnStatusDetail += new NCTExchange.OnStatusDetailHandler(NCTradeExchange_OnStatusDetailHandler);
                     NCTradeExchange.OnExchangeMesssage += new TradeExchange.OnExchangeMesssageHandler(NCTradeExchange_OnExchangeMessage);
-                    NCTradeExchange.OnAdminRptData += new NCTExchange.OnAdminRptDataHandler(NCTradeExchange_OnAdminRptDataHandler);
-                    NCTradeExchange.OnAdminRptOrderDetailData += new NCTExchange.OnAdminRptOrderDetailDataHandler(NCTradeExchange_OnAdminRptOrderDetailDataHandler);
-                    NCTradeExchange.OnAdminRptTradeDetailData += new NCTExchange.OnAdminRptTradeDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
-                    NCTradeExchange.OnAdminRptFOTradeDetailData += new NCTExchange.OnAdminRptFOTradeDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
+                    NCTradeExchange.OnAdminRpt += new NCTExchange.OnAdminRptDataHandler(NCTradeExchange_OnAdminRptOrderDetailDataHandler);
+                    NCTradeExchange.OnAdminRptOrderDetail += new NCTExchange.OnAdminRptOrderDetailDataHandler(NCTradeExchange_OnOrderDetailHandler);
+                    NCTradeExchange.OnAdminRptTradeDetail += new NCTExchange.OnAdminRptTradeDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
+                    NCTradeExchange.OnAdminRptFOTradeDetail += new NCTExchange.OnAdminRptFOTradeDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
                     NCTradeExchange.OnBulkOrderReponse += new NCTExchange.OnBulkOrderResponseHanlder(NCTradeExchange_BulkOrder_OnBulkOrderResponse);
                     NCTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCTradeExchange_OnLogger);
                     NCTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCTradeExchange_OnOrderTradeConfirmation);
                     NCTradeExchange.OnCCBChanged += new NCTExchange.OnCCBChangedHandler(NCTradeExchange_OnCCBChanged);
                     NCTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
                     NCTradeExchange.OnTrailingReportUpdate += new TradeExchange.OnTrailingReportUpdateHandler(NCTradeExchange_OnTrailingReportUpdate);
+                    NCTradeExchange.OnOrderResponse += new NCTExchange.OnOrderResponseHandler(NCTradeExchange_OnOrderResponse);
+                    NCTradeExchange.OnOrderReport += new NCTExchange.OnOrderReportDataHandler(NCTradeExchange_OnOrderReport);
                     // SetExchange comes after all handlers are attached, so events raised while
                     // the link starts have a subscriber.
-                    NCTradeExchange.SetExchange();
+                    NCTradeExchange.Start();
                 }
             }
             catch (Exception ex)
@@ -275,7 +278,7 @@ namespace Pelralix.TradeTiger
                 // An invalid-session reply is parsed as a mutual fund order error according to its
                 // tran code. Any other reply goes to the admin report window, but only when that
                 // window is open.
-                if (aReportHeader.RawDataRcvd.Contains(OrderReportConstants.INVALID_SESSION) == true)
+                if (aReportHeader.RawDataRcvd.Contains(Constants.INVALID_SESSION_ID) == true)
                 {
                     // Enum.Parse throws on an unknown tran code. The outer catch logs it and no
                     // error parsing happens.
@@ -293,12 +296,12 @@ namespace Pelralix.TradeTiger
                             {
                                 tOrdErrorCode = Convert.ToInt32(tempSdata[2]);
                             }
-                            ParseOrderReport.ParseMFNormalOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode);
+                            ParseOrderReport.ParseMFNormalOrderReportError(MFTExchange.GetInstance(), adminreport, tOrdErrorCode);
                             Logger.Logger.Write("MF Normal Order Error No. : " + tOrdErrorCode.ToString());
                             break;
 
                         case Constants.TradeRequestTranCode.SIPORDERPLACE:
-                            ParseOrderReport.ParseMFSIPOrderReportError(MutualFundService.GetInstance(), adminreport);
+                            ParseOrderReport.ParseMFSIPOrderReportError(MFTExchange.GetInstance(), adminreport);
                             Logger.Logger.Write("MF SIP Order Error");
                             break;
                         case Constants.TradeRequestTranCode.STPORDERPLACE:
@@ -310,11 +313,11 @@ namespace Pelralix.TradeTiger
                                 tOrdErrorCode1 = Convert.ToInt32(tempSdata1[2]);
                             }
 
-                            ParseOrderReport.ParseMFSTPOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode1);
+                            ParseOrderReport.ParseMFSTPOrderReportError(MFTExchange.GetInstance(), adminreport, tOrdErrorCode1);
                             Logger.Logger.Write("MF STP Order Error No. : " + tOrdErrorCode1.ToString());
                             break;
                         case Constants.TradeRequestTranCode.SWPORDERPLACE:
-                            ParseOrderReport.ParseMFSWPOrderReportError(MutualFundService.GetInstance(), adminreport);
+                            ParseOrderReport.ParseMFSWPOrderReportError(MFTExchange.GetInstance(), adminreport);
                             Logger.Logger.Write("MF SWP Order Error");
                             break;
 
@@ -341,7 +344,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NCTObligation.ReadResponse(NSUExtender.GetInstance().cashOblig, obligationReport);
+                RequestUtilityNew.ObjRequestUtilityNew.cashOblig.ObligatiReportResponse(obligationReport);
             }
             catch (Exception ex)
             {
@@ -353,7 +356,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NCTPositionAnalysis.ReadResponse(NSUExtender.GetInstance().shareOblig, shareObligationReport);
+                RequestUtilityNew.ObjRequestUtilityNew.shareOblig.ObligatiReportSharResponse(shareObligationReport);
             }
             catch (Exception ex)
             {
@@ -369,7 +372,7 @@ namespace Pelralix.TradeTiger
                 // Otherwise they are dropped.
                 if (Constants.IsNewReport)
                 {
-                    NCTradeExchange_DP_NewOCT.ReadResponse(NSUExtender.GetInstance().dpDetail, dpDetail);
+                    NCTradeExchange_DP_NewOCT.ReadResponse(RequestUtilityNew.ObjRequestUtilityNew.dpDetail, dpDetail);
                 }
             }
             catch (Exception ex)
@@ -384,7 +387,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewReport)
                 {
-                    NCTradeExchange_EMF_NewOCT.ReadResponse(NSUExtender.GetInstance().emfDetail, eMFDetail);
+                    NCTradeExchange_EMF_NewOCT.ReadResponse(RequestUtilityNew.ObjRequestUtilityNew.emfDetail, eMFDetail);
                 }
             }
             catch (Exception ex)
@@ -399,7 +402,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewReport)
                 {
-                    NCTradeExchange_SR_NewOCT.ReadResponse(NSUExtender.GetInstance().srDetail, srDetail);
+                    RequestUtilityNew.ObjRequestUtilityNew.srDetail.SRDetailResponse(srDetail);
                 }
             }
             catch (Exception ex)
@@ -477,10 +480,10 @@ namespace Pelralix.TradeTiger
                 BCTradeExchange.OnBulkOrderReponse += new BCTExchange.OnBulkOrderResponseHanlder(BCTradeExchange_OnBulkOrderResponse);
                 // Here SetExCode runs after the first two subscriptions. For the other segments it
                 // runs before them.
-                BCTradeExchange.SetExCode(Constants.ExCode.BCT, ExCode.BCT, TradeTigerPath.BCTShareFilePath, true, 1);
+                BCTradeExchange.Init(Constants.ExCode.BCT, ExCode.BCT, TradeTigerPath.BCTShareFilePath, true, 1);
                 BCTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(BCTradeExchange_OnOrderTradeConfirmation);
                 BCTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                BCTradeExchange.SetExchange();
+                BCTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -540,19 +543,19 @@ namespace Pelralix.TradeTiger
                 if (NFTradeExchange == null)
                 {
                     NFTradeExchange = NFTExchange.GetInstance();
-                    NFTradeExchange.SetExCode(Constants.ExCode.NFT, ExCode.NFT, TradeTigerPath.NFTShareFilePath, true, 1);
+                    NFTradeExchange.Init(Constants.ExCode.NFT, ExCode.NFT, TradeTigerPath.NFTShareFilePath, true, 1);
                     NFTradeExchange.OnExcerAssignReport += new NFTExchange.OnExcerAssignReportHanlder(NFTradeExchange_OnExcerAssignReportHanlder);
-                    NFTradeExchange.OnPositionAnalysisReport += new NFTExchange.OnPositionAnalysisReportHanlder(NFTradeExchange_OnPositionAnalysisReportHanlder);
+                    NFTradeExchange.OnPosAnalysisReport += new NFTExchange.OnPositionAnalysisReportHanlder(NFTradeExchange_OnPositionAnalysisReportHanlder);
                     NFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NFTradeExchange_OnLogger);
                     NFTradeExchange.OnReportError += new NFTExchange.OnReportErrorHanlder(NFTradeExchange_OnReportErrorHanlder);
                     NFTradeExchange.OnBulkOrderReponse += new NFTExchange.OnBulkOrderResponseHanlder(NFTradeExchange_BulkOrder_OnBulkOrderResponse);
                     NFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NFTradeExchange_OnOrderTradeConfirmation);
                     // FNO order detail data is routed to the NC admin report handler, which shares
                     // its signature.
-                    NFTradeExchange.OnAdminRptFNOOrderDetailData += new NFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
-                    NFTradeExchange.OOnAdminRptFNOTradeDetailData += new NFTExchange.OOnAdminRptFNOTradeDetailDataHandler(NFTradeExchange_OnAdminRptFNOTradeDetailDataHandler);
+                    NFTradeExchange.OnAdminRptFNOOrderDetail += new NFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
+                    NFTradeExchange.OnAdminRptFNOTradeDetail += new NFTExchange.OOnAdminRptFNOTradeDetailDataHandler(NFTradeExchange_OnAdminRptFNOTradeDetailDataHandler);
                     NFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                    NFTradeExchange.SetExchange();
+                    NFTradeExchange.Start();
                 }
             }
             catch (Exception ex)
@@ -582,7 +585,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NFTExcerciseData.ReadResponse(tExcReport);
+                ExcerciseReport.UpadateReport(tExcReport);
             }
             catch (Exception exp)
             {
@@ -594,7 +597,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                NFTPositionAnalaysis.ReadResponse(tNFTPositionReport);
+                PositionAnalysis.UpadateReport(tNFTPositionReport);
             }
             catch (Exception exp)
             {
@@ -648,17 +651,17 @@ namespace Pelralix.TradeTiger
             try
             {
                 BFTradeExchange = BFTExchange.GetInstance();
-                BFTradeExchange.SetExCode(Constants.ExCode.BFT, ExCode.BFT, TradeTigerPath.BFTShareFilePath, true, 1);
+                BFTradeExchange.Init(Constants.ExCode.BFT, ExCode.BFT, TradeTigerPath.BFTShareFilePath, true, 1);
                 BFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(BFTradeExchange_OnLogger);
                 BFTradeExchange.OnReportError += new BFTExchange.OnReportErrorHanlder(BFTradeExchange_OnReportErrorHanlder);
                 BFTradeExchange.OnBulkOrderReponse += new BFTExchange.OnBulkOrderResponseHanlder(BFTradeExchange_BulkOrder_OnBulkOrderResponse);
                 BFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(BFTradeExchange_OnOrderTradeConfirmation);
                 // BF order detail data is routed to the NC trade detail handler, which shares its
                 // signature.
-                BFTradeExchange.OnAdminRptFNOOrderDetailData += new BFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
-                BFTradeExchange.OOnAdminRptFNOTradeDetailData += new BFTExchange.OOnAdminRptFNOTradeDetailDataHandler(BFTradeExchange_OOnAdminRptFNOTradeDetailDataHandler);
+                BFTradeExchange.OnAdminRptFNOOrderDetail += new BFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
+                BFTradeExchange.OnAdminRptFNOTradeDetail += new BFTExchange.OOnAdminRptFNOTradeDetailDataHandler(BFTradeExchange_OOnAdminRptFNOTradeDetailDataHandler);
                 BFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(BFTradeExchange_OnMessengerConfirmation);
-                BFTradeExchange.SetExchange();
+                BFTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -732,12 +735,12 @@ namespace Pelralix.TradeTiger
             try
             {
                 NCDEXTradeExchange = NXTExchange.GetInstance();
-                NCDEXTradeExchange.SetExCode(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
+                NCDEXTradeExchange.Init(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
                 NCDEXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCDEXTradeExchange_OnLogger);
                 NCDEXTradeExchange.OnBulkOrderReponse += new NXTExchange.OnBulkOrderResponseHanlder(NCDEXTradeExchange_BulkOrder_OnBulkOrderResponse);
                 NCDEXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCDEXTradeExchange_OnOrderTradeConfirmation);
                 NCDEXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                NCDEXTradeExchange.SetExchange();
+                NCDEXTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -791,14 +794,14 @@ namespace Pelralix.TradeTiger
             try
             {
                 MCXTradeExchange = MXTExchange.GetInstance();
-                MCXTradeExchange.SetExCode(Constants.ExCode.MXT, ExCode.MXT, TradeTigerPath.MXTShareFilePath, true, 1);
+                MCXTradeExchange.Init(Constants.ExCode.MXT, ExCode.MXT, TradeTigerPath.MXTShareFilePath, true, 1);
                 MCXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(MCXTradeExchange_OnLogger);
                 MCXTradeExchange.OnOrderDetail += new MXTExchange.OnOrderDetailHandler(MCXTradeExchange_OnOrderDetailHandler);
                 MCXTradeExchange.OnTradeReport += new MXTExchange.OnTradeReportHandler(MCXTradeExchange_OnTradeReportHandler);
                 MCXTradeExchange.OnBulkOrderReponse += new MXTExchange.OnBulkOrderResponseHanlder(MCXTradeExchange_BulkOrder_OnBulkOrderResponse);
                 MCXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MCXTradeExchange_OnOrderTradeConfirmation);
                 MCXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
-                MCXTradeExchange.SetExchange();
+                MCXTradeExchange.Start();
             }
             catch (Exception ex)
             {
@@ -860,7 +863,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 MFTExchange = MFTExchange.GetInstance();
-                MFTExchange.SetExCode(Constants.ExCode.MFT, ExCode.MFT, ExCode.MFT, true, 1);
+                MFTExchange.Init(Constants.ExCode.MFT, ExCode.MFT, ExCode.MFT, true, 1);
                 MFTExchange.OnOrderReportResponce += new MFTExchange.OnOrderReportResponceHandler(MFTExchange_OnOrderReportResponceHandler);
                 MFTExchange.OnPortfolioResponce += new MFTExchange.OnPortfolioResponceHandler(MFTExchange_OnPortfolioResponceHandler);
                 MFTExchange.OnSIPOrderReportResponce += new MFTExchange.OnSIPOrderReportResponceHandler(MFTExchange_OnSIPOrderReportResponceHandler);
@@ -874,7 +877,7 @@ namespace Pelralix.TradeTiger
                 MFTExchange.OnCustomerProfileResponce += new MFTExchange.OnCustomerProfileResponceHandler(MFTExchange_OnCustomerProfileResponceHandler);
                 MFTExchange.OnPositionReportResponse += new MFTExchange.OnPositionReportResponseHandler(MFTExchange_OnPositionReportResponseHandler);
                 MFTExchange.OnRepNamineeDetailsResponce += new MFTExchange.OnRepNamineeDetailsResponceHandler(MFTExchange_OnRepNamineeDetailsResponceHandler);
-                MFTExchange.SetExchange();
+                MFTExchange.Start();
             }
             catch (Exception ex)
             {
@@ -1052,11 +1055,11 @@ namespace Pelralix.TradeTiger
         private void InitializeNCCurrExchange()
         {
             NCCurrTExchange = NCCurrTExchange.GetInstance();
-            NCCurrTExchange.SetExCode(Constants.ExCode.NCCURRT, ExCode.NCCURRT, ExCode.NCCURRT, true, 1);
+            NCCurrTExchange.Init(Constants.ExCode.NCCURRT, ExCode.NCCURRT, ExCode.NCCURRT, true, 1);
             NCCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCCurrTExchange_OnLogger);
             NCCurrTExchange.OnBulkOrderReponse += new NCCurrTExchange.OnBulkOrderResponseHanlder(NCCurrTExchange_BulkOrder_OnBulkOrderResponse);
             NCCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCCurrTExchange_OnOrderTradeConfirmation);
-            NCCurrTExchange.SetExchange();
+            NCCurrTExchange.Start();
         }
 
         private void NCCurrTExchange_OnLogger(object sender, string message)
@@ -1101,11 +1104,11 @@ namespace Pelralix.TradeTiger
         private void InitializeMXCurrExchange()
         {
             MXCurrTExchange = MXCurrTExchange.GetInstance();
-            MXCurrTExchange.SetExCode(Constants.ExCode.MXCURRT, ExCode.MXCURRT, ExCode.MXCURRT, true, 1);
+            MXCurrTExchange.Init(Constants.ExCode.MXCURRT, ExCode.MXCURRT, ExCode.MXCURRT, true, 1);
             MXCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(MXCurrTExchange_OnLogger);
             MXCurrTExchange.OnBulkOrderReponse += new MXCurrTExchange.OnBulkOrderResponseHanlder(MXCurrTExchange_BulkOrder_OnBulkOrderResponse);
             MXCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MXCurrTExchange_OnOrderTradeConfirmation);
-            MXCurrTExchange.SetExchange();
+            MXCurrTExchange.Start();
         }
 
         private void MXCurrTExchange_OnLogger(object sender, string message)
