@@ -166,11 +166,5 @@ namespace Pelralix.TradeTiger
 
         #endregion
 
-        public void CreateDockManagerEvents()
-        {
-            this.dockSiteMain.DockingWindowClosed += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosed);
-            this.dockSiteMain.DockingWindowActivated += new EventHandler<DockingWindowEventArgs>(dockManager_WindowActivated);
-            this.dockSiteMain.GotFocus += new RoutedEventHandler(dockManager_GotFocus);
-        }
     }
 }
