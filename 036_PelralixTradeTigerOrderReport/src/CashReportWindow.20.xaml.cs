@@ -41,54 +41,6 @@ namespace Pelralix.TradeTiger.OrderReport
                 chkLock.IsChecked = false;
         }
 
-        /// <summary>
-        /// Copies the header check state onto every e-sign flag of the session list that belongs to
-        /// the active demat report. The grid is then refreshed so the rows show the new state.
-        /// </summary>
-        private void CheckEdit_Checked(object sender, RoutedEventArgs e)
-        {
-            // With no visible rows nothing is marked, and IsRequiredAllDmatDetails keeps its
-            // previous value.
-            if (gridEMFDetails.VisibleRowCount > 0)
-            {
-                try
-                {
-                    CheckEdit chk = sender as CheckEdit;
-                    if (chk == null)
-                        return;
-                    if (ReportType == ReportsName.PhysicalDematDetails)
-                    {
-                        if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail != null)
-                        {
-                            foreach (EMFDetail item in RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
-                            {
-                                // GetValueOrDefault turns an indeterminate (null) check into
-                                // false, so rows are unmarked and never left in a mixed state.
-                                item.IsESigned = chk.IsChecked.GetValueOrDefault();
-                            }
-                        }
-                    }
-
-                    if (ReportType == ReportsName.TransferToDefaultDPA)
-                    {
-                        if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
-                        {
-                            foreach (EMFToDPDetail item in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
-                            {
-                                item.IsESigned = chk.IsChecked.GetValueOrDefault();
-                            }
-                        }
-                    }
-                    // This flag is set for any report, not only the two demat ones handled above.
-                    IsRequiredAllDmatDetails = chk.IsChecked.GetValueOrDefault();
-                    gridEMFDetails.RefreshData();
-                }
-                catch (Exception ex)
-                {
-                    EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_CheckEdit_Checked_E003", ex.Message + "\t" + ex.StackTrace);
-                }
-            }
-        }
 
         private void ResetSortInformation()
         {
