@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.OrderReport
         string mo;
         // The view focused when a column header is clicked (.19 gvOrders_ColumnHeaderClick); EndSorting focuses its first row.
         TableView ms;
-        // Set when the report's column layout is to be saved: SaveColumnCustmization (.19) saves it and clears the flag.
+        // Set when the report's column layout is to be saved: SaveColumnCustmization (kind d in CashReportWindow.CashPieces.19.Other) saves it and clears the flag.
         public bool IsColumnRefreshRequired { get; set; }
     }
 }
