@@ -5288,6 +5288,8 @@ namespace Pelralix.TradeTiger.Global
             public const string AdMw = "AdMw";
             public const string CalculationException = "CalculationException";
             public const string DateFormat = "dd-MM-yyyy";
+            // The message the research watch shows when the call to close is already closed, as the currency fund watch shows it.
+            public const string RECOMMENDATION_IS_ALREADY_CLOSED = "Selected scrip is already closed";
             public const string EXCEPTION = "EXCEPTION";
             public const string ExchangeOne = "ExchangeOne";
             public const string ExchangeTwo = "ExchangeTwo";

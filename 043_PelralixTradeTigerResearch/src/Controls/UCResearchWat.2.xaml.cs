@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // calls can never be updated from here.
                             if (ResearchCall.ProductType.ToUpper().Trim() == "INTRADAY")
                             {
-                                selectedItem = Functions.CreateAdvancedResearchCall(ResearchCall);
+                                selectedItem = new AdvancedResearchCall(ResearchCall);
                             }
                             else if (ResearchCall.ProductType.ToUpper().Trim() == "SMART TRADE IDEAS")
                             {
@@ -110,11 +110,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // The prefix is matched with StartsWith, so the first series entry
                                 // whose Expiry begins with it is used. Order in the source
                                 // collection decides which leg is picked.
-                                multiLeg = Functions.GetResearchMidCall().objResDeliverySeries.Where(d => d.Expiry.StartsWith(strPreffix));
+                                multiLeg = ResearchMaster.OBJResearchMasterHolder.objResDeliverySeries.LstResearchCalls.Where(d => d.Expiry.StartsWith(strPreffix));
                             }
                             else if (currentProductType == "Technical View")
                             {
-                                multiLeg = Functions.GetResearchMidCall().objResNiftyDerivStrategy.Where(d => d.Expiry.StartsWith(strPreffix));
+                                multiLeg = ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy.LstResearchCalls.Where(d => d.Expiry.StartsWith(strPreffix));
                             }
                             // If no entry matches, selectedItem stays a fresh AdvancedResearchCall
                             // and is still passed to ShowErrorMessage.
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     UATResearch_Data objUATData = new UATResearch_Data(0);
                     objUATData.IsExport = true;
                     objUATData.ReportType = TTModules.UTSResearch;
-                    UAT_Manager.PushResTrackDetails(objUATData);
+                    UATLogger.Log(objUATData);
                 }
             }
             catch (Exception ex)
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     return;
                 }
                 // Franchisee users cannot act on calls. For them the click does nothing.
-                if (Constants.ClientType != Constants.User.Franchisee)
+                if (UserInfo.UserId != Constants.User.Franchisee)
                 {
                     MenuItem mnu = sender as MenuItem;
 

@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // The grid is rebuilt, configured, given its layout and refreshed before focus and
                 // colours are applied, so those last steps act on the rebuilt grid.
                 this.PrepareGrid();
-                this.ConfigureView(gridView);
+                this.SetResearchGridAppearanceSettings(gridView);
                 this.ApplyLayout();
                 this.RefreshView();
 
@@ -311,14 +311,14 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (this.currentProductType.ToUpper().Equals(ResearchWatchSelector.SimpleCalls))
                 {
                     SimpleResearchCall objSimpleResearchCall = (SimpleResearchCall)ti.GetRow(selRows[0]);
-                    if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Status.Open))
+                    if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Constants.WINDOW_CODE_KYA))
                     {
                         objResearchCall = objSimpleResearchCall.Parent;
                         objCallList.Add(objSimpleResearchCall.ResearchUniqueID);
                     }
-                    else if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Status.Close))
+                    else if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Constants.WINDOW_CODE_KYC))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
@@ -341,14 +341,14 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // throws into the catch.
                         if (currentProductType == ResearchWatchSelector.DeliveryCalls)
                         {
-                            qry = from objCall in LoggedInClient.Reference.objResDeliverySeries
-                                  where objCall.ProductId.StartsWith(productId) == true
+                            qry = from objCall in ResearchMaster.OBJResearchMasterHolder.objResDeliverySeries.LstResearchCalls
+                                  where objCall.MasterResearchID.StartsWith(productId) == true
                                   select objCall;
                         }
                         else if (currentProductType == ResearchWatchSelector.IntradayCalls)
                         {
-                            qry = from objCall in LoggedInClient.Reference.objResNiftyDerivStrategy
-                                  where objCall.ProductId.StartsWith(productId) == true
+                            qry = from objCall in ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivStrategy.LstResearchCalls
+                                  where objCall.MasterResearchID.StartsWith(productId) == true
                                   select objCall;
                         }
 
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // The status checked is the parent group's, so a closed group warns even if
                     // the chosen leg shows open.
                     objResearchCall = (AdvancedResearchCall)objAdvResearchCall.Parent;
-                    if (objResearchCall.Status.Trim().ToUpper().Equals(Status.Open))
+                    if (objResearchCall.Status.Trim().ToUpper().Equals(Constants.WINDOW_CODE_KYA))
                     {
                         // For intraday calls every leg in the group is sent, open or not, with
                         // IsClicked copied from IsSelected so the handler can tell which legs were
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             foreach (var objTempAdvCall in objResearchCall.ResearchDataList)
                             {
                                 objTempAdvCall.IsClicked = objTempAdvCall.IsSelected;
-                                if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Open))
+                                if (objTempAdvCall.CallStatus.Trim().ToUpper().Equals(Constants.WINDOW_CODE_KYA))
                                 {
                                     objCallList.Add(objTempAdvCall.ResearchUniqueID);
                                 }
@@ -404,14 +404,14 @@ namespace Pelralix.TradeTiger.Research.Controls
                             if (sel.Length == 1)
                             {
                                 ResearchCallBaseData objTempAdvCall = (ResearchCallBaseData)grid.GetRow(sel[0]);
-                                if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Open))
+                                if (objTempAdvCall.CallStatus.Trim().ToUpper().Equals(Constants.WINDOW_CODE_KYA))
                                 {
                                     objTempAdvCall.IsClicked = objTempAdvCall.IsSelected;
                                     objCallList.Add(objTempAdvCall.ResearchUniqueID);
                                 }
-                                else if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Close))
+                                else if (objTempAdvCall.CallStatus.Trim().ToUpper().Equals(Constants.WINDOW_CODE_KYC))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -421,9 +421,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
                         }
                     }
-                    else if (objResearchCall.Status.Trim().ToUpper().Equals(Status.Close))
+                    else if (objResearchCall.Status.Trim().ToUpper().Equals(Constants.WINDOW_CODE_KYC))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
