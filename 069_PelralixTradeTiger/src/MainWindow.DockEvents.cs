@@ -11,9 +11,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the dock site's events (dockManager_WindowClosed in MainWindow.26, dockManager_WindowActivated and
-    /// dockManager_GotFocus in MainWindow.27, wired by CreateDockManagerEvents) read that no piece declares,
-    /// written from their calls.
+    /// Members the dock site's events dockManager_WindowActivated and dockManager_GotFocus (MainWindow.27) read that no
+    /// piece declares, written from their calls.
     /// </summary>
     public partial class MainWindow
     {
@@ -59,76 +58,6 @@ namespace Pelralix.TradeTiger
         /// Whether the mutual fund watch's auto refresh can be used (the focused watch shows rows).
         /// </summary>
         internal bool IsMFMWAutoRefreshEnabled { get; private set; }
-
-        /// <summary>
-        /// The market watch windows closed last (at most ten), kept by the close of a market watch window.
-        /// </summary>
-        internal List<ToolWindow> ClosedMarketWatchWindows = new List<ToolWindow>();
-
-        /// <summary>
-        /// The market watch windows hidden from the dock site; a closed one leaves the list.
-        /// </summary>
-        internal List<ToolWindow> HiddenMarketWatchWindows = new List<ToolWindow>();
-
-        /// <summary>
-        /// The names of the open graphical view charts; a closed chart leaves the list.
-        /// </summary>
-        internal List<string> GraphicalViewCharts = new List<string>();
-
-        /// <summary>
-        /// True once the active window of the dock site floats after a window closed.
-        /// </summary>
-        internal bool IsFloatingWindow;
-
-        /// <summary>
-        /// Whether a market watch is open on screen (false once the last one closed).
-        /// </summary>
-        internal bool IsOnScreenMarketWatchActive { get; private set; }
-
-        /// <summary>
-        /// Whether a mutual fund watch is open on screen (false once the last one closed).
-        /// </summary>
-        internal bool IsMFMarketWatchActive { get; private set; }
-
-        /// <summary>
-        /// Records whether a market watch is open on screen.
-        /// </summary>
-        internal void SetOnScreenActiveMarketWatch(bool isActive)
-        {
-            IsOnScreenMarketWatchActive = isActive;
-        }
-
-        /// <summary>
-        /// Records whether a mutual fund watch is open on screen.
-        /// </summary>
-        private void SetMFMarketWatchActive(bool isActive)
-        {
-            IsMFMarketWatchActive = isActive;
-        }
-
-        /// <summary>
-        /// Releases the browser that a closed browser window hosted.
-        /// </summary>
-        private void DisposeObject(System.Windows.Controls.WebBrowser browser)
-        {
-            if (browser != null)
-            {
-                browser.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// Releases the Gecko browser host of a closed browser window and the browser it holds.
-        /// </summary>
-        private void DisposeGeckObject(System.Windows.Forms.Integration.WindowsFormsHost host)
-        {
-            if (host.Child != null)
-            {
-                host.Child.Dispose();
-                host.Child = null;
-            }
-            host.Dispose();
-        }
 
         /// <summary>
         /// Adds the learn button to the header of an activated window, keyed by the window's own key.
