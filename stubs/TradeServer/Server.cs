@@ -138,7 +138,7 @@ namespace TradeServer
     /// <summary>
     /// One client's link: reads its messages, answers each, and sends the ticks of the scrips it subscribed.
     /// </summary>
-    internal sealed class Session
+    internal sealed partial class Session
     {
         // TickRequest writes each scrip in a slot of Constants.TT_SCRIP_LEN bytes.
         private const int ScripSlot = 10;
