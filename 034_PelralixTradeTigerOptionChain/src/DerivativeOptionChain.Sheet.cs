@@ -17,5 +17,8 @@ namespace Pelralix.TradeTiger.OptionChain
 
         /// <summary>The underlying of the row (its name and token), as the chain that fills the row gives it.</summary>
         public CallsNPuts Underlying { get; set; }
+
+        /// <summary>The row's label: its strike as text (OptionSheet.PopulateDerivativeOptionChainCollection sets it).</summary>
+        public string Description { get; set; }
     }
 }

@@ -18,13 +18,10 @@ namespace Pelralix.TradeTiger.OptionChain
         /// <summary>The underlying scrip of the sheet: its exchange, token and segment.</summary>
         private MarketWatchItem fg;
 
-        /// <summary>
-        /// Whether the contract may be opened in the module (the market depth of the sheet). No file holds the rule that
-        /// permits a contract, so it refuses: the depth stays closed.
-        /// </summary>
+        /// <summary>Whether the contract may be opened in the module (the market depth of the sheet): the sheet's access check.</summary>
         private bool AllowOpenDeratives(DerivativeOptionChain contract, TTModules module)
         {
-            return false;
+            return CheckAccessRights(contract, module);
         }
 
         public void OpenMarketDepth()

@@ -31,12 +31,13 @@ namespace Pelralix.TradeTiger.OptionChain
         private OptionSheetContextMenu ey = new OptionSheetContextMenu();
 
         /// <summary>
-        /// Whether the user may act on the contract in the module (an order through the chain, its LTP, its market watch).
-        /// No file holds the rights of a contract per module, so it refuses, as AllowOpenDeratives does.
+        /// Whether the user may act on the contract in the module (an order through the chain, its LTP, its market watch,
+        /// its depth): a row is chosen and the session is signed in (the log-in reply sets it). No file holds rights of a
+        /// contract per module, so every module asks the same.
         /// </summary>
         private bool CheckAccessRights(DerivativeOptionChain contract, TTModules module)
         {
-            return false;
+            return contract != null && TradeTigerClient.Reference != null && TradeTigerClient.Reference.IsLoggedIn;
         }
 
         /// <summary>
@@ -75,9 +76,15 @@ namespace Pelralix.TradeTiger.OptionChain
             grdViewOptionChainPuts.ShowFixedTotalSummary = isVisible;
         }
 
-        /// <summary>Wired by the sheet's .xaml on load: the sheet fills itself when the host asks for a scrip, so nothing is done here.</summary>
+        /// <summary>
+        /// Wired by the sheet's .xaml on load: the feed's ticks of the chain (OnTickUpdateOptionChain, which the feed raises
+        /// for every tick) go to the sheet's rows, and the refresh timer that Show restarts is made.
+        /// </summary>
         private void UCOptionSheet_Loaded(object sender, RoutedEventArgs e)
         {
+            OnTickUpdateOptionChain = UpdateTouchline;
+            if (optionChainTimer == null)
+                optionChainTimer = CreateOptionChainTimer();
         }
 
         /// <summary>Wired by both grids: the menu is chosen in grdViewOptionChain_ShowGridMenu, so nothing is done here.</summary>
@@ -146,7 +153,7 @@ namespace Pelralix.TradeTiger.OptionChain
         /// <summary>Hands the host the contracts of the chain to subscribe when the head scrip is shown again.</summary>
         private void ToggleScollBar(string headSecurityName, OptionChainChange change)
         {
-            WatchCompletelist(true, es.SelectMany(row => new[] { row.Calls, row.Puts }).Where(contract => contract != null).Select(contract => contract.ToMarketWatchItem()).ToList());
+            WatchCompletelist(true, LegItems());
         }
 
         /// <summary>Refreshes the column widths once the call grid has been laid out (Show wires it).</summary>

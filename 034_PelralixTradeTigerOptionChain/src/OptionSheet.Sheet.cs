@@ -130,5 +130,80 @@ namespace Pelralix.TradeTiger.OptionChain
                 GeneralEvents.Reference.LogError("OptionSheet.grdViewOptionChain_FocusedColumnChanged", ex);
             }
         }
+
+        private void PopulateDerivativeOptionChainCollection(List<DerScripMaster> derScripMasterList)
+        {
+            try
+            {
+                if (derScripMasterList == null)
+                    return;
+
+                foreach (DerScripMaster derScripMaster in derScripMasterList)
+                {
+                    // Scrips with a zero or negative strike have no place in a strike-keyed chain
+                    // and are skipped.
+                    if (derScripMaster.StrikePrice > 0)
+                    {
+                        DerivativeOptionChain derivativeOptionChain = null;
+                        bool status = false;
+
+                        #region Retrieving DerivativeOptionChain based on StrikePrice
+
+                        // Rows are keyed by exact strike price, so a call and a put at the same
+                        // strike share one row. A second call or put at that strike replaces the
+                        // first.
+                        derivativeOptionChain = es.FirstOrDefault(derChain => derChain.StrikePrice == derScripMaster.StrikePrice);
+
+                        #endregion
+
+                        #region Creating DerivativeOptionChain object and Adding in Collection
+
+                        if (derivativeOptionChain == null)
+                        {
+                            status = true;
+                            derivativeOptionChain = new DerivativeOptionChain();
+                            // The description is the strike's default string form, so the row
+                            // label follows current culture number formatting.
+                            derivativeOptionChain.Description = Convert.ToString(derScripMaster.StrikePrice);
+                            derivativeOptionChain.StrikePrice = derScripMaster.StrikePrice;
+                        }
+
+                        #endregion
+
+                        #region CallsNPuts Object Initialization
+
+                        CallsNPuts callsNPuts = new CallsNPuts();
+                        // The series is stored in the OptionType field of the row.
+                        callsNPuts.OptionType = Convert.ToString(derScripMaster.Series);
+                        callsNPuts.Name = derScripMaster.Name;
+                        callsNPuts.ScripCode = derScripMaster.ScripCode;
+                        callsNPuts.Token = Utility.ToInteger(derScripMaster.Token ?? derScripMaster.ScripCode);
+
+                        // Only CE and PE are placed. A scrip of any other option type still
+                        // creates and adds an empty row for its strike if none exists yet.
+                        switch (derScripMaster.OptionType.ToUpper())
+                        {
+                            case "CE":
+                                derivativeOptionChain.Calls = callsNPuts;
+                                break;
+                            case "PE":
+                                derivativeOptionChain.Puts = callsNPuts;
+                                break;
+                        }
+
+                        // The new row is added only after its call or put is set, so the
+                        // collection never shows a row before its first leg is attached.
+                        if (status)
+                            es.Add(derivativeOptionChain);
+
+                        #endregion
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseLogReceived(this, ("PopulateDerivativeOptionChainCollection : " + ex.Message + "    " + ex.StackTrace));
+            }
+        }
     }
 }

@@ -128,5 +128,107 @@ namespace Pelralix.TradeTiger
         {
             th_ToolsavedPerformanceLayoutSelection(LcDasCollection.Controls.WindowKeys.TradeHunterPerformance, "");
         }
+
+        public void CreateOptionSheetToolWindow(string toolWndKey, OptionChainInfo optChainInfo, Pelralix.TradeTiger.DataModel.Tick tick= null)
+        {
+            try
+            {
+                // The title is rebuilt on every call, so reopening an existing key retitles the
+                // window for the new underlying instead of keeping the old one.
+                string titleOS = " : " + optChainInfo.ToString();
+                if (UCOptionChain.IsIntegratedInTT)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.GetOptionChainHeaders(optChainInfo);
+                }
+                else 
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.GetOptionSheetHeaders(optChainInfo);
+                }
+
+                // The quote request is sent only for the option sheet and only when a tick was
+                // passed in, so a sheet opened from another window gets market data for the
+                // underlying; the integrated option chain never takes this path.
+                if (tick != null && !UCOptionChain.IsIntegratedInTT)
+               {
+                   FeedServerExchanges FsExh = TradeTigerClient.Reference.FeedServerExchanges;
+
+                   MarketWatchItem mrk = new MarketWatchItem();
+                   mrk.Exchange = optChainInfo.Exchange;
+                   mrk.ExchangeCode = optChainInfo.Exchange.ToString();
+                   mrk.Token = tick.Token;
+                   mrk.ScripCode = tick.ScripCode;
+
+                   bool resp = FsExh.SubscribeUnsubscribeScrip(new List<MarketWatchItem> { mrk }, true, Pelralix.TradeTiger.Global.Constants.TTModules.DefaultView).Count > 0;//Adding for Mkt data request when called opt chain from other windows.
+               }
+
+                // Tool windows are keyed by toolWndKey: a second call with the same key reuses the
+                // docked window and only swaps its title and content, so at most one window exists
+                // per key.
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.kg = new ToolWindow();
+                    this.kg.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+
+                    // Which control is hosted depends on IsIntegratedInTT; the same flag chooses
+                    // the headers and the market-watch hookup, so all three branches must stay in
+                    // agreement.
+                    if (UCOptionChain.IsIntegratedInTT)
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl;
+                    }
+                    else
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet;
+                    }
+                    this.kg.CanClose = true;
+                    this.kg.CanFloat = true;
+                    this.kg.CanAutoHide = true;
+                    this.kg.CanDockAsTabbedDocument = true;
+                    this.kg.CanDockAsToolWindow = true;
+                    this.kg.CanDockAsMdiDocument = false;
+                    this.kg.CanTogglePinState = true;
+                    this.kg.CanHide = true;
+                    this.kg.Name = toolWndKey;
+                    this.kg.Tag = toolWndKey;
+                    this.kg.TabIndex = 0;
+                    this.kg.Title = titleOS;
+                    this.dockSiteMain.ToolWindows.Add(this.kg);
+                    // Docking into tabbedMdiContainer as Content places the window as a tab in the main document
+                    // area rather than as a side pane.
+                    this.kg.Dock(this.tabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    this.kg = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kg.Title = titleOS;
+                    if (UCOptionChain.IsIntegratedInTT)
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl;
+                    }
+                    else
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet;
+                    }
+                }
+                this.kg.Focus();
+
+                // Invoke at Background priority blocks until the dispatcher has drained
+                // higher-priority work, so the tool window just docked and focused is laid out
+                // before scrips are added to its market watch below.
+                object dummyObject = this.Dispatcher.Invoke(DispatcherPriority.Background, ji);
+                if (Pelralix.TradeTiger.OptionChain.UCOptionChain.IsIntegratedInTT)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl.AddOptionChain_UIScriptsToMarketWatch(optChainInfo);
+                }
+                else
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet.AddOptionSheet_UIScriptsToMarketWatch(optChainInfo);
+                }
+             }
+            catch (Exception ex)
+            {
+                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + " : Error: ", ex);
+            }
+        }
     }
 }

@@ -231,12 +231,15 @@ namespace Pelralix.TradeTiger
                 ModuleCommunicationHelper.OpenContractDetailsWindow(window, item.Token, item.Exchange, false, false, false, false, null, null);
         }
 
-        /// <summary>The option chain in the new layout: the advance option chain, opened for the selected scrip.</summary>
+        /// <summary>
+        /// The option chain in the new layout: the option sheet (CreateOptionSheetToolWindow, docked under the option
+        /// chain module's name) for the scrip selected in the focused market watch.
+        /// </summary>
         private static void OptionChain_NewLayout(MainWindow window)
         {
             MarketWatchControl watch;
             TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.TryGetValue(Constants.LastFocusedMarketWatch, out watch);
-            window.OpenAdvanceOptionChain(ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(watch));
+            window.CreateOptionSheetToolWindow(Constants.TTModules.OptionChain.ToString(), ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(watch));
         }
 
         /// <summary>The option calculator, docked under its module's name.</summary>

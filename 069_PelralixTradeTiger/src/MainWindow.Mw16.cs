@@ -16,6 +16,12 @@ namespace Pelralix.TradeTiger
         ToolWindow kg;
 
         /// <summary>
+        /// The empty work CreateOptionSheetToolWindow hands the dispatcher at Background priority, so that the pane just
+        /// docked is laid out before the chain is put in it.
+        /// </summary>
+        readonly System.Action ji = delegate { };
+
+        /// <summary>
         /// The advance bulk order pane (CreateAdvanceBulkOrderToolwindow).
         /// </summary>
         ToolWindow toolWndAdvanceBulkOrder;
