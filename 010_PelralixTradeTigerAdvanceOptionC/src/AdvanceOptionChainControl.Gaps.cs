@@ -95,6 +95,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 column.Value.Visible = columns.Contains(column.Key);
         }
 
+        /// <summary>
+        /// A tick of a scrip the chain takes (the feed's route of the chain's ticks, FeedServerExchanges.UpdateAdvanceOptionChain):
+        /// the underlying's future or cash price and the legs' prices (UpdateInAdvanceOptionChain).
+        /// </summary>
+        public void UpdateFeed(Pelralix.TradeTiger.DataModel.MarketWatchVO marketWatch)
+        {
+            UpdateInAdvanceOptionChain(marketWatch);
+        }
+
         /// <summary>Checks in the column tree the strategies of the saved column list.</summary>
         private void setTrendDetails(TrendHolder trendholder, List<string> columns)
         {

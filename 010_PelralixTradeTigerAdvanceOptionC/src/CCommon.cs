@@ -159,6 +159,18 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         }
 
         /// <summary>
+        /// Writes customGreeksSetting to the settings file that Deserialize reads (the greeks settings screen's Save).
+        /// </summary>
+        public static void Serialize()
+        {
+            Directory.CreateDirectory(FoldersPath.Reference.GreeksSettingsFolderPath);
+            using (Stream stream = File.Create(Path.Combine(FoldersPath.Reference.GreeksSettingsFolderPath, "CustomGreeksSetting.dat")))
+            {
+                new BinaryFormatter().Serialize(stream, customGreeksSetting);
+            }
+        }
+
+        /// <summary>
         /// Accepts only the full name of CustomGreeksSetting and ignores the assembly name.
         /// </summary>
         private sealed class CustomGreeksSettingBinder : SerializationBinder

@@ -437,54 +437,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
         }
 
-        public void AddRemovePortFolioGreeksWatchList(string scripCode, string portfoliogreeksWatchName, bool isAdded)
-        {
-            try
-            {
-                // The same rules apply: the entry is created on removal too, and no duplicates are
-                // kept.
-                if (!ScripInPortFolioGreekwatch.ContainsKey(scripCode))
-                {
-                    ScripInPortFolioGreekwatch.Add(scripCode, new List<string>());
-                }
-                List<string> marketWatchNames = ScripInPortFolioGreekwatch[scripCode];
-
-                if (isAdded && !marketWatchNames.Contains(portfoliogreeksWatchName))
-                {
-                    marketWatchNames.Add(portfoliogreeksWatchName);
-                }
-                else if (!isAdded)
-                    marketWatchNames.Remove(portfoliogreeksWatchName);
-            }
-            catch (Exception exc)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(this, exc.ExceptionMessage());
-            }
-        }
-
-        public void AddRemoveAdvanceOptionChainList(string scripCode, string AdvanceOptionChainName, bool isAdded)
-        {
-            try
-            {
-                // The same rules apply: the entry is created on removal too, and no duplicates are
-                // kept.
-                if (!ScripInAdvanceOptionChain.ContainsKey(scripCode))
-                    ScripInAdvanceOptionChain.Add(scripCode, new List<string>());
-                List<string> marketWatchNames = ScripInAdvanceOptionChain[scripCode];
-
-                if (isAdded && !marketWatchNames.Contains(AdvanceOptionChainName))
-                {
-                    marketWatchNames.Add(AdvanceOptionChainName);
-                }
-                else if (!isAdded)
-                    marketWatchNames.Remove(AdvanceOptionChainName);
-            }
-            catch (Exception exc)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(this, exc.ExceptionMessage());
-            }
-        }
-
         public void AddRemoveThread(QueueType queueType, bool isAdd)
         {
             switch (queueType)

@@ -791,11 +791,8 @@ namespace Pelralix.TradeTiger
         /// Fans one market watch update out to strategy watches, portfolio greeks, the advanced
         /// option chain and the information panels.
         /// </summary>
-        private sealed class MarketWatchUpdate
+        private sealed partial class MarketWatchUpdate
         {
-            public MarketWatchVO MarketWatch;
-            public FeedServerExchanges Feed;
-
             internal void UpdateStrategyMarketWatch(string requestId)
             {
                 // The ContainsKey guard means a request id with no strategy watch is ignored
@@ -803,26 +800,6 @@ namespace Pelralix.TradeTiger
                 if (Feed.DicStgyMarketWatchCollection.ContainsKey(requestId))
                 {
                     Feed.DicStgyMarketWatchCollection[requestId].UpdateFeed(MarketWatch);
-                }
-            }
-
-            internal void UpdatePortfolioGreeks(string requestId)
-            {
-                // The ContainsKey guard means a request id with no portfolio greeks watch is
-                // ignored rather than throwing.
-                if (Feed.DicPortFGreeksWatchCollection.ContainsKey(requestId))
-                {
-                    Feed.DicPortFGreeksWatchCollection[requestId].UpdateFeed(MarketWatch);
-                }
-            }
-
-            internal void UpdateAdvancedOptionChain(string requestId)
-            {
-                // The ContainsKey guard means a request id with no advanced option chain is
-                // ignored rather than throwing.
-                if (Feed.DicAdvOptionChainCollection.ContainsKey(requestId))
-                {
-                    Feed.DicAdvOptionChainCollection[requestId].UpdateFeed(MarketWatch);
                 }
             }
 

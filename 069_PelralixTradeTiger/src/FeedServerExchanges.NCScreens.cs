@@ -105,11 +105,16 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The advanced option chain's data once the NSE cash scrip master is in: no built option chain screen takes
-        /// a scrip master from here, so nothing is filled.
+        /// The advanced option chains' data once the NSE cash scrip master is in: each open chain takes the feed's NSE cash
+        /// master (in which it finds the cash scrip of its underlying, AdvanceOptionChainControl.loadUnderling), as a chain
+        /// does when its exchange is chosen.
         /// </summary>
         private void FillDatainAdvancedOptionChain()
         {
+            foreach (AdvanceOptionChain.AdvanceOptionChainControl chain in DicAdvOptionChainCollection.Values)
+            {
+                chain.nfCashScripMaster = NCExchange.DicScripMaster;
+            }
         }
     }
 }

@@ -17,7 +17,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Adds (isAdded) or removes a scrip token in the exchange's subscription list for the module window of the key
+        /// Adds (isAdded) or removes a scrip token in the exchange's subscription list and the advance option chain of the
+        /// key in the token's list of chains (FeedExchange.AddRemoveAdvanceOptionChainList, which the tick route reads)
         /// (AddRemoveScripsInAdvanceOptionChain, a scrip at a time); the feed request itself goes out once for the whole
         /// list afterwards.
         /// </summary>
@@ -27,6 +28,7 @@ namespace Pelralix.TradeTiger
             {
                 return;
             }
+            exchange.AddRemoveAdvanceOptionChainList(token, moduleKey, isAdded);
             if (isAdded)
             {
                 if (!exchange.ScripSubscriptionList.Contains(token))

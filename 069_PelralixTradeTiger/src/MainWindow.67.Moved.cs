@@ -166,8 +166,10 @@ namespace Pelralix.TradeTiger
                 FeedServerExchanges feedServerExchanges = TradeTigerClient.Reference.FeedServerExchanges;
                 List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>
                 {
-                    new MarketWatchItem { ExchangeCode = exchange, ScripCode = scripCode }
+                    new MarketWatchItem { ExchangeCode = exchange, Exchange = exchange, ScripCode = scripCode }
                 };
+                // The chain takes the scrip's ticks (its underlying's future or cash price).
+                feedServerExchanges.FeedExchangeOf(exchange).AddRemoveAdvanceOptionChainList(scripCode, ((AdvanceOptionChainControl)sender).ToolWindowKey, true);
                 // Only the single scrip just added is subscribed, wrapped as a one-item list with
                 // the exchange and scrip code given by the control.
                 feedServerExchanges.SubscribeUnsubscribeScrip(marketWatchItems, true, Constants.TTModules.AdvanceOptionChain);

@@ -1,0 +1,36 @@
+using Pelralix.TradeTiger.DataModel;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// The tick route's branches of the advance option chains and the portfolio greeks watches: the ticks of the scrips
+    /// that the exchange's lists name for a window (FeedExchange.ScripInAdvanceOptionChain, ScripInPortFolioGreekwatch)
+    /// go to that window. The branches were moved unchanged out of MarketWatchUpdate of FeedServerExchanges.27 (left out);
+    /// UpdateAdvanceOptionChain and UpdatePortfolioGreekWatch, which the tick queue (FeedServerExchanges.17) calls for each
+    /// window of a tick, are written from that call.
+    /// </summary>
+    public partial class FeedServerExchanges
+    {
+        /// <summary>The tick goes to the advance option chain of the key, when one is open.</summary>
+        private void UpdateAdvanceOptionChain(string requestId, MarketWatchVO tick)
+        {
+            new MarketWatchUpdate { MarketWatch = tick, Feed = this }.UpdateAdvancedOptionChain(requestId);
+        }
+
+        private sealed partial class MarketWatchUpdate
+        {
+            public MarketWatchVO MarketWatch;
+            public FeedServerExchanges Feed;
+
+            internal void UpdateAdvancedOptionChain(string requestId)
+            {
+                // The ContainsKey guard means a request id with no advanced option chain is
+                // ignored rather than throwing.
+                if (Feed.DicAdvOptionChainCollection.ContainsKey(requestId))
+                {
+                    Feed.DicAdvOptionChainCollection[requestId].UpdateFeed(MarketWatch);
+                }
+            }
+        }
+    }
+}
