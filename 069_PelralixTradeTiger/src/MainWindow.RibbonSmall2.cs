@@ -92,14 +92,17 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// A new portfolio greeks watch under key (PortfolioGreekWatch_Click): it is the main window's portfolio watch, the
-        /// last focused one, and docked; the next watch takes the next index.
+        /// A new portfolio greeks watch under key (PortfolioGreekWatch_Click): it is the main window's portfolio watch, kept
+        /// in the feed's portfolio greeks watch collection under its key (as the first commit's
+        /// CreateBlankPortFolioGreeksWatchWindow keeps it), the last focused one, and docked; the next watch takes the next
+        /// index.
         /// </summary>
         private PortFolioGreeksWatchControl CreateBlankPortFwatchWindow(string key, bool isColumnVisibilitySet)
         {
             PortFolioGreeksWatchControl portfWatch = new PortFolioGreeksWatchControl();
             portfWatch.ToolWindowKey = key;
             portfWatch.Caption = key;
+            TradeTigerClient.Reference.FeedServerExchanges.DicPortFGreeksWatchCollection[key] = portfWatch;
             Constants.LastFocusedPortfGreeksWatch = key;
             PortfwatchIndex++;
             DockToolWindow(portfWatch, key);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Xunit;
 
@@ -35,6 +37,63 @@ namespace TradeTiger.Tests
                 { GeneralMessages.FutureStock, GeneralMessages.OptionIndex, GeneralMessages.OptionsTradingType, "unknown" });
 
             Assert.Equal(new[] { GeneralMessages.Futures, GeneralMessages.FutureIndex, GeneralMessages.Options, GeneralMessages.GreeksOption }, categories);
+        }
+        private static void Contract(Dictionary<string, DerScripMaster> master, string code, string name, string expiry, string optionType, float strike)
+        {
+            master["OCT-" + code] = new DerScripMaster { ScripCode = code, Name = name, ExpiryDate = expiry, OptionType = optionType, StrikePrice = strike };
+        }
+
+        private static void Clear(Dictionary<string, DerScripMaster> master)
+        {
+            foreach (string key in master.Keys.Where(k => k.StartsWith("OCT-")).ToList())
+                master.Remove(key);
+        }
+
+        // The option sheet's chain: the scrip's calls and puts of its nearest expiry (by date, not by text) from the F&O
+        // scrip master, by strike; other scrips, futures and later expiries stay out.
+        [Fact]
+        public void TheChainListsTheStrikesOfTheScripsNearestExpiryFromTheScripMaster()
+        {
+            Contract(MarketData.NFScripmaster, "1", "OCTNIFTY", "02-May-2024", "CE", 110);
+            Contract(MarketData.NFScripmaster, "2", "OCTNIFTY", "25-Apr-2024", "PE", 105);
+            Contract(MarketData.NFScripmaster, "3", "OCTNIFTY", "25-Apr-2024", "CE", 100);
+            Contract(MarketData.NFScripmaster, "4", "OCTNIFTY", "25-Apr-2024", "XX", 0);
+            Contract(MarketData.NFScripmaster, "5", "OCTBANK", "25-Apr-2024", "CE", 100);
+            try
+            {
+                List<DerScripMaster> chain = new OptionChainInfo { Exchange = "NSE", ScripName = "OCTNIFTY" }.GetOptionContracts();
+
+                Assert.Equal(new[] { "3", "2" }, chain.Select(contract => contract.ScripCode));
+                Assert.Equal(new[] { "1" }, new OptionChainInfo { Exchange = "NSE", ScripName = "OCTNIFTY", Expiry = "02-May-2024" }.GetOptionContracts().Select(contract => contract.ScripCode));
+            }
+            finally
+            {
+                Clear(MarketData.NFScripmaster);
+            }
+        }
+
+        // With a range and the underlying's price, only the 2 × range + 1 strikes nearest the price are listed (both
+        // sides of each); a BSE request reads BSE's F&O master.
+        [Fact]
+        public void ARangeKeepsTheStrikesNearestThePriceAndBseReadsItsOwnMaster()
+        {
+            foreach (float strike in new float[] { 90, 100, 110, 120 })
+            {
+                Contract(MarketData.BFScripmaster, "C" + strike, "OCTSENSEX", "25-Apr-2024", "CE", strike);
+                Contract(MarketData.BFScripmaster, "P" + strike, "OCTSENSEX", "25-Apr-2024", "PE", strike);
+            }
+            try
+            {
+                OptionChainInfo request = new OptionChainInfo { Exchange = "BSE", ScripName = "OCTSENSEX", Range = 1, LTP = 103 };
+
+                Assert.Equal("BF", request.DerivativeExchange);
+                Assert.Equal(new float[] { 90, 90, 100, 100, 110, 110 }, request.GetOptionContracts().Select(contract => contract.StrikePrice));
+                Assert.Empty(new OptionChainInfo { Exchange = "NSE", ScripName = "OCTSENSEX" }.GetOptionContracts());
+            }
+            finally
+            {
+                Clear(MarketData.BFScripmaster);
+            }
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.DataModel;
 using Xunit;
 
@@ -132,6 +135,46 @@ namespace TradeTiger.Tests
             chain.CustomStgyCalculation(new OptionTick { ScripCode = "101" });
             Assert.Equal(10, holder.kcallputidvsCustomstgy[1].longdiff);
             Assert.Equal(-11, holder.kcallputidvsCustomstgy[1].Shortdiff);
+        }
+        // The advance option chain takes the ticks of its scrips (its underlying's future, its legs) through its
+        // exchange's lists of the chains a token feeds, which the tick queue reads: a chain is listed once, and no
+        // longer once its scrip is removed.
+        [Fact]
+        public void AnExchangeListsTheChainsThatTakeAScripsTicks()
+        {
+            var exchange = new NCExchange();
+            exchange.AddRemoveAdvanceOptionChainList("35001", "AOC1", true);
+            exchange.AddRemoveAdvanceOptionChainList("35001", "AOC1", true);
+            exchange.AddRemoveAdvanceOptionChainList("35001", "AOC2", true);
+            Assert.Equal(new[] { "AOC1", "AOC2" }, exchange.ScripInAdvanceOptionChain["35001"]);
+
+            exchange.AddRemoveAdvanceOptionChainList("35001", "AOC1", false);
+            Assert.Equal(new[] { "AOC2" }, exchange.ScripInAdvanceOptionChain["35001"]);
+        }
+
+        // The greeks settings screen's Save writes the settings that the greeks read again at the next start.
+        [Fact]
+        public void SavedGreeksSettingsAreReadBackAtStart()
+        {
+            CCOmmon.CustomGreeksSetting before = CCOmmon.customGreeksSetting;
+            string file = Path.Combine(FoldersPath.Reference.GreeksSettingsFolderPath, "CustomGreeksSetting.dat");
+            try
+            {
+                CCOmmon.customGreeksSetting = new CCOmmon.CustomGreeksSetting { Volatility = CCOmmon.Fixed, VolInPer = 18.5, DaysToExpire = CCOmmon.DontIncludeHolidays, InterestRate = 6.75 };
+                CCOmmon.Serialize();
+                CCOmmon.customGreeksSetting = new CCOmmon.CustomGreeksSetting();
+                CCOmmon.Deserialize();
+
+                Assert.Equal(CCOmmon.Fixed, CCOmmon.customGreeksSetting.Volatility);
+                Assert.Equal(18.5, CCOmmon.customGreeksSetting.VolInPer);
+                Assert.Equal(CCOmmon.DontIncludeHolidays, CCOmmon.customGreeksSetting.DaysToExpire);
+                Assert.Equal(6.75, CCOmmon.customGreeksSetting.InterestRate);
+            }
+            finally
+            {
+                CCOmmon.customGreeksSetting = before;
+                File.Delete(file);
+            }
         }
     }
 }
