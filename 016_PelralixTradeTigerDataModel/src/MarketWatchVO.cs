@@ -27,6 +27,9 @@ namespace Pelralix.TradeTiger.DataModel
 
         public Tick Tick { get { return CurrentTick; } set { CurrentTick = value; } }
 
+        /// <summary>The row's tick as the feed's broadcast reads it (FeedServerExchanges.BroadCastMarketWatchVO).</summary>
+        public Tick MWItemVO { get { return CurrentTick; } set { CurrentTick = value; } }
+
         #endregion
 
     }

@@ -56,6 +56,12 @@ namespace Pelralix.TradeTiger.Global
         }
 
         public string DeCompress(string compressedText) { return Decompress(compressedText); }
+
+        /// <summary>
+        /// The bytes of a compressed feed packet's payload (the text Compress gives) decompressed, as the feed's text
+        /// (FeedServerExchanges.PutInByteQ).
+        /// </summary>
+        public byte[] Xceed(byte[] compressed) { return Encoding.Default.GetBytes(Decompress(Encoding.ASCII.GetString(compressed))); }
         public string GetXceedStringConverted(string compressedText) { return Decompress(compressedText); }
 
         public string Encrypt(string text)
@@ -96,9 +102,9 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>
         /// Zips the file into zipFileName under basePath, encrypted with the password.
         /// </summary>
-        public void ZipFileWithPassword(string zipFileName, string fileName, string basePath, bool recursive, string password, Xceed.Zip.EncryptionMethod encryptionMethod)
+        public void ZipFileWithPassword(string zipFileName, string fileName, string basePath, bool recursive, string password, global::Xceed.Zip.EncryptionMethod encryptionMethod)
         {
-            Xceed.Zip.QuickZip.Compress(zipFileName, fileName, basePath, recursive, password, encryptionMethod);
+            global::Xceed.Zip.QuickZip.Compress(zipFileName, fileName, basePath, recursive, password, encryptionMethod);
         }
 
         /// <summary>

@@ -12,5 +12,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         [field: System.NonSerialized]
         public Pelralix.TradeTiger.DataModel.Tick Tick { get; set; }
+
+        /// <summary>The expiry of a derivative scrip (empty for cash scrips), as the feed's broadcast copies it from a tick.</summary>
+        public string ExpiryDate { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
     /// <summary>
     /// The scanner's shared helpers: its texts, read by key from the application's resources.
     /// </summary>
-    public static class Common
+    public static partial class Common
     {
         public sealed class Resource
         {

@@ -1103,7 +1103,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Integrates one message taken out of a combined server packet
         /// </summary>
-        private static void IntegrateSplitMessage(string message)
+        internal static void IntegrateSplitMessage(string message)
         {
             string[] strRequestMessageData = message.Split('|');
             // Parts with five or fewer fields are dropped, the same rule the main loop applies.

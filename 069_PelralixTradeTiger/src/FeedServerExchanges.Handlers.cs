@@ -195,7 +195,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Subscribes (or unsubscribes) the scrips' feed on the feed server: one request an exchange, in the layout
         /// of the feed requests ("T=T", the session id, the multi-scrip (un)subscribe code, the scrip codes joined
-        /// by ScripSeparator, "T" and the exchange, joined by RequestSplit and ended by RequestEnd).
+        /// by ScripSeparator, "T" and the exchange, joined by RequestSplit and ended by RequestEnd). The scrips first go
+        /// to (or leave) their exchange's market watch holder (HoldScrips), where their ticks arrive.
         /// </summary>
         private void Reference_OnFeedRequest(List<MarketWatchItem> lstScrips, bool isSubscrib, Constants.TTModules ttModules)
         {
@@ -205,6 +206,7 @@ namespace Pelralix.TradeTiger
                 {
                     return;
                 }
+                HoldScrips(lstScrips.Where(i => i != null), isSubscrib);
                 int tranCode = (int)(isSubscrib ? Constants.RequestTranCode.MultiFeedSubscribe : Constants.RequestTranCode.MultiFeedUnSubscribe);
                 foreach (IGrouping<string, MarketWatchItem> exchange in lstScrips.Where(i => i != null).GroupBy(i => i.Exchange))
                 {

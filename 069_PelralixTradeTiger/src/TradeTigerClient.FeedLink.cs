@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
 
@@ -54,21 +55,89 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// Takes in the feed links' data: the fields of each text message and the raw blocks. The feed exchanges'
-    /// queues (FeedExchange.FeedEnQueue, FeedByteEnqueu) are not joined to it yet, so each is logged by its code.
+    /// Takes in the feed links' data: the fields of each text message and the raw blocks.
     /// </summary>
     internal class FeedDataProcessor
     {
-        /// <summary>A text message of the feed link split into its fields (field 7 the transaction code).</summary>
+        /// <summary>
+        /// The bytes of a raw packet not complete yet, kept by the worker thread of each feed link (each link's blocks
+        /// arrive on its own worker).
+        /// </summary>
+        [ThreadStatic]
+        private static List<byte> pending;
+
+        /// <summary>
+        /// A text message of the feed link split into its fields (field 5 the exchange, field 7 the transaction code):
+        /// the answer of the feed sign-in (LogOn) sets the feed session; any other message goes to the tick route of
+        /// the feed exchanges (FeedServerExchanges.UpdateTick).
+        /// </summary>
         internal void IntegrateData(string[] fields, string message)
         {
-            GeneralEvents.Reference.Debug("Feed data " + (fields.Length > 7 ? fields[7] : string.Empty));
+            if (fields.Length > 9 && fields[7] == ((int)Constants.RequestTranCode.LogOn).ToString())
+            {
+                SignedIn(fields);
+            }
+            else
+            {
+                TradeTigerClient.Reference.FeedServerExchanges.UpdateTick(fields);
+            }
         }
 
-        /// <summary>A raw block of the feed link.</summary>
+        /// <summary>
+        /// The feed sign-in's answer (field 8 the status, 0 when granted; field 9 the connection id; field 10 the
+        /// message): a granted one gives the feed server and its primary link their connection id, which the feed
+        /// server's authentication and the request link's connect carry, and shows the servers connected; a refused
+        /// one is logged with its message.
+        /// </summary>
+        private static void SignedIn(string[] fields)
+        {
+            int connId;
+            if (fields[8] == "0" && int.TryParse(fields[9], out connId))
+            {
+                FeedServer server = TradeTigerClient.Reference.FeedServer;
+                server.ConnId = connId;
+                server.PrimClient.ConnId = connId;
+                MainWindow.mainWindow.UpdateStatusBar(true);
+            }
+            else
+            {
+                GeneralEvents.Reference.Debug("Feed sign-in refused: " + (fields.Length > 10 ? fields[10] : fields[8]));
+            }
+        }
+
+        /// <summary>
+        /// A raw block of a feed link (one with no end-of-line marker): the blocks are joined and cut into the feed
+        /// server's raw packets, each opening with its length (4 bytes, little-endian, the packet's whole length), and
+        /// each whole packet goes to FeedServerExchanges.PutInByteQ. An empty block (the wake-up of an end-of-line change)
+        /// carries nothing; a length shorter than a packet's head drops what is held.
+        /// </summary>
         internal void ExchangeEngineConnectionStatus(byte[] data)
         {
-            GeneralEvents.Reference.Debug("Feed block " + data.Length);
+            if (pending == null)
+                pending = new List<byte>();
+            pending.AddRange(data);
+            while (pending.Count >= 4)
+            {
+                int length = BitConverter.ToInt32(pending.GetRange(0, 4).ToArray(), 0);
+                if (length < 5)
+                {
+                    GeneralEvents.Reference.Debug("Feed block dropped, packet length " + length);
+                    pending.Clear();
+                    return;
+                }
+                if (pending.Count < length)
+                    return;
+                byte[] packet = pending.GetRange(0, length).ToArray();
+                pending.RemoveRange(0, length);
+                try
+                {
+                    TradeTigerClient.Reference.FeedServerExchanges.PutInByteQ(packet);
+                }
+                catch (Exception ex)
+                {
+                    GeneralEvents.Reference.FatalError("ExchangeEngineConnectionStatus " + ex);
+                }
+            }
         }
     }
 }
