@@ -15,6 +15,16 @@ namespace Pelralix.TradeTiger
     /// </summary>
     public partial class CRawClient
     {
+        /// <summary>
+        /// Opens the link to the host and port (FeedServer.Initialize and SecondarySocketInitialize): the address and
+        /// port are registered first (SetConnId), since the port tells the link's handlers whether it is the feed or
+        /// the request link, then the socket connects.
+        /// </summary>
+        internal bool ReconnectRequest(string host, int port)
+        {
+            return SetConnId(host, port) && Connect(host, port);
+        }
+
         /// <summary>The calls of the socket handlers into the main window and the client.</summary>
         private static class CallBacks
         {

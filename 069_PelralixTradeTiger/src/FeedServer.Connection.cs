@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
             {
                 // Relies on ServerIP already being set; if it is not, the connect uses the
                 // empty-string default of _checkSum.
-                var result = PrimClient.Connect(_checkSum, _primaryPort);
+                var result = PrimClient.ReconnectRequest(_checkSum, _primaryPort);
             }
             catch (Exception ex)
             {
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger
         internal void SecondarySocketInitialize()
         {
             IsSecondaryConnectionProcess = true;
-            var result = SecClient.Connect(_checkSum, _secondaryPort);
+            var result = SecClient.ReconnectRequest(_checkSum, _secondaryPort);
         }
 
         /// <summary>

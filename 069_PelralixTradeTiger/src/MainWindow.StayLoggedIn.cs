@@ -48,8 +48,8 @@ namespace Pelralix.TradeTiger
         LoginRequestNew AutoLoginRequest = new LoginRequestNew();
 
         /// <summary>
-        /// Sends a request of the feed link (the stay-signed-in feed sign-in): the primary feed link is opened
-        /// first when it is down.
+        /// Sends a request of the feed link (the feed sign-in, a snapshot): the primary feed link is opened first when
+        /// it is down, to the program's server host (FeedServer.Initialize); the request waits for it, 5 seconds at most.
         /// </summary>
         public void ConnectClient(Constants.FeedRequest request, string requestData)
         {
@@ -58,7 +58,8 @@ namespace Pelralix.TradeTiger
                 FeedServer server = TradeTigerClient.Reference.FeedServer;
                 if (server.PrimClient == null || !server.PrimClient.IsConnected)
                 {
-                    server.Initialize();
+                    server.Initialize(Constants.ServerHost);
+                    System.Threading.SpinWait.SpinUntil(() => server.PrimClient.IsConnected, TimeSpan.FromSeconds(5));
                 }
                 server.SendRawRequest(requestData);
             }

@@ -24,7 +24,10 @@ namespace Pelralix.TradeTiger.Login
             TradeTigerClient.Reference.LoginCallBackThreadPool();
         }
 
-        /// <summary>Sends the sign-in request (code LoginNew) of the user ID and password typed on the trade link; called off the UI thread.</summary>
+        /// <summary>
+        /// Sends the sign-in request (code LoginNew) of the user ID and password typed on the trade link, then the same
+        /// sign-in on the feed link (FeedRequest.Signin), as the stay-signed-in log-in sends both; called off the UI thread.
+        /// </summary>
         public void SendLoginRequest()
         {
             LoginRequestNew request = null;
@@ -44,6 +47,7 @@ namespace Pelralix.TradeTiger.Login
             }));
             Constants.LoginID = request.UserID;
             MainWindow.Reference.ConnectClient(Constants.TradeRequest.SignIn, request.ToString());
+            MainWindow.Reference.ConnectClient(Constants.FeedRequest.Signin, request.ToString());
         }
     }
 }
