@@ -291,11 +291,15 @@ namespace TradeServer
         }
 
         /// <summary>
-        /// A text request: its Name=Value pairs; the sign-in (LoginNew's code in PasswordChangeFlag, as LoginNew writes
-        /// it) is answered, anything else is only logged.
+        /// A text request: a request of the feed link goes to AnswerFeed; else its Name=Value pairs: the sign-in
+        /// (LoginNew's code in PasswordChangeFlag, as LoginNew writes it) is answered, anything else is only logged.
         /// </summary>
         private void AnswerText(string request)
         {
+            if (AnswerFeed(request))
+            {
+                return;
+            }
             Dictionary<string, string> fields = request.Split('|').Select(field => field.Split(new[] { '=' }, 2)).Where(pair => pair.Length == 2)
                 .GroupBy(pair => pair[0]).ToDictionary(pairs => pairs.Key, pairs => pairs.First()[1]);
             string code;
@@ -441,6 +445,7 @@ namespace TradeServer
                         subscribed.ForEach(scrip => Send(Tick(scrip, counter)));
                     }
                 }
+                SendFeedTicks();
             }
             catch (IOException)
             {

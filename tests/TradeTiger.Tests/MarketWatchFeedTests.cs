@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Pelralix.RawSocket;
+using Pelralix.TradeTiger.Global;
+using TradeServer;
+using Xunit;
+using LoginRequestNew = Pelralix.TradeTiger.Login.LoginRequestNew;
+
+namespace TradeTiger.Tests
+{
+    // The feed link as the client opens it when its feed is not split at an end-of-line marker (CRawClient: the
+    // program's socket engine with no EOL, raw blocks) to the stand-in server: the requests go in the feed link's layout
+    // (CRawClient.CompressRequest: the request deflated by CXceed between "Request_Start|CompressedRequestFlag|" and
+    // "|EOT"; the client's constants hold their own names as their texts), the answers come back as the raw packets that
+    // FeedDataProcessor.ExchangeEngineConnectionStatus, PutInByteQ and SplitTick cut: the whole length, the flag 'U',
+    // messages ended by EOT. The client's own parsers of those messages read Global's Constants, whose WPF fields do not
+    // load under Mono, so the messages are checked at the fields those parsers read.
+    public class MarketWatchFeedTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly string scripsFile = Path.GetTempFileName();
+        private readonly Server server;
+        private readonly RawSocketClient link = new RawSocketClient();
+        private readonly List<byte> received = new List<byte>();
+
+        public MarketWatchFeedTests()
+        {
+            File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000", "NC|EQ|1594|INFOSYS|152000", "BC|EQ|1594|SAMECODE|99000" });
+            server = new Server(Scrip.Load(scripsFile), 0) { TickInterval = 100 };
+            server.Start();
+            ManualResetEventSlim connected = new ManualResetEventSlim();
+            link.OnConnected += (sender, e) => connected.Set();
+            link.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); Monitor.PulseAll(received); } };
+            link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+        }
+
+        public void Dispose()
+        {
+            link.Disconnect();
+            server.Dispose();
+            File.Delete(scripsFile);
+        }
+
+        private void Request(string request)
+        {
+            string body = new CXceed().Compress(request.TrimStart("RequestTrimChars".ToCharArray())).Replace("EOT", "EOTReplacement");
+            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + body + "|EOT"));
+        }
+
+        // The messages of the next raw packet, each split into its fields.
+        private List<string[]> NextPacket()
+        {
+            lock (received)
+            {
+                while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))
+                    Assert.True(Monitor.Wait(received, Wait));
+                byte[] packet = received.Take(BitConverter.ToInt32(received.ToArray(), 0)).ToArray();
+                received.RemoveRange(0, packet.Length);
+                Assert.Equal((byte)'U', packet[4]);
+                return Encoding.Default.GetString(packet, 5, packet.Length - 5).Split(new[] { "EOT" }, StringSplitOptions.RemoveEmptyEntries).Select(m => m.Split('|')).ToList();
+            }
+        }
+
+        private static string Subscription(int code, string exchange, params string[] scrips)
+        {
+            return "T=TRequestSplit7RequestSplit" + code + "RequestSplit" + string.Join("|", scrips) + "RequestSplitTRequestSplit" + exchange + "RequestEnd";
+        }
+
+        [Fact]
+        public void FeedSignInIsAnsweredAndASubscribedScripTicksInTheLayoutOfItsTick()
+        {
+            OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)Constants.TradeRequestTranCode.LoginNew).ToString() };
+            Request(new LoginRequestNew { SessionManager = header, UserID = "U1", LoginPassword = "secret" }.ToString());
+            string[] signIn = NextPacket().Single();
+
+            // FeedDataProcessor.IntegrateData: field 7 LogOn, field 8 the status, field 9 the connection id.
+            Assert.Equal(new[] { "2000", "0" }, new[] { signIn[7], signIn[8] });
+            Assert.True(int.Parse(signIn[9]) > 0);
+
+            // Reference_OnFeedRequest's multi-scrip subscription of NC 1594: the first tick at once, then one a round.
+            Request(Subscription((int)Constants.RequestTranCode.MultiFeedSubscribe, "NC", "1594"));
+            string[] first = NextPacket().Single(), second = NextPacket().Single();
+
+            // FeedServerExchanges.UpdateTick finds the holder entry by fields 5 and 8; its NCTick reads the feed type in
+            // field 7 and the best bid in field 11 (paise, 5 under the price, which rises by 5 a round), and needs more
+            // than 34 fields for the change percent.
+            Assert.Equal(new[] { "NC", "FULL_MARKET_SCRIP", "1594", "151995" }, new[] { first[5], first[7], first[8], first[11] });
+            Assert.Equal(new[] { "NC", "FULL_MARKET_SCRIP", "1594", "152000" }, new[] { second[5], second[7], second[8], second[11] });
+            Assert.Equal(35, second.Length);
+        }
+
+        [Fact]
+        public void SignInWithoutUserIsRefusedAndAnUnsubscribedScripStopsTicking()
+        {
+            OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)Constants.TradeRequestTranCode.LoginNew).ToString() };
+            Request(new LoginRequestNew { SessionManager = header, LoginPassword = "secret" }.ToString());
+            string[] refused = NextPacket().Single();
+            Assert.Equal(new[] { "2000", "1", "User ID is required." }, new[] { refused[7], refused[8], refused[10] });
+
+            // Only the exchange named in the request subscribes: BC 1594 ticks, NC 1594 does not.
+            Request(Subscription((int)Constants.RequestTranCode.MultiFeedSubscribe, "BC", "1594", "999"));
+            string[] tick = NextPacket().Single();
+            Assert.Equal(new[] { "BC", "1594" }, new[] { tick[5], tick[8] });
+            Request(Subscription((int)Constants.RequestTranCode.MultiFeedUnSubscribe, "BC", "1594"));
+            Thread.Sleep(300);
+            lock (received)
+                received.Clear();
+            Thread.Sleep(300);
+            lock (received)
+                Assert.Empty(received);
+        }
+    }
+}
