@@ -7,11 +7,11 @@ namespace Pelralix.TradeTiger.OrderReport
     {
         /// <summary>
         /// Refreshes the shown report after the trading server changed the report of the type for the scrip
-        /// (TradeTigerClient.RefreshReports, for the selected report tab): the window is drawn again from its bound data.
+        /// (TradeTigerClient.RefreshReports, for the selected report tab): the grid is bound again to its report's rows.
         /// </summary>
         public void GetReportType(ReportsName reportType, string scripInformation)
         {
-            InvalidateVisual();
+            BindReport();
         }
     }
 }

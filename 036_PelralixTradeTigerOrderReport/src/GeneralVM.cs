@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Data;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -23,6 +24,27 @@ namespace Pelralix.TradeTiger.OrderReport
                 timeSpan = value;
                 NotifyPropertyChanged("TimeSpan");
             }
+        }
+
+        /// <summary>
+        /// The exchange whose report the view shows, as the report's opener names it (FNOReportWindow.ShowReport,
+        /// read back as FNOReportWindow.SelectedExchange).
+        /// </summary>
+        public string Exchange { get; set; }
+
+        /// <summary>
+        /// The report table's rows of the view's exchange: those whose Exchange column holds it. No exchange, the
+        /// names of all and of the user's derivatives, or a table without an Exchange column show every row.
+        /// </summary>
+        public DataView ExchangeRows(DataTable table)
+        {
+            DataView rows = new DataView(table);
+            if (!string.IsNullOrEmpty(Exchange) && Exchange != MainWindow.StringResources.AllDerivativesExchangeName
+                && Exchange != MainWindow.StringResources.MyDerivatives && table.Columns.Contains("Exchange"))
+            {
+                rows.RowFilter = "Exchange = '" + Exchange.Replace("'", "''") + "'";
+            }
+            return rows;
         }
 
         protected void NotifyPropertyChanged(string propertyName)

@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// DataStorage.FORankings, and every path here logs and swallows exceptions, so callers never
     /// see a failure.
     /// </summary>
-    public static partial class FOTurnOverDataStorage
+    public static class FOTurnOverDataStorage
     {
         /// <summary>
         /// Fixed once, when the type is first touched. A session that runs past midnight keeps
@@ -28,6 +28,8 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             get;private set;
         }
+
+        public static OnDataCompletedHandler OnDataCompleted;
 
         static string storageFullPath = null;
 

@@ -204,6 +204,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     dtIntradayLimitDetails = new DataTable();
                     break;
 
+                case ReportsName.NCFOOrderReport:
                 case ReportsName.FOrder:
                     dtNFOrderReport = new DataTable("NFClOrdId");
                     dtNFOrderReportChild = new DataTable("NFBracketOrderNumber");
@@ -221,14 +222,17 @@ namespace Pelralix.TradeTiger.ReportServices
                     childOrderThread.Start();
                     break;
 
+                case ReportsName.NCFONetPositionRpt:
                 case ReportsName.FDNet:
                     dtNFNetPostionReport = new DataTable();
                     break;
 
+                case ReportsName.FOULWiseMarginRpt:
                 case ReportsName.FUlTotMarginInUl:
                     dtNFULWiseMarginReport = new DataTable();
                     break;
 
+                case ReportsName.FOMarginCalcRpt:
                 case ReportsName.MocLimitStatement:
                     dtMXLimitStatement = new DataTable("MXExchange");
                     break;
@@ -247,6 +251,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 case ReportsName.FTradeDetails:
                     dtNFTradeDetail = new DataTable("AvgTrdPrc");
                     break;
+                case ReportsName.NCCurrencyLimitRpt:
                 case ReportsName.CurrencyLimitStatement:
                     dtNCCurLimitStatement = new DataTable("CurExchange");
                     break;
@@ -1152,27 +1157,32 @@ namespace Pelralix.TradeTiger.ReportServices
                         Ptype = "9078";
                         break;
 
+                    case ReportsName.NCFOOrderReport:
                     case ReportsName.FOrder:
                         totalCrntRecdCountNFOrder = 0;
                         Ptype = "903";
                         break;
 
+                    case ReportsName.NCFONetPositionRpt:
                     case ReportsName.FDNet:
                         totalCrntRecdCountNFNet = 0;
                         Ptype = "904";
                         break;
 
+                    case ReportsName.FOULWiseMarginRpt:
                     case ReportsName.FUlTotMarginInUl:
                         totalCrntRecdCountNFUlwise = 0;
                         Ptype = "909";
                         break;
 
+                    case ReportsName.FOMarginCalcRpt:
                     case ReportsName.MocLimitStatement:
                         totalCrntRecdCountComLmt = 0;
                         Ptype = "9073";
                         break;
 
 
+                    case ReportsName.NCCurrencyLimitRpt:
                     case ReportsName.CurrencyLimitStatement:
                         totalCrntRecdCountNCCurrLmt = 0;
                         Ptype = "1010";

@@ -62,6 +62,16 @@ namespace Pelralix.TradeTiger.ReportServices
     public class ColOrderBookNF : ReportColumnList<ColOrderBookNF>
     {
         public ColOrderBookNF() : base("ClOrdId") { }
+
+        /// <summary>
+        /// The F&amp;O order report's columns: the names its header message carries (ReportData.NFOrderReportColumnName,
+        /// which 036 NFOrders stores before it forms the table and sizes each row by), else ClOrdId alone.
+        /// </summary>
+        public new ReportColumnDef[] Get()
+        {
+            string[] names = Global.ReportData.Instance.NFOrderReportColumnName;
+            return names == null ? base.Get() : names.Select(name => new ReportColumnDef { ID = name }).ToArray();
+        }
     }
 
     public class ColUnderlyingLimit : ReportColumnList<ColUnderlyingLimit>

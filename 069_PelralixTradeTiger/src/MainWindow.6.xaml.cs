@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.AllOrders, Constants.Currency);
+                    OpenDeriReports(ReportsName.AllOrders, StringResources.NCDName);
                 }
             }
             catch(Exception ex) { _log.Fatal(ex.ToString()); }
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.TurnOverDetail, Constants.Currency);
+                    OpenDeriReports(ReportsName.TurnOverDetail, StringResources.NCDName);
                 }
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.UtilizeDetail, Constants.Currency);
+                    OpenDeriReports(ReportsName.UtilizeDetail, StringResources.NCDName);
                 }
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.IsNewFOReport)
                 {
-                    OpenDeriReports(ReportsName.LimitStatement, Constants.Currency);
+                    OpenDeriReports(ReportsName.LimitStatement, StringResources.NCDName);
                 }
             }
             catch (Exception ex) { _log.Fatal(ex.ToString()); }

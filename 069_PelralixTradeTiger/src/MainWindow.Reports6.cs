@@ -14,14 +14,16 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// The texts and keys the report and tool handlers of the ribbon (MainWindow.6) read that no other name gives: the
         /// exchange names the derivative report openers take, the tool windows' titles, the default market status of the
-        /// message board and the messages of the equity order tool. No file gives the exchange names, titles and
-        /// messages, so each is its own name; the default market status is the one the message board starts with
-        /// (Constants' *MkStatusOnMsgBoard).
+        /// message board and the messages of the equity order tool. No file gives the exchange names of all and of the
+        /// user's derivatives, the titles and messages, so each is its own name; the commodity reports' exchange is
+        /// NCDEX (Constants.NCDEX); the default market status is the one the message board starts with (Constants'
+        /// *MkStatusOnMsgBoard).
         /// </summary>
         internal static class StringResources
         {
             internal const string AllDerivativesExchangeName = "AllDerivativesExchangeName";
             internal const string MyDerivatives = "MyDerivatives";
+            internal const string NCDName = Constants.NCDEX;
             internal const string optionChain = "optionChain";
             internal const string checkUpdates = "checkUpdates";
             internal const string MkDefaultStatus = "Normal Market";

@@ -94,9 +94,9 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Opens a derivative report as its siblings do: a locked terminal opens it only from a layout or after the unlock
         /// prompt succeeds; then the report's check runs and the report opens in its window, brought to the front unless
-        /// it comes from a layout.
+        /// it comes from a layout, and the window shows the report of the exchange (FNOReportWindow.ShowReport).
         /// </summary>
-        void OpenDeriReport(ReportsName report, string custID, bool isFromLayout)
+        void OpenDeriReport(ReportsName report, string custID, bool isFromLayout, string exchange = null)
         {
             if (Constants.IsTerminalLocked && !isFromLayout)
             {
@@ -107,24 +107,25 @@ namespace Pelralix.TradeTiger
             if (!Constants.IsNewFOReport || !RmsChecking(this))
                 return;
             OpenNewReportWindow(report, !isFromLayout, custID);
+            (ReportView(report) as FNOReportWindow)?.ShowReport(report, exchange);
         }
 
         /// <summary>Opens the derivative orders of an exchange (OpenDeriReports, AllOrders).</summary>
         public void OpenDerivativeReports(string exchange, bool isFromLayout = false)
         {
-            OpenDeriReport(ReportsName.AllOrders, null, isFromLayout);
+            OpenDeriReport(ReportsName.AllOrders, null, isFromLayout, exchange);
         }
 
         /// <summary>Opens the derivative turnover detail of an exchange (OpenDeriReports, TurnOverDetail).</summary>
         public void OpenTurnOverDetRpt(string exchange, string custID, bool isFromLayout = false)
         {
-            OpenDeriReport(ReportsName.TurnOverDetail, custID, isFromLayout);
+            OpenDeriReport(ReportsName.TurnOverDetail, custID, isFromLayout, exchange);
         }
 
         /// <summary>Opens the derivative margin utilisation detail of an exchange (OpenDeriReports, UtilizeDetail).</summary>
         public void OpenUtilizeDetRpt(string exchange, string custID, bool isFromLayout = false)
         {
-            OpenDeriReport(ReportsName.UtilizeDetail, custID, isFromLayout);
+            OpenDeriReport(ReportsName.UtilizeDetail, custID, isFromLayout, exchange);
         }
 
         /// <summary>Opens the derivative limit statement (OpenDeriReports, LimitStatement).</summary>
@@ -142,7 +143,7 @@ namespace Pelralix.TradeTiger
         /// <summary>Opens the call option turnover (exercise and assignment) report of an exchange (OpenDeriReports, CallOptionturnover).</summary>
         public void OpenCallReports(string exchange, string custID, bool isFromLayout = false)
         {
-            OpenDeriReport(ReportsName.CallOptionturnover, custID, isFromLayout);
+            OpenDeriReport(ReportsName.CallOptionturnover, custID, isFromLayout, exchange);
         }
     }
 

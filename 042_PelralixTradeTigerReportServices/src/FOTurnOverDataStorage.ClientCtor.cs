@@ -1,7 +1,0 @@
-namespace Pelralix.TradeTiger.ReportServices
-{
-    public static partial class FOTurnOverDataStorage
-    {
-        public static OnDataCompletedHandler OnDataCompleted;
-    }
-}
