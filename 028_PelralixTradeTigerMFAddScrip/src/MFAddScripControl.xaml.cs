@@ -274,7 +274,8 @@ namespace Pelralix.TradeTiger.MFAddScrip
                         ScripCode = mfScrip.MFCode,
                         Exchange = Constants.SCRIPS,
                         Token = mfScrip.SchemeCode,
-                        Description = mfScrip.SchemeName
+                        Description = mfScrip.SchemeName,
+                        ScripName = mfScrip.SchemeName
                     } );
                 }
 

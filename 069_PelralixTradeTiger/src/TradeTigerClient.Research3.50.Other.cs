@@ -289,26 +289,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Built once. A failure during construction or handler wiring is logged, and
-        /// MFAddScripWindow may then stay null.
-        /// </summary>
-        public void InitializeMFAddScripWindow()
-        {
-            try
-            {
-                if (MFAddScripWindow == null)
-                {
-                    MFAddScripWindow = new MFAddScripControl();
-                    MFAddScripWindow.SchemesAdding += new MFAddScripControl.OnSchemesAdding(MainWindow.Reference.MFAddScripControl_OnSchemesAddingHandler);
-                }
-            }
-            catch (Exception ex)
-            {
-                TTLogger.Instance.LogException(ex);
-            }
-        }
-
         public void InitializeAWL()
         {
         }
