@@ -89,9 +89,9 @@ namespace Pelralix.TradeTiger.Global
         public static string GenSettingFile = "GenSettingFile.xml";
         public static string GetClientIP = "GetClientIP";
         public static string GetLoginID = "GetLoginID";
-        public static string GovernmentOfIndiaIsinString = "GovernmentOfIndiaIsinString";
-        public static string GovernmentOfIndiaIsinString1 = "GovernmentOfIndiaIsinString1";
-        public static string GovernmentOfIndiaIsinString2 = "GovernmentOfIndiaIsinString2";
+        public const string GovernmentOfIndiaIsinString = "GovernmentOfIndiaIsinString";
+        public const string GovernmentOfIndiaIsinString1 = "GovernmentOfIndiaIsinString1";
+        public const string GovernmentOfIndiaIsinString2 = "GovernmentOfIndiaIsinString2";
         public static string HandShakeUrl = "https://localhost/";
         public static string HlInitlVer = "HlInitlVer";
         public static string ICWDM = "ICWDM";

@@ -25,6 +25,9 @@ namespace Pelralix.TradeTiger.SmartSearch
             get { return _url; }
             set { _url = value; }
         }
+        /// <summary>The separator and the pattern of a help phrase of the keyword file (SmartSearchViewModel.LoadFromExcel).</summary>
+        public string Separator { get; set; }
+        public string Regex { get; set; }
     }
 
     /// <summary>

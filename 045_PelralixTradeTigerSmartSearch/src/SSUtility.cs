@@ -119,6 +119,16 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
 
         /// <summary>
+        /// Searches the scrip search's last input again with the given columns shown (SmartSearchWindow's buttons ask for
+        /// all columns or the ATM ones); a module that has not searched yet lists nothing.
+        /// </summary>
+        public static void PerformSearch(ScripSearchModule module, SS_ColumnType columnType)
+        {
+            module.VisibleColumns = columnType;
+            module.UpdateResult(module.InputData, module.IsMoreClick);
+        }
+
+        /// <summary>
         /// True for a null, empty or white-space text (Global's Helper decides).
         /// </summary>
         public static bool IsBlank(string text)

@@ -11,10 +11,13 @@ namespace Pelralix.TradeTiger.SmartSearch
     }
 
     /// <summary>
-    /// A search module of a region: fills its results from a parsed input and clears them.
+    /// A search module of a region: its module, the result the user selected in it, fills its results from a parsed input
+    /// and clears them.
     /// </summary>
     public interface IModule
     {
+        SS_Modules ModuleName { get; }
+        ISearchResult SelectedItem { get; set; }
         void UpdateResult(SmartSearchInput data, bool isMoreClick);
         void ClearResult();
     }
@@ -44,6 +47,21 @@ namespace Pelralix.TradeTiger.SmartSearch
     {
         public string Command { get; set; }
         public string ModuleName { get; set; }
+
+        /// <summary>The group of alternatives the keyword belongs to, and whether it sends an SMS (a "/" in it).</summary>
+        public int Group { get; set; }
+        public bool IsSendSMS { get; set; }
+
+        /// <summary>
+        /// As the keyword file's plain keywords are: upper case, unless the text holds the case marker &lt;&lt;NL&gt;&gt;.
+        /// </summary>
+        public void FormatText()
+        {
+            if (Command != null && !Command.Contains("<<NL>>"))
+            {
+                Command = Command.ToUpper();
+            }
+        }
     }
 
     /// <summary>

@@ -18,4 +18,18 @@ namespace Pelralix.TradeTiger.SmartSearch
         public const string Search = "Search";
         public const string IPO = "IPO";
     }
+
+    /// <summary>
+    /// The keyword file's folder (under Constants.AllUsersPath), key and log texts that SmartSearchViewModel.LoadFromExcel
+    /// reads: no file gives their texts, so each is valued by its own name.
+    /// </summary>
+    internal static class SmartSearchConstants
+    {
+        public const string strKeyWordFolder = "strKeyWordFolder";
+        public const string strEncryption = "strEncryption";
+        public const string strKeyDSFileNotFound = "strKeyDSFileNotFound";
+        public const string strKeyFileEmpty = "strKeyFileEmpty";
+        public const string strError = "strError";
+        public const string strSpacing = "strSpacing";
+    }
 }

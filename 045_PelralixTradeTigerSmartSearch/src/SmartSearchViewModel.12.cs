@@ -845,21 +845,6 @@ namespace Pelralix.TradeTiger.SmartSearch
             IsPopupOpen = false;
         }
 
-        // Here we make sure the binding update immediately.
-        public void OnLocationChangedCommand(object parameter)
-        {
-            var popup = parameter as Popup;
-            if (popup == null)
-            {
-                return; // exit the method if popup is not set
-            }
-            double offset = popup.VerticalOffset;
-            // Moving the offset by one and back forces the popup to reposition, so it follows its
-            // owner window when that window moves.
-            popup.VerticalOffset = offset + 1;
-            popup.VerticalOffset = offset;
-        }
-
         public void OnMouseScroll(object sender, MouseWheelEventArgs e)
         {
             ScrollViewer scrollViewer = (ScrollViewer)sender;

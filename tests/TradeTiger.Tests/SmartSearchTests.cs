@@ -104,5 +104,69 @@ namespace TradeTiger.Tests
             Assert.False(comparer.Equals(null, null));
             Assert.Equal(3, keyword.ToString().Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None).Length - 1);
         }
-    }
+    
+
+        private static CashScripMaster Cash(string symbol, string code, string company)
+        {
+            return new CashScripMaster { Symbol = symbol, ScripCode = code, ScripName = symbol, CompanyName = company };
+        }
+
+        private static SmartSearchInput Typed(string text)
+        {
+            return new SmartSearchInput { RawText = text, Scrips = new List<Pelralix.TradeTiger.ScripDetail>(), Modules = new List<SearchModule>() };
+        }
+
+        // Runs the typed text through the search window's market region with a small scrip master, then empties it again.
+        private static List<SS_ScripModel> Search(string text, bool isMore, params CashScripMaster[] bse)
+        {
+            var nse = new[] { Cash("SSRELIANCE", "SS2885", "SSRELIANCE INDUSTRIES"), Cash("SSRELINFRA", "SS553", "SSRELIANCE INFRASTRUCTURE"),
+                Cash("SSINFY", "SS1594", "SSINFOSYS"), Cash("SSRELAXO", "SS10447", "SSRELAXO FOOTWEARS"), Cash("SSRELIGARE", "SS2705", "SSRELIGARE ENTERPRISES"),
+                Cash("SSRELCAP", "SS2866", "SSRELIANCE CAPITAL") };
+            foreach (var scrip in nse) MarketData.NCScripmaster[scrip.ScripCode] = scrip;
+            foreach (var scrip in bse) MarketData.BCScripmaster[scrip.ScripCode] = scrip;
+            try
+            {
+                var module = (ScripSearchModule)new MarketSearchRegion("Scrip Locator").Modules[0];
+                module.UpdateResult(Typed(text), isMore);
+                return module.Result.Cast<SS_ScripModel>().ToList();
+            }
+            finally
+            {
+                foreach (var scrip in nse) MarketData.NCScripmaster.Remove(scrip.ScripCode);
+                foreach (var scrip in bse) MarketData.BCScripmaster.Remove(scrip.ScripCode);
+            }
+        }
+
+        // The job: a scrip typed in the search lists the scrips of the scrip master it names, its symbol first, then the
+        // company names that begin with it; a scrip of both exchanges is one row with both codes.
+        [Fact]
+        public void ATypedScripFindsTheMatchingScripsOfTheScripMaster()
+        {
+            var rows = Search("ssreliance", false, Cash("SSRELIANCE", "SS500325", "SSRELIANCE INDUSTRIES"));
+
+            Assert.Equal(new[] { "SSRELIANCE", "SSRELINFRA", "SSRELCAP" }, rows.Select(r => r.ScripName));
+            Assert.Equal("SS2885", rows[0].NCScripCode);
+            Assert.Equal("SS500325", rows[0].BCScripcode);
+            Assert.Equal("SSRELIANCE CAPITAL", rows[2].CompanyName);
+        }
+
+        // Four rows unless more is asked for; a blank text lists nothing.
+        [Fact]
+        public void TheSearchListsFourScripsUnlessMoreIsAsked()
+        {
+            Assert.Equal(4, Search("SSREL", false).Count);
+            Assert.Equal(5, Search("SSREL", true).Count);
+            Assert.Empty(Search("  ", false));
+        }
+
+        // The window's buttons search the last text again with other columns; a module that never searched lists nothing.
+        [Fact]
+        public void PerformSearchRepeatsTheLastSearchWithTheColumnsAsked()
+        {
+            var module = new ScripSearchModule();
+            SSUtility.PerformSearch(module, SS_ColumnType.ATM);
+            Assert.Empty(module.Result);
+            Assert.Equal(SS_ColumnType.ATM, module.VisibleColumns);
+        }
+}
 }

@@ -20,5 +20,8 @@ namespace Pelralix.TradeTiger.SmartSearch {
         public List<string> CommandAlias { get => _commandAlias; set => _commandAlias = value; }
         public string CommandText { get => _commandText; set => _commandText = value; }
         public List<CommandDetails> CommandParams { get => _commandParams; set => _commandParams = value; }
+        /// <summary>The key and output specifications of the keyword file's row (SmartSearchViewModel.LoadFromExcel).</summary>
+        public string eloPerCon { get; set; }
+        public string eloTraReps { get; set; }
     }
 }

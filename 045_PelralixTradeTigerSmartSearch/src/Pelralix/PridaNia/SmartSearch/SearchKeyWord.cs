@@ -30,6 +30,12 @@ namespace Pelralix.TradeTiger.SmartSearch {
         /// Only active keywords are offered by the module lookups.
         /// </summary>
         public bool IsActive { get => _isActive; set => _isActive = value; }
+        /// <summary>The module text of the keyword file's row, its action command, whether the keyword sends an SMS and the
+        /// modules it enforces (SmartSearchViewModel.LoadFromExcel fills them).</summary>
+        public string ModuleData { get; set; }
+        public string strActCommand { get; set; }
+        public bool bIsSendSMS { get; set; }
+        public List<SS_Modules> lstEnforceModules { get; set; }
 
         /// <summary>
         /// Lists the keyword, then the alias, then each parameter, each followed by a newline. Null

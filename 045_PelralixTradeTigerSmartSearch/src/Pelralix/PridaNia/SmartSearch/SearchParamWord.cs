@@ -17,5 +17,7 @@ namespace Pelralix.TradeTiger.SmartSearch {
         public string ParamWord { get => _paramWord; set => _paramWord = value; }
         public List<string> ParamAlias { get => _paramAlias; set => _paramAlias = value; }
         public string ParamText { get => _paramText; set => _paramText = value; }
+        /// <summary>The database function of the keyword file's row (SmartSearchViewModel.LoadFromExcel).</summary>
+        public string strDbFunction { get; set; }
     }
 }

@@ -18,5 +18,11 @@ namespace Pelralix.TradeTiger.Tools
         AddToPosition = 7,
         Cancel = 8,
         Modify = 9,
+        // The actions the smart search's OnSmartModuleAction (045 SmartSearchViewModel.Commands) also takes.
+        SellFromDPSR,
+        OpenPopup,
+        ClosePopup,
+        MinimizeSearch,
+        ClearSearchText,
     }
 }
