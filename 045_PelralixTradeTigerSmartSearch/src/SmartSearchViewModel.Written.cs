@@ -190,7 +190,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                 return null;
             }
             object master = MarketData.FetchScrip("NC", scrip.NCScripCode) ?? MarketData.FetchScrip("BC", scrip.BCScripcode);
-            return master == null ? null : new MarketWatchItem((ScripMaster)master);
+            if (master == null)
+            {
+                return null;
+            }
+            // The watch takes a scrip by its exchange and token, the scrip's code.
+            MarketWatchItem item = new MarketWatchItem((ScripMaster)master);
+            item.Token = item.ScripCode;
+            return item;
         }
 
         /// <summary>The order of a Buy or Sell on a scrip: its exchange, scrip and side, the rest left to the order window.</summary>

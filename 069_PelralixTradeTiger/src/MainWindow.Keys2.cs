@@ -27,23 +27,37 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The scrip search list that Ctrl+L and the Search shortcut (.59) close and open: the smart search window,
-        /// which the smart search of the ribbon shows.
+        /// The scrip search list that Ctrl+L and the Search shortcut (.59) close and open: the smart search window, which
+        /// the log-in opens (StartSession) and so loads.
         /// </summary>
         private System.Windows.Window ComboLbxScripList
         {
             get { return Pelralix.TradeTiger.SmartSearch.SmartSearchWindow.Instance; }
         }
 
-        /// <summary>Closes the scrip search list (hides the smart search window).</summary>
+        /// <summary>
+        /// Closes the scrip search list: the smart search window is collapsed, as the shortcuts test (a hidden window
+        /// that is not collapsed would count as open).
+        /// </summary>
         private void CloseScripComboLbxList(object sender, System.Windows.RoutedEventArgs e)
         {
-            ComboLbxScripList.Hide();
+            ComboLbxScripList.Visibility = System.Windows.Visibility.Collapsed;
         }
 
-        /// <summary>Opens the scrip search list (shows the smart search window).</summary>
+        /// <summary>
+        /// Opens the scrip search list (shows the smart search window over the main window). The first time, the
+        /// search's add-to-watch action is handed to the focused market watch (FeedServerExchanges.AddScrip), the hook the
+        /// client's search window start (TradeTigerClient.InitializeSmartSearchWindow) sets among others whose targets no
+        /// file holds.
+        /// </summary>
         private void OpenScripComboLbxList(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (ComboLbxScripList.Owner == null)
+            {
+                ComboLbxScripList.Owner = this;
+                Pelralix.TradeTiger.SmartSearch.SSUtility.OnAddToMarketWatch = items =>
+                    TradeTigerClient.Reference.FeedServerExchanges.AddScrip(items, true, Global.Constants.TTModules.SmartSearch);
+            }
             ComboLbxScripList.Show();
         }
 

@@ -43,7 +43,8 @@ namespace Pelralix.TradeTiger
         /// The post-log-in steps, on the window's thread: the log-in window is hidden, the ribbon, its home tab and the
         /// home watch list buttons that the start-up keeps off until the log-in are enabled, the log-in button gives way
         /// to the log-off button, the trading and feed heartbeats start with their disconnect counts at zero, and the
-        /// trading links of the segments the user may trade are opened (TradingServerExchanges.EnableSegments).
+        /// trading links of the segments the user may trade are opened (TradingServerExchanges.EnableSegments) and the scrip
+        /// search list (the smart search window) opens.
         /// </summary>
         private void StartSession()
         {
@@ -58,6 +59,7 @@ namespace Pelralix.TradeTiger
             StartHeartBeatTS();
             StartHeartBeatFS();
             TradeTigerClient.Reference.TradingServerExchanges?.EnableSegments(TradeTigerClient.Reference.FeedServerExchanges);
+            OpenScripComboLbxList(this, null);
         }
 
         /// <summary>
