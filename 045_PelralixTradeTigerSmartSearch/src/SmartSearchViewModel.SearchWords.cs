@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 {
     // The two lists of SmartSearchViewModel that the parameter hunters read (SearchModuleList: SSScanner, SSLayout, SSHeatMap,
     // SSFAQ, SSDynamicOneClickFilter, SSPredefinedMarketWatch …; lstSearchWords: SSOneClickFilter, SSBuy, SSSell), moved
-    // unchanged out of SmartSearchViewModel.cs, whose constructor piece stays out.
+    // unchanged out of SmartSearchViewModel.cs.
     public partial class SmartSearchViewModel
     {
         /// <summary>
