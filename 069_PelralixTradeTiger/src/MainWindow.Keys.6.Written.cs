@@ -425,7 +425,10 @@ namespace Pelralix.TradeTiger
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
-    /// <summary>The application-wide windows that the Show Notifications shortcut reads.</summary>
+    /// <summary>
+    /// The application-wide state that the keyboard shortcuts read: the notification window of the Show Notifications
+    /// shortcut, and whether an order may go out for the session's client (the advanced market summary's shortcut).
+    /// </summary>
     public static class AppContext
     {
         static NotificationWindow notificationWindow;
@@ -439,6 +442,21 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     notificationWindow = new NotificationWindow { Owner = Application.Current.MainWindow };
                 return notificationWindow;
             }
+        }
+
+        /// <summary>The client the session's orders go for: the user the log-in named (the stand-in's reply names the user its own client).</summary>
+        public static string CurrentClient
+        {
+            get { return Constants.LoginID; }
+        }
+
+        /// <summary>
+        /// Whether an order may go out for the client: the trading server granted the log-in (MainWindow.OnLoginReply set
+        /// the session), the trading session is up, the terminal is not locked, and the client is named.
+        /// </summary>
+        public static bool CanOrderBeSent(string client)
+        {
+            return Constants.IsLoggedIn && Constants.IsTSSessionConnected && !Constants.IsTerminalLocked && !string.IsNullOrEmpty(client);
         }
     }
 

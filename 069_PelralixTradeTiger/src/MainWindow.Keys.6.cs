@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger
                         this.PushOntoStack(hotKeyAction, e);
                         return;
                     case Constants.ActionName.AdvancedMarketSummary:
-                        if (Constants.IsTerminalLocked)
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
                             return;
                         OpenMarketSummary(null, null);
                         return;
