@@ -25,18 +25,21 @@ namespace Pelralix.TradeTiger.PriceAlert
         /// <summary>The message of an alert is to be sent.</summary>
         public event Action<string> OnAlertMsgSend;
 
-        /// <summary>An alert was hit: the title, the text and the scrip name of its pop-up.</summary>
+        /// <summary>An alert was hit: the message, the exchange and the scrip code of its pop-up (PriceAlertPopUp).</summary>
         public event Action<string, string, string> OnPriceAlertPopUP;
 
         /// <summary>The scrips of the alerts are to be subscribed (true) or unsubscribed (false) together.</summary>
         public event Action<List<MarketWatchItem>, bool> OnPriceAlertMultipleScripSubScription;
 
         /// <summary>
-        /// Refreshes the view for the action named ("Refresh" when the window is shown again): the screen shows the
-        /// scrip and price set on it (SetScrip, SetPrice), which stand as they are.
+        /// Refreshes the view for the action named ("Refresh" when the window is shown again): the scrip and price set on
+        /// it (SetScrip, SetPrice) and the alerts still waiting.
         /// </summary>
         public void RefreshView(string action, object data)
         {
+            txtScrip.Text = string.IsNullOrEmpty(ScripName) ? Token : ScripName;
+            txtPrice.Text = Price;
+            lstAlerts.Items.Refresh();
         }
     }
 }

@@ -23,12 +23,14 @@ namespace Pelralix.TradeTiger.PriceAlert
             Segment = segment;
             Token = token;
             ScripName = scripName;
+            txtScrip.Text = string.IsNullOrEmpty(scripName) ? token : scripName;
         }
 
         /// <summary>Sets the price the alert starts from.</summary>
         public void SetPrice(string price)
         {
             Price = price;
+            txtPrice.Text = price;
         }
     }
 }

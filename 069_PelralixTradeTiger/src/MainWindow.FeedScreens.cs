@@ -19,13 +19,13 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>A tick of the price alert's scrip sets the alert's price (PriceAlertControl.SetPrice).</summary>
+        /// <summary>A tick fires the price alerts of its scrip that its price reached (PriceAlertControl.CheckAlerts).</summary>
         internal void CheckForAlerts(Tick tick)
         {
             PriceAlertControl alert = TradeTigerClient.Reference.PriceAlertWindow;
-            if (alert != null && tick != null && alert.Token == tick.ScripCode)
+            if (alert != null && tick != null)
             {
-                alert.SetPrice(tick.LTP.ToString());
+                alert.CheckAlerts(tick);
             }
         }
     }

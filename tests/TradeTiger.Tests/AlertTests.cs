@@ -1,4 +1,5 @@
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.PriceAlert;
 using Xunit;
 
 namespace TradeTiger.Tests
@@ -41,6 +42,23 @@ namespace TradeTiger.Tests
 
             Assert.Equal(at, new MappedAlertList("Above The Tool", "1 Min", "245.10", true, at).TriggeredDate);
             Assert.Null(new MappedAlertList("Above The Tool", "1 Min", "245.10", false, at).TriggeredDate);
+        }
+
+        // A price alert set on the price alert screen fires on the first tick that reaches its price from its side,
+        // and its pop-up names the scrip, the price and the condition.
+        [Fact]
+        public void APriceAlertFiresOnATickPastItsPriceFromItsSide()
+        {
+            var above = new PriceAlertItem { Exchange = "NSE", Token = "2885", ScripName = "RELIANCE", IsAbove = true, Price = 2450f };
+            var below = new PriceAlertItem { Exchange = "NSE", Token = "2885", IsAbove = false, Price = 2400f };
+
+            Assert.False(above.IsHitBy(2449.95f));
+            Assert.True(above.IsHitBy(2450f));
+            Assert.True(above.IsHitBy(2455.5f));
+            Assert.False(below.IsHitBy(2400.05f));
+            Assert.True(below.IsHitBy(2399f));
+            Assert.Equal("RELIANCE NSE: LTP 2455.50 is above 2450.00", above.Message(2455.5f));
+            Assert.Equal("2885 NSE: LTP 2399.00 is below 2400.00", below.Message(2399f));
         }
     }
 }
