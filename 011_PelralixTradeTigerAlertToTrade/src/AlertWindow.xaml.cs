@@ -893,29 +893,30 @@ namespace Pelralix.TradeTiger.AlertToTrade
         }
 
         /// <summary>
-        /// This returns an empty tick of the exchange-specific type, or null for an exchange with
-        /// no mapping.
+        /// This returns an empty tick of the exchange-specific type (the data model's tick of the segment's feed: the
+        /// currency segment reads the derivative layout, the commodity segments the MCX one), or null for an exchange
+        /// with no mapping.
         /// </summary>
         public static Tick GetTickObj(Exchange exchange)
         {
             switch (exchange)
             {
                 case Exchange.MCXFO:
-                    return new MCXFOTick();
+                    return new MXTick();
                 case Exchange.BSECM:
-                    return new BSECMTick();
+                    return new BCTick();
                 case Exchange.MCXCM:
-                    return new MCXCMTick();
+                    return new MXTick();
                 case Exchange.NCDEX:
-                    return new NCDEXTick();
+                    return new MXTick();
                 case Exchange.NSECD:
-                    return new NSECDTick();
+                    return new NFTick();
                 case Exchange.NSEFO:
-                    return new NSEFOTick();
+                    return new NFTick();
                 case Exchange.BSEFO:
-                    return new BSEFOTick();
+                    return new BFTick();
                 case Exchange.NSECM:
-                    return new NSECMTick();
+                    return new NCTick();
                 default:
                     return null;
             }
