@@ -52,14 +52,42 @@ namespace Pelralix.TradeTiger.BulkOrder
         }
 
         /// <summary>
-        /// Sends the composed orders (Enter in the composer). The quantity, expiry and consent
-        /// checks that must pass before a bulk order goes out (IsAllValidated, doValidate and the
-        /// request conversion ConvertDataTableDataToRequest) stand in pieces that do not build, so
-        /// the send refuses: nothing is sent and the refusal is logged.
+        /// Sends the composed orders (Enter in the composer): the rows of the order grid that name a scrip, each checked
+        /// (BulkOrderRow.Validate; the first refusal is shown and nothing goes out), go as one bulk order request
+        /// (BulkOrderRequest) of the chosen exchange for the chosen account, through OnRequestSend; each sent row is
+        /// marked Sent.
         /// </summary>
         private void btnSend_Click(object sender, RoutedEventArgs e)
         {
-            LoggerHandling("btnSend_Click");
+            try
+            {
+                List<DataRow> rows = TargetOrderTable_NSEEQP.Rows.Cast<DataRow>().Where(r => !string.IsNullOrEmpty(Convert.ToString(r["Instrument"]))).ToList();
+                string refusal = rows.Count == 0 ? BulkOrderRow.NoRows : rows.Select(BulkOrderRow.Validate).FirstOrDefault(m => m != null);
+                if (refusal != null)
+                {
+                    CustomMessageBox.CustomMessageBox.Show(refusal, Constants.ProductName);
+                    return;
+                }
+                ExchangeName exchange = ExchangeComboBox.SelectedItem as ExchangeName;
+                string exchangeCode = exchange != null ? exchange.ExchShortName : string.Empty;
+                Dictionary<string, string> master;
+                scripMasters.TryGetValue(exchangeCode, out master);
+                string tranCode = ((int)Constants.TradeRequestTranCode.BulkOrderRequest).ToString();
+                OrderReportHeader header = new OrderReportHeader
+                {
+                    TranCode = tranCode,
+                    RequestNumber = RequestIDGenerator.getRequestID(tranCode, exchangeCode),
+                    SessionId = Constants.SessionID.ToString(),
+                    UserID = Constants.LoginID,
+                };
+                Func<string, string> tokenOf = scrip => { string token; return master != null && master.TryGetValue(scrip, out token) ? token : null; };
+                OrderRequestSend(BulkOrderRow.ToRequest(rows, exchangeCode, tokenOf, Convert.ToString(cmbAccountID.Text), header).ToString());
+                rows.ForEach(r => r["OrderStatus"] = "Sent");
+            }
+            catch (Exception ex)
+            {
+                LoggerHandling(ExceptionUtility.FormatException(ex));
+            }
         }
 
         /// <summary>
