@@ -292,20 +292,6 @@ namespace Pelralix.TradeTiger.AdminReport
         }
         #endregion
 
-        #region btnGetLatest_Click
-
-        /// <summary>
-        /// Show Latest Data
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="args"></param>
-        private void btnGetLatest_Click(object sender, RoutedEventArgs args)
-        {
-            // Refreshing reuses the show handler with fresh event arguments.
-            btnShow_Click(sender, new RoutedEventArgs());
-        }
-        #endregion
-
         #region LimitPricecmb Selection Changed
         /// <summary>
         /// LimitPriceCashComLimit ComboBox Selection Changed

@@ -20,10 +20,15 @@ namespace Pelralix.TradeTiger.AdminReport
             Visibility = Visibility.Visible;
         }
 
-        /// <summary>Shows the loaded report again after unlock (TradeTigerClient.DisplayRptOnLockUnlock).</summary>
+        /// <summary>
+        /// Shows the loaded report again (after unlock, TradeTigerClient.DisplayRptOnLockUnlock, or when the window is
+        /// opened again) and brings it up to date: a report that was asked for is asked for again (btnGetLatest_Click).
+        /// </summary>
         public void RefreshReport()
         {
             Visibility = Visibility.Visible;
+            if (!string.IsNullOrEmpty(ReportRequestID))
+                btnGetLatest_Click(this, new RoutedEventArgs());
         }
     }
 }

@@ -68,13 +68,21 @@ namespace Pelralix.TradeTiger.AdminReport
         }
 
         /// <summary>
-        /// Whether the front end may view a row's historical order report (OnDetailActionClick stops
-        /// the report when it refuses). No file says which rows the front end may view, so the check
-        /// stays in force and refuses every row.
+        /// Whether the front end may view a row's historical order report (OnDetailActionClick stops the report when it
+        /// refuses): the row's account must be the signed-in user's own or one of the clients the session holds
+        /// (UserInfo.ClientList); a row without an account is refused.
         /// </summary>
         private bool CheckViewFromFrontEnd(DataRow row)
         {
-            return false;
+            string account = StringTools.GetString(row, EngineConstants.fcRDMAccountID);
+            if (string.IsNullOrEmpty(account))
+                return false;
+            if (account == Constants.LoginID || account == UserInfo.CustomerID)
+                return true;
+            lock (UserInfo.ClientList)
+            {
+                return UserInfo.ClientList.Exists(client => client.CustomerID == account || client.LoginID == account);
+            }
         }
 
         /// <summary>

@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.AdminReport
                          || sName == clsVariables.GetMyResouceString("MAXSTRING284")
                          || sName == clsVariables.GetMyResouceString("MAXSTRING307"))
                         {
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING780"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING780"));
                         }
                         else if (sName == clsVariables.GetMyResouceString("MAXSTRING312")
                               || sName == clsVariables.GetMyResouceString("MAXSTRING373")
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.AdminReport
                               || sName == clsVariables.GetMyResouceString("MAXSTRING718")
                               || sName == clsVariables.GetMyResouceString("MAXSTRING729"))
                         {
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING805"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING805"));
                         }
                         else if (sName == clsVariables.GetMyResouceString("MAXSTRING740")
                               || sName == clsVariables.GetMyResouceString("MAXSTRING763"))
@@ -176,11 +176,11 @@ namespace Pelralix.TradeTiger.AdminReport
                             // Both names collapse into one column named by MAXSTRING740, so they
                             // can never both exist in aa.
                             dtCol = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING740"));
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING805"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING805"));
                         }
                         else if (sName.Contains(clsVariables.GetMyResouceString("MAXSTRING832")))
                         {
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING780"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING780"));
                         }
                         else if (sName.Contains(clsVariables.GetMyResouceString("MAXSTRING839"))
                               || sName.Contains(clsVariables.GetMyResouceString("MAXSTRING850"))
@@ -191,19 +191,19 @@ namespace Pelralix.TradeTiger.AdminReport
                               || sName.Contains(clsVariables.GetMyResouceString("MAXSTRING909"))
                               || sName.Contains(clsVariables.GetMyResouceString("MAXSTRING922")))
                         {
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING933"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING933"));
                         }
                         else if (sName.Contains(clsVariables.GetMyResouceString("MAXSTRING962")))
                         {
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING805"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING805"));
                         }
                         else if (sName.Contains(clsVariables.GetMyResouceString("MAXSTRING969")))
                         {
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING933"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING933"));
                         }
                         else
                         {
-                            dtCol.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING988"));
+                            dtCol.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING988"));
                         }
 
                         // DataColumnCollection.Contains ignores case, so a repeated name, even in
@@ -224,17 +224,17 @@ namespace Pelralix.TradeTiger.AdminReport
                     if (sReportType == clsVariables.GetMyResouceString("MAXSTRING1084"))
                     {
                         dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1163"));
-                        dcColumn.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING933"));
+                        dcColumn.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING933"));
                         if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                             aa.Columns.Add(dcColumn);
 
                         dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1182"));
-                        dcColumn.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING933"));
+                        dcColumn.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING933"));
                         if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                             aa.Columns.Add(dcColumn);
 
                         dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1205"));
-                        dcColumn.DataType = Type.GetType(clsVariables.GetMyResouceString("MAXSTRING933"));
+                        dcColumn.DataType = ColumnType(clsVariables.GetMyResouceString("MAXSTRING933"));
                         if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                             aa.Columns.Add(dcColumn);
                     }
@@ -249,15 +249,15 @@ namespace Pelralix.TradeTiger.AdminReport
                          || bx.Text == clsVariables.GetMyResouceString("MAXSTRING1251")
                          || bx.Text == clsVariables.GetMyResouceString("MAXSTRING1262"))
                         {
-                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1273"), Type.GetType(clsVariables.GetMyResouceString("MAXSTRING988")));
+                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1273"), ColumnType(clsVariables.GetMyResouceString("MAXSTRING988")));
                             if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                                 aa.Columns.Add(dcColumn);
 
-                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1294"), Type.GetType(clsVariables.GetMyResouceString("MAXSTRING988")));
+                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1294"), ColumnType(clsVariables.GetMyResouceString("MAXSTRING988")));
                             if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                                 aa.Columns.Add(dcColumn);
 
-                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1313"), Type.GetType(clsVariables.GetMyResouceString("MAXSTRING988")));
+                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1313"), ColumnType(clsVariables.GetMyResouceString("MAXSTRING988")));
                             if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                                 aa.Columns.Add(dcColumn);
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                                 aa.Columns.Add(dcColumn);
 
-                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1328"), Type.GetType(clsVariables.GetMyResouceString("MAXSTRING988")));
+                            dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1328"), ColumnType(clsVariables.GetMyResouceString("MAXSTRING988")));
                             if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                                 aa.Columns.Add(dcColumn);
 
@@ -310,11 +310,11 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                     else if (sReportType == clsVariables.GetMyResouceString("MAXSTRING1132"))
                     {
-                        dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING3060"), Type.GetType(clsVariables.GetMyResouceString("MAXSTRING933")));
+                        dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING3060"), ColumnType(clsVariables.GetMyResouceString("MAXSTRING933")));
                         if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                             aa.Columns.Add(dcColumn);
 
-                        dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING3075"), Type.GetType(clsVariables.GetMyResouceString("MAXSTRING988")));
+                        dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING3075"), ColumnType(clsVariables.GetMyResouceString("MAXSTRING988")));
                         if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                             aa.Columns.Add(dcColumn);
                     }
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.AdminReport
 
                 // This column is added for every report type. The Contains check stops a second
                 // copy where the branch above already added it.
-                dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1328"), Type.GetType(clsVariables.GetMyResouceString("MAXSTRING988")));
+                dcColumn = new DataColumn(clsVariables.GetMyResouceString("MAXSTRING1328"), ColumnType(clsVariables.GetMyResouceString("MAXSTRING988")));
                 if (aa.Columns.Contains(dcColumn.ColumnName) == false)
                     aa.Columns.Add(dcColumn);
             }

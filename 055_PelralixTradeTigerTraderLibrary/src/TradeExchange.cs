@@ -440,7 +440,7 @@ using Pelralix.TradeTiger.Global;
         /// <summary>
         /// Creates threadCount background threads of one kind, not started yet. "Parser" threads take the
         /// board's data that EnQueue puts in the main queue; "WO" threads take the items of dequeData. Each
-        /// item is handed with its header to the exchange's ParseData.
+        /// item is handed with its header (which keeps the reply as it came, RawDataRcvd) to the exchange's ParseData.
         /// </summary>
         private void InitializeThreads(ref List<Thread> threads, string kind, int threadCount)
         {
@@ -484,7 +484,7 @@ using Pelralix.TradeTiger.Global;
             {
                 try
                 {
-                    ParseData(new OrderReportHeader(data), data);
+                    ParseData(new OrderReportHeader(data) { RawDataRcvd = string.Join("|", data) }, data);
                 }
                 catch (Exception ex)
                 {

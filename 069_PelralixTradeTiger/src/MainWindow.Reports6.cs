@@ -31,11 +31,17 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Opens the admin report in the main dock site under its key (Constants.AdminReportWindow), as the key openers
-        /// do: the open one is brought up, else a new tool window holds the client's admin report (made on first use).
+        /// do: the open one is brought up, else a new tool window holds the client's admin report (made and wired on
+        /// first use, TradeTigerClient.InitializeAdminReport).
         /// </summary>
         public void ShowAdminReportWindow()
         {
-            OpenKeyToolWindow(Constants.AdminReportWindow, () => TradeTigerClient.Reference.AdminReportWindow ?? (TradeTigerClient.Reference.AdminReportWindow = new AdminReportRep()));
+            OpenKeyToolWindow(Constants.AdminReportWindow, () =>
+            {
+                if (TradeTigerClient.Reference.AdminReportWindow == null)
+                    TradeTigerClient.Reference.InitializeAdminReport();
+                return TradeTigerClient.Reference.AdminReportWindow;
+            });
         }
 
         /// <summary>

@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (TradeTigerClient.Reference.AdminReportWindow != null)
                     {
-                        TradeTigerClient.Reference.AdminReportWindow.ParseAdminOrderReportErrorInformation(message, adminreport, aReportHeader);
+                        TradeTigerClient.Reference.AdminReportWindow.UpdateAdminReport(message, adminreport, aReportHeader);
                     }
                 }
 

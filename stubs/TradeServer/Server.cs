@@ -305,7 +305,12 @@ namespace TradeServer
             }
             else if (fields.TryGetValue("TranCode", out code) && code == ((int)Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode.NewOrder).ToString())
             {
+                Book(fields);
                 Send(Encoding.Default.GetBytes(OrderReply(fields)));
+            }
+            else if (fields.TryGetValue("TranCode", out code) && IsAdminReport(code))
+            {
+                Send(Encoding.Default.GetBytes(AdminReport(fields)));
             }
             else
             {
