@@ -391,29 +391,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
             else OnMasterProgressUpdate(this, item, true);
         }
 
-        public void AddRemoveMarketWatchList(string scripCode, string marketWatchName, bool isAdded)
-        {
-            try
-            {
-                // An entry is created even when removing, and lists are never dropped when they
-                // become empty. Adding the same window twice keeps a single copy.
-                if (!ScripInMarketWatch.ContainsKey(scripCode))
-                    ScripInMarketWatch.Add(scripCode, new List<string>());
-                List<string> marketWatchNames = ScripInMarketWatch[scripCode];
-
-                if (isAdded && !marketWatchNames.Contains(marketWatchName))
-                {
-                    marketWatchNames.Add(marketWatchName);
-                }
-                else if (!isAdded)
-                    marketWatchNames.Remove(marketWatchName);
-            }
-            catch (Exception exc)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(this, exc.ExceptionMessage());
-            }
-        }
-
         public void AddRemoveStgyMarketWatchList(string scripCode, string StgymarketWatchName, bool isAdded)
         {
             try

@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
         ///  graph data Holder
         /// </summary>
         public ConcurrentDictionary<string, List<GraphDataItem>> GraphDataHolder;
-        private Dictionary<string, MarketWatchVO> marketWatchFOHolder;
+        private Dictionary<string, MarketWatchVO> marketWatchFOHolder = new Dictionary<string, MarketWatchVO>();
         /// <summary>
         /// all value of Added Scrips
         /// </summary>

@@ -13,12 +13,13 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// Opens the add-scrip pane for the focused market watch (of the given kind) and closes the
-        /// wait window that AddScrip_Click shows before it.
+        /// Opens the add-scrip pane for the focused market watch, the kind of watch as the module it adds for (the pane's
+        /// OpenFrom, the sender of its added scrips), and closes the wait window that AddScrip_Click shows before it.
         /// </summary>
         private void DisplayMarketWatch(MainWindow window, string marketWatchType)
         {
             window.CreateAddScripToolWindow(Constants.AddScripWindow);
+            TradeTigerClient.Reference.AddScripWindow.OpenFrom = marketWatchType;
             window.CloseCustomWindow("PleaseWaitwindow", null);
         }
 

@@ -14,11 +14,13 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Opens the add scrip window for a module's request (the bulk order composer's "BulkOrder").
+        /// Opens the add scrip window for a module's request (the bulk order composer's "BulkOrder"), the module as the
+        /// pane's OpenFrom (the sender of its added scrips).
         /// </summary>
         internal void ShowAddScripWindow(string module)
         {
             MainWindow.Reference.CreateAddScripToolWindow(Constants.AddScripWindow);
+            AddScripWindow.OpenFrom = module;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.TradeTigerLayer;
@@ -104,6 +105,22 @@ namespace TradeTiger.Tests
             Assert.Equal(700, back.TotSellQty);
             Assert.Equal(new[] { 1825000, 50, 2, 1824000, 75 }, new[] { back.BuyPrice1, back.BuyQty1, back.BuyNoOfOrder1, back.BuyPrice5, back.BuyQty5 });
             Assert.Equal(new[] { 1825500, 25, 1, 1826500, 100 }, new[] { back.SellPrice1, back.SellQty1, back.SellNoOfOrder1, back.SellPrice5, back.SellQty5 });
+        }
+
+        // A watch's added scrip is subscribed when no other watch holds it, and its feed is given up only when the
+        // last watch that holds it drops it (the feed exchange's map of scrips to watches).
+        [Fact]
+        public void AScripIsSubscribedForTheFirstWatchAndUnsubscribedWithTheLast()
+        {
+            var exchange = new NCExchange();
+
+            Assert.True(exchange.AddRemoveScrip("2885", "MarketWatch_1", true));
+            Assert.False(exchange.AddRemoveScrip("2885", "MarketWatch_2", true));
+            Assert.False(exchange.AddRemoveScrip("2885", "MarketWatch_1", true));
+            Assert.False(exchange.AddRemoveScrip("2885", "MarketWatch_1", false));
+            Assert.Equal(new[] { "MarketWatch_2" }, exchange.ScripInMarketWatch["2885"]);
+            Assert.True(exchange.AddRemoveScrip("2885", "MarketWatch_2", false));
+            Assert.False(exchange.AddRemoveScrip("1594", "MarketWatch_1", false));
         }
     }
 }

@@ -531,6 +531,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                         RaiseMouseUpOnMarketWatch(tickdata.ExchangeName, tickdata.ScripCode, false, false, true, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
                     }
                     break;
+                default:
+                    // Keys the watch does not act on itself go to the window that hosts it.
+                    if (OnKeyPressedOnMarketWatch != null)
+                        OnKeyPressedOnMarketWatch(e, GetSelectedTickDetails());
+                    break;
             }
         }
         #endregion

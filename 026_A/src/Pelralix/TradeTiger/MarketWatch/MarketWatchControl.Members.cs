@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Pelralix.TradeTiger.DataModel;
@@ -17,46 +18,139 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// <summary>Whether the watch is saved as a new one (the option chain clears it when it rebuilds the list).</summary>
         public bool IsSaveNew { get; set; }
 
-        /// <summary>Enables or disables the order actions for the focused row (false when the grid is empty).</summary>
-        private Action<bool, object> gp;
+        /// <summary>
+        /// Enables or disables the order actions for the focused row (false when the grid is empty): the watch's
+        /// OnEnableDisableOnMarketWatch; null while nothing is hooked to it.
+        /// </summary>
+        private Action<bool, object> gp
+        {
+            get { return OnEnableDisableOnMarketWatch == null ? null : (Action<bool, object>)((enable, price) => OnEnableDisableOnMarketWatch(enable)); }
+        }
 
-        /// <summary>A scrip added to this watch: the watch, exchange and scrip code.</summary>
-        private Action<MarketWatchControl, string, string> gh;
+        /// <summary>
+        /// A scrip added to this watch (the watch, exchange and scrip code): the watch's OnSingleScripAdded, with the scrip
+        /// as a market watch item named by the watch's key (MarketWatchName); null while nothing is hooked to it.
+        /// </summary>
+        private Action<MarketWatchControl, string, string> gh
+        {
+            get { return onSingleScripAdded == null ? null : (Action<MarketWatchControl, string, string>)((watch, exchange, scripCode) => onSingleScripAdded(new MarketWatchItem { Exchange = exchange, ScripCode = scripCode, Token = scripCode, MarketWatchName = watch.ToolWindowKey })); }
+        }
 
-        /// <summary>A scrip removed from this watch: the watch, its tool window key, exchange and scrip code.</summary>
-        private Action<MarketWatchControl, string, string, string> gi;
+        /// <summary>
+        /// A scrip removed from this watch (the watch, its key, exchange and scrip code): the watch's OnSingleScripRemoved,
+        /// with the scrip as a market watch item named by that key; null while nothing is hooked to it.
+        /// </summary>
+        private Action<MarketWatchControl, string, string, string> gi
+        {
+            get { return onSingleScripRemoved == null ? null : (Action<MarketWatchControl, string, string, string>)((watch, key, exchange, scripCode) => onSingleScripRemoved(new MarketWatchItem { Exchange = exchange, ScripCode = scripCode, Token = scripCode, MarketWatchName = key })); }
+        }
 
-        /// <summary>Several scrips removed: the watch, its tool window key, the items and whether it is an optimisation.</summary>
-        private Action<MarketWatchControl, string, List<MarketWatchItem>, bool> gj;
+        /// <summary>Several scrips removed (the watch, its key, the items, whether an optimisation): the watch's OnMultipleScripRemoved.</summary>
+        private Action<MarketWatchControl, string, List<MarketWatchItem>, bool> gj
+        {
+            get { return onMultipleScripRemoved == null ? null : (Action<MarketWatchControl, string, List<MarketWatchItem>, bool>)((watch, key, items, isOptimization) => onMultipleScripRemoved()); }
+        }
 
-        /// <summary>A mouse action on a row: the watch, the row's item and the mouse event.</summary>
-        private Action<MarketWatchControl, MarketWatchItem, MouseButtonEventArgs> gg;
+        /// <summary>
+        /// A mouse or key action on a row (the watch, the row's item, the mouse event): the watch's OnMouseUpOnMarketWatch at
+        /// the event's position on the watch.
+        /// </summary>
+        private Action<MarketWatchControl, MarketWatchItem, MouseButtonEventArgs> gg
+        {
+            get { return onMouseUpOnMarketWatch == null ? null : (Action<MarketWatchControl, MarketWatchItem, MouseButtonEventArgs>)((watch, item, e) => onMouseUpOnMarketWatch(watch, false, e.GetPosition(watch))); }
+        }
 
         /// <summary>A scrip list to add to a user defined watch, by name.</summary>
         private Action<string> gk;
 
-        /// <summary>The request of a scrip added after the watch was sorted.</summary>
-        private Action<string> gs;
+        /// <summary>The request of a scrip added after the watch was sorted: the watch's OnScripAddedAfterSorting.</summary>
+        private Action<string> gs
+        {
+            get { return OnScripAddedAfterSorting == null ? null : (Action<string>)(request => OnScripAddedAfterSorting()); }
+        }
 
-        /// <summary>Orders pushed from the Excel sheet.</summary>
-        private Action<List<OrderInfo>> ge;
+        /// <summary>
+        /// Orders pushed from the Excel sheet: each is handed to the watch's OnExcelOrderPush with its order type (as its
+        /// side too), quantity, prices and order id, under the watch's name.
+        /// </summary>
+        private Action<List<OrderInfo>> ge
+        {
+            get
+            {
+                return onExcelOrderPush == null ? null : (Action<List<OrderInfo>>)(orders => orders.ForEach(order =>
+                {
+                    long orderNumber;
+                    long.TryParse(order.OrderID, out orderNumber);
+                    onExcelOrderPush(default(Constants.OrderInstruction), order.OrderType, order.OrderType.ToString(), DiffMWName, order.Quantity,
+                        Utility.ConvertToDouble(order.OrderPrice), Utility.ConvertToDouble(order.TriggerPrice), order.DisclosedQty, orderNumber, string.Empty, false);
+                }));
+            }
+        }
 
         /// <summary>A side-menu action with the order info it filled.</summary>
         private Action<OrderInfo, Constants.MarketWatchAction> go;
 
-        /// <summary>Buy, sell or short sell from the side menu (true for short sell).</summary>
-        private Action<BuySellType, bool> gr;
+        /// <summary>
+        /// Buy, sell or short sell from the side menu and the watch's keys (true for short sell): the watch's
+        /// OnMarketWatchAction for the focused row, a short sell as a sell.
+        /// </summary>
+        private Action<BuySellType, bool> gr
+        {
+            get { return OnMarketWatchAction == null ? null : (Action<BuySellType, bool>)((side, isShortSell) => OnMarketWatchAction(GetSelectedTickDetails(), side == BuySellType.BUY ? Constants.BuyOrSell.BUY : Constants.BuyOrSell.SELL, default(iOrderType_Future))); }
+        }
 
-        /// <summary>Rows out of view on the first subscription pass, with the watch.</summary>
-        private Action<List<MarketWatchItem>, MarketWatchControl> gt;
+        /// <summary>Rows out of view on the first subscription pass, with the watch: the watch's OnRemoveInvisibleMarketWatchScrips.</summary>
+        private Action<List<MarketWatchItem>, MarketWatchControl> gt
+        {
+            get { return OnRemoveInvisibleMarketWatchScrips == null ? null : (Action<List<MarketWatchItem>, MarketWatchControl>)((items, watch) => OnRemoveInvisibleMarketWatchScrips()); }
+        }
 
-        /// <summary>Feed subscription of the rows in view: the watch, the items, its caption, whether from a scroll, and whether they are new.</summary>
-        private Action<MarketWatchControl, List<MarketWatchItem>, string, bool, bool> gl;
+        /// <summary>
+        /// Feed subscription of the rows in view (the watch, the items, its caption, whether from a scroll, whether they are
+        /// new): the items are subscribed through the program's feed request, as SendMWScroll unsubscribes them.
+        /// </summary>
+        private Action<MarketWatchControl, List<MarketWatchItem>, string, bool, bool> gl
+        {
+            get { return (watch, items, caption, isFromScroll, isNew) => SendMWScroll(watch, items, false); }
+        }
 
-        /// <summary>Scrip list load and save asked for by this watch.</summary>
-        private Action<MarketWatchControl> gf;
+        /// <summary>
+        /// The scrip list load asked for by this watch (the ribbon's Load): a saved list chosen in the scrip list folder
+        /// is loaded into the watch (AsyncLoadScripList).
+        /// </summary>
+        private Action<MarketWatchControl> gf
+        {
+            get
+            {
+                return watch =>
+                {
+                    Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog { InitialDirectory = Tools.FoldersPath.Reference.ScripListFolderPath, Filter = "Scrip list (*.dat)|*.dat" };
+                    if (dialog.ShowDialog() == true)
+                        watch.AsyncLoadScripList(dialog.FileName, false, false);
+                };
+            }
+        }
 
-        private Action<MarketWatchControl> gq;
+        /// <summary>
+        /// The scrip list save asked for by this watch (the ribbon's Save, log-off and closing): its scrips (exchange, code,
+        /// token, symbol and name) are written to the scrip list folder under the watch's caption, the file the Load menu
+        /// lists and AsyncLoadScripList reads, and OnScripListSaved is raised.
+        /// </summary>
+        private Action<MarketWatchControl> gq
+        {
+            get
+            {
+                return watch =>
+                {
+                    TradeTigerClient.Reference.SaveScripList(Tools.FoldersPath.Reference.ScripListPath + watch.Caption + ".dat", watch.marketWatchItems
+                        .Where(tick => !string.IsNullOrEmpty(tick.ScripCode))
+                        .Select(tick => new MarketWatchItem { Exchange = tick.ExchangeName, ExchangeSegment = tick.ExchangeName, ScripCode = tick.ScripCode, Token = tick.ScripCode, Symbol = tick.ScripName, ScripName = tick.CompanyName })
+                        .ToList());
+                    if (watch.OnScripListSaved != null)
+                        watch.OnScripListSaved();
+                };
+            }
+        }
 
         /// <summary>Pinned and unpinned rows of the watch, in the order of the last sort.</summary>
         private List<Tick> gb = new List<Tick>();
@@ -91,8 +185,23 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         private bool isNotifyPopup;
 
-        /// <summary>The item that a row action with no row falls back to.</summary>
-        public MarketWatchItem SelectedMWItem;
+        private MarketWatchItem selectedMWItem;
+
+        /// <summary>
+        /// The focused row's scrip (its exchange, code, token, name, type, strike price and tick), which the ribbon's and
+        /// the menus' row actions (market depth, alert, chart ...) read; the item last set when no row is focused.
+        /// </summary>
+        public MarketWatchItem SelectedMWItem
+        {
+            get
+            {
+                Tick tick = GetSelectedTickDetails();
+                if (tick == null || string.IsNullOrEmpty(tick.ScripCode))
+                    return selectedMWItem;
+                return new MarketWatchItem { Exchange = tick.ExchangeName, ScripCode = tick.ScripCode, Token = tick.ScripCode, Symbol = tick.ScripName, ScripName = tick.ScripName, InstrumentType = tick.InstrumentType, StrikePrice = Convert.ToString(tick.StrikePrice), Tick = tick, MarketWatchName = ToolWindowKey };
+            }
+            set { selectedMWItem = value; }
+        }
 
         /// <summary>
         /// Flags the control as changed when the column layout changes, so the saved layout can be
@@ -156,12 +265,14 @@ namespace Pelralix.TradeTiger.MarketWatch
         }
 
         /// <summary>
-        /// Hands the scrips that left this watch to the program's feed request. Every caller
-        /// passes rows being dropped (out of view or the window closing), with true.
+        /// Hands the watch's rows to the program's feed request, each by its exchange and scrip code (the rows in view
+        /// carry the code as InstrumentIdentifier): unsubscribed when they leave (out of view or the window closing),
+        /// subscribed when they come into view (gl).
         /// </summary>
         private void SendMWScroll(MarketWatchControl sender, List<MarketWatchItem> items, bool isUnsubscribe)
         {
-            GeneralEvents.Reference.RaiseOnFeedSubUnsubscription(items, !isUnsubscribe, Constants.TTModules.MarketWatch);
+            List<MarketWatchItem> scrips = items.Select(item => new MarketWatchItem { Exchange = item.Exchange, ScripCode = string.IsNullOrEmpty(item.ScripCode) ? item.InstrumentIdentifier : item.ScripCode }).ToList();
+            GeneralEvents.Reference.RaiseOnFeedSubUnsubscription(scrips, !isUnsubscribe, Constants.TTModules.MarketWatch);
         }
 
         /// <summary>Whether the watch's panel is in add mode; a delete puts it back there.</summary>
