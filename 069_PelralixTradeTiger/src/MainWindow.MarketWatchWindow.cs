@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             MarketWatchControl marketWatch;
             if (scrip == null || !TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.TryGetValue(scrip.MarketWatchName ?? Constants.LastFocusedMarketWatch, out marketWatch))
                 return;
-            string exchange = string.IsNullOrEmpty(scrip.Exchange) ? scrip.Segment : scrip.Exchange;
+            string exchange = GetMarketWatchExchangeCode(string.IsNullOrEmpty(scrip.Exchange) ? scrip.Segment : scrip.Exchange);
             string scripCode = string.IsNullOrEmpty(scrip.ScripCode) ? scrip.Token : scrip.ScripCode;
             if (string.IsNullOrEmpty(scripCode) || marketWatch.marketWatchItems.Any(row => row.ScripCode == scripCode && row.ExchangeName == exchange))
                 return;
@@ -230,7 +230,27 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>The feed exchanges' codes, each the name their scrip master is looked up under.</summary>
-        private static readonly string[] MarketWatchExchangeCodes = { "NC", "BC", "NF", "BF", "RN", "RM", "MX", "NX" };
+        private static readonly string[] MarketWatchExchangeCodes = { "NC", "BC", "NF", "BF", "NR", "RM", "MX", "NX" };
+
+        /// <summary>
+        /// The feed's code of an exchange given by its code or by a name the add scrip pane and the scrip masters use
+        /// (NSE, NFO, MCXCOMM ...); another name is kept as it is.
+        /// </summary>
+        private static string GetMarketWatchExchangeCode(string exchange)
+        {
+            switch (exchange)
+            {
+                case "NSE": return "NC";
+                case "BSE": return "BC";
+                case "NFO": case "NSEFO": return "NF";
+                case "BFO": case "BSEFO": return "BF";
+                case "RN": case "CDS": case "NSECURR": case "CURRENCY": return "NR";
+                case "MCXCURR": case "MCXSX_CUR": return "RM";
+                case "MCX": case "MCXCOMM": return "MX";
+                case "NCDEX": case "NCDX": return "NX";
+                default: return exchange;
+            }
+        }
 
         /// <summary>The scrip of a watch row as the order window takes it: its exchange, code, token, name and tick.</summary>
         private static MarketWatchItem RowScrip(Tick row)
@@ -238,37 +258,37 @@ namespace Pelralix.TradeTiger
             return new MarketWatchItem { Exchange = row.ExchangeName, ScripCode = row.ScripCode, Token = row.ScripCode, Symbol = row.ScripName, ScripName = row.ScripName, Tick = row };
         }
 
-        /// <summary>The feed exchange of an exchange's code or name (NC or NSE ...), as the scrip master is looked up; null for another.</summary>
+        /// <summary>The feed exchange of an exchange (its code or name); null for another.</summary>
         private static FeedExchange GetMarketWatchFeedExchange(string exchange)
         {
             FeedServerExchanges exchanges = TradeTigerClient.Reference.FeedServerExchanges;
-            switch (exchange)
+            switch (GetMarketWatchExchangeCode(exchange))
             {
-                case "NC": case "NSE": return exchanges.NCExchange;
-                case "BC": case "BSE": return exchanges.BCExchange;
-                case "NF": case "NSEFO": return exchanges.NFExchange;
-                case "BF": case "BSEFO": return exchanges.BFExchange;
-                case "RN": case "NR": case "NSECURR": return exchanges.RNExchange;
-                case "RM": case "MCXCURR": return exchanges.RMExchange;
-                case "MX": case "MCX": return exchanges.MXExchange;
-                case "NX": case "NCDEX": return exchanges.NXExchange;
+                case "NC": return exchanges.NCExchange;
+                case "BC": return exchanges.BCExchange;
+                case "NF": return exchanges.NFExchange;
+                case "BF": return exchanges.BFExchange;
+                case "NR": return exchanges.RNExchange;
+                case "RM": return exchanges.RMExchange;
+                case "MX": return exchanges.MXExchange;
+                case "NX": return exchanges.NXExchange;
                 default: return null;
             }
         }
 
         /// <summary>
-        /// A new row tick of the exchange's kind for the scrip (an exchange without a built tick kind of its own gets an
-        /// NSE cash tick), named from the exchange's scrip master.
+        /// A new row tick of the exchange's kind (its feed code) for the scrip (an exchange without a built tick kind of its
+        /// own gets an NSE cash tick), named from the exchange's scrip master.
         /// </summary>
         private static Tick NewMarketWatchTick(string exchange, string scripCode)
         {
             Tick tick;
             switch (exchange)
             {
-                case "BC": case "BSE": tick = new BCTick(); break;
-                case "NF": case "NSEFO": tick = new NFTick(); break;
-                case "BF": case "BSEFO": tick = new BFTick(); break;
-                case "MX": case "MCX": tick = new MXTick(); break;
+                case "BC": tick = new BCTick(); break;
+                case "NF": tick = new NFTick(); break;
+                case "BF": tick = new BFTick(); break;
+                case "MX": tick = new MXTick(); break;
                 default: tick = new NCTick(); break;
             }
             tick.ExchangeName = exchange;
