@@ -436,14 +436,6 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// Only stores the status. It takes effect on the next SerachColumnName call.
-        /// </summary>
-        public void SetOrderStatusForPB(string ordStatus)
-        {
-            mz = ordStatus;
-        }
-
-        /// <summary>
         /// Order matters: the filter string is set first, then synced, then grouped, then cascaded,
         /// so each step sees the new filter.
         /// </summary>

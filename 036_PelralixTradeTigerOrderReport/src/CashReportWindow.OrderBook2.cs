@@ -81,11 +81,12 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// Whether a changed report is the order book (RequestUtilityNew.oNCOrder.dtOrderReport, which NCOrder completes
-        /// as NCOrder and the trading links ask for as OrderBook / CashOrderReport), whose grids GetReportType binds again.
+        /// as NCOrder, the trading links ask for as OrderBook / CashOrderReport and the NC link's order report fills as
+        /// CashDetailReport), whose grids GetReportType binds again.
         /// </summary>
         private static bool IsOrderBookReport(ReportsName reportType)
         {
-            return reportType == ReportsName.NCOrder || reportType == ReportsName.OrderBook || reportType == ReportsName.CashOrderReport;
+            return reportType == ReportsName.NCOrder || reportType == ReportsName.OrderBook || reportType == ReportsName.CashOrderReport || reportType == ReportsName.CashDetailReport;
         }
     }
 }

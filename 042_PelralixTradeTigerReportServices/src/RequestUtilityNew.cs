@@ -384,9 +384,9 @@ namespace Pelralix.TradeTiger.ReportServices
         private void ObjectIntializer()
         {
             oNCOrder = new NCOrder();
-            oNCOrder.Init(ReportsName.CashOrderReport);
+            oNCOrder.Init(ReportsName.EOrder);
             oNetposition = new Netposition();
-            oNetposition.Init(ReportsName.CashNetPositionReport);
+            oNetposition.Init(ReportsName.ENet);
             oOrderDetails = new NewOrderDetails();
             oOrderDetails.Init(ReportsName.OrderDetails);
             oDPSR = new DPSR();
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.ReportServices
             oTrailDetails = new TrailDetails();
             oTrailDetails.Init(ReportsName.TrailingOrderDetails);
             oNewTradeDetails = new NewTradeDetails();
-            oNewTradeDetails.Init(ReportsName.TradeDetailsReport);
+            oNewTradeDetails.Init(ReportsName.ETradeConfirm);
             oNFOrders = new NFOrders();
             oNFOrders.Init(ReportsName.NCFOOrderReport);
             oNFNetPostion = new NFNetPostion();

@@ -13,15 +13,18 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// Brings the docked report tool window that shows this report view to the front; the order status the ribbon
-        /// item names (Pending, Fully Executed, ...) is logged with it.
+        /// Brings the docked report tool window that shows this report view to the front; a cash order report shows the
+        /// orders of the status the ribbon item names (Pending, Fully Executed, ...) when its order book comes in
+        /// (CashReportWindow.SetOrderStatusForPB).
         /// </summary>
         void NavigateOrderReport(UserControl view, string orderStatus)
         {
             ToolWindow toolWnd = DockSite.GetDockedToolWindows(dockSiteMain).FirstOrDefault(w => w.Content == view);
             if (toolWnd != null)
                 toolWnd.Activate();
-            _log.Debug("Order report by status: " + orderStatus);
+            OrderReport.CashReportWindow cashView = view as OrderReport.CashReportWindow;
+            if (cashView != null)
+                cashView.SetOrderStatusForPB(orderStatus);
         }
 
         /// <summary>The RM user's report by status: the same report view brought to the front (NavigateOrderReport).</summary>

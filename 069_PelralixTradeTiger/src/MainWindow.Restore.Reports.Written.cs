@@ -11,18 +11,21 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Opens a report in its tool window of the main dock site, as the market depth window opens: a new docked tool
         /// window keyed by the report's name holding the report's view, else the one already open; isActivate brings it to
-        /// the front. The customer the report is opened for is kept with OrderRptUtility's report customer ids.
+        /// the front. The all cash window, which shows whichever cash report was chosen last, has one tool window of its
+        /// own. The customer the report is opened for is kept with OrderRptUtility's report customer ids. The tool window
+        /// of a cash report window is kept where the client's RefreshReports finds it (SetReportToolWindow).
         /// </summary>
         public void OpenNewReportWindow(ReportsName report, bool isActivate, string custID = null)
         {
             if (custID != null && OrderRptUtility.GetCustIdOfReport(report) == null)
                 OrderRptUtility.AddRptCustIds(report, custID);
-            string key = report.ToString();
+            object view = ReportView(report);
+            string key = view == TradeTigerClient.Reference.AllCashRptWindow ? nameof(TradeTigerClient.AllCashRptWindow) : report.ToString();
             ToolWindow toolWnd;
             if (!DockSite.GetIsToolWindowOpened(dockSiteMain, key))
             {
                 toolWnd = new ToolWindow();
-                toolWnd.Content = ReportView(report);
+                toolWnd.Content = view;
                 toolWnd.KeyUp += ToolWindow_KeyUp;
                 toolWnd.Title = key;
                 toolWnd.TabText = key;
@@ -34,31 +37,38 @@ namespace Pelralix.TradeTiger
             {
                 toolWnd = DockSite.GetToolWindow(dockSiteMain, key);
             }
+            SetReportToolWindow(view, toolWnd);
             if (isActivate)
                 toolWnd.Activate();
         }
 
         /// <summary>
-        /// The view a report shows: the client's cash or derivative report window of that report (made on first use);
-        /// other cash reports show the all cash report, other derivative reports the all derivatives report.
+        /// Keeps the tool window of a cash report window in the field that the client's RefreshReports reads for it
+        /// (ToolWndAllCashReport, ToolWndCashOrderReport, ToolWndCashNetPosReport, ToolWndCashDPSRReport).
+        /// </summary>
+        void SetReportToolWindow(object view, ToolWindow toolWnd)
+        {
+            TradeTigerClient client = TradeTigerClient.Reference;
+            if (view == client.AllCashRptWindow)
+                ToolWndAllCashReport = toolWnd;
+            else if (view == client.CashOrderRptWindow)
+                ToolWndCashOrderReport = toolWnd;
+            else if (view == client.CashNetPosRptWindow)
+                ToolWndCashNetPosReport = toolWnd;
+            else if (view == client.CashDPSRRptWindow)
+                ToolWndCashDPSRReport = toolWnd;
+        }
+
+        /// <summary>
+        /// The view a report shows: the client's derivative report window of that report (made on first use; other
+        /// derivative reports show the all derivatives report); a cash report shows in the cash report window the client
+        /// makes, hooks and shows it in (TradeTigerClient.ShowCashReport).
         /// </summary>
         object ReportView(ReportsName report)
         {
             TradeTigerClient client = TradeTigerClient.Reference;
             switch (report)
             {
-                case ReportsName.CashOrders: return client.CashOrderRptWindow ?? (client.CashOrderRptWindow = new CashReportWindow());
-                case ReportsName.CashNetPositions: return client.CashNetPosRptWindow ?? (client.CashNetPosRptWindow = new CashReportWindow());
-                case ReportsName.DPSR_ShareTrf_Report: return client.CashDPSRRptWindow ?? (client.CashDPSRRptWindow = new CashReportWindow());
-                case ReportsName.CashLimitStatement: return client.cashLimitstmtRptWindow ?? (client.cashLimitstmtRptWindow = new CashReportWindow());
-                case ReportsName.CashObligation: return client.cashCaObligationRptWindow ?? (client.cashCaObligationRptWindow = new CashReportWindow());
-                case ReportsName.ShareObligation: return client.cashShareObligationRptWindow ?? (client.cashShareObligationRptWindow = new CashReportWindow());
-                case ReportsName.DpDetails: return client.CashDPDetailsRptWindow ?? (client.CashDPDetailsRptWindow = new CashReportWindow());
-                case ReportsName.SRDetailsReport: return client.CashSRDetailsRptWindow ?? (client.CashSRDetailsRptWindow = new CashReportWindow());
-                case ReportsName.IntraDayLimit: return client.CashIntradayLmtRptWindow ?? (client.CashIntradayLmtRptWindow = new CashReportWindow());
-                case ReportsName.EMFToDPDetails: return client.CashEMFToDPDetailsRptWindow ?? (client.CashEMFToDPDetailsRptWindow = new CashReportWindow());
-                case ReportsName.EMFDPTransaction: return client.CashEMFDetailsRptWindow ?? (client.CashEMFDetailsRptWindow = new CashReportWindow());
-                case ReportsName.UnsettledPos: return client.cashUnsettledRptwindow ?? (client.cashUnsettledRptwindow = new CashReportWindow());
                 case ReportsName.AllOrders: return client.FOOrderRptWindow ?? (client.FOOrderRptWindow = new FNOReportWindow());
                 case ReportsName.TurnOverDetail: return client.TurnOverRptWindow ?? (client.TurnOverRptWindow = new FNOReportWindow());
                 case ReportsName.UtilizeDetail: return client.ULWiseRptWindow ?? (client.ULWiseRptWindow = new FNOReportWindow());
@@ -66,17 +76,17 @@ namespace Pelralix.TradeTiger
                 case ReportsName.PositionAnalysis: return client.PositionAnalysisRptWindow ?? (client.PositionAnalysisRptWindow = new FNOReportWindow());
                 case ReportsName.LimitStatement:
                 case ReportsName.Obligation: return client.AllDerivativesRptWindow ?? (client.AllDerivativesRptWindow = new FNOReportWindow());
-                default: return client.AllCashRptWindow ?? (client.AllCashRptWindow = new CashReportWindow());
+                default: return client.ShowCashReport(report);
             }
         }
 
         /// <summary>
-        /// The risk (RMS) check a report opener runs before its report opens. No file gives its rule, so it refuses:
-        /// the report does not open.
+        /// The risk (RMS) check a report opener runs before its report opens: the report opens only in the session the
+        /// log-in set (ReportData.HasSession).
         /// </summary>
         bool RmsChecking(MainWindow window)
         {
-            return false;
+            return ReportData.HasSession(Constants.IsLoggedIn, Constants.SessionID);
         }
 
         /// <summary>Logs the report a window opens.</summary>

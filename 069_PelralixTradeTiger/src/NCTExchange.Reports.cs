@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
 		/// </summary>
 		private static List<OrderResponse> GetOrderResponses(string[] data)
 		{
-			return string.Join("", data, 9, data.Length - 9).Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries)
+			return string.Join("|", data, 9, data.Length - 9).Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries)
 				.Select(record => new OrderResponse(record)).Where(response => response.IsOrderResponseStatus).ToList();
 		}
 
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
 		/// </summary>
 		private void AdminExcelDownload(string[] data, OrderReportHeader header)
 		{
-			string[] records = string.Join("", data, 9, data.Length - 9).Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
+			string[] records = string.Join("|", data, 9, data.Length - 9).Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
 			if (records.Length == 0)
 			{
 				return;

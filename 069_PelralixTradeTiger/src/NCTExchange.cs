@@ -443,9 +443,10 @@ namespace Pelralix.TradeTiger
 				int num = Convert.ToInt32(header.TotalRecord);
 				int num1 = Convert.ToInt32(header.RecordCount);
 				// The first nine fields are header fields, so the body is everything from index 9
-				// onward, joined back together with no separator. A reply with nine or fewer
-				// fields makes Join throw, and the outer catch logs it.
-				string linnerPacket = string.Join("", data, 9, data.Length - 9);
+				// onward, joined back with the '|' that the trading link split the reply on, so a
+				// record keeps its "key=value|" pairs apart. A reply with fewer than nine fields
+				// makes Join throw, and the outer catch logs it.
+				string linnerPacket = string.Join("|", data, 9, data.Length - 9);
 				// Server error markers may appear anywhere in the body. On a match, the pending
 				// request is released through ClearRequest so a later reply with a new id is not
 				// rejected.

@@ -487,27 +487,5 @@ namespace Pelralix.TradeTiger
 				GeneralEvents.Reference.Error(e.ToString());
 			}
 		}
-
-		private void ShowCashNetPositionReport()
-		{
-			// The window is built and its handlers attached only once; OnProcessAllOrder and
-			// OnAddInMarketWatch use +=, so running this wiring a second time on the same window
-			// would invoke those handlers twice.
-			if (this.CashNetPosRptWindow == null)
-			{
-				this.CashNetPosRptWindow = new CashReportWindow();
-				this.CashNetPosRptWindow.OnChangeReportHeader = new Action<ReportsName, AdminUserInfo>(this.ChangeReportHeader);
-				this.CashNetPosRptWindow.OnPopUpOrder = new Action<IOrder, OrderInvoke>(this.PopUpOrder);
-				this.CashNetPosRptWindow.OnProcessAllOrder += new Action<List<IOrder>, OrderType, OrderInvoke>(this.ProcessAllOrder);
-				this.CashNetPosRptWindow.OnAddInMarketWatch += new Action<string, List<MarketWatchItem>>(this.AddInMarketWatch);
-				this.CashNetPosRptWindow.SetReportOptionHandler(new Action<ReportOptions, string>(this.ReportOptionChanged));
-				this.CashNetPosRptWindow.SetMessageHandler(new Action<string>(this.ShowStatusMessage));
-				this.CashNetPosRptWindow.OnPriceAlert = new Action<MarketWatchItem>(this.mnuPriceAlert_Click);
-				this.CashNetPosRptWindow.OnMarketDepth = new Action<MarketWatchItem>(this.ShowMarketDepth);
-				this.CashNetPosRptWindow.OnInsideRptCustChanged = new Action<ReportsName>(this.InsideReportCustomerChanged);
-				this.CashNetPosRptWindow.OnShowKYCMsg = new Action<string>(this.ShowKYCMsg);
-			}
-			this.CashNetPosRptWindow.ShowReport(ReportsName.CashNetPositionReport);
-		}
 	}
 }

@@ -93,6 +93,7 @@ namespace Pelralix.TradeTiger
 						break;
 
 					case Global.ReportsName.CashDetailReport:
+					case Global.ReportsName.TradeReport:
 						if (this.CashOrderRptWindow != null)
 						{
 							if (MainWindow.Reference.ToolWndCashOrderReport.IsSelected)

@@ -203,12 +203,66 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The NC link's order report rows (NCTExchange.OnOrderReport) into the order book, as its order replies
-        /// (NCTradeExchange_OnOrderResponse): each row carries the same "key=value|" fields as an order reply.
+        /// The NC link's order report (NCTExchange.OnOrderReport, the whole reply to the order book's request) into the
+        /// order book's table (RequestUtilityNew.oNCOrder.dtOrderReport), which the cash order windows show; they are told
+        /// through the report service's completion (CashDetailReport, the order window's report in RefreshReports).
         /// </summary>
         private void NCTradeExchange_OnOrderReport(List<TS.Equity.OrderReportResponse> rows)
         {
-            NCTradeExchange_OnOrderResponse(rows.Select(row => new TS.Equity.OrderResponse(row.ReportFlow)).ToList());
+            FillCashReport(RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport, rows.Select(row => row.ReportFlow), ReportsName.CashDetailReport);
+            rows.Clear();
+        }
+
+        /// <summary>
+        /// The NC link's trade report (NCTExchange.OnTradeReport) into the trade book's table
+        /// (RequestUtilityNew.oNewTradeDetails.dtTradeDetail), a column for each field the trade reply gives, the orders
+        /// window told as TradeReport.
+        /// </summary>
+        private static void FillTradeBook(List<TS.Equity.TradeReportResponse> trades)
+        {
+            FillCashReport(RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail, trades.Select(trade => string.Join("|",
+                "TradeID=" + trade.TradeID, "OrderID=" + trade.OrderID, "TradeType=" + trade.OrderType, "Exchange=" + trade.Exchange,
+                "ScripCode=" + trade.ScripCode, "TradeQty=" + trade.TradeExecQty, "TradePrice=" + trade.TradeExecPrice, "TradeValue=" + trade.TradeExecValue,
+                "TradeTime=" + trade.TradeDateTime)), ReportsName.TradeReport);
+            trades.Clear();
+        }
+
+        /// <summary>
+        /// The NC link's net position report (NCTExchange.OnNetPosition) into the net position's table
+        /// (RequestUtilityNew.oNetposition.dtNetPostionReport), the net position windows told as CashSummaryReport.
+        /// </summary>
+        private void NCTradeExchange_OnNetPosition(List<TS.Equity.NetPositionReport> rows)
+        {
+            FillCashReport(RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetPostionReport, rows.Select(row => row.ReportFlow), ReportsName.CashSummaryReport);
+            rows.Clear();
+        }
+
+        /// <summary>
+        /// Fills a report table anew from a report reply's records ("key=value|key=value"), a column for each key, and
+        /// tells the report windows that the report is complete (ReportsUtility.DataCompleted, which the client hands to
+        /// RefreshReports). The reply's list is the link's own, which keeps adding to it: each handler empties it.
+        /// </summary>
+        private static void FillCashReport(DataTable table, IEnumerable<string> records, ReportsName report)
+        {
+            lock (table)
+            {
+                table.Rows.Clear();
+                foreach (string record in records)
+                {
+                    string[][] pairs = record.Split('|').Where(piece => piece.Contains("=")).Select(piece => piece.Split(new[] { '=' }, 2)).ToArray();
+                    foreach (string[] pair in pairs.Where(pair => !table.Columns.Contains(pair[0].Trim())))
+                    {
+                        table.Columns.Add(pair[0].Trim());
+                    }
+                    DataRow row = table.NewRow();
+                    foreach (string[] pair in pairs)
+                    {
+                        row[pair[0].Trim()] = pair[1].Trim();
+                    }
+                    table.Rows.Add(row);
+                }
+            }
+            ReportsUtility.DataCompleted(report, table);
         }
 
         /// <summary>

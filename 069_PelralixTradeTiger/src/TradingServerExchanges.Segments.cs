@@ -238,6 +238,7 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnTrailingReportUpdate += new TradeExchange.OnTrailingReportUpdateHandler(NCTradeExchange_OnTrailingReportUpdate);
                     NCTradeExchange.OnOrderResponse += new NCTExchange.OnOrderResponseHandler(NCTradeExchange_OnOrderResponse);
                     NCTradeExchange.OnOrderReport += new NCTExchange.OnOrderReportDataHandler(NCTradeExchange_OnOrderReport);
+                    NCTradeExchange.OnNetPosition += new NCTExchange.OnNetPositionReportHandler(NCTradeExchange_OnNetPosition);
                     // SetExchange comes after all handlers are attached, so events raised while
                     // the link starts have a subscriber.
                     NCTradeExchange.Start();
@@ -417,6 +418,7 @@ namespace Pelralix.TradeTiger
 
         private void NCTradeExchange_OnTradeReportHandler(string message, List<TS.Equity.TradeReportResponse> trdRpt)
         {
+            FillTradeBook(trdRpt);
         }
 
         private void NCTradeExchange_OnCCBChanged()

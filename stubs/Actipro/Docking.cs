@@ -106,7 +106,8 @@ namespace ActiproSoftware.Windows.Controls.Docking
         /// <summary>Opens the window (it shows again in its place) without activating it.</summary>
         public void Open() { IsOpen = true; }
         public void Activate() => Activate(true);
-        public void Activate(bool focus) { IsOpen = true; DockSite?.OnActivated(this); if (focus) Focus(); }
+        /// <summary>Opens the window and makes it the selected tab of its place and the dock site's active window.</summary>
+        public void Activate(bool focus) { IsOpen = true; if (this is ToolWindow tab) tab.IsSelected = true; DockSite?.OnActivated(this); if (focus) Focus(); }
 
         /// <summary>Closes the window unless a WindowClosing handler cancels it; returns whether it closed.</summary>
         public bool Close()

@@ -4,8 +4,8 @@
 // client writes in the layout of the program's own message classes (Pelralix.TradeTiger.TradeTigerLayer, codes of
 // APIConstants.TransCode) and answers in that layout: the log-in reply for the user it was sent, the scrip master of
 // an exchange from the file of scrips beside it, ticks for each subscribed scrip computed from the scrip and a
-// counter, and for an order a confirmation that carries the order it was sent. It checks no password, keeps no
-// order book and matches no order. The text sign-in of the trading link (LoginNew's LoginRequestNew: Name=Value pairs
+// counter, and for an order a confirmation that carries the order it was sent. It checks no password and matches no
+// order (the cash reports of the text orders it accepted: Session.Reports.cs). The text sign-in of the trading link (LoginNew's LoginRequestNew: Name=Value pairs
 // joined by '|') is answered in the text layout the client's trading link reads (OrderReportHeader's Name=Value pairs,
 // ending with EOT): the log-in reply for the user it names, refused when its user ID or password is empty, and the
 // order window's text order (NewOrder) with an order reply carrying that order.
@@ -306,6 +306,11 @@ namespace TradeServer
             else if (fields.TryGetValue("TranCode", out code) && code == ((int)Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode.NewOrder).ToString())
             {
                 Send(Encoding.Default.GetBytes(OrderReply(fields)));
+                Keep(fields);
+            }
+            else if (IsReportRequest(fields))
+            {
+                Send(Encoding.Default.GetBytes(Report(fields)));
             }
             else
             {
