@@ -58,13 +58,29 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// Asks the trade link for a cash report of the NSE cash segment (NC, whose link NCT reads the cash reports) for
-        /// the session's client (ReportData.CashReportRequest), through the client's report request callback.
+        /// the session's client (ReportData.CashReportRequest), through the client's report request callback. The link
+        /// reads the reply of the last cash request only and clears it once that reply is in (NCTExchange.ParseData), so
+        /// the request goes out off the window's thread once no other cash request waits for its reply (at most 5
+        /// seconds), one request at a time.
         /// </summary>
         private void RequestCashReport(Constants.TradeRequestTranCode report)
         {
-            if (OnOrderReportRequest != null)
-                OnOrderReportRequest(report, ReportData.CashReportRequest(report, "NC", Constants.SessionID.ToString(), UserInfo.ClientCode));
+            Action<Constants.TradeRequestTranCode, string> request = OnOrderReportRequest;
+            if (request == null)
+                return;
+            string sessionId = Constants.SessionID.ToString(), clientCode = UserInfo.ClientCode;
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                lock (CashRequests)
+                {
+                    System.Threading.SpinWait.SpinUntil(() => string.IsNullOrEmpty(ReportData.LastCashRequestID), 5000);
+                    request(report, ReportData.CashReportRequest(report, "NC", sessionId, clientCode));
+                }
+            });
         }
+
+        /// <summary>The lock the cash report requests of every window go out under, one at a time.</summary>
+        static readonly object CashRequests = new object();
 
         /// <summary>
         /// Binds the report service's table of a trade link report when it has come in (GetReportType): the order book
