@@ -84,35 +84,51 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The chart buffer has filled the chart's data: the chart is drawn again.
+		/// One of the chart's buffers has filled its bars: they become the chart's data and the chart is drawn again.
+		/// Other charts' buffers are not this chart's concern.
 		/// </summary>
 		private void ChartBuffer_OnFill(ChartBuffer sender, bool ismissingTick)
 		{
-			this.RedrawChart();
+			this.TakeBufferData(sender);
 		}
 
 		/// <summary>
-		/// The chart buffer has added a bar: the chart is drawn again.
+		/// One of the chart's buffers has added a bar: the chart's data is the buffer's, drawn again.
 		/// </summary>
 		private void NewData(ChartBuffer sender)
 		{
-			this.RedrawChart();
+			this.TakeBufferData(sender);
 		}
 
 		/// <summary>
-		/// The chart buffer has updated the last bar: the chart is drawn again.
+		/// One of the chart's buffers has updated its last bar: the chart's data is the buffer's, drawn again.
 		/// </summary>
 		private void UpdateData(ChartBuffer sender)
 		{
-			this.RedrawChart();
+			this.TakeBufferData(sender);
 		}
 
 		/// <summary>
-		/// The chart buffer reports its progress: the status goes to the status bar.
+		/// The bars of one of the chart's buffers become the chart's data (ChartBaseData) and the chart is drawn again.
+		/// </summary>
+		private void TakeBufferData(ChartBuffer sender)
+		{
+			if (this.IsChartBuffer(sender))
+			{
+				this.ChartBaseData = sender.GraphData.Data;
+				this.RedrawChart();
+			}
+		}
+
+		/// <summary>
+		/// One of the chart's buffers reports its progress: the status goes to the status bar.
 		/// </summary>
 		private void ChartBuffer_OnProgress(ChartBuffer sender, string status)
 		{
-			GeneralEvents.Reference.InvokeStatusMessage(status);
+			if (this.IsChartBuffer(sender))
+			{
+				GeneralEvents.Reference.InvokeStatusMessage(status);
+			}
 		}
 
 		/// <summary>

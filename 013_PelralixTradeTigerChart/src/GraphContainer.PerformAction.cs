@@ -370,13 +370,17 @@ namespace Pelralix.TradeTiger.Chart
             get { return drawIntervalType; }
         }
 
-        /// <summary>Sets an intraday interval by its index in lstIntervalData; an index outside the list is ignored.</summary>
+        /// <summary>
+        /// Sets an intraday interval by its index in lstIntervalData and loads the chart's bars again at that interval
+        /// (LoadChartBuffer); an index outside the list is ignored.
+        /// </summary>
         internal void SetIntervalIndex(int intervalIndex)
         {
             if (intervalIndex >= 0 && intervalIndex < lstIntervalData.Count)
             {
                 drawIntervalType = WinFormChartConstant.GraphIntervalType.INTRADAY;
                 graphData.TickInterval = lstIntervalData[intervalIndex];
+                LoadChartBuffer();
             }
         }
 

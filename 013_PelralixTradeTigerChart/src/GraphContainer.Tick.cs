@@ -105,12 +105,15 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The chart feed subscription change of a scrip (subscribe or drop), written to the program's trace; no
-		/// request is sent from here.
+		/// The chart feed subscription of a scrip (subscribe or drop): asked of the feed through the program's feed
+		/// request event (GeneralEvents.RaiseOnFeedSubUnsubscription), for the chart module.
 		/// </summary>
 		public static void SubscribeFeed(bool subscribe, string exchange, string scripCode)
 		{
-			GeneralEvents.Reference.Trace(null, (subscribe ? "Subscribe chart feed: " : "Unsubscribe chart feed: ") + exchange + " " + scripCode);
+			MarketWatchItem item = new MarketWatchItem();
+			item.Exchange = exchange;
+			item.ScripCode = scripCode;
+			GeneralEvents.Reference.RaiseOnFeedSubUnsubscription(new List<MarketWatchItem> { item }, subscribe, Constants.TTModules.Graph);
 		}
 
 		/// <summary>

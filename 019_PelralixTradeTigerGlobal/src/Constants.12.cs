@@ -284,14 +284,14 @@ namespace Pelralix.TradeTiger.Global
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus BCMTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string BCS = "BCS";
         public static string BCSegment = "BCSegment";
-        public const string BCText = "BCText";
+        public const string BCText = "BC";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus BCTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string BD_BIG_TRADE_ACCESS = "BD_BIG_TRADE_ACCESS";
         public const string BFCode = "BFCode";
         public const string BFExchangeName = "BFExchangeName";
         public static string BFOQuantityFlag = "BFOQuantityFlag";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus BFOTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
-        public const string BFText = "BFText";
+        public const string BFText = "BF";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus BFTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string BID_FIELDNAME = "BID_FIELDNAME";
         public static bool BIsATpUpdate = false;
@@ -2219,7 +2219,7 @@ namespace Pelralix.TradeTiger.Global
         public static string MFSIPDetailsReport = "MFSIPDetailsReport";
         public const string MFSPPROD_NAME = "MFSPPROD_NAME";
         public static string MFSourceID = "MFSourceID";
-        public const string MFText = "MFText";
+        public const string MFText = "MF";
         public static string MFTradeStatus = "MFTradeStatus";
         public static string MF_SCHEME_TITLE = "MF_SCHEME_TITLE";
         public static string MIGRATING_FE = "MIGRATING_FE";
@@ -2252,7 +2252,7 @@ namespace Pelralix.TradeTiger.Global
         public const string MXExchangeAlias = "MXExchangeAlias";
         public const string MXExchangeName = "MXExchangeName";
         public static string MXFeedServerKey = "MXFeedServerKey";
-        public const string MXText = "MXText";
+        public const string MXText = "MX";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus MXTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string M_ErrorWhileSaving = "M_ErrorWhileSaving";
         public static string M_L_1661 = "M_L_1661";
@@ -2434,7 +2434,7 @@ namespace Pelralix.TradeTiger.Global
         public const string NCOMC = "NCOMC";
         public static string NCS = "NCS";
         public static string NCSegment = "NCSegment";
-        public const string NCText = "NCText";
+        public const string NCText = "NC";
         public static string NCTradeReportName = "NCTradeReportName";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus NCTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public const string NCXC = "NCXC";
@@ -2476,7 +2476,7 @@ namespace Pelralix.TradeTiger.Global
         public static string NFOQuantityFlag = "NFOQuantityFlag";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus NFOTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string NFSegment = "NFSegment";
-        public const string NFText = "NFText";
+        public const string NFText = "NF";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus NFTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string NFUT = "NFUT";
         public static string NIFTY = "NIFTY";
@@ -2553,7 +2553,7 @@ namespace Pelralix.TradeTiger.Global
         public static string NXMODORDER = "NXMODORDER";
         public static string NXMQuantityFlag = "NXMQuantityFlag";
         public static string NXNEWORDER = "NXNEWORDER";
-        public const string NXText = "NXText";
+        public const string NXText = "NX";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus NXTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string NcdTitle = "NcdTitle";
         public static string NcdexCommodityExchangeTrans = "NcdexCommodityExchangeTrans";
@@ -3065,7 +3065,7 @@ namespace Pelralix.TradeTiger.Global
         public static string RMFuture = "RMFuture";
         public static string RMSBroker = "RMSBroker";
         public static string RMSDefaultBroker = "RMSDefaultBroker";
-        public const string RMText = "RMText";
+        public const string RMText = "RM";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus RMTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string RMTrustedTOTPFlag = "RMTrustedTOTPFlag";
         public static string RM_CUST_WATERMARK = "RM_CUST_WATERMARK";
@@ -3073,7 +3073,7 @@ namespace Pelralix.TradeTiger.Global
         public const string RNExchangeAlias = "RNExchangeAlias";
         public const string RNExchangeName = "RNExchangeName";
         public static string RNFuture = "RNFuture";
-        public const string RNText = "RNText";
+        public const string RNText = "RN";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus RNTradeStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus RNXTradingStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public const string ROCAlias = "ROCAlias";

@@ -119,9 +119,10 @@ namespace Pelralix.TradeTiger.TraderLibrary
         private bool isEnabled = true;
 
         /// <summary>
-        ///  graph data Holder
+        ///  graph data Holder: the bars of each chart data request in flight, by its code and exchange
+        /// (TradeTigerClient.BuildAndSendGraphRequest sets the entry before it sends the request).
         /// </summary>
-        public ConcurrentDictionary<string, List<GraphDataItem>> GraphDataHolder;
+        public ConcurrentDictionary<string, GraphData> GraphDataHolder = new ConcurrentDictionary<string, GraphData>();
         private Dictionary<string, MarketWatchVO> marketWatchFOHolder;
         /// <summary>
         /// all value of Added Scrips

@@ -1,3 +1,4 @@
+using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections.Generic;
@@ -78,10 +79,10 @@ namespace Pelralix.TradeTiger
                             if (AppsWorkspace.Instance.IsContinuousIntradayChart)
                                 strTicksD = 3062.ToString();
                         }
-                        // Plain intraday request is the fallback whenever no continuous code was
-                        // chosen.
+                        // Plain intraday request (IntradayGraph, 3013) is the fallback whenever no
+                        // continuous code was chosen.
                         if (string.IsNullOrEmpty(strTicksD))
-                            strTicksD = 3012.ToString();
+                            strTicksD = 3013.ToString();
                         strEncoderEncoded = strTicksD + ExchangeName;
                         break;
                     case Constants.GraphDataType.TICK:
@@ -91,7 +92,7 @@ namespace Pelralix.TradeTiger
                     case Constants.GraphDataType.DAILY:
                         bool isContinuous = false;
                         // Daily follows the same rule as intraday, using the historical-chart
-                        // setting: 3063 for continuous, 3013 otherwise.
+                        // setting: 3063 for continuous, 3012 (DailyGraph) otherwise.
                         if (grk.Exchange == Constants.NFText || grk.Exchange == Constants.RNText || grk.Exchange == Constants.RMText || grk.Exchange == Constants.BFText)
                         {
                             DerScripMaster derScrip = (DerScripMaster)GlobalDataHandler.GetScripObject(ExchangeName, Token);
@@ -104,7 +105,7 @@ namespace Pelralix.TradeTiger
                         if (isContinuous)
                             strTicksD = 3063.ToString();
                         else
-                            strTicksD = 3013.ToString();
+                            strTicksD = 3012.ToString();
                         strEncoderEncoded = strTicksD + ExchangeName;
                         break;
                     case Constants.GraphDataType.WEEKLY:
@@ -303,7 +304,7 @@ namespace Pelralix.TradeTiger
                                 strTicksD = 3062.ToString();
                         }
                         if (string.IsNullOrEmpty(strTicksD))
-                            strTicksD = 3012.ToString();
+                            strTicksD = 3013.ToString();
                         strEncoderEncoded = strTicksD + ExchangeName;
                         break;
                     case Constants.GraphDataType.TICK:
@@ -328,7 +329,7 @@ namespace Pelralix.TradeTiger
                                 strTicksD = 3063.ToString();
                         }
                         if (string.IsNullOrEmpty(strTicksD))
-                            strTicksD = 3013.ToString();
+                            strTicksD = 3012.ToString();
                         strEncoderEncoded = strTicksD + ExchangeName;
                         break;
                     case Constants.GraphDataType.WEEKLY:

@@ -67,7 +67,10 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Loads a chart's data: the chart takes the exchange and scrip, its feed is subscribed and it is redrawn.
+		/// Loads a chart's data: the chart takes the exchange and scrip and the bars held for the scrip
+		/// (GraphContainer.LoadChartBuffer), and the scrip's history is asked of the server together with its feed
+		/// (BuildAndSendGraphRequest: intraday for an intraday chart, daily otherwise); the reply brings the bars
+		/// (FeedServerExchanges.IntegrateGraphData).
 		/// </summary>
 		private void LoadGraphData(string exCode, string scripCode, bool isNew, string key, GraphContainer graphContainer, XYChartDataInfo xyChartDataInfo, bool IsFromATCAlertWindow, bool IsAlertCall, bool IsViaShortCut, string invokfrom, bool isLoadChartContainer, bool isAlertToTrade, List<MarketWatchItem> lstm)
 		{
@@ -77,14 +80,20 @@ namespace Pelralix.TradeTiger
 			}
 			graphContainer.GraphKey.Exchange = exCode;
 			graphContainer.GraphKey.ScripCode = scripCode;
-			GraphContainer.SubscribeFeed(true, exCode, scripCode);
+			graphContainer.LoadChartBuffer();
+			this.BuildAndSendGraphRequest(graphContainer, graphContainer.GraphIntervalType == WinFormChartConstant.GraphIntervalType.INTRADAY ? Constants.GraphDataType.INTRADAY : Constants.GraphDataType.DAILY, exCode, scripCode);
 			graphContainer.Invalidate();
 		}
 
-		/// <summary>Clears a chart before it is pointed at another scrip: its scrip details are dropped and it is redrawn.</summary>
+		/// <summary>
+		/// Clears a chart before it is pointed at another scrip: its scrip details, bars and buffers are dropped and it
+		/// is redrawn.
+		/// </summary>
 		private void ClearGraph(GraphContainer graphContainer)
 		{
 			graphContainer.ScripInfo = null;
+			graphContainer.ChartBaseData = new List<GraphDataItem>();
+			graphContainer.mapListChartBufferContainer.Clear();
 			graphContainer.Invalidate();
 		}
 

@@ -296,6 +296,10 @@ namespace TradeServer
         /// </summary>
         private void AnswerText(string request)
         {
+            if (AnswerChart(request))
+            {
+                return;
+            }
             Dictionary<string, string> fields = request.Split('|').Select(field => field.Split(new[] { '=' }, 2)).Where(pair => pair.Length == 2)
                 .GroupBy(pair => pair[0]).ToDictionary(pairs => pairs.Key, pairs => pairs.First()[1]);
             string code;

@@ -21,6 +21,7 @@ namespace TradeTiger.Tests
     using WinFormChartConstant = Pelralix.TradeTiger.Chart.WinFormChartConstant;
     using ToolMenus = Pelralix.TradeTiger.Global.ToolMenus;
     using GraphDataType = Pelralix.TradeTiger.Global.Constants.GraphDataType;
+    using Constants = Pelralix.TradeTiger.Global.Constants;
 
     public class ChartTests
     {
@@ -176,6 +177,117 @@ namespace TradeTiger.Tests
             GraphObject pane = Assert.Single(loaded.arr_New);
             Assert.Equal("RSI_2", pane.GraphName);
             Assert.Equal(System.Drawing.Color.Green, pane.UpColor);
+        }
+    }
+
+    // A chart's history: the request the chart opener sends on the feed link (TradeTigerClient.BuildAndSendGraphRequest,
+    // compressed as CRawClient.CompressRequest does) is answered by the stand-in server, and the reply is read into bars
+    // as the client reads it (ChartDataHolder.ReadGraphReply); the chart's interval makes its bars from the minute bars
+    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The client's Constants holds WPF brushes,
+    // so their values are written here as the client sends them.
+    public class ChartHistoryTests : System.IDisposable
+    {
+        private static readonly System.TimeSpan Wait = System.TimeSpan.FromSeconds(10);
+        private static readonly System.Reflection.Assembly Program = typeof(Pelralix.TradeTiger.Data.ChartBuffer).Assembly;
+        private readonly string scripsFile = System.IO.Path.GetTempFileName();
+        private readonly TradeServer.Server server;
+        private readonly Pelralix.TradeTiger.CRawSClient link = new Pelralix.TradeTiger.CRawSClient();
+        private readonly List<string[]> replies = new List<string[]>();
+
+        public ChartHistoryTests()
+        {
+            System.IO.File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000" });
+            server = new TradeServer.Server(TradeServer.Scrip.Load(scripsFile), 0);
+            server.Start();
+            var connected = new System.Threading.ManualResetEventSlim();
+            link.OnConnected += (sender, e) => connected.Set();
+            link.EOL = "EOT";
+            link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); System.Threading.Monitor.PulseAll(replies); } };
+            link.Connect(System.Net.IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+        }
+
+        public void Dispose()
+        {
+            link.Disconnect();
+            server.Dispose();
+            System.IO.File.Delete(scripsFile);
+        }
+
+        private static List<Pelralix.TradeTiger.Global.GraphDataItem> ReadGraphReply(string[] fields)
+        {
+            return (List<Pelralix.TradeTiger.Global.GraphDataItem>)Program.GetType("Pelralix.TradeTiger.Data.ChartDataHolder")
+                .GetMethod("ReadGraphReply", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { fields, string.Join("|", fields) });
+        }
+
+        private string[] History(int code, string exchange, string scrip)
+        {
+            string request = string.Join("|", "GraphRequestHeader", "7", code, code + exchange, "GraphRequestFlag", exchange, scrip, "GraphRequestTerminator");
+            string compressed = new Pelralix.TradeTiger.Global.CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
+            link.SendBytes(System.Text.Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
+            lock (replies)
+            {
+                while (replies.Count == 0)
+                    Assert.True(System.Threading.Monitor.Wait(replies, Wait));
+                string[] reply = replies[0];
+                replies.RemoveAt(0);
+                return reply;
+            }
+        }
+
+        [Fact]
+        public void AChartsDailyHistoryRequestIsAnsweredWithTheScripsBarsOldestFirst()
+        {
+            string[] reply = History((int)Constants.RequestTranCode.DailyGraph, "NC", "2885");
+            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = ReadGraphReply(reply);
+
+            Assert.Equal("2885", reply[(int)Constants.GraphHeaderStruct.ScripCode]);
+            Assert.Equal("1", reply[(int)Constants.GraphHeaderStruct.IsLastRecord]);
+            Assert.Equal(30, bars.Count);
+            // The closes climb 5 paise a bar from the base price, 20 bars at a time; the dates rise.
+            Assert.Equal(2450f, bars[0].CPrice);
+            Assert.Equal(2450.95f, bars[19].CPrice, 2);
+            Assert.Equal(2450.45f, bars[29].CPrice, 2);
+            Assert.True(bars.Zip(bars.Skip(1), (a, b) => a.Date < b.Date).All(rising => rising));
+            Assert.All(bars, bar => Assert.True(bar.HPrice >= bar.CPrice && bar.LPrice <= bar.OPrice));
+
+            // A message of another code is no chart reply: it gives no bars.
+            reply[(int)Constants.GraphHeaderStruct.TranCode] = ((int)Constants.RequestTranCode.MarketFeed).ToString();
+            Assert.Empty(ReadGraphReply(reply));
+        }
+
+        private static Pelralix.TradeTiger.Global.GraphDataItem Minute(int minute, float open, float high, float low, float close)
+        {
+            var bar = new Pelralix.TradeTiger.Global.GraphDataItem(20240102, open, high, low, close, 10, 0m);
+            bar.TimeInSec = 9 * 3600 + 15 * 60 + minute * 60;
+            return bar;
+        }
+
+        private static List<Pelralix.TradeTiger.Global.GraphDataItem> Bars(string periodicity, params Pelralix.TradeTiger.Global.GraphDataItem[] minutes)
+        {
+            System.Type commonLogic = Program.GetType("Pelralix.TradeTiger.Data.CommonLogic");
+            var data = new Pelralix.TradeTiger.Data.GraphData();
+            data.SetData(minutes.ToList());
+            return (List<Pelralix.TradeTiger.Global.GraphDataItem>)commonLogic.GetMethod("GetCachedHistoryDataForIntraday")
+                .Invoke(commonLogic.GetField("Reference").GetValue(null), new object[] { new Pelralix.TradeTiger.Global.GraphKey { Periodicity = periodicity }, data });
+        }
+
+        [Fact]
+        public void AnIntervalChangeRemakesTheChartsBarsFromTheMinuteBars()
+        {
+            var minutes = new[] { Minute(0, 10, 12, 9, 11), Minute(1, 11, 15, 10, 14), Minute(4, 14, 14, 8, 9), Minute(5, 9, 10, 9, 10), Minute(7, 10, 13, 10, 12) };
+
+            List<Pelralix.TradeTiger.Global.GraphDataItem> five = Bars("5", minutes);
+
+            // 09:15 to 09:19 make one bar and 09:20 to 09:24 the next, each stamped a second before its span's end.
+            Assert.Equal(2, five.Count);
+            Assert.Equal(new[] { 10f, 15f, 8f, 9f }, new[] { five[0].OPrice, five[0].HPrice, five[0].LPrice, five[0].CPrice });
+            Assert.Equal(30L, five[0].Quantity);
+            Assert.Equal(9 * 3600 + 20 * 60 - 1, five[0].TimeInSec);
+            Assert.Equal(new[] { 9f, 13f, 9f, 12f }, new[] { five[1].OPrice, five[1].HPrice, five[1].LPrice, five[1].CPrice });
+            // A minute interval keeps the minute bars.
+            Assert.Equal(5, Bars("1", minutes).Count);
         }
     }
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Globalization;
+using FeedStructures;
 using Pelralix.TradeTiger.Global;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Data
 {
@@ -24,6 +26,45 @@ namespace Pelralix.TradeTiger.Data
                     held[key.ToString()] = data = new GraphData();
                 return data;
             }
+        }
+
+        /// <summary>
+        /// The bars of a chart data reply of the feed link (its text split at '|'): a daily reply
+        /// (RequestTranCode.DailyGraph) as FeedStructures.Chart3012 reads it, its records' prices in
+        /// paise; an intraday reply (IntradayGraph) by the fields of GraphHeaderStruct, its records from
+        /// Count on, nine fields each in the order of GraphDataItem's OHLC constructor (date, time,
+        /// price, quantity, average, open, high, low, close). Records that do not parse are left out;
+        /// any other reply has none.
+        /// </summary>
+        internal static List<GraphDataItem> ReadGraphReply(string[] fields, string message)
+        {
+            List<GraphDataItem> bars = new List<GraphDataItem>();
+            int code;
+            if (fields.Length <= (int)Constants.GraphHeaderStruct.Count || !int.TryParse(fields[(int)Constants.GraphHeaderStruct.TranCode], out code))
+            {
+                return bars;
+            }
+            if (code == (int)Constants.RequestTranCode.DailyGraph)
+            {
+                Chart3012 reply = new Chart3012();
+                reply.SetValue(message);
+                foreach (DailyChart record in reply.DailyChart)
+                {
+                    bars.Add(new GraphDataItem(record.TradedDate, record.OpenPrice / 100f, record.HighPrice / 100f, record.LowPrice / 100f, record.LastTradedPrice / 100f, record.Quantity, record.TradedValue));
+                }
+            }
+            else if (code == (int)Constants.RequestTranCode.IntradayGraph)
+            {
+                for (int i = (int)Constants.GraphHeaderStruct.Count; i + 9 <= fields.Length; i += 9)
+                {
+                    GraphDataItem bar = new GraphDataItem(fields[i], fields[i + 1], fields[i + 2], fields[i + 3], fields[i + 4], fields[i + 5], fields[i + 6], fields[i + 7], fields[i + 8]);
+                    if (bar.IsParsed)
+                    {
+                        bars.Add(bar);
+                    }
+                }
+            }
+            return bars;
         }
 
         /// <summary>The key's bars dated from startPeriod to endPeriod (yyyyMMdd), both included.</summary>
