@@ -86,6 +86,7 @@ namespace Pelralix.TradeTiger
 						if (graphContainer != null)
 						{
 							this.FeedServerExchanges.DicGraphCollection.Add(key, graphContainer);
+							MainWindow.Reference.CreateGraphWindow(key, graphContainer);
 						}
 						else
 						{
@@ -133,10 +134,10 @@ namespace Pelralix.TradeTiger
 						graphContainer.OnOICommMessage += new Action<string>(this.UpdateCommMessage);
 						try
 						{
-							// The base container sits three visual levels above the chart; if the
-							// tree is not built yet the lookup can throw, which is logged and the
-							// chart still opens without those two events.
-							GraphBaseContainer graphBaseContainer = graphContainer.Parent.Parent.Parent as GraphBaseContainer;
+							// The base container sits three levels above the chart; a chart not
+							// hosted in one (a shorter parent chain) gets neither of these two
+							// events and still opens.
+							GraphBaseContainer graphBaseContainer = graphContainer.Parent?.Parent?.Parent as GraphBaseContainer;
 							if (graphBaseContainer != null)
 							{
 								graphBaseContainer.OnATCReportWindowOpen += new GraphBaseContainer.OnATCReportWindowOpenHandler(this.GraphBase_OnATCReportWindowOpen);
