@@ -313,18 +313,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// The orderIvoke argument is ignored. Every non-null order goes in as a fresh order with
-        /// zero passed last.
-        /// </summary>
-        private void Order(OrderServices.IOrder order, Tick tick, OrderInvoke orderIvoke)
-        {
-            if (order != null)
-            {
-                Order(order, tick, OrderInvoke.Fresh, 0);
-            }
-        }
-
         private void Order_AddBracket(GraphContainer gi, OrderServices.IOrder order)
         {
             Order(order, null, OrderInvoke.Fresh, 0);

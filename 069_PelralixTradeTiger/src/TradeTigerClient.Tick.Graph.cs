@@ -217,9 +217,10 @@ namespace Pelralix.TradeTiger
 			GeneralEvents.Reference.LogInfo("Chart: order window");
 		}
 
+		/// <summary>The chart's order (its order toolbar and shortcuts): the order window opens for it (Order).</summary>
 		private void Graph_OnATCOrderWindowOpenNew(Pelralix.TradeTiger.OrderServices.IOrder order, Tick tick, OrderInvoke invokedFrom)
 		{
-			GeneralEvents.Reference.LogInfo("Chart: order window " + invokedFrom);
+			this.Order(order, tick, invokedFrom);
 		}
 
 		private void Graph_OnChangeScrip(object payload)
