@@ -54,16 +54,16 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// Takes in the feed links' data: the fields of each text message and the raw blocks. A chart data reply goes to
-    /// the charts (FeedServerExchanges.IntegrateGraphData). The feed exchanges' queues (FeedExchange.FeedEnQueue,
-    /// FeedByteEnqueu) are not joined to it yet, so each other message is logged by its code.
+    /// Takes in the feed links' data: the fields of each text message and the raw blocks. The feed exchanges'
+    /// queues (FeedExchange.FeedEnQueue, FeedByteEnqueu) are not joined to it yet, so each is logged by its code.
     /// </summary>
     internal class FeedDataProcessor
     {
         /// <summary>A text message of the feed link split into its fields (field 7 the transaction code).</summary>
         internal void IntegrateData(string[] fields, string message)
         {
-            if (TradeTigerClient.Reference.FeedServerExchanges.IntegrateGraphData(fields, message))
+            // A chart data reply goes to the charts.
+            if (TradeTigerClient.Reference.FeedServerExchanges != null && TradeTigerClient.Reference.FeedServerExchanges.IntegrateGraphData(fields, message))
             {
                 return;
             }

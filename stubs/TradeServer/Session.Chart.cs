@@ -1,9 +1,11 @@
 // The stand-in's answer to a chart's history request: the feed link's request (CRawClient.CompressRequest: Request_Start,
 // CompressedRequestFlag, the request compressed by CXceed, EOT) that TradeTigerClient.BuildAndSendGraphRequest builds
 // (GraphRequestHeader, session, code, code and exchange, GraphRequestFlag, exchange, scrip, GraphRequestTerminator) is
-// answered for a scrip of the scrips file with bars computed from its base price and a counter, in the feed link's text
+// answered for a scrip of the scrips file with bars computed from its base price and a counter, in the feed's text
 // layout that the client reads (ChartDataHolder.ReadGraphReply): a daily reply (DailyGraph) written by the program's own
-// FeedStructures.Chart3012, an intraday reply (IntradayGraph) with GraphHeaderStruct's fields and nine fields a bar.
+// FeedStructures.Chart3012, an intraday reply (IntradayGraph) with GraphHeaderStruct's fields and nine fields a bar. The
+// reply goes as a raw packet of the feed link (its whole length in 4 bytes, little-endian, the flag 'U', the message
+// ended by EOT), as the client's feed link takes its packets in when no end-of-line marker is set.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -38,7 +40,11 @@ namespace TradeServer
                 string reply = ChartHistory(request.Split('|'));
                 if (reply != null)
                 {
-                    Send(Encoding.Default.GetBytes(reply));
+                    byte[] message = Encoding.Default.GetBytes(reply), packet = new byte[5 + message.Length];
+                    Buffer.BlockCopy(BitConverter.GetBytes(packet.Length), 0, packet, 0, 4);
+                    packet[4] = (byte)'U';
+                    Buffer.BlockCopy(message, 0, packet, 5, message.Length);
+                    Send(packet);
                     answered = true;
                 }
             }
@@ -46,8 +52,9 @@ namespace TradeServer
         }
 
         /// <summary>
-        /// The reply to a history request's fields, or null when they are no history request of a known scrip: the
-        /// request's code (field 2, DailyGraph or IntradayGraph), its exchange and scrip (fields 5 and 6).
+        /// The reply message to a history request's fields (ended by EOT), or null when they are no history request of
+        /// a known scrip: the request's code (field 2, DailyGraph or IntradayGraph), its exchange and scrip (fields 5
+        /// and 6). The message opens with the feed's start token (FeedStructures' StartDelimiter).
         /// </summary>
         internal string ChartHistory(string[] request)
         {
@@ -64,9 +71,9 @@ namespace TradeServer
             string sessionId = request[1];
             if (code == (int)RequestTranCode.DailyGraph)
             {
-                return RequestStart + DailyHistory(scrip, sessionId) + Eot;
+                return DailyHistory(scrip, sessionId) + Eot;
             }
-            return code == (int)RequestTranCode.IntradayGraph ? RequestStart + "|" + IntradayHistory(scrip, sessionId) + Eot : null;
+            return code == (int)RequestTranCode.IntradayGraph ? IntradayHistory(scrip, sessionId) + Eot : null;
         }
 
         /// <summary>The price of the counter'th bar: up 5 paise a bar from the base price for 20 bars, then again.</summary>
@@ -94,7 +101,7 @@ namespace TradeServer
         {
             int code = (int)RequestTranCode.IntradayGraph;
             DateTime day = TradingDay();
-            StringBuilder reply = new StringBuilder();
+            StringBuilder reply = new StringBuilder("~~~|");
             reply.Append(string.Join("|", sessionId, code, "0", "U", scrip.Exchange, day.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture),
                 code, HistoryBars, HistoryBars, 1, scrip.Code)).Append('|');
             for (int counter = 0; counter < HistoryBars; counter++)
@@ -106,10 +113,7 @@ namespace TradeServer
             return reply.Append("###").ToString();
         }
 
-        /// <summary>
-        /// The daily bars of the last trading days up to the trading day, oldest first, priced as the minute bars, as
-        /// Chart3012 writes them after its start token (the feed link's messages open with Request_Start instead).
-        /// </summary>
+        /// <summary>The daily bars of the last trading days up to the trading day, oldest first, priced as the minute bars.</summary>
         private static string DailyHistory(Scrip scrip, string sessionId)
         {
             Chart3012 reply = new Chart3012();
@@ -141,8 +145,7 @@ namespace TradeServer
             reply.Close = last.LastTradedPrice;
             reply.Quantity = last.Quantity;
             reply.CAData.Add(new CADataBase());
-            string text = reply.ToString();
-            return text.Substring(text.IndexOf('|'));
+            return reply.ToString();
         }
 
         private static string Rupees(int paise)

@@ -192,7 +192,7 @@ namespace TradeTiger.Tests
         private readonly string scripsFile = System.IO.Path.GetTempFileName();
         private readonly TradeServer.Server server;
         private readonly Pelralix.TradeTiger.CRawSClient link = new Pelralix.TradeTiger.CRawSClient();
-        private readonly List<string[]> replies = new List<string[]>();
+        private readonly List<byte> received = new List<byte>();
 
         public ChartHistoryTests()
         {
@@ -201,8 +201,7 @@ namespace TradeTiger.Tests
             server.Start();
             var connected = new System.Threading.ManualResetEventSlim();
             link.OnConnected += (sender, e) => connected.Set();
-            link.EOL = "EOT";
-            link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); System.Threading.Monitor.PulseAll(replies); } };
+            link.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); System.Threading.Monitor.PulseAll(received); } };
             link.Connect(System.Net.IPAddress.Loopback.ToString(), server.Ports[0]);
             Assert.True(connected.Wait(Wait));
         }
@@ -226,13 +225,17 @@ namespace TradeTiger.Tests
             string request = string.Join("|", "GraphRequestHeader", "7", code, code + exchange, "GraphRequestFlag", exchange, scrip, "GraphRequestTerminator");
             string compressed = new Pelralix.TradeTiger.Global.CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
             link.SendBytes(System.Text.Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
-            lock (replies)
+            // A raw packet of the feed link: its whole length (4 bytes), the flag 'U', the message ended by EOT.
+            lock (received)
             {
-                while (replies.Count == 0)
-                    Assert.True(System.Threading.Monitor.Wait(replies, Wait));
-                string[] reply = replies[0];
-                replies.RemoveAt(0);
-                return reply;
+                while (received.Count < 4 || received.Count < System.BitConverter.ToInt32(received.ToArray(), 0))
+                    Assert.True(System.Threading.Monitor.Wait(received, Wait));
+                byte[] packet = received.Take(System.BitConverter.ToInt32(received.ToArray(), 0)).ToArray();
+                received.RemoveRange(0, packet.Length);
+                Assert.Equal((byte)'U', packet[4]);
+                string message = System.Text.Encoding.Default.GetString(packet, 5, packet.Length - 5);
+                Assert.EndsWith("EOT", message);
+                return message.Substring(0, message.Length - 3).Split('|');
             }
         }
 
