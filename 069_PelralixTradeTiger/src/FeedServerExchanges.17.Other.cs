@@ -360,61 +360,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Chart controls belong to the UI thread. A call from any other thread re-posts itself to
-        /// the main dispatcher and returns at once, so the tick is drawn later and asynchronously,
-        /// not before this method returns.
-        /// </summary>
-        private static void BroadCastTickToGraphs(string exchange, MarketWatchVO tick)
-        {
-            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
-            {
-                DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
-                    new ThreadStart(delegate
-                    {
-                        BroadCastTickToGraphs(exchange, tick);
-                    }));
-                return;
-            }
-            try
-            {
-                // A chart is updated only when both its series token and its exchange match the
-                // tick. The same token on a different exchange is skipped.
-                foreach (KeyValuePair<string, GraphContainer> graph in MainWindow.Reference.FeedServerExchanges.DicGraphCollection)
-                {
-                    if (graph.Value != null)
-                    {
-                        if (graph.Value.ChartSerie.SeriesUniqueID == tick.MWItemVO.SeriesUniqueID)
-                        {
-                            if (graph.Value.ChartSerie.Exchange == exchange)
-                            {
-                                bool isPaused = false;
-                                // A chart that is still loading is treated the same as a paused
-                                // one. It still receives the tick, but with the paused flag set.
-                                if (graph.Value.IsLoadChartContainer || graph.Value.IsPaused)
-                                {
-                                    isPaused = true;
-                                }
-                                ToolWindow toolWindow = graph.Value.Parent as ToolWindow;
-                                if (toolWindow != null)
-                                {
-                                    // The window title is rewritten on every matching tick, so it
-                                    // always shows the latest instrument, symbol and description
-                                    // for that chart.
-                                    toolWindow.Title = string.Format("{0} {1} {2} {3} {4}", new object[] { exchange, graph.Value.Interval, tick.MWItemVO.Instrument, tick.MWItemVO.TradingSymbol, tick.MWItemVO.Description });
-                                }
-                                graph.Value.RefreshCharts(tick.MWItemVO, isPaused);
-                            }
-                        }
-                    }
-                }
-            }
-            catch (Exception ee)
-            {
-                Logger.Logger.Instance.Error("Error: " + ee);
-            }
-        }
-
-        /// <summary>
         /// Stops each exchange in a fixed order. One exception aborts the stops for every exchange
         /// after it in the list; it is logged and not rethrown.
         /// </summary>

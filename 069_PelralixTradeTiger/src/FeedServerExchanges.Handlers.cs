@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// One of the feed threads: takes the ticks of the tick queue, one at a time, and hands each to the open
-        /// hit maps. A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
+        /// hit maps and charts (ProcessTickQueue's chart branch). A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
         /// </summary>
         private void RunFeedDataExchanging()
         {
@@ -263,6 +263,10 @@ namespace Pelralix.TradeTiger
                     foreach (var item in HitMapCollection.Values.ToList())
                     {
                         item.UpdatePrice(tick);
+                    }
+                    if (DicGraphCollection.Count > 0)
+                    {
+                        BroadCastTickToGraphs(tick.MWItemVO.ExchangeSegment, tick);
                     }
                 }
                 catch (Exception ex)

@@ -73,6 +73,11 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal void IntegrateData(string[] fields, string message)
         {
+            // A chart data reply goes to the charts.
+            if (TradeTigerClient.Reference.FeedServerExchanges != null && TradeTigerClient.Reference.FeedServerExchanges.IntegrateGraphData(fields, message))
+            {
+                return;
+            }
             if (fields.Length > 9 && fields[7] == ((int)Constants.RequestTranCode.LogOn).ToString())
             {
                 SignedIn(fields);

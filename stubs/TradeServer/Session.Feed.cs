@@ -1,6 +1,6 @@
 // TradeServer's answers on the feed link (part of the stand-in for the feed server): the requests that the client's feed
 // link writes (CRawClient.CompressRequest: "Request_Start|CompressedRequestFlag|" + the request deflated and in base64 +
-// "|EOT") are read, the feed sign-in and the (un)subscription of scrips answered, and the subscribed scrips get a tick a
+// "|EOT") are read, the feed sign-in and the (un)subscription of scrips answered (a chart's history request too: Session.Chart.cs), and the subscribed scrips get a tick a
 // round. Each answer is a raw packet as the client's feed link takes it in when no end-of-line marker is set
 // (FeedDataProcessor.ExchangeEngineConnectionStatus, FeedServerExchanges.PutInByteQ, SplitTick): its whole length (4 bytes,
 // little-endian), the flag 'U' (not compressed), then the feed's text messages, each ended by EOT. The client's constants
@@ -62,8 +62,13 @@ namespace TradeServer
         private void AnswerFeedRequest(string request)
         {
             string[] fields = request.Split(new[] { "RequestSplit" }, StringSplitOptions.None);
+            string history = ChartHistory(request.Split('|'));
             int code;
-            if (request.Contains("PasswordChangeFlag=" + (int)Constants.TradeRequestTranCode.LoginNew) || (fields.Length > 2 && fields[2] == LogOn.ToString()))
+            if (history != null)
+            {
+                SendFeed(history);
+            }
+            else if (request.Contains("PasswordChangeFlag=" + (int)Constants.TradeRequestTranCode.LoginNew) || (fields.Length > 2 && fields[2] == LogOn.ToString()))
             {
                 bool refused = !(fields.Length > 2 && fields[2] == LogOn.ToString()) && !request.Split('|').Any(field => field.StartsWith("UserID=") && field.Length > "UserID=".Length);
                 SendFeed(FeedMessage("GE", LogOn, LogOn.ToString(), refused ? "1" : "0", refused ? "0" : server.NewSessionId().ToString(), refused ? "User ID is required." : "Feed sign-in accepted."));
