@@ -4065,7 +4065,7 @@ namespace Pelralix.TradeTiger.Global
         public static string UnhandledException = "UnhandledException";
         public static string UniqueFlagToCheckInternetStatus = "UniqueFlagToCheckInternetStatus";
         public static string UniqueID = "UniqueID";
-        public static string UnitSeperator = "|";
+        public static string UnitSeperator = "UnitSeperator";
         public static string UnlockTerminal = "UnlockTerminal";
         public static string UnsettledPosition = "UnsettledPosition";
         public static string UpArrowStatus = "UpArrowStatus";

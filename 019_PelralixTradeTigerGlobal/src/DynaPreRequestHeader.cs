@@ -249,6 +249,12 @@ public partial class DynaPreRequestHeader
 		StringBuilder builder = new StringBuilder();
 		try
 		{
+			// The header its callers set leads, in its Name=Value pairs, as the trading link's
+			// requests open with their header; the named fields follow.
+			if (header != null)
+			{
+				builder.Append(header.ToString()).Append('|');
+			}
 			builder.Append(GetType().ToString());
 			// Field order in the output follows dictionary enumeration; nothing here sorts the
 			// keys.

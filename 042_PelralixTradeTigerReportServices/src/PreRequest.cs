@@ -313,6 +313,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 fetchDataHdr.TstampTo = "";
                 fetchDataHdr.LastRecordId = "";
                 fetchDataHdr.NoOfRecord = "1800";
+                // A new request id, which the reply carries back and oReqId maps to the report.
+                fetchDataHdr.RequestId = RequestIDGen.RequestID(reportType, fetchDataHdr.ReportSegment);
                 DynaPreRequestHeader fetchData = new DynaPreRequestHeader();
                 fetchData.Header = fetchDataHdr;
                 fetchData.ClientID = String.Empty;
@@ -709,6 +711,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         break;
 
                     case ReportsName.FDNet:
+                    case ReportsName.NFNetPosition:
                         {
                             for (int i = 0; i < ColFONetPosition.Instance.Get().Length; i++)
                             {

@@ -82,6 +82,17 @@ namespace Pelralix.TradeTiger.ReportServices
     public class ColFONetPosition : ReportColumnList<ColFONetPosition>
     {
         public ColFONetPosition() : base("ContractSymbol", "ExpiryDate") { }
+
+        /// <summary>
+        /// The F&amp;O net position's columns: the names its header message carries (ReportHeadersStorageUtility's
+        /// NFNetPositionReportHeader, which NFNetPostion stores before it forms the table and sizes each row by), else
+        /// the key's columns alone.
+        /// </summary>
+        public new ReportColumnDef[] Get()
+        {
+            string[] names = ReportHeadersStorageUtility.NFNetPositionReportHeader.Header;
+            return names == null ? base.Get() : names.Select(name => new ReportColumnDef { ID = name }).ToArray();
+        }
     }
 
     public class ColTrailingConf : ReportColumnList<ColTrailingConf>

@@ -371,7 +371,8 @@ namespace Pelralix.TradeTiger
         { get; private set; }
         /// <summary>
         /// Exchanges are built first, then the feed server, then the depth holder, then the trading
-        /// server. A failure partway is logged and leaves the later members null.
+        /// server; then the report utilities' callbacks are hooked to the client (WindowReferences) and
+        /// their reports registered. A failure partway is logged and leaves the later members null.
         /// </summary>
         internal void InitApp()
         {
@@ -381,6 +382,8 @@ namespace Pelralix.TradeTiger
                 FeedServer = new FeedServer();
                 MarketDepthHolder = new ConcurrentDictionary<string, List<TTModules>>();
                 TradingServer = new TradingServer();
+                WindowReferences();
+                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.ProcessAddIntoHashtablePreRequest();
             }
             catch (Exception ex)
             {
