@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// Shows the report in the window (the client's Show*Report, once the window's callbacks are hooked): the report
         /// becomes the window's report, what the report service holds of it is bound at once, and the trade link's
         /// report is asked for: the order book for the orders window (its trades follow it, GetReportType), the net
-        /// position for the net position window.
+        /// position for the net position window, the margin (limit) report for the limit statement window.
         /// </summary>
         public void ShowWindow(ReportsName report)
         {
@@ -44,6 +44,11 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 ShowOtherReport(NetPosition());
                 RequestCashReport(Constants.TradeRequestTranCode.NetPositionReport);
+            }
+            else if (IsLimitWindow(report))
+            {
+                ShowOtherReport(Limits());
+                RequestCashReport(Constants.TradeRequestTranCode.MarginResponse);
             }
         }
 
@@ -85,7 +90,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// <summary>
         /// Binds the report service's table of a trade link report when it has come in (GetReportType): the order book
         /// to the order grids, with the status SetOrderStatusForPB stored applied once, and then the trades of the orders
-        /// are asked for; the trade book and the net position to the report grid of the window that shows them.
+        /// are asked for; the trade book, the net position and the limits to the report grid of the window that shows them.
         /// </summary>
         private void ShowCashReport(ReportsName reportType)
         {
@@ -109,6 +114,10 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 ShowOtherReport(NetPosition());
             }
+            else if (reportType == ReportsName.LimitReport && IsLimitWindow(ReportName))
+            {
+                ShowOtherReport(Limits());
+            }
         }
 
         private void ShowOtherReport(DataTable table)
@@ -124,6 +133,20 @@ namespace Pelralix.TradeTiger.OrderReport
         private static DataTable NetPosition()
         {
             return ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNetposition).dtNetPostionReport;
+        }
+
+        private static DataTable Limits()
+        {
+            return ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement).dtLimitReport;
+        }
+
+        /// <summary>
+        /// The limit statement window: its own (the client shows it as CashLedgerrptWindow) or the all cash window showing
+        /// the cash limit statement.
+        /// </summary>
+        private static bool IsLimitWindow(ReportsName report)
+        {
+            return report == ReportsName.CashLedgerrptWindow || report == ReportsName.CashLimitStatement;
         }
 
         /// <summary>The orders window: its own (CashOrderRptWindow) or the all cash window showing the cash orders.</summary>

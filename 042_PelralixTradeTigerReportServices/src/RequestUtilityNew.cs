@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.ReportServices
             oDPSR = new DPSR();
             oDPSR.Init(ReportsName.DpsrReport);
             oLimitstatement = new Limitstatement();
-            oLimitstatement.Init(ReportsName.LimitReport);
+            oLimitstatement.Init(ReportsName.EquityCommodityLimit);
             oUnsettledPos = new UnsettledPos();
             oUnsettledPos.Init(ReportsName.UnsettledPositionReport);
             oNCIntradayLimit = new NCIntradayLimit();

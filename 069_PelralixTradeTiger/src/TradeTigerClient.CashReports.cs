@@ -91,6 +91,7 @@ namespace Pelralix.TradeTiger
 			if (cashLimitstmtRptWindow == null)
 			{
 				cashLimitstmtRptWindow = CashReportWindow.Create();
+				cashLimitstmtRptWindow.OnOrderReportRequest = new Action<Global.Constants.TradeRequestTranCode, string>(SendOrderReportRequest);
 				cashLimitstmtRptWindow.OnChangeReportHeader = new Action<ReportsName, AdminUserInfo>(this.UpdateHeaderInformation);
 				cashLimitstmtRptWindow.OnNFOrderReportRequest = new Action<string>(this.NFOrderReportRequest);
 				cashLimitstmtRptWindow.OnOpenEODReportNew += new Action<string, Global.Constants.BrowserOption, string, string>(this.OpenLedgerReport);

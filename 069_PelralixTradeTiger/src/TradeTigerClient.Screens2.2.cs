@@ -123,6 +123,13 @@ namespace Pelralix.TradeTiger
 						}
 						break;
 
+					case Global.ReportsName.LimitReport:
+						if (this.cashLimitstmtRptWindow != null)
+						{
+							this.cashLimitstmtRptWindow.GetReportType(reportType, scripInformation);
+						}
+						break;
+
 					case Global.ReportsName.DerivativeULSummary:
 						if (this.ULWiseRptWindow != null)
 						{

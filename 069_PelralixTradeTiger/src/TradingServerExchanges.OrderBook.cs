@@ -238,6 +238,18 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
+        /// The NC link's margin (limit) report (NCTExchange.OnMarginReport) into the limit statement's table
+        /// (RequestUtilityNew.oLimitstatement.dtLimitReport), one row a limit as the limit statement shows them (its
+        /// description and value), the limit windows told as LimitReport.
+        /// </summary>
+        private void NCTradeExchange_OnMarginReport(List<TS.Equity.MarginReport> reports)
+        {
+            FillCashReport(RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.dtLimitReport,
+                reports.SelectMany(report => report.Data).Select(limit => "Description=" + limit.Key + "|Value=" + limit.Value), ReportsName.LimitReport);
+            reports.Clear();
+        }
+
+        /// <summary>
         /// Fills a report table anew from a report reply's records ("key=value|key=value"), a column for each key, and
         /// tells the report windows that the report is complete (ReportsUtility.DataCompleted, which the client hands to
         /// RefreshReports). The reply's list is the link's own, which keeps adding to it: each handler empties it.

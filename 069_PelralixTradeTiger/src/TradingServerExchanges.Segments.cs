@@ -239,6 +239,7 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnOrderResponse += new NCTExchange.OnOrderResponseHandler(NCTradeExchange_OnOrderResponse);
                     NCTradeExchange.OnOrderReport += new NCTExchange.OnOrderReportDataHandler(NCTradeExchange_OnOrderReport);
                     NCTradeExchange.OnNetPosition += new NCTExchange.OnNetPositionReportHandler(NCTradeExchange_OnNetPosition);
+                    NCTradeExchange.OnMarginReport += new NCTExchange.OnMarginReportHandler(NCTradeExchange_OnMarginReport);
                     // SetExchange comes after all handlers are attached, so events raised while
                     // the link starts have a subscriber.
                     NCTradeExchange.Start();

@@ -5,7 +5,8 @@
 // APIConstants.TransCode) and answers in that layout: the log-in reply for the user it was sent, the scrip master of
 // an exchange from the file of scrips beside it, ticks for each subscribed scrip computed from the scrip and a
 // counter, and for an order a confirmation that carries the order it was sent. It checks no password and matches no
-// order (the cash reports of the text orders it accepted: Session.Reports.cs). The text sign-in of the trading link (LoginNew's LoginRequestNew: Name=Value pairs
+// order (the cash reports of the text orders it accepted: Session.Reports.cs; their F&O reports and limits:
+// Session.FnoReports.cs). The text sign-in of the trading link (LoginNew's LoginRequestNew: Name=Value pairs
 // joined by '|') is answered in the text layout the client's trading link reads (OrderReportHeader's Name=Value pairs,
 // ending with EOT): the log-in reply for the user it names, refused when its user ID or password is empty, and the
 // order window's text order (NewOrder) with an order reply carrying that order.
@@ -320,6 +321,10 @@ namespace TradeServer
             else if (fields.TryGetValue("TranCode", out code) && IsAdminReport(code))
             {
                 Send(Encoding.Default.GetBytes(AdminReport(fields)));
+            }
+            else if (IsLimitRequest(fields))
+            {
+                Send(Encoding.Default.GetBytes(Limits(fields)));
             }
             else if (IsFnoReportRequest(request))
             {

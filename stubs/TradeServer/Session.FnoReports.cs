@@ -1,11 +1,13 @@
-// TradeServer: the stand-in's F&O, commodity and currency reports. The client's report services ask for a report on the
-// trading link (PreRequest.PreRequestToServer through RequestUtilityNew.OnPreReqsend): the fetch header's Name=Value
-// pairs (its RequestId among them), then the DynaPreRequestHeader fields ("KeyPKeyName), value , ("), whose PType names
-// the report: 903 the F&O order book, 904 the F&O net position. The reply goes on the NSE cash trade link's report route
-// (ExCode NCT, ReplyCode ADMIN_SHARE_OBLIGATIONS: NCTExchange queues it for RequestUtilityNew, which hands it by its
-// RequestId to the report's reader) in the layout that reader parses: nine header pairs, then one page holding the column
-// names and the rows, each row closed by its end token. The rows are this session's accepted orders (Session.Reports.cs)
-// of the derivative exchanges (all but NC and BC), each filled in full at its own price (no matching, no book).
+// TradeServer: the stand-in's F&O reports and the cash limit statement. The client's report services ask for an F&O
+// report on the trading link (PreRequest.PreRequestToServer through RequestUtilityNew.OnPreReqsend): the fetch header's
+// Name=Value pairs (its RequestId among them), then the DynaPreRequestHeader fields ("KeyPKeyName), value , ("), whose
+// PType names the report: 903 the F&O order book, 904 the F&O net position. That reply goes on the NSE cash trade link's
+// report route (ExCode NCT, ReplyCode ADMIN_SHARE_OBLIGATIONS: NCTExchange queues it for RequestUtilityNew, which hands it
+// by its RequestId to the report's reader) in the layout that reader parses: nine header pairs, then one page holding the
+// column names and the rows, each row closed by its end token. The rows are this session's accepted orders
+// (Session.Reports.cs) of the derivative exchanges (all but NC and BC), each filled in full at its own price (no
+// matching, no book). The limit statement's margin report is asked for as the cash reports are (the trade link's
+// MarginResponse request): the session's limit is a starting limit less what its orders used.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +19,50 @@ namespace TradeServer
     internal sealed partial class Session
     {
         private const string FnoOrders = "903", FnoNetPosition = "904";
+
+        /// <summary>The funds each session starts with, against which its orders use the limit.</summary>
+        private const decimal StartingLimit = 1000000m;
+
+        /// <summary>The limits of the margin report (MarginReport's fields) that no order of the stand-in uses.</summary>
+        private static readonly string[] UnusedLimits =
+        {
+            "PendingWithdrawalReqs", "NonCashLimit", "DebitFromPelralix", "FNOIntradayMTM", "FNOPremium", "DPMargin", "LimitUsedT1", "LimitUsedT2",
+            "PreviousSettlementExposureInFNO", "LimitAvail4IntraDay", "Investment", "Margin", "MarginPlus",
+        };
+
+        /// <summary>Whether a text request asks for the margin (limit) report (ReportData.CashReportRequest, MarginResponse).</summary>
+        private static bool IsLimitRequest(Dictionary<string, string> request)
+        {
+            return Field(request, "TranCode") == Code(TradeRequestTranCode.MarginResponse);
+        }
+
+        /// <summary>
+        /// The margin report in the layout NCTExchange reads it (nine header pairs, ReplyCode MarginResponse, the
+        /// request's number, then one record of MarginReport's key=value pairs closed by "#!"): the starting limit as the
+        /// cash balance, the limit this session's orders used (bought less sold, in value) in cash (NC, BC) and in
+        /// derivatives, and what is left of the limit as the total.
+        /// </summary>
+        private string Limits(Dictionary<string, string> request)
+        {
+            List<Dictionary<string, string>> kept;
+            lock (orders)
+            {
+                kept = orders.ToList();
+            }
+            Func<bool, decimal> used = cash => kept.Where(order => (Field(order, "ExchangeCode") == "NC" || Field(order, "ExchangeCode") == "BC") == cash)
+                .Sum(order => (IsBuy(order) ? 1 : -1) * Price(order) * Quantity(order));
+            Func<decimal, string> amount = value => value.ToString("0.00", CultureInfo.InvariantCulture);
+            string record = Pairs("CurrentCashBalance", amount(StartingLimit), "IntraDayUsedEQ", amount(used(true)), "IntraDayUsedFO", amount(used(false)),
+                "Total", amount(StartingLimit - used(true) - used(false)), "ErrorStatus", "0", "ErrorMsg", string.Empty)
+                + string.Concat(UnusedLimits.Select(limit => "|" + limit + "=0.00"));
+            string code = Code(TradeRequestTranCode.MarginResponse);
+            string[] header =
+            {
+                "ExCode=NCT", "ReplyCode=" + code, "TranCode=" + code, "RequestNumber=" + Field(request, "RequestNumber"), "TotalRecord=1", "RecordCount=1",
+                "StatusCode=0", "SessionId=" + Field(request, "SessionId"), "ClientCode=" + Field(request, "ClientCode"),
+            };
+            return string.Join("|", header) + "|" + record + "#!EOT";
+        }
 
         /// <summary>A field of a DynaPreRequestHeader's text: its value between "KeyPKeyName), " and " , ("; null if absent.</summary>
         private static string DynaField(string request, string key)

@@ -10,6 +10,7 @@ using TradeServer;
 using Xunit;
 using DynaPreRequestHeader = Pelralix.TradeTiger.Global.DynaPreRequestHeader;
 using OrderReportHeader = Pelralix.TradeTiger.Global.OrderReportHeader;
+using ReportData = Pelralix.TradeTiger.Global.ReportData;
 using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode;
 
 namespace TradeTiger.Tests
@@ -61,7 +62,7 @@ namespace TradeTiger.Tests
         private void Place(string orderId, string exchange, string tradeType, string quantity, string price)
         {
             Send(new OrderReportHeader { SessionId = "1", TranCode = ((int)TradeRequestTranCode.NewOrder).ToString(), ClientCode = "C1", OrderID = orderId,
-                ExchangeCode = exchange, ScripCode = "35001", ScripName = "NIFTY FUT", TradeType = tradeType, Quantity = quantity, Price = price }.ToString());
+                ExchangeCode = exchange, ScripCode = exchange == "NC" ? "2885" : "35001", ScripName = "NIFTY FUT", TradeType = tradeType, Quantity = quantity, Price = price }.ToString());
         }
 
         // The report's page, once its header is the one the report route reads (NCTExchange: ExCode, the report reply
@@ -112,6 +113,23 @@ namespace TradeTiger.Tests
             // The reader divides field 32 by field 33: the average traded price, 7200 / 70.
             Assert.Equal(new[] { "NF 35001", "7200.00", "70" }, new[] { page[1][25], page[1][32], page[1][33] });
             Assert.Equal(new[] { "1", "1" }, new[] { header.RowCount, header.TotalRowCount });
+        }
+
+        [Fact]
+        public void TheLimitStatementShowsTheStartingLimitLessWhatTheOrdersUsed()
+        {
+            Place("C1", "NC", "B", "10", "2450.00");
+            Place("C2", "NC", "S", "4", "2460.50");
+            Place("F1", "NF", "B", "50", "100.00");
+
+            // The limit statement window's request (CashReportWindow.ShowWindow), answered on the NC link's margin reply
+            // (NCTExchange: MarginResponse, the last cash request's number, one record of MarginReport's pairs).
+            string[] reply = Send(ReportData.CashReportRequest(TradeRequestTranCode.MarginResponse, "NC", "1", "C1"));
+            OrderReportHeader header = OrderReportHeader.GetHeader(reply);
+            string[] limits = string.Join("|", reply, 9, reply.Length - 9).Split(new[] { "#!" }, StringSplitOptions.RemoveEmptyEntries).Single().Split('|');
+
+            Assert.Equal(new[] { "NCT", ((int)TradeRequestTranCode.MarginResponse).ToString(), ReportData.LastCashRequestID }, new[] { header.ExCode, header.ReplyCode, header.RequestNumber });
+            Assert.Subset(new HashSet<string>(limits), new HashSet<string> { "CurrentCashBalance=1000000.00", "IntraDayUsedEQ=14658.00", "IntraDayUsedFO=5000.00", "Total=980342.00" });
         }
     }
 }
