@@ -139,6 +139,19 @@ namespace Pelralix.TradeTiger
             }
         }
 
+        /// <summary>
+        /// An order reply came in on the NC trade link (TradingServerExchanges.NCTradeExchange_OnOrderResponse): the open
+        /// order book windows ask for the order book again, on the window's thread.
+        /// </summary>
+        internal void RefreshCashOrderBook()
+        {
+            MainWindow.Reference.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                foreach (CashReportWindow window in CashWindows().Where(window => window.ReportType == ReportsName.CashOrders || window.ReportType == ReportsName.CashOrderRptWindow))
+                    window.ShowWindow(window.ReportType);
+            }));
+        }
+
         /// <summary>The F&amp;O order report asked for with the cash window's refresh, through the report service.</summary>
         private void NFOrderReportRequest(string windowName)
         {

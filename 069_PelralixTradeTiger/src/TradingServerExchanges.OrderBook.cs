@@ -184,16 +184,16 @@ namespace Pelralix.TradeTiger
         /// The NC link's order replies (NCTExchange.OnOrderResponse) into the order book: each order goes on the report
         /// utility's confirmation queue (RequestUtilityNew.oReportAckQueue) as an order confirmation, whose worker
         /// (ReportAckQueue -> RequestUtilityNew.UpdateConfirmation -> NCOrder) puts it in the order book's table
-        /// (RequestUtilityNew.oNCOrder.dtOrderReport). Before the order book's columns are known (no order book has been
-        /// read yet), the order book is asked for instead, as BCTExchange's order replies ask for it.
+        /// (RequestUtilityNew.oNCOrder.dtOrderReport). Before the order book's confirmation columns are known (the report
+        /// service has read no order book), the open order book windows ask the trade link for the order book again
+        /// (TradeTigerClient.RefreshCashOrderBook), whose reply fills the table they show.
         /// </summary>
         private void NCTradeExchange_OnOrderResponse(List<TS.Equity.OrderResponse> responses)
         {
             string[] columns = ReportsColumnMapping.Instance.CmtObjConfFields;
             if (columns == null)
             {
-                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.OrderBook, Constants.ReportStatus.IsRequested);
-                RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
+                TradeTigerClient.Reference.RefreshCashOrderBook();
                 return;
             }
             foreach (TS.Equity.OrderResponse response in responses)
