@@ -1,40 +1,12 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Net.Sockets;
 using System.Threading;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Media;
 using System.Windows.Threading;
-using Pelralix.MCastRawSocket;
-using Pelralix.RawSocket;
-using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.MessageBoard;
-using Pelralix.TradeTiger.OptionChain;
-using Pelralix.TradeTiger.MarketDepth;
-using Pelralix.TradeTiger.MFAddScrip;
-using Pelralix.TradeTiger.MFMarketWatch;
-using Pelralix.TradeTiger.MFOrder;
-
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTiger.GraphSettings;
-using FeedStructures;
 using Constants = Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.MFOrderReport;
-using System.ServiceModel;
-using ReportServices;
-using ReportRequest = ReportServices.ReportRequest;
 
 namespace Pelralix.TradeTiger
 {
