@@ -1,8 +1,9 @@
 namespace Pelralix.TradeTiger.DataModel
 {
     /// <summary>
-    /// The feed types the commodity ticks (NCTick, MXTick) tell apart by their description
-    /// (GetDescription); no file gives other texts, so each is described by its own name.
+    /// The feed types the commodity tick (MXTick) tells apart by their description (GetDescription),
+    /// and the one a parsed NCTick or MXTick records (FULL_MARKET_BY_SCRIP); no file gives other
+    /// texts, so each is described by its own name.
     /// </summary>
     public enum EnFeedType
     {

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.DataModel
 {
     /// <summary>
-    /// The feed code conversion the commodity ticks (NCTick, MXTick) call on a record's feed type
+    /// The feed code conversion the commodity tick (MXTick) calls on a record's feed type
     /// field (field 7) before comparing it with the EnFeedType descriptions.
     /// </summary>
     public static class Ideal

@@ -7,14 +7,17 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.DataModel
 {
     /// <summary>
-    /// NCDEX futures quote parsed from either a text field array or a binary packet.
+    /// NSE cash quote (the feed's NC exchange), parsed from a text field array (the NC7208 record) or a binary packet.
     /// </summary>
     public partial class NCTick : Tick
     {
         public NCTick() : base() { }
 
         /// <summary>
-        /// Unlike MCX, feed types other than ping, index or scrip leave IsParsed false.
+        /// Reads the NSE cash full market record as FeedStructures' NC7208 reads its text: the header, the exchange and
+        /// time (fields 5 and 6), the transaction code (field 7, the market feed 7208), then from field 8 the scrip code,
+        /// book type, trading status, volume, last price and the rest in the order of Constants.NCTickStruct; prices in
+        /// rupees. A record of another transaction code leaves IsParsed false.
         /// </summary>
         public override void ParseFeed(string[] data)
         {
@@ -22,91 +25,42 @@ namespace Pelralix.TradeTiger.DataModel
 
             try
             {
-                string feedType;
-                feedType = Ideal.ConvertLongCodeToShortCode(data[7]);
-                if (feedType == EnFeedType.PING_RESPONSE.GetDescription() || feedType == EnFeedType.FULL_MARKET_INDEX.GetDescription() || feedType == EnFeedType.FULL_MARKET_SCRIP.GetDescription())
+                NC7208 ncStruct = new NC7208();
+                ncStruct.SetValue(string.Join("|", data));
+                if (ncStruct.TranCode == (int)Constants.RequestTranCode.MarketFeed)
                 {
                     LUTime = Helper.GetDateTime(data[6]).ToString("yyyy MMM dd HH:mm:ss"); 
-                    Exchange = Constants.ExCode.NCDEXFO;
-                    ExchCode = Constants.ExCode.NCDEXFO.GetDescription();
-                    FeedType = EnFeedType.FULL_MARKET_BY_SCRIP.GetDescription();
-                    ScripName = data[8];
-                    TotalBuyQty = data[9].ToInt32();
-                    TotalSellQty = data[10].ToInt32();
-                    BidPrice1 = data[11].ToLong();
-                    BidQty1 = data[12].ToLong();
-                    strReasonCode = data[13];
-                    OfferQty1 = data[14].ToLong();
-                    OfferPrice1 = data[15].ToLong();
-                    PrevDayClose = data[17].ToLong();
-                    Open = data[18].ToLong();
-                    PrevDayOpen = data[19].ToLong();
-                    High = data[20].ToLong();
-                    PrevDayHigh = data[21].ToLong();
-                    Bid1 = data[22].ToLong();
-                    Bid2 = data[23].ToLong();
-                    Bid3 = data[24].ToLong();
-                    Bid4 = data[25].ToLong();
-                    Offer1 = data[26].ToLong();
-                    Offer2 = data[27].ToLong();
-                    _ltpChgPer = data[28].ToLong();
-                    _ltpChgValue = data[29].ToLong();
-                    // The trade time is parsed only when field 16 passes the string check;
-                    // otherwise the previous LTDate is kept.
-                    if (!string.IsNullOrEmpty(data[16]))
-                    {
-                        LTDate = Helper.GetDateTime(data[16]);
-                    }
-
+                    Exchange = Constants.ExCode.NC;
+                    ExchCode = "NC";
+                    FeedType = EnFeedType.FULL_MARKET_BY_SCRIP.ToString();
+                    Token = data[8];
+                    BookType = ncStruct.BookType;
+                    TradeStatus = ncStruct.TradingStatus;
+                    TotalTradedQty = ncStruct.Volume;
+                    LastTradePrice = ncStruct.LastTradePrice / 100f;
+                    PriceChange = ncStruct.PriceDifference / 100f;
+                    LTQty = ncStruct.LastTradeQuantity;
+                    LTDate = Helper.GetDateTime(data[16]);
                     LTTime = LTDate.ToString("yyyy MMM dd HH:mm:ss");
-                    LTQty = (long)(BidPrice1 * PrevDayClose / 100000);
-                    Bid1Orders = "";
-                    Bid2Orders = "";
-                    Bid3Orders = "";
-                    Bid4Orders = "";
-                    if (data.Length > 33)
-                    {
-                        PriceChange = data[32].ToLong();
-                        PerChange = data[33].ToLong();
-                    }
-                    // Percent is derived only for records over 34 fields; Bid1 of zero then throws
-                    // to the outer catch.
-                    if (data.Length > 34)
-                    {
-                        _ltpChgPercent = (Bid1 - _ltpChgValue) * 100 / Bid1;
-                    }
-                    TurnOver = 0;    /// So That it can not behave as a Inv Bind
-                    TotalTradedQty = 0;  /// So That it can not behave as a Inv Bind
-                    AvgTrdPrice = 0F;       
-                    _yearlyHighTime = "";  
-                    // LTP is always zero for this exchange in both parse paths.
-                    LastTradePrice = 0.00F;
-                    YearlyHigh = 0.00F;   
-                    YearlyLow = 0.00F;    
-                    if (data.Length > 37)
-                    {
-                        OpenInterest = data[37].ToLong();
-                        PrevOI = data[36].ToLong();
-                    }
-                    // Records of 31 fields or fewer fall back to the trade-time and offer-price
-                    // fields for the bid and offer times.
-                    if (data.Length > 31)
-                    {
-                        BestBidTime = data[30];
-                        BestOfferTime = data[31].ToLong();
-                    }
-                    else
-                    {
-                        BestBidTime = data[16];
-                        BestOfferTime = data[15].ToLong();
-                    }
-                    if (data.Length > 35)
-                    {
-                        _yearlyLowQty = data[35].ToLong();
-                    }
-
-                    // NCDEX ticks are keyed by ScripName; ScripCode is always blanked.
-                    ScripCode = "";
+                    AvgTrdPrice = ncStruct.AvgPrice / 100f;
+                    BidQty1 = ncStruct.TotBuyQty1;
+                    BidPrice1 = ncStruct.BestBuyRate / 100f;
+                    OfferQty1 = ncStruct.TotSellQty1;
+                    OfferPrice1 = ncStruct.BestSellRate1 / 100f;
+                    ClosePrice = ncStruct.ClosePrice / 100f;
+                    Open = ncStruct.OpenPrice / 100f;
+                    High = ncStruct.HighPrice / 100f;
+                    Low = ncStruct.LowPrice / 100f;
+                    YearlyHigh = ncStruct.YearlyRange / 100f;
+                    YearlyLow = ncStruct.YearlyRange1 / 100f;
+                    UpperCkt = ncStruct.DailyRange / 100f;
+                    LowerCkt = ncStruct.DailyRange1 / 100f;
+                    PrevTrdTime = data[30];
+                    TradedQuantity = ncStruct.PreviousLastTradeQuantity;
+                    TotalBuyQty = (long)ncStruct.TotalBuyQuantity;
+                    TotalSellQty = (long)ncStruct.TotalSellQuantity;
+                    CktPercentage = ncStruct.PriceBand;
+                    SettlementPrice = ncStruct.SettlementPrice / 100f;
 
                     IsParsed = true;
                 }
@@ -114,17 +68,17 @@ namespace Pelralix.TradeTiger.DataModel
             catch (IndexOutOfRangeException ex)
             {
                 IsParsed = false;
-                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "NCDEX Parsing Error :: " + Exchange + " :: " + ex);
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "NSE Cash Parsing Error :: " + Exchange + " :: " + ex);
             }
             catch (InvalidCastException ex)
             {
                 IsParsed = false;
-                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "NCDEX Parsing Error :: " + Exchange + " :: " + ex);
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "NSE Cash Parsing Error :: " + Exchange + " :: " + ex);
             }
             catch (Exception ex)
             {
                 IsParsed = false;
-                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "NCDEX Parsing Error :: " + Exchange + " :: " + ex);
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "NSE Cash Parsing Error :: " + Exchange + " :: " + ex);
             }
         }
 

@@ -71,7 +71,7 @@ namespace TradeServer
             else if (request.Contains("PasswordChangeFlag=" + (int)Constants.TradeRequestTranCode.LoginNew) || (fields.Length > 2 && fields[2] == LogOn.ToString()))
             {
                 bool refused = !(fields.Length > 2 && fields[2] == LogOn.ToString()) && !request.Split('|').Any(field => field.StartsWith("UserID=") && field.Length > "UserID=".Length);
-                SendFeed(FeedMessage("GE", LogOn, LogOn.ToString(), refused ? "1" : "0", refused ? "0" : server.NewSessionId().ToString(), refused ? "User ID is required." : "Feed sign-in accepted."));
+                SendFeed(FeedMessage("GE", LogOn, refused ? "1" : "0", refused ? "0" : server.NewSessionId().ToString(), refused ? "User ID is required." : "Feed sign-in accepted."));
             }
             else if (fields.Length > 5 && int.TryParse(fields[2], out code) && (code == MultiFeedSubscribe || code == MultiFeedUnSubscribe))
             {
@@ -114,29 +114,32 @@ namespace TradeServer
 
         /// <summary>
         /// A message of the feed in its text layout (as FeedStructures writes its records): the start "~~~", the session,
-        /// the transaction code, the request id, the compression flag, the exchange, the time, the message's type (the
-        /// code again, or a tick's feed type), then the body, closed by "###" and EOT.
+        /// the transaction code, the request id, the compression flag, the exchange, the time, the transaction code
+        /// again (the field the client reads it from), then the body, closed by "###" and EOT.
         /// </summary>
-        private static string FeedMessage(string exchange, int code, string type, params object[] body)
+        private static string FeedMessage(string exchange, int code, params object[] body)
         {
-            return string.Join("|", new object[] { "~~~", "0", code, "0", "U", exchange, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), type }.Concat(body).Concat(new[] { "###" })) + MessageEnd;
+            return string.Join("|", new object[] { "~~~", "0", code, "0", "U", exchange, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), code }.Concat(body).Concat(new[] { "###" })) + MessageEnd;
         }
 
         /// <summary>
-        /// A tick of the scrip at the round, in the layout the client's tick of an NC scrip reads (NCTick.ParseFeed: the
-        /// feed type FULL_MARKET_SCRIP in field 7, the scrip in field 8, then total buy and sell quantities, best bid
-        /// price and quantity, a reason, best offer quantity and price, the trade time, previous close, open, previous
-        /// open, high, previous high, four bids, two offers, the change in percent and in value, the bid and offer times,
-        /// the price change and its percent; prices in paise). The price steps up by 5 paise a round from the base price
-        /// for 20 rounds and starts again; the quantity runs 1 to 10.
+        /// A tick of the scrip at the round, as the feed's full market record of an NSE cash scrip (FeedStructures' NC7208,
+        /// the order of Constants.NCTickStruct): the market feed code 7208 in field 7, then the scrip code, book type,
+        /// trading status, volume, last price, change indicator, price change, last quantity, last trade time, average
+        /// price, best bid quantity and price, best offer quantity and price, close, open, high, low, yearly high and
+        /// low, upper and lower circuit, previous trade time and quantity, total buy and sell quantities, price band and
+        /// settlement price; prices in rupees. The price steps up by 5 paise a round from the base price for 20 rounds
+        /// and starts again; the quantity runs 1 to 10.
         /// </summary>
         private static string FeedTick(Scrip scrip, int round)
         {
             int price = scrip.Price + 5 * (round % 20), quantity = 1 + round % 10, change = price - scrip.Price;
+            Func<int, string> rupees = paise => (paise / 100m).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            return FeedMessage(scrip.Exchange, MarketFeed, "FULL_MARKET_SCRIP", scrip.Code, 10 * quantity, 20 * quantity, price - 5, quantity, string.Empty, quantity, price + 5, now,
-                scrip.Price, scrip.Price, scrip.Price, scrip.Price + 95, scrip.Price + 95, price - 5, price - 10, price - 15, price - 20, price + 5, price + 10,
-                change * 10000 / scrip.Price, change, now, 0, change, change * 10000 / scrip.Price);
+            return FeedMessage(scrip.Exchange, MarketFeed, scrip.Code, 1, 1, 100 * round + quantity, rupees(price), change < 0 ? "-" : "+",
+                rupees(change), quantity, now, rupees(price), 10 * quantity, rupees(price - 5), 20 * quantity, rupees(price + 5), rupees(scrip.Price),
+                rupees(scrip.Price), rupees(scrip.Price + 95), rupees(scrip.Price - 95), rupees(scrip.Price * 12 / 10), rupees(scrip.Price * 8 / 10),
+                rupees(scrip.Price * 11 / 10), rupees(scrip.Price * 9 / 10), now, quantity, 1000 * quantity, 2000 * quantity, 10, rupees(scrip.Price));
         }
 
         /// <summary>The messages as one raw packet of the feed link: its whole length, the flag 'U', the messages.</summary>

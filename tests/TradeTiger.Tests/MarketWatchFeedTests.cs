@@ -6,6 +6,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using Pelralix.RawSocket;
+using NC7208 = FeedStructures.NC7208;
 using Pelralix.TradeTiger.Global;
 using TradeServer;
 using Xunit;
@@ -18,8 +19,7 @@ namespace TradeTiger.Tests
     // (CRawClient.CompressRequest: the request deflated by CXceed between "Request_Start|CompressedRequestFlag|" and
     // "|EOT"; the client's constants hold their own names as their texts), the answers come back as the raw packets that
     // FeedDataProcessor.ExchangeEngineConnectionStatus, PutInByteQ and SplitTick cut: the whole length, the flag 'U',
-    // messages ended by EOT. The client's own parsers of those messages read Global's Constants, whose WPF fields do not
-    // load under Mono, so the messages are checked at the fields those parsers read.
+    // messages ended by EOT.
     public class MarketWatchFeedTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -73,7 +73,7 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
-        public void FeedSignInIsAnsweredAndASubscribedScripTicksInTheLayoutOfItsTick()
+        public void FeedSignInIsAnsweredAndASubscribedNseCashScripsLastPriceChangesTickByTick()
         {
             OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)Constants.TradeRequestTranCode.LoginNew).ToString() };
             Request(new LoginRequestNew { SessionManager = header, UserID = "U1", LoginPassword = "secret" }.ToString());
@@ -87,12 +87,17 @@ namespace TradeTiger.Tests
             Request(Subscription((int)Constants.RequestTranCode.MultiFeedSubscribe, "NC", "1594"));
             string[] first = NextPacket().Single(), second = NextPacket().Single();
 
-            // FeedServerExchanges.UpdateTick finds the holder entry by fields 5 and 8; its NCTick reads the feed type in
-            // field 7 and the best bid in field 11 (paise, 5 under the price, which rises by 5 a round), and needs more
-            // than 34 fields for the change percent.
-            Assert.Equal(new[] { "NC", "FULL_MARKET_SCRIP", "1594", "151995" }, new[] { first[5], first[7], first[8], first[11] });
-            Assert.Equal(new[] { "NC", "FULL_MARKET_SCRIP", "1594", "152000" }, new[] { second[5], second[7], second[8], second[11] });
-            Assert.Equal(35, second.Length);
+            // FeedServerExchanges.UpdateTick finds the held tick by fields 5 and 8 and has it parse each message; the NSE
+            // cash tick (NCTick.ParseFeed) reads the message with the feed's NC7208 record and takes it as a quote when its
+            // code is the market feed's. The last price (paise) rises by 5 a round. (The tick's own setters of the high and
+            // low go through the WPF dispatcher, which Mono lacks, so the record is read here as NCTick reads it.)
+            Assert.Equal(new[] { "NC", "1594" }, new[] { first[5], first[8] });
+            NC7208 quote = new NC7208(), next = new NC7208();
+            quote.SetValue(string.Join("|", first));
+            next.SetValue(string.Join("|", second));
+            Assert.Equal((int)Constants.RequestTranCode.MarketFeed, quote.TranCode);
+            Assert.Equal(new[] { 1594, 152000, 152005 }, new[] { quote.ScripCode, quote.LastTradePrice, next.LastTradePrice });
+            Assert.Equal(new[] { 151995, 152005 }, new[] { quote.BestBuyRate, quote.BestSellRate1 });
         }
 
         [Fact]
