@@ -47,15 +47,16 @@ namespace Pelralix.TradeTiger
                 // The exchange object is created before any subscription, and Connect runs before
                 // the handlers are attached.
                 NCExchange = new NCExchange();
+                ConnectFeedExchanges();
                 if (Constants.AppID == Constants.AppIDs.AdvisorialOn)
                 {
                     Global.JRDataManager.RequestandLoadData(Constants.TradeStatus.Online);
                     // In this mode the feed is connected but none of the handlers below are
                     // attached, so no screen in this class receives feed events.
-                    NCExchange.Connect(Constants.ExCode.NCX, "127.0.0.1", "17110", 1, 1, 1, 1, 1);
+                    NCExchange.Connect(Constants.ExCode.NCX, "NC", "NC", 1, 1, 1, 1, 1);
                     return;
                 }
-                NCExchange.Connect(Constants.ExCode.NCX, "127.0.0.1", "17110", 1, 1, 1, 1, 1);
+                NCExchange.Connect(Constants.ExCode.NCX, "NC", "NC", 1, 1, 1, 1, 1);
 
                 // Every handler below must be attached before LoadData runs, so no event raised
                 // while loading is missed.

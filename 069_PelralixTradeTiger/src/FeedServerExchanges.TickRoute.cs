@@ -28,13 +28,30 @@ namespace Pelralix.TradeTiger
                 case "BC": return BCExchange;
                 case "NF": return NFExchange;
                 case "BF": return BFExchange;
-                case "RN": return RNExchange;
+                case "RN": case "NR": return RNExchange;
                 case "MX": return MXExchange;
                 case "RM": return RMExchange;
                 case "NX": return NXExchange;
                 case "MF": return MFExchange;
                 default: return null;
             }
+        }
+
+        /// <summary>
+        /// The feed exchanges beside NSE cash whose feed the client checks at its start (TradeTigerClient.InitFeedServerExchanges:
+        /// BC, NF, BF, MX, NX, RN, RM), made and set up with their feed codes as InitializeExchanges sets up NCExchange (the
+        /// other versions' set-ups of each, with their handlers, stay in kind-d pieces; RN with its code and name as
+        /// InitializeRNExchange gives them).
+        /// </summary>
+        private void ConnectFeedExchanges()
+        {
+            (BCExchange = new BCExchange()).Connect(Constants.ExCode.BC, "BC", "BC", 1, 1, 1, 1, 1);
+            (NFExchange = new NFExchange()).Connect(Constants.ExCode.NF, "NF", "NF", 1, 1, 1, 1, 1);
+            (BFExchange = new BFExchange()).Connect(Constants.ExCode.BF, "BF", "BF", 1, 1, 1, 1, 1);
+            (MXExchange = new MXExchange()).Connect(Constants.ExCode.MX, "MX", "MX", 1, 1, 1, 1, 1);
+            (NXExchange = new NXExchange()).Connect(Constants.ExCode.NX, "NX", "NX", 1, 1, 1, 1, 1);
+            (RNExchange = new RNExchange()).Connect(Constants.ExCode.NSECurr, "RN", "RNFeed", 1, 1, 1, 0, 1);
+            (RMExchange = new RMExchange()).Connect(Constants.ExCode.RM, "RM", "RM", 1, 1, 1, 1, 1);
         }
 
         /// <summary>
