@@ -8,13 +8,14 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// Adds scrips to the focused market watch (Constants.LastFocusedMarketWatch), the relative strength's bull and
-        /// bear lists: each is handed to the watch as a scrip added by hand (its exchange and token).
+        /// bear lists, the add scrip pane's picks: each is handed to the watch as a scrip added by hand (its exchange, or the pane's
+        /// segment when it has none, and token).
         /// </summary>
         public void AddScrip(List<MarketWatchItem> items, bool isSubscribe, Constants.TTModules module)
         {
             MarketWatchControl marketWatch = DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
             foreach (MarketWatchItem item in items)
-                marketWatch.RaiseOnSingleScripAdded(item.Exchange, item.Token);
+                marketWatch.RaiseOnSingleScripAdded(string.IsNullOrEmpty(item.Exchange) ? item.Segment : item.Exchange, item.Token);
         }
     }
 }

@@ -49,6 +49,7 @@ namespace Pelralix.TradeTiger
                     // The key handler is attached only when the control is created, so reusing the
                     // control never adds a second subscription.
                     TradeTigerClient.Reference.AddScripWindow.PreviewKeyDown += ToolWindow_KeyUp;
+                    TradeTigerClient.Reference.AddScripWindow.OnAddScrip += new Pelralix.TradeTiger.AddScrip.AddScripControl.OnAddScripHandler(TradeTigerClient.Reference.AddScripControl_OnAddScrip);
                 }
 
                 if (!dockSiteMain.ToolWindows.Contains(toolWndKey))

@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the add-scrip pane's opener (CreateAddScripToolWindow, MainWindow.Watch.2.cs) and the ribbon's Save and
-    /// Load scrip list handlers (MainWindow.Watch.58.cs) read and that no piece declares, written from their calls.
+    /// Members that the add-scrip pane's opener (CreateAddScripToolWindow, MainWindow.Watch.2.cs), its picks' handler
+    /// (TradeTigerClient.AddScripControl_OnAddScrip) and the ribbon's Save and Load scrip list handlers (MainWindow.Watch.58.cs) read and that no piece declares, written from their calls.
     /// </summary>
     public partial class MainWindow
     {
@@ -20,6 +20,15 @@ namespace Pelralix.TradeTiger
             control.Margin = new Thickness(location.X, location.Y, 0, 0);
             control.Width = size.Width;
             control.Height = size.Height;
+        }
+
+        /// <summary>
+        /// Whether the add-scrip pane's sender (its OpenFrom) is a kind of market watch that AddScrip_Click opens the pane for
+        /// (DisplayMarketWatch: the custom, local and global watches and the plain market watch).
+        /// </summary>
+        internal static bool IsMarketWatchKind(string openFrom)
+        {
+            return openFrom == ResourceMessage.CustomMW || openFrom == ResourceMessage.MarketWatchMyTrader || openFrom == ResourceMessage.GlobalMW || openFrom == Constants.MarketWatch;
         }
 
         /// <summary>

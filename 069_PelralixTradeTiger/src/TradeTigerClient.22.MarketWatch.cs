@@ -1,0 +1,29 @@
+namespace Pelralix.TradeTiger
+{
+    using Pelralix.TradeTiger.Global;
+    using System.Collections.Generic;
+
+    public sealed partial class TradeTigerClient
+    {
+        /// <summary>
+        /// The add scrip pane's picks (its OnAddScrip, hooked where CreateAddScripToolWindow makes the pane): the market
+        /// watch's branch of TradeTigerClient.22's handler (kind d, with the branches of the other screens), which hands the
+        /// whole selection to the client's feed exchanges' add of a scrip list. That piece tells its branches apart by
+        /// comparing the sender with string-table keys, which cannot match here: the build carries no string table, so
+        /// StringTable.Get fails. The sender is the pane's OpenFrom, which AddScrip_Click sets to the kind of the focused
+        /// market watch (DisplayMarketWatch), and that kind picks this branch.
+        /// </summary>
+        public void AddScripControl_OnAddScrip(string sender, List<MarketWatchItem> e)
+        {
+            if (sender != null)
+            {
+                // Both keys take the same path and pass the entire selection on, so several picks
+                // are accepted here with no count check.
+                if (MainWindow.IsMarketWatchKind(sender))
+                {
+                    global::A.VSW.A(global::A.JIU.B(this), e, true, Constants.TTModules.MarketDepth);
+                }
+            }
+        }
+    }
+}
