@@ -66,12 +66,13 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The market watch menu's Add Scrip: opens the add-scrip pane for the focused watch (CreateAddScripToolWindow,
-        /// keyed Constants.AddScripWindow, as the market watch ribbon's DisplayMarketWatch opens it); the scrip and list
-        /// arguments are unused, as in OpenAddScripWindow.
+        /// keyed Constants.AddScripWindow, as the market watch ribbon's DisplayMarketWatch opens it, for a market watch as
+        /// its sender); the scrip and list arguments are unused, as in OpenAddScripWindow.
         /// </summary>
         internal void OpenResearchWindow(MainWindow window, object scrip, object scripList)
         {
             window.CreateAddScripToolWindow(Constants.AddScripWindow);
+            TradeTigerClient.Reference.AddScripWindow.OpenFrom = Constants.MarketWatch;
         }
 
         /// <summary>
