@@ -1344,6 +1344,11 @@ namespace Pelralix.TradeTiger
 
                             break;
                         }
+                    case TradeRequestTranCode.XltOptionCoreRequest:
+                    case TradeRequestTranCode.XltOptionCallRequest:
+                    case TradeRequestTranCode.TradeHunterCallWatch:
+                        IgniteReply(tranCode, data);
+                        break;
                     case TradeRequestTranCode.XLTOptGetSummary:
                         {
                             var iMessageCount = (int)HexDec(header.MessageCount);

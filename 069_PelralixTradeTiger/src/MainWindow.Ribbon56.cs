@@ -44,6 +44,8 @@ namespace Pelralix.TradeTiger
         {
             TradeTigerClient client = TradeTigerClient.Reference;
             OpenKeyToolWindow(windowKey, () => client.tradehunterCalls = new TradeHunterCalls("CallWatch"));
+            // The calls (and levels) are asked for; the screen takes them as their reply comes in.
+            TradeHunterBusinessObjects.Reference.SendTHDeltaDownloadCallZoneRequest();
             UATLog.WriteUAT(this, windowKey, layoutName);
         }
 

@@ -270,9 +270,14 @@ namespace Pelralix.TradeTiger
             TradingServer.SendToPrimary(datatosend, false);
         }
 
-        /// <summary>An XLT option call was updated.</summary>
+        /// <summary>
+        /// An XLT option call was updated (the call watch's update item): the call's record (XltOptCall.ToString, the
+        /// layout its constructor reads) goes to the server under the code the watch names.
+        /// </summary>
         private void XltOptRequestHandlerInstance_OnCallWatchUpdate(Tuple<XltOptCall, Constants.TradeRequestTranCode> tupleUpdateCall)
         {
+            if (tupleUpdateCall != null && tupleUpdateCall.Item1 != null)
+                XltOptBusinessObjects.Reference.RequestforXltOption(false, tupleUpdateCall.Item2, tupleUpdateCall.Item1.ToString());
         }
 
         /// <summary>An XLT option call's chart: the call's scrip chart is opened.</summary>

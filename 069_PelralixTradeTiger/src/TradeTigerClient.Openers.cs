@@ -16,7 +16,9 @@ namespace Pelralix.TradeTiger
 			try
 			{
 				// Each call builds a new window object and replaces the reference held in
-				// xltoptCalls.
+				// xltoptCalls. The calls are asked for again (core data, then the calls), and the
+				// window takes them as their reply comes in.
+				XltOptBusinessObjects.Reference.InitializeLoginRequest();
 				xltoptCalls = new XltOptionCalls(callType);
 			}
 			catch (Exception ex)

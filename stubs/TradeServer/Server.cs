@@ -321,7 +321,7 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(AdminReport(fields)));
             }
-            else
+            else if (!AnswerIgnite(request, fields))
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);
             }

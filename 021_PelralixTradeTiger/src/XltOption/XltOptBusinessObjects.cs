@@ -874,12 +874,12 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 if (!string.IsNullOrEmpty(data))
                 {
-                    string[] result = data.Split("|EOM|".ToCharArray());
+                    string[] result = data.Split(new[] { "|EOM|" }, StringSplitOptions.None);
                     string Data = result[0];
                     string data1 = result[1];
 
                     XltOptCores.Clear();
-                    string[] xltCoreResult = data1.Split("|EOR|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                    string[] xltCoreResult = data1.Split(new[] { "|EOR|" }, StringSplitOptions.RemoveEmptyEntries);
                     lock (XltOptCores)
                     {
                         foreach (string core in xltCoreResult)

@@ -29,13 +29,13 @@ namespace Pelralix.TradeTiger.XltOption
 
         private string _SelectedInitiatedBy;
         public string windowtype = "";
-        /// <summary>The call list's mode showing live calls (the other is "Performance Calls").</summary>
-        public const string MODULE_TAB_HEADER = "MODULE_TAB_HEADER";
+        /// <summary>The call list's mode showing live calls, the key its opener passes (MainWindow.57's "XLT CALLS"; the other is "Performance Calls").</summary>
+        public const string MODULE_TAB_HEADER = "XLT CALLS";
         public XltOptPerfFileter activeFilter;
 
         public XltOptionVM(bool? isActiveCoreData)
         {
-            this.ToDate = Convert.ToDateTime("kk");
+            this.ToDate = Constants.ExchangeTime;
             this.FromDate = Constants.ExchangeTime;
             this.XltOptCalls = new ObservableCollection<XltOptCall>();
             this.XltStrategy =
