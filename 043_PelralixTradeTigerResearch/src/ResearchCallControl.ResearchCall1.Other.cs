@@ -21,20 +21,6 @@ namespace Pelralix.TradeTiger.Research
     public partial class ResearchCallControl : UserControl
     {
         /// <summary>
-        /// Formats a numeric string with the currency label resource. Text that does not parse is
-        /// returned trimmed and unchanged. A null argument throws at Trim. Example: " 12.5 " parses
-        /// to 12.5 and is then formatted.
-        /// </summary>
-        private static string ConvertMarketPrice(string strPrice)
-        {
-            double price;
-            if (double.TryParse(strPrice.Trim(), out price))
-                return string.Format(Resources.Label_Rs_DollerSymbol, Convert.ToDouble(price.ToString()));
-            else
-                return strPrice.Trim();
-        }
-
-        /// <summary>
         /// Same as ConvertMarketPrice but uses the other currency label resource.
         /// </summary>
         private static string ConvertPrice(string strPrice)
@@ -348,65 +334,6 @@ namespace Pelralix.TradeTiger.Research
             catch (Exception ex)
             {
                 GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
-            }
-        }
-
-        public void UpdateMarketPrice(Tick tick)
-        {
-            try
-            {
-                // The live price label is refreshed through the main WPF window's dispatcher.
-                // Errors inside are swallowed so a failed lookup does not stop the tick fields
-                // below from updating.
-                Utility.WPFParent.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
-                {
-                    try
-                    {
-                        if (tick.ScripCode != null && tick.Exchange != null)
-                        {
-                            this.lblMarketPriceBuy.Text = CommonFunctions.getLivePrice(tick.ScripCode, tick.Exchange);
-                        }
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }), new object[0]);
-
-                // These fields are written on the calling thread and then read inside the
-                // UI-thread delegate below.
-                this.last = tick.LTP.ToString();
-                this.open = tick.Open.ToString();
-                this.high = tick.High.ToString();
-                // This fixed pause blocks the calling thread for 100 ms on every tick before the
-                // second UI update.
-                Thread.Sleep(100);
-
-                this.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
-                {
-                    // Tick figures are shown only while the tick panel is visible and the data
-                    // flow mode is not "3".
-                    if (this.panelTick.Visibility == Visibility.Visible && GlobalSettingsHolder.DataFlowMode != "3")
-                    {
-                        this.txtBuyTick_ltp.Text = ConvertMarketPrice(this.last);
-                        this.txtOpen.Text = ConvertMarketPrice(this.open);
-                        this.txtHigh.Text = ConvertMarketPrice(this.high);
-                    }
-                }), new object[0]);
-            }
-            catch (Exception ex)
-            {
-                // Failures here go to the tick log instead of the general exception log used
-                // elsewhere in this control.
-                GeneralEvents.Reference.WRITE_APPLICATION_TICK_LOG(this, "UpdateMarketPrice() " + ex.Message + " " + ex.StackTrace);
-            }
-            finally
-            {
-                // The lock is released in every case, including after an exception, as long as the
-                // tick carries an exchange. A tick with a null exchange leaves IsLocked unchanged.
-                if (tick.Exchange != null)
-                {
-                    this.IsLocked = false;
-                }
             }
         }
 

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Windows.Controls;
 
 namespace Pelralix.TradeTiger.Research
@@ -40,6 +42,22 @@ namespace Pelralix.TradeTiger.Research
 
         /// <summary>True only while a cross-currency depth link's fetch runs.</summary>
         private bool _isButtonPressedForMktDepthAdjCC;
+
+        /// <summary>
+        /// Readies the screen's choices once its handlers are attached (TradeTigerClient.InitResearchCallWindow): the
+        /// terms (LoadRecTerms), the side of a call (kh: BUY or SELL, which the submit reads) and the product a call is
+        /// published in (cboCallType: the product types of the research master's holders, by which
+        /// ResearchMaster.UpdateResearchCalls routes a call it gets back), the first of each chosen.
+        /// </summary>
+        public void SetUIControl()
+        {
+            this.LoadRecTerms();
+            this.kh.ItemsSource = new[] { ResearchUtility.RecommendationTypes.Buy, ResearchUtility.RecommendationTypes.Sell };
+            this.kh.SelectedIndex = 0;
+            this.cboCallType.ItemsSource = typeof(Research_Constants).GetFields().Select(field => (string)field.GetValue(null)).ToList();
+            this.cboCallType.SelectionChanged += (sender, e) => this._researchCall.ProductType = Convert.ToString(this.cboCallType.SelectedItem);
+            this.cboCallType.SelectedIndex = 0;
+        }
 
         /// <summary>
         /// The text a rate shows in the entry box (cbRecommendation_SelectionChanged).

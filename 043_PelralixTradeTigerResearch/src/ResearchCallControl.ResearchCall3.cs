@@ -255,7 +255,8 @@ namespace Pelralix.TradeTiger.Research
         }
 
         /// <summary>
-        /// Keeps the basket's data in memory (basketRecords) and hands it on through the control's OnResearchCall event.
+        /// Keeps the basket's records in memory (basketRecords) and hands them on through the control's OnResearchCall
+        /// event, whose handler publishes them (TradeTigerClient.UpdateResearchResponse).
         /// </summary>
         private void AddBasketDataInDB(List<string> basketData)
         {
@@ -339,9 +340,10 @@ namespace Pelralix.TradeTiger.Research
             }
 
             /// <summary>
-            /// Puts the basket's calls in the screen's research call (its ResearchDataList, which the grid
-            /// dgResearchCall shows) and gives their scrip codes, which the OnResearchCall event hands on (as the
-            /// sibling research screens hand on theirs); null when the basket is empty.
+            /// Puts the basket's calls in the screen's research call as its legs (its ResearchDataList, which the grid
+            /// dgResearchCall shows) and gives the call's records in the research message layout
+            /// (AdvancedResearchCall.GetResearchRecords), which the OnResearchCall event hands on to be published;
+            /// null when the basket is empty.
             /// </summary>
             internal List<string> GetAllOMSRecords(AdvancedResearchCall researchCall)
             {
@@ -351,7 +353,7 @@ namespace Pelralix.TradeTiger.Research
                 {
                     researchCall.ResearchDataList.Add(call);
                 }
-                return ListOfResearchCalls.Select(c => c.ScripCode).ToList();
+                return researchCall.GetResearchRecords();
             }
 
             private ObservableCollection<string> SymbolsOfSide(string side)

@@ -14,6 +14,15 @@ namespace Pelralix.TradeTiger.Research
 {
     public partial class ResearchCallControl : UserControl
     {
+        /// <summary>
+        /// The texts of the screen's price boxes (ConvertMarketPrice): no file gives the label, so the price shows with two
+        /// decimals.
+        /// </summary>
+        private static class Resources
+        {
+            internal const string Label_Rs_DollerSymbol = "{0:0.00}";
+        }
+
         private bool mouseDown;
         private bool isResizing;
         private const int heightOn = 248;
@@ -131,6 +140,78 @@ namespace Pelralix.TradeTiger.Research
             if (this._onMarketPriceRequestEvent != null)
             {
                 this._onMarketPriceRequestEvent(this, exchange, scripCode);
+            }
+        }
+
+        /// <summary>
+        /// Formats a numeric string with the currency label resource. Text that does not parse is
+        /// returned trimmed and unchanged. A null argument throws at Trim. Example: " 12.5 " parses
+        /// to 12.5 and is then formatted.
+        /// </summary>
+        private static string ConvertMarketPrice(string strPrice)
+        {
+            double price;
+            if (double.TryParse(strPrice.Trim(), out price))
+                return string.Format(Resources.Label_Rs_DollerSymbol, Convert.ToDouble(price.ToString()));
+            else
+                return strPrice.Trim();
+        }
+
+        public void UpdateMarketPrice(Tick tick)
+        {
+            try
+            {
+                // The live price label is refreshed through the main WPF window's dispatcher.
+                // Errors inside are swallowed so a failed lookup does not stop the tick fields
+                // below from updating.
+                Utility.WPFParent.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                {
+                    try
+                    {
+                        if (tick.ScripCode != null && tick.Exchange != null)
+                        {
+                            this.lblMarketPriceBuy.Text = ConvertMarketPrice(tick.LTP.ToString());
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }), new object[0]);
+
+                // These fields are written on the calling thread and then read inside the
+                // UI-thread delegate below.
+                this.last = tick.LTP.ToString();
+                this.open = tick.Open.ToString();
+                this.high = tick.High.ToString();
+                // This fixed pause blocks the calling thread for 100 ms on every tick before the
+                // second UI update.
+                Thread.Sleep(100);
+
+                this.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                {
+                    // Tick figures are shown only while the tick panel is visible.
+                    if (this.panelTick.Visibility == Visibility.Visible)
+                    {
+                        this.txtBuyTick_ltp.Text = ConvertMarketPrice(this.last);
+                        this.txtOpen.Text = ConvertMarketPrice(this.open);
+                        this.txtHigh.Text = ConvertMarketPrice(this.high);
+                    }
+                }), new object[0]);
+            }
+            catch (Exception ex)
+            {
+                // Failures here go to the tick log instead of the general exception log used
+                // elsewhere in this control.
+                GeneralEvents.Reference.WRITE_APPLICATION_TICK_LOG(this, "UpdateMarketPrice() " + ex.Message + " " + ex.StackTrace);
+            }
+            finally
+            {
+                // The lock is released in every case, including after an exception, as long as the
+                // tick carries an exchange. A tick with a null exchange leaves IsLocked unchanged.
+                if (tick.Exchange != null)
+                {
+                    this.IsLocked = false;
+                }
             }
         }
 

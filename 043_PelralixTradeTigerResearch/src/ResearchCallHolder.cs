@@ -28,6 +28,12 @@ namespace Pelralix.TradeTiger.Research
             get { return researchCalls; }
         }
 
+        /// <summary>The product type whose calls the holder keeps (ResearchMaster.UpdateResearchCalls routes by it).</summary>
+        public string ResearchProductType
+        {
+            get { return researchProductType; }
+        }
+
         /// <summary>The calls still open (Status "Open"), as a new list.</summary>
         public BindingList<SimpleResearchCall> PublishingResearchCalls
         {

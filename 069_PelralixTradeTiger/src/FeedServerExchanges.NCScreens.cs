@@ -65,11 +65,16 @@ namespace Pelralix.TradeTiger
             return true;
         }
         /// <summary>
-        /// Research data of the NSE cash scrips, loaded once the scrip master is in: no file of the program holds a
-        /// research store to load it from, so nothing is loaded.
+        /// Research data, loaded once the NSE cash scrip master is in and again at the start of a session
+        /// (MainWindow.StartSession): the research calls are asked of the research server on the trading link
+        /// (ResearchSubscribe, ResearchMaster.GetResearchRequest); its reply, the research list that the general trade
+        /// link reads (GETExchange), fills the research master's holders, which the research watches show
+        /// (TradingServerExchanges.GenTradeExchange_OnResearchCallResponse). Before the trading server is made (the
+        /// saved master loads at start) there is no link to ask on.
         /// </summary>
-        private void LoadResearchDataFromDB()
+        internal void LoadResearchDataFromDB()
         {
+            TradeTigerClient.Reference.TradingServer?.SendToPrimary(Research.ResearchMaster.GetResearchRequest(Constants.TradeRequestTranCode.ResearchSubscribe, Constants.SessionID.ToString(), new string[0]));
         }
 
         /// <summary>

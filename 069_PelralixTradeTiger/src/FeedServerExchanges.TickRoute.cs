@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger
         private CXceed er;
 
         /// <summary>The feed exchange of an exchange code of the feed (field 5 of a message: NC, BC, NF ...); null when none is open.</summary>
-        private FeedExchange GetExchangeOfCode(string exchange)
+        internal FeedExchange GetExchangeOfCode(string exchange)
         {
             switch ((exchange ?? string.Empty).ToUpperInvariant())
             {

@@ -348,8 +348,8 @@ namespace Pelralix.TradeTiger
                             var iTotalSegments = (int)HexDec(header.TotalSegments);
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
-                                // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
+                                // The body follows the nine header fields; it is cut into the research messages at the record delimiter.
+                                var varListMinSeries = string.Join("|", data, 9, data.Length - 9)
                                     .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)

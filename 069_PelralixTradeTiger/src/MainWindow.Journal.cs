@@ -106,13 +106,15 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Opens the client's research call screen (043 ResearchCallControl) in the dock site, keyed by the research
-        /// type, as the research call opener of MainWindow.Research4 opens its screen, and sets the screen's research
-        /// type; true when the screen is open.
+        /// Opens the client's research call screen (043 ResearchCallControl, made and wired once by
+        /// TradeTigerClient.InitResearchCallWindow) in the dock site, keyed by the research type, as the research call
+        /// opener of MainWindow.Research4 opens its screen, and sets the screen's research type; true when the screen is
+        /// open.
         /// </summary>
         internal bool OpenResearchCallControlWindow(TradeTigerClient client, string researchType)
         {
-            OpenKeyToolWindow(researchType, () => client.ResearchCallControlWindow ?? new ResearchCallControl());
+            client.InitResearchCallWindow();
+            OpenKeyToolWindow(researchType, () => client.ResearchCallControlWindow);
             ToolWindow toolWindow = dockSiteMain.ToolWindows[researchType];
             ResearchCallControl researchCallControl = toolWindow != null ? toolWindow.Content as ResearchCallControl : null;
             if (researchCallControl == null)

@@ -43,8 +43,9 @@ namespace Pelralix.TradeTiger
         /// The post-log-in steps, on the window's thread: the log-in window is hidden, the ribbon, its home tab and the
         /// home watch list buttons that the start-up keeps off until the log-in are enabled, the log-in button gives way
         /// to the log-off button, the trading and feed heartbeats start with their disconnect counts at zero, and the
-        /// trading links of the segments the user may trade are opened (TradingServerExchanges.EnableSegments) and the scrip
-        /// search list (the smart search window) opens.
+        /// trading links of the segments the user may trade are opened (TradingServerExchanges.EnableSegments), the research
+        /// data is asked for when research is on (FeedServerExchanges.LoadResearchDataFromDB) and the scrip search list (the
+        /// smart search window) opens.
         /// </summary>
         private void StartSession()
         {
@@ -59,6 +60,10 @@ namespace Pelralix.TradeTiger
             StartHeartBeatTS();
             StartHeartBeatFS();
             TradeTigerClient.Reference.TradingServerExchanges?.EnableSegments(TradeTigerClient.Reference.FeedServerExchanges);
+            if (Global.UserSettings.Reference.EnableResearch)
+            {
+                TradeTigerClient.Reference.FeedServerExchanges.LoadResearchDataFromDB();
+            }
             OpenScripComboLbxList(this, null);
         }
 

@@ -18,6 +18,45 @@ namespace Pelralix.TradeTiger
     public sealed partial class TradeTigerClient
     {
 
+        /// <summary>
+        /// Creates the research call control once and wires its events; later calls do nothing, so
+        /// handlers are never attached twice.
+        /// </summary>
+        internal void InitResearchCallWindow()
+        {
+            if (this.ResearchCallControlWindow == null)
+            {
+                this.ResearchCallControlWindow = new ResearchCallControl();
+                this.ResearchCallControlWindow.OnAddScrip += new ResearchCallControl.OnOpenAddScripHandler(this.OpenTodaysCallWindow);
+                this.ResearchCallControlWindow.OnMarketPriceRequest += new ResearchCallControl.OnMarketPriceRequestHandler(this.RequestResearchMarketPrice);
+                this.ResearchCallControlWindow.OnResearchCall += new ResearchCallControl.OnResearchCallHandler(this.UpdateResearchResponse);
+                this.ResearchCallControlWindow.OnResearchUnlock += new ResearchCallControl.OnUnlockHandler(this.UnlockTodaysCall);
+                // SetUIControl runs after every handler is attached, so anything it raises already
+                // reaches this class.
+                this.ResearchCallControlWindow.SetUIControl();
+            }
+        }
+
+        /// <summary>
+        /// The today's call panel always unlocks the same fixed module name.
+        /// </summary>
+        private void UnlockTodaysCall()
+        {
+            this.UnlockModule("TODAYS_CALL");
+        }
+
+        private void RequestResearchMarketPrice(object sender, string tranCode, string requestType)
+        {
+            // The price is fetched and passed straight back to the research call window that asked
+            // for it.
+            this.ResearchCallControlWindow.UpdateMarketPrice(this.GetResearchMarketPrice(tranCode, requestType, Constants.RequestTranCode.ResearchMarketPrice));
+        }
+
+        private void OpenTodaysCallWindow()
+        {
+            this.ShowToolWindow("TODAYS_CALL");
+        }
+
         private void OnResearchOrderPlaced(IOrder order)
         {
         }

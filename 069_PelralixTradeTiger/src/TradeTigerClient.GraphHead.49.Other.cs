@@ -109,35 +109,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Creates the research call control once and wires its events; later calls do nothing, so
-        /// handlers are never attached twice.
-        /// </summary>
-        internal void InitResearchCallWindow()
-        {
-            if (this.ResearchCallControlWindow == null)
-            {
-                this.ResearchCallControlWindow = new ResearchCallControl();
-                this.ResearchCallControlWindow.OnAddScrip += new ResearchCallControl.OnOpenAddScripHandler(this.OpenTodaysCallWindow);
-                this.ResearchCallControlWindow.OnMarketPriceRequest += new ResearchCallControl.OnMarketPriceRequestHandler(this.RequestResearchMarketPrice);
-                this.ResearchCallControlWindow.OnAction += new ResearchCallControl.OnActionHandler(this.StopScrips);
-                this.ResearchCallControlWindow.OnResearchWindowSize += new ResearchCallControl.OnResearchWindowSizeHandler(this.ResizeTodaysCallWindow);
-                this.ResearchCallControlWindow.OnResearchCall += new ResearchCallControl.OnResearchCallHandler(this.UpdateResearchResponse);
-                this.ResearchCallControlWindow.OnResearchUnlock += new ResearchCallControl.OnUnlockHandler(this.UnlockTodaysCall);
-                // SetUIControl runs after every handler is attached, so anything it raises already
-                // reaches this class.
-                this.ResearchCallControlWindow.SetUIControl();
-            }
-        }
-
-        /// <summary>
-        /// The today's call panel always unlocks the same fixed module name.
-        /// </summary>
-        private void UnlockTodaysCall()
-        {
-            this.UnlockModule("TODAYS_CALL");
-        }
-
         private void StopScrips(object sender, List<string> argNames)
         {
             // Each name is stopped in list order; an empty list stops nothing.
@@ -214,18 +185,6 @@ namespace Pelralix.TradeTiger
                 bool flag = this.FormMain.AddToMarketWatch(item, true, Constants.TTModules.HoldingsWindow);
                 this.OpenScripInfo(e.ExchangeName, e.ScripCode, false, null, Constants.TTModules.HoldingsWindow);
             }
-        }
-
-        private void RequestResearchMarketPrice(object sender, string tranCode, string requestType)
-        {
-            // The price is fetched and passed straight back to the research call window that asked
-            // for it.
-            this.ResearchCallControlWindow.UpdateMarketPrice(this.GetResearchMarketPrice(tranCode, requestType, Constants.RequestTranCode.ResearchMarketPrice));
-        }
-
-        private void OpenTodaysCallWindow()
-        {
-            this.ShowToolWindow("TODAYS_CALL");
         }
 
         /// <summary>

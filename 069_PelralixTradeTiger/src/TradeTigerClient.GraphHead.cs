@@ -30,11 +30,16 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// A research watch's request to unlock a locked module (UnlockResearch): no file holds the unlock of a
-        /// research module, so the module stays locked and nothing is opened.
+        /// A research screen's request to unlock (the research call screen's submit and the research watches' order and
+        /// call actions raise it while the terminal is locked): the terminal's PIN unlock runs, as the Generate Calls
+        /// button runs it on a locked terminal; the screen's action is then taken again by the user.
         /// </summary>
         internal void UnlockModule(string moduleName)
         {
+            if (Constants.IsTerminalLocked)
+            {
+                UnlockProcess(Constants.MessageToUnlockPin);
+            }
         }
 
         /// <summary>

@@ -545,6 +545,10 @@ namespace Pelralix.TradeTiger
                 ResearchViewModelExtender.ReadTodaysCallStatements(ResearchViewModel.Instance, ResearchViewModelExtender.ParseTodaysCallStatement(oResearchAlert));
             }
 
+            // The calls go into the research master's holders, which the research watches show, on the window's thread
+            // that the watches' lists are bound on.
+            MainWindow.Reference.Dispatcher.Invoke(new Action(() => ResearchMaster.OBJResearchMasterHolder.UpdateResearchCalls(oResearchAlert)));
+
             // The statement and call screens are synced only if they are currently open.
             if (TradeTigerClient.Reference.UCTodaysCallStatement != null)
             {

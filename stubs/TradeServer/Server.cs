@@ -321,6 +321,10 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(AdminReport(fields)));
             }
+            else if (IsResearchRequest(request))
+            {
+                Send(Encoding.Default.GetBytes(Research(request)));
+            }
             else
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);

@@ -1,6 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Research;
+using TradeServer;
 using Xunit;
+using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode;
 
 namespace TradeTiger.Tests
 {
@@ -74,6 +84,70 @@ namespace TradeTiger.Tests
             Assert.True(ResearchUtility.IsCommWatchCall(ResearchUtility.ResInterCommSpread));
             Assert.False(ResearchUtility.IsCallWatchCall(ResearchUtility.ResIntraday));
             Assert.True(ResearchUtility.IsTodayWatchCall(ResearchUtility.ResIntraday));
+        }
+
+        // A call generated on the research call screen (its legs in the research message layout, as the screen hands
+        // them to the client: AdvancedResearchCall.GetResearchRecords) is published on the trading link in the request
+        // the client sends (ResearchMaster.GetResearchRequest, ResearchCall) to the stand-in server, which answers with
+        // the call it keeps; the answer is read as the general trade link reads a research list (GETExchange: the
+        // header, then the body from the tenth field cut into messages at "#!") and taken into the research master
+        // (UpdateResearchCalls), whose intraday holder the today's calls watch shows.
+        [Fact]
+        public void AGeneratedCallIsPublishedAndComesBackIntoTheHolderOfItsProduct()
+        {
+            AdvancedResearchCall generated = new AdvancedResearchCall { ProductType = Research_Constants.INTRADAY, CallName = "Test call" };
+            generated.ResearchDataList.Add(new ResearchCallBaseData { Exchange = "NC", ScripCode = "1594", ScripName = "INFOSYS LTD", OrderTradeType = "BUY", Quantity = "5", BuySellRate1 = "1500.00", Target1 = "1560.00", StopLoss1 = "1470.00" });
+            string scrips = Path.GetTempFileName();
+            File.WriteAllLines(scrips, new[] { "NC|EQ|1594|INFOSYS LTD|152000" });
+            string[] reply;
+            using (Server server = new Server(Scrip.Load(scrips), 0))
+            {
+                server.Start();
+                CRawSClient link = new CRawSClient { EOL = "EOT" };
+                List<string[]> replies = new List<string[]>();
+                ManualResetEventSlim connected = new ManualResetEventSlim();
+                link.OnConnected += (sender, e) => connected.Set();
+                link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); Monitor.PulseAll(replies); } };
+                link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+                Assert.True(connected.Wait(TimeSpan.FromSeconds(10)));
+                link.SendBytes(Encoding.Default.GetBytes(ResearchMaster.GetResearchRequest(TradeRequestTranCode.ResearchCall, "1", generated.GetResearchRecords())));
+                lock (replies)
+                {
+                    while (replies.Count == 0)
+                        Assert.True(Monitor.Wait(replies, TimeSpan.FromSeconds(10)));
+                    reply = replies[0];
+                }
+                link.Disconnect();
+            }
+            File.Delete(scrips);
+
+            OrderReportHeader header = OrderReportHeader.GetHeader(reply);
+            Assert.Equal(new[] { "GEN", ((int)TradeRequestTranCode.ResearchIdeaListResp).ToString(), "1" }, new[] { header.ExCode, header.TranCode, header.MessageCount });
+            List<ResearchResponse> messages = string.Join("|", reply, 9, reply.Length - 9).Split(new[] { "#!" }, StringSplitOptions.RemoveEmptyEntries).Select(record => new ResearchResponse(record)).ToList();
+            Assert.True(messages.Single().IsParsed);
+            ResearchMaster.OBJResearchMasterHolder.UpdateResearchCalls(messages);
+
+            SimpleResearchCall call = ResearchMaster.OBJResearchMasterHolder.objResIntraday.GetCall(messages[0].MasterResearchID);
+            Assert.Equal(new[] { "Test call", "1594", "INFOSYS LTD", "BUY", "5", "1560.00", "1470.00", "Open", messages[0].MasterResearchID + "-1" },
+                new[] { call.CallName, call.ScripCode, call.ScripName, call.OrderTradeType, call.Quantity, call.Target1, call.StopLoss1, call.Status, call.ResearchUniqueID });
+            Assert.True(DateTime.Parse(call.CreatedDateTime) > DateTime.Now.AddMinutes(-5));
+        }
+
+        // A reply's call goes to the holder whose product type it names: a newer message of a call replaces the call of
+        // the same id there, and a call of a product that no holder keeps is taken nowhere.
+        [Fact]
+        public void AResearchMessageReplacesTheCallOfItsIdInTheHolderOfItsProductOnly()
+        {
+            Func<string, string, string, ResearchResponse> message = (id, product, target) => new ResearchResponse("MasterResearchID=" + id + "|ProductType=" + product + "|ScripCode=2885|Recommendation=SELL|Target1=" + target + "|Status=Open");
+            ResearchMaster master = ResearchMaster.OBJResearchMasterHolder;
+
+            master.UpdateResearchCalls(new[] { message("R-900", Research_Constants.BTST, "2400") });
+            master.UpdateResearchCalls(new[] { message("R-900", Research_Constants.BTST, "2380"), message("R-901", "NoSuchProduct", "1") });
+
+            Assert.Equal(new[] { "2380" }, master.objResBTST.ResearchCalls.Where(c => c.MasterResearchID == "R-900").Select(c => c.Target1));
+            Assert.Equal("SELL", master.objResBTST.GetCall("R-900").OrderTradeType);
+            Assert.Null(master.objResBTST.GetCall("R-901"));
+            Assert.Null(master.objResIntraday.GetCall("R-901"));
         }
     }
 }
