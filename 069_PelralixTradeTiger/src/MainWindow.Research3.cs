@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger
         /// requests (OrderReportHeader with the session and the transaction code, on the primary link). The replies
         /// (6340-6342) reach StockIdeaProcessor through TradingServerExchanges' OnResearchStkIdeaResponse.
         /// </summary>
-        private void StockIdeaRequestAsync()
+        internal void StockIdeaRequestAsync()
         {
             ThreadPool.QueueUserWorkItem(delegate
             {

@@ -78,11 +78,13 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// A research watch's scrips for the advanced market summary: kept nowhere, as the stock ideas' handler of
-        /// the same event.
+        /// A research watch's add-scrip menu items (UCStrategyWatch.AddScrip and UCCommWatch.AddScrip raise this event for
+        /// every add menu but the advance one, which raises OnAddScrip): the calls' scrips go to the focused market
+        /// watch, as OnResearchAddScrip adds them; no file holds a scrip list of the advanced market summary.
         /// </summary>
         private void OnResearchAddScripAdvMktSummary(string action, List<MarketWatchItem> items)
         {
+            OnResearchAddScrip(action, items);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderReport;
@@ -34,19 +35,33 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Handler of the settings view's OnTestResearchPopUp (wired by InitializeUserSettingsControl): the test of the
-        /// research pop-up; no test pop-up stands in the program, so nothing is shown.
+        /// The research alert pop-up's test (043 TestAlertPopUp), made at the first test.
+        /// </summary>
+        private Research.TestAlertPopUp testResearchPopUp;
+
+        /// <summary>
+        /// Handler of the settings view's OnTestResearchPopUp (wired by InitializeUserSettingsControl; the research alert
+        /// settings' Test button): the research alert pop-up is shown as a test (043 TestAlertPopUp, which shows it
+        /// through TestAlertTool) with the duration (seconds) and opacity the settings view holds now, before they are
+        /// saved.
         /// </summary>
         private void UpdateOnTestResearchPopUp()
         {
+            if (testResearchPopUp == null)
+            {
+                testResearchPopUp = new Research.TestAlertPopUp();
+            }
+            testResearchPopUp.queue.Enqueue(new object[] { "ShowPopUp", Convert.ToInt32(UserSettingsWindow.txtResAlertDuration.Value), UserSettingsWindow.txtResAlertOpacity.Value });
         }
 
         /// <summary>
-        /// Handler of the settings view's OnRaiseUpdateRschStockIdea (wired by InitializeUserSettingsControl): the stock
-        /// idea settings changed; the stock idea window reads them as it next loads.
+        /// Handler of the settings view's OnRaiseUpdateRschStockIdea (wired by InitializeUserSettingsControl; the settings'
+        /// update button of the research stock ideas): the stock ideas are asked for again (MainWindow.StockIdeaRequestAsync),
+        /// and their replies refresh the stock ideas lists.
         /// </summary>
         private void UserSettingsWindow_OnRaiseUpdateRschStockIdea()
         {
+            MainWindow.Reference.StockIdeaRequestAsync();
         }
 
         /// <summary>
