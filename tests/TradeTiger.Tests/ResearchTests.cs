@@ -149,5 +149,21 @@ namespace TradeTiger.Tests
             Assert.Null(master.objResBTST.GetCall("R-901"));
             Assert.Null(master.objResIntraday.GetCall("R-901"));
         }
+
+        // A multi-leg call goes out as one research message a leg (the call's fields with each leg's, the leg's side as
+        // the Recommendation) and the messages of its legs make the call again, as a multi-leg holder takes it.
+        [Fact]
+        public void AMultiLegCallReadsBackFromTheMessagesOfItsLegs()
+        {
+            AdvancedResearchCall pair = new AdvancedResearchCall { MasterResearchID = "7", ProductType = Research_Constants.PAIRTRADING, CallName = "Pair" };
+            pair.ResearchDataList.Add(new ResearchCallBaseData { ResearchUniqueID = "7-1", Exchange = "NC", ScripCode = "2885", OrderTradeType = "BUY", Target1 = "2480" });
+            pair.ResearchDataList.Add(new ResearchCallBaseData { ResearchUniqueID = "7-2", Exchange = "BC", ScripCode = "500209", OrderTradeType = "SELL", Target1 = "1500" });
+
+            AdvancedResearchCall back = new AdvancedResearchCall(pair.GetResearchRecords().Select(record => new ResearchResponse(record)));
+
+            Assert.Equal(new[] { "7", Research_Constants.PAIRTRADING, "Pair" }, new[] { back.MasterResearchID, back.ProductType, back.CallName });
+            Assert.Equal(new[] { "7-1 NC 2885 BUY 2480", "7-2 BC 500209 SELL 1500" },
+                back.ResearchDataList.Select(leg => string.Join(" ", leg.ResearchUniqueID, leg.Exchange, leg.ScripCode, leg.OrderTradeType, leg.Target1)));
+        }
     }
 }
