@@ -217,7 +217,8 @@ namespace Pelralix.TradeTiger.Global
         public static string All = "All";
         public static string AllMenu = "AllMenu";
         public static string AllNewsOperation = "AllNewsOperation";
-        public static string AllScrip = "AllScrip";
+        /// <summary>The news screen's choice of all scrips: the value its filter takes for all (NewsandEventsNew.CConstants.ALL).</summary>
+        public static string AllScrip = "ALL";
         public static string AllScripHeader = "AllScripHeader";
         public static string AllScripText = "AllScripText";
         public static string AllTickers = "AllTickers";
@@ -382,7 +383,7 @@ namespace Pelralix.TradeTiger.Global
         public static string BrushLabelForeground = "BrushLabelForeground";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus BseCashStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus BseCurrencyStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
-        public static int BseExchangeCode = 0;
+        public static string BseExchangeCode = "BseExchangeCode";
         public static Pelralix.TradeTiger.Global.Constants.TradeStatus BseFoStatus = default(Pelralix.TradeTiger.Global.Constants.TradeStatus);
         public static string BseTrdStatusFlag = "BseTrdStatusFlag";
         public static string BulkOrderCode = "BulkOrderCode";
@@ -4217,7 +4218,8 @@ namespace Pelralix.TradeTiger.Global
         public static string _futsymbol = "_futsymbol";
         public static string _futsymbolcash = "_futsymbolcash";
         public static string _optsymbol = "_optsymbol";
-        public static string add = "add";
+        /// <summary>The add operation of a news request, one letter (NewsEvents.SendRequest sends it as a char).</summary>
+        public static string add = "A";
         public static string additionalToolTips = "additionalToolTips";
         public static string allowChange = "allowChange";
         public static string apiservertype = "apiservertype";

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// subclasses expose under their own property names.
     /// </summary>
     [Serializable]
-    public class IPOModle : INotifyPropertyChanged
+    public partial class IPOModle : INotifyPropertyChanged
     {
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;

@@ -83,4 +83,42 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             return source + " " + method + ": " + message + Environment.NewLine + detail;
         }
     }
+
+    public partial class MacroEvents
+    {
+        /// <summary>The sequence number of a macro events reply that carries no events (UpdateData, field 13).</summary>
+        private const string defaultValue = "0";
+    }
+
+    /// <summary>The reading of a reply's field by the macro events page (MacroEvents.UpdateData).</summary>
+    internal static class StringLibrary
+    {
+        /// <summary>The field's text, trimmed (empty for none), which the page reads as text or as a number.</summary>
+        internal static ParsedText Parse(object value)
+        {
+            return new ParsedText(System.Convert.ToString(value));
+        }
+    }
+
+    /// <summary>A reply field's text, taken as the text or as its number (0 when it is none).</summary>
+    internal struct ParsedText
+    {
+        private readonly string text;
+
+        internal ParsedText(string text)
+        {
+            this.text = (text ?? string.Empty).Trim();
+        }
+
+        public static implicit operator string(ParsedText value)
+        {
+            return value.text ?? string.Empty;
+        }
+
+        public static implicit operator double(ParsedText value)
+        {
+            double number;
+            return double.TryParse(value.text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out number) ? number : 0;
+        }
+    }
 }

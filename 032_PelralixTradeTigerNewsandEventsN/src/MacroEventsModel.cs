@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// Bindable row for one macro-economic calendar event.
     /// </summary>
     [Serializable]
-    public class MacroEventsModel : INotifyPropertyChanged
+    public partial class MacroEventsModel : INotifyPropertyChanged
     {
         public MacroEventsModel()
         {

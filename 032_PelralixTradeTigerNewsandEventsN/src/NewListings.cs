@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// Row for a newly listed issue, with issue price, listing price, last traded price and return.
     /// </summary>
     [Serializable]
-    public class NewListings : IPOModle
+    public partial class NewListings : IPOModle
     {
         private string exchange;
         private string scripcode;

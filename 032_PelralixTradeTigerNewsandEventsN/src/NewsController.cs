@@ -327,5 +327,63 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         }
 
         public string SettingsHeaderfield;
+
+        public void SetNews(NewsFilter nf, FilterCriteria filter = FilterCriteria.FilterByDateWithSymbol)
+        {
+            try
+            {
+                FilterNews.NewsDate = NewsDate;
+                FilterNews.ExchangeSearch = CConstants.AN_DefaultExchange;
+                NewsEvents.Refernce.NewsDateTime = DateTime.Now.AddHours(-DateTime.Now.Hour);
+                IEnumerable<NewsModel> lstnews = DynamicQueryFilter(FilterNews, 0, null);
+                CreatePagedFlowDocument();
+                NewsEvents.Refernce.gcNews.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    NewsEvents.Refernce.RefreshNewsGrid();
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void DynamicNewsUpdates(NewsFilter nf, NewsModel SelectedRecord, int orderby = 0, string headercolumn = null)
+        {
+            try
+            {
+                IEnumerable<NewsModel> lstnews = DynamicQueryFilter(nf, orderby, headercolumn);
+                CreatePagedFlowDocument();
+                NewsEvents.Refernce.gcNews.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    if (PagedController.Reference.PagedCollection.Count > 0)
+                    {
+                        if (SelectedRecord != null)
+                        {
+
+                            for (int i = 0; i < PagedController.Reference.PagedCollection.Count; i++)
+                            {
+                                for (int j = 0; j < PagedController.Reference.PagedCollection[i].Count; j++)
+                                {
+                                    if (PagedController.Reference.PagedCollection[i][j] == SelectedRecord)
+                                    {
+                                        PagedController.Reference.PageIndex = i;
+
+                                        NewsEvents.Refernce.gcNews.View.ScrollIntoView(j);
+                                        return;
+                                    }
+                                }
+                            }
+
+                        }
+                    }
+                }));
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
     }
 }

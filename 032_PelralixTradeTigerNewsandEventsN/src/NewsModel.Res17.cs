@@ -30,5 +30,14 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             get { return shortheader; }
             set { shortheader = value; Notify("ShortHeader"); }
         }
+
+        private float previouschange;
+
+        /// <summary>The scrip's change in value (the tick's NetChange) that the news screen's feed sets beside Current and PerChange.</summary>
+        public float PreviousChange
+        {
+            get { return previouschange; }
+            set { previouschange = value; Notify("PreviousChange"); }
+        }
     }
 }

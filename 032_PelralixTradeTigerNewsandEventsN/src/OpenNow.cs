@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// the base class are for sorting.
     /// </summary>
     [Serializable]
-    public class OpenNow : IPOModle
+    public partial class OpenNow : IPOModle
     {
         private string issue;
         private string band;

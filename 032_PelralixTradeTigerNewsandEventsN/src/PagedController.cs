@@ -19,8 +19,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         #region Constructor
         public PagedController()
         {
-            // Page numbers start at 1, so the first page is PageIndex 1 and not 0.
-            _pageIndex = 1;
+            // The first page is PageIndex 0, as the news screen resets it (ResetNEControls) and the
+            // grid's pager counts it (SourcesBehavior).
+            _pageIndex = 0;
             _pagedCollection = new ObservableCollection<ObservableCollection<NewsModel>>();
         }
 

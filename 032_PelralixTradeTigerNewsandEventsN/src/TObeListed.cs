@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// separate type so each list binds its own rows.
     /// </summary>
     [Serializable]
-    public class TObeListed : IPOModle
+    public partial class TObeListed : IPOModle
     {
         private string issue;
         private string open;

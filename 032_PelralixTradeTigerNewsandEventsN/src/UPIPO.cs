@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// class are for ordering.
     /// </summary>
     [Serializable()]
-    public class UPIPO : IPOModle
+    public partial class UPIPO : IPOModle
     {
         private string issue;
         private string open;

@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// One of the feed threads: takes the ticks of the tick queue, one at a time, and hands each to the open
-        /// hit maps and charts (ProcessTickQueue's chart branch). A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
+        /// hit maps, charts (ProcessTickQueue's chart branch) and news pages. A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
         /// </summary>
         private void RunFeedDataExchanging()
         {
@@ -268,6 +268,7 @@ namespace Pelralix.TradeTiger
                     {
                         BroadCastTickToGraphs(tick.MWItemVO.ExchangeSegment, tick);
                     }
+                    TradeTigerClient.Reference.UpdateNewsFeed(tick.MWItemVO);
                 }
                 catch (Exception ex)
                 {

@@ -52,8 +52,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The hooks through which the news-and-events stock list reports a dynamic download and the clearing
-        /// of its news symbols. No piece raises them.
+        /// The hooks through which the news-and-events stock list reports a dynamic download (raised by
+        /// ScripDownloadManager.DownloadScrips) and the clearing of its news symbols (raised by no piece).
         /// </summary>
         internal static class NewsNeventsStocks
         {
@@ -164,9 +164,19 @@ namespace Pelralix.TradeTiger
             return false;
         }
 
-        /// <summary>The news and events store is downloaded.</summary>
+        /// <summary>
+        /// The holdings report the news and events follow is downloaded (RequestUtility.OnNewsNEventsStore,
+        /// ReportsUtility.OnNewsNEventsData): the open news, IPO and macro events pages ask for their data again, on the
+        /// main window's thread (their requests show their state on the page).
+        /// </summary>
         private void NNE_NewsNeventsStore()
         {
+            MainWindow.Reference.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (NEevents != null) NEevents.SendRequest();
+                if (NewIpo != null) NewIpo.SendRequest();
+                if (NewMacro != null) NewMacro.SendRequest();
+            }));
         }
 
         /// <summary>A strategy request made on the fly: sent to the trading server on the primary connection.</summary>
@@ -239,9 +249,13 @@ namespace Pelralix.TradeTiger
         {
         }
 
-        /// <summary>A dynamic news-and-events download for the given scrips.</summary>
+        /// <summary>
+        /// The scrips of a news reply's headlines (ScripDownloadManager.DownloadScrips): their feed is subscribed for the
+        /// news and events module, whose ticks the open news pages take (UpdateNewsFeed).
+        /// </summary>
         private void NewsNeventsStocks_OnDynamicDownloadCompleted(Constants.NewsNeventsModuleType newsType, Constants.DownloadType downloadType, List<MarketWatchItem> mktItems)
         {
+            NEPriceListener_MarketWatchFeedRefresh(mktItems, true);
         }
 
         /// <summary>The news symbols are cleared.</summary>

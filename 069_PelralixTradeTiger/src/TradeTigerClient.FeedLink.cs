@@ -68,13 +68,19 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// A text message of the feed link split into its fields (field 5 the exchange, field 7 the transaction code):
-        /// the answer of the feed sign-in (LogOn) sets the feed session; any other message goes to the tick route of
+        /// a chart's data goes to the charts, a news page's reply to the page (TradeTigerClient.IntegrateNewsData), the
+        /// answer of the feed sign-in (LogOn) sets the feed session; any other message goes to the tick route of
         /// the feed exchanges (FeedServerExchanges.UpdateTick).
         /// </summary>
         internal void IntegrateData(string[] fields, string message)
         {
             // A chart data reply goes to the charts.
             if (TradeTigerClient.Reference.FeedServerExchanges != null && TradeTigerClient.Reference.FeedServerExchanges.IntegrateGraphData(fields, message))
+            {
+                return;
+            }
+            // A news page's reply goes to the page.
+            if (TradeTigerClient.Reference.IntegrateNewsData(fields))
             {
                 return;
             }

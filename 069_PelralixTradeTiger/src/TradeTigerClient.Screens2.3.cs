@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
 
@@ -51,6 +52,41 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void AddinSmartSearchScrip(string module)
         {
+        }
+
+        /// <summary>
+        /// A news page's reply on the feed link (FeedDataProcessor.IntegrateData; field 7 the code the page sent its
+        /// request with): the news page's headlines (SubscribeData), the IPO page's lists (Subscribe) and the macro events
+        /// (EventsNews) go to the open page, which reads the fields (UpdateData) on its own thread, where its lists are
+        /// bound. False for any other message.
+        /// </summary>
+        internal bool IntegrateNewsData(string[] fields)
+        {
+            int code;
+            if (fields.Length < 8 || !int.TryParse(fields[7], out code))
+            {
+                return false;
+            }
+            switch ((Constants.RequestTranCode)code)
+            {
+                case Constants.RequestTranCode.SubscribeData:
+                    if (NEevents != null) NEevents.Dispatcher.BeginInvoke(new Action(() => NEevents.UpdateData(fields)));
+                    return true;
+                case Constants.RequestTranCode.Subscribe:
+                    if (NewIpo != null) NewIpo.Dispatcher.BeginInvoke(new Action(() => NewIpo.UpdateData(fields)));
+                    return true;
+                case Constants.RequestTranCode.EventsNews:
+                    if (NewMacro != null) NewMacro.Dispatcher.BeginInvoke(new Action(() => NewMacro.UpdateData(fields)));
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>A feed tick (FeedServerExchanges' tick queue) for the open news and IPO pages, which update their rows of the scrip.</summary>
+        internal void UpdateNewsFeed(Tick tick)
+        {
+            if (NEevents != null) NEevents.UpdateFeed(tick);
+            if (NewIpo != null) NewIpo.UpdateFeed(tick);
         }
     }
 }

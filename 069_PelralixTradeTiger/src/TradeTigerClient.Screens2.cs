@@ -34,6 +34,8 @@ namespace Pelralix.TradeTiger
                 this.NewIpo.CloseHandler += new RoutedEventHandler(Close_Handler);
                 this.NewIpo.initPrimary += new IPO.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
                 NewIpo.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+                // The page asks for its first list (the upcoming IPOs of its first tab).
+                NewIpo.SendRequest();
 
             }
 
@@ -51,6 +53,8 @@ namespace Pelralix.TradeTiger
                 this.NewMacro.CloseHandler += new RoutedEventHandler(Close_Handler);
                 this.NewMacro.OnRequest += new MacroEvents.OnRequestHandler(NewMacro_OnRequest);
                 NewMacro.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+                // The page asks for its events.
+                NewMacro.SendRequest();
 
             }
 
@@ -158,6 +162,8 @@ namespace Pelralix.TradeTiger
                     NewsEvents.OnDPSRInNewsNevents += CorporateEvents_onDPSR;
                     this.NEevents.OnViewChart += new NewsEvents.OnViewChartHandler(OnViewChartHandler);
                     NEevents.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+                    // The page asks for its headlines.
+                    NEevents.SendRequest();
 
                 }
             }

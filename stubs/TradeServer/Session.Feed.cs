@@ -1,6 +1,7 @@
 // TradeServer's answers on the feed link (part of the stand-in for the feed server): the requests that the client's feed
 // link writes (CRawClient.CompressRequest: "Request_Start|CompressedRequestFlag|" + the request deflated and in base64 +
-// "|EOT") are read, the feed sign-in and the (un)subscription of scrips answered (a chart's history request too: Session.Chart.cs), and the subscribed scrips get a tick a
+// "|EOT") are read, the feed sign-in and the (un)subscription of scrips answered (a chart's history request too: Session.Chart.cs;
+// the news pages' requests: Session.News.cs), and the subscribed scrips get a tick a
 // round. Each answer is a raw packet as the client's feed link takes it in when no end-of-line marker is set
 // (FeedDataProcessor.ExchangeEngineConnectionStatus, FeedServerExchanges.PutInByteQ, SplitTick): its whole length (4 bytes,
 // little-endian), the flag 'U' (not compressed), then the feed's text messages, each ended by EOT. The client's constants
@@ -62,11 +63,15 @@ namespace TradeServer
         private void AnswerFeedRequest(string request)
         {
             string[] fields = request.Split(new[] { "RequestSplit" }, StringSplitOptions.None);
-            string history = ChartHistory(request.Split('|'));
+            string history = ChartHistory(request.Split('|')), news = AnswerNews(request);
             int code;
             if (history != null)
             {
                 SendFeed(history);
+            }
+            else if (news != null)
+            {
+                SendFeed(news);
             }
             else if (request.Contains("PasswordChangeFlag=" + (int)Constants.TradeRequestTranCode.LoginNew) || (fields.Length > 2 && fields[2] == LogOn.ToString()))
             {
