@@ -1,5 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using Pelralix.TradeTiger.NewsandEventsNew;
 using Xunit;
+using RequestTranCode = Pelralix.TradeTiger.Global.Constants.RequestTranCode;
 
 namespace TradeTiger.Tests
 {
@@ -15,6 +24,121 @@ namespace TradeTiger.Tests
 
             Assert.Equal(header + "NC\x0001\x0001NEWS\x00017\x0001500325" + CConstants.EndDataDelimeter, request.ToString());
             Assert.Equal(header + "\x0001\x0001\x0001\x0001" + CConstants.EndDataDelimeter, new NewEvents().ToString());
+        }
+    }
+
+    // The news pages' requests, built with the program's request class (NewEvents) as the pages build them, go over the
+    // feed link to the stand-in server of stubs/TradeServer, which answers from its news.txt in the layout the pages'
+    // UpdateData read (the pages themselves are WPF controls and do not load under Mono).
+    public class NewsPagesServerTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly string scripsFile = Path.GetTempFileName();
+        private readonly TradeServer.Server server;
+        private readonly Pelralix.TradeTiger.CRawSClient link = new Pelralix.TradeTiger.CRawSClient();
+        private readonly List<byte> received = new List<byte>();
+
+        public NewsPagesServerTests()
+        {
+            File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000" });
+            server = new TradeServer.Server(TradeServer.Scrip.Load(scripsFile), 0);
+            server.Start();
+            var connected = new ManualResetEventSlim();
+            link.OnConnected += (sender, e) => connected.Set();
+            link.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); Monitor.PulseAll(received); } };
+            link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+        }
+
+        public void Dispose()
+        {
+            link.Disconnect();
+            server.Dispose();
+            File.Delete(scripsFile);
+        }
+
+        // The request as the feed link writes it (CRawClient.CompressRequest); the reply's fields, read off its raw packet.
+        private string[] Ask(string request)
+        {
+            string compressed = new Pelralix.TradeTiger.Global.CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
+            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
+            lock (received)
+            {
+                while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))
+                    Assert.True(Monitor.Wait(received, Wait));
+                byte[] packet = received.Take(BitConverter.ToInt32(received.ToArray(), 0)).ToArray();
+                received.RemoveRange(0, packet.Length);
+                string message = Encoding.Default.GetString(packet, 5, packet.Length - 5);
+                Assert.EndsWith("EOT", message);
+                return message.Substring(0, message.Length - 3).Split('|');
+            }
+        }
+
+        // NewsEvents.SendRequest's fields: add, the receiver, id 1, the headlines (code 0), the marker held, 0.
+        private static string Headlines(string marker)
+        {
+            return new NewEvents { Operation = 'A', UCD = "ANRcvrClient", ID = "1", RequestCode = "0", Parameter3 = marker, Parameter4 = "0" }.ToString();
+        }
+
+        // The news page's job: its request brings the headlines it does not hold, each in six fields from field 15 on,
+        // routed back to the page by its request's code (field 7); the last news id becomes its marker (field 14).
+        [Fact]
+        public void TheNewsPagesRequestIsAnsweredWithTheHeadlinesNewerThanItsMarker()
+        {
+            string[] reply = Ask(Headlines("0"));
+
+            Assert.Equal(((int)RequestTranCode.SubscribeData).ToString(), reply[7]);
+            Assert.Equal(DateTime.Today, DateTime.ParseExact(reply[6], "dd-MM-yyyy", CultureInfo.InvariantCulture));
+            Assert.Equal(new[] { "3", "3", "0", "1003" }, new[] { reply[8], reply[9], reply[13], reply[14] });
+            Assert.Equal(new[] { "1001", "Board approves quarterly results", "RELIANCE" }, reply.Skip(15).Take(3));
+            DateTime date;
+            Assert.True(DateTime.TryParseExact(reply[18], CConstants.DateFormats, null, DateTimeStyles.None, out date));
+            Assert.Equal(DateTime.Today.AddHours(9).AddMinutes(20), date);
+            Assert.Equal(new[] { "1003", "Dividend record date fixed", "RELIANCE" }, reply.Skip(27).Take(3));
+
+            // Held up to 1002: only the newer headline; held up to the last: none, the marker stays.
+            string[] newer = Ask(Headlines("1002")), none = Ask(Headlines("1003"));
+            Assert.Equal(new[] { "1", "1003", "1003" }, new[] { newer[9], newer[14], newer[15] });
+            Assert.Equal(new[] { "0", "1003", "###" }, new[] { none[9], none[14], none[15] });
+        }
+
+        // The IPO page's first request (IPO.SendRequest: the upcoming list, from version 0) brings that list's records
+        // in the fields the page reads, with its version; a page that holds the list (its version sent) gets none.
+        [Fact]
+        public void TheIPOPagesListIsAnsweredOnceWithItsVersion()
+        {
+            Func<string, string> upcoming = version => new NewEvents { TS_Index = "0", TranCode = "", Module = ((int)Pelralix.TradeTiger.Global.Constants.ModuleType.UPCOMINGIPO).ToString(), ExchangeTime = "0", StartVersion = version, EndVersion = "0" }.ToString();
+
+            string[] reply = Ask(upcoming("0"));
+
+            Assert.Equal(((int)RequestTranCode.Subscribe).ToString(), reply[7]);
+            Assert.Equal(new[] { "2", "2", "1", "3", "1" }, new[] { reply[8], reply[9], reply[11], reply[12], reply[13] });
+            Assert.Equal(new[] { "501", "Northwind Traders", "25", "N", "310", "325", "10-03-2031", "12-03-2031", "46", "14950", "502" }, reply.Skip(14).Take(11));
+
+            string[] held = Ask(upcoming("1"));
+            Assert.Equal(new[] { "0", "0", "", "###" }, new[] { held[8], held[9], held[13], held[14] });
+        }
+
+        // The macro events page's request (MacroEvents.SendRequest's parameters, NewEvents.Format) brings the day's
+        // events, four fields each, with the batch's sequence number; with that number held, an empty batch ("0").
+        [Fact]
+        public void TheMacroEventsRequestIsAnsweredWithTheDaysEvents()
+        {
+            Func<object, string> macro = sequence =>
+            {
+                var request = new NewEvents();
+                request.parameters.AddRange(new[] { null, ClientType.Common, 2, "EXTERNAL", sequence, "EXTERNAL" }.Select(value => new LoginRequestParameter { parameterData = value }));
+                return request.Format();
+            };
+
+            string[] reply = Ask(macro("EXTERNAL"));
+
+            Assert.Equal(((int)RequestTranCode.EventsNews).ToString(), reply[7]);
+            Assert.Equal(new[] { "2", "2", "2", "1" }, new[] { reply[8], reply[9], reply[12], reply[13] });
+            Assert.Equal(new[] { "RBI policy rate decision", DateTime.Today.AddHours(10).ToString("d-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture), "Repo rate announcement", "y" }, reply.Skip(14).Take(4));
+
+            string[] held = Ask(macro(1));
+            Assert.Equal(new[] { "0", "0", "0", "###" }, new[] { held[8], held[9], held[13], held[14] });
         }
     }
 }
