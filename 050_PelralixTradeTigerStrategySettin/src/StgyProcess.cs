@@ -33,11 +33,12 @@ namespace Pelralix.TradeTiger.StrategySetting
 
         public ProcessOrder objProcess;
 
-        public int User_Ref_Id = Convert.ToInt32("userReferenceID");
+        // The three ids are the settings of their names (0 when unset), as enableHitTimingWindow is read below.
+        public int User_Ref_Id = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["userReferenceID"]);
 
-        public int UStgy_Id = Convert.ToInt32(DateTime.Now.ToString("dummySrtgy_id") + "");
+        public int UStgy_Id = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["dummySrtgy_id"]);
 
-        public int UCustEE_Id = Convert.ToInt32("dummyCustEEId");
+        public int UCustEE_Id = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["dummyCustEEId"]);
 
         /// <summary>
         /// Returns UStgy_Id converted to int.
@@ -291,53 +292,6 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
             }
 
-        }
-
-        public void ProcessTick1Leg()
-        {
-            Tick oTick = null;
-            while (true)
-            {
-                try
-                {
-                    if (oTick != null)
-                    {
-                        int nToken = Convert.ToInt32(oTick.Token);
-                        if (dicTokenVsStgys1Leg.ContainsKey(nToken) && dicTokenVsDepth.ContainsKey(nToken))
-                        {
-                            foreach (int nTmpStgyId in dicTokenVsStgys1Leg[nToken])
-                            {
-                                if (dic1LegStgys.ContainsKey(nTmpStgyId))
-                                {
-                                    // A single-leg strategy is dispatched only while active with
-                                    // status 0, and only when the tick's token already has a depth
-                                    // entry. The order type selects the routine, and types other
-                                    // than 1 to 3 are ignored.
-                                    if (dic1LegStgys[nTmpStgyId].isActive && dic1LegStgys[nTmpStgyId].StgyStatus == 0)
-                                    {
-                                        switch (dic1LegStgys[nTmpStgyId].OrderType)
-                                        {
-                                            case 1:
-                                                Process1LegStgyBuyest(nTmpStgyId);
-                                                break;
-                                            case 2:
-                                                Process1LegStgyProMargin(nTmpStgyId);
-                                                break;
-                                            case 3:
-                                                Process1LegStgySmart(nTmpStgyId);
-                                                break;
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
-                catch (Exception e)
-                {
-                    StrategyMasterLogger.StrategyMasterLogInfo(StrategyMasterLogger.GetFileAndLine(), e);
-                }
-            }
         }
 
         public void ProcessTick2Leg()

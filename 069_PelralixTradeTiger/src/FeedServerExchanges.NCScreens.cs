@@ -81,11 +81,12 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Saved strategy data, loaded once the scrip master is in: no file of the program holds a strategy store to
-        /// load it from, so nothing is loaded.
+        /// The saved strategies, loaded once the scrip master is in: the strategy holder reads this login's strategies
+        /// from its strategy file (CStgyHolder.LoadFromXML), which the strategy monitor lists.
         /// </summary>
         private void LoadStrategyDataFromDB()
         {
+            StrategySetting.CStgyHolder.Reference.LoadFromXML();
         }
 
         /// <summary>

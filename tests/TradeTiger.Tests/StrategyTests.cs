@@ -99,6 +99,70 @@ namespace TradeTiger.Tests
         }
     }
 
+    // The strategy process (StgyProcess, made with its constructor: the order processor's replies hooked, the queue
+    // threads and the timer started): a depth update of a pair strategy's leg is queued, the depth thread keeps it and
+    // hands its token on, and the pair thread prices the strategy's entry and redraws its monitor row.
+    public class StrategyProcessTests
+    {
+        private static Pelralix.TradeTiger.DataModel.DepthVO Depth(int token, double bid, double ask)
+        {
+            var depth = new Pelralix.TradeTiger.DataModel.DepthVO { Token = token.ToString() };
+            depth.depth.BuyPrice[0] = bid;
+            depth.depth.SellPrice[0] = ask;
+            return depth;
+        }
+
+        [Fact]
+        public void ALegsDepthIsQueuedAndPricesTheActivePairOnly()
+        {
+            const long id = 71;
+            StgyProcess process = StgyProcess.StgyRef;
+            var pair = new PairOrder { StgyId = id, Token1 = 9101, Token2 = 9102, BuySell1 = 1, BuySell2 = 2, OrderType = 1, isActive = true };
+            var entry = new CustomPairParameters { C_ID = 1, StgyId = id, Depth1 = 1, Depth2 = 1, ExistingQty1 = 10, AvgExecPrice1 = 100, ExistingQty2 = 10, AvgExecPrice2 = 98 };
+            var updates = new System.Collections.Concurrent.BlockingCollection<double>();
+            StgyProcess.onStgyUpdateHandler redraw = master => { if (master.StgyMasterId == id) updates.Add(master.CurrDiff); };
+            CStgyHolder.Reference.kStgyidvStrategyMaster[id] = new CStrategyMaster { StgyMasterId = id, StgyName = "Pair" };
+            process.dic2LegCustomEntr[id] = new CustomPairs();
+            process.dic2LegCustomEntr[id].objCustomPairs[1] = entry;
+            lock (process.dicTokenVsStgys2Leg)
+            {
+                process.dic2LegStgys[id] = pair;
+                process.dicTokenVsStgys2Leg[9101] = new System.Collections.ArrayList { id };
+                process.dicTokenVsStgys2Leg[9102] = new System.Collections.ArrayList { id };
+            }
+            process.onStgyUpdate += redraw;
+            try
+            {
+                process.BBT_DepthEnqueue(Depth(9101, 101.0, 101.5));
+                process.BBT_DepthEnqueue(Depth(9102, 99.0, 99.5));
+
+                // Leg 1 is bought at the offer, leg 2 sold at the bid: 101.5 - 99 = 2.5 (before the second leg's
+                // depth is in, the row is redrawn unpriced). The held legs would make (101 - 100) * 10 + (98 - 99.5) * 10.
+                double diff;
+                do Assert.True(updates.TryTake(out diff, 10000)); while (diff == 0);
+                Assert.Equal(2.5, diff, 6);
+                Assert.Equal(-5, entry.MTM, 6);
+
+                // An inactive pair's row is still redrawn, but its entry is not priced again.
+                pair.isActive = false;
+                process.BBT_DepthEnqueue(Depth(9101, 103.0, 103.5));
+                Assert.True(updates.TryTake(out diff, 10000));
+                Assert.Equal(2.5, diff, 6);
+            }
+            finally
+            {
+                process.onStgyUpdate -= redraw;
+                CStgyHolder.Reference.kStgyidvStrategyMaster.Remove(id);
+                lock (process.dicTokenVsStgys2Leg)
+                {
+                    process.dic2LegStgys.Remove(id);
+                    process.dicTokenVsStgys2Leg.Remove(9101);
+                    process.dicTokenVsStgys2Leg.Remove(9102);
+                }
+            }
+        }
+    }
+
     // The AmiBroker plug-in, run against a stand-in of AmiBroker's automation object.
     public class AmiBrokerPlugInTests : IDisposable
     {
