@@ -48,7 +48,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 new MacroEventsController();
             }
             SessionSettings.ApplyCulture(MacroEventsController.Reference);
-            collectionViewSourceMacroEvents = CollectionViewSource.GetDefaultView(MacroEventsController.Reference.getMacrodata);
+            // The view is of the controller's events (MacrosList), which the replies fill.
+            collectionViewSourceMacroEvents = CollectionViewSource.GetDefaultView(MacroEventsController.Reference.MacrosList);
             collectionViewSourceMacroEvents.SortDescriptions.Add(new SortDescription("EVENT_DT", ListSortDirection.Descending));
             gridControlMacroEvents.DataContext = collectionViewSourceMacroEvents;
             DynamicallyAddRemoveColumns();

@@ -1,25 +1,11 @@
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {
     /// <summary>
-    /// The news pages' cache model as their replies and screens use it: its rows enumerate (the macro events page
-    /// lists and filters getMacrodata itself), and the version a reply leaves is kept as its marker (MaxVersion).
+    /// The news pages' cache model as their replies use it: the version a reply leaves is kept as its marker
+    /// (MaxVersion).
     /// </summary>
-    public partial class NewsNEventsModel<T> : IEnumerable<T>
+    public partial class NewsNEventsModel<T>
     {
-        public IEnumerator<T> GetEnumerator()
-        {
-            return (NEModel ?? Enumerable.Empty<T>()).GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
-
         /// <summary>The version of the last reply read (IPO.SetMaxVersion) becomes the marker.</summary>
         public void SetCacheVersion(string version)
         {
