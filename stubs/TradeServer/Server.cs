@@ -330,7 +330,11 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(FnoReport(fields, request)));
             }
-            else
+            else if (IsResearchRequest(request))
+            {
+                Send(Encoding.Default.GetBytes(Research(request)));
+            }
+            else if (!AnswerIgnite(request, fields))
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);
             }
