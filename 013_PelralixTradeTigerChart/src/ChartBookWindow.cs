@@ -51,9 +51,9 @@ namespace Pelralix.TradeTiger.Chart
             // chart is shorter than the work area.
             if (mousePos.X < 10)
             {
-                if ((aChartControl.ParentWindow.ActualHeight - 30) < (SystemParameters.WorkArea.Height))
+                if ((((ToolWindow)aChartControl.HostWindow).ActualHeight - 30) < (SystemParameters.WorkArea.Height))
                 {
-                    this.Top = aChartControl.ParentWindow.ActualHeight - this.ActualHeight + 5;
+                    this.Top = ((ToolWindow)aChartControl.HostWindow).ActualHeight - this.ActualHeight + 5;
                     this.Left = mousePos.X + 200;
                 }
             }
@@ -62,9 +62,9 @@ namespace Pelralix.TradeTiger.Chart
                 // Places the window under the cursor when the chart fits below it. Otherwise the
                 // window is pinned 20 pixels above the bottom of the work area so it stays on
                 // screen.
-                if ((mousePos.Y + aChartControl.ParentWindow.ActualHeight) < (SystemParameters.WorkArea.Height))
+                if ((mousePos.Y + ((ToolWindow)aChartControl.HostWindow).ActualHeight) < (SystemParameters.WorkArea.Height))
                 {
-                    this.Top = mousePos.Y + aChartControl.ParentWindow.ActualHeight - 110;
+                    this.Top = mousePos.Y + ((ToolWindow)aChartControl.HostWindow).ActualHeight - 110;
                     this.Left = mousePos.X + 5;
                 }
                 else
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Chart
                 // chart's segment and token, FirstOrDefault gives null, IndexOf returns -1, and
                 // the result is 0. Example: a match at list index 2 of 10 pages gives 3, so the
                 // caption reads "3 / 10".
-                int index = lstAllChartPages.IndexOf(lstAllChartPages.FirstOrDefault(p => (p.ExchangeSegment == gc.ExchangeSegment) && (p.Token == gc.Token))) + 1;
+                int index = lstAllChartPages.IndexOf(lstAllChartPages.FirstOrDefault(p => (p.PageKey.Exchange == gc.GraphKey.Exchange) && (p.PageKey.ScripCode == gc.GraphKey.ScripCode))) + 1;
                 lblOpenChart.Content = HelperMethods.GetSecondOrTokenName(gc);
                 lblCBCaption.Content = "ChartBookTitle" + HelperMethods.GetCBTitle(gbc);
                 lblCBCaption.Content = lblCBCaption.Content + " " + index + " / " + lstAllChartPages.Count + " ChartBook";
@@ -154,12 +154,12 @@ namespace Pelralix.TradeTiger.Chart
                 TmpChartPageIndex = index;
                 if (string.IsNullOrEmpty(status) || status.Equals("2"))
                 {
-                    lblTime.Content = "CurrentTime " + gc.GetPreviousCBLastTradeTime(gc.ExchangeSegment, gc.GetVendorSessionCode());
+                    lblTime.Content = "CurrentTime " + gc.GetPreviousCBLastTradeTime(gc.GraphKey.Exchange, gc.GetVendorSessionCode());
 
                 }
                 else
                 {
-                    lblTime.Content = "PreviousTime " + gc.GetPreviousCBLastTradeTime(gc.ExchangeSegment, gc.GetVendorSessionCode());
+                    lblTime.Content = "PreviousTime " + gc.GetPreviousCBLastTradeTime(gc.GraphKey.Exchange, gc.GetVendorSessionCode());
                 }
             }
             catch (Exception ex)
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // The title is rebuilt only when the time label text differs from the chart's last
                 // trade time.
-                if (!Convert.ToString(lblTime.Content).Equals(gcainer.GetPreviousCBLastTradeTime(gcainer.ExchangeSegment, gcainer.GetVendorSessionCode())))
+                if (!Convert.ToString(lblTime.Content).Equals(gcainer.GetPreviousCBLastTradeTime(gcainer.GraphKey.Exchange, gcainer.GetVendorSessionCode())))
                 {
                     SetChartBookTtle(lsBaseContainer, gcainer);
                 }
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        private void btnNextScrip_Click(object sender, RoutedEventArgs e)
+        public void btnNextScrip_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
                 ChartPage prevPage = btnCurrentScrip.Tag as ChartPage;
                 if (prevPage != null)
                 {
-                    if (prevPage.Token == gcainer.Token)
+                    if (prevPage.PageKey.ScripCode == gcainer.GraphKey.ScripCode)
                     {
                         lsBaseContainer.MoveToChart(true);
                     }
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.Chart
                 else
                 {
                     btnCBPrev.IsEnabled = true;
-                    btnPrevScrip.FontFamily = GeneralMethods.GetFont(Language.GetCurrentCulture());
+                    btnPrevScrip.FontFamily = GeneralMethods.GetFont(Language.GetSpecificCulture());
                 }
 
                 if (gcainer.lstChartPage.Count > 1)
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Chart
                 else
                 {
                     btnCBPrev.IsEnabled = true;
-                    btnPrevScrip.FontFamily = GeneralMethods.GetFont(Language.GetCurrentCulture());
+                    btnPrevScrip.FontFamily = GeneralMethods.GetFont(Language.GetSpecificCulture());
                 }
                 if (gcainer.lstChartPage.Count > 1)
                 {
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.Chart
                 else
                 {
                     btnCBPrev.IsEnabled = true;
-                    btnPrevScrip.FontFamily = GeneralMethods.GetFont(Language.GetCurrentCulture());
+                    btnPrevScrip.FontFamily = GeneralMethods.GetFont(Language.GetSpecificCulture());
                 }
 
                 if (gcainer.lstChartPage.Count > 1)
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger.Chart
                 ChartPage prevPage = btnCurrentScrip.Tag as ChartPage;
                 if (prevPage != null)
                 {
-                    if (prevPage.Token == gcainer.Token)
+                    if (prevPage.PageKey.ScripCode == gcainer.GraphKey.ScripCode)
                     {
                         lsBaseContainer.MoveToChart(true);
                     }
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    FontFamily aFont = GeneralMethods.GetFont(Language.GetCurrentCulture());
+                    FontFamily aFont = GeneralMethods.GetFont(Language.GetSpecificCulture());
                     btnPrevScrip.FontFamily = aFont;
                     btnNextScrip.FontSize = 12;
                     ChartPage p = btnPrevScrip.Tag as ChartPage;
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    FontFamily aFont = GeneralMethods.GetFont(Language.GetCurrentCulture());
+                    FontFamily aFont = GeneralMethods.GetFont(Language.GetSpecificCulture());
                     btnNextScrip.FontFamily = aFont;
                     btnNextScrip.FontSize = 12;
                     ChartPage p = btnNextScrip.Tag as ChartPage;
@@ -846,7 +846,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (!lsBaseContainer.wndMyAnalysis.IsVisible)
                     {
-                        lsBaseContainer.wndMyAnalysis = new MyAnalysisWindow();
+                        lsBaseContainer.wndMyAnalysis = new ChartBookWindow();
                         lsBaseContainer.wndMyAnalysis.SetGraphBaseControl(lsContainer);
                         // The caption comes from the docking ToolWindow that hosts the chart
                         // container.

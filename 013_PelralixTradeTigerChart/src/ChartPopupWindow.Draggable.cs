@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.Chart
                         gc.CloseChartBookPopup();
                     }
 
-                    this.Title = ConstantStrings.ChartBookTitle + gc.ChartPageHeader + "]          [] " + gbc.ChartBookName;
+                    this.Title = ConstantStrings.ChartBookTitle + gc.TabToolTip + "]          [] " + gbc.ChartBookName;
                 }
 
                 this.SetChartBookParentLocation(gc);
@@ -136,8 +136,8 @@ namespace Pelralix.TradeTiger.Chart
                 return;
             }
 
-            gc.GraphBase.Token = ScriptDesc.Scripcode.Token;
-            gc.GraphBase.ScriptName = ScriptDesc.Scripcode.TradingSymbol;
+            gc.GraphKey.Token = ScriptDesc.PageKey.Token;
+            gc.GraphKey.ScripName = ScriptDesc.PageKey.ScripName;
 
             int cnt = 0;
             int leftGbc = 0;
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Chart
 
             foreach (ChartPage cp in tempList)
             {
-                if (cp.Scripcode.ToString().Equals(ScriptDesc.Scripcode.ToString()))
+                if (cp.PageKey.ToString().Equals(ScriptDesc.PageKey.ToString()))
                 {
                     break;
                 }
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Each mode group has its own screen change call; other modes change no screen.
                 if (gc.ChartMode == WinFormChartConstant.Mode.IgniteLevels
-                        || gc.ChartMode == WinFormChartConstant.Mode.Graph
+                        || gc.ChartMode == WinFormChartConstant.Mode.IgniteCalls
                         || gc.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     gbc.ChangeScreenForScriptCode(indexForScreenName);
@@ -217,8 +217,8 @@ namespace Pelralix.TradeTiger.Chart
                         return;
                     }
 
-                    gc.GraphBase.Token = ScriptDesc.Scripcode.Token;
-                    gc.GraphBase.ScriptName = ScriptDesc.Scripcode.TradingSymbol;
+                    gc.GraphKey.Token = ScriptDesc.PageKey.Token;
+                    gc.GraphKey.ScripName = ScriptDesc.PageKey.ScripName;
                     // Enter always uses the fund screen call and the index in lstChartPage,
                     // whatever the mode, unlike double-click.
                     gbc.ChangeFundScreenForScriptCode(gc.lstChartPage.IndexOf(ScriptDesc));

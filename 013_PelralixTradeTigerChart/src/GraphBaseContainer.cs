@@ -24,8 +24,6 @@ namespace Pelralix.TradeTiger.Chart
 
         GraphContainer graphContainer;
 
-        private List<XltOptCall> xltCallList;
-
         private List<string> nameList = new List<string>();
 
         private int sequenceCounter = 3;
@@ -33,54 +31,6 @@ namespace Pelralix.TradeTiger.Chart
         public int atcCallIndex;
 
         public System.Timers.Timer TmpCBTimer;
-
-        /// <summary>
-        /// Every read builds a fresh copy of CommonData.XltOptCalls and filters it. Callers get a
-        /// new list each time, and later changes to the shared list do not reach a list already
-        /// returned.
-        /// </summary>
-        public List<XltOptCall> lstTempXLTCalls
-        {
-            get
-            {
-                xltCallList = new List<XltOptCall>(CommonData.XltOptCalls);
-                // The list is new on every read, so its default view is new too, and this sort
-                // description never stacks up across reads. The sort only orders the view's
-                // enumeration by CallId, highest first. The returned list keeps the order of
-                // CommonData.XltOptCalls.
-                ICollectionView view = CollectionViewSource.GetDefaultView(xltCallList);
-                view.SortDescriptions.Add(new SortDescription("CallId", ListSortDirection.Descending));
-                xltCallList.TrimExcess();
-                // The loop walks the sorted view, but removals go to the underlying list. A call
-                // survives only when its strategy is one of the eight names below and that
-                // strategy's status is Open.
-                foreach (XltOptCall xltOptCall in CollectionViewSource.GetDefaultView(xltCallList))
-                {
-                    // A null strategy skips the switch and goes straight to removal.
-                    if (xltOptCall.StrategyName != null)
-                    {
-                        // Names must match exactly, including case; any other text falls out of
-                        // the switch and is removed. The status is read from a static member of
-                        // XltOptCall chosen by strategy name, not from the call itself. All calls
-                        // of one strategy are therefore kept or dropped together.
-                        switch (xltOptCall.StrategyName)
-                        {
-                            case "Bullish call spread": if (XltOptCall.BcsCallStatus == Constants.TradeStatus.Open) continue; break;
-                            case "Bearish put spread": if (XltOptCall.BpsCallStatus == Constants.TradeStatus.Open) continue; break;
-                            case "Long Straddle": if (XltOptCall.EouCallStatus == Constants.TradeStatus.Open) continue; break;
-                            case "Short Straddle": if (XltOptCall.ExuCallStatus == Constants.TradeStatus.Open) continue; break;
-                            case "Bullish ratio call back spread": if (XltOptCall.LrbCallStatus == Constants.TradeStatus.Open) continue; break;
-                            case "Bearish ratio put back spread": if (XltOptCall.LprCallStatus == Constants.TradeStatus.Open) continue; break;
-                            case "Bullish ratio call spread": if (XltOptCall.LrsCallStatus == Constants.TradeStatus.Open) continue; break;
-                            case "Bearish ratio put spread": if (XltOptCall.LrpCallStatus == Constants.TradeStatus.Open) continue; break;
-                        }
-                    }
-                    // Reached after a case breaks (status not Open) or when no case matched.
-                    xltCallList.Remove(xltOptCall);
-                }
-                return xltCallList;
-            }
-        }
 
         public int IgCallIndex
         {
@@ -124,8 +74,8 @@ namespace Pelralix.TradeTiger.Chart
             // Set after InitializeComponent so this height replaces the one from the designer.
             toolStripChartToolsMenuVisible.Height = 50;
             this.Dock = System.Windows.Forms.DockStyle.Fill;
-            IndicatorLib.ChangeIndicatorType(IndicatorType.Select);
-            graphContainer = (GraphContainer)this.ParentForm;
+            GraphTool.indicatorType = IndicatorType.Select;
+            graphContainer = anz;
             // The stock investor item is shown only when the ResearchModule key exists and maps to
             // true. A missing key hides it, the same as false.
             if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ResearchModule))
@@ -199,53 +149,6 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        /// <summary>
-        /// True resets sequenceCounter to 3, runs SignChange and starts both timers. False acts
-        /// only while CBTimer is running: it sets sequenceCounter to 0, runs ReverseSign and stops
-        /// both timers. A false call with CBTimer already stopped changes nothing.
-        /// </summary>
-        public void SetCurrentScripTimer(bool timerStatus)
-        {
-            try
-            {
-                if (timerStatus)
-                {
-                    // The counter is set before the handle check, so it changes even when the
-                    // method returns early.
-                    sequenceCounter = 3;
-                    // Without a handle this returns before Start, so both timers stay stopped.
-                    if (!this.IsHandleCreated)
-                        return;
-                    // Invoke runs SignChange on the UI thread and waits for it. The timers
-                    // therefore start only after it has finished, and the first tick comes after
-                    // the sign change.
-                    this.Invoke(new MethodInvoker(SignChange));
-                    TmpCBTimer.Start();
-                    CBTimer.Start();
-                }
-                else
-                {
-                    if (CBTimer.Enabled)
-                    {
-                        // The counter is already 0 when the handle check below returns early. In
-                        // that case Stop is never reached and both timers keep running.
-                        sequenceCounter = 0;
-                        if (!this.IsHandleCreated)
-                            return;
-                        // ReverseSign runs and completes on the UI thread before the timers are
-                        // stopped.
-                        this.Invoke(new MethodInvoker(ReverseSign));
-                        TmpCBTimer.Stop();
-                        CBTimer.Stop();
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.Raise(this, "SetCurrentScripTimer " + ex.Message + "\nStackTrace=" + ex.StackTrace);
-            }
-        }
-
         private void toolStripButtonUpdate_Click(object sender, EventArgs e)
         {
             try
@@ -259,8 +162,8 @@ namespace Pelralix.TradeTiger.Chart
                 // Copies the checked state and tooltip of the parent form's tsRefresh so both
                 // buttons show the same state. The cast expects the parent to be a GraphContainer.
                 // Any other parent, or none, throws, and the catch reports it as Error 633.
-                this.tsUpdate.Checked = ((GraphContainer)this.ParentForm).tsRefresh.Checked;
-                this.tsUpdate.ToolTipText = ((GraphContainer)this.ParentForm).tsRefresh.ToolTipText;
+                this.tsUpdate.Checked = anz.tsRefresh.Checked;
+                this.tsUpdate.ToolTipText = anz.tsRefresh.ToolTipText;
                 // Refresh repaints this control at once, before RefreshChart runs.
                 this.Refresh();
                 RefreshChart();

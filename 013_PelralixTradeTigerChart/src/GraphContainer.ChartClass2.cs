@@ -93,13 +93,13 @@ namespace Pelralix.TradeTiger.Chart
                 // from an earlier drawing does not carry over.
                 FreeHandLine.FreeHandLineType = 0;
 
+                SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.FreeHand);
                 Cursor toolCursor = new Cursor(this.GetType(), "freehand.curà");
                 ToolWindow toolWindow;
                 using (Graphics g = this.CreateGraphics())
                 {
                     this.ChangeCursorForToolsOnPanelGraph(toolCursor);
                 }
-                SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.FreeHand);
                 toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
@@ -133,8 +133,8 @@ namespace Pelralix.TradeTiger.Chart
                 TrendLine.IsTrendLineLimited2PointsOnly = false;
                 TrendLine.IsPointToPointTrendLine = false;
                 TrendLine.IsPointToPointBackTrendLineExists = false;
-                this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "trendLine.curà"));
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.TrendLine);
+                this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "trendLine.curà"));
                 ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {
@@ -451,8 +451,8 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 RetracementLine.RetracementLineType = 0;
-                this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "Retrace.curà"));
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.RetracementLine);
+                this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "Retrace.curà"));
 
                 ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
@@ -480,8 +480,10 @@ namespace Pelralix.TradeTiger.Chart
                 // The 2-point limit is what separates this tool from the free line tool below,
                 // which clears it along with the point-to-point flags.
                 TrendLine.IsTrendLineLimited2PointsOnly = true;
-                this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "trendLine.curà"));
+                // The tool is chosen before its cursor is read from the program's resources, which hold no cursor:
+                // reading it throws, and the tool stays chosen.
                 SetLineDrawingOrCustomizationStatus(GetGraphDataHolderAnalysisData(), IndicatorType.TrendLine);
+                this.ChangeCursorForToolsOnPanelGraph(new Cursor(this.GetType(), "trendLine.curà"));
                 ToolWindow toolWindow = this.HostWindow as ToolWindow;
                 if (toolWindow != null)
                 {

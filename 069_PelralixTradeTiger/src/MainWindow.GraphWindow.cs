@@ -11,9 +11,10 @@ namespace Pelralix.TradeTiger
         /// The tool window of a chart that the chart opener makes (TradeTigerClient.InvokeGraph): looked up by the
         /// chart's key, or made with the key as its name and title (the key the chart collection, ActivateChart and
         /// the feed's chart branch find it by), docked as content of tabbedMdiContainer and activated, as a market
-        /// watch's tool window is. Its content is a WindowsFormsHost holding the chart in the content panel of a tool
-        /// strip container, as a chart's base container holds it (its ChartContentContainer), so the chart's readers
-        /// that climb three parents find a control there. Made on the window's thread.
+        /// watch's tool window is. Its content is a WindowsFormsHost holding the chart's base container
+        /// (GraphBaseContainer, its tool strip), the chart in the content panel of its ChartContentContainer, so the
+        /// chart's readers that climb three parents find the base container; the chart's HostWindow is the tool window.
+        /// Made on the window's thread.
         /// </summary>
         internal ToolWindow CreateGraphWindow(string key, GraphContainer graph)
         {
@@ -21,9 +22,9 @@ namespace Pelralix.TradeTiger
             {
                 return (ToolWindow)Dispatcher.Invoke(new Func<ToolWindow>(() => CreateGraphWindow(key, graph)));
             }
-            System.Windows.Forms.ToolStripContainer chartContentContainer = new System.Windows.Forms.ToolStripContainer();
-            chartContentContainer.Dock = System.Windows.Forms.DockStyle.Fill;
-            chartContentContainer.ContentPanel.Controls.Add(graph);
+            GraphBaseContainer graphBaseContainer = new GraphBaseContainer();
+            graphBaseContainer.ChartContentContainer.ContentPanel.Controls.Add(graph);
+            graphBaseContainer.SetGraphContainerTagging(graph);
             ToolWindow toolWndGraph;
             if (!dockSiteMain.ToolWindows.Contains(key))
             {
@@ -31,7 +32,7 @@ namespace Pelralix.TradeTiger
                 toolWndGraph.Title = key;
                 toolWndGraph.CanClose = true;
                 toolWndGraph.Name = key;
-                toolWndGraph.Content = new WindowsFormsHost { Child = chartContentContainer };
+                toolWndGraph.Content = new WindowsFormsHost { Child = graphBaseContainer };
                 dockSiteMain.ToolWindows.Add(toolWndGraph);
                 toolWndGraph.Dock(tabbedMdiContainer, Direction.Content);
                 toolWndGraph.Activate();
@@ -39,8 +40,9 @@ namespace Pelralix.TradeTiger
             else
             {
                 toolWndGraph = dockSiteMain.ToolWindows[key];
-                toolWndGraph.Content = new WindowsFormsHost { Child = chartContentContainer };
+                toolWndGraph.Content = new WindowsFormsHost { Child = graphBaseContainer };
             }
+            graph.HostWindow = toolWndGraph;
             return toolWndGraph;
         }
     }

@@ -253,10 +253,17 @@ namespace Pelralix.TradeTiger
 			GeneralEvents.Reference.LogInfo("Chart: report " + exchange + " " + ScripCode + " " + ChannelCode + " " + StrategyCallId);
 		}
 
-		/// <summary>The chart book moved a chart to another scrip: the chart opener shows the new scrip in it.</summary>
+		/// <summary>
+		/// The chart book moved a chart to another scrip: the chart opener shows the new scrip in that chart (its key in
+		/// the chart collection), which asks for the scrip's bars and ticks.
+		/// </summary>
 		private void GraphBase_OnChangeScripForChartBook(GraphKey oldgk, GraphKey newgk, GraphContainer gc)
 		{
-			GeneralEvents.Reference.LogInfo("Chart book: " + oldgk + " -> " + newgk);
+			string key = this.FeedServerExchanges.DicGraphCollection.FirstOrDefault(entry => entry.Value == gc).Key;
+			if (key != null)
+			{
+				this.InvokeGraph(newgk.Exchange, newgk.ScripCode, false, key, null, null);
+			}
 		}
 	}
 }
