@@ -335,30 +335,6 @@ namespace Pelralix.TradeTiger.Chart
 
         }
 
-        private void tsMousePointerMain_MouseDown(object a, MouseEventArgs e)
-        {
-            try
-            {
-                // The item's Name and Text follow the tracker-ball check state. ArrangeToolBar
-                // matches strip items by Name, so this renaming changes which saved entry the item
-                // pairs with.
-                if (anz.trackerBallToolStripMenuItem.Checked)
-                {
-                    tsMousePointerMain.Name = Constants.C_PERIODICITYMENU;
-                    tsMousePointerMain.Text = Constants.C_PERIODICITYMENU;
-                }
-                else
-                {
-                    tsMousePointerMain.Name = Constants.C_PLAYLASTMINUTE;
-                    tsMousePointerMain.Text = Constants.C_PLAYLASTMINUTE;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.OnGeneralEvents(GeneralConstants.GENERALEVENTS_SYSTEM, this, "tsHideUnHide_DropDownOpening(); " + ex);
-            }
-        }
-
         private void tsSetting_DropDownOpening(object a, EventArgs e)
         {
             // The link-by-exchange option is always disabled in the TradeTiger3 app and enabled
@@ -402,26 +378,6 @@ namespace Pelralix.TradeTiger.Chart
             anz.ResizeCanvaswithEvents(null, null);
         }
 
-        private void CenterCurrentMode(object a, ControlEventArgs e)
-        {
-            tsCurrentMode.TextAlign = ContentAlignment.MiddleCenter;
-        }
-
-        private void TopLeftCurrentMode(object a, ControlEventArgs e)
-        {
-            tsCurrentMode.TextAlign = ContentAlignment.TopLeft;
-        }
-
-        private void AlignCurrentModeTopLeft(object a, ControlEventArgs e)
-        {
-            tsCurrentMode.TextAlign = ContentAlignment.TopLeft;
-        }
-
-        private void AlignCurrentModeCenter(object a, ControlEventArgs e)
-        {
-            tsCurrentMode.TextAlign = ContentAlignment.MiddleCenter;
-        }
-
         private void DropDownLinksOpening(object a, EventArgs e)
         {
             try
@@ -444,12 +400,6 @@ namespace Pelralix.TradeTiger.Chart
             {
                 GeneralEvents.OnGeneralEvents(GeneralConstants.GENERALEVENTS_SYSTEM, this, "tsHideUnHide_DropDownOpening(); " + ex);
             }
-        }
-
-        public void SetGraphContainerTagging(GraphContainer gc)
-        {
-            // Lets a caller set the chart directly instead of going through the parent.
-            anz = gc;
         }
 
         public XltOptCall XltoptUpdateCall
