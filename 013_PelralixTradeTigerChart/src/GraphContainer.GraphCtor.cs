@@ -395,13 +395,58 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The mouse button is up again at MouseUpPoint: the chart is drawn again.
+		/// The mouse button is up again at MouseUpPoint: the chart's drawing tool draws from where the button was pressed
+		/// to here (DrawTool), and the chart is drawn again.
 		/// </summary>
 		private void GraphContainer_MouseUp(object sender, MouseEventArgs e)
 		{
 			this.MouseUpPoint = e.Location;
 			this.isMouseUp = true;
+			this.DrawTool(this.mouseclick, this.MouseUpPoint);
 			this.RedrawChart();
+		}
+
+		/// <summary>
+		/// The chart's line tools drawn with the mouse on its price pane (PRICEBAR_1), laid over the chart with the bars
+		/// it shows (graphData's StartRecord to EndRecord, else all of them): a trend line from the point pressed to the
+		/// point released (TrendLineTool), a horizontal or a vertical line at the point released (HorizontalLineTool,
+		/// VerticalLineTool). The tool is added to the chart (AddTool) and to its tools (lstTools), as the chart adds
+		/// a copied trend line (PerformAction's CloneTrendline). Other mouse tools draw nothing here.
+		/// </summary>
+		private void DrawTool(Point first, Point second)
+		{
+			GraphDesigner pane;
+			if (this.ChartBaseData.Count == 0 || !this.graphInstContainer.TryGetValue("PRICEBAR_1", out pane))
+			{
+				return;
+			}
+			int firstBar = 0;
+			int barCount = this.ChartBaseData.Count;
+			if (this.graphData != null && this.graphData.EndRecord > this.graphData.StartRecord && this.graphData.EndRecord < barCount)
+			{
+				firstBar = this.graphData.StartRecord;
+				barCount = this.graphData.EndRecord - this.graphData.StartRecord + 1;
+			}
+			pane.SetClientArea(this.ClientRectangle, this.ChartBaseData, firstBar, barCount);
+			ITool tool;
+			switch (this.IndicatorType)
+			{
+				case IndicatorType.TrendLine:
+					tool = TrendLineTool.Draw(pane, this.ChartBaseData, first, second);
+					break;
+				case IndicatorType.HorizontalLine:
+					tool = HorizontalLineTool.Draw(pane, second);
+					break;
+				case IndicatorType.VerticalLine:
+					tool = VerticalLineTool.Draw(pane, this.ChartBaseData, second);
+					break;
+				default:
+					return;
+			}
+			tool.Exchange = this.GraphKey.Exchange;
+			tool.ScripCode = this.GraphKey.ScripCode;
+			this.AddTool(tool, false);
+			this.lstTools.Add(tool);
 		}
 
 		/// <summary>

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Chart
     /// This is the shared static state for the horizontal line tool. Only one setting exists per
     /// process.
     /// </summary>
-    public struct HorizontalLineTool
+    public partial struct HorizontalLineTool
     {
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.Chart
     /// This holds the static state of a single trend line. A line is defined by a start and an end,
     /// each given as a bar index, a price, and date and time strings.
     /// </summary>
-    public struct TrendLineTool
+    public partial struct TrendLineTool
     {
         /// <summary>
         /// This is a byte rather than a bool, so values other than 0 and 1 can be stored. It starts

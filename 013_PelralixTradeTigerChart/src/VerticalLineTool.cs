@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Chart
     /// All state lives in static members, so the whole process shares one vertical line setting.
     /// Instances carry no data of their own.
     /// </summary>
-    public  struct VerticalLineTool
+    public  partial struct VerticalLineTool
     {
 
 

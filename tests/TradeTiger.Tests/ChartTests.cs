@@ -294,3 +294,62 @@ namespace TradeTiger.Tests
         }
     }
 }
+
+namespace TradeTiger.Tests
+{
+    using System.Drawing;
+    using GraphDesigner = Pelralix.TradeTiger.Chart.GraphDesigner;
+    using GraphDataItem = Pelralix.TradeTiger.Global.GraphDataItem;
+    using TrendLineTool = Pelralix.TradeTiger.Chart.TrendLineTool;
+    using HorizontalLineTool = Pelralix.TradeTiger.Chart.HorizontalLineTool;
+    using VerticalLineTool = Pelralix.TradeTiger.Chart.VerticalLineTool;
+
+    /// <summary>The chart's drawing tools drawn by the mouse on its price pane (GraphContainer.DrawTool's steps).</summary>
+    public class ChartDrawingToolTests
+    {
+        // Ten bars, lows 90 and highs 110, laid over a pane 100 wide and 200 high: 10 pixels a bar, 10 pixels a rupee.
+        private static List<GraphDataItem> Bars()
+        {
+            return Enumerable.Range(0, 10).Select(i => new GraphDataItem { Date = 20240102 + i, Time = "09:1" + i, LPrice = 90f, HPrice = 110f }).ToList();
+        }
+
+        private static GraphDesigner Pane(List<GraphDataItem> bars)
+        {
+            GraphDesigner pane = new GraphDesigner { Name = "PRICEBAR_1" };
+            pane.SetClientArea(new Rectangle(0, 0, 100, 200), bars, 0, bars.Count);
+            return pane;
+        }
+
+        [Fact]
+        public void ALineDrawnByTwoMousePointsIsATrendLineFromTheFirstPointsBarAndPriceToTheSeconds()
+        {
+            List<GraphDataItem> bars = Bars();
+
+            var line = TrendLineTool.Draw(Pane(bars), bars, new Point(5, 150), new Point(95, 50));
+
+            Assert.Equal(new Point(5, 150), line.FirstMouseDownPoint);
+            Assert.Equal(new Point(95, 50), line.SecondMouseDownPoint);
+            Assert.Equal(0, line.Startindex);
+            Assert.Equal(95f, line.StartPrice, 3);
+            Assert.Equal(9, line.Endindex);
+            Assert.Equal(105f, line.EndPrice, 3);
+            Assert.Equal("20240102", line.StartDate);
+            Assert.Equal("20240111", line.EndDate);
+            Assert.Equal("PRICEBAR_1", line.GraphName);
+        }
+
+        [Fact]
+        public void APointBesideTheShownBarsTakesTheNearestShownBarAndOneClickLinesTakeTheClickedBarOrPrice()
+        {
+            List<GraphDataItem> bars = Bars();
+            GraphDesigner pane = new GraphDesigner { Name = "PRICEBAR_1" };
+            pane.SetClientArea(new Rectangle(0, 0, 100, 200), bars, 2, 5);
+
+            Assert.Equal(2, pane.getVerticalIndex(-30));
+            Assert.Equal(6, pane.getVerticalIndex(500));
+            Assert.Equal(4, pane.getVerticalIndex(45));
+            Assert.Equal(4, VerticalLineTool.Draw(pane, bars, new Point(45, 10)).Verticalindex);
+            Assert.Equal(100f, HorizontalLineTool.Draw(Pane(bars), new Point(70, 100)).Val, 3);
+        }
+    }
+}
