@@ -174,24 +174,50 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Brings the maximized charts of the symbol up to date after their tools were removed. No file keeps
-        /// maximized charts per symbol, so nothing is held to update; the caller refreshes the chart itself.
+        /// Brings the other open charts of the chart's symbol (its exchange and scrip, in the client's chart collection)
+        /// up to date after the chart's tools were removed: they are drawn again.
         /// </summary>
         private void UpdateSpecificMaxChartsInSymbolManager(GraphContainer graph, bool isUpdate)
         {
+            foreach (GraphContainer chart in MaxChart.ChartsOf(graph.GraphKey))
+            {
+                if (chart != graph)
+                {
+                    chart.RedrawChart();
+                }
+            }
         }
 
         /// <summary>
-        /// The maximized-chart view of the chart's lines and indicators.
+        /// The open charts of a symbol (the client's chart collection) and their lines.
         /// </summary>
         private static class MaxChart
         {
+            /// <summary>The open charts of the key's exchange and scrip.</summary>
+            public static IEnumerable<GraphContainer> ChartsOf(GraphKey graphKey)
+            {
+                if (TradeTigerClient.Reference == null || TradeTigerClient.Reference.FeedServerExchanges == null)
+                {
+                    return Enumerable.Empty<GraphContainer>();
+                }
+                return TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values
+                    .Where(chart => chart.GraphKey.Exchange == graphKey.Exchange && chart.GraphKey.ScripCode == graphKey.ScripCode).ToList();
+            }
+
             /// <summary>
-            /// Marks every line and indicator of the graph key as selected. The chart's tools (ITool) hold no
-            /// selected flag, so nothing is marked.
+            /// Marks every line of the open charts of the graph key as selected (selectAll 1) or not, and draws the
+            /// charts again: the lines a removal takes away show selected while it is asked.
             /// </summary>
             public static void SetLinesandIndicatorSelectAll(GraphKey graphKey, int selectAll)
             {
+                foreach (GraphContainer chart in ChartsOf(graphKey))
+                {
+                    foreach (TTTrendLineNew line in chart.lstTools.OfType<TTTrendLineNew>())
+                    {
+                        line.SetSelected(selectAll == 1);
+                    }
+                    chart.RedrawChart();
+                }
             }
         }
 
