@@ -561,10 +561,16 @@ namespace Pelralix.TradeTiger.Chart
             anz.PerformAction(Constants.ActionName.IgniteSettingsLevels);
         }
 
-        /// <summary>Update XLT Call: the chart's XLT call is generated again with its drawings (OnXltOptGenerateCall).</summary>
+        /// <summary>
+        /// Update XLT Call / Exit: the XLT option call the window updates (xltoptUpdateCall) is sent as an update of the
+        /// call (the chart's OnXltOptGenerateCall), when there is one.
+        /// </summary>
         private void tsUpdateXLTCall_Click(object sender, EventArgs e)
         {
-            anz.PerformAction(Constants.ActionName.IgniteSettingsLevels);
+            if (xltoptUpdateCall != null)
+            {
+                anz.RaiseGenerateXltOptCall(xltoptUpdateCall, Constants.TradeRequestTranCode.TTXltOptUpdateCall);
+            }
         }
 
         /// <summary>Report: the ATC report window of the chart's scrip (OnATCReportWindowOpen).</summary>

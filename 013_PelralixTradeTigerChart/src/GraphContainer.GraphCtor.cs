@@ -409,9 +409,10 @@ namespace Pelralix.TradeTiger.Chart
 		/// <summary>
 		/// The chart's line tools drawn with the mouse on its price pane (PRICEBAR_1), laid over the chart with the bars
 		/// it shows (graphData's StartRecord to EndRecord, else all of them): a trend line from the point pressed to the
-		/// point released (TrendLineTool), a horizontal or a vertical line at the point released (HorizontalLineTool,
-		/// VerticalLineTool). The tool is added to the chart (AddTool) and to its tools (lstTools), as the chart adds
-		/// a copied trend line (PerformAction's CloneTrendline). Other mouse tools draw nothing here.
+		/// point released (TrendLineTool; a click that does not move draws none), a horizontal or a vertical line at the
+		/// point released (HorizontalLineTool, VerticalLineTool). The tool is added to the chart (AddTool) and to its
+		/// tools (lstTools), as the chart adds a copied trend line (PerformAction's CloneTrendline). Other mouse tools
+		/// draw nothing here.
 		/// </summary>
 		private void DrawTool(Point first, Point second)
 		{
@@ -442,6 +443,10 @@ namespace Pelralix.TradeTiger.Chart
 					break;
 				default:
 					return;
+			}
+			if (tool == null)
+			{
+				return;
 			}
 			tool.Exchange = this.GraphKey.Exchange;
 			tool.ScripCode = this.GraphKey.ScripCode;

@@ -7,6 +7,8 @@ namespace Pelralix.TradeTiger.Chart
     /// <summary>
     /// The trend line the mouse draws on a pane of the chart (GraphContainer.DrawTool): pressed at one point and
     /// released at another, which are the tool's points; their bars and prices on the pane are its start and end.
+    /// A line of no length (the same bar and price at both ends) is not made (null), as the chart's tool maker
+    /// (ChartModel.CreateTools) makes none.
     /// </summary>
     public partial struct TrendLineTool
     {
@@ -18,6 +20,10 @@ namespace Pelralix.TradeTiger.Chart
             StartPrice = pane.getHorizonValue(first.Y);
             Endindex = pane.getVerticalIndex(second.X);
             EndPrice = pane.getHorizonValue(second.Y);
+            if (Startindex == Endindex && StartPrice == EndPrice)
+            {
+                return null;
+            }
             StartDate = bars[Startindex].Date.ToString();
             StartTime = bars[Startindex].Time;
             EndDate = bars[Endindex].Date.ToString();

@@ -339,7 +339,7 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
-        public void APointBesideTheShownBarsTakesTheNearestShownBarAndOneClickLinesTakeTheClickedBarOrPrice()
+        public void APointBesideTheShownBarsTakesTheNearestShownBarOneClickLinesTakeTheClickedBarOrPriceAndALineOfNoLengthIsNotMade()
         {
             List<GraphDataItem> bars = Bars();
             GraphDesigner pane = new GraphDesigner { Name = "PRICEBAR_1" };
@@ -350,6 +350,7 @@ namespace TradeTiger.Tests
             Assert.Equal(4, pane.getVerticalIndex(45));
             Assert.Equal(4, VerticalLineTool.Draw(pane, bars, new Point(45, 10)).Verticalindex);
             Assert.Equal(100f, HorizontalLineTool.Draw(Pane(bars), new Point(70, 100)).Val, 3);
+            Assert.Null(TrendLineTool.Draw(Pane(bars), bars, new Point(40, 60), new Point(42, 60)));
         }
     }
 }
