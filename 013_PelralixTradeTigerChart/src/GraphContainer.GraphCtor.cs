@@ -395,14 +395,17 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The mouse button is up again at MouseUpPoint: the chart's drawing tool draws from where the button was pressed
-		/// to here (DrawTool), and the chart is drawn again.
+		/// The mouse button is up again at MouseUpPoint: for the left button the chart's drawing tool draws from where the
+		/// button was pressed to here (DrawTool); the chart is drawn again.
 		/// </summary>
 		private void GraphContainer_MouseUp(object sender, MouseEventArgs e)
 		{
 			this.MouseUpPoint = e.Location;
 			this.isMouseUp = true;
-			this.DrawTool(this.mouseclick, this.MouseUpPoint);
+			if (e.Button == MouseButtons.Left)
+			{
+				this.DrawTool(this.mouseclick, this.MouseUpPoint);
+			}
 			this.RedrawChart();
 		}
 
