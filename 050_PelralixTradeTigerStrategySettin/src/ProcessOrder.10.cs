@@ -11,15 +11,6 @@ namespace Pelralix.TradeTiger.StrategySetting
 {
     public partial class ProcessOrder
     {
-        /// <summary>
-        /// Handler for a two-leg order response. The int flag is passed along unchanged.
-        /// </summary>
-        public delegate void Order2LegRespHandler(Order2Leg objOrder, int OrderRespFlag);
-        public delegate void Order1LegRespHandler(Order1Leg objOrder, int OrderRespFlag);
-        public delegate void OnExceptionHandler(System.Exception ex, String Message);
-        public delegate void OnInfoHandler(String Message);
-        public delegate void OnOrderHandler(String s);
-
         #region "EMail Log"
         /// <summary>
         /// Writes one info line with the strategy number and the full state of a two-leg order. It
