@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Global
     /// behind. Callers must check IsParsed before using the bar.
     /// </summary>
     [Serializable]
-    public class GraphDataItem
+    public partial class GraphDataItem
     {
         /// <summary>
         /// Set only by the DateTime constructor. Marks a filler bar whose prices all equal one

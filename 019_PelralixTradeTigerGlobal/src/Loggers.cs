@@ -51,6 +51,7 @@ namespace Pelralix.TradeTiger.Global
         public static string FormatExceptionStackTrace(Exception ex) { return ex == null ? string.Empty : ex.StackTrace; }
         public static string DecodeError(this Exception ex) { return FormatException(ex); }
         public static string Print(this Exception ex) { return FormatException(ex); }
+        public static string Value(this Exception ex) { return FormatException(ex); }
     }
     public static class SpreadUtilities
     {

@@ -12,5 +12,11 @@ namespace Pelralix.TradeTiger.Global
         {
             return ColorTranslator.ToHtml(color);
         }
+
+        /// <summary>The program's folder, where the stock view keeps the scrips' details it read (StockView.Core's reader).</summary>
+        public static string ApplicationPath
+        {
+            get { return System.AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/'); }
+        }
     }
 }

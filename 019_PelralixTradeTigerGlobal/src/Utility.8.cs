@@ -91,6 +91,8 @@ namespace Pelralix.TradeTiger.Global
 
         public static string ConvertStringToString(string value) { return value ?? string.Empty; }
 
+        public static byte ConvertStringToByte(string value) { byte result; return byte.TryParse(value, out result) ? result : (byte)0; }
+
         public static bool IsNullOrEmpty(object value) { return KillNull(value).Trim().Length == 0; }
 
         public static bool IsNotNullOrEmpty(object value) { return !IsNullOrEmpty(value); }

@@ -11,7 +11,7 @@ using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.StockBoard
 {
-    public class ChartCanvas : Canvas
+    public partial class ChartCanvas : Canvas
     {
         private const string DateKeyFormat = "yyyyMMdd";
         private const string LevelFormat = "0.00";
@@ -182,9 +182,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // render blank with zoom disabled until the data arrives.
                 if (ParentObj.CurrentpPageViewType == enumChildPageType.CMEToday)
                 {
-                    if (ChartContainer.MainWindow.CMEDataFirstTime == 0)
+                    if (StockViewCoreData.Reference.CMEDataFirstTime == 0)
                     {
-                        ChartContainer.PageLoader.Loadpagedata(ParentObj, ParentObj.CurrentSelectExpiryDate, false, null);
+                        StockViewCoreData.Reference.Loadpagedata(ParentObj, ParentObj.CurrentSelectExpiryDate, false, null);
                         Chartdata.Clear();
                         StartRecord = 0;
                         EndRecord = 0;
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         // Only used in the non-intraday branches. Signal types 2 and 3 put the RCB
                         // level above the price, and types 1 and 4 put it below.
-                        int signalType = ChartContainer.MainWindow.GetSignalType(ActiveIndexView.Symbol);
+                        int signalType = StockViewCoreData.Reference.GetSignalType(ActiveIndexView.Symbol);
                         // The loaders must run before the comparisons below. Otherwise the levels
                         // from the previous render would be used.
                         LoadResistanceSupport(ActiveIndexView);
@@ -1307,12 +1307,12 @@ namespace Pelralix.TradeTiger.StockBoard
                     // The marker dictionaries are rebuilt on every render, and OnRender reads them
                     // right after this method. Their keys are indexes into the visible window.
                     LstFmtalViewInfoN.Clear();
-                    fundamentalViewList = ChartContainer.MainWindow.LstFmtalViewInfo;
+                    fundamentalViewList = StockViewCoreData.Reference.GetFundamentalViewData();
                 }
                 if (ParentObj.CurrentpPageViewType == enumChildPageType.TechnicalView)
                 {
                     LstTechViewInfo.Clear();
-                    techViewList = ChartContainer.MainWindow.GetTechnicalViews(ParentObj.ScripCode);
+                    techViewList = StockViewCoreData.Reference.GetTechnicalViewData(ParentObj.ScripCode);
                 }
 
                 for (int i = 0; i < buffer.Count; i++)
@@ -1633,7 +1633,7 @@ namespace Pelralix.TradeTiger.StockBoard
             Point Leftptr = new Point();
             try
             {
-                List<FundamentalViewGraph> objFundmentalInfo = ChartContainer.MainWindow.LstFmtalViewInfo;
+                List<FundamentalViewGraph> objFundmentalInfo = StockViewCoreData.Reference.GetFundamentalViewData();
                 if (objFundmentalInfo != null)
                 {
                     List<GraphDataItem> DataBuffer = Databuffer.ToList();
@@ -1718,7 +1718,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 List<GraphDataItem> DataBuffer = Databuffer.ToList();
-                List<TechnicalViewGraph> techViews = ChartContainer.MainWindow.GetTechnicalViews(ParentObj.ScripCode);
+                List<TechnicalViewGraph> techViews = StockViewCoreData.Reference.GetTechnicalViewData(ParentObj.ScripCode);
 
                 if (techViews != null)
                 {

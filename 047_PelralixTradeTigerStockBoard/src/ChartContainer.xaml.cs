@@ -37,14 +37,14 @@ namespace Pelralix.TradeTiger.StockBoard
 
             // Handlers are attached to static events, so the static events keep every constructed
             // panel alive.
-            WatchCompanyView.OnRefreshCompanyData += new OnRefreshCompanyDataHandler(RefreshChartData);
-            WatchCompanyView.OnRefreshChart += new OnRefreshChartHandeler(RefreshLiveData);
+            StockViewCoreData.OnRefreshCompanyData += new OnRefreshCompanyDataHandler(RefreshChartData);
+            StockViewCoreData.OnRefreshChart += new OnRefreshChartHandeler(() => RefreshLiveData(Convert.ToString(cbTermType.SelectedItem)));
             UCTechnicalView.OnTechTermChanged += new UCTechnicalView.OnTechTermChangedHandler(RefreshLiveData);
             this.MouseWheel += new MouseWheelEventHandler(ChartCanvas_MouseWheel);
             this.MouseMove += new MouseEventHandler(ChartCanvas_MouseMove);
             this.MouseDoubleClick += new MouseButtonEventHandler(ChartContainer_MouseDoubleClick);
-            cq.SetParentContainer(this);
-            cbTermType.ItemsSource = Terminal.GetInstance().GetViewMasters().Select(e => e.Name);
+            cq.ParentObj = this;
+            cbTermType.ItemsSource = StockViewCoreData.Reference.GetViews().Select(e => e.ViewName);
             // The third term is selected by default. The technical term starts at 1, which selects
             // the 15-point bar window.
             cbTermType.SelectedIndex = 2;
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.StockBoard
             ChartBuffer.OnDataAdd += new ChartBuffer.OnDataAddHandler(ChartBuffer_OnDataAdd);
             ChartBuffer.OnDataUpdate += new ChartBuffer.OnDataUpdateHandler(ChartBuffer_OnDataUpdate);
             ChartBuffer.OnDataProgress += new ChartBuffer.OnDataProgressHandler(RefreshGraph);
-            ChartDataManager.OnChartChange += new OnChartChangeHandler(ChartContainer_OnChartChange);
+            StockViewCoreData.OnChartChanged += new OnChartChangeHandler(ChartContainer_OnChartChange);
         }
 
         private void RefreshChartData()
@@ -86,9 +86,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 // Chart refreshes are applied only while the fundamental or technical tab, or the
                 // index feed, is showing.
-                if (!(Terminal.GetInstance().SelectedCompanyTab == eCompanyTab.FundamentalView
-                  || Terminal.GetInstance().SelectedCompanyTab == eCompanyTab.TechnicalView
-                  || Terminal.GetInstance().SelectedViewFeed == eStockViewFeed.IndexView))
+                if (!(StockViewCoreData.Reference.CurrentCompanyTab == eCompanyTab.FundamentalView
+                  || StockViewCoreData.Reference.CurrentCompanyTab == eCompanyTab.TechnicalView
+                  || StockViewCoreData.Reference.CurrentFeed == eStockViewFeed.IndexView))
                 {
                     return;
                 }
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         if (CurrentTranCode == TradeRequestTranCode.IndexChart)
                         {
-                            cq.BuildGraph(CommonTradingUtils.GetBuiltGraphKey(Terminal.GetInstance(), Terminal.GetInstance().SelectedIndexCode, Convert.ToString(cbTermType.SelectedItem)));
+                            cq.BuildGraph(CommonTradingUtils.GetBuiltGraphKey(StockViewCoreData.Reference, StockViewCoreData.Reference.CurrentSelection, Convert.ToString(cbTermType.SelectedItem)));
                         }
                         cq.Initialize();
                     }));
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (CurrentTranCode == TradeRequestTranCode.IndexChart)
                     {
-                        cq.BuildGraph(CommonTradingUtils.GetBuiltGraphKey(Terminal.GetInstance(), Terminal.GetInstance().SelectedIndexCode, Convert.ToString(cbTermType.SelectedItem)));
+                        cq.BuildGraph(CommonTradingUtils.GetBuiltGraphKey(StockViewCoreData.Reference, StockViewCoreData.Reference.CurrentSelection, Convert.ToString(cbTermType.SelectedItem)));
                     }
                     cq.Initialize();
                 }
@@ -148,16 +148,16 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     // A zero index or scrip code means nothing is selected, so no event is
                     // published.
-                    if (Terminal.GetInstance().SelectedIndexCode != 0)
+                    if (StockViewCoreData.Reference.CurrentSelection != 0)
                     {
-                        EventAggregator.Publish(GeneralEvents.Reference, Terminal.GetInstance().GetStockName(Terminal.GetInstance().SelectedIndexCode), Terminal.GetInstance().SelectedIndexCode, isCtrlPress, Terminal.GetInstance().BuiltWatchDataBook(Terminal.GetInstance().SelectedIndexCode).ScripName);
+                        GeneralEvents.Reference.RaiseOnChart(StockViewCoreData.Reference.GetScripNameFromScripCode(StockViewCoreData.Reference.CurrentSelection), StockViewCoreData.Reference.CurrentSelection, isCtrlPress, StockViewCoreData.Reference.GetScripNameFromScripCode(StockViewCoreData.Reference.CurrentSelection));
                     }
                 }
                 else
                 {
-                    if (Terminal.GetInstance().SelectedScripCode != 0)
+                    if (StockViewCoreData.Reference.SelectedScripCode != 0)
                     {
-                        EventAggregator.Publish(GeneralEvents.Reference, Terminal.GetInstance().GetStockName(Terminal.GetInstance().SelectedScripCode), Terminal.GetInstance().SelectedScripCode, isCtrlPress, "CompanyChartUpdate");
+                        GeneralEvents.Reference.RaiseOnChart(StockViewCoreData.Reference.GetScripNameFromScripCode(StockViewCoreData.Reference.SelectedScripCode), StockViewCoreData.Reference.SelectedScripCode, isCtrlPress, "CompanyChartUpdate");
                     }
                 }
 
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        private void ChartContainer_OnChartChange()
+        private void ChartContainer_OnChartChange(TradeRequestTranCode transCode, string termType)
         {
             try
             {
@@ -216,11 +216,11 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        private void ChartBuffer_OnDataAdd(ChartBuffer sender, string lastTime)
+        private void ChartBuffer_OnDataAdd(ChartBuffer sender)
         {
         }
 
-        private void RefreshGraph(ChartBuffer sender)
+        private void RefreshGraph(ChartBuffer sender, string status)
         {
             try
             {
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 if (CurrentTranCode == TradeRequestTranCode.IndexChart)
                 {
-                    cq.BuildGraph(CommonTradingUtils.GetBuiltGraphKey(Terminal.GetInstance(), Terminal.GetInstance().SelectedIndexCode, Convert.ToString(cbTermType.SelectedItem)));
+                    cq.BuildGraph(CommonTradingUtils.GetBuiltGraphKey(StockViewCoreData.Reference, StockViewCoreData.Reference.CurrentSelection, Convert.ToString(cbTermType.SelectedItem)));
                 }
 
                 SetTechViewTermInfo();
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 if (trancode == TradeRequestTranCode.TechnicalView || trancode == TradeRequestTranCode.CompanyChart)
                 {
-                    szScripCode = Terminal.GetInstance().SelectedScripCode.ToString();
+                    szScripCode = StockViewCoreData.Reference.SelectedScripCode.ToString();
                     szScripName = "CompanyChartUpdate";
                     gk.TimeFrame = 0;
                     gk.EndDate = 0;
@@ -327,8 +327,8 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 else if (trancode == TradeRequestTranCode.IndexChart)
                 {
-                    szScripCode = Terminal.GetInstance().SelectedIndexCode.ToString();
-                    szScripName = Terminal.GetInstance().BuiltWatchDataBook(Terminal.GetInstance().SelectedIndexCode).ScripName;
+                    szScripCode = StockViewCoreData.Reference.CurrentSelection.ToString();
+                    szScripName = StockViewCoreData.Reference.GetScripNameFromScripCode(StockViewCoreData.Reference.CurrentSelection);
                     // Without a scrip name, no exchange details or index term key can be built.
                     // The panel keeps its previous key and request.
                     if (string.IsNullOrEmpty(szScripName))
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         return;
                     }
 
-                    switch (Terminal.GetInstance().GetTermType(request))
+                    switch (StockViewCoreData.Reference.GetViewIdFromViewName(request))
                     {
                         case 1:
                             SetIndexTermKey(szScripName, 15);
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             if (CurrentTranCode == TradeRequestTranCode.TechnicalView)
             {
-                cq.SetTermInfo(Terminal.GetInstance().GetTechViewTermText(SelectedTechViewTerm));
+                cq.SetTermInfo(StockViewCoreData.Reference.GetViewFromViewId(SelectedTechViewTerm));
             }
         }
 
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                SelectedTechViewTerm = Terminal.GetInstance().GetTermType(e);
+                SelectedTechViewTerm = StockViewCoreData.Reference.GetViewIdFromViewName(e);
                 SetChart(TradeRequestTranCode.TechnicalView, "");
             }
             catch (Exception ex)
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     // The last value's rate becomes the last traded price before the time hint is
                     // refreshed. With an empty buffer, the previous price is kept.
-                    cq.LTP = Convert.ToDouble(ChartBuffer.GraphData.Data.Last().Rate);
+                    cq.LTP = Convert.ToDecimal(ChartBuffer.GraphData.Data.Last().Rate);
                     if (cq.ChartTime.Visibility == System.Windows.Visibility.Visible)
                     {
                         // Data events can be raised off the UI thread. Canvas work is marshalled
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.StockBoard
             // being dropped is the one that was made.
             ChartDataManager.GetInstance().RemoveChartRequest(this, gk, false, null);
 
-            Terminal.GetInstance().SetTemplateOption(TradeRequestTranCode.IndexChart, cbSelectedValue);
+            StockViewCoreData.Reference.SetTemplateOption(TradeRequestTranCode.IndexChart, cbSelectedValue);
             // Marking the event handled keeps the selection change from bubbling to parent
             // selectors.
             e.Handled = true;
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 if (ChartBuffer.GraphData.Data.Count > 0)
                 {
-                    cq.LTP = Convert.ToDouble(ChartBuffer.GraphData.Data.Last().Rate);
+                    cq.LTP = Convert.ToDecimal(ChartBuffer.GraphData.Data.Last().Rate);
                     if (cq.ChartTime.Visibility == System.Windows.Visibility.Visible)
                     {
                         if (Dispatcher.Thread != System.Threading.Thread.CurrentThread)
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                     if (cq.RecChartArea.Contains(position))
                     {
-                        if (cq.IsPointInChartArea(position))
+                        if (cq.IsLocationwithin(position))
                         {
                             TranslateTransform transTemp = new TranslateTransform();
                             Size timeSize = cq.ChartTime.RenderSize;
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         // On the technical view, moving the pointer inside the chart clears the
                         // shared zoom flag before the tooltip is shown.
                         CommonTradingUtils.IsChartZoom = false;
-                         cq.ShowToolTip(position);
+                         cq.TechNicalViewMatchwithinPoint(position);
                     }
 
                 }

@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.StockBoard
         public DataTable FinancialData
         {
             // Queries again on every read; nothing is cached.
-            get {return StockBoardDBProvider.GetScripTradingDetails(StockViewCoreData.Reference, StockViewCoreData.Reference.SelectedScripCode);   }
+            get {return StockViewCoreData.Reference.GetFinancialView(StockViewCoreData.Reference.SelectedScripCode);   }
         }
 
         public void OnRefreshCompanyData()

@@ -58,6 +58,10 @@ namespace Pelralix.TradeTiger.StockBoard
         public string YearLow { get; set; }
         public long TimeStamp { get; set; }
         public int AlertCount { get; set; }
+        /// <summary>The scrip's previous close ("Subscribe" when the view's tier shows none), its sub-sector and the change shown.</summary>
+        public string CloseprevDay { get; set; }
+        public string Subsector { get; set; }
+        public string PercentagechangeOne { get; set; }
     }
 
     /// <summary>The fundamental views of all scrips.</summary>

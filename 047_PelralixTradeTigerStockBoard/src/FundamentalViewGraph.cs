@@ -3,7 +3,7 @@ using System;
 namespace Pelralix.TradeTiger.StockBoard
 {
     [Serializable]
-    public class FundamentalViewGraph 
+    public partial class FundamentalViewGraph 
     {
         /// <summary>
         /// Reads ten positional fields; index 3 holds the target as text, which may be a range

@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.StockBoard
     /// silently once bound.
     /// </summary>
     [Serializable]
-    public class IndexView : Notifier, ICMP
+    public partial class IndexView : Notifier, ICMP
     {
         private long indexViewId;
         public long IndexViewId

@@ -127,80 +127,6 @@ namespace Pelralix.TradeTiger.StockBoard
             return null;
         }
 
-        private void Cleanup()
-        {
-            try
-            {
-                // Every collection is cleared and the fresh-login flag set, so the next login
-                // reloads state from scratch.
-                this.TryCleanUpAllCollection();
-                this.fn = 0;
-                this._viewList.Clear();
-                this._newstypeList.Clear();
-                this._trendList.Clear();
-                this._library.Clear();
-                this._technicalViews.Clear();
-                this._technicalViewsGraph.Clear();
-                this._fundamentalViewsGraph.Clear();
-                this._marketViews.Clear();
-                this._fundamentalViews.Clear();
-                this._newsViews.Clear();
-                this._indexViews.Clear();
-                this._financialViews.Clear();
-                this._scripmaster.Clear();
-                this.FinancialViewHeadersList.Clear();
-                this._scripdetails.Clear();
-                this._scripList.Clear();
-                this.DicFeedScrips.Clear();
-                this.ff.Clear();
-                this._previousScripCode.Clear();
-                Constants.IsFreshLogin = true;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogException(this, ex.Message, ex);
-            }
-        }
-
-        // Implement IDisposable.
-        // Do not make this method virtual.
-        // A derived class should not be able to override this method.
-        public void Dispose()
-        {
-            try
-            {
-                Dispose(true);
-
-                // This object will be cleaned up by the Dispose method.
-                // Therefore, you should call GC.SuppressFinalize to
-                // take this object off the finalization queue
-                // and prevent finalization code for this object
-                // from executing a second time.
-                GC.SuppressFinalize(this);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogException(this, "Dispose_stockview", ex);
-            }
-        }
-
-        // If disposing equals true, the method has been called directly
-        // or indirectly by a user's code and managed resources are cleaned up.
-        public void Dispose(bool isDisposing)
-        {
-            try
-            {
-                if (isDisposing)
-                {
-                    // Dispose / Finalize all the managed resources here
-                    this.Cleanup();
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogException(this, "01), Dispose(isDisposing: ", ex);
-            }
-        }
         public void ClearStockViewPositionReport()
         {
             try
@@ -252,28 +178,6 @@ namespace Pelralix.TradeTiger.StockBoard
             catch (Exception ex)
             {
                 GeneralEvents.Reference.OnLogException(this, "RaiseRefreshChart", ex);
-            }
-        }
-
-        public void RaiseRefreshRequest(GraphKey graphKey)
-        {
-            try
-            {
-                if (OnRefreshReqList != null)
-                {
-                    // The handler is only invoked when called off the UI thread; it is marshalled
-                    // synchronously through the dispatcher so that the view it touches runs on its
-                    // owning thread.
-                    if (Utility.WPFParent.Dispatcher.Thread != Thread.CurrentThread)
-                    {
-                        // if we are not on UI thread then in many call in window(view) it is throning cross thread operation execption so calling the below line
-                        Utility.WPFParent.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate { OnRefreshReqList(graphKey); }));
-                    }
-                }
-            }
-            catch (Exception excp)
-            {
-                throw;
             }
         }
 
@@ -386,44 +290,6 @@ namespace Pelralix.TradeTiger.StockBoard
         #endregion
 
         #region Fundamental View
-
-        /// <summary>
-        /// Gets the fundamental view for the scrip passed.
-        /// </summary>
-        /// <param name="scripCode">The scrip code.</param>
-        /// <returns></returns>
-        public FundamentalView GetFundamentalView(int scripCode)
-        {
-            try
-            {
-                FundamentalView view = this._fundamentalViews.BasicDetails(scripCode);
-                if (view != null)
-                {
-                    // A "Subscribe" marker in the previous close means no price is available for
-                    // this tier, so the percentage shows the same marker instead of attempting a
-                    // numeric conversion that would throw.
-                    if (view.CloseprevDay.Contains("Subscribe"))
-                    {
-                        view.PercentagechangeOne = "Subscribe";
-                    }
-                    else
-                    {
-                        float percentageChnage = GetClosePrevDayValue(view.Subsector);
-                        // The change is taken against the value returned for the subsector, as
-                        // (close - base) * 100 / base formatted with two decimals; a close of 110
-                        // against a base of 100 gives "10.00%". A base of zero yields Infinity or
-                        // NaN text rather than an exception, because the division is in float.
-                        view.PercentagechangeOne = string.Format("{0:F}", ((Convert.ToSingle(view.CloseprevDay) - percentageChnage) * 100) / percentageChnage) + "%";
-                    }
-                }
-                return view;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogException(this, ConstantsInfo.FUNDAMENTAL_VIEW_DATA_ERROR, ex);
-                return null;
-            }
-        }
 
         #endregion Fundamental View
 

@@ -49,34 +49,6 @@ namespace Pelralix.TradeTiger.StockBoard
         }
 
         /// <summary>
-        /// Seeds an empty entry for each of these tran codes. Codes already present keep their
-        /// current lists, so calling this twice is harmless.
-        /// </summary>
-        public void AddKeyToDictionary()
-        {
-            try
-            {
-                List<int> lstTranCode = new List<int>();
-                lstTranCode.Add(20052);
-                lstTranCode.Add(20058);
-                lstTranCode.Add(20056);
-                lstTranCode.Add(20068);
-                lstTranCode.Add(20057);
-                foreach (var item in lstTranCode)
-                {
-                    if (!_subscriptionMap.ContainsKey(item))
-                    {
-                        _subscriptionMap.Add(item, new List<string>());
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
-            }
-        }
-
-        /// <summary>
         /// Reports only whether the tran code still has an entry. The responseData argument is not
         /// read.
         /// </summary>
@@ -108,43 +80,6 @@ namespace Pelralix.TradeTiger.StockBoard
         #endregion
 
         #region VIEW....
-        public int GetViewIdFromViewName(string name)
-        {
-            try
-            {
-                // Returns the id of the first view whose name matches exactly, case-sensitive, or
-                // 0 when none does. Callers cannot tell "not found" from a real id of 0.
-                var templst = _viewList.Where(item => item.ViewName != null && item.ViewName.Equals(name));
-                if (templst.Count() == 0)
-                {
-                    return 0;
-                }
-                return templst.ElementAt(0).ViewId;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
-                return 0;
-            }
-        }
-        internal string GetViewFromViewId(int viewId)
-        {
-            try
-            {
-                // The first match wins when ids repeat. A missing id yields null.
-                var templst = _viewList.Where(item => item.ViewId == viewId);
-                if (templst.Count() == 0)
-                {
-                    return null;
-                }
-                return templst.ElementAt(0).ViewName;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
-                return null;
-            }
-        }
         #endregion
         #region StockExchange........
         internal string GetStockExchangeFromStockExchangeId(int id)
@@ -213,18 +148,6 @@ namespace Pelralix.TradeTiger.StockBoard
                 // ReadOnlyCollection wraps the live list, so callers cannot change it but do see
                 // later clears and refills.
                 return new ReadOnlyCollection<NewsTypeMaster>(_newstypeList);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
-                return null;
-            }
-        }
-        internal ReadOnlyCollection<ViewMaster> GetViews()
-        {
-            try
-            {
-                return new ReadOnlyCollection<ViewMaster>(_viewList);
             }
             catch (Exception ex)
             {

@@ -818,32 +818,6 @@ namespace Pelralix.TradeTiger.StockBoard
         }
 
         /// <summary>
-        /// Fundamentals - Get fundamental view graph data
-        /// </summary>
-        /// <returns></returns>
-        public List<FundamentalViewGraph> GetFundamentalViewData()
-        {
-            var nameID = Utility.ToInteger(this.SelectedScripCode);
-            // Reads _fundamentalViewsGraph without taking its lock, unlike GetTechnicalViewData.
-            return _fundamentalViewsGraph.Where(item => item.NameID == nameID).ToList<FundamentalViewGraph>();
-        }
-
-        /// <summary>
-        /// /Techinicals - Get tech view graph data
-        /// </summary>
-        /// <param name="_View"></param>
-        /// <returns></returns>
-        public List<TechnicalViewGraph> GetTechnicalViewData(int _View)
-        {
-            var _nameID = Utility.ToInteger(this.SelectedScripCode);
-            lock (_technicalViewsGraph)
-            {
-                // A copy is returned, so callers can enumerate it outside the lock.
-                return _technicalViewsGraph.Where(item => item.NameID == _nameID).ToList<TechnicalViewGraph>();
-            }
-        }
-
-        /// <summary>
         /// Delete Fundamental data Obj
         /// </summary>
         /// <param name="lstData">List of NameID</param>

@@ -346,22 +346,6 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        public IndexView GetIndexView(int scripCode, string viewName)
-        {
-            try
-            {
-                lock (this._indexViews)
-                {
-                    return this._indexViews.FindIndexView(scripCode, viewName);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(StockViewConstants.IssueFrom_StockViewCoreData_GetIndexView, ex.ToString());
-                return null;
-            }
-        }
-
         public IEnumerable<IndexView> GetIndexViews()
         {
             // The filter is lazy, so it is evaluated against _indexViews at the time the result is
@@ -411,33 +395,6 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        public List<string> SetCmbScripName()
-        {
-                List<string> scrips = new List<string>();
-            try
-            {
-                scrips.Clear();
-                // The title is always at index 0, and the scrip names follow in ModelScripsData
-                // order.
-                scrips.Insert(0, GlobalConstants.StockViewScripsTitle);
-                scrips.AddRange(this.ModelScripsData);
-                return scrips;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(this, ex.ToString());
-                return null;
-            }
-        }
-
-        public List<string> GetScripName()
-        {
-            lock (this._scripmaster)
-            {
-                return this._scripmaster.Select(x => x.ScripName).ToList();
-            }
-        }
-
         public int GetScripCodeFromScripName(string scripName)
         {
             try
@@ -453,38 +410,6 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 GeneralEvents.Reference.RaiseExceptionEvent(StockViewConstants.IssueFrom_StockViewCoreData_GetScripCodeFromScripName, ex.ToString());
                 return 0;
-            }
-        }
-
-        internal bool CheckScripName(string scripName)
-        {
-            try
-            {
-                lock (this._scripmaster)
-                {
-                    return this._scripmaster.ContainsScripName(scripName);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(StockViewConstants.IssueFrom_StockViewCoreData_CheckScripName, ex.ToString());
-                return false;
-            }
-        }
-
-        public string GetScripNameFromScripCode(int scripCode)
-        {
-            try
-            {
-                lock (this._scripmaster)
-                {
-                    return this._scripmaster.GetShortName(scripCode);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.RaiseExceptionEvent(StockViewConstants.IssueFrom_StockViewCoreData_GetScripNameFromScripCode, ex.ToString());
-                return String.Empty;
             }
         }
 

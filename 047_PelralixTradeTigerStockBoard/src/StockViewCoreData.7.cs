@@ -117,123 +117,6 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        public void RaiseOnServerRequest(TradeRequestTranCode transCode, string reqData)
-        {
-            if (dp != null)
-            {
-                // Requests are dropped silently when no handler is attached.
-                dp(transCode, reqData);
-            }
-        }
-
-        /// <summary>
-        /// This returns a copy of the headers filtered by flag, taken under the header list's lock.
-        /// It returns null only when filtering throws.
-        /// </summary>
-        private List<FinancialViewHeaders> GetHeaders(bool flag)
-        {
-            try
-            {
-                lock (this.FinancialViewHeadersList)
-                {
-                    if (flag)
-                    {
-                        return this.FinancialViewHeadersList.Where(new Func<FinancialViewHeaders, bool>(IsFlaggedHeader)).ToList<FinancialViewHeaders>();
-                    }
-                    return this.FinancialViewHeadersList.Where(new Func<FinancialViewHeaders, bool>(IsUnflaggedHeader)).ToList<FinancialViewHeaders>();
-                }
-            }
-            catch (Exception exception)
-            {
-                GeneralEvents.Reference.RaiseOnException(GCN.A(0x2540), exception.ToString());
-            }
-            return null;
-        }
-
-        private DataTable BuildFinancialView(int scripCode)
-        {
-            DataTable table;
-            string str;
-            try
-            {
-                table = DataDealer.CreateFinView();
-                str = GCN.A(0x1D09) + Convert.ToString(scripCode) + GCN.A(0x255D);
-                if (this.ff != null)
-                {
-                    DataTable table2 = this.ff;
-                    lock (table2)
-                    {
-                        DataView defaultView = this.ff.DefaultView;
-                        defaultView.Sort = GCN.A(0x2582);
-                        // Sorting the default view before ToTable means the selected rows, and so
-                        // the report-period columns added below, come out in that sort order.
-                        // Column j+1 holds the values of the j-th selected row.
-                        DataRow[] source = defaultView.ToTable().Select(str);
-                        List<string> list = source.Cast<DataRow>().Select<DataRow, string>(new Func<DataRow, string>(FinancialRowColumnName)).ToList<string>();
-                        bool flag = false;
-                        if (source.Length != 0)
-                        {
-                            // The flag column on the first matching row decides, for the whole
-                            // table, which header set is used and how the first cell of each row
-                            // is written. With no matching rows the flag stays false.
-                            flag = Convert.ToBoolean(Convert.ToString(source[0][GCN.A(0xEBF)]));
-                        }
-                        table.Columns.Add(GCN.A(0x25A7));
-                        foreach (string str2 in list)
-                        {
-                            DataColumn column = table.Columns.Add(str2, Type.GetType(GCN.A(0x25BE)));
-                        }
-                        List<FinancialViewHeaders> list2 = this.GetHeaders(flag);
-                        if (list2 != null)
-                        {
-                            if (list2.Count > 0)
-                            {
-                                for (int i = 0; i <= list2.Count - 1; i++)
-                                {
-                                    DataRow dataRow = table.NewRow();
-                                    if (flag)
-                                    {
-                                        // In flagged mode the first cell holds the header
-                                        // converted to an integer. In unflagged mode it holds the
-                                        // header's text.
-                                        dataRow[0] = Convert.ToInt32(list2[i]);
-                                    }
-                                    else
-                                    {
-                                        dataRow[0] = list2[i].ToString();
-                                    }
-                                    // The loop runs once per source row, so the row count of the
-                                    // source must match the period columns added above. If it
-                                    // didn't, dataRow[j + 1] would fall outside the table.
-                                    for (int j = 0; j <= (source.Length - 1); j++)
-                                    {
-                                        // Each header's ToString() is used as a column name in the
-                                        // source table. EnsureFinancialTable adds one column per
-                                        // header under that same name, so a header without a
-                                        // matching column throws here and the whole view comes
-                                        // back null.
-                                        string str3 = Convert.ToString(source[j][list2[i].ToString()]);
-                                        dataRow[j + 1] = str3;
-                                    }
-                                    table.Rows.Add(dataRow);
-                                }
-                            }
-                        }
-                    }
-                    // A table is returned with only its first column whenever there are no
-                    // matching rows or no headers, including when GetHeaders failed and returned
-                    // null. Null is returned only when ff is missing or an exception occurs.
-                    return table;
-                }
-                return null;
-            }
-            catch (Exception exception)
-            {
-                GeneralEvents.Reference.RaiseOnException(GCN.A(0x25DB), exception.ToString());
-            }
-            return null;
-        }
-
         public void CreateFinancialViewColumns(int scripCode)
         {
             try
@@ -341,11 +224,6 @@ namespace Pelralix.TradeTiger.StockBoard
                 column = new DataColumn(GCN.A(0xEBF), Type.GetType(GCN.A(0x26DD)));
                 this.ff.Columns.Add(column);
             }
-        }
-
-        public DataTable GetFinancialView(int scripCode)
-        {
-            return this.BuildFinancialView(scripCode);
         }
 
         private void EnsureSecondaryTable()

@@ -368,20 +368,6 @@ namespace Pelralix.TradeTiger.StockBoard
             return false;
         }
 
-        public void PlaceOrder(PriceDetails pDetails, BuySellType buySellType, Constants.IgOrderType ordTradeTyp, bool isSam)
-        {
-            try
-            {
-                // Every order from this screen is tagged with the same source code before it is
-                // sent.
-                pDetails.OrderSource = "2696";
-                pDetails.PlaceOrder(buySellType, ordTradeTyp, isSam);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogMessage(null, "PlaceOrder Failed; Detailed Error: " + ex.Message + " " + ex.StackTrace);
-            }
-        }
         public void LoadFromLayout(int scripCode, string scripName , eCompanyTab eTab)
         {
             SelectedScripCode = scripCode;
@@ -392,23 +378,6 @@ namespace Pelralix.TradeTiger.StockBoard
             }         
             if(eTab == eCompanyTab.Peers)
             { RaiseSendPropertyChanged(eStockViewFeed.PeerComparison, true); }
-        }
-        public void RaiseDetailScrip(int scripCode, string scripName , eCompanyTab eTab)
-        {
-            try
-            {
-            // SelectedScripCode changes only when a handler is attached, so without one the call
-            // has no effect.
-            if (dq != null)
-            {
-                SelectedScripCode = scripCode;
-                dq(scripCode, scripName, eTab);
-            }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogMessage(null, ex.ToString());
-            }
         }
         public void RaiseStockBoard()
         {
@@ -425,23 +394,6 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        public StockViewScripDetail GetScripDetailsFromScipName(string scripName)
-        {
-            try
-            {
-                lock (this._scripdetails)
-                {
-                    return this._scripdetails.FirstOrDefault(s => s.ScripName == scripName);
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogMessage(null, ex.ToString());
-            }
-
-            return null;
-        }
-                
         public void GetSelectedNews(NewsView s)
         {
             try

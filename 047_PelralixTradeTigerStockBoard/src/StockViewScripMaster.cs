@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.StockBoard
     /// Scrip master collection; a lookup by code matches only the NSE code.
     /// </summary>
     [Serializable]
-    public class StockViewScripMaster : ObservableCollection<StockViewScrip>
+    public partial class StockViewScripMaster : ObservableCollection<StockViewScrip>
     {
         /// <summary>
         /// Max throws InvalidOperationException on an empty collection, so guard the call before

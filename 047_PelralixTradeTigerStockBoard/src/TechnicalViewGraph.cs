@@ -2,7 +2,7 @@ using System;
 namespace Pelralix.TradeTiger.StockBoard
 {
     [Serializable]
-    public class TechnicalViewGraph 
+    public partial class TechnicalViewGraph 
     {
         
         /// <summary>
@@ -43,6 +43,7 @@ namespace Pelralix.TradeTiger.StockBoard
             this.Reversal = Convert.ToSingle(tv.Reversal.ToString());
             this.InitDate = tv.InitDate;
             this.TechVersion = tv.TechVersion;
+            this.ScripCode = tv.ScripCode;
 
         }
         /// <summary>

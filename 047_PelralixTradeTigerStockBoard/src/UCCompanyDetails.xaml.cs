@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
             // Suggestion source is loaded once at construction; scrips added to the shell later
             // never appear in the list.
-            symbolNames = ScripNameList.SetScripNameList(Pelralix.TradeTiger.Global.Shell.Reference);
+            symbolNames = ScripNameList.SetScripNameList(StockViewCoreData.Reference);
 
             txtAuto.TextChanged += new TextChangedEventHandler(txtAuto_TextChanged);
             // handledEventsToo is true because the ListBox marks left clicks handled when
@@ -70,10 +70,10 @@ namespace Pelralix.TradeTiger.StockBoard
 
             // Subscribes to a global command and is never unsubscribed, so the command keeps this
             // instance reachable after it leaves the view.
-            Commands.RemoveFocusFromSearchBox += new OnDetailScripFocusLostHandler(OncompanyDetailsfocuslost);
+            StockViewCoreData.OnDetailScripLostFocus += new OnDetailScripFocusLostHandler(OncompanyDetailsfocuslost);
             ucFundamentalView.htbFundamentalGraph.OnAddCurrentTickData += new ChartContainer.OnAddCurrentTickDataHandler(OnFundamentalAddCurrentTickData);
 
-            ucTechnicalView.htbTechnicalGraph.OnAddCurrentTickData += new ChartContainer.OnAddCurrentTickDataHandler(OnFundamentalAddCurrentTickData);
+            ucTechnicalView.ChartContainer.OnAddCurrentTickData += new ChartContainer.OnAddCurrentTickDataHandler(OnFundamentalAddCurrentTickData);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 if (string.IsNullOrEmpty(txtAuto.Text.Trim())
-                    || (!Pelralix.TradeTiger.Global.Shell.Reference.ContainsScripName(txtAuto.Text.Trim())
+                    || (!StockViewCoreData.Reference.CheckScripName(txtAuto.Text.Trim())
                     && !oPopup.IsOpen))
                 {
                     if (scripDetail != null)
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         // throws if no scrip has been shown yet; the catch below logs it.
                         if (txtAuto.Text == scripDetail.ScripName)
                         {
-                            if (Pelralix.TradeTiger.Global.Shell.Reference.ContainsScripName(txtAuto.Text.Trim()))
+                            if (StockViewCoreData.Reference.CheckScripName(txtAuto.Text.Trim()))
                             {
                                 if (scripDetail != null)
                                 {
@@ -134,19 +134,19 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     // This local shadows the scripDetail field; the field is replaced only inside
                     // CompanyDetailsView.
-                    StockViewScripDetail scripDetail = ScripNameList.GetScripDetailsFromName(Pelralix.TradeTiger.Global.Shell.Reference, lbSuggestion.SelectedItem.ToString());
-                    Pelralix.TradeTiger.Global.Shell.Reference.SelectedScripCode = scripDetail.ScripCode;
-                    CompanyDetailsView(scripDetail.ScripCode, scripDetail.ScripName, SelectedTab, false);
+                    StockViewScripDetail scripDetail = ScripNameList.GetScripDetailsFromName(StockViewCoreData.Reference, lbSuggestion.SelectedItem.ToString());
+                    StockViewCoreData.Reference.SelectedScripCode = Convert.ToInt32(scripDetail.ScripCode);
+                    CompanyDetailsView(Convert.ToInt32(scripDetail.ScripCode), scripDetail.ScripName, SelectedTab, false);
                 }
                 else if (lbSuggestion.SelectedItem == null)
                 {
                     if (txtAuto.Text == this.scripDetail.ScripName)
                     {
-                        if (Pelralix.TradeTiger.Global.Shell.Reference.ContainsScripName(txtAuto.Text.Trim()))
+                        if (StockViewCoreData.Reference.CheckScripName(txtAuto.Text.Trim()))
                         {
-                            StockViewScripDetail scripDetail = ScripNameList.GetScripDetailsFromName(Pelralix.TradeTiger.Global.Shell.Reference, txtAuto.Text);
-                            Pelralix.TradeTiger.Global.Shell.Reference.SelectedScripCode = scripDetail.ScripCode;
-                            CompanyDetailsView(scripDetail.ScripCode, scripDetail.ScripName, SelectedTab, false);
+                            StockViewScripDetail scripDetail = ScripNameList.GetScripDetailsFromName(StockViewCoreData.Reference, txtAuto.Text);
+                            StockViewCoreData.Reference.SelectedScripCode = Convert.ToInt32(scripDetail.ScripCode);
+                            CompanyDetailsView(Convert.ToInt32(scripDetail.ScripCode), scripDetail.ScripName, SelectedTab, false);
                        }
                     }
                 }
@@ -174,9 +174,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 if (scripDetail == null)
                 {
-                    Pelralix.TradeTiger.Global.Shell.Reference.SelectedFeedToView(eStockViewFeed.CompanyDetails, true);
+                    StockViewCoreData.Reference.SelectedFeedToView(eStockViewFeed.CompanyDetails, true);
 
-                    scripDetail = ScripNameList.GetScripDetailsFromCode(Pelralix.TradeTiger.Global.Shell.Reference, scripCode);
+                    scripDetail = ScripNameList.GetScripDetailsFromCode(StockViewCoreData.Reference, scripCode);
 
                     // Name from the caller overrides the one looked up by code, so the shown name
                     // is always what the user picked.
@@ -185,11 +185,11 @@ namespace Pelralix.TradeTiger.StockBoard
                     txtAuto.Text = scripName;
                     this.DataContext = scripDetail;
                 }
-                else if (scripDetail.ScripCode != scripCode)
+                else if (scripDetail.ScripCode != scripCode.ToString())
                 {
-                    Pelralix.TradeTiger.Global.Shell.Reference.SelectedFeedToView(eStockViewFeed.CompanyDetails, true);
+                    StockViewCoreData.Reference.SelectedFeedToView(eStockViewFeed.CompanyDetails, true);
 
-                    scripDetail = ScripNameList.GetScripDetailsFromCode(Pelralix.TradeTiger.Global.Shell.Reference, scripCode);
+                    scripDetail = ScripNameList.GetScripDetailsFromCode(StockViewCoreData.Reference, scripCode);
 
                     scripDetail.ScripName = scripName;
 
@@ -244,9 +244,8 @@ namespace Pelralix.TradeTiger.StockBoard
         /// </summary>
         private void txtAuto_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // The list instance comes from Commands and is cleared before refilling, so items from
-            // an earlier filter never linger.
-            List<string> symNames = Commands.AllocateSymbolNamesList();
+            // A new list is filled on every change, so items from an earlier filter never linger.
+            List<string> symNames = new List<string>();
             string filterTag = this.txtAuto.Text;
             symNames.Clear();
 
@@ -303,7 +302,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         PriceDetails pd = new PriceDetails();
                         pd.BSType = BuySellType.Buy;
                         pd.ScripName = companyNameSelected;
-                        LiveFeedsEvents.OnScripTickTakenForTrade(Pelralix.TradeTiger.Global.Shell.Reference, pd, pd.Price, Constants.IgOrderType.MarketOrder, false);
+                        LiveFeedsEvents.OnScripTickTakenForTrade(StockViewCoreData.Reference, pd, pd.Price, Constants.IgOrderType.MarketOrder, false);
                     }
                 }
             }
@@ -322,18 +321,18 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Pelralix.TradeTiger.Global.Shell.Reference.DisplayRealTimeViewStatus(false);
+                StockViewCoreData.Reference.DisplayRealTimeViewStatus(false);
 
-                Pelralix.TradeTiger.Global.Shell.Reference.SelectedTab = etab;
+                StockViewCoreData.Reference.CurrentCompanyTab = etab;
 
                 // Peer comparison feed is switched off on every tab change, including when Peers
                 // is chosen.
-                Pelralix.TradeTiger.Global.Shell.Reference.SelectedFeedToView(eStockViewFeed.PeerComparison, false);
+                StockViewCoreData.Reference.SelectedFeedToView(eStockViewFeed.PeerComparison, false);
                 switch (etab)
                 {
                     case eCompanyTab.Position:
                         mycompTab.SelectedIndex = 0;
-                        this.ucPosition.OnViewIndex(false);
+                        this.ucPosition.fetchAndLoadData(false);
                         break;
                     case eCompanyTab.News:
                         mycompTab.SelectedIndex = 1;
@@ -341,61 +340,61 @@ namespace Pelralix.TradeTiger.StockBoard
                         break;
                     case eCompanyTab.FundamentalView:
                         mycompTab.SelectedIndex = 2;
-                        FundamentalViewVM.Reference.LoadGraph();
+                        FundamentalViewVM.Reference.OnNotifyPropertyChanged();
 
                         // Only one chart is kept live: entering the fundamental tab unhooks the
                         // technical chart's feed, and the technical case does the reverse.
                         UCTechnicalView technicalView = tiTechnicalView.Content as UCTechnicalView;
                         if (technicalView != null)
                         {
-                            TechnicalViewMethods.RemoveChartFromHeader(technicalView.htbTechnicalGraph);
-                            GeneralEvents.Reference.OnLogWrite(this, technicalView.htbTechnicalGraph.gk.ToString());
-                            Shell.ChartContainer.RemoveFeedObjectToTimeFrameTask(technicalView.htbTechnicalGraph, technicalView.htbTechnicalGraph.gk, false, null);
+                            technicalView.ChartContainer.ClearData();
+                            GeneralEvents.Reference.OnLogWrite(this, technicalView.ChartContainer.gk.ToString());
+                            ChartDataManager.GetInstance().RemoveChartRequest(technicalView.ChartContainer, technicalView.ChartContainer.gk, false, null);
                         }
 
                         // The fundamental and technical tabs request sell/buy ratio data with
                         // different transaction codes, 20054 and 20053.
                         LiveFeedsEvents.OnGetObtainSellBuyRatioData
-                            (Pelralix.TradeTiger.Global.Shell.Reference, Constants.TradeRequestTranCode.TRADE_REQUEST_TRAN_CODE_20054, "");
+                            (StockViewCoreData.Reference, Constants.TradeRequestTranCode.TRADE_REQUEST_TRAN_CODE_20054, "");
 
                         break;
                     case eCompanyTab.TechnicalView:
                         mycompTab.SelectedIndex = 3;
-                        if (TechnicalViewVM.Reference != null)
+                        if (StockViewCoreData.Reference != null)
                         {
-                            TechnicalViewVM.Reference.RemoveLocationService();
+                            StockViewCoreData.Reference.RemoveLocationService();
                         }
 
                         UCFundamentalView fundamentalView = tiFundamentalView.Content as UCFundamentalView;
                         if (fundamentalView != null)
                         {
-                            TechnicalViewMethods.RemoveChartFromHeader(fundamentalView.htbFundamentalGraph);
+                            fundamentalView.htbFundamentalGraph.ClearData();
                             GeneralEvents.Reference.OnLogWrite(this, fundamentalView.htbFundamentalGraph.gk.ToString());
-                            Shell.ChartContainer.RemoveFeedObjectToTimeFrameTask(fundamentalView.htbFundamentalGraph, fundamentalView.htbFundamentalGraph.gk, false, null);
+                            ChartDataManager.GetInstance().RemoveChartRequest(fundamentalView.htbFundamentalGraph, fundamentalView.htbFundamentalGraph.gk, false, null);
                         }
 
                         LiveFeedsEvents.OnGetObtainSellBuyRatioData
-                                    (Pelralix.TradeTiger.Global.Shell.Reference, Constants.TradeRequestTranCode.TRADE_REQUEST_TRAN_CODE_20053, "");
+                                    (StockViewCoreData.Reference, Constants.TradeRequestTranCode.TRADE_REQUEST_TRAN_CODE_20053, "");
 
                         break;
                     case eCompanyTab.MarketView:
                         mycompTab.SelectedIndex = 4;
-                        MarketViewVM.Reference.MarketViewFocus();
+                        MarketViewVM.Reference.OnNotifyPropertyChanged();
                         break;
 
                     case eCompanyTab.Financials:
                         mycompTab.SelectedIndex = 5;
-                        if (FinancialsVM.Reference != null)
+                        if (StockViewCoreData.Reference != null)
                         {
-                            FinancialsVM.Reference.RemoveLocationService();
+                            StockViewCoreData.Reference.RemoveLocationService();
                         }
                         break;
 
                     case eCompanyTab.Peers:
                         mycompTab.SelectedIndex = 6;
-                        if (PeersVM.Reference != null)
+                        if (StockViewCoreData.Reference != null)
                         {
-                            PeersVM.Reference.RemoveLocationService();
+                            StockViewCoreData.Reference.RemoveLocationService();
                         }
                         break;
                 }
@@ -417,15 +416,15 @@ namespace Pelralix.TradeTiger.StockBoard
                 UCTechnicalView technicalView = tiTechnicalView.Content as UCTechnicalView;
                 if (technicalView != null)
                 {
-                    TechnicalViewMethods.RemoveChartFromHeader(technicalView.htbTechnicalGraph);
-                    Shell.ChartContainer.RemoveFeedObjectToTimeFrameTask(technicalView.htbTechnicalGraph, technicalView.htbTechnicalGraph.gk, false, null);
+                    technicalView.ChartContainer.ClearData();
+                    ChartDataManager.GetInstance().RemoveChartRequest(technicalView.ChartContainer, technicalView.ChartContainer.gk, false, null);
                 }
 
                 UCFundamentalView fundamentalView = tiFundamentalView.Content as UCFundamentalView;
                 if (fundamentalView != null)
                 {
-                    TechnicalViewMethods.RemoveChartFromHeader(fundamentalView.htbFundamentalGraph);
-                    Shell.ChartContainer.RemoveFeedObjectToTimeFrameTask(fundamentalView.htbFundamentalGraph, fundamentalView.htbFundamentalGraph.gk, false, null);
+                    fundamentalView.htbFundamentalGraph.ClearData();
+                    ChartDataManager.GetInstance().RemoveChartRequest(fundamentalView.htbFundamentalGraph, fundamentalView.htbFundamentalGraph.gk, false, null);
                 }
             }
             catch (Exception ex)
@@ -528,7 +527,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         // know, just re-shows the current scrip; anything else tries to load.
                         if (string.IsNullOrEmpty(txtAuto.Text.Trim())
                         || ((txtAuto.Text == scripDetail.ScripName)
-                        && (!Pelralix.TradeTiger.Global.Shell.Reference.ContainsScripName(txtAuto.Text.Trim()))))
+                        && (!StockViewCoreData.Reference.CheckScripName(txtAuto.Text.Trim()))))
                         {
                             lbSuggestion.ItemsSource = null;
                             scripDetail.ScripName = scripDetail.ScripName;
@@ -576,7 +575,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         else
                         {
                             if ((lbSuggestion.SelectedItem == null) && (lbSuggestion.Items.Count <= 1)
-                                && Pelralix.TradeTiger.Global.Shell.Reference.ContainsScripName(txtAuto.Text.Trim())
+                                && StockViewCoreData.Reference.CheckScripName(txtAuto.Text.Trim())
                                 && (!lbSuggestion.IsFocused))
                             {
                                 if (scripDetail != null)
@@ -586,7 +585,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                             else if ((lbSuggestion.SelectedItem == null) && (lbSuggestion.Items.Count == 0))
                             {
-                                if (!(Pelralix.TradeTiger.Global.Shell.Reference.ContainsScripName(txtAuto.Text.Trim())))
+                                if (!(StockViewCoreData.Reference.CheckScripName(txtAuto.Text.Trim())))
                                 {
                                     if (scripDetail != null)
                                     {
@@ -645,7 +644,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // Toggles the shell between its narrow and wide layouts.
-                Pelralix.TradeTiger.Global.Shell.Reference.SetNarrowandWideView();
+                StockViewCoreData.Reference.SetNarrowandWideView();
             }
             catch (Exception ex)
             {

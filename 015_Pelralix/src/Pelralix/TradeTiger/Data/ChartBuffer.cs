@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Data
 {
-    public class ChartBuffer
+    public partial class ChartBuffer
     {
         public List<object> Expressions;
         private GraphData graphData;
