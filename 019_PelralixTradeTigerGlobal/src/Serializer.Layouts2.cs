@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>The program's folder, where the stock view keeps the scrips' details it read (StockView.Core's reader).</summary>
         public static string ApplicationPath
         {
-            get { return System.AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/'); }
+            get { return Pelralix.TradeTiger.Tools.FoldersPath.Reference.ApplicationPath; }
         }
     }
 }

@@ -368,17 +368,6 @@ namespace Pelralix.TradeTiger.StockBoard
             return false;
         }
 
-        public void LoadFromLayout(int scripCode, string scripName , eCompanyTab eTab)
-        {
-            SelectedScripCode = scripCode;
-            // Details are fetched only for a positive code. Zero means no scrip was selected.
-            if (SelectedScripCode > 0)
-            {
-                FetchDetailsThread(false);
-            }         
-            if(eTab == eCompanyTab.Peers)
-            { RaiseSendPropertyChanged(eStockViewFeed.PeerComparison, true); }
-        }
         public void RaiseStockBoard()
         {
             try

@@ -15,8 +15,8 @@ namespace Pelralix.TradeTiger.StockBoard
     // What the company details screen, its tabs and charts read of the data holder, moved unchanged out of the pieces
     // that stay out: GetViewIdFromViewName, GetViewFromViewId and GetViews from .2; CheckScripName, GetScripName,
     // GetScripNameFromScripCode, SetCmbScripName and GetIndexView from .6; RaiseOnServerRequest, GetHeaders,
-    // BuildFinancialView and GetFinancialView from .7; RaiseDetailScrip, GetScripDetailsFromScipName and PlaceOrder
-    // from .8; GetFundamentalViewData and GetTechnicalViewData from .3; GetFundamentalView from .12; the position
+    // BuildFinancialView and GetFinancialView from .7; RaiseDetailScrip, GetScripDetailsFromScipName, PlaceOrder and
+    // LoadFromLayout (whose RaiseSendPropertyChanged is SelectedFeedToView) from .8; GetFundamentalViewData and GetTechnicalViewData from .3; GetFundamentalView from .12; the position
     // export (ConvertToDataTable, GetColumnsToExport, ExportToExcel) from .11.
     public partial class StockViewCoreData
     {
@@ -529,6 +529,18 @@ namespace Pelralix.TradeTiger.StockBoard
                 writer?.Dispose();
             }
 
+        }
+
+        public void LoadFromLayout(int scripCode, string scripName , eCompanyTab eTab)
+        {
+            SelectedScripCode = scripCode;
+            // Details are fetched only for a positive code. Zero means no scrip was selected.
+            if (SelectedScripCode > 0)
+            {
+                FetchDetailsThread(false);
+            }         
+            if(eTab == eCompanyTab.Peers)
+            { SelectedFeedToView(eStockViewFeed.PeerComparison, true); }
         }
     }
 }

@@ -81,9 +81,8 @@ namespace Pelralix.TradeTiger.StockBoard
         public bool IsRealTimeView { get; private set; }
 
         /// <summary>
-        /// The feed the view shows. The company details feed on asks the server for the selected scrip's details
-        /// (StockViewScripDetails, with its scrip code), which AddStockViewScripDetailsData reads when they come; a
-        /// feed switched off is no longer the current one.
+        /// The feed the view shows: the company details feed on fetches the selected scrip's details; a feed switched
+        /// off is no longer the current one.
         /// </summary>
         public void SelectedFeedToView(eStockViewFeed feed, bool isOn)
         {
@@ -98,16 +97,25 @@ namespace Pelralix.TradeTiger.StockBoard
             CurrentFeed = feed;
             if (feed == eStockViewFeed.CompanyDetails && SelectedScripCode > 0)
             {
-                OrderReportHeader request = new OrderReportHeader
-                {
-                    TranCode = ((int)TradeRequestTranCode.StockViewScripDetails).ToString(),
-                    RequestNumber = SelectedScripCode.ToString(),
-                    SessionId = Constants.SessionID.ToString(),
-                    ClientCode = Constants.ClientId,
-                    ScripCode = SelectedScripCode.ToString(),
-                };
-                RaiseOnServerRequest(TradeRequestTranCode.StockViewScripDetails, request.ToString());
+                FetchDetailsThread(false);
             }
+        }
+
+        /// <summary>
+        /// Asks the server for the selected scrip's details (StockViewScripDetails: a trading link request carrying its
+        /// scrip code), which AddStockViewScripDetailsData reads when they come.
+        /// </summary>
+        private void FetchDetailsThread(bool isRefresh)
+        {
+            OrderReportHeader request = new OrderReportHeader
+            {
+                TranCode = ((int)TradeRequestTranCode.StockViewScripDetails).ToString(),
+                RequestNumber = SelectedScripCode.ToString(),
+                SessionId = Constants.SessionID.ToString(),
+                ClientCode = Constants.ClientId,
+                ScripCode = SelectedScripCode.ToString(),
+            };
+            RaiseOnServerRequest(TradeRequestTranCode.StockViewScripDetails, request.ToString());
         }
 
         /// <summary>Keeps details for the scrip, empty until the server's details of it come, and returns them.</summary>

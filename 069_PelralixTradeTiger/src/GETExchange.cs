@@ -38,6 +38,12 @@ namespace Pelralix.TradeTiger
                 var tranCode = (TradeRequestTranCode)Enum.Parse(typeof(TradeRequestTranCode), Convert.ToString(header.TranCode));
                 switch (tranCode)
                 {
+                    case TradeRequestTranCode.StockViewScripDetails:
+                        // The stock view's scrip details (the reply to the data holder's request): the records after
+                        // the nine header pairs, each closed by the record delimiter, go to the data holder's reader.
+                        StockBoard.StockViewCoreData.Reference.AddStockViewScripDetailsData(string.Join("|", data.Skip(9))
+                            .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries).ToList());
+                        break;
                     case TradeRequestTranCode.EtiOptionChain:
                     case TradeRequestTranCode.EtiFutureChain:
                         {

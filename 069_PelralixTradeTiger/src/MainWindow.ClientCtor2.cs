@@ -123,15 +123,6 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// Sets the company details tool window of toolWndKey to a scrip and tab (the stock view's detail view). The
-        /// company details screen (047 UCCompanyDetails) stands in no built file, so no window is made and the
-        /// detail view is not shown.
-        /// </summary>
-        public void SetCompanyDetailsWindow(int scripCode, string scripName, eCompanyTab eTab, string toolWndKey, bool isLoadLayout, string layoutName)
-        {
-        }
-
-        /// <summary>
         /// Brings the docked tool window of toolWndKey to the front (when isActivate); false when the dock site
         /// holds no such window.
         /// </summary>

@@ -22,6 +22,9 @@ namespace Pelralix.TradeTiger
         internal static class StringResources
         {
             internal const string AllDerivativesExchangeName = "AllDerivativesExchangeName";
+
+            /// <summary>A text of the program's string table (the company details window's title and error).</summary>
+            internal static string Get(int offset) { return global::TradeTiger.StringTable.Get(offset); }
             internal const string MyDerivatives = "MyDerivatives";
             internal const string NCDName = Constants.NCDEX;
             internal const string optionChain = "optionChain";

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The user-activity update that the menu handlers make when they open a module (MainWindow.Method.Research's
-    /// handlers and MainWindow.54's ToolsStockView_Click: UpdateUserActivity(this, key, true), after UATLog.WriteUAT).
+    /// handlers: UpdateUserActivity(this, key, true), after UATLog.WriteUAT).
     /// </summary>
     public partial class MainWindow
     {

@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
 
         public void StockViewCoreData_OnInitiateDetailView(int scripCode, string scripName, eCompanyTab eTab)
         {
-            MainWindow.Reference.SetCompanyDetailsWindow(scripCode, scripName, eTab, "COM_DETAIL_PANEL", false, "");
+            MainWindow.Reference.CreateStockCompanyDetailsToolWindow(scripCode, scripName, eTab, "COM_DETAIL_PANEL", false, "");
             var isloaded = MainWindow.Reference.LoadToolWindow("COM_DETAIL_PANEL", true);
         }
 

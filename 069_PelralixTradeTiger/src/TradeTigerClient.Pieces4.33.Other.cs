@@ -33,7 +33,6 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
     {
-        public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
         public void InitializeSmartSerachData()
         {
             #region Smart Search
@@ -520,25 +519,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        internal void InitSetStockViewCompanyDetails()
-        {
-            try
-            {
-                // Created once and then reused; the back-click event is subscribed only when the
-                // control is made, so repeated calls add no duplicate handlers.
-                if (UCStockViewCompanyDetails == null)
-                {
-                    UCStockViewCompanyDetails = new UCCompanyDetails();
-                    UCStockViewCompanyDetails.OnBackClicked += new UCDetailScripOnBackClickHandler(UCStockViewCompanyDetails_OnBackClicked);
-                    UCStockViewCompanyDetails.AddCurrentTickData = new OnAddCurrentTickDataHandler(CompanyDetailPanel_OnAddCurrentTickData);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(32019), ex);
-            }
-        }
-
         public void StockViewPositionLockUnlock()
         {
             try
@@ -559,28 +539,6 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 Logger.Logger.Reference.LogError(global::TradeTiger.StringTable.Get(32088) + ex.Message + global::TradeTiger.StringTable.Get(440) + ex.StackTrace);
-            }
-        }
-
-        private void UCStockViewCompanyDetails_OnBackClicked()
-        {
-            try
-            {
-                // If the left panel is not loaded, its service instance is created first so
-                // LoadToolWindow has something to show.
-                if (MainWindow.Reference.IsToolWindowLoaded("STKVW_LFT_PANEL"))
-                {
-                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
-                }
-                else
-                {
-                    MainWindow.Reference.ExecuteServicesUsingNewInstance("STKVW_LFT_PANEL", "");
-                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Reference.LogException(ex);
             }
         }
 

@@ -321,6 +321,10 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(AdminReport(fields)));
             }
+            else if (IsStockViewRequest(fields))
+            {
+                Send(Encoding.Default.GetBytes(StockView(fields)));
+            }
             else
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);

@@ -2,14 +2,15 @@ using System.Windows;
 
 namespace A
 {
-    // Call forwarders of MainWindow.54's stock view handler and header help button, named by the readable handlers of the same
-    // shape in MainWindow.Method.Research (ToolsRsrchPerformance_Click: UATLog.WriteUAT(this, key, ""); bool webResult =
-    // UpdateUserActivity(this, key, true)): dLV.C the activity note, FAD.A the activity update. dLV.A is the general learn view
-    // that the help button named LearnIcon opens; no file holds that view, so it opens nothing.
+    // Call forwarders of MainWindow.54's stock view handler and header help button. dLV.C is the activity note, named by the
+    // readable handlers of the same shape in MainWindow.Method.Research (ToolsRsrchPerformance_Click: UATLog.WriteUAT(this,
+    // key, "")). FAD.A is what the stock view item does after it: its arguments (the main window, the stock view's menu key,
+    // true) and its result (isWindowVisible) name the stock view window shown, which is MainWindow.ShowStockView. dLV.A is
+    // the general learn view that the help button named LearnIcon opens; no file holds that view, so it opens nothing.
     internal static partial class dLV
     {
         internal static void C(Pelralix.TradeTiger.MainWindow window, string key, string detail) { Pelralix.TradeTiger.UATLog.WriteUAT(window, key, detail); }
         internal static void A(Window owner) { }
     }
-    internal static partial class FAD { internal static bool A(Pelralix.TradeTiger.MainWindow window, string key, bool isOpen) { return window.UpdateUserActivity(window, key, isOpen); } }
+    internal static partial class FAD { internal static bool A(Pelralix.TradeTiger.MainWindow window, string key, bool isOpen) { return window.ShowStockView(key, isOpen); } }
 }

@@ -1,0 +1,66 @@
+using System;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.StockBoard;
+
+namespace Pelralix.TradeTiger
+{
+    // The stock view's company details control of the client, moved unchanged out of TradeTigerClient.Pieces4.33.Other
+    // (kind d): the field UCStockViewCompanyDetails, InitSetStockViewCompanyDetails, which makes it and hooks its
+    // events (the back event and the charts' current tick request are the data holder's and the control's static
+    // events), and UCStockViewCompanyDetails_OnBackClicked; CompanyDetailPanel_OnAddCurrentTickData is written.
+    public sealed partial class TradeTigerClient
+    {
+        public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
+
+        internal void InitSetStockViewCompanyDetails()
+        {
+            try
+            {
+                // Created once and then reused; the back-click event is subscribed only when the
+                // control is made, so repeated calls add no duplicate handlers.
+                if (UCStockViewCompanyDetails == null)
+                {
+                    UCStockViewCompanyDetails = new UCCompanyDetails();
+                    StockViewCoreData.OnBackClicked += new UCDetailScripOnBackClickHandler(UCStockViewCompanyDetails_OnBackClicked);
+                    UCCompanyDetails.OnAddCurrentTickData += new OnAddCurrentTickDataHandler(CompanyDetailPanel_OnAddCurrentTickData);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(32019), ex);
+            }
+        }
+
+        private void UCStockViewCompanyDetails_OnBackClicked()
+        {
+            try
+            {
+                // If the left panel is not loaded, its service instance is created first so
+                // LoadToolWindow has something to show.
+                if (MainWindow.Reference.IsToolWindowLoaded("STKVW_LFT_PANEL"))
+                {
+                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
+                }
+                else
+                {
+                    MainWindow.Reference.ExecuteServicesUsingNewInstance("STKVW_LFT_PANEL", "");
+                    var isToolWindowLoaded = MainWindow.Reference.LoadToolWindow("STKVW_LFT_PANEL", true);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Reference.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// A company details chart asks for the current tick of its scrip: the scrip's feed is subscribed for the
+        /// stock view, so its ticks come.
+        /// </summary>
+        private void CompanyDetailPanel_OnAddCurrentTickData(GraphKey graphKey)
+        {
+            MarketWatchItem scrip = new MarketWatchItem { ScripCode = graphKey.ScripCode, Exchange = graphKey.Exchange };
+            FeedServerExchanges.SubscribeUnsubscribeScrip(new System.Collections.Generic.List<MarketWatchItem> { scrip }, true, Constants.TTModules.StockView);
+        }
+    }
+}
