@@ -23,8 +23,8 @@ namespace Pelralix.TradeTiger
         {
             internal const string AllDerivativesExchangeName = "AllDerivativesExchangeName";
 
-            /// <summary>A text of the program's string table (the company details window's title and error).</summary>
-            internal static string Get(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+            /// <summary>A text of the resources by its id (the company details window's title and error); no file gives them, so each is its own id.</summary>
+            internal static string Get(int id) { return id.ToString(); }
             internal const string MyDerivatives = "MyDerivatives";
             internal const string NCDName = Constants.NCDEX;
             internal const string optionChain = "optionChain";

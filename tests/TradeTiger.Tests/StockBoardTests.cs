@@ -1,6 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.NewsandEventsNew;
 using Pelralix.TradeTiger.StockBoard;
+using TradeServer;
 using Xunit;
+using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode;
 
 namespace TradeTiger.Tests
 {
@@ -76,6 +87,57 @@ namespace TradeTiger.Tests
             Assert.Null(views.GetIndexViewByScripCode(17, "DAILY TREND"));
             Assert.Equal("NC", views.GetExchangeCode(17));
             Assert.All(views.GetIndexViewScrips(), scrip => Assert.Equal("NIFTY (NC)", scrip.IndexName));
+        }
+
+        // The stock view of a scrip asks the server for the scrip's details (StockViewCoreData.FetchDetailsThread: a
+        // trading link request, TranCode StockViewScripDetails, ScripCode the scrip). The reply is read as the client
+        // reads it (CRawSClient.TakeReply, OrderReportHeader.GetHeader, GETExchange's StockViewScripDetails case): a
+        // header without ExCode, so the general trade link takes it, then the scrip's record in the layout the data
+        // holder's reader (AddStockViewScripDetailsData) takes; a scrip the server does not list gets no record.
+        // The data holder and its reader do not load under Mono (StockViewDashBoard's brush, Utility's window).
+        [Fact]
+        public void AStockViewAsksTheServerForTheScripsDetailsAndGetsItsRecord()
+        {
+            string scrips = Path.GetTempFileName();
+            File.WriteAllLines(scrips, new[] { "NC|EQ|2885|RELIANCE|245000" });
+            using (Server server = new Server(Scrip.Load(scrips), 0))
+            {
+                server.Start();
+                CRawSClient link = new CRawSClient { EOL = "EOT" };
+                List<string[]> replies = new List<string[]>();
+                ManualResetEventSlim connected = new ManualResetEventSlim();
+                link.OnConnected += (sender, e) => connected.Set();
+                link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); Monitor.PulseAll(replies); } };
+                link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+                Assert.True(connected.Wait(TimeSpan.FromSeconds(10)));
+                string code = ((int)TradeRequestTranCode.StockViewScripDetails).ToString();
+                Func<string, string[]> details = scripCode =>
+                {
+                    OrderReportHeader request = new OrderReportHeader { TranCode = code, RequestNumber = scripCode, SessionId = "1", ClientCode = "C1", ScripCode = scripCode };
+                    link.SendBytes(Encoding.Default.GetBytes(request.ToString()));
+                    string[] reply;
+                    lock (replies)
+                    {
+                        while (replies.Count == 0)
+                            Assert.True(Monitor.Wait(replies, TimeSpan.FromSeconds(10)));
+                        reply = replies[0];
+                        replies.RemoveAt(0);
+                    }
+                    OrderReportHeader header = OrderReportHeader.GetHeader(reply);
+                    Assert.True(string.IsNullOrEmpty(header.ExCode));
+                    Assert.Equal(new[] { code, scripCode }, new[] { header.TranCode, header.RequestNumber });
+                    return string.Join("|", reply.Skip(9)).Split(new[] { "#!" }, StringSplitOptions.RemoveEmptyEntries);
+                };
+
+                string[] record = details("2885").Single().Split('|');
+                Assert.Equal(8, record.Length);
+                Assert.Equal(new[] { "2885", "RELIANCE" }, record.Take(2));
+                Assert.True(double.Parse(record[3]) >= double.Parse(record[2]) && double.Parse(record[2]) >= double.Parse(record[4]));
+                Assert.True(int.Parse(record[7]) > 0);
+                Assert.Empty(details("999999"));
+                link.Disconnect();
+            }
+            File.Delete(scrips);
         }
     }
 }
