@@ -38,10 +38,10 @@ namespace Pelralix.TradeTiger.StockBoard
             holder.PlaceOrder(priceDetails, priceDetails.BSType, orderType, isSam);
         }
 
-        /// <summary>The view data of the tran code asked of the server, through the data holder's server request.</summary>
+        /// <summary>The selected scrip's view data of the tran code (a chart tab's), asked of the server by the data holder.</summary>
         internal static void OnGetObtainSellBuyRatioData(StockViewCoreData holder, Constants.TradeRequestTranCode transCode, string reqData)
         {
-            holder.RaiseOnServerRequest(transCode, reqData);
+            holder.RequestSelectedScripData(transCode, reqData);
         }
     }
 

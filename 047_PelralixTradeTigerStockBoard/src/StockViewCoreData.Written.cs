@@ -102,20 +102,31 @@ namespace Pelralix.TradeTiger.StockBoard
         }
 
         /// <summary>
-        /// Asks the server for the selected scrip's details (StockViewScripDetails: a trading link request carrying its
-        /// scrip code), which AddStockViewScripDetailsData reads when they come.
+        /// Asks the server for the selected scrip's details (StockViewScripDetails), which AddStockViewScripDetailsData
+        /// reads when they come.
         /// </summary>
         private void FetchDetailsThread(bool isRefresh)
         {
+            RequestSelectedScripData(TradeRequestTranCode.StockViewScripDetails, string.Empty);
+        }
+
+        /// <summary>
+        /// A request of the selected scrip's data of the tran code (a trading link request: the code, the scrip as its
+        /// number and scrip code, the session and client, and the data given as its message), sent on through the
+        /// data holder's server request (OnServerRequest).
+        /// </summary>
+        internal void RequestSelectedScripData(TradeRequestTranCode transCode, string reqData)
+        {
             OrderReportHeader request = new OrderReportHeader
             {
-                TranCode = ((int)TradeRequestTranCode.StockViewScripDetails).ToString(),
+                TranCode = ((int)transCode).ToString(),
                 RequestNumber = SelectedScripCode.ToString(),
                 SessionId = Constants.SessionID.ToString(),
                 ClientCode = Constants.ClientId,
                 ScripCode = SelectedScripCode.ToString(),
+                Message = string.IsNullOrEmpty(reqData) ? null : reqData,
             };
-            RaiseOnServerRequest(TradeRequestTranCode.StockViewScripDetails, request.ToString());
+            RaiseOnServerRequest(transCode, request.ToString());
         }
 
         /// <summary>Keeps details for the scrip, empty until the server's details of it come, and returns them.</summary>
