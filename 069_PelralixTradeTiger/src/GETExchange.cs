@@ -354,8 +354,8 @@ namespace Pelralix.TradeTiger
                             var iTotalSegments = (int)HexDec(header.TotalSegments);
                             if (iMessageCount > 0 && iTotalSegments > 0)
                             {
-                                // Splitting semi-colon in between to get the individual series of form "600|SBI|SBI2109|..."
-                                var varListMinSeries = data[0].Substring(9, (data[0].Length - 9))
+                                // The body follows the nine header fields; it is cut into the research messages at the record delimiter.
+                                var varListMinSeries = string.Join("|", data, 9, data.Length - 9)
                                     .Split(Constants.RecordDelimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
                                 foreach (var item in varListMinSeries)
@@ -1350,6 +1350,11 @@ namespace Pelralix.TradeTiger
 
                             break;
                         }
+                    case TradeRequestTranCode.XltOptionCoreRequest:
+                    case TradeRequestTranCode.XltOptionCallRequest:
+                    case TradeRequestTranCode.TradeHunterCallWatch:
+                        IgniteReply(tranCode, data);
+                        break;
                     case TradeRequestTranCode.XLTOptGetSummary:
                         {
                             var iMessageCount = (int)HexDec(header.MessageCount);

@@ -66,12 +66,13 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The market watch menu's Add Scrip: opens the add-scrip pane for the focused watch (CreateAddScripToolWindow,
-        /// keyed Constants.AddScripWindow, as the market watch ribbon's DisplayMarketWatch opens it); the scrip and list
-        /// arguments are unused, as in OpenAddScripWindow.
+        /// keyed Constants.AddScripWindow, as the market watch ribbon's DisplayMarketWatch opens it, for a market watch as
+        /// its sender); the scrip and list arguments are unused, as in OpenAddScripWindow.
         /// </summary>
         internal void OpenResearchWindow(MainWindow window, object scrip, object scripList)
         {
             window.CreateAddScripToolWindow(Constants.AddScripWindow);
+            TradeTigerClient.Reference.AddScripWindow.OpenFrom = Constants.MarketWatch;
         }
 
         /// <summary>
@@ -106,13 +107,15 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Opens the client's research call screen (043 ResearchCallControl) in the dock site, keyed by the research
-        /// type, as the research call opener of MainWindow.Research4 opens its screen, and sets the screen's research
-        /// type; true when the screen is open.
+        /// Opens the client's research call screen (043 ResearchCallControl, made and wired once by
+        /// TradeTigerClient.InitResearchCallWindow) in the dock site, keyed by the research type, as the research call
+        /// opener of MainWindow.Research4 opens its screen, and sets the screen's research type; true when the screen is
+        /// open.
         /// </summary>
         internal bool OpenResearchCallControlWindow(TradeTigerClient client, string researchType)
         {
-            OpenKeyToolWindow(researchType, () => client.ResearchCallControlWindow ?? new ResearchCallControl());
+            client.InitResearchCallWindow();
+            OpenKeyToolWindow(researchType, () => client.ResearchCallControlWindow);
             ToolWindow toolWindow = dockSiteMain.ToolWindows[researchType];
             ResearchCallControl researchCallControl = toolWindow != null ? toolWindow.Content as ResearchCallControl : null;
             if (researchCallControl == null)

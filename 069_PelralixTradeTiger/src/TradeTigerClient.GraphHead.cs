@@ -30,11 +30,16 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// A research watch's request to unlock a locked module (UnlockResearch): no file holds the unlock of a
-        /// research module, so the module stays locked and nothing is opened.
+        /// A research screen's request to unlock (the research call screen's submit and the research watches' order and
+        /// call actions raise it while the terminal is locked): the terminal's PIN unlock runs, as the Generate Calls
+        /// button runs it on a locked terminal; the screen's action is then taken again by the user.
         /// </summary>
         internal void UnlockModule(string moduleName)
         {
+            if (Constants.IsTerminalLocked)
+            {
+                UnlockProcess(Constants.MessageToUnlockPin);
+            }
         }
 
         /// <summary>
@@ -73,11 +78,13 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// A research watch's scrips for the advanced market summary: kept nowhere, as the stock ideas' handler of
-        /// the same event.
+        /// A research watch's add-scrip menu items (UCStrategyWatch.AddScrip and UCCommWatch.AddScrip raise this event for
+        /// every add menu but the advance one, which raises OnAddScrip): the calls' scrips go to the focused market
+        /// watch, as OnResearchAddScrip adds them; no file holds a scrip list of the advanced market summary.
         /// </summary>
         private void OnResearchAddScripAdvMktSummary(string action, List<MarketWatchItem> items)
         {
+            OnResearchAddScrip(action, items);
         }
     }
 }
