@@ -334,6 +334,10 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(Research(request)));
             }
+            else if (IsStockViewRequest(fields))
+            {
+                Send(Encoding.Default.GetBytes(StockView(fields)));
+            }
             else if (!AnswerIgnite(request, fields))
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);
