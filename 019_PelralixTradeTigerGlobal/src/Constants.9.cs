@@ -143,7 +143,8 @@ namespace Pelralix.TradeTiger.Global
             TradeHunterCalls = TRADE_HUNTER_CALLS, TradeHunterCeveatScan = 223, TradeHunterLevelWatch = TRADEHUNTERLEVELWATCH, TradeHunterScanner = 224, TradeTiger_Ignite = 225, TwoStrokeTool = 226, UpdateSecCode = 227, ValuePricing = 228,
             XBR = 229, XLTCallWatch = 230, XLTLite = 231, XLTPro = 232, XLTUser = 233, XLT_COSTAR = 234, XLT_GENERATE_CALLS = 235, XLT_IGNITE_CHART = 236,
             XLT_MAK_CHART = 237, XLT_OPTIONS = XLTOptions, XLT_TO_UPDATE_CHART = 238, XltOption = 239, XltOverlay = 240, XltPicks = 241, alphaScreenCash = 242, alphaScreenCurrency = 243,
-            alphaScreenfno = 244, de_Ignite_Scanner_UPR = 245, eTHCalls = 246, eTHCallsPremiumLevel = 247, HotCall = 248, Cockpit = 249, MOD_PowerTrader = 250, MOD_Scanner = 251
+            alphaScreenfno = 244, de_Ignite_Scanner_UPR = 245, eTHCalls = 246, eTHCallsPremiumLevel = 247, HotCall = 248, Cockpit = 249, MOD_PowerTrader = 250, MOD_Scanner = 251,
+            IgniteHitListSecurityType = 252
         }
         
         /// <summary>

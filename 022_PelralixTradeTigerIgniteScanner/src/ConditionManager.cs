@@ -21,6 +21,26 @@ namespace Pelralix.TradeTiger.IgniteScanner
         public static List<string> ComparisionOperator = Enum.GetNames(typeof(ComparisionOperator)).ToList();
         /// <summary>Operator names offered when the left operand is a PE band (its band number is compared).</summary>
         public static List<string> ComparisionOperatorForPEBand = new List<string> { IgniteScanner.ComparisionOperator.Equal.ToString(), IgniteScanner.ComparisionOperator.NotEqual.ToString() };
+        /// <summary>The Gann high-low and trend plottings (their Parameters say which), which join a Gann left study's operands.</summary>
+        public static ObservableCollection<Study> LstGannHiLowStudy = new ObservableCollection<Study>();
+        /// <summary>The studies the Inside operator takes (an entry named All lets the left operand's list offer High).</summary>
+        public static ObservableCollection<Study> LstInsideOperatorStudy = new ObservableCollection<Study>();
+    }
+
+    /// <summary>
+    /// The operands the left study's dropdown offers: rebuilt from GeneralList each time it opens
+    /// (ScannerConditionDetWnd.LoadLeftOperands).
+    /// </summary>
+    public static class ConditionEngine
+    {
+        public static ObservableCollection<Study> OperatorList = new ObservableCollection<Study>();
+    }
+
+    /// <summary>The kinds of a Gann study's plotting (Study.Parameters), each valued by its name.</summary>
+    public static class General
+    {
+        public const string GannPlotting = "GannPlotting";
+        public const string TrendPlotting = "TrendPlotting";
     }
 
     /// <summary>Short names a scrip field holds when it has none.</summary>

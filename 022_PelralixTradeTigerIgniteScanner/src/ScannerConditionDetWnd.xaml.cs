@@ -82,21 +82,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
         public bool IsDropdownOpened
         { get { return (bool)GetValue(IsDropdownOpenedProperty); } set { SetValue(IsDropdownOpenedProperty, value); } }
-        public void SetConditionSource()
-        {
-            try
-            {
-                RKScanner rkScanner = new RKScanner();
-                // Setting the source to null first makes the combo rebind even when ConditionList
-                // is the same collection instance as before.
-                cbCondition.ItemsSource = null;
-                cbCondition.ItemsSource = ConditionManager.ConditionList;
-            }
-            catch (Exception exc)
-            {
-                Pelralix.TradeTiger.Logger.Logger.GetInstance.LogAppException4(GeneralEvents.Reference, this, "Exception: " + exc.Message + " StackTrace:" + exc.StackTrace);
-            }
-        }
         private void DatePeriod()
         {
             try

@@ -334,32 +334,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 break;
                             }
                         case Constants.RequestTranCode.SCANNERRESULTRESPONSE:
-                            if (Value[8] == Constants.PARAM_MAXREC)
-                            {
-                                int totalRecord = int.Parse(Value[9]);
-                                int currentRec = int.Parse(Value[10]);
-                                // Scanner chunks are joined in sbScannerResult with a colon after
-                                // each chunk. The trailing colon is cut off before splitting once
-                                // the summed count reaches the total in field 9.
-                                totalRecords = totalRecords + currentRec;
-                                StringBuilder scanSB = sbScannerResult.Append(Value[13]);
-                                StringBuilder scanTest = sbScannerResult.Append(STR_COLON);
-                                if (totalRecord == totalRecords)
-                                {
-                                    GeneralEvents.OnError(GeneralEvents.Reference, this, "===>  SCANNERRESULTRESP Received Record:" + totalRecord.ToString());
-                                    string[] scannerData = sbScannerResult.ToString().Remove(sbScannerResult.ToString().Length - 1, 1).Split(STR_COLON.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                                    this.IgniterScannerResultResponse(Value[8], DateTime.Parse(Value[6]), Value[12], string.Empty, scannerData);          // alertId
-                                    StringBuilder sbB = sbScannerResult.Remove(0, sbScannerResult.Length);
-                                    totalRecords = 0;
-                                }
-                            }
-                            else
-                            {
-                                // When field 8 is not PARAM_MAXREC, fields 9 and 10 are passed on
-                                // as-is with no result rows and DateTime.MinValue as the time.
-                                this.IgniterScannerResultResponse(Value[8], DateTime.MinValue, Value[9], Value[10], null);
-                                GeneralEvents.OnError(GeneralEvents.Reference, this, "SCANNERRESULTRESP NonMaxRecord Received:" + Value[9] + "-,-" + Value[10] + "-,-");
-                            }
+                            ScannerResultResponse(Value);
                             break;
                         case Constants.RequestTranCode.BULKSPANMARGINRESPONSE:
                             UpdateBulkSpanMargin(Value[3], Value[10]);

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.TraderLibrary;
 
 namespace Pelralix.TradeTiger
@@ -82,16 +84,59 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>The ignite scanner's registration response: logged.</summary>
+        /// <summary>
+        /// The scan server's answer to a scan's registration (field 8 the action: 1) or deletion (2), in the layout of the
+        /// scanner's requests (field 2 their code): field 9 the result (IgniteConst.SUCCESS), field 10 the scan's id, name,
+        /// trade type and update time joined by '$'. The client's scanner window keeps and runs a registered scan
+        /// (AddScannCond) and drops a deleted one (DeleteScan); a refused request's field 10, its reason, goes to the
+        /// window's messages.
+        /// </summary>
         void NCExchange_OnIgniteScannerRegResponse(string[] data)
         {
-            TTLogger.Instance.Info("NCExchange ignite scanner registration: " + (data == null ? string.Empty : string.Join(",", data)));
+            ScannerConditionDetWnd scanner = TradeTigerClient.Reference.ScannerCondition;
+            if (scanner == null || data == null || data.Length <= 10)
+            {
+                return;
+            }
+            string[] scan = data[10].Split('$');
+            if (data[9] != IgniteConst.SUCCESS || scan.Length < 4)
+            {
+                scanner.Dispatcher.BeginInvoke(new Action(() => scanner.strings.Add(data[10])));
+            }
+            else if (data[8] == "1")
+            {
+                scanner.AddScannCond(scan[0], scan[1], scan[2], scan[3]);
+            }
+            else if (data[8] == "2")
+            {
+                scanner.DeleteScan(scan[0], scan[1], scan[2], scan[3]);
+            }
         }
 
-        /// <summary>The ignite scanner's run response: its status, scan and message are logged.</summary>
+        /// <summary>
+        /// A scan's result (FeedExchange.ScannerResultResponse): its items, the codes of the scrips that meet the scan,
+        /// become the rows of the client's scanner window (listBind, which its results grid shows), named from the scrip
+        /// master; a status without items (a scan the server did not run) puts the scan's id and its message in the
+        /// window's messages.
+        /// </summary>
         void NCExchange_OnIgniteScannerRunResponse(string status, DateTime updateTime, string scanID, string message, string[] items)
         {
-            TTLogger.Instance.Info("NCExchange ignite scan " + scanID + " " + status + " " + updateTime + ": " + message);
+            ScannerConditionDetWnd scanner = TradeTigerClient.Reference.ScannerCondition;
+            if (scanner == null)
+            {
+                return;
+            }
+            List<MarketWatchItem> scrips = items == null ? null : items.Select(ScannedScrip).ToList();
+            scanner.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (scrips == null)
+                {
+                    scanner.strings.Add(scanID + ": " + message);
+                    return;
+                }
+                scanner.listBind.Clear();
+                scrips.ForEach(scanner.listBind.Add);
+            }));
         }
 
         /// <summary>The ignite scanner's scan list response: logged.</summary>

@@ -73,11 +73,12 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Saved scan details, loaded once the scrip master is in: no file of the program holds a scan store to load
-        /// them from, so nothing is loaded.
+        /// Saved scan details, loaded once the scrip master is in: the scanner's scan set (ScannerConditionDetWnd.igMain),
+        /// read from the file the scanner keeps it in (ScannerConstant.DeSerializeConditionCollection); none when it keeps none yet.
         /// </summary>
         private void LoadScanDetailsFromDB()
         {
+            Pelralix.TradeTiger.IgniteScanner.ScannerConstant.DeSerializeConditionCollection();
         }
 
         /// <summary>

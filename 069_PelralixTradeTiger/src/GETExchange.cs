@@ -1347,6 +1347,8 @@ namespace Pelralix.TradeTiger
                     case TradeRequestTranCode.XltOptionCoreRequest:
                     case TradeRequestTranCode.XltOptionCallRequest:
                     case TradeRequestTranCode.TradeHunterCallWatch:
+                    case TradeRequestTranCode.TTIgniteHitListNew:
+                    case TradeRequestTranCode.TTIgniteHitListUpdate:
                         IgniteReply(tranCode, data);
                         break;
                     case TradeRequestTranCode.XLTOptGetSummary:

@@ -104,60 +104,6 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Write("Error while creating ignite call", ex);
             }
         }
-        /// <summary>
-        /// Ignite HitList Generation WIndow
-        /// </summary>
-        public void CreateIgniteHitListGenToolWindow(string toolWndKey, Tuple<IgniteHitList, Constants.TradeRequestTranCode> inParams)
-        {
-            try
-            {
-                if (TradeTigerClient.Reference.UcIgniteHitListGenerate == null)
-                {
-                    TradeTigerClient.Reference.InitializeIgniteHitListGenerate();
-                }
-                /* Check whether the tool window is already open; if yes then it will not open up another window. */
-                if (!this.dockSiteMain.FloatingWindows.Contains(toolWndKey))
-                {
-                    im = new ToolWindow();
-                    im.Content = TradeTigerClient.Reference.UcIgniteHitListGenerate;
-                    im.CanClose = true;
-                    im.CanActivate = true;
-                    im.CanAutoHide = true;
-                    im.CanDockAsDocument = true;
-                    im.CanDockAsTabbedDocument = false;
-                    im.CanDockInDocumentHost = false;
-                    im.CanDockInToolHost = true;
-                    im.CanMove = true;
-                    im.Key = toolWndKey;
-                    im.Caption = toolWndKey;
-                    // The window is added to FloatingWindows after it is activated. The sizing
-                    // behaviour is set after it is added.
-                    im.Activate();
-                    this.dockSiteMain.FloatingWindows.Add(im);
-                    im.FloatSizingBehavior = FloatSizingBehavior.WidthAndHeight;
-                }
-                else
-                {
-                    im = dockSiteMain.FloatingWindows[toolWndKey];
-                    im.Content = TradeTigerClient.Reference.UcIgniteHitListGenerate;
-                }
-                switch (inParams.Item2)
-                {
-                    case Constants.TradeRequestTranCode.IgniteHitListGene:
-                        im.Title = "Ignite HitList Generation";
-                        break;
-                    case Constants.TradeRequestTranCode.IgniteHitListModify:
-                        im.Title = "Ignite HitList Modification";
-                        break;
-                }
-                TradeTigerClient.Reference.UcIgniteHitListGenerate.LoadData(inParams);
-                im.Show();
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Write("Error while creating ignite hitlist generation window", ex);
-            }
-        }
 
         #endregion
 

@@ -29,13 +29,18 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The Ignite hit list update: the Ignite window of that name brought to the front and shown, as the user
-        /// alert window is opened (OpenUserAlertWindow).
+        /// The Ignite hit list update: the hit list generator in its window of that name (CreateIgniteHitListGenToolWindow)
+        /// on a new hit list (TTIgniteHitListNew) that has a row for each band the generator sets (bid extreme low, bid
+        /// regular low, ask extreme high, ask regular high), so each band's panel shows.
         /// </summary>
         private static void GenerateIgniteHits(MainWindow window, string windowName)
         {
-            window.TabActive(windowName, false);
-            window.OpenWindow(windowName);
+            IgniteHitList hitList = new IgniteHitList();
+            foreach (string band in new[] { IgniteConstant.BidExtemeLowDisplayName, IgniteConstant.BidRegLowDisplayName, IgniteConstant.AskExtemeHighDisplayName, IgniteConstant.AskRegHighDisplayName })
+            {
+                hitList.LstHitListDetail.Add(new Ignite.Model.IgniteHitListDetail { DisplayName = band });
+            }
+            window.CreateIgniteHitListGenToolWindow(windowName, System.Tuple.Create(hitList, Global.Constants.TradeRequestTranCode.TTIgniteHitListNew));
         }
 
         /// <summary>

@@ -68,8 +68,9 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// A text message of the feed link split into its fields (field 5 the exchange, field 7 the transaction code):
-        /// the answer of the feed sign-in (LogOn) sets the feed session; any other message goes to the tick route of
-        /// the feed exchanges (FeedServerExchanges.UpdateTick).
+        /// the answer of the feed sign-in (LogOn) sets the feed session; a scan server's message goes to the scanner's
+        /// readers (FeedServerExchanges.IntegrateScannerReply); any other message goes to the tick route of the feed
+        /// exchanges (FeedServerExchanges.UpdateTick).
         /// </summary>
         internal void IntegrateData(string[] fields, string message)
         {
@@ -82,7 +83,7 @@ namespace Pelralix.TradeTiger
             {
                 SignedIn(fields);
             }
-            else
+            else if (!TradeTigerClient.Reference.FeedServerExchanges.IntegrateScannerReply(fields))
             {
                 TradeTigerClient.Reference.FeedServerExchanges.UpdateTick(fields);
             }

@@ -19,7 +19,6 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
     {
-        public Ignite.IgniteHitListGenerate UcIgniteHitListGenerate;
         public Ignite.View.IgniteHitListWatch igniteHitListWatch;
 
         internal void ShowIgniteHitListUpdate()
@@ -398,30 +397,6 @@ namespace Pelralix.TradeTiger
             // The result is kept only in a local and not used further here.
             List<MarketWatchItem> marketwatchitems = GlobalCollections.Instance.GetLtpDetails(ScripeList, enableFlags, TTModules.IGNITE);
 
-        }
-
-        internal void InitializeIgniteHitListGenerate()
-        {
-            try
-            {
-                if (UcIgniteHitListGenerate == null)
-                {
-                    UcIgniteHitListGenerate = new IgniteHitListGenerate();
-
-
-                    UcIgniteHitListGenerate.SendRequest += this.OnIgniteHitListGenerateRequest;
-                    UcIgniteHitListGenerate.Closeview += this.OnIgniteHitListGenerateClosed;
-                }
-            }
-            catch (Exception ex)
-            {
-                Global.GeneralEvents.Reference.WriteLog("TradeTigerClient 5322" + (ex == null ? null : Pelralix.TradeTiger.Global.utils.GetExceptionInformation(ex)));
-            }
-        }
-
-        private void OnIgniteHitListGenerateClosed()
-        {
-            app.CloseWindow("Generate Hit List");
         }
 
         private void OnIgniteHitListUpdateClosed()

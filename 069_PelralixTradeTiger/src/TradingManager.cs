@@ -132,11 +132,21 @@ namespace Pelralix.TradeTiger
         public void SetIgniteTradeLogDelDelta(List<Ignite.Model.IgniteTradeLog> data) { IgniteTradeLogDelta = data.ToList(); }
 
         /// <summary>
-        /// Ignite hit lists; isAll is true for the all-hitlists reply.
+        /// Ignite hit lists; isAll is true for the all-hitlists reply. They go on to the Ignite business objects' hit
+        /// lists (AddIgniteHitList), which the hit list screens read.
         /// </summary>
-        public void SetIgniteHitListData(List<IgniteHitList> data, bool isAll = false) { IgniteHitListData = data.ToList(); }
+        public void SetIgniteHitListData(List<IgniteHitList> data, bool isAll = false)
+        {
+            IgniteHitListData = data.ToList();
+            Ignite.Model.IgniteBusinessObjects.IgcBusinessObjects.AddIgniteHitList(IgniteHitListData, false);
+        }
 
-        public void IgniteHitListDetailData(List<Ignite.Model.IgniteHitListDetail> data) { IgniteHitListDetail = data.ToList(); }
+        /// <summary>Ignite hit list detail rows; they go on to their hit lists in the Ignite business objects (AddIgniteHLDetail).</summary>
+        public void IgniteHitListDetailData(List<Ignite.Model.IgniteHitListDetail> data)
+        {
+            IgniteHitListDetail = data.ToList();
+            Ignite.Model.IgniteBusinessObjects.IgcBusinessObjects.AddIgniteHLDetail(IgniteHitListDetail);
+        }
         public void SetIgniteCallAlertData(List<CIgniteCallAlert> data) { IgniteCallAlertData = data.ToList(); }
         public void SetIgniteHLAlertData(List<CIgniteHLAlert> data) { IgniteHLAlertData = data; }
         public void SetXLTCallResponseData(List<XltOptCall> data) { XLTCallResponseData = data.ToList(); }

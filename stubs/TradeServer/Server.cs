@@ -296,7 +296,7 @@ namespace TradeServer
         /// </summary>
         private void AnswerText(string request)
         {
-            if (AnswerFeed(request))
+            if (AnswerScanner(request) || AnswerFeed(request))
             {
                 return;
             }
@@ -321,7 +321,7 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(AdminReport(fields)));
             }
-            else if (!AnswerIgnite(request, fields))
+            else if (!AnswerIgnite(request, fields) && !AnswerHitList(fields))
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);
             }

@@ -6,6 +6,8 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.TradeHunter;
 using Pelralix.TradeTiger.XltOption;
 using TradeServer;
@@ -17,7 +19,7 @@ using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTr
 namespace TradeTiger.Tests
 {
     // The Ignite calls of a session: the XLT option and TradeHunter requests (RequestforXltOption, RequestforTradeHunter:
-    // a messenger header over the order report header, then the request's data), answered by the stand-in of
+    // a messenger header over the order report header, then the request's data) and a generated hit list, answered by the stand-in of
     // stubs/TradeServer over the trading link and read as the general trade link reads them (GETExchange.IgniteReply: the
     // body from field 9, its records read by IgniteReplyParsers).
     public class IgniteCallsTests : IDisposable
@@ -50,7 +52,12 @@ namespace TradeTiger.Tests
         // The body of the reply under the code asked for, as GETExchange.IgniteReply joins it.
         private string Ask(OrderReportHeader header, string data, TradeRequestTranCode reply)
         {
-            link.SendBytes(Encoding.Default.GetBytes(new MessengerHeader { Header = header }.ToString() + data + "|"));
+            return Ask(new MessengerHeader { Header = header }.ToString() + data + "|", reply);
+        }
+
+        private string Ask(string request, TradeRequestTranCode reply)
+        {
+            link.SendBytes(Encoding.Default.GetBytes(request));
             string[] fields;
             lock (replies)
             {
@@ -93,6 +100,31 @@ namespace TradeTiger.Tests
             calls[1][26] = "Book half";
             string[] updated = Records(AskXlt(TradeRequestTranCode.IgniteLiveUpdated, string.Concat(calls[1].Select(field => field + "|")), TradeRequestTranCode.XltOptionCallRequest)).Single();
             Assert.Equal(calls[1], updated);
+        }
+
+        [Fact]
+        public void GeneratedHitListComesBackWithItsIdsAndFillsItsRows()
+        {
+            // The generator's new hit list (IgniteHitListGenerate.btnCreate_Click): its record, '$', each row (the twelve
+            // fields of IgniteHitListDetail.ToString) followed by ':' and the detail separator, the last two characters cut;
+            // sent as TradeTigerClient.SendTradeRequest sends it.
+            IgniteHitList hitList = new IgniteHitList { Name = "Levels", Exchange = "NC", ScripCode = 2885, ScripName = "RELIANCE", TransType = 2, ActionType = "I" };
+            Func<string, string> row = zone => "0\t0\t" + zone + "\tDaily\t101.5\t99.25\t2\tBand\t2021-02-01\t2021-02-05\t2021-02-03 02:30:00\t0:DSEX_FS";
+            string request = hitList + "$" + row("Demand") + row("Supply");
+            OrderReportHeader header = new OrderReportHeader { SessionId = "1", TransactionCode = ((int)TradeRequestTranCode.TTIgniteHitListNew).ToString(), Message = request.Substring(0, request.Length - 2) };
+
+            List<IgniteHitListDetail> rows;
+            IgniteHitList reply = IgniteReplyParsers.HitList(Ask(header.ToString(), TradeRequestTranCode.TTIgniteHitListNew), out rows);
+
+            // Read as GETExchange.HitListReply reads it before the hit list stores take it: a new id, marked inserted
+            // (IgniteBusinessObjects.AddIgniteHitList adds only those), the rows under their hit list with ids of their own.
+            Assert.True(reply.HitListID > 0);
+            Assert.Equal((byte)DataItemAction.Inserted, reply.UpdateFlag);
+            Assert.Equal(new object[] { "Levels", "NC", 2885, "RELIANCE", 2 }, new object[] { reply.Name, reply.Exchange, reply.ScripCode, reply.ScripName, reply.TransType });
+            Assert.Equal(new[] { "Demand", "Supply" }, rows.Select(level => level.ZoneName));
+            Assert.All(rows, level => Assert.Equal(reply.HitListID, level.IhlHitListID));
+            Assert.Equal(2, rows.Select(level => level.DetailID).Where(id => id > 0).Distinct().Count());
+            Assert.Equal(101.5m, rows[1].PriceOne);
         }
 
         [Fact]

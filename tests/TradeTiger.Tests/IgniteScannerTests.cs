@@ -1,6 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Pelralix.RawSocket;
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.IgniteScanner;
+using TradeServer;
 using Xunit;
+using LoginRequestNew = Pelralix.TradeTiger.Login.LoginRequestNew;
 
 namespace TradeTiger.Tests
 {
@@ -56,6 +67,97 @@ namespace TradeTiger.Tests
             condition.RightOperandValue = StockShortName.NA;
 
             Assert.Equal("45", condition.RightOperandValue);
+        }
+    }
+
+    // A scan registered and run with the scanner's requests on the trading link (TradeTigerClient's
+    // ScannerCondition_OnScanRegisterRequest and ScannerCondition_OnScanRunRequest: fields split on ',' and '|', the
+    // query in the place of the handler's first argument), answered by the stand-in scan server on the feed link, as
+    // FeedServerExchanges.IntegrateScannerReply hands the answers on: the registration's to NCExchange's registration
+    // handler, the result to FeedExchange.ScannerResultResponse (field 8 PARAM_MAXREC, 12 the scan, 13 the scrips).
+    // (Those readers read Global.Constants, which does not load under Mono: the fields are read at their places.)
+    public class IgniteScanRunTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly string scripsFile = Path.GetTempFileName();
+        private readonly Server server;
+        private readonly RawSocketClient feed = new RawSocketClient();
+        private readonly CRawSClient trade = new CRawSClient { EOL = "EOT" };
+        private readonly List<byte> received = new List<byte>();
+
+        public IgniteScanRunTests()
+        {
+            File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000", "NC|EQ|1594|INFY|152000", "NC|EQ|11536|TCS|391000", "BC|EQ|500325|RELIANCE|245000" });
+            server = new Server(Scrip.Load(scripsFile), 0);
+            server.Start();
+            CountdownEvent connected = new CountdownEvent(2);
+            feed.OnConnected += (sender, e) => connected.Signal();
+            trade.OnConnected += (sender, e) => connected.Signal();
+            feed.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); Monitor.PulseAll(received); } };
+            feed.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            trade.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+            // The feed sign-in, in the feed link's layout (CRawClient.CompressRequest), makes it the client's feed link.
+            OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)Constants.TradeRequestTranCode.LoginNew).ToString() };
+            string body = new CXceed().Compress(new LoginRequestNew { SessionManager = header, UserID = "U1", LoginPassword = "secret" }.ToString()).Replace("EOT", "EOTReplacement");
+            feed.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + body + "|EOT"));
+            Assert.Equal("2000", NextMessage()[7]);
+        }
+
+        public void Dispose()
+        {
+            feed.Disconnect();
+            trade.Disconnect();
+            server.Dispose();
+            File.Delete(scripsFile);
+        }
+
+        // The next message of the feed link (a raw packet: its length, 'U', the message ended by EOT), split into its fields.
+        private string[] NextMessage()
+        {
+            lock (received)
+            {
+                while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))
+                    Assert.True(Monitor.Wait(received, Wait));
+                byte[] packet = received.Take(BitConverter.ToInt32(received.ToArray(), 0)).ToArray();
+                received.RemoveRange(0, packet.Length);
+                return Encoding.Default.GetString(packet, 5, packet.Length - 5).Replace("EOT", string.Empty).Split('|');
+            }
+        }
+
+        private string[] Register(string name, string query)
+        {
+            trade.SendBytes(Encoding.Default.GetBytes("CustomerLogin,1,3059,3059|,NEW_ORDER_ID_LABEL,9441|U1|1|U1|26294||" + query + "|11418D14180|" + name + "|Intraday|1,13993"));
+            return NextMessage();
+        }
+
+        private string[] Run(string id, string name)
+        {
+            trade.SendBytes(Encoding.Default.GetBytes("CustomerLogin,1,3028,3028|,NEW_ORDER_ID_LABEL,9441|U1|" + id + "|" + name + "|Intraday|1,13993"));
+            return NextMessage();
+        }
+
+        [Fact]
+        public void RegisteredScanRunsOverTheNseCashScripsCurrentValues()
+        {
+            // The window's query: "_operator_left_right__" joined by " AND" (or " OR "), studies and operators by name.
+            string[] registered = Register("Breakout", "_GreaterThan_NULL_LTP_2000__ AND_LessThan_NULL_LTP_3000__ AND_GreaterThan_NULL_HGP_NULL_LTP__");
+            Assert.Equal(new[] { "3059", "1", "SUCCESS" }, registered.Skip(7).Take(3));
+            string[] scan = registered[10].Split('$');
+            Assert.Equal(new[] { "Breakout", "Intraday" }, scan.Skip(1).Take(2));
+
+            // Last price 2450.00, 1520.00 and 3910.00; each high 0.95 above: only RELIANCE meets all three conditions.
+            string[] result = Run(scan[0], "Breakout");
+            Assert.Equal(new[] { ((int)Constants.RequestTranCode.SCANNERRESULTRESPONSE).ToString(), "PARAM_MAXREC", "1", "1" }, result.Skip(7).Take(4));
+            Assert.Equal(new[] { scan[0], "2885" }, result.Skip(12).Take(2));
+
+            string either = Register("Either", "_LessThan_NULL_LTP_1600__ OR _GreaterThan_NULL_OPN_3000__")[10].Split('$')[0];
+            Assert.Equal("1594:11536", Run(either, "Either")[13]);
+
+            // A deleted scan is not run: the status FAILURE, its id and the reason instead of scrips.
+            trade.SendBytes(Encoding.Default.GetBytes("CustomerLogin,1,3059,3059|,NEW_ORDER_ID_LABEL,9441|U1|2|26294|" + scan[0] + "|Breakout|TT|1,13993"));
+            Assert.Equal(new[] { "2", "SUCCESS" }, NextMessage().Skip(8).Take(2));
+            Assert.Equal(new[] { "FAILURE", scan[0] }, Run(scan[0], "Breakout").Skip(8).Take(2));
         }
     }
 }

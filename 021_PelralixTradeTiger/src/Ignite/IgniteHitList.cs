@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
 
 namespace Pelralix.TradeTiger.Ignite
 {
@@ -94,5 +97,21 @@ namespace Pelralix.TradeTiger.Ignite
         public void UpdateUserDepthPost(float value) { UserDepthPost = value; }
         public void UpdateUserDepthStopLoss(float value) { UserDepthStopLoss = value; }
         public void UpdateUserDepthExit(float value) { UserDepthExit = value; }
+
+        /// <summary>The client a new hit list is made for (the hit list generator stamps the session's client).</summary>
+        public string ClientID { get; set; }
+
+        /// <summary>
+        /// The hit list as a record of the hit list generator's request (IgniteHitListGenerate.btnCreate_Click): its
+        /// fields in declared order, the order a reply's record is read back in (IgniteReplyParsers.HitList), separated by
+        /// tabs (Constants.TabDelimiter) as a detail row's ToString writes them; dates and numbers in the invariant
+        /// culture. The detail rows travel after the record, so their list is written empty.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join("\t", GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+                .Where(p => p.CanWrite && p.GetIndexParameters().Length == 0).OrderBy(p => p.MetadataToken)
+                .Select(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string) ? Convert.ToString(p.GetValue(this, null), CultureInfo.InvariantCulture) : string.Empty));
+        }
     }
 }

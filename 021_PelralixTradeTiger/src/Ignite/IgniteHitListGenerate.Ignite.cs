@@ -13,7 +13,10 @@ namespace Pelralix.TradeTiger.Ignite
 
 namespace Pelralix.TradeTiger.Ignite
 {
+    using System;
     using System.Collections.Generic;
+    using System.Linq;
+    using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Ignite.Model;
 
     /// <summary>
@@ -32,15 +35,75 @@ namespace Pelralix.TradeTiger.Ignite
         {
             return IgniteBusinessObjects.IgcBusinessObjects.GetKeptHitListDetails(hitListId);
         }
+
+        /// <summary>The colours a band of the generator offers (written from UpdateUI): the kept hit list colours.</summary>
+        public static HashSet<IgniteHLColorType> GetHLDisplayColor(string loginId)
+        {
+            return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHLColorDetails();
+        }
+
+        /// <summary>The trade types every hit list offers (written from LoadIgniteHitList): the kept hit list trade types.</summary>
+        public static HashSet<IgniteHitListTradeType> GetGenericTranType(string loginId)
+        {
+            return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitListTradeType();
+        }
+
+        /// <summary>
+        /// The trade types of the kept hit lists of that type and name (written from LoadIgniteHitList, which adds them
+        /// to the generic ones for a new hit list); none when no kept hit list matches.
+        /// </summary>
+        public static List<IgniteHitListTradeType> GetHLTradeType(string loginId, int hitListType, string name)
+        {
+            IgniteBusinessObjects store = IgniteBusinessObjects.IgcBusinessObjects;
+            List<int> tradeIds = store.GetIgniteHitsList(loginId).Where(hitList => hitList.HitListType == hitListType && hitList.Name == name).Select(hitList => (int)hitList.TradeID).ToList();
+            return tradeIds.Count == 0 ? null : store.GetAllHitlistTradeTypes().Where(tradeType => tradeIds.Contains(tradeType.TradeTypeID)).ToList();
+        }
+
+        /// <summary>The hit list the generator opens on (LoadIgniteHitList's parameters: the hit list and its request code).</summary>
+        public static IgniteHitList GetHitListDetail(Tuple<IgniteHitList, Constants.TradeRequestTranCode> inParams)
+        {
+            return inParams.Item1;
+        }
+
+        /// <summary>The request code the generator sends its hit list under (TTIgniteHitListNew or TTIgniteHitListUpdate).</summary>
+        public static Constants.TradeRequestTranCode GetTransCode(Tuple<IgniteHitList, Constants.TradeRequestTranCode> inParams)
+        {
+            return inParams.Item2;
+        }
     }
 
     /// <summary>
-    /// The action of a hit list request, written from IgniteHitListGenerate.btnCreate_Click (I: a new hit list); its
+    /// The asset types a screen of the user offers, written from IgniteHitListGenerate.UpdateUI: the kept Ignite asset
+    /// types of the module (IgniteBusinessObjects.GetIgniteAssetTypes).
+    /// </summary>
+    public static class Ignite_Helper
+    {
+        public static HashSet<IgniteAssetType> GetSecurityType(string loginId, Constants.eAccessModule module)
+        {
+            return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteAssetTypes(module);
+        }
+    }
+
+    /// <summary>
+    /// The texts of the generator's button (LoadIgniteHitList: REQUEST for a hit list asked to be modified, MODIFY for a
+    /// new one); each is the member's name (Utility.GetDescription).
+    /// </summary>
+    public enum Button_Name
+    {
+        REQUEST,
+        MODIFY
+    }
+
+    /// <summary>
+    /// The action of a hit list request, written from IgniteHitListGenerate.btnCreate_Click (I: a new hit list), and
+    /// the properties the generator's lists show and select by (UpdateUI, LoadIgniteHitList: DisplayName, Value); each
     /// text is the member's name (Utility.GetDescription).
     /// </summary>
     public enum Ignite_HitList_Values
     {
-        I
+        I,
+        DisplayName,
+        Value
     }
 
     /// <summary>
@@ -66,11 +129,14 @@ namespace Pelralix.TradeTiger.Ignite
 
     /// <summary>
     /// The converters the hit list generator uses, written from IgniteHitListGenerate.btnCreate_Click, which appends
-    /// the time of the request to its query text (NNFCurrencyDateConverter).
+    /// the time of the request to its query text (NNFCurrencyDateConverter), and the user it works for (UserName).
     /// </summary>
     public static class Global_Variables
     {
         public static readonly NNFDateConverter NNFCurrencyDateConverter = new NNFDateConverter();
+
+        /// <summary>The logged-in user, whom the generator shows in its header and stamps as a new hit list's creator.</summary>
+        public static string UserName { get { return Constants.LoginID; } }
     }
 
     /// <summary>

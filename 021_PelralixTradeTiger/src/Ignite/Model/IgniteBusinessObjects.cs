@@ -646,6 +646,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
 		private IgniteBusinessObjects()
 		{
 			this.userHierarchy = IgniteSettings.Reference.UserHierarchy;
+			// The asset types, colours and statuses the Ignite screens offer (nothing else sets them up; the TradeHunter
+			// business objects' constructor sets up its own the same way).
+			this.InitializeBasicValues();
 		}
 
 		static IgniteBusinessObjects()

@@ -367,6 +367,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
         /// </summary>
         public string TradeType { get; set; }
 
+        /// <summary>The name and id the hit list generator's trade type list shows and selects by (its DisplayName/Value paths).</summary>
+        public string DisplayName { get { return TradeType; } }
+        public int Value { get { return TradeTypeID; } }
+
         /// <summary>
         /// Get or set Is Active.
         /// </summary>
@@ -533,6 +537,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
         }
 
+        /// <summary>The name and id the hit list generator's asset list shows and selects by (its DisplayName/Value paths).</summary>
+        public string DisplayName { get { return AssetName; } }
+        public byte Value { get { return (byte)AssetID; } }
+
 
     }
     #endregion
@@ -587,6 +595,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 colorName = value;
             }
         }
+
+        /// <summary>The name and id the hit list generator's colour lists show and select by (its DisplayName/Value paths).</summary>
+        public string DisplayName { get { return ColorName; } }
+        public int Value { get { return ColorId; } }
 
         /// <summary>
         /// Get or Set Zone Type.

@@ -22,6 +22,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public string DisplayName { get; set; }
         public int DisplayColor { get; set; }
         public string F3Value { get; set; }
+        /// <summary>The band's fourth value, which the generator shows beside the third (IgniteHitListGenerate.CheckValid).</summary>
+        public string F4Value { get; set; }
         public int IsModified { get; set; }
     }
 
