@@ -35,13 +35,22 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public DockingWindow DockingWindow => Window;
     }
 
-    /// <summary>The tool windows of a dock site, found by their Key.</summary>
+    /// <summary>
+    /// The tool windows of a dock site, found by their Key; the site's windows of one state (FloatingWindows …) are a view
+    /// of them, and a window added to the view joins the site in that state.
+    /// </summary>
     public class ToolWindowCollection : ObservableCollection<ToolWindow>
     {
         readonly DockSite owner;
-        internal ToolWindowCollection(DockSite owner = null) { this.owner = owner; }
-        protected override void InsertItem(int index, ToolWindow item) { base.InsertItem(index, item); if (owner != null) item.DockSite = owner; }
-        protected override void RemoveItem(int index) { if (owner != null) this[index].DockSite = null; base.RemoveItem(index); }
+        readonly DockingWindowState? state;
+        internal ToolWindowCollection(DockSite owner = null, DockingWindowState? state = null) { this.owner = owner; this.state = state; }
+        protected override void InsertItem(int index, ToolWindow item)
+        {
+            base.InsertItem(index, item);
+            if (state == null && owner != null) item.DockSite = owner;
+            else if (state != null) { item.State = state.Value; if (!owner.ToolWindows.Contains(item)) owner.ToolWindows.Add(item); }
+        }
+        protected override void RemoveItem(int index) { if (owner != null && state == null) this[index].DockSite = null; base.RemoveItem(index); }
         public ToolWindow this[string key] => this.FirstOrDefault(w => w.Key == key) ?? throw new KeyNotFoundException(key);
         public bool Contains(string key) => this.Any(w => w.Key == key);
         public bool ContainsKey(string key) => Contains(key);
@@ -84,7 +93,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
 
         public event EventHandler<DockingWindowEventArgs> WindowClosing, DockingWindowClosed, DockingWindowActivated;
 
-        ToolWindowCollection InState(DockingWindowState state) { var c = new ToolWindowCollection(); foreach (var w in ToolWindows.Where(w => w.State == state)) c.Add(w); return c; }
+        ToolWindowCollection InState(DockingWindowState state) { var c = new ToolWindowCollection(this, state); foreach (var w in ToolWindows.Where(w => w.State == state)) c.Add(w); return c; }
 
         internal bool OnClosing(DockingWindow window) { var e = new DockingWindowEventArgs(window); WindowClosing?.Invoke(this, e); return !e.Cancel; }
         internal void OnClosed(DockingWindow window) => DockingWindowClosed?.Invoke(this, new DockingWindowEventArgs(window));
