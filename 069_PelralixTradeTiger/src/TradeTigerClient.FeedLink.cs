@@ -69,7 +69,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// A text message of the feed link split into its fields (field 5 the exchange, field 7 the transaction code):
         /// a chart's data goes to the charts, a news page's reply to the page (TradeTigerClient.IntegrateNewsData), the
-        /// answer of the feed sign-in (LogOn) sets the feed session; any other message goes to the tick route of
+        /// answer of the feed sign-in (LogOn) sets the feed session; a scan server's message goes to the scanner's readers
+        /// (FeedServerExchanges.IntegrateScannerReply); any other message goes to the tick route of
         /// the feed exchanges (FeedServerExchanges.UpdateTick).
         /// </summary>
         internal void IntegrateData(string[] fields, string message)
@@ -88,7 +89,7 @@ namespace Pelralix.TradeTiger
             {
                 SignedIn(fields);
             }
-            else
+            else if (!TradeTigerClient.Reference.FeedServerExchanges.IntegrateScannerReply(fields))
             {
                 TradeTigerClient.Reference.FeedServerExchanges.UpdateTick(fields);
             }
