@@ -138,6 +138,10 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             pnlIndexWise.Children.Add(lblIndex);
             pnlIndexWise.Children.Add(cmbIndexWise);
             pnlIndexWise.Children.Add(cmbIndex);
+            lblExpiry = new Label();
+            cmbExpiry = new ComboBox();
+            pnlIndexWise.Children.Add(lblExpiry);
+            pnlIndexWise.Children.Add(cmbExpiry);
             pnlTop.Children.Add(pnlIndexWise);
 
             pnlTimeInterval = new StackPanel { Orientation = Orientation.Horizontal };
@@ -152,6 +156,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             lblHourInterval = new Label();
             cmbHourInterval = new ComboBox();
             cmbHourInterval.DropDownOpened += cmbHourInterval_DropDownOpened;
+            cmbHourInterval.ItemsSource = lstHourlyTimeFrame;
             lblHourInt.Children.Add(lblHourInterval);
             lblHourInt.Children.Add(cmbHourInterval);
             pnlTop.Children.Add(lblHourInt);
@@ -284,11 +289,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             basicMenu.Items.Add(mnuBasicViewInHeatMap);
             DevExpress.Xpf.Bars.BarManager.SetDXContextMenu(lvBasicMktSummaryData, basicMenu);
 
-            colSymbol = new GridColumn();
+            colSymbol = new GridColumn { FieldName = "ScripName", Header = "Symbol" };
             lvBasicMktSummaryData.Columns.Add(colSymbol);
+            lvBasicMktSummaryData.AutoGenerateColumns = AutoGenerateColumnsMode.AddNew;
 
-            Grid.SetRow(lvBasicMktSummaryData, 3);
-            SummaryGrid.Children.Add(lvBasicMktSummaryData);
+            basicGridHost = new ContentControl { Content = lvBasicMktSummaryData };
+            Grid.SetRow(basicGridHost, 3);
+            SummaryGrid.Children.Add(basicGridHost);
 
             StackPanel pnlSummary = new StackPanel { Orientation = Orientation.Horizontal };
             Grid.SetRow(pnlSummary, 4);
@@ -589,7 +596,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
 
         /// <summary>
-        /// Rebuilds HourIntervals from the exchange clock. The 15:15–15:30 frame is always added
+        /// Rebuilds lstHourlyTimeFrame from the exchange clock. The 15:15–15:30 frame is always added
         /// first, so the list is never empty. On a matching NSE special day or MCX day, the method
         /// returns right after that first entry and leaves the selection unchanged.
         /// </summary>
@@ -598,7 +605,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             try
             {
                 TimeComparer timeCheck = new TimeComparer();
-                HourIntervals.Clear();
+                lstHourlyTimeFrame.Clear();
                 int endTime = Constants.ExchangeTime.Hour;
 
                 string time = string.Empty;
@@ -606,12 +613,12 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 time = "15:30";
                 timefrom = "15:15";
 
-                HourIntervals.Add(new TimeFrame { TimeFrom = timefrom, TimeTo = time });
+                lstHourlyTimeFrame.Add(new TimeFrame { TimeFrom = timefrom, TimeTo = time });
                 // Formatting to HH:mm and parsing again drops the date and seconds, so the
                 // special-day checks compare time of day only.
                 timeCheck.CurrentTime = Convert.ToDateTime(Constants.ExchangeTime.ToString("HH:mm"));
-                if (Constants.GetSpecialDays(Constants.ExCode.NSE).Count(timeCheck.SpecialTimeCheck) > 0) { return; }
-                if (Constants.GetSpecialDays(Constants.ExCode.MCX).Count(timeCheck.NormalTimeCheck) > 0) { return; }
+                if (Utility.GetSpecialDays(Utility.ConvertToInternalExchange(Constants.ExCode.NseCash)).Count(timeCheck.SpecialTimeCheck) > 0) { return; }
+                if (Utility.GetSpecialDays(Utility.ConvertToInternalExchange(Constants.ExCode.MCX)).Count(timeCheck.NormalTimeCheck) > 0) { return; }
 
                 // After 15:00, or once 15:30 has passed, the hour is clamped to 15. This keeps the
                 // hourly frames inside the session.
@@ -628,7 +635,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     time = (i - 1) + "." + i + ":00";
                     timefrom = i + ":" + (i - 1) + ":00";
-                    HourIntervals.Add(new TimeFrame { TimeFrom = timefrom, TimeTo = time });
+                    lstHourlyTimeFrame.Add(new TimeFrame { TimeFrom = timefrom, TimeTo = time });
                 }
                 // Selects the first entry, which is always the 15:15–15:30 frame.
                 cmbHourInterval.SelectedIndex = 0;

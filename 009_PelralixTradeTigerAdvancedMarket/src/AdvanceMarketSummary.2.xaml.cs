@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 lstConditions.Add(x);
 
                 x = new ConditionItem();
-                // Item order in lstConditions is the order shown in cbColumns. It is not sorted by
+                // Item order in lstConditions is the order shown in cmbRunCondition. It is not sorted by
                 // RowValue: the basis OI item (15) is added after 16 and 17.
                 x.RowValue = 1;
                 x.TimeInterValUsed = TimeIntervalType.None;
@@ -319,11 +319,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 SetConditionDefaults(x);
                 lstConditions.Add(x);
 
-                cbColumns.ItemsSource = lstConditions;
+                cmbRunCondition.ItemsSource = lstConditions;
                 // The ComboBox is bound to the BindingList itself, so the items appended below
-                // still show up in cbColumns through list-change notifications. Index 0 is the LTP
+                // still show up in cmbRunCondition through list-change notifications. Index 0 is the LTP
                 // condition in both branches.
-                cbColumns.SelectedIndex = 0;
+                cmbRunCondition.SelectedIndex = 0;
 
                 // These conditions are added after ItemsSource and SelectedIndex are set. They
                 // appear only in the Trader build and do not change the current selection.
@@ -642,8 +642,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                 }
 
-                cbColumns.ItemsSource = lstConditions;
-                cbColumns.SelectedIndex = 0;
+                cmbRunCondition.ItemsSource = lstConditions;
+                cmbRunCondition.SelectedIndex = 0;
             }
 
             Dispatcher.UnhandledException += Dispatcher_UnhandledException;
@@ -660,7 +660,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             lstTimeInterval.Add(new TimeInterVal { Value = "60", Caption = Constants.str_60_Min });
             lstTimeInterval.Add(new TimeInterVal { Value = "120", Caption = Constants.str_ThreeHourMinutes });
             lstTimeInterval.Add(new TimeInterVal { Value = "180", Caption = Constants.str_180_Min });
-            cbTimer.ItemsSource = lstTimeInterval;
+            cmbTimeInterval.ItemsSource = lstTimeInterval;
 
             lstTimeIntervalVolume = new BindingList<TimeInterVal>();
             lstTimeIntervalVolume.Add(new TimeInterVal { Value = "5", Caption = Constants.str_5_Min });
@@ -675,7 +675,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             // Interval keys are stored as strings, so this match is an exact text compare on "1".
             // The 1-minute entry becomes the default.
             TimeInterVal Interval = lstTimeInterval.FirstOrDefault(a => a.Value == "1");
-            cbTimer.SelectedItem = Interval;
+            cmbTimeInterval.SelectedItem = Interval;
 
 
 
@@ -692,20 +692,20 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             // One placeholder instance is put at the head of both the NSE and BSE lists. Index 0
             // therefore refers to that same object whichever list is bound.
             ItemStock = new CashIndexMaster(Constants.str_CashIndex_Null);
-            NseStocks = MarketData.NCIndexMaster.ListOfCashIndexMasters.ToList();
-            cbStocks.ItemsSource = NseStocks;
+            NseStocks = MarketData.NCIndexMaster.Values.ToList();
+            cmbIndexWise.ItemsSource = NseStocks;
             // The token-22 choice is overwritten once SelectedIndex is set to 0 below, after the
             // placeholder is inserted.
-            cbStocks.SelectedItem = NseStocks.FirstOrDefault(x1 => x1.SecurityToken == 22);
+            cmbIndexWise.SelectedItem = NseStocks.FirstOrDefault(x1 => x1.SecurityToken == 22);
 
-            BseStocks = MarketData.BCIndexMaster.ListOfCashIndexMasters.ToList();
+            BseStocks = MarketData.BCIndexMaster.Values.ToList();
             // The placeholder is inserted after the list is bound. Index 0 then points at it,
             // which the SelectedIndex = 0 call below relies on.
             NseStocks.Insert(0, ItemStock);
             BseStocks.Insert(0, ItemStock);
-            cbStocks.DisplayMemberPath = "IndexName";
+            cmbIndexWise.DisplayMemberPath = "IndexName";
             // The combo shows the IndexName property of each CashIndexMaster.
-            cbStocks.SelectedIndex = 0;
+            cmbIndexWise.SelectedIndex = 0;
 
 
             // -1 means no grid column is selected yet.
@@ -774,9 +774,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             // Row 4 holds the disclaimer: it is 24 units tall when ShowDisclaimer is set and
             // collapsed to 0 otherwise. When no saved layout exists, the height from XAML is left
             // as is.
-            if (TT.FormSettings.GetLayoutSummeryV2() != null)
+            if (GeneralSettings.Instance != null)
             {
-                if (TT.FormSettings.GetLayoutSummeryV2().ShowDisclaimer)
+                if (GeneralSettings.Instance.ShowDisclaimer)
                     SummaryGrid.RowDefinitions[4].Height = new GridLength(24);
                 else
                     SummaryGrid.RowDefinitions[4].Height = new GridLength(0);

@@ -26,14 +26,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
             try
             {
-                dk.Text = "Contracts : 0 / 0/0";
+                txtPageInfo.Text = "Contracts : 0 / 0/0";
                 bf = 0;
-                dn.Text = "0";
-                dp.Content = "0";
-                dl.IsEnabled = false;
-                dm.IsEnabled = false;
-                dq.IsEnabled = false;
-                dr.IsEnabled = false;
+                txtNav.Text = "0";
+                lblPageCount.Content = "0";
+                btnFirst.IsEnabled = false;
+                btnPrev.IsEnabled = false;
+                btnNext.IsEnabled = false;
+                btnLast.IsEnabled = false;
             }
             catch (Exception ex)
             {
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 return;
             }
             int pageNo = 0;
-            if (int.TryParse(dn.Text, out pageNo))
+            if (int.TryParse(txtNav.Text, out pageNo))
             {
                 if (pageNo <= bf)
                 {
@@ -76,13 +76,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 }
                 else
                 {
-                    dn.Text = "";
+                    txtNav.Text = "";
                     this.GotoPage(1, true);
                 }
             }
             else
             {
-                dn.Text = "";
+                txtNav.Text = "";
             }
         }
 
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         /// </summary>
         private void txtNav_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (dn.Text.Length > 1)
+            if (txtNav.Text.Length > 1)
             {
                 e.Handled = true;
             }
@@ -113,33 +113,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         #endregion paging
 
 
-        /// <summary>
-        /// A tick is applied only when the panel name matches the exchange, the market is open, and
-        /// the last traded price is positive. The row update is marshalled to the UI thread.
-        /// </summary>
-        public void UpdateSingleTickInMktSummary(string exchName, Tick currentTick)
-        {
-            try
-            {
-                if (this.Name != exchName || !IsMarketOpen(this.Name))
-                {
-                    return;
-                }
-                if (currentTick.LastTradedPrice <= 0f)
-                {
-                    return;
-                }
-                MarketSummaryData summaryData = v.FirstOrDefault(x => x.Token == currentTick.Token);
-                if (summaryData != null)
-                {
-                    this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => UpdateSummaryFromTick(summaryData, currentTick)));
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.Message);
-            }
-        }
 
         /// <summary>
         /// Panel names that are not listed here are treated as open, and so is a null name.

@@ -16,28 +16,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
       this.cz.Visibility = Visibility.Visible;
     }
 
-    /// <summary>
-    /// Builds a style for LightweightCellEditor that sets only the text foreground to the given
-    /// brush, despite the parameter name; returns null if building the style throws, so callers
-    /// must handle a null style.
-    /// </summary>
-    private Style CellErrorStyle(Brush backGround)
-    {
-      try
-      {
-        System.Windows.Style style = new System.Windows.Style(typeof (LightweightCellEditor));
-        SetterBaseCollection setters = style.Setters;
-        Setter setter = new Setter();
-        setter.Property = TextBlock.ForegroundProperty;
-        setter.Value = backGround;
-        setters.Add(setter);
-        return style;
-      }
-      catch (Exception)
-      {
-        return (Style) null;
-      }
-    }
 
     /// <summary>
     /// Reads the sender's content as an integer and passes that value plus one to ChangeIndexView,
@@ -66,103 +44,103 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         this.SetOptionControlsVisibility(Visibility.Collapsed);
         // Returns before any request is sent when the condition list control does not exist yet,
         // which avoids a null dereference when the handler runs during initial load.
-        if (this.bl == null)
+        if (this.cmbRunCondition == null)
           return;
-        this.bp.Visibility = Visibility.Visible;
-        this.bq.Visibility = Visibility.Collapsed;
-        this.bn.Visibility = Visibility.Visible;
-        this.bo.Visibility = Visibility.Collapsed;
+        this.cmbIndexWise.Visibility = Visibility.Visible;
+        this.cmbExpiry.Visibility = Visibility.Collapsed;
+        this.lblIndexWise.Visibility = Visibility.Visible;
+        this.lblExpiry.Visibility = Visibility.Collapsed;
         GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("NSE Cash");
         // Unlike the other segment handlers, this passes the literal segment name rather than
         // BuildRequest() as the first argument to SendCQRequest.
         this.SendCQRequest("NSE Cash", this.GetCQDetails());
         this.SendPECQMSG("rbNseCash_Checked");
-        if (this.y != null)
+        if (this.lstPrimaryConditions != null)
         {
-          // Re-adds each cash condition only if no item with the same ItemCode is present, so
+          // Re-adds each cash condition only if no item with the same RowValue is present, so
           // repeated switching never duplicates entries. Codes 1 and 2 go to fixed positions 4 and
           // 5. The list must already hold at least four and five items for those inserts,
           // otherwise Insert throws and the catch below reports it.
-          foreach (ConditionItem _cm in this.y)
+          foreach (ConditionItem _cm in this.lstPrimaryConditions)
           {
             ConditionItem _item = _cm;
-            if (this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>() == null)
+            if (this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>() == null)
             {
-              if (_item.ItemCode == 1)
-                this.w.Insert(4, _item);
-              else if (_item.ItemCode == 2)
-                this.w.Insert(5, _item);
+              if (_item.RowValue == 1)
+                this.lstConditions.Insert(4, _item);
+              else if (_item.RowValue == 2)
+                this.lstConditions.Insert(5, _item);
               else
-                this.w.Add(_item);
+                this.lstConditions.Add(_item);
             }
           }
         }
         // The price shocker condition exists only for NSE Cash and is created only when the user
         // has the PriceShockers module. An existing instance is reused rather than recreated.
-        ConditionItem conditionItem1 = this.w.FirstOrDefault<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem));
+        ConditionItem conditionItem1 = this.lstConditions.FirstOrDefault<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem));
         if (conditionItem1 == null)
         {
           if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.PriceShockers))
           {
             ConditionItem conditionItem2 = new ConditionItem();
-            conditionItem2.ItemCode = 15;
+            conditionItem2.RowValue = 15;
             conditionItem2.TimeInterval = TimeIntervalType.None;
-            conditionItem2.ItemName = "Price Shockers / Buy-Sell Pressure";
-            this.InitializeConditionItem(conditionItem2);
-            this.w.Add(conditionItem2);
+            conditionItem2.Name = "Price Shockers / Buy-Sell Pressure";
+            this.SetConditionDefaults(conditionItem2);
+            this.lstConditions.Add(conditionItem2);
           }
         }
-        else if (conditionItem1 != null && !this.w.Contains(conditionItem1))
-          this.w.Add(conditionItem1);
-        // Derivative-only conditions are matched by ItemCode, not by reference, because the list
+        else if (conditionItem1 != null && !this.lstConditions.Contains(conditionItem1))
+          this.lstConditions.Add(conditionItem1);
+        // Derivative-only conditions are matched by RowValue, not by reference, because the list
         // may hold a different instance with the same code.
-        if (this.z != null)
+        if (this.lstSecondaryConditions != null)
         {
-          foreach (ConditionItem _dvt in this.z)
+          foreach (ConditionItem _dvt in this.lstSecondaryConditions)
           {
             ConditionItem _item = _dvt;
-            ConditionItem conditionItem2 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>();
+            ConditionItem conditionItem2 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>();
             if (conditionItem2 != null)
-              this.w.Remove(conditionItem2);
+              this.lstConditions.Remove(conditionItem2);
           }
         }
         // Keeps the user's current condition if it survived the list changes, otherwise falls back
         // to the first entry. Setting SelectedIndex re-syncs the selection after inserts and
         // removals shifted positions.
-        if (this.w.Contains<object>(this.bl.SelectedItem))
+        if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
         {
-          int index = this.w.IndexOf((ConditionItem) this.bl.SelectedItem);
-          this.bl.SelectedIndex = index;
+          int index = this.lstConditions.IndexOf((ConditionItem) this.cmbRunCondition.SelectedItem);
+          this.cmbRunCondition.SelectedIndex = index;
         }
         else
-          this.bl.SelectedIndex = 0;
-        ConditionItem selectedItem = (ConditionItem) this.bl.SelectedItem;
+          this.cmbRunCondition.SelectedIndex = 0;
+        ConditionItem selectedItem = (ConditionItem) this.cmbRunCondition.SelectedItem;
         if (selectedItem != null)
         {
           // For conditions named "20", "59", "98" and "113", the grid is cleared and the index
           // selector is locked on its first entry. Every other condition re-enables it and selects
           // the default index.
-          if (selectedItem.ItemName == "20" || selectedItem.ItemName == "59" || (selectedItem.ItemName == "98" || selectedItem.ItemName == "113"))
+          if (selectedItem.Name == "20" || selectedItem.Name == "59" || (selectedItem.Name == "98" || selectedItem.Name == "113"))
           {
-            this.cr.ItemsSource = (object) null;
-            this.cr.SelectedItem = (object) null;
-            this.cr.CurrentItem = (object) null;
+            this.lvBasicMktSummaryData.ItemsSource = (object) null;
+            this.lvBasicMktSummaryData.SelectedItem = (object) null;
+            this.lvBasicMktSummaryData.CurrentItem = (object) null;
             // ItemsSource is set to null before being reassigned, so the selector rebinds even
             // when the same collection is supplied again.
-            this.bp.ItemsSource = (IEnumerable) null;
-            this.bp.ItemsSource = (IEnumerable) this.ac;
-            this.bp.SelectedIndex = 0;
-            this.bp.IsEnabled = false;
+            this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+            this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+            this.cmbIndexWise.SelectedIndex = 0;
+            this.cmbIndexWise.IsEnabled = false;
           }
           else
           {
-            this.bp.IsEnabled = true;
-            if (this.bp != null)
+            this.cmbIndexWise.IsEnabled = true;
+            if (this.cmbIndexWise != null)
             {
-              this.bp.ItemsSource = (IEnumerable) this.ac;
-              CashIndexMaster cashIndexMaster = this.ac.FirstOrDefault<CashIndexMaster>(new Func<CashIndexMaster, bool>(IsDefaultIndex));
-              this.bp.SelectedItem = (object) cashIndexMaster;
+              this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+              CashIndexMaster cashIndexMaster = this.NseStocks.FirstOrDefault<CashIndexMaster>(new Func<CashIndexMaster, bool>(IsDefaultIndex));
+              this.cmbIndexWise.SelectedItem = (object) cashIndexMaster;
             }
           }
           // Raises the new data request only after the condition and index selections are settled,
@@ -171,8 +149,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             this.ay(this.BuildRequest());
           // Clears the grid's selection and current row so no row from the previous segment stays
           // selected.
-          this.cr.SelectedItem = (object) null;
-          this.cr.CurrentItem = (object) null;
+          this.lvBasicMktSummaryData.SelectedItem = (object) null;
+          this.lvBasicMktSummaryData.CurrentItem = (object) null;
         }
       }
       catch (Exception ex)
@@ -191,76 +169,76 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
       try
       {
         this.SetOptionControlsVisibility(Visibility.Collapsed);
-        this.bp.Visibility = Visibility.Visible;
-        this.bq.Visibility = Visibility.Collapsed;
-        this.bn.Visibility = Visibility.Visible;
-        this.bo.Visibility = Visibility.Collapsed;
+        this.cmbIndexWise.Visibility = Visibility.Visible;
+        this.cmbExpiry.Visibility = Visibility.Collapsed;
+        this.lblIndexWise.Visibility = Visibility.Visible;
+        this.lblExpiry.Visibility = Visibility.Collapsed;
         this.SendPECQMSG("rbBseCash_Checked");
         GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("BSE Cash");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
-        foreach (ConditionItem _cm in this.y)
+        foreach (ConditionItem _cm in this.lstPrimaryConditions)
         {
           ConditionItem _item = _cm;
-          if (this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>() == null)
+          if (this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>() == null)
           {
-            switch (_item.ItemCode)
+            switch (_item.RowValue)
             {
               case 1:
-                this.w.Insert(4, _item);
+                this.lstConditions.Insert(4, _item);
                 continue;
               case 2:
-                this.w.Insert(5, _item);
+                this.lstConditions.Insert(5, _item);
                 continue;
               default:
-                this.w.Add(_item);
+                this.lstConditions.Add(_item);
                 continue;
             }
           }
         }
-        ConditionItem conditionItem1 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem)).FirstOrDefault<ConditionItem>();
+        ConditionItem conditionItem1 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem)).FirstOrDefault<ConditionItem>();
         if (conditionItem1 != null)
-          this.w.Remove(conditionItem1);
-        if (this.w.Contains<object>(this.bl.SelectedItem))
+          this.lstConditions.Remove(conditionItem1);
+        if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
         {
-          int index = this.w.IndexOf((ConditionItem) this.bl.SelectedItem);
-          this.bl.SelectedIndex = index;
+          int index = this.lstConditions.IndexOf((ConditionItem) this.cmbRunCondition.SelectedItem);
+          this.cmbRunCondition.SelectedIndex = index;
         }
         else
-          this.bl.SelectedIndex = 0;
-        ConditionItem selectedItem = (ConditionItem) this.bl.SelectedItem;
+          this.cmbRunCondition.SelectedIndex = 0;
+        ConditionItem selectedItem = (ConditionItem) this.cmbRunCondition.SelectedItem;
         // In this handler the data request is raised before the index selector is rebound, so it
         // is built from the index selection that was current before the switch.
         if (this.ay != null)
           this.ay(this.BuildRequest());
         // selectedItem is not null-checked here; an empty condition list leads to a
         // NullReferenceException that the catch reports.
-        if (selectedItem.ItemName == "20" || selectedItem.ItemName == "59" || (selectedItem.ItemName == "98" || selectedItem.ItemName == "113"))
+        if (selectedItem.Name == "20" || selectedItem.Name == "59" || (selectedItem.Name == "98" || selectedItem.Name == "113"))
         {
-          this.cr.ItemsSource = (object) null;
-          this.cr.SelectedItem = (object) null;
-          this.cr.CurrentItem = (object) null;
-          this.bp.ItemsSource = (IEnumerable) null;
-          this.bp.ItemsSource = (IEnumerable) this.ad;
-          this.bp.SelectedIndex = 0;
-          this.bp.IsEnabled = false;
+          this.lvBasicMktSummaryData.ItemsSource = (object) null;
+          this.lvBasicMktSummaryData.SelectedItem = (object) null;
+          this.lvBasicMktSummaryData.CurrentItem = (object) null;
+          this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+          this.cmbIndexWise.ItemsSource = (IEnumerable) this.BseStocks;
+          this.cmbIndexWise.SelectedIndex = 0;
+          this.cmbIndexWise.IsEnabled = false;
         }
         else
         {
-          this.bp.IsEnabled = true;
-          this.bp.IsEnabled = true;
-          this.bp.ItemsSource = (IEnumerable) this.ad;
-          CashIndexMaster cashIndexMaster = this.ad.FirstOrDefault<CashIndexMaster>(new Func<CashIndexMaster, bool>(IsDefaultIndex));
-          this.bp.SelectedItem = (object) cashIndexMaster;
+          this.cmbIndexWise.IsEnabled = true;
+          this.cmbIndexWise.IsEnabled = true;
+          this.cmbIndexWise.ItemsSource = (IEnumerable) this.BseStocks;
+          CashIndexMaster cashIndexMaster = this.BseStocks.FirstOrDefault<CashIndexMaster>(new Func<CashIndexMaster, bool>(IsDefaultIndex));
+          this.cmbIndexWise.SelectedItem = (object) cashIndexMaster;
         }
         // Derivative-only conditions are removed last here, after the selection was already fixed.
         // That can leave the selector pointing at a removed item.
-        foreach (ConditionItem _dvt in this.z)
+        foreach (ConditionItem _dvt in this.lstSecondaryConditions)
         {
           ConditionItem _item = _dvt;
-          ConditionItem conditionItem2 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>();
+          ConditionItem conditionItem2 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>();
           if (conditionItem2 != null)
-            this.w.Remove(conditionItem2);
+            this.lstConditions.Remove(conditionItem2);
         }
       }
       catch (Exception ex)
@@ -271,81 +249,81 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
     /// <summary>
     /// Switches the screen to NSE futures: shows the expiry selector, removes the cash conditions
-    /// and the price shocker condition, and adds the derivative conditions once each by ItemCode.
+    /// and the price shocker condition, and adds the derivative conditions once each by RowValue.
     /// </summary>
     private void rbNseFut_Checked(object sender, RoutedEventArgs e)
     {
       try
       {
         this.SetOptionControlsVisibility(Visibility.Collapsed);
-        this.bp.Visibility = Visibility.Collapsed;
-        this.bq.Visibility = Visibility.Visible;
-        this.bn.Visibility = Visibility.Collapsed;
-        this.bo.Visibility = Visibility.Visible;
+        this.cmbIndexWise.Visibility = Visibility.Collapsed;
+        this.cmbExpiry.Visibility = Visibility.Visible;
+        this.lblIndexWise.Visibility = Visibility.Collapsed;
+        this.lblExpiry.Visibility = Visibility.Visible;
         this.SendPECQMSG("rbNseFut_Checked");
         GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("NSE F&O");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
-        foreach (ConditionItem _cm in this.y)
+        foreach (ConditionItem _cm in this.lstPrimaryConditions)
         {
           ConditionItem _item = _cm;
-          ConditionItem conditionItem1 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>();
+          ConditionItem conditionItem1 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>();
           if (conditionItem1 != null)
-            this.w.Remove(conditionItem1);
+            this.lstConditions.Remove(conditionItem1);
         }
-        foreach (ConditionItem _dvt in this.z)
+        foreach (ConditionItem _dvt in this.lstSecondaryConditions)
         {
           ConditionItem _item = _dvt;
-          if (this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>() == null)
-            this.w.Add(_item);
+          if (this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>() == null)
+            this.lstConditions.Add(_item);
         }
-        ConditionItem conditionItem2 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem)).FirstOrDefault<ConditionItem>();
+        ConditionItem conditionItem2 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem)).FirstOrDefault<ConditionItem>();
         if (conditionItem2 != null)
-          this.w.Remove(conditionItem2);
-        if (this.w.Contains<object>(this.bl.SelectedItem))
+          this.lstConditions.Remove(conditionItem2);
+        if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
         {
-          int index = this.w.IndexOf((ConditionItem) this.bl.SelectedItem);
-          this.bl.SelectedIndex = index;
+          int index = this.lstConditions.IndexOf((ConditionItem) this.cmbRunCondition.SelectedItem);
+          this.cmbRunCondition.SelectedIndex = index;
         }
         else
-          this.bl.SelectedIndex = 0;
-        ConditionItem selectedItem = (ConditionItem) this.bl.SelectedItem;
-        if (selectedItem.ItemName == "20" || selectedItem.ItemName == "59" || (selectedItem.ItemName == "98" || selectedItem.ItemName == "113"))
+          this.cmbRunCondition.SelectedIndex = 0;
+        ConditionItem selectedItem = (ConditionItem) this.cmbRunCondition.SelectedItem;
+        if (selectedItem.Name == "20" || selectedItem.Name == "59" || (selectedItem.Name == "98" || selectedItem.Name == "113"))
         {
-          this.cr.ItemsSource = (object) null;
-          this.cr.SelectedItem = (object) null;
-          this.cr.CurrentItem = (object) null;
-          this.bp.ItemsSource = (IEnumerable) null;
-          this.bp.ItemsSource = (IEnumerable) this.ac;
-          this.bp.SelectedIndex = 0;
-          this.bp.IsEnabled = false;
-          this.bq.IsEnabled = true;
+          this.lvBasicMktSummaryData.ItemsSource = (object) null;
+          this.lvBasicMktSummaryData.SelectedItem = (object) null;
+          this.lvBasicMktSummaryData.CurrentItem = (object) null;
+          this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+          this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+          this.cmbIndexWise.SelectedIndex = 0;
+          this.cmbIndexWise.IsEnabled = false;
+          this.cmbExpiry.IsEnabled = true;
         }
         else
         {
-          // For ItemCode 28 and 29, expiry is forced to the second entry and locked. Any other
+          // For RowValue 28 and 29, expiry is forced to the second entry and locked. Any other
           // condition unlocks expiry, resets it to the first entry and sets the status text to
           // "All".
-          if (selectedItem.ItemCode >= 28 && selectedItem.ItemCode <= 29)
+          if (selectedItem.RowValue >= 28 && selectedItem.RowValue <= 29)
           {
-            this.bq.SelectedIndex = 1;
-            this.bq.IsEnabled = false;
+            this.cmbExpiry.SelectedIndex = 1;
+            this.cmbExpiry.IsEnabled = false;
           }
           else
           {
             this.SetStatusText("All");
-            this.bp.ItemsSource = (IEnumerable) null;
-            this.bp.ItemsSource = (IEnumerable) this.ac;
-            this.bp.IsEnabled = false;
-            this.bp.SelectedIndex = 0;
-            this.bq.IsEnabled = true;
-            this.bq.SelectedIndex = 0;
+            this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+            this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+            this.cmbIndexWise.IsEnabled = false;
+            this.cmbIndexWise.SelectedIndex = 0;
+            this.cmbExpiry.IsEnabled = true;
+            this.cmbExpiry.SelectedIndex = 0;
           }
         }
-        this.bp.IsEnabled = false;
+        this.cmbIndexWise.IsEnabled = false;
         // The selected expiry must parse as an ExpiryDt name; an unknown or null value throws, so
         // no request is raised and the catch reports the error.
-        ExpiryDt expiryDt = (ExpiryDt) Enum.Parse(typeof (ExpiryDt), Convert.ToString(this.bq.SelectedItem));
+        ExpiryDt expiryDt = (ExpiryDt) Enum.Parse(typeof (ExpiryDt), Convert.ToString(this.cmbExpiry.SelectedItem));
         if (this.ay != null)
           this.ay(this.BuildRequest());
       }
@@ -366,95 +344,95 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
       {
         this.SetOptionControlsVisibility(Visibility.Visible);
         this.SendPECQMSG("Support only NSE underlying");
-        this.bp.Visibility = Visibility.Collapsed;
-        this.bq.Visibility = Visibility.Visible;
-        this.bn.Visibility = Visibility.Collapsed;
-        this.bo.Visibility = Visibility.Visible;
+        this.cmbIndexWise.Visibility = Visibility.Collapsed;
+        this.cmbExpiry.Visibility = Visibility.Visible;
+        this.lblIndexWise.Visibility = Visibility.Collapsed;
+        this.lblExpiry.Visibility = Visibility.Visible;
         GeneralEvents.Reference.LogMessage(this.BuildRequest());
         this.CQMessageSend("NSE F&O");
         this.SendCQRequest(this.BuildRequest(), this.GetCQDetails());
-        foreach (ConditionItem _cm in this.y)
+        foreach (ConditionItem _cm in this.lstPrimaryConditions)
         {
           ConditionItem _item = _cm;
-          ConditionItem conditionItem1 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>();
+          ConditionItem conditionItem1 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>();
           if (conditionItem1 != null)
-            this.w.Remove(conditionItem1);
+            this.lstConditions.Remove(conditionItem1);
         }
-        foreach (ConditionItem _dvt in this.z)
+        foreach (ConditionItem _dvt in this.lstSecondaryConditions)
         {
           ConditionItem _item = _dvt;
-          ConditionItem conditionItem2 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>();
+          ConditionItem conditionItem2 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>();
           if (conditionItem2 == null)
           {
-            if (_item.ItemCode != 14)
-              this.w.Add(_item);
+            if (_item.RowValue != 14)
+              this.lstConditions.Add(_item);
           }
           else
           {
-            if (_item.ItemCode == 14)
-              this.w.Remove(conditionItem2);
+            if (_item.RowValue == 14)
+              this.lstConditions.Remove(conditionItem2);
           }
         }
-        ConditionItem conditionItem3 = this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem)).FirstOrDefault<ConditionItem>();
+        ConditionItem conditionItem3 = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsPriceShockerItem)).FirstOrDefault<ConditionItem>();
         if (conditionItem3 != null)
-          this.w.Remove(conditionItem3);
-        if (this.w.Contains<object>(this.bl.SelectedItem))
+          this.lstConditions.Remove(conditionItem3);
+        if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
         {
-          int index = this.w.IndexOf((ConditionItem) this.bl.SelectedItem);
-          this.bl.SelectedIndex = index;
+          int index = this.lstConditions.IndexOf((ConditionItem) this.cmbRunCondition.SelectedItem);
+          this.cmbRunCondition.SelectedIndex = index;
         }
         else
-          this.bl.SelectedIndex = 0;
-        ConditionItem selectedItem1 = (ConditionItem) this.bl.SelectedItem;
-        if (selectedItem1.ItemName == "20" || selectedItem1.ItemName == "59" || (selectedItem1.ItemName == "98" || selectedItem1.ItemName == "113"))
+          this.cmbRunCondition.SelectedIndex = 0;
+        ConditionItem selectedItem1 = (ConditionItem) this.cmbRunCondition.SelectedItem;
+        if (selectedItem1.Name == "20" || selectedItem1.Name == "59" || (selectedItem1.Name == "98" || selectedItem1.Name == "113"))
         {
-          this.cr.ItemsSource = (object) null;
-          this.cr.SelectedItem = (object) null;
-          this.cr.CurrentItem = (object) null;
-          this.bp.ItemsSource = (IEnumerable) null;
-          this.bp.ItemsSource = (IEnumerable) this.ac;
-          this.bp.SelectedIndex = 0;
-          this.bp.IsEnabled = false;
-          this.bq.IsEnabled = true;
+          this.lvBasicMktSummaryData.ItemsSource = (object) null;
+          this.lvBasicMktSummaryData.SelectedItem = (object) null;
+          this.lvBasicMktSummaryData.CurrentItem = (object) null;
+          this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+          this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+          this.cmbIndexWise.SelectedIndex = 0;
+          this.cmbIndexWise.IsEnabled = false;
+          this.cmbExpiry.IsEnabled = true;
         }
         else
         {
-          if (selectedItem1.ItemCode >= 28 && selectedItem1.ItemCode <= 29)
+          if (selectedItem1.RowValue >= 28 && selectedItem1.RowValue <= 29)
           {
-            this.bq.SelectedIndex = 1;
-            this.bq.IsEnabled = false;
+            this.cmbExpiry.SelectedIndex = 1;
+            this.cmbExpiry.IsEnabled = false;
           }
           else
           {
             this.SetStatusText("All");
-            this.bp.ItemsSource = (IEnumerable) null;
-            this.bp.ItemsSource = (IEnumerable) this.ac;
-            this.bp.IsEnabled = false;
-            this.bp.SelectedIndex = 0;
-            this.bp.IsEnabled = false;
-            this.bq.IsEnabled = true;
-            this.bq.SelectedIndex = 0;
+            this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+            this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+            this.cmbIndexWise.IsEnabled = false;
+            this.cmbIndexWise.SelectedIndex = 0;
+            this.cmbIndexWise.IsEnabled = false;
+            this.cmbExpiry.IsEnabled = true;
+            this.cmbExpiry.SelectedIndex = 0;
           }
         }
-        this.bp.IsEnabled = false;
+        this.cmbIndexWise.IsEnabled = false;
         if (this.ay != null)
           this.ay(this.BuildRequest());
-        // Removes by instance, so an entry with a matching ItemCode that is a different object
+        // Removes by instance, so an entry with a matching RowValue that is a different object
         // stays in the list. The selection is re-synced afterwards because the removals may have
         // shifted positions.
         foreach (ConditionItem _oOpt in this.ae)
         {
           ConditionItem _item = _oOpt;
-          if (this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.ItemCode == _item.ItemCode)).FirstOrDefault<ConditionItem>() != null)
-            this.w.Remove(_item);
+          if (this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(c => c.RowValue == _item.RowValue)).FirstOrDefault<ConditionItem>() != null)
+            this.lstConditions.Remove(_item);
         }
-        if (this.w.Contains<object>(this.bl.SelectedItem))
+        if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
         {
-          int index = this.w.IndexOf((ConditionItem) this.bl.SelectedItem);
-          this.bl.SelectedIndex = index;
+          int index = this.lstConditions.IndexOf((ConditionItem) this.cmbRunCondition.SelectedItem);
+          this.cmbRunCondition.SelectedIndex = index;
         }
         else
-          this.bl.SelectedIndex = 0;
+          this.cmbRunCondition.SelectedIndex = 0;
       }
       catch (Exception ex)
       {
@@ -478,38 +456,38 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         switch (this.GetSelectedPerIndex())
         {
           case -1:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition1)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition1)).FirstOrDefault<ConditionItem>();
             break;
           case -2:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition2)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition2)).FirstOrDefault<ConditionItem>();
             break;
           case -3:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition3)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition3)).FirstOrDefault<ConditionItem>();
             break;
           case -4:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition4)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition4)).FirstOrDefault<ConditionItem>();
             break;
         }
-        if (this.w.Contains<object>(this.bl.SelectedItem))
+        if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
         {
-          int index = this.w.IndexOf((ConditionItem) this.bl.SelectedItem);
-          this.bl.SelectedIndex = index;
+          int index = this.lstConditions.IndexOf((ConditionItem) this.cmbRunCondition.SelectedItem);
+          this.cmbRunCondition.SelectedIndex = index;
         }
         else
-          this.bl.SelectedIndex = 0;
-        this.cr.ItemsSource = (object) null;
-        this.cr.SelectedItem = (object) null;
-        this.cr.CurrentItem = (object) null;
+          this.cmbRunCondition.SelectedIndex = 0;
+        this.lvBasicMktSummaryData.ItemsSource = (object) null;
+        this.lvBasicMktSummaryData.SelectedItem = (object) null;
+        this.lvBasicMktSummaryData.CurrentItem = (object) null;
         // Commodity segments always use the first entry of the cash index list, locked, because
         // the index choice does not apply here.
-        this.bp.ItemsSource = (IEnumerable) null;
-        this.bp.ItemsSource = (IEnumerable) this.ac;
-        this.bp.SelectedIndex = 0;
-        this.bp.IsEnabled = false;
-        this.bp.Visibility = Visibility.Visible;
-        this.bq.Visibility = Visibility.Collapsed;
-        this.bn.Visibility = Visibility.Visible;
-        this.bo.Visibility = Visibility.Collapsed;
+        this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+        this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+        this.cmbIndexWise.SelectedIndex = 0;
+        this.cmbIndexWise.IsEnabled = false;
+        this.cmbIndexWise.Visibility = Visibility.Visible;
+        this.cmbExpiry.Visibility = Visibility.Collapsed;
+        this.lblIndexWise.Visibility = Visibility.Visible;
+        this.lblExpiry.Visibility = Visibility.Collapsed;
         if (this.ay != null)
           this.ay(this.BuildRequest());
       }
@@ -533,36 +511,36 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         switch (this.GetSelectedPerIndex())
         {
           case -1:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition1)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition1)).FirstOrDefault<ConditionItem>();
             break;
           case -2:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition2)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition2)).FirstOrDefault<ConditionItem>();
             break;
           case -3:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition3)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition3)).FirstOrDefault<ConditionItem>();
             break;
           case -4:
-            this.bl.SelectedItem = (object) this.w.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition4)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition4)).FirstOrDefault<ConditionItem>();
             break;
         }
-        if (this.w.Contains<object>(this.bl.SelectedItem))
+        if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
         {
-          int index = this.w.IndexOf((ConditionItem) this.bl.SelectedItem);
-          this.bl.SelectedIndex = index;
+          int index = this.lstConditions.IndexOf((ConditionItem) this.cmbRunCondition.SelectedItem);
+          this.cmbRunCondition.SelectedIndex = index;
         }
         else
-          this.bl.SelectedIndex = 0;
-        this.cr.ItemsSource = (object) null;
-        this.cr.SelectedItem = (object) null;
-        this.cr.CurrentItem = (object) null;
-        this.bp.ItemsSource = (IEnumerable) null;
-        this.bp.ItemsSource = (IEnumerable) this.ac;
-        this.bp.IsEnabled = false;
-        this.bp.SelectedIndex = 0;
-        this.bp.Visibility = Visibility.Visible;
-        this.bq.Visibility = Visibility.Collapsed;
-        this.bn.Visibility = Visibility.Visible;
-        this.bo.Visibility = Visibility.Collapsed;
+          this.cmbRunCondition.SelectedIndex = 0;
+        this.lvBasicMktSummaryData.ItemsSource = (object) null;
+        this.lvBasicMktSummaryData.SelectedItem = (object) null;
+        this.lvBasicMktSummaryData.CurrentItem = (object) null;
+        this.cmbIndexWise.ItemsSource = (IEnumerable) null;
+        this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+        this.cmbIndexWise.IsEnabled = false;
+        this.cmbIndexWise.SelectedIndex = 0;
+        this.cmbIndexWise.Visibility = Visibility.Visible;
+        this.cmbExpiry.Visibility = Visibility.Collapsed;
+        this.lblIndexWise.Visibility = Visibility.Visible;
+        this.lblExpiry.Visibility = Visibility.Collapsed;
         if (this.ay != null)
           this.ay(this.BuildRequest());
       }

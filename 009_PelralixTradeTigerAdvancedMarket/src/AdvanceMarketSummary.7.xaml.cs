@@ -15,16 +15,16 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
     public partial class AdvanceMarketSummary : UserControl
     {
         /// <summary>
-        /// Fills w with the screening conditions for exchn. Exchanges other than BSE and NSE get
+        /// Fills lstConditions with the screening conditions for exchn. Exchanges other than BSE and NSE get
         /// the full set. BSE and NSE get only the four price items. Every item gets its grid columns
-        /// from B before it is added to w.
+        /// from B before it is added to lstConditions.
         /// </summary>
         public void LoadConditionsBasedOnExchange(string exchn, string prevExchn)
         {
             var ci = new ConditionItem();
 
             // The list is rebuilt only when the exchange moves between the BSE/NSE group and any
-            // other exchange. A switch inside the same group, such as NSE to BSE, leaves w as it
+            // other exchange. A switch inside the same group, such as NSE to BSE, leaves lstConditions as it
             // is. The same holds for a switch between two other exchanges.
             if (exchn != "BSE" && exchn != "NSE")
             {
@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     // The old set is dropped so the full set does not sit on top of the short
                     // BSE/NSE set.
-                    w.Clear();
+                    lstConditions.Clear();
 
                     ci = new ConditionItem();
                     // Id 0 is shared by the four plain price items, so an Id lookup cannot tell
@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 0;
@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
 
                     ci = new ConditionItem();
@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 0;
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 1;
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Low_LTP");
                     ci.ConditionButtonImage.Add("%Chg");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
 
 
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Up_Low");
                     ci.ConditionButtonImage.Add("%Chg");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
 
 
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Sell_Qty");
                     ci.ConditionButtonImage.Add("Ratio");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 5;
@@ -128,42 +128,42 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Total Sell Qty");
                     ci.ConditionButtonImage.Add("%Chg");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 6;
                     ci.TimeInterval = TimeIntervalType.Daily;
                     // Yesterday Data reuses the Daily button list, so Daily (Id 5) must already be
-                    // in w here. Without it, FirstOrDefault returns null and the next line throws.
+                    // in lstConditions here. Without it, FirstOrDefault returns null and the next line throws.
                     // The first item with Id 5 is the one taken.
-                    ConditionItem itemConditionSortYesData = w.FirstOrDefault(item => item.Id == 5);
+                    ConditionItem itemConditionSortYesData = lstConditions.FirstOrDefault(item => item.Id == 5);
                     // A new list is made so that changes to this item's buttons do not reach the
                     // Daily item.
                     ci.ConditionButtonImage = new List<string>(itemConditionSortYesData.ConditionButtonImage);
                     ci.ConditionName = "Yesterday Data";
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 7;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Circuit";
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.Id = 8;
                     ci.ConditionName = "52Week High";
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.Id = 9;
                     ci.ConditionName = "52Week Low";
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 10;
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Day High");
                     ci.ConditionButtonImage.Add("%Chg");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
 
                     ci = new ConditionItem();
@@ -188,24 +188,24 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Day High");
                     ci.ConditionButtonImage.Add("%Chg");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
 
                     ci = new ConditionItem();
                     // Ids 10 and 11 are also used by Stock and Index and Index and Stock above. A
-                    // lookup by Id returns whichever of them comes first in w.
+                    // lookup by Id returns whichever of them comes first in lstConditions.
                     ci.Id = 10;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Buy Order";
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 11;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Sell Order";
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 12;
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Ratio");
                     ci.ConditionButtonImage.Add("%Chg");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 13;
@@ -231,14 +231,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.ConditionButtonImage.Add("Ratio");
                     ci.ConditionButtonImage.Add("%Chg");
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 14;
                     ci.TimeInterval = TimeIntervalType.None;
                     ci.ConditionName = "Portfolio Exposure";
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     // RCAS is offered only to users whose module list holds the RCAS access
                     // module.
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         ci.ConditionButtonImage.Add("TopSellerCount");
                         ci.ConditionButtonImage.Add("ExchangeIns");
                         B(ci);
-                        w.Add(ci);
+                        lstConditions.Add(ci);
                     }
                     return;
                 }
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // price items only.
                 if (prevExchn != "BSE" && prevExchn != "NSE")
                 {
-                    w.Clear();
+                    lstConditions.Clear();
 
                     ci = new ConditionItem();
                     ci.Id = 0;
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 0;
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
 
                     ci = new ConditionItem();
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
 
                     ci = new ConditionItem();
                     ci.Id = 0;
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     ci.IsJustSubmited = false;
                     ci.ConditionButtonImage = new List<string>();
                     B(ci);
-                    w.Add(ci);
+                    lstConditions.Add(ci);
                 }
             }
             return;
@@ -333,58 +333,5 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             ToolTipService.SetInitialShowDelay(this, 0);
         }
 
-        /// <summary>
-        /// Clears the result table and sends a query request for Strdata to the trading server. Any
-        /// failure is logged and not rethrown.
-        /// </summary>
-        private void IndexDataUpdate(string Strdata)
-        {
-            try
-            {
-                // A null request does nothing, and the rows already shown are kept.
-                if (Strdata == null)
-                {
-                    return;
-                }
-
-                // af is locked so the clear does not run while something else holding the same
-                // lock works on the table.
-                lock (af)
-                {
-                    af.Rows.Clear();
-                }
-
-                // The selected item's text must be a name of ExpiryDt, or Enum.Parse throws. The
-                // request then goes unsent, but the rows are already cleared.
-                var index = (int)(ExpiryDt)Enum.Parse(typeof(ExpiryDt), cmbExpiry.SelectedItem.ToString());
-                StringBuilder ResquestMsg = new StringBuilder();
-                ResquestMsg.Append("PELRALIXTRADETIGER\n" + Constants.SessionID + "\n3034" + "\n");
-                int tranCode = Constants.RequestTranCode.QueryRequest.GetHashCode();
-                string requestId;
-                // The request id is the transaction code followed by Strdata. For example, code 5
-                // and "NI" give "5NI". It is stored and registered before sending.
-                RequestId = requestId = tranCode.ToString() + Strdata;
-                RegisterRequest(requestId);
-                // The message is a fixed sequence of newline-separated fields, so their order must
-                // not change.
-                ResquestMsg.Append(this.ToString() + "\n" + "0" + "\n" + Strdata + "\n");
-                ResquestMsg.Append(this.GetSelectedValuesListString() + "\n");
-                // Only an "NI" request carries the expiry value. Every other request puts 0 in
-                // that field.
-                if (Strdata == "NI")
-                    ResquestMsg.Append(index + "\n");
-                else
-                    ResquestMsg.Append("0\n");
-                // The three zeros after the tab id and the last one below fill their fields with 0
-                // in every request.
-                ResquestMsg.Append(ActiveTabId + "\n" + 0 + "\n" + 0 + "\n" + 0);
-                ResquestMsg.Append("\n" + "0");
-                SendData(ResquestMsg.ToString());
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.FireLogWrite(this, ex);
-            }
-        }
     }
 }

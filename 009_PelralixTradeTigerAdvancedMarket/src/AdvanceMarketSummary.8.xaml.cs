@@ -36,86 +36,16 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             if (cashIndex != null)
             {
                 // The old results are cleared before the index condition runs.
-                grdAdvanceControl.ItemsSource = null;
+                grdAdvance.ItemsSource = null;
                 // Order matters here. The index condition runs first, the time interval is then
                 // re-applied, and finally the double-click state is reset.
-                this.CallRunConditionForDoubleClick(cashIndex.ConditionName);
-                this.cmbTimeWise_SelectionChanged(null, null);
+                this.CallRunConditionForDoubleClick(cashIndex.IndexName);
+                this.cmbTimeInterval_SelectionChanged(null, null);
                 this.CallRunConditionForDoubleClick(null, true);
             }
         }
 
-        public void CallRunCondition(string conditionName)
-        {
-            // A null or empty name leaves the current selection untouched.
-            if (!conditionName.IsNullOrEmpty())
-            {
-                cmbRunCondition.SelectedItem =
-                    _conditionData.Where(p => p.Description == conditionName).FirstOrDefault();
-                // Removing the handler before adding it keeps exactly one subscription, however
-                // many times this runs. Removing a handler that was never attached does nothing.
-                cmbRunCondition.SelectionChanged -= this.cmbRunCondition_SelectionChanged;
-                cmbRunCondition.SelectionChanged += this.cmbRunCondition_SelectionChanged;
-                btnRunCondition_Click(this, null);
-            }
-        }
 
-        public void CallRunConditionForDOCF(string conditionName, string exhcange)
-        {
-            string executeDocFCMon = String.Empty;
-
-            // Several exchanges share one segment. Cash, NSE equity F&O and SLBM all map to the
-            // NSE equity F&O entry.
-            switch (exhcange)
-            {
-                case AppConstants.CASH_MARKET:
-                case AppConstants.NSEEQ_FO_MARKET:
-                case AppConstants.NSESLBM_MARKET:
-                    executeDocFCMon = AppConstants.NSEEQ_FO_MARKET;
-                    break;
-                case AppConstants.NSEFO_MARKET:
-                case AppConstants.NSECD_FO_MARKET:
-                case AppConstants.NSECD_MARKET:
-                    executeDocFCMon = AppConstants.NSECD_FO_MARKET;
-                    break;
-                case AppConstants.NCDEX_MARKET:
-                case AppConstants.MCX_MARKET:
-                    executeDocFCMon = @"Commodity Index";
-                    break;
-                case AppConstants.AMEX_MARKET:
-                case @"Comex Index":
-                    executeDocFCMon = @"Index";
-                    break;
-            }
-
-            // Without a condition name, neither the segment nor the condition changes.
-            if (!conditionName.IsNullOrEmpty())
-            {
-                if (!executeDocFCMon.IsNullOrEmpty())
-                {
-                    // The loop does not stop at the first match, so the last item whose text
-                    // matches after removing spaces and ignoring case is the one selected.
-                    foreach (ComboBoxItem item in cmbWise.Items)
-                    {
-                        if (Convert.ToString(item.Content).RemoveAllSpace().ToUpper() == executeDocFCMon.ToUpper())
-                        {
-                            cmbWise.SelectedItem = item;
-                        }
-                    }
-                }
-                else
-                {
-                    // When the exchange maps to no known segment, the selection falls back to rb.
-                    cmbWise.SelectedValue = rb;
-                }
-
-                cmbRunCondition.SelectedItem =
-                    _conditionData.Where(p => p.Description == conditionName).FirstOrDefault();
-                cmbRunCondition.SelectionChanged -= this.cmbRunCondition_SelectionChanged;
-                cmbRunCondition.SelectionChanged += this.cmbRunCondition_SelectionChanged;
-                btnRunCondition_Click(this, null);
-            }
-        }
 
         public void ReloadConditions(string exchangeName)
         {
@@ -147,50 +77,50 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 (selectedComboItem.Condition == @"5319" || selectedComboItem.Condition == @"5233"))
             {
                 List<MarketWatchItem> marketWatchItems = MarketWatchData.GetAdvanceMarketWatch();
-                DataView sortedView = grdAdvanceControl.ItemsSource as DataView;
+                DataView sortedView = grdAdvance.ItemsSource as DataView;
                 if (sortedView != null)
                 {
                     if (sortedView.Table.Columns.Contains("Sr No."))
                     {
-                        grdAdvanceControl.Columns["Sr No."].Tag = null;
+                        grdAdvance.Columns["Sr No."].Tag = null;
                     }
                 }
 
-                grdAdvanceControl.ItemsSource = null;
+                grdAdvance.ItemsSource = null;
                 // Each new condition starts in descending order.
                 rbDescending.IsChecked = true;
                 // Tab indexes for the count items start at 15, and the save button takes the next
                 // free value.
                 int index = 15;
                 this.CallRunConditionForDoubleClick(null, true);
-                dgMktSummarySluggers.ItemsSource = null;
+                lvBasicMktSummaryData.ItemsSource = null;
                 rbAscending.Visibility = Visibility.Visible;
                 rbDescending.Visibility = Visibility.Visible;
                 cmbSortBy.Visibility = Visibility.Visible;
-                txtCount.Visibility = Visibility.Visible;
+                txtNumOne.Visibility = Visibility.Visible;
                 cmbAdvanceDataFor.Visibility = Visibility.Collapsed;
-                borderSorting.IsEnabled = true;
+                brdFilter.IsEnabled = true;
                 // Conditions 20, 59, 98 and 113 are shown in the sluggers grid rather than the
                 // main grid, with index, time and sorting choices turned off.
                 if (selectedComboItem.Condition == @"20" || selectedComboItem.Condition == @"59" ||
                     selectedComboItem.Condition == @"98" || selectedComboItem.Condition == @"113")
                 {
-                    borderSorting.IsEnabled = false;
+                    brdFilter.IsEnabled = false;
                     cmbIndexWise.SelectedIndex = 0;
                     cmbIndexWise.IsEnabled = false;
 
-                    cmbTimeWise.IsEnabled = false;
-                    cmbCountExchSeg.IsEnabled = true;
-                    cmbTimeWise.Visibility = Visibility.Hidden;
-                    labelCmbTimeWise.Visibility = Visibility.Hidden;
+                    cmbTimeInterval.IsEnabled = false;
+                    cmbExpiry.IsEnabled = true;
+                    cmbTimeInterval.Visibility = Visibility.Hidden;
+                    lblTimeInterval.Visibility = Visibility.Hidden;
 
-                    dgMktSummarySluggers.Visibility = Visibility.Visible;
-                    grdAdvanceControl.Visibility = Visibility.Hidden;
+                    lvBasicMktSummaryData.Visibility = Visibility.Visible;
+                    grdAdvance.Visibility = Visibility.Hidden;
 
                 }
                 else
                 {
-                    if (cmbWise.SelectedItem == rb || cmbWise.SelectedItem == rb1)
+                    if (cmbExchange.SelectedItem == rbNseCash || cmbExchange.SelectedItem == rbBseCash)
                     {
                         cmbIndexWise.IsEnabled = true;
                     }
@@ -200,26 +130,26 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     if (Convert.ToInt32(selectedComboItem.Condition) >= 28 &&
                         Convert.ToInt32(selectedComboItem.Condition) <= 29)
                     {
-                        cmbCountExchSeg.SelectedIndex = 1;
-                        cmbCountExchSeg.IsEnabled = false;
+                        cmbExpiry.SelectedIndex = 1;
+                        cmbExpiry.IsEnabled = false;
                     }
                     else
                     {
-                        cmbCountExchSeg.IsEnabled = true;
-                        cmbCountExchSeg.SelectedIndex = 0;
+                        cmbExpiry.IsEnabled = true;
+                        cmbExpiry.SelectedIndex = 0;
                     }
-                    cmbTimeWise.IsEnabled = true;
-                    cmbTimeWise.Visibility = Visibility.Visible;
-                    labelCmbTimeWise.Visibility = Visibility.Visible;
+                    cmbTimeInterval.IsEnabled = true;
+                    cmbTimeInterval.Visibility = Visibility.Visible;
+                    lblTimeInterval.Visibility = Visibility.Visible;
 
-                    borderSorting.IsEnabled = true;
+                    brdFilter.IsEnabled = true;
                     if (rbDescending.IsChecked == true)
                     {
                         rbDescending_Checked(null, null);
                     }
 
-                    dgMktSummarySluggers.Visibility = Visibility.Hidden;
-                    grdAdvanceControl.Visibility = Visibility.Visible;
+                    lvBasicMktSummaryData.Visibility = Visibility.Hidden;
+                    grdAdvance.Visibility = Visibility.Visible;
 
                     // Condition 4912 uses the data-for combo instead of the sort controls and
                     // count boxes.
@@ -229,9 +159,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         rbDescending.Visibility = Visibility.Collapsed;
                         rbAscending.Visibility = Visibility.Collapsed;
                         cmbSortBy.Visibility = Visibility.Collapsed;
-                        txtCount.Visibility = Visibility.Collapsed;
-                        tbkCountTo.Visibility = Visibility.Collapsed;
-                        txtCountTo.Visibility = Visibility.Collapsed;
+                        txtNumOne.Visibility = Visibility.Collapsed;
+                        txtAnd.Visibility = Visibility.Collapsed;
+                        txtNumTwo.Visibility = Visibility.Collapsed;
                         cmbIndexWise.IsEnabled = false;
                     }
 
@@ -239,68 +169,69 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                     // The interval list is chosen only for conditions whose default interval is
                     // All or Daily. With None, the interval choice is hidden.
-                    if (selectedComboItem.DefautTimeInterval.Equals(TimeIntervalType.All) ||
-                        (selectedComboItem.DefautTimeInterval.Equals(TimeIntervalType.Daily)))
+                    if (selectedComboItem.TimeInterValUsed.Equals(TimeIntervalType.All) ||
+                        (selectedComboItem.TimeInterValUsed.Equals(TimeIntervalType.Daily)))
                     {
                         // Condition 377 uses the volume interval list and forces ascending order,
                         // with descending turned off.
                         if (selectedComboItem.Condition == "377")
                         {
-                            cmbTimeWise.ItemsSource = null;
-                            cmbTimeWise.ItemsSource = lstTimeIntervalVolume;
+                            cmbTimeInterval.ItemsSource = null;
+                            cmbTimeInterval.ItemsSource = lstTimeIntervalVolume;
                             TimeInterVal first =
                                 lstTimeIntervalVolume.FirstOrDefault(p => p.Value == @"1");
-                            cmbTimeWise.SelectedItem = first;
+                            cmbTimeInterval.SelectedItem = first;
                             rbAscending.IsChecked = true;
                             rbDescending.IsEnabled = false;
                         }
                         else if ((selectedComboItem.Condition == @"5319" ||
                                   selectedComboItem.Condition == @"5233") &&
-                                 (rb2.IsSelected || rb5.IsSelected))
+                                 (rbNseFut.IsSelected || rbNCdex.IsSelected))
                         {
-                            cmbTimeWise.ItemsSource = null;
-                            cmbTimeWise.ItemsSource = lstTimeIntervalHighest;
+                            cmbTimeInterval.ItemsSource = null;
+                            cmbTimeInterval.ItemsSource = lstTimeIntervalHighest;
                             TimeInterVal first =
                                 lstTimeIntervalHighest.FirstOrDefault(p => p.Value == @"1");
-                            cmbTimeWise.SelectedItem = first;
+                            cmbTimeInterval.SelectedItem = first;
                         }
                         else
                         {
                             // Setting ItemsSource clears the selection, so the current interval is
                             // kept first and restored afterwards. If there is none, the interval
                             // with value 1 is used.
-                            TimeInterVal first = cmbTimeWise.SelectedItem as TimeInterVal;
+                            TimeInterVal first = cmbTimeInterval.SelectedItem as TimeInterVal;
                             if (first == null)
                             {
                                 first = lstTimeInterval.FirstOrDefault(p => p.Value == @"1");
                             }
-                            cmbTimeWise.ItemsSource = null;
-                            cmbTimeWise.ItemsSource = lstTimeInterval;
-                            cmbTimeWise.SelectedItem = first;
+                            cmbTimeInterval.ItemsSource = null;
+                            cmbTimeInterval.ItemsSource = lstTimeInterval;
+                            cmbTimeInterval.SelectedItem = first;
                         }
 
-                        cmbTimeWise.IsEnabled = true;
-                        cmbTimeWise.Visibility = Visibility.Visible;
-                        labelCmbTimeWise.Visibility = Visibility.Visible;
+                        cmbTimeInterval.IsEnabled = true;
+                        cmbTimeInterval.Visibility = Visibility.Visible;
+                        lblTimeInterval.Visibility = Visibility.Visible;
                     }
 
-                    else if (selectedComboItem.DefautTimeInterval.Equals(TimeIntervalType.None))
+                    else if (selectedComboItem.TimeInterValUsed.Equals(TimeIntervalType.None))
                     {
-                        cmbTimeWise.IsEnabled = false;
-                        cmbTimeWise.Visibility = Visibility.Hidden;
-                        labelCmbTimeWise.Visibility = Visibility.Hidden;
+                        cmbTimeInterval.IsEnabled = false;
+                        cmbTimeInterval.Visibility = Visibility.Hidden;
+                        lblTimeInterval.Visibility = Visibility.Hidden;
                     }
 
-                    // When no interval is selected, the first entry of the general list is used.
-                    if (cmbTimeWise.SelectedItem == null)
+                    // When no interval is selected, the first entry of the general list is used (the constructor
+                    // selects its first condition before it builds the lists).
+                    if (cmbTimeInterval.SelectedItem == null && lstTimeInterval != null)
                     {
-                        cmbTimeWise.SelectedItem = lstTimeInterval[0];
+                        cmbTimeInterval.SelectedItem = lstTimeInterval[0];
                     }
                     // Count values keep sorting enabled and give each count item a tab index and
                     // its position as its tag.
                     if (selectedComboItem.CountValues != null)
                     {
-                        borderSorting.IsEnabled = true;
+                        brdFilter.IsEnabled = true;
                         if (rbDescending.IsChecked == true)
                         {
                             rbDescending_Checked(null, null);
@@ -317,7 +248,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             countItem.Selected += this.rbPer_Checked;
                         }
 
-                        btnCmbSaveFileStore.TabIndex = index;
+                        btnApply.TabIndex = index;
                     }
 
                     else if (selectedComboItem.Condition != "4912"
@@ -326,14 +257,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                              || (selectedComboItem.Condition == "24" ||
                                  selectedComboItem.Condition == "25"))
                     {
-                        borderSorting.IsEnabled = false;
+                        brdFilter.IsEnabled = false;
                     }
 
                     // Grid columns and table columns are rebuilt together, so the column at
                     // position i in the grid matches column i in the table.
-                    grdAdvanceControl.Columns.Clear();
-                    _dataTable.Columns.Clear();
-                    _dataTable.Rows.Clear();
+                    grdAdvance.Columns.Clear();
+                    t.Columns.Clear();
+                    t.Rows.Clear();
                     try
                     {
                         CashIndexMaster cashIndex;
@@ -379,37 +310,37 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                             // The table column is named after the field name and shows the
                             // caption, matching the grid column.
-                            _dataTable.Columns.Add(sortingValue, selectedComboItem.ColumnList[i].DataType);
-                            _dataTable.Columns[_dataTable.Columns.Count - 1].Caption = headerName;
+                            t.Columns.Add(sortingValue, selectedComboItem.ColumnList[i].DataType);
+                            t.Columns[t.Columns.Count - 1].Caption = headerName;
 
-                            grdAdvanceControl.Columns.Add(colum);
+                            grdAdvance.Columns.Add(colum);
                         }
 
                         // The first column of the set stays in the table but is hidden in the
                         // grid.
-                        grdAdvanceControl.Columns[0].Visible = false;
-                        grdAdvanceControl.ItemsSource = null;
-                        grdAdvanceControl.ItemsSource = _dataTable.DefaultView;
+                        grdAdvance.Columns[0].Visible = false;
+                        grdAdvance.ItemsSource = null;
+                        grdAdvance.ItemsSource = t.DefaultView;
 
                         // For condition 3, the second interval renames column 3.
                         if (selectedComboItem.Condition == "3")
                         {
-                            if (cmbTimeWise.SelectedIndex == 1)
+                            if (cmbTimeInterval.SelectedIndex == 1)
                             {
-                                grdAdvanceControl.Columns[3].Header = @"Gainer & Loser";
+                                grdAdvance.Columns[3].Header = @"Gainer & Loser";
                             }
                         }
                         if (selectedComboItem.Condition == "7")
                         {
-                            grdAdvanceControl.Columns[7].Visible = false;
+                            grdAdvance.Columns[7].Visible = false;
                         }
 
                         if (selectedComboItem.Condition == "5" || selectedComboItem.Condition == "6")
                         {
-                            grdAdvanceControl.Columns[6].Visible = false;
-                            grdAdvanceControl.Columns[8].Visible = false;
+                            grdAdvance.Columns[6].Visible = false;
+                            grdAdvance.Columns[8].Visible = false;
                             // Column 4 is moved to the last visible position.
-                            grdAdvanceControl.Columns[4].VisibleIndex = grdAdvanceControl.Columns.Count - 1;
+                            grdAdvance.Columns[4].VisibleIndex = grdAdvance.Columns.Count - 1;
                         }
 
                         // Conditions 4, 7, 8, 9 and 14 show total summaries.
@@ -423,7 +354,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         // Summary data is refreshed for every case except conditions 5 and 6 when
                         // the selected interval has that display text.
                         if ((selectedComboItem.Condition != "5" && selectedComboItem.Condition != "6") ||
-                            cmbTimeWise.SelectedItem == null || ((TimeInterVal) cmbTimeWise.SelectedItem).Caption != "â‚¹")
+                            cmbTimeInterval.SelectedItem == null || ((TimeInterVal) cmbTimeInterval.SelectedItem).Caption != "â‚¹")
                         {
                             RefreshSummaryData();
                         }
@@ -433,7 +364,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         cashIndex = cmbIndexWise.SelectedItem as CashIndexMaster;
                         if (cashIndex != null)
                         {
-                            this.CallRunConditionForDoubleClick(cashIndex.ConditionName);
+                            this.CallRunConditionForDoubleClick(cashIndex.IndexName);
                         }
                     }
                     catch (Exception ex)
@@ -447,7 +378,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // interval; in every other case it is collapsed.
                 if (selectedComboItem.Condition == "5" || selectedComboItem.Condition == "6")
                 {
-                    if (Convert.ToString(cmbTimeWise.SelectedValue) == "â‚¹")
+                    if (Convert.ToString(cmbTimeInterval.SelectedValue) == "â‚¹")
                     {
                         spTakeAbsoulte.Visibility = Visibility.Visible;
                         return;
@@ -457,54 +388,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
         }
 
-        /// <summary>
-        /// Left button double click event for Advance market summary window 
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void lvMktSummaryData_MouseDoubleClick(object sender, MouseButtonEventArgs e)
-        {
-            FrameworkElement source = e.OriginalSource as FrameworkElement;
-            FrameworkElement parent = source != null ? source.Parent as FrameworkElement : null;
-            if (parent != null)
-            {
-                if (Convert.ToString(parent.Name) == "DGMKTSUMMARYSLUGGERS")
-                {
-                    // A negative handle is not a data row, and right clicks are left to the
-                    // context menu.
-                    if (grdAdvanceView.FocusedRowHandle < 0 ||
-                        e.ChangedButton == MouseButton.Right)
-                        return;
-                    DataRowView dr = (DataRowView)grdAdvanceView.SelectedRows[grdAdvanceView.FocusedRowHandle];
-                    _onMarketSummaryLeftClick(this, KeywordUCname,
-                        Convert.ToString(dr[AppConstants.ADVANCE_SUMMARY_SCRIP_CODE]));
-                }
-            }
-        }
 
-        /// <summary>
-        /// Mouse up event for Advance market summary window 
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void lvMktSummaryData_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            try
-            {
-                // A negative handle means no data row is focused, and right clicks are handled
-                // elsewhere.
-                if (grdAdvanceView.FocusedRowHandle < 0 ||
-                    e.ChangedButton == MouseButton.Right)
-                    return;
-                DataRowView dr = (DataRowView)grdAdvanceView.SelectedRows[grdAdvanceView.FocusedRowHandle];
-                _onMarketSummaryRightClick(this, KeywordUCname,
-                    Convert.ToString(dr[AppConstants.ADVANCE_SUMMARY_SCRIP_CODE]));
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.ApplicationError(this, ex.Message);
-            }
-        }
 
         /// <summary>
         /// used to Apply Theme for Advance Market summary Utility Approach
@@ -518,17 +402,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             this.Resources.MergedDictionaries.Add(themeData);
         }
 
-        /// <summary>
-        /// Used to Open Advance Market summary Utility Approach
-        /// </summary>
-        private void MktsummaryOpen(string FilterString)
-        {
-            // Nothing happens when no listener is attached.
-            if (_onAdvance != null)
-            {
-                _onAdvance(KeywordUCname, FilterString);
-            }
-        }
 
         /// <summary>
         /// Event occurs on Mouse up and diplay "Add to Market Watch" .
@@ -560,13 +433,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             if (grdAdvanceView.Grid.Columns.IndexOf(hitInfo.Column as GridColumn) > 7)
                             {
                                 dr = (DataRowView)grdAdvanceView.SelectedRows[0];
-                                _onMarketSummaryRightClick(this, KeywordUCname,
+                                au(this, selectedExchange,
                                     Convert.ToString(dr[AppConstants.ADVANCE_CALL_SCRIP_CODE]));
                             }
                             else
                             {
                                 dr = (DataRowView)grdAdvanceView.SelectedRows[0];
-                                _onMarketSummaryRightClick(this, KeywordUCname,
+                                au(this, selectedExchange,
                                     Convert.ToString(dr[AppConstants.ADVANCE_SUMMARY_SCRIP_CODE]));
                             }
                         }
@@ -574,7 +447,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     else
                     {
                         dr = (DataRowView)grdAdvanceView.SelectedRows[0];
-                        _onMarketSummaryRightClick(this, KeywordUCname,
+                        au(this, selectedExchange,
                             Convert.ToString(dr[AppConstants.ADVANCE_SUMMARY_SCRIP_CODE]));
                     }
                 }
@@ -590,16 +463,16 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         grdAdvanceView.SelectRow(selectedRow);
                         // Adding to the market watch is offered only when the trade connection is
                         // neither disconnected nor unauthorised.
-                        if (AppGlobal.FilterCondition.TradeConnectionStatus == TradeStatus.DISCONNECTED ||
-                            AppGlobal.FilterCondition.TradeConnectionStatus == TradeStatus.NOTAUTHORIZED)
+                        if (Globals.TS == Constants.TradeStatus.Disconnected ||
+                            Globals.TS == Constants.TradeStatus.NotLoggedIn)
                         {
-                            this.mniAddMarketWatch.IsEnabled = false;
+                            this.mnuAddScrip.IsEnabled = false;
                         }
                         else
                         {
                             DataRowView dr = (DataRowView)grdAdvanceView.SelectedRows[0];
-                            this.mniAddMarketWatch.IsEnabled =
-                                AddMenuToMarketWatch(KeywordUCname,
+                            this.mnuAddScrip.IsEnabled =
+                                IsInValidScripMaster(selectedExchange,
                                     Convert.ToString(dr[AppConstants.ADVANCE_SUMMARY_SCRIP_CODE]));
                         }
                     }
@@ -611,78 +484,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
         }
 
-        /// <summary>
-        /// Used for sorting in Advance filter /adin sorting 
-        /// </summary>
-        /// <param name="e"></param>
-        private void SortFieldChanged(GridColumn e)
-        {
-            try
-            {
-                string sortingOrder = null;
 
-                if (e != null)
-                {
-                    // Sorting is skipped while a filter string exists and filtering is on, so the
-                    // rebuilt table never replaces a filtered view.
-                    if (!grdAdvanceControl.FilterString.IsNullOrEmpty())
-                    {
-                        if (grdAdvanceControl.IsFilterEnabled)
-                            return;
-                    }
-
-                    // A second click on the same field while it is ascending turns it descending;
-                    // any other click sorts the clicked field ascending. For example, clicking
-                    // Price three times gives ASC, DESC, then ASC again.
-                    if (_lastSortInfo.FieldName == e.FieldName &&
-                        _lastSortInfo.SortOrder == ListSortDirection.Ascending)
-                    {
-                        //set to out to descending sorting
-                        _lastSortInfo.SortOrder = ListSortDirection.Descending;
-                        sortingOrder = "DESC";
-                    }
-                    else //new sorting
-                    {
-                        _lastSortInfo.SortOrder = ListSortDirection.Ascending;
-                        _lastSortInfo.FieldName = e.FieldName;
-                        sortingOrder = "ASC";
-                    }
-
-                    this.SortInMemory(sortingOrder, e.FieldName.Trim());
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.ApplicationError(this, ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// This function is use to Sort the grid in memory 
-        /// </summary>
-        /// <param name="sortOrder">sort order</param>
-        /// <param name="sortingColumn">Column needs to sorted</param>
-        private void SortInMemory(string sortOrder, string sortingColumn)
-        {
-            try
-            {
-                DataTable dtTemp = _dataTable;
-                // ToTable copies the rows in sorted order, so the row order of the table itself
-                // changes, not just the view's. The sorted copy then becomes _dataTable.
-                dtTemp.DefaultView.Sort = sortingColumn + @" " + sortOrder;
-                dtTemp = dtTemp.DefaultView.ToTable();
-                _dataTable = dtTemp;
-                // The table itself, not its default view, becomes the source.
-                grdAdvanceControl.ItemsSource = _dataTable;
-                // Rows are renumbered from 1 after the reorder so that the serial numbers follow
-                // the new order.
-                this.RepairRowIndex(1, true);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.ApplicationError(this, ex.Message);
-            }
-        }
 
         /// <summary>
         /// Event occurs on Left mouse double click and diplay "Add to Market Watch" .
@@ -707,13 +509,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         if (grdAdvanceView.Grid.Columns.IndexOf(row.Column as GridColumn) > 7)
                         {
                             dr = (DataRowView)grdAdvanceView.SelectedRows[0];
-                            _onMarketSummaryLeftClick(this, KeywordUCname,
+                            av(this, selectedExchange,
                                 Convert.ToString(dr[AppConstants.ADVANCE_CALL_SCRIP_CODE]));
                         }
                         else
                         {
                             dr = (DataRowView)grdAdvanceView.SelectedRows[0];
-                            _onMarketSummaryLeftClick(this, KeywordUCname,
+                            av(this, selectedExchange,
                                 Convert.ToString(dr[AppConstants.ADVANCE_SUMMARY_SCRIP_CODE]));
                         }
                     }
@@ -721,7 +523,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 else if (row.InRowCell)
                 {
                     dr = (DataRowView)grdAdvanceView.SelectedRows[0];
-                    _onMarketSummaryLeftClick(this, KeywordUCname,
+                    av(this, selectedExchange,
                         Convert.ToString(dr[AppConstants.ADVANCE_SUMMARY_SCRIP_CODE]));
                 }
             }
@@ -745,7 +547,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         public void ResetFilterCriteria()
         {
             // A null criteria removes every grid filter.
-            grdAdvanceControl.FilterCriteria = null;
+            grdAdvance.FilterCriteria = null;
         }
     }
 }

@@ -38,26 +38,26 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     {
                         MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdBasicView.Grid.GetRow(0);
                         OptionChainInfo optionchaininfo = new OptionChainInfo();
-                        optionchaininfo.ExchangeSegment = ExchangeSegment;
+                        optionchaininfo.ExchangeName = selectedExchange;
                         // NSE F&O descriptions are passed whole, while NSE commodity descriptions
                         // keep only the text before the first comma; any other segment leaves
                         // Description unset.
-                        if (optionchaininfo.ExchangeSegment == "nse_fo")
-                            optionchaininfo.Description = objMarketSummaryData.Description;
-                        else if (optionchaininfo.ExchangeSegment == "nse_com")
-                            optionchaininfo.Description = objMarketSummaryData.Description.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0];
+                        if (optionchaininfo.ExchangeName == "nse_fo")
+                            optionchaininfo.ScripName = objMarketSummaryData.ScripName;
+                        else if (optionchaininfo.ExchangeName == "nse_com")
+                            optionchaininfo.ScripName = objMarketSummaryData.ScripName.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0];
 
                         optionchaininfo.ScripCode = objMarketSummaryData.ScripCode;
                         // The expiry is set only when the scrip resolves to a DerScripMaster with
                         // an expiry date; otherwise the option chain opens without a selected
                         // expiry.
-                        DerScripMaster objDerScripMaster = Globals.DD.GetScripDetails(optionchaininfo.ExchangeSegment, optionchaininfo.ScripCode) as DerScripMaster;
+                        DerScripMaster objDerScripMaster = MarketData.FetchScrip(optionchaininfo.ExchangeName, optionchaininfo.ScripCode) as DerScripMaster;
                         if (objDerScripMaster != null)
                         {
                             if (objDerScripMaster.ExpiryDate != null)
-                                optionchaininfo.SelectedExpiry = Globals.ServerDateTime.DateStringFromDDMMMYYToFormat(objDerScripMaster.ExpiryDate);
+                                optionchaininfo.Expiry = objDerScripMaster.ExpiryDate;
                         }
-                        optionchaininfo.Segment = objMarketSummaryData.Segment;
+                        optionchaininfo.Segment = selectedExchange;
                         if (az != null)
                             this.az(optionchaininfo);
                     }
@@ -70,20 +70,20 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         // column name and Token holds the scrip code.
                         DataRowView drview = (DataRowView)grdAdvanceView.Grid.GetRow(0);
                         OptionChainInfo optionchaininfo = new OptionChainInfo();
-                        optionchaininfo.ExchangeSegment = ExchangeSegment;
-                        if (optionchaininfo.ExchangeSegment == "nse_fo")
-                            optionchaininfo.Description = ConvertExtension.ToString(drview["Description"]);
-                        else if (optionchaininfo.ExchangeSegment == "nse_com")
-                            optionchaininfo.Description = ConvertExtension.ToString(drview["Description"]).Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0];
+                        optionchaininfo.ExchangeName = selectedExchange;
+                        if (optionchaininfo.ExchangeName == "nse_fo")
+                            optionchaininfo.ScripName = Utility.ConvertToString(drview["Description"]);
+                        else if (optionchaininfo.ExchangeName == "nse_com")
+                            optionchaininfo.ScripName = Utility.ConvertToString(drview["Description"]).Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0];
 
-                        optionchaininfo.ScripCode = ConvertExtension.ToString(drview["Token"]);
-                        optionchaininfo.Segment = ConvertExtension.ToString(drview["Segment"]);
+                        optionchaininfo.ScripCode = Utility.ConvertToString(drview["Token"]);
+                        optionchaininfo.Segment = Utility.ConvertToString(drview["Segment"]);
 
-                        DerScripMaster objDerScripMaster = Globals.DD.GetScripDetails(optionchaininfo.ExchangeSegment, optionchaininfo.ScripCode) as DerScripMaster;
+                        DerScripMaster objDerScripMaster = MarketData.FetchScrip(optionchaininfo.ExchangeName, optionchaininfo.ScripCode) as DerScripMaster;
                         if (objDerScripMaster != null)
                         {
                             if (objDerScripMaster.ExpiryDate != null)
-                                optionchaininfo.SelectedExpiry = Globals.ServerDateTime.DateStringFromDDMMMYYToFormat(objDerScripMaster.ExpiryDate);
+                                optionchaininfo.Expiry = objDerScripMaster.ExpiryDate;
                         }
 
                         if (az != null)
@@ -110,10 +110,10 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 if (grdAdvanceView.VisibleRowCount > 0 || grdAdvanceView.Grid.SelectedItem != null)
                 {
                     MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdAdvanceView.Grid.GetRow(0);
-                    co.IsEnabled = IsCreatingOptionChain(ExchangeSegment, objMarketSummaryData.Description);
+                    mnuAddOptionChain.IsEnabled = OptionChainInfo.IsEnableOptionChainScripName(selectedExchange, objMarketSummaryData.ScripName);
                 }
                 else
-                    co.IsEnabled = false;
+                    mnuAddOptionChain.IsEnabled = false;
             }
             catch (Exception ex)
             {
@@ -150,9 +150,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdBasicView.Grid.GetRow(0);
                     // A left click sends row handle 0's scrip before the shared grid handler runs.
-                    au.Invoke(this, ExchangeSegment, objMarketSummaryData.ScripCode);
+                    au.Invoke(this, selectedExchange, objMarketSummaryData.ScripCode);
 
-                    bool result = grdView_MouseUp(cr);
+                    bool result = grdView_MouseUp(lvBasicMktSummaryData);
 
 
                 }
@@ -175,11 +175,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         //***** Disable AddToMarketWatch if user had not logged into apps   *
                         //*******************************************************************
                         if (Globals.TS == Constants.TradeStatus.NotLoggedIn || Globals.TS == Constants.TradeStatus.MarketWatchView)
-                            cw.IsEnabled = false;
+                            mnuBasicAddScrip.IsEnabled = false;
                         else
                         {
                             MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdBasicView.Grid.GetRow(0);
-                            cw.IsEnabled = IsInValidScripMaster(ExchangeSegment, objMarketSummaryData.ScripCode);
+                            mnuBasicAddScrip.IsEnabled = IsInValidScripMaster(selectedExchange, objMarketSummaryData.ScripCode);
                         }
                     }
 
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             // Commodity, currency and MCX lists are bound to the basic grid through v, while every
             // other list is a DataTable t shown in the advanced grid, so the source of the rows
             // depends on this choice.
-            if (((ConditionItem)bl.SelectedItem).Value == "Nse Mcom" || ((ConditionItem)bl.SelectedItem).Value == "Nse Curr" || ((ConditionItem)bl.SelectedItem).Value == "Mcx Index" || ((ConditionItem)bl.SelectedItem).Value == "Mcx Com")
+            if (((ConditionItem)cmbRunCondition.SelectedItem).Name == "Nse Mcom" || ((ConditionItem)cmbRunCondition.SelectedItem).Name == "Nse Curr" || ((ConditionItem)cmbRunCondition.SelectedItem).Name == "Mcx Index" || ((ConditionItem)cmbRunCondition.SelectedItem).Name == "Mcx Com")
             {
 
                 // When add is true every loaded row is sent; otherwise only the rows the grid
@@ -214,11 +214,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         try
                         {
                             MarketWatchItem item = new MarketWatchItem();
-                            MarketSummaryData objMarketSummaryData = ((MarketSummaryData)cr.GetRow(i));
+                            MarketSummaryData objMarketSummaryData = ((MarketSummaryData)lvBasicMktSummaryData.GetRow(i));
 
-                            item.Exchange = Globals.GetExchange(ExchangeSegment);
-                            item.ExchangeSegment = ExchangeSegment;
-                            item.Description = objMarketSummaryData.Description;
+                            item.Exchange = Globals.GetExchange(selectedExchange);
+                            item.ExchangeSegment = selectedExchange;
+                            item.Description = objMarketSummaryData.ScripName;
                             item.ScripCode = objMarketSummaryData.ScripCode;
                             watchItems.Add(item);
                         }
@@ -240,9 +240,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdBasicView.Grid.GetRow(i);
 
                             MarketWatchItem item = new MarketWatchItem();
-                            item.Exchange = Globals.GetExchange(ExchangeSegment);
-                            item.ExchangeSegment = ExchangeSegment;
-                            item.Description = objMarketSummaryData.Description;
+                            item.Exchange = Globals.GetExchange(selectedExchange);
+                            item.ExchangeSegment = selectedExchange;
+                            item.Description = objMarketSummaryData.ScripName;
                             item.ScripCode = objMarketSummaryData.ScripCode;
                             watchItems.Add(item);
                         }
@@ -265,8 +265,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         try
                         {
                             MarketWatchItem item = new MarketWatchItem();
-                            item.Exchange = Globals.GetExchange(ExchangeSegment);
-                            item.ExchangeSegment = ExchangeSegment;
+                            item.Exchange = Globals.GetExchange(selectedExchange);
+                            item.ExchangeSegment = selectedExchange;
                             item.Description = Utility.ConvertToString(row["Description"]);
                             item.ScripCode = Utility.ConvertToString(row["Token"]);
                             watchItems.Add(item);
@@ -286,8 +286,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         {
                             DataRowView row = (DataRowView)grdAdvanceView.Grid.GetRow(i);
                             MarketWatchItem item = new MarketWatchItem();
-                            item.Exchange = Globals.GetExchange(ExchangeSegment);
-                            item.ExchangeSegment = ExchangeSegment;
+                            item.Exchange = Globals.GetExchange(selectedExchange);
+                            item.ExchangeSegment = selectedExchange;
                             item.Description = Utility.ConvertToString(row["Description"]);
                             item.ScripCode = Utility.ConvertToString(row["Token"]);
                             watchItems.Add(item);
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     // The heat map title joins the two selector texts with " - ".
                     if (ba != null)
-                        ba(string.Concat(bi.Text, " - ", bl.Text), watchItems);
+                        ba(string.Concat(cmbExchange.Text, " - ", cmbRunCondition.Text), watchItems);
                 }
             }
         }
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 DataTable mData = new DataTable();
                 // The suggested name is the folder, the selector text, "_MarketSummary_" and the
                 // exchange time as HHmmss, with no extension.
-                saveFileDlg.FileName = string.Concat(FoldersPath.Reference.ExportPath, bl.Text, "_MarketSummary_", Constants.ExchangeTime.ToString("HHmmss"));
+                saveFileDlg.FileName = string.Concat(FoldersPath.Reference.ExportPath, cmbRunCondition.Text, "_MarketSummary_", Constants.ExchangeTime.ToString("HHmmss"));
                 // The export works on a copy, so dropping the Token column does not change the
                 // table bound to the grid.
                 mData = t.Copy();
@@ -650,32 +650,32 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         }
 
         /// <summary>
-        /// x keeps the last sort; sorting the same column again while it is ascending turns it
+        /// sortInfo keeps the last sort; sorting the same column again while it is ascending turns it
         /// descending, so repeated clicks toggle the order.
         /// </summary>
         private void lvBasicMktSummaryData_StartSorting(object sender, RoutedEventArgs e)
         {
-            GridSortInfo items = cr.SortInfo[0];
-            if (x.FieldName == items.FieldName)
+            GridSortInfo items = lvBasicMktSummaryData.SortInfo[0];
+            if (sortInfo.FieldName == items.FieldName)
             {
-                if (x.SortOrder == System.ComponentModel.ListSortDirection.Ascending)
+                if (sortInfo.SortOrder == System.ComponentModel.ListSortDirection.Ascending)
                 {
                     items.SortOrder = System.ComponentModel.ListSortDirection.Descending;
                 }
             }
-            x = items;
+            sortInfo = items;
         }
 
         private void lvBasicMktSummaryData_EndSorting(object sender, RoutedEventArgs e)
         {
             // Updates are batched so the grid redraws once after v is rebuilt.
-            cr.BeginDataUpdate();
+            lvBasicMktSummaryData.BeginDataUpdate();
             BindingList<MarketSummaryData> _MarketWatchResultData = new BindingList<MarketSummaryData>();
             // Rows are copied in their displayed order before v is cleared, since clearing v also
             // empties the grid.
-            for (int rowHandle = 0; rowHandle < cr.VisibleRowCount; rowHandle++)
+            for (int rowHandle = 0; rowHandle < lvBasicMktSummaryData.VisibleRowCount; rowHandle++)
             {
-                MarketSummaryData sortedRow = cr.GetRow(rowHandle) as MarketSummaryData;
+                MarketSummaryData sortedRow = lvBasicMktSummaryData.GetRow(rowHandle) as MarketSummaryData;
                 _MarketWatchResultData.Add(sortedRow);
             }
 
@@ -686,13 +686,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
             // Clearing SortInfo after v holds the sorted order keeps the order on screen while
             // leaving the grid free to sort again on the next click.
-            cr.SortInfo.Clear();
+            lvBasicMktSummaryData.SortInfo.Clear();
 
             // Focus moves to the first row only when there is one.
-            if (cr.VisibleRowCount > 0)
+            if (lvBasicMktSummaryData.VisibleRowCount > 0)
                 grdBasicView.FocusedRowHandle = 0;
 
-            cr.EndDataUpdate();
+            lvBasicMktSummaryData.EndDataUpdate();
         }
         private void grdBasicView_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     if (IsGridDataFilter(grdBasicView.GetRowElementByMouseEventArgs(dep)))
                     {
                         MarketSummaryData objMarketSummaryData = (MarketSummaryData)grdBasicView.Grid.GetRow(0);
-                        av.Invoke(this, ExchangeSegment, objMarketSummaryData.ScripCode);
+                        av.Invoke(this, selectedExchange, objMarketSummaryData.ScripCode);
                     }
                 }
             }

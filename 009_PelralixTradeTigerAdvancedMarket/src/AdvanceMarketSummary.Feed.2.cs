@@ -28,15 +28,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             {
                 ConditionItem currentCondition = null;
 
-                cl.ItemsSource = null;
+                grdAdvance.ItemsSource = null;
 
                 // This check runs before the basic and advanced branches, so both views share the
                 // same empty-data handling. An array shorter than 10 elements throws here and is
                 // logged by the outer catch.
                 if (sIndata[9] == "No Data")
                 {
-                    cl.ItemsSource = null;
-                    cl.RefreshData();
+                    grdAdvance.ItemsSource = null;
+                    grdAdvance.RefreshData();
                     v.Clear();
 
                     cz.Visibility = Visibility.Visible;
@@ -75,17 +75,17 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         }
                         // The source is reset to null before it is assigned again, so the grid
                         // treats v as a new source even when it is the same collection instance.
-                        grdBasic.ItemsSource = null;
+                        lvBasicMktSummaryData.ItemsSource = null;
 
-                        grdBasic.ItemsSource = v;
+                        lvBasicMktSummaryData.ItemsSource = v;
 
                         da.Text = Constants.ConvertExchangeTimeFormat(ref Constants.ExchangeTime);
                         // The basic view has no paging, so the shown count and the total count are
                         // both the full record count.
-                        dk.Text = "Contracts : " + v.Count.ToString() + "/" + v.Count.ToString();
-                        if ((colBasicScrip != null && this.Name == Constants.AdvanceMktSummaryToolname) || (colBasicScrip != null && this.Name == Constants.AdvanceOptionChainName) || (colBasicScrip != null && this.Name == Constants.AdvanceMktSummaryBuyersToolName))
+                        txtPageInfo.Text = "Contracts : " + v.Count.ToString() + "/" + v.Count.ToString();
+                        if ((colSymbol != null && this.Name == Constants.AdvanceMktSummaryToolname) || (colSymbol != null && this.Name == Constants.AdvanceOptionChainName) || (colSymbol != null && this.Name == Constants.AdvanceMktSummaryBuyersToolName))
                         {
-                            colBasicScrip.Width = 180;
+                            colSymbol.Width = 180;
                         }
 
                         grdBasicView.RefreshData();
@@ -122,11 +122,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         // MainID. Any other value is matched by SubID alone.
                         if (Request.SubConditionID == 0)
                         {
-                            currentCondition = w.FirstOrDefault(x => x.Id == conditionID);
+                            currentCondition = lstConditions.FirstOrDefault(x => x.Id == conditionID);
                         }
                         else
                         {
-                            currentCondition = w.FirstOrDefault(x => x.SubID == Request.SubConditionID);
+                            currentCondition = lstConditions.FirstOrDefault(x => x.SubID == Request.SubConditionID);
                         }
                     }
                     {
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             // still selected. If the selection changed while the request was
                             // pending, the rows are skipped. The footer timestamp and the date
                             // pass below still run.
-                            if (bl.SelectedItem == currentCondition)
+                            if (cmbRunCondition.SelectedItem == currentCondition)
                             {
                                 int count = 9;
                                 if (currentCondition.EnumMarketSummaryType == MarketSummaryType.Oicrossing || currentCondition.EnumMarketSummaryType == MarketSummaryType.Oiwiseheat)
@@ -173,13 +173,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                                             sIndata[10] = (sIndata[10] + "." + 2);
                                         }
                                     }
-                                    cl.Columns[3].Header = "complexname1" + sIndata[9];
-                                    cl.Columns[4].Header = "complexname1" + sIndata[10];
+                                    grdAdvance.Columns[3].Header = "complexname1" + sIndata[9];
+                                    grdAdvance.Columns[4].Header = "complexname1" + sIndata[10];
                                     // Column 4 is moved to the last visible position and column 6
                                     // is hidden. Rows for these types start at index 11, because
                                     // indexes 9 and 10 were header values, not row data.
-                                    cl.Columns[4].VisibleIndex = cl.Columns.Count - 1;
-                                    cl.Columns[6].Visible = false;
+                                    grdAdvance.Columns[4].VisibleIndex = grdAdvance.Columns.Count - 1;
+                                    grdAdvance.Columns[6].Visible = false;
                                     count = 11;
                                     ao = false;
                                 }
@@ -333,15 +333,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 ConditionItem currentCondition = null;
                 if (Constants.lastMKTRequest.SubConditionID == 0)
                 {
-                    currentCondition = w.FirstOrDefault(x => x.Id == conditionID);
+                    currentCondition = lstConditions.FirstOrDefault(x => x.Id == conditionID);
                 }
                 else
                 {
-                    currentCondition = w.FirstOrDefault(x => x.SubID == Constants.lastMKTRequest.SubConditionID);
+                    currentCondition = lstConditions.FirstOrDefault(x => x.SubID == Constants.lastMKTRequest.SubConditionID);
                 }
 
                 {
-                    if (bl.SelectedItem == currentCondition)
+                    if (cmbRunCondition.SelectedItem == currentCondition)
                     {
                         if (currentCondition.EnumMarketSummaryType == MarketSummaryType.Oicrossing || currentCondition.EnumMarketSummaryType == MarketSummaryType.Oiwiseheat)
                         {
@@ -355,8 +355,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                                     string s1 = dt.ToString("dd/MM/yyyy");
                                     dt = Constants.CreateDateTime(Constants.GetDouble(liObj[i][10]), "dd/MM/yy", null);
                                     string s2 = dt.ToString("dd/MM/yyyy");
-                                    cl.Columns[3].Header = "complexname1" + s1;
-                                    cl.Columns[4].Header = "complexname1" + s2;
+                                    grdAdvance.Columns[3].Header = "complexname1" + s1;
+                                    grdAdvance.Columns[4].Header = "complexname1" + s2;
                                     break;
                                 }
                             }

@@ -31,11 +31,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     bf = (int)(bf + 1);
                 }
-                dp.Content = bf.ToString();
+                lblPageCount.Content = bf.ToString();
             }
             else
             {
-                dp.Content = "0";
+                lblPageCount.Content = "0";
             }
             GotoPage(1, true);
         }
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             be = pageNo;
             if (isAllUpdate)
             {
-                dn.Text = be.ToString();
+                txtNav.Text = be.ToString();
             }
             DataTable dt = t.Copy();
             var pageDataCount = 0;
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     minRange++;
                 }
-                cl.ItemsSource = dt.DefaultView;
+                grdAdvance.ItemsSource = dt.DefaultView;
             }
             else
             {
@@ -131,118 +131,96 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 pageDataCount = total;
                 maxRange = total;
                 minRange = total;
-                cl.ItemsSource = t.DefaultView;
+                grdAdvance.ItemsSource = t.DefaultView;
             }
-            dk.Text = "Contracts : " + minRange.ToString() + " / " + maxRange.ToString() + "/" + pageDataCount.ToString();
+            txtPageInfo.Text = "Contracts : " + minRange.ToString() + " / " + maxRange.ToString() + "/" + pageDataCount.ToString();
 
             // With zero pages the navigation buttons keep their current enabled state.
             if (bf == 0)
             {
                 return;
             }
-            // dl and dm are the backward buttons and dq and dr are the forward buttons. Each is
+            // btnFirst and btnPrev are the backward buttons and btnNext and btnLast are the forward buttons. Each is
             // enabled only when there is a page in that direction.
             if (pageNo == 1 && bf == 1)
             {
-                dl.IsEnabled = false;
-                dm.IsEnabled = false;
-                dq.IsEnabled = false;
-                dr.IsEnabled = false;
+                btnFirst.IsEnabled = false;
+                btnPrev.IsEnabled = false;
+                btnNext.IsEnabled = false;
+                btnLast.IsEnabled = false;
             }
             else if (pageNo == 1)
             {
-                dl.IsEnabled = false;
-                dm.IsEnabled = false;
-                dq.IsEnabled = true;
-                dr.IsEnabled = true;
+                btnFirst.IsEnabled = false;
+                btnPrev.IsEnabled = false;
+                btnNext.IsEnabled = true;
+                btnLast.IsEnabled = true;
             }
             else if (pageNo == bf)
             {
-                dl.IsEnabled = true;
-                dm.IsEnabled = true;
-                dq.IsEnabled = false;
-                dr.IsEnabled = false;
+                btnFirst.IsEnabled = true;
+                btnPrev.IsEnabled = true;
+                btnNext.IsEnabled = false;
+                btnLast.IsEnabled = false;
             }
             else
             {
-                dl.IsEnabled = true;
-                dm.IsEnabled = true;
-                dq.IsEnabled = true;
-                dr.IsEnabled = true;
+                btnFirst.IsEnabled = true;
+                btnPrev.IsEnabled = true;
+                btnNext.IsEnabled = true;
+                btnLast.IsEnabled = true;
             }
 
             // Cell styles are chosen from the combo box text, and are applied only when the table
             // has the named column and at least one row.
-            if (bl.Text == "CONDITION_1")
+            if (cmbRunCondition.Text == "CONDITION_1")
             {
-                Style cellStyle = cl.Resources["CellStyle_1"] as Style;
+                Style cellStyle = grdAdvance.Resources["CellStyle_1"] as Style;
                 if (t.Columns.Contains("COLUMN_1"))
                 {
                     if (t.Rows.Count > 0)
                     {
-                        cl.Columns["COLUMN_1"].CellStyle = cellStyle;
+                        grdAdvance.Columns["COLUMN_1"].CellStyle = cellStyle;
                     }
                 }
             }
-            if (bl.Text == "CONDITION_2")
+            if (cmbRunCondition.Text == "CONDITION_2")
             {
-                Style firstStyle = cl.Resources["CellStyle_2"] as Style;
-                Style secondStyle = cl.Resources["CellStyle_3"] as Style;
+                Style firstStyle = grdAdvance.Resources["CellStyle_2"] as Style;
+                Style secondStyle = grdAdvance.Resources["CellStyle_3"] as Style;
                 if (t.Columns.Contains("COLUMN_2"))
                 {
                     if (t.Rows.Count > 0)
                     {
-                        cl.Columns["COLUMN_3"].CellStyle = firstStyle;
-                        cl.Columns["COLUMN_4"].CellStyle = firstStyle;
-                        cl.Columns["COLUMN_5"].CellStyle = firstStyle;
-                        cl.Columns["COLUMN_6"].CellStyle = firstStyle;
-                        cl.Columns["COLUMN_7"].CellStyle = firstStyle;
-                        cl.Columns["COLUMN_2"].CellStyle = firstStyle;
+                        grdAdvance.Columns["COLUMN_3"].CellStyle = firstStyle;
+                        grdAdvance.Columns["COLUMN_4"].CellStyle = firstStyle;
+                        grdAdvance.Columns["COLUMN_5"].CellStyle = firstStyle;
+                        grdAdvance.Columns["COLUMN_6"].CellStyle = firstStyle;
+                        grdAdvance.Columns["COLUMN_7"].CellStyle = firstStyle;
+                        grdAdvance.Columns["COLUMN_2"].CellStyle = firstStyle;
                     }
                 }
                 if (t.Columns.Contains("COLUMN_8"))
                 {
                     if (t.Rows.Count > 0)
                     {
-                        cl.Columns["COLUMN_9"].CellStyle = secondStyle;
-                        cl.Columns["COLUMN_10"].CellStyle = secondStyle;
-                        cl.Columns["COLUMN_11"].CellStyle = secondStyle;
-                        cl.Columns["COLUMN_12"].CellStyle = secondStyle;
-                        cl.Columns["COLUMN_13"].CellStyle = secondStyle;
-                        cl.Columns["COLUMN_8"].CellStyle = secondStyle;
+                        grdAdvance.Columns["COLUMN_9"].CellStyle = secondStyle;
+                        grdAdvance.Columns["COLUMN_10"].CellStyle = secondStyle;
+                        grdAdvance.Columns["COLUMN_11"].CellStyle = secondStyle;
+                        grdAdvance.Columns["COLUMN_12"].CellStyle = secondStyle;
+                        grdAdvance.Columns["COLUMN_13"].CellStyle = secondStyle;
+                        grdAdvance.Columns["COLUMN_8"].CellStyle = secondStyle;
                     }
                 }
             }
         }
-        /// <summary>
-        /// The advanced result grid: GotoPage binds it to the current page of t, and the feed
-        /// updates set its column headers and styles.
-        /// </summary>
-        internal GridControl cl = new GridControl();
-
         private TableView grdAdvanceView;
         private TableView grdBasicView;
 
         /// <summary>
-        /// The condition selector: its selected item is the condition whose replies are shown.
+        /// The empty-data message and the updated-time text.
         /// </summary>
-        internal ComboBox bl = new ComboBox();
-
-        /// <summary>
-        /// The empty-data message, the updated-time text and the contracts count of the footer.
-        /// </summary>
-        internal TextBlock cz = new TextBlock(), da = new TextBlock(), dk = new TextBlock();
-
-        /// <summary>
-        /// The page count label and the page number box of the pager.
-        /// </summary>
-        internal Label dp = new Label();
-        internal TextBox dn = new TextBox();
-
-        /// <summary>
-        /// The first/previous (dl, dm) and next/last (dq, dr) page buttons.
-        /// </summary>
-        internal Button dl = new Button(), dm = new Button(), dq = new Button(), dr = new Button();
+        internal TextBlock cz = new TextBlock(), da = new TextBlock();
 
         /// <summary>
         /// All rows of the advanced result; the grid shows one page of it.

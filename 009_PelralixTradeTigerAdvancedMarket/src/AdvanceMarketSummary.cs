@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // The cast assumes a condition is selected. With no selection, conditionItem is
                 // null, and the name check below throws into the catch block, which only traces
                 // the error.
-                ConditionItem conditionItem = (ConditionItem)this.cmbCondition.SelectedItem;
+                ConditionItem conditionItem = (ConditionItem)this.cmbRunCondition.SelectedItem;
                 // These four conditions are matched by display name, not Id. Renaming an item in
                 // the condition list moves it to the advanced path.
                 if (conditionItem.Name == "Stock Price" || conditionItem.Name == "Simple Moving Average" || conditionItem.Name == "Exponential Moving Average" || conditionItem.Name == "Bollinger Bands")
@@ -95,9 +95,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                     // Selection and source are cleared before the grid is replaced, so no stale
                     // rows or selection carry over into the new layout.
-                    this.grdBasic.SelectedItems.Clear();
-                    this.grdBasic.ItemsSource = null;
-                    this.grdBasic.SelectedItem = null;
+                    this.lvBasicMktSummaryData.SelectedItems.Clear();
+                    this.lvBasicMktSummaryData.ItemsSource = null;
+                    this.lvBasicMktSummaryData.SelectedItem = null;
                     if (this.BasicConditionIndex == -4)
                     {
                         this.basicGridHost.Content = this.CreateBasicGrid(BasicGridLayout.Bollinger);
@@ -110,65 +110,65 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     UATMarketSummary_Advanced basicUat = new UATMarketSummary_Advanced();
                     basicUat.Exchange = this.selectedExchange;
                     basicUat.Index = this.cmbIndex.Text;
-                    basicUat.Condition = this.cmbCondition.Text;
-                    basicUat.Interval = this.cmbInterval.Visibility == Visibility.Visible ? this.cmbInterval.Text : string.Empty;
+                    basicUat.Condition = this.cmbRunCondition.Text;
+                    basicUat.Interval = this.cmbTimeInterval.Visibility == Visibility.Visible ? this.cmbTimeInterval.Text : string.Empty;
                     // The basic path returns here. No request message is built or sent for basic
                     // conditions.
-                    SessionData.UAT.Add(basicUat);
+                    UATLogger.Log(basicUat);
                     return;
                 }
 
                 this.IsBasic = false;
                 this.IsAdvance = true;
                 // Clears the previous result binding before the new request goes out.
-                this.grdAdvanceMkt.DataContext = null;
-                if (this.cmbInterval.SelectedItem != null)
+                this.grdAdvance.DataContext = null;
+                if (this.cmbTimeInterval.SelectedItem != null)
                 {
                     // Conditions 5 and 6 show column 7. The header changes for condition 3 depend
                     // on the interval index, so reordering the interval list changes which headers
                     // appear.
                     if (conditionItem.Id == 5)
                     {
-                        // Column indexes are fixed positions in grdAdvanceMkt. Adding or
+                        // Column indexes are fixed positions in grdAdvance. Adding or
                         // reordering grid columns breaks this and the header code below.
-                        this.grdAdvanceMkt.Columns[7].Visible = true;
+                        this.grdAdvance.Columns[7].Visible = true;
                     }
                     else if (conditionItem.Id == 6)
                     {
-                        this.grdAdvanceMkt.Columns[7].Visible = true;
+                        this.grdAdvance.Columns[7].Visible = true;
                     }
                     else if (conditionItem.Id == 3)
                     {
-                        if (this.cmbInterval.SelectedIndex == 0)
+                        if (this.cmbTimeInterval.SelectedIndex == 0)
                         {
-                            this.grdAdvanceMkt.Columns[3].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6036);
-                            this.grdAdvanceMkt.Columns[4].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(1532);
+                            this.grdAdvance.Columns[3].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6036);
+                            this.grdAdvance.Columns[4].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(1532);
                         }
-                        else if (this.cmbInterval.SelectedIndex == 1)
+                        else if (this.cmbTimeInterval.SelectedIndex == 1)
                         {
-                            this.grdAdvanceMkt.Columns[3].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6085);
-                            this.grdAdvanceMkt.Columns[4].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6126);
+                            this.grdAdvance.Columns[3].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6085);
+                            this.grdAdvance.Columns[4].Header = Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6126);
                         }
                     }
                     // Condition 7 takes no comparison value, so the value inputs are disabled.
                     if (conditionItem.Id == 7)
                     {
-                        this.cmbConditionValue.IsEnabled = false;
-                        this.cmpConditionSubValue.IsEnabled = false;
-                        this.cmpConditionValue.IsEnabled = false;
+                        this.cmbOptions.IsEnabled = false;
+                        this.txtNumTwo.IsEnabled = false;
+                        this.txtNumOne.IsEnabled = false;
                     }
                     else
                     {
-                        this.cmbConditionValue.IsEnabled = true;
-                        this.cmpConditionSubValue.IsEnabled = true;
-                        this.cmpConditionValue.IsEnabled = true;
+                        this.cmbOptions.IsEnabled = true;
+                        this.txtNumTwo.IsEnabled = true;
+                        this.txtNumOne.IsEnabled = true;
                     }
                 }
 
-                this.resultTable.Rows.Clear();
+                this.t.Rows.Clear();
                 Constants.MktRequest request = new Constants.MktRequest();
                 request.Exchange = this.selectedExchange;
-                request.ConditionID = ((ConditionItem)this.cmbCondition.SelectedItem).Id;
+                request.ConditionID = ((ConditionItem)this.cmbRunCondition.SelectedItem).Id;
                 // Only the exact "NCCD" exchange sends an expiry code. It is parsed from the
                 // ExpiryDt enum name, and a selected text that is not an enum name throws.
                 if (this.selectedExchange == "NCCD")
@@ -180,125 +180,125 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // box is visible. The second value must be strictly greater: first 10 and second
                 // 10 is rejected. Non-numeric text makes float.Parse throw, and the catch block
                 // only logs it.
-                if (this.txbFirstInterval.IsEnabled && !string.IsNullOrEmpty(this.txbFirstInterval.Text) && this.txbSecondInterval.IsEnabled && !string.IsNullOrEmpty(this.txbSecondInterval.Text) && this.txbSecondInterval.Visibility == Visibility.Visible)
+                if (this.txtNumOne.IsEnabled && !string.IsNullOrEmpty(this.txtNumOne.Text) && this.txtNumTwo.IsEnabled && !string.IsNullOrEmpty(this.txtNumTwo.Text) && this.txtNumTwo.Visibility == Visibility.Visible)
                 {
-                    float firstValue = float.Parse(this.txbFirstInterval.Text, CultureInfo.InvariantCulture);
-                    if (float.Parse(this.txbSecondInterval.Text, CultureInfo.InvariantCulture) <= firstValue)
+                    float firstValue = float.Parse(this.txtNumOne.Text, CultureInfo.InvariantCulture);
+                    if (float.Parse(this.txtNumTwo.Text, CultureInfo.InvariantCulture) <= firstValue)
                     {
                         MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6165), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                        this.txbFirstInterval.Focus();
+                        this.txtNumOne.Focus();
                         return;
                     }
                 }
 
                 if (conditionItem.Name == "SMA Crossover" || conditionItem.Name == "SMA Crossover Difference" || conditionItem.Name == "EMA Crossover" || conditionItem.Name == "EMA Crossover Difference")
                 {
-                    if (this.rbPreset.IsChecked == true)
+                    if (this.rdAll.IsChecked == true)
                     {
                         // The preset sub-condition is the 1-based position of the localized entry
                         // 5076 in this condition's SubConditions. If the entry is missing, IndexOf
                         // returns -1 and the ID becomes 0.
                         request.SubConditionID = conditionItem.SubConditions.IndexOf(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(5076)) + 1;
                     }
-                    else if (this.rbCustom.IsChecked == true)
+                    else if (this.rdByPercent.IsChecked == true)
                     {
                         // The custom sub-condition IDs follow the preset range: 6, 7 and 8 for
                         // this group. Index 2 is the two-bound comparison and needs both values.
-                        switch (this.cmbFirstValueCompare.SelectedIndex)
+                        switch (this.cmbOptions.SelectedIndex)
                         {
                             case 0:
                                 request.SubConditionID = 6;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6373), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    this.txbFirstInterval.Focus();
+                                    this.txtNumOne.Focus();
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
                                 break;
                             case 1:
                                 request.SubConditionID = 7;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6373), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    this.txbFirstInterval.Focus();
+                                    this.txtNumOne.Focus();
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
                                 break;
                             case 2:
                                 request.SubConditionID = 8;
                                 // The message is shown once. Focus goes to the first empty box,
                                 // checking the first box before the second.
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text) || string.IsNullOrEmpty(this.txbSecondInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text) || string.IsNullOrEmpty(this.txtNumTwo.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6442), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                    if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                     {
-                                        this.txbFirstInterval.Focus();
+                                        this.txtNumOne.Focus();
                                     }
                                     else
                                     {
-                                        this.txbSecondInterval.Focus();
+                                        this.txtNumTwo.Focus();
                                     }
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
-                                request.SecondCompareValue = this.txbSecondInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
+                                request.SecondCompareValue = this.txtNumTwo.Text;
                                 break;
                         }
                     }
                 }
                 else if (conditionItem.Name == "Bollinger Bands Crossover" || conditionItem.Name == "Volatility Bands" || conditionItem.Name == "High - Low band Distance")
                 {
-                    if (this.rbPreset.IsChecked == true)
+                    if (this.rdAll.IsChecked == true)
                     {
                         request.SubConditionID = conditionItem.SubConditions.IndexOf(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(5076)) + 1;
                     }
-                    else if (this.rbCustom.IsChecked == true)
+                    else if (this.rdByPercent.IsChecked == true)
                     {
                         // This group uses 5, 6 and 7, one lower than the crossover group. The
                         // server reads these IDs per condition, so each group's numbering must be
                         // kept as it is.
-                        switch (this.cmbFirstValueCompare.SelectedIndex)
+                        switch (this.cmbOptions.SelectedIndex)
                         {
                             case 0:
                                 request.SubConditionID = 5;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6373), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    this.txbFirstInterval.Focus();
+                                    this.txtNumOne.Focus();
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
                                 break;
                             case 1:
                                 request.SubConditionID = 6;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6373), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    this.txbFirstInterval.Focus();
+                                    this.txtNumOne.Focus();
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
                                 break;
                             case 2:
                                 request.SubConditionID = 7;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text) || string.IsNullOrEmpty(this.txbSecondInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text) || string.IsNullOrEmpty(this.txtNumTwo.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6442), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                    if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                     {
-                                        this.txbFirstInterval.Focus();
+                                        this.txtNumOne.Focus();
                                     }
                                     else
                                     {
-                                        this.txbSecondInterval.Focus();
+                                        this.txtNumTwo.Focus();
                                     }
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
-                                request.SecondCompareValue = this.txbSecondInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
+                                request.SecondCompareValue = this.txtNumTwo.Text;
                                 break;
                         }
                     }
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     // IsChecked == false does not cover a null (indeterminate) state. In that case
                     // neither branch sets SubConditionID, and it keeps its default.
-                    if (this.rbCustom.IsChecked == false)
+                    if (this.rdByPercent.IsChecked == false)
                     {
                         // Ids 5 and 6 are tested here, but they reach this branch only if one of
                         // the named conditions carries those Ids.
@@ -321,48 +321,48 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             request.SubConditionID = conditionItem.SubConditions.IndexOf(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(5076)) + 1;
                         }
                     }
-                    else if (this.rbCustom.IsChecked == true)
+                    else if (this.rdByPercent.IsChecked == true)
                     {
                         // The custom IDs here are 7, 8 and 9.
-                        switch (this.cmbFirstValueCompare.SelectedIndex)
+                        switch (this.cmbOptions.SelectedIndex)
                         {
                             case 0:
                                 request.SubConditionID = 7;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6373), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    this.txbFirstInterval.Focus();
+                                    this.txtNumOne.Focus();
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
                                 break;
                             case 1:
                                 request.SubConditionID = 8;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6373), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    this.txbFirstInterval.Focus();
+                                    this.txtNumOne.Focus();
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
                                 break;
                             case 2:
                                 request.SubConditionID = 9;
-                                if (string.IsNullOrEmpty(this.txbFirstInterval.Text) || string.IsNullOrEmpty(this.txbSecondInterval.Text))
+                                if (string.IsNullOrEmpty(this.txtNumOne.Text) || string.IsNullOrEmpty(this.txtNumTwo.Text))
                                 {
                                     MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6442), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Hand, MsgBox.SetButtonFocus.None);
-                                    if (string.IsNullOrEmpty(this.txbFirstInterval.Text))
+                                    if (string.IsNullOrEmpty(this.txtNumOne.Text))
                                     {
-                                        this.txbFirstInterval.Focus();
+                                        this.txtNumOne.Focus();
                                     }
                                     else
                                     {
-                                        this.txbSecondInterval.Focus();
+                                        this.txtNumTwo.Focus();
                                     }
                                     return;
                                 }
-                                request.FirstCompareValue = this.txbFirstInterval.Text;
-                                request.SecondCompareValue = this.txbSecondInterval.Text;
+                                request.FirstCompareValue = this.txtNumOne.Text;
+                                request.SecondCompareValue = this.txtNumTwo.Text;
                                 break;
                         }
                     }
@@ -404,17 +404,17 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // An enabled interval box with no selection blocks the request. The return only
                 // happens if the dialog returns OK. Any other result falls through with Interval
                 // unset.
-                if (this.cmbInterval.IsEnabled && this.cmbInterval.SelectedIndex == -1)
+                if (this.cmbTimeInterval.IsEnabled && this.cmbTimeInterval.SelectedIndex == -1)
                 {
                     if (MsgBox.Show(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6589), Pelralix.TradeTiger.Global.Languages.Language.CaptionLanguageDescription(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.None) == MsgBox.MessageBoxResult.OK)
                     {
-                        this.cmbInterval.Focus();
+                        this.cmbTimeInterval.Focus();
                         return;
                     }
                 }
-                else if (this.cmbInterval.IsEnabled && this.cmbInterval.SelectedIndex >= 0)
+                else if (this.cmbTimeInterval.IsEnabled && this.cmbTimeInterval.SelectedIndex >= 0)
                 {
-                    request.Interval = ((TimeInterVal)this.cmbInterval.SelectedItem).ToString();
+                    request.Interval = ((TimeInterVal)this.cmbTimeInterval.SelectedItem).ToString();
                     // The localized intervals 348, 6644, 6649, 6654 and 6659 use graph type 2. All
                     // others use 1. Comparing localized text means both sides must come from the
                     // same language table.
@@ -517,11 +517,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     message.Append(request.SubConditionID);
                 }
-                else if (this.rbPreset.IsChecked == true)
+                else if (this.rdAll.IsChecked == true)
                 {
                     // For conditions 5 and 6 with interval 6659, two 952 placeholders are
                     // appended, so these messages have the same field count as the two-value form.
-                    if ((request.ConditionID == 5 || request.ConditionID == 6) && this.cmbInterval.SelectedValue != null && this.cmbInterval.SelectedValue.ToString() == Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6659))
+                    if ((request.ConditionID == 5 || request.ConditionID == 6) && this.cmbTimeInterval.SelectedValue != null && this.cmbTimeInterval.SelectedValue.ToString() == Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6659))
                     {
                         message.Append(request.SubConditionID).Append("|");
                         message.Append(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(952)).Append("|").Append(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(952));
@@ -531,15 +531,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         message.Append(request.SubConditionID);
                     }
                 }
-                else if (this.rbCustom.IsChecked == true)
+                else if (this.rdByPercent.IsChecked == true)
                 {
-                    int compareIndex = this.cmbFirstValueCompare.SelectedIndex;
+                    int compareIndex = this.cmbOptions.SelectedIndex;
                     // One-value comparisons (index 0 or 1) add a 952 placeholder in the 6659 case
                     // for the same reason. If no comparison is selected, nothing follows the
                     // interval.
                     if (compareIndex == 0 || compareIndex == 1)
                     {
-                        if ((request.ConditionID == 5 || request.ConditionID == 6) && this.cmbInterval.SelectedValue != null && this.cmbInterval.SelectedValue.ToString() == Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6659))
+                        if ((request.ConditionID == 5 || request.ConditionID == 6) && this.cmbTimeInterval.SelectedValue != null && this.cmbTimeInterval.SelectedValue.ToString() == Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6659))
                         {
                             message.Append(request.SubConditionID).Append("|").Append(request.FirstCompareValue).Append("|").Append(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(952));
                         }
@@ -560,12 +560,12 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
                 if (conditionItem.Id == 5 || conditionItem.Id == 6)
                 {
-                    if (this.cmbInterval.SelectedValue != null && this.cmbInterval.SelectedValue.ToString() == Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6659))
+                    if (this.cmbTimeInterval.SelectedValue != null && this.cmbTimeInterval.SelectedValue.ToString() == Pelralix.TradeTiger.Global.Languages.Language.GetLangName(6659))
                     {
                         // The time range is expected in the form "start-end". The end part, with
                         // ':' replaced by a space, is appended. For example, "09:15-10:30" appends
                         // "10 30". A value without '-' throws.
-                        string[] array = this.cmbTimeRange.SelectedValue.ToString().Split(new char[] { '-' });
+                        string[] array = this.cmbHourInterval.SelectedValue.ToString().Split(new char[] { '-' });
                         string expression = array[1].Replace(':', ' ').Trim();
                         message.Append("|").Append(expression);
                     }
@@ -575,8 +575,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 message.Append("|").Append(Pelralix.TradeTiger.Global.Languages.Language.GetLangName(5900));
                 this.SendRequest(message.ToString());
                 // IsSector is set from whether the sent condition defines a "SubSectorName"
-                // column. If the Id is not in conditionList, the previous flag stays.
-                ConditionItem conditionItem2 = this.conditionList.FirstOrDefault((ConditionItem cond) => cond.Id == request.ConditionID);
+                // column. If the Id is not in lstConditions, the previous flag stays.
+                ConditionItem conditionItem2 = this.lstConditions.FirstOrDefault((ConditionItem cond) => cond.Id == request.ConditionID);
                 if (conditionItem2 != null)
                 {
                     if (conditionItem2.ColumnList.FirstOrDefault((XColumn clmn) => clmn.Name.Equals("SubSectorName")) != null)
@@ -589,15 +589,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                 }
 
-                this.grdAdvanceMkt.SelectedItems.Clear();
+                this.grdAdvance.SelectedItems.Clear();
                 // Usage is logged only after a successful send. Rejected input is never recorded.
                 UATMarketSummary_Advanced uATMarketSummary_Advanced = new UATMarketSummary_Advanced();
                 uATMarketSummary_Advanced.Exchange = request.Exchange;
                 uATMarketSummary_Advanced.Index = this.cmbIndex.Text;
-                uATMarketSummary_Advanced.Condition = this.cmbCondition.Text;
-                uATMarketSummary_Advanced.Interval = this.cmbInterval.Visibility == Visibility.Visible ? this.cmbInterval.Text : string.Empty;
+                uATMarketSummary_Advanced.Condition = this.cmbRunCondition.Text;
+                uATMarketSummary_Advanced.Interval = this.cmbTimeInterval.Visibility == Visibility.Visible ? this.cmbTimeInterval.Text : string.Empty;
                 uATMarketSummary_Advanced.SubCondition = request.SubConditionID.ToString();
-                SessionData.UAT.Add(uATMarketSummary_Advanced);
+                UATLogger.Log(uATMarketSummary_Advanced);
             }
             catch (Exception ex)
             {

@@ -27,6 +27,18 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             get { return _value; }
             set { _value = value; OnPropChanged("Value"); }
         }
+
+        /// <summary>
+        /// The start and end of an hour frame (AdvanceMarketSummary.TimeInterval fills them); the frame reads
+        /// "start-end", the form the market summary's request splits at '-'.
+        /// </summary>
+        public string TimeFrom { get; set; }
+        public string TimeTo { get; set; }
+
+        public override string ToString()
+        {
+            return TimeFrom + "-" + TimeTo;
+        }
         #endregion
 
         #region INotify Members...

@@ -29,6 +29,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             set { _value = value;}
                 
         }
+
+        /// <summary>
+        /// The interval as the summary shows and sends it: its caption.
+        /// </summary>
+        public override string ToString()
+        {
+            return Caption;
+        }
         #endregion
     }
 }

@@ -7,5 +7,11 @@ namespace Pelralix.TradeTiger.Global
         /// NXExchange). Written for a gap: no piece held it.
         /// </summary>
         public string TickSize { get; set; }
+
+        /// <summary>The index's token as a number (its IndexCode; 0 when that is not one), as the advanced market summary picks its default index.</summary>
+        public int SecurityToken
+        {
+            get { int token; return int.TryParse(IndexCode, out token) ? token : 0; }
+        }
     }
 }

@@ -4502,7 +4502,7 @@ namespace Pelralix.TradeTiger.Global
         public static string str_Alerts_Value = "str_Alerts_Value";
         public static string str_AskQty_Per = "str_AskQty_Per";
         public static string str_BidQty_Per = "str_BidQty_Per";
-        public static string str_CashIndex_Null = "str_CashIndex_Null";
+        public static string str_CashIndex_Null = "0|0|str_CashIndex_Null|0";
         public static string str_Current_Month = "str_Current_Month";
         public static string str_HQHUhdation_AQty5 = "str_HQHUhdation_AQty5";
         public static string str_HQHUhdation_AvgVol = "str_HQHUhdation_AvgVol";

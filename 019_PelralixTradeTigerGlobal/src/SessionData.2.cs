@@ -15,6 +15,15 @@ namespace Pelralix.TradeTiger.Global
         /// The client's UCC and advanced-login UCC for the session. Nothing fills them yet, so the
         /// market watch's order and report actions stay refused for the users that need one.
         /// </summary>
+        /// <summary>The keys of the requests sent and not yet answered (the advanced market summary registers its own).</summary>
+        public static readonly System.Collections.Generic.HashSet<string> PendingRequests = new System.Collections.Generic.HashSet<string>();
+
+        public static void RegisterRequest(string requestKey)
+        {
+            lock (PendingRequests)
+                PendingRequests.Add(requestKey);
+        }
+
         public static string Ucc = string.Empty;
         public static string AdvancedUcc = string.Empty;
         public static class BCExchange

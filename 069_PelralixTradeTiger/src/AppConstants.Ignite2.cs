@@ -7,5 +7,12 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>The learn link of the heat map panel.</summary>
         public const string LINK_HEATMAP_TTSTOCK = "LINK_HEATMAP_TTSTOCK";
+
+        /// <summary>
+        /// The columns of the advanced market summary's rows that hold a row's scrip code (Token, the column its add
+        /// scrip menu reads) and its call's scrip code (no file names that column).
+        /// </summary>
+        public const string ADVANCE_SUMMARY_SCRIP_CODE = "Token";
+        public const string ADVANCE_CALL_SCRIP_CODE = "ADVANCE_CALL_SCRIP_CODE";
     }
 }

@@ -52,6 +52,9 @@ namespace Pelralix.TradeTiger
             (NXExchange = new NXExchange()).Connect(Constants.ExCode.NX, "NX", "NX", 1, 1, 1, 1, 1);
             (RNExchange = new RNExchange()).Connect(Constants.ExCode.NSECurr, "RN", "RNFeed", 1, 1, 1, 0, 1);
             (RMExchange = new RMExchange()).Connect(Constants.ExCode.RM, "RM", "RM", 1, 1, 1, 1, 1);
+            // Their market summary replies go to the summary view, as NSE cash's do (FeedServerExchanges.13).
+            foreach (FeedExchange exchange in new FeedExchange[] { BCExchange, NFExchange, BFExchange, MXExchange, NXExchange, RNExchange, RMExchange })
+                exchange.OnAdvMarketSummaryCompleted += NCExchange_OnAdvMarketSummaryCompleted;
         }
 
         /// <summary>

@@ -148,13 +148,13 @@ namespace Pelralix.TradeTiger
                 TradeTigerClient.Reference.InvokeGraph(item.Exchange, item.ScripCode, false);
         }
 
-        /// <summary>The advanced market summary: the client's summary view (made on first use), docked under its module's name.</summary>
+        /// <summary>The advanced market summary: the client's summary view (made, hooked up and asked for its data by InitializeAdvanceMarketSummary on first use), docked under its module's name.</summary>
         private void OpenMarketSummary(object sender, RoutedEventArgs e)
         {
             OpenKeyToolWindow(Constants.TTModules.AdvMarketSummary.ToString(), () =>
             {
                 if (TradeTigerClient.Reference.AdvanceMarketSummaryView == null)
-                    TradeTigerClient.Reference.AdvanceMarketSummaryView = new AdvanceMarketSummary();
+                    TradeTigerClient.Reference.InitializeAdvanceMarketSummary();
                 return TradeTigerClient.Reference.AdvanceMarketSummaryView;
             });
         }

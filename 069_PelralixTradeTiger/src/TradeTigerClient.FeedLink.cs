@@ -78,6 +78,11 @@ namespace Pelralix.TradeTiger
             {
                 return;
             }
+            // A market summary reply goes to the summary.
+            if (TradeTigerClient.Reference.FeedServerExchanges != null && TradeTigerClient.Reference.FeedServerExchanges.IntegrateMarketSummary(fields))
+            {
+                return;
+            }
             if (fields.Length > 9 && fields[7] == ((int)Constants.RequestTranCode.LogOn).ToString())
             {
                 SignedIn(fields);

@@ -399,37 +399,5 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        internal void InitializeAdvanceMarketSummary()
-        {
-            try
-            {
-                AdvanceMarketSummaryView = new AdvanceMarketSummary();
-                AdvanceMarketSummaryView.OnRequestEvent += new AdvanceMarketSummary.OnRequestHandler(this.OnMarketSummaryRequest);
-                AdvanceMarketSummaryView.OnAdvanceRequestEvent += new AdvanceMarketSummary.OnAdvanceRequestHandler(this.RequestAdvanceMarketSummary);
-                AdvanceMarketSummaryView.OnSendFeedRequestEvent += new AdvanceMarketSummary.OnSendFeedRequestHanlder(this.SendFeedRequest);
-                AdvanceMarketSummaryView.OnAddScripEvent += new AdvanceMarketSummary.OnAddScripHandler(this.AddScripFromSummary);
-                AdvanceMarketSummaryView.OnAddScripAdvMktSummaryEvent += new AdvanceMarketSummary.OnAddScripAdvMktSummaryHandler(this.AddScripFromAdvMktSummary);
-                AdvanceMarketSummaryView.OnConvertToScanEvent += new AdvanceMarketSummary.OnConvertToScanHandler(this.OnMarketPriceRequest);
-                AdvanceMarketSummaryView.OnMktSummaryMouseUpEvent += new AdvanceMarketSummary.OnMktSummaryMouseUpHanlder(this.OnMarketSummaryMouseUp);
-                AdvanceMarketSummaryView.OnMktSummaryMouseDoubleClickEvent += new AdvanceMarketSummary.OnMktSummaryMouseDoubleClickHanlder(this.OnMarketSummaryMouseDoubleClick);
-                AdvanceMarketSummaryView.OnOptionChainEvent += new AdvanceMarketSummary.OnOptionChainHandler(this.OpenOptionChain);
-                AdvanceMarketSummaryView.OnAddScripForHeatMapEvent += new AdvanceMarketSummary.OnAddScripHandlerForHeatMap(this.AddScripFromHeatMap);
-                AdvanceMarketSummaryView.OnTickUpdateEvent += new AdvanceMarketSummary.OnTickUpdateHandler(this.OnSummaryTickUpdate);
-                // The first summary request depends on the app ID. It is "MCXFO" for
-                // TradeTigerFilllInformation and "NSECH" for every other app.
-                if (Constants.AppID == Constants.AppIDs.TradeTigerFilllInformation)
-                {
-                    this.RequestAdvanceMarketSummary("MCXFO");
-                }
-                else
-                {
-                    this.RequestAdvanceMarketSummary("NSECH");
-                }
-            }
-            catch (Exception e)
-            {
-                Logger.Logger.Instance.LogException(e);
-            }
-        }
     }
 }

@@ -1,6 +1,6 @@
 // TradeServer's answers on the feed link (part of the stand-in for the feed server): the requests that the client's feed
 // link writes (CRawClient.CompressRequest: "Request_Start|CompressedRequestFlag|" + the request deflated and in base64 +
-// "|EOT") are read, the feed sign-in and the (un)subscription of scrips answered (a chart's history request too: Session.Chart.cs), and the subscribed scrips get a tick a
+// "|EOT") are read, the feed sign-in and the (un)subscription of scrips answered (a chart's history request too: Session.Chart.cs; the market summary: Session.MarketSummary.cs), and the subscribed scrips get a tick a
 // round. Each answer is a raw packet as the client's feed link takes it in when no end-of-line marker is set
 // (FeedDataProcessor.ExchangeEngineConnectionStatus, FeedServerExchanges.PutInByteQ, SplitTick): its whole length (4 bytes,
 // little-endian), the flag 'U' (not compressed), then the feed's text messages, each ended by EOT. The client's constants
@@ -62,11 +62,11 @@ namespace TradeServer
         private void AnswerFeedRequest(string request)
         {
             string[] fields = request.Split(new[] { "RequestSplit" }, StringSplitOptions.None);
-            string history = ChartHistory(request.Split('|'));
+            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields);
             int code;
-            if (history != null)
+            if (answer != null)
             {
-                SendFeed(history);
+                SendFeed(answer);
             }
             else if (request.Contains("PasswordChangeFlag=" + (int)Constants.TradeRequestTranCode.LoginNew) || (fields.Length > 2 && fields[2] == LogOn.ToString()))
             {

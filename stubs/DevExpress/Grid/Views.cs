@@ -151,6 +151,7 @@ namespace DevExpress.Xpf.Grid
         public void Refresh(int rowHandle) { }
         public void UpdateTotalSummary() => Grid?.UpdateTotalSummary();
         public void ClearSorting() => Grid?.ClearSorting();
+        public void ClearSorting(int columnIndex) => ClearSorting();
 
         public void DeleteRow(int rowHandle)
         {
@@ -172,6 +173,8 @@ namespace DevExpress.Xpf.Grid
         public bool AutoExpandGroups { get; set; }
         public bool FreezeGrouping { get; set; }
         public void UnGroup() { foreach (var column in Grid?.Columns ?? Enumerable.Empty<GridColumn>()) column.GroupIndex = -1; }
+        public void UnGroup(bool keepGroupSummary) => UnGroup();
+        public void ClearRemovedProperties() { }
     }
 
     public class TableView : GridViewBase
@@ -220,6 +223,8 @@ namespace DevExpress.Xpf.Grid
         public int GetRowHandleByTreeElement(DependencyObject d) => CalcHitInfo(d).RowHandle;
         public FrameworkElement GetRowElementByMouseEventArgs(MouseEventArgs e) => null;
         public FrameworkElement GetRowElementByTreeElement(DependencyObject d) => null;
+        public FrameworkElement GetRowElementByMouseEventArgs(DependencyObject d) => CalcHitInfo(d).InRow ? d as FrameworkElement : null;
+        public void MakeRowVisible(int rowHandle) { if (rowHandle >= 0) TopRowIndex = rowHandle; }
         public void BestFitColumns() { }
         public void ShowColumnChooser() { }
 
@@ -249,6 +254,7 @@ namespace DevExpress.Xpf.Grid
         public bool InColumnHeader => false;
         public bool InColumn => InColumnHeader;
         public bool InColumnPanel => false;
+        public Visibility Visibility => InColumnHeader ? Visibility.Visible : Visibility.Collapsed;
     }
 
     public class RowControl : ContentControl { }
