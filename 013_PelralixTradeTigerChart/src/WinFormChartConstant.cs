@@ -878,7 +878,9 @@ namespace Pelralix.TradeTiger.Chart
             Select,
             // The mutual fund chart, whose indicators the ribbon's format indicator button leaves alone
             // (MainWindow.mnuWPFChartFormatIndicator_Click); no file sets it.
-            MF
+            MF,
+            // The charts the user alert list opens for an alert of these kinds (TradeTigerClient.CheckforGraphOpen).
+            IgniteHitList, IgniteScanner, AlertToTrade, PriceAlert
         };
 
         #region Enum

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Global
     /// with the user's settings.
     /// </summary>
     [Serializable]
-    public class AlertList : ICloneable
+    public partial class AlertList : ICloneable
     {
         public static List<AlertList> SerializedAlerts { get; set; } = new List<AlertList>();
         public static object AlertBrushColor { get; private set; }

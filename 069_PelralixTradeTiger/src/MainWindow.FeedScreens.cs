@@ -19,13 +19,20 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>A tick fires the price alerts of its scrip that its price reached (PriceAlertControl.CheckAlerts).</summary>
+        /// <summary>
+        /// A tick fires the price alerts of its scrip that its price reached (PriceAlertControl.CheckAlerts) and the user
+        /// alert list's alerts of its scrip whose condition it meets (OpenAlertList.CheckAlerts).
+        /// </summary>
         internal void CheckForAlerts(Tick tick)
         {
             PriceAlertControl alert = TradeTigerClient.Reference.PriceAlertWindow;
             if (alert != null && tick != null)
             {
                 alert.CheckAlerts(tick);
+            }
+            if (TradeTigerClient.Reference.AlertList != null && tick != null)
+            {
+                TradeTigerClient.Reference.AlertList.CheckAlerts(tick);
             }
         }
     }

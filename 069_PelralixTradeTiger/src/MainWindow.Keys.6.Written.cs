@@ -217,10 +217,29 @@ namespace Pelralix.TradeTiger
                 toolWindow.Activate(focus);
         }
 
-        /// <summary>Shows the application's window of that name (as ShowDialogWindow does, not modal).</summary>
+        /// <summary>
+        /// Shows the application's window of that name (as ShowDialogWindow does, not modal); the user alert window is
+        /// the client's alert list (made, hooked up and loaded by InitializeAlertList on first use), docked under its name.
+        /// </summary>
         private void OpenWindow(string windowName)
         {
+            if (windowName == Constants.WindowName.UserAlertWindow)
+            {
+                OpenKeyToolWindow(windowName, () =>
+                {
+                    if (TradeTigerClient.Reference.AlertList == null)
+                        TradeTigerClient.Reference.InitializeAlertList();
+                    return TradeTigerClient.Reference.AlertList;
+                });
+                return;
+            }
             ShowDialogWindow(windowName, null, false);
+        }
+
+        /// <summary>The alert group (the alert list's Open), docked under its module's name.</summary>
+        internal void OpenAlertGroupWindow(string module, object alertGroup)
+        {
+            OpenKeyToolWindow(module, () => alertGroup);
         }
 
         /// <summary>The contract information of the selected scrip: its contract details window (as the market watch's menu opens it).</summary>

@@ -60,5 +60,42 @@ namespace TradeTiger.Tests
             Assert.Equal("RELIANCE NSE: LTP 2455.50 is above 2450.00", above.Message(2455.5f));
             Assert.Equal("2885 NSE: LTP 2399.00 is below 2400.00", below.Message(2399f));
         }
+
+        // An alert of the user alert list (saved on a chart: the chart's key as its token, its level as its trigger value,
+        // the tool condition) fires on the first tick of its scrip that meets the condition, takes that tick's price and
+        // time, and does not fire again.
+        [Fact]
+        public void AnAlertOfTheUserAlertListFiresOnATickPastItsLevelOnce()
+        {
+            var alert = new AlertList { Token = "NC$2885$1$1$0", TriggerValue = 2450.10m, ToolConditionValue = (int)Constants.ToolsCondition.PriceAbove };
+            Assert.True(alert.IsOfScrip("NC", "2885"));
+            Assert.False(alert.IsOfScrip("BC", "2885"));
+            Assert.False(alert.IsOfScrip("NC", "1594"));
+
+            Assert.False(alert.IsHitBy(2450.05f));
+            Assert.True(alert.IsHitBy(2450.15f));
+            var time = new System.DateTime(2024, 1, 2, 10, 15, 0);
+            alert.Fire(2450.15f, time);
+            Assert.Equal(time, alert.TriggerTime);
+            Assert.Equal(2450.15m, alert.TriggeredPrice);
+            Assert.True(alert.IsTriggered);
+            Assert.False(alert.IsHitBy(2460f));
+        }
+
+        // Below fires at or under the level, in the tool's range within the alert's band either side of it.
+        [Fact]
+        public void AnAlertBelowOrInTheToolsRangeFiresOnItsSideOnly()
+        {
+            var below = new AlertList { TriggerValue = 2400m, ToolConditionValue = (int)Constants.ToolsCondition.PriceBelow };
+            Assert.False(below.IsHitBy(2400.05f));
+            Assert.True(below.IsHitBy(2400f));
+            var inRange = new AlertList { TriggerValue = 2400m, AlertTriggerValue = 2m, ToolConditionValue = (int)Constants.ToolsCondition.PriceinTools };
+            Assert.False(inRange.IsHitBy(2397.5f));
+            Assert.True(inRange.IsHitBy(2398.5f));
+            Assert.True(inRange.IsHitBy(2401.5f));
+            Assert.False(inRange.IsHitBy(2402.5f));
+            // A tick without a price fires nothing.
+            Assert.False(below.IsHitBy(0f));
+        }
     }
 }
