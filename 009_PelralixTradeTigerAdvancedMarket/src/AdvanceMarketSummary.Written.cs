@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         }
 
         /// <summary>The query shown: the selected condition and index.</summary>
-        internal string GetCQDetails()
+        private string GetCQDetails()
         {
             ConditionItem condition = cmbRunCondition.SelectedItem as ConditionItem;
             CashIndexMaster index = cmbIndexWise.SelectedItem as CashIndexMaster;
