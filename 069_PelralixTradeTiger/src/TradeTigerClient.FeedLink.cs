@@ -80,6 +80,11 @@ namespace Pelralix.TradeTiger
             {
                 return;
             }
+            // A market summary reply goes to the summary.
+            if (TradeTigerClient.Reference.FeedServerExchanges != null && TradeTigerClient.Reference.FeedServerExchanges.IntegrateMarketSummary(fields))
+            {
+                return;
+            }
             // A news page's reply goes to the page.
             if (TradeTigerClient.Reference.IntegrateNewsData(fields))
             {
