@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Windows.Controls;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Research
 {
@@ -57,6 +59,77 @@ namespace Pelralix.TradeTiger.Research
             this.cboCallType.ItemsSource = typeof(Research_Constants).GetFields().Select(field => (string)field.GetValue(null)).ToList();
             this.cboCallType.SelectionChanged += (sender, e) => this._researchCall.ProductType = Convert.ToString(this.cboCallType.SelectedItem);
             this.cboCallType.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// Shows the kind of market of the chosen scrip's exchange (SetScrip, from CommonFunctions.GetExchangeType) in the
+        /// screen's exchange note.
+        /// </summary>
+        private void SetExchangeType(string exchangeType)
+        {
+            this.lblExchangeNote.Content = exchangeType;
+        }
+
+        /// <summary>
+        /// The call's description (SetScrip, after a scrip is chosen): its side, the scrip and the product it is published
+        /// in.
+        /// </summary>
+        private void UpdateCallDescription()
+        {
+            this.txtCallDescription.Text = string.Join(" ", this.kh.SelectedValue, this.scripName, this.cboCallType.SelectedItem).Trim();
+        }
+
+        /// <summary>
+        /// The exchanges a scrip reaches the screen with (AddScrip): the feed's codes, as the client hands the add scrip
+        /// pane's picks on (TradeTigerClient.AddScripControl_OnAddScrip). MCX's second code is its currency segment's,
+        /// NCDEX's its name, as the scrip masters also know them (MarketData.FetchScrip).
+        /// </summary>
+        private static class ExchangeConstants
+        {
+            internal const string NATIONAL_STOCK_EXCHANGE = "NC", NATIONAL_STOCK_EXCHANGE_FO = "NF";
+            internal const string BOMBAY_Exchange = "BC", BOMBAY_Exchange_FO = "BF";
+            internal const string MULTI_COMMODITY_EXCHANGE = "MX", MULTI_COMMODITY_EXCHANGE_FO = "RM";
+            internal const string NATIONAL_COMMODITY_EXCHANGE = "NX", NATIONAL_commodity_EXCHANGE = "NCDEX";
+        }
+
+        /// <summary>
+        /// The scrip lookups SetScrip makes in the scrip masters (MarketData).
+        /// </summary>
+        private static class CommonFunctions
+        {
+            /// <summary>
+            /// The code of the first scrip of the exchange's master (NSE cash, MCX currency or NSE currency) whose name
+            /// begins with the word given; null when none does.
+            /// </summary>
+            internal static string GetScripCodeByName(string exchange, string scripName)
+            {
+                IDictionary master = exchange == ExchangeConstants.NATIONAL_STOCK_EXCHANGE ? (IDictionary)MarketData.NCScripmaster
+                    : exchange == ExchangeConstants.MULTI_COMMODITY_EXCHANGE_FO ? (IDictionary)MarketData.RMScripmaster : MarketData.NRScripmaster;
+                ScripMaster scrip = master.Values.Cast<ScripMaster>().FirstOrDefault(entry => entry.ScripName != null && entry.ScripName.Split(' ')[0] == scripName);
+                return scrip == null ? null : scrip.ScripCode;
+            }
+
+            /// <summary>The code the feed's ticks of the scrip carry: its scrip code; null without a scrip.</summary>
+            internal static string getTickScripCode(ScripMaster master)
+            {
+                return master == null ? null : master.ScripCode;
+            }
+
+            /// <summary>
+            /// The kind of market of an exchange, named as the first commit's call types name them (Cash, Derivatives,
+            /// Commodity, Currency); the exchange itself for any other.
+            /// </summary>
+            internal static string GetExchangeType(string exchange)
+            {
+                switch (exchange)
+                {
+                    case ExchangeConstants.NATIONAL_STOCK_EXCHANGE: case ExchangeConstants.BOMBAY_Exchange: return "Cash";
+                    case ExchangeConstants.NATIONAL_STOCK_EXCHANGE_FO: case ExchangeConstants.BOMBAY_Exchange_FO: return "Derivatives";
+                    case ExchangeConstants.MULTI_COMMODITY_EXCHANGE: case ExchangeConstants.NATIONAL_COMMODITY_EXCHANGE: return "Commodity";
+                    case ExchangeConstants.MULTI_COMMODITY_EXCHANGE_FO: case "NR": return "Currency";
+                    default: return exchange;
+                }
+            }
         }
 
         /// <summary>

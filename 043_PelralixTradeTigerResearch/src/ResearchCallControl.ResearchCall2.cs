@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Research
@@ -41,12 +42,14 @@ namespace Pelralix.TradeTiger.Research
         /// <summary>
         /// The contract selection of the call being entered (.3): jc tells whether a contract is
         /// selected, jd its exchange, je its segment, jf its scrip code, jh, ji and jj the rest of its
-        /// cached symbol fields; cbInstrumentType_SelectionChanged clears them all.
+        /// cached symbol fields; cbInstrumentType_SelectionChanged clears them all. The selection and the scrip box
+        /// (kv) are those that SetScrip fills when a scrip is chosen (existingScrip, exchange, scripCode, txtScrip).
         /// </summary>
-        private bool jc;
-        private string jd = string.Empty;
+        private bool jc { get { return existingScrip; } set { existingScrip = value; } }
+        private string jd { get { return exchange; } set { exchange = value; } }
         private string je = string.Empty;
-        private string jf = string.Empty;
+        private string jf { get { return scripCode; } set { scripCode = value; } }
+        private TextBox kv { get { return txtScrip; } }
         private string jh = string.Empty;
         private string ji = string.Empty;
         private string jj = string.Empty;

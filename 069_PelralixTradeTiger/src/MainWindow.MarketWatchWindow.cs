@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
         /// The feed's code of an exchange given by its code or by a name the add scrip pane and the scrip masters use
         /// (NSE, NFO, MCXCOMM ...); another name is kept as it is.
         /// </summary>
-        private static string GetMarketWatchExchangeCode(string exchange)
+        internal static string GetMarketWatchExchangeCode(string exchange)
         {
             switch (exchange)
             {

@@ -11,7 +11,9 @@ namespace Pelralix.TradeTiger
         /// whole selection to the client's feed exchanges' add of a scrip list. That piece tells its branches apart by
         /// comparing the sender with string-table keys, which cannot match here: the build carries no string table, so
         /// StringTable.Get fails. The sender is the pane's OpenFrom, which AddScrip_Click sets to the kind of the focused
-        /// market watch (DisplayMarketWatch), and that kind picks this branch.
+        /// market watch (DisplayMarketWatch), and that kind picks this branch. The research call screen's request for a
+        /// scrip (ShowToolWindow) names the screen by its key TODAYS_CALL: its first pick goes to the screen (AddScrip),
+        /// with the feed's code of the pick's exchange.
         /// </summary>
         public void AddScripControl_OnAddScrip(string sender, List<MarketWatchItem> e)
         {
@@ -22,6 +24,10 @@ namespace Pelralix.TradeTiger
                 if (MainWindow.IsMarketWatchKind(sender))
                 {
                     global::A.VSW.A(global::A.JIU.B(this), e, true, Constants.TTModules.MarketDepth);
+                }
+                else if (sender == "TODAYS_CALL" && ResearchCallControlWindow != null && e.Count > 0)
+                {
+                    ResearchCallControlWindow.AddScrip(MainWindow.GetMarketWatchExchangeCode(string.IsNullOrEmpty(e[0].Exchange) ? e[0].Segment : e[0].Exchange), e[0].Token, e[0].Symbol);
                 }
             }
         }

@@ -46,11 +46,13 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Brings the main window's tool window of the key to the front (OpenTodaysCallWindow); nothing when none is open.
+        /// The research call screen asks for a scrip (its OnAddScrip, hooked to OpenTodaysCallWindow, which names the
+        /// screen by its key TODAYS_CALL, the key the first commit's client sizes the screen's window under): the add
+        /// scrip pane opens with that key as its OpenFrom, so its picks go back to the screen (AddScripControl_OnAddScrip).
         /// </summary>
         private void ShowToolWindow(string toolWindowKey)
         {
-            GlobalMethods.ManageWindowState(MainWindow.Reference, toolWindowKey, true);
+            ShowAddScripWindow(toolWindowKey);
         }
     }
 }

@@ -15,6 +15,7 @@ namespace DevExpress.Xpf.Editors
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public CultureInfo MaskCulture { get; set; }
+        public string Mask { get; set; }
         public int SelectionStart { get; set; }
         public int SelectionLength { get; set; }
 
