@@ -25,43 +25,43 @@ namespace Pelralix.TradeTiger.StrategySetting
                     PairOrder pair = new PairOrder();
                     if (objstgy.Scrip1Exchange == ExchangeSegments.NCDEX || objstgy.Scrip1Exchange == ExchangeSegments.MCX)
                     {
-                        CommScripMaster objComScrip1 = (CommScripMaster)BusinessLogicLayer.GetScripRefDetails(ExchangeSegmentLimits.ToExchangeSegmentLimits(objstgy.Scrip1Exchange), objstgy.Token1.ToString());
+                        CommScripMaster objComScrip1 = (CommScripMaster)MarketData.FetchScrip(objstgy.Scrip1Exchange, objstgy.Token1.ToString());
 
                         pair.StgyId = objstgy.StgyMasterId;
-                        pair.CustId = objstgy.customerid;
+                        pair.CustId = objstgy.customerid.ToString();
                         pair.StgyName = objstgy.StgyName;
                         pair.Exchange1 = objstgy.Scrip1Exchange;
-                        pair.Segment1 = BusinessLogicLayer.GetSegment(objComScrip1);
-                        pair.Scrip1 = BusinessLogicLayer.GetScripName(objComScrip1);
+                        pair.Segment1 = objComScrip1.Segment;
+                        pair.Scrip1 = objComScrip1.ScripName;
                         pair.Token1 = objstgy.Token1;
-                        pair.Expiry1 = BusinessLogicLayer.GetExpiry(objComScrip1);
+                        pair.Expiry1 = objComScrip1.ExpiryDate;
                         pair.OptType1 = "";
                         pair.StrikePrice1 = "";
                         // For commodity scrips, lot size and multiplier come from the scrip
                         // reference data, not from the strategy.
-                        pair.LotSize1 = Convert.ToUInt32(BusinessLogicLayer.GetLotSize(objComScrip1));
+                        pair.LotSize1 = Convert.ToInt32(objComScrip1.LotSize);
                         // Leg 1 buys (1) only for the two "Lst" initial positions; every other
                         // order type sells (2).
                         if (objstgy.OrderType == NewInitPosition.NewLimitLstInt || objstgy.OrderType == NewInitPosition.NewMarketLstInt) pair.BuySell1 = 1;
                         else pair.BuySell1 = 2;
-                        pair.Multipier1 = BusinessLogicLayer.GetMultiplier(objComScrip1);
+                        pair.Multipier1 = Convert.ToInt32(objComScrip1.Multiplier);
                     }
                     else if (objstgy.Scrip1Exchange == ExchangeSegments.BSECurrency || objstgy.Scrip1Exchange == ExchangeSegments.BSEFno)
                     {
-                        DerScripMaster objDerScrip1 = (DerScripMaster)BusinessLogicLayer.GetScripRefDetails(ExchangeSegmentLimits.ToExchangeSegmentLimits(objstgy.Scrip1Exchange), objstgy.Token1.ToString());
+                        DerScripMaster objDerScrip1 = (DerScripMaster)MarketData.FetchScrip(objstgy.Scrip1Exchange, objstgy.Token1.ToString());
 
                         pair.StgyId = objstgy.StgyMasterId;
-                        pair.CustId = objstgy.customerid;
+                        pair.CustId = objstgy.customerid.ToString();
                         pair.StgyName = objstgy.StgyName;
                         pair.Exchange1 = objstgy.Scrip1Exchange;
-                        pair.Segment1 = BusinessLogicLayer.GetSegment(objDerScrip1);
+                        pair.Segment1 = objDerScrip1.Segment;
                         pair.Scrip1 = objDerScrip1.Name;
                         pair.Token1 = objstgy.Token1;
-                        pair.Expiry1 = BusinessLogicLayer.GetExpiry(objDerScrip1);
-                        pair.OptType1 = BusinessLogicLayer.GetOptionType(objDerScrip1);
+                        pair.Expiry1 = objDerScrip1.ExpiryDate;
+                        pair.OptType1 = objDerScrip1.OptionType;
                         // Strike prices are carried as whole hundredths, so 123.45 is stored as
                         // "12345".
-                        pair.StrikePrice1 = (BusinessLogicLayer.GetStrikePrice(objDerScrip1)*100).ToString();
+                        pair.StrikePrice1 = (objDerScrip1.StrikePrice*100).ToString();
                         pair.LotSize1 = objstgy.Scrip1LotSize;
                         if (objstgy.OrderType == NewInitPosition.NewLimitLstInt || objstgy.OrderType == NewInitPosition.NewMarketLstInt) pair.BuySell1 = 1;
                         else pair.BuySell1 = 2;
@@ -69,18 +69,18 @@ namespace Pelralix.TradeTiger.StrategySetting
                     }
                     else if (objstgy.Scrip1Exchange == ExchangeSegments.CDSLCurrency || objstgy.Scrip1Exchange == ExchangeSegments.CDSLFno)
                     {
-                        CurrencyScripMaster objCurrencyScrip1 = (CurrencyScripMaster)BusinessLogicLayer.GetScripRefDetails(ExchangeSegmentLimits.ToExchangeSegmentLimits(objstgy.Scrip1Exchange), objstgy.Token1.ToString());
+                        CurrencyScripMaster objCurrencyScrip1 = (CurrencyScripMaster)MarketData.FetchScrip(objstgy.Scrip1Exchange, objstgy.Token1.ToString());
 
                         pair.StgyId = objstgy.StgyMasterId;
-                        pair.CustId = objstgy.customerid;
+                        pair.CustId = objstgy.customerid.ToString();
                         pair.StgyName = objstgy.StgyName;
                         pair.Exchange1 = objstgy.Scrip1Exchange;
-                        pair.Segment1 = BusinessLogicLayer.GetSegment(objCurrencyScrip1);
+                        pair.Segment1 = objCurrencyScrip1.Segment;
                         pair.Scrip1 = objCurrencyScrip1.Name;
                         pair.Token1 = objstgy.Token1;
-                        pair.Expiry1 = BusinessLogicLayer.GetExpiry(objCurrencyScrip1);
-                        pair.OptType1 = BusinessLogicLayer.GetOptionType(objCurrencyScrip1);
-                        pair.StrikePrice1 = (BusinessLogicLayer.GetStrikePrice(objCurrencyScrip1) * 100).ToString();
+                        pair.Expiry1 = objCurrencyScrip1.ExpiryDate;
+                        pair.OptType1 = objCurrencyScrip1.OptionType;
+                        pair.StrikePrice1 = (objCurrencyScrip1.StrikePrice * 100).ToString();
                         pair.LotSize1 = objstgy.Scrip1LotSize;
                         if (objstgy.OrderType == NewInitPosition.NewLimitLstInt || objstgy.OrderType == NewInitPosition.NewMarketLstInt) pair.BuySell1 = 1;
                         else pair.BuySell1 = 2;
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     else
                     {
                         pair.StgyId = objstgy.StgyMasterId;
-                        pair.CustId = objstgy.customerid;
+                        pair.CustId = objstgy.customerid.ToString();
                         pair.StgyName = objstgy.StgyName;
                         pair.Exchange1 = objstgy.Scrip1Exchange;
                         pair.Segment1 = WPFConstants.DefaultSegment;
@@ -106,34 +106,34 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     if (objstgy.Scrip2Exchange == ExchangeSegments.NCDEX || objstgy.Scrip2Exchange == ExchangeSegments.MCX)
                     {
-                        CommScripMaster objComScrip2 = (CommScripMaster)BusinessLogicLayer.GetScripRefDetails(ExchangeSegmentLimits.ToExchangeSegmentLimits(objstgy.Scrip2Exchange), objstgy.Token2.ToString());
+                        CommScripMaster objComScrip2 = (CommScripMaster)MarketData.FetchScrip(objstgy.Scrip2Exchange, objstgy.Token2.ToString());
 
                         pair.Exchange2 = objstgy.Scrip2Exchange;
-                        pair.Segment2 = BusinessLogicLayer.GetSegment(objComScrip2);
-                        pair.Scrip2 = BusinessLogicLayer.GetScripName(objComScrip2);
+                        pair.Segment2 = objComScrip2.Segment;
+                        pair.Scrip2 = objComScrip2.ScripName;
                         pair.Token2 = objstgy.Token2;
-                        pair.Expiry2 = BusinessLogicLayer.GetExpiry(objComScrip2);
+                        pair.Expiry2 = objComScrip2.ExpiryDate;
                         pair.OptType2 = "";
                         pair.StrikePrice2 = "";
-                        pair.LotSize2 = Convert.ToUInt32(BusinessLogicLayer.GetLotSize(objComScrip2));
+                        pair.LotSize2 = Convert.ToInt32(objComScrip2.LotSize);
                         // Leg 2 uses a different pair of order types from leg 1: NewLimitLstInt or
                         // NewMarketSecInt. So under NewMarketLstInt the two legs trade opposite
                         // sides.
                         if (objstgy.OrderType == NewInitPosition.NewLimitLstInt || objstgy.OrderType == NewInitPosition.NewMarketSecInt) pair.BuySell2 = 1;
                         else pair.BuySell2 = 2;
-                        pair.Multipier2 = BusinessLogicLayer.GetMultiplier(objComScrip2);
+                        pair.Multipier2 = Convert.ToInt32(objComScrip2.Multiplier);
                     }
                     else if (objstgy.Scrip2Exchange == ExchangeSegments.BSECurrency || objstgy.Scrip2Exchange == ExchangeSegments.BSEFno)
                     {
-                        DerScripMaster objDerScrip2 = (DerScripMaster)BusinessLogicLayer.GetScripRefDetails(ExchangeSegmentLimits.ToExchangeSegmentLimits(objstgy.Scrip2Exchange), objstgy.Token2.ToString());
+                        DerScripMaster objDerScrip2 = (DerScripMaster)MarketData.FetchScrip(objstgy.Scrip2Exchange, objstgy.Token2.ToString());
 
                         pair.Exchange2 = objstgy.Scrip2Exchange;
-                        pair.Segment2 = BusinessLogicLayer.GetSegment(objDerScrip2);
+                        pair.Segment2 = objDerScrip2.Segment;
                         pair.Scrip2 = objDerScrip2.Name;
                         pair.Token2 = objstgy.Token2;
-                        pair.Expiry2 = BusinessLogicLayer.GetExpiry(objDerScrip2);
-                        pair.OptType2 = BusinessLogicLayer.GetOptionType(objDerScrip2);
-                        pair.StrikePrice2 = (BusinessLogicLayer.GetStrikePrice(objDerScrip2) * 100).ToString();
+                        pair.Expiry2 = objDerScrip2.ExpiryDate;
+                        pair.OptType2 = objDerScrip2.OptionType;
+                        pair.StrikePrice2 = (objDerScrip2.StrikePrice * 100).ToString();
                         pair.LotSize2 = objstgy.Scrip2LotSize;
                         if (objstgy.OrderType == NewInitPosition.NewLimitLstInt || objstgy.OrderType == NewInitPosition.NewMarketSecInt) pair.BuySell2 = 1;
                         else pair.BuySell2 = 2;
@@ -141,15 +141,15 @@ namespace Pelralix.TradeTiger.StrategySetting
                     }
                     else if (objstgy.Scrip2Exchange == ExchangeSegments.CDSLCurrency || objstgy.Scrip2Exchange == ExchangeSegments.CDSLFno)
                     {
-                        CurrencyScripMaster objCurrencyScrip2 = (CurrencyScripMaster)BusinessLogicLayer.GetScripRefDetails(ExchangeSegmentLimits.ToExchangeSegmentLimits(objstgy.Scrip2Exchange), objstgy.Token2.ToString());
+                        CurrencyScripMaster objCurrencyScrip2 = (CurrencyScripMaster)MarketData.FetchScrip(objstgy.Scrip2Exchange, objstgy.Token2.ToString());
 
                         pair.Exchange2 = objstgy.Scrip2Exchange;
-                        pair.Segment2 = BusinessLogicLayer.GetSegment(objCurrencyScrip2);
+                        pair.Segment2 = objCurrencyScrip2.Segment;
                         pair.Scrip2 = objCurrencyScrip2.Name;
                         pair.Token2 = objstgy.Token2;
-                        pair.Expiry2 = BusinessLogicLayer.GetExpiry(objCurrencyScrip2);
-                        pair.OptType2 = BusinessLogicLayer.GetOptionType(objCurrencyScrip2);
-                        pair.StrikePrice2 = (BusinessLogicLayer.GetStrikePrice(objCurrencyScrip2) * 100).ToString();
+                        pair.Expiry2 = objCurrencyScrip2.ExpiryDate;
+                        pair.OptType2 = objCurrencyScrip2.OptionType;
+                        pair.StrikePrice2 = (objCurrencyScrip2.StrikePrice * 100).ToString();
                         pair.LotSize2 = objstgy.Scrip2LotSize;
                         if (objstgy.OrderType == NewInitPosition.NewLimitLstInt || objstgy.OrderType == NewInitPosition.NewMarketSecInt) pair.BuySell2 = 1;
                         else pair.BuySell2 = 2;
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         // Ratio of the two max quantities, used to size the smallest opening
                         // quantity of each leg. A zero Ratio2 gives infinity or NaN here, and the
-                        // Convert.ToUInt32 below then throws; the outer catch only logs it.
+                        // Convert.ToInt32 below then throws; the outer catch only logs it.
                         double quantityDiff = ((double)pair.Ratio1 / (double)pair.Ratio2);
 
                         // Rounded to two places, so a ratio just under 1, such as 0.996, counts as
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 // with maxima 300 and 100 give ratio 3, so 25 * 3 = 75, then 75 /
                                 // 50 = 1, then 1 * 50 = 50. This overwrites the value set two
                                 // lines above.
-                                pair.MinInitQty1 = Convert.ToUInt32(objstgy.Scrip2LotSize * Math.Round(quantityDiff, 2));
+                                pair.MinInitQty1 = Convert.ToInt32(objstgy.Scrip2LotSize * Math.Round(quantityDiff, 2));
                                 // Integer division drops the part lot. When the scaled quantity is
                                 // below one leg-1 lot, the result is 0.
                                 pair.MinInitQty1 = pair.MinInitQty1 / objstgy.Scrip1LotSize;
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 // Same sizing as the branch above. Both lot-size branches here end
                                 // in the same formula and differ only in the values they
                                 // overwrite.
-                                pair.MinInitQty1 = Convert.ToUInt32(objstgy.Scrip2LotSize * Math.Round(quantityDiff, 2));
+                                pair.MinInitQty1 = Convert.ToInt32(objstgy.Scrip2LotSize * Math.Round(quantityDiff, 2));
                                 pair.MinInitQty1 = pair.MinInitQty1 / objstgy.Scrip1LotSize;
                                 pair.MinInitQty1 = pair.MinInitQty1 * objstgy.Scrip1LotSize;
                             }
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 // then truncated down to whole leg-2 lots. Example: lots 50 and 25
                                 // with maxima 100 and 300 give ratio 0.33, so 50 / 0.33 rounds to
                                 // 152, then 152 / 25 = 6, then 6 * 25 = 150.
-                                pair.MinInitQty2 = Convert.ToUInt32(objstgy.Scrip1LotSize / Math.Round(quantityDiff, 2));
+                                pair.MinInitQty2 = Convert.ToInt32(objstgy.Scrip1LotSize / Math.Round(quantityDiff, 2));
                                 pair.MinInitQty2 = pair.MinInitQty2 / objstgy.Scrip2LotSize;
                                 pair.MinInitQty2 = pair.MinInitQty2 * objstgy.Scrip2LotSize;
                             }
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 // below, unlike the other three branches.
                                 pair.MinInitQty1 = objstgy.Scrip1LotSize;
 
-                                pair.MinInitQty2 = Convert.ToUInt32(objstgy.Scrip1LotSize / Math.Round(quantityDiff, 2));
+                                pair.MinInitQty2 = Convert.ToInt32(objstgy.Scrip1LotSize / Math.Round(quantityDiff, 2));
                                 pair.MinInitQty2 = pair.MinInitQty2 / objstgy.Scrip2LotSize;
                                 pair.MinInitQty2 = pair.MinInitQty2 * objstgy.Scrip2LotSize;
                             }
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         pair.MinInitQty2 = objstgy.Scrip2MinQty;
                     }
 
-                    CustomPairParameters objCustCEE = ObjHelper.GetNewCustPairParameters();
+                    CustomPairParameters objCustCEE = new CustomPairParameters();
                     // The parameter-set key is this processor's hash code. So a strategy
                     // registered here holds exactly one parameter set, and the hit-status
                     // dictionaries are keyed by that same value.
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     objCustCEE.Scrip1Remarks = string.Empty;
                     objCustCEE.Scrip2Remarks = string.Empty;
 
-                    CustomPairs objCustPair = ObjHelper.GetNewCustPairs();
+                    CustomPairs objCustPair = new CustomPairs();
                     objCustPair.objCustomPairs.Add(objCustCEE.C_ID, objCustCEE);
                     // Add throws if the strategy id already has parameters. The outer ContainsKey
                     // check guards only dic2LegStgys, so the two must stay in step.
@@ -376,26 +376,25 @@ namespace Pelralix.TradeTiger.StrategySetting
                     }
 
 
-                    // The strategy must already be in the memory manager's map, or the indexer
+                    // The strategy must already be in the strategy holder's map, or the indexer
                     // throws after the in-memory registration is done.
-                    CStrategyMaster objStrategyMaster = MemoryManager.GetInstance().kStgyidvStrategyMaster[objCustCEE.StgyId];
+                    CStrategyMaster objStrategyMaster = CStgyHolder.Reference.kStgyidvStrategyMaster[objCustCEE.StgyId];
                     objStrategyMaster.isActive = false;
 
-                    MemoryManager.GetInstance().Update(objStrategyMaster);
+                    CStgyHolder.Reference.UpdateXMLRecord(objStrategyMaster);
 
                     // The stored strategy is marked inactive and refreshed in the grid before
                     // prices are requested. A new pair always starts stopped until Start2LStgy
                     // runs.
-                    Global.GlobalDataTimer.GetInstance().KillStrategyEntry(objstgy);
-                    BusinessLogicLayer.AddToGtBids(this, objStrategyMaster);
-                    BusinessLogicLayer.ExternalRequestPrice(this, ExchangeSegmentLimits.ToExchangeSegmentLimits(pair.Exchange1), pair.Token1.ToString(), true);
-                    BusinessLogicLayer.ExternalRequestPrice(this, ExchangeSegmentLimits.ToExchangeSegmentLimits(pair.Exchange2), pair.Token2.ToString(), true);
+                    RaiseonStgyUpdate(objStrategyMaster);
+                    RaiseTickReq(new List<MarketWatchItem> { new MarketWatchItem { Exchange = pair.Exchange1, ScripCode = pair.Token1.ToString(), Token = pair.Token1.ToString() } }, true);
+                    RaiseTickReq(new List<MarketWatchItem> { new MarketWatchItem { Exchange = pair.Exchange2, ScripCode = pair.Token2.ToString(), Token = pair.Token2.ToString() } }, true);
 
                 }
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().SaveExceptionDetails(WPFConstants.DefaultProcessID, WPFConstants.DefaultExchgSessionID, ex);
+                StrategyMasterLogger.StrategyMasterLogInfo(StrategyMasterLogger.GetFileAndLine(), ex);
             }
         }
 
@@ -414,7 +413,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().SaveExceptionDetails(WPFConstants.DefaultProcessID, WPFConstants.DefaultExchgSessionID, ex);
+                StrategyMasterLogger.StrategyMasterLogInfo(StrategyMasterLogger.GetFileAndLine(), ex);
             }
         }
 
@@ -430,195 +429,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().SaveExceptionDetails(WPFConstants.DefaultProcessID, WPFConstants.DefaultExchgSessionID, ex);
-            }
-        }
-
-        /// <summary>
-        /// Re-applies edited quantities and rules to a registered pair. It resets the engine status
-        /// and both hit statuses, so the entry and square-off conditions are checked again.
-        /// </summary>
-        public void EditQty2LStgy(CStrategyMaster objstgy)
-        {
-            try
-            {
-                if (dic2LegStgys.ContainsKey(objstgy.StgyMasterId))
-                {
-                    PairOrder pair = dic2LegStgys[objstgy.StgyMasterId];
-
-                    pair.StgyId = objstgy.StgyMasterId;
-                    pair.Ratio1 = objstgy.Scrip1Maxqty;
-                    pair.Ratio2 = objstgy.Scrip2Maxqty;
-                    pair.OrderPref = objstgy.NewOrderby;                   
-
-                    if (objstgy.ExecutionType < 4)
-                    {
-                        double quantityDiff = ((double)pair.Ratio1 / (double)pair.Ratio2);
-
-                        if (Math.Round(quantityDiff, 2) >= 1)
-                        {
-                            if (objstgy.Scrip1LotSize > objstgy.Scrip2LotSize)
-                            {
-                                pair.MinInitQty1 = objstgy.Scrip1LotSize;
-                                pair.MinInitQty2 = objstgy.Scrip2LotSize;
-
-                                pair.MinInitQty1 = Convert.ToUInt32(objstgy.Scrip2LotSize * Math.Round(quantityDiff, 2));
-                                pair.MinInitQty1 = pair.MinInitQty1 / objstgy.Scrip1LotSize;
-                                pair.MinInitQty1 = pair.MinInitQty1 * objstgy.Scrip1LotSize;
-                            }
-                            else if (objstgy.Scrip1LotSize <= objstgy.Scrip2LotSize)
-                            {
-                                pair.MinInitQty1 = objstgy.Scrip1LotSize;
-                                pair.MinInitQty2 = objstgy.Scrip2LotSize;
-
-                                pair.MinInitQty1 = Convert.ToUInt32(objstgy.Scrip2LotSize * Math.Round(quantityDiff, 2));
-                                pair.MinInitQty1 = pair.MinInitQty1 / objstgy.Scrip1LotSize;
-                                pair.MinInitQty1 = pair.MinInitQty1 * objstgy.Scrip1LotSize;
-                            }
-                        }
-                        else
-                        {
-                            if (objstgy.Scrip1LotSize > objstgy.Scrip2LotSize)
-                            {
-                                pair.MinInitQty1 = objstgy.Scrip1LotSize;
-                                pair.MinInitQty2 = objstgy.Scrip2LotSize;
-
-                                pair.MinInitQty2 = Convert.ToUInt32(objstgy.Scrip1LotSize / Math.Round(quantityDiff, 2));
-                                pair.MinInitQty2 = pair.MinInitQty2 / objstgy.Scrip2LotSize;
-                                pair.MinInitQty2 = pair.MinInitQty2 * objstgy.Scrip2LotSize;
-                            }
-                            else if (objstgy.Scrip1LotSize <= objstgy.Scrip2LotSize)
-                            {
-                                pair.MinInitQty1 = objstgy.Scrip1LotSize;
-
-                                pair.MinInitQty2 = Convert.ToUInt32(objstgy.Scrip1LotSize / Math.Round(quantityDiff, 2));
-                                pair.MinInitQty2 = pair.MinInitQty2 / objstgy.Scrip2LotSize;
-                                pair.MinInitQty2 = pair.MinInitQty2 * objstgy.Scrip2LotSize;
-                            }
-                        }
-                    }
-                    else {
-                        pair.MinInitQty1 = objstgy.Scrip1MinQty;
-                        pair.MinInitQty2 = objstgy.Scrip2MinQty;
-                    }
-
-                    // An RMS rejection flag is cleared only when new orders are allowed again.
-                    if (objstgy.IsRMSRejection && objstgy.isNewOrderAllowed)
-                    {
-                        objstgy.IsRMSRejection = false;
-                    }
-
-                    pair.StgyStatus = EntryExitEngineStatus.Initial;
-
-                    CustomPairs objCustPair = dic2LegCustomEntr[pair.StgyId];
-
-                    foreach (KeyValuePair<int, CustomPairParameters> kvp in objCustPair.objCustomPairs)
-                    {
-                        kvp.Value.MaxQty = objstgy.Scrip1Maxqty;
-                        kvp.Value.Depth1 = objstgy.Scrip1Depth;
-                        kvp.Value.Depth2 = objstgy.Scrip2Depth;
-                        kvp.Value.Tol1 = Convert.ToInt32(Math.Round((objstgy.Scrip1OrderTol * 100), 2));
-                        kvp.Value.Tol2 = Convert.ToInt32(Math.Round((objstgy.Scrip1OrderTol * 100), 2));
-                        kvp.Value.NoOfTries = objstgy.Nooftries;
-                        kvp.Value.isNewOrderAllowed = objstgy.isNewOrderAllowed;
-                        kvp.Value.isSqOffAllowed = objstgy.isSqOffAllowed;
-                        kvp.Value.isStopLossAllowed = objstgy.isStoplossAllowed;
-
-                        if (objstgy.Sqoffby == 5)
-                            kvp.Value.isSqOfByPL = true;
-                        else kvp.Value.isSqOfByPL = false;
-                        if (objstgy.Stoplossby == 5)
-                            kvp.Value.isStopLossByPL = true;
-                        else kvp.Value.isStopLossByPL = false;
-
-                        kvp.Value.NewOrder_Diff_Ratio = objstgy.NewOrdervalue * 100;
-                        kvp.Value.RetryOrder_Diff_Ratio = objstgy.NewOrdervalue * 100;
-                        if (objstgy.Sqoffby != 5)
-                        {
-                            kvp.Value.SqOffOrder_Diff_Ratio = objstgy.SqOffValue * 100;
-                            kvp.Value.RetrySqOfOrder_Diff_Ratio = objstgy.SqOffValue * 100;   
-                        }
-                        else if (objstgy.Sqoffby == 5)
-                        {
-                            kvp.Value.Profit =  Convert.ToInt64(objstgy.SqOffValue * 100);
-                        }
-
-                        if (objstgy.Stoplossby != 5)
-                            kvp.Value.StopLoss_Diff_Ratio = objstgy.StoplossValue * 100;
-                        else if (objstgy.Stoplossby == 5)
-                            kvp.Value.StopLoss =  Convert.ToInt64(objstgy.StoplossValue * 100);
-
-                        // The quantities are converted to uint here, so negative values throw.
-                        kvp.Value.ExistingQty1 = Convert.ToUInt32(objstgy.Scrip1ExistingQty);
-                        kvp.Value.BlockedQtyNew1 = Convert.ToUInt32(objstgy.Scrip1BlockedQty);
-                        kvp.Value.BlockedQtySqOf1 = Convert.ToUInt32(objstgy.Scrip1BlockedSqOffQty);
-                        kvp.Value.ExistingQty2 = Convert.ToUInt32(objstgy.Scrip2ExistingQty);
-                        kvp.Value.BlockedQtyNew2 = Convert.ToUInt32(objstgy.Scrip2BlockedQty);
-                        kvp.Value.BlockedQtySqOf2 = Convert.ToUInt32(objstgy.Scrip2BlockedSqOffQty);
-                        kvp.Value.AvgExecPrice1 = (objstgy.Scrip1AvgPrice * 100);
-                        kvp.Value.AvgExecPrice2 = (objstgy.Scrip2AvgPrice * 100);
-                        kvp.Value.FinalPL = (objstgy.PL * 100);
-
-                        dicHitCEEStatusNew[kvp.Value.C_ID] = (int)(HitCEEStatusNew.NotHit);
-                        dicHitCEEStatusSqOff[kvp.Value.C_ID] = (int)(HitCEEStatusSqOff.NotHit);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                LogWriter.GetInstance().SaveExceptionDetails(WPFConstants.DefaultProcessID, WPFConstants.DefaultExchgSessionID, ex);
-            }
-        }
-
-        /// <summary>
-        /// Writes the engine's fills, prices and P&amp;L back to the stored strategy, converting
-        /// hundredths back to rupees at two decimals. It then refreshes the timer entry and the
-        /// grid.
-        /// </summary>
-        public void UpdateDicStgyMaster(CustomPairParameters objCustCEE)
-        {
-            try
-            {
-                CStrategyMaster objStrategyMaster = MemoryManager.GetInstance().kStgyidvStrategyMaster[objCustCEE.StgyId];
-                objStrategyMaster.Scrip1ExistingQty = objCustCEE.ExistingQty1;
-                objStrategyMaster.Scrip1BlockedQty = objCustCEE.BlockedQtyNew1;
-                objStrategyMaster.Scrip1BlockedSqOffQty = objCustCEE.BlockedQtySqOf1;
-                objStrategyMaster.Scrip2ExistingQty = objCustCEE.ExistingQty2;
-                objStrategyMaster.Scrip2BlockedQty = objCustCEE.BlockedQtyNew2;
-                objStrategyMaster.Scrip2BlockedSqOffQty = objCustCEE.BlockedQtySqOf2;
-                objStrategyMaster.Scrip1AvgPrice = Math.Round(((objCustCEE.AvgExecPrice1) / 100), 2);
-                objStrategyMaster.Scrip2AvgPrice = Math.Round(((objCustCEE.AvgExecPrice2) / 100), 2);
-                objStrategyMaster.PL = Math.Round(((objCustCEE.FinalPL) / 100), 2);
-                objStrategyMaster.isNewOrderAllowed = objCustCEE.isNewOrderAllowed;
-                objStrategyMaster.isSqOffAllowed = objCustCEE.isSqOffAllowed;
-                objStrategyMaster.isStoplossAllowed = objCustCEE.isStopLossAllowed;
-                objStrategyMaster.Scrip1Remarks = objCustCEE.Scrip1Remarks;
-                objStrategyMaster.Scrip2Remarks = objCustCEE.Scrip2Remarks;
-                objStrategyMaster.IsRMSRejection = objCustCEE.IsRMSRejection;
-                objStrategyMaster.IsStoplossHit = objCustCEE.IsStoplossHit;
-
-
-                // Both limit types add the two legs' weighted average prices, and both market
-                // types take leg 2 minus leg 1. Any other order type leaves AvgExistingDiff
-                // unchanged.
-                if (objStrategyMaster.OrderType == NewInitPosition.NewLimitLstInt)
-                {
-                    objStrategyMaster.AvgExistingDiff = (objStrategyMaster.Scrip1AvgPrice * objStrategyMaster.Scrip1LotSize * objStrategyMaster.Price1Ratio) + (objStrategyMaster.Scrip2AvgPrice * objStrategyMaster.Scrip2LotSize * objStrategyMaster.Price2Ratio);
-                }
-                else if (objStrategyMaster.OrderType == NewInitPosition.NewMarketLstInt)
-                    objStrategyMaster.AvgExistingDiff = (objStrategyMaster.Scrip2AvgPrice * objStrategyMaster.Scrip2LotSize * objStrategyMaster.Price2Ratio) - (objStrategyMaster.Scrip1AvgPrice * objStrategyMaster.Scrip1LotSize * objStrategyMaster.Price1Ratio);
-                else if (objStrategyMaster.OrderType == NewInitPosition.NewMarketSecInt)
-                    objStrategyMaster.AvgExistingDiff = (objStrategyMaster.Scrip2AvgPrice * objStrategyMaster.Scrip2LotSize * objStrategyMaster.Price2Ratio) - (objStrategyMaster.Scrip1AvgPrice * objStrategyMaster.Scrip1LotSize * objStrategyMaster.Price1Ratio);
-                else if (objStrategyMaster.OrderType == NewInitPosition.NewLimitSecInt)
-                    objStrategyMaster.AvgExistingDiff = (objStrategyMaster.Scrip1AvgPrice * objStrategyMaster.Scrip1LotSize * objStrategyMaster.Price1Ratio) + (objStrategyMaster.Scrip2AvgPrice * objStrategyMaster.Scrip2LotSize * objStrategyMaster.Price2Ratio);
-
-                Global.GlobalDataTimer.GetInstance().KillStrategyEntry(objStrategyMaster);
-                MemoryManager.GetInstance().Update(objStrategyMaster);
-                BusinessLogicLayer.AddToGtBids(this, objStrategyMaster);
-            }
-            catch (Exception ex)
-            {
-                LogWriter.GetInstance().SaveExceptionDetails(WPFConstants.DefaultProcessID, WPFConstants.DefaultExchgSessionID, ex);
+                StrategyMasterLogger.StrategyMasterLogInfo(StrategyMasterLogger.GetFileAndLine(), ex);
             }
         }
     }

@@ -6,6 +6,41 @@ namespace Pelralix.TradeTiger.StrategySetting
 {
     public partial class StgyProcess
     {
+        /// <summary>
+        /// A strategy started on the strategy monitor (its OnStartStgy and OnStartAllStgy): registered with the process once
+        /// (Subscribe2LStgy, which asks for its legs' ticks and leaves the pair stopped), then its pair activated
+        /// (Start2LStgy); its monitor row shows it active while the process holds its pair.
+        /// </summary>
+        public void StartStrategy(CStrategyMaster stgy)
+        {
+            Subscribe2LStgy(stgy);
+            Start2LStgy(stgy.StgyMasterId);
+            stgy.isActive = dic2LegStgys.ContainsKey(stgy.StgyMasterId);
+            RaiseonStgyUpdate(stgy);
+        }
+
+        /// <summary>A strategy stopped on the strategy monitor (OnStopStgy, OnStopAllStgy): its pair is stopped (Stop2LStgy).</summary>
+        public void StopStrategy(CStrategyMaster stgy)
+        {
+            Stop2LStgy(stgy.StgyMasterId);
+            stgy.isActive = false;
+            RaiseonStgyUpdate(stgy);
+        }
+
+        /// <summary>
+        /// The book of a leg as its tick gives it (FeedEnqueue): the tick's best bid and offer with their quantities
+        /// at the first level.
+        /// </summary>
+        private static DepthVO DepthOfTick(Tick tick)
+        {
+            DepthVO depth = new DepthVO { Exchange = tick.ExchangeName, Token = tick.ScripCode, tick = tick, depth = new Depth() };
+            depth.depth.BuyPrice[0] = tick.BidPrice1;
+            depth.depth.BuyQty[0] = tick.BidQty1;
+            depth.depth.SellPrice[0] = tick.OfferPrice1;
+            depth.depth.SellQty[0] = tick.OfferQty1;
+            return depth;
+        }
+
         /// <summary>The order processor's information lines (ProcessOrder.Oninfo), written to the strategy master log.</summary>
         private void Handle_OnInfo(string Message)
         {
@@ -129,6 +164,57 @@ namespace Pelralix.TradeTiger.StrategySetting
             master.CurrDiff = entries.objCustomPairs.Values.First().CurrDiff;
             master.M2M = entries.objCustomPairs.Values.Sum(entry => entry.MTM);
             RaiseonStgyUpdate(master);
+        }
+
+        /// <summary>
+        /// The exchanges of a strategy's legs (CStrategyMaster.Scrip1Exchange/Scrip2Exchange, the feed's codes of the
+        /// scrips the setting screen was given) whose scrip masters Subscribe2LStgy reads a leg's details from: the
+        /// commodity masters (MCX, NCDEX), the derivative master of BSE and the currency masters (NSE's, MCX's). The BSE
+        /// currency segment, which no feed of the program carries, keeps its name.
+        /// </summary>
+        private static class ExchangeSegments
+        {
+            internal const string NCDEX = "NX", MCX = "MX", BSEFno = "BF", BSECurrency = "BSECURR", CDSLCurrency = "NR", CDSLFno = "RM";
+        }
+
+        /// <summary>
+        /// A pair strategy's initial position (CStrategyMaster.OrderType), as the strategy monitor signs the legs'
+        /// quantities by it (InsertRowInGrid): BUY buys leg 1 and sells leg 2, SELL sells leg 1 and buys leg 2, ABSOLUTE
+        /// buys both.
+        /// </summary>
+        private static class NewInitPosition
+        {
+            internal const string NewMarketLstInt = "BUY", NewMarketSecInt = "SELL", NewLimitLstInt = "ABSOLUTE";
+        }
+
+        /// <summary>The segment of a cash leg (Subscribe2LStgy): equity.</summary>
+        private static class WPFConstants
+        {
+            internal const string DefaultSegment = "EQ";
+        }
+
+        /// <summary>The pair's engine status when registered: 0, the status ProcessTick2Leg prices a pair in.</summary>
+        private static class EntryExitEngineStatus
+        {
+            internal const int Initial = 0;
+        }
+
+        /// <summary>The immediate execution of a pair's entries: the regular execution type (ExecutionType.REGULAR).</summary>
+        private enum NewExecutionType
+        {
+            NewImmediate = (int)ExecutionType.REGULAR
+        }
+
+        /// <summary>An entry's new-order hit status: not hit yet, 0 (the starting state, as TestSubsribe sets it).</summary>
+        private enum HitCEEStatusNew
+        {
+            NotHit = 0
+        }
+
+        /// <summary>An entry's square-off hit status: not hit yet, 0.</summary>
+        private enum HitCEEStatusSqOff
+        {
+            NotHit = 0
         }
 
         /// <summary>The strategy's monitor row (CStgyHolder) is redrawn (onStgyUpdate), when the holder has it.</summary>

@@ -228,6 +228,11 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         countFeed++;
                     }
+                    // A tick of a paired strategy's leg is queued as the leg's book for ProcessDepth.
+                    if (dicTokenVsStgys2Leg.ContainsKey(Convert.ToInt32(oTick.Token)))
+                    {
+                        BBT_DepthEnqueue(DepthOfTick(oTick));
+                    }
                 }
             }
             catch (Exception e)

@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// One of the feed threads: takes the ticks of the tick queue, one at a time, and hands each to the open
-        /// hit maps, charts (ProcessTickQueue's chart branch) and news pages. A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
+        /// hit maps, charts (ProcessTickQueue's chart branch), news pages and the strategy process (FeedEnqueue). A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
         /// </summary>
         private void RunFeedDataExchanging()
         {
@@ -269,6 +269,7 @@ namespace Pelralix.TradeTiger
                         BroadCastTickToGraphs(tick.MWItemVO.ExchangeSegment, tick);
                     }
                     TradeTigerClient.Reference.UpdateNewsFeed(tick.MWItemVO);
+                    StrategySetting.StgyProcess.StgyRef.FeedEnqueue(tick.Tick);
                 }
                 catch (Exception ex)
                 {

@@ -16,9 +16,23 @@ namespace Pelralix.TradeTiger
         private ToolWindow CreateStrategyMonitorToolWindow(string toolWndKey)
         {
             ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-            toolWindow = DockToolWindow(toolWindow != null && toolWindow.Content is StrategyMonitorControl ? (StrategyMonitorControl)toolWindow.Content : new StrategyMonitorControl(), toolWndKey);
+            toolWindow = DockToolWindow(toolWindow != null && toolWindow.Content is StrategyMonitorControl ? (StrategyMonitorControl)toolWindow.Content : NewStrategyMonitor(), toolWndKey);
             Constants.LastFocusedStgyMonitor = toolWndKey;
             return toolWindow;
+        }
+
+        /// <summary>
+        /// A new strategy monitor whose start and stop buttons reach the strategy process: a started strategy is
+        /// registered and activated there (StgyProcess.StartStrategy), a stopped one stopped (StopStrategy).
+        /// </summary>
+        private static StrategyMonitorControl NewStrategyMonitor()
+        {
+            StrategyMonitorControl monitor = new StrategyMonitorControl();
+            monitor.OnStartStgy += StgyProcess.StgyRef.StartStrategy;
+            monitor.OnStopStgy += StgyProcess.StgyRef.StopStrategy;
+            monitor.OnStartAllStgy += strategies => strategies.ForEach(StgyProcess.StgyRef.StartStrategy);
+            monitor.OnStopAllStgy += strategies => strategies.ForEach(StgyProcess.StgyRef.StopStrategy);
+            return monitor;
         }
 
         /// <summary>

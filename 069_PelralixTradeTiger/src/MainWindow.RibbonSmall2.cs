@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger
         {
             string key = Constants.TTModules.StrategyMonitor.ToString();
             ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(key);
-            DockToolWindow(toolWindow != null && toolWindow.Content is StrategyMonitorControl ? (StrategyMonitorControl)toolWindow.Content : new StrategyMonitorControl(), key);
+            DockToolWindow(toolWindow != null && toolWindow.Content is StrategyMonitorControl ? (StrategyMonitorControl)toolWindow.Content : NewStrategyMonitor(), key);
             Constants.LastFocusedStgyMonitor = key;
         }
 

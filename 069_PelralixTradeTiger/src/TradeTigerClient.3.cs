@@ -381,6 +381,7 @@ namespace Pelralix.TradeTiger
                 FeedServer = new FeedServer();
                 MarketDepthHolder = new ConcurrentDictionary<string, List<TTModules>>();
                 TradingServer = new TradingServer();
+                SubscribeStgyProcessEvents();
             }
             catch (Exception ex)
             {

@@ -54,16 +54,63 @@ namespace Pelralix.TradeTiger
         #region Private Methods
         #endregion
 
+        /// <summary>
+        /// The strategy process shares DController_OnOrder with the plugin path, so both order
+        /// sources go through the same send call. Hooked once, when the client is made (InitApp).
+        /// </summary>
+        private void SubscribeStgyProcessEvents()
+        {
+            StgyProcess.StgyRef.objProcess.OnOrder += new StrategySetting.ProcessOrder.OnOrderHandler(DController_OnOrder);
+            StgyProcess.StgyRef.OnTickReq += new StgyProcess.OnTickRequest(StgyProcess_OnTickRequest);
+            StgyProcess.StgyRef.OnMarketDepthReq += new StgyProcess.OnMktDepRequest(StgyProcess_OnMktDepRequest);
+        }
 
+        /// <summary>
+        /// Sends the order text on the trading link (TradingServer.SendToPrimary, as the order window sends its orders)
+        /// with false as the second argument. Failures are logged, not rethrown to the strategy.
+        /// </summary>
+        private void DController_OnOrder(string order)
+        {
+            try
+            {
+                TradingServer.SendToPrimary(order, false);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
+            }
+        }
 
+        /// <summary>
+        /// The strategy process asks for (or drops) the ticks of a strategy's legs: the scrips are subscribed on the
+        /// feed for the strategy market watch module, and their ticks reach the process (StgyProcess.FeedEnqueue).
+        /// </summary>
+        private void StgyProcess_OnTickRequest(List<MarketWatchItem> Scrip, bool Status)
+        {
+            try
+            {
+                var tickvo = FeedServerExchanges.SubscribeUnsubscribeScrip(Scrip, Status, Constants.TTModules.STRATEGY_MARKETWATCH);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
+            }
+        }
 
-
-
-
-
-
-
-
-
+        /// <summary>
+        /// Strategy depth requests are filed under STRATEGY_SETTING, not STRATEGY_MARKETWATCH as
+        /// ticks are.
+        /// </summary>
+        private void StgyProcess_OnMktDepRequest(MarketDepthRequest Req, Boolean status)
+        {
+            try
+            {
+                MarketDepthVO MktDepth = GetMarketDepthSnapshot(Req, status, Constants.TTModules.STRATEGY_SETTING);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
+            }
+        }
     }
 }

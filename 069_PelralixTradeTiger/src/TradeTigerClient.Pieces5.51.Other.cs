@@ -272,33 +272,6 @@ namespace Pelralix.TradeTiger
 
         }
 
-        /// <summary>
-        /// The strategy process shares DController_OnOrder with the plugin path, so both order
-        /// sources go through the same send call.
-        /// </summary>
-        private void SubscribeStgyProcessEvents()
-        {
-            TTPlugin.instance.objProcess.OnOrder += new StrategySetting.ProcessOrder.OnOrderHandler(DController_OnOrder);
-            TTPlugin.instance.OnTickRequest += new StgyProcess.OnTickRequest(StgyProcess_OnTickRequest);
-            TTPlugin.instance.OnMktDepRequest += new StgyProcess.OnMktDepRequest(StgyProcess_OnMktDepRequest);
-        }
-
-        /// <summary>
-        /// Sends the order text through BHU with false as the second argument. Failures are logged,
-        /// not rethrown to the strategy.
-        /// </summary>
-        private void DController_OnOrder(string order)
-        {
-            try
-            {
-                BHU.B(this).A(order, false);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
-            }
-        }
-
         private void objAmiProcessOrder_OnBulkOrder(TTAPIBulkOrder e)
         {
             try
@@ -352,34 +325,6 @@ namespace Pelralix.TradeTiger
                         }
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
-            }
-        }
-
-        private void StgyProcess_OnTickRequest(List<MarketWatchItem> Scrip, bool Status)
-        {
-            try
-            {
-                var tickvo = ItemListControlPool.instance.AddItemToItemListControl(this, Scrip, Status, Constants.TTModules.STRATEGY_MARKETWATCH);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod().ToString(), ex);
-            }
-        }
-
-        /// <summary>
-        /// Strategy depth requests are filed under STRATEGY_SETTING, not STRATEGY_MARKETWATCH as
-        /// ticks are.
-        /// </summary>
-        private void StgyProcess_OnMktDepRequest(MarketDepthRequest Req, Boolean status)
-        {
-            try
-            {
-                MarketDepthVO MktDepth = ItemListControlPool.instance.AddItemToItemListControl(this, Req, status, Constants.TTModules.STRATEGY_SETTING);
             }
             catch (Exception ex)
             {

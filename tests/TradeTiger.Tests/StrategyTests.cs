@@ -163,6 +163,61 @@ namespace TradeTiger.Tests
         }
     }
 
+    // A strategy started on the strategy monitor (the handler its start button is hooked to, StgyProcess.StartStrategy)
+    // is registered with the process (Subscribe2LStgy), which asks for its legs' ticks; the legs' ticks, as the feed's
+    // tick consumer hands them on (FeedEnqueue), price the pair and redraw its monitor row; a stopped strategy's pair stops.
+    public class StrategyStartTests
+    {
+        [Fact]
+        public void AStrategyStartedOnTheMonitorAsksForItsLegsAndIsPricedFromTheirTicks()
+        {
+            const long id = 72;
+            StgyProcess process = StgyProcess.StgyRef;
+            var master = new CStrategyMaster { StgyMasterId = id, StgyName = "Started", customerid = 5, Token1 = 9201, Token2 = 9202, Scrip1Exchange = "NC", Scrip2Exchange = "NC",
+                Scrip1LotSize = 25, Scrip2LotSize = 50, Scrip1Maxqty = 100, Scrip2Maxqty = 100, Scrip1Depth = 1, Scrip2Depth = 1, OrderType = "BUY", ExecutionType = 2 };
+            var asked = new List<string>();
+            var updates = new System.Collections.Concurrent.BlockingCollection<double>();
+            StgyProcess.OnTickRequest ask = (items, subscribe) => asked.AddRange(items.Select(item => item.Exchange + item.ScripCode + subscribe));
+            StgyProcess.onStgyUpdateHandler redraw = row => { if (row.StgyMasterId == id) updates.Add(row.CurrDiff); };
+            CStgyHolder.Reference.kStgyidvStrategyMaster[id] = master;
+            process.OnTickReq += ask;
+            process.onStgyUpdate += redraw;
+            try
+            {
+                process.StartStrategy(master);
+
+                Assert.Equal(new[] { "NC9201True", "NC9202True" }, asked);
+                PairOrder pair = process.dic2LegStgys[id];
+                Assert.True(pair.isActive && master.isActive);
+                // BUY buys leg 1 and sells leg 2; each leg opens with the other's lot at the 1:1 quantity ratio, in whole lots.
+                Assert.Equal(new[] { 1, 2, 50, 50 }, new[] { pair.BuySell1, pair.BuySell2, pair.MinInitQty1, pair.MinInitQty2 });
+
+                // Leg 1 is bought at its offer, leg 2 sold at its bid: 101.5 - 99 = 2.5.
+                process.FeedEnqueue(new Pelralix.TradeTiger.DataModel.NCTick { ScripCode = "9201", BidPrice1 = 101f, OfferPrice1 = 101.5f });
+                process.FeedEnqueue(new Pelralix.TradeTiger.DataModel.NCTick { ScripCode = "9202", BidPrice1 = 99f, OfferPrice1 = 99.5f });
+                double diff;
+                do Assert.True(updates.TryTake(out diff, 10000)); while (diff == 0);
+                Assert.Equal(2.5, diff, 6);
+
+                process.StopStrategy(master);
+                Assert.False(pair.isActive || master.isActive);
+            }
+            finally
+            {
+                process.OnTickReq -= ask;
+                process.onStgyUpdate -= redraw;
+                CStgyHolder.Reference.kStgyidvStrategyMaster.Remove(id);
+                lock (process.dicTokenVsStgys2Leg)
+                {
+                    process.dic2LegStgys.Remove(id);
+                    process.dic2LegCustomEntr.Remove(id);
+                    process.dicTokenVsStgys2Leg.Remove(9201);
+                    process.dicTokenVsStgys2Leg.Remove(9202);
+                }
+            }
+        }
+    }
+
     // The AmiBroker plug-in, run against a stand-in of AmiBroker's automation object.
     public class AmiBrokerPlugInTests : IDisposable
     {
