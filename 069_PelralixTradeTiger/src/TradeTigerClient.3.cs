@@ -384,6 +384,7 @@ namespace Pelralix.TradeTiger
                 TradingServer = new TradingServer();
                 WindowReferences();
                 ReportServices.RequestUtilityNew.ObjRequestUtilityNew.ProcessAddIntoHashtablePreRequest();
+                SubscribeStgyProcessEvents();
             }
             catch (Exception ex)
             {
