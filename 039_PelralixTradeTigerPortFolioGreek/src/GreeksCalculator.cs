@@ -321,9 +321,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             drindex = o.dt.Select("token=" + s.token.ToString());
                             if (drindex.Length > 0)
                             {
-                                // An empty AvailableInventory is stored as lot size 0 instead of
+                                // An empty Qty is stored as lot size 0 instead of
                                 // being converted, which would throw.
-                                s.qty = string.IsNullOrEmpty(Convert.ToString(drindex[0]["AvailableInventory"])) ? 0 : Convert.ToInt32(drindex[0]["AvailableInventory"]);
+                                s.qty = string.IsNullOrEmpty(Convert.ToString(drindex[0]["Qty"])) ? 0 : Convert.ToInt32(drindex[0]["Qty"]);
                                 if (o.kTokenvGreeks.ContainsKey("P" + s.token.ToString()))
                                 {
                                     o.kTokenvGreeks["P" + s.token.ToString()] = s;
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             drindex = o.dthedge.Select("token=" + s.token.ToString());
                             if (drindex.Length > 0)
                             {
-                                s.qty = Convert.ToInt32(drindex[0]["OpenPosition"]);
+                                s.qty = Convert.ToInt32(drindex[0]["Qty"]);
                                 if (o.kTokenvGreeks.ContainsKey("H" + s.token.ToString()))
                                 {
                                     o.kTokenvGreeks["H" + s.token.ToString()] = s;
@@ -465,9 +465,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     if (drindex.Length > 0)
                                     {
                                         // The portfolio table provides the lot size from
-                                        // AvailableInventory. A hedge row found below replaces it
-                                        // with OpenPosition.
-                                        s.qty = string.IsNullOrEmpty(Convert.ToString(drindex[0]["AvailableInventory"])) ? 0 : Convert.ToInt32(drindex[0]["AvailableInventory"]);
+                                        // Qty. A hedge row found below replaces it
+                                        // with its own Qty.
+                                        s.qty = string.IsNullOrEmpty(Convert.ToString(drindex[0]["Qty"])) ? 0 : Convert.ToInt32(drindex[0]["Qty"]);
                                         if (o.kTokenvGreeks.ContainsKey("P" + s.token.ToString()))
                                         {
                                             o.kTokenvGreeks["P" + s.token.ToString()] = s;
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     drindex = o.dthedge.Select("token=" + s.token.ToString());
                                     if (drindex.Length > 0)
                                     {
-                                        s.qty = Convert.ToInt32(drindex[0]["OpenPosition"]);
+                                        s.qty = Convert.ToInt32(drindex[0]["Qty"]);
                                         if (o.kTokenvGreeks.ContainsKey("H" + s.token.ToString()))
                                         {
                                             o.kTokenvGreeks["H" + s.token.ToString()] = s;

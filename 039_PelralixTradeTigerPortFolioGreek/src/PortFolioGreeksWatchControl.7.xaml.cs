@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 // the loop polls again, so a non-blocking queue makes this a busy spin.
                 while (true)
                 {
-                    MarketWatchVO mWVo = dq.Dequeue();
+                    MarketWatchVO mWVo = queue.Dequeue();
 
                     if (mWVo != null)
                     {
@@ -61,16 +61,15 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                         try
                         {
-                            // Ticks for this exchange type only refresh the cash LTP table used as
-                            // the spot price; no greeks row is built for them.
-                            if (mWVo.KexType == Constants.MCX)
+                            // Cash ticks only refresh the cash LTP table used as the spot price;
+                            // no greeks row is built for them.
+                            if (mWVo.Tick.ExchangeName == "NC")
                             {
                                 try
                                 {
-                                    // The symbol is matched against the cash name table after
-                                    // RemoveYear; when that returns empty the raw underlying name
-                                    // is used, so a symbol without a year part still matches.
-                                    string Symbol = LicenseHelper.RemoveYear(undlying.ToUpper());
+                                    // The symbol is matched against the cash name table; when it is
+                                    // empty the raw underlying name is used.
+                                    string Symbol = undlying.ToUpper();
                                     if (string.IsNullOrEmpty(Symbol))
                                     {
                                         Symbol = undlying;
@@ -101,7 +100,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 // FutureToken stays 0 when the option has no mapped future; 0 then
                                 // acts as "no future" in the dd check and in the lookups further
                                 // down.
-                                if (mWVo.Tick.ExchangeName == Constants.MCXFUT)
+                                if (mWVo.Tick.ExchangeName == "RN")
                                 {
                                     if (rnScripMaster.Count != 0)
                                     {
@@ -117,7 +116,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                                 }
                                
-                                if (mWVo.Tick.ExchangeName == Constants.NFUT)
+                                if (mWVo.Tick.ExchangeName == "NF")
                                 {
                                     if (nfScripMaster.Count != 0)
                                     {
@@ -153,9 +152,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 int DaysRemain = 0;
                                 // Expiries missing from the table give 0 days remaining, which the
                                 // greek calculation receives as is.
-                                if (KExpiryVDaysRemaining.ContainsKey(mWVo.Expiry))
+                                if (KExpiryVDaysRemaining.ContainsKey(mWVo.Tick.ExpiryDate ?? string.Empty))
                                 {
-                                    DaysRemain = KExpiryVDaysRemaining[mWVo.Expiry];
+                                    DaysRemain = KExpiryVDaysRemaining[mWVo.Tick.ExpiryDate];
                                 }
                                 greeks.daysrem = DaysRemain;
                                 int lotsize = 0;
@@ -164,13 +163,10 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     lotsize = ktokenvLotSize[Convert.ToInt32(mWVo.Tick.Token)];
                                 }
 
-                                greeks.optiontype = mWVo.OptionType;
+                                greeks.optiontype = mWVo.Tick.CallPut;
                                 // token holds the instrument token; every key
                                 // and row filter below uses it as the token.
                                 greeks.token = Convert.ToInt32(mWVo.Tick.Token);
-                                greeks.undlyvalue = mWVo.Tick.LTP;
-                                greeks.volatility = mWVo.IV;
-                                greeks.scripType = mWVo.ScripType;
 
                                 // Spot price order of preference: cash LTP of the cash token
                                 // mapped to this future, otherwise the future LTP carried on the
@@ -185,18 +181,18 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         }
                                         else
                                         {
-                                            greeks.spotprice = Convert.ToSingle(mWVo.FutLTP);
+                                            greeks.spotprice = Convert.ToSingle(mWVo.Tick.SpotPrice);
                                         }
                                     }
                                     else
                                     {
-                                        greeks.spotprice = Convert.ToSingle(mWVo.FutLTP);
+                                        greeks.spotprice = Convert.ToSingle(mWVo.Tick.SpotPrice);
                                     }
 
                                 }
                                 else
                                 {
-                                    greeks.spotprice = Convert.ToSingle(mWVo.FutLTP);
+                                    greeks.spotprice = Convert.ToSingle(mWVo.Tick.SpotPrice);
                                 }
 
 
@@ -208,13 +204,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 }
                                 else
                                 {
-                                    futPrice = Convert.ToDouble(mWVo.FutLTP);
+                                    futPrice = Convert.ToDouble(mWVo.Tick.SpotPrice);
                                 }
                                 if (KFutTokenVExpiry.ContainsKey(greeks.futtoken))
                                 {
-                                    futExpiry = Pelralix.TradeTiger.Common.Util.GetStandardFormatDateTime(KFutTokenVExpiry[greeks.futtoken]);
+                                    futExpiry = KFutTokenVExpiry[greeks.futtoken];
                                 }
-                                greeks.expiry = mWVo.Expiry;
+                                greeks.expiry = mWVo.Tick.ExpiryDate;
                                 // With no net position known for the token, one lot is used as the
                                 // quantity so the greeks are still computed per lot.
                                 if (kGreeksTokenvQty.ContainsKey(Convert.ToInt32(mWVo.Tick.Token)))
@@ -226,20 +222,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     greeks.qty = lotsize;
                                 }
 
-                                greeks.OpenInterest = mWVo.OpenInterest;
-                                greeks.PrevOpnIntst = mWVo.PrevOpenInterest;
-                                greeks.NetPrice = 0;
-                                greeks.NetValue = 0;
-                                greeks.Volume = 0;
-                                greeks.Strategy = 0;
-                                greeks.IntrestTotal = 0;
-                                greeks.IntrestValue = 0;
-                                greeks.NetLtpChange = 0;
                                 // Volatility and interest come from the user's custom greeks
                                 // settings on every tick, so changes there take effect on the next
                                 // tick.
                                 greeks.volatility = CCOmmon.customGreeksSetting.VolInPer;
-                                greeks.Interest = CCOmmon.customGreeksSetting.InterestRate;
+                                greeks.interestrate = CCOmmon.customGreeksSetting.InterestRate;
                                 greeks.Ltp = mWVo.Tick.LTP;
 
                                 // Only tokens present in the future expiry table take the
@@ -253,20 +240,20 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     {
                                         KFuttokenvLTP[Convert.ToInt32(mWVo.Tick.Token)] = Convert.ToSingle(mWVo.Tick.LTP);
                                     }
-                                    if (mWVo.ScripType == Constants.C_PF)
+                                    if (PortfolioToken.Contains(greeks.token) || HedgeToken.Contains(greeks.token))
                                     {
-                                        // Portfolio rows are matched by token and script type; if
+                                        // Portfolio rows are matched by token; if
                                         // no row exists the greeks are still stored in
                                         // kTokenvGreeks under the C_PF key.
-                                        if (KPortfolioTokens.ContainsKey(greeks.token))
+                                        if (PortfolioToken.Contains(greeks.token))
                                         {
                                             DataRow[] dr = new DataRow[1];
-                                            // dt is locked for both the Select and the ItemArray
+                                            // dt is locked for both the Select and the column
                                             // write, so the grid table is not changed between
                                             // finding the row and overwriting it.
                                             lock (dt)
                                             {
-                                                dr = dt.Select("" + (Constants.DER + "token_id='" + Convert.ToString(greeks.token) + "' and " + Constants.SCRIPTYPE + "='" + Constants.C_PF + "'"));
+                                                dr = dt.Select("Token = " + Convert.ToString(greeks.token));
 
                                                 if (dr.Length > 0)
                                                 {
@@ -281,25 +268,19 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                         {
                                                             greeks.qty = ktokenvLotSize[greeks.token];
                                                         }else
-                                                         greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                         greeks.qty = Convert.ToInt32(dr[0]["Qty"]);
                                                     }
-                                                    else if (Convert.ToInt32(dr[0][Constants.NETQTY]) == 0)
+                                                    else if (Convert.ToInt32(dr[0]["Qty"]) == 0)
                                                     {
                                                         greeks.qty = ktokenvLotSize[greeks.token];
                                                     }
                                                     else
                                                     {
-                                                        greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                        greeks.qty = Convert.ToInt32(dr[0]["Qty"]);
                                                     }
-                                                    if (greeks.scripType == Constants.C_PF)
-                                                    {
-                                                        greeks.scripType = Constants.COption;
-                                                    }
-                                                    // The array replaces the whole row and must match
-                                                    // the table's column order and count exactly; a
-                                                    // column added to dt without a value here makes the
-                                                    // assignment throw.
-                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.underlying, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype,greeks.expiry, 0,greeks.qty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.underlying + Constants.C_DELTA + greeks.optiontype,KtokenvAvgPrice.ContainsKey(greeks.token) ? KtokenvAvgPrice[greeks.token] : greeks.undlyvalue, greeks.Ltp};
+                                                    // The future's row takes its underlying's price, its
+                                                    // LTP, quantity and net price.
+                                                    dr[0]["Spot"] = greeks.spotprice; dr[0]["LTP"] = greeks.Ltp; dr[0]["Qty"] = greeks.qty; dr[0]["Net Price"] = kTokenvNetprice.ContainsKey(greeks.token) ? kTokenvNetprice[greeks.token] : greeks.Ltp;
                                                 }
                                             }
 
@@ -318,7 +299,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         // A token can be in both portfolio and hedge lists; both
                                         // rows are refreshed from the same greeks object, so its
                                         // qty ends up as the value set for the hedge.
-                                        if (KHedgeTokens.ContainsKey(greeks.token))
+                                        if (HedgeToken.Contains(greeks.token))
                                         {
                                             DataRow[] dr = new DataRow[1];
                                             lock (dthedge)
@@ -326,7 +307,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 // Unlike the portfolio filter, this one matches by
                                                 // token only and the value is unquoted, so it relies
                                                 // on the token column being numeric.
-                                                dr = dthedge.Select(Constants.DER + "token_id=" + Convert.ToString(greeks.token));
+                                                dr = dthedge.Select("Token = " + Convert.ToString(greeks.token));
 
                                                 if (dr.Length > 0)
                                                 {
@@ -336,25 +317,20 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                         if (tempgreek.qty == 0)
                                                             greeks.qty = ktokenvLotSize[greeks.token];
                                                         else
-                                                            greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                            greeks.qty = Convert.ToInt32(dr[0]["Qty"]);
                                                     }
-                                                    else if (Convert.ToInt32(dr[0][Constants.NETQTY]) == 0)
+                                                    else if (Convert.ToInt32(dr[0]["Qty"]) == 0)
                                                     {
                                                         greeks.qty = ktokenvLotSize[greeks.token];
                                                     }
                                                     else
                                                     {
-                                                        greeks.qty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                        greeks.qty = Convert.ToInt32(dr[0]["Qty"]);
                                                     }
 
-                                                    if (greeks.scripType == Constants.C_PF)
-                                                    {
-                                                        greeks.scripType = Constants.COption;
-                                                    }
-                                                    // Same layout as the portfolio row, except the
-                                                    // average price column is written as 0 for hedge
-                                                    // rows.
-                                                    dr[0].ItemArray = new object[] { greeks.spotprice,greeks.underlying, greeks.token, -1, Constants.COption, greeks.token, greeks.undlyvalue, greeks.undlyvalue, greeks.qty, greeks.optiontype, greeks.expiry, 0, greeks.qty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.underlying + Constants.C_DELTA + greeks.optiontype, 0, 0, greeks.Ltp };
+                                                    // As the portfolio row, except that the net price is
+                                                    // written as 0 for hedge rows.
+                                                    dr[0]["Spot"] = greeks.spotprice; dr[0]["LTP"] = greeks.Ltp; dr[0]["Qty"] = greeks.qty; dr[0]["Net Price"] = 0;
                                                 }
                                             }
                                             if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.token)))
@@ -396,209 +372,6 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             catch (Exception ex)
             {
                 CLogger.LogError("Exception at Processdatagrid()", ex);
-            }
-        }
-
-        /// <summary>
-        /// Rebuilds the underlying list from the manual trade portfolio, maps tokens to their
-        /// reports, shows the latest trade time and raises OnGetScripFeed with the instruments to subscribe.
-        /// </summary>
-        private void UpdateUndlying()
-        {
-            try
-            {
-                dl = UserPositionManualTrade.Instance.Portfolio();
-
-                // Convert.ToDateTime(null) gives DateTime.MinValue, which serves as "no trade
-                // seen" for the latest trade time found below.
-                DateTime dateTimeFilter = Convert.ToDateTime(null,Util.GetConvertDateInfo());
-                
-                List<MarketWatchItem> itemscash = new List<MarketWatchItem>();
-                List<MarketWatchItem> itemscurrency = new List<MarketWatchItem>();
-
-                foreach (ManualTradeReport report in dl.Values)
-                {
-                    #region Collecting details per report in MarketWatchItem List.
-                    IEnumerable<MarketWatchItem> item = null;
-                    // Holds at most 10 parts; a symbol with more than 10 non-empty space-separated
-                    // parts throws IndexOutOfRange and the whole update ends in the catch.
-                    string[] split = new string[10];
-                    int i = 0;
-
-                    foreach (string _split in report.Symbol.Split(' '))
-                    {
-                        if (!string.IsNullOrEmpty(_split.Trim()))
-                        {
-                            split[i] = _split.Trim(); i++;
-                        }
-                    }
-                    if (report.ExchangeName == Constants.CFO)
-                    {
-                        // Futures are matched by name alone, so every contract with that name
-                        // matches and only the first one found is used.
-                        if (report.OptionType == Constants.C_XX || report.OptionType == Constants.Future)
-                        {
-                            item = nfScripMaster.Values.Where((script) => script.Name.ToUpper().Equals(report.Symbol.ToUpper())).Select((script) => new MarketWatchItem
-                            {
-                                Token = script.Token,
-                                KSymbol = script.KompanyName,
-                                KexType = Constants.C_FO,
-                                Expiry = script.Expiry,
-                                OptionType = script.OptionType,                                
-                                StrikePrice = Convert.ToDecimal(script.StrikePrice),
-                                Name = script.Name,
-                                LTP = Convert.ToDecimal(script.LTP),
-                                FutLTP = Convert.ToDecimal(script.FUTLTP),
-                                GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
-                                BidIV = Convert.ToDecimal(script.BidIV),
-                                IV = Convert.ToDecimal(script.IV)
-
-                            });
-
-                        }
-                        else
-                        {
-                            // Options are matched on name, an option type containing the report's
-                            // type, and the strike truncated to an integer; a strike with a
-                            // fractional part may match no script.
-                            item = nfScripMaster.Values.Where((script) => script.Name.ToUpper().Equals(report.Symbol.ToUpper()) &&
-                            script.OptionType.ToUpper().Contains(report.OptionType) &&
-                            script.StrikePrice == Convert.ToInt32(report.StrikePrice)).Select((script) =>
-                           new MarketWatchItem
-                           {
-                               Token = script.Token,
-                               KSymbol = script.KompanyName,
-                               KexType = Constants.C_FO,
-                               Expiry = script.Expiry,
-                               OptionType = script.OptionType,
-                               StrikePrice = Convert.ToDecimal(script.StrikePrice),
-                               Name = script.Name,
-                               LTP = Convert.ToDecimal(script.LTP),
-                               FutLTP = Convert.ToDecimal(script.FUTLTP),
-                               GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
-                               BidIV = Convert.ToDecimal(script.BidIV),
-                               IV = Convert.ToDecimal(script.IV)
-
-                           });
-                        }
-
-                        // The query runs lazily, and FirstOrDefault re-runs it on each call; the
-                        // master must not change between these calls or the items may differ.
-                        if (item.FirstOrDefault() != null)
-                        {
-                            itemscash.Add(item.FirstOrDefault());
-                        }
-                    }
-                    else
-                    {
-                        // Currency futures compare names case-sensitively, unlike the other
-                        // branches.
-                        if (report.OptionType == Constants.FUTCUR)
-                        {
-                            item = rnScripMaster.Values.Where((script) => script.Name.Equals(report.Symbol) &&
-                            script.ExchangeInstrumentType.Equals(Constants.C_FO)).Select((script) => new MarketWatchItem
-                            {
-                                Token = script.Token,
-                                KSymbol = script.KompanyName,
-                                KexType = Constants.C_FO,
-                                Expiry = script.Expiry,
-                                OptionType = script.OptionType,
-                                StrikePrice = Convert.ToDecimal(script.StrikePrice),
-                                Name = script.Name,
-                                LTP = Convert.ToDecimal(script.LTP),
-                                FutLTP = Convert.ToDecimal(script.FUTLTP),
-                                GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
-                                BidIV = Convert.ToDecimal(script.BidIV),
-                                IV = Convert.ToDecimal(script.IV)
-
-                            });
-                        }
-                        else
-                        {
-                            item = rnScripMaster.Values.Where((script) => script.Name.ToUpper().Equals(report.Symbol.ToUpper()) &&
-                            script.OptionType.Contains(report.OptionType) &&
-                            Convert.ToInt32(script.StrikePrice) == Convert.ToInt32(report.StrikePrice) &&
-                            script.ExchangeInstrumentType.Equals(Constants.CO)).Select((script) => new
-                           MarketWatchItem
-                           {
-                               Token = script.Token,
-                               KSymbol = script.KompanyName,
-                               KexType = Constants.C_FO,
-                               Expiry = script.Expiry,
-                               OptionType = script.OptionType,
-                               StrikePrice = Convert.ToDecimal(script.StrikePrice),
-                               Name = script.Name,
-                               LTP = Convert.ToDecimal(script.LTP),
-                               FutLTP = Convert.ToDecimal(script.FUTLTP),
-                               GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
-                               BidIV = Convert.ToDecimal(script.BidIV),
-                               IV = Convert.ToDecimal(script.IV)
-                           });
-                        }
-
-                        if (item.FirstOrDefault() != null)
-                        {
-                            itemscurrency.Add(item.FirstOrDefault());
-                        }
-                    }
-                    if (item.FirstOrDefault() != null)
-                    {
-                        // The first report seen for a token wins; later reports for the same token
-                        // do not replace it in dm.
-                        if (!dm.ContainsKey(Convert.ToInt32(item.FirstOrDefault().Token)))
-                        {
-                            dm.Add(Convert.ToInt32(item.FirstOrDefault().Token), report);
-                        }
-                    }
-                    #endregion
-
-                    // Keeps the latest manual trade time across all reports for the label.
-                    if (DateTime.Compare(report.ManualTradeDate, dateTimeFilter) > 0)
-                    {
-                        dateTimeFilter = report.ManualTradeDate;
-                    }
-                };
-
-                // The label is left unchanged when no report had a time later than MinValue.
-                if (DateTime.Compare(dateTimeFilter, Convert.ToDateTime(null, Util.GetConvertDateInfo())) != 0)
-                {
-                    //update the labels only when its not default value
-                    if (Thread.CurrentThread == Dispatcher.Thread)
-                    {
-                        fw.Text = dateTimeFilter.ToString("dd/MM/yyyy" + " " + "HH':'mm':'ss");
-                    }
-                    else
-                    {
-                        Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
-                        {
-                            fw.Text = dateTimeFilter.ToString("dd/MM/yyyy" + " " + "HH':'mm':'ss");
-                        }));
-                    }
-                }
-
-                if (OnGetScripFeed != null)
-                {                    
-                    // Cash and currency lists are raised as separate events, and only when
-                    // non-empty, so subscribers never get an empty list.
-                    if (itemscash.Count() > 0)
-                    {
-                        OnGetScripFeed(this, itemscash);
-                    }
-                    if (itemscurrency.Count() > 0)
-                    {
-                        OnGetScripFeed(this, itemscurrency);
-                    }
-                }
-            }
-            catch (InvalidCastException ex)
-            {
-                // Any failure leaves the partly filled dm as it is and raises no OnGetScripFeed event for this
-                // call.
-                CLogger.LogError("UpdateUndlying()  DataFeed ", ex);
-            }
-            catch (Exception ex)
-            {
-                CLogger.LogError("UpdateUndlying()  DataFeed ", ex);
             }
         }
 

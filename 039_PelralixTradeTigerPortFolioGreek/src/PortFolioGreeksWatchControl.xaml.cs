@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             columnMTM = new DataColumn("MTM", typeof(double));
             columnTTM = new DataColumn("TTM", typeof(double));
             columnCTM = new DataColumn("CTM", typeof(double));
-            columnunitqty = new DataColumn("Unit Qty", typeof(double));
+            columnunitqty = new DataColumn("Qty", typeof(double));
             columnNetPrice = new DataColumn("Net Price", typeof(double));
 
             columnDelta = new DataColumn("Delta", typeof(double));
@@ -246,6 +246,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             columnTheta,columnLTP,columnRho ,
             columnIV, columnLTT
             });
+            AddPositionColumns(this.dt);
 
             // Binding the DataTable directly means rows added to or removed from dt appear in the
             // grid and feed the MTM, TTM, CTM, quantity and net price totals without any extra
@@ -313,9 +314,10 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 indicatedPrice, indicatedSpread, indicatedSize, bidSize, bidPrice, askSize, greekSum, hedgettmUnitQty, hedgemarketLot, askPrice, hedgeQuotedLot,
                 hedgeUnitQtyPerLot, mtm, hedgettm, hedgectm, hedgeunitQty, netPrice, del, vega, gamma, th, ltp, rho, iv, time
             });
+            AddPositionColumns(this.dthedge);
             // The hedge table mirrors the portfolio layout but uses different captions for several
-            // columns: "IndPx", "IndSpd", "IndSize", "Off Size", "TotalBidQnt", "TotalOffQty",
-            // "Qty" and "Time ". Code that reads columns by name must use the right table's names.
+            // columns: "IndPx", "IndSpd", "IndSize", "Off Size", "TotalBidQnt", "TotalOffQty"
+            // and "Time ". Code that reads columns by name must use the right table's names.
             this.gridHedgePortfolio.ItemsSource = dthedge;
 
             // The static field holds the grid of the most recently constructed control, so with
@@ -327,14 +329,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             MTMSummary = gridPortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "MTM");
             TTMSummary = gridPortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "TTM");
             CTMSummary = gridPortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "CTM");
-            qty = gridPortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "Unit Qty");
+            qty = gridPortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "Qty");
             netprice = gridPortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "Net Price");
 
 
 
-            // The hedge totals sum "Qty" where the portfolio grid sums "Unit Qty", because the
-            // hedge table names its quantity column "Qty". Renaming either column means changing
-            // the matching field name here.
+            // Both tables name their quantity column "Qty". Renaming it means changing the matching
+            // field name here.
             hedgemtmSummary = gridHedgePortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "MTM");
             hedgettmSummary = gridHedgePortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "TTM");
             hedgectmSummary = gridHedgePortfolio.TotalSummary.Add(DevExpress.Data.SummaryItemType.Sum, "CTM");

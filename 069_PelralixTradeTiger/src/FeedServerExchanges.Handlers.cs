@@ -247,7 +247,8 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// One of the feed threads: takes the ticks of the tick queue, one at a time, and hands each to the open
-        /// hit maps, charts (ProcessTickQueue's chart branch) and news pages. A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
+        /// hit maps, charts (ProcessTickQueue's chart branch), portfolio greeks watches that its exchange lists for its scrip
+        /// (ProcessTickQueue's greeks branch) and news pages. A failing tick is logged and the next one taken; the thread ends when the queue is disposed.
         /// </summary>
         private void RunFeedDataExchanging()
         {
@@ -267,6 +268,16 @@ namespace Pelralix.TradeTiger
                     if (DicGraphCollection.Count > 0)
                     {
                         BroadCastTickToGraphs(tick.MWItemVO.ExchangeSegment, tick);
+                    }
+                    List<string> lstGreekList = null;
+                    FeedExchange exchange = GetExchangeOfCode(tick.MWItemVO.ExchangeSegment);
+                    if (exchange != null && exchange.ScripInPortFolioGreekwatch.ContainsKey(tick.MWItemVO.SeriesUniqueID)) lstGreekList = exchange.ScripInPortFolioGreekwatch[tick.MWItemVO.SeriesUniqueID];
+                    if (lstGreekList != null)
+                    {
+                        lock (lstGreekList)
+                        {
+                            lstGreekList.ForEach(tradingSym => UpdatePortfolioGreekWatch(tradingSym, tick));
+                        }
                     }
                     TradeTigerClient.Reference.UpdateNewsFeed(tick.MWItemVO);
                 }

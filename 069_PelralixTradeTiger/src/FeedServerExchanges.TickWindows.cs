@@ -5,9 +5,9 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The tick route's branches of the advance option chains and the portfolio greeks watches: the ticks of the scrips
     /// that the exchange's lists name for a window (FeedExchange.ScripInAdvanceOptionChain, ScripInPortFolioGreekwatch)
-    /// go to that window. The branches were moved unchanged out of MarketWatchUpdate of FeedServerExchanges.27 (left out);
-    /// UpdateAdvanceOptionChain and UpdatePortfolioGreekWatch, which the tick queue (FeedServerExchanges.17) calls for each
-    /// window of a tick, are written from that call.
+    /// go to that window. The branches were moved out of MarketWatchUpdate of FeedServerExchanges.27 (left out; a watch
+    /// takes its ticks through UpdateInMarketWatch); UpdateAdvanceOptionChain and UpdatePortfolioGreekWatch, which the
+    /// tick queue (FeedServerExchanges.17) calls for each window of a tick, are written from that call.
     /// </summary>
     public partial class FeedServerExchanges
     {
@@ -17,10 +17,26 @@ namespace Pelralix.TradeTiger
             new MarketWatchUpdate { MarketWatch = tick, Feed = this }.UpdateAdvancedOptionChain(requestId);
         }
 
+        /// <summary>The tick goes to the portfolio greeks watch of the key, when one is open.</summary>
+        private void UpdatePortfolioGreekWatch(string requestId, MarketWatchVO tick)
+        {
+            new MarketWatchUpdate { MarketWatch = tick, Feed = this }.UpdatePortfolioGreeks(requestId);
+        }
+
         private sealed partial class MarketWatchUpdate
         {
             public MarketWatchVO MarketWatch;
             public FeedServerExchanges Feed;
+
+            internal void UpdatePortfolioGreeks(string requestId)
+            {
+                // The ContainsKey guard means a request id with no portfolio greeks watch is
+                // ignored rather than throwing.
+                if (Feed.DicPortFGreeksWatchCollection.ContainsKey(requestId))
+                {
+                    Feed.DicPortFGreeksWatchCollection[requestId].UpdateInMarketWatch(MarketWatch);
+                }
+            }
 
             internal void UpdateAdvancedOptionChain(string requestId)
             {

@@ -139,21 +139,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void portfwatchControl_OnSingleScripAdded(object sender, string strPriceDivisor, string strFeedToken, string strExchangeType, string scripcode)
-        {
-            try
-            {
-                FeedServerExchanges feedServerExchanges = CSC.InstanceMD.GetFeedServerExchange(Global.GC);
-                List<MarketWatchItem> listMarketWatchItems = new List<MarketWatchItem>();
-                listMarketWatchItems.Add(new MarketWatchItem() { ExchangeType = strExchangeType, Token = strFeedToken, DivisorValue = strPriceDivisor, ScripCode = scripcode });
-                CMWC.InstanceMD.AddVisibleScripsToLatencyDictionaryMonitor(feedServerExchanges, listMarketWatchItems, true);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
-            }
-        }
-
         private void portfwatchControl_OnMultipleScripAdded(List<MarketWatchItem> mktItemList)
         {
             try

@@ -716,15 +716,6 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
-        /// <summary>
-        /// Shows the load-scrip message first, then opens the Portfolio item through the market
-        /// depth menu.
-        /// </summary>
-        private void loadscripfun(object shortcutkey)
-        {
-            ShowMessageBox(Constants.openLoadscripMsg, null, false);
-            TradeTigerTerminal.ClickMarketDepthMenuItem(Utility.SessionId, Constants.TTKeys.Portfolio);
-        }
         public void CreateBlankPortFolioGreekWatchWindow()
         {
             try

@@ -92,14 +92,24 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// A new portfolio greeks watch under key (PortfolioGreekWatch_Click): it is the main window's portfolio watch, kept
-        /// in the feed's portfolio greeks watch collection under its key (as the first commit's
-        /// CreateBlankPortFolioGreeksWatchWindow keeps it), the last focused one, and docked; the next watch takes the next
-        /// index.
+        /// A new portfolio greeks watch under key (PortfolioGreekWatch_Click): the watches' F&amp;O and cash masters and
+        /// their lookups are loaded from the feed's (PortFolioGreeksWatchControl.LoadScrip) before the watch is made; its
+        /// add of scrips, its added scrips and its loaded lists are hooked to the main window's handlers (as
+        /// InstantiatePortFolioGreekWatch hooks them); it is the main window's portfolio watch, kept in the feed's
+        /// portfolio greeks watch collection under its key (as the first commit's CreateBlankPortFolioGreeksWatchWindow
+        /// keeps it), the last focused one, and docked; the next watch takes the next index.
         /// </summary>
         private PortFolioGreeksWatchControl CreateBlankPortFwatchWindow(string key, bool isColumnVisibilitySet)
         {
+            FeedServerExchanges feed = TradeTigerClient.Reference.FeedServerExchanges;
+            if (feed.NFExchange != null && feed.NCExchange != null)
+            {
+                PortFolioGreeksWatchControl.LoadScrip(feed.NFExchange.DicScripMaster, feed.NCExchange.DicScripMaster);
+            }
             PortFolioGreeksWatchControl portfWatch = new PortFolioGreeksWatchControl();
+            portfWatch.OnSingleScripAdded += portfwatchControl_OnSingleScripAdded;
+            portfWatch.OnloadAddScrip += loadscripfun;
+            portfWatch.OnLoadPortfolioScrips += PortfolioWatchControl_OnLoadPortfolioScrips;
             portfWatch.ToolWindowKey = key;
             portfWatch.Caption = key;
             TradeTigerClient.Reference.FeedServerExchanges.DicPortFGreeksWatchCollection[key] = portfWatch;

@@ -11,7 +11,8 @@ namespace Pelralix.TradeTiger
         /// whole selection to the client's feed exchanges' add of a scrip list. That piece tells its branches apart by
         /// comparing the sender with string-table keys, which cannot match here: the build carries no string table, so
         /// StringTable.Get fails. The sender is the pane's OpenFrom, which AddScrip_Click sets to the kind of the focused
-        /// market watch (DisplayMarketWatch), and that kind picks this branch.
+        /// market watch (DisplayMarketWatch), and that kind picks this branch; a portfolio greeks watch's pane (its module's
+        /// name) picks the watch's.
         /// </summary>
         public void AddScripControl_OnAddScrip(string sender, List<MarketWatchItem> e)
         {
@@ -22,6 +23,12 @@ namespace Pelralix.TradeTiger
                 if (MainWindow.IsMarketWatchKind(sender))
                 {
                     global::A.VSW.A(global::A.JIU.B(this), e, true, Constants.TTModules.MarketDepth);
+                }
+                // The picks of a portfolio greeks watch's add (MainWindow.loadscripfun) go to the watch that asked
+                // (GreekPAGE: the last focused one, the grid it names).
+                else if (sender == Constants.TTModules.PortFolioGreeksWatch.ToString() && FeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
+                {
+                    FeedServerExchanges.DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].LoadInstrumentsToMarketWatch(e);
                 }
             }
         }
