@@ -13,7 +13,8 @@ namespace Pelralix.TradeTiger
         /// StringTable.Get fails. The sender is the pane's OpenFrom, which AddScrip_Click sets to the kind of the focused
         /// market watch (DisplayMarketWatch), and that kind picks this branch. The research call screen's request for a
         /// scrip (ShowToolWindow) names the screen by its key TODAYS_CALL: its first pick goes to the screen (AddScrip),
-        /// with the feed's code of the pick's exchange.
+        /// with the feed's code of the pick's exchange; a portfolio greeks watch's pane (its module's name) picks the
+        /// watch's.
         /// </summary>
         public void AddScripControl_OnAddScrip(string sender, List<MarketWatchItem> e)
         {
@@ -28,6 +29,12 @@ namespace Pelralix.TradeTiger
                 else if (sender == "TODAYS_CALL" && ResearchCallControlWindow != null && e.Count > 0)
                 {
                     ResearchCallControlWindow.AddScrip(MainWindow.GetMarketWatchExchangeCode(string.IsNullOrEmpty(e[0].Exchange) ? e[0].Segment : e[0].Exchange), e[0].Token, e[0].Symbol);
+                }
+                // The picks of a portfolio greeks watch's add (MainWindow.loadscripfun) go to the watch that asked
+                // (GreekPAGE: the last focused one, the grid it names).
+                else if (sender == Constants.TTModules.PortFolioGreeksWatch.ToString() && FeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
+                {
+                    FeedServerExchanges.DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].LoadInstrumentsToMarketWatch(e);
                 }
             }
         }
