@@ -24,15 +24,15 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                // The study form is created once and reused on later clicks. SetGraph and Dock run
-                // only on that first creation.
+                // The study form is created once and reused on later clicks; Dock runs only on that
+                // first creation, SetGraph on every click (the form is made with the chart's fields).
                 if (ofrmStudy == null)
                 {
                     ofrmStudy = ChartHelper.CreateStudyForm();
-                    ofrmStudy.SetGraph(this);
                     ofrmStudy.Dock = DockStyle.Fill;
 
                 }
+                ofrmStudy.SetGraph(this);
                 ofrmStudy.Text = WinFormChartConstant.DisplayText.AddIndicatorFormTitle;
                 ofrmStudy.SetGEventEnableStudy(true);
                 ofrmStudy.ShowForm();

@@ -13,10 +13,12 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Whether the dialog adds studies to the chart.</summary>
         public bool IsStudyEnabled { get; private set; }
 
-        /// <summary>The chart the dialog adds studies to.</summary>
+        /// <summary>The chart the dialog adds studies to, under the names the dialog's pieces read it by (its field, its GraphContainer property and its Tag).</summary>
         public void SetGraph(GraphContainer graph)
         {
             this.graphContainer = graph;
+            this.GraphContainer = graph;
+            this.Tag = graph;
         }
 
         /// <summary>Lets the dialog add studies to the chart, or not.</summary>

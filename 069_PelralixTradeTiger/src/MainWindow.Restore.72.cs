@@ -41,6 +41,7 @@ namespace Pelralix.TradeTiger
                 // The title and panel are set up before Show. The combo boxes are filled after
                 // Show, and SetValueInStudy runs last, so it reads the study name and average type
                 // that were just set.
+                TradeTigerClient.Reference.LastFocusChart.ofrmStudy.SetGraph(TradeTigerClient.Reference.LastFocusChart);
                 TradeTigerClient.Reference.LastFocusChart.ofrmStudy.Text = Constants.MOVING_AVG_STUDY_TITLE;
                 TradeTigerClient.Reference.LastFocusChart.ofrmStudy.InitializePanel();
                 // Only the moving-average tag gets the "Live Index" index. Other studies keep

@@ -45,3 +45,17 @@ namespace A
     internal static class PMH { internal static DialogResult A(ColorDialog dialog) { return dialog.ShowDialog(); } }
     internal static class OMH { internal static Color A(ColorDialog dialog) { return dialog.Color; } }
 }
+namespace A
+{
+    // The study window's constructor (frmStudy.2): the window takes the chart's colours, and the settings page's
+    // handler is hooked to the page being entered.
+    internal static class YSG
+    {
+        internal static void A(Form form)
+        {
+            form.BackColor = Pelralix.TradeTiger.Global.ChartConstants.GraphBackColor;
+            form.ForeColor = Pelralix.TradeTiger.Global.ChartConstants.DataWindowTextColor;
+        }
+    }
+    internal static class XSG { internal static void A(Control control, EventHandler handler) { control.Enter += handler; } }
+}
