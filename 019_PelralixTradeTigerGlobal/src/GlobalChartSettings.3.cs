@@ -83,10 +83,5 @@ namespace Pelralix.TradeTiger.Global
                 return CSSettings.Set();
             }
         }
-
-        private static Color getDecolorFromint(byte cR, byte cG, byte cB, byte cA)
-        {
-            return ColorTranslator.FromWin32(int.Parse(GetHexInt(cR, cG, cB, cA)));
-        }
     }
 }

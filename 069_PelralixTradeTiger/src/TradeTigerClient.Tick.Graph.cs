@@ -123,9 +123,21 @@ namespace Pelralix.TradeTiger
 			GeneralEvents.Reference.LogInfo("Chart: draw tools on all charts");
 		}
 
+		/// <summary>
+		/// Opens the chart settings window for the chart that asked (as InitializeGraphSettings does): the window shows the
+		/// program's chart settings (InitializeToolParameters), and once they are saved the chart is drawn with them.
+		/// </summary>
 		private void Graph_OnGraphSettingsClick(object sender, EventArgs e)
 		{
-			GeneralEvents.Reference.LogInfo("Chart: settings");
+			GraphContainer chart = sender as GraphContainer;
+			Pelralix.TradeTiger.GraphSettings.ChartSettingsNew settings = new Pelralix.TradeTiger.GraphSettings.ChartSettingsNew(sender, chart == null || chart.GraphKey == null ? null : chart.GraphKey.ToString(), null);
+			settings.graphcontainer = chart;
+			if (chart != null)
+			{
+				settings.OnGraphSettingsSaved += chart.Refresh;
+			}
+			settings.InitializeToolParameters(sender);
+			settings.Show();
 		}
 
 		private void Graph_OnBuySell(object sender, EventArgs e)

@@ -20,3 +20,54 @@ namespace TradeTiger.Tests
         }
     }
 }
+
+namespace TradeTiger.Tests
+{
+    using System.IO;
+    using Pelralix.TradeTiger.Global;
+
+    public class ChartSettingsFileTests
+    {
+        private static void UseFolder(string folder)
+        {
+            TTPath.ChartBasePath = folder;
+            TTPath.UserId = "u1";
+        }
+
+        // The settings window's save writes the program's chart settings to the user's file; reading them back makes
+        // them the settings the charts use again.
+        [Fact]
+        public void SavedChartSettingsAreReadBackAndApplied()
+        {
+            UseFolder(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            GlobalChartSettings.SetChartSettingValues(new ChartSettings { AdjustMktHours = true, TemplatePath = "t.sct", PreOpenMerge = true });
+            GlobalChartSettings.SerializeGraphData();
+            GlobalChartSettings.SetChartSettingValues(new ChartSettings());
+
+            ChartSettings read = GlobalChartSettings.DeSerializeGraphData();
+
+            Assert.True(read.AdjustMktHours);
+            Assert.True(read.PreOpenMerge);
+            Assert.Equal("t.sct", read.TemplatePath);
+            Assert.Same(read, ChartSettings.Current);
+        }
+
+        // A file left at the charts' folder is read and moved to the user's folder; a damaged file gives the defaults.
+        [Fact]
+        public void AnOldSettingsFileMovesToTheUsersFolderAndADamagedOneGivesDefaults()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            UseFolder(folder);
+            GlobalChartSettings.SetChartSettingValues(new ChartSettings { IsDividerLineEnable = true });
+            GlobalChartSettings.SerializeGraphData();
+            File.Move(TTPath.CurrentSettingFilesPath() + @"\GraphSettings.sc", TTPath.ChartBasePath + @"\GraphSettings.sc");
+
+            Assert.True(GlobalChartSettings.DeSerializeGraphData().IsDividerLineEnable);
+            Assert.False(File.Exists(TTPath.ChartBasePath + @"\GraphSettings.sc"));
+            Assert.True(File.Exists(TTPath.CurrentSettingFilesPath() + @"\GraphSettings.sc"));
+
+            File.WriteAllText(TTPath.CurrentSettingFilesPath() + @"\GraphSettings.sc", "not settings");
+            Assert.False(GlobalChartSettings.DeSerializeGraphData().IsDividerLineEnable);
+        }
+    }
+}
