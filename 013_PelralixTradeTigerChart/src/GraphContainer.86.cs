@@ -31,17 +31,17 @@ namespace Pelralix.TradeTiger.Chart
                 if (study == null)
                     return string.Empty;
                 
-                if (study.ParameterizedStudyType == Constants.StudyType.PEBand)
+                if (study.Study == Constants.StudyType.PEBand)
                 {
                     // The PEBand study gets daily input only when the active chart is intraday. On
                     // any other chart type, MainGraphInputData is not assigned here, so the study
                     // calculates with whatever input it already holds.
-                    if (this.activeGraphKey.ChartDataType == Constants.GraphDataType.Intraday)
+                    if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
                     {
                         // This is set here as well as inside GetDailyDataForPEBand. The marker is
                         // therefore present even if that method fails before reaching its own
                         // assignment.
-                        currentlyAddingStudy = study.ParameterizedStudyType.ToString();
+                        currentlyAddingStudy = study.Study.ToString();
                         ChartBuffer mainGraphDataItem = this.GetDailyDataForPEBand();
                         var currentDate = DateTime.Today.AddDays(-2);
                         // tempDate is the cutoff, today minus two days in yyyyMMdd form. One fixed
@@ -49,19 +49,19 @@ namespace Pelralix.TradeTiger.Chart
                         var tempDate = (currentDate.ToString("yyyyMMdd")).Contains("20170109") ? "20170107" : currentDate.ToString("yyyyMMdd");
                         if (mainGraphDataItem != null)
                         {
-                            if (mainGraphDataItem.SessionRecord.Count > 0)
+                            if (mainGraphDataItem.GraphData.LstDailyForPE.Count > 0)
                             {
                                 // Item1 of the first daily record is compared with tempDate as a
                                 // yyyyMMdd number. If the first record is later than the cutoff,
                                 // an error box is shown and nothing is added: no designer is
                                 // created, nothing is logged, and an empty key is returned.
-                                if (Convert.ToInt64(mainGraphDataItem.SessionRecord[0].Item1) > Convert.ToInt64(tempDate))
+                                if (Convert.ToInt64(mainGraphDataItem.GraphData.LstDailyForPE[0].Date) > Convert.ToInt64(tempDate))
                                 {
-                                    var showMsg = CustomMessageBox.CustomMessageBox.Show("This If for EOD Dates So Please Select Intraday Date 2 day(s) Prior..", true, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    var showMsg = CustomMessageBox.CustomMessageBox.Show("This If for EOD Dates So Please Select Intraday Date 2 day(s) Prior..", CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return String.Empty;
                                 }
                             }
-                            study.MainGraphInputData = mainGraphDataItem.SessionRecord;
+                            study.AddData(mainGraphDataItem.GraphData.LstDailyForPE);
                         }
                         else
                             return String.Empty;
@@ -70,20 +70,20 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    study.MainGraphInputData = ChartBaseData;
+                    study.AddData(ChartBaseData);
                 }
 
 
 
-                study.CalculateValues();
+                study.Calculate();
 
-                // The key is TechnicalName followed by a counter shared by every GraphContainer.
+                // The key is the study key followed by a counter shared by every GraphContainer.
                 // Interlocked keeps each number unique, so two copies of the same study get
                 // different keys, such as name+7 and name+8.
-                StringBuilder keyStr = new StringBuilder().Append(study.TechnicalName).Append(Interlocked.Increment(ref currentID).ToString());
+                StringBuilder keyStr = new StringBuilder().Append(study.StudyKey).Append(Interlocked.Increment(ref currentID).ToString());
 
                  // Row 0 is the price chart, so studies start at row 1. Each visible self-calling
-                 // designer pushes the new one down by its TotalSubGraph. For example, visible
+                 // designer pushes the new one down by its Proportion. For example, visible
                  // designers with 1 and 2 sub-graphs place the new study at row 4.
                  int  gridRow = 1;
                 // An explicit Location replaces the stacked row. Any value from 0 upward is taken
@@ -94,11 +94,11 @@ namespace Pelralix.TradeTiger.Chart
                 else{
                     foreach(GraphDesigner gd in graphInstContainer.Values)
                     {
-                        if(gd.IsSelfCalling)
+                        if(gd.IsSelfGraph)
                         {
                             if(gd.IsVisible)
                             {
-                                gridRow+=(gd.IsVisible ? gd.TotalSubGraph : 0);
+                                gridRow+=(gd.IsVisible ? gd.Proportion : 0);
                             }
 
                         }
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Study types with no case below keep this ADX default.
                 WinFormChartConstant.GraphType subGraphType=WinFormChartConstant.GraphType.ADX;
                int parentSubGraphTotal=1;
-                switch (study.ParameterizedStudyType)
+                switch (study.Study)
                 {
                     case Constants.StudyType.SRLinesCalculation:
                         subGraphType = WinFormChartConstant.GraphType.OISupportResistance;
@@ -133,45 +133,45 @@ namespace Pelralix.TradeTiger.Chart
 
 
                     case Constants.StudyType.Average:
-                        if (study.TechnicalName.StartsWith(typeof(Pelralix.TradeTiger.Indicators.Average).ToString()))
+                        if (study.StudyKey.StartsWith("Pelralix.TradeTiger.Indicators.Average"))
                         {
                             subGraphType = WinFormChartConstant.GraphType.Average;
                         }
-                        else if (study.TechnicalName.Contains(typeof(Pelralix.TradeTiger.Indicators.DeliveryPercentage).ToString()))
+                        else if (study.StudyKey.Contains("Pelralix.TradeTiger.Indicators.DeliveryPercentage"))
                         {
                             subGraphType = WinFormChartConstant.GraphType.DeliveryPercentage;
                             // From this branch on, the key becomes the bare indicator type name
                             // with no counter. Adding a second study of the same kind makes
                             // graphInstContainer.Add throw on the duplicate key. The catch below
                             // then logs it and returns an empty string.
-                            keyStr.Clear().Append(typeof(Pelralix.TradeTiger.Indicators.DeliveryPercentage).ToString());
+                            keyStr.Clear().Append("Pelralix.TradeTiger.Indicators.DeliveryPercentage");
 
                         }
-                        else if (study.TechnicalName.Contains(typeof(Pelralix.TradeTiger.Indicators.DeliveryQuantity).ToString()))
+                        else if (study.StudyKey.Contains("Pelralix.TradeTiger.Indicators.DeliveryQuantity"))
                         {
                             subGraphType = WinFormChartConstant.GraphType.DeliveryQuantity;
-                            keyStr.Clear().Append(typeof(Pelralix.TradeTiger.Indicators.DeliveryQuantity).ToString());
+                            keyStr.Clear().Append("Pelralix.TradeTiger.Indicators.DeliveryQuantity");
                         }
-                        else if (study.TechnicalName.Contains(typeof(Pelralix.TradeTiger.Indicators.OpenInterest).ToString()))
+                        else if (study.StudyKey.Contains("Pelralix.TradeTiger.Indicators.OpenInterest"))
                         {
                             subGraphType = WinFormChartConstant.GraphType.OI;
-                            keyStr.Clear().Append(typeof(Pelralix.TradeTiger.Indicators.OpenInterest).ToString());
+                            keyStr.Clear().Append("Pelralix.TradeTiger.Indicators.OpenInterest");
                         }
-                        else if (study.TechnicalName.Contains(typeof(Pelralix.TradeTiger.Indicators.PutCallRatio).ToString()))
+                        else if (study.StudyKey.Contains("Pelralix.TradeTiger.Indicators.PutCallRatio"))
                         {
                             subGraphType = WinFormChartConstant.GraphType.PutCallRatio;
-                            keyStr.Clear().Append(typeof(Pelralix.TradeTiger.Indicators.PutCallRatio).ToString());
+                            keyStr.Clear().Append("Pelralix.TradeTiger.Indicators.PutCallRatio");
                         }
-                        else if (study.TechnicalName.Contains(typeof(Pelralix.TradeTiger.Indicators.Volatility).ToString()))
+                        else if (study.StudyKey.Contains("Pelralix.TradeTiger.Indicators.Volatility"))
                         {
                             subGraphType = WinFormChartConstant.GraphType.Volatility;
-                            keyStr.Clear().Append(typeof(Pelralix.TradeTiger.Indicators.Volatility).ToString());
+                            keyStr.Clear().Append("Pelralix.TradeTiger.Indicators.Volatility");
                         }
-                        else if (study.TechnicalName.Contains(typeof(Pelralix.TradeTiger.Indicators.ImpliedVolatility).ToString()))
+                        else if (study.StudyKey.Contains("Pelralix.TradeTiger.Indicators.ImpliedVolatility"))
                         {
                             subGraphType = WinFormChartConstant.GraphType.IV;
                         }
-                        else if (study.TechnicalName.Contains(Constants.AverageType.Weighted.ToString()))
+                        else if (study.StudyKey.Contains(Constants.AverageType.Weighted.ToString()))
                         {
                             subGraphType = WinFormChartConstant.GraphType.Weighted;
                             keyStr.Clear().Append(Constants.AverageType.Weighted.ToString());
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.Chart
                 // This overwrites both the caller's isOwnScalling and the HeikinAshi assignment
                 // above. The value derived from subGraphType is the one used from here on and is
                 // the one logged.
-                isOwnScalling = WinFormChartConstant.StudyGraphTypeIsOwnCalling(subGraphType);
+                isOwnScalling = frmStudy.GetScalling(subGraphType);
                 GraphDesigner newGraphDesigner = null;
                 
                 // A designer placed at an explicit Location is built with the self-calling flag
@@ -349,23 +349,23 @@ namespace Pelralix.TradeTiger.Chart
                 if (Location > -1)
                 {
                     newGraphDesigner = new GraphDesigner(this, false, isOwnScalling, subGraphType, keyStr.ToString(),
-                                                        graphData, gridRow, 1, parentName, study.TechnicalName, study, UpColor, DownColor, true, null);
+                                                        graphData, gridRow, 1, parentName, study.StudyKey, study, UpColor, DownColor, true, null);
                 }
                 else
                 {
                     newGraphDesigner = new GraphDesigner(this, true, isOwnScalling, subGraphType, keyStr.ToString(),
-                                                        graphData, gridRow, parentSubGraphTotal, parentName, study.TechnicalName, study, UpColor, DownColor, true, null);
+                                                        graphData, gridRow, parentSubGraphTotal, parentName, study.StudyKey, study, UpColor, DownColor, true, null);
                 }
-                // avgMode is the TechnicalName with the prefix removed. Both checks can apply, and
+                // avgMode is the study key with the prefix removed. Both checks can apply, and
                 // if they do, the second one wins.
-                if (study.TechnicalName.StartsWith(Constants.AverageMode.DTE.ToString()))
+                if (study.StudyKey.StartsWith(Constants.AverageMode.DTE.ToString()))
                 {
-                    newGraphDesigner.avgMode = study.TechnicalName.Replace(Constants.AverageMode.DTE.ToString(), "");
+                    newGraphDesigner.avgMode = study.StudyKey.Replace(Constants.AverageMode.DTE.ToString(), "");
                 }
 
-                if (study.TechnicalName.StartsWith(typeof(Pelralix.TradeTiger.Indicators.Average).ToString()))
+                if (study.StudyKey.StartsWith("Pelralix.TradeTiger.Indicators.Average"))
                 {
-                    newGraphDesigner.avgMode = study.TechnicalName.Replace(typeof(Pelralix.TradeTiger.Indicators.Average).ToString(), "");
+                    newGraphDesigner.avgMode = study.StudyKey.Replace("Pelralix.TradeTiger.Indicators.Average", "");
                 }
 
                 // The designer must be in graphInstContainer before the layout calls below, so
@@ -377,12 +377,12 @@ namespace Pelralix.TradeTiger.Chart
                 if (keyStr.ToString().StartsWith(Constants.AverageType.V.ToString()))
                 {
                     AddHorizanalLine(gridRow, keyStr.ToString(), DownColor);
-                    frmMain.configListenerControl(true, this.GraphKey.Exchange, this.GraphKey.InstrumentName);
+                    SubscribeFeed(true, this.GraphKey.Exchange, this.GraphKey.ScripCode);
                 }
 
                 // For TrendingOI, the up-side and down-side bar colours are set again below. The
                 // later call with StudyColor replaces the studypen colour set here.
-                if (newGraphDesigner.SubGraphType == WinFormChartConstant.GraphType.TrendingOI)
+                if (newGraphDesigner.GraphType == WinFormChartConstant.GraphType.TrendingOI)
                 {
                     newGraphDesigner.SetBarUpColor(UpColor);
                     newGraphDesigner.SetBarDownColor(DownColor);
@@ -394,11 +394,11 @@ namespace Pelralix.TradeTiger.Chart
                 // ObUpColor and osDownColor may be null.
                 if (subGraphType == WinFormChartConstant.GraphType.TrendIndicator)
                 {
-                    newGraphDesigner.BarOutputField1Color = UpColor;
-                    newGraphDesigner.BarOutputField2Color = DownColor;
-                    newGraphDesigner.BarOutputField3Color = StudyColor;
-                    newGraphDesigner.BarOutputField4Color = ObUpColor;
-                    newGraphDesigner.BarOutputField5Color = osDownColor;
+                    newGraphDesigner.UpTrendColor = UpColor;
+                    newGraphDesigner.DownTrendColor = DownColor;
+                    newGraphDesigner.SideWayTrendColor = StudyColor;
+                    newGraphDesigner.OverBoughtUpTrendColor = ObUpColor;
+                    newGraphDesigner.OverSoldDownTrendColor = osDownColor;
                 }
 
                 if (subGraphType == WinFormChartConstant.GraphType.TrendingOI)
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.Chart
                 // order.
                 ofrmStudy.saveStudyInfo();
                 this.Select();
-                this.Update(true);
+                this.Update();
                 this.config(this.GraphKey.Exchange);
                 UpdateLayout();
                 this.Refresh();
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.PerformLayout();
                 // ImpliedVolatility studies are hidden only after the first layout pass. The
                 // layout then runs again without them.
-                if (keyStr.ToString().StartsWith(typeof(Pelralix.TradeTiger.Indicators.ImpliedVolatility).ToString()))
+                if (keyStr.ToString().StartsWith("Pelralix.TradeTiger.Indicators.ImpliedVolatility"))
                 {
                     newGraphDesigner.IsVisible = false;
                     UpdateStudyLayout();
@@ -432,20 +432,20 @@ namespace Pelralix.TradeTiger.Chart
                 this.BeginInvoke(new MethodInvoker(() =>
                 {
                     newGraphDesigner.Refresh();
-                    this.pmrqueryPane.Refresh();
+                    this.Refresh();
                 }));
                 // The activity record is written only after a successful insert. It records the
                 // final key, the scaling actually used, and visibility after any hiding.
                 UATStudyData studyEntryObj = new UATStudyData(10818);
                 studyEntryObj.Exchange = this.GraphKey.Exchange;
-                studyEntryObj.ScripName = this.GetScripName(this.GraphKey);
+                studyEntryObj.ScripName = this.GetScripCode(this.GraphKey);
                 studyEntryObj.StudyType = keyStr.ToString();
                 studyEntryObj.IsOwnScaling = isOwnScalling;
-                studyEntryObj.IsSelfGraph = newGraphDesigner.IsSelfCalling;
+                studyEntryObj.IsSelfGraph = newGraphDesigner.IsSelfGraph;
                 studyEntryObj.isVisible = newGraphDesigner.IsVisible;
                 // The parameter string is logged only when the designer holds a study. Otherwise
                 // null is logged.
-                studyEntryObj.Parameter = newGraphDesigner.mStudy != null ? newGraphDesigner.mStudy.ParameterString : null;
+                studyEntryObj.Parameter = newGraphDesigner.Param is IStudy ? ((IStudy)newGraphDesigner.Param).Parameter : null;
                 Kernel.InsertUATStudLog(studyEntryObj);
                 return keyStr.ToString();
             }
@@ -467,13 +467,13 @@ namespace Pelralix.TradeTiger.Chart
             {
                 GraphKey peBandGraphKey = new GraphKey();
                 peBandGraphKey.ScripCode  = this.GraphKey.ScripCode;
-                peBandGraphKey.ChartDataType = this.GraphKey.ChartDataType;
+                peBandGraphKey.DataType = this.GraphKey.DataType;
                 peBandGraphKey.Expiry = 0;
                 peBandGraphKey.Exchange = this.GraphKey.Exchange;
                 peBandGraphKey.GenerationInterval = Constants.GraphDataType.EOD.ToString();
-                peBandGraphKey.FromDate = this.GraphKey.FromDate;
+                peBandGraphKey.StartDate = this.GraphKey.StartDate;
                 peBandGraphKey.Option = 0;
-                peBandGraphKey.InstrumentName = this.GraphKey.InstrumentName;
+                peBandGraphKey.ScripName = this.GraphKey.ScripName;
                 peBandGraphKey.StrikePrice = 0;
                 // currentlyAddingStudy marks the fetch as belonging to PEBand for the duration of
                 // these calls. It is cleared afterwards only when no exception occurs.

@@ -20,11 +20,11 @@ namespace Pelralix.TradeTiger.Chart
         // Controls the pieces read under their obfuscated names (frmStudy.2 and the add button's stiBAdd_Click):
         // colour swatches (their back colour is a line's colour), show-line and option check boxes, line widths,
         // the open interest options and the pane choices.
-        private TextBox re, rf, wf, we, wx, ww, em, el;
+        private TextBox re, rf, wf, we, wx, ww, em, el, ql, qn;
         private TabPage dj;
         private Label cg;
         private Panel dl;
-        private CheckBox dk, kf, kg, kh, op, kn, ko, kp, kq, kr, vu, vv, vw, vx, vy, vz, wb, xa, xb, xc, xd, xe, xl, xp, xq, zd, ze, zf, zg;
+        private CheckBox dk, ef, kf, kg, kh, op, kn, ko, kp, kq, kr, vu, vv, vw, vx, vy, vz, wb, xa, xb, xc, xd, xe, xl, xp, xq, zd, ze, zf, zg;
         private NumericUpDown kc, kd, ke, aab, aah, zh, zi, zj, zk;
         private RadioButton aad, aaf, aai, aam, aan, zz;
         private ComboBox aac, aao;
@@ -70,15 +70,16 @@ namespace Pelralix.TradeTiger.Chart
                 this.dl.Controls.Add(new RadioButton { Dock = DockStyle.Top, Checked = i == 0 });
             }
             this.dy = Swatch(Color.Green); this.dz = Swatch(Color.Red); this.et = Swatch(Color.Blue); this.eu = Swatch(Color.Orange);
-            this.kf = Shown(); this.kg = Shown(); this.kh = Shown();
+            this.kf = Shown(); this.kg = Shown(); this.kh = Shown(); this.ef = new CheckBox { Text = "Same colour", AutoSize = true };
             this.kc = Width1(); this.ke = Width1(); this.kd = Width1();
             this.stiBAdd = new Button { Text = "Add" };
             this.stiBDefault = new Button { Text = "Default" };
             this.stiBSave = new Button { Text = "Save" };
             this.re = new TextBox { Width = 50 };
+            this.ql = Value(); this.qn = Value();
             this.rf = new TextBox { Width = 50 };
             this.tabPage1.Controls.Add(Flow(this.cmbStudy, this.cmbInput, this.txtAvgPeriod, this.cmbAvgType, this.cmbIndexList, this.re, this.rf,
-                this.dl, this.dk, this.dy, this.kf, this.kc, this.dz, this.kg, this.ke, this.et, this.kh, this.kd, this.eu,
+                this.dl, this.dk, this.ef, this.dy, this.kf, this.kc, this.dz, this.kg, this.ke, this.et, this.kh, this.kd, this.eu,
                 this.numericUpDownForcom, this.chkOwnScaling, this.cg, this.stiBAdd, this.stiBDefault, this.stiBSave));
 
             this.treeCandleStick = new TreeView { Dock = DockStyle.Fill, CheckBoxes = true };
@@ -111,7 +112,7 @@ namespace Pelralix.TradeTiger.Chart
             this.zp = Swatch(Color.Green); this.zq = Swatch(Color.Red); this.zr = Swatch(Color.Blue); this.zs = Swatch(Color.Yellow);
             this.dj.Controls.Add(Flow(this.aao, this.aac, this.wf, this.we, this.wx, this.ww, this.aab, this.aah, this.aad, this.aaf, this.aai,
                 this.aam, this.aan, this.zz, this.zd, this.ze, this.zf, this.zg, this.zh, this.zi, this.zj, this.zk, this.zp, this.zq, this.zr, this.zs,
-                this.em, this.el, this.op, this.om, this.pt, this.pg, this.kj, this.kk, this.kl, this.km, this.kn, this.ko, this.kp, this.kq, this.kr,
+                this.em, this.el, this.ql, this.qn, this.op, this.om, this.pt, this.pg, this.kj, this.kk, this.kl, this.km, this.kn, this.ko, this.kp, this.kq, this.kr,
                 this.vp, this.vq, this.vr, this.vs, this.vt, this.vu, this.vv, this.vw, this.vx, this.vy, this.vz, this.wb,
                 this.xa, this.xb, this.xc, this.xd, this.xe, this.xf, this.xi, this.xj, this.xk, this.xl, this.xm, this.xn, this.xo, this.xp, this.xq,
                 this.xs, this.xt, this.xu, this.xv, this.xw, this.xz, this.yb));
@@ -124,7 +125,10 @@ namespace Pelralix.TradeTiger.Chart
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
+            this.stiBAdd.Click += new EventHandler(this.stiBAdd_Click);
             this.cmbStudy.SelectedIndexChanged += new EventHandler(this.SetValueInStudy);
+            this.dy.Click += new EventHandler(this.btnMaHigh_Click);
+            this.dz.Click += new EventHandler(this.btnMaLow_Click);
         }
 
         private static Button Swatch(Color color)

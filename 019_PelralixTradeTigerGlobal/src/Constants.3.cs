@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Global
         public static IDictionary<string, string> dicIgCallUpdates = new Dictionary<string, string>();
         public static IDictionary<global::Pelralix.TradeTiger.Global.GraphKey, GraphDataItem> dicChartPivotData = new Dictionary<global::Pelralix.TradeTiger.Global.GraphKey, GraphDataItem>();
         public static IDictionary<string, string> dicPcrUpdateData = new Dictionary<string, string>();
-        public static IDictionary<string, string> dicDFTPEBands = new Dictionary<string, string>();
+        public static IDictionary<string, DFTPEBand> dicDFTPEBands = new Dictionary<string, DFTPEBand>();
 
         public static int SubscrpitionDaystoExpire = 3;
         public static int DOCFMaxCount = 3;

@@ -239,6 +239,28 @@ namespace TradeTiger.Tests
             }
         }
 
+        // A study added to a chart computes over the chart's bars: the study window makes the moving average with its
+        // input, period and average type (frmStudy.BuildStudy) and the chart hands it its bars and has it compute
+        // (GraphContainer.InsertSubGraph: AddData(ChartBaseData), Calculate).
+        [Fact]
+        public void AMovingAverageAddedToTheChartAveragesTheChartsHistoryBars()
+        {
+            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = ReadGraphReply(History((int)Constants.RequestTranCode.DailyGraph, "NC", "2885"));
+            var study = new Pelralix.TradeTiger.Indicators.MovingAverage();
+            study.Parameter.SetValue("Input", "CLOSE");
+            study.Parameter.SetValue("AvgPeriod", 5u);
+            study.Parameter.SetValue("AvgType", Constants.AverageType.Simple);
+            Assert.True(study.ValidateParamter());
+
+            study.AddData(bars);
+            study.Calculate();
+
+            List<Pelralix.TradeTiger.Global.ResultData> averages = study.ResultData[study.StudyKey];
+            Assert.Equal(bars.Count - 4, averages.Count);
+            Assert.Equal(bars.Take(5).Average(b => b.Close), averages[0].Result, 2);
+            Assert.Equal(bars.Skip(bars.Count - 5).Average(b => b.Close), averages[averages.Count - 1].Result, 2);
+        }
+
         [Fact]
         public void AChartsDailyHistoryRequestIsAnsweredWithTheScripsBarsOldestFirst()
         {
