@@ -165,11 +165,12 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Draws the chart over the painted background: the scrip of the chart (its tab tip) at the top left in
-		/// the range font.
+		/// Draws the chart over the painted background: its panes (the bars and the studies, DrawPanes) and the scrip of
+		/// the chart (its tab tip) at the top left in the range font.
 		/// </summary>
 		private void DrawGraph(PaintEventArgs e)
 		{
+			this.DrawPanes(e.Graphics);
 			if (!string.IsNullOrEmpty(this.TabToolTip))
 			{
 				using (SolidBrush brush = new SolidBrush(Color.White))
