@@ -21,10 +21,11 @@ namespace Pelralix.TradeTiger.Chart
             this.Tag = graph;
         }
 
-        /// <summary>Lets the dialog add studies to the chart, or not.</summary>
+        /// <summary>Lets the dialog add studies to the chart, or not (its add button).</summary>
         public void SetGEventEnableStudy(bool isEnabled)
         {
             this.IsStudyEnabled = isEnabled;
+            this.stiBAdd.Enabled = isEnabled;
         }
 
         /// <summary>Readies the dialog before it is shown: its study list is filled again.</summary>
@@ -45,10 +46,11 @@ namespace Pelralix.TradeTiger.Chart
             this.isAddStudyLabel = isAddStudy;
         }
 
-        /// <summary>Draws the study chosen over the price graph (overlay), or in a pane of its own.</summary>
+        /// <summary>Draws the study chosen over the price graph (overlay), or in a pane of its own: the add button reads it from the pane option (dk).</summary>
         public void SetGEventAddStudyOverLayStudy(bool isOverLay)
         {
             this.IsOverLayStudy = isOverLay;
+            this.dk.Checked = isOverLay;
         }
 
         /// <summary>Sets the dialog back after it closed: not opened from the add item, no overlay, the study list free.</summary>
