@@ -13,16 +13,19 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Whether the dialog adds studies to the chart.</summary>
         public bool IsStudyEnabled { get; private set; }
 
-        /// <summary>The chart the dialog adds studies to.</summary>
+        /// <summary>The chart the dialog adds studies to, under the names the dialog's pieces read it by (its field, its GraphContainer property and its Tag).</summary>
         public void SetGraph(GraphContainer graph)
         {
             this.graphContainer = graph;
+            this.GraphContainer = graph;
+            this.Tag = graph;
         }
 
-        /// <summary>Lets the dialog add studies to the chart, or not.</summary>
+        /// <summary>Lets the dialog add studies to the chart, or not (its add button).</summary>
         public void SetGEventEnableStudy(bool isEnabled)
         {
             this.IsStudyEnabled = isEnabled;
+            this.stiBAdd.Enabled = isEnabled;
         }
 
         /// <summary>Readies the dialog before it is shown: its study list is filled again.</summary>
@@ -43,10 +46,11 @@ namespace Pelralix.TradeTiger.Chart
             this.isAddStudyLabel = isAddStudy;
         }
 
-        /// <summary>Draws the study chosen over the price graph (overlay), or in a pane of its own.</summary>
+        /// <summary>Draws the study chosen over the price graph (overlay), or in a pane of its own: the add button reads it from the pane option (dk).</summary>
         public void SetGEventAddStudyOverLayStudy(bool isOverLay)
         {
             this.IsOverLayStudy = isOverLay;
+            this.dk.Checked = isOverLay;
         }
 
         /// <summary>Sets the dialog back after it closed: not opened from the add item, no overlay, the study list free.</summary>
