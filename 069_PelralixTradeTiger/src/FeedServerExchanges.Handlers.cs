@@ -247,8 +247,8 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// One of the feed threads: takes the ticks of the tick queue, one at a time, and hands each to the open
-        /// hit maps, charts (ProcessTickQueue's chart branch), portfolio greeks watches that its exchange lists for its scrip
-        /// (ProcessTickQueue's greeks branch), news pages and the strategy process (FeedEnqueue). A failing tick is logged and
+        /// hit maps, charts (ProcessTickQueue's chart branch), portfolio greeks watches and advance option chains that its exchange lists
+        /// for its scrip (ProcessTickQueue's greeks and option chain branches), news pages and the strategy process (FeedEnqueue). A failing tick is logged and
         /// the next one taken; the thread ends when the queue is disposed.
         /// </summary>
         private void RunFeedDataExchanging()
@@ -271,13 +271,22 @@ namespace Pelralix.TradeTiger
                         BroadCastTickToGraphs(tick.MWItemVO.ExchangeSegment, tick);
                     }
                     List<string> lstGreekList = null;
+                    List<string> lstOptionChainList = null;
                     FeedExchange exchange = GetExchangeOfCode(tick.MWItemVO.ExchangeSegment);
                     if (exchange != null && exchange.ScripInPortFolioGreekwatch.ContainsKey(tick.MWItemVO.SeriesUniqueID)) lstGreekList = exchange.ScripInPortFolioGreekwatch[tick.MWItemVO.SeriesUniqueID];
+                    if (exchange != null && exchange.ScripInAdvanceOptionChain.ContainsKey(tick.MWItemVO.SeriesUniqueID)) lstOptionChainList = exchange.ScripInAdvanceOptionChain[tick.MWItemVO.SeriesUniqueID];
                     if (lstGreekList != null)
                     {
                         lock (lstGreekList)
                         {
                             lstGreekList.ForEach(tradingSym => UpdatePortfolioGreekWatch(tradingSym, tick));
+                        }
+                    }
+                    if (lstOptionChainList != null)
+                    {
+                        lock (lstOptionChainList)
+                        {
+                            lstOptionChainList.ForEach(tradingSym => UpdateAdvanceOptionChain(tradingSym, tick));
                         }
                     }
                     TradeTigerClient.Reference.UpdateNewsFeed(tick.MWItemVO);
