@@ -462,19 +462,6 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        public void tsChartBookList_DropDownOpened(object sender, EventArgs e)
-        {
-            try
-            {
-                this.F();
-                this.tsChartBookListMain.ToolTipText = string.Empty;
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.InvokeMethodFailed(this, "TS_tsChartBookListMain_DOpened "                           + ex);
-            }
-        }
-
         private void Play_Click(object sender, EventArgs e)
         {
             try

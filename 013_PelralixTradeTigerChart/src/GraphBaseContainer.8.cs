@@ -161,20 +161,6 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        private void tsTrendLineMain_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                graphContainer = (GraphContainer)this.Parent;
-
-                bool isExecuted = graphContainer.PerformAction(Constants.ActionName.TrendLine);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.SendToLog(this, "Exception in Method 'tsTrendLineMain_Click'. " + ex.ToString());
-            }
-        }
-
         private void tsMainMenuChartTimer_Click(object sender, EventArgs e)
         {
             try

@@ -208,28 +208,6 @@ namespace Pelralix.TradeTiger.Chart
       }
     }
 
-    public void tsHideUnHide_Click_1(object sender, EventArgs e)
-    {
-      try
-      {
-        anz = (GraphContainer) ESG.A(this);
-        if (SOI.A(IZK.A(anz)) > 0)
-        {
-          HideUnHide hideUnHide = HZK.A();
-          GZK.A(hideUnHide, anz);
-          bool? nullable = KBJ.A(hideUnHide);
-        }
-        else
-        {
-          CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = KVG.A(JJG.A(67095));
-        }
-      }
-      catch (Exception ex)
-      {
-        SLG.A(GeneralEvents.Reference, (object) this, JKG.A(JJG.A(67160), SOG.A(ex)));
-      }
-    }
-
     private void UB(object sender, EventArgs e)
     {
       try

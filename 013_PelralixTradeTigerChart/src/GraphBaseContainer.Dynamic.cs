@@ -649,23 +649,5 @@ namespace Pelralix.TradeTiger.Chart
         }
         #endregion
 
-        /// <summary>
-        /// The click may come from a non-UI thread. BeginInvoke posts ShowMyAnalysis to the
-        /// control's thread without waiting for it to finish.
-        /// </summary>
-        public void tsMyAnalysis_Click(object sender, EventArgs e)
-        {
-            if (this.InvokeRequired)
-            {
-                this.BeginInvoke(new MethodInvoker(delegate
-                {
-                    ShowMyAnalysis(e);
-                }));
-            }
-            else
-            {
-                ShowMyAnalysis(e);
-            }
-        }
     }
 }

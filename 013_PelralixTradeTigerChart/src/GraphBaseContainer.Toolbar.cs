@@ -333,11 +333,6 @@ namespace Pelralix.TradeTiger.Chart
             toolStripChartToolsMenuVisible.Visible = !toolStripChartToolsMenuVisible.Visible;
         }
 
-        private void tsTrendLineMain_Click(object sender, EventArgs e)
-        {
-            anz.mnuGraph_TrendLine.PerformClick();
-        }
-
         private void tsRetracementLineMain_Click(object sender, EventArgs e)
         {
             anz.mnuGraph_RetracementLine.PerformClick();
@@ -499,8 +494,8 @@ namespace Pelralix.TradeTiger.Chart
             stockInvestorToolStripMenuItem.Checked = anz.ChartMode == WinFormChartConstant.Mode.StockInvestor;
         }
 
-        /// <summary>My Analysis: the chart takes the My Analysis mode, which the current mode label shows.</summary>
-        public void tsMyAnalysis_Click(object sender, EventArgs e)
+        /// <summary>My Analysis (tsMyAnalysis_Click): the chart takes the My Analysis mode, which the current mode label shows.</summary>
+        private void ShowMyAnalysis(EventArgs e)
         {
             anz.ChartMode = WinFormChartConstant.Mode.MyAnalysis;
             tsCurrentMode.Text = tsMyAnalysis.Text;
