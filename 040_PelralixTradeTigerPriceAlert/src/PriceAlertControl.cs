@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.PriceAlert
             PriceAlertItem alert = new PriceAlertItem { Exchange = Segment, Token = Token, ScripName = ScripName, IsAbove = cmbCondition.SelectedIndex == 0, Price = price };
             alerts.Add(alert);
             if (OnAddClick != null)
-                OnAddClick(new MarketWatchItem { Exchange = alert.Exchange, Token = alert.Token, Symbol = alert.ScripName });
+                OnAddClick(new MarketWatchItem { Exchange = alert.Exchange, ScripCode = alert.Token, Token = alert.Token, Symbol = alert.ScripName });
         }
 
         /// <summary>Deletes the selected alert and gives up its scrip's feed (OnDeleteClick).</summary>
