@@ -9,6 +9,10 @@ namespace Pelralix.TradeTiger.Global
     {
         public static int PriceAxisWidth = 0;
         public static int TimeAxisHeight = 0;
+        /// <summary>
+        /// The saved layout that is current (its name: set when a layout is saved or chosen, emptied when it is removed);
+        /// a chart's drawing tools are kept with it, so a chart adds a tool only while there is one (AddTool).
+        /// </summary>
         public static string saveLayout = string.Empty;
         public static System.Drawing.Color windowDetachedButtonNormalBorderColor;
         public static class GraphColor

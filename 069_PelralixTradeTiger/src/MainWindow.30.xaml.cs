@@ -464,6 +464,7 @@ namespace Pelralix.TradeTiger
                             mbtnLoadLayout.Label = final.Substring(0, 12) + "...";
                         }
                         mbtnLoadLayout.Tag = ".\\" + final + ".layout";
+                        GlobalChartSettings.saveLayout = final;
                     }
                 }
                 if (sender != null)

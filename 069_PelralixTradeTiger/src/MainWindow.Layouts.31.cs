@@ -70,6 +70,7 @@ namespace Pelralix.TradeTiger
                         mbtnLoadLayout.Items.Clear();
                         LoadLayoutMenu();
                         mbtnLoadLayout.Label = LiteModeText;
+                        GlobalChartSettings.saveLayout = string.Empty;
                     }
                     else
                     {

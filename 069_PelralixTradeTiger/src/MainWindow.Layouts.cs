@@ -61,6 +61,7 @@ namespace Pelralix.TradeTiger
             RibbonMenuItem item = (RibbonMenuItem)sender;
             mbtnLoadLayout.Label = item.Header.ToString();
             mbtnLoadLayout.Tag = item.Tag;
+            Pelralix.TradeTiger.Global.GlobalChartSettings.saveLayout = item.Header.ToString();
             LoadLayout1_Click(item, e);
         }
 
