@@ -118,9 +118,33 @@ namespace Pelralix.TradeTiger
 			GeneralEvents.Reference.InvokeStatusMessage(this, message);
 		}
 
+		/// <summary>
+		/// A chart's tools changed (a tool deleted or copied): the other open charts of its scrip show its tools set to be
+		/// replicated (IsToolReplicate) too. A chart without a tool of that name takes a copy, marked as drawn on this
+		/// chart (OriginallyDrawnGraphName); a copy whose tool this chart no longer holds is taken away. Each of those
+		/// charts is drawn again.
+		/// </summary>
 		private void Graph_OnMultiGraphToolsDraw(GraphContainer container, bool fromChartSettings)
 		{
-			GeneralEvents.Reference.LogInfo("Chart: draw tools on all charts");
+			if (container == null)
+			{
+				return;
+			}
+			string origin = container.GraphKey.ToString();
+			foreach (GraphContainer chart in this.FeedServerExchanges.DicGraphCollection.Values.Where(other => other != container && other.GraphKey.Exchange == container.GraphKey.Exchange && other.GraphKey.ScripCode == container.GraphKey.ScripCode).ToList())
+			{
+				Predicate<Pelralix.TradeTiger.Chart.ITool> dropped = own => own.OriginallyDrawnGraphName == origin && !container.lstTools.Any(tool => tool.Name == own.Name);
+				chart.lstTools.RemoveAll(dropped);
+				chart.oToolHolder.RemoveAll(dropped);
+				foreach (Pelralix.TradeTiger.Chart.ITool tool in container.lstTools.Where(tool => tool.IsToolReplicate && !chart.lstTools.Any(own => own.Name == tool.Name)).ToList())
+				{
+					Pelralix.TradeTiger.Chart.ITool copy = (Pelralix.TradeTiger.Chart.ITool)tool.Clone();
+					copy.OriginallyDrawnGraphName = origin;
+					chart.lstTools.Add(copy);
+					chart.oToolHolder.Add(copy);
+				}
+				chart.Invalidate();
+			}
 		}
 
 		/// <summary>
@@ -177,9 +201,24 @@ namespace Pelralix.TradeTiger
 			GeneralEvents.Reference.LogInfo("Chart: alerts of the chart");
 		}
 
+		/// <summary>
+		/// The chart's removal of its alerts (its remove lines; the record: entity and client | message type | exchange
+		/// time | graph key | END): the saved alerts it names leave the program's alert store (AlertList.SerializedAlerts).
+		/// Type 14 (the cached alerts too) takes those of the chart's entity and symbol, as the chart gathers them; type 10
+		/// (the alerts drawn on screen) those of the chart itself (its key).
+		/// </summary>
 		private void Graph_OnDeleteAllAlertList(string request)
 		{
-			GeneralEvents.Reference.LogInfo("Chart: delete all alerts " + request);
+			string[] fields = (request ?? string.Empty).Split('|');
+			if (fields.Length < 4 || string.IsNullOrEmpty(fields[3]))
+			{
+				return;
+			}
+			GraphKey chartKey = new GraphKey(fields[3]);
+			int removed = Global.AlertList.SerializedAlerts.RemoveAll(alert => !string.IsNullOrEmpty(alert.GraphKey) && (fields[1] == "14"
+				? new GraphKey(alert.GraphKey).EntityName == chartKey.EntityName && new GraphKey(alert.GraphKey).Symbol == chartKey.Symbol
+				: alert.GraphKey == fields[3]));
+			GeneralEvents.Reference.InvokeStatusMessage(this, "Chart alerts removed: " + removed);
 		}
 
 		private void Graph_OnGenerateCall(Tuple<IgniteCall, Constants.TradeRequestTranCode> call, Constants.eAccessModule pType)
@@ -245,9 +284,12 @@ namespace Pelralix.TradeTiger
 			GeneralEvents.Reference.LogInfo("Chart: open interest tick");
 		}
 
+		/// <summary>
+		/// The chart's XLT option call (its Update XLT Call item): sent to the server as the call watch sends an updated call.
+		/// </summary>
 		private void Graph_OnXltOptGenerateCall(Tuple<XltOption.XltOptCall, Constants.TradeRequestTranCode> call)
 		{
-			GeneralEvents.Reference.LogInfo("Chart: option call");
+			this.XltOptRequestHandlerInstance_OnCallWatchUpdate(call);
 		}
 
 		private void Graph_OnOISRAddedToChart(object sender, EventArgs e)
