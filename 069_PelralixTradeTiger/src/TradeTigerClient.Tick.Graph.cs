@@ -120,9 +120,9 @@ namespace Pelralix.TradeTiger
 
 		/// <summary>
 		/// A chart's tools changed (a tool deleted or copied): the other open charts of its scrip show its tools set to be
-		/// replicated (IsToolReplicate) too. A chart without a tool of that name takes a copy, marked as drawn on this
-		/// chart (OriginallyDrawnGraphName); a copy whose tool this chart no longer holds is taken away. Each of those
-		/// charts is drawn again.
+		/// replicated (IsToolReplicate) too. A chart without a tool of that name takes the tool's Clone, marked as drawn on
+		/// this chart (OriginallyDrawnGraphName) unless it names another; a tool drawn here that this chart no longer holds
+		/// is taken away. Each of those charts is drawn again.
 		/// </summary>
 		private void Graph_OnMultiGraphToolsDraw(GraphContainer container, bool fromChartSettings)
 		{
@@ -139,7 +139,10 @@ namespace Pelralix.TradeTiger
 				foreach (Pelralix.TradeTiger.Chart.ITool tool in container.lstTools.Where(tool => tool.IsToolReplicate && !chart.lstTools.Any(own => own.Name == tool.Name)).ToList())
 				{
 					Pelralix.TradeTiger.Chart.ITool copy = (Pelralix.TradeTiger.Chart.ITool)tool.Clone();
-					copy.OriginallyDrawnGraphName = origin;
+					if (string.IsNullOrEmpty(copy.OriginallyDrawnGraphName))
+					{
+						copy.OriginallyDrawnGraphName = origin;
+					}
 					chart.lstTools.Add(copy);
 					chart.oToolHolder.Add(copy);
 				}
