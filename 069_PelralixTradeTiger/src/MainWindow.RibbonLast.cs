@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger
         /// The strategy monitor's tool window under toolWndKey (the strategy watch's context menu, ShowSheruAmiScripMonitor):
         /// docked and made the last focused monitor as DisplayStgyMonitor does; an open monitor is shown again.
         /// </summary>
-        private ToolWindow CreateStrategyMonitorToolWindow(string toolWndKey)
+        internal ToolWindow CreateStrategyMonitorToolWindow(string toolWndKey)
         {
             ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
             toolWindow = DockToolWindow(toolWindow != null && toolWindow.Content is StrategyMonitorControl ? (StrategyMonitorControl)toolWindow.Content : NewStrategyMonitor(), toolWndKey);

@@ -64,6 +64,8 @@ namespace Pelralix.TradeTiger
                 {
                     TradeTigerClient.Reference.StgySettingWindow = new StrategySettingControl();
                     TradeTigerClient.Reference.StgySettingWindow.PreviewKeyDown += ToolWindow_KeyUp;
+                    TradeTigerClient.Reference.StgySettingWindow.OnAddStgySetting += new StrategySettingControl.OnAddStgySettingHandler(TradeTigerClient.Reference.StgySettingWindow_OnAddStgySetting);
+                    TradeTigerClient.Reference.StgySettingWindow.OnCloseStgySetting += new StrategySettingControl.OnCloseStgySettingHandler(TradeTigerClient.Reference.StgySettingWindow_OnCloseStgySetting);
                 }
                 if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {

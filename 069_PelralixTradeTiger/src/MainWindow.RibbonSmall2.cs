@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger
         /// Shows (activates) or closes the tool window of the dock site under toolWndKey; nothing when no such window is
         /// there (GreeksSettings_Click, GreeksSettingControlOnCloseAction).
         /// </summary>
-        private void OpenToolWindow(string toolWndKey, bool isOpen)
+        internal void OpenToolWindow(string toolWndKey, bool isOpen)
         {
             ToolWindow toolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
             if (toolWindow == null)

@@ -98,6 +98,24 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
+        /// The strategy setting screen closed itself (its close button, or after a save): its tool window is closed.
+        /// </summary>
+        public void StgySettingWindow_OnCloseStgySetting()
+        {
+            MainWindow.Reference.OpenToolWindow(Constants.kSettings, false);
+        }
+
+        /// <summary>
+        /// A strategy saved on the setting screen (it is already in the strategy holder): the strategy monitor is shown
+        /// and lists the holder's strategies, the saved one with them, ready to be started.
+        /// </summary>
+        public void StgySettingWindow_OnAddStgySetting(string sender, List<CStrategyMaster> stgyMaster)
+        {
+            ToolWindow cmdStgyMktw = MainWindow.Reference.CreateStrategyMonitorToolWindow(Constants.TTModules.StrategyMonitor.ToString());
+            ((StrategyMonitorControl)cmdStgyMktw.Content).InsertRowInGrid();
+        }
+
+        /// <summary>
         /// Strategy depth requests are filed under STRATEGY_SETTING, not STRATEGY_MARKETWATCH as
         /// ticks are.
         /// </summary>

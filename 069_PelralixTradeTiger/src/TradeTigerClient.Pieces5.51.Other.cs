@@ -443,16 +443,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void StgySettingWindow_OnCloseStgySetting()
-        {
-            Boolean StgySettingdock = WBU.A().V(Constants.curentWorkspace, Constants.StgyAddScrip, false);
-        }
-
-        public void StgySettingWindow_OnAddStgySetting(string sender, List<CStrategyMaster> stgyMaster)
-        {
-            ToolWindow cmdStgyMktw = ToolWindowLDIPool.instance.LoadToolWindowLDI(Constants.curentWorkspace, Constants.ShowStgyMw);
-        }
-
         public void StgySettingWindow_OnAddFromStgyMktwt(StgyMarketWatchItem e)
         {
             AddStgyScripControl.CScripCombination comb = new AddStgyScripControl.CScripCombination();
