@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -165,12 +166,20 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Draws the chart over the painted background: its panes (the bars and the studies, DrawPanes) and the scrip of
-		/// the chart (its tab tip) at the top left in the range font.
+		/// Draws the chart over the painted background: its visible panes laid out (UpdateLayout), each painting itself
+		/// (GraphDesigner.PlotGraph), a pane drawn on a host after the panes of their own, whose scale it takes; then the
+		/// scrip of the chart (its tab tip) at the top left in the range font.
 		/// </summary>
 		private void DrawGraph(PaintEventArgs e)
 		{
-			this.DrawPanes(e.Graphics);
+			if (this.ChartBaseData != null && this.ChartBaseData.Count > 0)
+			{
+				this.UpdateLayout();
+				foreach (GraphDesigner pane in this.graphInstContainer.Values.Where(p => p.IsVisible).OrderBy(p => this.Host(p) != null).ToList())
+				{
+					pane.PlotGraph(e.Graphics);
+				}
+			}
 			if (!string.IsNullOrEmpty(this.TabToolTip))
 			{
 				using (SolidBrush brush = new SolidBrush(Color.White))

@@ -48,7 +48,8 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// Lays the panes out: the visible panes of their own take the chart's height in bands, top to bottom by their
-        /// position, each in proportion to its share; a study drawn on another pane (its host) takes that pane's area.
+        /// position, each in proportion to its share; a study drawn on another pane (its host) takes that pane's area,
+        /// its caption below the host's (the top pane's captions below the chart's scrip). Each pane's client area shows the chart's shown bars (SetClientArea).
         /// </summary>
         private void UpdateLayout()
         {
@@ -58,21 +59,29 @@ namespace Pelralix.TradeTiger.Chart
             foreach (GraphDesigner pane in panes)
             {
                 int height = this.Height * Math.Max(1, pane.Proportion) / Math.Max(1, total);
-                pane.RecClientArea = new Rectangle(0, top, this.Width, height);
+                this.SetPaneArea(pane, new Rectangle(0, top, this.Width, height), top == 0 ? 1 : 0);
                 top += height;
             }
-            foreach (GraphDesigner pane in this.graphInstContainer.Values)
+            foreach (GraphDesigner host in panes)
             {
-                GraphDesigner host = Host(pane);
-                if (host != null)
+                int row = host.RecClientArea.Top == 0 ? 2 : 1;
+                foreach (GraphDesigner pane in this.graphInstContainer.Values.Where(p => Host(p) == host))
                 {
-                    pane.RecClientArea = host.RecClientArea;
+                    this.SetPaneArea(pane, host.RecClientArea, row++);
                 }
             }
         }
 
+        /// <summary>A pane takes an area of the chart with the shown bars, its caption at the row given.</summary>
+        private void SetPaneArea(GraphDesigner pane, Rectangle area, int captionRow)
+        {
+            pane.RecClientArea = area;
+            pane.SetClientArea(area, this.ChartBaseData, this.graphData.StartRecord, this.graphData.GraphPoints - this.graphData.StartRecord);
+            pane.PlaceCaption(captionRow);
+        }
+
         /// <summary>The pane a study is drawn on (its host), or null for a pane of its own.</summary>
-        private GraphDesigner Host(GraphDesigner pane)
+        internal GraphDesigner Host(GraphDesigner pane)
         {
             GraphDesigner host;
             return !string.IsNullOrEmpty(pane.HOSTGRAPHNAME) && pane.HOSTGRAPHNAME != pane.Name
@@ -84,66 +93,6 @@ namespace Pelralix.TradeTiger.Chart
         {
             this.UpdateLayout();
             this.Invalidate();
-        }
-
-        /// <summary>
-        /// Draws the chart's panes over its bars: each pane of its own in its band, the price pane as the line of the
-        /// bars' closes, the volume pane as that of their quantities and a study as the line of its results, a study
-        /// drawn on another pane on that pane's scale.
-        /// </summary>
-        private void DrawPanes(Graphics graphics)
-        {
-            List<GraphDataItem> bars = this.ChartBaseData;
-            if (bars.Count < 2)
-            {
-                return;
-            }
-            this.UpdateLayout();
-            foreach (GraphDesigner pane in this.graphInstContainer.Values.Where(p => p.IsVisible && Host(p) == null))
-            {
-                IStudy study = pane.Param as IStudy;
-                bool volume = pane.GraphType == WinFormChartConstant.GraphType.Volume;
-                List<PointF> line = study != null ? Results(study)
-                    : bars.Select((bar, index) => new PointF(index, volume ? bar.Quantity : bar.Close)).ToList();
-                if (line.Count < 2)
-                {
-                    continue;
-                }
-                float low = line.Min(point => point.Y), high = line.Max(point => point.Y);
-                if (study == null && !volume)
-                {
-                    low = bars.Min(bar => bar.Low);
-                    high = bars.Max(bar => bar.High);
-                }
-                DrawLine(graphics, pane.RecClientArea, line, bars.Count, low, high, pane.GreenPen ?? Pens.LightGreen);
-                foreach (GraphDesigner overlay in this.graphInstContainer.Values.Where(p => p.IsVisible && Host(p) == pane && p.Param is IStudy))
-                {
-                    DrawLine(graphics, pane.RecClientArea, Results((IStudy)overlay.Param), bars.Count, low, high, overlay.AdxPen ?? overlay.GreenPen ?? Pens.Yellow);
-                }
-            }
-        }
-
-        /// <summary>A study's results as points: the bar (its index counts the bars from one) and the value.</summary>
-        private static List<PointF> Results(IStudy study)
-        {
-            List<ResultData> results;
-            return study.ResultData.TryGetValue(study.StudyKey, out results)
-                ? results.Where(result => !float.IsNaN(result.Result)).Select(result => new PointF(result.Index - 1, result.Result)).ToList()
-                : new List<PointF>();
-        }
-
-        /// <summary>A line of points in an area: bars across its width, the values from low to high up its height.</summary>
-        private static void DrawLine(Graphics graphics, Rectangle area, List<PointF> line, int barCount, float low, float high, Pen pen)
-        {
-            if (line.Count < 2 || area.Height <= 0)
-            {
-                return;
-            }
-            float span = high > low ? high - low : 1f;
-            PointF[] points = line.Select(point => new PointF(
-                area.Left + point.X * (area.Width - 1) / Math.Max(1, barCount - 1),
-                area.Bottom - 1 - (point.Y - low) * (area.Height - 1) / span)).ToArray();
-            graphics.DrawLines(pen, points);
         }
     }
 }

@@ -425,6 +425,8 @@ namespace Pelralix.TradeTiger.Global
         public float High { get { return HPrice; } set { HPrice = value; } }
         public float Low { get { return LPrice; } set { LPrice = value; } }
         public float Close { get { return CPrice; } set { CPrice = value; } }
+        /// <summary>A bar read as one value (the index and relative-price lines of the chart's panes): its close.</summary>
+        public static explicit operator float(GraphDataItem item) { return item.CPrice; }
         public float AvgPrice { get; set; }
         public long Quantity { get; set; }
         public decimal TrdValue { get; set; }

@@ -247,6 +247,9 @@ namespace Pelralix.TradeTiger.Global
     public static class ExceptionLogger
     {
         public static void LogException(params object[] args) { GeneralEvents.Reference.Error(args); }
+
+        /// <summary>Logs a failure on the given events with its sender and text (the chart panes' scale).</summary>
+        public static void ProcessExUsingFileLogger(GeneralEvents events, object sender, string data) { events.Error(sender, data); }
     }
 
     public static class GeneralFailures
