@@ -103,7 +103,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// The feed sign-in's answer (field 8 the status, 0 when granted; field 9 the connection id; field 10 the
         /// message): a granted one gives the feed server and its primary link their connection id, which the feed
-        /// server's authentication and the request link's connect carry, and shows the servers connected; a refused
+        /// server's authentication and the request link's connect carry, shows the servers connected and runs the
+        /// client's log-on steps (TradeTigerClient.FeedServerLoggedOn, which loads the chart settings); a refused
         /// one is logged with its message.
         /// </summary>
         private static void SignedIn(string[] fields)
@@ -115,6 +116,7 @@ namespace Pelralix.TradeTiger
                 server.ConnId = connId;
                 server.PrimClient.ConnId = connId;
                 MainWindow.mainWindow.UpdateStatusBar(true);
+                TradeTigerClient.Reference.FeedServerLoggedOn();
             }
             else
             {

@@ -240,46 +240,25 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Runs each time the feed server logs on, both on first login and on reconnection.
-        /// Constants.IsValidDisconnection decides which of the two paths is taken.
+        /// The steps of FeedServerLoggedOn (built in TradeTigerClient.FeedLogOn.cs) that read names no file holds,
+        /// moved unchanged in their order.
         /// </summary>
         public void FeedServerLoggedOn()
         {
             try
             {
-                // The reconnect attempt counter and the feed heartbeat counter are reset, and the
-                // heartbeat timer is enabled and started, so that a fresh session does not inherit
-                // stale miss counts.
-                this.ReconnectCount = 0;
                 Utils.EnableHeartBeat(TradeTigerClient.Reference.TimerFSHeartBeat, true);
                 TimerManager.StartHeartBeatTimer(TradeTigerClient.Reference.TimerFSHeartBeat);
-                Constants.CounterFSHeartBeat = 0;
-                this.isCancel = true;
-                this.IsManulScripMaster = false;
                 this.CloseReconnectionAlert();
                 if (WorkSpaces.Default.HideRibbon == true)
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(this.HideRibbonOnClick));
                 }
-
-                // When IsLDAvailable is set, automatic server selection is switched on for later
-                // connections.
-                if (Constants.IsLDAvailable)
-                    Constants.IsAutoServerSelection = true;
-
-                this.IsStayLoggedOff = false;
                 // The reconnection timer is stopped so that it does not start another attempt now
                 // that the session is up.
                 StopReconnectionTimer();
-                // A previous valid disconnection means this is a reconnect. Subscriptions,
-                // positions and the scrip master are restored instead of running the full login
-                // initialisation.
                 if (Constants.IsValidDisconnection)
                 {
-                    this.IsValidLogin = true;
-                    // The flag is cleared at once, so a later log-on that is not preceded by a new
-                    // valid disconnection takes the first-login path.
-                    Constants.IsValidDisconnection = false;
                     this.SetReconnectionButtonEnable(false);
                     TradeTigerWindows.GetTradeTigerDllsOpenStatus(TradeTigerClient.Reference, "MarketWatch", false);
                     // Market data is queued at Normal priority and index subscriptions at
@@ -313,9 +292,6 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    // First-login path: IsValidLogin is false, the reconnect button is enabled,
-                    // and the full initialisation is queued in the background.
-                    IsValidLogin = false;
                     TimerManager.ResetDisconnectAlert(TradeTigerClient.Reference);
                     this.SetReconnectionButtonEnable(true);
                     // DumpFCfile runs only when neither HFfeed nor HFOrder reports a connection;
@@ -417,11 +393,6 @@ namespace Pelralix.TradeTiger
                     else
                         GetPriceAlert(TradeTigerClient.Reference.AddScripWindow);
                 }
-                // Chart settings are reloaded into the global store and then written back,
-                // together with the favourites list.
-                GlobalChartSettings.chartSettingValues = Pelralix.TradeTiger.Tools.CommonTasks.LoadCurrentChartSetting();
-                Tools.CommonTasks.SaveChartSettings();
-                Tools.CommonTasks.SaveChartFavoriteList();
 
                 Constants.ExceptionCount = ExceptionCount;
                 try
