@@ -69,5 +69,21 @@ namespace TradeTiger.Tests
             File.WriteAllText(TTPath.CurrentSettingFilesPath() + @"\GraphSettings.sc", "not settings");
             Assert.False(GlobalChartSettings.DeSerializeGraphData().IsDividerLineEnable);
         }
+
+        // The feed server's log-on loads the chart settings before any chart or settings window is opened: with no file
+        // yet the defaults become the program's and the charts' settings, and are written for the next start.
+        [Fact]
+        public void TheFeedLogOnLoadsTheChartSettingsAndWritesDefaultsWhenNoFileIsThere()
+        {
+            UseFolder(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            GlobalChartSettings.chartSettingValues = null;
+
+            GlobalChartSettings.chartSettingValues = Pelralix.TradeTiger.Tools.CommonTasks.LoadCurrentChartSetting();
+            Pelralix.TradeTiger.Tools.CommonTasks.SaveChartSettings();
+
+            Assert.NotNull(GlobalChartSettings.chartSettingValues);
+            Assert.Same(GlobalChartSettings.chartSettingValues, ChartSettings.Current);
+            Assert.True(File.Exists(TTPath.CurrentSettingFilesPath() + @"\GraphSettings.sc"));
+        }
     }
 }
