@@ -268,12 +268,15 @@ namespace Pelralix.TradeTiger
         {
         }
 
-        /// <summary>The F&amp;O report's MTM and booked P&amp;L.</summary>
+        /// <summary>
+        /// The F&amp;O report's MTM and booked P&amp;L. Its one raiser, ReportsUtility.GetFNOMTM_BPL, has no caller
+        /// (none in the first commit either), and no file gives what is shown with them.
+        /// </summary>
         private void UpdateFNOReportMTMBPL(decimal mtm, decimal bpl)
         {
         }
 
-        /// <summary>The F&amp;O report asks for its MTM and booked P&amp;L.</summary>
+        /// <summary>The F&amp;O report asks for its MTM and booked P&amp;L: nothing invokes ReportsUtility.OnFetchFNOReportMTMBPL.</summary>
         private void FteFNOReportMTMBPL()
         {
         }
