@@ -71,11 +71,16 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Links the open charts by period (the Link By Period item): the charts follow the mode that linkTWGraph has just
-        /// set and Constants.isEnabledGraphLinkByPeriod, so nothing more is handed on.
+        /// Links the open charts by period (the Link By Period item): each open chart takes the period link as its own Link
+        /// Period item gives it (GraphContainer.periodToolStripMenuItem_Click: its link items ticked, the chart redrawn).
         /// </summary>
         private void linkgraphPeriod()
         {
+            foreach (Chart.GraphContainer chart in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values)
+            {
+                if (chart != null)
+                    chart.periodToolStripMenuItem_Click(null, System.EventArgs.Empty);
+            }
         }
 
         /// <summary>
