@@ -23,8 +23,8 @@ namespace Pelralix.TradeTiger
         {
             internal const string AllDerivativesExchangeName = "AllDerivativesExchangeName";
 
-            /// <summary>A text of the resources by its id (the company details window's title and error); no file gives them, so each is its own id.</summary>
-            internal static string Get(int id) { return id.ToString(); }
+            /// <summary>A text of the program's string table by its offset (TradeTiger.StringTable.Get, as 013's StringResources.Get reads the same ids).</summary>
+            internal static string Get(int id) { return global::TradeTiger.StringTable.Get(id); }
             internal const string MyDerivatives = "MyDerivatives";
             internal const string NCDName = Constants.NCDEX;
             internal const string optionChain = "optionChain";
