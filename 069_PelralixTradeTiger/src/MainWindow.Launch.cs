@@ -74,16 +74,18 @@ namespace Pelralix.TradeTiger
                 LoginWindow.Hide();
         }
 
-        /// <summary>Enables or disables the ribbon, which the start-up keeps off until the log-in.</summary>
+        /// <summary>Enables or disables the ribbon's tabs but the home tab, which the start-up keeps off until the log-in.</summary>
         internal void IsUIEnabled(bool isEnabled)
         {
-            ribbonMain.IsEnabled = isEnabled;
+            foreach (UIElement tab in ribbonMain.Items)
+                tab.IsEnabled = isEnabled || tab == tabHome;
         }
 
-        /// <summary>Enables or disables the ribbon's home tab.</summary>
+        /// <summary>Enables or disables the home tab's groups but the one of the log-in button, usable while logged out.</summary>
         internal void EnableHomeTabs(bool isEnabled)
         {
-            tabHome.IsEnabled = isEnabled;
+            foreach (ItemsControl group in tabHome.Items)
+                group.IsEnabled = isEnabled || group.Items.Contains(btnLogIn);
         }
 
         /// <summary>Shows the ribbon's home tab.</summary>
