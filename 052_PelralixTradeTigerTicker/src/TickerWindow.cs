@@ -24,7 +24,34 @@ namespace Pelralix.TradeTiger.Ticker
             set { selectedSegment = value; }
         }
 
-        /// <summary>The scrips the ticker shows, keyed by scrip key.</summary>
-        public Dictionary<string, TickerData> TickerScrips { get; set; }
+        /// <summary>The ticker's scrolling strip (the part's UCScroller), the window's content.</summary>
+        private readonly UCScroller scroller = new UCScroller();
+
+        private Dictionary<string, TickerData> tickerScrips;
+
+        /// <summary>A ticker window: one line high, its content the scrolling strip.</summary>
+        public TickerWindow()
+        {
+            Title = "Ticker";
+            Height = 60;
+            Width = 800;
+            Content = scroller;
+        }
+
+        /// <summary>
+        /// The scrips the ticker shows, keyed by scrip key: the strip shows each as its name, last price and change in
+        /// percent, closed by the strip's separator.
+        /// </summary>
+        public Dictionary<string, TickerData> TickerScrips
+        {
+            get { return tickerScrips; }
+            set
+            {
+                tickerScrips = value;
+                scroller.DisplayDatas.Clear();
+                foreach (TickerData scrip in value.Values)
+                    scroller.DisplayDatas.Add(scrip.ScripName + " " + scrip.LTP + " (" + scrip.PercentChange + "%)      |");
+            }
+        }
     }
 }

@@ -368,6 +368,50 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
+        /// Opens the ticker window for the given segment
+        /// </summary>
+        /// <param name="segment">Ticker segment</param>
+        private static void OpenTickerWindow(Constants.Segement segment)
+        {
+            try
+            {
+                // Any existing ticker is closed and replaced, so only one ticker window exists at
+                // a time.
+                if (TradeTigerClient.Reference.TickerWindow != null)
+                {
+                    TradeTigerClient.Reference.TickerWindow.Close();
+                    TradeTigerClient.Reference.TickerWindow = null;
+                }
+                TradeTigerClient.Reference.TickerWindow = new TickerWindow();
+                TradeTigerClient.Reference.TickerWindow.Owner = System.Windows.Application.Current.MainWindow;
+                TradeTigerClient.Reference.TickerWindow.OnAlwaysOnTopTicker += new TickerWindow.AlwaysOnTopTickerHandler(OnAlwaysOnTopTicker);
+                TradeTigerClient.Reference.TickerWindow.Segment = segment;
+                // Ticker scrips are filled only when at least one market watch exists; otherwise
+                // the ticker starts without scrips.
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
+                {
+                    TradeTigerClient.Reference.TickerWindow.TickerScrips = TradeTigerClient.Reference.GetTickerScrips(segment);
+                }
+            }
+            catch (ThreadAbortException ex)
+            {
+                Logger.Logger.Write("Error while opening ticker window : " + Logger.Logger.GetExceptionDetails(ex));
+            }
+            catch (ThreadInterruptedException ex)
+            {
+                Logger.Logger.Write(ex.StackTrace);
+            }
+            catch (ThreadStateException ex)
+            {
+                Logger.Logger.Write(ex.StackTrace);
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Write(ex.StackTrace);
+            }
+        }
+
+        /// <summary>
         /// The ticker's always-on-top option is applied to the application's main window.
         /// </summary>
         private static void OnAlwaysOnTopTicker(bool isOnTop)

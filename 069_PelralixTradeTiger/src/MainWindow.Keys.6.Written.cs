@@ -116,16 +116,14 @@ namespace Pelralix.TradeTiger
             MarketDepth_Click(sender, e);
         }
 
-        /// <summary>Shows the client's ticker window over the main window, made on first use.</summary>
+        /// <summary>
+        /// Opens the ticker window of the cash segment, the first that the ticker's segments list (OpenTickerWindow, which
+        /// fills it with the market watches' scrips), and shows it over the main window.
+        /// </summary>
         private void TickerView_Click(object sender, RoutedEventArgs e)
         {
-            if (TradeTigerClient.Reference.TickerWindow == null)
-            {
-                TradeTigerClient.Reference.TickerWindow = new TickerWindow();
-                TradeTigerClient.Reference.TickerWindow.Owner = this;
-            }
-            TradeTigerClient.Reference.TickerWindow.Show();
-            TradeTigerClient.Reference.TickerWindow.Activate();
+            OpenTickerWindow(Constants.Segement.CASH);
+            TradeTigerClient.Reference.TickerWindow?.Show();
         }
 
         /// <summary>Time and sales: the tick query window, docked under its module's name.</summary>
