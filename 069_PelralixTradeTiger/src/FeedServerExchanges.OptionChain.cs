@@ -6,10 +6,14 @@ namespace Pelralix.TradeTiger
 {
     public partial class FeedServerExchanges
     {
-        /// <summary>Adds one scrip to the focused market watch for the module; true once handed to the watch.</summary>
+        /// <summary>
+        /// Subscribes (or unsubscribes) one scrip's feed for the module (the market depth's and the smart option's scrip):
+        /// its exchange, or the exchange code that the market depth's item carries, in the feed's code, and its token, or
+        /// its scrip code where it has no token; true once asked.
+        /// </summary>
         public bool AddScrip(MarketWatchItem item, bool isSubscribe, Constants.TTModules module)
         {
-            AddScrip(new List<MarketWatchItem> { item }, isSubscribe, module);
+            SubscribeUnsubscribeScrip(new List<MarketWatchItem> { new MarketWatchItem { Exchange = MainWindow.GetMarketWatchExchangeCode(item.Exchange ?? item.ExchangeCode), ScripCode = item.Token ?? item.ScripCode } }, isSubscribe, module);
             return true;
         }
 

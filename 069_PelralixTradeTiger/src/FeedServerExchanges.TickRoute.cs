@@ -152,18 +152,19 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Hands the tick to the open market depth windows of its scrip (their depth's token and exchange), which show
-        /// it on the interface thread.
+        /// Hands the tick to the open market depth windows of its scrip, which show it on the interface thread: a window
+        /// is found by its key, which InvokeMarketDepth ends with the scrip code ("MarketDepth_n_exchange_scrip", as the
+        /// depth look-up by key finds it), and its depth's exchange in the feed's code.
         /// </summary>
         private void TickDistributionForMarketDepthObject(MarketWatchVO tick)
         {
-            foreach (MarketDepth.MarketDepthControl depthWindow in DicMarketDepthCollection.Values.ToList())
+            foreach (KeyValuePair<string, MarketDepth.MarketDepthControl> depthWindow in DicMarketDepthCollection.ToList())
             {
-                DepthVO depth = depthWindow.BuySellDepthData;
-                if (depth != null && depth.Token == tick.Tick.ScripCode && depth.Exchange == tick.Tick.ExchangeName)
+                DepthVO depth = depthWindow.Value.BuySellDepthData;
+                if (depth != null && depthWindow.Key.EndsWith("_" + tick.Tick.ScripCode) && MainWindow.GetMarketWatchExchangeCode(depth.Exchange) == tick.Tick.ExchangeName)
                 {
                     depth.tick = tick.Tick;
-                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => depthWindow.BuySellDepthData = depth));
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => depthWindow.Value.BuySellDepthData = depth));
                 }
             }
         }

@@ -233,21 +233,22 @@ namespace Pelralix.TradeTiger
         private static readonly string[] MarketWatchExchangeCodes = { "NC", "BC", "NF", "BF", "NR", "RM", "MX", "NX" };
 
         /// <summary>
-        /// The feed's code of an exchange given by its code or by a name the add scrip pane and the scrip masters use
-        /// (NSE, NFO, MCXCOMM ...); another name is kept as it is.
+        /// The feed's code of an exchange given by its code, by a name the add scrip pane, the scrip masters and the
+        /// market depth's openers use (NSE, NFO, MCXCOMM, BSEEQ ...) or by a saved scrip list's segment code (NCO, CDX-NF,
+        /// NMX ...); another name is kept as it is.
         /// </summary>
         internal static string GetMarketWatchExchangeCode(string exchange)
         {
             switch (exchange)
             {
-                case "NSE": return "NC";
-                case "BSE": return "BC";
+                case "NSE": case "NCO": return "NC";
+                case "BSE": case "BCO": case "BSEEQ": return "BC";
                 case "NFO": case "NSEFO": return "NF";
                 case "BFO": case "BSEFO": return "BF";
-                case "RN": case "CDS": case "NSECURR": case "CURRENCY": return "NR";
-                case "MCXCURR": case "MCXSX_CUR": return "RM";
-                case "MCX": case "MCXCOMM": return "MX";
-                case "NCDEX": case "NCDX": return "NX";
+                case "RN": case "CDS": case "NSECURR": case "CURRENCY": case "CDX-NF": case "CDSEFO": return "NR";
+                case "MCXCURR": case "MCXSX_CUR": case "CDX-RM": return "RM";
+                case "MCX": case "MCXCOMM": case "BMX": case "MCXFO": return "MX";
+                case "NCDEX": case "NCDX": case "NMX": return "NX";
                 default: return exchange;
             }
         }

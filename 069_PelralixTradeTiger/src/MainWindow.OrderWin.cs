@@ -40,8 +40,9 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Checks (true) or unchecks (false) every row of the market watch last focused (its CheckedList and the check
-        /// column), so that its checked-rows delete (DeleteSelectedRowsFromGrid) takes them or none.
+        /// Checks the grid's selected rows (true) or unchecks every row (false) of the market watch last focused (its
+        /// CheckedList, and the check column when every row is checked), so that its checked-rows delete
+        /// (DeleteSelectedRowsFromGrid) takes the selected rows or none.
         /// </summary>
         private void chkUnchkSelectAllMarketWatchItems(bool isChecked)
         {
@@ -51,10 +52,10 @@ namespace Pelralix.TradeTiger
             marketWatch.CheckedList.Clear();
             if (isChecked)
             {
-                foreach (Tick tick in marketWatch.marketWatchItems)
+                foreach (Tick tick in marketWatch.gridControl.SelectedItems)
                     marketWatch.CheckedList.Add(tick);
             }
-            marketWatch.IsColumnChecked = isChecked;
+            marketWatch.IsColumnChecked = isChecked && marketWatch.CheckedList.Count == marketWatch.marketWatchItems.Count;
         }
 
         /// <summary>

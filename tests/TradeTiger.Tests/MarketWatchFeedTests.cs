@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using Pelralix.RawSocket;
 using NC7208 = FeedStructures.NC7208;
+using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.Global;
 using TradeServer;
 using Xunit;
@@ -98,6 +99,40 @@ namespace TradeTiger.Tests
             Assert.Equal((int)Constants.RequestTranCode.MarketFeed, quote.TranCode);
             Assert.Equal(new[] { 1594, 152000, 152005 }, new[] { quote.ScripCode, quote.LastTradePrice, next.LastTradePrice });
             Assert.Equal(new[] { 151995, 152005 }, new[] { quote.BestBuyRate, quote.BestSellRate1 });
+        }
+
+        // A scrip removed from a watch (MainWindow's MarketWatch1_OnSingleScripRemoved): the feed exchange unmaps it from
+        // the watch and, no other watch holding it, its unsubscription is sent; the watch's other scrip keeps ticking.
+        [Fact]
+        public void ARemovedScripIsUnsubscribedAndTheOtherKeepsTicking()
+        {
+            var exchange = new NCExchange();
+            exchange.AddRemoveScrip("2885", "MarketWatch_1", true);
+            exchange.AddRemoveScrip("1594", "MarketWatch_1", true);
+            Request(Subscription((int)Constants.RequestTranCode.MultiFeedSubscribe, "NC", "2885", "1594"));
+
+            Assert.True(exchange.AddRemoveScrip("2885", "MarketWatch_1", false));
+            Request(Subscription((int)Constants.RequestTranCode.MultiFeedUnSubscribe, "NC", "2885"));
+            Thread.Sleep(300);
+            lock (received)
+                received.Clear();
+
+            Assert.Equal(new[] { "1594" }, NextPacket().Select(message => message[8]).Distinct());
+            Assert.Equal(new[] { "MarketWatch_1" }, exchange.ScripInMarketWatch["1594"]);
+        }
+
+        // The market depth's request (TradeTigerClient.GetMarketDepthSnapshot: start, session, the request's code, the code
+        // with the exchange, request type, exchange, scrip, end; the constants' texts are their names) is answered with
+        // the scrip's full market record, the tick that the depth window of the scrip takes from the tick route.
+        [Fact]
+        public void ADepthRequestIsAnsweredWithTheTickOfItsScrip()
+        {
+            Request("REQUEST_START|0|OATIGetMarketDepth|OATIGetMarketDepthNC|REQUEST_TYPE|NC|2885|REQUEST_END");
+            NC7208 quote = new NC7208();
+            quote.SetValue(string.Join("|", NextPacket().Single()));
+
+            Assert.Equal((int)Constants.RequestTranCode.MarketFeed, quote.TranCode);
+            Assert.Equal(new[] { 2885, 245000 }, new[] { quote.ScripCode, quote.LastTradePrice });
         }
 
         [Fact]

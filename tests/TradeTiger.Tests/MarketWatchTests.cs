@@ -107,6 +107,36 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { 1825500, 25, 1, 1826500, 100 }, new[] { back.SellPrice1, back.SellQty1, back.SellNoOfOrder1, back.SellPrice5, back.SellQty5 });
         }
 
+        // A saved list names each scrip by the segment code the list loader reads (NCO, BCO, NFO, BFO, CDX-NF, CDX-RM,
+        // BMX, NMX); each code finds its scrip in the master of its exchange, as the loader looks each line up.
+        [Fact]
+        public void AListInTheSegmentCodesOfASavedListFindsItsScrips()
+        {
+            var nc = new CashScripMaster { ScripCode = "LST1" };
+            var bf = new DerScripMaster { ScripCode = "LST2" };
+            var rm = new CurrencyScripMaster { ScripCode = "LST3" };
+            var nx = new CommScripMaster { ScripCode = "LST4" };
+            MarketData.NCScripmaster["LST1"] = nc;
+            MarketData.BFScripmaster["LST2"] = bf;
+            MarketData.RMScripmaster["LST3"] = rm;
+            MarketData.NXScripmaster["LST4"] = nx;
+            try
+            {
+                Assert.Same(nc, MarketData.FetchScrip("NCO", "LST1"));
+                Assert.Same(bf, MarketData.FetchScrip("BFO", "LST2"));
+                Assert.Same(rm, MarketData.FetchScrip("CDX-RM", "LST3"));
+                Assert.Same(nx, MarketData.FetchScrip("NMX", "LST4"));
+                Assert.Null(MarketData.FetchScrip("BCO", "LST1"));
+            }
+            finally
+            {
+                MarketData.NCScripmaster.Remove("LST1");
+                MarketData.BFScripmaster.Remove("LST2");
+                MarketData.RMScripmaster.Remove("LST3");
+                MarketData.NXScripmaster.Remove("LST4");
+            }
+        }
+
         // A watch's added scrip is subscribed when no other watch holds it, and its feed is given up only when the
         // last watch that holds it drops it (the feed exchange's map of scrips to watches).
         [Fact]

@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     TradeTigerClient.Reference.SaveScripList(Tools.FoldersPath.Reference.ScripListPath + watch.Caption + ".dat", watch.marketWatchItems
                         .Where(tick => !string.IsNullOrEmpty(tick.ScripCode))
-                        .Select(tick => new MarketWatchItem { Exchange = tick.ExchangeName, ExchangeSegment = tick.ExchangeName, ScripCode = tick.ScripCode, Token = tick.ScripCode, Symbol = tick.ScripName, ScripName = tick.CompanyName })
+                        .Select(tick => new MarketWatchItem { Exchange = tick.ExchangeName, ExchangeSegment = GetScripListSegment(tick.ExchangeName), ScripCode = tick.ScripCode, Token = tick.ScripCode, Symbol = tick.ScripName, ScripName = tick.CompanyName })
                         .ToList());
                     if (watch.OnScripListSaved != null)
                         watch.OnScripListSaved();
@@ -315,14 +315,15 @@ namespace Pelralix.TradeTiger.MarketWatch
         }
 
         /// <summary>
-        /// Drops every row at once (the select-all delete): each scrip is reported removed, then the
-        /// list is emptied.
+        /// Drops every row at once (the select-all delete): the list is emptied, then each scrip is
+        /// reported removed, as the row-by-row delete removes a row before it reports it.
         /// </summary>
         private void allScripsDelete()
         {
-            foreach (Tick tick in new List<Tick>(marketWatchItems))
-                RaiseOnSingleScripRemoved(tick.ExchangeName, tick.ScripCode);
+            List<Tick> removed = new List<Tick>(marketWatchItems);
             marketWatchItems.Clear();
+            foreach (Tick tick in removed)
+                RaiseOnSingleScripRemoved(tick.ExchangeName, tick.ScripCode);
         }
 
         /// <summary>A blank row of a loaded list (an empty entry in the saved list).</summary>
@@ -335,6 +336,27 @@ namespace Pelralix.TradeTiger.MarketWatch
         private static string spotRateFields(string segment, string value)
         {
             return value;
+        }
+
+        /// <summary>
+        /// The segment code a saved scrip list holds for a feed exchange, as AsyncLoadScripList reads
+        /// it (NCO, BCO, NFO, BFO, CDX-NF, CDX-RM, BMX for MCX, NMX for NCDEX); another exchange is
+        /// kept as it is.
+        /// </summary>
+        private static string GetScripListSegment(string exchange)
+        {
+            switch (exchange)
+            {
+                case "NC": return "NCO";
+                case "BC": return "BCO";
+                case "NF": return "NFO";
+                case "BF": return "BFO";
+                case "NR": case "RN": return "CDX-NF";
+                case "RM": return "CDX-RM";
+                case "MX": return "BMX";
+                case "NX": return "NMX";
+                default: return exchange;
+            }
         }
 
         /// <summary>A segment code as saved, without the spaces around it.</summary>
