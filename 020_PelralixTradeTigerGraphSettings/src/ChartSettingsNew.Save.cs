@@ -12,6 +12,12 @@ namespace Pelralix.TradeTiger.GraphSettings
     public partial class ChartSettingsNew
     {
         /// <summary>
+        /// The window's request that the client make its tool window again; TradeTigerClient.InitializeGraphSettings
+        /// hooks it, and no built piece of the window raises it.
+        /// </summary>
+        public event EventHandler RecreateToolWindow;
+
+        /// <summary>
         /// Shows the program's chart settings in the window (read back from the user's settings file when none are
         /// loaded yet): market hours adjustment, divider line, default template and its path, pre-open and
         /// post-close merge.

@@ -273,10 +273,14 @@ namespace Pelralix.TradeTiger
             return exchange + "_" + scripCode;
         }
 
-        /// <summary>The global chart settings: the chart settings window for no chart (toolType None), over the owner.</summary>
+        /// <summary>
+        /// The global chart settings: the chart settings window for no chart (toolType None), made and loaded with the
+        /// program's chart settings by the client (InitializeGraphSettings), over the owner.
+        /// </summary>
         private static void ShowGraphSettings(Window owner, Constants.ToolType toolType, string graphKey)
         {
-            ChartSettingsNew settings = new ChartSettingsNew(owner, graphKey, null);
+            TradeTigerClient.Reference.InitializeGraphSettings(owner, graphKey, toolType.ToString(), null, null);
+            ChartSettingsNew settings = TradeTigerClient.Reference.GraphSettingsWindowOld;
             settings.Owner = owner;
             settings.Show();
         }

@@ -42,18 +42,6 @@ namespace Pelralix.TradeTiger
 
         #region Ignite property
 
-        public ChartSettingsNew GraphSettingsWindowOld
-        {
-            get
-            {
-                return graphWindow;
-            }
-            set
-            {
-                graphWindow = value;
-            }
-        }
-
         public TradePerformanceRpt IgnitePerformanceRpt
         {
             get

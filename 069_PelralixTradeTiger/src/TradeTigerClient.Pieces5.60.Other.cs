@@ -154,39 +154,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		public void InitializeGraphSettings(object sender, string graphey, string toolKey, Dictionary<float, string> retLines, GraphContainer gc)
-		{
-			try
-			{
-				// A new settings panel replaces any previous one, and all its events are wired
-				// before tool parameters are initialised so none raised during initialisation are
-				// missed.
-				this.ChartSettings = ChartSettingsFactory.Create(sender, graphey, retLines);
-				this.ChartSettings.ChartSettingSaved += new ChartSettingsNew.GraphSettingsSavedHandler(this.OnChartSettingSaved);
-				this.ChartSettings.YAlertLineArrived += new ChartSettingsNew.HLineModifyAlert(this.OnYAlertLineArrived);
-				this.ChartSettings.RecreateToolWindow += new EventHandler(this.OnRecreateToolWindow);
-				this.ChartSettings.GraphObjectAppearence += new ChartSettingsNew.GraphObjectAppearenceHandler(this.OnGraphObjectAppearence);
-				this.ChartSettings.SaveAlert += new ChartSettingsNew.SaveAlertHandler(this.OnSaveAlert);
-				this.ChartSettings.DeleteHLineAlert += new ChartSettingsNew.DeleteAlertHandler(this.OnDeleteHLineAlert);
-				this.ChartSettings.Pivot_LineAdded += new ChartSettingsNew.PivotLineHandler(this.OnPivotLineAdded);
-				if (gc != null)
-				{
-					this.ChartSettings.graphcontainer = gc;
-				}
-				else
-				{
-					// With no container passed, the first chart whose ToolId equals the key is
-					// used; if none matches the settings panel gets a null container.
-					this.ChartSettings.graphcontainer = this.GraphManager.DicGraphCollection.Values.FirstOrDefault<GraphContainer>((Func<GraphContainer, bool>)(item => item.ToolId == graphey));
-				}
-				this.ChartSettings.InitializeToolParameters(sender);
-			}
-			catch (Exception ex)
-			{
-				ErrorLog.WriteLog(string.Concat("InitializeGraphSettingsExceptionMessage", ex.ToString()));
-			}
-		}
-
 		private void ResubscribeCashGraphs()
 		{
 			try

@@ -151,20 +151,14 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Opens the chart settings window for the chart that asked (as InitializeGraphSettings does): the window shows the
-		/// program's chart settings (InitializeToolParameters), and once they are saved the chart is drawn with them.
+		/// Opens the chart settings window for the chart that asked, made and loaded by InitializeGraphSettings: the window
+		/// shows the program's chart settings, and once they are saved the open charts are drawn with them.
 		/// </summary>
 		private void Graph_OnGraphSettingsClick(object sender, EventArgs e)
 		{
 			GraphContainer chart = sender as GraphContainer;
-			Pelralix.TradeTiger.GraphSettings.ChartSettingsNew settings = new Pelralix.TradeTiger.GraphSettings.ChartSettingsNew(sender, chart == null || chart.GraphKey == null ? null : chart.GraphKey.ToString(), null);
-			settings.graphcontainer = chart;
-			if (chart != null)
-			{
-				settings.OnGraphSettingsSaved += chart.Refresh;
-			}
-			settings.InitializeToolParameters(sender);
-			settings.Show();
+			this.InitializeGraphSettings(sender, chart == null ? null : Convert.ToString(chart.GraphKey), null, null, chart);
+			this.GraphSettingsWindowOld.Show();
 		}
 
 		private void Graph_OnBuySell(object sender, EventArgs e)
