@@ -267,7 +267,8 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Asks for the chart's interval change with the period item as sender (OnIntervalChange).
+		/// Hands the chart's interval change on (OnIntervalChange), with the period item, or the chart whose period was set,
+		/// as sender.
 		/// </summary>
 		private void RaiseIntervalChange(object sender, EventArgs e)
 		{

@@ -110,16 +110,21 @@ namespace Pelralix.TradeTiger.Chart
             mnuGraph_EnhancedCandleStick.Checked = chartType == WinFormChartConstant.ChartType.EnhancedCandleStick;
         }
 
-        /// <summary>Sets the periodicity (daily, weekly ... yearly) the chart draws.</summary>
+        /// <summary>
+        /// Sets the periodicity (daily, weekly ... yearly) the chart draws: its bars are loaded again from those held for
+        /// the scrip (LoadChartBuffer), and the change is handed on (OnIntervalChange) so that the history is asked.
+        /// </summary>
         private void PrintTimeCategory(WinFormChartConstant.GraphIntervalType intervalType, bool isIgniteCall, GraphContainer graph)
         {
-            graph.drawIntervalType = intervalType;
+            graph.GraphIntervalType = intervalType;
+            graph.LoadChartBuffer();
+            graph.RaiseIntervalChange(graph, EventArgs.Empty);
         }
 
         /// <summary>Sets the chart to intraday data before an intraday interval is chosen.</summary>
         private void SetDayData(GraphContainer graph)
         {
-            graph.drawIntervalType = WinFormChartConstant.GraphIntervalType.INTRADAY;
+            graph.GraphIntervalType = WinFormChartConstant.GraphIntervalType.INTRADAY;
         }
 
         /// <summary>Whether the chart holds a graph under the key.</summary>
@@ -364,23 +369,25 @@ namespace Pelralix.TradeTiger.Chart
         {
             hideUnhideToolsToolStripMenuItem.PerformClick();
         }
-        /// <summary>The periodicity the chart draws (daily, weekly ... or intraday).</summary>
+        /// <summary>The periodicity the chart draws (daily, weekly ... or intraday): its GraphIntervalType.</summary>
         internal WinFormChartConstant.GraphIntervalType DrawIntervalType
         {
-            get { return drawIntervalType; }
+            get { return GraphIntervalType; }
         }
 
         /// <summary>
         /// Sets an intraday interval by its index in lstIntervalData and loads the chart's bars again at that interval
-        /// (LoadChartBuffer); an index outside the list is ignored.
+        /// (LoadChartBuffer), then hands the change on (OnIntervalChange) so that the history is asked; an index outside
+        /// the list is ignored.
         /// </summary>
         internal void SetIntervalIndex(int intervalIndex)
         {
             if (intervalIndex >= 0 && intervalIndex < lstIntervalData.Count)
             {
-                drawIntervalType = WinFormChartConstant.GraphIntervalType.INTRADAY;
+                GraphIntervalType = WinFormChartConstant.GraphIntervalType.INTRADAY;
                 graphData.TickInterval = lstIntervalData[intervalIndex];
                 LoadChartBuffer();
+                RaiseIntervalChange(this, EventArgs.Empty);
             }
         }
 

@@ -86,6 +86,21 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
+		/// A chart's period changed (OnIntervalChange: its period items, the ribbon's period gallery, its timeframe
+		/// shortcuts): the scrip's history of the chart's period is asked of the server (BuildAndSendGraphRequest: intraday
+		/// for an intraday chart, daily otherwise), whose reply loads the chart's bars. A period item's click is the chart
+		/// that had the focus last.
+		/// </summary>
+		private void Graph_OnIntervalChange(object sender, EventArgs e)
+		{
+			GraphContainer graphContainer = sender as GraphContainer ?? this.LastFocusChart;
+			if (graphContainer != null)
+			{
+				this.BuildAndSendGraphRequest(graphContainer, graphContainer.GraphIntervalType == WinFormChartConstant.GraphIntervalType.INTRADAY ? Constants.GraphDataType.INTRADAY : Constants.GraphDataType.DAILY, graphContainer.GraphKey.Exchange, graphContainer.GraphKey.ScripCode);
+			}
+		}
+
+		/// <summary>
 		/// Clears a chart before it is pointed at another scrip: its scrip details, bars and buffers are dropped and it
 		/// is redrawn.
 		/// </summary>

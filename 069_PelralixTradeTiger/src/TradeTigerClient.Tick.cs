@@ -103,6 +103,7 @@ namespace Pelralix.TradeTiger
 						this.UpdateGraphKey(key);
 						graphContainer.OnMultiGraphToolsDraw += new GraphContainer.OnMultiGraphToolsDrawHandler(this.Graph_OnMultiGraphToolsDraw);
 						graphContainer.OnGraphSettingsClick += new GraphContainer.OnGraphSettingsClickHandler(this.Graph_OnGraphSettingsClick);
+						graphContainer.OnIntervalChange += new GraphContainer.OnIntervalChangeHandler(this.Graph_OnIntervalChange);
 						graphContainer.OnBuySell += new GraphContainer.OnBuySellHanlder(this.Graph_OnBuySell);
 						graphContainer.OnBuySellNew += new GraphContainer.OnBuySellHanlderNew(this.Graph_OnBuySellNew);
 						graphContainer.OnAddToMWandSaveScripList += new GraphContainer.OnAddToMWandSaveScripListHandler(this.Graph_OnAddToMWandSaveScripList);

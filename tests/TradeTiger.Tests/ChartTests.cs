@@ -282,6 +282,31 @@ namespace TradeTiger.Tests
             Assert.Empty(ReadGraphReply(reply));
         }
 
+        private static Pelralix.TradeTiger.Data.GraphData Held(Pelralix.TradeTiger.Global.GraphKey key)
+        {
+            System.Type holder = Program.GetType("Pelralix.TradeTiger.Data.ChartDataHolder");
+            return (Pelralix.TradeTiger.Data.GraphData)holder.GetMethod("GetGraphData", new[] { typeof(Pelralix.TradeTiger.Global.GraphKey) })
+                .Invoke(holder.GetField("Reference").GetValue(null), new object[] { key });
+        }
+
+        // A chart switched to Daily (the ribbon's period gallery, the chart's timeframe shortcut: PrintTimeCategory) draws a
+        // daily GraphIntervalType: the client asks the scrip's daily history (Graph_OnIntervalChange, code 3012), whose
+        // reply is held under its exchange, token and data type (FeedServerExchanges.LoadGraphBars), and the chart's buffer
+        // looks for daily bars under its exchange, scrip, Daily and periodicity 1 (LoadChartBuffer). The chart and the
+        // client hold WPF types and do not load under Mono: the request and the two keys are made as they make them.
+        [Fact]
+        public void ADailyPeriodAsksTheDailyHistoryWhoseBarsTheDailyChartFinds()
+        {
+            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = ReadGraphReply(History((int)Constants.RequestTranCode.DailyGraph, "NC", "2885"));
+            var reply = new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", MarketWatchToken = "2885", GraphDataType = GraphDataType.DAILY };
+            Held(reply).SetData(bars);
+
+            var chart = new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", ScripCode = "2885", DataType = GraphDataType.Daily, Periodicity = "1" };
+            Assert.Equal(30, Held(chart).Data.Count);
+            chart.DataType = GraphDataType.IntraDay;
+            Assert.Empty(Held(chart).Data);
+        }
+
         private static Pelralix.TradeTiger.Global.GraphDataItem Minute(int minute, float open, float high, float low, float close)
         {
             var bar = new Pelralix.TradeTiger.Global.GraphDataItem(20240102, open, high, low, close, 10, 0m);
