@@ -428,11 +428,11 @@ namespace Pelralix.TradeTiger
                     // already exist
                     ld = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
-                string TabKey = "XLT CALL PERFORMANCE";
+                string TabKey = "Performance Calls";
                 TradeTigerClient.Reference.OpenXltOptionCalls(TabKey);
                 this.ld.Title = "XLT Performance";
                 // The content is the same xltoptCalls object the call watch panel shows, built
-                // after declaring with the "XLT CALL PERFORMANCE" key.
+                // in its performance mode ("Performance Calls").
                 this.ld.Content = TradeTigerClient.Reference.xltoptCalls;
                 ld.Activate();
 
