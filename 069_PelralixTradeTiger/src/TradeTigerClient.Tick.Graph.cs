@@ -86,6 +86,21 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
+		/// A chart's period changed (OnIntervalChange: its period items, the ribbon's period gallery, its timeframe
+		/// shortcuts): the scrip's history of the chart's period is asked of the server (BuildAndSendGraphRequest: intraday
+		/// for an intraday chart, daily otherwise), whose reply loads the chart's bars. A period item's click is the chart
+		/// that had the focus last.
+		/// </summary>
+		private void Graph_OnIntervalChange(object sender, EventArgs e)
+		{
+			GraphContainer graphContainer = sender as GraphContainer ?? this.LastFocusChart;
+			if (graphContainer != null)
+			{
+				this.BuildAndSendGraphRequest(graphContainer, graphContainer.GraphIntervalType == WinFormChartConstant.GraphIntervalType.INTRADAY ? Constants.GraphDataType.INTRADAY : Constants.GraphDataType.DAILY, graphContainer.GraphKey.Exchange, graphContainer.GraphKey.ScripCode);
+			}
+		}
+
+		/// <summary>
 		/// Clears a chart before it is pointed at another scrip: its scrip details, bars and buffers are dropped and it
 		/// is redrawn.
 		/// </summary>
@@ -151,20 +166,14 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Opens the chart settings window for the chart that asked (as InitializeGraphSettings does): the window shows the
-		/// program's chart settings (InitializeToolParameters), and once they are saved the chart is drawn with them.
+		/// Opens the chart settings window for the chart that asked, made and loaded by InitializeGraphSettings: the window
+		/// shows the program's chart settings, and once they are saved the open charts are drawn with them.
 		/// </summary>
 		private void Graph_OnGraphSettingsClick(object sender, EventArgs e)
 		{
 			GraphContainer chart = sender as GraphContainer;
-			Pelralix.TradeTiger.GraphSettings.ChartSettingsNew settings = new Pelralix.TradeTiger.GraphSettings.ChartSettingsNew(sender, chart == null || chart.GraphKey == null ? null : chart.GraphKey.ToString(), null);
-			settings.graphcontainer = chart;
-			if (chart != null)
-			{
-				settings.OnGraphSettingsSaved += chart.Refresh;
-			}
-			settings.InitializeToolParameters(sender);
-			settings.Show();
+			this.InitializeGraphSettings(sender, chart == null ? null : Convert.ToString(chart.GraphKey), null, null, chart);
+			this.GraphSettingsWindowOld.Show();
 		}
 
 		private void Graph_OnBuySell(object sender, EventArgs e)
