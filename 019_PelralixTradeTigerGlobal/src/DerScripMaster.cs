@@ -8,6 +8,23 @@ namespace Pelralix.TradeTiger.Global
     [Serializable]
     public class DerScripMaster : ScripMaster
     {
+        public DerScripMaster() { }
+
+        /// <summary>
+        /// Built from one master record of the feed (NFExchange.ParseScripMasterData): its space-separated fields are the
+        /// instrument type, the underlying, the expiry, the strike and the option type; the code is also the token.
+        /// </summary>
+        public DerScripMaster(string exchangeName, string scripCode, string[] sdata)
+        {
+            Exchange = ExchangeName = exchangeName;
+            ScripCode = Token = scripCode;
+            InstrumentType = sdata[0];
+            Name = Underlying = sdata[1];
+            Expiry = ExpiryDate = sdata[2];
+            StrikePrice = Convert.ToSingle(sdata[3], System.Globalization.CultureInfo.InvariantCulture);
+            OptionType = sdata[4];
+        }
+
         public string ApplicableMargin { get; set; }
         public string AssetToken { get; set; }
         public string AutoGenToken { get; set; }

@@ -480,28 +480,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                     case Constants.ExCode.BSE:
                                     case Constants.ExCode.BFO:
                                         {
-                                            NC7207 packet1 = new NC7207();
-                                            packet1.SetNCBytes(requestMessage);
-                                            tick2 = MarketIndexFactory.Get();
-                                            tick2.TokenNumber = packet1.ScripCode.ToString();
-                                            tick2.Name = packet1.DescriptionName;
-                                            tick2.CurrentRate = packet1.CurrentRate / 100F;
-                                            tick2.OpenRate = packet1.OpenRate / 100F;
-                                            tick2.HighRate = packet1.HighRate / 100F;
-                                            tick2.LowRate = packet1.LowRate / 100F;
-                                            tick2.Close = packet1.PrevClose / 100F;
-                                            tick2.ltp = packet1.LastTradedPrice / 100F;
-                                            tick2.ExCode = ExchangeCode;
-                                            tick2.YearHigh = packet1.YearHigh / 100F;
-                                            tick2.YearLow = packet1.YearLow / 100F;
-                                            // Change and TotalTradedQty use "/ 100" with no F
-                                            // suffix, unlike the other fields. If these packet
-                                            // fields are integers, this is integer division and
-                                            // drops the fraction. For example, a raw value of
-                                            // 12345 becomes 123.
-                                            tick2.ichange = packet1.Change / 100;
-                                            tick2.volume = packet1.TotalTradedQty / 100;
-                                            tick2.fpchange = packet1.PercentChange / 100F;
+                                            // The packet's index (tick2) is read, and filed in MarketData.IndexValues, by
+                                            // UpdateMarketIndex (FeedExchange.Indices.cs), moved there from here.
                                             // Index listeners and groups are updated before the
                                             // watch list, so they see the index even when the
                                             // watch entry fails later.
@@ -796,16 +776,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                         }
                                 }
 
-                                // Every index packet stores its MarketIndex under its token, with
-                                // the latest packet winning. An exchange with no matching case
-                                // leaves tick2 null, and nothing is stored.
-                                lock (MarketData.IndexValues)
-                                {
-                                    if (tick2 != null)
-                                    {
-                                        MarketData.IndexValues[tick2.TokenNumber] = tick2;
-                                    }
-                                }
                             }
                             break;
                     }

@@ -27,14 +27,15 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         /// <summary>
         /// Loads the scrip master that the exchange keeps on disk (DeSerializeScripMasterData) and, when one is found,
-        /// raises OnMasterCompletedFromFile with the number of scrips loaded.
+        /// raises OnMasterCompletedFromFile with the number of scrips loaded. False when none is found (the caller has to
+        /// download the master, as the exchanges' DeSerializeScripMasterData say).
         /// </summary>
-        public void LoadData()
+        public bool LoadData()
         {
-            if (DeSerializeScripMasterData(null) != null)
-            {
-                RaiseOnMasterCompletedFromFile('F', ReverseScripMaster.Count, string.Empty);
-            }
+            if (DeSerializeScripMasterData(null) == null)
+                return false;
+            RaiseOnMasterCompletedFromFile('F', ReverseScripMaster.Count, string.Empty);
+            return true;
         }
     }
 }

@@ -73,6 +73,16 @@ namespace Pelralix.TradeTiger
             }
         }
 
+        /// <summary>
+        /// Runs when the derivatives scrip master is complete (hooked by ConnectFeedExchanges): the master is handed to
+        /// MarketData. Its other steps, which read names no file holds, stay in FeedServerExchanges.Pieces2.Other.
+        /// </summary>
+        private void nfExchange_IndexEvent(object sender, char status, int indexCode, string messageText)
+        {
+            MarketData.NFScripmaster = NFExchange.DicScripMaster;
+            MarketData.ReverseNFScripMaster = NFExchange.ReverseScripMaster;
+        }
+
         private void nfExchange_MessageEvent(object sender, string message)
         {
             Logger.Logger.Instance.Debug(message);

@@ -35,10 +35,14 @@ namespace Pelralix.TradeTiger
             TTLogger.Instance.Error("NCExchange error message");
         }
 
-        /// <summary>The scrip master download finished: its source, count and error numbers are logged.</summary>
+        /// <summary>
+        /// The scrip master download finished: its source, count and error numbers are logged and the master is handed to
+        /// the open windows and MarketData as one loaded from its file is (NCExchange_OnMasterCompletedFromFile).
+        /// </summary>
         void NCExchange_OnMasterCompleted(object sender, char source, int count, string errorNos)
         {
             TTLogger.Instance.Info("NCExchange scrip master completed: " + source + " " + count + " " + errorNos);
+            NCExchange_OnMasterCompletedFromFile(sender, source, count, errorNos);
         }
 
         /// <summary>Progress of the scrip master download is received but not shown, as NCExchange_OnLMasterProgress.</summary>

@@ -214,6 +214,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Runs when the derivatives index event arrives. It loads the overwritten scrip master,
         /// pushes it to the dependent modules, then reports download completion.
+        /// The steps that read names no file holds, moved unchanged (the method with its hand-over of
+        /// the scrip master to MarketData is built in FeedServerExchanges.11).
         /// </summary>
         private void nfExchange_IndexEvent(object sender, char status, int indexCode, string messageText)
         {
@@ -245,8 +247,7 @@ namespace Pelralix.TradeTiger
 
                 // These MarketData assignments can run while the worker thread is still going.
                 // That thread reads NFExchange directly, so it does not wait for them.
-                MarketData.NFScripmaster = NFExchange.DicScripMaster;
-                MarketData.ReverseNFScripMaster = NFExchange.ReverseScripMaster;
+                // (The NF scrip master's own two stand in the built nfExchange_IndexEvent, FeedServerExchanges.11.)
                 MarketData.FOIndexMaster = NFExchange.DicFOIndexMaster;
 
             }

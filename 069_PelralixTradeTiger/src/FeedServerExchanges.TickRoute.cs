@@ -55,6 +55,10 @@ namespace Pelralix.TradeTiger
             // Their market summary replies go to the summary view, as NSE cash's do (FeedServerExchanges.13).
             foreach (FeedExchange exchange in new FeedExchange[] { BCExchange, NFExchange, BFExchange, MXExchange, NXExchange, RNExchange, RMExchange })
                 exchange.OnAdvMarketSummaryCompleted += NCExchange_OnAdvMarketSummaryCompleted;
+            // The NSE derivatives scrip master, downloaded or loaded from its file, is handed to MarketData (as the other
+            // version's InitializeNFExchange hooks the exchange's master completion).
+            NFExchange.OnMasterCompleted += nfExchange_IndexEvent;
+            NFExchange.OnMasterCompletedFromFile += nfExchange_IndexEvent;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.TraderLibrary;
 
 namespace Pelralix.TradeTiger
 {
@@ -69,9 +70,10 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// A text message of the feed link split into its fields (field 5 the exchange, field 7 the transaction code):
         /// a chart's data goes to the charts, a news page's reply to the page (TradeTigerClient.IntegrateNewsData), the
-        /// answer of the feed sign-in (LogOn) sets the feed session; a scan server's message goes to the scanner's readers
-        /// (FeedServerExchanges.IntegrateScannerReply); any other message goes to the tick route of
-        /// the feed exchanges (FeedServerExchanges.UpdateTick).
+        /// answer of the feed sign-in (LogOn) sets the feed session; a scrip master reply (Master) goes to its exchange's
+        /// parser (ParseScripMasterData) and an index tick (MarketIndex) to its exchange's UpdateMarketIndex; a scan
+        /// server's message goes to the scanner's readers (FeedServerExchanges.IntegrateScannerReply); any other message
+        /// goes to the tick route of the feed exchanges (FeedServerExchanges.UpdateTick).
         /// </summary>
         internal void IntegrateData(string[] fields, string message)
         {
@@ -90,9 +92,18 @@ namespace Pelralix.TradeTiger
             {
                 return;
             }
+            FeedExchange exchange = fields.Length > 9 ? TradeTigerClient.Reference.FeedServerExchanges?.GetExchangeOfCode(fields[5]) : null;
             if (fields.Length > 9 && fields[7] == ((int)Constants.RequestTranCode.LogOn).ToString())
             {
                 SignedIn(fields);
+            }
+            else if (exchange != null && fields[7] == ((int)Constants.RequestTranCode.Master).ToString())
+            {
+                exchange.ParseScripMasterData(fields);
+            }
+            else if (exchange != null && fields[7] == ((int)Constants.RequestTranCode.MarketIndex).ToString())
+            {
+                exchange.UpdateMarketIndex(message);
             }
             else if (!TradeTigerClient.Reference.FeedServerExchanges.IntegrateScannerReply(fields))
             {

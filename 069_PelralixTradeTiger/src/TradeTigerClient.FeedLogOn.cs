@@ -47,6 +47,12 @@ namespace Pelralix.TradeTiger
                     // The flag is cleared at once, so a later log-on that is not preceded by a new
                     // valid disconnection takes the first-login path.
                     Constants.IsValidDisconnection = false;
+                    // The scrip master is downloaded when its file is missing from
+                    // ScripMasterPath; otherwise the local copy is loaded.
+                    if (!File.Exists(string.Concat(FoldersPath.Reference.ScripMaster, Constants.ScripMasterFileName)))
+                        ScripMasterCache.Instance.Download();
+                    else
+                        ScripMasterCache.Instance.Load();
                 }
                 else
                 {

@@ -279,12 +279,6 @@ namespace Pelralix.TradeTiger
                     {
                         Feed.SendRequest(this.AISReq);
                     }
-                    // The scrip master is downloaded when its file is missing from
-                    // ScripMasterPath; otherwise the local copy is loaded.
-                    if (!File.Exists(string.Concat(FoldersPath.Reference.ScripMaster, Constants.ScripMasterFileName)))
-                        ScripMasterCache.Instance.Download();
-                    else
-                        ScripMasterCache.Instance.Load();
                     if (FeedWaitWindow.FdWaitAlert != null)
                         FeedWaitWindow.FdWaitAlert.CloseAlert(true);
                     if (this.IndicesGrid != null)

@@ -23,18 +23,29 @@ using Pelralix.TradeTiger.TradeTigerLayer;
 namespace TradeServer
 {
     /// <summary>
-    /// One line of the scrips file: exchange|segment|scrip code|scrip name|base price (paise); '#' opens a comment.
+    /// One line of the scrips file: exchange|segment|scrip code|scrip name|base price (paise), then for an F&amp;O contract
+    /// |underlying|expiry|strike|option type; the segment IDX marks an index (its base price is its previous close).
+    /// '#' opens a comment.
     /// </summary>
     public sealed class Scrip
     {
-        public string Exchange, Segment, Code, Name;
+        public string Exchange, Segment, Code, Name, Underlying, Expiry, Strike, OptionType;
         public int Price;
+
+        public bool IsIndex
+        {
+            get { return Segment == "IDX"; }
+        }
 
         public static Scrip[] Load(string path)
         {
             return File.ReadAllLines(path).Select(line => line.Trim()).Where(line => line.Length > 0 && !line.StartsWith("#"))
                 .Select(line => line.Split('|'))
-                .Select(f => new Scrip { Exchange = f[0], Segment = f[1], Code = f[2], Name = f[3], Price = int.Parse(f[4]) }).ToArray();
+                .Select(f => new Scrip
+                {
+                    Exchange = f[0], Segment = f[1], Code = f[2], Name = f[3], Price = int.Parse(f[4]),
+                    Underlying = f.ElementAtOrDefault(5), Expiry = f.ElementAtOrDefault(6), Strike = f.ElementAtOrDefault(7), OptionType = f.ElementAtOrDefault(8),
+                }).ToArray();
         }
     }
 
@@ -473,6 +484,7 @@ namespace TradeServer
                     }
                 }
                 SendFeedTicks();
+                SendIndexTicks();
             }
             catch (IOException)
             {

@@ -63,7 +63,7 @@ namespace TradeServer
         private void AnswerFeedRequest(string request)
         {
             string[] fields = request.Split(new[] { "RequestSplit" }, StringSplitOptions.None);
-            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request);
+            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request) ?? FeedScripMaster(fields);
             int code;
             if (answer != null)
             {
@@ -72,6 +72,7 @@ namespace TradeServer
             else if (request.Contains("PasswordChangeFlag=" + (int)Constants.TradeRequestTranCode.LoginNew) || (fields.Length > 2 && fields[2] == LogOn.ToString()))
             {
                 bool refused = !(fields.Length > 2 && fields[2] == LogOn.ToString()) && !request.Split('|').Any(field => field.StartsWith("UserID=") && field.Length > "UserID=".Length);
+                feedSignedIn |= !refused;
                 SendFeed(FeedMessage("GE", LogOn, refused ? "1" : "0", refused ? "0" : server.NewSessionId().ToString(), refused ? "User ID is required." : "Feed sign-in accepted."));
             }
             else if (fields.Length > 5 && int.TryParse(fields[2], out code) && (code == MultiFeedSubscribe || code == MultiFeedUnSubscribe))

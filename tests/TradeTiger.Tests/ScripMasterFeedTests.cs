@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Pelralix.RawSocket;
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Global;
+using TradeServer;
+using Xunit;
+using LoginRequestNew = Pelralix.TradeTiger.Login.LoginRequestNew;
+
+namespace TradeTiger.Tests
+{
+    // The scrip masters and index ticks of the feed link, from the stand-in server to the feed exchanges that
+    // FeedDataProcessor.IntegrateData hands them to (field 5 the exchange, field 7 the code). The requests are written
+    // as ScripMasterCache and LoginNew write them (the client's constants hold their own names as their texts; the class
+    // of those constants does not load under Mono, nor does the client that sends).
+    public class ScripMasterFeedTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly string scripsFile = Path.GetTempFileName();
+        private readonly Server server;
+        private readonly RawSocketClient link = new RawSocketClient();
+        private readonly List<byte> received = new List<byte>();
+
+        public ScripMasterFeedTests()
+        {
+            File.WriteAllLines(scripsFile, new[]
+            {
+                "NC|EQ|2885|RELIANCE INDUSTRIES LTD|245000", "NC|EQ|1594|INFOSYS LTD|152000", "NC|IDX|26017|TEST INDEX|2250000",
+                "NF|FUTIDX|35001|NIFTY FUT|2255000|NIFTY|30-Dec-2027|0|XX", "NF|OPTIDX|35101|NIFTY 22500 CE|15000|NIFTY|30-Dec-2027|22500|CE",
+            });
+            server = new Server(Scrip.Load(scripsFile), 0) { TickInterval = 50 };
+            server.Start();
+            ManualResetEventSlim connected = new ManualResetEventSlim();
+            link.OnConnected += (sender, e) => connected.Set();
+            link.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); Monitor.PulseAll(received); } };
+            link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+        }
+
+        public void Dispose()
+        {
+            link.Disconnect();
+            server.Dispose();
+            File.Delete(scripsFile);
+        }
+
+        private void Request(string request)
+        {
+            string body = new CXceed().Compress(request.TrimStart("RequestTrimChars".ToCharArray())).Replace("EOT", "EOTReplacement");
+            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + body + "|EOT"));
+        }
+
+        // The next message of the code given, as the feed link cuts it (packets of length, flag and messages ended by EOT).
+        private string NextMessage(int code)
+        {
+            lock (received)
+            {
+                while (true)
+                {
+                    while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))
+                        Assert.True(Monitor.Wait(received, Wait));
+                    byte[] packet = received.Take(BitConverter.ToInt32(received.ToArray(), 0)).ToArray();
+                    received.RemoveRange(0, packet.Length);
+                    string message = Encoding.Default.GetString(packet, 5, packet.Length - 5).Split(new[] { "EOT" }, StringSplitOptions.RemoveEmptyEntries)
+                        .FirstOrDefault(m => m.Split('|')[7] == code.ToString());
+                    if (message != null)
+                        return message;
+                }
+            }
+        }
+
+        private string[] ScripMaster(string exchange)
+        {
+            Request("T=TRequestSplit7RequestSplit" + (int)Constants.RequestTranCode.Master + "RequestSplit" + exchange + "RequestSplitTRequestSplit" + exchange + "RequestEnd");
+            return NextMessage((int)Constants.RequestTranCode.Master).Split('|');
+        }
+
+        [Fact]
+        public void TheFeedLogOnsScripMasterStepFillsTheNseCashAndDerivativeMastersFromTheStandInsScrips()
+        {
+            NCExchange nc = new NCExchange();
+            nc.Connect(Constants.ExCode.NC, "NC", "NC", 1, 1, 1, 1, 1);
+            nc.ParseScripMasterData(ScripMaster("NC"));
+
+            // The cash scrips by code, the index line aside; the symbol is the name's first word.
+            Assert.Equal(new[] { "1594", "2885" }, nc.DicScripMaster.Keys.OrderBy(code => code));
+            Assert.Equal(new[] { "RELIANCE", "EQ" }, new[] { nc.DicScripMaster["2885"].Symbol, nc.DicScripMaster["2885"].Series });
+            Assert.Equal("1594", nc.ReverseScripMaster["INFOSYS"]);
+
+            NFExchange nf = new NFExchange();
+            nf.Connect(Constants.ExCode.NF, "NF", "NF", 1, 1, 1, 1, 1);
+            nf.ParseScripMasterData(ScripMaster("NF"));
+            DerScripMaster call = nf.DicScripMaster["35101"];
+            Assert.Equal(new[] { "35001", "35101" }, nf.DicScripMaster.Keys.OrderBy(code => code));
+            Assert.Equal(new object[] { "OPTIDX", "NIFTY", "30-Dec-2027", 22500f, "CE", "NF" },
+                new object[] { call.InstrumentType, call.Underlying, call.ExpiryDate, call.StrikePrice, call.OptionType, call.Exchange });
+
+            // The master is saved: the exchange's next load (the log-on's Load) lists it again, without a download.
+            NFExchange next = new NFExchange();
+            next.Connect(Constants.ExCode.NF, "NF", "NF", 1, 1, 1, 1, 1);
+            try
+            {
+                Assert.True(next.LoadData());
+                Assert.Equal(new[] { "NIFTY", "NF" }, new[] { next.DicScripMaster["35001"].Underlying, next.DicScripMaster["35001"].Exchange });
+            }
+            finally
+            {
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SearchScripMasterFO"));
+            }
+        }
+
+        [Fact]
+        public void AnIndexTickOfTheSignedInFeedFillsIndexValuesWithTheIndexThatTheIndicesWindowLists()
+        {
+            OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)Constants.TradeRequestTranCode.LoginNew).ToString() };
+            Request(new LoginRequestNew { SessionManager = header, UserID = "U1", LoginPassword = "secret" }.ToString());
+            NCExchange nc = new NCExchange { ExchangeCode = "NC" };
+
+            nc.UpdateMarketIndex(NextMessage((int)Constants.RequestTranCode.MarketIndex));
+
+            // The first round's index: 0.2% above its previous close of 22500.
+            MarketIndex index = MarketData.IndexValues["26017"];
+            Assert.Equal(new object[] { "TEST INDEX", "NC", 22545f, 22500f, 45f, 0.2f },
+                new object[] { index.IndexName, index.ExchangeName, index.LTP, index.PreviousClosePrice, index.ChangePoints, index.ChangePercent });
+        }
+    }
+}
