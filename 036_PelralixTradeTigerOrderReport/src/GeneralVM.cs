@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Data;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -33,8 +34,16 @@ namespace Pelralix.TradeTiger.OrderReport
         public string Exchange { get; set; }
 
         /// <summary>
-        /// The report table's rows of the view's exchange: those whose Exchange column holds it. No exchange, the
-        /// names of all and of the user's derivatives, or a table without an Exchange column show every row.
+        /// The codes a report row's Exchange column holds (the window reads the column as the row's ExchangeCode,
+        /// FNOReportWindow.CreatingMarketWatchItems) on the commodity reports, which open under the NCDEX name
+        /// (MainWindow.StringResources.NCDName): MCX and NCDEX (Global.ExchangeCode).
+        /// </summary>
+        private static readonly string[] CommodityCodes = { ExchangeCode.MX.ToString(), ExchangeCode.NX.ToString() };
+
+        /// <summary>
+        /// The report table's rows of the view's exchange: those whose Exchange column holds one of its exchange codes
+        /// (CommodityCodes, ExchangeCodes). No exchange, the names of all and of the user's derivatives, or a table without
+        /// an Exchange column show every row.
         /// </summary>
         public DataView ExchangeRows(DataTable table)
         {
@@ -42,9 +51,21 @@ namespace Pelralix.TradeTiger.OrderReport
             if (!string.IsNullOrEmpty(Exchange) && Exchange != MainWindow.StringResources.AllDerivativesExchangeName
                 && Exchange != MainWindow.StringResources.MyDerivatives && table.Columns.Contains("Exchange"))
             {
-                rows.RowFilter = "Exchange = '" + Exchange.Replace("'", "''") + "'";
+                string[] codes = Exchange == MainWindow.StringResources.NCDName ? CommodityCodes : ExchangeCodes(Exchange);
+                rows.RowFilter = "Exchange IN ('" + string.Join("','", codes) + "')";
             }
             return rows;
+        }
+
+        /// <summary>
+        /// The codes a report row's Exchange column holds for another exchange the openers name: the currency reports'
+        /// (Constants.Currency) NSE and MCX currency (Global.ExchangeCode); any other name stands for itself.
+        /// </summary>
+        private static string[] ExchangeCodes(string exchange)
+        {
+            if (exchange == Constants.Currency)
+                return new[] { ExchangeCode.RN.ToString(), ExchangeCode.RM.ToString() };
+            return new[] { exchange.Replace("'", "''") };
         }
 
         protected void NotifyPropertyChanged(string propertyName)

@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.Portfolio
             this.DataContext = m_ViewModel;
 
             // ToList makes a copy, so the ALL entry inserted below does not enter the global list.
-            m_ViewModel.PortfolioList = ReportServices.PortfolioData.Reference.GeAlltPortfolio().ToList();
+            m_ViewModel.PortfolioList = (ReportServices.PortfolioData.Reference.GeAlltPortfolio() ?? new ReportServices.Portfolio[0]).ToList();
 
             // The ALL entry sits at index 0 to match SelectedIndex="0". Its empty name is also
             // sent as a report request on load.

@@ -42,13 +42,14 @@ namespace Pelralix.TradeTiger.Portfolio
 		public PortfolioSummaryViewModel()
 		{
 			TradeTools.BeginInvoke(new Action(LoadSummaryData));
+			ReportServices.PortfolioCustomData.OnEquityMFSummaryCompleted += LoadSummaryData;
 		}
 
 		private void LoadSummaryData()
 		{
 			equityMFSummaryData = new ObservableCollection<object>();
 
-			IEnumerable<Dictionary<string, object>> summaryRows = ReportServices.PortfolioData.Reference.GetEquityMFData();
+			IEnumerable<Dictionary<string, object>> summaryRows = ReportServices.PortfolioCustomData.Reference.GetEquityMFData();
 
 			foreach (Dictionary<string, object> row in summaryRows)
 			{
@@ -57,6 +58,7 @@ namespace Pelralix.TradeTiger.Portfolio
 					equityMFSummaryData.Add(item.Value);
 				}
 			}
+			FirePropertyChanged("equityMFSummaryData");
 		}
 
 		private void FirePropertyChanged(string propName)

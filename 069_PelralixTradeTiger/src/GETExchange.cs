@@ -44,6 +44,11 @@ namespace Pelralix.TradeTiger
                         StockBoard.StockViewCoreData.Reference.AddStockViewScripDetailsData(string.Join("|", data.Skip(9))
                             .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries).ToList());
                         break;
+                    case TradeRequestTranCode.GetEquityMFSummary:
+                        // The portfolio summary's reply (the JSON rows after the nine header pairs) goes to the portfolio
+                        // reader, which raises the summary page's reload once it has read them.
+                        ReportServices.PortfolioCustomData.Reference.EnQData(tranCode, string.Join("|", data.Skip(9)));
+                        break;
                     case TradeRequestTranCode.EtiOptionChain:
                     case TradeRequestTranCode.EtiFutureChain:
                         {

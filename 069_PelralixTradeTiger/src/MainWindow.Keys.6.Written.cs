@@ -313,10 +313,18 @@ namespace Pelralix.TradeTiger
             return CustomMessageBox.CustomMessageBox.Show(message, CustomMessageBox.Strings.TT_TITLE, button, icon);
         }
 
-        /// <summary>The portfolio: the portfolio summary, docked under the portfolio panel's key.</summary>
+        /// <summary>
+        /// The portfolio: the portfolio summary, docked under the portfolio panel's key, its report requests sent on the
+        /// trading link as the report windows' are (TradeTigerClient.SendOrderReportRequest).
+        /// </summary>
         private void ShowMyPortfolio()
         {
-            OpenKeyToolWindow(Strings.WndPortfolio, () => new PortfolioSummaryView());
+            OpenKeyToolWindow(Strings.WndPortfolio, () =>
+            {
+                PortfolioSummaryView portfolio = new PortfolioSummaryView();
+                portfolio.OnOrderReportRequest += TradeTigerClient.Reference.SendOrderReportRequest;
+                return portfolio;
+            });
         }
 
         /// <summary>Moves the selected row of the last focused market watch to the given place (top, one up, one down, bottom).</summary>

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>A report window's request of a trade link report: sent on the trading link, as the client's other requests.</summary>
-        private void SendOrderReportRequest(Constants.TradeRequestTranCode tranCode, string request)
+        internal void SendOrderReportRequest(Constants.TradeRequestTranCode tranCode, string request)
         {
             TradingServer.SendToPrimary(request, false);
         }

@@ -91,8 +91,8 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Sends the span calculator's request (its fields) to the trading server on the primary link under a span
-		/// calculation header; NFTExchange hands the reply to the calculator.
+		/// Sends the span calculator's request (its fields) to the trading server on the primary link after a span
+		/// calculation header, '|' between them as between the header's pairs; NFTExchange hands the reply to the calculator.
 		/// </summary>
 		private void SpanCalculatorWindow_OnReqForSpanCalc(object sender, string request)
 		{
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger
 				header.SessionID = Constants.SessionID.ToString();
 				header.TransactionCode = tranCode;
 				header.RequestID = Constants.GenerateRequestID(tranCode, "NF");
-				TradingServer.SendToPrimary(header.ToString() + request);
+				TradingServer.SendToPrimary(header.ToString() + "|" + request);
 			}
 			catch (Exception Ex)
 			{

@@ -338,6 +338,14 @@ namespace TradeServer
             {
                 Send(Encoding.Default.GetBytes(StockView(fields)));
             }
+            else if (IsSpanRequest(fields))
+            {
+                Send(Encoding.Default.GetBytes(Span(request, fields)));
+            }
+            else if (IsPortfolioRequest(request))
+            {
+                Send(Encoding.Default.GetBytes(Portfolio()));
+            }
             else if (!AnswerIgnite(request, fields) && !AnswerHitList(fields))
             {
                 Console.WriteLine("TradeServer: no answer for text request " + request.Split('|')[0]);

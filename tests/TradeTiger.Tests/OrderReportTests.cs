@@ -113,29 +113,26 @@ namespace TradeTiger.Tests
 
         // The F&O order report's table as NFOrders forms it from the report's header message (the header's
         // column names, keyed on ClOrdId; PreRequest.GridViewFormation itself reads Global.Constants, whose
-        // WPF fields do not load under Mono), with two orders of two exchanges.
+        // WPF fields do not load under Mono), with two orders of two exchanges (their codes, as the reply gives them).
         private static System.Data.DataTable FnoOrderTable()
         {
             var table = new System.Data.DataTable("NFClOrdId");
             foreach (string column in new[] { "13230", "ClOrdId", "Exchange", "Symbol", "REF" })
                 table.Columns.Add(column);
             table.PrimaryKey = new[] { table.Columns["ClOrdId"] };
-            table.Rows.Add("1", "C100", "NCDEX", "GUARSEED", "RE1");
-            table.Rows.Add("2", "C101", "NSE", "NIFTY", "RE2");
+            table.Rows.Add("1", "C100", "NX", "GUARSEED", "RE1");
+            table.Rows.Add("2", "C101", "NF", "NIFTY", "RE2");
             return table;
         }
 
+        // The rows of an exchange's window: FnoReportsTests.ACommodityReportListsTheSessionsCommodityOrders.
         [Fact]
-        public void AnFnoReportWindowShowsTheRowsOfTheExchangeItWasOpenedFor()
+        public void TheAllAndMyDerivativesReportsAndATableWithoutExchangesShowEveryRow()
         {
             var table = FnoOrderTable();
 
-            var commodity = new NFOrderVM { Exchange = "NCDEX" }.ExchangeRows(table);
-            Assert.Equal(1, commodity.Count);
-            Assert.Equal("GUARSEED", commodity[0]["Symbol"]);
             Assert.Equal(2, new NFOrderVM { Exchange = "AllDerivativesExchangeName" }.ExchangeRows(table).Count);
             Assert.Equal(2, new TurnOverVM { Exchange = "MyDerivatives" }.ExchangeRows(table).Count);
-            Assert.Equal(0, new UlMarginVM { Exchange = "Currency" }.ExchangeRows(table).Count);
             table.Columns.Remove("Exchange");
             Assert.Equal(2, new NFOrderVM { Exchange = "NCDEX" }.ExchangeRows(table).Count);
         }
