@@ -400,34 +400,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
         }
 
-        private void btnDelete_Click(object sender, RoutedEventArgs e)
-        {
-            bool result = false;
-            try
-            {
-                // Only an ObservableCollection<Condition> source can be edited here. Any other
-                // source leaves the grid untouched.
-                ObservableCollection<Condition> itemSource = fi.ItemsSource as System.Collections.ObjectModel.ObservableCollection<Condition>;
-                if (itemSource == null)
-                {
-                    return;
-                }
-
-                // Removing a null or absent current item returns false and changes nothing.
-                result = itemSource.Remove(fi.CurrentItem as Condition);
-                // Editing is disabled once the last condition is gone, since there is nothing left
-                // to act on.
-                if (itemSource.Count <= 0)
-                {
-                    ez.IsEnabled = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.OnLogGenerator(this, "Error in btn Delete click" + ex.Message + " : " + ex.StackTrace);
-            }
-        }
-
         private void cmbRightOp_Initialized(object sender, EventArgs e)
         {
             try

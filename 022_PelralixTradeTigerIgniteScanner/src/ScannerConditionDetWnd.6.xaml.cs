@@ -85,63 +85,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
         }
 
         /// <summary>
-        /// Reruns the selected scan in the background. Unlike editing, it returns on an empty list;
-        /// a null selection throws and is logged by the catch.
-        /// </summary>
-        private void mnuScanRep_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                #region System Default Scan check
-                if (gb.Items.Count == 0)
-                {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.NoCondIsExists, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
-                    return;
-                }
-                #endregion
-
-                string[] selectedItem = gb.SelectedItem.ToString().Split(new string[] { StringResources.TitleSeperator }, StringSplitOptions.RemoveEmptyEntries);
-                var strSelectedItem = selectedItem[1].ToString().Substring(0, selectedItem[1].ToString().IndexOf("("));
-                foreach (var item in igMain.AllConditions)
-                {
-                    ConditionCollection Colln1 = item.ConditionList.Where(p => p.Name == strSelectedItem).FirstOrDefault();
-                    if (Colln1 != null)
-                    {
-                        // Runs for every group holding the name, not just the first; the
-                        // BackgroundWorker check keeps the run from starting twice.
-                        fk.IsSelected = true;
-
-                        if (OnScanRunRequest != null)
-                            OnScanRunRequest(Colln1.ScanId, Colln1.Predefined, Colln1.Name);
-
-                        Pelralix.TradeTiger.Global.UAT.UATScanner_Data UATScannerData = new Pelralix.TradeTiger.Global.UAT.UATScanner_Data();
-                        UATScannerData.ScanID = Colln1.ScanId;
-                        // ScanIDs starting with "tt" are reported as predefined; Substring(0, 2)
-                        // throws on IDs shorter than two characters.
-                        UATScannerData.Predefined = (Colln1.ScanId.Substring(0, 2) == "tt") ? "Predefined" : "New";
-                        UATScannerData.Status = "Accessed";
-                        UATScannerData.IsIgniteUser = (UserResourceManager.IsAccessAllow() || UserInfo.DicModule.ContainsKey(eAccessModule.IgniteScanner)) ? true : false;
-
-                        if (!backgroundWorker1.IsBusy)
-                        {
-                            // A busy worker means a run is already in progress; the click then
-                            // only refreshes the selection and the callback, and the progress bar
-                            // stays as it was.
-                            backgroundWorker1.RunWorkerAsync();//call backthread
-                            //progress bar
-                            ge.Visibility = Visibility.Visible;
-                        }
-                    }
-                }
-            }
-            catch (Exception Ex)
-            {
-                GeneralEvents.Reference.LogError(this, "In module( mnuScanRep_Click) exception " + Ex.Message + StringResources.ErrorStatus + Ex.StackTrace + ")");
-            }
-        }
-
-        /// <summary>
         /// Rebuilds ConditionManager.FilteredOperands, the shared list the operand editor offers,
         /// each time the editor gains focus, based on the selected left-side condition. The list is
         /// cleared first, so operands from the previous row never carry over.

@@ -1,9 +1,10 @@
 namespace Pelralix.TradeTiger.Tools
 {
     /// <summary>
-    /// The texts and keys the tell-a-friend screen reads. EmailID is the key UserInfo keeps the
+    /// The texts and keys the tell-a-friend screen and the scanner window's run read. EmailID is the key UserInfo keeps the
     /// e-mail address under; no file gives the other texts, so each is its own name (the
-    /// instructions token must not be empty: the screen replaces it in its label).
+    /// instructions token must not be empty: the screen replaces it in its label), but TitleSeperator, which joins a
+    /// scan's set and name in the scanner's scan list and splits them again (ScannerConditionDetWnd.mnuScanRep_Click).
     /// </summary>
     public static class StringResources
     {
@@ -19,5 +20,8 @@ namespace Pelralix.TradeTiger.Tools
         public const string COR666 = "COR666";
         public const string COR667 = "COR667";
         public const string COR1021 = "COR1021";
+        public const string NoCondIsExists = "NoCondIsExists";
+        public const string ErrorStatus = "ErrorStatus";
+        public const string TitleSeperator = " - ";
     }
 }
