@@ -359,19 +359,26 @@ namespace Pelralix.TradeTiger
             TradingServer.SendToPrimary(datatosend, false);
         }
 
-        /// <summary>An Ignite call performance request for a date range.</summary>
+        /// <summary>
+        /// An Ignite call performance request for a date range (the performance screen's Show: token, dates and module
+        /// under the code it names): sent to the trading server as the client's other Ignite requests of a code and a
+        /// query (OnIgniteHitListGenerateRequest).
+        /// </summary>
         private void oInvokeIgnitePerfom(string fromToDate, Constants.TradeRequestTranCode transcode)
         {
+            SendTradeRequest(transcode, fromToDate);
         }
 
-        /// <summary>An Ignite call's order.</summary>
+        /// <summary>An Ignite call's order, with the tick it is placed at: the order window, as a TradeHunter call's order.</summary>
         private void oIgnitePlaceOrder(IOrder orderInfo, Tick tick)
         {
+            PopulateOrder(orderInfo, tick, OrderInvoke.LocalOrder, 0);
         }
 
-        /// <summary>An Ignite call performance grid saved as a report.</summary>
+        /// <summary>An Ignite call performance grid saved as a report (ExportIgniteCallPerformance).</summary>
         private void OIgniteReport(object grid)
         {
+            ExportIgniteCallPerformance(grid);
         }
 
         /// <summary>An Ignite call performance row's chart: the scrip's chart is opened.</summary>
@@ -380,9 +387,10 @@ namespace Pelralix.TradeTiger
             InvokeGraph(exchangeName, scripCode, true);
         }
 
-        /// <summary>An Ignite call watch order.</summary>
+        /// <summary>An Ignite call watch order: the order window, as the scanner's order (ScannerCondition_OnMarketWatchAction).</summary>
         private void oIgniteOrderPlace(OrderInfo orderInfo)
         {
+            ShowBulkOrderWindow(orderInfo, true);
         }
 
         /// <summary>An Ignite call watch row's pop-up: shown through the client's Ignite pop-up distributor.</summary>
@@ -392,19 +400,26 @@ namespace Pelralix.TradeTiger
             ignitePopupDistributor.ShowIgniteCallPopup(callWatch.Exchange, callWatch.ScripName, prodType, callWatch.IgniteCallID);
         }
 
-        /// <summary>An Ignite call watch row's alert.</summary>
+        /// <summary>An Ignite call watch row's alert (OnIgniteCallSetAlert).</summary>
         private void oIgniteSetAlert(SetAlert openStatus, IgniteCallWatchVM callWatch)
         {
+            OnIgniteCallSetAlert(openStatus, callWatch);
         }
 
-        /// <summary>An Ignite call was updated.</summary>
+        /// <summary>
+        /// An Ignite call was updated: the call goes to the trading server under the code given, as the client's other
+        /// requests about one call (IgniteBusinessObjects_OnProcessCallLogRequest: the login id and the call's id).
+        /// </summary>
         private void oIgniteCall_Updated(Tuple<IgniteCall, Constants.TradeRequestTranCode> inParams, Constants.eAccessModule pType)
         {
+            if (inParams != null && inParams.Item1 != null)
+                SendTradeRequest(inParams.Item2, UserInfo.LoginId + "#" + inParams.Item1.IgniteCallID);
         }
 
-        /// <summary>An Ignite call watch grid saved as a report.</summary>
+        /// <summary>An Ignite call watch grid saved as a report (ExportIgniteCalls).</summary>
         private void OIgniteCallsReport(object grid)
         {
+            ExportIgniteCalls(grid);
         }
 
         /// <summary>An Ignite call's chart: the call's scrip chart is opened.</summary>

@@ -243,27 +243,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void OnIgniteCallSetAlert(SetAlert setAlert, IgniteCallWatchVM igniteCall)
-        {
-            try
-            {
-                switch (setAlert)
-                {
-                    // As with hit alerts, a new call alert window opens only for None or Deactive.
-                    case SetAlert.None:
-                    case SetAlert.Deactive:
-                        IgniteCallAlert.Instance(app, "Alert Manager - Call - New Alert", igniteCall, "");
-                        break;
-                    case SetAlert.Active:
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(44920, ex));
-            }
-        }
-
         public void ShowIgniteHLPopup(string exchange, string scripName, int igniteCallId)
         {
             try
@@ -460,27 +439,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        internal void InitializeIgniteCallAlert()
-        {
-            try
-            {
-                if (igniteCallAlert == null)
-                {
-                    igniteCallAlert = new IgniteCallAlert();
-
-
-                    igniteCallAlert.Closeview += this.OnIgniteCallAlertClosed;
-
-                    igniteCallAlert.CallSaveAlert += this.OnIgniteCallSaveAlert;
-                    igniteCallAlert.CallDelAlert += this.OnIgniteCallDeleteAlert;
-                }
-            }
-            catch (Exception ex)
-            {
-                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(5322, ex));
-            }
-        }
-
         internal void InitializeIgniteHitsAlert()
         {
             try
@@ -519,26 +477,6 @@ namespace Pelralix.TradeTiger
         private void OnIgniteHitsAlertClosed(string sName)
         {
             app.CloseWindow(sName);
-        }
-
-        private void OnIgniteCallDeleteAlert(CIgniteCallAlert saveAlert)
-        {
-            try
-            {
-                // A call alert is deleted by its code and the login id, in the same form as hit
-                // alerts.
-                this.SendTradeRequest(
-                    Constants.TradeRequestTranCode.IgniteDelAlert, saveAlert.CIgniteCode.ToString() + "#" + Global.UserInfo.LoginId);
-            }
-            catch (Exception ex)
-            {
-                Global.GeneralEvents.Reference.WriteLog(Global.utils.GetExceptionInformation(56470, ex));
-            }
-        }
-
-        private void OnIgniteCallAlertClosed()
-        {
-            app.CloseWindow("Alert Manager - Call - New Alert");
         }
 
         internal void InitializeIgniteAlert()
