@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GenTradeExchange = new GETExchange();
+                GenTradeExchange = GETExchange.GetInstance();
                 GenTradeExchange.Init(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
                 GenTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(GenTradeExchange_OnOrderTradeConfirmation);
                 GenTradeExchange.OnClientListCompleted += new GETExchange.OnClientListCompletedHanlder(GenTradeExchange_OnClientListCompleted);
