@@ -101,17 +101,6 @@ namespace Pelralix.TradeTiger
             contextMenu.mnuItemMFHideUnHide.Click += new System.Windows.RoutedEventHandler(mnuItemMFHideUnHide_Click);
             //End
 
-            //Start For Strategy
-            stgycontextMenu.mnuItemAddComb.Click += new System.Windows.RoutedEventHandler(mnuItemAddComb_Click);
-            stgycontextMenu.mnuItemRemoveComb.Click += new System.Windows.RoutedEventHandler(mnuItemRemoveComb_Click);
-            stgycontextMenu.mnuItemRemoveCombs.Click += new System.Windows.RoutedEventHandler(mnuItemRemoveCombs_Click);
-            stgycontextMenu.mnuItemSaveStgyScripList.Click += new System.Windows.RoutedEventHandler(mnuItemSaveStgyScripList_Click);
-            stgycontextMenu.mnuItemLoadStgyScripList.Click += new System.Windows.RoutedEventHandler(mnuItemLoadStgyScripList_Click);
-            stgycontextMenu.mnuItemSaveToFileStgy.Click += new System.Windows.RoutedEventHandler(mnuItemSaveToFileStgy_Click);
-            stgycontextMenu.mnuItemViewMarketDepthStgy.Click += new System.Windows.RoutedEventHandler(mnuItemViewMarketDepthStgy_Click);
-            stgycontextMenu.mnuItemStrategySetting.Click += new System.Windows.RoutedEventHandler(mnuItemStrategySetting_Click);
-            stgycontextMenu.mnuItemstgyMonitor.Click += new System.Windows.RoutedEventHandler(mnuItemstgyMonitor_Click);
-            //End
             InitializeContextMenuEventsForStrategyMarketWatch();
             // The mktCMenu items are wired after the strategy market-watch menus have been set up.
             mktCMenu.mnuItemCopy.Click += new System.Windows.RoutedEventHandler(mnuItemCopy_Click);

@@ -589,25 +589,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        void stgyMonitor_OnEditStgy(CStrategyMaster oStgyMaster)
-        {
-            try
-            {
-                // The edit window is opened before it is filled, so StgySettingWindow exists when
-                // PopulateDataInStgySettingControl runs; iseditStgySetting marks the later save as
-                // an edit.
-                CCP.OpenToolWindow(this, Constants.EDIT_STRATEGY);
-
-                CMP.PopulateDataInStgySettingControl(Global.EC.StgySettingWindow, oStgyMaster);
-                Global.EC.iseditStgySetting = true;
-                CCP.SetFocusOnToolWindow(Global.EC, Constants.STRATEGY_SETTING);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogError(ccnv.ClassName(), Logger.Logger.GetCurrentMethod(), ex);
-            }
-        }
-
         private void stgyMonitor_OnStopStgyHanlder(CStrategyMaster oStgyMaster)
         {
             try

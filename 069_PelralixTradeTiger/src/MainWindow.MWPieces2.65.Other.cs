@@ -403,10 +403,6 @@ namespace Pelralix.TradeTiger
         {
             execute_F7();
         }
-        private void stgymktWatchControl_OnStgySettingShortcuthancler(object shortcutkey)
-        {
-            execute_F4_2();
-        }
         private void stgymktWatchControl_OnLoadScripShortCut(object shortcutkey)
         {
             execute_ctl_F4_1();

@@ -23,11 +23,13 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// A new strategy monitor whose start and stop buttons reach the strategy process: a started strategy is
-        /// registered and activated there (StgyProcess.StartStrategy), a stopped one stopped (StopStrategy).
+        /// registered and activated there (StgyProcess.StartStrategy), a stopped one stopped (StopStrategy); its edit
+        /// opens the strategy on the setting screen (stgyMonitor_OnEditStgy).
         /// </summary>
-        private static StrategyMonitorControl NewStrategyMonitor()
+        private StrategyMonitorControl NewStrategyMonitor()
         {
             StrategyMonitorControl monitor = new StrategyMonitorControl();
+            monitor.OnEditStgy += stgyMonitor_OnEditStgy;
             monitor.OnStartStgy += StgyProcess.StgyRef.StartStrategy;
             monitor.OnStopStgy += StgyProcess.StgyRef.StopStrategy;
             monitor.OnStartAllStgy += strategies => strategies.ForEach(StgyProcess.StgyRef.StartStrategy);

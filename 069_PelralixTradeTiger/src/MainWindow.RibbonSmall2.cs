@@ -66,12 +66,15 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// A new strategy watch under key (NewStgyMarketWatch_Click): kept in the feed's strategy watch collection, made
-        /// the last focused one and docked; the next watch takes the next index.
+        /// the last focused one and docked; the next watch takes the next index. Its F4 and its grid's context menu reach
+        /// the strategy setting screen (as the first commit's CreateBlankStgyMktWatchWindow hooks them).
         /// </summary>
         private StrategyMarketWatchControl NewStrategyMarketWatch(string key, bool isColumnVisibilitySet)
         {
             StrategyMarketWatchControl stgyWatch = new StrategyMarketWatchControl();
+            stgyWatch.OnStgySettingShortcut += stgymktWatchControl_OnStgySettingShortcuthancler;
             stgyWatch.Caption = key;
+            stgyWatch.grdView.ContextMenu = stgycontextMenu.cmStgyMarketWatch;
             TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[key] = stgyWatch;
             Constants.LastFocusedStgyMarketWatch = key;
             StgyMarketWatchIndex++;

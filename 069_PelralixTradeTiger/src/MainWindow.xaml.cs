@@ -154,6 +154,8 @@ namespace Pelralix.TradeTiger
 
                 lblVersion.Content = Constants.tradetigerVersion.ToString();
                 dockSiteMain.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
+                // The strategy watch's context menu items (MainWindow.48's strategy block).
+                InitializeContextMenuEventsForStrategyMarketWatch();
                 // The ribbon items' copies on the quick access toolbar (MainWindow.73 attaches Ribbon_Clone to each item's clone
                 // event, which bubbles to the ribbon).
                 ribbonMain.AddHandler(Microsoft.Windows.Controls.Ribbon.RibbonQuickAccessToolBar.CloneEvent, new Microsoft.Windows.Controls.Ribbon.RibbonQuickAccessToolBarCloneEventHandler(Ribbon_Clone));
