@@ -27,6 +27,15 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>The screen the order comes from (the stock board writes its code).</summary>
         public string OrderSource { get; set; }
 
+        /// <summary>The field of the stock board row the details are read for (its list's DocNoteValidity).</summary>
+        public string FieldName { get; set; }
+
+        /// <summary>The key of the details' scrip as the stock board names its rows and charts: exchange and scrip code.</summary>
+        public string BuildPriceDetailsKey()
+        {
+            return Exchange + "_" + ScripCode;
+        }
+
         /// <summary>
         /// Asks for a normal order of the scrip on the side given, through the program's order event
         /// (GeneralEvents.RaiseOnOrder); the order type and the short-sell flag are the caller's.

@@ -11,23 +11,6 @@ namespace Pelralix.TradeTiger.StockBoard
 {
     public partial class StockViewCoreData : Notifier, IDisposable
     {
-        #region Events.....
-        /// <summary>
-        /// Subscribers are stored in a static delegate, so they outlive any single instance until
-        /// removed.
-        /// </summary>
-        public static event OnSendStockViewSubscriptionRequest OnSendSubscriptionRequest
-        {
-            add
-            {
-                OnOnSendStockViewSubscriptionRequest += value;
-            }
-            remove
-            {
-                OnOnSendStockViewSubscriptionRequest -= value;
-            }
-        }
-        #endregion
 
         #region Handle Which Officescrip message request....
         /// <summary>

@@ -334,26 +334,6 @@ namespace Pelralix.TradeTiger.StockBoard
 		{
 		}
 
-		/// <summary>
-		/// Returns the shared list itself, not a copy; the lock is held only while the reference is
-		/// read, so callers that go through it are not protected.
-		/// </summary>
-		public IList<StockViewDashBoard> GetStockViews()
-		{
-			try
-			{
-				lock (this._library)
-				{
-					return this._library;
-				}
-			}
-			catch (Exception exception)
-			{
-				GeneralEvents.Reference.InvokeApplicationErrorLog("Stock View Dash Board  : ", exception.Message);
-			}
-			return null;
-		}
-
 		public IEnumerable<FinancialYears> GetFinancialYears(int scripCode)
 		{
 			try

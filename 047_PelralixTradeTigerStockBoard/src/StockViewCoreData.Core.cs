@@ -10,11 +10,32 @@ namespace Pelralix.TradeTiger.StockBoard
     using System.Windows.Threading;
 
     // Members of the data holder that its constructor, the company details view and the client reach, moved unchanged
-    // out of the pieces that stay out: AddKeyToDictionary from .2; Dispose, Dispose(bool), Cleanup and
-    // RaiseRefreshRequest from .12; the reader of the scrips' details, AddStockViewScripDetailsData, from
-    // StockView.Core.cs.
+    // out of the pieces that stay out: the stock board list's subscription event OnSendSubscriptionRequest and
+    // AddKeyToDictionary from .2; Dispose, Dispose(bool), Cleanup and
+    // RaiseRefreshRequest from .12; the reader of the scrips' details, AddStockViewScripDetailsData, and the stock
+    // board's rows from the stock view's scrips, UpdateStockViewDashBoards with the news captions it refreshes
+    // (UpdateNews: a news item's ScripName, NewsTypeId, NewsDateTime and HeadLines are what stood as its Symbol,
+    // NewsType, ExchangeTime/PublishDateTime and News), from StockView.Core.cs; the board's rows, GetStockViews, from .5.
     public partial class StockViewCoreData
     {
+        #region Events.....
+        /// <summary>
+        /// Subscribers are stored in a static delegate, so they outlive any single instance until
+        /// removed.
+        /// </summary>
+        public static event OnSendStockViewSubscriptionRequest OnSendSubscriptionRequest
+        {
+            add
+            {
+                OnOnSendStockViewSubscriptionRequest += value;
+            }
+            remove
+            {
+                OnOnSendStockViewSubscriptionRequest -= value;
+            }
+        }
+        #endregion
+
         /// <summary>
         /// Seeds an empty entry for each of these tran codes. Codes already present keep their
         /// current lists, so calling this twice is harmless.
@@ -237,5 +258,214 @@ namespace Pelralix.TradeTiger.StockBoard
                 GeneralEvents.Reference.LogException("StockView.StockViewScripDetailsData", exception);
             }
         }
+
+        /// <summary>
+        /// Method to update stockview dashboards
+        /// </summary>
+        /// <param name="e">List of scrip details</param>
+        private void UpdateStockViewDashBoards(List<StockViewScrip> e)
+        {
+            try
+            {
+                StockViewDashBoard stockViewDashboard = null;
+                // An empty list does nothing, not even the news refresh.
+                if (e.Count > 0)
+                {
+                    lock (_library)
+                    {
+                        foreach (var item in e)
+                        {
+                            //where dashboards are existing same code
+                            stockViewDashboard = _library.FirstOrDefault(x => x.ScripCode == item.ScripCode);
+                            if (stockViewDashboard == null)
+                            {
+                                // An unknown scrip is added only when its exchange time is
+                                // positive. A non-positive time for an unknown scrip is ignored.
+                                if (item.ExchangeTimeLong > 0)
+                                {
+                                    stockViewDashboard = new StockViewDashBoard();
+                                    stockViewDashboard.Source = ((char)Sources.RTN).ToString();
+                                    stockViewDashboard.ScripCode = item.ScripCode;
+                                    stockViewDashboard.TickerSymbol = item.TickerSymbol;
+                                    stockViewDashboard.Exchange = item.Exchange;
+                                    // The restricted flag is set only when a dashboard is created,
+                                    // never on later updates.
+                                    if (_scripListForNews.Contains(item.ScripCode))
+                                    {
+                                        stockViewDashboard.IsScripRestricted = true;
+                                    }
+                                    _library.Add(stockViewDashboard);
+                                }//else is for delta items also will come             
+                            }
+                            else if (item.ExchangeTimeLong <= 0)
+                            {
+                                // A non-positive exchange time removes an existing dashboard.
+                                _library.Remove(stockViewDashboard);
+                            }
+                            else
+                            {
+                                stockViewDashboard.ScripCode = item.ScripCode;
+                                stockViewDashboard.TickerSymbol = item.TickerSymbol;
+                                stockViewDashboard.Exchange = item.Exchange;
+                                _library.Add(stockViewDashboard);
+                            }
+                        }//foreach end
+                    }
+                    //if logging is enable then count wrte in log
+                    if (GeneralEvents.Reference.IsLog)
+                    {
+                        GeneralEvents.Reference.LogEvent(null, "StockView DashBoard count" + _library.Count);
+                    }
+
+                    // This projection reads _library after its lock has been released.
+                    List<MarketWatchItem> MarketWatchItemdata = _library.Select(x => new MarketWatchItem()
+                    {
+                        ScripCode = x.ScripCode.ToString(),
+                        Exchange = x.Exchange,
+                        InstrumentType = x.InstrumentType,
+                        TickerSymbol = x.TickerSymbol
+                    }).Distinct().ToList();
+
+                    // Passing false means captions are set from news without the reset step.
+                    UpdateNews(MarketWatchItemdata, false);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView UpdateStockView", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to update news
+        /// </summary>
+        /// <param name="e">List of scrip deatils</param>
+        /// <param name="isUpdateOnDelta">Bool value</param>
+        private void UpdateNews(List<MarketWatchItem> e, bool isUpdateOnDelta)
+        {
+            try
+            {
+                StockViewDashBoard stockViewDashBoard = null;
+                // If _newsViews is empty, everything skips to the type 2 pass.
+                if (_newsViews.Count > 0)
+                {
+                    if (e.Count > 0)
+                    {
+                        lock (_newsViews)
+                        {
+                            // Rows are matched on ticker symbol, but grouping and the dashboard
+                            // lookup below use the news item's scrip code.
+                            var result = from entry in e
+                                         join news in _newsViews
+                                         on entry.TickerSymbol equals news.ScripName
+                                         select new
+                                         {
+                                             MarketWatchItem = entry,
+                                             NewsView = news
+                                         };
+                            // Only type 1 news is counted. Ordering before grouping keeps each
+                            // group newest first in LINQ to Objects, so ElementAt(0) is the latest
+                            // item. For example, three type 1 items for scrip 500 at times 10, 20
+                            // and 30 give a caption of 3 and the news from time 30.
+                            var finalResult = result.Where(x => x.NewsView.NewsTypeId == 1).OrderByDescending(x => x.NewsView.NewsDateTime).GroupBy(x => x.NewsView.ScripCode, x => x.NewsView).Select(g => new
+                            {
+                                Count = g.Count(),
+                                NewsView = g.Select(x => x).ElementAt(0)
+                            });
+                            //Where news count is greater than 0 and match sccrip code same show as news count and view corner news
+                            lock (_library)
+                            {
+                                if (finalResult.Count() > 0)
+                                {
+                                    foreach (var item in finalResult)
+                                    {
+                                        stockViewDashBoard = _library.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
+                                        if (stockViewDashBoard != null)
+                                        {
+                                            stockViewDashBoard.NewNewsCaption = item.Count;
+                                            stockViewDashBoard.NewsType = item.NewsView.HeadLines;
+                                            stockViewDashBoard.NewsDateTime = item.NewsView.NewsDateTime.ToString();
+                                        }
+                                    }
+                                }
+                                //where news count is zero then reset news count as zero
+                                if (isUpdateOnDelta)
+                                {
+                                    if (e.Count > 0)
+                                    {
+                                        foreach (MarketWatchItem item in e)
+                                        {
+                                            string symbol = Utility.ConvertStringToString(item.TickerSymbol);
+                                            stockViewDashBoard = _library.FirstOrDefault(x => x.TickerSymbol == symbol);
+                                            if (stockViewDashBoard != null)
+                                            {
+                                                stockViewDashBoard.NewNewsCaption = 0;
+                                                stockViewDashBoard.NewsType = String.Empty;
+                                                stockViewDashBoard.NewsDateTime = String.Empty;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        // Because of this return, the type 2 pass below runs only when e is empty
+                        // or _newsViews is empty. When _newsViews is empty that pass finds nothing.
+                        return;
+                    }
+                }
+
+                lock (_newsViews)
+                {
+                    // The type 2 pass covers all of _newsViews regardless of e. It picks the newest item
+                    // per scrip code, and Count is the number of items in that group.
+                    var result = _newsViews.Where(x => x.NewsTypeId == 2).OrderByDescending(x => x.NewsDateTime).GroupBy(x => x.ScripCode).Select(g => new
+                    {
+                        Count = g.Count(),
+                        NewsView = g.Select(x => x).ElementAt(0)
+                    });
+
+                    if (result.Count() > 0)
+                    {
+                        lock (_library)
+                        {
+                            foreach (var item in result)
+                            {
+                                stockViewDashBoard = _library.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
+                                if (stockViewDashBoard != null)
+                                {
+                                    stockViewDashBoard.NewNewsCaption = item.Count;
+                                    stockViewDashBoard.NewsType = item.NewsView.HeadLines;
+                                    stockViewDashBoard.NewsDateTime = item.NewsView.NewsDateTime.ToString();
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.UpdateNews", exception);
+            }
+        }
+
+		/// <summary>
+		/// Returns the shared list itself, not a copy; the lock is held only while the reference is
+		/// read, so callers that go through it are not protected.
+		/// </summary>
+		public IList<StockViewDashBoard> GetStockViews()
+		{
+			try
+			{
+				lock (this._library)
+				{
+					return this._library;
+				}
+			}
+			catch (Exception exception)
+			{
+				GeneralEvents.Reference.InvokeApplicationErrorLog("Stock View Dash Board  : ", exception.Message);
+			}
+			return null;
+		}
     }
 }

@@ -260,5 +260,63 @@ namespace Pelralix.TradeTiger.StockBoard
             IndexView view = _indexViews.FirstOrDefault(v => v.IndexName == subsector);
             return view == null ? 0f : view.PrevClose;
         }
+
+        /// <summary>
+        /// The stock view's data for the stock board (TradeTigerClient.InitSetViewDashBoard, where it stood as the
+        /// session's): the server is asked for the stock view's scrips (StockViewScrips, a trading link request with the
+        /// session and client), which AddStockViewScrips reads when they come.
+        /// </summary>
+        public void InitializeStockViewData()
+        {
+            OrderReportHeader request = new OrderReportHeader
+            {
+                TranCode = ((int)TradeRequestTranCode.StockViewScrips).ToString(),
+                SessionId = Constants.SessionID.ToString(),
+                ClientCode = Constants.ClientId,
+            };
+            RaiseOnServerRequest(TradeRequestTranCode.StockViewScrips, request.ToString());
+        }
+
+        /// <summary>
+        /// The stock view's scrips the server lists, one record each (scrip code|ticker|exchange|exchange time), as the
+        /// stock board's rows take them (UpdateStockViewDashBoards: a time above 0 adds or keeps the scrip, else it leaves).
+        /// </summary>
+        public void AddStockViewScrips(List<string> data)
+        {
+            UpdateStockViewDashBoards(data.Select(record => record.Split('|')).Select(fields => new StockViewScrip
+            {
+                ScripCode = Convert.ToInt32(fields[0]),
+                TickerSymbol = fields[1],
+                Exchange = fields[2],
+                ExchangeTimeLong = Convert.ToInt64(fields[3]),
+            }).ToList());
+        }
+
+        /// <summary>Whether the stock board holds a row of the ticker.</summary>
+        public bool IsStockExists(string tickerSymbol)
+        {
+            lock (_library)
+            {
+                return _library.Any(row => row.TickerSymbol == tickerSymbol);
+            }
+        }
+
+        /// <summary>The stock board's scrips to subscribe or release on the feed (the client hears OnLtpRequest).</summary>
+        internal void RaiseLtpRequest(bool isSubscribe, List<MarketWatchItem> scrips)
+        {
+            if (OnLtpRequest != null && scrips.Count > 0)
+            {
+                OnLtpRequest(isSubscribe, scrips);
+            }
+        }
+
+        /// <summary>Orders of the stock board's scrips for a bulk order (OnPlaceBulkOrder, which the board hands on).</summary>
+        internal void RaisePlaceBulkOrder(OrderInfo order, List<OrderInfo> orders)
+        {
+            if (OnPlaceBulkOrder != null)
+            {
+                OnPlaceBulkOrder(order, orders);
+            }
+        }
     }
 }

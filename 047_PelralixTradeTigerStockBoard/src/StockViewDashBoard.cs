@@ -440,6 +440,26 @@ namespace Pelralix.TradeTiger.StockBoard
                 count = count + 1;
             }
         }
+
+        // Written for the stock board's reader (UpdateStockViewDashBoards, UpdateNews) and list (UCStockTabContent).
+        /// <summary>Where the row came from (Sources).</summary>
+        public string Source { get; set; }
+        /// <summary>The scrip's ticker, which the list shows and the news items are matched on.</summary>
+        public string TickerSymbol { get; set; }
+        /// <summary>The scrip is one of the favourites kept for news.</summary>
+        public bool IsScripRestricted { get; set; }
+        public string InstrumentType { get; set; }
+        /// <summary>The number of the scrip's latest news items, their newest headline and its time.</summary>
+        public int NewNewsCaption { get; set; }
+        public string NewsType { get; set; }
+        public string NewsDateTime { get; set; }
+        /// <summary>The scrip's token on its exchange: its code.</summary>
+        public int Token { get { return ScripCode; } }
+        /// <summary>The row's key: its exchange and scrip code.</summary>
+        public string Key { get { return Exchange + "_" + ScripCode; } }
+        /// <summary>The ticker and last price as the list's columns name them (UCStockTabContent.xaml).</summary>
+        public string Symbol { get { return TickerSymbol; } }
+        public float LTP { get { return LTPrice; } }
     }
 
     /// <summary>

@@ -19,5 +19,12 @@ namespace Pelralix.TradeTiger.StockBoard
         /// </summary>
         public int UpdateVersion { get; set; }
         public bool IsActive { get; set; }
+
+        // Written for the stock board's reader (StockViewCoreData.UpdateStockViewDashBoards): a scrip of the board as
+        // the server lists it, its exchange time above 0 keeping it on the board.
+        public int ScripCode { get; set; }
+        public string TickerSymbol { get; set; }
+        public string Exchange { get; set; }
+        public long ExchangeTimeLong { get; set; }
     }
 }

@@ -60,10 +60,10 @@ namespace Pelralix.TradeTiger.StockBoard
             contextMenu.mnuItemAddToMarketWatch.Click += new System.Windows.RoutedEventHandler(mnuItemAddToMarketWatch_Click);
             contextMenu.mnuItemViewChart.Click += new System.Windows.RoutedEventHandler(mnuItemViewChart_Click);
             contextMenu.mnuItemUpdateNetPosition.Click += new System.Windows.RoutedEventHandler(mnuItemUpdateNetPosition_Click);
-            // Both handlers are attached to the shared eventSubscriptionMain in the constructor
+            // Both handlers are attached to the data holder's static events in the constructor
             // and are never detached here.
-            eventSubscriptionMain.GridContextChanged += new OnFavouriteLimitReachedHandler(this.eventSubscriptionMain_OnFavouriteLimitReached);
-            eventSubscriptionMain.SendStockViewSubscriptionRequest += new OnSendStockViewSubscriptionRequest(this.SendSubscriptionRequest);
+            StockViewCoreData.OnFavLimitReached += new OnFavouriteLimitReachedHandler(this.eventSubscriptionMain_OnFavouriteLimitReached);
+            StockViewCoreData.OnSendSubscriptionRequest += new OnSendStockViewSubscriptionRequest(this.SendSubscriptionRequest);
             
         }
 
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (DotNetInitialization.ObjectsContainer.ViewMode == eStockViewFeed.DashBoard)
+                if (StockViewCoreData.Reference.CurrentFeed == eStockViewFeed.DashBoard)
                 {
                     // Work is queued on the main window's dispatcher, so InitialProcesses runs on
                     // the UI thread even when the event is raised from another thread.
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.RegularBuy);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.RegularBuy);
             }
             catch (System.Exception ex)
             {
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.RegularSell);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.RegularSell);
             }
             catch (System.Exception ex)
             {
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.EMFSell);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.EMFSell);
             }
             catch (System.Exception ex)
             {
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.EMFBuy);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.EMFBuy);
             }
             catch (System.Exception ex)
             {
@@ -163,8 +163,8 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                this.priceDetails.ProductType = ProductType.MIS;
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BigTradePlusSell);
+                this.priceDetails.PType = ProductType.MIS;
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BigTradePlusSell);
             }
             catch (System.Exception ex)
             {
@@ -176,8 +176,8 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                this.priceDetails.ProductType = ProductType.MIS;
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BigTradePlusBuy);
+                this.priceDetails.PType = ProductType.MIS;
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BigTradePlusBuy);
             }
             catch (System.Exception ex)
             {
@@ -189,8 +189,8 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                this.priceDetails.ProductType = ProductType.MIS;
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BigTradePlusWithTSLSell);
+                this.priceDetails.PType = ProductType.MIS;
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BigTradePlusWithTSLSell);
             }
             catch (System.Exception ex)
             {
@@ -202,8 +202,8 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                this.priceDetails.ProductType = ProductType.MIS;
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BigTradePlusWithTSLBuy);
+                this.priceDetails.PType = ProductType.MIS;
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BigTradePlusWithTSLBuy);
             }
             catch (System.Exception ex)
             {
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.MAXpBuy);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.MAXpBuy);
             }
             catch (System.Exception ex)
             {
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.MAXpSell);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.MAXpSell);
             }
             catch (System.Exception ex)
             {
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BracketBuy);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BracketBuy);
             }
             catch (System.Exception ex)
             {
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BracketSell);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BracketSell);
             }
             catch (System.Exception ex)
             {
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BracketWithTSLBuy);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.BracketWithTSLBuy);
             }
             catch (System.Exception ex)
             {
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BracketWithTSLSell);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.BracketWithTSLSell);
             }
             catch (System.Exception ex)
             {
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.IgniteBuy);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Buy, Constants.IgOrderType.IgniteBuy);
             }
             catch (System.Exception ex)
             {
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.IgniteSell);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.IgniteSell);
             }
             catch (System.Exception ex)
             {
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 int iToken = Common.ParseInt(Convert.ToString(grdControlStockData.GetFocusedRowCellValue(stocktokenCol)));
-                Common.CallScripDetailsInfo(DotNetInitialization.ObjectsContainer, iToken, Common.BuildPriceDetailsKey(priceDetails), eCompanyTab.Position);
+                Common.CallScripDetailsInfo(StockViewCoreData.Reference, iToken, Common.BuildPriceDetailsKey(priceDetails), eCompanyTab.Position);
             }
             catch (System.Exception ex)
             {
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.OnOrderWindowOpen(DotNetInitialization.ObjectsContainer, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.RegularSell, true);
+                Common.OnOrderWindowOpen(StockViewCoreData.Reference, this.priceDetails, BuySellType.Sell, Constants.IgOrderType.RegularSell, true);
             }
             catch (System.Exception ex)
             {
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.AddToPeersControl(DotNetInitialization.ObjectsContainer, false, this.priceDetails);
+                Common.AddToPeersControl(StockViewCoreData.Reference, false, this.priceDetails);
             }
             catch (System.Exception ex)
             {
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (!(Common.IsTokenExists(priceDetails.BuildPriceDetailsKey())))
                     {
-                        GeneralEvents.OnTrade360Request(GeneralEvents.Reference, priceDetails.BuildPriceDetailsKey(), Common.GetInstrumentDetailFields(DotNetInitialization.ObjectsContainer, priceDetails.BuildPriceDetailsKey()).ToString(), false, Constants.NEW);
+                        GeneralEvents.OnTrade360Request(GeneralEvents.Reference, priceDetails.BuildPriceDetailsKey(), Common.GetInstrumentDetailFields(StockViewCoreData.Reference, priceDetails.BuildPriceDetailsKey()).ToString(), false, Constants.NEW);
                     }
                 }
             }
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                Common.CallBulkOrderDetailsInfo(DotNetInitialization.ObjectsContainer, this.priceDetails);
+                Common.CallBulkOrderDetailsInfo(StockViewCoreData.Reference, this.priceDetails);
 
             }
             catch (System.Exception ex)
@@ -406,9 +406,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     CustomMessageBox.CustomMessageBox.Show(Constants.TerminalLockTitle, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
-                if (Utility.GetPortfolioCount(DotNetInitialization.ObjectsContainer.SelectedPortfolioId) > 0)
+                if (Utility.GetPortfolioCount(Constants.SelectedPortfolioId) > 0)
                 {
-                    Common.CallNetPositionInfo(DotNetInitialization.ObjectsContainer);
+                    Common.CallNetPositionInfo(StockViewCoreData.Reference);
                 }
             }
             catch (System.Exception ex)
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                         if (tableviewHitInfo.Column.FieldName == "limiitopChange1MinCol")
                         {
-                            Common.CallScripDetailsInfo(DotNetInitialization.ObjectsContainer, token, symbol, eCompanyTab.News);
+                            Common.CallScripDetailsInfo(StockViewCoreData.Reference, token, symbol, eCompanyTab.News);
                         }
 
                     }
@@ -532,23 +532,23 @@ namespace Pelralix.TradeTiger.StockBoard
                             string symbol = Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, symbolCol));
                             int token = Common.ParseInt(Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, stocktokenCol)));
 
-                            if (DotNetInitialization.ObjectsContainer.IsStockExists(symbol))
+                            if (StockViewCoreData.Reference.IsStockExists(symbol))
                             {
                                 if (tableviewHitInfo.Column.FieldName == "limiitopChange1MinCol")
                                 {
-                                    Common.CallScripDetailsInfo(DotNetInitialization.ObjectsContainer, token, symbol, eCompanyTab.News);
+                                    Common.CallScripDetailsInfo(StockViewCoreData.Reference, token, symbol, eCompanyTab.News);
                                 }
                                 else if (tableviewHitInfo.Column.FieldName == "fundamentalViewCol")
                                 {
-                                    Common.CallScripDetailsInfo(DotNetInitialization.ObjectsContainer, token, symbol, eCompanyTab.FundamentalView);
+                                    Common.CallScripDetailsInfo(StockViewCoreData.Reference, token, symbol, eCompanyTab.FundamentalView);
                                 }
                                 else if (tableviewHitInfo.Column.Name == "technicalViewCol")
                                 {
-                                    Common.CallScripDetailsInfo(DotNetInitialization.ObjectsContainer, token, symbol, eCompanyTab.TechnicalView);
+                                    Common.CallScripDetailsInfo(StockViewCoreData.Reference, token, symbol, eCompanyTab.TechnicalView);
                                 }
                                 else if (tableviewHitInfo.Column.Name == "marketViewCol")
                                 {
-                                    Common.CallScripDetailsInfo(DotNetInitialization.ObjectsContainer, token, symbol, eCompanyTab.MarketView);
+                                    Common.CallScripDetailsInfo(StockViewCoreData.Reference, token, symbol, eCompanyTab.MarketView);
                                 }
                                 else if (tableviewHitInfo.Column.FieldName == "netpositionqtyCol" || tableviewHitInfo.Column.FieldName == "dayPosqtyCol" || tableviewHitInfo.Column.FieldName == "carryForwardPosQtyCol")
                                 {
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                         return;
                                     }
 
-                                    Common.CallScripDetailsInfo(DotNetInitialization.ObjectsContainer, token, symbol, eCompanyTab.Position);
+                                    Common.CallScripDetailsInfo(StockViewCoreData.Reference, token, symbol, eCompanyTab.Position);
                                 }
                             }
                             else
@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         try
                         {
-                            ItemCompare comparer = new ItemCompare();
+                            TradeHunter.ItemCompare comparer = new TradeHunter.ItemCompare();
                             // boolresult ends up true only when every existing item appears in the
                             // new set, matched by ItemCompare, and both lists have the same count.
                             // In other words, the on-screen rows have not changed.
@@ -1004,15 +1004,15 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             // Clearing first stops entries from earlier scrolls from building up in the
             // existing-set list.
-            DotNetInitialization.ObjectsContainer.DashBoardSubscribeExisting.Clear();
+            StockViewCoreData.Reference.DashBoardSubscribeExisting.Clear();
             // DashBoardSubscribe can be null, because the subscribe helpers return null for an
             // empty grid or an error, so the copy is guarded.
-            if (DotNetInitialization.ObjectsContainer.DashBoardSubscribe != null)
+            if (StockViewCoreData.Reference.DashBoardSubscribe != null)
             {
-                DotNetInitialization.ObjectsContainer.DashBoardSubscribeExisting.AddRange(DotNetInitialization.ObjectsContainer.DashBoardSubscribe);
+                StockViewCoreData.Reference.DashBoardSubscribeExisting.AddRange(StockViewCoreData.Reference.DashBoardSubscribe);
             }
-            DotNetInitialization.ObjectsContainer.DashBoardSubscribe = Common.ProcessSubscribeUnSubScribe(this, true);
-            Pelralix.TradeTiger.StockView.Common.SubscribeStockInStockview(DotNetInitialization.ObjectsContainer, eStockViewFeed.DashBoard, true);
+            StockViewCoreData.Reference.DashBoardSubscribe = Common.ProcessSubscribeUnSubScribe(this, true);
+            Common.SubscribeStockInStockview(StockViewCoreData.Reference, eStockViewFeed.DashBoard, true);
         }
 
         #endregion
@@ -1025,7 +1025,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (DotNetInitialization.ObjectsContainer.ViewMode == eStockViewFeed.DashBoard)
+                if (StockViewCoreData.Reference.CurrentFeed == eStockViewFeed.DashBoard)
                 {
                     InitialProcesses(null, null);
                 }

@@ -44,6 +44,12 @@ namespace Pelralix.TradeTiger
                         StockBoard.StockViewCoreData.Reference.AddStockViewScripDetailsData(string.Join("|", data.Skip(9))
                             .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries).ToList());
                         break;
+                    case TradeRequestTranCode.StockViewScrips:
+                        // The stock view's scrips for the stock board (the reply to the data holder's InitializeStockViewData):
+                        // the records after the nine header pairs go to the data holder's reader of the board's rows.
+                        StockBoard.StockViewCoreData.Reference.AddStockViewScrips(string.Join("|", data.Skip(9))
+                            .Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries).ToList());
+                        break;
                     case TradeRequestTranCode.EtiOptionChain:
                     case TradeRequestTranCode.EtiFutureChain:
                         {

@@ -412,59 +412,5 @@ namespace Pelralix.TradeTiger
                 GeneralEvents.Reference.LogException("frm_FATradeAlert/CurrData/GetOverAllSettlementRPTData", c);
             }
         }
-
-        /// <summary>
-        /// Opens the stock view dashboard under toolWndKey, or reuses the open panel with that key.
-        /// </summary>
-        public void CreateStockViewToolWindow(string toolWndKey, string layoutName = "")
-        {
-            try
-            {
-                CHU.A().XC();
-                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
-                {
-                    kn = new ToolWindow();
-
-                    kn.KeyUp += ToolWindow_KeyUp;
-                    kn.Content = CHU.A().UcStockViewDashBoard;
-                    kn.CanClose = true;
-                    kn.AllowHide = true;
-                    kn.AllowFloat = true;
-                    kn.AllowDock = true;
-                    kn.AllowMaximize = false;
-                    kn.CanAutoHide = false;
-                    kn.CanPin = true;
-                    kn.AllowMinimize = true;
-                    kn.Key = toolWndKey;
-                    kn.Tag = toolWndKey;
-                    kn.ConsistentDimensionToken = 0;
-                    // This panel has no title bar, so AddLearnIconInHeader has no header to add a
-                    // button to for it.
-                    kn.HasTitleBar = false;
-                    dockSiteMain.ToolWindows.Add(kn);
-                    kn.Dock(tabbedMdiContainer, Direction.Content);
-                }
-                else
-                {
-                    kn = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
-                    kn.Content = CHU.A().UcStockViewDashBoard;
-                }
-                // The title is overwritten with the key on both paths.
-                kn.Title = toolWndKey;
-                // Initialization runs only on the first call; UpdateUI runs on every open or
-                // reuse.
-                CHU.A().UcStockViewDashBoard.InitializeIfFirstTime();
-                CHU.A().UcStockViewDashBoard.UpdateUI();
-                // Usage is logged with report type StockView.
-                UATResearch_Open data = new UATResearch_Open(3);
-                data.LayoutName = layoutName;
-                data.ReportType = TTModules.StockView;
-                UATLogger.Log(data);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException("CreateStockView/CreateToolWindow", ex);
-            }
-        }
     }
 }

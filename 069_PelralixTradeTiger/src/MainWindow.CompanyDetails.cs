@@ -103,12 +103,11 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Makes the module window of the key anew. The one key asked for, the stock view's list panel
-        /// (STKVW_LFT_PANEL), has no screen in any file (its list, UCStockBoard, holds no code), so nothing is made
-        /// and LoadToolWindow then finds no window of the key.
+        /// (STKVW_LFT_PANEL, the company details' Back), is the stock board, docked under the key.
         /// </summary>
         public void ExecuteServicesUsingNewInstance(string toolWndKey, string layoutName)
         {
-            GeneralEvents.Reference.Debug("ExecuteServicesUsingNewInstance | no window for " + toolWndKey);
+            CreateStockViewToolWindow(toolWndKey, layoutName);
         }
 
         /// <summary>

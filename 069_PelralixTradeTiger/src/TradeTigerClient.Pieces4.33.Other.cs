@@ -494,31 +494,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        internal void InitSetViewDashBoard()
-        {
-            try
-            {
-                // The dashboard control and its bulk-order handler are created only once. Later
-                // calls only reload the stock-view data, so the handler is never attached twice.
-                if (UcStockViewDashBoard == null)
-                {
-                    UcStockViewDashBoard = new UCStockBoard();
-                    TTSession.Reference.InitializeStockViewData();
-                    UcStockViewDashBoard.OnDashBoardScriptListRequest =
-                        new OnPlaceBulkOrderHandler(AddScripsIntoBulkOrder);
-                }
-                else
-                {
-                    TTSession.Reference.InitializeStockViewData();
-                }
-            }
-
-            catch (Exception ex)
-            {
-                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(31954), ex);
-            }
-        }
-
         public void StockViewPositionLockUnlock()
         {
             try

@@ -7,7 +7,9 @@ namespace Pelralix.TradeTiger
     // The stock view's company details control of the client, moved unchanged out of TradeTigerClient.Pieces4.33.Other
     // (kind d): the field UCStockViewCompanyDetails, InitSetStockViewCompanyDetails, which makes it and hooks its
     // events (the back event and the charts' current tick request are the data holder's and the control's static
-    // events), and UCStockViewCompanyDetails_OnBackClicked; CompanyDetailPanel_OnAddCurrentTickData is written.
+    // events), and UCStockViewCompanyDetails_OnBackClicked; the stock board's InitSetViewDashBoard (the session's
+    // InitializeStockViewData is the stock view's data holder's). CompanyDetailPanel_OnAddCurrentTickData and
+    // AddScripsIntoBulkOrder are written.
     public sealed partial class TradeTigerClient
     {
         public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;
@@ -29,6 +31,40 @@ namespace Pelralix.TradeTiger
             {
                 Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(32019), ex);
             }
+        }
+
+        internal void InitSetViewDashBoard()
+        {
+            try
+            {
+                // The dashboard control and its bulk-order handler are created only once. Later
+                // calls only reload the stock-view data, so the handler is never attached twice.
+                if (UcStockViewDashBoard == null)
+                {
+                    UcStockViewDashBoard = new UCStockBoard();
+                    StockViewCoreData.Reference.InitializeStockViewData();
+                    UcStockViewDashBoard.OnDashBoardScriptListRequest =
+                        new OnPlaceBulkOrderHandler(AddScripsIntoBulkOrder);
+                }
+                else
+                {
+                    StockViewCoreData.Reference.InitializeStockViewData();
+                }
+            }
+
+            catch (Exception ex)
+            {
+                Logger.Logger.Reference.LogException(global::TradeTiger.StringTable.Get(31954), ex);
+            }
+        }
+
+        /// <summary>
+        /// The stock board's scrips asked into a bulk order (its OnDashBoardScriptListRequest): the bulk order window opens
+        /// with them.
+        /// </summary>
+        private void AddScripsIntoBulkOrder(OrderInfo orderInfo, System.Collections.Generic.List<OrderInfo> orderList)
+        {
+            ShowBulkOrderWindow(orderInfo, orderList, true, false);
         }
 
         private void UCStockViewCompanyDetails_OnBackClicked()

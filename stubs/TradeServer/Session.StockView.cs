@@ -3,6 +3,9 @@
 // the server, one line a scrip in the layout the data holder's reader (AddStockViewScripDetailsData) takes. The reply
 // has nine header pairs and no ExCode, so the client's general trade link (GETExchange) takes it; then the scrip's
 // record, closed by the record delimiter "#!"; then EOT. A scrip the file does not list gets no record.
+// The stock board's scrips (TranCode StockViewScrips, InitializeStockViewData) are the file's scrips that the server's
+// scrips file lists, a record each in the layout of the board's reader (AddStockViewScrips): code|ticker|the scrips
+// file's exchange|exchange time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,15 +21,19 @@ namespace TradeServer
 
         private static bool IsStockViewRequest(Dictionary<string, string> request)
         {
-            return Field(request, "TranCode") == Code(TradeRequestTranCode.StockViewScripDetails);
+            string code = Field(request, "TranCode");
+            return code == Code(TradeRequestTranCode.StockViewScripDetails) || code == Code(TradeRequestTranCode.StockViewScrips);
         }
 
-        /// <summary>The reply to a stock view request: the file's record of the scrip asked for, if it lists it.</summary>
-        private static string StockView(Dictionary<string, string> request)
+        /// <summary>The reply to a stock view request: the file's record of the scrip asked for, if it lists it, or the board's scrips.</summary>
+        private string StockView(Dictionary<string, string> request)
         {
             string code = Field(request, "TranCode"), scripCode = Field(request, "ScripCode");
-            List<string> records = File.ReadAllLines(StockViewFile).Select(line => line.Trim())
-                .Where(line => line.Length > 0 && !line.StartsWith("#") && line.Split('|')[0] == scripCode).ToList();
+            List<string> lines = File.ReadAllLines(StockViewFile).Select(line => line.Trim()).Where(line => line.Length > 0 && !line.StartsWith("#")).ToList();
+            List<string> records = code == Code(TradeRequestTranCode.StockViewScrips)
+                ? lines.Select(line => line.Split('|')).SelectMany(fields => server.Scrips.Where(scrip => scrip.Code == fields[0]).Take(1)
+                    .Select(scrip => string.Join("|", fields[0], fields[1], scrip.Exchange, fields[6]))).ToList()
+                : lines.Where(line => line.Split('|')[0] == scripCode).ToList();
             string[] header =
             {
                 "ReplyCode=" + code, "TranCode=" + code, "RequestNumber=" + Field(request, "RequestNumber"), "TotalRecord=" + records.Count,

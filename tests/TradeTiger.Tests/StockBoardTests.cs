@@ -94,9 +94,12 @@ namespace TradeTiger.Tests
         // reads it (CRawSClient.TakeReply, OrderReportHeader.GetHeader, GETExchange's StockViewScripDetails case): a
         // header without ExCode, so the general trade link takes it, then the scrip's record in the layout the data
         // holder's reader (AddStockViewScripDetailsData) takes; a scrip the server does not list gets no record.
+        // The stock board (its opener's InitializeStockViewData: TranCode StockViewScrips, the session and the client)
+        // is answered the same way with its scrips, a record each in the layout of the board's reader
+        // (AddStockViewScrips: code|ticker|exchange|exchange time), the scrips the server lists only.
         // The data holder and its reader do not load under Mono (StockViewDashBoard's brush, Utility's window).
         [Fact]
-        public void AStockViewAsksTheServerForTheScripsDetailsAndGetsItsRecord()
+        public void AStockViewAsksTheServerForTheScripsDetailsAndTheBoardForItsScrips()
         {
             string scrips = Path.GetTempFileName();
             File.WriteAllLines(scrips, new[] { "NC|EQ|2885|RELIANCE|245000" });
@@ -110,10 +113,8 @@ namespace TradeTiger.Tests
                 link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); Monitor.PulseAll(replies); } };
                 link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
                 Assert.True(connected.Wait(TimeSpan.FromSeconds(10)));
-                string code = ((int)TradeRequestTranCode.StockViewScripDetails).ToString();
-                Func<string, string[]> details = scripCode =>
+                Func<OrderReportHeader, string[]> ask = request =>
                 {
-                    OrderReportHeader request = new OrderReportHeader { TranCode = code, RequestNumber = scripCode, SessionId = "1", ClientCode = "C1", ScripCode = scripCode };
                     link.SendBytes(Encoding.Default.GetBytes(request.ToString()));
                     string[] reply;
                     lock (replies)
@@ -125,9 +126,11 @@ namespace TradeTiger.Tests
                     }
                     OrderReportHeader header = OrderReportHeader.GetHeader(reply);
                     Assert.True(string.IsNullOrEmpty(header.ExCode));
-                    Assert.Equal(new[] { code, scripCode }, new[] { header.TranCode, header.RequestNumber });
+                    Assert.Equal(new[] { request.TranCode, request.RequestNumber ?? "" }, new[] { header.TranCode, header.RequestNumber ?? "" });
                     return string.Join("|", reply.Skip(9)).Split(new[] { "#!" }, StringSplitOptions.RemoveEmptyEntries);
                 };
+                string code = ((int)TradeRequestTranCode.StockViewScripDetails).ToString();
+                Func<string, string[]> details = scripCode => ask(new OrderReportHeader { TranCode = code, RequestNumber = scripCode, SessionId = "1", ClientCode = "C1", ScripCode = scripCode });
 
                 string[] record = details("2885").Single().Split('|');
                 Assert.Equal(8, record.Length);
@@ -135,6 +138,10 @@ namespace TradeTiger.Tests
                 Assert.True(double.Parse(record[3]) >= double.Parse(record[2]) && double.Parse(record[2]) >= double.Parse(record[4]));
                 Assert.True(int.Parse(record[7]) > 0);
                 Assert.Empty(details("999999"));
+
+                string[] board = ask(new OrderReportHeader { TranCode = ((int)TradeRequestTranCode.StockViewScrips).ToString(), SessionId = "1", ClientCode = "C1" });
+                Assert.Equal(new[] { "2885|RELIANCE|NC" }, board.Select(row => string.Join("|", row.Split('|').Take(3))));
+                Assert.True(long.Parse(board[0].Split('|')[3]) > 0);
                 link.Disconnect();
             }
             File.Delete(scrips);
