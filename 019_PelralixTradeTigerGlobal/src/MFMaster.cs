@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.Global
                 }
 
                 MFName = scripInfo[1];
-                MFName = scripInfo[1];
+                MFCode = scripInfo[1];
                 Type = scripInfo[2];
                 SchemeType = scripInfo[3];
                 Nature = scripInfo[4];

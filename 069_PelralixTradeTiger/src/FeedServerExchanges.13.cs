@@ -48,6 +48,7 @@ namespace Pelralix.TradeTiger
                 // the handlers are attached.
                 NCExchange = new NCExchange();
                 ConnectFeedExchanges();
+                MFEXLog();
                 if (Constants.AppID == Constants.AppIDs.AdvisorialOn)
                 {
                     Global.JRDataManager.RequestandLoadData(Constants.TradeStatus.Online);

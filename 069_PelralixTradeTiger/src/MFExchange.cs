@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger
     /// MFMaster.ToString() back to the key. For chunked downloads, lstTemp and lstTempFeed hold the
     /// new records until the whole consignment has arrived.
     /// </summary>
-    public class MFExchange : FeedExchange
+    public partial class MFExchange : FeedExchange
     {
         private int _scripMasterCount = 0;
         public Dictionary<string, MFMaster> DicScripMaster = new Dictionary<string, MFMaster>();

@@ -63,7 +63,7 @@ namespace TradeServer
         private void AnswerFeedRequest(string request)
         {
             string[] fields = request.Split(new[] { "RequestSplit" }, StringSplitOptions.None);
-            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request);
+            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request) ?? MutualFundMaster(fields);
             int code;
             if (answer != null)
             {

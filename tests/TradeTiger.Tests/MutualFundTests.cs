@@ -1,3 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using Pelralix.TradeTiger.TS.MutualFund;
 using Xunit;
 
@@ -61,6 +68,59 @@ namespace TradeTiger.Tests
             Assert.Contains("|SIPTYPE=|SIPFREQUENCY=M|", text);
             Assert.EndsWith("|REASONCODE=|;", text);
             Assert.Equal(string.Empty, new SIPOrder { CustomerID = "C1001" }.ToString());
+        }
+    }
+
+    // The MF scheme master of the stand-in server (stubs/TradeServer) over the feed link, asked for as MFExchange.MasterRequest
+    // writes it (the client's constants hold their own names), in the layout MFExchange.ParseScripMasterData reads (field 9
+    // the count, then a scheme's code and its '$' record for MFMaster; the action 1 adds it): the MF add-scheme pane lists
+    // the master's schemes by their fund house (MFAddScripControl: MFCode). The exchange and MFMaster read Global Constants,
+    // which do not load under Mono, so the record is read here as MFMaster reads it.
+    public class MutualFundMasterTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly string scripsFile = Path.GetTempFileName();
+        private readonly TradeServer.Server server;
+        private readonly Pelralix.TradeTiger.CRawSClient link = new Pelralix.TradeTiger.CRawSClient();
+        private readonly List<byte> received = new List<byte>();
+
+        public MutualFundMasterTests()
+        {
+            File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000", "MF|HDFC Mutual Fund$Equity$Growth$Open Ended$01-Jan-2020$31-Dec-2099$N|HDFC01G|HDFC Top 100 Fund, Regular, Growth|75012" });
+            server = new TradeServer.Server(TradeServer.Scrip.Load(scripsFile), 0);
+            server.Start();
+            var connected = new ManualResetEventSlim();
+            link.OnConnected += (sender, e) => connected.Set();
+            link.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); Monitor.PulseAll(received); } };
+            link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+        }
+
+        public void Dispose()
+        {
+            link.Disconnect();
+            server.Dispose();
+            File.Delete(scripsFile);
+        }
+
+        [Fact]
+        public void TheStandInsSchemeIsListedUnderItsFundHouse()
+        {
+            string request = "T=TRequestSplit0RequestSplit" + (int)Pelralix.TradeTiger.Global.Constants.RequestTranCode.Master + "RequestSplitMFRequestSplitTRequestSplitMFRequestEnd";
+            string compressed = new Pelralix.TradeTiger.Global.CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
+            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
+            string[] message;
+            lock (received)
+            {
+                while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))
+                    Assert.True(Monitor.Wait(received, Wait));
+                message = Encoding.Default.GetString(received.ToArray(), 5, received.Count - 5).Replace("EOT", string.Empty).Split('|');
+            }
+
+            Assert.Equal(new[] { "MF", "3002", "1", "1", "HDFC01G" }, new[] { message[5], message[7], message[8], message[9], message[10] });
+            // MFMaster's fields: scheme name, fund house (its MFName and MFCode), type ... and the action, 1 (add).
+            string[] scheme = message[11].Split('$');
+            Assert.Equal(new[] { "HDFC Top 100 Fund, Regular, Growth", "HDFC Mutual Fund", "Equity", "1" }, new[] { scheme[0], scheme[1], scheme[2], scheme[8] });
         }
     }
 }

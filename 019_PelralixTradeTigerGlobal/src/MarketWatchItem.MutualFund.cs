@@ -1,0 +1,31 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// What the MF exchange's chart request (069 FeedServerExchanges.OnGraphIntradayRequestHandler) reads of a market watch
+    /// item that no file holds, written from its calls.
+    /// </summary>
+    public partial class MarketWatchItem
+    {
+        /// <summary>A new, empty item.</summary>
+        public static MarketWatchItem GetMarketWatchItem()
+        {
+            return new MarketWatchItem();
+        }
+
+        /// <summary>The order types offered for the item (AddOrderTypes).</summary>
+        public string OrderTypes { get; set; }
+
+        /// <summary>Sets the order types offered for the item.</summary>
+        public void AddOrderTypes(string orderTypes)
+        {
+            OrderTypes = orderTypes;
+        }
+
+        /// <summary>The item's name as the user sees it: its scrip name.</summary>
+        public string EndUserSymbol
+        {
+            get { return ScripName; }
+            set { ScripName = value; }
+        }
+    }
+}
