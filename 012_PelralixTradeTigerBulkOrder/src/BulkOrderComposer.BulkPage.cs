@@ -55,7 +55,8 @@ namespace Pelralix.TradeTiger.BulkOrder
         /// Sends the composed orders (Enter in the composer): the rows of the order grid that name a scrip, each checked
         /// (BulkOrderRow.Validate; the first refusal is shown and nothing goes out), go as one bulk order request
         /// (BulkOrderRequest) of the chosen exchange for the chosen account, through OnRequestSend; each sent row is
-        /// marked Sent.
+        /// marked Sent, and the request's orders are kept under its request number (pushedOrdersComm), where the reader of
+        /// its replies (DispalyCashBulkOrder) finds them.
         /// </summary>
         private void btnSend_Click(object sender, RoutedEventArgs e)
         {
@@ -81,7 +82,9 @@ namespace Pelralix.TradeTiger.BulkOrder
                     UserID = Constants.LoginID,
                 };
                 Func<string, string> tokenOf = scrip => { string token; return master != null && master.TryGetValue(scrip, out token) ? token : null; };
-                OrderRequestSend(BulkOrderRow.ToRequest(rows, exchangeCode, tokenOf, Convert.ToString(cmbAccountID.Text), header).ToString());
+                BulkOrderRequestCommodity request = BulkOrderRow.ToRequest(rows, exchangeCode, tokenOf, Convert.ToString(cmbAccountID.Text), header);
+                pushedOrdersComm[header.RequestNumber] = request.Orders;
+                OrderRequestSend(request.ToString());
                 rows.ForEach(r => r["OrderStatus"] = "Sent");
             }
             catch (Exception ex)

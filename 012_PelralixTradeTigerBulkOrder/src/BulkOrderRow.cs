@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 
         /// <summary>
         /// The request of the rows for the customer: the header, then one order a row (its scrip, side, quantity, prices,
-        /// validity), on the exchange, with the scrip codes tokenOf gives (the scrip's name when it gives none).
+        /// validity, and the row's place in its table), on the exchange, with the scrip codes tokenOf gives (the scrip's name when it gives none).
         /// </summary>
         public static BulkOrderRequestCommodity ToRequest(IEnumerable<DataRow> rows, string exchange, Func<string, string> tokenOf, string customerId, OrderReportHeader header)
         {
@@ -53,6 +53,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     OrderQty = Convert.ToString(row["Quantity"]),
                     OrderPrice = IsMarket(row) ? "0" : Convert.ToString(row["Price1"]),
                     OrderType = IsMarket(row) ? "MARKET" : "LIMIT",
+                    RowIndex = row.Table.Rows.IndexOf(row).ToString(CultureInfo.InvariantCulture),
                 };
                 if (!string.IsNullOrEmpty(Convert.ToString(row["Trigger1"])))
                     order.TriggerPrice = Convert.ToString(row["Trigger1"]);

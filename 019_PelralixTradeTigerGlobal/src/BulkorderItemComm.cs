@@ -10,6 +10,9 @@ namespace Pelralix.TradeTiger.Global
        /// <summary>The order's series, copied onto the basket an API push splits off (056 TTAPIBulkOrder); not in ToString.</summary>
        public string Series { get; set; }
 
+       /// <summary>The exchange's id of the order the request changes, empty for a new order (BulkOrderComposer.DispalyCashBulkOrder); not in ToString.</summary>
+       public string ExchangeOrderID { get; set; }
+
        public BulkorderItemComm()
        {
           

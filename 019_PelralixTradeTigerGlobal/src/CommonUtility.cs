@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Small helpers the tick query calls: error text, export dialog, and exchange names.
+    /// Small helpers the tick query calls: error text, export dialog, and exchange names; the language of the bulk order confirmations.
     /// </summary>
     public static class CommonUtility
     {
@@ -14,6 +14,9 @@ namespace Pelralix.TradeTiger.Global
         }
 
         public static SaveFileDialog InitSaveFileDialog() { return new SaveFileDialog(); }
+
+        /// <summary>The language the bulk order composer's confirmation lines are written in (BulkOrderComposer.DispalyCashBulkOrder); no file gives it, so it holds its own name.</summary>
+        public static string Language = "Language";
 
         public static string UpperCaseValue(string value) { return value == null ? null : value.ToUpper(); }
 

@@ -88,15 +88,24 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The bulk order screen's side of a segment's bulk order reply (the segments' *_BulkOrder_OnBulkOrderResponse): the
-        /// screen holds no built view of the replies, so each reply is written to the log with its request.
+        /// The bulk order screen's side of a segment's bulk order reply (the segments' *_BulkOrder_OnBulkOrderResponse, the
+        /// request number as tranType).
         /// </summary>
         private static class BulkOrderResponseExtender
         {
-            /// <summary>Writes the count of the bulk order replies of one request to the log.</summary>
+            /// <summary>
+            /// The cash link's replies (an order response a sent row) go to the composer's reader of them
+            /// (BulkOrderComposer.DispalyCashBulkOrder), on the composer's thread; the other segments' replies, which no
+            /// reader of the composer takes, are written to the log with their count.
+            /// </summary>
             public static void ReadResponse<T>(object screen, List<T> responses, string tranType)
             {
-                Logger.Logger.Write("Bulk order response " + tranType + ": " + (responses != null ? responses.Count : 0));
+                BulkOrder.BulkOrderComposer composer = screen as BulkOrder.BulkOrderComposer;
+                List<TS.Equity.OrderResponse> cashReplies = responses as List<TS.Equity.OrderResponse>;
+                if (composer != null && cashReplies != null)
+                    composer.Dispatcher.BeginInvoke(new Action(() => composer.DispalyCashBulkOrder(cashReplies, tranType)));
+                else
+                    Logger.Logger.Write("Bulk order response " + tranType + ": " + (responses != null ? responses.Count : 0));
             }
         }
 

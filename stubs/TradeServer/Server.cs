@@ -314,6 +314,10 @@ namespace TradeServer
                 Send(Encoding.Default.GetBytes(OrderReply(fields)));
                 Keep(fields);
             }
+            else if (IsBulkOrder(fields))
+            {
+                Send(Encoding.Default.GetBytes(BulkOrderReply(request, fields)));
+            }
             else if (IsReportRequest(fields))
             {
                 Send(Encoding.Default.GetBytes(Report(fields)));

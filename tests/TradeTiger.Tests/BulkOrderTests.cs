@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using Pelralix.TradeTiger.Global;
 using BulkOrderRow = Pelralix.TradeTiger.BulkOrder.BulkOrderRow;
 using BulkOrderRequestCommodity = Pelralix.TradeTiger.BulkOrder.BulkOrderRequestCommodity;
@@ -35,7 +40,7 @@ namespace TradeTiger.Tests
         }
 
         // The composer's order grid, with the columns its SetInstrumentsList gives the table it binds.
-        private static DataTable Grid(params object[][] rows)
+        internal static DataTable Grid(params object[][] rows)
         {
             var grid = new DataTable();
             grid.Columns.Add("IsBuy", typeof(bool));
@@ -81,6 +86,67 @@ namespace TradeTiger.Tests
 
             Assert.Equal(new[] { BulkOrderRow.NoQuantity, BulkOrderRow.NoQuantity, BulkOrderRow.NoPrice, BulkOrderRow.MarketPrice },
                 grid.Rows.Cast<DataRow>().Select(BulkOrderRow.Validate));
+        }
+    }
+
+    // A bulk of the composer's rows goes over the trading link (CRawSClient) to the stand-in server of stubs/TradeServer, as
+    // btnSend_Click builds it (BulkOrderRow.ToRequest); the reply is read as the NC trade link reads a bulk order reply
+    // (NCTExchange.ParseData: the header, the records from field 9 cut at "#!", the record with the bulk success marker
+    // split at '^' into order responses), which the composer's reader (DispalyCashBulkOrder) matches to its sent rows by
+    // position (the composer is a WPF control and does not load under Mono).
+    public class BulkOrderServerTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly string scripsFile = Path.GetTempFileName();
+        private readonly TradeServer.Server server;
+        private readonly Pelralix.TradeTiger.CRawSClient link = new Pelralix.TradeTiger.CRawSClient { EOL = "EOT" };
+        private readonly List<string[]> replies = new List<string[]>();
+
+        public BulkOrderServerTests()
+        {
+            File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000" });
+            server = new TradeServer.Server(TradeServer.Scrip.Load(scripsFile), 0);
+            server.Start();
+            var connected = new ManualResetEventSlim();
+            link.OnConnected += (sender, e) => connected.Set();
+            link.OnDataIn += (sender, e) => { string[] fields = link.TakeReply(e); if (fields != null) lock (replies) { replies.Add(fields); Monitor.PulseAll(replies); } };
+            link.Connect(IPAddress.Loopback.ToString(), server.Ports[0]);
+            Assert.True(connected.Wait(Wait));
+        }
+
+        public void Dispose()
+        {
+            link.Disconnect();
+            server.Dispose();
+            File.Delete(scripsFile);
+        }
+
+        [Fact]
+        public void ABulkOfTwoValidRowsIsSentAndEachRowGetsItsReply()
+        {
+            DataTable grid = BulkOrderTests.Grid(
+                new object[] { true, "RELIANCE", "10", "", "LIMIT", "2450.5", "", "", DBNull.Value },
+                new object[] { false, "INFY", "5", "", "MARKET", "0", "", "", DBNull.Value });
+            Assert.All(grid.Rows.Cast<DataRow>(), row => Assert.Null(BulkOrderRow.Validate(row)));
+            var header = new OrderReportHeader { TranCode = ((int)Constants.TradeRequestTranCode.BulkOrderRequest).ToString(), RequestNumber = "R9", SessionId = "1", UserID = "U1" };
+            BulkOrderRequestCommodity request = BulkOrderRow.ToRequest(grid.Rows.Cast<DataRow>(), "NC", s => s == "RELIANCE" ? "2885" : "1594", "C1", header);
+
+            link.SendBytes(Encoding.Default.GetBytes(request.ToString()));
+            string[] reply;
+            lock (replies)
+            {
+                while (replies.Count == 0)
+                    Assert.True(Monitor.Wait(replies, Wait));
+                reply = replies[0];
+            }
+
+            OrderReportHeader replyHeader = OrderReportHeader.GetHeader(reply);
+            Assert.Equal(new[] { "NCT", header.TranCode, "R9", "2" }, new[] { replyHeader.ExCode, replyHeader.ReplyCode, replyHeader.RequestNumber, replyHeader.TotalRecord });
+            string record = string.Join("|", reply, 9, reply.Length - 9).Split(new[] { "#!" }, StringSplitOptions.RemoveEmptyEntries).Single(r => r.Contains("N4:SUCCESS_POST_BULK:"));
+            var responses = record.Split('^').Select(part => new Pelralix.TradeTiger.TS.Equity.OrderResponse(part)).Where(r => r.IsOrderResponseStatus).ToList();
+            Assert.Equal(new[] { "SKOrderID=R9_1", "SKOrderID=R9_2" }, responses.Select(r => r.SKOrderID));
+            Assert.All(responses, r => Assert.StartsWith("ExchangeOrderID=", r.ExchangeOrderID));
+            Assert.Equal(new[] { "0", "1" }, request.Orders.Select(order => order.RowIndex));
         }
     }
 }
