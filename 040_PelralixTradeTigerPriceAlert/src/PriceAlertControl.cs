@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.PriceAlert
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                foreach (PriceAlertItem alert in alerts.Where(a => a.Token == tick.ScripCode && a.IsHitBy(tick.LTP)).ToList())
+                foreach (PriceAlertItem alert in alerts.Where(a => a.IsHitBy(tick)).ToList())
                 {
                     alerts.Remove(alert);
                     if (OnDeleteClick != null)

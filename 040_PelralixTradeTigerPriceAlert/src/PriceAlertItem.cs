@@ -1,4 +1,5 @@
 using System.Globalization;
+using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger.PriceAlert
 {
@@ -27,6 +28,15 @@ namespace Pelralix.TradeTiger.PriceAlert
         public bool IsHitBy(float ltp)
         {
             return IsAbove ? ltp >= Price : ltp <= Price;
+        }
+
+        /// <summary>
+        /// Whether a tick of the feed fires the alert: it is of the alert's scrip (the alert's exchange, the feed's code that
+        /// the watch and the add scrip pane give it, and its token) and its last traded price reaches the alert's price.
+        /// </summary>
+        public bool IsHitBy(Tick tick)
+        {
+            return tick.ExchangeName == Exchange && tick.ScripCode == Token && IsHitBy(tick.LTP);
         }
 
         /// <summary>The text of the alert's pop-up once the price hit it.</summary>

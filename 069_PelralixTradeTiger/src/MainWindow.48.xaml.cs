@@ -60,7 +60,6 @@ namespace Pelralix.TradeTiger
             contextMenu.mnuItemShowMenu.Click += new System.Windows.RoutedEventHandler(mnuItemShowMenu_Click);
             contextMenu.mnuItemViewMarketDepth.Click += new System.Windows.RoutedEventHandler(mnuItemViewMarketDepth_Click);
             contextMenu.mnuItemViewGraph.Click += new System.Windows.RoutedEventHandler(mnuItemViewGraph_Click);
-            contextMenu.mnuItemAddAlert.Click += new System.Windows.RoutedEventHandler(mnuItemAddAlert_Click);
             contextMenu.mnuItemProperties.Click += new System.Windows.RoutedEventHandler(mnuItemProperties_Click);
 
             contextMenu.mnuItemNewSnap.Click += new System.Windows.RoutedEventHandler(mnuItemNewSnap_Click);

@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger
         /// market watch (DisplayMarketWatch), and that kind picks this branch. The research call screen's request for a
         /// scrip (ShowToolWindow) names the screen by its key TODAYS_CALL: its first pick goes to the screen (AddScrip),
         /// with the feed's code of the pick's exchange; a portfolio greeks watch's pane (its module's name) picks the
-        /// watch's.
+        /// watch's; the price alert's pane (its module's name) the alert's scrip.
         /// </summary>
         public void AddScripControl_OnAddScrip(string sender, List<MarketWatchItem> e)
         {
@@ -35,6 +35,12 @@ namespace Pelralix.TradeTiger
                 else if (sender == Constants.TTModules.PortFolioGreeksWatch.ToString() && FeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
                 {
                     FeedServerExchanges.DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].LoadInstrumentsToMarketWatch(e);
+                }
+                // The price alert's pick (PriceAlarm_OnOpenAddScrip: the module's name) is the scrip of its next alert, with the
+                // feed's code of its exchange, as the watch's Add Alert hands its row (mnuItemAddAlert_Click).
+                else if (sender == Constants.TTModules.PriceAlert.ToString() && PriceAlertWindow != null && e.Count > 0)
+                {
+                    PriceAlertWindow.SetScrip(MainWindow.GetMarketWatchExchangeCode(string.IsNullOrEmpty(e[0].Exchange) ? e[0].Segment : e[0].Exchange), e[0].Token, e[0].Symbol);
                 }
             }
         }

@@ -11,10 +11,13 @@ namespace Pelralix.TradeTiger
             GlobalMethods.ManageWindowState(MainWindow.Reference, Constants.STR_Exe_PriceAlert, false);
         }
 
-        /// <summary>The price alert screen asks for a scrip: the add scrip tab opens (as the relative strength's does).</summary>
+        /// <summary>
+        /// The price alert screen asks for a scrip: the add scrip pane opens with the price alert's module as its OpenFrom,
+        /// so its pick comes back to the screen (AddScripControl_OnAddScrip).
+        /// </summary>
         private void PriceAlarm_OnOpenAddScrip()
         {
-            Utility.ManageTabview(MainWindow.Reference, Constants.ADD_SCRIP);
+            ShowAddScripWindow(Constants.TTModules.PriceAlert.ToString());
         }
 
         /// <summary>An alert was added: the scrip's feed is subscribed for the price alert.</summary>

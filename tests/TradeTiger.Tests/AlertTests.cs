@@ -1,3 +1,4 @@
+using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.PriceAlert;
 using Xunit;
@@ -44,21 +45,25 @@ namespace TradeTiger.Tests
             Assert.Null(new MappedAlertList("Above The Tool", "1 Min", "245.10", false, at).TriggeredDate);
         }
 
-        // A price alert set on the price alert screen fires on the first tick that reaches its price from its side,
-        // and its pop-up names the scrip, the price and the condition.
+        // A price alert set on a watch's scrip (the row as the watch menu's Add Alert hands it: its exchange, the feed's
+        // code, and its token) fires on the first tick of that scrip that reaches its price from its side, not on the same
+        // code of another exchange nor on another scrip; its pop-up names the scrip, the price and the condition.
         [Fact]
-        public void APriceAlertFiresOnATickPastItsPriceFromItsSide()
+        public void APriceAlertSetOnAWatchsScripFiresOnATickPastItsPriceFromItsSide()
         {
-            var above = new PriceAlertItem { Exchange = "NSE", Token = "2885", ScripName = "RELIANCE", IsAbove = true, Price = 2450f };
-            var below = new PriceAlertItem { Exchange = "NSE", Token = "2885", IsAbove = false, Price = 2400f };
+            var row = new NCTick { ExchangeName = "NC", ScripCode = "2885", ScripName = "RELIANCE", LTP = 2445f };
+            var above = new PriceAlertItem { Exchange = row.ExchangeName, Token = row.Token, ScripName = row.ScripName, IsAbove = true, Price = 2450f };
+            var below = new PriceAlertItem { Exchange = "NC", Token = "2885", IsAbove = false, Price = 2400f };
 
-            Assert.False(above.IsHitBy(2449.95f));
-            Assert.True(above.IsHitBy(2450f));
-            Assert.True(above.IsHitBy(2455.5f));
-            Assert.False(below.IsHitBy(2400.05f));
-            Assert.True(below.IsHitBy(2399f));
-            Assert.Equal("RELIANCE NSE: LTP 2455.50 is above 2450.00", above.Message(2455.5f));
-            Assert.Equal("2885 NSE: LTP 2399.00 is below 2400.00", below.Message(2399f));
+            Assert.False(above.IsHitBy(row));
+            Assert.False(above.IsHitBy(new NCTick { ExchangeName = "NC", ScripCode = "2885", LTP = 2449.95f }));
+            Assert.True(above.IsHitBy(new NCTick { ExchangeName = "NC", ScripCode = "2885", LTP = 2450f }));
+            Assert.False(above.IsHitBy(new NCTick { ExchangeName = "BC", ScripCode = "2885", LTP = 2455.5f }));
+            Assert.False(above.IsHitBy(new NCTick { ExchangeName = "NC", ScripCode = "1594", LTP = 2455.5f }));
+            Assert.False(below.IsHitBy(new NCTick { ExchangeName = "NC", ScripCode = "2885", LTP = 2400.05f }));
+            Assert.True(below.IsHitBy(new NCTick { ExchangeName = "NC", ScripCode = "2885", LTP = 2399f }));
+            Assert.Equal("RELIANCE NC: LTP 2455.50 is above 2450.00", above.Message(2455.5f));
+            Assert.Equal("2885 NC: LTP 2399.00 is below 2400.00", below.Message(2399f));
         }
 
         // An alert of the user alert list (saved on a chart: the chart's key as its token, its level as its trigger value,
