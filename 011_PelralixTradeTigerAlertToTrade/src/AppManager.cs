@@ -92,8 +92,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
 
         /// <summary>
         /// Asks for the cash (NC) form of the alert's equity order; no service in the build keeps one,
-        /// so the order stays as the window built it. The window passes no order, and nothing makes an
-        /// AlertWindow (its makers, MainWindow.81 and MainWindow.17.Other, are called by no file).
+        /// so the order stays as the window built it. The window passes no order.
         /// </summary>
         public static void GetOverridedNCOrder(object sender, OrderInfo order)
         {

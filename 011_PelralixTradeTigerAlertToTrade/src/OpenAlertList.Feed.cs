@@ -20,8 +20,9 @@ namespace Pelralix.TradeTiger.AlertToTrade
 
         /// <summary>
         /// A tick fires the open alerts of its scrip whose condition its price meets (AlertList.IsHitBy): each takes the
-        /// tick's price and the exchange time as its trigger price and time, which the list shows. Ticks come on the
-        /// feed's thread; the list is the window's.
+        /// tick's price and the exchange time as its trigger price and time, which the list shows, and its trade window
+        /// opens (MainWindow.InitializeAlertWindow, with the alert's id, chart key, tool data, conditions and trigger
+        /// time). Ticks come on the feed's thread; the list is the window's.
         /// </summary>
         public void CheckAlerts(Tick tick)
         {
@@ -31,6 +32,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 foreach (Global.AlertList alert in colAlertList.Where(a => a.IsOfScrip(tick.ExchangeName, tick.ScripCode) && a.IsHitBy(tick.LTP)).ToList())
                 {
                     alert.Fire(tick.LTP, Constants.ExchangeTime);
+                    MainWindow.Reference.InitializeAlertWindow(new[] { alert.AlertID, alert.Token, alert.Tooldata, alert.PriceCondition, alert.ToolCondition, Convert.ToString(alert.TriggerTime) });
                     fired = true;
                 }
                 if (fired)

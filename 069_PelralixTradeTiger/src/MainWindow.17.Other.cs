@@ -188,48 +188,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void InitializeAlertWindow(string[] data)
-        {
-            try
-            {
-                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
-                {
-                    AlertWindow wndAlertWindow = DialogManagerAlert.CreateAlertWidows(this);
-                  
-                    if (wndAlertWindow != null)
-                    {
-                        // A non-null result from UpdateViewResult means the data went to an
-                        // existing view, so no window is shown or resized.
-                        if (wndAlertWindow.UpdateViewResult(data) != null)
-                        {
-                            return;
-                        }
-
-                        // The Activated handler keeps the last active alert window in gu.
-                        // InitializeAlertWindowInfo does not attach it, so windows opened that way
-                        // never update gu.
-                        wndAlertWindow.Activated += wndAlertWindow_Activated;
-
-                        wndAlertWindow.Visibility = Visibility.Hidden;
-                        wndAlertWindow.Show();
-                        // The window is shown hidden first so that ActualWidth and ActualHeight
-                        // are measured. It is then pinned to the bottom-right of the work area at
-                        // no less than 725 by 420. For example, a 1920 by 1040 work area with a
-                        // smaller window gives a rect at (1195, 620).
-                        wndAlertWindow.InitialRestoreBounds = new Rect((int)SystemParameters.WorkArea.Right - Math.Max(wndAlertWindow.ActualWidth, 725), (int)SystemParameters.WorkArea.Bottom - Math.Max(wndAlertWindow.ActualHeight, 420), Math.Max(wndAlertWindow.ActualWidth, 725), Math.Max(wndAlertWindow.ActualHeight, 420));
-                        wndAlertWindow.Height = Math.Max(wndAlertWindow.ActualHeight, 420);
-                        wndAlertWindow.Width = Math.Max(wndAlertWindow.ActualWidth, 725);
-                        wndAlertWindow.SnapsToDevicePixels = true;
-                        wndAlertWindow.Visibility = Visibility.Visible;
-                    }
-                }));
-            }
-            catch (Exception ex)
-            {
-                TTLogger.Log(ExceptionUtility.FormatException(ex));
-            }
-        }
-
         public void InitializeTriggerWindowInfo(string[] data)
         {
             if (TriggerInfoWindow.Reference != null)
