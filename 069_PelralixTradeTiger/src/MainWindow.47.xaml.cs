@@ -77,6 +77,62 @@ namespace Pelralix.TradeTiger
 
 
         #region CreateRelativeStrengthToolWindow
+        public void CreateRelativeStrengthToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                // The relative-strength window limit is read, and the existing relative-strength
+                // windows are checked, before this panel is created or reused.
+                TradeTigerClient.Reference.GetMaxRelativeStrengthToolWindowLimit(this);
+                TradeTigerClient.Reference.InitializeRelativeStrength();
+
+                if (TradeTigerClient.Reference.UcRelativeStrength == null)
+                    TradeTigerClient.Reference.InitializeRelativeStrength();
+
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolRsHistogram = new ToolWindow();
+                    toolRsHistogram.KeyUp += ToolWindow_KeyUp;
+                    toolRsHistogram.Content = TradeTigerClient.Reference.UcRelativeStrength;
+                    toolRsHistogram.CanClose = true;
+                    toolRsHistogram.CanDockInDocumentHost = true;
+                    toolRsHistogram.CanFloat = true;
+                    toolRsHistogram.CanDrag = true;
+                    toolRsHistogram.CanDockAsTabbedDocument = true;
+                    toolRsHistogram.CanDockInToolHosts = false;
+                    toolRsHistogram.CanAutoHide = true;
+                    toolRsHistogram.CanMove = true;
+                    toolRsHistogram.Key = toolWndKey;
+                    toolRsHistogram.Name = toolWndKey;
+                    toolRsHistogram.AreTabsVisible = false;
+                    toolRsHistogram.Title = Constants.APP_TOOLBTN_RELATIVESTRENGTH_TITLE;
+                    dockSiteMain.ToolWindows.Add(toolRsHistogram);
+                    // A newly created relative-strength panel floats at 200,200 with a size of
+                    // 1150 by 600, instead of docking into the tabbed container like the other
+                    // panels.
+                    toolRsHistogram.Float(new Point(200, 200), new System.Windows.Size(1150, 600d));
+
+                }
+                else
+                {
+                    // A reused panel refreshes its shared control before the panel is looked up. A
+                    // reused panel is never shown explicitly here.
+                    TradeTigerClient.Reference.UcRelativeStrength.Refresh();
+                    toolRsHistogram = dockSiteMain.ToolWindows[toolWndKey];
+                    toolRsHistogram.Title = Constants.APP_TOOLBTN_RELATIVESTRENGTH_TITLE;
+                    toolRsHistogram.Content = TradeTigerClient.Reference.UcRelativeStrength;
+                }
+
+                // The audit runs on every call, whether the panel was created or reused.
+                Pelralix.TradeTiger.Global.UAT.UATRSOpen uat = new Pelralix.TradeTiger.Global.UAT.UATRSOpen();
+                uat.LayoutName = layoutName;
+                Pelralix.TradeTiger.Global.UAT.UATLogger.Log(uat);
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
         #endregion CreateRelativeStrengthToolWindow
 
         #region CreateTradeCalculatorToolWindow

@@ -42,10 +42,21 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Whether the main window's child window of that kind (its Name is the kind's name) is to be made: true when none
-        /// is open; an open one is brought to the front when activate is set.
+        /// is open; an open one is brought to the front when activate is set. The relative strength's is the page's tool
+        /// window under the layout's key (CMN_TOOL_RELATIVE_STRENGTH): it is made, or refreshed, by its opener
+        /// (CreateRelativeStrengthToolWindow) and brought up.
         /// </summary>
         private static bool CheckChildWindow(Window owner, ExchangeWindows kind, bool activate)
         {
+            MainWindow main = owner as MainWindow;
+            if (kind == ExchangeWindows.RelativeStrength && main != null)
+            {
+                bool isNew = !main.dockSiteMain.ToolWindows.Contains(Constants.CMN_TOOL_RELATIVE_STRENGTH);
+                main.CreateRelativeStrengthToolWindow(Constants.CMN_TOOL_RELATIVE_STRENGTH);
+                if (activate)
+                    GlobalMethods.ManageWindowState(main, Constants.CMN_TOOL_RELATIVE_STRENGTH, true);
+                return isNew;
+            }
             Window child = owner.OwnedWindows.Cast<Window>().FirstOrDefault(w => w.Name == kind.ToString());
             if (child != null && activate)
                 child.Activate();

@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.TradeTigerLayer;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the relative strength and trade calculator handlers (TradeTigerClient.38) read that no piece declares,
-    /// written from their calls.
+    /// Members the relative strength and trade calculator handlers (TradeTigerClient.38) and the relative strength's
+    /// opener (MainWindow.47 CreateRelativeStrengthToolWindow) read that no piece declares, written from their calls.
     /// </summary>
     public partial class TradeTigerClient
     {
@@ -30,6 +30,16 @@ namespace Pelralix.TradeTiger
         public void Request_From_RS_To_MC_FOR_BEST_5(object sender, string exchange, string scripCode, params object[] depthOptions)
         {
             SendFeedLinkRequest(APIConstants.TransCode.MarketDepthSubscripe, exchange, scripCode);
+        }
+
+        /// <summary>
+        /// The number of relative strength pages the main window may hold, which its opener (MainWindow
+        /// CreateRelativeStrengthToolWindow) reads before it makes or reuses the page: the client keeps one page
+        /// (UcRelativeStrength), which every opening shows, so one.
+        /// </summary>
+        internal int GetMaxRelativeStrengthToolWindowLimit(MainWindow window)
+        {
+            return 1;
         }
 
         /// <summary>Sends a request of the code for a scrip on the feed link: a request header with the code and session.</summary>
