@@ -147,58 +147,9 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                             this.exCode != Constants.ExCode.BSECD
                                             )
                                         {
-                                            NC7210 packet = new NC7210();
-                                            packet.SetNCBytes(requestMessage);
-                                            _tokenNumber = packet.ScripCode.ToString();
-
-                                            // Each token gets one depth record, created on first
-                                            // sight and then overwritten field by field on later
-                                            // packets.
-                                            if (!marketDepthVOList.ContainsKey(_tokenNumber))
-                                            {
-                                                depthVO = MarketDepthVOFactory.Get();
-                                                ((DepthVO)depthVO).depth = DepthFactory.GetDepth(exCode);
-                                                marketDepthVOList.Add(_tokenNumber, depthVO);
-                                            }
-                                            else
-                                            {
-                                                depthVO = marketDepthVOList[_tokenNumber];
-                                            }
-
-                                            Depth depth = ((DepthVO)depthVO).depth;
-                                            depth.TokenNumber = packet.ScripCode.ToString();
-                                            depth.buyQty1 = packet.BuyQty1;
-                                            depth.buyQty2 = packet.BuyQty2;
-                                            depth.buyQty3 = packet.BuyQty3;
-                                            depth.buyQty4 = packet.BuyQty4;
-                                            depth.buyQty5 = packet.BuyQty5;
-                                            // A raw price of 250050 becomes 2500.50.
-                                            depth.buyPrice1 = packet.BuyPrice1 / 100F;
-                                            depth.buyPrice2 = packet.BuyPrice2 / 100F;
-                                            depth.buyPrice3 = packet.BuyPrice3 / 100F;
-                                            depth.buyPrice4 = packet.BuyPrice4 / 100F;
-                                            depth.buyPrice5 = packet.BuyPrice5 / 100F;
-                                            depth.buyOrders1 = packet.BuyOrders1;
-                                            depth.buyOrders2 = packet.BuyOrders2;
-                                            depth.buyOrders3 = packet.BuyOrders3;
-                                            depth.buyOrders4 = packet.BuyOrders4;
-                                            depth.buyOrders5 = packet.BuyOrders5;
+                                            // The packet's depth (the scrip and its five buy and five sell levels) is read, and handed to the
+                                            // depth listeners, by ReadMarketDepth (FeedExchange.Depth.cs), moved there from here.
                                             depth.exCode = exCode;
-                                            depth.sellQty1 = packet.SellQty1;
-                                            depth.sellQty2 = packet.SellQty2;
-                                            depth.sellQty3 = packet.SellQty3;
-                                            depth.sellQty4 = packet.SellQty4;
-                                            depth.sellQty5 = packet.SellQty5;
-                                            depth.sellPrice1 = packet.SellPrice1 / 100F;
-                                            depth.sellPrice2 = packet.SellPrice2 / 100F;
-                                            depth.sellPrice3 = packet.SellPrice3 / 100F;
-                                            depth.sellPrice4 = packet.SellPrice4 / 100F;
-                                            depth.sellPrice5 = packet.SellPrice5 / 100F;
-                                            depth.sellOrders1 = packet.SellOrders1;
-                                            depth.sellOrders2 = packet.SellOrders2;
-                                            depth.sellOrders3 = packet.SellOrders3;
-                                            depth.sellOrders4 = packet.SellOrders4;
-                                            depth.sellOrders5 = packet.SellOrders5;
                                             depth.prevOpenInt = (long)packet.PrevDayOpenInterest;
                                             depth.openInt = (long)packet.OpenInterest;
                                             // isNCStretch marks that this depth was filled from an
@@ -299,9 +250,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                         depthVO.TokenNumber = ((DepthVO)depthVO).depth.TokenNumber;
                                     }
 
-                                    // Depth listeners are notified for every 7210 packet, whether
-                                    // or not the token is on the watch list.
-                                    UpdateMarketDepth(depthVO);
+                                    // The depth listeners are handed the depth by ReadMarketDepth (FeedExchange.Depth.cs), moved there from here.
                                 }
                             }
                             catch (Exception exp)

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
         /// <summary>
         /// Sets the exchange up as Init does: its code, exchange code and name, and empty scrip master holders. No socket
         /// is opened here: the feed comes through the client's feed server connection. The thread counts are not used.
-        /// The market watch holder (AddedMarketWatch) starts empty.
+        /// The market watch and market depth holders (AddedMarketWatch, AddedMarketDepth) start empty.
         /// </summary>
         public void Connect(Constants.ExCode excode, string exchangeCode, string exchangeName, int feedThreadCount, int graphThreadCount, int otherThreadCount, int generalThreadCount, int reservedThreadCount)
         {
@@ -23,6 +23,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             ReverseScripMaster = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             ScripMaster = new Dictionary<string, ScripMaster>();
             AddedMarketWatch = new Dictionary<string, DataModel.MarketWatchVO>();
+            AddedMarketDepth = new Dictionary<string, DataModel.MarketDepthVO>();
         }
 
         /// <summary>

@@ -52,9 +52,13 @@ namespace Pelralix.TradeTiger
             (NXExchange = new NXExchange()).Connect(Constants.ExCode.NX, "NX", "NX", 1, 1, 1, 1, 1);
             (RNExchange = new RNExchange()).Connect(Constants.ExCode.NSECurr, "RN", "RNFeed", 1, 1, 1, 0, 1);
             (RMExchange = new RMExchange()).Connect(Constants.ExCode.RM, "RM", "RM", 1, 1, 1, 1, 1);
-            // Their market summary replies go to the summary view, as NSE cash's do (FeedServerExchanges.13).
+            // Their market summary replies go to the summary view and their market depth to the depth windows, as NSE
+            // cash's do (FeedServerExchanges.13).
             foreach (FeedExchange exchange in new FeedExchange[] { BCExchange, NFExchange, BFExchange, MXExchange, NXExchange, RNExchange, RMExchange })
+            {
                 exchange.OnAdvMarketSummaryCompleted += NCExchange_OnAdvMarketSummaryCompleted;
+                exchange.OnMarketDepth += NCExchange_OnMarketDepthReceived;
+            }
             // The NSE derivatives scrip master, downloaded or loaded from its file, is handed to MarketData (as the other
             // version's InitializeNFExchange hooks the exchange's master completion).
             NFExchange.OnMasterCompleted += nfExchange_IndexEvent;
@@ -156,21 +160,28 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Hands the tick to the open market depth windows of its scrip, which show it on the interface thread: a window
-        /// is found by its key, which InvokeMarketDepth ends with the scrip code ("MarketDepth_n_exchange_scrip", as the
-        /// depth look-up by key finds it), and its depth's exchange in the feed's code.
+        /// Hands the tick to the open market depth windows of its scrip (GetMarketDepthWindows), which show it on the
+        /// interface thread.
         /// </summary>
         private void TickDistributionForMarketDepthObject(MarketWatchVO tick)
         {
-            foreach (KeyValuePair<string, MarketDepth.MarketDepthControl> depthWindow in DicMarketDepthCollection.ToList())
+            foreach (MarketDepth.MarketDepthControl depthWindow in GetMarketDepthWindows(tick.Tick.ExchangeName, tick.Tick.ScripCode))
             {
-                DepthVO depth = depthWindow.Value.BuySellDepthData;
-                if (depth != null && depthWindow.Key.EndsWith("_" + tick.Tick.ScripCode) && MainWindow.GetMarketWatchExchangeCode(depth.Exchange) == tick.Tick.ExchangeName)
-                {
-                    depth.tick = tick.Tick;
-                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => depthWindow.Value.BuySellDepthData = depth));
-                }
+                DepthVO depth = depthWindow.BuySellDepthData;
+                depth.tick = tick.Tick;
+                MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => depthWindow.BuySellDepthData = depth));
             }
+        }
+
+        /// <summary>
+        /// The open market depth windows of a scrip: a window is found by its key, which InvokeMarketDepth ends with the
+        /// scrip code ("MarketDepth_n_exchange_scrip", as the depth look-up by key finds it), and its depth's exchange, in
+        /// the feed's code (GetMarketWatchExchangeCode), that of the exchange given.
+        /// </summary>
+        private List<MarketDepth.MarketDepthControl> GetMarketDepthWindows(string exchange, string scripCode)
+        {
+            return DicMarketDepthCollection.ToList().Where(depthWindow => depthWindow.Value.BuySellDepthData != null && depthWindow.Key.EndsWith("_" + scripCode)
+                && MainWindow.GetMarketWatchExchangeCode(depthWindow.Value.BuySellDepthData.Exchange) == MainWindow.GetMarketWatchExchangeCode(exchange)).Select(depthWindow => depthWindow.Value).ToList();
         }
     }
 }

@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger
                     // When the watch has no selected scrip, reading it fails and the exception is
                     // written to the log.
                     MarketWatchItem scrip = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
-                    TradeTigerClient.Reference.InvokeMarketDepth(scrip.Exchange, scrip.Token, false, null, Constants.TTModules.MarketDepth);
+                    TradeTigerClient.Reference.InvokeMarketDepth(GetMarketDepthExchange(scrip.Exchange), scrip.Token, false, null, Constants.TTModules.MarketDepth);
                 }
             }
             catch (Exception ex)

@@ -253,6 +253,26 @@ namespace Pelralix.TradeTiger
             }
         }
 
+        /// <summary>
+        /// The market depth's name of an exchange given by the feed's code (a watch row's exchange), the names by which
+        /// InvokeMarketDepth tells the exchanges apart (NSE, NSEFO, BSEEQ, BSEFO, MCXFO, NCDEX, CDSEFO); another name is
+        /// kept as it is.
+        /// </summary>
+        internal static string GetMarketDepthExchange(string exchange)
+        {
+            switch (exchange)
+            {
+                case "NC": return Constants.Exchanges.NSE;
+                case "NF": return Constants.NSEFO;
+                case "BC": return Constants.BSEEQ;
+                case "BF": return Constants.BSEFO;
+                case "MX": return Constants.MCXFO;
+                case "NX": return Constants.NCDEX;
+                case "RN": case "NR": return Constants.CDSEFO;
+                default: return exchange;
+            }
+        }
+
         /// <summary>The scrip of a watch row as the order window takes it: its exchange, code, token, name and tick.</summary>
         private static MarketWatchItem RowScrip(Tick row)
         {

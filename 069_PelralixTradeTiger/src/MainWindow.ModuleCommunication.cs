@@ -49,10 +49,13 @@ namespace Pelralix.TradeTiger
                 TradeTigerClient.Reference.InvokeGraph(exchange, token, false);
             }
 
-            /// <summary>The market depth window of the scrip, for the calling module.</summary>
+            /// <summary>
+            /// The market depth window of the scrip, for the calling module: the exchange, a watch row's feed code, under
+            /// the market depth's name of it (GetMarketDepthExchange).
+            /// </summary>
             internal static void OpenMarketDepthWindow(MainWindow window, string token, string exchange, bool isNew, object args, Constants.TTModules module)
             {
-                TradeTigerClient.Reference.InitializeMarketDepth(exchange, token, isNew, module, false);
+                TradeTigerClient.Reference.InitializeMarketDepth(GetMarketDepthExchange(exchange), token, isNew, module, false);
             }
 
             /// <summary>A new mutual fund watch under the key, captioned with the name, docked and registered.</summary>

@@ -71,7 +71,8 @@ namespace Pelralix.TradeTiger
         /// A text message of the feed link split into its fields (field 5 the exchange, field 7 the transaction code):
         /// a chart's data goes to the charts, a news page's reply to the page (TradeTigerClient.IntegrateNewsData), the
         /// answer of the feed sign-in (LogOn) sets the feed session; a scrip master reply (Master) goes to its exchange's
-        /// parser (ParseScripMasterData) and an index tick (MarketIndex) to its exchange's UpdateMarketIndex; a scan
+        /// parser (ParseScripMasterData), an index tick (MarketIndex) to its exchange's UpdateMarketIndex and a market
+        /// depth record (MarketDepth) to its exchange's ReadMarketDepth; a scan
         /// server's message goes to the scanner's readers (FeedServerExchanges.IntegrateScannerReply); any other message
         /// goes to the tick route of the feed exchanges (FeedServerExchanges.UpdateTick).
         /// </summary>
@@ -104,6 +105,10 @@ namespace Pelralix.TradeTiger
             else if (exchange != null && fields[7] == ((int)Constants.RequestTranCode.MarketIndex).ToString())
             {
                 exchange.UpdateMarketIndex(message);
+            }
+            else if (exchange != null && fields[7] == ((int)Constants.RequestTranCode.MarketDepth).ToString())
+            {
+                exchange.ReadMarketDepth(message);
             }
             else if (!TradeTigerClient.Reference.FeedServerExchanges.IntegrateScannerReply(fields))
             {

@@ -28,18 +28,20 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Asks the feed server for the market depth of the request's scrip (isSubscribe false: stops it), in the
-        /// layout of the depth window's own request (MarketDepthControl.Subscribe). The depth arrives with the feed,
-        /// which fills the depth window, so no snapshot is at hand here: null.
+        /// layout of the depth window's own request (MarketDepthControl.Subscribe), the exchange in the feed's code as
+        /// the feed link's requests name it. The depth arrives with the feed, which fills the depth window, so no
+        /// snapshot is at hand here: null.
         /// </summary>
         MarketDepthVO GetMarketDepthSnapshot(MarketDepthRequest request, bool isSubscribe, Constants.TTModules ttModule)
         {
             string tranID = isSubscribe ? Constants.RequestTranCode.OATIGetMarketDepth.ToString() : Constants.RequestTranCode.OATIUnsubscribeMarketDepth.ToString();
+            string exchange = MainWindow.GetMarketWatchExchangeCode(request.Exchange);
             StringBuilder subRequest = new StringBuilder();
             subRequest.Append(Constants.REQUEST_START).Append(Constants.FIELD_SEPARATOR).Append(Constants.SessionID).Append(Constants.FIELD_SEPARATOR);
             subRequest.Append(tranID).Append(Constants.FIELD_SEPARATOR);
-            subRequest.Append(tranID + request.Exchange).Append(Constants.FIELD_SEPARATOR);
+            subRequest.Append(tranID + exchange).Append(Constants.FIELD_SEPARATOR);
             subRequest.Append(Constants.REQUEST_TYPE).Append(Constants.FIELD_SEPARATOR);
-            subRequest.Append(request.Exchange).Append(Constants.SCRIP_SEPARATOR).Append(request.ScripCode).Append(Constants.FIELD_SEPARATOR);
+            subRequest.Append(exchange).Append(Constants.SCRIP_SEPARATOR).Append(request.ScripCode).Append(Constants.FIELD_SEPARATOR);
             subRequest.Append(Constants.REQUEST_END);
             MainWindow.Reference.ConnectClient(Constants.FeedRequest.REQUEST_SNAPSHOT, subRequest.ToString());
             return null;

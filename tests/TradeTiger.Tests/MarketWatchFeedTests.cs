@@ -8,6 +8,7 @@ using System.Threading;
 using Pelralix.RawSocket;
 using NC7208 = FeedStructures.NC7208;
 using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using TradeServer;
 using Xunit;
@@ -122,17 +123,35 @@ namespace TradeTiger.Tests
         }
 
         // The market depth's request (TradeTigerClient.GetMarketDepthSnapshot: start, session, the request's code, the code
-        // with the exchange, request type, exchange, scrip, end; the constants' texts are their names) is answered with
-        // the scrip's full market record, the tick that the depth window of the scrip takes from the tick route.
+        // with the exchange, request type, exchange in the feed's code, scrip, end; the constants' texts are their names) is
+        // answered with the scrip's depth record, which the feed link hands to its exchange's reader (FeedDataProcessor.
+        // IntegrateData: code MarketDepth in field 7): the scrip's depth takes the five levels and goes to the exchange's
+        // depth listeners (OnMarketDepth), whose handler shows it in the scrip's depth windows. A record of another scrip
+        // gets a depth of its own.
         [Fact]
-        public void ADepthRequestIsAnsweredWithTheTickOfItsScrip()
+        public void ADepthReplyFillsTheFiveLevelsOfItsScripsDepth()
         {
+            var exchange = new NCExchange();
+            exchange.Connect(Constants.ExCode.NCX, "NC", "NC", 1, 1, 1, 1, 1);
+            var depths = new List<MarketDepthVO>();
+            exchange.OnMarketDepth += (sender, depth) => depths.Add(depth);
             Request("REQUEST_START|0|OATIGetMarketDepth|OATIGetMarketDepthNC|REQUEST_TYPE|NC|2885|REQUEST_END");
-            NC7208 quote = new NC7208();
-            quote.SetValue(string.Join("|", NextPacket().Single()));
+            string[] reply = NextPacket().Single();
+            Assert.Equal(new[] { "NC", ((int)Constants.RequestTranCode.MarketDepth).ToString() }, new[] { reply[5], reply[7] });
+            exchange.ReadMarketDepth(string.Join("|", reply));
+            Request("REQUEST_START|0|OATIGetMarketDepth|OATIGetMarketDepthNC|REQUEST_TYPE|NC|1594|REQUEST_END");
+            exchange.ReadMarketDepth(string.Join("|", NextPacket().Single()));
 
-            Assert.Equal((int)Constants.RequestTranCode.MarketFeed, quote.TranCode);
-            Assert.Equal(new[] { 2885, 245000 }, new[] { quote.ScripCode, quote.LastTradePrice });
+            // Round 0 prices RELIANCE at its base, 2450.00: the bids step down and the offers up by 5 paise a level.
+            DepthVO reliance = Assert.IsType<DepthVO>(depths[0]);
+            Assert.Equal(new[] { "NC", "2885" }, new[] { reliance.Exchange, reliance.Token });
+            Assert.Equal(new[] { 2449.95, 2449.90, 2449.85, 2449.80, 2449.75 }, new[] { reliance.Buy1, reliance.Buy2, reliance.Buy3, reliance.Buy4, reliance.Buy5 });
+            Assert.Equal(new[] { 2450.05, 2450.10, 2450.15, 2450.20, 2450.25 }, new[] { reliance.Sell1, reliance.Sell2, reliance.Sell3, reliance.Sell4, reliance.Sell5 });
+            Assert.Equal(new long[] { 10, 20, 30, 40, 50, 20, 100 }, new[] { reliance.Buy1Qty, reliance.Buy2Qty, reliance.Buy3Qty, reliance.Buy4Qty, reliance.Buy5Qty, reliance.Sell1Qty, reliance.Sell5Qty });
+            Assert.Equal(new long[] { 1, 5 }, new[] { reliance.depth.BuyOrders[0], reliance.depth.SellOrders[4] });
+            Assert.Equal("1594", depths[1].Token);
+            Assert.Equal(1519.95, ((DepthVO)depths[1]).Buy1);
+            Assert.NotSame(reliance.depth, ((DepthVO)depths[1]).depth);
         }
 
         [Fact]
