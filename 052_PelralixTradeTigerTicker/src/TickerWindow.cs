@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
 
@@ -50,8 +52,33 @@ namespace Pelralix.TradeTiger.Ticker
                 tickerScrips = value;
                 scroller.DisplayDatas.Clear();
                 foreach (TickerData scrip in value.Values)
-                    scroller.DisplayDatas.Add(scrip.ScripName + " " + scrip.LTP + " (" + scrip.PercentChange + "%)      |");
+                    scroller.DisplayDatas.Add(TickerText(scrip));
             }
+        }
+
+        /// <summary>
+        /// A tick of a scrip (FeedServerExchanges.SetValueIntoTicker): when the ticker lists the scrip on that exchange, its
+        /// entry takes the last price and the change in percent, and its text in the strip is shown anew; a scrip the
+        /// ticker does not list is left alone. The entry keeps its name (the scrip master entry handed in names none of
+        /// the feed's scrips: its symbol is its own class's). Done on the window's thread.
+        /// </summary>
+        public void UpdateTicker(string exchange, string scripCode, ScripMaster scripMaster, string ltp, float percentChange)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                TickerData scrip;
+                if (tickerScrips == null || !tickerScrips.TryGetValue(scripCode, out scrip) || scrip.Exchange != exchange)
+                    return;
+                scrip.LTP = ltp;
+                scrip.PercentChange = percentChange;
+                scroller.DisplayDatas[tickerScrips.Keys.ToList().IndexOf(scripCode)] = TickerText(scrip);
+            }));
+        }
+
+        /// <summary>A scrip's text in the strip: its name, last price and change in percent, closed by the strip's separator.</summary>
+        private static string TickerText(TickerData scrip)
+        {
+            return scrip.ScripName + " " + scrip.LTP + " (" + scrip.PercentChange + "%)      |";
         }
     }
 }

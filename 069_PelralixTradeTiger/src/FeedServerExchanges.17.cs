@@ -131,6 +131,9 @@ namespace Pelralix.TradeTiger
 
                 TickDistributionForMarketDepthObject(tick);
 
+                // The ticker shows the tick of a scrip it lists.
+                SetValueIntoTicker(exCode, tick);
+
                 if (tick != null)
                 {
                     MainWindow.Reference.OnTickReceived(tick.MWItemVO);

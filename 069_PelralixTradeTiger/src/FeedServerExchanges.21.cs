@@ -40,6 +40,81 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
+        /// Routes a market-watch tick to the scrolling ticker. A tick is forwarded only when the
+        /// ticker window exists, the ticker shows the segment that matches the tick's decoded
+        /// exchange, and the scrip is in that exchange's market watch. Otherwise the tick is
+        /// dropped for the ticker.
+        /// </summary>
+        private void SetValueIntoTicker(string exchange, MarketWatchVO marketWatchVO)
+        {
+            try
+            {
+                // The decoded exchange code picks both the segment that must be showing and the
+                // exchange whose scrip master gives the display entry. U and Q share one branch,
+                // and exchange codes with no case are ignored.
+                switch (EncodingHelper.DecodeExchangeCode(marketWatchVO.A))
+                {
+                    case Constants.ExCode.N:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && NCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            // The DicScripMaster indexer throws if the scrip is in
+                            // ScripInMarketWatch but not in the master. The catch below logs that
+                            // and drops the tick.
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                    case Constants.ExCode.D:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && NFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                    case Constants.ExCode.U:
+                    case Constants.ExCode.Q:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && RNExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RNExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                    case Constants.ExCode.C:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && BCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                    case Constants.ExCode.M:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && MXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, MXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                    case Constants.ExCode.Z:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && RMExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RMExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                    case Constants.ExCode.W:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && NXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                    case Constants.ExCode.B:
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && BFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.B))
+                        {
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Instance.Error("GetMarketWatchScripInTicker" + ex);
+            }
+        }
+
+        /// <summary>
         /// Builds the scrip list shown by the ticker for one segment, keyed by scrip code. CASH
         /// merges NC and BC, FUTURE merges NF, BF and RN, and COMMODITY merges MX and NX. Any other
         /// segment returns an empty dictionary.
@@ -54,8 +129,9 @@ namespace Pelralix.TradeTiger
                 {
                     case Constants.Segement.CASH:
                         // ToList takes a snapshot, so the set can change during the loop without
-                        // breaking the enumeration.
-                        List<string> lstNCScrip = NCExchange.ScripInMarketWatch.Keys.ToList();
+                        // breaking the enumeration. A scrip that no market watch shows any more keeps
+                        // an empty list of watches (AddRemoveMarketWatchList) and is left out.
+                        List<string> lstNCScrip = NCExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
                         if (tickerScrip.Count > 0)
                         {
                             tickerScrip.Clear();
@@ -72,7 +148,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstBCScrip = BCExchange.ScripInMarketWatch.Keys.ToList();
+                        List<string> lstBCScrip = BCExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
                         if (lstBCScrip.Count > 0)
                         {
                             lstBCScrip.ForEach(delegate (string scripCode)
@@ -83,7 +159,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Segement.FUTURE:
-                        List<string> lstNFScrip = NFExchange.ScripInMarketWatch.Keys.ToList();
+                        List<string> lstNFScrip = NFExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
 
                         if (tickerScrip.Count > 0)
                         {
@@ -97,7 +173,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstBFScrip = BFExchange.ScripInMarketWatch.Keys.ToList();
+                        List<string> lstBFScrip = BFExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
                         if (lstBFScrip.Count > 0)
                         {
                             lstBFScrip.ForEach(delegate (string scripCode)
@@ -106,7 +182,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstRNScrip = RNExchange.ScripInMarketWatch.Keys.ToList();
+                        List<string> lstRNScrip = RNExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
                         if (lstRNScrip.Count > 0)
                         {
                             lstRNScrip.ForEach(delegate (string scripCode)
@@ -117,7 +193,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Segement.COMMODITY:
-                        List<string> lstMXScrip = MXExchange.ScripInMarketWatch.Keys.ToList();
+                        List<string> lstMXScrip = MXExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
 
                         if (tickerScrip.Count > 0)
                         {
@@ -131,7 +207,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstNXScrip = NXExchange.ScripInMarketWatch.Keys.ToList();
+                        List<string> lstNXScrip = NXExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
                         if (lstNXScrip.Count > 0)
                         {
                             lstNXScrip.ForEach(delegate (string scripCode)
