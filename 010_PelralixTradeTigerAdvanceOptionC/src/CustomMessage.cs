@@ -4,7 +4,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain.CustomMessage
 {
     /// <summary>
     /// The advance option chain's texts by key (its file names, file filter, messages and the
-    /// names it compares picker items with); a key it does not hold is its own text.
+    /// names it compares picker items with: its exchange picker's items are the feed exchanges the host lists,
+    /// Constants.kExchangeNF and kExchangeRN); a key it does not hold is its own text.
     /// </summary>
     public static class CustomMessage
     {
@@ -20,6 +21,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain.CustomMessage
             { "Info", "Information" },
             { "CloseStatus", "Close" },
             { "Futidx", "FUTIDX" },
+            { "NFO", "NF" },
+            { "Currency", "RN" },
         };
 
         public static string GetStringFromResource(string key)

@@ -124,6 +124,10 @@ namespace Pelralix.TradeTiger.Global
 				{
 					this.Series = sdata[1].Trim();
 					this.Symbol = sdata[0].Trim();
+					// The record names no company: the scrip goes by its symbol, and its company name is empty, as
+					// the DFT master's shares are until a company record names one.
+					this.ScripName = this.Symbol;
+					this.CompanyName = string.Empty;
 				}
 			}
 			catch (Exception ex)

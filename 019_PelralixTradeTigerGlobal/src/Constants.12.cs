@@ -4343,9 +4343,9 @@ namespace Pelralix.TradeTiger.Global
         public static string kAddStrategyScrip = "kAddStrategyScrip";
         public static string kAdvOptionChainKey = "kAdvOptionChainKey";
         public static string kAdvOptionChainWindow = "kAdvOptionChainWindow";
-        public static string kExchangeNC = "kExchangeNC";
-        public static string kExchangeNF = "kExchangeNF";
-        public static string kExchangeRN = "kExchangeRN";
+        public static string kExchangeNC = "NC";
+        public static string kExchangeNF = "NF";
+        public static string kExchangeRN = "RN";
         public static string kGreeksSettings = "kGreeksSettings";
         public static string kNewAdvOptionChainItem = "kNewAdvOptionChainItem";
         public static string kNewStgyMarketWatch = "kNewStgyMarketWatch";

@@ -12,17 +12,21 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>
         /// Built from one master record of the feed (NFExchange.ParseScripMasterData): its space-separated fields are the
-        /// instrument type, the underlying, the expiry, the strike and the option type; the code is also the token.
+        /// instrument type, the underlying, the expiry, the strike and the option type; the code is also the token. The
+        /// contract is listed under its underlying (the add scrip pane's scrip and expiry boxes), and named, as the DFT
+        /// master names its contracts (ScripFullName) with spaces between, by underlying and expiry, then an option's type
+        /// and strike (the F&amp;O reports, the span calculator's list).
         /// </summary>
         public DerScripMaster(string exchangeName, string scripCode, string[] sdata)
         {
             Exchange = ExchangeName = exchangeName;
             ScripCode = Token = scripCode;
             InstrumentType = sdata[0];
-            Name = Underlying = sdata[1];
+            Name = Underlying = ScripName = UniqueInstrumentID = sdata[1];
             Expiry = ExpiryDate = sdata[2];
-            StrikePrice = Convert.ToSingle(sdata[3], System.Globalization.CultureInfo.InvariantCulture);
+            StrikePrice = Strike = Convert.ToSingle(sdata[3], System.Globalization.CultureInfo.InvariantCulture);
             OptionType = sdata[4];
+            TradingSymbol = Strike != 0f ? string.Join(" ", Name, ExpiryDate, OptionType, sdata[3]) : Name + " " + ExpiryDate;
         }
 
         public string ApplicableMargin { get; set; }

@@ -283,10 +283,7 @@ namespace Pelralix.TradeTiger
                 }
 
 
-                if (TradeTigerClient.Reference.AddScripWindow != null)
-                {
-                    TradeTigerClient.Reference.AddScripWindow.Assign(NFExchange.ExchangeId, NFExchange.DicScripMaster);
-                }
+                // (The add scrip pane's hand-over stands in the built nfExchange_IndexEvent, FeedServerExchanges.11.)
 
                 if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {

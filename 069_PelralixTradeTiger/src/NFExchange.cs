@@ -27,7 +27,8 @@ namespace Pelralix.TradeTiger
         /// count, then pairs of the contract code and its space-separated record (DerScripMaster's fields, then the
         /// action: 0 adds the contract, 3 removes it). The batch counts toward the total before it is parsed, so a record
         /// that fails still counts. Added contracts wait until the total is reached; then they are listed in
-        /// DicScripMaster and, by their token, in ReverseScripMaster, the master is saved and OnMasterCompleted raised.
+        /// DicScripMaster and, by their name (TradingSymbol), in ReverseScripMaster, as NCExchange lists its symbols; the
+        /// master is saved and OnMasterCompleted raised.
         /// </summary>
         public override void ParseScripMasterData(string[] data)
         {
@@ -71,7 +72,7 @@ namespace Pelralix.TradeTiger
                     foreach (KeyValuePair<string, DerScripMaster> item in Temp_DicScripMaster)
                     {
                         DicScripMaster[item.Key] = item.Value;
-                        ReverseScripMaster[item.Value.Token] = item.Key;
+                        ReverseScripMaster[item.Value.TradingSymbol] = item.Key;
                     }
                 }
                 Temp_DicScripMaster.Clear();
@@ -121,7 +122,7 @@ namespace Pelralix.TradeTiger
                     foreach (KeyValuePair<string, DerScripMaster> item in DicScripMaster)
                     {
                         item.Value.Exchange = ExchangeName;
-                        ReverseScripMaster[item.Value.Token] = item.Key;
+                        ReverseScripMaster[item.Value.TradingSymbol] = item.Key;
                     }
                     return scripMasterSerialize;
                 }
