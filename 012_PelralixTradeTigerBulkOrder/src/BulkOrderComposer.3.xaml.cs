@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.CUCommon;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Order;
@@ -41,25 +42,25 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     try
                     {
-                        if ((bool)BulkOrderList.GetCellValue(i, "checkboxHeader"))
+                        if (selectedOrderList.Contains(((DataRowView)BulkOrderList.GetRow(i)).Row))
                         {
-                            if (!(bool)BulkOrderList.GetCellValue(i, "chkUpload"))
+                            if (!selectedOrderList.Contains(((DataRowView)BulkOrderList.GetRow(i)).Row))
                             {
                                 CustomMessageBox.CustomMessageBox.Show("You have to select atleast one record for Upload file.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                             if (transactionType.Length == 0)
                             {
-                                transactionType = BulkOrderList.GetCellValue(i, "TransactionType").ToString().ToUpper();
+                                transactionType = (Equals(BulkOrderList.GetCellValue(i, "IsBuy"), true) ? "BUY" : "SELL");
                             }
                             else
                             {
-                                if (BulkOrderList.GetCellValue(i, "TransactionType").ToString().ToUpper() != transactionType.ToUpper())
+                                if ((Equals(BulkOrderList.GetCellValue(i, "IsBuy"), true) ? "BUY" : "SELL") != transactionType.ToUpper())
                                 {
                                     CustomMessageBox.CustomMessageBox.Show("You can not upload different transaction type order at same time", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
-                                if (BulkOrderList.GetCellValue(i, "Segment").ToString() == "FUTURE")
+                                if (Convert.ToString(BulkOrderList.GetCellValue(i, "Segment")) == "FUTURE")
                                 {
                                     if (transactionType.ToUpper() != "SELL")
                                     {
@@ -70,32 +71,32 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                             if (exchange.Length == 0)
                             {
-                                exchange = BulkOrderList.GetCellValue(i, "Exchange").ToString().ToUpper();
+                                exchange = ExchangeCode.ToUpper();
                             }
-                            else if (BulkOrderList.GetCellValue(i, "Exchange").ToString().ToUpper() != exchange)
+                            else if (ExchangeCode.ToUpper() != exchange)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("You can not upload multiple exchange Segment", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
-                            string selectedProduct = BulkOrderList.GetCellValue(i, "Product").ToString().ToUpper();
+                            string selectedProduct = Convert.ToString(BulkOrderList.GetCellValue(i, "Product")).ToUpper();
                             if (selectedProduct == "BTPLUS" || selectedProduct == "BT PLUS")
                             {
-                                if (Common.CurrentClient == User.Retail)
+                                if (UserInfo.UserId == User.Retail)
                                 {
-                                    if (!Common.IsBTPlusActivated() && !isBTPlusPromptShown)
+                                    if (!UserInfo.IsBTPlusServiceEnabled && !isBTPlusPromptShown)
                                     {
                                         isBTPlusPromptShown = true;
-                                        if (Common.IsEMFActivated())
+                                        if (Utility.IsEMFConsentGiven)
                                         {
                                             CustomMessageBox.CustomMessageBox.Show(MessageInfo.StopEMFActivateMsg, MessageInfo.StopEMFActivateTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
-                                            BulkOrderList.SetCellValue(i, "checkboxHeader", false);
+                                            selectedOrderList.Remove(((DataRowView)BulkOrderList.GetRow(i)).Row);
                                             UATModuleOpenTracker moduleOpenTracker = new UATModuleOpenTracker(TTUserTracking.BulkOrderStopEMF);
                                             moduleOpenTracker.LayoutName = "";
-                                            UATTracker.Track(moduleOpenTracker);
+                                            UATLogger.Log(moduleOpenTracker);
                                         }
                                         else
                                         {
-                                            BTPlusTnC btPlusTnC = new BTPlusTnC(ProductType.BTPlus);
+                                            BTPlusTnC btPlusTnC = new BTPlusTnC(Global.ProductType.BTPlus);
                                             btPlusTnC.Owner = Utility.WPFParent;
                                             btPlusTnC.AcceptAction = new Action(OnBTPlusActivated);
                                             bool? tncResult = btPlusTnC.ShowDialog();
@@ -110,19 +111,19 @@ namespace Pelralix.TradeTiger.BulkOrder
                                                     }
                                                     else
                                                     {
-                                                        BulkOrderList.SetCellValue(i, "checkboxHeader", false);
+                                                        selectedOrderList.Remove(((DataRowView)BulkOrderList.GetRow(i)).Row);
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    BulkOrderList.SetCellValue(i, "checkboxHeader", false);
+                                                    selectedOrderList.Remove(((DataRowView)BulkOrderList.GetRow(i)).Row);
                                                 }
                                             }
                                         }
                                     }
-                                    else if (!Common.IsBTPlusActivated())
+                                    else if (!UserInfo.IsBTPlusServiceEnabled)
                                     {
-                                        BulkOrderList.SetCellValue(i, "checkboxHeader", false);
+                                        selectedOrderList.Remove(((DataRowView)BulkOrderList.GetRow(i)).Row);
                                     }
                                 }
                             }
@@ -133,18 +134,18 @@ namespace Pelralix.TradeTiger.BulkOrder
                         }
 
                         int qty = 0;
-                        int.TryParse(BulkOrderList.GetCellValue(i, "Qty").ToString(), out qty);
+                        int.TryParse(BulkOrderList.GetCellValue(i, "Quantity").ToString(), out qty);
                         long lotSize = 0;
                         decimal remainder;
                         decimal lowerQty;
                         decimal upperQty = 0;
-                        string symbol = BulkOrderList.GetCellValue(i, "Script").ToString();
-                        string productType = BulkOrderList.GetCellValue(i, "Product").ToString().ToUpper();
-                        string transactionTypeValue = BulkOrderList.GetCellValue(i, "TransactionType").ToString().ToUpper();
-                        if (BulkOrderList.GetCellValue(i, "OrderType").ToString().ToUpper() == "MARKET")
+                        string symbol = BulkOrderList.GetCellValue(i, "Instrument").ToString();
+                        string productType = Convert.ToString(BulkOrderList.GetCellValue(i, "Product")).ToUpper();
+                        string transactionTypeValue = (Equals(BulkOrderList.GetCellValue(i, "IsBuy"), true) ? "BUY" : "SELL");
+                        if (BulkOrderList.GetCellValue(i, "PriceCondition").ToString().ToUpper() == "MARKET")
                         {
                             double marketPrice = 0;
-                            double.TryParse(BulkOrderList.GetCellValue(i, "Price").ToString(), out marketPrice);
+                            double.TryParse(BulkOrderList.GetCellValue(i, "Price1").ToString(), out marketPrice);
                             if (marketPrice != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Price should be zero for market order.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -154,15 +155,15 @@ namespace Pelralix.TradeTiger.BulkOrder
                         else
                         {
                             double limitPrice = 0;
-                            double.TryParse(BulkOrderList.GetCellValue(i, "Price").ToString(), out limitPrice);
+                            double.TryParse(BulkOrderList.GetCellValue(i, "Price1").ToString(), out limitPrice);
                             if (limitPrice == 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Price should be greater than zero.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
-                        transactionType = BulkOrderList.GetCellValue(i, "TransactionType").ToString().ToUpper();
-                        if (BulkOrderList.GetCellValue(i, "Segment").ToString() == "FUTURE")
+                        transactionType = (Equals(BulkOrderList.GetCellValue(i, "IsBuy"), true) ? "BUY" : "SELL");
+                        if (Convert.ToString(BulkOrderList.GetCellValue(i, "Segment")) == "FUTURE")
                         {
                             if (transactionType.ToUpper() != "SELL")
                             {
@@ -185,17 +186,17 @@ namespace Pelralix.TradeTiger.BulkOrder
                             CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InvalidExchange", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
-                        switch (Common.CurrentClient)
+                        switch (UserInfo.UserId)
                         {
                             case User.Retail:
-                                if (UserInfo.ClientCode != BulkOrderList.GetCellValue(i, "ClientCode").ToString())
+                                if (UserInfo.ClientCode != Convert.ToString(cmbAccountID.Text))
                                 {
                                     CustomMessageBox.CustomMessageBox.Show("err_InvalidSeg", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
                             case User.COBPOA:
-                                if (!Common.IsExchangeSegmentAuthorized(BulkOrderList.GetCellValue(i, "ClientCode").ToString()))
+                                if (!Common.IsExchangeSegmentAuthorized(Convert.ToString(cmbAccountID.Text)))
                                 {
                                     isAllAuthorized = false;
                                     continue;
@@ -227,10 +228,10 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         }
                                     }
                                 }
-                                validity = BulkOrderList.GetCellValue(i, "Validity").ToString().ToUpper();
+                                validity = (bool.TrueString.Equals(Convert.ToString(BulkOrderList.GetCellValue(i, "GTDActive")), StringComparison.OrdinalIgnoreCase) ? "GTD" : "DAY").ToUpper();
                                 if (!GetInstrumentType(exchange, symbol).Equals("FUTCOM"))
                                 {
-                                    if (BulkOrderList.GetCellValue(i, "OrderType").ToString().ToUpper() == "MARKET")
+                                    if (BulkOrderList.GetCellValue(i, "PriceCondition").ToString().ToUpper() == "MARKET")
                                     {
                                         CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return false;
@@ -268,7 +269,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     {
                                         if (validity == "GTD")
                                         {
-                                            DateTime gtdDate = Convert.ToDateTime(BulkOrderList.GetCellValue(i, "GTDDate").ToString());
+                                            DateTime gtdDate = Convert.ToDateTime(BulkOrderList.GetCellValue(i, "DTEnd").ToString());
                                             if (Common.IsExchangeHoliday(exchange, gtdDate.ToString("dd-MMM-yyyy").Trim()))
                                             {
                                                 CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_CannotPlaceOrderOnNonTradingHoliday", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -333,7 +334,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (!instrumentType.Equals("FUTCUR"))
                                     {
-                                        if (BulkOrderList.GetCellValue(i, "OrderType").ToString().ToUpper() == "MARKET")
+                                        if (BulkOrderList.GetCellValue(i, "PriceCondition").ToString().ToUpper() == "MARKET")
                                         {
                                             CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return false;
@@ -398,18 +399,18 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     }
                                 }
                                 lotSize = 1;
-                                if (MarketData.BCIndexMaster.Values.Where(index => index.ScripCode == symbol).Count() > 0)
+                                if (MarketData.BCIndexMaster.Values.Where(index => index.IndexName == symbol).Count() > 0)
                                 {
                                     CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on BSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
-                                if (BulkOrderList.GetCellValue(i, "Validity").ToString().ToUpper() != "gtd".ToUpperInvariant())
+                                if ((bool.TrueString.Equals(Convert.ToString(BulkOrderList.GetCellValue(i, "GTDActive")), StringComparison.OrdinalIgnoreCase) ? "GTD" : "DAY").ToUpper() != "gtd".ToUpperInvariant())
                                 {
                                     break;
                                 }
-                                DateTime bseFromDate = Convert.ToDateTime(BulkOrderList.GetCellValue(i, "FromDate").ToString());
-                                DateTime bseToDate = Convert.ToDateTime(BulkOrderList.GetCellValue(i, "ToDate").ToString());
-                                string bseGtdDate = BulkOrderList.GetCellValue(i, "GTDDate").ToString();
+                                DateTime bseFromDate = GetValidExpiryDates().Item1.Value;
+                                DateTime bseToDate = GetValidExpiryDates().Item2.Value;
+                                string bseGtdDate = BulkOrderList.GetCellValue(i, "DTEnd").ToString();
                                 Tuple<bool, string> bseGtdResult = ValidateGtdDate(bseGtdDate, "BC", bseFromDate, bseToDate);
                                 if (bseGtdResult.Item1)
                                 {
@@ -430,18 +431,18 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         }
                                     }
                                 }
-                                if (MarketData.NCIndexMaster.Values.Where(index => index.ScripCode == symbol).Count() > 0)
+                                if (MarketData.NCIndexMaster.Values.Where(index => index.IndexName == symbol).Count() > 0)
                                 {
                                     CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on NSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
-                                if (BulkOrderList.GetCellValue(i, "Validity").ToString().ToUpper() != "gtd".ToUpperInvariant())
+                                if ((bool.TrueString.Equals(Convert.ToString(BulkOrderList.GetCellValue(i, "GTDActive")), StringComparison.OrdinalIgnoreCase) ? "GTD" : "DAY").ToUpper() != "gtd".ToUpperInvariant())
                                 {
                                     break;
                                 }
-                                DateTime nseFromDate = Convert.ToDateTime(BulkOrderList.GetCellValue(i, "FromDate").ToString());
-                                DateTime nseToDate = Convert.ToDateTime(BulkOrderList.GetCellValue(i, "ToDate").ToString());
-                                string nseGtdDate = BulkOrderList.GetCellValue(i, "GTDDate").ToString();
+                                DateTime nseFromDate = GetValidExpiryDates().Item1.Value;
+                                DateTime nseToDate = GetValidExpiryDates().Item2.Value;
+                                string nseGtdDate = BulkOrderList.GetCellValue(i, "DTEnd").ToString();
                                 Tuple<bool, string> nseGtdResult = ValidateGtdDate(nseGtdDate, "NC", nseFromDate, nseToDate);
                                 if (nseGtdResult.Item1)
                                 {
@@ -457,7 +458,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     return false;
                                 }
                                 instrumentType = GetInstrumentType(exchange, symbol);
-                                if (instrumentType == null || instrumentType.Equals("FUTCUR") || BulkOrderList.GetCellValue(i, "OrderType").ToString().ToUpper() != "MARKET")
+                                if (instrumentType == null || instrumentType.Equals("FUTCUR") || BulkOrderList.GetCellValue(i, "PriceCondition").ToString().ToUpper() != "MARKET")
                                 {
                                     break;
                                 }
@@ -472,7 +473,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             scripObject = Common.GetScripMaster("CD", Common.GetScripKey("CD", symbol));
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
-                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "Price").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
+                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "Price1").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
@@ -482,7 +483,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             scripObject = Common.GetScripMaster("BCD", Common.GetScripKey("BCD", symbol));
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
-                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "Price").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
+                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "Price1").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
@@ -493,7 +494,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             scripObject = Common.GetScripMaster("CD", Common.GetScripKey("CD", symbol));
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
-                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "TriggerPrice").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
+                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "Trigger1").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Trigger price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
@@ -503,15 +504,18 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             scripObject = Common.GetScripMaster("BCD", Common.GetScripKey("BCD", symbol));
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
-                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "TriggerPrice").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
+                            if (decimal.Parse(BulkOrderList.GetCellValue(i, "Trigger1").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Trigger price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
 
-                        long disclosedQty = Convert.ToInt64(BulkOrderList.GetCellValue(i, "DisclosedQty").ToString());
-                        if (float.Parse(BulkOrderList.GetCellValue(i, "TriggerPrice").ToString()) > 0f && disclosedQty > 0)
+                        long disclosedQty;
+                        long.TryParse(Convert.ToString(BulkOrderList.GetCellValue(i, "Diclose")), out disclosedQty);
+                        float triggerPrice;
+                        float.TryParse(Convert.ToString(BulkOrderList.GetCellValue(i, "Trigger1")), out triggerPrice);
+                        if (triggerPrice > 0f && disclosedQty > 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show("Disclosed quantity is not allowed for stop loss order of " + symbol, Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;

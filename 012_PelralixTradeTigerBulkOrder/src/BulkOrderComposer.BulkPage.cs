@@ -52,25 +52,22 @@ namespace Pelralix.TradeTiger.BulkOrder
         }
 
         /// <summary>
-        /// Sends the composed orders (Enter in the composer): the rows of the order grid that name a scrip, each checked
-        /// (BulkOrderRow.Validate; the first refusal is shown and nothing goes out), go as one bulk order request
-        /// (BulkOrderRequest) of the chosen exchange for the chosen account, through OnRequestSend; each sent row is
-        /// marked Sent, and the request's orders are kept under its request number (pushedOrdersComm), where the reader of
-        /// its replies (DispalyCashBulkOrder) finds them.
+        /// Sends the composed orders (Enter in the composer): the order check (IsAllValidated) takes the rows of the order
+        /// grid that name a scrip and checks each (its refusal is shown and nothing goes out); the rows it leaves go as one
+        /// bulk order request (BulkOrderRequest) of the chosen exchange for the chosen account, through OnRequestSend; each
+        /// sent row is marked Sent, and the request's orders are kept under its request number (pushedOrdersComm), where
+        /// the reader of its replies (DispalyCashBulkOrder) finds them.
         /// </summary>
         private void btnSend_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                List<DataRow> rows = TargetOrderTable_NSEEQP.Rows.Cast<DataRow>().Where(r => !string.IsNullOrEmpty(Convert.ToString(r["Instrument"]))).ToList();
-                string refusal = rows.Count == 0 ? BulkOrderRow.NoRows : rows.Select(BulkOrderRow.Validate).FirstOrDefault(m => m != null);
-                if (refusal != null)
+                if (!IsAllValidated())
                 {
-                    CustomMessageBox.CustomMessageBox.Show(refusal, Constants.ProductName);
                     return;
                 }
-                ExchangeName exchange = ExchangeComboBox.SelectedItem as ExchangeName;
-                string exchangeCode = exchange != null ? exchange.ExchShortName : string.Empty;
+                List<DataRow> rows = selectedOrderList;
+                string exchangeCode = ExchangeCode;
                 Dictionary<string, string> master;
                 scripMasters.TryGetValue(exchangeCode, out master);
                 string tranCode = ((int)Constants.TradeRequestTranCode.BulkOrderRequest).ToString();

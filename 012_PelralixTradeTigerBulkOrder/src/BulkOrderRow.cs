@@ -8,30 +8,11 @@ namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
     /// A row of the composer's order grid (TargetOrderTable_NSEEQP, with the columns SetInstrumentsList gives it) as the
-    /// send (btnSend_Click) checks it and puts it into the bulk order request (written for a gap: the checks and the
-    /// conversion the first commit holds read other versions' grids; the checks here are the ones its IsAllValidated
-    /// makes of each row).
+    /// send (btnSend_Click) puts it into the bulk order request, once the order check (IsAllValidated) took it (written
+    /// for a gap: the conversion the first commit holds reads another version's grid).
     /// </summary>
     public static class BulkOrderRow
     {
-        public const string NoRows = "Please Select atleast one symbol for upload order";
-        public const string NoQuantity = "Quantity should be greater than zero.";
-        public const string MarketPrice = "Price should be zero for market order.";
-        public const string NoPrice = "Price should be greater than zero.";
-
-        /// <summary>Null when the row may go out, else the message that stops the send.</summary>
-        public static string Validate(DataRow row)
-        {
-            long quantity;
-            if (!long.TryParse(Convert.ToString(row["Quantity"]), NumberStyles.Integer, CultureInfo.InvariantCulture, out quantity) || quantity <= 0)
-                return NoQuantity;
-            double price;
-            double.TryParse(Convert.ToString(row["Price1"]), NumberStyles.Float, CultureInfo.InvariantCulture, out price);
-            if (IsMarket(row))
-                return price != 0 ? MarketPrice : null;
-            return price <= 0 ? NoPrice : null;
-        }
-
         /// <summary>
         /// The request of the rows for the customer: the header, then one order a row (its scrip, side, quantity, prices,
         /// validity, and the row's place in its table), on the exchange, with the scrip codes tokenOf gives (the scrip's name when it gives none).

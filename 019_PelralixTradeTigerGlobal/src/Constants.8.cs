@@ -829,7 +829,7 @@ namespace Pelralix.TradeTiger.Global
             TRADER_PRO_USER = 209, TS = 210, TSS = 211, TT = 212, TTWEB = 213, TT_PLUS = 214, TWS = 215, TailSell = 216,
             Terminal = 217, Test = 218, TommyClient_User = 219, TradeTiger = 220, TradeTigerPlus = 221, Trader = 222, TryModeUser = 223, User = 224,
             VERXLUser = 225, ValleNo = 226, Valtavo = 227, VendorUser = 228, VersalTrader = 229, ViewOnlyUser = 230, WWI = 231, WithStockAccount = 232,
-            client = CLIENT, dealer = DEALER, iWebB2B = 233, pelralix = Pelralix
+            client = CLIENT, dealer = DEALER, iWebB2B = 233, pelralix = Pelralix, COBPOA = 234
         }
 
         public enum UserType

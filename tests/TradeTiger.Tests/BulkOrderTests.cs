@@ -52,15 +52,14 @@ namespace TradeTiger.Tests
             return grid;
         }
 
-        // The rows the composer sends are checked, then go out as one bulk request: the header, then one order a row
-        // with its scrip code, side, quantity, price and validity.
+        // The rows the composer sends go out as one bulk request: the header, then one order a row with its scrip code,
+        // side, quantity, price and validity.
         [Fact]
-        public void TheComposedRowsAreCheckedAndGoOutAsOneBulkRequest()
+        public void TheComposedRowsGoOutAsOneBulkRequest()
         {
             DataTable grid = Grid(
                 new object[] { true, "RELIANCE", "10", "", "LIMIT", "2450.5", "", "True", new DateTime(2026, 3, 5) },
                 new object[] { false, "INFY", "5", "1", "MARKET", "0", "", "", DBNull.Value });
-            Assert.All(grid.Rows.Cast<DataRow>(), row => Assert.Null(BulkOrderRow.Validate(row)));
 
             var header = new OrderReportHeader { TranCode = "20191", RequestNumber = "R7" };
             BulkOrderRequestCommodity request = BulkOrderRow.ToRequest(grid.Rows.Cast<DataRow>(), "NC", s => s == "RELIANCE" ? "2885" : null, "C1", header);
@@ -73,27 +72,14 @@ namespace TradeTiger.Tests
             Assert.StartsWith(header.ToString() + buy + "<FS>" + sell, text);
             Assert.EndsWith("</BULKORDERREQUEST>", text);
         }
-
-        // A row without a whole positive quantity, a limit row without a price and a market row with one stop the send.
-        [Fact]
-        public void ARowWithoutQuantityOrWithTheWrongPriceIsRefused()
-        {
-            DataTable grid = Grid(
-                new object[] { true, "A", "0", "", "LIMIT", "10", "", "", DBNull.Value },
-                new object[] { true, "B", "1.5", "", "LIMIT", "10", "", "", DBNull.Value },
-                new object[] { true, "C", "3", "", "LIMIT", "0", "", "", DBNull.Value },
-                new object[] { true, "D", "3", "", "MARKET", "5", "", "", DBNull.Value });
-
-            Assert.Equal(new[] { BulkOrderRow.NoQuantity, BulkOrderRow.NoQuantity, BulkOrderRow.NoPrice, BulkOrderRow.MarketPrice },
-                grid.Rows.Cast<DataRow>().Select(BulkOrderRow.Validate));
-        }
     }
 
     // A bulk of the composer's rows goes over the trading link (CRawSClient) to the stand-in server of stubs/TradeServer, as
     // btnSend_Click builds it (BulkOrderRow.ToRequest); the reply is read as the NC trade link reads a bulk order reply
     // (NCTExchange.ParseData: the header, the records from field 9 cut at "#!", the record with the bulk success marker
     // split at '^' into order responses), which the composer's reader (DispalyCashBulkOrder) matches to its sent rows by
-    // position (the composer is a WPF control and does not load under Mono).
+    // position (the composer, its order check IsAllValidated with it, is a WPF control and does not load under Mono: the two
+    // rows are ones that check takes, one side, a quantity and the right price each).
     public class BulkOrderServerTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -126,8 +112,7 @@ namespace TradeTiger.Tests
         {
             DataTable grid = BulkOrderTests.Grid(
                 new object[] { true, "RELIANCE", "10", "", "LIMIT", "2450.5", "", "", DBNull.Value },
-                new object[] { false, "INFY", "5", "", "MARKET", "0", "", "", DBNull.Value });
-            Assert.All(grid.Rows.Cast<DataRow>(), row => Assert.Null(BulkOrderRow.Validate(row)));
+                new object[] { true, "INFY", "5", "", "MARKET", "0", "", "", DBNull.Value });
             var header = new OrderReportHeader { TranCode = ((int)Constants.TradeRequestTranCode.BulkOrderRequest).ToString(), RequestNumber = "R9", SessionId = "1", UserID = "U1" };
             BulkOrderRequestCommodity request = BulkOrderRow.ToRequest(grid.Rows.Cast<DataRow>(), "NC", s => s == "RELIANCE" ? "2885" : "1594", "C1", header);
 

@@ -239,6 +239,8 @@ namespace Pelralix.TradeTiger.Order
             // accepted.
             if (blnIsAccepted.GetValueOrDefault())
             {
+                if (AcceptAction != null)
+                    AcceptAction();
                 // Setting DialogResult closes a window shown with ShowDialog and returns true to
                 // the caller; it throws if the window was opened with Show.
                 this.DialogResult = true;
