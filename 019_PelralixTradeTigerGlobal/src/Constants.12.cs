@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Global
         public static int BTStatus = 0;
         public static string BT_LINKSMENU = "BT_LINKSMENU";
         public static string BT_MOUSEPOINTER = "BT_MOUSEPOINTER";
-        public static int BULLRUN = 0;
+        public static string BULLRUN = "BULLRUN";
         public const string BUY_BUY = "BUY_BUY";
         public static string BUY_CALL_CONST = "BUY_CALL_CONST";
         public static string BUY_OR_SELL = "BUY_OR_SELL";
@@ -2466,7 +2466,7 @@ namespace Pelralix.TradeTiger.Global
         public static string NEW_ON_BID = "NEW_ON_BID";
         public static string NEW_ON_OFFER = "NEW_ON_OFFER";
         public static string NEW_ORDER_ID_LABEL = "NEW_ORDER_ID_LABEL";
-        public static string NEW_SCAN = "NEW_SCAN";
+        public static string NEW_SCAN = "DisplayName";
         public static string NEXTWEEK = "NEXTWEEK";
         public const string NEXT_VALUE_KEY = "NEXT_VALUE_KEY";
         public const string NEXT_WHOLE_VALUE_KEY_1 = "NEXT_WHOLE_VALUE_KEY_1";

@@ -59,6 +59,18 @@ namespace Pelralix.TradeTiger.Global
             return (key >= Key.D0 && key <= Key.D9 && Keyboard.Modifiers != ModifierKeys.Shift) || (key >= Key.NumPad0 && key <= Key.NumPad9);
         }
 
+        /// <summary>Whether the user has the Ignite scanner's user performance report module, defined and active as the log-in set it.</summary>
+        public static bool IsIgniteUPRUser()
+        {
+            return UserInfo.HasModuleAccess(Constants.eAccessModule.de_Ignite_Scanner_UPR);
+        }
+
+        /// <summary>Puts a text into a text box, read-only or not (the scan save clears a refused scan name with it).</summary>
+        public static void SetTextInReadOnlyTextBox(TextBox textBox, string text)
+        {
+            textBox.Text = text;
+        }
+
         private static bool IsEditKey(Key key)
         {
             return key == Key.Back || key == Key.Delete || key == Key.Tab || key == Key.Left || key == Key.Right || key == Key.Home || key == Key.End;

@@ -27,6 +27,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
         private String leftOperandValue;
         public Study LeftOperand { get; set; }
         public string DisplayName { get; set; }
+        /// <summary>The condition's name before an edit (the scanner window's add-row copies the title into it).</summary>
+        public string TempConditionName { get; set; }
+        /// <summary>Titles the condition (DisplayName) with its left operand, operator and right operand.</summary>
+        public void SetConditionTitle()
+        {
+            DisplayName = LeftOperandValue + " " + OperatorValue + " " + RightOperandValue;
+        }
         public string Value { get; set; }
         public object CdnExp { get; set; }
         public String LeftOperandValue

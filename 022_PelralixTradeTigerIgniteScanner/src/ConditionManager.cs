@@ -25,6 +25,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
         public static ObservableCollection<Study> LstGannHiLowStudy = new ObservableCollection<Study>();
         /// <summary>The studies the Inside operator takes (an entry named All lets the left operand's list offer High).</summary>
         public static ObservableCollection<Study> LstInsideOperatorStudy = new ObservableCollection<Study>();
+        /// <summary>The studies a cross-over condition does not take (the scan's add-row and save refuse them there).</summary>
+        public static ObservableCollection<Study> LstCrossOverRestrictedStudy = new ObservableCollection<Study>();
     }
 
     /// <summary>

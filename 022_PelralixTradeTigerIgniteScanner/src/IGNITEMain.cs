@@ -114,6 +114,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
         }
 
         public string ScripCode { get; set; }
+        /// <summary>The scan's logic, the kind of scan the scan list names (a scan built in the window has none).</summary>
+        public string Logic { get; set; } = string.Empty;
+        /// <summary>Whether the scan is registered: it holds the id the scan server gave it.</summary>
+        public bool IsAdded { get { return !string.IsNullOrEmpty(ScanId); } }
         public string Exchange { get; set; }
         public bool Merge { get; set; }
         private bool isAllCriteria;

@@ -23,10 +23,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                // The default joiner is four characters long, the same as " OR " at 438. The trim
-                // at 513 depends on both joiners having that length.
+                // The default joiner is four characters long, the same as " OR " below. The trim
+                // of the last joiner depends on both joiners having that length.
                 string strCriteria = " AND";
-                var objConditionsCollection = igFltrData.ItemsSource as ObservableCollection<Condition>;
+                var objConditionsCollection = fi.ItemsSource as ObservableCollection<Condition>;
                 if (objConditionsCollection == null)
                     return;
 
@@ -40,8 +40,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             // A crossover-restricted study on either side cannot be combined with
                             // a "Previous Close" operator.
-                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.LeftOperand.uid) > 0
-                                || ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.RightOperand.uid) > 0)
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.DisplayName == condition.LeftOperand.DisplayName) > 0
+                                || ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.DisplayName == condition.RightOperand.DisplayName) > 0)
                             {
                                 if (condition.OperatorNew.StartsWith("Previous Close"))
                                 {
@@ -52,16 +52,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                             if (condition.LeftOperand.studyType == StudyType.PeBand)
                             {
-                                // A PE band left study is accepted only when the portfolio text
+                                // A PE band left study is accepted only when the trade type text
                                 // equals the static-max string.
-                                if (txtPortfolio.Text != Constants.PEBandStaticMaxString)
+                                if (ep.Text != Constants.PEBandStaticMaxString)
                                 {
                                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("This condition is not supported with Static_Max operator.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.RightOperand.uid) > 0)
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.DisplayName == condition.RightOperand.DisplayName) > 0)
                             {
                                 if (condition.OperatorNew.StartsWith("Previous Close"))
                                 {
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 // For a PE band, the operator must be in the allowed list and must
                                 // also equal the right study's plot type.
-                                if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorNew) || condition.OperatorNew != condition.RightOperand.PlotType)
+                                if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorNew) || condition.OperatorNew != condition.RightOperand.OperatorType)
                                 {
                                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
@@ -96,8 +96,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
 
                 // The source is read again here, so the empty check applies to whatever the grid
-                // holds now. A null source has already returned at 32.
-                objConditionsCollection = igFltrData.ItemsSource as ObservableCollection<Condition>;
+                // holds now. A null source has already returned above.
+                objConditionsCollection = fi.ItemsSource as ObservableCollection<Condition>;
                 if (objConditionsCollection != null)
                 {
                     // An empty grid is rejected here, before any name checks. Every later loop can
@@ -112,10 +112,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 //Check If User Performance Report Account
                 if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                 {
-                    if (string.IsNullOrWhiteSpace(txtRptScanName.Text))
+                    if (string.IsNullOrWhiteSpace(eq.Text))
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                        txtRptScanName.Focus();
+                        eq.Focus();
                         return;
                     }
                 }
@@ -124,11 +124,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     // The report scan name must match the scan-name pattern. A rejected name is
                     // cleared so the user can type it again.
-                    if (!ScannerConstant.RegexScanName.IsMatch(txtRptScanName.Text))
+                    if (!ScannerConstant.RegexScanName.IsMatch(eq.Text))
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Valid Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                        Utility.SetTextInReadOnlyTextBox(txtRptScanName, string.Empty);
-                        txtRptScanName.Focus();
+                        Utility.SetTextInReadOnlyTextBox(eq, string.Empty);
+                        eq.Focus();
                         return;
                     }
                 }
@@ -136,38 +136,38 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 //For Mentor
                 if (IsMentor && isMentoredScan)
                 {
-                    if (string.IsNullOrWhiteSpace(mentorTxtReportScanName.Text))
+                    if (string.IsNullOrWhiteSpace(er.Text))
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
-                else if (string.IsNullOrWhiteSpace(txtReportScanName.Text))
+                else if (string.IsNullOrWhiteSpace(eq.Text))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                    Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
-                    txtReportScanName.Focus();
+                    Utility.SetTextInReadOnlyTextBox(eq, string.Empty);
+                    eq.Focus();
                     return;
                 }
 
                 // The AND/OR choice is only required when more than one row is visible. A single
                 // condition needs no joiner.
-                if (igFltrData.VisibleRowCount > 1)
+                if (fi.VisibleRowCount > 1)
                 {
-                    if (rbAnd.IsChecked != true && rbOr.IsChecked != true)
+                    if (et.IsChecked != true && eu.IsChecked != true)
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SELECT_AND_OR, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                        rbAnd.Focus();
+                        et.Focus();
                         return;
                     }
                 }
 
                 // This pattern check applies to the main scan-name box for every account type.
-                if (!ScannerConstant.RegexScanName.IsMatch(txtReportScanName.Text))
+                if (!ScannerConstant.RegexScanName.IsMatch(eq.Text))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Valid Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                    Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
-                    txtReportScanName.Focus();
+                    Utility.SetTextInReadOnlyTextBox(eq, string.Empty);
+                    eq.Focus();
                     return;
                 }
 
@@ -176,11 +176,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // If nothing is selected, SelectedItem is null and this throws; the outer
                     // catch logs it. When neither marker is found, isMentoredScan keeps its
                     // previous value.
-                    if (cmbPredefinedIndices.SelectedItem.ToString().Contains(ScannerConstant.IS))
+                    if (er.SelectedItem.ToString().Contains(ScannerConstant.IS))
                     {
                         isMentoredScan = true;
                     }
-                    else if (cmbPredefinedIndices.SelectedItem.ToString().Contains(ScannerConstant.EI))
+                    else if (er.SelectedItem.ToString().Contains(ScannerConstant.EI))
                     {
                         isMentoredScan = false;
                     }
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // The cast throws if ItemsSource is not an ObservableCollection<Condition>.
                 // Earlier code uses "as" on the same source, which yields null instead of
                 // throwing.
-                foreach (var item in ((ObservableCollection<Condition>)igFltrData.ItemsSource))
+                foreach (var item in ((ObservableCollection<Condition>)fi.ItemsSource))
                 {
                     if (item != null)
                     {
@@ -214,14 +214,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // A previous-close right side rejects crossover and crossunder. It
                                 // also rejects any left study outside the inside-operator list.
                                 if (item.Operator.ToString() == "Crossover" || item.Operator.ToString() == "Crossunder"
-                                    || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.LeftOperand.uid) == 0)
+                                    || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.DisplayName == item.LeftOperand.DisplayName) == 0)
                                 {
                                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.LeftOperand.uid) == 0 && item.OperatorNew == ScannerConstant.OutsideOperator)
+                            if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.DisplayName == item.LeftOperand.DisplayName) == 0 && item.OperatorNew == ScannerConstant.OutsideOperator)
                                 || ((item.OperatorNew == "Crossover" || item.OperatorNew == "Crossunder") && item.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType))
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
@@ -262,14 +262,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     }
                 }
 
-                foreach (var item in ((ObservableCollection<Condition>)igFltrData.ItemsSource))
+                foreach (var item in ((ObservableCollection<Condition>)fi.ItemsSource))
                 {
                     if (item != null && item.LeftOperand != null && !string.IsNullOrEmpty(item.LeftOperand.DisplayName)
                         && item.RightOperand != null && !string.IsNullOrEmpty(item.RightOperand.DisplayName) && item.OperatorValue != null)
                     {
                         // The current item matches itself, so a count above one means at least one
                         // other row repeats the same left study, right study and operator.
-                        if (((ObservableCollection<Condition>)igFltrData.ItemsSource).Where(cond => cond.LeftOperand != null && cond.RightOperand != null
+                        if (((ObservableCollection<Condition>)fi.ItemsSource).Where(cond => cond.LeftOperand != null && cond.RightOperand != null
                                 && cond.LeftOperand.DisplayName == item.LeftOperand.DisplayName
                                 && cond.RightOperand.DisplayName == item.RightOperand.DisplayName
                                 && cond.OperatorValue == item.OperatorValue).ToList().Count > 1)
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 #region Code for Performance
 
                 ConditionCollection selectedConditionSet = null;
-                // The first condition set holding an added entry with the same portfolio and name
+                // The first condition set holding an added entry with the same trade type and name
                 // wins, and the search stops there.
                 foreach (ConditionSet oConSet in igMain.AllConditions as IEnumerable<ConditionSet>)
                 {
@@ -299,51 +299,51 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // Report-user accounts match on the report-name box, and other
                                 // users match on the scan-name box. Both names are trimmed before
                                 // comparing.
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == eq.Text.Trim()).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == eq.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (!isMentoredScan) // Mentor
                         {
                             if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                             {
-                                if (txtReportScanName.Text.ToUpper().Trim().Contains(ScannerConstant.REPORTScannerName))
+                                if (eq.Text.ToUpper().Trim().Contains(ScannerConstant.REPORTScannerName))
                                 {
                                     // TrimStart removes any leading run of the characters U, s, e
                                     // and r, not the word "User" as a whole. For example,
                                     // "Userscan" becomes "can", because the second 's' is trimmed
                                     // as well.
-                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == eq.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
                                 }
                                 else
                                 {
-                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == eq.Text.Trim()).FirstOrDefault();
                                 }
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == eq.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                         {
-                            if (mentorTxtReportScanName.Text.ToUpper().Trim().Contains(ScannerConstant.REPORTScannerName))
+                            if (er.Text.ToUpper().Trim().Contains(ScannerConstant.REPORTScannerName))
                             {
                                 // In this branch the mentor name is compared untrimmed, unlike the
                                 // branch below.
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == mentorTxtReportScanName.Text).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == er.Text).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == er.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else
                         {
-                            selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.Name == mentorTxtReportScanName.Text).FirstOrDefault();
+                            selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == er.Text).FirstOrDefault();
                         }
 
                         if (selectedConditionSet != null)
@@ -355,10 +355,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 if (selectedConditionSet != null)
                 {
-                    // The portfolio currently shown is written into the matched set before its
+                    // The trade type currently shown is written into the matched set before its
                     // rows are validated.
-                    selectedConditionSet.Portfolio = txtPortfolio.Text;
-                    foreach (Condition condition in (ObservableCollection<Condition>)igFltrData.ItemsSource)
+                    selectedConditionSet.TradeType = ep.Text;
+                    foreach (Condition condition in (ObservableCollection<Condition>)fi.ItemsSource)
                     {
                         if (condition.RightOperand != null)
                         {
@@ -366,11 +366,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 // Left studies outside the inside-operator list may not use the
                                 // outside operator or a previous-close right side.
-                                if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == condition.LeftOperand.uid) == 0)
+                                if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond.DisplayName == condition.LeftOperand.DisplayName) == 0)
                                 {
                                     if (condition.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType || condition.OperatorNew.ToString() == ScannerConstant.OutsideOperator)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.LeftOperand.DisplayName + " _ " + condition.Operator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.LeftOperand.DisplayName + " _ " + condition.Operator.ToString() + " _ " + condition.RightOperandValue.ToString()
                                                                + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
@@ -392,8 +392,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // runs only for mentored scans.
                     if (!isMentoredScan)
                     {
-                        Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
-                        txtReportScanName.Focus();
+                        Utility.SetTextInReadOnlyTextBox(eq, string.Empty);
+                        eq.Focus();
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You can not add more than one User Scan with same name." +
                             "\nPlease change scan name and click on save button again", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
@@ -401,19 +401,19 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                     if (!IsMentor)
                     {
-                        string scanName = MyScanName;
-                        if (MyScanName.Trim().StartsWith(ScannerConstant.REPORTScannerName))
+                        string scanName = di;
+                        if (di.Trim().StartsWith(ScannerConstant.REPORTScannerName))
                         {
                             // This assumes the report prefix is six characters long and drops
                             // exactly six. A name shorter than six characters would throw, and the
                             // outer catch would log it.
-                            scanName = MyScanName.Substring(6);
+                            scanName = di.Substring(6);
                         }
 
-                        if (scanName.ToUpper().Trim() != txtReportScanName.Text.ToUpper().Trim())
+                        if (scanName.ToUpper().Trim() != eq.Text.ToUpper().Trim())
                         {
-                            Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
-                            txtReportScanName.Focus();
+                            Utility.SetTextInReadOnlyTextBox(eq, string.Empty);
+                            eq.Focus();
                             CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You can not add more than one User Scan with same name." +
                                 "\nPlease change scan name and click on save button again", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
@@ -433,9 +433,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                     if (pFormerScanModify != null)
                     {
-                        // The callback receives the stored set's name, portfolio and criteria, so
+                        // The callback receives the stored set's name, trade type and indices, so
                         // the edited grid rows are not passed along here.
-                        pFormerScanModify(selectedConditionSet.Name, selectedConditionSet.Portfolio, selectedConditionSet.Criteria, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User);
+                        pFormerScanModify(selectedConditionSet.Name, selectedConditionSet.TradeType, selectedConditionSet.ScripCode, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User);
                     }
                 }
 
@@ -450,26 +450,26 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         // Add into List
                         if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                         {
-                            if (txtReportScanName.Text.Trim().StartsWith(ScannerConstant.REPORTScannerName))
+                            if (eq.Text.Trim().StartsWith(ScannerConstant.REPORTScannerName))
                             {
-                                savingOfConditionSet.Name = txtReportScanName.Text;
+                                savingOfConditionSet.Name = eq.Text;
                             }
                             else
                             {
                                 // For report users the "User" prefix is added once. A name that
                                 // already starts with the report prefix is stored unchanged.
-                                savingOfConditionSet.Name = "User" + txtReportScanName.Text;
+                                savingOfConditionSet.Name = "User" + eq.Text;
                             }
                         }
                         else
                         {
-                            savingOfConditionSet.Name = txtReportScanName.Text;
+                            savingOfConditionSet.Name = eq.Text;
                         }
                     }
                     else
                     {
                         // Add User Scan To List
-                        if (txtReportScanName.Text.Trim().Contains(ScannerConstant.REPORTScannerName))
+                        if (eq.Text.Trim().Contains(ScannerConstant.REPORTScannerName))
                         {
                             // Report-user accounts may not save a user scan whose name contains
                             // the report marker.
@@ -479,38 +479,38 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 return;
                             }
                         }
-                        savingOfConditionSet.Name = txtReportScanName.Text;
+                        savingOfConditionSet.Name = eq.Text;
                     }
 
                     // An unset radio button counts as false, so the set is saved as OR-criteria
                     // unless AND is checked.
-                    savingOfConditionSet.IsAllCriteria = rbAnd.IsChecked.GetValueOrDefault();
+                    savingOfConditionSet.IsAllCriteria = et.IsChecked.GetValueOrDefault();
                     if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                     {
-                        // For report users the report-name text is stored as the owner, while the
-                        // save callback at 524 passes an empty owner.
-                        savingOfConditionSet.ScanOwner = txtRptScanName.Text;
+                        // For report users the report-name text is stored first; like the role below, it
+                        // gives way to the trade type picked in ep.
+                        savingOfConditionSet.TradeType = eq.Text;
                     }
                     else
                     {
-                        savingOfConditionSet.ScanOwner = IsMentor ? "Mentor" : "User";
+                        savingOfConditionSet.TradeType = IsMentor ? "Mentor" : "User";
                     }
 
-                    // Criteria comes from GetCriteria, separately from the coded string built
-                    // below; both are handed to pScannerSave.
-                    savingOfConditionSet.Criteria = GetCriteria();
-                    savingOfConditionSet.Portfolio = txtPortfolio.Text;
+                    // The picked indices come from GetSelectedIndexNames, separately from the coded string built
+                    // below; both are handed to OnScanRegisterRequest.
+                    savingOfConditionSet.ScripCode = GetSelectedIndexNames();
+                    savingOfConditionSet.TradeType = ep.Text;
                     // The set keeps a reference to the grid's collection, so later edits to the
                     // grid rows are visible through it.
-                    savingOfConditionSet.Conditions = igFltrData.ItemsSource as ObservableCollection<Condition>;
+                    savingOfConditionSet.Conditions = fi.ItemsSource as ObservableCollection<Condition>;
 
                     StringBuilder sBuilder = new StringBuilder();
-                    if (rbOr.IsChecked == true)
+                    if (eu.IsChecked == true)
                     {
                         strCriteria = " OR ";
                     }
 
-                    foreach (Condition item in (ObservableCollection<Condition>)igFltrData.ItemsSource)
+                    foreach (Condition item in (ObservableCollection<Condition>)fi.ItemsSource)
                     {
                         // A null row or a row with no right-hand study stops the save with a
                         // support message. Nothing has been stored at that point.
@@ -589,7 +589,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // code lookup here throws KeyNotFoundException if the key is
                                 // absent, and the outer catch logs it.
                                 sBuilder.Append("_" + ScannerConstant.gq[item.OperatorValue.ToString()] + "_" + ScannerConstant.gq[item.LeftOperand.DisplayName] + "_" + thirdStudyCode + "_").Append("_").Append(strCriteria);
-                                sBuilder = AppendStudyParameters(item, sBuilder);
+                                sBuilder = AppendOperatorText(item, sBuilder);
                             }
                             else
                             {
@@ -613,45 +613,36 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     sBuilder.Remove(sBuilder.Length - 4, 4);
 
                     // The new set is assigned only after the string is fully built, so any early
-                    // return above leaves ConditionsCollection untouched.
-                    ConditionsCollection = savingOfConditionSet;
-                    gvItemSelection.CloseEditor();
-                    gvItemSelection.ClearSelection();
+                    // return above leaves dk untouched.
+                    dk = savingOfConditionSet;
+                    fj.CloseEditor();
+                    fj.ClearSelection();
                     // The timeframe is read from the current panel state at the moment of saving.
                     Constants.IgniteScannerTimeFrame timeFrame = this.GetScannerTimeFrame();
 
-                    if (pScannerSave != null)
+                    if (OnScanRegisterRequest != null)
                     {
                         if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                         {
-                            pScannerSave(sBuilder.ToString(), savingOfConditionSet.Portfolio, savingOfConditionSet.Criteria, "", Constants.ScanUserType.User, timeFrame);
+                            OnScanRegisterRequest(sBuilder.ToString(), savingOfConditionSet.Name, savingOfConditionSet.TradeType, savingOfConditionSet.ScripCode, Constants.ScanUserType.User, timeFrame);
                         }
                         else
                         {
-                            pScannerSave(sBuilder.ToString(), savingOfConditionSet.Portfolio, savingOfConditionSet.Criteria, savingOfConditionSet.ScanOwner, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User, timeFrame);
+                            OnScanRegisterRequest(sBuilder.ToString(), savingOfConditionSet.Name, savingOfConditionSet.TradeType, savingOfConditionSet.ScripCode, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User, timeFrame);
                         }
                     }
 
                     // After saving, editing controls are locked and only Edit and New stay
                     // enabled, so the saved rows cannot change until Edit is used.
-                    btnAddCondition.IsEnabled = false;
-                    tvFltrData.IsEnabled = false;
-                    tvFltrData.AllowEditing = false;
-                    btnRemoveCondition.IsEnabled = false;
-                    btnSaveScan.IsEnabled = false;
-                    btnClear.IsEnabled = false;
-                    btnEditScan.IsEnabled = true;
-                    btnNewScan.IsEnabled = true;
-                    btnValidate.IsEnabled = false;
-
-                    //After scan save, risk panel will collapse and scan details will remain displayed.
-                    if (!expRiskPanel.IsCollapsed)
-                    {
-                        expRiskPanel.Collapse();
-                        // The details grid is shown only when the risk panel was open and has just
-                        // been collapsed.
-                        grdScanDetails.Visibility = Visibility.Visible;
-                    }
+                    fc.IsEnabled = false;
+                    fj.IsEnabled = false;
+                    fj.AllowEditing = false;
+                    ez.IsEnabled = false;
+                    ew.IsEnabled = false;
+                    fb.IsEnabled = false;
+                    ev.IsEnabled = true;
+                    ei.IsEnabled = true;
+                    ey.IsEnabled = false;
                 }
 
                 UATScanner_Data dt = new UATScanner_Data();

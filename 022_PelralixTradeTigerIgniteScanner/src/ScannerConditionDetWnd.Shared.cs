@@ -17,6 +17,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
         private ConditionCollection dx;
         /// <summary>Set while the window moves the keyboard focus itself, so the focus handler does not run again.</summary>
         private bool dy;
+        /// <summary>Whether the mentor saves a mentored scan (the save sets it from the picked scan's name, .4).</summary>
+        private bool isMentoredScan;
+        /// <summary>The mentor's change of a mentored scan already saved under the name (the save raises it with the scan's name,
+        /// trade type and indices, .4).</summary>
+        public event OnScanModifyRequestHandler pFormerScanModify;
+        public delegate void OnScanModifyRequestHandler(string scanName, string tradeType, string scripCode, Pelralix.TradeTiger.Global.Constants.ScanUserType userType);
 
         // DeleteScan's (BasicScan) closures: the scan it names (CRR) and the step it runs on the dispatcher (DRR, whose
         // method stands in .12), which hands back the set the scan was removed from.

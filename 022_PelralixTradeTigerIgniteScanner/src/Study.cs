@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
         public StudyType studyType { get; set; }
         public string OperatorType { get; set; }
-        /// <summary>What a Gann study plots (General.GannPlotting or TrendPlotting).</summary>
-        public string Parameters { get; set; }
+        /// <summary>What a Gann study plots (General.GannPlotting or TrendPlotting); empty for other studies.</summary>
+        public string Parameters { get; set; } = string.Empty;
     }
 }

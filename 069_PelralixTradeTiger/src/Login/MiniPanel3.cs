@@ -10,7 +10,8 @@ namespace Pelralix.TradeTiger.Login
     {
         /// <summary>
         /// Shows the client's ignite scanner window (TradeTigerClient.ScannerCondition) in the main window's tool window of
-        /// the key, made and docked the first time, in mentor mode when isMentor is set (the mentor item only). The other
+        /// the key, made and docked the first time, in mentor mode when isMentor is set (the mentor item only), else in the
+        /// user layout (IsUser: the scan tree and the set list bound to the kept scans, the condition tab shown). The other
         /// arguments, false and null from every caller, change nothing here.
         /// </summary>
         public static void ShowIgnScannerStats(MainWindow window, string key, bool isFloating, bool isMentor, object args, bool isViaShortCut)
@@ -19,6 +20,10 @@ namespace Pelralix.TradeTiger.Login
             if (scanner == null)
                 return;
             scanner.IsMentor = isMentor;
+            if (!isMentor)
+            {
+                scanner.IsUser(false);
+            }
             if (window.dockSiteMain.ToolWindows.Contains(key))
                 return;
             ToolWindow toolWindow = new ToolWindow();
