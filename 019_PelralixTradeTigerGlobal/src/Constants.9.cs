@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Global
             XBR = 229, XLTCallWatch = 230, XLTLite = 231, XLTPro = 232, XLTUser = 233, XLT_COSTAR = 234, XLT_GENERATE_CALLS = 235, XLT_IGNITE_CHART = 236,
             XLT_MAK_CHART = 237, XLT_OPTIONS = XLTOptions, XLT_TO_UPDATE_CHART = 238, XltOption = 239, XltOverlay = 240, XltPicks = 241, alphaScreenCash = 242, alphaScreenCurrency = 243,
             alphaScreenfno = 244, de_Ignite_Scanner_UPR = 245, eTHCalls = 246, eTHCallsPremiumLevel = 247, HotCall = 248, Cockpit = 249, MOD_PowerTrader = 250, MOD_Scanner = 251,
-            IgniteHitListSecurityType = 252
+            IgniteHitListSecurityType = 252, IgniteCalls = 253, XLTCalls = 254
         }
         
         /// <summary>

@@ -2,11 +2,13 @@ namespace LcDasCollection.Controls
 {
     /// <summary>
     /// The dock keys (and titles) of the windows that MainWindow.56's ribbon handlers open: the aggregate OI screen,
-    /// the XLT calls watch and performance (MainWindow.57's openers) and the TradeHunter screens.
+    /// the Ignite and XLT calls watch and performance (MainWindow.IgniteCalls' panes) and the TradeHunter screens.
     /// </summary>
     public static class WindowKeys
     {
         public const string AggregateOI = "Aggregate OI";
+        public const string IgniteCallsWatch = "Ignite Calls Watch";
+        public const string IgniteCallPerformance = "Ignite Call Performance";
         public const string XltCallsWatch = "XLT Calls Watch";
         public const string XltCallPerformance = "XLT Call Performance";
         public const string TradeHunterTradingIdea = "TradeHunter Trading Idea";

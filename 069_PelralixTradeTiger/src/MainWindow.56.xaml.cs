@@ -108,13 +108,13 @@ namespace Pelralix.TradeTiger
         //XLT calls watch
         private void ToolsXLTCallsWatch_Click(object sender, RoutedEventArgs e)
         {
-            CreateXltOptCallWatchToolWindow(LcDasCollection.Controls.WindowKeys.XltCallsWatch, "");
+            ToolsavedLayoutSelection(this, LcDasCollection.Controls.WindowKeys.XltCallsWatch, Constants.eAccessModule.XLTCalls, "");
         }
 
         //XLT calls performance
         private void ToolsXLTCallPerformance_Click(object sender, RoutedEventArgs e)
         {
-            CreateXltOptCallPerformanceToolWindow(LcDasCollection.Controls.WindowKeys.XltCallPerformance, "");
+            ToolsavedPerformanceLayoutSelection(this, LcDasCollection.Controls.WindowKeys.XltCallPerformance, Constants.eAccessModule.XLTCalls, "");
         }
 
         //TradeHunter Tradeing Idea

@@ -206,16 +206,6 @@ namespace Pelralix.TradeTiger
                 _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(RiskPositionEnableDisable) + ": Error occured:" + ex.Message);
             }
         }
-        private void ToolsIgniteCallsWatch_Click(object sender, RoutedEventArgs e)
-        {
-            ToolsavedLayoutSelection(this, LcDasCollection.Controls.WindowKeys.IgniteCallsWatch, Constants.eAccessModule.IgniteCalls, "");
-
-        }
-        private void ToolsIgniteCallPerformance_Click(object sender, RoutedEventArgs e)
-        {
-            ToolsavedPerformanceLayoutSelection(this, LcDasCollection.Controls.WindowKeys.IgniteCallPerformance, Constants.eAccessModule.IgniteCalls, "");
-        }
-
         /// <summary>
         /// Builds a tick for the underlying from the exchange and token, registers it with
         /// BluezenAPI, then opens the sheet under the fixed key "TradeTiger Head1", so every call
@@ -370,119 +360,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        public void CreateIgniteCallPerformToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
-        {
-            try
-            {
-
-                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
-                {
-                    this.kr = new ToolWindow();
-                    this.kr.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
-                    this.kr.CanClose = true;
-                    this.kr.CanFloat = true;
-                    this.kr.CanAutoHide = true;
-                    this.kr.CanDockAsTabbedDocument = true;
-                    this.kr.CanDockAsToolWindow = false;
-                    this.kr.CanDockAsMdiDocument = false;
-                    this.kr.CanTogglePinState = true;
-                    this.kr.CanHide = true;
-                    this.kr.Name = toolWndKey;
-                    this.kr.Tag = toolWndKey;
-                    this.kr.TabIndex = 0;
-                    this.dockSiteMain.ToolWindows.Add(this.kr);
-                    this.kr.Dock(this.tabbedMdiContainer, Direction.Content);
-                }
-                else
-                {
-                    this.kr = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                }
-                // Title, content and the open flag are set only for IgniteCalls or XLTCalls; for
-                // any other module a new window stays empty and untitled.
-                if (type == Constants.eAccessModule.IgniteCalls)
-                {
-                    this.kr.Title = " : Ignite Call Performance";
-                    Constants.IsIgPerformanceOpen = true;
-                    Constants.optionChainVM.CreateIgniteCallPerform();
-                    this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallPerformsVM;
-                }
-                else if (type == Constants.eAccessModule.XLTCalls)
-                {
-                    this.kr.Title = " : XLT Call Performance";
-                    Constants.IsXltPerformanceOpen = true;
-                    Constants.optionChainVM.CreateXltCallPerform();
-                    this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltCallPerformsVM;
-                    Constants.optionChainVM.xltCallPerformsVM.IxltCallPerformsVMOne(true);
-                    Constants.optionChainVM.xltCallPerformsVM.CxltCallPerformsVM(true);
-                }
-                this.kr.Focus();
-                // The usage tag always reports IgniteCallsPerformance, even when the XLT branch
-                // ran.
-                UATResearch_Open objUatResearchOpen = GetObjBO_UATResearch_Open(1);
-                objUatResearchOpen.LayoutName = layoutName;
-                objUatResearchOpen.ReportType = TTModules.IgniteCallsPerformance;
-                AddTagForUATLog(objUatResearchOpen);
-            }
-            catch (Exception ex)
-            {
-                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
-            }
-        }
-        public void CreateIgniteCallWatchToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
-        {
-            try
-            {
-                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
-                {
-                    this.ks = new ToolWindow();
-                    this.ks.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
-                    this.ks.CanClose = true;
-                    this.ks.CanFloat = true;
-                    this.ks.CanAutoHide = true;
-                    this.ks.CanDockAsTabbedDocument = true;
-                    this.ks.CanDockAsToolWindow = false;
-                    this.ks.CanDockAsMdiDocument = false;
-                    this.ks.CanTogglePinState = true;
-                    this.ks.CanHide = true;
-                    this.ks.Name = toolWndKey;
-                    this.ks.Tag = toolWndKey;
-                    this.ks.TabIndex = 0;
-                    this.ks.IsPinned = false;
-                    this.dockSiteMain.ToolWindows.Add(this.ks);
-                    this.ks.Dock(this.tabbedMdiContainer, Direction.Content);
-                }
-                else
-                {
-                    this.ks = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                }
-                if (type == Constants.eAccessModule.IgniteCalls)
-                {
-                    Constants.IsIgniteCallsWatchOpen = true;
-                    Constants.optionChainVM.CreateCallWatch();
-                    this.ks.Title = " : Ignite Calls Watch";
-                    this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallWatch;
-                }
-                else if (type == Constants.eAccessModule.XLTCalls)
-                {
-                    Constants.optionChainVM.LoadXltPicksCalls();
-                    Constants.IsXltCallWatchOpen = true;
-                    this.ks.Title = " : XLT Calls Watch";
-                    this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltPicks;
-                }
-                // The calls-window-open event fires after the content is chosen, using the current
-                // module from GetTTModule.
-                Constants.IsCallsWindowOpenEvent(Constants.GetTTModule());
-                this.ks.Focus();
-                UATResearch_Open objUatresearchOpen = GetObjBO_UATResearch_Open(1);
-                objUatresearchOpen.LayoutName = layoutName;
-                objUatresearchOpen.ReportType = TTModules.IgniteCallsIdeas;
-                AddTagForUATLog(objUatresearchOpen);
-            }
-            catch (Exception ex)
-            {
-                _log.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
-            }
-        }
         public void CreateXltCallGenerationToolWindow(string toolWndKey, Tuple<Pelralix.TradeTiger.Ignite.IgniteCall, Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode> inParams)
         {
             try

@@ -906,38 +906,6 @@ namespace Pelralix.TradeTiger
 
     public sealed partial class TradeTigerClient
     {
-		/// <summary>
-		/// The view model and its event wiring are created once and reused. Later calls only fetch
-		/// the calls again.
-		/// </summary>
-		internal void LoadXltPicksCalls()
-		{
-			try
-			{
-				if (xltpicksCallsVM == null)
-				{
-					xltpicksCallsVM = new IgniteCallsVM(Constants.eAccessModule.XltPicks);
-					xltpicksCallsVM.ReqOrderPlace += PlaceIgniteBasketOrder;
-					xltpicksCallsVM.ReqOrderPlaceNew += OnIgniteOrderPlaceNew;
-					xltpicksCallsVM.ReqShowPopup += OnIgniteShowPopup;
-					xltpicksCallsVM.ReqSetAlert += SetIgniteAlert;
-					xltpicksCallsVM.OnCallUpdate += UpdateIgniteCallStatus;
-					xltpicksCallsVM.OnSaveReport += ExportIgniteCalls;
-					xltpicksCallsVM.OnChartOpen += OnIgniteChartOpen;
-					xltPicks = new IgniteCallWatch(xltpicksCallsVM);
-					xltpicksCallsVM.OnserverConnected += OnXltServerConnected;
-					xltpicksCallsVM.eProdType = Constants.eAccessModule.XltPicks;
-				}
-				// A null id list with state 0 asks for the full call list rather than an update of
-				// particular calls.
-				xltpicksCallsVM.GetIgniteCalls(null, 0);
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.LogException(StringTable.Get(5892), ex);
-			}
-		}
-
 		internal void ShowXltCallLog(List<XltCallLogs> callLogs)
 		{
 			try

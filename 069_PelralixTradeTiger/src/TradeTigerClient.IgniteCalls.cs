@@ -19,7 +19,8 @@ namespace Pelralix.TradeTiger
     // ExportGridToExcel, moved unchanged out of TradeTigerClient.FeedReplies.Other.cs, kind d) and the call watch's alert
     // (OnIgniteCallSetAlert, InitializeIgniteCallAlert, OnIgniteCallDeleteAlert and OnIgniteCallAlertClosed, moved unchanged
     // out of TradeTigerClient.GraphHead.65.Other.cs, kind d): the client's Ignite handlers (TradeTigerClient.ClientCtor.cs)
-    // run them.
+    // run them. Also the XLT call watch's builder (LoadXltPicksCalls, moved unchanged out of TradeTigerClient.FeedReplies.Other.cs),
+    // which the ribbon's XLT call watch opens (MainWindow.CreateIgniteCallWatchToolWindow).
     public sealed partial class TradeTigerClient
     {
 		private void ExportIgniteCallPerformance(object sender)
@@ -254,5 +255,37 @@ namespace Pelralix.TradeTiger
             }
             toolWindow.Activate();
         }
+
+		/// <summary>
+		/// The view model and its event wiring are created once and reused. Later calls only fetch
+		/// the calls again.
+		/// </summary>
+		internal void LoadXltPicksCalls()
+		{
+			try
+			{
+				if (xltpicksCallsVM == null)
+				{
+					xltpicksCallsVM = new IgniteCallsVM(Constants.eAccessModule.XltPicks);
+					xltpicksCallsVM.OnIgniteOrderPlace += oIgniteOrderPlace;
+					xltpicksCallsVM.OnIgnitePlaceOrder += oIgnitePlaceOrder;
+					xltpicksCallsVM.OnIgniteShowPopup += oIgniteShowPopupWindow;
+					xltpicksCallsVM.OnIgniteSetAlert += oIgniteSetAlert;
+					xltpicksCallsVM.OnIgnitecallUpdated += oIgniteCall_Updated;
+					xltpicksCallsVM.OnIgniteSaveReport += ExportIgniteCalls;
+					xltpicksCallsVM.OnInvokeShowChart += onOpenChart;
+					xltPicks = new IgniteCallWatch(xltpicksCallsVM);
+					xltpicksCallsVM.OnserverConnected += vmIgnCallInstance_OnserverConnected;
+					xltpicksCallsVM.eProdType = Constants.eAccessModule.XltPicks;
+				}
+				// A null id list with state 0 asks for the full call list rather than an update of
+				// particular calls.
+				xltpicksCallsVM.GetIgniteCalls(null, 0);
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.LogException(StringTable.Get(5892), ex);
+			}
+		}
     }
 }

@@ -53,6 +53,15 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             }
         }
 
+        /// <summary>
+        /// Loads the calls of the ids as LoadCalls does; no ids ask for the full call list: every call the business objects
+        /// hold (the XLT call watch's builder, TradeTigerClient.LoadXltPicksCalls, asks so when it opens).
+        /// </summary>
+        public void GetIgniteCalls(List<int> lstIds, int updateFlag)
+        {
+            LoadCalls(lstIds ?? IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCalls().Select(call => call.IgniteCallID).ToList(), updateFlag);
+        }
+
         public Visibility PopUpEnable { get; set; } = Visibility.Collapsed;
         public int CallCountMIS { get; set; }
         public int CallCountLIS { get; set; }
