@@ -45,9 +45,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
-    /// <summary>The chain's expiry text, as its underlying and expiry pickers write it (ddMMyyyy).</summary>
+    /// <summary>The chain's expiry text, as its underlying list writes the expiry picker's entries (loadUnderling: dd-MMM-yy).</summary>
     public static class WatchConstants
     {
-        public const string dateformat4 = "ddMMyyyy";
+        public const string dateformat4 = "dd-MMM-yy";
     }
 }

@@ -4636,22 +4636,26 @@ namespace Pelralix.TradeTiger.Global
         {
             public static string AddScripBtnShowArgument = "AddScripBtnShowArgument";
         }
+        /// <summary>
+        /// The add scrip pane's derivative instruments (and the contract families DerScripMaster.Instrument names), upper-cased,
+        /// as its Show handler compares them with the upper-cased pick of its instrument box.
+        /// </summary>
         public static class BCInstrument
         {
-            public const string CommodityFutures = "CommodityFutures";
-            public const string CommodityOptions = "CommodityOptions";
-            public const string CurrencyFutures = "CurrencyFutures";
-            public const string CurrencyOptions = "CurrencyOptions";
-            public const string Equity = "Equity";
-            public const string Futures = "Futures";
-            public const string Indice = "Indice";
-            public const string InterestRateFutures = "InterestRateFutures";
-            public const string InterestRateOptions = "InterestRateOptions";
-            public const string Options = "Options";
+            public const string CommodityFutures = "COMMODITYFUTURES";
+            public const string CommodityOptions = "COMMODITYOPTIONS";
+            public const string CurrencyFutures = "CURRENCYFUTURES";
+            public const string CurrencyOptions = "CURRENCYOPTIONS";
+            public const string Equity = "EQUITY";
+            public const string Futures = "FUTURES";
+            public const string Indice = "INDICE";
+            public const string InterestRateFutures = "INTERESTRATEFUTURES";
+            public const string InterestRateOptions = "INTERESTRATEOPTIONS";
+            public const string Options = "OPTIONS";
         }
         public static class BCInstrumentCoupling
         {
-            public const string Units = "Units";
+            public const string Units = "UNITS";
         }
         public static class BFAccessInfo
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -15,16 +16,19 @@ namespace Pelralix.TradeTiger.Global
         /// instrument type, the underlying, the expiry, the strike and the option type; the code is also the token. The
         /// contract is listed under its underlying (the add scrip pane's scrip and expiry boxes), and named, as the DFT
         /// master names its contracts (ScripFullName) with spaces between, by underlying and expiry, then an option's type
-        /// and strike (the F&amp;O reports, the span calculator's list).
+        /// and strike (the F&amp;O reports, the span calculator's list). The advance option chain finds an underlying's
+        /// contracts by Segment and reads Expiry as dd-MMM-yy.
         /// </summary>
         public DerScripMaster(string exchangeName, string scripCode, string[] sdata)
         {
             Exchange = ExchangeName = exchangeName;
             ScripCode = Token = scripCode;
             InstrumentType = sdata[0];
-            Name = Underlying = ScripName = UniqueInstrumentID = sdata[1];
-            Expiry = ExpiryDate = sdata[2];
-            StrikePrice = Strike = Convert.ToSingle(sdata[3], System.Globalization.CultureInfo.InvariantCulture);
+            Name = Underlying = ScripName = UniqueInstrumentID = Segment = sdata[1];
+            ExpiryDate = sdata[2];
+            DateTime expiry;
+            Expiry = DateTime.TryParse(ExpiryDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out expiry) ? expiry.ToString("dd-MMM-yy", CultureInfo.InvariantCulture) : ExpiryDate;
+            StrikePrice = Strike = Convert.ToSingle(sdata[3], CultureInfo.InvariantCulture);
             OptionType = sdata[4];
             TradingSymbol = Strike != 0f ? string.Join(" ", Name, ExpiryDate, OptionType, sdata[3]) : Name + " " + ExpiryDate;
         }
@@ -43,7 +47,8 @@ namespace Pelralix.TradeTiger.Global
         public string Close { get; set; }
         public string CommodityName { get; set; }
         public long ContractGID { get; set; }
-        public string D_ExpiryDate { get; set; }
+        /// <summary>The expiry as the advance option chain's expiry handler reads it (WatchConstants.dateformat4, dd-MMM-yy).</summary>
+        public string D_ExpiryDate { get { return Expiry; } }
         public string Date { get; set; }
         public string DecimalLocator { get; set; }
         public char DelDeactActFlag { get; set; }
@@ -66,12 +71,24 @@ namespace Pelralix.TradeTiger.Global
         public string IndexString { get; set; }
         public string instname { get; set; }
         public string InstrName { get; set; }
-        public string Instrument { get; set; }
+        /// <summary>The contract's family as the add scrip pane's Show filters it: futures (FUTIDX, FUTSTK) or options.</summary>
+        public string Instrument { get { return InstrumentType != null && InstrumentType.StartsWith("FUT") ? Constants.BCInstrument.Futures : Constants.BCInstrument.Options; } }
         public string InstrumentIdentifier { get; set; }
         public string InstrumentName { get; set; }
         public string InstrumentShortName { get; set; }
         public string InstrumentType { get; set; }
-        public string InstType { get; set; }
+        /// <summary>
+        /// The instrument type as the advance option chain compares it: the number of InstrumentType's c-entry of the type
+        /// (cFUTIDX, cOPTSTK ...); null for a type that has none.
+        /// </summary>
+        public string InstType
+        {
+            get
+            {
+                global::Pelralix.TradeTiger.Global.InstrumentType type;
+                return Enum.TryParse("c" + InstrumentType, out type) ? ((int)type).ToString(CultureInfo.InvariantCulture) : null;
+            }
+        }
         public string ISIN { get; set; }
         public string LastTradingDay { get; set; }
         public long LOT { get; set; }
@@ -128,7 +145,8 @@ namespace Pelralix.TradeTiger.Global
         public string UniqueInstrumentID { get; set; }
         public long VolumeSetup { get; set; }
         public int DaysRemaining { get; set; }
-        public string InstCode { get; set; }
+        /// <summary>The contract's token, under the name the advance option chain's underlying list reads.</summary>
+        public string InstCode { get { return Token; } }
         public string MLotQuantity { get; set; }
         public string MScripCode { get; set; }
         public string OrganIndexSerial { get; set; }

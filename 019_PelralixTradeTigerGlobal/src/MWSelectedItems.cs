@@ -21,11 +21,11 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public static bool IsDualListed(string scripCode) { return MarketData.FetchScrip("BC", scripCode) != null; }
 
-        /// <summary>The watch item of a scrip master: its exchange, code and name (the add-scrip pick lists).</summary>
+        /// <summary>The watch item of a scrip master: its exchange, code (also the token, which the add of the picks reads) and name (the add-scrip pick lists).</summary>
         public MarketWatchItem(ScripMaster master)
         {
             Exchange = master.Exchange;
-            ScripCode = master.ScripCode;
+            ScripCode = Token = master.ScripCode;
             ScripName = master.ScripName;
             Symbol = master.ScripName;
         }

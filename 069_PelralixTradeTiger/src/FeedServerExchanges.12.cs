@@ -59,5 +59,30 @@ namespace Pelralix.TradeTiger
 
         }
 
+        /// <summary>
+        /// Runs when the scrip master is loaded from a local file or downloaded (ConnectFeedExchanges hooks it to both of
+        /// the BSE cash exchange's master completions): the master is handed to an open add scrip pane (its LoadScrip takes
+        /// it under "BSE", as NSE cash's handler hands its master) and to MarketData. Its other steps, which read names no
+        /// file holds, stay in FeedServerExchanges.Pieces2.Other.
+        /// </summary>
+        void BCExchange_OnMasterCompletedFromFile(object sender, char source, int scripMasterVersion, string filePath)
+        {
+            try
+            {
+                if (TradeTigerClient.Reference.AddScripWindow != null)
+                {
+                    TradeTigerClient.Reference.AddScripWindow.LoadScrip(ExchangeNames.BSE, BCExchange.DicScripMaster);
+                }
+                // Published globally only after the open windows are updated; other code reading
+                // Global.MarketData keeps seeing the previous master until these two assignments.
+                Global.MarketData.BCScripmaster = BCExchange.DicScripMaster;
+                Global.MarketData.ReverseBCScripMaster = BCExchange.ReverseScripMaster;
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Instance.Error(ex);
+            }
+        }
+
     }
 }

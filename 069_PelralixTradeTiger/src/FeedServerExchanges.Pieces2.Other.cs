@@ -943,6 +943,8 @@ namespace Pelralix.TradeTiger
         /// Runs when the scrip master is loaded from a local file. The steps match
         /// BCExchange_OnMasterCompleted without its logging, index master publication and graph and
         /// strategy setup.
+        /// The steps that read names no file holds, moved unchanged (the method with its hand-over of
+        /// the scrip master to the add scrip pane and MarketData is built in FeedServerExchanges.12).
         /// </summary>
         void BCExchange_OnMasterCompletedFromFile(object sender, char source, int scripMasterVersion, string filePath)
         {
@@ -964,18 +966,12 @@ namespace Pelralix.TradeTiger
                 {
                     JLoadM.Instance().AdvanceOptionChainWindow.UpdateScripMaster(GenEssensialCommon.GetCharacters(BCExchange), BCExchange.ReverseScripMaster);
                 }
-                if (TradeTigerClient.Reference.AddScripWindow != null)
-                {
-                    TradeTigerClient.Reference.AddScripWindow.UpdateScripMaterVO(BCExchange.GetScripMasterList(), BCExchange.DicScripMaster);
-                }
+                // (The add scrip pane's hand-over stands in the built BCExchange_OnMasterCompletedFromFile, FeedServerExchanges.12.)
                 if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
                     BulkOrderForMultipleClients.UpdateScripMaster(TradeTigerClient.Reference.BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
-                // Published globally only after the open windows are updated; other code reading
-                // Global.MarketData keeps seeing the previous master until these two assignments.
-                Global.MarketData.BCScripmaster = BCExchange.DicScripMaster;
-                Global.MarketData.ReverseBCScripMaster = BCExchange.ReverseScripMaster;
+                // (The BSE cash scrip master's own two stand in the built BCExchange_OnMasterCompletedFromFile, FeedServerExchanges.12.)
                 CreateOtherReference();
             }
             catch (Exception ex)

@@ -63,6 +63,9 @@ namespace Pelralix.TradeTiger
             // version's InitializeNFExchange hooks the exchange's master completion).
             NFExchange.OnMasterCompleted += nfExchange_IndexEvent;
             NFExchange.OnMasterCompletedFromFile += nfExchange_IndexEvent;
+            // So is the BSE cash scrip master (as the other version's InitExchanges hooks the exchange's master completions).
+            BCExchange.OnMasterCompleted += BCExchange_OnMasterCompletedFromFile;
+            BCExchange.OnMasterCompletedFromFile += BCExchange_OnMasterCompletedFromFile;
         }
 
         /// <summary>

@@ -51,6 +51,44 @@ namespace Pelralix.TradeTiger.AddScrip
             cmbExchangeCommodity.ItemsSource = new[] { "NCDX", "MCXCOMM" };
             cmbExchangeDerivative.ItemsSource = new[] { "NFO", "BFO" };
             cmbExchangeIndices.ItemsSource = new[] { Constants.BSE, Constants.NSE };
+            // The derivative Show's boxes: the instrument it switches on (upper-cased: futures and options of the NFO and
+            // BFO masters), then futures, options or both (index 0, 1, 2), and the expiry list's futures, options or both.
+            cmbInstrumentDerivative.ItemsSource = new[] { Constants.BCInstrument.Futures };
+            cmbFutureOption.ItemsSource = new[] { "Futures", "Options", "Both" };
+            cmbInstrumentTypeDerivative.ItemsSource = new[] { "Futures", "Options", "Both" };
+        }
+
+        /// <summary>
+        /// The equity search (txtScrNameEq's TextChanged, which the first commit's hook-up names): the cash masters of the
+        /// exchange chosen in cmbExchange (0 NSE, 1 BSE, 2 both, as the exchange radio buttons set it and the add reads it)
+        /// that GetCashScripList matches with the typed text, each once; blank text empties the list, and a single match is
+        /// selected, so that Add takes it.
+        /// </summary>
+        private void txtScrName_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            List<KeyValuePair<string, CashScripMaster>> masters = new List<KeyValuePair<string, CashScripMaster>>();
+            if (txtScrNameEq.Text.Trim().Length > 0)
+            {
+                if ((cmbExchange.SelectedIndex == 0 || cmbExchange.SelectedIndex == 2) && GlobalDictCashListNC != null)
+                    masters.AddRange(GlobalDictCashListNC);
+                if ((cmbExchange.SelectedIndex == 1 || cmbExchange.SelectedIndex == 2) && GlobalDictCashList != null)
+                    masters.AddRange(GlobalDictCashList);
+            }
+            lvEquity.ItemsSource = GetCashScripList(masters).Distinct().ToList();
+            if (lvEquity.Items.Count == 1)
+                lvEquity.SelectAll();
+        }
+
+        /// <summary>A pick in the equity or derivative list (their SelectionChanged): Add is enabled while any list holds a pick, as the other lists' handlers do.</summary>
+        private void lvEquity_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            btnAdd.IsEnabled = lvEquity.SelectedItems.Count > 0 || lvwDerivativeScrips.SelectedItems.Count > 0 || lvwCurrencyScrips.SelectedItems.Count > 0
+                || lvCommodity.SelectedItems.Count > 0 || lvBond.SelectedItems.Count > 0 || lvIndices.SelectedItems.Count > 0;
+        }
+
+        private void lvwDerivativeScrip_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            lvEquity_SelectionChanged(sender, e);
         }
 
         /// <summary>Hands the control the scrip masters MarketData holds (under the exchange names LoadScrip takes), once.</summary>

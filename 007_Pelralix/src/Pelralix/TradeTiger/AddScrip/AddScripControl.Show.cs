@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.AddScrip
@@ -8,11 +10,19 @@ namespace Pelralix.TradeTiger.AddScrip
         /// <summary>
         /// The derivative scrips the Show handler picks futures and options from: the master of the
         /// derivative exchange chosen (index 1 GlobalDictFutList, else GlobalDictDerList, as the scrip
-        /// list reads it); the handler filters them by instrument.
+        /// list reads it), narrowed to the scrip picked in the scrip box (its placeholder picks every
+        /// scrip) and to the expiry picked in the expiry date box; the handler filters them by instrument.
+        /// The expiry box is emptied before it lists a scrip's expiries, so its list is not narrowed.
         /// </summary>
         private Dictionary<string, DerScripMaster> _processedDerFutScrips
         {
-            get { return cmbExchangeDerivative.SelectedIndex == 1 ? GlobalDictFutList : GlobalDictDerList; }
+            get
+            {
+                Dictionary<string, DerScripMaster> master = cmbExchangeDerivative.SelectedIndex == 1 ? GlobalDictFutList : GlobalDictDerList;
+                string scrip = Convert.ToString(cmbScripDerivative.SelectedItem), expiry = Convert.ToString(cmbDerExpiryDate.SelectedItem);
+                return master == null ? null : master.Where(p => (scrip.Length == 0 || scrip == "Select Scrip" || p.Value.UniqueInstrumentID == scrip)
+                    && (expiry.Length == 0 || p.Value.Expiry == expiry)).ToDictionary(p => p.Key, p => p.Value);
+            }
         }
 
         private Dictionary<string, DerScripMaster> _processedDerOptScrips
