@@ -127,8 +127,8 @@ namespace Pelralix.TradeTiger.BulkOrder
         }
 
         /// <summary>
-        /// An order is valid only when its exchange appears both in the exchange combo items and in
-        /// the series list for that exchange. Exchanges not listed here, and a blank exchange, give
+        /// An order is valid only when its exchange appears both in the exchange combo items (by
+        /// their long name, the exchange's name) and in the series list for that exchange. Exchanges not listed here, and a blank exchange, give
         /// false. A null order is caught and also gives false.
         /// </summary>
         public bool CheckExchangeForOrderBook(OrderInfo orderbook)
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         case Exchanges.NSE:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _nseSeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                         case Exchanges.BSE:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _bseSeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                         case Exchanges.NCOM:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _ncomSeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                         case Exchanges.CDS:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _cdsSeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         case Exchanges.NFO:
                         case Exchanges.UNO:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _derivativeSeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         case Exchanges.NCDEX:
                         case Exchanges.MCX:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _commoditySeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                         case Exchanges.BCD:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _bcdSeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                         case Exchanges.BFO:
                             {
-                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchShortName == HyphenRemovedSegment)
+                                if (ExchangeComboBox.ItemsSource.OfType<ExchangeName>().Any(p => p.ExchLongName == HyphenRemovedSegment)
                                     && _bfoSeriesList.OfType<string>().Any(p => p == HyphenRemovedSegment))
                                 {
                                     ValidOrder = true;

@@ -53,8 +53,10 @@ namespace Pelralix.TradeTiger.BulkOrder
 
         /// <summary>
         /// Sends the composed orders (Enter in the composer): the order check (IsAllValidated) takes the rows of the order
-        /// grid that name a scrip and checks each (its refusal is shown and nothing goes out); the rows it leaves go as one
-        /// bulk order request (BulkOrderRequest) of the chosen exchange for the chosen account, through OnRequestSend; each
+        /// grid that name a scrip and checks each (its refusal is shown and nothing goes out); the client hands over the
+        /// chosen exchange's scrip master (OnLoadScripForOrder, back through UpdateTokenNumber under the exchange's code),
+        /// whose scrip codes the orders carry; the rows go as one bulk order request (BulkOrderRequest) of the chosen
+        /// exchange for the chosen account, through OnRequestSend; each
         /// sent row is marked Sent, and the request's orders are kept under its request number (pushedOrdersComm), where
         /// the reader of its replies (DispalyCashBulkOrder) finds them.
         /// </summary>
@@ -68,6 +70,8 @@ namespace Pelralix.TradeTiger.BulkOrder
                 }
                 List<DataRow> rows = selectedOrderList;
                 string exchangeCode = ExchangeCode;
+                if (OnLoadScripForOrder != null)
+                    OnLoadScripForOrder(this, exchangeCode);
                 Dictionary<string, string> master;
                 scripMasters.TryGetValue(exchangeCode, out master);
                 string tranCode = ((int)Constants.TradeRequestTranCode.BulkOrderRequest).ToString();
@@ -92,13 +96,17 @@ namespace Pelralix.TradeTiger.BulkOrder
 
         /// <summary>
         /// Offers the composer's segments in the segment list (az), which
-        /// gvBulkOrder_CellValueChanged checks a found segment against.
+        /// gvBulkOrder_CellValueChanged checks a found segment against, and their exchanges in the exchange list
+        /// (ExchangeComboBox, BulkOrderRow.Exchanges), whose chosen item the send takes; the first (NSE cash) is chosen,
+        /// as the first account is.
         /// </summary>
         private void SetInstruments_Price_Trigger()
         {
             try
             {
                 az.ItemsSource = Segments.ToList();
+                ExchangeComboBox.ItemsSource = BulkOrderRow.Exchanges;
+                ExchangeComboBox.SelectedIndex = 0;
             }
             catch (Exception ex)
             {

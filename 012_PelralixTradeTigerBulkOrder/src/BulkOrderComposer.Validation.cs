@@ -28,8 +28,9 @@ namespace Pelralix.TradeTiger.BulkOrder
         private string exchange = string.Empty;
 
         /// <summary>
-        /// The products a row may name: the composer's table holds no product column, so a row names none and goes as a
-        /// plain order of the bulk request (BulkorderItemComm carries no product).
+        /// The products a row may name: the check reads a row's product under Product, which the composer's table does not
+        /// hold (its ProductType cell only resets the row's validity), so a row names none and goes as a plain order of the
+        /// bulk request (BulkorderItemComm carries no product).
         /// </summary>
         private readonly List<string> productTypeList = new List<string> { string.Empty };
 

@@ -255,6 +255,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // being built in the lines above it, so the first table ends with this column
                 // after Hedging.
                 TargetOrderTable_NSEEQP.Columns.Add("OrderStatus", typeof(string));
+                // The order grid's cells that its edit handler (gvBulkOrder_CellValueChanged) reads and writes: the row's
+                // segment, scrip code, product, validity and GTD range, and the markers of a scrip not found.
+                foreach (string column in new[] { UIConstants.Segment, UIConstants.Exchange, UIConstants.ProductType, UIConstants.OrderType, UIConstants.Days, UIConstants.SL_Price,
+                    UIConstants.DisclosedQty, UIConstants.ExpirySchemaDate, UIConstants.BO_Quantity, UIConstants.LotSize, UIConstants.TickSize, UIConstants.SeriesInstrumentType })
+                    TargetOrderTable_NSEEQP.Columns.Add(column);
+                TargetOrderTable_NSEEQP.Columns.Add(UIConstants.MinGTDDate, typeof(DateTime));
+                TargetOrderTable_NSEEQP.Columns.Add(UIConstants.MaxGTDDate, typeof(DateTime));
 
             }
             catch (Exception ex)

@@ -14,6 +14,24 @@ namespace Pelralix.TradeTiger.BulkOrder
     public static class BulkOrderRow
     {
         /// <summary>
+        /// The exchanges the composer offers a bulk on (its ExchangeComboBox), one for each of its segments in their order
+        /// (NSE cash and F&amp;O, BSE cash, MCX, NCDEX, BSE F&amp;O, NSE and BSE currency): the exchange's code as the short
+        /// name (the request's and its orders' ExchangeCode; the trading server answers on the trade link of that code with
+        /// "T", NCT for NSE cash) and the exchange's name as the long name, shown and matched against an order's exchange.
+        /// </summary>
+        public static readonly IList<ExchangeName> Exchanges = new List<ExchangeName>
+        {
+            new ExchangeName { ExchShortName = "NC", ExchLongName = Constants.Exchanges.NSE },
+            new ExchangeName { ExchShortName = "NF", ExchLongName = Constants.Exchanges.NFO },
+            new ExchangeName { ExchShortName = "BC", ExchLongName = Constants.Exchanges.BSE },
+            new ExchangeName { ExchShortName = "MX", ExchLongName = Constants.Exchanges.MCX },
+            new ExchangeName { ExchShortName = "NX", ExchLongName = Constants.Exchanges.NCDEX },
+            new ExchangeName { ExchShortName = "BF", ExchLongName = Constants.Exchanges.BFO },
+            new ExchangeName { ExchShortName = "RN", ExchLongName = Constants.Exchanges.CDS },
+            new ExchangeName { ExchShortName = "RB", ExchLongName = Constants.Exchanges.BCD },
+        }.AsReadOnly();
+
+        /// <summary>
         /// The request of the rows for the customer: the header, then one order a row (its scrip, side, quantity, prices,
         /// validity, and the row's place in its table), on the exchange, with the scrip codes tokenOf gives (the scrip's name when it gives none).
         /// </summary>

@@ -75,8 +75,9 @@ namespace TradeTiger.Tests
     }
 
     // A bulk of the composer's rows goes over the trading link (CRawSClient) to the stand-in server of stubs/TradeServer, as
-    // btnSend_Click builds it (BulkOrderRow.ToRequest); the reply is read as the NC trade link reads a bulk order reply
-    // (NCTExchange.ParseData: the header, the records from field 9 cut at "#!", the record with the bulk success marker
+    // btnSend_Click builds it (BulkOrderRow.ToRequest) on the exchange the composer chooses when it opens (the first of its
+    // exchange list, BulkOrderRow.Exchanges), and is answered on that exchange's trade link (NCT, NSE cash); the reply is
+    // read as the NC trade link reads a bulk order reply (NCTExchange.ParseData: the header, the records from field 9 cut at "#!", the record with the bulk success marker
     // split at '^' into order responses), which the composer's reader (DispalyCashBulkOrder) matches to its sent rows by
     // position (the composer, its order check IsAllValidated with it, is a WPF control and does not load under Mono: the two
     // rows are ones that check takes, one side, a quantity and the right price each).
@@ -114,7 +115,8 @@ namespace TradeTiger.Tests
                 new object[] { true, "RELIANCE", "10", "", "LIMIT", "2450.5", "", "", DBNull.Value },
                 new object[] { true, "INFY", "5", "", "MARKET", "0", "", "", DBNull.Value });
             var header = new OrderReportHeader { TranCode = ((int)Constants.TradeRequestTranCode.BulkOrderRequest).ToString(), RequestNumber = "R9", SessionId = "1", UserID = "U1" };
-            BulkOrderRequestCommodity request = BulkOrderRow.ToRequest(grid.Rows.Cast<DataRow>(), "NC", s => s == "RELIANCE" ? "2885" : "1594", "C1", header);
+            string exchange = BulkOrderRow.Exchanges[0].ExchShortName;
+            BulkOrderRequestCommodity request = BulkOrderRow.ToRequest(grid.Rows.Cast<DataRow>(), exchange, s => s == "RELIANCE" ? "2885" : "1594", "C1", header);
 
             link.SendBytes(Encoding.Default.GetBytes(request.ToString()));
             string[] reply;

@@ -17,6 +17,7 @@ using DevExpress.XtraPrinting;
 namespace DevExpress.Xpf.Grid
 {
     public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+    public enum NewItemRowPosition { None, Top, Bottom }
 
     public abstract class DataViewBase : Control, IPrintableControl
     {
@@ -189,6 +190,7 @@ namespace DevExpress.Xpf.Grid
         public bool ShowIndicator { get; set; } = true;
         public bool ShowHorizontalLines { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
+        public NewItemRowPosition NewItemRowPosition { get; set; }
         public bool ShowFixedRowsOnTop { get; set; }
         public bool ShowCheckBoxSelectorColumn { get; set; }
         public bool AllowBestFit { get; set; } = true;
