@@ -68,7 +68,11 @@ namespace TradeTiger.Tests
             string secret = xceed.Encrypt(text);
             Assert.NotEqual(text, secret);
             Assert.Equal(text, xceed.Decrypt(Encoding.UTF8.GetBytes(secret)));
-            Assert.Throws<CryptographicException>(() => new CXceed("key-2").Decrypt(Encoding.UTF8.GetBytes(secret)));
+            // Another key fails the padding check, or (about once in 256 tries) passes it with other text.
+            string other;
+            try { other = new CXceed("key-2").Decrypt(Encoding.UTF8.GetBytes(secret)); }
+            catch (CryptographicException) { other = null; }
+            Assert.NotEqual(text, other);
             Assert.Equal("2450.50", CXceed.RightStr(text, 7));
         }
 
