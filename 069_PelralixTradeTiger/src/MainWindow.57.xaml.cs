@@ -428,11 +428,11 @@ namespace Pelralix.TradeTiger
                     // already exist
                     ld = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
-                string TabKey = "Performance Calls";
+                string TabKey = "XLT CALL PERFORMANCE";
                 TradeTigerClient.Reference.OpenXltOptionCalls(TabKey);
                 this.ld.Title = "XLT Performance";
                 // The content is the same xltoptCalls object the call watch panel shows, built
-                // in its performance mode ("Performance Calls").
+                // after declaring with the "XLT CALL PERFORMANCE" key.
                 this.ld.Content = TradeTigerClient.Reference.xltoptCalls;
                 ld.Activate();
 
