@@ -369,12 +369,6 @@ namespace Pelralix.TradeTiger
             SendTradeRequest(transcode, fromToDate);
         }
 
-        /// <summary>An Ignite call's order, with the tick it is placed at: the order window, as a TradeHunter call's order.</summary>
-        private void oIgnitePlaceOrder(IOrder orderInfo, Tick tick)
-        {
-            PopulateOrder(orderInfo, tick, OrderInvoke.LocalOrder, 0);
-        }
-
         /// <summary>An Ignite call performance grid saved as a report (ExportIgniteCallPerformance).</summary>
         private void OIgniteReport(object grid)
         {
@@ -404,16 +398,6 @@ namespace Pelralix.TradeTiger
         private void oIgniteSetAlert(SetAlert openStatus, IgniteCallWatchVM callWatch)
         {
             OnIgniteCallSetAlert(openStatus, callWatch);
-        }
-
-        /// <summary>
-        /// An Ignite call was updated: the call goes to the trading server under the code given, as the client's other
-        /// requests about one call (IgniteBusinessObjects_OnProcessCallLogRequest: the login id and the call's id).
-        /// </summary>
-        private void oIgniteCall_Updated(Tuple<IgniteCall, Constants.TradeRequestTranCode> inParams, Constants.eAccessModule pType)
-        {
-            if (inParams != null && inParams.Item1 != null)
-                SendTradeRequest(inParams.Item2, UserInfo.LoginId + "#" + inParams.Item1.IgniteCallID);
         }
 
         /// <summary>An Ignite call watch grid saved as a report (ExportIgniteCalls).</summary>

@@ -1127,29 +1127,6 @@ namespace Pelralix.TradeTiger
 			}
 		}
 
-		/// <summary>
-		/// Only Ignite and XltPicks send a request, each with its own API name. Any other module is
-		/// silently ignored.
-		/// </summary>
-		public void GenerateNewIgniteCall(Tuple<IgniteCall, Constants.TradeRequestTranCode> inParams, Constants.eAccessModule pType)
-		{
-			try
-			{
-				if (pType == Constants.eAccessModule.Ignite)
-				{
-					RequestManager.Reference.APIRequester(StringTable.Get(7060), inParams);
-				}
-				else if (pType == Constants.eAccessModule.XltPicks)
-				{
-					RequestManager.Reference.APIRequester(StringTable.Get(7101), inParams);
-				}
-			}
-			catch (Exception ex)
-			{
-				GeneralEvents.Reference.WriteLog(StringTable.Get(6030) + ex.StackTrace);
-			}
-		}
-
 		private void OnIgniteCallStatusReceived(string response, Constants.TradeRequestTranCode tranCode)
 		{
 			try

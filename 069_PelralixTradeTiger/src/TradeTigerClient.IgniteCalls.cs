@@ -20,7 +20,8 @@ namespace Pelralix.TradeTiger
     // (OnIgniteCallSetAlert, InitializeIgniteCallAlert, OnIgniteCallDeleteAlert and OnIgniteCallAlertClosed, moved unchanged
     // out of TradeTigerClient.GraphHead.65.Other.cs, kind d): the client's Ignite handlers (TradeTigerClient.ClientCtor.cs)
     // run them. Also the XLT call watch's builder (LoadXltPicksCalls, moved unchanged out of TradeTigerClient.FeedReplies.Other.cs),
-    // which the ribbon's XLT call watch opens (MainWindow.CreateIgniteCallWatchToolWindow).
+    // which the ribbon's XLT call watch opens (MainWindow.CreateIgniteCallWatchToolWindow), and the call watches' call update
+    // (GenerateNewIgniteCall, moved unchanged out of TradeTigerClient.FeedReplies.Other.cs), which their builders hook.
     public sealed partial class TradeTigerClient
     {
 		private void ExportIgniteCallPerformance(object sender)
@@ -268,10 +269,10 @@ namespace Pelralix.TradeTiger
 				{
 					xltpicksCallsVM = new IgniteCallsVM(Constants.eAccessModule.XltPicks);
 					xltpicksCallsVM.OnIgniteOrderPlace += oIgniteOrderPlace;
-					xltpicksCallsVM.OnIgnitePlaceOrder += oIgnitePlaceOrder;
+					xltpicksCallsVM.OnIgnitePlaceOrder += PlaceTradeHunterOrder;
 					xltpicksCallsVM.OnIgniteShowPopup += oIgniteShowPopupWindow;
 					xltpicksCallsVM.OnIgniteSetAlert += oIgniteSetAlert;
-					xltpicksCallsVM.OnIgnitecallUpdated += oIgniteCall_Updated;
+					xltpicksCallsVM.OnIgnitecallUpdated += GenerateNewIgniteCall;
 					xltpicksCallsVM.OnIgniteSaveReport += ExportIgniteCalls;
 					xltpicksCallsVM.OnInvokeShowChart += onOpenChart;
 					xltPicks = new IgniteCallWatch(xltpicksCallsVM);
@@ -285,6 +286,29 @@ namespace Pelralix.TradeTiger
 			catch (Exception ex)
 			{
 				GeneralEvents.Reference.LogException(StringTable.Get(5892), ex);
+			}
+		}
+
+		/// <summary>
+		/// Only Ignite and XltPicks send a request, each with its own API name. Any other module is
+		/// silently ignored.
+		/// </summary>
+		public void GenerateNewIgniteCall(Tuple<IgniteCall, Constants.TradeRequestTranCode> inParams, Constants.eAccessModule pType)
+		{
+			try
+			{
+				if (pType == Constants.eAccessModule.Ignite)
+				{
+					RequestManager.Reference.APIRequester(StringTable.Get(7060), inParams);
+				}
+				else if (pType == Constants.eAccessModule.XltPicks)
+				{
+					RequestManager.Reference.APIRequester(StringTable.Get(7101), inParams);
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.WriteLog(StringTable.Get(6030) + ex.StackTrace);
 			}
 		}
     }

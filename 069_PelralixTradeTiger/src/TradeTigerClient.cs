@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger
                     // two values the same when changing either.
                     igniteCallPerformsVM = new IgniteCallPerformsVM(Global.Constants.eAccessModule.CBR);
                     igniteCallPerformsVM.OnIgniteCallPerformance += new IgniteCallPerformAgrs(oInvokeIgnitePerfom);
-                    igniteCallPerformsVM.OnIgniteOrderPlaceNew += new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
+                    igniteCallPerformsVM.OnIgniteOrderPlaceNew += new IgniteOrderPlaceAgrsNew(PlaceTradeHunterOrder);
                     igniteCallPerformsVM.OnIgniteSaveReport += new OnIgniteSaveReportAgrs(OIgniteReport);
                     igniteCallPerformsVM.OnInvokeGraph += new IgniteCallPerformsVM.OnInvokeGraphHandler(igniteCallVM_OnInvokeGraphIgnCall);
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
                 {
                     xltCallPerformsVM = new IgniteCallPerformsVM(Global.Constants.eAccessModule.XBR);
                     xltCallPerformsVM.OnIgniteCallPerformance += new IgniteCallPerformAgrs(oInvokeIgnitePerfom);
-                    xltCallPerformsVM.OnIgniteOrderPlaceNew += new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
+                    xltCallPerformsVM.OnIgniteOrderPlaceNew += new IgniteOrderPlaceAgrsNew(PlaceTradeHunterOrder);
                     xltCallPerformsVM.OnIgniteSaveReport += new OnIgniteSaveReportAgrs(OIgniteReport);
                     xltCallPerformsVM.OnInvokeGraph += new IgniteCallPerformsVM.OnInvokeGraphHandler(igniteCallVM_OnInvokeGraphIgnCall);
 
@@ -222,10 +222,10 @@ namespace Pelralix.TradeTiger
                 {
                     igniteCallsVM = new IgniteCallsVM(Global.Constants.eAccessModule.CBR);
                     igniteCallsVM.OnIgniteOrderPlace += new IgniteOrderPlaceAgrs(oIgniteOrderPlace);
-                    igniteCallsVM.OnIgnitePlaceOrder = new IgniteOrderPlaceAgrsNew(oIgnitePlaceOrder);
+                    igniteCallsVM.OnIgnitePlaceOrder = new IgniteOrderPlaceAgrsNew(PlaceTradeHunterOrder);
                     igniteCallsVM.OnIgniteShowPopup += new IgniteShowPopupAgrs(oIgniteShowPopupWindow);
                     igniteCallsVM.OnIgniteSetAlert += new IgniteSetAlertAgrs(oIgniteSetAlert);
-                    igniteCallsVM.OnIgnitecallUpdated = new OnIgnitecallUpdateHandler(oIgniteCall_Updated);
+                    igniteCallsVM.OnIgnitecallUpdated = new OnIgnitecallUpdateHandler(GenerateNewIgniteCall);
                     igniteCallsVM.OnIgniteSaveReport = new OnIgniteSaveReportAgrs(OIgniteCallsReport);
                     igniteCallsVM.OnInvokeShowChart = new OnIgniteShowChart(onOpenChart);
                     // The watch view is constructed before eProdType and OnserverConnected are set
