@@ -643,6 +643,15 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     ev.IsEnabled = true;
                     ei.IsEnabled = true;
                     ey.IsEnabled = false;
+
+                    //After scan save, risk panel will collapse and scan details will remain displayed.
+                    if (!expRiskPanel.IsCollapsed)
+                    {
+                        expRiskPanel.Collapse();
+                        // The details grid is shown only when the risk panel was open and has just
+                        // been collapsed.
+                        grdScanDetails.Visibility = Visibility.Visible;
+                    }
                 }
 
                 UATScanner_Data dt = new UATScanner_Data();
