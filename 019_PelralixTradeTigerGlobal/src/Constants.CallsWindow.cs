@@ -4,14 +4,14 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// The opening of a call watch pane (the Ignite or XLT calls, MainWindow.CreateIgniteCallWatchToolWindow), written from
-    /// its one call: the event a pane raises when it opens, with the usage module of the calls windows (the Ignite calls'
-    /// ideas, under which the same opener notes its usage).
+    /// its one call: the event a pane raises when it opens, with the module of the calls watch that is open (the flags the
+    /// opener sets, IsIgniteCallsWatchOpen and IsXltCallWatchOpen).
     /// </summary>
     public partial class Constants
     {
-        public static event Action<Pelralix.TradeTiger.Global.TTModules> CallsWindowOpened;
+        public static event Action<TTModules> CallsWindowOpened;
 
-        public static void IsCallsWindowOpenEvent(Pelralix.TradeTiger.Global.TTModules module)
+        public static void IsCallsWindowOpenEvent(TTModules module)
         {
             if (CallsWindowOpened != null)
             {
@@ -19,9 +19,10 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
-        public static Pelralix.TradeTiger.Global.TTModules GetTTModule()
+        /// <summary>The module of the open calls watch: XLT when only the XLT calls watch is open, else Ignite.</summary>
+        public static TTModules GetTTModule()
         {
-            return Pelralix.TradeTiger.Global.TTModules.IgniteCallsIdeas;
+            return IsXltCallWatchOpen && !IsIgniteCallsWatchOpen ? TTModules.XLT : TTModules.Ignite;
         }
     }
 }
