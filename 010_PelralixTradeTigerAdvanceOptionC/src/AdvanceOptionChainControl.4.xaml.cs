@@ -89,14 +89,14 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 {
                                     comobj.KFutTokenVExpiry.Clear();
                                     // Rebuilds the token-to-expiry map from all stock and index
-                                    // options, ordered by expiry. Add is assumed to reject or
-                                    // overwrite duplicates the way the list holder defines.
+                                    // options, ordered by expiry; a token listed again is
+                                    // overwritten.
                                     using (var enumerator = (nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX)).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator())
                                     {
                                         while (enumerator.MoveNext())
                                         {
                                             var scrip = enumerator.Current;
-                                            comobj.KFutTokenVExpiry.Add(Utility.ToInteger(scrip.token), Convert.ToString(scrip.expiry));
+                                            comobj.KFutTokenVExpiry[Utility.ToInteger(scrip.token)] = Convert.ToString(scrip.expiry);
                                         }
                                     }
                                 }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                             var item = enumerator.Current;
                                             strHigherKey = item.expiry.ToString();
                                             this.currentfutexpiry = strHigherKey;
-                                            comobj.KFutTokenVExpiry.Add(Utility.ToInteger(item.token), Convert.ToString(item.expiry));
+                                            comobj.KFutTokenVExpiry[Utility.ToInteger(item.token)] = Convert.ToString(item.expiry);
                                         }
                                     }
                                 }
@@ -205,15 +205,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         {
                                             var item = enumerator.Current;
                                             this.currentfutexpiry = Convert.ToString(item.expiry);
-                                            comobj.KFutTokenVExpiry.Add(Utility.ToInteger(item.token), Convert.ToString(item.expiry));
+                                            comobj.KFutTokenVExpiry[Utility.ToInteger(item.token)] = Convert.ToString(item.expiry);
                                         }
                                     }
                                 }
                                 // Only the first entry of the option query is used as the
-                                // underlying's token. This throws when the query is empty, and Add
-                                // throws when the underlying is already a key in
-                                // KUnderlyingVFutToken; the catch below then only logs it.
-                                this.KUnderlyingVFutToken.Add(this.undlying, Utility.ToInteger(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.First().token));
+                                // underlying's token, which replaces one set by an earlier pick.
+                                // This throws when the query is empty; the catch below then only
+                                // logs it.
+                                this.KUnderlyingVFutToken[this.undlying] = Utility.ToInteger(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.First().token);
                                 string cashscripcode = Convert.ToString(this.undlying.ToUpper());
                                 // The contains check uses the upper-cased underlying, but the
                                 // lookups inside use the combo text as shown. Both forms must
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         // returns the default pair, so token 0 is stored for the
                                         // underlying.
                                         futToken = comobj.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(currentfutexpiry));
-                                        this.KUnderlyingVFutToken.Add(this.undlying, futToken.Key);
+                                        this.KUnderlyingVFutToken[this.undlying] = futToken.Key;
                                     }
                                     else
                                     {
@@ -312,14 +312,14 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         // used.
                                         this.currentfutexpiry = expiryDates[0].ToString(WatchConstants.dateformat4);
                                         futToken = comobj.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(expiryDates[0].ToString(WatchConstants.dateformat4)));
-                                        this.KUnderlyingVFutToken.Add(this.undlying, futToken.Key);
+                                        this.KUnderlyingVFutToken[this.undlying] = futToken.Key;
                                     }
                                 }
                                 else
                                 {
                                     // Reached only when KFutTokenVExpiry is null, so no dates were
                                     // gathered. First throws if the fallback query is empty too.
-                                    this.KUnderlyingVFutToken.Add(this.undlying, Utility.ToInteger(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.First().token));
+                                    this.KUnderlyingVFutToken[this.undlying] = Utility.ToInteger(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.First().token);
                                 }
                                 if (this.KUnderlyingVFutToken.Count() > 0)
                                 {

@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                if (objMarketWatchVO.Tick.Exchange == Constants.ExCode.NseFNO)
+                if (objMarketWatchVO.Tick.ExchangeName == Constants.kExchangeNF)
                 {
                     #region Get Futures
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                     #endregion
                 }
-                else if (objMarketWatchVO.Tick.Exchange == Constants.ExCode.NseCash)
+                else if (objMarketWatchVO.Tick.ExchangeName == Constants.kExchangeNC)
                 {
                     #region Get Future
                     try
