@@ -1043,10 +1043,9 @@ namespace Pelralix.TradeTiger.SpanCalculator
                             {
                                 if (dicScrip.Count > 0)
                                 {
-                                    // The dictionary is locked while its names (the reverse scrip
-                                    // master's keys, name to code) are copied into a sorted list, so
-                                    // the host must lock the same dictionary object when it changes
-                                    // it for this lock to help.
+                                    // The dictionary is locked while its values are copied into a
+                                    // sorted list, so the host must lock the same dictionary
+                                    // object when it changes it for this lock to help.
                                     lock (dicScrip)
                                     {
                                         // Only entries whose text has at least two space-separated
@@ -1054,7 +1053,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                                         // as a date; an entry whose second part is not a date
                                         // makes Convert.ToDateTime throw, and the whole list is
                                         // then left unchanged and only logged.
-                                        lstSpanNSE = dicScrip.Keys.Where(s => s.Split().Length > 1).OrderBy(s => s.Split().First()).ThenBy(s => Convert.ToDateTime(s.Split()[1]).Year).ThenBy(s => Convert.ToDateTime(s.Split()[1]).Month).ThenBy(s => s.Split().Last()).ToList();
+                                        lstSpanNSE = dicScrip.Values.Where(s => s.Split().Length > 1).OrderBy(s => s.Split().First()).ThenBy(s => Convert.ToDateTime(s.Split()[1]).Year).ThenBy(s => Convert.ToDateTime(s.Split()[1]).Month).ThenBy(s => s.Split().Last()).ToList();
                                     }
                                     SetData(cmbLookUpEditScrip, lstSpanNSE);
                                     break;

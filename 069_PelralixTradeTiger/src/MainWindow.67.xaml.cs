@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
                 // already selected, so the exchange-dependent view is refreshed.
                 TradeTigerClient.Reference.SpanCalculatorWindow.cmbExchange.SelectedIndex = -1;
                 TradeTigerClient.Reference.SpanCalculatorWindow.cmbExchange.SelectedIndex = 0;
-                TradeTigerClient.Reference.SpanCalculatorWindow.EnableDisableExchange();
+                TradeTigerClient.Reference.SpanCalculatorWindow.SetCustomerIDVisibility();
             }
             catch (Exception ex)
             {

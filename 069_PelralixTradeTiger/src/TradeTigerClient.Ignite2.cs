@@ -58,8 +58,9 @@ namespace Pelralix.TradeTiger
 
 		/// <summary>
 		/// Loads the span calculator's scrip list of an exchange (its names NSEFO, MCX, 816, NSECURR, BSEFO) from that
-		/// exchange's feed scrip master, as the bulk order composer's list is loaded; an exchange without a master here
-		/// hands the control no list.
+		/// exchange's feed scrip master, as the bulk order composer's list is loaded: its reverse master (name to code)
+		/// inverted, since the calculator lists the dictionary's values; an exchange without a master here hands the
+		/// control no list.
 		/// </summary>
 		private void SpanCalculatorWindow_OnLoadScripForSpanCalc(object sender, string exchange)
 		{
@@ -82,7 +83,7 @@ namespace Pelralix.TradeTiger
 						dicScrip = this.FeedServerExchanges.BFExchange.ReverseScripMaster;
 						break;
 				}
-				SpanCalculatorWindow.LoadScrip(exchange, dicScrip);
+				SpanCalculatorWindow.LoadScrip(exchange, dicScrip == null ? null : dicScrip.ToDictionary(entry => entry.Value, entry => entry.Key));
 			}
 			catch (Exception Ex)
 			{

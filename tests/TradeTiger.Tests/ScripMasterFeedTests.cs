@@ -168,7 +168,8 @@ namespace TradeTiger.Tests
         }
 
         // The span calculator lists the arrived F&O contracts by name (underlying and expiry, then an option's type and
-        // strike: the reverse master's keys) and adds one by the code its name finds.
+        // strike: the reverse master's keys, which its loader hands the calculator as the values of the inverted master)
+        // and adds one by the code its name finds.
         [Fact]
         public void TheSpanCalculatorFindsTheArrivedContractsByTheNamesItLists()
         {
