@@ -26,15 +26,18 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The gallery's day items: intraday and daily go through the chart's own timeframe shortcuts, five days through its
-        /// five-day five-minute item; the chart has no view of three or ten days or of live ticks, which leave it as it is.
+        /// The gallery's day items: intraday sets the chart to intraday bars of its current interval (the first of the
+        /// interval list when it draws another), as the chart's intraday shortcuts set theirs (GraphCommonMethod.SetInterval);
+        /// daily goes through the chart's own timeframe shortcut, five days through its five-day five-minute item; the chart
+        /// has no view of three or ten days or of live ticks, which leave it as it is.
         /// </summary>
         public static void ChangeIntradayDaysFromToolbarMenu(GraphContainer chart, WinFormChartConstant.GraphIntervalType intervalType, bool isIgniteCall, object sender)
         {
             switch (intervalType)
             {
                 case WinFormChartConstant.GraphIntervalType.INTRADAY:
-                    chart.PerformAction(Constants.ActionName.IntradayTimeframe);
+                    GraphCommonMethod.SetInterval(chart, System.Math.Max(0, GraphContainer.lstIntervalData.IndexOf((int)chart.graphData.TickInterval)));
+                    chart.Invalidate();
                     break;
                 case WinFormChartConstant.GraphIntervalType.DAILY:
                     chart.PerformAction(Constants.ActionName.DailyTimeFrame);
