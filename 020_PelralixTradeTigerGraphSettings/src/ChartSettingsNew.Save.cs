@@ -20,7 +20,8 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// <summary>
         /// Shows the program's chart settings in the window (read back from the user's settings file when none are
         /// loaded yet): market hours adjustment, divider line, default template and its path, pre-open and
-        /// post-close merge.
+        /// post-close merge; the line style starts as the chart's selected tool's, so a save with no style picked
+        /// keeps it.
         /// </summary>
         public void InitializeToolParameters(object sender)
         {
@@ -37,6 +38,10 @@ namespace Pelralix.TradeTiger.GraphSettings
             dj.IsChecked = settings.IsDefaultTemplate;
             dk.Text = settings.TemplatePath ?? string.Empty;
             dl.IsEnabled = settings.IsDefaultTemplate;
+            if (graphcontainer != null && graphcontainer.SelectedTool != null)
+            {
+                tempDashStyle = graphcontainer.SelectedTool.Style;
+            }
         }
 
         /// <summary>
