@@ -48,6 +48,8 @@ namespace Pelralix.TradeTiger
                 // the handlers are attached.
                 NCExchange = new NCExchange();
                 ConnectFeedExchanges();
+                // The master download control MFEXLog's handlers report to, made once on the main window's thread.
+                MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(TradeTigerClient.Reference.InitializeMasterDownloader));
                 MFEXLog();
                 if (Constants.AppID == Constants.AppIDs.AdvisorialOn)
                 {

@@ -65,6 +65,21 @@ namespace Pelralix.TradeTiger
             catch (Exception ex) { CustomMessageBox.CustomMessageBox.Show(ex.ToString()); }
         }
 
+        public void InitializeMasterDownloader()
+        {
+            try
+            {
+                // The control the exchanges report their master downloads to (MasterDownloaderWindow). Its request,
+                // cancel, closing and per-exchange completion hook-ups stay in TradeTigerClient.Pieces5.39.Other: no
+                // file holds those events or their handlers.
+                this.MasterDownloaderWindow = new MasterDownloaderControl();
+            }
+            catch (System.Exception ex)
+            {
+                CustomMessageBox.CustomMessageBox.Show(ex.ToString());
+            }
+        }
+
         private void oMFOrderReportControl_OnOrderTradeConfirmation(Object sender, string strTrnadeMSG)
         {
             try

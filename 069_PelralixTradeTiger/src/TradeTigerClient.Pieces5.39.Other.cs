@@ -335,7 +335,6 @@ namespace Pelralix.TradeTiger
             {
                 // All exchange completion events are wired here. NC, BC, NF, BF, RN, RM, MX, MF
                 // and NX each have their own handler.
-                this.MasterDownloaderWindow = WindowManager.MasterDownloaderManager();
                 this.MasterDownloaderWindow.OnRequest += new MasterDownloaderControl.OnRequestHanlder(MasterDownloaderWindow_OnRequest);
 
                 this.MasterDownloaderWindow.OnDownloaderCancel += new MasterDownloaderControl.OnDownloaderCancelHandler(MasterDownloaderWindow_OnDownloaderCancel);
