@@ -115,62 +115,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// open mutual fund flexi sip url in browser
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void mnuItemFlexiSIP_Click(object sender, RoutedEventArgs e)
-        {
-
-            try
-            {
-                // The dictionary is indexed directly, so a missing title key throws; the catch
-                // below logs it and no browser page opens.
-                WebLinks.OpenLink(this, Properties.Resources.FlexisipLinkTitle, WebLinks.MFLinks[Properties.Resources.FlexisipLinkTitle]);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "FlexiSIP", ex);
-            }
-        }
-
-        /// <summary>
-        /// open mutual fund sip url in browser
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void mnuItemSIP_Click(object sender, RoutedEventArgs e)
-        {
-
-            try
-            {
-                WebLinks.OpenLink(this, Properties.Resources.MutualFundSIPLink, WebLinks.MFLinks[Properties.Resources.MutualFundSIPLink]);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "MutualFundSIP", ex);
-            }
-        }
-
-        /// <summary>
-        /// open mutual fund buy scheme url in browser
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void mnuItemBuyScheme_Click(object sender, RoutedEventArgs e)
-        {
-
-            try
-            {
-                WebLinks.OpenLink(this, Properties.Resources.MutualFundBuySchemeLink, WebLinks.MFLinks[Properties.Resources.MutualFundBuySchemeLink]);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogException(Properties.Resources.TwmMainWindow + "MutualFundBuyScheme", ex);
-            }
-        }
-
-        /// <summary>
         /// Hides or unhides rows of the focused mutual fund market watch and saves it
         /// </summary>
         private void mnuItemMFHideUnHide_Click(object sender, RoutedEventArgs e)

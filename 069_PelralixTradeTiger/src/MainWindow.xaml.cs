@@ -154,11 +154,9 @@ namespace Pelralix.TradeTiger
 
                 lblVersion.Content = Constants.tradetigerVersion.ToString();
                 dockSiteMain.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
-                // The strategy watch's context menu items (MainWindow.48's strategy block).
-                InitializeContextMenuEventsForStrategyMarketWatch();
-                // The market watch menu's Add Alert, hooked as MainWindow.48's InitializeContextMenuEvents (which nothing
-                // calls) hooks it.
-                contextMenu.mnuItemAddAlert.Click += new System.Windows.RoutedEventHandler(mnuItemAddAlert_Click);
+                // The market watch menus' items, and through InitializeContextMenuEventsForStrategyMarketWatch the
+                // strategy watch's (MainWindow.48; nothing in the first commit calls it, so it is called once here).
+                InitializeContextMenuEvents();
                 // The ribbon items' copies on the quick access toolbar (MainWindow.73 attaches Ribbon_Clone to each item's clone
                 // event, which bubbles to the ribbon).
                 ribbonMain.AddHandler(Microsoft.Windows.Controls.Ribbon.RibbonQuickAccessToolBar.CloneEvent, new Microsoft.Windows.Controls.Ribbon.RibbonQuickAccessToolBarCloneEventHandler(Ribbon_Clone));

@@ -11,5 +11,24 @@ namespace Pelralix.TradeTiger.Properties
         {
             get { return "Error_closeTrade"; }
         }
+
+        /// <summary>
+        /// The titles of the mutual fund watch menu's Flexi SIP, SIP and Buy Scheme pages (MainWindow.43), under their
+        /// resource names: each is also the page's name in WebLinks.MFLinks (the settings "MF." and the name).
+        /// </summary>
+        internal static string FlexisipLinkTitle
+        {
+            get { return "FlexisipLinkTitle"; }
+        }
+
+        internal static string MutualFundSIPLink
+        {
+            get { return "MutualFundSIPLink"; }
+        }
+
+        internal static string MutualFundBuySchemeLink
+        {
+            get { return "MutualFundBuySchemeLink"; }
+        }
     }
 }
