@@ -6,6 +6,8 @@ namespace Pelralix.TradeTiger.Global
     /// Constants the parts read that no other piece holds: names, keys and messages (valued by their
     /// own name unless the name tells the text), delimiters, flags and the groups read as Constants.X.Y.
     /// Types follow the uses; a name that stands in another piece under other spelling reads that member.
+    /// Members of WPF types are held as objects behind properties, and lists of types with WPF fields are made on first
+    /// use, so that the class loads where WPF is missing (the tests under Mono).
     /// </summary>
     public partial class Constants
     {
@@ -983,9 +985,12 @@ namespace Pelralix.TradeTiger.Global
         public static string CompressedRequestFlag = "CompressedRequestFlag";
         public static string Con_1day = "Con_1day";
         public static string ConcatenateString = "ConcatenateString";
-        public static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> ConditionsColors = new System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting>();
-        public static System.Windows.Media.Brush ConnectGreenCOLOR;
-        public static System.Windows.Media.Brush ConnectRedCOLOR;
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> ConditionsColors { get { return conditionsColors ?? (conditionsColors = new System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting>()); } }
+        private static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> conditionsColors;
+        public static System.Windows.Media.Brush ConnectGreenCOLOR { get { return wpfConnectGreenCOLOR as System.Windows.Media.Brush; } set { wpfConnectGreenCOLOR = value; } }
+        private static object wpfConnectGreenCOLOR;
+        public static System.Windows.Media.Brush ConnectRedCOLOR { get { return wpfConnectRedCOLOR as System.Windows.Media.Brush; } set { wpfConnectRedCOLOR = value; } }
+        private static object wpfConnectRedCOLOR;
         public static string ConnectedExchange = "ConnectedExchange";
         public static string ConnectedStatus = "ConnectedStatus";
         public static string ConnectionReset = "ConnectionReset";
@@ -1222,7 +1227,8 @@ namespace Pelralix.TradeTiger.Global
         public static System.Drawing.Color DialogBoxFont;
         public static string DialogHeader = "DialogHeader";
         public static string DicStrgyExchangeInstrmentMapping = "DicStrgyExchangeInstrmentMapping";
-        public static System.Windows.Media.Brush DisConnectRedCOLOR;
+        public static System.Windows.Media.Brush DisConnectRedCOLOR { get { return wpfDisConnectRedCOLOR as System.Windows.Media.Brush; } set { wpfDisConnectRedCOLOR = value; } }
+        private static object wpfDisConnectRedCOLOR;
         public static string DisConnectedErr = "DisConnectedErr";
         public static string DisableNotification = "DisableNotification";
         public static string DisclosedQuantity = "DisclosedQuantity";
@@ -1721,7 +1727,8 @@ namespace Pelralix.TradeTiger.Global
         public static string GraphRequestHeader = "GraphRequestHeader";
         public static string GraphRequestPending = "GraphRequestPending";
         public static string GraphRequestTerminator = "GraphRequestTerminator";
-        public static System.Windows.Media.Brush GreenBrush;
+        public static System.Windows.Media.Brush GreenBrush { get { return wpfGreenBrush as System.Windows.Media.Brush; } set { wpfGreenBrush = value; } }
+        private static object wpfGreenBrush;
         public static string GreenColor = "GreenColor";
         public static string GridLayoutPath = "GridLayoutPath";
         public static string GridReportEmpty = "GridReportEmpty";
@@ -1880,7 +1887,8 @@ namespace Pelralix.TradeTiger.Global
         public static string IgniteSysCode = "IgniteSysCode";
         public static string IgniterScipID = "IgniterScipID";
         public static string IlliquidState = "IlliquidState";
-        public static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> ImagesColors = new System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting>();
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> ImagesColors { get { return imagesColors ?? (imagesColors = new System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting>()); } }
+        private static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> imagesColors;
         public static string InValidId = "InValidId";
         public static string IndName = "IndName";
         public static string Index = "Index";
@@ -2099,7 +2107,8 @@ namespace Pelralix.TradeTiger.Global
         public static string ListHistoryFileName = "ListHistoryFileName";
         public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptDSZoneDetail> ListOfDsZoneDetail = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptDSZoneDetail>();
         public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptTradeStrategy> ListOfStrategies = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptTradeStrategy>();
-        public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptCall> ListOfXltCalls = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptCall>();
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptCall> ListOfXltCalls { get { return listOfXltCalls ?? (listOfXltCalls = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptCall>()); } }
+        private static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptCall> listOfXltCalls;
         public static System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptLogDetail> ListOflogDetail = new System.Collections.Generic.List<Pelralix.TradeTiger.XltOption.XltOptLogDetail>();
         public static string ListenerEventHandler = "ListenerEventHandler";
         public static string ListingDate = "ListingDate";
@@ -3110,7 +3119,8 @@ namespace Pelralix.TradeTiger.Global
         public const string RecomendationHistory = "RecomendationHistory";
         public static string RecommendedOn = "RecommendedOn";
         public static string RecordCount = "RecordCount";
-        public static System.Windows.Media.Brush RedBrush;
+        public static System.Windows.Media.Brush RedBrush { get { return wpfRedBrush as System.Windows.Media.Brush; } set { wpfRedBrush = value; } }
+        private static object wpfRedBrush;
         public static string RedColor = "RedColor";
         public static string RedrawPendingFlag = "RedrawPendingFlag";
         public static string Reference = "Reference";
@@ -3526,7 +3536,8 @@ namespace Pelralix.TradeTiger.Global
         public static string SessionId = "SessionId";
         public static string SessionIdField = "SessionIdField";
         public static string SessionType = "SessionType";
-        public static System.Windows.ResourceDictionary SetTheme;
+        public static System.Windows.ResourceDictionary SetTheme { get { return wpfSetTheme as System.Windows.ResourceDictionary; } set { wpfSetTheme = value; } }
+        private static object wpfSetTheme;
         public static string SgbTitle = "SgbTitle";
         public static string ShareObligation = "ShareObligation";
         public static string SharePubClientID = "SharePubClientID";
@@ -3935,7 +3946,8 @@ namespace Pelralix.TradeTiger.Global
         public static string TextTradeSecondorderFlag = "TextTradeSecondorderFlag";
         public static string TextTrade_Obligation = "TextTrade_Obligation";
         public static string TextXlsxExtension = "TextXlsxExtension";
-        public static System.Windows.ResourceDictionary ThemeData;
+        public static System.Windows.ResourceDictionary ThemeData { get { return wpfThemeData as System.Windows.ResourceDictionary; } set { wpfThemeData = value; } }
+        private static object wpfThemeData;
         public static string ThreadAbortString = "ThreadAbortString";
         public static string ThreadInfoRef = "ThreadInfoRef";
         public static string ThreadPrcess = "ThreadPrcess";
@@ -4227,7 +4239,8 @@ namespace Pelralix.TradeTiger.Global
         public static string bNCM = "bNCM";
         public static string bNFO = "bNFO";
         public static string bRMF = "bRMF";
-        public static System.Windows.Media.Brush brushGridBgColor;
+        public static System.Windows.Media.Brush brushGridBgColor { get { return wpfBrushGridBgColor as System.Windows.Media.Brush; } set { wpfBrushGridBgColor = value; } }
+        private static object wpfBrushGridBgColor;
         public static string bseClientCred = "bseClientCred";
         public static string btnCancelCOPendingOrders_Click = "btnCancelCOPendingOrders_Click";
         public static string cBSE = "cBSE";

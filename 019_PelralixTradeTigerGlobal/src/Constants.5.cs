@@ -21,7 +21,8 @@ namespace Pelralix.TradeTiger.Global
         private static int jo;
         private static AdminUserInfo jp;
         private static List<string> jq = new List<string>();
-        private static SolidColorBrush jr, js;
+        // Held as objects: a field of a WPF type keeps the class from loading where WPF is missing (the tests under Mono).
+        private static object jr, js;
 
         /// <summary>
         /// Main class for log kind
@@ -586,7 +587,7 @@ namespace Pelralix.TradeTiger.Global
                 // call. Application.Current must exist.
                 if (jr == null)
                     jr = System.Windows.Application.Current.TryFindResource("LO_FocuseRowBackground") as SolidColorBrush;
-                return jr;
+                return (SolidColorBrush)jr;
             }
         }
 
@@ -600,7 +601,7 @@ namespace Pelralix.TradeTiger.Global
                 // Uses the same lazy lookup and retry-on-null rule as FocusedRowColor.
                 if (js == null)
                     js = System.Windows.Application.Current.TryFindResource("LO_FocuseRowForeground") as SolidColorBrush;
-                return js;
+                return (SolidColorBrush)js;
             }
         }
 

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Pelralix.RawSocket;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.TraderLibrary;
 using TradeServer;
 using Xunit;
 using LoginRequestNew = Pelralix.TradeTiger.Login.LoginRequestNew;
@@ -72,10 +74,11 @@ namespace TradeTiger.Tests
 
     // A scan registered and run with the scanner's requests on the trading link (TradeTigerClient's
     // ScannerCondition_OnScanRegisterRequest and ScannerCondition_OnScanRunRequest: fields split on ',' and '|', the
-    // query in the place of the handler's first argument), answered by the stand-in scan server on the feed link, as
-    // FeedServerExchanges.IntegrateScannerReply hands the answers on: the registration's to NCExchange's registration
-    // handler, the result to FeedExchange.ScannerResultResponse (field 8 PARAM_MAXREC, 12 the scan, 13 the scrips).
-    // (Those readers read Global.Constants, which does not load under Mono: the fields are read at their places.)
+    // query in the place of the handler's first argument), answered by the stand-in scan server on the feed link. The
+    // registration's answer goes to the scanner window (FeedServerExchanges.NCExchange_OnIgniteScannerRegResponse: field 9
+    // the result, 10 the scan); a run's answer is read by the NSE cash feed exchange as IntegrateScannerReply hands it on
+    // (FeedExchange.ScannerResultResponse, which raises OnIgniteScannerRunResponse with the scan's scrips or its status).
+    // (The client, which builds the requests, does not load under Mono.)
     public class IgniteScanRunTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -99,8 +102,7 @@ namespace TradeTiger.Tests
             Assert.True(connected.Wait(Wait));
             // The feed sign-in, in the feed link's layout (CRawClient.CompressRequest), makes it the client's feed link.
             OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)Constants.TradeRequestTranCode.LoginNew).ToString() };
-            string body = new CXceed().Compress(new LoginRequestNew { SessionManager = header, UserID = "U1", LoginPassword = "secret" }.ToString()).Replace("EOT", "EOTReplacement");
-            feed.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + body + "|EOT"));
+            feed.SendBytes(Encoding.Default.GetBytes(CRawClient.CompressRequest(new LoginRequestNew { SessionManager = header, UserID = "U1", LoginPassword = "secret" }.ToString())));
             Assert.Equal("2000", NextMessage()[7]);
         }
 
@@ -131,10 +133,15 @@ namespace TradeTiger.Tests
             return NextMessage();
         }
 
+        // The status, the scan's id and its scrips (or the message of a status without them), as the exchange raises them.
         private string[] Run(string id, string name)
         {
             trade.SendBytes(Encoding.Default.GetBytes("CustomerLogin,1,3028,3028|,NEW_ORDER_ID_LABEL,9441|U1|" + id + "|" + name + "|Intraday|1,13993"));
-            return NextMessage();
+            string[] result = null;
+            NCExchange exchange = new NCExchange();
+            exchange.OnIgniteScannerRunResponse += (status, time, scanID, message, items) => result = new[] { status, scanID }.Concat(items ?? new[] { message }).ToArray();
+            typeof(FeedExchange).GetMethod("ScannerResultResponse", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(exchange, new object[] { NextMessage() });
+            return result;
         }
 
         [Fact]
@@ -147,17 +154,14 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "Breakout", "Intraday" }, scan.Skip(1).Take(2));
 
             // Last price 2450.00, 1520.00 and 3910.00; each high 0.95 above: only RELIANCE meets all three conditions.
-            string[] result = Run(scan[0], "Breakout");
-            Assert.Equal(new[] { ((int)Constants.RequestTranCode.SCANNERRESULTRESPONSE).ToString(), "PARAM_MAXREC", "1", "1" }, result.Skip(7).Take(4));
-            Assert.Equal(new[] { scan[0], "2885" }, result.Skip(12).Take(2));
-
+            Assert.Equal(new[] { "PARAM_MAXREC", scan[0], "2885" }, Run(scan[0], "Breakout"));
             string either = Register("Either", "_LessThan_NULL_LTP_1600__ OR _GreaterThan_NULL_OPN_3000__")[10].Split('$')[0];
-            Assert.Equal("1594:11536", Run(either, "Either")[13]);
+            Assert.Equal(new[] { "1594", "11536" }, Run(either, "Either").Skip(2));
 
             // A deleted scan is not run: the status FAILURE, its id and the reason instead of scrips.
             trade.SendBytes(Encoding.Default.GetBytes("CustomerLogin,1,3059,3059|,NEW_ORDER_ID_LABEL,9441|U1|2|26294|" + scan[0] + "|Breakout|TT|1,13993"));
             Assert.Equal(new[] { "2", "SUCCESS" }, NextMessage().Skip(8).Take(2));
-            Assert.Equal(new[] { "FAILURE", scan[0] }, Run(scan[0], "Breakout").Skip(8).Take(2));
+            Assert.Equal(new[] { "FAILURE", scan[0] }, Run(scan[0], "Breakout").Take(2));
         }
     }
 }

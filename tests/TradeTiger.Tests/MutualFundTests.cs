@@ -71,11 +71,9 @@ namespace TradeTiger.Tests
         }
     }
 
-    // The MF scheme master of the stand-in server (stubs/TradeServer) over the feed link, asked for as MFExchange.MasterRequest
-    // writes it (the client's constants hold their own names), in the layout MFExchange.ParseScripMasterData reads (field 9
-    // the count, then a scheme's code and its '$' record for MFMaster; the action 1 adds it): the MF add-scheme pane lists
-    // the master's schemes by their fund house (MFAddScripControl: MFCode). The exchange and MFMaster read Global Constants,
-    // which do not load under Mono, so the record is read here as MFMaster reads it.
+    // The MF scheme master asked of the stand-in server (stubs/TradeServer) over the feed link as the MF exchange asks it
+    // (MFExchange.MasterRequest, framed by CRawClient.CompressRequest) and read by the exchange (ParseScripMasterData into
+    // MFMaster records): the MF add-scheme pane lists the master's schemes by their fund house (MFAddScripControl: MFCode).
     public class MutualFundMasterTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -106,21 +104,18 @@ namespace TradeTiger.Tests
         [Fact]
         public void TheStandInsSchemeIsListedUnderItsFundHouse()
         {
-            string request = "T=TRequestSplit0RequestSplit" + (int)Pelralix.TradeTiger.Global.Constants.RequestTranCode.Master + "RequestSplitMFRequestSplitTRequestSplitMFRequestEnd";
-            string compressed = new Pelralix.TradeTiger.Global.CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
-            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
-            string[] message;
+            var exchange = new Pelralix.TradeTiger.MFExchange();
+            exchange.Connect(Pelralix.TradeTiger.Global.Constants.ExCode.MF, "MF", "MF", 1, 1, 1, 1, 1);
+            link.SendBytes(Encoding.Default.GetBytes(Pelralix.TradeTiger.CRawClient.CompressRequest(exchange.MasterRequest())));
             lock (received)
             {
                 while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))
                     Assert.True(Monitor.Wait(received, Wait));
-                message = Encoding.Default.GetString(received.ToArray(), 5, received.Count - 5).Replace("EOT", string.Empty).Split('|');
+                exchange.ParseScripMasterData(Encoding.Default.GetString(received.ToArray(), 5, received.Count - 5).Replace("EOT", string.Empty).Split('|'));
             }
 
-            Assert.Equal(new[] { "MF", "3002", "1", "1", "HDFC01G" }, new[] { message[5], message[7], message[8], message[9], message[10] });
-            // MFMaster's fields: scheme name, fund house (its MFName and MFCode), type ... and the action, 1 (add).
-            string[] scheme = message[11].Split('$');
-            Assert.Equal(new[] { "HDFC Top 100 Fund, Regular, Growth", "HDFC Mutual Fund", "Equity", "1" }, new[] { scheme[0], scheme[1], scheme[2], scheme[8] });
+            Pelralix.TradeTiger.Global.MFMaster scheme = exchange.DicScripMaster.Values.Single();
+            Assert.Equal(new[] { "HDFC01G", "HDFC Top 100 Fund, Regular, Growth", "HDFC Mutual Fund", "Equity" }, new[] { scheme.SchemeCode, scheme.SchemeName, scheme.MFCode, scheme.Type });
         }
     }
 }
