@@ -51,8 +51,7 @@ namespace TradeTiger.Tests
 
         private void Request(string request)
         {
-            string body = new CXceed().Compress(request.TrimStart("RequestTrimChars".ToCharArray())).Replace("EOT", "EOTReplacement");
-            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + body + "|EOT"));
+            link.SendBytes(Encoding.Default.GetBytes(CRawClient.CompressRequest(request)));
         }
 
         // The messages of the next raw packet, each split into its fields.
@@ -114,9 +113,7 @@ namespace TradeTiger.Tests
 
             Assert.True(exchange.AddRemoveScrip("2885", "MarketWatch_1", false));
             Request(Subscription((int)Constants.RequestTranCode.MultiFeedUnSubscribe, "NC", "2885"));
-            Thread.Sleep(300);
-            lock (received)
-                received.Clear();
+            SkipPastRefusedSignIn();
 
             Assert.Equal(new[] { "1594" }, NextPacket().Select(message => message[8]).Distinct());
             Assert.Equal(new[] { "MarketWatch_1" }, exchange.ScripInMarketWatch["1594"]);
@@ -154,12 +151,23 @@ namespace TradeTiger.Tests
             Assert.NotSame(reliance.depth, ((DepthVO)depths[1]).depth);
         }
 
-        [Fact]
-        public void SignInWithoutUserIsRefusedAndAnUnsubscribedScripStopsTicking()
+        // A sign-in without user (refused) whose answer is read past the packets before it: the server answers the feed
+        // link's requests in turn, and sends a round of ticks whole, so every tick after it follows the requests before it.
+        private string[] SkipPastRefusedSignIn()
         {
             OrderReportHeader header = new OrderReportHeader { PasswordChangeFlag = ((int)Constants.TradeRequestTranCode.LoginNew).ToString() };
             Request(new LoginRequestNew { SessionManager = header, LoginPassword = "secret" }.ToString());
-            string[] refused = NextPacket().Single();
+            List<string[]> packet;
+            while ((packet = NextPacket())[0][7] != "2000")
+            {
+            }
+            return packet.Single();
+        }
+
+        [Fact]
+        public void SignInWithoutUserIsRefusedAndAnUnsubscribedScripStopsTicking()
+        {
+            string[] refused = SkipPastRefusedSignIn();
             Assert.Equal(new[] { "2000", "1", "User ID is required." }, new[] { refused[7], refused[8], refused[10] });
 
             // Only the exchange named in the request subscribes: BC 1594 ticks, NC 1594 does not.
@@ -167,9 +175,7 @@ namespace TradeTiger.Tests
             string[] tick = NextPacket().Single();
             Assert.Equal(new[] { "BC", "1594" }, new[] { tick[5], tick[8] });
             Request(Subscription((int)Constants.RequestTranCode.MultiFeedUnSubscribe, "BC", "1594"));
-            Thread.Sleep(300);
-            lock (received)
-                received.Clear();
+            SkipPastRefusedSignIn();
             Thread.Sleep(300);
             lock (received)
                 Assert.Empty(received);
