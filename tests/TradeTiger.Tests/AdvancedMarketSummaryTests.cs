@@ -103,8 +103,7 @@ namespace TradeTiger.Tests
         private void Send(int code, string body, string exchange)
         {
             string request = string.Join("RequestSplit", "T=T", "7", code, body, "T", exchange) + "RequestEnd";
-            string compressed = new CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
-            link.SendBytes(System.Text.Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
+            link.SendBytes(System.Text.Encoding.Default.GetBytes(Pelralix.TradeTiger.CRawClient.CompressRequest(request)));
         }
 
         // The next message of that code from the raw packets of the feed link (ticks in between are passed over).

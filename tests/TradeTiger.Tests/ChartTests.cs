@@ -181,10 +181,10 @@ namespace TradeTiger.Tests
     }
 
     // A chart's history: the request the chart opener sends on the feed link (TradeTigerClient.BuildAndSendGraphRequest,
-    // compressed as CRawClient.CompressRequest does) is answered by the stand-in server, and the reply is read into bars
-    // as the client reads it (ChartDataHolder.ReadGraphReply); the chart's interval makes its bars from the minute bars
-    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The client's Constants holds WPF brushes,
-    // so their values are written here as the client sends them.
+    // framed by CRawClient.CompressRequest) is answered by the stand-in server, and the reply is read into bars as the
+    // client reads it (ChartDataHolder.ReadGraphReply); the chart's interval makes its bars from the minute bars
+    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The client does not load under Mono, so
+    // the request's text is written here as it writes it.
     public class ChartHistoryTests : System.IDisposable
     {
         private static readonly System.TimeSpan Wait = System.TimeSpan.FromSeconds(10);
@@ -223,8 +223,7 @@ namespace TradeTiger.Tests
         private string[] History(int code, string exchange, string scrip)
         {
             string request = string.Join("|", "GraphRequestHeader", "7", code, code + exchange, "GraphRequestFlag", exchange, scrip, "GraphRequestTerminator");
-            string compressed = new Pelralix.TradeTiger.Global.CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
-            link.SendBytes(System.Text.Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
+            link.SendBytes(System.Text.Encoding.Default.GetBytes(Pelralix.TradeTiger.CRawClient.CompressRequest(request)));
             // A raw packet of the feed link: its whole length (4 bytes), the flag 'U', the message ended by EOT.
             lock (received)
             {
@@ -292,8 +291,9 @@ namespace TradeTiger.Tests
         // A chart switched to Daily (the ribbon's period gallery, the chart's timeframe shortcut: PrintTimeCategory) draws a
         // daily GraphIntervalType: the client asks the scrip's daily history (Graph_OnIntervalChange, code 3012), whose
         // reply is held under its exchange, token and data type (FeedServerExchanges.LoadGraphBars), and the chart's buffer
-        // looks for daily bars under its exchange, scrip, Daily and periodicity 1 (LoadChartBuffer). The chart and the
-        // client hold WPF types and do not load under Mono: the request and the two keys are made as they make them.
+        // looks for daily bars under its exchange, scrip, Daily and periodicity 1 (LoadChartBuffer). The client does not
+        // load under Mono, nor can the chart (a WinForms control, which needs a display; its objSubscription is a WPF
+        // window): the request and the two keys are made as they make them.
         [Fact]
         public void ADailyPeriodAsksTheDailyHistoryWhoseBarsTheDailyChartFinds()
         {

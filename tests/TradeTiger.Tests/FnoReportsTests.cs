@@ -125,7 +125,8 @@ namespace TradeTiger.Tests
         // The span calculator's request as btnCalculate_Click writes it (NSEFO, tags closed by "_??", a row's tags numbered
         // from 1), after the header SpanCalculatorWindow_OnReqForSpanCalc writes; the reply goes on the F&O link, whose
         // NFTExchange hands fields 9, 10, 12, 11, 13 and 14 to the calculator's SetData (scan risk, spread, net position
-        // value, short option margin, total and exposure margin).
+        // value, short option margin, total and exposure margin). The window, the client and NFTExchange's reader (which
+        // reads them) do not run under Mono.
         [Fact]
         public void TheSpanAnswerReachesTheCalculatorsSetData()
         {

@@ -60,8 +60,7 @@ namespace TradeTiger.Tests
         // The request as the feed link writes it (CRawClient.CompressRequest); the reply's fields, read off its raw packet.
         private string[] Ask(string request)
         {
-            string compressed = new Pelralix.TradeTiger.Global.CXceed("CXceedKey").Compress(request).Replace("EOT", "EOTReplacement");
-            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + compressed + "|EOT"));
+            link.SendBytes(Encoding.Default.GetBytes(Pelralix.TradeTiger.CRawClient.CompressRequest(request)));
             lock (received)
             {
                 while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))

@@ -90,8 +90,8 @@ namespace TradeTiger.Tests
         // them to the client: AdvancedResearchCall.GetResearchRecords) is published on the trading link in the request
         // the client sends (ResearchMaster.GetResearchRequest, ResearchCall) to the stand-in server, which answers with
         // the call it keeps; the answer is read as the general trade link reads a research list (GETExchange: the
-        // header, then the body from the tenth field cut into messages at "#!") and taken into the research master
-        // (UpdateResearchCalls), whose intraday holder the today's calls watch shows.
+        // header, then the body from the tenth field cut into messages at "#!"; GETExchange does not load under Mono) and
+        // taken into the research master (UpdateResearchCalls), whose intraday holder the today's calls watch shows.
         [Fact]
         public void AGeneratedCallIsPublishedAndComesBackIntoTheHolderOfItsProduct()
         {

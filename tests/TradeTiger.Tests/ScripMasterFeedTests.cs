@@ -17,8 +17,9 @@ namespace TradeTiger.Tests
 {
     // The scrip masters and index ticks of the feed link, from the stand-in server to the feed exchanges that
     // FeedDataProcessor.IntegrateData hands them to (field 5 the exchange, field 7 the code). The requests are written
-    // as ScripMasterCache and LoginNew write them (the client's constants hold their own names as their texts; the class
-    // of those constants does not load under Mono, nor does the client that sends).
+    // as ScripMasterCache and LoginNew write them (the client's constants hold their own names as their texts) and framed
+    // by CRawClient.CompressRequest: ScripMasterCache's request reads the client (TradeTigerClient.Reference), which does
+    // not load under Mono.
     public class ScripMasterFeedTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -52,8 +53,7 @@ namespace TradeTiger.Tests
 
         private void Request(string request)
         {
-            string body = new CXceed().Compress(request.TrimStart("RequestTrimChars".ToCharArray())).Replace("EOT", "EOTReplacement");
-            link.SendBytes(Encoding.Default.GetBytes("Request_Start|CompressedRequestFlag|" + body + "|EOT"));
+            link.SendBytes(Encoding.Default.GetBytes(CRawClient.CompressRequest(request)));
         }
 
         // The next message of the code given, as the feed link cuts it (packets of length, flag and messages ended by EOT).

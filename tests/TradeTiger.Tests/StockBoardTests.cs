@@ -97,7 +97,8 @@ namespace TradeTiger.Tests
         // The stock board (its opener's InitializeStockViewData: TranCode StockViewScrips, the session and the client)
         // is answered the same way with its scrips, a record each in the layout of the board's reader
         // (AddStockViewScrips: code|ticker|exchange|exchange time), the scrips the server lists only.
-        // The data holder and its reader do not load under Mono (StockViewDashBoard's brush, Utility's window).
+        // The data holder cannot be made under Mono (its constructor hooks the WPF chart's OnRefreshGraph; its board rows,
+        // StockViewDashBoard, hold a brush), nor can the reply's reader (GETExchange.ParseData reads MainWindow).
         [Fact]
         public void AStockViewAsksTheServerForTheScripsDetailsAndTheBoardForItsScrips()
         {
