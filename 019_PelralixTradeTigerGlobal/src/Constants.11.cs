@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CreateOrUpdatePEURIPath = "/CreateOrUpdatePEURIPath";
         public static string Currency = "Currency";
         public static string CURRENCYSETTING = "CURRENCYSETTING";
-        public static string DateFormat = "dd-MM-yyyy";
+        public static string DateFormat = "yyyyMMdd";
         public static string DDPISuccess = "DDPISuccess";
         public static string DefabjNiftySymbol = "DefabjNiftySymbol";
         public static string DefaultDPRZero = "DefaultDPRZero";

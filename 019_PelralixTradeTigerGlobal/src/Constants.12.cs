@@ -5306,7 +5306,7 @@ namespace Pelralix.TradeTiger.Global
             // Name prefix of an Advanced Market Watch tool window (069 MainWindow.25); no file gives the text.
             public const string AdMw = "AdMw";
             public const string CalculationException = "CalculationException";
-            public const string DateFormat = "dd-MM-yyyy";
+            public const string DateFormat = "yyyyMMdd";
             // The message the research watch shows when the call to close is already closed, as the currency fund watch shows it.
             public const string RECOMMENDATION_IS_ALREADY_CLOSED = "Selected scrip is already closed";
             public const string EXCEPTION = "EXCEPTION";

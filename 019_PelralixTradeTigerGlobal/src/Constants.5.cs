@@ -22,7 +22,9 @@ namespace Pelralix.TradeTiger.Global
         private static AdminUserInfo jp;
         private static List<string> jq = new List<string>();
         // Held as objects: a field of a WPF type keeps the class from loading where WPF is missing (the tests under Mono).
-        private static object jr, js;
+        private static object jrValue, jsValue;
+        private static SolidColorBrush jr { get { return (SolidColorBrush)jrValue; } set { jrValue = value; } }
+        private static SolidColorBrush js { get { return (SolidColorBrush)jsValue; } set { jsValue = value; } }
 
         /// <summary>
         /// Main class for log kind
@@ -587,7 +589,7 @@ namespace Pelralix.TradeTiger.Global
                 // call. Application.Current must exist.
                 if (jr == null)
                     jr = System.Windows.Application.Current.TryFindResource("LO_FocuseRowBackground") as SolidColorBrush;
-                return (SolidColorBrush)jr;
+                return jr;
             }
         }
 
@@ -601,7 +603,7 @@ namespace Pelralix.TradeTiger.Global
                 // Uses the same lazy lookup and retry-on-null rule as FocusedRowColor.
                 if (js == null)
                     js = System.Windows.Application.Current.TryFindResource("LO_FocuseRowForeground") as SolidColorBrush;
-                return (SolidColorBrush)js;
+                return js;
             }
         }
 

@@ -291,9 +291,9 @@ namespace TradeTiger.Tests
         // A chart switched to Daily (the ribbon's period gallery, the chart's timeframe shortcut: PrintTimeCategory) draws a
         // daily GraphIntervalType: the client asks the scrip's daily history (Graph_OnIntervalChange, code 3012), whose
         // reply is held under its exchange, token and data type (FeedServerExchanges.LoadGraphBars), and the chart's buffer
-        // looks for daily bars under its exchange, scrip, Daily and periodicity 1 (LoadChartBuffer). The client does not
-        // load under Mono, nor can the chart (a WinForms control, which needs a display; its objSubscription is a WPF
-        // window): the request and the two keys are made as they make them.
+        // looks for daily bars under its exchange, scrip, Daily and periodicity 1 (LoadChartBuffer: ChartBuffer). The client
+        // does not load under Mono, nor can the chart (a WinForms control, which needs a display; its objSubscription is a WPF
+        // window): the request and the reply's key are made as they make them.
         [Fact]
         public void ADailyPeriodAsksTheDailyHistoryWhoseBarsTheDailyChartFinds()
         {
@@ -301,10 +301,15 @@ namespace TradeTiger.Tests
             var reply = new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", MarketWatchToken = "2885", GraphDataType = GraphDataType.DAILY };
             Held(reply).SetData(bars);
 
-            var chart = new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", ScripCode = "2885", DataType = GraphDataType.Daily, Periodicity = "1" };
-            Assert.Equal(30, Held(chart).Data.Count);
-            chart.DataType = GraphDataType.IntraDay;
-            Assert.Empty(Held(chart).Data);
+            // The chart's buffer (LoadChartBuffer) finds them under its own key.
+            System.Func<GraphDataType, int> chartBars = type =>
+            {
+                var buffer = new Pelralix.TradeTiger.Data.ChartBuffer(new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", ScripCode = "2885", DataType = type, Periodicity = "1" });
+                typeof(Pelralix.TradeTiger.Data.ChartBuffer).GetMethod("CalculateIntervalData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(buffer, new object[] { false });
+                return buffer.GraphData.Data.Count;
+            };
+            Assert.Equal(30, chartBars(GraphDataType.Daily));
+            Assert.Equal(0, chartBars(GraphDataType.IntraDay));
         }
 
         private static Pelralix.TradeTiger.Global.GraphDataItem Minute(int minute, float open, float high, float low, float close)
