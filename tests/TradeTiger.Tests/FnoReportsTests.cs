@@ -11,17 +11,17 @@ using Pelralix.TradeTiger.OrderReport;
 using TradeServer;
 using Xunit;
 using Constants = Pelralix.TradeTiger.Global.Constants;
-using DynaPreRequestHeader = Pelralix.TradeTiger.Global.DynaPreRequestHeader;
 using OrderReportHeader = Pelralix.TradeTiger.Global.OrderReportHeader;
+using PreRequest = Pelralix.TradeTiger.ReportServices.PreRequest;
 using ReportData = Pelralix.TradeTiger.Global.ReportData;
+using ReportsName = Pelralix.TradeTiger.Global.ReportsName;
+using RequestUtilityNew = Pelralix.TradeTiger.ReportServices.RequestUtilityNew;
 using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode;
 
 namespace TradeTiger.Tests
 {
-    // The F&O reports of a session: the order window's text orders, then the report services' requests (the fetch
-    // header and the DynaPreRequestHeader fields, as PreRequest.GetMXRepRequest builds them and the client's
-    // OnPreReqsend sends them), answered by the stand-in server over the trading link and read as the report's reader
-    // reads its page (NFOrders, NFNetPostion: they read Global.Constants, whose WPF fields do not load under Mono).
+    // The F&O reports of a session: the order window's text orders, then the reports as the program asks for them and
+    // reads them (RequestUtilityNew's readers: NFOrders, NFNetPostion), answered by the stand-in server over the trading link.
     public class FnoReportsTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -30,8 +30,17 @@ namespace TradeTiger.Tests
         private readonly CRawSClient link = new CRawSClient { EOL = "EOT" };
         private readonly List<string[]> replies = new List<string[]>();
 
+        private static readonly RequestUtilityNew Reports = RequestUtilityNew.ObjRequestUtilityNew;
+
+        // The client registers the report readers once (TradeTigerClient.InitApp); each test's session starts with them cleared.
+        static FnoReportsTests()
+        {
+            Reports.ProcessAddIntoHashtablePreRequest();
+        }
+
         public FnoReportsTests()
         {
+            Reports.ClearRptDataTables();
             File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000" });
             server = new Server(Scrip.Load(scripsFile), 0);
             server.Start();
@@ -68,36 +77,32 @@ namespace TradeTiger.Tests
                 ExchangeCode = exchange, ScripCode = exchange == "NC" ? "2885" : "35001", ScripName = "NIFTY FUT", TradeType = tradeType, Quantity = quantity, Price = price }.ToString());
         }
 
-        // The report's page, once its header is the one the report route reads (NCTExchange: ExCode, the report reply
-        // code; RequestUtilityNew.UpdateReportResponce: Message L and the request's id): the column names from field 9 up
-        // to the first holding the row end, then the rows of that many fields.
-        private List<string[]> Report(string type, string rowEnd, out OrderReportHeader header)
+        // A report as the program asks for it and reads it: the reader builds the request (PreRequest.PreRequestToServer,
+        // which files the request's id under the report), the client sends it on the trading link and hands the reply to the
+        // report services (NCTExchange: RequestUtilityNew.UpdateReportResponce), which give it to the reader by that id.
+        private OrderReportHeader Report(PreRequest reader, ReportsName name)
         {
-            string id = type + "N" + DateTime.Now.Ticks;
-            string[] reply = Send(new DynaPreRequestHeader { Header = new OrderReportHeader { FetchSessionId = "1", RequestId = id, ReportSegment = "N" }, PType = type }.ToString());
-            header = OrderReportHeader.GetHeader(reply);
-            Assert.Equal(new[] { "NCT", ((int)TradeRequestTranCode.ADMIN_SHARE_OBLIGATIONS).ToString(), "L", id }, new[] { header.ExCode, header.ReplyCode, header.Message, header.RequestId });
-            string[] page = reply.Skip(9).ToArray();
-            int width = Array.FindIndex(page, field => field.Contains(rowEnd)) + 1;
-            Assert.Equal(0, page.Length % width);
-            return Enumerable.Range(0, page.Length / width).Select(row => page.Skip(row * width).Take(width).ToArray()).ToList();
+            string[] reply = Send(reader.PreRequestToServer(name));
+            Reports.UpdateReportResponce(reply);
+            return OrderReportHeader.GetHeader(reply);
         }
 
         [Fact]
         public void TheFnoOrderBookShowsTheDerivativeOrdersPlacedInTheSession()
         {
-            OrderReportHeader header;
-            Assert.Single(Report("903", "RE", out header));
             Place("F1", "NF", "B", "50", "101.50");
             Place("F2", "NF", "S", "0", "101.50");
             Place("C1", "NC", "B", "10", "2450.00");
 
-            List<string[]> page = Report("903", "RE", out header);
+            OrderReportHeader header = Report(Reports.oNFOrders, ReportsName.NCFOOrderReport);
+            DataTable table = Reports.oNFOrders.dtNFOrderReport;
 
-            Assert.Equal(new[] { "13230", "ClOrdId", "Exchange", "ScripCode", "TradeType", "Quantity" }, page[0].Take(6));
-            Assert.Equal(new[] { "1", "F1", "NF", "35001", "B", "50" }, page[1].Take(6));
-            Assert.Equal("101.50", page[1][Array.IndexOf(page[0], "Price")]);
             Assert.Equal(new[] { "1", "1" }, new[] { header.DataRecordCnt, header.TotalRecordCnt });
+            Assert.Equal(new[] { "13230", "ClOrdId", "Exchange", "ScripCode", "TradeType", "Quantity" }, table.Columns.Cast<DataColumn>().Take(6).Select(column => column.ColumnName));
+            DataRow order = table.Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { "1", "F1", "NF", "35001", "B", "50" }, order.ItemArray.Take(6));
+            Assert.Equal("101.50", order["Price"]);
+            Assert.Equal("ClOrdId", table.PrimaryKey.Single().ColumnName);
         }
 
         [Fact]
@@ -108,17 +113,11 @@ namespace TradeTiger.Tests
             Place("R1", "RN", "B", "1", "83.25");
             Place("F1", "NF", "B", "50", "101.50");
 
-            OrderReportHeader header;
-            List<string[]> page = Report("903", "RE", out header);
-            DataTable table = new DataTable();
-            foreach (string column in page[0])
-                table.Columns.Add(column);
-            foreach (string[] row in page.Skip(1))
-                table.Rows.Add(row);
+            Report(Reports.oNFOrders, ReportsName.NCFOOrderReport);
 
             // The commodity ribbon's reports open under the NCDEX name (MainWindow.StringResources.NCDName): their rows are
             // the MCX and NCDEX orders, whose Exchange column holds the exchange codes.
-            DataView rows = new GeneralVM { Exchange = Constants.NCDEX }.ExchangeRows(table);
+            DataView rows = new GeneralVM { Exchange = Constants.NCDEX }.ExchangeRows(Reports.oNFOrders.dtNFOrderReport);
             Assert.Equal(new[] { "M1", "X1" }, rows.Cast<DataRowView>().Select(row => (string)row["ClOrdId"]));
         }
 
@@ -154,16 +153,14 @@ namespace TradeTiger.Tests
             Place("F1", "NF", "B", "50", "100.00");
             Place("F2", "NF", "S", "20", "110.00");
 
-            OrderReportHeader header;
-            List<string[]> page = Report("904", "UnitSeperator", out header);
-            Func<string, string> column = name => page[1][Array.IndexOf(page[0], name)];
+            OrderReportHeader header = Report(Reports.oNFNetPostion, ReportsName.NCFONetPositionRpt);
+            DataRow position = Reports.oNFNetPostion.dtNFNetPostionReport.Rows.Cast<DataRow>().Single();
 
-            Assert.Equal(35, page[0].Length);
-            Assert.Equal(new[] { "OK", "ContractSymbol", "ExpiryDate" }, new[] { page[0][0], page[0][25], page[0][31] });
-            Assert.Equal(new[] { "50", "5000.00", "20", "2200.00", "30" }, new[] { column("BuyQty"), column("BuyValue"), column("SellQty"), column("SellValue"), column("NetQty") });
-            // The reader divides field 32 by field 33: the average traded price, 7200 / 70.
-            Assert.Equal(new[] { "NF 35001", "7200.00", "70" }, new[] { page[1][25], page[1][32], page[1][33] });
             Assert.Equal(new[] { "1", "1" }, new[] { header.RowCount, header.TotalRowCount });
+            Assert.Equal(new object[] { "50", "5000.00", "20", "2200.00", "30", "NF 35001" },
+                new[] { position["BuyQty"], position["BuyValue"], position["SellQty"], position["SellValue"], position["NetQty"], position["ContractSymbol"] });
+            // The reader divides field 32 by field 33: the average traded price, 7200 / 70.
+            Assert.Equal(7200m / 70, Convert.ToDecimal(position[32]));
         }
 
         [Fact]
