@@ -111,18 +111,16 @@ namespace TradeTiger.Tests
             Assert.Equal(ReportOptions.SaveReport, save.rptCommand);
         }
 
-        // The F&O order report's table as NFOrders forms it from the report's header message (the header's
-        // column names, keyed on ClOrdId; PreRequest.GridViewFormation itself reads Global.Constants, whose
-        // WPF fields do not load under Mono), with two orders of two exchanges (their codes, as the reply gives them).
+        // The F&O order report's table as NFOrders forms it from a report page (PreRequest.PreRexponceFromServer): the
+        // header's column names, keyed on ClOrdId (PreRequest.GridViewFormation), then two orders of two exchanges (their
+        // codes, as the reply gives them), each closed by its "RE" token.
         private static System.Data.DataTable FnoOrderTable()
         {
-            var table = new System.Data.DataTable("NFClOrdId");
-            foreach (string column in new[] { "13230", "ClOrdId", "Exchange", "Symbol", "REF" })
-                table.Columns.Add(column);
-            table.PrimaryKey = new[] { table.Columns["ClOrdId"] };
-            table.Rows.Add("1", "C100", "NX", "GUARSEED", "RE1");
-            table.Rows.Add("2", "C101", "NF", "NIFTY", "RE2");
-            return table;
+            var orders = new NFOrders();
+            orders.Init(ReportsName.NCFOOrderReport);
+            orders.PreRexponceFromServer(new[] { "ExCode=NCT", "Message=L", "DataRecordCnt=2", "TotalRecordCnt=2", "", "", "", "", "",
+                "13230", "ClOrdId", "Exchange", "OrderType", "REF", "1", "C100", "NX", "", "RE1", "2", "C101", "NF", "", "RE2" });
+            return orders.dtNFOrderReport;
         }
 
         // The rows of an exchange's window: FnoReportsTests.ACommodityReportListsTheSessionsCommodityOrders.
