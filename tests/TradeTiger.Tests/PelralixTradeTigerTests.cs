@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Global;
 using Xunit;
 
 namespace TradeTiger.Tests
@@ -33,20 +36,36 @@ namespace TradeTiger.Tests
         }
 
         // The scrip master downloads in batches: scrips are held back until the batch that completes
-        // the total, then all are listed at once. (The save and the completion report after it read
-        // Global Constants, whose WPF fields do not load under Mono.)
+        // the total, then all are listed at once, saved beside the program (with the indices the log-on
+        // hands the exchange; a master without them is not saved) and the completion reported.
         [Fact]
-        public void CashScripMasterIsListedOnlyWhenItsLastBatchArrives()
+        public void CashScripMasterIsListedSavedAndReportedOnlyWhenItsLastBatchArrives()
         {
             var exchange = new NCExchange { ReverseScripMaster = new Dictionary<string, string>() };
+            exchange.DicCashIndexMaster = new Dictionary<string, CashIndexMaster> { { "NIFTY 50", new CashIndexMaster() } };
+            string completed = null;
+            exchange.OnMasterCompleted += (sender, source, count, errors) => completed = source + " " + count;
+            string saved = Path.Combine(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ApplicationPath, "SearchScripMasterCash");
 
             exchange.ParseScripMasterData(MasterBatch(3, "2885", "RELIANCE EQ 1 0", "1594", "INFY EQ 1 0"));
             Assert.Empty(exchange.DicScripMaster);
+            Assert.Null(completed);
 
-            exchange.ParseScripMasterData(MasterBatch(3, "11536", "TCS EQ 1 0"));
-            Assert.Equal(new[] { "11536", "1594", "2885" }, exchange.DicScripMaster.Keys.OrderBy(k => k));
-            Assert.Equal("2885", exchange.ReverseScripMaster["RELIANCE"]);
-            Assert.Equal("EQ", exchange.DicScripMaster["1594"].Series);
+            try
+            {
+                exchange.ParseScripMasterData(MasterBatch(3, "11536", "TCS EQ 1 0"));
+                Assert.Equal(new[] { "11536", "1594", "2885" }, exchange.DicScripMaster.Keys.OrderBy(k => k));
+                Assert.Equal("2885", exchange.ReverseScripMaster["RELIANCE"]);
+                Assert.Equal("EQ", exchange.DicScripMaster["1594"].Series);
+                Assert.Equal("S 3", completed);
+                using (var stream = File.OpenRead(saved))
+                    Assert.Equal(new[] { "11536", "1594", "2885" }, ((Dictionary<string, CashScripMaster>)((Pelralix.TradeTiger.TraderLibrary.ScripMasterSerialize)
+                        new BinaryFormatter().Deserialize(stream)).DicMasterColleciton).Keys.OrderBy(k => k));
+            }
+            finally
+            {
+                File.Delete(saved);
+            }
         }
     }
 }
