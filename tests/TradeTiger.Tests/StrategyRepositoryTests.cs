@@ -8,7 +8,8 @@ using Xunit;
 namespace TradeTiger.Tests
 {
     // The strategy repository keeps the calls the call feed sends; an update takes the place of the call it revises.
-    // (The feed methods of StrategyMasterDatas read Global Constants, which does not load under Mono.)
+    // (StrategyMasterDatas' feed methods, AddStrategycall and UpdateStrategycall, run under Mono, but no file calls them
+    // or StrategyCalls.Update, the first commit's included: no program step hands the repository a call.)
     public class StrategyRepositoryTests
     {
         // An update takes the slot of the call with the same reference number and keeps only the five history fields.
