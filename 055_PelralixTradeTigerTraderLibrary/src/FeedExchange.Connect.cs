@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.TraderLibrary
 {
     /// <summary>
     /// The set-up and first load of a feed exchange that the client's FeedServerExchanges calls before and after it
-    /// attaches its handlers (written from those calls and from Init in FeedExchange.5).
+    /// attaches its handlers (written from those calls and from Init in FeedExchange.5), and its scrip master request.
     /// </summary>
     public abstract partial class FeedExchange
     {
@@ -37,6 +38,21 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 return false;
             RaiseOnMasterCompletedFromFile('F', ReverseScripMaster.Count, string.Empty);
             return true;
+        }
+
+        /// <summary>
+        /// The exchange's scrip master request in the layout of the feed link's requests (ScripMasterCache, the MF
+        /// exchange's DownloadMFMaster): "T=T", the session id, the code Master, the exchange's name, "T" and its feed
+        /// code, joined by RequestSplit and ended by RequestEnd.
+        /// </summary>
+        public string MasterRequest()
+        {
+            StringBuilder buffer = new StringBuilder();
+            buffer.Append("T=T").Append(Constants.RequestSplit).Append(Constants.SessionID).Append(Constants.RequestSplit);
+            buffer.Append((int)Constants.RequestTranCode.Master).Append(Constants.RequestSplit);
+            buffer.Append(ExchangeName).Append(Constants.RequestSplit).Append("T").Append(Constants.RequestSplit);
+            buffer.Append(ExchangeCode).Append(Constants.RequestEnd);
+            return buffer.ToString();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 
@@ -37,20 +36,6 @@ namespace Pelralix.TradeTiger
             {
                 feed.SendRawRequest(MasterRequest());
             }
-        }
-
-        /// <summary>
-        /// The MF scheme master request in the layout of the feed link's requests: "T=T", the session id, the code Master,
-        /// the exchange's name, "T" and its feed code, joined by RequestSplit and ended by RequestEnd.
-        /// </summary>
-        public string MasterRequest()
-        {
-            StringBuilder buffer = new StringBuilder();
-            buffer.Append("T=T").Append(Constants.RequestSplit).Append(Constants.SessionID).Append(Constants.RequestSplit);
-            buffer.Append((int)Constants.RequestTranCode.Master).Append(Constants.RequestSplit);
-            buffer.Append(ExchangeName).Append(Constants.RequestSplit).Append("T").Append(Constants.RequestSplit);
-            buffer.Append(ExchangeCode).Append(Constants.RequestEnd);
-            return buffer.ToString();
         }
 
         /// <summary>The scheme of the code in the MF master (the exchange named is the MF exchange); null when none.</summary>

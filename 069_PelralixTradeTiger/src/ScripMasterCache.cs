@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
 
@@ -58,19 +57,12 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The scrip master request of an exchange in the layout of the feed link's requests: "T=T", the session id, the
-        /// code Master, the exchange's name, "T" and its feed code, joined by RequestSplit and ended by RequestEnd. The
-        /// reply (FeedDataProcessor.IntegrateData) goes to the exchange's parser (ParseScripMasterData).
+        /// Sends the exchange's scrip master request (FeedExchange.MasterRequest) on the feed link; the reply
+        /// (FeedDataProcessor.IntegrateData) goes to the exchange's parser (ParseScripMasterData).
         /// </summary>
         private static void Request(FeedExchange exchange)
         {
-            StringBuilder buffer = new StringBuilder();
-            buffer.Append("T=T").Append(Constants.RequestSplit).Append(Constants.SessionID).Append(Constants.RequestSplit);
-            buffer.Append((int)Constants.RequestTranCode.Master).Append(Constants.RequestSplit);
-            buffer.Append(exchange.ExchangeName).Append(Constants.RequestSplit);
-            buffer.Append("T").Append(Constants.RequestSplit);
-            buffer.Append(exchange.ExchangeCode).Append(Constants.RequestEnd);
-            TradeTigerClient.Reference.FeedServer.SendRawRequest(buffer.ToString());
+            TradeTigerClient.Reference.FeedServer.SendRawRequest(exchange.MasterRequest());
         }
     }
 }
