@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
                 // the ticker starts without scrips.
                 if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
-                    TradeTigerClient.Reference.TickerWindow.TickerScrips = TradeTigerClient.Reference.GetTickerScrips(segment);
+                    TradeTigerClient.Reference.TickerWindow.TickerScrips = TradeTigerClient.Reference.FeedServerExchanges.GetMarketWatchScripInTicker(segment);
                 }
             }
             catch (ThreadAbortException ex)
