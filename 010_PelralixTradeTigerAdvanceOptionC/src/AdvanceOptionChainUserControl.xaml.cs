@@ -144,8 +144,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         private Boolean isReverse = false;
 
         /// <summary>
-        /// Routes one incoming tick by its Exchange code. "FO" ticks are futures and "CC" ticks are
-        /// cash. Every other exchange is treated as an option tick: its prices are stored, its
+        /// Routes one incoming tick by its exchange. F&amp;O (kExchangeNF) ticks are futures and cash
+        /// (kExchangeNC) ticks are cash. Every other exchange is treated as an option tick: its prices are stored, its
         /// greeks and strategy payoffs are recomputed, and its strike is queued for the grid
         /// refresh.
         /// </summary>

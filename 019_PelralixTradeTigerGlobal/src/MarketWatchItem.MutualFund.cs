@@ -12,13 +12,9 @@ namespace Pelralix.TradeTiger.Global
             return new MarketWatchItem();
         }
 
-        /// <summary>The order types offered for the item (AddOrderTypes).</summary>
-        public string OrderTypes { get; set; }
-
-        /// <summary>Sets the order types offered for the item.</summary>
+        /// <summary>The order types offered for the item: the chart request (GRreqInfoLogic) reads none, so none is kept.</summary>
         public void AddOrderTypes(string orderTypes)
         {
-            OrderTypes = orderTypes;
         }
 
         /// <summary>The item's name as the user sees it: its scrip name.</summary>

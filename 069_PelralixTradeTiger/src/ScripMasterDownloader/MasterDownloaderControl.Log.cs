@@ -1,16 +1,13 @@
-using System.Collections.ObjectModel;
-
 namespace Pelralix.TradeTiger.ScripMasterDownloader
 {
     public partial class MasterDownloaderControl
     {
-        /// <summary>The lines of the exchanges' master download progress, in the order they came ("exchange: state").</summary>
-        public readonly ObservableCollection<string> MasterLog = new ObservableCollection<string>();
-
-        /// <summary>An exchange's master download progress (the MF exchange's handlers): a line of MasterLog.</summary>
+        /// <summary>
+        /// An exchange's master download progress (the MF exchange's handlers). The control has no view that shows a
+        /// log, so the line is not kept.
+        /// </summary>
         public void UpdateMasterLog(string exchange, string state)
         {
-            MasterLog.Add(exchange + ": " + state);
         }
     }
 }
