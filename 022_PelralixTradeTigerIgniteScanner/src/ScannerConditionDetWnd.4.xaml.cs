@@ -296,9 +296,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                             {
-                                // Report-user accounts match on the report-name box, and other
-                                // users match on the scan-name box. Both names are trimmed before
-                                // comparing.
+                                // Report-user accounts and other users both match on the window's
+                                // one scan-name box (eq), trimmed before comparing.
                                 selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.TradeType == ep.Text && x.Name == eq.Text.Trim()).FirstOrDefault();
                             }
                             else

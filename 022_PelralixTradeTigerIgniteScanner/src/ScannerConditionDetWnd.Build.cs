@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 fc.IsEnabled = false;
                 fj.AllowEditing = false;
                 fj.IsEnabled = false;
-                // A null ConditionSets is bound as-is and never seeded. A null igMain makes this
+                // A null AllConditions is bound as-is and never seeded. A null igMain makes this
                 // line throw, and the layout is then left half-applied, with only the log entry.
                 eh.DataContext = igMain.AllConditions;
                 if (igMain.AllConditions != null)
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             }
                             eq.Text = string.Empty;
                             // On the Yes path the existing logic is loaded here and then loaded
-                            // again below, and dm is reset to false in between.
+                            // again below, and isModify is reset to false in between.
                             btnnLoadExistingLogic_Click(this, null);
                             isModify = false;
                         }
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             return;
                         }
                     }
-                    // The right text follows the same rule against RightOperandList, with the same
+                    // The right text follows the same rule against GeneralList, with the same
                     // ScannerConstant.go exemption.
                     if (addList == null || addList.Count() == 0)
                     {
