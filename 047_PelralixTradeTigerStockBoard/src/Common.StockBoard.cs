@@ -17,22 +17,10 @@ namespace Pelralix.TradeTiger.StockBoard
             priceDetails.PlaceOrder(buySellType, ignOrdType, isSAM);
         }
 
-        /// <summary>The number of the text, 0 when it is none.</summary>
-        internal static int ParseInt(string text)
-        {
-            int value;
-            return int.TryParse(text, out value) ? value : 0;
-        }
-
         /// <summary>The company details of the scrip open on the tab (the data holder's detail view request).</summary>
         internal static void CallScripDetailsInfo(StockViewCoreData container, int scripCode, string scripName, eCompanyTab tab)
         {
             container.RaiseDetailScrip(scripCode, scripName, tab);
-        }
-
-        internal static string BuildPriceDetailsKey(PriceDetails priceDetails)
-        {
-            return priceDetails.BuildPriceDetailsKey();
         }
 
         /// <summary>The scrip goes to the market watch (the program's market watch insert, as the scanners' menus send theirs).</summary>
@@ -68,21 +56,10 @@ namespace Pelralix.TradeTiger.StockBoard
             container.RaiseDetailScrip(container.SelectedScripCode, container.SelectedScripName, eCompanyTab.Position);
         }
 
-        /// <summary>The rows on screen that the list subscribes (UCStockTabContent.ProcessSubscribeUnSubScribe).</summary>
-        internal static List<MarketWatchItem> ProcessSubscribeUnSubScribe(UCStockTabContent stockList, bool isFromScroll)
-        {
-            return stockList.ProcessSubscribeUnSubScribe(isFromScroll);
-        }
-
         /// <summary>Whether the click was on a row's doc note label (its DocNoteValidity cell).</summary>
         internal static bool IsDocNoteLableClicked(TableViewHitInfo hitInfo)
         {
             return hitInfo.Column != null && hitInfo.Column.FieldName == "DocNoteValidity";
-        }
-
-        internal static PriceDetails GetDefaultPriceDetails()
-        {
-            return new PriceDetails();
         }
 
         /// <summary>The field of the row the price details are read for.</summary>
@@ -101,12 +78,6 @@ namespace Pelralix.TradeTiger.StockBoard
                 priceDetails.ScripName = row.TickerSymbol;
                 priceDetails.MarketPrice = (decimal)row.LTPrice;
             }
-        }
-
-        /// <summary>The exchange of a row as orders name it: the row's own exchange code.</summary>
-        internal static string GetExchange(string exchange)
-        {
-            return exchange;
         }
 
         /// <summary>

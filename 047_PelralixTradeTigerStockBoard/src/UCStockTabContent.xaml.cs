@@ -321,8 +321,8 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                int iToken = Common.ParseInt(Convert.ToString(grdControlStockData.GetFocusedRowCellValue(stocktokenCol)));
-                Common.CallScripDetailsInfo(StockViewCoreData.Reference, iToken, Common.BuildPriceDetailsKey(priceDetails), eCompanyTab.Position);
+                int iToken = Utility.ConvertToInt(Convert.ToString(grdControlStockData.GetFocusedRowCellValue(stocktokenCol)));
+                Common.CallScripDetailsInfo(StockViewCoreData.Reference, iToken, priceDetails.BuildPriceDetailsKey(), eCompanyTab.Position);
             }
             catch (System.Exception ex)
             {
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     if (this.tableviewHitInfo.Column != null)
                     {
                         string symbol = Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, symbolCol));
-                        int token = Common.ParseInt(Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, stocktokenCol)));
+                        int token = Utility.ConvertToInt(Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, stocktokenCol)));
 
                         if (tableviewHitInfo.Column.FieldName == "limiitopChange1MinCol")
                         {
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (!Common.IsDocNoteLableClicked(tableviewHitInfo))
                         {
                             string symbol = Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, symbolCol));
-                            int token = Common.ParseInt(Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, stocktokenCol)));
+                            int token = Utility.ConvertToInt(Convert.ToString(grdControlStockData.GetCellValue(tableview.FocusedRowHandle, stocktokenCol)));
 
                             if (StockViewCoreData.Reference.IsStockExists(symbol))
                             {
@@ -622,14 +622,14 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // A fresh default instance is created on each opening, so values from a previously
                 // right-clicked row never carry over.
-                this.priceDetails = Common.GetDefaultPriceDetails();
+                this.priceDetails = new PriceDetails();
                 Common.AddInstrumentDetailsProperty(this.priceDetails, "DocNoteValidity");
                 // With no focused row (for example, an empty grid) the row-dependent items are
                 // disabled. priceDetails stays at its defaults in that case.
                 if (tableview.FocusedRowHandle >= 0)
                 {
                     Common.SetPriceDetailsValues(this.priceDetails, Convert.ToString(grdControlStockData.GetFocusedRowCellValue(symbolCol)));
-                    this.priceDetails.Exchange = Common.GetExchange(Convert.ToString(grdControlStockData.GetFocusedRowCellValue(exchangeCol)));
+                    this.priceDetails.Exchange = Globals.GetExchange(Convert.ToString(grdControlStockData.GetFocusedRowCellValue(exchangeCol)));
 
                     contextMenu.mnuItemScripDetailsInfo.IsEnabled = true;
                     contextMenu.mnuItemViewChart.IsEnabled = true;
@@ -1011,7 +1011,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 StockViewCoreData.Reference.DashBoardSubscribeExisting.AddRange(StockViewCoreData.Reference.DashBoardSubscribe);
             }
-            StockViewCoreData.Reference.DashBoardSubscribe = Common.ProcessSubscribeUnSubScribe(this, true);
+            StockViewCoreData.Reference.DashBoardSubscribe = ProcessSubscribeUnSubScribe(true);
             Common.SubscribeStockInStockview(StockViewCoreData.Reference, eStockViewFeed.DashBoard, true);
         }
 
