@@ -449,9 +449,9 @@ namespace Pelralix.TradeTiger.StockBoard
         /// <summary>The scrip is one of the favourites kept for news.</summary>
         public bool IsScripRestricted { get; set; }
         public string InstrumentType { get; set; }
-        /// <summary>The number of the scrip's latest news items, their newest headline and its time.</summary>
-        public int NewNewsCaption { get; set; }
-        public string NewsType { get; set; }
+        /// <summary>The number of the scrip's latest news items (NewsCount), their newest headline (News, the list's News column) and its time.</summary>
+        public int NewNewsCaption { get { return NewsCount; } set { NewsCount = value; } }
+        public string NewsType { get { return News; } set { News = value; } }
         public string NewsDateTime { get; set; }
         /// <summary>The scrip's token on its exchange: its code.</summary>
         public int Token { get { return ScripCode; } }
