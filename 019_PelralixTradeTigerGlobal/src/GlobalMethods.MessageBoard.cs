@@ -3,12 +3,12 @@ namespace Pelralix.TradeTiger.Global
     public static partial class GlobalMethods
     {
         /// <summary>
-        /// A message-board line of a master download (069 FeedServerExchanges.OnMasterCompletedUpdate): no file shows the
-        /// board's side of it, so it is written to the log.
+        /// A message-board line of a master download (069 FeedServerExchanges.OnMasterCompletedUpdate): it goes on the main
+        /// window's message board, as the connection's status lines do (MessageBoardControl.InsertInOrderConfirmationBoard).
         /// </summary>
         public static void InsertMessage(string message)
         {
-            GeneralEvents.Reference.Debug(message);
+            MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard(message);
         }
     }
 }
