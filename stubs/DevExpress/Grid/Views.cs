@@ -17,15 +17,13 @@ using DevExpress.XtraPrinting;
 namespace DevExpress.Xpf.Grid
 {
     public enum ShowFilterPanelMode { Default, ShowAlways, Never }
-    public enum NewItemRowPosition { None, Top, Bottom }
+    public enum NewItemRowPosition { None, Top }
 
     public abstract class DataViewBase : Control, IPrintableControl
     {
         public static bool DisableOptimizedModeVerification { get; set; }
 
         public static readonly DependencyProperty IsFocusedRowProperty = DependencyProperty.RegisterAttached("IsFocusedRow", typeof(bool), typeof(DataViewBase));
-        public static bool GetIsFocusedRow(DependencyObject element) => (bool)element.GetValue(IsFocusedRowProperty);
-        public static void SetIsFocusedRow(DependencyObject element, bool value) => element.SetValue(IsFocusedRowProperty, value);
 
         public static readonly DependencyProperty FocusedRowHandleProperty = DependencyProperty.Register("FocusedRowHandle", typeof(int), typeof(DataViewBase),
             new FrameworkPropertyMetadata(DataControlBase.InvalidRowHandle, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((DataViewBase)d).OnFocusedRowHandleChanged((int)e.OldValue, (int)e.NewValue)));
