@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger
                 // tick.
                 if (!Constants.IsOrderFromMW)
                 {
-                    // Dereferences LevelOneTTMainWindow without a null check. An exception here
+                    // Dereferences TradeTigerClient.Reference without a null check. An exception here
                     // lands in the outer catch and is only logged.
                     if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                     {

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger
 
                 TradeTigerClient.Reference.StgySettingWindow.EditStrategy(oStgyMaster);
                 TradeTigerClient.Reference.iseditStgySetting = true;
-                CreateStgySettingToolWindow(Constants.kSettings);
+                GlobalMethods.ManageWindowState(this, Constants.kSettings, true);
             }
             catch (Exception ex)
             {
