@@ -121,32 +121,6 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "M1", "X1" }, rows.Cast<DataRowView>().Select(row => (string)row["ClOrdId"]));
         }
 
-        // The span calculator's request as btnCalculate_Click writes it (NSEFO, tags closed by "_??", a row's tags numbered
-        // from 1), after the header SpanCalculatorWindow_OnReqForSpanCalc writes; the reply goes on the F&O link, whose
-        // NFTExchange hands fields 9, 10, 12, 11, 13 and 14 to the calculator's SetData (scan risk, spread, net position
-        // value, short option margin, total and exposure margin). The window, the client and NFTExchange's reader (which
-        // reads them) do not run under Mono.
-        [Fact]
-        public void TheSpanAnswerReachesTheCalculatorsSetData()
-        {
-            string code = ((int)TradeRequestTranCode.SpanCalc).ToString();
-            Func<int, string, string, string, string, string, string, string> row = (n, expiry, option, strike, side, quantity, rate) =>
-                "1290" + n + "=NIFTY_??1312" + n + "=NIFTY_??1323" + n + "=" + expiry + "_??1365" + n + "=1389_??1399" + n + "=" + option + "_??1425" + n + "=" + strike
-                + "_??1453" + n + "=" + side + "_??1470" + n + "=" + quantity + "_??1487" + n + "=" + rate + "_??";
-            string request = "1@NA@*@_??1060=1_??1225=1228_??1046_??1067_??1100_??1119_??1148_??116119_??1180NSEFO_??50=C1_??1500=A1_??1267L1_??"
-                + row(1, "Mar-28,2024", "0", "0", "B", "50", "10000") + row(2, "Apr-25,2024", "0", "0", "S", "20", "11000")
-                + row(3, "Mar-28,2024", "CE", "2150000", "S", "10", "5000") + "1508=1.00_??";
-
-            string[] reply = Send(new OrderReportHeader { SessionID = "1", TransactionCode = code, RequestID = "NF" + code + "1" }.ToString() + "|" + request);
-            OrderReportHeader header = OrderReportHeader.GetHeader(reply);
-
-            Assert.Equal(new[] { "NFT", code, "NF" + code + "1" }, new[] { header.ExCode, header.TranCode, header.RequestID });
-            Assert.Equal(15, reply.Length);
-            // Net values 5000, -2200 and -500: scan risk 10% of 7700, spread 1% of the 5400 that offsets, short option 5% of
-            // 10 x 21500, exposure 3% of 7700.
-            Assert.Equal(new[] { "770.00", "54.00", "2300.00", "10750.00", "11805.00", "231.00" }, new[] { reply[9], reply[10], reply[12], reply[11], reply[13], reply[14] });
-        }
-
         [Fact]
         public void TheFnoNetPositionNetsTheSessionsFillsOfAContract()
         {

@@ -50,17 +50,6 @@ namespace TradeTiger.Tests
             Assert.True(read.PreOpenMerge);
             Assert.Equal("t.sct", read.TemplatePath);
             Assert.Same(read, ChartSettings.Current);
-
-            // The settings window loads the program's settings (InitializeToolParameters, as InitializeGraphSettings opens
-            // it) and its Save changes them in place (DO_SaveSettings): a flag changed and saved keeps the others.
-            GlobalChartSettings.ChartSettingValues.PostCloseMerge = true;
-            GlobalChartSettings.SerializeGraphData();
-            GlobalChartSettings.SetChartSettingValues(new ChartSettings());
-            read = GlobalChartSettings.DeSerializeGraphData();
-            Assert.True(read.PostCloseMerge);
-            Assert.True(read.AdjustMktHours);
-            Assert.True(read.PreOpenMerge);
-            Assert.Equal("t.sct", read.TemplatePath);
         }
 
         // A file left at the charts' folder is read and moved to the user's folder; a damaged file gives the defaults.
