@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
         {
         }
 
-        /// <summary>No file keeps the open charts by key, so no drawn tools are found for it.</summary>
+        /// <summary>Looks up no chart, so no drawn tools are found for the key (the open charts stand in 069's FeedServerExchanges.DicGraphCollection, under the key InvokeGraph gives them).</summary>
         public static IEnumerable<ITool> GetDrawingObjects(string graphKey)
         {
             return new List<ITool>();

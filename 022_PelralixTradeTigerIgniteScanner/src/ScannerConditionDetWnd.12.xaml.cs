@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 		{
 			/// <summary>
 			/// Runs the save of the condition being edited: grows the grid's date range if needed,
-			/// marks the stored collection for this scan as the current one, and, only when dm is
+			/// marks the stored collection for this scan as the current one, and, only when isModify is
 			/// set, builds the scan query text, passes it to cv and resets the form.
 			/// </summary>
 			internal void A()
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 							}
 							if (conditionCollection != null)
 							{
-								// When dm is set, the loop stops at the first match without
+								// When isModify is set, the loop stops at the first match without
 								// selecting it or refreshing the grid, because the collection is
 								// rebuilt from the form below.
 								if (this.lg.la.isModify)
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 								BUR.A(enumerator);
 							}
 						}
-						// dm is cleared before the buttons are toggled, which takes the form out
+						// isModify is cleared before the buttons are toggled, which takes the form out
 						// of build mode. Only fa and eh stay enabled.
 						this.lg.la.isModify = false;
 						DYR.A(this.lg.la.fc, false);

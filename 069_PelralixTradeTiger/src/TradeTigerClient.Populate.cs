@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.DataModel;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that PopulateOrder (TradeTigerClient.Orders.2.cs) reads on the client and that no piece declares,
+    /// Members that PopulateOrder (TradeTigerClient.Ribbon10.Orders.cs) reads on the client and that no piece declares,
     /// written from its calls.
     /// </summary>
     public sealed partial class TradeTigerClient

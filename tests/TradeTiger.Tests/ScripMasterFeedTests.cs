@@ -17,9 +17,9 @@ namespace TradeTiger.Tests
 {
     // The scrip masters and index ticks of the feed link, from the stand-in server to the feed exchanges that
     // FeedDataProcessor.IntegrateData hands them to (field 5 the exchange, field 7 the code). The requests are written
-    // as ScripMasterCache and LoginNew write them (the client's constants hold their own names as their texts) and framed
-    // by CRawClient.CompressRequest: ScripMasterCache's request reads the client (TradeTigerClient.Reference), which does
-    // not load under Mono.
+    // by the exchange's MasterRequest (which ScripMasterCache sends) and as LoginNew writes them, framed by
+    // CRawClient.CompressRequest: ScripMasterCache's send reads the client (TradeTigerClient.Reference), which does not
+    // load under Mono.
     public class ScripMasterFeedTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -75,9 +75,9 @@ namespace TradeTiger.Tests
             }
         }
 
-        private string[] ScripMaster(string exchange)
+        private string[] ScripMaster(Pelralix.TradeTiger.TraderLibrary.FeedExchange exchange)
         {
-            Request("T=TRequestSplit7RequestSplit" + (int)Constants.RequestTranCode.Master + "RequestSplit" + exchange + "RequestSplitTRequestSplit" + exchange + "RequestEnd");
+            Request(exchange.MasterRequest());
             return NextMessage((int)Constants.RequestTranCode.Master).Split('|');
         }
 
@@ -86,7 +86,7 @@ namespace TradeTiger.Tests
         {
             NCExchange nc = new NCExchange();
             nc.Connect(Constants.ExCode.NC, "NC", "NC", 1, 1, 1, 1, 1);
-            nc.ParseScripMasterData(ScripMaster("NC"));
+            nc.ParseScripMasterData(ScripMaster(nc));
 
             // The cash scrips by code, the index line aside; the symbol is the name's first word.
             Assert.Equal(new[] { "1594", "2885" }, nc.DicScripMaster.Keys.OrderBy(code => code));
@@ -95,7 +95,7 @@ namespace TradeTiger.Tests
 
             NFExchange nf = new NFExchange();
             nf.Connect(Constants.ExCode.NF, "NF", "NF", 1, 1, 1, 1, 1);
-            nf.ParseScripMasterData(ScripMaster("NF"));
+            nf.ParseScripMasterData(ScripMaster(nf));
             DerScripMaster call = nf.DicScripMaster["35101"];
             Assert.Equal(new[] { "35001", "35101" }, nf.DicScripMaster.Keys.OrderBy(code => code));
             Assert.Equal(new object[] { "OPTIDX", "NIFTY", "30-Dec-2027", 22500f, "CE", "NF" },
@@ -121,10 +121,10 @@ namespace TradeTiger.Tests
         {
             NCExchange nc = new NCExchange();
             nc.Connect(Constants.ExCode.NC, "NC", "NC", 1, 1, 1, 1, 1);
-            nc.ParseScripMasterData(ScripMaster("NC"));
+            nc.ParseScripMasterData(ScripMaster(nc));
             NFExchange nf = new NFExchange();
             nf.Connect(Constants.ExCode.NF, "NF", "NF", 1, 1, 1, 1, 1);
-            nf.ParseScripMasterData(ScripMaster("NF"));
+            nf.ParseScripMasterData(ScripMaster(nf));
             var cash = MarketData.NCScripmaster;
             var derivatives = MarketData.NFScripmaster;
             var names = MarketData.ReverseNFScripMaster;
