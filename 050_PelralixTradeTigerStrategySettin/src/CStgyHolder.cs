@@ -109,7 +109,9 @@ namespace Pelralix.TradeTiger.StrategySetting
         {
             try
             {
-                XDocument xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
+                // With no file yet, the document starts with the container alone.
+                string file = Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml");
+                XDocument xdoc = File.Exists(file) ? XDocument.Load(file) : new XDocument(new XElement("Strategys"));
                 XElement xroot = xdoc.Element("Strategys");
                 XName nm = "Strategy";
                 xroot.Add(new XElement(nm,

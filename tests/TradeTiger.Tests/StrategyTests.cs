@@ -44,7 +44,7 @@ namespace TradeTiger.Tests
         }
     }
 
-    // A pair strategy set up for this login is kept in the strategy file with the position its run leaves, and read back.
+    // A pair strategy set up for this login, with no strategy file yet, is kept in the file with the position its run leaves, and read back.
     public class StrategyKeptTests
     {
         private static string File => Path.Combine(Pelralix.TradeTiger.Tools.FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml");
@@ -70,8 +70,8 @@ namespace TradeTiger.Tests
             {
                 Pelralix.TradeTiger.Global.UserInfo.LoginID = "12";
                 holder.kStgyidvStrategyMaster.Clear();
-                holder.CreateStgyXMl();
-                Mirror();
+                foreach (string file in new[] { File, File.Replace('\\', '/') })
+                    if (System.IO.File.Exists(file)) System.IO.File.Delete(file);
                 CStrategyMaster mine = Pair(21, 12);
                 holder.AddStgyXml(mine);
                 Mirror();
