@@ -125,23 +125,31 @@ namespace TradeServer
         }
 
         /// <summary>
-        /// A tick of the scrip at the round, as the feed's full market record of an NSE cash scrip (FeedStructures' NC7208,
-        /// the order of Constants.NCTickStruct): the market feed code 7208 in field 7, then the scrip code, book type,
-        /// trading status, volume, last price, change indicator, price change, last quantity, last trade time, average
-        /// price, best bid quantity and price, best offer quantity and price, close, open, high, low, yearly high and
-        /// low, upper and lower circuit, previous trade time and quantity, total buy and sell quantities, price band and
-        /// settlement price; prices in rupees. The price steps up by 5 paise a round from the base price for 20 rounds
-        /// and starts again; the quantity runs 1 to 10.
+        /// A tick of the scrip at the round, as the feed's full market record (FeedStructures' NC7208 and NF7208): the market
+        /// feed code 7208 in field 7, then the scrip code, book type, trading status, volume, last price, change indicator,
+        /// price change, last quantity, last trade time, average price, best bid quantity and price, best offer quantity and
+        /// price, close, open, high and low; then for an NSE cash or BSE scrip (the order of Constants.NCTickStruct) the
+        /// yearly high and low, upper and lower circuit, previous trade time and quantity, total buy and sell quantities,
+        /// price band and settlement price; for an NSE F&O contract (the order of Constants.NFTickStruct, which NFTick reads)
+        /// the two costs of carry and the spot price (none given: 0), the open interest's time, value, high and low, previous
+        /// trade time and quantity, the previous day's open interest, the change from it and its percent, total buy and sell
+        /// quantities, settlement price, price change and its percent. Prices in rupees. The price steps up by 5 paise a round
+        /// from the base price for 20 rounds and starts again; the quantity runs 1 to 10; the open interest runs from the
+        /// previous day's 100000 up by 1000 a round with the price.
         /// </summary>
         private static string FeedTick(Scrip scrip, int round)
         {
-            int price = scrip.Price + 5 * (round % 20), quantity = 1 + round % 10, change = price - scrip.Price;
+            int price = scrip.Price + 5 * (round % 20), quantity = 1 + round % 10, change = price - scrip.Price, openInterest = 100000 + 1000 * (round % 20);
             Func<int, string> rupees = paise => (paise / 100m).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            return FeedMessage(scrip.Exchange, MarketFeed, scrip.Code, 1, 1, 100 * round + quantity, rupees(price), change < 0 ? "-" : "+",
+            object[] rest = scrip.Exchange == "NF"
+                ? new object[] { rupees(0), rupees(0), rupees(0), now, openInterest, 119000, 100000, now, quantity, 100000, openInterest - 100000,
+                    rupees((openInterest - 100000) / 10), 1000 * quantity, 2000 * quantity, rupees(scrip.Price), rupees(change), rupees(change * 10000 / scrip.Price) }
+                : new object[] { rupees(scrip.Price * 12 / 10), rupees(scrip.Price * 8 / 10), rupees(scrip.Price * 11 / 10), rupees(scrip.Price * 9 / 10), now,
+                    quantity, 1000 * quantity, 2000 * quantity, 10, rupees(scrip.Price) };
+            return FeedMessage(scrip.Exchange, MarketFeed, new object[] { scrip.Code, 1, 1, 100 * round + quantity, rupees(price), change < 0 ? "-" : "+",
                 rupees(change), quantity, now, rupees(price), 10 * quantity, rupees(price - 5), 20 * quantity, rupees(price + 5), rupees(scrip.Price),
-                rupees(scrip.Price), rupees(scrip.Price + 95), rupees(scrip.Price - 95), rupees(scrip.Price * 12 / 10), rupees(scrip.Price * 8 / 10),
-                rupees(scrip.Price * 11 / 10), rupees(scrip.Price * 9 / 10), now, quantity, 1000 * quantity, 2000 * quantity, 10, rupees(scrip.Price));
+                rupees(scrip.Price), rupees(scrip.Price + 95), rupees(scrip.Price - 95) }.Concat(rest).ToArray());
         }
 
         /// <summary>The messages as one raw packet of the feed link: its whole length, the flag 'U', the messages.</summary>

@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using Pelralix.RawSocket;
 using NC7208 = FeedStructures.NC7208;
+using NF7208 = FeedStructures.NF7208;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
@@ -32,7 +33,7 @@ namespace TradeTiger.Tests
 
         public MarketWatchFeedTests()
         {
-            File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000", "NC|EQ|1594|INFOSYS|152000", "BC|EQ|1594|SAMECODE|99000" });
+            File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000", "NC|EQ|1594|INFOSYS|152000", "BC|EQ|1594|SAMECODE|99000", "NF|FUTIDX|35001|NIFTY FUT|2255000|NIFTY|30-DEC-2027|0|FUT" });
             server = new Server(Scrip.Load(scripsFile), 0) { TickInterval = 100 };
             server.Start();
             ManualResetEventSlim connected = new ManualResetEventSlim();
@@ -99,6 +100,23 @@ namespace TradeTiger.Tests
             Assert.Equal((int)Constants.RequestTranCode.MarketFeed, quote.TranCode);
             Assert.Equal(new[] { 1594, 152000, 152005 }, new[] { quote.ScripCode, quote.LastTradePrice, next.LastTradePrice });
             Assert.Equal(new[] { 151995, 152005 }, new[] { quote.BestBuyRate, quote.BestSellRate1 });
+        }
+
+        // An NF contract added to a watch ticks in the layout that its row's tick, NFTick (MainWindow.NewMarketWatchTick),
+        // parses by position (Constants.NFTickStruct), open interest included (field 30 on). NFTick.ParseFeed calls
+        // Utility's extensions, whose class does not load under Mono, so the record is read with the feed's NF7208, which
+        // reads fields 8 to 40 where NFTick does.
+        [Fact]
+        public void ASubscribedNFContractTicksInTheFnoLayoutWithItsLastPriceAndOpenInterest()
+        {
+            Request(Subscription((int)Constants.RequestTranCode.MultiFeedSubscribe, "NF", "35001"));
+            string[] first = NextPacket().Single(), second = NextPacket().Single();
+            NF7208 quote = new NF7208(), next = new NF7208();
+            quote.SetValue(string.Join("|", first));
+            next.SetValue(string.Join("|", second));
+
+            Assert.Equal(new[] { "NF", "35001" }, new[] { first[5], first[8] });
+            Assert.Equal(new[] { 2255000, 2255005, 100000, 101000 }, new[] { quote.LastTradePrice, next.LastTradePrice, quote.OI, next.OI });
         }
 
         // A scrip removed from a watch (MainWindow's MarketWatch1_OnSingleScripRemoved): the feed exchange unmaps it from
