@@ -33,6 +33,9 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 // The record carries no change in points: it is the move from the previous close.
                 tick2.ChangePoints = (packet1.CurrentValue - packet1.ClosingIndex) / 100F;
                 tick2.ChangePercent = packet1.PercentChange / 100F;
+                // The index record (code MarketIndex) carries indices only: its product is the index product "IN", which
+                // the indices window lists whether the index rose, stood or fell.
+                tick2.Product = "IN";
 
                 lock (MarketData.IndexValues)
                 {

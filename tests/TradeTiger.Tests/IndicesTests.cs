@@ -1,3 +1,5 @@
+using NC7207 = FeedStructures.NC7207;
+using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.ActionWatch;
 using Pelralix.TradeTiger.Global;
 using Xunit;
@@ -33,6 +35,20 @@ namespace TradeTiger.Tests
         public void AnIndexRecordWithAValueThatIsNoNumberIsNotParsed()
         {
             Assert.False(Index("22,51x").IsParsed);
+        }
+
+        // The indices window (AllIndicesControl, WPF) lists the indices of MarketData.IndexValues that rose on all four
+        // figures or whose Product is "IN". An index of the feed that fell (its record as the feed's NC7207 writes it, as
+        // the feed link hands it to the exchange) is filed with that product.
+        [Fact]
+        public void AFallingIndexOfTheFeedIsFiledAsAnIndexThatTheIndicesWindowLists()
+        {
+            var record = new NC7207 { Exchange = "NC", TranCode = (int)Constants.RequestTranCode.MarketIndex, NoRecs = 1, IndexCode = 26099,
+                IndexName = "FALLING INDEX", CurrentValue = 2240000, ClosingIndex = 2250000, PercentChange = -44, NetChangeIndicator = "-" };
+            new NCExchange { ExchangeCode = "NC" }.UpdateMarketIndex(record.ToString());
+
+            MarketIndex index = MarketData.IndexValues["26099"];
+            Assert.Equal(new object[] { 22400f, 22500f, "IN" }, new object[] { index.LTP, index.PreviousClosePrice, index.Product });
         }
 
         [Fact]
