@@ -267,25 +267,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 // are handled apart from the quote path.
                                 if (exCode == Constants.ExCode.NSMFT)
                                 {
-                                    Pelralix.TradeTiger.DataModel.MFTick MFTickObj = MFTickFactory.GetMFTick();
-                                    MFTickObj.SetBytes(requestMessage);
-                                    // A tick is stored and announced only if ProcessMFTick accepts
-                                    // it. Otherwise a warning is raised and the list is left as it
-                                    // was.
-                                    if (MFTicker.ProcessMFTick(MFTickObj))
-                                    {
-                                        lock (mfTickList)
-                                        {
-                                            // The store key comes from MFTicker.GetKey, so a later
-                                            // tick with the same key replaces the earlier one.
-                                            mfTickList[MFTicker.GetKey(MFTickObj)] = MFTickObj;
-                                            OnMFTickArrived(MFTickObj);
-                                        }
-                                    }
-                                    else
-                                    {
-                                        OnWarning(ApplicationName + StringTable.Get(2733));
-                                    }
+                                    // The mutual fund tick is read, filed and handed to the MF watch's listeners by ReadMFTick
+                                    // (FeedExchange.MFTick.cs), moved there from here.
                                 }
                                 else
                                 {

@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
         /// <summary>
         /// Sets the exchange up as Init does: its code, exchange code and name, and empty scrip master holders. No socket
         /// is opened here: the feed comes through the client's feed server connection. The thread counts are not used.
-        /// The market watch and market depth holders (AddedMarketWatch, AddedMarketDepth) start empty.
+        /// The market watch, market depth and MF tick holders (AddedMarketWatch, AddedMarketDepth, AddedMFMarketWatch) start empty.
         /// </summary>
         public void Connect(Constants.ExCode excode, string exchangeCode, string exchangeName, int feedThreadCount, int graphThreadCount, int otherThreadCount, int generalThreadCount, int reservedThreadCount)
         {
@@ -25,6 +25,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             ScripMaster = new Dictionary<string, ScripMaster>();
             AddedMarketWatch = new Dictionary<string, DataModel.MarketWatchVO>();
             AddedMarketDepth = new Dictionary<string, DataModel.MarketDepthVO>();
+            AddedMFMarketWatch = new Dictionary<string, DataModel.MFTick>();
         }
 
         /// <summary>

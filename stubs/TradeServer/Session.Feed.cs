@@ -63,7 +63,7 @@ namespace TradeServer
         private void AnswerFeedRequest(string request)
         {
             string[] fields = request.Split(new[] { "RequestSplit" }, StringSplitOptions.None);
-            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request) ?? MutualFundMaster(fields) ?? FeedScripMaster(fields) ?? MarketDepth(request.Split('|'));
+            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request) ?? MutualFundMaster(fields) ?? MutualFundNav(fields) ?? FeedScripMaster(fields) ?? MarketDepth(request.Split('|'));
             int code;
             if (answer != null)
             {

@@ -106,16 +106,44 @@ namespace TradeTiger.Tests
         {
             var exchange = new Pelralix.TradeTiger.MFExchange();
             exchange.Connect(Pelralix.TradeTiger.Global.Constants.ExCode.MF, "MF", "MF", 1, 1, 1, 1, 1);
-            link.SendBytes(Encoding.Default.GetBytes(Pelralix.TradeTiger.CRawClient.CompressRequest(exchange.MasterRequest())));
+            exchange.ParseScripMasterData(Answer(exchange.MasterRequest()).Split('|'));
+
+            Pelralix.TradeTiger.Global.MFMaster scheme = exchange.DicScripMaster.Values.Single();
+            Assert.Equal(new[] { "HDFC01G", "HDFC Top 100 Fund, Regular, Growth", "HDFC Mutual Fund", "Equity" }, new[] { scheme.SchemeCode, scheme.SchemeName, scheme.MFCode, scheme.Type });
+        }
+
+        // A scheme added to an MF watch is subscribed by the watch's code of it (the master's MFCode) under the exchange
+        // SCRIPS (TTApplicationService.SubscribeMFScrips, in Reference_OnFeedRequest's layout); the stand-in's NAV tick goes
+        // to the MF exchange's tick reader (FeedDataProcessor.IntegrateData: the MF exchange's code 7208), which files it and
+        // raises it as the MF watch's tick (OnMFMarketWatch, whose handler shows it in the watches that list the scheme).
+        [Fact]
+        public void ASubscribedSchemesNavTickIsRaisedAsTheMFWatchsTick()
+        {
+            var exchange = new Pelralix.TradeTiger.MFExchange();
+            exchange.Connect(Pelralix.TradeTiger.Global.Constants.ExCode.MF, "MF", "MF", 1, 1, 1, 1, 1);
+            var ticks = new List<Pelralix.TradeTiger.DataModel.MFTick>();
+            exchange.OnMFMarketWatch += (sender, tick) => ticks.Add(tick);
+
+            exchange.ReadMFTick(Answer("T=TRequestSplit0RequestSplit3006RequestSplitHDFC Mutual FundRequestSplitTRequestSplitSCRIPSRequestEnd"));
+
+            Pelralix.TradeTiger.DataModel.MFTick nav = ticks.Single();
+            Assert.Equal(new[] { "HDFC Mutual Fund", "HDFC01G", "HDFC Top 100 Fund, Regular, Growth" }, new[] { nav.ExchTypeName, nav.Scrip, nav.SchemeName });
+            Assert.Equal(750.12m, nav.NAV);
+            Assert.Same(nav, exchange.AddedMFMarketWatch["HDFC Mutual Fund"]);
+        }
+
+        // The request sent on the feed link (framed by CRawClient.CompressRequest) and the message of the raw packet answering it.
+        private string Answer(string request)
+        {
+            link.SendBytes(Encoding.Default.GetBytes(Pelralix.TradeTiger.CRawClient.CompressRequest(request)));
             lock (received)
             {
                 while (received.Count < 4 || received.Count < BitConverter.ToInt32(received.ToArray(), 0))
                     Assert.True(Monitor.Wait(received, Wait));
-                exchange.ParseScripMasterData(Encoding.Default.GetString(received.ToArray(), 5, received.Count - 5).Replace("EOT", string.Empty).Split('|'));
+                string message = Encoding.Default.GetString(received.ToArray(), 5, received.Count - 5).Replace("EOT", string.Empty);
+                received.Clear();
+                return message;
             }
-
-            Pelralix.TradeTiger.Global.MFMaster scheme = exchange.DicScripMaster.Values.Single();
-            Assert.Equal(new[] { "HDFC01G", "HDFC Top 100 Fund, Regular, Growth", "HDFC Mutual Fund", "Equity" }, new[] { scheme.SchemeCode, scheme.SchemeName, scheme.MFCode, scheme.Type });
         }
     }
 }
