@@ -16,6 +16,10 @@ namespace Pelralix.TradeTiger.Global
         public decimal NewValue { get; set; }
         public string IndexCode { get; set; }
         public string ExchangeCode { get; set; }
+        public decimal Close { get; set; }
+        public int Token { get; set; }
+        public int BBUpper { get; set; }
+        public int BBLower { get; set; }
 
         public override bool Equals(Object other)
         {

@@ -174,51 +174,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
                         break;
 
                         case Constants.RequestTranCode.FEED_RSI_DATA_UPDATE:
-                        {
-                            var rsidata = new FeedStructures.RSI();
-                            rsidata.Unmarshal(data);
-                            int totalrows = rsidata.totalrows;
-                            int reponserows = rsidata.reponserows;
-                            string exchange = new string(rsidata.exchange);
-                            int refreshAll = rsidata.refreshall;
-                            if (totalrows > 0 && reponserows > 0)
-                            {
-                                // ba keeps the running row count across RSI packets and is reset
-                                // to zero only after a complete batch is delivered. If the total
-                                // never matches exactly, for example because a packet is lost, ba
-                                // keeps growing and no later batch is published.
-                                ba = ba + reponserows;
-                                if (totalrows == ba)
-                                {
-                                    List<RSIDataSelective> lstRSIData = new List<RSIDataSelective>();
-                                    foreach (FeedStructures.IStructBase ibase in rsidata.objArrayList)
-                                    {
-                                        RSIDataSelective objRSIData = new RSIDataSelective();
-                                        FeedStructures.RSIDataIndex rsi = (FeedStructures.RSIDataIndex)ibase;
-                                        objRSIData.ExchangeCode = rsi.exchangecode;
-                                        objRSIData.Close = rsi.close;
-                                        // Convert.ToInt32 throws on a token that is not numeric or
-                                        // is out of range.
-                                        objRSIData.Token = Convert.ToInt32(rsi.token);
-                                        objRSIData.RSI = rsi.rsival;
-                                        // Items are read as RSIStockData, with Bollinger bands,
-                                        // only when refreshall is outside 1 to 3; for those three
-                                        // values only the index fields are read. A cast that does
-                                        // not match the item type throws, and this case has no
-                                        // catch of its own.
-                                        if (refreshAll != 1 && refreshAll != 2 && refreshAll != 3)
-                                        {
-                                            var rsiStock = (FeedStructures.RSIStockData) ibase;
-                                            objRSIData.BBUpper = Convert.ToInt32(rsiStock.BB_Upper);
-                                            objRSIData.BBLower = Convert.ToInt32(rsiStock.BB_Lower);
-                                        }
-                                        lstRSIData.Add(objRSIData);
-                                    }
-                                    OnRSIRecevied(this, exchange, lstRSIData, refreshAll);
-                                    ba = 0;
-                                }
-                            }
-                        }
+                            // The answer is read, and its rows handed to the relative strength listeners, by
+                            // ReadRelativeStrength (FeedExchange.RelativeStrength.cs), moved there from here.
                             break;
                         case Constants.RequestTranCode.STOCK_WATCH_SNAPSHOT_5PAISA_REQ:
                         {

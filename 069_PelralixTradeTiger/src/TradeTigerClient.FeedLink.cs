@@ -72,7 +72,8 @@ namespace Pelralix.TradeTiger
         /// a chart's data goes to the charts, a news page's reply to the page (TradeTigerClient.IntegrateNewsData), the
         /// answer of the feed sign-in (LogOn) sets the feed session; a scrip master reply (Master) goes to its exchange's
         /// parser (ParseScripMasterData), an index tick (MarketIndex) to its exchange's UpdateMarketIndex and a market
-        /// depth record (MarketDepth) to its exchange's ReadMarketDepth; a scan
+        /// depth record (MarketDepth) to its exchange's ReadMarketDepth, a relative strength answer (RelativeStrength) to its
+        /// exchange's ReadRelativeStrength; a scan
         /// server's message goes to the scanner's readers (FeedServerExchanges.IntegrateScannerReply); any other message
         /// goes to the tick route of the feed exchanges (FeedServerExchanges.UpdateTick).
         /// </summary>
@@ -109,6 +110,10 @@ namespace Pelralix.TradeTiger
             else if (exchange != null && fields[7] == ((int)Constants.RequestTranCode.MarketDepth).ToString())
             {
                 exchange.ReadMarketDepth(message);
+            }
+            else if (exchange != null && fields[7] == ((int)Constants.RequestTranCode.RelativeStrength).ToString())
+            {
+                exchange.ReadRelativeStrength(message);
             }
             else if (!TradeTigerClient.Reference.FeedServerExchanges.IntegrateScannerReply(fields))
             {

@@ -12,12 +12,13 @@ namespace Pelralix.TradeTiger
     public partial class TradeTigerClient
     {
         /// <summary>
-        /// A screen's feed request for one scrip (the relative strength's OnFeedRequest): its feed subscription (or
-        /// its stop) on the feed link, in the request header layout.
+        /// The relative strength page's request (its OnFeedRequest: the text the page builds, HEADER, the scrips, the
+        /// request's kind, session, exchange and graph type between its separators), sent on the feed link as the page
+        /// built it; its answer comes back to the feed exchange's ReadRelativeStrength. The page's only call sends no stop.
         /// </summary>
-        public void Request_From_MW_To_MC(string scripCode, bool isUnsubscribe)
+        public void Request_From_MW_To_MC(string request, bool isUnsubscribe)
         {
-            SendFeedLinkRequest(isUnsubscribe ? APIConstants.TransCode.FeedUnSubscription : APIConstants.TransCode.FeedSubscription, null, scripCode);
+            FeedServer.SendRawRequest(request);
         }
 
         /// <summary>The chart data request of a scrip that the relative strength or trade calculator invokes a chart for.</summary>

@@ -1,7 +1,8 @@
 // TradeServer's answers on the feed link (part of the stand-in for the feed server): the requests that the client's feed
 // link writes (CRawClient.CompressRequest: "Request_Start|CompressedRequestFlag|" + the request deflated and in base64 +
 // "|EOT") are read, the feed sign-in and the (un)subscription of scrips answered (a chart's history request too: Session.Chart.cs;
-// the news pages' requests: Session.News.cs; the market summary: Session.MarketSummary.cs), and the subscribed scrips get a tick a
+// the news pages' requests: Session.News.cs; the market summary: Session.MarketSummary.cs; the relative strength page's
+// request: Session.RelativeStrength.cs), and the subscribed scrips get a tick a
 // round. Each answer is a raw packet as the client's feed link takes it in when no end-of-line marker is set
 // (FeedDataProcessor.ExchangeEngineConnectionStatus, FeedServerExchanges.PutInByteQ, SplitTick): its whole length (4 bytes,
 // little-endian), the flag 'U' (not compressed), then the feed's text messages, each ended by EOT. The client's constants
@@ -63,7 +64,7 @@ namespace TradeServer
         private void AnswerFeedRequest(string request)
         {
             string[] fields = request.Split(new[] { "RequestSplit" }, StringSplitOptions.None);
-            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request) ?? MutualFundMaster(fields) ?? FeedScripMaster(fields) ?? MarketDepth(request.Split('|'));
+            string answer = ChartHistory(request.Split('|')) ?? MarketSummary(fields) ?? AnswerNews(request) ?? MutualFundMaster(fields) ?? FeedScripMaster(fields) ?? MarketDepth(request.Split('|')) ?? RelativeStrength(request);
             int code;
             if (answer != null)
             {

@@ -12,11 +12,12 @@ using Pelralix.TradeTiger.SmartSearch;
 using TradeServer;
 using Xunit;
 using LoginRequestNew = Pelralix.TradeTiger.Login.LoginRequestNew;
+using SAConstants = Pelralix.TradeTiger.RelativeStrength.SAConstants;
 
 namespace TradeTiger.Tests
 {
-    // The scrip masters and index ticks of the feed link, from the stand-in server to the feed exchanges that
-    // FeedDataProcessor.IntegrateData hands them to (field 5 the exchange, field 7 the code). The requests are written
+    // The scrip masters, index ticks and relative strength answers of the feed link, from the stand-in server to the feed
+    // exchanges that FeedDataProcessor.IntegrateData hands them to (field 5 the exchange, field 7 the code). The requests are written
     // by the exchange's MasterRequest (which ScripMasterCache sends) and as LoginNew writes them, framed by
     // CRawClient.CompressRequest: ScripMasterCache's send reads the client (TradeTigerClient.Reference), which does not
     // load under Mono.
@@ -193,6 +194,34 @@ namespace TradeTiger.Tests
             MarketIndex index = MarketData.IndexValues["26017"];
             Assert.Equal(new object[] { "TEST INDEX", "NC", 22545f, 22500f, 45f, 0.2f },
                 new object[] { index.IndexName, index.ExchangeName, index.LTP, index.PreviousClosePrice, index.ChangePoints, index.ChangePercent });
+        }
+
+        // The relative strength page's Go (UCRelativeStrength.btnGetData_Click, live, no rows held) sends SAConstants.Header
+        // and frmOffline_Trade's fields as Request_From_MW_To_MC takes them (the page, a WPF control, does not load under
+        // Mono, so they are joined here as it joins them): scrips, the kind RSIAllIndex, session, exchange, graph type. The
+        // answer goes to its exchange's ReadRelativeStrength (IntegrateData: code RelativeStrength in field 7), whose rows
+        // reach the page's analyser (OnRelativeStrengthByte) as RSIDataSelective.
+        [Fact]
+        public void ARelativeStrengthAnswerIsReadIntoTheAskedScripsRows()
+        {
+            NCExchange nc = new NCExchange();
+            var answers = new List<Tuple<List<RSIDataSelective>, string, int>>();
+            nc.OnRelativeStrengthByte += (sender, rows, exchange, kind) => answers.Add(Tuple.Create(rows, exchange, kind));
+            string separator = SAConstants.RecordSeperator;
+            Request(string.Concat(SAConstants.Header, "2885,1594", separator, (int)SAConstants.FeedData.RSIAllIndex, separator, "", separator, "NC",
+                separator, "KE", SAConstants.Seperator, SAConstants.EndDeliMetter));
+
+            nc.ReadRelativeStrength(NextMessage((int)Constants.RequestTranCode.RelativeStrength));
+
+            // Round 0: each scrip at its base price; its 14 changes up to it are 13 rises of 5 paise and the cycle's fall of
+            // 95 paise, an RSI of 100 x 65 / 160.
+            var answer = Assert.Single(answers);
+            Assert.Equal(new object[] { "NC", 1 }, new object[] { answer.Item2, answer.Item3 });
+            Assert.Equal(new[] { "2885", "1594" }, answer.Item1.Select(row => row.ScripName));
+            Assert.Equal(new[] { 2885, 1594 }, answer.Item1.Select(row => row.Token));
+            Assert.Equal(new[] { 2450m, 1520m }, answer.Item1.Select(row => row.Close));
+            Assert.Equal(new[] { 40.63m, 40.63m }, answer.Item1.Select(row => row.RSI));
+            Assert.Equal(new[] { "NC", "NC" }, answer.Item1.Select(row => row.ExchangeCode));
         }
     }
 }
