@@ -71,9 +71,10 @@ namespace Pelralix.TradeTiger
         /// A text message of the feed link split into its fields (field 5 the exchange, field 7 the transaction code):
         /// a chart's data goes to the charts, a news page's reply to the page (TradeTigerClient.IntegrateNewsData), the
         /// answer of the feed sign-in (LogOn) sets the feed session; a scrip master reply (Master) goes to its exchange's
-        /// parser (ParseScripMasterData), an index tick (MarketIndex) to its exchange's UpdateMarketIndex and a market
-        /// depth record (MarketDepth) to its exchange's ReadMarketDepth and a tick of the MF exchange (MarketFeed, 7208) to
-        /// its MF tick reader (ReadMFTick); a scan
+        /// parser (ParseScripMasterData), an index tick (MarketIndex) to its exchange's UpdateMarketIndex, a market
+        /// depth record (MarketDepth) to its exchange's ReadMarketDepth, a tick of the MF exchange (MarketFeed, 7208) to
+        /// its MF tick reader (ReadMFTick), a relative strength answer (RelativeStrength) to its exchange's
+        /// ReadRelativeStrength; a scan
         /// server's message goes to the scanner's readers (FeedServerExchanges.IntegrateScannerReply); any other message
         /// goes to the tick route of the feed exchanges (FeedServerExchanges.UpdateTick).
         /// </summary>
@@ -114,6 +115,10 @@ namespace Pelralix.TradeTiger
             else if (exchange is MFExchange && fields[7] == ((int)Constants.RequestTranCode.MarketFeed).ToString())
             {
                 exchange.ReadMFTick(message);
+            }
+            else if (exchange != null && fields[7] == ((int)Constants.RequestTranCode.RelativeStrength).ToString())
+            {
+                exchange.ReadRelativeStrength(message);
             }
             else if (!TradeTigerClient.Reference.FeedServerExchanges.IntegrateScannerReply(fields))
             {
