@@ -116,7 +116,10 @@ namespace TradeTiger.Tests
 
         // The portfolio summary page's request (PortfolioSummaryView.GetReport, ALL portfolios), the reply handed as the
         // general trade link hands it (GETExchange: the JSON after the nine header pairs to PortfolioCustomData), and the
-        // page's view model, which reloads its rows when the reader has read them.
+        // page's view model, which reloads its rows when the reader has read them. The request is written and the reply
+        // handed on here as the program does, and the summary has no other test: GetReport is a private method of the
+        // page, a WPF UserControl, and GETExchange.ParseData names MainWindow and other WPF types, so Mono cannot
+        // compile it (GETExchange itself does not load: its list of XltOptCall, whose brush field is WPF).
         [Fact]
         public void ThePortfolioListsTheHoldingsOfTheSessionsOrders()
         {

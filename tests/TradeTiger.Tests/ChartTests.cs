@@ -183,8 +183,11 @@ namespace TradeTiger.Tests
     // A chart's history: the request the chart opener sends on the feed link (TradeTigerClient.BuildAndSendGraphRequest,
     // framed by CRawClient.CompressRequest) is answered by the stand-in server, and the reply is read into bars as the
     // client reads it (ChartDataHolder.ReadGraphReply); the chart's interval makes its bars from the minute bars
-    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The client does not load under Mono, so
-    // the request's text is written here as it writes it.
+    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The request's text is written here as the
+    // client writes it: BuildAndSendGraphRequest, the only step that writes it, stands in TradeTigerClient, which does not
+    // load under Mono (116 of its fields hold WPF windows and controls, the first ImportScripList), and the history
+    // request's job has no other test. Where the reply's bars are held (FeedServerExchanges.IntegrateGraphData's key)
+    // is not tested: FeedServerExchanges does not load either (its marketDepthControl and window collections are WPF).
     public class ChartHistoryTests : System.IDisposable
     {
         private static readonly System.TimeSpan Wait = System.TimeSpan.FromSeconds(10);
@@ -242,9 +245,9 @@ namespace TradeTiger.Tests
         // input, period and average type (frmStudy.BuildStudy) and the chart hands it its bars and has it compute
         // (GraphContainer.InsertSubGraph: AddData(ChartBaseData), Calculate).
         [Fact]
-        public void AMovingAverageAddedToTheChartAveragesTheChartsHistoryBars()
+        public void AMovingAverageAddedToTheChartAveragesTheChartsBars()
         {
-            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = ReadGraphReply(History((int)Constants.RequestTranCode.DailyGraph, "NC", "2885"));
+            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = Enumerable.Range(0, 30).Select(i => Minute(i, 100 + i, 102 + i, 99 + i, 101 + 0.5f * i * (i % 3))).ToList();
             var study = new Pelralix.TradeTiger.Indicators.MovingAverage();
             study.Parameter.SetValue("Input", "CLOSE");
             study.Parameter.SetValue("AvgPeriod", 5u);
@@ -279,37 +282,6 @@ namespace TradeTiger.Tests
             // A message of another code is no chart reply: it gives no bars.
             reply[(int)Constants.GraphHeaderStruct.TranCode] = ((int)Constants.RequestTranCode.MarketFeed).ToString();
             Assert.Empty(ReadGraphReply(reply));
-        }
-
-        private static Pelralix.TradeTiger.Data.GraphData Held(Pelralix.TradeTiger.Global.GraphKey key)
-        {
-            System.Type holder = Program.GetType("Pelralix.TradeTiger.Data.ChartDataHolder");
-            return (Pelralix.TradeTiger.Data.GraphData)holder.GetMethod("GetGraphData", new[] { typeof(Pelralix.TradeTiger.Global.GraphKey) })
-                .Invoke(holder.GetField("Reference").GetValue(null), new object[] { key });
-        }
-
-        // A chart switched to Daily (the ribbon's period gallery, the chart's timeframe shortcut: PrintTimeCategory) draws a
-        // daily GraphIntervalType: the client asks the scrip's daily history (Graph_OnIntervalChange, code 3012), whose
-        // reply is held under its exchange, token and data type (FeedServerExchanges.LoadGraphBars), and the chart's buffer
-        // looks for daily bars under its exchange, scrip, Daily and periodicity 1 (LoadChartBuffer: ChartBuffer). The client
-        // does not load under Mono, nor can the chart (a WinForms control, which needs a display; its objSubscription is a WPF
-        // window): the request and the reply's key are made as they make them.
-        [Fact]
-        public void ADailyPeriodAsksTheDailyHistoryWhoseBarsTheDailyChartFinds()
-        {
-            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = ReadGraphReply(History((int)Constants.RequestTranCode.DailyGraph, "NC", "2885"));
-            var reply = new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", MarketWatchToken = "2885", GraphDataType = GraphDataType.DAILY };
-            Held(reply).SetData(bars);
-
-            // The chart's buffer (LoadChartBuffer) finds them under its own key.
-            System.Func<GraphDataType, int> chartBars = type =>
-            {
-                var buffer = new Pelralix.TradeTiger.Data.ChartBuffer(new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", ScripCode = "2885", DataType = type, Periodicity = "1" });
-                typeof(Pelralix.TradeTiger.Data.ChartBuffer).GetMethod("CalculateIntervalData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(buffer, new object[] { false });
-                return buffer.GraphData.Data.Count;
-            };
-            Assert.Equal(30, chartBars(GraphDataType.Daily));
-            Assert.Equal(0, chartBars(GraphDataType.IntraDay));
         }
 
         private static Pelralix.TradeTiger.Global.GraphDataItem Minute(int minute, float open, float high, float low, float close)

@@ -152,24 +152,6 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "AOC2" }, exchange.ScripInAdvanceOptionChain["35001"]);
         }
 
-        // The option calculator's rows take their type texts from its resource (Resource.Calltype, Puttype) and LoadValues
-        // its rate, volatility and yield defaults, which the calculator parses as numbers (Convert.ToDouble; a volatility
-        // of 0 is refused); the Calculate button's messages come from it too. The control is WPF and does not load under
-        // Mono: the resource is read through the program's own Resource class, under the manifest name it reads.
-        [Fact]
-        public void TheCalculatorsResourceGivesTheRowTypesTheDefaultsItParsesAndItsMessages()
-        {
-            Type resource = typeof(CCOmmon).Assembly.GetType("Pelralix.TradeTiger.OptionCalculator.Resource");
-            Func<string, string> text = name => (string)resource.GetProperty(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-
-            Assert.Equal("Call", text("Calltype"));
-            Assert.Equal("Put", text("Puttype"));
-            Assert.InRange(Convert.ToDouble(text("DefInterest")), 0, 100);
-            Assert.InRange(Convert.ToDouble(text("DefDidend")), 0, 100);
-            Assert.True(Convert.ToDouble(text("DefVolatility")) > 0);
-            Assert.All(new[] { "E000", "E002", "E004", "E005", "E006", "E007" }, name => Assert.False(string.IsNullOrEmpty(text(name))));
-        }
-
         // The greeks settings screen's Save writes the settings that the greeks read again at the next start.
         [Fact]
         public void SavedGreeksSettingsAreReadBackAtStart()

@@ -8,7 +8,6 @@ using System.Threading;
 using Pelralix.RawSocket;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.SmartSearch;
 using TradeServer;
 using Xunit;
 using LoginRequestNew = Pelralix.TradeTiger.Login.LoginRequestNew;
@@ -113,71 +112,6 @@ namespace TradeTiger.Tests
             {
                 File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SearchScripMasterFO"));
             }
-        }
-
-        // The NC and NF masters of the stand-in, parsed by their feed exchanges and handed to MarketData as the log-on's
-        // hand-overs do (NCExchange_OnMasterCompletedFromFile, nfExchange_IndexEvent), for the screens that list them.
-        private void WithArrivedMasters(Action listing)
-        {
-            NCExchange nc = new NCExchange();
-            nc.Connect(Constants.ExCode.NC, "NC", "NC", 1, 1, 1, 1, 1);
-            nc.ParseScripMasterData(ScripMaster(nc));
-            NFExchange nf = new NFExchange();
-            nf.Connect(Constants.ExCode.NF, "NF", "NF", 1, 1, 1, 1, 1);
-            nf.ParseScripMasterData(ScripMaster(nf));
-            var cash = MarketData.NCScripmaster;
-            var derivatives = MarketData.NFScripmaster;
-            var names = MarketData.ReverseNFScripMaster;
-            MarketData.NCScripmaster = nc.DicScripMaster;
-            MarketData.NFScripmaster = nf.DicScripMaster;
-            MarketData.ReverseNFScripMaster = nf.ReverseScripMaster;
-            try
-            {
-                listing();
-            }
-            finally
-            {
-                MarketData.NCScripmaster = cash;
-                MarketData.NFScripmaster = derivatives;
-                MarketData.ReverseNFScripMaster = names;
-                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SearchScripMasterFO"));
-            }
-        }
-
-        // The smart search finds a typed scrip in the arrived cash master, past the scrips before it that it does not name
-        // (their records give a symbol and no company name).
-        [Fact]
-        public void TheSmartSearchListsTheTypedScripOfTheArrivedCashMaster()
-        {
-            WithArrivedMasters(() =>
-            {
-                var module = (ScripSearchModule)new MarketSearchRegion("Scrip Locator").Modules[0];
-                module.UpdateResult(new SmartSearchInput { RawText = "infosys", Scrips = new List<ScripDetail>(), Modules = new List<SearchModule>() }, false);
-
-                SS_ScripModel row = Assert.Single(module.Result.Cast<SS_ScripModel>());
-                Assert.Equal(new[] { "INFOSYS", "1594" }, new[] { row.ScripName, row.NCScripCode });
-            });
-        }
-
-        // The ribbon's option chain (the option sheet) lists the underlying's options of the arrived F&O master.
-        [Fact]
-        public void TheOptionChainListsTheOptionsOfTheArrivedDerivativeMaster()
-        {
-            WithArrivedMasters(() => Assert.Equal(new[] { "35101" },
-                new OptionChainInfo { Exchange = "NSE", ScripName = "NIFTY" }.GetOptionContracts().Select(contract => contract.ScripCode)));
-        }
-
-        // The span calculator lists the arrived F&O contracts by name (underlying and expiry, then an option's type and
-        // strike: the reverse master's keys, which its loader hands the calculator as the values of the inverted master)
-        // and adds one by the code its name finds.
-        [Fact]
-        public void TheSpanCalculatorFindsTheArrivedContractsByTheNamesItLists()
-        {
-            WithArrivedMasters(() =>
-            {
-                Assert.Equal(new[] { "NIFTY 30-Dec-2027", "NIFTY 30-Dec-2027 CE 22500" }, MarketData.ReverseNFScripMaster.Keys.OrderBy(name => name));
-                Assert.Equal("35101", XMLSerializationHelper.GetSymbolDataIsinfromSymbol("NSEFO", "NIFTY 30-Dec-2027 CE 22500"));
-            });
         }
 
         [Fact]

@@ -97,8 +97,11 @@ namespace TradeTiger.Tests
         // The stock board (its opener's InitializeStockViewData: TranCode StockViewScrips, the session and the client)
         // is answered the same way with its scrips, a record each in the layout of the board's reader
         // (AddStockViewScrips: code|ticker|exchange|exchange time), the scrips the server lists only.
-        // The data holder cannot be made under Mono (its constructor hooks the WPF chart's OnRefreshGraph; its board rows,
-        // StockViewDashBoard, hold a brush), nor can the reply's reader (GETExchange.ParseData reads MainWindow).
+        // The data holder, which writes both requests and reads both replies, cannot be made under Mono: its constructor's
+        // InitializeEvents hooks ChartContainer.OnRefreshGraph, a static event of a WPF UserControl, and its board's rows
+        // (StockViewDashBoard) hold a brush field; and GETExchange.ParseData, which hands the replies on, names MainWindow
+        // and other WPF types, so Mono cannot compile it. So the requests are written and the records read here as the
+        // data holder writes and reads them; the stock view's scrips and details have no other test.
         [Fact]
         public void AStockViewAsksTheServerForTheScripsDetailsAndTheBoardForItsScrips()
         {
