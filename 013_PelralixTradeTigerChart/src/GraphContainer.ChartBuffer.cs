@@ -58,9 +58,9 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// A tick of the chart's scrip (the feed route's chart branch, FeedServerExchanges.BroadCastTickToGraphs): a
-        /// bar item at the tick's time (the exchange time when it has none) with its last price and quantity goes to
-        /// each of the chart's buffers, which fold it into the last bar or open the next one. A paused chart, or one
+        /// A tick of the chart's scrip (the feed route's chart branch, FeedServerExchanges.BroadCastTickToGraphs) goes
+        /// at its time (the exchange time when it has none) with its last price and quantity to each of the chart's
+        /// buffers, which fold it into the minute's and the day's bar (ChartBuffer.AddTick). A paused chart, or one
         /// still loading, keeps its bars.
         /// </summary>
         public void RefreshCharts(Pelralix.TradeTiger.DataModel.Tick tick, bool isPaused)
@@ -69,8 +69,6 @@ namespace Pelralix.TradeTiger.Chart
             {
                 return;
             }
-            GraphDataItem item = new GraphDataItem(tick.LTDate == DateTime.MinValue ? Constants.ExchangeTime : tick.LTDate, (decimal)tick.LTPrice);
-            item.Quantity = tick.LTQty;
             ChartBuffer[] buffers;
             lock (mapListChartBufferContainer)
             {
@@ -78,7 +76,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             foreach (ChartBuffer buffer in buffers)
             {
-                buffer.CalculateIntradayInMinute(item, item);
+                buffer.AddTick(tick.LTDate == DateTime.MinValue ? Constants.ExchangeTime : tick.LTDate, tick.LTPrice, tick.LTQty);
             }
         }
     }

@@ -57,33 +57,44 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Loads the span calculator's scrip list of an exchange (its names NSEFO, MCX, 816, NSECURR, BSEFO) from that
-		/// exchange's feed scrip master, as the bulk order composer's list is loaded: its reverse master (name to code)
-		/// inverted, since the calculator lists the dictionary's values; an exchange without a master here hands the
-		/// control no list.
+		/// Loads the span calculator's scrip list of an exchange (the names its LoadScrip takes) from the scrip master of
+		/// that exchange's feed exchange, paired as MarketData.FetchScrip pairs names and masters: NSEFO NF, BSEFO BF, MCX MX,
+		/// NSECURR (and its code 1639) RN, MCXCURR RM, and 816, the calculator's other commodity exchange (segment 44 beside
+		/// MCX's 39), NCDEX's NX. The list is the master's scrip names by code (FeedExchange.ScripNamesByCode); a master
+		/// without scrips hands the control no list, since the control asks again for any list without scrips.
 		/// </summary>
 		private void SpanCalculatorWindow_OnLoadScripForSpanCalc(object sender, string exchange)
 		{
 			try
 			{
-				Dictionary<string, string> dicScrip = null;
+				TraderLibrary.FeedExchange master = null;
 				switch (exchange)
 				{
 					case "NSEFO":
-						dicScrip = this.FeedServerExchanges.NFExchange.ReverseScripMaster;
+						master = this.FeedServerExchanges.NFExchange;
 						break;
 					case "MCX":
+						master = this.FeedServerExchanges.MXExchange;
+						break;
 					case "816":
-						dicScrip = this.FeedServerExchanges.MXExchange.ReverseScripMaster;
+						master = this.FeedServerExchanges.NXExchange;
 						break;
 					case "NSECURR":
-						dicScrip = this.FeedServerExchanges.NXExchange.ReverseScripMaster;
+					case "1639":
+						master = this.FeedServerExchanges.RNExchange;
+						break;
+					case "MCXCURR":
+						master = this.FeedServerExchanges.RMExchange;
 						break;
 					case "BSEFO":
-						dicScrip = this.FeedServerExchanges.BFExchange.ReverseScripMaster;
+						master = this.FeedServerExchanges.BFExchange;
 						break;
 				}
-				SpanCalculatorWindow.LoadScrip(exchange, dicScrip == null ? null : dicScrip.ToDictionary(entry => entry.Value, entry => entry.Key));
+				Dictionary<string, string> scrips = master == null ? null : master.ScripNamesByCode();
+				if (scrips != null)
+				{
+					SpanCalculatorWindow.LoadScrip(exchange, scrips);
+				}
 			}
 			catch (Exception Ex)
 			{

@@ -142,6 +142,35 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "1 Min", "5 Min" }, fork.IntervalsReplication);
         }
 
+        // A chart's live bars: the chart hands each tick of its scrip to its buffer (GraphContainer.RefreshCharts:
+        // ChartBuffer.AddTick; the chart, a WinForms control with WPF fields, does not load under Mono). Ticks of one minute
+        // leave one bar closing at the last tick's price, a tick of the next minute opens the next bar, and a daily chart's
+        // bar of the day follows every tick.
+        [Fact]
+        public void TicksOfAMinuteFoldIntoOneBarTheNextMinuteOpensAnotherAndTheDaysBarFollowsThem()
+        {
+            var minutes = new Pelralix.TradeTiger.Data.ChartBuffer(new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", ScripCode = "2885", DataType = GraphDataType.IntraDay, Periodicity = "1" });
+            var days = new Pelralix.TradeTiger.Data.ChartBuffer(new Pelralix.TradeTiger.Global.GraphKey { Exchange = "NC", ScripCode = "2885", DataType = GraphDataType.Daily, Periodicity = "1" });
+            System.DateTime at = new System.DateTime(2024, 1, 2, 9, 20, 5);
+            float[] prices = { 100f, 102f, 99f, 101f };
+            for (int i = 0; i < prices.Length; i++)
+            {
+                // The last tick falls in the next minute.
+                minutes.AddTick(at.AddSeconds(i * 20), prices[i], 10);
+                days.AddTick(at.AddSeconds(i * 20), prices[i], 10);
+                Assert.Equal(prices[i], days.GraphData.Data.Last().CPrice);
+            }
+
+            Assert.Equal(2, minutes.GraphData.Data.Count);
+            var first = minutes.GraphData.Data[0];
+            Assert.Equal(new[] { 100f, 102f, 99f, 99f }, new[] { first.OPrice, first.HPrice, first.LPrice, first.CPrice });
+            Assert.Equal(30L, first.Quantity);
+            Assert.Equal(new[] { 101f, 101f }, new[] { minutes.GraphData.Data[1].OPrice, minutes.GraphData.Data[1].CPrice });
+            var day = Assert.Single(days.GraphData.Data);
+            Assert.Equal(new[] { 100f, 102f, 99f, 101f }, new[] { day.OPrice, day.HPrice, day.LPrice, day.CPrice });
+            Assert.Equal(40L, day.Quantity);
+        }
+
         // A chart template is saved as the chart builds it and loaded back the way the chart reads
         // it (binary, as LoadGraphTemplate does): interval, lines, panes and tool menus come back.
         [Fact]
