@@ -60,8 +60,9 @@ namespace Pelralix.TradeTiger
 		/// Loads the span calculator's scrip list of an exchange (the names its LoadScrip takes) from the scrip master of
 		/// that exchange's feed exchange, paired as MarketData.FetchScrip pairs names and masters: NSEFO NF, BSEFO BF, MCX MX,
 		/// NSECURR (and its code 1639) RN, MCXCURR RM, and 816, the calculator's other commodity exchange (segment 44 beside
-		/// MCX's 39), NCDEX's NX. The list is the master's scrip names by code (FeedExchange.ScripNamesByCode); a master
-		/// without scrips hands the control no list, since the control asks again for any list without scrips.
+		/// MCX's 39), NCDEX's NX. The list is the master's reverse master (name to code) inverted, since the calculator lists the
+		/// dictionary's values; a master without scrips hands the control no list, since the control asks again for any list
+		/// without scrips.
 		/// </summary>
 		private void SpanCalculatorWindow_OnLoadScripForSpanCalc(object sender, string exchange)
 		{
@@ -90,10 +91,10 @@ namespace Pelralix.TradeTiger
 						master = this.FeedServerExchanges.BFExchange;
 						break;
 				}
-				Dictionary<string, string> scrips = master == null ? null : master.ScripNamesByCode();
-				if (scrips != null)
+				Dictionary<string, string> reverseMaster = master == null ? null : master.ReverseScripMaster;
+				if (reverseMaster != null && reverseMaster.Count > 0)
 				{
-					SpanCalculatorWindow.LoadScrip(exchange, scrips);
+					SpanCalculatorWindow.LoadScrip(exchange, reverseMaster.ToDictionary(entry => entry.Value, entry => entry.Key));
 				}
 			}
 			catch (Exception Ex)
