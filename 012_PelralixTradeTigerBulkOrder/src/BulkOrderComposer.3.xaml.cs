@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         if (selectedOrderList.Contains(((DataRowView)BulkOrderList.GetRow(i)).Row))
                         {
-                            if (!selectedOrderList.Contains(((DataRowView)BulkOrderList.GetRow(i)).Row))
+                            if (!(bool)BulkOrderList.GetCellValue(i, "chkUpload"))
                             {
                                 CustomMessageBox.CustomMessageBox.Show("You have to select atleast one record for Upload file.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
@@ -71,9 +71,9 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                             if (exchange.Length == 0)
                             {
-                                exchange = ExchangeCode.ToUpper();
+                                exchange = RowExchange(i).ToUpper();
                             }
-                            else if (ExchangeCode.ToUpper() != exchange)
+                            else if (RowExchange(i).ToUpper() != exchange)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("You can not upload multiple exchange Segment", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 }
                             }
                         }
-                        else if (!Convert.ToBoolean(BulkOrderList.GetCellValue(i, "checkboxHeader")))
+                        else if (!selectedOrderList.Contains(((DataRowView)BulkOrderList.GetRow(i)).Row))
                         {
                             continue;
                         }
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     }
                                 }
                                 lotSize = 1;
-                                if (MarketData.BCIndexMaster.Values.Where(index => index.IndexName == symbol).Count() > 0)
+                                if (MarketData.BCIndexMaster.Values.Where(index => index.IndexCode == symbol).Count() > 0)
                                 {
                                     CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on BSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         }
                                     }
                                 }
-                                if (MarketData.NCIndexMaster.Values.Where(index => index.IndexName == symbol).Count() > 0)
+                                if (MarketData.NCIndexMaster.Values.Where(index => index.IndexCode == symbol).Count() > 0)
                                 {
                                     CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on NSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
@@ -511,11 +511,8 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                         }
 
-                        long disclosedQty;
-                        long.TryParse(Convert.ToString(BulkOrderList.GetCellValue(i, "Diclose")), out disclosedQty);
-                        float triggerPrice;
-                        float.TryParse(Convert.ToString(BulkOrderList.GetCellValue(i, "Trigger1")), out triggerPrice);
-                        if (triggerPrice > 0f && disclosedQty > 0)
+                        long disclosedQty = Convert.ToInt64(NumberCell(i, "Diclose"));
+                        if (float.Parse(NumberCell(i, "Trigger1")) > 0f && disclosedQty > 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show("Disclosed quantity is not allowed for stop loss order of " + symbol, Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;

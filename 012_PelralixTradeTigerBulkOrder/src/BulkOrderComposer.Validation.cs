@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.BulkOrder
         private object scripObject;
         private CurrencyScripMaster currencyScripMaster;
 
-        /// <summary>The short name of the chosen exchange (ExchangeComboBox), empty when none is chosen: the exchange of the bulk request and of each row.</summary>
+        /// <summary>The short name of the chosen exchange (ExchangeComboBox), empty when none is chosen: the exchange of the bulk request.</summary>
         private string ExchangeCode
         {
             get
@@ -49,6 +49,23 @@ namespace Pelralix.TradeTiger.BulkOrder
                 ExchangeName chosen = ExchangeComboBox.SelectedItem as ExchangeName;
                 return chosen != null && chosen.ExchShortName != null ? chosen.ExchShortName : string.Empty;
             }
+        }
+
+        /// <summary>
+        /// The exchange of a row of the order grid: the code of its segment's exchange (Segments and BulkOrderRow.Exchanges
+        /// stand in one order); a row that names no segment goes on the chosen exchange (ExchangeCode).
+        /// </summary>
+        private string RowExchange(int rowHandle)
+        {
+            int segment = Array.IndexOf(Segments, Convert.ToString(BulkOrderList.GetCellValue(rowHandle, UIConstants.Segment)));
+            return segment < 0 ? ExchangeCode : BulkOrderRow.Exchanges[segment].ExchShortName;
+        }
+
+        /// <summary>The text of a number cell of a row; a cell the composer leaves empty (no disclosed quantity, no trigger) reads as 0.</summary>
+        private string NumberCell(int rowHandle, string column)
+        {
+            string text = Convert.ToString(BulkOrderList.GetCellValue(rowHandle, column));
+            return text.Length == 0 ? "0" : text;
         }
 
         /// <summary>Starts a check: the rows of the order grid that name a scrip are the ones to send, with no side or exchange taken yet.</summary>

@@ -262,6 +262,8 @@ namespace Pelralix.TradeTiger.BulkOrder
                     TargetOrderTable_NSEEQP.Columns.Add(column);
                 TargetOrderTable_NSEEQP.Columns.Add(UIConstants.MinGTDDate, typeof(DateTime));
                 TargetOrderTable_NSEEQP.Columns.Add(UIConstants.MaxGTDDate, typeof(DateTime));
+                // A row's upload mark, set when the row is made: the order check (IsAllValidated) refuses a row that names a scrip once its mark is cleared.
+                TargetOrderTable_NSEEQP.Columns.Add("chkUpload", typeof(bool)).DefaultValue = true;
 
             }
             catch (Exception ex)

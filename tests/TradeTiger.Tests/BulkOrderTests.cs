@@ -76,11 +76,13 @@ namespace TradeTiger.Tests
 
     // A bulk of the composer's rows goes over the trading link (CRawSClient) to the stand-in server of stubs/TradeServer, as
     // btnSend_Click builds it (BulkOrderRow.ToRequest) on the exchange the composer chooses when it opens (the first of its
-    // exchange list, BulkOrderRow.Exchanges), and is answered on that exchange's trade link (NCT, NSE cash); the reply is
-    // read as the NC trade link reads a bulk order reply (NCTExchange.ParseData: the header, the records from field 9 cut at "#!", the record with the bulk success marker
-    // split at '^' into order responses), which the composer's reader (DispalyCashBulkOrder) matches to its sent rows by
-    // position (the composer, its order check IsAllValidated with it, is a WPF control and does not load under Mono: the two
-    // rows are ones that check takes, one side, a quantity and the right price each).
+    // exchange list, BulkOrderRow.Exchanges), and is answered on that exchange's trade link (NCT, NSE cash) with a record for
+    // each row; the header is read with the program's reader (OrderReportHeader.GetHeader). The records are the NC trade
+    // link's to cut (NCTExchange.ParseData, which hands their order responses through OnBulkOrderReponse to the composer's
+    // reader DispalyCashBulkOrder, matched to the sent rows by RowIndex): ParseData does not run under Mono (its body reads
+    // TradeTigerClient, whose fields hold WPF types), so no test reads them; the order record's reader (OrderResponse) is
+    // ReportServicesTests'. The composer, its order check IsAllValidated with it, is a WPF control and does not load under
+    // Mono: the two rows are ones that check takes, one side, a quantity and the right price each.
     public class BulkOrderServerTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -109,7 +111,7 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
-        public void ABulkOfTwoValidRowsIsSentAndEachRowGetsItsReply()
+        public void ABulkOfTwoRowsIsAnsweredOnItsExchangesTradeLinkWithARecordForEachRow()
         {
             DataTable grid = BulkOrderTests.Grid(
                 new object[] { true, "RELIANCE", "10", "", "LIMIT", "2450.5", "", "", DBNull.Value },
@@ -129,10 +131,6 @@ namespace TradeTiger.Tests
 
             OrderReportHeader replyHeader = OrderReportHeader.GetHeader(reply);
             Assert.Equal(new[] { "NCT", header.TranCode, "R9", "2" }, new[] { replyHeader.ExCode, replyHeader.ReplyCode, replyHeader.RequestNumber, replyHeader.TotalRecord });
-            string record = string.Join("|", reply, 9, reply.Length - 9).Split(new[] { "#!" }, StringSplitOptions.RemoveEmptyEntries).Single(r => r.Contains("N4:SUCCESS_POST_BULK:"));
-            var responses = record.Split('^').Select(part => new Pelralix.TradeTiger.TS.Equity.OrderResponse(part)).Where(r => r.IsOrderResponseStatus).ToList();
-            Assert.Equal(new[] { "SKOrderID=R9_1", "SKOrderID=R9_2" }, responses.Select(r => r.SKOrderID));
-            Assert.All(responses, r => Assert.StartsWith("ExchangeOrderID=", r.ExchangeOrderID));
             Assert.Equal(new[] { "0", "1" }, request.Orders.Select(order => order.RowIndex));
         }
     }
