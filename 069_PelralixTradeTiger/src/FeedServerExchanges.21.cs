@@ -129,9 +129,8 @@ namespace Pelralix.TradeTiger
                 {
                     case Constants.Segement.CASH:
                         // ToList takes a snapshot, so the set can change during the loop without
-                        // breaking the enumeration. A scrip that no market watch shows any more keeps
-                        // an empty list of watches (AddRemoveMarketWatchList) and is left out.
-                        List<string> lstNCScrip = NCExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
+                        // breaking the enumeration.
+                        List<string> lstNCScrip = NCExchange.ScripInMarketWatch.Keys.ToList();
                         if (tickerScrip.Count > 0)
                         {
                             tickerScrip.Clear();
@@ -148,7 +147,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstBCScrip = BCExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
+                        List<string> lstBCScrip = BCExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstBCScrip.Count > 0)
                         {
                             lstBCScrip.ForEach(delegate (string scripCode)
@@ -159,7 +158,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Segement.FUTURE:
-                        List<string> lstNFScrip = NFExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
+                        List<string> lstNFScrip = NFExchange.ScripInMarketWatch.Keys.ToList();
 
                         if (tickerScrip.Count > 0)
                         {
@@ -173,7 +172,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstBFScrip = BFExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
+                        List<string> lstBFScrip = BFExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstBFScrip.Count > 0)
                         {
                             lstBFScrip.ForEach(delegate (string scripCode)
@@ -182,7 +181,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstRNScrip = RNExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
+                        List<string> lstRNScrip = RNExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstRNScrip.Count > 0)
                         {
                             lstRNScrip.ForEach(delegate (string scripCode)
@@ -193,7 +192,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Segement.COMMODITY:
-                        List<string> lstMXScrip = MXExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
+                        List<string> lstMXScrip = MXExchange.ScripInMarketWatch.Keys.ToList();
 
                         if (tickerScrip.Count > 0)
                         {
@@ -207,7 +206,7 @@ namespace Pelralix.TradeTiger
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
-                        List<string> lstNXScrip = NXExchange.ScripInMarketWatch.Where(scrip => scrip.Value.Count > 0).Select(scrip => scrip.Key).ToList();
+                        List<string> lstNXScrip = NXExchange.ScripInMarketWatch.Keys.ToList();
                         if (lstNXScrip.Count > 0)
                         {
                             lstNXScrip.ForEach(delegate (string scripCode)

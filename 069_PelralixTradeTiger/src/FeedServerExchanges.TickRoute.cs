@@ -71,7 +71,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// A subscription's scrips in their exchange's market watch holder (Reference_OnFeedRequest): a subscribed scrip
         /// gets an entry with its tick (the item's own, else an empty tick of the exchange's kind) and, for a market
-        /// watch's scrip, the watch's name in ScripInMarketWatch; an unsubscribed one leaves that watch.
+        /// watch's scrip, the watch's name in ScripInMarketWatch; an unsubscribed one leaves that watch. A scrip of no
+        /// watch (a depth window's, a strategy leg's) is not put in ScripInMarketWatch, whose scrips the ticker lists.
         /// </summary>
         private void HoldScrips(IEnumerable<MarketWatchItem> scrips, bool isSubscribe)
         {
@@ -92,12 +93,14 @@ namespace Pelralix.TradeTiger
                         tick.ScripName = scrip.ScripName;
                         exchange.AddedMarketWatch.Add(scrip.ScripCode, new MarketWatchVO { CurrentTick = tick });
                     }
+                    if (string.IsNullOrEmpty(scrip.MarketWatchName))
+                        continue;
                     List<string> marketWatches;
                     if (!exchange.ScripInMarketWatch.TryGetValue(scrip.ScripCode, out marketWatches))
                         exchange.ScripInMarketWatch.Add(scrip.ScripCode, marketWatches = new List<string>());
                     if (!isSubscribe)
                         marketWatches.Remove(scrip.MarketWatchName);
-                    else if (!string.IsNullOrEmpty(scrip.MarketWatchName) && !marketWatches.Contains(scrip.MarketWatchName))
+                    else if (!marketWatches.Contains(scrip.MarketWatchName))
                         marketWatches.Add(scrip.MarketWatchName);
                 }
             }

@@ -232,5 +232,37 @@ namespace Pelralix.TradeTiger
         #region OrderNew
 
         #endregion
+
+        /// <summary>
+        /// show gird lines (moved from kind-d MainWindow.MWPieces1.43.Other with the next handler; the names they read
+        /// that no file holds are the MF watch's own: GridLinesVisibility its IsShowGridLines, the utility's
+        /// SetGridLineHiddenProperty its SetProperty, SaveMarketWatchInXmlFile its SaveDataToFile)
+        /// </summary>
+        private void mnuItemMFShowGridLine_Click(object sender, RoutedEventArgs e)
+        {
+            // This handler indexes the collection without a ContainsKey check, so it throws if no
+            // mutual-fund market watch has focus.
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].IsShowGridLines)
+            {
+                // Toggles gridlines: visible lines are hidden (false), hidden ones shown (true).
+                TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(false);
+            }
+            else
+            {
+                TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(true);
+            }
+        }
+
+        /// <summary>
+        /// Exports the last focused mutual-fund market watch to a file (its SaveDataToFile: an Excel file
+        /// the user picks); nothing happens if no such watch is registered.
+        /// </summary>
+        private void mnuItemSaveDataToFile_Click(object sender, RoutedEventArgs e)
+        {
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            {
+                TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveDataToFile();
+            }
+        }
     }
 }

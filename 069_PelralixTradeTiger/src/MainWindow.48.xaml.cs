@@ -26,15 +26,15 @@ namespace Pelralix.TradeTiger
             contextMenu.mnuItemScripMargin.Click += new System.Windows.RoutedEventHandler(mnuItemScripMargin_Click);
             contextMenu.mnuItemLoadScripList.Click += new System.Windows.RoutedEventHandler(mnuItemLoadScripList_Click);
             contextMenu.mnuItemSetAsTopBar.Click += new System.Windows.RoutedEventHandler(mnuItemSetAsTopBar_Click);
-            contextMenu.mnuItemImport.Click += new System.Windows.RoutedEventHandler(Import_click);
+            contextMenu.mnuItemImport.Click += new System.Windows.RoutedEventHandler(mnuItemImport_Click);
 
             contextMenu.mnuItemOptionPricing.Click += new System.Windows.RoutedEventHandler(mnuItemOptionPricing_Click);
 
             contextMenu.mnuItemHeatap.Click += new System.Windows.RoutedEventHandler(mnuItemHeatap_Click);
             contextMenu.mnuItemRemoveAllScrips.Click += new System.Windows.RoutedEventHandler(mnuItemRemoveAllScrips_Click);
-            contextMenu.mnuItemRemoveScrip.Click += new System.Windows.RoutedEventHandler(RemoveScrip_Click);
-            contextMenu.mnuItemSaveScripList.Click += new System.Windows.RoutedEventHandler(SaveScrip_Click);
-            contextMenu.mnuItemSaveToFile.Click += new System.Windows.RoutedEventHandler(Export_Click);
+            contextMenu.mnuItemRemoveScrip.Click += new System.Windows.RoutedEventHandler(mnuItemRemoveScrip_Click);
+            contextMenu.mnuItemSaveScripList.Click += new System.Windows.RoutedEventHandler(mnuItemSaveScripList_Click);
+            contextMenu.mnuItemSaveToFile.Click += new System.Windows.RoutedEventHandler(mnuItemSaveToFile_Click);
             contextMenu.mnuItemSell.Click += new System.Windows.RoutedEventHandler(mnuItemSell_Click);
             contextMenu.mnuItemShortSell.Click += new System.Windows.RoutedEventHandler(mnuItemShortSell_Click);
             contextMenu.mnuItemResearch.Click += new System.Windows.RoutedEventHandler(mnuItemResearch_Click);
@@ -90,10 +90,10 @@ namespace Pelralix.TradeTiger
             contextMenu.mnuItemRemoveAllScheme.Click += new System.Windows.RoutedEventHandler(mnuItemRemoveAllScheme_Click);
             contextMenu.mnuItemSaveSchemeList.Click += new System.Windows.RoutedEventHandler(mnuItemSaveSchemeList_Click);
             contextMenu.mnuItemLoadSchemeList.Click += new System.Windows.RoutedEventHandler(mnuItemLoadSchemeList_Click);
-            contextMenu.mnuItemSaveDataToFile.Click += new System.Windows.RoutedEventHandler(MFExport_Click);
+            contextMenu.mnuItemSaveDataToFile.Click += new System.Windows.RoutedEventHandler(mnuItemSaveDataToFile_Click);
 
 
-            contextMenu.mnuItemMFShowGridLine.Click += new System.Windows.RoutedEventHandler(MFGridLines_Click);
+            contextMenu.mnuItemMFShowGridLine.Click += new System.Windows.RoutedEventHandler(mnuItemMFShowGridLine_Click);
             //End
 
             InitializeContextMenuEventsForStrategyMarketWatch();
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
             mktCMenu.mnuItemCopy.Click += new System.Windows.RoutedEventHandler(mnuItemCopy_Click);
             mktCMenu.mnuchkItemBuy.Click += new RoutedEventHandler(mnuchkItemBuy_Click);
             mktCMenu.mnuchkItemSell.Click += new RoutedEventHandler(mnuchkItemSell_Click);
-            mktCMenu.mnuItemRemoveScrip.Click += new RoutedEventHandler(RemoveScrip_Click);
+            mktCMenu.mnuItemRemoveScrip.Click += new RoutedEventHandler(mnuItemRemoveScrip_Click);
             mktCMenu.mnuchkItemHeatap.Click += new RoutedEventHandler(mnuItemHeatap_Click);
 
             mktCMenu.mnuchkItemAddScheme.Click += new System.Windows.RoutedEventHandler(mnuchkItemAddScheme_Click);
@@ -206,6 +206,17 @@ namespace Pelralix.TradeTiger
         private void mnuItemGraphicalView_Click(object sender, RoutedEventArgs e)
         {
             contextMenu.mnuItemGraphicalView.IsChecked = Constants.isGraphicalView = !Constants.isGraphicalView;
+        }
+
+        /// <summary>
+        /// Moved from MainWindow.49.xaml.cs; the imported-files window it opens (AddImportedFilesWindow, which no file
+        /// holds) is the ribbon's import scrip list, Import_click.
+        /// </summary>
+        void mnuItemImport_Click(object sender, RoutedEventArgs e)
+        {
+            // Both arguments are passed as null, which opens the imported-files window without a
+            // sender or event.
+            Import_click(null, null);
         }
 
 

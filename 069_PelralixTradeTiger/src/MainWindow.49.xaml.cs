@@ -641,13 +641,6 @@ namespace Pelralix.TradeTiger
         }
         #endregion
 
-        void mnuItemImport_Click(object sender, RoutedEventArgs e)
-        {
-            // Both arguments are passed as null, which opens the imported-files window without a
-            // sender or event.
-            AddImportedFilesWindow(null, null);
-        }
-
         /// <summary>
         /// Service called from charts to open OptionChain Window
         /// </summary>

@@ -94,5 +94,49 @@ namespace Pelralix.TradeTiger
             return false;
         }
         
+
+        /// <summary>
+        /// Removes script in marketwatch (moved from kind-d MainWindow.MWPieces2.50.Other; the names it read that no file
+        /// holds are the watch's own: the focused watch of the collection, its checked rows (CheckedList) as the activated
+        /// items and their delete (DeleteSelectedRowsFromGrid), the selected rows checked first as the ribbon's Remove
+        /// does, the menu state IsControlUIEnabled as the Remove All item sets it, and the order actions' state
+        /// UpdateMenuState)
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemRemoveScrip_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Works on the market watch that last had focus, looked up by name, not on
+                // whichever window is active now. The lookup result is used without a null check,
+                // so a missing entry throws and is only logged below.
+                MarketWatchControl uCMrktWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                // Rows marked as activated take priority. If any exist, only those are removed and
+                // the plain grid selection is left alone. Otherwise the removal falls back to the
+                // selected rows.
+                if (uCMrktWatch.CheckedList != null && uCMrktWatch.CheckedList.Count > 0)
+                {
+                    uCMrktWatch.DeleteSelectedRowsFromGrid();
+                }
+                else
+                {
+                    chkUnchkSelectAllMarketWatchItems(true);
+                    uCMrktWatch.DeleteSelectedRowsFromGrid();
+                }
+                // The menu state is taken from the grid after removal. Reading it before would
+                // leave the items enabled for rows that are already gone.
+                if (uCMrktWatch.gridControl.GetSelectedRowHandles().Length == 0)
+                { IsControlUIEnabled(false); }
+                else
+                { IsControlUIEnabled(true); }
+                // Runs after the removal so the order window sees the selection that remains.
+                uCMrktWatch.UpdateMenuState(true);
+            }
+            catch (Exception ex)
+            {
+                _log.Log(ExceptionUtility.FormatExceptionMessage(ex));
+            }
+        }
     }
 }

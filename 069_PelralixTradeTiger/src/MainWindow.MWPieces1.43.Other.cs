@@ -137,37 +137,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// show gird lines
-        /// </summary>
-        private void mnuItemMFShowGridLine_Click(object sender, RoutedEventArgs e)
-        {
-            // This handler indexes the collection without a ContainsKey check, so it throws if no
-            // mutual-fund market watch has focus.
-            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].GridLinesVisibility)
-            {
-                // Toggles gridlines: if they are currently visible the hidden property is set to
-                // false, otherwise to true, as the utility defines it.
-                StaticUtility.SetGridLineHiddenProperty(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], false);
-            }
-            else
-            {
-                StaticUtility.SetGridLineHiddenProperty(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch], true);
-            }
-        }
-
-        /// <summary>
-        /// Exports the last focused mutual-fund market watch to an XML file; nothing happens if no
-        /// such watch is registered.
-        /// </summary>
-        private void mnuItemSaveDataToFile_Click(object sender, RoutedEventArgs e)
-        {
-            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
-            {
-                CommonFunctions.SaveMarketWatchInXmlFile(TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch]);
-            }
-        }
-
-        /// <summary>
         /// Hovering the new order window marks bulk orders as coming from the order screen.
         /// </summary>
         private void ToolWndCashReport_MouseEnter(object sender, MouseEventArgs e)

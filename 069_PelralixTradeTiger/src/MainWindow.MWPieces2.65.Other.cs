@@ -399,18 +399,6 @@ namespace Pelralix.TradeTiger
                 Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
         }
-        private void stgymktWatchControl_OnStgyMonitorShortcut(object shortcutkey)
-        {
-            execute_F7();
-        }
-        private void stgymktWatchControl_OnLoadScripShortCut(object shortcutkey)
-        {
-            execute_ctl_F4_1();
-        }
-        private void stgymktWatchControl_OnAddCombinatioons(object shortcutkey)
-        {
-            AddCombitionation();
-        }
         /// <summary>
         /// Creates a strategy watch with its handlers, registers it under key and docks it.
         /// Dictionary.Add throws on a duplicate key, so that call returns null and leaves no
@@ -450,10 +438,6 @@ namespace Pelralix.TradeTiger
             }
             return null;
         }
-        private void stgymktWatchControl_OnSaveScripListShortCut(object shortcutkey)
-        {
-            execute_CTRL_F3();
-        }
         /// <summary>
         /// Builds the key from the current StgyMarketWatchIndex, then increments it, so each call
         /// gets a new key. For example, index 3 gives StrategyWatch_3 and leaves 4.
@@ -484,112 +468,6 @@ namespace Pelralix.TradeTiger
                 title = "StrategyWatch_" + (StgyMarketWatchIndex.ToString());
 
                 StrategyMarketWatchControl stgyWatchControl = CreateBlankStgyMktWatchWindow(title, true);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
-            }
-        }
-        public void stgymktWatchControl_OnAddInMarketWatch(StrategyMarketWatchControl sender, AddStgyScripControl.CScripCombination comb, string caption)
-        {
-            try
-            {
-                // The mode is filled before the UI update, and on any thread.
-                TradeTigerTerminal.Globals.GetDicGraphCollection(Utility.SessionId).FillMode(sender, comb, true);
-
-                // Title, caption and the Delete state are updated only on the UI thread; off that
-                // thread, the queued delegate is empty, so none of them change.
-                if (Thread.CurrentThread == this.Dispatcher.Thread)
-                {
-                    // The indexer is expected to give null for an unknown key, which skips the
-                    // caption update.
-                    if (dockSiteMain.ToolWindows[sender.ToolWindowKey] != null)
-                    {
-                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Title = caption;
-                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Caption = caption;
-                    }
-                    if (sender.gridControl.VisibleRowCount > 0)
-                    {
-                        IsDeleteActiveControlSetEnable(true);
-                    }
-                    else
-                    {
-                        IsDeleteActiveControlSetEnable(false);
-                    }
-                }
-                else
-                {
-                    System.Windows.Threading.DispatcherOperation op = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
-                    {
-
-                    });
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
-            }
-        }
-        public void stgymktWatchControl_OnScripListSaved(string MktName, string fileName)
-        {
-            try
-            {
-                string saveFileName = string.Empty;
-                string fileNameTitle = Utilities.Utility.GetFileTitle(fileName);
-                // Keeps only the text after the last '#'. For example, a title of grp#Banks
-                // becomes Banks.
-                if (fileNameTitle.Contains('#'))
-                {
-                    string[] split = fileNameTitle.Split(new Char[] { '#' });
-                    int len = split.Count();
-                    fileNameTitle = split[len - 1];
-                }
-                saveFileName = fileNameTitle;
-                // The title is computed before this check, so GetFileTitle receives fileName even
-                // when it is null or empty.
-                if (!string.IsNullOrEmpty(fileName))
-                {
-                    // Renames the first MarketWatch-kind tool window, which need not be the panel
-                    // that saved the list.
-                    var toolWindow = dockSiteMain.ToolWindows.FirstOrDefault(t => t.ToolWindowKind == ToolWindowKind.MarketWatch);
-                    if (toolWindow != null)
-                    {
-                        toolWindow.Title = (saveFileName);
-                        toolWindow.Caption = saveFileName;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
-            }
-        }
-        /// <summary>
-        /// Removes the given scrips from the session graph collection unless the list is the
-        /// all-market-watch list, whose name causes nothing to be removed.
-        /// </summary>
-        public void stgymktWatchControl_OnMultipleScripRemoved(object sender, String mktName, List<MarketWatchItem> marketWatchItems)
-        {
-
-            List<MarketWatchItem> delSrips = new List<MarketWatchItem>();
-            try
-            {
-                // marketWatchItems must not be null; a null list throws and is logged.
-                marketWatchItems.ForEach(mwItem =>
-                {
-
-                    if (mktName != TradeTigerTerminal.GetTTDynamicMessages("TTResource", "ALLMARKETWATCH"))
-                        delSrips.Add(mwItem);
-                });
-                if (delSrips.Count > 0)
-                {
-                    List<MarketWatchItem> removedScrips = TradeTigerTerminal.Globals.GetDicGraphCollection(Utility.SessionId).RemoveScrips(delSrips, false, Constants.TTModules.StrategyMarketWatch);
-                }
-
-            }
-            catch (ArgumentOutOfRangeException ex)
-            {
-                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
             }
             catch (Exception ex)
             {

@@ -66,13 +66,22 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// A new strategy watch under key (NewStgyMarketWatch_Click): kept in the feed's strategy watch collection, made
-        /// the last focused one and docked; the next watch takes the next index. Its F4 and its grid's context menu reach
-        /// the strategy setting screen (as the first commit's CreateBlankStgyMktWatchWindow hooks them).
+        /// the last focused one and docked; the next watch takes the next index. Its events (removed and added pairs, its
+        /// saved list, the keys F3, Ctrl+F3, F4, Ctrl+F4 and F7) and its grid's context menu are hooked to the main
+        /// window's handlers as the first commit's CreateBlankStgyMktWatchWindow hooks them.
         /// </summary>
         private StrategyMarketWatchControl NewStrategyMarketWatch(string key, bool isColumnVisibilitySet)
         {
             StrategyMarketWatchControl stgyWatch = new StrategyMarketWatchControl();
+            stgyWatch.OnMultipleScripRemoved += stgymktWatchControl_OnMultipleScripRemoved;
+            stgyWatch.OnAddInMarketWatch += stgymktWatchControl_OnAddInMarketWatch;
+            stgyWatch.OnScripListSaved += stgymktWatchControl_OnScripListSaved;
+            stgyWatch.OnAddCombinatioons += stgymktWatchControl_OnAddCombinatioons;
+            stgyWatch.OnSaveScripListShortCut += stgymktWatchControl_OnSaveScripListShortCut;
+            stgyWatch.OnLoadScripShortCut += stgymktWatchControl_OnLoadScripShortCut;
             stgyWatch.OnStgySettingShortcut += stgymktWatchControl_OnStgySettingShortcuthancler;
+            stgyWatch.OnStgyMonitorShortcut += stgymktWatchControl_OnStgyMonitorShortcut;
+            stgyWatch.ToolWindowKey = key;
             stgyWatch.Caption = key;
             stgyWatch.grdView.ContextMenu = stgycontextMenu.cmStgyMarketWatch;
             TradeTigerClient.Reference.FeedServerExchanges.DicStgyMarketWatchCollection[key] = stgyWatch;

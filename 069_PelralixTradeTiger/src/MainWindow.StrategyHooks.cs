@@ -1,5 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.StrategyMarketWatch;
 using Pelralix.TradeTiger.StrategySetting;
 
 namespace Pelralix.TradeTiger
@@ -7,9 +17,14 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The strategy watch's and strategy monitor's hook-ups to the strategy setting screen, moved out of kind-d pieces:
     /// the strategy block of MainWindow.48's InitializeContextMenuEvents (the context menu's items, the piece's next
-    /// call being InitializeContextMenuEventsForStrategyMarketWatch, which no file held), the watch's F4 handler of
-    /// MainWindow.65 (its execute_F4_2 is the menu's CreateStrategySettingForm) and MainWindow.66's edit of a
-    /// monitored strategy (its tool window the settings one, its form filled by EditStrategy).
+    /// call being InitializeContextMenuEventsForStrategyMarketWatch, which no file held), the watch's handlers of
+    /// MainWindow.65 that CreateBlankStgyMktWatchWindow hooks (NewStrategyMarketWatch hooks them the same way; the names
+    /// they read that no file holds are the ribbon's: execute_F4_2 the menu's CreateStrategySettingForm, execute_F7 the
+    /// strategy monitor's DisplayStgyMonitor, execute_ctl_F4_1 the load's CreateAndAddToolWindow_LoadStrategyMarketWatchScrip,
+    /// execute_CTRL_F3 the save's OpenBestRateBuySell, AddCombitionation the menu's CreateStrategyCombinationForm, the
+    /// session's FillMode/RemoveScrips the feed's AddRemoveScripsInStgyMarketWatch/SubscribeUnsubscribeScrip, GetFileTitle
+    /// Path.GetFileNameWithoutExtension, the dynamic message the window's resource of that key) and MainWindow.66's edit
+    /// of a monitored strategy (its tool window the settings one, its form filled by EditStrategy).
     /// </summary>
     public partial class MainWindow
     {
@@ -32,6 +47,138 @@ namespace Pelralix.TradeTiger
         private void stgymktWatchControl_OnStgySettingShortcuthancler(object shortcutkey)
         {
             CreateStrategySettingForm();
+        }
+
+        private void stgymktWatchControl_OnStgyMonitorShortcut(object shortcutkey)
+        {
+            DisplayStgyMonitor();
+        }
+        private void stgymktWatchControl_OnLoadScripShortCut(object shortcutkey)
+        {
+            CreateAndAddToolWindow_LoadStrategyMarketWatchScrip();
+        }
+        private void stgymktWatchControl_OnAddCombinatioons(object shortcutkey)
+        {
+            CreateStrategyCombinationForm();
+        }
+        private void stgymktWatchControl_OnSaveScripListShortCut(object shortcutkey)
+        {
+            OpenBestRateBuySell();
+        }
+        public void stgymktWatchControl_OnAddInMarketWatch(StrategyMarketWatchControl sender, AddStgyScripControl.CScripCombination comb, string caption)
+        {
+            try
+            {
+                // The mode is filled before the UI update, and on any thread.
+                TradeTigerClient.Reference.FeedServerExchanges.AddRemoveScripsInStgyMarketWatch(sender, comb, true);
+
+                // Title, caption and the Delete state are updated only on the UI thread; off that
+                // thread, the queued delegate is empty, so none of them change.
+                if (Thread.CurrentThread == this.Dispatcher.Thread)
+                {
+                    // The indexer is expected to give null for an unknown key, which skips the
+                    // caption update.
+                    if (dockSiteMain.ToolWindows[sender.ToolWindowKey] != null)
+                    {
+                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Title = caption;
+                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Caption = caption;
+                    }
+                    if (sender.gridControl.VisibleRowCount > 0)
+                    {
+                        IsDeleteActiveControlSetEnable(true);
+                    }
+                    else
+                    {
+                        IsDeleteActiveControlSetEnable(false);
+                    }
+                }
+                else
+                {
+                    System.Windows.Threading.DispatcherOperation op = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
+                    {
+
+                    });
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
+            }
+        }
+        public void stgymktWatchControl_OnScripListSaved(string MktName, string fileName)
+        {
+            try
+            {
+                string saveFileName = string.Empty;
+                string fileNameTitle = Path.GetFileNameWithoutExtension(fileName);
+                // Keeps only the text after the last '#'. For example, a title of grp#Banks
+                // becomes Banks.
+                if (fileNameTitle.Contains('#'))
+                {
+                    string[] split = fileNameTitle.Split(new Char[] { '#' });
+                    int len = split.Count();
+                    fileNameTitle = split[len - 1];
+                }
+                saveFileName = fileNameTitle;
+                // The title is computed before this check, so GetFileNameWithoutExtension receives fileName even
+                // when it is null or empty.
+                if (!string.IsNullOrEmpty(fileName))
+                {
+                    // Renames the first MarketWatch-kind tool window, which need not be the panel
+                    // that saved the list.
+                    var toolWindow = dockSiteMain.ToolWindows.FirstOrDefault(t => t.ToolWindowKind == ToolWindowKind.MarketWatch);
+                    if (toolWindow != null)
+                    {
+                        toolWindow.Title = (saveFileName);
+                        toolWindow.Caption = saveFileName;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
+            }
+        }
+        /// <summary>
+        /// Removes the given scrips from the session graph collection unless the list is the
+        /// all-market-watch list, whose name causes nothing to be removed.
+        /// </summary>
+        public void stgymktWatchControl_OnMultipleScripRemoved(object sender, String mktName, List<MarketWatchItem> marketWatchItems)
+        {
+
+            List<MarketWatchItem> delSrips = new List<MarketWatchItem>();
+            try
+            {
+                // marketWatchItems must not be null; a null list throws and is logged.
+                marketWatchItems.ForEach(mwItem =>
+                {
+
+                    if (mktName != TryFindResource("ALLMARKETWATCH") as string)
+                        delSrips.Add(mwItem);
+                });
+                if (delSrips.Count > 0)
+                {
+                    List<MarketWatchItem> removedScrips = TradeTigerClient.Reference.FeedServerExchanges.SubscribeUnsubscribeScrip(delSrips, false, Constants.TTModules.StrategyMarketWatch);
+                }
+
+            }
+            catch (ArgumentOutOfRangeException ex)
+            {
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Instance.Error(ExceptionUtility.FormatException(ex), MethodBase.GetCurrentMethod().Name);
+            }
+        }
+
+        /// <summary>
+        /// Enables or disables the strategy tab's Remove button (the strategy watch's add and its rows: a watch with no
+        /// rows has nothing to remove).
+        /// </summary>
+        private void IsDeleteActiveControlSetEnable(bool isEnabled)
+        {
+            sbtnRemoveStgyScrip.IsEnabled = isEnabled;
         }
 
         void stgyMonitor_OnEditStgy(CStrategyMaster oStgyMaster)

@@ -1,5 +1,6 @@
 using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
+using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
 
@@ -7,7 +8,9 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Members that the add-scrip pane's opener (CreateAddScripToolWindow, MainWindow.Watch.2.cs), its picks' handler
-    /// (TradeTigerClient.AddScripControl_OnAddScrip) and the ribbon's Save and Load scrip list handlers (MainWindow.Watch.58.cs) read and that no piece declares, written from their calls.
+    /// (TradeTigerClient.AddScripControl_OnAddScrip), the ribbon's Save and Load scrip list handlers (MainWindow.Watch.58.cs)
+    /// and the context menu's Save Scrip List and Save To File (MainWindow.41: SaveScripListForCMW) read and that no piece
+    /// declares, written from their calls.
     /// </summary>
     public partial class MainWindow
     {
@@ -39,6 +42,78 @@ namespace Pelralix.TradeTiger
             toolWindow.Visibility = Visibility.Visible;
             toolWindow.Activate();
             return toolWindow.IsOpen;
+        }
+
+        /// <summary>
+        /// The user's save of a watch's scrip list (SaveScripListForCMW, for a watch whose name the user gives): the
+        /// watch's own save (MarketWatchControl.ScripListSave).
+        /// </summary>
+        private void OpenCloudPopupWindow(MarketWatchControl marketWatch, object args)
+        {
+            marketWatch.ScripListSave();
+        }
+
+        /// <summary>
+        /// The texts SaveScripListForCMW compares and logs: no file gives them, so they hold their own names, but the
+        /// scrip list menus' two entries, Load and Remove (as CreateLoadRemoveScripList makes them for each list).
+        /// </summary>
+        private static class CommonStrings
+        {
+            public const string CMarketWtchIsNull = "CMarketWtchIsNull";
+            public const string Falsestring = "Falsestring";
+            public const string LastFocusedMktWtch = "LastFocusedMktWtch";
+            public const string UserStr = "UserStr";
+            public const string DefaultMWName = "DefaultMWName";
+            public const string ScriptWatchFileHeader = "Load";
+            public const string ScriptWatchFileFooter = "Remove";
+            public const string TestMktName = "TestMktName";
+            public const string TestFlashMktName = "TestFlashMktName";
+            public const string SaveScripListErr = "SaveScripListErr";
+        }
+
+        /// <summary>The market watches SaveScripListForCMW reads: the feed's, with a watch's name as loaded from the cloud.</summary>
+        private sealed class CoreUtilities
+        {
+            public static CoreUtilities GetInstance()
+            {
+                return new CoreUtilities();
+            }
+
+            public System.Collections.Generic.Dictionary<string, MarketWatchControl> DicMarketWatchCollection
+            {
+                get { return TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection; }
+            }
+
+            /// <summary>
+            /// The title of a watch loaded from the cloud (isLoaded), as the layout's restore titles such a window
+            /// (CustomMWTitlePrefix and its name); empty for a watch that was not loaded so.
+            /// </summary>
+            public string GetCloudFormatedMWName(MarketWatchControl marketWatch)
+            {
+                return marketWatch.isLoaded ? Constants.CustomMWTitlePrefix + marketWatch.Caption : string.Empty;
+            }
+        }
+
+        /// <summary>The context menu's scrip list actions on a market watch (SaveScripListForCMW, mnuItemSaveToFile_Click).</summary>
+        private static class MarketWatchUtilitiesWPF
+        {
+            /// <summary>Saves the scrip list of the watch under that key (MarketWatchControl.ScripListSave).</summary>
+            public static void SaveScripListForCMW(MainWindow window, string marketWatchKey, bool isSave)
+            {
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[marketWatchKey].ScripListSave();
+            }
+
+            /// <summary>The scrip list menu's entry of that kind (Load or Remove) for the list under its new name.</summary>
+            public static void RenameScripListForCMW(MainWindow window, string entry, string title, RibbonMenuItem menu)
+            {
+                window.CreateMnuItemforScripList(entry, title, menu);
+            }
+
+            /// <summary>Exports the watch's rows to a file the user names (MarketWatchControl.ExportToExcel).</summary>
+            public static void SaveMarketWatchToFile(MarketWatchControl marketWatch)
+            {
+                marketWatch.ExportToExcel();
+            }
         }
 
         /// <summary>

@@ -18,6 +18,9 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// <summary>Whether the watch is saved as a new one (the option chain clears it when it rebuilds the list).</summary>
         public bool IsSaveNew { get; set; }
 
+        /// <summary>Whether the watch's scrips wait to be saved (the context menu's Save Scrip List, MainWindow.SaveScripListForCMW, clears it).</summary>
+        public bool SaveScripsFlag { get; set; }
+
         /// <summary>
         /// Enables or disables the order actions for the focused row (false when the grid is empty): the watch's
         /// OnEnableDisableOnMarketWatch; null while nothing is hooked to it.
