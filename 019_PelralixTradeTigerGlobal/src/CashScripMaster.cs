@@ -128,6 +128,9 @@ namespace Pelralix.TradeTiger.Global
 					// the DFT master's shares are until a company record names one.
 					this.ScripName = this.Symbol;
 					this.CompanyName = string.Empty;
+					// Nor does it name the indices the scrip belongs to: its index list is empty (the relative strength
+					// page's index pickers read every scrip's list).
+					this.IndexList = string.Empty;
 				}
 			}
 			catch (Exception ex)

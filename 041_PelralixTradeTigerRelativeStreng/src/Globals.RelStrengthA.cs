@@ -21,7 +21,8 @@ namespace Pelralix.TradeTiger.Global
         public static bool AskForCurrentDataMessageByType { get; set; }
 
         /// <summary>
-        /// The index code of the last relative strength request.
+        /// The index code of the last relative strength request (Go's live request, answered from the feed or the held
+        /// rows); the page keeps the answer's rows under it.
         /// </summary>
         public static string RS_LAST_REQUEST_IDX { get; set; } = string.Empty;
 

@@ -125,6 +125,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         // previous-state save below still runs when it fails.
                         if (Globals.IsValidDate(strIndexCode, cmbTimePeriod.Text))
                         {
+                            Globals.RS_LAST_REQUEST_IDX = strIndexCode;
                             List<RSIDataSelective> tempRSData = Globals.GetSPOutputFormat(strIndexCode);
                             // Only index data is looked up on this path; scrip output is not
                             // consulted.

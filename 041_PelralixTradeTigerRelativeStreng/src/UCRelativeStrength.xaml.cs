@@ -127,11 +127,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
 
         /// <summary>
-        /// Fills the index pickers and the expiry list.
+        /// Fills the index pickers, the expiry list and the time periods (LoadComboBoxTimePeriod selects the first,
+        /// the live band Go asks the feed for). Its selection handler's request goes nowhere yet: the client hooks
+        /// OnFeedRequest once the page is made.
         /// </summary>
         private void InitializeControls()
         {
             FillData();
+            LoadComboBoxTimePeriod();
         }
 
 
@@ -144,9 +147,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
             DrawRSChart(_rsDisplayList);
         }
 
+        /// <summary>
+        /// Rows that name no index (the feed's answer names none) are the rows of the index of the page's last request,
+        /// under which they are kept and Go finds them held.
+        /// </summary>
         private void ProRsCode(RSIDataEventArg[] batch)
         {
             List<RSIDataSelective> rows = batch.Where(b => b != null).SelectMany(b => b.RSIData).ToList();
+            rows.ForEach(row => row.IndexCode = row.IndexCode ?? Globals.RS_LAST_REQUEST_IDX);
             ProcessAddToRsDictionary(rows);
             _rsDisplayList = rows;
             DrawRSChart(rows);
