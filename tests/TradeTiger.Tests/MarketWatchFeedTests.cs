@@ -69,6 +69,8 @@ namespace TradeTiger.Tests
             }
         }
 
+        // A subscription as Reference_OnFeedRequest writes it (session 7). That writer is a private method of
+        // FeedServerExchanges, whose fields hold WPF types, so it does not load under Mono; no class that loads writes one.
         private static string Subscription(int code, string exchange, params string[] scrips)
         {
             return "T=TRequestSplit7RequestSplit" + code + "RequestSplit" + string.Join("|", scrips) + "RequestSplitTRequestSplit" + exchange + "RequestEnd";
@@ -103,9 +105,12 @@ namespace TradeTiger.Tests
         }
 
         // An NF contract added to a watch ticks in the layout that its row's tick, NFTick (MainWindow.NewMarketWatchTick),
-        // parses by position (Constants.NFTickStruct), open interest included (field 30 on). NFTick.ParseFeed calls
-        // Utility's extensions, whose class does not load under Mono, so the record is read with the feed's NF7208, which
-        // reads fields 8 to 40 where NFTick does.
+        // parses by position (Constants.NFTickStruct), open interest included (field 30 on). NFTick.ParseFeed reads the
+        // fields through Global.Utility's extensions (ToInt32, ToLong, ToSingle), whose class does not load under Mono (its
+        // fields WPFParent and baseWindow are WPF Windows); held as objects, its type initializer still throws wherever it
+        // runs, since it reads the string table (A.VVD.A, the market time zone's id), whose resource is in no file; and the
+        // tick's High and Low setters go through Utility.WPFParent's dispatcher. So the record is read with the feed's
+        // NF7208, which reads fields 8 to 40 where NFTick does.
         [Fact]
         public void ASubscribedNFContractTicksInTheFnoLayoutWithItsLastPriceAndOpenInterest()
         {
