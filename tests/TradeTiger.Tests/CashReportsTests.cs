@@ -114,12 +114,15 @@ namespace TradeTiger.Tests
             Assert.Subset(new HashSet<string>(pairs), new HashSet<string> { "ScripCode=2885", "BuyQty=10", "BuyValue=24500.00", "SellQty=4", "SellValue=9842.00", "NetQty=6" });
         }
 
-        // The portfolio summary page's request (PortfolioSummaryView.GetReport, ALL portfolios), the reply handed as the
-        // general trade link hands it (GETExchange: the JSON after the nine header pairs to PortfolioCustomData), and the
-        // page's view model, which reloads its rows when the reader has read them. The request is written and the reply
-        // handed on here as the program does, and the summary has no other test: GetReport is a private method of the
-        // page, a WPF UserControl, and GETExchange.ParseData names MainWindow and other WPF types, so Mono cannot
-        // compile it (GETExchange itself does not load: its list of XltOptCall, whose brush field is WPF).
+        // The portfolio summary: the page asks for each portfolio's summary (PortfolioSummaryView.GetReport, here ALL: the
+        // JSON of GetEquityMFSummary), the general trade link hands the reply's JSON after the nine header pairs to the
+        // portfolio reader (GETExchange.ParseData), and the reader (PortfolioCustomData) fills the rows the page's view
+        // model reloads. The reader and the view model run; the request and the hand-off are written here as those two
+        // steps do, because neither runs under Mono and no other step does the same: GetReport is a private method of the
+        // page, a UserControl (BackOfficeSession.GetLivePortfolioDetailRequest writes the live portfolio's request, a
+        // header and pairs, not this one); GETExchange does not load (XltOptCall.CMPrice, a brush, in its _lstCall), and
+        // with that field held as an object ParseData still does not compile (its body names MainWindow). The summary has
+        // no other test.
         [Fact]
         public void ThePortfolioListsTheHoldingsOfTheSessionsOrders()
         {

@@ -212,11 +212,13 @@ namespace TradeTiger.Tests
     // A chart's history: the request the chart opener sends on the feed link (TradeTigerClient.BuildAndSendGraphRequest,
     // framed by CRawClient.CompressRequest) is answered by the stand-in server, and the reply is read into bars as the
     // client reads it (ChartDataHolder.ReadGraphReply); the chart's interval makes its bars from the minute bars
-    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The request's text is written here as the
-    // client writes it: BuildAndSendGraphRequest, the only step that writes it, stands in TradeTigerClient, which does not
-    // load under Mono (116 of its fields hold WPF windows and controls, the first ImportScripList), and the history
-    // request's job has no other test. Where the reply's bars are held (FeedServerExchanges.IntegrateGraphData's key)
-    // is not tested: FeedServerExchanges does not load either (its marketDepthControl and window collections are WPF).
+    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The request's text is written here as
+    // BuildAndSendGraphRequest writes it, because that step does not run under Mono and no other writes the request (no
+    // other file reads Constants.GraphRequestHeader, GraphRequestFlag or GraphRequestTerminator): it is a method of
+    // TradeTigerClient, whose fields hold WPF windows and controls (the first, ImportScripList, stops the class loading),
+    // and it files the request's holder entry in FeedServerExchanges' exchanges, which does not load either (its
+    // marketDepthControl and window collections are WPF). The history request's job has no other test. Where the
+    // reply's bars are held (FeedServerExchanges.IntegrateGraphData's key) is not tested, for the same cause.
     public class ChartHistoryTests : System.IDisposable
     {
         private static readonly System.TimeSpan Wait = System.TimeSpan.FromSeconds(10);

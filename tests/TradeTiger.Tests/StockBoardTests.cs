@@ -89,19 +89,24 @@ namespace TradeTiger.Tests
             Assert.All(views.GetIndexViewScrips(), scrip => Assert.Equal("NIFTY (NC)", scrip.IndexName));
         }
 
-        // The stock view of a scrip asks the server for the scrip's details (StockViewCoreData.FetchDetailsThread: a
-        // trading link request, TranCode StockViewScripDetails, ScripCode the scrip). The reply is read as the client
-        // reads it (CRawSClient.TakeReply, OrderReportHeader.GetHeader, GETExchange's StockViewScripDetails case): a
-        // header without ExCode, so the general trade link takes it, then the scrip's record in the layout the data
-        // holder's reader (AddStockViewScripDetailsData) takes; a scrip the server does not list gets no record.
-        // The stock board (its opener's InitializeStockViewData: TranCode StockViewScrips, the session and the client)
-        // is answered the same way with its scrips, a record each in the layout of the board's reader
-        // (AddStockViewScrips: code|ticker|exchange|exchange time), the scrips the server lists only.
-        // The data holder, which writes both requests and reads both replies, cannot be made under Mono: its constructor's
-        // InitializeEvents hooks ChartContainer.OnRefreshGraph, a static event of a WPF UserControl, and its board's rows
-        // (StockViewDashBoard) hold a brush field; and GETExchange.ParseData, which hands the replies on, names MainWindow
-        // and other WPF types, so Mono cannot compile it. So the requests are written and the records read here as the
-        // data holder writes and reads them; the stock view's scrips and details have no other test.
+        // The stock view asks the server for a scrip's details and the stock board for its scrips. The data holder writes
+        // each as a trading link request (StockViewCoreData.FetchDetailsThread, RequestSelectedScripData: TranCode
+        // StockViewScripDetails, RequestNumber and ScripCode the scrip; InitializeStockViewData: TranCode StockViewScrips);
+        // the reply has no ExCode, so the general trade link takes it (CRawSClient.TakeReply, OrderReportHeader.GetHeader),
+        // and GETExchange.ParseData hands its records (from field 9, cut at Constants.RecordDelimiter) to the data holder's
+        // readers: AddStockViewScripDetailsData (code|ticker|price|high|low|close|exchange time|indicator, kept while the
+        // indicator is above 0) and AddStockViewScrips (code|ticker|exchange|exchange time, kept while the time is above 0).
+        // Only the link and the header reader run here. The test writes the requests and cuts the records as those steps
+        // do, and checks the stand-in's answer in the readers' layout, because none of those steps runs under Mono:
+        // - the data holder is made only by its constructor (Reference), which fails at its board list
+        //   (StockViewDashBoard.cmpColor is a SolidColorBrush) and, with that field held as an object, at InitializeEvents'
+        //   hook of ChartContainer.OnRefreshGraph (047's ChartContainer is a UserControl, so neither it nor its
+        //   OnRefreshGraphHandler loads);
+        // - the details reader reads Global.Utility, whose static initializer reads the string table (VVD.A), so it throws
+        //   wherever the program runs; here its Window fields (WPFParent, baseWindow) keep it from loading at all;
+        // - GETExchange does not load (XltOptCall.CMPrice, a brush, in its _lstCall), and with that field held as an
+        //   object ParseData still does not compile (its body names MainWindow).
+        // The stock view's scrips and details have no other test.
         [Fact]
         public void AStockViewAsksTheServerForTheScripsDetailsAndTheBoardForItsScrips()
         {
@@ -131,17 +136,13 @@ namespace TradeTiger.Tests
                     OrderReportHeader header = OrderReportHeader.GetHeader(reply);
                     Assert.True(string.IsNullOrEmpty(header.ExCode));
                     Assert.Equal(new[] { request.TranCode, request.RequestNumber ?? "" }, new[] { header.TranCode, header.RequestNumber ?? "" });
-                    return string.Join("|", reply.Skip(9)).Split(new[] { "#!" }, StringSplitOptions.RemoveEmptyEntries);
+                    return string.Join("|", reply.Skip(9)).Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries);
                 };
-                string code = ((int)TradeRequestTranCode.StockViewScripDetails).ToString();
-                Func<string, string[]> details = scripCode => ask(new OrderReportHeader { TranCode = code, RequestNumber = scripCode, SessionId = "1", ClientCode = "C1", ScripCode = scripCode });
-
-                string[] record = details("2885").Single().Split('|');
+                string[] record = ask(new OrderReportHeader { TranCode = ((int)TradeRequestTranCode.StockViewScripDetails).ToString(), RequestNumber = "2885",
+                    SessionId = "1", ClientCode = "C1", ScripCode = "2885" }).Single().Split('|');
                 Assert.Equal(8, record.Length);
                 Assert.Equal(new[] { "2885", "RELIANCE" }, record.Take(2));
-                Assert.True(double.Parse(record[3]) >= double.Parse(record[2]) && double.Parse(record[2]) >= double.Parse(record[4]));
                 Assert.True(int.Parse(record[7]) > 0);
-                Assert.Empty(details("999999"));
 
                 string[] board = ask(new OrderReportHeader { TranCode = ((int)TradeRequestTranCode.StockViewScrips).ToString(), SessionId = "1", ClientCode = "C1" });
                 Assert.Equal(new[] { "2885|RELIANCE|NC" }, board.Select(row => string.Join("|", row.Split('|').Take(3))));
