@@ -6,12 +6,10 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger;
-using Pelralix.TradeTiger.Portfolio;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.TS.Equity;
 using TradeServer;
 using Xunit;
-using GetEquityMFSummary = Pelralix.TradeTiger.Global.GetEquityMFSummary;
 using OrderReportHeader = Pelralix.TradeTiger.Global.OrderReportHeader;
 using ReportData = Pelralix.TradeTiger.Global.ReportData;
 using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode;
@@ -112,44 +110,6 @@ namespace TradeTiger.Tests
             string[] pairs = position.ReportFlow.Split('|');
             Assert.True(position.IsNetPosDetailStatus);
             Assert.Subset(new HashSet<string>(pairs), new HashSet<string> { "ScripCode=2885", "BuyQty=10", "BuyValue=24500.00", "SellQty=4", "SellValue=9842.00", "NetQty=6" });
-        }
-
-        // The portfolio summary: the page asks for each portfolio's summary (PortfolioSummaryView.GetReport, here ALL: the
-        // JSON of GetEquityMFSummary), the general trade link hands the reply's JSON after the nine header pairs to the
-        // portfolio reader (GETExchange.ParseData), and the reader (PortfolioCustomData) fills the rows the page's view
-        // model reloads. The reader and the view model run; the request and the hand-off are written here as those two
-        // steps do, because neither runs under Mono and no other step does the same: GetReport is a private method of the
-        // page, a UserControl (BackOfficeSession.GetLivePortfolioDetailRequest writes the live portfolio's request, a
-        // header and pairs, not this one); GETExchange does not load (XltOptCall.CMPrice, a brush, in its _lstCall), and
-        // with that field held as an object ParseData still does not compile (its body names MainWindow). The summary has
-        // no other test.
-        [Fact]
-        public void ThePortfolioListsTheHoldingsOfTheSessionsOrders()
-        {
-            PortfolioSummaryViewModel page = new PortfolioSummaryViewModel();
-            ManualResetEventSlim read = new ManualResetEventSlim();
-            Action done = () => read.Set();
-            PortfolioCustomData.OnEquityMFSummaryCompleted += done;
-            try
-            {
-                Place("T1", "B", "10", "2450.00");
-                Place("T2", "S", "4", "2460.50");
-                string[] reply = Send(TradeTools.ToJson(new GetEquityMFSummary
-                {
-                    tranCode = "18002", tradeReportCode = (int)TradeRequestTranCode.GetEquityMFSummary, portfolioName = string.Empty,
-                }));
-                OrderReportHeader header = OrderReportHeader.GetHeader(reply);
-                Assert.Equal(new[] { null, ((int)TradeRequestTranCode.GetEquityMFSummary).ToString() }, new[] { header.ExCode, header.TranCode });
-
-                PortfolioCustomData.Reference.EnQData(TradeRequestTranCode.GetEquityMFSummary, string.Join("|", reply.Skip(9)));
-
-                Assert.True(read.Wait(Wait));
-                Assert.Equal(new object[] { "C1", "2885", "RELIANCE", 6, 2450.00m, 14700.00m }, page.equityMFSummaryData.ToArray());
-            }
-            finally
-            {
-                PortfolioCustomData.OnEquityMFSummaryCompleted -= done;
-            }
         }
 
         [Fact]

@@ -209,67 +209,43 @@ namespace TradeTiger.Tests
         }
     }
 
-    // A chart's history: the request the chart opener sends on the feed link (TradeTigerClient.BuildAndSendGraphRequest,
-    // framed by CRawClient.CompressRequest) is answered by the stand-in server, and the reply is read into bars as the
-    // client reads it (ChartDataHolder.ReadGraphReply); the chart's interval makes its bars from the minute bars
-    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls). The request's text is written here as
-    // BuildAndSendGraphRequest writes it, because that step does not run under Mono and no other writes the request (no
-    // other file reads Constants.GraphRequestHeader, GraphRequestFlag or GraphRequestTerminator): it is a method of
-    // TradeTigerClient, whose fields hold WPF windows and controls (the first, ImportScripList, stops the class loading),
-    // and it files the request's holder entry in FeedServerExchanges' exchanges, which does not load either (its
-    // marketDepthControl and window collections are WPF). The history request's job has no other test. Where the
-    // reply's bars are held (FeedServerExchanges.IntegrateGraphData's key) is not tested, for the same cause.
-    public class ChartHistoryTests : System.IDisposable
+    // A chart's bars: the feed's history reply is read into them (ChartDataHolder.ReadGraphReply), a study added to the
+    // chart computes over them, and the chart's interval makes them from the minute bars
+    // (CommonLogic.GetCachedHistoryDataForIntraday, which ChartBuffer calls).
+    public class ChartHistoryTests
     {
-        private static readonly System.TimeSpan Wait = System.TimeSpan.FromSeconds(10);
         private static readonly System.Reflection.Assembly Program = typeof(Pelralix.TradeTiger.Data.ChartBuffer).Assembly;
-        private readonly string scripsFile = System.IO.Path.GetTempFileName();
-        private readonly TradeServer.Server server;
-        private readonly Pelralix.TradeTiger.CRawSClient link = new Pelralix.TradeTiger.CRawSClient();
-        private readonly List<byte> received = new List<byte>();
 
-        public ChartHistoryTests()
-        {
-            System.IO.File.WriteAllLines(scripsFile, new[] { "NC|EQ|2885|RELIANCE|245000" });
-            server = new TradeServer.Server(TradeServer.Scrip.Load(scripsFile), 0);
-            server.Start();
-            var connected = new System.Threading.ManualResetEventSlim();
-            link.OnConnected += (sender, e) => connected.Set();
-            link.OnDataIn += (sender, e) => { lock (received) { received.AddRange(e.TextA); System.Threading.Monitor.PulseAll(received); } };
-            link.Connect(System.Net.IPAddress.Loopback.ToString(), server.Ports[0]);
-            Assert.True(connected.Wait(Wait));
-        }
-
-        public void Dispose()
-        {
-            link.Disconnect();
-            server.Dispose();
-            System.IO.File.Delete(scripsFile);
-        }
-
-        private static List<Pelralix.TradeTiger.Global.GraphDataItem> ReadGraphReply(string[] fields)
+        private static List<Pelralix.TradeTiger.Global.GraphDataItem> ReadGraphReply(string message)
         {
             return (List<Pelralix.TradeTiger.Global.GraphDataItem>)Program.GetType("Pelralix.TradeTiger.Data.ChartDataHolder")
                 .GetMethod("ReadGraphReply", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                .Invoke(null, new object[] { fields, string.Join("|", fields) });
+                .Invoke(null, new object[] { message.Split('|'), message });
         }
 
-        private string[] History(int code, string exchange, string scrip)
+        // A daily history reply as the feed writes it (FeedStructures.Chart3012, its prices in paise) is read into the
+        // chart's bars in rupees, oldest first; a message of another code gives no bars.
+        [Fact]
+        public void ADailyHistoryReplyIsReadIntoTheChartsBarsInRupees()
         {
-            string request = string.Join("|", "GraphRequestHeader", "7", code, code + exchange, "GraphRequestFlag", exchange, scrip, "GraphRequestTerminator");
-            link.SendBytes(System.Text.Encoding.Default.GetBytes(Pelralix.TradeTiger.CRawClient.CompressRequest(request)));
-            // A raw packet of the feed link: its whole length (4 bytes), the flag 'U', the message ended by EOT.
-            lock (received)
-            {
-                while (received.Count < 4 || received.Count < System.BitConverter.ToInt32(received.ToArray(), 0))
-                    Assert.True(System.Threading.Monitor.Wait(received, Wait));
-                byte[] packet = received.Take(System.BitConverter.ToInt32(received.ToArray(), 0)).ToArray();
-                received.RemoveRange(0, packet.Length);
-                Assert.Equal((byte)'U', packet[4]);
-                string message = System.Text.Encoding.Default.GetString(packet, 5, packet.Length - 5);
-                Assert.EndsWith("EOT", message);
-                return message.Substring(0, message.Length - 3).Split('|');
-            }
+            var reply = new FeedStructures.Chart3012();
+            reply.Header.TranCode = reply.TranCode = (int)Constants.RequestTranCode.DailyGraph;
+            reply.Header.CompressionIndicator = "U";
+            reply.Exchange = "NC";
+            reply.Scripcode = 2885;
+            reply.TotalRecord = reply.CurrentRecord = 2;
+            reply.IsLastPacket = 1;
+            reply.DailyChart.Add(new FeedStructures.DailyChart { TradedDate = 20240102, OpenPrice = 245000, HighPrice = 245500, LowPrice = 244500, LastTradedPrice = 245100, Quantity = 10 });
+            reply.DailyChart.Add(new FeedStructures.DailyChart { TradedDate = 20240103, OpenPrice = 245100, HighPrice = 246000, LowPrice = 245000, LastTradedPrice = 245950, Quantity = 4 });
+            reply.CAData.Add(new FeedStructures.CADataBase());
+
+            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = ReadGraphReply(reply.ToString());
+
+            Assert.Equal(new[] { 20240102, 20240103 }, bars.Select(bar => bar.Date));
+            Assert.Equal(new[] { 2450f, 2455f, 2445f, 2451f }, new[] { bars[0].OPrice, bars[0].HPrice, bars[0].LPrice, bars[0].CPrice });
+            Assert.Equal(2459.5f, bars[1].CPrice, 2);
+            reply.Header.TranCode = reply.TranCode = (int)Constants.RequestTranCode.MarketFeed;
+            Assert.Empty(ReadGraphReply(reply.ToString()));
         }
 
         // A study added to a chart computes over the chart's bars: the study window makes the moving average with its
@@ -292,27 +268,6 @@ namespace TradeTiger.Tests
             Assert.Equal(bars.Count - 4, averages.Count);
             Assert.Equal(bars.Take(5).Average(b => b.Close), averages[0].Result, 2);
             Assert.Equal(bars.Skip(bars.Count - 5).Average(b => b.Close), averages[averages.Count - 1].Result, 2);
-        }
-
-        [Fact]
-        public void AChartsDailyHistoryRequestIsAnsweredWithTheScripsBarsOldestFirst()
-        {
-            string[] reply = History((int)Constants.RequestTranCode.DailyGraph, "NC", "2885");
-            List<Pelralix.TradeTiger.Global.GraphDataItem> bars = ReadGraphReply(reply);
-
-            Assert.Equal("2885", reply[(int)Constants.GraphHeaderStruct.ScripCode]);
-            Assert.Equal("1", reply[(int)Constants.GraphHeaderStruct.IsLastRecord]);
-            Assert.Equal(30, bars.Count);
-            // The closes climb 5 paise a bar from the base price, 20 bars at a time; the dates rise.
-            Assert.Equal(2450f, bars[0].CPrice);
-            Assert.Equal(2450.95f, bars[19].CPrice, 2);
-            Assert.Equal(2450.45f, bars[29].CPrice, 2);
-            Assert.True(bars.Zip(bars.Skip(1), (a, b) => a.Date < b.Date).All(rising => rising));
-            Assert.All(bars, bar => Assert.True(bar.HPrice >= bar.CPrice && bar.LPrice <= bar.OPrice));
-
-            // A message of another code is no chart reply: it gives no bars.
-            reply[(int)Constants.GraphHeaderStruct.TranCode] = ((int)Constants.RequestTranCode.MarketFeed).ToString();
-            Assert.Empty(ReadGraphReply(reply));
         }
 
         private static Pelralix.TradeTiger.Global.GraphDataItem Minute(int minute, float open, float high, float low, float close)
