@@ -234,6 +234,30 @@ namespace Pelralix.TradeTiger
         #endregion
 
         /// <summary>
+        /// Hides or unhides columns of the focused mutual fund market watch and saves it (moved from kind-d
+        /// MainWindow.MWPieces1.43.Other; the current layout, CurrentUserSetting.Instance.Layout, which no file holds, is
+        /// the layout saved or loaded last, GlobalChartSettings.saveLayout, and the save into it MainWindow.SaveMarketWatch)
+        /// </summary>
+        private void mnuItemMFHideUnHide_Click(object sender, RoutedEventArgs e)
+        {
+            // All actions here work on the last focused mutual-fund market watch; nothing happens
+            // if that key is not in the collection.
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            {
+                // The hide/unhide command is sent first so that the save below writes the watch
+                // with its new column state.
+                SendMessage2MFMarketwatch(Constants.MarketWatchCommands.mnuItemMFHideUnHide);
+
+                MFMarketWatchControl objMarket = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                // Saved under the current layout, so the hidden columns persist with that layout
+                // only.
+                SaveMarketWatch(GlobalChartSettings.saveLayout, objMarket);
+                bool result = CommonFunctions.IsWorkSpaceSynchronized(this, Constants.MarketWatchCommands.mnuItemMFHideUnHide, true);
+            }
+
+        }
+
+        /// <summary>
         /// show gird lines (moved from kind-d MainWindow.MWPieces1.43.Other with the next handler; the names they read
         /// that no file holds are the MF watch's own: GridLinesVisibility its IsShowGridLines, the utility's
         /// SetGridLineHiddenProperty its SetProperty, SaveMarketWatchInXmlFile its SaveDataToFile)

@@ -177,19 +177,19 @@ namespace Pelralix.TradeTiger
                         contextMenu.mnuItemShowMenu.Icon = Constants.IconPath + "ExpandMenu.png";
                     }
                     #region context menu gridlines
-                    // The context-menu item and the ribbon label qc are kept in step, so both
+                    // The context-menu item and the ribbon's grid line label are kept in step, so both
                     // always show the same Show or Hide text.
-                    if (UserSetting.IsGridLinesVisible(TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]))
+                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsHorizontalLineVisible)
                     {
                         contextMenu.mnuItemShowGridLine.Header = Constants.HIDE_GRID_LINES;
                         contextMenu.mnuItemShowGridLine.Icon = Constants.IconPath + "CollapseMenu.png";
-                        qc.Label = Constants.HIDE_GRID_LINES;
+                        btnGridLine.Label = Constants.HIDE_GRID_LINES;
                     }
                     else
                     {
                         contextMenu.mnuItemShowGridLine.Header = Constants.SHOW_GRID_LINES;
                         contextMenu.mnuItemShowGridLine.Icon = Constants.IconPath + "ExpandMenu.png";
-                        qc.Label = Constants.SHOW_GRID_LINES;
+                        btnGridLine.Label = Constants.SHOW_GRID_LINES;
                     }
 
                     // Trailing stop-loss and bracket order start collapsed each time. Only the
@@ -248,9 +248,9 @@ namespace Pelralix.TradeTiger
                         if (tick == null)
                             return;
                         // Option pricing is offered only for segments "3", "6" and "4".
-                        if (tick.SEGMENT == "3" ||
-                            tick.SEGMENT == "6" ||
-                            tick.SEGMENT == "4")
+                        if (tick.Segment == "3" ||
+                            tick.Segment == "6" ||
+                            tick.Segment == "4")
                         {
                             contextMenu.mnuItemOptionPricing.IsEnabled = true;
                         }
@@ -276,21 +276,21 @@ namespace Pelralix.TradeTiger
                         // Contract info and scrip margin are only ever enabled here, never
                         // disabled for other segments. They rely on a previous state or the
                         // empty-list branch to turn them off.
-                        if (tick.SEGMENT == "9" ||
-                            tick.SEGMENT == "7" ||
-                            tick.SEGMENT == "1" ||
-                            tick.SEGMENT == "10")
+                        if (tick.Segment == "9" ||
+                            tick.Segment == "7" ||
+                            tick.Segment == "1" ||
+                            tick.Segment == "10")
                         {
                             contextMenu.mnuItemContractInfo.IsEnabled = true;
                         }
-                        if (tick.SEGMENT == "1" ||
-                            tick.SEGMENT == "10")
+                        if (tick.Segment == "1" ||
+                            tick.Segment == "10")
                         {
                             contextMenu.mnuItemScripMargin.IsEnabled = true;
                         }
 
                         // Research availability depends on the scrip's symbol and ISIN.
-                        contextMenu.mnuItemResearch.IsEnabled = ShowResearchMenu(tick.Symbol, tick.ISIN);
+                        contextMenu.mnuItemResearch.IsEnabled = ShowResearchMenu(tick.Symbol, null);
                         contextMenu.mnuAdvanceOrders.IsEnabled = true;
                         // Advance orders start collapsed. Only the equity branches below can make
                         // them visible again, and only when client control of all advance orders
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
 
                         #region Advance Order Permission
 
-                        // This switches on the row's ExchSegment value, not tick.SEGMENT. Both
+                        // This switches on the row's ExchSegment value, not tick.Segment. Both
                         // come from the focused scrip, but they are read separately.
                         switch (segment)
                         {
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger
                                 // Only the Master, Branch and SubBroker roles are handled. Any
                                 // other login user keeps advance orders collapsed from the reset
                                 // above.
-                                switch (GlobalLogin.LoginUser)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.Master:
                                         if (UserInfo.IsClientControlAllAdvanceOrder())
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
                                 break;
                             case "10":  //NSE Equity
 
-                                switch (GlobalLogin.LoginUser)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.Master:
                                         if (UserInfo.IsClientControlAllAdvanceOrder())
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger
                                     contextMenu.mnuBuyMax.Visibility = Visibility.Collapsed;
                                     contextMenu.mnuSellMax.Visibility = Visibility.Collapsed;
                                 }
-                                if (UserInfo.IsUserOptionPermitted(Constants.FNO_BIG_TRADE_ACCESS, tick.ExCode))
+                                if (UserInfo.IsUserOptionPermitted(Constants.FNO_BIG_TRADE_ACCESS, tick.ExchangeCode))
                                 {
                                     contextMenu.mnuAdvanceOrders.IsEnabled = true;
                                     contextMenu.mnuBuyBigTradePlus.Visibility = Visibility.Visible;
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger
                                         // BRANCH, RM and SUBBROKER each use their own permission
                                         // check. Any other client type falls through to the
                                         // collapse below.
-                                        if (GlobalLogin.ClientType == Constants.UserType.BRANCH)
+                                        if (UserInfo.UserType == Constants.UserType.BRANCH)
                                         {
                                             if (UserInfo.IsBracketOrderPermitted())
                                             {
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger
                                                 break;
                                             }
                                         }
-                                        if (GlobalLogin.ClientType == Constants.UserType.RM)
+                                        if (UserInfo.UserType == Constants.UserType.RM)
                                         {
                                             if (UserInfo.IsBracketOrderPermittedForRM())
                                             {
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger
                                                 break;
                                             }
                                         }
-                                        if (GlobalLogin.ClientType == Constants.UserType.SUBBROKER)
+                                        if (UserInfo.UserType == Constants.UserType.SUBBROKER)
                                         {
                                             if (UserInfo.IsBracketOrderPermittedForSB())
                                             {
@@ -629,9 +629,9 @@ namespace Pelralix.TradeTiger
                         // This runs only for a non-empty list with an active scrip.
                         DockCaptionCollapseSplitButtonForNetrtionWFM(tick.Symbol);
                     }
-                    // The ribbon selection is reset to ou on every successful pass, except when
+                    // The ribbon selection is reset to the market watch tab on every successful pass, except when
                     // the early return on a missing active scrip skips it.
-                    ribbonMain.SelectedItem = ou;
+                    ribbonMain.SelectedItem = tabMarketWatch;
                 }
                 catch (Exception ex)
                 {
@@ -640,105 +640,5 @@ namespace Pelralix.TradeTiger
             }
         }
         #endregion
-
-        /// <summary>
-        /// Service called from charts to open OptionChain Window
-        /// </summary>
-        /// <param name="optInfo">SELECTED SCRIP DETAILS</param>
-        public void OptionChainSelector(OptionChainInfo optInfo)
-        {
-            try
-            {
-                // The window key uses the current LastFocusedOptionChainNumber, so repeated
-                // requests with the same number activate the existing window instead of creating
-                // another.
-                InsertOrActivateDataWindow("OptionChainWindow" + Constants.LastFocusedOptionChainNumber, optInfo);
-            }
-            catch (Exception E)
-            {
-                Logger.Logger.LogFatal(E.ToString());
-            }
-        }
-        /// <summary>
-        /// Service reqeust for OptionChain Window from charts
-        /// </summary>
-        public void ProcessOptionChainRequest(OptionChainInfo optInfo)
-        {
-            try
-            {
-                // The new layout takes every request. The segment-specific handling below applies
-                // only to the old layout.
-                if (UserInfo.IsNewOptionChainLayout == true)
-                {
-                    ShowNewOptionChainWindow(optInfo);
-                }
-                else if (optInfo.TapCode == Constants.EQUITY_EXCHANGE)
-                {
-                    DisableActiveWindow(optInfo);
-                }
-                else if (optInfo.TapCode == Constants.FUTURE_SEGMENT)
-                {
-                    var contract =
-                        (DerScripMaster)UserInfo.GetContractDetails(Constants.FUTURE_SEGMENT, optInfo.Token);
-                    // This one contract opens directly without the price lookup below.
-                    if (contract != null && contract.Symbol.Trim() == "OMCX" && contract.Expiry.Trim() == "27MAY2019")
-                    {
-                        DisableActiveWindow(optInfo);
-                        return;
-                    }
-                    // The symbol is looked up by token in the futures scrip master. If no entry
-                    // matches, scripOnDisplay is null, and the ContainsKey call below then throws,
-                    // which is caught and logged.
-                    string scripOnDisplay =
-                    TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Values.Where(item => item.Token == Convert.ToInt32(optInfo.Token))
-                    .Select(item => item.Symbol)
-                    .FirstOrDefault();
-
-                    MarketWatchVO tick = null;
-                    // A scrip already subscribed in a market watch can reuse its live quote.
-                    // Otherwise a fresh tick is built and the window resolves the price itself.
-                    if (AppData.Instance.MarketWatchScripSubscriptionList.ContainsKey(scripOnDisplay))
-                    {
-                        TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(scripOnDisplay, out tick);
-                        if (tick != null)
-                        {
-                            // float.Parse throws on an empty or non-numeric LTP. That exception is
-                            // caught by the outer handler and logged, and no window opens.
-                            var lastTradePrice = float.Parse(tick.LTP);
-                            // A zero or negative price is treated as no price. The request is
-                            // logged and no window opens, for example when LTP is "0" before the
-                            // first trade.
-                            if (lastTradePrice > 0)
-                            {
-                                optInfo.LTP = lastTradePrice;
-                                DisableActiveWindow(optInfo);
-                            }
-                            else
-                            {
-                                Logger.Logger.LogFatal("LTP was not found for scrip:" + optInfo.SelectedScripToken);
-                            }
-                        }
-                    }
-                    else
-                    {
-                        // For an unsubscribed scrip, a futures tick is built from the symbol and
-                        // segment, and the window is opened by name with the selected scrip token.
-                        // The MarketWatchVO mapped here is not passed on.
-                        Tick mwTick = UIHelper.CreateTick(Constants.ExCode.NFE);
-                        UIHelper.SetSymbol(mwTick, scripOnDisplay);
-                        UIHelper.SetExchSegment(mwTick, Constants.FUTURE_SEGMENT);
-                        tick = new MarketWatchVO();
-                        UIHelper.MapTickToScripVO(tick, mwTick);
-                        System.String windowName = "OptionChainWindow" + Constants.LastFocusedOptionChainNumber;
-                        DisableActiveWindow(windowName, mwTick, optInfo.SelectedScripToken);
-                    }
-
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogFatal("Exception in function ProcessOptionChainRequest" + ex.ToString());
-            }
-        }
     }
 }

@@ -115,28 +115,6 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Hides or unhides rows of the focused mutual fund market watch and saves it
-        /// </summary>
-        private void mnuItemMFHideUnHide_Click(object sender, RoutedEventArgs e)
-        {
-            // All actions here work on the last focused mutual-fund market watch; nothing happens
-            // if that key is not in the collection.
-            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
-            {
-                // The hide/unhide command is sent first so that the save below writes the watch
-                // with its new row state.
-                SendMessage2MFMarketwatch(Constants.MarketWatchCommands.mnuItemMFHideUnHide);
-
-                MFMarketWatchControl objMarket = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
-                // Saved under the current layout, so the hidden rows persist with that layout
-                // only.
-                AppSetting.Instance.UserConfigurationDoc.SaveMarketWatch(CurrentUserSetting.Instance.Layout, objMarket);
-                bool result = CommonFunctions.IsWorkSpaceSynchronized(this, Constants.MarketWatchCommands.mnuItemMFHideUnHide, true);
-            }
-
-        }
-
-        /// <summary>
         /// Hovering the new order window marks bulk orders as coming from the order screen.
         /// </summary>
         private void ToolWndCashReport_MouseEnter(object sender, MouseEventArgs e)

@@ -63,5 +63,15 @@ namespace Pelralix.TradeTiger
         {
             return client.UCStockIdeas;
         }
+
+        /// <summary>
+        /// The scrip of the market watch's focused row (MarketWatchControl.SelectedMWItem), whose segment, symbol and
+        /// exchange code the watch's context menu reads when it opens (MainWindow.cmMarketWatch_IsVisibleChanged); null
+        /// when no row is focused.
+        /// </summary>
+        public static MarketWatchItem GetActiveScrip(MarketWatch.MarketWatchControl marketWatch)
+        {
+            return marketWatch.SelectedMWItem;
+        }
     }
 }

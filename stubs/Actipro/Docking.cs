@@ -211,7 +211,9 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public int MdiTabIndex { get; set; }
         public int ToolTipIndex { get; set; }
         public double MinimumHeight { get; set; }
-        public string Caption { get; set; }
+        string caption;
+        /// <summary>The caption the window shows: the one given, else its title.</summary>
+        public string Caption { get => caption ?? Title; set => caption = value; }
         public string ContentId { get; set; }
         public string Description { get; set; }
         public string PersistenceKey { get; set; }

@@ -14,5 +14,15 @@ namespace Pelralix.TradeTiger.Order
             Mouse.OverrideCursor = Cursors.Wait;
             Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new System.Action(() => Mouse.OverrideCursor = null));
         }
+
+        /// <summary>
+        /// Whether the workspace, the layout saved or loaded last (GlobalChartSettings.saveLayout), is there to hold what a
+        /// watch command changed (MainWindow.43's MF Hide/UnHide, which saves into it first); the window, the command and
+        /// the flag are not read.
+        /// </summary>
+        public static bool IsWorkSpaceSynchronized(System.Windows.Window window, string command, bool isSynchronize)
+        {
+            return !string.IsNullOrEmpty(Pelralix.TradeTiger.Global.GlobalChartSettings.saveLayout);
+        }
     }
 }
