@@ -162,8 +162,8 @@ namespace FeedStructures
                 // flag 2, quantity 8 and percentage 4 give 2+8+28+2+8+4 = 52, plus the remaining
                 // ints totalling 60 as 56 + 4. Each daily record is 36 bytes and each CA record
                 // 25, so 3 days and 1 CA add 108 + 25.
-                Size = Constants.IntLength + Constants.HeaderLength + 56 + 4 + (DailyChart.Count * 36)
-                    + (CAData.Count * 25);
+                Size = Constants.IntLength + Constants.HeaderLength + 56 + 4 + (CurrentRecord * 36)
+                    + ((IsLastPacket == 1 ? CAData.Count : 0) * 25);
                 byte[] byteData = new byte[Size];
 
                 // The leading length covers the whole message, including this Int32 and the
@@ -250,7 +250,7 @@ namespace FeedStructures
                 currnetPos += 2;
                 DateTime = BitConverter.ToDouble(byteData, currnetPos);
                 currnetPos += Constants.DoubleLength;
-                TranCode += BitConverter.ToInt32(byteData, currnetPos);
+                TranCode = BitConverter.ToInt32(byteData, currnetPos);
                 currnetPos += Constants.IntLength;
                 TotalRecord = BitConverter.ToInt32(byteData, currnetPos);
                 currnetPos += Constants.IntLength;
