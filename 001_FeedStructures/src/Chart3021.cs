@@ -183,17 +183,18 @@ namespace FeedStructures
 			    // ArgumentException.
 			    for(int i = 0; i < CurrentRecord; i++)
 			    {
+				    int rowStart = length;
 				    _OIChart = new OIChart();
 				    _OIChart.Time = System.BitConverter.ToInt32(byteData, length);
 				    length = length + Constants.IntLength;
-				    _OIChart.CurrentOI = System.BitConverter.ToInt32(byteData, length);
-				    length = length + Constants.IntLength;
-				    _OIChart.DayHighOI = System.BitConverter.ToInt32(byteData, length);
-				    length = length + Constants.IntLength;
-				    _OIChart.DayLowOI = System.BitConverter.ToInt32(byteData, length);
-				    length = length + Constants.IntLength;
-				    _OIChart.PreviousOI = System.BitConverter.ToInt32(byteData, length);
-				    length = length + Constants.IntLength;
+				    _OIChart.CurrentOI = System.BitConverter.ToInt64(byteData, length);
+				    length = length + Constants.LongLength;
+				    _OIChart.DayHighOI = System.BitConverter.ToInt64(byteData, length);
+				    length = length + Constants.LongLength;
+				    _OIChart.DayLowOI = System.BitConverter.ToInt64(byteData, length);
+				    length = length + Constants.LongLength;
+				    _OIChart.PreviousOI = System.BitConverter.ToInt64(byteData, length);
+				    length = length + Constants.LongLength;
 				    _OIChart.IntCurrentOI = System.BitConverter.ToInt32(byteData, length);
 				    length = length + Constants.IntLength;
 				    _OIChart.IntDayHighOI = System.BitConverter.ToInt32(byteData, length);
@@ -204,10 +205,12 @@ namespace FeedStructures
 				    length = length + Constants.IntLength;
 				    _OIChart.OIDiff = System.BitConverter.ToInt32(byteData, length);
 				    length = length + Constants.IntLength;
-				    // Each row reads 11 ints (44 bytes) with no advance after the last, so only
-				    // one row is consumed correctly unless rows are 44 bytes apart; rows are
+				    // Each row reads an int, four longs and six ints (60 bytes), as OIChart writes
+				    // them, then the offset moves to the start of
+				    // the next 64-byte row; rows are
 				    // appended to any already held.
 				    _OIChart.OIDiffPer = System.BitConverter.ToInt32(byteData, length);
+				    length = rowStart + 64;
 				    
 				    this.OIChart.Add(_OIChart);
 			    }		    
