@@ -79,9 +79,9 @@ namespace FeedStructures
             try
             {
                 List<byte[]> bytes = new List<byte[]>();
-                // The buffer size grows with the number of keys, not with the number of records
-                // under each key.
-                int size = Constants.HeaderLength + 26 + (CNData.Count * 4) + (CNData.Count * 53);
+                // The base buffer size grows with the number of keys; it is widened below when the
+                // records under each key need more room.
+                int size = Constants.HeaderLength + 28 + (CNData.Count * 4) + (CNData.Count * 53);
                 byte[] data = new byte[size];
 
                 bytes.Add(Header.StructToByteArray());
@@ -103,10 +103,11 @@ namespace FeedStructures
                         bytes.Add(System.Text.Encoding.ASCII.GetBytes(cn));
                         bytes.Add(BitConverter.GetBytes(CNData[cn].Count()));
                         foreach (var scrip in CNData[cn])
-                            scrip.StructToByteArray();
+                            bytes.Add(scrip.StructToByteArray());
                     }
                 }
 
+                data = new byte[Math.Max(size, bytes.Sum(b => b.Length))];
                 int offset = 0;
                 foreach (byte[] b in bytes)
                 {
