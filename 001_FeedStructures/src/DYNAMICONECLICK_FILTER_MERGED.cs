@@ -110,12 +110,12 @@ namespace FeedStructures
                 strBuilder.Append(Header.ToString()).Append(Exchange).Append(Constants.PipeSeperator)
                     .Append(Utility.GetDateTime(DateTime)).Append(Constants.PipeSeperator)
                     .Append(TranCode).Append(Constants.PipeSeperator);
-                // Rows are indexed up to TopTraded, so DynFilter must hold at least that many
-                // entries or the call throws.
+                // Rows are indexed up to TopTraded, bounded by the number of entries that
+                // DynFilter holds.
                 if (TopTraded > 0)
                 {
                     strBuilder.Append(TopTraded).Append(Constants.PipeSeperator);
-                    for (int loop = 0; loop < TopTraded; loop++)
+                    for (int loop = 0; loop < TopTraded && loop < DynFilter.Count; loop++)
                         strBuilder.Append(DynFilter[loop].ToString());
                 }
                 else
