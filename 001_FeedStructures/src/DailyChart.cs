@@ -152,9 +152,9 @@ namespace FeedStructures
             string[] tokens = new string[0];
             try
             {
-                // Empty entries are dropped here, unlike Chart3012.SetValue, so an empty field
-                // shifts every later value one position left.
-                tokens = data.Split(Constants.PipeSymbol, StringSplitOptions.RemoveEmptyEntries);
+                // Empty entries are kept here, as in Chart3012.SetValue, so each value stays
+                // in its own position.
+                tokens = data.Split(Constants.PipeSymbol, StringSplitOptions.None);
                  
                 TradedDate = Utility.GetInt32(tokens[index++]);
                 OpenPrice = Utility.GetPriceInt32(tokens[index++]);
@@ -171,7 +171,7 @@ namespace FeedStructures
                 throw;
             }
             // Returns the count of non-empty tokens, which can exceed the 7 fields consumed.
-            return tokens.Length;
+            return Array.FindAll(tokens, token => token.Length != 0).Length;
         }
 		
 		/// <summary>
