@@ -37,7 +37,7 @@ namespace FeedStructures
         {
             try
             {
-                Int32 len = Constants.HeaderLength + 50 + (KeyEvents.Count * 4) + (Earnings.Count * 4) + (NewListing.Count * 4) + (CA.Count * 4) + (Ecnomicevents.Count * 4);
+                Int32 len = Constants.HeaderLength + 72 + (KeyEvents.Count * 30) + (Earnings.Count * 30) + (NewListing.Count * 30) + (Ecnomicevents.Count * 30);
                 byte[] byteData = new byte[len];
                 List<byte[]> byteList = new List<byte[]>();
                 byteList.Add(Header.StructToByteArray());
@@ -82,6 +82,7 @@ namespace FeedStructures
         {
             int i = 0;
             Header.ByteToStruct(Utility.GetByteArrayFromStructure(byteData, i, Constants.HeaderLength));
+            i = i + Constants.HeaderLength;
             Exchange = Encoding.ASCII.GetString(byteData, i, 2);
             i = i + 2;
             DateTime = BitConverter.ToDouble(byteData, i);
@@ -91,6 +92,8 @@ namespace FeedStructures
             ID = BitConverter.ToInt32(byteData, i);
             i = i + Constants.IntLength;
             TotalRecord = BitConverter.ToInt32(byteData, i);
+            i = i + Constants.IntLength;
+            TotalPocket = BitConverter.ToInt32(byteData, i);
             i = i + Constants.IntLength;
             TotalColumn = BitConverter.ToInt32(byteData, i);
             i = i + Constants.IntLength;
