@@ -207,6 +207,7 @@ namespace FeedStructures
                         st.Append(s1).
                             Append(Constants.PipeSeperator);
                     }
+                    st.Append(Constants.DollarSeperator);
                 }
                 st.Append(Constants.PipeSeperator).Append(Constants.EndDelimiter);
             }
