@@ -526,7 +526,7 @@ namespace FeedStructures
                 Price = Utility.GetPriceInt32(values[i++]);
                 TurnOver = Utility.GetDouble(values[i++]);
                 Volume = Utility.GetDouble(values[i++]);
-                PerChange = Utility.GetInt16(values[i++]);
+                PerChange = Utility.GetFloat(values[i++]);
                 ScripName = values[i++];
             }
             catch (Exception ex)
