@@ -92,12 +92,13 @@ namespace FeedStructures
                 // Cleared first so a reused instance does not keep records from an earlier
                 // message.
                 this.SummaryData.Clear();
+                TopTraded = 0;
 
                 Header.ByteToStruct(byteData, position);
                 position = position + Constants.HeaderLength;
 
                 // An exchange code not listed here leaves SummaryData empty and TopTraded
-                // unchanged from any earlier value.
+                // at zero.
                 switch (this.Header.Exchange)
                 {
                     case "NC":
@@ -275,6 +276,7 @@ namespace FeedStructures
             try
             {
                 this.SummaryData.Clear();
+                TopTraded = 0;
 
                 // Removes every "|###" before splitting on the pipe separator, so that marker
                 // never becomes a field of its own.
