@@ -263,15 +263,14 @@ namespace FeedStructures
             }
         }
         /// <summary>
-        /// Concatenates the pieces in decode order into a fixed-size buffer. If the pieces total
-        /// more than the buffer, BlockCopy throws ArgumentException, which is logged and rethrown.
-        /// Any unused tail stays zero.
+        /// Concatenates the pieces in decode order into a buffer sized to their total length. Any
+        /// exception is logged and rethrown.
         /// </summary>
         public byte[] StructToByteArray()
         {
             try
             {
-                byte[] data = new byte[Constants.IntLength + Constants.HeaderLength + 72];
+                byte[] data;
                 List<byte[]> bytes = new List<byte[]>();
 
                 bytes.Add(BitConverter.GetBytes(Size));
@@ -286,6 +285,7 @@ namespace FeedStructures
                 bytes.Add(BitConverter.GetBytes(Market_Pading_Percent));
                 bytes.Add(DPR.StructToByteArray());
                 bytes.Add(PMF.StructToByteArray());
+                data = new byte[bytes.Sum(b => b.Length)];
 
                 int offset = 0;
                 foreach (byte[] b in bytes)
