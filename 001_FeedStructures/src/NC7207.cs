@@ -254,7 +254,7 @@ namespace FeedStructures
                         value = Utility.GetPrice(this.CurrentValue) + Constants.CommaSeperator + Utility.GetPrice(this.ClosingIndex);
                         break;
                     case 19:
-                        value = Utility.GetPrice(this.YearlyHigh);
+                        value = Utility.GetPrice(this.YearlyLow);
                         break;
                     case 21:
                         value = Utility.GetDateTime(this.DateTime);
