@@ -574,6 +574,7 @@ namespace FeedStructures
             catch (Exception objEx)
             {
                 FeedStructuresLogger.Instance.LogException(String.Format("Exception in NC7208.ByteToStruct() Msg : {0} Trace : {1}", objEx.Message, objEx.StackTrace));
+                throw;
             }
         }
         #endregion
