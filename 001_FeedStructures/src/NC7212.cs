@@ -114,7 +114,7 @@ namespace FeedStructures
                 ScripCode = BitConverter.ToInt32(byteData, iPos);
                 iPos += Constants.IntLength;
                 IV = BitConverter.ToSingle(byteData, iPos);
-                iPos += Constants.DoubleLength;
+                iPos += sizeof(float);
                 IVTime = BitConverter.ToInt32(byteData, iPos);
                 iPos += Constants.IntLength;
             }
