@@ -53,7 +53,7 @@ namespace FeedStructures
                     default:
                         break;
                 }
-                byte[] SummaryIVLevelData = new byte[10];
+                byte[] SummaryIVLevelData = new byte[totalSize];
                 // The pieces are appended in wire order: length, header, 2-byte exchange,
                 // DateTime, TranCode, TopTraded, then the rows. ByteToStruct reads them back in
                 // this same order.
