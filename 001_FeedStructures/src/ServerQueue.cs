@@ -73,7 +73,10 @@ namespace FeedStructures
 
         public bool IsExists(T data)
         {
-            return queue.Contains(data);
+            lock (lockObj)
+            {
+                return queue.Contains(data);
+            }
         }
     }
 }
