@@ -103,9 +103,8 @@ namespace FeedStructures
             {
                 float doubleValue = 0;
                 doubleValue = (float)value / 100;
-                // Zero and negative values use the "0" format. So -150 is printed with no
-                // decimals.
-                return doubleValue > 0 ? doubleValue.ToString("0.00") : doubleValue.ToString("0");
+                // Only zero uses the "0" format. So -150 is printed as "-1.50".
+                return doubleValue != 0 ? doubleValue.ToString("0.00") : doubleValue.ToString("0");
             }
             catch (Exception exception)
             {
@@ -155,7 +154,8 @@ namespace FeedStructures
 
                 //convert from ddMMMyyyy to DateTime format
                 DateTime dtExpiry;
-                DateTime.TryParse(value, out dtExpiry);
+                if (!DateTime.TryParse(value, out dtExpiry))
+                    return 0;
 
                 TimeSpan t = dtExpiry - dtDefined;
 
@@ -271,7 +271,7 @@ namespace FeedStructures
             {
                 float doubleValue = 0;
                 doubleValue = (float)value / 10000;
-                return doubleValue > 0 ? doubleValue.ToString("0.0000") : doubleValue.ToString("0"); ;
+                return doubleValue != 0 ? doubleValue.ToString("0.0000") : doubleValue.ToString("0"); ;
             }
             catch (Exception exception)
             {
@@ -306,7 +306,7 @@ namespace FeedStructures
                 long result = 0;
                 float floatValue = 0;
                 float.TryParse(value, out floatValue);
-                result = Convert.ToInt32(floatValue * 10000);
+                result = Convert.ToInt64(floatValue * 10000);
                 return result;
             }
             catch (Exception exception)
