@@ -207,7 +207,8 @@ namespace Pelralix.MCastRawSocket
 					byte[] buffer = new byte[500];
 
 					EndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(_remoteHost), _remotePort);
-					int bytesSent = _socket.SendTo(sendBuffer, 0, sendBuffer.Length, SocketFlags.Broadcast, remoteEndPoint);
+					int bytesSent = _socket.SendTo(sendBuffer, 0, sendBuffer.Length, SocketFlags.None, remoteEndPoint);
+					_socket.Receive(buffer);
 
 					if (System.Text.Encoding.ASCII.GetString(buffer).IndexOf("smjoinerr") == 0)
 						Disconnect();
@@ -239,7 +240,7 @@ namespace Pelralix.MCastRawSocket
 			try
 			{
 				StateObject state = (StateObject) ar.AsyncState;
-				EndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(_remoteHost), _remotePort);
+				EndPoint remoteEndPoint = new IPEndPoint(IPAddress.Any, _remotePort);
 
 				// Check for a Null socket. Do not call OnConnected event.
 				if (_socket==null) 
@@ -262,7 +263,7 @@ namespace Pelralix.MCastRawSocket
 					strBuffer = strBuffer.Trim('\0');
 					// The string is already copied out of state.buffer, so reusing that buffer for
 					// the next receive cannot change the queued text. A zero-length datagram takes
-					// the else branch, and then no further receive is posted.
+					// the else branch, which also posts the next receive.
 					queue.EnQueue(strBuffer);
 
 					// Get the rest of the data.
@@ -270,8 +271,9 @@ namespace Pelralix.MCastRawSocket
 				}
 				else
 				{
-					// All the data has arrived; no more to go.
+					// An empty datagram carries no data; wait for the next one.
 					receiveDone.Set();
+					_socket.BeginReceiveFrom(state.buffer, 0, state.BufferSize, SocketFlags.None, ref remoteEndPoint, new AsyncCallback(ReceiveCallback), state);
 				}
 			}
 			catch (SocketException se)
@@ -294,6 +296,7 @@ namespace Pelralix.MCastRawSocket
 		{
 			try
 			{
+				((Socket)ar.AsyncState).EndSendTo(ar);
 				sendDone.Set();
 			}
 			catch (Exception exp)
@@ -360,10 +363,9 @@ namespace Pelralix.MCastRawSocket
 						int fr=0;
                         int to = data.IndexOf(_EOL, fr);
 
-                        // Because the test is to > 0, a marker at the very start of the string
-                        // stops the scan. The whole remainder is then raised once below with EOL
-                        // false.
-                        while (to > 0)
+                        // A marker at the very start of the string raises an empty record with
+                        // EOL true.
+                        while (to >= 0)
                         {
                             RaiseOnDataIn(data.Substring(fr, to - fr), UTF8Encoding.UTF8.GetBytes(data.Substring(fr, to - fr)), true);
                             fr = to + _EOL.Length;
@@ -504,12 +506,13 @@ namespace Pelralix.MCastRawSocket
 							catch (Exception ex)
 							{
 								this.RaiseOnConnected(ex.Message, 750);
+								return;
 							}
 						}
 						ipe = new IPEndPoint(ipRel, this.RemotePort);
 
 						this._socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-						_socket.SetSocketOption(SocketOptionLevel.Udp, SocketOptionName.Debug, 1);
+						_socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Debug, 1);
 						// On Windows, a socket must be bound before it can join a multicast group,
 						// so Bind comes before AddMembership.
 						_socket.Bind(localEndPoint);
@@ -519,8 +522,8 @@ namespace Pelralix.MCastRawSocket
 						foreach (string group in _mcastGroups)
 							_socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(IPAddress.Parse(group)));
 						_Connected = true;
-						// This path reports status 1 with "Connecting", not 0.
-						this.RaiseOnConnected("Connecting", 1);
+						// This path reports status 0, as the other connected paths do.
+						this.RaiseOnConnected(null, 0);
 						break;
 
 					case McProxyTypes.HTTP:
@@ -570,7 +573,8 @@ namespace Pelralix.MCastRawSocket
 					_Connected = false;
 					// _Connected was cleared above, so a handler that calls Disconnect again takes
 					// the else branch.
-					_socket.Shutdown(SocketShutdown.Both);
+					if (_socket.Connected)
+						_socket.Shutdown(SocketShutdown.Both);
 					_socket.Close();
 					// A receive callback that runs after this line returns at its null check
 					// without raising events.
