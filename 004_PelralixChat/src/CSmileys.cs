@@ -52,7 +52,8 @@ namespace Pelralix.Chat
                     dicSmiley.Clear();
                     lstSmileys.Clear();
 
-                    var reader = new XmlTextReader(Constants.SmileyXmlPath);
+                    using (var reader = new XmlTextReader(Constants.SmileyXmlPath))
+                    {
                     // No resolver, so external entities and DTDs in the file are not fetched.
                     reader.XmlResolver = null;
                     string fileName = string.Empty;
@@ -82,6 +83,7 @@ namespace Pelralix.Chat
                                     dicSmiley[fileName].Add(ReplaceChar(reader.Value.ToString().ToLower()));
                                 break;
                         }
+                    }
                     }
 
                     //this code is to order by descending and remove duplicates.
@@ -229,6 +231,8 @@ namespace Pelralix.Chat
                         // and every outer loop returns without adding anything more. Example:
                         // codes [":-)", ":)"] and "hi :) yo" give "hi ", "EMICON_<name>", " yo".
                         RecursiveMethod(msgstr);
+                        if (isFound)
+                            return;
                     }
                     i++;
                 }
