@@ -199,6 +199,7 @@ namespace Pelralix.Chat
                 // caller.
                 if (Contacts.Remove(contact))
                 {
+                    contact.PropertyChanged -= new PropertyChangedEventHandler(CGroup_PropertyChanged);
                     if (PropertyChanged != null)
                         PropertyChanged(this, new PropertyChangedEventArgs("CntGroupName"));
                 }
