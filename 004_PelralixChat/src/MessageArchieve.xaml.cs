@@ -491,22 +491,23 @@ namespace Pelralix.Chat
                 TextRange tr = new TextRange(txtMessage.Document.ContentStart, txtMessage.Document.ContentEnd);
 
                 // FileMode.Create overwrites an existing file.
-                FileStream fs = new FileStream(_fileName, FileMode.Create);
-
-                string _ext = extension.ToLower();
-
-                switch (_ext)
+                using (FileStream fs = new FileStream(_fileName, FileMode.Create))
                 {
-                    // Only "txt", in any case, is written as plain text. Every other extension
-                    // gets RTF.
-                    case "txt":
-                        tr.Save(fs, DataFormats.Text);
-                        break;
-                    default:
-                        tr.Save(fs, DataFormats.Rtf);
-                        break;
+                    string _ext = extension.ToLower();
+
+                    switch (_ext)
+                    {
+                        // Only "txt", in any case, is written as plain text. Every other extension
+                        // gets RTF.
+                        case "txt":
+                            tr.Save(fs, DataFormats.Text);
+                            break;
+                        default:
+                            tr.Save(fs, DataFormats.Rtf);
+                            break;
+                    }
+                    fs.Close();
                 }
-                fs.Close();
             }
             catch (Exception ex)
             {
