@@ -16,6 +16,8 @@ namespace Pelralix.Chat
 {
     public partial class Messenger : UserControl
     {
+        private static readonly object contactStatusLock = new object();
+
         #region Public Methods
 
         /// <summary>
@@ -38,9 +40,9 @@ namespace Pelralix.Chat
                 {
                     // Each entry is expected to be at least three "???"-separated fields: name,
                     // customer id, and S2K id. Fewer fields make data[1] or data[2] throw, and the
-                    // outer catch then stops the rest of the list. Empty fields are dropped, so an
-                    // empty middle field shifts the later fields into the wrong slots.
-                    string[] data = client.Split(new string[] { "???" }, StringSplitOptions.RemoveEmptyEntries);
+                    // outer catch then stops the rest of the list. Empty fields are kept, so an
+                    // empty middle field leaves the later fields in their own slots.
+                    string[] data = client.Split(new string[] { "???" }, StringSplitOptions.None);
                     // The status is looked up across every group of the service before the contact
                     // is added. A client already shown elsewhere keeps its current status.
                     string status = UpdateStatusinAllClients(data[0].ToString());
@@ -109,9 +111,9 @@ namespace Pelralix.Chat
                     IEnumerable<CContact> ienumContacts = from x in ienumContactGroups.ElementAt(0).Contacts
                                                           where x.ContactName == contact.ContactName
                                                           select x;
-                    // The lock is taken on the deferred query object, which is new on every call.
-                    // Two callers therefore never wait on the same lock.
-                    lock (ienumContacts)
+                    // The lock is taken on one shared object, so concurrent callers editing a
+                    // contact's status wait on the same lock.
+                    lock (contactStatusLock)
                     {
                         // ElementAt(0) throws if the home group has no contact with this name. The
                         // outer catch reports that as an error.
