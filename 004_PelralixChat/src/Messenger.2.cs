@@ -367,8 +367,10 @@ namespace Pelralix.Chat
                 {
                     case "Pelralix.Chat.IMService":
                         {
-                            imName = ((IMService)tvwContacts.SelectedItem).ServiceShortName;
-                            string selectedStatus = ((IMService)tvwContacts.SelectedItem).OnlineStatus;
+                            // With no tree selection, the service marked selected is the one shown.
+                            IMService selService = (tvwContacts.SelectedItem as IMService) ?? ServiceData.Reference.lstServicegrp.First(x => x.IsSelected);
+                            imName = selService.ServiceShortName;
+                            string selectedStatus = selService.OnlineStatus;
                             bool isExist = false;
                             foreach (MenuItem item in mnuStatus.Items)
                             {

@@ -718,9 +718,9 @@ namespace Pelralix.Chat
                         }
                     }
                 }
-                // When a service is marked selected but SelectedItem is null, ToString throws. The
-                // catch reports it through RaiseError.
-                TreeviewRightClick(tvwContacts.SelectedItem.ToString());
+                // When a service is marked selected but SelectedItem is null, the service menu is
+                // shown.
+                TreeviewRightClick(tvwContacts.SelectedItem == null ? "Pelralix.Chat.IMService" : tvwContacts.SelectedItem.ToString());
             }
             catch (Exception ex)
             {
