@@ -95,10 +95,10 @@ namespace Pelralix.Chat
                     }
             }
             // The status code sent is taken from the clicked item's Tag; an item with no Tag sends
-            // "3". This casts the tree's selected item to IMService, so it throws if nothing, or a
-            // contact or group, is selected.
-            if (di != null)
-                di(((IMService)tvwContacts.SelectedItem).ServiceShortName, mnu.Tag == null ? "3" : mnu.Tag.ToString());
+            // "3". Nothing is sent unless a service node is selected in the tree.
+            IMService objSelService = tvwContacts.SelectedItem as IMService;
+            if (di != null && objSelService != null)
+                di(objSelService.ServiceShortName, mnu.Tag == null ? "3" : mnu.Tag.ToString());
         }
 
         private void mnuLoginIntoOtherIM_Click(object sender, RoutedEventArgs e)
@@ -148,12 +148,9 @@ namespace Pelralix.Chat
                 mnuLoginOutFrom.IsEnabled = true;
 
                 int i = 0;
-                // The array holds one slot fewer than the online service count, on the basis that
-                // exactly one online service is the "sski" one skipped below. If no online service
-                // is "sski", the last service overflows the array and the catch drops the rest of
-                // the menu; with zero online services the size is -1 and the constructor throws
-                // before any item is added.
-                MenuItem[] mnu = new MenuItem[ServiceData.Reference.GetOnlineServices().Count - 1];
+                // The array holds one slot per online service; the slot of a "sski" service
+                // skipped below is simply left unused.
+                MenuItem[] mnu = new MenuItem[ServiceData.Reference.GetOnlineServices().Count];
                 foreach (IMService objService in ServiceData.Reference.GetOnlineServices())
                 {
                     if (objService.ServiceShortName.Trim().ToLower() == "sski".ToLower()) continue;
