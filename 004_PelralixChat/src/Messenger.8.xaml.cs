@@ -302,13 +302,14 @@ namespace Pelralix.Chat
 
         /// <summary>
         /// Attached property so a PasswordBox, whose Password is not a dependency property, can
-        /// take part in data binding; the default is an empty string, not null.
+        /// take part in data binding; the default is null, so a bound empty string still counts
+        /// as a change.
         /// </summary>
         public static readonly DependencyProperty BoundPasswordProperty =
             DependencyProperty.RegisterAttached("BoundPassword",
             typeof(string),
             typeof(BoundPasswordBox),
-            new FrameworkPropertyMetadata(string.Empty, OnBoundPasswordChanged));
+            new FrameworkPropertyMetadata(null, OnBoundPasswordChanged));
 
         public static string GetBoundPassword(DependencyObject d)
         {
