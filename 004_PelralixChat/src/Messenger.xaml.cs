@@ -534,7 +534,7 @@ namespace Pelralix.Chat
         /// <summary>
         /// The messenger list and the address book panel are mutually exclusive. Checking one
         /// unchecks the other box. Setting IsChecked from code does not raise Click, so the other
-        /// panel's visibility is left as it was.
+        /// panel is collapsed here directly.
         /// </summary>
         private void chkMessengerList_Click(object sender, RoutedEventArgs e)
         {
@@ -542,6 +542,7 @@ namespace Pelralix.Chat
             {
                 dckMsgList.Visibility = System.Windows.Visibility.Visible;
                 chkAddressBook.IsChecked = false;
+                dckAddressBook.Visibility = System.Windows.Visibility.Collapsed;
             }
             else
                 dckMsgList.Visibility = System.Windows.Visibility.Collapsed; 
@@ -553,6 +554,7 @@ namespace Pelralix.Chat
             {
                 dckAddressBook.Visibility = System.Windows.Visibility.Visible;
                 chkMessengerList.IsChecked = false;
+                dckMsgList.Visibility = System.Windows.Visibility.Collapsed;
             }
             else
                 dckAddressBook.Visibility = System.Windows.Visibility.Collapsed;
