@@ -87,7 +87,7 @@ namespace Pelralix.Chat
                         foreach (string s in CSmileys.GetSmileyMessage(msg.MsgText))
                             if (s.IndexOf("EMICON_") < 0)
                             {
-                                run = new Run(msg.MsgText);
+                                run = new Run(s);
 
                                 if (msg.IsBold) run.FontWeight = System.Windows.FontWeights.Bold;
                                 if (msg.IsItalic) run.FontStyle = System.Windows.FontStyles.Italic;
@@ -239,9 +239,9 @@ namespace Pelralix.Chat
             StringBuilder sb = new StringBuilder();
             try
             {
-                // Splitting on a char array treats each '>' (and below each '?') as a separator.
-                // Fields are expected to contain neither character.
-                string[] strTemp = messagestr.Split(">>>".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                // Records are split on the whole ">>>" string and fields on the whole "???" string,
+                // with the text field taking the rest of the record.
+                string[] strTemp = messagestr.Split(new string[] { ">>>" }, StringSplitOptions.RemoveEmptyEntries);
                 bool bIsBold = false;
                 bool bIsItalic = false;
                 bool bIsUnderline = false;
@@ -255,7 +255,7 @@ namespace Pelralix.Chat
                 {
                     for (int iCount = 0; iCount < strTemp.Length; iCount++)
                     {
-                        string[] strRow = strTemp[iCount].Split("???".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                        string[] strRow = strTemp[iCount].Split(new string[] { "???" }, 8, StringSplitOptions.None);
                         // Each style latches on once any record has it.
                         if (!bIsBold)
                             bIsBold = strRow[3] == "Bold" ? true : false;
@@ -299,8 +299,8 @@ namespace Pelralix.Chat
 
                     for (int iCount = 0; iCount < strTemp.Length; iCount++)
                     {
-                        string[] strRow = strTemp[iCount].Split("???".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                        // Records with fewer than 8 non-empty fields contribute nothing.
+                        string[] strRow = strTemp[iCount].Split(new string[] { "???" }, 8, StringSplitOptions.None);
+                        // Records with fewer than 8 fields contribute nothing.
                         if (strRow.Length < 8)
                         {
                         }
@@ -325,7 +325,7 @@ namespace Pelralix.Chat
                     // face/size tags.
                     for (int iCount = 0; iCount < strTemp.Length; iCount++)
                     {
-                        string[] strRow = strTemp[iCount].Split("???".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                        string[] strRow = strTemp[iCount].Split(new string[] { "???" }, 8, StringSplitOptions.None);
                         if (strRow.Length < 8)
                         {
                         }
@@ -490,8 +490,8 @@ namespace Pelralix.Chat
                 if (iSizeIndex < 0) msg.MsgSize = "4";
                 else
                 {
-                    // Takes the text after the last '=', e.g. <font size="3"> gives "3".
-                    msg.MsgSize = node.ToString().ToLower().Substring(node.ToString().ToLower().LastIndexOf("=") + 1).Trim();
+                    // Takes the value after size= up to the next space, e.g. <font size="3"> gives "3".
+                    msg.MsgSize = node.ToString().ToLower().Substring(iSizeIndex + 5).Trim().Split(' ')[0];
                     msg.MsgSize = msg.MsgSize.Trim("\">".ToCharArray());
                 }
 
