@@ -102,16 +102,19 @@ namespace Pelralix.Chat
                 // the lock taken below.
                 if (this.IsServiceExists(IMShortName))
                     return;
-                // The "sski" service always gets display number 1. Every other service gets the
-                // current count plus one. For example, with 3 services already listed, a new one
-                // gets 4, which can equal the number the "sski" entry already holds.
-                int num = (IMShortName.ToLower() == "sski".ToLower()) ? 1 : (this.lstServicegrp.Count + 1);
                 bool flag = false;
                 try
                 {
                     // The ref flag form of Monitor.Enter sets flag only once the lock is held, so
                     // the finally block releases it only if it was actually taken.
                     System.Threading.Monitor.Enter(this.lstServicegrp, ref flag);
+                    if (this.IsServiceExists(IMShortName))
+                        return;
+                    // The "sski" service always gets display number 1. Every other service gets the
+                    // next number after the services already listed, with 1 kept for "sski" while
+                    // it is not listed yet. For example, with "sski" and 2 others listed, a new one
+                    // gets 4; with 3 others and no "sski", it gets 5.
+                    int num = (IMShortName.ToLower() == "sski".ToLower()) ? 1 : (this.lstServicegrp.Count + (this.IsServiceExists("sski") ? 1 : 2));
                     this.lstServicegrp.Add(new IMService
                     {
                         DisplayNo = num,
