@@ -88,11 +88,13 @@ namespace Pelralix.Chat
             {
                 //Buy
                 var gesture = new KeyGesture(Key.F1);
-                BuySellOrder.BuyRoutedCommand.InputGestures.Add(gesture);
+                if (BuySellOrder.BuyRoutedCommand.InputGestures.Count == 0)
+                    BuySellOrder.BuyRoutedCommand.InputGestures.Add(gesture);
 
                 //Sell
                 var sellGesture = new KeyGesture(Key.F2);
-                BuySellOrder.SellRoutedCommand.InputGestures.Add(sellGesture);
+                if (BuySellOrder.SellRoutedCommand.InputGestures.Count == 0)
+                    BuySellOrder.SellRoutedCommand.InputGestures.Add(sellGesture);
             }
             catch (Exception err)
             {
@@ -267,6 +269,7 @@ namespace Pelralix.Chat
                 catch (Exception err)
                 {
                     this.RaiseError("sendMessage1_OnSendClick: " + err.Message + "-->" + err.StackTrace);
+                    messengerBuySellOrder = null;
                 }
 
                 if (messengerBuySellOrder != null)
@@ -406,6 +409,7 @@ namespace Pelralix.Chat
             catch (Exception err)
             {
                 this.RaiseError("IsNotValidEntry2: " + err.Message + "-->" + err.StackTrace);
+                valid = true;
             }
 
             return valid;
