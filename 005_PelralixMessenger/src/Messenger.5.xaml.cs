@@ -53,10 +53,13 @@ namespace Pelralix.Messenger
                 }
                 else
                 {
-                    // A stop only changes the Type of the last entry. Nothing is dispatched here,
-                    // so the text on screen stays as it is until the next start event redraws it.
+                    // A stop changes the Type of the last entry and clears the notice on the UI
+                    // thread.
                     if (Typing.Count > 0)
+                    {
                         Typing[Typing.Count - 1].Type = "stop";
+                        Dispatcher.Invoke(new Action(() => this.WndSendMessage.TypingMessage("")));
+                    }
                 }
             }
             catch (Exception ex)
@@ -143,6 +146,9 @@ namespace Pelralix.Messenger
                 }
                 else
                 {
+                    if (Utility.GetIM(imCode) == IM.GSMS)
+                        return;
+
                     frmSndMessage = new WndSendMessage();
                     frmSndMessage.OnClosing += frmSendMessage_OnClosing;
                     frmSndMessage.OnSendReguest += frmSendMessage_OnSendReguest;
@@ -176,15 +182,14 @@ namespace Pelralix.Messenger
 
                     var imchk = Utility.GetIM(imCode);
 
-                    // For GSMS the method returns before Show and before Add. The window built
-                    // above is then never displayed or stored, and the next double click builds
-                    // another one.
+                    // For GSMS the method has already returned before any window was built.
                     if (imchk == IM.GSMS)
                         return;
 
                     var imcode = frmSndMessage.IMCode;
 
                     frmSndMessage.Owner = this;
+                    frmSndMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
                     // The window must be shown before it goes into dicMessage. Positions that
                     // depend on ActualWidth and ActualHeight also need it shown first.
@@ -210,6 +215,8 @@ namespace Pelralix.Messenger
                         smiley.Left = frmSndMessage.Left + frmSndMessage.ActualWidth - 45;
                         smiley.Top = frmSndMessage.Top + frmSndMessage.ActualHeight - 35;
                     }
+                    else
+                        smiley.Close();
 
                     // OfflineMessage is a list of runs. Each line holds fields joined by spRep and
                     // ends with NEWLINE: font, size, a style flag, weight, "0", an ARGB colour
@@ -231,7 +238,6 @@ namespace Pelralix.Messenger
                                "0" + Global.Constants.spRep +
                                "FF000000" + Global.Constants.spRep +
                                "RUN" + Global.Constants.spRep + " and will receive your messages after signing in." + Global.Constants.NEWLINE;
-                    frmSndMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                 }
 
             }
@@ -609,9 +615,9 @@ namespace Pelralix.Messenger
                         // The window is shown before it is added to dicMessage. If Add throws on a
                         // duplicate key, the window stays open but is not stored, and the outer
                         // catch logs the error.
+                        frmSndMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                         frmSndMessage.Show();
 
-                        frmSndMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                         dicMessage.Add(fromloginId.Trim().ToLower(), frmSndMessage);
                     }));
                 }
@@ -715,9 +721,9 @@ namespace Pelralix.Messenger
 
                             // Show must stay inside the Invoke. The window is created on the UI
                             // thread and may only be used there.
+                            frmSndMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                             frmSndMessage.Show();
 
-                            frmSndMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                             dicMessage.Add(fromloginId.Trim().ToLower(), frmSndMessage);
                         }));
                     }
