@@ -103,10 +103,9 @@ namespace Pelralix.Messenger
                                 {
                                     var currCont = currGroup.ElementAt(0).Contacts.Where(condCont ?? (condCont = x => x.ContactName.ToLower()
                                       == fromloginId.ToLower())).Select(x => x.Status);
-                                    // ElementAt(0) throws if the sender is not in the "Contact"
-                                    // group. The outer catch then logs it, and the new window is
-                                    // neither shown nor stored in dicMessage.
-                                    string status = currCont.ElementAt(0);
+                                    // A sender who is not in the "Contact" group has no status,
+                                    // and the window then opens without the offline notice.
+                                    string status = currCont.FirstOrDefault();
                                     // Status "3" makes the window open with a notice that the
                                     // contact is offline.
                                     if (status == "3")
@@ -158,7 +157,7 @@ namespace Pelralix.Messenger
                             {
                                 var currCont = currGroup.ElementAt(0).Contacts.Where(condCont ?? (condCont = x => x.ContactName.ToLower()
                                   == fromloginId.ToLower())).Select(x => x.Status);
-                                string status = currCont.ElementAt(0);
+                                string status = currCont.FirstOrDefault();
                                 if (status == "3")
                                     frmSendMsg.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + DisplayName
                                         + " appears to be offline>>>Trebuchet MS???12???I???Normal???0???FF000000???RUN??? and will receive " +
@@ -237,9 +236,10 @@ namespace Pelralix.Messenger
                         {
 
                             // Split('=')[1] keeps only the text between the first and second '='.
-                            // Any further '=' in a value cuts it short.
+                            // Any further '=' in the login or time cuts it short. The message
+                            // keeps all text after its first '='.
                             LoginName = date[1].Split("=".ToCharArray())[1];
-                            Message = date[2].Split("=".ToCharArray())[1];
+                            Message = date[2].Split("=".ToCharArray(), 2)[1];
                             ImStatusDateTime = date[0].Split("=".ToCharArray())[1];
 
                             // One record can hold several messages joined by RecordDelimiter. Each
@@ -283,10 +283,9 @@ namespace Pelralix.Messenger
             string[] mainData;
             try
             {
-                // Split with ToCharArray splits on each single '>' character, not on the
-                // three-character sequence. RemoveEmptyEntries drops the empty pieces between
-                // adjacent '>' characters.
-                sprMsg = inline.Split(">>>".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                // Splits on the whole three-character sequence, so a single '>' in the text stays
+                // in its run. RemoveEmptyEntries drops empty runs.
+                sprMsg = inline.Split(new string[] { ">>>" }, StringSplitOptions.RemoveEmptyEntries);
                 if (sprMsg.Length == 0)
                     return string.Empty;
                 foreach (string str in sprMsg)
