@@ -442,14 +442,12 @@ namespace Pelralix.Messenger
                         var groups = lstGroups.Where(x => x.IsDefaultGroup == false);
                         if (groups.Count() > 0)
                         {
-                            // Only the first non-default group is searched for the contact's
-                            // status; other groups are not consulted.
-                            var lstContacts = groups.ElementAt(0).Contacts;
+                            // All non-default groups are searched for the contact's status.
+                            var lstContacts = groups.SelectMany(x => x.Contacts);
                             var lstContactsStatus = lstContacts.Where(x => x.CntNickName == e[0]).Select(x => x.Status);
-                            // ElementAt(0) throws when the contact is not in the first non-default
-                            // group. The outer catch then reports the error, and no window is
-                            // shown or registered.
-                            string status = lstContactsStatus.ElementAt(0);
+                            // When the contact is in no non-default group, the status is null and
+                            // no offline text is set.
+                            string status = lstContactsStatus.FirstOrDefault();
                             if (IM.ToLower() == "sski")
                             {
                                 // Status "3" is the offline value used throughout this file (see
@@ -757,11 +755,11 @@ namespace Pelralix.Messenger
                     var groups = lstGroups.Where(x => x.IsDefaultGroup == false);
                     if (groups.Count() > 0)
                     {
-                        var lstContacts = groups.ElementAt(0).Contacts;
+                        var lstContacts = groups.SelectMany(x => x.Contacts);
                         var lstContactsStatus = lstContacts.Where(x => x.ContactName == e.ContactName).Select(x => x.Status);
-                        // This throws when the contact is not in the first non-default group; the
-                        // catch below reports it and nothing is registered.
-                        string status = lstContactsStatus.ElementAt(0);
+                        // When the contact is in no non-default group, the status is null and no
+                        // offline text is set.
+                        string status = lstContactsStatus.FirstOrDefault();
                         // Unlike the single-contact path, this applies the offline text for every
                         // service, not only "sski".
                         if (status == "3")
