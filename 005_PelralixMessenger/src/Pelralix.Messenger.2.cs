@@ -29,7 +29,6 @@ namespace Pelralix.Messenger {
             msgrProc.OnTyping += new Pelralix.AllInOneMessenger.Messenger.OnTypingHandler(msgrProc_OnTyping);
             msgrProc.OnUpdateBuddyList += new Pelralix.AllInOneMessenger.Messenger.OnUpdateBuddyListHandler(msgrProc_OnUpdateBuddyList);
             msgrProc.OnLoginResponse += new Pelralix.AllInOneMessenger.Messenger.OnLoginResponseHandler(msgrProc_OnLoginResponse);
-            msgrProc.OnResponse += new Pelralix.AllInOneMessenger.Messenger.OnResponseHandler(msgrProc_OnResponse);
             msgrProc.OnResponseType += new Pelralix.AllInOneMessenger.Messenger.OnResponseTypeHandler(msgrProc_OnResponseType);
             msgrProc.OnError += new Pelralix.AllInOneMessenger.Messenger.OnErrorHandler(msgrProc_OnError);
             msgrProc.OnLogOutAll += new Pelralix.AllInOneMessenger.Messenger.OnLogOutAllHandler(msgrProc_OnLogOutAll);
@@ -90,12 +89,15 @@ namespace Pelralix.Messenger {
 
                                     System.Windows.MessageBox.Show(this, item.ResponseText + "- [" + Pelralix.TradeTiger.Global.Utility.GetIMFullName(item.IM) + "]", "Pelralix Messenger", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
 
+                                    if (bx != null) bx(item.ResponseText + "- [" + Pelralix.TradeTiger.Global.Utility.GetIMFullName(item.IM) + "]");
+                                    if (wndIMLogin != null) wndIMLogin.PlayIMFlash(false, item.IM.ToLower());
+
                                 }));
                             } else {
                                 System.Windows.MessageBox.Show(this, item.ResponseText + "- [" + Pelralix.TradeTiger.Global.Utility.GetIMFullName(item.IM) + "]", "Pelralix Messenger", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
 
-                                // Status text is forwarded only on the direct-thread path. The
-                                // dispatcher path shows just the dialog.
+                                // Status text is forwarded and the login flash stopped on both
+                                // the direct-thread and the dispatcher path.
                                 if (bx != null) bx(item.ResponseText + "- [" + Pelralix.TradeTiger.Global.Utility.GetIMFullName(item.IM) + "]");
                                 if (wndIMLogin != null) wndIMLogin.PlayIMFlash(false, item.IM.ToLower());
                             }
@@ -104,12 +106,16 @@ namespace Pelralix.Messenger {
 
                             if (bx != null) bx(item.ResponseText + "- [" + Pelralix.TradeTiger.Global.Utility.GetIMFullName(item.IM) + "]");
 
-                            // When called from a worker thread, the dispatcher call does nothing,
-                            // so the login window is neither flashed nor closed.
+                            // When called from a worker thread, the login window is stopped
+                            // flashing and closed on the dispatcher thread.
                             if (this.Dispatcher.Thread != System.Threading.Thread.CurrentThread) {
 
                                 this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new System.Threading.ThreadStart(() => {
 
+                                    if (wndIMLogin != null) {
+                                        wndIMLogin.PlayIMFlash(false, item.IM.ToLower());
+                                        wndIMLogin.CloseWindow = true;
+                                    }
                                 }));
                             } else {
                                 if (wndIMLogin != null) {
@@ -460,9 +466,9 @@ namespace Pelralix.Messenger {
 
 
                 if (lstBuddyApprove.Count > 0) {
-                    // Only queued requests for the IM whose list just arrived are shown. The whole
-                    // queue is then cleared, so requests for other IMs still waiting in it are
-                    // dropped.
+                    // Only queued requests for the IM whose list just arrived are shown. Only
+                    // those are then removed from the queue, so requests for other IMs stay
+                    // queued.
                     var oFilterlist = lstBuddyApprove.Where(x => x.IM == IM).ToList();
 
                     for (int i = 0; i < oFilterlist.Count; i++) {
@@ -506,7 +512,7 @@ namespace Pelralix.Messenger {
                             RaiseError("msgrProc_OnGetBuddyList [lstBuddyApprove]: " + ex.Message + "-->" + ex.StackTrace);
                         }
                     }
-                    lstBuddyApprove.Clear();
+                    foreach (var approved in oFilterlist) lstBuddyApprove.Remove(approved);
                 }
 
 
@@ -777,8 +783,8 @@ namespace Pelralix.Messenger {
                     selectedObject.ContactName = loginName;
 
                     // Without groups for the service there is nothing to attach the conversation
-                    // to, so nothing opens. An empty group list would throw on the index below.
-                    if (Pelralix.Chat.ServiceData.Reference.FetchGroupFromService(im.ToLower()) == null) return;
+                    // to, so nothing opens. An empty group list is treated the same way.
+                    if (Pelralix.Chat.ServiceData.Reference.FetchGroupFromService(im.ToLower()) == null || Pelralix.Chat.ServiceData.Reference.FetchGroupFromService(im.ToLower()).Count == 0) return;
 
                     selectedObject.GroupName = Pelralix.Chat.ServiceData.Reference.FetchGroupFromService(im.ToLower())[0].GroupName;
 
