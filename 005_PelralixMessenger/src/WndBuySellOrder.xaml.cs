@@ -290,10 +290,18 @@ namespace Pelralix.Messenger {
             System.Windows.Forms.MethodInvoker minvoker = null;
             try
             {
-                // Focus is requested before the fields are filled. Only this call is marshalled to
-                // the UI thread; the assignments below run on the caller's thread.
+                // Focus is requested before the fields are filled. Both the focus call and the
+                // assignments run on the UI thread.
                 if (buysellOrder1.Dispatcher.Thread == System.Threading.Thread.CurrentThread)
+                {
                     buysellOrder1.cboOrderType.Focus();
+                    buysellOrder1.lblExchange.Content = exchange;
+                    buysellOrder1.txtScrip.Text = scripName;
+                    // Rounds to two decimals and formats with the current culture, dropping trailing
+                    // zeros. For example 123.456 becomes "123.46" and 100.0 becomes "100".
+                    buysellOrder1.txtPrice.Text = Math.Round(price, 2).ToString();
+                    buysellOrder1.ScripCode = scripCode;
+                }
                 else
                 {
                     buysellOrder1.Dispatcher.Invoke(
@@ -301,14 +309,12 @@ namespace Pelralix.Messenger {
                       minvoker = delegate()
                       {
                           buysellOrder1.cboOrderType.Focus();
+                          buysellOrder1.lblExchange.Content = exchange;
+                          buysellOrder1.txtScrip.Text = scripName;
+                          buysellOrder1.txtPrice.Text = Math.Round(price, 2).ToString();
+                          buysellOrder1.ScripCode = scripCode;
                       });
                 }
-                buysellOrder1.lblExchange.Content = exchange;
-                buysellOrder1.txtScrip.Text = scripName;
-                // Rounds to two decimals and formats with the current culture, dropping trailing
-                // zeros. For example 123.456 becomes "123.46" and 100.0 becomes "100".
-                buysellOrder1.txtPrice.Text = Math.Round(price, 2).ToString();
-                buysellOrder1.ScripCode = scripCode;				
             }
             catch (Exception ex)
             {
