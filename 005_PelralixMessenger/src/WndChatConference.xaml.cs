@@ -452,7 +452,7 @@ namespace Pelralix.Messenger
             // passed on as its own byte.
             System.Windows.Forms.ColorDialog colorDialog1 = new System.Windows.Forms.ColorDialog();
             colorDialog1.SolidColorOnly = true;
-            colorDialog1.ShowDialog();
+            if (colorDialog1.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
             chatConference1.SetColor(Convert.ToByte(colorDialog1.Color.A), Convert.ToByte(colorDialog1.Color.R), Convert.ToByte(colorDialog1.Color.G), Convert.ToByte(colorDialog1.Color.B));
         }
 
