@@ -78,9 +78,8 @@ namespace Pelralix.Messenger
             {
                 try
                 {
-                    RegistryKey key = Registry.CurrentUser;
-                    key = key.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\\Internet Settings");
-
+                    using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\\Internet Settings"))
+                    {
                     if(key.GetValue("ProxyEnable")!=null)
                     {
                         if(key.GetValue("ProxyEnable").ToString() == "1")
@@ -94,6 +93,7 @@ namespace Pelralix.Messenger
                                 return;
                             }
                         }
+                    }
                     }
                 }
                 catch (Exception ex)
@@ -227,8 +227,8 @@ namespace Pelralix.Messenger
                         string im = lType;
                         string fileName = string.Empty;
 
-                        if (lType == "jab") fileName = Path.Combine(saveFolder, txtUserName.Text + "@gmail.com_" + im);
-                        else fileName = Path.Combine(saveFolder, txtUserName.Text + "_" + im);
+                        if (lType == "jab") fileName = Path.Combine(saveFolder, txtUserName.Text.Trim() + "@gmail.com_" + im);
+                        else fileName = Path.Combine(saveFolder, txtUserName.Text.Trim() + "_" + im);
 
                         if (File.Exists(fileName)) File.Delete(fileName); 
                     }
@@ -265,8 +265,8 @@ namespace Pelralix.Messenger
                         string im = imCode;
                         string fileName = string.Empty;
 
-                        if (imCode == "jab") fileName = Path.Combine(saveFolder, txtUserName.Text + "@gmail.com_" + im);
-                        else fileName = Path.Combine(saveFolder, txtUserName.Text + "_" + im);
+                        if (imCode == "jab") fileName = Path.Combine(saveFolder, frmOwner.dicLoginIM[imCode].UserName + "@gmail.com_" + im);
+                        else fileName = Path.Combine(saveFolder, frmOwner.dicLoginIM[imCode].UserName + "_" + im);
 
                         if (File.Exists(fileName)) File.Delete(fileName);
                     }
@@ -332,7 +332,7 @@ namespace Pelralix.Messenger
             string fName = string.Empty;
             try
             {
-               fName = lc.UserName + "_" + IM.ToLower();
+               fName = lc.UserName + (IM.ToLower() == "jab" ? "@gmail.com" : "") + "_" + IM.ToLower();
 
                 fs = new FileStream(Path.Combine(saveFolder, fName), FileMode.Create);
                 BinaryFormatter bf = new BinaryFormatter();
@@ -711,7 +711,6 @@ namespace Pelralix.Messenger
                     }
                     else rd.IsEnabled = false;
                     if (ServiceData.Reference.IsServiceExists(rd.Tag.ToString())) rd.IsEnabled = false;
-                    else rd.IsEnabled = true;
                 }
                 txtUserName.Focus();
             }
@@ -837,7 +836,12 @@ namespace Pelralix.Messenger
                             Yahplayer.Menu = false;
                             Yahplayer.BGColor = "#F5F5F5";
                             host.Child = Yahplayer;
-                            if(imgYah.Children.Count==1) imgYah.Children.RemoveAt(0);
+                            if(imgYah.Children.Count==1)
+                            {
+                                System.Windows.Forms.Integration.WindowsFormsHost oldHost = imgYah.Children[0] as System.Windows.Forms.Integration.WindowsFormsHost;
+                                imgYah.Children.RemoveAt(0);
+                                if (oldHost != null) oldHost.Dispose();
+                            }
                             imgYah.Children.Add(host);
                             Yahplayer.LoadMovie(path);
                             Yahplayer.Play();
@@ -872,7 +876,7 @@ namespace Pelralix.Messenger
 
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return) btnLogin_Click(null, null);
+            if (e.Key == Key.Return && btnLogin.IsEnabled) btnLogin_Click(null, null);
         }
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
