@@ -142,6 +142,8 @@ namespace Pelralix.Messenger
 
         internal Grid AddItem( PopupItem popUpItem)
         {
+            if (!this.Dispatcher.CheckAccess())
+                return (Grid)this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new Func<Grid>(() => AddItem(popUpItem)));
             Grid grdChild;
             grdChild = new Grid();
             grdChild.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.15, GridUnitType.Star) });
@@ -170,7 +172,7 @@ namespace Pelralix.Messenger
             textBox1.VerticalAlignment = VerticalAlignment.Center;
             textBox1.Text = popUpItem.Message;
             // The tag packs IM and contact name joined by a comma, and the click handler splits on
-            // every comma. A contact name that contains a comma is cut at the first comma. A tag
+            // the first comma only, so a contact name may itself contain commas. A tag
             // with no comma at all would make the loginData[1] read fail.
             textBox1.Tag = popUpItem.IM + "," + popUpItem.ContactName;
 
@@ -196,6 +198,7 @@ namespace Pelralix.Messenger
             // example, with Top 675 and a row height of 35, the window animates from 675 to 640.
             if (Top >= 745)
             {
+                StartPoint = 800;
                 EndPoint = 675;
             }
             else
@@ -289,7 +292,7 @@ namespace Pelralix.Messenger
                 TextBlock tx = (TextBlock)sender;
                 if (tx.Tag == null) 
                     return;
-                string[] loginData = tx.Tag.ToString().Split(",".ToCharArray());
+                string[] loginData = tx.Tag.ToString().Split(",".ToCharArray(), 2);
                 if (OnClick != null)
                 {
                     OnClick(loginData[0].ToString(), loginData[1].ToString());
