@@ -84,9 +84,8 @@ namespace Pelralix.Messenger
                 if (chkGtalk.IsChecked.Value)
                 {
                     index = 0;
-                    // A null day setting leaves index at 0, so SelectedIndex becomes -1 and
-                    // nothing is selected.
-                    if (ArchiveSetting.GetRef().JabDays == null) index = 0;
+                    // A null day setting maps to index 1, so SelectedIndex becomes 0 ("Never").
+                    if (ArchiveSetting.GetRef().JabDays == null) index = 1;
                     else if (ArchiveSetting.GetRef().JabDays == "Never")
                     {
                         index = 1;
@@ -106,7 +105,7 @@ namespace Pelralix.Messenger
                 if (chkMSN.IsChecked.Value)
                 {
                     index = 0;
-                    if (ArchiveSetting.GetRef().MsnDays == null) index = 0;
+                    if (ArchiveSetting.GetRef().MsnDays == null) index = 1;
                     else if (ArchiveSetting.GetRef().MsnDays == "Never")
                     {
                         index = 1;
@@ -122,7 +121,7 @@ namespace Pelralix.Messenger
                 if (chkSski.IsChecked.Value)
                 {
                     index = 0;
-                    if (ArchiveSetting.GetRef().SSKIDays == null) index = 0;
+                    if (ArchiveSetting.GetRef().SSKIDays == null) index = 1;
                     else if (ArchiveSetting.GetRef().SSKIDays == "Never")
                     {
                         index = 1;
@@ -138,7 +137,7 @@ namespace Pelralix.Messenger
                 if (chkYahoo.IsChecked.Value)
                 {
                     index = 0;
-                    if (ArchiveSetting.GetRef().YahDays == null) index = 0;
+                    if (ArchiveSetting.GetRef().YahDays == null) index = 1;
                     else if (ArchiveSetting.GetRef().YahDays == "Never")
                     {
                         index = 1;
@@ -197,10 +196,9 @@ namespace Pelralix.Messenger
                                     {
                                         foreach (var userDirectory in Directory.GetDirectories(servicePath))
                                         {
-                                            // fileNames is a field that is never cleared, so files
-                                            // gathered from earlier user directories and services
-                                            // stay in the list and are matched again on later
-                                            // passes.
+                                            // fileNames is cleared for each user directory, so only
+                                            // that directory's files are matched on this pass.
+                                            fileNames.Clear();
                                             foreach (var fileName in Directory.GetFiles(userDirectory)) fileNames.Add(new CArchiveFile() { FileName = fileName, FileWriteDate = File.GetLastWriteTime(fileName) });
 
                                             var day = cmbElement.SelectedIndex + 1;
