@@ -281,10 +281,6 @@ namespace Pelralix.TradeTiger.ActionWatch
                         return;
                 }
 
-                // Makes room before the add. When called off the UI thread, both steps are queued
-                // in order on the dispatcher.
-                SetDataToDisplay();
-
                 System.Threading.ThreadStart addItem = delegate()
                 {
                     // Reads the live High/Low checkboxes, not an applied value. This is one reason
@@ -313,6 +309,8 @@ namespace Pelralix.TradeTiger.ActionWatch
                     {
                         if (awItm == null)
                         {
+                            // Makes room before the add.
+                            SetDataToDisplay();
                             lstActionWatchItems.Insert(0, aw);
                         }
                         else
@@ -376,8 +374,7 @@ namespace Pelralix.TradeTiger.ActionWatch
                 if (chkNSE.IsChecked != true && chkBSE.IsChecked != true && chkNSEFno.IsChecked != true && chkNSECur.IsChecked != true && chkUCX.IsChecked != true && chkUCXOpt.IsChecked != true && chkIdxFut.IsChecked == false && chkIdxOpt.IsChecked == false && chkMCX.IsChecked != true && chkNCDE.IsChecked != true)
                 {
                     result = CustomMessageBox.CustomMessageBox.Show("Select atleast on exchange or Segment", CommonAppSettings.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
-                    if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
-                        return;
+                    return;
                 }
 
                 // Each changed checkbox is compared with its last applied value, and its new state
@@ -387,33 +384,21 @@ namespace Pelralix.TradeTiger.ActionWatch
                 {
                     UnRegisterActionWatch("NSE", chkNSE.IsChecked.Value);
                 }
-                if (chkUCXVal != chkUCX.IsChecked)
+                if ((chkUCXVal || chkUCXOptVal) != (chkUCX.IsChecked.Value || chkUCXOpt.IsChecked.Value))
                 {
-                    UnRegisterActionWatch("FUTCOM", chkUCX.IsChecked.Value);
-                }
-                if (chkUCXOptVal != chkUCXOpt.IsChecked)
-                {
-                    UnRegisterActionWatch("FUTCOM", chkUCXOpt.IsChecked.Value);
+                    UnRegisterActionWatch("FUTCOM", chkUCX.IsChecked.Value || chkUCXOpt.IsChecked.Value);
                 }
                 if (chkBSEVal != chkBSE.IsChecked)
                 {
                     UnRegisterActionWatch("BSE", chkBSE.IsChecked.Value);
                 }
-                if (chkNSEFnoVal != chkNSEFno.IsChecked)
+                if ((chkNSEFnoVal || chkNSECurVal) != (chkNSEFno.IsChecked.Value || chkNSECur.IsChecked.Value))
                 {
-                    UnRegisterActionWatch("FUT_OPT", chkNSEFno.IsChecked.Value);
+                    UnRegisterActionWatch("FUT_OPT", chkNSEFno.IsChecked.Value || chkNSECur.IsChecked.Value);
                 }
-                if (chkNSECurVal != chkNSECur.IsChecked)
+                if ((chkIdxFutVal || chkIdxOptVal) != (chkIdxFut.IsChecked.Value || chkIdxOpt.IsChecked.Value))
                 {
-                    UnRegisterActionWatch("FUT_OPT", chkNSECur.IsChecked.Value);
-                }
-                if (chkIdxFutVal != chkIdxFut.IsChecked)
-                {
-                    UnRegisterActionWatch("Indices", chkIdxFut.IsChecked.Value);
-                }
-                if (chkIdxOptVal != chkIdxOpt.IsChecked)
-                {
-                    UnRegisterActionWatch("Indices", chkIdxOpt.IsChecked.Value);
+                    UnRegisterActionWatch("Indices", chkIdxFut.IsChecked.Value || chkIdxOpt.IsChecked.Value);
                 }
                 if (chkMCXVal != chkMCX.IsChecked)
                 {
@@ -891,7 +876,7 @@ namespace Pelralix.TradeTiger.ActionWatch
 
         private void CheckBox_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if ((sender as CheckBox).IsChecked == true)
+            if ((sender as CheckBox).IsChecked == true && (e.Key == System.Windows.Input.Key.Space || e.Key == System.Windows.Input.Key.Subtract || e.Key == System.Windows.Input.Key.OemMinus))
             {
                 string checkboxName = (sender as CheckBox).Name;
                 // The negated test is true when the box being acted on is the only ticked exchange
@@ -909,10 +894,8 @@ namespace Pelralix.TradeTiger.ActionWatch
                     || checkboxName != "chkIdxOpt" && chkIdxOpt.IsChecked == true))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show("At least one exchange of one segment is needed!. Please select another Exchange & Segment to deselect current one.", CommonAppSettings.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
-                    // The event is marked handled only if the dialog returns Cancel. This is what
-                    // keeps the last box ticked.
-                    if (msgResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
-                        e.Handled = true;
+                    // The event is marked handled, which keeps the last box ticked.
+                    e.Handled = true;
                 }
             }
         }
@@ -934,8 +917,7 @@ namespace Pelralix.TradeTiger.ActionWatch
                    || checkboxName != "chkIdxOpt" && chkIdxOpt.IsChecked == true))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show("At least one exchange of one segment is needed!. Please select another Exchange & Segment to deselect current one.", CommonAppSettings.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
-                    if (msgResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
-                        e.Handled = true;
+                    e.Handled = true;
                 }
             }
         }  
