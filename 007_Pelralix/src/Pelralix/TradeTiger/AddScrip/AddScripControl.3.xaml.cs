@@ -36,10 +36,10 @@ namespace Pelralix.TradeTiger.AddScrip
                 }
                 // With no contract kind chosen, the whole switch is skipped and the pick list is
                 // cleared.
-                if (null != cmbScripDerivative.SelectedItem)
+                if (null != cmbScripDerivative.SelectedItem && null != cmbInstrumentDerivative.SelectedItem)
                 {
-                    // This indexes Items with SelectedIndex, so with no selection the index is -1
-                    // and the lookup throws. The general catch below logs that. Upper-casing with
+                    // This indexes Items with SelectedIndex, which the test above keeps at a
+                    // selected entry, so the lookup does not go out of range. Upper-casing with
                     // the invariant culture makes the match against the constants case-insensitive
                     // and independent of the user's locale.
                     var instType = cmbInstrumentDerivative.Items[cmbInstrumentDerivative.SelectedIndex].ToString().ToUpper(CultureInfo.InvariantCulture);
