@@ -46,11 +46,11 @@ namespace Pelralix.TradeTiger.AddScrip
                         // ignoring any selected tail. For "AB" with the caret at 1 and key C, it
                         // is "AC".
                         string wsKeyBoard = chk.Text.Substring(0, chk.SelectionStart) + jkKey;
-                        // The key is let through only when the candidate equals a whole item,
-                        // ignoring case, not just its prefix. Any other key is swallowed below.
+                        // The key is let through only when the candidate is the start of an item,
+                        // ignoring case. Any other key is swallowed below.
                         foreach (string item in chk.Items)
                         {
-                            if (item.Equals(wsKeyBoard, StringComparison.OrdinalIgnoreCase))
+                            if (item.StartsWith(wsKeyBoard, StringComparison.OrdinalIgnoreCase))
                             {
                                 return;
                             }
