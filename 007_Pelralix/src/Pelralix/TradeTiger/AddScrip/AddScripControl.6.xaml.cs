@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.AddScrip
 						}
 						else
 						{
-							source.AddRange(list);
+							source = source.Union(list).ToList<string>();
 						}
 					}
 					break;
