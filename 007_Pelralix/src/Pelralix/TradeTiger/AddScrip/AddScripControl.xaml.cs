@@ -237,8 +237,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             scripList = GlobalDictDerList.Values.ToList().Select(x => x.ScripName).Distinct().ToList();
 
                         // The combined list is copied before scripList is reassigned to the second
-                        // dictionary's names. The same name can therefore appear twice when both
-                        // dictionaries hold it.
+                        // dictionary's names. Names held by both dictionaries are kept once.
                         List<string> combinedList = new List<string>(scripList);
                         if (GlobalDictFutList != null)
                             scripList = GlobalDictFutList.Values.ToList().Select(x => x.ScripName).Distinct().ToList();
@@ -246,7 +245,7 @@ namespace Pelralix.TradeTiger.AddScrip
                         if (scripList != null)
                             combinedList.AddRange(scripList);
 
-                        scripList = new List<string>(combinedList);
+                        scripList = combinedList.Distinct().ToList();
                     }
 
                     // Iterating over a copy lets null or empty names be removed from scripList
@@ -337,10 +336,10 @@ namespace Pelralix.TradeTiger.AddScrip
                     else
                         cmbYearDerivative.SelectedIndex = cmbYearDerivative.Items.IndexOf("Select");
                 }
-                // Index 0 is picked on all three boxes after each refill, so a new fill always
-                // starts from the placeholder entry.
+                // The placeholder entry is picked on all three boxes after each refill, so a new
+                // fill always starts from it.
                 cmbMonthDerivative.SelectedIndex = 0;
-                cmbYearDerivative.SelectedIndex = 0;
+                cmbYearDerivative.SelectedIndex = cmbYearDerivative.Items.IndexOf("Select");
                 cmbScripDerivative.SelectedIndex = 0;
             }
             catch (InvalidOperationException ex)
