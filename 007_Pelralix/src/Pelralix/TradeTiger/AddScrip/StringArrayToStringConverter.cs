@@ -16,13 +16,13 @@ namespace Pelralix.TradeTiger.AddScrip
         object IValueConverter.Convert(object value, Type targetType, object parameter,
             System.Globalization.CultureInfo culture)
         {
-            // The builder is created before the try block, so the method returns it even when the
+            // The builder is created before the try block, so the method returns its text even when the
             // cast or loop fails, holding whatever was appended up to that point.
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             try
             {
                 // A null value or a non-string-array value throws here and goes to the catch
-                // block, so the caller gets an empty builder rather than an exception.
+                // block, so the caller gets an empty string rather than an exception.
                 String[] strArray = (String[])value;
 
                 for (int i = 0; i < strArray.Length; i++)
@@ -42,9 +42,8 @@ namespace Pelralix.TradeTiger.AddScrip
                 // cannot break the view.
                 GeneralEvents.Reference.LogOnFile(this, ex.Message + global::TradeTiger.StringTable.Get(601) + ex.ToString());
             }
-            // The StringBuilder itself is returned, not a string, so the binding target gets the
-            // builder object.
-            return sb;
+            // The text of the StringBuilder is returned, so the binding target gets a string.
+            return sb.ToString();
         }
 
         object IValueConverter.ConvertBack(object value, Type targetType, object parameter,
