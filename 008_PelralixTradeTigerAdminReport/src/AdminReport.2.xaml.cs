@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 // The lookup key is order number, market order number and ACTIVE, so dtReportChild
                 // needs a three-column primary key in that order. Without one, Contains throws and
                 // the exception is raised through GeneralEvents below.
-                if (!dtReportChild.Rows.Contains(new object[] { drRefChild[GridQuery.OrderNumber], drRefChild[GridQuery.OrderNumberMarket], ConstantLibrary.ACTIVE }))
+                if (!dtReportChild.Rows.Contains(new object[] { drRefChild[GridQuery.Priority], drRefChild[GridQuery.OrderNumberMarket], ConstantLibrary.ACTIVE }))
                 {
                     DataRow drNewRow = dtReportChild.NewRow();
                     // Copying ItemArray needs dtReportChild to have at least as many columns as
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     // This filter leaves the order number unquoted, so it compares as a number and
                     // needs a numeric order number. A null value gives a malformed filter, which
                     // throws into the catch below.
-                    DataRow[] drz = dtReportChild.Select(GridQuery.OrderNumber + " = " + drRefChild[GridQuery.OrderNumber]?.ToString() + " and " + GridQuery.TableType + " = 'ACTIVE'");
+                    DataRow[] drz = dtReportChild.Select(GridQuery.OrderNumber + " = " + drRefChild[GridQuery.Priority]?.ToString() + " and " + GridQuery.TableType + " = 'ACTIVE'");
                     // With no ACTIVE row under that order number, nothing is updated.
                     if (drz.Length == 0) return;
                     {
