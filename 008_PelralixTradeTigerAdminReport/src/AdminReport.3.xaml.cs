@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.AdminReport
 						mainRow[49] = (Convert.ToDecimal(thirdPrice) / 100m).ToString(ZHB.A(7322));
 						extraRow[49] = ZHB.A(4908);
 					}
-					if (legType.ToUpper() != ZHB.A(11257) || legType.ToUpper() != ZHB.A(11327) || legType.ToUpper() != ZHB.A(11312))
+					if (legType.ToUpper() != ZHB.A(11257) && legType.ToUpper() != ZHB.A(11327) && legType.ToUpper() != ZHB.A(11312))
 					{
 						if (legType.ToUpper() == ZHB.A(12583))
 						{
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.AdminReport
 					}
 					mainRow[49] = (Convert.ToDecimal(thirdPrice) / 100m).ToString(ZHB.A(7322));
 					extraRow[49] = ZHB.A(4908);
-					if (legType.ToUpper() != ZHB.A(11257) || legType.ToUpper() != ZHB.A(11327) || legType.ToUpper() != ZHB.A(11312))
+					if (legType.ToUpper() != ZHB.A(11257) && legType.ToUpper() != ZHB.A(11327) && legType.ToUpper() != ZHB.A(11312))
 					{
 						if (legType.ToUpper() == ZHB.A(12583))
 						{
