@@ -383,13 +383,13 @@ namespace Pelralix.TradeTiger.AdminReport
                             drSelected = this.dy.GetRow(intIndex) as DataRowView;
                             if (drSelected == null)
                                 continue;
-                            // The MTF scan runs only in segment index 1 and stops scanning once
-                            // the first MTF row is found. Every MTF row with a non-zero quantity
-                            // or lot count is skipped by the continue statements, and rows after
-                            // the first are still checked by IsActionBlocked. Convert.ToInt32
+                            // The MTF scan runs only in segment index 1 and checks every visible
+                            // row. Every MTF row with a non-zero quantity
+                            // or lot count is skipped by the continue statements, and only the
+                            // other rows are checked by IsActionBlocked. Convert.ToInt32
                             // throws on a blank or non-numeric quantity, and the outer catch logs
                             // that exception and ends the whole action.
-                            if (!blnMtfFound && this.cmbSegment.SelectedIndex == 1)
+                            if (this.cmbSegment.SelectedIndex == 1)
                             {
                                 int intQuantity;
                                 strExchange = Convert.ToString(this.cmbExchange.SelectedItem);
