@@ -74,9 +74,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 double.TryParse(aa.Rows[aa.Rows.Count - 1][Data.ReportTitle.REPORT_TransactionCharges].ToString(), out dblTransactionCharges);
 
                 // The total is brokerage + STT + transaction charges + stamp duty + SEBI fees +
-                // CGST, rounded to two places. For example, 10.125 + 2.5 + 0.3 + 0.1 + 0 + 1.82 =
-                // 14.845, which rounds to 14.84 under banker's rounding.
-                aa.Rows[aa.Rows.Count - 1][Data.ReportTitle.REPORT_TotalCharges] = Math.Round(dblBrokerage + dblStt + dblTransactionCharges + dblStampDuty + dblSebiFees + dblCgst, 2);
+                // CGST + SGST, rounded to two places. For example, 10.125 + 2.5 + 0.3 + 0.1 + 0 +
+                // 1.82 + 0 = 14.845, which rounds to 14.84 under banker's rounding.
+                aa.Rows[aa.Rows.Count - 1][Data.ReportTitle.REPORT_TotalCharges] = Math.Round(dblBrokerage + dblStt + dblTransactionCharges + dblStampDuty + dblSebiFees + dblCgst + dblSgst, 2);
             }
             catch (Exception ex1)
             {
