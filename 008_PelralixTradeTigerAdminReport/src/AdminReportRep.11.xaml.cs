@@ -37,8 +37,8 @@ namespace Pelralix.TradeTiger.AdminReport
                     dy.Columns["GridColumnS2kID"].Visible = true;
                 }
                 dy.Columns["GridColumnLtp"].Header = "GridColumnLtp";
-                dy.Columns["GridColumnValidity"].Header = "LTT";
-                dy.Columns["GridColumnUserName"].Header = "Price";
+                dy.Columns["GridColumnValidity"].Header = "Validity";
+                dy.Columns["GridColumnUserName"].Header = "User Name";
                 dy.Columns["GridColumn1273"].Header = "User Name";
                 // This sets the customer-ID caption whatever the setting, so the caption does not
                 // depend on which branch ran above.
@@ -324,8 +324,8 @@ namespace Pelralix.TradeTiger.AdminReport
         }
 
         /// <summary>
-        /// Captions and number formats for the alternate layout. GridColumnAmountUsed has no null
-        /// check here, so a layout without it skips the format lines that follow.
+        /// Captions and number formats for the alternate layout. GridColumnAmountUsed is looked up
+        /// before use, since not every layout has it.
         /// </summary>
         private void SetAlternateColumnHeaders()
         {
@@ -354,9 +354,11 @@ namespace Pelralix.TradeTiger.AdminReport
                 dy.Columns["GridColumn3075"].Header = "Header19592";
                 dy.Columns["GridColumn729"].Header = "Header19619";
                 dy.Columns["GridColumnValidity"].Header = "Validity";
-                // If this lookup throws, the N2 formats below are not applied and those columns
-                // show raw values.
-                dy.Columns["GridColumnAmountUsed"].Header = "Amount Used";
+                // Guarded so that a layout without this column still gets the N2 formats below.
+                if (dy.Columns["GridColumnAmountUsed"] != null)
+                {
+                    dy.Columns["GridColumnAmountUsed"].Header = "Amount Used";
+                }
                 // N2 shows two decimals with group separators from the current culture. For
                 // example, 1234.5 shows as 1,234.50 under an en-US culture. Each column gets its
                 // own new TextEditSettings instance.
