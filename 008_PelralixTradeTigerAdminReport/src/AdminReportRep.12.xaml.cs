@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 GridControlCP.Columns["Row"].VisibleIndex = 23;
                 GridControlCP.Columns["Status"].VisibleIndex = 24;
                 GridControlCP.Columns["BuySellAlgoUserNumber"].VisibleIndex = 25;
-                GridControlCP.Columns["OrdIP"].VisibleIndex = 25;
+                GridControlCP.Columns["OrdIP"].VisibleIndex = 26;
                 GridControlCP.Columns["Validity"].VisibleIndex = 27;
                 if (GridControlCP.Columns["DayORExc"] != null)
                 {
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 GridControlCP.Columns["IsBackUpData"].VisibleIndex = 30;
                 if (GridControlCP.Columns["ExtraColumn"] != null)
                 {
-                    GridControlCP.Columns["ExtraColumn"].VisibleIndex = 30;
+                    GridControlCP.Columns["ExtraColumn"].VisibleIndex = 31;
                 }
 
                 // Grid Result text Alignment
@@ -202,8 +202,10 @@ namespace Pelralix.TradeTiger.AdminReport
                 GridControlCP.Columns["IsBackUpData"].Header = "Exchange";
                 // Hidden columns stay in the grid so their data stays bound. Only their display is
                 // turned off.
-                GridControlCP.Columns["DayORExc"].Visible = false;
-                GridControlCP.Columns["DataCenterName"].Visible = false;
+                if (GridControlCP.Columns["DayORExc"] != null)
+                    GridControlCP.Columns["DayORExc"].Visible = false;
+                if (GridControlCP.Columns["DataCenterName"] != null)
+                    GridControlCP.Columns["DataCenterName"].Visible = false;
                 GridControlCP.Columns["S2Kid"].Visible = false;
                 GridControlCP.Columns["Validity"].Visible = false;
                 GridControlCP.Columns["HiddenColumn"].Visible = false;
@@ -378,9 +380,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 {
                     GridControlCP.Columns["DetailColumn21"].VisibleIndex = 21;
                 }
-                if (GridControlCP.Columns["DetailColumn21"] != null)
+                if (GridControlCP.Columns["DetailColumn22"] != null)
                 {
-                    GridControlCP.Columns["DetailColumn21"].VisibleIndex = 22;
+                    GridControlCP.Columns["DetailColumn22"].VisibleIndex = 22;
                 }
                 if (GridControlCP.Columns["DetailColumn23"] != null)
                 {
