@@ -373,14 +373,14 @@ namespace Pelralix.TradeTiger.AdminReport
               xlsOptions.ShowGridLines = true;
               tableView.ExportToXls(sfditems.FileName, xlsOptions);
               MessageBox.Show("Export successfully", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.First);
-              tableView.AllowBestFit = true;
-              // If the export throws, the finally block still disposes the stream but best fit and
-              // the layout are not restored.
-              tr.RestoreLayoutFromStream(clientLayout);
               return;
             }
             finally
             {
+              // Best fit and the layout are restored whether or not the export throws, then the
+              // stream is disposed.
+              tableView.AllowBestFit = true;
+              tr.RestoreLayoutFromStream(clientLayout);
               if (clientLayout != null)
               {
                 clientLayout.Dispose();
@@ -392,6 +392,7 @@ namespace Pelralix.TradeTiger.AdminReport
       catch (Exception ex)
       {
         LogError("Exception in saveExcel" + ex.Message + "Ex:" + ex.StackTrace);
+        MessageBox.Show("Export failed", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.First);
       }
     }
     /// <summary>
@@ -447,12 +448,12 @@ namespace Pelralix.TradeTiger.AdminReport
               xlsOptions.ShowGridLines = true;
               tableView.ExportToXls(sfditems.FileName, xlsOptions);
               MessageBox.Show("Export successfully", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.First);
-              tableView.AllowBestFit = true;
-              tr.RestoreLayoutFromStream(clientLayout);
               return;
             }
             finally
             {
+              tableView.AllowBestFit = true;
+              tr.RestoreLayoutFromStream(clientLayout);
               if (clientLayout != null)
               {
                 clientLayout.Dispose();
@@ -464,6 +465,7 @@ namespace Pelralix.TradeTiger.AdminReport
       catch (Exception ex)
       {
         LogError("Exception in saveExcel" + ex.Message + "Ex:" + ex.StackTrace);
+        MessageBox.Show("Export failed", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.First);
       }
     }
   }
