@@ -102,9 +102,9 @@ namespace Pelralix.TradeTiger.AdminReport
                     // The status is read again from the matched row, and this value is the one
                     // stored on the order at the end.
                     enumOrderStatus = GlobalMethods.GetOrderStatus(TtmcHelperMethods.ConvertToString(drOrder["LEXOSTATUSNO"]));
-                    if (enumOrderStatus == OrderCurrentStatus.PartialBuy)
+                    if (enumOrderStatus == OrderCurrentStatus.PartialBuy || enumOrderStatus == OrderCurrentStatus.PartialSell)
                     {
-                        // Only PartialBuy subtracts the pending quantity. For example, a total of
+                        // Only PartialBuy and PartialSell subtract the pending quantity. For example, a total of
                         // 100 with 40 pending gives a fill of 60. Every other status takes the
                         // full total as filled.
                         oOrderInfo.FillQuantity = Convert.ToInt32(drOrder["LEXTOTQTY"]) - Convert.ToInt32(drOrder["LEXPENDINGQTY"]);
