@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 if (txaction.Trim().Contains("CONFIRM") || (order.LockChannelCode == LocConstants.LOCKCHL_ADMIN || order.LockChannelCode == LocConstants.LOCKCHL_RMS))
                 {
                     if (string.Compare(txaction, "MODIFY", true) != 0 && string.Compare(txaction, "SUBMIT", true) != 0 && string.Compare(txaction, "INPROCESS", true) != 0
-                        && string.Compare(txaction, "MOD_PB_REJ", true) != 0 && string.Compare(txaction, LocConstants.ColOrdStatus, true) != 0)
+                        && string.Compare(txaction, "MOD_PB_REJ", true) != 0 && string.Compare(txaction, "CONFIRM", true) != 0)
                     {
                         if (orderType == Constants.OrderType.AdminSquareOff)
                         {
