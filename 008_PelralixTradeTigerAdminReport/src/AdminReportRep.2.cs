@@ -152,10 +152,9 @@ namespace Pelralix.TradeTiger.AdminReport
         {
             try
             {
-                // Because isCheckRequired also appears inside the parentheses, the negated group
-                // is false whenever the outer isCheckRequired is true, so this branch is never
-                // taken and the method returns true unless an exception occurs.
-                if (isCheckRequired && !(orderStatus == OrderCurrentStatus.Requested || isCheckRequired || orderStatus == OrderCurrentStatus.Pending || orderStatus == OrderCurrentStatus.PartiallyExecuted || orderStatus == OrderCurrentStatus.Triggered || orderStatus == OrderCurrentStatus.AmoPending || orderStatus == OrderCurrentStatus.Modified))
+                // When isCheckRequired is true, an order whose status is not one of the listed
+                // open statuses takes this branch and the method returns false.
+                if (isCheckRequired && !(orderStatus == OrderCurrentStatus.Requested || orderStatus == OrderCurrentStatus.Pending || orderStatus == OrderCurrentStatus.PartiallyExecuted || orderStatus == OrderCurrentStatus.Triggered || orderStatus == OrderCurrentStatus.AmoPending || orderStatus == OrderCurrentStatus.Modified))
                 {
                     if (isSilent == false)
                     {
