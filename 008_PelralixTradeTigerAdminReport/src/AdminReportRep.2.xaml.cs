@@ -35,11 +35,11 @@ namespace Pelralix.TradeTiger.AdminReport
 					{
 					case 0:
 						// The combined entry shows when either of the first two statuses is open,
-						// and takes the second status when the first is None or Default.
+						// and takes the second status when the first is not open.
 						if (UserInfo.ExchangeStatus1 == Constants.TradeStatus.Open || UserInfo.ExchangeStatus2 == Constants.TradeStatus.Open || UserInfo.ExchangeStatus1 == Constants.TradeStatus.OpenNet || UserInfo.ExchangeStatus2 == Constants.TradeStatus.OpenNet)
 						{
 							text = ResourceManager.GetString("B1222");
-							if (UserInfo.ExchangeStatus1 == Constants.TradeStatus.None || UserInfo.ExchangeStatus1 == Constants.TradeStatus.Default)
+							if (UserInfo.ExchangeStatus1 != Constants.TradeStatus.Open && UserInfo.ExchangeStatus1 != Constants.TradeStatus.OpenNet)
 							{
 								tradeStatus = UserInfo.ExchangeStatus2;
 							}
