@@ -391,7 +391,11 @@ namespace Pelralix.TradeTiger.AdminReport
                                     // "NRM" is resolved through aa to its parent number. If the
                                     // parent is also "NRM", the action items are hidden and no
                                     // further lookup is made.
-                                    text = aa.Select("OrderNumber='" + dataRow["ExchangeOrderNumber"].ToString() + "'")[0]["ParentOrderNumber"].ToString();
+                                    array = aa.Select("OrderNumber='" + dataRow["ExchangeOrderNumber"].ToString() + "'");
+                                    if (array.Length != 0)
+                                    {
+                                        text = array[0]["ParentOrderNumber"].ToString();
+                                    }
                                     if (text == "NRM")
                                     {
                                         SetMenuItemHide(gridControl, false, false);
