@@ -112,6 +112,7 @@ namespace Pelralix.TradeTiger.AdminReport
             catch (Exception exp)
             {
                 GeneralHandler.WriteReference(GeneralEvents.Reference, "ProcessCreateORder", exp.ToString());
+                objOrder = null;
             }
             return objOrder;
         }
