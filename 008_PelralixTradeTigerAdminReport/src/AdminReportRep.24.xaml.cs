@@ -270,10 +270,18 @@ namespace Pelralix.TradeTiger.AdminReport
                                     if (tslOrder != null)
                                     {
                                         tslOrder.TriggerPrice = Convert.ToDecimal(drOrder["TriggerPrice"].ToString());
-                                        // For bracket TSL the limit price is the higher of the
-                                        // bracket trigger and the trigger, for example max(101.5,
-                                        // 102) = 102.
-                                        tslOrder.LimitPrice = Math.Max(bktOrd.BracketTriggerPrice, tslOrder.TriggerPrice);
+                                        // For bracket TSL the limit price is the lower of the
+                                        // bracket trigger and the trigger for a sell, and the
+                                        // higher for a buy, for example max(101.5, 102) = 102.
+                                        if (clonedOrder.BuySell == BuySellType.Sell)
+                                        {
+                                            tslOrder.LimitPrice = Math.Min(bktOrd.BracketTriggerPrice, tslOrder.TriggerPrice);
+                                        }
+                                        else
+                                        {
+                                            tslOrder.LimitPrice = Math.Max(bktOrd.BracketTriggerPrice, tslOrder.TriggerPrice);
+                                        }
+                                        tslOrder.TSLPoint = Convert.ToDecimal(dr["TSLPOINTS"].ToString());
                                         if (tslOrder.TSLPoint > 0)
                                         {
                                             tslOrder.TSLStatergy = TSLStatergy.POINTS;
@@ -414,8 +422,9 @@ namespace Pelralix.TradeTiger.AdminReport
                                 {
                                     bktTSLOrd.LimitPrice = Math.Max(bktTSLOrd.BracketTriggerPrice, bktTSLOrd.TriggerPrice);
                                 }
-                                // TSLPoint is only tested here, never assigned, so the strategy
-                                // depends on whatever value the factory gave it.
+                                // TSLPoint is taken from the parent row's TSLPOINTS, and the
+                                // strategy follows from it.
+                                bktTSLOrd.TSLPoint = Convert.ToDecimal(dr["TSLPOINTS"].ToString());
                                 if (bktTSLOrd.TSLPoint > 0)
                                 {
                                     bktTSLOrd.TSLStatergy = TSLStatergy.POINTS;
