@@ -70,9 +70,8 @@ namespace Pelralix.TradeTiger.AdminReport
               streamWriter.WriteLine("Company, UserCode, ContractNoOE, TradeCode, ClientCode, OrderReceivedNSETime , LTPacq , AO OrderReceivedNSETime, Qty, AllottedQty, AlloTimeForOA, Price, AO AllotTimeForOA, OrderAckTime, Status, ActiveQty, LimitPrice, Filler1");
               if (tradeType == "BSE")
               {
-                // The BSE branch filters only on Company, not on TradeType, so its rows can
-                // include every segment for this login. Other segments add a TradeType match.
-                foreach (DataRow dataRow in table.Select("Company = '" + Constants.LoginID + "'"))
+                // The BSE branch filters on Company and TradeType, like the other segments.
+                foreach (DataRow dataRow in table.Select("Company = '" + Constants.LoginID + "'" + " and " + "TradeType" + "='" + tradeType + "'"))
                   streamWriter.WriteLine(dataRow.ItemArray[0]?.ToString() + "," + dataRow.ItemArray[1]?.ToString() + "," + dataRow.ItemArray[2]?.ToString() + "," + dataRow.ItemArray[3]?.ToString() + "," + dataRow.ItemArray[4]?.ToString() + "," + dataRow.ItemArray[5]?.ToString() + "," + dataRow.ItemArray[6]?.ToString() + "," + Convert.ToDateTime(dataRow.ItemArray[7]?.ToString()).ToString("HH:mm:ss:fff") + "," + Convert.ToDateTime(dataRow.ItemArray[8]?.ToString()).ToString("HH:mm:ss:fff") + "," + dataRow.ItemArray[9]?.ToString() + "," + dataRow.ItemArray[10]?.ToString() + "," + dataRow.ItemArray[11]?.ToString() + "," + dataRow.ItemArray[12]?.ToString() + "," + dataRow.ItemArray[13]?.ToString() + "," + dataRow.ItemArray[14]?.ToString() + "," + dataRow.ItemArray[15]?.ToString() + "," + dataRow.ItemArray[16]?.ToString() + "," + dataRow.ItemArray[17]?.ToString() + "," + dataRow.ItemArray[18]?.ToString() + "," + dataRow.ItemArray[19]?.ToString() + "," + dataRow.ItemArray[20]?.ToString() + "," + dataRow.ItemArray[21]?.ToString() + "," + dataRow.ItemArray[22]?.ToString() + "," + dataRow.ItemArray[23]?.ToString());
               }
               else
