@@ -161,9 +161,10 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 catch (Exception ex)
                 {
-                    // Failures while writing or opening are only logged, so the user sees no
-                    // message and may be left with a partly written file.
+                    // Failures while writing or opening are logged and shown to the user, as the
+                    // file may be left partly written.
                     GeneralEvents.Reference.RaiseLoggerEvent(hx, "Exception occurred in AdminReportRep.ExportToTextFile:" + ex + " " + ex.Message);
+                    System.Windows.MessageBox.Show(ex.Message);
                 }
             }
 
@@ -177,10 +178,10 @@ namespace Pelralix.TradeTiger.AdminReport
                 for (int i = 0; i < columns.Length; i++)
                 {
                     string text = System.Convert.ToString(row[columns[i]]);
-                    // Only Column10 and Column11 are reformatted. A value that is not a date,
-                    // including DBNull converted to an empty string, throws here and stops the
-                    // whole export.
-                    if (Array.IndexOf(DateColumns, columns[i]) >= 0)
+                    // Only Column10 and Column11 are reformatted. An empty value, such as DBNull,
+                    // is written as empty text; any other value that is not a date throws here and
+                    // stops the whole export.
+                    if (text.Length > 0 && Array.IndexOf(DateColumns, columns[i]) >= 0)
                         text = System.Convert.ToDateTime(text).ToString(DateFormat);
                     fields[i] = text;
                 }
