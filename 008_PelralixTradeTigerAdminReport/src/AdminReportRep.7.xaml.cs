@@ -277,10 +277,9 @@ namespace Pelralix.TradeTiger.AdminReport
                         }
                     case "Quarterly Report":
                         {
-                            // Unlike the save path, this calls ToString on ca.SelectedItem
-                            // directly. With nothing selected it throws, and the catch below only
-                            // logs the error.
-                            mFileName = "Report." + (ca.SelectedItem.ToString()) + (bv.SelectedItem.ToString()) + ".xml";
+                            // As in the save path, a missing ca selection concatenates as an
+                            // empty string.
+                            mFileName = "Report." + (ca.SelectedItem == null ? null : ca.SelectedItem.ToString()) + (bv.SelectedItem.ToString()) + ".xml";
                             break;
                         }
                     default:
@@ -413,11 +412,10 @@ namespace Pelralix.TradeTiger.AdminReport
                             eg.IsEnabled = true;
                             eh.IsEnabled = true;
                             ei.IsEnabled = true;
-                            // All three comparisons test "Collection", so only that value enables
-                            // ej.
+                            // Collection, Payment or Journal enables ej.
                             if (((bx.SelectedItem.ToString()) == "Collection")
-                                        || ((bx.SelectedItem.ToString()) == "Collection")
-                                        || ((bx.SelectedItem.ToString()) == "Collection"))
+                                        || ((bx.SelectedItem.ToString()) == "Payment")
+                                        || ((bx.SelectedItem.ToString()) == "Journal"))
                             {
                                 ej.IsEnabled = true;
                             }
