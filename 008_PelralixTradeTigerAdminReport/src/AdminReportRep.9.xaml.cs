@@ -197,11 +197,11 @@ namespace Pelralix.TradeTiger.AdminReport
                                             {
                                                 if ((Convert.ToString(row2[Constants.Attribute_buySell]).Equals(Constants.SysData_Buy)) || (Convert.ToString(row2[Constants.Attribute_buySell]).Equals(Constants.SysData_O)))
                                                 {
-                                                    row2[Constants.KeyCouUnmatchedQty] = Convert.ToDecimal(Convert.ToString(row2[Constants.Attribute_cummedQuantity])) + Convert.ToDecimal(Convert.ToString(row2[Constants.KeyCouUnmatchedQty]));
+                                                    row2[Constants.KeyCouUnmatchedQty] = Convert.ToDecimal(Convert.ToString(row2[Constants.Attribute_cummedQuantity])) + num2;
                                                 }
                                                 else
                                                 {
-                                                    row2[Constants.KeyCouUnmatchedQty] = Convert.ToDecimal(Convert.ToString(row2[Constants.Attribute_cummedQuantity])) - Convert.ToDecimal(Convert.ToString(row2[Constants.KeyCouUnmatchedQty]));
+                                                    row2[Constants.KeyCouUnmatchedQty] = Convert.ToDecimal(Convert.ToString(row2[Constants.Attribute_cummedQuantity])) - num2;
                                                 }
                                             }
                                         }
