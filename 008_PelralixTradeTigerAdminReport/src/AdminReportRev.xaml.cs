@@ -356,8 +356,8 @@ namespace Pelralix.TradeTiger.AdminReport
                         else
                         {
                             // The YesNo prompt is treated as confirmed only when the result
-                            // compares equal to OK.
-                            bool result = CustomMessageBox.CustomMessageBox.Show("You have selected some modify outstanding orders. All Modify order will not process including OR volatility order. Please click on each order from excel and modify it before process. Do you want to process clicked order only?", "", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question) == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK;
+                            // compares equal to Yes.
+                            bool result = CustomMessageBox.CustomMessageBox.Show("You have selected some modify outstanding orders. All Modify order will not process including OR volatility order. Please click on each order from excel and modify it before process. Do you want to process clicked order only?", "", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes;
                             if (result)
                             {
                                 OnProcessAllOrderNew(selectedOrders, OrderType.Market, OrderInvoke.ProcessAllSequence);
@@ -495,10 +495,10 @@ namespace Pelralix.TradeTiger.AdminReport
                     objOrd.OrderType = OrderType.Market;
 
                     // The sign of the row quantity sets the side and its absolute value sets the
-                    // size. For example, -25 gives a Sell of 25 and 40 gives a Buy of 40. A zero
+                    // size. For example, -25 gives a Buy of 25 and 40 gives a Sell of 40. A zero
                     // or unparsable quantity gives a Sell of 0.
                     int qty = dr[Constants.QTY].ToStringExt().ConvertToInt();
-                    if (qty > 0)
+                    if (qty < 0)
                         objOrd.BSType = BuySellType.Buy;
                     else
                         objOrd.BSType = BuySellType.Sell;
