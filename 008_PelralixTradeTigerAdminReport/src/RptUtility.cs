@@ -39,12 +39,12 @@ namespace Pelralix.TradeTiger.AdminReport
                     dirInfo.Create();
                 }
                 System.Windows.Forms.SaveFileDialog exportDialog = new System.Windows.Forms.SaveFileDialog();
-                exportDialog.Filter = "Excel|*.xlsx";
+                exportDialog.Filter = "Excel|*.xls";
                 exportDialog.InitialDirectory = FoldersPath.Reference.ExportPath;
                 // Default name is the report type plus the exchange date, e.g.
                 // "<reportType>-20180518".
                 exportDialog.FileName = FoldersPath.Reference.ExportPath + reportType.ToString() + "-" + Constants.ExchangeTime.ToString("yyyyMMdd");
-                exportDialog.DefaultExt = ".xlsx";
+                exportDialog.DefaultExt = ".xls";
 
                 if (exportDialog.ShowDialog() == DialogResult.OK)
                 {
@@ -59,10 +59,14 @@ namespace Pelralix.TradeTiger.AdminReport
                     else
                     {
                         MemoryStream actual = new MemoryStream();
+                        System.Windows.DataTemplate rightTemplate = gc.Columns["summaryInnerRight"] != null ? gc.Columns["summaryInnerRight"].CellTemplate : null;
+                        System.Windows.DataTemplate leftTemplate = gc.Columns["summaryInnerLeft"] != null ? gc.Columns["summaryInnerLeft"].CellTemplate : null;
+                        System.Windows.DataTemplate daysTemplate = gc.Columns["tblDays"] != null ? gc.Columns["tblDays"].CellTemplate : null;
+                        bool showTotalSummary = tblView != null && tblView.ShowTotalSummary;
                         try
                         {
-                            // These custom cell templates are cleared before the Excel export; the
-                            // grid keeps the change after export.
+                            // These custom cell templates are cleared before the Excel export and
+                            // restored after export.
                             if (gc.Columns["summaryInnerRight"] != null) gc.Columns["summaryInnerRight"].CellTemplate = null;
 
                             if (gc.Columns["summaryInnerLeft"] != null) gc.Columns["summaryInnerLeft"].CellTemplate = null;
@@ -70,8 +74,8 @@ namespace Pelralix.TradeTiger.AdminReport
                             long num = actual.Seek(0, SeekOrigin.Begin);
                             if (tblView != null)
                             {
-                                // Total summary is turned off on the view before export and is not
-                                // turned back on afterwards.
+                                // Total summary is turned off on the view before export and is
+                                // restored afterwards.
                                 tblView.ShowTotalSummary = false;
                                 tblView.ExportToXls(exportDialog.FileName, new DevExpress.XtraPrinting.XlsExportOptions()
                                 {
@@ -81,6 +85,10 @@ namespace Pelralix.TradeTiger.AdminReport
                         }
                         finally
                         {
+                            if (gc.Columns["summaryInnerRight"] != null) gc.Columns["summaryInnerRight"].CellTemplate = rightTemplate;
+                            if (gc.Columns["summaryInnerLeft"] != null) gc.Columns["summaryInnerLeft"].CellTemplate = leftTemplate;
+                            if (gc.Columns["tblDays"] != null) gc.Columns["tblDays"].CellTemplate = daysTemplate;
+                            if (tblView != null) tblView.ShowTotalSummary = showTotalSummary;
 
                             if (actual != null)
                             {
