@@ -633,8 +633,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // added after the 15:15 entry.
                 for (int i = endTime; i >= 10; i--)
                 {
-                    time = (i - 1) + "." + i + ":00";
-                    timefrom = i + ":" + (i - 1) + ":00";
+                    time = i + ":00";
+                    timefrom = (i - 1) + ":00";
                     lstHourlyTimeFrame.Add(new TimeFrame { TimeFrom = timefrom, TimeTo = time });
                 }
                 // Selects the first entry, which is always the 15:15–15:30 frame.
