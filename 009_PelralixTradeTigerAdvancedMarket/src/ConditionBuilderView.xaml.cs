@@ -211,8 +211,10 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                                     _newCondition.Name = txtCName.Text.Trim();
                                     _newCondition.Title = txtExpr.Text.Trim();
 
-                                    // The condition added in this branch gets a name and a title
-                                    // but no Value, unlike the one created for a new condition.
+                                    _newCondition.Value = mGetStrExp;
+
+                                    // The condition added in this branch gets a name, a title and
+                                    // a Value, like the one created for a new condition.
                                     _commingCondition.Add(_newCondition);
                                 }
                             }
@@ -309,8 +311,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             }
 
                             // minus sign of a negative number
-                            if (str.Equals(GlobalConstants.Dash)
-                                && ((IsNumeric(strCondit[i + 1].ToString()) && IsOperator(strCondit[i - 1].ToString())) || strCondit[i - 1] == '('))
+                            if (str.Equals(GlobalConstants.Dash) && i > 0
+                                && ((strCondit.Length > i + 1 && IsNumeric(strCondit[i + 1].ToString()) && IsOperator(strCondit[i - 1].ToString())) || strCondit[i - 1] == '('))
                             {
                                 sb.Append(strCondit[i]);
                                 continue;
