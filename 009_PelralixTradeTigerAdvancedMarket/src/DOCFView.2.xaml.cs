@@ -138,13 +138,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     if (this.id.SelectedValue.ToString().Equals("NIFTY 50"))
                     {
-                        // A "," is appended because IndexName is compared whole against "code,".
-                        // Only scrips whose IndexName is exactly that one code match, so scrips
-                        // listed under several indices are not picked up here.
+                        // IndexName is read as a comma-separated list and matched against the code
+                        // without its trailing ",", so scrips listed under several indices are
+                        // picked up too.
                         var nifty50IndexCode = Pelralix.TradeTiger.Global.MarketData.NCIndexMaster.Values.FirstOrDefault(this.IsSelectedNseIndex).IndexCode + ",";
                         foreach (var scri in Pelralix.TradeTiger.Global.MarketData.NCScripmaster.Values)
                         {
-                            if (scri.IndexName.Equals(nifty50IndexCode))
+                            if (scri.IndexName.Split(",".ToCharArray()).Contains(nifty50IndexCode.TrimEnd(',')))
                             {
                                 localSearchedIndex.Add(scri.ScripCode);
                             }
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         var sensexIndexCode = Pelralix.TradeTiger.Global.MarketData.BCIndexMaster.Values.FirstOrDefault(this.IsSelectedBseIndex).IndexCode + ",";
                         foreach (var scri in Pelralix.TradeTiger.Global.MarketData.BCScripmaster.Values)
                         {
-                            if (scri.IndexName.Equals(sensexIndexCode))
+                            if (scri.IndexName.Split(",".ToCharArray()).Contains(sensexIndexCode.TrimEnd(',')))
                             {
                                 localSearchedIndex.Add(scri.ScripCode);
                             }
@@ -163,8 +163,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     else if (this.id.SelectedValue.ToString().Equals("Cur")) // add currency Ltp (cds scrips)
                     {
-                        // The second space-separated word, upper-cased, is the key into fc.
-                        string lastTwoCharacter = this.id.SelectedValue.ToString().Split(' ')[1].ToUpper();
+                        // The selected index name, upper-cased, is the key into fc.
+                        string lastTwoCharacter = this.fb.IndexName.ToUpper();
                         foreach (var scri in this.fc[lastTwoCharacter])
                         {
                             localSearchedIndex.Add(scri);
@@ -382,9 +382,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     else
                     {
-                        // Rows whose ExchangeName matches none of these cases are dropped without
-                        // an update.
-                        switch (rs.ExchangeName)
+                        // When the selected universe matches none of these cases, the row is
+                        // dropped without an update.
+                        switch (this.id.SelectedValue.ToString())
                         {
                             case "NIFTY 50":
                                 {
