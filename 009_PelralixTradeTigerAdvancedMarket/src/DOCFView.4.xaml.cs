@@ -125,18 +125,17 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         rowCounter++;
                     }
                     object missingType = System.Reflection.Missing.Value;
-                    ((Excel.Range)worksheet.Cells[1, dt.Columns.Count]).EntireColumn.AutoFit();
-                    // The column letter goes up as a single char, so this numeric formatting only
-                    // lines up for columns A to Z. A 27th column would get the character after
-                    // 'Z'.
-                    char str = 'A';
+                    worksheet.get_Range("A1", val1 + "1").EntireColumn.AutoFit();
+                    // The column number goes up by one per column and is turned into its letter
+                    // with GetEndRange.
+                    int str = 1;
                     foreach (DataColumn column3 in dt.Columns)
                     {
                         if (column3.DataType == typeof(float) || column3.DataType == typeof(double))
                         {
                             // Float and double columns are shown with two decimals, from the
                             // header row down to the last data row (row count + 1).
-                            worksheet.get_Range(str + "1", str.ToString() + (dt.Rows.Count + 1)).NumberFormat = "0.00";
+                            worksheet.get_Range(this.GetEndRange("A", str) + "1", this.GetEndRange("A", str) + (dt.Rows.Count + 1)).NumberFormat = "0.00";
                         }
                         str++;
                     }
@@ -411,9 +410,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 if (grdView.FocusedRowHandle < 0 || e.ChangedButton == MouseButton.Right)
                     return;
 
-                // Row 0 of the grid is read here, not the focused row, and its exchange and scrip
-                // are passed to fn.
-                ResultSet selectedSet = (ResultSet)grdView.Grid.GetRow(0);
+                // The focused row of the grid is read here, and its exchange and scrip are passed
+                // to fn.
+                ResultSet selectedSet = (ResultSet)grdView.Grid.GetRow(grdView.FocusedRowHandle);
                 fn(this, selectedSet.ExchangeShort, selectedSet.ScripCode);
 
                 grdView.FocusedRow = null;
@@ -530,9 +529,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 int allChildCount = 0;
                 foreach (var e in fi.ReportConditionsForDOCF.MarketSegmentList.Where(f => f.DisplayMember != "Select All"))
                 {
-                    parentNodeCount++;
                     if (e.IsUserSelectable)
                     {
+                        parentNodeCount++;
                         if (e.IsChecked != null)
                         {
                             if ((bool)e.IsChecked)
@@ -543,10 +542,10 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     foreach (var childs in e.ChildSource)
                     {
-                        parentNodeCount++;
                         // The child is counted only when its parent is user-selectable.
                         if (e.IsUserSelectable)
                         {
+                            parentNodeCount++;
                             if (childs.IsChecked != null)
                             {
                                 if ((bool)childs.IsChecked)
