@@ -74,13 +74,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 					float chngInPer = 0f;
 					float totalval = 0f;
 					// With the subscribed-only filter on, a record for a scrip that fo rejects
-					// ends the whole call, not just this record. Later records in the batch are
-					// not processed and the grid is not trimmed.
+					// is skipped. Later records in the batch are still processed and the grid
+					// is still trimmed.
 					if (this.chkSubscribedMarketWatch.IsChecked == true)
 					{
 						if (!this.fo(exchange, scripCode))
 						{
-							return;
+							continue;
 						}
 					}
 					// Field 8 is read at a fixed index rather than relative to startIndex. A
@@ -500,9 +500,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 							AdDiscription = ExceptionResource.GetString(16698);
 							break;
 						}
-						// If the settings object is null this line throws; the catch logs the
-						// error and the rest of the batch is lost.
-						if (this.LastDeserializedDOCFDataObj.List != null)
+						// If the settings object is null this loop is skipped.
+						if (this.LastDeserializedDOCFDataObj != null && this.LastDeserializedDOCFDataObj.List != null)
 						{
 							IEnumerator<DOCFSetting> enumerator3 = this.LastDeserializedDOCFDataObj.List.GetEnumerator();
 							try
