@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // The custom column group is created and registered in both lists only when the
                 // first custom column is about to be added. Later additions fill the same
                 // arrScripMasterCol, which backs the group's items.
-                if (arrScripMasterCol.Count == 0)
+                if (arrScripMasterCol.Count == 0 && !lstTrends.Contains(customColumnTrend))
                 {
                     customColumnTrend = new CTrend();
                     customColumnTrend.trendValue = "Build Ur Own Column System(Right Click On Column Menu List)";
