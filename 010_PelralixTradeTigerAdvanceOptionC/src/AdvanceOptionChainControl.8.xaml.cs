@@ -157,14 +157,14 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         private bool InConditionFutureSymbol(DerScripMaster e)
         {
             // Strike range is ignored for futures; once an expiry is chosen, only contracts on the
-            // F&O exchange pass, and the expiry value itself is not compared.
+            // F&O exchange with that expiry pass.
             if (e.InstrumentName.Trim().Equals(Constants._futsymbol))
             {
                 if (e.Name.Equals(cmbunderlying.SelectedValue.ToString()))
                 {
                     if (cmbexpiry.SelectedIndex != -1)
                     {
-                        return e.Exchange.Equals(Constants._fnoex);
+                        return e.Exchange.Equals(Constants._fnoex) && e.ExpiryDate.Equals(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString());
                     }
                     return true;
                 }
