@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 					// BeginInvoke does not wait. Apply runs on the UI thread at Normal priority
 					// after this loop has moved on.
 					DispatcherOperation dispatcherOperation = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(strategyFeedUpdate.Apply));
-					this.gridOptionChain.UpdateLayout();
+					this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(this.gridOptionChain.UpdateLayout));
 					// The dictionary is written under a lock on itself, so any other code touching
 					// it must lock the same object.
 					lock (this.dicStrikeVQueueIn)
