@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     StgyLTT = new List<string>();
 
                     StgyLTT.Add("0S " + StrikeNo + "_");
-                    StgyLTT.Add("PE_" + objccommon.kputtokenVcallputpair[token1].StrikePrice + "_Buy_" + qty.ToString());
+                    StgyLTT.Add("PE_" + objccommon.kputtokenVcallputpair[token1].StrikePrice + "_Sell_" + qty.ToString());
                     StgyLTT.Add("PE_" + (CCOmmon.GetStrikePrice(val1) / 100d) + "_Buy_" + qty.ToString());
                     StgyLTT.Add("CE_" + (CCOmmon.GetStrikePrice(val1) / 100d) + "_Buy_" + qty.ToString());
                     StgyLTT.Add("CE_" + (CCOmmon.GetStrikePrice(val2) / 100d) + "_Sell_" + qty.ToString());
