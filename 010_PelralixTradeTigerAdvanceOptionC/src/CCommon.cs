@@ -604,8 +604,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     cf = csh.kcallputidvsCustomstgy[id];
                 }else
                 {
-                    // New rows get their lists here. Reused rows must already have non-null lists,
-                    // otherwise Clear throws and the catch only logs.
+                    // New rows get their lists here. Reused rows that have no lists yet get them
+                    // before the lists are cleared below.
                     cf = new customstgy();
                     cf.strikeid = id;
                     cf.StrategyTT = new List<string>();
@@ -613,8 +613,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 
 
-                cf.StrategyTT.Clear();
-                cf.StrategyLTT.Clear();
+                if (cf.StrategyTT == null) cf.StrategyTT = new List<string>(); else cf.StrategyTT.Clear();
+                if (cf.StrategyLTT == null) cf.StrategyLTT = new List<string>(); else cf.StrategyLTT.Clear();
 
                 // The first entry is always the strategy name followed by a colon; the leg entries
                 // follow it.
