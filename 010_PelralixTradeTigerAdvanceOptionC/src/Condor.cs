@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // This view lists the same four strikes as the trade view.
                     StgyLTT = new List<string>();
                     StgyLTT.Add("Iron Condor Call|" + strikeno + "|Entry");
-                    StgyLTT.Add("Call|" + objccommon.kcalltokenVcallputpair[token1].StrikePrice + "|Buy|" + qty);
+                    StgyLTT.Add("Call|" + objccommon.kcalltokenVcallputpair[token1].StrikePrice + "|Sell|" + qty);
                     StgyLTT.Add("Call|" + (call / 100.0) + "|Buy|" + qty);
                     StgyLTT.Add("Put|" + (put1 / 100.0) + "|Buy|" + qty);
                     StgyLTT.Add("Put|" + (put2 / 100.0) + "|Sell|" + qty);
