@@ -95,6 +95,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // inside OperandStack.
                             OperandStack.Push(item);
                         }
+                        // Rebuilding from OperandStack restores the saved top-first order.
+                        OperandStack = new Stack<CCOmmon.COperand>(OperandStack);
                         // Because this enumerates tempLongStack from its top, the expression text
                         // is built in the reverse order of the loop above.
                         foreach (var item in tempLongStack)
@@ -156,14 +158,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                // The "+" is appended to sbLong before the price check, so it stays in the long
-                // expression even when the message box is shown and no leg is added.
-                var _StrBuilder = sbLong.Append("+");
+                // The "+" is appended to sbLong only when a buy or sell is chosen.
+                var _StrBuilder = cmbPrice.SelectedIndex != -1 ? sbLong.Append("+") : sbLong;
                 string undoop = string.Empty;
                 CCOmmon.COperand operandObj = new CCOmmon.COperand();
                 operandObj.Operator = ConstantsPlusMinus.PlusText;
                 // Buy or sell must be chosen first. Otherwise only the message is shown, but the
-                // display refresh and the operand push below still run.
+                // display refresh below still runs.
                 if (cmbPrice.SelectedIndex != -1)
                 {
                     switch (cmbSelect.SelectedItem.ToString())
@@ -177,9 +178,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 sbLong.Append("BUY|" + cmbPrice.SelectedItem.ToString() + "|" + txtQty2.Text);
                                 sbshort.Append("SELL|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
                                 // The undo text must match what was appended so that Undo can find
-                                // it. Here it differs from the appended long text, so Undo leaves
-                                // the long expression unchanged for this leg.
-                                undoop = "+|BUY|SELL|" + cmbPrice.SelectedItem.ToString() + "|" + txtQty2.Text;
+                                // it.
+                                undoop = "+BUY|" + cmbPrice.SelectedItem.ToString() + "|" + txtQty2.Text;
                                 Undostack.Push(undoop);
                                 UndoShortstack.Push("SELL|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
                                 operandObj.strType = StrategyConstants.PLUSSTRATEGY;
@@ -242,10 +242,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 txtExpression.Text = sbLong.ToString();
                 txtExpression1.Text = sbshort.ToString();
-                // The operand is pushed even when no switch case matched or no price was chosen.
-                // In that case it carries only its operator, and it still counts toward the save
-                // check and is still written to file.
-                OperandStack.Push(operandObj);
+                // The operand is pushed only when a price was chosen. If no switch case matched,
+                // it carries only its operator, and it still counts toward the save check and is
+                // still written to file.
+                if (cmbPrice.SelectedIndex != -1)
+                {
+                    OperandStack.Push(operandObj);
+                }
             }
             catch (Exception Ex)
             {
@@ -256,10 +259,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                // Subtract appends "+" to sbshort rather than sbLong, so the short expression
-                // begins each subtracted leg with "+". This character is not part of any undo
-                // text, so Undo leaves it behind.
-                var _StrBuilder = sbshort.Append("+");
+                // Subtract prefixes "+" to each leg it appends to sbshort rather than sbLong, so
+                // the short expression begins each subtracted leg with "+".
+                var _StrBuilder = sbshort;
                 string undoop = string.Empty;
                 string _strPrice = string.Empty;
                 CCOmmon.COperand operandObj = new CCOmmon.COperand();
@@ -272,13 +274,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         {
                             #region "Pelralix Plus stratgey-"
                             sbLong.Append("SELL|" + cmbPrice.SelectedItem.ToString() + "|" + txtQty2.Text);
-                            sbshort.Append("BUY|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
+                            sbshort.Append("+BUY|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
                             // For a subtracted plus leg, the long undo text has no leading
-                            // operator and the short undo text has the "+|BUY|SELL|" form. Each
+                            // operator and the short undo text has the "+BUY|" form. Each
                             // must match the appended text exactly for Undo to remove it.
                             undoop = "SELL|" + cmbPrice.SelectedItem.ToString() + "|" + txtQty2.Text;
                             Undostack.Push(undoop);
-                            UndoShortstack.Push("+|BUY|SELL|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
+                            UndoShortstack.Push("+BUY|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
                             operandObj.strType = StrategyConstants.PLUSSTRATEGY;
                             operandObj.buy1sell2 = cmbPrice.SelectedItem.ToString();
                             operandObj.qtyratio = txtQty2.Text;
@@ -296,7 +298,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // A subtracted put leg puts the minus sign on the long side and
                             // nothing on the short side, which mirrors the add case.
                             sbLong.Append(ConstantsPlusMinus.MinusText + result);
-                            sbshort.Append(result);
+                            sbshort.Append("+" + result);
                             undoop = ConstantsPlusMinus.MinusText + result;
                             Undostack.Push(undoop);
                             UndoShortstack.Push(ConstantsPlusMinus.PlusText + result);
@@ -315,7 +317,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 ? StrategyConstants.STRIKEPREFIX + (_decStrike.ToString().StartsWith(ConstantsPlusMinus.MinusText) ? _decStrike.ToString() : ConstantsPlusMinus.PlusText + _decStrike.ToString()) + StrategyConstants.STRIKESUFFIX
                                 : "PLUS";
                             sbLong.Append(ConstantsPlusMinus.MinusText + cmbIdentifier.SelectedItem.ToString() + "|" + _strPrice + ".|" + cmbPrice.SelectedItem.ToString() + "|" + txtQty2.Text);
-                            sbshort.Append(cmbIdentifier.SelectedItem.ToString() + "|" + _strPrice + ".|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
+                            sbshort.Append("+" + cmbIdentifier.SelectedItem.ToString() + "|" + _strPrice + ".|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
                             undoop = ConstantsPlusMinus.MinusText + cmbIdentifier.SelectedItem.ToString() + "|" + _strPrice + ".|" + cmbPrice.SelectedItem.ToString() + "|" + txtQty2.Text;
                             Undostack.Push(undoop);
                             UndoShortstack.Push(ConstantsPlusMinus.PlusText + cmbIdentifier.SelectedItem.ToString() + "|" + _strPrice + ".|" + (cmbPrice.SelectedItem.ToString() == ConstantBuySell.BUY ? ConstantBuySell.SELL : ConstantBuySell.BUY) + "|" + txtQty2.Text);
@@ -349,8 +351,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         }
         private void btnsave_Click(object sender, RoutedEventArgs e)
         {
-            // Saving needs a name and at least one operand on OperandStack. An operand left by an
-            // add click with no price still counts.
+            // Saving needs a name and at least one operand on OperandStack.
             if (txtcustomstryName.Text == "")
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.ENTER_STRATGEYNAME, Constants.AppName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
