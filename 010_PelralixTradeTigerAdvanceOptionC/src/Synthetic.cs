@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 StgyLTT = new List<string>();
                 StgyLTT.Add("DO");
                 StgyLTT.Add("C" + " " + objccommon.kcalltokenVcallputpair[objccommon.kputtokenVcallputpair[token].CallToken].StrikePrice.ToString() + " " + "S" + " " + qty);
-                StgyLTT.Add("S" + " " + (-1) + " " + "DO" + " " + qty);
+                StgyLTT.Add("S" + " " + (-1) + " " + "B" + " " + qty);
             }
         }
         #endregion
