@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                                 }
                                 foreach (Global.AlertList data in sameKeyAlerts)
                                 {
-                                    string[] alertCheckData = alert.Tooldata.Split('$');
+                                    string[] alertCheckData = data.Tooldata.Split('$');
                                     if (alertCheckData[17] == " Bid Condition")
                                     {
                                         IsBid = true;
@@ -397,9 +397,9 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 {
 
                     Global.AlertList selectedAlert = null;
-                    foreach (var row in rowData)
+                    foreach (var row in rowData.Select(r => this.gcTradeAlert.GetRow(r)).ToList())
                     {
-                        selectedAlert = (Global.AlertList)this.gcTradeAlert.GetRow(row);
+                        selectedAlert = (Global.AlertList)row;
                         if (!string.IsNullOrEmpty(selectedAlert.AlertKey))
                         {
                             if (selectedAlert.AlertKey != null)
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         {
                             int count = Global.AlertList.SerializedAlerts.Where(a => a.IsActive != true
                                 || a.DownloadTime.Value.ToString("dd/MM/yyyy") == Constants.ExchangeTime.ToString("dd/MM/yyyy")
-                                || a.TriggerTime.Value.ToString("dd/MM/yyyy") == Constants.ExchangeTime.ToString("dd/MM/yyyy")).Count();
+                                || (a.TriggerTime.HasValue && a.TriggerTime.Value.ToString("dd/MM/yyyy") == Constants.ExchangeTime.ToString("dd/MM/yyyy"))).Count();
                             if (count == 0)
                             {
                                 btnDelete.IsEnabled = false;
@@ -712,6 +712,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             {
                 colAlertList.Clear();
                 colAlertArchieve.Clear();
+                this.ProcessData();
                 this.DeserializeArchiveData();
                 DispatcherOperation op = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(()
                      =>
@@ -723,7 +724,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
 
                     var onlineAlerts = Global.AlertList.SerializedAlerts.Where(a => a.IsActive != true
                         || a.DownloadTime.Value.ToString("dd/MM/yyyy") == Constants.ExchangeTime.ToString("dd/MM/yyyy")
-                        || a.TriggerTime.Value.ToString("dd/MM/yyyy") == Constants.ExchangeTime.ToString("dd/MM/yyyy")).Count();
+                        || (a.TriggerTime.HasValue && a.TriggerTime.Value.ToString("dd/MM/yyyy") == Constants.ExchangeTime.ToString("dd/MM/yyyy"))).Count();
                     if (onlineAlerts == 0)
                     {
                         btnDelete.IsEnabled = false;
