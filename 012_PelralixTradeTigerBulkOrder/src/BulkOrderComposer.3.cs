@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             // separators do not shift its position.
                             string[] expiryParts = symbol.Split(new string[] { Strings.ColonString }, StringSplitOptions.RemoveEmptyEntries);
                             string expiryText = string.Empty;
-                            if (expiryParts.Length != 0)
+                            if (expiryParts.Length > 1)
                             {
                                 expiryText = expiryParts[1];
                             }
