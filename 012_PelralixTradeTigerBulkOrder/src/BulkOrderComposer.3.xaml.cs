@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of lot size. Enter either " + lowerQty.ToString() + " or " + upperQty.ToString() + "' for " + symbol + ".", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
-                                if (validity.Length <= 0)
+                                if (validity.Length > 0)
                                 {
                                     if (!validityTypeList.Contains(validity))
                                     {
