@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 		/// <summary>
 		/// Builds the bulk order request from the ticked grid rows. Rows that fail a check are
 		/// skipped silently, and any exception is shown in a message box, so the request may hold
-		/// only the orders built before the failure. isValidRequest is never written here.
+		/// only the orders built before the failure; isValidRequest is then set to false.
 		/// </summary>
 		private void ConvertDataTableDataToRequest(BulkOrderRequestCommodity requestParam, OrderReportHeader productOrderReportHeader, ref List<BulkorderItemComm> productBulkOrderList, ref bool isValidRequest)
 		{
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 					this.productView = productName.ToUpper().Trim();
 					bulkOrderItem.Symbol = Convert.ToString(row["TxnType"]);
 
-					string segment = productName.ToUpper();
+					string segment = headerSuffix ?? productName.ToUpper();
 					double priceMultiplier;
 					// Two segments scale prices by 10000 and all others by 100. For example, a
 					// price of 12.5 becomes 125000 under 10000 and 1250 under 100.
@@ -546,6 +546,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 			}
 			catch (Exception ex)
 			{
+				isValidRequest = false;
 				this.ShowBox(ex.ToString());
 			}
 		}
