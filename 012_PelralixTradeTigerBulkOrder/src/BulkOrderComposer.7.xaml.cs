@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             if (expriedDates.Count() > 1)
                             {
                                 ///Get expiry Dates from Todate
-                                if (Constants.ExchangeTime.AddDays(1).Date <= Convert.ToDateTime(expriedDates[1]).Date)
+                                if (Constants.ExchangeTime.AddDays(1).Date <= DateTime.ParseExact(expriedDates[1], EQConstants.EXPIRYDATEFORMAT, CultureInfo.InvariantCulture).Date)
                                 {
                                     // Validity and expiry both get the next exchange day, adjusted
                                     // by the weekend-aware extension before being converted back
