@@ -326,9 +326,9 @@ namespace Pelralix.TradeTiger.BulkOrder
                     }
                 }
 
-                // This applies to every order type. Any non-integer limit price throws inside the
-                // conversion and ends in the general catch instead of this message.
-                if (Convert.ToInt64(e.F) == 0L)
+                // This applies to every order type. The limit price is read as a decimal, so a
+                // value with a fractional part such as "125.50" is compared here as well.
+                if (Convert.ToDecimal(e.F) == decimal.Zero)
                 {
                     CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_EMPTY_ORDERS, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TradeLimitPrice"];
