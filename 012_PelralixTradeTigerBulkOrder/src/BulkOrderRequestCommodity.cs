@@ -170,8 +170,8 @@ namespace Pelralix.TradeTiger.BulkOrder
 
                 if (Orders.Count > 0)
                 {
-                    // remove the last character
-                    sbComm.Remove(sbComm.Length - 1, 1);
+                    // remove the last separator
+                    sbComm.Remove(sbComm.Length - "<FS>".Length, "<FS>".Length);
                     sbComm.Append("<RS>");
                 }
 
