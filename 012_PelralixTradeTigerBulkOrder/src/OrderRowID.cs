@@ -19,8 +19,7 @@ namespace Pelralix.TradeTiger.BulkOrder
        {
            get
            {
-               Interlocked.Increment(ref orderIDRow);
-               return orderIDRow;
+               return Interlocked.Increment(ref orderIDRow);
            }
        }
     }
