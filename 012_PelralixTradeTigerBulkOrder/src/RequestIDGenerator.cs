@@ -17,8 +17,8 @@ namespace Pelralix.TradeTiger.BulkOrder
         {
             // The counter is shared across all callers and starts at 0, so the first number used
             // is 1.
-            Interlocked.Increment(ref requestID);
-            return transCode + ExchangeCode + requestID.ToString();
+            int id = Interlocked.Increment(ref requestID);
+            return transCode + ExchangeCode + id.ToString();
         }
     }
 }
