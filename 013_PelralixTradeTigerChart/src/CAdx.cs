@@ -106,6 +106,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             derivedData.Rows[rowCounter][feildResult1] = -9999;
                             derivedData.Rows[rowCounter][feildResult2] = -9999;
+                            derivedData.Rows[rowCounter][feildResult3] = -9999;
                         }
                         //** No further evaluation is needed
                         return;
