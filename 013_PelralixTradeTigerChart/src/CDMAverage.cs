@@ -88,8 +88,8 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// Fills feildResult1 with the short average and feildResult2 with the long one. An unknown
-        /// type leaves its column untouched, and any exception stops the rest with nothing
-        /// reported.
+        /// type leaves its column untouched, and any exception stops the rest and is passed on to
+        /// the caller.
         /// </summary>
         public void GenerateDoubleAverage(DataTable derivedData, string feildResult1, string feildResult2)
         {
@@ -153,6 +153,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
