@@ -161,6 +161,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception X)
             {
+                throw;
             }
             finally
             {
@@ -215,6 +216,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
