@@ -71,10 +71,10 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
             }
-            catch (Exception objException) { }
+            catch (Exception objException) { throw; }
         }
         /// <summary>
-        /// Each value is weighted by its position counted from startIndexZeroBased plus one, so
+        /// Each value is weighted by its position in the window, counted from one, so
         /// later rows weigh more. The sum is divided by the total weight.
         /// </summary>
         public static void GenerateWeightedAvgData(DataTable derivedData, int AvgPeriod, string feildSource, string feildResult, int startIndexZeroBased)
@@ -99,14 +99,14 @@ namespace Pelralix.TradeTiger.Chart
                     i1 = 0;
                     for (int j = k; j > k - n1; j--)
                     {
-                        derivedData.Rows[k][feildResult] = Convert.ToSingle(derivedData.Rows[k][feildResult]) + Convert.ToSingle(derivedData.Rows[j][feildSource]) * (j - startIndexZeroBased + 1);
-                        i1 += j - startIndexZeroBased + 1;
+                        derivedData.Rows[k][feildResult] = Convert.ToSingle(derivedData.Rows[k][feildResult]) + Convert.ToSingle(derivedData.Rows[j][feildSource]) * (j - k + n1);
+                        i1 += j - k + n1;
                     }
                     derivedData.Rows[k][feildResult] = Convert.ToSingle(derivedData.Rows[k][feildResult]) / i1;
                     i1 = i1 - (k - n1 + 1) + k + 1;
                 }
             }
-            catch (Exception objException) { }
+            catch (Exception objException) { throw; }
         }
         /// <summary>
         /// Averages the simple average of the source with a second simple average of half the
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Chart
                 GenerateSimpleAvgData(derivedData, n4, feildSource, "__SimpleAvgFeild_Tr", startIndexZeroBased);
                 GenerateSimpleAvgData(derivedData, n4, "__SimpleAvgFeild_Tr", feildResult, (startIndexZeroBased + n4 - 1));
             }
-            catch (Exception objException) { }
+            catch (Exception objException) { throw; }
             finally { if (derivedData.Columns["__SimpleAvgFeild_Tr"] != null) { derivedData.Columns.Remove("__SimpleAvgFeild_Tr"); } }
 
         }
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
             }
-            catch (Exception objException) { }
+            catch (Exception objException) { throw; }
         }
         /// <summary>
         /// Exponential-style average whose factor is scaled row by row by a ratio of range-to-path
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (derivedData.Columns[feildResult] == null) { DataColumn col = derivedData.Columns.Add(feildResult, typeof(System.Single)); };
                 int i;
-                if (derivedData.Rows.Count <= startIndexZeroBased + AvgPeriod)
+                if (derivedData.Rows.Count <= startIndexZeroBased + Math.Max(AvgPeriod, 1))
                 {
                     for (i = 0; i < derivedData.Rows.Count; i++) { derivedData.Rows[i][feildResult] = (-9999); }
                     return;
@@ -222,13 +222,13 @@ namespace Pelralix.TradeTiger.Chart
                 derivedData.Rows[iTempCounter - 1][feildResult] = Convert.ToSingle(derivedData.Rows[iTempCounter - 1][feildResult]) / n1;
                 for (i = iTempCounter; i < derivedData.Rows.Count; i++)
                 {
-                    // A zero ratio on the previous row makes the scale 0, which sets this row's
-                    // result to 0.
+                    // A zero ratio on the previous row makes the scale 0, which keeps the previous
+                    // row's result.
                     float n9 = (Convert.ToSingle(derivedData.Rows[i - 1]["__VariableAvgFeild"]) == 0.0f ? 0.0F : Convert.ToSingle(derivedData.Rows[i]["__VariableAvgFeild"]) / Convert.ToSingle(derivedData.Rows[i - 1]["__VariableAvgFeild"]));
-                    derivedData.Rows[i][feildResult] = Convert.ToSingle(derivedData.Rows[i][feildSource]) * F * n9 + F1 * n9 * Convert.ToSingle(derivedData.Rows[i - 1][feildResult]);
+                    derivedData.Rows[i][feildResult] = Convert.ToSingle(derivedData.Rows[i][feildSource]) * F * n9 + (1 - F * n9) * Convert.ToSingle(derivedData.Rows[i - 1][feildResult]);
                 }
             }
-            catch (Exception objException) { }
+            catch (Exception objException) { throw; }
             finally { if (derivedData.Columns["__VariableAvgFeild"] != null) { derivedData.Columns.Remove("__VariableAvgFeild"); } }
         }
     }
