@@ -185,11 +185,11 @@ namespace Pelralix.TradeTiger.Chart
 
         #region Methods -Public
         /// <summary>
-        /// Returns this same instance, not a copy.
+        /// Returns a shallow copy of this instance.
         /// </summary>
         public object Clone()
         {
-            return this;
+            return this.MemberwiseClone();
         }
         #endregion
     }
