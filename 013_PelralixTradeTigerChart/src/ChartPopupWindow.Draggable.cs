@@ -219,9 +219,30 @@ namespace Pelralix.TradeTiger.Chart
 
                     gc.GraphKey.Token = ScriptDesc.PageKey.Token;
                     gc.GraphKey.ScripName = ScriptDesc.PageKey.ScripName;
-                    // Enter always uses the fund screen call and the index in lstChartPage,
-                    // whatever the mode, unlike double-click.
-                    gbc.ChangeFundScreenForScriptCode(gc.lstChartPage.IndexOf(ScriptDesc));
+                    // Enter picks the screen change call by mode and uses the index in the chart
+                    // book list, like double-click.
+                    int cnt = 0;
+                    int leftGbc = 0;
+                    List<ChartPage> tempList = gbc.WindowLocationChartBook(gc, out cnt, out leftGbc);
+                    int indexForScreenName = tempList.FindIndex(cp => cp.PageKey.ToString().Equals(ScriptDesc.PageKey.ToString()));
+
+                    if (indexForScreenName >= 0)
+                    {
+                        if (gc.ChartMode == WinFormChartConstant.Mode.IgniteLevels
+                                || gc.ChartMode == WinFormChartConstant.Mode.IgniteCalls
+                                || gc.ChartMode == WinFormChartConstant.Mode.XLTCalls)
+                        {
+                            gbc.ChangeScreenForScriptCode(indexForScreenName);
+                        }
+                        else if (gc.ChartMode == WinFormChartConstant.Mode.XLTOption)
+                        {
+                            gbc.ChangeOptionScreenForScriptCode(indexForScreenName);
+                        }
+                        else if (gc.ChartMode == WinFormChartConstant.Mode.StockInvestor || gc.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
+                        {
+                            gbc.ChangeFundScreenForScriptCode(indexForScreenName);
+                        }
+                    }
                     gbc.ResetChartBook(true, ConstantStrings.KeyPressAction, false);
                 }
 
