@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Chart
                                         ProhibitChars = ProhibitChars + "(" + cnt;
                                         DataColumn Prob2DC = tempDt.Columns.Add(ProhibitChars, typeof(string));
                                     }
-                                    if (res == Constants.DateString)
+                                    else if (res == Constants.DateString)
                                     {
                                         columnName = Constants.Date + "(" + cnt;
                                         DataColumn Date1DC = tempDt.Columns.Add(columnName, typeof(string));
@@ -355,6 +355,8 @@ namespace Pelralix.TradeTiger.Chart
                                                 else
                                                 {
                                                     dataitems.Add(temp);
+                                                    if (gd.GraphType.ToString() == "PriceRelativeGraph")
+                                                        dataitems.Add(temp);
                                                 }
                                             }
                                         }
@@ -437,6 +439,10 @@ namespace Pelralix.TradeTiger.Chart
             {
                 return true;
             }
+            catch (UnauthorizedAccessException)
+            {
+                return true;
+            }
             finally
             {
                 if (stream != null)
@@ -506,9 +512,10 @@ namespace Pelralix.TradeTiger.Chart
                     threadStart = new ThreadStart(() =>
                     {
                         DataTable dt = GetTemporaryTableStudyBatch();
-                        StreamWriter stram = new StreamWriter(dialog.FileName, false);
+                        StreamWriter stram = null;
                         try
                         {
+                            stram = new StreamWriter(dialog.FileName, false);
                             int col = dt.Columns.Count;
                             for (int i = 0; i < col; i++)
                             {
@@ -555,7 +562,8 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         finally
                         {
-                            stram.Close();
+                            if (stram != null)
+                                stram.Close();
                         }
                     });
                     Thread thread = new Thread(threadStart);
