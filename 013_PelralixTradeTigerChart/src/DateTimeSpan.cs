@@ -133,7 +133,8 @@ namespace Pelralix.TradeTiger.Chart
                             // enough, the date moves forward to the original start day.
                             if (current.Day < startDay)
                             {
-                                if (startDay <= DateTime.DaysInMonth(current.Year, current.Month))
+                                if (startDay <= DateTime.DaysInMonth(current.Year, current.Month)
+                                    && current.AddDays(startDay - current.Day) <= date2)
                                 {
                                     current = current.AddDays(startDay - current.Day);
                                 }
