@@ -26,9 +26,9 @@ namespace Pelralix.TradeTiger.Chart
         static bool _ShowPrice;
         static bool _ShowPercent;
         /// <summary>
-        /// The fan series list is not created here, so it stays null until something assigns it.
+        /// The fan series list is created here, so it starts empty.
         /// </summary>
-        static List<float> _FanFibSeries;
+        static List<float> _FanFibSeries = new List<float>();
         private static byte _IsSelected;
 
         private static int _startIndex;
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// The existing entries are cleared first, so the list ends up holding only the given
-        /// series. This throws while the backing list is still null.
+        /// series.
         /// </summary>
         public static void AddFanFibSeries(List<float> series)
         {
