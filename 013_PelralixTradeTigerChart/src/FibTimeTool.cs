@@ -24,9 +24,9 @@ namespace Pelralix.TradeTiger.Chart
         static bool _ShowPrice;
         static bool _ShowPercent;
         /// <summary>
-        /// This list is never created in this file and stays null until assigned elsewhere.
+        /// This list is created once here and shared by all callers.
         /// </summary>
-        static List<int> _FibTimeSeries;
+        static List<int> _FibTimeSeries = new List<int>();
         private static byte _IsSelected;
 
         private static int _startIndex;
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// The old entries are cleared before the new series is added, so the result holds only the
-        /// given series. This throws while the backing list is still null.
+        /// given series.
         /// </summary>
         public static void AddFibTimeSeries(List<int> series)
         {
