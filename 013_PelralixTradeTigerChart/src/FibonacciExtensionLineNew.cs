@@ -462,12 +462,22 @@ namespace Pelralix.TradeTiger.Chart
 
         #region overloaded method
         /// <summary>
-        /// Returns this same instance, not a copy. Changing the "clone" changes the original, and
-        /// both share the alert and series lists.
+        /// Returns a separate copy with its own lists. The alert entries inside the alert list are
+        /// the same objects as in the original.
         /// </summary>
         public object Clone()
         {
-            return this;
+            FibonacciExtensionLineNew copy = (FibonacciExtensionLineNew)MemberwiseClone();
+            if (hRTLinePrices != null) copy.hRTLinePrices = new Dictionary<float, string>(hRTLinePrices);
+            if (RetacementFibSeries != null) copy.RetacementFibSeries = new List<float>(RetacementFibSeries);
+            if (IntervalsReplication != null) copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            if (SpecificIntervalsReplication != null) copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
+            if (lstAlert != null)
+            {
+                copy.lstAlert = new ObservableCollectionEx<AlertList>();
+                foreach (AlertList alert in lstAlert) copy.lstAlert.Add(alert);
+            }
+            return copy;
         }
 
         /// <summary>
