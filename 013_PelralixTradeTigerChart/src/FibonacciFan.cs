@@ -457,11 +457,26 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Returns the same instance, so the "clone" shares all state with the original.
+        /// Returns a new instance with its own copies of the level, alert and interval lists.
         /// </summary>
         public object Clone()
         {
-            return this;
+            FibonacciFan copy = (FibonacciFan)MemberwiseClone();
+            if (lstAlert != null)
+            {
+                copy.lstAlert = new ObservableCollectionEx<AlertList>();
+                foreach (AlertList alert in lstAlert)
+                    copy.lstAlert.Add(alert);
+            }
+            if (RetacementFibSeries != null)
+                copy.RetacementFibSeries = new List<float>(RetacementFibSeries);
+            if (hRTLinePrices != null)
+                copy.hRTLinePrices = new Dictionary<float, string>(hRTLinePrices);
+            if (IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            if (SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
+            return copy;
         }
 
         #endregion
