@@ -245,14 +245,12 @@ namespace Pelralix.TradeTiger.Chart
 			this.Visibility = visibility;
             this.ToolReplicationType = TRType;
             this.IsDisplayNameVisible = IsNameVisible;
-            // This must run before StartRecord and EndRecord are set further down. At this point
-            // both are still 0, so the Renko indexes always come out as 0. Moving these lines
-            // below the sr/er assignments would change the result.
+            // The Renko indexes take the start and end records passed in as sr and er.
             if (GraphName.Contains("Renko"))
             {
-                // Reads StartRecord, which has not been assigned from sr yet.
-                this.RenkoStartIndex = this.StartRecord;
-                this.RenkoEndIndex = this.EndRecord;
+                // Reads sr and er directly, since StartRecord and EndRecord are set further down.
+                this.RenkoStartIndex = sr;
+                this.RenkoEndIndex = er;
             }
             this.RightEnd = RightEnd;
             this.LeftEnd = LeftEnd;
