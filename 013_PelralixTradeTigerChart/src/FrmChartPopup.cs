@@ -104,7 +104,12 @@ namespace Pelralix.TradeTiger.Chart
  
             Show();
 
-            this.CreateGraphics().DrawString(message, new Font("Tahoma", 10), new SolidBrush(Color.White), this.Right + 10, this.Top + 10);
+            using (Graphics g = this.CreateGraphics())
+            using (Font f = new Font("Tahoma", 10))
+            using (SolidBrush b = new SolidBrush(Color.White))
+            {
+                g.DrawString(message, f, b, 10, 10);
+            }
         }
 
         public void ShowMessage(string message, Color foreColor)
@@ -117,7 +122,12 @@ namespace Pelralix.TradeTiger.Chart
             }
             
             Show();
-            this.CreateGraphics().DrawString(message, new Font("Tahoma", 10), new SolidBrush(foreColor), this.Right + 10, this.Top + 10);
+            using (Graphics g = this.CreateGraphics())
+            using (Font f = new Font("Tahoma", 10))
+            using (SolidBrush b = new SolidBrush(foreColor))
+            {
+                g.DrawString(message, f, b, 10, 10);
+            }
         }
 
         public void ShowMessage(string message, Font font, Color foreColor)
@@ -131,7 +141,11 @@ namespace Pelralix.TradeTiger.Chart
            
             Show();
 
-            this.CreateGraphics().DrawString(message, font, new SolidBrush(foreColor), this.Right + 10, this.Top + 10);
+            using (Graphics g = this.CreateGraphics())
+            using (SolidBrush b = new SolidBrush(foreColor))
+            {
+                g.DrawString(message, font, b, 10, 10);
+            }
         }
 
         public void ShowMessage(string message, Font font, Color foreColor,int x,int y)
@@ -145,7 +159,11 @@ namespace Pelralix.TradeTiger.Chart
             this.Left = x;
             this.Top = y;
             Show();
-            this.CreateGraphics().DrawString(message, font, new SolidBrush(foreColor), this.Right + 10, this.Top + 10);
+            using (Graphics g = this.CreateGraphics())
+            using (SolidBrush b = new SolidBrush(foreColor))
+            {
+                g.DrawString(message, font, b, 10, 10);
+            }
         }
 
     }
