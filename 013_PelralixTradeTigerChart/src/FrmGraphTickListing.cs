@@ -37,6 +37,7 @@ namespace Pelralix.TradeTiger.Chart
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
             saveFileDialog1.InitialDirectory = Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportPath;
             saveFileDialog1.Title = "Save As";
+            saveFileDialog1.Filter = "Text Files (*.txt)|*.txt|CSV Files (*.csv)|*.csv";
             if (saveFileDialog1.ShowDialog(this) == DialogResult.OK)
             {
                 string filter;
@@ -44,45 +45,48 @@ namespace Pelralix.TradeTiger.Chart
                 // the text branch.
                 if (saveFileDialog1.FilterIndex == 2)
                 {
-                    filter = "CSV Files (*.csv)|";
+                    filter = ",";
                 }
                 else
                 {
-                    filter = "Text Files (*.txt)|";
+                    filter = "\t";
                 }
-                // The chosen filter string is passed on and written between every column.
+                // The chosen separator is passed on and written between every column.
                 this.DumpToFile(saveFileDialog1.FileName, filter);
             }
         }
 
         /// <summary>
         /// Columns are written in the order 0, 4, 5, 1, 8, 2. The header names must stay in that
-        /// same order. Any exception ends the write without a message.
+        /// same order. Any exception ends the write and is reported to the user.
         /// </summary>
         private void DumpToFile(string fileName, string fileType)
         {
             try
             {
-                StreamWriter writer = new StreamWriter(fileName, false);
-                writer.WriteLine("Sno" + fileType + "LTP" + fileType + "Qty" + fileType + "OI" + fileType + "Time" + fileType + "Trans");
-                for (int i = 0; i <= (this.dtTickListTemp.Rows.Count - 1); i++)
+                using (StreamWriter writer = new StreamWriter(fileName, false))
                 {
-                    // Column 2 is unboxed with a direct float cast, so it must hold a float. The
-                    // other columns go through Convert.ToSingle.
-                    writer.WriteLine(this.dtTickListTemp.Rows[i][0].ToString() + fileType + 
-                        Convert.ToSingle(this.dtTickListTemp.Rows[i][4]) + fileType + 
-                        Convert.ToSingle(this.dtTickListTemp.Rows[i][5]) + fileType + 
-                        Convert.ToSingle(this.dtTickListTemp.Rows[i][1]) + fileType + 
-                        Convert.ToSingle(this.dtTickListTemp.Rows[i][8]) + fileType + 
-                        (float)this.dtTickListTemp.Rows[i][2]);
-                    // Flushing per row keeps the rows already written on disk if a later row
-                    // throws.
-                    writer.Flush();
+                    writer.WriteLine("Sno" + fileType + "LTP" + fileType + "Qty" + fileType + "OI" + fileType + "Time" + fileType + "Trans");
+                    for (int i = 0; i <= (this.dtTickListTemp.Rows.Count - 1); i++)
+                    {
+                        // Column 2 is unboxed with a direct float cast, so it must hold a float. The
+                        // other columns go through Convert.ToSingle.
+                        writer.WriteLine(this.dtTickListTemp.Rows[i][0].ToString() + fileType + 
+                            Convert.ToSingle(this.dtTickListTemp.Rows[i][4]) + fileType + 
+                            Convert.ToSingle(this.dtTickListTemp.Rows[i][5]) + fileType + 
+                            Convert.ToSingle(this.dtTickListTemp.Rows[i][1]) + fileType + 
+                            Convert.ToSingle(this.dtTickListTemp.Rows[i][8]) + fileType + 
+                            (float)this.dtTickListTemp.Rows[i][2]);
+                        // Flushing per row keeps the rows already written on disk if a later row
+                        // throws.
+                        writer.Flush();
+                    }
+                    writer.Close();
                 }
-                writer.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, "Save As", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -129,6 +133,7 @@ namespace Pelralix.TradeTiger.Chart
             this.AutoScaleDimensions = new System.Drawing.SizeF(7f, 13f);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             base.ClientSize = new System.Drawing.Size(0x1c0, 0x162);
+            this.ContextMenuStrip = this.cmsTickListing;
             this.Font = new System.Drawing.Font("Arial", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
             this.MaximizeBox = false;
