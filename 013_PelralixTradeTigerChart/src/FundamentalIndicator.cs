@@ -147,6 +147,10 @@ namespace Pelralix.TradeTiger.Chart
                 // changes to its lists show through lastResultData as well.
                 lastResultData = ResultData;
             }
+            if (dicResultData == null)
+            {
+                dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
+            }
             try
             {
                 foreach (KeyValuePair<string, List<ResultData>> res in ResultData)
@@ -174,6 +178,10 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // This stores a reference to the live resultData dictionary, not a copy.
                 lastResultData = ResultData;
+            }
+            if (dicResultData == null)
+            {
+                dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
             }
             try
             {
