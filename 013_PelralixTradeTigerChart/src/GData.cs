@@ -232,11 +232,12 @@ namespace Pelralix.TradeTiger.Chart
                 // The tool menu list is rebuilt from the shared CompSettings.CompMenuInfo on every
                 // construction. Any menus already in the template are discarded.
                 ocToolMenus.Clear();
-                // When the shared menu info is null, the dialog is shown first. The loop below
-                // then throws, and the catch reports it a second time.
+                // When the shared menu info is null, the dialog is shown and the tool menus are
+                // left empty.
                 if (CompSettings.CompMenuInfo == null)
                 {
                     GlobalUI.ShowErrorDialog(GeneralEvents.Reference, null, "Reference");
+                    return;
                 }
                 foreach (ToolMenus tm in CompSettings.CompMenuInfo)
                 {
