@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Chart
         /// The font is created once when the type is first used and shared by all readers.
         /// Replacing it through the setter does not dispose the old Font.
         /// </summary>
-        static Font font_ = new Font("Tohama", 8.00f, FontStyle.Bold);
+        static Font font_ = new Font("Tahoma", 8.00f, FontStyle.Bold);
         public static Font font
         {
 
