@@ -508,9 +508,9 @@ namespace Pelralix.TradeTiger.Chart
                 // This format string goes to float.ToString and decimal.ToString. Prices get two
                 // decimals, or four on currency charts. For example, 105.126 becomes "105.13"
                 // normally and "105.1260" on a currency chart.
-                string file_rndoff = "%0.2f";
+                string file_rndoff = "0.00";
                 if (anz != null && anz.iscurrency)
-                    file_rndoff = "%0.4f";
+                    file_rndoff = "0.0000";
                 if (updateCall)
                 {
                     ICall = IgniteFactory.FIBgniteCall();
@@ -561,8 +561,8 @@ namespace Pelralix.TradeTiger.Chart
                     // For a range entry, the two prices are ordered by side. For BuyOrSell 0,
                     // uttPrice ends up as the larger value; for 1, it ends up as the smaller. For
                     // example, with side 0, a line at 98 and a range top of 100, uttPrice becomes
-                    // 100 and modPrice becomes 98. EntryPriceHidden is only rewritten when both
-                    // prices come out equal.
+                    // 100 and modPrice becomes 98. EntryPriceHidden is only rewritten when the
+                    // two prices differ.
                     if (igcUpdateCall.GRT_EntryPrice1.Contains('-'))
                     {
                         modPrice = Convert.ToDecimal(igcUpdateCall.GRT_EntryPrice1.Split(new char[] { '-' })[1]);
@@ -589,7 +589,7 @@ namespace Pelralix.TradeTiger.Chart
                                 modPrice = temp;
                             }
                         }
-                        if (uttPrice == modPrice)
+                        if (uttPrice != modPrice)
                             igcUpdateCall.EntryPriceHidden = uttPrice.ToString(file_rndoff) + "-" + modPrice.ToString(file_rndoff);
                     }
                     else
