@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 #region Add New News at Last Offset
                 // Count() > 0 guards the Last() call, which throws on an empty sequence.
-                if (anz.ChartBaseData.Count() > 0 && anz.ChartBaseData.Last().Offset <= lastNewsIndex)
+                if (anz.ChartBaseData.Count() > 0 && anz.ChartBaseData.Last().Offset <= lastNewsIndex && gd.LstAllNews.Any(o => o.Startindex == lastNewsIndex))
                 {
                     ChartNewsAndEvents tmpNews = gd.LstAllNews.FirstOrDefault(o => o.Startindex == lastNewsIndex);
                     int newsIndex = anz.GetIndexFromNewsDate(tmpNews.DateTimeOfNews, tmpNews.NewsTime);
@@ -134,8 +134,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    // No bar sits at offset 0 or below, so no news symbol is attached at the last
-                    // offset.
+                    // No bar sits at offset 0 or below, or no news item starts there, so no news
+                    // symbol is attached at the last offset.
                     gd.newsObj = null;
                 }
                 #endregion
@@ -362,18 +362,16 @@ namespace Pelralix.TradeTiger.Chart
                     aom.Visible = false;
                 }
 
-                // Unlike the other builders, this one has no null check. A null set makes Count()
+                // Unlike the other builders, this one has no null check. A null set makes the loop
                 // throw, and the exception is logged by the catch.
                 HashSet<IgniteCallTradeType> lstIgCallTypeUser = Functions.GetIgniteCallFromUser(Global.UserInfo.UserId);
 
                 aom.DropDownItems.Clear();
 
                 ToolStripMenuItem mnuItem = new ToolStripMenuItem();
-                // Items are added in ascending numeric value 1..Count. If no member of the set
-                // equals i, FirstOrDefault yields the enum default, 0, for that item.
-                for (int i = 1; i <= lstIgCallTypeUser.Count(); i++)
+                // Items are added in ascending numeric value of the user's call types.
+                foreach (IgniteCallTradeType tmpIgCallType in lstIgCallTypeUser.OrderBy(o => (int)o))
                 {
-                    IgniteCallTradeType tmpIgCallType = lstIgCallTypeUser.FirstOrDefault(o => (int)o == i);
                     mnuItem = new ToolStripMenuItem(tmpIgCallType.GetIgniteCallName());
                     mnuItem.Name = tmpIgCallType.GetIgniteCallName();
                     // The click handlers read Tag back with an (int) unboxing cast, so it must
@@ -413,11 +411,9 @@ namespace Pelralix.TradeTiger.Chart
 
                 iGLevelsToolStripMenuItem.DropDownItems.Clear();
                 ToolStripMenuItem mnuItem = new ToolStripMenuItem();
-                // Same ordering rule as the call menus: values 1..Count are looked up one by one.
-                // A missing value gives the enum default for that slot.
-                for (int i = 1; i <= lstIgHitListType.Count(); i++)
+                // Same ordering rule as the call menus: the user's types in ascending numeric value.
+                foreach (IgniteHitListTradeType tmpIgHitListType in lstIgHitListType.OrderBy(o => (int)o))
                 {
-                    IgniteHitListTradeType tmpIgHitListType = lstIgHitListType.FirstOrDefault(o => (int)o == i);
                     mnuItem = new ToolStripMenuItem(tmpIgHitListType.GetIgniteHitListName());
                     mnuItem.Name = tmpIgHitListType.GetIgniteHitListName();
                     mnuItem.Tag = (int)tmpIgHitListType;
@@ -444,9 +440,8 @@ namespace Pelralix.TradeTiger.Chart
 
                 tsGenerateXltCall.DropDownItems.Clear();
                 ToolStripMenuItem mnuItem = new ToolStripMenuItem();
-                for (int i = 1; i <= lstIgCallTypeUser.Count(); i++)
+                foreach (IgniteCallTradeType tmpIgCallType in lstIgCallTypeUser.OrderBy(o => (int)o))
                 {
-                    IgniteCallTradeType tmpIgCallType = lstIgCallTypeUser.FirstOrDefault(o => (int)o == i);
                     mnuItem = new ToolStripMenuItem(tmpIgCallType.GetIgniteCallName());
                     mnuItem.Name = tmpIgCallType.GetIgniteCallName();
                     mnuItem.Tag = (int)tmpIgCallType;
@@ -473,9 +468,8 @@ namespace Pelralix.TradeTiger.Chart
 
                 tsGenerateIGLevel.DropDownItems.Clear();
                 ToolStripMenuItem mnuItem = new ToolStripMenuItem();
-                for (int i = 1; i <= lstIgHitListType.Count(); i++)
+                foreach (IgniteHitListTradeType tmpIgHitListType in lstIgHitListType.OrderBy(o => (int)o))
                 {
-                    IgniteHitListTradeType tmpIgHitListType = lstIgHitListType.FirstOrDefault(o => (int)o == i);
                     mnuItem = new ToolStripMenuItem(tmpIgHitListType.GetIgniteHitListName());
                     mnuItem.Name = tmpIgHitListType.GetIgniteHitListName();
                     mnuItem.Tag = (int)tmpIgHitListType;
