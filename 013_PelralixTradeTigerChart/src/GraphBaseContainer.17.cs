@@ -34,13 +34,15 @@ namespace Pelralix.TradeTiger.Chart
                 // and the exception is logged by the catch below.
                 GraphContainer gc = (GraphContainer)this.Parent;
                 // This marshals the change to the UI thread only when the call comes from another
-                // thread. When the call is already on the UI thread, this step does nothing.
+                // thread. When the call is already on the UI thread, the item is hidden directly.
                 if (InvokeRequired)
                     Invoke(new MethodInvoker(
                                                       delegate
                                                       {
                                                           tsCurrentMode.Visible = false;
                                                       }));
+                else
+                    tsCurrentMode.Visible = false;
 
                 // Mode and current-mode items always come first on the strip, ahead of any tool
                 // from the saved list.
@@ -89,16 +91,16 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 #endregion
                 #pragma warning disable 219
-                // These are declared outside the loop, so a match found for one menu entry stays
-                // in tsi and tm for the entries after it.
+                // These are declared outside the loop. tsi is cleared for each menu entry, so a
+                // match found for one entry is not reused for the entries after it.
                 ToolStripItem tsi = null;
                 ToolMenus tm = new ToolMenus();
                 #pragma warning restore 219
                 if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Ignite_Scanner) || UserInfo.IsChartUpdatable || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.LiveLogChart))
                 {
-                    // Only the Text values are checked here. The entries inserted below set Tag,
-                    // not Text.
-                    if (octmp.Count(r => r.Text == Constants.BT_MOUSEPOINTER || r.Text == Constants.BT_LINKSMENU) == 0)
+                    // The Text values are checked here, and so are the Tag values that the entries
+                    // inserted below set.
+                    if (octmp.Count(r => r.Text == Constants.BT_MOUSEPOINTER || r.Text == Constants.BT_LINKSMENU || r.Tag == Constants.C_MOUSEPOINTER || r.Tag == Constants.C_LINKSMENU) == 0)
                     {
                         int icount = 0;
                         // Both inserts use position 0, so C_MOUSEPOINTER ends up ahead of
@@ -120,6 +122,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 foreach (ToolMenus tsmenu in octmp)
                 {
+                    tsi = null;
                     // && binds tighter than ||. Any entry other than the mouse pointer or links
                     // menu always passes. Those two pass only with scanner access or on a live-log
                     // chart.
