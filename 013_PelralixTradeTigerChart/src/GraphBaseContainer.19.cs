@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.Chart
                         // it is set to zero before the interval type is applied.
                         if (callinterval.Contains("Min"))
                         {
-                            GraphIntervalHelper.SetMinInterval(gc, Convert.ToInt32(callinterval), IsIgniteMode);
+                            GraphIntervalHelper.SetMinInterval(gc, Convert.ToInt32(callinterval.Replace("Min", "")), IsIgniteMode);
                         }
                         else
                         {
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     if (Interval.Contains("Min"))
                     {
-                        GraphIntervalHelper.SetMinInterval(gc, Convert.ToInt32(Interval), IsThCallMode);
+                        GraphIntervalHelper.SetMinInterval(gc, Convert.ToInt32(Interval.Replace("Min", "")), IsThCallMode);
                     }
                     else
                     {
