@@ -40,6 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                         THTradeDetails detail = signals.FirstOrDefault(signal => signal.SignalID == i);
                         menuItem = new ToolStripMenuItem(detail.StrategyCode);
                         menuItem.ToolTipText = detail.StrategyCode;
+                        menuItem.Name = detail.StrategyCode;
                         menuItem.Tag = strategyHelperDetails(detail);
                         aos.DropDownItems.Add(menuItem);
                         menuItem.Click += new EventHandler(TE);
