@@ -106,10 +106,9 @@ namespace Pelralix.TradeTiger.Chart
                         //'If end date of the current zone is in between the other zone start or end date
                         if ((object)lstHLDetails[i] != (object)lstHLDetails[j])
                         {
-                            // Rejects j when its bottom lies inside i. Because j runs only from i
-                            // + 1, a j that fully encloses i with both edges outside is not caught
-                            // by these two checks.
-                            if ((lstHLDetails[j].Bear >= lstHLDetails[i].Bear) && (lstHLDetails[j].Bear <= lstHLDetails[i].Bull))
+                            // Rejects j when its bottom lies inside i, or when j fully encloses i
+                            // with both edges outside.
+                            if (((lstHLDetails[j].Bear >= lstHLDetails[i].Bear) && (lstHLDetails[j].Bear <= lstHLDetails[i].Bull)) || ((lstHLDetails[j].Bear <= lstHLDetails[i].Bear) && (lstHLDetails[j].Bull >= lstHLDetails[i].Bull)))
                             {
                                 return false;
                             }
@@ -146,21 +145,22 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if ((object)lstHLDetails[i] != (object)lstHLDetails[j])
                             {
-                                // Rejects j when it spans i on both sides, with j.At <= i.At and
-                                // j.Rt >= i.Rt; equal edges count as overlap.
+                                // Rejects j when it starts at or before i and ends at or past i's
+                                // At edge, with j.At <= i.At and j.Rt >= i.At; equal edges count
+                                // as overlap.
                                 if (lstHLDetails[j].At <= lstHLDetails[i].At)
                                 {
-                                    if (lstHLDetails[j].Rt >= lstHLDetails[i].Rt)
+                                    if (lstHLDetails[j].Rt >= lstHLDetails[i].At)
                                     {
                                         return false;
                                     }
                                 }
 
-                                // Rejects j when it starts inside i and ends at or past i's Rt
-                                // edge. Example: i = 10..20 and j = 15..25 fails.
+                                // Rejects j when it starts inside i. Example: i = 10..20 and
+                                // j = 15..25 fails.
                                 if (lstHLDetails[j].At >= lstHLDetails[i].At)
                                 {
-                                    if (lstHLDetails[j].Rt >= lstHLDetails[i].Rt)
+                                    if (lstHLDetails[j].Rt >= lstHLDetails[i].At)
                                     {
                                         if (lstHLDetails[j].At <= lstHLDetails[i].Rt)
                                         {
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // Same test for j's start ZS, again with inclusive bounds, so a zone
                             // that starts exactly where another ends is rejected.
-                            if (((lstcallzones[j].ZS >= lstcallzones[i].ZS) && (lstcallzones[j].ZS <= lstcallzones[i].ZT)) && (lstcallzones[i].TradeType.Substring(0, 1) == lstcallzones[j].TradeType.Substring(0, 1)))
+                            if ((((lstcallzones[j].ZS >= lstcallzones[i].ZS) && (lstcallzones[j].ZS <= lstcallzones[i].ZT)) || ((lstcallzones[j].ZS <= lstcallzones[i].ZS) && (lstcallzones[j].ZT >= lstcallzones[i].ZT))) && (lstcallzones[i].TradeType.Substring(0, 1) == lstcallzones[j].TradeType.Substring(0, 1)))
                             {
                                 return false;
                             }
@@ -292,8 +292,8 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 GeneralEvents.Reference.RaiseEvent(this, string.Concat(StringTable.Get(63152), ex.ToString()));
-                // An exception here returns true, so validation passes when an error occurs.
-                return true;
+                // An exception here returns false, so validation fails when an error occurs.
+                return false;
             }
         }
 
