@@ -56,13 +56,12 @@ namespace Pelralix.TradeTiger.Chart
                     string tradeStatus = tool.demandZone > previousZone ? Constants.BUY : Constants.SELL;
 
                     IgniteHitListDetail hitDetail = null;
-                    if (zoneHitCount > 0 && demandZones.Count() > Constants.ZeroInt && igcUpdateHL != null)
+                    if (zoneHitCount > 0 && demandZones.Count() > Constants.ZeroInt && igcUpdateHL != null && igcUpdateHL.Any(h => h.Identity == maxid))
                     {
                         // The first hit update carrying the top zone's number sets the direction,
                         // and the new zone takes the opposite side. This alternates BUY and SELL
-                        // between successive zones. FirstOrDefault returns null when no entry has
-                        // that Identity, and reading tradeStatus then throws, which the general
-                        // catch below logs.
+                        // between successive zones. When no entry has that Identity, the branch
+                        // below is used instead.
                         tradeStatus = igcUpdateHL.Where(h => h.Identity == maxid).FirstOrDefault().tradeStatus;
                         tradeStatus = (tradeStatus == Constants.BUY) ? Constants.SELL : Constants.BUY;
                         hitDetail = igcUpdateHL.Where(h => h.Identity == maxid && h.tradeStatus == tradeStatus).FirstOrDefault();
@@ -106,7 +105,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else if (tool.toolType == ToolType.SupplyZone)
                 {
-                    float previousZone = zones.Where(z => z.toolName == tool.toolName).Select(d => d.supplyZone).FirstOrDefault();
+                    float previousZone = zones.Where(z => z.toolName == tool.toolName).Select(d => d.demandZone).FirstOrDefault();
 
                     List<ZoneRectangleNew> supplyZones = this.anz.lstTools.OfType<ZoneRectangleNew>().Where(z => z.toolType == ToolType.SupplyZone).ToList();
 
@@ -119,7 +118,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     string tradeStatus = string.Empty;
                     // A supply zone with no earlier entry in the list starts as SELL. The
-                    // comparison below uses the demand price against the earlier supply price.
+                    // comparison below uses the demand price against the earlier demand price.
                     if (previousZone == Constants.ZeroInt)
                     {
                         tradeStatus = Constants.SELL;
@@ -131,7 +130,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     int zoneHitCount = igcUpdateHL?.Count(hlt => hlt.IsZoneObject) ?? 0;
                     IgniteHitListDetail hitDetail = null;
-                    if (zoneHitCount > 0 && supplyZones.Count() > Constants.ZeroInt && igcUpdateHL != null)
+                    if (zoneHitCount > 0 && supplyZones.Count() > Constants.ZeroInt && igcUpdateHL != null && igcUpdateHL.Any(h => h.Identity == maxid))
                     {
                         tradeStatus = igcUpdateHL.Where(h => h.Identity == maxid).FirstOrDefault().tradeStatus;
                         // This mirrors the demand branch: the top supply zone's stored direction
