@@ -343,6 +343,18 @@ namespace Pelralix.TradeTiger.Chart
                             updateRawDataInGC(true, null, false);
                         }
                         break;
+                    case WinFormChartConstant.Mode.XLTOption:
+                        agsOptionsCounter--;
+                        if (agsOptionsCounter <= 0)
+                        {
+                            agsOptionsCounter = 0;
+                            updateRawDataInGC(true, null, false);
+                        }
+                        else
+                        {
+                            updateRawDataInGC(true, null, false);
+                        }
+                        break;
                     case WinFormChartConstant.Mode.MyAnalysis:
                         // In MyAnalysis there is no list to step through; the pitchfork annotation
                         // is saved before the reload so the drawing is not lost.
@@ -374,6 +386,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (this.InvokeRequired)
                 {
                     this.BeginInvoke(new MethodInvoker(() => EnableOrDisableChartBookMenuForLoadChart(flag)));
+                    return;
                 }
                 else
                 {
@@ -383,8 +396,7 @@ namespace Pelralix.TradeTiger.Chart
                     UtilityExt.SetVisibilityOfToolStripMenus(aoj, flag);
                     UtilityExt.SetVisibilityOfToolStripMenus(tsMode, flag);
                 }
-                // These lines run on the calling thread even when the main update was posted with
-                // BeginInvoke, so they can run before that queued update.
+                // These lines run on the UI thread, after the main update above.
                 UtilityExt.SetVisibilityOfToolStripMenus(tsChartBookListMain, GetMenuVisibilityAsPerToolBarSettings(tsChartBookListMain.Text));
                 UtilityExt.SetVisibilityOfToolStripMenus(tsFavoriteMain, GetMenuVisibilityAsPerToolBarSettings(tsFavoriteMain.Text));
                 refreshToolMenuVisibility();
