@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
 
-                    if (!this.DesignMode)
+                    if (this.DesignMode)
                         return;
 
                     if (FavoriteListCount > 0)
