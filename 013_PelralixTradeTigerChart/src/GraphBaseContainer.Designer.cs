@@ -274,20 +274,20 @@ namespace Pelralix.TradeTiger.Chart
         {
           RDK.A(tsMousePointerMain, JJG.A(64897));
           MEK.A(tsMousePointerMain, HUK.A());
-          MEK.A(anz.trackerBallToolStripMenuItem, null);
-          CYG.A(anz.trackerBallToolStripMenuItem, true);
-          LZK.A(anz.trackerBallToolStripMenuItem, CheckState.Checked);
-          CYG.A(anz.crossHairToolStripMenuItem, false);
-          MEK.A(anz.crossHairToolStripMenuItem, IUK.A());
-        }
-        else
-        {
-          RDK.A(tsMousePointerMain, JJG.A(64922));
           MEK.A(anz.crossHairToolStripMenuItem, null);
           CYG.A(anz.crossHairToolStripMenuItem, true);
           LZK.A(anz.crossHairToolStripMenuItem, CheckState.Checked);
           CYG.A(anz.trackerBallToolStripMenuItem, false);
           MEK.A(anz.trackerBallToolStripMenuItem, HUK.A());
+        }
+        else
+        {
+          RDK.A(tsMousePointerMain, JJG.A(64922));
+          MEK.A(anz.trackerBallToolStripMenuItem, null);
+          CYG.A(anz.trackerBallToolStripMenuItem, true);
+          LZK.A(anz.trackerBallToolStripMenuItem, CheckState.Checked);
+          CYG.A(anz.crossHairToolStripMenuItem, false);
+          MEK.A(anz.crossHairToolStripMenuItem, IUK.A());
         }
       }
       catch (Exception ex)
@@ -353,7 +353,10 @@ namespace Pelralix.TradeTiger.Chart
       {
         anz = (GraphContainer) ESG.A(this);
         if (anz == null)
+        {
           IKG.A(GeneralEvents.Reference, (object) this, JJG.A(67298));
+          return;
+        }
         if (SMG.A(BIK.A(ZGH.A()), JJG.A(61388)))
         {
           HOK.A(anz.tsChartLinkingContextMenu, false);
