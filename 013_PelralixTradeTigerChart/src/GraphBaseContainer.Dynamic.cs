@@ -371,7 +371,8 @@ namespace Pelralix.TradeTiger.Chart
                 lstTempCalls.Clear();
                 lstTempCalls = Igniteutils.Instance.GetEntireIgniteHistoryForDelta(GeneralUtilities.GetChartViewType(anz), vtype);
                 // Excluded calls are removed before the null check. If the history comes back
-                // null, this loop throws, the exception is logged and no command is raised.
+                // null, the removal is skipped and the check below returns.
+                if (lstTempCalls != null)
                 foreach (IgniteCallTemp r in ExcludedTempCalls)
                 {
                     lstTempCalls.Remove(r);
@@ -508,15 +509,15 @@ namespace Pelralix.TradeTiger.Chart
                     else
                     {
                         // Anything from the first 'D' onward is dropped before the "MIN" check.
-                        // The minute value itself is passed to Convert.ToInt32, so a value that
-                        // still contains "MIN" cannot parse and goes to the catch. A value without
+                        // The "MIN" suffix is removed before the minute value is passed to
+                        // Convert.ToInt32. A value without
                         // "MIN" sets the intraday interval to 0. The graph interval type then
                         // comes from DisplayInterval, which must be numeric.
                         string timeInterval = igCall.Interval;
                         if (timeInterval.Contains('D'))
                             timeInterval = timeInterval.Substring(0, timeInterval.IndexOf('D'));
                         if (timeInterval.Contains("MIN"))
-                            GeneralUtilities.SetGraphIntradayInterval(gc, Convert.ToInt32(timeInterval), IsIgniteMode);
+                            GeneralUtilities.SetGraphIntradayInterval(gc, Convert.ToInt32(timeInterval.Replace("MIN", string.Empty)), IsIgniteMode);
                         else
                             GeneralUtilities.SetGraphIntradayInterval(gc, 0, IsIgniteMode);
                         GeneralUtilities.SetGraphIntervalType(gc, Convert.ToInt32(igCall.DisplayInterval), IsIgniteMode);
@@ -578,7 +579,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (timeInterval.Contains('D'))
                             timeInterval = timeInterval.Substring(0, timeInterval.IndexOf('D'));
                         if (timeInterval.Contains("MIN"))
-                            GeneralUtilities.SetGraphIntradayInterval(gc, Convert.ToInt32(timeInterval), IsIgniteMode);
+                            GeneralUtilities.SetGraphIntradayInterval(gc, Convert.ToInt32(timeInterval.Replace("MIN", string.Empty)), IsIgniteMode);
                         else
                             GeneralUtilities.SetGraphIntradayInterval(gc, 0, IsIgniteMode);
                         GeneralUtilities.SetGraphIntervalType(gc, Convert.ToInt32(disInterval), IsIgniteMode);
