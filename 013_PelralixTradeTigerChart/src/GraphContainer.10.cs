@@ -35,7 +35,6 @@ namespace Pelralix.TradeTiger.Chart
                 art.DashStyle = arc.LineStyle.DashStyle;
                 art.Width = arc.LineStyle.Width;
                 string graphKey = GetGraphKey(arc);
-                GraphDesigner gstate = graphInstContainer[graphKey];
                 if (graphKey.Trim().Length == 0)
                 {
                     return;
@@ -48,6 +47,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     AddToolToGraph(arc, ToolType.FibonacciArc);
                 }
+                GraphDesigner gstate = graphInstContainer[graphKey];
                 asp.Color = arc.LineStyle.Color;
                 float startX = 0f;
                 float endX = 0f;
@@ -405,9 +405,9 @@ namespace Pelralix.TradeTiger.Chart
                             if (endYPosition >= gstate.ClientAreaTop + graphArea.Height)
                             {
                                 graphArea = gstate.GraphArea;
-                                // This is how far the end anchor lies below the area's height.
+                                // This is how far the end anchor lies below the area's bottom.
                                 // Only the part of the circle above that line is visible.
-                                float overflow = endY - graphArea.Height;
+                                float overflow = endY - (gstate.ClientAreaTop + graphArea.Height);
                                 double remaining = radiusY - overflow;
                                 if (remaining < 0d)
                                 {
