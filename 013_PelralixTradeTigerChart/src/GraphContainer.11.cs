@@ -138,12 +138,12 @@ namespace Pelralix.TradeTiger.Chart
                     }   
                 }
                 Tools.Instance.MathCalculations.SortValues(Percentages);
-                // Each pitchfork level is shaded only from its zero-percent line whose
+                // Each pitchfork level is shaded only from its positive-percentage line whose
                 // PurposeOfLine equals the level index. A level with no such line, or with that
                 // line hidden, draws no fill.
                 for (int level = 0; level <= pf.PitchForkSeries.Count - 1; level++)
                 {
-                    ChartLine firstLineSerie = pf.PitchForkLineSeries.FirstOrDefault(p => p.PercentageValue == 0.000 && p.PurposeOfLine == level);
+                    ChartLine firstLineSerie = pf.PitchForkLineSeries.FirstOrDefault(p => p.PercentageValue > 0 && p.PurposeOfLine == level);
                     if (firstLineSerie != null)
                     {
                         if (Tools.Instance.MiscSupport.GetFibonacciIsVisible(firstLineSerie))
