@@ -21,6 +21,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             Point LtoolInvalidRectXY       = new Point();
             Rectangle investmentMsgPopUpRect = new Rectangle();
+            bool isToolTipShown = false;
 
             try
             {
@@ -324,7 +325,7 @@ namespace Pelralix.TradeTiger.Chart
                                             }
                                             else if (topY > 0)
                                             {
-                                                pea.Graphics.DrawString(topPriceLevel, toolCaptionFont, bgRetbk, new Point(5, 38));
+                                                pea.Graphics.DrawString(topPriceLevel, toolCaptionFont, bgRetbk, new Point((int)(this.Width - textSize.Width), 38));
                                             }
                                         }
                                     }
@@ -519,8 +520,9 @@ namespace Pelralix.TradeTiger.Chart
                                                             }
                                                             StringBuilder originalTriggerMessageList4 = originalTriggerMessageList.Append(Environment.NewLine);
                                                             toolA.Show(BasicUtilMethods.ChangeCharArrayToString(originalTriggerMessageList.ToString(), Environment.NewLine.ToArray()), this, MouseMovePoint);
+                                                            isToolTipShown = true;
                                                         }
-                                                        else
+                                                        else if (!isToolTipShown)
                                                         {
                                                             BasicUtilMethods.HideInfoWindow(toolA, this, string.Empty);
                                                         }
@@ -545,9 +547,10 @@ namespace Pelralix.TradeTiger.Chart
                             if (countpendingtraderalert > 0)
                             {
                                 resetTriggerAlertMsg = string.Concat(" [ Pending Tools : ", countpendingtraderalert.ToString(), " ]");
+                                pendingToolsText = resetTriggerAlertMsg;
                             }
-                            // The hover box is measured from pendingToolsText, which stays empty,
-                            // so its size comes from an empty string.
+                            // The hover box is measured from pendingToolsText, which holds the
+                            // pending count text.
                             SizeF tempSize = pea.Graphics.MeasureString(pendingToolsText, HeaderFont);
                             investmentMsgPopUpRect = new Rectangle(LtoolInvalidRectXY.X, LtoolInvalidRectXY.Y, (int)tempSize.Width, (int)tempSize.Height);
                             if (investmentMsgPopUpRect.Contains(MouseMovePoint))
@@ -583,7 +586,7 @@ namespace Pelralix.TradeTiger.Chart
                                     BasicUtilMethods.HideInfoWindow(toolA, this, string.Empty);
                                 }
                             }
-                            else
+                            else if (!isToolTipShown)
                             {
                                 BasicUtilMethods.HideInfoWindow(toolA, this, string.Empty);
                             }
