@@ -64,6 +64,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     auf = null;
                     aue = null;
+                    return;
                 }
 
                 string freshdate = string.Empty;
@@ -148,14 +149,14 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
 
-                // Fallback for the Equity graph. The rectangle is built from Right/Bottom passed
-                // as width/height and extended by 18px at the bottom, so points just below or
-                // right of the body still get a price when no body matched above.
+                // Fallback for the Equity graph. The rectangle is the body region extended by
+                // 18px at the bottom, so points just below the body still get a price when no
+                // body matched above.
                 Rectangle r = graphInstContainer[GetGraphDesigner(IndicatorKey.Equity).GraphType].GraphBodyRegion;
                 int valuex = r.X;
                 int valuey = r.Y;
-                int valuew = r.Right;
-                int valueh = r.Bottom + 18;
+                int valuew = r.Width;
+                int valueh = r.Height + 18;
 
                 Rectangle rr = new Rectangle(valuex, valuey, valuew, valueh);
                 if (rr.Contains(x, y) && currentvalue.Length == 0)
@@ -282,22 +283,21 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 // For PE band graphs on daily EOD data, the index is recomputed
                                 // against the band series. Its per-bar width is ChartPanelWidth
-                                // divided by the band count. The division is integer before the
-                                // float assignment, e.g. 800/300 gives 2, not 2.67. The band's
-                                // first "Index" entry is the base offset.
+                                // divided by the band count in floating point, e.g. 800/300 gives
+                                // 2.67. The band's first "Index" entry is the base offset.
                                 if (item.GraphType.Contains(IndicatorKey.PEBandE))
                                 {
                                     if (GraphKey.Interval.Equals("DAY") && GraphKey.GraphDataType == Constants.GraphDataType.EOD)
                                     {
                                         PEBand peb = (PEBand)item.CurrentIndicator;
 
-                                        float qw = ChartPanelWidth / peb.BandData["Index"].Count;
+                                        float qw = (float)ChartPanelWidth / peb.BandData["Index"].Count;
 
-                                        drawIndex = (int)Math.Floor((mp.X - XStart) / qw) + Convert.ToInt32(peb.BandData["Index"][0]);
+                                        ber = (int)Math.Floor((mp.X - XStart) / qw) + Convert.ToInt32(peb.BandData["Index"][0]);
 
                                         // ber keeps the index chosen for main graphs. Volume below
                                         // still uses the chart-wide drawIndex.
-                                        ber = drawIndex < 0 ? 0 : drawIndex;
+                                        ber = ber < 0 ? 0 : ber;
                                     }
                                     else
                                     {
@@ -335,11 +335,9 @@ namespace Pelralix.TradeTiger.Chart
                         drawIndex = (int)Math.Floor((mp.X - XStart) / atl) + graphData.XOffset;
 
                         drawIndex = drawIndex < 0 ? 0 : drawIndex;
-                        // Unlike Tracker, the upper clamp triggers at the base count, and the
-                        // result is the last base index plus the modified count. That can be one
-                        // past the last valid combined index when ModifiedData is not empty.
-                        drawIndex = drawIndex >= ChartBaseData.Count
-                                        ? (ChartBaseData.Count - 1) + ModifiedData.Count
+                        // As in Tracker, the index is clamped to [0, base+modified-1].
+                        drawIndex = drawIndex >= (ChartBaseData.Count + ModifiedData.Count)
+                                        ? (ChartBaseData.Count + ModifiedData.Count) - 1
                                         : drawIndex;
 
                         foreach (var item in graphInstContainer.Values)
@@ -510,11 +508,12 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 // The pen passed in is replaced by a new pen. The caller's pen is not used, and
-                // the new one is not disposed here.
+                // the new one is disposed here after drawing.
                 gp = new Pen(InstanceManager.UserSettings.GraphTextColor, 1f);
 
                 g.DrawLine(gp, mp.X, crosshairregion.Top, mp.X, crosshairregion.Bottom);
                 g.DrawLine(gp, crosshairregion.Left, mp.Y, crosshairregion.Right, mp.Y);
+                gp.Dispose();
 
             }
             catch (System.Exception Err)
