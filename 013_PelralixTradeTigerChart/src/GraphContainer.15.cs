@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Chart
 				int loadingIndex = 0;
 				// Leave without drawing when the cursor maps to no bar or there is no chart data;
 				// the finally block still disposes the font and brush.
-				if (position > this.ChartBaseData.Count + this.LoadingBaseData.Count || position < 0 || this.ChartBaseData.Count == 0)
+				if (position >= this.ChartBaseData.Count + this.LoadingBaseData.Count || position < 0 || this.ChartBaseData.Count == 0)
 				{
 					return;
 				}
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Chart
 							{
 								int dateValue = this.LoadingBaseData[loadingIndex - 1].DateValue;
 								cPrice = dateValue.ToString();
-								cPrice = cPrice + CommonConstantVariable.DATE_COLUMN_FORMAT;
+								cPrice = GraphUIHelper.FormatDateValue(GraphUIHelper.ParseDateValue(cPrice), CommonConstantVariable.DATE_COLUMN_FORMAT);
 							}
 						}
 					}
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Chart
 					{
 						int dateValue = this.ChartBaseData[position].DateValue;
 						cPrice = dateValue.ToString();
-						cPrice = cPrice + CommonConstantVariable.DATE_COLUMN_FORMAT;
+						cPrice = GraphUIHelper.FormatDateValue(GraphUIHelper.ParseDateValue(cPrice), CommonConstantVariable.DATE_COLUMN_FORMAT);
 					}
 				}
 				else
@@ -283,6 +283,10 @@ namespace Pelralix.TradeTiger.Chart
 				if (X > this.ChartBaseData.Count - 1)
 				{
 					cPos = X - (this.ChartBaseData.Count - 1);
+					if (this.LoadingBaseData == null || cPos > this.LoadingBaseData.Count)
+					{
+						return;
+					}
 				}
 				if (X > this.ChartBaseData.Count - 1)
 				{
@@ -334,7 +338,10 @@ namespace Pelralix.TradeTiger.Chart
 								GraphDesigner mainGraph = GetGraphDesigner("data");
 								if (mainGraph != null)
 								{
-									GetDataStringFromGraph(dc, mainGraph, ref StringSize, ref i, ref stgData, X, ref builderinfo, lstWidthForString, ListHeightForString);
+									if (orderedGraphs.Any(graph => ReferenceEquals(graph, mainGraph)))
+									{
+										GetDataStringFromGraph(dc, mainGraph, ref StringSize, ref i, ref stgData, X, ref builderinfo, lstWidthForString, ListHeightForString);
+									}
 									foreach (GraphDesigner graphInstance in orderedGraphs)
 									{
 										if (!ReferenceEquals(graphInstance, mainGraph))
@@ -450,7 +457,7 @@ namespace Pelralix.TradeTiger.Chart
 
 					val2 = val1;
 
-					val1 = (int)temp1;
+					val1 = temp1;
 				}
 				startPoint = new PointF(x1, val1);
 
@@ -511,7 +518,7 @@ namespace Pelralix.TradeTiger.Chart
 				if (P2.X > ObjGraph.RecClientArea.Right)
 				{
 					P2.X = ObjGraph.RecClientArea.Right;
-					P1.Y = (int)(slope * (P2.X - P1.X) + P2.Y);
+					P2.Y = (int)(slope * (P2.X - P1.X) + P1.Y);
 				}
 
 			}
