@@ -33,6 +33,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				try
 				{
+					List<KeyValuePair<SupDemGraphDataItem, int>> positions = new List<KeyValuePair<SupDemGraphDataItem, int>>();
 					foreach (SupDemGraphDataItem item3 in list)
 					{
 						int num2 = 0;
@@ -80,7 +81,7 @@ namespace Pelralix.TradeTiger.Chart
 											// the ordinal string minimum of their SupDemValid is
 											// taken.
 											fed = source.Min((SupDemGraphDataItem x) => x.SupDemValid);
-											item3.SupDemPosition = num2;
+											positions.Add(new KeyValuePair<SupDemGraphDataItem, int>(item3, num2));
 											item3.SupDemValid = fed;
 											item3.IsValid = true;
 											list2.Add(item3);
@@ -90,7 +91,7 @@ namespace Pelralix.TradeTiger.Chart
 											// Here num2 is still 0 and fed is still empty, so an
 											// unconfirmed zone is recorded with position 0, an
 											// empty SupDemValid and IsValid not set.
-											item3.SupDemPosition = num2;
+											positions.Add(new KeyValuePair<SupDemGraphDataItem, int>(item3, num2));
 											item3.SupDemValid = fed;
 											list2.Add(item3);
 										}
@@ -113,13 +114,13 @@ namespace Pelralix.TradeTiger.Chart
                                                   where x.SupDemPosition == num2
 										select x).ToList<SupDemGraphDataItem>();
 										fed = source.Min((SupDemGraphDataItem x) => x.SupDemValid);
-										item3.SupDemPosition = num2;
+										positions.Add(new KeyValuePair<SupDemGraphDataItem, int>(item3, num2));
 										item3.SupDemValid = fed;
 										item3.IsValid = true;
 										list2.Add(item3);
 										continue;
 									}
-									item3.SupDemPosition = num2;
+									positions.Add(new KeyValuePair<SupDemGraphDataItem, int>(item3, num2));
 									item3.SupDemValid = fed;
 									list2.Add(item3);
 									continue;
@@ -133,6 +134,10 @@ namespace Pelralix.TradeTiger.Chart
 						{
 							GeneralEvents.OnErrorOccurring(GeneralEvents.Reference, this, "Error in GetSupDem: " + Utils.ExpandExceptionDetails(ex));
 						}
+					}
+					foreach (KeyValuePair<SupDemGraphDataItem, int> p in positions)
+					{
+						p.Key.SupDemPosition = p.Value;
 					}
 				}
 				catch (Exception ex2)
