@@ -90,6 +90,7 @@ namespace FeedStructures
                 // Clearing first means that reusing the object for a new packet replaces the rows
                 // rather than appending to them.
                 IVLevel.Clear();
+                TopTraded = 0;
                 int startPosition = 0;
                 int messageLength = BitConverter.ToInt32(byteData, startPosition);startPosition += Constants.IntLength;
                 
@@ -102,7 +103,7 @@ namespace FeedStructures
                 TranCode = BitConverter.ToInt32(byteData, startPosition);startPosition += Constants.IntLength;
                 
                 // Only NC and BC read the count and the rows. For other exchanges, IVLevel stays
-                // empty and TopTraded keeps its previous value.
+                // empty and TopTraded stays at zero.
                 switch (Exchange)
                 {
                     case "NC":
@@ -152,6 +153,7 @@ namespace FeedStructures
             try
             {
                 IVLevel.Clear();
+                TopTraded = 0;
                 // The "|###" end marker is stripped before splitting. StringSplitOptions.None
                 // keeps empty fields, so positions stay aligned even when a value is blank.
                 string[] splitData = (data.Replace("|###", "")).Split(new string[] { Constants.PipeSeperator }, StringSplitOptions.None);
