@@ -92,6 +92,7 @@ namespace FeedStructures
                 // The list is cleared first so that a reused instance never mixes rows from an
                 // earlier message with the new ones.
                 SummaryData.Clear();
+                TopTraded = 0;
                 int startindex = 0;
                 Size = BitConverter.ToInt32(byteData, startindex);
                 startindex += Constants.IntLength;
@@ -103,8 +104,7 @@ namespace FeedStructures
                 startindex += Constants.DoubleLength;
                 TranCode = BitConverter.ToInt32(byteData, startindex);
                 startindex += Constants.IntLength;
-                // For codes not listed here, no rows are read and TopTraded keeps its earlier
-                // value.
+                // For codes not listed here, no rows are read and TopTraded stays at zero.
                 switch (Exchange)
                 {
                     case "NC":
@@ -237,6 +237,7 @@ namespace FeedStructures
             try
             {
                 SummaryData.Clear();
+                TopTraded = 0;
                 // Any "|###" marker is removed before splitting. The remaining pipe-separated
                 // values are consumed in order through the single cursor i, which carries on
                 // across all rows.
