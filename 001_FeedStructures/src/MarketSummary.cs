@@ -200,6 +200,7 @@ namespace FeedStructures
                 // The list is cleared first so repeated calls never add to old rows. If parsing
                 // then fails, the list keeps only the rows read so far.
                 this.SummaryData.Clear();
+                TopTraded = Best20 = Worst20 = 0;
                 
                 i = 0;
                 Size = BitConverter.ToInt32(byteData, i);
@@ -218,7 +219,7 @@ namespace FeedStructures
                 i += Constants.IntLength;
 
                 // Any other exchange code reads no counts or rows. The list stays empty, and
-                // TopTraded, Best20 and Worst20 keep their previous values.
+                // TopTraded, Best20 and Worst20 stay at zero.
                 switch (this.Exchange)
                 {
                     case "NC":
@@ -552,6 +553,7 @@ namespace FeedStructures
                 // The rows are replaced, not appended, so the returned count only covers this
                 // message.
                 this.SummaryData.Clear();
+                TopTraded = Best20 = Worst20 = 0;
 
                 // Every "|###" sequence is removed before splitting on the pipe separator. Empty
                 // fields are kept, so each position still matches its field.
