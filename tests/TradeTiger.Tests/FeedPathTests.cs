@@ -135,18 +135,25 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
-        public void TruncatedMarketPictureKeepsTheFieldsReadBeforeTheCut()
+        public void ReusedSummaryOfAnExchangeWithoutARecordLayoutIsStillWritten()
+        {
+            MarketSummaryNew summary = new MarketSummaryNew();
+            summary.ByteToStruct(SummaryPacket("NC", "RELIANCE"));
+            summary.ByteToStruct(SummaryPacket("ZZ", "RELIANCE"));
+
+            Assert.Equal(0, summary.TopTraded);
+            Assert.Contains("No Data Found", summary.ToString());
+        }
+
+        [Fact]
+        public void TruncatedMarketPictureIsRejected()
         {
             byte[] whole = MarketPicturePacket(2885, 123450, 98765);
-            // Cut inside the price difference: the fields before it are read, the later ones keep their defaults.
+            // Cut inside the price difference: the read fails instead of leaving a partly filled quote.
             byte[] cut = new byte[8 + Constants.HeaderLength + 34];
             Buffer.BlockCopy(whole, 0, cut, 0, cut.Length);
 
-            NC7208 quote = new NC7208();
-            quote.ByteToStruct(cut);
-
-            Assert.Equal(123450, quote.LastTradePrice);
-            Assert.Equal(0, quote.BestBuyRate);
+            Assert.ThrowsAny<ArgumentException>(() => new NC7208().ByteToStruct(cut));
         }
 
         [Fact]
