@@ -615,7 +615,7 @@ namespace Pelralix.Chat
                                                             where x.ContactName.Trim().ToLower() == LoginName.Trim().ToLower()
                                                             select x;
                         if (enumerable2.Count<CContact>() > 0)
-                            enumerable.ElementAt(0).ServiceGroup.ElementAt(i).Contacts.Remove(enumerable2.ElementAt(0));
+                            enumerable.ElementAt(0).ServiceGroup.ElementAt(i).RemoveContact(enumerable2.ElementAt(0));
                     }
                     catch (Exception value)
                     {
