@@ -116,7 +116,7 @@ namespace Pelralix.Chat
                         // The group name is read from the original contact, which still holds its
                         // old group. The clone, not the original, was renamed to the target.
                         CGroup OldGrp = GetGroup(IM, contact.GroupName.Trim().ToLower());
-                        OldGrp.Contacts.Remove(contact);
+                        OldGrp.RemoveContact(contact);
                     }
                     catch (Exception ex)
                     {
