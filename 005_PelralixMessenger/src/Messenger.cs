@@ -292,9 +292,9 @@ namespace Pelralix.Messenger
                 {
                     try
                     {
-                        // These are also split per character. Empty pieces are removed, so an
-                        // empty field shifts the later field indexes.
-                        mainData = str.Split("???".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                        // Fields are split on the whole "???" string, with the text field taking
+                        // the rest of the run, so a '?' in the text stays in it.
+                        mainData = str.Split(new string[] { "???" }, 8, StringSplitOptions.None);
                         if (mainData.Length >= 8)
                             if (mainData[6] == "RUN")
                                 strMessage.Append(mainData[7]);
