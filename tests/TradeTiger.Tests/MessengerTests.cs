@@ -169,6 +169,22 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void AMessageSplitAtASmileyKeepsTheTextAfterItOnce()
+        {
+            string xml = Path.Combine(Path.GetTempPath(), "tt-smileys-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(xml, "<emoticons><emoticon file=\"grin\"><string>:-)</string></emoticon><emoticon file=\"smile\"><string>:)</string></emoticon></emoticons>");
+            Pelralix.TradeTiger.Global.Constants.SmileyXmlPath = xml;
+            try
+            {
+                Assert.Equal(new[] { "hi ", "EMICON_smile", " yo" }, CSmileys.GetSmileyMessage("hi :) yo").ToArray());
+            }
+            finally
+            {
+                File.Delete(xml);
+            }
+        }
+
+        [Fact]
         public void AServerRecordIsReadByFieldName()
         {
             Dictionary<string, string> record = MessengerRequest.ParseRecord("FromLoginId=adv1|OrderType=Buy|Scrip=ABC|Message=a=b|noise|");
