@@ -124,8 +124,8 @@ namespace Pelralix.Messenger
                                 catch (Exception) { }
                                 // The window is stored only after Show. If anything above throws,
                                 // no half-built window is left in the dictionary.
-                                frmSendMsg.Show();
                                 frmSendMsg.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                                frmSendMsg.Show();
                                 // Add throws if the key is already present. Both creation branches
                                 // rely on the ContainsKey check above, made on the same sender
                                 // key.
@@ -170,8 +170,8 @@ namespace Pelralix.Messenger
                                 frmSendMsg.Owner = this;
                             }
                             catch (Exception) { }
-                            frmSendMsg.Show();
                             frmSendMsg.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                            frmSendMsg.Show();
                             dicMessage.Add(fromloginId.Trim().ToLower(), frmSendMsg);
                         }
                     }
