@@ -467,12 +467,10 @@ namespace Pelralix.Messenger
                         catch (Exception)
                         {
                         }
+                        // This is set before Show(), so the window opens centred on the screen.
+                        wndSendMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                         wndSendMessage.Show();
 
-                        // This is set after Show(), so it has no effect on the position of the
-                        // window already on screen.
-                        wndSendMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-                        
                         // The window is added to dicMessage only after Show succeeds. If anything
                         // earlier throws, no entry is left behind, and the next click tries again
                         // from scratch.
@@ -772,9 +770,8 @@ namespace Pelralix.Messenger
                     catch (Exception)
                     {
                     }
-                    wndSendMessage.Show();
-                    
                     wndSendMessage.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    wndSendMessage.Show();
                     
                     // The contact is registered only after Show; the closing handler removes it
                     // through RemoveMsgContact.
