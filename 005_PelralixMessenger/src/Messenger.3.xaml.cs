@@ -726,10 +726,10 @@ namespace Pelralix.Messenger
                             catch (Exception)
                             {
                             }
-                            window.Show();
-                            // Because this is set after Show, it has no effect on where the window
-                            // first appears.
+                            // This is set before Show, so the window first appears centred on
+                            // the screen.
                             window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
+                            window.Show();
 
                             // The window is registered only after it is shown. A second message
                             // for the same sender arriving before this line would throw on the
@@ -780,8 +780,8 @@ namespace Pelralix.Messenger
                         catch (Exception)
                         {
                         }
-                        window.Show();
                         window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
+                        window.Show();
 
                         dicMessage.Add(fromloginId.Trim().ToLower(), window);
                     }
