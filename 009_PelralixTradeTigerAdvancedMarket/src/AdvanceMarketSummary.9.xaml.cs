@@ -511,17 +511,16 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         j++;
                     }
                     object misValue = System.Reflection.Missing.Value;
-                    ((Microsoft.Office.Interop.Excel.Range)excelWorksheet.Cells[1, mdt.Columns.Count]).EntireColumn.AutoFit();
-                    // 65 is the character code of 'A', so k walks column letters; this only gives
-                    // correct letters for the first 26 columns.
-                    k = 65;
+                    excelWorksheet.get_Range("A1", endColumn + "1").EntireColumn.AutoFit();
+                    // k walks the column numbers, which GetEndRange turns into column letters.
+                    k = 1;
                     foreach (DataColumn dc in mdt.Columns)
                     {
                         // Only float and double columns get the two-decimal thousands format,
                         // applied from row 2 to the last data row.
                         if (dc.DataType.Equals(typeof(float)) || dc.DataType.Equals(typeof(double)))
                         {
-                            excelWorksheet.get_Range(((char)k) + "2", ((char)k) + (mdt.Rows.Count + 1).ToString()).NumberFormat = "#,##0.00";
+                            excelWorksheet.get_Range(GetEndRange("A", k) + "2", GetEndRange("A", k) + (mdt.Rows.Count + 1).ToString()).NumberFormat = "#,##0.00";
                         }
                         k++;
                     }
