@@ -81,18 +81,24 @@ namespace Pelralix.TradeTiger.AdminReport
                                 str.Seek(0, SeekOrigin.Begin);
 
                                 tv.PrintAutoWidth = false;
-                                tv.ExportToXls(sfdDialog.FileName, new XlsExportOptions() { ShowGridLines = true });
+                                try
+                                {
+                                    tv.ExportToXls(sfdDialog.FileName, new XlsExportOptions() { ShowGridLines = true });
 
-                                // The success box is modal, so the grid stays in its export state
-                                // (auto width off) until the user closes it.
-                                var value = CustomMessageBox.CustomMessageBox.Show("OrderBook Successfully Exported.", Constants.ApplicationName,
-                                                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                                     CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
-                                // If ExportToXls throws, these two lines are skipped and the grid
-                                // keeps PrintAutoWidth off with the saved layout unapplied.
-                                tv.PrintAutoWidth = true;
-                                (gcGrid as GridControl).RestoreLayoutFromStream(str);
+                                    // The success box is modal, so the grid stays in its export state
+                                    // (auto width off) until the user closes it.
+                                    var value = CustomMessageBox.CustomMessageBox.Show("OrderBook Successfully Exported.", Constants.ApplicationName,
+                                                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                                                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
+                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                }
+                                finally
+                                {
+                                    // Auto width and the saved layout are restored whether or not
+                                    // the export throws.
+                                    tv.PrintAutoWidth = true;
+                                    (gcGrid as GridControl).RestoreLayoutFromStream(str);
+                                }
                             }
                         }
                     }
