@@ -79,11 +79,18 @@ namespace Pelralix.TradeTiger.AdminReport
 							this.gv.ClearSorting();
 							XlsExportOptions exportOptions = new XlsExportOptions();
 							exportOptions.ShowGridLines = true;
-							this.gv.ExportToXls(saveFileDialog.FileName, exportOptions);
-							// The total summary is turned back on before the layout restore, so
-							// the grid returns to showing totals even if the restore fails.
-							this.gv.ShowTotalSummary = true;
-							this.dy.RestoreLayoutFromStream(memoryStream);
+							try
+							{
+								this.gv.ExportToXls(saveFileDialog.FileName, exportOptions);
+							}
+							finally
+							{
+								// The total summary is turned back on before the layout restore, so
+								// the grid returns to showing totals even if the export or the
+								// restore fails.
+								this.gv.ShowTotalSummary = true;
+								this.dy.RestoreLayoutFromStream(memoryStream);
+							}
 							// Templates and styles are put back only for the first tab and the
 							// listed report kinds; other reports keep their columns without
 							// templates after the export.
