@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.OrderReport
         
         /// <summary>
         /// Asks the user for a target file and exports the grid's table view there, as PDF when the
-        /// chosen name contains ".pdf" and as an Xlsx spreadsheet otherwise. Any failure is logged,
+        /// chosen name contains ".pdf" and as an Xls spreadsheet otherwise. Any failure is logged,
         /// not thrown.
         /// </summary>
         public static void SaveReport(GridControl gc, ReportsName reportType)
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Suggested name is the report name plus the exchange date, e.g. a report on
                 // exchange date 5 March 2024 becomes "<report>_240305".
                 dlg.FileName = FoldersPath.Reference.ExportPath + reportType.ToString() + "_" + Constants.ExchangeTime.ToString("yyMMdd");
-                dlg.Filter = "Excel (.Xlsx)|*.Xlsx";
+                dlg.Filter = "Excel (.Xls)|*.Xls";
 
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -61,6 +61,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     else
                     {
                         MemoryStream printStream = new MemoryStream();
+                        bool showTotalSummary = tvw != null && tvw.ShowTotalSummary;
                         try
                         {
                             // The three filtered-quantity group summaries are detached from their
@@ -75,8 +76,8 @@ namespace Pelralix.TradeTiger.OrderReport
                             printStream.Seek(0, SeekOrigin.Begin);
                             if (tvw != null)
                             {
-                                // The total summary row is switched off before export and is not
-                                // turned back on afterwards, so the grid stays without it.
+                                // The total summary row is switched off before export and is
+                                // restored afterwards.
                                 tvw.ShowTotalSummary = false;
                                 tvw.ExportToXls(dlg.FileName, new XlsExportOptions()
                                 {
@@ -86,6 +87,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         finally
                         {
+                            if (tvw != null) tvw.ShowTotalSummary = showTotalSummary;
                             if (printStream != null)
                                 printStream.Dispose();
                         }
