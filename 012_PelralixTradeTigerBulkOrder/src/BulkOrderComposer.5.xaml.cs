@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     // only a notice is shown and no dates are set. A result with
                                     // exactly one part would throw here, and that error is shown
                                     // by the catch below.
-                                    if (Constants.ExchangeTime.AddDays(1d).Date < Convert.ToDateTime(sessionDetails[1]).Date)
+                                    if (Constants.ExchangeTime.AddDays(1d).Date < DateTime.ParseExact(sessionDetails[1], Constants.DateTimeFormat, CultureInfo.InvariantCulture).Date)
                                     {
                                         // Days and MinGTDDate both become tomorrow by exchange
                                         // time, with the time part dropped, and MaxGTDDate becomes
